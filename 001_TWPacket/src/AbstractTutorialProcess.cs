@@ -1,0 +1,93 @@
+public abstract class AbstractTutorialProcess
+{
+    int currentProcess;
+    protected TutorialProcessType processType;
+    protected TutorialManager.TutorialType curTutorialType;
+    protected int maxProcess;
+
+    public abstract void Init();
+
+    public int CurProcessNum
+    {
+        get { return currentProcess; }
+        set { currentProcess = value; }
+    }
+
+    public TutorialProcessType ProcessType { get { return processType; } }
+    public TutorialManager.TutorialType CurTutorialType { get { return curTutorialType; } }
+    
+    protected AbstractTutorialProcess()
+    {
+    }
+
+    /// <summary>
+    /// Advances one step. HasTutorial turns true once this passes maxProcess.
+    /// </summary>
+    public void UpdateScripts()
+    {
+        CurProcessNum++;
+    }
+
+    /// <summary>
+    /// Does nothing until every step has passed. Then it ends the matching tutorial kind and asks
+    /// the server to complete the quest.
+    /// </summary>
+    public virtual void OnUpdateDone(int questLastStep = -1)
+    {
+        if(HasTutorial)
+        {
+            switch(processType)
+            {
+                case TutorialProcessType.STORY:
+                    TutorialManager.EndStory();
+                    break;
+                case TutorialProcessType.QUEST:
+                    TutorialManager.EndQuest();
+                    break;
+                case TutorialProcessType.GUIDE:
+                    TutorialManager.EndTutorial();
+                    break;
+            }
+
+            VillageNotificationMarkCenter.GetInstance().UpdateTutorialTable();
+
+            GameCenterManager.RequestQuest(curTutorialType);//서버에 퀘스트 완료 요청
+        }
+    }
+
+    public bool HasTutorial
+    {
+        get 
+        {
+            // True only after the last step. For example, with maxProcess 3 it becomes true when
+            // CurProcessNum reaches 4.
+            return (currentProcess > 0) && (maxProcess > 0) && currentProcess > maxProcess;
+        }
+    }
+}
+
+
+
+public class TutorialBossBattleStartState : BattlePrepareState
+{
+    public override void Enter()
+    {
+        this.OnDraw();
+    }
+
+    public override void Exit()
+    {
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.GAME);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.UI);
+    }
+
+    private void LoadNewMap()
+    {
+        Battle.instance.MakeWave(1);
+    }
+
+    protected override void MakeWave()
+    {
+        LoadNewMap();
+    }
+}

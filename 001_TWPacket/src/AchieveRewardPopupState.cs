@@ -1,0 +1,147 @@
+using System;
+using UnityEngine;
+using GarsaTo;
+
+public class AchieveRewardPopupState : PopupState
+{
+	private Transform rewardGUIPopup;
+	private GameObject rewardItem;
+	private bool isSkip;
+
+	public AchieveRewardPopupState()
+	{
+	}
+
+	public override void Enter()
+	{
+		this.isInputBlocked = true;
+		// Taps on the button are ignored until the delayed action below sets this after 1 second.
+		this.isSkip = false;
+		this.rewardGUIPopup = this.popupRoot.transform;
+		this.popupRoot.transform.Find("Popup/Button").GetComponent<UIButton>().SetInputDelegate(Control_InputDelegate);
+		// Removes an icon left from an earlier showing, so icons do not pile up under Popup/Icon.
+		if (this.rewardItem != null)
+		{
+			UnityEngine.Object.Destroy(this.rewardItem);
+		}
+		this.rewardItem = null;
+		ParticleSystem components = this.popupRoot.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
+		// Stopping before playing restarts the burst from the beginning on every entry.
+		components.Stop(true);
+		components.Play(true);
+		GameUI.Instance.DelayedAction(delegate
+		{
+			ParticleSystem component = this.popupRoot.transform.Find("Popup/particle_center_loop").GetComponent<ParticleSystem>();
+			// After 1 second the one-shot effect is stopped, the looping effect is started and
+			// closing is allowed.
+			components.Stop(true);
+			component.Stop(true);
+			component.Play(true);
+			this.isSkip = true;
+		}, 1f);
+	}
+
+	public override void SetStaticUI()
+	{
+	}
+
+	public override void OnPopupReset()
+	{
+	}
+
+	public override void OnPopupBackKey()
+	{
+	}
+
+	public override void Exit()
+	{
+		if (this.rewardItem)
+		{
+			UnityEngine.Object.Destroy(this.rewardItem);
+		}
+		this.rewardItem = null;
+		this.rewardGUIPopup.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// Call this after Enter. Enter sets rewardGUIPopup and destroys any existing rewardItem.
+	/// </summary>
+	public void AchievementSetReward(AchievementInstance achieveIns)
+	{
+		TWGoodsType.Type goodsType = (TWGoodsType.Type)achieveIns.tInfo.iuSubType;
+		int rewardValue = achieveIns.tInfo.iRewardValue;
+		string sUiName = achieveIns.tInfo.sUiName;
+		string sUiDesc = achieveIns.tInfo.sUiDesc;
+		this.rewardGUIPopup.gameObject.SetActive(true);
+		Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Text_Title", sUiName);
+		Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Text_Info", sUiDesc);
+		Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Button/Text_YES", "Common_Confirm", new object[0]);
+		bool isBoostItem = goodsType == TWGoodsType.Type.Endurance || goodsType == TWGoodsType.Type.Spin || goodsType == TWGoodsType.Type.Magnet;
+		// Types not listed here get no icon. rewardItem then stays null and the scaling step is
+		// skipped.
+		switch (goodsType)
+		{
+		case TWGoodsType.Type.Gold:
+		case TWGoodsType.Type.Cash:
+		case TWGoodsType.Type.GreenPass:
+		case TWGoodsType.Type.Card:
+		case TWGoodsType.Type.Quit:
+			this.rewardItem = TWGoodsTypeInstance.CreateGoodsIconInstance(goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BIG, 0, 0f, 0f, false);
+			break;
+		case TWGoodsType.Type.Endurance:
+		case TWGoodsType.Type.Spin:
+		case TWGoodsType.Type.Magnet:
+			this.rewardItem = TWGoodsTypeInstance.CreateGoodsIconInstance(goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BIG, rewardValue, 90f, 99f, false);
+			break;
+		}
+		// Boost items show an amount of 1 in the text, whatever rewardValue is.
+		if (isBoostItem)
+		{
+			Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT_PLUS, 1f, achieveIns.tInfo.iuSubType, 0));
+		}
+		else
+		{
+			Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT_PLUS, rewardValue, achieveIns.tInfo.iuSubType, 0));
+		}
+		if (this.rewardItem)
+		{
+			this.rewardItem.transform.parent = this.rewardGUIPopup.Find("Popup/Icon").transform;
+			this.rewardItem.transform.localPosition = new Vector3(0f, 0f, -1f);
+			float width = this.rewardItem.GetComponentInChildren<SpriteRoot>().width;
+			float height = this.rewardItem.GetComponentInChildren<SpriteRoot>().height;
+			// Scales the shorter side of the icon to 80. For example, a 160x100 sprite gets 80/100
+			// = 0.8, and 1.04 if it is a boost item.
+			float targetSize = 80f;
+			float shortSide;
+			if (width > height)
+			{
+				shortSide = height;
+			}
+			else
+			{
+				shortSide = width;
+			}
+			float scale = targetSize / shortSide;
+			if (isBoostItem)
+			{
+				scale *= 1.3f;
+			}
+			this.rewardItem.transform.localScale = new Vector3(scale, scale, 1f);
+		}
+		Game.twSound.PlaySyncFx("General_PopUp_Good", false, 1f, 1f);
+	}
+
+	private void Control_InputDelegate(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+		if (!this.isSkip)
+		{
+			return;
+		}
+		Game.PopSubGameState(false);
+		Game.twSound.PlayCloseFx();
+	}
+}

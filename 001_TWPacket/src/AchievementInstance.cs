@@ -1,0 +1,53 @@
+using UnityEngine;
+using GarsaTo;
+
+public partial class AchievementInstance : TWElementSO
+{
+	public int currentAmount;
+	public int rewardState;
+	public int stage;
+	
+	public AchievementInstance()
+	{
+
+	}
+
+	public void Init()
+	{
+		currentAmount	=	0;
+		rewardState		=	0;
+		stage		=	(int)Achievement.AchievementType.DEFAULT_AmountToFinish;
+	}
+
+
+	/// <summary>
+	/// True once currentAmount reaches AmountToFinish. An AmountToFinish of zero or less counts as
+	/// finished at once.
+	/// </summary>
+	public bool IsFinished
+	{
+		get
+		{
+			if(this.currentAmount >= this.Achievement.AmountToFinish)
+			{
+				return true;
+			}
+			return false;
+		}
+	}
+
+	public void ShowAchievementCompletePopup()
+	{
+		// The state is pushed before the popup object is read. If that object is not an
+		// AchieveRewardPopupState, the state stays pushed with no achievement set.
+		Game.PushSubGameState( Game.SUB_GAME_STATE.ACHIEVEMENT_COMPLETE );
+		AchieveRewardPopupState achieveRewardPopupState = Game.SubGameStateOBJECT as AchieveRewardPopupState;
+		if (null == achieveRewardPopupState)
+		{
+			return;
+		}
+		
+		achieveRewardPopupState.SetAchievement(this);
+		
+	}
+}

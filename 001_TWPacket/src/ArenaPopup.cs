@@ -1,0 +1,308 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+/// <summary>
+/// Base for tab panels. The parent is either a popup or another tab panel, which nest into a chain.
+/// </summary>
+public abstract class AbstractTabPanel : MonoBehaviour
+{
+    protected PopupState parentPopup = null;
+    protected AbstractTabPanel parentTabPanel = null;
+
+    public bool bNeedRefresh = true;
+
+    public virtual void init(PopupState parent)
+    {
+        // Runs before the parent is stored, so SetUIText overrides cannot use parentPopup or
+        // parentTabPanel.
+        SetUIText();
+        parentPopup = parent;
+    }
+    public virtual void init(AbstractTabPanel parent)
+    {
+        SetUIText();
+        parentTabPanel = parent;
+    }
+    public virtual void open()
+    {
+        this.gameObject.SetActive(true);
+    }
+    public virtual void hide()
+    {
+        this.gameObject.SetActive(false);
+    }
+    public virtual void destroy()
+    {
+        parentPopup = null;
+        parentTabPanel = null;
+    }
+    public abstract void update();
+
+    /// <summary>
+    /// Walks up nested tab panels to the first one attached to a popup, or returns null.
+    /// </summary>
+    public virtual PopupState GetParentPopup()
+    {
+        if(parentPopup != null)
+        {
+            return parentPopup;
+        }
+        else if(parentTabPanel != null)
+        {
+            return parentTabPanel.GetParentPopup();
+        }
+        else
+        {
+            return null;
+        }
+    }
+
+    public virtual void SetUIText() { }
+}
+
+//===========================================================================
+// Defence
+//===========================================================================
+/// <summary>
+/// 전적 패널
+/// </summary>
+public partial class ArenaDefenceLogPanel : AbstractTabPanel
+{
+    /// <summary>
+    /// parentPopup must be an ArenaUIPopupState; otherwise the cast yields null and this throws.
+    /// </summary>
+    public UIScrollList ScrollList { get { return (parentPopup as ArenaUIPopupState).scrollList; } }
+
+    private List<GameObject> uninitializedListItems = new List<GameObject>();
+    private SpriteText emptyText;
+
+    public override void init(PopupState parent)
+    {
+        base.init(parent);
+
+        emptyText = Util.FindChildByName<SpriteText>(this.transform, "Empty_TEXT");
+    }
+
+    public override void open()
+    {
+        base.open();
+
+        (parentPopup as ArenaUIPopupState).ShowHelpButton(true);
+
+        // The first open, or an open after bNeedRefresh is set again, fetches from the server and
+        // draws in the callback. Later opens redraw from cached RankData.
+        if(bNeedRefresh == true)
+        {
+            bNeedRefresh = false;
+
+            TWNetResult result = TWNetwork.RequestPacket("TWReqPVPMatchLogList");
+            result.successCallback = OnRspMatchLogList;
+        }
+        else
+        {
+            update();
+        }
+    }
+
+    public override void update()
+    {
+        UpdateList();
+    }
+
+    private void UpdateList()
+    {
+        if(parentPopup == null)
+            return;
+
+        if(ScrollList == null)
+        {
+            return;
+        }
+
+        // Clears the previous items first so repeated updates do not duplicate rows.
+        ArenaUIPopupState.DestroyList();
+
+        uninitializedListItems.Clear();
+
+        RankData rangdata = RankData.Instance;        
+
+        // sort
+        rangdata.rankList.Sort(delegate(RankerInfo ranker1, RankerInfo ranker2)
+        {
+            // Descending by trophy. This sorts the shared RankData list in place.
+            return ranker2.trophy.CompareTo(ranker1.trophy);
+        });
+
+        for(int i = 0; i < rangdata.rankList.Count; ++i)
+        {
+            GameObject item = MakeRankerSlot(rangdata.rankList[i]);
+            uninitializedListItems.Add(item);
+
+            ScrollList.AddItem(item);
+        }
+
+        // emptyText is set only by init(PopupState), so this panel needs that overload.
+        if(rangdata.rankList.Count > 0)
+        {
+            emptyText.gameObject.SetActive(false);
+        }
+        else
+        {
+            emptyText.gameObject.SetActive(true);
+        }
+
+        ScrollList.UpdateCamera();
+
+		// 로그용 트리거
+		parentPopup.AddClickTrigger();
+
+        // async load thumbnail
+        GameUI.Instance.StartCoroutine( UpdateThumbnail() );
+    }
+
+    /// <summary>
+    /// Fills photos for rows whose profile has arrived. Rows still waiting are retried by a new run
+    /// after a fixed-update wait, until none remain.
+    /// </summary>
+    private IEnumerator UpdateThumbnail()
+    {
+        int count = uninitializedListItems.Count;
+
+        // Walks backwards so Remove inside the loop does not skip items.
+        for(int i = count - 1; i >= 0; --i)
+        {
+            GameObject item = uninitializedListItems[i];
+
+            PackedSprite photo = item.transform.Find("01UserInfo/Photo").GetComponent<PackedSprite>();
+            GameObject defaultTexture = item.transform.Find("01UserInfo/DefaultPhoto").gameObject;
+
+            UIButton button = item.transform.Find("03Button").GetComponent<UIButton>();
+            RankerInfo rankerInfo = button.Data as RankerInfo;
+
+            if( rankerInfo.userInfo.hubProfile.IsProfileRequesting )
+            {
+                // 프로필 정보를 기다리는 중이면 다음 차례에 처리
+                continue;
+            }
+            else if( rankerInfo.userInfo.hubProfile.photoUrl != string.Empty )
+            {
+                photo.gameObject.SetActive( true );
+                defaultTexture.SetActive( false );
+                TextureFileManager.LoadAsyncPhotoTextureFile( photo.transform, defaultTexture.transform, rankerInfo.userInfo.hubProfile.photoUrl, rankerInfo.userInfo.hubProfile.pcode.ToString(), false, null );
+            }
+            else
+            {
+                photo.gameObject.SetActive( false );
+                defaultTexture.SetActive( true );
+            }
+
+            uninitializedListItems.Remove( item );
+        }
+
+        yield return new WaitForFixedUpdate();
+
+        if(uninitializedListItems.Count > 0)
+        {
+            GameUI.Instance.StartCoroutine( UpdateThumbnail() );
+        }
+        else
+        {
+            Game.Instance.StopCoroutine( UpdateThumbnail() );
+        }
+    }
+
+    public override void hide()
+    {
+        ArenaUIPopupState.DestroyList();
+
+        base.hide();
+    }
+
+    public override void destroy()
+    {
+        base.destroy();
+    }
+
+    private void OnUnitInfo(ref POINTER_INFO ptr)
+	{
+        if(ptr.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
+        {
+            UIButton btn = ptr.targetObj as UIButton;
+            UnitIcon icon = btn.GetComponent<UnitIcon>();
+            if(icon.GetUnit() != null)
+            {
+                UnitInfoPopupState.Create(icon.GetUnit(), PopupState.PopupPosition.DefaultConfig, true, null);
+            }
+        }
+    }
+
+    // http request
+    private void OnRspMatchLogList(TWNetResult result)
+    {
+        // 방어 전적 UI 패널이 열려 있는 상태에서 목록이 갱신 되었을 때
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ARENA)  == false)
+			return;
+
+        // The response can arrive after the arena popup is closed or another tab is shown; the
+        // checks above and below drop it then.
+        ArenaUIPopupState pop = Game.GetSubGSO( Game.SUB_GAME_STATE.ARENA ) as ArenaUIPopupState;
+
+        if (pop.currentTabPanel != null)
+            {
+            if( pop.currentTabPanel is ArenaDefenceLogPanel )
+            {
+                if(result.isSuccess == true)
+                {
+                    List<long> uids = new List<long>();
+                    foreach(var ranker in RankData.Instance.rankList)
+                    {
+                        // Rankers above this pcode are marked finished with no request. The rest
+                        // are requested in one batch and stay pending for UpdateThumbnail until
+                        // answered.
+                        if( ranker.userInfo.hubProfile.pcode > 90000000000L )
+                        {
+                            ranker.userInfo.hubProfile.EndProfileRequest();
+                        }
+                        else
+                        {
+                            ranker.userInfo.hubProfile.BeginProfileRequest();
+                            uids.Add( ranker.userInfo.hubProfile.pcode );
+                        }
+                    }
+
+                    // Without a pid, zeros are sent in its place.
+                    if( PlayerInfo.IsPidSet == true )
+                    {
+                        HubManager.Users( uids.ToArray(), PlayerInfo.pid, DeviceInfo.pcdn);
+                    }
+                    else
+                    {
+                        HubManager.Users( uids.ToArray(), 0L, 0L );
+                    }
+                    uids.Clear();
+
+                    update();
+                }
+                else if(result.isSuccess == false)
+                {
+                    // On failure the list is still redrawn from whatever RankData holds.
+                    update();
+                }
+            }
+		}
+	}
+
+    //===========================================================================
+    static private int SortByScore(RankerInfo ranker1, RankerInfo ranker2)
+    {
+        return ranker2.trophy.CompareTo(ranker1.trophy);
+    }
+
+    static private void OnShop(){
+        GameUI.Instance.OpenShop_BattlePointTap_Button();
+    }
+
+    //===========================================================================
+
+}

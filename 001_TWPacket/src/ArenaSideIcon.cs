@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public sealed class ArenaSideIcon : MonoBehaviour, ISideIcon
+{
+	
+	
+	IconType type;
+
+	public void UpdateState()
+	{	
+		type = IconType.Arena;
+		
+		UIButton button;
+		button = transform.Find("Button").GetComponent<UIButton>();
+		button.SetInputDelegate(OnButtonClicked);
+	}
+
+	/// <summary>
+	/// Only taps act. Taps are ignored while a tutorial plays or while a scene load or season
+	/// cross-fade is on the sub-state stack.
+	/// </summary>
+	public void OnButtonClicked(ref POINTER_INFO info)
+	{
+		if (info.evt != POINTER_INFO.INPUT_EVENT.TAP)
+			return;
+		
+		if (TutorialManager.IsTutorialPlaying)
+			return;
+
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SEASON_CROSS_FADE_OUT) ) 
+            return;
+
+        Game.twSound.PlayUISfx("UI_Button_Choose");
+
+		GameUI.Instance.OpenArenaButton();
+	}
+}

@@ -1,0 +1,137 @@
+using UnityEngine;
+
+public class ArenaVisitFriendPopupState : PopupState
+{
+    private RankerInfo visitFriendRankerInfo;
+    private PackedSprite photo;
+
+    /// <summary>
+    /// Needs SetFriendData(RankerInfo) to have run first, since visitFriendRankerInfo is read here
+    /// without a null check.
+    /// </summary>
+    public override void Enter()
+    {
+        _show = true;
+
+        GameUI.SetActiveGUI_ON_PLAY_STATE( false );
+        GameUI.SetVisibleInfoUI( true, true );
+
+        UIDynamicLabel label = Util.FindChildAll< UIDynamicLabel >( this.popupGo.transform, "Popup867x378/Text_Question" );
+        label.Text = LocalizedText.Get_Text( "ArenaVisitFriendPopupState_ConfirmVisit", visitFriendRankerInfo.rankerUser.wzNickName );
+
+        UIDynamicLabel id_text = Util.FindChildAll< UIDynamicLabel >( this.popupGo.transform, "Popup867x378/UserInfo/Text_ID" );
+        id_text.Text = visitFriendRankerInfo.rankerUser.wzNickName;
+
+        photo = popupGo.transform.Find( "Popup867x378/UserInfo/Photo" ).GetComponent< PackedSprite >();
+
+        UIButton confirm_button = popupGo.transform.Find( "Popup867x378/Confirm_Button" ).GetComponent< UIButton >();
+        confirm_button.SetInputDelegate( Visit_Friend );
+
+        UIButton cancel_button = popupGo.transform.Find( "Popup867x378/Cancel_Button" ).GetComponent< UIButton >();
+        cancel_button.SetInputDelegate( Exit );
+
+        // This overload only loads the friend's photo. It must come after photo is found above.
+        Visit_Friend();
+
+        // Starts the popup animation half a second after opening.
+        GameUI.Instance.DelayedAction( () => { Quit_Popup(); }, 0.5f );
+    }
+
+    public override void Localize()
+    {
+        Util.FindChildAll(this.popupGo.transform, "Popup867x378/Text_Title", "ArenaVisitFriendPopupState_VisitVillage" );
+        Util.FindChildAll(this.popupGo.transform, "Popup867x378/Cancel_Button/Text_NO", "Common_No" );
+        Util.FindChildAll(this.popupGo.transform, "Popup867x378/Confirm_Button/Text_YES", "Common_Yes" );
+    }
+
+    /// <summary>
+    /// Reapplies the same GUI settings that Enter applied.
+    /// </summary>
+    public override void Resume()
+    {
+        GameUI.SetActiveGUI_ON_PLAY_STATE( false );
+        GameUI.SetVisibleInfoUI( true, true );
+    }
+
+    public override void Pause()
+    {
+    }
+
+    public override void Exit()
+    {
+        UIButton confirm_button = popupGo.transform.Find( "Popup867x378/Confirm_Button" ).GetComponent< UIButton >();
+        confirm_button.RemoveInputDelegate( Visit_Friend );
+
+        UIButton cancel_button = popupGo.transform.Find( "Popup867x378/Cancel_Button" ).GetComponent< UIButton >();
+        cancel_button.RemoveInputDelegate( Exit );
+    }
+
+    /// <summary>
+    /// Stores the ranker on the shared popup instance before pushing it, so Enter sees the data.
+    /// </summary>
+    public static void SetFriendData(RankerInfo rankerInfo)
+    {  
+        Game.twSound.Play( "UI_Button_Click" );
+
+        ArenaVisitFriendPopupState visitFriendPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.ARENA_VISIT_FRIEND) as ArenaVisitFriendPopupState;
+        visitFriendPopupState.visitFriendRankerInfo = rankerInfo;
+
+        Game.PushSubGameState( Game.SUB_GAME_STATE.ARENA_VISIT_FRIEND );
+    }
+    private void Visit_Friend()
+    {
+        // An empty picture path leaves the photo unloaded.
+        if ( visitFriendRankerInfo.rankerUser.userPicture.wzPickturePath == string.Empty )                                              return;
+
+        if ( photo != null )
+        {
+            TextureFileManager.GetOrLoadTextureAsyncToPackedSprite( photo.transform, visitFriendRankerInfo.rankerUser.userPicture.wzPickturePath, visitFriendRankerInfo.rankerUser.userPicture.ullPictureRsc.ToString() );
+        }
+    }
+
+    private void Visit_Friend( ref POINTER_INFO ptr )
+    {
+        if ( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP )                                                                                  return;
+
+        // A tap on the player's own entry sends no visit request.
+        if ( visitFriendRankerInfo.rankerUser.ullUserUid == UserStat.MyStat.Userid )                                                    return;
+        TWNetResult netRes = TWNetwork.RequestPacket( "TWReqFriendVisit", visitFriendRankerInfo.rankerUser.ullUserUid  );
+
+        Game.twSound.Play( "UI_Button_Choose" );
+    }
+
+    /// <summary>
+    /// Applies the visited friend's level and friend experience, shows their info, selects the
+    /// arena party and clears every sub-state, which also closes this popup.
+    /// </summary>
+    public void SetFriendData( int userLevel )
+    {
+        TWSocial.setShowFriendsVillageState = false;
+
+        GameUI.SetActiveToggleVisitFriendMenu();
+
+        visitFriendRankerInfo.rankerUser.dwLevel = userLevel;
+        visitFriendRankerInfo.rankerUser.iFriendLevel = Util.GetFriendsExp(userLevel);
+
+        GameUI.SetFriendUserInfoUI( visitFriendRankerInfo.rankerUser );
+
+        Game.partySet.SetAttackPartySet( PartySet.PARTY_TYPE.ARENA );
+        Game.ClearSubGameState( false );
+    }
+
+    /// <summary>
+    /// Pops the popup before playing the click sound.
+    /// </summary>
+    private void Exit( ref POINTER_INFO ptr )
+    {
+        if ( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP )                                                                          return;
+
+        Game.PopSubGameState( false );
+        Game.twSound.Play( "UI_Button_Click" );
+    }
+
+    private void Quit_Popup()
+    {
+        popupGo.transform.Find( "Popup867x378" ).animation.Play( "Popup_Notice_TwoButton" );
+    }
+}

@@ -1,0 +1,58 @@
+using GarsaTo.Dungeon;
+using UnityEngine;
+
+/// <summary>
+/// Five-step auto battle tutorial that always starts at step 1. Step 3 has no case, so on that step
+/// only the base call runs.
+/// </summary>
+public class AutoBattleProcess : AbstractTutorialProcess
+{
+	public AutoBattleProcess() : base()
+	{
+	}
+
+	public override void Init()
+	{
+		TutorialType = TutorialManager.TutorialType.AutoBattle;
+		TutorialProcessType = TutorialProcessType.WaveMonster;
+		TutorialStepCount = 5;
+		mTutorialStep = 1;
+	}
+
+	public override void StartTutorial(int nValue = -1)
+	{
+		switch (mTutorialStep) {
+		case 1:
+			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AUTOBATTLE1);
+			break;
+		case 2:
+			DungeonGuidePopupState.GuidePointingOnly(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT")
+                .transform.Find("OFF"), 0f, 0f, DungeonGuidePopupState.IndicatorType.DownP_Red);
+			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AUTOBATTLE2);
+			break;
+		case 4:
+			Game.PopSubGameState(Game.SUB_GAME_STATE.IN_BATTLE_OPTION, true);
+			DungeonGuidePopupState.GuidePointing(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT")
+                .transform.Find("OFF"));
+			break;
+		case 5:
+			// The auto button is turned off only after the clear is recorded. The bonus monster
+			// hint follows only on a stage whose wStage is above zero and while that tutorial is
+			// still uncleared. NotifyCompleted runs in every case.
+			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AutoBattle, () => {
+                GameUI.Instance.BattleAutoButton_OFF();
+
+				if ( Battle.instance.stageInfo.wStage > 0 ) {
+					if ( !TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.BonusMonster) ) {
+						DungeonGuidePopupState.GuidePointingOnly(Battle.instance.stageInfo.currentWave.currentMonsterController.transform, 0f, -65f, DungeonGuidePopupState.IndicatorType.UpP_Red);
+						GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.BONUSMONSTER1);
+					}
+				}
+				NotifyCompleted();
+			});
+			break;
+		}
+
+		base.StartTutorial(-1);
+	}
+}

@@ -1,0 +1,224 @@
+/// <summary>
+/// Sixteen-step tutorial. It starts at step 1 inside an act dungeon. Anywhere else it starts at
+/// step 3, the check before the hero screen.
+/// </summary>
+public class AwakenSkillProcess : AbstractTutorialProcess
+{
+	public AwakenSkillProcess() : base()
+	{
+	}
+
+	public override void Init()
+	{
+		TutorialType = TutorialManager.TutorialType.AwakenSkill;
+		TutorialProcessType = TutorialProcessType.WaveMonster;
+		TutorialStepCount = 16;
+
+		// BattleForJewel is marked cleared up front, so it counts as done before any awaken step
+		// runs.
+		if ( !TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.BattleForJewel) ) {
+			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.BattleForJewel);
+		}
+
+		if ( Game.GameState == Game.GAME_STATE.ACT_DUNGEON ) {
+			mTutorialStep = 1;
+		}
+		else {
+			mTutorialStep = 3;
+		}
+	}
+
+	public override void StartTutorial(int nValue = -1)
+	{
+		// Read once at the top of every call, before any step pushes or pops the hero pub state.
+		var heroManageUI = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBUI) as HeroPubUIPopupState;
+
+		switch (mTutorialStep) {
+		case 1:
+			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_BATTLESKILL1);
+			break;
+		case 2:
+			NotifyCompleted();
+			Battle.instance.SpendBPAfterBattle();
+			break;
+		case 3:
+            // Entry 401 holds an equipment id in tutorialScriptParamID2. Zero means there is none,
+            // and the tutorial goes straight to its closing step.
+            var tutorialInstance = Game.tutorialInstanceDic[401];
+            if ( tutorialInstance.tutorialScriptParamID2 == 0 ) {
+				// The step is set to 16 before the clear, so the callback's StartTutorial runs the
+				// closing case.
+				mTutorialStep = 16;
+				TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AwakenSkill, () => {
+                    StartTutorial(-1);
+                });
+			}
+			else {
+                long currentUtid;
+                // If that equipment is not mounted, a mount request is sent with the id from entry
+                // 111 and the equipment id.
+                if ( !Game.equipmentInstanceDic[tutorialInstance.tutorialScriptParamID2].isMount ) {
+                    currentUtid = tutorialInstance.tutorialScriptParamID2;
+                    tutorialInstance = Game.tutorialInstanceDic[111];
+                    var netResult = TWNetwork.RequestPacket("TWReqEquipmentMount", tutorialInstance.tutorialScriptParamID2, currentUtid);
+                }
+
+                tutorialInstance = Game.tutorialInstanceDic[501];
+				// The zero check comes first, so a zero id never reaches jewelInstanceDic. An
+				// already socketed jewel also skips to the end.
+				if ( tutorialInstance.tutorialScriptParamID2 == 0 || Game.jewelInstanceDic[tutorialInstance.tutorialScriptParamID2].isSocketing ) {
+					mTutorialStep = 16;
+					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AwakenSkill, () => {
+                        StartTutorial(-1);
+                    });
+				}
+				else {
+                    // Input stays locked until the hero button is pointed at. After a battle stage
+                    // this happens after half a second. In the village it waits until
+                    // isFirstStarting is false.
+                    if ( Battle.instance.CurrentStage != null ) {
+                        GameUI.Instance.TutorialLock();
+                        GameUI.Instance.DelayedAction(() => {
+                            DungeonGuidePopupState.GuidePointing(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), y_adj: 20);
+                            GameUI.Instance.TutorialUnlock();
+                        }, 0.5f);
+                    }
+                    else {
+                        GameUI.Instance.TutorialLock();
+                        GameUI.Instance.ConditionDelayedAction(() => {
+                            DungeonGuidePopupState.GuidePointing(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), y_adj: 20);
+                            GameUI.Instance.TutorialUnlock();
+                        }, () => {
+                            return !Game.isFirstStarting;
+                        });
+                    }
+                }
+            }
+			break;
+        case 4:
+			GameUI.Instance.TutorialLock();
+            // Both indexes are set before the push that opens the hero pub popup.
+            HeroPubUIPopupState.categoryIndex = 2;
+            HeroPubUIPopupState.tabIndex = 2;
+            Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_PUBUI);
+            GameUI.SetVisibleInfoUI(false, true);
+
+            tutorialInstance = Game.tutorialInstanceDic[111];
+            GameUI.Instance.ConditionDelayedAction(() => {
+                DungeonGuidePopupState.GuidePointing(heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2).transform);
+                GameUI.Instance.TutorialUnlock();
+            }, () => {
+                // Every poll scrolls the hero list to the unit from entry 111, until its icon can
+                // be found.
+                heroManageUI.heroList.SetPosition(UnitManager.GetPlayerUnit(tutorialInstance.tutorialScriptParamID2));
+                return heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2) != null;
+            });
+            break;
+        case 5:
+			GameUI.Instance.TutorialLock();
+            tutorialInstance = Game.tutorialInstanceDic[111];
+            // Tapping the unit's icon opens its panel. Pointing at skill icon 1 waits until the
+            // unit icon lookup succeeds.
+            heroManageUI.heroList.TapIcon(UnitManager.GetPlayerUnit(tutorialInstance.tutorialScriptParamID2));
+
+			GameUI.Instance.ConditionDelayedAction(() => {
+                var skillInfoPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+                DungeonGuidePopupState.GuidePointing(skillInfoPanel.transform.Find("02Skill/SkillIcons/1"));
+                GameUI.Instance.TutorialUnlock();
+            }, () => {
+                return heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2) != null;
+            });
+			break;
+		case 6:
+            // Steps 6 to 9 each re-tap skill icon 1, so the awakened skill view is open before the
+            // next popup or pointer.
+            var infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+
+            var p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
+            infoSkillPanel.OnAwakenedSkillButton(ref p);
+            GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AWAKEN_SKILL1);
+            break;
+		case 7:
+            infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
+            infoSkillPanel.OnAwakenedSkillButton(ref p);
+            DungeonGuidePopupState.GuidePointingOnly(infoSkillPanel.transform.Find("InfoBox/jewels/jewel1"), 0f, 0f, DungeonGuidePopupState.IndicatorType.DownP_White);
+            break;
+        case 8:
+            infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
+            infoSkillPanel.OnAwakenedSkillButton(ref p);
+            GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AWAKEN_SKILL2);
+            break;
+        case 9:
+            infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
+            infoSkillPanel.OnAwakenedSkillButton(ref p);
+            DungeonGuidePopupState.GuidePointing(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/03Middle_HeroManage/01Left_SubTab/03"));
+            break;
+        case 10:
+            (heroManageUI.currentTab as HeroManageTabPanel).UpdateSubTab(3);
+            var equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+            DungeonGuidePopupState.GuidePointing(equipPanel.transform.Find("01Equipment/1"));
+            break;
+        case 11:
+			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.transform.Find("01Equipment/1").GetComponent<UIButton>());
+            equipPanel.OnEquipedButton(ref p);
+            DungeonGuidePopupState.GuidePointing(equipPanel.equipedMiniPopup.transform.Find("jewelry01/BT_Frame"), y_adj: 0);
+            break;
+        case 12:
+			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.equipedMiniPopup.transform.Find("jewelry01/BT_Frame").GetComponent<UIButton>());
+            equipPanel.equipedMiniPopup.OnSocketJewelButton(ref p);
+            tutorialInstance = Game.tutorialInstanceDic[501];
+            // The item list is scrolled to the jewel from entry 501 before polling, so that its
+            // icon can be found.
+            equipPanel.GetItemList().SetPosition(Game.jewelInstanceDic[tutorialInstance.tutorialScriptParamID2]);
+
+			GameUI.Instance.TutorialLock();
+            GameUI.Instance.ConditionDelayedAction(() => {
+                DungeonGuidePopupState.GuidePointing(equipPanel.GetItemList().FindItemIconByItemID(tutorialInstance.tutorialScriptParamID2).transform);
+                GameUI.Instance.TutorialUnlock();
+            }, () => {
+                return equipPanel.GetItemList().FindItemIconByItemID(tutorialInstance.tutorialScriptParamID2) != null;
+            });
+			break;
+		case 13:
+			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+
+			var itemList = equipPanel.GetItemList();
+            // The cast yields null when the BattleForJewel reward is not a TWJewelInstance.
+            itemList.TapIcon(TutorialManager.GetTutorialRewardItem(TutorialManager.TutorialType.BattleForJewel) as TWJewelInstance);
+            DungeonGuidePopupState.GuidePointing(equipPanel.itemMiniPopup.transform.Find("Button01"), y_adj: 0);
+            break;
+        case 14:
+			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.itemMiniPopup.transform.Find("Button01").GetComponent<UIButton>());
+            equipPanel.itemMiniPopup.OnEquipButton(ref p);
+            // AutoFormationSettingJewel is cleared here, and the exit explanation opens only after
+            // that clear.
+            TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AutoFormationSettingJewel, () => {
+                GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AWAKEN_EXIT1);
+            });
+            break;
+        case 15:
+            DungeonGuidePopupState.GuidePointing(heroManageUI.tweenObj.transform.Find("HeroPubUI/01Top/Close_Button"), y_adj: 0);
+            break;
+        case 16:
+            // FifthBattle starts only once IsTutorialPlaying turns false, so the two tutorials
+            // never overlap.
+            Game.PopSubGameState(Game.SUB_GAME_STATE.HERO_PUBUI, true);
+            NotifyCompleted();
+            GameUI.Instance.ConditionDelayedAction(() => {
+                TutorialManager.StartTutorial(TutorialManager.TutorialType.FifthBattle);
+                TutorialManager.CurrentTutorialProcess.StartTutorial();
+            }, () => {
+                return !TutorialManager.IsTutorialPlaying;
+            });
+            break;
+        }
+
+		base.StartTutorial(-1);
+	}
+}

@@ -1,0 +1,252 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.Diagnostics;
+using UnityEngine;
+using GarsaTo;
+using WtRSCProtocol;
+
+
+/// <summary>
+/// Loads a battle in four progress stages. Each stage waits until the bar stops updating, and only
+/// after all four does the state switch to BATTLE.
+/// </summary>
+public class BattlePrepareState : GameStateObject
+{   
+    public BattlePrepareState() : base() { }
+
+    [System.Diagnostics.DebuggerHidden]
+    public override System.Collections.IEnumerator __nca358758f6d27e6cf4527293()
+    {
+        // This must run before the first stage, because the progress value divides by
+        // totalLoadCount.
+        CalcTotalLoadCount();
+        yield return Game.Instance.StartCoroutine(BattleStateStart());
+    }
+
+    public override void __n4bf5122f344554c53bde2ebb()
+    {
+
+    }
+
+    public override void __ndbc1b4c900ffe48d575b5da5()
+    {
+    }
+
+    public override void __n084fed08b978af4d7d196a74()
+    {
+    }
+
+    public override void __ne52d9c508c502347344d8c07()
+    {
+    }
+
+    public override void __nbeead77994cf573341ec17b5()
+    {
+    }
+
+    public override void __n2b4c342f5433ebe591a1da77()
+    {
+    }
+
+    protected virtual void __n01ba4719c80b6fe911b091a7()
+    {
+        Battle.psr.BattleStateLoadBase();
+	}
+
+	[DebuggerHidden]
+	protected IEnumerator BattleStateStart()
+    {
+        GameUI.GoProgressStart();
+        // Subclasses can replace this load step. The base version calls BattleStateLoadBase.
+        __n01ba4719c80b6fe911b091a7();
+        Battle.psr.aza.__ndbc1b4c900ffe48d575b5da5();
+        Battle.psr.bbf();
+        GameUI.GoProgressFinish("load UI bundle, icon assets");
+        // isUpdateProgressBar is cleared only in BattleStateCallBackStartFunc. BattlePrepareState
+        // never calls it itself, so a subclass must call it or this loop never ends.
+        while (GameUI.isUpdateProgressBar)
+        {
+            yield return null;
+        }
+        yield return new WaitForEndOfFrame();
+
+        GameUI.GoProgressStart();
+        Battle.psr.bbj();
+        GameUI.GoProgressFinish("load map, slot init");
+        while (GameUI.isUpdateProgressBar)
+        {
+            yield return null;
+        }
+        yield return new WaitForEndOfFrame();
+
+        GameUI.GoProgressStart();
+        Battle.psr.aza.__n084fed08b978af4d7d196a74();
+        GameUI.GoProgressFinish("load BSUI, EF, battle effects");
+        while (GameUI.isUpdateProgressBar)
+        {
+            yield return null;
+        }
+        yield return new WaitForEndOfFrame();
+
+        GameUI.GoProgressStart();
+        Battle.psr.bbq();
+        // Subclass hook that runs inside the fourth stage after bbq. It is empty here.
+        __ne7cf46a078fed4fafd0b5e3a();
+        GameUI.GoProgressFinish("load char, init special");
+        while (GameUI.isUpdateProgressBar)
+        {
+            yield return null;
+        }
+        yield return new WaitForEndOfFrame();
+
+        Game.SetGameState(Game.GAME_STATE.BATTLE);
+	}
+
+	[DebuggerHidden]
+    public virtual IEnumerator __n67586e98fad27da0b9968bc0()
+    {
+        yield break;
+    }
+
+    protected virtual void __ne7cf46a078fed4fafd0b5e3a()
+    {
+    }
+
+    protected void CalcTotalLoadCount()
+    {
+        // The total of 4 matches the four GoProgressStart/GoProgressFinish stages in
+        // BattleStateStart.
+        GameUI.totalLoadCount = 4f;
+        GameUI.curLoadCount = 0f;
+        GameUI.GoProgressInit();
+    }
+
+    protected void BattleStateCallBackStartFunc()
+    {
+		if (GameUI.isUpdateProgressBar)
+		{
+			// Maps load progress onto 0.3 to 1.0 of the bar. For example, 2 of 4 gives 0.3 + 0.5 *
+			// 0.7 = 0.65.
+			LoadingUI.instance.SetProgrss(0.3f + (GameUI.curLoadCount / GameUI.totalLoadCount) * 0.7f, 0f);
+			GameUI.isUpdateProgressBar = false;
+		}
+
+	}
+
+}
+
+public class BattlestartState : BattlePrepareState
+{
+    public BattlestartState() : base() { }
+
+	public override void __ndbc1b4c900ffe48d575b5da5()
+    {
+        BattleStateCallBackStartFunc();
+    }
+
+    public override void __ne77b9a9ae9e30b0dbdb6f510()
+    {
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.ALLVIEW);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.UIROOT);
+    }
+
+    [System.Diagnostics.DebuggerHidden]
+    public override System.Collections.IEnumerator __n67586e98fad27da0b9968bc0()
+    {
+        // The friend request goes first, and only when qib is set. Its failure ends the method
+        // before the start request is sent.
+        if (Game.partySet.qif.qib)
+        {
+            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+            while (!friendResult.kdy)
+            {
+                yield return null;
+            }
+            if (!friendResult.kdx)
+            {
+                // This stops every coroutine on Game.Instance, not just this one, and then returns
+                // to party select.
+                Game.Instance.StopAllCoroutines();
+                Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+                yield break;
+            }
+        }
+
+        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartNormal", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+        while (!startResult.kdy)
+        {
+            yield return null;
+        }
+        if (!startResult.kdx)
+        {
+            Game.Instance.StopAllCoroutines();
+            Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+        }
+        else if (UserDataManager.qgg.dlh(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
+        {
+            if (UserStat.MyStat.Energy < UserStat.MyStat.EnergyDefaultLimit)
+            {
+                // Unregistering first keeps just one AP_RECHARGED push registered. It is only
+                // registered while energy is below the default limit.
+                PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.AP_RECHARGED);
+                PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.AP_RECHARGED, 0);
+            }
+        }
+    }
+}
+
+public class EquipmentBattleStartState : BattlePrepareState
+{
+    public EquipmentBattleStartState() : base() { }
+    
+    public override void __ndbc1b4c900ffe48d575b5da5()
+    {
+        BattleStateCallBackStartFunc();
+    }
+
+    public override void __ne77b9a9ae9e30b0dbdb6f510()
+    {
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.ALLVIEW);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.UIROOT);
+    }
+
+    [System.Diagnostics.DebuggerHidden]
+    public override System.Collections.IEnumerator __n67586e98fad27da0b9968bc0()
+    {
+        if (Game.partySet.qif.qib)
+        {
+            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+            while (!friendResult.kdy)
+            {
+                yield return null;
+            }
+            if (!friendResult.kdx)
+            {
+                Game.Instance.StopAllCoroutines();
+                Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+                yield break;
+            }
+            // Equipment battles also check party restrictions once the friend request succeeds,
+            // and show a notice when the check fails.
+            if (!PartyDeck.CheckRestriction(Battle.psr.CurrentStage, Game.partySet.qif))
+            {
+                Game.Instance.StopAllCoroutines();
+                Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+                GameUI.OpenMessagePopupWithTextID("Common_Notice", "PartyDeck_FriendLeaderChange", null);
+                yield break;
+            }
+        }
+
+        // Unlike a normal start, this sends CurrentEquipFloor and does not register an AP push.
+        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartEquipment", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5, Battle.psr.CurrentEquipFloor });
+        while (!startResult.kdy)
+        {
+            yield return null;
+        }
+        if (!startResult.kdx)
+        {
+            Game.Instance.StopAllCoroutines();
+            Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+        }
+    }
+}

@@ -1,0 +1,449 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GarsaTo;
+using System;
+
+/// <summary>
+/// Per-raid entry, keyed by raid id qab.
+/// </summary>
+public class BossRaidItem
+{
+	public enum PlayableState
+	{
+		cpu = 0,
+		cpv = 1,
+		cpw = 2,
+	}
+
+	private int m_raidId;
+	private int m_value1;
+	private int m_value2;
+	public int qab
+	{
+		get
+		{
+			return m_raidId;
+		}
+		set
+		{
+			m_raidId = value;
+		}
+	}
+
+	public int qac
+	{
+		get
+		{
+			return m_value1;
+		}
+		set
+		{
+			m_value1 = value;
+		}
+	}
+
+	public int qad
+	{
+		get
+		{
+			return m_value2;
+		}
+		set
+		{
+			m_value2 = value;
+		}
+	}
+
+	public int qae
+	{
+		get
+		{
+			return Game.bossRaid.cqq( m_raidId );
+		}
+	}
+
+	public Unit qaf
+	{
+		get
+		{
+			return UnitSys.lcm( qae );
+		}
+	}
+
+	/// <summary>
+	/// qai &gt; 0 wins over every day rule. When qak is 6 (DayOfWeek.Saturday) any raid is cpu.
+	/// Otherwise raid ids 1 to 5 map to Monday through Friday; for example, raid 3 on a Wednesday
+	/// gives cpu. All other ids and days give cpw.
+	/// </summary>
+	public PlayableState cpt()
+	{
+		if( Game.bossRaid.qai > 0 )
+		{
+			return PlayableState.cpv;
+		}
+		if( Game.bossRaid.qak == 6 )
+		{
+			if( TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek == DayOfWeek.Saturday )
+			{
+				return PlayableState.cpu;
+			}
+		}
+		else
+		{
+			switch( m_raidId )
+			{
+				case 1:
+				{
+					if( TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek == DayOfWeek.Monday )
+					{
+						return PlayableState.cpu;
+					}
+					break;
+				}
+				case 2:
+				{
+					if( TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek == DayOfWeek.Tuesday )
+					{
+						return PlayableState.cpu;
+					}
+					break;
+				}
+				case 3:
+				{
+					if( TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek == DayOfWeek.Wednesday )
+					{
+						return PlayableState.cpu;
+					}
+					break;
+				}
+				case 4:
+				{
+					if( TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek == DayOfWeek.Thursday )
+					{
+						return PlayableState.cpu;
+					}
+					break;
+				}
+				case 5:
+				{
+					if( TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek == DayOfWeek.Friday )
+					{
+						return PlayableState.cpu;
+					}
+					break;
+				}
+			}
+		}
+		return PlayableState.cpw;
+	}
+}
+public partial class BossRaidInfo
+{
+	public enum WEEK_INDEX
+	{
+		cqx = 0,
+		cqy = 1,
+		cqz = 2,
+		cra = 3,
+		crb = 4,
+		crc = 5,
+		crd = 6,
+	}
+
+	public enum PLAY_STATE
+	{
+		cre = 0,
+		crf = 1,
+		crg = 2,
+		crh = 3,
+	}
+
+	public const int cpx = 6;
+	private string m_remainTimeText;
+	private BossRaidUserInfo m_myInfo;
+	private bool m_flag;
+	private int m_value1;
+	private int m_value2;
+	public int cqe;
+	public int cqf;
+	public int cqg;
+	public int cqh;
+	private List< BossRaidItem > m_itemList = new List< BossRaidItem >();
+	public List< BossRaidUserInfo > cqk = new List< BossRaidUserInfo >();
+	public List< BossRaidUserInfo > cql = new List< BossRaidUserInfo >();
+	public int qag
+	{
+		get
+		{
+			return cqe;
+		}
+	}
+
+	/// <summary>
+	/// Seconds left until the server UTC timestamp cqf, or negative once it has passed. qai and qaj
+	/// do the same for cqg and cqh.
+	/// </summary>
+	public int qah
+	{
+		get
+		{
+			return cqf - ( int )TWNetwork.UtcCurrentServerTime;
+		}
+	}
+
+	public int qai
+	{
+		get
+		{
+			return cqg - ( int )TWNetwork.UtcCurrentServerTime;
+		}
+	}
+
+	public int qaj
+	{
+		get
+		{
+			return cqh - ( int )TWNetwork.UtcCurrentServerTime;
+		}
+	}
+
+	/// <summary>
+	/// Returns false when cqe &lt;= 0 and qai &lt; 0, when qah &lt; 0, or when qai and qaj are both
+	/// positive.
+	/// </summary>
+	public bool cqq()
+	{
+		if( qag <= 0 )
+		{
+			if( qai < 0 )
+			{
+				return false;
+			}
+		}
+		if( qah < 0 )
+		{
+			return false;
+		}
+		if( qai > 0 )
+		{
+			if( qaj > 0 )
+			{
+				return false;
+			}
+		}
+		return true;
+	}
+
+	/// <summary>
+	/// crf can only come from the case where qai and qaj are both positive, which has already made
+	/// cqq() false.
+	/// </summary>
+	public PLAY_STATE rgd()
+	{
+		if( this.cqq() )
+		{
+			if( qai > 0 )
+			{
+				return PLAY_STATE.crg;
+			}
+			return PLAY_STATE.crh;
+		}
+		if( qai > 0 )
+		{
+			if( qaj > 0 )
+			{
+				return PLAY_STATE.crf;
+			}
+		}
+		return PLAY_STATE.cre;
+	}
+
+	public int qak
+	{
+		get
+		{
+			return ( int )TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek;
+		}
+	}
+
+	/// <summary>
+	/// Saturday removes one hour from the value from Util.lyj. For example, 7200 s becomes 3600 s,
+	/// shown as "01:00:00".
+	/// </summary>
+	public TimeSpan qal
+	{
+		get
+		{
+			TimeSpan result = TimeSpan.FromSeconds( Util.lyj( TWNetwork.LocalServerTimeWithTimeZone ) );
+			if( TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek == DayOfWeek.Saturday )
+			{
+				result = TimeSpan.FromSeconds( result.TotalSeconds - 3600.000000 );
+			}
+			return result;
+		}
+	}
+
+	public long qam
+	{
+		get
+		{
+			return ( long )this.qal.TotalSeconds;
+		}
+	}
+
+	public string qan
+	{
+		get
+		{
+			TimeSpan qal = this.qal;
+			// Only Hours, Minutes and Seconds are formatted, so whole days are dropped; 90000 s
+			// shows as "01:00:00".
+			m_remainTimeText = string.Format( "{0:00}:{1:00}:{2:00}", qal.Hours, qal.Minutes, qal.Seconds );
+			return m_remainTimeText;
+		}
+	}
+
+	public BossRaidUserInfo qao
+	{
+		get
+		{
+			// Created on first access, so this never returns null.
+			if( m_myInfo == null )
+			{
+				m_myInfo = new BossRaidUserInfo();
+			}
+			return m_myInfo;
+		}
+	}
+
+	public bool qap
+	{
+		get
+		{
+			return m_flag;
+		}
+		set
+		{
+			m_flag = value;
+		}
+	}
+
+	public int qaq
+	{
+		get
+		{
+			return m_value1;
+		}
+		set
+		{
+			m_value1 = value;
+		}
+	}
+
+	public int qar
+	{
+		get
+		{
+			return m_value2;
+		}
+		set
+		{
+			m_value2 = value;
+		}
+	}
+
+	public BossRaidItem rge( int raidId )
+	{
+		for( int i = 0; i < m_itemList.Count; i++ )
+		{
+			BossRaidItem bossRaidItem = m_itemList[i];
+			if( bossRaidItem.qab == raidId )
+			{
+				return bossRaidItem;
+			}
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// Updates the entry for raidId or adds it, which keeps one entry per raid id.
+	/// </summary>
+	public void cqq( int raidId, int value1, int value2 )
+	{
+		BossRaidItem bossRaidItem = this.rge( raidId );
+		if( bossRaidItem == null )
+		{
+			bossRaidItem = new BossRaidItem();
+			m_itemList.Add( bossRaidItem );
+		}
+		bossRaidItem.qab = raidId;
+		bossRaidItem.qac = value1;
+		bossRaidItem.qad = value2;
+	}
+
+	/// <summary>
+	/// Collects matches from cqk first, then from cql. A user present in both lists appears twice.
+	/// </summary>
+	public BossRaidUserInfo[] cqq( long userId )
+	{
+		List< BossRaidUserInfo > list = new List< BossRaidUserInfo >();
+		foreach( BossRaidUserInfo userInfo in cqk )
+		{
+			if( userInfo.qay == userId )
+			{
+				list.Add( userInfo );
+			}
+		}
+		foreach( BossRaidUserInfo userInfo in cql )
+		{
+			if( userInfo.qay == userId )
+			{
+				list.Add( userInfo );
+			}
+		}
+		return list.ToArray();
+	}
+}
+
+
+
+/// <summary>
+/// Calls the repeat callback every sec seconds and the day-change callback when the server-local
+/// DayOfYear changes.
+/// </summary>
+public sealed class BossRaidTimer : MonoBehaviour
+{
+	public delegate void Repeat();
+
+	private Repeat repeatcb;
+	private Repeat changedaycb;
+	private int dayofyear;
+	private void Destory()
+	{
+		this.CancelInvoke( "RepeatCallBack" );
+	}
+	public void InitTimer( Repeat re, Repeat cd, float sec )
+	{
+		this.repeatcb = re;
+		this.changedaycb = cd;
+		base.InvokeRepeating( "RepeatCallBack", 0f, sec );
+		this.dayofyear = TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear;
+	}
+	private void RepeatCallBack()
+	{
+		if( this.repeatcb != null )
+		{
+			this.repeatcb();
+		}
+		// Any difference counts, so the year rollover (for example 365 to 1) also fires the day
+		// change.
+		if( this.dayofyear != TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear )
+		{
+			this.dayofyear = TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear;
+			if( this.changedaycb != null )
+			{
+				this.changedaycb();
+			}
+		}
+	}
+}

@@ -1,0 +1,111 @@
+using UnityEngine;
+
+/// <summary>
+/// Not a PopupState: OnOpen shows its own GameObject and OnCloseBtn hides it. Delegates are added
+/// on every open and removed on close, so repeated open and close do not stack handlers.
+/// </summary>
+public sealed class ChattingSetttingPopupState : MonoBehaviour 
+{
+	private	const	string			_lineTogglePath = "Popup/Setting_Obj/Line_State";
+	private	const	string			_lineTextPath = "Popup/Setting_Obj/Line_Title";
+	private	const	string			_chatOnOffPath = "Popup/Setting_Obj/ChattingMessgeOnOff";
+	private	const	string			_chatOnOffTextPath = "Popup/Setting_Obj/ChattingMessgeOnOff_Title";
+	private	const	string			_closeBtnPath = "Popup/01Button_Cancel";
+	private	UIStateToggleBtn		_lineToggle;
+	private	UIStateToggleBtn		_chatOnOff;
+	private	UIButton				_closeBtn;
+	private	int						_initLineCnt = 0;
+	private	bool					_isRemoveChat = true;
+
+	//---------------------------------------------------------------
+	public	void	OnOpen()
+	{
+		gameObject.SetActive(true);
+
+		// 채팅라인
+		_lineToggle = Util.FindChildComponent<UIStateToggleBtn>(transform, _lineTogglePath);
+		// Toggle states are zero-based and the line count is one-based. Count 1 selects state 0,
+		// and state 2 stores count 3.
+		_lineToggle.SetToggleState(UserDataManager.Inst.m_nChatLineNo - 1);
+		_lineToggle.SetValueChangedDelegate(OnChangeLineToggle);
+
+		// 채팅표시
+		_chatOnOff = Util.FindChildComponent<UIStateToggleBtn>(transform, _chatOnOffPath);
+		_chatOnOff.SetValueChangedDelegate(OnChangeChatOnOffToggle);
+		if (UserDataManager.Inst.m_isOffChatLine == true)
+		{
+			_chatOnOff.SetToggleState((int)TOGGLE_STATE.OFF);
+		}
+		else
+		{
+			_chatOnOff.SetToggleState((int)TOGGLE_STATE.ON);
+		}
+		_closeBtn = Util.FindChildComponent<BTButton>(transform, _closeBtnPath);
+		_closeBtn.SetInputDelegate(OnCloseBtn);
+
+		Util.SetTypefaceKey(transform, "Popup/00Title_Name", "ChattingSetttingPopupState_ChatSetting");
+
+		SpriteText	labelText = Util.FindChildComponent<SpriteText>(transform, _lineTextPath); 
+		labelText.Text = LocalizedText.Get("ChattingSetttingPopupState_SettingLine");
+		labelText = Util.FindChildComponent<SpriteText>(transform, _chatOnOffTextPath); 
+		labelText.Text = LocalizedText.Get("ChattingSetttingPopupState_Display");
+		_closeBtn.Text = LocalizedText.Get("Common_Confirm");
+	}
+
+	//---------------------------------------------------------------
+	public	void	OnCloseBtn(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)	return;
+
+		Game.twSound.PlayInterfaceSound("UI_Button_Click");
+
+		_lineToggle.RemoveValueChangedDelegate(OnChangeLineToggle);
+		_chatOnOff.RemoveValueChangedDelegate(OnChangeChatOnOffToggle);
+		_closeBtn.RemoveInputDelegate(OnCloseBtn);
+		gameObject.SetActive(false);
+	}
+
+	//---------------------------------------------------------------
+	public	void	OnChangeLineToggle(IUIObject obj)
+	{
+		UIStateToggleBtn target = obj as UIStateToggleBtn;
+
+		Game.twSound.PlayInterfaceSound("UI_Button_Click");
+		UserDataManager.Inst.m_nChatLineNo = target.StateNum + 1;
+		// The chat UI may not exist yet, so the refresh is skipped and only the stored count
+		// changes.
+		if (TWChatUI.Instance != null)
+		{
+			TWChatUI.Instance.RefreshChatLine();
+		}
+	}
+
+	//---------------------------------------------------------------
+	public	void	OnChangeChatOnOffToggle(IUIObject obj)
+	{
+		UIStateToggleBtn target = obj as UIStateToggleBtn;
+
+		// Senders that are not a UIStateToggleBtn are ignored and leave the setting unchanged.
+		if (target != null)
+		{
+			if (target.StateNum == (int)TOGGLE_STATE.OFF)
+			{
+				UserDataManager.Inst.m_isOffChatLine = true;
+			}
+			else
+			{
+				UserDataManager.Inst.m_isOffChatLine = false;
+			}
+			TWChatUI.Instance.SetDisplayChatLine();
+		}
+	}
+
+	/// <summary>
+	/// These values are the toggle's state indices, so OFF must stay 0 and ON must stay 1.
+	/// </summary>
+	private	enum	TOGGLE_STATE
+	{
+		OFF = 0,
+		ON = 1,
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System.Security.Cryptography;
+using JsonFx.Json;
+using Security.Crypto;
+
+/// <summary>
+/// Popup state with no members of its own; all behaviour comes from PopupState.
+/// </summary>
+public class CheatPopupEquipState : PopupState {
+	
+}

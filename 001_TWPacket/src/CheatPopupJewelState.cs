@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares nothing of its own, so it behaves exactly as PopupState.
+/// </summary>
+public class CheatPopupJewelState : PopupState
+{
+}

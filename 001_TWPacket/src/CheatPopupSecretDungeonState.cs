@@ -1,0 +1,227 @@
+using UnityEngine;
+
+/// <summary>
+/// Debug popup that shows one button group picked from Game.GameState at Init: INGAME, MAIN or
+/// LOBBY_MAIN. Any other state shows only the cancel button.
+/// </summary>
+public class CheatPopupSecretDungeonState : PopupState
+{
+    /// <summary>
+    /// The loop uses each value's index as both the button index and the strBattle index, so the
+    /// two must keep the same order. MAX is eight.
+    /// </summary>
+    enum CheatBattle
+    {
+        WaveClear, 
+        Damage1, 
+        NotDieHero, 
+        NotDieEnemy,
+        Critical,
+        ATK100Double, 
+        Speed20x,
+        showAwakenAll,
+        MAX,
+    }
+
+    /// <summary>
+    /// MAX is six, so only the first six lobby labels are used.
+    /// </summary>
+    enum CheatLobbyMain
+    {
+        Cheat1,
+        Cheat2,
+        Cheat3,
+        Cheat4,
+        Cheat5,
+        Cheat6,
+        MAX
+    }
+
+    /// <summary>
+    /// Index-aligned with strVillage; both lists must hold eight entries in matching order.
+    /// </summary>
+    enum CheatVillage
+    {
+        PVE,
+        PVP,
+        BattleLog,
+        OpenAwaken,
+        NoticeTest,
+        BossRaidDay,
+        Review,
+        RSCTest,
+        MAX,
+    }
+
+    string[] strBattle = 
+    {
+        "Wave Clear",
+        "Damage 1",
+        "Not Die Hero",
+        "Not Die Enemy",
+        "Critical",
+        "ATK 100Double", 
+        "Speed 20x",
+        "show Awaken All",
+    };
+
+    string[] strVillage = 
+    {
+        "PVE",
+        "PVP",
+        "Battle Log",
+        "Open Awaken",
+        "Notice Test",
+        "BossRaid Day",
+        "Review",
+        "RSCTest"
+    };
+
+    string[] strLobbyMain = 
+    {
+        "cheat1",
+        "cheat2",
+        "cheat3",
+        "cheat4",
+        "cheat5",
+        "cheat6",
+        "cheat7",
+        "cheat8",
+    };
+
+    UIButton[] buttonCheatBattle = null;
+    UIButton[] buttonCheatVillage = null;
+    UIButton[] buttonCheatLobbyMain = null;
+    UIButton[] buttonCheatBlackMarket = null;
+    UIButton[] buttonCheatRelics = null;
+    UIButton[] buttonCheatHeroExplore = null;
+    UIButton[] buttonCheatBoss = null;
+    UIButton[] buttonCheatSummon = null;
+    UIButton[] buttonCheatStore = null;
+    UIButton[] buttonCheatHeroManage = null;
+    UIButton[] buttonCheatAchievements = null;
+    UIButton[] buttonCheatWorldMap = null;
+    UIButton[] buttonCheatSecretDungeon = null;
+    UIButton[] buttonCheatInGame = null;
+
+    public override void Init()
+    {
+        IsPush = true;
+
+        // Transform.Find yields null for a missing path, which makes this line throw.
+        UIButton cancelButton = m_popup.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
+        cancelButton.SetInputDelegate(OnPopCancel);
+
+    
+        // The prefab must contain all fourteen roots under Popup/CheatObj, or .gameObject throws.
+        GameObject  BattleRoot = m_popup.transform.Find("Popup/CheatObj/Battle").gameObject;
+        GameObject VillageRoot = m_popup.transform.Find("Popup/CheatObj/Village").gameObject;
+        GameObject LobbyMainRoot = m_popup.transform.Find("Popup/CheatObj/LobbyMain").gameObject;
+        GameObject BlackMarketRoot = m_popup.transform.Find("Popup/CheatObj/BlackMarket").gameObject;
+        GameObject RelicsRoot = m_popup.transform.Find("Popup/CheatObj/Relics").gameObject;
+        GameObject HeroExploreRoot = m_popup.transform.Find("Popup/CheatObj/HeroExplore").gameObject;
+        GameObject BossRoot = m_popup.transform.Find("Popup/CheatObj/Boss").gameObject;
+        GameObject SummonRoot = m_popup.transform.Find("Popup/CheatObj/Summon").gameObject;
+        GameObject StoreRoot = m_popup.transform.Find("Popup/CheatObj/Store").gameObject;
+        GameObject HeroManageRoot = m_popup.transform.Find("Popup/CheatObj/HeroManage").gameObject;
+        GameObject	AchievementsRoot = m_popup.transform.Find("Popup/CheatObj/Achievements").gameObject;
+        GameObject	WorldMapRoot = m_popup.transform.Find("Popup/CheatObj/WorldMap").gameObject;
+        GameObject	SecretDungeonRoot = m_popup.transform.Find("Popup/CheatObj/SecretDungeon").gameObject;
+        GameObject	InGameRoot = m_popup.transform.Find("Popup/CheatObj/InGame").gameObject;
+        
+       // Hide all groups first so that at most one is visible once the branch below runs.
+       BattleRoot.SetActive(false);
+       VillageRoot.SetActive(false);
+       LobbyMainRoot.SetActive(false);
+       BlackMarketRoot.SetActive(false);
+       RelicsRoot.SetActive(false);
+       HeroExploreRoot.SetActive(false);
+       BossRoot.SetActive(false);
+       SummonRoot.SetActive(false);
+       StoreRoot.SetActive(false);
+       HeroManageRoot.SetActive(false);
+       AchievementsRoot.SetActive(false);
+       WorldMapRoot.SetActive(false);
+       SecretDungeonRoot.SetActive(false);
+       InGameRoot.SetActive(false);
+
+        if( Game.GameState == Game.GAME_STATE.INGAME ) 
+        {
+            // Activate the root before the lookup, because GetComponentsInChildren without
+            // includeInactive omits buttons under an inactive parent.
+            BattleRoot.SetActive(true);
+            buttonCheatBattle = BattleRoot.GetComponentsInChildren<UIButton>();
+            // Fewer than MAX buttons under the root throws IndexOutOfRangeException. Extra buttons
+            // stay unlabelled and unbound.
+            for( int i=0 ; i<(int)CheatBattle.MAX ; i++ )
+            {
+                UIButton bt = buttonCheatBattle[i];
+                bt.SetInputDelegate(BattleButtonCB);
+                // Labels follow hierarchy order, so moving a child button in the prefab changes
+                // its label.
+                bt.GetComponentInChildren<SpriteText>().Text = strBattle[i];
+            }
+        }
+        else if( Game.GameState == Game.GAME_STATE.MAIN )
+        {
+            // MAIN shows the Village group.
+            VillageRoot.SetActive(true);
+            buttonCheatVillage = VillageRoot.GetComponentsInChildren<UIButton>();
+            for( int i=0 ; i<(int)CheatVillage.MAX ; i++ )
+            {  
+                UIButton bt = buttonCheatVillage[i];
+                bt.SetInputDelegate(CheatButtonCB);
+                bt.GetComponentInChildren<SpriteText>().Text = strVillage[i];
+            }
+        }
+        else if( Game.GameState == Game.GAME_STATE.LOBBY_MAIN)
+        {
+            LobbyMainRoot.SetActive(true);
+            buttonCheatLobbyMain = LobbyMainRoot.GetComponentsInChildren<UIButton>();
+            // The title is replaced only in the LobbyMain branch.
+            SpriteText title = m_popup.transform.Find("Popup/00Title_Name").GetComponent<SpriteText>();
+            title.Text = "Cheat - LobbyMain";
+            for( int i=0 ; i<(int)CheatLobbyMain.MAX ; i++ )
+            {  
+                UIButton bt = buttonCheatLobbyMain[i];
+                bt.SetInputDelegate(CheatButtonCB);
+                bt.GetComponentInChildren<SpriteText>().Text = strLobbyMain[i];
+            }
+        }
+    }
+
+    public override void InitTable()
+    {
+
+    }
+
+    public override void PopStateClose()
+    {
+        
+    }
+
+    public override void PushStateInit()
+    {
+        
+    }
+
+    /// <summary>
+    /// A tap closes the popup; every other pointer event returns without effect.
+    /// </summary>
+    void OnPopCancel(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
+            Game.PopSubGameState(); 
+    }
+
+    void CheatButtonCB(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
+    }
+
+    void BattleButtonCB(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
+    }
+
+}

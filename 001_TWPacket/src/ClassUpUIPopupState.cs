@@ -1,0 +1,236 @@
+using UnityEngine;
+using TPOCharAnimation;
+using GarsaTo;
+
+
+/// <summary>
+/// Reveal popup for a unit. It closes when its animation ends or on a press followed by a release,
+/// then hands over to the unit detail panel.
+/// </summary>
+public class ClassUpUIPopupState : PopupState
+{
+	private Animation					_anim;
+
+	public TWUnitInstance				_unit;
+		bool							_potential_swing;
+		int								_partsCategory;
+		Shop							_shopInfo;
+
+	// behaviour
+	//--------------------------------------------------
+	public ClassUpUIPopupState()
+		: base()
+	{
+
+	}
+
+	//--------------------------------------------------
+	public static	void	SetPopupInfo(TWUnitInstance unit, int partsCategory, Shop shopInfo=null)
+	{
+		// The state is pushed before the fields are set. Within this class _unit and
+		// _partsCategory are read only in OnPopupEnd.
+		Game.PushSubGameState(Game.SUB_GAME_STATE.CLASS_UP_POPUP);
+		
+		ClassUpUIPopupState			popup = Game.GetSubGSO(Game.SUB_GAME_STATE.CLASS_UP_POPUP) as ClassUpUIPopupState;
+		popup._unit = unit;
+		popup._partsCategory = partsCategory;
+		popup._shopInfo = shopInfo;
+		Transform					tf = popup.PopupObject.transform;
+		Transform					titleT = tf.Find("ClassUpDisplay");
+		Transform					titleEvolution = titleT.Find("01Title/Title_Evolution");
+		Transform					titleMagic = titleT.Find("01Title/Title_Magic");
+		Transform					titleFriendship = titleT.Find("01Title/Title_Friendship");
+		Transform					titleClassUp = titleT.Find("01Title/Title_ClassUp");
+		Transform					unitRotation = titleT.Find("05UnitRotation");
+		
+		// partsCategory 1 shows the friendship title with summon ticket text and 2 shows the magic
+		// title. 3 and 4 show the class-up title with random or fixed evolution text, and 5 shows
+		// the friendship title. The evolution title is always hidden.
+		if (partsCategory == 3 || partsCategory == 4) titleClassUp.gameObject.SetActive(true);
+		else titleClassUp.gameObject.SetActive(false);
+
+		titleEvolution.gameObject.SetActive(false);
+		titleFriendship.gameObject.SetActive(partsCategory == 1);
+		titleMagic.gameObject.SetActive(partsCategory == 2);
+
+		if (partsCategory == 1)
+		{
+			Util.SetTypefaceKey(titleFriendship.transform, "Text", "ClassUpUIPopupState_SummonTicketUnitTitle");
+		}
+		if (partsCategory == 5)
+		{
+			titleFriendship.gameObject.SetActive(true);
+			Util.SetTypefaceKey(titleFriendship.transform, "Text", "ClassUpUIPopupState_SummonTicketUnitTitle");
+		}
+		else if(partsCategory == 3)
+		{
+			Util.SetTypefaceKey(titleClassUp.transform, "Text", "Common_RandomEvolution");
+		}
+		else if(partsCategory == 4)
+		{
+			Util.SetTypefaceKey(titleClassUp.transform, "Text", "Common_FixedEvolution");
+		}
+		
+		titleT.Find("01Title").gameObject.SetActive(true);
+		titleT.gameObject.SetActive(true);
+
+		// classType 4 or higher also shows the rotation object, and OnPopupEnd may then ask for a
+		// store review.
+		if(unit.Grade.classType >= 4)
+		{
+			unitRotation.gameObject.SetActive(true);
+		}
+		else
+		{
+			unitRotation.gameObject.SetActive(false);
+		}
+		
+		AniEvent aniEvent = null;
+		aniEvent = titleT.GetComponent<AniEvent>();//기존 종료됐던 효과 초기화 후 재생
+		if (aniEvent) aniEvent.StartColorChange();
+	}
+	
+	//--------------------------------------------------
+	public override void	OnPopupStart()
+	{
+		_potential_swing = false;
+		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+		GameUI.SetVisibleInfoUI(false, true);
+
+		Transform		popup	= _popup_object.transform;
+		Transform		titleT	= popup.Find("ClassUpDisplay");
+
+		// Stop before Play restarts the clip when the popup is reopened. WrapMode.Once lets
+		// isPlaying turn false at the end, which is how OnPopupUpdate closes the popup.
+		_anim = titleT.gameObject.animation;
+		_anim.Stop();
+		_anim.wrapMode = WrapMode.Once;
+		_anim.Play("ClassUpDisplay");
+
+		Game.twSound.PlayInterfaceSound("Summons01");
+		
+		initialize_display_region();
+	}
+	public override void	OnPopupTypeface()
+	{
+		Util.SetText(_popup_object.transform, "ClassUpDisplay/01Title/Title_Magic/Text", LocalizedText.Get("ClassUpUIPopupState_SummonTicketUnitTitle"));
+	}
+	public override void	OnPopupResume()
+	{
+		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+		GameUI.SetVisibleInfoUI(false, true);
+	}
+	public override void	OnPopupUpdate()
+	{
+		// end popup after animation
+		if (!_potential_swing)
+		{
+			if (_anim != null && _anim.isPlaying == false) Game.PopSubGameState();
+		}
+
+		if (Input.GetMouseButtonDown(0)) _potential_swing = true;
+		else if (_potential_swing)
+		{
+			if (Input.GetMouseButtonUp(0)) Game.PopSubGameState();
+		}
+	}
+	// Update is called once per frame
+	public override void	Update()
+	{
+	}
+	
+	//--------------------------------------------------
+	public override void	OnPopupEnd()
+	{
+		Game.twSound.StopInterfaceSound();
+		if (_anim != null)
+		{
+			_anim.Stop();
+			_anim = null;
+		}
+
+		UnitdetailinfoState uiState = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_INFO) as UnitdetailinfoState;
+
+		// Categories 3, 4 and 5 open the detail panel with no follow-up. All other categories pass
+		// a follow-up that runs only when exactly one coin result exists.
+		if (_partsCategory == 5)
+		{
+			uiState.OnPopUpDetailInfoUI(_unit, true, null, 3f);
+		}
+		else if (_partsCategory == 4 || _partsCategory == 3)
+		{
+			uiState.OnPopUpDetailInfoUI(_unit, true, null, 3f);
+		}
+		else
+		{
+			uiState.OnPopUpDetailInfoUI(_unit, true, null, 3f, ()=>
+			{
+				if(Game.shopManager.mCoinResultCount == 1)
+				{
+					if(Game.shopManager.IsContainGift())
+					{
+						ContinualGachaResultPopupState.Call(Game.shopManager.AcquiredBundles);
+						return;
+					}
+					Game.shopManager.CallPackPopup();
+				}
+			});
+			// With one result the passed shop info is shown. With more than one, the coin product
+			// info and count are shown. With zero, no packet popup is shown.
+			if (Game.shopManager.mCoinResultCount == 1)
+			{
+				uiState.OnPopUpPacket(_shopInfo);
+			}
+			if (Game.shopManager.mCoinResultCount > 1) uiState.OnPopUpPacket(Game.shopManager.mCoinProductInfo, Game.shopManager.mCoinResultCount);
+		}
+		// RADDY plays at once, one time. READY and then IDLE are queued to start after the clips
+		// before them finish.
+		uiState.ChangeUnitAvatarState(
+				TPOCharAnimation.CHAR_ANI_STATE.RADDY,
+		QueueMode.PlayNow,
+		PlayMode.StopAll).wrapMode = WrapMode.Once;
+		AnimationState tmpState = uiState.ChangeUnitAvatarState(
+				TPOCharAnimation.CHAR_ANI_STATE.READY,
+		QueueMode.CompleteOthers,
+		PlayMode.StopAll);
+
+		AnimationState idleState = uiState.ChangeUnitAvatarState(
+			TPOCharAnimation.CHAR_ANI_STATE.IDLE,
+		QueueMode.CompleteOthers,
+		PlayMode.StopAll);
+
+		Game.twSound.PlayInterfaceSound("Summons02");
+
+		// The review prompt needs all four conditions: classType at least 4, no review recorded,
+		// the stored date passed, and level below 15.
+		if (_unit.Grade.classType >= 4)
+		{
+			if (UserStat.MyStat.AppStoreReView == 0)
+			{
+				if (UserDataManager.Inst.m_nlastAppReviewDate < TWNetwork.EstimatedCurrentServerTime)
+				{
+					if(UserStat.MyStat.Level < 15)
+					{
+						// Pushes the next allowed prompt 86400 ahead. A prompt at server time
+						// 1,000,000 blocks further prompts until after 1,086,400.
+						UserDataManager.Inst.m_nlastAppReviewDate = TWNetwork.EstimatedCurrentServerTime + 86400;
+						GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_AppstoreReview", "Common_No", "Common_Yes", appReviewOKCallback, null);
+					}
+				}
+			}
+		}
+		// Cleared so the next opening starts without a pending press.
+		_potential_swing = false;
+	}
+		
+		/// <summary>
+		/// Opens the store review page, then sends the review packet without waiting for its
+		/// result.
+		/// </summary>
+		static	void	appReviewOKCallback()
+		{
+			Application.OpenURL(TWNetwork.AppStoreReviewURL);
+			
+			TWNetResult	result = TWNetwork.RequestPacket("TWReqWriteAppstoreReview");
+		}
+}

@@ -1,0 +1,105 @@
+using UnityEngine;
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Shows the units from a multi-summon as rows of up to five icons.
+/// </summary>
+public class ContinualGachaResultPopupState : PopupState
+{
+    UIScrollList _iconList;
+    List<TWElementSO> _continualResultList = new List<TWElementSO>();
+
+    public override void OnInitGUI()
+	{
+        base.OnInitGUI();
+
+        _iconList = irw.transform.Find("IconList").GetComponent<UIScrollList>();
+        _iconList.ClearList( true );
+
+        foreach ( TWElementSO item in _continualResultList )
+        {
+            _ResultSetting( item );
+        }
+
+        UIButton okButton = irw.transform.Find("Button_OK").GetComponent<UIButton>();
+        okButton.SetInputDelegate( ClickClose );
+	}
+
+    public override void SetLanguage()
+    {
+        LocalizedText.Set( irw.transform, "01Title/Text_Title", "Common_SummonResult" );
+        LocalizedText.Set( irw.transform, "Button_Text_OK", "Common_Confirm" );
+    }
+
+    /// <summary>
+    /// A first row is created when the list is empty, and a new row is added once the last row
+    /// holds 5. For example, 12 results give rows of 5, 5 and 2.
+    /// </summary>
+    public void _ResultSetting( TWElementSO sCheeze )
+    {
+        UnityEngine.Object result = Game.contents.Load("Prefabs/ListItems/GachaResultListItemContainer", typeof(GameObject));
+        
+        if ( _iconList.Count == 0 )
+        {
+
+            GameObject item = (GameObject)GameObject.Instantiate( result );
+            _iconList.AddItem( item );
+        }
+        
+        GachaResultListItemContainer rc = _iconList.GetItem( _iconList.Count- 1).obj.GetComponent<GachaResultListItemContainer>();
+        
+        if ( rc.ItemCount == 5 )
+        {
+            GameObject item = (GameObject)GameObject.Instantiate( result );
+            _iconList.AddItem( item );
+            
+            rc = _iconList.GetItem( _iconList.Count- 1).obj.GetComponent<GachaResultListItemContainer>();
+        }
+
+        rc.Add( sCheeze );
+    }
+
+    public void ClickClose( ref POINTER_INFO ptr )
+    {
+        if ( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
+        
+        Game.shopManager.CheckCompletePurchase();
+        Game.PopSubGameState( false );
+    }
+
+    /// <summary>
+    /// The back key behaves like a tap on OK.
+    /// </summary>
+    public override void OnEscape()
+    {
+        POINTER_INFO ptr = Util.ConvertPointerInfo( POINTER_INFO.INPUT_EVENT.TAP);
+        ClickClose( ref ptr );
+    }
+    
+    /// <summary>
+    /// The results must be copied into the state before the push, because OnInitGUI builds the
+    /// icons from _continualResultList.
+    /// </summary>
+    public static void SetContinualResult( List<TWElementSO> sCheezeList )
+    {
+        ContinualGachaResultPopupState sub=  Game.GetSubGSO( Game.SUB_GAME_STATE.CONTINUAL_GACHA_RESULT ) as ContinualGachaResultPopupState;
+        sub._continualResultList.Clear();
+        foreach ( TWElementSO item in sCheezeList )
+        {
+            sub._continualResultList.Add( item );
+        }
+
+        Game.PushSubGameState(Game.SUB_GAME_STATE.CONTINUAL_GACHA_RESULT );
+    }
+    
+    public override void OnDestroyGUI() 
+    {
+        base.OnDestroyGUI();
+
+        // The list is emptied so the next opening shows only the results passed to
+        // SetContinualResult.
+        _continualResultList.Clear();
+        _iconList.ClearList( true );
+    }
+}

@@ -1,0 +1,396 @@
+using UnityEngine;
+using System;
+
+public partial class DailyCheckDisplayPopupState : PopupState
+{
+    Transform _bonus01;
+    Transform _bonus02;
+
+    GameObject _curTodayObj;
+    GameObject _lastTodayObj;
+
+    GameObject _popupFrame;
+
+    SpriteText _popupTitleText;
+    SpriteText _popupDescText;
+    Transform _popupItemFrameTransform;
+
+    GameObject _rewardGO;
+
+    SpriteText _timer;
+    
+    /// <summary>
+    /// February has 29 days in leap years. The starting value of 31 is only a fallback, since Month
+    /// is always 1..12.
+    /// </summary>
+    public int GetDaysInMonth(DateTime date)
+    {
+        int days = 31;
+        
+        switch(date.Month)
+        {
+        case 1:
+        case 3:
+        case 5:
+        case 7:
+        case 8:
+        case 10:
+        case 12:
+            days = 31;
+            break;
+        case 2:
+            if(DateTime.IsLeapYear(date.Year))
+            {
+                days = 29;
+            }
+            else
+            {
+                days = 28;
+            }
+            break;
+        case 4:
+        case 6:
+        case 9:
+        case 11:
+            days = 30;
+            break;
+        }
+        
+        return days;
+    }
+    
+    public override void OnInitGUI()
+    {
+        enActiveGUI_ON_PLAY_STATE = true;
+
+        UIButton okButton = irw.transform.Find("Button_Close").GetComponent<UIButton>();
+        okButton.SetInputDelegate(ClickButton_OK);
+        
+        _timer = irw.transform.Find("01Title/Text_Time").GetComponent<SpriteText>();
+        _timer.Text = string.Empty;
+        _timer.gameObject.SetActive( false );
+
+        _popupFrame = irw.transform.Find("03Popup").gameObject;
+        _popupFrame.SetActive( false );
+        _popupTitleText = _popupFrame.transform.Find("Text_Title").GetComponent<SpriteText>(); 
+        _popupDescText = _popupFrame.transform.Find("Text_Desc").GetComponent<SpriteText>();
+
+        _popupItemFrameTransform = _popupFrame.transform.Find("ItemFrame");
+        UIButton popupCloseButton = _popupFrame.transform.Find("Button_Close").GetComponent<UIButton>();
+        popupCloseButton.SetInputDelegate( ClickPopupCloseButton );
+
+        _bonus01 = irw.transform.Find("EF01");
+        _bonus02 = irw.transform.Find("EF02");
+
+        // Both effects start hidden with their once/loop parts off. SetDailyItem and
+        // SetDailyBonusItem switch on the one for the slot flagged isEffect.
+        _bonus01.gameObject.SetActive( false );
+        _bonus02.gameObject.SetActive( false );
+
+        _bonus01.Find( "particle_center_loop").gameObject.SetActive( false );
+        _bonus01.Find( "particle_center_once").gameObject.SetActive( false );
+        _bonus02.Find( "particle_center_loop").gameObject.SetActive( false );
+        _bonus02.Find( "particle_center_once").gameObject.SetActive( false );
+
+        TWDailyCheck dailyCheck = TWDailyCheck.Inst;
+    
+        // There are 24 day slots, and DailyItemList is read 1-based. Every day up to and including
+        // TodayIndex gets its check mark.
+        for (int i = 0; i < 24; ++i)
+        {
+            Transform trans = irw.transform.Find(string.Format("Day{0:D2}", i+1));
+            
+            if ( (i+1) <= dailyCheck.TodayIndex )
+            {
+                SetDailyItem( dailyCheck.DailyItemList[i+1], true, trans );
+            }
+            else
+            {
+                SetDailyItem( dailyCheck.DailyItemList[i+1], false, trans );
+            }
+        }
+
+        // Bonus slot k is checked once TodayIndex / 6 >= k. For example, TodayIndex 13 gives 13 /
+        // 6 = 2, so bonuses 1 and 2 are checked and 3 and 4 are not.
+        for ( int i = 0; i < 4; ++i )
+        {
+            Transform trans = irw.transform.Find(string.Format("DayBonus{0:D2}", i+1) );
+
+            if( dailyCheck.TodayIndex > 0 )
+            {
+                if ( (i + 1) <= (dailyCheck.TodayIndex / 6) )
+                {
+                    SetDailyBonusItem( dailyCheck.DailyBonusItemList[i+1], true, trans );
+                    continue;
+                }
+            }
+            
+            SetDailyBonusItem( dailyCheck.DailyBonusItemList[i+1], false, trans );
+        }
+
+        GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+        GameUI.SetVisibleInfoUI(false, true);
+    }
+
+	public override void SetLanguage()
+    {
+        LocalizedText.Set( irw.transform, "01Title/Text_Title", "DailyCheckDisplayPopupState_DailyBonus1" );
+        LocalizedText.Set( irw.transform, "01Title/Text_Info", "DailyCheckDisplayPopupState_DailyBonus3" );
+	}
+
+    public override void OnInit()
+    {
+    }
+
+    public override void OnUpdate()
+    {
+        // The effects run in sequence. When the day effect's one-shot ends, it switches to its
+        // loop. If a bonus effect is active, the bonus slot's check mark is then shown and its
+        // one-shot starts. When that one ends, the bonus loop starts.
+        if ( _bonus01.gameObject.activeSelf )
+        {
+            GameObject onceObj = _bonus01.Find( "particle_center_once").gameObject;
+            
+            if( onceObj.activeSelf )
+            {
+                // The one-shot was started with loop off, so isPlaying turns false once it has
+                // finished.
+                if ( !onceObj.particleSystem.isPlaying )
+                {
+                    onceObj.SetActive( false );
+                    SetParticleSystemPlay( _bonus01.Find("particle_center_loop").gameObject, true );
+                    
+                    if( _bonus02.gameObject.activeSelf )
+                    {
+                        Transform check = _lastTodayObj.transform.Find( "Check" );
+                        
+                        check.gameObject.SetActive( true );
+                        check.GetComponent<MeshRenderer>().enabled = true;
+                        
+                        SetParticleSystemPlay( _bonus02.Find ("particle_center_once").gameObject, false );
+                        
+                        Game.twSound.PlayLocalizedSound("CheckIn", false, 1f, 1f);
+                    }
+                }
+            }
+        }
+
+        // The bonus once object stays inactive until the sequence above activates it, so this
+        // waits for the day effect to finish.
+        if ( !_bonus02.gameObject.activeSelf )
+            return;
+
+        GameObject once = _bonus02.Find( "particle_center_once").gameObject;
+        if( once.activeSelf )
+        {
+            if ( !once.particleSystem.isPlaying )
+            {
+                once.SetActive( false );
+                SetParticleSystemPlay( _bonus02.Find("particle_center_loop").gameObject, true );
+            }
+        }
+    }
+
+    public override void OnDestroyGUI()
+    {
+    }
+
+    private void ClickButton_OK( ref POINTER_INFO evt )
+    {
+        if ( evt.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
+        
+        Game.twSound.PlayLocalizedSound("UI_Button_Choose", false, 1f, 1f);
+        Game.PopSubGameState( Game.SUB_GAME_STATE.DAILY_CHECK_DISPLAY_POPUP, false );
+    }
+
+    /// <summary>
+    /// The tapped button is found by comparing it with each slot's Frame, and that slot's reward is
+    /// passed on for display.
+    /// </summary>
+    private void ClickPopupButton( ref POINTER_INFO evt )
+    {
+        if ( evt.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
+
+        UIButton btn = evt.obj as UIButton;
+        
+        for (int i = 0; i < 24; ++i)
+        {
+            UIButton b = irw.transform.Find(string.Format("Day{0:D2}/Frame", i+1)).GetComponent<UIButton>();
+            
+            if ( b == btn )
+            {
+                ClickPopupButton( TWDailyCheck.Inst.DailyItemList[i+1] );
+            }
+        }
+        
+        for (int i = 0; i < 4; ++i)
+        {
+            UIButton b = irw.transform.Find(string.Format("DayBonus{0:D2}/Frame", i+1)).GetComponent<UIButton>();
+            
+            if ( b == btn )
+            {
+                ClickPopupButton( TWDailyCheck.Inst.DailyBonusItemList[i+1] );
+            }
+        }
+    }
+
+    void ClickPopupCloseButton( ref POINTER_INFO evt )
+    {
+        if ( evt.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
+
+        // Unity's bool conversion is false for a destroyed object too. The reward icon made for
+        // the detail popup is removed so reopening it doesn't stack icons.
+        if ( _rewardGO )
+        {
+            GameObject.DestroyObject( _rewardGO );
+            _rewardGO = null;
+        }
+        
+        _popupFrame.SetActive(false);
+    }
+
+    void SetTitle()
+    {
+    }
+
+    /// <summary>
+    /// isOn drives both the check object's active state and its renderer.
+    /// </summary>
+    void SetDailyItem( TWDailyCheck.TWDailyItem dailyItem, bool isOn, Transform t )
+    {
+        SpriteText amountText = t.Find ("Text_Number").GetComponent<SpriteText>();
+        Transform rewardTransform = t.Find("Reward");
+        GameObject itemObject = null;
+
+        amountText.Text = TWGoodsTypeInstance.GetAmountText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SHOW_NO_AMOUNT, (float)dailyItem.rewardAmount, 0, 0);
+        itemObject = GetRewardEffect( dailyItem );
+
+        if ( itemObject )
+        {
+            itemObject.transform.parent = rewardTransform;
+            itemObject.transform.localPosition = new Vector3( 0.0f, 0.0f, 0.0f );
+        }
+
+        Transform check = t.Find( "Check" );
+
+        if( isOn )
+        {
+            check.gameObject.SetActive( true );
+                check.GetComponent<MeshRenderer>().enabled = true;
+        }
+        else
+        {
+            check.gameObject.SetActive( false );
+                check.GetComponent<MeshRenderer>().enabled = false;
+        }
+
+        Transform targetEffect = t.Find("Eff");
+
+        // There is only one _bonus01, so if several items have isEffect, the last one processed
+        // keeps the effect. The check-in sound plays once for each such item.
+        if ( dailyItem.isEffect )
+        {
+            targetEffect.gameObject.SetActive( true );
+            _bonus01.gameObject.SetActive( true );
+
+            _bonus01.transform.parent = targetEffect;
+            _bonus01.transform.localPosition = new Vector3( 0.0f, 0.0f, 0.0f );
+            
+            SetParticleSystemPlay( _bonus01.transform.Find( "particle_center_once").gameObject, false );
+            
+            Game.twSound.PlayLocalizedSound("CheckIn", false, 1f, 1f);
+                
+            _curTodayObj = t.gameObject;
+        }
+        else
+        {
+            targetEffect.gameObject.SetActive( false );
+        }
+
+        UIButton btn = t.Find("Frame").GetComponent<UIButton>();
+        btn.SetInputDelegate( ClickPopupButton );
+    }
+
+    void SetDailyBonusItem( TWDailyCheck.TWDailyItem dailyItem, bool isOn, Transform t )
+    {
+        SpriteText amountText = t.Find ("Text_Number").GetComponent<SpriteText>();
+        Transform rewardTransform = t.Find("Reward");
+        GameObject itemObject = null;
+
+        amountText.Text = TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SHOW_NO_AMOUNT, (float)dailyItem.rewardAmount, 0, 0);
+        itemObject = GetRewardEffect( dailyItem );
+
+        if ( itemObject )
+        {
+            itemObject.transform.parent = rewardTransform;
+            itemObject.transform.localPosition = new Vector3( 0.0f, 0.0f, 0.0f );
+        }
+
+        Transform check = t.Find( "Check" );
+
+        if ( isOn )
+        {
+            check.gameObject.SetActive( true );
+                check.GetComponent<MeshRenderer>().enabled = true;
+        }
+        else
+        {
+            check.gameObject.SetActive( false );
+                check.GetComponent<MeshRenderer>().enabled = false;
+        }
+
+        Transform targetEffect = t.Find("Eff");
+
+        // The bonus effect is only placed and made active here. Its one-shot starts from OnUpdate
+        // after the day effect finishes.
+        if ( dailyItem.isEffect )
+        {
+            targetEffect.gameObject.SetActive( true );
+            _bonus02.gameObject.SetActive( true );
+
+            _bonus02.transform.parent = targetEffect;
+            _bonus02.transform.localPosition = new Vector3( 0.0f, 0.0f, 0.0f );
+
+            _lastTodayObj = t.gameObject;
+        }
+        else
+        {
+            targetEffect.gameObject.SetActive( false );
+        }
+
+        UIButton btn = t.Find("Frame").GetComponent<UIButton>();
+        btn.SetInputDelegate( ClickPopupButton );
+    }
+
+    GameObject GetRewardEffect( TWDailyCheck.TWDailyItem dailyItem )
+    {
+        GameObject itemObject = TWGoodsTypeInstance.CreateGoodsIconMeshOnlyPrefab(dailyItem.rewardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEMICON, dailyItem.rewardID, 0.0f, 0.0f, true);
+        
+        return itemObject;
+    }
+
+    /// <summary>
+    /// Every child system is stopped, cleared and replayed so the effect always restarts from its
+    /// first frame with the given loop setting.
+    /// </summary>
+    void SetParticleSystemPlay(GameObject Effect, bool loop)
+    {
+        Effect.SetActive(true);
+        ParticleSystem[] particleSystems;
+        
+        particleSystems = Effect.GetComponentsInChildren<ParticleSystem>();
+        
+        foreach (ParticleSystem particleSystem in particleSystems)
+        {
+            if ( particleSystem == null ) 
+            {
+                continue;
+            }
+            
+            particleSystem.loop = loop;
+            particleSystem.Stop(true);
+            particleSystem.Clear(true);
+            particleSystem.Play(true);
+        }
+    }
+}

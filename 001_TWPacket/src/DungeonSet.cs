@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+
+using GarriMex.MemoSystem;
+using GarsaTo;
+
+public class DungeonCategory
+{
+    public List<Dungeon> dungeonList = new List<Dungeon>();
+    public UIScrollList scrollList;
+
+    /// <summary>
+    /// Returns the first dungeon with that id, or null.
+    /// </summary>
+    public Dungeon GetDungeonByID(int dungeonId)
+    {
+        foreach (Dungeon loopDungeon in dungeonList)
+        {
+            if (loopDungeon.dungeonId == dungeonId)
+                return loopDungeon;
+        }
+
+        return null;
+    }
+}
+
+public partial class DungeonSet
+{
+    public Dungeon.DUNGEON_CATEGORY curDungeonCategory = Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_UNKNOWN;
+
+    public List<DungeonCategory> categoryList = new List<DungeonCategory>();
+    public SecretStageInfo localInfo = new SecretStageInfo();
+    public List<SecretStageInfo> friendList = new List<SecretStageInfo>();
+    public Queue<int> friendIndexQueue = new Queue<int>();
+
+    /// <summary>
+    /// Only normal-category stages whose id ends in 01 count: 1201 is a trial, 1202 is not.
+    /// </summary>
+    public bool IsTrial(Stage stage)
+    {
+        bool b = false;
+        if (stage.dungeon == Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_NORMAL)
+        {
+            if (stage.stageId % 100 == 1)
+            {
+                b = true;
+            }
+        }
+        return b;
+    }
+
+    void EnableDungeon(UIListItemContainer element)
+    {
+        UIListButton uiBtn = (UIListButton)element.GetElement("Dunlist_on");
+        uiBtn.controlIsEnabled = false;
+    }
+
+    void DisableDungeon(UIListItemContainer element)
+    {
+        UIListButton uiBtn = (UIListButton)element.GetElement("Dunlist_on");
+        uiBtn.controlIsEnabled = true;
+    }
+
+    /// <summary>
+    /// categoryList is indexed by the category's enum value, so the list order must follow the
+    /// enum. Returns -1 if the dungeon is not in that category.
+    /// </summary>
+    public int GetIndexOfDungeon(Dungeon dungeon)
+    {
+		return Game.dungeonSet.categoryList[(int)dungeon.category].dungeonList.IndexOf (dungeon);
+    }
+
+    /// <summary>
+    /// The break leaves only the inner loop. The scan goes on, so a duplicate id in a later
+    /// category replaces an earlier match.
+    /// </summary>
+    public Dungeon GetDungeonByID(int dungeonId)
+    {
+        Dungeon findDungeon = null;
+
+        foreach (DungeonCategory subCollection in categoryList)
+        {
+            foreach (Dungeon loopDungeon in subCollection.dungeonList)
+            {
+                if (loopDungeon.dungeonId == dungeonId)
+                {
+                    findDungeon = loopDungeon;
+                    break;
+                }
+            }
+        }
+
+        return findDungeon;
+    }
+
+    public Stage GetStageByID(int stageId)
+    {
+        foreach (DungeonCategory dc in categoryList)
+        {
+            Stage stage = dc.GetStageByID(stageId);
+
+            if (stage != null)
+                return stage;
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// A missing pref, a failed decrypt or an absent field all fall through to InitNoneTryList. An
+    /// existing array, even an empty one, counts as loaded. Ids with no matching normal stage are
+    /// skipped.
+    /// </summary>
+    public void LoadTriedList()
+    {
+        bool loaded = false;
+
+        if (FileUtil.IsPrefs(Strings.GameCachePath.TEST_CYCLE) == true)
+        {
+            string triedList = FileUtil.LoadPrefs(Strings.GameCachePath.TEST_CYCLE, "");
+            byte[] bytes = Security.Decrypt(triedList, "USERDATA_CODE_KEY_PLACEHOLDER", "USERDATA_CODE_IV_PLACEHOLDER");
+
+            if (bytes != null)
+            {
+                string prefString = System.Text.Encoding.UTF8.GetString(bytes);
+
+                JSONObject mrms = JSONObjectPool.JSON_Create(prefString);
+                
+                if (mrms.HasField("tried normal dungeon") == true)
+                {
+                    JSONObject array = mrms.GetField("tried normal dungeon");
+                    if(array != null)
+                    {
+                        loaded = true;
+                        for(int i = 0; i < array.Count; ++i)
+                        {
+                            JSONObject jsonStageId = array[i];
+                            if(jsonStageId.type != JSONObject.Type.NULL)
+                            {
+                                int nStageId = (int)jsonStageId.i;
+                                Stage stage = GetStageByID(Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_NORMAL, nStageId);
+                                if(stage != null)
+                                {
+                                    stage.NewStage = false;
+                                }
+                            }
+                        }
+                    }
+                }
+
+                JSONObjectPool.JSON_Destory(mrms);
+            }
+        }
+
+        if(loaded == false)
+        {
+            InitNoneTryList();
+        }
+    }
+
+    /// <summary>
+    /// The stage is marked as tried first, so the rebuilt list already leaves it out.
+    /// </summary>
+    public void UpdateTriedList(Stage stage)
+    {
+        stage.NewStage = false;
+
+        Game.dungeonSet.InitNoneTryList();
+    }
+}

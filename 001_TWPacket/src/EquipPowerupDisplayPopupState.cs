@@ -1,0 +1,213 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class EquipPowerupDisplayPopupState : PopupState {
+
+	ItemIcon equipIcon;
+	SpriteText equipName;
+	SpriteText equipLevel;
+	SpriteText equipLevelMax;
+	List<NordaZa.Tuple<SpriteText,SpriteText>> powerIdicators = new List<NordaZa.Tuple<SpriteText, SpriteText>>();
+	SpriteText afterPowerLabel;
+	List<NordaZa.Tuple<ItemIcon,ItemIcon>> jewelSocketIndicators = new List<NordaZa.Tuple<ItemIcon, ItemIcon>>();
+	
+	GameObject powerLabel;
+	SpriteText powerValueLabel;
+
+	GameObject optionValues;
+	List<GameObject> extraGOs;
+
+	CurrencyText p;
+
+	Animation popupAni;
+
+	TWEquipmentInstance equip;
+	bool powerUpSuccess;
+	GarsaTo.Jewel.JEWEL_SHAPE jewelSlotChanged;
+	int addedOptionCount;
+	int powerChangedOptionCount;
+	
+	
+	public EquipPowerupDisplayPopupState() : base() {
+	}
+
+	public bool m_IsLocked;
+	
+	public ANIMATION_STATE m_AniState {
+		get { return m_eAniState; }
+	}
+	
+	public enum ANIMATION_STATE {
+		INTRO,
+		PLAYING,
+		ENDING,
+	}
+	
+	ANIMATION_STATE m_eAniState;
+	
+	/// <summary>
+	/// Only the shared sub-state instance receives the equipment, and it must be set before the
+	/// push so the state has it when shown.
+	/// </summary>
+	public static void Push( TWEquipmentInstance equipment ) {
+		EquipPowerupDisplayPopupState p = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY_POPUP_STATE) as EquipPowerupDisplayPopupState;		
+		p.equip = equipment;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY_POPUP_STATE);
+	}
+
+	public override void OnAwake() {
+		m_IsLocked = false;
+
+		this.m_eAniState = ANIMATION_STATE.INTRO;
+		this.extraGOs = new List<GameObject>();
+		
+		this.equipIcon = ui.transform.Find("EquipPowerupDisplay/05Equip/Equip").GetComponent<ItemIcon>();
+		this.equipName = ui.transform.Find("EquipPowerupDisplay/07Right_Info/01EquipInfoBox/01Text_Name").GetComponent<SpriteText>();
+
+		optionValues = ui.transform.Find("EquipPowerupDisplay/07Right_Info/01EquipInfoBox/ExpectInfo").gameObject;
+		
+		powerIdicators.Add(
+			new NordaZa.Tuple<SpriteText,SpriteText>(
+				optionValues.transform.Find("02Text_Option01").GetComponent<SpriteText>(),
+				optionValues.transform.Find("02Text_Option01_Number").GetComponent<SpriteText>()
+			));
+		powerIdicators.Add(
+			new NordaZa.Tuple<SpriteText,SpriteText>(
+				optionValues.transform.Find("02Text_Option02").GetComponent<SpriteText>(),
+				optionValues.transform.Find("02Text_Option02_Number").GetComponent<SpriteText>()
+			));
+		powerIdicators.Add(
+			new NordaZa.Tuple<SpriteText,SpriteText>(
+				optionValues.transform.Find("02Text_Option03").GetComponent<SpriteText>(),
+				optionValues.transform.Find("02Text_Option03_Number").GetComponent<SpriteText>()
+			));
+		this.afterPowerLabel = optionValues.transform.Find("02Text_Option01_After").GetComponent<SpriteText>();
+		
+		// Four socket slots, each pairing the empty-socket icon with the filled-socket icon, found
+		// by the names EmptySocket1..4 and Socket1..4.
+		for( int i = 1; i <= 4; i++ ) {			
+			jewelSocketIndicators.Add(new NordaZa.Tuple<ItemIcon, ItemIcon>(
+				optionValues.transform.Find("EmptySocket" + i).GetComponent<ItemIcon>(),
+				optionValues.transform.Find("Socket" + i).GetComponent<ItemIcon>()
+			));
+		}
+
+		powerValueLabel = optionValues.transform.Find("03Text_OptionInfo/Text").GetComponent<SpriteText>();
+		powerLabel = optionValues.transform.Find("03Text_OptionCondition/Text").gameObject;
+		powerValueLabel.Text = string.Empty;
+		powerLabel.GetComponent<SpriteText>().Text = string.Empty;
+		
+		GameObject powerInfo = optionValues.transform.Find("03Text_OptionInfo").gameObject;
+		GameObject powerCond = optionValues.transform.Find("03Text_OptionCondition").gameObject;
+		
+		powerInfo.gameObject.SetActive( false );
+		powerCond.gameObject.SetActive( false );
+
+		// Both panels start hidden and are kept in extraGOs so they can be shown later.
+		this.extraGOs.Add( powerCond );
+		this.extraGOs.Add( powerInfo );
+		
+		this.p = this.ui.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button/CurrencyText").GetComponent<CurrencyText>();
+		this.popupAni = this.ui.transform.Find("EquipPowerupDisplay").gameObject.animation;
+		// Until a power-up result plays, the idle clip repeats.
+		this.popupAni.wrapMode = WrapMode.Loop;
+		this.popupAni.Stop();
+
+		this.popupAni.Play("EquipEquipPowerup_Loop");
+
+		SetActive(false);
+	}
+
+	public override void BindLocalizeKey() {
+		Util.SetLabel( this.ui.transform, "EquipPowerupDisplay/07Right_Info/03PowerUp_Button/Text", "Common_PowerUp");
+		Util.SetLabel( this.ui.transform, "EquipPowerupDisplay/01Text_EquipCacha/00Title/01Text", "EquipPowerupDisplayPopupState_PowerUpEquipment");
+		Util.SetLabel( this.ui.transform, "EquipPowerupDisplay/07Right_Info/01EquipInfoBox/ExpectInfo/02Text_Option04", "Common_JewelSocket");
+	}
+	
+	public override void OnUpdate() {
+	}
+	
+	public override void OnPop() {
+	}
+
+	/// <summary>
+	/// Coroutine that plays the success or failure clip and returns 1.2 seconds after starting it,
+	/// whatever the clip length.
+	/// </summary>
+	public IEnumerator Powerup(TWEquipmentInstance equipment, TWEquipmentInstance preEquipment, bool success) {
+		this.m_eAniState = ANIMATION_STATE.PLAYING;
+
+		this.equip = equipment;
+		this.powerUpSuccess = success;
+		this.jewelSlotChanged = GarsaTo.Jewel.JEWEL_SHAPE.NONE;
+		this.addedOptionCount = 0;
+		this.powerChangedOptionCount = 0;
+
+		// If a socket was gained, this records the shape of the newest one. For example, 2 to 3
+		// sockets reads socket index 2.
+		if( equipment.socketCount > preEquipment.socketCount ) {
+			this.jewelSlotChanged = equipment.GetSocketJewelShapeType( equipment.socketCount - 1 );
+		}
+
+		// If an option was gained, this stores its index, e.g. 2 to 3 options gives 2. Otherwise
+		// it stores the first index from 1 whose option idx differs, or 0 if none does. Index 0 is
+		// never compared. Because the count did not grow, every i here is valid for preEquipment
+		// as well.
+		if( equipment.equipmentOptionCount > preEquipment.equipmentOptionCount ) {
+			this.addedOptionCount = equipment.equipmentOptionCount - 1;
+		} else {
+			for( int i=1; i<equipment.equipmentOptionCount; ++i ) {
+				if( equipment.GetOption(i).equipmentOptionInfo.idx != preEquipment.GetOption(i).equipmentOptionInfo.idx ) {
+					this.powerChangedOptionCount = i;
+					break;
+				}
+			}
+		}
+
+		// The routine is set before Play, so an event raised by the result clip runs EffectFX.
+		AniEvent animEvent = popupAni.GetComponent<AniEvent>();
+		animEvent.SetRoutine( delegate() {
+			EffectFX();
+		});
+
+		// The loop is stopped and the wrap mode set to Once, so the result clip plays one time and
+		// does not repeat.
+		this.popupAni.Stop();
+		this.popupAni.wrapMode = WrapMode.Once;
+		
+		if( this.powerUpSuccess ) {
+			this.ui.transform.Find("EquipPowerupDisplay/Result/Text_Success").GetComponent<SpriteText>().Text = LocalizedText.Get("Common_PowerUpSuccess");
+			this.popupAni.Play("EquipEquipPowerup_on_Good");
+		} else {
+			this.ui.transform.Find("EquipPowerupDisplay/Result/Text_Failure").GetComponent<SpriteText>().Text = LocalizedText.Get("Common_PowerUpFail");
+			this.popupAni.Play("EquipEquipPowerup_on_Bad");
+		}
+		
+		yield return new WaitForSeconds(1.2f);
+	}
+
+	void CloseButtonDelegate( ref POINTER_INFO ptr ) {
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
+
+		// While locked, taps are ignored and the popup stays open.
+		if( this.m_IsLocked ) return;
+		
+		HeroPubUIPopupState heroPubState = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUB_POPUP_STATE) as HeroPubUIPopupState;
+		heroPubState.eventForClose( null );
+		// The callback is cleared after its call so it runs only once per close.
+		heroPubState.eventForClose = null;
+		
+		Game.PopSubGameState(false);
+	}
+
+	static void GoldButton() {
+		GameUI.Instance.OpenShop_GoldTap_Button();
+	}
+
+	void EffectFX() {
+		// Stopping first makes a repeated event restart the clip from its start.
+		this.afterPowerLabel.animation.Stop();
+		this.afterPowerLabel.animation.Play("Artifact_Upgrade");
+	}
+}

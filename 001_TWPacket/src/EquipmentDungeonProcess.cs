@@ -1,0 +1,113 @@
+using GarsaTo;
+using UnityEngine;
+
+public class EquipmentDungeonProcess : AbstractTutorialProcess
+{
+    public override void Init()
+    {
+        this.mTutorialType = TutorialManager.TutorialType.EquipmentDungeon;
+        this.process_type = TutorialProcessType.MANAGE_PROCESS;
+
+        this.process_length = 7;
+        // Step 1, the unlock announcement, runs only when the tutorial starts in the village.
+        // Everywhere else the flow begins at the side-icon guide.
+        if (Game.GameState == Game.GAME_STATE.VILLAGE)
+            this.base_index = 1;
+        else
+            this.base_index = 2;
+    }
+
+    public override void NextProcess(int process_index = -1)
+    {
+        switch (this.base_index)
+        {
+            case 1:
+                // The close callback tears this process down and resumes the battle, so the steps
+                // after 1 do not follow from this path.
+                TutorialOpenDisplayPopupState.OpenTutorialOpenPopup(TutorialOpenDisplayPopupState.TutorialOpenType.EquipmentDungeon, () =>
+                {
+                    Destroy();
+                    Battle.instance.BattleStart();
+                    Battle.instance.ResumeBattle();
+                });
+                break;
+
+            case 2:
+                // Input stays locked until the icon exists. Only the action callback unlocks it.
+                GameUI.Instance.TutorialLock();
+                GameUI.Instance.ConditionDelayedAction(() =>
+                {
+                    VillageSideIconManager.instance.GetVillageIcon(IconType.EQUIPMENTDUNGEON_BUTTON, true);
+                    DungeonGuidePopupState.OpenDungeonGuidePopup(VillageSideIconManager.instance.GetVillageIcon(IconType.EQUIPMENTDUNGEON_BUTTON).transform,
+                        0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                    GameUI.Instance.TutorialUnlock();
+                },
+                () =>
+                {
+                    return VillageSideIconManager.instance.GetVillageIcon(IconType.EQUIPMENTDUNGEON_BUTTON) != null;
+                });
+                break;
+
+            case 3:
+                GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_60_STATE);
+                break;
+
+            case 4:
+                GameUI.Instance.TutorialLock();
+                // The world map is pushed first. The callback waits until the map is on top before
+                // casting its state object.
+                Game.PushSubGameState(Game.SUB_GAME_STATE.DUNGEON_WORLD_MAP);
+                GameUI.Instance.ConditionDelayedAction(() =>
+                {
+                    WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.DUNGEON_WORLD_MAP) as WorldMapUIPopupState;
+                    UIDungeon equipment_dungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.EQUIP, 0).GetComponent<UIEquipmentDungeon>();
+                    state.ActiveDungeonPopup(equipment_dungeon);
+
+                    // The guide is placed half a second after the dungeon popup is activated.
+                    // Input stays locked until then.
+                    GameUI.Instance.DelayedAction(() =>
+                    {
+                        DungeonGuidePopupState.OpenDungeonGuidePopup(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.EQUIP, 0).transform,
+                            0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                        GameUI.Instance.TutorialUnlock();
+                    }, 0.5f);
+                },
+                () =>
+                {
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.DUNGEON_WORLD_MAP;
+                });
+                break;
+
+            case 5:
+                // The dungeon is selected on the player's behalf.
+                UIEquipmentDungeon dungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.EQUIP, 0).GetComponent<UIEquipmentDungeon>();
+                dungeon.Select();
+
+                // Destroy() comes before the nested NextProcess(), and that nested call runs its
+                // own base.NextProcess() ahead of this one's.
+                Destroy();
+                NextProcess();
+                break;
+
+            case 6:
+                GameUI.Instance.TutorialLock();
+                GameUI.Instance.ConditionDelayedAction(() =>
+                {
+                    GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_61_STATE);
+                    GameUI.Instance.TutorialUnlock();
+                },
+               () =>
+               {
+                   return Game.TopSubGameState == Game.SUB_GAME_STATE.EVENTDUNGEON_START_READY_POPUP;
+               });
+                break;
+
+            case 7:
+                TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentDungeon);
+                Destroy();
+                break;
+            
+        }
+        base.NextProcess();
+    }
+}

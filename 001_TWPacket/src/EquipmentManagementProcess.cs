@@ -1,0 +1,350 @@
+using GarsaTo;
+using UnityEngine;
+
+public class EquipmentManagementProcess : AbstractTutorialProcess
+{
+    /// <summary>
+    /// Guides the player through opening a hero, equipping an item, and powering it up, then hands
+    /// off to the FourthBattle tutorial.
+    /// </summary>
+    public override void Init()
+    {
+        this.mTutorialType = TutorialManager.TutorialType.EquipmentManagement;
+        this.process_type = TutorialProcessType.MANAGE_PROCESS;
+
+        this.process_length = 15;
+
+        // Two related tutorials are marked cleared whenever this one initializes. The checks keep
+        // them from being cleared a second time.
+        if(TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.BattleForEquipment) == false)
+        {
+            TutorialManager.SetTutorialClear(TutorialManager.TutorialType.BattleForEquipment);
+        }
+
+        if (TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.EquipmentPowerupCost) == false)
+        {
+            TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentPowerupCost);
+        }
+
+        // In the village the flow starts at explanation 27, with step 2 starting the battle.
+        // Elsewhere it starts at step 3, or at step 15 if already cleared. Step 15 only closes the
+        // hero screen and starts FourthBattle.
+        if (Game.GameState == Game.GAME_STATE.VILLAGE)
+            this.base_index = 1;
+        else if (TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.EquipmentManagement) == false)
+            this.base_index = 3;
+        else
+            this.base_index = 15;
+    }
+
+    public override void NextProcess(int process_index = -1)
+    {
+        // Fetched on every call. `as` gives null when the screen's state is not of that type, so
+        // only the steps that use these need those screens.
+        HeroPubUIPopupState heroPubPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.UI_HERO_MANAGE) as HeroPubUIPopupState;
+        EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY) as EquipPowerupDisplayPopupState;
+
+        EquipmentTabPanel equipment_tab_panel;
+        TutorialInstance tutorial_questline_instance;
+
+        // This touch has no button attached. Steps 11 and 13 use it for their press calls.
+        var touch = Util.MakeTouchEvent(POINTER_INFO.INPUT_EVENT.PRESS);
+        
+        switch (this.base_index)
+        {
+            case 1:
+                GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_27_STATE);
+                break;
+
+            case 2:
+                Destroy();
+                Battle.instance.BattleStart();
+                break;
+
+            case 3:
+                // Entry 401's targetId is used as a key into equipmentInstanceDic. The `||`
+                // short-circuits, so a targetId of 0 is never looked up there.
+                tutorial_questline_instance = Game.tutorialInstanceDic[401];
+                if (tutorial_questline_instance.targetId == 0 || Game.equipmentInstanceDic[tutorial_questline_instance.targetId].IsEquipped)
+                {
+                    // Set before clearing so that the NextProcess() in the clear callback targets
+                    // the closing step.
+                    this.base_index = 15;
+                    TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
+                    {
+                        NextProcess();
+                    });
+                    break;
+                }
+                
+
+                // With a stage loaded, a fixed 0.5 s delay is used. Otherwise the guide waits
+                // until isFirstStarting turns false.
+                if (Battle.instance.CurrentStage != null)
+                {
+                    GameUI.Instance.TutorialLock();
+                    GameUI.Instance.DelayedAction(() =>
+                    {
+                        // A hard-coded hierarchy path. Renaming any object along it makes Find
+                        // return null.
+                        DungeonGuidePopupState.OpenDungeonGuidePopup(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"),
+                            0f, 20f, DungeonGuidePopupState.IndicatorType.UP);
+                        GameUI.Instance.TutorialUnlock();
+                    }, 0.5f);
+                }
+                else
+                {
+                    GameUI.Instance.TutorialLock();
+                    GameUI.Instance.ConditionDelayedAction(() =>
+                    {
+                        DungeonGuidePopupState.OpenDungeonGuidePopup(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"),
+                            0f, 20f, DungeonGuidePopupState.IndicatorType.UP);
+                        GameUI.Instance.TutorialUnlock();
+                    },
+                () =>
+                {
+                    return Game.isFirstStarting == false;
+                });
+                }
+                
+                
+                break;
+
+            case 4:
+                GameUI.Instance.TutorialLock();
+                // Static menu indexes are assigned before the hero screen is pushed.
+                HeroPubUIPopupState.menu = 2;
+                HeroPubUIPopupState.menu_sub = 3;
+                Game.PushSubGameState(Game.SUB_GAME_STATE.UI_HERO_MANAGE);
+                GameUI.SetVisibleInfoUI(false, true);
+                // Entry 111's targetId is used as a unit ID. A value of 0 ends the tutorial
+                // through step 15.
+                tutorial_questline_instance = Game.tutorialInstanceDic[111];
+                if(tutorial_questline_instance.targetId == 0)
+                {
+                    this.base_index = 15;
+                    TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
+                    {
+                        NextProcess();
+                    });
+                    GameUI.Instance.TutorialUnlock();
+                }
+                else
+                {
+                    GameUI.Instance.ConditionDelayedAction(() =>
+                    {
+                        DungeonGuidePopupState.OpenDungeonGuidePopup(heroPubPopupState.unitListReadOnlyPanel.FindUnitIconByUnitID(tutorial_questline_instance.targetId).transform,
+                            0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                        GameUI.Instance.TutorialUnlock();
+                    },
+                    () =>
+                    {
+                        // The list is scrolled to the unit on every poll. The wait ends once the
+                        // unit's icon exists.
+                        heroPubPopupState.unitListReadOnlyPanel.SetPosition(UnitManager.GetMyUnitData_unitID(tutorial_questline_instance.targetId));
+                        return heroPubPopupState.unitListReadOnlyPanel.FindUnitIconByUnitID(tutorial_questline_instance.targetId) != null;
+                    });
+                }
+                
+                break;
+
+            case 5:
+                GameUI.Instance.TutorialLock();
+                tutorial_questline_instance = Game.tutorialInstanceDic[111];
+                if (tutorial_questline_instance.targetId == 0)
+                {
+                    this.base_index = 15;
+                    TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
+                    {
+                        NextProcess();
+                    });
+                    GameUI.Instance.TutorialUnlock();
+                }
+                else
+                {
+                    // The unit icon is tapped for the player. The outer wait is for that unit
+                    // icon, and the inner wait is for the equipment icon.
+                    heroPubPopupState.unitListReadOnlyPanel.TapIcon(UnitManager.GetMyUnitData_unitID(tutorial_questline_instance.targetId));
+                    GameUI.Instance.ConditionDelayedAction(() =>
+                    {
+                        equipment_tab_panel = (heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+                        // The captured variable is switched to entry 401 only after the outer
+                        // condition has passed. That condition reads the same variable.
+                        tutorial_questline_instance = Game.tutorialInstanceDic[401];
+
+                        GameUI.Instance.ConditionDelayedAction(() =>
+                        {
+                            DungeonGuidePopupState.OpenDungeonGuidePopup(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId).transform,
+                                0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                            GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_28_STATE);
+                            GameUI.Instance.TutorialUnlock();
+                        },
+                        () =>
+                        {
+                            // Scrolls to the item on every poll until its icon is found.
+                            equipment_tab_panel.GetItemList().SetPosition(Game.equipmentInstanceDic[tutorial_questline_instance.targetId]);
+                            return equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId) != null;
+                        });
+                    },
+                    () =>
+                    {
+                        return heroPubPopupState.unitListReadOnlyPanel.FindUnitIconByUnitID(tutorial_questline_instance.targetId) != null;
+                    });
+                }
+                
+                break;
+
+            // There is no case 6, so a call at step 6 only runs base.NextProcess().
+            case 7:
+                // The item info popup is closed before the item is pointed at again.
+                Game.PopSubGameState(Game.SUB_GAME_STATE.ITEM_INFO_POPUP);
+                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+
+                tutorial_questline_instance = Game.tutorialInstanceDic[401];
+                if(tutorial_questline_instance.targetId == 0)
+                {
+                    this.base_index = 15;
+                    TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
+                    {
+                        NextProcess();
+                    });
+                    break;
+                }
+                else
+                {
+                    // Unlike the other waits, this one neither locks nor unlocks input.
+                    GameUI.Instance.ConditionDelayedAction(() =>
+                    {
+                        DungeonGuidePopupState.OpenDungeonGuidePopup(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId).transform,
+                            0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                    },
+                    () =>
+                    {
+                        equipment_tab_panel.GetItemList().SetPosition(Game.equipmentInstanceDic[tutorial_questline_instance.targetId]);
+                        return equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId) != null;
+                    });
+                }
+
+                break;
+
+            case 8:
+                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+                var itemList = equipment_tab_panel.GetItemList();
+                tutorial_questline_instance = Game.tutorialInstanceDic[401];
+                // Tapping the item opens the mini popup, whose Button01 is then pointed at.
+                itemList.TapIcon(Game.equipmentInstanceDic[tutorial_questline_instance.targetId]);
+
+                DungeonGuidePopupState.OpenDungeonGuidePopup(equipment_tab_panel.itemMiniPopup.transform.Find("Button01"),
+                    0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                break;
+
+            case 9:
+                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+
+                // Builds a synthetic press bound to Button01 so the equip handler receives that
+                // button.
+                var touch1 = Util.MakeTouchEvent(POINTER_INFO.INPUT_EVENT.PRESS,
+                    equipment_tab_panel.itemMiniPopup.transform.Find("Button01").GetComponent<UIButton>());
+                equipment_tab_panel.itemMiniPopup.OnEquipButton(ref touch1);
+
+                // Explanation 29 opens only once the equip sub-tutorial's clear completes.
+                TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement_2_Equip, () =>
+                {
+                    GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_29_STATE);
+                });
+                break;
+
+            case 10:
+                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+                DungeonGuidePopupState.OpenDungeonGuidePopup(equipment_tab_panel.equipedMiniPopup.transform.Find("Button02"),
+                    0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                break;
+
+            case 11:
+                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+
+                // The power-up screen is opened through an unbound press. The wait below holds
+                // until that screen is on top.
+                equipment_tab_panel.equipedMiniPopup.OnPowerupButton(ref touch);
+
+                GameUI.Instance.TutorialLock();
+                GameUI.Instance.ConditionDelayedAction(() =>
+                {
+                    GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_30_STATE);
+                    GameUI.Instance.TutorialUnlock();
+                },
+                () =>
+                {
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY;
+                });
+                break;
+
+
+            case 12:
+                DungeonGuidePopupState.OpenDungeonGuidePopup(equipPowerupDisplayPopupState.anchor_runeenchant_popup.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button"),
+                    0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                break;
+
+            case 13:
+                equipPowerupDisplayPopupState.OnPowerupButton(ref touch);
+                // Set after the press. It is reset once the animation reaches SHOW_NEXTLEVEL,
+                // which is also when the cancel button is pointed at.
+                equipPowerupDisplayPopupState.isTutorial = true;
+
+                GameUI.Instance.TutorialLock();
+                GameUI.Instance.ConditionDelayedAction(() =>
+                {
+                    equipPowerupDisplayPopupState.isTutorial = false;
+                    DungeonGuidePopupState.OpenDungeonGuidePopup(equipPowerupDisplayPopupState.anchor_runeenchant_popup.transform.Find("EquipPowerupDisplay/07Right_Info/02Cancel_Button"),
+                        0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                    GameUI.Instance.TutorialUnlock();
+
+                },
+                () =>
+                {
+                    return equipPowerupDisplayPopupState.popupState == EquipPowerupDisplayPopupState.ANIMATION_STATE.SHOW_NEXTLEVEL;
+                });
+                break;
+
+            case 14:
+                // Invoked directly and then cleared, so it is not called a second time through
+                // this field. Invoking a null delegate here would throw.
+                heroPubPopupState.onClosePopup(null);
+                heroPubPopupState.onClosePopup = null;
+                Game.PopSubGameState(Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY);
+
+                GameUI.Instance.TutorialLock();
+                GameUI.Instance.ConditionDelayedAction(() =>
+                {
+                    DungeonGuidePopupState.OpenDungeonGuidePopup(heroPubPopupState.anchor_runeenchant_popup.transform.Find("HeroPubUI/01Top/Close_Button"),
+                        0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                    GameUI.Instance.TutorialUnlock();
+                },
+                () =>
+                {
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.UI_HERO_MANAGE;
+                });
+                break;
+
+            case 15:
+                // Step 15 is also where every skip path lands.
+                Game.PopSubGameState(Game.SUB_GAME_STATE.UI_HERO_MANAGE);
+                Destroy();
+
+                // FourthBattle starts only when no tutorial is playing. The call after it relies
+                // on StartTutorial having set CurrentTutorialProcess.
+                GameUI.Instance.ConditionDelayedAction(() =>
+                {
+                    TutorialManager.StartTutorial(TutorialManager.TutorialType.FourthBattle);
+                    TutorialManager.CurrentTutorialProcess.NextProcess();
+                },
+                () =>
+                {
+                    return TutorialManager.IsTutorialPlaying == false;
+                });
+                break;
+
+        }
+        base.NextProcess();
+    }
+} 

@@ -1,0 +1,273 @@
+using UnityEngine;
+using System;
+
+using GarsaTo;
+
+/// <summary>
+/// Pop-up state showing one item, fragment, boost or currency, with buttons that run
+/// caller-supplied actions. One instance is reused for every push.
+/// </summary>
+public class EtcInfoPopupState : PopupState
+{
+    private const float WARNING_DURATION = 135.0f;
+
+    public delegate void CloseAction();
+
+    enum Btn_Type
+    {
+        NONE,
+        BUY,
+        OK
+    }
+
+
+
+    TWElementSO commonData;
+    UnitFragment unitFragment;
+    BoostItem boostItem;
+    TWGoodsType.Type goodsType;
+    int goodsNumber;
+
+    PopupState.PopupPosition position;
+
+    bool twUpdateLock;
+
+    Vector3 enablePopupPosition = Vector3.zero;
+
+    Btn_Type btnType;
+
+    UIButton question_btn_cancel;
+    UIButton question_btn_yes;
+    UIButton question_btn_close;
+    UIButton question_btn_buy_ok;
+    UIButton question_button_summon;
+    SpriteText tw_needgold_value_text;
+    SpriteText tw_ownedgold_value_text;
+    SpriteText tw_numberbox_value_text;
+
+    CloseAction onClickCloseAction;
+    CloseAction onClickOkBuyAction;
+
+    public static void PushEtcInfoPopupState(
+        TWElementSO _commonData,
+        PopupPosition _position = PopupPosition.PP_NONE,
+        CloseAction _onCloseAction = null,
+        CloseAction _onOkBuyAction = null
+    )
+    {
+        // The same instance is fetched on every push, so ResetData must run first. Otherwise the
+        // previous subject (for example a boost item) would still be set next to the new one.
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        state.ResetData();
+
+        state.commonData = _commonData;
+        state.position = _position;
+        state.btnType = Btn_Type.NONE;
+        // If the button is still held while the pop-up opens, the next tap is swallowed. That
+        // keeps the release of the opening press from hitting a pop-up button.
+        state.twUpdateLock = Input.GetMouseButton(0);
+        state.onClickCloseAction = _onCloseAction;
+        state.onClickOkBuyAction = _onOkBuyAction;
+
+        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+    }
+
+    public static void PushEtcInfoPopupState_OpenBuyPopup(
+       TWElementSO _commonData,
+       PopupPosition _position = PopupPosition.PP_NONE,
+       CloseAction _onCloseAction = null,
+       CloseAction _onOkBuyAction = null
+   )
+    {
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        state.ResetData();
+
+        state.commonData = _commonData;
+        state.position = _position;
+        state.btnType = Btn_Type.BUY;
+        state.twUpdateLock = Input.GetMouseButton(0);
+        state.onClickCloseAction = _onCloseAction;
+        state.onClickOkBuyAction = _onOkBuyAction;
+
+        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+    }
+
+    public static void PushEtcInfoPopupState_OpenBuyPopup(
+        UnitFragment _unitFragment,
+        PopupPosition _position = PopupPosition.PP_NONE,
+        CloseAction _onCloseAction = null,
+        CloseAction _onOkBuyAction = null
+    )
+    {
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        state.ResetData();
+
+        state.unitFragment = _unitFragment;
+        state.position = _position;
+        state.btnType = Btn_Type.BUY;
+        state.twUpdateLock = Input.GetMouseButton(0);
+        state.onClickCloseAction = _onCloseAction;
+        state.onClickOkBuyAction = _onOkBuyAction;
+
+        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+    }
+
+    public static void PushEtcInfoPopupState_OpenBuyPopup(
+        BoostItem _boostItem,
+        PopupPosition _position = PopupPosition.PP_NONE,
+        CloseAction _onCloseAction = null,
+        CloseAction _onOkBuyAction = null
+    )
+    {
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        state.ResetData();
+
+        state.boostItem = _boostItem;
+        state.position = _position;
+        state.btnType = Btn_Type.BUY;
+        state.twUpdateLock = Input.GetMouseButton(0);
+        state.onClickCloseAction = _onCloseAction;
+        state.onClickOkBuyAction = _onOkBuyAction;
+
+        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+    }
+
+    public static void PushEtcInfoPopupState_OpenBuyPopup(
+        TWGoodsType.Type _goodsType,
+        int _goodsNumber,
+        PopupPosition _position = PopupPosition.PP_NONE,
+        CloseAction _onCloseAction = null,
+        CloseAction _onOkBuyAction = null
+    )
+    {
+        // Only goodsType and goodsNumber are set here, so after the reset commonData, unitFragment
+        // and boostItem stay null.
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        state.ResetData();
+
+        state.goodsType = _goodsType;
+        state.goodsNumber = _goodsNumber;
+        state.position = _position;
+        state.btnType = Btn_Type.BUY;
+        state.twUpdateLock = Input.GetMouseButton(0);
+        state.onClickCloseAction = _onCloseAction;
+        state.onClickOkBuyAction = _onOkBuyAction;
+
+        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+    }
+
+    public static void PushEtcInfoPopupState_OpenSummonPopup(
+        TWElementSO _commonData,
+        PopupPosition _position = PopupPosition.PP_NONE,
+        CloseAction _onCloseAction = null,
+        CloseAction _onOkBuyAction = null
+    )
+    {
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+
+        state.commonData = _commonData;
+        state.position = _position;
+        state.btnType = Btn_Type.OK;
+        state.twUpdateLock = Input.GetMouseButton(0);
+        state.onClickCloseAction = _onCloseAction;
+        state.onClickOkBuyAction = _onOkBuyAction;
+
+        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+    }
+
+    /// <summary>
+    /// Clears every subject field so that exactly one of them is filled after a push. The goods
+    /// type falls back to the enum's zero value and the number to 0.
+    /// </summary>
+    public void ResetData()
+    {
+        commonData = null;
+        unitFragment = null;
+        boostItem = null;
+        goodsType = default(TWGoodsType.Type);
+        goodsNumber = 0;
+    }
+
+
+    public override void SetLocalizeInfo()
+    {
+        Util.SetLabelText(baseGUIPanel.transform, "Popup/03Button_Buy/Text", "Common_Buy");
+        Util.SetLabelText(baseGUIPanel.transform, "Popup/04Button_Cancel/Text", "Common_Close");
+        Util.SetLabelText(baseGUIPanel.transform, "Popup/05Button_Ok/Text", "Common_Confirm");
+        Util.SetLabelText(baseGUIPanel.transform, "Popup/07Button_Summon/Text", "Common_Summon");
+    }
+
+    public override void onGUICleanup()
+    {
+        ItemIcon itemIcon = baseGUIPanel.transform.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
+        itemIcon.Clear();
+        itemIcon.ReleaseObject();
+
+        // Handlers are detached because this instance is reused. A later push must not run
+        // callbacks bound to an earlier one.
+        question_btn_close.RemoveInputDelegate(ClickCloseAction);
+        question_btn_buy_ok.RemoveInputDelegate(ClickCloseAction);
+        question_btn_yes.RemoveInputDelegate(ClickCloseAction);
+
+        question_btn_cancel.RemoveInputDelegate(ClickOkBuyAction);
+        question_button_summon.RemoveInputDelegate(ClickOkBuyAction);
+
+        EZScreenPlacement ezScreenPlacement = baseGUIPanel.GetComponent<EZScreenPlacement>();
+        ezScreenPlacement.enabled = false;
+
+    }
+
+    public override void onPopSubGameState()
+    {
+        // Play-state UI is restored only when the shop pop-up is in the stack and the stack count
+        // reads 2.
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_SHOP) == true)
+        {
+            if (Game.CountSubGameStateStack == 2)
+            {
+                GameUI.SetActiveGUI_ON_PLAY_STATE(true);
+                GameUI.SetVisibleInfoUI(true, false);
+            }
+        }
+    }
+
+    private void ClickCloseAction(ref POINTER_INFO ptrInfo)
+    {
+        if (ptrInfo.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        // The first tap after opening with the button held only clears the lock and does nothing
+        // else.
+        if (twUpdateLock == true)
+        {
+            twUpdateLock = false;
+            return;
+        }
+
+        if (onClickCloseAction != null)
+        {
+            // The caller's action runs before the pop, while this state is still on the stack.
+            onClickCloseAction();
+        }
+        Game.PopSubGameState(false);
+    }
+
+    private void ClickOkBuyAction(ref POINTER_INFO ptrInfo)
+    {
+        if (ptrInfo.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        if (twUpdateLock == true)
+        {
+            twUpdateLock = false;
+            return;
+        }
+
+        // Unlike close, this never pops the state. The pop-up stays open unless the caller's
+        // action closes it.
+        if (onClickOkBuyAction != null)
+        {
+            onClickOkBuyAction();
+        }
+    }
+}

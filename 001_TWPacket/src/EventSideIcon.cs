@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public sealed class EventSideIcon : MonoBehaviour, ISideIcon
+{
+	
+	
+	IconType type;
+
+	public void UpdateState()
+	{	
+		type = IconType.EVENT;
+		
+		UIButton button;
+		button = transform.Find("Button").GetComponent<UIButton>();
+		button.SetInputDelegate(OnButtonClicked);
+
+		transform.Localize("Button/Text_InApp", "EventSideIcon_Event");
+	}
+
+	public void OnButtonClicked(ref POINTER_INFO info)
+	{
+		// Only taps act. Taps are ignored during a tutorial, a scene load or a season cross-fade.
+		if (info.evt != POINTER_INFO.INPUT_EVENT.TAP)
+			return;
+		
+		
+		if (TutorialManager.IsTutorialPlaying)
+			return;
+
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SEASON_CROSS_FADE_OUT)) 
+			return;
+
+        Game.twSound.PlayUISfx("UI_Button_Choose");
+
+		MercuryManager.OnForcedShowNoticeEvent();
+		// The event mark is cleared on every accepted tap, before the event popup opens.
+		VillageNotificationMarkCenter.Instance.UnMarkNotification(VillageNotificationMarkCenter.NotificationType.EVENT_SIDE_ICON);
+		VillageSideIconManager.Instance.OpenPopup(VillageSideIconManager.PopupScene.EVENT);
+	}
+}

@@ -1,0 +1,126 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Plays the transcend animation, then hands over to the unit detail pop-up when it closes.
+/// </summary>
+public class EvolutionUIPopupState : PopupState
+{
+    public TWUnitInstance instBeforeInfo;        // This is the character information before evolution.
+
+    private bool twWaitPopState;
+    private Animation evolutionAnimation;
+    public Dictionary<string, float> titleCachedSize;
+
+    private UnitActor instMiniRoom_CachedActor;         // Cache the actor used in the mini-room to prevent flickering.
+
+    public override void onInitialized()
+    {
+        twWaitPopState = false;
+
+        GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+        GameUI.SetVisibleInfoUI(false);
+
+        Transform transPanel = baseGUIPanel.transform;
+        Transform classUpDisplay_button = transPanel.Find("ClassUpDisplay");
+        Transform evolutionTitle_transform = classUpDisplay_button.Find("01Title/Title_Evolution");
+        evolutionTitle_transform.gameObject.SetActive(true);
+        Util.SetLabelText(evolutionTitle_transform.transform, "Text", "Common_HeroTranscend");
+
+        evolutionAnimation = classUpDisplay_button.gameObject.animation;
+        evolutionAnimation.Stop();
+        // With WrapMode.Once isPlaying turns false at the end, and onUpdate relies on that to pop.
+        evolutionAnimation.wrapMode = WrapMode.Once;
+        bool isPlaying = evolutionAnimation.Play("ClassUpDisplay");
+
+        // Releases any actor left from an earlier run before creating a new one.
+        Game.ClearUnitActor(instMiniRoom_CachedActor);
+        instMiniRoom_CachedActor = TWUnitInstance.CreateActor(instBeforeInfo.rsc_id, UnitActor.SETTING_TYPE.DEFAULT, true);
+        instMiniRoom_CachedActor.transform.parent = evolutionAnimation.transform.Find("03Chracter");
+        instMiniRoom_CachedActor.transform.localPosition = new Vector3(0, 0, -8f);  //<- 8 is depth value.
+
+        TPOCharAnimation charAni = instMiniRoom_CachedActor.GetComponentInChildren<TPOCharAnimation>();
+        // Idle plays at quarter speed, and taunt is queued to follow it.
+        AnimationState waitState = charAni.animation.PlayQueued(TPOCharAnimation.charAniClipName[(int)TPOCharAnimation.CHAR_ANI_STATE.IDLE]);
+        waitState.speed = 0.25f;
+        AnimationState as2 = charAni.animation.PlayQueued(TPOCharAnimation.charAniClipName[(int)TPOCharAnimation.CHAR_ANI_STATE.TAUNT]);
+    }
+
+    public override void onPopSubGameState()
+    {
+        // GUI stays hidden because the unit detail pop-up is shown next.
+        GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+        GameUI.SetVisibleInfoUI(false);
+    }
+
+    public override void onUpdate()
+    {
+        // Once a press has been seen, the end of the animation no longer pops. Only the release
+        // does.
+        if (twWaitPopState == false)
+        {
+            // Wait for class up animation to finish.
+            if (evolutionAnimation.isPlaying == false)
+            {
+                Game.PopSubGameState();
+            }
+        }
+
+        if (Input.GetMouseButtonDown(0) == true)
+        {
+            // A press before the animation ends switches to waiting for the release.
+            twWaitPopState = true;
+        }
+        else
+        {
+            if (twWaitPopState == true)
+            {
+                // Pop the Evolution state when the press is released.
+                if (Input.GetMouseButtonUp(0) == true)
+                {
+                    Game.PopSubGameState();
+                }
+            }
+        }
+    }
+
+    public override void onInitializedControlBoard()
+    {
+    }
+
+    public override void onGUICleanup()
+    {
+        Game.twSound.Stop();
+        // Garbage collection.
+        if (instMiniRoom_CachedActor != null)
+        {
+            instMiniRoom_CachedActor.gameObject.SetActive(false);
+            Game.ClearUnitActor(instMiniRoom_CachedActor);
+            instMiniRoom_CachedActor = null;
+        }
+
+        if (evolutionAnimation != null)
+        {
+            evolutionAnimation.Stop();
+            evolutionAnimation = null;
+        }
+
+        UnitdetailinfoState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_UNITINFO) as UnitdetailinfoState;
+        // Must run before instBeforeInfo is cleared below.
+        state.InitData(instBeforeInfo, true, titleCachedSize);
+        state.basePopupPanel.ShowPanel();
+        state.SetVisibleCharacter(true);
+
+        // Idle loops now, taunt plays once after it, then win loops.
+        TPOCharAnimation charAni = (TPOCharAnimation.CHAR_ANI_STATE.IDLE).PlayCharAni(state.miniRoomActor, QueueMode.PlayNow, PlayMode.StopAll);
+        charAni.wrapMode = WrapMode.Loop;
+        charAni = (TPOCharAnimation.CHAR_ANI_STATE.TAUNT).PlayCharAni(state.miniRoomActor, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
+        charAni.wrapMode = WrapMode.Once;
+        charAni = (TPOCharAnimation.CHAR_ANI_STATE.WIN).PlayCharAni(state.miniRoomActor, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
+        charAni.wrapMode = WrapMode.Loop;
+        instBeforeInfo = null;
+
+        // Reset so the reused instance starts without a pending press.
+        twWaitPopState = false;
+    }
+}

@@ -1,0 +1,187 @@
+using UnityEngine;
+
+public class ExploreProcess : AbstractTutorialProcess
+{
+	#region implemented abstract members of 
+
+	public override void InitProcess ()
+	{
+		tutorialType = TutorialManager.TutorialType.Explore;
+		
+		processType = TutorialProcessType.SYNC;
+		
+		lastStep = 10;
+		
+		// BattleForExplore is marked cleared before the starting step is chosen, so it is cleared
+		// whichever branch follows.
+		if( TutorialManager.IsTutorialCleared( TutorialManager.TutorialType.BattleForExplore ) == false )
+		{
+			TutorialManager.SetTutorialClear( TutorialManager.TutorialType.BattleForExplore );
+		}
+		
+		if(Game.GameState == Game.GAME_STATE.NORMAL )
+		{
+			step = 1;
+		}
+		else//이미 전투 종료후 튜토리얼을 진행했을 경우
+		{
+			// Outside the normal game state, the reward popup of step 1 is skipped. If the reward
+			// unit is alive and not sick, the guide starts at the explore icon. Otherwise the
+			// exploration tutorial is marked cleared and step 11, past lastStep 10, matches no
+			// case.
+			TWUnitInstance newInstance = TutorialManager.GetTutorialRewardItem(TutorialManager.TutorialType.BattleForExplore) as TWUnitInstance;
+			if( newInstance !=  null && ( newInstance.SickDay() == false && newInstance.IsDead() == false ) )
+			{
+				step = 2;
+			}
+			else
+			{
+				TutorialManager.SetTutorialClear( TutorialManager.TutorialType.Explore, null );
+				step = 11;
+			}
+		}
+	}
+	
+	public override void RunTutorial( int eventcode = -1 )
+	{
+		// Cases 5 to 10 need the explore list popup state.
+		ExploreListPopupState exploreListPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.EXPLORE_LIST_POPUP)
+			as ExploreListPopupState;
+		
+		ExploreListItemContainer exploreListItemContainer = null;
+		
+		POINTER_INFO ptr = Util.MakeMyPointerEvent( POINTER_INFO.INPUT_EVENT.PRESS, null );
+		
+		TutorialInstance ti = null;
+		
+		switch( step )
+		{
+			case 1:
+				// Closing the reward popup ends the tutorial and leaves the battle.
+				TutorialOpenDisplayPopupState.Open( TutorialOpenDisplayPopupState.TutorialOpenType.RewardPop,
+					()=>{ 
+					ExitTutorial();
+					
+					Battle.TheBattleManager.QuickBattleExit();
+				} );
+			break;
+			
+			case 2:
+				// Waits until the explore icon exists before pointing at it and unlocking input.
+				GameUI.Instance.TutorialLock();
+				
+				// 메인 화면의 탐험 아이콘
+				GameUI.Instance.ConditionDelayedAction(()=>
+				{
+					VillageSideIconManager.Instance.GetIcon( IconType.EXPLORE, 0 );
+					DungeonGuidePopupState.SetInfo( VillageSideIconManager.Instance.GetIcon( IconType.EXPLORE, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+					GameUI.Instance.TutorialUnlock();
+				},()=>{
+					return VillageSideIconManager.Instance.GetIcon( IconType.EXPLORE, 0 ) != null;
+				} );				
+				
+			break;
+			
+			case 3:
+				GameUI.OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE.EXPLORE_EXPLAIN1 );
+			break;
+			
+			case 4:
+				Game.PushSubGameState( Game.SUB_GAME_STATE.EXPLORE_LIST_POPUP );	// OPEN_EXPLORE_LIST
+				
+				GameUI.SetVisibleInfoUI( false, true );
+				GameUI.Instance.TutorialLock();
+				
+				GameUI.Instance.ConditionDelayedAction(()=>
+				{ 
+					GameUI.OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE.EXPLORE_EXPLAIN2 );
+					GameUI.Instance.TutorialUnlock();
+				},()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.EXPLORE_LIST_POPUP; } );
+			break;
+			
+			case 5:	// 탐험 지역 선택화면의 UI
+				DungeonGuidePopupState.SetInfo( exploreListPopupState.MyExploreList().transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+			break;
+			
+			case 6:	// 시작 버튼
+				exploreListItemContainer = exploreListPopupState.MyExploreList();
+				// Presses the first item's button as if tapped, then waits for the item animation
+				// to end before pointing at the expanded frame.
+				ptr = Util.MakeMyPointerEvent( POINTER_INFO.INPUT_EVENT.PRESS, exploreListItemContainer.transform.Find("Pivot/1").GetComponent<UIButton>() );
+				
+				exploreListPopupState.OnBtn_ItemState( ref ptr );
+				
+				GameUI.Instance.TutorialLock();
+				
+				GameUI.Instance.ConditionDelayedAction(()=>
+				{ 
+					DungeonGuidePopupState.SetInfoFixed( exploreListItemContainer.transform.Find("Pivot/SpreadFrame"), 190.0f, -40.0f, DungeonGuidePopupState.IndicatorType.E);
+					// 다음 단계에 무엇을 하라는 설명
+					GameUI.OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE.EXPLORE_EXPLAIN3 );
+					GameUI.Instance.TutorialUnlock();
+				},()=>{ return !exploreListItemContainer.animation.isPlaying; } );
+			break;
+			
+			case 8:
+				Game.PopSubGameState( Game.SUB_GAME_STATE.EXPLAIN_POPUP, true );
+				
+				ti = Game.tutorialInstanceDic[ 1601 ];	// 지혜시소ⅵ
+				GameUI.Instance.TutorialLock();
+				
+				GameUI.Instance.ConditionDelayedAction(()=>
+				{ 
+					DungeonGuidePopupState.SetInfo( exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.INSTANCE_ID).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+					GameUI.Instance.TutorialUnlock();
+				},()=>
+				{ 
+					// The list is scrolled to the unit on every check, so the scroll repeats until
+					// the unit's icon is found.
+					exploreListPopupState.scrollListUI.SetPosition( UnitManager.GetUnitLocalPosition( ti.INSTANCE_ID ) );
+					return exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.INSTANCE_ID) != null;
+				});
+				
+			break;
+			
+			case 9:	// 기사 고르기
+				ti = Game.tutorialInstanceDic[ 1601 ];	// 지혜시소ⅵ
+				exploreListPopupState.scrollListUI.TapIcon(UnitManager.GetUnitLocalPosition(ti.INSTANCE_ID));
+				
+				exploreListItemContainer = exploreListPopupState.MyExploreList();
+				
+				GameUI.Instance.TutorialLock();
+				
+				// Input is unlocked only once the start button is enabled after the unit is
+				// chosen.
+				GameUI.Instance.ConditionDelayedAction(()=>
+				{
+					DungeonGuidePopupState.SetInfo( exploreListItemContainer.transform.Find("Pivot/SelectHero/Start_Btn"), 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+					GameUI.Instance.TutorialUnlock();
+					
+				},()=>{ return exploreListItemContainer.transform.Find("Pivot/SelectHero/Start_Btn").GetComponent<UIButton>().controlIsEnabled; });
+			break;
+			
+			case 10:	// 탐색 시작
+				// The start press, ExitTutorial and the second RunTutorial run only inside the
+				// clear callback. The second call runs the switch for the then-current step and
+				// base.RunTutorial again.
+				TutorialManager.SetTutorialClear( TutorialManager.TutorialType.Explore, ()=>
+				{
+					exploreListItemContainer = exploreListPopupState.MyExploreList();
+					ptr = Util.MakeMyPointerEvent( POINTER_INFO.INPUT_EVENT.PRESS,  exploreListItemContainer.transform.Find("Pivot/SelectHero/Start_Btn").GetComponent<UIButton>() );
+					
+					exploreListItemContainer.OnClick_Start( ref ptr );
+					
+					ExitTutorial();
+					
+					RunTutorial();
+				});
+			break;
+		}
+		
+		//튜토리얼을 확인하고 다음 step으로 넘어갈 처리
+		base.RunTutorial();
+		
+	}
+
+	#endregion
+}

@@ -1,0 +1,130 @@
+using UnityEngine;
+
+public class FourthBattleProcess : AbstractTutorialProcess
+{
+	public override void Init()
+	{
+		base.TutorialType = global::TutorialManager.TutorialType.FourthBattle;
+		base.TutorialProcessType = global::TutorialProcessType.Limited;
+		base.RequireProcessCount = 14;
+		base.ProcessID = 1;
+	}
+
+	/// <summary>
+	/// Runs the step named by ProcessID and then calls base.Process. Steps -2 and -1 lie outside
+	/// the range Init starts from, so they run only when ProcessID is set to them.
+	/// </summary>
+	public override void Process(int _param = -1)
+	{
+		POINTER_INFO pOINTER_INFO = new POINTER_INFO();
+		pOINTER_INFO.evt = POINTER_INFO.INPUT_EVENT.TAP;
+		// The `as` cast gives null when that sub state is not a PartySelectUIPopupState. Steps -2,
+		// -1, 5 and 6 use it without a check, so they assume the party-select popup exists.
+		PartySelectUIPopupState partySelectUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_PARTY_SELECT) as PartySelectUIPopupState;
+		switch (base.ProcessID)
+		{
+		case -2:
+			GameUI.Instance.BattlePlayAgainButton();
+			// The pointer is placed only once the party-select popup is on top and its button
+			// accepts input.
+			GameUI.Instance.ConditionDelayedAction(() => DungeonGuidePopupState.SetDungeonButton(partySelectUIPopupState.partySelectBtn.transform), () => Game.TopSubGameState == Game.SUB_GAME_STATE.POPUP_PARTY_SELECT && partySelectUIPopupState.partySelectBtn.controlIsEnabled);
+			break;
+		case -1:
+			partySelectUIPopupState.OnPartySelectBtn_Up(ref pOINTER_INFO);
+			// Jumps ahead to the battle explanation branch instead of going back through steps 1
+			// to 6.
+			base.ProcessID = 7;
+			break;
+		case 1:
+			GameUI.Instance.TutorialLock();
+			GameUI.Instance.ConditionDelayedAction(delegate
+			{
+				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_13);
+				// The reserve button gets a notification mark only when no Story side icon is
+				// present.
+				if (VillageSideIconManager.Instance.FindSideIcon(IconType.Story) == null)
+				{
+					VillageNotificationMarkCenter.Instance.SetNotifyMarkCount(VillageNotificationMarkCenter.NotificationType.RESERVE_BTN, 1);
+				}
+				GameUI.Instance.TutorialUnlock();
+			}, () => !Game.isFirstStarting);
+			break;
+		case 2:
+			DungeonGuidePopupState.SetDungeonButton(VillageSideIconManager.Instance.FindSideIcon(IconType.Story, 0).transform);
+			break;
+		case 3:
+		{
+			GameUI.Instance.TutorialLock();
+			GameObject sideIconObj = VillageSideIconManager.Instance.FindSideIcon(IconType.Story);
+			sideIconObj.GetComponent<StorySideIcon>().OnButtonClicked(ref pOINTER_INFO);
+			GameUI.Instance.ConditionDelayedAction(delegate
+			{
+				DungeonGuidePopupState.SetDungeonButton(sideIconObj.transform.Find("Popup/Button"));
+				sideIconObj.GetComponent<SideIconPopup>().OpenPopup();
+				GameUI.Instance.TutorialUnlock();
+			}, () => !sideIconObj.transform.Find("Popup").animation.isPlaying);
+			break;
+		}
+		case 4:
+			GameUI.Instance.TutorialLock();
+			Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_WORLD_MAP);
+			{
+				UINormalDungeon component = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_NORMAL, 0).GetComponent<UINormalDungeon>();
+				component.Select();
+				GameUI.Instance.ConditionDelayedAction(delegate
+				{
+					// Item 3 here is the same stage that step 5 selects, so change both together.
+					DungeonGuidePopupState.SetDungeonButton(UIDungeon.StageList.ScrollList.GetItem(3).obj);
+					GameUI.Instance.TutorialUnlock();
+				}, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
+				break;
+			}
+		case 5:
+			UIDungeon.StageList.SelectStageAt(3);
+			DungeonGuidePopupState.SetDungeonButton(partySelectUIPopupState.partySelectBtn.transform);
+			break;
+		case 6:
+			partySelectUIPopupState.OnPartySelectBtn_Up(ref pOINTER_INFO);
+			break;
+		case 7:
+			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.BATTLE_EXPLAIN_03);
+			break;
+		case 8:
+			GameUI.ToastPopupMessegeWithTextID("Common_startBattleByUseSkillPressStart");
+			break;
+		case 9:
+			// Steps 8 to 13 show the same toast and hide it again, three times over.
+			GameUI.Instance.HideInfiniteToastPopup();
+			break;
+		case 10:
+			GameUI.ToastPopupMessegeWithTextID("Common_startBattleByUseSkillPressStart");
+			break;
+		case 11:
+			GameUI.Instance.HideInfiniteToastPopup();
+			break;
+		case 12:
+			GameUI.ToastPopupMessegeWithTextID("Common_startBattleByUseSkillPressStart");
+			break;
+		case 13:
+			GameUI.Instance.HideInfiniteToastPopup();
+			ExitionProccess();
+			break;
+		case 14:
+			GameUI.Instance.TutorialLock();
+			// The lock taken here is released only inside the clear callback, half a second after
+			// the AwakenSkill tutorial runs its first step.
+			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.StorySecondBattle, delegate
+			{
+				TutorialManager.StartTutorial(TutorialManager.TutorialType.AwakenSkill);
+				TutorialManager.CurrentTutorialProcess.Process();
+				GameUI.Instance.DelayedAction(delegate
+				{
+					GameUI.Instance.TutorialUnlock();
+				}, 0.5f);
+			});
+			ExitionProccess();
+			break;
+		}
+		base.Process(-1);
+	}
+}

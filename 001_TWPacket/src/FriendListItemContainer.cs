@@ -1,0 +1,526 @@
+using UnityEngine;
+
+/// <summary>
+/// One row of the social friend lists. Every button handler except search and invite reads m_data,
+/// so it must be set before a tap arrives.
+/// </summary>
+public class FriendListItemContainer : AbstractListItemContainer
+{
+	private UnitIcon thumbnail = null;
+	private UIDynamicLabel nickname = null;
+	private SpriteText lastTime = null;
+	private SpriteText level = null;
+
+	private Friend m_data = null;
+
+	private GameObject newFlagObj = null;
+
+	private Transform arenaGradeTrans = null;
+	private GameObject profileObj = null;
+	private GameObject searchObj = null;
+	private GameObject facebookObj = null;
+
+	public enum ContainerType
+	{
+		FRIEND,
+		REQUEST,
+		INVITATION,
+		SEARCH,
+		FACEBOOK_UNAUTHED_FREIND,
+		FACEBOOK_LEVEL_UNDER_30_FRIEND,
+	}
+
+	/// <summary>
+	/// Removes each delegate this row attached. Every Find assumes the child exists, so renaming
+	/// one in the prefab makes this throw. Base cleanup runs last.
+	/// </summary>
+	public override void destroy()
+	{
+		UIButton button1 = transform.Find("Button/Button_Delete").GetComponent<UIButton>();
+		button1.RemoveInputDelegate(OnDelete);
+		button1 = null;
+		
+		UIButton button2 = transform.Find("Button/Button_Visit").GetComponent<UIButton>();
+		button2.RemoveInputDelegate(OnVisit);
+		button2 = null;
+		
+		UIButton button3 = transform.Find("Button/Button_Send").GetComponent<UIButton>();
+		button3.RemoveInputDelegate(OnSend);
+		button3 = null;
+		
+		UIButton button4 = transform.Find("Button/Button_Accept").GetComponent<UIButton>();
+		button4.RemoveInputDelegate(OnAccept);
+		button4 = null;
+		
+		UITextField tf = transform.Find("Search/SearchField").GetComponent<UITextField>();
+		tf.RemoveFocusDelegate(OnFocus);
+		tf.RemoveCommitDelegate(OnCommit);
+		
+		tf = null;
+
+		UIButton button5 = transform.Find("Facebook/FriendButton").GetComponent<UIButton>();
+		button5.RemoveInputDelegate(OnFBInviteDialog);
+		button5 = null;
+		
+		UIButton button6 = thumbnail.GetComponent<UIButton>();
+		button6.RemoveInputDelegate(OnUnitInfo);
+		button6 = null;
+		
+		thumbnail.Clear();
+		thumbnail = null;
+		
+		nickname = null;
+		lastTime = null;
+		level = null;
+
+		m_data = null;
+
+		newFlagObj = null;
+
+		base.destroy();
+	}
+
+	/// <summary>
+	/// Unit data can arrive after the row is shown. This polls each physics step and builds the
+	/// icon only while the icon reports no unit. It then refreshes the list camera so the new icon
+	/// is drawn.
+	/// </summary>
+	void FixedUpdate()
+	{
+		if ( idx == (int)ContainerType.FACEBOOK_UNAUTHED_FREIND || idx == (int)ContainerType.FACEBOOK_LEVEL_UNDER_30_FRIEND )
+			return;
+
+		if ( m_data != null && m_data.id > 0 )
+		{
+			if ( m_data.unitInst != null )
+			{
+				if ( thumbnail.GetUnit() == null )
+				{
+					SetIcon();
+                    
+                    if ( ParentList != null )
+                    {
+                        ParentList.UpdateCamera();
+                    }
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Rescans the owning row after the icon changes.
+	/// </summary>
+	void SetIcon()
+	{
+		// the unit !
+		TWUnitInstance unit = m_data.unitInst;
+
+
+		thumbnail.SetUnit( unit );
+
+		ParentContainer.ScanChildren();
+	}
+
+	/// <summary>
+	/// Empties the field. The ref argument is required by SetInputText, and its value is ignored.
+	/// </summary>
+	void initInputField( UITextField field )
+	{
+		int foo = 0; field.SetInputText( string.Empty, ref foo );
+	}
+
+	/// <summary>
+	/// IME composition is on while the field has focus and back to Auto when it loses focus. The
+	/// field is emptied in both cases, and the caret sprite is resized to caretSize.
+	/// </summary>
+	void OnFocus( UITextField field )
+	{
+		if (field.GotFocus() == true)
+		{
+			Input.imeCompositionMode = IMECompositionMode.On;
+		}
+		else
+		{
+			Input.imeCompositionMode = IMECompositionMode.Auto;
+		}
+
+		initInputField( field );
+		
+		AutoSprite sprite = field.transform.GetComponentInChildren<AutoSprite>();
+		
+		if (sprite != null)
+		{
+			sprite.SetSize( field.caretSize.x, field.caretSize.y );
+		}
+	}
+
+	/// <summary>
+	/// Trimmed empty input is ignored and the field keeps its text. Otherwise the field is emptied
+	/// before the checks, so a rejected name must be retyped. The checks run in order: unsupported
+	/// characters, own nickname, existing friend. Each stops with a toast before any search is
+	/// sent.
+	/// </summary>
+	void OnCommit( IKeyFocusable control )
+	{
+		string text = ( control as UITextField ).Value.Trim();
+
+		if ( text.Length == 0 )
+		{
+			return;
+		}
+
+		initInputField( control as UITextField );
+
+		if ( UIDynamicLabel.IsUnSupportCharacter( text ) == true )
+		{
+			GameUI.ToastPopupMessegeWithTextID("Common_InculdeUnsupportedCharacter");
+
+			return;
+		}
+
+		if( text == PlayerInfo.nickname )
+		{
+			GameUI.ToastPopupMessegeWithTextID( "FriendListItemContainer_CannotRemoveMyNickName" );
+
+			return;
+		}
+
+		if( TWSocial.GetInstance.FindFriend(text) != null )
+		{
+			GameUI.ToastPopupMessegeWithTextID( "Common_CannotSearchAlreadyFriend" );
+			return;
+		}
+
+		TWSocial.GetInstance.SearchUser( OnSearchCallback, text );
+	}
+
+	/// <summary>
+	/// The popup opens only after the server answers. m_data is read again inside the callback.
+	/// </summary>
+	void OnUnitInfo(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+		{
+            TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_data.id, m_data.unitInst.id).success = delegate(TWNetResult result) {
+                UnitInfoPopupState.NavigateUnitID(m_data.unitInst, PopupState.PopupPosition.MIDDLE, false, null);
+            };
+		}
+	}
+	
+	/// <summary>
+	/// When logged out, this logs in and returns to the hub whatever the result. When logged in,
+	/// the button stays disabled until OnFacebookInviteReady or OnFBDialogCallback re-enables it.
+	/// </summary>
+	void OnFBInviteDialog(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			if ( PlayerInfo.isFacebookAuthed == false )
+			{
+				TWSocial.GetInstance.FacebookLogin(delegate(bool sucess) {
+					GameUI.Instance.HubButton();
+				});
+			}
+			else
+			{			
+				TWSocial.GetInstance.FacebookInvite( OnFacebookInviteReady );
+				
+				((UIButton)ptr.evtTarget).controlIsEnabled = false;
+			}
+		}
+	}
+	
+	/// <summary>
+	/// The action depends on the popup's current tab, and only removing a friend asks for
+	/// confirmation. The button is disabled here. The matching callback or OnDeleteCanceled enables
+	/// it again.
+	/// </summary>
+	void OnDelete(ref POINTER_INFO ptr)
+	{
+
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+			switch (popup.currentTabType)
+			{
+			case SocialPopupState.TAB_PANEL_TYPE.FRIEND:
+				GameUI.OpenMessageTwoButtonPopupWithTextID(
+					"Common_Notice", 
+					"FriendListItemContainer_ConfirmRemoveFriend", 
+					"Common_Cancel",
+					"Common_Confirm",
+					delegate () {
+						TWSocial.GetInstance.DeleteFriend(
+							m_data.id,
+							new TWSocial.CallbackAction( OnDeleteFriendCallback ), 
+							m_data
+							);
+					},
+					OnDeleteCanceled
+					);
+				break;
+			case SocialPopupState.TAB_PANEL_TYPE.REQUEST:
+				TWSocial.GetInstance.DeleteRequest(
+					m_data.id,
+					new TWSocial.CallbackAction( OnDeleteRequestCallback ), 
+					m_data
+					);
+				break;
+			case SocialPopupState.TAB_PANEL_TYPE.INVITED:
+				TWSocial.GetInstance.DeleteInvite(
+					m_data.id,
+					new TWSocial.CallbackAction( OnDeleteInvitationCallback ), 
+					m_data
+					);
+				break;
+			}
+
+			((UIButton)ptr.evtTarget).controlIsEnabled = false;
+		}
+	}
+
+	/// <summary>
+	/// The friend is stored on the friend list panel before the visit request. If that panel is not
+	/// the current page, nothing is sent and the button stays enabled.
+	/// </summary>
+	void OnVisit(ref POINTER_INFO ptr)
+	{
+
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+			FriendListTabPanel panel = popup.GetPageObject() as FriendListTabPanel;
+			if ( panel == null ) return;
+
+			panel.m_selectedFriend = m_data;
+
+			TWNetResult result = TWNetwork.RequestPacket("TWReqFriendVisit", m_data.id);
+			((UIButton)ptr.evtTarget).controlIsEnabled = false;
+		}
+	}
+	
+	/// <summary>
+	/// The slot check uses local counts. At the limit only a toast shows and the button stays
+	/// enabled.
+	/// </summary>
+	void OnSend(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			if (TWSocial.friendsCount >= TWSocial.friendSlotsLimit)
+				GameUI.ToastPopupMessegeWithTextID("Common_GuideRequestFriendSlotIsFull");
+			else
+			{
+				TWSocial.GetInstance.RequestFriend(
+					m_data.id,
+					new TWSocial.CallbackAction( OnRequestCompleted ), 
+					m_data
+					);	
+				((UIButton)ptr.evtTarget).controlIsEnabled = false;			
+			}
+
+
+		}
+	}
+	
+	/// <summary>
+	/// Same slot rule as sending, with its own message.
+	/// </summary>
+	void OnAccept(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			if (TWSocial.friendsCount >= TWSocial.friendSlotsLimit)
+				GameUI.ToastPopupMessegeWithTextID("FriendListItemContainer_GuideAcceptFriendSlotIsFull");
+			else
+			{
+				TWSocial.GetInstance.AcceptRequest(
+					m_data.id,
+					new TWSocial.CallbackAction( OnAcceptCallback ), 
+					m_data
+					);	
+				((UIButton)ptr.evtTarget).controlIsEnabled = false;			
+			}
+		}
+	}
+		
+	void OnSearchCallback( object param )
+	{
+		Friend friend = param as Friend;
+		
+		// A null result means no user matched the name.
+		if ( param == null )
+		{
+			GameUI.ToastPopupMessegeWithTextID("Common_DoseNotExistUser");
+		}
+		else 
+		{
+			GameUI.OpenMessageTwoButtonPopupFromDynamic (
+				LocalizedText.Get("Common_Notice"),
+				LocalizedText.Get("FriendListItemContainer_AskRequestFriend", friend.nickname),				
+				LocalizedText.Get("Common_Cancel"),
+				LocalizedText.Get("Common_Confirm"),
+				delegate() {
+					// The count is read when Confirm is tapped, not when the search returned.
+					if (TWSocial.friendsCount >= TWSocial.friendSlotsLimit)
+                        GameUI.ToastPopupMessegeWithTextID("Common_GuideRequestFriendSlotIsFull" );
+					else
+						TWSocial.GetInstance.RequestFriend(
+							friend.id,
+							new TWSocial.CallbackAction( OnRequestCompleted ), 
+							friend
+							);	
+				},
+				null
+			);
+		}
+	}
+
+	// 당신이 친구를 수락했다는 얘기를 하자
+	void OnAcceptCallback( object param )
+	{
+		// Each completion callback forwards to the panel only if the current page has the matching
+		// type. It always re-enables the button that started the request.
+		Friend friend = param as Friend;
+
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		RequestListTabPanel panel = popup.GetPageObject() as RequestListTabPanel;
+
+		if ( panel != null )
+		{
+			panel.OnAccept( friend );
+		}
+
+		UIButton btn = transform.Find("Button/Button_Accept").GetComponent<UIButton>();
+		btn.controlIsEnabled = true;
+	}
+		
+	void OnFBDialogCallback( object param )
+	{
+		if ( param == null )
+        {
+			GameUI.ToastPopupMessegeWithTextID("FriendListItemContainer_CancelInviteByUser");
+        }
+		else
+		{
+			GameUI.ToastPopupMessegeWithTextID("FriendListItemContainer_InviteSuccess");
+		}
+		
+		UIButton btn = facebookObj.transform.Find("FriendButton").GetComponent<UIButton>();
+		btn.controlIsEnabled = true;
+	}
+	
+	void OnRequestCompleted( object param )
+	{
+		Friend friend = param as Friend;
+		
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		SearchFriendTabPanel panel = popup.GetPageObject() as SearchFriendTabPanel;
+
+		if ( panel != null )
+		{
+			panel.OnRequested( friend );
+		}
+
+		UIButton btn = transform.Find("Button/Button_Send").GetComponent<UIButton>();
+		btn.controlIsEnabled = true;
+	}
+	
+	void OnDeleteRequestCallback( object param )
+	{
+		Friend friend = param as Friend;
+		
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		RequestListTabPanel panel = popup.GetPageObject() as RequestListTabPanel;
+
+		if ( panel != null )
+		{
+			panel.OnDelete( friend );
+		}
+
+		UIButton btn = transform.Find("Button/Button_Delete").GetComponent<UIButton>();
+		btn.controlIsEnabled = true;
+	}
+	
+	void OnDeleteInvitationCallback( object param )
+	{
+		Friend friend = param as Friend;
+		
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		InvitedListTabPanel panel = popup.GetPageObject() as InvitedListTabPanel;
+
+		if ( panel != null )
+		{
+			panel.OnDelete( friend );
+		}
+		
+		UIButton btn = transform.Find("Button/Button_Delete").GetComponent<UIButton>();
+		btn.controlIsEnabled = true;
+	}
+	
+	void OnDeleteFriendCallback( object param )
+	{
+		Friend friend = param as Friend;
+
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		FriendListTabPanel panel = popup.GetPageObject() as FriendListTabPanel;
+
+		if ( panel != null )
+		{
+			panel.OnDelete( friend );
+			// Removing a friend also refreshes the whole tab.
+			popup.RefreshCurrentTabPanel();
+		}
+		
+		UIButton btn = transform.Find("Button/Button_Delete").GetComponent<UIButton>();
+		btn.controlIsEnabled = true;
+	}
+	
+	/// <summary>
+	/// Auth and the account id are checked again here. Both early exits re-enable the button.
+	/// Otherwise the dialog opens and OnFBDialogCallback re-enables it.
+	/// </summary>
+	private void OnFacebookInviteReady()
+	{
+		UIButton btn = facebookObj.transform.Find("FriendButton").GetComponent<UIButton>();
+		
+		if ( PlayerInfo.isFacebookAuthed == false || PlayerInfo.facebookInfo == null || PlayerInfo.facebookInfo.FBId == 0 )
+		{
+			GameUI.ToastPopupMessegeWithTextID("Common_FailFacebookAutth");
+			btn.controlIsEnabled = true;
+			return;
+		}
+		
+		if ( PlayerInfo.facebookInfo.canFBInvite == false )
+		{
+			
+			GameUI.ToastPopupMessegeWithTextID( "FriendListItemContainer_CannotInviteFBRewardCountOver" );
+			btn.controlIsEnabled = true;
+			return;
+		}
+		
+		TWSocial.GetInstance.FacebookInviteDialog( OnFBDialogCallback, true );
+	}
+	
+	private void DeleteFriendConfirmed()
+	{
+		TWSocial.GetInstance.DeleteFriend(
+			m_data.id,
+			new TWSocial.CallbackAction( OnDeleteFriendCallback ), 
+			m_data
+			);
+	}
+	
+	/// <summary>
+	/// Cancelling the confirmation restores the delete button that OnDelete disabled.
+	/// </summary>
+	private void OnDeleteCanceled()
+	{
+		UIButton btn = transform.Find("Button/Button_Delete").GetComponent<UIButton>();
+
+		if ( btn.controlIsEnabled == false )
+		{
+			btn.controlIsEnabled = true;
+		}
+	}
+}

@@ -1,0 +1,842 @@
+using UnityEngine;
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using GarsaTo;
+
+/// <summary>
+/// Reward list popup with ten fixed slots. The back button pops this sub state.
+/// </summary>
+public class ExploreExpPopupState : PopupState
+{
+    Transform    _popup;			
+	GameObject[] _slotObjArr = new GameObject[10];
+	Vector3      pos = Vector3.zero;
+	Explore      _exploreInfo;
+
+	#region MEMBER_FUNCTIONS
+	public override void CallState()
+	{
+		Active = true;
+		
+		_popup = _uiRoot.transform.Find("Popup");
+
+		UIButton cancel_button = _popup.Find("02Cancel_Button").GetComponent<UIButton>();
+		cancel_button.SetInputDelegate(ButtonClickBack);
+		
+		for( int i=0; i<10; i++)
+		{
+			// Slots are found by two-digit names: i = 0 gives "Slot_01", and i = 9 gives
+			// "Slot_10".
+			_slotObjArr[i] = _popup.Find( "07/Slot_"+String.Format("{0:00}",i+1) ).gameObject;			
+		}
+	}
+
+	public override void LocalizeStrings()
+	{
+		Util.SetLocalizedTextUI(_uiRoot.transform, "Popup/05/01Text", "Common_GetRewardList");
+	}
+	
+	public override void UpdateState()
+	{
+	}
+
+	public override void LateUpdateState()
+	{
+	}
+
+	public override void ExitState()
+	{
+	}
+	#endregion
+
+	#region INPUT_CALLBACK
+	
+	private void ButtonClickBack(ref POINTER_INFO click)
+	{
+		if( click.evt != POINTER_INFO.INPUT_EVENT.TAP )
+			return;
+
+		Game.PopSubGameState();
+	}
+	
+	/// <summary>
+	/// Builds a 116x116 reward icon. The currency types ignore id. Item and unit types wrap id in a
+	/// new instance as rsc_id. Any type not listed here returns null.
+	/// </summary>
+	private GameObject CreateReward(GarsaTo.TWGoodsType.Type type, int id)
+	{
+		float width = 116;
+		float height = 116;
+		
+		GameObject iconObj = null;
+
+		switch( type )
+		{
+		case TWGoodsType.Type.TDM:
+			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.TDM, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+		break;
+		case TWGoodsType.Type.VIS:
+			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.VIS, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			break;
+		case TWGoodsType.Type.SAPPHIRE:
+			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.SAPPHIRE, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			break;
+		case TWGoodsType.Type.SP:
+			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.SP, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			break;
+		case TWGoodsType.Type.ST:
+			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.ST, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			break;
+		case TWGoodsType.Type.KC:
+			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.KC, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			break;
+		case TWGoodsType.Type.UNIT_FRAGMENT:
+		{
+			TWUnitInstance inst = ScriptableObject.CreateInstance<TWUnitInstance>();
+			inst.rsc_id = id;
+			inst.icon_piece_id = inst.Beta.icon_piece_id;
+			
+			GameObject image = new GameObject("sprite");
+			UnitIcon unitIcon = image.AddComponent<UnitIcon>();
+			// The icon is built on a new GameObject rather than taken from the pool.
+			unitIcon.SetUseObjectPool( false );
+			unitIcon.SetUnit( inst );
+			unitIcon.SetSize( width, height );
+			unitIcon.SetLayer( Game.modelessLayer );
+			unitIcon.MarkPowerupLv( false );
+			unitIcon.MarkUnitLv( false );
+			unitIcon.MarkFragment( true );
+			iconObj = image;
+		}
+			break;
+		case TWGoodsType.Type.UNIT:
+		{
+			TWUnitInstance inst = ScriptableObject.CreateInstance<TWUnitInstance>();
+			inst.rsc_id = id;
+			
+			GameObject image = new GameObject("sprite");
+			UnitIcon unitIcon = image.AddComponent<UnitIcon>();
+			unitIcon.SetUseObjectPool( false );
+			unitIcon.SetUnit( inst );
+			unitIcon.SetSize( width, height );
+			unitIcon.SetLayer( Game.modelessLayer );
+			unitIcon.MarkPowerupLv( false );
+			unitIcon.MarkUnitLv( true );
+			iconObj = image;
+		}
+			break;
+		
+		case TWGoodsType.Type.UNIT_TICKET:
+		{
+			TWUnitTicketInstance inst = ScriptableObject.CreateInstance<TWUnitTicketInstance>();
+			inst.rsc_id = id;
+			
+			GameObject image = new GameObject("sprite");
+			ItemIcon itemIcon = image.AddComponent<ItemIcon>();
+			itemIcon.SetUseObjectPool( false );
+			itemIcon.SetItem( inst );
+			itemIcon.SetSize( width, height );
+			itemIcon.SetLayer( Game.modelessLayer );
+			iconObj = image;
+		}
+			break;
+
+		case TWGoodsType.Type.EQUIPMENT:
+		{
+			TWEquipmentInstance inst = ScriptableObject.CreateInstance<TWEquipmentInstance>();
+			inst.rsc_id = id;
+			
+			GameObject image = new GameObject("sprite");
+			ItemIcon itemIcon = image.AddComponent<ItemIcon>();
+			itemIcon.SetUseObjectPool( false );
+			itemIcon.SetItem( inst );
+			itemIcon.SetSize( width, height );
+			itemIcon.SetLayer( Game.modelessLayer );
+			iconObj = image;
+		}
+			break;
+		
+		case TWGoodsType.Type.EQUIPMENT_TICKET:
+		{
+			TWEquipmentTicketInstance inst = ScriptableObject.CreateInstance<TWEquipmentTicketInstance>();
+			inst.rsc_id = id;
+			
+			GameObject image = new GameObject("sprite");
+			ItemIcon itemIcon = image.AddComponent<ItemIcon>();
+			itemIcon.SetUseObjectPool( false );
+			itemIcon.SetItem( inst );
+			itemIcon.SetSize( width, height );
+			itemIcon.SetLayer( Game.modelessLayer );
+			iconObj = image;
+		}
+			break;
+
+		case TWGoodsType.Type.JEWEL_TICKET:
+		{
+			TWJewelTicketInstance inst = ScriptableObject.CreateInstance<TWJewelTicketInstance>();
+			inst.rsc_id = id;
+			
+			GameObject image = new GameObject("sprite");
+			ItemIcon itemIcon = image.AddComponent<ItemIcon>();
+			itemIcon.SetUseObjectPool( false );
+			itemIcon.SetItem( inst );
+			itemIcon.SetSize( width, height );
+			itemIcon.SetLayer( Game.modelessLayer );
+			iconObj = image;
+		}
+		break;
+		
+		case TWGoodsType.Type.JEWEL:
+		{
+			TWJewelInstance inst = ScriptableObject.CreateInstance<TWJewelInstance>();
+			inst.rsc_id = id;
+			
+			GameObject image = new GameObject("sprite");
+			ItemIcon itemIcon = image.AddComponent<ItemIcon>();
+			itemIcon.SetUseObjectPool( false );
+			itemIcon.SetItem( inst );
+			itemIcon.SetSize( width, height );
+			itemIcon.SetLayer( Game.modelessLayer );
+			iconObj = image;
+		}
+			break;
+		}
+		
+		// Unity's bool conversion is false for null, so types not listed skip the positioning.
+		if( iconObj )
+		{
+			iconObj.transform.localPosition = Vector3.zero;
+		}
+		
+		return iconObj;
+	}
+	#endregion
+}
+
+public partial class ExploreListPopupState : PopupState
+{
+	public delegate void ExploreCallback();
+	public delegate bool SetListItemCallback( ExploreListItemContainer targetItem );
+	
+	Transform _popup;
+	SpriteText _selectExplorName;
+	public UnitScrollList _unitList;
+	UIScrollList _exploreList;
+	UIScrollList _tipsList;
+    TextListItemContainer _helpTips;
+    TWUnitInstance _selectedUnit = null;
+
+	bool _sortListOpen = false;
+    UnitScrollList.UNIT_SORT_TYPE _selectedSortType = UnitScrollList.UNIT_SORT_TYPE.QUALITY_DOWN;
+	
+    Transform _sortList_trans;
+    SpriteText _selectedSlotText;
+
+    GameObject _RewardCount;
+    SpriteText _RewardCountNumber;
+    ExploreListItemContainer _exploreExp_item;
+    SpriteText _RewardCountText;
+
+	#region MEMBER_FUNCTIONS
+	public override void CallState()
+	{
+        GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+        // The info UI is shown only when no battle load has been received and no tutorial is
+        // playing. ReturnState repeats this check when a popup above this one closes.
+        if (!PlayerInfo.ReceiveBattleLoad)
+        {
+            if (!TutorialManager.IsTutorialPlaying)
+            {
+                GameUI.SetVisibleInfoUI(true, true);
+            }
+        }
+
+		_popup = _uiRoot.transform.Find("ExploreList");
+		
+		_unitList = UnitScrollList.Create(null, null);
+        _unitList.ColumnCount = 5;
+        _unitList.SetViewableAreaVertical(530f);
+		_unitList.transform.parent = _popup.Find("04Left/04UnitList");
+		_unitList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.layer);
+		_unitList.transform.localPosition = new Vector3(-355, -64f, 3f);
+		_unitList.bUnitClip = false;
+		_unitList.EnabledLongPress = true;
+
+
+		_sortListOpen = false;
+
+        // Buttons "01" to "07" under 02Sort all share ButtonSortChange, which tells them apart by
+        // name.
+        for (int i = 1; i <= 7; i++)
+        {
+            UIButton sort02_button = ((UIButton)((Component)_popup.transform.Find("04Left/02Sort/0" + i.ToString())).GetComponent<UIButton>());
+            sort02_button.SetInputDelegate(ButtonSortChange);
+        }
+		_sortList_trans = _popup.Find("04Left/02Sort");
+		_selectedSlotText = _popup.Find("04Left/01Slot_Number/Text").GetComponent<SpriteText>();
+
+
+		UIButton deckClose_button = _popup.Find("01Top/Close_Button").GetComponent<UIButton>();
+		deckClose_button.SetInputDelegate(ButtonCloseClick);
+
+		_exploreList = _popup.Find("03Right_Explore/01ExploreList").GetComponent<UIScrollList>();
+
+		_RewardCount = _popup.Find( "03Right_Explore/02Title_Explore/Reward_Number" ).gameObject;
+		_RewardCountNumber = _popup.Find( "03Right_Explore/02Title_Explore/Reward_Number/Number" ).GetComponent<SpriteText>();
+		
+		_tipsList = _uiRoot.transform.Find("ExploreList/04Left/03InfoBox/Info_TEXT").GetComponent<UIScrollList>();
+		_tipsList.ClearList(true);
+		GameObject obj = (GameObject)GameObject.Instantiate(Game.contents.Load("Prefabs/ListItems/TextListItemContainer",typeof(GameObject)));
+
+		if (obj != null)
+		{
+			_helpTips = obj.GetComponent<TextListItemContainer>();
+			_helpTips.Init(LocalizedText.Get("ExploreListPopupState_TipExplore"), (int)_tipsList.viewableArea.x, 32.0f);
+			_tipsList.AddItem(obj);
+			_helpTips.ScanChildren();
+			_helpTips.UpdateCamera();
+			_tipsList.UpdateCamera();  // 꼭 호출
+		}
+
+        SetUnitList();
+        UpdateRewardCount();
+        SetExploreList();
+	}
+	
+	public override void LocalizeStrings()
+	{
+        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/01Top/01Title/01Title_Hero/01Title_Frame/Text", "ExploreListPopupState_Explore");
+        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/01/Text", "Common_Quality");
+        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/02/Text", "Common_AttackPoint");
+        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/03/Text", "Common_DefencePoint");
+        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/04/Text", "Common_HelathPoint");
+        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/05/Text", "Common_AcquireBy");
+        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/06/Text", "Common_Level");
+        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/07/Text", "Common_Using");
+        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/03Right_Explore/02Title_Explore/Text_Frame/Text", "ExploreListPopupState_RemoveExploreMember");
+	}
+
+    public override void ReturnState()
+    {
+        GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+        if (!PlayerInfo.ReceiveBattleLoad)
+        {
+            if (!TutorialManager.IsTutorialPlaying)
+            {
+                GameUI.SetVisibleInfoUI(true, true);
+            }
+        }
+    }
+	
+	public override void UpdateState()
+	{
+	}
+
+	public override void LateUpdateState()
+	{
+	}
+
+	/// <summary>
+	/// Pooled objects are released before ClearList(true) destroys the items. The delegates added
+	/// in CallState are removed here, so entering the state again does not register them twice.
+	/// </summary>
+	public override void ExitState()
+	{
+		_unitList.End();
+        _unitList = null;
+        for (int i = 0; i < _exploreList.Count; i++)
+        {
+            ExploreListItemContainer item = _exploreList.GetItem(i) as ExploreListItemContainer;
+            item.ReleasePoolObject();
+        }
+        _exploreList.ClearList(true);
+        _exploreList = null;
+        _tipsList.ClearList(true);
+        _tipsList = null;
+        _selectExplorName = null;
+        for (int i = 1; i <= 7; i++)
+        {
+            UIButton sort02_button = ((UIButton)((Component)_popup.transform.Find("04Left/02Sort/0" + i.ToString())).GetComponent<UIButton>());
+            sort02_button.RemoveInputDelegate(ButtonSortChange);
+        }
+        UIButton deckClose_button = _popup.Find("01Top/Close_Button").GetComponent<UIButton>();
+        deckClose_button.RemoveInputDelegate(ButtonCloseClick);
+
+		Game.partySet.ResetTempSortedPartyList();
+	}
+
+	
+    /// <summary>
+    /// The badge is hidden when GetReward() is zero or less, but its number text is updated either
+    /// way.
+    /// </summary>
+    void UpdateRewardCount()
+    {
+        // Does nothing if the reward badge objects were not found.
+        if (_RewardCount == null || _RewardCountNumber == null)
+            return;
+
+        int exp_necessary = GetReward();
+        if (exp_necessary <= 0)
+            _RewardCount.SetActive(false);
+        else
+            _RewardCount.SetActive(true);
+
+        _RewardCountNumber.Text = GetReward().ToString();   
+    }
+
+    public void ClearExploreList()
+    {
+        for (int i = 0; i < _exploreList.Count; i++)
+        {
+            ExploreListItemContainer targetItem = _exploreList.GetItem(i) as ExploreListItemContainer;
+            if (targetItem == null)
+                continue;
+
+            targetItem.SetSelected(false);
+        }
+    }
+
+    private void UpdateExploreListData()
+    {
+        for (int i = 0; i < _exploreList.Count; i++)
+        {
+            ExploreListItemContainer targetItem = _exploreList.GetItem(i) as ExploreListItemContainer;
+            if (targetItem == null)
+                continue;
+
+            targetItem.UpdateData(null);
+        }
+    }
+
+    /// <summary>
+    /// The first entry of the explore list is treated as the explore exp item. This returns null
+    /// when the list is missing or empty.
+    /// </summary>
+    public ExploreListItemContainer GetExploreExpItem()
+    {
+		if( _exploreList == null || _exploreList.Count == 0 )
+			return null;
+
+        return _exploreList.GetItem(0) as ExploreListItemContainer;    
+    }
+	#endregion
+	
+	#region LIST_UPDATE
+	/// 리스트 업데이트
+	public void ListUpdate()
+	{
+		UpdateUnitList();
+        UpdateRewardCount();
+	}
+
+    public void UpdateUnitList()
+    {
+        if (_unitList)
+        {
+            _unitList.CallIconFilterDelegate(UnitIconReset);
+            _unitList.SetIconTapDelegate(UnitList_SetIconTapDelegate);
+            _unitList.ResetIconFilterDelegate(ResetUnitIconFilter);
+        }
+
+		// The selected item's position is saved before RepositionItems and put back afterwards, so
+		// the selected item stays where it was while the rest are laid out again. If more than one
+		// item is selected, each takes the position of the last selected one in list order.
+		if( _exploreList ) 
+		{
+			int exploreItemCount = _exploreList.Count;
+			Vector3 selectedItemPos = Vector3.zero;
+
+			for( int i=0; i<exploreItemCount; i++ ) 
+			{
+				ExploreListItemContainer item = _exploreList.GetItem( i ) as ExploreListItemContainer;
+				if( item.GetSelected() == true ) 
+				{
+					selectedItemPos = item.transform.localPosition;
+				}
+
+				item.ScanChildren();
+			}
+
+			_exploreList.RepositionItems();
+
+			for( int i=0; i<exploreItemCount; i++ ) 
+			{
+				ExploreListItemContainer item = _exploreList.GetItem( i ) as ExploreListItemContainer;
+				if( item.GetSelected() == true ) 
+				{
+					item.transform.localPosition = selectedItemPos;
+				}
+			}
+		}
+		
+		// Shows the explore count from exploreSet in the slot counter text.
+		Util.SetLocalizedText( _selectedSlotText, "ExploreListPopupState_Explorecount", Game.exploreSet.QueryCount() ); // 슬롯
+    }
+
+    private static void UnitIconReset(UnitIcon icon)
+    {
+        icon.MarkSelect(false);
+    }
+
+    /// 출격할 유닛 선택
+    private IEnumerator AddExploreMember(UnitIcon icon)
+    {
+        TWUnitInstance unit = icon.GetUnit();
+
+        bool isSuccess = true;
+
+        TWNetResult res = null;
+        /// 스페셜 부대로 편성됨
+        if (unit.IsSpecialParty())
+        {
+            if (icon.IsBlinded() == false)
+            {
+                Game.partySet.RemovePartyListTempImsi(unit.id);
+                res = TWNetwork.RequestPacket("TWReqPartyListSetting", Game.partySet.PartyList);
+
+                // Yields one frame at a time until the server answers.
+                while (res.IsWaiting)
+                    yield return null;
+
+                if (res.IsSuccess == false)
+                    isSuccess = false;
+            }
+        }
+
+        if (unit.IsAssistUnit())
+        {
+            if (icon.IsBlinded() == false)
+            {
+                long unitId = unit.id;
+                ExploreSet exploreSet = Game.exploreSet;
+                foreach (ExploreDeck exploreDeck in exploreSet.ExploreDeckLists.Values)
+                {
+                    if (exploreDeck == null)
+                        continue;
+
+                    exploreDeck.RemoveSupportUnit(unitId);
+                }
+            }
+        }
+
+        if (isSuccess)
+        {
+            /// 출격에 등록
+            ExploreDeck exploreDeck = Game.exploreSet.ExploreDeckLists[_selectExploreId];
+            if (exploreDeck != null)
+            {
+                // Fills only the first of the three positions that is empty, has a class id equal
+                // to the unit's, and requires a level no higher than the unit's. If no position
+                // fits, nothing is set, but the list camera is still updated.
+                for (int i = 0; i < 3; i++)
+                {
+                    if (exploreDeck.GetExploreUnit(i) == null)
+                    {
+                        if (exploreDeck.GetExploreClassPositionId(i) == (int)unit.Beta.class_id)
+                        {
+                            if (exploreDeck.GetExplorClassPositionLevel(i) <= unit.level.GetLevel())
+                            {
+                                exploreDeck.SetExploreUnitId(i, unit.id);
+                                UpdateUnitList();
+                                UpdateExploreListData();
+                                break;
+                            }
+                        }
+                    }
+
+                }
+            }
+        }
+
+        _exploreList.UpdateCamera();
+    }
+
+    #endregion
+
+    #region INPUT_CALLBACK
+	/// 백키 처리
+	void ButtonCloseClick(ref POINTER_INFO ptr)
+	{
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP )
+			return;
+
+        Game.twSound.PostUISFX_Event("UI_Button_Choose", false);
+
+		/// 빈 슬롯 지우고 저장하는 로직
+		Game.exploreSet.SaveExploreDeck(OnExploreDeckSaved);
+	}
+
+    void ButtonSortChange(ref POINTER_INFO ptr)
+	{
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP )
+			return;
+
+        Animation anim01 = _sortList_trans.GetComponent<Animation>();
+
+        // Taps are ignored while the sort animation runs, so the open/closed flag cannot drift
+        // from what is on screen.
+        if (anim01.isPlaying == true)
+            return;
+                
+        // With Once the clip stops after a single pass, so isPlaying turns false again and taps
+        // are accepted.
+        anim01.clip.wrapMode = WrapMode.Once;
+
+		// The button name is parsed as the sort index, so the seven sort buttons must keep the
+		// names "01" to "07". A non-numeric name makes int.Parse throw a FormatException.
+		int nSortBtnIndex = int.Parse((ptr.targetObj as UIButton).name);
+		// A tap while the list is closed only opens it. The tap that closes it applies that
+		// button's index, cast straight to UNIT_SORT_TYPE, so the enum values must line up with
+		// the button numbers.
+		_sortListOpen = !_sortListOpen;
+		if (_sortListOpen == true)
+		{
+			anim01.Play("SortButtonAni_On");
+		}
+		else
+		{
+			/// 정수형 -> enum으로 변경
+			_selectedSortType = (UnitScrollList.UNIT_SORT_TYPE)nSortBtnIndex;
+			_unitList.SortUnit();
+			ResetUnitIconFilter();
+		}
+	}
+    #endregion
+}
+
+/// <summary>
+/// Shows the unit whose fragment was summoned. It plays an opening clip, then loops until the
+/// player taps.
+/// </summary>
+public class FragmentSummonDisplayPopupState : PopupState
+{
+    long unitId;
+    SpriteText _name;
+    Transform _parentIcon;
+
+    #region MEMBER_FUNCTIONS
+    public override void CallState()
+    {
+        Active = true;
+
+        _parentIcon = _uiRoot.transform.Find("01Icon");
+        // Destroy only takes effect at the end of the frame, so childCount stays the same during
+        // the loop and every old icon is indexed and removed.
+        if (_parentIcon.childCount > 0)
+        {
+            for (int i = 0; i < _parentIcon.childCount; i++)
+            {
+                UnityEngine.Object.Destroy(_parentIcon.GetChild(i).gameObject);
+            }
+        }
+        _name = _uiRoot.transform.Find("Text_HeroName").GetComponent<SpriteText>();
+        // unitId must already have been set by PopState and must name an existing unit, because
+        // inst is dereferenced right away.
+        TWUnitInstance inst = UnitManager.GetUnit(unitId);
+        _name.Text = inst.Beta.name;
+
+        // The fragment picture id is copied from Beta before the icon is given the unit.
+        inst.icon_piece_id = inst.Beta.icon_piece_id;
+
+        GameObject image = new GameObject("sprite");
+        UnitIcon unitIcon = image.AddComponent<UnitIcon>();
+        unitIcon.SetUseObjectPool(false);
+        unitIcon.SetUnit(inst);
+        unitIcon.SetSize(132, 132);
+        unitIcon.SetLayer(Game.modelessLayer);
+        unitIcon.MarkPowerupLv(false);
+        unitIcon.MarkUnitLv(false);
+        unitIcon.MarkFragment(true);
+
+
+        unitIcon.transform.parent = _parentIcon;
+
+        unitIcon.transform.localPosition = new Vector3(0, 0, -10);
+
+        AniEvent aniEvt = _uiRoot.GetComponent<AniEvent>();
+
+        {
+            // When the open animation raises its event, HandleOpenAnim switches to the looping
+            // clip.
+            aniEvt.SetRoutine(HandleOpenAnim, 1, null);
+        }
+        Animation anim = _uiRoot.GetComponent<Animation>();
+        anim.wrapMode = WrapMode.Once;
+        bool res1 = anim.Play("FragmentOpen_on");
+    }
+    
+    public override void UpdateState()
+    {
+        Animation anim = _uiRoot.GetComponent<Animation>();
+        // Clicks and touches are ignored until "FragmentOpen_on" has finished. After that,
+        // releasing the primary button anywhere closes the popup.
+        if (anim.IsPlaying("FragmentOpen_on") == false)
+        {
+            if (Input.GetMouseButtonUp(0))
+            {
+                Game.PopSubGameState();
+            }
+        }
+    }
+
+    public override void LateUpdateState()
+    {
+    }
+
+   private void PlayLoop()
+    {
+        Animation anim = _uiRoot.GetComponent<Animation>();
+        anim.wrapMode = WrapMode.Loop;
+        bool res = anim.Play("FragmentOpen_Loop");
+
+    }
+
+    public override void ExitState()
+    {
+
+    }
+    #endregion
+
+    private void HandleOpenAnim()
+    {
+        PlayLoop();
+    }
+
+    /// <summary>
+    /// The registered sub state gets the unit id before the push, because CallState reads it.
+    /// </summary>
+    public static void PopState(long inge)
+    {
+        FragmentSummonDisplayPopupState subState = Game.GetSubGSO(Game.SUB_GAME_STATE.FRAGMENT_SUMMON_DISPLAY) as FragmentSummonDisplayPopupState;
+        subState.unitId = inge;
+        Game.PushSubGameState(Game.SUB_GAME_STATE.FRAGMENT_SUMMON_DISPLAY);
+    }
+
+}
+
+/// <summary>
+/// Shows a single received reward with its count. Confirming is held back until the opening effect
+/// has finished.
+/// </summary>
+public class GenericRewardPopupState : PopupState
+{
+	TWGoodsType.Type _type;
+	int 			 _id;
+	int 			 _count;
+
+	Transform _window;
+	GameObject _image;
+	
+	SpriteText _title;
+	SpriteText _product;
+	SpriteText _info;
+	bool _isCanGetReward;
+
+	#region MEMBER_FUNCTIONS
+	public override void CallState()
+	{
+        Active = true;
+		// The confirm button stays inactive until OnComplete runs one second later.
+		_isCanGetReward = false;
+		_window = _uiRoot.transform;
+
+        _title = _window.Find("Popup/Text_Title").GetComponent<SpriteText>();
+        _product = _window.Find("Popup/Text_Product").GetComponent<SpriteText>();
+        _info = _window.Find("Popup/Text_Info").GetComponent<SpriteText>();
+		_image = _window.Find("Popup/Icon").gameObject;
+
+		UIButton receptionButton = _uiRoot.transform.Find("Popup/Button").GetComponent<UIButton>();
+        receptionButton.SetInputDelegate(ButtonClickOtherPlace);
+        _window.gameObject.SetActive(true);
+
+		GameObject obj = (GameObject)TWGoodsTypeInstance.CreateObj(_type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._160X160, _id, 240, 240, false );
+		obj.transform.parent = _image.transform;
+		obj.transform.localPosition = Vector3.zero;
+
+		_title.Text = TWGoodsTypeInstance.GetTypeName(_type, _id);
+		// A count of 3, for example, shows as "x3".
+		_product.Text = "x"+_count;
+		
+		_info.gameObject.SetActive( false );
+        
+		bool res = _window.Find("Popup").animation.Play();
+
+
+        ParticleSystem once = _uiRoot.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
+        // Stop and then Play restarts the one-shot particles even if they are still running from
+        // an earlier showing.
+        once.Stop(true);
+        once.Play(true);
+
+		// After 1.0 seconds the one-shot particles give way to the looping ones and the reward can
+		// be confirmed.
+		GameUI.Instance.DelayedAction( OnComplete, 1.0f );
+	}
+
+	void OnComplete()
+    {
+        ParticleSystem once = _uiRoot.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
+		ParticleSystem loop = _uiRoot.transform.Find("Popup/particle_center_loop").GetComponent<ParticleSystem>();
+        once.Stop(true);
+		loop.Stop(true);
+        loop.Play(true);
+		
+		_isCanGetReward 		= true;
+    }
+    public override void LocalizeStrings()
+	{
+        Util.SetLocalizedTextUI(_uiRoot.transform, "Popup/Button/Text_YES", "Common_Confirm");
+	}
+	
+	public override void UpdateState()
+	{
+	}
+
+	public override void LateUpdateState()
+	{
+	}
+
+	public override void ExitState()
+	{
+		if (_image)
+        {
+            // Destroying _image also destroys the reward icon parented under it in CallState.
+            UnityEngine.Object.Destroy(_image);
+        }
+
+        _image = null;
+        _window.gameObject.SetActive(false);
+	}
+	#endregion
+	
+	#region INPUT_CALLBACK
+	/// <summary>
+	/// Type, id and count are stored on the registered sub state before the push, because CallState
+	/// reads them to build the icon and texts.
+	/// </summary>
+	public static void PopState(TWGoodsType.Type type, int id, int count)
+	{
+		GenericRewardPopupState subState = Game.GetSubGSO(Game.SUB_GAME_STATE.GENERIC_REWARD_POPUP) as GenericRewardPopupState;
+        subState._type = type;
+        subState._id = id;
+        subState._count = count;
+        Game.PushSubGameState(Game.SUB_GAME_STATE.GENERIC_REWARD_POPUP);
+	}
+
+	void ButtonClickOtherPlace(ref POINTER_INFO click)
+	{
+		if( click.evt != POINTER_INFO.INPUT_EVENT.TAP )
+			return;
+		
+		if(_isCanGetReward == false)
+			return;
+		
+		Game.PopSubGameState();
+
+		// 아이템 출력 사운드
+		Game.twSound.PostGetItemSFX_Event();
+	}
+	#endregion
+}

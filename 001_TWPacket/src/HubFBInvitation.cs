@@ -1,0 +1,42 @@
+using NordaZa;
+using TWNetworkLibrary;
+using UnityEngine;
+
+/// <summary>
+/// Handles the server reply to a social-network invitation by logging any receivers and refreshing
+/// the invite list.
+/// </summary>
+public class HubFBInvitation : AbstractHubCallback
+{
+    // from server
+    public override void OnResponse(JSONObject _result)
+    {
+        base.OnResponse(_result);
+        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        {
+            JSONObject _invited_list = twResult.GetJSONObject("receivers");
+            // The invite log is requested only when at least one receiver came back, so an empty
+            // send writes no log.
+            if (_invited_list.list.Count > 0)
+            {
+                TWNetResult _reqPacket = TWNetwork.RequestPacket("TWReqWriteInviteLog", new object[] { _invited_list });
+            }
+
+            TWSocial.instance.UpdateInviteFriendsList(isLog: true);
+        }
+        else if (code == (int)TW_HUB_RESULT_CODE.TW_USER_FACEBOOK_CANCEL)
+        {
+            // A cancelled dialog still refreshes the list, but without logging.
+            TWSocial.instance.UpdateInviteFriendsList(isLog: false);
+        }
+
+        // Input is unlocked for every result code, including ones not handled above.
+        GameUI.Instance.UnlockInput();
+        OnFinally();
+    }
+
+    public override void OnFinally()
+    {
+        base.OnFinally();
+    }
+}

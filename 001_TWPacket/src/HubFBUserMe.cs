@@ -1,0 +1,56 @@
+using System;
+using NordaZa;
+using UnityEngine;
+
+/// <summary>
+/// Resolves the player's social-network search result into a server uid.
+/// </summary>
+public class HubFBUserMe : AbstractHubCallback
+{
+    public override void OnResponse(JSONObject _result)
+    {
+        base.OnResponse(_result);
+        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        {
+            // A null or unparseable uid both become 0, which OnFinally treats as "not found".
+            if (twResult.GetJSONObject("uid").str != null)
+            {
+                if (!Int64.TryParse(twResult.GetJSONObject("uid").str, out PlayerInfo.current.uidFromFBSearch))
+                {
+                    PlayerInfo.current.uidFromFBSearch = 0;
+                }
+            }
+            else
+            {
+                PlayerInfo.current.uidFromFBSearch = 0;
+            }
+        }
+
+        GameUI.Instance.UnlockInput();
+        OnFinally();
+    }
+
+    public override void OnFinally()
+    {
+        // OnFinally runs for every result code. On a non-OK code the previous uidFromFBSearch
+        // value decides the branch.
+        SocialPopupState SocialPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SocialPopup) as SocialPopupState;
+        SearchFriendTabPanel SearchFriendTabPanel = SocialPopupState.GetCurrentFriendTabPanel() as SearchFriendTabPanel;
+		// Nothing is done unless the search friend tab is the current tab.
+		if (SearchFriendTabPanel != null)
+		{
+            if (PlayerInfo.current.uidFromFBSearch == 0)
+            {
+                TWSocial.instance.funcSetStatusText.Invoke();
+                // Cleared after the call so the callback fires only once.
+                TWSocial.instance.funcSetStatusText = null;
+            }
+            else
+            {
+                TWSocial.instance.FindFriendWithFBID();
+            }
+        }
+
+        base.OnFinally();
+    }
+}

@@ -1,0 +1,95 @@
+using System;
+using NordaZa;
+using UnityEngine;
+
+/// <summary>
+/// Applies picture URLs from a user list to rankers, boss raid members and friends that share each
+/// uid.
+/// </summary>
+public class HubUsers : AbstractHubCallback
+{
+    // from server
+
+    public override void OnResponse(JSONObject _result)
+    {
+        base.OnResponse(_result);
+
+        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        {
+            JSONObject _user;
+            JSONObject j = twResult.GetJSONObject("user_list");
+
+            // A reply without user_list changes nothing except the refresh flag below.
+            if (j != null)
+            {
+                for (int i = 0; i < j.list.Count; ++i)
+                {
+                    _user = j.list[i];
+
+                    if (_user != null)
+                    {
+                        Int64 _uid = 0;
+                        // An unparseable uid becomes 0, and the lookups below then run with 0.
+                        if (!Int64.TryParse(_user.GetJSONObject("uid").str, out _uid))
+                        {
+                            _uid = 0;
+                        }
+
+                        // ranking item
+                        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.Ranking))
+                        {
+                            // Every ranker entry with this uid gets the picture, because the same
+                            // user can appear more than once.
+                            RankerInfo[] _rankerInfoArray = RankData.instance.GetRankerInfoListAll(_uid);
+                            for (int _i = 0; _i < _rankerInfoArray.Length; _i++)
+                            {
+                                if (_rankerInfoArray[_i] != null)
+                                {
+                                    _rankerInfoArray[_i].dataUserInfo.network.SetPictureUrl(_user.GetJSONObject("picture").str);
+                                }
+                            }
+                        }
+                        // boss raid
+                        else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.BossRaidOngoing))
+                        {
+                            BossRaidUserInfo[] _bossRaidUserInfoArray = Game.bossRaid.GetBossRaidUserInfoListAll(_uid);
+                            for (int _i = 0; _i < _bossRaidUserInfoArray.Length; _i++)
+                            {
+                                if (_bossRaidUserInfoArray[_i] != null)
+                                {
+                                    _bossRaidUserInfoArray[_i].pictureUrl = _user.GetJSONObject("picture").str;
+                                    _bossRaidUserInfoArray[_i].isPictureSet = true;
+                                }
+                            }
+                        }
+
+                        // friend list
+                        if (TWSocial.instance.isRefreshFriendList)
+                        {
+                            Friend friend = TWSocial.instance.GetFriend(_uid);
+                            if (friend != null)
+                            {
+                                friend.data.pictureURL = _user.GetJSONObject("picture").str;
+                            }
+                        }
+
+                    }
+                }
+            }
+
+            if (TWSocial.instance.isRefreshFriendList)
+            {
+                // Cleared only after the whole list is processed, so every user in this reply is
+                // applied to friends and later replies are not.
+                TWSocial.instance.isRefreshFriendList = false;
+            }
+        }
+
+        OnFinally();
+    }
+
+    public override void OnFinally()
+    {
+        base.OnFinally();
+    }
+}

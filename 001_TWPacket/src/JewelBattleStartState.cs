@@ -1,0 +1,69 @@
+using System.Collections;
+using TreasureHunter;
+using UnityEngine;
+
+public class JewelBattleStartState : BattlePrepareState
+{
+	public JewelBattleStartState()
+	{
+	}
+
+	public override void __ndbc1b4c900ffe48d575b5da5()
+	{
+		this.dvy();
+	}
+
+	public override void __ne77b9a9ae9e30b0dbdb6f510()
+	{
+		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.GAME_UI_CULLING);
+		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.GAME_3D_CAMERA);
+	}
+
+	public override IEnumerator __n67586e98fad27da0b9968bc0()
+	{
+		// When qif.qib is set, the friend selection is sent and the party restrictions are checked
+		// again before the battle starts.
+		if (Game.partySet.qif.qib)
+		{
+			TWNetResult result = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[]
+			{
+				Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5
+			});
+			// Waits one frame at a time until the request reports kdy.
+			while (!result.kdy)
+			{
+				yield return null;
+			}
+			// On failure, all coroutines stop and the Loading sub-state is popped, so the battle
+			// does not start.
+			if (!result.kdx)
+			{
+				Game.Instance.StopAllCoroutines();
+				Game.PopSubGameState(Game.SUB_GAME_STATE.Loading, true);
+				yield break;
+			}
+			if (!PartyDeck.CheckRestriction(Battle.psr.CurrentStage, Game.partySet.qif))
+			{
+				Game.Instance.StopAllCoroutines();
+				Game.PopSubGameState(Game.SUB_GAME_STATE.Loading, true);
+				GameUI.OpenMessagePopupWithTextID("Common_Notice", "PartyDeck_FriendLeaderChange", null);
+				yield break;
+			}
+		}
+		// Sends the current stage and jewel floor.
+		TWNetResult battleStartResult = TWNetwork.RequestPacket("TWReqBattleStartJewel", new object[]
+		{
+			Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5,
+			Battle.psr.CurrentJewelFloor
+		});
+		while (!battleStartResult.kdy)
+		{
+			yield return null;
+		}
+		if (!battleStartResult.kdx)
+		{
+			Game.Instance.StopAllCoroutines();
+			Game.PopSubGameState(Game.SUB_GAME_STATE.Loading, true);
+		}
+	}
+}

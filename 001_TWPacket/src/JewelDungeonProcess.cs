@@ -1,0 +1,78 @@
+public class JewelDungeonProcess : AbstractTutorialProcess
+{
+	public override void Init()
+	{
+		base.TutorialType = global::TutorialManager.TutorialType.JewelDungeon;
+		base.TutorialProcessType = global::TutorialProcessType.Limited;
+		base.RequireProcessCount = 7;
+		// Outside the village, step 1 and its unlock announcement are skipped.
+		base.ProcessID = ((Game.GameState != Game.GAME_STATE.VILLAGE) ? 2 : 1);
+	}
+
+	public override void Process(int _param = -1)
+	{
+		switch (base.ProcessID)
+		{
+		case 1:
+			TutorialOpenDisplayPopupState.SetUpReserve(TutorialOpenDisplayPopupState.TutorialOpenType.JewelDungeon, delegate
+			{
+				ExitionProccess();
+				// After ending the tutorial, skips battle play and leaves the battle.
+				Battle.Instance.BattlePlaySkip();
+				Battle.Instance.EscapeFromBattle();
+			});
+			break;
+		case 2:
+			GameUI.Instance.TutorialLock();
+			GameUI.Instance.ConditionDelayedAction(delegate
+			{
+				VillageSideIconManager.Instance.FindSideIcon(IconType.JewelDungeon, true);
+				DungeonGuidePopupState.SetDungeonButton(VillageSideIconManager.Instance.FindSideIcon(IconType.JewelDungeon).transform);
+				GameUI.Instance.TutorialUnlock();
+			}, () => VillageSideIconManager.Instance.FindSideIcon(IconType.JewelDungeon) != null);
+			break;
+		case 3:
+			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_08);
+			break;
+		case 4:
+			GameUI.Instance.TutorialLock();
+			Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_WORLD_MAP);
+			GameUI.Instance.ConditionDelayedAction(delegate
+			{
+				WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_WORLD_MAP) as WorldMapUIPopupState;
+				// The content switches only once the world map is on top, and the pointer is
+				// placed 0.5 s after that.
+				worldMapUIPopupState.SwitchContentUI(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).GetComponent<UIJewelDungeon>());
+				GameUI.Instance.DelayedAction(delegate
+				{
+					DungeonGuidePopupState.SetDungeonButton(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).transform);
+					GameUI.Instance.TutorialUnlock();
+				}, 0.5f);
+			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.POPUP_WORLD_MAP);
+			break;
+		case 5:
+		{
+			UIJewelDungeon component = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).GetComponent<UIJewelDungeon>();
+			component.Select();
+			// Selects the dungeon, ends this step and runs the next one at once, without a tap
+			// from the player.
+			ExitionProccess();
+			Process();
+			break;
+		}
+		case 6:
+			GameUI.Instance.TutorialLock();
+			GameUI.Instance.ConditionDelayedAction(delegate
+			{
+				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_09);
+				GameUI.Instance.TutorialUnlock();
+			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.POPUP_JEWEL_DUNGEON);
+			break;
+		case 7:
+			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.JewelDungeon, null);
+			ExitionProccess();
+			break;
+		}
+		base.Process(-1);
+	}
+}

@@ -1,0 +1,92 @@
+using UnityEngine;
+
+public class LevelUpPopupState : PopupState
+{
+	Transform root;
+    GameObject goodJob;
+    System.Action onStateActive;
+	
+	/// <summary>
+	/// The callback is stored before the push. OnExit invokes it without a null check, so entering
+	/// by any other path fails on exit.
+	/// </summary>
+	public static void Go(System.Action onClosePopup)
+	{
+		LevelUpPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.LEVEL_UP) as LevelUpPopupState;
+        popup.onStateActive = onClosePopup;
+		
+		StarterRewardPopupState.CheckStarterReward();
+		Game.PushSubGameState(Game.SUB_GAME_STATE.LEVEL_UP);
+		Game.twSound.PlayEffect("PopUpLevelUp");
+		// Levels 3, 10, 15 and 20 set one flag; 30 through 50 in steps of 5 set the other. Nothing
+		// here resets either flag.
+		if ((UserStat.MyStat.Level == 3) || (UserStat.MyStat.Level == 10)
+         || (UserStat.MyStat.Level == 15) || (UserStat.MyStat.Level == 20))
+		{
+			Game.isFirstReachLevel3_10 = true;
+		}
+		
+		if ((UserStat.MyStat.Level == 30) || (UserStat.MyStat.Level == 35) 
+         || (UserStat.MyStat.Level == 40) || (UserStat.MyStat.Level == 45)
+         || (UserStat.MyStat.Level == 50))
+		{
+			Game.isFirstReachLevel30_50 = true;
+		}
+			
+		PartyTrackManager.SendPartyTrackEventLevelUp();
+		
+		return ;
+	}
+	
+	public override void OnEnter ()
+	{
+        stateShutterBlack = true;
+		root = etdUI.transform;
+		UserStat uStat = UserStat.MyStat;
+		int lv = uStat.Level;
+		SpriteText text = root.Find("02Frame").Find("01Text_UserLevel").gameObject.GetComponent<SpriteText>();
+		text.text = lv.ToString();
+
+        ParticleSystem[] particleSystems = root.gameObject.GetComponentsInChildren<ParticleSystem>();
+        foreach (ParticleSystem particleSystem in particleSystems)
+        {
+            particleSystem.Stop();
+            particleSystem.Clear();       
+            particleSystem.Play();
+        }
+		
+        Animation Ani = root.animation;
+        bool result = Ani.Play("UserLevelUP_ON");
+        // The loop clip is queued to start after the intro clip ends.
+        AnimationState loop = Ani.PlayQueued("UserLevelUP_Loop");
+	}
+	
+	public override void OnPause ()
+	{
+	}
+	
+	public override void OnExit ()
+	{		
+		root.gameObject.SetActive(false);
+        onStateActive.Invoke();
+        onStateActive = null;
+	}
+	
+	public override void OnUpdate ()
+	{	
+		if (Input.GetMouseButtonUp(0))
+		{	
+			Animation Ani = root.animation;
+            // Taps are ignored during the intro clip, so the popup cannot close before it
+            // finishes.
+            if (Ani.IsPlaying("UserLevelUP_ON"))
+			{
+				return ;
+			}
+			
+            Game.PopSubGameState();
+		}
+		
+		return ;
+	}
+}

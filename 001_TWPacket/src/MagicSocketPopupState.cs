@@ -1,0 +1,122 @@
+using UnityEngine;
+
+public class MagicSocketPopupState : PopupState
+{
+	private System.Action okDelegate = null;
+	private TWJewelInstance socketJewel;
+	
+	/// <summary>
+	/// The jewel and handler are stored before the push because OnEnter reads socketJewel straight
+	/// away.
+	/// </summary>
+	public static void Go(TWJewelInstance socketItem, System.Action okHandler)
+	{		
+		MagicSocketPopupState magicSocket = Game.GetSubGSO(Game.SUB_GAME_STATE.MAGIC_SOCKET) as MagicSocketPopupState;
+		magicSocket.okDelegate = okHandler;
+		magicSocket.socketJewel= socketItem;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.MAGIC_SOCKET);
+		
+		return ;
+	}
+	
+	public override void OnEnter ()
+	{		
+		stateShutterBlack = true;
+		ItemIcon socketItem = etdUI.transform.Find("Popup867x378/JewelIcon/jewel").GetComponent<ItemIcon>();
+		socketItem.SetItem(socketJewel);
+		socketItem.SetSize(120, 120);
+		
+		TWJewelInstance emptyJewel = ScriptableObject.CreateInstance<TWJewelInstance>();
+		
+		emptyJewel.id = 0;
+		// The empty-socket preview uses the jewel info's resource id times 100. An id of 12 gives
+		// 1200.
+		emptyJewel.rsc_id = socketJewel.mObjJewelInfo.mnRscID*100;
+		
+		ItemIcon emptySocketItem = etdUI.transform.Find("Popup867x378/JewelIcon/empty").GetComponent<ItemIcon>();
+		emptySocketItem.SetItem(emptyJewel);
+		// The level mark is hidden on the empty preview.
+		emptySocketItem.MarkJewelLv(false);
+		emptySocketItem.SetSize(160, 160);
+		
+		UIButton btn = etdUI.transform.Find("Popup867x378/BT01_No").GetComponent<UIButton>();
+		btn.SetInputDelegate(MagicSocketCancel);
+		
+		btn = etdUI.transform.Find("Popup867x378/BT01_Yes").GetComponent<UIButton>();
+		btn.SetInputDelegate(MagicSocketOk);
+		
+		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+		GameUI.SetVisibleInfoUI(true, true);
+		
+		return ;
+	}
+	
+	public override void OnLocalize ()
+	{		
+		Util.GetTrsfChlid(etdUI.transform, "Popup867x378/BT01_No/Text_NO",
+			"Common_Cancel");
+		Util.GetTrsfChlid(etdUI.transform, "Popup867x378/BT01_Yes/Text_YES",
+			"Common_Confirm");
+		Util.GetTrsfChlid(etdUI.transform, "Popup867x378/Text_Title",
+			"Common_EquipJewel");
+		Util.GetTrsfChlid(etdUI.transform, "Popup867x378/Text_Product",
+			"MagicSocketPopupState_GuideMagicSocket");
+	}
+	
+	public override void OnResume ()
+	{		
+		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+		GameUI.SetVisibleInfoUI(true, true);
+	}
+	
+	public override void OnUpdate ()
+	{
+	
+	}
+	
+	public override void OnPause ()
+	{
+	
+	}
+	
+	/// <summary>
+	/// The icons and buttons are found again by the same paths OnEnter used. These paths must stay
+	/// in sync with OnEnter.
+	/// </summary>
+	public override void OnExit ()
+	{		
+		ItemIcon socketItem = etdUI.transform.Find("Popup867x378/JewelIcon/jewel").GetComponent<ItemIcon>();
+		socketItem.Clear();
+		socketItem.ReleaseObject();
+		
+		ItemIcon emptySocketItem = etdUI.transform.Find("Popup867x378/JewelIcon/empty").GetComponent<ItemIcon>();
+		emptySocketItem.Clear();
+		emptySocketItem.ReleaseObject();
+		
+		UIButton btn = etdUI.transform.Find("Popup867x378/BT01_No").GetComponent<UIButton>();
+		btn.RemoveInputDelegate(MagicSocketCancel);
+        
+		btn = etdUI.transform.Find("Popup867x378/BT01_Yes").GetComponent<UIButton>();
+		btn.RemoveInputDelegate(MagicSocketOk);
+	}
+	
+	private void MagicSocketCancel(ref POINTER_INFO ptr)
+	{		
+		if (ptr.evt!= POINTER_INFO.INPUT_EVENT.TAP)
+			return ;
+		
+		Game.PopSubGameState(false);
+	}
+	
+	private void MagicSocketOk(ref POINTER_INFO ptr)
+	{		
+		if (ptr.evt!= POINTER_INFO.INPUT_EVENT.TAP)
+			return ;
+		
+		// The handler runs before the state is popped. It is then cleared so it runs once per Go.
+		okDelegate();
+		okDelegate = null;
+		
+		Game.PopSubGameState(false);
+	}
+}

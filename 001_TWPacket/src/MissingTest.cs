@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no members and adds nothing beyond MonoBehaviour.
+/// </summary>
+public sealed class MissingTest : MonoBehaviour
+{
+}

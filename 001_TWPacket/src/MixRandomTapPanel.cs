@@ -1,0 +1,563 @@
+using System.Collections.Generic;
+using UnityEngine;
+using GarsaTo;
+
+
+public partial class MixRandomTapPanel : AbstractTabPanel
+{
+    /// <summary>
+    /// Flow: Init (choose target) -&gt; MaterialPening (choose material) -&gt; Possible (mix
+    /// enabled) -&gt; WaitingResult (all buttons disabled until the response).
+    /// </summary>
+    private enum MixRandomStatus
+    {
+        Init,
+        MaterialPening,
+        Possible,
+        WaitingResult,
+    }
+
+
+    #region Property
+    UnitScrollList UnitList
+    {
+        get 
+        {
+            return (parentTabPanel as HeroPowerupTabPanel).UnitList;
+        }
+    }
+    #endregion
+
+
+    #region UIObject member
+    private TWUnitInstance m_targetUnit = null;
+    private TWUnitInstance m_materialUnit = null;
+    private UnitIcon targetUnitIcon = null;
+    private UnitIcon materialUnitIcon = null;
+    private CurrencyText currencyText = null;
+    private SpriteText targetRankText = null;
+    private SpriteText materialRankText = null;
+    private SpriteText resultRankText = null;
+    private UIButton targetButton = null;
+    private UIButton materialButton = null;
+    private UIButton mixButton = null;
+    private GameObject targetButtonEFObj = null;
+    private GameObject materialButtonEFObj = null;
+    #endregion
+
+
+    private MixRandomStatus status = MixRandomStatus.Init;
+
+
+    public override void init(AbstractTabPanel parent)
+    {
+        base.init(parent);
+
+        targetUnitIcon = transform.Find("01Target/Target_Button/Target_Hero").GetComponent<UnitIcon>();
+        targetUnitIcon.SetUseObjectPool(false);
+        materialUnitIcon = transform.Find("01Target/Material_Button/Material_Hero").GetComponent<UnitIcon>();
+        materialUnitIcon.SetUseObjectPool(false);
+        currencyText = transform.Find("03Mix/Mix_Button/CurrencyText").GetComponent<CurrencyText>();
+        targetRankText = transform.Find("01Target/Target_Button/Title/Text").GetComponent<SpriteText>();
+        materialRankText = transform.Find("01Target/Material_Button/Title/Text").GetComponent<SpriteText>();
+        resultRankText = transform.Find("02NewHero/Title/Text").GetComponent<SpriteText>();
+        targetButtonEFObj = transform.Find("01Target/Target_Button/Light").gameObject;
+        materialButtonEFObj = transform.Find("01Target/Material_Button/Light").gameObject;
+
+        targetButton = transform.Find("01Target/Target_Button").GetComponent<UIButton>();
+        targetButton.SetInputDelegate(OnTargetButton);
+        materialButton = transform.Find("01Target/Material_Button").GetComponent<UIButton>();
+        materialButton.SetInputDelegate(OnMaterialButton);
+        mixButton = transform.Find("03Mix/Mix_Button").GetComponent<UIButton>();
+        mixButton.SetInputDelegate(OnMixButton);
+    }
+
+    public override void SetUIText()
+    {
+        Util.ApplyTextID(transform, "00Title/01Text", "Common_HeroMix");
+        Util.ApplyTextID(transform, "01Target/Material_Button/Text", "Common_SelectMaterial");
+        Util.ApplyTextID(transform, "01Target/Target_Button/Text", "Common_SelectTarget");
+        Util.ApplyTextID(transform, "03Mix/Mix_Button/Text", "Common_MixRandom");
+    }
+
+    public override void open()
+    {
+        base.open();
+
+        // Status returns to Init, but any chosen units are kept; hide() is what clears them.
+        status = MixRandomStatus.Init;
+        update();
+    }
+
+    public override void update()
+    {
+        // Redraws the whole panel. Tap and filter delegates are re-registered every time because
+        // the unit list is shared by the sibling sub-panels.
+        targetUnitIcon.Clear();
+        if (m_targetUnit != null)
+        {
+            targetUnitIcon.SetUnit(m_targetUnit);
+            targetUnitIcon.SetSize(145.0f, 145.0f);
+
+            Util.SafeSetText(targetRankText, "Common_HeroGrade", m_targetUnit.unitData.eGradeInfoID.ToString());
+            // Material must match the target's grade, so it shows the target grade. The result is
+            // one grade higher, e.g. 3 and 3 give 4.
+            Util.SafeSetText(materialRankText, "Common_HeroGrade", m_targetUnit.unitData.eGradeInfoID.ToString());
+            Util.SafeSetText(resultRankText, "Common_HeroGrade", (m_targetUnit.unitData.eGradeInfoID + 1).ToString());
+            currencyText.SetCost(TWGoodsType.Type.USER_MONEY, GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.unitData.eGradeInfoID), 28, string.Empty);
+        }
+        else
+        {
+            // With no target chosen, all grades show "?" and the cost shows 0.
+            Util.SafeSetText(targetRankText, "Common_HeroGrade", "?");
+            Util.SafeSetText(materialRankText, "Common_HeroGrade", "?");
+            Util.SafeSetText(resultRankText, "Common_HeroGrade", "?");
+            currencyText.SetCost(TWGoodsType.Type.USER_MONEY, 0, 28, string.Empty);
+        }
+
+        materialUnitIcon.Clear();
+        // m_materialUnit may be null here, which leaves an empty icon.
+        materialUnitIcon.SetUnit(m_materialUnit);
+        materialUnitIcon.SetSize(145.0f, 145.0f);
+
+        UnitList.SetIconTapDelegate(
+            delegate(UnitIcon icon)
+            {
+                SetMixRandomUnit(icon.GetUnit());
+            }
+        );
+
+        UnitList.ResetIconFilterDelegate(FilterMixUnitList);
+
+        switch (status)
+        {
+            case MixRandomStatus.Init:
+                {
+                    targetButton.controlIsEnabled = true;
+                    materialButton.controlIsEnabled = false;
+                    mixButton.controlIsEnabled = false;
+
+                    targetButtonEFObj.SetActive(true);
+                    materialButtonEFObj.SetActive(false);
+                }
+                break;
+            case MixRandomStatus.MaterialPening:
+                {
+                    targetButton.controlIsEnabled = true;
+                    materialButton.controlIsEnabled = true;
+                    mixButton.controlIsEnabled = false;
+
+                    targetButtonEFObj.SetActive(false);
+                    materialButtonEFObj.SetActive(true);
+                }
+                break;
+            case MixRandomStatus.Possible:
+                {
+                    targetButton.controlIsEnabled = true;
+                    materialButton.controlIsEnabled = true;
+                    mixButton.controlIsEnabled = true;
+
+                    targetButtonEFObj.SetActive(false);
+                    materialButtonEFObj.SetActive(false);
+                }
+                break;
+            case MixRandomStatus.WaitingResult:
+                {
+                    targetButton.controlIsEnabled = false;
+                    materialButton.controlIsEnabled = false;
+                    mixButton.controlIsEnabled = false;
+
+                    targetButtonEFObj.SetActive(false);
+                    materialButtonEFObj.SetActive(false);
+                }
+                break;
+            default:
+                break;
+        }
+    }
+
+    public override void hide()
+    {
+        // Leaving the sub-tab drops both picks, so it always reopens empty.
+        ToInitState();
+        base.hide();
+    }
+
+    public override void destroy()
+    {
+        targetUnitIcon.Clear();
+        targetUnitIcon = null;
+        materialUnitIcon.Clear();
+        materialUnitIcon = null;
+
+        currencyText = null;
+        targetRankText = null;
+        materialRankText = null;
+        resultRankText = null;
+
+        targetButton.RemoveInputDelegate(OnTargetButton);
+        targetButton = null;
+        materialButton.RemoveInputDelegate(OnMaterialButton);
+        materialButton = null;
+        mixButton.RemoveInputDelegate(OnMixButton);
+        mixButton = null;
+
+        base.destroy();
+    }
+
+    void ToInitState()
+    {
+        m_targetUnit = null;
+        m_materialUnit = null;
+        status = MixRandomStatus.Init;
+
+        update();
+    }
+
+    #region Button delegate
+    void OnTargetButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        // In Init nothing is selected, so there is nothing to clear.
+        if (status == MixRandomStatus.Init)
+            return;
+
+        ToInitState();
+    }
+
+    void OnMaterialButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+
+        // Already waiting for a material, so the tap changes nothing.
+        if (status == MixRandomStatus.MaterialPening)
+            return;
+
+
+        // Drops the material and asks for a new one, keeping the target.
+        m_materialUnit = null;
+        status = MixRandomStatus.MaterialPening;
+        Game.twSound.PlaySESoundFromBasicSoundBank("UI_Button_Click");
+        update();
+    }
+
+    void OnMixButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        if (m_targetUnit.IsMyLockUnit() == true)
+            Game.exploreSet.CancelLockUnit(m_targetUnit.id, null);
+
+        if (m_materialUnit.IsMyLockUnit() == true)
+            Game.exploreSet.CancelLockUnit(m_materialUnit.id, null);
+
+        // Cost depends on the target's grade. When short of gold, the prompt opens after a 0.2 s
+        // delay and its first callback opens the gold shop.
+        if (UserStat.MyStat.Gold < GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.unitData.eGradeInfoID))
+        {
+            GameUI.Instance.DelayedAction(
+                delegate ()
+                {
+                    GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice",
+                                                               "Common_GuideNeedGold",
+                                                               "Common_No",
+                                                               "Common_Yes",
+                                                               delegate ()
+                                                               {
+                                                                   GameUI.Instance.OpenShop_GoldTap_Button();
+                                                               },
+                                                               null);
+                },
+                0.2f
+                );
+
+            return;
+        }
+
+
+        // Remember the scroll position so the unit list can return to it after the confirmation
+        // popup.
+        UnitList.PrevScrollPosition = UnitList.scrollList.ScrollPosition;
+
+        // The mix is not sent here. The destroy confirmation popup lists both heroes as consumed
+        // and calls OnExecuteMixRandom only through anyCallback.
+        UnitDestroyPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_DESTROY) as UnitDestroyPopupState;
+        state.anyCallback = delegate () { OnExecuteMixRandom(); };
+        state.MyDestroyType = UnitDestroyPopupState.DestroyType.Random;
+        state.useGoldCount = GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.unitData.eGradeInfoID);
+        state.SetUIinfo();
+        state.selectedUnits.Add(m_targetUnit);
+        state.selectedUnits.Add(m_materialUnit);
+
+        Game.PushSubGameState(Game.SUB_GAME_STATE.UNIT_DESTROY);
+        Game.twSound.PlaySESoundFromBasicSoundBank("UI_Button_Choose");
+    }
+
+    void OnExecuteMixRandom()
+    {
+        // Party units are first removed from every party and the new party list is sent. On
+        // success this method runs again, and the evolution request goes out only once neither
+        // unit reports being in a party.
+        if (m_materialUnit.IsMyPartyUnit() || m_targetUnit.IsMyPartyUnit())
+        {
+            Game.partySet.ResetCurrentParty();
+
+            Game.partySet.DeleteUnitIDFromParty(m_materialUnit.id);
+            Game.partySet.DeleteUnitIDFromParty(m_targetUnit.id);
+
+            bool hasFirstParty = false;
+            List<Party> partyList = Game.partySet.GetPartyListWithDefenceParty();
+            foreach (Party party in partyList)
+            {
+                if (party.rsc_id == 1)
+                {
+                    hasFirstParty = true;
+                    break;
+                }
+            }
+
+            if (hasFirstParty && Game.GameState == Game.GAME_STATE.LOBBY)
+                Game.partySet.SetCurrentParty(PartySet.PARTY_TYPE.NORMAL, false);
+
+            TWNetwork.RequestPacket("TWReqPartyListSetting", new object[] { partyList }).successCallback =
+                delegate (TWNetResult result)
+                {
+                    OnExecuteMixRandom();
+                };
+
+            return;
+        }
+
+        List<long> materialUnitIDs = new List<long>();
+        materialUnitIDs.Add(m_targetUnit.id);
+        materialUnitIDs.Add(m_materialUnit.id);
+
+        // The requested grade is one above the target's, e.g. target grade 4 asks for grade 5.
+        int gradeInfoID = m_targetUnit.unitData.eGradeInfoID + 1;
+
+        (Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_POWERUP) as HeroPubUIPopupState).onLoadResult = OnMixResponse;
+        TWNetwork.RequestPacket(
+                        "TWReqUnitEvolution",
+                        new object[]
+                        { 
+                            3,
+                            gradeInfoID,
+                            materialUnitIDs
+                        }
+                );
+
+        // Locks all three buttons so the selection cannot be changed while the request is pending.
+        status = MixRandomStatus.WaitingResult;
+        update();
+    }
+
+    public void SetMixRandomUnit(TWUnitInstance unit)
+    {
+        if (unit == null)
+            return;
+
+        POINTER_INFO ptr = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
+
+        // Tapping the selected target clears both picks and returns to Init. Tapping the selected
+        // material clears only the material.
+        if (m_targetUnit == unit)
+        {
+            OnTargetButton(ref ptr);
+            return;
+        }
+
+        if (m_materialUnit == unit)
+        {
+            OnMaterialButton(ref ptr);
+            return;
+        }
+
+        switch (status)
+        {
+            case MixRandomStatus.Init:
+                {
+                    // Message priority: purpose type first, then grade 6 or above, then the
+                    // general condition message.
+                    if (unit.IsAssignableUnit() == false)
+                    {
+                        if (unit.unitData.PurposeType == Unit.PurposeType.TRANSCEND)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
+                        }
+                        else if (unit.unitData.PurposeType == Unit.PurposeType.SKILLPOWERUP)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
+                        }
+                        else if (unit.unitData.PurposeType == Unit.PurposeType.EVENT)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("MixRandomTapPanel_GuideMixCondition2");
+                        }
+                        else if (unit.unitData.eGradeInfoID >= 6)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_AlreadyQualityMax");
+                        }
+                        else
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_GuideMixCondition");
+                        }
+
+                        return;
+                    }
+
+                    if (Game.partySet.IsMyPartyUnit(PartySet.PartyType.DEFENCE, unit.id) == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");
+                        return;
+                    }
+
+                    if (unit.IsMyExploreUnit() == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
+                        return;
+                    }
+
+                    if (UnitManager.IsLockUnit(unit.id) == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_IsLockMaterialUnit");
+                        return;
+                    }
+
+                    if (UnitManager.IsPartyLeaderUnit(unit.id) == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_IsLeaderMaterialUnit");
+                        return;
+                    }
+
+                    m_targetUnit = unit;
+
+                    status = MixRandomStatus.MaterialPening;
+                    Game.twSound.PlaySESoundFromBasicSoundBank("UI_Button_Click");
+
+                    break;
+                }
+            case MixRandomStatus.MaterialPening:
+            case MixRandomStatus.Possible:
+                {
+                    // A grade mismatch is reported before any purpose-type reason.
+                    if (m_targetUnit.IsSameGradeInfoID(unit) == false)
+                    {
+                        if (m_targetUnit.unitData.eGradeInfoID != unit.unitData.eGradeInfoID)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_SelectHeroEqualQuality");
+                        }
+                        else if (unit.unitData.PurposeType == Unit.PurposeType.TRANSCEND)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
+                        }
+                        else if (unit.unitData.PurposeType == Unit.PurposeType.SKILLPOWERUP)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupTyp");
+                        }
+                        else if (unit.unitData.PurposeType == Unit.PurposeType.EVENT)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("MixRandomTapPanel_GuideMixCondition2");
+                        }
+                        else
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_GuideMixCondition");
+                        }
+
+                        return;
+                    }
+
+                    if (UnitManager.IsLockUnit(unit.id) == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_IsLockMaterialUnit");
+                        return;
+                    }
+
+                    if (UnitManager.IsPartyLeaderUnit(unit.id) == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_IsLeaderMaterialUnit");
+                        return;
+                    }
+
+                    if (Game.partySet.IsMyPartyUnit(PartySet.PartyType.DEFENCE, unit.id) == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");
+                        return;
+                    }
+
+                    if (unit.IsMyExploreUnit() == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
+                        return;
+                    }
+
+                    m_materialUnit = unit;
+
+                    status = MixRandomStatus.Possible;
+                    Game.twSound.PlaySESoundFromBasicSoundBank("UI_Button_Click");
+
+                    break;
+                }
+            case MixRandomStatus.WaitingResult:
+                break;
+            default:
+                break;
+        }
+
+
+        // Reached only when the unit was accepted or the status took no action, so a rejected tap
+        // leaves the new mark in place.
+        if (Game.newUnitSet.Contains(unit) == true)
+            Game.newUnitSet.Remove(unit);
+
+        update();
+    }
+
+    /// <summary>
+    /// Dims icons by the eligibility tests for the current status and marks which unit is the
+    /// target and which is the material.
+    /// </summary>
+    public void FilterMixUnitList(UnitIcon icon)
+    {
+        if (icon.GetUnit() == null)
+            return;
+
+        TWUnitInstance unit = icon.GetUnit();
+        icon.MarkSelect(false);
+        icon.MarkTarget(m_targetUnit == unit);
+        icon.MarkMaterial(m_materialUnit == unit);
+        icon.MarkLock(UnitManager.IsLockUnit(unit.id));
+        icon.MarkUsing(unit.IsMyPartyUnit(),
+                       unit.IsMyLockUnit(),
+                       unit.IsMyDefenceUnit());
+        // Party and locked units never show the new marker.
+        icon.MarkNew((unit.IsMyPartyUnit() == true || unit.IsMyLockUnit() == true) ? false : Game.newUnitSet.Contains(unit));
+        icon.MarkRepresent(UnitManager.IsPartyLeaderUnit(unit.id));
+        
+        switch (status)
+        {
+            case MixRandomStatus.Init:
+                icon.SetBlind(unit.IsAssignableUnit() == false || Game.partySet.IsMyPartyUnit(PartySet.PartyType.DEFENCE, unit.id) == true || unit.IsMyExploreUnit() == true);
+                break;
+            case MixRandomStatus.MaterialPening:
+            case MixRandomStatus.Possible:
+                icon.SetBlind(
+                    m_targetUnit.IsSameGradeInfoID(unit) == false || 
+                    UnitManager.IsLockUnit(unit.id) == true || 
+                    UnitManager.IsPartyLeaderUnit(unit.id) == true ||
+                    Game.partySet.IsMyPartyUnit(PartySet.PartyType.DEFENCE, unit.id) == true ||
+                    unit.IsMyExploreUnit() == true
+                );
+                break;
+            case MixRandomStatus.WaitingResult:
+                // While waiting for the result no icon is dimmed.
+                icon.SetBlind(false);
+                break;
+        }
+
+    }
+    #endregion
+}

@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+
+using GarsaTo;
+
+/// <summary>
+/// Popup for a one-time purchase bundle, built on the timed package popup; only the title texts and
+/// the per-item lines differ.
+/// </summary>
+public class PackageAngelDemonPopupState : PackageInfoTimePopupState
+{
+#region
+		public PackageAngelDemonPopupState()
+		{}
+#endregion // FrontField
+
+#region //FrontPublicMethod
+public override void lin()
+		{
+			base.lin();
+			// Skip the title labels when the base setup leaves iol false.
+			if (!iol)
+				return;
+			Util.lyi(irw.transform, "01Title/Text_Info1", "PackageAngelDemonPopupState_EnergySperate");
+			Util.lyi(irw.transform, "01Title/Text_Info2", "Common_BuyOnceGoods");
+			Util.lyi(irw.transform, "01Title/Text_Info_Top", "PackageAngelDemonPopupState_TitleSummaryText");
+		}
+#endregion // FrontPublicMethod
+
+#region //FrontPrivateMethod
+/// <summary>
+/// StartArugment selects the item line: 0 and 1 show amounts in two formats, any other value shows
+/// the scale only.
+/// </summary>
+protected override void litLevel0Tier1(Transform item, ShopItem highRankData, int StartArugment)
+		{
+			base.litLevel0Tier1(item, highRankData, StartArugment);
+			if (StartArugment == 0)
+				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
+			else if (StartArugment == 1)
+			{
+				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_5, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
+				// Each parent link is checked because the grade label depends on the grandparent's
+				// name; an item without one keeps its amount and gets no grade.
+				if (null != item && null != item.parent && null != item.parent.parent)
+				{
+					// Only containers 0 to 2 get a grade label; any other container name leaves it
+					// unset.
+					if (item.parent.parent.name.Equals("PackageGoodsItemContainer_0"))
+						Util.lyi(item, "Grade", LocalizedText.enf("Common_UseEvolution"));
+					else if (item.parent.parent.name.Equals("PackageGoodsItemContainer_1"))
+						Util.lyi(item, "Grade", LocalizedText.enf("Common_AwakenExclusive"));
+					else if (item.parent.parent.name.Equals("PackageGoodsItemContainer_2"))
+						Util.lyi(item, "Grade", "Common_TranscendExclusive");
+				}
+			}
+			else
+				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_1, highRankData.scale));
+		}
+#endregion // FrontPrivateMethod
+}

@@ -1,0 +1,96 @@
+using UnityEngine;
+using GarsaTo;
+
+/// <summary>
+/// Bundle popup with one-time purchase items and per-page buy level limits.
+/// </summary>
+public class PackageExpertPopupState : PackageInfoPopupState
+{
+#region //PUBLIC_VALUE
+		/// <summary>
+		/// 페이지 0번 구매 가능 레벨
+		/// </summary>
+		public const int LIMIT_PAGE_0 = 30;
+		/// <summary>
+		/// 페이지 1번 구매 제한 레벨
+		/// </summary>
+		public const int LIMIT_PAGE_1 = 35;
+		/// <summary>
+		/// 페이지 2번 구매 제한레벨
+		/// </summary>
+		public const int LIMIT_PAGE_2 = 40;
+		/// <summary>
+		/// 페이지 3번 구매 제한레벨
+		/// </summary>
+		public const int LIMIT_PAGE_3 = 45;
+		/// <summary>
+		/// 페이지 4번 구매 제한레벨
+		/// </summary>
+		public const int LIMIT_PAGE_4 = 50;
+#endregion //PUBLIC_VALUE
+
+#region //PRIVATE_VALUE
+		/// <summary>
+		/// Path prefixes that take an index suffix, such as "...Container_0".
+		/// </summary>
+		private const string containerName = "PackageItem/PackageGoodsItemContainer_";
+		private const string iconName = "01ItemList/Icon_Frame_";
+#endregion //PRIVATE_VALUE
+
+#region
+		public PackageExpertPopupState()
+		{
+		}
+#endregion // FrontField
+
+#region //FrontPublicMethod
+		public override void lin()
+		{
+			base.lin();
+			if (!iol)
+				return;
+			Util.lyi(irw.transform, "01Title/Text_Info", "Common_BuyOnceGoods");
+			// The bubble shows LIMIT_PAGE_4, the highest page limit (50), as the required level.
+			Util.lyi(irw.transform, "00BG/BubbleTalk/Text", "PackageStarterPackPopupState_BuyLimitLevel", LIMIT_PAGE_4);
+		}
+#endregion // FrontPublicMethod
+
+#region //FrontPrivateMethod
+		/// <summary>
+		/// StartArugment 0 and 1 show the scale, 2 shows the upgrade stage, and anything higher
+		/// shows the full amount.
+		/// </summary>
+		protected override void litLevel0Tier1(Transform item, ShopItem highRankData, int StartArugment)
+		{
+			base.litLevel0Tier1(item, highRankData, StartArugment);
+			if (StartArugment < 2)
+				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_1, highRankData.scale));
+			else if (StartArugment == 2)
+			{
+				// Container 0 means awakening; any other container, or an item missing a
+				// grandparent, falls back to transcendence.
+				if (null != item && null != item.parent && null != item.parent.parent)
+				{
+					if (item.parent.parent.name.Equals("PackageGoodsItemContainer_0"))
+						Util.lyi(item, "Text", LocalizedText.enf("Common_AwakenExclusive"));
+					else
+						Util.lyi(item, "Text", LocalizedText.enf("Common_TranscendExclusive"));
+				}
+				else
+					Util.lyi(item, "Text", LocalizedText.enf("Common_TranscendExclusive"));
+			}
+			else
+				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
+		}
+
+		protected override void li()
+		{
+			base.li();
+		}
+
+		public override void lit()
+		{
+			base.lit();
+		}
+#endregion // FrontPrivateMethod
+}

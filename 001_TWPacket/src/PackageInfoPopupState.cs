@@ -1,0 +1,294 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using TsBundle;
+
+using GarsaTo;
+
+public partial class PackageInfoPopupState : PopupState 
+{
+    /// <summary>
+    /// Leading zeros are not octal in C#: package is 100, stater 110, limited 210 and event_choice
+    /// 300. These are the numbers GetSubGameStateByPackageUITypeForCheck receives.
+    /// </summary>
+    public enum PACKAGE_UI_TYPE
+    {
+        result = 400,
+
+        package = 0100,
+        stater = 0110,
+        limited = 0210,
+        thrifty = 0220,
+        special = 0230,
+        retention = 0240,
+        expert = 0250,
+        event_choice = 0300,
+    }
+
+    private const string PRODUCT_ITEM_ROOT = "02PackageItem/PackageGoodsItemContainer_";
+    private const string ICON_FRAME = "01ItemList/Icon_Frame_";
+
+    private UIButton _closeBt;
+    private BTButton _policyBt = null;
+
+    private static Action CloseCallback = null;
+
+    protected GarsaTo.Package _package;
+    protected List<Shop> _shopList;
+
+    protected bool _bResult;
+
+    public PackageInfoPopupState()
+    {
+
+    }
+
+    /// <summary>
+    /// The currency-like types listed below show the bare count, e.g. "1500". Other types show the
+    /// goods name, then " x" and the count.
+    /// </summary>
+    protected string GetProductDetailString(int type, int count, int code)
+    {
+        GarsaTo.TWGoodsType.Type goodsType = (GarsaTo.TWGoodsType.Type)type;
+
+        string code_text = string.Empty;
+
+        switch (goodsType)
+        {
+            default:
+                {
+                    code_text = TWGoodsTypeInstance.IdToTWGoods(goodsType, code);
+                    code_text = code_text + " x" + count.ToString();             //보유개수
+                }
+                break;
+
+            case TWGoodsType.Type.GOLD:
+            case TWGoodsType.Type.type_jewel:
+            case TWGoodsType.Type.type_PackagePoint:
+            case TWGoodsType.Type.type_phrase:
+            case TWGoodsType.Type.type_skill:
+            case TWGoodsType.Type.ENCOUNT_POINT:
+            case TWGoodsType.Type.SHURA_GOLD:
+            case TWGoodsType.Type.type_purchase_item_flooring:
+                code_text = count.ToString();
+                break;
+        }
+        return code_text;
+    }
+
+	//Check if aPackageUIType is current GameState for RefreshUI when AutoBuy
+	static public Game.SUB_GAME_STATE GetSubGameStateByPackageUITypeForCheck(int aPackageUIType)
+	{
+		PackageInfoPopupState.PACKAGE_UI_TYPE packageUIType = (PackageInfoPopupState.PACKAGE_UI_TYPE)aPackageUIType;
+		
+		// Any value without a case maps to (SUB_GAME_STATE)(-1).
+		Game.SUB_GAME_STATE sgs = (Game.SUB_GAME_STATE) (-1);
+		
+		switch (packageUIType)
+		{
+			case PackageInfoPopupState.PACKAGE_UI_TYPE.package:
+				sgs = Game.SUB_GAME_STATE.PACKAGE_GENERAL;
+				break;
+				
+			case PackageInfoPopupState.PACKAGE_UI_TYPE.stater:
+				sgs = Game.SUB_GAME_STATE.PACKAGE_STARTER;
+				break;
+				
+			case PackageInfoPopupState.PACKAGE_UI_TYPE.limited:
+				sgs = Game.SUB_GAME_STATE.PACKAGE_LIMITED;
+				break;
+				
+			case PackageInfoPopupState.PACKAGE_UI_TYPE.thrifty:
+				sgs = Game.SUB_GAME_STATE.PACKAGE_THRIFTY;
+				break;
+				
+			case PackageInfoPopupState.PACKAGE_UI_TYPE.special:
+				sgs = Game.SUB_GAME_STATE.PACKAGE_SPECIAL;
+				break;
+
+            case PackageInfoPopupState.PACKAGE_UI_TYPE.retention:
+                sgs = Game.SUB_GAME_STATE.PACKAGE_RETENTION;
+                break;
+			case PackageInfoPopupState.PACKAGE_UI_TYPE.expert:
+				sgs = Game.SUB_GAME_STATE.PACKAGE_EXPERT;
+				break;
+			case PackageInfoPopupState.PACKAGE_UI_TYPE.event_choice:
+				sgs = Game.SUB_GAME_STATE.PACKAGE_EVENT_CHOICE;
+				break;
+			case PackageInfoPopupState.PACKAGE_UI_TYPE.result:
+				sgs = Game.SUB_GAME_STATE.PACKAGE_RESULT;
+				break;
+		}
+        return sgs;
+	}
+
+    /// <summary>
+    /// The policy notice is built only when LocalizedText.GetText() returns "KOR". Otherwise
+    /// _policyBt stays null, which the teardown checks.
+    /// </summary>
+    private void initPolicy()
+    {
+        if (!LocalizedText.GetText().Equals("KOR"))
+        {
+            return;
+        }
+
+        UnityEngine.Object bundle = Game.contents.Load("Prefabs/ShopPackage_Notification", typeof(UnityEngine.GameObject));
+
+        GameObject notification = (GameObject)UnityEngine.Object.Instantiate(bundle);
+        notification.transform.parent = _guibase.transform;
+        notification.transform.localPosition = Vector3.zero;
+        Util.lyi(notification.transform, "button/Button_text", "Common_PolicyBtn", new object[0]);
+        Util.lyi(notification.transform, "TextInfo", "Common_ShopPolicy", new object[0]);
+
+        _policyBt = Util.lyi<BTButton>(notification.transform, "button");
+        _policyBt.SetInputDelegate(policyBtHandler);
+    }
+
+    /// <summary>
+    /// Container N is filled from _shopList[N], and a shop with no matching container is skipped.
+    /// Icon frames are found by each item's i_item.
+    /// </summary>
+    public void RefreshUI()
+    {
+        for (int b = 0; b < _shopList.Count; ++b)
+        {
+            Shop shop = _shopList[b];
+
+            Transform packageRoot = Util.lyi<Transform>(_guibase.transform, PRODUCT_ITEM_ROOT + b.ToString());
+
+            if (packageRoot != null)
+            {
+                List<ShopItem> itemList = GetGoodsInfoList(shop);
+
+                for (int i = 0; i < itemList.Count; ++i)
+                {
+                    Transform item = Util.lyi<Transform>(packageRoot, ICON_FRAME + itemList[i].i_item.ToString());
+
+                    OnSetSimpleSummaryFrame(item, itemList[i], itemList[i].i_item);
+                }
+
+                BTButton button = Util.lyi<BTButton>(packageRoot.transform, "04Button/FrameButton_normal");
+                // Each button carries its Shop in param, so one handler serves every container.
+                button.param = shop;
+                button.SetInputDelegate(btnInput);
+                Util.lyi(packageRoot.transform, "04Button/FrameButton_normal/Text", LanguageCode.GetShopPackageText(shop));
+
+                OnSetSubData(packageRoot, shop);
+            }
+        }
+
+        Transform lebi = Util.lyi<Transform>(_guibase.transform, "Lebi");
+        if (InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.ONE_STORE && !PlayerInfo.IsDemo)
+        {
+            lebi.gameObject.SetActive(true);
+
+            Util.lyi(_guibase.transform, "Lebi/Lebi_Text", "Common_BalanceLebi", new object[0]);
+            int i_LebiBalance = InAppManager.GetLebiBalance();
+            // The balance shows as the number followed by the localized currency suffix.
+            string str_LebiText = i_LebiBalance + LocalizedText.GetText("Common_LebiCurrency");
+            Util.lyi(_guibase.transform, "Lebi/Lebi_Num", str_LebiText);
+        }
+        else    //원스토어가 아니거나 데모인 유저에게는 레비 관련 정보를 안 보여주겠다
+        {
+            lebi.gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>
+    /// Empty hook for subclasses to fill extra fields of each container.
+    /// </summary>
+    protected virtual void OnSetSubData(Transform transform, GarsaTo.Shop shop)
+    {
+
+    }
+
+    protected virtual void OnSetSimpleSummaryFrame(Transform transform, ShopItem item, int goodsType)
+    {
+        GameUI.Instance.ItemSimpleSummaryByImg(transform, (TWGoodsType.Type)item.i_goodsType, item.l_countMax);
+    }
+    
+    /// <summary>
+    /// Refreshes only a popup of this type that is already on the stack; otherwise nothing happens.
+    /// </summary>
+    static public void OnResultPopup(int aPackageUIType)
+    {
+		Game.SUB_GAME_STATE check_sgs = GetSubGameStateByPackageUITypeForCheck(aPackageUIType);
+		
+        if (!Game.IsStackedSubGameState(check_sgs))
+        {
+            return; 
+        }
+		
+		//Update if already exist
+        if (Game.IsStackedSubGameState(check_sgs))
+        {
+            PackageInfoPopupState ret = Game.GetSubGSO(check_sgs) as PackageInfoPopupState;
+            ret.RefreshUI();
+            ret.__nf299791cddd3d6664f667084();
+        }
+    }
+
+    public override void __ne52d9c508c502347344d8c07()
+    {
+        _closeBt.RemoveInputDelegate(closeBtnInput);
+
+        // _policyBt exists only when initPolicy built it.
+        if (_policyBt != null)
+        {
+            _policyBt.RemoveInputDelegate(policyBtHandler);
+        }
+
+        _policyBt = null;
+        _closeBt = null;
+    }
+
+    private void policyBtHandler(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            return;
+        }
+
+        Application.OpenURL(TWNetwork.ShopPolicyURL);
+        Game.twSound.PlaySFX("UI_Button_Choose");
+        return;
+    }
+
+    /// <summary>
+    /// The purchase is requested by shop.i_id alone, after TutorialLock is called.
+    /// </summary>
+    private void SendPacket(PackageInstance package, GarsaTo.Shop shop)
+    {
+        string packageType = string.Empty;
+        switch (_package.i_type)
+        {
+            case GarsaTo.Package.PackageType.starter:
+                packageType = "TWReqShopPackageStarterBuy";
+                break;
+            case GarsaTo.Package.PackageType.limited:
+                packageType = "TWReqShopPackageLimitedBuy";
+                break;
+            case GarsaTo.Package.PackageType.thrifty:
+                packageType = "TWReqShopPackageThriftyBuy";
+                break;
+            case GarsaTo.Package.PackageType.event_:
+                packageType = "TWReqShopPackageEventBuy";
+                break;
+            case GarsaTo.Package.PackageType.retation:
+                packageType = "TWReqShopPackageRetentionBuy";
+                break;
+            case GarsaTo.Package.PackageType.expert:
+                packageType = "TWReqShopPackageExpertBuy";
+                break;
+        }
+
+        GameUI.Instance.TutorialLock();
+        InAppManager.BuyItem(shop.i_id, false);
+    }
+
+    static void closeBtnHandler()
+    {
+        GameUI.Instance.OpenHubGTPAlertPopup();
+    }
+}

@@ -1,0 +1,37 @@
+using UnityEngine;
+using Kis;
+using ObteBexNetwork;
+using GarsaTo;
+using JsonFx.Json;
+
+public class PackageNewYearPopupState : PackageInfoTimePopupState
+{
+    public PackageNewYearPopupState(){}
+
+	/// <summary>
+	/// Titles are replaced only after base setup and only when bRareGachaTicket is set; otherwise
+	/// the base titles stay.
+	/// </summary>
+	public override void __n4bf5122f344554c53bde2ebb()
+	{
+		base.__n4bf5122f344554c53bde2ebb();
+		if(!bRareGachaTicket)return ;
+		Util.SetLabelText(m_popupRoot.transform, "01Title/Text_Info_Bot", "Common_BuyOnceGoods");
+		Util.SetLabelText(m_popupRoot.transform, "01Title/Text_Info_Top", "PackageNewYearPopupState_TitleChanceText");
+	}
+    protected override void __n4a64a107f0cb32536e5bce6c(Transform itemNode, ShopItem item, int index)
+    {
+        base.__n4a64a107f0cb32536e5bce6c(itemNode,item,index);
+
+        // Here the order is reversed: indices 0–2 show the plain amount, and index 3 onward shows
+        // the detailed amount.
+        if(index < 3)
+        {
+            Util.SetLabelText(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.Amount,item.__ne52d9c508c502347344d8c07));
+        }
+        else
+        {
+            Util.SetLabelText(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AmountDetail,item.__ne52d9c508c502347344d8c07, item.__n084fed08b978af4d7d196a74 ,item.__ne77b9a9ae9e30b0dbdb6f510));
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+
+/// <summary>
+/// Popup for the bundle that pays crystals now and then daily for thirty days; only the first two
+/// items get custom titles and images.
+/// </summary>
+public class PackageRetentionThirtyDaysCrystalPopupState : PackageInfoPopupState 
+{
+
+    public PackageRetentionThirtyDaysCrystalPopupState()
+	{
+	} // constructor
+
+
+	protected override void AddItem(Transform goShopItem, GarsaTo.ShopItem shopItem, int iIndex )
+    {
+        base.AddItem(goShopItem, shopItem, iIndex);
+
+		Util.SetText( goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SIMPLE, shopItem.count, 0, 0 ) );
+
+		// Index 0 is titled as the immediate payout and index 1 as the thirty-day crystals; other
+		// indexes keep the title set by the base.
+		if( iIndex == 0 )
+		{
+			Util.SetText( goShopItem, "Text_Title", "Common_Immediately", new object[] { } );
+		}		
+		else if( iIndex == 1 )
+		{
+			Util.SetText( goShopItem, "Text_Title", "Common_ThirtyDaysCrystal", new object[] { } );
+		}
+
+		// Items from index 2 on get no image summary.
+		if( iIndex < 2 )
+		{
+			GameUI.Instance.ItemSimpleSummaryByImg( Util.GetGameObject<Transform>( goShopItem, "Image" ), (GarsaTo.TWGoodsType.Type)shopItem.type, shopItem.id );
+		}
+	}
+    protected override void UpdateCommon()
+    {
+        base.UpdateCommon();
+
+    }
+
+	public override void StateExit()
+	{
+		base.StateExit();
+	}
+
+} // class PackageRetentionThirtyDaysCrystalPopupState

@@ -1,0 +1,41 @@
+/// <summary>
+/// Icon for a single package, identified by package_id. A tap opens that package's info popup.
+/// </summary>
+public sealed class PackageSideIcon : UnityEngine.MonoBehaviour, ISideIcon
+{
+	private IconType type;
+	private long expiredTime;
+	private bool isTimerOn;
+	public int package_id;
+	private PackageInstance package;
+	private void UpdateByTimer()
+	{
+		int num = (int)(this.expiredTime - TWNetwork.EstimatedCurrentServerTime);
+		if (num >= 0)
+		{
+			return;
+		}
+		base.CancelInvoke("UpdateByTimer");
+		this.isTimerOn = false;
+		// After expiredTime passes, the timer stops and the manager is called with the Package
+		// type and this package_id.
+		VillageSideIconManager.qjx.rky(IconType.Package, this.package_id);
+	}
+	public void OnButtonClicked(ref POINTER_INFO info)
+	{
+		if (info.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+		{
+			return;
+		}
+		if (TutorialManager.IsTutorialPlaying)
+		{
+			return;
+		}
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		{
+			return;
+		}
+		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		PackageInfoPopupState.iop(this.package_id);
+	}
+}

@@ -1,0 +1,180 @@
+using System.Collections.Generic;
+
+public class PartySettingProcess : AbstractTutorialProcess
+{
+	public override void Init()
+	{
+		base.TutorialType = global::TutorialManager.TutorialType.PartySetting;
+		base.TutorialProcessType = global::TutorialProcessType.Limited;
+		base.RequireProcessCount = 12;
+		// When party 0 already holds unit 112 in slot 1, unit 111 in slot 4 and unit 121 in slot
+		// 7, the tutorial starts at step 12, which only closes the hero pub and clears.
+		Party party = Game.partySet.m_parties[0];
+		TutorialInstance tutorialInstance = Game.tutorialInstanceDic[112L];
+		TutorialInstance tutorialInstance2 = Game.tutorialInstanceDic[121L];
+		TutorialInstance tutorialInstance3 = Game.tutorialInstanceDic[111L];
+		if (party.m_PartyMembers[1].unitID == tutorialInstance.unitID && party.m_PartyMembers[4].unitID == tutorialInstance3.unitID && party.m_PartyMembers[7].unitID == tutorialInstance2.unitID)
+		{
+			base.ProcessID = 12;
+		}
+		else
+		{
+			base.ProcessID = 1;
+		}
+	}
+
+	public override void Process(int _param = -1)
+	{
+		List<Party> list = new List<Party>();
+		HeroPubUIPopupState heroPubPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_HEROPUB) as HeroPubUIPopupState;
+		switch (base.ProcessID)
+		{
+		case 1:
+		{
+			Party party = Game.partySet.m_parties[0];
+			TutorialInstance tutorialInstance4 = Game.tutorialInstanceDic[112L];
+			// The leader falls back to unit 112 only when no leader is set.
+			if (UnitManager.GetLeaderUnitUniqueID() == null)
+			{
+				UnitManager.SetLeaderUnitUniqueID(tutorialInstance4.unitID);
+			}
+			// With fewer than two of the player's units, slots 3 and 4 get units 112 and 111 and
+			// the party list is sent to the server. Init and step 4 look for unit 112 in slot 1,
+			// not slot 3.
+			if (party.m_myUnitCount < 2)
+			{
+				party.m_PartyMembers[3].unitID = tutorialInstance4.unitID;
+				TutorialInstance tutorialInstance5 = Game.tutorialInstanceDic[111L];
+				party.m_PartyMembers[4].unitID = tutorialInstance5.unitID;
+				list = new List<Party> { party };
+				Game.partySet.UpdateTempParty(PartySet.PARTY_TYPE.BATTLE, false);
+				TWNetwork.RequestPacket("TWReqPartyListSetting", list);
+			}
+			// Inside a stage, the hero button is pointed at after a fixed 0.5 s. Otherwise it
+			// waits until first start is over. Input stays locked either way until the pointer is
+			// placed.
+			if (Battle.Instance.CurrentStage != null)
+			{
+				GameUI.Instance.TutorialLock();
+				GameUI.Instance.DelayedAction(delegate
+				{
+					DungeonGuidePopupState.SetDungeonButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), 0f, 20f);
+					GameUI.Instance.TutorialUnlock();
+				}, 0.5f);
+			}
+			else
+			{
+				GameUI.Instance.TutorialLock();
+				GameUI.Instance.ConditionDelayedAction(delegate
+				{
+					DungeonGuidePopupState.SetDungeonButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), 0f, 20f);
+					GameUI.Instance.TutorialUnlock();
+				}, () => !Game.isFirstStarting);
+			}
+			break;
+		}
+		case 2:
+			// OpenState is set before the push so the hero pub opens with that value.
+			HeroPubUIPopupState.OpenState = 1;
+			Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_HEROPUB);
+			GameUI.SetVisibleInfoUI(false, true);
+			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_05);
+			break;
+		case 3:
+		{
+			GameUI.Instance.TutorialLock();
+			TutorialInstance tutorialInstance4 = Game.tutorialInstanceDic[121L];
+			GameUI.Instance.ConditionDelayedAction(delegate
+			{
+				DungeonGuidePopupState.SetDungeonButton(heroPubPopup.heroLeadUI.FindUnitIconByUnitID(tutorialInstance4.unitID).transform);
+				GameUI.Instance.TutorialUnlock();
+			}, () => heroPubPopup.heroLeadUI.FindUnitIconByUnitID(tutorialInstance4.unitID) != null);
+			break;
+		}
+		case 4:
+		{
+			TeamManageTabPanel teamManageTabPanel2 = heroPubPopup.rootTabPanel as TeamManageTabPanel;
+			PartyDeck partySlot = teamManageTabPanel2.partyPanel.GetComponentInChildren<PartyDeck>();
+			// The reward unit is tapped only while the edit party has fewer than three members.
+			// The wait below then needs exactly three.
+			if (partySlot.EditPartyMemberCount < 3)
+			{
+				heroPubPopup.heroLeadUI.TapIcon(TutorialManager.GetTutorialRewardItem(TutorialManager.TutorialType.FirstBattle) as TWUnitInstance);
+			}
+			GameUI.Instance.ConditionDelayedAction(delegate
+			{
+				Party leaderParty = Game.partySet.m_parties[0];
+				TutorialInstance leaderInstance = Game.tutorialInstanceDic[112L];
+				// With unit 112 already in slot 1, the position explanation is skipped: the
+				// switching UI opens and step 7 runs right away.
+				if (leaderParty.m_PartyMembers[1].unitID == leaderInstance.unitID)
+				{
+					heroPubPopup.partySwitchingUI.SetActive(true);
+					base.ProcessID = 7;
+					Process();
+				}
+				else
+				{
+					GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_04);
+				}
+			}, () => partySlot.EditPartyMemberCount == 3);
+			break;
+		}
+		case 5:
+		{
+			TeamManageTabPanel teamManageTabPanel = heroPubPopup.rootTabPanel as TeamManageTabPanel;
+			PartyDeck partyDeck = teamManageTabPanel.partyPanel.GetComponentInChildren<PartyDeck>();
+			DungeonGuidePopupState.SetInfoLabel(3f, partyDeck.transform.Find("02PartySlot/4"), 0f, 0f, DungeonGuidePopupState.IndicatorType.Up);
+			GameUI.ToastPopupMessegeWithTextID("PartySettingProcess_Tutorial_PositionChange1", 0);
+			break;
+		}
+		case 6:
+			heroPubPopup.partySwitchingUI.SetActive(true);
+			break;
+		case 7:
+		{
+			Party party = Game.partySet.m_parties[0];
+			TutorialInstance tutorialInstance4 = Game.tutorialInstanceDic[121L];
+			// With unit 121 already in slot 7, the tutorial jumps to step 10 and runs it
+			// immediately.
+			if (party.m_PartyMembers[7].unitID == tutorialInstance4.unitID)
+			{
+				base.ProcessID = 10;
+				Process();
+			}
+			else
+			{
+				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_06);
+			}
+			break;
+		}
+		case 8:
+		{
+			TeamManageTabPanel teamManageTabPanel = heroPubPopup.rootTabPanel as TeamManageTabPanel;
+			PartyDeck partyDeck = teamManageTabPanel.partyPanel.GetComponentInChildren<PartyDeck>();
+			DungeonGuidePopupState.SetInfoLabel(3f, partyDeck.transform.Find("02PartySlot/4"), 0f, 0f, DungeonGuidePopupState.IndicatorType.Down);
+			GameUI.ToastPopupMessegeWithTextID("PartySettingProcess_Tutorial_PositionChange3", 0);
+			break;
+		}
+		case 10:
+			heroPubPopup.partySwitchingUI.SetActive(false);
+			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_07);
+			break;
+		case 11:
+			DungeonGuidePopupState.SetDungeonButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/01Top/Close_Button"));
+			break;
+		case 12:
+			Game.PopSubGameState(Game.SUB_GAME_STATE.POPUP_HEROPUB, true);
+			// This clears FirstBattle and chains SecondBattle from the callback. ExitionProccess
+			// runs right after the call, not from inside the callback.
+			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.FirstBattle, delegate
+			{
+				TutorialManager.StartTutorial(TutorialManager.TutorialType.SecondBattle);
+				TutorialManager.CurrentTutorialProcess.Process();
+			});
+			ExitionProccess();
+			break;
+		}
+		base.Process(-1);
+	}
+}

@@ -1,0 +1,35 @@
+public class PartySlot : TWElement
+{
+  public long uuid;
+
+  public TWUnitInstance getTWUnitInstanceObject()
+  {
+      TWUnitInstance uim = null;
+
+      // A uuid of 0 means an empty slot. Own units are looked up first, then units from support
+      // requests.
+      if(uuid == 0)
+      {
+          return null;
+      }
+    
+      uim = UnitManager.getTWUnitInstanceObject(uuid);
+      if(uim == null)
+      {
+        uim = TWSocial.supportRequestReceive.getUnit(uuid);
+      }
+
+      return uim;
+  }
+
+  public virtual bool is_exist
+  {
+      get {
+        // Only a positive uuid counts as an occupied slot.
+        if( uuid > 0){
+          return true;
+        }
+        return false;
+      }
+  }
+}

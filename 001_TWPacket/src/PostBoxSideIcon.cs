@@ -1,0 +1,38 @@
+/// <summary>
+/// Mailbox icon. Its label comes from the "Common_Mail" text.
+/// </summary>
+public sealed class PostBoxSideIcon : UnityEngine.MonoBehaviour, ISideIcon
+{
+	private IconType type;
+	public void UpdateState()
+	{
+		this.type = IconType.PostBox;
+		UIButton component = base.transform.Find("Button").GetComponent<UIButton>();
+		component.SetInputDelegate(new EZInputDelegate(this.OnButtonClicked));
+		Util.lyi(base.transform, "Button/Text_Post", "Common_Mail", new object[0]);
+	}
+	public void OnButtonClicked(ref POINTER_INFO info)
+	{
+		if (info.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+		{
+			return;
+		}
+		if (TutorialManager.IsTutorialPlaying)
+		{
+			return;
+		}
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		{
+			return;
+		}
+		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		PopupState popupState = Game.SubGameStateOBJECT as PopupState;
+		// POSTBOX is pushed only when the current sub state has no popup open. The tap sound has
+		// already played by this point.
+		if (popupState != null && popupState.PopupOpened)
+		{
+			return;
+		}
+		Game.PushSubGameState(Game.SUB_GAME_STATE.POSTBOX);
+	}
+}

@@ -1,0 +1,58 @@
+using ProtoBuf;
+using System;
+using GarsaTo;
+
+/// <summary>
+/// Mail entry. Which fields apply depends on m_message_type.
+/// </summary>
+public class PostMessage : TWElementSO
+{
+    /// <summary>
+    /// Values are fixed numbers grouped by tens per topic; guild messages, for example, use 130 to
+    /// 142. Changing a value changes what a stored or received number maps to.
+    /// </summary>
+    public enum MessageType
+    {
+        Invalid = 100,              // 정의되지 않은 메시지 타입
+
+        GlobalNotification = 110,   // 전체 공지
+
+        // GUILD
+        Guild = 120,                                        // Guild notice
+        GuildReceiveJoinRequest = 130,                      // 길드 가입 요청 메시지
+        GuildJoinRequestAccepted = 131,                      // 길드 가입이 승락
+        GuildKickedOut = 140,                                // 길드 추방
+        GuildLeaveEvent = 141,                              // 길드 탈퇴 이벤트 알림
+        GuildLevelUp = 142,                                 // 길드 레벨 업 노티
+
+        // gift
+        GiftNotification = 150,
+        GiftPackNotification = 151,
+        ServerDaemonGift = 152,
+
+        DailyEventNotification = 160,           // 일일 이벤트 알림
+
+        ArenaNotification = 180,
+        ArenaReward = 181,
+
+        FriendNotification = 190,
+
+        MessageRenderer = 1000,     // 메시지 렌더러
+    }
+
+    public long m_recvEventID;
+    public string m_from = null;
+    public long m_expireTime;
+
+    public TWGoodsType.Type m_itemSOType;
+    public int m_itemSONumber;
+    public long m_itemAmount;
+
+    public MessageType m_message_type;
+    public int m_guildID;
+    public int m_guildLevel;
+    public int m_guildMaxLevel;
+    public int m_dailyEventID;
+    public int m_socGrade;
+    public string m_giftPackIconImage = null;
+}

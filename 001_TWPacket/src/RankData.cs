@@ -1,0 +1,254 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Security.Cryptography;
+
+/// <summary>
+/// Lazily created shared holder for the four rank lists, type counts and arena timing.
+/// </summary>
+public class RankData
+{
+    static RankData s_intance;
+
+    private List<RankerInfo> myGuildRankList = new List<RankerInfo>();
+    private List<RankerInfo> guildRankList = new List<RankerInfo>();
+    private List<RankerInfo> worldRankList = new List<RankerInfo>();
+    private List<RankerInfo> friendRankList = new List<RankerInfo>();
+
+    public RankerInfo MyRankInfo = new RankerInfo();
+    public bool IsInit = true;
+
+    public int MyRank;
+    public int[] WeakTypeCounts;
+
+    public RankerInfo.ArenaGrade ArenaGrade;       // 아레나 등급
+
+    public int ArenaGIDMaster;      // 아레나 세계의 지배자 길드
+    public int ArenaEndTime;        // 아레나 랭킹 주기
+    public int ArenaNextTime;       // 아레나 공개 주기
+    public int ArenaSeasonID;       // 아레나 랭킹 시즌
+
+    public RankData()
+    {
+    }
+
+    static public RankData Instance
+    {
+        get
+        {
+            if (RankData.s_intance == null)
+            {
+                s_intance = new RankData();
+            }
+            return RankData.s_intance;
+        }
+    }
+    public List<RankerInfo> MyGuildRankList
+    {
+        get { return myGuildRankList; }
+    }
+
+    public List<RankerInfo> GuildRankList
+    {
+        get { return guildRankList; }
+    }
+
+    public List<RankerInfo> WorldRankList
+    {
+        get { return worldRankList; }
+    }
+
+    public List<RankerInfo> FriendRankList
+    {
+        get { return friendRankList; }
+    }
+
+    /// <summary>
+    /// Searches the world, friend, my-guild and guild lists in that order and returns the first
+    /// match. A user who is in several lists resolves to the earliest one, and an unknown user
+    /// gives null.
+    /// </summary>
+    public RankerInfo GetRankerInfo(long gpsUID)
+    {
+        foreach ( RankerInfo rankerInfo in worldRankList)
+        {
+            if ( rankerInfo.userInfo.gpsUID == gpsUID )
+            {
+                return rankerInfo;
+            }
+        }
+
+        foreach (RankerInfo rankerInfo in friendRankList)
+        {
+            if (rankerInfo.userInfo.gpsUID == gpsUID)
+            {
+                return rankerInfo;
+            }
+        }
+
+        foreach ( RankerInfo rankerInfo in myGuildRankList )
+        {
+            if ( rankerInfo.userInfo.gpsUID == gpsUID )
+            {
+                return rankerInfo;
+            }
+        }
+
+        foreach (RankerInfo rankerInfo in guildRankList)       
+        {
+            if (rankerInfo.userInfo.gpsUID == gpsUID)
+            {
+                return rankerInfo;
+            }
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// Collects matches from all four lists without removing duplicates, so a user who is in two
+    /// lists appears twice.
+    /// </summary>
+    public RankerInfo[] GetRankerInfosByContinent( long gpsContinentUID)
+    {
+        List<RankerInfo> rankerInfoList = new List<RankerInfo>();
+        foreach (RankerInfo rankerInfo in worldRankList)
+        {
+            if (rankerInfo.userInfo.continent.gpsUID == gpsContinentUID)
+            {
+                rankerInfoList.Add(rankerInfo);
+            }
+        }
+        foreach (RankerInfo rankerInfo in friendRankList)
+        {
+            if (rankerInfo.userInfo.continent.gpsUID == gpsContinentUID)
+            {
+                rankerInfoList.Add(rankerInfo);
+            }
+        }
+        foreach (RankerInfo rankerInfo in myGuildRankList)
+        {
+            if (rankerInfo.userInfo.continent.gpsUID == gpsContinentUID)
+            {
+                rankerInfoList.Add(rankerInfo);
+            }
+        }
+        foreach (RankerInfo rankerInfo in guildRankList)
+        {
+            if (rankerInfo.userInfo.continent.gpsUID == gpsContinentUID)
+            {
+                rankerInfoList.Add(rankerInfo);
+            }
+        }
+
+        return rankerInfoList.ToArray();
+    }
+
+    /// <summary>
+    /// Counts the non-zero entries; a null array gives 0.
+    /// </summary>
+    public int WeakTypeCount
+    {
+        get
+        {
+            int weakTypeCount = 0;
+            if( WeakTypeCounts == null )
+            {
+                return weakTypeCount;
+            }
+            
+            for (int i = 0; i < WeakTypeCounts.Length; i++)
+            {
+                if (WeakTypeCounts[i] != 0)
+                {
+                    weakTypeCount++;
+                }
+            }
+             
+             return weakTypeCount;
+        }
+    }
+
+    /// <summary>
+    /// Counts only entries exactly equal to 1, a subset of those counted by WeakTypeCount. For
+    /// example, {0,1,2,1} gives WeakTypeCount 3 and StrongTypeCount 2.
+    /// </summary>
+    public int StrongTypeCount
+    {
+        get
+        {
+            int strongTypeCount = 0;
+            if (WeakTypeCounts == null)
+            {
+                return strongTypeCount;
+            }
+
+            for (int i = 0; i < WeakTypeCounts.Length; i++)
+            {
+                if (WeakTypeCounts[i] == 1)
+                {
+                    strongTypeCount++;
+                }
+            }
+                
+            return strongTypeCount;
+        }
+    }
+
+    public int ArenaMasterGuildID
+    {
+        get { return ArenaGIDMaster; }
+    }
+
+    /// <summary>
+    /// Stored time minus the current server time truncated to int, negative once it has passed. For
+    /// example, 1000 with a server time of 900 gives 100.
+    /// </summary>
+    public int ArenaEndRemainTime
+    {
+        get { return ArenaEndTime - (int)TWNetwork.UtcCurrentServerTime; }
+    }
+    public int ArenaNextRemainTime
+    {
+        get { return ArenaNextTime - (int)TWNetwork.UtcCurrentServerTime; }
+    }
+
+    /// <summary>
+    /// ArenaSeasonID is treated as a time point here, in the same way as the other two.
+    /// </summary>
+    public int ArenaSeasonRemainTime
+    {
+        get { return ArenaSeasonID - (int)TWNetwork.UtcCurrentServerTime; }
+    }
+
+    /// <summary>
+    /// Closed when there is no master guild and the next time has passed, when the end time has
+    /// passed, or when both the next time and the season time are still ahead. Open in every other
+    /// case.
+    /// </summary>
+    public bool IsArenaOpen()
+    {
+        if (ArenaMasterGuildID <= 0 )
+        {
+            if (ArenaNextRemainTime < 0 )
+            {
+                return false;
+            }
+        }
+
+        if (ArenaEndRemainTime < 0 )
+        {
+            return false;
+        }
+
+        if (ArenaNextRemainTime > 0)
+        {
+            if (ArenaSeasonRemainTime > 0)
+            {
+                return false;
+            }
+        }
+
+
+        return true;
+    }
+}

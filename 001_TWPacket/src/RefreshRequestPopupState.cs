@@ -1,0 +1,105 @@
+using UnityEngine;
+using System;
+using GarsaTo;
+
+/// <summary>
+/// Confirms a paid list refresh. It shows the cost with its currency icon and runs the optional
+/// callback on Yes.
+/// </summary>
+public class RefreshRequestPopupState : PopupState
+{
+	TWGoodsType.Type type;
+	int cost;
+	Action callback;
+	public override void OnLoadedAllContentsImp ()
+	{
+		this.isLoadedAllContents = true;
+
+		UIButton button = rootPopup.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
+		button.SetInputDelegate(OnClickCancelButton);
+		
+		button = rootPopup.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
+		button.SetInputDelegate(OnClickOkButton);
+
+		// cost and type are read at load, so they must be set before the state is pushed, as
+		// ShowRefreshRequestPopup does.
+		SpriteText text = rootPopup.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
+		text.Text = cost.ToString();
+
+		SetCurrencyIcon();
+	}
+	
+	public override void Localize ()
+	{
+		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/BT01_No/Text_NO", "Common_No");
+		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/BT01_Yes/Text_YES", "Common_Yes");
+		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/Text_Product", "RefreshRequestPopupState_AskRefreshConfirm");
+		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/Text_Sale", "RefreshRequestPopupState_RefreshCost");
+		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/Text_Title", "Common_RefreshList");
+	}
+	
+	public override void OnUpdateImp ()
+	{}
+	
+	public override void OnInvisible()
+	{}
+	
+	public override void OnFocusOutImp ()
+	{}
+	
+	void SetCurrencyIcon()
+	{
+		GameObject cost_image = null;
+		switch(type)
+		{
+		case TWGoodsType.Type.FRIEND_POINT:
+			cost_image = rootPopup.transform.Find("Popup/Currency/Icon_FrinedP").gameObject;
+			break;
+		case TWGoodsType.Type.GOLD:
+			cost_image = rootPopup.transform.Find("Popup/Currency/Icon_Money").gameObject;
+			break;
+		case TWGoodsType.Type.CASH:
+			cost_image = rootPopup.transform.Find("Popup/Currency/Icon_Stone").gameObject;
+			break;
+		}
+		// type must be friend points, gold or cash. Any other type leaves cost_image null at this
+		// line.
+		cost_image.SetActive(true);
+	}
+	
+	public static void ShowRefreshRequestPopup(TWGoodsType.Type _type, int _cost, System.Action _callback = null)
+	{
+		var popup = Game.GetSubGSO( Game.SUB_GAME_STATE.REFRESH_REQUEST) as RefreshRequestPopupState;
+
+		popup.type = _type;
+		popup.cost = _cost;
+		popup.SetCallback(_callback);
+		
+		Game.PushSubGameState(Game.SUB_GAME_STATE.REFRESH_REQUEST);
+	}
+	
+	public void SetCallback(System.Action _callback)
+	{
+		callback = _callback;
+	}
+	
+	void OnClickCancelButton(ref POINTER_INFO ptr)
+	{
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)		return;
+		
+		Game.PopSubGameState(false);
+	}
+
+	void OnClickOkButton(ref POINTER_INFO ptr)
+	{
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)		return;
+		
+		// The callback is optional, and it runs before the popup is popped.
+		if(callback != null)
+		{
+			callback();
+		}
+		
+		Game.PopSubGameState(false);
+	}
+}

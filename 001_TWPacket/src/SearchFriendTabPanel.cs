@@ -1,0 +1,264 @@
+using System.Collections.Generic;
+
+public partial class SearchFriendTabPanel : AbstractTabPanel
+{
+    /// <summary>
+    /// Candidate friends from the server, plus virtual info entries that update() inserts at the
+    /// front.
+    /// </summary>
+    List<Friend> resultFriendList;
+    SpriteText timeText;
+
+    /// <summary>
+    /// Stops a second repeating UpdateTimer from starting while one already runs.
+    /// </summary>
+    bool bRunningTimer;
+
+    UIScrollList ScrollList
+    {
+        get
+        {
+            return (this.parentPopup as SocialPopupState).friendList;
+        }
+    }
+
+    public override void init(PopupState parent)
+    {
+        base.init(parent);
+
+        this.resultFriendList = new List<Friend>();
+
+        {
+            UIButton button = this.transform.Find("03Invite_Button/01Button/Button_Push").GetComponent<UIButton>();
+            button.SetInputDelegate(this.OnFriendAtGame);
+
+            this.timeText = button.transform.Find("Text_Button").GetComponent<SpriteText>();
+        }
+    }
+
+    public override void SetUIText()
+    {
+        Util.SetChildSpriteText(this.transform, "02Botton/Tip_TEXT", "SearchFriendTabPanel_AddSocialFriend");
+        Util.SetChildSpriteText(this.transform, "03Invite_Button/01Button/Button_Push/Text_Button", "SearchFriendTabPanel_FacebookFriend");
+    }
+
+    public override void destroy()
+    {
+        {
+            UIButton button = this.transform.Find("03Invite_Button/01Button/Button_Push").GetComponent<UIButton>();
+            button.RemoveInputDelegate(this.OnFriendAtGame);
+
+            this.timeText = null;
+        }
+
+        if(this.resultFriendList != null)
+        {
+            this.resultFriendList.Clear();
+            this.resultFriendList = null;
+        }
+
+        base.destroy();
+    }
+
+    public override void update()
+    {
+        // The list is null after destroy(), so an update that comes in late is ignored.
+        if (this.resultFriendList == null)
+        {
+            return;
+        }
+
+        SocialPopupState.ReleaseScrollListItem();
+
+        // In the Korea build, one virtual CMD_KOREA_INFO entry is kept at index 0. It is only
+        // inserted when not already there, so repeated updates don't stack copies.
+        if(TWServerManager.IS_KOREA)
+        {
+            Friend infoFriend = new Friend();
+            infoFriend.MakeVirtualFriendList();
+            infoFriend.userNo = SocialPopupState.CMD_KOREA_INFO;
+
+            if(this.resultFriendList.Count < 1 
+                || this.resultFriendList[0].userNo != SocialPopupState.CMD_KOREA_INFO)
+            {
+                this.resultFriendList.Insert(0,infoFriend);
+            }
+        }
+        else
+        {
+                 
+            // Elsewhere, SPECIAL_FRIEND_LEN virtual entries go in front. The info entry goes at
+            // index 0 and CMD_REKO_EVENT entries at index 1, each checked against what is already
+            // there.
+            for (int i = 0; i < SocialPopupState.SPECIAL_FRIEND_LEN; i++)
+            {
+                Friend infoFriend = new Friend();
+                infoFriend.MakeVirtualFriendList();
+
+                if(i == 0)
+                {
+                    infoFriend.userNo = SocialPopupState.CMD_KOREA_INFO;
+
+                    if(this.resultFriendList.Count < SocialPopupState.SPECIAL_FRIEND_LEN
+                        || this.resultFriendList[0].userNo != SocialPopupState.CMD_KOREA_INFO)
+                    {
+                        this.resultFriendList.Insert(0,infoFriend);
+                    }
+                }
+                else
+                {
+                    infoFriend.userNo = SocialPopupState.CMD_REKO_EVENT;
+
+                    if(this.resultFriendList.Count < SocialPopupState.SPECIAL_FRIEND_LEN)
+                    {
+                        this.resultFriendList.Insert(1,infoFriend);
+                    }
+                    else
+                    {
+                        if(this.resultFriendList[1].userNo == SocialPopupState.CMD_REKO_EVENT)
+                        {
+                            continue;
+                        }
+                    
+                        this.resultFriendList.Insert(1,infoFriend);
+                    }
+                }
+            }        
+        }
+
+        const int COLUMN = 2;
+
+        // Rows are the count divided by 2, rounded up, as in the request list. An unused second
+        // slot gets null.
+        for (int i = 0; i < (this.resultFriendList.Count + COLUMN - 1) / COLUMN; i++)
+        {
+            UIListItemContainer item = SocialPopupState.GetNewScrollListItem();
+
+            {
+                for (int j = 0; j < 2; j++)
+                {
+                    FriendListItemContainer containerItem = item.transform.Find((j + 1).ToString()).GetComponent<FriendListItemContainer>();
+
+                    containerItem.init(FriendListItemContainer.FRIENDLIST_TYPE.SEARCH_FRIEND);
+
+                    if ((i * 2 + j) < this.resultFriendList.Count)
+                    {
+                        Friend data = resultFriendList[(i * 2 + j)];
+                        // Virtual entries switch the slot to its own display type and are never
+                        // passed to update() as user data.
+                        if (data.userNo == SocialPopupState.CMD_KOREA_INFO)
+                        {
+                            containerItem.init(FriendListItemContainer.FRIENDLIST_TYPE.KOREA_INFO);
+                        }
+                        else if (data.userNo == SocialPopupState.CMD_REKO_EVENT)
+                        {
+                            containerItem.init(FriendListItemContainer.FRIENDLIST_TYPE.REKO_EVENT);
+                        }
+                        else
+                        {
+                            containerItem.update(data);
+                        }
+                    }
+                    else
+                    {
+                        containerItem.update(null);
+                    }
+                }
+            }
+
+            item.ScanChildren();
+            item.UpdateCamera();
+
+            this.ScrollList.AddItem(item);
+        }
+
+        this.ScrollList.UpdateCamera();
+
+        if (!(Game.SubGameStateOBJECT is MessagePopupState))
+        {
+            this.parentPopup.ActiveAutoClose();
+        }
+
+        SocialPopupState.ClearScrollListItem();
+    }
+
+    public override void hide()
+    {
+        base.hide();
+
+        // Stopping the timer and clearing the flag lets the next OnNetworkCallback start it again.
+        this.CancelInvoke("UpdateTimer");
+
+        this.bRunningTimer = false;
+
+        // Emptied so that reopening the tab does not show stale results before the new reply
+        // arrives.
+        this.resultFriendList.Clear();
+
+        SocialPopupState.ReleaseScrollListItem();
+    }
+
+    public void OnNetworkCallback(System.Object param)
+    {
+        if ((this.parentPopup as SocialPopupState).GetCurTabSetState() != SocialPopupState.TAB_PANEL_TYPE.SEARCH_FRIEND)
+        {
+            return;
+        }
+
+        this.resultFriendList.Clear();
+
+        for (int i = 0; i < TWSocial.canFriendCount; i++)
+        {
+            Friend friend = TWSocial.GetCanFriend(i);
+            this.resultFriendList.Add(friend);
+        }
+
+        this.update();
+
+        if (!this.bRunningTimer)
+        {
+            this.bRunningTimer = true;
+            // A zero delay runs UpdateTimer at once, then once every second.
+            this.InvokeRepeating("UpdateTimer", 0.0f, 1.0f);
+        }
+    }
+
+    public void OnRequested(Friend data)
+    {
+        if(data == null)
+        {
+            GameUI.ToastPopupMessegeWithTextID("Common_FailedFriendRequest");
+            return ;
+        }
+
+        GameUI.ToastPopupMessegeWithTextID("Common_FriendRequestComplete");
+
+        //채팅쪽 알림
+        {
+            TWChatUI chatUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
+
+            if (chatUI != null)
+            {
+                List<long> userGlobalPcIdList = new List<long>();
+
+                userGlobalPcIdList.Add(data.userData.global_pc_id);
+
+                chatUI.SendSocialNotify(
+                    userGlobalPcIdList.ToArray(),
+                    TWChatUI.ChatType.INVITE_FRIEND
+                    );
+            }
+        }
+
+        // The candidate is dropped locally and redrawn instead of being fetched again.
+        TWSocial.SocialPlus(data);
+        bool bRemove = this.resultFriendList.Remove(data);
+
+        this.update();
+
+        // Sets bNeedRefresh on the REQUESTLIST tab's panel, since the sent request changed what
+        // that tab shows.
+        InvitedListTabPanel item = (this.parentPopup as SocialPopupState).GetTabPanel(SocialPopupState.TAB_PANEL_TYPE.REQUESTLIST) as InvitedListTabPanel;
+        item.bNeedRefresh = true;
+    }
+}

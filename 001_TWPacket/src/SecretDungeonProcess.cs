@@ -1,0 +1,132 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Secret dungeon tutorial. The entry point depends on the game state, and finalCursor is 10.
+/// </summary>
+public class SecretDungeonProcess : AbstractTutorialProcess
+{
+    public override void Initialize()
+    {
+        tutorialType = TutorialManager.TutorialType.SecretDungeon;
+        tutorialProcessType = TutorialManager.TutorialProcessType.TUTORIAL_WITH_BATTLE;
+        finalCursor = 10;
+        // In battle, only the enter-battle display (step 1) applies. Elsewhere it starts from the
+        // village dungeon icon at step 2.
+        if (Game.GameState == Game.GAME_STATE.BATTLE)
+        {
+            cursor = 1;
+            return;
+        }
+
+        cursor = 2;
+    }
+
+    public override void UpdateMain(int _ = -1)
+    {
+        var worldMapState = (Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP) as WorldMapUIPopupState);
+
+        switch (cursor)
+        {
+        case 1:
+            TutorialOpenDisplayPopupState.OpenInstance(TutorialOpenDisplayPopupState.TutorialOpenType.SecretDungeonEnterBattle, ()=> {
+                // The flag is cleared before StartOpenDisplayBattle so the open display is not
+                // shown again.
+                Battle.Instance.battleInfo.isShowOpenDisplay = false;
+                SkipTutorial();
+                Battle.Instance.StartOpenDisplayBattle();
+            });
+            break;
+        case 2:
+            GameUI.Instance.TutorialLock();
+            GameUI.Instance.ConditionDelayedAction(() =>
+            {
+                // If the secret dungeon cannot be opened yet, the tutorial is marked clear and
+                // cursor jumps to 11. That value is past finalCursor and matches no case, so the
+                // recursive UpdateMain only runs the base logic.
+                if (GeneralData.GetGeneralData().IsOpenableSecretDungeon == false)
+                {
+                    TutorialManager.SetTutorialClear(TutorialManager.TutorialType.SecretDungeon, null);
+                    cursor = 11;
+                    GameUI.Instance.TutorialUnlock();
+                    UpdateMain();
+                    return;
+                }
+                VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Dungeon, true);
+                DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Dungeon, false).transform);
+                GameUI.Instance.TutorialUnlock();
+            }, () => VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Dungeon, false) != null);
+            break;
+        case 3:
+            Battle.Instance.PauseBattle();
+            GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.SECRET_DUNGEON_OPEN);
+            break;
+        case 4:
+            GameUI.Instance.TutorialLock();
+            Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP);
+            GameUI.Instance.ConditionDelayedAction(() =>
+            {
+                worldMapState.LoadTutorialWorldMap(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).GetComponent<UISecretDungeon>());
+                GameUI.Instance.DelayedAction(() =>
+                {
+                    // The guide opens 0.5 s after the map loads.
+                    DungeonGuidePopupState.OpenInstance(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).transform);
+                    GameUI.Instance.TutorialUnlock();
+                }, 0.5f);
+            }, () => Game.TopSubGameState == Game.SUB_GAME_STATE.WORLD_MAP);
+            break;
+        case 5:
+            GameUI.Instance.TutorialLock();
+            worldMapState.selectedDungeon.Select();
+            GameUI.Instance.ConditionDelayedAction(() =>
+            {
+                // Item 0 here must match SelectStageAt(0) in step 6.
+                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(0).targetObject);
+                GameUI.Instance.TutorialUnlock();
+            }, () =>
+            {
+                // StageList is looked up again on every poll, and the wait lasts until its
+                // animation stops.
+                GameObject scrollList = worldMapState.popupObject.transform.Find("CommonUI/00StageListPlacement/StageList").gameObject;
+                return !scrollList.animation.isPlaying;
+            });
+            break;
+        case 6:
+            UIDungeon.StageList.SelectStageAt(0);
+            GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.SECRET_DUNGEON_01);
+            break;
+        case 7:
+            GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.SECRET_DUNGEON_02);
+            break;
+        case 8:
+            var dungeonStartButton = SecretDungeonUIPopupState.instance.popupObject.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>();
+            DungeonGuidePopupState.OpenInstance(dungeonStartButton.transform);
+            break;
+        case 9:
+            // The pointer carries BT_Beginner as its pressed object. The wait condition below
+            // reads pointer.pressedObj, so this argument is required.
+            var pointer = Util.CreateNewPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, SecretDungeonUIPopupState.instance.popupObject.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>());
+            SecretDungeonUIPopupState.instance.OnStartButtonDown(ref pointer);
+            GameUI.Instance.TutorialLock();
+
+            GameUI.Instance.ConditionDelayedAction(() =>
+            {
+                var okButton = SecretDungeonUIPopupState.instance.popupObject.transform.Find("07Button_Ok").GetComponent<UIButton>();
+                DungeonGuidePopupState.OpenInstance(okButton.transform);
+                GameUI.Instance.TutorialUnlock();
+            }, () => !pointer.pressedObj.targetObject.transform.Find("Object").animation.isPlaying);
+            break;
+
+        case 10:
+            // SkipTutorial runs right away, while the OK click waits for the clear callback.
+            TutorialManager.SetTutorialClear(TutorialManager.TutorialType.SecretDungeon, () =>
+            {
+                SecretDungeonUIPopupState.instance.OnOkButtonClick();
+            });
+            SkipTutorial();
+            break;
+        }
+
+        base.UpdateMain();
+    }
+}

@@ -1,0 +1,49 @@
+public sealed class SecretDungeonSideIcon : UnityEngine.MonoBehaviour, ISideIcon
+{
+	private IconType type;
+	public void UpdateState()
+	{
+		this.type = IconType.SecretDungeon;
+		UIButton component = base.transform.Find("Button").GetComponent<UIButton>();
+		component.SetInputDelegate(new EZInputDelegate(this.OnButtonClicked));
+	}
+	public void OnButtonClicked(ref POINTER_INFO info)
+	{
+		if (info.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+		{
+			return;
+		}
+		if (TutorialManager.IsTutorialPlaying)
+		{
+			return;
+		}
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		{
+			return;
+		}
+		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		// Set before the push so the pushed state sees a shortcut entry.
+		GeneralData.GetGeneralData().isSecretDungeonShortCut = true;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.WM_UI_SECRET_DUNGEON);
+		UISecretDungeon component = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SecretDungeon, 0).GetComponent<UISecretDungeon>();
+		if (component != null)
+		{
+			WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.WM_UI_SECRET_DUNGEON) as WorldMapUIPopupState;
+			if (worldMapUIPopupState != null)
+			{
+				worldMapUIPopupState.jmt(component);
+			}
+			// The shortcut flag is cleared here only when neither the friend list nor the secret
+			// stage list needs a refresh. Otherwise it stays set.
+			if (!UserStat.MyStat.NeedRefreshFriendList && !UserStat.MyStat.NeedRefreshSecretStageList)
+			{
+				GeneralData.GetGeneralData().isSecretDungeonShortCut = false;
+				if (!TutorialManager.IsTutorialPlaying)
+				{
+					worldMapUIPopupState.jml.Select();
+				}
+			}
+		}
+		VillageSideIconManager.qjx.fnt();
+	}
+}

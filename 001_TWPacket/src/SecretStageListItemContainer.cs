@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds nothing to UIListItemContainer; it serves as a distinct type for stage rows.
+/// </summary>
+public class SecretStageListItemContainer : UIListItemContainer
+{
+}

@@ -1,0 +1,142 @@
+using UnityEngine;
+using SRCommon;
+
+
+public class ServerSelectPopupState : PopupState
+{
+	/// <summary>
+	/// Number of ServerOption slots in the window, named ServerOption1 through ServerOption6.
+	/// </summary>
+	private const int DEFAULT_SERVERS_NUM = 6;
+
+	public TWServerManager.SERVER_TYPE m_SelectedServer = TWServerManager.SERVER_TYPE.DEFAULT_SERVER;
+
+	public override void Enter ()
+	{
+		base.Enter ();
+		Transform pTransform;
+		SpriteText pText;
+
+		pTransform = m_Window.transform.Find("04TitleFrame/Text_Title");
+		pText = pTransform.GetComponent<SpriteText>();
+		pText.Text =  TitleText.GetText("txt_selectServer");
+
+		pTransform = m_Window.transform.Find("SubTitle_Background/Text_SubTitle");
+		pText = pTransform.GetComponent<SpriteText>();
+		pText.Text =  TitleText.GetText("msg_select_play_server");
+		pTransform = m_Window.transform.Find("Button/ButtonText_YES");
+		pText = pTransform.GetComponent<SpriteText>();
+		pText.Text =  TitleText.GetText("txt_select");
+
+		// Slot 1 is reserved for the current selection, so other servers fill slots from 2 upward;
+		// the current one is skipped in this loop.
+		int index = 2;
+		for (int i = 0; i < TWServerManager.vtServerInfoKindList.Count; ++i)
+		{
+			if ((int)m_SelectedServer == TWServerManager.vtServerInfoKindList[i])
+			{
+				continue;
+			};
+			UIRadioBtn pRadioBtn = Util.GetGameObject<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption" + index);
+			if(pRadioBtn != null)
+			{
+				pRadioBtn.Key = TWServerManager.vtServerInfoKindList[i];
+				pRadioBtn.SetInputDelegate(OnSelectServer);
+				pRadioBtn.Value = false;
+				SpriteText pSpriteText = Util.GetGameObject<SpriteText>(pRadioBtn.transform, "Text_Option");
+				if(pSpriteText != null)
+				{
+					pSpriteText.Text = TWServerManager.myGetServerCountryName((TWServerManager.SERVER_TYPE)TWServerManager.vtServerInfoKindList[i]);
+				}
+
+				pSpriteText = Util.GetGameObject<SpriteText>(pRadioBtn.transform, "Text_Time");
+				if(pSpriteText != null)
+				{
+					pSpriteText.Text = TWServerManager.myGetServerCountryTimeString((TWServerManager.SERVER_TYPE)TWServerManager.vtServerInfoKindList[i]);
+				}
+			}
+
+			// Advances only when a slot is used, so a missing button still consumes its slot
+			// index.
+			index++;
+		}
+
+		UIRadioBtn pMainRadioBtn = Util.GetGameObject<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption1");
+		if(pMainRadioBtn != null)
+		{
+			pMainRadioBtn.Key = (int)m_SelectedServer;
+			pMainRadioBtn.SetInputDelegate(OnSelectServer);
+			pMainRadioBtn.Value = true;
+			if(pMainRadioBtn != null)
+			{
+				pMainRadioBtn.Text = TWServerManager.myGetServerCountryName(m_SelectedServer);
+			}
+
+			SpriteText pSpriteText = Util.GetGameObject<SpriteText>(pMainRadioBtn.transform, "Text_Time");
+			if(pSpriteText != null)
+			{
+				pSpriteText.Text = TWServerManager.myGetServerCountryTimeString(m_SelectedServer);
+			}
+
+		}
+
+		// Hides slots past the server count, assuming the current selection is one of the listed
+		// kinds. With 4 kinds, slots 5 and 6 are hidden.
+		for(int i = (TWServerManager.vtServerInfoKindList.Count + 1); i <= DEFAULT_SERVERS_NUM; i++)
+		{
+			UIRadioBtn pRadioBtn = Util.GetGameObject<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption" + i);
+			if(pRadioBtn != null)
+			{
+				pRadioBtn.gameObject.SetActive(false);
+			}
+		}
+
+		UIButton pServerSelectButton = m_Window.transform.Find("Button/Button_Select").GetComponent<UIButton>();
+		pServerSelectButton.SetInputDelegate(this.OnSelectButton);
+	}
+	public override void Exit ()
+	{
+		// Walks every slot, including hidden ones, because Enter may have bound a delegate to any
+		// of them; a missing slot here throws.
+		for(int i = 1; i <= DEFAULT_SERVERS_NUM; i++)
+		{
+			UIRadioBtn pRadioBtn = m_Window.transform.Find("ServerList/ServerOption" + i).GetComponent<UIRadioBtn>();
+			{
+				pRadioBtn.RemoveInputDelegate(OnSelectServer);
+			}
+		}
+
+		UIButton pServerSelectButton = m_Window.transform.Find("Button/Button_Select").GetComponent<UIButton>();
+		pServerSelectButton.RemoveInputDelegate(OnSelectButton);
+	}
+
+	private void OnSelectServer(ref POINTER_INFO ptr)
+	{
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE ) return;
+
+		// Reads Data rather than Key, so it relies on the button's Data carrying the server kind
+		// assigned as Key in Enter.
+		m_SelectedServer = (TWServerManager.SERVER_TYPE)((int)ptr.targetObj.Data);
+	}
+
+	private void OnSelectButton(ref POINTER_INFO ptr)
+	{
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE ) return;
+		// DEFAULT_SERVER means nothing has been picked, so confirming is ignored until a real
+		// server is chosen.
+		if( m_SelectedServer == TWServerManager.SERVER_TYPE.DEFAULT_SERVER )
+		{
+			return;
+		};
+
+		TWServerManager.rmPlayServer(m_SelectedServer);
+		// The popup is popped before the title state is told to go to the title screen.
+		Game.PopSubGameState(Game.SUB_GAME_STATE.SERVER_SELECT_POPUP, false);
+
+		TitleState pTitleState = Game.GetGSO(Game.GAME_STATE.TITLE_STATE) as TitleState;
+		if( pTitleState != null )
+		{
+			pTitleState.SetGotoTitleScreen();
+		}
+	}
+}

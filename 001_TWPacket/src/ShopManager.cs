@@ -1,0 +1,157 @@
+using System.Collections.Generic;
+using GarsaTo;
+
+/// <summary>
+/// Queues the units and equipment from one shop purchase and shows them one at a time. Each shown
+/// item is kept in m_ItemDisplayList.
+/// </summary>
+public class ShopManager
+{
+    public Queue<TWGoodsTypeInstance> m_list;
+    public List<TWElementSO> m_ItemDisplayList;
+    GarsaTo.TWGoodsType.Type m_goodsType;
+    Shop m_ShopInstance;
+    int itemCount;
+
+    public ShopManager()
+    {
+        m_list = new Queue<TWGoodsTypeInstance>();
+        m_ItemDisplayList = new List<TWElementSO>();
+        m_ShopInstance = null;
+        itemCount = 0;
+
+        Empty();
+    }
+
+    public void Empty()
+    {
+        m_list.Clear();
+        m_ItemDisplayList.Clear();
+
+        m_ShopInstance = null;
+        itemCount = 0;
+    }
+
+    /// <summary>
+    /// Replaces any previous batch. Only UNIT and WEAPON goods are queued, and other goods types
+    /// are dropped. m_goodsType is the shop's own goods type, which later picks the popup icon and
+    /// achievement.
+    /// </summary>
+    public void Enqueue(List<TWGoodsTypeInstance> _inList, GarsaTo.Shop _shopInstance)
+    {
+        Empty();
+        m_goodsType = (TWGoodsType.Type)_shopInstance.goodsType_Type;
+        m_ShopInstance = _shopInstance;
+
+        foreach (TWGoodsTypeInstance item in _inList)
+        {
+            if (item.t_GoodsType == TWGoodsType.Type.UNIT)
+                m_list.Enqueue(item);
+            else if (item.t_GoodsType == TWGoodsType.Type.WEAPON)
+                m_list.Enqueue(item);
+        }
+
+        // Keeps the starting size, so a multi-item batch can still be recognised after the queue
+        // empties.
+        itemCount = m_list.Count;
+    }
+
+    public int NumOfRestItem
+    {
+        get { return m_list.Count; }
+    }
+
+    public int InitItemCount
+    {
+        get { return itemCount; }
+    }
+
+    /// <summary>
+    /// True only when a batch of two or more items has been fully shown. A single-item or empty
+    /// batch gives false.
+    /// </summary>
+    public bool forceResetCondItemCheck()
+    {
+        if(InitItemCount > 1)
+        {
+            if(NumOfRestItem == 0)
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Shows the next queued item and does nothing once the queue is empty. Each call handles
+    /// exactly one item.
+    /// </summary>
+    public void DequeueAndBill()
+    {
+        if (NumOfRestItem == 0)
+            return;
+
+        TWGoodsTypeInstance goodsInstance = m_list.Dequeue();
+
+        switch (goodsInstance.t_GoodsType)
+        {
+            
+            case GarsaTo.TWGoodsType.Type.UNIT:
+                TWUnitInstance unit = (TWUnitInstance)goodsInstance.t_GoodsTypeInstance as TWUnitInstance;
+
+                m_ItemDisplayList.Add(unit);
+
+                // A shop selling units directly uses the unit icon and counts a class-up. Any
+                // other shop uses the gacha icon.
+                if(m_goodsType == GarsaTo.TWGoodsType.Type.UNIT)
+                {
+                    //display unit with CU
+                    ClassUpUIPopupState.OpenClassUpPopupUI(unit, TWNotifyWindow.IconType.Unit, m_ShopInstance);
+                    AchievementManager.TWAchivCountupMsg(GarsaTo.Achievement.PURPOSE_TYPE.ACHIEVEMENT_UNIT_CLASS_UP, 1);
+                    
+                }
+                else
+                {
+                    ClassUpUIPopupState.OpenClassUpPopupUI(unit, TWNotifyWindow.IconType.GASHA, m_ShopInstance);
+                    if (m_goodsType == GarsaTo.TWGoodsType.Type.OFFICIAL_CHARACTER_GACHA_2 || m_goodsType == GarsaTo.TWGoodsType.Type.UNIT_GASHA_3_RANDOM)
+                    {
+                        AchievementManager.TWAchivCountupMsg(GarsaTo.Achievement.PURPOSE_TYPE.ACHIEVEMENT_SPIN_FLAME_GACHA, 1);
+                    }
+                }
+
+                //Unit Announce
+                if (unit.unitData.PurposeType_Type != GarsaTo.Unit.PurposeType.PURPOSE_COEXIST_IMAGES && unit.unitData.PurposeType_Type != GarsaTo.Unit.PurposeType.PURPOSE_COEXIST_THREAD_GUARD)
+                {
+                    // 4성 unit
+                    if ((unit.unitData.PurposeType_Type == GarsaTo.Unit.PurposeType.PURPOSE_PC && unit.CodeNum >= 4) || unit.CodeNum >= 5)
+                    {
+                        var m_ChattingUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
+                        if (m_ChattingUI != null)
+                            m_ChattingUI.SendNotify(unit, TWChatUI.GotType.SCROUTUNIT);
+                    }
+                }
+                break;
+
+            case GarsaTo.TWGoodsType.Type.WEAPON:
+                TWEquipmentInstance item = (TWEquipmentInstance)goodsInstance.t_GoodsTypeInstance as TWEquipmentInstance;
+
+                GotEquipmentMarkCenter.CheckAndMark(item);
+                
+
+                
+                m_ItemDisplayList.Add(item);
+
+                // The popup sub-state is pushed first and then handed the equipment to show.
+                Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIP_GACHA_SELECT_POPUP);
+
+                EquipGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_GACHA_SELECT_POPUP) as EquipGachaDisplayPopupState;
+                state.m_Equipment = item;
+
+                if (m_goodsType == GarsaTo.TWGoodsType.Type.WEAPON_GASHA_3_RANDOM)
+                {
+                    AchievementManager.TWAchivCountupMsg(GarsaTo.Achievement.PURPOSE_TYPE.ACHIEVEMENT_SPIN_SERIAL_GACHA, 1);
+                }
+                break;
+        }
+    }
+
+    
+}

@@ -1,0 +1,395 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class ShopUIPopupState : PopupState
+{
+	/// <summary>
+	/// Starts at 1 so each value matches a top-menu button named "1" to "4". UpdateTopMenu and
+	/// OnTopMenuButton parse those names with int.Parse, so a renamed button throws. END lies past
+	/// the last tab.
+	/// </summary>
+	public enum TOP_MENU_TAP_STATE
+	{
+		GETCHA = 1,
+		CRYSTAL_SHOP,
+		SUNG_SHOP,
+		ETC,
+		END
+	}
+
+	private Transform topMenu;
+
+	private Transform subMenu;
+
+	private UIScrollList shopItemList;
+
+	public TOP_MENU_TAP_STATE topMenuTapState = TOP_MENU_TAP_STATE.GETCHA;
+
+	private List<UIRadioBtn> topMenuButtons = new List<UIRadioBtn>();
+
+	private static Transform itemPoolRoot = null;
+
+	/// <summary>
+	/// Static, so pooled containers outlive the popup and are shared by every instance;
+	/// ReturnItemsToPool refills it on exit.
+	/// </summary>
+	private static List<ShopListItemContainer> itemPool = new List<ShopListItemContainer>();
+
+	public UIScrollList SHOP_ITEM_LIST
+	{
+		get
+		{
+			return shopItemList;
+		}
+	}
+
+	/// <summary>
+	/// The tab is set before the push so OnCreatedState reads the requested tab. The interrupt list
+	/// pushed here is released in OnDestroyState.
+	/// </summary>
+	public static void OpenShop(TOP_MENU_TAP_STATE tap)
+	{
+		ShopUIPopupState shopUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SHOP_MENU) as ShopUIPopupState;
+		shopUIPopupState.topMenuTapState = tap;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SHOP_MENU);
+		InterruptActionManager.PushList(InterruptActionManager.ShowType.Event);
+	}
+
+	public override void OnCreatedState()
+	{
+		GameUI.SetActiveGUI_ON_PLAY_STATE(isActiveALL: false);
+		GameUI.SetVisibleFPUI(isVisible: true);
+		GameUI.SetVisibleHonorPointUI(isVisible: false);
+		if (!TutorialManager.IsTutorialPlaying)
+		{
+			GameUI.SetVisibleInfoUI(isVisible: true, isForceHide: true);
+		}
+		InitItemPool();
+		UIButton component = transform.transform.Find("ClassUpUI/Close_Button").GetComponent<UIButton>();
+		component.SetInputDelegate(OnCloseButton);
+		topMenu = transform.transform.Find("ClassUpUI/02TopMenu");
+		// Cleared first because the list is an instance field that would otherwise gain duplicate
+		// buttons on a second create.
+		topMenuButtons.Clear();
+		UIRadioBtn component2 = topMenu.Find("1").GetComponent<UIRadioBtn>();
+		component2.SetInputDelegate(OnTopMenuButton);
+		topMenuButtons.Add(component2);
+		component2 = topMenu.Find("2").GetComponent<UIRadioBtn>();
+		component2.SetInputDelegate(OnTopMenuButton);
+		topMenuButtons.Add(component2);
+		component2 = topMenu.Find("3").GetComponent<UIRadioBtn>();
+		component2.SetInputDelegate(OnTopMenuButton);
+		topMenuButtons.Add(component2);
+		component2 = topMenu.Find("4").GetComponent<UIRadioBtn>();
+		component2.SetInputDelegate(OnTopMenuButton);
+		topMenuButtons.Add(component2);
+		// Index i holds the button named i + 1, because the buttons were added in that order
+		// above.
+		for (int i = 0; i < 4; i++)
+		{
+			UIRadioBtn uIRadioBtn = topMenuButtons[i];
+			switch ((TOP_MENU_TAP_STATE)(i + 1))
+			{
+			case TOP_MENU_TAP_STATE.GETCHA:
+				Util.SetLocalizeText(uIRadioBtn.gameObject.transform, "Text", "Common_Gacha");
+				break;
+			case TOP_MENU_TAP_STATE.CRYSTAL_SHOP:
+				Util.SetLocalizeText(uIRadioBtn.gameObject.transform, "Text", "ShopUIPopupState_Currency");
+				break;
+			case TOP_MENU_TAP_STATE.SUNG_SHOP:
+				Util.SetLocalizeText(uIRadioBtn.gameObject.transform, "Text", "ShopUIPopupState_Limited");
+				break;
+			case TOP_MENU_TAP_STATE.ETC:
+				Util.SetLocalizeText(uIRadioBtn.gameObject.transform, "Text", "ShopUIPopupState_Etc");
+				break;
+			}
+		}
+		shopItemList = transform.transform.Find("ClassUpUI/ShopItemList").GetComponent<UIScrollList>();
+		UpdateTopMenu();
+		RefreshItemList();
+		// The free-gacha explanation opens at most once: it is marked cleared right after, and it
+		// is skipped when ads are possible.
+		if (topMenuTapState == TOP_MENU_TAP_STATE.GETCHA && !PlayerInfo.isPossibleAd && !TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.StoreMenu))
+		{
+			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.FREE_GETCHA);
+			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.StoreMenu, null);
+		}
+		// The policy link is shown only for the Korean language setting.
+		if (LocalizedText.GetCurrentLanguage().Equals("KOR"))
+		{
+			Util.FindComponent<Transform>(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(true);
+			UIButton component3 = transform.transform.Find("ClassUpUI/03ShopInfoBox/Text_Policy/button").GetComponent<UIButton>();
+			component3.SetInputDelegate(OnPolicyButton);
+		}
+		else
+		{
+			Util.FindComponent<Transform>(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(false);
+		}
+		UpdateLebiBalance();
+		UpdateRateLink();
+	}
+
+	private void UpdateRateLink()
+	{
+		Transform transform = Util.FindComponent<Transform>(this.transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link");
+		if (topMenuTapState == TOP_MENU_TAP_STATE.GETCHA && TWServerManager.isViewRateLink)
+		{
+			transform.gameObject.SetActive(true);
+			Util.SetLocalizeText(transform, "Button/Text", "Common_SummonRate");
+			UIButton uIButton = Util.FindComponent<UIButton>(transform, "Button");
+			if (uIButton != null)
+			{
+				uIButton.SetInputDelegate(OnSummonRateButton);
+			}
+		}
+		else
+		{
+			transform.gameObject.SetActive(false);
+		}
+	}
+
+	private void OnSummonRateButton(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			Game.twSound.PlayEffectSound("UI_Button_Click");
+			Game.instance.OpenSummonRate();
+		}
+	}
+
+	private void UpdateLebiBalance()
+	{
+		Transform lebiBackground = Util.FindComponent<Transform>(transform.transform, "ClassUpUI/12ShopSelect/05Title/Lebi");
+		// The balance shows only for signed-in SDK users; guests are blocked from in-app buys in
+		// ShopPopupState.RequestGoodsBuy.
+		if (InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.SDK && !PlayerInfo.isGuestOnHive)
+		{
+			lebiBackground.gameObject.SetActive(true);
+			Util.SetLocalizeText(lebiBackground, "Text_lebi", "Common_BalanceLebi");
+			int lebiBalance = InAppManager.GetLebiBalance();
+			string text = Util.GetText(lebiBalance, LocalizedText.GetText("Common_LebiCurrency"));
+			Util.SetLabel(lebiBackground, "Text_num", text);
+		}
+		else
+		{
+			lebiBackground.gameObject.SetActive(false);
+		}
+	}
+
+	public override void OnLocalize()
+	{
+		Util.SetLocalizeText(transform.transform, "ClassUpUI/12ShopSelect/05Title/Text", "ShopUIPopupState_GoodsList");
+		Util.SetLocalizeText(transform.transform, "ClassUpUI/01Title/01Title_Frame/Text", "Common_Shop");
+		Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/TextInfo2", "Common_ShopPolicy");
+		Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/button/Button_text", "Common_PolicyBtn");
+	}
+
+	public override void OnShowState()
+	{
+		GameUI.SetActiveGUI_ON_PLAY_STATE(isActiveALL: false);
+		GameUI.SetVisibleFPUI(isVisible: true);
+		GameUI.SetVisibleHonorPointUI(isVisible: false);
+		if (!TutorialManager.IsTutorialPlaying)
+		{
+			GameUI.SetVisibleInfoUI(isVisible: true, isForceHide: true);
+		}
+	}
+
+	private void UpdateTopMenu()
+	{
+		foreach (UIRadioBtn button in topMenuButtons)
+		{
+			button.Value = ((int)topMenuTapState == int.Parse(button.name));
+		}
+		SetInfoText(topMenuTapState);
+	}
+
+	public override void OnDestroyState()
+	{
+		InterruptActionManager.Release();
+	}
+
+	public override void OnIngameState()
+	{
+		// Item timers are refreshed only on the gacha tab and only when ads are not possible.
+		if (topMenuTapState == TOP_MENU_TAP_STATE.GETCHA && !PlayerInfo.isPossibleAd)
+		{
+			for (int i = 0; i < shopItemList.Count; i++)
+			{
+				ShopListItemContainer shopListItemContainer = shopItemList.GetItem(i) as ShopListItemContainer;
+				if (shopListItemContainer != null)
+				{
+					shopListItemContainer.UpdateTimer();
+				}
+			}
+		}
+	}
+
+	public override void OnExitState()
+	{
+		// The FP bar stays visible when the next state is STORE_DIAMOND or SUNG_SHOP.
+		if (Game.TopSubGameState != Game.SUB_GAME_STATE.STORE_DIAMOND && Game.TopSubGameState != Game.SUB_GAME_STATE.SUNG_SHOP)
+		{
+			GameUI.SetVisibleFPUI(isVisible: false);
+		}
+		UIButton component = transform.transform.Find("ClassUpUI/Close_Button").GetComponent<UIButton>();
+		component.RemoveInputDelegate(OnCloseButton);
+		UIButton uIButton = Util.FindComponent<UIButton>(transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link/Button");
+		if (uIButton != null)
+		{
+			uIButton.RemoveInputDelegate(OnSummonRateButton);
+		}
+		foreach (UIRadioBtn button in topMenuButtons)
+		{
+			button.RemoveInputDelegate(OnTopMenuButton);
+		}
+		// Must run before shopItemList is cleared, since it reads the list through SHOP_ITEM_LIST.
+		ReturnItemsToPool();
+		shopItemList = null;
+	}
+
+	private void CreateShopItem(GarsaTo.Shop shop, UnityEngine.Object shopItemFrame, Transform shopListPool)
+	{
+		GameObject gameObject = GameObject.Instantiate(shopItemFrame) as GameObject;
+		gameObject.transform.parent = shopListPool;
+		// Pooled copies start inactive at y = 200 under the pool root, named by shopId.
+		gameObject.transform.localPosition = new Vector3(0f, 200f, 0f);
+		gameObject.name = shop.shopId.ToString();
+		gameObject.SetActive(value: false);
+		ShopListItemContainer component = gameObject.GetComponent<ShopListItemContainer>();
+		component.init();
+		component.update(shop);
+		itemPool.Add(component);
+	}
+
+	public void ReturnItemsToPool()
+	{
+		Transform transform = this.transform.transform.Find("ClassUpUI/ShopItemPool");
+		// Walks backwards so removing index num never shifts an item not yet visited. destroyItem
+		// false keeps the object alive for reuse.
+		for (int num = SHOP_ITEM_LIST.Count - 1; num >= 0; num--)
+		{
+			ShopListItemContainer shopListItemContainer = SHOP_ITEM_LIST.GetItem(num) as ShopListItemContainer;
+			SHOP_ITEM_LIST.RemoveItem(num, destroyItem: false);
+			Util.DestroyChildExceptBG(shopListItemContainer.gameObject);
+			shopListItemContainer.gameObject.transform.parent = transform;
+			shopListItemContainer.gameObject.layer = Game.modelessLayer;
+			shopListItemContainer.gameObject.SetActive(value: false);
+			itemPool.Add(shopListItemContainer);
+		}
+	}
+
+	public void RefreshShopItems()
+	{
+		// Called by ShopPopupState.OnBuySuccess after a successful purchase. Entries that are not
+		// ShopListItemContainer are skipped.
+		for (int i = 0; i < SHOP_ITEM_LIST.Count; i++)
+		{
+			ShopListItemContainer shopListItemContainer = SHOP_ITEM_LIST.GetItem(i) as ShopListItemContainer;
+			if (!(shopListItemContainer == null))
+			{
+				shopListItemContainer.update(null);
+			}
+		}
+		UpdateLebiBalance();
+	}
+
+	private void OnTopMenuButton(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+		int num = int.Parse((ptr.targetObj as UIRadioBtn).name);
+		// Tapping the tab already selected does nothing, not even the click sound.
+		if (num != (int)topMenuTapState)
+		{
+			topMenuTapState = (TOP_MENU_TAP_STATE)num;
+			UpdateTopMenu();
+			RefreshItemList();
+			UpdateRateLink();
+			Game.twSound.PlayEffectSound("UI_Button_Click");
+		}
+	}
+
+	private void OnCloseButton(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+		Game.twSound.PlayEffectSound("UI_Button_Choose");
+		Game.PopSubGameState(remove: false);
+	}
+
+	public void OnShopItemSelected(ShopListItemContainer obj)
+	{
+		Game.twSound.PlayEffectSound("UI_Button_Choose");
+		GarsaTo.Shop shop = obj.itemData as GarsaTo.Shop;
+		// Offerwall items open the offerwall only while it is activated; otherwise they fall
+		// through to the buy popup like any other item.
+		if (OfferwallManager.IsActivated && shop != null && shop.currencyType == GarsaTo.Shop.CurrencyType.OFFERWALL_KEY)
+		{
+			OfferwallManager.OnShow();
+		}
+		else if (shop != null)
+		{
+			// Pushed before reading SubGameStateOBJECT so that the object is the buy popup. Every
+			// list item is sent with buy type DIAMOND, which OnYesButton routes to
+			// RequestGoodsBuy.
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SHOP_BUY);
+			ShopPopupState shopPopupState = Game.SubGameStateOBJECT as ShopPopupState;
+			if (shopPopupState == null)
+			{
+				return;
+			}
+			shopPopupState.SetShop(shop, ShopPopupState.SHOP_BUY_TYPE.DIAMOND);
+		}
+	}
+
+	private void SetInfoText(TOP_MENU_TAP_STATE tap)
+	{
+		switch (tap)
+		{
+		case TOP_MENU_TAP_STATE.GETCHA:
+			Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gacha");
+			break;
+		case TOP_MENU_TAP_STATE.CRYSTAL_SHOP:
+			Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Crystal");
+			break;
+		case TOP_MENU_TAP_STATE.SUNG_SHOP:
+			Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gold");
+			break;
+		case TOP_MENU_TAP_STATE.ETC:
+			Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Etc");
+			break;
+		default:
+			Util.SetLabel(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", string.Empty);
+			break;
+		}
+	}
+
+	public override void OnRevertState()
+	{
+		// In the STORY game state the shop closes instead of resuming.
+		if (Game.GameState == Game.GAME_STATE.STORY)
+		{
+			Game.PopSubGameState(remove: false);
+		}
+		else
+		{
+			base.OnRevertState();
+		}
+	}
+
+	private void OnPolicyButton(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+		Application.OpenURL(TWNetwork.ShopPolicyURL);
+		Game.twSound.PlayEffectSound("UI_Button_Choose");
+	}
+}

@@ -1,0 +1,183 @@
+using UnityEngine;
+
+/// <summary>
+/// Sixth-battle tutorial. It starts at the gacha icon in the village, or at the party Yes click
+/// (step 5) from anywhere else. finalCursor is 19.
+/// </summary>
+public class SixthBattleProcess : AbstractTutorialProcess
+{
+    public override void Initialize()
+    {
+        tutorialType = TutorialManager.TutorialType.SixthBattle;
+        tutorialProcessType = TutorialManager.TutorialProcessType.TUTORIAL_WITH_BATTLE;
+        finalCursor = 19;
+
+        if (Game.GameState == Game.GAME_STATE.VILLAGE)
+        {
+            cursor = 1;
+        }
+        else
+        {
+            cursor = 5;
+        }
+    }
+
+    public override void UpdateMain(int _ = -1)
+    {
+        var popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.PARTY_SELECT_UI) as PartySelectUIPopupState);
+        var worldMapState = (Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP) as WorldMapUIPopupState);
+        var pointerInfo = Util.CreateNewPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
+
+        switch (cursor)
+        {
+        case -2:
+            GameUI.Instance.BattlePlayAgainButton();
+            GameUI.Instance.ConditionDelayedAction(() =>
+            {
+                DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
+            }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
+            break;
+        case -1:
+            popupState.OnYesClick(ref pointerInfo);
+            // Rejoins at 6, the step right after the Yes click.
+            cursor = 6;
+            break;
+        // ガチャ引っ張ってこれる
+        case 1:
+            GameUI.Instance.TutorialLock();
+            GameUI.Instance.ConditionDelayedAction(() =>
+            {
+                // Unlike SecondBattleProcess, the gacha mark is set every time, without checking
+                // for the icon first.
+                VillageNotificationMarkCenter.Instance.SetNotificationMarkDisplay(VillageNotificationMarkCenter.NotificationType.GACHA, 1);
+                DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Gacha, false).transform);
+                GameUI.Instance.TutorialUnlock();
+
+            }, () => Game.isFirstStarting == false);
+            break;
+        case 2:
+            GameUI.Instance.TutorialLock();
+            var sideIcon = VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Gacha, false);
+            sideIcon.GetComponent<StorySideIcon>().OnButtonClicked(ref pointerInfo);
+            GameUI.Instance.ConditionDelayedAction(() =>
+            {
+                DungeonGuidePopupState.OpenInstance(sideIcon.transform.Find("Popup/Button"));
+                sideIcon.GetComponent<SideIconPopup>().OpenPopup();
+                GameUI.Instance.TutorialUnlock();
+            }, () => !sideIcon.transform.Find("Popup").animation.isPlaying);
+            break;
+        // ダンジョン選択画面に移動
+        case 3:
+            GameUI.Instance.TutorialLock();
+            Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP);
+            var rookieDungeon = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.NORMAL, 0).GetComponent<UINormalDungeon>();
+            rookieDungeon.Select();
+            GameUI.Instance.ConditionDelayedAction(() =>
+            {
+                // Item 5 here must match SelectStageAt(5) in step 4.
+                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(5).targetObject);
+                GameUI.Instance.TutorialUnlock();
+            }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
+            break;
+        // ダンジョン攻略
+        case 4:
+            UIDungeon.StageList.SelectStageAt(5);
+            DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
+            break;
+        case 5:
+            popupState.OnYesClick(ref pointerInfo);
+            break;
+        case 6:
+            GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.BATTLE_USE_SKILL_OPEN_CONFIRM);
+            break;
+        case 7:
+            GameUI.ToastPopupMessegeWithTextID("Common_startBattleByUseSkillPressStart");
+            break;
+        case 8:
+            GameUI.Instance.HideInfiniteToastPopup();
+            break;
+        case 9:
+            GameUI.ToastPopupMessegeWithTextID("Common_startBattleByUseSkillPressStart");
+            break;
+        case 10:
+            GameUI.Instance.HideInfiniteToastPopup();
+            break;
+        case 11:
+            // Every player unit loses its rune skills before the parameter-limit explanation
+            // opens.
+            for (int i = 0; i < Battle.Instance.playerUnits.Count; ++i)
+            {
+                var member = Battle.Instance.playerUnits.GetMember(i);
+                member.RemoveAllRuneSkill();
+                var unused = Battle.Instance.runeEffect.IsExistRuneSkill(member);
+            }
+            GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.BATTLE_USE_SKILL_PARAMETER_LIMIT);
+            break;
+        case 12:
+            GameUI.ToastPopupMessegeWithTextID("Common_startBattleByUseSkillPressStart");
+            break;
+        case 13:
+            GameUI.Instance.HideInfiniteToastPopup();
+            SkipTutorial();
+            break;
+        case 14:
+            // The completion events and the guide to the OK button are sent only inside the clear
+            // callback, after the clear is recorded.
+            TutorialManager.SetTutorialClear(TutorialManager.TutorialType.SixthBattle, () =>
+            {
+                MATManager.MeasureEvent(MATManager.EventType.TUTORIAL_COMPLETE);
+                PartyTrackManager.SendPartyTrackTutorial();
+                DungeonGuidePopupState.OpenInstance(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_OK").transform);
+            });
+            break;
+        case 15:
+            SkipTutorial();
+            GameUI.Instance.BattleEndButton();
+            break;
+        case 16:
+            GameUI.Instance.TutorialLock();
+            GameUI.Instance.DelayedAction(() =>
+            {
+                // worldMapState is read again after the push. The value read at the top of
+                // UpdateMain came from before this state was pushed.
+                Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP);
+                worldMapState = (Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP) as WorldMapUIPopupState);
+                var coroutine = GameUI.Instance.StartCoroutine(worldMapState.SkipOpenDisplayAndMoveFromBattleToField());
+                // Input unlocks as soon as the coroutine starts, not when it finishes.
+                GameUI.Instance.TutorialUnlock();
+            }, 0.5f);
+            break;
+        case 17:
+            GameUI.Instance.ConditionDelayedAction(() =>
+            {
+                // Item 0 here must match SelectStageAt(0) in step 18.
+                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(0).targetObject);
+            }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
+            break;
+        case 18:
+            UIDungeon.StageList.SelectStageAt(0);
+            // Read again after stage 0 is selected. Step 19 reads its own copy at the top of that
+            // call.
+            popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.PARTY_SELECT_UI) as PartySelectUIPopupState);
+            DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
+            break;
+        case 19:
+            var tutorialInstance = Game.tutorialInstanceDic[112];
+            var player = UnitManager.GetPlayer();
+            // A player is set from tutorial character 112 only when none exists, and this happens
+            // before the Yes click starts the stage.
+            if (player == null)
+            {
+                UnitManager.SetPlayer(tutorialInstance.CharacterID);
+            }
+            popupState.OnYesClick(ref pointerInfo);
+            SkipTutorial();
+
+            break;
+        }
+
+        base.UpdateMain();
+    }
+
+
+}

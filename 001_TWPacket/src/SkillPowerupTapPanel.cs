@@ -1,0 +1,428 @@
+#define DLC_CHECK
+
+using System;
+using System.Collections.Generic;
+
+using UnityEngine;
+using GarsaTo;
+
+public class SkillPowerupTapPanel : AbstractTabPanel
+{
+    #region Fields
+    private TWUnitInstance m_targetUnit;
+    private TWUnitInstance m_materialUnit;
+    private UnitIcon targetUnitIcon;
+    private UnitIcon materialUnitIcon;
+    private UIButton targetButton;
+    private UIButton materialButton;
+    private UIButton powerupButton;
+    private CurrencyText currencyText;
+    private GameObject targetButtonEFObj;
+    private GameObject materialButtonEFObj;
+    private NordaZa.Tuple<UIButton, GameObject, GameObject> prevButton;
+    private NordaZa.Tuple<UIButton, GameObject, GameObject> afterButton;
+    private SkillIcon prevIcon;
+    private SkillIcon nextIcon;
+    private SpriteText txtblankSkill;
+    private GameObject skillInfoObj;
+    private SpriteText txtSkillName;
+    private TextListItemContainer skillDescriptText;
+    private UIScrollList skillDescriptList;
+    private SpriteText txtSkillCooltime;
+    private Transform rangeIconTrans;
+    private GameObject skillRangeIcon;
+    private SkillPowerupStatus status;
+    private List<NordaZa.Tuple<ItemIcon, ItemIcon>> jewelItemIcons = new List<NordaZa.Tuple<ItemIcon, ItemIcon>>();
+    private int selectedskill_id = 1;
+    #endregion
+
+    #region Properties
+
+    private UnitScrollList UnitList
+    {
+        get
+        {
+            HeroPowerupTabPanel powerupPanel = parentTabPanel as HeroPowerupTabPanel;
+            return powerupPanel.UnitList;
+        }
+    }
+    #endregion
+
+    #region Methods
+    public override void SetUIText()
+    {
+        Util.SetLocalizeText(transform, "00Title/01Text", "SkillPowerupTapPanel_SkillPowerUp");
+        Util.SetLocalizeText(transform, "00Title/02CanPowerup/Text", "Common_CanPowerUp");
+        Util.SetLocalizeText(transform, "01Target/Material_Button/Text", "Common_SelectMaterial");
+        Util.SetLocalizeText(transform, "01Target/Target_Button/Text", "Common_SelectTarget");
+        Util.SetLocalizeText(transform, "03Powerup/Powerup_Button/Text", "Common_Advance");
+        Util.SetLocalizeText(transform, "02Info/01Text_Empty", "SkillPowerupTapPanel_NeedHero");
+    }
+
+    public override void open()
+    {
+        base.open();
+
+        status = SkillPowerupStatus.INIT;
+        selectedskill_id = 1;
+        update();
+    }
+
+    public override void hide()
+    {
+        ToInitState();
+
+        base.hide();
+    }
+
+    void ToInitState()
+    {
+        m_targetUnit = null;
+        m_materialUnit = null;
+        status = SkillPowerupStatus.INIT;
+        update();
+    }
+
+    void OnTargetButton(ref POINTER_INFO ptr)
+    {
+        // 클릭 이벤트가 아닐 경우 무시
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        // 현재 상태가 유닛 선택 대기 상태가 아니면 아무 짓도 하지 않는다.
+        if (status == SkillPowerupStatus.INIT)
+            return;
+
+        ToInitState();
+    }
+
+    void OnMaterialButton(ref POINTER_INFO ptr)
+    {
+        // 클릭 이벤트가 아닐 경우 무시
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        // 이미 재료 선택 대기 중이면 아무일도 하지 않는다.
+        if (status == SkillPowerupStatus.SELECT_MATERIAL)
+            return;
+
+        m_materialUnit = null;
+        status = SkillPowerupStatus.SELECT_MATERIAL;
+        Game.twSound.PlayOneShot("UI_Button_Click");
+
+        update();
+    }
+
+    void OnExecutePowerup()
+    {
+        // #. 출전 중인 파티에서 재료 유닛을 제외한다.
+        if (m_materialUnit.IsUsing() == true)
+        {
+            Game.partySet.OnReferenceChanged();       // 파티의 모든 정보가 정상과 다를 수 있기 때문에 리프레시 해준다.
+            long removedUnitID = m_materialUnit.id;
+
+            // 제외한다.
+            Game.partySet.RemoveUnit(removedUnitID);
+
+            #region 1팀을 삭제했다면 다음부터 1팀이 보이도록 기본 설정해둔다.
+            // #.1 1팀의 리스트를 최신화 수정한 리스트가 넘어오기 때문에, 현재 어떤 파티가 1팀인지 모른다.
+            // #.2 리스트 중의 어떤 것이 1팀인지 확인해야 한다.
+            bool foundMyTeam = false;
+
+            List<Party> content = Game.partySet.PartyList;
+            foreach (Party eachParty in content)
+            {
+                if (eachParty.rsc_id - 1 == 0)
+                {
+                    foundMyTeam = true;
+                    break;
+                }
+            }
+
+            // #.3 만약 지워진 것이 1팀이고, 지금 파티 화면이라면 기본 파티를 다시 보여준다.
+            if (foundMyTeam == true && Game.GameState == Game.MAIN_GAME_STATE.INTO_WORLD)
+                Game.partySet.GotoNowUsingParty();
+
+            #endregion
+
+            // ------------------------------------ 서버에 수정된 리스트를 전송한다. ------------------------------------ 
+            TWNetResult result = TWNetwork.RequestPacket("TWReqPartyListSetting", new object[] { content });
+            result.successCallback = (TWNetResult inResult) =>
+            {
+                OnExecutePowerup();
+            };
+            return;
+        }
+
+
+        HeroPubUIPopupState heroPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.REWARD) as HeroPubUIPopupState);
+        heroPopupState.rewardPopupCallback = OnPowerupResponse;
+
+        TWNetResult res = TWNetwork.RequestPacket("TWReqUnitAwaken", new object[] { m_targetUnit.id, m_materialUnit.id });
+
+        status = SkillPowerupStatus.DONE;
+        update();
+
+        // UI 막기
+        PopupState currRoot = GetParentPopup();
+        if (currRoot != null)
+        {
+            HeroPubUIPopupState heroRootPopupState = currRoot as HeroPubUIPopupState;
+            if (heroRootPopupState != null)
+                heroRootPopupState.SetPowerupUIBlock();
+        }
+    }
+
+    private static void External_TO_SkillPowerupTapPanel_DownMaterial()
+    {
+        string titleKey = "Common_Notice";
+        string descKey = "Common_GuideNeedGold";
+        string cancelKey = "Common_No";
+        string okKey = "Common_Yes";
+        GameUI.OpenMessageTwoButtonPopupWithTextID(titleKey, descKey, cancelKey, okKey, delegate { GameUI.Instance.OpenShop_GoldTap_Button(); }, null);
+    }
+
+    void External_TO_SkillPowerupTapPanel_RequestSkillPowerup()
+    {
+        OnExecutePowerup();
+    }
+
+    public void OnPowerupResponse(object param)
+    {
+        m_targetUnit = null;
+        m_materialUnit = null;
+        status = SkillPowerupStatus.INIT;
+        update();
+
+        Game.twSound.PlayOneShot("request05");
+    }
+
+    public void OnPrevSkillButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        selectedskill_id = 0;
+        update();
+    }
+
+    public void OnAfterSkillButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        selectedskill_id = 1;
+        update();
+    }
+
+    private TWJewelInstance GetJewelByShapeFromConditionJewelList(List<TWJewelInstance> jewelList, Jewel.JEWEL_SHAPE shape)
+    {
+        for (int index = jewelList.Count - 1; index >= 0; index--)
+        {
+            TWJewelInstance item = jewelList[index];
+
+            if (item.shape == shape)
+            {
+                jewelList.Remove(item);
+                return item;
+            }
+        }
+
+        return null;
+    }
+
+    void SetSKillInfoText(string comment)
+    {
+        skillDescriptList.ClearList(true);
+
+        if (String.Empty == comment)
+            return;
+
+        GameObject go = (GameObject)GameObject.Instantiate(Game.contents.Load("Prefabs/ListItems/TextListItemContainer", typeof(GameObject)));
+
+        // 설명 글 list item 설정
+        if(go != null)
+        {
+            skillDescriptText = go.GetComponent<TextListItemContainer>();
+            skillDescriptText.Init(comment, (int)skillDescriptList.viewableArea.x, 33);
+            skillDescriptList.AddItem(go);
+
+            skillDescriptText.ScanChildren();
+            skillDescriptText.UpdateCamera();
+            skillDescriptList.UpdateCamera();
+        }
+    }
+
+    public void SetPowerupUnit(TWUnitInstance unit)
+    {
+        if (unit == null)
+            return;
+
+        // 리스트 터치가 들어오는 순간, 강화도에 대한 모든 현재 연출과 파티전송, 조각 선택 가능성을 막는다.
+        UnitIcon changedIcon = UnitList.FindIcon(unit.id);
+        var block = changedIcon.blockComponent;
+        if (block != null && block.activeSelf == true)
+        {
+            GameUI.ToastPopupMessege(LocalizedText.enf("Common_Flash_IsChangeCooltime", new object[] { }));    // 조각 변경하는 동안 불가
+            return;
+        }
+
+        POINTER_INFO dummyPtr = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
+
+        // 타겟 유닛을 클릭한 경우
+        if (m_targetUnit == unit)
+        {
+            OnTargetButton(ref dummyPtr);
+            return;
+        }
+        // 재료 유닛을 클릭한 경우
+        else if (m_materialUnit == unit)
+        {
+            OnMaterialButton(ref dummyPtr);
+            return;
+        }
+
+        switch (status)
+        {
+            case SkillPowerupStatus.INIT:    // 대상 지정 상태
+                {
+                    if (unit.IsEnableAwaken() == false)
+                    {
+                        if (unit.IsNoviceGradeUnit() == true)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("SkillPowerupTapPanel_GuideSkillPowerUpCondition2");  // 강화 불가 조건 2
+                        }
+                        else if (unit.purpose == Unit.PurposeType.PURPOSE_TRANSCEND)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
+                        }
+                        else if (unit.purpose == Unit.PurposeType.PURPOSE_SKILLPOWERUP)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
+                        }    
+                        else if (unit.GetFusionIncrement() == null)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("SkillPowerupTapPanel_GuideSkillPowerUpCondition3"); // 강화 불가 조건 3
+                        }
+                        else
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("SkillPowerupTapPanel_GuideSkillPowerUpCondition"); // 강화 불가 조건
+                        }
+
+                        return;
+                    }
+
+                    m_targetUnit = unit;
+                    status = SkillPowerupStatus.SELECT_MATERIAL;
+                    Game.twSound.PlayOneShot("UI_Button_Click");
+
+                    break;
+                }
+            case SkillPowerupStatus.WAITING_RESPONSE:       // 응답대기 상태
+            case SkillPowerupStatus.SELECT_MATERIAL:        // 재료 지정 상태
+                {
+                    if (m_targetUnit.CanAwaken(unit) == false)
+                    {
+                        if (unit.purpose == Unit.PurposeType.PURPOSE_TRANSCEND)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
+                        }
+                        else if (unit.purpose == Unit.PurposeType.PURPOSE_FUSION)
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("SkillPowerupTapPanel_GuideSkillPowerUpMaterialCondition2");
+                        }
+                        else
+                        {
+                            GameUI.ToastPopupMessegeWithTextID("SkillPowerupTapPanel_GuideSkillPowerUpMaterialCondition");
+                        }
+
+                        return;
+                    }
+#if DLC_CHECK
+                    else if (UnitManager.IsLockUnit(unit.id) == true)
+                    {
+                        GameUI.ToastPopupMessege(LocalizedText.enf("Common_IsLockUnit_Advance", new object[] { }));    // 잠금 설정된 유닛은 강화 불가
+                        return;
+                    }
+#endif
+                    else if (UnitManager.IsLeaderExcludeUnit(unit.id) == true)
+                    {
+                        GameUI.ToastPopupMessege(LocalizedText.enf("Common_IsLeaderExclude_Advance", new object[] { }));    // 대표 유닛 제외 설정된 유닛은 강화 불가
+                        return;
+                    }
+                    else if (Game.partySet.CheckReference(PartySet.PartyType.ARENA_DEFENCE, unit.id) == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");  // 아레나 방어 유닛은 재료로 사용할 수 없다.
+                        return;
+                    }
+                    else if (unit.IsExploringHeroInSquad() == true)
+                    {
+                        GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
+                        return;
+                    }
+
+                    m_materialUnit = unit;
+                    status = SkillPowerupStatus.WAITING_RESPONSE;
+                    Game.twSound.PlayOneShot("UI_Button_Click");
+
+                    break;
+                }
+            case SkillPowerupStatus.DONE:
+                break;
+        }
+
+        update();
+    }
+
+    public void FilterPowerupUnitList(UnitIcon icon)
+    {
+        if (icon.GetUnit() == null)
+            return;
+
+        TWUnitInstance unit = icon.GetUnit();
+
+        icon.MarkSelect(false);
+        icon.MarkTarget(m_targetUnit == unit == true);
+        icon.MarkMaterial(m_materialUnit == unit == true);
+        icon.MarkLock(UnitManager.IsLockUnit(unit.id) == true);
+        icon.MarkUsing(unit.IsUsing(), unit.IsExploringHero(), unit.IsDefenser());
+        icon.MarkRepresent(UnitManager.IsLeaderExcludeUnit(unit.id) == true);
+
+        switch (status)
+        {
+            case SkillPowerupStatus.INIT:
+                icon.SetBlind(!unit.IsEnableAwaken());
+                break;
+
+            case SkillPowerupStatus.SELECT_MATERIAL:
+            case SkillPowerupStatus.WAITING_RESPONSE:
+
+				bool usingLock = (m_targetUnit.CanAwaken(unit) == true) ? (UnitManager.IsLockUnit(unit.id) == true) : false;
+                bool usingRepresent = (m_targetUnit.CanAwaken(unit) == true) ? UnitManager.IsLeaderExcludeUnit(unit.id) : false;
+                bool arenaUnit = (m_targetUnit.CanAwaken(unit) == true) ? Game.partySet.CheckReference(PartySet.PartyType.ARENA_DEFENCE, unit.id) : false;
+                bool exploreUnit = (m_targetUnit.CanAwaken(unit) == true) ? unit.IsExploringHeroInSquad() : false;
+
+                icon.SetBlind(m_targetUnit.CanAwaken(unit) == false || usingLock || usingRepresent || arenaUnit || exploreUnit);
+
+                break;
+
+            case SkillPowerupStatus.DONE:
+                icon.SetBlind(false);
+                break;
+        }
+    }
+
+    void OnSelectUnitIcon(UnitIcon icon)
+    {
+        SetPowerupUnit(icon.GetUnit());
+    }
+    #endregion
+
+    private enum SkillPowerupStatus
+    {
+        INIT = 0,
+        SELECT_MATERIAL = 1,
+        WAITING_RESPONSE = 2,
+        DONE = 3,
+    }
+}

@@ -1,0 +1,58 @@
+using UnityEngine;
+
+public class StarterRewardPopupState : PopupState
+{
+    public static bool isStarterRewardChecked;
+
+    /// <summary>
+    /// The current state must be a LobbyRootGSM, or the cast throws. This always returns true after
+    /// asking the lobby to check the starter-reward popup.
+    /// </summary>
+    public static bool isEmptyStarterReward()
+    {
+        var gsm = Game.Instance.GameStateMachine;
+        var lrgsm = (LobbyRootGSM)gsm.CurrentState;
+        lrgsm.CheckStarterRewardPopup();
+        return true;
+    }
+
+    /// 리스트(스테이지)
+    private UIScrollList UIScrollList_starterReward;
+    private bool isHideTodayReward;  /// 오늘은 그만 열지 않기
+
+    public override void __n9d1e0e2d9459d06523ad13e2()
+    {
+        Util.SetText(_goPopUpUI.transform, "PartySelectUI/01Top/01Title/Text", "StarterRewardPopupState_StarterRewardPakage");
+        Util.SetText(_goPopUpUI.transform, "PartySelectUI/03Bottom/Toggle_ListItem/Text_Option", "Common_CheckViewToday");
+    }
+    public override void __ndbc1b4c900ffe48d575b5da5()
+    {
+    }
+
+    public override void __n084fed08b978af4d7d196a74()
+    {
+
+    }
+
+    public override void __ne52d9c508c502347344d8c07()
+    {
+        UIButton CloseBtn = _goPopUpUI.transform.Find("PartySelectUI/Close_Button").GetComponent<UIButton>();
+        // The close handler is detached and the list items cleared when the popup leaves.
+        CloseBtn.RemoveInputDelegate(BackBtnPress);
+        UIScrollList_starterReward.ClearList(true);
+    }
+
+    /// 뒤로가기 버튼 누르면
+    private void BackBtnPress(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            return;
+        }
+		
+        // The close time is stored under the StarterReward key, converted from the local server
+        // time with time zone.
+        UserDataManager.Instance.LocalTable.SetPopupClosedTime((int)UserDataManager.LocalKeyType.StarterReward, Util.ConvertServerTimeToTime(TWNetwork.LocalServerTimeWithTimeZone));
+        Game.PopSubGameState((Game.SUB_GAME_STATE.STARTER_REWARD_POPUP_STATE), false);
+    }
+}

@@ -1,0 +1,25 @@
+/// <summary>
+/// Pushes the starter reward popup state, after the same release, tutorial and mode checks as the
+/// other icons.
+/// </summary>
+public class StarterRewardSideIcon : UnityEngine.MonoBehaviour, ISideIcon
+{
+	private IconType type;
+	public void OnButtonClicked(ref POINTER_INFO info)
+	{
+		if (info.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+		{
+			return;
+		}
+		if (TutorialManager.IsTutorialPlaying)
+		{
+			return;
+		}
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		{
+			return;
+		}
+		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.PopupStarterReward);
+	}
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+
+public class TWDebug : object 
+{
+	/// <summary>
+	/// Plain logs are filed as ERROR and warnings are dropped; errors, asserts and exceptions keep
+	/// their stack trace.
+	/// </summary>
+	public static void TWLog(string strCondition, string strStackTrace, LogType type)
+	{
+		switch (type) 
+		{
+			case LogType.Log :
+			{
+				DebugLogList.TWInstance.TWAddLog(strCondition, DebugLogList.DebugType.ERROR);
+				break;
+			}
+
+			case LogType.Warning :
+			{
+				break;
+			}
+
+			case LogType.Error :
+			case LogType.Assert :
+			case LogType.Exception :
+			{
+				DebugLogList.TWInstance.TWAddLog(strCondition + "\n" + strStackTrace, DebugLogList.DebugType.LOG_EXCEPTION);
+				break;
+			}
+		}
+	}
+}

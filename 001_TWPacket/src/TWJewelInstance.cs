@@ -1,0 +1,252 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+
+public partial class TWJewelInstance : TWElementSO
+{
+
+	public TWJewelInstance()
+	{
+	}
+
+	public bool IsMounted
+	{
+		get
+		{
+			return this.mounted;
+		}
+	}
+
+	/// <summary>
+	/// Refreshes the unit only when the equipment is itself mounted on a unit.
+	/// </summary>
+	public void Mount(TWEquipmentInstance equipmentInstance)
+	{
+		this.mounted = true;
+		this.equipmentInstance = equipmentInstance;
+		if (this.equipmentInstance)
+		{
+			if (this.equipmentInstance.IsMounted)
+			{
+				if (this.equipmentInstance.unitInstance)
+				{
+					this.equipmentInstance.unitInstance.RefreshElementOptions();
+				}
+			}
+		}
+	}
+
+	public void UnMount()
+	{
+		this.mounted = false;
+		if (this.equipmentInstance)
+		{
+			if (this.equipmentInstance.IsMounted)
+			{
+				if (this.equipmentInstance.unitInstance)
+				{
+					this.equipmentInstance.unitInstance.RefreshElementOptions();
+				}
+			}
+		}
+		// Cleared after the refresh so the chain to the unit is still there while it refreshes.
+		this.equipmentInstance = null;
+	}
+
+	public void Recycle()
+	{
+		this.id = 0L;
+		this.rsc_id = 0;
+		this.displayName = string.Empty;
+		this.equipmentInstance = null;
+	}
+
+	public JSONObject CreateJSONObject()
+	{
+		JSONObject jsonobject = JSONObjectPool.Take();
+		jsonobject.AddField("jewel_id", this.id);
+		jsonobject.AddField("jewel_rsc_id", this.rsc_id);
+		jsonobject.AddField("jewel_powerup_level", this.powerupLevel);
+		JSONObject jsonobject2 = jsonobject;
+		string name = "jewel_mount_state";
+		int num;
+		if (this.IsMounted)
+		{
+			num = 1;
+		}
+		else
+		{
+			num = 0;
+		}
+		jsonobject2.AddField(name, num);
+		jsonobject.AddField("jewel_extend_skill", this.extendLevel);
+		JSONObject jsonobject3 = JSONObjectPool.Take();
+		jsonobject3.AddField("type", (int)this.option.function);
+		jsonobject3.AddField("capacity", (int)this.option.value.Value);
+		jsonobject.AddField("jewel_base", jsonobject3);
+		return jsonobject;
+	}
+
+	/// <summary>
+	/// A jewel has a single option, so any other function gives 0.
+	/// </summary>
+	public float GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE function)
+	{
+		float result;
+		if (this.option.function == function)
+		{
+			result = this.option.value.Value;
+		}
+		else
+		{
+			result = 0f;
+		}
+		return result;
+	}
+
+	public bool isPowerupLvMax()
+	{
+		// True while powerupLevel is still below the configured maximum.
+		return this.powerupLevel < GeneralData.jewel_powerup_lv_max;
+	}
+
+	/// <summary>
+	/// Needs at least three other unmounted jewels of the same level, with the same shape or shape
+	/// 6. The jewel itself is excluded by id.
+	/// </summary>
+	public bool CanGenerateExtendLv1()
+	{
+		if (!this.isPowerupLvMax())
+		{
+			return false;
+		}
+		int num = 0;
+		foreach (KeyValuePair<long, TWJewelInstance> keyValuePair in Game.jewelInstanceDic)
+		{
+			if (keyValuePair.Key != this.id)
+			{
+				bool flag = this.shape == keyValuePair.Value.shape || keyValuePair.Value.shape == (GarsaTo.Jewel.JEWEL_SHAPE)6;
+				bool flag2 = this.powerupLevel == keyValuePair.Value.powerupLevel;
+				bool flag3 = !keyValuePair.Value.IsMounted;
+				if (flag && flag2 && flag3)
+				{
+					num++;
+				}
+			}
+		}
+		return num >= 3;
+	}
+
+	public TWJewelInstance[] GetExtendLv1Materials()
+	{
+		List<TWJewelInstance> list = new List<TWJewelInstance>();
+		int num = 0;
+		foreach (KeyValuePair<long, TWJewelInstance> keyValuePair in Game.jewelInstanceDic)
+		{
+			bool flag = this.shape == keyValuePair.Value.shape;
+			bool flag2 = this.shape == keyValuePair.Value.shape;
+			// Materials are one level below this jewel, so this jewel can never match itself.
+			bool flag3 = this.powerupLevel - 1 == keyValuePair.Value.powerupLevel;
+			bool flag4 = !keyValuePair.Value.IsMounted;
+			if (flag)
+			{
+				if (flag2 && flag3 && flag4)
+				{
+					num++;
+					list.Add(keyValuePair.Value);
+				}
+			}
+			// The same-shape pass stops once four are gathered.
+			if (list.Count >= 4)
+			{
+				break;
+			}
+		}
+		foreach (KeyValuePair<long, TWJewelInstance> keyValuePair2 in Game.jewelInstanceDic)
+		{
+			bool flag5 = this.powerupLevel - 1 == keyValuePair2.Value.powerupLevel;
+			bool flag6 = keyValuePair2.Value.shape == (GarsaTo.Jewel.JEWEL_SHAPE)6;
+			if (flag5 && flag6)
+			{
+				list.Add(keyValuePair2.Value);
+			}
+			if (list.Count >= 4)
+			{
+				// If no same-shape match was found, the oldest entry is dropped each time the list
+				// reaches four. At most three shape-6 jewels then come back.
+				if (num == 0)
+				{
+					list.RemoveAt(0);
+				}
+				else
+				{
+					break;
+				}
+			}
+		}
+		return list.ToArray();
+	}
+
+	/// <summary>
+	/// True if any unmounted jewel of this shape exists.
+	/// </summary>
+	public static bool HasComplete(GarsaTo.Jewel.JEWEL_SHAPE shape)
+	{
+		foreach (KeyValuePair<long, TWJewelInstance> keyValuePair in Game.jewelInstanceDic)
+		{
+			if (keyValuePair.Value.shape == shape)
+			{
+				if (!keyValuePair.Value.IsMounted)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	public void SetRscId(int rscId)
+	{
+		this.rsc_id = rscId;
+	}
+
+	public bool IsAwakendSkillExitable()
+	{
+		return this.extendLevel > 0;
+	}
+
+	public GarsaTo.AwakenedSkill GetAwakendSkill()
+	{
+		GarsaTo.AwakenedSkill awakenedSkill = null;
+		GarsaTo.LegendEffect awakenedSkillPackage = this.GetAwakenedSkillPackage();
+		// On a unit, the unit chooses the skill. Otherwise the package's first skill id is used,
+		// so that list must not be empty.
+		if (this.IsMounted && this.equipmentInstance && this.equipmentInstance.IsMounted && this.equipmentInstance.unitInstance)
+		{
+			awakenedSkill = this.equipmentInstance.unitInstance.GetAwakendSkill(awakenedSkillPackage);
+		}
+		else
+		{
+			awakenedSkill = AwakenedSkillSys.GetSkill(awakenedSkillPackage.legendSkillRscID[0]);
+		}
+		return awakenedSkill;
+	}
+
+	public int GetJewelMaxLevel()
+	{
+		if (this.IsAwakendSkillExitable())
+		{
+			// An awakened jewel gets ten extra levels, e.g. a base maximum of 20 becomes 30.
+			return this.JEWEL_MAX_LEVEL + 10;
+		}
+		return this.JEWEL_MAX_LEVEL;
+	}
+
+	public int powerupLevel;
+
+	private bool mounted;
+
+	public int extendLevel;
+
+	public TWEquipmentInstance equipmentInstance;
+}

@@ -1,0 +1,218 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+//모든 네트워크 패킷의 결과를 가지고 있으며, 패킷에 대한 부가 정보도 가지고 있습니다.
+public partial class TWNetResult
+{
+    public delegate void SuccessCallbackMethod( TWNetResult result ); 
+    const float delayIndicatorTime = 5f;
+    const float timeoutTime = 30f;
+
+    IEnumerator sendRoutine = null;
+    float elapsedTime = 0f;
+    WWW www = null;
+    string requestJson = null; //요청한 json string
+    string responseJson = null; //받은 json string
+    public Dictionary<string, object> kdv = new Dictionary<string, object>();
+
+    public bool kdw = false;    //타임아웃 여부.
+    public bool kdx = true;     //클라이언트 에러없이 패킷을 받았는지에 대한 베릴리케이션 여부.    
+    public bool kdy = false;    //네트워크 상태 표시창을 띄우고, 응답받을 때까지 블락을 할지.
+    public TWNetResult.SuccessCallbackMethod kea = null;
+    public int kdz = TWNetErrorCode.jsn;              //에러 여부를 판단 하는 코드.
+
+    public TWNetResult( string requestMessage )
+    {
+        requestJson = requestMessage;
+    }
+    
+    // call  update
+    public void keb()
+    {
+        // Called once per frame. In battle the clock runs only while rbv() is above zero and the
+        // state is PLAYING, PLAY_CUTSCENE or BOSS_MOVIE. Each frame adds deltaTime divided by
+        // rbv(): with rbv() at 2, a 0.02 s frame adds 0.01, so the 30 timeout takes 60 s.
+        if ( Game.GameState == Game.GAME_STATE.BATTLE )
+        {
+            if ( Battle.psr.rbv() > 0f && (Battle.psr.psb == Battle.BATTLE_STATE.PLAYING || (Battle.psr.psb == Battle.BATTLE_STATE.PLAY_CUTSCENE || Battle.psr.psb == Battle.BATTLE_STATE.BOSS_MOVIE ) )  )
+                elapsedTime += Time.deltaTime / Battle.psr.rbv();
+        }
+        else
+            elapsedTime += Time.deltaTime;
+
+        // Delay Indicator Update 
+        if ( www != null )
+        {
+            if ( elapsedTime >= delayIndicatorTime )
+            {
+                if ( GameUI.IsPlayingNetDelayIndicator == false )
+                    GameUI.PlayNetDelayIndicator();
+            }
+
+            if ( elapsedTime >= timeoutTime )
+            {
+                if ( www.isDone == false )
+                {
+                    StopSendRoutine();
+                    FinishRequest();
+                }
+            }
+        }
+    }
+
+    void DisposeRequest()
+    {
+        if ( this.www != null )
+        {
+            this.www.Dispose();
+            this.www = null;
+        }
+    }
+
+    void FinishRequest()
+    {
+        //홈으로 나갔다가 에러 발생시 게임정지 상태임으로 예외처리 
+        Game.Resume();
+
+        ReleaseRequest();
+
+        kdw = false;
+    }
+
+    void TimeoutRequest()
+    {
+        //홈으로 나갔다가 에러 발생시 게임정지 상태임으로 예외처리 
+        Game.Resume();
+
+        DisposeRequest();
+
+        kdw = true;
+    }
+
+    void ReleaseRequest()
+    {
+        this.DisposeRequest();
+
+        TWNetwork.ProcessingPacket = null;
+        // Removes the head of the queue, which must be this request. Queue.Dequeue throws if the
+        // queue is empty.
+        TWNetResult result = TWNetwork.PacketQueue.Dequeue();
+        TWNetwork.FailedPacket = this;
+
+        GameUI.StopNetDelayIndicator();
+    }
+
+    public void kei()
+    {
+        // Stopping first keeps at most one send coroutine per request.
+        StopSendRoutine();
+        StartSendRoutine();
+    }
+
+    void StopSendRoutine()
+    {
+        if( this.sendRoutine != null )
+        {
+            TWNetwork.Instance.StopCoroutine( this.sendRoutine );
+            this.sendRoutine = null;
+        }
+    }
+
+    void StartSendRoutine()
+    {
+        this.sendRoutine = this.rph();
+        Coroutine handle = TWNetwork.Instance.StartCoroutine( this.sendRoutine );
+    }
+
+    public JSONObject qph
+    {
+        get
+        {
+            if( this.requestJson == null )
+                return (null);
+            return (JSONObjectPool.mbj( this.requestJson ));
+		}
+	}
+
+    public string qpi
+    {
+        get
+        {
+            JSONObject jsonObject = qph;
+            int serverSequence = 0;
+            if ( TWNetwork.PacketQueue.Count > 0 )
+            {
+                serverSequence = (int)TWNetwork.PacketQueue.Peek().qph.mpl( "seq" ).qxq;
+            }
+            else
+            {
+                serverSequence = TWNetwork.server_Sequence;
+            }
+
+            // This getter also writes TWNetwork.sent_Sequence. With seq 7 at the queue head, this
+            // request takes 7 and sent_Sequence becomes 6.
+            TWNetwork.sent_Sequence = (serverSequence - 1);
+            jsonObject.__ndbc1b4c900ffe48d575b5da5( "seq", serverSequence );
+            return jsonObject.ToString();
+        }
+    }
+
+    public JSONObject qpj
+    {
+		get
+        {
+            if( this.responseJson == null )
+                return (null);
+            return (JSONObjectPool.mbj( this.responseJson ));
+        }
+    }
+
+    public void kel()
+    {
+        // Must run before ReorderQueue increments the queued numbers. With 7 and 8 queued, this
+        // request takes 7, the others become 8 and 9, and this one is appended last.
+        requestJson = qpi;
+
+        // Reset so the delay indicator and the timeout count from the resend.
+        elapsedTime = 0f;
+        responseJson = null;
+        kdx = true;
+        kdw = false;
+        kdy = false;
+        
+        ReorderQueue();
+        
+        TWNetwork.ProcessingPacket = this;
+
+        kei();
+    }
+
+    /// <summary>
+    /// 패킷 큐에 쌓여있는 패킷들의 순서를 조정합니다.
+    /// </summary>
+    void ReorderQueue()
+    {
+        // Draining through a temporary queue keeps the original order. On an empty queue, only
+        // this request ends up queued.
+        Queue<TWNetResult> tempQueue = new Queue<TWNetResult>();
+
+        while ( TWNetwork.PacketQueue.Count > 0 )
+        {
+            TWNetResult result = TWNetwork.PacketQueue.Dequeue();
+
+            int seq = (int)result.qph.mpl( "seq" ).qxq;
+            result.qph.__ndbc1b4c900ffe48d575b5da5( "seq", seq + 1 );
+
+            tempQueue.Enqueue( result );
+        }
+
+        //결과를 마지막에 추가 합니다.
+        TWNetResult rs = this;
+        tempQueue.Enqueue( rs );
+        
+        //재정렬
+        while ( tempQueue.Count > 0 )
+            TWNetwork.PacketQueue.Enqueue( tempQueue.Dequeue() );
+    }
+}

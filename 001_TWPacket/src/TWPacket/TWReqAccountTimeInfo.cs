@@ -1,0 +1,100 @@
+using JsonFx.Json;
+using TWPacket;
+using TW;
+using UnityEngine;
+
+namespace TWPacket
+{
+    public class TWReqAccountTimeInfo : IProtocol
+    {
+        public JSONObject MakeSendPacket(JSONObject jsonObj, params object[] optional)
+        {
+            return jsonObj;
+        }
+
+        public void OnReceivePacket(JSONObject jsonObjData, TWNetResult result)
+        {
+            OnReceiveData(jsonObjData, result);
+        }
+
+        public static void OnReceiveData(JSONObject jsonObjData, TWNetResult result)
+        {
+            // offset stays 0 for both pushes below; RegisterLocalPush gets no extra shift.
+            int offset = 0;
+            RankData data = RankData.Instance;
+            data.refresh_remain_time_pvp = (int)jsonObjData.GetField("refresh_remain_time_pvp").n;
+            data.refresh_block_time_pvp = (int)jsonObjData.GetField("refresh_block_time_pvp").n;
+            data.league_start_time_pvp = (int)jsonObjData.GetField("league_start_time_pvp").n;
+            data.account_finish_time_pvp = (int)jsonObjData.GetField("account_finish_time_pvp").n;
+
+            // End-of-league pushes are only rescheduled when IsFirst is false.
+            if (false == UserDataManager.Instance.IsFirst)
+            {
+                // Re-registers the arena-end push only when more than 2 * 3600 = 7200 seconds
+                // remain; at 7200 or less the existing push is left untouched. Unregistering first
+                // keeps one ARENA_END push rather than stacking them.
+                if (data.refresh_remain_time_pvp > 2 * 3600)
+                {
+                    PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.ARENA_END);
+                    PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.ARENA_END, offset);
+                }
+            }
+
+
+            Game.bossRaid.remain_time = (int)jsonObjData.GetField("refresh_remain_time_boss").n;
+            Game.bossRaid.block_time = (int)jsonObjData.GetField("refresh_block_time_boss").n;
+            Game.bossRaid.league_start_time = (int)jsonObjData.GetField("league_start_time_boss").n;
+            Game.bossRaid.account_finish_time = (int)jsonObjData.GetField("account_finish_time_boss").n;
+
+            if (false == UserDataManager.Instance.IsFirst)
+            {
+                // Same 7200-second rule as the arena block, applied to the boss-raid end push.
+                if (Game.bossRaid.remain_time > 2 * 3600)
+                {
+                    PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.BOSSRAID_END);
+                    PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.BOSSRAID_END, offset);
+                }
+            }
+
+
+            // Countdown target is the estimated server time plus the PVP finish offset. For
+            // example, server time 1,000,000 plus 3,600 gives 1,003,600.
+            long estimatedTime = TWNetwork.EstimatedCurrentServerTime + data.AccountFinishTimePvp;
+            RefreshInstanceManager.SetInstanceNoPooling("PVP_ACCOUNT_FINISH", estimatedTime, OnCompleteRefresh, RefreshInstanceManager.RefreshType.COUNT_DOWN, RefreshInstanceManager.RefreshTimeZone.LOCAL);
+
+            long estimatedBossTime = 0;
+            // A positive m_iSetLeagueTime takes precedence over the server-sent finish time; zero
+            // or negative falls back to AccountFinishTime.
+            if (Game.bossRaid.m_iSetLeagueTime > 0)
+            {
+                estimatedBossTime = TWNetwork.EstimatedCurrentServerTime + Game.bossRaid.m_iSetLeagueTime;
+            }
+            else
+            {
+                estimatedBossTime = TWNetwork.EstimatedCurrentServerTime + Game.bossRaid.AccountFinishTime;
+            }
+            RefreshInstanceManager.SetInstanceNoPooling("BOSS_ACCOUNT_FINISH", estimatedBossTime, OnCompleteRefresh, RefreshInstanceManager.RefreshType.COUNT_DOWN, RefreshInstanceManager.RefreshTimeZone.LOCAL);
+        }
+
+        /// <summary>
+        /// Runs when either countdown ends and asks for this packet again, which resets both
+        /// timers. On failure the instance is revived next frame, so the request repeats until one
+        /// succeeds.
+        /// </summary>
+        public static void OnCompleteRefresh(RefreshInstanceManager.RefreshInstance target)
+        {
+            TWNetwork.RequestPacket("TWReqAccountTimeInfo").mCallbackSelector = (a) =>
+                                                                                {
+                                                                                    // 주기 체크 실패 시 다시 갱신
+                                                                                    if (a.Success)
+                                                                                    {
+                                                                                        target.Release();
+                                                                                    }
+                                                                                    else
+                                                                                    {
+                                                                                        target.ReviveInstanceNextFrame();
+                                                                                    }
+                                                                                };
+        }
+    }
+}

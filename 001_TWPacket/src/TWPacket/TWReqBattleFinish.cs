@@ -1,0 +1,712 @@
+using System;
+using UnityEngine;
+using WtRSCProtocol;
+using GarsaTo;
+
+namespace TWPacket {
+	/// <summary>
+	/// Reports a boss raid's end. Unlike the other stage types it sends a score and last_wave, and
+	/// no unit or bonus lists.
+	/// </summary>
+	public class TWReqBattleFinishBoss : IProtocol {
+		public TWReqBattleFinishBoss () : base () { }
+
+
+		/// <summary>
+		/// args[0] is the stage id and args[1] the result, both unboxed as int, so args needs at
+		/// least two elements holding boxed ints or this throws.
+		/// </summary>
+		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
+			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
+
+			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+
+			// A give-up goes out as giveup 1 with winner LOSE, so the GIVEUP value itself is never
+			// sent as winner.
+			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+			} else {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+			}
+
+			request.__ndbc1b4c900ffe48d575b5da5 ("score", UserStat.MyStat.BossScore);
+			// last_wave is psk + 2 on a win and psk + 1 otherwise. With psk = 3, a win sends 5 and
+			// a loss or give-up sends 4.
+			if (result == Battle.BATTLE_RESULT_STATE.WIN) {
+				request.__ndbc1b4c900ffe48d575b5da5 ("last_wave",Battle.psr.psk+2);
+			} else {
+				request.__ndbc1b4c900ffe48d575b5da5 ("last_wave",Battle.psr.psk+1);
+			}
+			
+			return request;
+		}
+		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+			// A local give-up ends through bby and returns before the score, rewards or stats are
+			// touched.
+			if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+				Battle.psr.bby();
+				return;
+			}
+			BossRaidItem bossRaidItem = Battle.psr.CurrentBossRaidItem;
+			// Score and wave are read back from the data that was sent, so they match what the
+			// server received even if BossScore has changed since.
+			JSONObject requestData = netResult.qph.mpl("reqdata");
+			int score = (int)requestData.mpl("score").qxq;
+            int lastWaveNum = (int)requestData.mpl("last_wave").qxq;
+            
+			// Keeps the best score, so a lower score never overwrites qad.
+			if (bossRaidItem.qad < score)
+				bossRaidItem.qad = score;
+			JSONObject reward = response.mpl("reward");
+			
+			// cce on bzv runs before esq reads the reward into the same result.
+			Battle.psr.axw.bzv.cce();
+			CommonPacket.esq (reward, Battle.psr.axw);
+			
+			// The state change, result dialog, daily boss count and goods update run only after
+			// the delay of 2 passed to DelayedAction. The callback captures response, lastWaveNum
+			// and score for that later call.
+			GameUI.Instance.DelayedAction( delegate() {
+				Battle.psr.bai(Battle.BATTLE_STATE.BOSS_RESULT);
+				Battle.psr.bbk(false);
+                var resultDlg = Resources.Load<GameObject>(BossRaidResultDlg.bundlePath).GetComponent<BossRaidResultDlg>();                
+                resultDlg.SetReward(response, lastWaveNum, score);
+
+				AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_BossRaid, 1);
+				UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state")); 
+			}, 2f);
+		}
+	}
+
+	/// <summary>
+	/// Reports an equipment stage's end with floor, cleared waves, unit lists and equipment bonus
+	/// drops.
+	/// </summary>
+	public class TWReqBattleFinishEquipment : IProtocol {
+		public TWReqBattleFinishEquipment () : base () { }
+
+
+		/// <summary>
+		/// args[0] is the stage id, args[1] the result and args[2] the floor, all unboxed as int,
+		/// so args needs three elements.
+		/// </summary>
+		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
+			JSONObject aliveArray = JSONObjectPool.qwn;
+			JSONObject deadArray = JSONObjectPool.qwn;
+			JSONObject aliveFriendArray = JSONObjectPool.qwn;
+			JSONObject deadFriendArray = JSONObjectPool.qwn;
+			
+			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
+
+			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+			request.__ndbc1b4c900ffe48d575b5da5 ("floor", (int)args[2]);
+
+			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				// cleared_wave is psk for a give-up or a loss and psk + 1 only on a win. With psk
+				// = 2, a win sends 3 and anything else sends 2.
+				request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+			} else {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
+					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk+1);
+				} else {
+					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+				}
+
+				// Slots are sorted only when the player did not give up, but a give-up still sends
+				// all five list keys with nothing added to them. Slots with a null pxu are
+				// skipped. A slot for which rml(fbi) is true goes only to a _frd list and never to
+				// the own lists as well.
+				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
+					if (slot.pxu == null)
+						continue;
+					
+					if (TWSocial.rml(slot.fbi)) {
+						if (slot.pxz == true)
+							aliveFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						else
+							deadFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						continue;
+					}
+					
+					if (slot.pxz == true)
+						aliveArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+					else
+						deadArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+				}
+			}
+			
+			JSONObject bonusArray = JSONObjectPool.qwn;
+
+			// Bonus drops are sent for every result, give-up included. Only Equipment drops with
+			// pwj false and bym above zero qualify, and the count sent is byn, not bym.
+			foreach (BattleLoot loot in Battle.psr.psi) {
+				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
+					if (loot.pwj == false && loot.bym > 0) {
+						JSONObject bonus = JSONObjectPool.mbi ();
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("wave_num", loot.byo);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("unit_id", loot.byj);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("type", (int)loot.byk);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("rsc_id", loot.byl);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("bonus_num", loot.byn);
+						bonusArray.__n4bf5122f344554c53bde2ebb (bonus);
+					}
+				}
+			}
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_bonus", bonusArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live", aliveArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead", deadArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live_frd", aliveFriendArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead_frd", deadFriendArray);
+
+			return request;
+		}
+		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+			BattleResult battleResult = Battle.psr.axw;
+			
+			// bzo is set from the reply first. Winner 2 together with a local give-up ends through
+			// bby with no reward, state change or stat update. Winner 2 without a give-up takes
+			// the normal path.
+			battleResult.bzo = (int)response.mpl("winner").qxq;
+			if (battleResult.bzo == 2) {
+				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+					Battle.psr.bby();
+					return;
+				}
+			}
+			
+			JSONObject reward = response.mpl("reward");
+			CommonPacket.esp (reward, battleResult);
+			// The daily squad clear counts only when winner is 1 and pwr is set.
+			if (battleResult.bzo == 1) {
+				if (Battle.psr.axi.pwr == true) 
+					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
+			}
+			
+			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+			UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state"));
+		}
+	}
+
+	/// <summary>
+	/// Same request and reply handling as the equipment stage, sent through its own protocol class.
+	/// </summary>
+	public class TWReqBattleFinishJewel : IProtocol {
+		public TWReqBattleFinishJewel () : base () { }
+
+		
+		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
+			JSONObject aliveArray = JSONObjectPool.qwn;
+			JSONObject deadArray = JSONObjectPool.qwn;
+			JSONObject aliveFriendArray = JSONObjectPool.qwn;
+			JSONObject deadFriendArray = JSONObjectPool.qwn;
+
+			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
+			
+			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+			request.__ndbc1b4c900ffe48d575b5da5 ("floor", (int)args[2]);
+			
+			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+			} else {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
+					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk+1);
+				} else {
+					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+				}
+				
+				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
+					if (slot.pxu == null)
+						continue;
+					
+					if (TWSocial.rml(slot.fbi)) {
+						if (slot.pxz == true)
+							aliveFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						else
+							deadFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						continue;
+					}
+					
+					if (slot.pxz == true)
+						aliveArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+					else
+						deadArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+				}
+			}
+			
+			JSONObject bonusArray = JSONObjectPool.qwn;
+			
+			foreach (BattleLoot loot in Battle.psr.psi) {
+				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
+					if (loot.pwj == false && loot.bym > 0) {
+						JSONObject bonus = JSONObjectPool.mbi ();
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("wave_num", loot.byo);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("unit_id", loot.byj);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("type", (int)loot.byk);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("rsc_id", loot.byl);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("bonus_num", loot.byn);
+						bonusArray.__n4bf5122f344554c53bde2ebb (bonus);
+
+					}
+				}
+			}
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_bonus", bonusArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live", aliveArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead", deadArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live_frd", aliveFriendArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead_frd", deadFriendArray);
+			
+			return request;
+		}
+		
+		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+			BattleResult battleResult = Battle.psr.axw;
+			
+			battleResult.bzo = (int)response.mpl("winner").qxq;
+			if (battleResult.bzo == 2) {
+				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+					Battle.psr.bby();
+					return;
+				}
+			}
+			
+			JSONObject reward = response.mpl("reward");
+			CommonPacket.esp (reward, battleResult);
+			if (battleResult.bzo == 1) {
+				if (Battle.psr.axi.pwr == true) 
+					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
+			}
+			
+			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+			UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state"));
+		}
+	}
+
+	/// <summary>
+	/// Normal stage. Its reply also carries master rewards, stars, level, experience, secret stage
+	/// opening and dungeon reward. A first clear queues the next dungeon.
+	/// </summary>
+	public class TWReqBattleFinishNormal : IProtocol {
+		public TWReqBattleFinishNormal () : base () { }
+
+
+		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
+			JSONObject aliveArray = JSONObjectPool.qwn;
+			JSONObject deadArray = JSONObjectPool.qwn;
+			JSONObject aliveFriendArray = JSONObjectPool.qwn;
+			JSONObject deadFriendArray = JSONObjectPool.qwn;
+			
+			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
+			
+			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+
+			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+			} else {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
+					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk+1);
+				} else {
+					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+				}
+				
+				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
+					if (slot.pxu == null)
+						continue;
+					
+					if (TWSocial.rml(slot.fbi)) {
+						if (slot.pxz == true)
+							aliveFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						else
+							deadFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						continue;
+					}
+					
+					if (slot.pxz == true)
+						aliveArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+					else
+						deadArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+				}
+			}
+			
+
+			JSONObject bonusArray = JSONObjectPool.qwn;
+
+			foreach (BattleLoot loot in Battle.psr.psi) {
+				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
+					if (loot.pwj == false && loot.bym > 0) {
+						JSONObject bonus = JSONObjectPool.mbi ();
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("wave_num", loot.byo);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("unit_id", loot.byj);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("type", (int)loot.byk);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("rsc_id", loot.byl);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("bonus_num", loot.byn);
+						bonusArray.__n4bf5122f344554c53bde2ebb (bonus);
+
+					}
+				}
+			}
+
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_bonus", bonusArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live", aliveArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead", deadArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live_frd", aliveFriendArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead_frd", deadFriendArray);
+
+			return request;
+		}
+		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+			BattleResult battleResult = Battle.psr.axw;
+			
+			battleResult.bzo = (int)response.mpl("winner").qxq;
+			if (battleResult.bzo == 2) {
+				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+					Battle.psr.bby();
+					return;
+				}
+			}
+
+			JSONObject masterList = response.mpl("master");
+			// The bzt queue is refilled from the master list before the reward is applied.
+			ParseMasterReward (masterList);
+
+			battleResult.bzp = (int)response.mpl("star").qxq;
+
+			JSONObject reward = response.mpl("reward");
+			// user_exp is read here and added to Exp further down. Level is taken as the server
+			// sends it and is not derived from experience.
+			int userExp = (int)reward.mpl("user_exp").qxq;
+			CommonPacket.esp (reward, battleResult);
+
+			if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) {
+				if (Battle.psr.axi.pwr == true)
+					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
+				
+				Stage currentStage = Battle.psr.CurrentStage;
+                if (currentStage.Category == Dungeon.DUNGEON_CATEGORY.NORMAL)
+				{
+					// Dungeons are queued only on the first clear of a NORMAL stage. IDs below 7,
+					// 11 to 16 and 21 to 26 queue ID + 1, and 17 queues 21. So clearing 6 queues
+					// 7, clearing 17 queues 21, and clearing 7 or 27 queues nothing.
+					if (currentStage.ClearStage == false)
+					{
+						if (Battle.psr.CurrentDungeon.ID < 7
+							|| (Battle.psr.CurrentDungeon.ID >= 11 && Battle.psr.CurrentDungeon.ID < 17)
+							|| (Battle.psr.CurrentDungeon.ID >= 21 && Battle.psr.CurrentDungeon.ID < 27))
+						{
+							Game.dungeonSet.dmp.Enqueue(Battle.psr.CurrentDungeon.ID + 1);
+						}
+						if (Battle.psr.CurrentDungeon.ID == 17)
+							Game.dungeonSet.dmp.Enqueue(21);
+
+						// The daily dungeon clear achievements fire only for IDs 7, 17 and 27, one
+						// for each range.
+						if (Battle.psr.CurrentDungeon.ID <= 7)
+						{
+							if (Battle.psr.CurrentDungeon.ID == 7)
+								AchievementManager.aun(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_01, 1);
+						}
+						else if (Battle.psr.CurrentDungeon.ID >= 11 && Battle.psr.CurrentDungeon.ID < 20)
+						{
+							if (Battle.psr.CurrentDungeon.ID == 17)
+								AchievementManager.aun(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_02, 1);
+						}
+						else if (Battle.psr.CurrentDungeon.ID >= 21 && Battle.psr.CurrentDungeon.ID < 30)
+						{
+							if (Battle.psr.CurrentDungeon.ID == 27)
+								AchievementManager.aun(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_03, 1);
+						}
+					}
+				}
+				// Stars only ever rise, so a worse result keeps the stored ClearStar.
+				if (currentStage.ClearStar < battleResult.bzp)
+					currentStage.ClearStar = battleResult.bzp;
+			}
+			
+			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+
+			// open = 1 sets the refresh flag. Nothing here clears it, so a later battle without an
+			// opening leaves it set.
+			battleResult.bzr = (int)response.mpl("secret_stage_info").mpl("open").qxq == 1;
+			if (battleResult.bzr) {
+				UserStat.MyStat.NeedRefreshSecretStageList = true;
+			}
+			
+			UserStat userStat = UserStat.MyStat;
+			bool isLevelUp = (int)response.mpl("level_up").qxq == 1;
+			userStat.Level = (int)response.mpl("level").qxq;
+			userStat.Exp += userExp;
+			battleResult.bzq = isLevelUp;
+
+			// bzw keeps the dungeon reward only when it has provision_type. Otherwise it is set to
+			// null so an earlier battle's value does not carry over.
+			if (reward.mpl ("dungeon_reward") != null) {
+				if (reward.mpl ("dungeon_reward").mpl ("provision_type") != null) {
+					battleResult.bzw = reward.mpl ("dungeon_reward");
+				} else {
+					battleResult.bzw = null;
+				}
+			} else {
+				battleResult.bzw = null;
+			}
+				
+			AchievementInstance levelAchievement = AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.UserLevel);
+			if (levelAchievement != null) {
+				int progress;
+				// progress is a local count starting at aud, so UserLevel advances Level − aud
+				// times. With aud = 5 and Level = 8 that is three calls, and there are none when
+				// aud is already at or above Level.
+				for(progress = levelAchievement.aud; progress < userStat.Level; ++progress) {
+					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.UserLevel, 1);
+				}
+			}
+			userStat.SetStatByJSON (response.mpl("user_goods_state"));
+		}
+		/// <summary>
+		/// bzt is cleared first so entries from an earlier battle never remain, and a null list
+		/// leaves it empty. Null entries, entries whose mpa is 0 and entries without unit_id are
+		/// skipped. The rest are queued in list order.
+		/// </summary>
+		private void ParseMasterReward (JSONObject masterList) {
+			Battle.psr.axw.bzt.Clear ();
+			if (masterList != null) {
+				for(int index = 0; index < masterList.qxp; ++index) {
+					JSONObject masterItem = masterList[index];
+					if (masterItem is JSONObject && (int)masterItem.mpa != 0) {
+						if (masterItem.rwl("unit_id")) {
+							MasterRewardInfo rewardInfo = new MasterRewardInfo();
+							rewardInfo.bzi = masterItem.mpl("unit_id").qxq;
+							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.mpl("type").qxq;
+							rewardInfo.bzk = (int)masterItem.mpl("qty").qxq;
+							Battle.psr.axw.bzt.Enqueue(rewardInfo);
+						}
+					}
+				}
+			}
+		}
+	}
+	/// <summary>
+	/// PvP sends only the stage id and the outcome, and its reply handling has no give-up branch.
+	/// </summary>
+	public class TWReqBattleFinishPVP : IProtocol {
+		public TWReqBattleFinishPVP () : base () { }
+		
+		
+		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
+			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
+
+			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+
+			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+			} else if (result == Battle.BATTLE_RESULT_STATE.DRAW) {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", 3);
+			} else {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+			}
+
+
+
+			return request;
+		}
+		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+			BattleResult battleResult = Battle.psr.axw;
+
+			battleResult.bzo = (int)response.mpl("winner").qxq;
+			// Daily play counts for every reply. A win or loss is added only when winner equals
+			// WIN or LOSE, so any other value counts as play alone.
+			AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpPlay, 1);
+			if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) {
+				AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpWin, 1);
+			} else if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.LOSE) {
+				AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpLose, 1);
+			}
+
+			battleResult.bzv.cbt = (int)response.mpl("add_pvp_score").qxq;
+			battleResult.bzv.cbu = (int)response.mpl("add_honor_point").qxq;
+
+			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+			UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state"));
+		}
+	}
+	
+	
+	/// <summary>
+	/// Secret stage. The request matches the equipment stage without a floor. The reply also
+	/// updates the secret stage entry and level.
+	/// </summary>
+	public class TWReqBattleFinishSecret : IProtocol {
+		public TWReqBattleFinishSecret () : base () { }
+		
+		
+		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
+			JSONObject aliveArray = JSONObjectPool.qwn;
+			JSONObject deadArray = JSONObjectPool.qwn;
+			JSONObject aliveFriendArray = JSONObjectPool.qwn;
+			JSONObject deadFriendArray = JSONObjectPool.qwn;
+			
+			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
+			
+			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+			// These two values change while the request is built, before any reply arrives, and
+			// nothing here resets them.
+			Battle.psr.axw.bzr = false;
+			GeneralData.GetGeneralData().isSecretDungeonShortCut = true;
+			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+			} else {
+				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
+				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
+					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk + 1);
+				} else {
+					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+				}
+				
+				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
+					if (slot.pxu == null)
+						continue;
+					
+					if (TWSocial.rml(slot.fbi)) {
+						if (slot.pxz == true)
+							aliveFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						else
+							deadFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						continue;
+					}
+					
+					if (slot.pxz == true)
+						aliveArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+					else
+						deadArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+				}
+			}
+			
+			JSONObject bonusArray = JSONObjectPool.qwn;
+			
+			foreach (BattleLoot loot in Battle.psr.psi) {
+				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
+					if (loot.pwj == false && loot.bym > 0) {
+						JSONObject bonus = JSONObjectPool.mbi ();
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("wave_num", loot.byo);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("unit_id", loot.byj);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("type", (int)loot.byk);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("rsc_id", loot.byl);
+						bonus.__ndbc1b4c900ffe48d575b5da5 ("bonus_num", loot.byn);
+						bonusArray.__n4bf5122f344554c53bde2ebb (bonus);
+						
+					}
+				}
+			}
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_bonus", bonusArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live", aliveArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead", deadArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live_frd", aliveFriendArray);
+			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead_frd", deadFriendArray);
+			
+			return request;
+		}
+		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+			BattleResult battleResult = Battle.psr.axw;
+			
+			battleResult.bzo = (int)response.mpl("winner").qxq;
+			if (battleResult.bzo == 2) {
+				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+					Battle.psr.bby();
+					return;
+				}
+			}
+			
+			// When psv equals this user's id, only dmn is updated, and only if its dmy matches
+			// psu. Otherwise the first dmo entry whose dmx equals psv is updated and the search
+			// stops there.
+			if (Battle.psr.psv == UserStat.MyStat.Userid) {
+				if(Game.dungeonSet.dmn.dmy == Battle.psr.psu)
+				{
+					Game.dungeonSet.dmn.dne = true;
+					Game.dungeonSet.dmn.dnd = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
+					Game.dungeonSet.dmn.dnh();
+				}
+				
+			} else {
+				foreach(SecretStageInfo stageInfo in Game.dungeonSet.dmo) {
+					if(stageInfo.dmx == Battle.psr.psv)
+					{
+						stageInfo.dne = true;
+						stageInfo.dnd = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
+						stageInfo.dnh();
+						break;
+					}
+				}
+			}
+
+			JSONObject masterList = response.mpl("master");
+			ParseMasterReward (masterList);
+			
+			JSONObject reward = response.mpl("reward");
+			int userExp = (int)reward.mpl("user_exp").qxq;
+			CommonPacket.esp (reward, battleResult);
+			if (battleResult.bzo == 1) {
+				if (Battle.psr.axi.pwr == true)
+					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
+				
+				// The daily secret dungeon clear counts only when psv equals this user's own id.
+				if (UserStat.MyStat.Userid == Battle.psr.psv) {
+					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SecretDungeonClear, 1);
+				}
+			}
+			
+			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+			
+			UserStat userStat = UserStat.MyStat;
+			bool isLevelUp = (int)response.mpl("level_up").qxq == 1;
+			userStat.Level = (int)response.mpl("level").qxq;
+			userStat.Exp += userExp;
+			battleResult.bzq = isLevelUp;
+			
+			AchievementInstance levelAchievement = AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.UserLevel);
+			if (levelAchievement != null) {
+				int progress;
+				for(progress = levelAchievement.aud; progress < userStat.Level; ++progress) {
+					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.UserLevel, 1);
+				}
+			}
+			UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state"));
+		}
+		
+		private void ParseMasterReward (JSONObject masterList) {
+			Battle.psr.axw.bzt.Clear ();
+			if (masterList != null) {
+				for(int index = 0; index < masterList.qxp; ++index) {
+					JSONObject masterItem = masterList[index];
+					if (masterItem is JSONObject && (int)masterItem.mpa != 0) {
+						if (masterItem.rwl("unit_id")) {
+							MasterRewardInfo rewardInfo = new MasterRewardInfo();
+							rewardInfo.bzi = masterItem.mpl("unit_id").qxq;
+							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.mpl("type").qxq;
+							rewardInfo.bzk = (int)masterItem.mpl("qty").qxq;
+							Battle.psr.axw.bzt.Enqueue(rewardInfo);
+						}
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,139 @@
+using System;
+using GarsaTo;
+
+namespace TWPacket
+{
+	/// <summary>
+	/// Sends the end-of-battle report for a tower floor. _arg holds the stage id, the result state
+	/// and the floor, in that order.
+	/// </summary>
+	public class TWReqBattleFinishTower : IProtocol
+	{
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			JSONObject unitlistLive = JSONObjectPool.NewArray;
+			JSONObject unitlistDead = JSONObjectPool.NewArray;
+			JSONObject unitlistBounce = JSONObjectPool.NewArray;
+
+			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)_arg[1];
+
+			// Cleared before the request goes out. The response below does not set it back.
+			Battle.inst.result.isClear = false;
+
+			_in.AddField( "stage_id", (int)_arg[0] );
+			_in.AddField( "floor", (int)_arg[2] );
+			
+			// A forfeit always reports winner 2 and sends the three unit lists empty.
+			if( result == Battle.BATTLE_RESULT_STATE.FORFEIT ) // stage GiveUp
+			{
+				_in.AddField( "giveup", 1 );
+				_in.AddField( "winner", 2 );
+			}
+			else
+			{
+				_in.AddField( "giveup", 0 );
+				_in.AddField( "winner", (int)result );
+				
+				foreach( BattleSquadSlot squad in Battle.inst.squads.formations )
+				{
+					if( squad.ownerUnit != null )
+					{
+						// A friend's helper unit is left out of both the live and the dead list.
+						if( TWSocial.IsMyFriend( squad.userID ) == true )
+							continue;
+						if( squad.liveFlag == true )
+						{
+							unitlistLive.Add( squad.unitSlotData() );
+						}
+						else
+						{
+							unitlistDead.Add( squad.unitSlotData() );
+						}
+					}
+					
+				}
+			}
+
+			//보너스
+			foreach( BattleLoot loot in Battle.inst.loots )
+			{
+				// Only unit drops that were picked up and have a positive count are reported as
+				// bonus loot.
+				if( loot.type == BattleLoot.DROP_TYPE.UNIT && loot.isGet == true )
+				{
+					if( loot.num > 0 )
+					{
+						JSONObject bonusloot = JSONObjectPool.ValProtoBuffJSONObject();
+
+						bonusloot.AddField( "wave_num", loot.waveNo );
+						bonusloot.AddField( "unit_id", loot.slotNum );
+						bonusloot.AddField( "type", (int)loot.type );
+						bonusloot.AddField( "rsc_id", loot.rscID );
+						bonusloot.AddField( "bonus_num", loot.bonusNum );
+
+						unitlistBounce.Add( bonusloot );
+					}
+				}
+			}
+			// All three arrays are always sent, even when empty.
+			_in.AddField( "unit_list_bonus", unitlistBounce );
+			_in.AddField( "unit_list_live", unitlistLive );
+			_in.AddField( "unit_list_dead", unitlistDead );
+			
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			BattleResult result = Battle.inst.result;
+			
+			JSONObject reward = _json.GetField("reward");
+			// user_exp is treated as a gain and added to the local Exp below, not used as the new
+			// total.
+			int prevExp = (int)reward.GetField("user_exp").i;
+			int floor = (int)_json.GetField("next_floor").i;
+			
+			result.winner = (int)_json.GetField("winner").i;
+			// Cleared before parsing, so a loss shows no leftover loot from an earlier battle.
+			result.defaultLootList.Clear();
+			if( result.winner == 1 )
+			{
+				CommonPacket.ParseReward( reward, result );
+				
+				AchievementInstance ai = AchievementManager.Progress( Achievement.PURPOSE_TYPE.TOWER_CLEAR );
+				if( ai != null )
+				{
+					// The loop count is fixed from the progress read here. With progress 3 and
+					// next_floor 6 it makes two more calls, for i = 3 and 4.
+					for( int i = (int)ai.progress; i < floor - 1; ++i )
+					{
+						AchievementManager.Progress( Achievement.PURPOSE_TYPE.TOWER_CLEAR, 1 );
+					}
+				}
+			}
+			
+			Battle.inst.SetState( Battle.BATTLE_STATE.RESULT );
+			
+			UserStat stat = UserStat.MyStat;
+			
+			bool level_up = ((int)_json.GetField("level_up").i) == 1;
+			
+			stat.Level = (int)_json.GetField("level").i;
+			stat.Exp = stat.Exp + prevExp;
+			result.levelup = level_up;
+			
+			AchievementInstance ai1 = AchievementManager.Progress( Achievement.PURPOSE_TYPE.LEVEL );
+			if( ai1 != null )
+			{
+				int max = (int)ai1.progress;
+				// This adds one step per level not yet counted. With progress 4 and Level 7 it
+				// makes three calls.
+				for( int i = max; i < stat.Level; ++i )
+					AchievementManager.Progress( Achievement.PURPOSE_TYPE.LEVEL, 1 );
+			}
+			
+			
+			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using GarsaTo;
+
+namespace TWPacket
+{
+	public class TWReqBattleFriendSelect : IProtocol
+	{
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			// If the chosen friend is not in the list, both ids are sent as 0.
+			Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+			
+			_in.AddField( "stage_id", (int)_arg[0] );
+			if( friend != null )
+			{
+				_in.AddField( "friend_user_id", friend.uid );
+				_in.AddField( "friend_unit_id", friend.FriendSquad.unitID );
+			}
+			else
+			{
+				_in.AddField( "friend_user_id", 0 );
+				_in.AddField( "friend_unit_id", 0 );
+			}
+			
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
+			
+			// There is no null check, so the friend must still be in the list when the reply
+			// arrives.
+			Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+			
+			JSONObject jewel = _json.GetField( "jewel_list" );
+			friend.SetJewelListByJSON( jewel );
+			
+			JSONObject equipment = _json.GetField( "equipment_list" );
+			friend.SetEquipmentListByJSON( equipment );
+			
+			JSONObject unit = _json.GetField( "unit" );
+			friend.SetUnitByJSON( unit );
+			
+			// The squad's cached id and stats are copied from the unit instance the server just
+			// sent. The party slot is then pointed at that unit.
+			TWUnitInstance unitInst = friend.useUnitInstance();
+			
+			friend.FriendSquad.unitID = unitInst.id;
+			friend.FriendSquad.unitRSCID = unitInst.rsc_id;
+			friend.FriendSquad.unitHP = unitInst.unitHP.Get();
+			friend.FriendSquad.unitATK = unitInst.unitATK.Get();
+			friend.FriendSquad.unitSPD = unitInst.unitSPD.Get();
+			
+			Game.partySet.ffSquad.SetFriendUnit( friend.FriendSquad.unitID );
+		}
+	}
+}

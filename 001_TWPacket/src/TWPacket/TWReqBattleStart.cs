@@ -1,0 +1,273 @@
+using System;
+using GarsaTo;
+using WtRSCProtocol;
+using UnityEngine;
+
+namespace TWPacket
+{
+	/// <summary>
+	/// Starts a world boss battle against the boss index currently selected in Battle.
+	/// </summary>
+	public class TWReqBattleStartBoss : IProtocol
+	{
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			_in.AddField( "stage_id", (int)_arg[0] );
+			_in.AddField( "boss_index", Battle.inst.CurrentBossRaidItem.index );
+			
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			JSONObject enemy = _json.GetField( "battle_enemy" );
+			JSONObject reward = _json.GetField( "battle_reward" );
+			
+			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseBattleInfo( reward );
+			
+			Battle.ui.UpdateBattleEnemyInfos();
+			
+			// One try is subtracted locally here. The count is not read from the reply.
+			GeneralData.GetGeneralData().worldbossInfo.useCount--;
+		}
+	}
+
+	public class TWReqBattleStartEquipment : IProtocol
+	{
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			_in.AddField( "stage_id", (int)_arg[0] );
+			_in.AddField( "floor", (int)_arg[1] );
+			
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			JSONObject enemy = _json.GetField( "battle_enemy" );
+			JSONObject reward = _json.GetField( "battle_reward" );
+			
+			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseBattleInfo( reward );
+			
+			Battle.ui.UpdateBattleEnemyInfos();
+			
+			if( Game.partySet.ffSquad.useFF == true )
+			{
+				Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+				if( friend != null )
+				{
+					// The time is stamped at battle start using the estimated server clock.
+					// USE_FRIEND advances only when the helper is still a listed friend.
+					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
+					AchievementManager.Progress( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
+				}
+			}
+
+			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
+			
+			// The dungeon clear achievement is counted when the battle starts, not when it
+			// finishes.
+			AchievementManager.Progress( Achievement.PURPOSE_TYPE.CLEAR_EQUIPMENT_DUNGEON, 1 );
+		}
+	}
+
+	public class TWReqBattleStartJewel : IProtocol
+	{
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			_in.AddField( "stage_id", (int)_arg[0] );
+			_in.AddField( "floor", (int)_arg[1] );
+			
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			JSONObject enemy = _json.GetField( "battle_enemy" );
+			JSONObject reward = _json.GetField( "battle_reward" );
+			
+			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseBattleInfo( reward );
+			
+			Battle.ui.UpdateBattleEnemyInfos();
+			
+			if( Game.partySet.ffSquad.useFF == true )
+			{
+				Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+				if( friend != null )
+				{
+					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
+					AchievementManager.Progress( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
+				}
+			}
+
+			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
+			
+			AchievementManager.Progress( Achievement.PURPOSE_TYPE.CLEAR_JEWEL_DUNGEON, 1 );
+		}
+	}
+
+	public class TWReqBattleStartNormal : IProtocol
+	{
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			_in.AddField( "stage_id", (int)_arg[0] );
+			
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			JSONObject enemy = _json.GetField( "battle_enemy" );
+			JSONObject reward = _json.GetField( "battle_reward" );
+			
+			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseBattleInfo( reward );
+			
+			Battle.ui.UpdateBattleEnemyInfos();
+			
+			if( Game.partySet.ffSquad.useFF == true )
+			{
+				Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+				if( friend != null )
+				{
+					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
+					AchievementManager.Progress( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
+				}
+			}
+
+			// Energy is read before the stat update so the drop can be measured. Going from 30 to
+			// 24 adds 6. A rise, such as a refill, adds nothing.
+			int prevEnergy = UserStat.MyStat.Energy;
+			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
+			
+			if( prevEnergy > UserStat.MyStat.Energy )
+			{
+				AchievementManager.Progress( Achievement.PURPOSE_TYPE.EXPENDING_ENERGY, (prevEnergy - UserStat.MyStat.Energy) );
+			}
+		}
+	}
+	
+	public class TWReqBattleStartPVP : IProtocol
+	{
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			_in.AddField( "stage_id", (int)_arg[0] );
+			
+			_in.AddField( "pvp_user_id", Battle.inst.pvpTargetUserID );
+			// pvp_revenge_try is 1 exactly when a nonzero revenge index is set.
+			_in.AddField( "pvp_revenge_try", (Battle.inst.pvpRevengerIndex != 0? 1:0) );
+			_in.AddField( "pvp_revenge_index", Battle.inst.pvpRevengerIndex );
+			
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			JSONObject enemy = _json.GetField( "battle_enemy" );
+			JSONObject reward = _json.GetField( "battle_reward" );
+			
+			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseBattleInfo( reward );
+			
+			JSONObject pvp_artifact = _json.GetField( "battle_enemy_artifact" );
+			CommonPacket.ParseReward( pvp_artifact );
+			
+			// The opponent name comes from the first entry of battle_enemy, so that array must not
+			// be empty.
+			Battle.inst.pvpTargetName = enemy[0].GetField("name").str;
+			
+			// BP spent is the drop across the stat update, and a rise is ignored.
+			int prevBP = UserStat.MyStat.BP;
+			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
+			
+			if( prevBP > UserStat.MyStat.BP )
+				AchievementManager.Progress( Achievement.PURPOSE_TYPE.EXPENDING_BP, (prevBP - UserStat.MyStat.BP) );
+		}
+	}
+
+	/// <summary>
+	/// _arg holds the stage id, a long user id and a second stage id, in that order.
+	/// </summary>
+	public class TWReqBattleStartSecret : IProtocol
+	{
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			_in.AddField( "stage_id", (int)_arg[0] );
+			_in.AddField( "ss_user_id", (long)_arg[1] );
+			_in.AddField( "ss_stage_id", (int)_arg[2] );
+			
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			// The scenario uses the stage id that the server returns.
+			Battle.inst.SetStageScenario( (int)_json.GetField( "stage_id" ).i );
+			
+			JSONObject enemy = _json.GetField( "battle_enemy" );
+			JSONObject reward = _json.GetField( "battle_reward" );
+			
+			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseBattleInfo( reward );
+			
+			Battle.ui.UpdateBattleEnemyInfos();
+			
+			if( Game.partySet.ffSquad.useFF == true )
+			{
+				Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+				if( friend != null )
+				{
+					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
+					AchievementManager.Progress( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
+				}
+			}
+
+			int prevEnergy = UserStat.MyStat.Energy;
+			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
+			
+			if( prevEnergy > UserStat.MyStat.Energy )
+				AchievementManager.Progress( Achievement.PURPOSE_TYPE.EXPENDING_ENERGY, (prevEnergy - UserStat.MyStat.Energy) );
+		}
+	}
+	
+	public class TWReqBattleStartTower : IProtocol
+	{
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			_in.AddField( "stage_id", (int)_arg[0] );
+			_in.AddField( "floor", (int)_arg[1] );
+			
+			// The highest tower floor reached is raised locally before the server answers. It is
+			// never lowered here.
+			if( Battle.inst.CurrentTowerFloor > UserStat.MyStat.MineFloor )
+			{
+				UserStat.MyStat.MineStageID = Battle.inst.CurrentStage.stage_id;
+				UserStat.MyStat.MineFloor = Battle.inst.CurrentTowerFloor;
+			}
+			
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			JSONObject enemy = _json.GetField( "battle_enemy" );
+			JSONObject reward = _json.GetField( "battle_reward" );
+			
+			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseBattleInfo( reward );
+			
+			Battle.ui.UpdateBattleEnemyInfos();
+			
+			int prevEnergy = UserStat.MyStat.Energy;
+			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
+			
+			if( prevEnergy > UserStat.MyStat.Energy )
+			{
+				AchievementManager.Progress( Achievement.PURPOSE_TYPE.EXPENDING_ENERGY, (prevEnergy - UserStat.MyStat.Energy) );
+			}
+		}
+	}
+}

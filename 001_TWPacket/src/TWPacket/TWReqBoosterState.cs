@@ -1,0 +1,93 @@
+using UnityEngine;
+using GarsaTo;
+
+
+/// <summary>
+/// 17. 부스터 상태 전체 갱신 요청(A1017)
+/// 
+/// 
+/// 요청 메시지
+/// {
+///   nativeSessionKey : "key1234"
+/// }
+/// 
+/// 응답 메시지
+/// {
+///   user_id	: 300001,
+///   booster_state	: [{
+///                      booster_type	                    : 51,
+///                     	booster_size	                    : 150,                (% 단위)  
+///                      booster_finish_time              : "2013-10-31 10:00:00 "
+///                      booster_remain_time              : 43200               (초 단위, 12시간)
+///                    }, TWGoodsType.Type.EXPERIENCE_RAISE_15_ = 51, TWGoodsType.Type.GOLD_RAISE_15_ = 52
+///                    {
+///                      booster_type	                    : 52,
+///                      booster_size	                    : 150,
+///                       booster_finish_time              : "2013-10-31 10:00:00 "
+///                       booster_remain_time              : 43200
+///                    }]
+/// }
+/// </summary>
+namespace TWPacket
+{
+    /// <summary>
+    /// Full booster state refresh (A1017).
+    /// </summary>
+    public class TWReqBoosterState : IProtocol
+    {
+        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        {
+            return param;
+        }
+
+
+        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        {
+            ewf(result, response);
+        }
+
+        /// <summary>
+        /// Only types present in the reply are written. A booster missing from the list keeps its
+        /// previous ratio and finish time.
+        /// </summary>
+        public static void ewf(JSONObject result, TWNetResult response)
+        {
+            JSONObject boosterStatusJSON;
+            // booster_state must be present, because qxp is read without a null check.
+            boosterStatusJSON = result.mpl("booster_state");
+            UserStat stat;
+            stat = UserStat.MyStat;
+
+            for (int i = 0; i < boosterStatusJSON.qxp; i = i + 1)
+            {
+                JSONObject boosterStatJSON;
+                boosterStatJSON = boosterStatusJSON[i];
+
+                if (boosterStatJSON != null)
+                {
+                    if (boosterStatJSON.mpa != JSONObjectType.gjg)
+                    {
+                        if (boosterStatJSON.rwl("booster_type") == true)
+                        {
+                            // booster_size is a percentage, e.g. 150 means 150%. Types other than
+                            // the two cases are ignored, and booster_remain_time is never read.
+                            switch ((TWGoodsType.Type)(int)boosterStatJSON.mpl("booster_type").qxq)
+                            {
+                                case TWGoodsType.Type.EXPERIENCE_RAISE_15_:
+                                    stat.BoosterExperienceRatio = (int)boosterStatJSON.mpl("booster_size").qxq;
+                                    stat.BoosterExperienceFinishTime = Util.rtr(boosterStatJSON.mpl("booster_finish_time").mpd);
+                                    break;
+                                case TWGoodsType.Type.GOLD_RAISE_15_:
+                                    stat.BoosterGoldRatio = (int)boosterStatJSON.mpl("booster_size").qxq;
+                                    stat.BoosterGoldFinishTime = Util.rtr(boosterStatJSON.mpl("booster_finish_time").mpd);
+                                    break;
+                                default:
+                                    break;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

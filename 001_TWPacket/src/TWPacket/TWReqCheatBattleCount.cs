@@ -1,0 +1,20 @@
+using TWPacket;
+using UnityEngine;
+
+namespace TWPacket
+{
+	public class TWReqCheatBattleCount : IProtocol
+	{
+		/// <summary>
+		/// Adds no fields, so the request holds only what joOut already contains.
+		/// </summary>
+		public JSONObject build(JSONObject joOut, params object[] args)
+		{
+			return joOut;
+		}
+
+		public void parse(JSONObject joIn, TWNetResult result)
+		{
+		}
+	}
+}

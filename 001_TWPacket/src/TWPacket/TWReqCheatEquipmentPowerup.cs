@@ -1,0 +1,127 @@
+using System;
+using TWPacket;
+using UnityEngine;
+using GarsaTo;
+
+namespace TWPacket
+{
+	public class TWReqCheatEquipmentPowerup : IProtocol
+	{
+		private sealed class LevelUpNotifier
+		{
+			internal TWEquipmentInstance equipment;
+
+			internal void Notify()
+			{
+				TWChatUI component = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
+				if (component != null)
+				{
+					component.SendNotify(this.equipment, TWChatUI.GotType.LevelUp);
+				}
+			}
+		}
+
+		public JSONObject build(JSONObject joOut, params object[] args)
+		{
+			joOut.Put("equipment_id", (long)args[0]);
+			// Sent as 1 or 0 rather than a bool.
+			joOut.Put("is_tutorial", TutorialManager.IsTutorialPlaying ? 1 : 0);
+			return joOut;
+		}
+
+		public void parse(JSONObject joIn, TWNetResult result)
+		{
+			int success = (int)joIn.GetField("success").n;
+			// Holds the state before the reply is applied, so the popup can show before and after.
+			TWEquipmentInstance previousEquipment = ScriptableObject.CreateInstance<TWEquipmentInstance>();
+			TWReqCheatEquipmentPowerup.LevelUpNotifier notifier = new TWReqCheatEquipmentPowerup.LevelUpNotifier();
+			notifier.equipment = null;
+			JSONObject equipmentJson = joIn.GetField("equipment");
+			long equipmentId = equipmentJson.GetField("equipment_id").n;
+			if (Game.equipmentInstanceDic.ContainsKey(equipmentId))
+			{
+				notifier.equipment = Game.equipmentInstanceDic[equipmentId];
+			}
+			// Must run before UpdateEquipInfo, which overwrites notifier.equipment with the server
+			// values.
+			previousEquipment.Assign(notifier.equipment);
+			CommonPacket.UpdateEquipInfo(equipmentJson, ref notifier.equipment, Game.jewelInstanceDic);
+			// For a synth level, the local instance is reassigned from the snapshot's origin
+			// equipment.
+			if (previousEquipment.isSynthLevel)
+			{
+				notifier.equipment.Assign(previousEquipment._originEquipment);
+			}
+			UserStat.MyStat.SetStatByJSON(joIn.GetField("user_goods_state"));
+			EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_POWERUP_DISPLAY_POPUP) as EquipPowerupDisplayPopupState;
+			GameUI gameUI = GameObject.Find("GameUI").GetComponent<GameUI>();
+			gameUI.StartCoroutine(equipPowerupDisplayPopupState.SetEquipment(notifier.equipment, previousEquipment, success == 1));
+			if (success == 1)
+			{
+				// Achievements count only at exactly level 5 or 10, and fire 5 seconds later.
+				switch (notifier.equipment.kind)
+				{
+				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_WEAPON:
+					if (notifier.equipment.level == 5)
+					{
+						GameUI.Instance.DelayedAction(delegate
+						{
+							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.WEAPON_PLUS_5, 1);
+						}, 5f);
+					}
+					else if (notifier.equipment.level == 10)
+					{
+						GameUI.Instance.DelayedAction(delegate
+						{
+							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.WEAPON_PLUS_10, 1);
+						}, 5f);
+					}
+					break;
+				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_ARMOR:
+					if (notifier.equipment.level == 5)
+					{
+						GameUI.Instance.DelayedAction(delegate
+						{
+							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.ARMOR_PLUS_5, 1);
+						}, 5f);
+					}
+					else if (notifier.equipment.level == 10)
+					{
+						GameUI.Instance.DelayedAction(delegate
+						{
+							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.ARMOR_PLUS_10, 1);
+						}, 5f);
+					}
+					break;
+				case Equipment.EQUIPMENT_TYPE.ACCESSORY:
+					if (notifier.equipment.level == 5)
+					{
+						GameUI.Instance.DelayedAction(delegate
+						{
+							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.ACCESSORIES_PLUS_5, 1);
+						}, 5f);
+					}
+					else if (notifier.equipment.level == 10)
+					{
+						GameUI.Instance.DelayedAction(delegate
+						{
+							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.ACCESSORIES_PLUS_10, 1);
+						}, 5f);
+					}
+					break;
+				}
+				// The chat notice is sent only at rank 6 or higher together with level 10 or
+				// higher.
+				if (notifier.equipment.rank >= 6 && notifier.equipment.level >= 10)
+				{
+					GameUI.Instance.DelayedAction(new Action(notifier.Notify), 5f);
+				}
+			}
+			// Counted on every reply, whether the powerup succeeded or not.
+			GameUI.Instance.DelayedAction(delegate
+			{
+				AchievementManager.OnActID(Achievement.PURPOSE_TYPE.EQUIPMENT_POWERUP_COUNT, 1);
+			}, 5f);
+		}
+	}
+}

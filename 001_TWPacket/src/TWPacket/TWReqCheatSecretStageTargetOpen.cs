@@ -1,0 +1,49 @@
+using System.Collections.Generic;
+using TWPacket;
+using UnityEngine;
+
+namespace TWPacket
+{
+	public class TWReqCheatSecretStageTargetOpen : IProtocol
+	{
+		public JSONObject build(JSONObject joOut, params object[] args)
+		{
+			joOut.Put("stage_id", (int)args[0]);
+			return joOut;
+		}
+
+		public void parse(JSONObject joIn, TWNetResult result)
+		{
+			// Reset before filling so the record holds only this reply's values.
+			Game.dungeonSet.curSecretDungeon.clear();
+			Game.dungeonSet.curSecretDungeon.userId = UserStat.MyStat.Userid;
+			JSONObject field = joIn.GetField("open_secret_stage");
+			Game.dungeonSet.curSecretDungeon.secretStageId = (int)field["secret_stage_id"].n;
+			Game.dungeonSet.curSecretDungeon.fragmentRscId = (int)field["fragment_rsc_id"].n;
+			Game.dungeonSet.curSecretDungeon.stageId = (int)field["stage_id"].n;
+			Game.dungeonSet.curSecretDungeon.openLevel = (int)field["open_level"].n;
+			// A stage_state of 1 means opened, and any other value means closed.
+			Game.dungeonSet.curSecretDungeon.isOpened = (field["stage_state"].n == 1L);
+			Game.dungeonSet.curSecretDungeon.closeTime = (int)field["close_time"].n;
+			Game.dungeonSet.curSecretDungeon.isPartyOpened = false;
+			Game.dungeonSet.curSecretDungeon.updateDungeon();
+			TWChatUI component = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
+			if (component != null)
+			{
+				List<long> list = new List<long>();
+				// Every friend is alerted, with one id per friend index.
+				for (int i = 0; i < TWSocial.SocialFriendsCount; i++)
+				{
+					Friend friend = TWSocial.Instance.GetFriend(i);
+					list.Add(friend.user.userId);
+				}
+				component.SendSocialNotify(list.ToArray(), TWChatUI.ChatType.SECRET_STAGE_ALART);
+			}
+			// The popup is refreshed only when it is the top sub state.
+			if (Game.TopSubGameState == Game.SUB_GAME_STATE.SECRET_DUNGEON_UI_POPUP)
+			{
+				SecretDungeonUIPopupState.Setup(Game.dungeonSet.curSecretDungeon);
+			}
+		}
+	}
+}

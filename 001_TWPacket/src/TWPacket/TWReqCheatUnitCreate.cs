@@ -1,0 +1,44 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Jurassic;
+using JsonFx.Json;
+using WartRuneProtocol;
+namespace TWPacket
+{
+	/// <summary>
+	/// Request for creating one unit. The packet is built from the unit's stats, and the reply
+	/// triggers a collection report of the newly obtained units.
+	/// </summary>
+	public class TWReqCheatUnitCreate : IProtocol
+	{
+		public JSONObject MakeProtocol(JSONObject jsonSend, params object[] options)
+		{
+			// options[0] must be a TWUnitInstance or null; any other type makes this cast throw.
+			TWUnitInstance UnitInstance = (TWUnitInstance)options [0];
+			// A null unit sends the packet without any unit fields.
+			if (UnitInstance != null) {
+				jsonSend.BuildJson ("unit_rsc_id", UnitInstance.rsc_id);
+				// Quality, powerup, level and breakout count are cast to int so they are written
+				// as plain integers.
+				jsonSend.BuildJson ("unit_quality", (int)UnitInstance.unit_quality);
+				jsonSend.BuildJson ("unit_powerup", (int)UnitInstance.unit_powerup);
+				jsonSend.BuildJson ("unit_level", (int)UnitInstance.nowLevel);
+				jsonSend.BuildJson ("unit_experience", UnitInstance.nowExp);
+				jsonSend.BuildJson ("unit_breakout_cnt", (int)UnitInstance.unit_breakout_cnt);
+				jsonSend.BuildJson ("unit_awaken", UnitInstance.awaken_level);
+			}
+			return jsonSend;
+		}
+		public void MakeRecv(JSONObject jsonRecv, TWNetResult recv)
+		{
+			TWUnitInstance unitInstance = ScriptableObject.CreateInstance<TWUnitInstance> ();
+			List<int> collectionUnits = new List<int> ();
+			// Adds one entry per unit, so duplicate rsc_ids stay in the list, and an empty set
+			// sends an empty list.
+			foreach (TWUnitInstance ins in Game.newUnitSet)
+				collectionUnits.Add(ins.rsc_id);
+		
+			TWNetResult result = TWNetwork.RequestPacket ("TWReqUnitCollectionSetting", collectionUnits);
+		}
+	}
+}

@@ -1,0 +1,89 @@
+using UnityEngine;
+using Jurassic;
+using TWNetworkLibrary;
+using TWDefine;
+
+namespace TWPacket
+{
+    public partial class TWReqDungeonState : IProtocol
+    {
+        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        {
+            //No params
+
+            return jsonData;
+        }
+		
+		public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+		{
+			OnRecvPacket (jsonData, result);
+		}
+
+        /// <summary>
+        /// Clear flags are applied before progress, and listeners are notified only after both, so
+        /// they see the complete state.
+        /// </summary>
+        public static void OnRecvPacket(JSONObject jsonData, TWNetResult result)
+        {
+            //단일 던전 클리어 정보
+            JSONObject dungeon_clear = jsonData["dungeon_clear"];
+            ApplyClear(dungeon_clear);
+
+            //단일 던전 진행 정보
+            JSONObject dungeon_progress = jsonData["dungeon_progress"];
+            ApplyState(dungeon_progress);
+
+            //던전에 등록한 모든 TimeChanger에 이벤트를 본다.
+            Game.dungeonSet.BroadCastTargetChanged();
+        }
+
+        static public void ApplyClear(JSONObject jo)
+        {
+            if (jo == null) return;
+
+            for (int i = 0; i < jo.Count; ++i)
+            {
+                JSONObject jsonDungeon = jo[i];
+                if (jsonDungeon == null) continue;
+
+                if ((int)jsonDungeon.type == (int)JSONObject.Type.NULL) continue;
+
+                // Each clear entry is a bare dungeon ID number, not an object.
+                int dungeonID = (int)jsonDungeon.n;
+      
+                GarsaTo.Dungeon dg = Game.dungeonSet.GetRscDungeon(dungeonID);
+
+                // Entries only ever set this flag; nothing here resets it.
+                dg.Rewarded = true;
+            }
+        }
+
+        /// <summary>
+        /// Null entries and entries without "dungeon_id" are skipped. Each remaining entry's
+        /// "stage" list goes to the per-dungeon overload.
+        /// </summary>
+        static public void ApplyState(JSONObject jo)
+        {
+            if (jo == null) return;
+
+            for (int i = 0; i < jo.Count; ++i)
+            {
+                JSONObject jsonProgress = jo[i];
+                if (jsonProgress == null) continue;
+
+                if ((int)jsonProgress.type == (int)JSONObject.Type.NULL) continue;
+
+                //던전 ID
+                if (!jsonProgress.HasField("dungeon_id")) continue;
+
+                int dungeonID = (int)jsonProgress["dungeon_id"].n;
+
+                GarsaTo.Dungeon dg = Game.dungeonSet.GetRscDungeon(dungeonID);
+
+                // state list.
+                JSONObject jsonState = jsonProgress["stage"];
+                ApplyState(jsonState, dg);
+            }
+        }
+    }
+}

@@ -1,0 +1,134 @@
+using UnityEngine;
+using Jurassic;
+using TWNetworkLibrary;
+using TWDefine;
+
+namespace TWPacket
+{
+    public class TWReqEquipmentPowerup : IProtocol
+    {
+        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        {
+            // param[0] must be a boxed long equipment ID. The tutorial flag is sent as 1 or 0.
+            jsonData.AddField("equipment_id", (long)param[0]);
+            jsonData.AddField("is_tutorial", TutorialManager.IsTutorialPlaying ? 1 : 0);
+
+            return jsonData;
+        }
+
+        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        {
+            int success = (int)jsonData["success"].n;
+
+            // This copy is taken before the server values are applied, so the popup can show the
+            // prior state beside the updated one.
+            TWEquipmentInstance afterEquip = ScriptableObject.CreateInstance(typeof(TWEquipmentInstance)) as TWEquipmentInstance;
+
+            TWEquipmentInstance doneInstance = null;
+
+            JSONObject equipment = jsonData["equipment"];
+
+            long equipment_id = equipment["equipment_id"].n;
+
+            if (Game.equipmentInstanceDic.ContainsKey(equipment_id))
+            {
+                doneInstance = Game.equipmentInstanceDic[equipment_id];
+            }
+
+            afterEquip.CloneValue(doneInstance);
+
+            CommonPacket.ApplyEquipment(equipment, ref doneInstance, Game.jewelInstanceDic);
+
+            // When the copy reports a change, its derived instance overwrites the applied values.
+            if (afterEquip.isChange == true)
+            {
+                doneInstance.CloneValue(afterEquip.GetDerivedInstance);
+            }
+
+
+            UserStat.MyStat.SetStatByJSON(jsonData["user_goods_state"]);
+
+            #region DisplayAchievedPopup
+
+            EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_PWR_DISPLAY_POPUP) as
+                EquipPowerupDisplayPopupState;
+        
+            MonoBehaviour topObject = GameObject.Find("GameUI").GetComponent<GameUI>();
+
+            // The popup runs as a coroutine on the GameUI component. A success value of 1 means
+            // the upgrade succeeded.
+            Coroutine co = topObject.StartCoroutine(equipPowerupDisplayPopupState.OnDisplayPopup(doneInstance, afterEquip, success == 1));
+
+            #endregion
+
+            #region ArchieveMent
+            // Achievements fire only on landing exactly on level 5 or 10, and each is delayed 5
+            // seconds.
+            if (success == 1)
+            {
+                switch (doneInstance.RscData.type )
+                {
+                    case GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON:
+                        {
+                            if (doneInstance.enhanceLevel == 5)
+                            {
+                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_WEAPON_COUNT_5, 1), 5.0f);
+                            }
+                            else if (doneInstance.enhanceLevel == 10)
+                            {
+                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_WEAPON_COUNT_10, 1), 5.0f);
+                            }
+                        }
+
+                       break;
+                    case GarsaTo.Equipment.EQUIPMENT_TYPE.RING:
+                        {
+                            if (doneInstance.enhanceLevel == 5)
+                            {
+                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_RING_COUNT_5, 1), 5.0f);
+                            }
+                            else if (doneInstance.enhanceLevel == 10)
+                            {
+                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_RING_COUNT_10, 1), 5.0f);
+                            }
+                        }
+
+                        break;
+                    case GarsaTo.Equipment.EQUIPMENT_TYPE.ARMOR:
+                        {
+                            if (doneInstance.enhanceLevel == 5)
+                            {
+                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_ARMOR_COUNT_5, 1), 5.0f);
+                            }
+                            else if (doneInstance.enhanceLevel == 10)
+                            {
+                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_ARMOR_COUNT_10, 1), 5.0f);
+                            }
+                        }
+                        break;
+                }
+
+
+                // Rank 6 or above at level 10 or above also sends a chat notice after the same
+                // 5-second delay.
+                if (doneInstance.RscData.rank >= 6 && doneInstance.enhanceLevel >= 10)
+                {
+                    GameUI.Instance.DelayedAction(() =>
+                    {
+                        TWChatUI chatUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
+
+                        if (chatUI != null)
+                        {
+                            chatUI.SendNotify(doneInstance, TWChatUI.GotType.ENHANCE);
+                        }
+                    }, 5.0f);
+
+                }
+            }
+            #endregion
+
+            // This is counted for every upgrade attempt, successful or not.
+            GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_UP_EQUIP_COUNT, 1), 5.0f);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+using Jurassic;
+using TWNetworkLibrary;
+using TWDefine;
+
+namespace TWPacket
+{
+    public class TWReqEquipmentUNMount : IProtocol
+    {
+        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        {
+            long unit_id = (long)param[0];
+            // param[1] is the equipment type as a boxed int.
+            int type = (int)param[1];
+
+            jsonData.AddField("unit_id", unit_id);
+            jsonData.AddField("equipment_type", type);
+
+            return jsonData;
+        }
+
+        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        {
+            TWUnitInstance unitInstance = UnitManager.FindUnit(jsonData["unit_id"].n);
+            TWEquipmentInstance teq = unitInstance.Find(
+                (GarsaTo.Equipment.EQUIPMENT_TYPE)(int)jsonData["equipment_type"].n);
+            // Takes off whatever the unit wears in that slot type. Stats are recomputed after the
+            // goods state is applied.
+            unitInstance.SetEquipment(teq, false);
+
+            UserStat.MyStat.SetStatByJSON(jsonData["user_goods_state"]);
+
+            UnitManager.UpdateProp(unitInstance);
+
+
+            HeroPubUIPopupState obj = Game.GetSubGSO(Game.SUB_GAME_STATE.HEROMANAGE_POPUP)
+                as HeroPubUIPopupState;
+
+            if (obj != null)
+            {
+                // closeAll is run once and then cleared.
+                obj.closeAll(null);
+                obj.closeAll = null;
+            }
+        }
+    }
+}

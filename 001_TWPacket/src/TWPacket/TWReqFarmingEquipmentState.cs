@@ -1,0 +1,35 @@
+using UnityEngine;
+using Jurassic;
+using TWNetworkLibrary;
+using TWDefine;
+
+namespace TWPacket
+{
+    public class TWReqFarmingEquipmentState : IProtocol
+    {
+        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        {
+            //No params
+
+            return jsonData;
+        }
+		
+		public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+		{
+            int stageID = (int)jsonData["stage_id"].n;
+
+            // Walks the list in order. Entries before the matching stage become actionable, the
+            // match becomes cleared, and later entries are left as they are.
+            foreach (SpecialDungeonListData state in GeneralData.GetGeneralData().equipmentStageDataList)
+            {
+                if (state.dungeon.RscData.id == stageID)
+                {
+                    state.dungeon.IsClearState = true;
+                    break;
+                }
+
+                state.dungeon.IsActionableState = true;
+            }
+		}
+    }
+}

@@ -1,0 +1,154 @@
+using UnityEngine;
+using System.Collections.Generic;
+using GarsaTo;
+using WtRSCProtocol;
+using com.cyvinix.constant;
+
+
+/// <summary>
+/// 19. 친구 목록 요청(A1019)
+/// 
+/// 
+/// 요청 메시지
+/// {
+///   nativeSessionKey	: "key1234"
+/// }
+/// 
+/// 응답 메시지
+/// {
+///   friend_list	:  [
+///                     {
+///                       user_id	: 300001,
+///                       last_login_time	: "2013-10-31 10:00:00"
+///                      },
+///                     {
+///                       user_id	: 300002,
+///                       last_login_time	: "2013-11-11 10:00:00"
+///                     }
+///   ]
+/// }
+/// </summary>
+namespace TWPacket
+{
+    /// <summary>
+    /// Handler for the friend list request (A1019). The request sends only the base parameters.
+    /// </summary>
+    public class TWReqFriendList : IProtocol
+    {
+        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        {
+            return param;
+        }
+
+
+        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        {
+            evy(result, response);
+        }
+
+
+        /// <summary>
+        /// Rebuilds the friend list, clears the refresh flag, then refreshes whichever open screen
+        /// shows friends. The static form lets other code apply a friend_list reply the same way.
+        /// </summary>
+        public static void evy(JSONObject result, TWNetResult response)
+        {
+            JSONObject objectValue;
+            objectValue = (JSONObject)result.mpl("friend_list");
+            evy(objectValue);
+            // Cleared even when the reply has no friend_list, because the overload below returns
+            // early on null.
+            UserStat.MyStat.NeedRefreshFriendList = false;
+
+            // When PlayerInfo.qmy is true, nothing after this runs: no screen refresh and no
+            // HubManager.Users call.
+            if (PlayerInfo.qmy == true) return;
+            // The party-select popup takes precedence. After refreshing it the method returns, so
+            // the HubManager.Users call below is skipped in that case.
+            if (true == Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT_POPUP))
+            {
+                PartySelectUIPopupState partySelectUIPopupState;
+                partySelectUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.PARTY_SELECT_POPUP) as PartySelectUIPopupState;
+                partySelectUIPopupState.iqp();
+                return;
+            }
+            else
+            {
+                if (true == Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SOCIAL_POPUP))
+                {
+                    SocialPopupState socialPopupState;
+                    socialPopupState = (SocialPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP);
+                    socialPopupState.jcd();
+                    socialPopupState.jce();
+                }
+            }
+
+            TWSocial.qmq.goc = true;
+            List<long> usersNotUnits;
+            usersNotUnits = new List<long>();
+
+            // Only friends whose gpr is empty are collected for HubManager.Users.
+            for (int i = 0; i < TWSocial.qmr; i = i + 1)
+            {
+                Friend f;
+                f = TWSocial.qmq.rmg(i);
+
+                if (f.gmz.gpr == string.Empty)
+                {
+                    usersNotUnits.Add(f.gmz.gps);
+                }
+            }
+
+            // With PlayerInfo.gqq false, both trailing arguments are 0L instead of PlayerInfo.gqr
+            // and DeviceInfo.gqf.
+            if (PlayerInfo.gqq == true)
+            {
+                HubManager.Users(usersNotUnits.ToArray(), PlayerInfo.gqr, DeviceInfo.gqf);
+            }
+            else
+            {
+                HubManager.Users(usersNotUnits.ToArray(), 0L, 0L);
+            }
+        }
+
+
+        /// <summary>
+        /// goy runs before the loop, so a null list leaves the old friends in place while an empty
+        /// array clears them.
+        /// </summary>
+        public static void evy(JSONObject friendList)
+        {
+            if (friendList == null) return;
+
+            TWSocial.qmq.goy();
+
+            for (int i = 0; i < friendList.qxp; i = i + 1)
+            {
+                JSONObject temp;
+                temp = friendList[i];
+
+                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                {
+                    // Entries with an empty nickname are dropped.
+                    if (temp.mpl("nickname").mpd != string.Empty)
+                    {
+                        Friend friend;
+                        friend = new Friend();
+                        friend.gnm(temp);
+                        TWSocial.qmq.gox(friend);
+                    }
+                }
+            }
+
+            // gpb runs while Game.isFirstLoading is true, and gpc runs afterwards.
+            if (Game.isFirstLoading == false)
+            {
+                TWSocial.qmq.gpc();
+            }
+            else
+            {
+                TWSocial.qmq.gpb();
+            }
+        }
+    }
+}

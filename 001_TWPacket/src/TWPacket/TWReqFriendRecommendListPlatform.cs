@@ -1,0 +1,124 @@
+using UnityEngine;
+using System.Collections.Generic;
+using WtRSCProtocol;
+using com.cyvinix.constant;
+
+
+
+
+/// <summary>
+/// 46. 유저 친구추천 리스트(플랫폼)(A1046)
+/// 
+/// 요청메시지
+/// {
+///   nativeSessionKey	: "key1234",
+///   frd_platform_uid_list: ["300002", "300005", "300008"]
+/// }
+/// 
+/// 응답메시지
+/// {
+///   friend_recommend_list_platform :  [
+///   { 
+///               user_id	  :"300002",
+///    last_login_time	:"2013-11-11 10:00:00",
+///           visit_time	:"2013-11-11 10:00:00",
+///            user_level	: 15,
+///         unit_power	: 1200,
+///          nickname	:"유저유저2",
+///               cash	: 15,
+///               gold	: 15000,
+///         boss_unit_id : 10102,
+///           leaderName : "만두맨",
+///     };
+/// ]
+/// }
+/// </summary>
+namespace TWPacket
+{
+    /// <summary>
+    /// Handler for platform friend recommendations (A1046). It sends the gps of every TWSocial.goy
+    /// entry and writes the reply into those same Friend objects.
+    /// </summary>
+    public class TWReqFriendRecommendListPlatform : IProtocol
+    {
+        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        {
+            JSONObject uids;
+            uids = JSONObjectPool.mbi();
+            
+            // Each goy entry gives one frd_platform_uid_list element. With no entries an empty
+            // array is sent.
+            for (int i = 0; i < TWSocial.qmu; i = i + 1)
+            {
+                SocialInfo info;
+                info = TWSocial.goy(i).gmz;
+                uids.__n4bf5122f344554c53bde2ebb(info.gps);
+            }
+
+            param.__ndbc1b4c900ffe48d575b5da5("frd_platform_uid_list", uids);
+
+            return param;
+        }
+
+
+        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        {
+            JSONObject friendsList;
+            friendsList = (JSONObject)result.mpl("friend_recommend_list_platform");
+            SetPlatformRecommendFriendList(friendsList);
+            // Runs even when the reply has no friend_recommend_list_platform.
+            TWSocial.qmq.gox(true);
+        }
+
+
+        void SetPlatformRecommendFriendList(JSONObject friendListPlatform)
+        {
+            if (friendListPlatform == null) return;
+
+            // Copied into a local list before TWSocial.gph runs, and the matching below uses this
+            // copy.
+            List<Friend> fbFriendList;
+            fbFriendList = new List<Friend>();
+
+            for (int i = 0; i < TWSocial.qmu; i = i + 1)
+            {
+                fbFriendList.Add(TWSocial.goy(i));
+            }
+
+            TWSocial.gph();
+
+            for (int i = 0; i < friendListPlatform.qxp; i = i + 1)
+            {
+                JSONObject temp;
+                temp = friendListPlatform[i];
+
+                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                {
+                    foreach (Friend fbFriend in fbFriendList)
+                    {
+                        // Matched by platform_uid. The reply is written into the existing Friend
+                        // object, so the goy entry itself changes.
+                        if (fbFriend.gmz.gps == temp.mpl("platform_uid").qxq)
+                        {
+                            fbFriend.gnm(temp);
+
+                            // This continue moves to the next list friend. A match equal to
+                            // PlayerInfo.gql is still updated by gnm but is not added.
+                            if (fbFriend.gna == PlayerInfo.gql)
+                            {
+                                continue;
+                            }
+
+                            if (fbFriend.rmd() != null)
+                            {
+                                TWSocial.gpc(fbFriend);
+                            }
+                        }
+                    }
+                }
+            }
+
+            fbFriendList.Clear();
+        }
+    }
+}

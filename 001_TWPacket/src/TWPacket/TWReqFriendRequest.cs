@@ -1,0 +1,39 @@
+using UnityEngine;
+using WtRSCProtocol;
+using GarsaTo;
+
+
+/// <summary>
+/// 27. 친구 요청(A1027)
+/// 
+/// 요청 메시지
+/// {
+///    nativeSessionKey	: "key1234",
+///    frd_userid	    : 300001~999999999
+/// }
+/// 
+/// 응답 메시지
+/// ?
+/// </summary>
+namespace TWPacket
+{
+    /// <summary>
+    /// Sends a friend request (A1027). args[0] must be a boxed long, because unboxing an int as
+    /// long throws InvalidCastException. The reply changes nothing locally.
+    /// </summary>
+    public class TWReqFriendRequest : IProtocol
+    {
+        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        {
+            param.__ndbc1b4c900ffe48d575b5da5("frd_userid", (long)args[0]);
+
+            return param;
+        }
+
+
+        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        {
+            return;
+        }
+    }
+}

@@ -1,0 +1,105 @@
+using UnityEngine;
+using GarsaTo;
+using WtRSCProtocol;
+
+
+/// <summary>
+/// 34. 친구 요청 리스트(수신)(A1034)
+/// 
+/// 메시지명  : TWReqFriendRequestRecvList
+/// 세션       : 필요
+/// 요청 메시지
+/// {
+///   nativeSessionKey	: "key1234"
+/// }
+/// 
+/// 응답 메시지
+/// {
+///    friend_recv_request_list	:  [
+///                               {
+///                                 nickname	  : "홍길동",
+///                                 user_level	: 1,
+///                                 user_id	  : 300001, ( 친구 요청자 ID )
+///                                 msg	      : "친구해요."
+///                              },
+///                              {
+///                                 nickname	  : "닉네임",
+///                                 user_level	: 2,
+///                                 user_id	  : 300002, ( 친구 요청자 ID )
+///                                 msg	      : "친구해요."
+///                              }
+///                            ]
+/// }
+/// </summary>
+namespace TWPacket
+{
+    /// <summary>
+    /// Handler for the received friend request list (A1034).
+    /// </summary>
+    public class TWReqFriendRequestRecvList : IProtocol
+    {
+        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        {
+            return param;
+        }
+
+
+        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        {
+            ewb(result, response);
+        }
+
+
+        /// <summary>
+        /// Applies the list, then sets the village FRIEND_REQ mark to the new TWSocial.qmv count,
+        /// only while in VILLAGE_TOP.
+        /// </summary>
+        public static void ewb(JSONObject result, TWNetResult response)
+        {
+            JSONObject requestList;
+            requestList = (JSONObject) result.mpl("friend_recv_request_list");
+            ewb(requestList);
+
+            if (Game.GameState == Game.GAME_STATE.VILLAGE_TOP)
+            {
+                VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.FRIEND_REQ, TWSocial.qmv);
+            }
+        }
+
+
+        /// <summary>
+        /// TWSocial.gpk and TWSocial.qmq.gpf both run before rebuilding. A null list leaves both
+        /// untouched, while an empty array clears them.
+        /// </summary>
+        public static void ewb(JSONObject requestList)
+        {
+            if (requestList == null) return;
+
+            TWSocial.gpk();
+            TWSocial.qmq.gpf();
+
+            for (int i = 0; i < requestList.qxp; i = i + 1)
+            {
+                JSONObject temp;
+                temp = requestList[i];
+
+                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                {
+                    if (temp.mpl("nickname").mpd != string.Empty)
+                    {
+                        // A requester already returned by qmq.gox is skipped. Each new request is
+                        // stored twice, through TWSocial.gpf and qmq.goz.
+                        if (TWSocial.qmq.gox(temp.mpl("user_id").qxq) == null)
+                        {
+                            Friend friend;
+                            friend = new Friend();
+                            friend.gnm(temp);
+                            TWSocial.gpf(friend);
+                            TWSocial.qmq.goz(friend);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

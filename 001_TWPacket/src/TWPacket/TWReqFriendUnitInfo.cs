@@ -1,0 +1,164 @@
+using UnityEngine;
+using WtRSCProtocol;
+using GarsaTo;
+
+
+/// <summary>
+/// 30. 친구 유닛 정보 요청(A1030)
+/// 
+/// 
+/// 요청 메시지
+/// {
+///   nativeSessionKey	: "key1234",
+///   user_id	          : 100001,
+///   stage_id	        : 41003
+/// }
+/// 
+/// 응답 메시지
+/// {
+///   friend_user_id	: 300001,
+///   friend_unit_id : 5000001,
+///   jewel_list	 : [  {jewel_instance_id:15006, jewe_id:6006},{jewel_instance_id:15007,jewe_id:6007},{...}  ],
+///    equipment_list	: [  { equipment_instance_id: 25006,  equipment_id        : 2006,jewel_id_head       : 6006, jewel_id_body       : 6006,
+///        jewel_id_leg        : 6006},{ equipment_instance_id  : 25007  equipment_id        : 2007, jewel_id_head       : 6007,jewel_id_head       : 6007,
+///        jewel_id_leg        : 6007},{...}  ],
+///    
+///    unit :
+///    {
+///     user_id : 300001, 
+///     unit_instance_id : 5000001, 
+///     unit_id          : 4000005, 
+///     equipment_id     : 25001, 
+///     jewel_id_head    : 1000002, 
+///     jewel_id_body    : 1000002,  
+///     jewel_id_leg     : 1000002, 
+///     unit_plus_hp     : 0, 
+///     unit_plus_atk    : 0, 
+///     unit_plus_def    : 0, 
+///     unit_plus_move   : 0, 
+///     unit_plus_family : 0, 
+///     exp              : 0,      
+///     level            : 1,      
+///     hp               : 2313,   
+///     atk              : 136,    
+///     def              : 27,     
+///     family           : 28,     
+///     move             : 5,      
+///     hp_max           : 2313,   
+///     atk_max          : 419,    
+///     def_max          : 117,    
+///     family_max       : 28,     
+///     move_max         : 5,      
+///     exp_max          : 77099,  
+///     hp_min           : 1523,   
+///     atk_min          : 136,    
+///     def_min          : 27,     
+///     family_min       : 28,     
+///     move_min         : 5,      
+///     exp_min          : 0,      
+///     unit_skill_state : 0
+///    }
+/// }
+/// </summary>
+namespace TWPacket
+{
+    /// <summary>
+    /// Fetches one unit of another user (A1030) and writes it into the matching Friend object,
+    /// wherever that object is held.
+    /// </summary>
+    public class TWReqFriendUnitInfo : IProtocol
+    {
+        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        {
+            // Both args must be boxed longs. The reply is matched by the friend_user_id sent here,
+            // not by anything in the reply.
+            param.__ndbc1b4c900ffe48d575b5da5("friend_user_id", (long)args[0]);
+            param.__ndbc1b4c900ffe48d575b5da5("friend_unit_id", (long)args[1]);
+
+            return param;
+        }
+
+
+        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        {
+            JSONObject requestParam;
+            // The key is read back from the sent request (reqdata). If friend_user_id is
+            // null-typed there, userId stays 0.
+            requestParam = response.qph.mpl("reqdata");
+
+            long userId;
+            userId = 0;
+
+            if (requestParam.mpl("friend_user_id").mpa != JSONObjectType.gjg)
+            {
+                userId = requestParam.mpl("friend_user_id").qxq;
+            }
+
+            Friend friend;
+            friend = TWSocial.qmq.gox(userId);
+
+            // Lookup order is qmq.gox, then the gpb entries, then goy, then goz. A later list is
+            // searched only if no earlier one matched.
+            if (friend == null)
+            {
+                for (int i = 0; i < TWSocial.qmw; i = i + 1)
+                {
+                    Friend visitor;
+                    visitor = TWSocial.gpb(i);
+
+                    // There is no break, so if several entries share the id, the last one wins.
+                    if (visitor.gmy == userId)
+                    {
+                        friend = visitor;
+                    }
+                }
+            }
+
+
+            if (friend == null)
+            {
+                for (int i = 0; i < TWSocial.qmu; i = i + 1)
+                {
+                    Friend hubFriend;
+                    hubFriend = TWSocial.goy(i);
+
+                    if (hubFriend.gmy == userId)
+                    {
+                        friend = hubFriend;
+                    }
+                }
+            }
+
+            if (friend == null)
+            {
+                for (int i = 0; i < TWSocial.qmv; i = i + 1)
+                {
+                    Friend recv;
+                    recv = TWSocial.goz(i);
+
+                    if (recv.gmy == userId)
+                    {
+                        friend = recv;
+                    }
+                }
+            }
+            
+            // If no list holds the user, the reply is dropped.
+            if (friend != null)
+            {
+                // jewel_list, equipment_list and unit are applied in that order.
+                JSONObject jewelListObject;
+                jewelListObject = (JSONObject)result.mpl("jewel_list");
+                friend.gnp(jewelListObject);
+
+                JSONObject equipmentListObject;
+                equipmentListObject = (JSONObject)result.mpl("equipment_list");
+                friend.gno(equipmentListObject);
+
+                JSONObject unitObject;
+                unitObject = (JSONObject)result.mpl("unit");
+                friend.gnn(unitObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using GarsaTo;
+
+namespace TWPacket
+{
+	public class TWReqGetRscGeneral : IRSCSetter
+	{
+		public TWReqGetRscGeneral()
+		{
+		}
+	}
+}

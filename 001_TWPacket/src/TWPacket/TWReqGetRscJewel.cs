@@ -1,0 +1,11 @@
+using GarsaTo;
+
+namespace TWPacket
+{
+	public class TWReqGetRscJewel : IRSCSetter
+	{
+		public TWReqGetRscJewel()
+		{
+		}
+	}
+}

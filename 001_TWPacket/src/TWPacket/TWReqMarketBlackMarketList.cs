@@ -1,0 +1,179 @@
+using UnityEngine;
+using WtRSCProtocol;
+using GarsaTo;
+
+
+/// <summary>
+/// 33. 암시장 리스트 요청(A1033)
+/// 
+/// 요청메시지
+/// {
+///   nativeSessionKey	: "key1234",	
+///   refresh_type       : 1     → SINGLE   = 1, GEM_CASH = 2, FREE = 3, GIFTBOX= 4
+/// }
+/// 
+/// 응답메시지
+/// {
+///    user_id      :	300001,
+///    market_level : 1,
+///    refresh_count : 2,
+///    refresh_time	: "2013-10-31 10:00:00",	
+///    goods_count :	3,
+///                   옵션 중첩 삭제
+/// }
+/// </summary>
+namespace TWPacket
+{
+    /// <summary>
+    /// Black market list request (A1033).
+    /// </summary>
+    public class TWReqMarketBlackMarketList : IProtocol
+    {
+        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        {
+            // args[0] must be a boxed int. Without it refresh_type is 0. The documented values are
+            // SINGLE = 1, GEM_CASH = 2, FREE = 3 and GIFTBOX = 4.
+            if (args != null && args.Length > 0 && args[0] != null)
+            {
+                param.__ndbc1b4c900ffe48d575b5da5("refresh_type", (int)args[0]);
+            }
+            else
+            {
+                param.__ndbc1b4c900ffe48d575b5da5("refresh_type", 0);
+            }
+
+            return param;
+        }
+
+
+        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        {
+            ewg(result, response);
+        }
+
+
+        public static void ewg(JSONObject result, TWNetResult response)
+        {
+            int heroLevel;
+            heroLevel = (int)result.mpl("market_level").qxq;
+            int refreshCount;
+            refreshCount = (int)result.mpl("refresh_count").qxq;
+            long refreshTime;
+            refreshTime = Util.rtr(result.mpl("refresh_time").mpd);
+            int goodsCount;
+            goodsCount = (int)result.mpl("goods_count").qxq;
+
+            UserDataManager.qgg.qgb.dkf(RefreshTimeController.RefreshType.BLACKMARKET, refreshTime);
+            long tResult;
+            // Negative means the refresh time has passed, e.g. refresh_time 1000 against server
+            // time 1200 gives -200.
+            tResult = refreshTime - TWNetwork.EstimatedCurrentServerTime;
+            if (tResult < 0)
+            {
+                // Below the black market tutorial start level, a passed refresh time leaves the
+                // mark unchanged.
+                if (UserStat.MyStat.Level >= TutorialManager.GetStartLevel(TutorialManager.TutorialType.BlackMarket))
+                {
+                    VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.BLACKMARKET, 1);
+                }
+            }
+            else
+            {
+                VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.BLACKMARKET, 0);
+            }
+
+            // The no-argument cnr runs before the new header values are stored, and the ref
+            // overload then receives each goods entry.
+            Game.balckMarketInfoList.cnr();
+
+            Game.balckMarketInfoList.pzm = heroLevel;
+            Game.balckMarketInfoList.pzn = refreshCount;
+            Game.balckMarketInfoList.pzo = refreshTime;
+            Game.balckMarketInfoList.pzp = goodsCount;
+
+            JSONObject goodsList;
+            goodsList = (JSONObject)result.mpl("goods_list");
+
+            ewg(goodsList);
+
+            // Currency is applied last, after the goods list.
+            UserStat.MyStat.SetStatByJSON(result.mpl("user_goods_state"));
+        }
+
+
+        /// <summary>
+        /// A null list returns at once without touching the currency. Entries without goods_id are
+        /// skipped.
+        /// </summary>
+        public static void ewg(JSONObject goodsListJo)
+        {
+            if (goodsListJo == null) return;
+
+            for (int i = 0; i < goodsListJo.qxp; i = i + 1)
+            {
+                JSONObject temp;
+                temp = goodsListJo[i];
+
+                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                {
+                    if (temp.rwl("goods_id") == true)
+                    {
+                        BlackMarketItem goods;
+                        goods = new BlackMarketItem();
+
+                        // col runs before any field is assigned.
+                        goods.col();
+
+                        goods.pzr = (int)temp.mpl("goods_id").qxq;
+                        goods.pzt = (int)temp.mpl("goods_price").qxq;
+                        goods.pzs = (TWGoodsType.Type)(int)temp.mpl("goods_type").qxq;
+                        // Only goods_bought equal to 1 counts as bought.
+                        goods.pzu = (int)temp.mpl("goods_bought").qxq == 1 ? true : false;
+
+                        JSONObject detatilJo;
+                        detatilJo = temp.mpl("goods_detail");
+                        // Types outside these six keep only id, price, type and bought flag.
+                        if (goods.pzs == TWGoodsType.Type.UNIT)
+                        {
+                            TWUnitInstance unitInstance = null;
+                            CommonPacket.esp(detatilJo, ref unitInstance, Game.equipmentInstanceDic);
+                            goods.pzw = unitInstance;
+                        }
+                        else if (goods.pzs == TWGoodsType.Type.EQUIPMENT)
+                        {
+                            TWEquipmentInstance equipmentInstance = null;
+                            CommonPacket.esp(detatilJo, ref equipmentInstance, null);
+                            goods.pzv = equipmentInstance;
+                        }
+                        else if (goods.pzs == TWGoodsType.Type.JEWEL)
+                        {
+                            TWJewelInstance jewelInstance = null;
+                            CommonPacket.esp(detatilJo, ref jewelInstance);
+                            goods.pzx = jewelInstance;
+                        }
+                        else if (goods.pzs == TWGoodsType.Type.UNIT_TICKET)
+                        {
+                            TWUnitTicketInstance instance = null;
+                            CommonPacket.esp(detatilJo, ref instance);
+                            goods.pzy = instance;
+                        }
+                        else if (goods.pzs == TWGoodsType.Type.EQUIPMENT_TICKET)
+                        {
+                            TWEquipmentTicketInstance instance = null;
+                            CommonPacket.esp(detatilJo, ref instance);
+                            goods.qaa = instance;
+                        }
+                        else if (goods.pzs == TWGoodsType.Type.JEWEL_TICKET)
+                        {
+                            TWJewelTicketInstance instance = null;
+                            CommonPacket.esp(detatilJo, ref instance);
+                            goods.pzz = instance;
+                        }
+
+                        Game.balckMarketInfoList.cnr(ref goods);
+                    }
+                }
+            }
+        }
+    }
+}

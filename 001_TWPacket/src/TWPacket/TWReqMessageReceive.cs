@@ -1,0 +1,216 @@
+using System;
+using System.Collections.Generic;
+
+using GarsaTo;
+using Type = GarsaTo.TWGoodsType.Type;
+
+namespace TWPacket
+{
+	public class TWReqMessageReceive : IProtocol
+	{
+		public TWReqMessageReceive()
+		{
+		}
+
+		//
+		// send
+		//
+		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		{
+			parameter.Middle("msgid", (long)param[0]);
+			return parameter;
+		}
+
+		//
+		// receive
+		//
+		public void Response(JSONObject result, TWNetResult wr)
+		{
+			long iMsgUID = result.Get("msgid").n;
+			int iGold = UserStat.MyStat.Gold;
+			int iCrystal = UserStat.MyStat.Crystal;
+			int iDiamond = UserStat.MyStat.Diamond;
+			int iEnergy = UserStat.MyStat.Energy;
+			int iHeart = UserStat.MyStat.FriendshipPoint;
+			int iBP = UserStat.MyStat.BP;
+			int iHonorPoint = UserStat.MyStat.HonorPoint;
+			int iGacha_Vip = UserStat.MyStat.Gacha_Vip;
+			int iGacha_Premium = UserStat.MyStat.Gacha_Premium;
+			int iJFarmingP = UserStat.MyStat.JFarmingP;
+			int iEFarmingP = UserStat.MyStat.EFarmingP;
+
+			UserStat.MyStat.SetStatByJSON(result.Get("user_goods_state"));
+
+			iGold = UserStat.MyStat.Gold - iGold;
+			iCrystal = UserStat.MyStat.Crystal - iCrystal;
+			iDiamond = UserStat.MyStat.Diamond - iDiamond;
+			iEnergy = UserStat.MyStat.Energy - iEnergy;
+			iHeart = UserStat.MyStat.FriendshipPoint - iHeart;
+			iBP = UserStat.MyStat.BP - iBP;
+			iHonorPoint = UserStat.MyStat.HonorPoint - iHonorPoint;
+			iGacha_Vip = UserStat.MyStat.Gacha_Vip - iGacha_Vip;
+			iGacha_Premium = UserStat.MyStat.Gacha_Premium - iGacha_Premium;
+			iJFarmingP = UserStat.MyStat.JFarmingP - iJFarmingP;
+			iEFarmingP = UserStat.MyStat.EFarmingP - iEFarmingP;
+
+			PostPopupState postPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.POST_POPUP) as PostPopupState);
+			postPopupState.UpdatePostList();
+
+			if (iMsgUID == 0)
+			{
+				TWNetResult trs = TWNetwork.RequestPacket(typeof(TWReqMessageList).Name);
+
+				if (iGold + iCrystal + iHeart + iEnergy + iHonorPoint + iBP + iDiamond > 0)
+				{
+					PostGetAllPopupStage getAllPopupStage = (Game.GetSubGSO(Game.SUB_GAME_STATE.POST_GETALL_POPUP) as PostGetAllPopupStage);
+					getAllPopupStage.paramGold = iGold;
+					getAllPopupStage.paramCrystal = iCrystal;
+					getAllPopupStage.paramDiamond = iDiamond;
+					getAllPopupStage.paramHeart = iHeart;
+					getAllPopupStage.paramEnergy = iEnergy;
+					getAllPopupStage.paramBattlePoint = iBP;
+					getAllPopupStage.paramHonorPoint = iHonorPoint;
+					getAllPopupStage.paramGacha_JFarmingP = iJFarmingP;
+					getAllPopupStage.paramGacha_EFarmingP = iEFarmingP;
+
+					Game.PushSubGameState(Game.SUB_GAME_STATE.POST_GETALL_POPUP);
+				}
+			}
+			else
+			{
+				PostMessage msg = null;
+				for (int i = 0; i < Game.postList.Count; i++)
+				{
+					if (Game.postList[i].msgID == iMsgUID)
+					{
+						msg = Game.postList[i];
+						break;
+					}
+				}
+
+				if (msg == null)
+					return;
+				JSONObject jGoodsInfos = result.Get("goods_info");
+
+				List<TWGoodsTypeInstance> goodsInfos = new List<TWGoodsTypeInstance>();
+				CommonPacket.GetGoodsTakeInfo(goodsInfos, jGoodsInfos);
+				for (int i = 0; i < goodsInfos.Count; ++i)
+				{
+					TWGoodsTypeInstance ins = goodsInfos[i];
+					switch (ins.type)
+					{
+						case Type.ENERGY_POINT:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_Energy"), iEnergy));
+							break;
+						case Type.CRYSTAL:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_Crystal"), iCrystal));
+							break;
+						case Type.DIAMOND:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_Diamond"), iDiamond));
+							break;
+						case Type.HEART_POINT:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_Heart"), iHeart));
+							break;
+						case Type.GOLD:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireGold", iGold));
+							break;
+						case Type.BPPOINT:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_BattlePoint"), iBP));
+							break;
+						case Type.HONOR_POINT:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_HonorPoint"), iHonorPoint));
+							break;
+						case Type.VOUCHER_GACHAVIP:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_VipGachaTicket"), iGacha_Vip));
+							break;
+						case Type.VOUCHER_GACHAPREMIUM:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_PremiumGachaTicket"), iGacha_Premium));
+							break;
+						case Type.JUMPSTART_FARMING_POINT:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("TWReqMessageReceive_UnitFragment"), ins.amount));
+							break;
+						case Type.VOUCHER_FREE_SUMMON_TICKET_SHOPITEM:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireTicket", LocalizedText.Get("Common_SummonTicketEquipment"), msg.amount));
+							break;
+						case Type.VOUCHER_FREE_SUMMON_TICKET_SHOPBADGE:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireTicket", LocalizedText.Get("Common_SummonTicketJewel"), msg.amount));
+							break;
+						case Type.VOUCHER_FREE_SUMMON_TICKET_UNIT:
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireTicket", LocalizedText.Get("Common_SummonTicketUnit"), msg.amount));
+							break;
+						case Type.UNIT_HERO:
+						case Type.UNIT_MONSTER:
+							TWUnitInstance unit_ins = ins.instance as TWUnitInstance;
+
+							Game.PushSubGameState(Game.SUB_GAME_STATE.POST_HERO_CHECK);
+							PostHeroCheckPopup popup = (Game.GetSubGSO(Game.SUB_GAME_STATE.POST_HERO_CHECK) as PostHeroCheckPopup);
+							popup.SetUnitDetail(unit_ins);
+
+							if (unit_ins.data.purpose != GarsaTo.Unit.PurposeType.SPECIAL_RITUAL)
+							{
+								if (unit_ins.data.purpose != GarsaTo.Unit.PurposeType.SECRET_DUNGEON_REWARD)
+								{
+									if ((((int)unit_ins.grade.Grade >= (int)TWUnitInstance.GradeType.GRADE_3 && unit_ins.data.purpose == GarsaTo.Unit.PurposeType.GACHA) || (int)unit_ins.grade.Grade >= (int)TWUnitInstance.GradeType.GRADE_4))
+									{
+										TWChatUI ChatUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
+										if (ChatUI != null)
+										{
+											ChatUI.SendNotify(unit_ins, TWChatUI.GotType.BIRTH);
+										}
+									}
+								}
+							}
+
+
+							//unit result
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireItem", unit_ins.data.name));
+							break;
+						case Type.ITEMBOX:
+						case Type.VOUCHER_UNIT_SUMMON_SHOPITEM:
+							TWJewelInstance jewelInstance = ins.instance as TWJewelInstance;
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireItem", jewelInstance.data.name));
+							break;
+						case Type.UNIT_MEDAL:
+						case Type.VOUCHER_UNIT_SUMMON_SHOPBADGE:
+							TWEquipmentInstance ins_equip = ins.instance as TWEquipmentInstance;
+							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireItem", ins_equip.data.name));
+							break;
+					}
+				}
+				if (result.Get("booster_state").Count > 0)
+				{
+					TWNetResult res = TWNetwork.RequestPacket(typeof(TWReqBoosterState).Name);
+					res.Ext_Command = delegate (TWNetResult trs)
+					{
+						UserStat st = UserStat.MyStat;
+						if (st.BoosterGoldFinishTime - TWNetwork.EstimatedCurrentServerTime > 0)
+						{
+							VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.BOOST_GOLD, 1);
+						}
+						else
+						{
+							VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.BOOST_GOLD, 0);
+						}
+
+						if (st.BoosterExperienceFinishTime - TWNetwork.EstimatedCurrentServerTime > 0)
+						{
+							VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.BOOST_EXP, 1);
+						}
+						else
+						{
+							VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.BOOST_EXP, 0);
+						}
+					};
+				}
+
+				if (msg != null)
+				{
+					postPopupState.UpdatePostList(msg.msgID);
+					Game.postList.Remove(msg);
+				}
+				VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.POST, Game.postList.Count);
+			}
+		}
+	}
+
+}

@@ -1,0 +1,61 @@
+using UnityEngine;
+using Jurassic;
+using TWNetworkLibrary;
+using TWDefine;
+
+namespace TWPacket
+{
+    public class TWReqSecretStageOpen : IProtocol
+    {
+        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        {
+            // param[0] must be a boxed int.
+            jsonData.AddField("open_level", (int) param[0]);
+            return jsonData;
+        }
+
+        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        {
+            // clear.
+            Game.dungeonSet.secretDungeonClear.ClearAll();
+            Game.dungeonSet.secretDungeonClear.userID = UserStat.MyStat.Userid;
+
+            // generate.
+            JSONObject secretStage = jsonData["open_secret_stage"];
+            Game.dungeonSet.secretDungeonClear.id = (int)secretStage["secret_stage_id"].n;
+            Game.dungeonSet.secretDungeonClear.fragmentResourceID = (int)secretStage["fragment_rsc_id"].n;
+            Game.dungeonSet.secretDungeonClear.stageID = (int)secretStage["stage_id"].n;
+            Game.dungeonSet.secretDungeonClear.openLevel = (int)secretStage["open_level"].n;
+            Game.dungeonSet.secretDungeonClear.isOpen = secretStage["stage_state"].n == (long)1;
+            Game.dungeonSet.secretDungeonClear.closeTime = Util.GetTimeLongByTimeString(secretStage["close_time"].str);
+            // A freshly opened stage is always stored as not cleared, whatever the reply holds.
+            Game.dungeonSet.secretDungeonClear.isClear = false;
+            Game.dungeonSet.secretDungeonClear.UpdateStruct();
+
+            //==========================
+            // 소셜 알림
+            //==========================
+            TWChatUI chatUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
+            if (chatUI != null)
+            {
+                // Collects the user ID of every social entry so the notice goes to all of them.
+                // This is skipped when no chat component is found.
+                System.Collections.Generic.List<long> socialInfoIDList = new System.Collections.Generic.List<long>();
+                for (int i = 0; i < TWSocial.socialCount; i++)
+                {
+                    Friend friend = TWSocial.socialContainer.GetSocialListByIndex(i);
+                    socialInfoIDList.Add(friend.FriendUnit.user_id);
+                }
+
+                chatUI.SendSocialNotify(socialInfoIDList.ToArray(), TWChatUI.ChatType.SecretStageBook);
+            }
+
+            // if state is secret.
+            if (Game.TopSubGameState == Game.SUB_GAME_STATE.SECRET_STAGE_READY_POPUP)
+            {
+                // The record is handed to the popup only when the ready popup is on top.
+                SecretDungeonUIPopupState.StateChangeBySecretStageClear(Game.dungeonSet.secretDungeonClear);
+            }
+        }
+    }
+}

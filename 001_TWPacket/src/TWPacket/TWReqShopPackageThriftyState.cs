@@ -1,0 +1,51 @@
+using GarsaTo;
+
+namespace TWPacket
+{
+	public class TWReqShopPackageThriftyState : IProtocol
+	{
+		public TWReqShopPackageThriftyState()
+		{
+		}
+
+		//
+		// send
+		//
+
+		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		{
+			return parameter;
+		}
+
+		//
+		// receive
+		//
+		public void Response(JSONObject result, TWNetResult wr)
+		{
+			SetState(result, wr);
+		}
+
+		public static void SetState(JSONObject result, TWNetResult wr)
+		{
+			JSONObject packageInfos = result.Get("shop_package_thrifty_info_state");
+			for (int i = 0; i < packageInfos.Count; ++i)
+			{
+				if (packageInfos[i] == null)
+					continue;
+				if ((int)packageInfos[i].t == 0)
+					continue;
+
+				int iPackageID = CommonPacket.GetPackageID(packageInfos[i]);
+				PackageInstance instance = PackageMgr.Inst().GetPackageForce(iPackageID);
+				if (instance == null)
+					continue;
+
+				instance.CalculateCost();
+				if (instance.IsBuyDoneThriftyPackage() == true)
+					VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.GUIDEPACK, instance.rscID);
+				else
+					VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.GUIDEPACK, -instance.rscID);
+			}
+		}
+	}
+}

@@ -1,0 +1,66 @@
+using GarsaTo;
+using WtRSCProtocol;
+
+namespace TWPacket
+{
+	public partial class TWReqSupportBeginnerBonusAction : IProtocol
+	{
+		
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			_in.AddField( "bonus_index", (int)_arg[0] );
+			return _in;
+		}
+		
+		/// <summary>
+		/// Reads the bonus state, then requests the message list again and shows the received-goods
+		/// toast.
+		/// </summary>
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			JSONObject _support_beginner_bonus = _json.GetField ("support_beginner_bonus");
+			
+			UpdateBonusState( _support_beginner_bonus );
+			
+			TWNetResult ret = TWNetwork.RequestPacket("TWReqMessageList");
+
+			GameUI.ToastPopupMessegeWithTextID( "ThreeDaysBonusListItemContainer_ReceivedGoods", 0 );
+		}
+	}
+	
+	public class TWReqSupportBeginnerBonusState : IProtocol
+	{
+		
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			JSONObject _support_beginner_bonus = _json.GetField ("support_beginner_bonus");
+			
+			UpdateCallStateNotiCondition( _support_beginner_bonus );
+		}
+		
+		private void UpdateCallStateNotiCondition( RefreshInstanceManager.RefreshInstance clsStateNoticeInstance )
+		{
+			TWNetResult ret = TWNetwork.RequestPacket("TWReqSupportBeginnerBonusState");
+			ret.onSuccess = delegate(TWNetResult _packet) {
+				if( _packet.isSuccessJSONParse ) {
+					clsStateNoticeInstance.SetDataFromJSONObject();
+				} else {
+					clsStateNoticeInstance.ClearData();
+				}
+			};
+		}
+		
+		/// <summary>
+		/// Pushes the auth popup sub-state. The argument is ignored.
+		/// </summary>
+		static void PushAuthUIPopup( object o )
+		{
+			Game.PushSubGameState( Game.SUB_GAME_STATE.AUTH_UI_POPUP);
+		}
+	}
+}

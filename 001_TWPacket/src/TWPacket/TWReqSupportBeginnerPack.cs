@@ -1,0 +1,61 @@
+using GarsaTo;
+using WtRSCProtocol;
+
+namespace TWPacket
+{
+	public partial class TWReqSupportBeginnerPackAction : IProtocol
+	{
+		
+		/// <summary>
+		/// _arg[0] is the pack resource id to claim.
+		/// </summary>
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			_in.AddField( "pack_rsc_id", (int)_arg[0] );
+			
+			return _in;
+		}
+	}
+
+	public partial class TWReqSupportBeginnerPackState : IProtocol
+	{
+		
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+			ParseState( _json, p );
+		}
+		
+		/// <summary>
+		/// This is static so that any reply carrying beginner_pack_progress can be parsed the same
+		/// way.
+		/// </summary>
+		public static void ParseState( JSONObject _json, TWNetResult p )
+		{
+			JSONObject _support_beginner_pack = _json.GetField ("beginner_pack_progress");
+
+			UpdatePackProgress( _support_beginner_pack );
+		}
+	}
+
+	public class TWReqSupportBeginnerPackUpdate : IProtocol
+	{
+		
+		/// <summary>
+		/// Sends no fields, and the reply is ignored.
+		/// </summary>
+		public JSONObject Request( JSONObject _in, params object[] _arg )
+		{
+			return _in;
+		}
+		
+		public void Response( JSONObject _json, TWNetResult p )
+		{
+
+		}
+	}
+}

@@ -1,0 +1,172 @@
+using System;
+using System.Linq;
+
+using UnityEngine;
+
+using JsonFx.Json;
+using GarsaTo;
+
+namespace TWPacket
+{
+    public class TWReqTicketChange : IProtocol
+    {
+        #region Constructor
+
+        public TWReqTicketChange() { }
+
+        #endregion
+
+        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        {            
+            // b[0] must be a boxed long. A boxed int throws on unboxing.
+            a.__ndbc1b4c900ffe48d575b5da5("ticket_id", (long)b[0]);
+
+            return a;
+        }
+
+        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        {
+            // The ticket id is read back from the request this reply answers, under reqdata, not
+            // from the reply body.
+            JSONObject reqdata = b.qph;
+            
+            TWGoodsType.Type ticket_type = (TWGoodsType.Type)(int)a.mpl("goods_type").qxq;
+            JSONObject p_goods_created = a.mpl("goods_created");
+            JSONObject __reqdata = reqdata.mpl("reqdata");
+            long ticket_id = __reqdata.mpl("ticket_id").qxq;
+
+            int ticket_rsc_id = 0;
+            // goods_type names the created goods, so the cases are instance types, not ticket
+            // types. Any other value creates nothing, but the ticket is still handled below.
+            switch(ticket_type)
+            {
+            case TWGoodsType.Type.UNIT_INSTANCE:
+                ticket_rsc_id = TWTicketManager.rqv(ticket_id).rsc_id;
+                AddUnitFromTicket(p_goods_created, ticket_rsc_id);
+                break;
+            case TWGoodsType.Type.EQUIPMENT_INSTANCE:
+                ticket_rsc_id = TWTicketManager.rqw(ticket_id).rsc_id;
+                AddEquipmentFromTicket(p_goods_created, ticket_rsc_id);
+                break;
+            case TWGoodsType.Type.JEWEL_INSTANCE:
+                ticket_rsc_id = TWTicketManager.rqx(ticket_id).rsc_id;
+                AddJewelFromTicket(p_goods_created, ticket_rsc_id);
+                break;
+            default:
+                break;
+            }
+
+            // Runs for every goods_type, and only after the lookups above have read the ticket by
+            // id.
+            TWTicketManager.rqy(ticket_id);
+        }
+
+        // private method
+        private void AddUnitFromTicket(JSONObject p_goods_created, long p_ticket_rsc_id)
+        {
+            if (p_goods_created == null)
+                return;
+
+            if ((int)p_goods_created.mpa == 0)
+                return;
+
+            TWUnitInstance unitInstance = null;
+            CommonPacket.esp(p_goods_created, ref unitInstance, Game.equipmentInstanceDic);
+            
+            Game.AddUnitInstance(unitInstance);
+
+            if (Game.newUnitSetForCollection.Count > 0)
+            {
+                TWNetResult result = TWNetwork.RequestPacket("TWReqUnitCollectionSetting");
+            }
+
+            GameUI.SetCrystalUI(UserStat.MyStat);
+
+            ClassUpUIPopupState.hcp(unitInstance, 5, null);
+
+            // Arena and training soldiers never send a chat notice.
+            if (unitInstance.qqp.__n4bf5122f344554c53bde2ebb == Unit.PurposeType.ARENASOLDIER)
+                return;
+            else if(unitInstance.qqp.__n4bf5122f344554c53bde2ebb == Unit.PurposeType.TRAININGSOLDIER)
+                return;
+
+            // A MAIN unit sends a notice at rank S or higher. A unit with any other purpose needs
+            // SS or higher.
+            if ((unitInstance.lac.mbz() >= (int)Const.BaseStatusRank.S && unitInstance.qqp.__n4bf5122f344554c53bde2ebb == Unit.PurposeType.MAIN) ||
+                unitInstance.lac.mbz() >= (int)Const.BaseStatusRank.SS)
+            {
+                TWChatUI gettedUnitsUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
+                if (gettedUnitsUI != null)
+                { 
+                    gettedUnitsUI.SendNotify(unitInstance, TWChatUI.GotType.TICKET);
+                }
+            }
+        }
+        private void AddEquipmentFromTicket(JSONObject p_goods_created, int p_ticket_rsc_id)
+        {
+            if (p_goods_created == null) return;
+            if ((int)p_goods_created.mpa == 0) return;
+
+            int rare = TWTicketManager.lha(p_ticket_rsc_id);
+            
+            TWEquipmentInstance equipmentInstance = null;
+            CommonPacket.esp(p_goods_created, ref equipmentInstance);
+            
+            if (!Game.newItemList.Contains(equipmentInstance))
+			{
+				Game.newItemList.Add(equipmentInstance);
+			}
+			
+			// Dictionary.Add throws if this id is already present, so the same equipment cannot be
+			// added twice.
+			Game.equipmentInstanceDic.Add(equipmentInstance.id, equipmentInstance);
+            
+            // The popup is pushed first so that GetSubGSO returns the new state, and its fields
+            // are then set on that instance.
+            Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIP_GACHA_DISPLAY_POPUP);            
+            EquipGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_GACHA_DISPLAY_POPUP) as EquipGachaDisplayPopupState;
+            state.hgq = equipmentInstance;
+            state.hgs = EquipGachaDisplayPopupState.EquipGachaType.TICKET;
+
+            // Rarity above 1 sets the flag. 0 and 1 leave it false.
+            if (rare > 1)
+                state.hgt = true;
+            else
+                state.hgt = false;
+
+            state.hgu = p_ticket_rsc_id;
+        }
+        private void AddJewelFromTicket(JSONObject p_goods_created, int p_ticket_rsc_id)
+        {
+            if (p_goods_created == null) return;
+
+            if ((int)p_goods_created.mpa == 0) return;
+
+            int rare = TWTicketManager.lhb(p_ticket_rsc_id);
+
+            TWJewelInstance jewelInstance = null;
+            CommonPacket.esp(p_goods_created, ref jewelInstance);
+
+            if (!Game.newItemList.Contains(jewelInstance))
+            {
+                Game.newItemList.Add(jewelInstance);
+            }
+
+            // Dictionary.Add throws if this id is already present.
+            Game.jewelInstanceDic.Add(jewelInstance.id, jewelInstance);
+
+            Game.PushSubGameState(Game.SUB_GAME_STATE.GEM_GACHA_DISPLAY_POPUP);
+            JewelGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.GEM_GACHA_DISPLAY_POPUP) as JewelGachaDisplayPopupState;
+            state.hzw = jewelInstance;
+            state.hzy = JewelGachaDisplayPopupState.JewelGachaType.TICKET;
+
+            // Rarity above 1 sets the flag. 0 and 1 leave it false.
+            if (rare > 1)
+                state.hzz = true;
+            else
+                state.hzz = false;
+
+            state.iaa = p_ticket_rsc_id;
+        }
+    }
+}

@@ -1,0 +1,85 @@
+using System;
+
+using UnityEngine;
+
+using JsonFx.Json;
+using GarsaTo;
+
+namespace TWPacket
+{
+    public class TWReqTicketList : IProtocol
+    {
+        #region Constructor
+
+        public TWReqTicketList() { }
+
+        #endregion
+
+        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        {
+            return a;
+        }
+
+        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        {
+            ewm(a, b);
+        }
+
+        public static void ewm(JSONObject a, TWNetResult b)
+        {
+            JSONObject ticket_list = a.mpl("ticket_list");
+
+            // Runs before the null and empty checks, so it takes effect even when the reply
+            // carries no tickets.
+            TWTicketManager.lgz();
+
+            if (ticket_list == null) { }
+            else
+            {
+                if ((int)ticket_list.mpa == 0) { }
+                else
+                {
+                    for (int i = 0; i < ticket_list.qxp; ++i)
+                    {
+                        JSONObject ticket = ticket_list[i];
+
+                        // Null and empty entries are skipped without ending the loop.
+                        if (ticket == null)
+                            continue;
+
+                        if ((int)ticket.mpa == 0)
+                            continue;
+
+                        TWGoodsType.Type ticket_type = (TWGoodsType.Type)(int)ticket.mpl("ticket_type").qxq;
+
+                        // Only unit, equipment and jewel tickets are kept. Entries of any other
+                        // type are dropped without notice.
+                        switch (ticket_type)
+                        {
+                            case TWGoodsType.Type.UNIT_TICKET:
+                                {
+                                    // The cast relies on jrk returning the ticket class that
+                                    // matches the type it is given.
+                                    TWUnitTicketInstance ticketInstance = (TWUnitTicketInstance)TWGoodsTypeInstance.jrk(TWGoodsType.Type.UNIT_TICKET, ticket);
+                                    TWTicketManager.lgz(ticketInstance);
+                                }
+                                break;
+                            case TWGoodsType.Type.EQUIPMENT_TICKET:
+                                {
+                                    TWEquipmentTicketInstance ticketInstance = (TWEquipmentTicketInstance)TWGoodsTypeInstance.jrk(TWGoodsType.Type.EQUIPMENT_TICKET, ticket);
+                                    TWTicketManager.lgz(ticketInstance);
+                                }
+                                break;
+                            case TWGoodsType.Type.JEWEL_TICKET:
+                                {
+                                    TWJewelTicketInstance ticketInstance = (TWJewelTicketInstance)TWGoodsTypeInstance.jrk(TWGoodsType.Type.JEWEL_TICKET, ticket);
+                                    TWTicketManager.lgz(ticketInstance);
+                                }
+                                break;
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

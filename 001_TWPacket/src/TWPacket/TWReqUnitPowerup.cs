@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using GarsaTo;
+
+namespace TWPacket
+{
+    public class TWReqUnitPowerup : IProtocol
+    {
+        public JSONObject Request(JSONObject json, params object[] args)
+        {
+            json.put("main_unit", (long)args[0]);
+            
+            JSONObject subID = JSONObjectPool.Instance;
+            subID.Add((long)args[1]);
+            
+            json.put("sub_unit", subID);
+
+            // is_tutorial is 1 only while a tutorial is playing and its current process is
+            // UnitPowerup. Otherwise it is 0.
+            json.put("is_tutorial", (TutorialManager.IsTutorialPlaying && TutorialManager.CurrentTutorialProcess.type == TutorialManager.TutorialType.UnitPowerup) ? 1 : 0);
+
+            return json;
+        }
+
+        public void Response(JSONObject json, TWNetResult result)
+        {
+            int mainUnitID = (int)json.get("main_unit").n;
+            // The "success" flag is passed to the popup as the first tuple element.
+            bool is_tower = json.get("success").b;
+
+            JSONObject upUnit = json.get("powerup_unit");
+
+            JSONObject subArray = json.get("sub_unit");
+
+            JSONObject eqIds = json.get("delete_equipment_list");
+            CommonPacket.DelEquipment(eqIds);
+            JSONObject jwlIds = json.get("delete_jewel_list");
+            CommonPacket.DelJewel(jwlIds);
+
+            // Goods state and the stat UI are updated before sub units are removed and growth is
+            // computed.
+            UserStat.MyStat.SetStatByJSON(json.get("user_goods_state"));
+            UserStat.Update_UserStatUI(UserStat.MyStat);
+
+            DelSubUnit(subArray);
+
+            // Setting User Info
+            Dictionary<string, float> growthInfo = SetUpUserInfo(upUnit, mainUnitID);
+            TWUnitInstance MainUnit = UnitManager.GetUnit(mainUnitID);
+
+            HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP) as HeroPubUIPopupState;
+            if (heroPubUiPopup != null)
+            {
+                heroPubUiPopup.returnHandler(new NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>>(is_tower, MainUnit, growthInfo));
+                heroPubUiPopup.returnHandler = null;
+            }
+
+            // One POWER_UP_UNIT achievement is counted per response, whatever the success flag.
+            AchievementManager.RewardAchievement(Achievement.PURPOSE_TYPE.POWER_UP_UNIT, 1);
+        }
+
+        /// <summary>
+        /// Skips a missing array, null entries, JSON null values and ids of zero or below.
+        /// </summary>
+        void DelSubUnit(JSONObject subIDs)
+        {
+            if (subIDs == null)
+                return;
+
+            for(int i=0; i<subIDs.Count; ++i)
+            {
+                JSONObject elem = subIDs[i];
+                if (elem == null)
+                    continue;
+
+                if (elem.type == JSONObject.Type.NULL)
+                    continue;
+
+                int subUnitID = (int)elem.n;
+                if (subUnitID <= 0)
+                    continue;
+
+                UnitManager.DelUnitSameID(subUnitID, false);
+            }
+        }
+
+        /// <summary>
+        /// Overwrites the unit's id and powerUpLv from powerup_unit. limitLv is read again after
+        /// powerUpLv changes. When it moved, each stat is sampled with powerUpLv set just below and
+        /// then just above limitLv, and the difference is stored as "atk", "def" or "hp". If
+        /// limitLv did not move, the dictionary stays empty.
+        /// </summary>
+        Dictionary<string, float> SetUpUserInfo(JSONObject upUnit, int mainUnitID)
+        {
+            TWUnitInstance updateUnit = UnitManager.GetUnit(mainUnitID);
+            Dictionary<string, float> growthInfo = new Dictionary<string, float>();
+
+            updateUnit.id = (long)upUnit.get("unit_id").n;
+
+            // 레벨 증가값 계산용
+            int beforeLv = updateUnit.limitLv.GetValue();
+
+            updateUnit.powerUpLv = (int)upUnit.get("powerup_lv").n;
+
+            if (updateUnit.limitLv.GetValue() != beforeLv)
+            {
+                // 증가전
+                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() - 1;
+
+                beforeLv = updateUnit.changeUnitState.grow.attack;
+
+                // 증가후
+                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() + 1;
+
+                growthInfo.Add("atk", updateUnit.changeUnitState.grow.attack - beforeLv);
+
+                // 증가전
+                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() - 1;
+
+                beforeLv = updateUnit.changeUnitState.grow.defense;
+
+                // 증가후
+                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() + 1;
+
+                growthInfo.Add("def", updateUnit.changeUnitState.grow.defense - beforeLv);
+
+                // 증가전
+                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() - 1;
+
+                beforeLv = updateUnit.changeUnitState.grow.maxHp;
+
+                // 증가후
+                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() + 1;
+
+                growthInfo.Add("hp", updateUnit.changeUnitState.grow.maxHp - beforeLv);
+            }
+
+            return growthInfo;
+        }
+    }
+}

@@ -1,0 +1,1854 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class TWUnitInstance : TWElementSO
+{
+    /// <summary>
+    /// Per-unit state that combines the server record with master data from UnitSys. Level, powerup
+    /// level, equipup level and current quality are each held twice: once in a SecInt, which level
+    /// and material logic reads through GetDvalue, and once in a plain int that only some display
+    /// paths read.
+    /// </summary>
+    private const int cUnitElementMaxNum = 6;
+
+    public int unit_exp;
+
+    public SecInt privateUnitLv = new SecInt();
+    public int fake_unit_lv;
+    public int unit_max_lv;
+    public int unit_extra_lv;
+
+    public SecInt privatePowerupLv = new SecInt();
+    public int fake_powerup_lv;
+
+    public SecInt privateEquipupLv = new SecInt();
+    public int fake_equipup_lv;
+
+    public int quality;
+    public bool is_locked;
+
+    public SecInt privateQualityNowPreinit = new SecInt();
+    public int last_quality_preinit;
+
+    public GarsaTo.Unit.UnitState element_state;
+    public bool isadvanced;
+
+    public UnitAbility designatedAbility = new UnitAbility();
+
+    public TWEquipmentInstance equipment;
+    public TWEquipmentInstance accessoryA;
+    public TWEquipmentInstance accessoryB;
+
+    public List<GarsaTo.AwakenedSkill> awakenedSkillList = new List<GarsaTo.AwakenedSkill>();
+    public List<AwakenedSkillInstance> designatedSkillList = new List<AwakenedSkillInstance>();
+    public List<AwakenedSkillInstance> designatedAdvancedSkillList = new List<AwakenedSkillInstance>();
+    private List<GarsaTo.AwakenedSkill> advancedSkillList = new List<GarsaTo.AwakenedSkill>();
+    private List<GarsaTo.AwakenedSkill> awakenedSkillList_fromsecure = new List<GarsaTo.AwakenedSkill>();
+
+    /// <summary>
+    /// Field initializers have already run, so designatedAbility exists when it receives this.
+    /// </summary>
+    public TWUnitInstance()
+    {
+        designatedAbility.Init(this);
+    }
+
+    /// <summary>
+    /// Write-only. Reads go through privateUnitLv.GetDvalue() or fake_unit_lv, and this setter
+    /// keeps the two equal.
+    /// </summary>
+    public int unit_lv
+    {
+        set
+        {
+            privateUnitLv.SetValue(value);
+            fake_unit_lv = value;
+        }
+    }
+
+    public int powerup_lv
+    {
+        set
+        {
+            privatePowerupLv.SetValue(value);
+            fake_powerup_lv = value;
+        }
+    }
+
+    public int equipup_lv
+    {
+        set
+        {
+            privateEquipupLv.SetValue(value);
+            fake_equipup_lv = value;
+        }
+    }
+
+    public int quality_now_preinit
+    {
+        set
+        {
+            privateQualityNowPreinit.SetValue(value);
+            last_quality_preinit = value;
+        }
+    }
+
+    /// <summary>
+    /// The value always comes from the master record, so assignments here have no effect.
+    /// </summary>
+    public int status_preinit
+    {
+        get
+        {
+            return rsc_master.status;
+        }
+        set
+        {
+        }
+    }
+
+    /// <summary>
+    /// The level setters are used so that each SecInt and its plain mirror are zeroed together.
+    /// Only this unit's equipment references are cleared; the equipment objects themselves are not
+    /// told.
+    /// </summary>
+    public void AllClear()
+    {
+        id = 0;
+        rsc_id = 0;
+        displayName = string.Empty;
+        unit_exp = 0;
+        unit_lv = 0;
+        unit_max_lv = 0;
+        unit_extra_lv = 0;
+        powerup_lv = 0;
+        equipup_lv = 0;
+        quality_now_preinit = 0;
+        element_state = GarsaTo.Unit.UnitState.NORMAL;
+        isadvanced = false;
+        awakenedSkillList.Clear();
+        equipment = null;
+        accessoryA = null;
+        accessoryB = null;
+    }
+
+    /// <summary>
+    /// The returned object comes from JSONObjectPool and is owned by the caller. The SecInt values
+    /// are written, not the plain mirrors.
+    /// </summary>
+    public JSONObject ToJson()
+    {
+        JSONObject json = JSONObjectPool.Get();
+        json.AddField("unit_id", id);
+        json.AddField("unit_rsc_id", rsc_id);
+        json.AddField("unit_lv", privateUnitLv.GetDvalue());
+        json.AddField("unit_powerup_lv", privatePowerupLv.GetDvalue());
+        json.AddField("unit_quality_now", privateQualityNowPreinit.GetDvalue());
+        json.AddField("unit_isadvanced", isadvanced);
+        return json;
+    }
+
+    /// <summary>
+    /// Reads back exactly the keys ToJson writes, through the setters, so each SecInt and its
+    /// mirror stay equal. Exp, max level, quality and equipment are not restored from JSON.
+    /// </summary>
+    public void SetFromJson(JSONObject json)
+    {
+        id = json.GetField("unit_id").n;
+        rsc_id = (int)json.GetField("unit_rsc_id").n;
+        unit_lv = (int)json.GetField("unit_lv").n;
+        powerup_lv = (int)json.GetField("unit_powerup_lv").n;
+        quality_now_preinit = (int)json.GetField("unit_quality_now").n;
+        isadvanced = json.GetField("unit_isadvanced").b;
+    }
+
+    public TWEquipmentInstance GetWornEquipment(GarsaTo.Equipment.EQUIPMENT_TYPE type)
+    {
+        TWEquipmentInstance target = null;
+
+        switch (type)
+        {
+            case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON:
+                target = equipment;
+                break;
+            case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A:
+                target = accessoryA;
+                break;
+            case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_B:
+                target = accessoryB;
+                break;
+        }
+
+        return target;
+    }
+
+    /// <summary>
+    /// Slots are checked weapon, then A, then B. The first slot whose item id matches wins, and
+    /// null is returned when none match.
+    /// </summary>
+    public TWEquipmentInstance GetWornEquipment(long equipmentID)
+    {
+        if (equipment && equipment.id == equipmentID)
+        {
+            return equipment;
+        }
+
+        if (accessoryA && accessoryA.id == equipmentID)
+        {
+            return accessoryA;
+        }
+
+        if (accessoryB && accessoryB.id == equipmentID)
+        {
+            return accessoryB;
+        }
+
+        return null;
+    }
+
+    public GarsaTo.ActiveSkill GetActiveSkill()
+    {
+        return UnitSys.GetActiveSkill(rsc_master);
+    }
+
+    public GarsaTo.AwakenedSkill GetAwakenedSkill(int index)
+    {
+        GarsaTo.AwakenedSkill returnData = null;
+
+        if (index < 5 &&
+            awakened_skill_num > index)
+        {
+            if (isAdvancedActive)
+            {
+                returnData = UnitSys.GetAdvancedSkill(rsc_master, index);
+            }
+
+            if (returnData == null)
+            {
+                returnData = UnitSys.GetAwakenedSkill(rsc_master, index);
+            }
+        }
+
+        return returnData;
+    }
+
+    /// <summary>
+    /// The slot is chosen from the item's own type. Removing clears that slot and detaches the
+    /// given item, whatever the slot held. Types other than the three slots change nothing.
+    /// </summary>
+    public void WearEquipment(TWEquipmentInstance equipment, bool isWear)
+    {
+        switch (equipment.rsc_info.type)
+        {
+            case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON:
+                this.equipment = ((isWear == true) ? equipment : null);
+                if (isWear == true)
+                {
+                    equipment.AttachUnit(this);
+                }
+                else
+                {
+                    equipment.DetachUnit();
+                }
+                break;
+            case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A:
+                accessoryA = ((isWear == true) ? equipment : null);
+                if (isWear == true)
+                {
+                    equipment.AttachUnit(this);
+                }
+                else
+                {
+                    equipment.DetachUnit();
+                }
+                break;
+            case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_B:
+                accessoryB = ((isWear == true) ? equipment : null);
+                if (isWear == true)
+                {
+                    equipment.AttachUnit(this);
+                }
+                else
+                {
+                    equipment.DetachUnit();
+                }
+                break;
+        }
+    }
+
+    /// <summary>
+    /// Sums the percent option that matches the unit's attribute type across all three slots. Empty
+    /// slots add nothing, and attribute types not listed return 0.
+    /// </summary>
+    public float BasicOption_byUnitType()
+    {
+        float value = 0;
+        switch (rsc_master.type)
+        {
+            case GarsaTo.Unit.AttributeType.ATK_TYPE:
+                if (equipment != null)
+                {
+                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK_PER);
+                }
+                if (accessoryA != null)
+                {
+                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK_PER);
+                }
+                if (accessoryB != null)
+                {
+                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK_PER);
+                }
+                break;
+            case GarsaTo.Unit.AttributeType.DEF_TYPE:
+                if (equipment != null)
+                {
+                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF_PER);
+                }
+                if (accessoryA != null)
+                {
+                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF_PER);
+                }
+                if (accessoryB != null)
+                {
+                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF_PER);
+                }
+                break;
+            case GarsaTo.Unit.AttributeType.HP_TYPE:
+                if (equipment != null)
+                {
+                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER);
+                }
+                if (accessoryA != null)
+                {
+                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER);
+                }
+                if (accessoryB != null)
+                {
+                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER);
+                }
+                break;
+            case GarsaTo.Unit.AttributeType.STAR_TYPE:
+                if (equipment != null)
+                {
+                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR_PER);
+                }
+                if (accessoryA != null)
+                {
+                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR_PER);
+                }
+                if (accessoryB != null)
+                {
+                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR_PER);
+                }
+                break;
+            case GarsaTo.Unit.AttributeType.STR_TYPE:
+                if (equipment != null)
+                {
+                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR_PER);
+                }
+                if (accessoryA != null)
+                {
+                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR_PER);
+                }
+                if (accessoryB != null)
+                {
+                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR_PER);
+                }
+                break;
+        }
+
+        return value;
+    }
+
+    public float BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE opType)
+    {
+        float value = 0;
+        if (equipment != null)
+        {
+            value += equipment.GetOptionValueByUnitType(opType);
+        }
+        if (accessoryA != null)
+        {
+            value += accessoryA.GetOptionValueByUnitType(opType);
+        }
+        if (accessoryB != null)
+        {
+            value += accessoryB.GetOptionValueByUnitType(opType);
+        }
+
+        return value;
+    }
+
+    public float BasicOptionRate(EquipmentOption.OPTION_FUNCTION_TYPE opType)
+    {
+        float value = 0;
+        if (equipment != null)
+        {
+            value += equipment.GetOptionValueRateByUnitType(opType);
+        }
+        if (accessoryA != null)
+        {
+            value += accessoryA.GetOptionValueRateByUnitType(opType);
+        }
+        if (accessoryB != null)
+        {
+            value += accessoryB.GetOptionValueRateByUnitType(opType);
+        }
+
+        return value;
+    }
+
+    /// <summary>
+    /// Returns the highest-power jewel of the shape across the three slots. Ties keep the earlier
+    /// slot, weapon before A before B, because the comparison is strict; with powers 30, 30 and 40,
+    /// B's jewel is returned.
+    /// </summary>
+    public TWJewelInstance GetJewel(GarsaTo.Jewel.JEWEL_SHAPE shape)
+    {
+        TWJewelInstance returnData = null; 
+
+        if (equipment != null)
+        {
+            returnData = equipment.GetJewel(shape);
+        }
+
+        if (accessoryA != null)
+        {
+            TWJewelInstance tempData = accessoryA.GetJewel(shape);
+            if ((returnData == null && tempData != null) ||
+                (returnData != null && (tempData != null && returnData.power < tempData.power)))
+            {
+                returnData = tempData;
+            }
+        }
+
+        if (accessoryB != null)
+        {
+            TWJewelInstance tempData = accessoryB.GetJewel(shape);
+            if ((returnData == null && tempData != null) ||
+                (returnData != null && (tempData != null && returnData.power < tempData.power)))
+            {
+                returnData = tempData;
+            }
+        }
+
+        return returnData;
+    }
+
+    public float option_val_atk
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK);
+        }
+    }
+    public float option_val_def
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF);
+        }
+    }
+    public float option_val_hp
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP);
+        }
+    }
+    public float option_val_str
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR);
+        }
+    }
+    /// <summary>
+    /// The dex total is read from the STAR option type.
+    /// </summary>
+    public float option_val_dex
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR);
+        }
+    }
+    public float option_val_auto_hp
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_AUTO_HP);
+        }
+    }
+    public float option_val_auto_mp
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_AUTO_MP);
+        }
+    }
+    public float option_val_critical_per
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_CRITICAL_RATE);
+        }
+    }
+    public float option_val_evasion
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_EVASION_RATE);
+        }
+    }
+    public float option_val_block
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_BLOCK_RATE);
+        }
+    }
+    public float option_val_criticalres
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_CRITICAL_RES);
+        }
+    }
+    public float option_val_block_pierce
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_BLOCK_PIERCE);
+        }
+    }
+    public float option_val_critical_avoid
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_CRITICAL_AVOID);
+        }
+    }
+    public float option_val_autohprecovery
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_AUTOHP);
+        }
+    }
+    public float option_val_automprecovery
+    {
+        get
+        {
+            return BasicOption(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_AUTOMP);
+        }
+    }
+
+    /// <summary>
+    /// True once the level reaches the basic max level from GeneralData.
+    /// </summary>
+    public bool CanUpgrade()
+    {
+        return privateUnitLv.GetDvalue() >= GeneralData.GetGeneralData().unit_basic_max_lv;
+    }
+
+    /// <summary>
+    /// The icon colour is reset to opaque white.
+    /// </summary>
+    public static GameObject MakeHeroIcon(int rsc_id, float x, float y, int layerNumber, Camera cam, bool no_title = false)
+    {
+        GarsaTo.Unit rsc = UnitSys.GetUnit(rsc_id);
+        GameObject returnData = TPOIconCreater.CreateTPOFromImgResource(TPOIconCreater.TPO_TYPE.TPO_TYPE_SMALL_ICON, null, x, y, layerNumber, rsc.img_id.ToString(), cam, no_title);
+        if (returnData != null)
+        {
+            SpriteRoot icon = returnData.GetComponent<SpriteRoot>();
+            icon.SetColor(new Color(1f, 1f, 1f, 1f));
+        }
+        return returnData;
+    }
+
+    /// <summary>
+    /// Alpha 155 of 255 makes the icon about 61% opaque.
+    /// </summary>
+    public static GameObject MakeParticleHero(float x, float y, int layerNumber, Camera cam, bool no_title = false)
+    {
+        GameObject returnData = null;
+        returnData = TPOIconCreater.CreateTPOFromImgResource(TPOIconCreater.TPO_TYPE.TPO_TYPE_SMALL_ICON, null, x, y, layerNumber, "000000", cam, no_title);
+        if (returnData != null)
+        {
+            returnData.name = "blind";
+            returnData.transform.localPosition = new Vector3(0, 0, -1);
+            SpriteRoot icon = returnData.GetComponent<SpriteRoot>();
+            icon.Color = new Color32(255, 255, 255, 155);
+        }
+        return returnData;
+    }
+
+    public static GameObject MakeHeroParticleIcon(int rsc_id, float x, float y, int layerNumber, Camera cam, bool no_title = false)
+    {
+        GameObject returnData = null;
+        GarsaTo.Unit rsc = UnitSys.GetUnit(rsc_id);
+        returnData = TPOIconCreater.CreateTPOFromImgResource(TPOIconCreater.TPO_TYPE.TPO_TYPE_SMALL_ICON, null, x, y, layerNumber, rsc.img_id.ToString(), cam, no_title);
+        if (returnData != null)
+        {
+            returnData.name = "heroIcon";
+            returnData.transform.localPosition = new Vector3(0, 0, -1);
+        }
+        return returnData;
+    }
+
+
+    /// <summary>
+    /// Builds the scene object from the master image id and makes this unit the actor's base unit.
+    /// The box collider is switched on here.
+    /// </summary>
+    public UnitActor MakeUnitActor(TPOCharAnimation.FLIP_TYPE type)
+    {
+        GameObject obj = MakeHeroObject(rsc_master.img_id, true);
+        TPOCharAnimation animation = obj.GetComponentInChildren<TPOCharAnimation>();
+        animation.flipType = type;
+        obj.name = rsc_master.img_id.ToString();
+        UnitActor actor = obj.AddComponent<UnitActor>();
+        actor.base_unit = this;
+        GameObject collider = actor.GetColliderObject();
+        BoxCollider box = collider.GetComponent<BoxCollider>();
+        box.enabled = true;
+        return actor;
+    }
+
+    /// <summary>
+    /// The static overload leaves base_unit unset, so it is assigned before MakeSettingType and
+    /// before the aura flags read it.
+    /// </summary>
+    public UnitActor MakeSmallUnitActor(TPOCharAnimation.FLIP_TYPE type)
+    {
+        UnitActor actor = MakeUnitActor(rsc_id, type);
+        TPOCharAnimation animation = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
+        animation.SetInfo(rsc_master, LayerMask.NameToLayer(WTLayerMaskDef.Village.name), Game.fieldCam);
+        animation.Init();
+        actor.base_unit = this;
+        actor.MakeSettingType(UnitActor.SETTING_TYPE.SETTING_TYPE_SMALL);
+
+        UnitEffect effect = actor.gameObject.GetComponentInChildren<UnitEffect>();
+        if (effect != null)
+        {
+            if (actor.base_unit != null)
+            {
+                effect.SetAuraShow(actor.base_unit.CanSupport(), actor.base_unit.IsCanLegendAcquisition());
+                effect.SetEffect(LayerMask.NameToLayer(WTLayerMaskDef.Village.name), type, actor.GetMagnification());
+            }
+        }
+
+        // An AudioSource is added only when missing. It is set not to play on creation.
+        if (actor.gameObject.GetComponent<AudioSource>() == null)
+        {
+            AudioSource source = actor.gameObject.AddComponent<AudioSource>();
+            source.playOnAwake = false;
+        }
+        return actor;
+    }
+
+    /// <summary>
+    /// Uses image 0. Monster types face left and hero types face right; other setting types keep
+    /// the prefab's flip.
+    /// </summary>
+    public static UnitActor MakeUnitActorHero(UnitActor.SETTING_TYPE type)
+    {
+        GameObject obj = MakeHeroObject(0, false);
+        TPOCharAnimation animation = obj.GetComponentInChildren<TPOCharAnimation>();
+
+        if (type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_MONSTER_NPC ||
+            type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_MONSTER)
+        {
+            animation.flipType = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+        }
+        else if (type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_HERO ||
+                 type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_HERO_NPC)
+        {
+            animation.flipType = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_RIGHT;
+        }
+        obj.name = "0";
+        UnitActor actor = obj.AddComponent<UnitActor>();
+        animation.SetInfo(0, Game.battleMapLayer, Game.fieldCam);
+        animation.Init();
+        actor.MakeSettingType(type);
+        return actor;
+    }
+
+    /// <summary>
+    /// Returns a bare actor with no base unit, no SetInfo, Init or setting type. Callers must
+    /// finish it.
+    /// </summary>
+    public static UnitActor MakeUnitActor(int rsc_id, TPOCharAnimation.FLIP_TYPE type)
+    {
+        GarsaTo.Unit rsc = UnitSys.GetUnit(rsc_id);
+        GameObject obj = MakeHeroObject(rsc.img_id, true);
+        TPOCharAnimation animation = obj.GetComponentInChildren<TPOCharAnimation>();
+        animation.flipType = type;
+        obj.name = rsc.img_id.ToString();
+        UnitActor actor = obj.AddComponent<UnitActor>();
+        return actor;
+    }
+
+    /// <summary>
+    /// Always builds the fixed image 999998 facing left, with both aura flags on, regardless of
+    /// this unit's own image.
+    /// </summary>
+    public UnitActor MakeUnitActorBattle()
+    {
+        GameObject obj = MakeHeroObject(999998, true);
+        TPOCharAnimation.FLIP_TYPE type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+        TPOCharAnimation animation = obj.GetComponentInChildren<TPOCharAnimation>();
+        animation.charImageNumber = 999998;
+        animation.flipType = type;
+        animation.Init();
+        obj.name = "lunik_model";
+        UnitActor actor = obj.AddComponent<UnitActor>();
+
+        actor.base_unit = this;
+        actor.MakeSettingType(UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_MONSTER);
+        GameObject collider = actor.GetColliderObject();
+        BoxCollider box = collider.GetComponent<BoxCollider>();
+        box.enabled = true;
+
+        UnitEffect effect = actor.gameObject.GetComponentInChildren<UnitEffect>();
+        if (effect != null)
+        {
+            effect.SetAuraShow(true, true);
+            effect.SetEffect(Game.battleMapLayer, type, actor.GetMagnification());
+        }
+
+        return actor;
+    }
+
+    /// <summary>
+    /// MakeUnitActor(type) sets base_unit to this, so the aura lookup below reads this unit.
+    /// </summary>
+    public UnitActor MakeUnitActorBattleEnemy()
+    {
+        TPOCharAnimation.FLIP_TYPE type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+        UnitActor actor = MakeUnitActor(type);
+        TPOCharAnimation animation = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
+        animation.SetInfo(rsc_master, Game.battleMapLayer, Game.fieldCam);
+        animation.Init();
+        actor.MakeSettingType(UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_MONSTER);
+
+        UnitEffect effect = actor.gameObject.GetComponentInChildren<UnitEffect>();
+        if (effect != null)
+        {
+            effect.SetAuraShow(actor.base_unit.CanSupport(), actor.base_unit.IsCanLegendAcquisition());
+            effect.SetEffect(Game.battleMapLayer, type, actor.GetMagnification());
+        }
+
+        return actor;
+    }
+
+    /// <summary>
+    /// A master is_flip of true makes the hero face left, otherwise right.
+    /// </summary>
+    public static UnitActor MakeUnitActorBattleHero(int rsc_id)
+    {
+        TPOCharAnimation.FLIP_TYPE type;
+        if (UnitSys.GetUnit(rsc_id).is_flip)
+        {
+            type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+        }
+        else
+        {
+            type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_RIGHT;
+        }
+        UnitActor actor = MakeUnitActor(rsc_id, type);
+        TPOCharAnimation animation = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
+        GarsaTo.Unit rsc = UnitSys.GetUnit(rsc_id);
+        animation.SetInfo(rsc, Game.battleMapLayer, Game.fieldCam);
+        animation.Init();
+        actor.MakeSettingType(UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_HERO);
+        return actor;
+    }
+
+    /// <summary>
+    /// Both aura flags are the inverse of wantShadow, so the default leaves the aura off. The
+    /// animation uses the modeless layer and GUI camera, while the effect uses the modeless UI
+    /// layer.
+    /// </summary>
+    public static UnitActor MakeHeroSmallActorDisplayer(int rsc_id, UnitActor.SETTING_TYPE setting_type = UnitActor.SETTING_TYPE.SETTING_TYPE_STANDARD, bool wantShadow = true)
+    {
+        TPOCharAnimation.FLIP_TYPE type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_RIGHT;
+        UnitActor actor = MakeUnitActor(rsc_id, type);
+
+        if (actor != null)
+        {
+            TPOCharAnimation animation = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
+            GarsaTo.Unit rsc = UnitSys.GetUnit(rsc_id);
+            animation.SetInfo(rsc, Game.modelessLayer, Game.guiCam);
+            animation.Init();
+            actor.MakeSettingType(setting_type);
+
+            UnitEffect effect = actor.gameObject.GetComponentInChildren<UnitEffect>();
+            if (effect != null)
+            {
+                effect.SetAuraShow(!wantShadow, !wantShadow);
+                effect.SetEffect(Game.modelessUILayer, type, actor.GetMagnification());
+            }
+        }
+        return actor;
+    }
+
+    /// <summary>
+    /// Only the two NPC setting types build an actor; every other type returns null. Monster NPCs
+    /// face left and hero NPCs face right, with the aura off.
+    /// </summary>
+    public static UnitActor MakeUnitActor(GarsaTo.Unit rsc, UnitActor.SETTING_TYPE setting_type)
+    {
+        if (setting_type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_MONSTER_NPC ||
+            setting_type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_HERO_NPC)
+        {
+            GameObject obj = MakeHeroObject(rsc.img_id, true);
+            TPOCharAnimation animation = obj.GetComponentInChildren<TPOCharAnimation>();
+            obj.name = rsc.img_id.ToString();
+
+            UnitActor actor = obj.AddComponent<UnitActor>();
+            GameObject collider = actor.GetColliderObject();
+            BoxCollider box = collider.GetComponent<BoxCollider>();
+            box.enabled = true;
+
+            if (setting_type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_MONSTER_NPC)
+            {
+                animation.flipType = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+            }
+            else
+            {
+                animation.flipType = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_RIGHT;
+            }
+            animation.SetInfo(rsc, Game.battleMapLayer, Game.fieldCam);
+            animation.Init();
+
+            actor.MakeSettingType(setting_type);
+
+            UnitEffect effect = obj.GetComponentInChildren<UnitEffect>();
+            if (effect != null)
+            {
+                effect.SetAuraShow(false, false);
+            }
+
+            return actor;
+        }
+
+        return null;
+    }
+
+    /// <summary>
+    /// Looked up from UnitSys on every access, so a change to rsc_id takes effect at once.
+    /// </summary>
+    public GarsaTo.Unit rsc_master
+    {
+        get
+        {
+            return UnitSys.GetUnit(rsc_id);
+        }
+    }
+
+    /// <summary>
+    /// Includes inactive children, and passes the flag unchanged to SpriteRoot.Hide.
+    /// </summary>
+    public static void SetVisibilityActor(GameObject unit, bool visible)
+    {
+        SpriteRoot[] roots = unit.GetComponentsInChildren<SpriteRoot>(true);
+        foreach (SpriteRoot root in roots)
+        {
+            root.Hide(visible);
+        }
+    }
+
+    public float GetExpPer()
+    {
+        if (unit_max_lv <= privateUnitLv.GetDvalue())
+        {
+            return 1.0f;
+        }
+
+        return (float)(unit_exp - lv_start_exp) / (float)(lv_max_exp - lv_start_exp);
+    }
+    public float GetExpPer_fake()
+    {
+        if (unit_max_lv <= fake_unit_lv)
+        {
+            return 1.0f;
+        }
+
+        return (float)(unit_exp - lv_start_exp) / (float)(lv_max_exp - lv_start_exp);
+    }
+    public int lv_max_exp
+    {
+        get
+        {
+            if (privateUnitLv.GetDvalue() >= unit_max_lv)
+            {
+                return exp_master.instant_hero_list[unit_max_lv - 1] - 1;
+            }
+            else
+            {
+                return exp_master.instant_hero_list[privateUnitLv.GetDvalue()] - 1;
+            }
+        }
+    }
+    public int lv_start_exp
+    {
+        get
+        {
+            if (privateUnitLv.GetDvalue() <= 1)
+            {
+                return 0;
+            }
+            else
+            {
+                return exp_master.instant_hero_list[privateUnitLv.GetDvalue() - 1];
+            }
+        }
+    }
+    public bool IsExistInParty()
+    {
+        return Game.partySet.isExistInParty(id);
+    }
+    public bool IsExistInAssistParty()
+    {
+        return Game.partySet.isExistInParty(PartySet.PartyType.PartySet_Type_Assist, id);
+    }
+    public bool IsInFarm()
+    {
+        return Game.exploreSet.IsExistInExplore(id);
+    }
+    public int CalcLvUp(int num, ref float rate)
+    {
+        int tryLv = unit_exp + num;
+
+        if (max_exp < tryLv)
+        {
+            tryLv = max_exp;
+        }
+
+        int tryPowerup = 0;
+        for (int i = 0; i < unit_max_lv; i++)
+        {
+            if (i < unit_max_lv - 1)
+            {
+                if (exp_master.instant_hero_list[i] <= tryLv)
+                {
+                    if (exp_master.instant_hero_list[i + 1] > tryLv)
+                    {
+                        tryPowerup = i + 1;
+                        break;
+                    }
+                }
+            }
+            else
+            {
+                tryPowerup = unit_max_lv;
+                break;
+            }
+        }
+
+        if (unit_max_lv > tryPowerup)
+        {
+            rate = (float)(tryLv - exp_master.instant_hero_list[tryPowerup - 1]) / (float)(exp_master.instant_hero_list[tryPowerup] - exp_master.instant_hero_list[tryPowerup - 1]);
+        }
+        else
+        {
+            rate = 1.0f;
+        }
+
+        return tryPowerup;
+    }
+    public int max_exp
+    {
+        get
+        {
+            return exp_master.instant_hero_list[unit_max_lv - 1];
+        }
+    }
+
+    public int AddExp(int num)
+    {
+        unit_exp += num;
+        if (max_exp < unit_exp)
+        {
+            unit_exp = max_exp;
+        }
+
+        ReCalcLv();
+        return privateUnitLv.GetDvalue();
+    }
+
+    private void ReCalcLv()
+    {
+        int exp = unit_exp;
+        int tryPowerup = 0;
+        for (int i = 0; i < unit_max_lv; i++)
+        {
+            if (i < unit_max_lv - 1)
+            {
+                if (exp_master.instant_hero_list[i] <= exp)
+                {
+                    if (exp_master.instant_hero_list[i + 1] > exp)
+                    {
+                        tryPowerup = i + 1;
+                        break;
+                    }
+                }
+            }
+            else
+            {
+                tryPowerup = unit_max_lv;
+                break;
+            }
+        }
+
+        unit_lv = tryPowerup;
+    }
+
+    public bool CanLeaderSkill()
+    {
+        // Exp and silver-coin material units cannot have a leader skill.
+        if ((rsc_master.purpose_type == GarsaTo.Unit.PurposeType.MATERIAL_SILVER_COIN) ||
+            (rsc_master.purpose_type == GarsaTo.Unit.PurposeType.MATERIAL_EXP))
+        {
+            return false;
+        }
+
+        return true;
+    }
+
+    /// <summary>
+    /// This unit is the target and data is the candidate material. The material must match this
+    /// unit's current quality, reach at least this unit's max level, and be at or above the master
+    /// powerup level. It must also not be an exp, guild or silver-coin material unit.
+    /// </summary>
+    public bool Material_CanPowerup(TWUnitInstance data)
+    {
+        if (!IsMaterialTarget())
+        {
+            return false;
+        }
+
+        bool sameQualityFlag = privateQualityNowPreinit.GetDvalue() == data.privateQualityNowPreinit.GetDvalue();
+        bool enoughNeedLvFlag = data.privateUnitLv.GetDvalue() >= unit_max_lv;
+        bool enoughNeedPowerupLvFlag = (GeneralData.GetGeneralData().powerup_master_lv <= data.privatePowerupLv.GetDvalue());
+        bool materialPowerupFlag = data.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_EXP;
+        bool materialQualityFlag = data.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.GUILD;
+        bool materialIssliverFlag = data.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_SILVER_COIN;
+
+        return sameQualityFlag && enoughNeedLvFlag && enoughNeedPowerupLvFlag && materialPowerupFlag && materialQualityFlag && materialIssliverFlag;
+    }
+
+    /// <summary>
+    /// Uses the same six conditions as Material_CanPowerup.
+    /// </summary>
+    public bool Material_CanEquipup(TWUnitInstance data)
+    {
+        if (!IsMaterialTarget())
+        {
+            return false;
+        }
+
+        bool sameQualityFlag = privateQualityNowPreinit.GetDvalue() == data.privateQualityNowPreinit.GetDvalue();
+        bool enoughNeedLvFlag = data.privateUnitLv.GetDvalue() >= unit_max_lv;
+        bool enoughNeedPowerupLvFlag = (GeneralData.GetGeneralData().powerup_master_lv <= data.privatePowerupLv.GetDvalue());
+        bool materialPowerupFlag = data.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_EXP;
+        bool materialQualityFlag = data.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.GUILD;
+        bool materialIssliverFlag = data.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_SILVER_COIN;
+
+        return sameQualityFlag && enoughNeedLvFlag && enoughNeedPowerupLvFlag && materialPowerupFlag && materialQualityFlag && materialIssliverFlag;
+    }
+
+    /// <summary>
+    /// True only when the unit is in a party or exploring, and is not an exp or silver-coin
+    /// material unit.
+    /// </summary>
+    public bool CanUseMaterial()
+    {
+        bool isNotCheck = IsExistInParty();
+        bool isNotCheckFarm = IsInFarm();
+        bool isgrayflag = rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_EXP;
+        bool iswhiteflag = rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_SILVER_COIN;
+
+        return (isNotCheck || isNotCheckFarm) && isgrayflag && iswhiteflag;
+    }
+
+    /// <summary>
+    /// True while the powerup level is below the master powerup level, for units that are not exp
+    /// or silver-coin material.
+    /// </summary>
+    public bool CanPowerup()
+    {
+        bool isEnoughPowerupLvFlag = privatePowerupLv.GetDvalue() < GeneralData.GetGeneralData().powerup_master_lv;
+        bool isgrayflag = rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_EXP;
+        bool iswhiteflag = rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_SILVER_COIN;
+        return (isEnoughPowerupLvFlag) && (isgrayflag) && (iswhiteflag);
+    }
+
+    /// <summary>
+    /// Gated on this unit's CanPowerup. This unit's quality must be at least the other unit's, and
+    /// the other unit must not be an exp, guild or silver-coin material unit.
+    /// </summary>
+    public bool Material_CanSell(TWUnitInstance data)
+    {
+        if (!CanPowerup())
+        {
+            return false;
+        }
+
+        bool enoughNeedPowerupLvFlag = privateQualityNowPreinit.GetDvalue() >= data.privateQualityNowPreinit.GetDvalue();
+        bool materialPowerupFlag = data.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_EXP;
+        bool materialGuildFlag = data.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.GUILD;
+        bool materialSilverFlag = data.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_SILVER_COIN;
+
+        return enoughNeedPowerupLvFlag && materialPowerupFlag && materialGuildFlag && materialSilverFlag;
+    }
+
+    public int lead_point
+    {
+        get
+        {
+            return designatedAbility.unitPower_master.underling_cost;
+        }
+    }
+
+    /// <summary>
+    /// Negative indices, units with no awakened skills and indices past the master count return
+    /// false before any lookup.
+    /// </summary>
+    public bool isDesignatedSkill(int index)
+    {
+        if (index < 0)
+        {
+            return false;
+        }
+
+        int skillNum = awakened_skill_num;
+        if (skillNum < 1)
+        {
+            return false;
+        }
+
+        if (index >= skillNum)
+        {
+            return false;
+        }
+
+        GarsaTo.AwakenedSkill skill = GetAwakenedSkill(index);
+        return isDesignatedSkill(skill);
+    }
+
+    /// <summary>
+    /// Returns false when no awakened skill is tied to this equipment slot type.
+    /// </summary>
+    public bool isDesignatedEquipmentSkill(GarsaTo.Equipment.EQUIPMENT_TYPE type)
+    {
+        GarsaTo.AwakenedSkill skill = GetAwakenedSkillByEquipment(type);
+        if (skill == null)
+        {
+            return false;
+        }
+
+        return isDesignatedSkill(skill);
+    }
+
+    public bool isAdvancedActive
+    {
+        get
+        {
+            if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUB_GAME_STATE_MODAL_SELECT_HERO))
+            {
+                GarsaTo.Stage currentStage = Battle.psr.CurrentStage;
+                if (currentStage != null)
+                {
+                    if (currentStage.category != GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_HONOR)
+                    {
+                        if (rsc_master.purpose_type != GarsaTo.Unit.PurposeType.BASIC)
+                        {
+                            if (rsc_master.purpose_type != GarsaTo.Unit.PurposeType.GUILD)
+                            {
+                                if (rsc_master.purpose_type != GarsaTo.Unit.PurposeType.QUEST_SHOOTING_STAR_BATTLE)
+                                {
+                                    return true;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            return isadvanced;
+        }
+    }
+
+    /// <summary>
+    /// Lists jewels in sockets that hold one, in socket order, keeping those with power at least
+    /// powerLine. The result is empty when the slot is empty or its sockets cannot open.
+    /// </summary>
+    public List<TWJewelInstance> JewelList(GarsaTo.Equipment.EQUIPMENT_TYPE type, int powerLine)
+    {
+        List<TWJewelInstance> list = new List<TWJewelInstance>();
+
+        switch (type)
+        {
+            case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON:
+                if (equipment != null)
+                {
+                    bool canOpen = equipment.CanOpenSocket();
+
+                    if (canOpen == true)
+                    {
+                        for (int i = 0; i < equipment.socket_size; i++)
+                        {
+                            if (equipment.GetSocketState(i) == Socket.SOCKET_STATE.SOCKET_STATE_EQUIPMENT)
+                            {
+                                TWJewelInstance jewel = equipment.GetJewel(i);
+
+                                if (jewel.power >= powerLine)
+                                {
+                                    list.Add(jewel);
+                                }
+                            }
+                        }
+                    }
+                }
+                break;
+            case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A:
+                if (accessoryA != null)
+                {
+                    bool canOpen = accessoryA.CanOpenSocket();
+
+                    if (canOpen == true)
+                    {
+                        for (int i = 0; i < accessoryA.socket_size; i++)
+                        {
+                            if (accessoryA.GetSocketState(i) == Socket.SOCKET_STATE.SOCKET_STATE_EQUIPMENT)
+                            {
+                                TWJewelInstance jewel = accessoryA.GetJewel(i);
+
+                                if (jewel.power >= powerLine)
+                                {
+                                    list.Add(jewel);
+                                }
+                            }
+                        }
+                    }
+                }
+                break;
+            case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_B:
+                if (accessoryB != null)
+                {
+                    bool canOpen = accessoryB.CanOpenSocket();
+
+                    if (canOpen == true)
+                    {
+                        for (int i = 0; i < accessoryB.socket_size; i++)
+                        {
+                            if (accessoryB.GetSocketState(i) == Socket.SOCKET_STATE.SOCKET_STATE_EQUIPMENT)
+                            {
+                                TWJewelInstance jewel = accessoryB.GetJewel(i);
+
+                                if (jewel.power >= powerLine)
+                                {
+                                    list.Add(jewel);
+                                }
+                            }
+                        }
+                    }
+                }
+                break;
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// Counts the designated awakened skills, not master active skills; active_skill_num gives the
+    /// master count.
+    /// </summary>
+    public int activeSkillNum
+    {
+        get
+        {
+            return designatedSkillList.Count;
+        }
+    }
+
+    /// <summary>
+    /// Indices at or past the designated count return null.
+    /// </summary>
+    public GarsaTo.AwakenedSkill GetDesignatedSkill(int index)
+    {
+        if (index >= activeSkillNum)
+        {
+            return null;
+        }
+
+        return designatedSkillList[index].skillInfo;
+    }
+
+
+    public AwakenedSkillInstance.CREATE_TYPE GetDesignatedSkillCreateType(int index)
+    {
+        if (index >= activeSkillNum)
+        {
+            return AwakenedSkillInstance.CREATE_TYPE.NONE;
+        }
+
+        return designatedSkillList[index].createType;
+    }
+
+    public GarsaTo.Pattern.PATTERN GetPatternType(int buffId)
+    {
+        GarsaTo.Buff buff = BuffSys.GetBuff(buffId);
+
+        GarsaTo.Pattern.PATTERN pattern = PatternSys.GetPattern(buff.pattern_id);
+
+        GarsaTo.Pattern.PATTERN_TYPE buffType = BuffSys.GetPatternInfo(buff).pattern_type;
+
+
+        for (int skillCount = activeSkillNum, i = 0; i < skillCount; i++)
+        {
+            GarsaTo.AwakenedSkill skill = GetDesignatedSkill(i);
+
+            if (pattern != GarsaTo.Pattern.PATTERN.PATTERN_NONE)
+            {
+                if (skill.pattern_id == pattern)
+                {
+                    return skill.pattern_id;
+                }
+            }
+
+            if ((int)skill.pattern_id == 941001)
+            {
+                switch (buff.pattern_id)
+                {
+                    case GarsaTo.Pattern.PATTERN.PATTERN_MAGIC:
+                    case GarsaTo.Pattern.PATTERN.PATTERN_SUMMON:
+                    case GarsaTo.Pattern.PATTERN.PATTERN_SPECIAL:
+                        return skill.pattern_id;
+                }
+            }
+
+            if ((int)skill.pattern_id == 942001)
+            {
+                switch (buff.pattern_id)
+                {
+                    case GarsaTo.Pattern.PATTERN.PATTERN_ATK:
+                    case GarsaTo.Pattern.PATTERN.PATTERN_AWAKENED:
+                    case GarsaTo.Pattern.PATTERN.PATTERN_HP:
+                        return skill.pattern_id;
+                }
+            }
+
+            if (buffType == GarsaTo.Pattern.PATTERN_TYPE.OFFENSE_SKILL)
+            {
+                if ((int)skill.pattern_id == 941000 ||
+                    (int)skill.pattern_id == 943000)
+                {
+                    return skill.pattern_id;
+                }
+            }
+
+            if (buffType == GarsaTo.Pattern.PATTERN_TYPE.STATES)
+            {
+                if ((int)skill.pattern_id == 932000)
+                {
+                    return skill.pattern_id;
+                }
+            }
+
+            if (buffType == GarsaTo.Pattern.PATTERN_TYPE.OFFENSE_SKILL_REVERSE)
+            {
+                if ((int)skill.pattern_id == 942000 ||
+                    (int)skill.pattern_id == 943000)
+                {
+                    return skill.pattern_id;
+                }
+            }
+
+            if (buff.type == GarsaTo.Buff.BUFF_TYPE.PATTERN)
+            {
+                if ((int)skill.pattern_id == 960000)
+                {
+                    return skill.pattern_id;
+                }
+            }
+        }
+
+        return GarsaTo.Pattern.PATTERN.PATTERN_NONE;
+    }
+
+
+    /// <summary>
+    /// True when any designated skill carries pattern id 931000.
+    /// </summary>
+    public bool is_trap_start
+    {
+        get
+        {
+            for (int skillCount = activeSkillNum, i = 0; i < skillCount; i++)
+            {
+                GarsaTo.AwakenedSkill skill = GetDesignatedSkill(i);
+                if ((int)skill.pattern_id == 931000)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// Walks the master active skills in order and stops at the first one that has the pattern.
+    /// </summary>
+    public bool HasActiveSkill(SkillPatternInfo.ACTIVE_SKILL_PATTERN pattern)
+    {
+        for (int Count = active_skill_num, i = 0; i < Count; i++)
+        {
+            GarsaTo.ActiveSkill skill = GetActiveSkill(i);
+            if (ActiveSkillSys.IsPattern(skill, pattern))
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+
+    public GarsaTo.ActiveSkillPatternInfo PatternActiveSkill(SkillPatternInfo.ACTIVE_SKILL_PATTERN pattern)
+    {
+        for (int Count = active_skill_num, i = 0; i < Count; i++)
+        {
+            GarsaTo.ActiveSkill skill = GetActiveSkill(i);
+            GarsaTo.ActiveSkillPatternInfo work = ActiveSkillSys.GetPattern(skill, pattern);
+            if (work != null)
+            {
+                return work;
+            }
+        }
+
+        return null;
+    }
+
+    public float BasicOptionRate_equipments()
+    {
+        float value = 0.0f;
+
+        if (equipment != null)
+        {
+            value += equipment.rsc_info.basic_option_rate;
+        }
+
+        if (accessoryA != null)
+        {
+            value += accessoryA.rsc_info.basic_option_rate;
+        }
+
+        if (accessoryB != null)
+        {
+            value += accessoryB.rsc_info.basic_option_rate;
+        }
+
+        return value;
+    }
+
+    /// <summary>
+    /// Player-owned units (id &gt; 0) read the artifact table from Game; others read it from
+    /// Battle. The stored option is in units of 1/10000, so 2500 becomes 0.25. Attribute types
+    /// without a case return 0.
+    /// </summary>
+    public float BasicOptionRate_artifact()
+    {
+        float value = 0.0f;
+        ArtifactInfo info = null;
+
+        if (id > 0)
+        {
+            info = Game.artifact;
+        }
+        else
+        {
+            info = Battle.awq;
+        }
+
+        switch (rsc_master.type)
+        {
+            case GarsaTo.Unit.AttributeType.ATK_TYPE:
+                value = info.GetArtifactBasicOption(GarsaTo.Artifact.ArtifactType.ARTIFACT_TYPE_ATK) / 10000f;
+                break;
+            case GarsaTo.Unit.AttributeType.DEF_TYPE:
+                value = info.GetArtifactBasicOption(GarsaTo.Artifact.ArtifactType.ARTIFACT_TYPE_DEF) / 10000f;
+                break;
+            case GarsaTo.Unit.AttributeType.HP_TYPE:
+                value = info.GetArtifactBasicOption(GarsaTo.Artifact.ArtifactType.ARTIFACT_TYPE_HP) / 10000f;
+                break;
+            case GarsaTo.Unit.AttributeType.STAR_TYPE:
+                value = info.GetArtifactBasicOption(GarsaTo.Artifact.ArtifactType.ARTIFACT_TYPE_STAR) / 10000f;
+                break;
+            case GarsaTo.Unit.AttributeType.STR_TYPE:
+                value = info.GetArtifactBasicOption(GarsaTo.Artifact.ArtifactType.ARTIFACT_TYPE_STR) / 10000f;
+                break;
+        }
+
+        return value;
+    }
+
+    /// <summary>
+    /// Uses the same source choice and scale as BasicOptionRate_artifact, but reads the skill
+    /// artifact whatever the unit's attribute type.
+    /// </summary>
+    public float BasicOptionRate_artifactSkill()
+    {
+        float value = 0.0f;
+        ArtifactInfo info = null;
+
+        if (id > 0)
+        {
+            info = Game.artifact;
+        }
+        else
+        {
+            info = Battle.awq;
+        }
+
+        value = info.GetArtifactBasicOption(GarsaTo.Artifact.ArtifactType.ARTIFACT_TYPE_SKILL) / 10000f;
+
+        return value;
+    }
+
+    /// <summary>
+    /// Units with id of 0 or less always get 0.
+    /// </summary>
+    public float BasicOptonRate_trophy()
+    {
+        float value = 0.0f;
+        ArtifactInfo info = null;
+
+        if (id > 0)
+        {
+            info = Game.artifact;
+        }
+        else
+        {
+            info = Battle.awq;
+        }
+
+        if (id > 0)
+        {
+            value = info.GetArtifactBasicOption(GarsaTo.Artifact.ArtifactType.ARTIFACT_TYPE_TROPHY) / 10000f;
+        }
+
+        return value;
+    }
+
+
+
+    /// <summary>
+    /// The image id is registered in the unit cache before loading. Assets come from
+    /// "Prefabs/HeroGroup/&lt;img_id&gt;/": "model" is required and its absence throws with the id,
+    /// while "meta" is optional. The prefab must have a child named "core".
+    /// </summary>
+    private static GameObject MakeHeroObject(int img_id, bool no_title = true)
+    {
+        Game.Instance.unitCache.AddIfNull(img_id);
+
+        string path = ("Prefabs/HeroGroup/" + img_id.ToString() + "/");
+        string hero_model = "model";
+        string hero_meta = "meta";
+        GameObject exprefab = (GameObject)Game.contents.LoadExcepted(path, hero_model, typeof(GameObject));
+        if (exprefab == null)
+        {
+            throw new Exception("Hero Object is null!\nimg_id : " + img_id.ToString());
+        }
+        GameObject hero = (GameObject)UnityEngine.Object.Instantiate(exprefab);
+        GameObject core = hero.transform.Find("core").gameObject;
+
+        TextAsset text_asset = Game.contents.LoadExcepted(path, hero_meta, typeof(TextAsset)) as TextAsset;
+        
+        if (text_asset != null)
+        {
+            UnitEffect effect = core.GetComponent<UnitEffect>();
+            if (!effect)
+            {
+                effect = core.AddComponent<UnitEffect>();
+            }
+
+            string metaText = System.Text.Encoding.UTF8.GetString(text_asset.bytes);
+
+            // The parsed object goes back to the pool right after HeroMetaInfo is built, so
+            // nothing may hold on to it past this point.
+            JSONObject jsonObj = JSONObjectPool.Get(metaText);
+
+            HeroMetaInfo heroMetaInfo = new HeroMetaInfo(jsonObj);
+
+            JSONObjectPool.Push(jsonObj);
+
+            effect.Set(heroMetaInfo);
+        }
+
+       
+        // Components are added only when the prefab lacks them, so prefab-configured ones are
+        // kept. A newly added CharTransition starts disabled.
+        if (!core.GetComponent<TPOCharAnimation>())
+        {
+            TPOCharAnimation animation = core.AddComponent<TPOCharAnimation>();
+        }
+
+        if (!core.GetComponent<CharTransition>())
+        {
+            CharTransition transition = core.AddComponent<CharTransition>();
+            transition.enabled = false;
+        }
+
+        return hero;
+    }
+
+    public int active_skill_num
+    {
+        get
+        {
+            return rsc_master.GetActiveSkillNum();
+        }
+    }
+
+    public int awakened_skill_num
+    {
+        get
+        {
+            return rsc_master.GetAwakenedSkillNum();
+        }
+    }
+
+    /// <summary>
+    /// Returns the first awakened skill whose equipment type matches.
+    /// </summary>
+    public GarsaTo.AwakenedSkill GetAwakenedSkillByEquipment(GarsaTo.Equipment.EQUIPMENT_TYPE type)
+    {
+        GarsaTo.AwakenedSkill skill = null;
+        for (int i = 0; i < awakened_skill_num; i++)
+        {
+            skill = GetAwakenedSkill(i);
+            if (skill.equipment_type == type)
+            {
+                return skill;
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Master awakened skills plus the ones added to awakenedSkillList.
+    /// </summary>
+    public int total_awakened_skill_num
+    {
+        get
+        {
+            return awakened_skill_num + awakenedSkillList_Count;
+        }
+    }
+
+    /// <summary>
+    /// Returns the first designated skill whose range is RANGE_TYPE_ALL, or null when there is
+    /// none.
+    /// </summary>
+    public GarsaTo.AwakenedSkill GetDesignatedRangeSkill()
+    {
+        GarsaTo.AwakenedSkill returnData = null;
+
+        for (int Count = awakened_skill_num, i = 0; i < Count; i++)
+        {
+            GarsaTo.AwakenedSkill skill = GetAwakenedSkill(i);
+            if (skill != null)
+            {
+                if (isDesignatedSkill(i))
+                {
+                    if (skill.range_type == GarsaTo.AwakenedSkill.RANGE_TYPE.RANGE_TYPE_ALL)
+                    {
+                        returnData = skill;
+                        break;
+                    }
+                }
+            }
+        }
+
+        return returnData;
+    }
+
+    public bool IsActivatedSkill(int index)
+    {
+        if (index < 0)
+        {
+            return false;
+        }
+
+        int skillNum = awakened_skill_num;
+        if (skillNum < 1)
+        {
+            return false;
+        }
+
+        bool flag = false;
+        if (index < skillNum)
+        {
+            GarsaTo.AwakenedSkill skill = GetAwakenedSkill(index);
+            flag = isDesignatedSkill(skill);
+        }
+        else if (index < total_awakened_skill_num)
+        {
+            flag = true;
+        }
+
+        return flag;
+    }
+
+    public void ClearAdvancedSkill()
+    {
+        advancedSkillList.Clear();
+    }
+
+    public void AddAdvancedSkill(GarsaTo.AwakenedSkill skill)
+    {
+        advancedSkillList.Add(skill);
+    }
+
+    /// <summary>
+    /// Throws UnityException past the end instead of returning null.
+    /// </summary>
+    public GarsaTo.AwakenedSkill GetAdvancedSkill(int index)
+    {
+        if (index >= advancedSkillList.Count)
+        {
+            throw new UnityException();
+        }
+
+        return advancedSkillList[index];
+    }
+
+    public int advancedSkillList_Count
+    {
+        get
+        {
+            return advancedSkillList.Count;
+        }
+    }
+
+    public void ClearAwakenedSkill_fromsecure()
+    {
+        awakenedSkillList_fromsecure.Clear();
+    }
+
+    public void AddAwakenedSkill_fromsecure(GarsaTo.AwakenedSkill skill)
+    {
+        awakenedSkillList_fromsecure.Add(skill);
+    }
+
+    /// <summary>
+    /// Sums the values of rate-type entries in the secure list that share the skill's pattern.
+    /// Entries 0.1 and 0.05 give 0.15, and no match gives 0.
+    /// </summary>
+    public float GetAdvancedSkillRate(GarsaTo.AwakenedSkill skill)
+    {
+        float data = 0.0f;
+
+        for (int Count = awakenedSkillList_fromsecure.Count, i = 0; i < Count; i++)
+        {
+            GarsaTo.AwakenedSkill work = awakenedSkillList_fromsecure[i];
+
+            if (work != null)
+            {
+                if (work.pattern_id == skill.pattern_id)
+                {
+                    if (work.is_rate)
+                    {
+                        data += work.value;
+                    }
+                }
+            }
+        }
+
+        return data;
+    }
+
+    private bool StackedAwakenedSkill(int toCheckSkillId)
+    {
+        for (int listIndex = 0; listIndex < awakenedSkillList.Count; ++listIndex)
+        {
+            if (awakenedSkillList[listIndex].stacked_skill == toCheckSkillId)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// Returns the master record of the first legend skill that some added awakened skill stacks
+    /// onto. Returns null for a null effect or when none match.
+    /// </summary>
+    public GarsaTo.AwakenedSkill ExistLegendSkill(GarsaTo.LegendEffect legend_effect)
+    {
+        if (legend_effect == null)
+        {
+            return null;
+        }
+
+        for (int i = 0; i < legend_effect.legend_skill.Count; ++i)
+        {
+            if (StackedAwakenedSkill(legend_effect.legend_skill[i]))
+            {
+                return AwakenedSkillSys.GetAwakenedSkill(legend_effect.legend_skill[i]);
+            }
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// Throws UnityException past the end of the added list.
+    /// </summary>
+    public GarsaTo.AwakenedSkill GetAddedAwakenedSkill(int index)
+    {
+        if (index >= awakenedSkillList_Count)
+        {
+            throw new UnityException();
+        }
+
+        return awakenedSkillList[index];
+    }
+
+    public int awakenedSkillList_Count
+    {
+        get
+        {
+            return awakenedSkillList.Count;
+        }
+    }
+
+    /// <summary>
+    /// Reads the plain mirror last_quality_preinit, not the SecInt.
+    /// </summary>
+    public bool CanSupport()
+    {
+        bool flag = false;
+
+        if (last_quality_preinit >= 6)
+        {
+            flag = true;
+        }
+
+        return flag;
+    }
+
+    public bool IsCanLegendAcquisition()
+    {
+        bool legend_acquisition = true;
+        for (int i = awakened_skill_num, j = 0; j < i; ++j)
+        {
+            if (!isDesignatedSkill(j))
+            {
+                legend_acquisition = false;
+            }
+        }
+        return legend_acquisition;
+    }
+}

@@ -1,0 +1,177 @@
+using UnityEngine;
+
+public class ThirdBattleProcess : AbstractTutorialProcess
+{
+	public override void Initialize()
+	{
+		type = TutorialManager.TutorialType.ThirdBattle;
+		processType = TutorialProcessType.StateCondition;
+		tutorialCode = 13;
+
+		// From the village the tutorial starts at stage selection; anywhere else it starts at 5,
+		// which presses Start.
+		if (Game.GameState == Game.GAME_STATE.SCENE_VILLAGE)
+		{
+			currentDialog = 1;
+		}
+		else
+		{
+			currentDialog = 5;
+		}
+	}
+
+	public override void Condition(int index = -1)
+	{
+		var partyGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.VIEW_PARTY) as PartySelectUIPopupState;
+
+		// A synthetic tap, passed to handlers that expect a real pointer event.
+		POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
+
+		switch (currentDialog)
+		{
+			// Play-again path: point at Start only once the party screen is on top and its Start
+			// button is enabled.
+			case -2:
+				GameUI.Instance.BattlePlayAgainButton();
+
+				GameUI.Instance.ConditionDelayedAction(() =>
+				{
+					DungeonGuidePopupState.SetViewButtonPointer(partyGSO._startButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+				},
+				() =>
+				{
+					if (Game.TopSubGameState == Game.SUB_GAME_STATE.VIEW_PARTY)
+					{
+						return partyGSO._startButton.controlIsEnabled;
+					}
+					else
+					{
+						return false;
+					}
+				});
+				break;
+
+			case -1:
+				partyGSO.OnStartButtonPush(ref ptr);
+				// Jumps past stage selection to the battle steps.
+				currentDialog = 6;
+				break;
+
+			#region Stage selection
+			case 1:
+				GameUI.Instance.TutorialLock();
+				GameUI.Instance.ConditionDelayedAction(() =>
+				{
+					VillageNotificationMarkCenter.Instance.addExploreShortcutMark(VillageNotificationMarkCenter.NotificationType.EXPLORATION, 1);
+					DungeonGuidePopupState.SetViewButtonPointer(VillageSideIconManager.Instance.FindSideIcon(IconType.STORY, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					GameUI.Instance.TutorialUnlock();
+				},
+				() =>
+				{
+					return Game.isFirstStarting == false;
+				});
+				break;
+
+			case 2:
+				GameUI.Instance.TutorialLock();
+				var popup = VillageSideIconManager.Instance.FindSideIcon(IconType.STORY, 0);
+
+				// Simulates a tap on the story icon. The pointer then waits for the popup
+				// animation to finish, so it is placed at the button's final position.
+				popup.GetComponent<StorySideIcon>().OnButtonClicked(ref ptr);
+				GameUI.Instance.ConditionDelayedAction(() =>
+				{
+					DungeonGuidePopupState.SetViewButtonPointer(popup.transform.Find("Popup/Button"), 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					popup.GetComponent<SideIconPopup>().OpenPopup();
+					GameUI.Instance.TutorialUnlock();
+				},
+				() =>
+				{
+					return popup.transform.Find("Popup").animation.isPlaying == false;
+				});
+				break;
+
+			case 3:
+				GameUI.Instance.TutorialLock();
+				Game.PushSubGameState(Game.SUB_GAME_STATE.VIEW_MAP);
+				var dungeonButton = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.NORMAL, 0).GetComponent<UINormalDungeon>();
+
+				dungeonButton.Select();
+				GameUI.Instance.ConditionDelayedAction(() =>
+				{
+					// Index 2 is the third stage; step 4 selects the same index.
+					DungeonGuidePopupState.SetViewButtonPointer(UIDungeon.StageList.ScrollList.GetItem(2).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					GameUI.Instance.TutorialUnlock();
+				},
+				() =>
+				{
+					return UIDungeon.StageList.transform.parent.animation.isPlaying == false;
+				});
+				break;
+
+			case 4:
+				UIDungeon.StageList.SelectStageAt(2);
+				DungeonGuidePopupState.SetViewButtonPointer(partyGSO._startButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+				break;
+
+			case 5:
+				partyGSO.OnStartButtonPush(ref ptr);
+				break;
+			#endregion
+
+			#region Battle
+			case 6:
+				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_STATE_26);
+				break;
+
+			// Odd steps from 7 to 11 show the skill hint; even steps hide it, and step 12 also
+			// advances.
+			case 7:
+				GameUI.ToastPopupMessegeWithTextID("Common_startBattleByUseSkillPressStart");
+				break;
+
+			case 8:
+				GameUI.Instance.HideInfiniteToastPopup();
+				break;
+
+			case 9:
+				GameUI.ToastPopupMessegeWithTextID("Common_startBattleByUseSkillPressStart");
+				break;
+
+			case 10:
+				GameUI.Instance.HideInfiniteToastPopup();
+				break;
+
+			case 11:
+				GameUI.ToastPopupMessegeWithTextID("Common_startBattleByUseSkillPressStart");
+				break;
+
+			case 12:
+				GameUI.Instance.HideInfiniteToastPopup();
+				NextStep();
+				break;
+			#endregion
+
+			#region Complete Tutorials
+			case 13:
+				GameUI.Instance.TutorialLock();
+				// Input stays locked until half a second after EquipmentManagement has started its
+				// first step.
+				TutorialManager.SetTutorialClear(TutorialManager.TutorialType.ThirdBattle, () =>
+				{
+					TutorialManager.StartTutorial(TutorialManager.TutorialType.EquipmentManagement);
+					TutorialManager.CurrentTutorialProcess.Condition();
+					GameUI.Instance.DelayedAction(() =>
+					{
+						GameUI.Instance.TutorialUnlock();
+					}
+					, 0.5f);
+				});
+				NextStep();
+				break;
+				#endregion
+
+		}
+		base.Condition(-1);
+	}
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+
+/// <summary>
+/// Requests the start of a tower battle. On failure it stops coroutines and pops the battle start
+/// sub-state.
+/// </summary>
+public class TowerBattleStartState : BattlePrepareState
+{
+    public override void __ndbc1b4c900ffe48d575b5da5()
+    {
+        __n36430aafd2e477a76358b792 ();
+    }
+
+    public override void __ne77b9a9ae9e30b0dbdb6f510()
+    {     
+        GameUI.SetCamera__CullingType( GameUI.CAMERA_CULLING_TYPE.FORCE_IN_SCENECAMERA );
+        GameUI.SetInputCamera__InUIManager( GameUI.CAMERA_INPUT_TYPE.IN_SCENE_CAMERA );
+    }
+	
+    public override IEnumerator __n67586e98fad27da0b9968bc0()
+    {
+        // Polled once per frame until the request completes.
+        TWNetResult networkResult = TWNetwork.RequestPacket<TWReqBattleStartTower>(Battle.instance.CurrentStage.currentTowerId, Battle.instance.CurrentTowerFloor);
+        while (networkResult.isDone == false) yield return null;
+
+        if (networkResult.isSuccess == false)
+        {
+            switch (networkResult.errorCode)
+            {
+                // Over the max count: after popping, refresh tower state and, if that succeeds,
+                // reset the battle ticket in the tower popup.
+                case (int)ERROR_CODE.BATTLE_START_TOWER_OVER_MAXCOUNT:
+                    {
+                        Game.Instance.StopAllCoroutines();
+                        Game.PopSubGameState(Game.SUB_GAME_STATE.WT_BATTLE_START);
+
+                        networkResult = TWNetwork.RequestPacket<TWReqTowerState>();
+                        while (networkResult.isDone == false) yield return null;
+
+                        if (networkResult.isSuccess)
+                        {
+                            TowerOfTreasureUIPopupState towerPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.WT_POPUP_TOWER) as TowerOfTreasureUIPopupState;
+                            towerPopup.ResetBattleTicket();
+                        }
+                    }
+                    break;
+                // Every other error only stops coroutines and pops the sub-state.
+                default:
+                    {
+                        Game.Instance.StopAllCoroutines();
+                        Game.PopSubGameState(Game.SUB_GAME_STATE.WT_BATTLE_START);
+                    }
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using GarsaTo;
+
+public class TowerDungeonRewardPopupState : PopupState
+{
+	public List<Stage> RECEIVE_REWARD;
+
+	private UIScrollList m_listReward;
+
+	private GameObject m_objItemInfo;
+
+	public override void OnPushGameState()
+	{
+		m_bPopUp = true;
+
+		UIButton btnBack = m_objBasePopup.transform.Find("Close_Button").GetComponent<UIButton>();
+		btnBack.SetInputDelegate(POPUP_TouchInputControl);
+
+		m_listReward = m_objBasePopup.transform.Find("RewardList").GetComponent<UIScrollList>();
+		SetInfo();
+	}
+
+	public override void OnSetPopupMessage()
+	{
+		Util.DynamicTextTable(m_objBasePopup.transform, "01Title/Text_Title", "TowerDungeonRewardPopupState_TowerReward");
+	}
+
+	public override void OnUpdate()
+	{
+	}
+
+	public override void OnPushPopupState()
+	{
+	}
+
+	public override void OnPopPopupState()
+	{
+	}
+
+	#region User Custom Method
+	/// <summary>
+	/// RECEIVE_REWARD is indexed by floor − 1. Rows are built for floor 1 (index 0), floor 5 (index
+	/// 4), then floors 10, 20 … 100 (indices 9 … 99), which makes 12 rows. The list therefore needs
+	/// at least 100 entries.
+	/// </summary>
+	public void SetInfo()
+	{
+		if (m_listReward == null)
+			return;
+
+		m_listReward.ClearList(true);
+
+		int start = 0;
+		GameObject goOne = Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_RewardListItemContainer", typeof(GameObject))) as GameObject;
+		UIListItemContainer itemLICOne = goOne.GetComponent<UIListItemContainer>();
+		SetListItemInfo(itemLICOne, RECEIVE_REWARD[0], 1);
+
+		m_listReward.AddItem(itemLICOne);
+
+		start = 4;
+		GameObject goTwo = Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_RewardListItemContainer", typeof(GameObject))) as GameObject;
+		UIListItemContainer itemLICTwo = goTwo.GetComponent<UIListItemContainer>();
+
+		SetListItemInfo(itemLICTwo, RECEIVE_REWARD[start], (start + 1));
+		m_listReward.AddItem(itemLICTwo);
+
+		for (int i = 1; i <= 10; i++)
+		{
+			GameObject goThree = Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_RewardListItemContainer", typeof(GameObject))) as GameObject;
+			UIListItemContainer itemLICThree = goThree.GetComponent<UIListItemContainer>();
+			// For example, i = 3 reads index 29 and labels it floor 30.
+			SetListItemInfo(itemLICThree, RECEIVE_REWARD[(i * 10) - 1], i * 10);
+
+			m_listReward.AddItem(itemLICThree);
+		}
+
+		m_listReward.UpdateCamera();
+	}
+
+	private void SetListItemInfo(UIListItemContainer itemLIC, Stage rewardInfo, int stage)
+	{
+		SpriteText textReward = itemLIC.transform.Find("Text_Reward").GetComponent<SpriteText>();
+		SpriteText textStage = itemLIC.transform.Find("Text_Stage").GetComponent<SpriteText>();
+
+		// Floors 1 and 5 use the TowerReward2 text; every other row uses TowerReward3.
+		if (stage == 1 || stage == 5)
+			textStage.Text = LocalizedText.Get("TowerDungeonRewardPopupState_TowerReward2", stage);
+		else
+			textStage.Text = LocalizedText.Get("TowerDungeonRewardPopupState_TowerReward3", stage);
+
+		GameObject goParent = itemLIC.transform.Find("IconFrame/Icon").gameObject;
+		m_objItemInfo = TWGoodsTypeInstance.SetToggleItemInfo((TWGoodsType.Type)rewardInfo.TYPE, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.RESULT_CLEAR_REWARD, rewardInfo.ID, 0, 0, true);
+
+		textReward.Text = TWGoodsTypeInstance.CurrencyText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.REWARD_AMOUNT1_PU_MARK, rewardInfo.COUNT, rewardInfo.TYPE, rewardInfo.ID);
+
+		// An icon is parented only when one was created. ScanChildren lets the list item pick up
+		// the new child controls.
+		if (m_objItemInfo)
+		{
+			m_objItemInfo.transform.parent = goParent.transform;
+			m_objItemInfo.transform.localPosition = new Vector3(0f, 0f, -5f);
+
+			itemLIC.ScanChildren();
+		}
+	}
+	#endregion
+
+	/// <summary>
+	/// RECEIVE_REWARD must be set before the push, because OnPushGameState calls SetInfo, which
+	/// reads it.
+	/// </summary>
+	public static void ShowPopup(List<Stage> receive)
+	{
+		TowerDungeonRewardPopupState popup = (TowerDungeonRewardPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.TowerDungeonRewardPopup);
+		popup.RECEIVE_REWARD = receive;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.TowerDungeonRewardPopup);
+	}
+
+	public void POPUP_TouchInputControl(ref POINTER_INFO rPointerData)
+	{
+		if (rPointerData.evt != POINTER_INFO.INPUT_EVENT.TAP)
+			return;
+
+		Game.PopSubGameState(false);
+	}
+}

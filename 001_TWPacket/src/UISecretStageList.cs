@@ -1,0 +1,77 @@
+using System;
+using UnityEngine;
+using GalvaZa.Bridge;
+using GarsaTo;
+
+public sealed partial class UISecretStageList : UIStageList
+{
+	public void Init(Dungeon dungeon)
+	{
+		this.dungeon = dungeon;
+		this.SetDungeon();
+	}
+
+	/// <summary>
+	/// Ticks every item's timer. If any timer ran out, the shortcut flag is set and the friend list
+	/// is requested. The secret stage list is requested only after the friend list request
+	/// succeeds.
+	/// </summary>
+	public void UpdateTimerForSecretStage()
+	{
+		bool flag = false;
+		for (int i = 0; i < this.scrollList.Count; i++)
+		{
+			UIListItemContainer uilistItemContainer = this.scrollList.GetItem(i) as UIListItemContainer;
+			UISecretStage component = uilistItemContainer.GetComponent<UISecretStage>();
+			if (component.UpdateRemainTimer())
+			{
+				flag = true;
+			}
+		}
+		if (flag)
+		{
+			GeneralData.GetGeneralData().isSecretDungeonShortCut = true;
+			TWNetwork.RequestPacket("TWReqFriendList").onSuccess = delegate(TWNetResult result)
+			{
+				TWNetResult pkt = TWNetwork.RequestPacket("TWReqSecretStageList");
+			};
+		}
+	}
+
+	/// <summary>
+	/// Marks only the entry whose owner is the clicked friend, and only while the area-click flag
+	/// is set. Every other entry's mark is cleared.
+	/// </summary>
+	public void SetSelectedMarkForSecretStage()
+	{
+		if (this.dungeon.type != Dungeon.DUNGEON_CATEGORY.SECRET)
+		{
+			return;
+		}
+		for (int i = 0; i < this.scrollList.Count; i++)
+		{
+			UIListItemContainer uilistItemContainer = this.scrollList.GetItem(i) as UIListItemContainer;
+			UISecretStage component = uilistItemContainer.GetComponent<UISecretStage>();
+			component.selectedObj.SetActive(SecretDungeonUIPopupState.m_bSecretDungeonAreaClicked && component.m_ssi.ownerId == SecretDungeonUIPopupState.GetClickedFriendID());
+		}
+	}
+
+	/// <summary>
+	/// Uncleared entries sort before cleared ones, and within each group the earlier endTime comes
+	/// first. For example, uncleared entries ending at 500 and then 900 both come before a cleared
+	/// entry ending at 100.
+	/// </summary>
+	private static int CompareSecretStage(SecretStageInfo left, SecretStageInfo right)
+	{
+		int result = 0;
+		if (left.cleared != right.cleared)
+		{
+			result = (left.cleared ? 1 : -1);
+		}
+		if (result == 0)
+		{
+			result = left.endTime.CompareTo(right.endTime);
+		}
+		return result;
+	}
+}

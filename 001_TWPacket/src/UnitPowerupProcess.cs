@@ -1,0 +1,220 @@
+using UnityEngine;
+
+public class UnitPowerupProcess : AbstractTutorialProcess
+{
+	public UnitPowerupProcess()
+	{
+	}
+
+	/// <summary>
+	/// Picks the starting step: 1 inside a battle, otherwise 2.
+	/// </summary>
+	public override void __n4bf5122f344554c53bde2ebb()
+	{
+		this.lik = TutorialManager.TutorialType.UnitPowerup;
+		this.lij = TutorialProcessType.PowerEnhance;
+		this.lil = 11;
+		if (Game.GameState == Game.GAME_STATE.Battle)
+		{
+			this.qru = 1;
+		}
+		else
+		{
+			this.qru = 2;
+		}
+	}
+
+	/// <summary>
+	/// Runs the step held in qru and ignores the argument. Every path reaches the base call, either
+	/// directly or through the re-entry in steps 6 to 8.
+	/// </summary>
+	public override void __ndbc1b4c900ffe48d575b5da5(int a = -1)
+	{
+		switch (this.qru)
+		{
+			case 1:
+				TutorialOpenDisplayPopupState.jfr(TutorialOpenDisplayPopupState.TutorialOpenType.BuildingIntroduce, delegate ()
+				{
+					this.lio();
+					Battle.psr.bby();
+				});
+				break;
+			case 2:
+				// Input stays locked until the VillageTapUnit icon exists and the arrow has been
+				// placed over it.
+				GameUI.Instance.TutorialLock();
+				GameUI.Instance.ConditionDelayedAction(delegate ()
+				{
+					VillageSideIconManager.qjx.fnt(IconType.VillageTapUnit, true);
+					DungeonGuidePopupState.hfe(VillageSideIconManager.qjx.fnt(IconType.VillageTapUnit, 0).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+					GameUI.Instance.TutorialUnlock();
+				}, () => VillageSideIconManager.qjx.fnt(IconType.VillageTapUnit, 0) != null);
+				break;
+			case 3:
+				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.POWER_ENHANCE_1);
+				break;
+			case 4:
+			{
+				// Each sub-tutorial is cleared only if it is not already, so replaying this step
+				// never clears one twice.
+				if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.UnitPowerupTarget))
+				{
+					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerupTarget, null);
+				}
+				if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.UnitPowerupMaterial))
+				{
+					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerupMaterial, null);
+				}
+				if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.UnitPowerupCost))
+				{
+					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerupCost, null);
+				}
+				// Advances only once all three report cleared, then re-enters to run the next
+				// step.
+				GameUI.Instance.ConditionDelayedAction(delegate ()
+				{
+					this.lio();
+					this.__ndbc1b4c900ffe48d575b5da5(-1);
+				}, () => TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.UnitPowerupTarget) && TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.UnitPowerupMaterial) && TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.UnitPowerupCost));
+				break;
+			}
+			case 5:
+				HeroPubUIPopupState.hxn = 3;
+				HeroPubUIPopupState.hxo = 1;
+				Game.PushSubGameState(Game.SUB_GAME_STATE.HeroPubUI);
+				GameUI.SetVisibleInfoUI(false, true);
+				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.POWERUP);
+				break;
+			case 6:
+			{
+				HeroPubUIPopupState heroPubUISubGameState2 = Game.GetSubGSO(Game.SUB_GAME_STATE.HeroPubUI) as HeroPubUIPopupState;
+				GameUI.Instance.TutorialLock();
+				// The indexer throws if key 1201 is absent.
+				TutorialInstance ti = Game.tutorialInstanceDic[1201L];
+				// With no valid unit, the whole tutorial is marked cleared and qru jumps to 12. No
+				// case matches 12, so the re-entry runs only the base call. The unlock balances
+				// the lock taken above.
+				if (!UnitManager.lwx(ti.lir))
+				{
+					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, null);
+					this.qru = 12;
+					this.__ndbc1b4c900ffe48d575b5da5(-1);
+					GameUI.Instance.TutorialUnlock();
+					return;
+				}
+				else
+				{
+					GameUI.Instance.ConditionDelayedAction(delegate ()
+					{
+						DungeonGuidePopupState.hfe(heroPubUISubGameState2.qnu.FindUnitIconByUnitID(ti.lir).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+						GameUI.Instance.TutorialUnlock();
+					}, delegate ()
+					{
+						// Each poll scrolls the list to the unit, so its icon exists before the
+						// arrow points at it.
+						heroPubUISubGameState2.qnu.SetPosition(UnitManager.rth(ti.lir));
+						return heroPubUISubGameState2.qnu.FindUnitIconByUnitID(ti.lir) != null;
+					});
+				}
+				break;
+			}
+			case 7:
+			{
+				HeroPubUIPopupState heroPubUISubGameState3 = Game.GetSubGSO(Game.SUB_GAME_STATE.HeroPubUI) as HeroPubUIPopupState;
+				TutorialInstance ti2 = Game.tutorialInstanceDic[1201L];
+				// Unit 1201 is tapped first, then the arrow moves on to unit 1202.
+				heroPubUISubGameState3.qnu.TapIcon(UnitManager.rth(ti2.lir));
+				ti2 = Game.tutorialInstanceDic[1202L];
+				if (!UnitManager.lwx(ti2.lir))
+				{
+					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, null);
+					this.qru = 12;
+					this.__ndbc1b4c900ffe48d575b5da5(-1);
+					return;
+				}
+				else
+				{
+					GameUI.Instance.TutorialLock();
+					GameUI.Instance.ConditionDelayedAction(delegate ()
+					{
+						DungeonGuidePopupState.hfe(heroPubUISubGameState3.qnu.FindUnitIconByUnitID(ti2.lir).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+						GameUI.Instance.TutorialUnlock();
+					}, delegate ()
+					{
+						heroPubUISubGameState3.qnu.SetPosition(UnitManager.rth(ti2.lir));
+						return heroPubUISubGameState3.qnu.FindUnitIconByUnitID(ti2.lir) != null;
+					});
+				}
+				break;
+			}
+			case 8:
+			{
+				HeroPubUIPopupState heroPubUISubGameState4 = Game.GetSubGSO(Game.SUB_GAME_STATE.HeroPubUI) as HeroPubUIPopupState;
+				TutorialInstance ti3 = Game.tutorialInstanceDic[1202L];
+				if (!UnitManager.lwx(ti3.lir))
+				{
+					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, null);
+					this.qru = 12;
+					this.__ndbc1b4c900ffe48d575b5da5(-1);
+					return;
+				}
+				else
+				{
+					PowerupTabPanel componentInChildren = (heroPubUISubGameState4.qnt as HeroPowerupTabPanel).CurrentSubTabPanel as PowerupTabPanel;
+					// Unit 1202 is set as the powerup unit before the arrow points at the button.
+					componentInChildren.SetPowerUpUnit(UnitManager.rth(ti3.lir));
+					heroPubUISubGameState4.qnu.SetPosition(UnitManager.rth(ti3.lir));
+					GameUI.Instance.TutorialLock();
+					GameUI.Instance.ConditionDelayedAction(delegate ()
+					{
+						// Find returns null if this hierarchy path is renamed.
+						DungeonGuidePopupState.hfe(heroPubUISubGameState4.qnx.transform.Find("HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/03Powerup/Powerup_Button"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+						GameUI.Instance.TutorialUnlock();
+					}, () => heroPubUISubGameState4.qnu.FindUnitIconByUnitID(ti3.lir) != null);
+				}
+				break;
+			}
+			case 9:
+			{
+				GameUI.Instance.TutorialLock();
+				HeroPubUIPopupState heroPubUISubGameState5 = Game.GetSubGSO(Game.SUB_GAME_STATE.HeroPubUI) as HeroPubUIPopupState;
+				PowerupTabPanel componentInChildren = (heroPubUISubGameState5.qnt as HeroPowerupTabPanel).CurrentSubTabPanel as PowerupTabPanel;
+				// A synthetic RELEASE event stands in for the player's button press.
+				POINTER_INFO ptd = Util.lyi(POINTER_INFO.INPUT_EVENT.RELEASE, null);
+				componentInChildren.OnPowerupButton(ref ptd);
+				GameUI.Instance.ConditionDelayedAction(delegate ()
+				{
+					DungeonGuidePopupState.hfe(GameUI.uiModelessPopupUIs.transform.Find("Popup_PowerUp/BT02_YES"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+					GameUI.Instance.TutorialUnlock();
+				}, delegate ()
+				{
+					PowerUpPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.POWERUP) as PowerUpPopupState;
+					// Waits until the powerup popup is on top and its animation has stopped, so
+					// the arrow lands on a settled button.
+					return Game.TopSubGameState == Game.SUB_GAME_STATE.POWERUP && !subGSO.qnx.animation.isPlaying;
+				});
+				break;
+			}
+			case 10:
+			{
+				GameUI.Instance.TutorialLock();
+				PowerUpPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.POWERUP) as PowerUpPopupState;
+				POINTER_INFO ptd2 = Util.lyi(POINTER_INFO.INPUT_EVENT.RELEASE, null);
+				subGSO.itz(ref ptd2);
+				GameUI.Instance.ConditionDelayedAction(delegate ()
+				{
+					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup4, delegate ()
+					{
+						GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.POWERUP_RESULT);
+						GameUI.Instance.TutorialUnlock();
+					});
+				}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.VILLAGE);
+				break;
+			}
+			case 11:
+				this.lio();
+				break;
+		}
+		base.__ndbc1b4c900ffe48d575b5da5(-1);
+	}
+}

@@ -1,0 +1,115 @@
+using UnityEngine;
+
+using GarsaTo;
+using WtRSCProtocol;
+
+public static partial class UnitSys
+{
+    //----------------------------------------------------------
+	// 슬롯에 해당하는 패턴의 각성 스킬
+	//----------------------------------------------------------
+	public static AwakenedSkill GetAwakenSkillWithSlot(Unit unit, int slotIndex)
+	{
+		// Returns the first awaken skill whose type equals pattern 591000 + slotIndex, e.g. slot 2
+		// matches 591002. Returns null when none matches.
+		AwakenedSkill awakenSkill = null;
+
+		foreach(var awakenItem in unit.awaken_skills)
+		{
+			AwakenedSkill tempSkill = AwakenedSkillSys.GetData(awakenItem);
+			Pattern.PATTERN slotType = (Pattern.PATTERN)(591000 + slotIndex);            
+			// Passes for slotIndex 0 to 4000; other indices never match.
+			if((int)slotType >= 591000 && (int)slotType <= 595000)
+			{
+				if(slotType == tempSkill.type)
+				{
+					awakenSkill = tempSkill; break;
+				}
+			}
+		}
+
+		return awakenSkill;
+	}
+
+    //----------------------------------------------------------
+    // Active 스킬 구하기.
+    //----------------------------------------------------------
+    public static ActiveSkill GetActiveSkill(Unit unit)
+    {
+        // A null unit gives null instead of throwing.
+        if(unit != null)
+        {
+            return ActiveSkillSys.GetData(unit.active_skill);
+        }
+
+        return null;
+    }
+
+    //----------------------------------------------------------
+    // 각성 스킬
+    //----------------------------------------------------------
+    public static AwakenedSkill GetAwakenSkill(Unit unit, int slotIndex)
+    {
+		AwakenedSkill awakenSkill = null;
+
+		// Only slots 0 to 4 that exist in awaken_skills return a skill; anything else gives null.
+		if(slotIndex < 5)
+		{
+			if(unit.awaken_skills.Count > slotIndex)
+			{
+				awakenSkill = AwakenedSkillSys.GetData(unit.awaken_skills[slotIndex]);
+			}
+		}
+		return awakenSkill;
+    }
+
+    //----------------------------------------------------------
+    // 클래스 이름을 가져온다.
+    //----------------------------------------------------------
+    public static string GetClassNameWithUnit(Unit unit)
+    {
+		switch (unit.type)
+		{
+		case Unit.ClassType.Defense:	return LocalizedText.Get("UnitSys_Defense");
+		case Unit.ClassType.Attack:		return LocalizedText.Get("UnitSys_Attack");
+		case Unit.ClassType.Support:	return LocalizedText.Get("UnitSys_Support");
+		// Unknown class types show the Support text.
+		default: return LocalizedText.Get("UnitSys_Support");
+		}
+    }
+
+    //----------------------------------------------------------
+	// 각성 스킬 (각성한 유닛은 각성 슬롯 스킬을 우선한다)
+	//----------------------------------------------------------
+	public static AwakenedSkill GetAwakenSkill(TWUnitInstance unitInst,  int slotIndex)
+	{
+		// Normal slots are [0, rsc_epc) and premium slots are [rsc_epc, rsc_epc + rsh_epc). With 3
+		// and 2, slot 4 maps to premium index 1 and slot 5 returns null.
+		AwakenedSkill awakenSkill = null;
+
+		int normalCount = unitInst.rsc_epc;
+		int premiumCount = unitInst.rsh_epc;
+
+		if(slotIndex < normalCount) // 일반 슬롯이면
+		{
+			if(unitInst.is_awaken == true)
+			{
+				awakenSkill = GetAwakenSkillForSlot(unitInst.unit, slotIndex);
+			}
+
+			// Fallback for normal slots. awaken_skills must hold at least rsc_epc entries or the
+			// indexer throws.
+			if(awakenSkill == null)
+			{
+				awakenSkill = AwakenedSkillSys.GetData(unitInst.unit.awaken_skills[slotIndex]);
+			}
+		}
+		else if(slotIndex < normalCount + premiumCount) // 프리미엄 슬롯이면
+		{
+			int premiumIndex = slotIndex - normalCount;
+			awakenSkill = unitInst.GetPremiumSlotInfo(premiumIndex);
+		}
+
+		return awakenSkill;
+	}
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+using WtRSCProtocol;
+using GarsaTo;
+
+/// <summary>
+/// Requests the start of a world boss battle and fills in the boss HUD while loading.
+/// </summary>
+public class WorldBossBattleStartState : BattlePrepareState
+{
+    public override void __ndbc1b4c900ffe48d575b5da5()
+    {
+        __n36430aafd2e477a76358b792 ();
+    }
+
+    public override void __ne77b9a9ae9e30b0dbdb6f510()
+    {
+        GameUI.SetCamera__CullingType( GameUI.CAMERA_CULLING_TYPE.FORCE_IN_SCENECAMERA );
+        GameUI.SetInputCamera__InUIManager( GameUI.CAMERA_INPUT_TYPE.IN_SCENE_CAMERA );
+    }
+
+    void SetBossHUD()
+    {
+        Transform trans = GameObject.Find ("Battle/BattleHUD/WorldBoss/BattleUIGroup_T_L/BattleUI_L").transform;
+        SpriteText level = trans.Find("Text_BossLevel").GetComponent<SpriteText>();
+
+        // All boss photos are hidden first. The child named by the unit's tid is shown, and if
+        // none matches, no photo appears.
+        Transform sprBoss = (Battle.instance.CurrentStage.m_objBattlefield.m_objPVP.transform.Find ("BattleHUD/WorldBoss/BattleUIGroup_T_L/BattleUI_L/BossPhoto"));
+        PackedSprite[] Sprs = sprBoss.GetComponentsInChildren<PackedSprite>();
+        foreach (PackedSprite Span in Sprs)
+        {
+            Span.gameObject.SetActive(false);
+        }
+
+        GarsaTo.Unit unit = UnitSys.GetUnit(Battle.instance.CurrentStage.spotUid);
+        Transform _spriteBoss = sprBoss.Find(unit.tid.ToString());
+        // Unity's object-to-bool conversion: true only when the child exists and is not destroyed.
+        if (!!_spriteBoss)
+        {
+            _spriteBoss.gameObject.SetActive(true);
+        }
+
+
+        Battle.instance.SetLeftHp (1);
+
+        // For example, monster level 12 gives "Lv12".
+        level.Text = "Lv" + Battle.instance.MonsterLevel.ToString();
+    }
+
+    protected override void effectUpdateWhenLoad()
+    {
+        SetBossHUD();
+    }
+
+    public override IEnumerator __n67586e98fad27da0b9968bc0()
+    {
+        TWNetResult networkResult = TWNetwork.RequestPacket<TWReqBattleStartBoss>(Battle.instance.CurrentStage.currentBossId);
+
+        while(networkResult.isDone == false)
+            yield return null;
+
+        if (networkResult.isSuccess == false)
+        {
+            int errorCode = networkResult.errorCode;
+            // Only a default case, so every error code is handled the same way: stop coroutines
+            // and pop the battle start sub-state.
+            switch (errorCode)
+            {
+                default:
+                    {
+                        Game.Instance.StopAllCoroutines();
+                        Game.PopSubGameState(Game.SUB_GAME_STATE.WT_BATTLE_START);
+                    }
+                    break;
+            }
+        }
+    }
+}

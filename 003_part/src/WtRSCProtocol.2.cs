@@ -1,0 +1,445 @@
+using GarsaTo;
+
+public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
+{
+  /// <summary>
+  /// Writes a MetaInfo in protobuf-net's inheritance layout. The concrete subtype's own fields go
+  /// first, as one nested message under a tag from 1000 up, and the base's field 1 follows. A plain
+  /// MetaInfo whose base field is zero writes no bytes at all. The instance must not be null: a
+  /// null fails every `is` test and then throws at the final GetType call.
+  /// </summary>
+  private static void Serialize(MetaInfo instance, global::ProtoBuf.ProtoWriter dest)
+  {
+    // Every branch assigns this token before use, and each branch starts and ends its own
+    // sub-item, so no token outlives its branch.
+    global::ProtoBuf.SubItemToken token;
+    // The order of these tests is part of the format. An `is` test also matches subclasses, so if
+    // one listed type derives from another listed type, the derived one must be tested first.
+    // Otherwise it is written under its base's tag and read back as the base. Only one branch
+    // runs, so each record gets at most one subtype block.
+    if (instance is WtRSC)
+    {
+      // The tag tells the reader which subtype follows, so every number in this chain is fixed
+      // wire format. Renumbering a type or swapping two numbers makes stored data decode as the
+      // wrong type, or be skipped as an unknown field. For example, tag 1000 with wire type String
+      // gives the key (1000 << 3) | 2 = 8002, which is written as the two varint bytes 0xC2 0x3E.
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1000, global::ProtoBuf.WireType.String, dest);
+      // StartSubItem opens a length-prefixed nested message and returns a token, and EndSubItem
+      // with that same token closes it. Each branch must end its sub-item before anything else is
+      // written to dest, or the length prefix covers the wrong bytes.
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      // The cast selects the overload for the concrete type, so the tag written above, the type
+      // tested and the type cast to must all name the same class.
+      Serialize((WtRSC)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is UserLevelProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1001, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((UserLevelProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is AwakenedSkillProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1002, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((AwakenedSkillProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is PatternProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1003, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((PatternProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is BuffProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1004, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((BuffProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is UnitLevelProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1005, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((UnitLevelProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is UnitPowerupCostProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1006, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((UnitPowerupCostProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is UnitPowerupRateProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1007, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((UnitPowerupRateProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is DungeonProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1008, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((DungeonProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is ShopProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1009, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((ShopProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is ShopDetailProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1010, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((ShopDetailProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is EquipmentPowerupCostProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1011, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((EquipmentPowerupCostProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is RewardRankArenaProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1012, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((RewardRankArenaProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is RewardInviteProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1013, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((RewardInviteProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is TicketUnitProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1014, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((TicketUnitProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is TicketEquipmentProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1015, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((TicketEquipmentProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is TicketJewelProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1016, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((TicketJewelProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is ActiveSkillProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1017, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((ActiveSkillProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is UnitProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1018, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((UnitProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is JewelProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1019, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((JewelProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is EquipmentProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1020, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((EquipmentProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is JewelCostProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1021, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((JewelCostProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is UnitFragmentProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1022, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((UnitFragmentProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is GeneralProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1023, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((GeneralProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is SkillEffectProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1024, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((SkillEffectProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is AchievementProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1025, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((AchievementProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is TutorialProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1026, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((TutorialProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is ExploreProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1027, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((ExploreProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is RewardRankBossRaidProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1028, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((RewardRankBossRaidProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is BossRaidProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1029, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((BossRaidProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is SummonProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1030, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((SummonProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is BoostProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1031, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((BoostProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is SkillEffectSoundProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1032, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((SkillEffectSoundProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is ArtifactProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1033, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((ArtifactProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is TargetProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1034, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((TargetProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is EquipmentUndressCostProtocal)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1035, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((EquipmentUndressCostProtocal)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is SkillInvocationProtocal)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1036, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((SkillInvocationProtocal)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is UnitEvolutionCostProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1037, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((UnitEvolutionCostProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is UnitBreakOutCostCostProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1038, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((UnitBreakOutCostCostProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is BeginnerPackProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1039, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((BeginnerPackProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is VersionAssetProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1040, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((VersionAssetProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is ShopPackageProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1041, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((ShopPackageProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is ShopPackageDetailProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1042, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((ShopPackageDetailProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is LegendEffectProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1043, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((LegendEffectProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is EnemyPositionProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1044, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((EnemyPositionProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is InAppInfoProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1045, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((InAppInfoProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is SupportBeginnerBonusProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1046, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((SupportBeginnerBonusProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is WaveDetailProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1047, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((WaveDetailProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is DungeonClearRewardProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1048, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((DungeonClearRewardProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is FixedUnitInfoProtocol)
+    {
+      // The tags are not contiguous from here on, since 1049, 1051, 1053, 1055, 1056, 1060 and
+      // 1061 appear in no branch. A new subtype must take a number that no branch in this chain
+      // uses.
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1050, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((FixedUnitInfoProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is FixedEquipmentInfoProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1052, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((FixedEquipmentInfoProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is FixedJewelInfoProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1054, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((FixedJewelInfoProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is PushMsgInfoProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1057, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((PushMsgInfoProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is InitAccountProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1058, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((InitAccountProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is FormulaProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1059, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((FormulaProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance is RewardDataProtocol)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1062, global::ProtoBuf.WireType.String, dest);
+      token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
+      Serialize((RewardDataProtocol)instance, dest);
+      global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
+    }
+    else if (instance.GetType() != typeof(MetaInfo))
+    {
+      // This throws, so nothing more is written for the record, not even field 1. A new subclass
+      // needs its own branch and an unused tag above before it can be serialized.
+      ThrowUnexpectedSubtype(typeof(MetaInfo), instance.GetType());
+    }
+
+    // The base member comes after the subtype block. Protobuf readers accept fields in any order,
+    // but protobuf-net writes inherited types with the subtype message first, and this keeps that
+    // layout.
+    int num = instance.__n4bf5122f344554c53bde2ebb;
+    // Zero is the protobuf default and is left out of the stream. A reader that finds no field 1
+    // gets 0, so an absent value and a zero value look the same after a round trip.
+    if (num != 0)
+    {
+      global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.Variant, dest);
+      // This is a plain varint, not zigzag. A value of 150 becomes 0x08 0x96 0x01: the key (1 <<
+      // 3) | 0 = 8, then two payload bytes. Any negative value takes ten payload bytes.
+      global::ProtoBuf.ProtoWriter.WriteInt32(num, dest);
+    }
+  }
+}
