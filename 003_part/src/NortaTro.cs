@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 
-public sealed partial class NortaTro : TypeModel
+public sealed partial class WtRSCProtocol : TypeModel
 {
     /// <summary>
     /// Reads an ActiveSkillProtocol from the current message. Field 1 holds map entries that are
@@ -32,7 +32,7 @@ public sealed partial class NortaTro : TypeModel
             }
             // Entries are added to the existing dictionary rather than a replacement, so reading
             // into a populated object merges the incoming entries with the ones already there.
-            Dictionary<int, GarsaTo.ActiveSkill> original = obj.__n4bf5122f344554c53bde2ebb;
+            Dictionary<int, GarsaTo.ActiveSkill> original = obj.Skills;
             Dictionary<int, GarsaTo.ActiveSkill> dictionary = original ?? new Dictionary<int, GarsaTo.ActiveSkill>();
             // The field number is captured so that the loop below keeps consuming consecutive
             // repeats of this same field without going back through the outer switch.
@@ -54,7 +54,7 @@ public sealed partial class NortaTro : TypeModel
             // was modified in place and needs no assignment.
             if (dictionary != original)
             {
-                obj.__n4bf5122f344554c53bde2ebb = dictionary;
+                obj.Skills = dictionary;
             }
         }
         // If no field header was read at all, obj is still null here. It is created so that

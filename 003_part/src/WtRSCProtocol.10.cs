@@ -13,19 +13,19 @@ public sealed partial class WtRSCProtocol : TypeModel {
         // A zero value writes nothing, so on read a missing field and an explicit zero are the
         // same; a receiver cannot tell "unset" from zero.
         if(field1 != default(int)) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             // WriteInt32 uses plain varint, not zigzag, so a negative value always costs ten bytes
             // on the wire while small positives take one or two.
             ProtoWriter.WriteInt32(field1, writer);
         }
         int field2 = obj.__ndbc1b4c900ffe48d575b5da5;
         if(field2 != default(int)) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field2, writer);
         }
         int field3 = obj.__n084fed08b978af4d7d196a74;
         if(field3 != default(int)) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field3, writer);
         }
     }
@@ -91,22 +91,22 @@ public sealed partial class WtRSCProtocol : TypeModel {
         if(obj.GetType() != typeof(EquipmentUndressCost)) ThrowUnexpectedSubtype(typeof(EquipmentUndressCost), obj.GetType());
         int field1 = obj.__n4bf5122f344554c53bde2ebb;
         if(field1 != default(int)) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field1, writer);
         }
         int field2 = obj.__ndbc1b4c900ffe48d575b5da5;
         if(field2 != default(int)) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field2, writer);
         }
         int field3 = obj.__n084fed08b978af4d7d196a74;
         if(field3 != default(int)) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field3, writer);
         }
         int field4 = obj.__ne52d9c508c502347344d8c07;
         if(field4 != default(int)) {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field4, writer);
         }
     }
@@ -173,22 +173,22 @@ public sealed partial class WtRSCProtocol : TypeModel {
         if(obj.GetType() != typeof(SkillInvocation)) ThrowUnexpectedSubtype(typeof(SkillInvocation), obj.GetType());
         int field1 = obj.__n4bf5122f344554c53bde2ebb;
         if(field1 != default(int)) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field1, writer);
         }
         int field2 = obj.__ndbc1b4c900ffe48d575b5da5;
         if(field2 != default(int)) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field2, writer);
         }
         int field3 = obj.__n084fed08b978af4d7d196a74;
         if(field3 != default(int)) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field3, writer);
         }
         int field4 = obj.__ne52d9c508c502347344d8c07;
         if(field4 != default(int)) {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field4, writer);
         }
     }
@@ -254,12 +254,12 @@ public sealed partial class WtRSCProtocol : TypeModel {
         if(obj.GetType() != typeof(UnitEvolutionCost)) ThrowUnexpectedSubtype(typeof(UnitEvolutionCost), obj.GetType());
         int field1 = obj.__n4bf5122f344554c53bde2ebb;
         if(field1 != default(int)) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field1, writer);
         }
         int field2 = obj.__ndbc1b4c900ffe48d575b5da5;
         if(field2 != default(int)) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field2, writer);
         }
     }
@@ -304,17 +304,17 @@ public sealed partial class WtRSCProtocol : TypeModel {
         if(obj.GetType() != typeof(BeginnerPack)) ThrowUnexpectedSubtype(typeof(BeginnerPack), obj.GetType());
         int field1 = obj.__n4bf5122f344554c53bde2ebb;
         if(field1 != default(int)) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field1, writer);
         }
         int field2 = obj.__ndbc1b4c900ffe48d575b5da5;
         if(field2 != default(int)) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field2, writer);
         }
         int field3 = obj.__n084fed08b978af4d7d196a74;
         if(field3 != default(int)) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field3, writer);
         }
     }
@@ -445,12 +445,12 @@ public sealed partial class WtRSCProtocol : TypeModel {
         if(obj.GetType() != typeof(EnemyPosition)) ThrowUnexpectedSubtype(typeof(EnemyPosition), obj.GetType());
         int field1 = obj.__n4bf5122f344554c53bde2ebb;
         if(field1 != default(int)) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field1, writer);
         }
         int field2 = obj.__ndbc1b4c900ffe48d575b5da5;
         if(field2 != default(int)) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field2, writer);
         }
     }
@@ -499,47 +499,47 @@ public sealed partial class WtRSCProtocol : TypeModel {
         if(obj.GetType() != typeof(SupportBeginnerBonus)) ThrowUnexpectedSubtype(typeof(SupportBeginnerBonus), obj.GetType());
         int field1 = obj.__n4bf5122f344554c53bde2ebb;
         if(field1 != default(int)) {
-            ProtoWriter.WriteFieldHeader(1, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field1, writer);
         }
         int field2 = obj.__ndbc1b4c900ffe48d575b5da5;
         if(field2 != default(int)) {
-            ProtoWriter.WriteFieldHeader(2, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field2, writer);
         }
         int field3 = obj.__n084fed08b978af4d7d196a74;
         if(field3 != default(int)) {
-            ProtoWriter.WriteFieldHeader(3, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field3, writer);
         }
         int field4 = obj.__ne52d9c508c502347344d8c07;
         if(field4 != default(int)) {
-            ProtoWriter.WriteFieldHeader(4, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field4, writer);
         }
         int field5 = obj.__ne77b9a9ae9e30b0dbdb6f510;
         if(field5 != default(int)) {
-            ProtoWriter.WriteFieldHeader(5, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field5, writer);
         }
         int field6 = obj.__n67586e98fad27da0b9968bc0;
         if(field6 != default(int)) {
-            ProtoWriter.WriteFieldHeader(6, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(6, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field6, writer);
         }
         int field7 = obj.__nca358758f6d27e6cf4527293;
         if(field7 != default(int)) {
-            ProtoWriter.WriteFieldHeader(7, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(7, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field7, writer);
         }
         int field8 = obj.__nbeead77994cf573341ec17b5;
         if(field8 != default(int)) {
-            ProtoWriter.WriteFieldHeader(8, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(8, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field8, writer);
         }
         int field9 = obj.__n2b4c342f5433ebe591a1da77;
         if(field9 != default(int)) {
-            ProtoWriter.WriteFieldHeader(9, WireType.Varint, writer);
+            ProtoWriter.WriteFieldHeader(9, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field9, writer);
         }
     }

@@ -2,7 +2,7 @@ using ProtoBuf;
 using ProtoBuf.Meta;
 using System.Collections.Generic;
 public sealed partial class WtRSCProtocol : TypeModel {
-private static void Serialize(global::GarsaTo.WaveUnit item, ProtoWriter dest) {
+private static void Write(global::GarsaTo.WaveUnit item, ProtoWriter dest) {
 		// Only the exact type is accepted. A subclass would carry members this writer never emits,
 		// so it is rejected instead of being written short.
 		if(((global::GarsaTo.WaveUnit)item).GetType() != typeof(global::GarsaTo.WaveUnit)) ThrowUnexpectedSubtype(typeof(global::GarsaTo.WaveUnit), ((global::GarsaTo.WaveUnit)item).GetType());
@@ -30,7 +30,7 @@ private static void Serialize(global::GarsaTo.WaveUnit item, ProtoWriter dest) {
 			ProtoWriter.WriteInt32(field3Value, dest);
 		}
 	}
-private static global::GarsaTo.WaveUnit Deserialize(global::GarsaTo.WaveUnit value, ProtoReader source) {
+private static global::GarsaTo.WaveUnit ReadWaveUnit(global::GarsaTo.WaveUnit value, ProtoReader source) {
 			int fieldNumber;
 		// ReadFieldHeader returns 0 at the end of the message or sub-item, which ends the loop.
 		while ((fieldNumber = source.ReadFieldHeader()) > 0) {
@@ -80,7 +80,7 @@ private static global::GarsaTo.WaveUnit Deserialize(global::GarsaTo.WaveUnit val
 /// Each list element is written as its own field 1 record, not packed. A null list writes nothing,
 /// and so does an empty one, so the reader cannot tell them apart.
 /// </summary>
-private static void Serialize(global::GarsaTo.DungeonClearReward item, ProtoWriter dest) {
+private static void Write(global::GarsaTo.DungeonClearReward item, ProtoWriter dest) {
 		if(((global::GarsaTo.DungeonClearReward)item).GetType() != typeof(global::GarsaTo.DungeonClearReward)) ThrowUnexpectedSubtype(typeof(global::GarsaTo.DungeonClearReward), ((global::GarsaTo.DungeonClearReward)item).GetType());
 		global::System.Collections.Generic.List<global::GarsaTo.DungeonClearRewardItem> rewardItems;
 		rewardItems = ((global::GarsaTo.DungeonClearReward)item).__n4bf5122f344554c53bde2ebb;
@@ -88,14 +88,14 @@ private static void Serialize(global::GarsaTo.DungeonClearReward item, ProtoWrit
 			foreach (global::GarsaTo.DungeonClearRewardItem rewardItem in rewardItems) {
 				ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 				// StartSubItem reserves the length prefix and EndSubItem fills it in once the
-				// item's size is known. The two must stay paired around the nested Serialize call.
+				// item's size is known. The two must stay paired around the nested Write call.
 				SubItemToken token = ProtoWriter.StartSubItem(rewardItem, dest);
-				Serialize(rewardItem, dest);
+				Write(rewardItem, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}
 	}
-private static global::GarsaTo.DungeonClearReward Deserialize(global::GarsaTo.DungeonClearReward value, ProtoReader source) {
+private static global::GarsaTo.DungeonClearReward ReadDungeonClearReward(global::GarsaTo.DungeonClearReward value, ProtoReader source) {
 			int fieldNumber;
 		while ((fieldNumber = source.ReadFieldHeader()) > 0) {
 			switch (fieldNumber) {
@@ -119,7 +119,7 @@ private static global::GarsaTo.DungeonClearReward Deserialize(global::GarsaTo.Du
 			SubItemToken subToken = ProtoReader.StartSubItem(source);
 			// Each element is decoded from null, so it is always a new object and never merges
 			// into an element already in the list.
-			global::GarsaTo.DungeonClearRewardItem rewardItem = DeserializeDungeonClearRewardItem(null, source);
+			global::GarsaTo.DungeonClearRewardItem rewardItem = ReadDungeonClearRewardItem(null, source);
 			ProtoReader.EndSubItem(subToken, source);
 			targetItems.Add(rewardItem);
 		} while (source.TryReadFieldHeader(listFieldNumber));
@@ -137,7 +137,7 @@ private static global::GarsaTo.DungeonClearReward Deserialize(global::GarsaTo.Du
 			}
 		return value;
 	}
-private static void Serialize(global::GarsaTo.DungeonClearRewardItem item, ProtoWriter dest) {
+private static void Write(global::GarsaTo.DungeonClearRewardItem item, ProtoWriter dest) {
 		if(((global::GarsaTo.DungeonClearRewardItem)item).GetType() != typeof(global::GarsaTo.DungeonClearRewardItem)) ThrowUnexpectedSubtype(typeof(global::GarsaTo.DungeonClearRewardItem), ((global::GarsaTo.DungeonClearRewardItem)item).GetType());
 		global::System.Int32 field1Value;
 		field1Value = ((global::GarsaTo.DungeonClearRewardItem)item).__n4bf5122f344554c53bde2ebb;
@@ -164,7 +164,7 @@ private static void Serialize(global::GarsaTo.DungeonClearRewardItem item, Proto
 			ProtoWriter.WriteInt32(field4Value, dest);
 		}
 	}
-private static global::GarsaTo.DungeonClearRewardItem DeserializeDungeonClearRewardItem(global::GarsaTo.DungeonClearRewardItem value, ProtoReader source) {
+private static global::GarsaTo.DungeonClearRewardItem ReadDungeonClearRewardItem(global::GarsaTo.DungeonClearRewardItem value, ProtoReader source) {
 			int fieldNumber;
 		while ((fieldNumber = source.ReadFieldHeader()) > 0) {
 			switch (fieldNumber) {
@@ -211,10 +211,10 @@ private static global::GarsaTo.DungeonClearRewardItem DeserializeDungeonClearRew
 /// <summary>
 /// This type has no fields, so its serializer writes nothing beyond the type check.
 /// </summary>
-private static void Serialize(global::GarsaTo.TWPushType item, ProtoWriter dest) {
+private static void Write(global::GarsaTo.TWPushType item, ProtoWriter dest) {
 		if(((global::GarsaTo.TWPushType)item).GetType() != typeof(global::GarsaTo.TWPushType)) ThrowUnexpectedSubtype(typeof(global::GarsaTo.TWPushType), ((global::GarsaTo.TWPushType)item).GetType());
 	}
-private static global::GarsaTo.TWPushType Deserialize(global::GarsaTo.TWPushType value, ProtoReader source) {
+private static global::GarsaTo.TWPushType ReadTWPushType(global::GarsaTo.TWPushType value, ProtoReader source) {
 			int fieldNumber;
 		// Every incoming field is skipped, so any payload decodes to an empty instance.
 		while ((fieldNumber = source.ReadFieldHeader()) > 0) {
@@ -231,7 +231,7 @@ private static global::GarsaTo.TWPushType Deserialize(global::GarsaTo.TWPushType
 			}
 		return value;
 	}
-private static void Serialize(global::GarsaTo.PushMsg item, ProtoWriter dest) {
+private static void Write(global::GarsaTo.PushMsg item, ProtoWriter dest) {
 		if(((global::GarsaTo.PushMsg)item).GetType() != typeof(global::GarsaTo.PushMsg)) ThrowUnexpectedSubtype(typeof(global::GarsaTo.PushMsg), ((global::GarsaTo.PushMsg)item).GetType());
 		global::System.String field1Text;
 		field1Text = ((global::GarsaTo.PushMsg)item).__n4bf5122f344554c53bde2ebb;
@@ -248,7 +248,7 @@ private static void Serialize(global::GarsaTo.PushMsg item, ProtoWriter dest) {
 			ProtoWriter.WriteString(field2Text, dest);
 		}
 	}
-private static global::GarsaTo.PushMsg Deserialize(global::GarsaTo.PushMsg value, ProtoReader source) {
+private static global::GarsaTo.PushMsg ReadPushMsg(global::GarsaTo.PushMsg value, ProtoReader source) {
 			int fieldNumber;
 		while ((fieldNumber = source.ReadFieldHeader()) > 0) {
 			switch (fieldNumber) {
@@ -293,7 +293,7 @@ private static void Write(KeyValuePair<int, global::GarsaTo.Dungeon> kvp, ProtoW
 				if(value != null) {
 						ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 						SubItemToken token = ProtoWriter.StartSubItem(value, writer);
-						Serialize(value, writer);
+						Write(value, writer);
 						ProtoWriter.EndSubItem(token, writer);
 				}
 	}
@@ -301,7 +301,7 @@ private static void Write(KeyValuePair<int, global::GarsaTo.Dungeon> kvp, ProtoW
 /// Key and value start from the passed pair. An entry missing field 1 keeps the incoming key, and
 /// one missing field 2 keeps the incoming value.
 /// </summary>
-private static KeyValuePair<int, global::GarsaTo.Dungeon> Read(KeyValuePair<int, global::GarsaTo.Dungeon> kvp, ProtoReader reader) {
+private static KeyValuePair<int, global::GarsaTo.Dungeon> ReadDungeonEntry(KeyValuePair<int, global::GarsaTo.Dungeon> kvp, ProtoReader reader) {
 					int key = kvp.Key;
 					global::GarsaTo.Dungeon value = kvp.Value;
 					int field;
@@ -314,7 +314,7 @@ private static KeyValuePair<int, global::GarsaTo.Dungeon> Read(KeyValuePair<int,
 									SubItemToken token = ProtoReader.StartSubItem(reader);
 									// The current value is passed in, so the nested message is
 									// merged into it rather than replacing it.
-									global::GarsaTo.Dungeon tmp = DeserializeDungeon(o, reader);
+									global::GarsaTo.Dungeon tmp = ReadDungeon(o, reader);
 									ProtoReader.EndSubItem(token, reader);
 										// The previous value is kept if the nested read returns
 										// null.
@@ -340,14 +340,14 @@ private static void Write(KeyValuePair<int, global::GarsaTo.TicketUnit> kvp, Pro
 				if(value != null) {
 						ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 						SubItemToken token = ProtoWriter.StartSubItem(value, writer);
-						Serialize(value, writer);
+						Write(value, writer);
 						ProtoWriter.EndSubItem(token, writer);
 				}
 	}
 /// <summary>
 /// Same merge rules as the other map entries: missing fields keep the incoming key or value.
 /// </summary>
-private static KeyValuePair<int, global::GarsaTo.TicketUnit> Read(KeyValuePair<int, global::GarsaTo.TicketUnit> kvp, ProtoReader reader) {
+private static KeyValuePair<int, global::GarsaTo.TicketUnit> ReadTicketUnitEntry(KeyValuePair<int, global::GarsaTo.TicketUnit> kvp, ProtoReader reader) {
 					int key = kvp.Key;
 					global::GarsaTo.TicketUnit value = kvp.Value;
 					int field;
@@ -356,7 +356,7 @@ private static KeyValuePair<int, global::GarsaTo.TicketUnit> Read(KeyValuePair<i
 								case 2: {
 										global::GarsaTo.TicketUnit o = value;
 									SubItemToken token = ProtoReader.StartSubItem(reader);
-									global::GarsaTo.TicketUnit tmp = DeserializeTicketUnit(o, reader);
+									global::GarsaTo.TicketUnit tmp = ReadTicketUnit(o, reader);
 									ProtoReader.EndSubItem(token, reader);
 										if(tmp != null) value = tmp;
 								}
@@ -374,11 +374,11 @@ private static void Write(KeyValuePair<int, global::GarsaTo.TicketJewel> kvp, Pr
 				if(value != null) {
 						ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 						SubItemToken token = ProtoWriter.StartSubItem(value, writer);
-						Serialize(value, writer);
+						Write(value, writer);
 						ProtoWriter.EndSubItem(token, writer);
 				}
 	}
-private static KeyValuePair<int, global::GarsaTo.TicketJewel> Read(KeyValuePair<int, global::GarsaTo.TicketJewel> kvp, ProtoReader reader) {
+private static KeyValuePair<int, global::GarsaTo.TicketJewel> ReadTicketJewelEntry(KeyValuePair<int, global::GarsaTo.TicketJewel> kvp, ProtoReader reader) {
 					int key = kvp.Key;
 					global::GarsaTo.TicketJewel value = kvp.Value;
 					int field;
@@ -387,7 +387,7 @@ private static KeyValuePair<int, global::GarsaTo.TicketJewel> Read(KeyValuePair<
 								case 2: {
 										global::GarsaTo.TicketJewel o = value;
 									SubItemToken token = ProtoReader.StartSubItem(reader);
-									global::GarsaTo.TicketJewel tmp = DeserializeTicketJewel(o, reader);
+									global::GarsaTo.TicketJewel tmp = ReadTicketJewel(o, reader);
 									ProtoReader.EndSubItem(token, reader);
 										if(tmp != null) value = tmp;
 								}
@@ -408,11 +408,11 @@ private static void Write(KeyValuePair<int, global::GarsaTo.ActiveSkill> kvp, Pr
 				if(value != null) {
 						ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 						SubItemToken token = ProtoWriter.StartSubItem(value, writer);
-						Serialize(value, writer);
+						Write(value, writer);
 						ProtoWriter.EndSubItem(token, writer);
 				}
 	}
-private static KeyValuePair<int, global::GarsaTo.ActiveSkill> Read(KeyValuePair<int, global::GarsaTo.ActiveSkill> kvp, ProtoReader reader) {
+private static KeyValuePair<int, global::GarsaTo.ActiveSkill> ReadActiveSkillEntry(KeyValuePair<int, global::GarsaTo.ActiveSkill> kvp, ProtoReader reader) {
 					int key = kvp.Key;
 					global::GarsaTo.ActiveSkill value = kvp.Value;
 					int field;
@@ -421,7 +421,7 @@ private static KeyValuePair<int, global::GarsaTo.ActiveSkill> Read(KeyValuePair<
 								case 2: {
 										global::GarsaTo.ActiveSkill o = value;
 									SubItemToken token = ProtoReader.StartSubItem(reader);
-									global::GarsaTo.ActiveSkill tmp = DeserializeActiveSkill(o, reader);
+									global::GarsaTo.ActiveSkill tmp = ReadActiveSkill(o, reader);
 									ProtoReader.EndSubItem(token, reader);
 										if(tmp != null) value = tmp;
 								}
@@ -442,11 +442,11 @@ private static void Write(KeyValuePair<int, global::GarsaTo.Unit> kvp, ProtoWrit
 				if(value != null) {
 						ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 						SubItemToken token = ProtoWriter.StartSubItem(value, writer);
-						Serialize(value, writer);
+						Write(value, writer);
 						ProtoWriter.EndSubItem(token, writer);
 				}
 	}
-private static KeyValuePair<int, global::GarsaTo.Unit> Read(KeyValuePair<int, global::GarsaTo.Unit> kvp, ProtoReader reader) {
+private static KeyValuePair<int, global::GarsaTo.Unit> ReadUnitEntry(KeyValuePair<int, global::GarsaTo.Unit> kvp, ProtoReader reader) {
 					int key = kvp.Key;
 					global::GarsaTo.Unit value = kvp.Value;
 					int field;
@@ -455,7 +455,7 @@ private static KeyValuePair<int, global::GarsaTo.Unit> Read(KeyValuePair<int, gl
 								case 2: {
 										global::GarsaTo.Unit o = value;
 									SubItemToken token = ProtoReader.StartSubItem(reader);
-									global::GarsaTo.Unit tmp = DeserializeUnit(o, reader);
+									global::GarsaTo.Unit tmp = ReadUnit(o, reader);
 									ProtoReader.EndSubItem(token, reader);
 										if(tmp != null) value = tmp;
 								}
@@ -476,11 +476,11 @@ private static void Write(KeyValuePair<int, global::GarsaTo.Jewel> kvp, ProtoWri
 				if(value != null) {
 						ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 						SubItemToken token = ProtoWriter.StartSubItem(value, writer);
-						Serialize(value, writer);
+						Write(value, writer);
 						ProtoWriter.EndSubItem(token, writer);
 				}
 	}
-private static KeyValuePair<int, global::GarsaTo.Jewel> Read(KeyValuePair<int, global::GarsaTo.Jewel> kvp, ProtoReader reader) {
+private static KeyValuePair<int, global::GarsaTo.Jewel> ReadJewelEntry(KeyValuePair<int, global::GarsaTo.Jewel> kvp, ProtoReader reader) {
 					int key = kvp.Key;
 					global::GarsaTo.Jewel value = kvp.Value;
 					int field;
@@ -489,7 +489,7 @@ private static KeyValuePair<int, global::GarsaTo.Jewel> Read(KeyValuePair<int, g
 								case 2: {
 										global::GarsaTo.Jewel o = value;
 									SubItemToken token = ProtoReader.StartSubItem(reader);
-									global::GarsaTo.Jewel tmp = DeserializeJewel(o, reader);
+									global::GarsaTo.Jewel tmp = ReadJewel(o, reader);
 									ProtoReader.EndSubItem(token, reader);
 										if(tmp != null) value = tmp;
 								}
@@ -510,11 +510,11 @@ private static void Write(KeyValuePair<int, global::GarsaTo.Equipment> kvp, Prot
 				if(value != null) {
 						ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 						SubItemToken token = ProtoWriter.StartSubItem(value, writer);
-						Serialize(value, writer);
+						Write(value, writer);
 						ProtoWriter.EndSubItem(token, writer);
 				}
 	}
-private static KeyValuePair<int, global::GarsaTo.Equipment> Read(KeyValuePair<int, global::GarsaTo.Equipment> kvp, ProtoReader reader) {
+private static KeyValuePair<int, global::GarsaTo.Equipment> ReadEquipmentEntry(KeyValuePair<int, global::GarsaTo.Equipment> kvp, ProtoReader reader) {
 					int key = kvp.Key;
 					global::GarsaTo.Equipment value = kvp.Value;
 					int field;
@@ -523,7 +523,7 @@ private static KeyValuePair<int, global::GarsaTo.Equipment> Read(KeyValuePair<in
 								case 2: {
 										global::GarsaTo.Equipment o = value;
 									SubItemToken token = ProtoReader.StartSubItem(reader);
-									global::GarsaTo.Equipment tmp = DeserializeEquipment(o, reader);
+									global::GarsaTo.Equipment tmp = ReadEquipment(o, reader);
 									ProtoReader.EndSubItem(token, reader);
 										if(tmp != null) value = tmp;
 								}
@@ -544,11 +544,11 @@ private static void Write(KeyValuePair<int, global::GarsaTo.UnitFragment> kvp, P
 				if(value != null) {
 						ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 						SubItemToken token = ProtoWriter.StartSubItem(value, writer);
-						Serialize(value, writer);
+						Write(value, writer);
 						ProtoWriter.EndSubItem(token, writer);
 				}
 	}
-private static KeyValuePair<int, global::GarsaTo.UnitFragment> Read(KeyValuePair<int, global::GarsaTo.UnitFragment> kvp, ProtoReader reader) {
+private static KeyValuePair<int, global::GarsaTo.UnitFragment> ReadUnitFragmentEntry(KeyValuePair<int, global::GarsaTo.UnitFragment> kvp, ProtoReader reader) {
 					int key = kvp.Key;
 					global::GarsaTo.UnitFragment value = kvp.Value;
 					int field;
@@ -557,7 +557,7 @@ private static KeyValuePair<int, global::GarsaTo.UnitFragment> Read(KeyValuePair
 								case 2: {
 										global::GarsaTo.UnitFragment o = value;
 									SubItemToken token = ProtoReader.StartSubItem(reader);
-									global::GarsaTo.UnitFragment tmp = DeserializeUnitFragment(o, reader);
+									global::GarsaTo.UnitFragment tmp = ReadUnitFragment(o, reader);
 									ProtoReader.EndSubItem(token, reader);
 										if(tmp != null) value = tmp;
 								}
@@ -578,7 +578,7 @@ private static void Write(KeyValuePair<int, global::GarsaTo.SkillEffect> kvp, Pr
 				if(value != null) {
 						ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 						SubItemToken token = ProtoWriter.StartSubItem(value, writer);
-						Serialize(value, writer);
+						Write(value, writer);
 						ProtoWriter.EndSubItem(token, writer);
 				}
 	}

@@ -14,7 +14,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 	/// key and value passed in act as defaults, so a field absent from the stream leaves the
 	/// entry's previous key or value in place. The same pattern repeats for every reader below.
 	/// </summary>
-	private static KeyValuePair<int, SkillEffect> er(KeyValuePair<int, SkillEffect> kp, ProtoReader source)
+	private static KeyValuePair<int, SkillEffect> ReadSkillEffectEntry(KeyValuePair<int, SkillEffect> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		SkillEffect v = kp.Value;
@@ -34,7 +34,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 						// The current value is passed to the reader so it can merge into the
 						// existing object instead of replacing it. If field 2 appears twice, the
 						// second read builds on the first.
-						SkillEffect read = cv(v, source);
+						SkillEffect read = ReadSkillEffect(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						// A null result never overwrites an existing value. An empty or failed
 						// sub-read therefore keeps whatever the entry held before.
@@ -51,7 +51,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 	/// Writes one entry with the key as field 1 and the value as field 2. The field numbers and
 	/// wire types must match the reader es, or entries will not round-trip.
 	/// </summary>
-	private static void m(KeyValuePair<int, Achievement> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, Achievement> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		// The key is always written, even when it is 0. That way a reader never falls back to a
@@ -67,11 +67,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 			// The value is length-prefixed as a sub-message (WireType.String). The token must go
 			// back to EndSubItem so the length can be completed.
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, Achievement> es(KeyValuePair<int, Achievement> kp, ProtoReader source)
+	private static KeyValuePair<int, Achievement> ReadAchievementEntry(KeyValuePair<int, Achievement> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		Achievement v = kp.Value;
@@ -83,7 +83,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						Achievement read = cc(v, source);
+						Achievement read = ReadAchievement(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -92,7 +92,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<int, Achievement>(k, v);
 	}
-	private static void m(KeyValuePair<int, Tutorial> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, Tutorial> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -102,11 +102,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, Tutorial> et(KeyValuePair<int, Tutorial> kp, ProtoReader source)
+	private static KeyValuePair<int, Tutorial> ReadTutorialEntry(KeyValuePair<int, Tutorial> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		Tutorial v = kp.Value;
@@ -118,7 +118,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						Tutorial read = cz(v, source);
+						Tutorial read = ReadTutorial(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -127,7 +127,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<int, Tutorial>(k, v);
 	}
-	private static void m(KeyValuePair<int, Explore> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, Explore> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -137,11 +137,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, Explore> eu(KeyValuePair<int, Explore> kp, ProtoReader source)
+	private static KeyValuePair<int, Explore> ReadExploreEntry(KeyValuePair<int, Explore> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		Explore v = kp.Value;
@@ -153,7 +153,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						Explore read = dd(v, source);
+						Explore read = ReadExplore(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -162,7 +162,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<int, Explore>(k, v);
 	}
-	private static void m(KeyValuePair<int, SummonItem> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, SummonItem> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -172,11 +172,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, SummonItem> ev(KeyValuePair<int, SummonItem> kp, ProtoReader source)
+	private static KeyValuePair<int, SummonItem> ReadSummonItemEntry(KeyValuePair<int, SummonItem> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		SummonItem v = kp.Value;
@@ -188,7 +188,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						SummonItem read = dg(v, source);
+						SummonItem read = ReadSummonItem(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -197,7 +197,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<int, SummonItem>(k, v);
 	}
-	private static void m(KeyValuePair<int, BoostItem> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, BoostItem> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -207,11 +207,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, BoostItem> ew(KeyValuePair<int, BoostItem> kp, ProtoReader source)
+	private static KeyValuePair<int, BoostItem> ReadBoostItemEntry(KeyValuePair<int, BoostItem> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		BoostItem v = kp.Value;
@@ -223,7 +223,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						BoostItem read = dh(v, source);
+						BoostItem read = ReadBoostItem(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -235,7 +235,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 	/// <summary>
 	/// The enum key goes on the wire as its underlying int.
 	/// </summary>
-	private static void m(KeyValuePair<Artifact.ArtifactType, Artifact> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<Artifact.ArtifactType, Artifact> kp, ProtoWriter writer)
 	{
 		Artifact.ArtifactType k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -245,11 +245,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<Artifact.ArtifactType, Artifact> ex(KeyValuePair<Artifact.ArtifactType, Artifact> kp, ProtoReader source)
+	private static KeyValuePair<Artifact.ArtifactType, Artifact> ReadArtifactEntry(KeyValuePair<Artifact.ArtifactType, Artifact> kp, ProtoReader source)
 	{
 		Artifact.ArtifactType k = kp.Key;
 		Artifact v = kp.Value;
@@ -263,7 +263,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						Artifact read = dj(v, source);
+						Artifact read = ReadArtifact(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -272,7 +272,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<Artifact.ArtifactType, Artifact>(k, v);
 	}
-	private static void m(KeyValuePair<int, Target> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, Target> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -282,11 +282,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, Target> ey(KeyValuePair<int, Target> kp, ProtoReader source)
+	private static KeyValuePair<int, Target> ReadTargetEntry(KeyValuePair<int, Target> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		Target v = kp.Value;
@@ -298,7 +298,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						Target read = dl(v, source);
+						Target read = ReadTarget(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -307,7 +307,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<int, Target>(k, v);
 	}
-	private static void m(KeyValuePair<int, SkillInvocation> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, SkillInvocation> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -317,11 +317,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, SkillInvocation> ez(KeyValuePair<int, SkillInvocation> kp, ProtoReader source)
+	private static KeyValuePair<int, SkillInvocation> ReadSkillInvocationEntry(KeyValuePair<int, SkillInvocation> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		SkillInvocation v = kp.Value;
@@ -333,7 +333,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						SkillInvocation read = dn(v, source);
+						SkillInvocation read = ReadSkillInvocation(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -342,7 +342,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<int, SkillInvocation>(k, v);
 	}
-	private static void m(KeyValuePair<int, BeginnerPack> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, BeginnerPack> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -352,11 +352,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, BeginnerPack> fa(KeyValuePair<int, BeginnerPack> kp, ProtoReader source)
+	private static KeyValuePair<int, BeginnerPack> ReadBeginnerPackEntry(KeyValuePair<int, BeginnerPack> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		BeginnerPack v = kp.Value;
@@ -368,7 +368,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						BeginnerPack read = dq(v, source);
+						BeginnerPack read = ReadBeginnerPack(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -381,7 +381,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 	/// Unlike the numeric keys, a null string key is not written. The reader then keeps its default
 	/// key for this entry.
 	/// </summary>
-	private static void m(KeyValuePair<string, VersionAsset> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<string, VersionAsset> kp, ProtoWriter writer)
 	{
 		string k = kp.Key;
 		if (k != null)
@@ -394,11 +394,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<string, VersionAsset> fb(KeyValuePair<string, VersionAsset> kp, ProtoReader source)
+	private static KeyValuePair<string, VersionAsset> ReadVersionAssetEntry(KeyValuePair<string, VersionAsset> kp, ProtoReader source)
 	{
 		string k = kp.Key;
 		VersionAsset v = kp.Value;
@@ -415,7 +415,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						VersionAsset read = dr(v, source);
+						VersionAsset read = ReadVersionAsset(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -424,7 +424,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<string, VersionAsset>(k, v);
 	}
-	private static void m(KeyValuePair<int, LegendEffect> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, LegendEffect> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -434,11 +434,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, LegendEffect> fc(KeyValuePair<int, LegendEffect> kp, ProtoReader source)
+	private static KeyValuePair<int, LegendEffect> ReadLegendEffectEntry(KeyValuePair<int, LegendEffect> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		LegendEffect v = kp.Value;
@@ -450,7 +450,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						LegendEffect read = ds(v, source);
+						LegendEffect read = ReadLegendEffect(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -459,7 +459,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<int, LegendEffect>(k, v);
 	}
-	private static void m(KeyValuePair<int, EnemyPositionList> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, EnemyPositionList> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -469,11 +469,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, EnemyPositionList> fd(KeyValuePair<int, EnemyPositionList> kp, ProtoReader source)
+	private static KeyValuePair<int, EnemyPositionList> ReadEnemyPositionListEntry(KeyValuePair<int, EnemyPositionList> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		EnemyPositionList v = kp.Value;
@@ -485,7 +485,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						EnemyPositionList read = dt(v, source);
+						EnemyPositionList read = ReadEnemyPositionList(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -494,7 +494,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<int, EnemyPositionList>(k, v);
 	}
-	private static void m(KeyValuePair<int, WaveDetail> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, WaveDetail> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -504,11 +504,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, WaveDetail> fe(KeyValuePair<int, WaveDetail> kp, ProtoReader source)
+	private static KeyValuePair<int, WaveDetail> ReadWaveDetailEntry(KeyValuePair<int, WaveDetail> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		WaveDetail v = kp.Value;
@@ -520,7 +520,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						WaveDetail read = dx(v, source);
+						WaveDetail read = ReadWaveDetail(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -529,7 +529,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 			}
 		return new KeyValuePair<int, WaveDetail>(k, v);
 	}
-	private static void m(KeyValuePair<int, DungeonClearReward> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<int, DungeonClearReward> kp, ProtoWriter writer)
 	{
 		int k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -539,11 +539,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<int, DungeonClearReward> ff(KeyValuePair<int, DungeonClearReward> kp, ProtoReader source)
+	private static KeyValuePair<int, DungeonClearReward> ReadDungeonClearRewardEntry(KeyValuePair<int, DungeonClearReward> kp, ProtoReader source)
 	{
 		int k = kp.Key;
 		DungeonClearReward v = kp.Value;
@@ -555,7 +555,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						DungeonClearReward read = dz(v, source);
+						DungeonClearReward read = ReadDungeonClearReward(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;
@@ -565,10 +565,10 @@ public sealed partial class WtRSCProtocol : TypeModel
 		return new KeyValuePair<int, DungeonClearReward>(k, v);
 	}
 	/// <summary>
-	/// The key is written as Int64, and fg reads it with ReadInt64. Both sides must stay 64-bit, or
+	/// The key is written as Int64, and ReadFixedUnitInfoEntry reads it with ReadInt64. Both sides must stay 64-bit, or
 	/// keys above the int range would be truncated.
 	/// </summary>
-	private static void m(KeyValuePair<long, FixedUnitInfo> kp, ProtoWriter writer)
+	private static void Write(KeyValuePair<long, FixedUnitInfo> kp, ProtoWriter writer)
 	{
 		long k = kp.Key;
 		ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -578,11 +578,11 @@ public sealed partial class WtRSCProtocol : TypeModel
 		{
 			ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
 			SubItemToken tok = ProtoWriter.StartSubItem(v, writer);
-			m(v, writer);
+			Write(v, writer);
 			ProtoWriter.EndSubItem(tok, writer);
 		}
 	}
-	private static KeyValuePair<long, FixedUnitInfo> fg(KeyValuePair<long, FixedUnitInfo> kp, ProtoReader source)
+	private static KeyValuePair<long, FixedUnitInfo> ReadFixedUnitInfoEntry(KeyValuePair<long, FixedUnitInfo> kp, ProtoReader source)
 	{
 		long k = kp.Key;
 		FixedUnitInfo v = kp.Value;
@@ -596,7 +596,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				case 2:
 					{
 						SubItemToken tok = ProtoReader.StartSubItem(source);
-						FixedUnitInfo read = eb(v, source);
+						FixedUnitInfo read = ReadFixedUnitInfo(v, source);
 						ProtoReader.EndSubItem(tok, source);
 						if (read != null) v = read;
 						break;

@@ -10,7 +10,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// value. The key is always written, even when it is zero. The value is written only when it is
     /// not null, so a null value travels as an entry with the key alone.
     /// </summary>
-    private static void m(KeyValuePair<long, global::GarsaTo.FixedEquipmentInfo> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<long, global::GarsaTo.FixedEquipmentInfo> kv, ProtoWriter writer)
     {
         long key = kv.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -23,7 +23,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
             // value's fields sit inside field 2's length prefix. Writing the value's fields
             // outside this pair would mix them into the entry's own fields.
             SubItemToken token2 = ProtoWriter.StartSubItem(value, writer);
-            m(value, writer);
+            Write(value, writer);
             ProtoWriter.EndSubItem(token2, writer);}
     }
 
@@ -32,7 +32,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// from the stream keeps that incoming value. For a fresh pair this is 0 and null. Fields may
     /// come in any order, and a repeated field 1 leaves the last key read.
     /// </summary>
-    private static KeyValuePair<long, global::GarsaTo.FixedEquipmentInfo> fh(KeyValuePair<long, global::GarsaTo.FixedEquipmentInfo> kv, ProtoReader reader)
+    private static KeyValuePair<long, global::GarsaTo.FixedEquipmentInfo> ReadFixedEquipmentInfoEntry(KeyValuePair<long, global::GarsaTo.FixedEquipmentInfo> kv, ProtoReader reader)
     {
         long key = kv.Key;
         global::GarsaTo.FixedEquipmentInfo value = kv.Value;
@@ -50,7 +50,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
                     // merges into the value already read instead of replacing it.
                     global::GarsaTo.FixedEquipmentInfo subValue1 = value;
                     SubItemToken token1 = ProtoReader.StartSubItem(reader);
-                    global::GarsaTo.FixedEquipmentInfo newValue1 = ec(subValue1, reader);
+                    global::GarsaTo.FixedEquipmentInfo newValue1 = ReadFixedEquipmentInfo(subValue1, reader);
                     ProtoReader.EndSubItem(token1, reader);
                     // A null result keeps the value held before this field, so a failed or empty
                     // nested read never clears an earlier value.
@@ -75,7 +75,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// Jewel entry with a 64-bit key. Field 1 is always written, and field 2 is written only for a
     /// non-null value.
     /// </summary>
-    private static void m(KeyValuePair<long, global::GarsaTo.FixedJewelInfo> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<long, global::GarsaTo.FixedJewelInfo> kv, ProtoWriter writer)
     {
         long key = kv.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -85,7 +85,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             SubItemToken token2 = ProtoWriter.StartSubItem(value, writer);
-            m(value, writer);
+            Write(value, writer);
             ProtoWriter.EndSubItem(token2, writer);}
     }
 
@@ -93,7 +93,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// Starts from the incoming pair. The last key read wins, and a null nested result keeps the
     /// earlier value.
     /// </summary>
-    private static KeyValuePair<long, global::GarsaTo.FixedJewelInfo> fi(KeyValuePair<long, global::GarsaTo.FixedJewelInfo> kv, ProtoReader reader)
+    private static KeyValuePair<long, global::GarsaTo.FixedJewelInfo> ReadFixedJewelInfoEntry(KeyValuePair<long, global::GarsaTo.FixedJewelInfo> kv, ProtoReader reader)
     {
         long key = kv.Key;
         global::GarsaTo.FixedJewelInfo value = kv.Value;
@@ -108,7 +108,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
                 case 2:
                     global::GarsaTo.FixedJewelInfo subValue1 = value;
                     SubItemToken token1 = ProtoReader.StartSubItem(reader);
-                    global::GarsaTo.FixedJewelInfo newValue1 = ed(subValue1, reader);
+                    global::GarsaTo.FixedJewelInfo newValue1 = ReadFixedJewelInfo(subValue1, reader);
                     ProtoReader.EndSubItem(token1, reader);
                     if(newValue1 != null)
                     {
@@ -127,7 +127,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// <summary>
     /// Push notice entry with a 32-bit key. A null value leaves only field 1 in the entry.
     /// </summary>
-    private static void m(KeyValuePair<int, global::GarsaTo.PushMsgInfo> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<int, global::GarsaTo.PushMsgInfo> kv, ProtoWriter writer)
     {
         int key = kv.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -137,7 +137,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             SubItemToken token2 = ProtoWriter.StartSubItem(value, writer);
-            m(value, writer);
+            Write(value, writer);
             ProtoWriter.EndSubItem(token2, writer);}
     }
 
@@ -145,7 +145,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// Starts from the incoming pair. Absent fields keep their incoming values, and unknown fields
     /// are skipped.
     /// </summary>
-    private static KeyValuePair<int, global::GarsaTo.PushMsgInfo> fj(KeyValuePair<int, global::GarsaTo.PushMsgInfo> kv, ProtoReader reader)
+    private static KeyValuePair<int, global::GarsaTo.PushMsgInfo> ReadPushMsgInfoEntry(KeyValuePair<int, global::GarsaTo.PushMsgInfo> kv, ProtoReader reader)
     {
         int key = kv.Key;
         global::GarsaTo.PushMsgInfo value = kv.Value;
@@ -160,7 +160,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
                 case 2:
                     global::GarsaTo.PushMsgInfo subValue1 = value;
                     SubItemToken token1 = ProtoReader.StartSubItem(reader);
-                    global::GarsaTo.PushMsgInfo newValue1 = eg(subValue1, reader);
+                    global::GarsaTo.PushMsgInfo newValue1 = ReadPushMsgInfo(subValue1, reader);
                     ProtoReader.EndSubItem(token1, reader);
                     if(newValue1 != null)
                     {
@@ -180,7 +180,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// Text pair. A null key or null value is left out of the entry completely. An empty string is
     /// not null, so it is still written as a zero-length field.
     /// </summary>
-    private static void m(KeyValuePair<string, string> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<string, string> kv, ProtoWriter writer)
     {
         string key = kv.Key;
         if(key != null)
@@ -198,7 +198,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// A missing text field leaves the incoming key or value as it was. For a fresh pair that means
     /// null, not an empty string.
     /// </summary>
-    private static KeyValuePair<string, string> fk(KeyValuePair<string, string> kv, ProtoReader reader)
+    private static KeyValuePair<string, string> ReadStringEntry(KeyValuePair<string, string> kv, ProtoReader reader)
     {
         string key = kv.Key;
         string value = kv.Value;
@@ -235,7 +235,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// <summary>
     /// Ticket entry. The key is always written and the value only when it is not null.
     /// </summary>
-    private static void m(KeyValuePair<int, global::GarsaTo.TicketEquipment> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<int, global::GarsaTo.TicketEquipment> kv, ProtoWriter writer)
     {
         int key = kv.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -245,14 +245,14 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             SubItemToken token2 = ProtoWriter.StartSubItem(value, writer);
-            m(value, writer);
+            Write(value, writer);
             ProtoWriter.EndSubItem(token2, writer);}
     }
 
     /// <summary>
     /// Starts from the incoming pair. A repeated field 2 merges into the value already read.
     /// </summary>
-    private static KeyValuePair<int, global::GarsaTo.TicketEquipment> fl(KeyValuePair<int, global::GarsaTo.TicketEquipment> kv, ProtoReader reader)
+    private static KeyValuePair<int, global::GarsaTo.TicketEquipment> ReadTicketEquipmentEntry(KeyValuePair<int, global::GarsaTo.TicketEquipment> kv, ProtoReader reader)
     {
         int key = kv.Key;
         global::GarsaTo.TicketEquipment value = kv.Value;
@@ -267,7 +267,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
                 case 2:
                     global::GarsaTo.TicketEquipment subValue1 = value;
                     SubItemToken token1 = ProtoReader.StartSubItem(reader);
-                    global::GarsaTo.TicketEquipment newValue1 = co(subValue1, reader);
+                    global::GarsaTo.TicketEquipment newValue1 = ReadTicketEquipment(subValue1, reader);
                     ProtoReader.EndSubItem(token1, reader);
                     if(newValue1 != null)
                     {
@@ -286,7 +286,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// <summary>
     /// Skill entry. The key is always written and the value only when it is not null.
     /// </summary>
-    private static void m(KeyValuePair<int, global::GarsaTo.AwakenedSkill> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<int, global::GarsaTo.AwakenedSkill> kv, ProtoWriter writer)
     {
         int key = kv.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -296,14 +296,14 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             SubItemToken token2 = ProtoWriter.StartSubItem(value, writer);
-            m(value, writer);
+            Write(value, writer);
             ProtoWriter.EndSubItem(token2, writer);}
     }
 
     /// <summary>
     /// Starts from the incoming pair. A null nested result keeps the earlier value.
     /// </summary>
-    private static KeyValuePair<int, global::GarsaTo.AwakenedSkill> fm(KeyValuePair<int, global::GarsaTo.AwakenedSkill> kv, ProtoReader reader)
+    private static KeyValuePair<int, global::GarsaTo.AwakenedSkill> ReadAwakenedSkillEntry(KeyValuePair<int, global::GarsaTo.AwakenedSkill> kv, ProtoReader reader)
     {
         int key = kv.Key;
         global::GarsaTo.AwakenedSkill value = kv.Value;
@@ -318,7 +318,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
                 case 2:
                     global::GarsaTo.AwakenedSkill subValue1 = value;
                     SubItemToken token1 = ProtoReader.StartSubItem(reader);
-                    global::GarsaTo.AwakenedSkill newValue1 = bw(subValue1, reader);
+                    global::GarsaTo.AwakenedSkill newValue1 = ReadAwakenedSkill(subValue1, reader);
                     ProtoReader.EndSubItem(token1, reader);
                     if(newValue1 != null)
                     {
@@ -337,7 +337,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// <summary>
     /// Pattern entry. The key is always written and the value only when it is not null.
     /// </summary>
-    private static void m(KeyValuePair<int, global::GarsaTo.Pattern> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<int, global::GarsaTo.Pattern> kv, ProtoWriter writer)
     {
         int key = kv.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -347,14 +347,14 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             SubItemToken token2 = ProtoWriter.StartSubItem(value, writer);
-            m(value, writer);
+            Write(value, writer);
             ProtoWriter.EndSubItem(token2, writer);}
     }
 
     /// <summary>
     /// Starts from the incoming pair. Absent fields keep their incoming values.
     /// </summary>
-    private static KeyValuePair<int, global::GarsaTo.Pattern> fn(KeyValuePair<int, global::GarsaTo.Pattern> kv, ProtoReader reader)
+    private static KeyValuePair<int, global::GarsaTo.Pattern> ReadPatternEntry(KeyValuePair<int, global::GarsaTo.Pattern> kv, ProtoReader reader)
     {
         int key = kv.Key;
         global::GarsaTo.Pattern value = kv.Value;
@@ -369,7 +369,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
                 case 2:
                     global::GarsaTo.Pattern subValue1 = value;
                     SubItemToken token1 = ProtoReader.StartSubItem(reader);
-                    global::GarsaTo.Pattern newValue1 = bx(subValue1, reader);
+                    global::GarsaTo.Pattern newValue1 = ReadPattern(subValue1, reader);
                     ProtoReader.EndSubItem(token1, reader);
                     if(newValue1 != null)
                     {
@@ -388,7 +388,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// <summary>
     /// Buff entry. The key is always written and the value only when it is not null.
     /// </summary>
-    private static void m(KeyValuePair<int, global::GarsaTo.Buff> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<int, global::GarsaTo.Buff> kv, ProtoWriter writer)
     {
         int key = kv.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -398,14 +398,14 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             SubItemToken token2 = ProtoWriter.StartSubItem(value, writer);
-            m(value, writer);
+            Write(value, writer);
             ProtoWriter.EndSubItem(token2, writer);}
     }
 
     /// <summary>
     /// Starts from the incoming pair. Unknown fields are skipped, and the last key read wins.
     /// </summary>
-    private static KeyValuePair<int, global::GarsaTo.Buff> fo(KeyValuePair<int, global::GarsaTo.Buff> kv, ProtoReader reader)
+    private static KeyValuePair<int, global::GarsaTo.Buff> ReadBuffEntry(KeyValuePair<int, global::GarsaTo.Buff> kv, ProtoReader reader)
     {
         int key = kv.Key;
         global::GarsaTo.Buff value = kv.Value;
@@ -420,7 +420,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
                 case 2:
                     global::GarsaTo.Buff subValue1 = value;
                     SubItemToken token1 = ProtoReader.StartSubItem(reader);
-                    global::GarsaTo.Buff newValue1 = bz(subValue1, reader);
+                    global::GarsaTo.Buff newValue1 = ReadBuff(subValue1, reader);
                     ProtoReader.EndSubItem(token1, reader);
                     if(newValue1 != null)
                     {
@@ -439,7 +439,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// <summary>
     /// Artifact level entry. The key is always written and the value only when it is not null.
     /// </summary>
-    private static void m(KeyValuePair<int, global::GarsaTo.Artifact.LevelData> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<int, global::GarsaTo.Artifact.LevelData> kv, ProtoWriter writer)
     {
         int key = kv.Key;
         ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
@@ -449,14 +449,14 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             SubItemToken token2 = ProtoWriter.StartSubItem(value, writer);
-            m(value, writer);
+            Write(value, writer);
             ProtoWriter.EndSubItem(token2, writer);}
     }
 
     /// <summary>
     /// Starts from the incoming pair. A repeated field 2 merges into the value already read.
     /// </summary>
-    private static KeyValuePair<int, global::GarsaTo.Artifact.LevelData> fp(KeyValuePair<int, global::GarsaTo.Artifact.LevelData> kv, ProtoReader reader)
+    private static KeyValuePair<int, global::GarsaTo.Artifact.LevelData> ReadArtifactLevelDataEntry(KeyValuePair<int, global::GarsaTo.Artifact.LevelData> kv, ProtoReader reader)
     {
         int key = kv.Key;
         global::GarsaTo.Artifact.LevelData value = kv.Value;
@@ -471,7 +471,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
                 case 2:
                     global::GarsaTo.Artifact.LevelData subValue1 = value;
                     SubItemToken token1 = ProtoReader.StartSubItem(reader);
-                    global::GarsaTo.Artifact.LevelData newValue1 = dk(subValue1, reader);
+                    global::GarsaTo.Artifact.LevelData newValue1 = ReadArtifactLevelData(subValue1, reader);
                     ProtoReader.EndSubItem(token1, reader);
                     if(newValue1 != null)
                     {
@@ -491,7 +491,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// Same layout as the text pair for the key: a null key is omitted rather than written empty.
     /// The value is written as a nested message only when it is not null.
     /// </summary>
-    private static void m(KeyValuePair<string, global::GarsaTo.PushMsg> kv, ProtoWriter writer)
+    private static void Write(KeyValuePair<string, global::GarsaTo.PushMsg> kv, ProtoWriter writer)
     {
         string key = kv.Key;
         if(key != null)
@@ -503,7 +503,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
         {
             ProtoWriter.WriteFieldHeader(2, WireType.String, writer);
             SubItemToken token2 = ProtoWriter.StartSubItem(value, writer);
-            m(value, writer);
+            Write(value, writer);
             ProtoWriter.EndSubItem(token2, writer);}
     }
 
@@ -511,7 +511,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     /// The key follows the text rules and the value follows the nested-message rules used above. If
     /// either field is absent, the incoming key or value is kept.
     /// </summary>
-    private static KeyValuePair<string, global::GarsaTo.PushMsg> fq(KeyValuePair<string, global::GarsaTo.PushMsg> kv, ProtoReader reader)
+    private static KeyValuePair<string, global::GarsaTo.PushMsg> ReadPushMsgEntry(KeyValuePair<string, global::GarsaTo.PushMsg> kv, ProtoReader reader)
     {
         string key = kv.Key;
         global::GarsaTo.PushMsg value = kv.Value;
@@ -532,7 +532,7 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
                     // already read.
                     global::GarsaTo.PushMsg subValue2 = value;
                     SubItemToken token2 = ProtoReader.StartSubItem(reader);
-                    global::GarsaTo.PushMsg newValue2 = ef(subValue2, reader);
+                    global::GarsaTo.PushMsg newValue2 = ReadPushMsg(subValue2, reader);
                     ProtoReader.EndSubItem(token2, reader);
                     if(newValue2 != null)
                     {
@@ -549,13 +549,13 @@ public sealed partial class WtRSCProtocol : ProtoBuf.Meta.TypeModel
     }
 
     /// <summary>
-    /// Maps a message type to its numeric key using l. Any type not found there gives -1, so
+    /// Maps a message type to its numeric key using knownTypes. Any type not found there gives -1, so
     /// callers must treat -1 as "unknown type" and not as a valid key.
     /// </summary>
     protected override int GetKeyImpl(System.Type type)
     {
         int key;
-        if(WtRSCProtocol.l.TryGetValue(type, out key))
+        if(WtRSCProtocol.knownTypes.TryGetValue(type, out key))
         {
             return key;}
         return -1;

@@ -10,7 +10,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
     /// objects to the wrong writer. A key outside 0 to 157 matches no case, and the method returns
     /// having written nothing, without any error.
     /// </summary>
-    protected internal override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest)
+    protected override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest)
     {
         // The name fieldNumber is misleading: the switch treats the key as an index into this
         // model's type list, not as a protobuf field number inside a message.

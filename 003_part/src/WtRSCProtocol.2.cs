@@ -8,7 +8,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
   /// MetaInfo whose base field is zero writes no bytes at all. The instance must not be null: a
   /// null fails every `is` test and then throws at the final GetType call.
   /// </summary>
-  private static void Serialize(MetaInfo instance, global::ProtoBuf.ProtoWriter dest)
+  private static void Write(MetaInfo instance, global::ProtoBuf.ProtoWriter dest)
   {
     // Every branch assigns this token before use, and each branch starts and ends its own
     // sub-item, so no token outlives its branch.
@@ -30,343 +30,343 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
       // The cast selects the overload for the concrete type, so the tag written above, the type
       // tested and the type cast to must all name the same class.
-      Serialize((WtRSC)instance, dest);
+      Write((WtRSC)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is UserLevelProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1001, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((UserLevelProtocol)instance, dest);
+      Write((UserLevelProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is AwakenedSkillProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1002, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((AwakenedSkillProtocol)instance, dest);
+      Write((AwakenedSkillProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is PatternProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1003, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((PatternProtocol)instance, dest);
+      Write((PatternProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is BuffProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1004, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((BuffProtocol)instance, dest);
+      Write((BuffProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is UnitLevelProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1005, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((UnitLevelProtocol)instance, dest);
+      Write((UnitLevelProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is UnitPowerupCostProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1006, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((UnitPowerupCostProtocol)instance, dest);
+      Write((UnitPowerupCostProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is UnitPowerupRateProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1007, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((UnitPowerupRateProtocol)instance, dest);
+      Write((UnitPowerupRateProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is DungeonProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1008, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((DungeonProtocol)instance, dest);
+      Write((DungeonProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is ShopProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1009, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((ShopProtocol)instance, dest);
+      Write((ShopProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is ShopDetailProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1010, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((ShopDetailProtocol)instance, dest);
+      Write((ShopDetailProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is EquipmentPowerupCostProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1011, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((EquipmentPowerupCostProtocol)instance, dest);
+      Write((EquipmentPowerupCostProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is RewardRankArenaProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1012, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((RewardRankArenaProtocol)instance, dest);
+      Write((RewardRankArenaProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is RewardInviteProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1013, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((RewardInviteProtocol)instance, dest);
+      Write((RewardInviteProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is TicketUnitProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1014, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((TicketUnitProtocol)instance, dest);
+      Write((TicketUnitProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is TicketEquipmentProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1015, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((TicketEquipmentProtocol)instance, dest);
+      Write((TicketEquipmentProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is TicketJewelProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1016, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((TicketJewelProtocol)instance, dest);
+      Write((TicketJewelProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is ActiveSkillProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1017, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((ActiveSkillProtocol)instance, dest);
+      Write((ActiveSkillProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is UnitProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1018, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((UnitProtocol)instance, dest);
+      Write((UnitProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is JewelProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1019, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((JewelProtocol)instance, dest);
+      Write((JewelProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is EquipmentProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1020, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((EquipmentProtocol)instance, dest);
+      Write((EquipmentProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is JewelCostProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1021, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((JewelCostProtocol)instance, dest);
+      Write((JewelCostProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is UnitFragmentProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1022, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((UnitFragmentProtocol)instance, dest);
+      Write((UnitFragmentProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is GeneralProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1023, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((GeneralProtocol)instance, dest);
+      Write((GeneralProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is SkillEffectProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1024, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((SkillEffectProtocol)instance, dest);
+      Write((SkillEffectProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is AchievementProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1025, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((AchievementProtocol)instance, dest);
+      Write((AchievementProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is TutorialProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1026, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((TutorialProtocol)instance, dest);
+      Write((TutorialProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is ExploreProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1027, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((ExploreProtocol)instance, dest);
+      Write((ExploreProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is RewardRankBossRaidProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1028, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((RewardRankBossRaidProtocol)instance, dest);
+      Write((RewardRankBossRaidProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is BossRaidProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1029, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((BossRaidProtocol)instance, dest);
+      Write((BossRaidProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is SummonProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1030, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((SummonProtocol)instance, dest);
+      Write((SummonProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is BoostProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1031, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((BoostProtocol)instance, dest);
+      Write((BoostProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is SkillEffectSoundProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1032, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((SkillEffectSoundProtocol)instance, dest);
+      Write((SkillEffectSoundProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is ArtifactProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1033, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((ArtifactProtocol)instance, dest);
+      Write((ArtifactProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is TargetProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1034, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((TargetProtocol)instance, dest);
+      Write((TargetProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is EquipmentUndressCostProtocal)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1035, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((EquipmentUndressCostProtocal)instance, dest);
+      Write((EquipmentUndressCostProtocal)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is SkillInvocationProtocal)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1036, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((SkillInvocationProtocal)instance, dest);
+      Write((SkillInvocationProtocal)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is UnitEvolutionCostProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1037, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((UnitEvolutionCostProtocol)instance, dest);
+      Write((UnitEvolutionCostProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is UnitBreakOutCostCostProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1038, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((UnitBreakOutCostCostProtocol)instance, dest);
+      Write((UnitBreakOutCostCostProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is BeginnerPackProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1039, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((BeginnerPackProtocol)instance, dest);
+      Write((BeginnerPackProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is VersionAssetProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1040, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((VersionAssetProtocol)instance, dest);
+      Write((VersionAssetProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is ShopPackageProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1041, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((ShopPackageProtocol)instance, dest);
+      Write((ShopPackageProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is ShopPackageDetailProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1042, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((ShopPackageDetailProtocol)instance, dest);
+      Write((ShopPackageDetailProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is LegendEffectProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1043, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((LegendEffectProtocol)instance, dest);
+      Write((LegendEffectProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is EnemyPositionProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1044, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((EnemyPositionProtocol)instance, dest);
+      Write((EnemyPositionProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is InAppInfoProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1045, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((InAppInfoProtocol)instance, dest);
+      Write((InAppInfoProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is SupportBeginnerBonusProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1046, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((SupportBeginnerBonusProtocol)instance, dest);
+      Write((SupportBeginnerBonusProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is WaveDetailProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1047, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((WaveDetailProtocol)instance, dest);
+      Write((WaveDetailProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is DungeonClearRewardProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1048, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((DungeonClearRewardProtocol)instance, dest);
+      Write((DungeonClearRewardProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is FixedUnitInfoProtocol)
@@ -376,49 +376,49 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
       // uses.
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1050, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((FixedUnitInfoProtocol)instance, dest);
+      Write((FixedUnitInfoProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is FixedEquipmentInfoProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1052, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((FixedEquipmentInfoProtocol)instance, dest);
+      Write((FixedEquipmentInfoProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is FixedJewelInfoProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1054, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((FixedJewelInfoProtocol)instance, dest);
+      Write((FixedJewelInfoProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is PushMsgInfoProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1057, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((PushMsgInfoProtocol)instance, dest);
+      Write((PushMsgInfoProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is InitAccountProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1058, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((InitAccountProtocol)instance, dest);
+      Write((InitAccountProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is FormulaProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1059, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((FormulaProtocol)instance, dest);
+      Write((FormulaProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance is RewardDataProtocol)
     {
       global::ProtoBuf.ProtoWriter.WriteFieldHeader(1062, global::ProtoBuf.WireType.String, dest);
       token = global::ProtoBuf.ProtoWriter.StartSubItem(null, dest);
-      Serialize((RewardDataProtocol)instance, dest);
+      Write((RewardDataProtocol)instance, dest);
       global::ProtoBuf.ProtoWriter.EndSubItem(token, dest);
     }
     else if (instance.GetType() != typeof(MetaInfo))

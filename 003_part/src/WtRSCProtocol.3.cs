@@ -9,7 +9,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
     /// type and hold that type's own fields as a nested message. Any other field number is skipped.
     /// The caller may pass an existing instance to fill, or null. The result is never null.
     /// </summary>
-    private static GarsaTo.MetaInfo m(GarsaTo.MetaInfo metaInfo, global::ProtoBuf.ProtoReader reader)
+    private static GarsaTo.MetaInfo ReadMetaInfo(GarsaTo.MetaInfo metaInfo, global::ProtoBuf.ProtoReader reader)
     {
         int fieldNumber;
         // ReadFieldHeader returns 0 at the end of the stream or at the end of the enclosing
@@ -72,7 +72,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 // The type reader may return a different instance than the one passed in, for
                 // example when it was given null. That is why its result, not the local variable,
                 // is kept.
-                GarsaTo.WtRSC wtRscResult = bk(wtRsc, reader);
+                GarsaTo.WtRSC wtRscResult = ReadWtRSC(wtRsc, reader);
                 // EndSubItem takes the token from this case and puts the outer field limit back.
                 // Only then can the loop read the next outer header.
                 global::ProtoBuf.ProtoReader.EndSubItem(wtRscToken, reader);
@@ -91,7 +91,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.UserLevelProtocol userLevel = (GarsaTo.UserLevelProtocol) metaInfo;
                 SubItemToken userLevelToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.UserLevelProtocol userLevelResult = bl(userLevel, reader);
+                GarsaTo.UserLevelProtocol userLevelResult = ReadUserLevelProtocol(userLevel, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(userLevelToken, reader);
                 metaInfo = userLevelResult;
                 break;
@@ -108,7 +108,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.AwakenedSkillProtocol awakenedSkill = (GarsaTo.AwakenedSkillProtocol) metaInfo;
                 SubItemToken awakenedSkillToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.AwakenedSkillProtocol awakenedSkillResult = bm(awakenedSkill, reader);
+                GarsaTo.AwakenedSkillProtocol awakenedSkillResult = ReadAwakenedSkillProtocol(awakenedSkill, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(awakenedSkillToken, reader);
                 metaInfo = awakenedSkillResult;
                 break;
@@ -123,7 +123,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.PatternProtocol pattern = (GarsaTo.PatternProtocol) metaInfo;
                 SubItemToken patternToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.PatternProtocol patternResult = bn(pattern, reader);
+                GarsaTo.PatternProtocol patternResult = ReadPatternProtocol(pattern, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(patternToken, reader);
                 metaInfo = patternResult;
                 break;
@@ -138,7 +138,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.BuffProtocol buff = (GarsaTo.BuffProtocol) metaInfo;
                 SubItemToken buffToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.BuffProtocol buffResult = bo(buff, reader);
+                GarsaTo.BuffProtocol buffResult = ReadBuffProtocol(buff, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(buffToken, reader);
                 metaInfo = buffResult;
                 break;
@@ -153,7 +153,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.UnitLevelProtocol unitLevel = (GarsaTo.UnitLevelProtocol) metaInfo;
                 SubItemToken unitLevelToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.UnitLevelProtocol unitLevelResult = bp(unitLevel, reader);
+                GarsaTo.UnitLevelProtocol unitLevelResult = ReadUnitLevelProtocol(unitLevel, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(unitLevelToken, reader);
                 metaInfo = unitLevelResult;
                 break;
@@ -168,7 +168,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.UnitPowerupCostProtocol unitPowerupCost = (GarsaTo.UnitPowerupCostProtocol) metaInfo;
                 SubItemToken unitPowerupCostToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.UnitPowerupCostProtocol unitPowerupCostResult = bq(unitPowerupCost, reader);
+                GarsaTo.UnitPowerupCostProtocol unitPowerupCostResult = ReadUnitPowerupCostProtocol(unitPowerupCost, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(unitPowerupCostToken, reader);
                 metaInfo = unitPowerupCostResult;
                 break;
@@ -183,7 +183,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.UnitPowerupRateProtocol unitPowerupRate = (GarsaTo.UnitPowerupRateProtocol) metaInfo;
                 SubItemToken unitPowerupRateToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.UnitPowerupRateProtocol unitPowerupRateResult = br(unitPowerupRate, reader);
+                GarsaTo.UnitPowerupRateProtocol unitPowerupRateResult = ReadUnitPowerupRateProtocol(unitPowerupRate, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(unitPowerupRateToken, reader);
                 metaInfo = unitPowerupRateResult;
                 break;
@@ -198,10 +198,9 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.DungeonProtocol dungeon = (GarsaTo.DungeonProtocol) metaInfo;
                 SubItemToken dungeonToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                // The readers' names do not follow field order. This field uses n, while the
-                // field-1000 range begins with bk. Check the call name when you add or move a
+                // Each reader is named after its type. Check the call name when you add or move a
                 // case.
-                GarsaTo.DungeonProtocol dungeonResult = n(dungeon, reader);
+                GarsaTo.DungeonProtocol dungeonResult = ReadDungeonProtocol(dungeon, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(dungeonToken, reader);
                 metaInfo = dungeonResult;
                 break;
@@ -216,7 +215,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.ShopProtocol shop = (GarsaTo.ShopProtocol) metaInfo;
                 SubItemToken shopToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.ShopProtocol shopResult = o(shop, reader);
+                GarsaTo.ShopProtocol shopResult = ReadShopProtocol(shop, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(shopToken, reader);
                 metaInfo = shopResult;
                 break;
@@ -231,7 +230,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.ShopDetailProtocol shopDetail = (GarsaTo.ShopDetailProtocol) metaInfo;
                 SubItemToken shopDetailToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.ShopDetailProtocol shopDetailResult = p(shopDetail, reader);
+                GarsaTo.ShopDetailProtocol shopDetailResult = ReadShopDetailProtocol(shopDetail, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(shopDetailToken, reader);
                 metaInfo = shopDetailResult;
                 break;
@@ -246,7 +245,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.EquipmentPowerupCostProtocol equipmentPowerupCost = (GarsaTo.EquipmentPowerupCostProtocol) metaInfo;
                 SubItemToken equipmentPowerupCostToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.EquipmentPowerupCostProtocol equipmentPowerupCostResult = q(equipmentPowerupCost, reader);
+                GarsaTo.EquipmentPowerupCostProtocol equipmentPowerupCostResult = ReadEquipmentPowerupCostProtocol(equipmentPowerupCost, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(equipmentPowerupCostToken, reader);
                 metaInfo = equipmentPowerupCostResult;
                 break;
@@ -261,7 +260,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.RewardRankArenaProtocol rewardRankArena = (GarsaTo.RewardRankArenaProtocol) metaInfo;
                 SubItemToken rewardRankArenaToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.RewardRankArenaProtocol rewardRankArenaResult = r(rewardRankArena, reader);
+                GarsaTo.RewardRankArenaProtocol rewardRankArenaResult = ReadRewardRankArenaProtocol(rewardRankArena, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(rewardRankArenaToken, reader);
                 metaInfo = rewardRankArenaResult;
                 break;
@@ -276,7 +275,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.RewardInviteProtocol rewardInvite = (GarsaTo.RewardInviteProtocol) metaInfo;
                 SubItemToken rewardInviteToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.RewardInviteProtocol rewardInviteResult = s(rewardInvite, reader);
+                GarsaTo.RewardInviteProtocol rewardInviteResult = ReadRewardInviteProtocol(rewardInvite, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(rewardInviteToken, reader);
                 metaInfo = rewardInviteResult;
                 break;
@@ -291,7 +290,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.TicketUnitProtocol ticketUnit = (GarsaTo.TicketUnitProtocol) metaInfo;
                 SubItemToken ticketUnitToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.TicketUnitProtocol ticketUnitResult = t(ticketUnit, reader);
+                GarsaTo.TicketUnitProtocol ticketUnitResult = ReadTicketUnitProtocol(ticketUnit, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(ticketUnitToken, reader);
                 metaInfo = ticketUnitResult;
                 break;
@@ -307,7 +306,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 GarsaTo.TicketEquipmentProtocol ticketEquipment = (GarsaTo.TicketEquipmentProtocol) metaInfo;
                 SubItemToken ticketEquipmentToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                 // Field 1015 calls bj, even though the fields around it use single-letter readers.
-                GarsaTo.TicketEquipmentProtocol ticketEquipmentResult = bj(ticketEquipment, reader);
+                GarsaTo.TicketEquipmentProtocol ticketEquipmentResult = ReadTicketEquipmentProtocol(ticketEquipment, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(ticketEquipmentToken, reader);
                 metaInfo = ticketEquipmentResult;
                 break;
@@ -322,7 +321,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.TicketJewelProtocol ticketJewel = (GarsaTo.TicketJewelProtocol) metaInfo;
                 SubItemToken ticketJewelToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.TicketJewelProtocol ticketJewelResult = u(ticketJewel, reader);
+                GarsaTo.TicketJewelProtocol ticketJewelResult = ReadTicketJewelProtocol(ticketJewel, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(ticketJewelToken, reader);
                 metaInfo = ticketJewelResult;
                 break;
@@ -337,7 +336,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.ActiveSkillProtocol activeSkill = (GarsaTo.ActiveSkillProtocol) metaInfo;
                 SubItemToken activeSkillToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.ActiveSkillProtocol activeSkillResult = v(activeSkill, reader);
+                GarsaTo.ActiveSkillProtocol activeSkillResult = ReadActiveSkillProtocol(activeSkill, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(activeSkillToken, reader);
                 metaInfo = activeSkillResult;
                 break;
@@ -352,7 +351,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.UnitProtocol unit = (GarsaTo.UnitProtocol) metaInfo;
                 SubItemToken unitToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.UnitProtocol unitResult = w(unit, reader);
+                GarsaTo.UnitProtocol unitResult = ReadUnitProtocol(unit, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(unitToken, reader);
                 metaInfo = unitResult;
                 break;
@@ -367,7 +366,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.JewelProtocol jewel = (GarsaTo.JewelProtocol) metaInfo;
                 SubItemToken jewelToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.JewelProtocol jewelResult = x(jewel, reader);
+                GarsaTo.JewelProtocol jewelResult = ReadJewelProtocol(jewel, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(jewelToken, reader);
                 metaInfo = jewelResult;
                 break;
@@ -382,7 +381,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.EquipmentProtocol equipment = (GarsaTo.EquipmentProtocol) metaInfo;
                 SubItemToken equipmentToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.EquipmentProtocol equipmentResult = y(equipment, reader);
+                GarsaTo.EquipmentProtocol equipmentResult = ReadEquipmentProtocol(equipment, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(equipmentToken, reader);
                 metaInfo = equipmentResult;
                 break;
@@ -397,7 +396,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.JewelCostProtocol jewelCost = (GarsaTo.JewelCostProtocol) metaInfo;
                 SubItemToken jewelCostToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.JewelCostProtocol jewelCostResult = z(jewelCost, reader);
+                GarsaTo.JewelCostProtocol jewelCostResult = ReadJewelCostProtocol(jewelCost, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(jewelCostToken, reader);
                 metaInfo = jewelCostResult;
                 break;
@@ -412,7 +411,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.UnitFragmentProtocol unitFragment = (GarsaTo.UnitFragmentProtocol) metaInfo;
                 SubItemToken unitFragmentToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.UnitFragmentProtocol unitFragmentResult = aa(unitFragment, reader);
+                GarsaTo.UnitFragmentProtocol unitFragmentResult = ReadUnitFragmentProtocol(unitFragment, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(unitFragmentToken, reader);
                 metaInfo = unitFragmentResult;
                 break;
@@ -427,7 +426,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.GeneralProtocol general = (GarsaTo.GeneralProtocol) metaInfo;
                 SubItemToken generalToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.GeneralProtocol generalResult = ab(general, reader);
+                GarsaTo.GeneralProtocol generalResult = ReadGeneralProtocol(general, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(generalToken, reader);
                 metaInfo = generalResult;
                 break;
@@ -442,7 +441,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.SkillEffectProtocol skillEffect = (GarsaTo.SkillEffectProtocol) metaInfo;
                 SubItemToken skillEffectToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.SkillEffectProtocol skillEffectResult = ac(skillEffect, reader);
+                GarsaTo.SkillEffectProtocol skillEffectResult = ReadSkillEffectProtocol(skillEffect, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(skillEffectToken, reader);
                 metaInfo = skillEffectResult;
                 break;
@@ -457,7 +456,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.AchievementProtocol achievement = (GarsaTo.AchievementProtocol) metaInfo;
                 SubItemToken achievementToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.AchievementProtocol achievementResult = ad(achievement, reader);
+                GarsaTo.AchievementProtocol achievementResult = ReadAchievementProtocol(achievement, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(achievementToken, reader);
                 metaInfo = achievementResult;
                 break;
@@ -472,7 +471,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.TutorialProtocol tutorial = (GarsaTo.TutorialProtocol) metaInfo;
                 SubItemToken tutorialToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.TutorialProtocol tutorialResult = ae(tutorial, reader);
+                GarsaTo.TutorialProtocol tutorialResult = ReadTutorialProtocol(tutorial, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(tutorialToken, reader);
                 metaInfo = tutorialResult;
                 break;
@@ -487,7 +486,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.ExploreProtocol explore = (GarsaTo.ExploreProtocol) metaInfo;
                 SubItemToken exploreToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.ExploreProtocol exploreResult = af(explore, reader);
+                GarsaTo.ExploreProtocol exploreResult = ReadExploreProtocol(explore, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(exploreToken, reader);
                 metaInfo = exploreResult;
                 break;
@@ -502,7 +501,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.RewardRankBossRaidProtocol rewardRankBossRaid = (GarsaTo.RewardRankBossRaidProtocol) metaInfo;
                 SubItemToken rewardRankBossRaidToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.RewardRankBossRaidProtocol rewardRankBossRaidResult = ag(rewardRankBossRaid, reader);
+                GarsaTo.RewardRankBossRaidProtocol rewardRankBossRaidResult = ReadRewardRankBossRaidProtocol(rewardRankBossRaid, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(rewardRankBossRaidToken, reader);
                 metaInfo = rewardRankBossRaidResult;
                 break;
@@ -517,7 +516,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.BossRaidProtocol bossRaid = (GarsaTo.BossRaidProtocol) metaInfo;
                 SubItemToken bossRaidToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.BossRaidProtocol bossRaidResult = ah(bossRaid, reader);
+                GarsaTo.BossRaidProtocol bossRaidResult = ReadBossRaidProtocol(bossRaid, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(bossRaidToken, reader);
                 metaInfo = bossRaidResult;
                 break;
@@ -532,7 +531,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.SummonProtocol summon = (GarsaTo.SummonProtocol) metaInfo;
                 SubItemToken summonToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.SummonProtocol summonResult = ai(summon, reader);
+                GarsaTo.SummonProtocol summonResult = ReadSummonProtocol(summon, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(summonToken, reader);
                 metaInfo = summonResult;
                 break;
@@ -547,7 +546,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.BoostProtocol boost = (GarsaTo.BoostProtocol) metaInfo;
                 SubItemToken boostToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.BoostProtocol boostResult = aj(boost, reader);
+                GarsaTo.BoostProtocol boostResult = ReadBoostProtocol(boost, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(boostToken, reader);
                 metaInfo = boostResult;
                 break;
@@ -562,7 +561,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.SkillEffectSoundProtocol skillEffectSound = (GarsaTo.SkillEffectSoundProtocol) metaInfo;
                 SubItemToken skillEffectSoundToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.SkillEffectSoundProtocol skillEffectSoundResult = ak(skillEffectSound, reader);
+                GarsaTo.SkillEffectSoundProtocol skillEffectSoundResult = ReadSkillEffectSoundProtocol(skillEffectSound, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(skillEffectSoundToken, reader);
                 metaInfo = skillEffectSoundResult;
                 break;
@@ -577,7 +576,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.ArtifactProtocol artifact = (GarsaTo.ArtifactProtocol) metaInfo;
                 SubItemToken artifactToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.ArtifactProtocol artifactResult = al(artifact, reader);
+                GarsaTo.ArtifactProtocol artifactResult = ReadArtifactProtocol(artifact, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(artifactToken, reader);
                 metaInfo = artifactResult;
                 break;
@@ -592,7 +591,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.TargetProtocol target = (GarsaTo.TargetProtocol) metaInfo;
                 SubItemToken targetToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.TargetProtocol targetResult = am(target, reader);
+                GarsaTo.TargetProtocol targetResult = ReadTargetProtocol(target, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(targetToken, reader);
                 metaInfo = targetResult;
                 break;
@@ -609,7 +608,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.EquipmentUndressCostProtocal equipmentUndressCost = (GarsaTo.EquipmentUndressCostProtocal) metaInfo;
                 SubItemToken equipmentUndressCostToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.EquipmentUndressCostProtocal equipmentUndressCostResult = an(equipmentUndressCost, reader);
+                GarsaTo.EquipmentUndressCostProtocal equipmentUndressCostResult = ReadEquipmentUndressCostProtocal(equipmentUndressCost, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(equipmentUndressCostToken, reader);
                 metaInfo = equipmentUndressCostResult;
                 break;
@@ -624,7 +623,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.SkillInvocationProtocal skillInvocation = (GarsaTo.SkillInvocationProtocal) metaInfo;
                 SubItemToken skillInvocationToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.SkillInvocationProtocal skillInvocationResult = ao(skillInvocation, reader);
+                GarsaTo.SkillInvocationProtocal skillInvocationResult = ReadSkillInvocationProtocal(skillInvocation, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(skillInvocationToken, reader);
                 metaInfo = skillInvocationResult;
                 break;
@@ -639,7 +638,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.UnitEvolutionCostProtocol unitEvolutionCost = (GarsaTo.UnitEvolutionCostProtocol) metaInfo;
                 SubItemToken unitEvolutionCostToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.UnitEvolutionCostProtocol unitEvolutionCostResult = ap(unitEvolutionCost, reader);
+                GarsaTo.UnitEvolutionCostProtocol unitEvolutionCostResult = ReadUnitEvolutionCostProtocol(unitEvolutionCost, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(unitEvolutionCostToken, reader);
                 metaInfo = unitEvolutionCostResult;
                 break;
@@ -656,7 +655,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.UnitBreakOutCostCostProtocol unitBreakOutCost = (GarsaTo.UnitBreakOutCostCostProtocol) metaInfo;
                 SubItemToken unitBreakOutCostToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.UnitBreakOutCostCostProtocol unitBreakOutCostResult = aq(unitBreakOutCost, reader);
+                GarsaTo.UnitBreakOutCostCostProtocol unitBreakOutCostResult = ReadUnitBreakOutCostCostProtocol(unitBreakOutCost, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(unitBreakOutCostToken, reader);
                 metaInfo = unitBreakOutCostResult;
                 break;
@@ -671,7 +670,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.BeginnerPackProtocol beginnerPack = (GarsaTo.BeginnerPackProtocol) metaInfo;
                 SubItemToken beginnerPackToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.BeginnerPackProtocol beginnerPackResult = ar(beginnerPack, reader);
+                GarsaTo.BeginnerPackProtocol beginnerPackResult = ReadBeginnerPackProtocol(beginnerPack, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(beginnerPackToken, reader);
                 metaInfo = beginnerPackResult;
                 break;
@@ -686,7 +685,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.VersionAssetProtocol versionAsset = (GarsaTo.VersionAssetProtocol) metaInfo;
                 SubItemToken versionAssetToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.VersionAssetProtocol versionAssetResult = at(versionAsset, reader);
+                GarsaTo.VersionAssetProtocol versionAssetResult = ReadVersionAssetProtocol(versionAsset, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(versionAssetToken, reader);
                 metaInfo = versionAssetResult;
                 break;
@@ -701,7 +700,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.ShopPackageProtocol shopPackage = (GarsaTo.ShopPackageProtocol) metaInfo;
                 SubItemToken shopPackageToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.ShopPackageProtocol shopPackageResult = au(shopPackage, reader);
+                GarsaTo.ShopPackageProtocol shopPackageResult = ReadShopPackageProtocol(shopPackage, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(shopPackageToken, reader);
                 metaInfo = shopPackageResult;
                 break;
@@ -716,7 +715,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.ShopPackageDetailProtocol shopPackageDetail = (GarsaTo.ShopPackageDetailProtocol) metaInfo;
                 SubItemToken shopPackageDetailToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.ShopPackageDetailProtocol shopPackageDetailResult = av(shopPackageDetail, reader);
+                GarsaTo.ShopPackageDetailProtocol shopPackageDetailResult = ReadShopPackageDetailProtocol(shopPackageDetail, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(shopPackageDetailToken, reader);
                 metaInfo = shopPackageDetailResult;
                 break;
@@ -731,7 +730,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.LegendEffectProtocol legendEffect = (GarsaTo.LegendEffectProtocol) metaInfo;
                 SubItemToken legendEffectToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.LegendEffectProtocol legendEffectResult = aw(legendEffect, reader);
+                GarsaTo.LegendEffectProtocol legendEffectResult = ReadLegendEffectProtocol(legendEffect, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(legendEffectToken, reader);
                 metaInfo = legendEffectResult;
                 break;
@@ -746,7 +745,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.EnemyPositionProtocol enemyPosition = (GarsaTo.EnemyPositionProtocol) metaInfo;
                 SubItemToken enemyPositionToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.EnemyPositionProtocol enemyPositionResult = ax(enemyPosition, reader);
+                GarsaTo.EnemyPositionProtocol enemyPositionResult = ReadEnemyPositionProtocol(enemyPosition, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(enemyPositionToken, reader);
                 metaInfo = enemyPositionResult;
                 break;
@@ -761,7 +760,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.InAppInfoProtocol inAppInfo = (GarsaTo.InAppInfoProtocol) metaInfo;
                 SubItemToken inAppInfoToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.InAppInfoProtocol inAppInfoResult = ay(inAppInfo, reader);
+                GarsaTo.InAppInfoProtocol inAppInfoResult = ReadInAppInfoProtocol(inAppInfo, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(inAppInfoToken, reader);
                 metaInfo = inAppInfoResult;
                 break;
@@ -776,7 +775,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.SupportBeginnerBonusProtocol supportBeginnerBonus = (GarsaTo.SupportBeginnerBonusProtocol) metaInfo;
                 SubItemToken supportBeginnerBonusToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.SupportBeginnerBonusProtocol supportBeginnerBonusResult = az(supportBeginnerBonus, reader);
+                GarsaTo.SupportBeginnerBonusProtocol supportBeginnerBonusResult = ReadSupportBeginnerBonusProtocol(supportBeginnerBonus, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(supportBeginnerBonusToken, reader);
                 metaInfo = supportBeginnerBonusResult;
                 break;
@@ -791,7 +790,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.WaveDetailProtocol waveDetail = (GarsaTo.WaveDetailProtocol) metaInfo;
                 SubItemToken waveDetailToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.WaveDetailProtocol waveDetailResult = ba(waveDetail, reader);
+                GarsaTo.WaveDetailProtocol waveDetailResult = ReadWaveDetailProtocol(waveDetail, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(waveDetailToken, reader);
                 metaInfo = waveDetailResult;
                 break;
@@ -806,7 +805,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.DungeonClearRewardProtocol dungeonClearReward = (GarsaTo.DungeonClearRewardProtocol) metaInfo;
                 SubItemToken dungeonClearRewardToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.DungeonClearRewardProtocol dungeonClearRewardResult = bb(dungeonClearReward, reader);
+                GarsaTo.DungeonClearRewardProtocol dungeonClearRewardResult = ReadDungeonClearRewardProtocol(dungeonClearReward, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(dungeonClearRewardToken, reader);
                 metaInfo = dungeonClearRewardResult;
                 break;
@@ -823,7 +822,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.FixedUnitInfoProtocol fixedUnitInfo = (GarsaTo.FixedUnitInfoProtocol) metaInfo;
                 SubItemToken fixedUnitInfoToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.FixedUnitInfoProtocol fixedUnitInfoResult = bc(fixedUnitInfo, reader);
+                GarsaTo.FixedUnitInfoProtocol fixedUnitInfoResult = ReadFixedUnitInfoProtocol(fixedUnitInfo, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(fixedUnitInfoToken, reader);
                 metaInfo = fixedUnitInfoResult;
                 break;
@@ -838,7 +837,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.FixedEquipmentInfoProtocol fixedEquipmentInfo = (GarsaTo.FixedEquipmentInfoProtocol) metaInfo;
                 SubItemToken fixedEquipmentInfoToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.FixedEquipmentInfoProtocol fixedEquipmentInfoResult = bd(fixedEquipmentInfo, reader);
+                GarsaTo.FixedEquipmentInfoProtocol fixedEquipmentInfoResult = ReadFixedEquipmentInfoProtocol(fixedEquipmentInfo, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(fixedEquipmentInfoToken, reader);
                 metaInfo = fixedEquipmentInfoResult;
                 break;
@@ -853,7 +852,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.FixedJewelInfoProtocol fixedJewelInfo = (GarsaTo.FixedJewelInfoProtocol) metaInfo;
                 SubItemToken fixedJewelInfoToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.FixedJewelInfoProtocol fixedJewelInfoResult = be(fixedJewelInfo, reader);
+                GarsaTo.FixedJewelInfoProtocol fixedJewelInfoResult = ReadFixedJewelInfoProtocol(fixedJewelInfo, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(fixedJewelInfoToken, reader);
                 metaInfo = fixedJewelInfoResult;
                 break;
@@ -868,7 +867,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.PushMsgInfoProtocol pushMsgInfo = (GarsaTo.PushMsgInfoProtocol) metaInfo;
                 SubItemToken pushMsgInfoToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.PushMsgInfoProtocol pushMsgInfoResult = bf(pushMsgInfo, reader);
+                GarsaTo.PushMsgInfoProtocol pushMsgInfoResult = ReadPushMsgInfoProtocol(pushMsgInfo, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(pushMsgInfoToken, reader);
                 metaInfo = pushMsgInfoResult;
                 break;
@@ -883,7 +882,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.InitAccountProtocol initAccount = (GarsaTo.InitAccountProtocol) metaInfo;
                 SubItemToken initAccountToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.InitAccountProtocol initAccountResult = bg(initAccount, reader);
+                GarsaTo.InitAccountProtocol initAccountResult = ReadInitAccountProtocol(initAccount, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(initAccountToken, reader);
                 metaInfo = initAccountResult;
                 break;
@@ -898,7 +897,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.FormulaProtocol formula = (GarsaTo.FormulaProtocol) metaInfo;
                 SubItemToken formulaToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.FormulaProtocol formulaResult = bh(formula, reader);
+                GarsaTo.FormulaProtocol formulaResult = ReadFormulaProtocol(formula, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(formulaToken, reader);
                 metaInfo = formulaResult;
                 break;
@@ -913,7 +912,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 }
                 GarsaTo.RewardDataProtocol rewardData = (GarsaTo.RewardDataProtocol) metaInfo;
                 SubItemToken rewardDataToken = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                GarsaTo.RewardDataProtocol rewardDataResult = bi(rewardData, reader);
+                GarsaTo.RewardDataProtocol rewardDataResult = ReadRewardDataProtocol(rewardData, reader);
                 global::ProtoBuf.ProtoReader.EndSubItem(rewardDataToken, reader);
                 metaInfo = rewardDataResult;
                 break;

@@ -6,7 +6,7 @@ using GarsaTo;
 
 public sealed partial class WtRSCProtocol : TypeModel
 {
-	private static void Serialize(DungeonProtocol obj, ProtoWriter dest)
+	private static void Write(DungeonProtocol obj, ProtoWriter dest)
 	{
 		// Only the exact type is accepted; a derived instance throws instead of losing its extra
 		// members silently.
@@ -22,19 +22,19 @@ public sealed partial class WtRSCProtocol : TypeModel
 			foreach (KeyValuePair<int, Dungeon> item in dungeons)
 			{
 				// Field 1 uses the length-delimited wire type, which every nested record needs.
-				// The number must match the one checked in the matching Deserialize.
+				// The number must match the one checked in the matching reader.
 				ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 				SubItemToken token = ProtoWriter.StartSubItem(null, dest);
 				// A map entry is a struct, so null is passed to StartSubItem; no reference
 				// tracking applies to it. Each entry becomes its own length-prefixed field 1
 				// record holding key and value.
-				Serialize(item, dest);
+				Write(item, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}
 	}
 
-	private static DungeonProtocol Deserialize(DungeonProtocol obj, ProtoReader source)
+	private static DungeonProtocol ReadDungeonProtocol(DungeonProtocol obj, ProtoReader source)
 	{
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
@@ -65,7 +65,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 					KeyValuePair<int, Dungeon> keyValuePair = default(KeyValuePair<int, Dungeon>);
 					KeyValuePair<int, Dungeon> keyValuePair2 = keyValuePair;
 					SubItemToken token = ProtoReader.StartSubItem(source);
-					KeyValuePair<int, Dungeon> keyValuePair3 = Deserialize(keyValuePair2, source);
+					KeyValuePair<int, Dungeon> keyValuePair3 = ReadDungeonEntry(keyValuePair2, source);
 					ProtoReader.EndSubItem(token, source);
 					((ICollection<KeyValuePair<int, Dungeon>>)dictionary3).Add(keyValuePair3);
 					// Repeated field 1 records that follow each other are consumed in this inner
@@ -108,7 +108,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 		return obj;
 	}
 
-	private static void Serialize(ShopProtocol obj, ProtoWriter dest)
+	private static void Write(ShopProtocol obj, ProtoWriter dest)
 	{
 		if (obj.GetType() != typeof(ShopProtocol))
 		{
@@ -123,13 +123,13 @@ public sealed partial class WtRSCProtocol : TypeModel
 				// Unlike map entries, each list item is passed to StartSubItem so the writer can
 				// track it as a reference object.
 				SubItemToken token = ProtoWriter.StartSubItem(item, dest);
-				Serialize(item, dest);
+				Write(item, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}
 	}
 
-	private static ShopProtocol Deserialize(ShopProtocol obj, ProtoReader source)
+	private static ShopProtocol ReadShopProtocol(ShopProtocol obj, ProtoReader source)
 	{
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
@@ -156,7 +156,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 					SubItemToken token = ProtoReader.StartSubItem(source);
 					// Passing null lets the item reader create and register a fresh Shop for each
 					// record.
-					Shop item = Deserialize((Shop)null, source);
+					Shop item = ReadShop((Shop)null, source);
 					ProtoReader.EndSubItem(token, source);
 					list3.Add(item);
 					flag = source.TryReadFieldHeader(field);
@@ -190,7 +190,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 		return obj;
 	}
 
-	private static void Serialize(ShopDetailProtocol obj, ProtoWriter dest)
+	private static void Write(ShopDetailProtocol obj, ProtoWriter dest)
 	{
 		if (obj.GetType() != typeof(ShopDetailProtocol))
 		{
@@ -203,13 +203,13 @@ public sealed partial class WtRSCProtocol : TypeModel
 			{
 				ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 				SubItemToken token = ProtoWriter.StartSubItem(item, dest);
-				Serialize(item, dest);
+				Write(item, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}
 	}
 
-	private static ShopDetailProtocol Deserialize(ShopDetailProtocol obj, ProtoReader source)
+	private static ShopDetailProtocol ReadShopDetailProtocol(ShopDetailProtocol obj, ProtoReader source)
 	{
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
@@ -236,7 +236,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 					SubItemToken token = ProtoReader.StartSubItem(source);
 					// Each record produces a new ShopItem; list order follows the order in the
 					// stream.
-					ShopItem item = Deserialize((ShopItem)null, source);
+					ShopItem item = ReadShopItem((ShopItem)null, source);
 					ProtoReader.EndSubItem(token, source);
 					list3.Add(item);
 					flag = source.TryReadFieldHeader(field);
@@ -268,7 +268,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 		return obj;
 	}
 
-	private static void Serialize(EquipmentPowerupCostProtocol obj, ProtoWriter dest)
+	private static void Write(EquipmentPowerupCostProtocol obj, ProtoWriter dest)
 	{
 		if (obj.GetType() != typeof(EquipmentPowerupCostProtocol))
 		{
@@ -281,13 +281,13 @@ public sealed partial class WtRSCProtocol : TypeModel
 			{
 				ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 				SubItemToken token = ProtoWriter.StartSubItem(item, dest);
-				Serialize(item, dest);
+				Write(item, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}
 	}
 
-	private static EquipmentPowerupCostProtocol Deserialize(EquipmentPowerupCostProtocol obj, ProtoReader source)
+	private static EquipmentPowerupCostProtocol ReadEquipmentPowerupCostProtocol(EquipmentPowerupCostProtocol obj, ProtoReader source)
 	{
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
@@ -314,7 +314,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 					SubItemToken token = ProtoReader.StartSubItem(source);
 					// Items are appended in stream order, so cost rows keep the order in which
 					// they were written.
-					EquipmentPowerupCost item = Deserialize((EquipmentPowerupCost)null, source);
+					EquipmentPowerupCost item = ReadEquipmentPowerupCost((EquipmentPowerupCost)null, source);
 					ProtoReader.EndSubItem(token, source);
 					list3.Add(item);
 					flag = source.TryReadFieldHeader(field);
@@ -346,7 +346,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 		return obj;
 	}
 
-	private static void Serialize(RewardRankArenaProtocol obj, ProtoWriter dest)
+	private static void Write(RewardRankArenaProtocol obj, ProtoWriter dest)
 	{
 		if (obj.GetType() != typeof(RewardRankArenaProtocol))
 		{
@@ -359,13 +359,13 @@ public sealed partial class WtRSCProtocol : TypeModel
 			{
 				ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 				SubItemToken token = ProtoWriter.StartSubItem(item, dest);
-				Serialize(item, dest);
+				Write(item, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}
 	}
 
-	private static RewardRankArenaProtocol Deserialize(RewardRankArenaProtocol obj, ProtoReader source)
+	private static RewardRankArenaProtocol ReadRewardRankArenaProtocol(RewardRankArenaProtocol obj, ProtoReader source)
 	{
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
@@ -392,7 +392,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 					SubItemToken token = ProtoReader.StartSubItem(source);
 					// Reward rows are appended in stream order, and duplicates are kept as
 					// separate entries.
-					RewardRankArena item = Deserialize((RewardRankArena)null, source);
+					RewardRankArena item = ReadRewardRankArena((RewardRankArena)null, source);
 					ProtoReader.EndSubItem(token, source);
 					list3.Add(item);
 					flag = source.TryReadFieldHeader(field);
@@ -424,7 +424,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 		return obj;
 	}
 
-	private static void Serialize(RewardInviteProtocol obj, ProtoWriter dest)
+	private static void Write(RewardInviteProtocol obj, ProtoWriter dest)
 	{
 		if (obj.GetType() != typeof(RewardInviteProtocol))
 		{
@@ -437,13 +437,13 @@ public sealed partial class WtRSCProtocol : TypeModel
 			{
 				ProtoWriter.WriteFieldHeader(1, WireType.String, dest);
 				SubItemToken token = ProtoWriter.StartSubItem(item, dest);
-				Serialize(item, dest);
+				Write(item, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}
 	}
 
-	private static RewardInviteProtocol Deserialize(RewardInviteProtocol obj, ProtoReader source)
+	private static RewardInviteProtocol ReadRewardInviteProtocol(RewardInviteProtocol obj, ProtoReader source)
 	{
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
@@ -470,7 +470,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 					SubItemToken token = ProtoReader.StartSubItem(source);
 					// Invite rewards follow the same rule: stream order is kept and duplicates are
 					// not merged.
-					RewardInvite item = Deserialize((RewardInvite)null, source);
+					RewardInvite item = ReadRewardInvite((RewardInvite)null, source);
 					ProtoReader.EndSubItem(token, source);
 					list3.Add(item);
 					flag = source.TryReadFieldHeader(field);
@@ -502,7 +502,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 		return obj;
 	}
 
-	private static void Serialize(TicketUnitProtocol obj, ProtoWriter dest)
+	private static void Write(TicketUnitProtocol obj, ProtoWriter dest)
 	{
 		if (obj.GetType() != typeof(TicketUnitProtocol))
 		{
@@ -517,13 +517,13 @@ public sealed partial class WtRSCProtocol : TypeModel
 				// The map is written with the same entry layout as the dungeon map: key and value
 				// inside one length-prefixed record.
 				SubItemToken token = ProtoWriter.StartSubItem(null, dest);
-				Serialize(item, dest);
+				Write(item, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}
 	}
 
-	private static TicketUnitProtocol Deserialize(TicketUnitProtocol obj, ProtoReader source)
+	private static TicketUnitProtocol ReadTicketUnitProtocol(TicketUnitProtocol obj, ProtoReader source)
 	{
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
@@ -551,7 +551,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 					KeyValuePair<int, TicketUnit> keyValuePair2 = keyValuePair;
 					SubItemToken token = ProtoReader.StartSubItem(source);
 					// A duplicate unit ticket key throws when the entry is added below.
-					KeyValuePair<int, TicketUnit> keyValuePair3 = Deserialize(keyValuePair2, source);
+					KeyValuePair<int, TicketUnit> keyValuePair3 = ReadTicketUnitEntry(keyValuePair2, source);
 					ProtoReader.EndSubItem(token, source);
 					((ICollection<KeyValuePair<int, TicketUnit>>)dictionary3).Add(keyValuePair3);
 					flag = source.TryReadFieldHeader(field);
@@ -583,7 +583,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 		return obj;
 	}
 
-	private static void Serialize(TicketJewelProtocol obj, ProtoWriter dest)
+	private static void Write(TicketJewelProtocol obj, ProtoWriter dest)
 	{
 		if (obj.GetType() != typeof(TicketJewelProtocol))
 		{
@@ -598,13 +598,13 @@ public sealed partial class WtRSCProtocol : TypeModel
 				// The map is written with the same entry layout as the other maps, so the reader
 				// here accepts records in any order.
 				SubItemToken token = ProtoWriter.StartSubItem(null, dest);
-				Serialize(item, dest);
+				Write(item, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}
 	}
 
-	private static TicketJewelProtocol Deserialize(TicketJewelProtocol obj, ProtoReader source)
+	private static TicketJewelProtocol ReadTicketJewelProtocol(TicketJewelProtocol obj, ProtoReader source)
 	{
 		int num;
 		while ((num = source.ReadFieldHeader()) > 0)
@@ -632,7 +632,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 					KeyValuePair<int, TicketJewel> keyValuePair2 = keyValuePair;
 					SubItemToken token = ProtoReader.StartSubItem(source);
 					// A duplicate jewel ticket key throws when the entry is added below.
-					KeyValuePair<int, TicketJewel> keyValuePair3 = Deserialize(keyValuePair2, source);
+					KeyValuePair<int, TicketJewel> keyValuePair3 = ReadTicketJewelEntry(keyValuePair2, source);
 					ProtoReader.EndSubItem(token, source);
 					((ICollection<KeyValuePair<int, TicketJewel>>)dictionary3).Add(keyValuePair3);
 					flag = source.TryReadFieldHeader(field);
@@ -664,7 +664,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 		return obj;
 	}
 
-	private static void Serialize(ActiveSkillProtocol obj, ProtoWriter dest)
+	private static void Write(ActiveSkillProtocol obj, ProtoWriter dest)
 	{
 		if (obj.GetType() != typeof(ActiveSkillProtocol))
 		{
@@ -679,7 +679,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 				// The skill map is written one entry per field 1 record; enumeration order of the
 				// dictionary decides the order of the records.
 				SubItemToken token = ProtoWriter.StartSubItem(null, dest);
-				Serialize(item, dest);
+				Write(item, dest);
 				ProtoWriter.EndSubItem(token, dest);
 			}
 		}

@@ -6,7 +6,7 @@ using GarsaTo;
 //! Tutorial
 public sealed partial class WtRSCProtocol : TypeModel
 {
-    static void m(TutorialProtocol value, ProtoWriter writer)
+    static void Write(TutorialProtocol value, ProtoWriter writer)
     {
         // Only the exact type is accepted; a derived instance throws here rather than being
         // written with this layout, so subclassing needs its own serializer.
@@ -31,7 +31,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         SubItemToken token = ProtoWriter.StartSubItem(null, writer);
                         // Entries follow dictionary enumeration order, which is not a defined
                         // order, so the same contents may produce different bytes.
-                        m(item, writer);
+                        Write(item, writer);
                         ProtoWriter.EndSubItem(token, writer);
                     }
                 }
@@ -49,7 +49,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Reads into the instance passed in, or creates one when it is null. Entries are added to any
     /// map that instance already holds, so this merges rather than replaces.
     /// </summary>
-    static TutorialProtocol ae(TutorialProtocol value, ProtoReader reader)
+    static TutorialProtocol ReadTutorialProtocol(TutorialProtocol value, ProtoReader reader)
     {
         int field;
         // A header of zero or less means the end of this message or its enclosing sub-item.
@@ -75,7 +75,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                                 // at the entry's boundary even if the entry reader stops early.
                                 SubItemToken token = ProtoReader.StartSubItem(reader);
                                 global::System.Collections.Generic.KeyValuePair<int, GarsaTo.Tutorial> entry = new global::System.Collections.Generic.KeyValuePair<int, GarsaTo.Tutorial>();
-                                entry = et(entry, reader);
+                                entry = ReadTutorialEntry(entry, reader);
                                 ProtoReader.EndSubItem(token, reader);
                                 ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, GarsaTo.Tutorial>>)items).Add(entry);
                             } while (reader.TryReadFieldHeader(fieldNumber));
@@ -98,7 +98,7 @@ public sealed partial class WtRSCProtocol : TypeModel
         return value;
     }
     //! Explore
-    static void m(ExploreProtocol value, ProtoWriter writer)
+    static void Write(ExploreProtocol value, ProtoWriter writer)
     {
         // Exact-type check: a subclass of the Explore table throws instead of being written as the
         // base layout.
@@ -118,7 +118,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         // Key/value pairs are structs, so no owner object is handed to the writer
                         // for tracking.
                         SubItemToken token = ProtoWriter.StartSubItem(null, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         ProtoWriter.EndSubItem(token, writer);
                     }
                 }
@@ -133,7 +133,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Merges into the given instance: new entries join an existing map, and a key already in it
     /// makes the add throw.
     /// </summary>
-    static ExploreProtocol af(ExploreProtocol value, ProtoReader reader)
+    static ExploreProtocol ReadExploreProtocol(ExploreProtocol value, ProtoReader reader)
     {
         int field;
         while ((field = reader.ReadFieldHeader()) > 0)
@@ -153,7 +153,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                             {
                                 SubItemToken token = ProtoReader.StartSubItem(reader);
                                 global::System.Collections.Generic.KeyValuePair<int, GarsaTo.Explore> entry = new global::System.Collections.Generic.KeyValuePair<int, GarsaTo.Explore>();
-                                entry = eu(entry, reader);
+                                entry = ReadExploreEntry(entry, reader);
                                 ProtoReader.EndSubItem(token, reader);
                                 ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, GarsaTo.Explore>>)items).Add(entry);
                             } while (reader.TryReadFieldHeader(fieldNumber));
@@ -175,7 +175,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     }
 
     //! RewardRankBossRaid
-    static void m(RewardRankBossRaidProtocol value, ProtoWriter writer)
+    static void Write(RewardRankBossRaidProtocol value, ProtoWriter writer)
     {
         // Only the exact type is written; derived types throw.
         if (((object)value).GetType() != typeof(RewardRankBossRaidProtocol)) TypeModel.ThrowUnexpectedSubtype(typeof(RewardRankBossRaidProtocol), ((object)value).GetType());
@@ -195,7 +195,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         // Unlike the map tables, the list element is a reference type, so the item
                         // itself is passed to StartSubItem as the owner of the nested message.
                         SubItemToken token = ProtoWriter.StartSubItem(item, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         ProtoWriter.EndSubItem(token, writer);
                     }
                 }
@@ -210,7 +210,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Reads list entries and appends them to any list already on the instance, so reading twice
     /// into one instance doubles the entries.
     /// </summary>
-    static RewardRankBossRaidProtocol ag(RewardRankBossRaidProtocol value, ProtoReader reader)
+    static RewardRankBossRaidProtocol ReadRewardRankBossRaidProtocol(RewardRankBossRaidProtocol value, ProtoReader reader)
     {
         int field;
         while ((field = reader.ReadFieldHeader()) > 0)
@@ -229,7 +229,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                                 SubItemToken token = ProtoReader.StartSubItem(reader);
                                 // Each element is built fresh from null rather than merged into an
                                 // existing one.
-                                GarsaTo.RewardRankBossRaid entry = de(null, reader);
+                                GarsaTo.RewardRankBossRaid entry = ReadRewardRankBossRaid(null, reader);
                                 ProtoReader.EndSubItem(token, reader);
                                 items.Add(entry);
                             } while (reader.TryReadFieldHeader(fieldNumber));
@@ -249,7 +249,7 @@ public sealed partial class WtRSCProtocol : TypeModel
         return value;
     }
     //! BossRaid
-    static void m(BossRaidProtocol value, ProtoWriter writer)
+    static void Write(BossRaidProtocol value, ProtoWriter writer)
     {
         // Exact-type check; a subclass throws rather than being written.
         if (((object)value).GetType() != typeof(BossRaidProtocol)) TypeModel.ThrowUnexpectedSubtype(typeof(BossRaidProtocol), ((object)value).GetType());
@@ -267,7 +267,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         // The element is passed as owner so the writer can track this
                         // reference-type item.
                         SubItemToken token = ProtoWriter.StartSubItem(item, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         ProtoWriter.EndSubItem(token, writer);
                     }
                 }
@@ -281,7 +281,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// <summary>
     /// Appends to an existing list when one is present; it does not clear it first.
     /// </summary>
-    static BossRaidProtocol ah(BossRaidProtocol value, ProtoReader reader)
+    static BossRaidProtocol ReadBossRaidProtocol(BossRaidProtocol value, ProtoReader reader)
     {
         int field;
         while ((field = reader.ReadFieldHeader()) > 0)
@@ -300,7 +300,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                                 SubItemToken token = ProtoReader.StartSubItem(reader);
                                 // Elements always start from a new instance; nothing is merged
                                 // into existing elements.
-                                GarsaTo.BossRaid entry = df(null, reader);
+                                GarsaTo.BossRaid entry = ReadBossRaid(null, reader);
                                 ProtoReader.EndSubItem(token, reader);
                                 items.Add(entry);
                             } while (reader.TryReadFieldHeader(fieldNumber));
@@ -319,7 +319,7 @@ public sealed partial class WtRSCProtocol : TypeModel
         return value;
     }
     //! Summon
-    static void m(SummonProtocol value, ProtoWriter writer)
+    static void Write(SummonProtocol value, ProtoWriter writer)
     {
         // Exact-type check, as for the other tables.
         if (((object)value).GetType() != typeof(SummonProtocol)) TypeModel.ThrowUnexpectedSubtype(typeof(SummonProtocol), ((object)value).GetType());
@@ -336,7 +336,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                         // Map entries are structs, so no owner is tracked.
                         SubItemToken token = ProtoWriter.StartSubItem(null, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         ProtoWriter.EndSubItem(token, writer);
                     }
                 }
@@ -351,7 +351,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Keys are added one by one; a key repeated in the data, or one already in an existing map,
     /// makes the add throw instead of overwriting.
     /// </summary>
-    static SummonProtocol ai(SummonProtocol value, ProtoReader reader)
+    static SummonProtocol ReadSummonProtocol(SummonProtocol value, ProtoReader reader)
     {
         int field;
         while ((field = reader.ReadFieldHeader()) > 0)
@@ -369,7 +369,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                             {
                                 SubItemToken token = ProtoReader.StartSubItem(reader);
                                 global::System.Collections.Generic.KeyValuePair<int, GarsaTo.SummonItem> entry = new global::System.Collections.Generic.KeyValuePair<int, GarsaTo.SummonItem>();
-                                entry = ev(entry, reader);
+                                entry = ReadSummonItemEntry(entry, reader);
                                 ProtoReader.EndSubItem(token, reader);
                                 ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, GarsaTo.SummonItem>>)items).Add(entry);
                             } while (reader.TryReadFieldHeader(fieldNumber));
@@ -388,7 +388,7 @@ public sealed partial class WtRSCProtocol : TypeModel
         return value;
     }
     //! Boost
-    static void m(BoostProtocol value, ProtoWriter writer)
+    static void Write(BoostProtocol value, ProtoWriter writer)
     {
         // Exact-type check, as for the other tables.
         if (((object)value).GetType() != typeof(BoostProtocol)) TypeModel.ThrowUnexpectedSubtype(typeof(BoostProtocol), ((object)value).GetType());
@@ -405,7 +405,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                         // Map entries are value types, so null is passed as the owner.
                         SubItemToken token = ProtoWriter.StartSubItem(null, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         ProtoWriter.EndSubItem(token, writer);
                     }
                 }
@@ -419,7 +419,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// <summary>
     /// Merges entries into any existing map; duplicate keys make the add throw.
     /// </summary>
-    static BoostProtocol aj(BoostProtocol value, ProtoReader reader)
+    static BoostProtocol ReadBoostProtocol(BoostProtocol value, ProtoReader reader)
     {
         int field;
         while ((field = reader.ReadFieldHeader()) > 0)
@@ -437,7 +437,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                             {
                                 SubItemToken token = ProtoReader.StartSubItem(reader);
                                 global::System.Collections.Generic.KeyValuePair<int, GarsaTo.BoostItem> entry = new global::System.Collections.Generic.KeyValuePair<int, GarsaTo.BoostItem>();
-                                entry = ew(entry, reader);
+                                entry = ReadBoostItemEntry(entry, reader);
                                 ProtoReader.EndSubItem(token, reader);
                                 ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, GarsaTo.BoostItem>>)items).Add(entry);
                             } while (reader.TryReadFieldHeader(fieldNumber));
@@ -456,7 +456,7 @@ public sealed partial class WtRSCProtocol : TypeModel
         return value;
     }
     //! SkillEffectSound
-    static void m(SkillEffectSoundProtocol value, ProtoWriter writer)
+    static void Write(SkillEffectSoundProtocol value, ProtoWriter writer)
     {
         // Exact-type check, as for the other tables.
         if (((object)value).GetType() != typeof(SkillEffectSoundProtocol)) TypeModel.ThrowUnexpectedSubtype(typeof(SkillEffectSoundProtocol), ((object)value).GetType());
@@ -474,7 +474,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         // The list element is a reference type and is passed as the owner for
                         // tracking.
                         SubItemToken token = ProtoWriter.StartSubItem(item, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         ProtoWriter.EndSubItem(token, writer);
                     }
                 }
@@ -488,7 +488,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// <summary>
     /// Appends to any existing list; element order follows the order in the data.
     /// </summary>
-    static SkillEffectSoundProtocol ak(SkillEffectSoundProtocol value, ProtoReader reader)
+    static SkillEffectSoundProtocol ReadSkillEffectSoundProtocol(SkillEffectSoundProtocol value, ProtoReader reader)
     {
         int field;
         while ((field = reader.ReadFieldHeader()) > 0)
@@ -505,7 +505,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                             do
                             {
                                 SubItemToken token = ProtoReader.StartSubItem(reader);
-                                GarsaTo.SkillEffectSound entry = di(null, reader);
+                                GarsaTo.SkillEffectSound entry = ReadSkillEffectSound(null, reader);
                                 ProtoReader.EndSubItem(token, reader);
                                 items.Add(entry);
                             } while (reader.TryReadFieldHeader(fieldNumber));
@@ -524,7 +524,7 @@ public sealed partial class WtRSCProtocol : TypeModel
         return value;
     }
     //! Artifact
-    static void m(ArtifactProtocol value, ProtoWriter writer)
+    static void Write(ArtifactProtocol value, ProtoWriter writer)
     {
         // Exact-type check, as for the other tables.
         if (((object)value).GetType() != typeof(ArtifactProtocol)) TypeModel.ThrowUnexpectedSubtype(typeof(ArtifactProtocol), ((object)value).GetType());
@@ -543,7 +543,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
                         // Map entries are structs, so no owner is tracked.
                         SubItemToken token = ProtoWriter.StartSubItem(null, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         ProtoWriter.EndSubItem(token, writer);
                     }
                 }
@@ -558,7 +558,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Merges into an existing map. An enum key read twice makes the add throw, so there is at most
     /// one artifact per type.
     /// </summary>
-    static ArtifactProtocol al(ArtifactProtocol value, ProtoReader reader)
+    static ArtifactProtocol ReadArtifactProtocol(ArtifactProtocol value, ProtoReader reader)
     {
         int field;
         while ((field = reader.ReadFieldHeader()) > 0)
@@ -578,7 +578,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                                 global::System.Collections.Generic.KeyValuePair<GarsaTo.Artifact.ArtifactType, GarsaTo.Artifact> entry = new global::System.Collections.Generic.KeyValuePair<GarsaTo.Artifact.ArtifactType, GarsaTo.Artifact>();
                                 // A key that is not a named enum member still goes into the map as
                                 // a number, as far as this method is concerned.
-                                entry = ex(entry, reader);
+                                entry = ReadArtifactEntry(entry, reader);
                                 ProtoReader.EndSubItem(token, reader);
                                 ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<GarsaTo.Artifact.ArtifactType, GarsaTo.Artifact>>)items).Add(entry);
                             } while (reader.TryReadFieldHeader(fieldNumber));

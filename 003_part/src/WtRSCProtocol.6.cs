@@ -5,7 +5,7 @@ using ProtoBuf.Meta;
 // ReSharper disable All
 
 public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
-    private static void m(
+    private static void Write(
         global::GarsaTo.TargetProtocol obj,
         ProtoWriter writer) {
         // Only the exact type is serialized; a subclass would carry members this writer does not
@@ -28,13 +28,13 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
             // Map entries are KeyValuePair structs, so no object is passed for reference tracking.
             var x2 = ProtoWriter.StartSubItem(null, writer);
 
-            m(x1, writer);
+            Write(x1, writer);
 
             ProtoWriter.EndSubItem(x2, writer);
         }
     }
 
-    private static global::GarsaTo.TargetProtocol am(
+    private static global::GarsaTo.TargetProtocol ReadTargetProtocol(
         global::GarsaTo.TargetProtocol obj,
         ProtoReader reader) {
         int x;
@@ -87,7 +87,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
 
                 // Each map entry is decoded from a default pair inside its own sub-message; the
                 // key and value come entirely from the stream.
-                var x7 = global::WtRSCProtocol.ey(x5,
+                var x7 = global::WtRSCProtocol.ReadTargetEntry(x5,
                     reader);
 
                 ProtoReader.EndSubItem(x6, reader);
@@ -117,7 +117,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
 
-    private static void m(
+    private static void Write(
         global::GarsaTo.EquipmentUndressCostProtocal obj,
         ProtoWriter writer) {
         if (obj.GetType() != typeof(global::GarsaTo.EquipmentUndressCostProtocal))
@@ -135,13 +135,13 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
             // the sub-item.
             var x2 = ProtoWriter.StartSubItem(x1, writer);
 
-            m(x1, writer);
+            Write(x1, writer);
 
             ProtoWriter.EndSubItem(x2, writer);
         }
     }
 
-    private static global::GarsaTo.EquipmentUndressCostProtocal an(
+    private static global::GarsaTo.EquipmentUndressCostProtocal ReadEquipmentUndressCostProtocal(
         global::GarsaTo.EquipmentUndressCostProtocal obj,
         ProtoReader reader) {
         int x;
@@ -182,7 +182,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
 
                 // Passing null lets the item reader create a fresh element for every entry instead
                 // of merging into an existing one.
-                var x6 = global::WtRSCProtocol.dm(
+                var x6 = global::WtRSCProtocol.ReadEquipmentUndressCost(
                     null,
                     reader);
 
@@ -210,7 +210,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
 
-    private static void m(
+    private static void Write(
         global::GarsaTo.SkillInvocationProtocal obj,
         ProtoWriter writer) {
         if (obj.GetType() != typeof(global::GarsaTo.SkillInvocationProtocal))
@@ -227,13 +227,13 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
 
             var x2 = ProtoWriter.StartSubItem(null, writer);
 
-            m(x1, writer);
+            Write(x1, writer);
 
             ProtoWriter.EndSubItem(x2, writer);
         }
     }
 
-    private static global::GarsaTo.SkillInvocationProtocal ao(
+    private static global::GarsaTo.SkillInvocationProtocal ReadSkillInvocationProtocal(
         global::GarsaTo.SkillInvocationProtocal obj,
         ProtoReader reader) {
         int x;
@@ -275,7 +275,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
                 var x6 = ProtoReader.StartSubItem(reader);
 
                 var x7 = 
-                    global::WtRSCProtocol.ez(x5, reader);
+                    global::WtRSCProtocol.ReadSkillInvocationEntry(x5, reader);
 
                 ProtoReader.EndSubItem(x6, reader);
 
@@ -300,7 +300,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
 
-    private static void m(
+    private static void Write(
         global::GarsaTo.UnitEvolutionCostProtocol obj,
         ProtoWriter writer) {
         if (obj.GetType() != typeof(global::GarsaTo.UnitEvolutionCostProtocol))
@@ -316,13 +316,13 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
 
             var x2 = ProtoWriter.StartSubItem(x1, writer);
 
-            m(x1, writer);
+            Write(x1, writer);
 
             ProtoWriter.EndSubItem(x2, writer);
         }
     }
 
-    private static global::GarsaTo.UnitEvolutionCostProtocol ap(
+    private static global::GarsaTo.UnitEvolutionCostProtocol ReadUnitEvolutionCostProtocol(
         global::GarsaTo.UnitEvolutionCostProtocol obj,
         ProtoReader reader) {
         int x;
@@ -361,7 +361,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
 
                 var x5 = ProtoReader.StartSubItem(reader);
 
-                var x6 = global::WtRSCProtocol.dp(
+                var x6 = global::WtRSCProtocol.ReadUnitEvolutionCost(
                     null,
                     reader);
 
@@ -387,7 +387,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
 
-    private static void m(
+    private static void Write(
         global::GarsaTo.UnitBreakOutCostCostProtocol obj,
         ProtoWriter writer) {
         if (obj.GetType() != typeof(global::GarsaTo.UnitBreakOutCostCostProtocol))
@@ -406,7 +406,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
         }
     }
 
-    private static global::GarsaTo.UnitBreakOutCostCostProtocol aq(
+    private static global::GarsaTo.UnitBreakOutCostCostProtocol ReadUnitBreakOutCostCostProtocol(
         global::GarsaTo.UnitBreakOutCostCostProtocol obj,
         ProtoReader reader) {
         int x;
@@ -473,7 +473,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
 
-    private static void m(
+    private static void Write(
         global::GarsaTo.BeginnerPackProtocol obj,
         ProtoWriter writer) {
         if (obj.GetType() != typeof(global::GarsaTo.BeginnerPackProtocol))
@@ -490,13 +490,13 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
 
             var x2 = ProtoWriter.StartSubItem(null, writer);
 
-            m(x1, writer);
+            Write(x1, writer);
 
             ProtoWriter.EndSubItem(x2, writer);
         }
     }
 
-    private static global::GarsaTo.BeginnerPackProtocol ar(
+    private static global::GarsaTo.BeginnerPackProtocol ReadBeginnerPackProtocol(
         global::GarsaTo.BeginnerPackProtocol obj,
         ProtoReader reader) {
         int x;
@@ -538,7 +538,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
                 var x6 = ProtoReader.StartSubItem(reader);
 
                 var x7 = 
-                    fa(x5, reader);
+                    ReadBeginnerPackEntry(x5, reader);
 
                 ProtoReader.EndSubItem(x6, reader);
 
@@ -562,7 +562,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
 
-    private static void m(
+    private static void Write(
         global::GarsaTo.VersionAssetProtocol obj,
         ProtoWriter writer) {
         // Only the exact type is written; field 1 holds the iOS dictionary and field 2 the Android
@@ -581,7 +581,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
 
                 var x3 = ProtoWriter.StartSubItem(null, writer);
 
-                m(x2, writer);
+                Write(x2, writer);
 
                 ProtoWriter.EndSubItem(x3, writer);
             }
@@ -598,13 +598,13 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
 
             var x6 = ProtoWriter.StartSubItem(null, writer);
 
-            m(x5, writer);
+            Write(x5, writer);
 
             ProtoWriter.EndSubItem(x6, writer);
         }
     }
 
-    private static global::GarsaTo.VersionAssetProtocol at(
+    private static global::GarsaTo.VersionAssetProtocol ReadVersionAssetProtocol(
         global::GarsaTo.VersionAssetProtocol obj,
         ProtoReader reader) {
         int x;
@@ -639,7 +639,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
                     var x6 = ProtoReader.StartSubItem(reader);
 
                     var x7 = 
-                        fb(x5, reader);
+                        ReadVersionAssetEntry(x5, reader);
 
                     ProtoReader.EndSubItem(x6, reader);
 
@@ -682,7 +682,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
                         ProtoReader.StartSubItem(reader);
 
                     var x14 =
-                        WtRSCProtocol.fb(x12, reader);
+                        WtRSCProtocol.ReadVersionAssetEntry(x12, reader);
 
                     ProtoReader.EndSubItem(x13, reader);
 
@@ -716,7 +716,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
         return obj;
     }
 
-    private static void m(
+    private static void Write(
         global::GarsaTo.ShopPackageProtocol obj,
         ProtoWriter writer) {
         if (obj.GetType() != typeof(global::GarsaTo.ShopPackageProtocol))
@@ -733,7 +733,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel {
             ProtoWriter.WriteFieldHeader(1, WireType.String, writer);
 
             var x2 = ProtoWriter.StartSubItem(x1, writer);
-            m(x1, writer);
+            Write(x1, writer);
             ProtoWriter.EndSubItem(x2, writer);
         }
     }

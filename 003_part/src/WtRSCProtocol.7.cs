@@ -30,7 +30,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(item, writer);
                         // Element fields are written between StartSubItem and EndSubItem so they
                         // count toward the length prefix of this sub-item.
-                        m(item, writer);
+                        Write(item, writer);
                         global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                     }
             }
@@ -74,7 +74,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                         // Each element is read fresh from null inside its own sub-item bounds. A
                         // null element from the sub-reader would still be added to the list.
-                        global::GarsaTo.UserLevel item = bv(null, reader);
+                        global::GarsaTo.UserLevel item = ReadUserLevel(null, reader);
                         global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         target.Add(item);
                     } while (reader.TryReadFieldHeader(fieldNumber));
@@ -127,7 +127,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         // Null is passed because a KeyValuePair is a struct, so there is no object
                         // identity to track.
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                     }
             }
@@ -162,7 +162,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.AwakenedSkill> empty = default(global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.AwakenedSkill>);
                         global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.AwakenedSkill> entry = empty;
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                        global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.AwakenedSkill> item = fm(entry, reader);
+                        global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.AwakenedSkill> item = ReadAwakenedSkillEntry(entry, reader);
                         global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.AwakenedSkill>>)target).Add(item);
                     } while (reader.TryReadFieldHeader(fieldNumber));
@@ -206,7 +206,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
                         // A struct entry has no identity to track, so null is passed.
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                     }
             }
@@ -239,7 +239,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Pattern> empty = default(global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Pattern>);
                         global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Pattern> entry = empty;
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                        global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Pattern> item = fn(entry, reader);
+                        global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Pattern> item = ReadPatternEntry(entry, reader);
                         global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Pattern>>)target).Add(item);
                     } while (reader.TryReadFieldHeader(fieldNumber));
@@ -280,7 +280,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Buff> item = enumerator.Current;
                         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(null, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                     }
             }
@@ -311,7 +311,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Buff> empty = default(global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Buff>);
                         global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Buff> entry = empty;
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
-                        global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Buff> item = fo(entry, reader);
+                        global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Buff> item = ReadBuffEntry(entry, reader);
                         global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         ((global::System.Collections.Generic.ICollection<global::System.Collections.Generic.KeyValuePair<int, global::GarsaTo.Buff>>)target).Add(item);
                     } while (reader.TryReadFieldHeader(fieldNumber));
@@ -355,7 +355,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         // The element is passed so the writer tracks the instance for the duration
                         // of its sub-item.
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(item, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                     }
             }
@@ -385,7 +385,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                         // Each element is decoded from null inside its sub-item bounds. EndSubItem
                         // then checks that the sub-reader consumed exactly the declared length.
-                        global::GarsaTo.UnitLevel item = cx(null, reader);
+                        global::GarsaTo.UnitLevel item = ReadUnitLevel(null, reader);
                         global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         target.Add(item);
                     } while (reader.TryReadFieldHeader(fieldNumber));
@@ -428,7 +428,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::GarsaTo.UnitCostPowerup item = enumerator.Current;
                         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(item, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                     }
             }
@@ -458,7 +458,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                         // Fresh element per sub-item. Order in the list matches order in the
                         // stream.
-                        global::GarsaTo.UnitCostPowerup item = ca(null, reader);
+                        global::GarsaTo.UnitCostPowerup item = ReadUnitCostPowerup(null, reader);
                         global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         target.Add(item);
                     } while (reader.TryReadFieldHeader(fieldNumber));
@@ -499,7 +499,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::GarsaTo.UnitPowerupRate item = enumerator.Current;
                         global::ProtoBuf.ProtoWriter.WriteFieldHeader(1, global::ProtoBuf.WireType.String, writer);
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoWriter.StartSubItem(item, writer);
-                        m(item, writer);
+                        Write(item, writer);
                         global::ProtoBuf.ProtoWriter.EndSubItem(token, writer);
                     }
             }
@@ -529,7 +529,7 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                         global::System.Collections.Generic.List<global::GarsaTo.UnitPowerupRate> target = list;
                         global::ProtoBuf.SubItemToken token = global::ProtoBuf.ProtoReader.StartSubItem(reader);
                         // Fresh element per sub-item, added in stream order.
-                        global::GarsaTo.UnitPowerupRate item = cb(null, reader);
+                        global::GarsaTo.UnitPowerupRate item = ReadUnitPowerupRate(null, reader);
                         global::ProtoBuf.ProtoReader.EndSubItem(token, reader);
                         target.Add(item);
                     } while (reader.TryReadFieldHeader(fieldNumber));

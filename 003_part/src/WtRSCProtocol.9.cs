@@ -8,7 +8,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// instance keeps its current values for absent fields, and a field repeated on the wire ends
     /// with its last value.
     /// </summary>
-    private static GarsaTo.Tutorial Read(GarsaTo.Tutorial value, ProtoBuf.ProtoReader source)
+    private static GarsaTo.Tutorial ReadTutorial(GarsaTo.Tutorial value, ProtoBuf.ProtoReader source)
     {
         int num;
         // ReadFieldHeader returns 0 at the end of the message or sub-item, which ends the loop.
@@ -33,7 +33,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                     // ReadInt32 decodes a varint. Negative numbers occupy 10 bytes on the wire,
                     // while for example 300 takes 2.
                     num2 = source.ReadInt32();
-                    value.__n4bf5122f344554c53bde2ebb = num2;
+                    value.bgId = num2;
                     continue;
                 case 2:
                     if (value == null)
@@ -43,7 +43,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         value = tutorial;
                     }
                     num2 = source.ReadInt32();
-                    value.__ndbc1b4c900ffe48d575b5da5 = num2;
+                    value.messageListId = num2;
                     continue;
                 case 3:
                     if (value == null)
@@ -53,7 +53,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         value = tutorial;
                     }
                     num2 = source.ReadInt32();
-                    value.__n084fed08b978af4d7d196a74 = num2;
+                    value.friendUnitId = num2;
                     continue;
                 case 4:
                     if (value == null)
@@ -63,7 +63,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         value = tutorial;
                     }
                     num2 = source.ReadInt32();
-                    value.__ne52d9c508c502347344d8c07 = num2;
+                    value.npcUnitId = num2;
                     continue;
                 case 5:
                     if (value == null)
@@ -73,7 +73,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         value = tutorial;
                     }
                     num2 = source.ReadInt32();
-                    value.__ne77b9a9ae9e30b0dbdb6f510 = num2;
+                    value.gachaId = num2;
                     continue;
                 case 6:
                     if (value == null)
@@ -83,7 +83,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         value = tutorial;
                     }
                     num2 = source.ReadInt32();
-                    value.__n67586e98fad27da0b9968bc0 = num2;
+                    value.coin = num2;
                     continue;
                 case 7:
                     if (value == null)
@@ -93,7 +93,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         value = tutorial;
                     }
                     num2 = source.ReadInt32();
-                    value.__nca358758f6d27e6cf4527293 = num2;
+                    value.gold = num2;
                     continue;
                 case 8:
                     if (value == null)
@@ -103,7 +103,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         value = tutorial;
                     }
                     num2 = source.ReadInt32();
-                    value.__nbeead77994cf573341ec17b5 = num2;
+                    value.bannerId = num2;
                     continue;
                 case 9:
                     if (value == null)
@@ -113,7 +113,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         value = tutorial;
                     }
                     num2 = source.ReadInt32();
-                    value.__n2b4c342f5433ebe591a1da77 = num2;
+                    value.mimicId = num2;
                     continue;
             }
             // Field numbers not handled above still get an instance, so a message made only of
@@ -194,7 +194,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Reads ActiveSkillPatternInfo, merging into value when one is supplied. Fields 1 to 3 are
     /// plain varints and field 4 is a nested SecProtoInt message.
     /// </summary>
-    private static GarsaTo.ActiveSkillPatternInfo Read(GarsaTo.ActiveSkillPatternInfo value, ProtoBuf.ProtoReader source)
+    private static GarsaTo.ActiveSkillPatternInfo ReadActiveSkillPatternInfo(GarsaTo.ActiveSkillPatternInfo value, ProtoBuf.ProtoReader source)
     {
         int num;
         while ((num = source.ReadFieldHeader()) > 0)
@@ -248,7 +248,7 @@ public sealed partial class WtRSCProtocol : TypeModel
                         // The current nested instance is passed in, so repeated field 4 entries
                         // merge into one object rather than replacing it. The inner Read returns a
                         // new object only when the member was null.
-                        GarsaTo.SecProtoInt secProtoInt2 = Read(secProtoInt, source);
+                        GarsaTo.SecProtoInt secProtoInt2 = ReadSecProtoInt(secProtoInt, source);
                         ProtoBuf.ProtoReader.EndSubItem(token, source);
                         GarsaTo.SecProtoInt secProtoInt3 = secProtoInt2;
                         // The member is only overwritten with a non-null result. The inner Read
@@ -297,7 +297,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// <summary>
     /// Reads AwakeningJewelCondition. Absent field 1 leaves the shape at its default of 0.
     /// </summary>
-    private static GarsaTo.AwakeningJewelCondition Read(GarsaTo.AwakeningJewelCondition value, ProtoBuf.ProtoReader source)
+    private static GarsaTo.AwakeningJewelCondition ReadAwakeningJewelCondition(GarsaTo.AwakeningJewelCondition value, ProtoBuf.ProtoReader source)
     {
         int num;
         while ((num = source.ReadFieldHeader()) > 0)
@@ -366,7 +366,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Reads ExploreRewardItem. The merge and skip rules are the same as for Tutorial: fields 1 to
     /// 3 are assigned when present, and anything else is skipped.
     /// </summary>
-    private static GarsaTo.ExploreRewardItem Read(GarsaTo.ExploreRewardItem value, ProtoBuf.ProtoReader source)
+    private static GarsaTo.ExploreRewardItem ReadExploreRewardItem(GarsaTo.ExploreRewardItem value, ProtoBuf.ProtoReader source)
     {
         int num;
         while ((num = source.ReadFieldHeader()) > 0)
@@ -478,7 +478,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Reads RewardRankBossRaid, fields 1 to 7. Field order on the wire does not matter, since each
     /// header is dispatched independently.
     /// </summary>
-    private static GarsaTo.RewardRankBossRaid Read(GarsaTo.RewardRankBossRaid value, ProtoBuf.ProtoReader source)
+    private static GarsaTo.RewardRankBossRaid ReadRewardRankBossRaid(GarsaTo.RewardRankBossRaid value, ProtoBuf.ProtoReader source)
     {
         int num;
         while ((num = source.ReadFieldHeader()) > 0)
@@ -604,7 +604,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// <summary>
     /// Reads BossRaid. An empty payload yields a fresh instance with all three members at 0.
     /// </summary>
-    private static GarsaTo.BossRaid Read(GarsaTo.BossRaid value, ProtoBuf.ProtoReader source)
+    private static GarsaTo.BossRaid ReadBossRaid(GarsaTo.BossRaid value, ProtoBuf.ProtoReader source)
     {
         int num;
         while ((num = source.ReadFieldHeader()) > 0)
@@ -703,7 +703,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Reads BoostItem. Unknown fields are skipped, and repeated known fields keep the last value
     /// read.
     /// </summary>
-    private static GarsaTo.BoostItem Read(GarsaTo.BoostItem value, ProtoBuf.ProtoReader source)
+    private static GarsaTo.BoostItem ReadBoostItem(GarsaTo.BoostItem value, ProtoBuf.ProtoReader source)
     {
         int num;
         while ((num = source.ReadFieldHeader()) > 0)
@@ -805,7 +805,7 @@ public sealed partial class WtRSCProtocol : TypeModel
     /// Reads Artifact.LevelData. A missing field 2 stays 0, or keeps the prior value when merging
     /// into an existing instance.
     /// </summary>
-    private static GarsaTo.Artifact.LevelData Read(GarsaTo.Artifact.LevelData value, ProtoBuf.ProtoReader source)
+    private static GarsaTo.Artifact.LevelData ReadArtifactLevelData(GarsaTo.Artifact.LevelData value, ProtoBuf.ProtoReader source)
     {
         int num;
         while ((num = source.ReadFieldHeader()) > 0)

@@ -12,7 +12,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// &lt;&lt; 3) | 0 = 0x08 followed by 0x05. A negative int32 still takes ten bytes as a
         /// Varint.
         /// </summary>
-        private static void Serialize(RewardInvite @as, ProtoWriter by)
+        private static void Write(RewardInvite @as, ProtoWriter by)
         {
             // Only the exact type is accepted. A derived instance throws instead of being silently
             // written without its extra members.
@@ -21,24 +21,24 @@ public sealed partial class WtRSCProtocol : TypeModel {
             int num = @as.UnitId;
             if (num != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num, by);
             }
             int num1 = @as.Cost;
             if (num1 != 0)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num1, by);
             }
             int num2 = @as.CountPerOnce;
             if (num2 != 0)
             {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num2, by);
             }
         }
 
-        private static RewardInvite DeserializeMayLateCore(RewardInvite @as, ProtoReader by)
+        private static RewardInvite ReadRewardInvite(RewardInvite @as, ProtoReader by)
         {
             int fieldNumber;
             // A header of 0 or less ends the message, either at the end of the stream or at the
@@ -115,20 +115,20 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// The same rule applies here: zero counts and ids are left out, and the receiver sees them
         /// as 0.
         /// </summary>
-        private static void Serialize(TicketUnit @as, ProtoWriter by)
+        private static void Write(TicketUnit @as, ProtoWriter by)
         {
             if (@as.GetType() != typeof(global::GarsaTo.TicketUnit))
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.TicketUnit), @as.GetType());
             int num = @as.unit_id;
             if (num != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num, by);
             }
             int num1 = @as.count;
             if (num1 != 0)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num1, by);
             }
         }
@@ -137,7 +137,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// Same merge rule: members absent from the input keep the value they had on a passed-in
         /// instance.
         /// </summary>
-        private static TicketUnit DeserializeMayLateCore(TicketUnit @as, ProtoReader by)
+        private static TicketUnit ReadTicketUnit(TicketUnit @as, ProtoReader by)
         {
             int fieldNumber;
             while ((fieldNumber = by.ReadFieldHeader()) > 0)
@@ -190,25 +190,25 @@ public sealed partial class WtRSCProtocol : TypeModel {
             return @as;
         }
 
-        private static void Serialize(TicketEquipment @as, ProtoWriter by)
+        private static void Write(TicketEquipment @as, ProtoWriter by)
         {
             if (@as.GetType() != typeof(global::GarsaTo.TicketEquipment))
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.TicketEquipment), @as.GetType());
             int num = @as.id;
             if (num != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num, by);
             }
             int num1 = @as.count;
             if (num1 != 0)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num1, by);
             }
         }
 
-        private static TicketEquipment DeserializeMayLateCore(TicketEquipment @as, ProtoReader by)
+        private static TicketEquipment ReadTicketEquipment(TicketEquipment @as, ProtoReader by)
         {
             int fieldNumber;
             while ((fieldNumber = by.ReadFieldHeader()) > 0)
@@ -261,25 +261,25 @@ public sealed partial class WtRSCProtocol : TypeModel {
             return @as;
         }
 
-        private static void Serialize(TicketJewel @as, ProtoWriter by)
+        private static void Write(TicketJewel @as, ProtoWriter by)
         {
             if (@as.GetType() != typeof(global::GarsaTo.TicketJewel))
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.TicketJewel), @as.GetType());
             int num = @as.id;
             if (num != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num, by);
             }
             int num1 = @as.count;
             if (num1 != 0)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num1, by);
             }
         }
 
-        private static TicketJewel DeserializeMayLateCore(TicketJewel @as, ProtoReader by)
+        private static TicketJewel ReadTicketJewel(TicketJewel @as, ProtoReader by)
         {
             int fieldNumber;
             while ((fieldNumber = by.ReadFieldHeader()) > 0)
@@ -336,38 +336,38 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// Scalar fields 1 to 5 follow the zero-omission rule, and the option list follows them as
         /// field 6. Each option is kept as its own element rather than packed together.
         /// </summary>
-        private static void Serialize(Jewel @as, ProtoWriter by)
+        private static void Write(Jewel @as, ProtoWriter by)
         {
             if (@as.GetType() != typeof(global::GarsaTo.Jewel))
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.Jewel), @as.GetType());
             int num = @as.id;
             if (num != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num, by);
             }
             int num1 = @as.level;
             if (num1 != 0)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num1, by);
             }
             int num2 = @as.protect;
             if (num2 != 0)
             {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num2, by);
             }
             int num3 = @as.lock_flag;
             if (num3 != 0)
             {
-                ProtoWriter.WriteFieldHeader(4, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(4, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num3, by);
             }
             int num4 = @as.count;
             if (num4 != 0)
             {
-                ProtoWriter.WriteFieldHeader(5, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(5, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num4, by);
             }
             // Each option is written as field 6 with wire type String, so the header byte is (6 <<
@@ -384,10 +384,10 @@ public sealed partial class WtRSCProtocol : TypeModel {
                         SecProtoFloat current = enumerator.Current;
                         ProtoWriter.WriteFieldHeader(6, WireType.String, by);
                         // StartSubItem reserves the length prefix, and EndSubItem fills it in once
-                        // the nested Serialize has written the body, so the two calls must stay
+                        // the nested Write has written the body, so the two calls must stay
                         // paired around it.
                         SubItemToken subItemToken = ProtoWriter.StartSubItem(current, by);
-                        Serialize(current, by);
+                        Write(current, by);
                         ProtoWriter.EndSubItem(subItemToken, by);
                     }
                 }
@@ -403,7 +403,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// existing list. Reading into an instance that already has options therefore grows the
         /// list instead of replacing it.
         /// </summary>
-        private static Jewel DeserializeMayLateCore(Jewel @as, ProtoReader by)
+        private static Jewel ReadJewel(Jewel @as, ProtoReader by)
         {
             int num;
             while ((num = by.ReadFieldHeader()) > 0)
@@ -497,7 +497,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
                                 SubItemToken subItemToken = ProtoReader.StartSubItem(by);
                                 // A default (null) instance is passed, so every element is newly
                                 // built rather than merged into an existing one.
-                                SecProtoFloat secProtoFloat = DeserializeMayLateCore(default(SecProtoFloat), by);
+                                SecProtoFloat secProtoFloat = ReadSecProtoFloat(default(SecProtoFloat), by);
                                 ProtoReader.EndSubItem(subItemToken, by);
                                 secProtoFloats2.Add(secProtoFloat);
                             }
@@ -537,31 +537,31 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// <summary>
         /// Rarity, gold and coin are written only when they are non-zero.
         /// </summary>
-        private static void Serialize(JewelCost @as, ProtoWriter by)
+        private static void Write(JewelCost @as, ProtoWriter by)
         {
             if (@as.GetType() != typeof(global::GarsaTo.JewelCost))
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.JewelCost), @as.GetType());
             int num = @as.rarity;
             if (num != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num, by);
             }
             int num1 = @as.gold;
             if (num1 != 0)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num1, by);
             }
             int num2 = @as.coin;
             if (num2 != 0)
             {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num2, by);
             }
         }
 
-        private static JewelCost DeserializeMayLateCore(JewelCost @as, ProtoReader by)
+        private static JewelCost ReadJewelCost(JewelCost @as, ProtoReader by)
         {
             int fieldNumber;
             while ((fieldNumber = by.ReadFieldHeader()) > 0)
@@ -629,25 +629,25 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// <summary>
         /// Id and count are written only when they are non-zero.
         /// </summary>
-        private static void Serialize(UnitFragment @as, ProtoWriter by)
+        private static void Write(UnitFragment @as, ProtoWriter by)
         {
             if (@as.GetType() != typeof(global::GarsaTo.UnitFragment))
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.UnitFragment), @as.GetType());
             int num = @as.id;
             if (num != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num, by);
             }
             int num1 = @as.count;
             if (num1 != 0)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num1, by);
             }
         }
 
-        private static UnitFragment DeserializeMayLateCore(UnitFragment @as, ProtoReader by)
+        private static UnitFragment ReadUnitFragment(UnitFragment @as, ProtoReader by)
         {
             int fieldNumber;
             while ((fieldNumber = by.ReadFieldHeader()) > 0)
@@ -700,7 +700,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
             return @as;
         }
 
-        private static void Serialize(UnitLevel @as, ProtoWriter by)
+        private static void Write(UnitLevel @as, ProtoWriter by)
         {
             if (@as.GetType() != typeof(global::GarsaTo.UnitLevel))
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.UnitLevel), @as.GetType());
@@ -716,7 +716,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
                     while (enumerator.MoveNext())
                     {
                         int num = enumerator.Current;
-                        ProtoWriter.WriteFieldHeader(1, WireType.Varint, by);
+                        ProtoWriter.WriteFieldHeader(1, WireType.Variant, by);
                         ProtoWriter.WriteInt32(num, by);
                     }
                 }
@@ -731,7 +731,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// A non-null passed-in level list is appended to, not cleared, so decoding into an
         /// existing object adds levels after the ones already there.
         /// </summary>
-        private static UnitLevel DeserializeMayLateCore(UnitLevel @as, ProtoReader by)
+        private static UnitLevel ReadUnitLevel(UnitLevel @as, ProtoReader by)
         {
             int fieldNumber;
             while ((fieldNumber = by.ReadFieldHeader()) > 0)
@@ -777,7 +777,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
                                 // Inside a packed block, values are read until the sub-item's
                                 // length runs out. An empty block (length 0) adds nothing but
                                 // still leaves a non-null list on the object.
-                                while (ProtoReader.HasSubValue(WireType.Varint, by))
+                                while (ProtoReader.HasSubValue(WireType.Variant, by))
                                 {
                                     List<int> nums3 = nums;
                                     Int32 num2 = by.ReadInt32();
@@ -821,7 +821,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// Only the type check runs, so every instance is written as an empty message of zero
         /// bytes.
         /// </summary>
-        private static void Serialize(TWGoodsType @as, ProtoWriter by)
+        private static void Write(TWGoodsType @as, ProtoWriter by)
         {
             if (@as.GetType() != typeof(global::GarsaTo.TWGoodsType))
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.TWGoodsType), @as.GetType());
@@ -831,7 +831,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// Every field is skipped, so the result is only ever an empty instance, whatever bytes
         /// arrive. Input with unknown fields still parses without failing.
         /// </summary>
-        private static TWGoodsType DeserializeMayLateCore(TWGoodsType @as, ProtoReader by)
+        private static TWGoodsType ReadTWGoodsType(TWGoodsType @as, ProtoReader by)
         {
             int fieldNumber;
             while ((fieldNumber = by.ReadFieldHeader()) > 0)
@@ -858,62 +858,62 @@ public sealed partial class WtRSCProtocol : TypeModel {
         /// out. These numbers must stay the same on both ends, because the reader matches fields by
         /// number, not by position.
         /// </summary>
-        private static void Serialize(Tutorial @as, ProtoWriter by)
+        private static void Write(Tutorial @as, ProtoWriter by)
         {
             if (@as.GetType() != typeof(global::GarsaTo.Tutorial))
                 ProtoBuf.Meta.TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.Tutorial), @as.GetType());
             int num = @as.bgId;
             if (num != 0)
             {
-                ProtoWriter.WriteFieldHeader(1, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(1, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num, by);
             }
             int num1 = @as.messageListId;
             if (num1 != 0)
             {
-                ProtoWriter.WriteFieldHeader(2, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(2, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num1, by);
             }
             int num2 = @as.friendUnitId;
             if (num2 != 0)
             {
-                ProtoWriter.WriteFieldHeader(3, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(3, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num2, by);
             }
             int num3 = @as.npcUnitId;
             if (num3 != 0)
             {
-                ProtoWriter.WriteFieldHeader(4, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(4, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num3, by);
             }
             int num4 = @as.gachaId;
             if (num4 != 0)
             {
-                ProtoWriter.WriteFieldHeader(5, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(5, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num4, by);
             }
             int num5 = @as.coin;
             if (num5 != 0)
             {
-                ProtoWriter.WriteFieldHeader(6, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(6, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num5, by);
             }
             int num6 = @as.gold;
             if (num6 != 0)
             {
-                ProtoWriter.WriteFieldHeader(7, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(7, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num6, by);
             }
             int num7 = @as.bannerId;
             if (num7 != 0)
             {
-                ProtoWriter.WriteFieldHeader(8, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(8, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num7, by);
             }
             int num8 = @as.mimicId;
             if (num8 != 0)
             {
-                ProtoWriter.WriteFieldHeader(9, WireType.Varint, by);
+                ProtoWriter.WriteFieldHeader(9, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num8, by);
             }
         }

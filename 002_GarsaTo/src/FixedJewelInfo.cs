@@ -1,0 +1,11 @@
+namespace GarsaTo
+{
+    using System;
+    using System.Collections.Generic;
+    using ProtoBuf;
+
+    [ProtoContract]
+    public class FixedJewelInfo
+    {
+    }
+}

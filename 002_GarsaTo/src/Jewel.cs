@@ -1,0 +1,53 @@
+namespace GarsaTo
+{
+    using System;
+    using System.Collections.Generic;
+    using ProtoBuf;
+
+    [ProtoContract]
+    public class Jewel
+    {
+        [ProtoMember(1)]
+        public int id;
+
+        [ProtoMember(2)]
+        public int level;
+
+        [ProtoMember(3)]
+        public int protect;
+
+        [ProtoMember(4)]
+        public int lock_flag;
+
+        [ProtoMember(5)]
+        public int count;
+
+        [ProtoMember(6)]
+        public List<SecProtoFloat> _option;
+
+        public enum JEWEL_COLOR
+        {
+            SPECIAL,
+            RAINBOW,
+            JEWEL_NONE,
+            JEWEL_JJANG,
+            JEWEL_RED,
+            JEWEL_BLUE,
+            JEWEL_COLOR_BLACK,
+            JEWEL_COLOR_RED,
+            JEWEL_COLOR_YELLOW,
+        }
+
+        public enum JEWEL_SHAPE
+        {
+            FREE,
+            NONE,
+            MAGIC,
+            JEWEL_SHAPE_CIRCLE,
+            JEWEL_SHAPE_HEART,
+            JEWEL_SHAPE_MARQUISE,
+            JEWEL_SHAPE_SQUARE,
+            JEWEL_SHAPE_TRIANGLE,
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace GarsaTo
+{
+    using System;
+    using System.Collections.Generic;
+    using ProtoBuf;
+
+    [ProtoContract]
+    public class PushMsgInfoProtocol : MetaInfo
+    {
+        [ProtoMember(1)]
+        public new Dictionary<int, PushMsgInfo> __n4bf5122f344554c53bde2ebb;
+    }
+}

@@ -1,0 +1,16 @@
+namespace GarsaTo
+{
+    using System;
+    using System.Collections.Generic;
+    using ProtoBuf;
+
+    [ProtoContract]
+    public class TicketJewel
+    {
+        [ProtoMember(1)]
+        public int id;
+
+        [ProtoMember(2)]
+        public int count;
+    }
+}

@@ -1,0 +1,148 @@
+namespace GarsaTo
+{
+    using System;
+    using System.Collections.Generic;
+    using ProtoBuf;
+
+    [ProtoContract]
+    public class Unit
+    {
+        [ProtoMember(1)]
+        public int rsc_id;
+
+        [ProtoMember(2)]
+        public int tid;
+
+        [ProtoMember(3)]
+        public string name;
+
+        [ProtoMember(4)]
+        public PurposeType purpose_type;
+
+        [ProtoMember(5)]
+        public AttributeType type;
+
+        [ProtoMember(6)]
+        public int status;
+
+        [ProtoMember(7)]
+        public int img_id;
+
+        [ProtoMember(8)]
+        public int charImageID;
+
+        [ProtoMember(9)]
+        public int resource;
+
+        [ProtoMember(10)]
+        public int rsc_type;
+
+        [ProtoMember(11)]
+        public int active_skill;
+
+        [ProtoMember(12)]
+        public List<int> awaken_skills;
+
+        [ProtoMember(13)]
+        public ClassType class_type;
+
+        public enum PurposeType
+        {
+            MATERIAL_SILVER_COIN,
+            MATERIAL_EXP,
+            TRANSCENDENCE,
+            SKILLPOWERUP,
+            GUILD,
+            SKILLPIECE_REGIST,
+            PURPOSE_TYPE_ENEMY,
+            DRAGON_BOSS,
+            AUTO,
+            PT_RETALIATION_TARGET_OF_SENIOR_COREMAN,
+            PURPOSE_TRANSCEND,
+            TRANSCEND,
+            EVENT,
+            PURPOSE_GACHA,
+            TRANSCEND_MATERIAL,
+            SKILLPOWERUP_MATERIAL,
+            MONSTER,
+            PURPOSE_SKILLPOWERUP,
+            PURPOSE_FUSION,
+            KINGDOM_LEADER_KILL,
+            KINGDOM_LEADER_KILL_OVERDRIVE,
+            PURPOSE_ATK,
+            PURPOSE_ATK_POINT,
+            BASIC,
+            QUEST_SHOOTING_STAR_BATTLE,
+            MATCH,
+            SORCERER,
+            MELEE_DAMAGE,
+            PURPOSE_COEXIST_IMAGES,
+            PURPOSE_COEXIST_THREAD_GUARD,
+            PURPOSE_PC,
+            FIXED_MIXING,
+            SKILLUP_MATERIAL,
+            SPECIAL_RITUAL,
+            SECRET_DUNGEON_REWARD,
+            GACHA,
+            ARENASOLDIER,
+            TRAININGSOLDIER,
+            MAIN,
+            RIVALBOSS,
+            RAIDBOSS,
+            SACRIFICE,
+            HERO,
+            SKILL_POWERUP,
+        }
+
+        public enum AttributeType
+        {
+            EARTH,
+            WIND,
+            WATER,
+            FIRE,
+            DARK,
+            ATK_TYPE,
+            DEF_TYPE,
+            HP_TYPE,
+            STAR_TYPE,
+            STR_TYPE,
+            TANK,
+            DPS,
+            HEALER,
+            SORCERER,
+            FAIRY,
+        }
+
+        public enum ClassType
+        {
+            CT_DEFEND,
+            CT_STRIKER,
+            CT_SUPPORT,
+            Defense,
+            Attack,
+            Support,
+        }
+
+        public enum EvoType
+        {
+            UNIT_EVOLUTION,
+            UNIT_COMBINE,
+        }
+
+        public enum UnitState
+        {
+            NORMAL,
+        }
+
+        public int GetActiveSkillNum()
+        {
+            // A unit holds one active skill; 0 means it has none.
+            return (this.active_skill != 0) ? 1 : 0;
+        }
+
+        public int GetAwakenedSkillNum()
+        {
+            return (this.awaken_skills != null) ? this.awaken_skills.Count : 0;
+        }
+    }
+}
