@@ -52,8 +52,8 @@ public class SceneLoadState : GameStateObject
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE_CULLING);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.AUTOMATION_BY_CONFIG);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE);
     }
 
     public void TryMoveNextState(Game.GAME_STATE nNextState)
@@ -89,7 +89,7 @@ public class SceneLoadState : GameStateObject
         // The target is stored before the switch to SCENE_LOAD, so it is set when loading
         // finishes.
         nextState = (int)nNextState;
-        Game.SetGameState(Game.GAME_STATE.SCENE_LOAD);
+        Game.SetGameState(Game.GAME_STATE.GAMESTATE_SCENE_LOAD);
     }
 
     // 단순하게 스테이트만 바꾼다.
@@ -99,11 +99,20 @@ public class SceneLoadState : GameStateObject
         {
             // Only values from 0 up to, but not including, MAX_LOADABLE_STATE switch state.
             // Anything else does nothing.
-            if (nextState < (int)(Game.GAME_STATE.MAX_LOADABLE_STATE))
+            if (nextState < (int)(Game.GAME_STATE.GAMESTATE_NONE))
             {
                 Game.SetGameState((Game.GAME_STATE)nextState);
             }
         }
+    }
+
+    /// <summary>
+    /// Called by the loading coroutine once the new scene is in and before the next state loads. The popups of
+    /// the state that was left belong to its scene, so the popup stack is emptied.
+    /// </summary>
+    public void ClearObject()
+    {
+        Game.ClearSubGameState(true);
     }
 
     public Game.GAME_STATE NextState

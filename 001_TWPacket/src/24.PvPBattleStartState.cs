@@ -21,8 +21,8 @@ public class PvPBattleStartState : BattlePrepareState
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE_CULLING);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.AUTOMATION_BY_CONFIG);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE);
     }
 
     static void OnDrawButton(ref POINTER_INFO ptr)
@@ -57,7 +57,7 @@ public class PvPBattleStartState : BattlePrepareState
         lbl.Text = Battle.Instance.EnemyNickname;
 
         lbl = vs.Find("UseInfo/ID").GetComponent<UIDynamicLabel>();
-        lbl.Text = PlayerInfo.Nickname;
+        lbl.Text = PlayerInfo.nickname;
 
         Transform start = hud.Find("PVP/BattleStart").transform;
 
@@ -65,7 +65,7 @@ public class PvPBattleStartState : BattlePrepareState
         lbl.Text = Battle.Instance.EnemyNickname;
 
         lbl = start.Find("01UserInfo/Text_ID").GetComponent<UIDynamicLabel>();
-        lbl.Text = PlayerInfo.Nickname;
+        lbl.Text = PlayerInfo.nickname;
 
         RankData rankData = RankData.Instance;
 
@@ -75,12 +75,12 @@ public class PvPBattleStartState : BattlePrepareState
         if (profile != null)
         {
             // An empty photo URL shows the default picture instead of loading one.
-            if (PlayerInfo.MyProfile.PhotoUrl != String.Empty)
+            if (PlayerInfo.current.pictureURL != String.Empty)
             {
                 profile.gameObject.SetActive(true);
                 profileDefaultObj.SetActive(false);
 
-                TextureFileManager.LoadTextureOnce(profile.transform, profileDefaultObj.transform, PlayerInfo.MyProfile.PhotoUrl, PlayerInfo.MyProfile.UserNo.ToString());
+                TextureFileManager.LoadImage(profile.transform, profileDefaultObj.transform, PlayerInfo.current.pictureURL, PlayerInfo.current.UserNo.ToString());
             }
             else
             {
@@ -105,7 +105,7 @@ public class PvPBattleStartState : BattlePrepareState
                     profile.gameObject.SetActive(true);
                     profileDefaultObj.SetActive(false);
 
-                    TextureFileManager.LoadTextureOnce(profile.transform, profileDefaultObj.transform, enemyInfo.UserInfo.Profile.PhotoUrl, enemyInfo.UserInfo.Profile.UserNo.ToString());
+                    TextureFileManager.LoadImage(profile.transform, profileDefaultObj.transform, enemyInfo.UserInfo.Profile.PhotoUrl, enemyInfo.UserInfo.Profile.UserNo.ToString());
                 }
                 else
                 {
@@ -120,12 +120,12 @@ public class PvPBattleStartState : BattlePrepareState
 
         if (profile != null)
         {
-            if (PlayerInfo.MyProfile.PhotoUrl != String.Empty)
+            if (PlayerInfo.current.pictureURL != String.Empty)
             {
                 profile.gameObject.SetActive(true);
                 profileDefaultObj.SetActive(false);
 
-                TextureFileManager.LoadTextureOnce(profile.transform, profileDefaultObj.transform, PlayerInfo.MyProfile.PhotoUrl, PlayerInfo.MyProfile.UserNo.ToString());
+                TextureFileManager.LoadImage(profile.transform, profileDefaultObj.transform, PlayerInfo.current.pictureURL, PlayerInfo.current.UserNo.ToString());
             }
             else
             {
@@ -144,7 +144,7 @@ public class PvPBattleStartState : BattlePrepareState
                 profile.gameObject.SetActive(true);
                 profileDefaultObj.SetActive(false);
 
-                TextureFileManager.LoadTextureOnce(profile.transform, profileDefaultObj.transform, enemyInfo.UserInfo.Profile.PhotoUrl, enemyInfo.UserInfo.Profile.UserNo.ToString());
+                TextureFileManager.LoadImage(profile.transform, profileDefaultObj.transform, enemyInfo.UserInfo.Profile.PhotoUrl, enemyInfo.UserInfo.Profile.UserNo.ToString());
             }
             else
             {
@@ -166,17 +166,17 @@ public class PvPBattleStartState : BattlePrepareState
     {
         TWNetResult result = TWNetwork.RequestPacket("TWReqBattleStartPVP", new System.Object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
 
-        while (!result.IsComplete)
+        while (!result.process_finished)
             yield return null;
 
         // On failure, coroutines on Game are stopped and the battle-prepare sub state is popped.
-        if (!result.IsSuccess)
+        if (!result.ReceivedPacketSucceeded)
         {
-            int result_code = result.ResultCode;
+            int result_code = result.ReceivedPacketRetcode;
 
             Game.Instance.StopAllCoroutines();
 
-            Game.PopSubGameState(Game.SUB_GAME_STATE.BATTLE_PREPARE, true);
+            Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
         }
     }
 

@@ -17,8 +17,8 @@ public class SecretBattleStartState : BattlePrepareState
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE_CULLING);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.AUTOMATION_BY_CONFIG);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE);
     }
 
     public override IEnumerator __n67586e98fad27da0b9968bc0()
@@ -28,15 +28,15 @@ public class SecretBattleStartState : BattlePrepareState
         {
             TWNetResult tempResult1 = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new System.Object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
 
-            while (!tempResult1.IsComplete)
+            while (!tempResult1.process_finished)
                 yield return null;
 
-            if (!tempResult1.IsSuccess)
+            if (!tempResult1.ReceivedPacketSucceeded)
             {
-                int result_code = tempResult1.ResultCode;
+                int result_code = tempResult1.ReceivedPacketRetcode;
 
                 Game.Instance.StopAllCoroutines();
-                Game.PopSubGameState(Game.SUB_GAME_STATE.BATTLE_PREPARE, true);
+                Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
                 // On failure, the start request is never sent.
                 yield break;
             }
@@ -45,21 +45,21 @@ public class SecretBattleStartState : BattlePrepareState
         TWNetResult tempResult = TWNetwork.RequestPacket("TWReqBattleStartSecret",
             new System.Object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5, Battle.Instance._oldGuildSkillIndex, Battle.Instance._bRefugeesOrder });
 
-        while (!tempResult.IsComplete)
+        while (!tempResult.process_finished)
             yield return null;
 
-        if (!tempResult.IsSuccess)
+        if (!tempResult.ReceivedPacketSucceeded)
         {
-            int result_code = tempResult.ResultCode;
+            int result_code = tempResult.ReceivedPacketRetcode;
 
             Game.Instance.StopAllCoroutines();
-            Game.PopSubGameState(Game.SUB_GAME_STATE.BATTLE_PREPARE, true);
+            Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
         }
         else
         {
             // The refill notification is rescheduled only after a successful start and only when
             // that push type is enabled.
-            if (UserDataManager.Instance.ifEnabledPush(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
+            if (UserDataManager.GetCurrentUserData.ifEnabledPush(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
             {
                 // At or above the default limit, no refill notification is scheduled.
                 if (UserStat.MyStat.Energy < UserStat.MyStat.EnergyDefaultLimit)

@@ -34,7 +34,7 @@ public class PrologueState : GameStateObject
         // Children named "1" to "7" under Narration get keys PrologueState_Msg_1 to 7. Changing
         // the count needs matching child objects.
         for (int i = 1; i <= 7; ++i)
-            Util.SetSpriteTranslation(narration.transform.Find("" + i).GetComponent<SpriteText>(), "PrologueState_Msg_" + i);
+            Util.SetLocalize(narration.transform.Find("" + i).GetComponent<SpriteText>(), "PrologueState_Msg_" + i);
 
         AniEvent aniEvent = CameraConfig.Instance.gameObject.AddComponent<AniEvent>();
 
@@ -46,7 +46,7 @@ public class PrologueState : GameStateObject
         // null, so entering again builds a fresh one.
         if (TouchPress == null)
         {
-            TouchPress = Instantiate(Game.contents.Load("Prefabs/Intro_TouchMark", typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
+            TouchPress = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/Intro_TouchMark", typeof(GameObject)), Vector3.zero, Quaternion.identity) as GameObject;
             TouchPress.transform.parent = GameUI.uiCommonUI.transform;
             TouchPress.transform.localPosition = new Vector3(0, 0, -8000);
             TouchPress.GetComponent<EZScreenPlacement>().enabled = true;
@@ -119,7 +119,7 @@ public class PrologueState : GameStateObject
             sky_2.SetActive(false);
             bg_2.SetActive(false);
 
-            Game.twSound.PlayBGM("2.MASTER_WONDERTACTICS_MovieStory", true);
+            Game.twSound.Play("2.MASTER_WONDERTACTICS_MovieStory", true);
 
             bossAni = CameraConfig.Instance.FieldCam.animation;
 
@@ -237,12 +237,12 @@ public class PrologueState : GameStateObject
         // TouchPress is expected to be non-null here, since entering the state creates it.
         TouchPress.animation.Stop();
 
-        Destroy(TouchPress);
+        UnityEngine.Object.Destroy(TouchPress);
         TouchPress = null;
 
         // Entering the state adds an AniEvent to the camera config object. Removing it here stops
         // copies piling up across visits.
-        Destroy(CameraConfig.Instance.gameObject.GetComponent<AniEvent>());
+        UnityEngine.Object.Destroy(CameraConfig.Instance.gameObject.GetComponent<AniEvent>());
 
         Game.Instance.SetIntervalGameLoopTime(Game.gameIntervalDefaultValue);
 
@@ -252,8 +252,8 @@ public class PrologueState : GameStateObject
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
         CameraConfig.Instance.ConfigureCam(CameraConfig.CAMERA_GROUP_CONFIG.VILLAGE_CONFIG);
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.PARTY_CULLING);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.AUTOMATION_BY_CONFIG);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE);
     }
 
     public override void __nbeead77994cf573341ec17b5()
@@ -271,8 +271,17 @@ public class PrologueState : GameStateObject
     /// </summary>
     static void SkipPrologue()
     {
-        SceneLoadState scene = Game.GetGSO(Game.GAME_STATE.SCENE_LOAD) as SceneLoadState;
-        scene.TryMoveNextState(Game.GAME_STATE.VILLAGE);
+        SceneLoadState scene = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+        scene.TryMoveNextState(Game.GAME_STATE.GAMESTATE_PLAY);
+    }
+
+    /// <summary>
+    /// Starts the tutorial boss battle (the MaxLevelBattle tutorial) by way of the scene-load state.
+    /// </summary>
+    public static void StartMaxLevelBattle()
+    {
+        SceneLoadState scene = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+        scene.TryMoveNextState(Game.GAME_STATE.GAMESTATE_TUTORIAL_BOSS_BATTLE_START);
     }
 
     enum PROLOGUE_STATE

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public abstract class AbstractHubCallback
 {
-    protected NordaZa.JSONObject m_jsonObject;
+    protected JSONObject m_jsonObject;
     protected string m_stHubMessageType;
     protected int m_nStatus;
 
@@ -14,7 +14,7 @@ public abstract class AbstractHubCallback
     {
     }
 
-    public virtual void OnReceive(NordaZa.JSONObject jsonObject)
+    public virtual void OnReceive(JSONObject jsonObject)
     {
         this.m_jsonObject = jsonObject;
         m_stHubMessageType = m_jsonObject.GetField("type").str;      
@@ -40,7 +40,7 @@ public abstract class AbstractHubCallback
 
             // The error popup is always shown. The Facebook button call only runs while the friend
             // search tab is the current social popup.
-            SocialPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+            SocialPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
             SearchFriendTabPanel searchFriend = state.GetCurrentPopup() as SearchFriendTabPanel;
 
             if (searchFriend == null)
@@ -59,7 +59,7 @@ public abstract class AbstractHubCallback
     private static void callback()
     {
         
-        if(Game.GameState == Game.GAME_STATE.BATTLE)
+        if(Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
         {
             Battle.instance.SetBattleState(Battle.BATTLE_STATE.QUIT);
         }

@@ -4,8 +4,18 @@ public abstract class AbstractTutorialProcess
     protected TutorialProcessType processType;
     protected TutorialManager.TutorialType curTutorialType;
     protected int maxProcess;
+    protected int startLevel;
 
     public abstract void Init();
+
+    /// <summary>
+    /// Runs the current step. The subclasses act on their step and then call this, which ends the
+    /// tutorial once the step has been moved past maxProcess. Moving on is UpdateScripts.
+    /// </summary>
+    public virtual void CheckNowStateAndProcess(int index = -1)
+    {
+        OnUpdateDone();
+    }
 
     public int CurProcessNum
     {
@@ -38,13 +48,13 @@ public abstract class AbstractTutorialProcess
         {
             switch(processType)
             {
-                case TutorialProcessType.STORY:
+                case TutorialProcessType.Story:
                     TutorialManager.EndStory();
                     break;
-                case TutorialProcessType.QUEST:
+                case TutorialProcessType.NonForced:
                     TutorialManager.EndQuest();
                     break;
-                case TutorialProcessType.GUIDE:
+                case TutorialProcessType.Forced:
                     TutorialManager.EndTutorial();
                     break;
             }
@@ -77,8 +87,8 @@ public class TutorialBossBattleStartState : BattlePrepareState
 
     public override void Exit()
     {
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.GAME);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.UI);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.VILLAGE_BATTLE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.VILLAGE_BATTLE);
     }
 
     private void LoadNewMap()

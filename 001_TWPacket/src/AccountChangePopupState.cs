@@ -20,11 +20,11 @@ public class AccountChangePopupState : PopupState
 	{
 		// The fields must be set before the push, because Enter reads both AccountInfo objects to
 		// fill in the panels.
-		AccountChangePopupState accountChangePopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.AccountChangePopup) as AccountChangePopupState;
+		AccountChangePopupState accountChangePopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACCOUNT_CHANGE_UI) as AccountChangePopupState;
 		accountChangePopupState.prevAccountInfo = prev;
 		accountChangePopupState.currentAccountInfo = current;
 		accountChangePopupState.achieveUser = achieveUser;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.AccountChangePopup);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ACCOUNT_CHANGE_UI);
 	}
 
 	/// <summary>
@@ -80,20 +80,20 @@ public class AccountChangePopupState : PopupState
 
 	public override void SetStaticUI()
 	{
-		Util.SetLocalizedTextUI(this.popupRoot.transform, "Popup867x428/01Title/Text_Title", TitleText.Get("AccountChangePopupState_AccountChange"));
-		Util.SetLocalizedTextUI(this.popupRoot.transform, "Popup867x428/01Title/Text_Time", TitleText.Get("AccountChangePopupState_AlreadyData"));
-		Util.SetLocalizedTextUI(this.popupRoot.transform, "Popup867x428/02Button_Left/Frame/TextFrame/ButtonText", TitleText.Get("AccountChangePopupState_CurrentGameData"));
-		Util.SetLocalizedTextUI(this.popupRoot.transform, "Popup867x428/03Button_Right/Frame/TextFrame/ButtonText", TitleText.Get("AccountChangePopupState_PrevGameData"));
-		Util.SetLocalizedTextUI(this.popupRoot.transform, "Popup867x428/04Button/Button_Cancel/ButtonText_Cancel", TitleText.Get("txt_cancel"));
-		Util.SetLocalizedTextUI(this.popupRoot.transform, "Popup867x428/04Button/Button_Input/ButtonText_YES", TitleText.Get("txt_select"));
-		Util.SetLocalizedTextUI(this.popupRoot.transform, "Popup867x428/04Button/Text_Time", TitleText.Get("AccountChangePopupState_GuideDataSelectedForGTP"));
+		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/01Title/Text_Title", TitleText.GetText("AccountChangePopupState_AccountChange"));
+		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/01Title/Text_Time", TitleText.GetText("AccountChangePopupState_AlreadyData"));
+		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/02Button_Left/Frame/TextFrame/ButtonText", TitleText.GetText("AccountChangePopupState_CurrentGameData"));
+		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/03Button_Right/Frame/TextFrame/ButtonText", TitleText.GetText("AccountChangePopupState_PrevGameData"));
+		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/04Button/Button_Cancel/ButtonText_Cancel", TitleText.GetText("txt_cancel"));
+		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/04Button/Button_Input/ButtonText_YES", TitleText.GetText("txt_select"));
+		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/04Button/Text_Time", TitleText.GetText("AccountChangePopupState_GuideDataSelectedForGTP"));
 	}
 
 	public override void OnPopupReset()
 	{
 	}
 
-	public override void OnPopupBackKey()
+	public override void OnClosePopupState()
 	{
 	}
 
@@ -152,7 +152,7 @@ public class AccountChangePopupState : PopupState
 		// Only reachable if the select button is enabled with no choice made.
 		if (this.selectedAccount <= 0)
 		{
-			GameUI.ToastPopupMessege(TitleText.Get("txt_GuideSelctedGameData"), 0);
+			GameUI.ToastPopupMessege(TitleText.GetText("txt_GuideSelctedGameData"), 0);
 			return;
 		}
 		Action onOk = delegate
@@ -176,14 +176,14 @@ public class AccountChangePopupState : PopupState
 		// action.
 		if (this.achieveUser && this.selectedAccount == 2)
 		{
-			GameUI.OpenMessageTwoButtonPopup(TitleText.Get("txt_notice"), TitleText.Get("AccountChangePopupState_AlreadtRecevedGTPReward"), TitleText.Get("txt_cancel"), TitleText.Get("txt_confirm"), delegate
+			GameUI.OpenMessageTwoButtonPopup(TitleText.GetText("txt_notice"), TitleText.GetText("AccountChangePopupState_AlreadtRecevedGTPReward"), TitleText.GetText("txt_cancel"), TitleText.GetText("txt_confirm"), delegate
 			{
-				GameUI.OpenMessageTwoButtonPopup(TitleText.Get("txt_notice"), TitleText.Get("AccountChangePopupState_ConfirmAccountChange"), TitleText.Get("txt_cancel"), TitleText.Get("txt_confirm"), onOk, null);
+				GameUI.OpenMessageTwoButtonPopup(TitleText.GetText("txt_notice"), TitleText.GetText("AccountChangePopupState_ConfirmAccountChange"), TitleText.GetText("txt_cancel"), TitleText.GetText("txt_confirm"), onOk, null);
 			}, null);
 		}
 		else
 		{
-			GameUI.OpenMessageTwoButtonPopup(TitleText.Get("txt_notice"), TitleText.Get("AccountChangePopupState_ConfirmAccountChange"), TitleText.Get("txt_cancel"), TitleText.Get("txt_confirm"), onOk, null);
+			GameUI.OpenMessageTwoButtonPopup(TitleText.GetText("txt_notice"), TitleText.GetText("AccountChangePopupState_ConfirmAccountChange"), TitleText.GetText("txt_cancel"), TitleText.GetText("txt_confirm"), onOk, null);
 		}
 	}
 
@@ -196,9 +196,9 @@ public class AccountChangePopupState : PopupState
 		// The popup closes first. The title music is restored only while the game is still in the
 		// title state.
 		Game.PopSubGameState(false);
-		if (TitleState.IsInTitleState && Game.GameState == Game.GAME_STATE.Title)
+		if (TitleState.IsInTitleState && Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
 		{
-			TitleState titleState = Game.GetGSO(Game.GAME_STATE.Title) as TitleState;
+			TitleState titleState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_TITLE) as TitleState;
 			titleState.SetTitleBGM();
 		}
 	}

@@ -13,15 +13,15 @@ public class AccountInitFollowCordPopupState : PopupState
     {
         _show = true;
 
-        _field = popupGo.transform.Find( "01Input_Cord/Text_Field" ).GetComponent< UITextField >();
+        _field = contents.transform.Find( "01Input_Cord/Text_Field" ).GetComponent< UITextField >();
         _field.type = TouchScreenKeyboardType.NamePhonePad;
         _field.SetFocusDelegate( Insert_CordNumber );
         _field.SetCommitDelegate( Insert_CordNumber );
 
-        UIButton button = popupGo.transform.Find( "01Input_Cord/Button/Button_Input" ).GetComponent< UIButton >();
+        UIButton button = contents.transform.Find( "01Input_Cord/Button/Button_Input" ).GetComponent< UIButton >();
         button.SetInputDelegate( Insert_CordNumber );
 
-        button = popupGo.transform.Find( "01Input_Cord/Button/Button_Cancel" ).GetComponent< UIButton >();
+        button = contents.transform.Find( "01Input_Cord/Button/Button_Cancel" ).GetComponent< UIButton >();
         button.SetInputDelegate( Exit );
     }
 
@@ -34,10 +34,10 @@ public class AccountInitFollowCordPopupState : PopupState
         _field.RemoveCommitDelegate( Insert_CordNumber );
         _field = null;
 
-        UIButton button = popupGo.transform.Find( "01Input_Cord/Button/Button_Input" ).GetComponent< UIButton >();
+        UIButton button = contents.transform.Find( "01Input_Cord/Button/Button_Input" ).GetComponent< UIButton >();
         button.RemoveInputDelegate( Insert_CordNumber );
 
-        button = popupGo.transform.Find( "01Input_Cord/Button/Button_Cancel" ).GetComponent< UIButton >();
+        button = contents.transform.Find( "01Input_Cord/Button/Button_Cancel" ).GetComponent< UIButton >();
         button.RemoveInputDelegate( Exit );
     }
 
@@ -68,7 +68,7 @@ public class AccountInitFollowCordPopupState : PopupState
     {
         if ( keybd.Content.Length == 0 )                                                            return;
 
-		string cardNumText = popupGo.transform.Find( "01Input_Cord/Text_Cord" ).GetComponent< SpriteText >().Text;
+		string cardNumText = contents.transform.Find( "01Input_Cord/Text_Cord" ).GetComponent< SpriteText >().Text;
 		string inputCardNum = keybd.Content.ToString();
         if ( cardNumText.Equals( inputCardNum ) )
         {

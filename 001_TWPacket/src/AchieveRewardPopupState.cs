@@ -49,7 +49,7 @@ public class AchieveRewardPopupState : PopupState
 	{
 	}
 
-	public override void OnPopupBackKey()
+	public override void OnClosePopupState()
 	{
 	}
 
@@ -73,9 +73,9 @@ public class AchieveRewardPopupState : PopupState
 		string sUiName = achieveIns.tInfo.sUiName;
 		string sUiDesc = achieveIns.tInfo.sUiDesc;
 		this.rewardGUIPopup.gameObject.SetActive(true);
-		Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Text_Title", sUiName);
-		Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Text_Info", sUiDesc);
-		Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Button/Text_YES", "Common_Confirm", new object[0]);
+		Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Title", sUiName);
+		Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Info", sUiDesc);
+		Util.SetLocalize(this.rewardGUIPopup, "Popup/Button/Text_YES", "Common_Confirm", new object[0]);
 		bool isBoostItem = goodsType == TWGoodsType.Type.Endurance || goodsType == TWGoodsType.Type.Spin || goodsType == TWGoodsType.Type.Magnet;
 		// Types not listed here get no icon. rewardItem then stays null and the scaling step is
 		// skipped.
@@ -97,11 +97,11 @@ public class AchieveRewardPopupState : PopupState
 		// Boost items show an amount of 1 in the text, whatever rewardValue is.
 		if (isBoostItem)
 		{
-			Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT_PLUS, 1f, achieveIns.tInfo.iuSubType, 0));
+			Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT_PLUS, 1f, achieveIns.tInfo.iuSubType, 0));
 		}
 		else
 		{
-			Util.SetLocalizedTextUI(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT_PLUS, rewardValue, achieveIns.tInfo.iuSubType, 0));
+			Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT_PLUS, rewardValue, achieveIns.tInfo.iuSubType, 0));
 		}
 		if (this.rewardItem)
 		{
@@ -128,7 +128,7 @@ public class AchieveRewardPopupState : PopupState
 			}
 			this.rewardItem.transform.localScale = new Vector3(scale, scale, 1f);
 		}
-		Game.twSound.PlaySyncFx("General_PopUp_Good", false, 1f, 1f);
+		Game.twSound.SE_Play("General_PopUp_Good", false, 1f, 1f);
 	}
 
 	private void Control_InputDelegate(ref POINTER_INFO ptr)

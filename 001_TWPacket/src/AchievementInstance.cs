@@ -40,7 +40,7 @@ public partial class AchievementInstance : TWElementSO
 	{
 		// The state is pushed before the popup object is read. If that object is not an
 		// AchieveRewardPopupState, the state stays pushed with no achievement set.
-		Game.PushSubGameState( Game.SUB_GAME_STATE.ACHIEVEMENT_COMPLETE );
+		Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_ACHIEVE_REWARD_POPUP );
 		AchieveRewardPopupState achieveRewardPopupState = Game.SubGameStateOBJECT as AchieveRewardPopupState;
 		if (null == achieveRewardPopupState)
 		{

@@ -22,7 +22,7 @@ public static class AchievementManager
 			counting	+= Game.Instance.IntervalGameLoopTime;
 			if (counting > sendInterval)
 			{
-				if (Game.GameState == Game.GAME_STATE.BASE_BUILDING || Game.GameState == Game.GAME_STATE.LOADING)
+				if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY || Game.GameState == Game.GAME_STATE.GAMESTATE_SCENE_LOAD)
                 {
 					TWNetResult result = TWNetwork.RequestPacket("TWReqAchievementAction", achievementList);
 					// counting is not reset after a send. The next queued entry resets it, so the

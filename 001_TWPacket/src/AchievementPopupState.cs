@@ -1,5 +1,4 @@
 using UnityEngine;
-using EZCommon;
 using GarsaTo;
 
 public class AchievementPopupState : PopupState
@@ -105,20 +104,20 @@ public class AchievementPopupState : PopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalText(transform, "AchievementUI/01Title/01Title/01Title/Text", "AchievementPopupState_Achievement");
-		Util.SetLocalText(transform, "AchievementUI/02TopMenu/01Button__Day/Text", "AchievementPopupState_Daily");
-		Util.SetLocalText(transform, "AchievementUI/02TopMenu/02Button_Week/Text", "AchievementPopupState_Weekly");
-		Util.SetLocalText(transform, "AchievementUI/02TopMenu/03Button_Normal/Text", "AchievementPopupState_Normal");
-        Util.SetLocalText(transform, "AchievementUI/02TopMenu/04Button_All/Text",   "AchievementPopupState_Complete");
+		Util.SetLocalize(transform, "AchievementUI/01Title/01Title/01Title/Text", "AchievementPopupState_Achievement", new object[0]);
+		Util.SetLocalize(transform, "AchievementUI/02TopMenu/01Button__Day/Text", "AchievementPopupState_Daily", new object[0]);
+		Util.SetLocalize(transform, "AchievementUI/02TopMenu/02Button_Week/Text", "AchievementPopupState_Weekly", new object[0]);
+		Util.SetLocalize(transform, "AchievementUI/02TopMenu/03Button_Normal/Text", "AchievementPopupState_Normal", new object[0]);
+        Util.SetLocalize(transform, "AchievementUI/02TopMenu/04Button_All/Text",   "AchievementPopupState_Complete", new object[0]);
 
-		Util.SetLocalText(transform, "AchievementUI/03TitleBox/00PointBox/01Text_Title", "AchievementPopupState_AchievementScore");
-		Util.SetLocalText(transform, "AchievementUI/03TitleBox/01PointBox/01Text_Title", "AchievementPopupState_AchievementScore");
-        Util.SetLocalText(transform, "AchievementUI/05InfoBox/01All/02InfoTEXT", "AchievementPopupState_GuideAchievementRefresh");
+		Util.SetLocalize(transform, "AchievementUI/03TitleBox/00PointBox/01Text_Title", "AchievementPopupState_AchievementScore", new object[0]);
+		Util.SetLocalize(transform, "AchievementUI/03TitleBox/01PointBox/01Text_Title", "AchievementPopupState_AchievementScore", new object[0]);
+        Util.SetLocalize(transform, "AchievementUI/05InfoBox/01All/02InfoTEXT", "AchievementPopupState_GuideAchievementRefresh", new object[0]);
 	}
 
     private void UpdateAchievementLeftTime()
     { 
-        SpriteText label = Util.GetSpriteText(transform, "AchievementUI/03TitleBox/01PointBox/06TimeLeft");
+        SpriteText label = Util.GetChild<SpriteText>(transform, "AchievementUI/03TitleBox/01PointBox/06TimeLeft");
 
         if (label == null)
         {
@@ -129,12 +128,12 @@ public class AchievementPopupState : PopupState
         // sits in a box that is hidden for those tabs.
         if (myListType == ACHIEVEMENT_TAB.DAY)
         {
-            long second = Util.GetRemainSecondFromTime(TWNetwork.LocalServerTimeWithTimeZone);
-            Util.SetLocalText(label, "Common_PreLeft", Util.GetRemainTimeString(second, false));
+            long second = Util.GetCurrentDayRemainSec(TWNetwork.LocalServerTimeWithTimeZone);
+            Util.SetLocalize(label, "Common_PreLeft", Util.GetTimeString(second, false));
         }
         else if (myListType == ACHIEVEMENT_TAB.WEEK)
         {
-            long second = Util.GetRemainSecondFromTime(TWNetwork.LocalServerTimeWithTimeZone);
+            long second = Util.GetCurrentDayRemainSec(TWNetwork.LocalServerTimeWithTimeZone);
             System.DateTime now = TWNetwork.LocalServerDateTimeWithTimeZone;
             if (now.DayOfWeek.Equals(System.DayOfWeek.Monday))
             {
@@ -165,14 +164,14 @@ public class AchievementPopupState : PopupState
                 second += (24 * 60 * 60) * 1;
             }
 
-            Util.SetLocalText(label, "Common_PreLeft", Util.GetRemainTimeString(second, false));
+            Util.SetLocalize(label, "Common_PreLeft", Util.GetTimeString(second, false));
         }
     }
 
 	private void UpdateAchievementCategoryText()
 	{
-		Transform trInfoPointBox = Util.FindChild(transform, "AchievementUI/03TitleBox/00PointBox");
-		Transform trInfoPointBox2 = Util.FindChild(transform, "AchievementUI/03TitleBox/01PointBox");
+		Transform trInfoPointBox = Util.GetChild<Transform>(transform, "AchievementUI/03TitleBox/00PointBox");
+		Transform trInfoPointBox2 = Util.GetChild<Transform>(transform, "AchievementUI/03TitleBox/01PointBox");
 		
 		if (trInfoPointBox != null)
 		{
@@ -292,7 +291,7 @@ public class AchievementPopupState : PopupState
             button.RemoveInputDelegate(AchievementListener);
 
             m_achievementList.RemoveItem(ic, false);
-            Util.Destroy(ic.gameObject);
+            Util.DestroyGameObject(ic.gameObject);
             ic.transform.parent = m_achievementContainerController.transform;
         }
     }
@@ -546,7 +545,7 @@ public class AchievementPopupState : PopupState
         m_achievementList.UpdateCamera();
 
         // The dark layer is shown only when the achievement popup is the top sub-state.
-        if (Game.TopSubGameState == Game.SUB_GAME_STATE.ACHIEVEMENT)
+        if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP)
         {
             ShowDarkLayer();
         }
@@ -558,26 +557,26 @@ public class AchievementPopupState : PopupState
     //-----------------------------------------------------------------------------
     private void setAchievementStaticData(AchievementInstance instance, UIListItemContainer listData)
     {
-        Util.SafeSetText(listData.GetTextElement("Text_Title"), instance.myInfo.name);
-        Util.SafeSetText(listData.GetTextElement("Text_Info"), instance.myInfo.description);
+        Util.SetLocalizeText(listData.GetTextElement("Text_Title"), instance.myInfo.name);
+        Util.SetLocalizeText(listData.GetTextElement("Text_Info"), instance.myInfo.description);
 
-		Util.SafeSetText(listData.GetTextElement("Text_RewardQuantity1"), instance.myInfo.gems.ToString());
+		Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity1"), instance.myInfo.gems.ToString());
 		// Belt, gauntlet and head rewards always show a quantity of 1. Every other reward type
 		// shows bonus_amount.
 		if (instance.myInfo.bonus_type == (int)TWGoodsType.Type.BELT)
 		{
-			Util.SafeSetText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, 1));
+			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, 1));
 		}
 		else if (instance.myInfo.bonus_type == (int)TWGoodsType.Type.GAUNLET)
 		{
-			Util.SafeSetText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, 1));
+			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, 1));
 		}
 		else if (instance.myInfo.bonus_type == (int)TWGoodsType.Type.HEAD)
 		{
-			Util.SafeSetText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, 1));
+			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, 1));
 		}
 		else
-			Util.SafeSetText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, instance.myInfo.bonus_amount));
+			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, instance.myInfo.bonus_amount));
 
 		// The quantity text is moved to z -1.1 so it is layered apart from the reward icons, which
 		// are placed at z -0.3.
@@ -633,7 +632,7 @@ public class AchievementPopupState : PopupState
     {
 		// Outside the PLAY state the rows keep only their static data: no progress, lock,
 		// completion or button state.
-		if (Game.GameState != Game.STATE.PLAY)
+		if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
 		{
 			return;
 		}
@@ -650,7 +649,7 @@ public class AchievementPopupState : PopupState
 	{
 		if(listData != null)
 		{
-			Util.SafeSetText(listData.GetTextElement("Text_ProgressNumber"),
+			Util.SetLocalizeText(listData.GetTextElement("Text_ProgressNumber"),
 				string.Format("{0}/{1}", instance.current_count, instance.myInfo.condition_count));
 		}
 	}
@@ -694,13 +693,13 @@ public class AchievementPopupState : PopupState
 			{
 				blackBox.gameObject.transform.localPosition = new Vector3(blackBox.gameObject.transform.localPosition.x, blackBox.gameObject.transform.localPosition.y, -1.0f);
 				disable.gameObject.transform.localPosition = new Vector3(disable.gameObject.transform.localPosition.x, disable.gameObject.transform.localPosition.y, -0.9f);
-				Util.SafeSetText(detailText, string.Empty);
+				Util.SetLocalizeText(detailText, string.Empty);
 			}
 			else
 			{
 				blackBox.gameObject.transform.localPosition = new Vector3(blackBox.gameObject.transform.localPosition.x, blackBox.gameObject.transform.localPosition.y, 0.1f);
 				disable.gameObject.transform.localPosition = new Vector3(disable.gameObject.transform.localPosition.x, disable.gameObject.transform.localPosition.y, 0.1f);
-				Util.SafeSetText(detailText, instance.myInfo.description);
+				Util.SetLocalizeText(detailText, instance.myInfo.description);
 			}
 		}
 	}
@@ -720,7 +719,7 @@ public class AchievementPopupState : PopupState
 			if (instance.achievement_state == 1)
 			{
 				achievementButton.controlIsEnabled = false;
-				Util.SetLocalText(achievementButton.transform, "Text", "AchievementPopupState_RewardComplete");
+				Util.SetLocalize(achievementButton.transform, "Text", "AchievementPopupState_RewardComplete", new object[0]);
 			}
 			else
 			{
@@ -744,21 +743,21 @@ public class AchievementPopupState : PopupState
 				else
 					displayStr = "Common_OnGoing";
 
-				Util.SetLocalText(achievementButton.transform, "Text",displayStr);
+				Util.SetLocalize(achievementButton.transform, "Text",displayStr);
 			}
         }
 	}
 
     public void updateAchievementScore()
     {
-        if (Game.GameState != Game.STATE.PLAY)
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
         {
             return; // no work
         }
 
         // Returns unless the achievement sub-state is on the stack, so calls made while the popup
         // is not open change nothing.
-        if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ACHIEVEMENT))
+        if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP))
         {
             return;
         }
@@ -767,8 +766,8 @@ public class AchievementPopupState : PopupState
 
         // Both point boxes get the score, because UpdateAchievementCategoryText decides which one
         // is visible.
-        Util.SetLocalText(transform, "AchievementUI/03TitleBox/00PointBox/03Text_PointNumber", MyAchievementInfo.AchievementPoint.ToString());
-        Util.SetLocalText(transform, "AchievementUI/03TitleBox/01PointBox/03Text_PointNumber", MyAchievementInfo.AchievementPoint.ToString());
+        Util.SetLocalize(transform, "AchievementUI/03TitleBox/00PointBox/03Text_PointNumber", MyAchievementInfo.AchievementPoint.ToString());
+        Util.SetLocalize(transform, "AchievementUI/03TitleBox/01PointBox/03Text_PointNumber", MyAchievementInfo.AchievementPoint.ToString());
 
         // The score is reported to the leaderboard on every call that gets past the state checks.
         GameCenterManager.ReportScoreToLeaderBoard(MyAchievementInfo.AchievementPoint);
@@ -800,21 +799,21 @@ public class AchievementPopupState : PopupState
         {
             return;
         }
-        Game.twSound.PlayAudioClip("UI_Button_Choose");
+        Game.twSound.SE_Play("UI_Button_Choose", false);
 
         UIButton button = ptr.targetObj as UIButton;
         UIListItemContainer Item = button.transform.parent.GetComponent<UIListItemContainer>();
 
         AchievementInstance achievement = GetAchievementInstance(Item);
         TWNetResult result = TWNetwork.RequestPacket("TWReqAchievementReward", achievement.rsc_id);
-        result.OnResult = OnAchievementResult;
+        result.callback_DealWithResp = OnAchievementResult;
         // The button stays disabled after a tap, so repeated taps send no second claim request
         // before the list is rebuilt.
         button.controlIsEnabled = false;
 
         // OnAchievementResult locks input when the server answers. The unlock is tied to the
         // reward popup becoming the top sub-state.
-        GameUI.Instance.ConditionDelayedAction(() => { GameUI.Instance.UnlockInput(); }, () => { return Game.TopSubGameState == Game.SUB_GAME_STATE.REWARD_POPUP; });
+        GameUI.Instance.ConditionDelayedAction(() => { GameUI.Instance.UnlockInput(); }, () => { return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_ACHIEVE_REWARD_POPUP; });
     }
 
     static void OnAchievementResult(TWNetResult res)

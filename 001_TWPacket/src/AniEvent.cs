@@ -382,7 +382,7 @@ public sealed class AniEvent : MonoBehaviour
 	// combat
 	public void OnEvent_Enchant()
 	{
-		Game.twSound.PlaySoundExclusive("General_Item_Consolidation");
+		Game.twSound.SE_Play("General_Item_Consolidation", false);
 	}
 
 	/// <summary>
@@ -392,40 +392,40 @@ public sealed class AniEvent : MonoBehaviour
 	{
 		switch (num) {
 		case 1:
-			Game.twSound.PlaySoundExclusive("p1.Start_star_0sec");
+			Game.twSound.SE_Play("p1.Start_star_0sec", false);
 			break;
 		case 2:
-			Game.twSound.PlaySoundExclusive("p2.Whoosh_star_4.5-5.0sec");
+			Game.twSound.SE_Play("p2.Whoosh_star_4.5-5.0sec", false);
 			break;
 		case 3:
-			Game.twSound.PlaySoundExclusive("p3.Arrive_star_10.5Sec");
+			Game.twSound.SE_Play("p3.Arrive_star_10.5Sec", false);
 			break;
 		case 4:
-			Game.twSound.PlaySoundExclusive("p4.PassBy_star_13Sec");
+			Game.twSound.SE_Play("p4.PassBy_star_13Sec", false);
 			break;
 		case 5:
-			Game.twSound.PlaySoundExclusive("p5.Appear_RuneBoard_16Sec");
+			Game.twSound.SE_Play("p5.Appear_RuneBoard_16Sec", false);
 			break;
 		case 6:
-			Game.twSound.PlaySoundExclusive("p6.PutIn_Runex5_16~Sec");
+			Game.twSound.SE_Play("p6.PutIn_Runex5_16~Sec", false);
 			break;
 		case 7:
-			Game.twSound.PlaySoundExclusive("p7.Appear_Monsterx4_26~Sec");
+			Game.twSound.SE_Play("p7.Appear_Monsterx4_26~Sec", false);
 			break;
 		case 8:
-			Game.twSound.PlaySoundExclusive("p8.Appear_Dragon_30Sec");
+			Game.twSound.SE_Play("p8.Appear_Dragon_30Sec", false);
 			break;
 		case 9:
-			Game.twSound.PlaySoundExclusive("p8.Impact_DragonEye_37Sec");
+			Game.twSound.SE_Play("p8.Impact_DragonEye_37Sec", false);
 			break;
 		case 10:
-			Game.twSound.PlaySoundExclusive("p9.Awake_Dragon_49Sec");
+			Game.twSound.SE_Play("p9.Awake_Dragon_49Sec", false);
 			break;
 		case 11:
-			Game.twSound.PlaySoundExclusive("p9.Beam_Volcano_39Sec");
+			Game.twSound.SE_Play("p9.Beam_Volcano_39Sec", false);
 			break;
 		case 12:
-			Game.twSound.PlaySoundExclusive("p10.Fly&Landing_Dragon_56Sec");
+			Game.twSound.SE_Play("p10.Fly&Landing_Dragon_56Sec", false);
 			break;
 		default:
 			break;

@@ -28,8 +28,8 @@ public partial class ArenaBoxInfoPopupState : PopupState
     public override void InitState()
     {
         // 문자열 배치
-        Util.SetLocalizeText(mRootWnd.transform, "01Title/Text_title", "Common_GetRewardList");
-        Util.SetLocalizeText(mRootWnd.transform, "01Title/Info", "Common_RewardBox");
+        Util.SetLocalize(mRootWnd.transform, "01Title/Text_title", "Common_GetRewardList", new object[0]);
+        Util.SetLocalize(mRootWnd.transform, "01Title/Info", "Common_RewardBox", new object[0]);
     }
 
     public override void LeaveState() // 일반적인 상태 변경으로 인한 해당 상태를 빠져나갈때

@@ -50,7 +50,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   int i = 0;
   while (i < 3)
   {
-   this.partyDecks[i] = this.transform.Find(Util.lyi(new object[]
+   this.partyDecks[i] = this.transform.Find(Util.Concat(new object[]
    {
     "02Right/02Right_Party/PartyDeck",
     i + 1
@@ -62,7 +62,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   this.m_isExpanded = false;
   this.m_unitScrollList = UnitScrollList.Create(null, null);
   this.m_unitScrollList.transform.parent = this.transform.Find("01Left");
-  this.m_unitScrollList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.mct);
+  this.m_unitScrollList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.Default);
   this.m_unitScrollList.SetViewableAreaVertical(560f);
   this.m_unitScrollList.transform.localPosition = new Vector3(-365f, -78f, -1f);
   this.m_unitScrollList.EnabledLongPress = true;
@@ -72,7 +72,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   // names must stay numeric.
   for (int j = 1; j <= 7; j++)
   {
-   button = this.transform.Find(Util.lyi(new object[]
+   button = this.transform.Find(Util.Concat(new object[]
    {
     "01Left/02Sort/0",
     j
@@ -84,17 +84,17 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   // selects index 1.
   for (int j = 1; j <= 3; j++)
   {
-   UIRadioBtn radioButton = this.transform.Find(Util.lyi(new object[]
+   UIRadioBtn radioButton = this.transform.Find(Util.Concat(new object[]
    {
     "03SubTab/0",
     j
    })).GetComponent<UIRadioBtn>();
-   Util.lyi(this.transform, Util.lyi(new object[]
+   Util.SetLocalize(this.transform, Util.Concat(new object[]
    {
     "03SubTab/0",
     j.ToString(),
     "/Text"
-   }), Util.lyi(new object[]
+   }), Util.Concat(new object[]
    {
     "ArenaDefencePartyPanel_Tab_",
     j.ToString()
@@ -160,9 +160,9 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   TWNetwork.RequestPacket("TWReqPartyListSetting", new object[]
   {
    list
-  }).kea = delegate(TWNetResult result)
+  }).callback_DealWithResp = delegate(TWNetResult result)
   {
-   if (result.kdx)
+   if (result.ReceivedPacketSucceeded)
    {
     GameUI.ToastPopupMessegeWithTextID("ArenaDefencePartyPanel_SaveArenaDefenceDeck", 0);
    }
@@ -189,7 +189,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   button.RemoveInputDelegate(new EZInputDelegate(this.OnAddSlotButton));
   for (int i = 1; i <= 7; i++)
   {
-   button = this.transform.Find(Util.lyi(new object[]
+   button = this.transform.Find(Util.Concat(new object[]
    {
     "01Left/02Sort/0",
     i.ToString()
@@ -198,7 +198,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   }
   for (int j = 1; j <= 3; j++)
   {
-   UIRadioBtn radioButton = this.transform.Find(Util.lyi(new object[]
+   UIRadioBtn radioButton = this.transform.Find(Util.Concat(new object[]
    {
     "03SubTab/0",
     j
@@ -220,7 +220,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
     list.Add(current.Value);
    }
   }
-  Util.lyi(this.heroCountText, "Common_HoldingHeroCount2", new object[]
+  Util.SetLocalize(this.heroCountText, "Common_HoldingHeroCount2", new object[]
   {
    UnitManager.qwc,
    UserStat.MyStat.PaidSlotCount
@@ -280,7 +280,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   {
    return;
   }
-  Game.twSound.kgp("UI_Button_Click", false, 1f, 1f);
+  Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
   TWUnitInstance unit = icon.GetUnit();
   // If the hero is already in the deck, the tap removes it. A deck may never drop to zero members,
   // so with one member left the tap only shows a toast.
@@ -383,12 +383,12 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
 
  private void OnDeckTabButton(ref POINTER_INFO ptr)
  {
-  if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+  if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
   {
    return;
   }
   // Tab "03" gives index 2. A non-numeric name would throw FormatException.
-  this.currentType = (ArenaDefencePartyPanel.DefenceDeckType)(int.Parse((ptr.meh as UIRadioBtn).name) - 1);
+  this.currentType = (ArenaDefencePartyPanel.DefenceDeckType)(int.Parse((ptr.targetObj as UIRadioBtn).name) - 1);
   for (int i = 0; i < 3; i++)
   {
    this.partyDecks[i].gameObject.SetActive(i == (int)this.currentType);
@@ -398,7 +398,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
 
  private void OnAddSlotButton(ref POINTER_INFO ptr)
  {
-  if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+  if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
   {
    return;
   }
@@ -412,7 +412,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
 
  private void OnSortButton(ref POINTER_INFO ptr)
  {
-  if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+  if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
   {
    return;
   }
@@ -423,7 +423,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
    return;
   }
   animation.clip.wrapMode = WrapMode.Once;
-  int sortTypeValue = int.Parse((ptr.meh as UIButton).name);
+  int sortTypeValue = int.Parse((ptr.targetObj as UIButton).name);
   // The first tap only expands the strip. The next tap, on any of the seven buttons, stores that
   // button's value in qgf and re-sorts.
   this.m_isExpanded = !this.m_isExpanded;
@@ -433,7 +433,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   }
   else
   {
-   UserDataManager.qgg.qgf = sortTypeValue;
+   UserDataManager.GetCurrentUserData.qgf = sortTypeValue;
    this.m_unitScrollList.SortUnitByExporing();
    this.UpdateSortButton();
   }

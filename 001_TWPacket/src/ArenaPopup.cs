@@ -81,7 +81,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
     {
         base.init(parent);
 
-        emptyText = Util.FindChildByName<SpriteText>(this.transform, "Empty_TEXT");
+        emptyText = Util.GetChild<SpriteText>(this.transform, "Empty_TEXT");
     }
 
     public override void open()
@@ -97,7 +97,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
             bNeedRefresh = false;
 
             TWNetResult result = TWNetwork.RequestPacket("TWReqPVPMatchLogList");
-            result.successCallback = OnRspMatchLogList;
+            result.callback_DealWithResp = OnRspMatchLogList;
         }
         else
         {
@@ -189,7 +189,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
             {
                 photo.gameObject.SetActive( true );
                 defaultTexture.SetActive( false );
-                TextureFileManager.LoadAsyncPhotoTextureFile( photo.transform, defaultTexture.transform, rankerInfo.userInfo.hubProfile.photoUrl, rankerInfo.userInfo.hubProfile.pcode.ToString(), false, null );
+                TextureFileManager.LoadImage( photo.transform, defaultTexture.transform, rankerInfo.userInfo.hubProfile.photoUrl, rankerInfo.userInfo.hubProfile.pcode.ToString(), false, null );
             }
             else
             {
@@ -241,18 +241,18 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
     private void OnRspMatchLogList(TWNetResult result)
     {
         // 방어 전적 UI 패널이 열려 있는 상태에서 목록이 갱신 되었을 때
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ARENA)  == false)
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA)  == false)
 			return;
 
         // The response can arrive after the arena popup is closed or another tab is shown; the
         // checks above and below drop it then.
-        ArenaUIPopupState pop = Game.GetSubGSO( Game.SUB_GAME_STATE.ARENA ) as ArenaUIPopupState;
+        ArenaUIPopupState pop = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_ARENA ) as ArenaUIPopupState;
 
         if (pop.currentTabPanel != null)
             {
             if( pop.currentTabPanel is ArenaDefenceLogPanel )
             {
-                if(result.isSuccess == true)
+                if(result.ReceivedPacketSucceeded == true)
                 {
                     List<long> uids = new List<long>();
                     foreach(var ranker in RankData.Instance.rankList)
@@ -272,9 +272,9 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
                     }
 
                     // Without a pid, zeros are sent in its place.
-                    if( PlayerInfo.IsPidSet == true )
+                    if( PlayerInfo.isGuest == true )
                     {
-                        HubManager.Users( uids.ToArray(), PlayerInfo.pid, DeviceInfo.pcdn);
+                        HubManager.Users( uids.ToArray(), PlayerInfo.guestUid, DeviceInfo.didFromServer);
                     }
                     else
                     {
@@ -284,7 +284,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
 
                     update();
                 }
-                else if(result.isSuccess == false)
+                else if(result.ReceivedPacketSucceeded == false)
                 {
                     // On failure the list is still redrawn from whatever RankData holds.
                     update();

@@ -9,25 +9,25 @@ using GarsaTo;
 /// </summary>
 public class ArenaProcess : AbstractTutorialProcess
 {
-    public override void SetQuestProcess()
+    public override void Init()
     {
-        type = TutorialManager.TutorialType.Arena;
+        curTutorialType = TutorialManager.TutorialType.Arena;
         processType = TutorialProcessType.Forced;
         startLevel = 7;
 
-        if (Game.GAME_STATE.Village == Game.GameState)
+        if (Game.GAME_STATE.GAMESTATE_PLAY == Game.GameState)
         {
-            nowStep = (int)ArenaProcessStep.LoginStart;
+            CurProcessNum = (int)ArenaProcessStep.LoginStart;
         }
         else
         {
-            nowStep = (int)ArenaProcessStep.GoToArena;
+            CurProcessNum = (int)ArenaProcessStep.GoToArena;
         }
     }
 
     public override void CheckNowStateAndProcess(int index = -1)
     {
-        switch ((ArenaProcessStep)nowStep)
+        switch ((ArenaProcessStep)CurProcessNum)
         {
         case ArenaProcessStep.LoginStart:
             {
@@ -40,11 +40,11 @@ public class ArenaProcess : AbstractTutorialProcess
                 GameUI.Instance.TutorialLock();
                 System.Action action = () =>
                 {
-                    VillageSideIconManager.Instance.UnLock(IconType.PVP);
-                    DungeonGuidePopupState.Init(VillageSideIconManager.Instance.FindIconButton(IconType.PVP).transform, xOffset: 0, yOffset: 0, type: DungeonGuidePopupState.IndicatorType.UpArrow);
+                    VillageSideIconManager.Instance.UnLock(IconType.PVP_Icon);
+                    DungeonGuidePopupState.Init(VillageSideIconManager.Instance.FindIconButton(IconType.PVP_Icon).transform, xOffset: 0, yOffset: 0, curTutorialType: DungeonGuidePopupState.IndicatorType.UpArrow);
                     GameUI.Instance.TutorialUnlock();
                 };
-                GameUI.Instance.ConditionDelayedAction(action, () => (null != VillageSideIconManager.Instance.FindIconButton(IconType.PVP)));
+                GameUI.Instance.ConditionDelayedAction(action, () => (null != VillageSideIconManager.Instance.FindIconButton(IconType.PVP_Icon)));
             }
             break;
         case ArenaProcessStep.MaxLevelBattle:
@@ -53,21 +53,21 @@ public class ArenaProcess : AbstractTutorialProcess
         case ArenaProcessStep.IntoArena:
             {
                 GameUI.Instance.TutorialLock();
-                Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP_UI_POPUP);
+                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
                 System.Action action = () =>
                 {
                     // The action runs only once WORLD_MAP_UI_POPUP is the top sub-state, so the
                     // cast is expected to find it.
-                    WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_UI_POPUP) as WorldMapUIPopupState;
+                    WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                     state.SetDungeonInfo(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.PVP).GetComponent<UIArenaDungeon>());
                     // Waits half a second before placing the pointer and unlocking input.
                     GameUI.Instance.DelayedAction(() =>
                     {
-                        DungeonGuidePopupState.Init(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.PVP).transform, xOffset: 0, yOffset: 0, type: DungeonGuidePopupState.IndicatorType.UpArrow);
+                        DungeonGuidePopupState.Init(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.PVP).transform, xOffset: 0, yOffset: 0, curTutorialType: DungeonGuidePopupState.IndicatorType.UpArrow);
                         GameUI.Instance.TutorialUnlock();
                     }, .5f);
                 };
-                GameUI.Instance.ConditionDelayedAction(action, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.WORLD_MAP_UI_POPUP));
+                GameUI.Instance.ConditionDelayedAction(action, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI));
             }
             break;
         case ArenaProcessStep.LoginEnd:
@@ -77,14 +77,14 @@ public class ArenaProcess : AbstractTutorialProcess
                 if (false == ArenaInfo.IsExistPvpDungeon())
                 {
                     GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_ARENA4);
-                    ResultProcess();
+                    UpdateScripts();
                     return;
                 }
                 else
                 {
                     // The TWNetResult overload of OnLogin handles the reply.
                     TWNetwork.RequestPacket("TWReqPVPUserState")
-                        .onSuccess = this.OnLogin;
+                        .callback_DealWithResp = this.OnLogin;
                 }
             }
             break;
@@ -96,7 +96,7 @@ public class ArenaProcess : AbstractTutorialProcess
                     GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_ARENA3);
                     GameUI.Instance.TutorialUnlock();
                 };
-                GameUI.Instance.ConditionDelayedAction(action, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.ATTACK_READY_PARTY_SELECT_POPUP));
+                GameUI.Instance.ConditionDelayedAction(action, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI));
             }
             break;
         case ArenaProcessStep.ReadyEnd:
@@ -120,7 +120,7 @@ public class ArenaProcess : AbstractTutorialProcess
                 }
 
                 TutorialManager.SetTutorialClear(TutorialManager.TutorialType.Arena);
-                ResultProcess();
+                UpdateScripts();
             }
             break;
         }
@@ -134,7 +134,7 @@ public class ArenaProcess : AbstractTutorialProcess
     /// </summary>
     void OnLogin()
     {
-        ResultProcess();
+        UpdateScripts();
 
         Battle.instance.Lock();
         Battle.instance.CheckTouchableTutorial();
@@ -146,18 +146,18 @@ public class ArenaProcess : AbstractTutorialProcess
     /// </summary>
     void OnLogin(TWNetResult result)
     {
-        if (result.isSuccess)
+        if (result.ReceivedPacketSucceeded)
         {
             UIArenaDungeon dungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.PVP).GetComponent<UIArenaDungeon>();
             dungeon.Select();
 
-            ResultProcess();
+            UpdateScripts();
             CheckNowStateAndProcess();
         }
         else
         {
             GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_ARENA4);
-            ResultProcess();
+            UpdateScripts();
         }
     }
 }

@@ -56,7 +56,7 @@ public class ArenaRankingPanel : AbstractTabPanel
 
     private void RefreshRankState()
     {
-        TWNetwork.RequestPacket("TWReqPVPRankStateTop").kea = new TWNetResult.SuccessCallbackMethod(this.OnRankStateTopResult);
+        TWNetwork.RequestPacket("TWReqPVPRankStateTop").callback_DealWithResp = new TWNetResult.SuccessCallbackMethod(this.OnRankStateTopResult);
     }
 
     public override void update()
@@ -70,10 +70,10 @@ public class ArenaRankingPanel : AbstractTabPanel
         switch (this.rank_type)
         {
             case ArenaRankingPanel.RankingType.Top:
-                Util.lyi(this.rankingTypeText, "Common_TopRanking", new object[0]);
+                Util.SetLocalize(this.rankingTypeText, "Common_TopRanking", new object[0]);
                 break;
             case ArenaRankingPanel.RankingType.Friend:
-                Util.lyi(this.rankingTypeText, "Common_FriendRanking", new object[0]);
+                Util.SetLocalize(this.rankingTypeText, "Common_FriendRanking", new object[0]);
                 break;
         }
     }
@@ -144,7 +144,7 @@ public class ArenaRankingPanel : AbstractTabPanel
             {
                 profile.gameObject.SetActive(true);
                 default_profile.SetActive(false);
-                TextureFileManager.dij(profile.transform, default_profile.transform, ranker.ffv.gmz.gpr, ranker.ffv.gmz.gps.ToString(), false, null);
+                TextureFileManager.LoadImage(profile.transform, default_profile.transform, ranker.ffv.gmz.gpr, ranker.ffv.gmz.gps.ToString(), false, null);
             }
             else
             {
@@ -192,7 +192,7 @@ public class ArenaRankingPanel : AbstractTabPanel
         UIDynamicLabel id = gameObject.transform.Find("01UserInfo/Text_ID").GetComponent<UIDynamicLabel>();
         SpriteText battlePoint = gameObject.transform.Find("01UserInfo/Text_BattlePoint").GetComponent<SpriteText>();
         UIButton visitButton = gameObject.transform.Find("04Button").GetComponent<UIButton>();
-        Util.lyi(gameObject.transform, "04Button/Text", "Common_Visit", new object[0]);
+        Util.SetLocalize(gameObject.transform, "04Button/Text", "Common_Visit", new object[0]);
         visitButton.Data = ranker;
         visitButton.SetInputDelegate(new EZInputDelegate(this.OnVisitButton));
         // The player's own row cannot be visited.
@@ -214,14 +214,14 @@ public class ArenaRankingPanel : AbstractTabPanel
         // For example, qmo 25 shows as "Lv.25".
         level.Text = "Lv." + ranker.ffv.qmo.ToString();
         id.Text = ranker.ffv.gna;
-        Util.rtw(battlePoint, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.qmh, (float)ranker.ffw, 0, 0));
+        Util.SetLocalizeText(battlePoint, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.qmh, (float)ranker.ffw, 0, 0));
         gameObject.GetComponent<UIListItemContainer>().ScanChildren();
         return gameObject;
     }
 
     private void OnRankingTypeButton(ref POINTER_INFO ptr)
     {
-        if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
         {
             return;
         }
@@ -234,11 +234,11 @@ public class ArenaRankingPanel : AbstractTabPanel
 
     public void OnVisitButton(ref POINTER_INFO info)
     {
-        if (info.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+        if (info.evt != POINTER_INFO.INPUT_EVENT.TAP)
         {
             return;
         }
-        UIButton button = info.meh as UIButton;
+        UIButton button = info.targetObj as UIButton;
         // OnVisitCallback reads this field, so it relies on a visit tap having happened first.
         this.selectedRanker = (button.Data as RankerInfo);
         TWNetResult result = TWNetwork.RequestPacket("TWReqFriendVisit", new object[]
@@ -253,7 +253,7 @@ public class ArenaRankingPanel : AbstractTabPanel
         GameUI.SetActiveToggleVisitFriendMenu();
         // gnf and gne are both set from exp before ffv is passed to SetFriendUserInfoUI.
         this.selectedRanker.ffv.gnf = exp;
-        this.selectedRanker.ffv.gne = Util.lyj(exp);
+        this.selectedRanker.ffv.gne = Util.GetLevelFromExperience(exp);
         GameUI.SetFriendUserInfoUI(this.selectedRanker.ffv);
         Game.partySet.fam(PartySet.PARTY_TYPE.PARTY_DUNGEON, false);
         Game.ClearSubGameState(false);
@@ -261,11 +261,11 @@ public class ArenaRankingPanel : AbstractTabPanel
 
     private void OnRankStateTopResult(TWNetResult result)
     {
-        if (result.kdx)
+        if (result.ReceivedPacketSucceeded)
         {
             // The friend ranking is requested only after the top request succeeds. On failure, the
             // panel redraws from cached data.
-            TWNetwork.RequestPacket("TWReqPVPRankStateFriend").kea = new TWNetResult.SuccessCallbackMethod(this.OnRankStateFriendResult);
+            TWNetwork.RequestPacket("TWReqPVPRankStateFriend").callback_DealWithResp = new TWNetResult.SuccessCallbackMethod(this.OnRankStateFriendResult);
         }
         else
         {
@@ -277,14 +277,14 @@ public class ArenaRankingPanel : AbstractTabPanel
     {
         // The result is applied only while the PVP state is stacked and its qng is a ranking
         // panel. Otherwise nothing is redrawn.
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PVP))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
         {
-            ArenaUIPopupState arenaUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.PVP) as ArenaUIPopupState;
+            ArenaUIPopupState arenaUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
             if (arenaUIPopupState.qng != null)
             {
                 if (arenaUIPopupState.qng is ArenaRankingPanel)
                 {
-                    if (result1.kdx)
+                    if (result1.ReceivedPacketSucceeded)
                     {
                         List<long> list = new List<long>();
                         using (List<RankerInfo>.Enumerator enumerator = RankData.qjh.qji.GetEnumerator())
@@ -322,11 +322,11 @@ public class ArenaRankingPanel : AbstractTabPanel
                                 }
                             }
                         }
-                        // gqq decides whether gqr and DeviceInfo.gqf are passed or replaced by
+                        // gqq decides whether gqr and DeviceInfo.didFromServer are passed or replaced by
                         // zeros.
-                        if (PlayerInfo.gqq)
+                        if (PlayerInfo.isGuest)
                         {
-                            HubManager.Users(list.ToArray(), PlayerInfo.gqr, DeviceInfo.gqf);
+                            HubManager.Users(list.ToArray(), PlayerInfo.guestUid, DeviceInfo.didFromServer);
                         }
                         else
                         {

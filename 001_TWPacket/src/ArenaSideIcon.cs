@@ -8,7 +8,7 @@ public sealed class ArenaSideIcon : MonoBehaviour, ISideIcon
 
 	public void UpdateState()
 	{	
-		type = IconType.Arena;
+		type = IconType.PVP_Icon;
 		
 		UIButton button;
 		button = transform.Find("Button").GetComponent<UIButton>();
@@ -27,10 +27,10 @@ public sealed class ArenaSideIcon : MonoBehaviour, ISideIcon
 		if (TutorialManager.IsTutorialPlaying)
 			return;
 
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SEASON_CROSS_FADE_OUT) ) 
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SEASON_CROSS_FADE_OUT) ) 
             return;
 
-        Game.twSound.PlayUISfx("UI_Button_Choose");
+        Game.twSound.SE_Play("UI_Button_Choose", false);
 
 		GameUI.Instance.OpenArenaButton();
 	}

@@ -79,7 +79,7 @@ public partial class ArenaUIPopupState : PopupState
 		// tab index.
 		for (int i = 1; i <= 4; i++)
 		{
-			var radioButton = this.irw.transform.Find("ArenaUI/02Top_TapMenu/0" + i).GetComponent<UIRadioBtn>();
+			var radioButton = this.contents.transform.Find("ArenaUI/02Top_TapMenu/0" + i).GetComponent<UIRadioBtn>();
 			radioButton.SetInputDelegate(this.handler_tabTouchUp);
 			radioButtons.Add(radioButton);
 		}
@@ -89,44 +89,44 @@ public partial class ArenaUIPopupState : PopupState
 		// The component is added only when it is missing, so reopening the screen reuses the panel
 		// instead of stacking a second component. The four Add calls must stay in TAB_PANEL_TYPE
 		// order.
-		if (this.irw.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel").GetComponent<ArenaVersusListPanel>() == null)
+		if (this.contents.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel").GetComponent<ArenaVersusListPanel>() == null)
 		{
-			this.tabPanels.Add(this.irw.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel").
+			this.tabPanels.Add(this.contents.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel").
 			                   gameObject.AddComponent<ArenaVersusListPanel>());
 		}
 		else
 		{
-			this.tabPanels.Add(this.irw.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel").
+			this.tabPanels.Add(this.contents.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel").
 			                   GetComponent<ArenaVersusListPanel>());
 		}
-		if (this.irw.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel").GetComponent<ArenaRankingPanel>() == null)
+		if (this.contents.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel").GetComponent<ArenaRankingPanel>() == null)
 		{
-			this.tabPanels.Add(this.irw.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel").
+			this.tabPanels.Add(this.contents.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel").
 			                   gameObject.AddComponent<ArenaRankingPanel>());
 		}
 		else
 		{
-			this.tabPanels.Add(this.irw.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel").
+			this.tabPanels.Add(this.contents.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel").
 			                   GetComponent<ArenaRankingPanel>());
 		}
-		if (this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel").GetComponent<ArenaDefencePartyPanel>() == null)
+		if (this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel").GetComponent<ArenaDefencePartyPanel>() == null)
 		{
-			this.tabPanels.Add(this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel").
+			this.tabPanels.Add(this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel").
 			                   gameObject.AddComponent<ArenaDefencePartyPanel>());
 		}
 		else
 		{
-			this.tabPanels.Add(this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel").
+			this.tabPanels.Add(this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel").
 			                   GetComponent<ArenaDefencePartyPanel>());
 		}
-		if (this.irw.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel").GetComponent<ArenaDefenceLogPanel>() == null)
+		if (this.contents.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel").GetComponent<ArenaDefenceLogPanel>() == null)
 		{
-			this.tabPanels.Add(this.irw.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel").
+			this.tabPanels.Add(this.contents.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel").
 			                   gameObject.AddComponent<ArenaDefenceLogPanel>());
 		}
 		else
 		{
-			this.tabPanels.Add(this.irw.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel").
+			this.tabPanels.Add(this.contents.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel").
 			                   GetComponent<ArenaDefenceLogPanel>());
 		}
 		
@@ -136,37 +136,37 @@ public partial class ArenaUIPopupState : PopupState
 			e.init(this);
 		}
 
-		this.battleValueUserList = this.irw.transform.Find("ArenaUI/ArenaScrollList").GetComponent<UIScrollList>();
-		this.battleValueButtonBar = this.irw.transform.
+		this.battleValueUserList = this.contents.transform.Find("ArenaUI/ArenaScrollList").GetComponent<UIScrollList>();
+		this.battleValueButtonBar = this.contents.transform.
 			Find("ArenaUI/03Middle_SubPanel/Bar_Left").gameObject;
 		this.battleValueDescLabel = this.battleValueButtonBar.transform.
 			Find("01Text").GetComponent<SpriteText>();
 
-		this.userLevelLabel = this.irw.transform.
+		this.userLevelLabel = this.contents.transform.
 			Find("ArenaUI/05Bottom_Info/01UserInfo/Text_UserLevel").GetComponent<SpriteText>();
-		this.userNicknameLabel = this.irw.transform.
+		this.userNicknameLabel = this.contents.transform.
 			Find("ArenaUI/05Bottom_Info/01UserInfo/Text_UserID").GetComponent<UIDynamicLabel>();
-		this.userBPLabel = this.irw.transform.
+		this.userBPLabel = this.contents.transform.
 			Find("ArenaUI/05Bottom_Info/01UserInfo/Text_BattlePoint").GetComponent<SpriteText>();
-		this.userRankLabel = this.irw.transform.
+		this.userRankLabel = this.contents.transform.
 			Find("ArenaUI/05Bottom_Info/01UserInfo/Text_UserRank").GetComponent<SpriteText>();
 
-		this.accountTimeLabel = this.irw.transform.
+		this.accountTimeLabel = this.contents.transform.
 			Find("ArenaUI/05Bottom_Info/02Account/Text_Time").GetComponent<SpriteText>();
-		this.accountLabel = this.irw.transform.
+		this.accountLabel = this.contents.transform.
 			Find("ArenaUI/05Bottom_Info/02Account/Text_Account").GetComponent<SpriteText>();
-		this.accountDetailLabel = this.irw.transform.
+		this.accountDetailLabel = this.contents.transform.
 			Find("ArenaUI/05Bottom_Info/02Account/Text_Total").GetComponent<SpriteText>();
 
-		UIButton btn = this.irw.transform.Find("ArenaUI/Close_Button").GetComponent<UIButton>();
+		UIButton btn = this.contents.transform.Find("ArenaUI/Close_Button").GetComponent<UIButton>();
 		btn.SetInputDelegate(this.handler_closeTouchUp);
 		btn = this.battleValueButtonBar.transform.Find("00Button").GetComponent<UIButton>();
 		btn.SetInputDelegate(this.handler_rankInfoTouchUp);
-		btn = this.irw.transform.Find("ArenaUI/05Bottom_Info/03Button_RewardPreview").GetComponent<UIButton>();
+		btn = this.contents.transform.Find("ArenaUI/05Bottom_Info/03Button_RewardPreview").GetComponent<UIButton>();
 		btn.SetInputDelegate(this.handler_rewardPreviewTouchUp);
 
 		this.battleValueDescLabelTransform = this.battleValueButtonBar.transform.Find("02Type");
-		this.userRankIconTransform = this.irw.transform.
+		this.userRankIconTransform = this.contents.transform.
 			Find("ArenaUI/05Bottom_Info/01UserInfo/05Icon");
 
 		GameUI gui = GameObject.Find("GameUI").GetComponent<GameUI>();
@@ -193,9 +193,9 @@ public partial class ArenaUIPopupState : PopupState
 			// refreshUI starts only after the party list is accepted. On failure the screen is
 			// popped instead.
 			TWNetResult resPartyList = TWNetwork.RequestPacket("TWReqPartyListSetting", parties);
-			resPartyList.kea = delegate(TWNetResult result)
+			resPartyList.callback_DealWithResp = delegate(TWNetResult result)
 			                   {
-			                   	if (result.kdx == false)
+			                   	if (result.ReceivedPacketSucceeded == false)
 			                   	{
 			                   		Game.PopSubGameState(false);
 			                   	}
@@ -210,7 +210,7 @@ public partial class ArenaUIPopupState : PopupState
 			gui.StartCoroutine(refreshUI());
 		}
 
-		HelpPopupState.Set(this.irw.transform,
+		HelpPopupState.Set(this.contents.transform,
 		                   "ArenaUI/05Bottom_Info/01UserInfo/HelpButton",
 		                   HelpPopupState.MenuIndex.Arena_Info);
 
@@ -226,60 +226,60 @@ public partial class ArenaUIPopupState : PopupState
 	/// </summary>
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		this.irw.transform.Find("ArenaUI/01Title/01Title/Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("Common_TeamFight");
+		this.contents.transform.Find("ArenaUI/01Title/01Title/Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("Common_TeamFight");
 
-		this.irw.transform.Find("ArenaUI/02Top_TapMenu/01/Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("ArenaUIPopupState_VersusList");
-		this.irw.transform.Find("ArenaUI/02Top_TapMenu/02/Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("ArenaUIPopupState_Rank");
-		this.irw.transform.Find("ArenaUI/02Top_TapMenu/03/Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("ArenaUIPopupState_SetDefence");
-		this.irw.transform.Find("ArenaUI/02Top_TapMenu/04/Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("ArenaUIPopupState_DefenceLog");
+		this.contents.transform.Find("ArenaUI/02Top_TapMenu/01/Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("ArenaUIPopupState_VersusList");
+		this.contents.transform.Find("ArenaUI/02Top_TapMenu/02/Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("ArenaUIPopupState_Rank");
+		this.contents.transform.Find("ArenaUI/02Top_TapMenu/03/Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("ArenaUIPopupState_SetDefence");
+		this.contents.transform.Find("ArenaUI/02Top_TapMenu/04/Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("ArenaUIPopupState_DefenceLog");
 
-		this.irw.transform.Find("ArenaUI/05Bottom_Info/02Account/Text_Account").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("Common_WeeklyRankingDeadLine");
-		this.irw.transform.Find("ArenaUI/05Bottom_Info/02Account/Text_Total").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("Common_Tallying");
-		this.irw.transform.Find("ArenaUI/05Bottom_Info/03Button_RewardPreview/Text_Reward").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("Common_ConfirmReward");
+		this.contents.transform.Find("ArenaUI/05Bottom_Info/02Account/Text_Account").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("Common_WeeklyRankingDeadLine");
+		this.contents.transform.Find("ArenaUI/05Bottom_Info/02Account/Text_Total").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("Common_Tallying");
+		this.contents.transform.Find("ArenaUI/05Bottom_Info/03Button_RewardPreview/Text_Reward").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_ConfirmReward");
 
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel/Bar_Middle/Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("ArenaVersusListPanel_WinBonus");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel/Bar_Right/01Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("Common_RefreshList");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel/Bar_Middle/Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("ArenaVersusListPanel_WinBonus");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/01VersusListPanel/Bar_Right/01Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("Common_RefreshList");
 
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel/Bar_Middle/Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("ArenaRankingPanel_WeeklyRanking");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel/Bar_Right/01Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("Common_TopRanking");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel/Bar_Middle/Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("ArenaRankingPanel_WeeklyRanking");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/02RankingPanel/Bar_Right/01Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("Common_TopRanking");
 
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/01/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("Common_Quality");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/02/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("Common_AttackPoint");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/03/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("Common_DefencePoint");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/04/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("Common_HelathPoint");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/05/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("Common_AcquireBy");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/06/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("Common_Level");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/07/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("Common_Using");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/02Right/02Right_Party/PartyDeck1/01Title_Party/Party_Text_Frame/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("ArenaDefencePartyPanel_ArenaDefence");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/02Right/02Right_Party/PartyDeck2/01Title_Party/Party_Text_Frame/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("ArenaDefencePartyPanel_ArenaDefence");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/02Right/02Right_Party/PartyDeck3/01Title_Party/Party_Text_Frame/Text").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("ArenaDefencePartyPanel_ArenaDefence");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/01/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_Quality");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/02/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_AttackPoint");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/03/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_DefencePoint");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/04/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_HelathPoint");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/05/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_AcquireBy");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/06/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_Level");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/01Left/02Sort/07/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_Using");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/02Right/02Right_Party/PartyDeck1/01Title_Party/Party_Text_Frame/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("ArenaDefencePartyPanel_ArenaDefence");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/02Right/02Right_Party/PartyDeck2/01Title_Party/Party_Text_Frame/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("ArenaDefencePartyPanel_ArenaDefence");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/03DefencePartyPanel/02Right/02Right_Party/PartyDeck3/01Title_Party/Party_Text_Frame/Text").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("ArenaDefencePartyPanel_ArenaDefence");
 
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel/Bar_Middle/Text").gameObject.GetComponent<SpriteText>().
-			Text = LocalizedText.get("ArenaDefenceLogPanel_LogList");
-		this.irw.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel/Empty_TEXT").
-			gameObject.GetComponent<SpriteText>().Text = LocalizedText.get("Common_EmptyList");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel/Bar_Middle/Text").gameObject.GetComponent<SpriteText>().
+			Text = LocalizedText.GetText("ArenaDefenceLogPanel_LogList");
+		this.contents.transform.Find("ArenaUI/03Middle_SubPanel/04DefenceLogPanel/Empty_TEXT").
+			gameObject.GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_EmptyList");
 	}
 
 	/// <summary>
@@ -295,27 +295,27 @@ public partial class ArenaUIPopupState : PopupState
 		 * 값으로 확정 짓기 때문에, pvp 보상 우선 처리
 		 */
 		var resUserState = TWNetwork.RequestPacket("TWReqPVPUserState");
-		resUserState.kea = delegate(TWNetResult result)
+		resUserState.callback_DealWithResp = delegate(TWNetResult result)
 		                   {
-		                   	if (result.kdx == false)
+		                   	if (result.ReceivedPacketSucceeded == false)
 		                   	{
 		                   		Game.PopSubGameState(false);
 		                   	}
 		                   };
 
-		while (resUserState.kdy == false)
+		while (resUserState.process_finished == false)
 			yield return null;
 
 		var resFriend = TWNetwork.RequestPacket("TWReqPVPRankStateFriend");
-		resFriend.kea = delegate(TWNetResult result)
+		resFriend.callback_DealWithResp = delegate(TWNetResult result)
 		                {
-		                	if (result.kdx == false)
+		                	if (result.ReceivedPacketSucceeded == false)
 		                	{
 		                		Game.PopSubGameState(false);
 		                	}
 		                };
 
-		while (resFriend.kdy == false)
+		while (resFriend.process_finished == false)
 			yield return null;
 
 		this.afterRefreshRankInfo();
@@ -331,7 +331,7 @@ public partial class ArenaUIPopupState : PopupState
 	{
 		// Needed because refreshUI may finish after a failed request or the user has already
 		// popped this screen.
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ARENA_UI) == false)
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA) == false)
 			return;
 
 		GeneralData data = GeneralData.GetGeneralData();
@@ -340,7 +340,7 @@ public partial class ArenaUIPopupState : PopupState
 		this.refreshBattleValueBar();
 		// Reopens the tab saved at teardown. Max keeps an unset value of 0 from leaving no tab
 		// open.
-		this.setMyRankingUI(Mathf.Max(UserDataManager.CurrentUser.preArenaSelectTab, 1));
+		this.setMyRankingUI(Mathf.Max(UserDataManager.GetCurrentUserData.preArenaSelectTab, 1));
 
 		// The response is not waited on here.
 		if (rank.isRankingReward == false)
@@ -392,7 +392,7 @@ public partial class ArenaUIPopupState : PopupState
 	public override void __ne52d9c508c502347344d8c07()
 	{
 		// Saved before the panels are torn down so the next opening returns to this tab.
-		UserDataManager.CurrentUser.preArenaSelectTab = Mathf.Max(this.tabPanelIndex, 1);
+		UserDataManager.GetCurrentUserData.preArenaSelectTab = Mathf.Max(this.tabPanelIndex, 1);
 
 		foreach (var e in this.tabPanels)
 		{
@@ -400,7 +400,7 @@ public partial class ArenaUIPopupState : PopupState
 			e.destroy();
 		}
 
-		Transform trans = this.irw.transform.Find("ArenaUI/BattleListContainerPool");
+		Transform trans = this.contents.transform.Find("ArenaUI/BattleListContainerPool");
 		// The loop ends only if Push moves each child out of this container.
 		while (trans.childCount > 0)
 		{
@@ -413,13 +413,13 @@ public partial class ArenaUIPopupState : PopupState
 		// Nothing may call refreshBattleValueBar after this point.
 		this.battleValueUserList = null;
 
-		UIButton btn = this.irw.transform.Find("ArenaUI/Close_Button").GetComponent<UIButton>();
+		UIButton btn = this.contents.transform.Find("ArenaUI/Close_Button").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(this.handler_closeTouchUp);
 		// This is the same button as Bar_Left/00Button found through battleValueButtonBar during
 		// setup.
-		btn = this.irw.transform.Find("ArenaUI/03Middle_SubPanel/Bar_Left/00Button").GetComponent<UIButton>();
+		btn = this.contents.transform.Find("ArenaUI/03Middle_SubPanel/Bar_Left/00Button").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(this.handler_rankInfoTouchUp);
-		btn = this.irw.transform.Find("ArenaUI/05Bottom_Info/03Button_RewardPreview").GetComponent<UIButton>();
+		btn = this.contents.transform.Find("ArenaUI/05Bottom_Info/03Button_RewardPreview").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(this.handler_rewardPreviewTouchUp);
 
 		this.tabPanels.Clear();
@@ -442,11 +442,11 @@ public partial class ArenaUIPopupState : PopupState
 		this.battleValueUserList.gameObject.SetActive(enable);
 	}
 
-	public override void __ndc0e9c3658a1a3ed1ec94274()
+	public override void OnClosePopupState()
 	{
 		// Sends a synthetic tap so this path runs the same defence-team checks as the close
 		// button.
-		POINTER_INFO ptr = Util.MakeNewPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
+		POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 		this.handler_closeTouchUp(ref ptr);
 	}
 
@@ -464,15 +464,15 @@ public partial class ArenaUIPopupState : PopupState
 
 			if (editPartyMemberCount < 5)
 			{
-				GameUI.OpenMessageTwoButtonPopup(LocalizedText.get("Common_Notice"),
-				                                 LocalizedText.get("ArenaUIPopupState_ConfirmArenaDefenceWithOutFullParty", editPartyMemberCount),
-				                                 LocalizedText.get("Common_No"),
-				                                 LocalizedText.get("Common_Yes"),
+				GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Notice"),
+				                                 LocalizedText.GetText("ArenaUIPopupState_ConfirmArenaDefenceWithOutFullParty", editPartyMemberCount),
+				                                 LocalizedText.GetText("Common_No"),
+				                                 LocalizedText.GetText("Common_Yes"),
 				                                 delegate
 				                                 {
 				                                 	(this.CurrentTabPanel as ArenaDefencePartyPanel).SendPartySetting(delegate
 				                                 	                                                                  {
-				                                 		                                                                  	Game.PopSubGameState(Game.SUB_GAME_STATE.ARENA_UI, false);
+				                                 		                                                                  	Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA, false);
 				                                 	                                                                  });
 				                                 }, null);
 			}
@@ -480,7 +480,7 @@ public partial class ArenaUIPopupState : PopupState
 			{
 				(this.CurrentTabPanel as ArenaDefencePartyPanel).SendPartySetting(delegate
 				                                                                  {
-				                                                                  	Game.PopSubGameState(Game.SUB_GAME_STATE.ARENA_UI, false);
+				                                                                  	Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA, false);
 				                                                                  });
 			}
 
@@ -495,7 +495,7 @@ public partial class ArenaUIPopupState : PopupState
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.ARENA_RANK_LIST_UI);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA_RANK_REWARD_INFO_UI);
 	}
 
 	void handler_rewardPreviewTouchUp(ref POINTER_INFO ptr)
@@ -503,7 +503,7 @@ public partial class ArenaUIPopupState : PopupState
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.ARENA_REWARD_PREVIEW_UI);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA_REWARD_PREVIEW_UI);
 	}
 
 	void handler_tabTouchUp(ref POINTER_INFO ptr)
@@ -511,7 +511,7 @@ public partial class ArenaUIPopupState : PopupState
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		Game.twSound.PlayUISfx("UI_Button_Click", false);
+		Game.twSound.SE_Play("UI_Button_Click", false);
 
 		UIRadioBtn radioBtn = ptr.targetObj as UIRadioBtn;
 		// Each button's name must be its tab number, e.g. "03" parses to 3.
@@ -529,10 +529,10 @@ public partial class ArenaUIPopupState : PopupState
 
 			if (editPartyMemberCount < 5)
 			{
-				GameUI.OpenMessageTwoButtonPopup(LocalizedText.get("Common_Notice"),
-				                                 LocalizedText.get("ArenaUIPopupState_ConfirmArenaDefenceWithOutFullParty", editPartyMemberCount),
-				                                 LocalizedText.get("Common_No"),
-				                                 LocalizedText.get("Common_Yes"),
+				GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Notice"),
+				                                 LocalizedText.GetText("ArenaUIPopupState_ConfirmArenaDefenceWithOutFullParty", editPartyMemberCount),
+				                                 LocalizedText.GetText("Common_No"),
+				                                 LocalizedText.GetText("Common_Yes"),
 				                                 delegate
 				                                 {
 				                                 	(this.CurrentTabPanel as ArenaDefencePartyPanel).SendPartySetting(delegate
@@ -545,7 +545,7 @@ public partial class ArenaUIPopupState : PopupState
 				                                    	// selection. Reselecting the defence button keeps
 				                                    	// the tab bar matching the panel that is still
 				                                    	// shown.
-				                                    	UIRadioBtn btn = this.irw.transform.Find(Util.GetString("ArenaUI/02Top_TapMenu/0", (int)TAB_PANEL_TYPE.SET_DEFENCE)).GetComponent<UIRadioBtn>();
+				                                    	UIRadioBtn btn = this.contents.transform.Find(Util.Concat("ArenaUI/02Top_TapMenu/0", (int)TAB_PANEL_TYPE.SET_DEFENCE)).GetComponent<UIRadioBtn>();
 				                                    	btn.Value = true;
 				                                    });
 			}
@@ -572,8 +572,8 @@ public partial class ArenaUIPopupState : PopupState
 	{
 		GameObject newItem = null;
 
-		ArenaUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.ARENA_UI) as ArenaUIPopupState;
-		Transform poolItems = popup.irw.transform.Find("ArenaUI/BattleListContainerPool");
+		ArenaUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
+		Transform poolItems = popup.contents.transform.Find("ArenaUI/BattleListContainerPool");
 		if (poolItems.childCount > 0)
 		{
 			newItem = poolItems.GetChild(0).gameObject;
@@ -660,14 +660,14 @@ public partial class ArenaUIPopupState : PopupState
 	/// </summary>
 	public static void refreshTimer(RefreshInstanceManager.RefreshInstance refresh)
 	{
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ARENA_UI) == false)
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA) == false)
 		{
 			if (refresh != null)
 				refresh.Destory();
 			return;
 		}
 
-		ArenaUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.ARENA_UI) as ArenaUIPopupState;
+		ArenaUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
 		popup.updateRestTime();
 
 		RefreshInstanceManager.AddRefreshInstance("PVP_UI_TIMER",
@@ -683,7 +683,7 @@ public partial class ArenaUIPopupState : PopupState
 	/// </summary>
 	public static void refreshUserData(RefreshInstanceManager.RefreshInstance refresh)
 	{
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ARENA_UI) == false)
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA) == false)
 		{
 			if (refresh != null)
 				refresh.Destory();
@@ -691,13 +691,13 @@ public partial class ArenaUIPopupState : PopupState
 		}
 
 		var res = TWNetwork.RequestPacket("TWReqPVPUserStateNoti");
-		res.kea = delegate(TWNetResult result)
+		res.callback_DealWithResp = delegate(TWNetResult result)
 		          {
 		          	if (refresh != null)
 		          	{
 		          		// A successful poll destroys the fired instance. A failed one asks it to
 		          		// restart at once.
-		          		if (result.kdx)
+		          		if (result.ReceivedPacketSucceeded)
 		          			refresh.Destory();
 		          		else
 		          			refresh.restartImmediatelyBecauseFailedToCommunicateWithServer();
@@ -743,8 +743,8 @@ public partial class ArenaUIPopupState : PopupState
 			this.accountTimeLabel.gameObject.SetActive(true);
 			this.accountDetailLabel.gameObject.SetActive(false);
 
-			this.accountTimeLabel.Text = LocalizedText.get("ArenaUIPopupState_PreLeft",
-			                                               Util.TimeString((long)RankData.Instance.TotalTime));
+			this.accountTimeLabel.Text = LocalizedText.GetText("ArenaUIPopupState_PreLeft",
+			                                               Util.GetTimeString((long)RankData.Instance.TotalTime));
 		}
 	}
 }

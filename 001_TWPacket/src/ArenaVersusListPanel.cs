@@ -56,7 +56,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
         if(bNeedRefresh)
         { 
             bNeedRefresh = false; 
-            TWNetwork.RequestPacket("TWReqPVPMatchUserList", new object[] { 0 }).successCallback = OnResponseMatchList;
+            TWNetwork.RequestPacket("TWReqPVPMatchUserList", new object[] { 0 }).callback_DealWithResp = OnResponseMatchList;
         }
         else
         {
@@ -129,7 +129,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
                 photo.gameObject.SetActive(true);
                 defaultphoto.SetActive(false);
 
-                TextureFileManager.Instance.LoadTextureAtlas(photo.transform, defaultphoto.transform, rankerInfo.rankData.userInfo.file_name, rankerInfo.rankData.userInfo.user_id.ToString());
+                TextureFileManager.LoadImage(photo.transform, defaultphoto.transform, rankerInfo.rankData.userInfo.file_name, rankerInfo.rankData.userInfo.user_id.ToString());
             }
             else
             {
@@ -236,10 +236,10 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
     {
         // The response is dropped unless the CHALLENGE sub-state is on the stack and its open
         // popup is this panel type, so a closed screen is never rebuilt.
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.CHALLENGE) == false)
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA) == false)
             return;
         
-        ArenaUIPopupState challengeGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.CHALLENGE) as ArenaUIPopupState;
+        ArenaUIPopupState challengeGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
 
         if (challengeGSO.myPopup == null)
             return;
@@ -247,7 +247,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
         if (challengeGSO.myPopup is ArenaVersusListPanel == false)
             return;
 
-        if ( result.isSucceeded == true)
+        if ( result.ReceivedPacketSucceeded == true)
         {
             List<long> userIds = new List<long>();
 
@@ -267,14 +267,14 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
             }
 
             // An fb_id of 0 sends 0 for both the fb id and the os type.
-            if(PlayerInfo.fb_id != 0)
+            if(PlayerInfo.guestUid != 0)
             {
                 //set_users userId, fb id, os type
-                HubManager.Instance.Users(userIds.ToArray(),PlayerInfo.fb_id,DeviceInfo.os);
+                HubManager.Users(userIds.ToArray(),PlayerInfo.guestUid,DeviceInfo.didFromServer);
             }
             else
             {
-                HubManager.Instance.Users(userIds.ToArray(),0,0);
+                HubManager.Users(userIds.ToArray(),0,0);
             }
             userIds.Clear();
 
@@ -293,7 +293,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
         // tapped while the request is pending.
         SetStateAllBattleButton(false);
         
-         TWNetwork.RequestPacket("TWReqPVPMatchUserList", new object[] { 1 }).successCallback = OnResponseRefresh;
+         TWNetwork.RequestPacket("TWReqPVPMatchUserList", new object[] { 1 }).callback_DealWithResp = OnResponseRefresh;
     }
 
     /// <summary>
@@ -302,7 +302,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
     /// </summary>
     void OnResponseRefresh(TWNetResult result)
     {
-        if (result.isSucceeded == true)
+        if (result.ReceivedPacketSucceeded == true)
         {
             List<long> userIds = new List<long>();
 
@@ -319,14 +319,14 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
                 }
             }
             
-            if(PlayerInfo.fb_id != 0)
+            if(PlayerInfo.guestUid != 0)
             {
                 //set_users userId, fb id, os type
-                HubManager.Instance.Users(userIds.ToArray(),PlayerInfo.fb_id,DeviceInfo.os);
+                HubManager.Users(userIds.ToArray(),PlayerInfo.guestUid,DeviceInfo.didFromServer);
             }
             else
             {
-                HubManager.Instance.Users(userIds.ToArray(),0,0);
+                HubManager.Users(userIds.ToArray(),0,0);
             }
             userIds.Clear();
 

@@ -16,18 +16,18 @@ public class ArenaVisitFriendPopupState : PopupState
         GameUI.SetActiveGUI_ON_PLAY_STATE( false );
         GameUI.SetVisibleInfoUI( true, true );
 
-        UIDynamicLabel label = Util.FindChildAll< UIDynamicLabel >( this.popupGo.transform, "Popup867x378/Text_Question" );
-        label.Text = LocalizedText.Get_Text( "ArenaVisitFriendPopupState_ConfirmVisit", visitFriendRankerInfo.rankerUser.wzNickName );
+        UIDynamicLabel label = Util.GetChild< UIDynamicLabel >( this.contents.transform, "Popup867x378/Text_Question" );
+        label.Text = LocalizedText.GetText( "ArenaVisitFriendPopupState_ConfirmVisit", visitFriendRankerInfo.rankerUser.wzNickName );
 
-        UIDynamicLabel id_text = Util.FindChildAll< UIDynamicLabel >( this.popupGo.transform, "Popup867x378/UserInfo/Text_ID" );
+        UIDynamicLabel id_text = Util.GetChild< UIDynamicLabel >( this.contents.transform, "Popup867x378/UserInfo/Text_ID" );
         id_text.Text = visitFriendRankerInfo.rankerUser.wzNickName;
 
-        photo = popupGo.transform.Find( "Popup867x378/UserInfo/Photo" ).GetComponent< PackedSprite >();
+        photo = contents.transform.Find( "Popup867x378/UserInfo/Photo" ).GetComponent< PackedSprite >();
 
-        UIButton confirm_button = popupGo.transform.Find( "Popup867x378/Confirm_Button" ).GetComponent< UIButton >();
+        UIButton confirm_button = contents.transform.Find( "Popup867x378/Confirm_Button" ).GetComponent< UIButton >();
         confirm_button.SetInputDelegate( Visit_Friend );
 
-        UIButton cancel_button = popupGo.transform.Find( "Popup867x378/Cancel_Button" ).GetComponent< UIButton >();
+        UIButton cancel_button = contents.transform.Find( "Popup867x378/Cancel_Button" ).GetComponent< UIButton >();
         cancel_button.SetInputDelegate( Exit );
 
         // This overload only loads the friend's photo. It must come after photo is found above.
@@ -39,9 +39,9 @@ public class ArenaVisitFriendPopupState : PopupState
 
     public override void Localize()
     {
-        Util.FindChildAll(this.popupGo.transform, "Popup867x378/Text_Title", "ArenaVisitFriendPopupState_VisitVillage" );
-        Util.FindChildAll(this.popupGo.transform, "Popup867x378/Cancel_Button/Text_NO", "Common_No" );
-        Util.FindChildAll(this.popupGo.transform, "Popup867x378/Confirm_Button/Text_YES", "Common_Yes" );
+        Util.SetLocalize(this.contents.transform, "Popup867x378/Text_Title", "ArenaVisitFriendPopupState_VisitVillage", new object[0]);
+        Util.SetLocalize(this.contents.transform, "Popup867x378/Cancel_Button/Text_NO", "Common_No", new object[0]);
+        Util.SetLocalize(this.contents.transform, "Popup867x378/Confirm_Button/Text_YES", "Common_Yes", new object[0]);
     }
 
     /// <summary>
@@ -59,10 +59,10 @@ public class ArenaVisitFriendPopupState : PopupState
 
     public override void Exit()
     {
-        UIButton confirm_button = popupGo.transform.Find( "Popup867x378/Confirm_Button" ).GetComponent< UIButton >();
+        UIButton confirm_button = contents.transform.Find( "Popup867x378/Confirm_Button" ).GetComponent< UIButton >();
         confirm_button.RemoveInputDelegate( Visit_Friend );
 
-        UIButton cancel_button = popupGo.transform.Find( "Popup867x378/Cancel_Button" ).GetComponent< UIButton >();
+        UIButton cancel_button = contents.transform.Find( "Popup867x378/Cancel_Button" ).GetComponent< UIButton >();
         cancel_button.RemoveInputDelegate( Exit );
     }
 
@@ -73,10 +73,10 @@ public class ArenaVisitFriendPopupState : PopupState
     {  
         Game.twSound.Play( "UI_Button_Click" );
 
-        ArenaVisitFriendPopupState visitFriendPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.ARENA_VISIT_FRIEND) as ArenaVisitFriendPopupState;
+        ArenaVisitFriendPopupState visitFriendPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA_VISIT_FRIEND) as ArenaVisitFriendPopupState;
         visitFriendPopupState.visitFriendRankerInfo = rankerInfo;
 
-        Game.PushSubGameState( Game.SUB_GAME_STATE.ARENA_VISIT_FRIEND );
+        Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_ARENA_VISIT_FRIEND );
     }
     private void Visit_Friend()
     {
@@ -132,6 +132,6 @@ public class ArenaVisitFriendPopupState : PopupState
 
     private void Quit_Popup()
     {
-        popupGo.transform.Find( "Popup867x378" ).animation.Play( "Popup_Notice_TwoButton" );
+        contents.transform.Find( "Popup867x378" ).animation.Play( "Popup_Notice_TwoButton" );
     }
 }

@@ -18,36 +18,36 @@ public class ArenaWinBonusPopupState : PopupState
 
     public override void __n4bf5122f344554c53bde2ebb()
     {
-        irz = true;
+        isEnableMask = true;
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         GameUI.SetVisibleInfoUI(true, true);
         // Only a streak of exactly 7 shows the panel with both battle and honor points. Any other
         // count shows the battle-point-only panel, and honorPoint is not displayed.
         if (winCount == 7)
         {
-            irw.transform.Find("Popup867x378/BattlePoint").gameObject.SetActive(true);
-            irw.transform.Find("Popup867x378/BattlePoint2").gameObject.SetActive(false);
-            Util.lyi(irw.transform, "Popup867x378/BattlePoint/Text_BattlePoint", TWGoodsTypeInstance.jrk(0, (float)battlePoint, 0, 0));
-            Util.lyi(irw.transform, "Popup867x378/BattlePoint/Text_HonorPoint", TWGoodsTypeInstance.jrk(0, (float)honorPoint, 0, 0));
+            contents.transform.Find("Popup867x378/BattlePoint").gameObject.SetActive(true);
+            contents.transform.Find("Popup867x378/BattlePoint2").gameObject.SetActive(false);
+            Util.SetLocalize(contents.transform, "Popup867x378/BattlePoint/Text_BattlePoint", TWGoodsTypeInstance.jrk(0, (float)battlePoint, 0, 0));
+            Util.SetLocalize(contents.transform, "Popup867x378/BattlePoint/Text_HonorPoint", TWGoodsTypeInstance.jrk(0, (float)honorPoint, 0, 0));
         }
         else
         {
-            irw.transform.Find("Popup867x378/BattlePoint").gameObject.SetActive(false);
-            irw.transform.Find("Popup867x378/BattlePoint2").gameObject.SetActive(true);
-            Util.lyi(irw.transform, "Popup867x378/BattlePoint2/Text_BattlePoint", TWGoodsTypeInstance.jrk(0, (float)battlePoint, 0, 0));
+            contents.transform.Find("Popup867x378/BattlePoint").gameObject.SetActive(false);
+            contents.transform.Find("Popup867x378/BattlePoint2").gameObject.SetActive(true);
+            Util.SetLocalize(contents.transform, "Popup867x378/BattlePoint2/Text_BattlePoint", TWGoodsTypeInstance.jrk(0, (float)battlePoint, 0, 0));
         }
-        ParticleSystem onceParticle = irw.transform.Find("Popup867x378/particle_center_once").GetComponent<ParticleSystem>();
+        ParticleSystem onceParticle = contents.transform.Find("Popup867x378/particle_center_once").GetComponent<ParticleSystem>();
         // Stopping before Play restarts the one-shot burst from its start, even if a previous
         // showing left it running.
         onceParticle.Stop(true);
         onceParticle.Play(true);
-        Animation popupAnimation = irw.transform.Find("Popup867x378").animation;
+        Animation popupAnimation = contents.transform.Find("Popup867x378").animation;
         AniEvent aniEvent = popupAnimation.GetComponent<AniEvent>();
         // This routine is handed to the popup animation's AniEvent. It swaps the one-shot
         // particles for the looping ones and allows closing only 2 seconds later.
         aniEvent.SetRoutine(() =>
         {
-            ParticleSystem loopParticle = irw.transform.Find("Popup867x378/particle_center_loop").GetComponent<ParticleSystem>();
+            ParticleSystem loopParticle = contents.transform.Find("Popup867x378/particle_center_loop").GetComponent<ParticleSystem>();
             onceParticle.Stop(true);
             loopParticle.Stop(true);
             loopParticle.Play(true);
@@ -59,7 +59,7 @@ public class ArenaWinBonusPopupState : PopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.lyi(irw.transform, "Popup867x378/Text_Title", "ArenaWinBonusPopupState_AchievementWins", new object[] { winCount });
+        Util.SetLocalize(contents.transform, "Popup867x378/Text_Title", "ArenaWinBonusPopupState_AchievementWins", new object[] { winCount });
     }
 
     public override void __n4d7b3ef7300acf70c892d832()
@@ -87,8 +87,8 @@ public class ArenaWinBonusPopupState : PopupState
 
     public override void __ne52d9c508c502347344d8c07()
     {
-        irw.transform.Find("Popup867x378/particle_center_once").GetComponent<ParticleSystem>().Stop(true);
-        ParticleSystem loopParticle = irw.transform.Find("Popup867x378/particle_center_loop").GetComponent<ParticleSystem>();
+        contents.transform.Find("Popup867x378/particle_center_once").GetComponent<ParticleSystem>().Stop(true);
+        ParticleSystem loopParticle = contents.transform.Find("Popup867x378/particle_center_loop").GetComponent<ParticleSystem>();
         loopParticle.Stop(true);
     }
 
@@ -98,10 +98,10 @@ public class ArenaWinBonusPopupState : PopupState
     /// </summary>
     public static void gxf(int a, int b, int c)
     {
-        ArenaWinBonusPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.ARENA_WIN_BONUS_POPUP) as ArenaWinBonusPopupState;
+        ArenaWinBonusPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA_WIN_BONUS_INFO_UI) as ArenaWinBonusPopupState;
         state.battlePoint = b;
         state.honorPoint = c;
         state.winCount = a;
-        Game.PushSubGameState(Game.SUB_GAME_STATE.ARENA_WIN_BONUS_POPUP);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA_WIN_BONUS_INFO_UI);
     }
 }

@@ -53,14 +53,14 @@ public class ArtifactInfo
 		{
 			// Adds the type or overwrites its level; the level is stored without any range check.
 			SecValue<int> temp = new SecValue<int> ();
-			temp.SetValue (level);
+			temp.V = level;
 
 			_artifactList.Add (artifactType, temp);
 		}
 		//해당 성물이 있을 경우
 		else 
 		{
-			_artifactList[artifactType].SetValue (level);
+			_artifactList[artifactType].V = level;
 		}
 	}
 
@@ -77,13 +77,13 @@ public class ArtifactInfo
 			// Reading an unknown type stores it with level 0, so every read of a new type adds an
 			// entry and returns 0.
 			SecValue<int> temp = new SecValue<int> ();
-			temp.SetValue (0);
+			temp.V = 0;
 
 			_artifactList.Add (artifactType, temp);
 		}
 
 		//성물 레벨을 반환함
-		return _artifactList[artifactType].GetValue ();
+		return _artifactList[artifactType].V;
 	}
 
 }

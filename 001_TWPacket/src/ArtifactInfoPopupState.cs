@@ -28,8 +28,8 @@ public class ArtifactInfoPopupState : PopupState
 
     public override void __n4bf5122f344554c53bde2ebb()
     {
-        irz = true;
-        UIButton closeButton = irw.transform.Find("Close_Button").GetComponent<UIButton>();
+        isEnableMask = true;
+        UIButton closeButton = contents.transform.Find("Close_Button").GetComponent<UIButton>();
         closeButton.SetInputDelegate(new EZInputDelegate(this.OnCloseButton));
         // With no artifact type set, only the close button is wired. The text fields stay
         // unassigned, which is why gxq returns early on the same check.
@@ -37,37 +37,37 @@ public class ArtifactInfoPopupState : PopupState
         {
             return;
         }
-        titleText = irw.transform.Find("01Title/Text_Title").GetComponent<SpriteText>();
-        nowText = irw.transform.Find("03UpgradeInfo/Text_Now").GetComponent<SpriteText>();
-        afterText = irw.transform.Find("03UpgradeInfo/Text_After").GetComponent<SpriteText>();
-        maxLevelText = irw.transform.Find("03UpgradeInfo/Text_MaxLevel").GetComponent<SpriteText>();
-        costText = irw.transform.Find("04Button/Button_Upgrade/Currency/Text_Num").GetComponent<SpriteText>();
+        titleText = contents.transform.Find("01Title/Text_Title").GetComponent<SpriteText>();
+        nowText = contents.transform.Find("03UpgradeInfo/Text_Now").GetComponent<SpriteText>();
+        afterText = contents.transform.Find("03UpgradeInfo/Text_After").GetComponent<SpriteText>();
+        maxLevelText = contents.transform.Find("03UpgradeInfo/Text_MaxLevel").GetComponent<SpriteText>();
+        costText = contents.transform.Find("04Button/Button_Upgrade/Currency/Text_Num").GetComponent<SpriteText>();
         // The same instance is reused for every push, so both lists are cleared before refilling.
         // Otherwise they would gain a duplicate set on each showing.
         upgradeObjects.Clear();
         upgradeObjects.Add(nowText.gameObject);
         upgradeObjects.Add(afterText.gameObject);
-        upgradeObjects.Add(irw.transform.Find("03UpgradeInfo/Icon_Arrow").gameObject);
+        upgradeObjects.Add(contents.transform.Find("03UpgradeInfo/Icon_Arrow").gameObject);
         upgradeObjects.Add(costText.gameObject);
-        upgradeObjects.Add(irw.transform.Find("04Button/Button_Upgrade/Text_Upg").gameObject);
-        upgradeObjects.Add(irw.transform.Find("04Button/Button_Upgrade/Currency/00Honor_Icon").gameObject);
+        upgradeObjects.Add(contents.transform.Find("04Button/Button_Upgrade/Text_Upg").gameObject);
+        upgradeObjects.Add(contents.transform.Find("04Button/Button_Upgrade/Currency/00Honor_Icon").gameObject);
         maxLevelObjects.Clear();
         maxLevelObjects.Add(maxLevelText.gameObject);
-        maxLevelObjects.Add(irw.transform.Find("04Button/Button_Upgrade/Text_Max").gameObject);
+        maxLevelObjects.Add(contents.transform.Find("04Button/Button_Upgrade/Text_Max").gameObject);
         // The icon child is named by the numeric artifact type; for example, type 3 activates
         // "02Icon/Icon/3".
-        GameObject icon = irw.transform.Find(Util.lyi(new object[] { "02Icon/Icon/", ((int)artifactType).ToString() })).gameObject;
+        GameObject icon = contents.transform.Find(Util.Concat(new object[] { "02Icon/Icon/", ((int)artifactType).ToString() })).gameObject;
         icon.SetActive(true);
-        SpriteText infoText = irw.transform.Find("02Icon/Text_Info").GetComponent<SpriteText>();
+        SpriteText infoText = contents.transform.Find("02Icon/Text_Info").GetComponent<SpriteText>();
         infoText.Text = Game.artifact.ava(artifactType);
-        upgradeButton = irw.transform.Find("04Button/Button_Upgrade").GetComponent<UIButton>();
+        upgradeButton = contents.transform.Find("04Button/Button_Upgrade").GetComponent<UIButton>();
         upgradeButton.SetInputDelegate(new EZInputDelegate(this.OnUpgradeButton));
         this.gxq();
     }
 
     public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.lyi(irw.transform, "04Button/Button_Upgrade/Text_Upg", "Common_Upgrade", new object[0]);
+        Util.SetLocalize(contents.transform, "04Button/Button_Upgrade/Text_Upg", "Common_Upgrade", new object[0]);
     }
 
     public override void __ndbc1b4c900ffe48d575b5da5()
@@ -120,7 +120,7 @@ public class ArtifactInfoPopupState : PopupState
             }
             // Level 10 produces the current-level label, then " Lv.10 ", the effect text, and
             // "(MAX)" on a new line.
-            maxLevelText.Text = Util.lyi(new object[] { LocalizedText.enf("Common_Current", new object[0]), " Lv.", level.ToString(), " ", Game.artifact.auz(artifactType, level), "\n(MAX)" });
+            maxLevelText.Text = Util.Concat(new object[] { LocalizedText.GetText("Common_Current", new object[0]), " Lv.", level.ToString(), " ", Game.artifact.auz(artifactType, level), "\n(MAX)" });
         }
         costText.Text = TWGoodsTypeInstance.jrk(0, (float)cost, 0, 0);
         // The cost is written even at max level. Its color only marks whether the current honor
@@ -149,15 +149,15 @@ public class ArtifactInfoPopupState : PopupState
     /// </summary>
     public static void gxq(Artifact.ArtifactType a, ArtifactPopupState.Reflash b)
     {
-        ArtifactInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.ARTIFACT_INFO_POPUP) as ArtifactInfoPopupState;
+        ArtifactInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARTIFACT_INFO_POPUP) as ArtifactInfoPopupState;
         state.artifactType = a;
         state.refreshCallback = b;
-        Game.PushSubGameState(Game.SUB_GAME_STATE.ARTIFACT_INFO_POPUP);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARTIFACT_INFO_POPUP);
     }
 
     private void OnCloseButton(ref POINTER_INFO ptr)
     {
-        if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
         {
             return;
         }
@@ -169,7 +169,7 @@ public class ArtifactInfoPopupState : PopupState
 
     private void OnUpgradeButton(ref POINTER_INFO ptr)
     {
-        if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
         {
             return;
         }
@@ -178,8 +178,8 @@ public class ArtifactInfoPopupState : PopupState
         // 500 with 320 points reports 180 missing.
         if (cost > UserStat.MyStat.HonorPoint)
         {
-            String message = String.Format(LocalizedText.enf("Common_NeedHonorPoint", new object[0]), new object[] { cost - UserStat.MyStat.HonorPoint });
-            GameUI.OpenMessagePopup(LocalizedText.enf("Common_Notice", new object[0]), message, null);
+            String message = String.Format(LocalizedText.GetText("Common_NeedHonorPoint", new object[0]), new object[] { cost - UserStat.MyStat.HonorPoint });
+            GameUI.OpenMessagePopup(LocalizedText.GetText("Common_Notice", new object[0]), message, null);
             return;
         }
         // gxq is passed along so that a successful upgrade redraws this popup in place.

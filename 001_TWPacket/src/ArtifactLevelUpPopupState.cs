@@ -11,29 +11,29 @@ public class ArtifactLevelUpPopupState : PopupState
 
     public override void __n4bf5122f344554c53bde2ebb()
     {
-        irz = true;
+        isEnableMask = true;
         // With no artifact type set, none of the texts or icons are filled in.
         if (artifactType == 0)
         {
             return;
         }
         int level = Game.artifact.avb(artifactType);
-        SpriteText levelText = irw.transform.Find("02Frame/01Text_ArtifactLevel").GetComponent<SpriteText>();
-        levelText.Text = Util.lyi(new object[] { "LV.", level });
-        SpriteText nameText = irw.transform.Find("02Frame/01Text_ArtifactName").GetComponent<SpriteText>();
+        SpriteText levelText = contents.transform.Find("02Frame/01Text_ArtifactLevel").GetComponent<SpriteText>();
+        levelText.Text = Util.Concat(new object[] { "LV.", level });
+        SpriteText nameText = contents.transform.Find("02Frame/01Text_ArtifactName").GetComponent<SpriteText>();
         nameText.Text = Game.artifact.auz(artifactType);
-        SpriteText infoText = irw.transform.Find("02Frame/Text_Info").GetComponent<SpriteText>();
+        SpriteText infoText = contents.transform.Find("02Frame/Text_Info").GetComponent<SpriteText>();
         infoText.Text = Game.artifact.auz(artifactType, level);
         // The icon child is named by the numeric type, as in the info popup; type 3 activates
         // "02Frame/Icon/3".
-        GameObject icon = irw.transform.Find(Util.lyi(new object[] { "02Frame/Icon/", ((int)artifactType).ToString() })).gameObject;
+        GameObject icon = contents.transform.Find(Util.Concat(new object[] { "02Frame/Icon/", ((int)artifactType).ToString() })).gameObject;
         icon.SetActive(true);
-        Game.twSound.kgp("General_PopUp_Good", false, 1f, 1f);
+        Game.twSound.SE_Play("General_PopUp_Good", false, 1f, 1f);
     }
 
     public override void __ndbc1b4c900ffe48d575b5da5()
     {
-        Animation levelUpAnimation = irw.GetComponent<Animation>();
+        Animation levelUpAnimation = contents.GetComponent<Animation>();
         // Taps are ignored while "ArtifactLevelUP_ON" is playing, so the notice cannot be
         // dismissed before that animation ends.
         if (!levelUpAnimation.IsPlaying("ArtifactLevelUP_ON"))
@@ -58,8 +58,8 @@ public class ArtifactLevelUpPopupState : PopupState
     /// </summary>
     public static void gxt(Artifact.ArtifactType a)
     {
-        ArtifactLevelUpPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.ARTIFACT_LEVELUP_POPUP) as ArtifactLevelUpPopupState;
+        ArtifactLevelUpPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARTIFACT_LEVELUP_POPUP) as ArtifactLevelUpPopupState;
         state.artifactType = a;
-        Game.PushSubGameState(Game.SUB_GAME_STATE.ARTIFACT_LEVELUP_POPUP);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARTIFACT_LEVELUP_POPUP);
     }
 }

@@ -19,11 +19,11 @@ public class ArtifactPopupState : PopupState
 
     public override void __n4bf5122f344554c53bde2ebb()
     {
-        UIButton closeButton = irw.transform.Find("ArtifactUI/Close Button").GetComponent<UIButton>();
+        UIButton closeButton = contents.transform.Find("ArtifactUI/Close Button").GetComponent<UIButton>();
         closeButton.SetInputDelegate(new EZInputDelegate(this.OnCloseButton));
-        honorPointText = irw.transform.Find("ArtifactUI/03TitleBox/00PointBox/HonorPoint/02Text_Number").GetComponent<SpriteText>();
+        honorPointText = contents.transform.Find("ArtifactUI/03TitleBox/00PointBox/HonorPoint/02Text_Number").GetComponent<SpriteText>();
         honorPointText.Text = TWGoodsTypeInstance.jrk(0, (float)UserStat.MyStat.HonorPoint, 0, 0);
-        artifactList = irw.transform.Find("ArtifactUI/ArtifactItemList").GetComponent<UIScrollList>();
+        artifactList = contents.transform.Find("ArtifactUI/ArtifactItemList").GetComponent<UIScrollList>();
         // The list is cleared before rebuilding so that showing it again does not stack a second
         // set of items.
         artifactList.ClearList(true);
@@ -45,14 +45,14 @@ public class ArtifactPopupState : PopupState
             item.update(type);
             artifactList.AddItem(item);
         }
-        tipList = irw.transform.Find("ArtifactUI/05InfoBox/01All/Info_TEXT").GetComponent<UIScrollList>();
+        tipList = contents.transform.Find("ArtifactUI/05InfoBox/01All/Info_TEXT").GetComponent<UIScrollList>();
         tipList.ClearList(true);
         GameObject tipObject = (GameObject)UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/TextListItemContainer", typeof(GameObject)));
         if (tipObject != null)
         {
             tipItem = tipObject.GetComponent<TextListItemContainer>();
             // The tip text is laid out to the scroll list's viewable width, truncated to an int.
-            tipItem.Init(LocalizedText.enf("ArtifactPopupState_TipArtifact", new object[0]), (int)tipList.viewableArea.x, 32f);
+            tipItem.Init(LocalizedText.GetText("ArtifactPopupState_TipArtifact", new object[0]), (int)tipList.viewableArea.x, 32f);
             tipList.AddItem(tipObject);
             tipItem.ScanChildren();
             tipItem.UpdateCamera();
@@ -74,8 +74,8 @@ public class ArtifactPopupState : PopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.lyi(irw.transform, "ArtifactUI/01Title/01Title/Text", "Common_Artifact", new object[0]);
-        Util.lyi(irw.transform, "ArtifactUI/03TitleBox/00PointBox/01Text_Title", "Common_HonorPoint", new object[0]);
+        Util.SetLocalize(contents.transform, "ArtifactUI/01Title/01Title/Text", "Common_Artifact", new object[0]);
+        Util.SetLocalize(contents.transform, "ArtifactUI/03TitleBox/00PointBox/01Text_Title", "Common_HonorPoint", new object[0]);
     }
 
     public override void __n4d7b3ef7300acf70c892d832()
@@ -115,7 +115,7 @@ public class ArtifactPopupState : PopupState
 
     private void OnCloseButton(ref POINTER_INFO ptr)
     {
-        if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
         {
             return;
         }

@@ -8,27 +8,27 @@ using GarsaTo;
 /// </summary>
 public class ArtifactProcess : AbstractTutorialProcess
 {
-    public override void SetQuestProcess()
+    public override void Init()
     {
-        type = TutorialManager.TutorialType.Artifact;
+        curTutorialType = TutorialManager.TutorialType.Artifact;
         processType = TutorialProcessType.NonForced;
         startLevel = 4;
 
-        if (Game.GAME_STATE.Village == Game.GameState)
-            nowStep = (int)ArtifactProcessStep.Start;
+        if (Game.GAME_STATE.GAMESTATE_PLAY == Game.GameState)
+            CurProcessNum = (int)ArtifactProcessStep.Start;
         else
-            nowStep = (int)ArtifactProcessStep.CheckState;
+            CurProcessNum = (int)ArtifactProcessStep.CheckState;
     }
 
     public override void CheckNowStateAndProcess(int index = -1)
     {
-        switch ((ArtifactProcessStep)nowStep)
+        switch ((ArtifactProcessStep)CurProcessNum)
         {
         case ArtifactProcessStep.Start:
             {
                 TutorialOpenDisplayPopupState.ExecuteOpenTutorialPopup(TutorialOpenDisplayPopupState.TutorialOpenType.Arti, () =>
                 {
-                    ResultProcess();
+                    UpdateScripts();
 
                     // A running forced tutorial takes priority once the popup closes; otherwise a
                     // tower battle is locked again.
@@ -48,8 +48,8 @@ public class ArtifactProcess : AbstractTutorialProcess
             {
                 // Advances before pushing the artifact screen, so the recursive call runs the next
                 // step.
-                ResultProcess();
-                Game.PushSubGameState(Game.SUB_GAME_STATE.ARTIFACT);
+                UpdateScripts();
+                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARTIFACT_POPUP);
                 CheckNowStateAndProcess();
             }
             break;
@@ -60,7 +60,7 @@ public class ArtifactProcess : AbstractTutorialProcess
                     GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_ARTI);
                 };
                 // The explanation waits until the artifact screen is on top.
-                GameUI.Instance.ConditionDelayedAction(action, () => (Game.SUB_GAME_STATE.ARTIFACT == Game.TopSubGameState));
+                GameUI.Instance.ConditionDelayedAction(action, () => (Game.SUB_GAME_STATE.SUBSTATE_ARTIFACT_POPUP == Game.TopSubGameState));
             }
             break;
         case ArtifactProcessStep.ArtifactClear:
@@ -69,7 +69,7 @@ public class ArtifactProcess : AbstractTutorialProcess
                 // logout instead.
                 TutorialManager.SetTutorialClear(TutorialManager.TutorialType.Artifact, () =>
                 {
-                    ResultProcess();
+                    UpdateScripts();
                     CheckNowStateAndProcess();
                 });
             }

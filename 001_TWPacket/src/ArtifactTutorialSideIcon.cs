@@ -8,7 +8,7 @@ public sealed class ArtifactTutorialSideIcon : MonoBehaviour, ISideIcon
 
 	public void UpdateState()
 	{	
-		type = IconType.ARTIFACT_SHOP_TUTORIAL;
+		type = IconType.Tutotiral_Artifact_Icon;
 		
 		UIButton button;
 		button = transform.Find("Button").GetComponent<UIButton>();
@@ -24,17 +24,17 @@ public sealed class ArtifactTutorialSideIcon : MonoBehaviour, ISideIcon
 		if (TutorialManager.IsTutorialPlaying)
 			return;
 		
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SEASON_CROSS_FADE_OUT) ) 
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SEASON_CROSS_FADE_OUT) ) 
             return;
 
-        Game.twSound.PlayUISfx("UI_Button_Choose");
+        Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		// The quest is set up only while it still exists, but the tutorial popup opens either way.
 		if (TutorialManager.IsExistQuest(TutorialManager.TutorialType.Artifact))
 		{
 			TutorialManager.SetQuest(TutorialManager.TutorialType.Artifact);
-			TutorialManager.CurrentQuest.nBattlePoint = 2;
-			TutorialManager.CurrentQuest.SetInitiateValue();
+			TutorialManager.CurrentQuest.CurProcessNum = 2;
+			TutorialManager.CurrentQuest.CheckNowStateAndProcess();
 		}
 		VillageSideIconManager.Instance.OpenPopup(VillageSideIconManager.PopupScene.ARTIFACT_SHOP_TUTORIAL);
 	}

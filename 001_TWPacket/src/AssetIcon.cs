@@ -75,7 +75,7 @@ public sealed class AssetIcon : MonoBehaviour
 		qty = _qty;
 		RefreshSprite();
 
-		Util.FindTransform (this.gameObject, Game.modelessLayer);
+		Util.SetSpriteLayer(this.gameObject, Game.modelessLayer);
 		this.gameObject.layer = Game.modelessUILayer;
 		// Runs after RefreshSprite so the new sprite, and inactive children too, take the layer.
 		SetLayer( this.gameObject.layer );

@@ -1,4 +1,3 @@
-using GarsaTo.Dungeon;
 using UnityEngine;
 
 /// <summary>
@@ -13,15 +12,15 @@ public class AutoBattleProcess : AbstractTutorialProcess
 
 	public override void Init()
 	{
-		TutorialType = TutorialManager.TutorialType.AutoBattle;
-		TutorialProcessType = TutorialProcessType.WaveMonster;
-		TutorialStepCount = 5;
-		mTutorialStep = 1;
+		curTutorialType = TutorialManager.TutorialType.AutoBattle;
+		processType = TutorialProcessType.NonForced;
+		maxProcess = 5;
+		CurProcessNum = 1;
 	}
 
-	public override void StartTutorial(int nValue = -1)
+	public override void CheckNowStateAndProcess(int nValue = -1)
 	{
-		switch (mTutorialStep) {
+		switch (CurProcessNum) {
 		case 1:
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AUTOBATTLE1);
 			break;
@@ -31,7 +30,7 @@ public class AutoBattleProcess : AbstractTutorialProcess
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AUTOBATTLE2);
 			break;
 		case 4:
-			Game.PopSubGameState(Game.SUB_GAME_STATE.IN_BATTLE_OPTION, true);
+			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP, true);
 			DungeonGuidePopupState.GuidePointing(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT")
                 .transform.Find("OFF"));
 			break;
@@ -48,11 +47,11 @@ public class AutoBattleProcess : AbstractTutorialProcess
 						GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.BONUSMONSTER1);
 					}
 				}
-				NotifyCompleted();
+				UpdateScripts();
 			});
 			break;
 		}
 
-		base.StartTutorial(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

@@ -10,9 +10,9 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 
 	public override void Init()
 	{
-		TutorialType = TutorialManager.TutorialType.AwakenSkill;
-		TutorialProcessType = TutorialProcessType.WaveMonster;
-		TutorialStepCount = 16;
+		curTutorialType = TutorialManager.TutorialType.AwakenSkill;
+		processType = TutorialProcessType.NonForced;
+		maxProcess = 16;
 
 		// BattleForJewel is marked cleared up front, so it counts as done before any awaken step
 		// runs.
@@ -20,25 +20,25 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.BattleForJewel);
 		}
 
-		if ( Game.GameState == Game.GAME_STATE.ACT_DUNGEON ) {
-			mTutorialStep = 1;
+		if ( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE ) {
+			CurProcessNum = 1;
 		}
 		else {
-			mTutorialStep = 3;
+			CurProcessNum = 3;
 		}
 	}
 
-	public override void StartTutorial(int nValue = -1)
+	public override void CheckNowStateAndProcess(int nValue = -1)
 	{
 		// Read once at the top of every call, before any step pushes or pops the hero pub state.
-		var heroManageUI = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBUI) as HeroPubUIPopupState;
+		var heroManageUI = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 
-		switch (mTutorialStep) {
+		switch (CurProcessNum) {
 		case 1:
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_BATTLESKILL1);
 			break;
 		case 2:
-			NotifyCompleted();
+			UpdateScripts();
 			Battle.instance.SpendBPAfterBattle();
 			break;
 		case 3:
@@ -48,9 +48,9 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             if ( tutorialInstance.tutorialScriptParamID2 == 0 ) {
 				// The step is set to 16 before the clear, so the callback's StartTutorial runs the
 				// closing case.
-				mTutorialStep = 16;
+				CurProcessNum = 16;
 				TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AwakenSkill, () => {
-                    StartTutorial(-1);
+                    CheckNowStateAndProcess(-1);
                 });
 			}
 			else {
@@ -67,9 +67,9 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 				// The zero check comes first, so a zero id never reaches jewelInstanceDic. An
 				// already socketed jewel also skips to the end.
 				if ( tutorialInstance.tutorialScriptParamID2 == 0 || Game.jewelInstanceDic[tutorialInstance.tutorialScriptParamID2].isSocketing ) {
-					mTutorialStep = 16;
+					CurProcessNum = 16;
 					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AwakenSkill, () => {
-                        StartTutorial(-1);
+                        CheckNowStateAndProcess(-1);
                     });
 				}
 				else {
@@ -100,7 +100,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             // Both indexes are set before the push that opens the hero pub popup.
             HeroPubUIPopupState.categoryIndex = 2;
             HeroPubUIPopupState.tabIndex = 2;
-            Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_PUBUI);
+            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
             GameUI.SetVisibleInfoUI(false, true);
 
             tutorialInstance = Game.tutorialInstanceDic[111];
@@ -134,25 +134,25 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             // next popup or pointer.
             var infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
 
-            var p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
+            var p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
             GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AWAKEN_SKILL1);
             break;
 		case 7:
             infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
-            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
+            p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
             DungeonGuidePopupState.GuidePointingOnly(infoSkillPanel.transform.Find("InfoBox/jewels/jewel1"), 0f, 0f, DungeonGuidePopupState.IndicatorType.DownP_White);
             break;
         case 8:
             infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
-            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
+            p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
             GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AWAKEN_SKILL2);
             break;
         case 9:
             infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
-            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
+            p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
             DungeonGuidePopupState.GuidePointing(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/03Middle_HeroManage/01Left_SubTab/03"));
             break;
@@ -163,13 +163,13 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             break;
         case 11:
 			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
-            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.transform.Find("01Equipment/1").GetComponent<UIButton>());
+            p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.transform.Find("01Equipment/1").GetComponent<UIButton>());
             equipPanel.OnEquipedButton(ref p);
             DungeonGuidePopupState.GuidePointing(equipPanel.equipedMiniPopup.transform.Find("jewelry01/BT_Frame"), y_adj: 0);
             break;
         case 12:
 			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
-            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.equipedMiniPopup.transform.Find("jewelry01/BT_Frame").GetComponent<UIButton>());
+            p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.equipedMiniPopup.transform.Find("jewelry01/BT_Frame").GetComponent<UIButton>());
             equipPanel.equipedMiniPopup.OnSocketJewelButton(ref p);
             tutorialInstance = Game.tutorialInstanceDic[501];
             // The item list is scrolled to the jewel from entry 501 before polling, so that its
@@ -194,11 +194,11 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             break;
         case 14:
 			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
-            p = Util.MakePOINTER_INFO(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.itemMiniPopup.transform.Find("Button01").GetComponent<UIButton>());
+            p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.itemMiniPopup.transform.Find("Button01").GetComponent<UIButton>());
             equipPanel.itemMiniPopup.OnEquipButton(ref p);
-            // AutoFormationSettingJewel is cleared here, and the exit explanation opens only after
+            // AwakenSkill is cleared here, and the exit explanation opens only after
             // that clear.
-            TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AutoFormationSettingJewel, () => {
+            TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AwakenSkill, () => {
                 GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AWAKEN_EXIT1);
             });
             break;
@@ -208,17 +208,17 @@ public class AwakenSkillProcess : AbstractTutorialProcess
         case 16:
             // FifthBattle starts only once IsTutorialPlaying turns false, so the two tutorials
             // never overlap.
-            Game.PopSubGameState(Game.SUB_GAME_STATE.HERO_PUBUI, true);
-            NotifyCompleted();
+            Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI, true);
+            UpdateScripts();
             GameUI.Instance.ConditionDelayedAction(() => {
                 TutorialManager.StartTutorial(TutorialManager.TutorialType.FifthBattle);
-                TutorialManager.CurrentTutorialProcess.StartTutorial();
+                TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
             }, () => {
                 return !TutorialManager.IsTutorialPlaying;
             });
             break;
         }
 
-		base.StartTutorial(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using GarsaTo;
 
 using NordaZa;
-using NordaZa.Tools;
 
 /// <summary>
 /// 武闘会の術師スキルリスト管理コントロール。

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using GarsaTo;
 
-using NordaZa.Tools;
 
 /// <summary>
 /// 術師皿。

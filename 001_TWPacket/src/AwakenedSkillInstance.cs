@@ -1,6 +1,5 @@
 using UnityEngine;
 using GarsaTo;
-using NordaZa.Tools;
 
 /// <summary>
 /// One skill effect on a unit in battle; counts activations in fyi until fyj is reached, then marks

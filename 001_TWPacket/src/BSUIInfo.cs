@@ -163,7 +163,7 @@ public sealed class BSUIInfo : UnityEngine.MonoBehaviour
 			for (int i = 0; i < childCount; i++)
 			{
 				this.effectFontPool[i] = this.effectFont.transform.GetChild(i).gameObject;
-				SpriteText spriteText = Util.FindChildComponent<SpriteText>(this.effectFontPool[i].transform, "FontText");
+				SpriteText spriteText = Util.GetChild<SpriteText>(this.effectFontPool[i].transform, "FontText");
 				// Starting blank keeps an idle entry from showing leftover text.
 				spriteText.Text = string.Empty;
 			}

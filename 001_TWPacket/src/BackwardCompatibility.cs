@@ -25,21 +25,34 @@ public sealed class BackwardCompatibility
     {
     }
 
-    public void ers()
+    public void InitializeOrdinalArray()
     {
-        localBits.erz = erj;
+        localBits.Major = erj;
         localBits.esg();
     }
 
-    public void ers(JSONObject a)
+    public void SetBackwardCompatibilityVersion(JSONObject a)
     {
-        int tDifference = (int)a[0].qxq;
-        int tRestartBit = (int)a[1].qxq;
-        int tNormalBit = (int)a[2].qxq;
-        int tCoexist_Order = (int)a[3].qxq;
+        int tDifference = (int)a[0].n;
+        int tRestartBit = (int)a[1].n;
+        int tNormalBit = (int)a[2].n;
+        int tCoexist_Order = (int)a[3].n;
 
         receivedBits.ese(tDifference, tRestartBit, tNormalBit);
         coexistOrder = tCoexist_Order;
+    }
+
+    /// <summary>
+    /// 분기 비트가 바뀌어 클라이언트 업데이트가 필요하면 FAIL을 반환합니다.
+    /// </summary>
+    public TWNetwork.RESULT CheckVersionCode()
+    {
+        if (ramifyChanged)
+        {
+            return TWNetwork.RESULT.FAIL;
+        }
+
+        return TWNetwork.RESULT.SUCCESS;
     }
 
     private COEXIST_ORDER CoexistOrder
@@ -50,7 +63,7 @@ public sealed class BackwardCompatibility
         }
     }
 
-    public bool rjk()
+    public bool IsAvailableClientVersion()
     {
         // write image difference할까 했는데 동일해서 안한 경우
         if (receivedBits.CompareTo(localBits) == 0)
@@ -58,7 +71,7 @@ public sealed class BackwardCompatibility
             return true;
         }
 
-        if (CoexistOrder == COEXIST_ORDER.erx && receivedBits.erz > localBits.erz)
+        if (CoexistOrder == COEXIST_ORDER.erx && receivedBits.Major > localBits.Major)
         {
             // write image difference
             localBits.ese(receivedBits);
@@ -66,41 +79,41 @@ public sealed class BackwardCompatibility
 
             ramifyChanged = true;
 
-            string tMessageText = TitleText.enp("txt_notice");
-            string tNoticeText = TitleText.enp("txt_diff_ramify_bit");
-            string tConfirm = TitleText.enp("txt_confirm");
+            string tMessageText = TitleText.GetText("txt_notice");
+            string tNoticeText = TitleText.GetText("txt_diff_ramify_bit");
+            string tConfirm = TitleText.GetText("txt_confirm");
 
             if (ramifyConfirmAction == null)
             {
                 ramifyConfirmAction = new Action(OnRamifyConfirm);
             }
 
-            NetworkErrorAlertPopupState.idm(tMessageText, tNoticeText, tConfirm, ramifyConfirmAction, null, null);
+            NetworkErrorAlertPopupState.OpenPopup(tMessageText, tNoticeText, tConfirm, ramifyConfirmAction, null, null);
 
             return false;
         }
 
-        if (receivedBits.esa > localBits.esa)
+        if (receivedBits.Minor > localBits.Minor)
         {
             // write image difference
             localBits.ese(receivedBits);
             localBits.esf();
 
-            string tMessageText = TitleText.enp("txt_notice");
-            string tNoticeText = TitleText.enp("txt_diff_restart_bit");
-            string tConfirm = TitleText.enp("txt_confirm");
+            string tMessageText = TitleText.GetText("txt_notice");
+            string tNoticeText = TitleText.GetText("txt_diff_restart_bit");
+            string tConfirm = TitleText.GetText("txt_confirm");
 
             if (restartConfirmAction == null)
             {
                 restartConfirmAction = new Action(OnRestartConfirm);
             }
 
-            NetworkErrorAlertPopupState.idm(tMessageText, tNoticeText, tConfirm, restartConfirmAction, null, null);
+            NetworkErrorAlertPopupState.OpenPopup(tMessageText, tNoticeText, tConfirm, restartConfirmAction, null, null);
 
             return false;
         }
 
-        if (receivedBits.esb > localBits.esb)
+        if (receivedBits.Step > localBits.Step)
         {
             // write image difference
             localBits.ese(receivedBits);
@@ -121,22 +134,22 @@ public sealed class BackwardCompatibility
         }
     }
 
-    public JSONObject qhl
+    public JSONObject api_ver
     {
         get
         {
-            JSONObject tSendJson = JSONObject.qxu;
+            JSONObject tSendJson = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
-            tSendJson.__n4bf5122f344554c53bde2ebb(localBits.erz);
-            tSendJson.__n4bf5122f344554c53bde2ebb(localBits.esa);
-            tSendJson.__n4bf5122f344554c53bde2ebb(localBits.esb);
-            tSendJson.__n4bf5122f344554c53bde2ebb(coexistOrder);
+            tSendJson.Add(localBits.Major);
+            tSendJson.Add(localBits.Minor);
+            tSendJson.Add(localBits.Step);
+            tSendJson.Add(coexistOrder);
 
             return tSendJson;
         }
     }
 
-    public BackwardCompatibilityBits qhm
+    public BackwardCompatibilityBits ScriptExchange
     {
         get
         {
@@ -152,7 +165,7 @@ public sealed class BackwardCompatibility
         }
     }
 
-    public int qho
+    public int ConfigOffset
     {
         get
         {
@@ -181,9 +194,9 @@ public sealed class BackwardCompatibility
 
 public sealed class BackwardCompatibilityBits : System.IComparable
 {
-    public int erz;
-    public int esa;
-    public int esb;
+    public int Major;
+    public int Minor;
+    public int Step;
 
     private string restartBitKey = "restart_bit";
     private string normalBitKey = "normal_bit";
@@ -194,48 +207,48 @@ public sealed class BackwardCompatibilityBits : System.IComparable
 
     public void ese(int a, int b, int c)
     {
-        erz = a;
-        esa = b;
-        esb = c;
+        Major = a;
+        Minor = b;
+        Step = c;
 
     }
 
     public void ese()
     {
-        esa = Game.backwardCompatibility.erk;
-        esb = Game.backwardCompatibility.erl;
+        Minor = Game.backwardCompatibility.erk;
+        Step = Game.backwardCompatibility.erl;
     }
 
     public void ese(BackwardCompatibilityBits a)
     {
-        esa = a.esa;
-        esb = a.esb;
+        Minor = a.Minor;
+        Step = a.Step;
     }
 
     public void esf()
     {
-        JSONObject tJson = JSONObjectPool.qwm;
+        JSONObject tJson = JSONObjectPool.Get();
 
-        tJson.__ndbc1b4c900ffe48d575b5da5(restartBitKey, esa);
-        tJson.__ndbc1b4c900ffe48d575b5da5(normalBitKey, esb);
+        tJson.SetField(restartBitKey, Minor);
+        tJson.SetField(normalBitKey, Step);
 
-        string r = TWNetwork.packetSec.evp(tJson.ToString(), "");
+        string r = TWNetwork.packetSec.DoEncrypt(tJson.ToString(), "");
 
-        FileUtil.lzy(Encoding.UTF8.GetBytes(r), Strings.GameCachePath.qpu);
+        FileUtil.WriteFile(Encoding.UTF8.GetBytes(r), Strings.GameCachePath.qpu);
 
-        JSONObjectPool.mbj(tJson);
+        JSONObjectPool.Release(tJson);
     }
 
     public void esg()
     {
-        if (FileUtil.ruc(Strings.GameCachePath.qpu) == false)
+        if (FileUtil.ExistsFile(Strings.GameCachePath.qpu) == false)
         {
             ese();
             esf();
             return;
         }
 
-        byte[] r = FileUtil.rub(Strings.GameCachePath.qpu);
+        byte[] r = FileUtil.ReadFile(Strings.GameCachePath.qpu);
 
         if (r == null)
         {
@@ -245,14 +258,14 @@ public sealed class BackwardCompatibilityBits : System.IComparable
 
         }
 
-        string buf = TWNetwork.packetSec.evq(Encoding.UTF8.GetString(r), "CACHE_KEY_PLACEHOLDER");
+        string buf = TWNetwork.packetSec.DoDecrypt(Encoding.UTF8.GetString(r), "CACHE_KEY_PLACEHOLDER");
 
-        JSONObject tJson = JSONObjectPool.mbj(buf);
+        JSONObject tJson = JSONObjectPool.Get(buf);
 
-        esa = (int)tJson.mpl(restartBitKey).qxq;
-        esb = (int)tJson.mpl(normalBitKey).qxq;
+        Minor = (int)tJson.GetField(restartBitKey).n;
+        Step = (int)tJson.GetField(normalBitKey).n;
 
-        JSONObjectPool.mbj(tJson);
+        JSONObjectPool.Release(tJson);
     }
 
     public int CompareTo(object obj)
@@ -265,9 +278,9 @@ public sealed class BackwardCompatibilityBits : System.IComparable
 
         }
 
-        if (erz.Equals(tTarget.erz) &&
-            esa.Equals(tTarget.esa) &&
-            esb.Equals(tTarget.esb))
+        if (Major.Equals(tTarget.Major) &&
+            Minor.Equals(tTarget.Minor) &&
+            Step.Equals(tTarget.Step))
         {
             return 0;
         }

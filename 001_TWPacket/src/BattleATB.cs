@@ -1541,32 +1541,32 @@ public partial class BattleATB
 
     private void OnSkillIconInput(ref POINTER_INFO pointer, int slotIndex, int skillIndex)
     {
-        if (pointer.mdx == POINTER_INFO.INPUT_EVENT.PRESS)
+        if (pointer.evt == POINTER_INFO.INPUT_EVENT.PRESS)
         {
-            pressedObject = pointer.meh;
+            pressedObject = pointer.targetObj;
             pressTime = Time.time;
             pressedSlotIndex = slotIndex;
             pressedSkillIndex = skillIndex;
             return;
         }
 
-        if (pointer.mdx == POINTER_INFO.INPUT_EVENT.RELEASE)
+        if (pointer.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
         {
             if (pressedObject != null)
             {
                 // Only a short press released on the same object counts as a tap.
-                if (Time.time - pressTime < 0.5f*Time.timeScale && pressedObject == pointer.meh)
+                if (Time.time - pressTime < 0.5f*Time.timeScale && pressedObject == pointer.targetObj)
                 {
                     if (TutorialManager.IsTutorialPlaying)
                     {
-                        if (TutorialManager.CurrentTutorialProcess.qrw == TutorialManager.TutorialType.FirstBattle)
+                        if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.FirstBattle)
                         {
                             // In step 14 of the first-battle tutorial, the two tutorial units must
                             // sit at rfp 1 and 4 before a skill can be picked. Otherwise input is
                             // locked, a toast shows, and after one second a guide popup appears,
                             // the step is set to 14 again and input unlocks. The tap itself is
                             // dropped.
-                            if (TutorialManager.CurrentTutorialProcess.qru == 14)
+                            if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 14)
                             {
                                 BattleSquadSlot firstSlot = playerSquad.rff(UnitManager.rte().id);
                                 BattleSquadSlot secondSlot = playerSquad.rff(UnitManager.lwy().id);
@@ -1577,7 +1577,7 @@ public partial class BattleATB
                                     GameUI.Instance.DelayedAction(delegate
                                     {
                                         DungeonGuidePopupState.hfe(2f, Battle.psr.axi.rfd(1).transform, -90f, -100f);
-                                        TutorialManager.CurrentTutorialProcess.qru = 14;
+                                        TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
                                         GameUI.Instance.TutorialUnlock();
                                     }, 1f);
                                     HideSkillInfo();
@@ -1591,7 +1591,7 @@ public partial class BattleATB
                                     GameUI.Instance.DelayedAction(delegate
                                     {
                                         DungeonGuidePopupState.hfe(2f, Battle.psr.axi.rfd(4).transform, -150f, -100f);
-                                        TutorialManager.CurrentTutorialProcess.qru = 14;
+                                        TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
                                         GameUI.Instance.TutorialUnlock();
                                     }, 1f);
                                     HideSkillInfo();
@@ -1620,7 +1620,7 @@ public partial class BattleATB
                     {
                         // With qmy set or the debug panel stacked, taps do nothing outside
                         // training.
-                        if (PlayerInfo.qmy || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.DEBUG_PANEL))
+                        if (PlayerInfo.qmy || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DEBUG_PANEL))
                         {
                             if (Battle.psr.psb != Battle.BATTLE_STATE.TRAINING)
                             {
@@ -1670,9 +1670,9 @@ public partial class BattleATB
             return;
         }
 
-        if (pointer.mdx == POINTER_INFO.INPUT_EVENT.TAP ||
-            pointer.mdx == POINTER_INFO.INPUT_EVENT.MOVE_OFF ||
-            pointer.mdx == POINTER_INFO.INPUT_EVENT.MOVE)
+        if (pointer.evt == POINTER_INFO.INPUT_EVENT.TAP ||
+            pointer.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF ||
+            pointer.evt == POINTER_INFO.INPUT_EVENT.MOVE)
         {
             HideSkillInfo();
         }
@@ -2443,8 +2443,8 @@ public partial class BattleATB
         // next num2 get rqt skills 70 lower and stay under SkillIconPool. With num 3 and num2 2, x
         // is 0, 70, 140 and then 0, 70 at y -70. Buttons beyond num + num2 keep their previous
         // skill.
-        int num = unit.__ne52d9c508c502347344d8c07();
-        int num2 = unit.__ne77b9a9ae9e30b0dbdb6f510();
+        int num = unit.GetActiveSkillNum();
+        int num2 = unit.GetAwakenedSkillNum();
         int num3 = 0;
 
         foreach (UIButton uIButton in array)
@@ -2471,32 +2471,32 @@ public partial class BattleATB
             // Every pooled button ends at half scale and on the battle UI layer, whether used or
             // not.
             uIButton.transform.localScale = new Vector3(0.5f, 0.5f, 1f);
-            Util.lyi(uIButton.gameObject, Game.battleUILayer);
+            Util.SetSpriteLayer(uIButton.gameObject, Game.battleUILayer);
             num3++;
         }
     }
 
     private void OnBossSkillIconInput(ref POINTER_INFO pointer)
     {
-        if (pointer.mdx == POINTER_INFO.INPUT_EVENT.PRESS)
+        if (pointer.evt == POINTER_INFO.INPUT_EVENT.PRESS)
         {
-            pressedObject = pointer.meh;
+            pressedObject = pointer.targetObj;
             pressTime = Time.time;
             pressedSlotIndex = -1;
             pressedSkillIndex = 0;
             return;
         }
 
-        if (pointer.mdx == POINTER_INFO.INPUT_EVENT.RELEASE)
+        if (pointer.evt == POINTER_INFO.INPUT_EVENT.RELEASE)
         {
             // Boss icons have no tap action; a release only hides the info.
             HideBossSkillInfo();
             return;
         }
 
-        if (pointer.mdx == POINTER_INFO.INPUT_EVENT.TAP ||
-            pointer.mdx == POINTER_INFO.INPUT_EVENT.MOVE_OFF ||
-            pointer.mdx == POINTER_INFO.INPUT_EVENT.MOVE)
+        if (pointer.evt == POINTER_INFO.INPUT_EVENT.TAP ||
+            pointer.evt == POINTER_INFO.INPUT_EVENT.MOVE_OFF ||
+            pointer.evt == POINTER_INFO.INPUT_EVENT.MOVE)
         {
             HideBossSkillInfo();
         }

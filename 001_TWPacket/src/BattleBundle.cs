@@ -1221,7 +1221,7 @@ public partial class BattleBundle
 	{
 		// Returns the field array itself, so a caller writing into it changes the positions for
 		// every later call.
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.BATTLE_RUN_AWAKEN_SKILL_CUTIN_PERFORMANCE_REPRODUCTION_SCENE))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_RUN_AWAKEN_SKILL_CUTIN_PERFORMANCE_REPRODUCTION_SCENE))
 		{
 			// The cut-in reproduction state takes priority over the arena check. This table
 			// repeats the same three points for both halves: x -40, z 500, 305 and 110, each 195
@@ -1421,7 +1421,7 @@ public partial class BattleBundle
 
 			// Link effects are collected only for skills whose pattern has the ATTACK purpose.
 			Pattern ptn = PatternSys.GetPattern((int)skill.pattern);
-			if (ptn.type == Pattern.PURPOSE_TYPE.ATTACK)
+			if (ptn.purpose_type == Pattern.PURPOSE_TYPE.ATTACK)
 			{
 				//連携合体技のCollisionをストック
 				SettingCollisionToEFArtPoolForLinkSkill(unit, skill);
@@ -1438,7 +1438,7 @@ public partial class BattleBundle
 			}
 
 			Pattern ptn = PatternSys.GetPattern((int)skill.pattern);
-			if (ptn.type == Pattern.PURPOSE_TYPE.ATTACK)
+			if (ptn.purpose_type == Pattern.PURPOSE_TYPE.ATTACK)
 			{
 				//連携合体技のCollisionをストック
 				SettingCollisionToEFArtPoolForLinkSkill(unit, skill);
@@ -1468,7 +1468,7 @@ public partial class BattleBundle
 			}
 
 			Pattern ptn = PatternSys.GetPattern((int)skill.pattern);
-			if (ptn.type == Pattern.PURPOSE_TYPE.ATTACK)
+			if (ptn.purpose_type == Pattern.PURPOSE_TYPE.ATTACK)
 			{
 				//連携合体技のCollisionをストック
 				SettingCollisionToEFArtPoolForLinkSkill(unit, skill);
@@ -1485,7 +1485,7 @@ public partial class BattleBundle
 			}
 
 			Pattern ptn = PatternSys.GetPattern((int)skill.pattern);
-			if (ptn.type == Pattern.PURPOSE_TYPE.ATTACK)
+			if (ptn.purpose_type == Pattern.PURPOSE_TYPE.ATTACK)
 			{
 				//連携合体技のCollisionをストック
 				SettingCollisionToEFArtPoolForLinkSkill(unit, skill);

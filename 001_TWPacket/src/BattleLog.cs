@@ -12,9 +12,7 @@ using PlayState = BattleLog.PLAY_STATE;
 using Proto = GarsaTo;
 using PSC = PatternSys.SET_CONDITION;
 using SkillScope = GarsaTo.SkillEffect.SCOPE_TYPE;
-using SkillType = GarsaTo.PatternInfo.PATTERN_TYPE;
 using TargetList = System.Collections.Generic.Dictionary<long, BattleTargetSquad>;
-using UnitScope = GarsaTo.SkillEffect.TARGET_SELECT_TYPE;
 
 
 /// <summary>
@@ -264,7 +262,7 @@ public class BattleLog
 
             // Any use type other than BATTLE reads the skill preview popup's bundle, so that
             // sub-state must be open.
-            SkillPreviewPopupState gso = Game.GetSubGSO( Game.SUB_GAME_STATE.SkillPreviewPopup ) as SkillPreviewPopupState;
+            SkillPreviewPopupState gso = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI ) as SkillPreviewPopupState;
             return gso.m_BattleBundle;            
         }
     }
@@ -428,8 +426,8 @@ public class BattleLog
     {
         // Heads back to local zero at 5000 × avgFrameTime per call, twice the step of SetV. Call
         // once per frame until IsCharacterReturn turns false.
-        AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition = Vector3.MoveTowards( AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition, MathHelper.Vector3zero, 5000f * Game.avgFrameTime );
-        this.AtkSquadSlot.HUDStatus.transform.localPosition = Vector3.MoveTowards( this.AtkSquadSlot.HUDStatus.transform.localPosition, MathHelper.Vector3zero, 5000f * Game.avgFrameTime );
+        AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition = Vector3.MoveTowards( AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition, Vector3.zero, 5000f * Game.avgFrameTime );
+        this.AtkSquadSlot.HUDStatus.transform.localPosition = Vector3.MoveTowards( this.AtkSquadSlot.HUDStatus.transform.localPosition, Vector3.zero, 5000f * Game.avgFrameTime );
         
     }
     
@@ -706,7 +704,7 @@ public class BattleLog
         {
             // Reading this has side effects. Once within MOVE_COMPLETE_DIST it snaps the visual to
             // local zero and plays clip 1 on every read.
-            if ( Vector3.Distance( AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition, MathHelper.Vector3zero ) > MOVE_COMPLETE_DIST )
+            if ( Vector3.Distance( AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition, Vector3.zero ) > MOVE_COMPLETE_DIST )
                 return true;
             else
             {

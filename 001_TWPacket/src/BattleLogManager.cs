@@ -125,7 +125,7 @@ public partial class BattleLogManager
             {
                 return Battle.psr.aza;
             }
-            SkillPreviewPopupState popupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SKILL_PREVIEW_POPUP) as SkillPreviewPopupState;
+            SkillPreviewPopupState popupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
             return popupState.izo;
         }
     }

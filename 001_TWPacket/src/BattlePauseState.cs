@@ -19,20 +19,20 @@ public class BattlePauseState : PopupState
 
     public override void __n4bf5122f344554c53bde2ebb()
     {
-        irz = true;
-        GameObject playObject = irw.transform.Find("Button_Play").gameObject;
+        isEnableMask = true;
+        GameObject playObject = contents.transform.Find("Button_Play").gameObject;
         UIButton playButton = playObject.GetComponent<UIButton>();
         IUIObject playControl = playButton;
         GameUI.SetMethodUIControls(playControl, "BattlePauseResumeButton");
         UIButton stopButton = null;
-        GameObject stopObject = irw.transform.Find("Button_Stop").gameObject;
+        GameObject stopObject = contents.transform.Find("Button_Stop").gameObject;
         stopButton = stopObject.GetComponent<UIButton>();
         stopButton.SetInputDelegate(new EZInputDelegate(this.OnStopButton));
         // The frame's TimeScaleIndependentAnimation is enabled only when Battle.psr.aze is true;
         // otherwise it keeps its prefab state.
         if (Battle.psr.aze)
         {
-            TimeScaleIndependentAnimation frameAnimation = irw.transform.Find("Frame").gameObject.GetComponent<TimeScaleIndependentAnimation>();
+            TimeScaleIndependentAnimation frameAnimation = contents.transform.Find("Frame").gameObject.GetComponent<TimeScaleIndependentAnimation>();
             frameAnimation.enabled = true;
         }
     }
@@ -51,7 +51,7 @@ public class BattlePauseState : PopupState
 
     private void OnStopButton(ref POINTER_INFO ptr)
     {
-        if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
         {
             return;
         }
@@ -88,7 +88,7 @@ public class BattlePauseState : PopupState
         GameUI.OpenMessageTwoButtonPopupWithTextID(titleId, textId, noId, exitId, exitConfirmedAction, null);
     }
 
-    public override void __ndc0e9c3658a1a3ed1ec94274()
+    public override void OnClosePopupState()
     {
         // This does the same as the resume button bound by name in the other method.
         GameUI.Instance.BattlePauseResumeButton();

@@ -121,7 +121,7 @@ public partial class BattleResult {
 		// MASTER_UNIT_REWARD sub state is stacked, that is, after the previous popup has closed.
 		// An empty queue moves on.
 		case RESULT_ANI_STATE.MASTER_REWARD:
-			if ( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.MASTER_UNIT_REWARD ) == false )
+			if ( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_MASTER_UNIT_REWARD_POPUP ) == false )
 			{
 				if ( _masterRewardQueue.Count > 0 )
 				{
@@ -222,7 +222,7 @@ public partial class BattleResult {
 		#region Update Stat View
 		if ( _search != null )
 		{
-			SpriteText spriteText_energy = Util.UIGetComponent<SpriteText>( _search, "EnergyGroup/Text_Energy" );
+			SpriteText spriteText_energy = Util.GetChild<SpriteText>( _search, "EnergyGroup/Text_Energy" );
 			
 			if ( spriteText_energy != null )
 			{
@@ -319,7 +319,7 @@ public partial class BattleResult {
 		}
 
 		SpriteText noneText = itemGroup.transform.Find( "Text_ItemNone" ).gameObject.GetComponent<SpriteText>();
-		Util.LocalizeText( noneText, "BattleResult_Nothing" );
+		Util.SetLocalize( noneText, "BattleResult_Nothing" );
 		noneText.Hide( true );
 	}
 
@@ -431,7 +431,7 @@ public partial class BattleResult {
 		}
 
 		SpriteText noneText = itemGroup.transform.Find( "Text_ItemNone" ).gameObject.GetComponent<SpriteText>();
-		Util.LocalizeText( noneText, "BattleResult_Nothing" );
+		Util.SetLocalize( noneText, "BattleResult_Nothing" );
 		noneText.Hide( true );
 	}
 
@@ -459,10 +459,10 @@ public partial class BattleResult {
 		boxImage = _battleResultUi.transform.Find( "01Reward/Box/Box_04" ).gameObject;
 		boxImage.SetActive( false );
 		
-		SpriteText messageText = Util.UIGetComponent<SpriteText>( _battleResultUi.transform, "07Touch" );
+		SpriteText messageText = Util.GetChild<SpriteText>( _battleResultUi.transform, "07Touch" );
 		if ( messageText != null )
 		{
-			messageText.Text = LocalizedText.Get("BattleResult_TouchTreasureBox");
+			messageText.Text = LocalizedText.GetText("BattleResult_TouchTreasureBox");
 		}
 
 		GameObject buttonRoot = _battleResultUi.transform.Find( "08Button" ).gameObject;
@@ -474,10 +474,10 @@ public partial class BattleResult {
         {
 			isOpenBox = true;
 
-			SpriteText titleText = Util.UIGetComponent<SpriteText>( _battleResultUi.transform, "01Reward/Text_Reward" );
+			SpriteText titleText = Util.GetChild<SpriteText>( _battleResultUi.transform, "01Reward/Text_Reward" );
 			if ( titleText != null )
 			{
-				titleText.Text = LocalizedText.Get("Common_Reward");
+				titleText.Text = LocalizedText.GetText("Common_Reward");
 			}
 
 			// Box by grade: 0-1 gives box 1, 2-3 box 2, 4-5 box 3, and 6 or more box 4.
@@ -604,31 +604,31 @@ public partial class BattleResult {
 
 		GeneralData generalData = GeneralData.GetGeneralData();
 		SpriteText tryCountText = _battleResultUi.transform.Find( "06Challenge/Text_Number" ).GetComponent<SpriteText>();
-		SpriteText tryTitleText = Util.UIGetComponent<SpriteText>( _battleResultUi.transform, "06Challenge/Text_Title" );
+		SpriteText tryTitleText = Util.GetChild<SpriteText>( _battleResultUi.transform, "06Challenge/Text_Title" );
 		if ( tryTitleText != null )
 		{
-			tryTitleText.Text = LocalizedText.Get("BattleResult_BossTryCount");
+			tryTitleText.Text = LocalizedText.GetText("BattleResult_BossTryCount");
 		}
 		tryCountText.Text = string.Format( "{0}/{1}", generalData.worldbossInfo.TryCount, generalData.world_boss_max_try_count );
 
 		SpriteText recordScoreText = _battleResultUi.transform.Find( "05RaidPoint_Record/Text_Number" ).GetComponent<SpriteText>();
 		SpriteText scoreText = _battleResultUi.transform.Find( "04RaidPoint_Now/Text_Number" ).GetComponent<SpriteText>();
-		Util.LocalizeText( scoreText, "Common_ScoreFormat", score );
-		Util.LocalizeText( recordScoreText, "Common_ScoreFormat", recordScore );
+		Util.SetLocalize( scoreText, "Common_ScoreFormat", score );
+		Util.SetLocalize( recordScoreText, "Common_ScoreFormat", recordScore );
 
-		SpriteText scoreTitleText = Util.UIGetComponent<SpriteText>( _battleResultUi.transform, "04RaidPoint_Now/Text_Title" );
+		SpriteText scoreTitleText = Util.GetChild<SpriteText>( _battleResultUi.transform, "04RaidPoint_Now/Text_Title" );
 		if ( scoreTitleText != null )
 		{
-			scoreTitleText.Text = LocalizedText.Get("Common_Score");
+			scoreTitleText.Text = LocalizedText.GetText("Common_Score");
 		}
-		SpriteText recordTitleText = Util.UIGetComponent<SpriteText>( _battleResultUi.transform, "05RaidPoint_Record/Text_Title" );
+		SpriteText recordTitleText = Util.GetChild<SpriteText>( _battleResultUi.transform, "05RaidPoint_Record/Text_Title" );
 		if ( recordTitleText != null )
 		{
-			recordTitleText.Text = LocalizedText.Get("Common_HighScore");
+			recordTitleText.Text = LocalizedText.GetText("Common_HighScore");
 		}
 
-		Util.LocalizeText( _battleResultUi.transform, "08Button/01Button/Text_Button_Exit", "Common_Exit" );
-		Util.LocalizeText( _battleResultUi.transform, "08Button/02Button/Text_Button_Replay", "BattleResult_Rechallenge" );
+		Util.SetLocalize( _battleResultUi.transform, "08Button/01Button/Text_Button_Exit", "Common_Exit", new object[0]);
+		Util.SetLocalize( _battleResultUi.transform, "08Button/02Button/Text_Button_Replay", "BattleResult_Rechallenge", new object[0]);
 
 		if ( isOpenBox )
 		{
@@ -754,7 +754,7 @@ public partial class BattleResult {
 		while ( winLossStackIndex < rankData.Win_loss_stack_list.Count )
 		{
 			RankerInfo rankerInfo = rankData.Win_loss_stack_list[winLossStackIndex];
-			GameObject battleResultUiLogLabel = _battleResultUi.transform.Find( Util.CreateString( "04Record/", logIndex.ToString() ) ).gameObject;
+			GameObject battleResultUiLogLabel = _battleResultUi.transform.Find( Util.Concat( "04Record/", logIndex.ToString() ) ).gameObject;
 
 			switch ( rankerInfo.ArenaResult )
 			{
@@ -778,24 +778,24 @@ public partial class BattleResult {
 		// WIN LOSE
 		SpriteText spriteTextWin = _battleResultUi.transform.Find( "01Result/Text_WIN" ).GetComponent<SpriteText>();
 		// The label at Win_stack + 1 is the slot that marks this battle's result.
-		GameObject battleResultUiLogLabelParam = _battleResultUi.transform.Find( Util.CreateString( "04Record/", (rankData.Win_stack + 1).ToString() ) ).gameObject;
+		GameObject battleResultUiLogLabelParam = _battleResultUi.transform.Find( Util.Concat( "04Record/", (rankData.Win_stack + 1).ToString() ) ).gameObject;
 		if ( 1 == _battleResult )
 		{
 			spriteTextWin.Text = "WIN";
 			battleResultUiLogLabelParam.transform.Find( "WIN" ).GetComponent<MeshRenderer>().enabled = true;
-			Util.LocalizeText( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack + 1 );
+			Util.SetLocalize( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack + 1 );
 		}
 		else if ( 2 == _battleResult )
 		{
 			spriteTextWin.Text = "LOSE";
 			battleResultUiLogLabelParam.transform.Find( "LOSE" ).GetComponent<MeshRenderer>().enabled = true;
-			Util.LocalizeText( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack );
+			Util.SetLocalize( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack );
 		}
 		else
 		{
 			spriteTextWin.Text = "DRAW";
 			battleResultUiLogLabelParam.transform.Find( "DRAW" ).GetComponent<MeshRenderer>().enabled = true;
-			Util.LocalizeText( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack );
+			Util.SetLocalize( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack );
 		}
 
 		// After 2 seconds the screen waits for a tap to leave.
@@ -912,13 +912,13 @@ public partial class BattleResult {
 			GameObject anchor = rewardGO.transform.Find( "anchor" ).gameObject;
 			anchor.transform.localPosition = Vector3.zero;
 
-			Util.LocalizeText( _battleResultUi.transform, "08Button/01Button/Text_Button_Exit", "Common_Exit" );
-			Util.LocalizeText( _battleResultUi.transform, "08Button/02Button/Text_Button_Replay", "Common_Regame" );
+			Util.SetLocalize( _battleResultUi.transform, "08Button/01Button/Text_Button_Exit", "Common_Exit", new object[0]);
+			Util.SetLocalize( _battleResultUi.transform, "08Button/02Button/Text_Button_Replay", "Common_Regame", new object[0]);
 
-			SpriteText messageText = Util.UIGetComponent<SpriteText>( _battleResultUi.transform, "07Touch" );
+			SpriteText messageText = Util.GetChild<SpriteText>( _battleResultUi.transform, "07Touch" );
 			if ( messageText != null )
 			{
-				messageText.Text = LocalizedText.Get("BattleResult_TouchTreasureBox");
+				messageText.Text = LocalizedText.GetText("BattleResult_TouchTreasureBox");
 			}
 
 			SpriteText labelName = _battleResultUi.transform.Find( "01Reward/Text_Name" ).GetComponent<SpriteText>();
@@ -1015,7 +1015,7 @@ public partial class BattleResult {
 	private static void ShowTowerReward()
 	{
 		TutorialManager.TutorialCheckCondition();
-		TowerRewardPopupState popup = Game.GetSubGSO( Game.SUB_GAME_STATE.TOWER_REWARD ) as TowerRewardPopupState;
+		TowerRewardPopupState popup = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_TOWER_REWARD_POPUP ) as TowerRewardPopupState;
 		BattleResultReward.reward_item reward = Battle.instance.battleResult._battleResultReward.FirstItem;
 		popup.SetDestination( reward, OnTowerRewardExit, OnTowerRewardNext );
 	}
@@ -1053,7 +1053,7 @@ public partial class BattleResult {
 		{
 			TWNetResult exploreResult = TWNetwork.RequestPacket( "TWReqExploreState" );
 
-			while ( exploreResult.IsSuccess == false )
+			while ( exploreResult.ReceivedPacketSucceeded == false )
 			{
 				yield return null;
 			}
@@ -1067,7 +1067,7 @@ public partial class BattleResult {
 		{
 			TWNetResult shopPackageStarterResult = TWNetwork.RequestPacket( "TWReqShopPackageStarterState" );
 
-			while ( shopPackageStarterResult.IsSuccess == false )
+			while ( shopPackageStarterResult.ReceivedPacketSucceeded == false )
 			{
 				yield return null;
 			}
@@ -1082,7 +1082,7 @@ public partial class BattleResult {
 		{
 			TWNetResult shopPackageExpertResult = TWNetwork.RequestPacket( "TWReqShopPackageExpertState" );
 
-			while ( shopPackageExpertResult.IsSuccess == false )
+			while ( shopPackageExpertResult.ReceivedPacketSucceeded == false )
 			{
 				yield return null;
 			}
@@ -1092,7 +1092,7 @@ public partial class BattleResult {
 		{
 			TWNetResult artifactResult = TWNetwork.RequestPacket( "TWReqArtifactState" );
 
-			while ( artifactResult.IsSuccess == false )
+			while ( artifactResult.ReceivedPacketSucceeded == false )
 			{
 				yield return null;
 			}
@@ -1102,7 +1102,7 @@ public partial class BattleResult {
 		{
 			TWNetResult blackmarketListResult = TWNetwork.RequestPacket( "TWReqMarketBlackMarketList" );
 
-			while ( blackmarketListResult.IsSuccess == false )
+			while ( blackmarketListResult.ReceivedPacketSucceeded == false )
 			{
 				yield return null;
 			}
@@ -1112,7 +1112,7 @@ public partial class BattleResult {
 		{
 			TWNetResult pointMarketResult = TWNetwork.RequestPacket( "TWReqMarketPointMarketList" );
 
-			while ( pointMarketResult.IsSuccess == false )
+			while ( pointMarketResult.ReceivedPacketSucceeded == false )
 			{
 				yield return null;
 			}
@@ -1262,7 +1262,7 @@ public partial class BattleResult {
 			
 			if ( priorLevelExistUnitCount > 0 )
 			{
-				AchievementManager.SendAchievebleEvent( Achievement.PURPOSE_TYPE.TEAM_UP_TO_LEVEL, priorLevelExistUnitCount );
+				AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.TEAM_UP_TO_LEVEL, priorLevelExistUnitCount );
 			}
 		}
 		
@@ -1353,7 +1353,7 @@ public partial class BattleResult {
 
 			if( levelUp == true)
             {
-				Game.twSound.PlaySfx( "Battle_Character_LevelUp", false, 1.0f, 1.0f );
+				Game.twSound.SE_Play( "Battle_Character_LevelUp", false, 1.0f, 1.0f );
             }
 		}
 		

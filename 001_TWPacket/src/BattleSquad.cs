@@ -360,7 +360,7 @@ public class BattleSquad
                 case BattleSquad.USE_TYPE.HELPER:
                     // HELPER use takes its objects from the skill preview popup, so that sub-state
                     // must exist and own its Popup before Init(true) runs.
-                    SkillPreviewPopupState prevPopState = Game.GetSubGSO(Game.SUB_GAME_STATE.SKILL_PREVIEW_POPUP) as SkillPreviewPopupState;
+                    SkillPreviewPopupState prevPopState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
 
                     if (this.teamType == TYPE.HERO)
                         this.squad[i] = prevPopState.Popup.transform.Find("Popup/Battle/HeroCamp/" + (i + 1).ToString()).gameObject;

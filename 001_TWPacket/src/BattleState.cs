@@ -22,7 +22,7 @@ public class BattleState : GameStateObject
 		GameUI.SetVisibleInfoUI(false, true);
 		GameUI.Instance.HideToastPopup();
 		Game.Instance.SetIntervalGameLoopTime(Game.gameIntervalDefaultValue);
-		Game.twSound.PlayBgm();
+		Game.twSound.PlayCurrentBGM();
 		LoadingUI.instance.HideLoading();
 		// Evo slots come from the stage the battle holds on entry, so CurrentStage must already be
 		// set.
@@ -39,7 +39,7 @@ public class BattleState : GameStateObject
 
 	public override void __n084fed08b978af4d7d196a74()
 	{
-		AchievementManager.aun();
+		AchievementManager.Update();
 		RefreshInstanceManager.fhw();
 		TWMessenger.Instance.Reconnect();
 	}
@@ -77,7 +77,7 @@ public class BattleState : GameStateObject
 	{
 		CameraConfig.Instance.ConfigureCam(CameraConfig.CAMERA_GROUP_CONFIG.BATTLE_CONFIG);
 		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE);
-		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE_INPUT);
+		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE);
 	}
 
 	public override void __nbeead77994cf573341ec17b5()

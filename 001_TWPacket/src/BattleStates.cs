@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using UnityEngine;
 using GarsaTo;
-using WtRSCProtocol;
 
 
 /// <summary>
@@ -99,7 +98,7 @@ public class BattlePrepareState : GameStateObject
         }
         yield return new WaitForEndOfFrame();
 
-        Game.SetGameState(Game.GAME_STATE.BATTLE);
+        Game.SetGameState(Game.GAME_STATE.GAMESTATE_BATTLE);
 	}
 
 	[DebuggerHidden]
@@ -146,8 +145,8 @@ public class BattlestartState : BattlePrepareState
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.ALLVIEW);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.UIROOT);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE);
     }
 
     [System.Diagnostics.DebuggerHidden]
@@ -158,31 +157,31 @@ public class BattlestartState : BattlePrepareState
         if (Game.partySet.qif.qib)
         {
             TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
-            while (!friendResult.kdy)
+            while (!friendResult.process_finished)
             {
                 yield return null;
             }
-            if (!friendResult.kdx)
+            if (!friendResult.ReceivedPacketSucceeded)
             {
                 // This stops every coroutine on Game.Instance, not just this one, and then returns
                 // to party select.
                 Game.Instance.StopAllCoroutines();
-                Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+                Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
                 yield break;
             }
         }
 
         TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartNormal", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
-        while (!startResult.kdy)
+        while (!startResult.process_finished)
         {
             yield return null;
         }
-        if (!startResult.kdx)
+        if (!startResult.ReceivedPacketSucceeded)
         {
             Game.Instance.StopAllCoroutines();
-            Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+            Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
         }
-        else if (UserDataManager.qgg.dlh(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
+        else if (UserDataManager.GetCurrentUserData.dlh(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
         {
             if (UserStat.MyStat.Energy < UserStat.MyStat.EnergyDefaultLimit)
             {
@@ -206,8 +205,8 @@ public class EquipmentBattleStartState : BattlePrepareState
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.ALLVIEW);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.UIROOT);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE);
     }
 
     [System.Diagnostics.DebuggerHidden]
@@ -216,14 +215,14 @@ public class EquipmentBattleStartState : BattlePrepareState
         if (Game.partySet.qif.qib)
         {
             TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
-            while (!friendResult.kdy)
+            while (!friendResult.process_finished)
             {
                 yield return null;
             }
-            if (!friendResult.kdx)
+            if (!friendResult.ReceivedPacketSucceeded)
             {
                 Game.Instance.StopAllCoroutines();
-                Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+                Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
                 yield break;
             }
             // Equipment battles also check party restrictions once the friend request succeeds,
@@ -231,7 +230,7 @@ public class EquipmentBattleStartState : BattlePrepareState
             if (!PartyDeck.CheckRestriction(Battle.psr.CurrentStage, Game.partySet.qif))
             {
                 Game.Instance.StopAllCoroutines();
-                Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+                Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
                 GameUI.OpenMessagePopupWithTextID("Common_Notice", "PartyDeck_FriendLeaderChange", null);
                 yield break;
             }
@@ -239,14 +238,14 @@ public class EquipmentBattleStartState : BattlePrepareState
 
         // Unlike a normal start, this sends CurrentEquipFloor and does not register an AP push.
         TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartEquipment", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5, Battle.psr.CurrentEquipFloor });
-        while (!startResult.kdy)
+        while (!startResult.process_finished)
         {
             yield return null;
         }
-        if (!startResult.kdx)
+        if (!startResult.ReceivedPacketSucceeded)
         {
             Game.Instance.StopAllCoroutines();
-            Game.PopSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT, true);
+            Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
         }
     }
 }

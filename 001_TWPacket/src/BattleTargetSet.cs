@@ -284,7 +284,7 @@ public class BattleTargetSet
 
         // While the skill info popup is stacked, lookups resolve against the popup's squads
         // instead of the battle's.
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SKILLINFO_POPUP) == true) {
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) == true) {
             useType = BattleSquad.USE_TYPE.SKILL_PREVIEW;
         }
 
@@ -300,7 +300,7 @@ public class BattleTargetSet
     public void Append(BattleTargetSquad dmg) {
         BattleSquad.USE_TYPE useType = BattleSquad.USE_TYPE.BATTLE;
 
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SKILLINFO_POPUP) == true) {
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) == true) {
             useType = BattleSquad.USE_TYPE.SKILL_PREVIEW;
         }
 

@@ -165,7 +165,7 @@ public class BattleTargetSquad
     int GetAttachSquadIndexSkillPreviewMode() {
         // The cast is null when the popup state is not a SkillPreviewPopupState, and the lookup
         // then fails.
-        global::SkillPreviewPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SKILLINFO_POPUP) as global::SkillPreviewPopupState;
+        global::SkillPreviewPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as global::SkillPreviewPopupState;
 
         int result = -1;
 
@@ -218,7 +218,7 @@ public class BattleTargetSquad
     }
 
     BattleSquadSlot GetAttachSquadInfoSkillPreviewMode() {
-        global::SkillPreviewPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SKILLINFO_POPUP) as global::SkillPreviewPopupState;
+        global::SkillPreviewPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as global::SkillPreviewPopupState;
 
         global::BattleSquadSlot squad = null;
 

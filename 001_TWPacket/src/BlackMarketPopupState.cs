@@ -52,8 +52,8 @@ public class BlackMarketPopupState : PopupState
 	/// </summary>
 	public static void InitPopupState(MarketState first_call_script_type)
 	{
-		(Game.GetSubGSO(Game.SUB_GAME_STATE.BLACK_MARKET_POPUP) as BlackMarketPopupState).currMarketState = first_call_script_type;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.BLACK_MARKET_POPUP);
+		(Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI) as BlackMarketPopupState).currMarketState = first_call_script_type;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI);
 	}
 
 	/// <summary>
@@ -67,7 +67,7 @@ public class BlackMarketPopupState : PopupState
 		{
 			return;
 		}
-		Util.SetLocalizeText(this.mMarketSpeakText, this.GetSpeakScriptByState(), new object[0]);
+		Util.SetLocalize(this.mMarketSpeakText, this.GetSpeakScriptByState(), new object[0]);
 	}
 
 	/// <summary>
@@ -81,8 +81,8 @@ public class BlackMarketPopupState : PopupState
 		this.panelDataTable.transform.FindChild("BubblePlacement").gameObject.SetActive(true);
 		UIButton component = this.panelDataTable.transform.FindChild("BlackMarketListPlacement/GoodsList/00CloseButton").gameObject.GetComponent<UIButton>();
 		GameUI.SetMethodUIControls(component, "CloseBlackMarketButton");
-		Util.SetLocalizeText(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/GemStone/GemStone_NumberText", TWGoodsTypeInstance.GetItemLabel(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.WITH_TYPE_ICON, (float)GeneralData.GetGeneralData().blackMarketInfo.reset_cost_amount, 0, 0));
-		Util.SetLocalizeText(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/Text_Reset", "Common_Refresh");
+		Util.SetLocalize(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/GemStone/GemStone_NumberText", TWGoodsTypeInstance.GetItemLabel(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.WITH_TYPE_ICON, (float)GeneralData.GetGeneralData().blackMarketInfo.reset_cost_amount, 0, 0));
+		Util.SetLocalize(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/Text_Reset", "Common_Refresh", new object[0]);
 		UIButton uIButton = null;
 		uIButton = this.panelDataTable.transform.FindChild("BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(new EZInputDelegate(this.OnReset_Down));
@@ -95,7 +95,7 @@ public class BlackMarketPopupState : PopupState
 		this.SPECIAL_SKILL_INFO_WND = GameUI.uiModelessPopupUIs.transform.FindChild("BACK_BLACK");
 		this.SPECIAL_SKILL_INFO_WND.gameObject.SetActive(true);
 		this.mMarketSpeakText = this.panelDataTable.transform.FindChild("BubblePlacement/BubbleTalk/Text").GetComponent<SpriteText>();
-		Util.SetLocalizeText(this.mMarketSpeakText, this.GetSpeakScriptByState(), new object[0]);
+		Util.SetLocalize(this.mMarketSpeakText, this.GetSpeakScriptByState(), new object[0]);
 		this.mSpeakBoxAnim = this.panelDataTable.transform.FindChild("BubblePlacement/BubbleTalk").animation;
 		this.mMarketAnim = this.panelDataTable.transform.FindChild("BubblePlacement/BlackMarket_Npc").animation;
 		// Until the black-market tutorial is cleared, the merchant's entry animation is not played
@@ -111,8 +111,8 @@ public class BlackMarketPopupState : PopupState
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalizeText(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/00Title/Text", "BlackMarketPopupState_Title");
-		Util.SetLocalizeText(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Text_Title", "BlackMarketPopupState_TimeText");
+		Util.SetLocalize(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/00Title/Text", "BlackMarketPopupState_Title", new object[0]);
+		Util.SetLocalize(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Text_Title", "BlackMarketPopupState_TimeText", new object[0]);
 	}
 
 	public override void __n4d7b3ef7300acf70c892d832()
@@ -243,7 +243,7 @@ public class BlackMarketPopupState : PopupState
 		TWNetwork.RequestPacket("TWReqMarketBlackMarketList", new object[]
 		{
 			1
-		}).successDel = successDel;
+		}).callback_DealWithResp = successDel;
 		this.requestedRefreshPacket = true;
 	}
 
@@ -253,7 +253,7 @@ public class BlackMarketPopupState : PopupState
 		TWNetwork.RequestPacket("TWReqMarketBlackMarketList", new object[]
 		{
 			0
-		}).successDel = successDel;
+		}).callback_DealWithResp = successDel;
 		this.requestedRefreshPacket = true;
 	}
 
@@ -349,11 +349,11 @@ public class BlackMarketPopupState : PopupState
 
 	private void OnResult_StartMarket(TWNetResult result)
 	{
-		if (result.success)
+		if (result.ReceivedPacketSucceeded)
 		{
 			// Only the paid reset counts toward the black-market achievement; the timed refresh
 			// handler leaves it out.
-			AchievementManager.CompleteMissionProcess(GarsaTo.Achievement.PURPOSE_TYPE.BLACKMARKET, 1);
+			AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.BLACKMARKET, 1);
 			this.mBlackMarketItemList.Refresh();
 			this.mBlackMarketItemList.SetItemList(this.panelDataTable.transform);
 			if (this.mBlackMarketTimer != null)
@@ -367,7 +367,7 @@ public class BlackMarketPopupState : PopupState
 
 	private void OnResult_RefreshMarket(TWNetResult result)
 	{
-		if (result.success)
+		if (result.ReceivedPacketSucceeded)
 		{
 			this.mBlackMarketItemList.Refresh();
 			this.mBlackMarketItemList.SetItemList(this.panelDataTable.transform);

@@ -54,20 +54,20 @@ public sealed class BlackMarketTimer : MonoBehaviour
 		Int32 remainTime = (int)(Game.balckMarketInfoList.nextRefreshTime - TWNetwork.EstimatedCurrentServerTime);
 		if (remainTime > 0)
 		{
-			int remainHour = TimeDealer.GetHours(remainTime);
-			int remainMin = TimeDealer.GetMinutes(remainTime);
-			int remainSec = TimeDealer.GetSeconds(remainTime);
+			int remainHour = TimeDealer.HMSToH(remainTime);
+			int remainMin = TimeDealer.HMSToM(remainTime);
+			int remainSec = TimeDealer.HMSToS(remainTime);
 			
 			if (m_remainTimeText != null && m_bShow)
 			{
                 // The red tag is used whenever the minute part is 1 or less.
                 if (remainMin > 1)
                 {
-                    Util.SetStringTableText(m_remainTimeText, "BlackMarketTimer_RemainTimeCount", new object[] { CanDoColorTag, remainHour, remainMin, remainSec });
+                    Util.SetLocalize(m_remainTimeText, "BlackMarketTimer_RemainTimeCount", new object[] { CanDoColorTag, remainHour, remainMin, remainSec });
                 }
                 else
                 {
-                    Util.SetStringTableText(m_remainTimeText, "BlackMarketTimer_RemainTimeCount", new object[] {CanNotColorTag, remainHour, remainMin, remainSec });
+                    Util.SetLocalize(m_remainTimeText, "BlackMarketTimer_RemainTimeCount", new object[] {CanNotColorTag, remainHour, remainMin, remainSec });
                 }            		
 			}
 			REMAINTIME = true;
@@ -75,7 +75,7 @@ public sealed class BlackMarketTimer : MonoBehaviour
 		else
 		{
 			if (m_remainTimeText != null && m_bShow)
-				Util.SetStringTableText(m_remainTimeText, "BlackMarketTimer_RemainTimeCount", new object[] { CanDoColorTag, 0, 0, 0 });
+				Util.SetLocalize(m_remainTimeText, "BlackMarketTimer_RemainTimeCount", new object[] { CanDoColorTag, 0, 0, 0 });
 			
 			REMAINTIME = false;
 			// Ticking stops here; StartRemainTimer must be called again to resume it.

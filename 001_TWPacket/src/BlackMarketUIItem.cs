@@ -97,7 +97,7 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 		
 		m_Text_SoldOut = blackMarketItemPrefab.transform.Find("Text_Sell");
 		m_soldOut = m_Text_SoldOut.gameObject.GetComponent<SpriteText>();
-		Util.SetStringTableText(m_soldOut, "Common_SoldOut", new object[0]);
+		Util.SetLocalize(m_soldOut, "Common_SoldOut", new object[0]);
 		m_Text_SoldOut.gameObject.SetActive(false);
 		
 		m_title = m_Text_Title.gameObject.GetComponent<SpriteText>();
@@ -110,7 +110,7 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 			m_Icon_Gold.gameObject.SetActive(false);
 			m_Icon_Frame_Hide.gameObject.SetActive(true);
 
-            Util.SetStringTableText(m_title, "BlackMarketUIItem_Familiarity", new object[] { Game.balckMarketInfoList.familiarity });
+            Util.SetLocalize(m_title, "BlackMarketUIItem_Familiarity", new object[] { Game.balckMarketInfoList.familiarity });
 		}
 		else
 		{

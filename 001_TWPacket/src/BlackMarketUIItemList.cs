@@ -51,12 +51,12 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 	/// </summary>
 	private void OnSelectBackMarket(ref POINTER_INFO ptr)
 	{
-		if( ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP )
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP )
 		{
 			return;
 		}
-		UIRadioBtn radioBtn = ptr.meh as UIRadioBtn;
-		Game.twSound.kgp( "UI_Button_Click", false, 1f, 1f );
+		UIRadioBtn radioBtn = ptr.targetObj as UIRadioBtn;
+		Game.twSound.SE_Play( "UI_Button_Click", false, 1f, 1f );
 		if( radioBtn.gameObject.name == noticeStr )
 		{
 			if( m_noticePopup != null )
@@ -167,10 +167,10 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 	/// </summary>
 	private void OnBuy()
 	{
-		if( Game.TopSubGameState != Game.SUB_GAME_STATE.UI_SHOP_02
-			&& Game.TopSubGameState != Game.SUB_GAME_STATE.UI_SHOP_01
-			&& Game.TopSubGameState != Game.SUB_GAME_STATE.UI_SHOP_03
-			&& Game.TopSubGameState != Game.SUB_GAME_STATE.UI_PVP )
+		if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI
+			&& Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI
+			&& Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI
+			&& Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_ARENA )
 		{
 			return;
 		}
@@ -225,7 +225,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 							CloseSubPopup();
 							HeroPubUIPopupState.hxn = 2;
 							HeroPubUIPopupState.hxo = 3;
-							Game.PushSubGameState( Game.SUB_GAME_STATE.UI_HEROPUB );
+							Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 						}
 							), null );
 					}
@@ -250,7 +250,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 							CloseSubPopup();
 							HeroPubUIPopupState.hxn = 2;
 							HeroPubUIPopupState.hxo = 3;
-							Game.PushSubGameState( Game.SUB_GAME_STATE.UI_HEROPUB );
+							Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 						}
 							), null );
 					}
@@ -311,7 +311,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 	}
 	private void OnExplainOk( ref POINTER_INFO ptr )
 	{
-		if( ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP )
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP )
 		{
 			return;
 		}
@@ -337,13 +337,13 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			return;
 		}
 		UIButton okButton = trans.Find( "Popup02/03Button_Ok" ).GetComponent< UIButton >();
-		Util.lyi( trans, "Popup02/03Button_Ok/Text", "Common_Close", new object[0] );
+		Util.SetLocalize( trans, "Popup02/03Button_Ok/Text", "Common_Close", new object[0] );
 		okButton.SetInputDelegate( new EZInputDelegate( OnExplainOk ) );
-		Util.lyi( m_noticePopup, "00Title_Name", "BlackMarketUIItemList_Familiarity", new object[]
+		Util.SetLocalize( m_noticePopup, "00Title_Name", "BlackMarketUIItemList_Familiarity", new object[]
 			{
 				Game.balckMarketInfoList.pzm
 			} );
-		Util.lyi( m_noticePopup, "02Text/02Info", "BlackMarketUIItemList_Comment", new object[0] );
+		Util.SetLocalize( m_noticePopup, "02Text/02Info", "BlackMarketUIItemList_Comment", new object[0] );
 		m_scroll.ClearList( true );
 		m_scroll.methodToInvokeOnSelect = "OnSelectBackMarket";
 		// InitTabButton detaches handlers and sets the button list to null, so the list has to be
@@ -509,7 +509,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 	/// </summary>
 	private void OnBuyItemResult( TWNetResult result )
 	{
-		if( !result.kdx )
+		if( !result.ReceivedPacketSucceeded )
 		{
 			return;
 		}
@@ -525,7 +525,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		}
 		CloseSubPopup();
 		// Pops only if the detail's shop or PvP state is still on top.
-		if( Game.TopSubGameState == Game.SUB_GAME_STATE.UI_SHOP_01 || ( Game.TopSubGameState == Game.SUB_GAME_STATE.UI_SHOP_02 || ( Game.TopSubGameState == Game.SUB_GAME_STATE.UI_SHOP_03 || Game.TopSubGameState == Game.SUB_GAME_STATE.UI_PVP ) ) )
+		if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI || ( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI || ( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_ARENA ) ) )
 		{
 			Game.PopSubGameState();
 		}
@@ -539,12 +539,12 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		Game.PopSubGameState( false );
 		CloseSubPopup();
 		// Drops any stacked hero pub state so that only one is pushed.
-		if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.UI_HEROPUB ) )
+		if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI ) )
 		{
-			Game.PopSubGameState( Game.SUB_GAME_STATE.UI_HEROPUB, true );
+			Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI, true );
 		}
 		HeroPubUIPopupState.hxn = 3;
 		HeroPubUIPopupState.hxo = 1;
-		Game.PushSubGameState( Game.SUB_GAME_STATE.UI_HEROPUB );
+		Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 	}
 }

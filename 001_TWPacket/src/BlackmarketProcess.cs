@@ -1,4 +1,4 @@
-using GarsaTo.Dungeon;
+using static GarsaTo.Dungeon;
 
 /// <summary>
 /// Four-step tutorial. It starts at step 1, the shop open notice, inside an act dungeon. Anywhere
@@ -12,28 +12,28 @@ public class BlackmarketProcess : AbstractTutorialProcess
 
 	public override void Init()
 	{
-		TutorialType = TutorialManager.TutorialType.BlackMarket;
-		TutorialProcessType = TutorialProcessType.AfterDungeon;
-		TutorialStepCount = 4;
+		curTutorialType = TutorialManager.TutorialType.BlackMarket;
+		processType = TutorialProcessType.NonForced;
+		maxProcess = 4;
 
-		if ( Game.GameState == Game.GAME_STATE.ACT_DUNGEON ) {
-			mTutorialStep = 1;
+		if ( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE ) {
+			CurProcessNum = 1;
 		}
 		else {
-			mTutorialStep = 2;
+			CurProcessNum = 2;
 		}
 	}
 
-	public override void StartTutorial(int nValue = -1)
+	public override void CheckNowStateAndProcess(int nValue = -1)
 	{
-		switch (mTutorialStep) {
+		switch (CurProcessNum) {
 		case 1:
 			TutorialOpenDisplayPopupState.Open(TutorialOpenDisplayPopupState.TutorialOpenType.RANDOM_SHOP, () => {
-                NotifyCompleted();
+                UpdateScripts();
                 // If another tutorial is playing after the notice, it continues here. Otherwise BP
                 // is spent only when the dungeon category is ACT.
                 if ( TutorialManager.IsTutorialPlaying ) {
-					TutorialManager.CurrentTutorialProcess.StartTutorial();
+					TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 				}
 				else if ( Battle.instance.CurrentDungeon.category == DUNGEON_CATEGORY.ACT ) {
 					Battle.instance.SpendBPAfterBattle();
@@ -41,32 +41,32 @@ public class BlackmarketProcess : AbstractTutorialProcess
 			});
 			break;
 		case 2:
-			NotifyCompleted();
+			UpdateScripts();
 			BlackMarketPopupState.Open(BlackMarketPopupState.MarketState.DEFAULT);
 			// The method calls itself straight after opening the market, so step 3 starts without
 			// waiting for input.
-			StartTutorial();
+			CheckNowStateAndProcess();
 			break;
 		case 3:
 			GameUI.Instance.ConditionDelayedAction(() => {
                 GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_BLACKMARKET1);
             }, () => {
                 // The explanation waits until the black market is the top sub state.
-                return Game.TopSubGameState == Game.SUB_GAME_STATE.BLACK_MARKET_UI;
+                return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI;
             });
             break;
         case 4:
-            var blackmarketPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.BLACK_MARKET_UI) as BlackMarketPopupState;
+            var blackmarketPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI) as BlackMarketPopupState;
             blackmarketPopup.OpenResult(true, false);
 
             // The clear callback completes the step and runs StartTutorial once more.
             TutorialManager.SetTutorialClear(TutorialManager.TutorialType.BlackMarket, () => {
-                NotifyCompleted();
-                StartTutorial(-1);
+                UpdateScripts();
+                CheckNowStateAndProcess(-1);
             });
 			break;
 		}
 
-		base.StartTutorial(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

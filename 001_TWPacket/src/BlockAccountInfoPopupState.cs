@@ -16,10 +16,10 @@ public class BlockAccountInfoPopupState : PopupState
 	private static IEnumerator ShowLoginPopupCo()
 	{
 		// Waits out any logout sequence still running before pushing the popup.
-		while (Game.GameState == Game.GAME_STATE.LOGOUT_SEQ)
+		while (Game.GameState == Game.GAME_STATE.GAMESTATE_LOGOUT_SEQ)
 			yield return new WaitForEndOfFrame();
 		
-		Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_BLOCK_ACCOUNT_INFO);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BLOCK_ACCOUNT_INFO);
 	}
 	
 	public override void Enter()
@@ -43,27 +43,27 @@ public class BlockAccountInfoPopupState : PopupState
 	public override void SetLanguage()
 	{
 		SpriteText labelTitle = popupTransform.Find("Popup/Text_Title").GetComponent<SpriteText>();
-		labelTitle.Text = TitleText.Get("BlockAccountInfoPopupState_popupTitle");
+		labelTitle.Text = TitleText.GetText("BlockAccountInfoPopupState_popupTitle");
 		SpriteText label1 = popupTransform.Find("Popup/Label_BlockReason").GetComponent<SpriteText>();
-		label1.Text = TitleText.Get("BlockAccountInfoPopupState_labelBlockReason");
+		label1.Text = TitleText.GetText("BlockAccountInfoPopupState_labelBlockReason");
 		SpriteText label2 = popupTransform.Find("Popup/Label_BlockTime").GetComponent<SpriteText>();
-		label2.Text = TitleText.Get("BlockAccountInfoPopupState_labelBlockTime");
+		label2.Text = TitleText.GetText("BlockAccountInfoPopupState_labelBlockTime");
 		
 		SpriteText confirmBtnText = popupTransform.Find("Popup/Confirm_Button/Text_YES").GetComponent<SpriteText>();
-		confirmBtnText.Text = TitleText.Get("txt_confirm");
+		confirmBtnText.Text = TitleText.GetText("txt_confirm");
 		SpriteText cancelBtnText = popupTransform.Find("Popup/OneOnOne_Button/Text_NO").GetComponent<SpriteText>();
-		cancelBtnText.Text = TitleText.Get("OptionInfoPopupState_CS");
+		cancelBtnText.Text = TitleText.GetText("OptionInfoPopupState_CS");
 		
 		// With no suspension entries the static labels are still set, but the account ID, reason
 		// and time stay as they are.
-		if (0 == PlayerInfo.BlockAccounts.Count)
+		if (0 == PlayerInfo.BlockAccountInfoList.Count)
 			return;
 		
 		// Only the first suspension entry is shown.
-		BlockAccountInfo blockAccount = PlayerInfo.BlockAccounts[0];
+		BlockAccountInfo blockAccount = PlayerInfo.BlockAccountInfoList[0];
 		
 		SpriteText labelHiveID = popupTransform.Find("Popup/Text_HiveID").GetComponent<SpriteText>();
-		labelHiveID.Text = PlayerInfo.Account.HiveID;
+		labelHiveID.Text = PlayerInfo.current.hiveID;
 		
 		SpriteText labelReason = popupTransform.Find("Popup/Text_BlockReason").GetComponent<SpriteText>();
 		labelReason.Text = blockAccount.GetBlockReasonString();
@@ -78,11 +78,11 @@ public class BlockAccountInfoPopupState : PopupState
 		}
 		else if (blockTime >= 8640000L)
 		{
-			labelTime.Text = TitleText.Get("BlockAccountInfoPopupState_persistentBlock");
+			labelTime.Text = TitleText.GetText("BlockAccountInfoPopupState_persistentBlock");
 		}
 		else
 		{
-			labelTime.Text = Util.MakeTimeString(blockTime, true);
+			labelTime.Text = Util.GetTimeString(blockTime, true);
 		}
 	}
 	
@@ -92,10 +92,10 @@ public class BlockAccountInfoPopupState : PopupState
 	/// </summary>
 	public override void Update()
 	{
-		if (0 == PlayerInfo.BlockAccounts.Count)
+		if (0 == PlayerInfo.BlockAccountInfoList.Count)
 			return;
 
-		BlockAccountInfo blockAccount = PlayerInfo.BlockAccounts[0];
+		BlockAccountInfo blockAccount = PlayerInfo.BlockAccountInfoList[0];
 		
 		SpriteText labelTime = popupTransform.Find("Popup/Text_BlockTime").GetComponent<SpriteText>();
 		long blockTime = blockAccount.BlockEndTime - TWNetwork.EstimatedCurrentServerTime;
@@ -105,11 +105,11 @@ public class BlockAccountInfoPopupState : PopupState
 		}
 		else if (blockTime >= 8640000L)
 		{
-			labelTime.Text = TitleText.Get("BlockAccountInfoPopupState_persistentBlock");
+			labelTime.Text = TitleText.GetText("BlockAccountInfoPopupState_persistentBlock");
 		}
 		else
 		{
-			labelTime.Text = Util.MakeTimeString(blockTime, true);
+			labelTime.Text = Util.GetTimeString(blockTime, true);
 		}
 	}
 	

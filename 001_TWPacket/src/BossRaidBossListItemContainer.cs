@@ -33,9 +33,9 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 	{
 		base.Start();
 		
-		Util.SetLocalizeText(transform, "03TextInfo/Text_BestScore", "Common_HighScore");
-		Util.SetLocalizeText(transform, "04Button/Button_On/Text_title", "Common_Enter");
-		Util.SetLocalizeText(transform, "04Button/Button_Off/Text_title", "Common_NotEnter");
+		Util.SetLocalize(transform, "03TextInfo/Text_BestScore", "Common_HighScore", new object[0]);
+		Util.SetLocalize(transform, "04Button/Button_On/Text_title", "Common_Enter", new object[0]);
+		Util.SetLocalize(transform, "04Button/Button_Off/Text_title", "Common_NotEnter", new object[0]);
 		
 		txtName = transform.Find("01Title/Text_title").GetComponent<SpriteText>();
 		txtPoint = transform.Find("03TextInfo/Score").GetComponent<SpriteText>();
@@ -51,8 +51,8 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 		
 
 			
-		Util.SetLocalizeText(transform, "03TextInfo/Text_Time", "BossRaidBossListItemContainer_RemainTime");
-		Util.SetLocalizeText(transform, "03TextInfo/Text_TimeLeft", "BossRaidBossListItemContainer_Wating");
+		Util.SetLocalize(transform, "03TextInfo/Text_Time", "BossRaidBossListItemContainer_RemainTime", new object[0]);
+		Util.SetLocalize(transform, "03TextInfo/Text_TimeLeft", "BossRaidBossListItemContainer_Wating", new object[0]);
 
 		
 		GameObject cheatBtn = transform.Find("09CheatBtn").gameObject;
@@ -109,7 +109,7 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 	{
 		if(targetItem == null) return;
 		
-		txtPoint.Text = LocalizedText.Get("Common_ScoreFormat", targetItem.highScore);
+		txtPoint.Text = LocalizedText.GetText("Common_ScoreFormat", targetItem.highScore);
 		
 		for(int i = 0; i < m_BossImgs.Length; ++i)
 		{
@@ -206,9 +206,9 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 		
 		// The popup state is pushed first so that GetSubGSO can return it before SetInfo is called
 		// on it.
-		Game.PushSubGameState(Game.SUB_GAME_STATE.BossRaidInfoPopup);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_INFO_UI);
 		
-		BossRaidInfoUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.BossRaidInfoPopup) as BossRaidInfoUIPopupState;
+		BossRaidInfoUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_INFO_UI) as BossRaidInfoUIPopupState;
 		popup.SetInfo(targetItem);
 	}
 }

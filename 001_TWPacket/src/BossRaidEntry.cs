@@ -274,7 +274,7 @@ public partial class BossRaidInfo
 	{
 		get
 		{
-			TimeSpan result = TimeSpan.FromSeconds( Util.lyj( TWNetwork.LocalServerTimeWithTimeZone ) );
+			TimeSpan result = TimeSpan.FromSeconds( Util.GetCurrentDayRemainSec( TWNetwork.LocalServerTimeWithTimeZone ) );
 			if( TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek == DayOfWeek.Saturday )
 			{
 				result = TimeSpan.FromSeconds( result.TotalSeconds - 3600.000000 );

@@ -50,7 +50,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
         }
         for (int i = 0; i < 5; i = i + 1)
         {
-            this.mEquipSkillIcon[i] = this.panelDataTable.transform.Find(Util.ConcatStringEmpty("02Text/03SkillIcon/", (i + 1).ToString())).GetComponent<SkillIcon>();
+            this.mEquipSkillIcon[i] = this.panelDataTable.transform.Find(Util.Concat("02Text/03SkillIcon/", (i + 1).ToString())).GetComponent<SkillIcon>();
             this.mEquipSkillIcon[i].gameObject.SetActive(false);
             // RaycastCheckSkillTap filters hits by this tag. An icon without it never shows its
             // info box.
@@ -62,7 +62,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
         }
         for (int i = 0; i < 5; i = i + 1)
         {
-            this.mAwakenSkillIcon[i] = this.panelDataTable.transform.Find(Util.ConcatStringEmpty("02Text/05AwakenIcon/", (i + 1).ToString())).GetComponent<SkillIcon>();
+            this.mAwakenSkillIcon[i] = this.panelDataTable.transform.Find(Util.Concat("02Text/05AwakenIcon/", (i + 1).ToString())).GetComponent<SkillIcon>();
             this.mAwakenSkillIcon[i].gameObject.SetActive(false);
             this.mAwakenSkillIcon[i].tag = "tag_BlackMarket";
         }
@@ -72,9 +72,9 @@ public partial class BossRaidInfoUIPopupState : PopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.SetLocalizeText(this.panelDataTable.transform, "02Text/02Skill_Title", "Common_Skill");
-        Util.SetLocalizeText(this.panelDataTable.transform, "02Text/04Awaken_Title", "Common_AwakenSkill");
-        Util.SetLocalizeText(this.panelDataTable.transform, "05Button_Ok/Text", "Common_Confirm");
+        Util.SetLocalize(this.panelDataTable.transform, "02Text/02Skill_Title", "Common_Skill", new object[0]);
+        Util.SetLocalize(this.panelDataTable.transform, "02Text/04Awaken_Title", "Common_AwakenSkill", new object[0]);
+        Util.SetLocalize(this.panelDataTable.transform, "05Button_Ok/Text", "Common_Confirm", new object[0]);
     }
 
     public override void __ndbc1b4c900ffe48d575b5da5()
@@ -171,7 +171,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
             this.mTextListItemContainer = gameObject.GetComponent<TextListItemContainer>();
             // The key is the prefix plus the id; for example, id 301 gives
             // BossRaidInfoUIPopupState_Msg_301. The text is wrapped to the scroll view's width.
-            this.mTextListItemContainer.Init(LocalizedText.GetText(Util.ConcatStringEmpty("BossRaidInfoUIPopupState_Msg_", this.mUnitInstance.rsc_id.ToString())), (int)this.mUIScroll.viewableArea.x, 32f);
+            this.mTextListItemContainer.Init(LocalizedText.GetText(Util.Concat("BossRaidInfoUIPopupState_Msg_", this.mUnitInstance.rsc_id.ToString())), (int)this.mUIScroll.viewableArea.x, 32f);
             this.mUIScroll.AddItem(gameObject);
             this.mTextListItemContainer.ScanChildren();
             this.mTextListItemContainer.UpdateCamera();
@@ -196,11 +196,11 @@ public partial class BossRaidInfoUIPopupState : PopupState
     private void RaycastCheckSkillTap()
     {
         // Hits only the two popup layers. For example, layers 5 and 8 give 32 | 256 = 288.
-        int layerMask = 1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.ALWAYS_ON_TOP) | 1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.POPUP);
+        int layerMask = 1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.ALWAYS_ON_TOP) | 1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.ModelessUI);
         if (Input.GetMouseButtonDown(0))
         {
             Ray ray = Game.guiCam.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
-            GameObject gameObject = Util.LayerCast(ray, "tag_BlackMarket", layerMask);
+            GameObject gameObject = Util.GetRaycastTargetWithMask(ray, "tag_BlackMarket", layerMask);
             if (gameObject != null)
             {
                 SkillIcon component = gameObject.GetComponent<SkillIcon>();
@@ -220,7 +220,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
             else
             {
                 Ray ray = Game.guiCam.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
-                GameObject gameObject = Util.LayerCast(ray, "tag_BlackMarket", layerMask);
+                GameObject gameObject = Util.GetRaycastTargetWithMask(ray, "tag_BlackMarket", layerMask);
                 if (gameObject != null)
                 {
                     SkillIcon component = gameObject.GetComponent<SkillIcon>();

@@ -32,7 +32,7 @@ public class BossRaidRankListItemContainer : UIListItemContainer
 	override public void Start()
 	{
 		base.Start();
-		Util.SetLocalizeText(transform, "04Button/Text", "Common_Visit");
+		Util.SetLocalize(transform, "04Button/Text", "Common_Visit", new object[0]);
 	}
 
 	public override void OnDestroy()
@@ -74,7 +74,7 @@ public class BossRaidRankListItemContainer : UIListItemContainer
 		goVillageBtn.SetInputDelegate(OnGoVillageButton);
 		
 		txtID.Text = targetInfo.playerName;
-		txtPoint.Text = LocalizedText.Get("Common_ScoreFormat", targetInfo.highScore);
+		txtPoint.Text = LocalizedText.GetText("Common_ScoreFormat", targetInfo.highScore);
 		
 		// Every badge and the rank text are reset before one is picked, so a reused row drops the
 		// previous rank's display.
@@ -101,7 +101,7 @@ public class BossRaidRankListItemContainer : UIListItemContainer
 			rankObject.SetActive(true);
 			flagObject.SetActive(false);
 			
-			txtRank.Text = LocalizedText.Get("Common_PreRanking", targetInfo.rank);
+			txtRank.Text = LocalizedText.GetText("Common_PreRanking", targetInfo.rank);
 		}
 		else if(targetInfo.rank == 1)
 		{

@@ -21,9 +21,9 @@ public class BossRaidRewardPopupState : PopupState
 	/// </summary>
 	public static void OpenPopup(System.Action callback)
 	{
-		var itr = (Game.GetSubGSO(Game.SUB_GAME_STATE.BOSSRAID_REWARD_POPUP) as BossRaidRewardPopupState);
+		var itr = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_REWARD_UI) as BossRaidRewardPopupState);
 		itr.onClickedButton = callback;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.BOSSRAID_REWARD_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_REWARD_UI);
 	}
 
 	public override void __n4bf5122f344554c53bde2ebb()
@@ -35,7 +35,7 @@ public class BossRaidRewardPopupState : PopupState
 		this.reward_unit_icon.transform.parent = t.transform;
 		this.reward_unit_icon.transform.localScale = Vector3.one;
 		this.reward_unit_icon.transform.localPosition = Vector3.zero;
-		Util.SetLocalizeText(this.panelDataTable.transform, "RewardFrame/TEXT_Quantity", "Common_Acquire", Game.bossRaid.reward_amount);
+		Util.SetLocalize(this.panelDataTable.transform, "RewardFrame/TEXT_Quantity", "Common_Acquire", Game.bossRaid.reward_amount);
 		if (this.reward_unit_icon)
 		{
 			var width = this.reward_unit_icon.GetComponentInChildren<SpriteRoot>().width;
@@ -82,7 +82,7 @@ public class BossRaidRewardPopupState : PopupState
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		base.__n9d1e0e2d9459d06523ad13e2();
-		Util.SetLocalizeText(this.panelDataTable.transform, "RewardFrame/TEXT_Title", "BossRaidRewardPreviewPopupState_BossraidReward");
+		Util.SetLocalize(this.panelDataTable.transform, "RewardFrame/TEXT_Title", "BossRaidRewardPreviewPopupState_BossraidReward", new object[0]);
 	}
 
 	public override void __ndbc1b4c900ffe48d575b5da5()

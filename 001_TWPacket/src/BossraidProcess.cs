@@ -1,4 +1,4 @@
-using GarsaTo.Dungeon;
+using static GarsaTo.Dungeon;
 
 /// <summary>
 /// Seven-step world boss tutorial. Step 1, the shop open notice, runs only inside an act dungeon.
@@ -12,25 +12,25 @@ public class BossraidProcess : AbstractTutorialProcess
 
 	public override void Init()
 	{
-		TutorialType = TutorialManager.TutorialType.Worldboss;
-		TutorialProcessType = TutorialProcessType.WaveMonster;
-		TutorialStepCount = 7;
+		curTutorialType = TutorialManager.TutorialType.Worldboss;
+		processType = TutorialProcessType.NonForced;
+		maxProcess = 7;
 
-		if ( Game.GameState == Game.GAME_STATE.ACT_DUNGEON ) {
-			mTutorialStep = 1;
+		if ( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE ) {
+			CurProcessNum = 1;
 		}
 		else {
-			mTutorialStep = 2;
+			CurProcessNum = 2;
 		}
 	}
 
-	public override void StartTutorial(int nValue = -1)
+	public override void CheckNowStateAndProcess(int nValue = -1)
 	{
-		switch (mTutorialStep) {
+		switch (CurProcessNum) {
 		case 1:
 			// BP is spent and the world boss info popup opens only after the notice closes.
 			TutorialOpenDisplayPopupState.Open(TutorialOpenDisplayPopupState.TutorialOpenType.WORLDBOSS_SHOP, delegate {
-                NotifyCompleted();
+                UpdateScripts();
                 Battle.instance.SpendBPAfterBattle();
 				Battle.instance.OpenWorldBossInfoPopup();
 			});
@@ -39,11 +39,11 @@ public class BossraidProcess : AbstractTutorialProcess
 			// Input stays locked until the world boss side icon exists and is pointed at.
 			GameUI.Instance.TutorialLock();
 			GameUI.Instance.ConditionDelayedAction(() => {
-                VillageSideIconManager.instance.GetSideIcon(IconType.WorldBossIcon, true);
-                DungeonGuidePopupState.GuidePointing(VillageSideIconManager.instance.GetSideIcon(IconType.WorldBossIcon, 0).transform);
+                VillageSideIconManager.Instance.ScrollTo(IconType.WorldBossRaid_Icon, true);
+                DungeonGuidePopupState.GuidePointing(VillageSideIconManager.Instance.GetSideIconObject(IconType.WorldBossRaid_Icon, 0).transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => {
-                return VillageSideIconManager.instance.GetSideIcon(IconType.WorldBossIcon, 0) != null;
+                return VillageSideIconManager.Instance.GetSideIconObject(IconType.WorldBossRaid_Icon, 0) != null;
             });
 			break;
 		case 3:
@@ -54,16 +54,16 @@ public class BossraidProcess : AbstractTutorialProcess
 			// Input is locked while the world map opens. The world boss dungeon is selected once
 			// the map is the top sub state. Pointing follows half a second later, and input is
 			// unlocked after it.
-			Game.PushSubGameState(Game.SUB_GAME_STATE.WORLDMAP_UI);
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 			GameUI.Instance.ConditionDelayedAction(() => {
-                var worldMapPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLDMAP_UI) as WorldMapUIPopupState;
+                var worldMapPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                 worldMapPopup.SelectWorldDungeon(UIDungeon.GetGameObject(DUNGEON_CATEGORY.WORLDBOSS, 0).GetComponent<UIWorldBossDungeon>());
                 GameUI.Instance.DelayedAction(() => {
                     DungeonGuidePopupState.GuidePointing(UIDungeon.GetGameObject(DUNGEON_CATEGORY.WORLDBOSS, 0).transform);
                     GameUI.Instance.TutorialUnlock();
                 }, 0.5f);
             }, () => {
-                return Game.TopSubGameState == Game.SUB_GAME_STATE.WORLDMAP_UI;
+                return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
             });
 			break;
 		case 5:
@@ -71,7 +71,7 @@ public class BossraidProcess : AbstractTutorialProcess
 			// base call.
 			if ( !WorldBossInfo.IsWorldBossRaid() ) {
 				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_WORLDBOSS2);
-				NotifyCompleted();
+				UpdateScripts();
 				return;
 			}
 			else {
@@ -79,16 +79,16 @@ public class BossraidProcess : AbstractTutorialProcess
 				// the boss dungeon and moves on. Any other code shows the same explanation and
 				// stops.
 				var result = TWNetwork.RequestPacket("TWReqBossUserState");
-				result.successCallback = delegate (TWNetResult r) {
-                    if ( r.resultCode ) {
+				result.callback_DealWithResp = delegate (TWNetResult r) {
+                    if ( r.ReceivedPacketSucceeded ) {
                         var worldBoss = UIDungeon.GetGameObject(DUNGEON_CATEGORY.WORLDBOSS, 0).GetComponent<UIWorldBossDungeon>();
                         worldBoss.Select();
-                        NotifyCompleted();
-                        StartTutorial(-1);
+                        UpdateScripts();
+                        CheckNowStateAndProcess(-1);
                     }
                     else {
                         GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_WORLDBOSS2);
-                         NotifyCompleted();
+                         UpdateScripts();
                     }
                 };
 			}
@@ -100,18 +100,18 @@ public class BossraidProcess : AbstractTutorialProcess
                 GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_WORLDBOSS3);
                 GameUI.Instance.TutorialUnlock();
             }, () => {
-                return Game.TopSubGameState == Game.SUB_GAME_STATE.WORLDBOSS_UI;
+                return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI;
             });
 			break;
 		case 7:
 			// The clear callback completes the step and runs StartTutorial once more.
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.Worldboss, () => {
-                NotifyCompleted();
-                StartTutorial(-1);
+                UpdateScripts();
+                CheckNowStateAndProcess(-1);
             });
 			break;
 		}
 
-		base.StartTutorial(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

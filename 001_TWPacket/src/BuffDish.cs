@@ -83,7 +83,7 @@ public partial class BuffDish
 	{
 		Buff buff = BuffSys.GetBuff(_buff_id);
 		GarsaTo.Pattern.PATTERN pattern = PatternSys.GetBuffPattern(buff.PATTERN);
-		GarsaTo.Pattern.PATTERN_TYPE patternType = BuffSys.GetPattern(buff).PATTERN_TYPE;
+		GarsaTo.Pattern.PATTERN_TYPE patternType = BuffSys.GetPattern(buff).type;
 		foreach (BuffInstance _bi in list)
 		{
 			// If the mapped pattern is already on the list, the new buff is refused here, before
@@ -124,7 +124,7 @@ public partial class BuffDish
 			{
 				return _bi.COLLECTION.PATTERN;
 			}
-			if (buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF && _bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_PLATE)
+			if (buff.type == GarsaTo.Buff.BUFF_TYPE.DEBUFF && _bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_PLATE)
 			{
 				return _bi.COLLECTION.PATTERN;
 			}
@@ -155,7 +155,7 @@ public partial class BuffDish
 	private bool CheckDissipate(ref BuffInstance _bi)
 	{
 		float num = 0f;
-		GarsaTo.Pattern.PATTERN_TYPE _pType = BuffSys.GetPattern(_bi.COLLECTION).PATTERN_TYPE;
+		GarsaTo.Pattern.PATTERN_TYPE _pType = BuffSys.GetPattern(_bi.COLLECTION).type;
 		if (PatternSys.IsAttackBuff(_pType))
 		{
 			float num2 = bss.squadBattler.futureSquadStatus.awakenedSkillEffect.dissipateAttackBuff;
@@ -376,7 +376,7 @@ public partial class BuffDish
 		for (int num2 = list.Count - 1; num2 >= 0; num2--)
 		{
 			BuffInstance _bi = list[num2];
-			if (BuffSys.GetPattern(_bi.COLLECTION).PATTERN_TYPE == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND)
+			if (BuffSys.GetPattern(_bi.COLLECTION).type == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND)
 			{
 				RemoveBuff(_bi);
 				num++;
@@ -510,7 +510,7 @@ public partial class BuffDish
 				list.Add(_bi);
 				_bi.Start(this);
 				bss.AddBuff(_bi.COLLECTION);
-				if (BuffSys.GetPattern(_bi.COLLECTION).PATTERN_TYPE == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND)
+				if (BuffSys.GetPattern(_bi.COLLECTION).type == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND)
 				{
 					// Own squad and other squads call opposite playerPool methods.
 					if (bss.squad_type == SquadType.MY)
@@ -524,11 +524,11 @@ public partial class BuffDish
 				}
 				if (_bi.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
 				{
-					Game.twSound.playSe("BattleSkillBuff", false, bss.host, 1f);
+					Game.twSound.SE_Play("BattleSkillBuff", false, bss.host, 1f);
 				}
 				else if (_bi.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
 				{
-					Game.twSound.playSe("BattleCharacterDamagedEffect", false, bss.host, 1f);
+					Game.twSound.SE_Play("BattleCharacterDamagedEffect", false, bss.host, 1f);
 				}
 			}
 		}
@@ -1553,7 +1553,7 @@ public partial class BuffDish
 	{
 		foreach (BuffInstance _bi in list)
 		{
-			if (BuffSys.GetPattern(_bi.COLLECTION).PATTERN_TYPE == _patternType)
+			if (BuffSys.GetPattern(_bi.COLLECTION).type == _patternType)
 			{
 				return true;
 			}

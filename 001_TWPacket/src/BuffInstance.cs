@@ -1,6 +1,5 @@
 using UnityEngine;
 using GarsaTo;
-using WtRSCProtocol;
 
 /// <summary>
 /// バフ単体のインスタンス情報
@@ -216,7 +215,7 @@ public partial class BuffInstance : TWElementSO
 		GarsaTo.Buff buff = this.m_buff;
 
 		// Only RESISTANCE buffs keep their caster after ending; every other type drops it.
-		if (buff.type != Pattern.PATTERN.RESISTANCE) {
+		if (buff.PATTERN != Pattern.PATTERN.RESISTANCE) {
 			m_caster = null;
 		}
 	}

@@ -27,8 +27,8 @@ public class BuyRequestPopupState : PopupState
 	{
 		_isGUIActiveSave = true;
 
-		_popup_object.transform.Find("Popup/BT01_No").GetComponent<UIButton>().SetInputDelegate(this.no_button_callback);
-		_popup_object.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>().SetInputDelegate(this.yes_button_callback);
+		contents.transform.Find("Popup/BT01_No").GetComponent<UIButton>().SetInputDelegate(this.no_button_callback);
+		contents.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>().SetInputDelegate(this.yes_button_callback);
 
 		SpriteText	text = null;
 			
@@ -39,53 +39,53 @@ public class BuyRequestPopupState : PopupState
 		switch(_buying_goods)
 		{
 		case TWGoodsType.Type.FRIENDP:
-			text = _popup_object.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
+			text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.MONEY:
-			text = _popup_object.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
+			text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.INGOT:
-			text = _popup_object.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
+			text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.FRAGMENT:
-			text = _popup_object.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
+			text = contents.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
 			// The fragment holding comes from GetFragment with the loaded amount and is shown as a
 			// plain integer, not through BuildAmountString.
 			text.Text = UserStat.MyStat.GetFragment(TWGoodsType.Type.FRAGMENT, _loaded_buying_goods_amount).ToString();
-			text = _popup_object.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
+			text = contents.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.HONOR:
-			text = _popup_object.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
+			text = contents.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, UserStat.MyStat.HonorPoint, 0, '\0');
-			text = _popup_object.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
+			text = contents.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.ACHIEVEMENT_POINT:
-			text = _popup_object.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
+			text = contents.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, UserStat.MyStat.AchievementPoint, 0, '\0');
-			text = _popup_object.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
+			text = contents.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
 			break;
 		}
-		text = _popup_object.transform.Find("Popup/Text_Title").GetComponent<SpriteText>();
+		text = contents.transform.Find("Popup/Text_Title").GetComponent<SpriteText>();
 		text.Text = _title_message;
 		// The product line formats _loaded_buying_goods_amount in units of _price_goods, not
 		// _buying_goods.
-		Util.SetTypefaceKey(_popup_object.transform, "Popup/Text_Product", "Common_AskPurchaseConfirm",TWGoodsTypeInstance.BuildAmountString(_price_goods,_loaded_buying_goods_amount));
+		Util.SetLocalize(contents.transform, "Popup/Text_Product", "Common_AskPurchaseConfirm",TWGoodsTypeInstance.BuildAmountString(_price_goods,_loaded_buying_goods_amount));
 		// Rows and icons are made visible only after all texts are written.
 		select_button_callback();
 	}
 	public override void	OnPopupTypeface()
 	{
-		Util.SetTypefaceKey(_popup_object.transform, "Popup/BT01_Yes/Text_YES", "Common_DoingPurchase");
-		Util.SetTypefaceKey(_popup_object.transform, "Popup/BT01_No/Text_NO", "Common_Cancel");
-		Util.SetTypefaceKey(_popup_object.transform, "Popup/Currency_Total/Text_Sale", "Common_HavePoint");
-		Util.SetTypefaceKey(_popup_object.transform, "Popup/Currency/Text_Sale", "Common_PurchasingCost");
-		Util.SetTypefaceKey(_popup_object.transform, "Popup/Currency_Own/Text_Sale", "Common_PurchasingCost");
+		Util.SetLocalize(contents.transform, "Popup/BT01_Yes/Text_YES", "Common_DoingPurchase", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/BT01_No/Text_NO", "Common_Cancel", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/Currency_Total/Text_Sale", "Common_HavePoint", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/Currency/Text_Sale", "Common_PurchasingCost", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/Currency_Own/Text_Sale", "Common_PurchasingCost", new object[0]);
 	}
 	public override void	OnPopupUpdate()
 	{
@@ -109,43 +109,43 @@ public class BuyRequestPopupState : PopupState
 		switch(_buying_goods)
 		{
 		case TWGoodsType.Type.FRIENDP:
-			popup_item_enable = _popup_object.transform.Find("Popup/Currency/Icon_FrinedP").gameObject;
-			_popup_object.transform.Find("Popup/Currency_Total").gameObject.SetActive(false);
-			_popup_object.transform.Find("Popup/Currency_Own").gameObject.SetActive(false);
-			_popup_object.transform.Find("Popup/Currency").gameObject.SetActive(true);
+			popup_item_enable = contents.transform.Find("Popup/Currency/Icon_FrinedP").gameObject;
+			contents.transform.Find("Popup/Currency_Total").gameObject.SetActive(false);
+			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(false);
+			contents.transform.Find("Popup/Currency").gameObject.SetActive(true);
 			break;
 		case TWGoodsType.Type.MONEY:
-			popup_item_enable = _popup_object.transform.Find("Popup/Currency/Icon_Money").gameObject;
-			_popup_object.transform.Find("Popup/Currency_Total").gameObject.SetActive(false);
-			_popup_object.transform.Find("Popup/Currency_Own").gameObject.SetActive(false);
-			_popup_object.transform.Find("Popup/Currency").gameObject.SetActive(true);
+			popup_item_enable = contents.transform.Find("Popup/Currency/Icon_Money").gameObject;
+			contents.transform.Find("Popup/Currency_Total").gameObject.SetActive(false);
+			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(false);
+			contents.transform.Find("Popup/Currency").gameObject.SetActive(true);
 			break;
 		case TWGoodsType.Type.INGOT:
-			popup_item_enable = _popup_object.transform.Find("Popup/Currency/Icon_Stone").gameObject;
-			_popup_object.transform.Find("Popup/Currency_Total").gameObject.SetActive(false);
-			_popup_object.transform.Find("Popup/Currency_Own").gameObject.SetActive(false);
-			_popup_object.transform.Find("Popup/Currency").gameObject.SetActive(true);
+			popup_item_enable = contents.transform.Find("Popup/Currency/Icon_Stone").gameObject;
+			contents.transform.Find("Popup/Currency_Total").gameObject.SetActive(false);
+			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(false);
+			contents.transform.Find("Popup/Currency").gameObject.SetActive(true);
 			break;
 		case TWGoodsType.Type.FRAGMENT:
-			popup_item_enable = _popup_object.transform.Find("Popup/Currency_Total/Icon_Fragment").gameObject;
-			popup_item_current_amount = _popup_object.transform.Find("Popup/Currency_Own/Icon_Fragment").gameObject;
-			_popup_object.transform.Find("Popup/Currency_Total").gameObject.SetActive(true);
-			_popup_object.transform.Find("Popup/Currency_Own").gameObject.SetActive(true);
-			_popup_object.transform.Find("Popup/Currency").gameObject.SetActive(false);
+			popup_item_enable = contents.transform.Find("Popup/Currency_Total/Icon_Fragment").gameObject;
+			popup_item_current_amount = contents.transform.Find("Popup/Currency_Own/Icon_Fragment").gameObject;
+			contents.transform.Find("Popup/Currency_Total").gameObject.SetActive(true);
+			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(true);
+			contents.transform.Find("Popup/Currency").gameObject.SetActive(false);
 			break;
 		case TWGoodsType.Type.HONOR:
-			popup_item_enable = _popup_object.transform.Find("Popup/Currency_Total/Icon_HonorPoint").gameObject;
-			popup_item_current_amount = _popup_object.transform.Find("Popup/Currency_Own/Icon_HonorPoint").gameObject;
-			_popup_object.transform.Find("Popup/Currency_Total").gameObject.SetActive(true);
-			_popup_object.transform.Find("Popup/Currency_Own").gameObject.SetActive(true);
-			_popup_object.transform.Find("Popup/Currency").gameObject.SetActive(false);
+			popup_item_enable = contents.transform.Find("Popup/Currency_Total/Icon_HonorPoint").gameObject;
+			popup_item_current_amount = contents.transform.Find("Popup/Currency_Own/Icon_HonorPoint").gameObject;
+			contents.transform.Find("Popup/Currency_Total").gameObject.SetActive(true);
+			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(true);
+			contents.transform.Find("Popup/Currency").gameObject.SetActive(false);
 			break;
 		case TWGoodsType.Type.ACHIEVEMENT_POINT:
-			popup_item_enable = _popup_object.transform.Find("Popup/Currency_Total/Icon_Achievement").gameObject;
-			popup_item_current_amount = _popup_object.transform.Find("Popup/Currency_Own/Icon_Achievement").gameObject;
-			_popup_object.transform.Find("Popup/Currency_Total").gameObject.SetActive(true);
-			_popup_object.transform.Find("Popup/Currency_Own").gameObject.SetActive(true);
-			_popup_object.transform.Find("Popup/Currency").gameObject.SetActive(false);
+			popup_item_enable = contents.transform.Find("Popup/Currency_Total/Icon_Achievement").gameObject;
+			popup_item_current_amount = contents.transform.Find("Popup/Currency_Own/Icon_Achievement").gameObject;
+			contents.transform.Find("Popup/Currency_Total").gameObject.SetActive(true);
+			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(true);
+			contents.transform.Find("Popup/Currency").gameObject.SetActive(false);
 			break;
 		}
 		
@@ -174,7 +174,7 @@ public class BuyRequestPopupState : PopupState
 	{
 		// The popup is the shared instance held by Game, so every call overwrites the values of
 		// the previous use. Null callbacks are allowed and skipped by the button handlers.
-		BuyRequestPopupState kill = Game.GetSubGSO(Game.SUB_GAME_STATE.BUY_REQUEST_POPUP) as BuyRequestPopupState;
+		BuyRequestPopupState kill = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BUY_REQUEST_POPUP) as BuyRequestPopupState;
 		kill._price_goods = requested_price_goods;
 		kill._buying_goods = current_buying_goods;
 		kill._requested_price = requested_price_amount;
@@ -185,7 +185,7 @@ public class BuyRequestPopupState : PopupState
 		kill.SetRequestYes(yes_callback);
 		kill.SetRequestNo(no_callback);
 		//-------------
-		Game.PushSubGameState(Game.SUB_GAME_STATE.BUY_REQUEST_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BUY_REQUEST_POPUP);
 	}
 	public void	SetRequestYes(Action event_method)
 	{

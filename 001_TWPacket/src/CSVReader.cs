@@ -160,7 +160,7 @@ public class CSVReader
 
 	public static JSONObject ParseCSVtext2(string _file, char _separator = ',')
 	{
-		JSONObject _parseList = JSONObjectPool.CreateArray();
+		JSONObject _parseList = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
 		TextAsset _textAsset = ( TextAsset )Game.contents.Load( _file, typeof( TextAsset ) );
 		if ( _textAsset == null ) return null;
@@ -200,7 +200,7 @@ public class CSVReader
 
 			if (_dic.Count > 0)
 			{
-				_parseList.AddJSONData(JSONObjectPool.CreateObject(_dic));
+				_parseList.Add(JSONObjectPool.Get(_dic));
 			}
 
 		}

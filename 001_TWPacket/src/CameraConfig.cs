@@ -131,7 +131,7 @@ public sealed class CameraConfig : MonoBehaviour
 		this.directionCam.depth = 0f;
 		this.directionCam.orthographic = false;
 		this.directionCam.farClipPlane = 5000f;
-		this.directionCam.cullingMask = 1 << LayerMask.NameToLayer(WTLayerMaskDef.Battle.mcs);
+		this.directionCam.cullingMask = 1 << LayerMask.NameToLayer(WTLayerMaskDef.Battle.WorldBG);
 		this.SetOthographicSize();
 		this.SetPreviewFOV();
 	}
@@ -163,7 +163,7 @@ public sealed class CameraConfig : MonoBehaviour
 			// With no current dungeon the field camera keeps whatever FOV it had before.
 			if (currentDungeon != null)
 			{
-				this.SetBattleFOV(currentDungeon.m_category);
+				this.SetBattleFOV(currentDungeon.category);
 			}
 			break;
 		}
@@ -223,17 +223,17 @@ public sealed class CameraConfig : MonoBehaviour
 		if (num == val || num4 == val)
 		{
 			this.aspect = CameraConfig.DISPLAY_ASPECT_RATIO_TYPE._4X3;
-			GameUI.displayType = GameUI.DISPLAY_ASPECT_RATIO_TYPE.DISPLAY_ASPECT_RATIO_4X3;
+			GameUI.displayType = GameUI.DISPLAY_ASPECT_RATIO_TYPE.RATIO_4_3;
 		}
 		if (num2 == val)
 		{
 			this.aspect = CameraConfig.DISPLAY_ASPECT_RATIO_TYPE._3X2;
-			GameUI.displayType = GameUI.DISPLAY_ASPECT_RATIO_TYPE.DISPLAY_ASPECT_RATIO_3X2;
+			GameUI.displayType = GameUI.DISPLAY_ASPECT_RATIO_TYPE.RATIO_5_3;
 		}
 		if (num3 == val)
 		{
 			this.aspect = CameraConfig.DISPLAY_ASPECT_RATIO_TYPE._16X9;
-			GameUI.displayType = GameUI.DISPLAY_ASPECT_RATIO_TYPE.DISPLAY_ASPECT_RATIO_16X9;
+			GameUI.displayType = GameUI.DISPLAY_ASPECT_RATIO_TYPE.RATIO_16_09;
 		}
 	}
 
@@ -354,7 +354,7 @@ public sealed class CameraConfig : MonoBehaviour
 	{
 		// Chooses the clip set by GameUI.displayType, not by this.aspect. Index must be below
 		// CAMERA_ANI_MAX (12), or the array lookup throws.
-		if (GameUI.displayType == GameUI.DISPLAY_ASPECT_RATIO_TYPE.DISPLAY_ASPECT_RATIO_4X3)
+		if (GameUI.displayType == GameUI.DISPLAY_ASPECT_RATIO_TYPE.RATIO_4_3)
 		{
 			return CameraConfig.camAniClipName4X3[index];
 		}

@@ -155,7 +155,7 @@ public sealed class CharTransition : MonoBehaviour
         _isForcedWalk = false;
         
         // Outside the Core state no walk or action timers are armed here.
-        if (Game.GameState != Game.e_GameState.Core)        // 메인이랑 전투 피격에 걸리도록
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)        // 메인이랑 전투 피격에 걸리도록
         {
             return;
         }
@@ -204,7 +204,7 @@ public sealed class CharTransition : MonoBehaviour
 	/// </summary>
 	public void Resume()
     {
-        if (Game.GameState != Game.e_GameState.Core)        // 메인이랑 전투 피격에 걸리도록
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)        // 메인이랑 전투 피격에 걸리도록
         {
             return;
         }
@@ -515,7 +515,7 @@ public sealed class CharTransition : MonoBehaviour
     {
         Vector3 location = new Vector3(walkLocalPos.x, walkLocalPos.y, -500.0f);
         Ray rayObject = new Ray(location, new Vector3(0.0f, 0.0f, 1.0f));
-        GameObject ground = Util.lyi(rayObject, "tag_Ground");
+        GameObject ground = Util.GetRaycastTarget(rayObject, "tag_Ground");
 
 		if (ground != null)
 		{
@@ -532,7 +532,7 @@ public sealed class CharTransition : MonoBehaviour
 	{
 		Vector3 location = new Vector3(walkLocalPos.x, walkLocalPos.y, -500.0f);
 		Ray rayObject = new Ray(location, new Vector3(0.0f, 0.0f, 1.0f));
-		GameObject cts = Util.lyi(rayObject, "tag_WorkingActor");
+		GameObject cts = Util.GetRaycastTarget(rayObject, "tag_WorkingActor");
 
 		if (cts == null)
 		{

@@ -64,7 +64,7 @@ public sealed class ChatNotifyFrame : MonoBehaviour
             return;
         }
 
-        if (Game.GameState != Game.e_GameState.Core)          // 메인이랑 전투 피격에 걸리도록
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)          // 메인이랑 전투 피격에 걸리도록
         {
             transform.localPosition = new Vector3(diffXBattle, this.transform.localPosition.y, 
                 this.transform.localPosition.z);

@@ -23,16 +23,16 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 		gameObject.SetActive(true);
 
 		// 채팅라인
-		_lineToggle = Util.FindChildComponent<UIStateToggleBtn>(transform, _lineTogglePath);
+		_lineToggle = Util.GetChild<UIStateToggleBtn>(transform, _lineTogglePath);
 		// Toggle states are zero-based and the line count is one-based. Count 1 selects state 0,
 		// and state 2 stores count 3.
-		_lineToggle.SetToggleState(UserDataManager.Inst.m_nChatLineNo - 1);
+		_lineToggle.SetToggleState(UserDataManager.GetCurrentUserData.m_nChatLineNo - 1);
 		_lineToggle.SetValueChangedDelegate(OnChangeLineToggle);
 
 		// 채팅표시
-		_chatOnOff = Util.FindChildComponent<UIStateToggleBtn>(transform, _chatOnOffPath);
+		_chatOnOff = Util.GetChild<UIStateToggleBtn>(transform, _chatOnOffPath);
 		_chatOnOff.SetValueChangedDelegate(OnChangeChatOnOffToggle);
-		if (UserDataManager.Inst.m_isOffChatLine == true)
+		if (UserDataManager.GetCurrentUserData.m_isOffChatLine == true)
 		{
 			_chatOnOff.SetToggleState((int)TOGGLE_STATE.OFF);
 		}
@@ -40,16 +40,16 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 		{
 			_chatOnOff.SetToggleState((int)TOGGLE_STATE.ON);
 		}
-		_closeBtn = Util.FindChildComponent<BTButton>(transform, _closeBtnPath);
+		_closeBtn = Util.GetChild<BTButton>(transform, _closeBtnPath);
 		_closeBtn.SetInputDelegate(OnCloseBtn);
 
-		Util.SetTypefaceKey(transform, "Popup/00Title_Name", "ChattingSetttingPopupState_ChatSetting");
+		Util.SetLocalize(transform, "Popup/00Title_Name", "ChattingSetttingPopupState_ChatSetting", new object[0]);
 
-		SpriteText	labelText = Util.FindChildComponent<SpriteText>(transform, _lineTextPath); 
-		labelText.Text = LocalizedText.Get("ChattingSetttingPopupState_SettingLine");
-		labelText = Util.FindChildComponent<SpriteText>(transform, _chatOnOffTextPath); 
-		labelText.Text = LocalizedText.Get("ChattingSetttingPopupState_Display");
-		_closeBtn.Text = LocalizedText.Get("Common_Confirm");
+		SpriteText	labelText = Util.GetChild<SpriteText>(transform, _lineTextPath); 
+		labelText.Text = LocalizedText.GetText("ChattingSetttingPopupState_SettingLine");
+		labelText = Util.GetChild<SpriteText>(transform, _chatOnOffTextPath); 
+		labelText.Text = LocalizedText.GetText("ChattingSetttingPopupState_Display");
+		_closeBtn.Text = LocalizedText.GetText("Common_Confirm");
 	}
 
 	//---------------------------------------------------------------
@@ -57,7 +57,7 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 	{
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)	return;
 
-		Game.twSound.PlayInterfaceSound("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 
 		_lineToggle.RemoveValueChangedDelegate(OnChangeLineToggle);
 		_chatOnOff.RemoveValueChangedDelegate(OnChangeChatOnOffToggle);
@@ -70,8 +70,8 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 	{
 		UIStateToggleBtn target = obj as UIStateToggleBtn;
 
-		Game.twSound.PlayInterfaceSound("UI_Button_Click");
-		UserDataManager.Inst.m_nChatLineNo = target.StateNum + 1;
+		Game.twSound.SE_Play("UI_Button_Click", false);
+		UserDataManager.GetCurrentUserData.m_nChatLineNo = target.StateNum + 1;
 		// The chat UI may not exist yet, so the refresh is skipped and only the stored count
 		// changes.
 		if (TWChatUI.Instance != null)
@@ -90,11 +90,11 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 		{
 			if (target.StateNum == (int)TOGGLE_STATE.OFF)
 			{
-				UserDataManager.Inst.m_isOffChatLine = true;
+				UserDataManager.GetCurrentUserData.m_isOffChatLine = true;
 			}
 			else
 			{
-				UserDataManager.Inst.m_isOffChatLine = false;
+				UserDataManager.GetCurrentUserData.m_isOffChatLine = false;
 			}
 			TWChatUI.Instance.SetDisplayChatLine();
 		}

@@ -22,7 +22,7 @@ public class	CheatArenaPopupState : PopupState
 		_isGUIActiveSave = true;
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
-		_inputText = _popup_object.transform.Find("Popup867x378/Input_Frame/Text_Field").GetComponent<UITextField>();
+		_inputText = contents.transform.Find("Popup867x378/Input_Frame/Text_Field").GetComponent<UITextField>();
 		// The input field always uses the JPN bitmap font and material, whatever the current
 		// language.
 		TextAsset	new_skin = (TextAsset)Game.contents.Load(Strings.MultilingualBMFont.FontName("JPN"), typeof(TextAsset));
@@ -31,9 +31,9 @@ public class	CheatArenaPopupState : PopupState
 		_inputText.SetFocusDelegate(display_overlap_number);
 		_inputText.SetCommitDelegate(display_overlap_number);
 		// input
-		UIButton	btn = _popup_object.transform.Find("Popup867x378/Confirm_Button").GetComponent<UIButton>();
+		UIButton	btn = contents.transform.Find("Popup867x378/Confirm_Button").GetComponent<UIButton>();
 		btn.SetInputDelegate(display_overlap_number);
-		btn = _popup_object.transform.Find("Popup867x378/Cancel_Button").GetComponent<UIButton>();
+		btn = contents.transform.Find("Popup867x378/Cancel_Button").GetComponent<UIButton>();
 		btn.SetInputDelegate(button_event_cancel_callback);
 	}
 
@@ -80,9 +80,9 @@ public class	CheatArenaPopupState : PopupState
 	public override void	OnPopupEnd()
 	{
 		_display_overlap_text = null;
-		UIButton	btn = _popup_object.transform.Find("Popup867x378/Confirm_Button").GetComponent<UIButton>();
+		UIButton	btn = contents.transform.Find("Popup867x378/Confirm_Button").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(display_overlap_number);
-		btn = _popup_object.transform.Find("Popup867x378/Cancel_Button").GetComponent<UIButton>();
+		btn = contents.transform.Find("Popup867x378/Cancel_Button").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(button_event_cancel_callback);
 	}
 	void	display_overlap_number()
@@ -105,19 +105,19 @@ public class	CheatArenaPopupState : PopupState
 	{
 		// The request goes out only when ARENA_UI is on the stack and its current panel is an
 		// ArenaDefenceLogPanel.
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ARENA_UI))
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
 		{
-			ArenaUIPopupState kill = Game.GetSubGSO(Game.SUB_GAME_STATE.ARENA_UI) as ArenaUIPopupState;
+			ArenaUIPopupState kill = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
 			//-------------
 			if(kill._arena_ui != null)
 			{
 				if(kill._arena_ui is ArenaDefenceLogPanel)
 				{
 					TWNetResult	result = TWNetwork.RequestPacket("TWReqPVPMatchLogList");
-					result.OnSuccess = (TWNetResult result_packet)=>
+					result.callback_DealWithResp = (TWNetResult result_packet)=>
 					{
 						// On success the handler walks RankData.Inst._list, not the packet body.
-						if(result_packet.IsSuccess)
+						if(result_packet.ReceivedPacketSucceeded)
 						{
 							List<long> acct_ids = new List<long>();
 							foreach(RankerInfo ranker in RankData.Inst._list)
@@ -136,9 +136,9 @@ public class	CheatArenaPopupState : PopupState
 							}
 							// When not logged in, zeros are passed for both the account id and the
 							// device id.
-							if(PlayerInfo.IsLoggedIn)
+							if(PlayerInfo.isGuest)
 							{
-								HubManager.Users(acct_ids.ToArray(), PlayerInfo.AccountId, DeviceInfo.DeviceId);
+								HubManager.Users(acct_ids.ToArray(), PlayerInfo.guestUid, DeviceInfo.didFromServer);
 							}
 							else
 							{

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Security.Cryptography;
 using JsonFx.Json;
-using Security.Crypto;
 
 /// <summary>
 /// Cheat popup that shows the button group for the current game state; it matches the achievements
@@ -75,24 +74,24 @@ public class CheatPopupBlackMarketState : PopupState
 	public override void OnStateEnter()
 	{
 		IsPopupOpened = true;
-		UIButton btn_exit = m_popupObject.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
+		UIButton btn_exit = contents.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
 		btn_exit.SetInputDelegate(OnTapClose);
 		
 		// Each path must exist under the popup prefab or the .gameObject access throws.
-		GameObject obj0 = m_popupObject.transform.Find ("Popup/CheatObj/Battle").gameObject;
-		GameObject obj1 = m_popupObject.transform.Find ("Popup/CheatObj/Village").gameObject;
-		GameObject obj2 = m_popupObject.transform.Find ("Popup/CheatObj/LobbyMain").gameObject;
-		GameObject obj3 = m_popupObject.transform.Find ("Popup/CheatObj/BlackMarket").gameObject;
-		GameObject obj4 = m_popupObject.transform.Find ("Popup/CheatObj/Relics").gameObject;
-		GameObject obj5 = m_popupObject.transform.Find ("Popup/CheatObj/HeroExplore").gameObject;
-		GameObject obj6 = m_popupObject.transform.Find ("Popup/CheatObj/Boss").gameObject;
-		GameObject obj7 = m_popupObject.transform.Find ("Popup/CheatObj/Summon").gameObject;
-		GameObject obj8 = m_popupObject.transform.Find ("Popup/CheatObj/Store").gameObject;
-		GameObject obj9 = m_popupObject.transform.Find ("Popup/CheatObj/HeroManage").gameObject;
-		GameObject obj10 = m_popupObject.transform.Find ("Popup/CheatObj/Achievements").gameObject;
-		GameObject obj11 = m_popupObject.transform.Find ("Popup/CheatObj/WorldMap").gameObject;
-		GameObject obj12 = m_popupObject.transform.Find ("Popup/CheatObj/SecretDungeon").gameObject;
-		GameObject obj13 = m_popupObject.transform.Find ("Popup/CheatObj/InGame").gameObject;
+		GameObject obj0 = contents.transform.Find ("Popup/CheatObj/Battle").gameObject;
+		GameObject obj1 = contents.transform.Find ("Popup/CheatObj/Village").gameObject;
+		GameObject obj2 = contents.transform.Find ("Popup/CheatObj/LobbyMain").gameObject;
+		GameObject obj3 = contents.transform.Find ("Popup/CheatObj/BlackMarket").gameObject;
+		GameObject obj4 = contents.transform.Find ("Popup/CheatObj/Relics").gameObject;
+		GameObject obj5 = contents.transform.Find ("Popup/CheatObj/HeroExplore").gameObject;
+		GameObject obj6 = contents.transform.Find ("Popup/CheatObj/Boss").gameObject;
+		GameObject obj7 = contents.transform.Find ("Popup/CheatObj/Summon").gameObject;
+		GameObject obj8 = contents.transform.Find ("Popup/CheatObj/Store").gameObject;
+		GameObject obj9 = contents.transform.Find ("Popup/CheatObj/HeroManage").gameObject;
+		GameObject obj10 = contents.transform.Find ("Popup/CheatObj/Achievements").gameObject;
+		GameObject obj11 = contents.transform.Find ("Popup/CheatObj/WorldMap").gameObject;
+		GameObject obj12 = contents.transform.Find ("Popup/CheatObj/SecretDungeon").gameObject;
+		GameObject obj13 = contents.transform.Find ("Popup/CheatObj/InGame").gameObject;
 		
 		// All groups start hidden so only the chosen one shows afterwards.
 		obj0.SetActive (false);
@@ -111,7 +110,7 @@ public class CheatPopupBlackMarketState : PopupState
 		obj13.SetActive (false);
 		
 		
-		if (Game.GameState == Game.GAME_STATE.BATTLE) {
+		if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE) {
 			obj0.SetActive (true);
 			uiBattle = obj0.GetComponentsInChildren<UIButton> ();
 			// BATTLE_SHOW_AWAKEN is 7, so 7 + 1 = 8 buttons, one per battle label.
@@ -120,7 +119,7 @@ public class CheatPopupBlackMarketState : PopupState
 				btn.SetInputDelegate(OnTapBattle);
 				btn.GetComponentInChildren<SpriteText>().Text = uiTextBattle[i];
 			} 
-		} else if (Game.GameState == Game.GAME_STATE.VILLAGE) {
+		} else if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY) {
 			obj1.SetActive (true);
 			uiVillage = obj1.GetComponentsInChildren<UIButton> ();
 			// VILLAGE_RSCTEST is 7, so 7 + 1 = 8 buttons get village labels.
@@ -129,10 +128,10 @@ public class CheatPopupBlackMarketState : PopupState
 				btn.SetInputDelegate(OnTapVillage);
 				btn.GetComponentInChildren<SpriteText>().Text = uiTextVillage[i];
 			} 
-		} else if (Game.GameState == Game.GAME_STATE.VILLAGE) {
+		} else if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY) {
 			obj2.SetActive (true);
 			uiLobbyMain = obj2.GetComponentsInChildren<UIButton> ();
-			SpriteText title = m_popupObject.transform.Find ("Popup/00Title_Name").GetComponent<SpriteText> () ;
+			SpriteText title = contents.transform.Find ("Popup/00Title_Name").GetComponent<SpriteText> () ;
 			title.Text = "Cheat - LobbyMain";
 			// LOBBY_CHEAT6 is 5, so 5 + 1 = 6 lobby buttons are labelled.
 			for(int i = 0 ; i < (int)CheatLobbyMain.LOBBY_CHEAT6 + 1 ; i++) {
@@ -168,7 +167,7 @@ public class CheatPopupBlackMarketState : PopupState
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 		switch (Game.GameState) {
-		case Game.GAME_STATE.VILLAGE:
+		case Game.GAME_STATE.GAMESTATE_PLAY:
 			
 			break;
 		default:

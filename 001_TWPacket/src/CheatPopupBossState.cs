@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Security.Cryptography;
 using JsonFx.Json;
-using Security.Crypto;
 
 /// <summary>
 /// Cheat popup for the boss screen that reveals the one button group matching the current game
@@ -77,24 +76,24 @@ public class CheatPopupBossState : PopupState
 	public override void OnStateEnter()
 	{
 		IsPopupOpened = true;
-		UIButton btn_exit = m_popupObject.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
+		UIButton btn_exit = contents.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
 		btn_exit.SetInputDelegate(OnTapClose);
 		
 		// A missing child path makes this access throw before anything is shown.
-		GameObject obj0 = m_popupObject.transform.Find ("Popup/CheatObj/Battle").gameObject;
-		GameObject obj1 = m_popupObject.transform.Find ("Popup/CheatObj/Village").gameObject;
-		GameObject obj2 = m_popupObject.transform.Find ("Popup/CheatObj/LobbyMain").gameObject;
-		GameObject obj3 = m_popupObject.transform.Find ("Popup/CheatObj/BlackMarket").gameObject;
-		GameObject obj4 = m_popupObject.transform.Find ("Popup/CheatObj/Relics").gameObject;
-		GameObject obj5 = m_popupObject.transform.Find ("Popup/CheatObj/HeroExplore").gameObject;
-		GameObject obj6 = m_popupObject.transform.Find ("Popup/CheatObj/Boss").gameObject;
-		GameObject obj7 = m_popupObject.transform.Find ("Popup/CheatObj/Summon").gameObject;
-		GameObject obj8 = m_popupObject.transform.Find ("Popup/CheatObj/Store").gameObject;
-		GameObject obj9 = m_popupObject.transform.Find ("Popup/CheatObj/HeroManage").gameObject;
-		GameObject obj10 = m_popupObject.transform.Find ("Popup/CheatObj/Achievements").gameObject;
-		GameObject obj11 = m_popupObject.transform.Find ("Popup/CheatObj/WorldMap").gameObject;
-		GameObject obj12 = m_popupObject.transform.Find ("Popup/CheatObj/SecretDungeon").gameObject;
-		GameObject obj13 = m_popupObject.transform.Find ("Popup/CheatObj/InGame").gameObject;
+		GameObject obj0 = contents.transform.Find ("Popup/CheatObj/Battle").gameObject;
+		GameObject obj1 = contents.transform.Find ("Popup/CheatObj/Village").gameObject;
+		GameObject obj2 = contents.transform.Find ("Popup/CheatObj/LobbyMain").gameObject;
+		GameObject obj3 = contents.transform.Find ("Popup/CheatObj/BlackMarket").gameObject;
+		GameObject obj4 = contents.transform.Find ("Popup/CheatObj/Relics").gameObject;
+		GameObject obj5 = contents.transform.Find ("Popup/CheatObj/HeroExplore").gameObject;
+		GameObject obj6 = contents.transform.Find ("Popup/CheatObj/Boss").gameObject;
+		GameObject obj7 = contents.transform.Find ("Popup/CheatObj/Summon").gameObject;
+		GameObject obj8 = contents.transform.Find ("Popup/CheatObj/Store").gameObject;
+		GameObject obj9 = contents.transform.Find ("Popup/CheatObj/HeroManage").gameObject;
+		GameObject obj10 = contents.transform.Find ("Popup/CheatObj/Achievements").gameObject;
+		GameObject obj11 = contents.transform.Find ("Popup/CheatObj/WorldMap").gameObject;
+		GameObject obj12 = contents.transform.Find ("Popup/CheatObj/SecretDungeon").gameObject;
+		GameObject obj13 = contents.transform.Find ("Popup/CheatObj/InGame").gameObject;
 		
 		// Hide every group so that only the one chosen below remains active.
 		obj0.SetActive (false);
@@ -113,7 +112,7 @@ public class CheatPopupBossState : PopupState
 		obj13.SetActive (false);
 		
 		
-		if (Game.GameState == Game.GAME_STATE.BATTLE) {
+		if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE) {
 			obj0.SetActive (true);
 			// Children are collected in hierarchy order, so sibling order in the prefab decides
 			// which label each button gets.
@@ -123,7 +122,7 @@ public class CheatPopupBossState : PopupState
 				btn.SetInputDelegate(OnTapBattle);
 				btn.GetComponentInChildren<SpriteText>().Text = uiTextBattle[i];
 			} 
-		} else if (Game.GameState == Game.GAME_STATE.VILLAGE) {
+		} else if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY) {
 			obj1.SetActive (true);
 			uiVillage = obj1.GetComponentsInChildren<UIButton> ();
 			for(int i = 0 ; i < (int)CheatVillage.VILLAGE_COLLECTION ; i++) {
@@ -132,10 +131,10 @@ public class CheatPopupBossState : PopupState
 				btn.GetComponentInChildren<SpriteText>().Text = uiTextVillage[i];
 			} 
 		} 
-		else if (Game.GameState == Game.GAME_STATE.VILLAGE) {
+		else if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY) {
 			obj2.SetActive (true);
 			uiLobbyMain = obj2.GetComponentsInChildren<UIButton> ();
-			SpriteText title = m_popupObject.transform.Find ("Popup/00Title_Name").GetComponent<SpriteText> () ;
+			SpriteText title = contents.transform.Find ("Popup/00Title_Name").GetComponent<SpriteText> () ;
 			title.Text = "Cheat - LobbyMain";
 			for(int i = 0 ; i < (int)CheatLobbyMain.LOBBY_COLLECTION ; i++) {
 				UIButton btn = uiLobbyMain[i];
@@ -170,7 +169,7 @@ public class CheatPopupBossState : PopupState
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 		switch (Game.GameState) {
-		case Game.GAME_STATE.VILLAGE:
+		case Game.GAME_STATE.GAMESTATE_PLAY:
 			
 			break;
 		default:

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Security.Cryptography;
 using JsonFx.Json;
-using Security.Crypto;
 
 /// <summary>
 /// Cheat popup that shows the battle group in battle and a single combined Collection group in the
@@ -128,26 +127,26 @@ public class CheatPopupCollectionState : PopupState
 	public override void OnStateEnter()
 	{
 		IsPopupOpened = true;
-		UIButton btn_exit = m_popupObject.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
+		UIButton btn_exit = contents.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
 		btn_exit.SetInputDelegate(OnTapClose);
 		
-		GameObject obj0 = m_popupObject.transform.Find ("Popup/CheatObj/Battle").gameObject;
-		GameObject obj1 = m_popupObject.transform.Find ("Popup/CheatObj/Village").gameObject;
-		GameObject obj2 = m_popupObject.transform.Find ("Popup/CheatObj/LobbyMain").gameObject;
-		GameObject obj3 = m_popupObject.transform.Find ("Popup/CheatObj/BlackMarket").gameObject;
-		GameObject obj4 = m_popupObject.transform.Find ("Popup/CheatObj/Relics").gameObject;
-		GameObject obj5 = m_popupObject.transform.Find ("Popup/CheatObj/HeroExplore").gameObject;
-		GameObject obj6 = m_popupObject.transform.Find ("Popup/CheatObj/Boss").gameObject;
-		GameObject obj7 = m_popupObject.transform.Find ("Popup/CheatObj/Summon").gameObject;
-		GameObject obj8 = m_popupObject.transform.Find ("Popup/CheatObj/Store").gameObject;
-		GameObject obj9 = m_popupObject.transform.Find ("Popup/CheatObj/HeroManage").gameObject;
-		GameObject obj10 = m_popupObject.transform.Find ("Popup/CheatObj/Achievements").gameObject;
-		GameObject obj11 = m_popupObject.transform.Find ("Popup/CheatObj/WorldMap").gameObject;
-		GameObject obj12 = m_popupObject.transform.Find ("Popup/CheatObj/SecretDungeon").gameObject;
-		GameObject obj13 = m_popupObject.transform.Find ("Popup/CheatObj/InGame").gameObject;
+		GameObject obj0 = contents.transform.Find ("Popup/CheatObj/Battle").gameObject;
+		GameObject obj1 = contents.transform.Find ("Popup/CheatObj/Village").gameObject;
+		GameObject obj2 = contents.transform.Find ("Popup/CheatObj/LobbyMain").gameObject;
+		GameObject obj3 = contents.transform.Find ("Popup/CheatObj/BlackMarket").gameObject;
+		GameObject obj4 = contents.transform.Find ("Popup/CheatObj/Relics").gameObject;
+		GameObject obj5 = contents.transform.Find ("Popup/CheatObj/HeroExplore").gameObject;
+		GameObject obj6 = contents.transform.Find ("Popup/CheatObj/Boss").gameObject;
+		GameObject obj7 = contents.transform.Find ("Popup/CheatObj/Summon").gameObject;
+		GameObject obj8 = contents.transform.Find ("Popup/CheatObj/Store").gameObject;
+		GameObject obj9 = contents.transform.Find ("Popup/CheatObj/HeroManage").gameObject;
+		GameObject obj10 = contents.transform.Find ("Popup/CheatObj/Achievements").gameObject;
+		GameObject obj11 = contents.transform.Find ("Popup/CheatObj/WorldMap").gameObject;
+		GameObject obj12 = contents.transform.Find ("Popup/CheatObj/SecretDungeon").gameObject;
+		GameObject obj13 = contents.transform.Find ("Popup/CheatObj/InGame").gameObject;
 		// The Collection group is an extra child beyond the fourteen the other cheat popups look
 		// up.
-		GameObject obj14 = m_popupObject.transform.Find ("Popup/CheatObj/Collection").gameObject;
+		GameObject obj14 = contents.transform.Find ("Popup/CheatObj/Collection").gameObject;
 		
 		obj0.SetActive (false);
 		obj1.SetActive (false);
@@ -167,7 +166,7 @@ public class CheatPopupCollectionState : PopupState
 		obj14.SetActive (false);
 		
 		
-		if (Game.GameState == Game.GAME_STATE.BATTLE) {
+		if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE) {
 			obj0.SetActive (true);
 			uiBattle = obj0.GetComponentsInChildren<UIButton> ();
 			// BATTLE_COLLECTION is 8, so eight battle buttons are labelled in hierarchy order.
@@ -177,11 +176,11 @@ public class CheatPopupCollectionState : PopupState
 				btn.GetComponentInChildren<SpriteText>().Text = uiTextBattle[i];
 			} 
 		}
-		else if (Game.GameState == Game.GAME_STATE.VILLAGE) {
+		else if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY) {
 			// In the village this popup shows the Collection group instead of the Village group.
 			obj14.SetActive (true);
 			uiCollection = obj14.GetComponentsInChildren<UIButton> ();
-			SpriteText title = m_popupObject.transform.Find ("Popup/00Title_Name").GetComponent<SpriteText> () ;
+			SpriteText title = contents.transform.Find ("Popup/00Title_Name").GetComponent<SpriteText> () ;
 			title.Text = "Cheat - Collection";
 			// The count comes from LOBBY_COLLECTION, which is 6, so labels 0 to 5 of uiTextAll are
 			// applied, "PVE" through "BossRaid Day".

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Security.Cryptography;
 using JsonFx.Json;
-using Security.Crypto;
 
 /// <summary>
 /// Popup state with no members of its own; all behaviour comes from PopupState.

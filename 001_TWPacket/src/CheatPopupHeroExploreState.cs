@@ -110,7 +110,7 @@ public class CheatPopupHeroExploreState : PopupState
 		SecretDungeon.SetActive (false);
 		InGame.SetActive (false);
 		
-		if(Game.GameState == Game.GAME_STATE.BATTLE)
+		if(Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
 		{
 			// Activated before the lookup because GetComponentsInChildren skips inactive objects
 			// by default.
@@ -125,7 +125,7 @@ public class CheatPopupHeroExploreState : PopupState
 				tempbutton.GetComponentInChildren<SpriteText>().Text = m_villageArray[i];
 			}
 		}
-		else if( Game.GameState == Game.GAME_STATE.LOBBY_MAIN){
+		else if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY){
 			LobbyMain.SetActive(true);
 			m_LobbyMain = LobbyMain.GetComponentsInChildren<UIButton> ();
 			SpriteText Name = myPopupTransform.Find ("Popup/00Title_Name").GetComponent<SpriteText> ();

@@ -65,7 +65,7 @@ public class CheatPopupHeroManageState : PopupState
 		SecretDungeon.SetActive (false);
 		InGame.SetActive (false);
 		
-		if( Game.GameState == Game.GAME_STATE.LOBBY_MAIN){
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY){
 			GameObject HeroObj = myPopupTransform.Find ("Popup/CheatObj/HeroManage").gameObject;
 			// Column x positions for an eight-wide grid, left to right.
 			float[] buttonXpos = {-640, -457, -274, -91, 93, 276, 459, 640};

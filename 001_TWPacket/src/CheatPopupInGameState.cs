@@ -82,7 +82,7 @@ public class CheatPopupInGameState : PopupState
 		// This panel is the one left active. Outside BATTLE it is shown with no spawned buttons.
 		InGame.SetActive (true);
 		
-		if(Game.GameState == Game.GAME_STATE.BATTLE)
+		if(Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
 		{			
 			GameObject SkillObj = myPopupTransform.Find ("Popup/CheatObj/InGame").gameObject;
 			float[] buttonXpos = {-640, -457, -274, -91, 93, 276, 459, 640};

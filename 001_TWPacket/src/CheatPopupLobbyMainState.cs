@@ -85,7 +85,7 @@ public class CheatPopupLobbyMainState : PopupState
 		SecretDungeon.SetActive (false);
 		InGame.SetActive (false);
 		
-		if( Game.GameState == Game.GAME_STATE.LOBBY_MAIN){
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY){
 			
 			GameObject LobbyMainObj = myPopupTransform.Find ("Popup/CheatObj/LobbyMain").gameObject;
 			float[] buttonXpos = {-640, -457, -274, -91, 93, 276, 459, 640};

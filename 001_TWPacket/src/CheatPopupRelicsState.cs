@@ -111,7 +111,7 @@ public class CheatPopupRelicsState : PopupState {
 		SecretDungeon.SetActive (false);
 		InGame.SetActive (false);
 		
-		if(Game.GameState == Game.GAME_STATE.BATTLE)
+		if(Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
 		{
 			// Activated before the lookup, since GetComponentsInChildren skips inactive objects by
 			// default.
@@ -127,7 +127,7 @@ public class CheatPopupRelicsState : PopupState {
 
 			}
 		}
-		else if(Game.GameState == Game.GAME_STATE.VILLAGE){
+		else if(Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY){
 			
 			Village.SetActive(true);
 			m_Village = Village.GetComponentsInChildren<UIButton> ();
@@ -140,7 +140,7 @@ public class CheatPopupRelicsState : PopupState {
 			}
 			
 		}
-		else if( Game.GameState == Game.GAME_STATE.LOBBY_MAIN){
+		else if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY){
 			LobbyMain.SetActive(true);
 			m_LobbyMain = LobbyMain.GetComponentsInChildren<UIButton> ();
 			SpriteText Name = myPopupTransform.Find ("Popup/00Title_Name").GetComponent<SpriteText> ();

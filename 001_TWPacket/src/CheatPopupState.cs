@@ -108,26 +108,26 @@ public class CheatPopupState : PopupState
         IsPush = true;
 
         // Transform.Find returns null for a missing path, so a renamed prefab node throws here.
-        UIButton cancelButton = m_popup.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
+        UIButton cancelButton = contents.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
         cancelButton.SetInputDelegate(OnPopCancel);
 
     
         // All fourteen group roots must exist under Popup/CheatObj. A missing one throws when
         // .gameObject is read.
-        GameObject  BattleRoot = m_popup.transform.Find("Popup/CheatObj/Battle").gameObject;
-        GameObject VillageRoot = m_popup.transform.Find("Popup/CheatObj/Village").gameObject;
-        GameObject LobbyMainRoot = m_popup.transform.Find("Popup/CheatObj/LobbyMain").gameObject;
-        GameObject BlackMarketRoot = m_popup.transform.Find("Popup/CheatObj/BlackMarket").gameObject;
-        GameObject RelicsRoot = m_popup.transform.Find("Popup/CheatObj/Relics").gameObject;
-        GameObject HeroExploreRoot = m_popup.transform.Find("Popup/CheatObj/HeroExplore").gameObject;
-        GameObject BossRoot = m_popup.transform.Find("Popup/CheatObj/Boss").gameObject;
-        GameObject SummonRoot = m_popup.transform.Find("Popup/CheatObj/Summon").gameObject;
-        GameObject StoreRoot = m_popup.transform.Find("Popup/CheatObj/Store").gameObject;
-        GameObject HeroManageRoot = m_popup.transform.Find("Popup/CheatObj/HeroManage").gameObject;
-        GameObject	AchievementsRoot = m_popup.transform.Find("Popup/CheatObj/Achievements").gameObject;
-        GameObject	WorldMapRoot = m_popup.transform.Find("Popup/CheatObj/WorldMap").gameObject;
-        GameObject	SecretDungeonRoot = m_popup.transform.Find("Popup/CheatObj/SecretDungeon").gameObject;
-        GameObject	InGameRoot = m_popup.transform.Find("Popup/CheatObj/InGame").gameObject;
+        GameObject  BattleRoot = contents.transform.Find("Popup/CheatObj/Battle").gameObject;
+        GameObject VillageRoot = contents.transform.Find("Popup/CheatObj/Village").gameObject;
+        GameObject LobbyMainRoot = contents.transform.Find("Popup/CheatObj/LobbyMain").gameObject;
+        GameObject BlackMarketRoot = contents.transform.Find("Popup/CheatObj/BlackMarket").gameObject;
+        GameObject RelicsRoot = contents.transform.Find("Popup/CheatObj/Relics").gameObject;
+        GameObject HeroExploreRoot = contents.transform.Find("Popup/CheatObj/HeroExplore").gameObject;
+        GameObject BossRoot = contents.transform.Find("Popup/CheatObj/Boss").gameObject;
+        GameObject SummonRoot = contents.transform.Find("Popup/CheatObj/Summon").gameObject;
+        GameObject StoreRoot = contents.transform.Find("Popup/CheatObj/Store").gameObject;
+        GameObject HeroManageRoot = contents.transform.Find("Popup/CheatObj/HeroManage").gameObject;
+        GameObject	AchievementsRoot = contents.transform.Find("Popup/CheatObj/Achievements").gameObject;
+        GameObject	WorldMapRoot = contents.transform.Find("Popup/CheatObj/WorldMap").gameObject;
+        GameObject	SecretDungeonRoot = contents.transform.Find("Popup/CheatObj/SecretDungeon").gameObject;
+        GameObject	InGameRoot = contents.transform.Find("Popup/CheatObj/InGame").gameObject;
         
        // Every group starts hidden so that only the branch chosen below becomes visible.
        BattleRoot.SetActive(false);
@@ -145,7 +145,7 @@ public class CheatPopupState : PopupState
        SecretDungeonRoot.SetActive(false);
        InGameRoot.SetActive(false);
 
-        if( Game.GameState == Game.GAME_STATE.INGAME ) 
+        if( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE ) 
         {
             // Activate the root before collecting buttons. GetComponentsInChildren without
             // includeInactive skips buttons under an inactive root, which would leave the array
@@ -163,13 +163,13 @@ public class CheatPopupState : PopupState
                 bt.GetComponentInChildren<SpriteText>().Text = strBattle[i];
             }
         }
-        else if( Game.GameState == Game.GAME_STATE.LOBBY_MAIN)
+        else if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
         {
             LobbyMainRoot.SetActive(true);
             buttonCheatLobbyMain = LobbyMainRoot.GetComponentsInChildren<UIButton>();
             // Only this branch overwrites the title; the other states keep the prefab's title
             // text.
-            SpriteText title = m_popup.transform.Find("Popup/00Title_Name").GetComponent<SpriteText>();
+            SpriteText title = contents.transform.Find("Popup/00Title_Name").GetComponent<SpriteText>();
             title.Text = "Cheat - LobbyMain";
             for( int i=0 ; i<(int)CheatLobbyMain.MAX ; i++ )
             {  

@@ -111,26 +111,26 @@ public class CheatPopupStoreState : PopupState
 
         // Transform.Find returns null for a missing path, so a renamed prefab node throws before
         // any group is set up.
-        UIButton cancelButton = m_popup.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
+        UIButton cancelButton = contents.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
         cancelButton.SetInputDelegate(OnPopCancel);
 
     
         // All fourteen roots under Popup/CheatObj must exist, since reading .gameObject on a
         // missing one throws.
-        GameObject  BattleRoot = m_popup.transform.Find("Popup/CheatObj/Battle").gameObject;
-        GameObject VillageRoot = m_popup.transform.Find("Popup/CheatObj/Village").gameObject;
-        GameObject LobbyMainRoot = m_popup.transform.Find("Popup/CheatObj/LobbyMain").gameObject;
-        GameObject BlackMarketRoot = m_popup.transform.Find("Popup/CheatObj/BlackMarket").gameObject;
-        GameObject RelicsRoot = m_popup.transform.Find("Popup/CheatObj/Relics").gameObject;
-        GameObject HeroExploreRoot = m_popup.transform.Find("Popup/CheatObj/HeroExplore").gameObject;
-        GameObject BossRoot = m_popup.transform.Find("Popup/CheatObj/Boss").gameObject;
-        GameObject SummonRoot = m_popup.transform.Find("Popup/CheatObj/Summon").gameObject;
-        GameObject StoreRoot = m_popup.transform.Find("Popup/CheatObj/Store").gameObject;
-        GameObject HeroManageRoot = m_popup.transform.Find("Popup/CheatObj/HeroManage").gameObject;
-        GameObject	AchievementsRoot = m_popup.transform.Find("Popup/CheatObj/Achievements").gameObject;
-        GameObject	WorldMapRoot = m_popup.transform.Find("Popup/CheatObj/WorldMap").gameObject;
-        GameObject	SecretDungeonRoot = m_popup.transform.Find("Popup/CheatObj/SecretDungeon").gameObject;
-        GameObject	InGameRoot = m_popup.transform.Find("Popup/CheatObj/InGame").gameObject;
+        GameObject  BattleRoot = contents.transform.Find("Popup/CheatObj/Battle").gameObject;
+        GameObject VillageRoot = contents.transform.Find("Popup/CheatObj/Village").gameObject;
+        GameObject LobbyMainRoot = contents.transform.Find("Popup/CheatObj/LobbyMain").gameObject;
+        GameObject BlackMarketRoot = contents.transform.Find("Popup/CheatObj/BlackMarket").gameObject;
+        GameObject RelicsRoot = contents.transform.Find("Popup/CheatObj/Relics").gameObject;
+        GameObject HeroExploreRoot = contents.transform.Find("Popup/CheatObj/HeroExplore").gameObject;
+        GameObject BossRoot = contents.transform.Find("Popup/CheatObj/Boss").gameObject;
+        GameObject SummonRoot = contents.transform.Find("Popup/CheatObj/Summon").gameObject;
+        GameObject StoreRoot = contents.transform.Find("Popup/CheatObj/Store").gameObject;
+        GameObject HeroManageRoot = contents.transform.Find("Popup/CheatObj/HeroManage").gameObject;
+        GameObject	AchievementsRoot = contents.transform.Find("Popup/CheatObj/Achievements").gameObject;
+        GameObject	WorldMapRoot = contents.transform.Find("Popup/CheatObj/WorldMap").gameObject;
+        GameObject	SecretDungeonRoot = contents.transform.Find("Popup/CheatObj/SecretDungeon").gameObject;
+        GameObject	InGameRoot = contents.transform.Find("Popup/CheatObj/InGame").gameObject;
         
        // Hide every group first so exactly one, or none, is visible after the branch below.
        BattleRoot.SetActive(false);
@@ -148,7 +148,7 @@ public class CheatPopupStoreState : PopupState
        SecretDungeonRoot.SetActive(false);
        InGameRoot.SetActive(false);
 
-        if( Game.GameState == Game.GAME_STATE.INGAME ) 
+        if( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE ) 
         {
             // The root must be active before collecting buttons. GetComponentsInChildren without
             // includeInactive skips inactive children and would return too few.
@@ -165,7 +165,7 @@ public class CheatPopupStoreState : PopupState
                 bt.GetComponentInChildren<SpriteText>().Text = strBattle[i];
             }
         }
-        else if( Game.GameState == Game.GAME_STATE.MAIN )
+        else if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
         {
             // MAIN shows the Village group, and its buttons label themselves from strVillage by
             // index.
@@ -178,12 +178,12 @@ public class CheatPopupStoreState : PopupState
                 bt.GetComponentInChildren<SpriteText>().Text = strVillage[i];
             }
         }
-        else if( Game.GameState == Game.GAME_STATE.LOBBY_MAIN)
+        else if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
         {
             LobbyMainRoot.SetActive(true);
             buttonCheatLobbyMain = LobbyMainRoot.GetComponentsInChildren<UIButton>();
             // Only the LobbyMain branch replaces the title text.
-            SpriteText title = m_popup.transform.Find("Popup/00Title_Name").GetComponent<SpriteText>();
+            SpriteText title = contents.transform.Find("Popup/00Title_Name").GetComponent<SpriteText>();
             title.Text = "Cheat - LobbyMain";
             for( int i=0 ; i<(int)CheatLobbyMain.MAX ; i++ )
             {  

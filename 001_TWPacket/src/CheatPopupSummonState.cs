@@ -110,26 +110,26 @@ public class CheatPopupSummonState : PopupState
 
         // Transform.Find returns null if the path is missing, so renaming the cancel node throws
         // here.
-        UIButton cancelButton = m_popup.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
+        UIButton cancelButton = contents.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
         cancelButton.SetInputDelegate(OnPopCancel);
 
     
         // Each of the fourteen roots must exist in the prefab; a missing one throws on
         // .gameObject.
-        GameObject  BattleRoot = m_popup.transform.Find("Popup/CheatObj/Battle").gameObject;
-        GameObject VillageRoot = m_popup.transform.Find("Popup/CheatObj/Village").gameObject;
-        GameObject LobbyMainRoot = m_popup.transform.Find("Popup/CheatObj/LobbyMain").gameObject;
-        GameObject BlackMarketRoot = m_popup.transform.Find("Popup/CheatObj/BlackMarket").gameObject;
-        GameObject RelicsRoot = m_popup.transform.Find("Popup/CheatObj/Relics").gameObject;
-        GameObject HeroExploreRoot = m_popup.transform.Find("Popup/CheatObj/HeroExplore").gameObject;
-        GameObject BossRoot = m_popup.transform.Find("Popup/CheatObj/Boss").gameObject;
-        GameObject SummonRoot = m_popup.transform.Find("Popup/CheatObj/Summon").gameObject;
-        GameObject StoreRoot = m_popup.transform.Find("Popup/CheatObj/Store").gameObject;
-        GameObject HeroManageRoot = m_popup.transform.Find("Popup/CheatObj/HeroManage").gameObject;
-        GameObject	AchievementsRoot = m_popup.transform.Find("Popup/CheatObj/Achievements").gameObject;
-        GameObject	WorldMapRoot = m_popup.transform.Find("Popup/CheatObj/WorldMap").gameObject;
-        GameObject	SecretDungeonRoot = m_popup.transform.Find("Popup/CheatObj/SecretDungeon").gameObject;
-        GameObject	InGameRoot = m_popup.transform.Find("Popup/CheatObj/InGame").gameObject;
+        GameObject  BattleRoot = contents.transform.Find("Popup/CheatObj/Battle").gameObject;
+        GameObject VillageRoot = contents.transform.Find("Popup/CheatObj/Village").gameObject;
+        GameObject LobbyMainRoot = contents.transform.Find("Popup/CheatObj/LobbyMain").gameObject;
+        GameObject BlackMarketRoot = contents.transform.Find("Popup/CheatObj/BlackMarket").gameObject;
+        GameObject RelicsRoot = contents.transform.Find("Popup/CheatObj/Relics").gameObject;
+        GameObject HeroExploreRoot = contents.transform.Find("Popup/CheatObj/HeroExplore").gameObject;
+        GameObject BossRoot = contents.transform.Find("Popup/CheatObj/Boss").gameObject;
+        GameObject SummonRoot = contents.transform.Find("Popup/CheatObj/Summon").gameObject;
+        GameObject StoreRoot = contents.transform.Find("Popup/CheatObj/Store").gameObject;
+        GameObject HeroManageRoot = contents.transform.Find("Popup/CheatObj/HeroManage").gameObject;
+        GameObject	AchievementsRoot = contents.transform.Find("Popup/CheatObj/Achievements").gameObject;
+        GameObject	WorldMapRoot = contents.transform.Find("Popup/CheatObj/WorldMap").gameObject;
+        GameObject	SecretDungeonRoot = contents.transform.Find("Popup/CheatObj/SecretDungeon").gameObject;
+        GameObject	InGameRoot = contents.transform.Find("Popup/CheatObj/InGame").gameObject;
         
        // Start with every group hidden so that only the matching branch shows one.
        BattleRoot.SetActive(false);
@@ -147,7 +147,7 @@ public class CheatPopupSummonState : PopupState
        SecretDungeonRoot.SetActive(false);
        InGameRoot.SetActive(false);
 
-        if( Game.GameState == Game.GAME_STATE.INGAME ) 
+        if( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE ) 
         {
             // Activation must come first, because GetComponentsInChildren without includeInactive
             // ignores buttons under an inactive root.
@@ -164,7 +164,7 @@ public class CheatPopupSummonState : PopupState
                 bt.GetComponentInChildren<SpriteText>().Text = strBattle[i];
             }
         }
-        else if( Game.GameState == Game.GAME_STATE.MAIN )
+        else if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
         {
             // MAIN maps to the Village group.
             VillageRoot.SetActive(true);
@@ -176,12 +176,12 @@ public class CheatPopupSummonState : PopupState
                 bt.GetComponentInChildren<SpriteText>().Text = strVillage[i];
             }
         }
-        else if( Game.GameState == Game.GAME_STATE.LOBBY_MAIN)
+        else if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
         {
             LobbyMainRoot.SetActive(true);
             buttonCheatLobbyMain = LobbyMainRoot.GetComponentsInChildren<UIButton>();
             // The title changes only for LOBBY_MAIN; other groups keep the prefab title.
-            SpriteText title = m_popup.transform.Find("Popup/00Title_Name").GetComponent<SpriteText>();
+            SpriteText title = contents.transform.Find("Popup/00Title_Name").GetComponent<SpriteText>();
             title.Text = "Cheat - LobbyMain";
             for( int i=0 ; i<(int)CheatLobbyMain.MAX ; i++ )
             {  

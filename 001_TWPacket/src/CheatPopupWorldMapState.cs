@@ -109,26 +109,26 @@ public class CheatPopupWorldMapState : PopupState
         IsPush = true;
 
         // A missing cancel node makes Transform.Find return null and this line throw.
-        UIButton cancelButton = m_popup.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
+        UIButton cancelButton = contents.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
         cancelButton.SetInputDelegate(OnPopCancel);
 
     
         // All fourteen group roots are required under Popup/CheatObj; any missing one throws when
         // .gameObject is accessed.
-        GameObject  BattleRoot = m_popup.transform.Find("Popup/CheatObj/Battle").gameObject;
-        GameObject VillageRoot = m_popup.transform.Find("Popup/CheatObj/Village").gameObject;
-        GameObject LobbyMainRoot = m_popup.transform.Find("Popup/CheatObj/LobbyMain").gameObject;
-        GameObject BlackMarketRoot = m_popup.transform.Find("Popup/CheatObj/BlackMarket").gameObject;
-        GameObject RelicsRoot = m_popup.transform.Find("Popup/CheatObj/Relics").gameObject;
-        GameObject HeroExploreRoot = m_popup.transform.Find("Popup/CheatObj/HeroExplore").gameObject;
-        GameObject BossRoot = m_popup.transform.Find("Popup/CheatObj/Boss").gameObject;
-        GameObject SummonRoot = m_popup.transform.Find("Popup/CheatObj/Summon").gameObject;
-        GameObject StoreRoot = m_popup.transform.Find("Popup/CheatObj/Store").gameObject;
-        GameObject HeroManageRoot = m_popup.transform.Find("Popup/CheatObj/HeroManage").gameObject;
-        GameObject	AchievementsRoot = m_popup.transform.Find("Popup/CheatObj/Achievements").gameObject;
-        GameObject	WorldMapRoot = m_popup.transform.Find("Popup/CheatObj/WorldMap").gameObject;
-        GameObject	SecretDungeonRoot = m_popup.transform.Find("Popup/CheatObj/SecretDungeon").gameObject;
-        GameObject	InGameRoot = m_popup.transform.Find("Popup/CheatObj/InGame").gameObject;
+        GameObject  BattleRoot = contents.transform.Find("Popup/CheatObj/Battle").gameObject;
+        GameObject VillageRoot = contents.transform.Find("Popup/CheatObj/Village").gameObject;
+        GameObject LobbyMainRoot = contents.transform.Find("Popup/CheatObj/LobbyMain").gameObject;
+        GameObject BlackMarketRoot = contents.transform.Find("Popup/CheatObj/BlackMarket").gameObject;
+        GameObject RelicsRoot = contents.transform.Find("Popup/CheatObj/Relics").gameObject;
+        GameObject HeroExploreRoot = contents.transform.Find("Popup/CheatObj/HeroExplore").gameObject;
+        GameObject BossRoot = contents.transform.Find("Popup/CheatObj/Boss").gameObject;
+        GameObject SummonRoot = contents.transform.Find("Popup/CheatObj/Summon").gameObject;
+        GameObject StoreRoot = contents.transform.Find("Popup/CheatObj/Store").gameObject;
+        GameObject HeroManageRoot = contents.transform.Find("Popup/CheatObj/HeroManage").gameObject;
+        GameObject	AchievementsRoot = contents.transform.Find("Popup/CheatObj/Achievements").gameObject;
+        GameObject	WorldMapRoot = contents.transform.Find("Popup/CheatObj/WorldMap").gameObject;
+        GameObject	SecretDungeonRoot = contents.transform.Find("Popup/CheatObj/SecretDungeon").gameObject;
+        GameObject	InGameRoot = contents.transform.Find("Popup/CheatObj/InGame").gameObject;
         
        // Every group is hidden up front so that the branch below decides the single visible one.
        BattleRoot.SetActive(false);
@@ -146,7 +146,7 @@ public class CheatPopupWorldMapState : PopupState
        SecretDungeonRoot.SetActive(false);
        InGameRoot.SetActive(false);
 
-        if( Game.GameState == Game.GAME_STATE.INGAME ) 
+        if( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE ) 
         {
             // Set the root active before the lookup. Inactive children are left out of
             // GetComponentsInChildren without includeInactive.
@@ -163,7 +163,7 @@ public class CheatPopupWorldMapState : PopupState
                 bt.GetComponentInChildren<SpriteText>().Text = strBattle[i];
             }
         }
-        else if( Game.GameState == Game.GAME_STATE.MAIN )
+        else if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
         {
             // MAIN shows the Village group.
             VillageRoot.SetActive(true);
@@ -175,12 +175,12 @@ public class CheatPopupWorldMapState : PopupState
                 bt.GetComponentInChildren<SpriteText>().Text = strVillage[i];
             }
         }
-        else if( Game.GameState == Game.GAME_STATE.LOBBY_MAIN)
+        else if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
         {
             LobbyMainRoot.SetActive(true);
             buttonCheatLobbyMain = LobbyMainRoot.GetComponentsInChildren<UIButton>();
             // Only LOBBY_MAIN overrides the prefab title.
-            SpriteText title = m_popup.transform.Find("Popup/00Title_Name").GetComponent<SpriteText>();
+            SpriteText title = contents.transform.Find("Popup/00Title_Name").GetComponent<SpriteText>();
             title.Text = "Cheat - LobbyMain";
             for( int i=0 ; i<(int)CheatLobbyMain.MAX ; i++ )
             {  

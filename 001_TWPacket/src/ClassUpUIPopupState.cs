@@ -29,9 +29,9 @@ public class ClassUpUIPopupState : PopupState
 	{
 		// The state is pushed before the fields are set. Within this class _unit and
 		// _partsCategory are read only in OnPopupEnd.
-		Game.PushSubGameState(Game.SUB_GAME_STATE.CLASS_UP_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_CLASS_UP_UI);
 		
-		ClassUpUIPopupState			popup = Game.GetSubGSO(Game.SUB_GAME_STATE.CLASS_UP_POPUP) as ClassUpUIPopupState;
+		ClassUpUIPopupState			popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_CLASS_UP_UI) as ClassUpUIPopupState;
 		popup._unit = unit;
 		popup._partsCategory = partsCategory;
 		popup._shopInfo = shopInfo;
@@ -55,20 +55,20 @@ public class ClassUpUIPopupState : PopupState
 
 		if (partsCategory == 1)
 		{
-			Util.SetTypefaceKey(titleFriendship.transform, "Text", "ClassUpUIPopupState_SummonTicketUnitTitle");
+			Util.SetLocalize(titleFriendship.transform, "Text", "ClassUpUIPopupState_SummonTicketUnitTitle", new object[0]);
 		}
 		if (partsCategory == 5)
 		{
 			titleFriendship.gameObject.SetActive(true);
-			Util.SetTypefaceKey(titleFriendship.transform, "Text", "ClassUpUIPopupState_SummonTicketUnitTitle");
+			Util.SetLocalize(titleFriendship.transform, "Text", "ClassUpUIPopupState_SummonTicketUnitTitle", new object[0]);
 		}
 		else if(partsCategory == 3)
 		{
-			Util.SetTypefaceKey(titleClassUp.transform, "Text", "Common_RandomEvolution");
+			Util.SetLocalize(titleClassUp.transform, "Text", "Common_RandomEvolution", new object[0]);
 		}
 		else if(partsCategory == 4)
 		{
-			Util.SetTypefaceKey(titleClassUp.transform, "Text", "Common_FixedEvolution");
+			Util.SetLocalize(titleClassUp.transform, "Text", "Common_FixedEvolution", new object[0]);
 		}
 		
 		titleT.Find("01Title").gameObject.SetActive(true);
@@ -97,7 +97,7 @@ public class ClassUpUIPopupState : PopupState
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(false, true);
 
-		Transform		popup	= _popup_object.transform;
+		Transform		popup	= contents.transform;
 		Transform		titleT	= popup.Find("ClassUpDisplay");
 
 		// Stop before Play restarts the clip when the popup is reopened. WrapMode.Once lets
@@ -107,13 +107,13 @@ public class ClassUpUIPopupState : PopupState
 		_anim.wrapMode = WrapMode.Once;
 		_anim.Play("ClassUpDisplay");
 
-		Game.twSound.PlayInterfaceSound("Summons01");
+		Game.twSound.SE_Play("Summons01", false);
 		
 		initialize_display_region();
 	}
 	public override void	OnPopupTypeface()
 	{
-		Util.SetText(_popup_object.transform, "ClassUpDisplay/01Title/Title_Magic/Text", LocalizedText.Get("ClassUpUIPopupState_SummonTicketUnitTitle"));
+		Util.SetLocalize(contents.transform, "ClassUpDisplay/01Title/Title_Magic/Text", LocalizedText.GetText("ClassUpUIPopupState_SummonTicketUnitTitle"));
 	}
 	public override void	OnPopupResume()
 	{
@@ -142,14 +142,14 @@ public class ClassUpUIPopupState : PopupState
 	//--------------------------------------------------
 	public override void	OnPopupEnd()
 	{
-		Game.twSound.StopInterfaceSound();
+		Game.twSound.SE_AllStop();
 		if (_anim != null)
 		{
 			_anim.Stop();
 			_anim = null;
 		}
 
-		UnitdetailinfoState uiState = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_INFO) as UnitdetailinfoState;
+		UnitdetailinfoState uiState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
 
 		// Categories 3, 4 and 5 open the detail panel with no follow-up. All other categories pass
 		// a follow-up that runs only when exactly one coin result exists.
@@ -199,7 +199,7 @@ public class ClassUpUIPopupState : PopupState
 		QueueMode.CompleteOthers,
 		PlayMode.StopAll);
 
-		Game.twSound.PlayInterfaceSound("Summons02");
+		Game.twSound.SE_Play("Summons02", false);
 
 		// The review prompt needs all four conditions: classType at least 4, no review recorded,
 		// the stored date passed, and level below 15.
@@ -207,13 +207,13 @@ public class ClassUpUIPopupState : PopupState
 		{
 			if (UserStat.MyStat.AppStoreReView == 0)
 			{
-				if (UserDataManager.Inst.m_nlastAppReviewDate < TWNetwork.EstimatedCurrentServerTime)
+				if (UserDataManager.GetCurrentUserData.m_nlastAppReviewDate < TWNetwork.EstimatedCurrentServerTime)
 				{
 					if(UserStat.MyStat.Level < 15)
 					{
 						// Pushes the next allowed prompt 86400 ahead. A prompt at server time
 						// 1,000,000 blocks further prompts until after 1,086,400.
-						UserDataManager.Inst.m_nlastAppReviewDate = TWNetwork.EstimatedCurrentServerTime + 86400;
+						UserDataManager.GetCurrentUserData.m_nlastAppReviewDate = TWNetwork.EstimatedCurrentServerTime + 86400;
 						GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_AppstoreReview", "Common_No", "Common_Yes", appReviewOKCallback, null);
 					}
 				}

@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using GarsaTo;
-using WtRSCProtocol;
 
 public partial class CollectionUIPopupState : PopupState
 {
@@ -88,8 +87,8 @@ public partial class CollectionUIPopupState : PopupState
         curTabPanelType = 0;
 
         unitScrollList = UnitScrollList.Create( null, null );
-        unitScrollList.transform.parent = irw.transform.Find("CollectionUI/03Left");
-        unitScrollList.gameObject.layer = LayerMask.NameToLayer( WTLayerMaskDef.UI.NAME );
+        unitScrollList.transform.parent = contents.transform.Find("CollectionUI/03Left");
+        unitScrollList.gameObject.layer = LayerMask.NameToLayer( WTLayerMaskDef.UI.Default );
         unitScrollList.transform.localPosition = new Vector3( -355.0f, -64.0f, 6.0f );
         unitScrollList.bUnitClip = false;
 
@@ -103,7 +102,7 @@ public partial class CollectionUIPopupState : PopupState
         for ( int i = 0; i < 5; ++i )
         {
             string path = "CollectionUI/01Top/02TopMenu/TopMenu0" + (i+1); 
-            UIRadioBtn radioBtn = irw.transform.Find( path ).GetComponent<UIRadioBtn>();
+            UIRadioBtn radioBtn = contents.transform.Find( path ).GetComponent<UIRadioBtn>();
             radioBtn.SetInputDelegate(TabRadioBtnControl);
             tabBtnList.Add(radioBtn);
         }
@@ -118,7 +117,7 @@ public partial class CollectionUIPopupState : PopupState
         for ( int i = 0; i < 2; ++i )
         {
             string path = "CollectionUI/02Middle/01Left_SubTab/0" + (i+1);
-            UIRadioBtn radioBtn = irw.transform.Find( path ).GetComponent<UIRadioBtn>();
+            UIRadioBtn radioBtn = contents.transform.Find( path ).GetComponent<UIRadioBtn>();
             radioBtn.SetInputDelegate(SubTabRadioBtnControl);
             subTabBtnList.Add(radioBtn);
         }
@@ -129,22 +128,22 @@ public partial class CollectionUIPopupState : PopupState
         this.tabPanelList   = new List<AbstractTabPanel>();
         // An existing component is reused so reopening the popup doesn't stack a second panel on
         // the same object.
-        if ( null == irw.transform.Find("CollectionUI/02Middle/02Right_Info").GetComponent<HeroLookTabPanel>() )
+        if ( null == contents.transform.Find("CollectionUI/02Middle/02Right_Info").GetComponent<HeroLookTabPanel>() )
         {
-            tabPanelList.Add ( irw.transform.Find("CollectionUI/02Middle/02Right_Info").gameObject.AddComponent<HeroLookTabPanel>() as HeroLookTabPanel );
+            tabPanelList.Add ( contents.transform.Find("CollectionUI/02Middle/02Right_Info").gameObject.AddComponent<HeroLookTabPanel>() as HeroLookTabPanel );
         }
         else
         {
-            tabPanelList.Add ( irw.transform.Find("CollectionUI/02Middle/02Right_Info").GetComponent<HeroLookTabPanel>() );
+            tabPanelList.Add ( contents.transform.Find("CollectionUI/02Middle/02Right_Info").GetComponent<HeroLookTabPanel>() );
         }
         
-        if ( null == irw.transform.Find("CollectionUI/02Middle/03Right_Skill").GetComponent<SkillInfoTabPanel>() )
+        if ( null == contents.transform.Find("CollectionUI/02Middle/03Right_Skill").GetComponent<SkillInfoTabPanel>() )
         {
-            tabPanelList.Add ( irw.transform.Find("CollectionUI/02Middle/03Right_Skill").gameObject.AddComponent<SkillInfoTabPanel>() as SkillInfoTabPanel );
+            tabPanelList.Add ( contents.transform.Find("CollectionUI/02Middle/03Right_Skill").gameObject.AddComponent<SkillInfoTabPanel>() as SkillInfoTabPanel );
         }
         else
         {
-            tabPanelList.Add ( irw.transform.Find("CollectionUI/02Middle/03Right_Skill").GetComponent<SkillInfoTabPanel>() );
+            tabPanelList.Add ( contents.transform.Find("CollectionUI/02Middle/03Right_Skill").GetComponent<SkillInfoTabPanel>() );
         }
         
         AbstractTabPanel tabPanel;
@@ -157,7 +156,7 @@ public partial class CollectionUIPopupState : PopupState
         //
         // Close Button EventDelegate.
         //
-        UIButton closeBtn = irw.transform.Find("CollectionUI/01Top/Close_Button").GetComponent<UIButton>();
+        UIButton closeBtn = contents.transform.Find("CollectionUI/01Top/Close_Button").GetComponent<UIButton>();
         closeBtn.SetInputDelegate(Btn_Close);
         // This runs before ClickSelectTab so the NEW markers are correct when the first tab is
         // shown.
@@ -167,14 +166,14 @@ public partial class CollectionUIPopupState : PopupState
 
     public override void SetLanguage()
     {
-        LocalizedText.Set( irw.transform, "CollectionUI/01Top/01Title/01Title_Hero/01Title_Frame/Text",   "CollectionUIPopupState_Collection"  );
-        LocalizedText.Set( irw.transform, "CollectionUI/01Top/02TopMenu/TopMenu01/Text",   "Common_ElementFire"  );
-        LocalizedText.Set( irw.transform, "CollectionUI/01Top/02TopMenu/TopMenu02/Text",   "Common_ElementWater" );
-        LocalizedText.Set( irw.transform, "CollectionUI/01Top/02TopMenu/TopMenu03/Text",   "Common_ElementWood"  );
-        LocalizedText.Set( irw.transform, "CollectionUI/01Top/02TopMenu/TopMenu04/Text",   "Common_ElementLight" );
-        LocalizedText.Set( irw.transform, "CollectionUI/01Top/02TopMenu/TopMenu05/Text",   "Common_ElementDark"  );
-        LocalizedText.Set( irw.transform, "CollectionUI/02Middle/01Left_SubTab/01/Text", "Common_Info" );
-        LocalizedText.Set( irw.transform, "CollectionUI/02Middle/01Left_SubTab/02/Text", "Common_Skill" );
+        Util.SetLocalize( contents.transform, "CollectionUI/01Top/01Title/01Title_Hero/01Title_Frame/Text",   "CollectionUIPopupState_Collection"  , new object[0]);
+        Util.SetLocalize( contents.transform, "CollectionUI/01Top/02TopMenu/TopMenu01/Text",   "Common_ElementFire"  , new object[0]);
+        Util.SetLocalize( contents.transform, "CollectionUI/01Top/02TopMenu/TopMenu02/Text",   "Common_ElementWater" , new object[0]);
+        Util.SetLocalize( contents.transform, "CollectionUI/01Top/02TopMenu/TopMenu03/Text",   "Common_ElementWood"  , new object[0]);
+        Util.SetLocalize( contents.transform, "CollectionUI/01Top/02TopMenu/TopMenu04/Text",   "Common_ElementLight" , new object[0]);
+        Util.SetLocalize( contents.transform, "CollectionUI/01Top/02TopMenu/TopMenu05/Text",   "Common_ElementDark"  , new object[0]);
+        Util.SetLocalize( contents.transform, "CollectionUI/02Middle/01Left_SubTab/01/Text", "Common_Info" , new object[0]);
+        Util.SetLocalize( contents.transform, "CollectionUI/02Middle/01Left_SubTab/02/Text", "Common_Skill" , new object[0]);
     }
     
     public override void OnFocusGained()
@@ -209,7 +208,7 @@ public partial class CollectionUIPopupState : PopupState
     {
         if ( evt.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
         
-        UIRadioBtn radioBtn = evt.obj as UIRadioBtn;
+        UIRadioBtn radioBtn = evt.targetObj as UIRadioBtn;
 
         // For example, "TopMenu03".Substring(7) is "03", which parses to 3 (tree).
         int tabType = int.Parse(radioBtn.name.Substring(7));
@@ -221,7 +220,7 @@ public partial class CollectionUIPopupState : PopupState
         curTWUnitInst = null;
         
         ClickSelectTab( tabType );
-        Game.twSound.PlayLocalizedSound("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
     }
     
     /// <summary>
@@ -247,7 +246,7 @@ public partial class CollectionUIPopupState : PopupState
         // 새로 시작하는 Tab과 Contents Open.
         this.tabPanelList[curTabPanelType - 1].open();
         
-        infoBox  = irw.transform.Find("CollectionUI/03Left/02InfoBox/Info_TEXT").GetComponent<UIScrollList>();
+        infoBox  = contents.transform.Find("CollectionUI/03Left/02InfoBox/Info_TEXT").GetComponent<UIScrollList>();
         infoBox.ClearList( true );
         
         GameObject go = (GameObject)GameObject.Instantiate( Game.contents.Load( "Prefabs/ListItems/TextListItemContainer", typeof(GameObject) ) );
@@ -313,7 +312,7 @@ public partial class CollectionUIPopupState : PopupState
     {
         if ( evt.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
         
-        UIRadioBtn radioBtn = evt.obj as UIRadioBtn;
+        UIRadioBtn radioBtn = evt.targetObj as UIRadioBtn;
 
         int tabType = int.Parse(radioBtn.name);
         
@@ -322,7 +321,7 @@ public partial class CollectionUIPopupState : PopupState
             return;
 
         SubTabRadioBtnControl( tabType );
-        Game.twSound.PlayLocalizedSound("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
     }
 
 
@@ -355,7 +354,7 @@ public partial class CollectionUIPopupState : PopupState
         infoBox.ClearList( true );
         infoBox = null;
         
-        UIButton closeBtn = irw.transform.Find("CollectionUI/01Top/Close_Button").gameObject.GetComponent<UIButton>();
+        UIButton closeBtn = contents.transform.Find("CollectionUI/01Top/Close_Button").gameObject.GetComponent<UIButton>();
         closeBtn.RemoveInputDelegate( Btn_Close );
         
         // 탭 버튼 셋팅.
@@ -404,7 +403,7 @@ public partial class CollectionUIPopupState : PopupState
             foreach( int eachRscID in playerData.NewCollectedRscIDs )
             {
                 Unit newUnitData = UnitSys.GetUnitData( eachRscID );
-                (irw.transform.Find (
+                (contents.transform.Find (
                     String.Format( "CollectionUI/01Top/02TopMenu/TopMenu0{0}/Flag_NEW", newUnitData.rsc_type ) ).GetComponent<MeshRenderer>()).enabled = true;
             }
         }
@@ -428,7 +427,7 @@ public partial class CollectionUIPopupState : PopupState
         
         if( null != curTWUnitInst )
         {
-            Game.twSound.PlayLocalizedSound("UI_Button_Click", false, 1f, 1f);
+            Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
         }
         
         curTWUnitInst = unitIcon.GetUnit();
@@ -478,19 +477,19 @@ public partial class CollectionUIPopupState : PopupState
         switch( tabPanelType )
         {
             case TAB_PANEL_TYPE.TAB_PANEL_FIRE_COLLECTION:
-                strLogMessage = LocalizedText.Get( "Common_ElementFire" );
+                strLogMessage = LocalizedText.GetText( "Common_ElementFire" );
                 break;
             case TAB_PANEL_TYPE.TAB_PANEL_WATER_COLLECTION:
-                strLogMessage = LocalizedText.Get( "Common_ElementWater" );
+                strLogMessage = LocalizedText.GetText( "Common_ElementWater" );
                 break;
             case TAB_PANEL_TYPE.TAB_PANEL_TREE_COLLECTION:
-                strLogMessage = LocalizedText.Get( "Common_ElementWood" );
+                strLogMessage = LocalizedText.GetText( "Common_ElementWood" );
                 break;
             case TAB_PANEL_TYPE.TAB_PANEL_LIGHT_COLLECTION:
-                strLogMessage = LocalizedText.Get( "Common_ElementLight" );
+                strLogMessage = LocalizedText.GetText( "Common_ElementLight" );
                 break;
             case TAB_PANEL_TYPE.TAB_PANEL_DARK_COLLECTION:
-                strLogMessage = LocalizedText.Get( "Common_ElementDark" );
+                strLogMessage = LocalizedText.GetText( "Common_ElementDark" );
                 break;
         }
         return strLogMessage;
@@ -507,15 +506,15 @@ public partial class CollectionUIPopupState : PopupState
             default:
                 return string.Empty;
             case TAB_PANEL_TYPE.TAB_PANEL_FIRE_COLLECTION:
-                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.Get( "CollectionUIPopupState_Tip_collection_fire_info" ) : LocalizedText.Get( "CollectionUIPopupState_Tip_collection_fire_skill" );
+                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_fire_info" ) : LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_fire_skill" );
             case TAB_PANEL_TYPE.TAB_PANEL_WATER_COLLECTION:
-                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.Get( "CollectionUIPopupState_Tip_collection_water_info" ) : LocalizedText.Get( "CollectionUIPopupState_Tip_collection_water_skill" );
+                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_water_info" ) : LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_water_skill" );
             case TAB_PANEL_TYPE.TAB_PANEL_TREE_COLLECTION:
-                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.Get( "CollectionUIPopupState_Tip_collection_tree_info" ) : LocalizedText.Get( "CollectionUIPopupState_Tip_collection_tree_skill" );
+                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_tree_info" ) : LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_tree_skill" );
             case TAB_PANEL_TYPE.TAB_PANEL_LIGHT_COLLECTION:
-                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.Get( "CollectionUIPopupState_Tip_collection_light_info" ) : LocalizedText.Get( "CollectionUIPopupState_Tip_collection_light_skill" );
+                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_light_info" ) : LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_light_skill" );
             case TAB_PANEL_TYPE.TAB_PANEL_DARK_COLLECTION:
-                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.Get( "CollectionUIPopupState_Tip_collection_dark_info" ) : LocalizedText.Get( "CollectionUIPopupState_Tip_collection_dark_skill" );
+                return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_dark_info" ) : LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_dark_skill" );
         }
     }
 }

@@ -1,4 +1,3 @@
-using WtRSC;
 using GarsaTo;
 using UnityEngine;
 using System.Collections.Generic;
@@ -32,7 +31,7 @@ public partial class CommonPacket
 					TWSocial.unitInstanceDic.Add(unitInstance.id, unitInstance);
 				} else if (ab_notInGame) {
 					// The second argument is false only in the TRAINING state.
-					if (Game.GameState == Game.GAME_STATE.TRAINING) {
+					if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY) {
 						Game.AddUnitInstance(unitInstance, false);
 					} else {
 						Game.AddUnitInstance(unitInstance, true);
@@ -283,7 +282,7 @@ public partial class CommonPacket
 		atxj_jewelInstance.Initialize();
 	}
 	
-	public static void ParseEquipment(JSONObject ai_equipmentInfo, ref TWEquipmentInstance atxe_equipmentInstance, Dictionary<long, TWJewelInstance> adict_jewelInstanceDic)
+	public static void ParseEquipment(JSONObject ai_equipmentInfo, ref TWEquipmentInstance atxe_equipmentInstance, Dictionary<long, TWJewelInstance> adict_jewelInstanceDic = null)
 	{
 		int aiEquipment_rsc_id = (int)ai_equipmentInfo ["equipment_rsc_id"].i;
 
@@ -449,7 +448,7 @@ public partial class CommonPacket
 		ainr_RankInfo.myFriendInfo.nickname = ai_RankerInfo ["nickname"].str;
 		ainr_RankInfo.myFriendInfo.platform_uid.uid = ai_RankerInfo["platform_uid"].i;
 		// The level is derived from the experience value, not sent directly.
-		ainr_RankInfo.myFriendInfo.level = Util.ExpToLevel((int)ai_RankerInfo["experience"].i);
+		ainr_RankInfo.myFriendInfo.level = Util.GetLevelFromExperience((int)ai_RankerInfo["experience"].i);
 	}
 	
 	public static void ParseRankerUnitList(JSONObject jsonUnitList, RankerInfo ainr_RankInfo)
@@ -583,6 +582,27 @@ public partial class CommonPacket
 		ParseBattleDrop(ai_batteleResultData, ab_BattleResult);			
 	}
 	
+	/// <summary>
+	/// battle_reward of a battle start reply: the drops the server has decided for this battle go
+	/// into Battle.Current.dropResult, as the per-item drops of a battle result do.
+	/// </summary>
+	public static void ParseBattleInfo(JSONObject ai_battleRewardData)
+	{
+		if (ai_battleRewardData == null)
+			return;
+
+		ParseDropUnit(ai_battleRewardData["unit"]);
+		ParseDropEquipment(ai_battleRewardData["equipment"]);
+		ParseDropJewel(ai_battleRewardData["jewel"]);
+		ParseDropFragment(ai_battleRewardData["fragment"]);
+		ParseDropGold(ai_battleRewardData["drop_gold"]);
+		ParseDropActionPoint(ai_battleRewardData["drop_action_point"]);
+		ParseDropBattlePoint(ai_battleRewardData["drop_battle_point"]);
+		ParseDropFriendPoint(ai_battleRewardData["drop_friend_point"]);
+		ParseDropCrystal(ai_battleRewardData["drop_crystal"]);
+		ParseDropTicket(ai_battleRewardData["ticket"]);
+	}
+
 	public static void ParseBattleDrop(JSONObject ai_batteleResultData, BattleResult ab_BattleResult)
 	{
 		if (ai_batteleResultData == null)
@@ -1396,13 +1416,13 @@ public partial class CommonPacket
 			UserStat.MyStat.packageDic.Remove(package.iPackageMasterIndex);
 
 		if(jPackageInfo.HasField("time_open") == true)
-			package.dtOpen = Util.ParseTime(jPackageInfo["time_open"].str);
+			package.dtOpen = Util.ConvertDateTimeStringToUnixTime(jPackageInfo["time_open"].str);
 		
 		if(jPackageInfo.HasField("time_close") == true)
-			package.dtClose = Util.ParseTime(jPackageInfo["time_close"].str);
+			package.dtClose = Util.ConvertDateTimeStringToUnixTime(jPackageInfo["time_close"].str);
 		
 		if(jPackageInfo.HasField("update_time") == true)
-			package.dtUpdate = Util.ParseTime(jPackageInfo["update_time"].str);
+			package.dtUpdate = Util.ConvertDateTimeStringToUnixTime(jPackageInfo["update_time"].str);
 		
 		if(jPackageInfo.HasField("time_update") == true)
 			package.load_wait = (int)jPackageInfo["time_update"].i;
@@ -1432,7 +1452,7 @@ public partial class CommonPacket
 				subPackageInfo.iPackageIndex = (int)jsonSubPackageInfo["package_index"].i;
 
 			if(jsonSubPackageInfo.HasField("update_time") == true)
-				subPackageInfo.iStartTime = Util.ParseTime(jsonSubPackageInfo["update_time"].str);
+				subPackageInfo.iStartTime = Util.ConvertDateTimeStringToUnixTime(jsonSubPackageInfo["update_time"].str);
 
 			// The goods list is rebuilt from scratch for every sub package.
 			if(subPackageInfo.goodsList == null)
@@ -1466,14 +1486,14 @@ public partial class CommonPacket
 				
 					if(jsonSubItemInfo.HasField("retention_time_finish") == true)
 					{
-						subItemInfo.iOutTime = Util.ParseTime(jsonSubItemInfo["retention_time_finish"].str);
+						subItemInfo.iOutTime = Util.ConvertDateTimeStringToUnixTime(jsonSubItemInfo["retention_time_finish"].str);
 						// The latest finish time across all goods decides whether the sub package
 						// is still active.
 						iEndTime = Mathf.Max(iEndTime, (int)subItemInfo.iOutTime);
 					}
 
 					if(jsonSubItemInfo.HasField("retention_time_update") == true)
-						subItemInfo.iReplaceTime = Util.ParseTime(jsonSubItemInfo["retention_time_update"].str);
+						subItemInfo.iReplaceTime = Util.ConvertDateTimeStringToUnixTime(jsonSubItemInfo["retention_time_update"].str);
 
 					subPackageInfo.goodsList.Add(subItemInfo);
 				}

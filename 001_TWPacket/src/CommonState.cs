@@ -34,8 +34,8 @@ public class CommonState : GameStateObject
 		// is not cleared here, so the TITLE load is requested on every call after that.
 		if (this.m_BLoadItem)
 		{
-			SceneLoadState sceneLoadState = Game.GetGSO(Game.GAME_STATE.SCENE_LOAD) as SceneLoadState;
-			sceneLoadState.dzi(Game.GAME_STATE.TITLE, false, 1f);
+			SceneLoadState sceneLoadState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+			sceneLoadState.TryMoveNextState(Game.GAME_STATE.GAMESTATE_TITLE, false, 1f);
 		}
 		return;
 	}
@@ -50,8 +50,8 @@ public class CommonState : GameStateObject
 
 	public override void __ne77b9a9ae9e30b0dbdb6f510()
 	{
-		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.ALLVIEW);
-		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.UIROOT);
+		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.VILLAGE);
+		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.VILLAGE);
 	}
 
 	public override void __nbeead77994cf573341ec17b5()

@@ -1,4 +1,3 @@
-using JsonFx.Json;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -68,7 +67,9 @@ public sealed partial class ContentsManager : MonoBehaviour
 
 	private static ContentsManager instance;
 
-	public static string CONTENTS_CACHE_FILE_PATH => UserDataManager.Instance.CdnStoreDirectory + "/contents";
+	private const string CURRENT_REV_PATH = "CurrentRev";
+
+	public static string CONTENTS_CACHE_FILE_PATH => UserDataManager.GetCurrentUserData.CdnStoreDirectory + "/contents";
 
 	public static string RESOURCES_CONTENTS_CACHE_FILE_PATH => CONTENTS_CACHE_FILE_PATH + "/Resources~";
 
@@ -436,6 +437,93 @@ public sealed partial class ContentsManager : MonoBehaviour
 		return findContent(bundlePath + text, text2);
 	}
 
+	/// <summary>
+	/// 현재 콘텐츠 리비전을 읽습니다. 로컬 리비전 모드면 CdnLocalRevision을, 아니면 Resources의 CurrentRev를 씁니다.
+	/// 리비전이 없으면 false입니다.
+	/// </summary>
+	private bool SetCurrentRev()
+	{
+		TextAsset revision = isCdnLocalRevisionMode ? CdnLocalRevision : (Load(CURRENT_REV_PATH, typeof(TextAsset)) as TextAsset);
+		if (revision == null)
+		{
+			return false;
+		}
+		m_currentRev = new CurrentRev(JSONObjectPool.Get(revision.text));
+		return true;
+	}
+
+	/// <summary>
+	/// 서버의 파일 목록(filesinfo.dat)을 받아 m_renewFileInfo에 둡니다. 받지 못하면 오류를 알리고 진행 중인 확인을 멈춥니다.
+	/// </summary>
+	private IEnumerator CDN_downloadInfoFile(string url)
+	{
+		WWW www = new WWW(url);
+		yield return www;
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			www.Dispose();
+			CDN_sendMessage(CDNState.Download_Error);
+			StopAllCoroutines();
+			yield break;
+		}
+		m_renewFileInfo = new ContentsInfoList(JSONObjectPool.Get(www.text));
+		www.Dispose();
+	}
+
+	/// <summary>
+	/// m_modifiedInfo의 파일을 서버 리비전 경로에서 받아 콘텐츠 폴더에 저장하고, 다 받으면 다시 검증합니다.
+	/// </summary>
+	private IEnumerator CDN_DownloadCDNFilesCoroutine()
+	{
+		CDN_sendMessage(CDNState.Download_Start);
+		string root = serverURL.ToURLString();
+		foreach (KeyValuePair<string, ContentsInfo> k in m_modifiedInfo.infos)
+		{
+			WWW www = new WWW(root + k.Key);
+			while (!www.isDone)
+			{
+				CDN_sendMessage(CDNState.Download_Progress, www.progress * k.Value.length, www.progress);
+				yield return null;
+			}
+			if (!string.IsNullOrEmpty(www.error))
+			{
+				www.Dispose();
+				CDN_sendMessage(CDNState.Download_Error);
+				yield break;
+			}
+			string path = CONTENTS_CACHE_FILE_PATH + k.Key;
+			bool written = true;
+			try
+			{
+				FileUtil.WriteFile(www.bytes, path);
+			}
+			catch (IOException)
+			{
+				written = false;
+			}
+			www.Dispose();
+			if (!written)
+			{
+				CDN_sendMessage(CDNState.FileIOError);
+				yield break;
+			}
+			CDN_sendMessage(CDNState.Download_Done, (int)k.Value.length);
+		}
+		CDN_sendMessage(CDNState.Begin_verification);
+		ResultContainer co_results = new ResultContainer();
+		yield return StartCoroutine(CDN_Verification(co_results));
+		if (co_results.result)
+		{
+			Save_Lastest_CDN_URL();
+			CDN_sendMessage(CDNState.Verification_Compare_complete);
+		}
+		else
+		{
+			CDN_sendMessage(CDNState.Verification_fault);
+		}
+		CDN_work_reset();
+	}
+
 	public IEnumerator CDN_infoAndDLStart_Coroutine()
 	{
 		yield return StartCoroutine(CDN_checkAndDownload_Coroutine());
@@ -486,7 +574,7 @@ public sealed partial class ContentsManager : MonoBehaviour
 			CDN_work_reset();
 			yield break;
 		}
-		serverURL = new ContentsURL(TWNetwork.Instance.CDN_contents_root_url, CDN_Selection, CDN_Platform, NativeBridgeInterface.Instance.LanguageType(), m_currentRev.latest_major_rev.ToString(), m_currentRev.latest_minor_rev);
+		serverURL = new ContentsURL(TWNetwork.Instance.CDN_contents_root_url, CDN_Selection, CDN_Platform, m_currentRev.app_version, m_currentRev.revision.ToString(), m_currentRev.number_of_files);
 		if (PlayerPrefs.HasKey("client_contents_url"))
 		{
 			JSONObject clientURLJSON = JSONObjectPool.Get(PlayerPrefs.GetString("client_contents_url"));
@@ -507,7 +595,7 @@ public sealed partial class ContentsManager : MonoBehaviour
 		{
 			bDownloadClientURL = true;
 		}
-		else if (clientURL.numberOfBundleFiles != CDN_GetNumberOfFiles(CONTENTS_CACHE_FILE_PATH, string.Empty, "unity3d"))
+		else if (clientURL.number_of_patch != CDN_GetNumberOfFiles(CONTENTS_CACHE_FILE_PATH, string.Empty, "unity3d"))
 		{
 			bDownloadClientURL = true;
 		}
@@ -536,7 +624,7 @@ public sealed partial class ContentsManager : MonoBehaviour
 		{
 			needBufferSize += k.Value.length;
 		}
-		if (!DeviceFilePathManager.CheckAccessablePath(UserDataManager.Instance.CdnStoreDirectory, needBufferSize))
+		if (!DeviceFilePathManager.FilePathContentsDirectoryExist(UserDataManager.GetCurrentUserData.CdnStoreDirectory, needBufferSize))
 		{
 			// This adds up every file in the server list. It sizes the full content for choosing
 			// another drive, not just what is missing.
@@ -545,14 +633,14 @@ public sealed partial class ContentsManager : MonoBehaviour
 			{
 				alreadyDownloadedSize += k.Value.length;
 			}
-			string breaking_category = DeviceFilePathManager.FindAvailableStoreDriver(alreadyDownloadedSize);
-			long disk_space = NativeBridgeInterface.Instance.GetTotalSize(UserDataManager.Instance.CdnStoreDirectory);
+			string breaking_category = DeviceFilePathManager.FindAssignedFilePathContentsDirectory(alreadyDownloadedSize);
+			long disk_space = NativeBridgeInterface.GetInstance().GetMemoryCapacity(UserDataManager.GetCurrentUserData.CdnStoreDirectory);
 			// An empty result means no other drive was found. The user can only retry on the
 			// current directory.
 			if (breaking_category.Equals(string.Empty))
 			{
-				string title = TitleText.Get("txt_notice");
-				string contents = TitleText.Get("ContentsManager_NotStorage", GetDisplaySize(disk_space), GetDisplaySize(needBufferSize));
+				string title = TitleText.GetText("txt_notice");
+				string contents = TitleText.GetText("ContentsManager_NotStorage", GetDisplaySize(disk_space), GetDisplaySize(needBufferSize));
 				GameUI.OpenMessagePopup(title, contents, delegate
 				{
 					Game.contents.LaunchCDNDownload();
@@ -560,11 +648,11 @@ public sealed partial class ContentsManager : MonoBehaviour
 			}
 			else
 			{
-				long disk_space2 = NativeBridgeInterface.Instance.GetTotalSize(breaking_category);
-				string title2 = TitleText.Get("txt_notice");
-				string contents2 = TitleText.Get("ContentsManager_DiffStorage", GetDisplaySize(disk_space), GetDisplaySize(needBufferSize), GetDisplaySize(disk_space2), GetDisplaySize(alreadyDownloadedSize));
-				string okText = TitleText.Get("ContentsManager_DiffOK");
-				string confirmText = TitleText.Get("txt_confirm");
+				long disk_space2 = NativeBridgeInterface.GetInstance().GetMemoryCapacity(breaking_category);
+				string title2 = TitleText.GetText("txt_notice");
+				string contents2 = TitleText.GetText("ContentsManager_DiffStorage", GetDisplaySize(disk_space), GetDisplaySize(needBufferSize), GetDisplaySize(disk_space2), GetDisplaySize(alreadyDownloadedSize));
+				string okText = TitleText.GetText("ContentsManager_DiffOK");
+				string confirmText = TitleText.GetText("txt_confirm");
 				GameUI.OpenMessageTwoButtonPopup(title2, contents2, okText, confirmText, delegate
 				{
 					Game.contents.LaunchCDNDownload();
@@ -701,7 +789,7 @@ public sealed partial class ContentsManager : MonoBehaviour
 		isSuccess.result = false;
 		if (m_renewFileInfo == null)
 		{
-			yield return StartCoroutine(CDN_downloadInfoFile(serverURL.rootDirPath() + "/" + "filesinfo.dat"));
+			yield return StartCoroutine(CDN_downloadInfoFile(serverURL.ToURLString() + "/" + "filesinfo.dat"));
 		}
 		m_patchedFileInfo = null;
 		yield return StartCoroutine(CDN_LoadLocalFileInfo_Coroutine());
@@ -757,7 +845,7 @@ public sealed partial class ContentsManager : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		// CONTENTS_CACHE_FILE_PATH is derived from CdnStoreDirectory, so every later path points
 		// at the new drive.
-		UserDataManager.Instance.CdnStoreDirectory = diffPath;
+		UserDataManager.GetCurrentUserData.CdnStoreDirectory = diffPath;
 		Game.contents.LaunchCDNDownload();
 	}
 
@@ -798,8 +886,8 @@ public sealed partial class ContentsManager : MonoBehaviour
 
 	private void Save_Lastest_CDN_URL()
 	{
-		serverURL.numberOfBundleFiles = CDN_GetNumberOfFiles(CONTENTS_CACHE_FILE_PATH, string.Empty, "unity3d");
-		PlayerPrefs.SetString("client_contents_url", serverURL.CreateJSON().ToString());
+		serverURL.number_of_patch = CDN_GetNumberOfFiles(CONTENTS_CACHE_FILE_PATH, string.Empty, "unity3d");
+		PlayerPrefs.SetString("client_contents_url", serverURL.ToJson().ToString());
 		PlayerPrefs.Save();
 	}
 
@@ -870,7 +958,7 @@ public sealed partial class ContentsManager : MonoBehaviour
 			break;
 		case CDNState.Exist_patch:
 			LoadingUI.instance.SetProgrss(1f, 0f);
-			LoadingUI.instance.SetLoadingTip(TitleText.Get("msg_CDN_existPatch"));
+			LoadingUI.instance.SetLoadingTip(TitleText.GetText("msg_CDN_existPatch"));
 			mustDownloadSize = (long)param_obj[0];
 			StartCDNDownload();
 			break;
@@ -892,14 +980,14 @@ public sealed partial class ContentsManager : MonoBehaviour
 			break;
 		case CDNState.Download_Error:
 			LoadingUI.instance.HideLoading();
-			GameUI.OpenMessagePopup(TitleText.Get("txt_error"), TitleText.Get("CDN_DownloadError"), delegate
+			GameUI.OpenMessagePopup(TitleText.GetText("txt_error"), TitleText.GetText("CDN_DownloadError"), delegate
 			{
 				LaunchCDNDownload();
 			});
 			break;
 		case CDNState.FileIOError:
 			LoadingUI.instance.HideLoading();
-			GameUI.OpenMessagePopup(TitleText.Get("txt_error"), TitleText.Get("CDN_FileIOError"), delegate
+			GameUI.OpenMessagePopup(TitleText.GetText("txt_error"), TitleText.GetText("CDN_FileIOError"), delegate
 			{
 				LaunchCDNDownload();
 			});
@@ -907,17 +995,17 @@ public sealed partial class ContentsManager : MonoBehaviour
 		case CDNState.Begin_verification:
 			LoadingUI.instance.ShowLoadingProgress();
 			LoadingUI.instance.SetProgrss(0f, 0f);
-			LoadingUI.instance.SetLoadingTip(TitleText.Get("msg_CDN_verification_local"));
+			LoadingUI.instance.SetLoadingTip(TitleText.GetText("msg_CDN_verification_local"));
 			break;
 		case CDNState.Verification_downloadInfo:
 			LoadingUI.instance.DestroyCDNLoading();
 			LoadingUI.instance.ShowLoadingProgress();
 			LoadingUI.instance.SetProgrss(0f, 0f);
-			LoadingUI.instance.SetLoadingTip(TitleText.Get("msg_CDN_verification_patch"));
+			LoadingUI.instance.SetLoadingTip(TitleText.GetText("msg_CDN_verification_patch"));
 			break;
 		case CDNState.Verification_fault:
 			LoadingUI.instance.HideLoading();
-			GameUI.OpenMessagePopup(TitleText.Get("txt_error"), TitleText.Get("CDN_Verification_Fail"), delegate
+			GameUI.OpenMessagePopup(TitleText.GetText("txt_error"), TitleText.GetText("CDN_Verification_Fail"), delegate
 			{
 				LaunchCDNDownload();
 			});
@@ -931,14 +1019,14 @@ public sealed partial class ContentsManager : MonoBehaviour
 			break;
 		case CDNState.No_ExistInfo:
 			LoadingUI.instance.HideLoading();
-			GameUI.OpenMessagePopup(TitleText.Get("txt_error"), TitleText.Get("CDN_Info_Fail"), delegate
+			GameUI.OpenMessagePopup(TitleText.GetText("txt_error"), TitleText.GetText("CDN_Info_Fail"), delegate
 			{
 				LaunchCDNDownload();
 			});
 			break;
 		case CDNState.CDNFileDelte:
 			LoadingUI.instance.SetProgrss(0f, 0f);
-			LoadingUI.instance.SetLoadingTip(TitleText.Get("msg_CDN_FileDelete"));
+			LoadingUI.instance.SetLoadingTip(TitleText.GetText("msg_CDN_FileDelete"));
 			break;
 		case CDNState.Delete_complete_performance:
 		{
@@ -955,13 +1043,13 @@ public sealed partial class ContentsManager : MonoBehaviour
 	/// </summary>
 	public void LaunchCDNDownload()
 	{
-		if (!DeviceFilePathManager.CheckAccessablePath(UserDataManager.Instance.CdnStoreDirectory))
+		if (!DeviceFilePathManager.FilePathContentsDirectoryExist(UserDataManager.GetCurrentUserData.CdnStoreDirectory))
 		{
-			string driver = DeviceFilePathManager.FindNonCDNStoreDriver();
-			long totalSize = NativeBridgeInterface.Instance.GetTotalSize(driver);
-			GameUI.OpenMessagePopup(TitleText.Get("txt_notice"), TitleText.Get("ContentsManager_NotExistPath", GetDisplaySize(totalSize)), delegate
+			string driver = DeviceFilePathManager.FindAssignedFilePathContentsDirectory(0);
+			long totalSize = NativeBridgeInterface.GetInstance().GetMemoryCapacity(driver);
+			GameUI.OpenMessagePopup(TitleText.GetText("txt_notice"), TitleText.GetText("ContentsManager_NotExistPath", GetDisplaySize(totalSize)), delegate
 			{
-				UserDataManager.Instance.CdnStoreDirectory = driver;
+				UserDataManager.GetCurrentUserData.CdnStoreDirectory = driver;
 				LaunchCDNDownload();
 			});
 		}
@@ -978,7 +1066,7 @@ public sealed partial class ContentsManager : MonoBehaviour
 	public void QuitCDNDownload()
 	{
 		preAssetDownloading = false;
-		TitleState titleState = Game.GetGSO(Game.GAME_STATE.TITLE) as TitleState;
+		TitleState titleState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_TITLE) as TitleState;
 		if (Game.IsAutoLogin)
 		{
 			titleState.SwitchTitleMode();
@@ -993,8 +1081,8 @@ public sealed partial class ContentsManager : MonoBehaviour
 	{
 		// Converts bytes to megabytes for the prompt. For example, 5242880 gives 5.0.
 		float num = (float)fileSize / 1024f / 1024f;
-		string title = TitleText.Get("txt_notice");
-		string contents = TitleText.Get("msg_AskDownloadDLC", num);
+		string title = TitleText.GetText("txt_notice");
+		string contents = TitleText.GetText("msg_AskDownloadDLC", num);
 		GameUI.OpenMessagePopup(title, contents, OnConfirmCDNDownload);
 	}
 

@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using Boomlagoon.JSON;
 
 /// <summary>
 /// Location of one content set on the server. CompareTo is only an equality test: it returns 0 when
@@ -30,19 +29,19 @@ public class ContentsURL : IComparable
   public ContentsURL(JSONObject jo)
   {
     if (jo[KEY_ROOT] != null)
-      m_root = jo[KEY_ROOT].Str;
+      m_root = jo[KEY_ROOT].str;
     if (jo[KEY_SELECTION] != null)
-      m_selection = jo[KEY_SELECTION].Str;
+      m_selection = jo[KEY_SELECTION].str;
     if (jo[KEY_PLATFORM] != null)
-      m_platform = jo[KEY_PLATFORM].Str;
+      m_platform = jo[KEY_PLATFORM].str;
     if (jo[KEY_VERSION] != null)
-      m_version = jo[KEY_VERSION].Str;
+      m_version = jo[KEY_VERSION].str;
     if (jo[KEY_REVISION] != null)
-      m_revision = jo[KEY_REVISION].Str;
+      m_revision = jo[KEY_REVISION].str;
     if (jo[KEY_NUMBER_OF_FILES] != null)
-      m_numFiles = (int)jo[KEY_NUMBER_OF_FILES].Number;
+      m_numFiles = (int)jo[KEY_NUMBER_OF_FILES].n;
     if (jo[KEY_NUMBER_OF_PATCH] != null)
-      m_numPatch = (int)jo[KEY_NUMBER_OF_PATCH].Number;
+      m_numPatch = (int)jo[KEY_NUMBER_OF_PATCH].n;
   }
 
   private StringBuilder tmp_sb = new StringBuilder();
@@ -60,14 +59,14 @@ public class ContentsURL : IComparable
 
   public JSONObject ToJson()
   {
-    JSONObject jo = JSONObjectPool.Instance;
-    jo.Add(KEY_ROOT, m_root);
-    jo.Add(KEY_SELECTION, m_selection);
-    jo.Add(KEY_PLATFORM, m_platform);
-    jo.Add(KEY_VERSION, m_version);
-    jo.Add(KEY_REVISION, m_revision);
-    jo.Add(KEY_NUMBER_OF_FILES, m_numFiles);
-    jo.Add(KEY_NUMBER_OF_PATCH, m_numPatch);
+    JSONObject jo = JSONObjectPool.Get(JSONObject.Type.OBJECT);
+    jo.AddField(KEY_ROOT, m_root);
+    jo.AddField(KEY_SELECTION, m_selection);
+    jo.AddField(KEY_PLATFORM, m_platform);
+    jo.AddField(KEY_VERSION, m_version);
+    jo.AddField(KEY_REVISION, m_revision);
+    jo.AddField(KEY_NUMBER_OF_FILES, m_numFiles);
+    jo.AddField(KEY_NUMBER_OF_PATCH, m_numPatch);
     return jo;
   }
 

@@ -14,7 +14,7 @@ public class ContinualGachaResultPopupState : PopupState
 	{
         base.OnInitGUI();
 
-        _iconList = irw.transform.Find("IconList").GetComponent<UIScrollList>();
+        _iconList = contents.transform.Find("IconList").GetComponent<UIScrollList>();
         _iconList.ClearList( true );
 
         foreach ( TWElementSO item in _continualResultList )
@@ -22,14 +22,14 @@ public class ContinualGachaResultPopupState : PopupState
             _ResultSetting( item );
         }
 
-        UIButton okButton = irw.transform.Find("Button_OK").GetComponent<UIButton>();
+        UIButton okButton = contents.transform.Find("Button_OK").GetComponent<UIButton>();
         okButton.SetInputDelegate( ClickClose );
 	}
 
     public override void SetLanguage()
     {
-        LocalizedText.Set( irw.transform, "01Title/Text_Title", "Common_SummonResult" );
-        LocalizedText.Set( irw.transform, "Button_Text_OK", "Common_Confirm" );
+        Util.SetLocalize( contents.transform, "01Title/Text_Title", "Common_SummonResult" , new object[0]);
+        Util.SetLocalize( contents.transform, "Button_Text_OK", "Common_Confirm" , new object[0]);
     }
 
     /// <summary>
@@ -47,14 +47,14 @@ public class ContinualGachaResultPopupState : PopupState
             _iconList.AddItem( item );
         }
         
-        GachaResultListItemContainer rc = _iconList.GetItem( _iconList.Count- 1).obj.GetComponent<GachaResultListItemContainer>();
+        GachaResultListItemContainer rc = _iconList.GetItem( _iconList.Count- 1).gameObject.GetComponent<GachaResultListItemContainer>();
         
         if ( rc.ItemCount == 5 )
         {
             GameObject item = (GameObject)GameObject.Instantiate( result );
             _iconList.AddItem( item );
             
-            rc = _iconList.GetItem( _iconList.Count- 1).obj.GetComponent<GachaResultListItemContainer>();
+            rc = _iconList.GetItem( _iconList.Count- 1).gameObject.GetComponent<GachaResultListItemContainer>();
         }
 
         rc.Add( sCheeze );
@@ -71,9 +71,9 @@ public class ContinualGachaResultPopupState : PopupState
     /// <summary>
     /// The back key behaves like a tap on OK.
     /// </summary>
-    public override void OnEscape()
+    public override void OnClosePopupState()
     {
-        POINTER_INFO ptr = Util.ConvertPointerInfo( POINTER_INFO.INPUT_EVENT.TAP);
+        POINTER_INFO ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.TAP);
         ClickClose( ref ptr );
     }
     
@@ -83,14 +83,14 @@ public class ContinualGachaResultPopupState : PopupState
     /// </summary>
     public static void SetContinualResult( List<TWElementSO> sCheezeList )
     {
-        ContinualGachaResultPopupState sub=  Game.GetSubGSO( Game.SUB_GAME_STATE.CONTINUAL_GACHA_RESULT ) as ContinualGachaResultPopupState;
+        ContinualGachaResultPopupState sub=  Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_11_GACHA_POPUP ) as ContinualGachaResultPopupState;
         sub._continualResultList.Clear();
         foreach ( TWElementSO item in sCheezeList )
         {
             sub._continualResultList.Add( item );
         }
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.CONTINUAL_GACHA_RESULT );
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_11_GACHA_POPUP );
     }
     
     public override void OnDestroyGUI() 

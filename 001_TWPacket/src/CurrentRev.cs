@@ -1,4 +1,3 @@
-using Boomlagoon.JSON;
 
 /// <summary>
 /// Revision record for one platform. Unlike ContentsURL, its JSON keys are snake_case.
@@ -22,13 +21,13 @@ public class CurrentRev
   public CurrentRev(JSONObject jo)
   {
     if (jo[KEY_PLATFORM] != null)
-      platform = (int)jo[KEY_PLATFORM].Number;
+      platform = (int)jo[KEY_PLATFORM].n;
     if (jo[KEY_APP_VERSION] != null)
-      app_version = jo[KEY_APP_VERSION].Str;
+      app_version = jo[KEY_APP_VERSION].str;
     if (jo[KEY_REVISION] != null)
-      revision = (int)jo[KEY_REVISION].Number;
+      revision = (int)jo[KEY_REVISION].n;
     if (jo[KEY_NUMBER_OF_FILES] != null)
-      number_of_files = (int)jo[KEY_NUMBER_OF_FILES].Number;
+      number_of_files = (int)jo[KEY_NUMBER_OF_FILES].n;
   }
 
   public CurrentRev(CurrentRev.REVPLATFORM rev_platform, string app_version, int revision, int number_of_files)
@@ -42,11 +41,11 @@ public class CurrentRev
 
   public JSONObject ToJson()
   {
-    JSONObject jo = JSONObjectPool.Instance;
-    jo.Add(KEY_PLATFORM, platform);
-    jo.Add(KEY_APP_VERSION, app_version);
-    jo.Add(KEY_REVISION, revision);
-    jo.Add(KEY_NUMBER_OF_FILES, number_of_files);
+    JSONObject jo = JSONObjectPool.Get(JSONObject.Type.OBJECT);
+    jo.AddField(KEY_PLATFORM, platform);
+    jo.AddField(KEY_APP_VERSION, app_version);
+    jo.AddField(KEY_REVISION, revision);
+    jo.AddField(KEY_NUMBER_OF_FILES, number_of_files);
     return jo;
   }
 

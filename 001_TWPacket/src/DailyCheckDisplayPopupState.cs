@@ -63,14 +63,14 @@ public partial class DailyCheckDisplayPopupState : PopupState
     {
         enActiveGUI_ON_PLAY_STATE = true;
 
-        UIButton okButton = irw.transform.Find("Button_Close").GetComponent<UIButton>();
+        UIButton okButton = contents.transform.Find("Button_Close").GetComponent<UIButton>();
         okButton.SetInputDelegate(ClickButton_OK);
         
-        _timer = irw.transform.Find("01Title/Text_Time").GetComponent<SpriteText>();
+        _timer = contents.transform.Find("01Title/Text_Time").GetComponent<SpriteText>();
         _timer.Text = string.Empty;
         _timer.gameObject.SetActive( false );
 
-        _popupFrame = irw.transform.Find("03Popup").gameObject;
+        _popupFrame = contents.transform.Find("03Popup").gameObject;
         _popupFrame.SetActive( false );
         _popupTitleText = _popupFrame.transform.Find("Text_Title").GetComponent<SpriteText>(); 
         _popupDescText = _popupFrame.transform.Find("Text_Desc").GetComponent<SpriteText>();
@@ -79,8 +79,8 @@ public partial class DailyCheckDisplayPopupState : PopupState
         UIButton popupCloseButton = _popupFrame.transform.Find("Button_Close").GetComponent<UIButton>();
         popupCloseButton.SetInputDelegate( ClickPopupCloseButton );
 
-        _bonus01 = irw.transform.Find("EF01");
-        _bonus02 = irw.transform.Find("EF02");
+        _bonus01 = contents.transform.Find("EF01");
+        _bonus02 = contents.transform.Find("EF02");
 
         // Both effects start hidden with their once/loop parts off. SetDailyItem and
         // SetDailyBonusItem switch on the one for the slot flagged isEffect.
@@ -98,7 +98,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         // TodayIndex gets its check mark.
         for (int i = 0; i < 24; ++i)
         {
-            Transform trans = irw.transform.Find(string.Format("Day{0:D2}", i+1));
+            Transform trans = contents.transform.Find(string.Format("Day{0:D2}", i+1));
             
             if ( (i+1) <= dailyCheck.TodayIndex )
             {
@@ -114,7 +114,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         // 6 = 2, so bonuses 1 and 2 are checked and 3 and 4 are not.
         for ( int i = 0; i < 4; ++i )
         {
-            Transform trans = irw.transform.Find(string.Format("DayBonus{0:D2}", i+1) );
+            Transform trans = contents.transform.Find(string.Format("DayBonus{0:D2}", i+1) );
 
             if( dailyCheck.TodayIndex > 0 )
             {
@@ -134,8 +134,8 @@ public partial class DailyCheckDisplayPopupState : PopupState
 
 	public override void SetLanguage()
     {
-        LocalizedText.Set( irw.transform, "01Title/Text_Title", "DailyCheckDisplayPopupState_DailyBonus1" );
-        LocalizedText.Set( irw.transform, "01Title/Text_Info", "DailyCheckDisplayPopupState_DailyBonus3" );
+        Util.SetLocalize( contents.transform, "01Title/Text_Title", "DailyCheckDisplayPopupState_DailyBonus1" , new object[0]);
+        Util.SetLocalize( contents.transform, "01Title/Text_Info", "DailyCheckDisplayPopupState_DailyBonus3" , new object[0]);
 	}
 
     public override void OnInit()
@@ -169,7 +169,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
                         
                         SetParticleSystemPlay( _bonus02.Find ("particle_center_once").gameObject, false );
                         
-                        Game.twSound.PlayLocalizedSound("CheckIn", false, 1f, 1f);
+                        Game.twSound.SE_Play("CheckIn", false, 1f, 1f);
                     }
                 }
             }
@@ -199,8 +199,8 @@ public partial class DailyCheckDisplayPopupState : PopupState
     {
         if ( evt.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
         
-        Game.twSound.PlayLocalizedSound("UI_Button_Choose", false, 1f, 1f);
-        Game.PopSubGameState( Game.SUB_GAME_STATE.DAILY_CHECK_DISPLAY_POPUP, false );
+        Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
+        Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_DAILY_BONUS_UI, false );
     }
 
     /// <summary>
@@ -211,11 +211,11 @@ public partial class DailyCheckDisplayPopupState : PopupState
     {
         if ( evt.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
 
-        UIButton btn = evt.obj as UIButton;
+        UIButton btn = evt.targetObj as UIButton;
         
         for (int i = 0; i < 24; ++i)
         {
-            UIButton b = irw.transform.Find(string.Format("Day{0:D2}/Frame", i+1)).GetComponent<UIButton>();
+            UIButton b = contents.transform.Find(string.Format("Day{0:D2}/Frame", i+1)).GetComponent<UIButton>();
             
             if ( b == btn )
             {
@@ -225,7 +225,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         
         for (int i = 0; i < 4; ++i)
         {
-            UIButton b = irw.transform.Find(string.Format("DayBonus{0:D2}/Frame", i+1)).GetComponent<UIButton>();
+            UIButton b = contents.transform.Find(string.Format("DayBonus{0:D2}/Frame", i+1)).GetComponent<UIButton>();
             
             if ( b == btn )
             {
@@ -298,7 +298,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
             
             SetParticleSystemPlay( _bonus01.transform.Find( "particle_center_once").gameObject, false );
             
-            Game.twSound.PlayLocalizedSound("CheckIn", false, 1f, 1f);
+            Game.twSound.SE_Play("CheckIn", false, 1f, 1f);
                 
             _curTodayObj = t.gameObject;
         }

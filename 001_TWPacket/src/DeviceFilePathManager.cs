@@ -15,7 +15,7 @@ public class DeviceFilePathManager
 			// every read.
 			if (DeviceFilePathManager.extraninternalPath.Equals(string.Empty))
 			{
-				DeviceFilePathManager.extraninternalPath = NativeBridgeInterface.GetNativeBridge().GetExtraInternalPath();
+				DeviceFilePathManager.extraninternalPath = NativeBridgeInterface.GetInstance().GetInternalMemoryPath();
 			}
 			return DeviceFilePathManager.extraninternalPath;
 		}
@@ -27,7 +27,7 @@ public class DeviceFilePathManager
 		{
 			if (DeviceFilePathManager.extraexternalPath.Equals(string.Empty))
 			{
-				DeviceFilePathManager.extraexternalPath = NativeBridgeInterface.GetNativeBridge().GetExtraExternalPath();
+				DeviceFilePathManager.extraexternalPath = NativeBridgeInterface.GetInstance().GetExternalMemoryPath();
 			}
 			return DeviceFilePathManager.extraexternalPath;
 		}
@@ -59,7 +59,7 @@ public class DeviceFilePathManager
 		}
 		// GetFileLength on a storage area is compared as its available space; a path with exactly
 		// fileLength still qualifies.
-		return NativeBridgeInterface.GetNativeBridge().GetFileLength(filePath) >= fileLength;
+		return NativeBridgeInterface.GetInstance().GetFileLength(filePath) >= fileLength;
 	}
 
 	public static string FindAssignedFilePathContentsDirectory(long fileLength)
@@ -82,7 +82,7 @@ public class DeviceFilePathManager
 		string persistentDataPath = Application.persistentDataPath;
 		// An existing contents folder wins over free space, so content stays where it was first
 		// placed.
-		if (NativeBridgeInterface.GetNativeBridge().FileExist(Util.Concat(new object[]
+		if (NativeBridgeInterface.GetInstance().FileExist(Util.Concat(new object[]
 		{
 			DeviceFilePathManager.extraInternalPath,
 			"/contents"
@@ -90,7 +90,7 @@ public class DeviceFilePathManager
 		{
 			persistentDataPath = DeviceFilePathManager.extraInternalPath;
 		}
-		else if (NativeBridgeInterface.GetNativeBridge().FileExist(Util.Concat(new object[]
+		else if (NativeBridgeInterface.GetInstance().FileExist(Util.Concat(new object[]
 		{
 			DeviceFilePathManager.extraExternalPath,
 			"/contents"
@@ -102,11 +102,11 @@ public class DeviceFilePathManager
 		{
 			// With no contents folder in either area, pick the area whose GetFileLength value is
 			// larger; a tie goes to external because the comparison is >=.
-			long fileLength = NativeBridgeInterface.GetNativeBridge().GetFileLength(DeviceFilePathManager.extraInternalPath);
+			long fileLength = NativeBridgeInterface.GetInstance().GetFileLength(DeviceFilePathManager.extraInternalPath);
 			persistentDataPath = DeviceFilePathManager.extraInternalPath;
 			if (!string.IsNullOrEmpty(DeviceFilePathManager.extraExternalPath))
 			{
-				long fileLength2 = NativeBridgeInterface.GetNativeBridge().GetFileLength(DeviceFilePathManager.extraExternalPath);
+				long fileLength2 = NativeBridgeInterface.GetInstance().GetFileLength(DeviceFilePathManager.extraExternalPath);
 				if (fileLength2 >= fileLength)
 				{
 					fileLength = fileLength2;

@@ -10,15 +10,15 @@ public class Dungeon1Process : AbstractTutorialProcess
 
 	public override void Init()
 	{
-		TutorialType = TutorialManager.TutorialType.DungeonEvent1_2;
-		TutorialProcessType = TutorialProcessType.None;
-		TutorialStepCount = 10;
-		mTutorialStep = 1;
+		curTutorialType = TutorialManager.TutorialType.DungeonEvent1_2;
+		processType = TutorialProcessType.Story;
+		maxProcess = 10;
+		CurProcessNum = 1;
 	}
 
-	public override void StartTutorial(int nValue = -1)
+	public override void CheckNowStateAndProcess(int nValue = -1)
 	{
-		switch (mTutorialStep) {
+		switch (CurProcessNum) {
 		case 1:
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_DUNGEON4_DUNGEONEVENT1_1);
 			break;
@@ -49,10 +49,10 @@ public class Dungeon1Process : AbstractTutorialProcess
 		case 10:
 			// The clear is recorded with no callback, before NotifyCompleted runs.
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.DungeonEvent1_2);
-			NotifyCompleted();
+			UpdateScripts();
 			break;
 		}
 
-		base.StartTutorial(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

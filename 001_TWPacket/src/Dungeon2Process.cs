@@ -10,15 +10,15 @@ public class Dungeon2Process : AbstractTutorialProcess
 
 	public override void Init()
 	{
-		TutorialType = TutorialManager.TutorialType.DungeonEvent2_2;
-		TutorialProcessType = TutorialProcessType.None;
-		TutorialStepCount = 6;
-		mTutorialStep = 1;
+		curTutorialType = TutorialManager.TutorialType.DungeonEvent2_2;
+		processType = TutorialProcessType.Story;
+		maxProcess = 6;
+		CurProcessNum = 1;
 	}
 
-	public override void StartTutorial(int nValue = -1)
+	public override void CheckNowStateAndProcess(int nValue = -1)
 	{
-		switch (mTutorialStep) {
+		switch (CurProcessNum) {
 		case 1:
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_DUNGEON4_DUNGEONEVENT2_1);
 			break;
@@ -37,10 +37,10 @@ public class Dungeon2Process : AbstractTutorialProcess
 		case 6:
 			// The clear has no callback and runs before NotifyCompleted.
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.DungeonEvent2_2);
-			NotifyCompleted();
+			UpdateScripts();
 			break;
 		}
 
-		base.StartTutorial(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

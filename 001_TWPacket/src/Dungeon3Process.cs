@@ -10,15 +10,15 @@ public class Dungeon3Process : AbstractTutorialProcess
 
 	public override void Init()
 	{
-		TutorialType = TutorialManager.TutorialType.DungeonEvent3_2;
-		TutorialProcessType = TutorialProcessType.None;
-		TutorialStepCount = 4;
-		mTutorialStep = 1;
+		curTutorialType = TutorialManager.TutorialType.DungeonEvent3_2;
+		processType = TutorialProcessType.Story;
+		maxProcess = 4;
+		CurProcessNum = 1;
 	}
 
-	public override void StartTutorial(int nValue = -1)
+	public override void CheckNowStateAndProcess(int nValue = -1)
 	{
-		switch (mTutorialStep) {
+		switch (CurProcessNum) {
 		case 1:
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_DUNGEON4_DUNGEONEVENT3_1);
 			break;
@@ -31,10 +31,10 @@ public class Dungeon3Process : AbstractTutorialProcess
 		case 4:
 			// The clear has no callback and runs before NotifyCompleted.
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.DungeonEvent3_2);
-			NotifyCompleted();
+			UpdateScripts();
 			break;
 		}
 
-		base.StartTutorial(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

@@ -9,15 +9,15 @@ public class Dungeon4Process : AbstractTutorialProcess
 
 	public override void Init()
 	{
-		TutorialType = TutorialManager.TutorialType.DungeonEvent4_2;
-		TutorialProcessType = TutorialProcessType.None;
-		TutorialStepCount = 3;
-		mTutorialStep = 1;
+		curTutorialType = TutorialManager.TutorialType.DungeonEvent4_2;
+		processType = TutorialProcessType.Story;
+		maxProcess = 3;
+		CurProcessNum = 1;
 	}
 
-	public override void StartTutorial(int nValue = -1)
+	public override void CheckNowStateAndProcess(int nValue = -1)
 	{
-		switch (mTutorialStep) {
+		switch (CurProcessNum) {
 		case 1:
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_DUNGEON4_DUNGEONEVENT4_1);
 			break;
@@ -27,10 +27,10 @@ public class Dungeon4Process : AbstractTutorialProcess
 		case 3:
 			// The clear has no callback and runs before NotifyCompleted.
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.DungeonEvent4_2);
-			NotifyCompleted();
+			UpdateScripts();
 			break;
 		}
 
-		base.StartTutorial(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

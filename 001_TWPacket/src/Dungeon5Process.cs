@@ -9,17 +9,17 @@ public class Dungeon5Process : AbstractTutorialProcess
 
     public override void Init()
     {
-        this.mTutorialType = TutorialManager.TutorialType.DungeonEvent5_2;
-        this.process_type = TutorialProcessType.VILLAGE_PROCESS;
+        this.curTutorialType = TutorialManager.TutorialType.DungeonEvent5_2;
+        this.processType = TutorialProcessType.Story;
         // Must equal the highest case below: five popup steps plus the closing clear step, 6 here.
-        this.process_length = 6;
-        this.base_index = 1;
+        this.maxProcess = 6;
+        this.CurProcessNum = 1;
     }
 
-    public override void NextProcess(int process_index = -1)
+    public override void CheckNowStateAndProcess(int process_index = -1)
     {
         // The step is read before base.NextProcess() runs at the end of the call.
-        switch (this.base_index)
+        switch (this.CurProcessNum)
         {
             case 1:
                 GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_114_STATE);
@@ -43,9 +43,9 @@ public class Dungeon5Process : AbstractTutorialProcess
 
             case 6:
                 TutorialManager.SetTutorialClear(TutorialManager.TutorialType.DungeonEvent5_2);
-                Destroy();
+                UpdateScripts();
                 break;
         }
-        base.NextProcess();
+        base.CheckNowStateAndProcess();
     }
 }

@@ -9,17 +9,17 @@ public class Dungeon6Process : AbstractTutorialProcess
 
     public override void Init()
     {
-        this.mTutorialType = TutorialManager.TutorialType.DungeonEvent6_2;
-        this.process_type = TutorialProcessType.VILLAGE_PROCESS;
+        this.curTutorialType = TutorialManager.TutorialType.DungeonEvent6_2;
+        this.processType = TutorialProcessType.Story;
         // Equals the last case: four popup steps plus the clear step, 5 here.
-        this.process_length = 5;
-        this.base_index = 1;
+        this.maxProcess = 5;
+        this.CurProcessNum = 1;
     }
     
-    public override void NextProcess(int process_index = -1)
+    public override void CheckNowStateAndProcess(int process_index = -1)
     {
         // The step is read before base.NextProcess() runs at the end of the call.
-        switch (this.base_index)
+        switch (this.CurProcessNum)
         {
             case 1:
                GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_124_STATE);
@@ -39,10 +39,10 @@ public class Dungeon6Process : AbstractTutorialProcess
         
             case 5:
                 TutorialManager.SetTutorialClear(TutorialManager.TutorialType.DungeonEvent6_2);
-                Destroy();
+                UpdateScripts();
                 break;
         }
-        base.NextProcess();
+        base.CheckNowStateAndProcess();
     }
 
 } 

@@ -53,7 +53,7 @@ public class DungeonGetRewardPopupState : PopupState {
 	public static void Show ( System.Action endCallBack , JSONObject dungeonGetReward , string dungeonList ) {
 		// The same state object is reused on every show, so its lists are cleared before each
 		// parse.
-		DungeonGetRewardPopupState rewardPopupState =  Game.GetSubGSO ( Game.SUB_GAME_STATE.DUNGEON_GET_REWARD_POPUP ) as DungeonGetRewardPopupState;
+		DungeonGetRewardPopupState rewardPopupState =  Game.GetSubGSO ( Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GET_REWARD_POPUP ) as DungeonGetRewardPopupState;
 
 		rewardPopupState._endCallBack = endCallBack;
 		rewardPopupState.clearDungeonName = dungeonList;
@@ -63,23 +63,23 @@ public class DungeonGetRewardPopupState : PopupState {
 		rewardPopupState.CreateMailBox ( dungeonGetReward );
 
 		// panel을 넘겨줄 GameState를 등록
-		Game.PushSubGameState ( Game.SUB_GAME_STATE.DUNGEON_GET_REWARD_POPUP );
+		Game.PushSubGameState ( Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GET_REWARD_POPUP );
 
 
-		Game.twSound.PlayOneShotSFX ( "RewardPopup" );
+		Game.twSound.SE_Play( "RewardPopup" , false);
 	}
 
 	public override void Init()
 	{		
 		_isInited = true;
 
-		_okButton = Util.FindInChild<BTButton>(myPanel.transform, "RewardFrame/Button/Button_OK");
+		_okButton = Util.GetChild<BTButton>(myPanel.transform, "RewardFrame/Button/Button_OK");
 		_okButton.SetInputDelegate ( OnClickOKButton );
 
 		Util.SetLocalize(myPanel.transform, "RewardFrame/TitleFrame/TEXT_Title", "DungeonGetRewardPopupState_DungeonClear", this.clearDungeonName );
 
 
-		_textGetReward = Util.FindInChild<SpriteText>(myPanel.transform, "RewardFrame/TEXT_GetInfo");
+		_textGetReward = Util.GetChild<SpriteText>(myPanel.transform, "RewardFrame/TEXT_GetInfo");
 		if ( isMailGet == true )
 		{
 			Util.SetLocalize(_textGetReward, "DungeonGetRewardPopupState_GetMailBox" );
@@ -90,15 +90,15 @@ public class DungeonGetRewardPopupState : PopupState {
 		}
 
 
-		Util.SetLocalize(myPanel.transform, "RewardFrame/Button/Button_OK/ButtonText_OK", "Common_Confirm" );
+		Util.SetLocalize(myPanel.transform, "RewardFrame/Button/Button_OK/ButtonText_OK", "Common_Confirm" , new object[0]);
 
 		_textGetReward.gameObject.SetActive(false);
 
 		SetReward();
 
 
-		rewardCenter = Util.FindInChild<Transform>(myPanel.transform, "RewardFrame/Reward");
-		Animation rewardFrameAnim = Util.FindInChild<Animation>(myPanel.transform, "RewardFrame");
+		rewardCenter = Util.GetChild<Transform>(myPanel.transform, "RewardFrame/Reward");
+		Animation rewardFrameAnim = Util.GetChild<Animation>(myPanel.transform, "RewardFrame");
 		AnimationClip	clip = rewardFrameAnim.GetClip("DungeonClearReward_Open");
 		// Icons appear only after the frame's open clip has finished. Until then Init keeps
 		// rewardCenter and the OK button hidden.
@@ -222,7 +222,7 @@ public class DungeonGetRewardPopupState : PopupState {
 		rewardIcon.transform.localPosition = new Vector3 ( 0, 0, -1.0f );
 		rewardIcon.layer = Game.modelessLayer;
 
-		Util.SetText( rewardItem.transform, "Text", numString );
+		Util.SetLocalize( rewardItem.transform, "Text", numString );
 
 		rewardList.Add(rewardItem);
 	}

@@ -55,7 +55,7 @@ public class DungeonGuidePopupState : PopupState {
     // Popup Base
     public override void OnInitialize()
     {
-        popupRoot = base.ui.transform;
+        popupRoot = base.contents.transform;
 
         targetButton = popupRoot.Find("TargetButton").GetComponent<UIButton>();
         targetButton.SetInputDelegate(OnTargetButton);
@@ -155,8 +155,8 @@ public class DungeonGuidePopupState : PopupState {
         }
 
         // The instance is fetched after the push, so the fields below are set on the pushed guide.
-        Game.PushSubGameState(Game.SUB_GAME_STATE.DUNGEON_GUIDE);
-        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.DUNGEON_GUIDE) as DungeonGuidePopupState;
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP);
+        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP) as DungeonGuidePopupState;
         guide.ResetQuest();
         // Only the target button stays enabled in this mode.
         guide.anywhereButton.enabled = false;
@@ -219,8 +219,8 @@ public class DungeonGuidePopupState : PopupState {
             return;
         }
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.DUNGEON_GUIDE);
-        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.DUNGEON_GUIDE) as DungeonGuidePopupState;
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP);
+        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP) as DungeonGuidePopupState;
         guide.ResetQuest();
 
         // The target button stays positioned but disabled; the indicators under TargetButton still
@@ -259,8 +259,8 @@ public class DungeonGuidePopupState : PopupState {
             return;
         }
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.DUNGEON_GUIDE);
-        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.DUNGEON_GUIDE) as DungeonGuidePopupState;
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP);
+        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP) as DungeonGuidePopupState;
         guide.ResetQuest();
 
         guide.targetButton.enabled = false;
@@ -294,8 +294,8 @@ public class DungeonGuidePopupState : PopupState {
         if (TWChatUI.Instance.isActiveAndEnabled)
             GameUI.Instance.ChattingButton();
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.DUNGEON_GUIDE);
-        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.DUNGEON_GUIDE) as DungeonGuidePopupState;
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP);
+        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP) as DungeonGuidePopupState;
         guide.ResetQuest();
 
         guide.targetButton.enabled = false;
@@ -326,8 +326,8 @@ public class DungeonGuidePopupState : PopupState {
         if (TWChatUI.Instance.isActiveAndEnabled)
             GameUI.Instance.ChattingButton();
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.DUNGEON_GUIDE);
-        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.DUNGEON_GUIDE) as DungeonGuidePopupState;
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP);
+        DungeonGuidePopupState guide = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP) as DungeonGuidePopupState;
         guide.ResetQuest();
 
         guide.targetButton.enabled = false;

@@ -1,8 +1,7 @@
 using System;
 using UnityEngine;
 
-using GarsaTo.Dungeon;
-using GarsaTo.Packet.Common;
+using static GarsaTo.Dungeon;
 
 /// <summary>
 /// Notice for a newly opened dungeon mode. On close, it switches the world map to that mode if
@@ -40,7 +39,7 @@ public class DungeonModeOpenDisplayPopupState : PopupState
 
     public override void OnProcess()
     {
-        UnityEngine.Animation anim = ((Component)ui).GetComponent<UnityEngine.Animation>();
+        UnityEngine.Animation anim = ((Component)contents).GetComponent<UnityEngine.Animation>();
         // Taps are ignored while "Notice_on" plays. Any mouse release after that closes the popup.
         if (anim.IsPlaying("Notice_on"))
             return;
@@ -61,10 +60,10 @@ public class DungeonModeOpenDisplayPopupState : PopupState
             // tween ends.
             if(Battle.Instance.CurrentDungeon != null && (int)dm != (Battle.Instance.CurrentDungeon.cur_stage / 10))
             {
-                WorldMapUIPopupState worldMap = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP) as WorldMapUIPopupState;
+                WorldMapUIPopupState worldMap = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                 GameUI.Instance.LockInput();
 
-                POINTER_INFO ptr = Util.MakeDefaultPointerEventData(POINTER_INFO.INPUT_EVENT.TAP);
+                POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
                 switch (dm)
                 {
                     case DungeonMode.Normal:
@@ -108,18 +107,18 @@ public class DungeonModeOpenDisplayPopupState : PopupState
 
     private void PlayLoop()
     {
-        Animation animation = ((Component)ui).GetComponent<UnityEngine.Animation>();
+        Animation animation = ((Component)contents).GetComponent<UnityEngine.Animation>();
         animation.wrapMode = WrapMode.Loop;
         animation.Play("Notice_loop");
     }
 
-    public override void OnBack()
+    public override void OnClosePopupState()
     {
     }
 
     public static void OpenDungeonModeOpenDisplayPopupState(int stageCode, bool waitTouch = false)
     {
-        DungeonModeOpenDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.DUNGEON_OPEN_DISPLAY) as DungeonModeOpenDisplayPopupState;
+        DungeonModeOpenDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_MODE_OPEN_DISPLAY_UI) as DungeonModeOpenDisplayPopupState;
         state.stageCode = stageCode;
         state.isGoWorldMap = waitTouch;
         // Only a code ending in 1, the first stage of a mode, sets the mode: 1 gives Normal, 11
@@ -132,7 +131,7 @@ public class DungeonModeOpenDisplayPopupState : PopupState
         {
             state.dm = DungeonMode.Unknown;
         }
-        Game.PushSubGameState(Game.SUB_GAME_STATE.DUNGEON_OPEN_DISPLAY);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_MODE_OPEN_DISPLAY_UI);
     }
 
     string GetModeString()
@@ -140,13 +139,13 @@ public class DungeonModeOpenDisplayPopupState : PopupState
         switch(dm)
         {
             case DungeonMode.Normal:
-                return LocalizedText.Get("Common_NormalMode");
+                return LocalizedText.GetText("Common_NormalMode");
 
             case DungeonMode.Hard:
-                return LocalizedText.Get("Common_HardMode");
+                return LocalizedText.GetText("Common_HardMode");
 
             case DungeonMode.Hell:
-                return LocalizedText.Get("Common_HellMode");
+                return LocalizedText.GetText("Common_HellMode");
                 
             default:
                 return System.String.Empty;

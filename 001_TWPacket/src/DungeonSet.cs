@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using GarriMex.MemoSystem;
 using GarsaTo;
 
 public class DungeonCategory
@@ -39,7 +38,7 @@ public partial class DungeonSet
     public bool IsTrial(Stage stage)
     {
         bool b = false;
-        if (stage.dungeon == Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_NORMAL)
+        if (stage.category == Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_NORMAL)
         {
             if (stage.stageId % 100 == 1)
             {
@@ -124,7 +123,7 @@ public partial class DungeonSet
             {
                 string prefString = System.Text.Encoding.UTF8.GetString(bytes);
 
-                JSONObject mrms = JSONObjectPool.JSON_Create(prefString);
+                JSONObject mrms = JSONObjectPool.Get(prefString);
                 
                 if (mrms.HasField("tried normal dungeon") == true)
                 {
@@ -148,7 +147,7 @@ public partial class DungeonSet
                     }
                 }
 
-                JSONObjectPool.JSON_Destory(mrms);
+                JSONObjectPool.Release(mrms);
             }
         }
 

@@ -42,7 +42,7 @@ public partial class EquipGachaDisplayPopupState : PopupState
         touch = false;
         animationState = ANIMATION_STATE.UP;
 
-        Transform ui = base.ui.transform.Find("EquipGachaDisplay");
+        Transform ui = base.contents.transform.Find("EquipGachaDisplay");
         AniEvent aEvent = ui.GetComponent<AniEvent>();
         aEvent.SetRoutine(OnAniEventCallBack);
 
@@ -54,9 +54,9 @@ public partial class EquipGachaDisplayPopupState : PopupState
 
     public override void OnString()
     {
-        Util.SetLocalizedText(base.ui.transform, "EquipGachaDisplay/01Text_EquipCacha/Text", "EquipGachaDisplayPopupState_Equipment");
-        Util.SetLocalizedText(base.ui.transform, "EquipGachaDisplay/08Button_OK/Text_OK", "Common_Confirm");
-        Util.SetLocalizedText(base.ui.transform, "EquipGachaDisplay/09Button_OneMore/Text_OneMore", "Common_OneMoreTime");
+        Util.SetLocalize(base.contents.transform, "EquipGachaDisplay/01Text_EquipCacha/Text", "EquipGachaDisplayPopupState_Equipment", new object[0]);
+        Util.SetLocalize(base.contents.transform, "EquipGachaDisplay/08Button_OK/Text_OK", "Common_Confirm", new object[0]);
+        Util.SetLocalize(base.contents.transform, "EquipGachaDisplay/09Button_OneMore/Text_OneMore", "Common_OneMoreTime", new object[0]);
     }
 
     public override void OnProcess()
@@ -80,14 +80,14 @@ public partial class EquipGachaDisplayPopupState : PopupState
         }
     }
 
-    public override void OnBack()
+    public override void OnClosePopupState()
     {
     }
 
     public override void OnDestroy()
     {
         // Releases the item icon before the animation and equipment are dropped.
-        ItemIcon icon = ui.transform.Find("EquipGachaDisplay/05Equip/Equip").GetComponent<ItemIcon>();
+        ItemIcon icon = contents.transform.Find("EquipGachaDisplay/05Equip/Equip").GetComponent<ItemIcon>();
         icon.ReleaseObject();
 
         anim.Stop();

@@ -51,9 +51,9 @@ public class EquipPowerupDisplayPopupState : PopupState {
 	/// push so the state has it when shown.
 	/// </summary>
 	public static void Push( TWEquipmentInstance equipment ) {
-		EquipPowerupDisplayPopupState p = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY_POPUP_STATE) as EquipPowerupDisplayPopupState;		
+		EquipPowerupDisplayPopupState p = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI) as EquipPowerupDisplayPopupState;		
 		p.equip = equipment;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY_POPUP_STATE);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI);
 	}
 
 	public override void OnAwake() {
@@ -62,10 +62,10 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		this.m_eAniState = ANIMATION_STATE.INTRO;
 		this.extraGOs = new List<GameObject>();
 		
-		this.equipIcon = ui.transform.Find("EquipPowerupDisplay/05Equip/Equip").GetComponent<ItemIcon>();
-		this.equipName = ui.transform.Find("EquipPowerupDisplay/07Right_Info/01EquipInfoBox/01Text_Name").GetComponent<SpriteText>();
+		this.equipIcon = contents.transform.Find("EquipPowerupDisplay/05Equip/Equip").GetComponent<ItemIcon>();
+		this.equipName = contents.transform.Find("EquipPowerupDisplay/07Right_Info/01EquipInfoBox/01Text_Name").GetComponent<SpriteText>();
 
-		optionValues = ui.transform.Find("EquipPowerupDisplay/07Right_Info/01EquipInfoBox/ExpectInfo").gameObject;
+		optionValues = contents.transform.Find("EquipPowerupDisplay/07Right_Info/01EquipInfoBox/ExpectInfo").gameObject;
 		
 		powerIdicators.Add(
 			new NordaZa.Tuple<SpriteText,SpriteText>(
@@ -108,8 +108,8 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		this.extraGOs.Add( powerCond );
 		this.extraGOs.Add( powerInfo );
 		
-		this.p = this.ui.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button/CurrencyText").GetComponent<CurrencyText>();
-		this.popupAni = this.ui.transform.Find("EquipPowerupDisplay").gameObject.animation;
+		this.p = this.contents.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button/CurrencyText").GetComponent<CurrencyText>();
+		this.popupAni = this.contents.transform.Find("EquipPowerupDisplay").gameObject.animation;
 		// Until a power-up result plays, the idle clip repeats.
 		this.popupAni.wrapMode = WrapMode.Loop;
 		this.popupAni.Stop();
@@ -120,9 +120,9 @@ public class EquipPowerupDisplayPopupState : PopupState {
 	}
 
 	public override void BindLocalizeKey() {
-		Util.SetLabel( this.ui.transform, "EquipPowerupDisplay/07Right_Info/03PowerUp_Button/Text", "Common_PowerUp");
-		Util.SetLabel( this.ui.transform, "EquipPowerupDisplay/01Text_EquipCacha/00Title/01Text", "EquipPowerupDisplayPopupState_PowerUpEquipment");
-		Util.SetLabel( this.ui.transform, "EquipPowerupDisplay/07Right_Info/01EquipInfoBox/ExpectInfo/02Text_Option04", "Common_JewelSocket");
+		Util.SetLocalize( this.contents.transform, "EquipPowerupDisplay/07Right_Info/03PowerUp_Button/Text", "Common_PowerUp", new object[0]);
+		Util.SetLocalize( this.contents.transform, "EquipPowerupDisplay/01Text_EquipCacha/00Title/01Text", "EquipPowerupDisplayPopupState_PowerUpEquipment", new object[0]);
+		Util.SetLocalize( this.contents.transform, "EquipPowerupDisplay/07Right_Info/01EquipInfoBox/ExpectInfo/02Text_Option04", "Common_JewelSocket", new object[0]);
 	}
 	
 	public override void OnUpdate() {
@@ -177,10 +177,10 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		this.popupAni.wrapMode = WrapMode.Once;
 		
 		if( this.powerUpSuccess ) {
-			this.ui.transform.Find("EquipPowerupDisplay/Result/Text_Success").GetComponent<SpriteText>().Text = LocalizedText.Get("Common_PowerUpSuccess");
+			this.contents.transform.Find("EquipPowerupDisplay/Result/Text_Success").GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_PowerUpSuccess");
 			this.popupAni.Play("EquipEquipPowerup_on_Good");
 		} else {
-			this.ui.transform.Find("EquipPowerupDisplay/Result/Text_Failure").GetComponent<SpriteText>().Text = LocalizedText.Get("Common_PowerUpFail");
+			this.contents.transform.Find("EquipPowerupDisplay/Result/Text_Failure").GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_PowerUpFail");
 			this.popupAni.Play("EquipEquipPowerup_on_Bad");
 		}
 		
@@ -193,7 +193,7 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		// While locked, taps are ignored and the popup stays open.
 		if( this.m_IsLocked ) return;
 		
-		HeroPubUIPopupState heroPubState = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUB_POPUP_STATE) as HeroPubUIPopupState;
+		HeroPubUIPopupState heroPubState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 		heroPubState.eventForClose( null );
 		// The callback is cleared after its call so it runs only once per close.
 		heroPubState.eventForClose = null;

@@ -42,38 +42,38 @@ public class EquipmentDestroyPopupState : PopupState {
 	public override void OnAwake() {
 		IsRemainUIParts = true;
 		
-		UIButton button = ui.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
+		UIButton button = contents.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
 		button.SetInputDelegate(OnOkDelegate);
-		yesT = ui.transform.Find("Popup/BT01_Yes/Text_YES").GetComponent<SpriteText>();
+		yesT = contents.transform.Find("Popup/BT01_Yes/Text_YES").GetComponent<SpriteText>();
 		
-		button = ui.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
+		button = contents.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
 		button.SetInputDelegate(OnCancelDelegate);
-		CancelT = ui.transform.Find("Popup/BT01_No/Text_NO").GetComponent<SpriteText>();
+		CancelT = contents.transform.Find("Popup/BT01_No/Text_NO").GetComponent<SpriteText>();
 
-		yesT.Text = LocalizedText.Get("Common_Yes");
-		CancelT.Text = LocalizedText.Get("Common_No");
+		yesT.Text = LocalizedText.GetText("Common_Yes");
+		CancelT.Text = LocalizedText.GetText("Common_No");
 		
-		title = ui.transform.Find("Popup/Text_Title").GetComponent<SpriteText>();
-		warningText = ui.transform.Find("Popup/Text_Warning").GetComponent<SpriteText>();
+		title = contents.transform.Find("Popup/Text_Title").GetComponent<SpriteText>();
+		warningText = contents.transform.Find("Popup/Text_Warning").GetComponent<SpriteText>();
 		
 		// OpenPopup must set destroyType before the push, because this text is chosen from it
 		// here.
 		switch (destroyType) {
 			case DestroyType.CHANGE_OPTION: 
-				this.warningText.Text = LocalizedText.Get("UnitDestroyPopupState_WarningExp_Equipment_Change");
-				this.title.Text = LocalizedText.Get("Common_DoingChange");
+				this.warningText.Text = LocalizedText.GetText("UnitDestroyPopupState_WarningExp_Equipment_Change");
+				this.title.Text = LocalizedText.GetText("Common_DoingChange");
 				break;
 			case DestroyType.CHANGE_JEWEL:
-				this.warningText.Text = LocalizedText.Get("UnitDestroyPopupState_WarningExp_Jewel_Change");
-				this.title.Text = LocalizedText.Get("Common_DoingChange");
+				this.warningText.Text = LocalizedText.GetText("UnitDestroyPopupState_WarningExp_Jewel_Change");
+				this.title.Text = LocalizedText.GetText("Common_DoingChange");
 				break;
 			case DestroyType.SELL:
-				this.warningText.Text = LocalizedText.Get("EquipmentTreatPopupState_AlertSellEquipmentContainsJewel");
-				this.title.Text = LocalizedText.Get("Common_DoingSell");
+				this.warningText.Text = LocalizedText.GetText("EquipmentTreatPopupState_AlertSellEquipmentContainsJewel");
+				this.title.Text = LocalizedText.GetText("Common_DoingSell");
 				break;
 		}
 		
-		this.anchor = ui.transform.Find("Popup/Anchor").gameObject;
+		this.anchor = contents.transform.Find("Popup/Anchor").gameObject;
 		// Each icon goes at containerGoes.Count * H, so icons sit left to right in insertion
 		// order. Empty sockets add nothing, and targets of other types are skipped.
 		for (int i=0; i<targets.Count; ++i) {
@@ -141,14 +141,14 @@ public class EquipmentDestroyPopupState : PopupState {
 
 	public static void OpenPopup( object target, DestroyType destroyType, System.Action eventForOK = null ) {
 		// 일단은 종류에 따라 달라지지 않고 이렇게 되므로 변경없이 묶어둔다.
-		EquipmentDestroyPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_DESTROY_POPUP_STATE) as EquipmentDestroyPopupState;
+		EquipmentDestroyPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DESTROY_POPUP) as EquipmentDestroyPopupState;
 		state.eventForOK = eventForOK;
 		state.destroyType = destroyType;
 		// Clearing first drops targets and icons left from the previous opening, so the popup
 		// holds exactly this one target.
 		state.AllClear();
 		state.targets.Add(target);
-		Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_DESTROY_POPUP_STATE);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DESTROY_POPUP);
 	}
 	
 	private UnityEngine.GameObject CreateItemIcon( object target ) {

@@ -21,15 +21,15 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 		
-		base_ui = ui.transform.Find("SpecialDungeonUI");
+		base_ui = contents.transform.Find("SpecialDungeonUI");
 		scrollList = base_ui.Find("03Middle_SubPanel/02DungeonList").GetComponent<UIScrollList>();
 
-		Transform bg = Util.GetObject<Transform>(base_ui, "09Background/Background_Equipment");
+		Transform bg = Util.GetChild<Transform>(base_ui, "09Background/Background_Equipment");
 		if (bg != null) {
 			bg.gameObject.SetActive(true);
 		}
 
-		Transform bg2 = Util.GetObject<Transform>(base_ui, "09Background/Background_Jewel");
+		Transform bg2 = Util.GetChild<Transform>(base_ui, "09Background/Background_Jewel");
 		if (bg2 != null) {
 			bg2.gameObject.SetActive(false);
 		}
@@ -71,19 +71,19 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		}
 
 
-		Game.twSound.PlayBGM("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
+		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
 
-		HelpPopupState.SetHelp(  ui.transform , "SpecialDungeonUI/03Middle_SubPanel/HelpButton", HelpPopupState.MenuIndex.AcientDungeon_Info );
+		HelpPopupState.SetHelp(  contents.transform , "SpecialDungeonUI/03Middle_SubPanel/HelpButton", HelpPopupState.MenuIndex.AcientDungeon_Info );
 
 		GameObject upTimeobj = base_ui.Find("02Top_TapMenu/EnergyGroup/Time").gameObject;
 		upTimeobj.SetActive(true);
-		Util.GetObject( upTimeobj.transform , "Time_Text", "" );
+		Util.SetLocalize( upTimeobj.transform , "Time_Text", "" );
 	}
 	
 	public override void BindLocalizeKey() {
-		Util.SetLabel( ui.transform, "SpecialDungeonUI/01Title/Text", "Common_AcientDungeon");
-		Util.SetLabel( ui.transform, "SpecialDungeonUI/03Middle_SubPanel/02InfoBox/Info_Title", "Common_DungeonInfo");
-		Util.SetLabel( ui.transform, "SpecialDungeonUI/03Middle_SubPanel/01DungeonInfoPanel/04Start_Button/Text_YES", "Common_TeamSelect");
+		Util.SetLocalize( contents.transform, "SpecialDungeonUI/01Title/Text", "Common_AcientDungeon", new object[0]);
+		Util.SetLocalize( contents.transform, "SpecialDungeonUI/03Middle_SubPanel/02InfoBox/Info_Title", "Common_DungeonInfo", new object[0]);
+		Util.SetLocalize( contents.transform, "SpecialDungeonUI/03Middle_SubPanel/01DungeonInfoPanel/04Start_Button/Text_YES", "Common_TeamSelect", new object[0]);
 	}
 	
 	public override void OnCreate() {
@@ -95,7 +95,7 @@ public partial class EquipmentDungeonPopupState : PopupState {
 	/// This refreshes only while the party composition popup is on the stack.
 	/// </summary>
 	public void OnSelectPartyIconButton() {
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.STAGE_PARTY_COMPOSITIN_POPUP_STATE) == false ) return;
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) == false ) return;
 		
 		// 화면 다시 돌리기
 		OnCloseDelegate();
@@ -159,7 +159,7 @@ public partial class EquipmentDungeonPopupState : PopupState {
 						
 				item.SetReadyState( true ); // 선택된 스테이지로
 					
-				var ptr = Util.ToPointerInfo( POINTER_INFO.INPUT_EVENT.TAP );
+				var ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.TAP );
 				
 				item.OnClickButton( ref ptr );
 
@@ -174,7 +174,7 @@ public partial class EquipmentDungeonPopupState : PopupState {
 
 				// If no item has gloryLv 6, nothing is selected here.
 				if(item.Data.gloryLv == 6  ) { 
-					var ptr = Util.ToPointerInfo( POINTER_INFO.INPUT_EVENT.TAP );
+					var ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.TAP );
 					
 					item.OnClickButton( ref ptr );
 					break;
@@ -244,9 +244,9 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		string text = current.ToString();
 		
 		switch( (GarsaTo.TWGoodsType.Type)type ) {
-		case GarsaTo.TWGoodsType.Type.ENERGY : text += LocalizedText.Get( "Common_Energy" ); break;
-		case GarsaTo.TWGoodsType.Type.GOLD : text += LocalizedText.Get( "Common_Gold" ); break;
-		case GarsaTo.TWGoodsType.Type.CRYSTAL : text += LocalizedText.Get( "Common_Crystal" ); break;
+		case GarsaTo.TWGoodsType.Type.ENERGY : text += LocalizedText.GetText( "Common_Energy" ); break;
+		case GarsaTo.TWGoodsType.Type.GOLD : text += LocalizedText.GetText( "Common_Gold" ); break;
+		case GarsaTo.TWGoodsType.Type.CRYSTAL : text += LocalizedText.GetText( "Common_Crystal" ); break;
 		}
 		
 		return text;
@@ -258,12 +258,12 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		Game.PopSubGameState();
 		HeroPubUIPopupState.type = 3;
 		HeroPubUIPopupState.Tab = 1;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_PUB_POPUP_STATE);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 	
 	private static void OpenRGModeUI() {
 		HeroPubUIPopupState.type = 2;
 		HeroPubUIPopupState.Tab = 3;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_PUB_POPUP_STATE);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 }

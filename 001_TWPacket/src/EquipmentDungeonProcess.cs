@@ -5,28 +5,28 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
 {
     public override void Init()
     {
-        this.mTutorialType = TutorialManager.TutorialType.EquipmentDungeon;
-        this.process_type = TutorialProcessType.MANAGE_PROCESS;
+        this.curTutorialType = TutorialManager.TutorialType.EquipmentDungeon;
+        this.processType = TutorialProcessType.NonForced;
 
-        this.process_length = 7;
+        this.maxProcess = 7;
         // Step 1, the unlock announcement, runs only when the tutorial starts in the village.
         // Everywhere else the flow begins at the side-icon guide.
-        if (Game.GameState == Game.GAME_STATE.VILLAGE)
-            this.base_index = 1;
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
+            this.CurProcessNum = 1;
         else
-            this.base_index = 2;
+            this.CurProcessNum = 2;
     }
 
-    public override void NextProcess(int process_index = -1)
+    public override void CheckNowStateAndProcess(int process_index = -1)
     {
-        switch (this.base_index)
+        switch (this.CurProcessNum)
         {
             case 1:
                 // The close callback tears this process down and resumes the battle, so the steps
                 // after 1 do not follow from this path.
                 TutorialOpenDisplayPopupState.OpenTutorialOpenPopup(TutorialOpenDisplayPopupState.TutorialOpenType.EquipmentDungeon, () =>
                 {
-                    Destroy();
+                    UpdateScripts();
                     Battle.instance.BattleStart();
                     Battle.instance.ResumeBattle();
                 });
@@ -37,14 +37,14 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
                 GameUI.Instance.TutorialLock();
                 GameUI.Instance.ConditionDelayedAction(() =>
                 {
-                    VillageSideIconManager.instance.GetVillageIcon(IconType.EQUIPMENTDUNGEON_BUTTON, true);
-                    DungeonGuidePopupState.OpenDungeonGuidePopup(VillageSideIconManager.instance.GetVillageIcon(IconType.EQUIPMENTDUNGEON_BUTTON).transform,
+                    VillageSideIconManager.Instance.ScrollTo(IconType.EQUIPMENTDUNGEON_BUTTON, true);
+                    DungeonGuidePopupState.OpenDungeonGuidePopup(VillageSideIconManager.Instance.GetSideIconObject(IconType.EQUIPMENTDUNGEON_BUTTON).transform,
                         0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
                     GameUI.Instance.TutorialUnlock();
                 },
                 () =>
                 {
-                    return VillageSideIconManager.instance.GetVillageIcon(IconType.EQUIPMENTDUNGEON_BUTTON) != null;
+                    return VillageSideIconManager.Instance.GetSideIconObject(IconType.EQUIPMENTDUNGEON_BUTTON) != null;
                 });
                 break;
 
@@ -56,10 +56,10 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
                 GameUI.Instance.TutorialLock();
                 // The world map is pushed first. The callback waits until the map is on top before
                 // casting its state object.
-                Game.PushSubGameState(Game.SUB_GAME_STATE.DUNGEON_WORLD_MAP);
+                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
                 GameUI.Instance.ConditionDelayedAction(() =>
                 {
-                    WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.DUNGEON_WORLD_MAP) as WorldMapUIPopupState;
+                    WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                     UIDungeon equipment_dungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.EQUIP, 0).GetComponent<UIEquipmentDungeon>();
                     state.ActiveDungeonPopup(equipment_dungeon);
 
@@ -74,7 +74,7 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
                 },
                 () =>
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.DUNGEON_WORLD_MAP;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
                 });
                 break;
 
@@ -85,8 +85,8 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
 
                 // Destroy() comes before the nested NextProcess(), and that nested call runs its
                 // own base.NextProcess() ahead of this one's.
-                Destroy();
-                NextProcess();
+                UpdateScripts();
+                CheckNowStateAndProcess();
                 break;
 
             case 6:
@@ -98,16 +98,16 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
                 },
                () =>
                {
-                   return Game.TopSubGameState == Game.SUB_GAME_STATE.EVENTDUNGEON_START_READY_POPUP;
+                   return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI;
                });
                 break;
 
             case 7:
                 TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentDungeon);
-                Destroy();
+                UpdateScripts();
                 break;
             
         }
-        base.NextProcess();
+        base.CheckNowStateAndProcess();
     }
 }

@@ -31,7 +31,7 @@ public class EquipmentIcon : ItemIcon
         RefreshSprite();
         RefreshSpec();
 
-        Util.SetLayerDeap(this.gameObject, Game.modelessLayer);
+        Util.SetSpriteLayer(this.gameObject, Game.modelessLayer);
         this.gameObject.layer = Game.modelessUILayer;
         SetLayer(this.gameObject.layer);
         this.SetSize(iconSize.x, iconSize.y);

@@ -29,26 +29,26 @@ public class EquipmentInfoPopupState : PopupState
 			PopupState.PopupPosition PopupPosition = PopupState.PopupPosition.Center,
 			CloseAction okClose = null, CloseAction cancelClose = null)
 	{
-		EquipmentInfoPopupState eipGSO = (EquipmentInfoPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_INFO_POPUP);
+		EquipmentInfoPopupState eipGSO = (EquipmentInfoPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI);
 		eipGSO.m_EquipmentInfo = Model;
 		eipGSO.m_PopupPosition = PopupPosition;
 		eipGSO.okCloseAction   = okClose;
 		eipGSO.cancelCloseAction   = cancelClose;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_INFO_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI);
 	}
 
 	public static void Show(TWEquipmentInstance Model,
 			PopupState.PopupPosition PopupPosition = PopupState.PopupPosition.Center,
 			CloseAction okClose = null)
 	{
-		EquipmentInfoPopupState eipGSO = (EquipmentInfoPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_INFO_POPUP);
+		EquipmentInfoPopupState eipGSO = (EquipmentInfoPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI);
 		eipGSO.m_EquipmentInfo = Model;
 		eipGSO.m_PopupPosition = PopupPosition;
 		// The instance is shared. Clearing here stops a cancel action left by an earlier
 		// three-callback Show from bringing back the shop and treat buttons.
 		eipGSO.cancelCloseAction = null;
 		eipGSO.okCloseAction   = okClose;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_INFO_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI);
 	}
 
 	override public void OnLoad()
@@ -135,7 +135,7 @@ public class EquipmentInfoPopupState : PopupState
 					option = m_EquipmentInfo.list_option[i];
 				}
 
-				Util.SetLabel(OptionText, EquipmentOption.getOptionName(option.type));
+				Util.SetLocalizeText(OptionText, EquipmentOption.getOptionName(option.type));
 				if (OptionValue != null)
 				{
 					if (EquipmentOption.isRateType(option.type))
@@ -169,7 +169,7 @@ public class EquipmentInfoPopupState : PopupState
 			jewelIcon.SetItem(jewel);
 			// 135 - 37 gives 98-unit jewel icons.
 			jewelIcon.SetSize(GRID_SIZE-37, GRID_SIZE-37);
-			jewelIcon.SetLayer(WTLayerMaskDef.Popup.Layer);
+			jewelIcon.SetLayer(Game.modelessUILayer);
 			jewelIcon.SetHidden(false);
 			jewelIcon.MarkJewelLv(false);
 		}
@@ -181,10 +181,10 @@ public class EquipmentInfoPopupState : PopupState
 
 	/* virtual */ public override void OnLocalize()
 	{
-		Util.SetLabel(UI.transform, "Popup/03Button_Buy/Text",  "Common_Buy");
-		Util.SetLabel(UI.transform, "Popup/04Button_Cancel/Text",  "Common_Close");
-		Util.SetLabel(UI.transform, "Popup/05Button_Ok/Text",  "Common_Confirm");
-		Util.SetLabel(UI.transform, "Popup/06Text_Soket",  "Common_JewelSocket");
+		Util.SetLocalize(UI.transform, "Popup/03Button_Buy/Text",  "Common_Buy", new object[0]);
+		Util.SetLocalize(UI.transform, "Popup/04Button_Cancel/Text",  "Common_Close", new object[0]);
+		Util.SetLocalize(UI.transform, "Popup/05Button_Ok/Text",  "Common_Confirm", new object[0]);
+		Util.SetLocalize(UI.transform, "Popup/06Text_Soket",  "Common_JewelSocket", new object[0]);
 
 	}
 
@@ -226,7 +226,7 @@ public class EquipmentInfoPopupState : PopupState
 
 	/* virtual */ public override void OnCloseBefore()
 	{
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.MY_INVENTORY))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
 		{
 			// Two stacked sub states means the inventory plus this popup. Only then is the
 			// play-state GUI restored as it closes.

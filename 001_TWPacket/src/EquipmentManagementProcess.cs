@@ -9,10 +9,10 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
     /// </summary>
     public override void Init()
     {
-        this.mTutorialType = TutorialManager.TutorialType.EquipmentManagement;
-        this.process_type = TutorialProcessType.MANAGE_PROCESS;
+        this.curTutorialType = TutorialManager.TutorialType.EquipmentManagement;
+        this.processType = TutorialProcessType.NonForced;
 
-        this.process_length = 15;
+        this.maxProcess = 15;
 
         // Two related tutorials are marked cleared whenever this one initializes. The checks keep
         // them from being cleared a second time.
@@ -29,35 +29,35 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
         // In the village the flow starts at explanation 27, with step 2 starting the battle.
         // Elsewhere it starts at step 3, or at step 15 if already cleared. Step 15 only closes the
         // hero screen and starts FourthBattle.
-        if (Game.GameState == Game.GAME_STATE.VILLAGE)
-            this.base_index = 1;
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
+            this.CurProcessNum = 1;
         else if (TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.EquipmentManagement) == false)
-            this.base_index = 3;
+            this.CurProcessNum = 3;
         else
-            this.base_index = 15;
+            this.CurProcessNum = 15;
     }
 
-    public override void NextProcess(int process_index = -1)
+    public override void CheckNowStateAndProcess(int process_index = -1)
     {
         // Fetched on every call. `as` gives null when the screen's state is not of that type, so
         // only the steps that use these need those screens.
-        HeroPubUIPopupState heroPubPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.UI_HERO_MANAGE) as HeroPubUIPopupState;
-        EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY) as EquipPowerupDisplayPopupState;
+        HeroPubUIPopupState heroPubPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
+        EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI) as EquipPowerupDisplayPopupState;
 
         EquipmentTabPanel equipment_tab_panel;
         TutorialInstance tutorial_questline_instance;
 
         // This touch has no button attached. Steps 11 and 13 use it for their press calls.
-        var touch = Util.MakeTouchEvent(POINTER_INFO.INPUT_EVENT.PRESS);
+        var touch = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.PRESS);
         
-        switch (this.base_index)
+        switch (this.CurProcessNum)
         {
             case 1:
                 GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_27_STATE);
                 break;
 
             case 2:
-                Destroy();
+                UpdateScripts();
                 Battle.instance.BattleStart();
                 break;
 
@@ -69,10 +69,10 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 {
                     // Set before clearing so that the NextProcess() in the clear callback targets
                     // the closing step.
-                    this.base_index = 15;
+                    this.CurProcessNum = 15;
                     TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
                     {
-                        NextProcess();
+                        CheckNowStateAndProcess();
                     });
                     break;
                 }
@@ -115,17 +115,17 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 // Static menu indexes are assigned before the hero screen is pushed.
                 HeroPubUIPopupState.menu = 2;
                 HeroPubUIPopupState.menu_sub = 3;
-                Game.PushSubGameState(Game.SUB_GAME_STATE.UI_HERO_MANAGE);
+                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
                 GameUI.SetVisibleInfoUI(false, true);
                 // Entry 111's targetId is used as a unit ID. A value of 0 ends the tutorial
                 // through step 15.
                 tutorial_questline_instance = Game.tutorialInstanceDic[111];
                 if(tutorial_questline_instance.targetId == 0)
                 {
-                    this.base_index = 15;
+                    this.CurProcessNum = 15;
                     TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
                     {
-                        NextProcess();
+                        CheckNowStateAndProcess();
                     });
                     GameUI.Instance.TutorialUnlock();
                 }
@@ -153,10 +153,10 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 tutorial_questline_instance = Game.tutorialInstanceDic[111];
                 if (tutorial_questline_instance.targetId == 0)
                 {
-                    this.base_index = 15;
+                    this.CurProcessNum = 15;
                     TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
                     {
-                        NextProcess();
+                        CheckNowStateAndProcess();
                     });
                     GameUI.Instance.TutorialUnlock();
                 }
@@ -197,16 +197,16 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
             // There is no case 6, so a call at step 6 only runs base.NextProcess().
             case 7:
                 // The item info popup is closed before the item is pointed at again.
-                Game.PopSubGameState(Game.SUB_GAME_STATE.ITEM_INFO_POPUP);
+                Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI);
                 equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
 
                 tutorial_questline_instance = Game.tutorialInstanceDic[401];
                 if(tutorial_questline_instance.targetId == 0)
                 {
-                    this.base_index = 15;
+                    this.CurProcessNum = 15;
                     TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
                     {
-                        NextProcess();
+                        CheckNowStateAndProcess();
                     });
                     break;
                 }
@@ -243,12 +243,12 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
 
                 // Builds a synthetic press bound to Button01 so the equip handler receives that
                 // button.
-                var touch1 = Util.MakeTouchEvent(POINTER_INFO.INPUT_EVENT.PRESS,
+                var touch1 = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.PRESS,
                     equipment_tab_panel.itemMiniPopup.transform.Find("Button01").GetComponent<UIButton>());
                 equipment_tab_panel.itemMiniPopup.OnEquipButton(ref touch1);
 
                 // Explanation 29 opens only once the equip sub-tutorial's clear completes.
-                TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement_2_Equip, () =>
+                TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
                 {
                     GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_29_STATE);
                 });
@@ -275,7 +275,7 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 },
                 () =>
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI;
                 });
                 break;
 
@@ -311,7 +311,7 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 // this field. Invoking a null delegate here would throw.
                 heroPubPopupState.onClosePopup(null);
                 heroPubPopupState.onClosePopup = null;
-                Game.PopSubGameState(Game.SUB_GAME_STATE.EQUIP_POWERUP_DISPLAY);
+                Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI);
 
                 GameUI.Instance.TutorialLock();
                 GameUI.Instance.ConditionDelayedAction(() =>
@@ -322,21 +322,21 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 },
                 () =>
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.UI_HERO_MANAGE;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI;
                 });
                 break;
 
             case 15:
                 // Step 15 is also where every skip path lands.
-                Game.PopSubGameState(Game.SUB_GAME_STATE.UI_HERO_MANAGE);
-                Destroy();
+                Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
+                UpdateScripts();
 
                 // FourthBattle starts only when no tutorial is playing. The call after it relies
                 // on StartTutorial having set CurrentTutorialProcess.
                 GameUI.Instance.ConditionDelayedAction(() =>
                 {
                     TutorialManager.StartTutorial(TutorialManager.TutorialType.FourthBattle);
-                    TutorialManager.CurrentTutorialProcess.NextProcess();
+                    TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
                 },
                 () =>
                 {
@@ -345,6 +345,6 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 break;
 
         }
-        base.NextProcess();
+        base.CheckNowStateAndProcess();
     }
 } 

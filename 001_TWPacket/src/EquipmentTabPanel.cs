@@ -130,7 +130,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         // Tap and filter delegates are set later in UpdateItemList.
         itemScrollList = ItemScrollList.Create((Action<ItemIcon>)null, (Action<ItemIcon>)null);
         ((Component)itemScrollList).transform.parent = base.transform.Find("03ItemList");
-        ((Component)itemScrollList).gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.LayerName);
+        ((Component)itemScrollList).gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.Default);
         ((Component)itemScrollList).transform.localPosition = new Vector3(0f, 0f, -10f);
         itemScrollList.bItemClip = false;
         locked_txt = base.transform.Find("03ItemList").Find("Image_Frame").gameObject;
@@ -151,21 +151,21 @@ public partial class EquipmentTabPanel : AbstractTabPanel
 
     public override void SetUIText()
     {
-        Util.SetLocalizeText(base.transform, "02Title/01Text", "Common_ItemList");
-        Util.SetLocalizeText(base.transform, "00Title/01Text", "Common_WearableEquipment");
-        Util.SetLocalizeText(base.transform, "02Title/Button/Text", "Common_Sell");
-        Util.SetLocalizeText(base.transform, "03ItemList/Image_Frame/Text_Tip", "Common_EmptyList");
-        Util.SetLocalizeText(base.transform, "07BT_Sell/Button_Sell/Text", "Common_DoingSell");
-        Util.SetLocalizeText(base.transform, "07BT_Sell/Button_Cancel/Text", "Common_Cancel");
-        Util.SetLocalizeText(base.transform, "08BT_JewelSelect/Button_Select/Text", "Common_Equip");
-        Util.SetLocalizeText(base.transform, "08BT_JewelSelect/Button_Cancel/Text", "Common_Cancel");
-        Util.SetLocalizeText(base.transform, "05Popup/jewelry_Info/text_Legend_exp", "EquipmentTabPanel_NeedLegendJewelEquip");
+        Util.SetLocalize(base.transform, "02Title/01Text", "Common_ItemList", new object[0]);
+        Util.SetLocalize(base.transform, "00Title/01Text", "Common_WearableEquipment", new object[0]);
+        Util.SetLocalize(base.transform, "02Title/Button/Text", "Common_Sell", new object[0]);
+        Util.SetLocalize(base.transform, "03ItemList/Image_Frame/Text_Tip", "Common_EmptyList", new object[0]);
+        Util.SetLocalize(base.transform, "07BT_Sell/Button_Sell/Text", "Common_DoingSell", new object[0]);
+        Util.SetLocalize(base.transform, "07BT_Sell/Button_Cancel/Text", "Common_Cancel", new object[0]);
+        Util.SetLocalize(base.transform, "08BT_JewelSelect/Button_Select/Text", "Common_Equip", new object[0]);
+        Util.SetLocalize(base.transform, "08BT_JewelSelect/Button_Cancel/Text", "Common_Cancel", new object[0]);
+        Util.SetLocalize(base.transform, "05Popup/jewelry_Info/text_Legend_exp", "EquipmentTabPanel_NeedLegendJewelEquip", new object[0]);
     }
 
     public override void update()
     {
         // The camera exit button is activated even when no unit is selected.
-        HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.UI_POPUP) as HeroPubUIPopupState;
+        HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         heroPubUIPopupState.ActivateCameraPosFocusExitButton();
         if (SelectedUnit == null)
         {
@@ -287,7 +287,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                     // open mode is cancelled first.
                     if (state != 0)
                     {
-                        POINTER_INFO ptr = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
+                        POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
                         OnModeCancelButton(ref ptr);
                     }
                     DeselectEquipedItem();
@@ -324,7 +324,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         }
         sellModeObj.SetActive(state == EquipmentTabState.SELL);
         jewelModeObj.SetActive(state == EquipmentTabState.JEWEL_SOCKET_SELECT);
-        HeroPubUIPopupState obj2 = Game.GetSubGSO(Game.SUB_GAME_STATE.UI_POPUP) as HeroPubUIPopupState;
+        HeroPubUIPopupState obj2 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         GameObject undimObj = obj2.UndimObj;
         bool result;
         // The undim object stays active while anything is selected or while any mode other than
@@ -398,7 +398,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         }
         // In socket-select mode the count shows only the filtered jewels, not all unequipped
         // items.
-        Util.SetText(base.transform, "02Title/01Text_Num", $"({list.Count}/{UserStat.MyStat.PaidEquipmentSlotCount})");
+        Util.SetLocalize(base.transform, "02Title/01Text_Num", $"({list.Count}/{UserStat.MyStat.PaidEquipmentSlotCount})");
         itemScrollList.EnabledAddSlot = true;
         ItemScrollList.SortItemList(list, m_sortType);
         if (list.Count <= UserStat.MyStat.PaidEquipmentSlotCount)
@@ -461,7 +461,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             selectedEquipmentIdx = num;
             selectedEquipment = tWEquipmentInstance;
         }
-        Game.twSound.PlaySound("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
         update();
     }
 
@@ -512,7 +512,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         {
             return;
         }
-        HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.UI_POPUP) as HeroPubUIPopupState;
+        HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         // After the treat popup closes, the panel is reopened so its contents reflect the sale.
         heroPubUIPopupState.closeAction = delegate
         {
@@ -668,7 +668,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             icon.MarkNew(false);
             Game.newItemList.Remove(selectedItem);
         }
-        Game.twSound.PlaySound("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
         update();
     }
 
@@ -801,11 +801,11 @@ public partial class EquipmentTabPanel : AbstractTabPanel
 
     public void MountItem(TWElementSO item, bool isMount)
     {
-        HeroPubUIPopupState oldState = Game.GetSubGSO(Game.SUB_GAME_STATE.UI_POPUP) as HeroPubUIPopupState;
+        HeroPubUIPopupState oldState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         // This is a success result built locally. It lets the confirm callbacks below be called
         // directly when no prior confirmation or request is needed.
         TWNetResult curResult = new TWNetResult(null);
-        curResult.isSuccess = true;
+        curResult.ReceivedPacketSucceeded = true;
         Action lbackCloseWork = delegate
         {
             tempSelectedEquipment = null;
@@ -815,7 +815,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             // the awakened-skill info is shown open. Reordering these lines leaves it closed.
             awakenSkillButton.SetToggleState(ON_STATE);
             awakenSkillInfoObj.SetActive(false);
-            POINTER_INFO ptr = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
+            POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
             OnShowAwakenedSkillButton(ref ptr);
             RefreshChangedAwakenSkill();
             UpdateItemList();
@@ -841,7 +841,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 UnityEngine.Object.Destroy(magic_effect);
                 GameUI.Instance.UnlockInput();
             }, 1.5f);
-            Game.twSound.PlaySound("request03", false, 1f, 1f);
+            Game.twSound.SE_Play("request03", false, 1f, 1f);
             lbackCloseWork();
         };
         Action<object> lbackEquipmentUnmount = delegate
@@ -863,7 +863,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             {
                 DeselectItemList();
             }
-            Game.twSound.PlaySound("General_Item_SocketIn", false, 1f, 1f);
+            Game.twSound.SE_Play("General_Item_SocketIn", false, 1f, 1f);
             lbackCloseWork();
             // Socket highlight effects are switched off after the panel has been refreshed.
             DeactivateSocketAnimation();
@@ -875,7 +875,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 TWEquipmentInstance eqi = selectedItem as TWEquipmentInstance;
                 TWNetResult.SuccessCallbackMethod lbackEquipmentMountConfirm = delegate(TWNetResult a)
                 {
-                    if (a.isSuccess)
+                    if (a.ReceivedPacketSucceeded)
                     {
                         TWNetResult tWNetResult = TWNetwork.RequestPacket("TWReqEquipmentMount", SelectedUnit.id, eqi.id);
                         oldState.closeAction = lbackEquipmentMount;
@@ -898,7 +898,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             }
             else
             {
-                GameUI.OpenMessageTwoButtonPopup(LocalizedText.Get("Common_Warning"), LocalizedText.Get("Common_UnMountEuqipment", selectedEquipment.equipmentCost), LocalizedText.Get("Common_No"), LocalizedText.Get("Common_Yes"), delegate
+                GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_UnMountEuqipment", selectedEquipment.equipmentCost), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
                 {
                     // The gold check applies only when the unmount cost is paid in gold.
                     if (selectedEquipment.equipmentCostType == GarsaTo.TWGoodsType.Type.GOLD && UserStat.MyStat.Gold < selectedEquipment.equipmentCost)
@@ -944,7 +944,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 }
                 TWNetResult.SuccessCallbackMethod lbackJewelMountRequest = delegate(TWNetResult a)
                 {
-                    if (a.isSuccess)
+                    if (a.ReceivedPacketSucceeded)
                     {
                         // Socket indices are zero-based on this side and one-based in the request,
                         // so socket 0 is sent as 1.
@@ -954,7 +954,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 };
                 if (tWJewelInstance != null)
                 {
-                    GameUI.OpenMessageTwoButtonPopup(LocalizedText.Get("Common_Warning"), LocalizedText.Get("Common_AlertUnmountJewel", tWJewelInstance.GemstoneAssaySellingGoldPrice), LocalizedText.Get("Common_No"), LocalizedText.Get("Common_Yes"), delegate
+                    GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_AlertUnmountJewel", tWJewelInstance.GemstoneAssaySellingGoldPrice), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
                     {
                         if (UserStat.MyStat.Gold < tWJewelInstance.GemstoneAssaySellingGoldPrice)
                         {
@@ -977,7 +977,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                             // set to an empty delegate here so that closing after the unmount does
                             // not run lbackJewelMount early. The mount request then installs
                             // lbackJewelMount as the real close handler.
-                            TWNetwork.RequestPacket("TWReqJewelUNMount", selectedEquipmentID, socketIdx + 1).resultCallback = lbackJewelMountRequest;
+                            TWNetwork.RequestPacket("TWReqJewelUNMount", selectedEquipmentID, socketIdx + 1).callback_DealWithResp = lbackJewelMountRequest;
                         }
                     }, null);
                 }
@@ -1000,14 +1000,14 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 }
                 TWNetResult.SuccessCallbackMethod lbackJewelUnmountRequest = delegate(TWNetResult a)
                 {
-                    if (a.isSuccess)
+                    if (a.ReceivedPacketSucceeded)
                     {
                         TWNetResult tWNetResult = TWNetwork.RequestPacket("TWReqJewelUNMount", selectedEquipmentID, socketIdx + 1);
                         // A jewel unmount uses the same close handler as a mount.
                         oldState.closeAction = lbackJewelMount;
                     }
                 };
-                GameUI.OpenMessageTwoButtonPopup(LocalizedText.Get("Common_Warning"), LocalizedText.Get("Common_AlertUnmountJewel", jewel.GemstoneAssaySellingGoldPrice), LocalizedText.Get("Common_No"), LocalizedText.Get("Common_Yes"), delegate
+                GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_AlertUnmountJewel", jewel.GemstoneAssaySellingGoldPrice), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
                 {
                     if (UserStat.MyStat.Gold < jewel.GemstoneAssaySellingGoldPrice)
                     {
@@ -1064,7 +1064,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
 
     public void PowerupItem(TWElementSO item)
     {
-        HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.UI_POPUP) as HeroPubUIPopupState;
+        HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         heroPubUIPopupState.closeAction = delegate
         {
             // The refresh runs only if the popup sub-state is still stacked. DEFAULT_JEWEL is
@@ -1097,7 +1097,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
 
     public void SellItem(TWElementSO item)
     {
-        HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.UI_POPUP) as HeroPubUIPopupState;
+        HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         // The panel is reopened once the sell popup closes.
         heroPubUIPopupState.closeAction = delegate
         {

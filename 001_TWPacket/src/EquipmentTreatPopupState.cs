@@ -68,16 +68,16 @@ public class EquipmentTreatPopupState : PopupState
 		ItemIcon equipIcon = tr.Find("Popup867x378/EquipFrame").GetComponent<ItemIcon>();
 		equipIcon.SetItem(m_treatModel);
 		equipIcon.SetSize(135f,135f);
-		equipIcon.SetLayer(Game.GameState == Game.GAME_STATE.PLAY_STAGE ? Game.battleUILayer : Game.modelessLayer);
+		equipIcon.SetLayer(Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE ? Game.battleUILayer : Game.modelessLayer);
 		GameObject SellPrice = tr.Find("Popup867x378/PowerUP").gameObject;
 		SpriteText Text_EquipName = tr.Find("Popup867x378/Text_EquipName").gameObject.GetComponent<SpriteText>();
-		Util.SetLabel(tr,"Popup867x378/Text_Title", GetMainText(m_TreatType));
+		Util.SetLocalize(tr,"Popup867x378/Text_Title", GetMainText(m_TreatType));
 
 		Vector3 Text_EquipNamePos = Text_EquipName.transform.localPosition;
 		Vector3 SellPricePos = SellPrice.transform.localPosition;
 		if (m_TreatType == TREAT_TYPE.EQUIPMENT_SELLMULTIPLE)
 		{
-			Util.SetLabel(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), m_elementSOList.Count);
+			Util.SetLocalize(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), m_elementSOList.Count);
 			Text_EquipNamePos.y = 90.0f;
 			SellPricePos.y = -60.0f;
 		}
@@ -87,11 +87,11 @@ public class EquipmentTreatPopupState : PopupState
 			// split recurs in every branch below.
 			if (m_treatModel is TWEquipmentInstance)
 			{
-				Util.SetLabel(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), (m_treatModel as TWEquipmentInstance).equipment_name.description);
+				Util.SetLocalize(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), (m_treatModel as TWEquipmentInstance).equipment_name.description);
 			}
 			else
 			{
-				Util.SetLabel(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), (m_treatModel as TWJewelInstance).jewel_name.description);
+				Util.SetLocalize(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), (m_treatModel as TWJewelInstance).jewel_name.description);
 			}
 			Text_EquipNamePos.y = 140.0f;
 			SellPricePos.y = -100.0f;
@@ -125,7 +125,7 @@ public class EquipmentTreatPopupState : PopupState
 				SellPriceValue = (m_treatModel as TWJewelInstance).sell_price;
 			}
 			
-			Util.SetLabel(SellPrice.transform,"Text_ConsumeNumber", TWGoodsTypeInstance.GetStringAmountDisplay(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.COMMA,SellPriceValue));
+			Util.SetLocalize(SellPrice.transform,"Text_ConsumeNumber", TWGoodsTypeInstance.GetStringAmountDisplay(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.COMMA,SellPriceValue));
 			okButton.SetInputDelegate(HandleOnInput);
 			break;
 			
@@ -146,7 +146,7 @@ public class EquipmentTreatPopupState : PopupState
 				}
 			}
 			
-			Util.SetLabel(SellPrice.transform,"Text_ConsumeNumber", TWGoodsTypeInstance.GetStringAmountDisplay(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.COMMA,totalSellValue));
+			Util.SetLocalize(SellPrice.transform,"Text_ConsumeNumber", TWGoodsTypeInstance.GetStringAmountDisplay(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.COMMA,totalSellValue));
 			okButton.SetInputDelegate(HandleOnInputSellConfirmMultiple);
 			break;
 		}		
@@ -155,9 +155,9 @@ public class EquipmentTreatPopupState : PopupState
 	public override void OnLocalize()
 	{
 		//localize
-		Util.SetLabel(UI.transform, "Popup867x378/Cancel_Button/Text_NO", "Common_Cancel");
-		Util.SetLabel(UI.transform, "Popup867x378/Confirm_Button/Text_YES", "Common_Confirm");
-		Util.SetLabel(UI.transform, "Popup867x378/PowerUP/Text_Consume", "Common_CostOfSell");
+		Util.SetLocalize(UI.transform, "Popup867x378/Cancel_Button/Text_NO", "Common_Cancel", new object[0]);
+		Util.SetLocalize(UI.transform, "Popup867x378/Confirm_Button/Text_YES", "Common_Confirm", new object[0]);
+		Util.SetLocalize(UI.transform, "Popup867x378/PowerUP/Text_Consume", "Common_CostOfSell", new object[0]);
 	}
 	
 	/* virtual */ public override void OnPreProcessBeforeOpen()
@@ -186,11 +186,11 @@ public class EquipmentTreatPopupState : PopupState
 	/// </summary>
 	public static void Show(TREAT_TYPE Type, TWElementSO tm, TWElementSO rm)
 	{
-		EquipmentTreatPopupState treatPopState = (EquipmentTreatPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_TREAT_POPUP);
+		EquipmentTreatPopupState treatPopState = (EquipmentTreatPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_TREAT_POPUP);
 		treatPopState.m_TreatType = Type;
 		treatPopState.m_treatModel = tm;
 		treatPopState.treatReplacementModel = rm;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_TREAT_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_TREAT_POPUP);
 	}
 	/// <summary>
 	/// Only the list and the mode are set. m_treatModel and treatReplacementModel keep whatever
@@ -198,10 +198,10 @@ public class EquipmentTreatPopupState : PopupState
 	/// </summary>
 	public static void Show(List<TWElementSO> eSOList)
 	{
-		EquipmentTreatPopupState treatPopState = (EquipmentTreatPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_TREAT_POPUP);
+		EquipmentTreatPopupState treatPopState = (EquipmentTreatPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_TREAT_POPUP);
 		treatPopState.m_TreatType = TREAT_TYPE.EQUIPMENT_SELLMULTIPLE;
 		treatPopState.m_elementSOList = eSOList;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_TREAT_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_TREAT_POPUP);
 	}
 	
 	void HandleOnInput(ref POINTER_INFO ptr)
@@ -241,7 +241,7 @@ public class EquipmentTreatPopupState : PopupState
 		// invoked from this method.
 		TWNetResult.SuccessCallbackMethod successCallback = (a)=>
 		{
-			if(a.Success)
+			if(a.ReceivedPacketSucceeded)
 			{
 				TWNetResult res = TWNetwork.RequestPacket("TWReqGoodsSale", equipments, jewels);
 				Game.PopSubGameState(false); 
@@ -249,7 +249,7 @@ public class EquipmentTreatPopupState : PopupState
 		};
 		
 		TWNetResult result = new TWNetResult(null);
-		result.Success = true;
+		result.ReceivedPacketSucceeded = true;
 		
 		// A single equipment item uses the equipment rare dialog and returns. A single jewel falls
 		// through to the loop below.
@@ -302,7 +302,7 @@ public class EquipmentTreatPopupState : PopupState
 		if (haveRareItem && m_elementSOList.Count > 1)
 		{
 			Action okAction = ()=> successCallback(result);
-			WarningPopupState warning = (WarningPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.WARNING_POPUP);
+			WarningPopupState warning = (WarningPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WARNING_POPUP);
 			warning.okAction			= okAction;
 			warning.CheckRareItem();
 			
@@ -312,7 +312,7 @@ public class EquipmentTreatPopupState : PopupState
 				warning.rareElementList.Add(m_elementSOList[i]);
 			}
 			
-			Game.PushSubGameState(Game.SUB_GAME_STATE.WARNING_POPUP);			
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WARNING_POPUP);			
 		}
 		else
 		{
@@ -345,16 +345,16 @@ public class EquipmentTreatPopupState : PopupState
 	private void RequestTreatTransfer()
 	{
 		TWNetResult result = new TWNetResult(null);
-		result.Success = true;
+		result.ReceivedPacketSucceeded = true;
 		
 		if (m_treatModel is TWEquipmentInstance)
 		{
 			TWEquipmentInstance equipment = m_treatModel as TWEquipmentInstance;
 			TWNetResult.SuccessCallbackMethod successCallback = (a)=>
 			{
-				if(a.Success)
+				if(a.ReceivedPacketSucceeded)
 				{
-					HeroPubUIPopupState hupGSO = (HeroPubUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP);
+					HeroPubUIPopupState hupGSO = (HeroPubUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 
 					// Sets the post action only when none is queued, so an existing one is kept.
 					// The new one reopens the equipment tab that is current at this moment.
@@ -377,10 +377,10 @@ public class EquipmentTreatPopupState : PopupState
 			
 			if(equipment.is_mount == true)
 			{
-				string Title = LocalizedText.Get("Common_Warning");
-				string Description = LocalizedText.Get("Common_UnMountEuqipment", equipment.unmount_price);
-				string noButton = LocalizedText.Get("Common_No");
-				string yesButton = LocalizedText.Get("Common_Yes");
+				string Title = LocalizedText.GetText("Common_Warning");
+				string Description = LocalizedText.GetText("Common_UnMountEuqipment", equipment.unmount_price);
+				string noButton = LocalizedText.GetText("Common_No");
+				string yesButton = LocalizedText.GetText("Common_Yes");
 				Action yesCallback = () =>
 				{
 					// The gold check applies only when the unmount price is in gold. On a shortage
@@ -403,12 +403,12 @@ public class EquipmentTreatPopupState : PopupState
 					if (equipment.HasJewel())
 					{
 						GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Warning", "EquipmentTreatPopupState_AlertSellEquipmentContainsJewel", "Common_No", "Common_Yes",
-							() => { TWNetwork.RequestPacket("TWReqEquipmentUNMount", IMSunitSO.id, equipment.equipment_name.id).SuccessCallback = successCallback; },
+							() => { TWNetwork.RequestPacket("TWReqEquipmentUNMount", IMSunitSO.id, equipment.equipment_name.id).callback_DealWithResp = successCallback; },
 							() => Game.PopSubGameState(false));
 					}
 					else
 					{
-						TWNetwork.RequestPacket("TWReqEquipmentUNMount", IMSunitSO.id, equipment.equipment_name.id).SuccessCallback = successCallback;
+						TWNetwork.RequestPacket("TWReqEquipmentUNMount", IMSunitSO.id, equipment.equipment_name.id).callback_DealWithResp = successCallback;
 					}
 				};
 				
@@ -425,9 +425,9 @@ public class EquipmentTreatPopupState : PopupState
 			TWEquipmentInstance equip = treatReplacementModel as TWEquipmentInstance;
 			TWNetResult.SuccessCallbackMethod successCallback = (a)=>
 			{
-				if(a.Success)
+				if(a.ReceivedPacketSucceeded)
 				{
-					HeroPubUIPopupState hupGSO = (HeroPubUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP);
+					HeroPubUIPopupState hupGSO = (HeroPubUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 					
 					if(hupGSO.onPostAction == null)
 					{
@@ -447,10 +447,10 @@ public class EquipmentTreatPopupState : PopupState
 			if(jewel.is_mount == true)
 			{
 				int socket								= equip.GetJewelSocket(jewel);
-				string Title = LocalizedText.Get("Common_Warning");
-				string Description = LocalizedText.Get("Common_AlertUnmountJewel", jewel.unmount_price);
-				string noButton = LocalizedText.Get("Common_No");
-				string yesButton = LocalizedText.Get("Common_Yes");
+				string Title = LocalizedText.GetText("Common_Warning");
+				string Description = LocalizedText.GetText("Common_AlertUnmountJewel", jewel.unmount_price);
+				string noButton = LocalizedText.GetText("Common_No");
+				string yesButton = LocalizedText.GetText("Common_Yes");
 				Action yesCallback = () =>
 				{
 					// Unlike the equipment path, the jewel path checks gold regardless of price
@@ -472,7 +472,7 @@ public class EquipmentTreatPopupState : PopupState
 
 					// The socket is sent as socket + 1, so a GetJewelSocket result of 0 goes out
 					// as 1.
-					TWNetwork.RequestPacket("TWReqJewelUNMount", equip.id, (socket + 1)).SuccessCallback = successCallback;
+					TWNetwork.RequestPacket("TWReqJewelUNMount", equip.id, (socket + 1)).callback_DealWithResp = successCallback;
 				};
 				
 				GameUI.OpenMessageTwoButtonPopup(Title, Description, noButton, yesButton, yesCallback, CanceSellConfirmMultiplePopup);

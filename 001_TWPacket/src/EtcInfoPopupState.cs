@@ -57,7 +57,7 @@ public class EtcInfoPopupState : PopupState
     {
         // The same instance is fetched on every push, so ResetData must run first. Otherwise the
         // previous subject (for example a boost item) would still be set next to the new one.
-        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI) as EtcInfoPopupState;
         state.ResetData();
 
         state.commonData = _commonData;
@@ -69,7 +69,7 @@ public class EtcInfoPopupState : PopupState
         state.onClickCloseAction = _onCloseAction;
         state.onClickOkBuyAction = _onOkBuyAction;
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI);
     }
 
     public static void PushEtcInfoPopupState_OpenBuyPopup(
@@ -79,7 +79,7 @@ public class EtcInfoPopupState : PopupState
        CloseAction _onOkBuyAction = null
    )
     {
-        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI) as EtcInfoPopupState;
         state.ResetData();
 
         state.commonData = _commonData;
@@ -89,7 +89,7 @@ public class EtcInfoPopupState : PopupState
         state.onClickCloseAction = _onCloseAction;
         state.onClickOkBuyAction = _onOkBuyAction;
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI);
     }
 
     public static void PushEtcInfoPopupState_OpenBuyPopup(
@@ -99,7 +99,7 @@ public class EtcInfoPopupState : PopupState
         CloseAction _onOkBuyAction = null
     )
     {
-        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI) as EtcInfoPopupState;
         state.ResetData();
 
         state.unitFragment = _unitFragment;
@@ -109,7 +109,7 @@ public class EtcInfoPopupState : PopupState
         state.onClickCloseAction = _onCloseAction;
         state.onClickOkBuyAction = _onOkBuyAction;
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI);
     }
 
     public static void PushEtcInfoPopupState_OpenBuyPopup(
@@ -119,7 +119,7 @@ public class EtcInfoPopupState : PopupState
         CloseAction _onOkBuyAction = null
     )
     {
-        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI) as EtcInfoPopupState;
         state.ResetData();
 
         state.boostItem = _boostItem;
@@ -129,7 +129,7 @@ public class EtcInfoPopupState : PopupState
         state.onClickCloseAction = _onCloseAction;
         state.onClickOkBuyAction = _onOkBuyAction;
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI);
     }
 
     public static void PushEtcInfoPopupState_OpenBuyPopup(
@@ -142,7 +142,7 @@ public class EtcInfoPopupState : PopupState
     {
         // Only goodsType and goodsNumber are set here, so after the reset commonData, unitFragment
         // and boostItem stay null.
-        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI) as EtcInfoPopupState;
         state.ResetData();
 
         state.goodsType = _goodsType;
@@ -153,7 +153,7 @@ public class EtcInfoPopupState : PopupState
         state.onClickCloseAction = _onCloseAction;
         state.onClickOkBuyAction = _onOkBuyAction;
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI);
     }
 
     public static void PushEtcInfoPopupState_OpenSummonPopup(
@@ -163,7 +163,7 @@ public class EtcInfoPopupState : PopupState
         CloseAction _onOkBuyAction = null
     )
     {
-        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_INFO) as EtcInfoPopupState;
+        EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI) as EtcInfoPopupState;
 
         state.commonData = _commonData;
         state.position = _position;
@@ -172,7 +172,7 @@ public class EtcInfoPopupState : PopupState
         state.onClickCloseAction = _onCloseAction;
         state.onClickOkBuyAction = _onOkBuyAction;
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_INFO);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI);
     }
 
     /// <summary>
@@ -191,15 +191,15 @@ public class EtcInfoPopupState : PopupState
 
     public override void SetLocalizeInfo()
     {
-        Util.SetLabelText(baseGUIPanel.transform, "Popup/03Button_Buy/Text", "Common_Buy");
-        Util.SetLabelText(baseGUIPanel.transform, "Popup/04Button_Cancel/Text", "Common_Close");
-        Util.SetLabelText(baseGUIPanel.transform, "Popup/05Button_Ok/Text", "Common_Confirm");
-        Util.SetLabelText(baseGUIPanel.transform, "Popup/07Button_Summon/Text", "Common_Summon");
+        Util.SetLocalize(contents.transform, "Popup/03Button_Buy/Text", "Common_Buy", new object[0]);
+        Util.SetLocalize(contents.transform, "Popup/04Button_Cancel/Text", "Common_Close", new object[0]);
+        Util.SetLocalize(contents.transform, "Popup/05Button_Ok/Text", "Common_Confirm", new object[0]);
+        Util.SetLocalize(contents.transform, "Popup/07Button_Summon/Text", "Common_Summon", new object[0]);
     }
 
     public override void onGUICleanup()
     {
-        ItemIcon itemIcon = baseGUIPanel.transform.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
+        ItemIcon itemIcon = contents.transform.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
         itemIcon.Clear();
         itemIcon.ReleaseObject();
 
@@ -212,7 +212,7 @@ public class EtcInfoPopupState : PopupState
         question_btn_cancel.RemoveInputDelegate(ClickOkBuyAction);
         question_button_summon.RemoveInputDelegate(ClickOkBuyAction);
 
-        EZScreenPlacement ezScreenPlacement = baseGUIPanel.GetComponent<EZScreenPlacement>();
+        EZScreenPlacement ezScreenPlacement = contents.GetComponent<EZScreenPlacement>();
         ezScreenPlacement.enabled = false;
 
     }
@@ -221,7 +221,7 @@ public class EtcInfoPopupState : PopupState
     {
         // Play-state UI is restored only when the shop pop-up is in the stack and the stack count
         // reads 2.
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_SHOP) == true)
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) == true)
         {
             if (Game.CountSubGameStateStack == 2)
             {

@@ -21,11 +21,11 @@ public class EvolutionUIPopupState : PopupState
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         GameUI.SetVisibleInfoUI(false);
 
-        Transform transPanel = baseGUIPanel.transform;
+        Transform transPanel = contents.transform;
         Transform classUpDisplay_button = transPanel.Find("ClassUpDisplay");
         Transform evolutionTitle_transform = classUpDisplay_button.Find("01Title/Title_Evolution");
         evolutionTitle_transform.gameObject.SetActive(true);
-        Util.SetLabelText(evolutionTitle_transform.transform, "Text", "Common_HeroTranscend");
+        Util.SetLocalize(evolutionTitle_transform.transform, "Text", "Common_HeroTranscend", new object[0]);
 
         evolutionAnimation = classUpDisplay_button.gameObject.animation;
         evolutionAnimation.Stop();
@@ -90,7 +90,7 @@ public class EvolutionUIPopupState : PopupState
 
     public override void onGUICleanup()
     {
-        Game.twSound.Stop();
+        Game.twSound.StopBGM();
         // Garbage collection.
         if (instMiniRoom_CachedActor != null)
         {
@@ -105,7 +105,7 @@ public class EvolutionUIPopupState : PopupState
             evolutionAnimation = null;
         }
 
-        UnitdetailinfoState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_UNITINFO) as UnitdetailinfoState;
+        UnitdetailinfoState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
         // Must run before instBeforeInfo is cleared below.
         state.InitData(instBeforeInfo, true, titleCachedSize);
         state.basePopupPanel.ShowPanel();

@@ -9,7 +9,7 @@ public sealed class ExpBoosterSideIcon : MonoBehaviour, ISideIcon
 
     public void UpdateState()
     {	
-        type = IconType.Exp_Booster;
+        type = IconType.ExpBooster_Icon;
 		
         UIButton button;
         button = transform.Find("Button").GetComponent<UIButton>();
@@ -75,9 +75,9 @@ public sealed class ExpBoosterSideIcon : MonoBehaviour, ISideIcon
         // A negative remaining time leaves the last shown text unchanged.
         if(nRemainTime >= 0)
         {
-            int hours = TimeDealer.GetHour(nRemainTime);
-            int minutes = TimeDealer.GetMinute(nRemainTime);
-            int seconds = TimeDealer.GetSecond(nRemainTime);
+            int hours = TimeDealer.HMSToH(nRemainTime);
+            int minutes = TimeDealer.HMSToM(nRemainTime);
+            int seconds = TimeDealer.HMSToS(nRemainTime);
 
             string fontColor;
             // Below 600 remaining, the countdown turns red.
@@ -98,10 +98,10 @@ public sealed class ExpBoosterSideIcon : MonoBehaviour, ISideIcon
         if (TutorialManager.IsTutorialPlaying)
             return;
 
-        if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SEASON_CROSS_FADE_OUT) ) 
+        if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SEASON_CROSS_FADE_OUT) ) 
             return;
 
-        Game.twSound.PlayUISfx("UI_Button_Choose");
+        Game.twSound.SE_Play("UI_Button_Choose", false);
         VillageSideIconManager.Instance.OpenPopup(VillageSideIconManager.PopupScene.EXP_BOOSTER);
     }
     

@@ -86,7 +86,7 @@ public partial class ExploreListItemContainer : UIListItemContainer
 	public IEnumerator StartExplore()
 	{
 		TWNetResult ret = TWNetwork.RequestPacket("TWReqExploreStart",targetExplore.exploreId);
-		yield return ret.coWaitResult();
+		while (!ret.process_finished) yield return null;
 	}
 	
 	private void StartLoadingExplore()
@@ -97,7 +97,7 @@ public partial class ExploreListItemContainer : UIListItemContainer
 	public IEnumerator StopExplore()
 	{
 		TWNetResult ret = TWNetwork.RequestPacket("TWReqExploreCancel",targetExplore.exploreId);
-		yield return ret.coWaitResult();
+		while (!ret.process_finished) yield return null;
 	}
 	
 	
@@ -202,12 +202,12 @@ public partial class ExploreListItemContainer : UIListItemContainer
 				UpdateState();
 			}			
 			
-			int min = TimeDealer.GetRemainMinuteFromSeconds(remainTime);
-			int sec = TimeDealer.GetRemainSecondFromSeconds(remainTime);
-			int hour = (int) TimeDealer.GetRemainHoursFromSeconds(remainTime);
+			int min = TimeDealer.HMSToM(remainTime);
+			int sec = TimeDealer.HMSToS(remainTime);
+			int hour = (int) TimeDealer.HMSToH(remainTime);
 			
 			txtRemainTime.Text = 
-				LocalizedText.Get("ExploreListItemContainer_RemainTime",
+				LocalizedText.GetText("ExploreListItemContainer_RemainTime",
 				                  hour, min, sec);
 		}
 	}
@@ -302,7 +302,7 @@ public partial class ExploreListItemContainer : UIListItemContainer
 		
 		SpriteText text = transLocked.Find("Text_Locked").GetComponent<SpriteText>();
 		
-		text.Text = LocalizedText.Get("ExploreListItemContainer_ExploreLocked", 
+		text.Text = LocalizedText.GetText("ExploreListItemContainer_ExploreLocked", 
 			targetExplore.requireStaminaPoint);
 		
 		UpdateFrame(0.5f);
@@ -351,19 +351,19 @@ public partial class ExploreListItemContainer : UIListItemContainer
 	{
 		HeroPubUIPopupState.hiringType = 2;
 		HeroPubUIPopupState.hiredType = 3; 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HeropubListPopup);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 	
 	private static void OnTransferHero()
 	{
 		HeroPubUIPopupState.hiringType = 3;
 		HeroPubUIPopupState.hiredType = 1; 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HeropubListPopup);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 	
 	private void OnReceiveExploreReward(TWNetResult result)
 	{
-			if(result.IsSuccess)
+			if(result.ReceivedPacketSucceeded)
 			{
 				// The state is rebuilt before refreshCallback runs, so the list lays out the
 				// updated row.
@@ -375,7 +375,7 @@ public partial class ExploreListItemContainer : UIListItemContainer
 					refreshCallback();
 				}
 				
-				Game.twSound.PlaySound("request07", false, 1f, 1f);
+				Game.twSound.SE_Play("request07", false, 1f, 1f);
 	        }
 	}
 	#endregion

@@ -4,13 +4,13 @@ public class ExploreProcess : AbstractTutorialProcess
 {
 	#region implemented abstract members of 
 
-	public override void InitProcess ()
+	public override void Init ()
 	{
-		tutorialType = TutorialManager.TutorialType.Explore;
+		curTutorialType = TutorialManager.TutorialType.Explore;
 		
-		processType = TutorialProcessType.SYNC;
+		processType = TutorialProcessType.Forced;
 		
-		lastStep = 10;
+		maxProcess = 10;
 		
 		// BattleForExplore is marked cleared before the starting step is chosen, so it is cleared
 		// whichever branch follows.
@@ -19,9 +19,9 @@ public class ExploreProcess : AbstractTutorialProcess
 			TutorialManager.SetTutorialClear( TutorialManager.TutorialType.BattleForExplore );
 		}
 		
-		if(Game.GameState == Game.GAME_STATE.NORMAL )
+		if(Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
 		{
-			step = 1;
+			CurProcessNum = 1;
 		}
 		else//이미 전투 종료후 튜토리얼을 진행했을 경우
 		{
@@ -32,35 +32,35 @@ public class ExploreProcess : AbstractTutorialProcess
 			TWUnitInstance newInstance = TutorialManager.GetTutorialRewardItem(TutorialManager.TutorialType.BattleForExplore) as TWUnitInstance;
 			if( newInstance !=  null && ( newInstance.SickDay() == false && newInstance.IsDead() == false ) )
 			{
-				step = 2;
+				CurProcessNum = 2;
 			}
 			else
 			{
 				TutorialManager.SetTutorialClear( TutorialManager.TutorialType.Explore, null );
-				step = 11;
+				CurProcessNum = 11;
 			}
 		}
 	}
 	
-	public override void RunTutorial( int eventcode = -1 )
+	public override void CheckNowStateAndProcess( int eventcode = -1 )
 	{
 		// Cases 5 to 10 need the explore list popup state.
-		ExploreListPopupState exploreListPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.EXPLORE_LIST_POPUP)
+		ExploreListPopupState exploreListPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EXPLORE_LIST_UI)
 			as ExploreListPopupState;
 		
 		ExploreListItemContainer exploreListItemContainer = null;
 		
-		POINTER_INFO ptr = Util.MakeMyPointerEvent( POINTER_INFO.INPUT_EVENT.PRESS, null );
+		POINTER_INFO ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.PRESS, null );
 		
 		TutorialInstance ti = null;
 		
-		switch( step )
+		switch( CurProcessNum )
 		{
 			case 1:
 				// Closing the reward popup ends the tutorial and leaves the battle.
 				TutorialOpenDisplayPopupState.Open( TutorialOpenDisplayPopupState.TutorialOpenType.RewardPop,
 					()=>{ 
-					ExitTutorial();
+					UpdateScripts();
 					
 					Battle.TheBattleManager.QuickBattleExit();
 				} );
@@ -73,11 +73,11 @@ public class ExploreProcess : AbstractTutorialProcess
 				// 메인 화면의 탐험 아이콘
 				GameUI.Instance.ConditionDelayedAction(()=>
 				{
-					VillageSideIconManager.Instance.GetIcon( IconType.EXPLORE, 0 );
-					DungeonGuidePopupState.SetInfo( VillageSideIconManager.Instance.GetIcon( IconType.EXPLORE, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+					VillageSideIconManager.Instance.GetSideIconObject(IconType.EXPLORE, 0);
+					DungeonGuidePopupState.SetInfo( VillageSideIconManager.Instance.GetSideIconObject(IconType.EXPLORE, 0).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
 					GameUI.Instance.TutorialUnlock();
 				},()=>{
-					return VillageSideIconManager.Instance.GetIcon( IconType.EXPLORE, 0 ) != null;
+					return VillageSideIconManager.Instance.GetSideIconObject(IconType.EXPLORE, 0) != null;
 				} );				
 				
 			break;
@@ -87,7 +87,7 @@ public class ExploreProcess : AbstractTutorialProcess
 			break;
 			
 			case 4:
-				Game.PushSubGameState( Game.SUB_GAME_STATE.EXPLORE_LIST_POPUP );	// OPEN_EXPLORE_LIST
+				Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_EXPLORE_LIST_UI );	// OPEN_EXPLORE_LIST
 				
 				GameUI.SetVisibleInfoUI( false, true );
 				GameUI.Instance.TutorialLock();
@@ -96,7 +96,7 @@ public class ExploreProcess : AbstractTutorialProcess
 				{ 
 					GameUI.OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE.EXPLORE_EXPLAIN2 );
 					GameUI.Instance.TutorialUnlock();
-				},()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.EXPLORE_LIST_POPUP; } );
+				},()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_EXPLORE_LIST_UI; } );
 			break;
 			
 			case 5:	// 탐험 지역 선택화면의 UI
@@ -107,7 +107,7 @@ public class ExploreProcess : AbstractTutorialProcess
 				exploreListItemContainer = exploreListPopupState.MyExploreList();
 				// Presses the first item's button as if tapped, then waits for the item animation
 				// to end before pointing at the expanded frame.
-				ptr = Util.MakeMyPointerEvent( POINTER_INFO.INPUT_EVENT.PRESS, exploreListItemContainer.transform.Find("Pivot/1").GetComponent<UIButton>() );
+				ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.PRESS, exploreListItemContainer.transform.Find("Pivot/1").GetComponent<UIButton>() );
 				
 				exploreListPopupState.OnBtn_ItemState( ref ptr );
 				
@@ -123,7 +123,7 @@ public class ExploreProcess : AbstractTutorialProcess
 			break;
 			
 			case 8:
-				Game.PopSubGameState( Game.SUB_GAME_STATE.EXPLAIN_POPUP, true );
+				Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP, true );
 				
 				ti = Game.tutorialInstanceDic[ 1601 ];	// 지혜시소ⅵ
 				GameUI.Instance.TutorialLock();
@@ -167,19 +167,19 @@ public class ExploreProcess : AbstractTutorialProcess
 				TutorialManager.SetTutorialClear( TutorialManager.TutorialType.Explore, ()=>
 				{
 					exploreListItemContainer = exploreListPopupState.MyExploreList();
-					ptr = Util.MakeMyPointerEvent( POINTER_INFO.INPUT_EVENT.PRESS,  exploreListItemContainer.transform.Find("Pivot/SelectHero/Start_Btn").GetComponent<UIButton>() );
+					ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.PRESS,  exploreListItemContainer.transform.Find("Pivot/SelectHero/Start_Btn").GetComponent<UIButton>() );
 					
 					exploreListItemContainer.OnClick_Start( ref ptr );
 					
-					ExitTutorial();
+					UpdateScripts();
 					
-					RunTutorial();
+					CheckNowStateAndProcess();
 				});
 			break;
 		}
 		
 		//튜토리얼을 확인하고 다음 step으로 넘어갈 처리
-		base.RunTutorial();
+		base.CheckNowStateAndProcess();
 		
 	}
 

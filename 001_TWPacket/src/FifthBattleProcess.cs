@@ -9,32 +9,32 @@ public class FifthBattleProcess : AbstractTutorialProcess
 {
 	#region implemented abstract members of 
 
-	public override void InitProcess ()
+	public override void Init ()
 	{
-		tutorialType = TutorialManager.TutorialType.FifthBattle;
+		curTutorialType = TutorialManager.TutorialType.FifthBattle;
 		
-		processType = TutorialProcessType.SYNC;
+		processType = TutorialProcessType.Forced;
 		
-		lastStep = 17;
+		maxProcess = 17;
 		
-		step = 1;
+		CurProcessNum = 1;
 	}
 	
-	public override void RunTutorial( int eventcode = -1 ) 
+	public override void CheckNowStateAndProcess( int eventcode = -1 ) 
 	{
 		POINTER_INFO ptr;
 		
-		PartySelectUIPopupState psuips = Game.GetSubGSO(Game.SUB_GAME_STATE.SELECT_PARTY)
+		PartySelectUIPopupState psuips = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI)
 			as PartySelectUIPopupState;
 
-        ptr = Util.MakeMyPointerEvent( POINTER_INFO.INPUT_EVENT.PRESS, null );
-        switch ( step )
+        ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.PRESS, null );
+        switch ( CurProcessNum )
 		{
 		case -2:	// 전투 패배
             GameUI.Instance.BattlePlayAgainButton();
             GameUI.Instance.ConditionDelayedAction(()=> 
             { DungeonGuidePopupState.SetInfo( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E); }, 
-                ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SELECT_PARTY && psuips.StartButton.controlIsEnabled; } );
+                ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.StartButton.controlIsEnabled; } );
 				
             break;
 			
@@ -43,7 +43,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 		
 			// After the battle restarts, the flow rejoins at step 7, the explanation shown once
 			// the battle has started, skipping steps 1 to 6.
-			step = 7;
+			CurProcessNum = 7;
 			break;
 		
 #region 튜토리얼 진행			
@@ -57,10 +57,10 @@ public class FifthBattleProcess : AbstractTutorialProcess
 				GameUI.OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE.FIFTH_BATTLE_EXPLAIN1 );
 				
 				// 우편 아이콘 열어줘야 함
-				if ( VillageSideIconManager.Instance.GetIcon( IconType.STORY, 0 ) == null )
+				if ( VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0) == null )
 				{
 					
-					VillageSideIconManager.Instance.GetIcon( IconType.STORY, 0 );
+					VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0);
 					// 파편 아이콘을 미리 띄워 놓음.
 					VillageNotificationMarkCenter.Instance.SetUnReadCount( VillageNotificationMarkCenter.NotificationType.STORY_ICON, 1 );
 				}
@@ -82,7 +82,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 				
 		TWNetResult rs = TWNetwork.RequestPacket("TWReqJewelMount",  new object[]{ ti.INSTANCE_ID, 1, dropItem_instanceId } );
 			}
-			DungeonGuidePopupState.SetInfo( VillageSideIconManager.Instance.GetIcon( IconType.STORY, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+			DungeonGuidePopupState.SetInfo( VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
 			break;
 			
 			
@@ -90,7 +90,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			GameUI.Instance.TutorialLock();
 			// Taps the story icon as if pressed, then waits for its popup animation to stop before
 			// pointing at the popup button.
-			GameObject icon = VillageSideIconManager.Instance.GetIcon( IconType.STORY, 0 );
+			GameObject icon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0);
 			icon.GetComponent<StorySideIcon>().OnButtonClicked( ref ptr );
 			
 			GameUI.Instance.ConditionDelayedAction(()=> 
@@ -106,7 +106,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			GameUI.Instance.TutorialLock();
 			// Pushing dungeon selection and selecting the first normal dungeon happen in one step
 			// here, so the single wait covers both.
-			Game.PushSubGameState( Game.SUB_GAME_STATE.SELECT_DUNGEON );
+			Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI );
 			
 			UINormalDungeon normalSelectDungeonUI = UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.NORMAL, 0 ).GetComponent<UINormalDungeon>();
 			normalSelectDungeonUI.Select();
@@ -155,7 +155,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			break;	// 스킬 시전
 		case 13:	// 껏다 켜기
 			GameUI.Instance.HideInfiniteToastPopup();
-			ExitTutorial();
+			UpdateScripts();
 			break;
 		
 		case 14:	// 클리어 튜토리얼 완료를 세팅해준다.
@@ -178,13 +178,13 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			
 			// Read again after the next-stage button so the wait below uses the object present at
 			// this point.
-			psuips = Game.GetSubGSO(Game.SUB_GAME_STATE.SELECT_PARTY) as PartySelectUIPopupState;
+			psuips = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState;
 			
 			GameUI.Instance.TutorialLock();
 			GameUI.Instance.ConditionDelayedAction(()=>
 			{ DungeonGuidePopupState.SetInfo( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
 				GameUI.Instance.TutorialUnlock();},
-                ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SELECT_PARTY && psuips.StartButton.controlIsEnabled; } );
+                ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.StartButton.controlIsEnabled; } );
 				
 			break;
 		case 17:
@@ -192,7 +192,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			
 			// The battle is started before ExitTutorial, and the sixth-battle tutorial only after
 			// it.
-			ExitTutorial();
+			UpdateScripts();
 			
 			TutorialManager.StartTutorial( TutorialManager.TutorialType.SixthBattle );
 			
@@ -202,7 +202,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 		}
 		
 		//튜토리얼을 확인하고 다음 step으로 넘어갈 처리
-		base.RunTutorial();
+		base.CheckNowStateAndProcess();
 	}
 	#endregion
 }

@@ -1,35 +1,34 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GarsaTo;
-using GarsaTo.Dungeon;
 
 public class FirstBattleProcess : AbstractTutorialProcess
 {
 	#region implemented abstract members of 
 
-	public override void InitProcess ()
+	public override void Init ()
 	{
-		tutorialType = TutorialManager.TutorialType.FirstBattle;
+		curTutorialType = TutorialManager.TutorialType.FirstBattle;
 		
-		processType = TutorialProcessType.SYNC;
+		processType = TutorialProcessType.Forced;
 		
-		lastStep = 23;
+		maxProcess = 23;
 		
 		// 새로운 기사의 등장. "스토리" 아이콘을 누르고 있을 때 새로운 기사(기 아벤트라)가 등장하며 신수 파편을 가지고 있다고 설명합니다. 파편을 취합한다는 설명도 들어갑니다.
-		step = 1;
+		CurProcessNum = 1;
 	}
 	
-	public override void RunTutorial( int eventcode = -1 ) 
+	public override void CheckNowStateAndProcess( int eventcode = -1 ) 
 	{
 		POINTER_INFO ptr;
 		
 		// Cases -2, -1, 4 and 5 need this to be a PartySelectUIPopupState.
-		PartySelectUIPopupState psuips = Game.GetSubGSO(Game.SUB_GAME_STATE.SELECT_PARTY)
+		PartySelectUIPopupState psuips = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI)
 			as PartySelectUIPopupState;
 		
-		ptr = Util.MakeMyPointerEvent( POINTER_INFO.INPUT_EVENT.PRESS, null );
+		ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.PRESS, null );
 		
-		switch( step )
+		switch( CurProcessNum )
 		{
 			// After a defeat the battle is replayed. The start button is pointed at only once
 			// party selection is on top and enabled.
@@ -40,7 +39,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				{
 					DungeonGuidePopupState.SetInfo( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
 				},()=>{
-					return Game.TopSubGameState == Game.SUB_GAME_STATE.SELECT_PARTY && psuips.StartButton.controlIsEnabled;
+					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.StartButton.controlIsEnabled;
 				});
 				
 			break;
@@ -50,7 +49,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			
 				// After the battle restarts, the flow rejoins the normal sequence at step 5,
 				// skipping the village and dungeon selection steps 1 to 4.
-				step = 5;
+				CurProcessNum = 5;
 			break;
 		
 			case 1:
@@ -102,12 +101,12 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			case 2:
 				GameUI.Instance.TutorialLock();
 				
-				Game.PushSubGameState( Game.SUB_GAME_STATE.SELECT_DUNGEON );
+				Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI );
 				
 				GameUI.Instance.ConditionDelayedAction(()=>
 				{ DungeonGuidePopupState.SetInfo( UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.NORMAL, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
 					GameUI.Instance.TutorialUnlock(); },
-				()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SELECT_DUNGEON; } );
+				()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI; } );
 				
 			break;
 			
@@ -233,7 +232,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 					
 					GameUI.uiCommonUI.transform.Find("ToastPopup").localPosition = recoverPos;
 				}, 
-				()=>{ return step == 17; });
+				()=>{ return CurProcessNum == 17; });
 			break;
 			
 			case 17:		// 스탬프를 사용 후, 사용자 턴으로 넘기기
@@ -249,7 +248,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			case 20:	// 껏다 켜기
 				GameUI.Instance.HideInfiniteToastPopup();
 				
-				ExitTutorial();
+				UpdateScripts();
 			break;
 			case 21:
 				GameUI.Instance.TutorialLock();
@@ -266,13 +265,13 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			break;
 		case 23:
 			// ExitTutorial runs before the battle end button is pressed.
-			ExitTutorial();
+			UpdateScripts();
 			GameUI.Instance.BattleEndButton();
 			break;
 		}
 		
 		//튜토리얼을 확인하고 다음 step으로 넘어갈 처리
-		base.RunTutorial();
+		base.CheckNowStateAndProcess();
 	}
 	
 	#endregion

@@ -8,7 +8,7 @@ public sealed class ForcedTutorialSideIcon : MonoBehaviour, ISideIcon
 
 	public void UpdateState()
 	{	
-		type = IconType.FORCED_TUTORIAL;		
+		type = IconType.Tutotiral_FTM_Icon;		
 		UIButton button;
 		button = transform.Find("Button").GetComponent<UIButton>();
 		button.SetInputDelegate(OnButtonClicked);
@@ -22,7 +22,7 @@ public sealed class ForcedTutorialSideIcon : MonoBehaviour, ISideIcon
 		if (info.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 		
-        Game.twSound.PlayUISfx("UI_Button_Choose");
+        Game.twSound.SE_Play("UI_Button_Choose", false);
 		VillageSideIconManager.Instance.ClosePopup(VillageSideIconManager.mCurrentPopupScene);
 	}
 }

@@ -4,36 +4,36 @@ public class FourthBattleProcess : AbstractTutorialProcess
 {
 	public override void Init()
 	{
-		base.TutorialType = global::TutorialManager.TutorialType.FourthBattle;
-		base.TutorialProcessType = global::TutorialProcessType.Limited;
-		base.RequireProcessCount = 14;
-		base.ProcessID = 1;
+		base.curTutorialType = global::TutorialManager.TutorialType.FourthBattle;
+		base.processType = global::TutorialProcessType.Forced;
+		base.maxProcess = 14;
+		base.CurProcessNum = 1;
 	}
 
 	/// <summary>
 	/// Runs the step named by ProcessID and then calls base.Process. Steps -2 and -1 lie outside
 	/// the range Init starts from, so they run only when ProcessID is set to them.
 	/// </summary>
-	public override void Process(int _param = -1)
+	public override void CheckNowStateAndProcess(int _param = -1)
 	{
 		POINTER_INFO pOINTER_INFO = new POINTER_INFO();
 		pOINTER_INFO.evt = POINTER_INFO.INPUT_EVENT.TAP;
 		// The `as` cast gives null when that sub state is not a PartySelectUIPopupState. Steps -2,
 		// -1, 5 and 6 use it without a check, so they assume the party-select popup exists.
-		PartySelectUIPopupState partySelectUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_PARTY_SELECT) as PartySelectUIPopupState;
-		switch (base.ProcessID)
+		PartySelectUIPopupState partySelectUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState;
+		switch (base.CurProcessNum)
 		{
 		case -2:
 			GameUI.Instance.BattlePlayAgainButton();
 			// The pointer is placed only once the party-select popup is on top and its button
 			// accepts input.
-			GameUI.Instance.ConditionDelayedAction(() => DungeonGuidePopupState.SetDungeonButton(partySelectUIPopupState.partySelectBtn.transform), () => Game.TopSubGameState == Game.SUB_GAME_STATE.POPUP_PARTY_SELECT && partySelectUIPopupState.partySelectBtn.controlIsEnabled);
+			GameUI.Instance.ConditionDelayedAction(() => DungeonGuidePopupState.SetDungeonButton(partySelectUIPopupState.partySelectBtn.transform), () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && partySelectUIPopupState.partySelectBtn.controlIsEnabled);
 			break;
 		case -1:
 			partySelectUIPopupState.OnPartySelectBtn_Up(ref pOINTER_INFO);
 			// Jumps ahead to the battle explanation branch instead of going back through steps 1
 			// to 6.
-			base.ProcessID = 7;
+			base.CurProcessNum = 7;
 			break;
 		case 1:
 			GameUI.Instance.TutorialLock();
@@ -42,7 +42,7 @@ public class FourthBattleProcess : AbstractTutorialProcess
 				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_13);
 				// The reserve button gets a notification mark only when no Story side icon is
 				// present.
-				if (VillageSideIconManager.Instance.FindSideIcon(IconType.Story) == null)
+				if (VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon) == null)
 				{
 					VillageNotificationMarkCenter.Instance.SetNotifyMarkCount(VillageNotificationMarkCenter.NotificationType.RESERVE_BTN, 1);
 				}
@@ -50,12 +50,12 @@ public class FourthBattleProcess : AbstractTutorialProcess
 			}, () => !Game.isFirstStarting);
 			break;
 		case 2:
-			DungeonGuidePopupState.SetDungeonButton(VillageSideIconManager.Instance.FindSideIcon(IconType.Story, 0).transform);
+			DungeonGuidePopupState.SetDungeonButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform);
 			break;
 		case 3:
 		{
 			GameUI.Instance.TutorialLock();
-			GameObject sideIconObj = VillageSideIconManager.Instance.FindSideIcon(IconType.Story);
+			GameObject sideIconObj = VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon);
 			sideIconObj.GetComponent<StorySideIcon>().OnButtonClicked(ref pOINTER_INFO);
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
@@ -67,14 +67,14 @@ public class FourthBattleProcess : AbstractTutorialProcess
 		}
 		case 4:
 			GameUI.Instance.TutorialLock();
-			Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_WORLD_MAP);
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 			{
 				UINormalDungeon component = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_NORMAL, 0).GetComponent<UINormalDungeon>();
 				component.Select();
 				GameUI.Instance.ConditionDelayedAction(delegate
 				{
 					// Item 3 here is the same stage that step 5 selects, so change both together.
-					DungeonGuidePopupState.SetDungeonButton(UIDungeon.StageList.ScrollList.GetItem(3).obj);
+					DungeonGuidePopupState.SetDungeonButton(UIDungeon.StageList.ScrollList.GetItem(3).gameObject);
 					GameUI.Instance.TutorialUnlock();
 				}, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
 				break;
@@ -107,24 +107,24 @@ public class FourthBattleProcess : AbstractTutorialProcess
 			break;
 		case 13:
 			GameUI.Instance.HideInfiniteToastPopup();
-			ExitionProccess();
+			UpdateScripts();
 			break;
 		case 14:
 			GameUI.Instance.TutorialLock();
 			// The lock taken here is released only inside the clear callback, half a second after
 			// the AwakenSkill tutorial runs its first step.
-			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.StorySecondBattle, delegate
+			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.FourthBattle, delegate
 			{
 				TutorialManager.StartTutorial(TutorialManager.TutorialType.AwakenSkill);
-				TutorialManager.CurrentTutorialProcess.Process();
+				TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 				GameUI.Instance.DelayedAction(delegate
 				{
 					GameUI.Instance.TutorialUnlock();
 				}, 0.5f);
 			});
-			ExitionProccess();
+			UpdateScripts();
 			break;
 		}
-		base.Process(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

@@ -100,9 +100,9 @@ public class Friend : IDisposable, IListData
         m_stNickname = jsonObject.GetField("nickname").str;
 
         if (jsonObject.HasField("last_login"))
-            m_lLastLogin = Util.ConvertStringToDateTime(jsonObject.GetField("last_login").str);
+            m_lLastLogin = Util.ConvertDateTimeStringToUnixTime(jsonObject.GetField("last_login").str);
         if (jsonObject.HasField("last_help"))
-            m_lastHelp = Util.ConvertStringToDateTime(jsonObject.GetField("last_help").str);
+            m_lastHelp = Util.ConvertDateTimeStringToUnixTime(jsonObject.GetField("last_help").str);
 
 		if (jsonObject.HasField("avatar_url"))
 			m_kSocialInfo.m_avatarURL = jsonObject.GetField("avatar_url").str;
@@ -174,7 +174,7 @@ public class Friend : IDisposable, IListData
     public void FriendUnitData(JSONObject jsonObject)
     {
         // Receives the equipment dictionary as it is now, so load equipment before units.
-        CommonPacket.SetUnit(jsonObject, ref m_bossUnit, m_dicEquips);
+        CommonPacket.ParseUnit(jsonObject, ref m_bossUnit, m_dicEquips);
     }
 
     /// <summary>
@@ -202,7 +202,7 @@ public class Friend : IDisposable, IListData
 
                 TWEquipmentInstance equipInstance = null;
                 // Receives the jewel dictionary as FriendJewelData last filled it.
-                CommonPacket.SetEquipment(equipObj, ref equipInstance, m_dicJewels);
+                CommonPacket.ParseEquipment(equipObj, ref equipInstance, m_dicJewels);
                 m_dicEquips.Add(equipInstance.id, equipInstance);
             }
         }
@@ -231,7 +231,7 @@ public class Friend : IDisposable, IListData
                     throw new Exception();
 
                 TWJewelInstance jewelInstance = null;
-                CommonPacket.SetJewel(jewelObj, ref jewelInstance);
+                CommonPacket.ParseJewel(jewelObj, ref jewelInstance);
                 m_dicJewels.Add(jewelInstance.id, jewelInstance);
             }
         }

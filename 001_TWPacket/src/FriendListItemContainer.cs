@@ -162,7 +162,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 	/// </summary>
 	void OnCommit( IKeyFocusable control )
 	{
-		string text = ( control as UITextField ).Value.Trim();
+		string text = ( control as UITextField ).Text.Trim();
 
 		if ( text.Length == 0 )
 		{
@@ -201,7 +201,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-            TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_data.id, m_data.unitInst.id).success = delegate(TWNetResult result) {
+            TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_data.id, m_data.unitInst.id).callback_DealWithResp = delegate(TWNetResult result) {
                 UnitInfoPopupState.NavigateUnitID(m_data.unitInst, PopupState.PopupPosition.MIDDLE, false, null);
             };
 		}
@@ -225,7 +225,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 			{			
 				TWSocial.GetInstance.FacebookInvite( OnFacebookInviteReady );
 				
-				((UIButton)ptr.evtTarget).controlIsEnabled = false;
+				((UIButton)ptr.targetObj).controlIsEnabled = false;
 			}
 		}
 	}
@@ -240,7 +240,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-			SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+			SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 			switch (popup.currentTabType)
 			{
 			case SocialPopupState.TAB_PANEL_TYPE.FRIEND:
@@ -275,7 +275,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 				break;
 			}
 
-			((UIButton)ptr.evtTarget).controlIsEnabled = false;
+			((UIButton)ptr.targetObj).controlIsEnabled = false;
 		}
 	}
 
@@ -288,14 +288,14 @@ public class FriendListItemContainer : AbstractListItemContainer
 
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-			SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+			SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 			FriendListTabPanel panel = popup.GetPageObject() as FriendListTabPanel;
 			if ( panel == null ) return;
 
 			panel.m_selectedFriend = m_data;
 
 			TWNetResult result = TWNetwork.RequestPacket("TWReqFriendVisit", m_data.id);
-			((UIButton)ptr.evtTarget).controlIsEnabled = false;
+			((UIButton)ptr.targetObj).controlIsEnabled = false;
 		}
 	}
 	
@@ -316,7 +316,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 					new TWSocial.CallbackAction( OnRequestCompleted ), 
 					m_data
 					);	
-				((UIButton)ptr.evtTarget).controlIsEnabled = false;			
+				((UIButton)ptr.targetObj).controlIsEnabled = false;			
 			}
 
 
@@ -339,7 +339,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 					new TWSocial.CallbackAction( OnAcceptCallback ), 
 					m_data
 					);	
-				((UIButton)ptr.evtTarget).controlIsEnabled = false;			
+				((UIButton)ptr.targetObj).controlIsEnabled = false;			
 			}
 		}
 	}
@@ -356,10 +356,10 @@ public class FriendListItemContainer : AbstractListItemContainer
 		else 
 		{
 			GameUI.OpenMessageTwoButtonPopupFromDynamic (
-				LocalizedText.Get("Common_Notice"),
-				LocalizedText.Get("FriendListItemContainer_AskRequestFriend", friend.nickname),				
-				LocalizedText.Get("Common_Cancel"),
-				LocalizedText.Get("Common_Confirm"),
+				LocalizedText.GetText("Common_Notice"),
+				LocalizedText.GetText("FriendListItemContainer_AskRequestFriend", friend.nickname),				
+				LocalizedText.GetText("Common_Cancel"),
+				LocalizedText.GetText("Common_Confirm"),
 				delegate() {
 					// The count is read when Confirm is tapped, not when the search returned.
 					if (TWSocial.friendsCount >= TWSocial.friendSlotsLimit)
@@ -383,7 +383,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		// type. It always re-enables the button that started the request.
 		Friend friend = param as Friend;
 
-		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 		RequestListTabPanel panel = popup.GetPageObject() as RequestListTabPanel;
 
 		if ( panel != null )
@@ -414,7 +414,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 	{
 		Friend friend = param as Friend;
 		
-		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 		SearchFriendTabPanel panel = popup.GetPageObject() as SearchFriendTabPanel;
 
 		if ( panel != null )
@@ -430,7 +430,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 	{
 		Friend friend = param as Friend;
 		
-		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 		RequestListTabPanel panel = popup.GetPageObject() as RequestListTabPanel;
 
 		if ( panel != null )
@@ -446,7 +446,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 	{
 		Friend friend = param as Friend;
 		
-		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 		InvitedListTabPanel panel = popup.GetPageObject() as InvitedListTabPanel;
 
 		if ( panel != null )
@@ -462,7 +462,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 	{
 		Friend friend = param as Friend;
 
-		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 		FriendListTabPanel panel = popup.GetPageObject() as FriendListTabPanel;
 
 		if ( panel != null )

@@ -38,9 +38,9 @@ public class FriendListTabPanel : AbstractTabPanel
 
 	public override void SetUIText()
 	{
-		Util.SetLocalizedText(this.transform, "00Top/Button_Arrange/Button_Time_Text", "FriendListTabPanel_ConnectedOrder");
-		Util.SetLocalizedText(this.transform, "00Top/Button_Arrange/Button_Level_Text", "FriendListTabPanel_LevelOrder");
-		Util.SetLocalizedText(this.transform, "02Bottom/Tip_TEXT", "FriendListTabPanel_GuideDeleteFriend");
+		Util.SetLocalize(this.transform, "00Top/Button_Arrange/Button_Time_Text", "FriendListTabPanel_ConnectedOrder", new object[0]);
+		Util.SetLocalize(this.transform, "00Top/Button_Arrange/Button_Level_Text", "FriendListTabPanel_LevelOrder", new object[0]);
+		Util.SetLocalize(this.transform, "02Bottom/Tip_TEXT", "FriendListTabPanel_GuideDeleteFriend", new object[0]);
 	}
 
 	public override void destroy()

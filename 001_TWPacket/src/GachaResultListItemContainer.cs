@@ -113,7 +113,7 @@ public class GachaResultListItemContainer : UIListItemContainer
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
             return;
 
-        UIButton btn = ptr.evtTarget as UIButton;
+        UIButton btn = ptr.targetObj as UIButton;
         if ( btn.Data is TWUnitInstance )
         {
             TWUnitInstance instance = btn.Data as TWUnitInstance;

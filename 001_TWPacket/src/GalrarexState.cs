@@ -78,8 +78,8 @@ public class GalrarexState : GameStateObject
 
 	public override void __ne77b9a9ae9e30b0dbdb6f510()
 	{
-		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.ALLVIEW);
-		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.UIROOT);
+		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.VILLAGE);
+		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.VILLAGE);
 	}
 
 	public override void __nbeead77994cf573341ec17b5()

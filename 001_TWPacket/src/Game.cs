@@ -120,7 +120,9 @@ public sealed partial class Game : MonoBehaviour
 		GAMESTATE_GALRAREX,
 		GAMESTATE_HACK_ERROR,
 		GAMESTATE_TUTORIAL_BOSS_BATTLE_START,
-		GAMESTATE_NONE
+		GAMESTATE_NONE,
+		GAMESTATE_LOGOUT_SEQ,
+		GAMESTATE_RESTART_GAME
 	}
 	
 	public enum SUB_GAME_STATE
@@ -242,6 +244,42 @@ public sealed partial class Game : MonoBehaviour
 		SUBSTATE_PACKAGE_8EXPERT_POPUP,
 		SUBSTATE_PACKAGE_9NEW_YEAR_POPUP,
 		SUBSTATE_PACKAGE_3ANGEL_DEMON_POPUP,
+		SUBSTATE_SEASON_CROSS_FADE_OUT,
+		SUBSTATE_SCENE_LOADING,
+		SUBSTATE_ARENA_VISIT_FRIEND,
+		SUBSTATE_DEBUG_PANEL,
+		SUBSTATE_BATTLE_RUN_AWAKEN_SKILL_CUTIN_PERFORMANCE_REPRODUCTION_SCENE,
+		SUBSTATE_PRESENT_SYSTEM,
+		SUBSTATE_GUILD_DUNGEON_POPUP,
+		SUBSTATE_KINGS_AWAKEN,
+		SUBSTATE_EVENT_DUNGEON,
+		SUBSTATE_PACKAGE_SPECIAL,
+		SUBSTATE_PACKAGE_EVENT_CHOICE,
+		SUBSTATE_PACKAGE_RESULT,
+		SUBSTATE_PACKAGE_GENERAL,
+		SUBSTATE_PACKAGE_LIMITED,
+		SUBSTATE_SIEGE_BATTLE,
+		SUBSTATE_EVENT_BATTLE,
+		SUBSTATE_DEFENSE_EVENT_BATTLE,
+		SUBSTATE_CUTSCEN_PLAY_STATE,
+		SUBSTATE_MAIN_POPUP,
+		SUBSTATE_MENU,
+		SUBSTATE_DIALOG,
+		SUBSTATE_CINEMA,
+		SUBSTATE_ONCECINEMA,
+		SUBSTATE_GAIN_POPUP,
+		SUBSTATE_GAINPOPUP,
+		SUBSTATE_GET_ITEM_POPUP,
+		SUBSTATE_GET_DIAMA_POPUP,
+		SUBSTATE_GUILD_GET_POPUP,
+		SUBSTATE_BUTTLE_EXP_POPUP,
+		SUBSTATE_BUTTLE_RESULT_POPUP,
+		SUBSTATE_RAID_RESULT_POPUP,
+		SUBSTATE_ARENAPVP_RESULT_POPUP,
+		SUBSTATE_BossBattleRESULT_POPUP,
+		SUBSTATE_ChallengeBattleRESULT_POPUP,
+		SUBSTATE_RankDungeonRESULT_POPUP,
+		SUBSTATE_APPSTORE_REVIEW,
 
 		SUBSTATE_MAX
 	}
@@ -345,7 +383,7 @@ public sealed partial class Game : MonoBehaviour
 
 		timeleft = FPSUpdateInterval;  
 
-		twSound.StartAllSound();
+		twSound.Initialize();
 		UserDataManager.Init();
 
         UIManager.instance.InitFontInfo(string.Empty);      // 기본 값으로 초기화.
@@ -384,7 +422,7 @@ public sealed partial class Game : MonoBehaviour
 			BEnemy[i] = battleEnemy;
 		}
 
-		twSound.StartAllSound();
+		twSound.Initialize();
 
 		// Seeding every slot with the current delta keeps the first averages from being pulled
 		// toward zero.
@@ -403,10 +441,10 @@ public sealed partial class Game : MonoBehaviour
 		fieldCam = CameraConfig.Instance.FieldCam;
 		directionCam = CameraConfig.Instance.DirectionCam;
 		
-		battleMapLayer = LayerMask.NameToLayer(WTLayerMaskDef.Battle.mcs);
-		battleUILayer = LayerMask.NameToLayer(WTLayerMaskDef.Battle.mcr);
-		modelessLayer = LayerMask.NameToLayer(WTLayerMaskDef.Popup.mcu);
-		modelessUILayer = LayerMask.NameToLayer(WTLayerMaskDef.Popup.mcv);
+		battleMapLayer = LayerMask.NameToLayer(WTLayerMaskDef.Battle.WorldBG);
+		battleUILayer = LayerMask.NameToLayer(WTLayerMaskDef.Battle.Placeholder);
+		modelessLayer = LayerMask.NameToLayer(WTLayerMaskDef.Popup.Modeless);
+		modelessUILayer = LayerMask.NameToLayer(WTLayerMaskDef.Popup.ModelessUI);
 		
 		SetGameState(GAME_STATE.GAMESTATE_COMMON);
 		DebugBattleLogOn = false;
@@ -420,7 +458,7 @@ public sealed partial class Game : MonoBehaviour
         string fontName = UserDataManager.gameStrings.fontFloatLimit;
         TextTable table = new TextTable();
         bool b = table.Load("Texts/title_str", fontName, false);
-        TitleText.InitTitleTextToVaule(table, fontName);
+        TitleText.Load(table, fontName);
         CameraConfig.Instance.ConfigureCam(CameraConfig.CAMERA_GROUP_CONFIG.UI_CONFIG);
 	}
 
@@ -601,7 +639,7 @@ public sealed partial class Game : MonoBehaviour
             {
                 TWNetResult netResult = TWNetwork.RequestPacket("TWReqGoodsState");
             }
-            twSound.StartAllSound(twSound.bgm, true);
+            twSound.Play(twSound.GetBGMClipSource(), true);
         }
     }
 
@@ -707,9 +745,9 @@ public sealed partial class Game : MonoBehaviour
 		// Only the top popup gets per-frame updates while any popup is stacked. The main state is
 		// updated only when the stack is empty.
 		if(Game.SubGameStateOBJECT != null)
-			Game.SubGameStateOBJECT.GameStateUpdate();
+			Game.SubGameStateOBJECT.__ndbc1b4c900ffe48d575b5da5();
 		else
-			CurrentGSO.GameStateUpdate();
+			CurrentGSO.__ndbc1b4c900ffe48d575b5da5();
 	}
 
 	float timeleft;
@@ -761,8 +799,8 @@ public sealed partial class Game : MonoBehaviour
 	{
 		// Unlike Update, each tick reaches both the top popup and the main state.
 		if(Game.SubGameStateOBJECT != null)
-			Game.SubGameStateOBJECT.GameStateGameLoop();
-		CurrentGSO.GameStateGameLoop();
+			Game.SubGameStateOBJECT.__n084fed08b978af4d7d196a74();
+		CurrentGSO.__n084fed08b978af4d7d196a74();
 		
 		CheckActedAchivements();
 	}
@@ -819,7 +857,7 @@ public sealed partial class Game : MonoBehaviour
 	IEnumerator achCorountineRef;
 	IEnumerator AchCoroutine(AchievementInstance ach)
 	{
-		var ezScreenPlacement = Util.GetGameObjectComponent<EZScreenPlacement>(GameUI.uiCommonUI.transform, "AchievementGuideUIGroup");
+		var ezScreenPlacement = Util.GetChild<EZScreenPlacement>(GameUI.uiCommonUI.transform, "AchievementGuideUIGroup");
 		if( ezScreenPlacement != null)
 		{
 			ezScreenPlacement.PositionOnScreenRecursively();
@@ -871,7 +909,7 @@ public sealed partial class Game : MonoBehaviour
 
 	IEnumerator PGSQuestCoroutine(string questTitle)
 	{
-		var ezScreenPlacement = Util.GetGameObjectComponent<EZScreenPlacement>(GameUI.uiCommonUI.transform, "AchievementGuideUIGroup");
+		var ezScreenPlacement = Util.GetChild<EZScreenPlacement>(GameUI.uiCommonUI.transform, "AchievementGuideUIGroup");
 		if( ezScreenPlacement != null)
 		{
 			ezScreenPlacement.PositionOnScreenRecursively();
@@ -954,7 +992,7 @@ public sealed partial class Game : MonoBehaviour
 		Text_FPS_Trans.GetComponent<SpriteText>().Text = FPSString;
 		
 		Transform Text_Memory = GameUI.uiCommonUI.transform.Find("Debug/Memory/Text_Memory");
-		Text_Memory.GetComponent<SpriteText>().Text = Util.GetMemoryAlloc();
+		Text_Memory.GetComponent<SpriteText>().Text = Util.GetMemoryUsage();
 	}
 	
 	
@@ -969,9 +1007,9 @@ public sealed partial class Game : MonoBehaviour
 		// The popup and UI layers are ORed in, so whatever the GUI camera already renders stays
 		// visible behind the popup.
 		guiCam.cullingMask |= 
-			(  (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.mcu))
-			 | (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.mcv)) 
-			 | (1 << LayerMask.NameToLayer(WTLayerMaskDef.UI.mct)) );
+			(  (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.Modeless))
+			 | (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.ModelessUI)) 
+			 | (1 << LayerMask.NameToLayer(WTLayerMaskDef.UI.Default)) );
 	}
 
 	/// <summary>
@@ -980,9 +1018,9 @@ public sealed partial class Game : MonoBehaviour
 	/// </summary>
 	static void SetCullingCamera__SubState_of_Fullscreen()
 	{
-		guiCam.cullingMask = (  (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.mcu))
-			                  | (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.mcv)) 
-		                      | (1 << LayerMask.NameToLayer(WTLayerMaskDef.UI.mct)) );
+		guiCam.cullingMask = (  (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.Modeless))
+			                  | (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.ModelessUI)) 
+		                      | (1 << LayerMask.NameToLayer(WTLayerMaskDef.UI.Default)) );
 		fieldCam.cullingMask = 0; // do not use fieldCam
 	}
 
@@ -990,7 +1028,7 @@ public sealed partial class Game : MonoBehaviour
 	{
 		GameUI.ClearUIManagerCameras();
 		// Only the UI mct and Popup mcv layers receive pointer input.
-		int layerMask = (1 << LayerMask.NameToLayer(WTLayerMaskDef.UI.mct)) | (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.mcv));
+		int layerMask = (1 << LayerMask.NameToLayer(WTLayerMaskDef.UI.Default)) | (1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.ModelessUI));
 		GameUI.uiManager.AddCamera(guiCam, layerMask, float.PositiveInfinity, GameUI.uiManager.uiCameras.Length);
 	}
 	
@@ -1024,8 +1062,8 @@ public sealed partial class Game : MonoBehaviour
 				foreach(GameStateObject go in sub_GSO_Stack) // arrange GSO stack
 				{
 					currFindF = go as PopupState;
-					currFindF.DoModeless(true, -1);
-					go.OnGameStateBeEnded();
+					currFindF.SetPopupPosition(true, -1);
+					go.__n2b4c342f5433ebe591a1da77();
 
 					if(currFindF.bIsFullScreen) break;
 				}
@@ -1038,7 +1076,7 @@ public sealed partial class Game : MonoBehaviour
 		if (IsExistFullScreenInPopupStack)
 		{
 			SetCullingCamera__SubState_of_Fullscreen();
-			CurrentGSO.OnGameStateBeginAgain();
+			CurrentGSO.__ne77b9a9ae9e30b0dbdb6f510();
 		}
 		
 		else
@@ -1047,9 +1085,9 @@ public sealed partial class Game : MonoBehaviour
 		// The order is fixed: activate the popup, start it, run one loop tick so it has content
 		// before the first timer tick, then make it modal and set its depth.
 		nextSubCustomState.OnPopupSetActive(true);
-        nextSubCustomState.GameStateStart();
-		nextSubCustomState.GameStateGameLoop();
-		nextSubCustomState.DoModeless(false, -1);
+        nextSubCustomState.__n4bf5122f344554c53bde2ebb();
+		nextSubCustomState.__n084fed08b978af4d7d196a74();
+		nextSubCustomState.SetPopupPosition(false, -1);
 		nextSubCustomState.UpdateModelessDepth();
 		
 		// A network error alert already stacked is moved back to the top, so a popup pushed after
@@ -1065,7 +1103,7 @@ public sealed partial class Game : MonoBehaviour
 			while(sub_GSO_Stack.Count > 0)
 			{
 				sub = sub_GSO_Stack.Pop() as PopupState;
-				if(sub.gameState == SUB_GAME_STATE.SUBSTATE_NETWORK_ERROR_ALERT)
+				if(sub.SubGameState == SUB_GAME_STATE.SUBSTATE_NETWORK_ERROR_ALERT)
 					break;
 
 				s.Push(sub);
@@ -1087,7 +1125,7 @@ public sealed partial class Game : MonoBehaviour
         // The village side icons are removed for every popup except the account change UI.
         if(sub_state != SUB_GAME_STATE.SUBSTATE_ACCOUNT_CHANGE_UI)
         {
-            GameObject obj = VillageSideIconManager.Instance.CreateVillageContentsButton(IconType.StorySideIcon, 0);
+            GameObject obj = VillageSideIconManager.Instance.CreateVillageContentsButton(IconType.Story_Icon, 0);
             if( obj != null)
             {
                 StorySideIcon storySideIcon = obj.GetComponent<StorySideIcon>();
@@ -1116,16 +1154,16 @@ public sealed partial class Game : MonoBehaviour
 
 		if(sub_GSO_Stack.Count == 0)
 		{
-			CurrentGSO.GameStateStart();
+			CurrentGSO.__n4bf5122f344554c53bde2ebb();
 			
 			// The main state is restarted in every case, but it is begun again only when the popup
 			// leaving was fullscreen, because only a fullscreen popup hid it.
 			if(subCustomState.bIsFullScreen)
-				CurrentGSO.OnGameStateBeginAgain();
+				CurrentGSO.__ne77b9a9ae9e30b0dbdb6f510();
 
 			if(GameState == GAME_STATE.GAMESTATE_PLAY)
 			{
-                twSound.StartAllSound("3.MASTER_WONDERTACTICS_Menu",true);
+                twSound.Play("3.MASTER_WONDERTACTICS_Menu",true);
 				GameUI.SetActiveGUI_ON_PLAY_STATE(true);
 				GameUI.SetVisibleInfoUI(true, false);
                 UserStat.Update_UserStatUI(UserStat.MyStat);
@@ -1150,8 +1188,8 @@ public sealed partial class Game : MonoBehaviour
 				{
 					// With no fullscreen left in the stack, the main state is shown again and
 					// normal popup culling is restored.
-					CurrentGSO.GameStateStart();
-					CurrentGSO.OnGameStateBeginAgain();
+					CurrentGSO.__n4bf5122f344554c53bde2ebb();
+					CurrentGSO.__ne77b9a9ae9e30b0dbdb6f510();
 					SetCullingCamera__SubState();
 				}
 				else
@@ -1173,21 +1211,21 @@ public sealed partial class Game : MonoBehaviour
 					{
 						currFind = go as PopupState;
 						currFind.OnPopupSetActive(false);
-						currFind.DoModeless(false, -1);
-						currFind.OnGameStateBeginAgain();
+						currFind.SetPopupPosition(false, -1);
+						currFind.__ne77b9a9ae9e30b0dbdb6f510();
 						if(currFind.bIsFullScreen) break;
 					}
 				}
 				sub_GSO_Stack.Push(popedSubGameStateObj);
 
 			} // over subCustomState.bIsFullScreen
-			nextSubCustomState.GameStateStart();
-			nextSubCustomState.DoModeless(false, -1);
+			nextSubCustomState.__n4bf5122f344554c53bde2ebb();
+			nextSubCustomState.SetPopupPosition(false, -1);
 			
 			// The new top was ended when the fullscreen popup covered it, so it must be begun
 			// again.
 			if(subCustomState.bIsFullScreen)
-				nextSubCustomState.OnGameStateBeginAgain();
+				nextSubCustomState.__ne77b9a9ae9e30b0dbdb6f510();
 			
 			nextSubCustomState.UpdateModelessDepth();
 			
@@ -1196,7 +1234,7 @@ public sealed partial class Game : MonoBehaviour
 		
 		// The popped state is ended only after the rest of the stack has been rearranged. The
 		// immediately argument decides whether its UI is dismissed at once.
-		subObj.OnGameStateEnded();
+		subObj.__ne52d9c508c502347344d8c07();
 		subCustomState.OnPopupSetActive(immediately); // dismiss 1sec
 		if( TWChatUI.Instance != null)
 		{
@@ -1223,7 +1261,7 @@ public sealed partial class Game : MonoBehaviour
 		while(sub_GSO_Stack.Count > 0)
 		{
 			PopupState peekSub = sub_GSO_Stack.Peek() as PopupState;
-			if(peekSub.gameState == state)
+			if(peekSub.SubGameState == state)
 			{
 				PopSubGameState(immediately);
 			}
@@ -1261,8 +1299,8 @@ public sealed partial class Game : MonoBehaviour
 		bool stopped = false;
 		
 		PopupState peekSub = sub_GSO_Stack.Peek() as PopupState;
-		peekSub.GameStateStart();
-		peekSub.GameStateGameLoop();
+		peekSub.__n4bf5122f344554c53bde2ebb();
+		peekSub.__n084fed08b978af4d7d196a74();
 
 		int depth = 0;
 		PopupState sub;
@@ -1278,13 +1316,13 @@ public sealed partial class Game : MonoBehaviour
 
 			if(!stopped)
 			{
-				sub.DoModeless(false, depth);
+				sub.SetPopupPosition(false, depth);
 				sub.UpdateModelessDepth();
 			}
 			else
 			{
-				sub.DoModeless(true, -1);
-				sub.GameStateGameLoop();
+				sub.SetPopupPosition(true, -1);
+				sub.__n084fed08b978af4d7d196a74();
 			}
 
 			if(!stopped)
@@ -1303,7 +1341,7 @@ public sealed partial class Game : MonoBehaviour
 			if(sub_GSO_Stack.Count > 0)
 			{
 				GameStateObject peekObj = sub_GSO_Stack.Peek();
-				return peekObj.gameState;
+				return peekObj.SubGameState;
 			}
 			
 			return SUB_GAME_STATE.SUBSTATE_NONE;
@@ -1339,7 +1377,7 @@ public sealed partial class Game : MonoBehaviour
 		
 		foreach(GameStateObject go in sub_GSO_Stack)
 		{
-			if(go.gameState == state)
+			if(go.SubGameState == state)
 			{
 				ret = true;
 				break;
@@ -1397,6 +1435,33 @@ public sealed partial class Game : MonoBehaviour
 	}
 	
 	
+	static void ClearFromStack_SubGameState(bool immediately)
+	{
+		// Popped one by one from the top, so each popup is ended and released as in PopSubGameState.
+		while(sub_GSO_Stack.Count > 0)
+			PopFromStack_SubGameState(immediately);
+	}
+
+	/// <summary>
+	/// Ends the session: every popup is closed and the game returns to the title, which logs in again by itself
+	/// when isAutoLogin is set. With isHubLogout the platform account is logged out first, and the reply
+	/// (HubLogout) loads the title.
+	/// </summary>
+	public static void LogoutSeq(bool isAutoLogin, bool isHubLogout = false)
+	{
+		ClearSubGameState(false);
+		IsAutoLogin = isAutoLogin;
+
+		if(isHubLogout)
+		{
+			HubManager.Logout();
+			return;
+		}
+
+		SceneLoadState sceneLoadState = GetGSO(GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+		sceneLoadState.TryMoveNextState(GAME_STATE.GAMESTATE_TITLE, false, 1f);
+	}
+	
 	public static void SetGameState(GAME_STATE state)
 	{
 		if(GameState == state) return;
@@ -1405,7 +1470,7 @@ public sealed partial class Game : MonoBehaviour
 		if(GameState != GAME_STATE.GAMESTATE_NONE)
 		{
 			curGSO = gameStateObjects[(int)GameState];
-			curGSO.OnGameStateEnded();
+			curGSO.__ne52d9c508c502347344d8c07();
 			Game.Instance.StopGameLoop();
 		}
 		
@@ -1424,8 +1489,8 @@ public sealed partial class Game : MonoBehaviour
 			curGSO = gameStateObjects[(int)GameState];
 			// OnGameStateBeginAgain runs before GameStateStart. The loop's first tick comes one
 			// interval later, not at once.
-			curGSO.OnGameStateBeginAgain();
-			curGSO.GameStateStart();
+			curGSO.__ne77b9a9ae9e30b0dbdb6f510();
+			curGSO.__n4bf5122f344554c53bde2ebb();
 			Game.Instance.StartGameLoop();
 		}
 		if(TWChatUI.Instance != null)
@@ -1506,20 +1571,20 @@ public sealed partial class Game : MonoBehaviour
 		{
 			// The achievement counts are posted achDisplayTime (3 s) later through DelayedAction.
 			// Exactly one race count is added per unit.
-			GameUI.Instance.DelayedAction( () => { AchievementManager.AddAchievementCount(Achievement.PURPOSE_TYPE.MAGIC_SWORD_GROUND_COMPLETE, 1); }, achDisplayTime ); /** Achievement : 매칭유닛 획*/
+			GameUI.Instance.DelayedAction( () => { AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.MAGIC_SWORD_GROUND_COMPLETE, 1); }, achDisplayTime ); /** Achievement : 매칭유닛 획*/
 		}
 
 		if(unit.race.GetRaceType() == UnitRace.RACE_TYPE.DARKNESS)
 		{
-			GameUI.Instance.DelayedAction( () => { AchievementManager.AddAchievementCount(Achievement.PURPOSE_TYPE.DARK_COMPLETE, 1); }, achDisplayTime );/** Achievement : 다크  획득 */
+			GameUI.Instance.DelayedAction( () => { AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.DARK_COMPLETE, 1); }, achDisplayTime );/** Achievement : 다크  획득 */
 		}
 		else if(unit.race.GetRaceType() == UnitRace.RACE_TYPE.LIGHT)
 		{
-			GameUI.Instance.DelayedAction( () => { AchievementManager.AddAchievementCount(Achievement.PURPOSE_TYPE.LIGHT_COMPLETE, 1); }, achDisplayTime );/** Achievement : 라이트  획득 */
+			GameUI.Instance.DelayedAction( () => { AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.LIGHT_COMPLETE, 1); }, achDisplayTime );/** Achievement : 라이트  획득 */
 		}
 		else if(unit.race.GetRaceType() == UnitRace.RACE_TYPE.BOTH)
 		{
-			GameUI.Instance.DelayedAction( () => { AchievementManager.AddAchievementCount(Achievement.PURPOSE_TYPE.RIGHT_COMPLETE, 1); }, achDisplayTime );/** Achievement : 올 획득*/
+			GameUI.Instance.DelayedAction( () => { AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.RIGHT_COMPLETE, 1); }, achDisplayTime );/** Achievement : 올 획득*/
 		}
 
 		// Units added while loading are not marked as new.
@@ -1616,20 +1681,20 @@ public sealed partial class Game : MonoBehaviour
 		ClearSubGameState(false);
 		
 		SceneLoadState sceneLoadState = GetGSO(GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
-		sceneLoadState.SetGameState(GAME_STATE.GAMESTATE_HACK_ERROR, false, 1f);
+		sceneLoadState.TryMoveNextState(GAME_STATE.GAMESTATE_HACK_ERROR, false, 1f);
 	}
 
 	public static void GoToVillage()
 	{
         SceneLoadState sceneLoadState = GetGSO(GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
-		sceneLoadState.SetGameState(GAME_STATE.GAMESTATE_PLAY, 0.7f);
+		sceneLoadState.TryMoveNextState(GAME_STATE.GAMESTATE_PLAY, 0.7f);
 		TWMessenger.Instance.ConnectMessenger();
 	}
 
     public static void GoToTitleEntrance()
     {
         TitleState titleState = GetGSO(GAME_STATE.GAMESTATE_TITLE) as TitleState;
-        titleState.SetSceneTitle();
+        titleState.My_NetWorkCheck();
 	}
 
 	public static void GoToTitle()
@@ -1643,6 +1708,6 @@ public sealed partial class Game : MonoBehaviour
 		
 
 		SceneLoadState sceneLoadState = GetGSO(GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
-        sceneLoadState.SetGameState(GAME_STATE.GAMESTATE_TITLE, false, 1f);
+        sceneLoadState.TryMoveNextState(GAME_STATE.GAMESTATE_TITLE, false, 1f);
 	}
 }

@@ -38,17 +38,17 @@ public sealed class GameCenterIcon : SideIconPopup
 
             SetType(IconType.GAMECENTER);
 
-            board = Util.FindChildByName<UIButton>(transform, "Popup/01Leaderboards");
+            board = Util.GetChild<UIButton>(transform, "Popup/01Leaderboards");
             if (board != null)
             {
                 board.SetInputDelegate(ShowLB);
             }
-            achievement = Util.FindChildByName<UIButton>(transform, "Popup/02Achievements");
+            achievement = Util.GetChild<UIButton>(transform, "Popup/02Achievements");
             if (achievement != null)
             {
                 achievement.SetInputDelegate(ShowAch);
             }
-            quest = Util.FindChildByName<UIButton>(transform, "Popup/03Quests");
+            quest = Util.GetChild<UIButton>(transform, "Popup/03Quests");
             if (quest != null)
             {
                 quest.SetInputDelegate(ShowQuest);
@@ -67,7 +67,7 @@ public sealed class GameCenterIcon : SideIconPopup
         }
         else
         {
-            Game.twSound.PlayUISfx("UI_Button_Choose");
+            Game.twSound.SE_Play("UI_Button_Choose", false);
             GameCenterManager.ShowLeaderBoard();
         }
     }
@@ -80,7 +80,7 @@ public sealed class GameCenterIcon : SideIconPopup
         }
         else
         {
-            Game.twSound.PlayUISfx("UI_Button_Choose");
+            Game.twSound.SE_Play("UI_Button_Choose", false);
             GameCenterManager.ShowAch();
         }
     }
@@ -93,7 +93,7 @@ public sealed class GameCenterIcon : SideIconPopup
         }
         else
         {
-            Game.twSound.PlayUISfx("UI_Button_Choose");
+            Game.twSound.SE_Play("UI_Button_Choose", false);
             GameCenterManager.ShowQuest();
         }
     }
@@ -114,7 +114,7 @@ public sealed class GameCenterIcon : SideIconPopup
             if (TutorialManager.IsTutorialPlaying)
                 return;
 
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SEASON_CROSS_FADE_OUT))
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SCENE_LOADING) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SEASON_CROSS_FADE_OUT))
                 return;
 
             // Without sign-in, the popup is switched off and login starts instead. This tap never

@@ -130,7 +130,7 @@ public sealed class GameCenterManager : MonoBehaviour, IModuleManager {
 		// On a setup error the service button in the village side bar is hidden. Other non-success
 		// codes change nothing.
 		if (code == GameCenterPlugIn.PGS_INIT_CODE_ERROR) {
-			GameObject obj = VillageSideIconManager.instance.GetButton (IconType.GAMECENTER);
+			GameObject obj = VillageSideIconManager.Instance.GetButton (IconType.GAMECENTER);
 			if (obj != null) {
 				obj.SetActive (false);
 			}
@@ -161,12 +161,12 @@ public sealed class GameCenterManager : MonoBehaviour, IModuleManager {
             LoadAchievements();
             UnityEngine.SocialPlatforms.GameCenter.GameCenterPlatform.ShowDefaultAchievementCompletionBanner(true);
 
-            UserDataManager.Instance.isLogin = true;
+            UserDataManager.GetCurrentUserData.isLogin = true;
 
             // The achievement list opens right after login only when isIOSGameCenterCall was set
             // and the options screen is still open. The flag is then cleared so a later login does
             // not reopen it.
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.OPTION_UI) && isIOSGameCenterCall)
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI) && isIOSGameCenterCall)
             {
                 ShowAch();
             }
@@ -175,9 +175,9 @@ public sealed class GameCenterManager : MonoBehaviour, IModuleManager {
         }
         else
         {
-            UserDataManager.Instance.isLogin = false;
+            UserDataManager.GetCurrentUserData.isLogin = false;
 
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.OPTION_UI) && isIOSGameCenterCall)
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI) && isIOSGameCenterCall)
             {
                 GameUI.ToastPopupMessegeWithTextID("GameCenterManager_IOSGameCenterNotEnable");
             }
@@ -210,8 +210,8 @@ public sealed class GameCenterManager : MonoBehaviour, IModuleManager {
 			// The callback is dropped only after a successful login. After a failure it stays
 			// registered for the next attempt.
 			_plugIn.SetLoginCallback (null);
-			if (Game.IsStackedSubGameState (Game.SUB_GAME_STATE.OPTION_UI)) {
-				OptionInfoPopupState state = Game.GetSubGSO (Game.SUB_GAME_STATE.OPTION_UI) as OptionInfoPopupState;
+			if (Game.IsStackedSubGameState (Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI)) {
+				OptionInfoPopupState state = Game.GetSubGSO (Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI) as OptionInfoPopupState;
 				if (state != null) {
 					state.SetViewState (true);
 				}
@@ -328,7 +328,7 @@ public sealed class GameCenterManager : MonoBehaviour, IModuleManager {
     private static int GetAchProgress(Achievement.PURPOSE_TYPE type, int totalSteps)
 	{
 		int maxValue = totalSteps;
-		int currentValue = AchievementManager.GetCntItem (type);
+		int currentValue = AchievementManager.GetNum(type);
 
 		if ((0 < maxValue) && (0 >= currentValue))
 		{

@@ -16,6 +16,9 @@ public abstract class GameStateObject
 
 	protected GameStateObject.GS_State m_BGSState;
 
+	// Set by Game when the state is registered; SceneLoadState loads this scene before the state.
+	public string sceneName;
+
 	// Methods
 	protected GameStateObject()
 	{

@@ -253,7 +253,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public IEnumerator LoadingScenePercentage(GameStateObject gso, float max_value)
 	{
-		SceneLoadState gsoOri = Game.GetGSO( Game.GAME_STATE.SCENE_LOAD ) as SceneLoadState;
+		SceneLoadState gsoOri = Game.GetGSO( Game.GAME_STATE.GAMESTATE_SCENE_LOAD ) as SceneLoadState;
 		
 		AsyncOperation cleanUpAssetsOperation = null;
 		// The previous scene is replaced by the SceneLoad scene first. Only after that are GC and
@@ -269,7 +269,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		Game.contents.UnloadUnusedAssets();
 		
 		AsyncOperation loadSceneOperation = null;
-		loadSceneOperation = Application.LoadLevelAdditiveAsync(gso.SceneName);
+		loadSceneOperation = Application.LoadLevelAdditiveAsync(gso.sceneName);
 		
 		while( loadSceneOperation.isDone == false )
 		{
@@ -289,10 +289,10 @@ public sealed partial class GameUI : MonoBehaviour {
 		// LoadingEnd runs only after that Load coroutine finishes.
 		gsoOri.ClearObject();
 		
-		GameStateObject loadingObject = Game.GetGSO( gsoOri.StateAfterCleanup );
-		yield return StartCoroutine( loadingObject.Load() );
+		GameStateObject loadingObject = Game.GetGSO( gsoOri.NextState );
+		yield return StartCoroutine( loadingObject.__nca358758f6d27e6cf4527293() );
 		
-		gsoOri.LoadingEnd();
+		gsoOri.MoveToNextState();
 		
 		// Wait a second to prevent possible frame rate drops due to the destruction of the previous scene
 		yield return new WaitForSeconds(0.03f);
@@ -302,11 +302,11 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public IEnumerator LoadingScenePercentageOriginal(GameStateObject gso)
 	{
-		SceneLoadState gsoOri = Game.GetGSO( Game.GAME_STATE.SCENE_LOAD ) as SceneLoadState;
+		SceneLoadState gsoOri = Game.GetGSO( Game.GAME_STATE.GAMESTATE_SCENE_LOAD ) as SceneLoadState;
 		
 		// This variant loads the target scene directly, not additively, and has no intermediate
 		// SceneLoad scene, asset unload or progress bar.
-		AsyncOperation operation = Application.LoadLevelAsync(gso.SceneName);
+		AsyncOperation operation = Application.LoadLevelAsync(gso.sceneName);
 		while( operation.isDone == false )
 		{
 			yield return null;
@@ -317,13 +317,13 @@ public sealed partial class GameUI : MonoBehaviour {
 		
 		gsoOri.ClearObject();
 		
-		GameStateObject loadingObject = Game.GetGSO( gsoOri.StateAfterCleanup );
-		yield return StartCoroutine( loadingObject.Load() );
+		GameStateObject loadingObject = Game.GetGSO( gsoOri.NextState );
+		yield return StartCoroutine( loadingObject.__nca358758f6d27e6cf4527293() );
 		
 		// Wait a second to prevent possible frame rate drops due to the destruction of the previous scene
 		yield return new WaitForSeconds(0.03f);
 		
-		gsoOri.LoadingEnd();
+		gsoOri.MoveToNextState();
 	}
 
 	
@@ -337,7 +337,7 @@ public sealed partial class GameUI : MonoBehaviour {
 				return;
 			}
 			
-			if( Game.GameState == Game.GAME_STATE.VILLAGE )
+			if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
 			{
 				// During first play or a tutorial, the back key only toggles the restart popup or
 				// forwards to the post popup. The general handling below is never reached.
@@ -345,7 +345,7 @@ public sealed partial class GameUI : MonoBehaviour {
 				{
 					if( Game.CountSubGameStateStack > 0 )
 					{
-						if( Game.TopSubGameState == Game.SUB_GAME_STATE.RESTART_GAME_POPUP )
+						if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_QUIT_UI )
 						{
 							Game.PopSubGameState(); // TWReqGameRestart Send
 							return;
@@ -354,29 +354,29 @@ public sealed partial class GameUI : MonoBehaviour {
 				
 					if( Game.CountSubGameStateStack > 0 )
 					{
-						if( Game.TopSubGameState == Game.SUB_GAME_STATE.POST_POPUP )
+						if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POST_POPUP )
 						{
 							PostPopupState gso = Game.GetSubGSO( Game.TopSubGameState ) as PostPopupState;
-							gso.OnBackKey();
+							gso.OnClosePopupState();
 							return;
 						}					
 					}
 				
 					// The restart popup is pushed only when no sub state is open or the present
 					// system is stacked. Any other popup swallows the key.
-					if( Game.CountSubGameStateStack == 0 || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PRESENT_SYSTEM) )
+					if( Game.CountSubGameStateStack == 0 || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PRESENT_SYSTEM) )
 					{
-						Game.PushSubGameState( Game.SUB_GAME_STATE.RESTART_GAME_POPUP );						
+						Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_QUIT_UI );						
 					}
 				
 					return;
 				}
 			}
-			else if( Game.GameState == Game.GAME_STATE.RESTART_GAME )
+			else if( Game.GameState == Game.GAME_STATE.GAMESTATE_RESTART_GAME )
 			{
 				if( Game.CountSubGameStateStack <= 0 )
 				{
-					Game.PushSubGameState( Game.SUB_GAME_STATE.RESTART_GAME_POPUP ); // TWReqGameRestart Send										
+					Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_QUIT_UI ); // TWReqGameRestart Send										
 					return;
 				}
 			}
@@ -393,24 +393,24 @@ public sealed partial class GameUI : MonoBehaviour {
 			
 			if( Game.CountSubGameStateStack == 0 )
 			{
-				if( Game.GameState == Game.GAME_STATE.VILLAGE )
+				if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
 				{
 					// When TWSocial.isVisitNow is true the back key offers the restart popup.
 					// Otherwise it runs ComebackHomeButton, which sets isVisitNow back to true.
 					if( TWSocial.isVisitNow )
 					{
-						Game.PushSubGameState( Game.SUB_GAME_STATE.RESTART_GAME_POPUP );
+						Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_QUIT_UI );
 					}
 					else
 					{
 						ComebackHomeButton();
 					}
 				}
-				else if( Game.GameState == Game.GAME_STATE.BATTLE )
+				else if( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE )
 				{
 					if( Battle.Instance.CurState != Battle.BATTLE_STATE.BATTLE_WIN )
 					{
-						if( Game.TopSubGameState == Game.SUB_GAME_STATE.BATTLE_PAUSE )
+						if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP )
 							Instance.BattlePauseResumeButton();
 						else
 							Instance.BattlePauseButton();
@@ -425,7 +425,7 @@ public sealed partial class GameUI : MonoBehaviour {
 								{
 									if(!Instance.IsTutorialLock)
 									{
-										if(!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EXPLAIN_POPUP))
+										if(!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP))
 										{
 											// The battle can be left from the win screen only in
 											// NORMAL and BOSS_NEST dungeons, and only after the
@@ -444,9 +444,9 @@ public sealed partial class GameUI : MonoBehaviour {
 					}
 				}
 			}
-			else if( Game.GameState == Game.GAME_STATE.RESTART_GAME )
+			else if( Game.GameState == Game.GAME_STATE.GAMESTATE_RESTART_GAME )
 			{
-				if( Game.TopSubGameState == Game.SUB_GAME_STATE.NETWORK_ERROR )
+				if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_NETWORK_ERROR_ALERT )
 				{
 					NetworkErrorAlertPopupState popup = Game.GetSubGSO( Game.TopSubGameState ) as NetworkErrorAlertPopupState;
 					if( popup != null )
@@ -454,7 +454,7 @@ public sealed partial class GameUI : MonoBehaviour {
 						popup.YesButton();
 					}
 				}
-				else if( Game.TopSubGameState == Game.SUB_GAME_STATE.RESTART_GAME_POPUP )
+				else if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_QUIT_UI )
 				{
 					Game.PopSubGameState();
 				}
@@ -464,7 +464,7 @@ public sealed partial class GameUI : MonoBehaviour {
 				// With any sub state open outside RESTART_GAME, the top sub state must be a
 				// PopupState, because it handles the back key itself.
 				PopupState popup_state = Game.GetSubGSO(Game.TopSubGameState) as PopupState;
-				popup_state.OnBackKey();
+				popup_state.OnClosePopupState();
 			}
 		}		
 	}
@@ -552,15 +552,15 @@ public sealed partial class GameUI : MonoBehaviour {
 
 	private void AchievementButton()
 	{
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PRESENT_SYSTEM) ||
-			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EXPLAIN_POPUP) )
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PRESENT_SYSTEM) ||
+			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP) )
 		{
 			return;
 		}
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.ACHIEVEMENT_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP);
 	}
 	
 
@@ -633,7 +633,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void ItemSimpleSummaryFindBtn(Transform trans, string path, GarsaTo.TWGoodsType.Type type, int rsc_id)
 	{
-		UIButton btn = Util.GetTransform(trans, path).GetComponent<UIButton>();
+		UIButton btn = Util.GetChild<Transform>(trans, path).GetComponent<UIButton>();
 		ItemSimpleSummary(btn, type, rsc_id);
 	}
 		
@@ -682,7 +682,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		
 		if( info == null )  return;
 		
-		Game.twSound.PlayUI("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 		ToastItemSimpleSummary(info.type, info.rsc_id);
 	}
 	
@@ -769,11 +769,11 @@ public sealed partial class GameUI : MonoBehaviour {
 	{
 		Transform tr = ToastPopupTrans;
 
-		UIDynamicLabel text1 = Util.GetTransform(tr, "Text_Dynamic").GetComponent<UIDynamicLabel>();
+		UIDynamicLabel text1 = Util.GetChild<Transform>(tr, "Text_Dynamic").GetComponent<UIDynamicLabel>();
 		text1.gameObject.SetActive(true);
 		text1.Text = message;
 		
-		Transform text = Util.GetTransform(tr, "Text").GetComponent<Transform>();
+		Transform text = Util.GetChild<Transform>(tr, "Text").GetComponent<Transform>();
 		text.gameObject.SetActive(false);
 
 		CommonShowToastPopup(duration);
@@ -784,11 +784,11 @@ public sealed partial class GameUI : MonoBehaviour {
 	{
 		Transform tr = ToastPopupTrans;
 		
-		SpriteText text = Util.GetTransform(tr, "Text").GetComponent<SpriteText>();
+		SpriteText text = Util.GetChild<Transform>(tr, "Text").GetComponent<SpriteText>();
 		text.gameObject.SetActive(true);
 		text.Text = message;
 		
-		Transform textDynamic = Util.GetTransform(tr, "Text_Dynamic").GetComponent<Transform>();
+		Transform textDynamic = Util.GetChild<Transform>(tr, "Text_Dynamic").GetComponent<Transform>();
 		textDynamic.gameObject.SetActive(false);
 	
 		CommonShowToastPopup(duration);
@@ -856,7 +856,7 @@ public sealed partial class GameUI : MonoBehaviour {
 
 	public static void ToastPopupMessegeWithTextID(string textIndex, int duration = 0)
 	{
-		ToastPopupMessege(LocalizedText.Get(textIndex), duration);
+		ToastPopupMessege(LocalizedText.GetText(textIndex), duration);
 	}	
 	
 	public static void ToastPopupMessege(string message, int duration = 0)
@@ -890,6 +890,14 @@ public sealed partial class GameUI : MonoBehaviour {
 		spriteManager.enabled = visible;
 	}
 	
+	/// <summary>
+	/// Shows or hides the village HUD, the GUI of the play state.
+	/// </summary>
+	public static void SetActiveGUI_ON_PLAY_STATE(bool active)
+	{
+		uiVillageHUD_obj.SetActive(active);
+	}
+	
 	public static void SetInactiveToggleVisitFriendMenu()
 	{
 		uiVillageHUD_obj.gameObject.transform.Find("VisitHUD").gameObject.SetActive(false);
@@ -921,16 +929,16 @@ public sealed partial class GameUI : MonoBehaviour {
 		
 		// A non-empty picture loads the texture and hides the default photo. An open settings
 		// popup gets the same change.
-		if(PlayerInfo.SINGLE.hive_picture != string.Empty)
+		if(PlayerInfo.current.pictureURL != string.Empty)
 		{
 			photoDefault.SetActive(false);
 			sprite.gameObject.SetActive(true);
-			TextureFileManager.GetFileTextureRequest(sprite.transform, photoDefault.transform, PlayerInfo.SINGLE.hive_picture, PlayerInfo.SINGLE.hive_no.ToString(), true, null);
+			TextureFileManager.LoadImage(sprite.transform, photoDefault.transform, PlayerInfo.current.pictureURL, PlayerInfo.current.UserNo.ToString(), true, null);
 
-			if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SETTING_POPUP))
+			if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI))
 			{
-				OptionInfoPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SETTING_POPUP) as OptionInfoPopupState;
-				GameObject photoDefaultBig = popup._maincanvas.transform.Find("Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/PhotoDefault").gameObject;
+				OptionInfoPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI) as OptionInfoPopupState;
+				GameObject photoDefaultBig = popup.UiPopup.transform.Find("Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/PhotoDefault").gameObject;
 				photoDefaultBig.SetActive(false);
 			}
 		}
@@ -939,10 +947,10 @@ public sealed partial class GameUI : MonoBehaviour {
 			photoDefault.SetActive(true);
 			sprite.gameObject.SetActive(false);
 
-			if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SETTING_POPUP))
+			if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI))
 			{
-				OptionInfoPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SETTING_POPUP) as OptionInfoPopupState;
-				GameObject photoDefaultBig = popup._maincanvas.transform.Find("Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/PhotoDefault").gameObject;
+				OptionInfoPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI) as OptionInfoPopupState;
+				GameObject photoDefaultBig = popup.UiPopup.transform.Find("Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/PhotoDefault").gameObject;
 				photoDefaultBig.SetActive(true);
 			}
 		}
@@ -951,7 +959,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	public static void SetEnergyUI(UserStat data)
 	{
 		// During RESTART_GAME the InfoUIGroup is not updated.
-		if( Game.GameState == Game.GAME_STATE.RESTART_GAME )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_RESTART_GAME )
 			return;
 		
 		Transform energyGroup = uiCommonUI.transform.Find("InfoUIGroup/Group/EnergyGroup");
@@ -969,7 +977,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public static void SetBPUI(UserStat data)
 	{
-		if( Game.GameState == Game.GAME_STATE.RESTART_GAME )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_RESTART_GAME )
 			return;
 		
 		Transform bpGroup = uiCommonUI.transform.Find("InfoUIGroup/Group/BPGroup");
@@ -985,7 +993,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public static void SetFPUI(UserStat data)
 	{
-		if( Game.GameState == Game.GAME_STATE.RESTART_GAME )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_RESTART_GAME )
 			return;
 		
 		Transform fpGroup_text = uiCommonUI.transform.Find("InfoUIGroup/Group/FPGroup/Text");
@@ -997,7 +1005,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public static void SetHonorPointUI(UserStat data)
 	{
-		if( Game.GameState == Game.GAME_STATE.RESTART_GAME )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_RESTART_GAME )
 			return;
 		
 		Transform honorGroup = uiCommonUI.transform.Find("InfoUIGroup/Group/HonorGroup/Text");
@@ -1007,7 +1015,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public static void SetGoldUI(UserStat data)
 	{
-		if( Game.GameState == Game.GAME_STATE.RESTART_GAME )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_RESTART_GAME )
 			return;
 		
 		GameObject goldGroup = uiCommonUI.transform.Find("InfoUIGroup/Group/GoldGroup").gameObject;
@@ -1018,7 +1026,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public static void SetCrystalUI(UserStat data)
 	{
-		if( Game.GameState == Game.GAME_STATE.RESTART_GAME )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_RESTART_GAME )
 			return;
 		
 		GameObject gemstoneGroup = uiCommonUI.transform.Find("InfoUIGroup/Group/GemstoneGroup").gameObject;
@@ -1029,7 +1037,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public static void SetDiamondUI(UserStat data)
 	{
-		if( Game.GameState == Game.GAME_STATE.RESTART_GAME )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_RESTART_GAME )
 			return;
 		
 		GameObject diamondGroup = uiCommonUI.transform.Find("InfoUIGroup/Group/DiamondGroup").gameObject;
@@ -1058,11 +1066,11 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	void BattleSpeedButton(int speedy)
 	{
-		Game.twSound.PlayUI("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 		
-		UserDataManager.instance.attackSpeed = speedy;
+		UserDataManager.GetCurrentUserData.attackSpeed = speedy;
 		
-		Game.battle.SetAttackSpeed( UserDataManager.instance.attackSpeed );
+		Game.battle.SetAttackSpeed( UserDataManager.GetCurrentUserData.attackSpeed );
 	}
 	
 
@@ -1097,9 +1105,9 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( ( cur_dungeon == null ) &&
 		    ( cur_stage == null ) ) return;
 		
-		Game.twSound.PlayUI("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 	
-		switch( cur_dungeon.CATEGORY )
+		switch( cur_dungeon.category )
 		{
 		case Dungeon.DUNGEON_CATEGORY.NORMAL:
 			// In NORMAL dungeons, the AUTO_ON_2_T mode is downgraded to AUTO_ON_1_T until the
@@ -1116,35 +1124,35 @@ public sealed partial class GameUI : MonoBehaviour {
 			}
 			// The preference is stored per dungeon category as a byte, so AutoStartState values
 			// must fit in 0..255.
-			UserDataManager.instance.autoStartState = (byte)nAutoState;
+			UserDataManager.GetCurrentUserData.autoStartState = (byte)nAutoState;
 			break;
 
 		case Dungeon.DUNGEON_CATEGORY.GUILD_DUNGEON:
-			UserDataManager.instance.autoStartStateForGuildDungen = (byte)nAutoState;
+			UserDataManager.GetCurrentUserData.autoStartStateForGuildDungen = (byte)nAutoState;
 			break;
 
 		case Dungeon.DUNGEON_CATEGORY.ARENA:
-			UserDataManager.instance.autoStartStateForArenaMode = (byte)nAutoState;
+			UserDataManager.GetCurrentUserData.autoStartStateForArenaMode = (byte)nAutoState;
 			break;
 						
 		case Dungeon.DUNGEON_CATEGORY.BOSS_NEST:
-			UserDataManager.instance.autoStartStateForBossNest = (byte)nAutoState;
+			UserDataManager.GetCurrentUserData.autoStartStateForBossNest = (byte)nAutoState;
 			break;
 
 		case Dungeon.DUNGEON_CATEGORY.BATTLE_ARENA:
-			UserDataManager.instance.autoStartStateForBattleArena = (byte)nAutoState;
+			UserDataManager.GetCurrentUserData.autoStartStateForBattleArena = (byte)nAutoState;
 			break;
 			
 		case Dungeon.DUNGEON_CATEGORY.TOWER_OF_WINDS:
 			// 3성 클리어 상황이면 스테이지 진입때 무조건 끄기 지정에 대한 예외 처리
 			if( nAutoState != Battle.AutoStartState.AUTO_ON_2_T )
-				UserDataManager.instance.autoStartStateForWindTower = (byte)nAutoState;
+				UserDataManager.GetCurrentUserData.autoStartStateForWindTower = (byte)nAutoState;
 			
 			break;
 		case Dungeon.DUNGEON_CATEGORY.WORLD_BOSS:
 			// 3성 클리어 상황이면 스테이지 진입때 무조건 끄기 지정에 대한 예외 처리
 			if( nAutoState != Battle.AutoStartState.AUTO_ON_2_T )	
-				UserDataManager.instance.autoStartStateForWorldBossArena = (byte)nAutoState;
+				UserDataManager.GetCurrentUserData.autoStartStateForWorldBossArena = (byte)nAutoState;
 			break;
 		}
 		
@@ -1158,11 +1166,11 @@ public sealed partial class GameUI : MonoBehaviour {
 	{
 		if( TutorialManager.IsTutorialPlaying )
 		{
-			if( TutorialManager.CurrentTutorialProcess.tutorialType == TutorialManager.TutorialType.FirstBattle )
+			if( TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.FirstBattle )
 			{
 				// At tutorial step 14 the fight is held back until the hero slot is at level 1 and
 				// the fairy slot is at level 4. The guide then points at squad 1 or squad 4.
-				if( TutorialManager.CurrentTutorialProcess.step == 14 )
+				if( TutorialManager.CurrentTutorialProcess.CurProcessNum == 14 )
 				{
 					// 강화 유도
 					// 상태 조사
@@ -1180,7 +1188,7 @@ public sealed partial class GameUI : MonoBehaviour {
 							()=> // Click Left
 							{
 								DungeonGuidePopupState.Show(2.0f, Battle.Instance.BattleSceneControl.GetSquad(1).transform, -90.0f, -100.0f);
-								TutorialManager.CurrentTutorialProcess.step = 14;
+								TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
 								Instance.TutorialUnlock();
 							}
 						, 1.0f);
@@ -1196,7 +1204,7 @@ public sealed partial class GameUI : MonoBehaviour {
 							()=>// Click Right
 							{
 								DungeonGuidePopupState.Show(2.0f, Battle.Instance.BattleSceneControl.GetSquad(4).transform, -150.0f, -100.0f);
-								TutorialManager.CurrentTutorialProcess.step = 14;
+								TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
 								Instance.TutorialUnlock();
 							}
 						, 1.0f );
@@ -1211,7 +1219,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		// other state are ignored without sound.
 		if( Battle.Instance.CurState == Battle.BATTLE_STATE.BATTLE_QUEUE_READY )
 		{
-			Game.twSound.PlayUI("UI_Button_Click");
+			Game.twSound.SE_Play("UI_Button_Click", false);
 			Battle.Instance.RequestStartFight();
 		}
 	}
@@ -1223,13 +1231,13 @@ public sealed partial class GameUI : MonoBehaviour {
 		// locked, arena defence party, exploring. onProcess runs only when all of them pass.
 		if( UnitManager.IsLeader(unit.id) )
 		{
-			ToastPopupMessege(LocalizedText.Get("Common_IsLeaderExclude_Sell"));
+			ToastPopupMessege(LocalizedText.GetText("Common_IsLeaderExclude_Sell"));
 			return;
 		}
 		
 		if( UnitManager.GetLock(unit.id) == true )
 		{
-			ToastPopupMessege(LocalizedText.Get("Common_IsLockUnit_Sell"));
+			ToastPopupMessege(LocalizedText.GetText("Common_IsLockUnit_Sell"));
 			return;
 		}
 		
@@ -1252,7 +1260,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public static void OpenNicknamePopup()
 	{
-		Game.PushSubGameState( Game.SUB_GAME_STATE.NICKNAME_POPUP );
+		Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_NICKNAME_UI );
 
 		// SubGameStateOBJECT is read right after the push, so it refers to the nickname popup.
 		NicknamePopupState gso = Game.SubGameStateOBJECT as NicknamePopupState;
@@ -1263,39 +1271,39 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public static void OpenMessagePopupWithTextID(string title_index, string text_index, System.Action confirm = null)
 	{
-		OpenMessagePopup(LocalizedText.Get(title_index), LocalizedText.Get(text_index), confirm);
+		OpenMessagePopup(LocalizedText.GetText(title_index), LocalizedText.GetText(text_index), confirm);
 	}
 	
 	public static void OpenMessagePopup(string title, string text, System.Action confirm = null)
 	{
 		// The existing message popup is removed before the push, so only one instance exists. The
 		// earlier popup's confirm callback is discarded.
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.MESSAGE_POPUP) )
-			Game.PopSubGameState( Game.SUB_GAME_STATE.MESSAGE_POPUP, true );
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_POPUP) )
+			Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_POPUP, true );
 		
-		Game.PushSubGameState( Game.SUB_GAME_STATE.MESSAGE_POPUP );
+		Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_POPUP );
 		
-		MessagePopupState gso = Game.GetSubGSO(Game.SUB_GAME_STATE.MESSAGE_POPUP) as MessagePopupState;
-		GameObject o = gso._maincanvas;
-		Util.GetTransform(o.transform, "Popup867x378/Text_Title", title);
-		Util.GetTransform(o.transform, "Popup867x378/Text_Notice", text);
-		Util.GetTransform(o.transform, "Popup867x378/Confirm_Button/Text_YES", TitleText.GetText("txt_confirm"));
+		MessagePopupState gso = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_POPUP) as MessagePopupState;
+		GameObject o = gso.UiPopup;
+		Util.SetLocalize(o.transform, "Popup867x378/Text_Title", title);
+		Util.SetLocalize(o.transform, "Popup867x378/Text_Notice", text);
+		Util.SetLocalize(o.transform, "Popup867x378/Confirm_Button/Text_YES", TitleText.GetText("txt_confirm"));
 		gso.SetConfirm(confirm);
 	}
 	
 	public static void OpenMessageTwoButtonPopupWithTextID(string title, string text, string cancelText, string confirmText, System.Action confirm = null, System.Action cancel = null)
 	{
-		OpenMessageTwoButtonPopup(LocalizedText.Get(title), LocalizedText.Get(text), LocalizedText.Get(cancelText), LocalizedText.Get(confirmText), confirm, cancel);
+		OpenMessageTwoButtonPopup(LocalizedText.GetText(title), LocalizedText.GetText(text), LocalizedText.GetText(cancelText), LocalizedText.GetText(confirmText), confirm, cancel);
 	}
 	
 	static void CommonOpenMessageTwoButtonPopup(System.Action confirm = null, System.Action cancel = null)
 	{
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.MESSAGE_TWOBUTTON_POPUP) )
-			Game.PopSubGameState( Game.SUB_GAME_STATE.MESSAGE_TWOBUTTON_POPUP, true );
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_2BUTTON_POPUP) )
+			Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_2BUTTON_POPUP, true );
 		
-		Game.PushSubGameState( Game.SUB_GAME_STATE.MESSAGE_TWOBUTTON_POPUP );
+		Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_2BUTTON_POPUP );
 		
-		MessageTwoButtonPopupState gso = Game.GetSubGSO(Game.SUB_GAME_STATE.MESSAGE_TWOBUTTON_POPUP) as MessageTwoButtonPopupState;
+		MessageTwoButtonPopupState gso = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_2BUTTON_POPUP) as MessageTwoButtonPopupState;
 		gso.SetConfirm(confirm);
 		gso.SetCancel(cancel);
 	}
@@ -1304,7 +1312,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	{
 		CommonOpenMessageTwoButtonPopup(confirm, cancel);
 
-		MessageTwoButtonPopupState gso = Game.GetSubGSO(Game.SUB_GAME_STATE.MESSAGE_TWOBUTTON_POPUP) as MessageTwoButtonPopupState;
+		MessageTwoButtonPopupState gso = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_2BUTTON_POPUP) as MessageTwoButtonPopupState;
 		gso.SetMessageTwoButtonPopup(title, text, cancelText, confirmText);
 	}
 
@@ -1312,7 +1320,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	{
 		CommonOpenMessageTwoButtonPopup(confirm, cancel);
 
-		MessageTwoButtonPopupState gso = Game.GetSubGSO(Game.SUB_GAME_STATE.MESSAGE_TWOBUTTON_POPUP) as MessageTwoButtonPopupState;
+		MessageTwoButtonPopupState gso = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_2BUTTON_POPUP) as MessageTwoButtonPopupState;
 		gso.SetMessageTwoButtonPopupFromDynamic(title, text, cancelText, confirmText);
 	}
 	
@@ -1371,20 +1379,20 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	void openHeroPubUI_Button()
 	{		
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PRESENT_SYSTEM) ||
-			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EXPLAIN_POPUP) )
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PRESENT_SYSTEM) ||
+			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP) )
 		{
 			return;
 		}
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		// In battle the summon menu cannot be pushed directly. A shortcut flag is set instead, and
 		// the battle is released.
-		if( Game.GameState != Game.GAME_STATE.BATTLE )
+		if( Game.GameState != Game.GAME_STATE.GAMESTATE_BATTLE )
 		{
-			if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUMMON_MENU )
-				Game.PushSubGameState(Game.SUB_GAME_STATE.SUMMON_MENU);
+			if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI )
+				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 		}
 		else
 		{
@@ -1398,23 +1406,23 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	void openHeroAltarUI_Button()
 	{		
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PRESENT_SYSTEM) ||
-			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EXPLAIN_POPUP) )
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PRESENT_SYSTEM) ||
+			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP) )
 		{
 			return;
 		}
 		
-		if(Game.TopSubGameState != Game.SUB_GAME_STATE.SHOP_POPUP)
+		if(Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP)
 		{
-			Game.twSound.PlayUI("UI_Button_Choose");
+			Game.twSound.SE_Play("UI_Button_Choose", false);
 			ShopUIPopupState.Show (ShopUIPopupState.TOP_MENU_TAP_STATE.Hero_Altar);
 		}
 	}
 		
 	void openDungeonUI_Button()
 	{
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PRESENT_SYSTEM) ||
-			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EXPLAIN_POPUP) )
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PRESENT_SYSTEM) ||
+			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP) )
 		{
 			return;
 		}
@@ -1423,7 +1431,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		if(!TWSocial.isVisitNow)
 			return;
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		openDungeonUI();
 	}
@@ -1455,7 +1463,7 @@ public sealed partial class GameUI : MonoBehaviour {
 			return;
 		}
 		
-		Game.PushSubGameState(Game.SUB_GAME_STATE.EXPLORE_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLORE_LIST_UI);
 	}
 	
 	public static void openDungeonUI()
@@ -1465,21 +1473,21 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( TutorialManager.IsExistQuest(TutorialManager.TutorialType.HardMode) )
 		{
 			TutorialManager.SetQuest( TutorialManager.TutorialType.HardMode );
-			TutorialManager.CurrentQuest.step = 2;
+			TutorialManager.CurrentQuest.CurProcessNum = 2;
 			
-			TutorialManager.CurrentQuest.NextStep( -1 );
+			TutorialManager.CurrentQuest.CheckNowStateAndProcess( -1 );
 			
 			return;
 		}
 		
-		if(Game.TopSubGameState != Game.SUB_GAME_STATE.DUNGEON_MENU)
-			Game.PushSubGameState(Game.SUB_GAME_STATE.DUNGEON_MENU);
+		if(Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI)
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 	}
 	
 	public static void OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE state )
 	{
-		if(Game.GameState != Game.GAME_STATE.VILLAGE
-			&& Game.GameState != Game.GAME_STATE.BATTLE )
+		if(Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY
+			&& Game.GameState != Game.GAME_STATE.GAMESTATE_BATTLE )
 		{
 			return;
 		}
@@ -1490,21 +1498,21 @@ public sealed partial class GameUI : MonoBehaviour {
 		}
 
 		// The type is set before the push so that the popup already has it when it enters.
-		ExplainPopupState ep = (ExplainPopupState) Game.GetSubGSO(Game.SUB_GAME_STATE.EXPLAIN_POPUP);
+		ExplainPopupState ep = (ExplainPopupState) Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP);
 		ep.SetType( state );
 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.EXPLAIN_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP);
 	}
 	
 	void PostUICloseButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState();
 	}
 
 	void AchievementUICloseButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState();
 	}
 	
@@ -1514,10 +1522,10 @@ public sealed partial class GameUI : MonoBehaviour {
 
 	void AchievementCompletedTab()
 	{
-		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.ACHIEVEMENT_POPUP) as AchievementPopupState;
+		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
 		if(state.CurrentState != AchievementPopupState.ACHIEVEMENT_TAB.COMPLEATED)
 		{
-			Game.twSound.PlayUI("UI_Button_Click");
+			Game.twSound.SE_Play("UI_Button_Click", false);
 			state.CurrentState = AchievementPopupState.ACHIEVEMENT_TAB.COMPLEATED;
 			state.updateAchievementTabState();
 		}
@@ -1525,10 +1533,10 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	void AchievementNormalTab()
 	{
-		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.ACHIEVEMENT_POPUP) as AchievementPopupState;
+		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
 		if(state.CurrentState != AchievementPopupState.ACHIEVEMENT_TAB.NORMAL)
 		{
-			Game.twSound.PlayUI("UI_Button_Click");
+			Game.twSound.SE_Play("UI_Button_Click", false);
 			state.CurrentState = AchievementPopupState.ACHIEVEMENT_TAB.NORMAL;
 			state.updateAchievementTabState();
 		}
@@ -1536,10 +1544,10 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	void AchievementDailyTab()
 	{
-		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.ACHIEVEMENT_POPUP) as AchievementPopupState;
+		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
 		if(state.CurrentState != AchievementPopupState.ACHIEVEMENT_TAB.DAILY)
 		{
-			Game.twSound.PlayUI("UI_Button_Click");
+			Game.twSound.SE_Play("UI_Button_Click", false);
 			state.CurrentState = AchievementPopupState.ACHIEVEMENT_TAB.DAILY;
 			state.updateAchievementTabState();
 		}
@@ -1547,10 +1555,10 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	void AchievementWeeklyTab()
 	{
-		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.ACHIEVEMENT_POPUP) as AchievementPopupState;
+		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
 		if(state.CurrentState != AchievementPopupState.ACHIEVEMENT_TAB.WEEKLY)
 		{
-			Game.twSound.PlayUI("UI_Button_Click");
+			Game.twSound.SE_Play("UI_Button_Click", false);
 			state.CurrentState = AchievementPopupState.ACHIEVEMENT_TAB.WEEKLY;
 			state.updateAchievementTabState();
 		}
@@ -1558,7 +1566,7 @@ public sealed partial class GameUI : MonoBehaviour {
 
 	public void EquipTicketButton(int rsc_id)
 	{				
-		Game.twSound.PlayUI("UI_Button_Final");
+		Game.twSound.SE_Play("UI_Button_Final", false);
 		TWEquipmentTicketInstance ticket = TWTicketManager.GetEquipInstance(rsc_id);
 		if( ticket == null ) return;
 		
@@ -1570,15 +1578,15 @@ public sealed partial class GameUI : MonoBehaviour {
 			{
 				HeroPubUIPopupState.LinkKeyTab = 2;
 				HeroPubUIPopupState.LinkKeySubTab = 3;
-				Game.PushSubGameState( Game.SUB_GAME_STATE.SUMMON_MENU );
+				Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 			};
 			OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", action);
 			return;
 		}
 
-		TWNetwork.RequestPacket("TWReqTicketChange", new object[]{ticket.id}).successCallback = (TWNetResult result) =>
+		TWNetwork.RequestPacket("TWReqTicketChange", new object[]{ticket.id}).callback_DealWithResp = (TWNetResult result) =>
 		{
-			if( result.IsSuccess == false ) return;
+			if( result.ReceivedPacketSucceeded == false ) return;
 			
 			StoreHousePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.STORE_HOUSE_POPUP) as StoreHousePopupState;
 			state.OnCheckSpriteTabIndex();
@@ -1587,7 +1595,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void JewelTicketButton(int rsc_id)
 	{
-		Game.twSound.PlayUI("UI_Button_Final");
+		Game.twSound.SE_Play("UI_Button_Final", false);
 		TWJewelTicketInstance ticket = TWTicketManager.GetJewelInstance(rsc_id);
 		if( ticket == null ) return;
 		
@@ -1597,15 +1605,15 @@ public sealed partial class GameUI : MonoBehaviour {
 			{
 				HeroPubUIPopupState.LinkKeyTab = 2;
 				HeroPubUIPopupState.LinkKeySubTab = 3;
-				Game.PushSubGameState( Game.SUB_GAME_STATE.SUMMON_MENU );
+				Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 			};
 			OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", action);
 			return;
 		}
 
-		TWNetwork.RequestPacket("TWReqTicketChange", new object[]{ticket.id}).successCallback = (TWNetResult result) =>
+		TWNetwork.RequestPacket("TWReqTicketChange", new object[]{ticket.id}).callback_DealWithResp = (TWNetResult result) =>
 		{
-			if( result.IsSuccess == false ) return;
+			if( result.ReceivedPacketSucceeded == false ) return;
 			
 			StoreHousePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.STORE_HOUSE_POPUP) as StoreHousePopupState;
 			state.OnCheckSpriteTabIndex();
@@ -1614,7 +1622,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void ChattingButtonTransformZ()
 	{
-		if( Game.GameState == Game.GAME_STATE.VILLAGE )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
 		{
 			Transform tr = uiCommonUI.gameObject.transform.Find("InfoUIGroup/Group/ChattingGroup/");
 			Vector3 pos = tr.localPosition;
@@ -1622,7 +1630,7 @@ public sealed partial class GameUI : MonoBehaviour {
 			pos.z = TWChatUI.Instance.gameObject.activeSelf ? -7000 : -1200;
 			tr.localPosition = pos;
 		}
-		else if( Game.GameState == Game.GAME_STATE.BATTLE )
+		else if( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE )
 		{
 			Transform tr = Battle.Instance.BattleSceneControl.bpanel_battle.transform.Find("BattleHUD/Common");			
 			
@@ -1639,13 +1647,13 @@ public sealed partial class GameUI : MonoBehaviour {
 	public void WorldBossButton(bool bSound = true)
 	{
 		if( bSound == true )
-			Game.twSound.PlayUI("UI_Button_Choose");
+			Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		if( WorldBossInfo.IsOpenWorldBossContents() == false )
 		{
 			GameUI.ToastPopupMessege
 			(
-				LocalizedText.Get
+				LocalizedText.GetText
 				(
 					"Common_LockContensByLevel"
 					,new object[]{ TutorialManager.GetStartLevel(TutorialManager.TutorialType.Worldboss) } 
@@ -1660,27 +1668,27 @@ public sealed partial class GameUI : MonoBehaviour {
 
 	private void HerobookButton()
 	{
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PRESENT_SYSTEM) ||
-			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EXPLAIN_POPUP) )
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PRESENT_SYSTEM) ||
+			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP) )
 		{
 			return;
 		}
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_POPUP);
+		Game.twSound.SE_Play("UI_Button_Choose", false);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_COLLECTION_UI);
 	}
 
 	private void FriendButton()
 	{
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PRESENT_SYSTEM) ||
-			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EXPLAIN_POPUP) )
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PRESENT_SYSTEM) ||
+			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP) )
 		{
 
 			return;
 		}
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
-		Game.PushSubGameState(Game.SUB_GAME_STATE.FREIND_POPUP);
+		Game.twSound.SE_Play("UI_Button_Choose", false);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI);
 	}
 	
 	public void ComebackHomeButton()
@@ -1688,7 +1696,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		// Input is locked for the whole fade-out, unload and fade-in. Only CallBackFadeIn unlocks
 		// it, so if a fade callback does not arrive, input stays locked.
 		Instance.LockInput();
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 
 		CameraFade.StartAlphaFade(new Color(0, 0, 0, 1), false, 1f, 0.1f, CallBackFadeOut);
 	}
@@ -1727,23 +1735,23 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	private void FriendHeroButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
-		if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUMMON_MENU )
+		Game.twSound.SE_Play("UI_Button_Choose", false);
+		if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI )
 		{
-			Game.PushSubGameState(Game.SUB_GAME_STATE.SUMMON_MENU);
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 		}
 	}
 
 	private void OptionButton ()
 	{
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PRESENT_SYSTEM) ||
-			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EXPLAIN_POPUP) )
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PRESENT_SYSTEM) ||
+			Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP) )
 		{
 
 			return;
 		}
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		if( PlayerInfo.IsFirst )
 		{
@@ -1751,12 +1759,12 @@ public sealed partial class GameUI : MonoBehaviour {
 			return;
 		}
 		
-		Game.PushSubGameState(Game.SUB_GAME_STATE.SETTING_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI);
 	}
 
 	public void HubButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		if( PlayerInfo.gnGtpValidation )
 		{
@@ -1774,7 +1782,7 @@ public sealed partial class GameUI : MonoBehaviour {
 			return;
 		}
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		GameObject.Find("Village/MainBackground/04Bell").animation.Play("04Bell");
 
@@ -1783,7 +1791,7 @@ public sealed partial class GameUI : MonoBehaviour {
 
 	public void TutorialEndButton ()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		// Each tutorial is marked cleared only if it is not already cleared. The queues are
 		// emptied after all of them.
@@ -1848,7 +1856,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void OpenHubGTPAlertPopup()
 	{
-		Game.PushSubGameState( Game.SUB_GAME_STATE.HUB_GTP_ALERT_POPUP );
+		Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HUB_GTP_ALERT_UI );
 
 		HubGTPAlertPopupState hGtp = Game.SubGameStateOBJECT as HubGTPAlertPopupState;
 		if( hGtp == null )  return;
@@ -1872,11 +1880,11 @@ public sealed partial class GameUI : MonoBehaviour {
 			// listed popups. The gold tab also allows ARTIFACT_DETAIL_POPUP.
 			if( gso.hideNextUICamera )
 			{
-				if( Game.TopSubGameState != Game.SUB_GAME_STATE.DUNGEON_SUB_MENU &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.BATTLE_ARENA_POPUP &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.DUNGEON_RESULT &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.WORLD_BOSS_POPUP &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.GUILD_DUNGEON_POPUP )
+				if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_ARENA &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GET_REWARD_POPUP &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_GUILD_DUNGEON_POPUP )
 				return;
 			}
 		}
@@ -1886,15 +1894,15 @@ public sealed partial class GameUI : MonoBehaviour {
 		
 		// An open shop is closed before the lock is checked, so with TopShopButtonLock set this
 		// button closes the shop and does not reopen it.
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SHOP_POPUP) )
-			Game.PopSubGameState( Game.SUB_GAME_STATE.SHOP_POPUP, true );
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP) )
+			Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP, true );
 
 		if( TopShopButtonLock )
 			return;
 		
 		ShopUIPopupState.Show(ShopUIPopupState.TOP_MENU_TAP_STATE.Money_Shop);
 		
-		ShopUIPopupState gso_shop = Game.GetSubGSO(Game.SUB_GAME_STATE.SHOP_POPUP) as ShopUIPopupState;
+		ShopUIPopupState gso_shop = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP) as ShopUIPopupState;
 		
 		// The scroll index is applied after Show, so the tab list must already exist at that
 		// point.
@@ -1915,12 +1923,12 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			if( gso.hideNextUICamera )
 			{
-				if( Game.TopSubGameState != Game.SUB_GAME_STATE.DUNGEON_SUB_MENU &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.BATTLE_ARENA_POPUP &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.DUNGEON_RESULT &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.WORLD_BOSS_POPUP &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.GUILD_DUNGEON_POPUP &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.ARTIFACT_DETAIL_POPUP )
+				if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_ARENA &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GET_REWARD_POPUP &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_GUILD_DUNGEON_POPUP &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_ARTIFACT_INFO_POPUP )
 				return;
 			}
 		}
@@ -1928,8 +1936,8 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( TutorialManager.IsTutorialPlaying )
 			return;
 		
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SHOP_POPUP) )
-			Game.PopSubGameState( Game.SUB_GAME_STATE.SHOP_POPUP, true );
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP) )
+			Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP, true );
 
 		if( TopShopButtonLock )
 			return;
@@ -1951,11 +1959,11 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			if( gso.hideNextUICamera )
 			{
-				if( Game.TopSubGameState != Game.SUB_GAME_STATE.DUNGEON_SUB_MENU &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.BATTLE_ARENA_POPUP &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.DUNGEON_RESULT &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.WORLD_BOSS_POPUP &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.GUILD_DUNGEON_POPUP )
+				if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_ARENA &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GET_REWARD_POPUP &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_GUILD_DUNGEON_POPUP )
 				return;
 			}
 		}
@@ -1963,8 +1971,8 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( TutorialManager.IsTutorialPlaying )
 			return;
 		
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SHOP_POPUP) )
-			Game.PopSubGameState( Game.SUB_GAME_STATE.SHOP_POPUP, true );
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP) )
+			Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP, true );
 		
 		if( TopShopButtonLock )
 			return;
@@ -1987,11 +1995,11 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			if( gso.hideNextUICamera )
 			{
-				if( Game.TopSubGameState != Game.SUB_GAME_STATE.DUNGEON_SUB_MENU &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.BATTLE_ARENA_POPUP &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.DUNGEON_RESULT &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.WORLD_BOSS_POPUP &&
-					Game.TopSubGameState != Game.SUB_GAME_STATE.GUILD_DUNGEON_POPUP )
+				if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_ARENA &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GET_REWARD_POPUP &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI &&
+					Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_GUILD_DUNGEON_POPUP )
 				return;
 			}
 		}
@@ -1999,15 +2007,15 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( TutorialManager.IsTutorialPlaying )
 			return;
 		
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SHOP_POPUP) )
-			Game.PopSubGameState( Game.SUB_GAME_STATE.SHOP_POPUP, true );
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP) )
+			Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP, true );
 		
 		if( TopShopButtonLock )
 			return;
 		
 		ShopUIPopupState.Show(ShopUIPopupState.TOP_MENU_TAP_STATE.Item_Shop);
 		
-		ShopUIPopupState gso_shop = Game.GetSubGSO(Game.SUB_GAME_STATE.SHOP_POPUP) as ShopUIPopupState;
+		ShopUIPopupState gso_shop = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP) as ShopUIPopupState;
 		
 		// 0 미스테리(가비샵) 1:골드 2:에너지 3:우정포인트
 		gso_shop._tabScroll.ScrollListTo( 1, 0.1f, EZAnimation.EASING_TYPE.Linear);
@@ -2020,14 +2028,14 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void BattleEndButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		Battle.Instance.BattleReleaseNGOTO();
 	}
 	
 	void WorldBossBattlePlayAgainButton()
 	{		
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		BossRaidUIPopupState.OpenBossRaidPopupState(Battle.Instance.CurrentBossRaidItem);
 	}
 	
@@ -2038,7 +2046,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	/// </summary>
 	private void OnApplicationPause(bool isPause)
 	{
-		if(Game.GameState == Game.GAME_STATE.BATTLE)
+		if(Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
 		{
 			if( isPause )
 			{
@@ -2051,7 +2059,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		
 		if( isPause == false )
 		{
-			if(Game.GameState == Game.GAME_STATE.VILLAGE)
+			if(Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 			{
 				SendCoupon();
 			}
@@ -2060,7 +2068,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void BattlePauseButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		if( PlayerInfo.IsFirst )
 		{
@@ -2088,7 +2096,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void BattlePauseResumeButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Battle.Instance.SetPauseBattle(false);
 	}
 	
@@ -2097,7 +2105,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	{
 		GameObject go = (GameObject)Instantiate( Game.contents.Load( "Prefabs/CostEnergy", typeof(GameObject) ) );
 		CostEnergy costEnergy = go.GetComponent<CostEnergy>();
-		costEnergy.PlayAnimation( button.GlobalWorldPosition, type, cost, action );
+		costEnergy.PlayAnimation( button.transform, type, cost, action );
 	}
 	
 	
@@ -2175,7 +2183,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		}
 		
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		// An active new bubble means the market list must be fetched first, starting at index 0.
 		// The panel, the mark reset and the icon removal wait for the response.
@@ -2185,11 +2193,11 @@ public sealed partial class GameUI : MonoBehaviour {
 				BlackMarketPopupState.Show(BlackMarketPopupState.MarketState.CHANGE_PANEL);
 				VillageNotificationMarkCenter.instance.SetMark(VillageNotificationMarkCenter.NotificationType.BLACK_MARKET_NEXT_CHANGE, -1);
 				
-				PlayState play = Game.GetGSO(Game.GAME_STATE.VILLAGE) as PlayState;
+				PlayState play = Game.GetGSO(Game.GAME_STATE.GAMESTATE_PLAY) as PlayState;
 				play.RemoveBlackMarketIcon();
 			};
 			
-			TWNetwork.RequestPacket("TWReqMarketBlackMarketList", new object[]{ 0 /*start_index*/ }).successCallback = callback;
+			TWNetwork.RequestPacket("TWReqMarketBlackMarketList", new object[]{ 0 /*start_index*/ }).callback_DealWithResp = callback;
 		}
 		else
 		{
@@ -2207,9 +2215,9 @@ public sealed partial class GameUI : MonoBehaviour {
 		if(TutorialManager.IsExistQuest(TutorialManager.TutorialType.BlackMarket))
 		{
 			TutorialManager.SetQuest( TutorialManager.TutorialType.BlackMarket );
-			TutorialManager.CurrentQuest.step = 2;
+			TutorialManager.CurrentQuest.CurProcessNum = 2;
 			
-			TutorialManager.CurrentQuest.NextStep( -1 );
+			TutorialManager.CurrentQuest.CheckNowStateAndProcess( -1 );
 		}
 	}
 	
@@ -2220,7 +2228,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void CloseBlackMarketButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState();
 		
 		VillageNotificationMarkCenter.instance.SetMark(VillageNotificationMarkCenter.NotificationType.BLACK_MARKET_NEXT_CHANGE, -1);
@@ -2252,7 +2260,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		}
 		
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		// When a refresh is pending, the point market list is fetched before the popup opens.
 		if(PointMarketIconActive())
@@ -2261,11 +2269,11 @@ public sealed partial class GameUI : MonoBehaviour {
 				PointMarketPopupState.AddPopup(PointMarketPopupState.MarketState.CHANGE_PANEL);
 				VillageNotificationMarkCenter.instance.SetMark(VillageNotificationMarkCenter.NotificationType.POINT_MARKET_NEXT_CHANGE, -1);
 			
-				PlayState play = Game.GetGSO(Game.GAME_STATE.VILLAGE) as PlayState;
+				PlayState play = Game.GetGSO(Game.GAME_STATE.GAMESTATE_PLAY) as PlayState;
 				play.RemovePointMarketIcon();
 			};
 			
-			TWNetwork.RequestPacket("TWReqMarketPointMarketList").successCallback = callback;
+			TWNetwork.RequestPacket("TWReqMarketPointMarketList").callback_DealWithResp = callback;
 			
 		}
 		else
@@ -2283,15 +2291,15 @@ public sealed partial class GameUI : MonoBehaviour {
 		if(TutorialManager.IsExistQuest(TutorialManager.TutorialType.PointMarket))
 		{
 			TutorialManager.SetQuest( TutorialManager.TutorialType.PointMarket );
-			TutorialManager.CurrentQuest.step = 2;
+			TutorialManager.CurrentQuest.CurProcessNum = 2;
 			
-			TutorialManager.CurrentQuest.NextStep( -1 );
+			TutorialManager.CurrentQuest.CheckNowStateAndProcess( -1 );
 		}
 	}
 	
 	public void ClosePointMarketButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState();
 		
 		VillageNotificationMarkCenter.instance.SetMark(VillageNotificationMarkCenter.NotificationType.POINT_MARKET_NEXT_CHANGE, -1);
@@ -2299,7 +2307,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void CloseStoreHouseButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState();
 	}
 	
@@ -2329,16 +2337,16 @@ public sealed partial class GameUI : MonoBehaviour {
 			return;
 		}
 		
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
-		Game.PushSubGameState(Game.SUB_GAME_STATE.ARTIFACT_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARTIFACT_POPUP);
 		
 		if(TutorialManager.IsExistQuest(TutorialManager.TutorialType.Artifact))
 		{
 			TutorialManager.SetQuest( TutorialManager.TutorialType.Artifact );
-			TutorialManager.CurrentQuest.step = 2;
+			TutorialManager.CurrentQuest.CurProcessNum = 2;
 			
-			TutorialManager.CurrentQuest.NextStep( -1 );
+			TutorialManager.CurrentQuest.CheckNowStateAndProcess( -1 );
 		}
 	}
 	
@@ -2356,7 +2364,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	IEnumerator OpenArena()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 
 		// The account time info is requested only when no Account_Finish refresh instance exists.
 		// The coroutine waits frame by frame until the request succeeds, and only then runs the
@@ -2364,7 +2372,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( RefreshInstanceManager.IsExistRefreshInstance(RefreshInstanceManager.RefreshType.Account_Finish) == false )
 		{
 			TWNetResult result = TWNetwork.RequestPacket("TWReqAccountTimeInfo");
-			while(!result.IsSuccess)
+			while(!result.ReceivedPacketSucceeded)
 			{				
 				yield return null;
 			}
@@ -2374,16 +2382,16 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			if(ArenaInfo.IsOpenWeeklyPVP())
 			{
-				Game.PushSubGameState(Game.SUB_GAME_STATE.ARENA_POPUP);
+				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA);
 			}
 			else
 			{
 				GameUI.ToastPopupMessege
 				(
-					LocalizedText.Get
+					LocalizedText.GetText
 					(
 						"Common_NoticeWeeklyRankingDeadLine"
-						, new object[]{ Util.TimeLeftSecond( (long)RankData.UserRank.DeadLine, false ) }
+						, new object[]{ Util.GetTimeString( (long)RankData.UserRank.DeadLine, false ) }
 					)
 				);
 			}
@@ -2393,7 +2401,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			GameUI.ToastPopupMessege
 			(
-				LocalizedText.Get
+				LocalizedText.GetText
 				(	
 					"Common_LockContensByLevel"
 					,new object[]{ TutorialManager.GetStartLevel(TutorialManager.TutorialType.Arena) }
@@ -2404,13 +2412,13 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public void CloseArenaButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState();
 	}
 	
 	public void CloseArtifactButton()
 	{
-		Game.twSound.PlayUI("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState(false);
 	}
 
@@ -2486,7 +2494,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	public void SendCoupon() 
 	{
 		// A null or empty serial means there is no pending coupon, and nothing is sent.
-		string coupon_serial = NativeBridgeInterface.NBridgeInstance().GetCouponFromNativeBridge();
+		string coupon_serial = NativeBridgeInterface.GetInstance().GetCouponString();
 		
 		if(coupon_serial == null || coupon_serial == string.Empty) 
 		return;
@@ -2495,11 +2503,11 @@ public sealed partial class GameUI : MonoBehaviour {
 		dic.Add("lang", LanguageCode.GetCode(LanguageCode.LanguageCodeType.ANDROID_TYPE));
 		dic.Add("coupon", coupon_serial);
 		dic.Add("platform", "h");
-		dic.Add("h", PlayerInfo.SINGLE.hive_no.ToString());
+		dic.Add("h", PlayerInfo.current.UserNo.ToString());
 		dic.Add("k", "");
-		dic.Add("appid", NativeBridgeInterface.NBridgeInstance().GetAppNameFromNativeBridge());
-		dic.Add("did", DeviceInfo.SINGLE.GoogleId().ToString());
-		dic.Add("etc", TWServerManager.GetServerState());
+		dic.Add("appid", NativeBridgeInterface.GetInstance().GetAppID());
+		dic.Add("did", DeviceInfo.didFromServer.ToString());
+		dic.Add("etc", TWServerManager.GetLocale());
 		dic.Add("dummy", TWNetwork.EstimatedCurrentServerTime.ToString());
 		
 		// Every field is sent as a form POST. The dummy field carries the estimated server time.
@@ -2521,11 +2529,11 @@ public sealed partial class GameUI : MonoBehaviour {
 		if (www.error == null)
 		{
 			JSONObject ret = JSONObjectPool.Get( www.text );
-			if (ret.HasKey("code"))
+			if (ret.HasField("code"))
 			{
 				// The code field must parse as an int. Code 100 refreshes the message list, but
 				// only if the player is still in the village when the reply arrives.
-				if(( int.Parse( ret.GetField("code").str ) == 100   ) && Game.GameState == Game.GAME_STATE.VILLAGE )
+				if(( int.Parse( ret.GetField("code").str ) == 100   ) && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
 				{
 					TWNetResult mailResult = TWNetwork.RequestPacket("TWReqMessageList");
 				}
@@ -2536,8 +2544,8 @@ public sealed partial class GameUI : MonoBehaviour {
 	public void RefreshAchievementCallback(RefreshInstanceManager.RefreshInstance inst)
 	{
 		TWNetResult result = TWNetwork.RequestPacket("TWReqAchievementState");
-		result.successCallback = (TWNetResult netRslt) => {
-			if(netRslt.IsSuccess == false)
+		result.callback_DealWithResp = (TWNetResult netRslt) => {
+			if(netRslt.ReceivedPacketSucceeded == false)
 				return;
 			
 			if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ACHIEVEMENT_POPUP) )

@@ -1,10 +1,5 @@
-using lPreviousPage;
-using lStatistic;
-using nFairyBoosterDescription;
-using nOption_subject;
 using System.Collections;
 using System.Collections.Generic;
-using TreasureHunter;
 using UnityEngine;
 using GarsaTo;
 
@@ -41,6 +36,20 @@ public class GameinitState : GameStateObject
 		yield break;
 	}
 
+	// The start hook runs again whenever the last popup closes; the loading must run only once per entry.
+	private bool bInitStarted = false;
+
+	public override void __n4bf5122f344554c53bde2ebb()
+	{
+		if (this.bInitStarted)
+		{
+			return;
+		}
+		this.bInitStarted = true;
+		// Loads the game data and the account; NetInitHelper calls CompleteGameInit when it is done.
+		Game.netInitHelper.DoInit();
+	}
+
 	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 	}
@@ -49,9 +58,9 @@ public class GameinitState : GameStateObject
 	{
 		// Registers the achievement refresh on local time, both all-time and daily, with GameUI's
 		// callback.
-		RefreshInstanceManager.fhu("ACHIEVEMENT_REFRESH", Util.lyk(), new RefreshInstanceManager.RefreshCallback(GameUI.Instance.RefreshAchievementCallback), RefreshInstanceManager.RefreshType.AllTimeAndDay, RefreshInstanceManager.RefreshTimeZone.LOCAL_TIME);
+		RefreshInstanceManager.fhu("ACHIEVEMENT_REFRESH", Util.GetHeartRecoveryEndTimeUTCTime(), new RefreshInstanceManager.RefreshCallback(GameUI.Instance.RefreshAchievementCallback), RefreshInstanceManager.RefreshType.AllTimeAndDay, RefreshInstanceManager.RefreshTimeZone.LOCAL_TIME);
 		TextureFileManager.dij();
-		AchievementPopupState achievementPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.AchievementPopup) as AchievementPopupState;
+		AchievementPopupState achievementPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
 		achievementPopupState.guk(30);
 		if (Game.IsAutoLogin)
 		{
@@ -81,8 +90,8 @@ public class GameinitState : GameStateObject
 			}
 			else
 			{
-				SceneLoadState sceneLoadState = Game.GetGSO(Game.GAME_STATE.SceneLoad) as SceneLoadState;
-				sceneLoadState.dzi(Game.GAME_STATE.Prologue);
+				SceneLoadState sceneLoadState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+				sceneLoadState.TryMoveNextState(Game.GAME_STATE.GAMESTATE_PROLOGUE);
 			}
 		}
 		else if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.MaxLevelBattle))
@@ -100,7 +109,7 @@ public class GameinitState : GameStateObject
 			}
 			else
 			{
-				PrologueState.dyv();
+				PrologueState.StartMaxLevelBattle();
 			}
 		}
 		else if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.AfterMaxLevelBattle))
@@ -125,9 +134,9 @@ public class GameinitState : GameStateObject
 	/// </summary>
 	private void BuildModules()
 	{
-		ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.Caravan, true);
-		ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.Village, true);
-		ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.Battle, true);
+		ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.INAPP, true);
+		ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.MERCURY, true);
+		ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.GAMECENTER, true);
 	}
 
 	public override void __n084fed08b978af4d7d196a74()
@@ -136,12 +145,13 @@ public class GameinitState : GameStateObject
 
 	public override void __ne52d9c508c502347344d8c07()
 	{
+		this.bInitStarted = false;
 	}
 
 	public override void __ne77b9a9ae9e30b0dbdb6f510()
 	{
-		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.GAME_UI_CULLING);
-		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.GAME_3D_CAMERA);
+		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.VILLAGE);
+		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.VILLAGE_BATTLE);
 	}
 
 	public override void __nbeead77994cf573341ec17b5()

@@ -34,7 +34,7 @@ public class ExploreExpPopupState : PopupState
 
 	public override void LocalizeStrings()
 	{
-		Util.SetLocalizedTextUI(_uiRoot.transform, "Popup/05/01Text", "Common_GetRewardList");
+		Util.SetLocalize(_uiRoot.transform, "Popup/05/01Text", "Common_GetRewardList", new object[0]);
 	}
 	
 	public override void UpdateState()
@@ -258,7 +258,7 @@ public partial class ExploreListPopupState : PopupState
         _unitList.ColumnCount = 5;
         _unitList.SetViewableAreaVertical(530f);
 		_unitList.transform.parent = _popup.Find("04Left/04UnitList");
-		_unitList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.layer);
+		_unitList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.Default);
 		_unitList.transform.localPosition = new Vector3(-355, -64f, 3f);
 		_unitList.bUnitClip = false;
 		_unitList.EnabledLongPress = true;
@@ -292,7 +292,7 @@ public partial class ExploreListPopupState : PopupState
 		if (obj != null)
 		{
 			_helpTips = obj.GetComponent<TextListItemContainer>();
-			_helpTips.Init(LocalizedText.Get("ExploreListPopupState_TipExplore"), (int)_tipsList.viewableArea.x, 32.0f);
+			_helpTips.Init(LocalizedText.GetText("ExploreListPopupState_TipExplore"), (int)_tipsList.viewableArea.x, 32.0f);
 			_tipsList.AddItem(obj);
 			_helpTips.ScanChildren();
 			_helpTips.UpdateCamera();
@@ -306,15 +306,15 @@ public partial class ExploreListPopupState : PopupState
 	
 	public override void LocalizeStrings()
 	{
-        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/01Top/01Title/01Title_Hero/01Title_Frame/Text", "ExploreListPopupState_Explore");
-        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/01/Text", "Common_Quality");
-        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/02/Text", "Common_AttackPoint");
-        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/03/Text", "Common_DefencePoint");
-        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/04/Text", "Common_HelathPoint");
-        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/05/Text", "Common_AcquireBy");
-        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/06/Text", "Common_Level");
-        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/04Left/02Sort/07/Text", "Common_Using");
-        Util.SetLocalizedTextUI(_uiRoot.transform, "ExploreList/03Right_Explore/02Title_Explore/Text_Frame/Text", "ExploreListPopupState_RemoveExploreMember");
+        Util.SetLocalize(_uiRoot.transform, "ExploreList/01Top/01Title/01Title_Hero/01Title_Frame/Text", "ExploreListPopupState_Explore", new object[0]);
+        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/01/Text", "Common_Quality", new object[0]);
+        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/02/Text", "Common_AttackPoint", new object[0]);
+        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/03/Text", "Common_DefencePoint", new object[0]);
+        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/04/Text", "Common_HelathPoint", new object[0]);
+        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/05/Text", "Common_AcquireBy", new object[0]);
+        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/06/Text", "Common_Level", new object[0]);
+        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/07/Text", "Common_Using", new object[0]);
+        Util.SetLocalize(_uiRoot.transform, "ExploreList/03Right_Explore/02Title_Explore/Text_Frame/Text", "ExploreListPopupState_RemoveExploreMember", new object[0]);
 	}
 
     public override void ReturnState()
@@ -472,7 +472,7 @@ public partial class ExploreListPopupState : PopupState
 		}
 		
 		// Shows the explore count from exploreSet in the slot counter text.
-		Util.SetLocalizedText( _selectedSlotText, "ExploreListPopupState_Explorecount", Game.exploreSet.QueryCount() ); // 슬롯
+		Util.SetLocalize( _selectedSlotText, "ExploreListPopupState_Explorecount", Game.exploreSet.QueryCount() ); // 슬롯
     }
 
     private static void UnitIconReset(UnitIcon icon)
@@ -497,10 +497,10 @@ public partial class ExploreListPopupState : PopupState
                 res = TWNetwork.RequestPacket("TWReqPartyListSetting", Game.partySet.PartyList);
 
                 // Yields one frame at a time until the server answers.
-                while (res.IsWaiting)
+                while (!res.process_finished)
                     yield return null;
 
-                if (res.IsSuccess == false)
+                if (res.ReceivedPacketSucceeded == false)
                     isSuccess = false;
             }
         }
@@ -562,7 +562,7 @@ public partial class ExploreListPopupState : PopupState
 		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP )
 			return;
 
-        Game.twSound.PostUISFX_Event("UI_Button_Choose", false);
+        Game.twSound.SE_Play("UI_Button_Choose", false);
 
 		/// 빈 슬롯 지우고 저장하는 로직
 		Game.exploreSet.SaveExploreDeck(OnExploreDeckSaved);
@@ -709,9 +709,9 @@ public class FragmentSummonDisplayPopupState : PopupState
     /// </summary>
     public static void PopState(long inge)
     {
-        FragmentSummonDisplayPopupState subState = Game.GetSubGSO(Game.SUB_GAME_STATE.FRAGMENT_SUMMON_DISPLAY) as FragmentSummonDisplayPopupState;
+        FragmentSummonDisplayPopupState subState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_FRAGMENT_SUMMON_DISPLAY_POPUP) as FragmentSummonDisplayPopupState;
         subState.unitId = inge;
-        Game.PushSubGameState(Game.SUB_GAME_STATE.FRAGMENT_SUMMON_DISPLAY);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_FRAGMENT_SUMMON_DISPLAY_POPUP);
     }
 
 }
@@ -787,7 +787,7 @@ public class GenericRewardPopupState : PopupState
     }
     public override void LocalizeStrings()
 	{
-        Util.SetLocalizedTextUI(_uiRoot.transform, "Popup/Button/Text_YES", "Common_Confirm");
+        Util.SetLocalize(_uiRoot.transform, "Popup/Button/Text_YES", "Common_Confirm", new object[0]);
 	}
 	
 	public override void UpdateState()
@@ -818,11 +818,11 @@ public class GenericRewardPopupState : PopupState
 	/// </summary>
 	public static void PopState(TWGoodsType.Type type, int id, int count)
 	{
-		GenericRewardPopupState subState = Game.GetSubGSO(Game.SUB_GAME_STATE.GENERIC_REWARD_POPUP) as GenericRewardPopupState;
+		GenericRewardPopupState subState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_GENERIC_REWARD_POPUP) as GenericRewardPopupState;
         subState._type = type;
         subState._id = id;
         subState._count = count;
-        Game.PushSubGameState(Game.SUB_GAME_STATE.GENERIC_REWARD_POPUP);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_GENERIC_REWARD_POPUP);
 	}
 
 	void ButtonClickOtherPlace(ref POINTER_INFO click)

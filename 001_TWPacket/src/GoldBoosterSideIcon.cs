@@ -10,7 +10,7 @@ public sealed class GoldBoosterSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 	private SpriteText txtTime;
 	public void UpdateState()
 	{
-		this.type = IconType.GoldBooster;
+		this.type = IconType.GoldBooster_Icon;
 		UIButton component = base.transform.Find("Button").GetComponent<UIButton>();
 		component.SetInputDelegate(new EZInputDelegate(this.OnButtonClicked));
 		this.SetData();
@@ -77,9 +77,9 @@ public sealed class GoldBoosterSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			return;
 		}
-		int hours = TimeDealer.lhq(num);
-		int minutes = TimeDealer.lhr(num);
-		int seconds = TimeDealer.lhs(num);
+		int hours = TimeDealer.HMSToH(num);
+		int minutes = TimeDealer.HMSToM(num);
+		int seconds = TimeDealer.HMSToS(num);
 		SpriteText timeText = this.txtTime;
 		string format = "{0}{1:00}:{2:00}:{3:00}";
 		object[] array = new object[4];
@@ -103,11 +103,11 @@ public sealed class GoldBoosterSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			return;
 		}
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_KINGS_AWAKEN))
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
-		VillageSideIconManager.qjx.fnt();
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
+		VillageSideIconManager.Instance.CloseAllPopups();
 	}
 }

@@ -1,8 +1,6 @@
-using nAssetBundle;
 using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
-using TreasureHunter;
 using UnityEngine;
 using GarsaTo;
 
@@ -49,16 +47,16 @@ public class HackErrorState : GameStateObject
 		this.mErrorTypeHash.Add("E0191013", "HackErrorState_107");
 		this.mErrorTypeHash.Add("E0190404", "HackErrorState_108");
 		// The black front overlay is hidden so the popup can be seen.
-		GameObject gameObject = GameUI.Find(GameUI.uiCommonUI, "Front_BLACK").gameObject;
+		GameObject gameObject = Util.GetChild<Transform>(GameUI.uiCommonUI, "Front_BLACK").gameObject;
 		gameObject.SetActive(false);
-		string gcy = UserDataManager.Instance.GCY;
+		string gcy = UserDataManager.GetCurrentUserData.GCY;
 		TextTable textTable = new TextTable();
 		// Texts are loaded for the user's GCY language code.
-		bool flag = textTable.__nf5264b043c30a18d50e1c56e("Texts/title_str", gcy, false);
+		bool flag = textTable.Load("Texts/title_str", gcy, false);
 		// GameObject.Find returns only active objects, so AbuseWarning must be active in the scene
 		// or the lookups below fail.
 		this.mHackErrorObject = GameObject.Find("AbuseWarning");
-		this.mHackErrorObject.transform.FindChild("Popup867x378/Text_Title").gameObject.GetComponent<SpriteText>().Text = textTable.__nf55d07e0ce579ec9c0b81168("txt_error", new object[]
+		this.mHackErrorObject.transform.FindChild("Popup867x378/Text_Title").gameObject.GetComponent<SpriteText>().Text = textTable.GetTextOrEmptyText("txt_error", new object[]
 		{
 			"|"
 		});
@@ -86,12 +84,12 @@ public class HackErrorState : GameStateObject
 		{
 			text = "HackErrorState_109";
 		}
-		this.mHackErrorObject.transform.FindChild("Popup867x378/Text_Notice").gameObject.GetComponent<SpriteText>().Text = textTable.__nf55d07e0ce579ec9c0b81168(text, new object[]
+		this.mHackErrorObject.transform.FindChild("Popup867x378/Text_Notice").gameObject.GetComponent<SpriteText>().Text = textTable.GetTextOrEmptyText(text, new object[]
 		{
 			"|"
 		});
 		this.mHackErrorObject.transform.FindChild("Popup867x378/Confirm_Button").gameObject.GetComponent<UIButton>().SetInputDelegate(new EZInputDelegate(this.OnConfirmInput));
-		this.mHackErrorObject.transform.FindChild("Popup867x378/Confirm_Button/Text_YES").gameObject.GetComponent<SpriteText>().Text = textTable.__nf55d07e0ce579ec9c0b81168("txt_confirm", new object[]
+		this.mHackErrorObject.transform.FindChild("Popup867x378/Confirm_Button/Text_YES").gameObject.GetComponent<SpriteText>().Text = textTable.GetTextOrEmptyText("txt_confirm", new object[]
 		{
 			"|"
 		});
@@ -125,14 +123,14 @@ public class HackErrorState : GameStateObject
 
 	public override void __ne77b9a9ae9e30b0dbdb6f510()
 	{
-		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.GAME_UI_CULLING);
-		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.UI_MANAGER_CAMERA);
+		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.VILLAGE);
+		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.VILLAGE_BATTLE);
 	}
 
 	public void OnConfirmInput(ref POINTER_INFO _rPointer)
 	{
 		// Only a tap quits; other pointer events are ignored.
-		if (_rPointer.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (_rPointer.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}

@@ -2,19 +2,19 @@ public class HardModeProcess : AbstractTutorialProcess
 {
 	public override void Init()
 	{
-		base.TutorialType = global::TutorialManager.TutorialType.HardMode;
-		base.TutorialProcessType = global::TutorialProcessType.Compulsion;
-		base.RequireProcessCount = 6;
+		base.curTutorialType = global::TutorialManager.TutorialType.HardMode;
+		base.processType = global::TutorialProcessType.Forced;
+		base.maxProcess = 6;
 		// Outside the village, step 1 and its unlock announcement are skipped.
-		base.ProcessID = ((Game.GameState != Game.GAME_STATE.VILLAGE) ? 2 : 1);
+		base.CurProcessNum = ((Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) ? 2 : 1);
 	}
 
-	public override void Process(int _param = -1)
+	public override void CheckNowStateAndProcess(int _param = -1)
 	{
-		WorldMapUIPopupState worldMapPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_WORLD_MAP) as WorldMapUIPopupState;
+		WorldMapUIPopupState worldMapPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 		POINTER_INFO inputEvent = new POINTER_INFO();
 		inputEvent.evt = POINTER_INFO.INPUT_EVENT.TAP;
-		switch (base.ProcessID)
+		switch (base.CurProcessNum)
 		{
 		case 1:
 			TutorialOpenDisplayPopupState.SetUpReserve(TutorialOpenDisplayPopupState.TutorialOpenType.HardMode, delegate
@@ -22,10 +22,10 @@ public class HardModeProcess : AbstractTutorialProcess
 				// Ends this tutorial, then resumes whichever tutorial is current. If none is
 				// playing and the current dungeon is a story dungeon, battle play is skipped
 				// instead.
-				ExitionProccess();
+				UpdateScripts();
 				if (TutorialManager.IsTutorialPlaying)
 				{
-					TutorialManager.CurrentTutorialProcess.Process();
+					TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 				}
 				else if (Battle.Instance.CurrentDungeon.DungeonCategory == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
 				{
@@ -38,7 +38,7 @@ public class HardModeProcess : AbstractTutorialProcess
 			break;
 		case 3:
 			GameUI.Instance.TutorialLock();
-			Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_WORLD_MAP);
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 			// Clears the selection so the explanation appears over a world map with no dungeon
 			// chosen.
 			UIDungeon.DungeonSelectedClear();
@@ -46,10 +46,10 @@ public class HardModeProcess : AbstractTutorialProcess
 			{
 				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_15);
 				GameUI.Instance.TutorialUnlock();
-			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.POPUP_WORLD_MAP);
+			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 			break;
 		case 4:
-			worldMapPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_WORLD_MAP) as WorldMapUIPopupState;
+			worldMapPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 			DungeonGuidePopupState.SetDungeonButton(((PopupState)worldMapPopup).popupObj.transform.Find("CommonUI/Button_Difficult/DifficultButton/Normal"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ReferenceList);
 			break;
 		case 5:
@@ -64,14 +64,14 @@ public class HardModeProcess : AbstractTutorialProcess
 		case 6:
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.HardMode, delegate
 			{
-				WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_WORLD_MAP) as WorldMapUIPopupState;
+				WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 				// Switches back to normal difficulty before ending, then runs Process once more.
 				worldMapUIPopupState.OnBtnDifficult_UpForNormal(ref inputEvent);
-				ExitionProccess();
-				Process();
+				UpdateScripts();
+				CheckNowStateAndProcess();
 			});
 			break;
 		}
-		base.Process(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

@@ -7,7 +7,7 @@ public sealed class HardModeTutorialSideIcon : UnityEngine.MonoBehaviour, ISideI
 	private IconType type;
 	public void UpdateState()
 	{
-		this.type = IconType.HardModeTutorial;
+		this.type = IconType.Tutotiral_Hard_Icon;
 		UIButton component = base.transform.Find("Button").GetComponent<UIButton>();
 		component.SetInputDelegate(new EZInputDelegate(this.OnButtonClicked));
 	}
@@ -21,19 +21,19 @@ public sealed class HardModeTutorialSideIcon : UnityEngine.MonoBehaviour, ISideI
 		{
 			return;
 		}
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_KINGS_AWAKEN))
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		if (TutorialManager.IsExistQuest(TutorialManager.TutorialType.HardMode))
 		{
 			// The quest must be selected first so that the following writes go to the hard-mode
 			// quest and not to whichever quest was current.
 			TutorialManager.SetQuest(TutorialManager.TutorialType.HardMode);
-			TutorialManager.CurrentQuest.qru = 2;
-			TutorialManager.CurrentQuest.__ndbc1b4c900ffe48d575b5da5(-1);
+			TutorialManager.CurrentQuest.CurProcessNum = 2;
+			TutorialManager.CurrentQuest.CheckNowStateAndProcess(-1);
 		}
-		VillageSideIconManager.qjx.fnt();
+		VillageSideIconManager.Instance.CloseAllPopups();
 	}
 }

@@ -37,7 +37,7 @@ public sealed class HelpIcon : MonoBehaviour
         if(ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
             return;
 
-        Game.twSound.PlaySnd("UI_Button_Click", false, 1, 1);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1, 1);
         HelpPopupState.Go(menu);
     }
 }

@@ -36,8 +36,8 @@ public class HelpPageListItemContainer : UIListItemContainer
 
         if (_contents != null)
         {
-            _contents.Text = Util.WordWrap( contentsText, _contents.GetSpriteTextMaxWidth(), new Util.GetStringWidthCallback(_contents.GetWidth) );
-            _contents.Text = Util.WordWrap( contentsText, _contents.GetSpriteTextMaxWidth(), new Util.GetStringWidthCallback(_contents.GetWidth) );
+            _contents.Text = Util.WordwrapStringAll( contentsText, _contents.maxWidth, new Util.GetStringWidthCallback(_contents.GetWidth) );
+            _contents.Text = Util.WordwrapStringAll( contentsText, _contents.maxWidth, new Util.GetStringWidthCallback(_contents.GetWidth) );
 
             TextScrollInit();
 
@@ -50,7 +50,7 @@ public class HelpPageListItemContainer : UIListItemContainer
         {
             for (int i=0; i<contentsList.Count; ++i)
             {
-                SpriteText t = Util.GetComponentByName<SpriteText>(transform, Util.StrCat(_contentsListPath, contentsList[i], "/Text"));
+                SpriteText t = Util.GetChild<SpriteText>(transform, Util.Concat(_contentsListPath, contentsList[i], "/Text"));
                 
                 if ( t != null )
                 {

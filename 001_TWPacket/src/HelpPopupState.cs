@@ -4,8 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-using TsBundle;
-using TsLibs;
 
 public partial class HelpPopupState : PopupState {
     /// <summary>
@@ -194,7 +192,7 @@ public partial class HelpPopupState : PopupState {
             return string.Empty;
         }
 
-        return loadedTable.GetContents(key);
+        return loadedTable.GetTextOrEmptyText(key);
     }
 
     private StringBuilder strBuilder = new StringBuilder();
@@ -218,7 +216,7 @@ public partial class HelpPopupState : PopupState {
     static public void OpenHelpUI(MenuIndex _menu)
     {
         HelpPopupState st = null;
-        st = Game.GetSubGSO(Game.SUB_GAME_STATE.HELP_POPUP) as HelpPopupState;
+        st = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HELP_POPUP) as HelpPopupState;
         if( null == st )
         {
             return;
@@ -231,7 +229,7 @@ public partial class HelpPopupState : PopupState {
         }
 
         st.currentMenuIndex = _menu;
-        Game.PushSubGameState(Game.SUB_GAME_STATE.HELP_POPUP);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HELP_POPUP);
     }
 
     public override void OnEnter()
@@ -245,8 +243,8 @@ public partial class HelpPopupState : PopupState {
         m_isOpened = true;
         // Both roots must be found before OpenHelpList or OpenSubHelpUI runs, since those toggle
         // them.
-        helpUI = m_popup.transform.Find(key_helpUI);
-        helpListUI = m_popup.transform.Find(key_helpListUI);
+        helpUI = contents.transform.Find(key_helpUI);
+        helpListUI = contents.transform.Find(key_helpListUI);
 
         if (currentMenuIndex == MenuIndex.None)
         {
@@ -314,7 +312,7 @@ public partial class HelpPopupState : PopupState {
     {
         if (loadedTable == null)
         {
-            LoadTextData(LocalizedText.GetCurrentLanguageKey());
+            LoadTextData(LocalizedText.GetLanguage());
         }
     }
 
@@ -349,7 +347,7 @@ public partial class HelpPopupState : PopupState {
             return;
         }
 
-        string[] keys = loadedTable.GetAllKeys();
+        string[] keys = loadedTable.GetKEYList();
         for (int i = 0; i < keys.Length; ++i)
         {
             // This key is the list title, read in OpenHelpList. If it were parsed, it would become
@@ -736,7 +734,7 @@ public partial class HelpPopupState : PopupState {
     /// </summary>
     static public void SetHelpIcon(Transform parent, string root, MenuIndex data, string target = null)
     {
-        Transform helpIconTransform = Util.FindChild<Transform>(parent, root);
+        Transform helpIconTransform = Util.GetChild<Transform>(parent, root);
         if (helpIconTransform != null)
         {
             HelpIcon hi = helpIconTransform.GetComponent<HelpIcon>();
@@ -747,7 +745,7 @@ public partial class HelpPopupState : PopupState {
             hi.menu = data;
             if (!string.IsNullOrEmpty(target))
             {
-                Transform textTransform = Util.FindChild<Transform>(parent, target);
+                Transform textTransform = Util.GetChild<Transform>(parent, target);
                 if (textTransform != null)
                 {
                     hi.target = textTransform.GetComponent<SpriteText>();
@@ -764,16 +762,16 @@ public partial class HelpPopupState : PopupState {
         helpUI.gameObject.SetActive(true);
         helpListUI.gameObject.SetActive(false);
 
-        btn_Close = (UIButton)m_popup.transform.Find(key_BtnClose).GetComponent<UIButton>();
-        t_Title = (SpriteText)m_popup.transform.Find(key_title).GetComponent<SpriteText>();
-        scl_Menu = (UIScrollList)m_popup.transform.Find(key_menu).GetComponent<UIScrollList>();
-        btn_Left = (UIButton)m_popup.transform.Find(key_BtnLeft).GetComponent<UIButton>();
-        btn_Right = (UIButton)m_popup.transform.Find(key_BtnRight).GetComponent<UIButton>();
-        scl_Page = (UIScrollList)m_popup.transform.Find(key_page).GetComponent<UIScrollList>();
-        scl_PageCnt = (UIScrollList)m_popup.transform.Find(key_PageCnt).GetComponent<UIScrollList>();
-        helpListItem_Pool = m_popup.transform.Find(key_helpListItem_Pool);
-        pageImgPool = m_popup.transform.Find(key_helpPageImg_Pool);
-        btn_Back = (UIButton)m_popup.transform.Find(key_BtnBack).GetComponent<UIButton>();
+        btn_Close = (UIButton)contents.transform.Find(key_BtnClose).GetComponent<UIButton>();
+        t_Title = (SpriteText)contents.transform.Find(key_title).GetComponent<SpriteText>();
+        scl_Menu = (UIScrollList)contents.transform.Find(key_menu).GetComponent<UIScrollList>();
+        btn_Left = (UIButton)contents.transform.Find(key_BtnLeft).GetComponent<UIButton>();
+        btn_Right = (UIButton)contents.transform.Find(key_BtnRight).GetComponent<UIButton>();
+        scl_Page = (UIScrollList)contents.transform.Find(key_page).GetComponent<UIScrollList>();
+        scl_PageCnt = (UIScrollList)contents.transform.Find(key_PageCnt).GetComponent<UIScrollList>();
+        helpListItem_Pool = contents.transform.Find(key_helpListItem_Pool);
+        pageImgPool = contents.transform.Find(key_helpPageImg_Pool);
+        btn_Back = (UIButton)contents.transform.Find(key_BtnBack).GetComponent<UIButton>();
 
         // Parks pooled page objects far off-screen at x = 10000.
         this.pageImgPool.transform.localPosition = new Vector3(10000, 0, 0);
@@ -913,7 +911,7 @@ public partial class HelpPopupState : PopupState {
 
         // The category title key is the part of the enum name before '_'.
         string[] strParse = currentMenuIndex.ToString().Split(key_separator);
-        t_Title.Text = loadedTable.GetContents(this.GetCategoryKey(strParse));
+        t_Title.Text = loadedTable.GetTextOrEmptyText(this.GetCategoryKey(strParse));
 
         SetLeftScrollList(menuList);
         SetSubScrollList(currentMenu);
@@ -1010,7 +1008,7 @@ public partial class HelpPopupState : PopupState {
                 isSelected = true;
             }
             
-            item.Init(loadedTable.GetContents(key), isSelected, SetSubScrollList, this.m_popup, HelpPopupState.GetLodItemIndex(key));
+            item.Init(loadedTable.GetTextOrEmptyText(key), isSelected, SetSubScrollList, this.contents, HelpPopupState.GetLodItemIndex(key));
             scl_Menu.AddItem(item);
         }
 
@@ -1071,7 +1069,7 @@ public partial class HelpPopupState : PopupState {
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
             return;
 
-        Game.twSound.PlayUISound("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
 
         var btn = ptr.targetObj as UIRadioBtn;
         // Tapping the menu already shown does nothing, which avoids rebuilding its pages.
@@ -1243,7 +1241,7 @@ public partial class HelpPopupState : PopupState {
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
             return;
 
-        Game.twSound.PlayUISound("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
 
         var btn = ptr.targetObj as UIRadioBtn;
         if (this.currentPageIndex.Equals((int)btn.Data) == true)
@@ -1266,7 +1264,7 @@ public partial class HelpPopupState : PopupState {
             return;
         }
 
-        Game.twSound.PlayUISound("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
         currentMenuIndex = MenuIndex.All;
         OpenHelpList();
     }
@@ -1276,11 +1274,11 @@ public partial class HelpPopupState : PopupState {
         helpUI.gameObject.SetActive(false);
         helpListUI.gameObject.SetActive(true);
 
-        t_ListTitle = (SpriteText)m_popup.transform.Find(key_ListTitle).GetComponent<SpriteText>();
-        t_ListTitle.Text = loadedTable.GetContents(par_XML_List);
-        btn_CloseList = (UIButton)m_popup.transform.Find(key_BtnCloseList).GetComponent<UIButton>();
+        t_ListTitle = (SpriteText)contents.transform.Find(key_ListTitle).GetComponent<SpriteText>();
+        t_ListTitle.Text = loadedTable.GetTextOrEmptyText(par_XML_List);
+        btn_CloseList = (UIButton)contents.transform.Find(key_BtnCloseList).GetComponent<UIButton>();
         btn_CloseList.SetInputDelegate(CloseList);
-        scl_List = (UIScrollList)m_popup.transform.Find(key_category).GetComponent<UIScrollList>();
+        scl_List = (UIScrollList)contents.transform.Find(key_category).GetComponent<UIScrollList>();
 
         // The list is built only once; later visits just clear the old selection.
         if (scl_List.Count > 0)
@@ -1306,7 +1304,7 @@ public partial class HelpPopupState : PopupState {
                 UIListItem listItem = content.GetComponent<UIListItem>();
                 if (listItem != null)
                 {
-                    listItem.Text = loadedTable.GetContents(dicEnumerator.Current.Key);
+                    listItem.Text = loadedTable.GetTextOrEmptyText(dicEnumerator.Current.Key);
                     // Each category entry opens the first menu parsed for it.
                     listItem.Data = HelpPopupState.GetLodItemIndex(dicEnumerator.Current.Value[0].key);
 

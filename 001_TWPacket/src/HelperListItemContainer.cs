@@ -71,7 +71,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
 				if ( m_pressFriend.unitInst != null )
 				{
 					m_bPressed = false;
-					TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_pressFriend.id, m_pressFriend.unitInst.id).success = delegate(TWNetResult result) {
+					TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_pressFriend.id, m_pressFriend.unitInst.id).callback_DealWithResp = delegate(TWNetResult result) {
 						if ( m_pressFriend != null )
 						{
 							UnitInfoPopupState.NavigateUnitID(m_pressFriend.unitInst, PopupState.PopupPosition.MIDDLE, false, null);
@@ -112,14 +112,14 @@ public sealed class HelperListItemContainer : UIListItemContainer
         Data = helper;
 		SetIcon(helper);
 		idText.Text = helper.nickname;
-		lvText.Text = (Util.StrCat("Lv.", helper.level.ToString()));
+		lvText.Text = (Util.Concat("Lv.", helper.level.ToString()));
         // Remaining cooldown = last request + reuse term − estimated server time. For example,
         // 1000 + 600 − 1300 = 300: the overlay shows that duration and the button is disabled. At
         // 0 or below it is enabled.
         long cool = helper.lastRequestTime + GeneralData.GetGeneralData().frd_reuse_term - TWNetwork.EstimatedCurrentServerTime;
         transform.Find("Frame_Disable").gameObject.SetActive(cool > 0);
         ((SpriteText)transform.Find("Frame_Disable/Text_CoolTime").GetComponent(typeof(SpriteText))).Text =
-            cool > 0 ? Util.GetDurationText(cool) : string.Empty;
+            cool > 0 ? Util.GetTimeString(cool) : string.Empty;
         button.controlIsEnabled = cool <= 0;
 	}
 	

@@ -2,7 +2,6 @@ using UnityEngine;
 using WTUtil;
 using System.Linq;
 using GarsaTo;
-using WtRSCProtocol;
 
 /// <summary>
 /// Info sub-tab of HeroManageTabPanel. It holds no unit of its own and reads the list and the
@@ -119,8 +118,8 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		if (m_actor!=null)
 		{
 			Game.ClearUnitActor(m_actor,false);
-			Util.SetSpriteText(modelNameText,string.Empty);
-			Util.SetSpriteText(modelStarText,string.Empty);
+			Util.SetLocalizeText(modelNameText,string.Empty);
+			Util.SetLocalizeText(modelStarText,string.Empty);
 			modelParentTrans = transform.Find("05Popup_UnitModel/03Model");
 			modelViewObj.SetActive(false);
 		}
@@ -139,22 +138,22 @@ public class HeroInfoTabPanel : AbstractTabPanel
 	
 	public override void SetUIText ()
 	{
-		Util.SetLocalizedText(transform,"01HeroInfo/EXP_Text","Common_ExperiencePoint");
+		Util.SetLocalize(transform,"01HeroInfo/EXP_Text","Common_ExperiencePoint", new object[0]);
 		
-		Util.SetLocalizedText(transform,"01HeroInfo/00Title/01Text","Common_DefaultInfo");
-		Util.SetLocalizedText(transform,"02DefaultInfo/00Level","Common_Level");
-		Util.SetLocalizedText(transform,"02DefaultInfo/01ATT","Common_AttackPoint");
-		Util.SetLocalizedText(transform,"02DefaultInfo/02DEF","Common_DefencePoint");
-		Util.SetLocalizedText(transform,"02DefaultInfo/03HP","Common_HelathPoint");
+		Util.SetLocalize(transform,"01HeroInfo/00Title/01Text","Common_DefaultInfo", new object[0]);
+		Util.SetLocalize(transform,"02DefaultInfo/00Level","Common_Level", new object[0]);
+		Util.SetLocalize(transform,"02DefaultInfo/01ATT","Common_AttackPoint", new object[0]);
+		Util.SetLocalize(transform,"02DefaultInfo/02DEF","Common_DefencePoint", new object[0]);
+		Util.SetLocalize(transform,"02DefaultInfo/03HP","Common_HelathPoint", new object[0]);
 		
-		Util.SetLocalizedText(transform,"03SpecialInfo/01Speed","Common_AttackSpeed");
-		Util.SetLocalizedText(transform,"03SpecialInfo/02Critical","Common_CriticalRate");
-		Util.SetLocalizedText(transform,"03SpecialInfo/03Damage","Common_AddCiriticalRate");
-		Util.SetLocalizedText(transform,"03SpecialInfo/04Penetrate","Common_IgnoreDefence");
-		Util.SetLocalizedText(transform,"03SpecialInfo/05Hit","Common_HitRate");
-		Util.SetLocalizedText(transform,"03SpecialInfo/06Dodge","Common_EvasionRate");
+		Util.SetLocalize(transform,"03SpecialInfo/01Speed","Common_AttackSpeed", new object[0]);
+		Util.SetLocalize(transform,"03SpecialInfo/02Critical","Common_CriticalRate", new object[0]);
+		Util.SetLocalize(transform,"03SpecialInfo/03Damage","Common_AddCiriticalRate", new object[0]);
+		Util.SetLocalize(transform,"03SpecialInfo/04Penetrate","Common_IgnoreDefence", new object[0]);
+		Util.SetLocalize(transform,"03SpecialInfo/05Hit","Common_HitRate", new object[0]);
+		Util.SetLocalize(transform,"03SpecialInfo/06Dodge","Common_EvasionRate", new object[0]);
 		
-		Util.SetLocalizedText(transform,"05Popup_UnitModel/02Cancel_Button/Text","Common_Close");
+		Util.SetLocalize(transform,"05Popup_UnitModel/02Cancel_Button/Text","Common_Close", new object[0]);
 	}
 
 	public override void open (){
@@ -253,10 +252,10 @@ public class HeroInfoTabPanel : AbstractTabPanel
 			}
 			
 			// 딜레이 후 정렬을 위해. list 초기화
-			var ps = Game.GetSubGSO((Game.SUB_GAME_STATE)WTGameStateSubList.HERO_PUB_POPUP_GSO_INDEX) as HeroPubUIPopupState;
+			var ps = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 			ps.ResetList();
 
-			Game.twSound.PlaySE ("UI_Button_Choose");
+			Game.twSound.SE_Play("UI_Button_Choose", false);
 		},0.1f);
 	}
 	
@@ -272,7 +271,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 			UnitManager.AddLockedUnit(SelectedUnit.id, lockButton.StateName == ON_STATE);
 			
 			// 딜레이 후 정렬을 위해. list 초기화
-			var ps = Game.GetSubGSO((Game.SUB_GAME_STATE)WTGameStateSubList.HERO_PUB_POPUP_GSO_INDEX) as HeroPubUIPopupState;
+			var ps = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 			ps.ResetList();
 		},0.1f);
 	}
@@ -289,8 +288,8 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		
 		modelViewObj.SetActive(true);
 		
-		Util.SetSpriteText(modelNameText, nameText.Text);
-		Util.SetSpriteText(modelStarText, starText.Text);
+		Util.SetLocalizeText(modelNameText, nameText.Text);
+		Util.SetLocalizeText(modelStarText, starText.Text);
 		// Any earlier actor is cleared before a new one replaces the reference.
 		Game.ClearUnitActor(m_actor,false);
 		m_actor = TWUnitInstance.CreateAppearActor(SelectedUnit.rsc_id, UnitActor.SETTING_TYPE.FRIEND, false);
@@ -357,7 +356,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		{
 			GameUI.RemoveProcessPopup(SelectedUnit,()=>
 			{
-				var pop = Game.GetSubGSO((Game.SUB_GAME_STATE)WTGameStateSubList.HERO_PUB_POPUP_GSO_INDEX) as HeroPubUIPopupState;
+				var pop = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				// The callback is installed on the pub popup before the sale popup is pushed, so
 				// it is in place whenever the sale popup reports back.
 				pop.uiCallBack = delegate(object o) {
@@ -378,7 +377,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 					}
 				};
 				
-				Game.PushSubGameState ((Game.SUB_GAME_STATE)WTGameStateSubList.SALE_POPUP_GSO_INDEX);
+				Game.PushSubGameState (Game.SUB_GAME_STATE.SUBSTATE_SALE_POPUP);
 				var _sip = Game.SubGameStateOBJECT as SalePopupState;
 				
 				// If the pushed state is not a SalePopupState, no sell popup is shown and the
@@ -391,7 +390,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 				// The scroll position is saved so the list can return to the same place after the
 				// sale.
 				UnitList.PrevScrollPosition = UnitList.scrollList.ScrollPosition;
-				Game.twSound.PlaySE ("UI_Button_Choose");
+				Game.twSound.SE_Play("UI_Button_Choose", false);
 			});
 		}
 	}
@@ -402,7 +401,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		}
 		
 		UnitReviewPopupState.StartUnitReviewPopupState(SelectedUnit);
-		Game.twSound.PlaySE ("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 	}
 	
 	private void OnModelCloseButton(ref POINTER_INFO ptr){
@@ -413,8 +412,8 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		Game.ClearUnitActor(m_actor,false);
 		// The reference is nulled so a later open or init does not clear the same actor again.
 		m_actor = null;
-		Util.SetSpriteText(modelNameText,string.Empty);
-		Util.SetSpriteText(modelStarText,string.Empty);
+		Util.SetLocalizeText(modelNameText,string.Empty);
+		Util.SetLocalizeText(modelStarText,string.Empty);
 		modelParentTrans = transform.Find("05Popup_UnitModel/03Model");
 		modelViewObj.SetActive(false);
 	}

@@ -38,12 +38,12 @@ public class HeroLookTabPanel : AbstractTabPanel
 	
 	public override void SetUIText()
 	{
-		Util.SetLocalizeText(this.transform, "02Info_Hero/01Text_Level", "Common_Level");
-		Util.SetLocalizeText(this.transform, "02Info_Hero/02Text_Att", "Common_AttackPoint");
-		Util.SetLocalizeText(this.transform, "02Info_Hero/03Text_Def", "Common_DefencePoint");
-		Util.SetLocalizeText(this.transform, "02Info_Hero/04Text_HP", "Common_HelathPoint");
-		Util.SetLocalizeText(this.transform, "02Info_Hero/05Text_Speed", "Common_AttackSpeed");
-		Util.SetLocalizeText(this.transform, "02Info_Hero/06Text_Critical", "Common_CriticalRate");
+		Util.SetLocalize(this.transform, "02Info_Hero/01Text_Level", "Common_Level", new object[0]);
+		Util.SetLocalize(this.transform, "02Info_Hero/02Text_Att", "Common_AttackPoint", new object[0]);
+		Util.SetLocalize(this.transform, "02Info_Hero/03Text_Def", "Common_DefencePoint", new object[0]);
+		Util.SetLocalize(this.transform, "02Info_Hero/04Text_HP", "Common_HelathPoint", new object[0]);
+		Util.SetLocalize(this.transform, "02Info_Hero/05Text_Speed", "Common_AttackSpeed", new object[0]);
+		Util.SetLocalize(this.transform, "02Info_Hero/06Text_Critical", "Common_CriticalRate", new object[0]);
 	}
 	
     public override void open()
@@ -77,7 +77,7 @@ public class HeroLookTabPanel : AbstractTabPanel
         
         UnitReviewPopupState.Show(SelectedUnit);
 
-        Game.twSound.PlaySfx(SfxClip.UI_Button_Click);
+        Game.twSound.SE_Play("UI_Button_Click", false);
 	}
 	#endregion
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 using System.Collections.Generic;
 
@@ -100,9 +99,9 @@ public class HeroManageTabPanel : AbstractTabPanel
 	}
 	
 	public override void SetUIText (){
-		Util.SetLocalizedText(transform,"01Left_SubTab/01/Text","Common_Info");
-		Util.SetLocalizedText(transform,"01Left_SubTab/02/Text","Common_Skill");
-		Util.SetLocalizedText(transform,"01Left_SubTab/03/Text","HeroManageTabPanel_Equipment");
+		Util.SetLocalize(transform,"01Left_SubTab/01/Text","Common_Info", new object[0]);
+		Util.SetLocalize(transform,"01Left_SubTab/02/Text","Common_Skill", new object[0]);
+		Util.SetLocalize(transform,"01Left_SubTab/03/Text","HeroManageTabPanel_Equipment", new object[0]);
 	}
 
 	public override void open ()
@@ -200,6 +199,6 @@ public class HeroManageTabPanel : AbstractTabPanel
 		}
 		UpdateSubTab(tabIdx);
 		
-		Game.twSound.PlaySE ("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 	}
 }

@@ -97,11 +97,11 @@ public class HeroPowerupTabPanel : AbstractTabPanel
 
     public override void SetUIText()
     {
-        Util.ApplyTextID(transform, "01Left_SubTab/01/Text", "Common_PowerUp");
-        Util.ApplyTextID(transform, "01Left_SubTab/02/Text", "Common_Mix");
-        Util.ApplyTextID(transform, "01Left_SubTab/03/Text", "Common_MixRandom");
-        Util.ApplyTextID(transform, "01Left_SubTab/04/Text", "Common_Transend");
-        Util.ApplyTextID(transform, "01Left_SubTab/05/Text", "Common_Advance");
+        Util.SetLocalize(transform, "01Left_SubTab/01/Text", "Common_PowerUp", new object[0]);
+        Util.SetLocalize(transform, "01Left_SubTab/02/Text", "Common_Mix", new object[0]);
+        Util.SetLocalize(transform, "01Left_SubTab/03/Text", "Common_MixRandom", new object[0]);
+        Util.SetLocalize(transform, "01Left_SubTab/04/Text", "Common_Transend", new object[0]);
+        Util.SetLocalize(transform, "01Left_SubTab/05/Text", "Common_Advance", new object[0]);
     }
 
     public override void open()
@@ -190,7 +190,7 @@ public class HeroPowerupTabPanel : AbstractTabPanel
             return;
 
         UpdateSubTab(tabIdx);
-        Game.twSound.PlaySESoundFromBasicSoundBank("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
     }
     #endregion
 }

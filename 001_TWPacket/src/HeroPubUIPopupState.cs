@@ -111,8 +111,8 @@ public partial class HeroPubUIPopupState : PopupState
 			// Looked up once and cached. It is reset on leave so the next opening finds the frames
 			// again.
 			if (frameTuple_ == null)
-				frameTuple_ = new Tuple<GameObject, GameObject>(irw.transform.Find("HeroPubUI/00BG/Frame").gameObject, 
-					irw.transform.Find("HeroPubUI/00BG/Equipment_Frame").gameObject);
+				frameTuple_ = new Tuple<GameObject, GameObject>(contents.transform.Find("HeroPubUI/00BG/Frame").gameObject, 
+					contents.transform.Find("HeroPubUI/00BG/Equipment_Frame").gameObject);
 			return frameTuple_;
 		}
 	}
@@ -144,14 +144,14 @@ public partial class HeroPubUIPopupState : PopupState
         scrollTrigger = false;
 
 		unitScrollList = UnitScrollList.Create(null, null);
-        unitScrollList.gameObject.transform.parent = irw.transform.Find("HeroPubUI/05Left");
-        unitScrollList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.layerName);
+        unitScrollList.gameObject.transform.parent = contents.transform.Find("HeroPubUI/05Left");
+        unitScrollList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.Default);
         unitScrollList.gameObject.transform.localPosition = new Vector3(-355f, -64f, 3.4f);
         unitScrollList.bUnitClip= false;
         
         tabTbn = new List<UIRadioBtn>();
         for (int i=1; i<=3; i++) {
-        	UIRadioBtn uiButton = irw.transform.Find(Util.StringBuilder("HeroPubUI/01Top/02TopMenu/TopMenu0", i)).GetComponent<UIRadioBtn>();
+        	UIRadioBtn uiButton = contents.transform.Find(Util.Concat("HeroPubUI/01Top/02TopMenu/TopMenu0", i)).GetComponent<UIRadioBtn>();
         	uiButton.SetInputDelegate(tabButtonTouchEventHandler);
             tabTbn.Add( uiButton );
         }
@@ -161,23 +161,23 @@ public partial class HeroPubUIPopupState : PopupState
 
 		// An existing panel component is reused, or one is added. The order team, hero, power-up
 		// must stay aligned with TAB_PANEL_TYPE minus 1.
-		AbstractTabPanel c = irw.transform.Find("HeroPubUI/02Middle_TeamManage").GetComponent<TeamManageTabPanel>();
+		AbstractTabPanel c = contents.transform.Find("HeroPubUI/02Middle_TeamManage").GetComponent<TeamManageTabPanel>();
 		if (c == null)
-            tabPanelList.Add(irw.transform.Find("HeroPubUI/02Middle_TeamManage").gameObject.AddComponent<TeamManageTabPanel>() as TeamManageTabPanel);
+            tabPanelList.Add(contents.transform.Find("HeroPubUI/02Middle_TeamManage").gameObject.AddComponent<TeamManageTabPanel>() as TeamManageTabPanel);
 		else
-			tabPanelList.Add(irw.transform.Find("HeroPubUI/02Middle_TeamManage").GetComponent<TeamManageTabPanel>());
+			tabPanelList.Add(contents.transform.Find("HeroPubUI/02Middle_TeamManage").GetComponent<TeamManageTabPanel>());
 		
-		c = irw.transform.Find("HeroPubUI/03Middle_HeroManage").GetComponent<HeroManageTabPanel>();
+		c = contents.transform.Find("HeroPubUI/03Middle_HeroManage").GetComponent<HeroManageTabPanel>();
 		if (c == null)
-            tabPanelList.Add(irw.transform.Find("HeroPubUI/03Middle_HeroManage").gameObject.AddComponent<HeroManageTabPanel>() as HeroManageTabPanel);
+            tabPanelList.Add(contents.transform.Find("HeroPubUI/03Middle_HeroManage").gameObject.AddComponent<HeroManageTabPanel>() as HeroManageTabPanel);
 		else
-			tabPanelList.Add(irw.transform.Find("HeroPubUI/03Middle_HeroManage").GetComponent<HeroManageTabPanel>());
+			tabPanelList.Add(contents.transform.Find("HeroPubUI/03Middle_HeroManage").GetComponent<HeroManageTabPanel>());
 		
-		c = irw.transform.Find("HeroPubUI/04Middle_HeroPowerup").GetComponent<HeroPowerupTabPanel>();
+		c = contents.transform.Find("HeroPubUI/04Middle_HeroPowerup").GetComponent<HeroPowerupTabPanel>();
 		if (c == null)
-            tabPanelList.Add(irw.transform.Find("HeroPubUI/04Middle_HeroPowerup").gameObject.AddComponent<HeroPowerupTabPanel>() as HeroPowerupTabPanel);
+            tabPanelList.Add(contents.transform.Find("HeroPubUI/04Middle_HeroPowerup").gameObject.AddComponent<HeroPowerupTabPanel>() as HeroPowerupTabPanel);
 		else
-			tabPanelList.Add(irw.transform.Find("HeroPubUI/04Middle_HeroPowerup").GetComponent<HeroPowerupTabPanel>());
+			tabPanelList.Add(contents.transform.Find("HeroPubUI/04Middle_HeroPowerup").GetComponent<HeroPowerupTabPanel>());
 			
 		// Every panel is initialised and then deactivated, so nothing shows until tabButtonClicked
 		// opens one.
@@ -187,53 +187,53 @@ public partial class HeroPubUIPopupState : PopupState
 		}
 		
         UIButton uiBtn;
-        uiBtn = irw.transform.Find("HeroPubUI/01Top/Close_Button").GetComponent<UIButton>();
+        uiBtn = contents.transform.Find("HeroPubUI/01Top/Close_Button").GetComponent<UIButton>();
         uiBtn.SetInputDelegate(prevTouchEventHandler_PrevTab);
-        uiBtn = irw.transform.Find("HeroPubUI/05Left/01Slot_Number/Frame").GetComponent<UIButton>();
+        uiBtn = contents.transform.Find("HeroPubUI/05Left/01Slot_Number/Frame").GetComponent<UIButton>();
         uiBtn.SetInputDelegate(prevTouchEventHandler_HeroAdd);
         for (int i=1; i<=7; i++) {
-            uiBtn = irw.transform.Find(Util.StringBuilder("HeroPubUI/05Left/02Sort/0", i)).GetComponent<UIButton>();
+            uiBtn = contents.transform.Find(Util.Concat("HeroPubUI/05Left/02Sort/0", i)).GetComponent<UIButton>();
             uiBtn.SetInputDelegate(prevTouchEventHandler_BtnTouchSortAni);
         }
         
         
         // The initial arrow state goes with sortIs_Descending being false.
-        irw.transform.Find("HeroPubUI/05Left/02Sort/UP").gameObject.SetActive(false);
-        irw.transform.Find("HeroPubUI/05Left/02Sort/Down").gameObject.SetActive(true);
+        contents.transform.Find("HeroPubUI/05Left/02Sort/UP").gameObject.SetActive(false);
+        contents.transform.Find("HeroPubUI/05Left/02Sort/Down").gameObject.SetActive(true);
         
-        sort = irw.transform.Find("HeroPubUI/05Left/02Sort");
-        slotNumText = irw.transform.Find("HeroPubUI/05Left/01Slot_Number/Text").GetComponent<SpriteText>();
-        infoText = irw.transform.Find("HeroPubUI/05Left/03InfoBox/Info_TEXT").GetComponent<UIScrollList>();
+        sort = contents.transform.Find("HeroPubUI/05Left/02Sort");
+        slotNumText = contents.transform.Find("HeroPubUI/05Left/01Slot_Number/Text").GetComponent<SpriteText>();
+        infoText = contents.transform.Find("HeroPubUI/05Left/03InfoBox/Info_TEXT").GetComponent<UIScrollList>();
         infoText.enabled = true;
         infoText.ClearList(true);
         
         
         // In friend scope the top menu is hidden, so tabs cannot be switched.
-        irw.transform.Find("HeroPubUI/01Top/01Title/01Title_Hero").gameObject.SetActive(TWSocial.isMyScope);
-        irw.transform.Find("HeroPubUI/01Top/02TopMenu").gameObject.SetActive(TWSocial.isMyScope);
-        irw.transform.Find("HeroPubUI/01Top/01Title/02Title_FriendHero").gameObject.SetActive(!TWSocial.isMyScope);
+        contents.transform.Find("HeroPubUI/01Top/01Title/01Title_Hero").gameObject.SetActive(TWSocial.isMyScope);
+        contents.transform.Find("HeroPubUI/01Top/02TopMenu").gameObject.SetActive(TWSocial.isMyScope);
+        contents.transform.Find("HeroPubUI/01Top/01Title/02Title_FriendHero").gameObject.SetActive(!TWSocial.isMyScope);
         
-        mMenuBlockObj = irw.transform.Find("HeroPubUI/01Top/02TopMenu/TopMenuBlock").gameObject;
+        mMenuBlockObj = contents.transform.Find("HeroPubUI/01Top/02TopMenu/TopMenuBlock").gameObject;
         mMenuBlockObj.SetActive(false);
         
         Game.exploreSet.heroPubOpened = true;
         
-        HelpPopupState.AddHelpButton(irw.transform, "HeroPubUI/03Middle_HeroManage/03Right_Skill/01Skill/HelpButton",
+        HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/03Middle_HeroManage/03Right_Skill/01Skill/HelpButton",
         		HelpPopupState.MenuIndex.Skill_Info, "HeroPubUI/03Middle_HeroManage/03Right_Skill/01Skill/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(irw.transform, "HeroPubUI/03Middle_HeroManage/04Right_Equipment/00Title/HelpButton",
+    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/03Middle_HeroManage/04Right_Equipment/00Title/HelpButton",
     			HelpPopupState.MenuIndex.Equip_Info, "HeroPubUI/03Middle_HeroManage/04Right_Equipment/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(irw.transform, "HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/00Title/HelpButton",
+    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/00Title/HelpButton",
     			HelpPopupState.MenuIndex.Hero_PowerUp, "HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(irw.transform, "HeroPubUI/04Middle_HeroPowerup/03Right_Mix/00Title/HelpButton", 
+    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/03Right_Mix/00Title/HelpButton", 
     			HelpPopupState.MenuIndex.Hero_Evolve, "HeroPubUI/04Middle_HeroPowerup/03Right_Mix/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(irw.transform, "HeroPubUI/04Middle_HeroPowerup/04Right_Mix_Random/00Title/HelpButton", 
+    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/04Right_Mix_Random/00Title/HelpButton", 
     			HelpPopupState.MenuIndex.Hero_Evolve, "HeroPubUI/04Middle_HeroPowerup/04Right_Mix_Random/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(irw.transform, "HeroPubUI/04Middle_HeroPowerup/05Right_Transcend/00Title/HelpButton",
+    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/05Right_Transcend/00Title/HelpButton",
     			HelpPopupState.MenuIndex.Hero_Trance, "HeroPubUI/04Middle_HeroPowerup/05Right_Transcend/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(irw.transform, "HeroPubUI/04Middle_HeroPowerup/06Right_SkillPowerup/00Title/HelpButton",
+    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/06Right_SkillPowerup/00Title/HelpButton",
     			HelpPopupState.MenuIndex.Skill_Awaken, "HeroPubUI/04Middle_HeroPowerup/06Right_SkillPowerup/00Title/01Text");
     			
-    	HelpPopupState.AddHelpButton(irw.transform, "HeroPubUI/02Middle_TeamManage/HelpButton", 
+    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/02Middle_TeamManage/HelpButton", 
     			HelpPopupState.MenuIndex.BattleRule_AttackGauge);
     			
         // Marks the list dirty so the first control-mode entry builds it.
@@ -244,24 +244,24 @@ public partial class HeroPubUIPopupState : PopupState
     
     public override void updateUI ()
     {
-		Util.ApplyUIText(irw.transform, "HeroPubUI/01Top/01Title/01Title_Hero/01Title_Frame/Text", "HeroPubUIPopupState_HeroManagement");
-		Util.ApplyUIText(irw.transform, "HeroPubUI/01Top/01Title/02Title_FriendHero/Title/Text", "HeroPubUIPopupState_HoldingHeroList");
+		Util.SetLocalize(contents.transform, "HeroPubUI/01Top/01Title/01Title_Hero/01Title_Frame/Text", "HeroPubUIPopupState_HeroManagement", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroPubUI/01Top/01Title/02Title_FriendHero/Title/Text", "HeroPubUIPopupState_HoldingHeroList", new object[0]);
 		
             
 		// top menu
-		Util.ApplyUIText(irw.transform, "HeroPubUI/01Top/02TopMenu/TopMenu01/Text", "HeroPubUIPopupState_TeamManagement");
-		Util.ApplyUIText(irw.transform, "HeroPubUI/01Top/02TopMenu/TopMenu02/Text", "Common_Hero");
-		Util.ApplyUIText(irw.transform, "HeroPubUI/01Top/02TopMenu/TopMenu03/Text", "Common_PowerUp");
+		Util.SetLocalize(contents.transform, "HeroPubUI/01Top/02TopMenu/TopMenu01/Text", "HeroPubUIPopupState_TeamManagement", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroPubUI/01Top/02TopMenu/TopMenu02/Text", "Common_Hero", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroPubUI/01Top/02TopMenu/TopMenu03/Text", "Common_PowerUp", new object[0]);
 		
 		
 		// list menu
-		Util.ApplyUIText(irw.transform, "HeroPubUI/05Left/02Sort/01/Text", "Common_Quality");
-        Util.ApplyUIText(irw.transform, "HeroPubUI/05Left/02Sort/02/Text", "Common_AttackPoint");
-		Util.ApplyUIText(irw.transform, "HeroPubUI/05Left/02Sort/03/Text", "Common_DefencePoint");
-		Util.ApplyUIText(irw.transform, "HeroPubUI/05Left/02Sort/04/Text", "Common_HelathPoint");
-		Util.ApplyUIText(irw.transform, "HeroPubUI/05Left/02Sort/05/Text", "Common_AcquireBy");
-		Util.ApplyUIText(irw.transform, "HeroPubUI/05Left/02Sort/06/Text", "Common_Level");
-		Util.ApplyUIText(irw.transform, "HeroPubUI/05Left/02Sort/07/Text", "Common_Using");
+		Util.SetLocalize(contents.transform, "HeroPubUI/05Left/02Sort/01/Text", "Common_Quality", new object[0]);
+        Util.SetLocalize(contents.transform, "HeroPubUI/05Left/02Sort/02/Text", "Common_AttackPoint", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroPubUI/05Left/02Sort/03/Text", "Common_DefencePoint", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroPubUI/05Left/02Sort/04/Text", "Common_HelathPoint", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroPubUI/05Left/02Sort/05/Text", "Common_AcquireBy", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroPubUI/05Left/02Sort/06/Text", "Common_Level", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroPubUI/05Left/02Sort/07/Text", "Common_Using", new object[0]);
 		
     }
 
@@ -276,7 +276,7 @@ public partial class HeroPubUIPopupState : PopupState
                         
         
         // The info UI is shown only for players who are not new and when no tutorial is running.
-        if (!PlayerInfo.isNewPlayer) {
+        if (!PlayerInfo.IsNewUser) {
         	if (!TutorialManager.IsTutorialPlaying) {
         		GameUI.SetVisibleInfoUI ( true, true );
         	}
@@ -384,7 +384,7 @@ public partial class HeroPubUIPopupState : PopupState
                 inst = element as TWUnitInstance;
                 unitInstanceList.Add(inst);
             }
-            Util.StringBuilder(slotNumText, "Common_HoldingHeroCount1", TWSocial.haveElementList.Count);
+            Util.SetLocalize(slotNumText, "Common_HoldingHeroCount1", TWSocial.haveElementList.Count);
             
             UnitScrollList.SortUnitList(unitInstanceList);
             
@@ -400,7 +400,7 @@ public partial class HeroPubUIPopupState : PopupState
                 unitInstanceList.Add ( kv.Value );
             }
 
-            Util.StringBuilder(slotNumText, "Common_HoldingHeroCount2", UnitManager.myUnitCount, UserStat.MyStat.PaidSlotCount);            
+            Util.SetLocalize(slotNumText, "Common_HoldingHeroCount2", UnitManager.myUnitCount, UserStat.MyStat.PaidSlotCount);            
             unitScrollList.EnabledAddSlot = true;
                         
             
@@ -446,7 +446,7 @@ public partial class HeroPubUIPopupState : PopupState
 		case 0:
 			switch(descType) { 
 				case 1:
-	                menuDesc = LocalizedText.Format ( "HeroPubUIPopupState_Tip_PartyFormation" );
+	                menuDesc = LocalizedText.GetText ( "HeroPubUIPopupState_Tip_PartyFormation" );
 			    	break;
 					
 				default: break;
@@ -457,13 +457,13 @@ public partial class HeroPubUIPopupState : PopupState
 		case 1:
 			switch(descType) { 
 				case 1:
-	                menuDesc = LocalizedText.Format ( "HeroPubUIPopupState_Tip_HeroInfo" );
+	                menuDesc = LocalizedText.GetText ( "HeroPubUIPopupState_Tip_HeroInfo" );
 					break;
 				case 2:
-	                menuDesc = LocalizedText.Format ( "HeroPubUIPopupState_Tip_HeoSkill" );
+	                menuDesc = LocalizedText.GetText ( "HeroPubUIPopupState_Tip_HeoSkill" );
 					break;
 				case 3:
-	                menuDesc = LocalizedText.Format ( "HeroPubUIPopupState_Tip_HeroEquip" );
+	                menuDesc = LocalizedText.GetText ( "HeroPubUIPopupState_Tip_HeroEquip" );
 					break;
 
 				default: break;
@@ -473,19 +473,19 @@ public partial class HeroPubUIPopupState : PopupState
 		case 2:
 			switch(descType) { 
 				case 1:
-	                menuDesc = LocalizedText.Format ( "HeroPubUIPopupState_Tip_HeroPowerUp" );
+	                menuDesc = LocalizedText.GetText ( "HeroPubUIPopupState_Tip_HeroPowerUp" );
 			    	break;
 				case 2:
-	                menuDesc = LocalizedText.Format ( "HeroPubUIPopupState_Tip_HeroFusion" );
+	                menuDesc = LocalizedText.GetText ( "HeroPubUIPopupState_Tip_HeroFusion" );
 			    	break;
 				case 3:
-	                menuDesc = LocalizedText.Format ( "HeroPubUIPopupState_Tip_HeroFusionRandom" );
+	                menuDesc = LocalizedText.GetText ( "HeroPubUIPopupState_Tip_HeroFusionRandom" );
 			    	break;
 				case 4:
-	                menuDesc = LocalizedText.Format ( "HeroPubUIPopupState_Tip_HeroBreakOut" );
+	                menuDesc = LocalizedText.GetText ( "HeroPubUIPopupState_Tip_HeroBreakOut" );
 			    	break;
 				case 5:
-	                menuDesc = LocalizedText.Format ( "HeroPubUIPopupState_Tip_AdvancedSkill" );
+	                menuDesc = LocalizedText.GetText ( "HeroPubUIPopupState_Tip_AdvancedSkill" );
 			    	break;
 
 				default: break;
@@ -549,12 +549,12 @@ public partial class HeroPubUIPopupState : PopupState
 
         // Mirrors the delegate registration done on enter.
         UIButton uiBtn;
-        uiBtn = irw.transform.Find("HeroPubUI/01Top/Close_Button").GetComponent<UIButton>();
+        uiBtn = contents.transform.Find("HeroPubUI/01Top/Close_Button").GetComponent<UIButton>();
         uiBtn.RemoveInputDelegate(prevTouchEventHandler_PrevTab);
-        uiBtn = irw.transform.Find("HeroPubUI/05Left/01Slot_Number/Frame").GetComponent<UIButton>();
+        uiBtn = contents.transform.Find("HeroPubUI/05Left/01Slot_Number/Frame").GetComponent<UIButton>();
         uiBtn.RemoveInputDelegate(prevTouchEventHandler_HeroAdd);
         for (int i=1; i<=7; i++) {
-            uiBtn = irw.transform.Find(Util.StringBuilder("HeroPubUI/05Left/02Sort/0", i)).GetComponent<UIButton>();
+            uiBtn = contents.transform.Find(Util.Concat("HeroPubUI/05Left/02Sort/0", i)).GetComponent<UIButton>();
             uiBtn.RemoveInputDelegate(prevTouchEventHandler_BtnTouchSortAni);
         }
         tabPanelList.Clear();
@@ -575,11 +575,11 @@ public partial class HeroPubUIPopupState : PopupState
     public void tabButtonUpdate()
     {
 		// tut NewLabel
-        SpriteRoot tutNewLabelImg = this.irw.transform.Find("HeroPubUI/01Top/02TopMenu/TopMenu01/Flag_NEW").GetComponent<SpriteRoot>();
+        SpriteRoot tutNewLabelImg = this.contents.transform.Find("HeroPubUI/01Top/02TopMenu/TopMenu01/Flag_NEW").GetComponent<SpriteRoot>();
         
-        SpriteRoot heroNewLabelImg = this.irw.transform.Find("HeroPubUI/01Top/02TopMenu/TopMenu02/Flag_NEW").GetComponent<SpriteRoot>();
+        SpriteRoot heroNewLabelImg = this.contents.transform.Find("HeroPubUI/01Top/02TopMenu/TopMenu02/Flag_NEW").GetComponent<SpriteRoot>();
 
-        SpriteRoot growthNewLabelImg = this.irw.transform.Find("HeroPubUI/01Top/02TopMenu/TopMenu03/Flag_NEW").GetComponent<SpriteRoot>();
+        SpriteRoot growthNewLabelImg = this.contents.transform.Find("HeroPubUI/01Top/02TopMenu/TopMenu03/Flag_NEW").GetComponent<SpriteRoot>();
 		
 		// hide NewLabel        
 		tutNewLabelImg.Hide(true);
@@ -651,9 +651,9 @@ public partial class HeroPubUIPopupState : PopupState
         
         // During the PartySetting tutorial, steps 6 and 9 block this button.
         if (TutorialManager.IsTutorialPlaying) {
-            if (TutorialManager.CurrentTutorialProcess.tutorialType == TutorialManager.TutorialType.PartySetting) {
-                if ( TutorialManager.CurrentTutorialProcess.processIdx == 6
-                || TutorialManager.CurrentTutorialProcess.processIdx == 9) {
+            if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.PartySetting) {
+                if ( TutorialManager.CurrentTutorialProcess.CurProcessNum == 6
+                || TutorialManager.CurrentTutorialProcess.CurProcessNum == 9) {
                     return;
                 }
             }
@@ -669,9 +669,9 @@ public partial class HeroPubUIPopupState : PopupState
         if ( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
 
         if (TutorialManager.IsTutorialPlaying) {
-            if (TutorialManager.CurrentTutorialProcess.tutorialType == TutorialManager.TutorialType.PartySetting) {
-                if ( TutorialManager.CurrentTutorialProcess.processIdx == 6
-                || TutorialManager.CurrentTutorialProcess.processIdx == 9) {
+            if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.PartySetting) {
+                if ( TutorialManager.CurrentTutorialProcess.CurProcessNum == 6
+                || TutorialManager.CurrentTutorialProcess.CurProcessNum == 9) {
                     return;
                 }
             }
@@ -731,7 +731,7 @@ public partial class HeroPubUIPopupState : PopupState
             sortButtonAni.Play("SortButtonAni_On");
         }
         else {
-            UserDataManager.Instance.lastUnitScrollListSortTypeIdx = sortButtonIndex;
+            UserDataManager.GetCurrentUserData.lastUnitScrollListSortTypeIdx = sortButtonIndex;
             
 			unitScrollList.SortUnit ();
 			updateList ();
@@ -748,7 +748,7 @@ public partial class HeroPubUIPopupState : PopupState
         int tabNum = Int32.Parse(uiButton.name.Substring(7));
         if (tabNum == currentTabIdx) return;
 
-		Game.twSound.PlaySoundByName("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
         
         tabButtonClicked ( tabNum );
     }
@@ -768,7 +768,7 @@ public partial class HeroPubUIPopupState : PopupState
         // The click sound plays only when an existing selection changes, not on the first
         // automatic selection.
         if (forceUnitInstance != null)
-			Game.twSound.PlaySoundByName("UI_Button_Click");  // For NOT Initial Selection
+			Game.twSound.SE_Play("UI_Button_Click", false);  // For NOT Initial Selection
 			
         forceUnitInstance = unitIcon.GetUnit();
                 

@@ -4,7 +4,7 @@ public class HubAuth : AbstractHubCallback
     {
     }
 
-    public override void OnReceive(NordaZa.JSONObject jsonObject)
+    public override void OnReceive(JSONObject jsonObject)
     {
         // Shared error codes are handled first, including the logout popup for 1300.
         base.OnReceive(jsonObject);   
@@ -13,12 +13,12 @@ public class HubAuth : AbstractHubCallback
         {
             // A uid that cannot be parsed is stored as 0. A missing or non-numeric did makes
             // long.Parse throw.
-            if (long.TryParse(m_jsonObject.GetField("uid").str, out PlayerInfo.s_info.m_nPlatformUid) == false)
+            if (long.TryParse(m_jsonObject.GetField("uid").str, out PlayerInfo.current.uidFromServer) == false)
             {
-                PlayerInfo.s_info.m_nPlatformUid = 0;
+                PlayerInfo.current.uidFromServer = 0;
             }
-            DeviceInfo.s_sessional = m_jsonObject.GetField("sessionkey").str;
-            DeviceInfo.s_didNumeric = long.Parse(m_jsonObject.GetField("did").str);
+            DeviceInfo.PPID = m_jsonObject.GetField("sessionkey").str;
+            DeviceInfo.didFromServer = long.Parse(m_jsonObject.GetField("did").str);
 
             Game.isInReview = false;
 
@@ -41,20 +41,20 @@ public class HubAuth : AbstractHubCallback
 
             // Only the title screen is told that login failed. In other states only auto login is
             // turned off.
-            if (Game.GameState == Game.GAME_STATE.TITLE)
+            if (Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
             {
-                TitleState state = Game.GetGSO(Game.GAME_STATE.TITLE) as TitleState;
+                TitleState state = Game.GetGSO(Game.GAME_STATE.GAMESTATE_TITLE) as TitleState;
                 if (state != null)
                 {
-                    state.FailRequestLogin();
+                    state.My_BackToTouchToStart();
                 }
             }
         }
         else if (m_nStatus == 2000)
         {
             //타이틀 으로 가서 다시 로그인 해보게해준다.
-            string confirm = TitleText.Get("txt_notice");
-            string message = TitleText.Get("txt_module_network_unreachable");
+            string confirm = TitleText.GetText("txt_notice");
+            string message = TitleText.GetText("txt_module_network_unreachable");
             
             // The popup is shown in every state, but the title reload on confirm only happens
             // while the title state is current.
@@ -72,10 +72,10 @@ public class HubAuth : AbstractHubCallback
 
     private static void OnNetworkUnreachableConfirm()
     {
-        if (Game.GameState == Game.GAME_STATE.TITLE)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
         {
-            SceneLoadState loadState = Game.GetGSO(Game.GAME_STATE.LOAD_SCENE) as SceneLoadState;
-            loadState.StartStateChange(Game.GAME_STATE.TITLE, false, 1f);
+            SceneLoadState loadState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+            loadState.TryMoveNextState(Game.GAME_STATE.GAMESTATE_TITLE, false, 1f);
         }
     }
 }

@@ -4,7 +4,7 @@ public class HubEditFB : AbstractHubCallback
     {
     }
 
-    public override void OnReceive(NordaZa.JSONObject jsonObject)
+    public override void OnReceive(JSONObject jsonObject)
     {
         base.OnReceive(jsonObject);   
 

@@ -1,5 +1,4 @@
 using NordaZa;
-using TWNetworkLibrary;
 using UnityEngine;
 
 /// <summary>
@@ -9,12 +8,12 @@ using UnityEngine;
 public class HubFBInvitation : AbstractHubCallback
 {
     // from server
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        base.OnReceive(_result);
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
-            JSONObject _invited_list = twResult.GetJSONObject("receivers");
+            JSONObject _invited_list = m_jsonObject.GetField("receivers");
             // The invite log is requested only when at least one receiver came back, so an empty
             // send writes no log.
             if (_invited_list.list.Count > 0)
@@ -24,7 +23,7 @@ public class HubFBInvitation : AbstractHubCallback
 
             TWSocial.instance.UpdateInviteFriendsList(isLog: true);
         }
-        else if (code == (int)TW_HUB_RESULT_CODE.TW_USER_FACEBOOK_CANCEL)
+        else if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_USER_FACEBOOK_CANCEL)
         {
             // A cancelled dialog still refreshes the list, but without logging.
             TWSocial.instance.UpdateInviteFriendsList(isLog: false);
@@ -32,11 +31,11 @@ public class HubFBInvitation : AbstractHubCallback
 
         // Input is unlocked for every result code, including ones not handled above.
         GameUI.Instance.UnlockInput();
-        OnFinally();
+        Release();
     }
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using NordaZa;
-using TWNetworkLibrary;
 using UnityEngine;
 
 /// <summary>
@@ -10,18 +9,18 @@ public class HubFBReceivedInvite : AbstractHubCallback
 {
     // from server
 
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        base.OnReceive(_result);
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
             JSONObject data;
             JSONObject j;
 
-            data = twResult.GetJSONObject("data");
+            data = m_jsonObject.GetField("data");
 
             // With no invitations, the status text callback is fired and the handler returns
-            // early, so input unlock and OnFinally run only once.
+            // early, so input unlock and Release run only once.
             if (data.list.Count == 0)
             {
                 GameUI.Instance.UnlockInput();
@@ -30,30 +29,30 @@ public class HubFBReceivedInvite : AbstractHubCallback
                 // Cleared after use so the same callback cannot fire twice.
                 TWSocial.instance.funcSetStatusText = null;
 
-                OnFinally();
+                Release();
 
                 return;
             }
 
             // Only the first invitation is used; any others in the list are ignored.
-            j = data.list[0].GetJSONObject("from");
-            if (!Int64.TryParse(j.GetJSONObject("id").str, out PlayerInfo.invitation.uidFromInvitationLink))
+            j = data.list[0].GetField("from");
+            if (!Int64.TryParse(j.GetField("id").str, out PlayerInfo.current.uidFromInvitationLink))
             {
                 // A missing or unparseable sender id is stored as 0.
-                PlayerInfo.invitation.uidFromInvitationLink = 0;
+                PlayerInfo.current.uidFromInvitationLink = 0;
             }
 
             TWSocial.instance.FindFriendWithFBID();
         }
 
         GameUI.Instance.UnlockInput();
-        OnFinally();
+        Release();
     }
 
     // for client
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

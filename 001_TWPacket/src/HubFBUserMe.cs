@@ -7,15 +7,15 @@ using UnityEngine;
 /// </summary>
 public class HubFBUserMe : AbstractHubCallback
 {
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        base.OnReceive(_result);
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
-            // A null or unparseable uid both become 0, which OnFinally treats as "not found".
-            if (twResult.GetJSONObject("uid").str != null)
+            // A null or unparseable uid both become 0, which Release treats as "not found".
+            if (m_jsonObject.GetField("uid").str != null)
             {
-                if (!Int64.TryParse(twResult.GetJSONObject("uid").str, out PlayerInfo.current.uidFromFBSearch))
+                if (!Int64.TryParse(m_jsonObject.GetField("uid").str, out PlayerInfo.current.uidFromFBSearch))
                 {
                     PlayerInfo.current.uidFromFBSearch = 0;
                 }
@@ -27,14 +27,14 @@ public class HubFBUserMe : AbstractHubCallback
         }
 
         GameUI.Instance.UnlockInput();
-        OnFinally();
+        Release();
     }
 
-    public override void OnFinally()
+    public override void Release()
     {
-        // OnFinally runs for every result code. On a non-OK code the previous uidFromFBSearch
+        // Release runs for every result code. On a non-OK code the previous uidFromFBSearch
         // value decides the branch.
-        SocialPopupState SocialPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SocialPopup) as SocialPopupState;
+        SocialPopupState SocialPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
         SearchFriendTabPanel SearchFriendTabPanel = SocialPopupState.GetCurrentFriendTabPanel() as SearchFriendTabPanel;
 		// Nothing is done unless the search friend tab is the current tab.
 		if (SearchFriendTabPanel != null)
@@ -51,6 +51,6 @@ public class HubFBUserMe : AbstractHubCallback
             }
         }
 
-        base.OnFinally();
+        base.Release();
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using NordaZa;
-using TWNetworkLibrary;
 
 /// <summary>
 /// Rebuilds the friend list from the server reply, then moves on to recommendations or the invite
@@ -10,16 +9,16 @@ public class HubFriends : AbstractHubCallback
 {
     // from server
 
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        base.OnReceive(_result);
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
             // The list is cleared first so a repeated reply does not add duplicate friends.
             TWSocial.ClearFriendList();
 
             JSONObject _friend;
-            JSONObject j = twResult.GetJSONObject("friend_list");
+            JSONObject j = m_jsonObject.GetField("friend_list");
 
             for (int i = 0; i < j.list.Count; ++i)
             {
@@ -29,25 +28,25 @@ public class HubFriends : AbstractHubCallback
 				{
 					Friend Friend = new Friend();
 
-					if (!Int64.TryParse(_friend.GetJSONObject("uid").str, out Friend.data.uidFromServer))
+					if (!Int64.TryParse(_friend.GetField("uid").str, out Friend.data.uidFromServer))
                     {
 						// An unparseable uid is kept as 0 rather than dropping the friend.
 						Friend.data.uidFromServer = 0;
                     }
-					Friend.data.uidForAppleReview = _friend.GetJSONObject("id").str;
+					Friend.data.uidForAppleReview = _friend.GetField("id").str;
 
 					// Name and fbid are written only when present, so a missing value keeps the
 					// new Friend's default. Picture and country may end up null.
-					if (_friend.GetJSONObject("name").str != null)
+					if (_friend.GetField("name").str != null)
                     {
-						Friend.data.userName = _friend.GetJSONObject("name").str;
+						Friend.data.userName = _friend.GetField("name").str;
                     }
-					if (_friend.GetJSONObject("fbid").str != null)
+					if (_friend.GetField("fbid").str != null)
                     {
-						Friend.data.uidFromFB = _friend.GetJSONObject("fbid").str;
+						Friend.data.uidFromFB = _friend.GetField("fbid").str;
                     }
-					Friend.data.pictureURL = _friend.GetJSONObject("picture").str;
-					Friend.data.country = _friend.GetJSONObject("country").str;
+					Friend.data.pictureURL = _friend.GetField("picture").str;
+					Friend.data.country = _friend.GetField("country").str;
 
                     TWSocial.AddFriendToList(Friend);
 				}
@@ -66,13 +65,13 @@ public class HubFriends : AbstractHubCallback
         }
 
         GameUI.Instance.UnlockInput();
-        OnFinally();
+        Release();
     }
 
     // for client
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

@@ -17,33 +17,33 @@ public class HubGTPAlertPopupState : PopupState
 	public override void Begin()
 	{
 		m_bWillClosed = true;
-		UIButton uIButton = base.m_goRootPopup.transform.Find("03Button/Button_Ok").gameObject.GetComponent<UIButton>();
+		UIButton uIButton = base.contents.transform.Find("03Button/Button_Ok").gameObject.GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnClickLogin);
-		UIButton uIButton2 = base.m_goRootPopup.transform.Find("03Button/Button_Cancel").gameObject.GetComponent<UIButton>();
+		UIButton uIButton2 = base.contents.transform.Find("03Button/Button_Cancel").gameObject.GetComponent<UIButton>();
 		uIButton2.SetInputDelegate(OnClickCancle);
 		m_goButton = new Transform[3];
 		for (int i = 0; i < 3; i++)
 		{
-			m_goButton[i] = base.m_goRootPopup.transform.Find("02Middle/Button0" + (i + 1));
+			m_goButton[i] = base.contents.transform.Find("02Middle/Button0" + (i + 1));
 			string name = m_goButton[i].name;
 			UIButton uIButton3 = m_goButton[i].Find(name).GetComponent<UIButton>();
 			uIButton3.SetInputDelegate(OnClickButton);
 		}
-		m_stGuideTitle = base.m_goRootPopup.transform.Find("02Middle/01EventTitle_Text").gameObject.GetComponent<SpriteText>();
-		m_stGuideText = base.m_goRootPopup.transform.Find("02Middle/01EventInfo_Text").gameObject.GetComponent<SpriteText>();
+		m_stGuideTitle = base.contents.transform.Find("02Middle/01EventTitle_Text").gameObject.GetComponent<SpriteText>();
+		m_stGuideText = base.contents.transform.Find("02Middle/01EventInfo_Text").gameObject.GetComponent<SpriteText>();
 		Util.SetLocalizeText(m_stGuideTitle, "HubGTPAlertPopupState_Reward04");
 		Util.SetLocalizeText(m_stGuideText, "HubGTPAlertPopupState_RewardInviteFriend");
 	}
 
 	public override void End()
 	{
-		Util.SetLocalizeText(base.m_goRootPopup.transform, "03Button/Button_Ok_Text", "Common_Login");
-		Util.SetLocalizeText(base.m_goRootPopup.transform, "03Button/Button_Cancel_Text", "Common_Cancel");
-		Util.SetLocalizeText(base.m_goRootPopup.transform, "01Top/Title_Text", "HubGTPAlertPopupState_JoinHub");
-		Util.SetLocalizeText(base.m_goRootPopup.transform, "02Middle/00Hub_Info Text", "HubGTPAlertPopupState_NeedHubLogin");
-		Util.SetLocalizeText(base.m_goRootPopup.transform, "02Middle/Button01/Button01_Text", "HubGTPAlertPopupState_DataSafety");
-		Util.SetLocalizeText(base.m_goRootPopup.transform, "02Middle/Button02/Button02_Text", "HubGTPAlertPopupState_SocialService");
-		Util.SetLocalizeText(base.m_goRootPopup.transform, "02Middle/Button03/Button03_Text", "HubGTPAlertPopupState_JoinGift");
+		Util.SetLocalize(base.contents.transform, "03Button/Button_Ok_Text", "Common_Login", new object[0]);
+		Util.SetLocalize(base.contents.transform, "03Button/Button_Cancel_Text", "Common_Cancel", new object[0]);
+		Util.SetLocalize(base.contents.transform, "01Top/Title_Text", "HubGTPAlertPopupState_JoinHub", new object[0]);
+		Util.SetLocalize(base.contents.transform, "02Middle/00Hub_Info Text", "HubGTPAlertPopupState_NeedHubLogin", new object[0]);
+		Util.SetLocalize(base.contents.transform, "02Middle/Button01/Button01_Text", "HubGTPAlertPopupState_DataSafety", new object[0]);
+		Util.SetLocalize(base.contents.transform, "02Middle/Button02/Button02_Text", "HubGTPAlertPopupState_SocialService", new object[0]);
+		Util.SetLocalize(base.contents.transform, "02Middle/Button03/Button03_Text", "HubGTPAlertPopupState_JoinGift", new object[0]);
 	}
 
 	public override void OnDestory()
@@ -119,7 +119,7 @@ public class HubGTPAlertPopupState : PopupState
 
 	public void OnPop()
 	{
-		m_goRootPopup.gameObject.SetActive(true);
+		contents.gameObject.SetActive(true);
 		// Starting at 2 makes the first advance land on tab 0.
 		m_iButtonIndex = 2;
 		OnClickButton();
@@ -167,7 +167,7 @@ public class HubGTPAlertPopupState : PopupState
 	private void CallBackOnClickCommon()
 	{
 		// Stops the rotation once the pop-up root is gone.
-		if (null != m_goRootPopup)
+		if (null != contents)
 		{
 			OnClickButton(true);
 		}

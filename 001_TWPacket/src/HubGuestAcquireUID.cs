@@ -1,6 +1,5 @@
 using System;
 using NordaZa;
-using TWNetworkLibrary;
 using UnityEngine;
 
 /// <summary>
@@ -13,27 +12,27 @@ public class HubGuestAcquireUID : AbstractHubCallback
     /// </summary>
     private static Action OnTimeout = delegate ()
     {
-        if (Game.GameState == Game.GAME_STATE.TitleState)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
         {
-            SceneLoadState SceneLoadState = Game.GetGSO(Game.GAME_STATE.SceneLoadState) as SceneLoadState;
-            SceneLoadState.LoadScene(Game.GAME_STATE.TitleState);
+            SceneLoadState SceneLoadState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+            SceneLoadState.TryMoveNextState(Game.GAME_STATE.GAMESTATE_TITLE);
         }
     };
 
     // from server
 
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        base.OnReceive(_result);
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
-            if (!Int64.TryParse(twResult.GetJSONObject("uid").str, out PlayerInfo.candidateUid))
+            if (!Int64.TryParse(m_jsonObject.GetField("uid").str, out PlayerInfo.candidateUid))
             {
                 // A failed parse stores 0 as the candidate uid, and that 0 is still persisted
                 // below.
                 PlayerInfo.candidateUid = 0;
             }
-            if (!Int64.TryParse(twResult.GetJSONObject("did").str, out DeviceInfo.didFromServer))
+            if (!Int64.TryParse(m_jsonObject.GetField("did").str, out DeviceInfo.didFromServer))
             {
                 DeviceInfo.didFromServer = 0;
             }
@@ -44,14 +43,14 @@ public class HubGuestAcquireUID : AbstractHubCallback
 
             TWNetResult _reqPacket = TWNetwork.RequestPacket("TWReqHubGTPCheck");
         }
-        else if (code == (int)TW_HUB_RESULT_CODE.TW_GUEST_UID_ACQUIREMENT_DENY)
+        else if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_GUEST_UID_ACQUIREMENT_DENY)
         {
-            if (Game.GameState == Game.GAME_STATE.TitleState)
+            if (Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
             {
-                (Game.GetGSO(Game.GAME_STATE.TitleState) as TitleState)?.OnGuestUidAcquirementFailed();
+                (Game.GetGSO(Game.GAME_STATE.GAMESTATE_TITLE) as TitleState)?.My_BackToTouchToStart();
             }
         }
-        else if (code == (int)TW_HUB_RESULT_CODE.TW_TIMEOUT)
+        else if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_TIMEOUT)
         {
             string _title = TitleText.GetText("txt_notice");
             string _msg = TitleText.GetText("txt_module_network_unreachable");
@@ -60,13 +59,13 @@ public class HubGuestAcquireUID : AbstractHubCallback
             GameUI.OpenMessagePopup(_title, _msg, OnTimeout);
         }
 
-        OnFinally();
+        Release();
     }
 
     // for client
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using NordaZa;
-using TWNetworkLibrary;
 using UnityEngine;
 
 /// <summary>
@@ -14,32 +13,32 @@ public class HubGuestAuth : AbstractHubCallback
     /// </summary>
     private static Action _onApplicationQuit = delegate ()
     {
-        SceneLoadState _scene = Game.GetGSO(Game.GAME_STATE.SceneLoadState) as SceneLoadState;
-        _scene.LoadScene(Game.GAME_STATE.TitleState);
+        SceneLoadState _scene = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+        _scene.TryMoveNextState(Game.GAME_STATE.GAMESTATE_TITLE);
     };
 
     private static Action OnTimeout = delegate ()
     {
-        if (Game.GameState == Game.GAME_STATE.TitleState)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
         {
-            SceneLoadState SceneLoadState = Game.GetGSO(Game.GAME_STATE.SceneLoadState) as SceneLoadState;
-            SceneLoadState.LoadScene(Game.GAME_STATE.TitleState);
+            SceneLoadState SceneLoadState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+            SceneLoadState.TryMoveNextState(Game.GAME_STATE.GAMESTATE_TITLE);
         }
     };
 
     // from server
 
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        base.OnReceive(_result);
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
-            JSONObject _auth = twResult.GetJSONObject("is_auth");
+            JSONObject _auth = m_jsonObject.GetField("is_auth");
             if (_auth.b)
             {
                 // The candidate uid becomes the active uid only after the server confirms it.
                 PlayerInfo.current.uidFromServer = PlayerInfo.candidateUid;
-                if (!Int64.TryParse(twResult.GetJSONObject("did").str, out DeviceInfo.didFromServer))
+                if (!Int64.TryParse(m_jsonObject.GetField("did").str, out DeviceInfo.didFromServer))
                 {
                     DeviceInfo.didFromServer = 0;
                 }
@@ -47,7 +46,7 @@ public class HubGuestAuth : AbstractHubCallback
                 // account remain.
                 DeviceInfo.uuid = "guest";
                 PlayerInfo.current.userName = string.Empty;
-                PlayerInfo.current.uidForAppleReview = Util.GetString("G", PlayerInfo.candidateUid.ToString());
+                PlayerInfo.current.uidForAppleReview = Util.Concat("G", PlayerInfo.candidateUid.ToString());
                 PlayerInfo.current.pictureURL = string.Empty;
                 PlayerInfo.current.uidFromFB = string.Empty;
                 PlayerInfo.email = "dummy_email";
@@ -57,7 +56,7 @@ public class HubGuestAuth : AbstractHubCallback
                 PlayerInfo.current.locatedCity = string.Empty;
                 PlayerInfo.isGuest = true;
 
-                TitleState.GoOn();
+                TitleState.My_Login();
             }
             else
             {
@@ -67,14 +66,14 @@ public class HubGuestAuth : AbstractHubCallback
                 HubManager.GuestCreate();
             }
         }
-        else if (code == (int)TW_HUB_RESULT_CODE.TW_GUEST_UID_AUTHCHECK_DENY)
+        else if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_GUEST_UID_AUTHCHECK_DENY)
         {
-            string _title = LocalizedText.Get("Common_Notice");
+            string _title = LocalizedText.GetText("Common_Notice");
             string _msg = "You are denied user.";
 
             GameUI.OpenMessagePopup(_title, _msg, _onApplicationQuit);
         }
-        else if (code == (int)TW_HUB_RESULT_CODE.TW_TIMEOUT)
+        else if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_TIMEOUT)
         {
             string _title = TitleText.GetText("txt_notice");
             string _msg = TitleText.GetText("txt_module_network_unreachable");
@@ -84,13 +83,13 @@ public class HubGuestAuth : AbstractHubCallback
             GameUI.OpenMessagePopup(_title, _msg, OnTimeout);
         }
 
-        OnFinally();
+        Release();
     }
 
     // for client
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

@@ -1,13 +1,12 @@
 using NordaZa;
-using TWNetworkLibrary;
 
 /// <summary>
 /// Has no response handling of its own. Everything is left to the base callback.
 /// </summary>
 public class HubGuestBind : AbstractHubCallback
 {
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

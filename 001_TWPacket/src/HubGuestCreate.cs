@@ -1,6 +1,5 @@
 using System;
 using NordaZa;
-using TWNetworkLibrary;
 using UnityEngine;
 
 /// <summary>
@@ -10,18 +9,18 @@ public class HubGuestCreate : AbstractHubCallback
 {
     private static Action _onApplicationQuit = delegate ()
     {
-        SceneLoadState _scene = Game.GetGSO(Game.GAME_STATE.SceneLoadState) as SceneLoadState;
-        _scene.LoadScene(Game.GAME_STATE.TitleState);
+        SceneLoadState _scene = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+        _scene.TryMoveNextState(Game.GAME_STATE.GAMESTATE_TITLE);
     };
 
     // from server
 
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        base.OnReceive(_result);
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
-            if (!Int64.TryParse(twResult.GetJSONObject("guest_uid").str, out PlayerInfo.guestUid))
+            if (!Int64.TryParse(m_jsonObject.GetField("guest_uid").str, out PlayerInfo.guestUid))
             {
                 // A failed parse leaves the guest uid at 0, and that 0 is still saved and used as
                 // the active uid.
@@ -29,7 +28,7 @@ public class HubGuestCreate : AbstractHubCallback
             }
 
             PlayerInfo.current.uidFromServer = PlayerInfo.guestUid;
-            if (!Int64.TryParse(twResult.GetJSONObject("did").str, out DeviceInfo.didFromServer))
+            if (!Int64.TryParse(m_jsonObject.GetField("did").str, out DeviceInfo.didFromServer))
             {
                 DeviceInfo.didFromServer = 0;
             }
@@ -40,7 +39,7 @@ public class HubGuestCreate : AbstractHubCallback
             PlayerPrefs.Save();
 
             PlayerInfo.current.userName = string.Empty;
-            PlayerInfo.current.uidForAppleReview = Util.GetString("G", PlayerInfo.guestUid.ToString());
+            PlayerInfo.current.uidForAppleReview = Util.Concat("G", PlayerInfo.guestUid.ToString());
             PlayerInfo.current.pictureURL = string.Empty;
             PlayerInfo.current.uidFromFB = string.Empty;
             PlayerInfo.email = "dummy_email";
@@ -52,31 +51,31 @@ public class HubGuestCreate : AbstractHubCallback
 
             // If the title has already finished its first user check, the guest's existence is
             // confirmed with the server. Otherwise the title flow continues directly.
-            if (TitleState.firstCheckUserComplete && Game.GameState == Game.GAME_STATE.TitleState)
+            if (TitleState.firstCheckUserComplete && Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
             {
                 TWNetResult _reqPacket = TWNetwork.RequestPacket("TWReqHubGuestExistCheck");
             }
             else
             {
-                TitleState.GoOn();
+                TitleState.My_Login();
             }
         }
-        else if (code == (int)TW_HUB_RESULT_CODE.TW_GUEST_UID_AUTHCHECK_DENY)
+        else if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_GUEST_UID_AUTHCHECK_DENY)
         {
-            string _title = LocalizedText.Get("Common_Notice");
+            string _title = LocalizedText.GetText("Common_Notice");
             string _msg = "You are denied user.";
 
             // When the deny popup is closed, the player goes back to the title scene.
             GameUI.OpenMessagePopupWithTextID(_title, _msg, _onApplicationQuit);
         };
 
-        OnFinally();
+        Release();
     }
 
     // for client
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using NordaZa;
-using TWNetworkLibrary;
 using UnityEngine;
 
 /// <summary>
@@ -10,10 +9,10 @@ public class HubLogout : AbstractHubCallback
 {
     // from server
 
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        base.OnReceive(_result);
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
             PlayerInfo.ReleaseDataOnLogout();
             UserStat.MyStat.Init();
@@ -37,17 +36,17 @@ public class HubLogout : AbstractHubCallback
 
             Game.contents.UnloadUnusedAssets();
             
-            SceneLoadState _scene = Game.GetGSO(Game.GAME_STATE.SceneLoadState) as SceneLoadState;
-            _scene.LoadScene(Game.GAME_STATE.TitleState);
+            SceneLoadState _scene = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+            _scene.TryMoveNextState(Game.GAME_STATE.GAMESTATE_TITLE);
         }
 
-        OnFinally();
+        Release();
     }
 
     // for client
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

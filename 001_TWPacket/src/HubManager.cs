@@ -1,4 +1,3 @@
-using JsonFx.Json;
 using UnityEngine;
 
 public sealed class HubManager : MonoBehaviour, IModuleManager
@@ -79,7 +78,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 	/// </summary>
 	public void HubJSONCallback( string strJSON ) 
 	{
-		NordaZa.JSONObject jsonObj = new NordaZa.JSONObject( strJSON );
+		JSONObject jsonObj = new JSONObject( strJSON );
 
         string resp_type = jsonObj.GetField("type").str;
 		AbstractHubCallback callback = null;
@@ -153,12 +152,12 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 			return;
 		}
 
-		callback.Execute( jsonObj );
+		callback.OnReceive( jsonObj );
     }
 
 	public void DummyCallback( string strJSON )
 	{
-		NordaZa.JSONObject jsonObj = new NordaZa.JSONObject( strJSON );
+		JSONObject jsonObj = new JSONObject( strJSON );
 
 		if( jsonObj != null )
 		{
@@ -176,7 +175,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 	/// </summary>
 	public static void Auth()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -192,7 +191,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 	
 	public static void UserMe()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -208,7 +207,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void Users( long[] uidArray, long guest_uid = 0L, long did = 0L )
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -239,15 +238,15 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 			uid_list_obj.Add( uidArray[i] );
 		}
 
-		jsonObj.Add("uid_list", uid_list_obj) ;
+		jsonObj.AddField("uid_list", uid_list_obj) ;
 
 		// guest_uid and did are sent only together, and only for a nonzero guest_uid. For example,
 		// Users({5, 7}) sends only uid_list, while Users({5, 7}, 3) also sends guest_uid 3 and did
 		// 0.
 		if( guest_uid != 0L ) 
 		{
-			jsonObj.Add( "guest_uid", guest_uid );
-			jsonObj.Add( "did", did );
+			jsonObj.AddField( "guest_uid", guest_uid );
+			jsonObj.AddField( "did", did );
 		}
 
 		C2SHub2Plugin.C2SHub.plugin.AsyncRequest( TYPE_USERS, jsonObj.ToString(), ModuleBuilder.instance.gameObject, callbackMethodName );
@@ -257,7 +256,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void Logout()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -273,7 +272,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void GuestCreate()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -291,8 +290,8 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 	{
 		// Without a guest uid this returns before the reachability check, so no popup appears and
 		// no reply arrives.
-		if( PlayerInfo.GuestUID == 0 ) return;
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if( PlayerInfo.guestUid == 0 ) return;
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -305,7 +304,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 		JSONObject jsonObj = JSONObjectPool.Get();
 
-		jsonObj.Add("guest_uid", PlayerInfo.GuestUID );
+		jsonObj.AddField("guest_uid", PlayerInfo.guestUid );
 
 		C2SHub2Plugin.C2SHub.plugin.AsyncRequest( TYPE_GUEST_AUTH, jsonObj.ToString(), ModuleBuilder.instance.gameObject, callbackMethodName );
 
@@ -314,7 +313,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void GuestAcquireUID()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -332,8 +331,8 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 	{
 		// Both guest ids must be nonzero. Otherwise it returns silently before the reachability
 		// check.
-		if( PlayerInfo.GuestUID == 0 || PlayerInfo.GuestDID == 0 ) return;
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if( PlayerInfo.guestUid == 0 || DeviceInfo.didFromServer == 0 ) return;
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -344,12 +343,12 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 			return;
 		}
 		
-		C2SHub2Plugin.C2SHub.plugin.GuestBind ( PlayerInfo.GuestUID.ToString(), PlayerInfo.GuestDID.ToString(), ModuleBuilder.instance.gameObject, callbackMethodName );
+		C2SHub2Plugin.C2SHub.plugin.GuestBind ( PlayerInfo.guestUid.ToString(), DeviceInfo.didFromServer.ToString(), ModuleBuilder.instance.gameObject, callbackMethodName );
 	}
 
 	public static void Friends( int page )
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -363,16 +362,16 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 		// Sends the page number nested under "paging", not at the top level.
 		JSONObject json_obj = JSONObjectPool.Get();
 		JSONObject json_paging_obj = JSONObjectPool.Get();
-		json_paging_obj.Add( "page", page );
+		json_paging_obj.AddField( "page", page );
 
-		json_obj.Add( "paging", json_paging_obj );
+		json_obj.AddField( "paging", json_paging_obj );
 
 		C2SHub2Plugin.C2SHub.plugin.AsyncRequest( TYPE_FRIENDS_GAME, json_obj.ToString(), ModuleBuilder.instance.gameObject, callbackMethodName );
 	}
 
 	public static void FBReceivedList()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable)
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -385,7 +384,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 		}
 
 		JSONObject json_obj = JSONObjectPool.Get();
-		json_obj.Add( "limit", MAX_FB_RECEIVED_LIST_LIMIT_COUNT );
+		json_obj.AddField( "limit", MAX_FB_RECEIVED_LIST_LIMIT_COUNT );
 
 		C2SHub2Plugin.C2SHub.plugin.SocialRequest ( 
 			C2SHub2Plugin.SocialService.Facebook, 
@@ -400,7 +399,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void GetFBAppScopeID()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable) 
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE) 
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error",
@@ -423,7 +422,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void FBInvitation() 
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable) 
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE) 
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -439,8 +438,8 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 		// The invite text is localized with the player's nickname filled in when the request is
 		// built.
-		string strInviteMessage = LocalizedText.Get("HubManager_InviteWondertactics", PlayerInfo.Nickname);
-		json_obj.Add("message", strInviteMessage);
+		string strInviteMessage = LocalizedText.GetText("HubManager_InviteWondertactics", PlayerInfo.nickname);
+		json_obj.AddField("message", strInviteMessage);
 
 		C2SHub2Plugin.C2SHub.plugin.SocialRequest ( 
 			C2SHub2Plugin.SocialService.Facebook, 
@@ -455,7 +454,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void HubHome()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable) 
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE) 
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -472,7 +471,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void MoreGames()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable) 
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE) 
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error",
@@ -489,7 +488,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void FacebookLogin()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable) 
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE) 
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error", 
@@ -508,7 +507,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
     public static void OneOnOneInquiry()
     {
-        if ( TWNetwork.NetworkState == NetworkReachability.NotReachable ) 
+        if ( TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE ) 
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error",
@@ -533,7 +532,7 @@ public sealed class HubManager : MonoBehaviour, IModuleManager
 
 	public static void DeviceRegistered()
 	{
-		if (TWNetwork.NetworkState == NetworkReachability.NotReachable) 
+		if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE) 
 		{
 			NetworkErrorAlertPopupState.ShowConfirmPopup(
 				"txt_error",

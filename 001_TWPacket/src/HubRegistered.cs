@@ -18,14 +18,14 @@ public class HubRegistered : AbstractHubCallback
 
     // from server
 
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
+        base.OnReceive(_result);
 
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
             // JSON에서 json bool 은 .b 로, data json string 은 .str로 가져온다
-            PlayerInfo.isGuest = !twResult.GetJSONObject("is_registered").b;
+            PlayerInfo.isGuest = !m_jsonObject.GetField("is_registered").b;
 
             // 회원가입 이후 앱 실행시 guest_uid 가 candidate_uid 로 저장되는 것을 방지
             if (PlayerPrefs.HasKey("guest_uid"))
@@ -49,13 +49,13 @@ public class HubRegistered : AbstractHubCallback
 
             Game.netInitHelper.MakeAndRequestHubPacket();
         }
-        else if (code == (int)TW_HUB_RESULT_CODE.TW_DEVICE_REGISTERED_DENY)
+        else if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_DEVICE_REGISTERED_DENY)
         {
-            // A denied device returns here, so OnFinally is not reached for this code.
-            GameUI.OpenMessagePopup(LocalizedText.Get("Common_Notice"), "Your device is denied.", null);
+            // A denied device returns here, so Release is not reached for this code.
+            GameUI.OpenMessagePopup(LocalizedText.GetText("Common_Notice"), "Your device is denied.", null);
             return;
         }
-        else if (code == (int)TW_HUB_RESULT_CODE.TW_TIMEOUT)
+        else if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_TIMEOUT)
         {
             string _title = TitleText.GetText("txt_notice");
             string _msg = TitleText.GetText("txt_module_network_unreachable");
@@ -63,13 +63,13 @@ public class HubRegistered : AbstractHubCallback
             GameUI.OpenMessagePopup(_title, _msg, _onApplicationQuit);
         };
 
-        OnFinally();
+        Release();
     }
 
     // for client
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

@@ -9,51 +9,51 @@ public class HubUserMe : AbstractHubCallback
 {
     // from server
 
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
+        base.OnReceive(_result);
 
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
             // Null name, fbid, birthday and gender become empty strings, because the facebook
             // branch below compares uidFromFB with string.Empty. The id, picture, email and
             // country fields are stored as received and may be null.
-            if (twResult.GetJSONObject("name").str != null)
+            if (m_jsonObject.GetField("name").str != null)
             {
-                PlayerInfo.current.userName = twResult.GetJSONObject("name").str;
+                PlayerInfo.current.userName = m_jsonObject.GetField("name").str;
             }
             else
             {
                 PlayerInfo.current.userName = string.Empty;
             }
 
-            PlayerInfo.current.uidForAppleReview = twResult.GetJSONObject("id").str;
-            PlayerInfo.current.pictureURL = twResult.GetJSONObject("picture").str;
+            PlayerInfo.current.uidForAppleReview = m_jsonObject.GetField("id").str;
+            PlayerInfo.current.pictureURL = m_jsonObject.GetField("picture").str;
 
-            if (twResult.GetJSONObject("fbid").str != null)
+            if (m_jsonObject.GetField("fbid").str != null)
             {
-                PlayerInfo.current.uidFromFB = twResult.GetJSONObject("fbid").str;
+                PlayerInfo.current.uidFromFB = m_jsonObject.GetField("fbid").str;
             }
             else
             {
                 PlayerInfo.current.uidFromFB = string.Empty;
             }
 
-            PlayerInfo.email = twResult.GetJSONObject("email").str;
-            PlayerInfo.current.country = twResult.GetJSONObject("country").str;
+            PlayerInfo.email = m_jsonObject.GetField("email").str;
+            PlayerInfo.current.country = m_jsonObject.GetField("country").str;
 
-            if (twResult.GetJSONObject("birthday").str != null)
+            if (m_jsonObject.GetField("birthday").str != null)
             {
-                PlayerInfo.birthday = twResult.GetJSONObject("birthday").str;
+                PlayerInfo.birthday = m_jsonObject.GetField("birthday").str;
             }
             else
             {
                 PlayerInfo.birthday = string.Empty;
             }
 
-            if (twResult.GetJSONObject("gender").str != null)
+            if (m_jsonObject.GetField("gender").str != null)
             {
-                PlayerInfo.gender = twResult.GetJSONObject("gender").str;
+                PlayerInfo.gender = m_jsonObject.GetField("gender").str;
             }
             else
             {
@@ -63,7 +63,7 @@ public class HubUserMe : AbstractHubCallback
             // 타이틀 진입을 위한 처리
             if (Game.isFirstLoading)
             {
-                TitleState.GoOn();
+                TitleState.My_Login();
             }
             else
             {
@@ -85,7 +85,7 @@ public class HubUserMe : AbstractHubCallback
                 else if (HubManager.HUB_DIALOG_TYPE == "edit/profile/picture")
                 {
                     GameUI.SetUserInfoUI(isChangedName: true);
-                    OptionInfoPopupState OptionInfoPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.OptionInfoPopup) as OptionInfoPopupState;
+                    OptionInfoPopupState OptionInfoPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI) as OptionInfoPopupState;
                     OptionInfoPopupState?.CreatePictureChangePopupAndOpen();
                 }
 
@@ -94,11 +94,11 @@ public class HubUserMe : AbstractHubCallback
             }
         }
 
-        OnFinally();
+        Release();
     }
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

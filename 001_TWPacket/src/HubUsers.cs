@@ -10,14 +10,14 @@ public class HubUsers : AbstractHubCallback
 {
     // from server
 
-    public override void OnResponse(JSONObject _result)
+    public override void OnReceive(JSONObject _result)
     {
-        base.OnResponse(_result);
+        base.OnReceive(_result);
 
-        if (code == (int)TW_HUB_RESULT_CODE.TW_OK)
+        if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_OK)
         {
             JSONObject _user;
-            JSONObject j = twResult.GetJSONObject("user_list");
+            JSONObject j = m_jsonObject.GetField("user_list");
 
             // A reply without user_list changes nothing except the refresh flag below.
             if (j != null)
@@ -30,13 +30,13 @@ public class HubUsers : AbstractHubCallback
                     {
                         Int64 _uid = 0;
                         // An unparseable uid becomes 0, and the lookups below then run with 0.
-                        if (!Int64.TryParse(_user.GetJSONObject("uid").str, out _uid))
+                        if (!Int64.TryParse(_user.GetField("uid").str, out _uid))
                         {
                             _uid = 0;
                         }
 
                         // ranking item
-                        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.Ranking))
+                        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
                         {
                             // Every ranker entry with this uid gets the picture, because the same
                             // user can appear more than once.
@@ -45,19 +45,19 @@ public class HubUsers : AbstractHubCallback
                             {
                                 if (_rankerInfoArray[_i] != null)
                                 {
-                                    _rankerInfoArray[_i].dataUserInfo.network.SetPictureUrl(_user.GetJSONObject("picture").str);
+                                    _rankerInfoArray[_i].dataUserInfo.network.SetPictureUrl(_user.GetField("picture").str);
                                 }
                             }
                         }
                         // boss raid
-                        else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.BossRaidOngoing))
+                        else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI))
                         {
                             BossRaidUserInfo[] _bossRaidUserInfoArray = Game.bossRaid.GetBossRaidUserInfoListAll(_uid);
                             for (int _i = 0; _i < _bossRaidUserInfoArray.Length; _i++)
                             {
                                 if (_bossRaidUserInfoArray[_i] != null)
                                 {
-                                    _bossRaidUserInfoArray[_i].pictureUrl = _user.GetJSONObject("picture").str;
+                                    _bossRaidUserInfoArray[_i].pictureUrl = _user.GetField("picture").str;
                                     _bossRaidUserInfoArray[_i].isPictureSet = true;
                                 }
                             }
@@ -69,7 +69,7 @@ public class HubUsers : AbstractHubCallback
                             Friend friend = TWSocial.instance.GetFriend(_uid);
                             if (friend != null)
                             {
-                                friend.data.pictureURL = _user.GetJSONObject("picture").str;
+                                friend.data.pictureURL = _user.GetField("picture").str;
                             }
                         }
 
@@ -85,11 +85,11 @@ public class HubUsers : AbstractHubCallback
             }
         }
 
-        OnFinally();
+        Release();
     }
 
-    public override void OnFinally()
+    public override void Release()
     {
-        base.OnFinally();
+        base.Release();
     }
 }

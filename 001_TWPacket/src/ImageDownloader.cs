@@ -13,7 +13,7 @@ public sealed class ImageDownloader : MonoBehaviour
     
     private string TextureFileRootPath
     { 
-        get { return DeviceFilePathManager.LOCAL_ROOT_PATH + "/texture/"; }
+        get { return DeviceFilePathManager.PersistentDataPath() + "/texture/"; }
     }
     
 

@@ -148,6 +148,32 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
 	}
 	
 	/// <summary>
+	/// 스토어 상품 ID는 상점 번호를 문자열로 쓴 것입니다.
+	/// </summary>
+	public string GetPID(int shop_id)
+	{
+		return shop_id.ToString();
+	}
+
+	/// <summary>
+	/// GetPID의 반대. 숫자가 아닌 상품 ID는 0입니다.
+	/// </summary>
+	public int GetShopID(string pid)
+	{
+		int shop_id = 0;
+		int.TryParse(pid, out shop_id);
+		return shop_id;
+	}
+
+	/// <summary>
+	/// 정해진 스토어(target)로 결제 모듈을 초기화합니다. 상품 목록은 GET_ITEM_LIST로 옵니다.
+	/// </summary>
+	private void iapInit(int target)
+	{
+		inAppPlugin.iapInitialize(target, itemIDList.ToArray());
+	}
+
+	/// <summary>
 	/// The callback is set before either init path so init results reach inappcb. A channeling
 	/// market initializes directly; otherwise TARGETING_SUCCESS or TARGETING_FAILED calls iapInit.
 	/// </summary>
@@ -211,9 +237,9 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
 	/// </summary>
 	public static void BuyItem(int shop_id, bool isReviewPackage = false)
 	{
-		if(TWNetwork.NetworkState == NetworkReachability.NotReachable) {
+		if(TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE) {
 			GameUI.Instance.TutorialUnlock();
-			NetworkErrorAlertPopupState.Open("txt_error", "txt_module_network_unreachable", "txt_confirm", delegate {
+			NetworkErrorAlertPopupState.ShowConfirmPopup("txt_error", "txt_module_network_unreachable", "txt_confirm", delegate {
 				GameUI.Instance.TutorialLock();
 				InAppManager.BuyItem(shop_id, isReviewPackage);
 			});
@@ -266,7 +292,7 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
 		// Local-time ticks, in 100 ns units, written as a decimal string.
 		resultInfo.orderKey = DateTime.Now.Ticks.ToString();
 		resultInfo.shopID = shop_id;
-        resultInfo.uid = PlayerInfo.Instance.uid;
+        resultInfo.uid = PlayerInfo.current.uidFromServer;
 		
 		// Any other market leaves registCommand empty.
 		switch (instance.Market)
@@ -349,9 +375,9 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
 		
 		if (instance.Market == InAppInfo.MarketType.Lebi)
 		{
-            if (!PlayerInfo.IsGuest)
+            if (!PlayerInfo.isGuest)
             {
-                balance = instance.inAppPlugin.iapRequestBalance(PlayerInfo.Instance.uid.ToString());
+                balance = instance.inAppPlugin.iapRequestBalance(PlayerInfo.current.uidFromServer.ToString());
                 if (balance == RESULT_IN_APP_ERROR)
                 {
                     GameUI.ToastPopupMessegeWithTextID("InAppLebi_FailBuyLebi");
@@ -404,9 +430,9 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
     /// </summary>
     private static void RegisterReceipt(InAppResultInfo resultInfo, JSONObject json)
     {
-        TWNetwork.RequestPacket(resultInfo.registCommand, resultInfo.shopID, json).SuccessCallback = delegate(TWNetResult a)
+        TWNetwork.RequestPacket(resultInfo.registCommand, resultInfo.shopID, json).callback_DealWithResp = delegate(TWNetResult a)
         {
-            if (a.Success || a.GSResult == RESULT_RECEIPT_ALREADY_REGISTERED)
+            if (a.ReceivedPacketSucceeded || a.ReceivedPacketRetcode == RESULT_RECEIPT_ALREADY_REGISTERED)
             {
                 if (resultInfo.buyCommand == "TWReqShopGoodsBuy")
                     BuyNormalGoods(resultInfo, json);
@@ -428,9 +454,9 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
     /// </summary>
     private static void BuyNormalGoods(InAppResultInfo resultInfo, JSONObject json)
     {
-        TWNetwork.RequestPacket(resultInfo.buyCommand, resultInfo.shopID, json).SuccessCallback = delegate(TWNetResult a)
+        TWNetwork.RequestPacket(resultInfo.buyCommand, resultInfo.shopID, json).callback_DealWithResp = delegate(TWNetResult a)
         {
-            if (a.Success)
+            if (a.ReceivedPacketSucceeded)
             {
                 // The crystal count is refreshed only when the shop popup is on the stack.
                 if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ShopPopup))
@@ -456,11 +482,11 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
                 if (GameUI.Instance.IsTutorialLock)
                     GameUI.Instance.TutorialUnlock();
             }
-            else if (a.GSResult == RESULT_RETRY_BUY_GOODS)
+            else if (a.ReceivedPacketRetcode == RESULT_RETRY_BUY_GOODS)
             {
                 BuyNormalGoods(resultInfo, json);
             }
-            else if (a.GSResult == RESULT_RETRY_REGIST_RECEIPT)
+            else if (a.ReceivedPacketRetcode == RESULT_RETRY_REGIST_RECEIPT)
             {
                 RegisterReceipt(resultInfo, json);
             }
@@ -479,9 +505,9 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
     /// </summary>
     private static void BuyPackageGoods(InAppResultInfo resultInfo, JSONObject json)
     {
-        TWNetwork.RequestPacket(resultInfo.buyCommand, resultInfo.packageIndex, resultInfo.shopID, resultInfo.packageKind, json).SuccessCallback = delegate(TWNetResult a)
+        TWNetwork.RequestPacket(resultInfo.buyCommand, resultInfo.packageIndex, resultInfo.shopID, resultInfo.packageKind, json).callback_DealWithResp = delegate(TWNetResult a)
         {
-            if (a.Success)
+            if (a.ReceivedPacketSucceeded)
             {
                 switch (resultInfo.result)
                 {
@@ -499,11 +525,11 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
                 if (GameUI.Instance.IsTutorialLock)
                     GameUI.Instance.TutorialUnlock();
             }
-            else if (a.GSResult == RESULT_RETRY_BUY_GOODS)
+            else if (a.ReceivedPacketRetcode == RESULT_RETRY_BUY_GOODS)
             {
                 BuyPackageGoods(resultInfo, json);
             }
-            else if (a.GSResult == RESULT_RETRY_REGIST_RECEIPT)
+            else if (a.ReceivedPacketRetcode == RESULT_RETRY_REGIST_RECEIPT)
             {
                 RegisterReceipt(resultInfo, json);
             }

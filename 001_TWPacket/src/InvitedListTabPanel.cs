@@ -28,8 +28,8 @@ public class InvitedListTabPanel : AbstractTabPanel
 
 	public override void SetUIText()
 	{
-		Util.SetLocalizedText(this.transform, "02Botton/Button_Delete_Text", "InvitedListTabPanel_DeleteCancel");
-		Util.SetLocalizedText(this.transform, "02Botton/Tip_TEXT", "InvitedListTabPanel_GuideRegisterFriend");
+		Util.SetLocalize(this.transform, "02Botton/Button_Delete_Text", "InvitedListTabPanel_DeleteCancel", new object[0]);
+		Util.SetLocalize(this.transform, "02Botton/Tip_TEXT", "InvitedListTabPanel_GuideRegisterFriend", new object[0]);
 	}
 
 	public override void destroy()

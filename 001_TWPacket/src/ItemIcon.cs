@@ -209,7 +209,7 @@ public partial class ItemIcon : MonoBehaviour,
 
         // SetLayer then copies the root's layer to every descendant, inactive ones too, so all of
         // them end up on Game.modelessUILayer.
-        Util.SetLayerDeap(this.gameObject, Game.modelessLayer);
+        Util.SetSpriteLayer(this.gameObject, Game.modelessLayer);
         this.gameObject.layer = Game.modelessUILayer;
         SetLayer(this.gameObject.layer);
         this.SetSize(iconSize.x, iconSize.y);
@@ -229,11 +229,11 @@ public partial class ItemIcon : MonoBehaviour,
         SpriteText markObj = tMarkDic[MarkType.MarkType_PowerupLv].transform.Find("PowerUpLv").GetComponent<SpriteText>();
         if (powerUp > 0)
         {
-            Util.SetSpriteText(markObj, "+" + powerUp.ToString());
+            Util.SetLocalizeText(markObj, "+" + powerUp.ToString());
         }
         else
         {
-            Util.SetSpriteText(markObj, string.Empty);
+            Util.SetLocalizeText(markObj, string.Empty);
         }
         markObj.Hide(false);
         Color col = markObj.Color;
@@ -241,7 +241,7 @@ public partial class ItemIcon : MonoBehaviour,
 
 
         SpriteText jewelMarkObj = tMarkDic[MarkType.MarkType_JewelLv].transform.Find("JewelLvMark").GetComponent<SpriteText>();
-        Util.SetSpriteText(jewelMarkObj, "Lv." + level.ToString());
+        Util.SetLocalizeText(jewelMarkObj, "Lv." + level.ToString());
         Color jewelCol = jewelMarkObj.Color;
         jewelMarkObj.SetColor(new Color(jewelCol.r, jewelCol.g, jewelCol.b, alpah));
         jewelMarkObj.Hide(false);
@@ -257,7 +257,7 @@ public partial class ItemIcon : MonoBehaviour,
 
         MarkJewelLv(true);
         SpriteText col = tMarkDic[MarkType.MarkType_JewelLv].transform.Find("JewelLvMark").GetComponent<SpriteText>();
-        Util.SetSpriteText(col, "Lv." + powerUp.ToString());
+        Util.SetLocalizeText(col, "Lv." + powerUp.ToString());
         Color colrgb = col.Color;
         col.SetColor(new Color(colrgb.r, colrgb.g, colrgb.b, alpah));
 
@@ -296,7 +296,7 @@ public partial class ItemIcon : MonoBehaviour,
         RefreshSpec();
 
         // Layers are set last so the sprite and marks created above are included.
-        Util.SetLayerDeap(this.gameObject, Game.modelessLayer);
+        Util.SetSpriteLayer(this.gameObject, Game.modelessLayer);
         this.gameObject.layer = Game.modelessUILayer;
         SetLayer(this.gameObject.layer);
         this.SetSize(iconSize.x, iconSize.y);
@@ -376,11 +376,11 @@ public partial class ItemIcon : MonoBehaviour,
             SpriteText objPowerupLv = tMarkDic[MarkType.MarkType_PowerupLv].transform.Find("PowerUpLv").GetComponent<SpriteText>();
             if (powerupLv > 0)
             {
-                Util.SetSpriteText(objPowerupLv, "+" + powerupLv.ToString());
+                Util.SetLocalizeText(objPowerupLv, "+" + powerupLv.ToString());
             }
             else
             {
-                Util.SetSpriteText(objPowerupLv, string.Empty);
+                Util.SetLocalizeText(objPowerupLv, string.Empty);
             }
             objPowerupLv.Hide(false);
 
@@ -389,7 +389,7 @@ public partial class ItemIcon : MonoBehaviour,
         {
             powerupLv = (m_item as TWJewelInstance).ejc;
             SpriteText objPowerupLv = tMarkDic[MarkType.MarkType_JewelLv].transform.Find("JewelLvMark").GetComponent<SpriteText>();
-            Util.SetSpriteText(objPowerupLv, "Lv." + powerupLv.ToString());
+            Util.SetLocalizeText(objPowerupLv, "Lv." + powerupLv.ToString());
             objPowerupLv.Hide(false);
         }
 
@@ -497,7 +497,7 @@ public partial class ItemIcon : MonoBehaviour,
         if (val)
         {
             SetMark(MarkType.MarkType_Target);
-            Util.SetLocalizeText(tMarkDic[MarkType.MarkType_Target].transform, "TEXT", "Common_Target");
+            Util.SetLocalize(tMarkDic[MarkType.MarkType_Target].transform, "TEXT", "Common_Target", new object[0]);
         }
         else
         {
@@ -510,7 +510,7 @@ public partial class ItemIcon : MonoBehaviour,
         if (val)
         {
             SetMark(MarkType.MarkType_Material);
-            Util.SetLocalizeText(tMarkDic[MarkType.MarkType_Material].transform, "TEXT", "Common_Material");
+            Util.SetLocalize(tMarkDic[MarkType.MarkType_Material].transform, "TEXT", "Common_Material", new object[0]);
         }
         else
         {
@@ -571,8 +571,8 @@ public partial class ItemIcon : MonoBehaviour,
             m_socketIconList.Clear();
             for (int i = 0; i < 4; i++)
             {
-                GameObject socketSprite = tMarkDic[MarkType.MarkType_Socket].transform.Find(Util.MakeString(new object[] { "Socket", (i + 1).ToString() })).gameObject;
-                GameObject emptySprite = tMarkDic[MarkType.MarkType_Socket].transform.Find(Util.MakeString(new object[] { "EmptySocket", (i + 1).ToString() })).gameObject;
+                GameObject socketSprite = tMarkDic[MarkType.MarkType_Socket].transform.Find(Util.Concat(new object[] { "Socket", (i + 1).ToString() })).gameObject;
+                GameObject emptySprite = tMarkDic[MarkType.MarkType_Socket].transform.Find(Util.Concat(new object[] { "EmptySocket", (i + 1).ToString() })).gameObject;
                 m_socketIconList.Add(new NordaZa.Tuple<GameObject, GameObject>(emptySprite, socketSprite));
             }
         }

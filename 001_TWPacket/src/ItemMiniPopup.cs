@@ -6,7 +6,6 @@ using NordaZa;
 
 using GarsaTo;
 
-using WtRSCProtocol;
 
 
 public sealed partial class ItemMiniPopup : MonoBehaviour
@@ -55,8 +54,8 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		this.jewelFunctionList.Add(new Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry03/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry03/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry03/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry03/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry03/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
 		this.jewelFunctionList.Add(new Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry04/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry04/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry04/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry04/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry04/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
 
-		this.legendJewelOptionText = Util.FindComponent<SpriteText>(this.transform, "jewelry_Info/OptionList/TextListItemContainer/Text");
-		this.legendJewelOptionList = Util.FindComponent<UIScrollList>(this.transform, "jewelry_Info/OptionList");
+		this.legendJewelOptionText = Util.GetChild<SpriteText>(this.transform, "jewelry_Info/OptionList/TextListItemContainer/Text");
+		this.legendJewelOptionList = Util.GetChild<UIScrollList>(this.transform, "jewelry_Info/OptionList");
 
 		this.jewelExtendObj = new Tuple<GameObject, GameObject>(base.transform.Find("jewelry_Info").gameObject, base.transform.Find("jewelry_Info/text_Legend_exp").gameObject);
 
@@ -218,11 +217,11 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 				TWJewelInstance jewel = m_item as TWJewelInstance;
 				if (jewel._isEquipped)
 				{
-					base.transform.Find("Button01/Text").GetComponent<SpriteText>().Text = LocalizedText.get("Common_UnEquipping");
+					base.transform.Find("Button01/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_UnEquipping");
 				}
 				else
 				{
-					base.transform.Find("Button01/Text").GetComponent<SpriteText>().Text = LocalizedText.get("Common_Equip");
+					base.transform.Find("Button01/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_Equip");
 				}
 			}
 			else if(parentTab.equipedMiniPopup == this)
@@ -235,7 +234,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 				else
 				{		
 					base.transform.Find("Button01").gameObject.SetActive(true);
-					base.transform.Find("Button01/Text").GetComponent<SpriteText>().Text = LocalizedText.get("Common_UnEquipping");
+					base.transform.Find("Button01/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_UnEquipping");
 				}
 			}
 			else
@@ -249,15 +248,15 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 				{
 					base.transform.Find("Button01").gameObject.SetActive(true);
 					//장착상태
-					base.transform.Find("Button01/Text").GetComponent<SpriteText>().Text = LocalizedText.get("Common_Equip");
+					base.transform.Find("Button01/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_Equip");
 				}
 			}
 		}
 
 		// Labels for Button02 and Button03 are refreshed on every update, including the Equipped
 		// state where both are hidden.
-		Util.SetLocalizedText(this.transform, "Button02/Text", "Common_PowerUp");
-		Util.SetLocalizedText(this.transform, "Button03/Text", "Common_Sell");
+		Util.SetLocalize(this.transform, "Button02/Text", "Common_PowerUp", new object[0]);
+		Util.SetLocalize(this.transform, "Button03/Text", "Common_Sell", new object[0]);
 	}
 
 	public void PlaySocketSelectedEffect(int index, bool isEnable)
@@ -354,8 +353,8 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		{
 			// && binds tighter than ||. During EquipmentManagement only step 9 passes, and during
 			// AwakenSkill only step 14. Other tutorial types are not blocked here.
-			if (TutorialManager.CurrentTutorialProcess.tutorialType == TutorialManager.TutorialType.EquipmentManagement && TutorialManager.CurrentTutorialProcess.tutorialStep != 9 ||
-				TutorialManager.CurrentTutorialProcess.tutorialType == TutorialManager.TutorialType.AwakenSkill && TutorialManager.CurrentTutorialProcess.tutorialStep != 14)
+			if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.EquipmentManagement && TutorialManager.CurrentTutorialProcess.CurProcessNum != 9 ||
+				TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.AwakenSkill && TutorialManager.CurrentTutorialProcess.CurProcessNum != 14)
 			{
 				return;
 			}
@@ -462,9 +461,9 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		{
 			// Only EquipmentManagement is restricted, to step 11. Power-up passes in every other
 			// tutorial type.
-			if (TutorialManager.CurrentTutorialProcess.tutorialType == TutorialManager.TutorialType.EquipmentManagement)
+			if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.EquipmentManagement)
 			{
-				if (TutorialManager.CurrentTutorialProcess.tutorialStep != 11)
+				if (TutorialManager.CurrentTutorialProcess.CurProcessNum != 11)
 				{
 					return;
 				}
@@ -519,7 +518,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 			m_closeCallback = null;
 		}
 		this.HidePopup();
-		Game.twSound.PlaySound("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 	}
 
 	void OnUnequipJewelButtonAll()

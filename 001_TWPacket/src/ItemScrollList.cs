@@ -492,7 +492,7 @@ public sealed class ItemScrollList : MonoBehaviour
         m_scrollList.orientation = UIScrollList.ORIENTATION.VERTICAL;
         m_scrollList.itemSpacing = SlotPadding.y;
 
-        layer = LayerMask.NameToLayer(WTLayerMaskDef.Popup.Name);
+        layer = LayerMask.NameToLayer(WTLayerMaskDef.Popup.ModelessUI);
         gameObject.layer = layer;
 
         SpriteManagerSetup();
@@ -666,9 +666,9 @@ public sealed class ItemScrollList : MonoBehaviour
             return;
 
         // While the popup state has input locked, taps on add buttons are ignored.
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HeroPubUIPopup))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
         {
-            HeroPubUIPopupState popupState = Game.GetSubGSO(Game.SUB_GAME_STATE.HeroPubUIPopup) as HeroPubUIPopupState;
+            HeroPubUIPopupState popupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
             if (popupState.GetLockInput())
                 return;
         }

@@ -1,5 +1,4 @@
 using System.Collections;
-using TreasureHunter;
 using UnityEngine;
 
 public class JewelBattleStartState : BattlePrepareState
@@ -15,8 +14,8 @@ public class JewelBattleStartState : BattlePrepareState
 
 	public override void __ne77b9a9ae9e30b0dbdb6f510()
 	{
-		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.GAME_UI_CULLING);
-		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.GAME_3D_CAMERA);
+		GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE);
+		GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE);
 	}
 
 	public override IEnumerator __n67586e98fad27da0b9968bc0()
@@ -30,22 +29,22 @@ public class JewelBattleStartState : BattlePrepareState
 				Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5
 			});
 			// Waits one frame at a time until the request reports kdy.
-			while (!result.kdy)
+			while (!result.process_finished)
 			{
 				yield return null;
 			}
 			// On failure, all coroutines stop and the Loading sub-state is popped, so the battle
 			// does not start.
-			if (!result.kdx)
+			if (!result.ReceivedPacketSucceeded)
 			{
 				Game.Instance.StopAllCoroutines();
-				Game.PopSubGameState(Game.SUB_GAME_STATE.Loading, true);
+				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
 				yield break;
 			}
 			if (!PartyDeck.CheckRestriction(Battle.psr.CurrentStage, Game.partySet.qif))
 			{
 				Game.Instance.StopAllCoroutines();
-				Game.PopSubGameState(Game.SUB_GAME_STATE.Loading, true);
+				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
 				GameUI.OpenMessagePopupWithTextID("Common_Notice", "PartyDeck_FriendLeaderChange", null);
 				yield break;
 			}
@@ -56,14 +55,14 @@ public class JewelBattleStartState : BattlePrepareState
 			Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5,
 			Battle.psr.CurrentJewelFloor
 		});
-		while (!battleStartResult.kdy)
+		while (!battleStartResult.process_finished)
 		{
 			yield return null;
 		}
-		if (!battleStartResult.kdx)
+		if (!battleStartResult.ReceivedPacketSucceeded)
 		{
 			Game.Instance.StopAllCoroutines();
-			Game.PopSubGameState(Game.SUB_GAME_STATE.Loading, true);
+			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using UI;
 using UnityEngine;
 using GarsaTo;
 
@@ -24,14 +23,14 @@ public partial class JewelDungeonPopupState : PopupState
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
-		m_TRootUI = m_goRootPopup.transform.Find("SpecialDungeonUI");
+		m_TRootUI = contents.transform.Find("SpecialDungeonUI");
 		m_StageScroll = m_TRootUI.Find("03Middle_SubPanel/02DungeonList").GetComponent<UIScrollList>();
-		Transform transform = Util.FindChildByRecursive<Transform>(m_TRootUI, "09Background/Background_Equipment");
+		Transform transform = Util.GetChild<Transform>(m_TRootUI, "09Background/Background_Equipment");
 		if (transform != null)
 		{
 			transform.gameObject.SetActive(false);
 		}
-		Transform transform2 = Util.FindChildByRecursive<Transform>(m_TRootUI, "09Background/Background_Jewel");
+		Transform transform2 = Util.GetChild<Transform>(m_TRootUI, "09Background/Background_Jewel");
 		if (transform2 != null)
 		{
 			transform2.gameObject.SetActive(true);
@@ -64,18 +63,18 @@ public partial class JewelDungeonPopupState : PopupState
 				uIButton.RemoveInputDelegate(OnClickDungeonListItem);
 			}
 		}
-		Game.twSound.SetBGM("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
-		HelpPopupState.ShowHelp(m_goRootPopup.transform, "SpecialDungeonUI/03Middle_SubPanel/HelpButton", HelpPopupState.MenuIndex.JewelDungeon_Info, null);
+		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
+		HelpPopupState.ShowHelp(contents.transform, "SpecialDungeonUI/03Middle_SubPanel/HelpButton", HelpPopupState.MenuIndex.JewelDungeon_Info, null);
 		GameObject gameObject = m_TRootUI.Find("02Top_TapMenu/EnergyGroup/Time").gameObject;
 		gameObject.SetActive(true);
-		Util.SetText(gameObject.transform, "Time_Text", string.Empty);
+		Util.SetLocalize(gameObject.transform, "Time_Text", string.Empty);
 	}
 
 	public override void End()
 	{
-		Util.SetLocalizeText(m_goRootPopup.transform, "SpecialDungeonUI/01Title/Text", "Common_JewelDungeon");
-		Util.SetLocalizeText(m_goRootPopup.transform, "SpecialDungeonUI/03Middle_SubPanel/02InfoBox/Info_Title", "Common_DungeonInfo");
-		Util.SetLocalizeText(m_goRootPopup.transform, "SpecialDungeonUI/03Middle_SubPanel/01DungeonInfoPanel/04Start_Button/Text_YES", "Common_TeamSelect");
+		Util.SetLocalize(contents.transform, "SpecialDungeonUI/01Title/Text", "Common_JewelDungeon", new object[0]);
+		Util.SetLocalize(contents.transform, "SpecialDungeonUI/03Middle_SubPanel/02InfoBox/Info_Title", "Common_DungeonInfo", new object[0]);
+		Util.SetLocalize(contents.transform, "SpecialDungeonUI/03Middle_SubPanel/01DungeonInfoPanel/04Start_Button/Text_YES", "Common_TeamSelect", new object[0]);
 	}
 
 	public override void EndPrev()
@@ -88,7 +87,7 @@ public partial class JewelDungeonPopupState : PopupState
 	public void PartyListSelected()
 	{
 		// Refreshes only while the unit select pop-up is on the stack.
-		if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_UNIT_SELECT))
+		if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI))
 		{
 			return;
 		}
@@ -138,7 +137,7 @@ public partial class JewelDungeonPopupState : PopupState
 			{
 				flag = false;
 				specialDungeonListItemContainer.SetReadyState(true);
-				POINTER_INFO point = Util.MakeEmulPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
+				POINTER_INFO point = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 				specialDungeonListItemContainer.OnClickButton(ref point);
 				break;
 			}
@@ -152,7 +151,7 @@ public partial class JewelDungeonPopupState : PopupState
 				SpecialDungeonListItemContainer specialDungeonListItemContainer2 = componentsInChildren[k];
 				if (specialDungeonListItemContainer2.Data.stageNo == 6)
 				{
-					POINTER_INFO point2 = Util.MakeEmulPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
+					POINTER_INFO point2 = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 					specialDungeonListItemContainer2.OnClickButton(ref point2);
 					break;
 				}
@@ -227,13 +226,13 @@ public partial class JewelDungeonPopupState : PopupState
 		switch (itemtype)
 		{
 		case 3:
-			text += LocalizedText.Get("Common_Energy");
+			text += LocalizedText.GetText("Common_Energy");
 			break;
 		case 2:
-			text += LocalizedText.Get("Common_Gold");
+			text += LocalizedText.GetText("Common_Gold");
 			break;
 		case 1:
-			text += LocalizedText.Get("Common_Crystal");
+			text += LocalizedText.GetText("Common_Crystal");
 			break;
 		}
 		return text;
@@ -244,13 +243,13 @@ public partial class JewelDungeonPopupState : PopupState
 		Game.PopSubGameState();
 		HeroPubUIPopupState.m_iChallangeMemu = 3;
 		HeroPubUIPopupState.m_iBeforeChallangeMemu = 1;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.JEWEL_DUNGEON);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI);
 	}
 
 	private static void BtnUnitLevelUp()
 	{
 		HeroPubUIPopupState.m_iChallangeMemu = 2;
 		HeroPubUIPopupState.m_iBeforeChallangeMemu = 3;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.JEWEL_DUNGEON);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI);
 	}
 }

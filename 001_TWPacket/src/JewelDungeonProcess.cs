@@ -2,21 +2,21 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 {
 	public override void Init()
 	{
-		base.TutorialType = global::TutorialManager.TutorialType.JewelDungeon;
-		base.TutorialProcessType = global::TutorialProcessType.Limited;
-		base.RequireProcessCount = 7;
+		base.curTutorialType = global::TutorialManager.TutorialType.JewelDungeon;
+		base.processType = global::TutorialProcessType.Forced;
+		base.maxProcess = 7;
 		// Outside the village, step 1 and its unlock announcement are skipped.
-		base.ProcessID = ((Game.GameState != Game.GAME_STATE.VILLAGE) ? 2 : 1);
+		base.CurProcessNum = ((Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) ? 2 : 1);
 	}
 
-	public override void Process(int _param = -1)
+	public override void CheckNowStateAndProcess(int _param = -1)
 	{
-		switch (base.ProcessID)
+		switch (base.CurProcessNum)
 		{
 		case 1:
 			TutorialOpenDisplayPopupState.SetUpReserve(TutorialOpenDisplayPopupState.TutorialOpenType.JewelDungeon, delegate
 			{
-				ExitionProccess();
+				UpdateScripts();
 				// After ending the tutorial, skips battle play and leaves the battle.
 				Battle.Instance.BattlePlaySkip();
 				Battle.Instance.EscapeFromBattle();
@@ -26,20 +26,20 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 			GameUI.Instance.TutorialLock();
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
-				VillageSideIconManager.Instance.FindSideIcon(IconType.JewelDungeon, true);
-				DungeonGuidePopupState.SetDungeonButton(VillageSideIconManager.Instance.FindSideIcon(IconType.JewelDungeon).transform);
+				VillageSideIconManager.Instance.ScrollTo(IconType.JewelDungeon, true);
+				DungeonGuidePopupState.SetDungeonButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.JewelDungeon).transform);
 				GameUI.Instance.TutorialUnlock();
-			}, () => VillageSideIconManager.Instance.FindSideIcon(IconType.JewelDungeon) != null);
+			}, () => VillageSideIconManager.Instance.GetSideIconObject(IconType.JewelDungeon) != null);
 			break;
 		case 3:
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_08);
 			break;
 		case 4:
 			GameUI.Instance.TutorialLock();
-			Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_WORLD_MAP);
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
-				WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_WORLD_MAP) as WorldMapUIPopupState;
+				WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 				// The content switches only once the world map is on top, and the pointer is
 				// placed 0.5 s after that.
 				worldMapUIPopupState.SwitchContentUI(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).GetComponent<UIJewelDungeon>());
@@ -48,7 +48,7 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 					DungeonGuidePopupState.SetDungeonButton(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).transform);
 					GameUI.Instance.TutorialUnlock();
 				}, 0.5f);
-			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.POPUP_WORLD_MAP);
+			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 			break;
 		case 5:
 		{
@@ -56,8 +56,8 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 			component.Select();
 			// Selects the dungeon, ends this step and runs the next one at once, without a tap
 			// from the player.
-			ExitionProccess();
-			Process();
+			UpdateScripts();
+			CheckNowStateAndProcess();
 			break;
 		}
 		case 6:
@@ -66,13 +66,13 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 			{
 				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_09);
 				GameUI.Instance.TutorialUnlock();
-			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.POPUP_JEWEL_DUNGEON);
+			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI);
 			break;
 		case 7:
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.JewelDungeon, null);
-			ExitionProccess();
+			UpdateScripts();
 			break;
 		}
-		base.Process(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

@@ -1,4 +1,3 @@
-using UI;
 using UnityEngine;
 using GarsaTo;
 
@@ -40,7 +39,7 @@ public class JewelGachaDisplayPopupState : PopupState
 		m_bWillClosed = true;
 		m_bCheckResetCount = false;
 		m_CurrentAnimationState = ANIMATION_STATE.ANI_STATE_NULL;
-		Transform transform = m_goRootPopup.transform.Find("JewelGachaDisplay");
+		Transform transform = contents.transform.Find("JewelGachaDisplay");
 		AniEvent aniEvent = transform.GetComponent<AniEvent>();
 		// Step 1 of the intro animation calls CallBackStep_01, which advances to the reveal.
 		aniEvent.SetRoutine(CallBackStep_01, 1, null);
@@ -52,16 +51,16 @@ public class JewelGachaDisplayPopupState : PopupState
 
 	public override void End()
 	{
-		Util.SetText(m_goRootPopup.transform, "JewelGachaDisplay/01Text_jewelCacha/Text", LocalizedText.Get("JewelGachaDisplayPopupState_SummonTicketJewelTitle"));
-		Util.SetLocalizeText(m_goRootPopup.transform, "JewelGachaDisplay/08Button_OK/Text_OK", "Common_Confirm");
-		Util.SetLocalizeText(m_goRootPopup.transform, "JewelGachaDisplay/09Button_OneMore/Text_OneMore", "Common_OneMoreTime");
+		Util.SetLocalize(contents.transform, "JewelGachaDisplay/01Text_jewelCacha/Text", LocalizedText.GetText("JewelGachaDisplayPopupState_SummonTicketJewelTitle"));
+		Util.SetLocalize(contents.transform, "JewelGachaDisplay/08Button_OK/Text_OK", "Common_Confirm", new object[0]);
+		Util.SetLocalize(contents.transform, "JewelGachaDisplay/09Button_OneMore/Text_OneMore", "Common_OneMoreTime", new object[0]);
 	}
 
 	private void ResetUI()
 	{
-		SpriteText component = m_goRootPopup.transform.Find("JewelGachaDisplay/07JewelName/Text").GetComponent<SpriteText>();
+		SpriteText component = contents.transform.Find("JewelGachaDisplay/07JewelName/Text").GetComponent<SpriteText>();
 		component.Text = m_NewJewel.m_Template.Name;
-		SpriteText component2 = m_goRootPopup.transform.Find("JewelGachaDisplay/07JewelName/Text_Ability01").GetComponent<SpriteText>();
+		SpriteText component2 = contents.transform.Find("JewelGachaDisplay/07JewelName/Text_Ability01").GetComponent<SpriteText>();
 		EquipmentOption firstOption = m_NewJewel.m_FirstOption;
 		if (firstOption.option_id == EquipmentOption.Type.TYPE_NONE)
 		{
@@ -73,34 +72,34 @@ public class JewelGachaDisplayPopupState : PopupState
 			// Rate options get a percent sign, e.g. a value of 5 shows "+5%".
 			if (EquipmentOption.IsRate(firstOption.option_id))
 			{
-				component2.Text = string.Format("{0} +{1}%", LocalizedText.Get(EquipmentOption.GetUiText(firstOption.option_id)), firstOption.option_value.value);
+				component2.Text = string.Format("{0} +{1}%", LocalizedText.GetText(EquipmentOption.GetUiText(firstOption.option_id)), firstOption.option_value.value);
 			}
 			else
 			{
-				component2.Text = string.Format("{0} +{1}", LocalizedText.Get(EquipmentOption.GetUiText(firstOption.option_id)), firstOption.option_value.value);
+				component2.Text = string.Format("{0} +{1}", LocalizedText.GetText(EquipmentOption.GetUiText(firstOption.option_id)), firstOption.option_value.value);
 			}
 			component2.Color = TWEquipmentInstance.GetOptionColor();
 		}
-		UIButton uIButton = m_goRootPopup.transform.Find("JewelGachaDisplay/08Button_OK/ClassUp_Button").GetComponent<UIButton>();
+		UIButton uIButton = contents.transform.Find("JewelGachaDisplay/08Button_OK/ClassUp_Button").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnOK);
-		uIButton = m_goRootPopup.transform.Find("JewelGachaDisplay/09Button_OneMore/ClassUp_Button").GetComponent<UIButton>();
+		uIButton = contents.transform.Find("JewelGachaDisplay/09Button_OneMore/ClassUp_Button").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnOncemore);
 		if (m_stJewelGachaType == JewelGachaType.JEWEL_GACHA_EVOLVE)
 		{
-			Transform transform = m_goRootPopup.transform.Find("JewelGachaDisplay/10Bubble");
+			Transform transform = contents.transform.Find("JewelGachaDisplay/10Bubble");
 			transform.gameObject.SetActive(false);
 			// When evolving with no repeat allowed, the one-more button is disabled and its label
 			// greyed.
 			if (!isOncemore)
 			{
-				uIButton = m_goRootPopup.transform.Find("JewelGachaDisplay/09Button_OneMore/ClassUp_Button").GetComponent<UIButton>();
+				uIButton = contents.transform.Find("JewelGachaDisplay/09Button_OneMore/ClassUp_Button").GetComponent<UIButton>();
 				uIButton.controlIsEnabled = false;
 				uIButton.SetControlState(UIButton.CONTROL_STATE.DISABLED);
-				SpriteText component3 = m_goRootPopup.transform.Find("JewelGachaDisplay/09Button_OneMore/Text_OneMore").GetComponent<SpriteText>();
+				SpriteText component3 = contents.transform.Find("JewelGachaDisplay/09Button_OneMore/Text_OneMore").GetComponent<SpriteText>();
 				component3.Color = new Color(0.5f, 0.5f, 0.5f, 1f);
 			}
 		}
-		ItemIcon component4 = m_goRootPopup.transform.Find("JewelGachaDisplay/05jewel/Jewel").GetComponent<ItemIcon>();
+		ItemIcon component4 = contents.transform.Find("JewelGachaDisplay/05jewel/Jewel").GetComponent<ItemIcon>();
 		component4.SetItem(m_NewJewel);
 		component4.SetSize(150f, 150f);
 	}
@@ -125,7 +124,7 @@ public class JewelGachaDisplayPopupState : PopupState
 
 	public override void OnDestory()
 	{
-		ItemIcon component = m_goRootPopup.transform.Find("JewelGachaDisplay/05jewel/Jewel").GetComponent<ItemIcon>();
+		ItemIcon component = contents.transform.Find("JewelGachaDisplay/05jewel/Jewel").GetComponent<ItemIcon>();
 		component.Clear();
 		component.ReleaseObject();
 		m_anim.Stop();

@@ -25,7 +25,7 @@ public class JewelIcon : ItemIcon
         RefreshSprite();
         RefreshSpec();
 
-        Util.SetLayerDeap(this.gameObject, Game.modelessLayer);
+        Util.SetSpriteLayer(this.gameObject, Game.modelessLayer);
         this.gameObject.layer = Game.modelessUILayer;
         SetLayer(this.gameObject.layer);
         this.SetSize(iconSize.x, iconSize.y);

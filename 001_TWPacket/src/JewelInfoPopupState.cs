@@ -1,4 +1,3 @@
-using UI;
 using UnityEngine;
 
 public class JewelInfoPopupState : PopupState
@@ -30,31 +29,31 @@ public class JewelInfoPopupState : PopupState
 	/// </summary>
 	public static void Open(TWJewelInstance equip, PopupState.PopupPosition pos = PopupState.PopupPosition.MouseClickPoint, CloseAction InOnCloseWithEquipAction = null, CloseAction InOnCloseWithoutEquipAction = null)
 	{
-		JewelInfoPopupState jewelInfoPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_EQUIPMENT_INFORM) as JewelInfoPopupState;
+		JewelInfoPopupState jewelInfoPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI) as JewelInfoPopupState;
 		jewelInfoPopupState.m_PopupEquipment = equip;
 		jewelInfoPopupState.m_Position = pos;
 		jewelInfoPopupState.m_OnCloseWithEquipAction = InOnCloseWithEquipAction;
 		jewelInfoPopupState.m_OnCloseWithoutEquipAction = InOnCloseWithoutEquipAction;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_EQUIPMENT_INFORM);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI);
 	}
 
 	public static void Open(TWJewelInstance equip, PopupState.PopupPosition pos = PopupState.PopupPosition.MouseClickPoint, CloseAction InOnCloseWithEquipAction = null)
 	{
-		JewelInfoPopupState jewelInfoPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_EQUIPMENT_INFORM) as JewelInfoPopupState;
+		JewelInfoPopupState jewelInfoPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI) as JewelInfoPopupState;
 		jewelInfoPopupState.m_PopupEquipment = equip;
 		jewelInfoPopupState.m_Position = pos;
 		// Clears the without-equip action so that a callback from an earlier opening is not
 		// reused.
 		jewelInfoPopupState.m_OnCloseWithoutEquipAction = null;
 		jewelInfoPopupState.m_OnCloseWithEquipAction = InOnCloseWithEquipAction;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_EQUIPMENT_INFORM);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI);
 	}
 
 	public override void End()
 	{
-		Util.SetLocalizeText(m_goRootPopup.transform, "Popup/03Button_Buy/Text", "Common_Buy");
-		Util.SetLocalizeText(m_goRootPopup.transform, "Popup/04Button_Cancel/Text", "Common_Close");
-		Util.SetLocalizeText(m_goRootPopup.transform, "Popup/05Button_Ok/Text", "Common_Confirm");
+		Util.SetLocalize(contents.transform, "Popup/03Button_Buy/Text", "Common_Buy", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/04Button_Cancel/Text", "Common_Close", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/05Button_Ok/Text", "Common_Confirm", new object[0]);
 	}
 
 	/// <summary>
@@ -63,10 +62,10 @@ public class JewelInfoPopupState : PopupState
 	/// </summary>
 	public override void OnDestory()
 	{
-		ItemIcon component = m_goRootPopup.transform.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
+		ItemIcon component = contents.transform.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
 		component.Clear();
 		component.ReleaseObject();
-		Transform transform = m_goRootPopup.transform;
+		Transform transform = contents.transform;
 		UIButton component2 = transform.Find("Popup/05Button_Ok").GetComponent<UIButton>();
 		component2.RemoveInputDelegate(CallBackOnCloseWithEquipAction);
 		component2 = transform.Find("Popup/BACK_CLICK").GetComponent<UIButton>();
@@ -75,7 +74,7 @@ public class JewelInfoPopupState : PopupState
 		component3.RemoveInputDelegate(CallBackOnCloseWithEquipAction);
 		UIButton component4 = transform.Find("Popup/03Button_Buy").GetComponent<UIButton>();
 		component4.RemoveInputDelegate(CallBackOnCloseWithoutEquipAction);
-		EZScreenPlacement component5 = m_goRootPopup.GetComponent<EZScreenPlacement>();
+		EZScreenPlacement component5 = contents.GetComponent<EZScreenPlacement>();
 		component5.enabled = false;
 	}
 
@@ -83,7 +82,7 @@ public class JewelInfoPopupState : PopupState
 	{
 		// Restores the main HUD only when this pop-up sits directly above the item inventory, with
 		// two states on the stack.
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_ITEM_INVENTORY) && Game.CountSubGameStateStack == 2)
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_MANAGEMENT_UI) && Game.CountSubGameStateStack == 2)
 		{
 			GameUI.SetActiveGUI_ON_PLAY_STATE(true);
 			GameUI.SetVisibleInfoUI(true, false);

@@ -54,9 +54,9 @@ public partial class JewelManagementPopupState : PopupState
 	/// </summary>
 	public static void Go(TWJewelInstance powerUpTarget)
 	{
-		var jewelManagement = Game.GetSubGSO(Game.SUB_GAME_STATE.JEWEL_MANAGEMENT) as JewelManagementPopupState;
+		var jewelManagement = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_MANAGEMENT_UI) as JewelManagementPopupState;
 		jewelManagement.curTargetJewel= powerUpTarget;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.JEWEL_MANAGEMENT);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_MANAGEMENT_UI);
 	}
 	
 	public override void OnEnter ()
@@ -67,7 +67,7 @@ public partial class JewelManagementPopupState : PopupState
 #region # Feed Slot List
 		for (int i=0; i<MAX_FEED_SLOT_COUNT; ++i)
 		{
-			feedItemIcons[i] = etdUI.transform.Find("JewelUI/01Left/02Material/"+(i+1).ToString()).GetComponent<ItemIcon>();
+			feedItemIcons[i] = contents.transform.Find("JewelUI/01Left/02Material/"+(i+1).ToString()).GetComponent<ItemIcon>();
 			feedSlotBtns[i] = feedItemIcons[i].GetComponent<UIButton>();
 			feedSlotBtns[i].SetInputDelegate(RemoveFromFeedList);
 			feedAnimations[i] = feedItemIcons[i].GetComponent<Animation>();
@@ -75,38 +75,38 @@ public partial class JewelManagementPopupState : PopupState
 #endregion
 
 #region # Target Slot Item
-		bgTargetItemIcon = etdUI.transform.Find("JewelUI/01Left/03Target/Center").GetComponent<ItemIcon>();	
-		bgMaxUpgradeEffect = etdUI.transform.Find("JewelUI/01Left/03Target/Jewel_MaxUpgrade_Effect").gameObject;
-		animationMagic = etdUI.transform.Find("JewelUI/01Left/01Magic").gameObject.animation;
+		bgTargetItemIcon = contents.transform.Find("JewelUI/01Left/03Target/Center").GetComponent<ItemIcon>();	
+		bgMaxUpgradeEffect = contents.transform.Find("JewelUI/01Left/03Target/Jewel_MaxUpgrade_Effect").gameObject;
+		animationMagic = contents.transform.Find("JewelUI/01Left/01Magic").gameObject.animation;
 		
-		uiStateBtnPowerUp = etdUI.transform.Find("JewelUI/02Right_Jewel/03PowerUp_Button").GetComponent<UIStateToggleBtn>();
+		uiStateBtnPowerUp = contents.transform.Find("JewelUI/02Right_Jewel/03PowerUp_Button").GetComponent<UIStateToggleBtn>();
 		uiStateBtnPowerUp.SetInputDelegate(OnClickPowerUp);	
 		
-		uiBtnCancel = etdUI.transform.Find("JewelUI/02Right_Jewel/02Cancel_Button").GetComponent<UIButton>();
+		uiBtnCancel = contents.transform.Find("JewelUI/02Right_Jewel/02Cancel_Button").GetComponent<UIButton>();
 		uiBtnCancel.SetInputDelegate(PopState);	
 		
-		powerUpCost = etdUI.transform.Find("JewelUI/02Right_Jewel/03PowerUp_Button/CurrencyText").GetComponent<CurrencyText>();
+		powerUpCost = contents.transform.Find("JewelUI/02Right_Jewel/03PowerUp_Button/CurrencyText").GetComponent<CurrencyText>();
 		
-		expectInfoParent = etdUI.transform.Find("JewelUI/ExpectInfo").gameObject;
+		expectInfoParent = contents.transform.Find("JewelUI/ExpectInfo").gameObject;
 		completedPowerUpText = expectInfoParent.transform.Find("03Text_cannot_powerup").gameObject;
 		upgradedOptionText = expectInfoParent.transform.Find("02Text_now_option").GetComponent<SpriteText>();
 		expectOptionText = expectInfoParent.transform.Find("03Text_after_option").GetComponent<SpriteText>();
 		arrowIcon = expectInfoParent.transform.Find("ArrowIcon").gameObject;
-		emptyMaterial = etdUI.transform.Find("JewelUI/02Right_Jewel/01JewelInfoBox/02Text_Empty").gameObject;
-		maxLevelNormalParent = etdUI.transform.Find("JewelUI/02Right_Jewel/01JewelInfoBox/Normal_MaxLevel").gameObject;
+		emptyMaterial = contents.transform.Find("JewelUI/02Right_Jewel/01JewelInfoBox/02Text_Empty").gameObject;
+		maxLevelNormalParent = contents.transform.Find("JewelUI/02Right_Jewel/01JewelInfoBox/Normal_MaxLevel").gameObject;
 		markOptionLevelNow = maxLevelNormalParent.transform.Find("ExpectInfo/02Text_now_option").GetComponent<SpriteText>();
-		maxLevelLegendParent = etdUI.transform.Find("JewelUI/02Right_Jewel/01JewelInfoBox/Legend_MaxLevel").gameObject;
+		maxLevelLegendParent = contents.transform.Find("JewelUI/02Right_Jewel/01JewelInfoBox/Legend_MaxLevel").gameObject;
 		markOptionLevelExpect = maxLevelLegendParent.transform.Find("ExpectInfo/02Text_now_option").GetComponent<SpriteText>();
 		markOptionText = maxLevelLegendParent.transform.Find("ExpectInfo2/03Text_Legend_option").GetComponent<SpriteText>();
-		markOptionListText = Util.GetTrsfChlid<SpriteText>(maxLevelLegendParent.transform, "jewelry_Info/BT_Frame/text_Legend/TextListItemContainer/Text");
-		markOptionList = Util.GetTrsfChlid<UIScrollList>(maxLevelLegendParent.transform, "jewelry_Info/BT_Frame/text_Legend");
+		markOptionListText = Util.GetChild<SpriteText>(maxLevelLegendParent.transform, "jewelry_Info/BT_Frame/text_Legend/TextListItemContainer/Text");
+		markOptionList = Util.GetChild<UIScrollList>(maxLevelLegendParent.transform, "jewelry_Info/BT_Frame/text_Legend");
 #endregion
 		
 		// A new scroll list is built on every enter. OnExit destroys it, so nothing from a
 		// previous visit carries over.
 		foregroundItemScrollList = ItemScrollList.Create(null, null);
-		foregroundItemScrollList.transform.parent = etdUI.transform.Find("JewelUI/02Right_Jewel/01JewelInfoBox/ItemList");
-		foregroundItemScrollList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.name);
+		foregroundItemScrollList.transform.parent = contents.transform.Find("JewelUI/02Right_Jewel/01JewelInfoBox/ItemList");
+		foregroundItemScrollList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.Default);
 		foregroundItemScrollList.transform.localPosition = new Vector3(0, 0, -11);
 		foregroundItemScrollList.SetViewableAreaVertical(400);
 		foregroundItemScrollList.bItemClip = true;
@@ -118,18 +118,18 @@ public partial class JewelManagementPopupState : PopupState
 	
 	public override void OnLocalize()
 	{
-		Util.GetTrsfChlid(etdUI.transform, "JewelUI/00BG/00Title/01Text",
-			"Common_JewelPowerUp");
-		Util.GetTrsfChlid(etdUI.transform, "JewelUI/02Right_Jewel/01JewelInfoBox/Normal_MaxLevel/03Text_FullUpgraded",
-			"JewelManagementPopupState_CannotPowerUpJewel");
-		Util.GetTrsfChlid(etdUI.transform, "JewelUI/02Right_Jewel/01JewelInfoBox/02Text_Empty",
-			"Common_EmptyMaterialForPowerUp");
-		Util.GetTrsfChlid(etdUI.transform, "JewelUI/02Right_Jewel/01JewelInfoBox/Legend_MaxLevel/01Text_FullUpgraded",
-			"JewelManagementPopupState_CannotPowerUpJewel");
-		Util.GetTrsfChlid(etdUI.transform, "JewelUI/02Right_Jewel/03PowerUp_Button/Text",
-			"Common_JewelPowerUp");
-		Util.GetTrsfChlid(etdUI.transform, "JewelUI/ExpectInfo/03Text_cannot_powerup",
-			"Common_CompletedPowerUp");
+		Util.SetLocalize(contents.transform, "JewelUI/00BG/00Title/01Text",
+			"Common_JewelPowerUp", new object[0]);
+		Util.SetLocalize(contents.transform, "JewelUI/02Right_Jewel/01JewelInfoBox/Normal_MaxLevel/03Text_FullUpgraded",
+			"JewelManagementPopupState_CannotPowerUpJewel", new object[0]);
+		Util.SetLocalize(contents.transform, "JewelUI/02Right_Jewel/01JewelInfoBox/02Text_Empty",
+			"Common_EmptyMaterialForPowerUp", new object[0]);
+		Util.SetLocalize(contents.transform, "JewelUI/02Right_Jewel/01JewelInfoBox/Legend_MaxLevel/01Text_FullUpgraded",
+			"JewelManagementPopupState_CannotPowerUpJewel", new object[0]);
+		Util.SetLocalize(contents.transform, "JewelUI/02Right_Jewel/03PowerUp_Button/Text",
+			"Common_JewelPowerUp", new object[0]);
+		Util.SetLocalize(contents.transform, "JewelUI/ExpectInfo/03Text_cannot_powerup",
+			"Common_CompletedPowerUp", new object[0]);
 	}
 	
 	public override void OnResume ()
@@ -245,7 +245,7 @@ public partial class JewelManagementPopupState : PopupState
 		if (ptr.evt!= POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 		
-		var heroManage = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_HERO_MANAGE) as HeroPubUIPopupState;
+		var heroManage = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 		heroManage.onPopStateDelegate(null);
 		heroManage.onPopStateDelegate = null;
 		
@@ -327,7 +327,7 @@ public partial class JewelManagementPopupState : PopupState
 		{
 			// The message takes the enchant level, the shape name and the missing count. With one
 			// jewel fed it asks for 2 more.
-			GameUI.ToastPopupMessege(LocalizedText.Get("JewelManagementPopupState_NoEnoughJewelForPowerUp",
+			GameUI.ToastPopupMessege(LocalizedText.GetText("JewelManagementPopupState_NoEnoughJewelForPowerUp",
 				curTargetJewel.mnEnchantLv, GetJewelShapeNameForMessage(curTargetJewel.mObjJewelInfo.mJewelShape),
 				MAX_FEED_SLOT_COUNT-feedList.Count));
 			return;
@@ -362,15 +362,15 @@ public partial class JewelManagementPopupState : PopupState
 		switch(shapeType)
 		{
 			case Jewel.JEWEL_SHAPE.JEWEL_SHAPE_CIRCLE:
-				return LocalizedText.Get("JewelManagementPopupState_CircleJewel");
+				return LocalizedText.GetText("JewelManagementPopupState_CircleJewel");
 			case Jewel.JEWEL_SHAPE.JEWEL_SHAPE_HEART:
-				return LocalizedText.Get("JewelManagementPopupState_HearJewel");
+				return LocalizedText.GetText("JewelManagementPopupState_HearJewel");
 			case Jewel.JEWEL_SHAPE.JEWEL_SHAPE_MARQUISE:
-				return LocalizedText.Get("JewelManagementPopupState_MarquiseJewel");
+				return LocalizedText.GetText("JewelManagementPopupState_MarquiseJewel");
 			case Jewel.JEWEL_SHAPE.JEWEL_SHAPE_SQUARE:
-				return LocalizedText.Get("JewelManagementPopupState_SquareJewel");
+				return LocalizedText.GetText("JewelManagementPopupState_SquareJewel");
 			case Jewel.JEWEL_SHAPE.JEWEL_SHAPE_TRIANGLE:
-				return LocalizedText.Get("JewelManagementPopupState_TriangleJewel");
+				return LocalizedText.GetText("JewelManagementPopupState_TriangleJewel");
 			default:
 				return string.Empty;
 		}
@@ -396,12 +396,12 @@ public partial class JewelManagementPopupState : PopupState
 		var ret = TWNetwork.RequestPacket("TWReqJewelPowerup" , curTargetJewel.id, feedList_id);
 
 		// Poll once per frame until the request finishes.
-		while (ret.isOvered == false)
+		while (ret.process_finished == false)
 		{
 			yield return null;
 		}
 
-		if (ret.isSuccess == false)
+		if (ret.ReceivedPacketSucceeded == false)
 		{
 			// do roll back things
 			uiStateBtnPowerUp.controlIsEnabled = true;
@@ -511,14 +511,14 @@ public partial class JewelManagementPopupState : PopupState
 		if (animationMagic != null)
 			animationMagic.Play("JewelPowerUP_Success");
 		
-		Game.twSound.PlayEffect("request02");
+		Game.twSound.SE_Play("request02", false);
 	}
 	
 	/// <summary>
 	/// Back behaves like tapping Cancel. It is ignored while a request or effect has Cancel
 	/// disabled.
 	/// </summary>
-	public override void OnBackKey()
+	public override void OnClosePopupState()
 	{
 		if (uiBtnCancel.controlIsEnabled)
 		{
@@ -564,14 +564,14 @@ public partial class JewelManagementPopupState : PopupState
 			{
 				if (EquipmentOption.IsPercentTypeVisualOption (curTargetJewel.mUnequipSideResOption.res_category))
 				{
-					option =LocalizedText.Get(EquipmentOption.GetDescriptionTextID(curTargetJewel.mUnequipSideResOption.res_category));
+					option =LocalizedText.GetText(EquipmentOption.GetDescriptionTextID(curTargetJewel.mUnequipSideResOption.res_category));
 					// Percent-type options get a % suffix; other options show the raw ratio.
 					upgradedOptionText.Text = string.Format("{0} +{1}%", option, curTargetJewel.mUnequipSideResOption.ratio);
 					expectOptionText.Text = string.Format("+{0}%", tempJewel.mUnequipSideResOption.ratio);
 				}
 				else
 				{
-					option =LocalizedText.Get(EquipmentOption.GetDescriptionTextID(curTargetJewel.mUnequipSideResOption.res_category));
+					option =LocalizedText.GetText(EquipmentOption.GetDescriptionTextID(curTargetJewel.mUnequipSideResOption.res_category));
 					upgradedOptionText.Text = string.Format("{0} +{1}", option, curTargetJewel.mUnequipSideResOption.ratio);
 					expectOptionText.Text = string.Format("+{0}", tempJewel.mUnequipSideResOption.ratio);
 				}
@@ -608,7 +608,7 @@ public partial class JewelManagementPopupState : PopupState
 				if ( animationMagic.isPlaying == true || curTargetJewel.IsPowerUpable() == false )
 					itemOfslot.Text = string.Empty;
 				else
-					itemOfslot.Text = LocalizedText.Get("Common_ChoiceMaterial");
+					itemOfslot.Text = LocalizedText.GetText("Common_ChoiceMaterial");
 			}
 			
 			feedItemIcons[i].SetSize(110, 110);

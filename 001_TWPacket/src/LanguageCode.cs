@@ -172,7 +172,7 @@ public static class LanguageCode
 		}
 		else if (InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.LEBI)
 		{
-			return LocalizedText.Get("Common_LebiCurrency");
+			return LocalizedText.GetText("Common_LebiCurrency");
 		}
 		else
 		{

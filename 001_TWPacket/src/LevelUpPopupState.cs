@@ -12,12 +12,12 @@ public class LevelUpPopupState : PopupState
 	/// </summary>
 	public static void Go(System.Action onClosePopup)
 	{
-		LevelUpPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.LEVEL_UP) as LevelUpPopupState;
+		LevelUpPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_LEVEL_UP) as LevelUpPopupState;
         popup.onStateActive = onClosePopup;
 		
 		StarterRewardPopupState.CheckStarterReward();
-		Game.PushSubGameState(Game.SUB_GAME_STATE.LEVEL_UP);
-		Game.twSound.PlayEffect("PopUpLevelUp");
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_LEVEL_UP);
+		Game.twSound.SE_Play("PopUpLevelUp", false);
 		// Levels 3, 10, 15 and 20 set one flag; 30 through 50 in steps of 5 set the other. Nothing
 		// here resets either flag.
 		if ((UserStat.MyStat.Level == 3) || (UserStat.MyStat.Level == 10)
@@ -41,11 +41,11 @@ public class LevelUpPopupState : PopupState
 	public override void OnEnter ()
 	{
         stateShutterBlack = true;
-		root = etdUI.transform;
+		root = contents.transform;
 		UserStat uStat = UserStat.MyStat;
 		int lv = uStat.Level;
 		SpriteText text = root.Find("02Frame").Find("01Text_UserLevel").gameObject.GetComponent<SpriteText>();
-		text.text = lv.ToString();
+		text.Text = lv.ToString();
 
         ParticleSystem[] particleSystems = root.gameObject.GetComponentsInChildren<ParticleSystem>();
         foreach (ParticleSystem particleSystem in particleSystems)

@@ -102,7 +102,7 @@ public sealed class LoadingUI : MonoBehaviour
 			}
 			LoadingInfo loadingInfo = new LoadingInfo();
 			loadingInfo.key = key;
-			Transform transform = Util.Find<Transform>(instance.transform, Util.Concat(_iPath, "/", loadingInfo.key));
+			Transform transform = Util.GetChild<Transform>(instance.transform, Util.Concat(_iPath, "/", loadingInfo.key));
 			loadingInfo.obj = transform.gameObject;
 			_listInfo.Add(loadingInfo);
 			return loadingInfo;
@@ -296,32 +296,32 @@ public sealed class LoadingUI : MonoBehaviour
 		_dicLoadingTrans.Clear();
 		if (_ezScreenPlacement == null)
 		{
-			_ezScreenPlacement = Util.Find<EZScreenPlacement>(base.gameObject, _ezScreenPlacementPath);
+			_ezScreenPlacement = Util.GetChild<EZScreenPlacement>(base.gameObject, _ezScreenPlacementPath);
 		}
 		if (_progressBar == null)
 		{
-			_progressBar = Util.Find<UIProgressBar>(base.gameObject, _progressPath);
+			_progressBar = Util.GetChild<UIProgressBar>(base.gameObject, _progressPath);
 		}
 		if (_textPercent == null)
 		{
-			_textPercent = Util.Find<SpriteText>(base.gameObject, _textPercentPath);
+			_textPercent = Util.GetChild<SpriteText>(base.gameObject, _textPercentPath);
 		}
 		// cdnLoadingInfo is added only by InitCndLoading and removed by DestroyCDNLoading.
-		_dicLoadingTrans.Add(LOADING_TRANFORM_TYPE.eLoading, Util.Find<Transform>(base.gameObject, _backgroundPath));
-		_dicLoadingTrans.Add(LOADING_TRANFORM_TYPE.rightInfo, Util.Find<Transform>(base.gameObject, _rightInfo));
+		_dicLoadingTrans.Add(LOADING_TRANFORM_TYPE.eLoading, Util.GetChild<Transform>(base.gameObject, _backgroundPath));
+		_dicLoadingTrans.Add(LOADING_TRANFORM_TYPE.rightInfo, Util.GetChild<Transform>(base.gameObject, _rightInfo));
 		LoadingObj loadingObj = new LoadingObj(_rightImgInfoPath);
-		SpriteText spriteText = Util.Find<SpriteText>(base.transform, _rightHeroStarPath);
-		SpriteText spriteText2 = Util.Find<SpriteText>(base.transform, _rightHeroNamePath);
+		SpriteText spriteText = Util.GetChild<SpriteText>(base.transform, _rightHeroStarPath);
+		SpriteText spriteText2 = Util.GetChild<SpriteText>(base.transform, _rightHeroNamePath);
 		// Star text fills the title slot and name text fills the tip slot, matching
 		// SetLoadingInfo's star→titleText and name→tipText.
 		loadingObj.InitTextType(LOADING_TEXT_TYPE.eTitle, spriteText);
 		loadingObj.InitTextType(LOADING_TEXT_TYPE.eTip, spriteText2);
 		_dicLoadingObj.Add(LOADING_OBJ_TYPE.rightObj, loadingObj);
-		_tip = Util.Find<Transform>(base.transform, _tipPath);
+		_tip = Util.GetChild<Transform>(base.transform, _tipPath);
 		_tip.gameObject.SetActive(true);
-		_tipText = Util.Find<SpriteText>(base.transform, _tiptTextPath);
+		_tipText = Util.GetChild<SpriteText>(base.transform, _tiptTextPath);
 		HideLoading();
-		Transform transform = Util.Find<Transform>(base.transform, _rightInfo);
+		Transform transform = Util.GetChild<Transform>(base.transform, _rightInfo);
 		if (transform != null)
 		{
 			// Components are added only when missing, so running init again does not stack them.
@@ -346,22 +346,22 @@ public sealed class LoadingUI : MonoBehaviour
 	private void InitCndLoading()
 	{
 		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Game.contents.Load(_cdnLodinInfoPath, typeof(GameObject)));
-		Transform transform = Util.Find<Transform>(base.transform, "LoadingUI");
+		Transform transform = Util.GetChild<Transform>(base.transform, "LoadingUI");
 		gameObject.name = "LoadingCDNInfo";
 		gameObject.transform.parent = transform;
 		gameObject.transform.localPosition = new Vector3(0f, 80f, -5f);
 		_dicLoadingTrans.Add(LOADING_TRANFORM_TYPE.cdnLoadingInfo, gameObject.transform);
 		LoadingObj loadingObj = new LoadingObj(_leftImgInfoPath);
-		SpriteText spriteText = Util.Find<SpriteText>(gameObject.transform, _leftTitleTextPath);
-		SpriteText spriteText2 = Util.Find<SpriteText>(gameObject.transform, _letTipTextPath);
+		SpriteText spriteText = Util.GetChild<SpriteText>(gameObject.transform, _leftTitleTextPath);
+		SpriteText spriteText2 = Util.GetChild<SpriteText>(gameObject.transform, _letTipTextPath);
 		loadingObj.InitTextType(LOADING_TEXT_TYPE.eTitle, spriteText);
 		loadingObj.InitTextType(LOADING_TEXT_TYPE.eTip, spriteText2);
 		_dicLoadingObj.Add(LOADING_OBJ_TYPE.ecdnLoading, loadingObj);
-		UIButton uIButton = Util.Find<UIButton>(gameObject.transform, "EZScreenPlaceLeft/LeftButton");
+		UIButton uIButton = Util.GetChild<UIButton>(gameObject.transform, "EZScreenPlaceLeft/LeftButton");
 		uIButton.SetInputDelegate(OnDecreaseLoadingPage);
-		UIButton uIButton2 = Util.Find<UIButton>(gameObject.transform, "EZScreenPlaceRight/RightButton");
+		UIButton uIButton2 = Util.GetChild<UIButton>(gameObject.transform, "EZScreenPlaceRight/RightButton");
 		uIButton2.SetInputDelegate(OnIncreaseLoadingPage);
-		_progressBarFile = Util.Find<UIProgressBar>(gameObject.transform, "05_LoadingGageFile/ProgressBarFrame/ProgressBar");
+		_progressBarFile = Util.GetChild<UIProgressBar>(gameObject.transform, "05_LoadingGageFile/ProgressBarFrame/ProgressBar");
 		// Pages come from TitleText keys, so TitleText needs a loaded table here. Its GetKEYList
 		// returns null without one.
 		InitCdnTipLoadInfo();
@@ -564,7 +564,7 @@ public sealed class LoadingUI : MonoBehaviour
 		// placement may not be cached yet.
 		if (_ezScreenPlacement == null)
 		{
-			_ezScreenPlacement = Util.Find<EZScreenPlacement>(base.gameObject, _ezScreenPlacementPath);
+			_ezScreenPlacement = Util.GetChild<EZScreenPlacement>(base.gameObject, _ezScreenPlacementPath);
 		}
 		_ezScreenPlacement.enabled = false;
 		base.transform.position = _initPos;

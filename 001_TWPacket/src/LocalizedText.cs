@@ -27,7 +27,7 @@ public class LocalizedText
 	public static void Load(string langCode)
 	{
 		langCode = langCode.ToUpper();
-		if (!LanguageCode.SupportedLanguage.Contains(langCode))
+		if (!LanguageCode.SupportedLanguage.IsSupported(langCode))
 		{
 			langCode = LanguageCode.LangOption_Default();
 		}
@@ -59,13 +59,13 @@ public class LocalizedText
 		{
 			return;
 		}
-		if (!LanguageCode.SupportedLanguage.Contains(langCode))
+		if (!LanguageCode.SupportedLanguage.IsSupported(langCode))
 		{
 			langCode = LanguageCode.LangOption_Default();
 		}
 		instance._langCode = langCode;
 		instance.textTable = table;
-		GameUI.m_spriteFont = FontStore.Get(UIManager.instance.GetDefaultFontAsset(UIManager.FONT_TYPE.DEFAULT));
+		GameUI.m_spriteFont = FontStore.FindFontAsset(UIManager.instance.GetDefaultFontAsset(UIManager.FONT_TYPE.DEFAULT));
 		LanguageCode.ReloadGUI("CommonUI");
 		LanguageCode.ReloadGUI("ModelessPopupUIs");
 		LanguageCode.ReloadGUI("VillageHUD");

@@ -73,10 +73,10 @@ public sealed class MATManager : MonoBehaviour, IModuleManager
 	public static void SetUID()
 	{
 		string tUID = "0";
-		if (PlayerInfo.IsGuest == true)
+		if (PlayerInfo.isGuest == true)
 			tUID = PlayerPrefs.GetString("guest_uid");
 		else
-			tUID = PlayerInfo.Instance.uid.ToString();
+			tUID = PlayerInfo.current.uidFromServer.ToString();
 		MATBinding.SetUserId(tUID);
 		MATBinding.MeasureSession();
 	}

@@ -11,10 +11,10 @@ public class MagicSocketPopupState : PopupState
 	/// </summary>
 	public static void Go(TWJewelInstance socketItem, System.Action okHandler)
 	{		
-		MagicSocketPopupState magicSocket = Game.GetSubGSO(Game.SUB_GAME_STATE.MAGIC_SOCKET) as MagicSocketPopupState;
+		MagicSocketPopupState magicSocket = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_MAGIC_SOCKET_UI) as MagicSocketPopupState;
 		magicSocket.okDelegate = okHandler;
 		magicSocket.socketJewel= socketItem;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.MAGIC_SOCKET);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_MAGIC_SOCKET_UI);
 		
 		return ;
 	}
@@ -22,7 +22,7 @@ public class MagicSocketPopupState : PopupState
 	public override void OnEnter ()
 	{		
 		stateShutterBlack = true;
-		ItemIcon socketItem = etdUI.transform.Find("Popup867x378/JewelIcon/jewel").GetComponent<ItemIcon>();
+		ItemIcon socketItem = contents.transform.Find("Popup867x378/JewelIcon/jewel").GetComponent<ItemIcon>();
 		socketItem.SetItem(socketJewel);
 		socketItem.SetSize(120, 120);
 		
@@ -33,16 +33,16 @@ public class MagicSocketPopupState : PopupState
 		// 1200.
 		emptyJewel.rsc_id = socketJewel.mObjJewelInfo.mnRscID*100;
 		
-		ItemIcon emptySocketItem = etdUI.transform.Find("Popup867x378/JewelIcon/empty").GetComponent<ItemIcon>();
+		ItemIcon emptySocketItem = contents.transform.Find("Popup867x378/JewelIcon/empty").GetComponent<ItemIcon>();
 		emptySocketItem.SetItem(emptyJewel);
 		// The level mark is hidden on the empty preview.
 		emptySocketItem.MarkJewelLv(false);
 		emptySocketItem.SetSize(160, 160);
 		
-		UIButton btn = etdUI.transform.Find("Popup867x378/BT01_No").GetComponent<UIButton>();
+		UIButton btn = contents.transform.Find("Popup867x378/BT01_No").GetComponent<UIButton>();
 		btn.SetInputDelegate(MagicSocketCancel);
 		
-		btn = etdUI.transform.Find("Popup867x378/BT01_Yes").GetComponent<UIButton>();
+		btn = contents.transform.Find("Popup867x378/BT01_Yes").GetComponent<UIButton>();
 		btn.SetInputDelegate(MagicSocketOk);
 		
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
@@ -53,14 +53,14 @@ public class MagicSocketPopupState : PopupState
 	
 	public override void OnLocalize ()
 	{		
-		Util.GetTrsfChlid(etdUI.transform, "Popup867x378/BT01_No/Text_NO",
-			"Common_Cancel");
-		Util.GetTrsfChlid(etdUI.transform, "Popup867x378/BT01_Yes/Text_YES",
-			"Common_Confirm");
-		Util.GetTrsfChlid(etdUI.transform, "Popup867x378/Text_Title",
-			"Common_EquipJewel");
-		Util.GetTrsfChlid(etdUI.transform, "Popup867x378/Text_Product",
-			"MagicSocketPopupState_GuideMagicSocket");
+		Util.SetLocalize(contents.transform, "Popup867x378/BT01_No/Text_NO",
+			"Common_Cancel", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x378/BT01_Yes/Text_YES",
+			"Common_Confirm", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x378/Text_Title",
+			"Common_EquipJewel", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x378/Text_Product",
+			"MagicSocketPopupState_GuideMagicSocket", new object[0]);
 	}
 	
 	public override void OnResume ()
@@ -85,18 +85,18 @@ public class MagicSocketPopupState : PopupState
 	/// </summary>
 	public override void OnExit ()
 	{		
-		ItemIcon socketItem = etdUI.transform.Find("Popup867x378/JewelIcon/jewel").GetComponent<ItemIcon>();
+		ItemIcon socketItem = contents.transform.Find("Popup867x378/JewelIcon/jewel").GetComponent<ItemIcon>();
 		socketItem.Clear();
 		socketItem.ReleaseObject();
 		
-		ItemIcon emptySocketItem = etdUI.transform.Find("Popup867x378/JewelIcon/empty").GetComponent<ItemIcon>();
+		ItemIcon emptySocketItem = contents.transform.Find("Popup867x378/JewelIcon/empty").GetComponent<ItemIcon>();
 		emptySocketItem.Clear();
 		emptySocketItem.ReleaseObject();
 		
-		UIButton btn = etdUI.transform.Find("Popup867x378/BT01_No").GetComponent<UIButton>();
+		UIButton btn = contents.transform.Find("Popup867x378/BT01_No").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(MagicSocketCancel);
         
-		btn = etdUI.transform.Find("Popup867x378/BT01_Yes").GetComponent<UIButton>();
+		btn = contents.transform.Find("Popup867x378/BT01_Yes").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(MagicSocketOk);
 	}
 	

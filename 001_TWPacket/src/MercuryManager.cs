@@ -103,10 +103,10 @@ public sealed class MercuryManager : MonoBehaviour, IModuleManager
     public string getUID()
     {
         string nUID = string.Empty;
-        if (PlayerInfo.IsGuest == true)
+        if (PlayerInfo.isGuest == true)
             nUID = PlayerPrefs.GetString("guest_uid");
         else
-            nUID = PlayerInfo.Instance.uid.ToString();
+            nUID = PlayerInfo.current.uidFromServer.ToString();
         return nUID;
     }
 
@@ -115,7 +115,7 @@ public sealed class MercuryManager : MonoBehaviour, IModuleManager
     {
         string nUID = instance.getUID();
 
-        mercuryPlugin.mercuryShowEx(nUID, MERCURY_SHOW_BOARD_LIST, TWServerManager.GetGameIdentify());
+        mercuryPlugin.mercuryShowEx(nUID, MERCURY_SHOW_BOARD_LIST, TWServerManager.GetLocale());
     }
 
     //이벤트 배너를 출력
@@ -123,8 +123,8 @@ public sealed class MercuryManager : MonoBehaviour, IModuleManager
     {
         // The confirm callback calls this method again, which re-checks the network before
         // showing.
-        if(TWNetwork.NetworkState == NetworkReachability.NotReachable) {
-			NetworkErrorAlertPopupState.Open("txt_error", "txt_module_network_unreachable", "txt_confirm", delegate {
+        if(TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE) {
+			NetworkErrorAlertPopupState.ShowConfirmPopup("txt_error", "txt_module_network_unreachable", "txt_confirm", delegate {
 				OnForcedShowNoticeEvent();
 			});
 			return;
@@ -132,14 +132,14 @@ public sealed class MercuryManager : MonoBehaviour, IModuleManager
 
         string nUID = instance.getUID();
 
-        mercuryPlugin.mercuryShowEx(nUID, MERCURY_SHOW_EVENT_BANNER, TWServerManager.GetGameIdentify());
+        mercuryPlugin.mercuryShowEx(nUID, MERCURY_SHOW_EVENT_BANNER, TWServerManager.GetLocale());
     }
 
     //공지를 출력
     public static void OnForcedShowNotice()
     {
-        if(TWNetwork.NetworkState == NetworkReachability.NotReachable) {
-			NetworkErrorAlertPopupState.Open("txt_error", "txt_module_network_unreachable", "txt_confirm", delegate {
+        if(TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE) {
+			NetworkErrorAlertPopupState.ShowConfirmPopup("txt_error", "txt_module_network_unreachable", "txt_confirm", delegate {
 				OnForcedShowNotice();
 			});
 			return;
@@ -147,7 +147,7 @@ public sealed class MercuryManager : MonoBehaviour, IModuleManager
 
         string nUID = instance.getUID();
 
-		mercuryPlugin.mercuryShowEx(nUID, MERCURY_SHOW_POST_READ_NOTICE, TWServerManager.GetGameIdentify());
+		mercuryPlugin.mercuryShowEx(nUID, MERCURY_SHOW_POST_READ_NOTICE, TWServerManager.GetLocale());
     }
 
     //안읽은 공지 또는 이벤트의 갯수를 서버로 부터 받아옴

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WTUtil;
 
 /// <summary>
 /// Start and Update are both empty.

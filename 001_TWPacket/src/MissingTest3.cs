@@ -1,5 +1,4 @@
 using UnityEngine;
-using WTUtil;
 
 /// <summary>
 /// Holds only a SpriteText reference set in the inspector.

@@ -74,10 +74,10 @@ public partial class MixRandomTapPanel : AbstractTabPanel
 
     public override void SetUIText()
     {
-        Util.ApplyTextID(transform, "00Title/01Text", "Common_HeroMix");
-        Util.ApplyTextID(transform, "01Target/Material_Button/Text", "Common_SelectMaterial");
-        Util.ApplyTextID(transform, "01Target/Target_Button/Text", "Common_SelectTarget");
-        Util.ApplyTextID(transform, "03Mix/Mix_Button/Text", "Common_MixRandom");
+        Util.SetLocalize(transform, "00Title/01Text", "Common_HeroMix", new object[0]);
+        Util.SetLocalize(transform, "01Target/Material_Button/Text", "Common_SelectMaterial", new object[0]);
+        Util.SetLocalize(transform, "01Target/Target_Button/Text", "Common_SelectTarget", new object[0]);
+        Util.SetLocalize(transform, "03Mix/Mix_Button/Text", "Common_MixRandom", new object[0]);
     }
 
     public override void open()
@@ -99,19 +99,19 @@ public partial class MixRandomTapPanel : AbstractTabPanel
             targetUnitIcon.SetUnit(m_targetUnit);
             targetUnitIcon.SetSize(145.0f, 145.0f);
 
-            Util.SafeSetText(targetRankText, "Common_HeroGrade", m_targetUnit.unitData.eGradeInfoID.ToString());
+            Util.SetLocalize(targetRankText, "Common_HeroGrade", m_targetUnit.unitData.eGradeInfoID.ToString());
             // Material must match the target's grade, so it shows the target grade. The result is
             // one grade higher, e.g. 3 and 3 give 4.
-            Util.SafeSetText(materialRankText, "Common_HeroGrade", m_targetUnit.unitData.eGradeInfoID.ToString());
-            Util.SafeSetText(resultRankText, "Common_HeroGrade", (m_targetUnit.unitData.eGradeInfoID + 1).ToString());
+            Util.SetLocalize(materialRankText, "Common_HeroGrade", m_targetUnit.unitData.eGradeInfoID.ToString());
+            Util.SetLocalize(resultRankText, "Common_HeroGrade", (m_targetUnit.unitData.eGradeInfoID + 1).ToString());
             currencyText.SetCost(TWGoodsType.Type.USER_MONEY, GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.unitData.eGradeInfoID), 28, string.Empty);
         }
         else
         {
             // With no target chosen, all grades show "?" and the cost shows 0.
-            Util.SafeSetText(targetRankText, "Common_HeroGrade", "?");
-            Util.SafeSetText(materialRankText, "Common_HeroGrade", "?");
-            Util.SafeSetText(resultRankText, "Common_HeroGrade", "?");
+            Util.SetLocalize(targetRankText, "Common_HeroGrade", "?");
+            Util.SetLocalize(materialRankText, "Common_HeroGrade", "?");
+            Util.SetLocalize(resultRankText, "Common_HeroGrade", "?");
             currencyText.SetCost(TWGoodsType.Type.USER_MONEY, 0, 28, string.Empty);
         }
 
@@ -241,7 +241,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         // Drops the material and asks for a new one, keeping the target.
         m_materialUnit = null;
         status = MixRandomStatus.MaterialPening;
-        Game.twSound.PlaySESoundFromBasicSoundBank("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
         update();
     }
 
@@ -286,7 +286,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
 
         // The mix is not sent here. The destroy confirmation popup lists both heroes as consumed
         // and calls OnExecuteMixRandom only through anyCallback.
-        UnitDestroyPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_DESTROY) as UnitDestroyPopupState;
+        UnitDestroyPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP) as UnitDestroyPopupState;
         state.anyCallback = delegate () { OnExecuteMixRandom(); };
         state.MyDestroyType = UnitDestroyPopupState.DestroyType.Random;
         state.useGoldCount = GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.unitData.eGradeInfoID);
@@ -294,8 +294,8 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         state.selectedUnits.Add(m_targetUnit);
         state.selectedUnits.Add(m_materialUnit);
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.UNIT_DESTROY);
-        Game.twSound.PlaySESoundFromBasicSoundBank("UI_Button_Choose");
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP);
+        Game.twSound.SE_Play("UI_Button_Choose", false);
     }
 
     void OnExecuteMixRandom()
@@ -321,10 +321,10 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                 }
             }
 
-            if (hasFirstParty && Game.GameState == Game.GAME_STATE.LOBBY)
+            if (hasFirstParty && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
                 Game.partySet.SetCurrentParty(PartySet.PARTY_TYPE.NORMAL, false);
 
-            TWNetwork.RequestPacket("TWReqPartyListSetting", new object[] { partyList }).successCallback =
+            TWNetwork.RequestPacket("TWReqPartyListSetting", new object[] { partyList }).callback_DealWithResp =
                 delegate (TWNetResult result)
                 {
                     OnExecuteMixRandom();
@@ -340,7 +340,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         // The requested grade is one above the target's, e.g. target grade 4 asks for grade 5.
         int gradeInfoID = m_targetUnit.unitData.eGradeInfoID + 1;
 
-        (Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_POWERUP) as HeroPubUIPopupState).onLoadResult = OnMixResponse;
+        (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState).onLoadResult = OnMixResponse;
         TWNetwork.RequestPacket(
                         "TWReqUnitEvolution",
                         new object[]
@@ -361,7 +361,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         if (unit == null)
             return;
 
-        POINTER_INFO ptr = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
+        POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
 
         // Tapping the selected target clears both picks and returns to Init. Tapping the selected
         // material clears only the material.
@@ -436,7 +436,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                     m_targetUnit = unit;
 
                     status = MixRandomStatus.MaterialPening;
-                    Game.twSound.PlaySESoundFromBasicSoundBank("UI_Button_Click");
+                    Game.twSound.SE_Play("UI_Button_Click", false);
 
                     break;
                 }
@@ -497,7 +497,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                     m_materialUnit = unit;
 
                     status = MixRandomStatus.Possible;
-                    Game.twSound.PlaySESoundFromBasicSoundBank("UI_Button_Click");
+                    Game.twSound.SE_Play("UI_Button_Click", false);
 
                     break;
                 }

@@ -78,11 +78,11 @@ public partial class MixTabPanel : AbstractTabPanel
 
     public override void SetUIText()
     {
-        Util.SetLabelText(transform, "00Title/01Text", "Common_HeroMix");
-        Util.SetLabelText(transform, "01Target/Material_Button/Text", "Common_SelectMaterial");
-        Util.SetLabelText(transform, "01Target/Target_Button/Text", "Common_SelectTarget");
-        Util.SetLabelText(transform, "03Mix/Mix_Button/Text", "Common_Mix");
-        Util.SetLabelText(transform, "02NewHero/Text", "Common_SelectedHero");
+        Util.SetLocalize(transform, "00Title/01Text", "Common_HeroMix", new object[0]);
+        Util.SetLocalize(transform, "01Target/Material_Button/Text", "Common_SelectMaterial", new object[0]);
+        Util.SetLocalize(transform, "01Target/Target_Button/Text", "Common_SelectTarget", new object[0]);
+        Util.SetLocalize(transform, "03Mix/Mix_Button/Text", "Common_Mix", new object[0]);
+        Util.SetLocalize(transform, "02NewHero/Text", "Common_SelectedHero", new object[0]);
     }
 
     public override void open()
@@ -104,12 +104,12 @@ public partial class MixTabPanel : AbstractTabPanel
 			targetUnitIcon.SetUnit( m_targetUnit ); 
 			targetUnitIcon.SetSize(145, 145); 
 
-			Util.SetLabelText(targetRankText, "Common_HeroGrade", m_targetUnit.Rank );
+			Util.SetLocalize(targetRankText, "Common_HeroGrade", m_targetUnit.Rank );
 			// The material must match the target's grade, so the material slot shows the target's
 			// grade.
-			Util.SetLabelText(materialRankText, "Common_HeroGrade", m_targetUnit.Rank );
+			Util.SetLocalize(materialRankText, "Common_HeroGrade", m_targetUnit.Rank );
 			// The result is one grade higher. For example, a grade 3 target shows grade 4.
-			Util.SetLabelText(resultRankText, "Common_HeroGrade", m_targetUnit.Rank + 1 );
+			Util.SetLocalize(resultRankText, "Common_HeroGrade", m_targetUnit.Rank + 1 );
 
             resultUnitIcon.SetUnit(m_resultUnit);
 			resultUnitIcon.SetSize(145, 145);
@@ -121,9 +121,9 @@ public partial class MixTabPanel : AbstractTabPanel
 		} 
         else 
         {
-			Util.SetLabelText(targetRankText, "Common_HeroGrade", "?");
-			Util.SetLabelText(materialRankText, "Common_HeroGrade", "?");
-			Util.SetLabelText(resultRankText, "Common_HeroGrade", "?");
+			Util.SetLocalize(targetRankText, "Common_HeroGrade", "?");
+			Util.SetLocalize(materialRankText, "Common_HeroGrade", "?");
+			Util.SetLocalize(resultRankText, "Common_HeroGrade", "?");
 
             currencyText.SetCost(GarsaTo.TWGoodsType.Type.GOLD, 0, 28);
         }
@@ -251,7 +251,7 @@ public partial class MixTabPanel : AbstractTabPanel
         m_materialUnit = null;
 		status = MixStatus.TARGET;
 
-		Game.twSound.PlaySound( "UI_Button_Click" );
+		Game.twSound.SE_Play( "UI_Button_Click" , false);
 
 		update ();
     }
@@ -298,7 +298,7 @@ public partial class MixTabPanel : AbstractTabPanel
 
         // The mix itself runs only from the confirmation popup's finish callback. The material is
         // listed as the unit that gets consumed.
-        var subGso = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_DESTROY_POPUP) as UnitDestroyPopupState;
+        var subGso = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP) as UnitDestroyPopupState;
         subGso.onFinishUI = () =>
         {
             OnExecuteFixedMix();
@@ -307,9 +307,9 @@ public partial class MixTabPanel : AbstractTabPanel
         subGso.costGold = GeneralData.GetUnitEvolutionFixCost(m_targetUnit.Rank);
         subGso.SettingUnitData();
         subGso.destroyTargetUnits.Add(m_materialUnit);
-        Game.PushSubGameState(Game.SUB_GAME_STATE.UNIT_DESTROY_POPUP);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP);
 
-		Game.twSound.PlaySound( "UI_Button_Choose" );
+		Game.twSound.SE_Play( "UI_Button_Choose" , false);
     }
 
     // 천장 있는 합성
@@ -337,13 +337,13 @@ public partial class MixTabPanel : AbstractTabPanel
                     break;
                 }
             }
-            if (isRepresentParty && Game.GameState == Game.STATE.IDLE)
+            if (isRepresentParty && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
             {
                 Game.partySet.RepresentPartyChange();
             }
 			
 			var result = TWNetwork.RequestPacket("TWReqPartyListSetting", useParty);
-            result.m_OnSuccess = (reuslt) => {
+            result.callback_DealWithResp = (reuslt) => {
                 OnExecuteFixedMix();
 			};
             
@@ -357,7 +357,7 @@ public partial class MixTabPanel : AbstractTabPanel
 
         int rank = m_targetUnit.Rank + 1;
 
-        var subGso = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUB_UI_POPUP) as HeroPubUIPopupState;
+        var subGso = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         // The close callback is set before the request is sent, so it is in place when the
         // response arrives.
         subGso.onCloseUICb = OnMixResponse;
@@ -379,7 +379,7 @@ public partial class MixTabPanel : AbstractTabPanel
             return;
 
         // A synthetic TAP is created so the button handlers' TAP-only check passes.
-        var ptr = Util.SetPtrInfo(POINTER_INFO.INPUT_EVENT.TAP);
+        var ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 
         // Tapping the current target resets both picks. Tapping the current material deselects it.
         // Because of this, the material can never be the target.
@@ -429,7 +429,7 @@ public partial class MixTabPanel : AbstractTabPanel
                         SetResultUnit(unit);
                         status = MixStatus.TARGET;
 
-                        Game.twSound.PlaySound("UI_Button_Click");
+                        Game.twSound.SE_Play("UI_Button_Click", false);
                     }
                     break;
                 case MixStatus.TARGET:
@@ -483,7 +483,7 @@ public partial class MixTabPanel : AbstractTabPanel
                         {
                             m_materialUnit = unit;
                             status = MixStatus.MATERIAL;
-                            Game.twSound.PlaySound("UI_Button_Click");
+                            Game.twSound.SE_Play("UI_Button_Click", false);
                         }
                     }
 

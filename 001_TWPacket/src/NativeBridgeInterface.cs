@@ -185,6 +185,26 @@ public class NativeBridgeInterface : NativeInterface
         return jo.Call<long>("GetMemoryCapacity", memory_folder_path);
     }
 
+    public bool FileExist(string file_full_path)
+    {
+        return jo.Call<bool>("FileExist", file_full_path);
+    }
+
+    public long GetFileLength(string file_full_path)
+    {
+        return jo.Call<long>("GetFileLength", file_full_path);
+    }
+
+    public void SetJsonServerInfo(string url)
+    {
+        jo.Call("setJsonServerInfo", url);
+    }
+
+    public void SetJsonSurveyInfo(string url)
+    {
+        jo.Call("setJsonSurveyInfo", url);
+    }
+
     public override bool IsExistDir(string dir_full_path)
     {
         if (string.IsNullOrEmpty(dir_full_path))

@@ -6,7 +6,6 @@ using Jurassic;
 using Jurassic.Library;
 using TWPacket;
 using GarsaTo;
-using dlc_helper;
 using UnityEngine;
 
 public partial class NetInitHelper {
@@ -20,6 +19,10 @@ public partial class NetInitHelper {
 	private const int DEFAULT_CAPACITY	= 32;
 	private const int DEFAULT_PERCENTAGE = 100;
 	private const int TOTAL_SHOP_AVAILABLE_CACHE = 19;
+	private const string KEY_RSC_VERSION = "rsc_version";
+	private const string RSC_FILE_NAME = "/WtRSC.dat";
+	private const string RSC_SETTER_PREFIX = "TWReqGetRsc";
+	private static readonly string[] COMBINE_REQUESTS = { "TWReqCombineUserInfo", "TWReqCombineUserList", "TWReqCombineObjectList", "TWReqCombineUserState" };
 
 	private StringBuilder tmp_sb = new StringBuilder(string.Empty, 64);
 
@@ -60,12 +63,116 @@ public partial class NetInitHelper {
     }
 
     public void DoInit() {
-        Game.twSound.PlayBGM("1.MASTER_WONDERTACTICS_TITLE", true, 1f);
+        Game.twSound.Play("1.MASTER_WONDERTACTICS_TITLE", true, 1f);
         
         Reset();
 
         // This class is not a MonoBehaviour, so the routine runs on Game.Instance.
         Game.Instance.StartCoroutine(DoInitRoutine());
+    }
+
+    /// <summary>
+    /// 네트워크 모듈이 이미 있을 때 타이틀에서 다시 부릅니다. 기기 등록부터 다시 합니다.
+    /// </summary>
+    public void InitHelperStart() {
+        HubManager.DeviceRegistered();
+    }
+
+    /// <summary>
+    /// 기기 등록이 끝나면 불립니다. 콘텐츠(CDN) 확인을 시작하고, 끝나면 타이틀이 로그인을 받습니다.
+    /// </summary>
+    public void MakeAndRequestHubPacket() {
+        Game.contents.LaunchCDNDownload();
+    }
+
+    /// <summary>
+    /// 게임 데이터 로딩. 리소스 버전을 받고, 바뀐 WtRSC는 CDN_rsc_url에서 내려받아 저장하며, 아니면 저장된 파일을 읽습니다.
+    /// 그 다음 버전 목록의 각 리소스를 IRSCSetter로 적용하고, TWReqCombine* 요청으로 계정 데이터를 받습니다.
+    /// </summary>
+    IEnumerator DoInitRoutine() {
+        NetInitDelegate mUpdate = this.OnUpdateProgress;
+        NetInitDelegate mNext = this.OnNext;
+        int step = 0;
+
+        mUpdate(NetInitState.READY, 3 + COMBINE_REQUESTS.Length);
+        mNext(NetInitState.READY, 0);
+
+        // 리소스 버전.
+        TWNetResult verResult = TWNetwork.RequestPacket("TWReqGetRscVersion");
+        while (!verResult.process_finished) yield return null;
+        if (!verResult.ReceivedPacketSucceeded) yield break;
+        versions = verResult.packet["versions"] as Dictionary<string, int>;
+        mUpdate(NetInitState.GET_RSC_VERSION, ++step);
+
+        // 게임 데이터(WtRSC).
+        int serverVersion = versions.ContainsKey(KEY_VERSION) ? versions[KEY_VERSION] : 0;
+        string rscPath = Strings.GameCachePath.FullPath_ResourceData;
+        if (PlayerPrefs.GetInt(KEY_RSC_VERSION, -1) != serverVersion || !System.IO.File.Exists(rscPath)) {
+            tmp_sb.Remove(0, tmp_sb.Length);
+            tmp_sb.Append(TWNetwork.Instance.CDN_rsc_url).Append("/").Append(serverVersion).Append(RSC_FILE_NAME);
+            string url = tmp_sb.ToString();
+            while (true) {
+                WWW www = new WWW(url);
+                yield return Game.Instance.StartCoroutine(DownloadRoutine2(www));
+                if (string.IsNullOrEmpty(www.error)) {
+                    try {
+                        ProtoLoader.SaveToFile(System.IO.Path.GetDirectoryName(rscPath), RSC_FILE_NAME, ProtoLoader.Deserialize<WtRSC>(www.bytes));
+                        PlayerPrefs.SetInt(KEY_RSC_VERSION, serverVersion);
+                        PlayerPrefs.Save();
+                        www.Dispose();
+                        break;
+                    }
+                    catch (System.IO.IOException) {
+                        mUpdate(NetInitState.ERROR_CDN_FILEACCESS, step);
+                    }
+                }
+                else {
+                    mUpdate(NetInitState.ERROR_CDN_DOWNLOAD, step);
+                }
+                www.Dispose();
+                // 오류 팝업을 닫으면 다시 받습니다.
+                while (error) yield return null;
+            }
+        }
+        Game.Instance.wtRSC = ProtoLoader.LoadFromFile<WtRSC>(rscPath);
+        mUpdate(NetInitState.GET_RSC, ++step);
+
+        // 리소스 적용: 버전 이름 "dungeon"은 TWReqGetRscDungeon.
+        foreach (string name in versions.Keys) {
+            if (name == KEY_VERSION) continue;
+            WriteRequest(RSC_SETTER_PREFIX + ToClassName(name));
+        }
+        mUpdate(NetInitState.GET_RSC, ++step);
+
+        // 계정 데이터.
+        for (int i = 0; i < COMBINE_REQUESTS.Length; i++) {
+            yield return Game.Instance.StartCoroutine(RequestRoutine(COMBINE_REQUESTS[i]));
+            mUpdate(NetInitState.GET_USER_DATA, ++step);
+        }
+
+        mUpdate(NetInitState.DONE, step);
+        mNext(NetInitState.DONE, step);
+    }
+
+    /// <summary>
+    /// 버전 이름을 클래스 이름 꼴로 바꿉니다. 첫 글자와 '_' 뒤의 소문자를 대문자로 하고 '_'는 뺍니다. "skill_set"은 "SkillSet".
+    /// </summary>
+    string ToClassName(string name) {
+        tmp_sb.Remove(0, tmp_sb.Length);
+        bool upper = true;
+        for (int i = 0; i < name.Length; i++) {
+            char c = name[i];
+            if (c == '_') {
+                upper = true;
+                continue;
+            }
+            if (upper && IsLowerAlpha(c)) {
+                c = (char)(c - 'a' + 'A');
+            }
+            upper = false;
+            tmp_sb.Append(c);
+        }
+        return tmp_sb.ToString();
     }
 
     void WriteRequest(string name) {
@@ -80,7 +187,7 @@ public partial class NetInitHelper {
     /// </summary>
     IEnumerator RequestRoutine(string packet) {
         TWNetResult req = TWNetwork.RequestPacket(packet);
-        while (!req.bDone) yield return null;
+        while (!req.process_finished) yield return null;
     }
 
     bool IsUpperAlpha(char c) {
@@ -110,11 +217,11 @@ public partial class NetInitHelper {
         switch (state) {
         default:
             LoadingUI.instance.ShowLoadingProgress();
-            LoadingUI.instance.SetLoadingTip(TitleText.enp("msg_getGameData"));
+            LoadingUI.instance.SetLoadingTip(TitleText.GetText("msg_getGameData"));
             LoadingUI.instance.SetProgrss (num / (float)iProcTotalCount, 0f);
             break;
         case NetInitState.READY:
-            LoadingUI.instance.SetLoadingTip(TitleText.enp("msg_getGameData"));
+            LoadingUI.instance.SetLoadingTip(TitleText.GetText("msg_getGameData"));
             iProcTotalCount = num;
             break;
         case NetInitState.DONE:
@@ -123,13 +230,13 @@ public partial class NetInitHelper {
         case NetInitState.ERROR_CDN_DOWNLOAD:
             // Stays true until the popup's callback runs.
             error = true;
-            GameUI.OpenMessagePopup(TitleText.enp("txt_error"), TitleText.enp("CDN_DownloadError"), delegate {
+            GameUI.OpenMessagePopup(TitleText.GetText("txt_error"), TitleText.GetText("CDN_DownloadError"), delegate {
                 error = false;
             });
             break;
         case NetInitState.ERROR_CDN_FILEACCESS:
             error = true;
-            GameUI.OpenMessagePopup(TitleText.enp("txt_error"), TitleText.enp("CDN_FileIOError"), delegate {
+            GameUI.OpenMessagePopup(TitleText.GetText("txt_error"), TitleText.GetText("CDN_FileIOError"), delegate {
                 error = false;
             });
             break;
@@ -144,8 +251,8 @@ public partial class NetInitHelper {
         case NetInitState.READY:
             break;
         case NetInitState.DONE:
-            GameinitState gso = Game.GetGSO(Game.GAME_STATE.INITIALIZING_TITLE) as GameinitState;
-            gso.OnNetInitDone();
+            GameinitState gso = Game.GetGSO(Game.GAME_STATE.GAMESTATE_GAMEINIT) as GameinitState;
+            gso.CompleteGameInit();
             break;
         }
     }

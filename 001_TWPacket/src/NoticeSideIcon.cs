@@ -1,6 +1,6 @@
 /// <summary>
 /// Popup holding notice, guide and cafe buttons. The cafe button can be removed depending on
-/// TWServerManager.qhp.
+/// TWServerManager.IsChina.
 /// </summary>
 public sealed class NoticeSideIcon : SideIconPopup
 {
@@ -16,31 +16,31 @@ public sealed class NoticeSideIcon : SideIconPopup
 	public override void UpdateState()
 	{
 		base.UpdateState();
-		this.SetType(IconType.Notice);
-		Util.lyi(base.transform, "Button/Text_Notice", "NoticeSideIcon_Announcement", new object[0]);
-		this._noticeButton = Util.lyi<UIButton>(base.transform, "Popup/01notice");
+		this.SetType(IconType.Notice_Icon);
+		Util.SetLocalize(base.transform, "Button/Text_Notice", "NoticeSideIcon_Announcement", new object[0]);
+		this._noticeButton = Util.GetChild<UIButton>(base.transform, "Popup/01notice");
 		if (this._noticeButton != null)
 		{
 			this._noticeButton.SetInputDelegate(new EZInputDelegate(this.OnInputDelegate_ShowNotice));
-			this._noticeButton.Text = LocalizedText.enf("NoticeSideIcon_NoticeTitle", new object[0]);
+			this._noticeButton.Text = LocalizedText.GetText("NoticeSideIcon_NoticeTitle", new object[0]);
 		}
-		this._guideButton = Util.lyi<UIButton>(base.transform, "Popup/02Guide");
+		this._guideButton = Util.GetChild<UIButton>(base.transform, "Popup/02Guide");
 		if (this._guideButton != null)
 		{
 			this._guideButton.SetInputDelegate(new EZInputDelegate(this.OnInputDelegate_ShowHelp));
-			this._guideButton.Text = LocalizedText.enf("NoticeSideIcon_Guide", new object[0]);
+			this._guideButton.Text = LocalizedText.GetText("NoticeSideIcon_Guide", new object[0]);
 		}
-		this._cafeButton = Util.lyi<UIButton>(base.transform, "Popup/03Cafe");
+		this._cafeButton = Util.GetChild<UIButton>(base.transform, "Popup/03Cafe");
 		if (this._cafeButton != null)
 		{
-			this.bg = Util.lyi<BTSprite>(base.transform, "Popup/Frame");
+			this.bg = Util.GetChild<BTSprite>(base.transform, "Popup/Frame");
 			// With the cafe button, the frame is 460 wide at the origin. Without it, the frame is
 			// 350 wide and shifted -60 on x. In both cases bg.nli() runs after width and position
 			// are set.
-			if (!TWServerManager.qhp)
+			if (!TWServerManager.IsChina)
 			{
 				this._cafeButton.SetInputDelegate(new EZInputDelegate(this.OnInputDelegate_VisitCafe));
-				this._cafeButton.Text = LocalizedText.enf("NoticeSideIcon_Cafe", new object[0]);
+				this._cafeButton.Text = LocalizedText.GetText("NoticeSideIcon_Cafe", new object[0]);
 				this.bg.width = this.width_withCafe;
 				this.bg.transform.localPosition = UnityEngine.Vector3.zero;
 			}
@@ -54,7 +54,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 		}
 		// The new mark starts hidden. NewMark shows it only when the popup opens with a positive
 		// count.
-		this._newSBMark = Util.lyi<UnityEngine.Transform>(base.transform, "Popup/01notice/Notice_New_Icon");
+		this._newSBMark = Util.GetChild<UnityEngine.Transform>(base.transform, "Popup/01notice/Notice_New_Icon");
 		if (this._newSBMark != null)
 		{
 			this._newSBMark.gameObject.SetActive(false);
@@ -70,7 +70,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 		}
 		if (this._isOpen && this._isClipped)
 		{
-			VillageSideIconManager.qjx.fnt(IconType.Notice, true);
+			VillageSideIconManager.Instance.ScrollTo(IconType.Notice_Icon, true);
 		}
 	}
 	public void OnInputDelegate_OnChangeNewNoticeCount(int cnt)
@@ -84,7 +84,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		// The NEW_NOTICE mark is cleared before the notices are shown.
 		VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.NEW_NOTICE, 0);
 		MercuryManager.OnForcedShowNotice();
@@ -95,14 +95,14 @@ public sealed class NoticeSideIcon : SideIconPopup
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		HelpPopupState.hwp(HelpPopupState.MenuIndex.All);
 	}
 	private void NewMark(bool isOn)
 	{
 		if (this._newSBMark == null)
 		{
-			this._newSBMark = Util.lyi<UnityEngine.Transform>(base.transform, "Popup/01notice/Notice_New_Icon");
+			this._newSBMark = Util.GetChild<UnityEngine.Transform>(base.transform, "Popup/01notice/Notice_New_Icon");
 		}
 		if (isOn)
 		{
@@ -135,14 +135,14 @@ public sealed class NoticeSideIcon : SideIconPopup
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		// The link depends on whether exg() equals exl() or exm(). Any other value falls through
 		// to the last link.
-		if (TWServerManager.exg().Equals(TWServerManager.exl()))
+		if (TWServerManager.GetCurrentServerType().Equals(TWServerManager.GetLocaleKorea()))
 		{
 			UnityEngine.Application.OpenURL("http://community.example/game-cafe");
 		}
-		else if (TWServerManager.exg().Equals(TWServerManager.exm()))
+		else if (TWServerManager.GetCurrentServerType().Equals(TWServerManager.GetLocaleJapan()))
 		{
 			UnityEngine.Application.OpenURL("https://social.example/publisher-jp");
 		}
@@ -150,6 +150,6 @@ public sealed class NoticeSideIcon : SideIconPopup
 		{
 			UnityEngine.Application.OpenURL("https://social.example/game-page");
 		}
-		VillageSideIconManager.qjx.fnt();
+		VillageSideIconManager.Instance.CloseAllPopups();
 	}
 }

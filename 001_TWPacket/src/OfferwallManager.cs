@@ -112,13 +112,13 @@ public sealed class OfferwallManager : MonoBehaviour, IModuleManager
 	{
 		string uid = string.Empty;
 		// Guests use the id saved under "guest_uid"; everyone else uses the platform uid.
-		if( PlayerInfo.IsGuest )
+		if( PlayerInfo.isGuest )
 		{
 			uid = PlayerPrefs.GetString("guest_uid");
 		}
 		else
 		{
-			uid = PlayerInfo.PlatformInfo.uid.ToString();
+			uid = PlayerInfo.current.uidFromServer.ToString();
 		}
 		
 		return uid;
@@ -141,16 +141,16 @@ public sealed class OfferwallManager : MonoBehaviour, IModuleManager
 	{
 		// While the network is unreachable, confirming the popup calls OnShow again. This repeats
 		// until the network state changes.
-		if( TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.UNREACH )
+		if( TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE )
 		{
 			string title = "txt_error";
 			string message = "txt_module_network_unreachable";
 			string ok = "txt_confirm";
-			NetworkErrorAlertPopupState.CreateAsPopup(title, message, ok, delegate() { OnShow(); });
+			NetworkErrorAlertPopupState.ShowConfirmPopup(title, message, ok, delegate() { OnShow(); });
 			return;
 		}
 		
-		offerwallPlugin.showEx(TWServerManager.GetConnectionCode());
+		offerwallPlugin.showEx(TWServerManager.GetLocale());
 	}
 
 	/// <summary>

@@ -148,14 +148,14 @@ public partial class OptionInfoPopupState : PopupState
         this.SetOptionInfo("Popup_Option/00_Title/Text_Title", "OptionInfoPopupState_Title", OPTION_MENU_TYPE.CLOSE);
         this.SetOptionInfo("Popup_Option/00Button_Close", OPTION_MENU_TYPE.CLOSE_BIND, new OptionMenu.OnButton(this.OnCloseBind));
         this.SetOptionInfo("Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/Button_Photo", OPTION_MENU_TYPE.HUB_PROFILE, new OptionMenu.OnButton(this.OnHubProfile));
-        hubProfile = Util.FindComponent<PackedSprite>(this.eventInfoRoot, "Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/Photo");
+        hubProfile = Util.GetChild<PackedSprite>(this.eventInfoRoot, "Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/Photo");
         GameUI.SetUserPicture(hubProfile);
         this.SetOptionInfo("Popup_Option/01_OptionInfo_Top/Hive", OPTION_MENU_TYPE.HUB_BIND, new OptionMenu.OnButton(this.OnHubBind));
         // On the global platform the Facebook entry is never registered, so this hide runs every
         // frame. On other platforms the button is wired once.
         if (TWServerManager.isHiveGlobalDevicePlatform)
         {
-            Util.FindComponent<UIButton>(this.eventInfoRoot, "Popup_Option/01_OptionInfo_Top/Facebook").gameObject.SetActive(false);
+            Util.GetChild<UIButton>(this.eventInfoRoot, "Popup_Option/01_OptionInfo_Top/Facebook").gameObject.SetActive(false);
         }
         else
         {
@@ -163,21 +163,21 @@ public partial class OptionInfoPopupState : PopupState
         }
 
         // The Hive ID and its title are shown as given, not looked up as text keys.
-        this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/02_HiveId/Text_Title", "Popup_Option/01_OptionInfo_Top/02_HiveId/Text_Info", "HIVE ID", PlayerInfo.Instance.hiveID, OPTION_MENU_TYPE.HIVE_ID, false, false);
+        this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/02_HiveId/Text_Title", "Popup_Option/01_OptionInfo_Top/02_HiveId/Text_Info", "HIVE ID", PlayerInfo.current.hiveID, OPTION_MENU_TYPE.HIVE_ID, false, false);
         // No info object is registered here. The user name is written straight to the dynamic
         // label below, every frame.
         this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/03_GameId/Text_Title", null, "OptionInfoPopupState_UserName", null, OPTION_MENU_TYPE.GAME_ID, true, false);
-        Util.FindComponent<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/03_GameId/Text_Info").Text = PlayerInfo.userName;
+        Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/03_GameId/Text_Info").Text = PlayerInfo.current.userName;
 
-        this.versionInfo = Util.FindComponent<SpriteText>(this.eventInfoRoot.transform, "Popup_Option/Version_Info");
+        this.versionInfo = Util.GetChild<SpriteText>(this.eventInfoRoot.transform, "Popup_Option/Version_Info");
         // For example, version "1.2.3" and resource version 45 give "Ver.1.2.3(45)".
-        string client = Util.StringConcat(NativeBridgeInterface.Instance().GetVersion(), "(" + Game.Instance.RSCVersion.ToString() + ")");
+        string client = Util.Concat(NativeBridgeInterface.GetInstance().GetAppVersion(), "(" + Game.Instance.RSCVersion.ToString() + ")");
         this.versionInfo.Text = "Ver." + client;
 
-        this.compatibilityInfo = Util.FindComponent<SpriteText>(this.eventInfoRoot.transform, "Popup_Option/Compatibility_Info");
+        this.compatibilityInfo = Util.GetChild<SpriteText>(this.eventInfoRoot.transform, "Popup_Option/Compatibility_Info");
         // Three lines: "cl: " cooking logic, input value, signature, logic value and logic
         // signature; "se: " major.minor.step; "co: " config offset. Always built, but kept hidden.
-        string backword = Util.StringConcat("cl: ", Game.backwardCompatibility.CookingLogic.ToString(), ".", Game.backwardCompatibility.CookingLogicID.inputValue.ToString(), "(", Game.backwardCompatibility.signatureValue.ToString(), ").", Game.backwardCompatibility.CookingLogicID.logicValue.ToString(), "(", Game.backwardCompatibility.logicSignatureValue.ToString(), ")\n", "se: ", Game.backwardCompatibility.ScriptExchange.Major.ToString(), ".", Game.backwardCompatibility.ScriptExchange.Minor.ToString(), ".", Game.backwardCompatibility.ScriptExchange.Step.ToString(), "\n", "co: ", Game.backwardCompatibility.ConfigOffset.ToString());
+        string backword = Util.Concat("cl: ", Game.backwardCompatibility.CookingLogic.ToString(), ".", Game.backwardCompatibility.CookingLogicID.inputValue.ToString(), "(", Game.backwardCompatibility.signatureValue.ToString(), ").", Game.backwardCompatibility.CookingLogicID.logicValue.ToString(), "(", Game.backwardCompatibility.logicSignatureValue.ToString(), ")\n", "se: ", Game.backwardCompatibility.ScriptExchange.Major.ToString(), ".", Game.backwardCompatibility.ScriptExchange.Minor.ToString(), ".", Game.backwardCompatibility.ScriptExchange.Step.ToString(), "\n", "co: ", Game.backwardCompatibility.ConfigOffset.ToString());
         this.compatibilityInfo.Text = backword;
         this.compatibilityInfo.gameObject.SetActive(false);
 
@@ -185,16 +185,16 @@ public partial class OptionInfoPopupState : PopupState
         // when the server manager allows it. Otherwise the entry is registered with a null
         // callback, the label is dimmed, the arrow hidden and the button disabled. A tap then
         // plays the click sound and does nothing else.
-        if (!TWServerManager.isHiveGlobalDevicePlatform && TWServerManager.serverList.Count > 1 && TWServerManager.canModifyServer())
+        if (!TWServerManager.isHiveGlobalDevicePlatform && TWServerManager.server_list.Count > 1 && TWServerManager.IsFinishSelectedCountryInLogo())
         {
             this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer", string.Empty, string.Empty, OPTION_MENU_TYPE.SERVER_SELECT, new OptionMenu.OnButton(this.OnServerSelect));
 
-            UIDynamicLabel serverInfo = Util.FindComponent<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
+            UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
             serverInfo.textColor = new Color(0.847f, 0.815f, 0.733f, 1f);
-            serverInfo.Text = TWServerManager.getSelectServerName(TWServerManager.getSelectServerType());
-            Util.FindComponent<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Arrow_Icon").gameObject.SetActive(true);
+            serverInfo.Text = TWServerManager.GetServerName(TWServerManager.GetCurrentServerType());
+            Util.GetChild<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Arrow_Icon").gameObject.SetActive(true);
 
-            BTButton button = Util.FindComponent<BTButton>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer");
+            BTButton button = Util.GetChild<BTButton>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer");
             if (button != null)
             {
                 button.controlIsEnabled = true;
@@ -204,12 +204,12 @@ public partial class OptionInfoPopupState : PopupState
         {
             this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer", string.Empty, string.Empty, OPTION_MENU_TYPE.SERVER_SELECT, null);
 
-            UIDynamicLabel serverInfo = Util.FindComponent<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
+            UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
             serverInfo.textColor = new Color(0.513f, 0.482f, 0.447f, 1f);
-            serverInfo.Text = TWServerManager.getSelectServerName(TWServerManager.getSelectServerType());
-            Util.FindComponent<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Arrow_Icon").gameObject.SetActive(false);
+            serverInfo.Text = TWServerManager.GetServerName(TWServerManager.GetCurrentServerType());
+            Util.GetChild<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Arrow_Icon").gameObject.SetActive(false);
 
-            BTButton button = Util.FindComponent<BTButton>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer");
+            BTButton button = Util.GetChild<BTButton>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer");
             if (button != null)
             {
                 button.controlIsEnabled = false;
@@ -217,8 +217,8 @@ public partial class OptionInfoPopupState : PopupState
         }
 
         this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Button_LanguageSetting", string.Empty, string.Empty, OPTION_MENU_TYPE.LANGUAGE_SELECT, new OptionMenu.OnButton(this.OnLanguageSelect));
-        UIDynamicLabel languageInfo = Util.FindComponent<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Text_Info");
-        languageInfo.Text = LocalizedText.GetText(Util.StringConcat("OptionInfoPopupState_", LocalizedText.GetLanguage()));
+        UIDynamicLabel languageInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Text_Info");
+        languageInfo.Text = LocalizedText.GetText(Util.Concat("OptionInfoPopupState_", LocalizedText.GetLanguage()));
 
         this.SetOptionInfoTextAndObject("Popup_Option/02_OptionInfo_Bottom/02_Terms", "Popup_Option/02_OptionInfo_Bottom/02_Terms/Text_Info", "OptionInfoPopupState_Terms", OPTION_MENU_TYPE.TERMS, new OptionMenu.OnButton(this.OnTerms));
         this.SetOptionInfoTextAndObject("Popup_Option/02_OptionInfo_Bottom/01_PushSetting", "Popup_Option/02_OptionInfo_Bottom/01_PushSetting/Text_Info", "Common_PushSetting", OPTION_MENU_TYPE.PUSH_SETTING, new OptionMenu.OnButton(this.OnPushSetting));
@@ -228,21 +228,21 @@ public partial class OptionInfoPopupState : PopupState
         this.SetOptionInfoTextAndObject("Popup_Option/02_OptionInfo_Bottom/05_Logout", "Popup_Option/02_OptionInfo_Bottom/05_Logout/Text_Info", "Common_Logout", OPTION_MENU_TYPE.LOGOUT, new OptionMenu.OnButton(this.OnLogout));
 
 
-        bgmToggleBtn = Util.FindComponent<UIStateToggleBtn>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/06_SoundSetting/Toggle_BGM");
-        effectToggleBtn = Util.FindComponent<UIStateToggleBtn>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/06_SoundSetting/Toggle_EFFECT");
+        bgmToggleBtn = Util.GetChild<UIStateToggleBtn>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/06_SoundSetting/Toggle_BGM");
+        effectToggleBtn = Util.GetChild<UIStateToggleBtn>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/06_SoundSetting/Toggle_EFFECT");
 
-        Transform appleGameCenter = Util.FindComponent<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/BT_iOS_GameCenter");
+        Transform appleGameCenter = Util.GetChild<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/BT_iOS_GameCenter");
         if (appleGameCenter != null)
         {
             appleGameCenter.gameObject.SetActive(false);
         }
 
-        Transform googlePlay = Util.FindComponent<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/BT_GooglePlay");
+        Transform googlePlay = Util.GetChild<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/BT_GooglePlay");
         if (googlePlay != null)
         {
             googlePlay.gameObject.SetActive(true);
         }
-        Util.FindComponent(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/Text_GameCenter", "OptioninfoPopupState_PGSLoginTitle");
+        Util.SetLocalize(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/Text_GameCenter", "OptioninfoPopupState_PGSLoginTitle", new object[0]);
 
         // Only the auth state on the first frame picks the label text, because the entry is
         // registered after that. Later changes go through UpdateGameCenterState.
@@ -310,17 +310,17 @@ public partial class OptionInfoPopupState : PopupState
 
         if (!string.IsNullOrEmpty(title))
         {
-            titleObject = Util.FindComponent<SpriteText>(this.eventInfoRoot, title);
+            titleObject = Util.GetChild<SpriteText>(this.eventInfoRoot, title);
         }
 
         if (!string.IsNullOrEmpty(buttonName))
         {
-            buttonObject = Util.FindComponent<UIButton>(this.eventInfoRoot, buttonName);
+            buttonObject = Util.GetChild<UIButton>(this.eventInfoRoot, buttonName);
         }
 
         if (!string.IsNullOrEmpty(info))
         {
-            infoObject = Util.FindComponent<SpriteText>(this.eventInfoRoot, info);
+            infoObject = Util.GetChild<SpriteText>(this.eventInfoRoot, info);
         }
 
         OptionMenu option = this.SetOptionInfo(type);
@@ -339,16 +339,16 @@ public partial class OptionInfoPopupState : PopupState
 
     private void OnServerSelect()
     {
-        TWServerManager.SERVER_TYPE type = TWServerManager.getSelectServerType();
+        TWServerManager.SERVER_TYPE type = TWServerManager.GetCurrentServerType();
         serverSelectType = type;
         object select = type;
 
         List<object> selectList = new List<object>();
-        for (int i = 0; i < TWServerManager.serverList.Count; ++i)
+        for (int i = 0; i < TWServerManager.server_list.Count; ++i)
         {
-            if (type != (TWServerManager.SERVER_TYPE)TWServerManager.serverList[i])
+            if (type != (TWServerManager.SERVER_TYPE)TWServerManager.server_list[i])
             {
-                selectList.Add((TWServerManager.SERVER_TYPE)TWServerManager.serverList[i]);
+                selectList.Add((TWServerManager.SERVER_TYPE)TWServerManager.server_list[i]);
             }
         }
         // The current server is always first, followed by the rest in serverList order.
@@ -363,19 +363,19 @@ public partial class OptionInfoPopupState : PopupState
     {
         // Items are boxed SERVER_TYPE values. The cast through int requires int to be the enum's
         // underlying type.
-        return TWServerManager.getListServerName((TWServerManager.SERVER_TYPE)(int)data);
+        return TWServerManager.GetServerName((TWServerManager.SERVER_TYPE)(int)data);
     }
 
     private string OnGetSelectServer_Name(object data)
     {
-        return TWServerManager.getSelectServerName((TWServerManager.SERVER_TYPE)(int)data);
+        return TWServerManager.GetServerName((TWServerManager.SERVER_TYPE)(int)data);
     }
 
     private void OnServerItemOk()
     {
         // The choice is committed only after the warning is confirmed. Otherwise the list closes
         // and the label goes back to the committed server.
-        if (serverSelectType != TWServerManager.getSelectServerType())
+        if (serverSelectType != TWServerManager.GetCurrentServerType())
         {
             GameUI.OpenMessageTwoButtonPopupWithTextID("OptionInfoPopupState_ServerChangeWarningTitle", "OptionInfoPopupState_ServerChangeWarning", "Common_No", "Common_Yes", this.OnServerSelectOk, this.OnServerItemCancel);
             return;
@@ -385,21 +385,21 @@ public partial class OptionInfoPopupState : PopupState
 
     private void OnServerItemCancel()
     {
-        OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.OPTION_LIST_POPUP_STATE) as OptionListPopupState;
+        OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_LIST_UI) as OptionListPopupState;
         if (popup != null)
         {
             popup.Close();
         }
-        UIDynamicLabel serverInfo = Util.FindComponent<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
+        UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
         // Reads the committed server, not serverSelectType, so an unconfirmed pick never shows
         // here.
-        serverInfo.Text = TWServerManager.getSelectServerName(TWServerManager.getSelectServerType());
+        serverInfo.Text = TWServerManager.GetServerName(TWServerManager.GetCurrentServerType());
     }
 
     private void OnServerSelectOk()
     {
         // The new server type is stored before LogoutSeq so that the next login uses it.
-        TWServerManager.setSelectServerType(serverSelectType);
+        TWServerManager.SetSERVER_TYPE(serverSelectType);
         Game.LogoutSeq(false, false);
     }
 
@@ -417,7 +417,7 @@ public partial class OptionInfoPopupState : PopupState
         currentLanguageSelectType = (string)lang;
 
         List<object> selectList = new List<object>();
-        string[] supportedLanguage = LanguageCode.SupportedLanguage.getSupportLanguageList();
+        string[] supportedLanguage = LanguageCode.SupportedLanguage.GetArray();
         for (int i = 0; i < supportedLanguage.Length; ++i)
         {
             if (supportedLanguage[i] != (string)lang)
@@ -435,7 +435,7 @@ public partial class OptionInfoPopupState : PopupState
     {
         // Display names come from keys of the form "OptionInfoPopupState_" plus the language code.
         // The language label at the top uses the same scheme.
-        return LocalizedText.GetText(Util.StringConcat("OptionInfoPopupState_", data.ToString()));
+        return LocalizedText.GetText(Util.Concat("OptionInfoPopupState_", data.ToString()));
     }
 
     private void OnLanguageItemOK()
@@ -446,10 +446,10 @@ public partial class OptionInfoPopupState : PopupState
             // The title text pack for the new language is loaded before LoadLanguage, and the
             // language is stored before LogoutSeq, so the screens after logout come up in it.
             TextTable table = new TextTable();
-            bool exist = table.LoadTable("Texts/title_str", languageSelectType, false);
-            TitleText.SetTextPack(table, languageSelectType);
-            LocalizedText.LoadLanguage(languageSelectType);
-            UserDataManager.Instance.storeLanguage = (string)LocalizedText.GetLanguage();
+            bool exist = table.Load("Texts/title_str", languageSelectType, false);
+            TitleText.Load(table, languageSelectType);
+            LocalizedText.Load(languageSelectType);
+            UserDataManager.GetCurrentUserData.storeLanguage = (string)LocalizedText.GetLanguage();
 
             Game.LogoutSeq(true, false);
         }
@@ -463,15 +463,15 @@ public partial class OptionInfoPopupState : PopupState
     {
         // Reverts any preview language. GetText runs before Close so the list's texts refresh in
         // the restored language.
-        LocalizedText.SetLanguage(currentLanguageSelectType);
+        LocalizedText.Load(currentLanguageSelectType);
         languageSelectType = currentLanguageSelectType;
         bgmToggleBtn.Text = LocalizedText.GetText("OptionInfoPopupState_BGM");
         effectToggleBtn.Text = LocalizedText.GetText("OptionInfoPopupState_SE");
 
-        UIDynamicLabel languageInfo = Util.FindComponent<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Text_Info");
-        languageInfo.Text = LocalizedText.GetText(Util.StringConcat("OptionInfoPopupState_", LocalizedText.GetLanguage()));
+        UIDynamicLabel languageInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Text_Info");
+        languageInfo.Text = LocalizedText.GetText(Util.Concat("OptionInfoPopupState_", LocalizedText.GetLanguage()));
 
-        OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.OPTION_LIST_POPUP_STATE) as OptionListPopupState;
+        OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_LIST_UI) as OptionListPopupState;
         if (popup != null)
         {
             popup.GetText();
@@ -483,10 +483,10 @@ public partial class OptionInfoPopupState : PopupState
     {
         // The language switches immediately as a preview, and the list popup re-reads its texts.
         // Only OK keeps it; cancel reverts it.
-        LocalizedText.SetLanguage((string)data);
+        LocalizedText.Load((string)data);
         languageSelectType = (string)data;
 
-        OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.OPTION_LIST_POPUP_STATE) as OptionListPopupState;
+        OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_LIST_UI) as OptionListPopupState;
         if (popup != null)
         {
             popup.GetText();
@@ -508,18 +508,18 @@ public partial class OptionInfoPopupState : PopupState
 
     private void OnGameSettingOk()
     {
-        OptionListAllOnOffPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.OPTION_LIST_ALLONOFF_POPUP_STATE) as OptionListAllOnOffPopupState;
+        OptionListAllOnOffPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_ALL_ON_OFF_UI) as OptionListAllOnOffPopupState;
         // All-on overrides the individual choices. Otherwise each change recorded by
         // OnCSValueChange is applied in turn.
         if (popup.itemAllOnOff)
         {
-            UserDataManager.Instance.enableAllSetting(true);
+            UserDataManager.GetCurrentUserData.enableAllSetting(true);
         }
         else
         {
             foreach (KeyValuePair<UserCommonData.GAME_SETTING, bool> item in activeUserInfoData)
             {
-                UserDataManager.Instance.changeSettingOptionValue(item.Key, item.Value);
+                UserDataManager.GetCurrentUserData.changeSettingOptionValue(item.Key, item.Value);
             }
         }
 
@@ -529,7 +529,7 @@ public partial class OptionInfoPopupState : PopupState
 
     private void OnGameSettingChanged()
     {
-        OptionListAllOnOffPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.OPTION_LIST_ALLONOFF_POPUP_STATE) as OptionListAllOnOffPopupState;
+        OptionListAllOnOffPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_ALL_ON_OFF_UI) as OptionListAllOnOffPopupState;
         if (popup != null)
         {
             popup.GetText();
@@ -645,7 +645,7 @@ public partial class OptionInfoPopupState : PopupState
     {
         // While disconnected, the terms page opens only after the network error alert is
         // confirmed.
-        if (TWNetwork.NetworkState == TWNetwork.NETWORKSTATE.DISCONNECTED)
+        if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
         {
             string title = "txt_error";
             string comment = "txt_module_network_unreachable";
@@ -684,7 +684,7 @@ public partial class OptionInfoPopupState : PopupState
         // Order: leave the options state, fade out the BGM, clear TitleState.isClear, then start
         // the logout sequence.
         Game.PopSubGameState(false);
-        Game.twSound.fadeoutBGM();
+        Game.twSound.StopBGM();
         TitleState.isClear = false;
         Game.LogoutSeq(true, true);
     }
@@ -700,8 +700,8 @@ public partial class OptionInfoPopupState : PopupState
         }
 
         // State 0 means on and 1 means off, both here and in the toggle handlers.
-        this.bgmToggleBtn.SetToggleState(UserDataManager.Instance.isActiveSetting(UserCommonData.SOUND_TYPE.BGM) ? 0 : 1);
-        this.effectToggleBtn.SetToggleState(UserDataManager.Instance.isActiveSetting(UserCommonData.SOUND_TYPE.SE) ? 0 : 1);
+        this.bgmToggleBtn.SetToggleState(UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.BGM) ? 0 : 1);
+        this.effectToggleBtn.SetToggleState(UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.SE) ? 0 : 1);
 
         // Called every frame. EZ GUI's Set replaces the existing delegate rather than adding one,
         // so handlers do not pile up.
@@ -717,41 +717,41 @@ public partial class OptionInfoPopupState : PopupState
 
     private void OnToggleBGM(IUIObject obj)
     {
-        Game.twSound.play("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
         var btn = (UIStateToggleBtn)obj;
         if (btn.StateNum == 0)
         {
-            if (!UserDataManager.Instance.isActiveSetting(UserCommonData.SOUND_TYPE.BGM))
+            if (!UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.BGM))
             {
                 // Writes only when the stored setting differs from the toggle state.
-                UserDataManager.Instance.changeSettingOptionValue(UserCommonData.SOUND_TYPE.BGM, true);
+                UserDataManager.GetCurrentUserData.changeSettingOptionValue(UserCommonData.SOUND_TYPE.BGM, true);
             }
         }
         else
         {
-            if (UserDataManager.Instance.isActiveSetting(UserCommonData.SOUND_TYPE.BGM))
+            if (UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.BGM))
             {
-                UserDataManager.Instance.changeSettingOptionValue(UserCommonData.SOUND_TYPE.BGM, false);
+                UserDataManager.GetCurrentUserData.changeSettingOptionValue(UserCommonData.SOUND_TYPE.BGM, false);
             }
         }
     }
 
     private void OnToggleEffect(IUIObject obj)
     {
-        Game.twSound.play("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
         var btn = (UIStateToggleBtn)obj;
         if (btn.StateNum == 0)
         {
-            if (!UserDataManager.Instance.isActiveSetting(UserCommonData.SOUND_TYPE.SE))
+            if (!UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.SE))
             {
-                UserDataManager.Instance.changeSettingOptionValue(UserCommonData.SOUND_TYPE.SE, true);
+                UserDataManager.GetCurrentUserData.changeSettingOptionValue(UserCommonData.SOUND_TYPE.SE, true);
             }
         }
         else
         {
-            if (UserDataManager.Instance.isActiveSetting(UserCommonData.SOUND_TYPE.SE))
+            if (UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.SE))
             {
-                UserDataManager.Instance.changeSettingOptionValue(UserCommonData.SOUND_TYPE.SE, false);
+                UserDataManager.GetCurrentUserData.changeSettingOptionValue(UserCommonData.SOUND_TYPE.SE, false);
             }
         }
     }
@@ -841,7 +841,7 @@ public partial class OptionInfoPopupState : PopupState
             {
                 return;
             }
-            Game.twSound.play("UI_Button_Click");
+            Game.twSound.SE_Play("UI_Button_Click", false);
 
             if (onButton != null)
             {

@@ -58,7 +58,7 @@ public class OptionListAllOnOffPopupState : PopupState
 	/// </summary>
 	public static void OpenPopup(string title, List<object> allList, int gridCountForLine, object[] onList, bool bAllOnOffValue, OnSelect onSelect, Action onClickInput = null, Action onClickCancel = null)
 	{
-		OptionListAllOnOffPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.OPTIONLIST_ALL_ON_OFF_POPUP) as OptionListAllOnOffPopupState;
+		OptionListAllOnOffPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_ALL_ON_OFF_UI) as OptionListAllOnOffPopupState;
 		
 		if(null == popup)
 		{
@@ -74,9 +74,9 @@ public class OptionListAllOnOffPopupState : PopupState
 		popup.OnClickInput = onClickInput;
 		popup.OnClickCancel = onClickCancel;
 		
-		Game.PushSubGameState(Game.SUB_GAME_STATE.OPTIONLIST_ALL_ON_OFF_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_OPTION_ALL_ON_OFF_UI);
 		
-		Game.twSound.PlaySE("UI_Button_Choose", false, 1.0f,1.0f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1.0f,1.0f);
 	}
 	
 	public override void OnStart()
@@ -88,12 +88,12 @@ public class OptionListAllOnOffPopupState : PopupState
 	
 	private void Init_Ui()
 	{
-		m_TitleText = Util.FindComponentComponent<SpriteText>(m_pParent, OPTION_INPUTPOPUPSTATE_TITLE_TEXT);
-		m_ToggleObj = Util.FindComponentComponent<UIStateToggleBtn>(m_pParent, OPTION_INPUTPOPUPSTATE_TOGGLE_ALLON_OFF);
-		m_TTileText = Util.FindComponentComponent<SpriteText>(m_pParent, OPTION_INPUTPOPUPSTATE_BLOCKTITLE);
-		scrollList = Util.FindComponentComponent<UIScrollList>(m_pParent, OPTION_INPUTPOPUPSTATE_SCROLLLIST);
-		m_OKButton = Util.FindComponentComponent<BTButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_OK);
-		m_CancelButton = Util.FindComponentComponent<BTButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_CANCEL);
+		m_TitleText = Util.GetChild<SpriteText>(m_pParent, OPTION_INPUTPOPUPSTATE_TITLE_TEXT);
+		m_ToggleObj = Util.GetChild<UIStateToggleBtn>(m_pParent, OPTION_INPUTPOPUPSTATE_TOGGLE_ALLON_OFF);
+		m_TTileText = Util.GetChild<SpriteText>(m_pParent, OPTION_INPUTPOPUPSTATE_BLOCKTITLE);
+		scrollList = Util.GetChild<UIScrollList>(m_pParent, OPTION_INPUTPOPUPSTATE_SCROLLLIST);
+		m_OKButton = Util.GetChild<BTButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_OK);
+		m_CancelButton = Util.GetChild<BTButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_CANCEL);
 		
 		// The header state is set before its value-changed delegate is registered, so the initial
 		// state never pushes a value onto the items.
@@ -130,22 +130,22 @@ public class OptionListAllOnOffPopupState : PopupState
 	{
 		if(null != m_TitleText)
 		{
-			m_TitleText.Text = LocalizedText.Get(m_titleKey);
+			m_TitleText.Text = LocalizedText.GetText(m_titleKey);
 		}
 		
 		if(null != m_TTileText)
 		{
-			m_TTileText.Text = LocalizedText.Get("OptionListAllOnOffPopupState_AllOnOff");
+			m_TTileText.Text = LocalizedText.GetText("OptionListAllOnOffPopupState_AllOnOff");
 		}
 		
 		if(null != m_OKButton)
 		{
-			m_OKButton.Text = LocalizedText.Get("Common_Confirm");
+			m_OKButton.Text = LocalizedText.GetText("Common_Confirm");
 		}
 		
 		if(null != m_CancelButton)
 		{
-			m_CancelButton.Text = LocalizedText.Get("Common_Cancel");
+			m_CancelButton.Text = LocalizedText.GetText("Common_Cancel");
 		}
 		
 		UpdateList();
@@ -335,7 +335,7 @@ public class OptionListAllOnOffPopupState : PopupState
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		Game.twSound.PlaySE("UI_Button_Click", false, 1.0f,1.0f);
+		Game.twSound.SE_Play("UI_Button_Click", false, 1.0f,1.0f);
 
 		if(null != OnClickInput)
 		{
@@ -348,7 +348,7 @@ public class OptionListAllOnOffPopupState : PopupState
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		Game.twSound.PlaySE("UI_Button_Click", false, 1.0f,1.0f);
+		Game.twSound.SE_Play("UI_Button_Click", false, 1.0f,1.0f);
 
 		if(null != OnClickCancel)
 		{

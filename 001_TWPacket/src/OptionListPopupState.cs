@@ -51,7 +51,7 @@ public class OptionListPopupState : PopupState
 	/// </summary>
 	public static void OpenPopup(string title, string blockTitle, List<object> allList, int gridCountForLine, object onSelect, OnSelect onSelectDelegate, Action inputDelegate, Action cancelDelegate, OnGetListText onGetListForText, OnGetListText onGetListForTexture, int _itemWidthSize, int _itemHeightSize, UnityEngine.Vector3 _initPos)
 	{
-		OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.OPTIONLIST_POPUP) as OptionListPopupState;
+		OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_LIST_UI) as OptionListPopupState;
 		
 		if(null == popup)
 		{
@@ -71,9 +71,9 @@ public class OptionListPopupState : PopupState
 		popup.itemHeightSize = _itemHeightSize;
 		popup.initPos = _initPos;
 		popup.OnGetListTextForTexture = (OnGetListText)onGetListForTexture;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.OPTIONLIST_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_OPTION_LIST_UI);
 		
-		Game.twSound.PlaySE("UI_Button_Choose", false, 1.0f,1.0f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1.0f,1.0f);
 	}
 	
 	public override void OnStart()
@@ -85,11 +85,11 @@ public class OptionListPopupState : PopupState
 	
 	private void Init_Ui()
 	{
-		m_TitleText = Util.FindComponentComponent<UIDynamicLabel>(m_pParent, OPTION_INPUTPOPUPSTATE_TITLE_TEXT);
-		m_BlockTitleText = Util.FindComponentComponent<UIDynamicLabel>(m_pParent, OPTION_INPUTPOPUPSTATE_BLOCKTITLE);
-		m_Parent = Util.FindComponentComponent<UnityEngine.Transform>(m_pParent, OPTION_INPUTPOPUPSTATE_SCROLLLIST);
-		m_OKButton = Util.FindComponentComponent<UIButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_OK);
-		m_CancelButton = Util.FindComponentComponent<UIButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_CANCEL);
+		m_TitleText = Util.GetChild<UIDynamicLabel>(m_pParent, OPTION_INPUTPOPUPSTATE_TITLE_TEXT);
+		m_BlockTitleText = Util.GetChild<UIDynamicLabel>(m_pParent, OPTION_INPUTPOPUPSTATE_BLOCKTITLE);
+		m_Parent = Util.GetChild<UnityEngine.Transform>(m_pParent, OPTION_INPUTPOPUPSTATE_SCROLLLIST);
+		m_OKButton = Util.GetChild<UIButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_OK);
+		m_CancelButton = Util.GetChild<UIButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_CANCEL);
 		// SetList must run first, because ViewTextRefresh and SetToggleValue walk GridLlist, which
 		// SetList builds.
 		SetList();
@@ -111,7 +111,7 @@ public class OptionListPopupState : PopupState
 	{
 		if(null != m_TitleText)
 		{
-			m_TitleText.Text = LocalizedText.Get(m_titleKey);
+			m_TitleText.Text = LocalizedText.GetText(m_titleKey);
 		}
 		
 		if(null != m_BlockTitleText)
@@ -119,22 +119,22 @@ public class OptionListPopupState : PopupState
 			// An empty key leaves the prefab's own subtitle text in place.
 			if(false == string.IsNullOrEmpty(m_BlockTitleKey))
 			{
-				m_BlockTitleText.Text = LocalizedText.Get(m_BlockTitleKey);
+				m_BlockTitleText.Text = LocalizedText.GetText(m_BlockTitleKey);
 			}
 		}
 		
 		if(null != m_OKButton)
 		{
-			m_OKText = Util.FindComponentComponent<UIDynamicLabel>(this.m_pParent.transform, "Button/ButtonText_YES");
+			m_OKText = Util.GetChild<UIDynamicLabel>(this.m_pParent.transform, "Button/ButtonText_YES");
 			
-			m_OKText.Text = LocalizedText.Get(COMMON_CONFIRM);
+			m_OKText.Text = LocalizedText.GetText(COMMON_CONFIRM);
 		}
 		
 		if(null != m_CancelButton)
 		{
-			m_CancelText = Util.FindComponentComponent<UIDynamicLabel>(this.m_pParent.transform, "Button/ButtonText_Cancel");
+			m_CancelText = Util.GetChild<UIDynamicLabel>(this.m_pParent.transform, "Button/ButtonText_Cancel");
 			
-			m_CancelText.Text = LocalizedText.Get(COMMON_CANCEL);
+			m_CancelText.Text = LocalizedText.GetText(COMMON_CANCEL);
 		}
 		
 		UpdateList();
@@ -279,7 +279,7 @@ public class OptionListPopupState : PopupState
 	private void OnClickItem(IUIObject obj)
 	{
 		// The click sound plays even when the sender is not a toggle button.
-		Game.twSound.PlaySE("UI_Button_Click", false, 1.0f,1.0f);
+		Game.twSound.SE_Play("UI_Button_Click", false, 1.0f,1.0f);
 		
 		UIStateToggleBtn toggleButton = obj as UIStateToggleBtn;
 		
@@ -305,7 +305,7 @@ public class OptionListPopupState : PopupState
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 			
-		Game.twSound.PlaySE("UI_Button_Click", false, 1.0f,1.0f);
+		Game.twSound.SE_Play("UI_Button_Click", false, 1.0f,1.0f);
 
 		if(null != OnClickInput)
 		{
@@ -318,7 +318,7 @@ public class OptionListPopupState : PopupState
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 			
-		Game.twSound.PlaySE("UI_Button_Click", false, 1.0f,1.0f);
+		Game.twSound.SE_Play("UI_Button_Click", false, 1.0f,1.0f);
 
 		if(null != OnClickCancel)
 		{
@@ -334,14 +334,14 @@ public class OptionListPopupState : PopupState
 	/// <summary>
 	/// The back key is reported to the caller as a cancel before the base handling runs.
 	/// </summary>
-	public override void ForceBackKey()
+	public override void OnClosePopupState()
 	{
 		if(null != OnClickCancel)
 		{
 			OnClickCancel();
 		}
 		
-		base.ForceBackKey();
+		base.OnClosePopupState();
 	}
 	
 	public override void OnDestroy()

@@ -112,15 +112,15 @@ public partial class OptionPushSettingPopupState : PopupState
     /// </summary>
     public static void OpenPopup(System.Action okCallback)
     {
-        OptionPushSettingPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.OPTION_PUSH_SETTING) as OptionPushSettingPopupState;
+        OptionPushSettingPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_PUSH_SETTING_UI) as OptionPushSettingPopupState;
         if (state == null)
         {
             return;
         }
 
         state.OnOkCallback = okCallback;
-        Game.PushSubGameState(Game.SUB_GAME_STATE.OPTION_PUSH_SETTING);
-        Game.twSound.PlaySFX("UI_Button_Choose");
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_OPTION_PUSH_SETTING_UI);
+        Game.twSound.SE_Play("UI_Button_Choose", false);
     }
 
     public override void __n4bf5122f344554c53bde2ebb()
@@ -134,32 +134,32 @@ public partial class OptionPushSettingPopupState : PopupState
 
     private void InitPushUI()
     {
-        _titleText = Util.lyi<SpriteText>(_guibase.transform, BG_TITLE);
+        _titleText = Util.GetChild<SpriteText>(contents.transform, BG_TITLE);
 
-        _pushTimerTitle = Util.lyi<SpriteText>(_guibase.transform, PUSH_TIMER_TITLE);
+        _pushTimerTitle = Util.GetChild<SpriteText>(contents.transform, PUSH_TIMER_TITLE);
 
-        _timerOnOffBt = Util.lyi<UIStateToggleBtn>(_guibase.transform, ALLOW_PUSH_DONTDISTURB_ONOFF);
+        _timerOnOffBt = Util.GetChild<UIStateToggleBtn>(contents.transform, ALLOW_PUSH_DONTDISTURB_ONOFF);
         _timerOnOffBt.SetValueChangedDelegate(OnTimerToggleChanged);
 
-        Transform startTimerObj = Util.lyi<Transform>(_guibase.transform, NUMPAD_MIN);
+        Transform startTimerObj = Util.GetChild<Transform>(contents.transform, NUMPAD_MIN);
         _startLimitTimer = new OptionLimitTimer(startTimerObj);
 
-        Transform endTimerObj = Util.lyi<Transform>(_guibase.transform, NUMPAD_MAX);
+        Transform endTimerObj = Util.GetChild<Transform>(contents.transform, NUMPAD_MAX);
         _endLimitTimer = new OptionLimitTimer(endTimerObj);
 
-        _pushAllOnOffBt = Util.lyi<UIStateToggleBtn>(_guibase.transform, PUSH_ALLONOFF_BUTTON);
-        _pushBtText = Util.lyi<SpriteText>(_guibase.transform, PUSH_TOGGLE_TEXT);
+        _pushAllOnOffBt = Util.GetChild<UIStateToggleBtn>(contents.transform, PUSH_ALLONOFF_BUTTON);
+        _pushBtText = Util.GetChild<SpriteText>(contents.transform, PUSH_TOGGLE_TEXT);
         _pushAllOnOffBt.SetValueChangedDelegate(OnPushAllToggleChanged);
 
-        _okBt = Util.lyi<BTButton>(_guibase.transform, BG_BUTTON_INPUT);
+        _okBt = Util.GetChild<BTButton>(contents.transform, BG_BUTTON_INPUT);
         _okBt.SetInputDelegate(OnOkButton);
-        _cancelBt = Util.lyi<BTButton>(_guibase.transform, BG_BUTTON_CANCEL);
+        _cancelBt = Util.GetChild<BTButton>(contents.transform, BG_BUTTON_CANCEL);
         _cancelBt.SetInputDelegate(OnCancelButton);
 
-        _toggleList = Util.lyi<UIScrollList>(_guibase.transform, TOGGLE_BASE);
+        _toggleList = Util.GetChild<UIScrollList>(contents.transform, TOGGLE_BASE);
 
-        _BGBlack = Util.lyi<Transform>(_guibase.transform, BG_FRAME_BLACK);
-        _BGBlackTimer = Util.lyi<Transform>(_guibase.transform, BG_FRAME_BLACK_TIMER);
+        _BGBlack = Util.GetChild<Transform>(contents.transform, BG_FRAME_BLACK);
+        _BGBlackTimer = Util.GetChild<Transform>(contents.transform, BG_FRAME_BLACK_TIMER);
 
         UpdatePushUI();
         InitToggleList();
@@ -167,13 +167,13 @@ public partial class OptionPushSettingPopupState : PopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.lyi(_guibase.transform, "Button/ButtonText_YES", "Common_Confirm", new object[0]);
-        Util.lyi(_guibase.transform, "Button/ButtonText_Cancel", "Common_Cancel", new object[0]);
+        Util.SetLocalize(contents.transform, "Button/ButtonText_YES", "Common_Confirm", new object[0]);
+        Util.SetLocalize(contents.transform, "Button/ButtonText_Cancel", "Common_Cancel", new object[0]);
     }
 
     private void OnToggleItemChanged(IUIObject obj)
     {
-        Game.twSound.PlaySFX("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
 
         UIStateToggleBtn btn = obj as UIStateToggleBtn;
 
@@ -199,7 +199,7 @@ public partial class OptionPushSettingPopupState : PopupState
 
     private void OnPushAllToggleChanged(IUIObject obj)
     {
-        Game.twSound.PlaySFX("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
 
         UIStateToggleBtn btn = obj as UIStateToggleBtn;
         // This consumes the flag set in OnToggleItemChanged. That one call skips the mask and list
@@ -251,7 +251,7 @@ public partial class OptionPushSettingPopupState : PopupState
     /// </summary>
     private void OnTimerToggleChanged(IUIObject obj)
     {
-        Game.twSound.PlaySFX("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
 
         UIStateToggleBtn btn = obj as UIStateToggleBtn;
 
@@ -269,12 +269,12 @@ public partial class OptionPushSettingPopupState : PopupState
     {
         _titleText.Text = LocalizedText.GetText("Common_PushSetting");
 
-        _startLimitTimer.UpdateTimer(UserDataManager.DataOption.pushRestrictStartTime);
+        _startLimitTimer.UpdateTimer(UserDataManager.GetCurrentUserData.pushRestrictStartTime);
         // pushRestrictEndTime is stored as a length from the start, so the end clock time is start
         // plus length.
-        _endLimitTimer.UpdateTimer(UserDataManager.DataOption.pushRestrictEndTime + UserDataManager.DataOption.pushRestrictStartTime);
+        _endLimitTimer.UpdateTimer(UserDataManager.GetCurrentUserData.pushRestrictEndTime + UserDataManager.GetCurrentUserData.pushRestrictStartTime);
 
-        if (UserDataManager.DataOption.isUsePushRestrict)
+        if (UserDataManager.GetCurrentUserData.isUsePushRestrict)
         {
             _timerOnOffBt.SetToggleState((int)TOGGLE_STATE.ON);
         }
@@ -285,7 +285,7 @@ public partial class OptionPushSettingPopupState : PopupState
 
         _pushTimerTitle.Text = LocalizedText.GetText("OptionPushSettingPopupState_PushTimerInfo");
 
-        if (UserDataManager.DataOption.isUsePushAllOnOff)
+        if (UserDataManager.GetCurrentUserData.isUsePushAllOnOff)
         {
             _pushAllOnOffBt.SetToggleState((int)TOGGLE_STATE.ON);
         }
@@ -305,7 +305,7 @@ public partial class OptionPushSettingPopupState : PopupState
             return;
         }
 
-        Game.twSound.PlaySFX("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
 
         // The callback runs only when a setting changed. The popup closes either way, and Cancel
         // stores nothing.
@@ -321,7 +321,7 @@ public partial class OptionPushSettingPopupState : PopupState
     }
 
     /// <summary>
-    /// Copies the widget values into UserDataManager.DataOption and returns true if any differed.
+    /// Copies the widget values into UserDataManager.GetCurrentUserData and returns true if any differed.
     /// In that case they are sent once through setPushOption.
     /// </summary>
     bool IsUpdatePushSetting()
@@ -329,15 +329,15 @@ public partial class OptionPushSettingPopupState : PopupState
         bool bAlarm = false;
 
         bool isUsePushDontDisturb = _timerOnOffBt.StateNum == (int)TOGGLE_STATE.ON ? true : false;
-        if(UserDataManager.DataOption.isUsePushRestrict != isUsePushDontDisturb )
+        if(UserDataManager.GetCurrentUserData.isUsePushRestrict != isUsePushDontDisturb )
         {
-            UserDataManager.DataOption.isUsePushRestrict = _timerOnOffBt.StateNum == (int)TOGGLE_STATE.ON ? true : false;
+            UserDataManager.GetCurrentUserData.isUsePushRestrict = _timerOnOffBt.StateNum == (int)TOGGLE_STATE.ON ? true : false;
             bAlarm = true;
         }
 
         // Read-back values are in server time. One add or subtract of a day brings them into range
         // before storing.
-        if(UserDataManager.DataOption.pushRestrictStartTime != _startLimitTimer.GetTimerValue())
+        if(UserDataManager.GetCurrentUserData.pushRestrictStartTime != _startLimitTimer.GetTimerValue())
         {
             int timer = _startLimitTimer.GetTimerValue();
             if( timer < 0)
@@ -350,7 +350,7 @@ public partial class OptionPushSettingPopupState : PopupState
                 timer -= DEF.SECONDS_PER_DAY;
             }
 
-            UserDataManager.DataOption.pushRestrictStartTime = timer;
+            UserDataManager.GetCurrentUserData.pushRestrictStartTime = timer;
             bAlarm = true;
         }
 
@@ -361,9 +361,9 @@ public partial class OptionPushSettingPopupState : PopupState
         {
             endtimer += DEF.SECONDS_PER_DAY;
         }
-        if (UserDataManager.DataOption.pushRestrictEndTime != endtimer )
+        if (UserDataManager.GetCurrentUserData.pushRestrictEndTime != endtimer )
         {
-            UserDataManager.DataOption.pushRestrictEndTime = endtimer;
+            UserDataManager.GetCurrentUserData.pushRestrictEndTime = endtimer;
             bAlarm = true;
         }
 
@@ -376,17 +376,17 @@ public partial class OptionPushSettingPopupState : PopupState
                 // Each item's data is its PUSH_TYPE. Only changed types are written, as 1 or 0.
                 PushSettingData.PUSH_TYPE key = (PushSettingData.PUSH_TYPE)item.GetData();
                 bool bValue = item.GetValue();
-                if (UserDataManager.DataOption.getPushSetting(key)!= bValue)
+                if (UserDataManager.GetCurrentUserData.getPushSetting(key)!= bValue)
                 {
                     bAlarm = true;
-                    UserDataManager.DataOption.setPushSetting((int)key, bValue ? 1 : 0);
+                    UserDataManager.GetCurrentUserData.setPushSetting((int)key, bValue ? 1 : 0);
                 }
             }
         }
 
         if (bAlarm == true )
         {
-            UserDataManager.DataOption.setPushOption();
+            UserDataManager.GetCurrentUserData.setPushOption();
         }
 
         return bAlarm;
@@ -399,7 +399,7 @@ public partial class OptionPushSettingPopupState : PopupState
             return;
         }
 
-        Game.twSound.PlaySFX("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
 
         ClosePopup();
     }
@@ -464,10 +464,10 @@ public partial class OptionPushSettingPopupState : PopupState
 
         public OptionLimitTimer(Transform transform)
         {
-            Transform hourObj = Util.lyi<Transform>(transform, "Hour_Timer");
+            Transform hourObj = Util.GetChild<Transform>(transform, "Hour_Timer");
             _hourTimer = new OptionPushTimer(OptionPushTimer.TIMER_TYPE.hour, hourObj);
 
-            Transform minObj = Util.lyi<Transform>(transform, "Minute_Timer");
+            Transform minObj = Util.GetChild<Transform>(transform, "Minute_Timer");
             _minTimer = new OptionPushTimer(OptionPushTimer.TIMER_TYPE.min, minObj);
         }
 
@@ -544,10 +544,10 @@ public partial class OptionPushSettingPopupState : PopupState
 
         public OptionPushTimer(TIMER_TYPE type, Transform transform)
         {
-            _upBt = Util.lyi<UIButton>(transform, "Button_Up");
-            _downBt = Util.lyi<UIButton>(transform, "Button_Down");
+            _upBt = Util.GetChild<UIButton>(transform, "Button_Up");
+            _downBt = Util.GetChild<UIButton>(transform, "Button_Down");
 
-            _timerText = Util.lyi<SpriteText>(transform, "Time_Background/Text_Hour");
+            _timerText = Util.GetChild<SpriteText>(transform, "Time_Background/Text_Hour");
 
             _type = type;
 
@@ -608,7 +608,7 @@ public partial class OptionPushSettingPopupState : PopupState
                 return;
             }
 
-            Game.twSound.PlaySFX("UI_Button_Click");
+            Game.twSound.SE_Play("UI_Button_Click", false);
 
             if (_type == TIMER_TYPE.hour)
             {
@@ -638,7 +638,7 @@ public partial class OptionPushSettingPopupState : PopupState
                 return;
             }
 
-            Game.twSound.PlaySFX("UI_Button_Click");
+            Game.twSound.SE_Play("UI_Button_Click", false);
 
             if (_type == TIMER_TYPE.hour)
             {

@@ -45,7 +45,7 @@ public class Option_ToggleListItem : UIListItemContainer
 	{
 		if (icon  > 0)
 		{
-			Transform iconTrans = Util.FindChildByName<Transform>(transform, iconName);
+			Transform iconTrans = Util.GetChild<Transform>(transform, iconName);
 			if (iconTrans != null)
 			{
 				Transform[] iconList = iconTrans.GetComponentsInChildren<Transform>(true);
@@ -67,15 +67,15 @@ public class Option_ToggleListItem : UIListItemContainer
 	{
 		// A UIDynamicLabel at this path is preferred. A SpriteText at the same path is the
 		// fallback.
-		label = Util.FindChildByName<UIDynamicLabel>(transform, "OptionToggle_ListItem/Text_Option");
+		label = Util.GetChild<UIDynamicLabel>(transform, "OptionToggle_ListItem/Text_Option");
 		if (label != null)
 		{
-			label.Text = LocalizedText.Get(textKey);
+			label.Text = LocalizedText.GetText(textKey);
 		}
 		else if (label == null)
 		{
-			labelText = Util.FindChildByName<SpriteText>(transform, "OptionToggle_ListItem/Text_Option");
-			labelText.Text = LocalizedText.Get(textKey);
+			labelText = Util.GetChild<SpriteText>(transform, "OptionToggle_ListItem/Text_Option");
+			labelText.Text = LocalizedText.GetText(textKey);
 		}
 	}
 

@@ -27,14 +27,14 @@ public sealed class Option_ToggleListItemNormal : MonoBehaviour
 
 	public void SetUIText(bool value, string text, string subText)
 	{
-		this.toggle = Util.lyi<UIStateToggleBtn>(base.transform, "OptionToggle_ListItem");
+		this.toggle = Util.GetChild<UIStateToggleBtn>(base.transform, "OptionToggle_ListItem");
 		this.UpdateValue(value);
 		this.UpdateText(text, subText);
 	}
 
 	public void UpdateCliping(Rect3D clipRect)
 	{
-		this.label = Util.lyi<UIDynamicLabel>(base.transform, "OptionToggle_ListItem/Text_Option");
+		this.label = Util.GetChild<UIDynamicLabel>(base.transform, "OptionToggle_ListItem/Text_Option");
 		if (this.label != null)
 		{
 			this.label.UpdateClipping(clipRect);
@@ -53,17 +53,17 @@ public sealed class Option_ToggleListItemNormal : MonoBehaviour
 	{
 		this.textValue = text;
 		this.subTextValue = subText;
-		this.label = Util.lyi<UIDynamicLabel>(base.transform, "OptionToggle_ListItem/Text_Option");
+		this.label = Util.GetChild<UIDynamicLabel>(base.transform, "OptionToggle_ListItem/Text_Option");
 		if (this.label != null)
 		{
 			this.label.Text = text;
 		}
 		else if (this.label == null)
 		{
-			this.labelText = Util.lyi<SpriteText>(base.transform, "OptionToggle_ListItem/Text_Option");
+			this.labelText = Util.GetChild<SpriteText>(base.transform, "OptionToggle_ListItem/Text_Option");
 			this.labelText.Text = text;
 		}
-		Util.lyi(base.transform, "OptionToggle_ListItem/Text_Time", subText);
+		Util.SetLocalize(base.transform, "OptionToggle_ListItem/Text_Time", subText);
 	}
 
 	public void AddData(object data)
@@ -82,11 +82,11 @@ public sealed class Option_ToggleListItemNormal : MonoBehaviour
 		{
 			// State index 0 means on and 1 means off, matching TOGGLE_TYPE; GetValue reads it back
 			// the same way.
-			this.toggle.SetState(0);
+			this.toggle.SetToggleState(0);
 		}
 		else
 		{
-			this.toggle.SetState(1);
+			this.toggle.SetToggleState(1);
 		}
 	}
 

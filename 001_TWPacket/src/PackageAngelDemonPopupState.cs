@@ -21,9 +21,9 @@ public override void lin()
 			// Skip the title labels when the base setup leaves iol false.
 			if (!iol)
 				return;
-			Util.lyi(irw.transform, "01Title/Text_Info1", "PackageAngelDemonPopupState_EnergySperate");
-			Util.lyi(irw.transform, "01Title/Text_Info2", "Common_BuyOnceGoods");
-			Util.lyi(irw.transform, "01Title/Text_Info_Top", "PackageAngelDemonPopupState_TitleSummaryText");
+			Util.SetLocalize(contents.transform, "01Title/Text_Info1", "PackageAngelDemonPopupState_EnergySperate", new object[0]);
+			Util.SetLocalize(contents.transform, "01Title/Text_Info2", "Common_BuyOnceGoods", new object[0]);
+			Util.SetLocalize(contents.transform, "01Title/Text_Info_Top", "PackageAngelDemonPopupState_TitleSummaryText", new object[0]);
 		}
 #endregion // FrontPublicMethod
 
@@ -36,10 +36,10 @@ protected override void litLevel0Tier1(Transform item, ShopItem highRankData, in
 		{
 			base.litLevel0Tier1(item, highRankData, StartArugment);
 			if (StartArugment == 0)
-				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
 			else if (StartArugment == 1)
 			{
-				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_5, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_5, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
 				// Each parent link is checked because the grade label depends on the grandparent's
 				// name; an item without one keeps its amount and gets no grade.
 				if (null != item && null != item.parent && null != item.parent.parent)
@@ -47,15 +47,15 @@ protected override void litLevel0Tier1(Transform item, ShopItem highRankData, in
 					// Only containers 0 to 2 get a grade label; any other container name leaves it
 					// unset.
 					if (item.parent.parent.name.Equals("PackageGoodsItemContainer_0"))
-						Util.lyi(item, "Grade", LocalizedText.enf("Common_UseEvolution"));
+						Util.SetLocalize(item, "Grade", LocalizedText.GetText("Common_UseEvolution"));
 					else if (item.parent.parent.name.Equals("PackageGoodsItemContainer_1"))
-						Util.lyi(item, "Grade", LocalizedText.enf("Common_AwakenExclusive"));
+						Util.SetLocalize(item, "Grade", LocalizedText.GetText("Common_AwakenExclusive"));
 					else if (item.parent.parent.name.Equals("PackageGoodsItemContainer_2"))
-						Util.lyi(item, "Grade", "Common_TranscendExclusive");
+						Util.SetLocalize(item, "Grade", "Common_TranscendExclusive", new object[0]);
 				}
 			}
 			else
-				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_1, highRankData.scale));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_1, highRankData.scale));
 		}
 #endregion // FrontPrivateMethod
 }

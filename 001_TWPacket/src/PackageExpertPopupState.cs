@@ -49,9 +49,9 @@ public class PackageExpertPopupState : PackageInfoPopupState
 			base.lin();
 			if (!iol)
 				return;
-			Util.lyi(irw.transform, "01Title/Text_Info", "Common_BuyOnceGoods");
+			Util.SetLocalize(contents.transform, "01Title/Text_Info", "Common_BuyOnceGoods", new object[0]);
 			// The bubble shows LIMIT_PAGE_4, the highest page limit (50), as the required level.
-			Util.lyi(irw.transform, "00BG/BubbleTalk/Text", "PackageStarterPackPopupState_BuyLimitLevel", LIMIT_PAGE_4);
+			Util.SetLocalize(contents.transform, "00BG/BubbleTalk/Text", "PackageStarterPackPopupState_BuyLimitLevel", LIMIT_PAGE_4);
 		}
 #endregion // FrontPublicMethod
 
@@ -64,7 +64,7 @@ public class PackageExpertPopupState : PackageInfoPopupState
 		{
 			base.litLevel0Tier1(item, highRankData, StartArugment);
 			if (StartArugment < 2)
-				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_1, highRankData.scale));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_1, highRankData.scale));
 			else if (StartArugment == 2)
 			{
 				// Container 0 means awakening; any other container, or an item missing a
@@ -72,15 +72,15 @@ public class PackageExpertPopupState : PackageInfoPopupState
 				if (null != item && null != item.parent && null != item.parent.parent)
 				{
 					if (item.parent.parent.name.Equals("PackageGoodsItemContainer_0"))
-						Util.lyi(item, "Text", LocalizedText.enf("Common_AwakenExclusive"));
+						Util.SetLocalize(item, "Text", LocalizedText.GetText("Common_AwakenExclusive"));
 					else
-						Util.lyi(item, "Text", LocalizedText.enf("Common_TranscendExclusive"));
+						Util.SetLocalize(item, "Text", LocalizedText.GetText("Common_TranscendExclusive"));
 				}
 				else
-					Util.lyi(item, "Text", LocalizedText.enf("Common_TranscendExclusive"));
+					Util.SetLocalize(item, "Text", LocalizedText.GetText("Common_TranscendExclusive"));
 			}
 			else
-				Util.lyi(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
 		}
 
 		protected override void li()

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using TsBundle;
 
 using GarsaTo;
 
@@ -87,36 +86,36 @@ public partial class PackageInfoPopupState : PopupState
 		switch (packageUIType)
 		{
 			case PackageInfoPopupState.PACKAGE_UI_TYPE.package:
-				sgs = Game.SUB_GAME_STATE.PACKAGE_GENERAL;
+				sgs = Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_GENERAL;
 				break;
 				
 			case PackageInfoPopupState.PACKAGE_UI_TYPE.stater:
-				sgs = Game.SUB_GAME_STATE.PACKAGE_STARTER;
+				sgs = Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_2STARTER_POPUP;
 				break;
 				
 			case PackageInfoPopupState.PACKAGE_UI_TYPE.limited:
-				sgs = Game.SUB_GAME_STATE.PACKAGE_LIMITED;
+				sgs = Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_LIMITED;
 				break;
 				
 			case PackageInfoPopupState.PACKAGE_UI_TYPE.thrifty:
-				sgs = Game.SUB_GAME_STATE.PACKAGE_THRIFTY;
+				sgs = Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_4THRIFTY_POPUP;
 				break;
 				
 			case PackageInfoPopupState.PACKAGE_UI_TYPE.special:
-				sgs = Game.SUB_GAME_STATE.PACKAGE_SPECIAL;
+				sgs = Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_SPECIAL;
 				break;
 
             case PackageInfoPopupState.PACKAGE_UI_TYPE.retention:
-                sgs = Game.SUB_GAME_STATE.PACKAGE_RETENTION;
+                sgs = Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_1CRYSTAL_POPUP;
                 break;
 			case PackageInfoPopupState.PACKAGE_UI_TYPE.expert:
-				sgs = Game.SUB_GAME_STATE.PACKAGE_EXPERT;
+				sgs = Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_8EXPERT_POPUP;
 				break;
 			case PackageInfoPopupState.PACKAGE_UI_TYPE.event_choice:
-				sgs = Game.SUB_GAME_STATE.PACKAGE_EVENT_CHOICE;
+				sgs = Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_EVENT_CHOICE;
 				break;
 			case PackageInfoPopupState.PACKAGE_UI_TYPE.result:
-				sgs = Game.SUB_GAME_STATE.PACKAGE_RESULT;
+				sgs = Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_RESULT;
 				break;
 		}
         return sgs;
@@ -136,12 +135,12 @@ public partial class PackageInfoPopupState : PopupState
         UnityEngine.Object bundle = Game.contents.Load("Prefabs/ShopPackage_Notification", typeof(UnityEngine.GameObject));
 
         GameObject notification = (GameObject)UnityEngine.Object.Instantiate(bundle);
-        notification.transform.parent = _guibase.transform;
+        notification.transform.parent = contents.transform;
         notification.transform.localPosition = Vector3.zero;
-        Util.lyi(notification.transform, "button/Button_text", "Common_PolicyBtn", new object[0]);
-        Util.lyi(notification.transform, "TextInfo", "Common_ShopPolicy", new object[0]);
+        Util.SetLocalize(notification.transform, "button/Button_text", "Common_PolicyBtn", new object[0]);
+        Util.SetLocalize(notification.transform, "TextInfo", "Common_ShopPolicy", new object[0]);
 
-        _policyBt = Util.lyi<BTButton>(notification.transform, "button");
+        _policyBt = Util.GetChild<BTButton>(notification.transform, "button");
         _policyBt.SetInputDelegate(policyBtHandler);
     }
 
@@ -155,7 +154,7 @@ public partial class PackageInfoPopupState : PopupState
         {
             Shop shop = _shopList[b];
 
-            Transform packageRoot = Util.lyi<Transform>(_guibase.transform, PRODUCT_ITEM_ROOT + b.ToString());
+            Transform packageRoot = Util.GetChild<Transform>(contents.transform, PRODUCT_ITEM_ROOT + b.ToString());
 
             if (packageRoot != null)
             {
@@ -163,31 +162,31 @@ public partial class PackageInfoPopupState : PopupState
 
                 for (int i = 0; i < itemList.Count; ++i)
                 {
-                    Transform item = Util.lyi<Transform>(packageRoot, ICON_FRAME + itemList[i].i_item.ToString());
+                    Transform item = Util.GetChild<Transform>(packageRoot, ICON_FRAME + itemList[i].i_item.ToString());
 
                     OnSetSimpleSummaryFrame(item, itemList[i], itemList[i].i_item);
                 }
 
-                BTButton button = Util.lyi<BTButton>(packageRoot.transform, "04Button/FrameButton_normal");
+                BTButton button = Util.GetChild<BTButton>(packageRoot.transform, "04Button/FrameButton_normal");
                 // Each button carries its Shop in param, so one handler serves every container.
                 button.param = shop;
                 button.SetInputDelegate(btnInput);
-                Util.lyi(packageRoot.transform, "04Button/FrameButton_normal/Text", LanguageCode.GetShopPackageText(shop));
+                Util.SetLocalize(packageRoot.transform, "04Button/FrameButton_normal/Text", LanguageCode.GetShopPackageText(shop));
 
                 OnSetSubData(packageRoot, shop);
             }
         }
 
-        Transform lebi = Util.lyi<Transform>(_guibase.transform, "Lebi");
+        Transform lebi = Util.GetChild<Transform>(contents.transform, "Lebi");
         if (InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.ONE_STORE && !PlayerInfo.IsDemo)
         {
             lebi.gameObject.SetActive(true);
 
-            Util.lyi(_guibase.transform, "Lebi/Lebi_Text", "Common_BalanceLebi", new object[0]);
+            Util.SetLocalize(contents.transform, "Lebi/Lebi_Text", "Common_BalanceLebi", new object[0]);
             int i_LebiBalance = InAppManager.GetLebiBalance();
             // The balance shows as the number followed by the localized currency suffix.
             string str_LebiText = i_LebiBalance + LocalizedText.GetText("Common_LebiCurrency");
-            Util.lyi(_guibase.transform, "Lebi/Lebi_Num", str_LebiText);
+            Util.SetLocalize(contents.transform, "Lebi/Lebi_Num", str_LebiText);
         }
         else    //원스토어가 아니거나 데모인 유저에게는 레비 관련 정보를 안 보여주겠다
         {
@@ -251,7 +250,7 @@ public partial class PackageInfoPopupState : PopupState
         }
 
         Application.OpenURL(TWNetwork.ShopPolicyURL);
-        Game.twSound.PlaySFX("UI_Button_Choose");
+        Game.twSound.SE_Play("UI_Button_Choose", false);
         return;
     }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TsBundle;
 
 using GarsaTo;
 

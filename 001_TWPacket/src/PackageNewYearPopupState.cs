@@ -1,6 +1,4 @@
 using UnityEngine;
-using Kis;
-using ObteBexNetwork;
 using GarsaTo;
 using JsonFx.Json;
 
@@ -16,8 +14,8 @@ public class PackageNewYearPopupState : PackageInfoTimePopupState
 	{
 		base.__n4bf5122f344554c53bde2ebb();
 		if(!bRareGachaTicket)return ;
-		Util.SetLabelText(m_popupRoot.transform, "01Title/Text_Info_Bot", "Common_BuyOnceGoods");
-		Util.SetLabelText(m_popupRoot.transform, "01Title/Text_Info_Top", "PackageNewYearPopupState_TitleChanceText");
+		Util.SetLocalize(m_popupRoot.transform, "01Title/Text_Info_Bot", "Common_BuyOnceGoods", new object[0]);
+		Util.SetLocalize(m_popupRoot.transform, "01Title/Text_Info_Top", "PackageNewYearPopupState_TitleChanceText", new object[0]);
 	}
     protected override void __n4a64a107f0cb32536e5bce6c(Transform itemNode, ShopItem item, int index)
     {
@@ -27,11 +25,11 @@ public class PackageNewYearPopupState : PackageInfoTimePopupState
         // the detailed amount.
         if(index < 3)
         {
-            Util.SetLabelText(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.Amount,item.__ne52d9c508c502347344d8c07));
+            Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.Amount,item.__ne52d9c508c502347344d8c07));
         }
         else
         {
-            Util.SetLabelText(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AmountDetail,item.__ne52d9c508c502347344d8c07, item.__n084fed08b978af4d7d196a74 ,item.__ne77b9a9ae9e30b0dbdb6f510));
+            Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AmountDetail,item.__ne52d9c508c502347344d8c07, item.__n084fed08b978af4d7d196a74 ,item.__ne77b9a9ae9e30b0dbdb6f510));
         }
     }
 }

@@ -16,23 +16,23 @@ public class PackageRetentionThirtyDaysCrystalPopupState : PackageInfoPopupState
     {
         base.AddItem(goShopItem, shopItem, iIndex);
 
-		Util.SetText( goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SIMPLE, shopItem.count, 0, 0 ) );
+		Util.SetLocalize( goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SIMPLE, shopItem.count, 0, 0 ) );
 
 		// Index 0 is titled as the immediate payout and index 1 as the thirty-day crystals; other
 		// indexes keep the title set by the base.
 		if( iIndex == 0 )
 		{
-			Util.SetText( goShopItem, "Text_Title", "Common_Immediately", new object[] { } );
+			Util.SetLocalize( goShopItem, "Text_Title", "Common_Immediately", new object[] { } );
 		}		
 		else if( iIndex == 1 )
 		{
-			Util.SetText( goShopItem, "Text_Title", "Common_ThirtyDaysCrystal", new object[] { } );
+			Util.SetLocalize( goShopItem, "Text_Title", "Common_ThirtyDaysCrystal", new object[] { } );
 		}
 
 		// Items from index 2 on get no image summary.
 		if( iIndex < 2 )
 		{
-			GameUI.Instance.ItemSimpleSummaryByImg( Util.GetGameObject<Transform>( goShopItem, "Image" ), (GarsaTo.TWGoodsType.Type)shopItem.type, shopItem.id );
+			GameUI.Instance.ItemSimpleSummaryByImg( Util.GetChild<Transform>( goShopItem, "Image" ), (GarsaTo.TWGoodsType.Type)shopItem.type, shopItem.id );
 		}
 	}
     protected override void UpdateCommon()

@@ -19,7 +19,7 @@ public sealed class PackageSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		this.isTimerOn = false;
 		// After expiredTime passes, the timer stops and the manager is called with the Package
 		// type and this package_id.
-		VillageSideIconManager.qjx.rky(IconType.Package, this.package_id);
+		VillageSideIconManager.Instance.RemoveSideIcon(IconType.Package_Icon, this.package_id);
 	}
 	public void OnButtonClicked(ref POINTER_INFO info)
 	{
@@ -31,11 +31,11 @@ public sealed class PackageSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			return;
 		}
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_KINGS_AWAKEN))
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		PackageInfoPopupState.iop(this.package_id);
 	}
 }

@@ -24,9 +24,9 @@ public class PackageStarterPackPopupState : PackageInfoPopupState
 			return;
 		}
 
-		Util.SetText( m_goPopup.transform, "01Title/Text_Info", "Common_BuyOnceGoods", new object[] { } );
+		Util.SetLocalize( m_goPopup.transform, "01Title/Text_Info", "Common_BuyOnceGoods", new object[] { } );
 		// The level in the bubble text is the constant 20, passed as the format argument.
-		Util.SetText( m_goPopup.transform, "00BG/BubbleTalk/Text", "PackageStarterPackPopupState_BuyLimitLevel", new object[] { PackageStarterPackPopupState_ITEM_ACTION_PO } );
+		Util.SetLocalize( m_goPopup.transform, "00BG/BubbleTalk/Text", "PackageStarterPackPopupState_BuyLimitLevel", new object[] { PackageStarterPackPopupState_ITEM_ACTION_PO } );
 	}
 
 	protected override void AddItem(Transform goShopItem, GarsaTo.ShopItem shopItem, int iIndex )
@@ -37,11 +37,11 @@ public class PackageStarterPackPopupState : PackageInfoPopupState
         // and from index 3 on the amount is formatted with a limit from type and id.
         if(iIndex < PackageStarterPackPopupState_ITEM_GOLD)
         {
-			Util.SetText( goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER, shopItem.count, 0, 0 ) );
+			Util.SetLocalize( goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER, shopItem.count, 0, 0 ) );
         }
         else
         {
-            Util.SetText(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER_WITH_LIMIT, shopItem.count, shopItem.type, shopItem.id ));
+            Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER_WITH_LIMIT, shopItem.count, shopItem.type, shopItem.id ));
         }
 	}
     protected override void UpdateCommon()

@@ -25,7 +25,7 @@ public class PackageThriftyPopupState : PackageInfoTimePopupState
     {
 		base.AddItem(goShopItem,  shopItem,  iIndex);
 
-		SpriteText text_Limit = Util.GetGameObject<SpriteText>( goShopItem, "Text" );
+		SpriteText text_Limit = Util.GetChild<SpriteText>( goShopItem, "Text" );
 
 		// Wrapping is only adjusted when a SpriteText named "Text" exists; the amount text below
 		// is set either way.
@@ -33,7 +33,7 @@ public class PackageThriftyPopupState : PackageInfoTimePopupState
 		{
 			// && binds tighter than ||, so wrapping is on only for JPN at index 3 or FRA at index
 			// 2, and off otherwise.
-			if( LocalizedText.GetCountryCode().Equals("JPN") == true && iIndex == 3 || LocalizedText.GetCountryCode().Equals("FRA") == true && iIndex == 2 )
+			if( LocalizedText.GetLanguage().Equals("JPN") == true && iIndex == 3 || LocalizedText.GetLanguage().Equals("FRA") == true && iIndex == 2 )
 			{
 				text_Limit.multiline = true;
 			} // if
@@ -47,11 +47,11 @@ public class PackageThriftyPopupState : PackageInfoTimePopupState
         // limit.
         if(iIndex < PackageThriftyPopupState_OVER_CRYSTAL)
         {
-			Util.SetText(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SIMPLE, shopItem.count, 0, 0 ));
+			Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SIMPLE, shopItem.count, 0, 0 ));
         }
         else
         {
-            Util.SetText(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER_WITH_LIMIT, shopItem.count, shopItem.type, shopItem.id ));
+            Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER_WITH_LIMIT, shopItem.count, shopItem.type, shopItem.id ));
         }
 	}
 

@@ -274,7 +274,7 @@ public sealed class PartyDeck : MonoBehaviour
 
     private void OnPartySlot(ref POINTER_INFO info)
     {
-        UIButton unitButton = info.evt_area as UIButton;
+        UIButton unitButton = info.targetObj as UIButton;
 
         if (info.evt == POINTER_INFO.INPUT_EVENT.TAP)
         {
@@ -284,11 +284,11 @@ public sealed class PartyDeck : MonoBehaviour
             {
                 if (TutorialManager.IsTutorialPlaying)
                 {
-                    if (TutorialManager.CurrentTutorialProcess.Type == TutorialManager.TutorialType.PartySetting)
+                    if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.PartySetting)
                     {
                         // At tutorial steps 6 and 9, tapping a filled slot does nothing, so the
                         // units the tutorial expects cannot be removed.
-                        if (TutorialManager.CurrentTutorialProcess.Step == 6 || TutorialManager.CurrentTutorialProcess.Step == 9)
+                        if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 6 || TutorialManager.CurrentTutorialProcess.CurProcessNum == 9)
                         {
                             return;
                         }
@@ -359,7 +359,7 @@ public sealed class PartyDeck : MonoBehaviour
     {
         if (dndParams.evt == EZDragDropEvent.Begin)
         {
-            UIButton dragObject = dndParams.ptr.evt_area as UIButton;
+            UIButton dragObject = dndParams.ptr.targetObj as UIButton;
             dragObject.transform.position = Game.guiCam.ScreenToWorldPoint(dndParams.ptr.start_pos);
             // The z of -30 keeps the dragged icon in front of the other slots, which sit at -5.
             dragObject.transform.localPosition = new Vector3(dragObject.transform.localPosition.x, dragObject.transform.localPosition.y, -30);
@@ -396,7 +396,7 @@ public sealed class PartyDeck : MonoBehaviour
 
             Game.twSound.Play("UI_Character_Fall&Set", false, 1.0f, 1.0f);
 
-            UIButton dragObject = dndParams.ptr.evt_area as UIButton;
+            UIButton dragObject = dndParams.ptr.targetObj as UIButton;
 
             // partyIndex is the 1-based slot the drag started from, and slot_to is the 1-based
             // target.
@@ -405,29 +405,29 @@ public sealed class PartyDeck : MonoBehaviour
             // 튜토리얼
             if (TutorialManager.IsTutorialPlaying)
             {
-                if (TutorialManager.CurrentTutorialProcess.Type == TutorialManager.TutorialType.PartySetting)
+                if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.PartySetting)
                 {
                     var npcData = Game.tutorialInstanceDic[121];
 
-                    if (TutorialManager.CurrentTutorialProcess.Step == 6)
+                    if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 6)
                     {
                         // Step 6 only accepts dragging the player's own unit onto slot 2. Any
                         // other drop rolls back to step 5 and no swap happens.
                         if ((m_editParty.Slots[partyIndex - 1].UnitID != UnitManager.MyUnit().id) || 2 != slot_to)
                         {
-                            TutorialManager.CurrentTutorialProcess.Step = 5;
-                            TutorialManager.CurrentTutorialProcess.SetActiveElement_Current(-1);
+                            TutorialManager.CurrentTutorialProcess.CurProcessNum = 5;
+                            TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);
                             return;
                         }
                     }
-                    else if (TutorialManager.CurrentTutorialProcess.Step == 9)
+                    else if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 9)
                     {
                         // Step 9 only accepts dragging the tutorial NPC's target unit onto slot 8.
                         // Otherwise it rolls back to step 8.
                         if ((m_editParty.Slots[partyIndex - 1].UnitID != npcData.TargetID) || 8 != slot_to)
                         {
-                            TutorialManager.CurrentTutorialProcess.Step = 8;
-                            TutorialManager.CurrentTutorialProcess.SetActiveElement_Current(-1);
+                            TutorialManager.CurrentTutorialProcess.CurProcessNum = 8;
+                            TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);
                             return;
                         }
                     }
@@ -493,46 +493,46 @@ public sealed class PartyDeck : MonoBehaviour
         // 튜토리얼
         if (TutorialManager.IsTutorialPlaying)
         {
-            if (TutorialManager.CurrentTutorialProcess.Type == TutorialManager.TutorialType.PartySetting)
+            if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.PartySetting)
             {
                 TutorialInstance npc = Game.tutorialInstanceDic[121];
                 TutorialInstance hero = Game.tutorialInstanceDic[111];
 
-                if (TutorialManager.CurrentTutorialProcess.Step == 6)
+                if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 6)
                 {
                     // Slots[1], [4] and [7] are frames 2, 5 and 8, the positions the tutorial asks
                     // for.
                     if (m_editParty.Slots[1].UnitID != UnitManager.MyUnit().id)
                     {
-                        TutorialManager.CurrentTutorialProcess.Step = 5;
+                        TutorialManager.CurrentTutorialProcess.CurProcessNum = 5;
                     }
                     else
                     {
-                        TutorialManager.CurrentTutorialProcess.Party_PC_Hero_Name();
+                        TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
                     }
 
-                    TutorialManager.CurrentTutorialProcess.SetActiveElement_Current(-1);
+                    TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);
                 }
-                else if (TutorialManager.CurrentTutorialProcess.Step == 9)
+                else if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 9)
                 {
                     if (m_editParty.Slots[1].UnitID != UnitManager.MyUnit().id)
                     {
-                        TutorialManager.CurrentTutorialProcess.Step = 8;
+                        TutorialManager.CurrentTutorialProcess.CurProcessNum = 8;
                     }
                     else if (m_editParty.Slots[4].UnitID != hero.TargetID)
                     {
-                        TutorialManager.CurrentTutorialProcess.Step = 8;
+                        TutorialManager.CurrentTutorialProcess.CurProcessNum = 8;
                     }
                     else if (m_editParty.Slots[7].UnitID != npc.TargetID)
                     {
-                        TutorialManager.CurrentTutorialProcess.Step = 8;
+                        TutorialManager.CurrentTutorialProcess.CurProcessNum = 8;
                     }
                     else
                     {
-                        TutorialManager.CurrentTutorialProcess.Party_PC_Hero_Name();
+                        TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
                     }
 
-                    TutorialManager.CurrentTutorialProcess.SetActiveElement_Current(-1);
+                    TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);
                 }
             }
         }
@@ -661,7 +661,7 @@ public sealed class PartyDeck : MonoBehaviour
 
         // Stage restrictions are only enforced in siege battles. Elsewhere the member rules above
         // decide.
-        if (Game.TopSubGameState != Game.SUB_GAME_STATE.SIEGE_BATTLE)
+        if (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_SIEGE_BATTLE)
             return true;
 
         if (CheckRestriction() == false)
@@ -677,19 +677,19 @@ public sealed class PartyDeck : MonoBehaviour
                 case 5:
                     // Types 1..5 cap rarity at the type value. Types 302..307 require rarity of at
                     // least type - 300, so 304 needs rarity 4 or more.
-                    content = LocalizedText.Get("Common_RestrictionStar", Battle.instance.CurrentStage.RestrictionType);
+                    content = LocalizedText.GetText("Common_RestrictionStar", Battle.instance.CurrentStage.RestrictionType);
                     break;
                 case 6:
-                    content = LocalizedText.Get("Common_RestrictionType", LocalizedText.Get("UnitSys_Defense"));
+                    content = LocalizedText.GetText("Common_RestrictionType", LocalizedText.GetText("UnitSys_Defense"));
                     break;
                 case 7:
-                    content = LocalizedText.Get("Common_RestrictionType", LocalizedText.Get("UnitSys_Attack"));
+                    content = LocalizedText.GetText("Common_RestrictionType", LocalizedText.GetText("UnitSys_Attack"));
                     break;
                 case 8:
-                    content = LocalizedText.Get("Common_RestrictionType", LocalizedText.Get("UnitSys_Support"));
+                    content = LocalizedText.GetText("Common_RestrictionType", LocalizedText.GetText("UnitSys_Support"));
                     break;
                 case 200:
-                    content = LocalizedText.Get("Common_GuideDungeonRestrictionByEachAttribute");
+                    content = LocalizedText.GetText("Common_GuideDungeonRestrictionByEachAttribute");
                     break;
                 case 302:       // 유잣 계급
                 case 303:
@@ -697,18 +697,18 @@ public sealed class PartyDeck : MonoBehaviour
                 case 305:
                 case 306:
                 case 307:
-                    content = LocalizedText.Get("Common_DungeonRestrictionByAboveUnityQuaility", Battle.instance.CurrentStage.RestrictionType - 300);
+                    content = LocalizedText.GetText("Common_DungeonRestrictionByAboveUnityQuaility", Battle.instance.CurrentStage.RestrictionType - 300);
                     break;
                 case 100: // Fall Through
                 default:
-                    content = LocalizedText.Get("Common_NoRestriction");
+                    content = LocalizedText.GetText("Common_NoRestriction");
                     break;
             }
 
             // 출전조건: [내용]
             GameUI.OpenMessagePopup(
-                LocalizedText.Get("Common_Notice"),
-                string.Format("{0}\n\n{1} : {2}", LocalizedText.Get("PartyDeck_ConditionLack"), LocalizedText.Get("PartyDeck_Condition"), content));
+                LocalizedText.GetText("Common_Notice"),
+                string.Format("{0}\n\n{1} : {2}", LocalizedText.GetText("PartyDeck_ConditionLack"), LocalizedText.GetText("PartyDeck_Condition"), content));
 
             return false;
         }
@@ -1003,7 +1003,7 @@ public sealed class PartyDeck : MonoBehaviour
             }
         }
 
-        if (includeControllerUnit && Game.GameState == Game.GAME_STATE.WORLD && TWSocial.ms_bLogin)
+        if (includeControllerUnit && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY && TWSocial.ms_bLogin)
         {
             // Edit mode of the normal party is turned off before sending, only in the world state
             // while logged in.
@@ -1011,7 +1011,7 @@ public sealed class PartyDeck : MonoBehaviour
         }
 
         // onResponse runs whenever a response arrives. The result is not inspected.
-        TWNetwork.RequestPacket("TWReqPartyListSetting", party_list).response_delegate =
+        TWNetwork.RequestPacket("TWReqPartyListSetting", party_list).callback_DealWithResp =
             delegate(TWNetResult result)
             {
                 if (onResponse != null)
@@ -1052,7 +1052,7 @@ public sealed class PartyDeck : MonoBehaviour
             yield break;
         }
 
-        if (includeControllerUnit && Game.GameState == Game.GAME_STATE.WORLD)
+        if (includeControllerUnit && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
         {
             Game.partySet.SetEditMode(PartySet.PARTY_TYPE.PARTY_TYPE_NORMAL, false);
         }
@@ -1060,7 +1060,7 @@ public sealed class PartyDeck : MonoBehaviour
         TWNetResult response = TWNetwork.RequestPacket("TWReqPartyListSetting", party_list);
 
         // This polls once per frame until the request reports Finished.
-        while (response.Finished == false)
+        while (response.process_finished == false)
         {
             yield return new WaitForEndOfFrame();
         }

@@ -65,7 +65,7 @@ public class PartyPositionTabPanel : AbstractTabPanel
     
     public override void hide()
     {
-		var subGso = Game.GetSubGSO (Game.SUB_GAME_STATE.HERO_PUB_UI_POPUP) as HeroPubUIPopupState;
+		var subGso = Game.GetSubGSO (Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 		subGso.CloseHeroPubActivateUI ();
 
         // The party is sent to the server on hide only when TWSocial.isTesting is set.
@@ -95,10 +95,10 @@ public class PartyPositionTabPanel : AbstractTabPanel
         // NOTE: 튜토리얼
         if (TutorialManager.IsTutorialPlaying)
         {
-            if (TutorialManager.CurrentTutorialProcess.TutorialType == TutorialManager.TutorialType.PartySetting)
+            if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.PartySetting)
             {
-                if (TutorialManager.CurrentTutorialProcess.ProcessID == 6 || 
-                    TutorialManager.CurrentTutorialProcess.ProcessID == 9)
+                if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 6 || 
+                    TutorialManager.CurrentTutorialProcess.CurProcessNum == 9)
                 {
                     return;
                 }
@@ -167,7 +167,7 @@ public class PartyPositionTabPanel : AbstractTabPanel
 		m_selectedUnit = unit;
 		partyDeck.IncludeMember(unit);
 
-		Game.twSound.PlaySound( "UI_Button_Click" );
+		Game.twSound.SE_Play( "UI_Button_Click" , false);
 
 		if (Game.newUnitSet.Contains(unit)) {
 			Game.newUnitSet.Remove(unit);

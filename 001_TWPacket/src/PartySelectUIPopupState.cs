@@ -1,13 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections;
-using WtRSCDefinitionOption;
-using WtRSCBuiltInCommandOption;
-using WtRSCProtocolNotficationOption;
-using WtRSCProtocolRequestOption;
-using WtRSCProtocolBroadcastNotificationOption;
-using WtRSCProtoCallbackClass;
-using WtRSCProtoBroadcastCallbackClass;
 using GarsaTo;
 using UnityEngine;
 using DUNGEON_CATEGORY = GarsaTo.Dungeon.DUNGEON_CATEGORY;
@@ -55,7 +48,7 @@ public partial class PartySelectUIPopupState : PopupState
 	{
 		GameUI.SetVisibleFPUI(true);
 		GameUI.SetVisibleHonorPointUI(false);
-		this.partySelectRoot = this.irw.transform.Find("PartySelectUI");
+		this.partySelectRoot = this.contents.transform.Find("PartySelectUI");
 		this.partyDeck = this.partySelectRoot.Find("02Right_Party/PartyDeck").GetComponent<PartyDeck>();
 		Game.partySet.fam();
 		this.normalPanel = this.partySelectRoot.Find("03Left/01Left_Normal").gameObject;
@@ -79,7 +72,7 @@ public partial class PartySelectUIPopupState : PopupState
 		scrollList.ColumnCount = columnCount;
 		this.unitScrollList.SetViewableAreaVertical(530f);
 		this.unitScrollList.transform.parent = this.partySelectRoot.Find("03Left/04UnitList");
-		this.unitScrollList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.mct);
+		this.unitScrollList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.Default);
 		Transform transform = this.unitScrollList.transform;
 		Vector3 localPosition;
 		if (dungeonCategory != DUNGEON_CATEGORY.ARENA && dungeonCategory != DUNGEON_CATEGORY.TOWER && dungeonCategory != DUNGEON_CATEGORY.WORLD_BOSS)
@@ -131,26 +124,26 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 		case DUNGEON_CATEGORY.ARENA:
 			this.energyType = CostEnergy.ENERGY_TYPE.BATTLE_POINT;
-			Util.rtw(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, (float)Battle.psr.CurrentStage.__n01ba4719c80b6fe911b091a7, 0, 0));
+			Util.SetLocalizeText(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, (float)Battle.psr.CurrentStage.__n01ba4719c80b6fe911b091a7, 0, 0));
 			component2.gameObject.SetActive(true);
 			gameObject.SetActive(true);
 			break;
 		case DUNGEON_CATEGORY.WORLD_BOSS:
 			this.energyType = CostEnergy.ENERGY_TYPE.WORLD_BOSS_COUNT;
-			Util.rtw(component3, string.Format("{0}/{1}", generalData.worldbossInfo.efi, generalData.world_boss_max_try_count));
+			Util.SetLocalizeText(component3, string.Format("{0}/{1}", generalData.worldbossInfo.efi, generalData.world_boss_max_try_count));
 			component3.gameObject.SetActive(true);
 			break;
 		case DUNGEON_CATEGORY.EQUIP_DUNGEON:
 			this.energyType = CostEnergy.ENERGY_TYPE.EQUIP_FARMING_POINT;
 			// Farming points are shown as remaining over a fixed 5. The start handler uses the
 			// same 5 when it lowers the label.
-			Util.rtw(component2, string.Format("{0}/{1}", UserStat.MyStat.EFarmingP, 5));
+			Util.SetLocalizeText(component2, string.Format("{0}/{1}", UserStat.MyStat.EFarmingP, 5));
 			component2.gameObject.SetActive(true);
 			gameObject3.gameObject.SetActive(true);
 			break;
 		case DUNGEON_CATEGORY.JEWEL_DUNGEON:
 			this.energyType = CostEnergy.ENERGY_TYPE.JEWEL_FARMING_POINT;
-			Util.rtw(component2, string.Format("{0}/{1}", UserStat.MyStat.JFarmingP, 5));
+			Util.SetLocalizeText(component2, string.Format("{0}/{1}", UserStat.MyStat.JFarmingP, 5));
 			component2.gameObject.SetActive(true);
 			gameObject4.gameObject.SetActive(true);
 			break;
@@ -160,7 +153,7 @@ public partial class PartySelectUIPopupState : PopupState
 			// must charge 0 under the same test.
 			if (dungeonCategory == DUNGEON_CATEGORY.TOWER && Battle.psr.CurrentTowerFloor < UserStat.MyStat.MineFloor)
 			{
-				Util.rtw(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, 0f, 0, 0));
+				Util.SetLocalizeText(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, 0f, 0, 0));
 			}
 			else
 			{
@@ -177,32 +170,32 @@ public partial class PartySelectUIPopupState : PopupState
 				{
 					num = EventInstance.dpb(EventInstance.EventType.TOWER_ENERGY_DISCOUNT, num);
 				}
-				Util.rtw(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, (float)num, 0, 0));
+				Util.SetLocalizeText(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, (float)num, 0, 0));
 			}
 			component2.gameObject.SetActive(true);
 			gameObject2.SetActive(true);
 			break;
 		}
 		GameUI.SetVisibleInfoUI(true, true);
-		Game.twSound.kgk("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
-		HelpPopupState.hwp(this.irw.transform, "PartySelectUI/02Right_Party/HelpButton", HelpPopupState.MenuIndex.BattleRule_AttackGauge, null);
+		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
+		HelpPopupState.hwp(this.contents.transform, "PartySelectUI/02Right_Party/HelpButton", HelpPopupState.MenuIndex.BattleRule_AttackGauge, null);
 	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.lyi(this.irw.transform, "PartySelectUI/01Top/01Title/Title/Text", "PartySelectUIPopupState_FormParty", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/04InfoHero/Info_TEXT", "PartySelectUIPopupState_Guide5Party", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/01/Text", "Common_Quality", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/02/Text", "Common_AttackPoint", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/03/Text", "Common_DefencePoint", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/04/Text", "Common_HelathPoint", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/05/Text", "Common_AcquireBy", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/06/Text", "Common_Level", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/07/Text", "Common_Using", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/01Left_Normal/01Slot/Text", "PartySelectUIPopupState_FriendList", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/01Left_Normal/02Slot/Text", "PartySelectUIPopupState_MyHeroList", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/01Left_Normal/TextBlankFriend", "Common_EmptyList", new object[0]);
-		Util.lyi(this.irw.transform, "PartySelectUI/Start_Button/Text_YES", "Common_Start", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/01Top/01Title/Title/Text", "PartySelectUIPopupState_FormParty", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/04InfoHero/Info_TEXT", "PartySelectUIPopupState_Guide5Party", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/01/Text", "Common_Quality", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/02/Text", "Common_AttackPoint", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/03/Text", "Common_DefencePoint", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/04/Text", "Common_HelathPoint", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/05/Text", "Common_AcquireBy", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/06/Text", "Common_Level", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/02Left_Arena/02Sort/07/Text", "Common_Using", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/01Left_Normal/01Slot/Text", "PartySelectUIPopupState_FriendList", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/01Left_Normal/02Slot/Text", "PartySelectUIPopupState_MyHeroList", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/01Left_Normal/TextBlankFriend", "Common_EmptyList", new object[0]);
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/Start_Button/Text_YES", "Common_Start", new object[0]);
 	}
 
 	public override void __n4d7b3ef7300acf70c892d832()
@@ -313,7 +306,7 @@ public partial class PartySelectUIPopupState : PopupState
 		this.RefreshParty();
 		// isa() runs only while this popup is the top sub-state and no message popup is in front
 		// of it.
-		if (Game.TopSubGameState == Game.SUB_GAME_STATE.PARTY_SELECT && !(Game.SubGameStateOBJECT is MessagePopupState))
+		if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && !(Game.SubGameStateOBJECT is MessagePopupState))
 		{
 			this.isa();
 		}
@@ -352,7 +345,7 @@ public partial class PartySelectUIPopupState : PopupState
 			}
 			list.Add(twunitInstance);
 		}
-		Util.lyi(this.irw.transform, "PartySelectUI/03Left/02Left_Arena/01Slot_Number/Text", "Common_HoldingHeroCount2", new object[]
+		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/02Left_Arena/01Slot_Number/Text", "Common_HoldingHeroCount2", new object[]
 		{
 			UnitManager.qwc,
 			UserStat.MyStat.PaidSlotCount
@@ -496,7 +489,7 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 			Game.exploreSet.dqa(unit.id, new Action(this.OnExploreUnitReleased));
 		}
-		Game.twSound.kgp("UI_Button_Click", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
 		this.selectedUnit = unit;
 		this.partyDeck.IncludeMember(unit);
 		this.RefreshParty();
@@ -546,12 +539,12 @@ public partial class PartySelectUIPopupState : PopupState
 
 	public void iqp(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
 		// The click sound plays before validation, so rejected taps also click.
-		Game.twSound.kgp("UI_Button_Final", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Final", false, 1f, 1f);
 		if (!this.partyDeck.CheckVaildParty())
 		{
 			return;
@@ -598,7 +591,7 @@ public partial class PartySelectUIPopupState : PopupState
 			}
 			// Only the label is lowered by one here. This method never changes the stored count.
 			// With 3 of 5 tries left, the label reads "2/5" before the battle starts.
-			Util.lyi(this.partySelectRoot, "Start_Button/Text_BossCount", string.Format("{0}/{1}", generalData.worldbossInfo.efi - 1, generalData.world_boss_max_try_count));
+			Util.SetLocalize(this.partySelectRoot, "Start_Button/Text_BossCount", string.Format("{0}/{1}", generalData.worldbossInfo.efi - 1, generalData.world_boss_max_try_count));
 		}
 		else if (this.energyType == CostEnergy.ENERGY_TYPE.EQUIP_FARMING_POINT)
 		{
@@ -607,7 +600,7 @@ public partial class PartySelectUIPopupState : PopupState
 				GameUI.OpenMessagePopupWithTextID("Common_Notice", "PartySelectUIPopupState_BossCannotPlay", null);
 				return;
 			}
-			Util.lyi(this.partySelectRoot, "Start_Button/Text_Count", string.Format("{0}/{1}", UserStat.MyStat.EFarmingP - 1, 5));
+			Util.SetLocalize(this.partySelectRoot, "Start_Button/Text_Count", string.Format("{0}/{1}", UserStat.MyStat.EFarmingP - 1, 5));
 		}
 		else if (this.energyType == CostEnergy.ENERGY_TYPE.JEWEL_FARMING_POINT)
 		{
@@ -616,7 +609,7 @@ public partial class PartySelectUIPopupState : PopupState
 				GameUI.OpenMessagePopupWithTextID("Common_Notice", "PartySelectUIPopupState_BossCannotPlay", null);
 				return;
 			}
-			Util.lyi(this.partySelectRoot, "Start_Button/Text_Count", string.Format("{0}/{1}", UserStat.MyStat.JFarmingP - 1, 5));
+			Util.SetLocalize(this.partySelectRoot, "Start_Button/Text_Count", string.Format("{0}/{1}", UserStat.MyStat.JFarmingP - 1, 5));
 		}
 		else if (Battle.psr.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.TOWER && Battle.psr.CurrentTowerFloor < UserStat.MyStat.MineFloor)
 		{
@@ -648,10 +641,10 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 			if (this.partyDeck.EditPartyMemberCount < 5)
 			{
-				GameUI.OpenMessageTwoButtonPopup(LocalizedText.enf("Common_Notice", new object[0]), LocalizedText.enf("PartySelectUIPopupState_ConfiremBattleStartWithoutFullParty", new object[]
+				GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Notice", new object[0]), LocalizedText.GetText("PartySelectUIPopupState_ConfiremBattleStartWithoutFullParty", new object[]
 				{
 					this.partyDeck.EditPartyMemberCount
-				}), LocalizedText.enf("Common_No", new object[0]), LocalizedText.enf("Common_Yes", new object[0]), new Action(() =>
+				}), LocalizedText.GetText("Common_No", new object[0]), LocalizedText.GetText("Common_Yes", new object[0]), new Action(() =>
 				{
 					this.iqg.controlIsEnabled = false;
 					this.closeButton.controlIsEnabled = false;
@@ -688,46 +681,46 @@ public partial class PartySelectUIPopupState : PopupState
 			ArenaUIPopupState.gvy = true;
 		}
 		// Party types not listed in the switch fall back to the normal battle state.
-		Game.GAME_STATE gameState = Game.GAME_STATE.BATTLE_NORMAL;
+		Game.GAME_STATE gameState = Game.GAME_STATE.GAMESTATE_BATTLE_START;
 		switch (this.partyType)
 		{
 		case PartySet.PartyType.NORMAL:
-			gameState = Game.GAME_STATE.BATTLE_NORMAL;
+			gameState = Game.GAME_STATE.GAMESTATE_BATTLE_START;
 			break;
 		case PartySet.PartyType.EVENT:
-			gameState = Game.GAME_STATE.BATTLE_EVENT;
+			gameState = Game.GAME_STATE.GAMESTATE_SECRET_BATTLE_START;
 			break;
 		case PartySet.PartyType.TOWER:
-			gameState = Game.GAME_STATE.BATTLE_TOWER;
+			gameState = Game.GAME_STATE.GAMESTATE_TOWER_BATTLE_START;
 			break;
 		case PartySet.PartyType.ARENA:
-			gameState = Game.GAME_STATE.BATTLE_ARENA;
+			gameState = Game.GAME_STATE.GAMESTATE_PVP_BATTLE_START;
 			break;
 		case PartySet.PartyType.WORLD_BOSS:
-			gameState = Game.GAME_STATE.BATTLE_WORLD_BOSS;
+			gameState = Game.GAME_STATE.GAMESTATE_WORLDBOSS_BATTLE_START;
 			break;
 		case PartySet.PartyType.EQUIP_DUNGEON:
-			gameState = Game.GAME_STATE.BATTLE_EQUIP_DUNGEON;
+			gameState = Game.GAME_STATE.GAMESTATE_EQUIPMENT_DUNGEON_BATTLE_START;
 			break;
 		case PartySet.PartyType.JEWEL_DUNGEON:
-			gameState = Game.GAME_STATE.BATTLE_JEWEL_DUNGEON;
+			gameState = Game.GAME_STATE.GAMESTATE_JEWEL_DUNGEON_BATTLE_START;
 			break;
 		}
 		BattlePrepareState battlePrepareState = Game.GetGSO(gameState) as BattlePrepareState;
 		yield return Game.Instance.StartCoroutine(battlePrepareState.__n67586e98fad27da0b9968bc0());
 		Game.ClearSubGameState(false);
-		SceneLoadState sceneLoadState = Game.GetGSO(Game.GAME_STATE.SCENE_LOAD) as SceneLoadState;
-		sceneLoadState.dzi(gameState, 0.3f);
+		SceneLoadState sceneLoadState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+		sceneLoadState.TryMoveNextState(gameState, 0.3f);
 	}
 
 	private void OnCloseButton(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
-		if (Game.GameState == Game.GAME_STATE.WORLD_MAP)
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
+		if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 		{
 			// On the world map, leaving restores the previous stage, dungeon and category, plus
 			// the floor for floor-based dungeons. This happens only when a previous stage exists
@@ -762,7 +755,7 @@ public partial class PartySelectUIPopupState : PopupState
 
 	private void OnExpandSlotButton(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
@@ -778,7 +771,7 @@ public partial class PartySelectUIPopupState : PopupState
 
 	private void OnSortButton(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
@@ -791,7 +784,7 @@ public partial class PartySelectUIPopupState : PopupState
 		component.clip.wrapMode = WrapMode.Once;
 		// The parsed button name gives the sort index, 1 to 7. The tap that opens the menu has its
 		// index ignored. Only the tap that closes the menu stores the index and sorts.
-		int num = int.Parse((ptr.meh as UIButton).name);
+		int num = int.Parse((ptr.targetObj as UIButton).name);
 		this.isSortMenuOpen = !this.isSortMenuOpen;
 		if (this.isSortMenuOpen)
 		{
@@ -799,20 +792,20 @@ public partial class PartySelectUIPopupState : PopupState
 		}
 		else
 		{
-			UserDataManager.qgg.qgf = num;
+			UserDataManager.GetCurrentUserData.qgf = num;
 			this.unitScrollList.SortUnit();
 			this.iqv();
 		}
 	}
 
-	public override void __ndc0e9c3658a1a3ed1ec94274()
+	public override void OnClosePopupState()
 	{
 		// Back input acts as a close tap only while the close button is enabled, so it does
 		// nothing once the start sequence has locked the controls.
 		if (this.closeButton.controlIsEnabled)
 		{
 			POINTER_INFO ptr = default(POINTER_INFO);
-			ptr.mdx = POINTER_INFO.INPUT_EVENT.TAP;
+			ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
 			this.OnCloseButton(ref ptr);
 		}
 	}

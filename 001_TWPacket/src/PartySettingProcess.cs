@@ -4,9 +4,9 @@ public class PartySettingProcess : AbstractTutorialProcess
 {
 	public override void Init()
 	{
-		base.TutorialType = global::TutorialManager.TutorialType.PartySetting;
-		base.TutorialProcessType = global::TutorialProcessType.Limited;
-		base.RequireProcessCount = 12;
+		base.curTutorialType = global::TutorialManager.TutorialType.PartySetting;
+		base.processType = global::TutorialProcessType.Forced;
+		base.maxProcess = 12;
 		// When party 0 already holds unit 112 in slot 1, unit 111 in slot 4 and unit 121 in slot
 		// 7, the tutorial starts at step 12, which only closes the hero pub and clears.
 		Party party = Game.partySet.m_parties[0];
@@ -15,19 +15,19 @@ public class PartySettingProcess : AbstractTutorialProcess
 		TutorialInstance tutorialInstance3 = Game.tutorialInstanceDic[111L];
 		if (party.m_PartyMembers[1].unitID == tutorialInstance.unitID && party.m_PartyMembers[4].unitID == tutorialInstance3.unitID && party.m_PartyMembers[7].unitID == tutorialInstance2.unitID)
 		{
-			base.ProcessID = 12;
+			base.CurProcessNum = 12;
 		}
 		else
 		{
-			base.ProcessID = 1;
+			base.CurProcessNum = 1;
 		}
 	}
 
-	public override void Process(int _param = -1)
+	public override void CheckNowStateAndProcess(int _param = -1)
 	{
 		List<Party> list = new List<Party>();
-		HeroPubUIPopupState heroPubPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_HEROPUB) as HeroPubUIPopupState;
-		switch (base.ProcessID)
+		HeroPubUIPopupState heroPubPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
+		switch (base.CurProcessNum)
 		{
 		case 1:
 		{
@@ -76,7 +76,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 		case 2:
 			// OpenState is set before the push so the hero pub opens with that value.
 			HeroPubUIPopupState.OpenState = 1;
-			Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_HEROPUB);
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 			GameUI.SetVisibleInfoUI(false, true);
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_05);
 			break;
@@ -110,8 +110,8 @@ public class PartySettingProcess : AbstractTutorialProcess
 				if (leaderParty.m_PartyMembers[1].unitID == leaderInstance.unitID)
 				{
 					heroPubPopup.partySwitchingUI.SetActive(true);
-					base.ProcessID = 7;
-					Process();
+					base.CurProcessNum = 7;
+					CheckNowStateAndProcess();
 				}
 				else
 				{
@@ -139,8 +139,8 @@ public class PartySettingProcess : AbstractTutorialProcess
 			// immediately.
 			if (party.m_PartyMembers[7].unitID == tutorialInstance4.unitID)
 			{
-				base.ProcessID = 10;
-				Process();
+				base.CurProcessNum = 10;
+				CheckNowStateAndProcess();
 			}
 			else
 			{
@@ -164,17 +164,17 @@ public class PartySettingProcess : AbstractTutorialProcess
 			DungeonGuidePopupState.SetDungeonButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/01Top/Close_Button"));
 			break;
 		case 12:
-			Game.PopSubGameState(Game.SUB_GAME_STATE.POPUP_HEROPUB, true);
+			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI, true);
 			// This clears FirstBattle and chains SecondBattle from the callback. ExitionProccess
 			// runs right after the call, not from inside the callback.
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.FirstBattle, delegate
 			{
 				TutorialManager.StartTutorial(TutorialManager.TutorialType.SecondBattle);
-				TutorialManager.CurrentTutorialProcess.Process();
+				TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 			});
-			ExitionProccess();
+			UpdateScripts();
 			break;
 		}
-		base.Process(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

@@ -3,8 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using TWShare;
-using TWShare.Unit;
 using GarsaTo;
 
 //인게임 상태
@@ -70,10 +68,10 @@ public class PlayState : GameStateObject
 
         // After a battle, except a boss raid or a tutorial, the player is returned to the dungeon
         // screen they left. Every other entry takes the plain village path.
-        if ((Game.PrevGameState == Game.GAME_STATE.GAME_STATE_BATTLE) && !PlayerInfo.isBossRaidPlay && !TutorialManager.IsTutorialPlaying && !TutorialManager.IsExistQuest(TutorialManager.TutorialType.HardMode))
+        if ((Game.PrevGameState == Game.GAME_STATE.GAMESTATE_BATTLE) && !PlayerInfo.isBossRaidPlay && !TutorialManager.IsTutorialPlaying && !TutorialManager.IsExistQuest(TutorialManager.TutorialType.HardMode))
         {
             VillageNotificationMarkCenter.Instance.refreshNotification(true);
-            VillageSideIconManager.Manager.RefreshVillageSideIcons();
+            VillageSideIconManager.Instance.RefreshVillageSideIcons();
             GameUI.GoProgressFinish("RefreshNotification");
             // The dungeon screen is not reopened until the reward packet download has finished.
             while (VillageNotificationMarkCenter.Instance.isDownloadRewardPacket)
@@ -96,7 +94,7 @@ public class PlayState : GameStateObject
                             // flags are consumed in the else branch.
                             if (!GeneralData.GetGeneralData().isVillageShortCut)
                             {
-                                Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE);
+                                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
                                 // A normal dungeon reselects its stage. Otherwise the secret
                                 // dungeon is selected, but only when neither the friend list nor
                                 // the secret stage list needs a refresh, and that clears the
@@ -123,7 +121,7 @@ public class PlayState : GameStateObject
                                 // consumed so it opens once.
                                 if (GeneralData.GetGeneralData().isHeroPubShortCut)
                                 {
-                                    Game.PushSubGameState(Game.SUB_GAME_STATE.HEROPUB_UI_POPUP_STATE);
+                                    Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
                                     GeneralData.GetGeneralData().isHeroPubShortCut = false;
                                 }
                             }
@@ -131,18 +129,18 @@ public class PlayState : GameStateObject
                             {
                                 GeneralData.GetGeneralData().isVillageShortCut = false;
                                 GeneralData.GetGeneralData().isSecretDungeonShortCut = false;
-                                Game.twSound.PlayBGM("3.MASTER_WONDERTACTICS_Menu", 0.05f, true, 1f);
+                                Game.twSound.Play("3.MASTER_WONDERTACTICS_Menu", 0.05f, true, 1f);
                                 GameUI.SetVisibleInfoUI(true, false);
                             }
                             break;
                         }
                     case Dungeon.DUNGEON_CATEGORY.TowerDungeon:
                         {
-                            Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE);
+                            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
                             UITowerDungeon towerDungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.TowerDungeon, 0).GetComponent<UITowerDungeon>();
                             if (null != towerDungeon)
                             {
-                                WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE) as WorldMapUIPopupState;
+                                WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                                 if (null != worldmap_popup)
                                 {
                                     worldmap_popup.SetSelectDungeon(towerDungeon);
@@ -156,33 +154,33 @@ public class PlayState : GameStateObject
                             }
                             else
                             {
-                                Game.PushSubGameState(Game.SUB_GAME_STATE.TOWER_OF_TREASURE_POPUP_STATE);
+                                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI);
                                 result = TWNetwork.RequestPacket("TWReqTowerState");
                                 // Yields each frame for as long as the reply takes. On failure the
                                 // popup pushed just above is popped again.
-                                while (!result.IsReceived)
+                                while (!result.process_finished)
                                 {
                                     yield return null;
                                 }
-                                if (result.IsSucceed)
+                                if (result.ReceivedPacketSucceeded)
                                 {
-                                    TowerOfTreasureUIPopupState tower_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.TOWER_OF_TREASURE_POPUP_STATE) as TowerOfTreasureUIPopupState;
+                                    TowerOfTreasureUIPopupState tower_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI) as TowerOfTreasureUIPopupState;
                                     tower_popup.RefreshTowerState();
                                 }
                                 else
                                 {
-                                    Game.PopSubGameState(Game.SUB_GAME_STATE.TOWER_OF_TREASURE_POPUP_STATE, true);
+                                    Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI, true);
                                 }
                             }
                             break;
                         }
                     case Dungeon.DUNGEON_CATEGORY.ArenaDungeon:
                         {
-                            Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE);
+                            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
                             UIArenaDungeon arenaDungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.ArenaDungeon, 0).GetComponent<UIArenaDungeon>();
                             if (null != arenaDungeon)
                             {
-                                WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE) as WorldMapUIPopupState;
+                                WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                                 if (null != worldmap_popup)
                                 {
                                     worldmap_popup.SetSelectDungeon(arenaDungeon);
@@ -194,11 +192,11 @@ public class PlayState : GameStateObject
                             }
                             else if (ArenaInfo.IsWeeklyRankingOpen())
                             {
-                                Game.PushSubGameState(Game.SUB_GAME_STATE.ARENA_POPUP_STATE);
+                                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA);
                             }
                             else
                             {
-                                GameUI.ToastPopupMessege(LocalizedText.Get("Common_NoticeWeeklyRankingDeadLine", Util.GetTimeString((long)RankData.Instance.WeeklyRankingRemainTime, false)), 0);
+                                GameUI.ToastPopupMessege(LocalizedText.GetText("Common_NoticeWeeklyRankingDeadLine", Util.GetTimeString((long)RankData.Instance.WeeklyRankingRemainTime, false)), 0);
                             }
                             break;
                         }
@@ -211,11 +209,11 @@ public class PlayState : GameStateObject
                         }
                     case Dungeon.DUNGEON_CATEGORY.EquipmentDungeon:
                         {
-                            Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE);
+                            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
                             UIEquipmentDungeon equipmentDungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.EquipmentDungeon, 0).GetComponent<UIEquipmentDungeon>();
                             if (null != equipmentDungeon)
                             {
-                                WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE) as WorldMapUIPopupState;
+                                WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                                 if (null != worldmap_popup)
                                 {
                                     worldmap_popup.SetSelectDungeon(equipmentDungeon);
@@ -227,38 +225,38 @@ public class PlayState : GameStateObject
                             }
                             else
                             {
-                                EquipmentDungeonPopupState equipment_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_DUNGEON_POPUP_STATE) as EquipmentDungeonPopupState;
+                                EquipmentDungeonPopupState equipment_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI) as EquipmentDungeonPopupState;
                                 // The popup state was fetched before the push. It is refreshed
                                 // only when the state request succeeds, and popped otherwise.
-                                Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_DUNGEON_POPUP_STATE);
+                                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI);
                                 result = TWNetwork.RequestPacket("TWReqFarmingEquipmentState");
-                                while (!result.IsReceived)
+                                while (!result.process_finished)
                                 {
                                     yield return null;
                                 }
-                                if (result.IsSucceed)
+                                if (result.ReceivedPacketSucceeded)
                                 {
                                     equipment_popup.RefreshEquipmentDungeonState();
                                 }
                                 else
                                 {
-                                    Game.PopSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_DUNGEON_POPUP_STATE, true);
+                                    Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI, true);
                                 }
                             }
                             if (GeneralData.GetGeneralData().isHeroPubShortCut)
                             {
-                                Game.PushSubGameState(Game.SUB_GAME_STATE.HEROPUB_UI_POPUP_STATE);
+                                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
                                 GeneralData.GetGeneralData().isHeroPubShortCut = false;
                             }
                             break;
                         }
                     case Dungeon.DUNGEON_CATEGORY.JewelDungeon:
                         {
-                            Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE);
+                            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
                             UIJewelDungeon jewelDungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.JewelDungeon, 0).GetComponent<UIJewelDungeon>();
                             if (null != jewelDungeon)
                             {
-                                WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE) as WorldMapUIPopupState;
+                                WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                                 if (null != worldmap_popup)
                                 {
                                     worldmap_popup.SetSelectDungeon(jewelDungeon);
@@ -270,27 +268,27 @@ public class PlayState : GameStateObject
                             }
                             else
                             {
-                                JewelDungeonPopupState jewel_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.JEWEL_DUNGEON_POPUP_STATE) as JewelDungeonPopupState;
+                                JewelDungeonPopupState jewel_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI) as JewelDungeonPopupState;
                                 // Same flow as the equipment dungeon: push, request, refresh on
                                 // success, pop on failure.
-                                Game.PushSubGameState(Game.SUB_GAME_STATE.JEWEL_DUNGEON_POPUP_STATE);
+                                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI);
                                 result = TWNetwork.RequestPacket("TWReqFarmingJewelState");
-                                while (!result.IsReceived)
+                                while (!result.process_finished)
                                 {
                                     yield return null;
                                 }
-                                if (result.IsSucceed)
+                                if (result.ReceivedPacketSucceeded)
                                 {
                                     jewel_popup.RefreshJewelDungeonState();
                                 }
                                 else
                                 {
-                                    Game.PopSubGameState(Game.SUB_GAME_STATE.JEWEL_DUNGEON_POPUP_STATE, true);
+                                    Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI, true);
                                 }
                             }
                             if (GeneralData.GetGeneralData().isHeroPubShortCut)
                             {
-                                Game.PushSubGameState(Game.SUB_GAME_STATE.HEROPUB_UI_POPUP_STATE);
+                                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
                                 GeneralData.GetGeneralData().isHeroPubShortCut = false;
                             }
                             break;
@@ -308,9 +306,9 @@ public class PlayState : GameStateObject
             if (!PlayerInfo.isBossRaidPlay)
             {
                 VillageNotificationMarkCenter.Instance.refreshNotification(false);
-                VillageSideIconManager.Manager.RefreshVillageSideIcons();
+                VillageSideIconManager.Instance.RefreshVillageSideIcons();
             }
-            Game.twSound.PlayBGM("3.MASTER_WONDERTACTICS_Menu", 0.05f, true, 1f);
+            Game.twSound.Play("3.MASTER_WONDERTACTICS_Menu", 0.05f, true, 1f);
             this.UpdateLoadProgress();
             yield return new WaitForEndOfFrame();
             GameUI.SetVisibleInfoUI(true, false);
@@ -394,21 +392,21 @@ public class PlayState : GameStateObject
         obj_popup_PartySelect.transform.parent = GameUI.uiPopupPool.transform;
         obj_popup_PartySelect.transform.localPosition = Vector3.zero;
 
-        BlackMarketPopupState _blackmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.BLACKMARKET_POPUP_STATE) as BlackMarketPopupState;
+        BlackMarketPopupState _blackmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI) as BlackMarketPopupState;
         // Finds the instance by the name set when it was created. The name must match the third
         // path segment exactly or Find returns null.
         _blackmarket_popup.SetBlackMarketPopupUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_BlackMarketUI".Split('/')[2]));
 
-        PointMarketPopupState _pointmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.POINTMARKET_POPUP_STATE) as PointMarketPopupState;
+        PointMarketPopupState _pointmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
         _pointmarket_popup.SetPointMarketPopupUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_PointMarketUI".Split('/')[2]));
 
-        StoreHousePopupState _storehouse_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.STORE_HOUSE_POPUP_STATE) as StoreHousePopupState;
+        StoreHousePopupState _storehouse_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_STORE_HOUSE_UI) as StoreHousePopupState;
         _storehouse_popup.SetStoreHousePopupUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_StoreHouseUI".Split('/')[2]));
 
-        WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE) as WorldMapUIPopupState;
+        WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
         worldmap_popup.SetWorldMapPopupUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_WorldMapUI".Split('/')[2]));
 
-        HeroPubUIPopupState hero_pub_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.HEROPUB_UI_POPUP_STATE) as HeroPubUIPopupState;
+        HeroPubUIPopupState hero_pub_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         hero_pub_popup.SetHeroPubUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_HeroPubUI".Split('/')[2]));
 
         // Both timers are taken from their popup states, so the popup objects must be wired to
@@ -416,12 +414,12 @@ public class PlayState : GameStateObject
         SetBlackMarketTimeCheck();
         SetPointMarketTimeCheck();
 
-        var _pgs_icon_on_hud = Util.FindTransformAllChild<Transform>(GameUI.uiVillageHUD_obj.transform, "MainHUD/RightSideIcon/PGSIcon");
+        var _pgs_icon_on_hud = Util.GetChild<Transform>(GameUI.uiVillageHUD_obj.transform, "MainHUD/RightSideIcon/PGSIcon");
         if (null != _pgs_icon_on_hud)
         {
             _pgs_icon_on_hud.gameObject.SetActive(false);
 
-            var _pgs_icon_popup_ani = Util.FindTransformAllChild<Animation>(_pgs_icon_on_hud, "Popup");
+            var _pgs_icon_popup_ani = Util.GetChild<Animation>(_pgs_icon_on_hud, "Popup");
             if (null != _pgs_icon_popup_ani)
             {
                 // Keeps the popup animation from playing by itself when the icon is shown again.
@@ -429,7 +427,7 @@ public class PlayState : GameStateObject
             }
         }
 
-        VillageSideIconManager.Manager.VillageSideIconActiveRefresh();
+        VillageSideIconManager.Instance.VillageSideIconActiveRefresh();
 
         GameUI.Instance.SetNewIconForVillageBackground();
 
@@ -440,7 +438,7 @@ public class PlayState : GameStateObject
         VillageNotificationMarkCenter.Instance.SetNotificationUI(VillageNotificationMarkCenter.NotificationType.FIX_UP, 0);
         bool TutorialEnable = TutorialManager.TutorialCheckCondition();
         #region 푸시 세팅
-        if (UserDataManager.Manager.IsCheckPlayPushLeveling())
+        if (UserDataManager.GetCurrentUserData.IsCheckPlayPushLeveling())
         {
             // The result is not awaited. The request is sent only when the push leveling check
             // passes.
@@ -550,22 +548,22 @@ public class PlayState : GameStateObject
 
         UserStat.Update_UserStatUI(UserStat.MyStat);
 
-        tr_Background.Find("02Dungeon/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.Get("PlayState_AdventureIcon");
-        tr_Background.Find("08StoreHouse/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.Get("PlayState_SummonIcon");
-        tr_Background.Find("09PointStore/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.Get("PlayState_PointMarketIcon");
-        tr_Background.Find("07DarkStore/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.Get("PlayState_DarkStoreIcon");
-        tr_Background.Find("10Artifact/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.Get("PlayState_ArtifactIcon");
+        tr_Background.Find("02Dungeon/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("PlayState_AdventureIcon");
+        tr_Background.Find("08StoreHouse/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("PlayState_SummonIcon");
+        tr_Background.Find("09PointStore/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("PlayState_PointMarketIcon");
+        tr_Background.Find("07DarkStore/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("PlayState_DarkStoreIcon");
+        tr_Background.Find("10Artifact/Bubble_NAME/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("PlayState_ArtifactIcon");
 
-        Util.FindTransformAllChild(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/01NormalDungeonButtonText", "Common_NormalDungeon");
-        Util.FindTransformAllChild(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/01FriendText", "Common_Friend");
-        Util.FindTransformAllChild(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/02HeroText", "Common_Hero");
-        Util.FindTransformAllChild(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/03HeroBookText", "PlayState_Collection");
-        Util.FindTransformAllChild(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/04AchievementText", "PlayState_Achievement");
-        Util.FindTransformAllChild(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/54ShopText", "Common_Shop");
-        Util.FindTransformAllChild(GameUI.uiVillageHUD_obj.transform, "VisitHUD/VisitUIGroup/01FriendText", "Common_ToVillage");
-        Util.FindTransformAllChild(GameUI.uiVillageHUD_obj.transform, "VisitHUD/VisitUIGroup/02HeroText", "Common_Hero");
+        Util.SetLocalize(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/01NormalDungeonButtonText", "Common_NormalDungeon", new object[0]);
+        Util.SetLocalize(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/01FriendText", "Common_Friend", new object[0]);
+        Util.SetLocalize(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/02HeroText", "Common_Hero", new object[0]);
+        Util.SetLocalize(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/03HeroBookText", "PlayState_Collection", new object[0]);
+        Util.SetLocalize(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/04AchievementText", "PlayState_Achievement", new object[0]);
+        Util.SetLocalize(GameUI.uiVillageHUD_obj.transform, "MainHUD/MainMenuUIGroup/Group/54ShopText", "Common_Shop", new object[0]);
+        Util.SetLocalize(GameUI.uiVillageHUD_obj.transform, "VisitHUD/VisitUIGroup/01FriendText", "Common_ToVillage", new object[0]);
+        Util.SetLocalize(GameUI.uiVillageHUD_obj.transform, "VisitHUD/VisitUIGroup/02HeroText", "Common_Hero", new object[0]);
 
-        ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.VILLAGE, true);
+        ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.MERCURY, true);
 
         // Returns without changes when the Village object is not present.
         _GameAsset_RuntimeControl();
@@ -657,7 +655,7 @@ public class PlayState : GameStateObject
             bool t = cam.animation.Play("Camera_villageMove");
             cam.animation.wrapMode = WrapMode.Once;
             
-            Game.twSound.PlayEffect("request01", false, 1f, 1f);
+            Game.twSound.SE_Play("request01", false, 1f, 1f);
             ParticleSystem[] ps = cam.GetComponentsInChildren<ParticleSystem>();
             foreach (ParticleSystem p in ps)
             {
@@ -734,8 +732,8 @@ public class PlayState : GameStateObject
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
         CameraConfig.Instance.ConfigureCam(CameraConfig.CAMERA_GROUP_CONFIG.VILLAGE_CONFIG);
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.PLAY_STATE);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.FIELD);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.VILLAGE_BATTLE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.VILLAGE_BATTLE);
     }
 
     public override void __nbeead77994cf573341ec17b5()
@@ -895,7 +893,7 @@ public class PlayState : GameStateObject
 
         VillageNotificationMarkCenter.Instance.ActiveUserAchievement();
 
-        AchievementManager.CheckAchievement_All();
+        AchievementManager.CheckAchieveAll();
 
         // Cleared so later entries into the village skip the camera move.
         Game.isFirstStarting = false;
@@ -922,7 +920,7 @@ public class PlayState : GameStateObject
 
     public override void __n084fed08b978af4d7d196a74()
     {
-        AchievementManager.CheckAchievement_Time();
+        AchievementManager.Update();
 
         RefreshInstanceManager.QueryRefreshInstance();
 
@@ -992,7 +990,7 @@ public class PlayState : GameStateObject
             {
                 this.touch_state = 1;
                 this.IsCharacterTouching = false;
-                VillageSideIconManager.Manager.SetCloseVillageSideIconButton();
+                VillageSideIconManager.Instance.SetCloseVillageSideIconButton();
 
                 Ray inputRay = Game.fieldCam.ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, 0f));
                 GameObject aa = Game.guiCam.gameObject;
@@ -1000,14 +998,14 @@ public class PlayState : GameStateObject
 
                 // A bubble hit through the GUI camera takes priority. Actors are only ray-tested
                 // through the field camera when no bubble was hit.
-                GameObject recvCollider_Bubble = Util.MakeResultColliderObject(ray2, "tag_Bubble");
+                GameObject recvCollider_Bubble = Util.GetRaycastTarget(ray2, "tag_Bubble");
                 if (null != recvCollider_Bubble)
                 {
                     this.Touching_WorkingActorCollider_Bubble = recvCollider_Bubble;
                 }
                 else
                 {
-                    GameObject recvCollider = Util.MakeResultColliderObject(inputRay, "tag_WorkingActor");
+                    GameObject recvCollider = Util.GetRaycastTarget(inputRay, "tag_WorkingActor");
                     if (null != recvCollider)
                     {
                         this.TWActor_ObjectPickONCharacter = TWActor.GetTWActor_OfColliderObject(recvCollider).gameObject;
@@ -1036,7 +1034,7 @@ public class PlayState : GameStateObject
                             // otherwise it stays where it was.
                             Ray b = new Ray(a, new Vector3(0f, 0f, 1f));
 
-                            GameObject c = Util.MakeResultColliderObject(b, "tag_Ground");
+                            GameObject c = Util.GetRaycastTarget(b, "tag_Ground");
                             if (null != c)
                             {
                                 aa.gameObject.transform.position = a;
@@ -1081,7 +1079,7 @@ public class PlayState : GameStateObject
                                     this.Touching_WorkingActorCollider = a.GetColliderObject();
 
                                     AudioSource c = TWActor_ObjectPickONCharacter.GetComponent<AudioSource>();
-                                    Game.twSound.PlayEffect("UI_Character_Catched", false, c, 1f);
+                                    Game.twSound.SE_Play("UI_Character_Catched", false, c, 1f);
                                 }
                             }
                         }
@@ -1100,11 +1098,11 @@ public class PlayState : GameStateObject
                     GameObject aa = Game.guiCam.gameObject;
                     Ray ray2 = aa.GetComponent<Camera>().ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, 0f));
 
-                    GameObject recvCollider_Bubble = Util.MakeResultColliderObject(ray2, "tag_Bubble");
-                    GameObject recvCollider = Util.MakeResultColliderObject(inputRay, "tag_WorkingActor");
+                    GameObject recvCollider_Bubble = Util.GetRaycastTarget(ray2, "tag_Bubble");
+                    GameObject recvCollider = Util.GetRaycastTarget(inputRay, "tag_WorkingActor");
 
                     // Drops and taps take effect only while the main game state is play.
-                    if (Game.GameState == Game.GAME_STATE.GAME_STATE_PLAY)
+                    if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
                     {
                             if (null != this.Touching_WorkingActorCollider)
                             {
@@ -1117,7 +1115,7 @@ public class PlayState : GameStateObject
                                 UnitActor.IsCrashWidthOherCharacterBySelectDown(recvTWActor);
 
                                 AudioSource a = recvTWActor.gameObject.GetComponent<AudioSource>();
-                                Game.twSound.PlayEffect("UI_Character_Fall&Set", false, a, 1f);
+                                Game.twSound.SE_Play("UI_Character_Fall&Set", false, a, 1f);
                                 this.Touching_WorkingActorCollider = null;
                             }
                             else
@@ -1193,7 +1191,7 @@ public class PlayState : GameStateObject
                 tpoAni.AniState = TPOCharAnimation.CHAR_ANI_STATE.PLACED;
 
                 AudioSource x_aud = recvTWActor.gameObject.GetComponent<AudioSource>();
-                Game.twSound.PlayEffect("UI_Character_Fall&Set", false, x_aud, 1f);
+                Game.twSound.SE_Play("UI_Character_Fall&Set", false, x_aud, 1f);
                 this.Touching_WorkingActorCollider = null;
             }
         }
@@ -1201,7 +1199,7 @@ public class PlayState : GameStateObject
 
     public void SetBlackMarketTimeCheck()
     {
-        BlackMarketPopupState blackmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.BLACKMARKET_POPUP_STATE) as BlackMarketPopupState;
+        BlackMarketPopupState blackmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI) as BlackMarketPopupState;
         BlackMarketRefreshCheckTimer = blackmarket_popup.GetBlackMarketUI();
         BlackMarketRefreshCheckTimer.StartRemainTimer();
     }
@@ -1232,7 +1230,7 @@ public class PlayState : GameStateObject
 
         // No notice is raised while the black market popup is on the stack, or while its icon is
         // already active.
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.BLACKMARKET_POPUP_STATE))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI))
         {
             return;
         }
@@ -1250,7 +1248,7 @@ public class PlayState : GameStateObject
 
     public void SetPointMarketTimeCheck()
     {
-        PointMarketPopupState pointmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.POINTMARKET_POPUP_STATE) as PointMarketPopupState;
+        PointMarketPopupState pointmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
         // Unlike the black market setter, an existing timer is kept and is not restarted.
         if (null == PointMarketRefreshCheckTimer)
         {
@@ -1283,7 +1281,7 @@ public class PlayState : GameStateObject
 
         // Same rules as the black market check: skipped while its popup is open or its icon is
         // already active, and gated by the unlock level.
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POINTMARKET_POPUP_STATE))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI))
         {
             return;
         }
@@ -1307,9 +1305,9 @@ public class PlayState : GameStateObject
         {
             GeneralData.GetGeneralData().worldbossInfo.dateTime = TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear;
             GeneralData.GetGeneralData().worldbossInfo.tryRemaining = GeneralData.GetGeneralData().world_boss_max_try_count;
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.WORLD_MAP_POPUP_STATE))
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI))
             {
-                if (false == Game.IsStackedSubGameState(Game.SUB_GAME_STATE.BOSS_RAID_INFO_POPUP_STATE))
+                if (false == Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_INFO_UI))
                     {
                     GameObject worldbossDungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.WorldBossDungeon, 0);
                     if (null != worldbossDungeon)
@@ -1322,11 +1320,11 @@ public class PlayState : GameStateObject
                     }
                 }
             }
-            VillageSideIconManager.Manager.UpdateSideIconStatus(IconType.DAILY,0);
+            VillageSideIconManager.Instance.UpdateSideIconStatus(IconType.DAILY,0);
             // Deferred by one second, and applied only if the game is still in play state by then.
             GameUI.Instance.DelayedAction(delegate
             {
-                if (Game.GameState == Game.GAME_STATE.GAME_STATE_PLAY)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
                 {
                     // The badge shows Max_Treasure only when it is 1 to 6. Zero, negatives and 7
                     // or more all show 0.

@@ -48,10 +48,10 @@ public class PointMarketPopupState : PopupState
     {
         // popupState must be set before the push, because OnEnterPopupState picks the bubble text
         // from it.
-        PointMarketPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.PointMarketPopUpState) as PointMarketPopupState;
+        PointMarketPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
         popup.popupState = state;
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.PointMarketPopUpState);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI);
         popup.ResetPointAsset();
     }
 
@@ -124,7 +124,7 @@ public class PointMarketPopupState : PopupState
         ResetPointAsset();
 
         // 말풍선
-        Util.SetLocalizeText(contents.transform, "BubblePlacement/BubbleTalk/Text", GetMarketStateText());
+        Util.SetLocalize(contents.transform, "BubblePlacement/BubbleTalk/Text", GetMarketStateText());
         marketNpcBubbleAnimation = contents.transform.Find("BubblePlacement/BubbleTalk").animation;
         marketNpcAnimation = contents.transform.Find("BubblePlacement/PointMarket_Npc").animation;
         
@@ -138,15 +138,15 @@ public class PointMarketPopupState : PopupState
     public override void SetLocalizingStaticLabels()
     {
         // List Title
-        Util.SetLocalizeText(contents.transform, "PointMarketListPlacement/GoodsList/01Frame/00Title/Text", "PointMarketPopupState_PointMarketName");
+        Util.SetLocalize(contents.transform, "PointMarketListPlacement/GoodsList/01Frame/00Title/Text", "PointMarketPopupState_PointMarketName", new object[0]);
 
         // 상품 카테고리 버튼
-        Util.SetLocalizeText(contents.transform, "PointMarketListPlacement/GoodsList/03DailyButton/Text", "PointMarketPopupState_Daily");
-        Util.SetLocalizeText(contents.transform, "PointMarketListPlacement/GoodsList/04WeeklyButton/Text", "PointMarketPopupState_Weekly");
-        Util.SetLocalizeText(contents.transform, "PointMarketListPlacement/GoodsList/05MonthlyButton/Text", "PointMarketPopupState_Monthly");
+        Util.SetLocalize(contents.transform, "PointMarketListPlacement/GoodsList/03DailyButton/Text", "PointMarketPopupState_Daily", new object[0]);
+        Util.SetLocalize(contents.transform, "PointMarketListPlacement/GoodsList/04WeeklyButton/Text", "PointMarketPopupState_Weekly", new object[0]);
+        Util.SetLocalize(contents.transform, "PointMarketListPlacement/GoodsList/05MonthlyButton/Text", "PointMarketPopupState_Monthly", new object[0]);
 
         // 상품 구매 팝업
-        Util.SetLocalizeText(contents.transform, "Popup01_Info/03Button_Ok/Text", "Common_Close");
+        Util.SetLocalize(contents.transform, "Popup01_Info/03Button_Ok/Text", "Common_Close", new object[0]);
     }
 
     public override void OnExecutePopupState()
@@ -261,7 +261,7 @@ public class PointMarketPopupState : PopupState
         selectWeeklyPointItem.transform.Find("Icon").GetComponent<PackedSprite>().Color = new Color(.5f, .5f, .5f, .5f);
         selectMonthlyPointItem.transform.Find("Icon").GetComponent<PackedSprite>().Color = new Color(1f, 1f, 1f, 1f);
         marketTimer.SetShow(true, PointMarketUIItemList.Category.MONTHLY, itemList.GetNoticeTimerText());       
-        Game.twSound.Play2DSoundOnce("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
     }
     public void OnGetRefreshListInDailyMonthly(ref POINTER_INFO ptr)
     {
@@ -278,7 +278,7 @@ public class PointMarketPopupState : PopupState
         selectMonthlyPointItem.transform.Find("Icon").GetComponent<PackedSprite>().Color = new Color(.5f, .5f, .5f, .5f);
         marketTimer.SetShow(true, PointMarketUIItemList.Category.DAILY, itemList.GetNoticeTimerText()); 
 
-        Game.twSound.Play2DSoundOnce("UI_Button_Click", false, 1f, 1f);              
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);              
     }
 
     /// <summary>
@@ -289,8 +289,8 @@ public class PointMarketPopupState : PopupState
     {
         TWNetResult.SuccessCallbackMethod success = new TWNetResult.SuccessCallbackMethod(OnGetPointMarketInfoList);
 
-        TWNetwork.ProcRequest req = TWNetwork.RequestPacket("TWReqMarketPointMarketList");
-        req.m_success = success;
+        TWNetResult req = TWNetwork.RequestPacket("TWReqMarketPointMarketList");
+        req.callback_DealWithResp = success;
         // While this flag is true, OnGetRefreshListInTimer sends no further request. The callback
         // clears it on both success and failure.
         this.isListReqeustCoolTime = true;
@@ -312,8 +312,8 @@ public class PointMarketPopupState : PopupState
     {
         TWNetResult.SuccessCallbackMethod success = new TWNetResult.SuccessCallbackMethod(OnGetPointMarketInfoListInTimer);
 
-        TWNetwork.ProcRequest req = TWNetwork.RequestPacket("TWReqMarketPointMarketList");
-        req.m_success = success;
+        TWNetResult req = TWNetwork.RequestPacket("TWReqMarketPointMarketList");
+        req.callback_DealWithResp = success;
         this.isListReqeustCoolTime = true;
     }
 
@@ -386,7 +386,7 @@ public class PointMarketPopupState : PopupState
         selectWeeklyPointItem.transform.Find("Icon").GetComponent<PackedSprite>().Color = new Color(1f, 1f, 1f, 1f);
         selectMonthlyPointItem.transform.Find("Icon").GetComponent<PackedSprite>().Color = new Color(.5f, .5f, .5f, .5f);
         marketTimer.SetShow(true, PointMarketUIItemList.Category.WEEKLY, itemList.GetNoticeTimerText());                
-        Game.twSound.Play2DSoundOnce("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
     }
 
     /// <summary>
@@ -446,7 +446,7 @@ public class PointMarketPopupState : PopupState
     {
         // On failure the list stays as it was, but the flag is still cleared so the next timer
         // check can retry.
-        if (result.m_success == true)
+        if (result.ReceivedPacketSucceeded == true)
         {
             itemList.Refresh();
             itemList.SetItemList(contents.transform, itemList.CATEGORY);
@@ -461,7 +461,7 @@ public class PointMarketPopupState : PopupState
 
     private void OnGetPointMarketInfoListInTimer(TWNetResult result)
     {
-        if (result.m_success == true)
+        if (result.ReceivedPacketSucceeded == true)
         {
             itemList.Refresh();
             itemList.SetItemList(contents.transform, itemList.CATEGORY);

@@ -69,20 +69,20 @@ public sealed class PointMarketTimer : MonoBehaviour
 
         if (remainSec > 0)
         {
-            int remainHour = TimeDealer.TimeSecondToHour(remainSec);
-            int remainMinute = TimeDealer.TimeSecondToMinute(remainSec);
-            int remainSecond = TimeDealer.TimeSecondToSecond(remainSec);
+            int remainHour = TimeDealer.HMSToH(remainSec);
+            int remainMinute = TimeDealer.HMSToM(remainSec);
+            int remainSecond = TimeDealer.HMSToS(remainSec);
 
             if (m_remainTimeText_Daily != null && m_bShow)
             {
                 // The text turns red once the minute value from TimeDealer is 1 or less.
                 if (remainMinute > 1)
                 {
-                    Util.SafeLocalize(m_remainTimeText_Daily, "PointMarketTimer_RemainTimeCount", CanDoColorTag, remainHour, remainMinute, remainSecond);
+                    Util.SetLocalize(m_remainTimeText_Daily, "PointMarketTimer_RemainTimeCount", CanDoColorTag, remainHour, remainMinute, remainSecond);
                 }
                 else
                 {
-                    Util.SafeLocalize(m_remainTimeText_Daily, "PointMarketTimer_RemainTimeCount", CanNotColorTag, remainHour, remainMinute, remainSecond);
+                    Util.SetLocalize(m_remainTimeText_Daily, "PointMarketTimer_RemainTimeCount", CanNotColorTag, remainHour, remainMinute, remainSecond);
                 }
             }
         }
@@ -90,7 +90,7 @@ public sealed class PointMarketTimer : MonoBehaviour
         {                   
             if (m_remainTimeText_Daily != null && m_bShow )
             {
-                Util.SafeLocalize(m_remainTimeText_Daily, "PointMarketTimer_RemainTimeCount", CanDoColorTag, 0, 0, 0);
+                Util.SetLocalize(m_remainTimeText_Daily, "PointMarketTimer_RemainTimeCount", CanDoColorTag, 0, 0, 0);
             }
             CancelInvoke("UpdateRemainTimerPointMarget_Daily");
         }
@@ -102,19 +102,19 @@ public sealed class PointMarketTimer : MonoBehaviour
 
         if (remainSec > 0)
         {
-            int remainHour = TimeDealer.TimeSecondToHour(remainSec);
-            int remainMinute = TimeDealer.TimeSecondToMinute(remainSec);
-            int remainSecond = TimeDealer.TimeSecondToSecond(remainSec);
+            int remainHour = TimeDealer.HMSToH(remainSec);
+            int remainMinute = TimeDealer.HMSToM(remainSec);
+            int remainSecond = TimeDealer.HMSToS(remainSec);
 
             if (m_remainTimeText_Weekly != null && m_bShow)
             {
                 if (remainMinute > 1)
                 {
-                    Util.SafeLocalize(m_remainTimeText_Weekly, "PointMarketTimer_RemainTimeCount", CanDoColorTag, remainHour, remainMinute, remainSecond);
+                    Util.SetLocalize(m_remainTimeText_Weekly, "PointMarketTimer_RemainTimeCount", CanDoColorTag, remainHour, remainMinute, remainSecond);
                 }
                 else
                 {
-                    Util.SafeLocalize(m_remainTimeText_Weekly, "PointMarketTimer_RemainTimeCount", CanNotColorTag, remainHour, remainMinute, remainSecond);
+                    Util.SetLocalize(m_remainTimeText_Weekly, "PointMarketTimer_RemainTimeCount", CanNotColorTag, remainHour, remainMinute, remainSecond);
                 }
             }
         }
@@ -122,7 +122,7 @@ public sealed class PointMarketTimer : MonoBehaviour
         {
             if ( m_remainTimeText_Weekly != null && m_bShow)
             {
-                Util.SafeLocalize(m_remainTimeText_Weekly,"PointMarketTimer_RemainTimeCount", CanDoColorTag, 0, 0, 0);
+                Util.SetLocalize(m_remainTimeText_Weekly,"PointMarketTimer_RemainTimeCount", CanDoColorTag, 0, 0, 0);
             }
             CancelInvoke("UpdateRemainTimerPointMarget_Weekly");
         }
@@ -134,19 +134,19 @@ public sealed class PointMarketTimer : MonoBehaviour
 
         if (remainSec > 0)
         {
-            int remainHour = TimeDealer.TimeSecondToHour(remainSec);
-            int remainMinute = TimeDealer.TimeSecondToMinute(remainSec);
-            int remainSecond = TimeDealer.TimeSecondToSecond(remainSec);
+            int remainHour = TimeDealer.HMSToH(remainSec);
+            int remainMinute = TimeDealer.HMSToM(remainSec);
+            int remainSecond = TimeDealer.HMSToS(remainSec);
 
             if (m_remainTimeText_Monthly != null && m_bShow)
             {
                 if (remainMinute > 1)
                 {
-                    Util.SafeLocalize(m_remainTimeText_Monthly, "PointMarketTimer_RemainTimeCount", CanDoColorTag, remainHour, remainMinute, remainSecond);
+                    Util.SetLocalize(m_remainTimeText_Monthly, "PointMarketTimer_RemainTimeCount", CanDoColorTag, remainHour, remainMinute, remainSecond);
                 }
                 else
                 {
-                    Util.SafeLocalize(m_remainTimeText_Monthly, "PointMarketTimer_RemainTimeCount", CanNotColorTag, remainHour, remainMinute, remainSecond);
+                    Util.SetLocalize(m_remainTimeText_Monthly, "PointMarketTimer_RemainTimeCount", CanNotColorTag, remainHour, remainMinute, remainSecond);
                 }
             }
         }
@@ -154,7 +154,7 @@ public sealed class PointMarketTimer : MonoBehaviour
         {
             if ( m_remainTimeText_Monthly != null && m_bShow )
             {
-                Util.SafeLocalize(m_remainTimeText_Monthly,"PointMarketTimer_RemainTimeCount", CanDoColorTag, 0, 0, 0);
+                Util.SetLocalize(m_remainTimeText_Monthly,"PointMarketTimer_RemainTimeCount", CanDoColorTag, 0, 0, 0);
             }
             CancelInvoke("UpdateRemainTimerPointMarget_Monthly");
         }        

@@ -141,19 +141,19 @@ public sealed class PointMarketUIItem : MonoBehaviour
         switch(category) {
         case PointMarketUIItemList.Category.Limited:
             m_Icon_Logo = pointMarketItemPrefab.transform.Find("Logo_01Limited");
-            m_st_title.Text = LocalizedText.get("Common_PointMarketDaily");
+            m_st_title.Text = LocalizedText.GetText("Common_PointMarketDaily");
             // A reset time minus estimated server time, truncated to int seconds. It turns zero or
             // negative once the reset has passed.
             remainSeconds = (int)(Game.pointMarketInfoList.Next1AM - TWNetwork.EstimatedCurrentServerTime);
             break;
         case PointMarketUIItemList.Category.Hero:
             m_Icon_Logo = pointMarketItemPrefab.transform.Find("Logo_02Hero");
-            m_st_title.Text = LocalizedText.get("Common_PointMarketWeekly");
+            m_st_title.Text = LocalizedText.GetText("Common_PointMarketWeekly");
             remainSeconds = (int)(Game.pointMarketInfoList.NextWeekTuesday1AM - TWNetwork.EstimatedCurrentServerTime);
             break;
         case PointMarketUIItemList.Category.Equip:
             m_Icon_Logo = pointMarketItemPrefab.transform.Find("Logo_03Equip");
-            m_st_title.Text = LocalizedText.get("Common_PointMarketMonthly");
+            m_st_title.Text = LocalizedText.GetText("Common_PointMarketMonthly");
             remainSeconds = (int)(Game.pointMarketInfoList.NextMonthFirstDay1AM - TWNetwork.EstimatedCurrentServerTime);
             break;
         }
@@ -161,19 +161,19 @@ public sealed class PointMarketUIItem : MonoBehaviour
         if (remainSeconds > 0)
         {
             int remainDay = TimeDealer.GetRemainDay(remainSeconds);
-            int remainHour = TimeDealer.GetRemainHour(remainSeconds);
-            int remainMinute = TimeDealer.GetRemainMinute(remainSeconds);
+            int remainHour = TimeDealer.HMSToH(remainSeconds);
+            int remainMinute = TimeDealer.HMSToM(remainSeconds);
             // The countdown is white while remainHour is above 1 and red at 1 or 0. The colour tag
             // is passed as the first format argument.
             if (remainHour > 1)
-                Util.SetLocalizedText(m_st_sub, "PointMarketUIItem_RemainTimeCount", "[#ffffff]", remainDay, remainHour, remainMinute);
+                Util.SetLocalize(m_st_sub, "PointMarketUIItem_RemainTimeCount", "[#ffffff]", remainDay, remainHour, remainMinute);
             else
-                Util.SetLocalizedText(m_st_sub, "PointMarketUIItem_RemainTimeCount", "[#ff0000]", remainDay, remainHour, remainMinute);
+                Util.SetLocalize(m_st_sub, "PointMarketUIItem_RemainTimeCount", "[#ff0000]", remainDay, remainHour, remainMinute);
         }
         else
         {
             // At or past the reset, the countdown shows 0 days, 0 hours and 0 minutes in white.
-            Util.SetLocalizedText(m_st_sub, "PointMarketUIItem_RemainTimeCount", "[#ffffff]", 0, 0, 0);
+            Util.SetLocalize(m_st_sub, "PointMarketUIItem_RemainTimeCount", "[#ffffff]", 0, 0, 0);
         }
 
         // Headers show the frame cover and the logo. The offer overload hides the frame cover

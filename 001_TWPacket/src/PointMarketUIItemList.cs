@@ -106,18 +106,18 @@ public sealed class PointMarketUIItemList : MonoBehaviour
         {
             case Category.DAILY_LIMITED:
                 show01Limited = true;
-                m_noticePopup_Title.Text = LocalizedText.Get("Common_PointMarketDaily");
-                m_noticePopup_Text.Text = LocalizedText.Get("PointMarketUIItemList_DailyExp");
+                m_noticePopup_Title.Text = LocalizedText.GetText("Common_PointMarketDaily");
+                m_noticePopup_Text.Text = LocalizedText.GetText("PointMarketUIItemList_DailyExp");
                 break;
             case Category.WEEKLY_LIMITED:
                 show02Hero = true;
-                m_noticePopup_Title.Text = LocalizedText.Get("Common_PointMarketWeekly");
-                m_noticePopup_Text.Text = LocalizedText.Get("PointMarketUIItemList_WeeklyExp");
+                m_noticePopup_Title.Text = LocalizedText.GetText("Common_PointMarketWeekly");
+                m_noticePopup_Text.Text = LocalizedText.GetText("PointMarketUIItemList_WeeklyExp");
                 break;
             case Category.MONTHLY_LIMITED:
                 show03Equip = true;
-                m_noticePopup_Title.Text = LocalizedText.Get("Common_PointMarketMonthly");
-                m_noticePopup_Text.Text = LocalizedText.Get("PointMarketUIItemList_MonthlyExp");
+                m_noticePopup_Title.Text = LocalizedText.GetText("Common_PointMarketMonthly");
+                m_noticePopup_Text.Text = LocalizedText.GetText("PointMarketUIItemList_MonthlyExp");
                 break;
         }
 
@@ -217,7 +217,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
         UIListItemContainer container = pointMarketItemPrefab.GetComponent<UIListItemContainer>();
         PointMarketUIItem item = container.gameObject.GetComponent<PointMarketUIItem>();
         item.SetItemInfo(pointMarketItemPrefab, category);
-        Util.SetLocalize(pointMarketItemPrefab.transform, "Text_Sell", "PointMarketUIItemList_SellCompleted");
+        Util.SetLocalize(pointMarketItemPrefab.transform, "Text_Sell", "PointMarketUIItemList_SellCompleted", new object[0]);
         
         container.ScanChildren();
         container.UpdateCamera();
@@ -238,7 +238,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
         UIListItemContainer container = pointMarketItemPrefab.GetComponent<UIListItemContainer>();
         PointMarketUIItem item = container.gameObject.GetComponent<PointMarketUIItem>();
         item.SetItemInfo(pointMarketItemPrefab, ref itemInfo);
-        Util.SetLocalize(pointMarketItemPrefab.transform, "Text_Sell", "PointMarketUIItemList_SellCompleted");
+        Util.SetLocalize(pointMarketItemPrefab.transform, "Text_Sell", "PointMarketUIItemList_SellCompleted", new object[0]);
 
         if (itemInfo.soldOut)
         {
@@ -349,7 +349,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
             return;
 
         UIRadioBtn btn = ptr.targetObj as UIRadioBtn;
-        Game.twSound.PlayFx("UI_Button_Click", false, 1f, 1f);
+        Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
 
         if (btn.gameObject.name == "Notice")
         {
@@ -421,10 +421,10 @@ public sealed class PointMarketUIItemList : MonoBehaviour
     /// </summary>
     private void OnBuy()
     {
-        if ((Game.TopSubGameState != Game.SUB_GAME_STATE.HONOR_ITEM) &&
-            (Game.TopSubGameState != Game.SUB_GAME_STATE.DAILY_LIMITED) &&
-            (Game.TopSubGameState != Game.SUB_GAME_STATE.WEEKLY_LIMITED) &&
-            (Game.TopSubGameState != Game.SUB_GAME_STATE.MONTHLY_LIMITED))
+        if ((Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) &&
+            (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) &&
+            (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) &&
+            (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI))
         {
             return;
         }
@@ -446,7 +446,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
                     if (UserStat.MyStat.HonorPoint >= itemInfo.purchaseAmount)
                     {
                         BuyRequestPopupState.Show(itemInfo.goodsType, GarsaTo.TWGoodsType.Type.HonorPoint,
-                            LocalizedText.Get("Common_HonorPoint"),
+                            LocalizedText.GetText("Common_HonorPoint"),
                             itemInfo.purchaseAmount, 1, 0, itemInfo.Limited_Remaining, null,
                             () =>
                             {
@@ -457,8 +457,8 @@ public sealed class PointMarketUIItemList : MonoBehaviour
                     else
                     {
                         // Shows the shortfall: a price of 500 with 320 points shows 180.
-                        message = string.Format(LocalizedText.Get("Common_NeedHonorPoint"), itemInfo.purchaseAmount - UserStat.MyStat.HonorPoint);
-                        GameUI.OpenMessagePopup(LocalizedText.Get("Common_Notice"), message, null);
+                        message = string.Format(LocalizedText.GetText("Common_NeedHonorPoint"), itemInfo.purchaseAmount - UserStat.MyStat.HonorPoint);
+                        GameUI.OpenMessagePopup(LocalizedText.GetText("Common_Notice"), message, null);
                     }
                 }
                 break;
@@ -616,15 +616,15 @@ public sealed class PointMarketUIItemList : MonoBehaviour
     /// </summary>
     private void SendBuyItemInvest(TWNetResult result)
     {
-        if (result.isOK == false)
+        if (result.ReceivedPacketSucceeded == false)
             return;
 
         BuyItem(m_selectedTabIndex);
 
-        if ((Game.TopSubGameState == Game.SUB_GAME_STATE.HONOR_ITEM) ||
-            (Game.TopSubGameState == Game.SUB_GAME_STATE.DAILY_LIMITED) ||
-            (Game.TopSubGameState == Game.SUB_GAME_STATE.WEEKLY_LIMITED) ||
-            (Game.TopSubGameState == Game.SUB_GAME_STATE.MONTHLY_LIMITED))
+        if ((Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) ||
+            (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) ||
+            (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) ||
+            (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI))
             Game.PopSubGameState();
 
         CloseSubPopup();

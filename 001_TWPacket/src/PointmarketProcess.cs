@@ -2,24 +2,24 @@ public class PointmarketProcess : AbstractTutorialProcess
 {
 	public override void Init()
 	{
-		base.TutorialType = global::TutorialManager.TutorialType.PointMarket;
-		base.TutorialProcessType = global::TutorialProcessType.Compulsion;
-		base.RequireProcessCount = 4;
+		base.curTutorialType = global::TutorialManager.TutorialType.PointMarket;
+		base.processType = global::TutorialProcessType.Forced;
+		base.maxProcess = 4;
 		// Outside the village, step 1 and its unlock announcement are skipped.
-		base.ProcessID = ((Game.GameState != Game.GAME_STATE.VILLAGE) ? 2 : 1);
+		base.CurProcessNum = ((Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) ? 2 : 1);
 	}
 
-	public override void Process(int _param = -1)
+	public override void CheckNowStateAndProcess(int _param = -1)
 	{
-		switch (base.ProcessID)
+		switch (base.CurProcessNum)
 		{
 		case 1:
 			TutorialOpenDisplayPopupState.SetUpReserve(TutorialOpenDisplayPopupState.TutorialOpenType.PointMarket, delegate
 			{
-				ExitionProccess();
+				UpdateScripts();
 				if (TutorialManager.IsTutorialPlaying)
 				{
-					TutorialManager.CurrentTutorialProcess.Process();
+					TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 				}
 				else if (Battle.Instance.CurrentDungeon.DungeonCategory == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
 				{
@@ -29,29 +29,29 @@ public class PointmarketProcess : AbstractTutorialProcess
 			break;
 		case 2:
 			// Ends this step, sets the market state, then runs the next step at once.
-			ExitionProccess();
+			UpdateScripts();
 			PointMarketPopupState.SetMarketState(PointMarketPopupState.MarketState.VILLAGE_SIDE_ICON);
-			Process();
+			CheckNowStateAndProcess();
 			break;
 		case 3:
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
 				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.SUB_MENU_21);
-			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.POPUP_POINT_MARKET);
+			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI);
 			break;
 		case 4:
 		{
-			PointMarketPopupState pointMarketPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_POINT_MARKET) as PointMarketPopupState;
+			PointMarketPopupState pointMarketPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
 			pointMarketPopupState.SetWaitingOpenCondition(true, false);
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.PointMarket, delegate
 			{
 				// Only after the clear completes does the step end and the next one run.
-				ExitionProccess();
-				Process();
+				UpdateScripts();
+				CheckNowStateAndProcess();
 			});
 			break;
 		}
 		}
-		base.Process(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

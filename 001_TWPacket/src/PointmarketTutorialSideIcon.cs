@@ -7,7 +7,7 @@ public sealed class PointmarketTutorialSideIcon : UnityEngine.MonoBehaviour, ISi
 	private IconType type;
 	public void UpdateState()
 	{
-		this.type = IconType.PointmarketTutorial;
+		this.type = IconType.Tutotiral_PM_Icon;
 		UIButton component = base.transform.Find("Button").GetComponent<UIButton>();
 		component.SetInputDelegate(new EZInputDelegate(this.OnButtonClicked));
 	}
@@ -21,19 +21,19 @@ public sealed class PointmarketTutorialSideIcon : UnityEngine.MonoBehaviour, ISi
 		{
 			return;
 		}
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_KINGS_AWAKEN))
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		if (TutorialManager.IsExistQuest(TutorialManager.TutorialType.PointMarket))
 		{
 			// The quest must be selected first so that the following writes go to the point-market
 			// quest.
 			TutorialManager.SetQuest(TutorialManager.TutorialType.PointMarket);
-			TutorialManager.CurrentQuest.qru = 2;
-			TutorialManager.CurrentQuest.__ndbc1b4c900ffe48d575b5da5(-1);
+			TutorialManager.CurrentQuest.CurProcessNum = 2;
+			TutorialManager.CurrentQuest.CheckNowStateAndProcess(-1);
 		}
-		VillageSideIconManager.qjx.fnt();
+		VillageSideIconManager.Instance.CloseAllPopups();
 	}
 }

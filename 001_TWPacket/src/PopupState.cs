@@ -22,7 +22,14 @@ public class PopupState : GameStateObject
     // Popup이 Modeless Popup이면, prefab Loading 분리
     protected GameObject contents;
 
-    protected string prefabName;
+    // Game sets these when it registers the popup.
+    public string prefabName;
+
+    // Fullscreen popups hide the main state and every popup below them.
+    public bool bIsFullScreen;
+
+    // While such a popup is on top, GameUI opens the shop over it only from the listed popups.
+    public bool hideNextUICamera = false;
 
     protected bool isRealloc = false;
 
@@ -147,12 +154,12 @@ public class PopupState : GameStateObject
 
     public void SetPopupPosition()
     {
-        SetPopupPosition(Game.modelessUILayer);
+        SetPopupLayer(Game.modelessUILayer);
     }
 
     public void SetPopupModelessStackPosition()
     {
-        SetPopupPosition(Game.modelessLayer);
+        SetPopupLayer(Game.modelessLayer);
     }
 
     /// <summary>
@@ -236,41 +243,139 @@ public class PopupState : GameStateObject
         }
     }
 
-    public override System.Collections.IEnumerator OnInputPopupState()
+    // The layer decides which camera draws the popup and whether it takes input.
+    void SetPopupLayer(int layer)
+    {
+        if (contents == null)
+            return;
+
+        foreach (Transform child in contents.GetComponentsInChildren<Transform>(true))
+        {
+            child.gameObject.layer = layer;
+        }
+    }
+
+    /// <summary>
+    /// Only the top popup sits on the input layer; the popups shown below it are drawn but take no input.
+    /// </summary>
+    public void UpdateModelessDepth()
+    {
+        if (Game.SubGameStateOBJECT == this)
+        {
+            SetPopupPosition();
+        }
+        else
+        {
+            SetPopupModelessStackPosition();
+        }
+    }
+
+    /// <summary>
+    /// While the popup is on the stack its prefab is loaded (and its labels set) on first use, and bActive marks
+    /// it as the popup on top. Once it has left the stack its prefab is released, at once if bActive is set.
+    /// </summary>
+    public void OnPopupSetActive(bool bActive)
+    {
+        if (Game.IndexOfThisState(this) < 0)
+        {
+            if (contents != null)
+            {
+                ReleasePopupUI(bActive);
+            }
+            return;
+        }
+
+        if (contents == null)
+        {
+            LoadPopupUI();
+            __n9d1e0e2d9459d06523ad13e2();
+        }
+
+        if (bActive)
+        {
+            __n4d7b3ef7300acf70c892d832();
+        }
+    }
+
+    public bool IsFullClose()
+    {
+        return bIsFullScreen;
+    }
+
+    public override System.Collections.IEnumerator __nca358758f6d27e6cf4527293()
     {
         yield break;
     }
 
-    public override void OnEnterPopupState()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
     }
 
-    public override void OnUpdatePopupState()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
     }
 
-    public override void OnLatePopupState()
+    public override void __n084fed08b978af4d7d196a74()
     {
     }
 
-    public override void OnExitPopupState()
+    public override void __ne52d9c508c502347344d8c07()
     {
     }
 
-    public override void ChangeOnPopupState()
+    public override void __nbeead77994cf573341ec17b5()
     {
     }
 
-    public override void Refresh()
+    public override void __n2b4c342f5433ebe591a1da77()
+    {
+    }
+
+    // Sets the popup's static labels once its prefab is loaded.
+    public virtual void __n9d1e0e2d9459d06523ad13e2()
+    {
+    }
+
+    // Sets the HUD for this popup whenever it comes to the top.
+    public virtual void __n4d7b3ef7300acf70c892d832()
+    {
+    }
+
+    public virtual System.Collections.IEnumerator OnInputPopupState()
+    {
+        yield break;
+    }
+
+    public virtual void OnEnterPopupState()
+    {
+    }
+
+    public virtual void OnUpdatePopupState()
+    {
+    }
+
+    public virtual void OnLatePopupState()
+    {
+    }
+
+    public virtual void OnExitPopupState()
+    {
+    }
+
+    public virtual void ChangeOnPopupState()
+    {
+    }
+
+    public virtual void Refresh()
     {
     }
 
     public virtual void OnClosePopupState()
     {
         // Main Mode State일 때만 Close 이벤트를 처리한다.
-        if (Game.GameState == Game.State.MAIN_MODE_STATE)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
         {
-            Game.PopSubGameState(isExitAni: false);
+            Game.PopSubGameState(immediately: false);
         }
     }
 

@@ -12,7 +12,7 @@ public class Popup_SpriteManager : MonoBehaviour {
         
         foreach( SpriteRoot sprite in childSprites )
         {
-            if(!sprite.managed)
+            if(!sprite.Managed)
                 continue;
 
             sprite.drawLayer = -(int)FindZTransform(sprite.gameObject);

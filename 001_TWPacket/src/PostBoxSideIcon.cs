@@ -6,10 +6,10 @@ public sealed class PostBoxSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 	private IconType type;
 	public void UpdateState()
 	{
-		this.type = IconType.PostBox;
+		this.type = IconType.PostBox_Icon;
 		UIButton component = base.transform.Find("Button").GetComponent<UIButton>();
 		component.SetInputDelegate(new EZInputDelegate(this.OnButtonClicked));
-		Util.lyi(base.transform, "Button/Text_Post", "Common_Mail", new object[0]);
+		Util.SetLocalize(base.transform, "Button/Text_Post", "Common_Mail", new object[0]);
 	}
 	public void OnButtonClicked(ref POINTER_INFO info)
 	{
@@ -21,11 +21,11 @@ public sealed class PostBoxSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			return;
 		}
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_KINGS_AWAKEN))
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		PopupState popupState = Game.SubGameStateOBJECT as PopupState;
 		// POSTBOX is pushed only when the current sub state has no popup open. The tap sound has
 		// already played by this point.
@@ -33,6 +33,6 @@ public sealed class PostBoxSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			return;
 		}
-		Game.PushSubGameState(Game.SUB_GAME_STATE.POSTBOX);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POST_POPUP);
 	}
 }

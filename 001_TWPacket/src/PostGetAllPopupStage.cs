@@ -72,9 +72,9 @@ public class PostGetAllPopupStage : PopupState
 
     public override void SetLocalizingStaticLabels()
     {
-        Util.SetLocalizeText(contents.transform, "01Title/Text_Title", "Common_Notice");
-        Util.SetLocalizeText(contents.transform, "InfoText/Text_Really", "PostGetAllPopupStage_ReceiveAllMsg");
-        Util.SetLocalizeText(contents.transform, "Button_Text_OK", "Common_Confirm");
+        Util.SetLocalize(contents.transform, "01Title/Text_Title", "Common_Notice", new object[0]);
+        Util.SetLocalize(contents.transform, "InfoText/Text_Really", "PostGetAllPopupStage_ReceiveAllMsg", new object[0]);
+        Util.SetLocalize(contents.transform, "Button_Text_OK", "Common_Confirm", new object[0]);
     }
 
     public override void OnUpdatePopupState()

@@ -20,9 +20,9 @@ public class PostHeroCheckPopup : PopupState
 
     public override void SetLocalizingStaticLabels()
     {
-        Util.SetLocalizeText(contents.transform, "Text_Title",      "PostHeroCheckPopup_GetHero");
-        Util.SetLocalizeText(contents.transform, "Text_Confirm",    "Common_Confirm");
-        Util.SetLocalizeText(contents.transform, "Text_Info",       "Common_ShowDetail");
+        Util.SetLocalize(contents.transform, "Text_Title",      "PostHeroCheckPopup_GetHero", new object[0]);
+        Util.SetLocalize(contents.transform, "Text_Confirm",    "Common_Confirm", new object[0]);
+        Util.SetLocalize(contents.transform, "Text_Info",       "Common_ShowDetail", new object[0]);
     }
 
     public override void OnUpdatePopupState()
@@ -108,7 +108,7 @@ public class PostHeroCheckPopup : PopupState
         // Closes this popup first, then opens the detail view with the stored unit.
         Game.PopSubGameState(isExitAni: false);
 
-        UnitdetailinfoState unitInfo = Game.GetSubGSO(Game.SUB_GAME_STATE.UNITINFO) as UnitdetailinfoState;
+        UnitdetailinfoState unitInfo = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
         unitInfo.InitUnitInfoState(unit);
     }
 }

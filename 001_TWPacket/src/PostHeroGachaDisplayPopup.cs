@@ -32,8 +32,8 @@ public class PostHeroGachaDisplayPopup : PopupState
 
 	public override void UpdateString()
 	{
-		Util.SetLabelByKey(_popup.transform, "PostHeroGachaDisplay/08Button_OK/Text_OK", "Common_Confirm");
-		Util.SetLabelByKey(_popup.transform, "PostHeroGachaDisplay/09Button_HeroInfo/Text_HeroInfo", "Common_ShowDetail");
+		Util.SetLocalize(_popup.transform, "PostHeroGachaDisplay/08Button_OK/Text_OK", "Common_Confirm", new object[0]);
+		Util.SetLocalize(_popup.transform, "PostHeroGachaDisplay/09Button_HeroInfo/Text_HeroInfo", "Common_ShowDetail", new object[0]);
 	}
 
 	public override void _OnState_Exit()
@@ -74,7 +74,7 @@ public class PostHeroGachaDisplayPopup : PopupState
 		// This popup is popped first, then the detail state is set up. IDLE2 plays at once, and
 		// SPECIAL1 and STAND each wait for the earlier clips to complete.
 		Game.PopSubGameState(false);
-		UnitdetailinfoState unitdetailinfoState = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_DETAIL_INFO) as UnitdetailinfoState;
+		UnitdetailinfoState unitdetailinfoState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
 		unitdetailinfoState.StateArgs(_unit, true, null, 3f, null);
 		unitdetailinfoState.PlayAnimation(TPOCharAnimation.CHAR_ANI_STATE.IDLE2, QueueMode.PlayNow, PlayMode.StopAll).wrapMode = WrapMode.Once;
 		AnimationState special = unitdetailinfoState.PlayAnimation(TPOCharAnimation.CHAR_ANI_STATE.SPECIAL1, QueueMode.CompleteOthers, PlayMode.StopAll);

@@ -18,7 +18,7 @@ public partial class PostPopupState : PopupState
 
 	public static void LoadTextTable(string locale)
 	{
-		bool flag = textTable.OnLoadLocaleText("Texts/post_str", locale, true);
+		bool flag = textTable.Load("Texts/post_str", locale, true);
 	}
 
 	public TextTable TextTable
@@ -55,12 +55,12 @@ public partial class PostPopupState : PopupState
 
 	public override void UpdateString()
 	{
-		Util.SetLabelByKey(_popup.transform, "PostUI/01Title/01Title/01Title/Text", "Common_Mail");
-		Util.SetLabelByKey(_popup.transform, "PostUI/03TitleBox/00PointBox/01Text_Title", "PostPopupState_MailBox");
-		Util.SetLabelByKey(_popup.transform, "PostUI/03TitleBox/02Box/01Text", "Common_Refresh");
-		Util.SetLabelByKey(_popup.transform, "PostUI/05InfoBox/01All/02InfoTEXT", "PostPopupState_GuideAutoDeletePost");
-		Util.SetLabelByKey(_popup.transform, "PostUI/05InfoBox/01All/03Button_All_Text_YES", "PostPopupState_ReceiveAll");
-		Util.SetLabelByKey(_popup.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", 0);
+		Util.SetLocalize(_popup.transform, "PostUI/01Title/01Title/01Title/Text", "Common_Mail", new object[0]);
+		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/00PointBox/01Text_Title", "PostPopupState_MailBox", new object[0]);
+		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/02Box/01Text", "Common_Refresh", new object[0]);
+		Util.SetLocalize(_popup.transform, "PostUI/05InfoBox/01All/02InfoTEXT", "PostPopupState_GuideAutoDeletePost", new object[0]);
+		Util.SetLocalize(_popup.transform, "PostUI/05InfoBox/01All/03Button_All_Text_YES", "PostPopupState_ReceiveAll", new object[0]);
+		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", 0);
 	}
 
 	public override void _OnState_Resume()
@@ -101,7 +101,7 @@ public partial class PostPopupState : PopupState
 		{
 			return;
 		}
-		Game.twSound.PlayUI("UI_Button_Click", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
 		TryPacketWait(ptr.targetObj as UIButton);
 		TWNetResult result = TWNetwork.RequestPacket("TWReqMessageList");
 	}
@@ -128,7 +128,7 @@ public partial class PostPopupState : PopupState
 	private IEnumerator _CreateMailItems(List<PostMessage> _list)
 	{
 		UnityEngine.Object prefab = Game.contents.Load("Prefabs/ListItems/Post Item Container", typeof(GameObject));
-		Util.SetLabelByKey(_popup.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _list.Count);
+		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _list.Count);
 		for (int i = 0; i < _list.Count; i++)
 		{
 			GameObject itemObject = (GameObject)UnityEngine.Object.Instantiate(prefab);
@@ -143,11 +143,11 @@ public partial class PostPopupState : PopupState
 			SpriteText qtyText = container.transform.transform.Find("RewardQty").GetComponent<SpriteText>();
 			if (_list[i].type == TWGoodsType.Type.EQUIP_UPGD_FREE_TICKET || _list[i].type == TWGoodsType.Type.EQUIP_MAKE_FREE_TICKET)
 			{
-				Util.SetLabelByKey(container.transform, "04Button_Text", "Common_Use");
+				Util.SetLocalize(container.transform, "04Button_Text", "Common_Use", new object[0]);
 			}
 			else
 			{
-				Util.SetLabelByKey(container.transform, "04Button_Text", "Common_Get");
+				Util.SetLocalize(container.transform, "04Button_Text", "Common_Get", new object[0]);
 			}
 			button.RemoveInputDelegate(ReceiveButtonCB);
 			infoLabel.Text = string.Empty;
@@ -179,30 +179,30 @@ public partial class PostPopupState : PopupState
 				case PostMessage.MessageType.Argent_RaidTermReward:
 					// Text table keys are the message type's integer value as a string, so
 					// renumbering MessageType changes which text is shown.
-					infoLabel.Text = TextTable.GetString(((int)message.message).ToString());
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString());
 					break;
 				case PostMessage.MessageType.ColosseumArenaRewardDetail:
-					infoLabel.Text = TextTable.GetString(((int)message.message).ToString(), message.targetName);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.targetName);
 					break;
 				case PostMessage.MessageType.SummonGearReward:
 				case PostMessage.MessageType.SummonHeroReward:
-					infoLabel.Text = TextTable.GetString(((int)message.message).ToString(), message.ground);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.ground);
 					break;
 				case PostMessage.MessageType.Summon10Label:
 					// rank is zero-based here and shown one-based, so rank 0 displays as 1.
-					infoLabel.Text = TextTable.GetString(((int)message.message).ToString(), message.rank + 1);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.rank + 1);
 					break;
 				case PostMessage.MessageType.ColosseumReward:
-					infoLabel.Text = TextTable.GetString(((int)message.message).ToString(), message.num2, message.num3);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.num2, message.num3);
 					break;
 				case PostMessage.MessageType.Summon10LabelReward:
-					infoLabel.Text = TextTable.GetString(((int)message.message).ToString(), message.rank + 1, message.num2, message.num3);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.rank + 1, message.num2, message.num3);
 					break;
 				case PostMessage.MessageType.Summon10:
 					// An empty local message falls back to the text table entry keyed 100.
 					if (message.localMessage.Length <= 0)
 					{
-						infoLabel.Text = TextTable.GetString(100.ToString());
+						infoLabel.Text = TextTable.GetTextOrEmptyText(100.ToString());
 					}
 					else
 					{
@@ -210,10 +210,10 @@ public partial class PostPopupState : PopupState
 					}
 					break;
 				default:
-					infoLabel.Text = TextTable.GetString(((int)message.message).ToString());
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString());
 					break;
 				}
-				Util.SetLabelByKey(timeText, "Common_PreLeft", Util.TimeString(remainTime, false) + " ");
+				Util.SetLocalize(timeText, "Common_PreLeft", Util.GetTimeString(remainTime, false) + " ");
 				GameObject itemIcon = TWGoodsTypeInstance.GetTWItem(message.type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_ICON, message.rsc_id, 0f, 0f, true);
 				Transform itemBox = container.transform.transform.Find("Itembox");
 				if (itemIcon != null)
@@ -235,7 +235,7 @@ public partial class PostPopupState : PopupState
 						itemIcon.transform.localPosition = new Vector3(0f, 8f, -1f);
 					}
 				}
-				container.data = message;
+				container.Data = message;
 				container.ScanChildren();
 				_scrollList.AddItem(container);
 				// Adds at most one mail per frame, so long lists build over several frames.
@@ -244,9 +244,9 @@ public partial class PostPopupState : PopupState
 		}
 		// Replaces the initial count with the number actually listed, which excludes expired
 		// mails.
-		Util.SetLabelByKey(_popup.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _scrollList.Count);
+		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _scrollList.Count);
 		_scrollList.UpdateCamera();
-		if (Game.TopSubGameState == Game.SUB_GAME_STATE.PUB_RESULT)
+		if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POST_HERO_GACHA_DISPLAY)
 		{
 			HideUnderPubResult();
 		}
@@ -292,7 +292,7 @@ public partial class PostPopupState : PopupState
 		for (int i = 0; i < _scrollList.Count; i++)
 		{
 			container = _scrollList.GetItem(i) as UIListItemContainer;
-			message = container.data as PostMessage;
+			message = container.Data as PostMessage;
 			// Matches the parameter against message.index. Nothing changes when no item matches.
 			if (_time == message.index)
 			{
@@ -312,7 +312,7 @@ public partial class PostPopupState : PopupState
 		};
 		GameUI.Instance.DelayedAction(destroyLater, 0.1f);
 		Transform postUI = _popup.transform.Find("PostUI");
-		Util.SetLabelByKey(postUI, "03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _scrollList.Count);
+		Util.SetLocalize(postUI, "03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _scrollList.Count);
 	}
 
 	private void ReceiveButtonCB(ref POINTER_INFO ptr)
@@ -323,7 +323,7 @@ public partial class PostPopupState : PopupState
 		}
 		Transform parent = ptr.targetObj.transform.parent;
 		UIListItemContainer container = parent.GetComponent<UIListItemContainer>();
-		PostMessage message = container.data as PostMessage;
+		PostMessage message = container.Data as PostMessage;
 		if (message == null)
 		{
 			return;
@@ -373,14 +373,14 @@ public partial class PostPopupState : PopupState
 					TWNetResult ticketResult = TWNetwork.RequestPacket("TWReqMessageReceive", message.index);
 					TWNetResult.SuccessCallbackMethod onTicketReceived = delegate(TWNetResult netResult)
 					{
-						if (!netResult.isValid)
+						if (!netResult.ReceivedPacketSucceeded)
 						{
 							SetPacketWait();
 						}
 					};
-					ticketResult.m_CBOnSuccess = onTicketReceived;
+					ticketResult.callback_DealWithResp = onTicketReceived;
 				};
-				GameUI.OpenMessageTwoButtonPopup(LocalizedText.Get("Common_Notice"), LocalizedText.Get("PostPopupState_AskReceiveMail", TWGoodsTypeInstance.GetString(message.type, message.rsc_id)), LocalizedText.Get("Common_No"), LocalizedText.Get("Common_Yes"), onReceive, null);
+				GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Notice"), LocalizedText.GetText("PostPopupState_AskReceiveMail", TWGoodsTypeInstance.GetString(message.type, message.rsc_id)), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), onReceive, null);
 				return;
 			}
 		}
@@ -397,13 +397,13 @@ public partial class PostPopupState : PopupState
 		TWNetResult result = TWNetwork.RequestPacket("TWReqMessageReceive", message.index);
 		TWNetResult.SuccessCallbackMethod onReceived = delegate(TWNetResult netResult)
 		{
-			if (!netResult.isValid)
+			if (!netResult.ReceivedPacketSucceeded)
 			{
 				button.controlIsEnabled = true;
 				SetPacketWait();
 			}
 		};
-		result.m_CBOnSuccess = onReceived;
+		result.callback_DealWithResp = onReceived;
 	}
 
 	private void ReceiveAllCB(ref POINTER_INFO ptr)
@@ -436,7 +436,7 @@ public partial class PostPopupState : PopupState
 			return;
 		}
 		packetWait = true;
-		Game.twSound.PlayUI("UI_Button_Click", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
 		TryPacketWait(ptr.targetObj as UIButton);
 		// Index 0 is the claim-all request.
 		TWNetResult result = TWNetwork.RequestPacket("TWReqMessageReceive", 0L);
@@ -451,21 +451,21 @@ public partial class PostPopupState : PopupState
 	{
 		// Any stacked hero pub is popped first, so only one instance is on the stack when it is
 		// pushed again.
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HERO_PUB_PARENT))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
 		{
-			Game.PopSubGameState(Game.SUB_GAME_STATE.HERO_PUB_PARENT, true);
+			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI, true);
 		}
 		// These statics are set before the push so the new state reads them.
 		HeroPubUIPopupState.menuTapType = 3;
 		HeroPubUIPopupState.priceType = 1;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_PUB_PARENT);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 
 	private static void OpenHeroPubForGear_CB()
 	{
 		HeroPubUIPopupState.menuTapType = 2;
 		HeroPubUIPopupState.priceType = 3;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_PUB_PARENT);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 
 	private static void FriendPointOverAll_CB()

@@ -23,7 +23,7 @@ public class PowerUpPopupState : PopupState
 	{
 		this.isLoadedAllContents = true;
 		
-		popup = rootPopup.transform;	
+		popup = contents.transform;	
 
 		itemImage = popup.Find("HeroFrame/HeroFrame01").GetComponent<SpriteRoot>();
 		
@@ -37,11 +37,11 @@ public class PowerUpPopupState : PopupState
 
 	public override void Localize ()
 	{
-		Util.SetLocalizeTextByKey(rootPopup.transform, "01Title/Text_Title", "Common_HeroPowerUp");
-		Util.SetLocalizeTextByKey(rootPopup.transform, "InfoText/Text_Sale", "PowerUpPopupState_CostOfPowerUp");
-		Util.SetLocalizeTextByKey(rootPopup.transform, "InfoText/Text_Really", "PowerUpPopupState_AskHeroPowerUpConfirm");
-		Util.SetLocalizeTextByKey(rootPopup.transform, "Text_YES", "Common_DoingPowerUp");
-		Util.SetLocalizeTextByKey(rootPopup.transform, "Text_NO", "Common_Cancel");
+		Util.SetLocalize(contents.transform, "01Title/Text_Title", "Common_HeroPowerUp", new object[0]);
+		Util.SetLocalize(contents.transform, "InfoText/Text_Sale", "PowerUpPopupState_CostOfPowerUp", new object[0]);
+		Util.SetLocalize(contents.transform, "InfoText/Text_Really", "PowerUpPopupState_AskHeroPowerUpConfirm", new object[0]);
+		Util.SetLocalize(contents.transform, "Text_YES", "Common_DoingPowerUp", new object[0]);
+		Util.SetLocalize(contents.transform, "Text_NO", "Common_Cancel", new object[0]);
 	}
 
 	public override void OnUpdateImp ()
@@ -66,14 +66,14 @@ public class PowerUpPopupState : PopupState
 
 	public void ShowPopup(TWUnitInstance _unitInstnace, TWUnitInstance _targetUnitInstance, int _cost, System.Action _callback)
 	{
-		Game.PushSubGameState(Game.SUB_GAME_STATE.UNIT_DESTROY);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP);
 
 		unitInstance = _unitInstnace;
 		targetUnitInstance = _targetUnitInstance;
 		
 		callback = _callback;
 
-		Util.SetLocalizeText(rootPopup.transform, "InfoText/Text_Money", _cost.ToString());
+		Util.SetLocalize(contents.transform, "InfoText/Text_Money", _cost.ToString());
 
 		if(unit == null)
 		{

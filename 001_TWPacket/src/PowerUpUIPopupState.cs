@@ -21,10 +21,10 @@ public class PowerUpUIPopupState : PopupState {
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(false, true);
 		
-		Transform popup = this.rootPopup.transform;
+		Transform popup = this.contents.transform;
 		Transform TrainingDispaly = popup.Find("TrainingDispaly");
 		
-		Util.SetLocalizeTextByKey(TrainingDispaly, "01Title/Title_Frame/Text", "Common_HeroPowerUp");
+		Util.SetLocalize(TrainingDispaly, "01Title/Title_Frame/Text", "Common_HeroPowerUp", new object[0]);
 
 		_anim = TrainingDispaly.gameObject.animation;
 		
@@ -46,7 +46,7 @@ public class PowerUpUIPopupState : PopupState {
 		AnimationState ttt = TPOChar.animation.PlayQueued(TPOCharAnimation.charAniClipName[(int)TPOCharAnimation.CHAR_ANI_STATE.JOY_01]);
 		ttt.speed = 0.25f;
 		AnimationState tt = TPOChar.animation.PlayQueued(TPOCharAnimation.charAniClipName[(int)TPOCharAnimation.CHAR_ANI_STATE.STONECONTACT_01]);
-		Game.twSound.PlayQ("General_Character_Consolidation");
+		Game.twSound.SE_Play("General_Character_Consolidation", false);
 
 	}
 	
@@ -66,7 +66,7 @@ public class PowerUpUIPopupState : PopupState {
 			{
 				Game.PopSubGameState();
 				
-				UnitdetailinfoState detailState = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_DETAIL) as UnitdetailinfoState;
+				UnitdetailinfoState detailState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
 				detailState.InitState(unit, isSuccess, beforAndAfterStatus, 0, null);
 				detailState.UiPopup.ShowPanel(isSuccess);
 				
@@ -81,11 +81,11 @@ public class PowerUpUIPopupState : PopupState {
 				
 				if(isSuccess)
 				{
-					Game.twSound.PlayQ("General_PopUp_Good");
+					Game.twSound.SE_Play("General_PopUp_Good", false);
 				}
 				else
 				{
-					Game.twSound.PlayQ("General_PopUp_Bad");
+					Game.twSound.SE_Play("General_PopUp_Bad", false);
 				}
 				return;
 			}
@@ -103,7 +103,7 @@ public class PowerUpUIPopupState : PopupState {
 			{
 				Game.PopSubGameState();
 				
-				UnitdetailinfoState detailState = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_DETAIL) as UnitdetailinfoState;
+				UnitdetailinfoState detailState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
 				detailState.InitState(unit, isSuccess, beforAndAfterStatus, 0, null);
 				detailState.UiPopup.ShowPanel(isSuccess);
 				
@@ -120,11 +120,11 @@ public class PowerUpUIPopupState : PopupState {
 
 				if(isSuccess)
 				{
-					Game.twSound.PlayQ("General_PopUp_Good");
+					Game.twSound.SE_Play("General_PopUp_Good", false);
 				}
 				else
 				{
-					Game.twSound.PlayQ("General_PopUp_Bad");
+					Game.twSound.SE_Play("General_PopUp_Bad", false);
 				}
 			}
 		}
@@ -134,7 +134,7 @@ public class PowerUpUIPopupState : PopupState {
 	
 	public override void OnFocusOutImp ()
 	{
-		Game.twSound.StopQ();
+		Game.twSound.SE_AllStop();
 		
 		if(_unitActor != null)
 		{

@@ -251,7 +251,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 
 		m_materialUnit = null;
 		status = PowerupStatus.ONLY_TARGET_SELECTION;			
-		Game.twSound.PlaySFX("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 		update();
 	}
 
@@ -260,7 +260,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		Game.twSound.PlaySFX("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 
 		// Compares against the cost computed in the last update(), not against the amount
 		// displayed on the button.
@@ -284,7 +284,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 		}
 		
 		(parentTabPanel as HeroPowerupTabPanel).UnitList.PrevScrollPosition = (parentTabPanel as HeroPowerupTabPanel).UnitList.scrollList.ScrollPosition;
-		PowerUpPopupState popState = Game.GetSubGSO(Game.SUB_GAME_STATE.POWERUP) as PowerUpPopupState;
+		PowerUpPopupState popState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP) as PowerUpPopupState;
 		popState.SetUnit(m_targetUnit, m_materialUnit, m_expectedCost, OnExecutePowerup);
 	}
 
@@ -312,12 +312,12 @@ public partial class PowerupTabPanel : AbstractTabPanel
 
 			// The HOME party set is applied again only when a HOME party exists and the game is in
 			// MAINGAME.
-			if (isSendPacketPartyListSetting && Game.GameState == GameStates.MAINGAME)
+			if (isSendPacketPartyListSetting && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 			{
 				Game.partySet.SetPartySetByPartyType(PartySet.PartyType.HOME, false);
 			}
 
-			TWNetwork.RequestPacket("TWReqPartyListSetting", partys).OnSuccess =
+			TWNetwork.RequestPacket("TWReqPartyListSetting", partys).callback_DealWithResp =
 			(result) =>
 			{	
 				OnExecutePowerup();
@@ -329,7 +329,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
         // moment.
         long materialId = m_materialUnit.id;
         long unitId = m_targetUnit.id;
-        HeroPubUIPopupState popState = Game.GetSubGSO(Game.SUB_GAME_STATE.HERODETAIL) as HeroPubUIPopupState;
+        HeroPubUIPopupState popState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         // The callback is registered before the request is sent, so it is in place when the reply
         // comes back.
         popState.callback = OnPowerUpResponse;
@@ -346,7 +346,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 
 		// The handlers ignore anything but TAP, so a tap is fabricated to drive them from the
 		// list.
-		POINTER_INFO ptr = Util.Fabricate(POINTER_INFO.INPUT_EVENT.TAP);
+		POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 
 		// Tapping an already chosen unit acts like its button: the target clears everything, and
 		// the material clears only itself.
@@ -385,7 +385,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 				}
 				m_targetUnit = unit;
 				status = PowerupStatus.ONLY_TARGET_SELECTION;
-                Game.twSound.PlaySFX("UI_Button_Click");
+                Game.twSound.SE_Play("UI_Button_Click", false);
 				break;
 
 			case PowerupStatus.ONLY_TARGET_SELECTION:
@@ -410,13 +410,13 @@ public partial class PowerupTabPanel : AbstractTabPanel
 
 				if (UnitManager.IsLockUnit(unit.id))	
 				{
-					GameUI.ToastPopupMessege(LocalizedText.Get("Common_IsLockUnit_PowerUp"));
+					GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLockUnit_PowerUp"));
 					return;
 				}
 
 				if (UnitManager.IsLeaderCharacter(unit.id))
 				{
-                    GameUI.ToastPopupMessege(LocalizedText.Get("Common_IsLeaderExclude_PowerUp"));
+                    GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLeaderExclude_PowerUp"));
 					return;
 				}
 
@@ -435,7 +435,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
                 
                 m_materialUnit = unit;
                 status = PowerupStatus.FULL_SELECTION;
-                Game.twSound.PlaySFX("UI_Button_Click");
+                Game.twSound.SE_Play("UI_Button_Click", false);
 				break;
 		}
 

@@ -30,7 +30,7 @@ public static class ProtoLoader
 
     public static T0 LoadFromFile<T0>(string path)
     {
-        if (!FileUtil.IsExistFile(path))
+        if (!FileUtil.ExistsFile(path))
             return default(T0);
 
         T0 res = default(T0);

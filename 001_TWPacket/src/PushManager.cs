@@ -97,7 +97,7 @@ public sealed class PushManager : MonoBehaviour, IModuleManager
 		return instance.pushPlugin.getRegistrationId();
 	}
 	
-	private static void RegisterLocalPush(int pushId, string title, string msg, string ticker, string type, string icon, string sound, string active, long after, GarsaTo.TWPushType.REGISTER_TYPE registerType)
+	public static void RegisterLocalPush(int pushId, string title, string msg, string ticker, string type, string icon, string sound, string active, long after, GarsaTo.TWPushType.REGISTER_TYPE registerType)
 	{
 		// Pushes that would land inside the sleep window are dropped.
 		if( IsResgister( after, registerType ) == false )
@@ -122,20 +122,20 @@ public sealed class PushManager : MonoBehaviour, IModuleManager
 			
 		// Sleep start is shifted by the client time zone. A negative result is wrapped once, so
 		// the sum must stay above -ONEDAY_SECONDS_TIMEZONES.
-		int UserSleepTime = UserDataManager.ProfileData.UserSleepTime + OptionPushSettingPopupState.GetClinetTimeZone(false);
+		int UserSleepTime = UserDataManager.GetCurrentUserData.UserSleepTime + OptionPushSettingPopupState.GetClinetTimeZone(false);
 		
 		if( UserSleepTime < 0 )
 		{
-			UserSleepTime = CycleDataManager.ONEDAY_SECONDS_TIMEZONES + UserSleepTime;
+			UserSleepTime = DEF.SECONDS_PER_DAY + UserSleepTime;
 		}
 		
 		// Wake time is sleep start plus the UserWakeUpTime length. Only a value past one day
 		// wraps; a value exactly equal stays.
-		int UserWakeTime = UserSleepTime + UserDataManager.ProfileData.UserWakeUpTime;
+		int UserWakeTime = UserSleepTime + UserDataManager.GetCurrentUserData.UserWakeUpTime;
 		
-		if( UserWakeTime > CycleDataManager.ONEDAY_SECONDS_TIMEZONES )
+		if( UserWakeTime > DEF.SECONDS_PER_DAY )
 		{
-			UserWakeTime = UserWakeTime - CycleDataManager.ONEDAY_SECONDS_TIMEZONES;
+			UserWakeTime = UserWakeTime - DEF.SECONDS_PER_DAY;
 		}
 		
 		int nowHour = DateTime.Now.Hour;
@@ -144,7 +144,7 @@ public sealed class PushManager : MonoBehaviour, IModuleManager
 		int nowSecondTime = (nowHour * 3600) + (nowMinute * 60) + nowSecond;
 		// Current local time of day plus the delay, reduced modulo one day.
 		int checkTime = nowSecondTime + (int)after;
-		checkTime = checkTime % CycleDataManager.ONEDAY_SECONDS_TIMEZONES;
+		checkTime = checkTime % DEF.SECONDS_PER_DAY;
 		
 		bool isInSleepTime = false;
 		

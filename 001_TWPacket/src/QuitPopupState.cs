@@ -10,23 +10,23 @@ public class QuitPopupState : PopupState {
 		this.isLoadedAllContents = true;
 
 		UIButton button;
-		button = rootPopup.transform.Find("Popup867x378/Cancel_Button").GetComponent<UIButton>();
+		button = contents.transform.Find("Popup867x378/Cancel_Button").GetComponent<UIButton>();
 		button.SetInputDelegate(OnClickCancelButton);
 		
-		button = rootPopup.transform.Find("Popup867x378/Confirm_Button").GetComponent<UIButton>();
+		button = contents.transform.Find("Popup867x378/Confirm_Button").GetComponent<UIButton>();
 		button.SetInputDelegate(OnClickOkButton);
 		
-		button = rootPopup.transform.Find("Popup867x378/Quit_Button").GetComponent<UIButton>();
+		button = contents.transform.Find("Popup867x378/Quit_Button").GetComponent<UIButton>();
 		button.SetInputDelegate(OnClickMoreGamesButton);
 	}
 	
 	public override void Localize ()
 	{
-		Util.SetLocalizeText(rootPopup.transform, "Popup867x378/Text_Title", TitleText.Get("txt_notice"));
-		Util.SetLocalizeText(rootPopup.transform, "Popup867x378/Text_Notice", TitleText.Get("QuitPopupState_AskGameQuit"));
-		Util.SetLocalizeText(rootPopup.transform, "Popup867x378/Quit_Button/Text_MoreGames", TitleText.Get("Common_MoreGames"));
-		Util.SetLocalizeText(rootPopup.transform, "Popup867x378/Cancel_Button/Text_NO", TitleText.Get("txt_no"));
-		Util.SetLocalizeText(rootPopup.transform, "Popup867x378/Confirm_Button/Text_YES", TitleText.Get("txt_yes"));
+		Util.SetLocalize(contents.transform, "Popup867x378/Text_Title", TitleText.GetText("txt_notice"));
+		Util.SetLocalize(contents.transform, "Popup867x378/Text_Notice", TitleText.GetText("QuitPopupState_AskGameQuit"));
+		Util.SetLocalize(contents.transform, "Popup867x378/Quit_Button/Text_MoreGames", TitleText.GetText("Common_MoreGames"));
+		Util.SetLocalize(contents.transform, "Popup867x378/Cancel_Button/Text_NO", TitleText.GetText("txt_no"));
+		Util.SetLocalize(contents.transform, "Popup867x378/Confirm_Button/Text_YES", TitleText.GetText("txt_yes"));
 	}
 	
 	public override void OnUpdateImp ()
@@ -44,13 +44,13 @@ public class QuitPopupState : PopupState {
 	public override void OnFocusOutImp ()
 	{
 		UIButton button;
-		button = rootPopup.transform.Find("Popup867x378/Cancel_Button").GetComponent<UIButton>();
+		button = contents.transform.Find("Popup867x378/Cancel_Button").GetComponent<UIButton>();
 		button.RemoveInputDelegate(OnClickCancelButton);
 		
-		button = rootPopup.transform.Find("Popup867x378/Confirm_Button").GetComponent<UIButton>();
+		button = contents.transform.Find("Popup867x378/Confirm_Button").GetComponent<UIButton>();
 		button.RemoveInputDelegate(OnClickOkButton);
 		
-		button = rootPopup.transform.Find("Popup867x378/Quit_Button").GetComponent<UIButton>();
+		button = contents.transform.Find("Popup867x378/Quit_Button").GetComponent<UIButton>();
 		button.RemoveInputDelegate(OnClickMoreGamesButton);
 	}
 

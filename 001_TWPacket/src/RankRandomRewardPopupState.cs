@@ -36,8 +36,8 @@ public class RankRandomRewardPopupState : PopupState {
 	
 	public override void Localize ()
 	{
-		Util.SetLocalizeTextByKey(rootPopup.transform, "RewardFrame/TEXT_TouchScreen", "BattleResult_TouchTreasureBox");
-		Util.SetLocalizeTextByKey(rootPopup.transform, "RewardFrame/Button/Button_OK/ButtonText_OK", "Common_Confirm");
+		Util.SetLocalize(contents.transform, "RewardFrame/TEXT_TouchScreen", "BattleResult_TouchTreasureBox", new object[0]);
+		Util.SetLocalize(contents.transform, "RewardFrame/Button/Button_OK/ButtonText_OK", "Common_Confirm", new object[0]);
 	}
 	
 	public override void OnVisibleImp ()
@@ -49,7 +49,7 @@ public class RankRandomRewardPopupState : PopupState {
 	public override void OnUpdateImp()
 	{
 		if(UnityEngine.Input.GetMouseButtonUp(0)) {
-			var anim = rootPopup.transform.Find("RewardFrame").animation;
+			var anim = contents.transform.Find("RewardFrame").animation;
 			
 			// Taps in any state not listed here are ignored, including taps made while the open
 			// and get clips are still playing.
@@ -96,7 +96,7 @@ public class RankRandomRewardPopupState : PopupState {
 	/// </summary>
 	public static void ShowRankingRewardPopup(RankerInfo.ArenaGrade _grade, JSONObject __json, int _popupType)
 	{
-		var popup = Game.GetSubGSO( Game.SUB_GAME_STATE.RANK_RANDOM_REWARD) as RankRandomRewardPopupState;
+		var popup = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_ARENA_RANK_REWARD_OPEN_UI) as RankRandomRewardPopupState;
 		
 		popup.popupType = (PopupType)_popupType;
 		popup.grade = _grade;
@@ -156,7 +156,7 @@ public class RankRandomRewardPopupState : PopupState {
 			popup.reward_rsc_count = 1;
 			
 			TWUnitInstance unitInstance = null;
-			CommonPacket.Load(__json["unit_list"][0], ref unitInstance, Game.equipmentInstanceDic);
+			CommonPacket.ParseUnit(__json["unit_list"][0], ref unitInstance, Game.equipmentInstanceDic);
 			Game.AddUnitInstance(unitInstance, false);
 		}
 		else if(__json.HasField("equipment_list"))
@@ -168,7 +168,7 @@ public class RankRandomRewardPopupState : PopupState {
 			TWEquipmentInstance equipmentInstance = null;
 			// Equipment and jewels are loaded from the whole response, while units are loaded from
 			// the first list entry.
-			CommonPacket.Load(__json, ref equipmentInstance);
+			CommonPacket.ParseEquipment(__json, ref equipmentInstance);
 			Game.newItemList.Add(equipmentInstance);
 			// Dictionary.Add throws if this id is already present.
 			Game.equipmentInstanceDic.Add(equipmentInstance.id, equipmentInstance);
@@ -180,11 +180,11 @@ public class RankRandomRewardPopupState : PopupState {
 			popup.reward_rsc_count = 1;
 			
 			TWJewelInstance jewelInstance = null;
-			CommonPacket.Load(__json, ref jewelInstance);
+			CommonPacket.ParseJewel(__json, ref jewelInstance);
 			Game.newItemList.Add(jewelInstance);
 			Game.jewelInstanceDic.Add(jewelInstance.id, jewelInstance);
 		}
 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.RANK_RANDOM_REWARD);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA_RANK_REWARD_OPEN_UI);
 	}
 }

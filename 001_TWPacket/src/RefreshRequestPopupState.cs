@@ -15,15 +15,15 @@ public class RefreshRequestPopupState : PopupState
 	{
 		this.isLoadedAllContents = true;
 
-		UIButton button = rootPopup.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
+		UIButton button = contents.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
 		button.SetInputDelegate(OnClickCancelButton);
 		
-		button = rootPopup.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
+		button = contents.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
 		button.SetInputDelegate(OnClickOkButton);
 
 		// cost and type are read at load, so they must be set before the state is pushed, as
 		// ShowRefreshRequestPopup does.
-		SpriteText text = rootPopup.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
+		SpriteText text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
 		text.Text = cost.ToString();
 
 		SetCurrencyIcon();
@@ -31,11 +31,11 @@ public class RefreshRequestPopupState : PopupState
 	
 	public override void Localize ()
 	{
-		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/BT01_No/Text_NO", "Common_No");
-		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/BT01_Yes/Text_YES", "Common_Yes");
-		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/Text_Product", "RefreshRequestPopupState_AskRefreshConfirm");
-		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/Text_Sale", "RefreshRequestPopupState_RefreshCost");
-		Util.SetLocalizeTextByKey(rootPopup.transform, "Popup/Text_Title", "Common_RefreshList");
+		Util.SetLocalize(contents.transform, "Popup/BT01_No/Text_NO", "Common_No", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/BT01_Yes/Text_YES", "Common_Yes", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/Text_Product", "RefreshRequestPopupState_AskRefreshConfirm", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/Text_Sale", "RefreshRequestPopupState_RefreshCost", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/Text_Title", "Common_RefreshList", new object[0]);
 	}
 	
 	public override void OnUpdateImp ()
@@ -53,13 +53,13 @@ public class RefreshRequestPopupState : PopupState
 		switch(type)
 		{
 		case TWGoodsType.Type.FRIEND_POINT:
-			cost_image = rootPopup.transform.Find("Popup/Currency/Icon_FrinedP").gameObject;
+			cost_image = contents.transform.Find("Popup/Currency/Icon_FrinedP").gameObject;
 			break;
 		case TWGoodsType.Type.GOLD:
-			cost_image = rootPopup.transform.Find("Popup/Currency/Icon_Money").gameObject;
+			cost_image = contents.transform.Find("Popup/Currency/Icon_Money").gameObject;
 			break;
 		case TWGoodsType.Type.CASH:
-			cost_image = rootPopup.transform.Find("Popup/Currency/Icon_Stone").gameObject;
+			cost_image = contents.transform.Find("Popup/Currency/Icon_Stone").gameObject;
 			break;
 		}
 		// type must be friend points, gold or cash. Any other type leaves cost_image null at this
@@ -69,13 +69,13 @@ public class RefreshRequestPopupState : PopupState
 	
 	public static void ShowRefreshRequestPopup(TWGoodsType.Type _type, int _cost, System.Action _callback = null)
 	{
-		var popup = Game.GetSubGSO( Game.SUB_GAME_STATE.REFRESH_REQUEST) as RefreshRequestPopupState;
+		var popup = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_REFRESH_REQUEST_POPUP) as RefreshRequestPopupState;
 
 		popup.type = _type;
 		popup.cost = _cost;
 		popup.SetCallback(_callback);
 		
-		Game.PushSubGameState(Game.SUB_GAME_STATE.REFRESH_REQUEST);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_REFRESH_REQUEST_POPUP);
 	}
 	
 	public void SetCallback(System.Action _callback)

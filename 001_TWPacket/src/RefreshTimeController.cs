@@ -6,7 +6,9 @@ public class RefreshTimeController
 	{
 		DAILY_REFRESH,
         INSTANT_MESSAGE,
-        PRISONTOWER_NEXTROOM_REFRESH
+        PRISONTOWER_NEXTROOM_REFRESH,
+        POINT_MARKET,
+        BLACKMARKET
     };
 
 	Dictionary<RefreshType, long> refreshTimeDict;
@@ -17,7 +19,7 @@ public class RefreshTimeController
 		refreshTimeDict = new Dictionary<RefreshType, long>();
 
 		// refresh 타입 갯수만큼 loop
-		for (int i = 0; i <= (int)RefreshType.PRISONTOWER_NEXTROOM_REFRESH; ++i)
+		for (int i = 0; i <= (int)RefreshType.BLACKMARKET; ++i)
 		{
 			refreshTimeDict.Add((RefreshType)i, 0L);
 		}
@@ -47,7 +49,7 @@ public class RefreshTimeController
 	public void SetRefreshTime(RefreshType refreshType, long refreshTime)
 	{
 		refreshTimeDict[refreshType] = refreshTime;
-        UserDataManager.SystemDataSave();
+        UserDataManager.Save();
 	}
 
 	public JSONObject GetUserDataJSON()

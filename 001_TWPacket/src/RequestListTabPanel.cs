@@ -30,8 +30,8 @@ public class RequestListTabPanel : AbstractTabPanel
 
     public override void SetUIText()
     {
-        Util.SetChildSpriteText(this.transform, "02Botton/Button_Delete_Text", "RequestListTabPanel_DeleteAll");
-        Util.SetChildSpriteText(this.transform, "02Botton/Tip_TEXT", "RequestListTabPanel_GuideRegisterFriend");
+        Util.SetLocalize(this.transform, "02Botton/Button_Delete_Text", "RequestListTabPanel_DeleteAll", new object[0]);
+        Util.SetLocalize(this.transform, "02Botton/Tip_TEXT", "RequestListTabPanel_GuideRegisterFriend", new object[0]);
     }
 
     public override void destroy()
@@ -176,7 +176,7 @@ public class RequestListTabPanel : AbstractTabPanel
             return;
         }
 
-        GameUI.ToastPopupMessageFromDynamic(LocalizedText.Get("RequestListTabPanel_AcceptFriend", data.nickName));
+        GameUI.ToastPopupMessageFromDynamic(LocalizedText.GetText("RequestListTabPanel_AcceptFriend", data.nickName));
 
         //채팅쪽 알림
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using UnitFrameUtil;
 
 /// <summary>
 /// Confirms the sale of one hero. It shows the name, sale cost and icon over the shared BACK_BLACK
@@ -24,10 +23,10 @@ public class SalePopupState : PopupState
 
     public override void UpdateTextMethod()
     {
-        Util.AttachKoreanLocalizedText(transform, "Text_NO",    "Common_Cancel");
-        Util.AttachKoreanLocalizedText(transform, "Text_YES",	"Common_DoingSell");
-        Util.AttachKoreanLocalizedText(transform, "Text_Title", "SalePopupState_SellHero");
-        Util.AttachKoreanLocalizedText(transform, "Text_Sale",  "Common_CostOfSell");
+        Util.SetLocalize(transform, "Text_NO",    "Common_Cancel", new object[0]);
+        Util.SetLocalize(transform, "Text_YES",	"Common_DoingSell", new object[0]);
+        Util.SetLocalize(transform, "Text_Title", "SalePopupState_SellHero", new object[0]);
+        Util.SetLocalize(transform, "Text_Sale",  "Common_CostOfSell", new object[0]);
     }
 
     public override void ClearSelectedMethod()
@@ -71,7 +70,7 @@ public class SalePopupState : PopupState
         Transform mRoot = transform;
         Transform backPanel = GameUI.uiModelessPopupUIs.transform.Find("BACK_BLACK");
 
-        Util.AttachKoreanLocalizedText(mRoot, "Text_Name", "SalePopupState_AskSellConfirm", new object[] { target.masterUnit.name_text });
+        Util.SetLocalize(mRoot, "Text_Name", "SalePopupState_AskSellConfirm", new object[] { target.masterUnit.name_text });
         mRoot.gameObject.SetActive(true);
         backPanel.gameObject.SetActive(true);
 
@@ -79,12 +78,12 @@ public class SalePopupState : PopupState
 
         this.target = target;
 
-        Util.SetSpriteText(mRoot, "Text_Money", target.cost.ToString());
+        Util.SetLocalize(mRoot, "Text_Money", target.cost.ToString());
 
         icon = mRoot.Find("HeroFrame/SaleFrame_1").GetComponent<UnitIcon>();
 		icon.SetUnit(target);
         icon.SetSize(160, 160);
-        icon.SetLayer(Game.GameState == Game.GAME_STATE.BATTLE_MODE ? Game.battleUILayer : Game.modelessLayer);
+        icon.SetLayer(Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE ? Game.battleUILayer : Game.modelessLayer);
     }
 
     /// <summary>
@@ -125,19 +124,19 @@ public class SalePopupState : PopupState
 				}
 	        }
 
-	    if ( aParty && Game.GameState == Game.GAME_STATE.MODELESS_UI_MODE )
+	    if ( aParty && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
 	    {
 	        Game.partySet.MemberSetRefresh(PartySet.PARTY_TYPE.BATTLE, false);
 	    }
 
 	        // The party list is saved to the server first. The sale is retried only from its
 	        // success callback, so a failed save leaves the hero unsold.
-	        TWNetwork.RequestPacket("TWReqPartyListSetting", parties).successCallback = (result) =>
+	        TWNetwork.RequestPacket("TWReqPartyListSetting", parties).callback_DealWithResp = (result) =>
 	        {
 	            SaleToServer(unitId, onSale);
 	        };
 	    } else {
-	    TWNetwork.RequestPacket("TWReqUnitSale", ids).successCallback = (result) =>
+	    TWNetwork.RequestPacket("TWReqUnitSale", ids).callback_DealWithResp = (result) =>
 	    {
 	        if(onSale != null) onSale();
 	    };

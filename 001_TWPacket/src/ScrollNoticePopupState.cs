@@ -14,8 +14,8 @@ public class ScrollNoticePopupState : PopupState
 
     public override void UpdateTextMethod()
     {
-        Util.AttachKoreanLocalizedText(transform, "Popup867x428/Text_Title", "NoticeSideIcon_Announcement");
-        Util.AttachKoreanLocalizedText(transform, "Popup867x428/Confirm_Button/Text_YES", "Common_Confirm");
+        Util.SetLocalize(transform, "Popup867x428/Text_Title", "NoticeSideIcon_Announcement", new object[0]);
+        Util.SetLocalize(transform, "Popup867x428/Confirm_Button/Text_YES", "Common_Confirm", new object[0]);
     }
 
     public override void ClearSelectedMethod()

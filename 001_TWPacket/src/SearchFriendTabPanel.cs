@@ -38,8 +38,8 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
 
     public override void SetUIText()
     {
-        Util.SetChildSpriteText(this.transform, "02Botton/Tip_TEXT", "SearchFriendTabPanel_AddSocialFriend");
-        Util.SetChildSpriteText(this.transform, "03Invite_Button/01Button/Button_Push/Text_Button", "SearchFriendTabPanel_FacebookFriend");
+        Util.SetLocalize(this.transform, "02Botton/Tip_TEXT", "SearchFriendTabPanel_AddSocialFriend", new object[0]);
+        Util.SetLocalize(this.transform, "03Invite_Button/01Button/Button_Push/Text_Button", "SearchFriendTabPanel_FacebookFriend", new object[0]);
     }
 
     public override void destroy()
@@ -72,7 +72,7 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
 
         // In the Korea build, one virtual CMD_KOREA_INFO entry is kept at index 0. It is only
         // inserted when not already there, so repeated updates don't stack copies.
-        if(TWServerManager.IS_KOREA)
+        if(TWServerManager.IsKorea)
         {
             Friend infoFriend = new Friend();
             infoFriend.MakeVirtualFriendList();

@@ -8,36 +8,36 @@ using UnityEngine;
 /// </summary>
 public class SecondBattleProcess : AbstractTutorialProcess
 {
-    public override void Initialize()
+    public override void Init()
     {
-        tutorialType = TutorialManager.TutorialType.SecondBattle;
-        tutorialProcessType = TutorialManager.TutorialProcessType.TUTORIAL_WITH_BATTLE;
-        finalCursor = 17;
+        curTutorialType = TutorialManager.TutorialType.SecondBattle;
+        processType = TutorialProcessType.Forced;
+        maxProcess = 17;
 
-        cursor = 1;
+        CurProcessNum = 1;
     }
 
-    public override void UpdateMain(int _ = -1)
+    public override void CheckNowStateAndProcess(int _ = -1)
     {
         // The "as" cast yields null if the sub-state is not a PartySelectUIPopupState, so every
         // case that uses popupState depends on the party select UI existing.
-        var popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.PARTY_SELECT_UI) as PartySelectUIPopupState);
-        var pointerInfo = Util.CreateNewPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
+        var popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState);
+        var pointerInfo = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 
-        switch (cursor)
+        switch (CurProcessNum)
         {
         case -2:
             GameUI.Instance.BattlePlayAgainButton();
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
-            }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
+            }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
             break;
         case -1:
             popupState.OnYesClick(ref pointerInfo);
             // Rejoins at 6, the step that performs this same Yes click, so the battle explanations
             // that follow still run.
-            cursor = 6;
+            CurProcessNum = 6;
             break;
         // ガチャ引っ張ってこれる
         case 1:
@@ -71,7 +71,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             {
                 GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.BATTLE_OUTSIDE_PARTY_ADD_LEADER);
                 // The gacha notification mark is set only while no gacha side icon exists yet.
-                if (VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Gacha, false) == null)
+                if (VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha) == null)
                 {
                     VillageNotificationMarkCenter.Instance.SetNotificationMarkDisplay(VillageNotificationMarkCenter.NotificationType.GACHA, 1);
                 }
@@ -81,13 +81,13 @@ public class SecondBattleProcess : AbstractTutorialProcess
             break;
         // ストーリーガチャボタンを押すよう促す
         case 2:
-            DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Gacha, false).transform);
+            DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform);
             break;
         // ガチャ開く
         case 3:
             GameUI.Instance.TutorialLock();
 
-            var sideIcon = VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Gacha, false);
+            var sideIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha);
             sideIcon.GetComponent<StorySideIcon>().OnButtonClicked(ref pointerInfo);
             // The guide targets Popup/Button only after the popup animation stops, so it points at
             // the button's final position.
@@ -101,13 +101,13 @@ public class SecondBattleProcess : AbstractTutorialProcess
         // ダンジョン選択画面に移動
         case 4:
             GameUI.Instance.TutorialLock();
-            Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP);
+            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
             var dungeonUI = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.NORMAL, 0).GetComponent<UINormalDungeon>();
             dungeonUI.Select();
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 1 here must match SelectStageAt(1) in step 5.
-                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(1).targetObject);
+                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(1).gameObject);
                 GameUI.Instance.TutorialUnlock();
             }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
             break;
@@ -141,7 +141,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             break;
         case 13:
             GameUI.Instance.HideInfiniteToastPopup();
-            SkipTutorial();
+            UpdateScripts();
             break;
         case 14:
             GameUI.Instance.TutorialLock();
@@ -160,17 +160,17 @@ public class SecondBattleProcess : AbstractTutorialProcess
             GameUI.Instance.BattleNextStageButton();
             // This is read again after the next-stage button. Both lambdas capture this variable,
             // so they see the new state and not the one read at the top.
-            popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.PARTY_SELECT_UI) as PartySelectUIPopupState);
+            popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState);
             GameUI.Instance.TutorialLock();
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
                 GameUI.Instance.TutorialUnlock();
-            }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
+            }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
             break;
         case 17:
             popupState.OnYesClick(ref pointerInfo);
-            SkipTutorial();
+            UpdateScripts();
             // Finishing this tutorial starts ThirdBattle directly.
             TutorialManager.StartTutorial(TutorialManager.TutorialType.ThirdBattle);
             break;
@@ -178,6 +178,6 @@ public class SecondBattleProcess : AbstractTutorialProcess
         }
 
         // Runs after every case, including -1 after cursor was moved to 6.
-        base.UpdateMain();
+        base.CheckNowStateAndProcess();
     }
 }

@@ -24,10 +24,10 @@ public class SecretDungeonOpenDisplayPopupState : PopupState
 
     public override void UpdateTextMethod()
     {
-        Util.AttachKoreanLocalizedText(transform, "Text_Title", "SecretDungeonOpenDisplayPopupState_HasBeenOpend");
-        Util.AttachKoreanLocalizedText(transform, "Text_DungeonName", "SecretDungeonOpenDisplayPopupState_AskMoveToSecretDungeon");
-		Util.AttachKoreanLocalizedText(transform, "Confirm_Button/Text_YES",	"Common_Move");
-		Util.AttachKoreanLocalizedText(transform, "Cancel_Button/Text_NO",	"Common_Close");
+        Util.SetLocalize(transform, "Text_Title", "SecretDungeonOpenDisplayPopupState_HasBeenOpend", new object[0]);
+        Util.SetLocalize(transform, "Text_DungeonName", "SecretDungeonOpenDisplayPopupState_AskMoveToSecretDungeon", new object[0]);
+		Util.SetLocalize(transform, "Confirm_Button/Text_YES",	"Common_Move", new object[0]);
+		Util.SetLocalize(transform, "Cancel_Button/Text_NO",	"Common_Close", new object[0]);
     }
 
     public override void OnDestroyMethod()

@@ -6,34 +6,34 @@ using UnityEngine;
 /// </summary>
 public class SecretDungeonProcess : AbstractTutorialProcess
 {
-    public override void Initialize()
+    public override void Init()
     {
-        tutorialType = TutorialManager.TutorialType.SecretDungeon;
-        tutorialProcessType = TutorialManager.TutorialProcessType.TUTORIAL_WITH_BATTLE;
-        finalCursor = 10;
+        curTutorialType = TutorialManager.TutorialType.SecretDungeon;
+        processType = TutorialProcessType.Forced;
+        maxProcess = 10;
         // In battle, only the enter-battle display (step 1) applies. Elsewhere it starts from the
         // village dungeon icon at step 2.
-        if (Game.GameState == Game.GAME_STATE.BATTLE)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
         {
-            cursor = 1;
+            CurProcessNum = 1;
             return;
         }
 
-        cursor = 2;
+        CurProcessNum = 2;
     }
 
-    public override void UpdateMain(int _ = -1)
+    public override void CheckNowStateAndProcess(int _ = -1)
     {
-        var worldMapState = (Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP) as WorldMapUIPopupState);
+        var worldMapState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState);
 
-        switch (cursor)
+        switch (CurProcessNum)
         {
         case 1:
             TutorialOpenDisplayPopupState.OpenInstance(TutorialOpenDisplayPopupState.TutorialOpenType.SecretDungeonEnterBattle, ()=> {
                 // The flag is cleared before StartOpenDisplayBattle so the open display is not
                 // shown again.
                 Battle.Instance.battleInfo.isShowOpenDisplay = false;
-                SkipTutorial();
+                UpdateScripts();
                 Battle.Instance.StartOpenDisplayBattle();
             });
             break;
@@ -47,15 +47,15 @@ public class SecretDungeonProcess : AbstractTutorialProcess
                 if (GeneralData.GetGeneralData().IsOpenableSecretDungeon == false)
                 {
                     TutorialManager.SetTutorialClear(TutorialManager.TutorialType.SecretDungeon, null);
-                    cursor = 11;
+                    CurProcessNum = 11;
                     GameUI.Instance.TutorialUnlock();
-                    UpdateMain();
+                    CheckNowStateAndProcess();
                     return;
                 }
-                VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Dungeon, true);
-                DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Dungeon, false).transform);
+                VillageSideIconManager.Instance.ScrollTo(IconType.Dungeon, true);
+                DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetSideIconObject(IconType.Dungeon).transform);
                 GameUI.Instance.TutorialUnlock();
-            }, () => VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Dungeon, false) != null);
+            }, () => VillageSideIconManager.Instance.GetSideIconObject(IconType.Dungeon) != null);
             break;
         case 3:
             Battle.Instance.PauseBattle();
@@ -63,7 +63,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             break;
         case 4:
             GameUI.Instance.TutorialLock();
-            Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP);
+            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 worldMapState.LoadTutorialWorldMap(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).GetComponent<UISecretDungeon>());
@@ -73,7 +73,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
                     DungeonGuidePopupState.OpenInstance(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).transform);
                     GameUI.Instance.TutorialUnlock();
                 }, 0.5f);
-            }, () => Game.TopSubGameState == Game.SUB_GAME_STATE.WORLD_MAP);
+            }, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
             break;
         case 5:
             GameUI.Instance.TutorialLock();
@@ -81,7 +81,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 0 here must match SelectStageAt(0) in step 6.
-                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(0).targetObject);
+                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(0).gameObject);
                 GameUI.Instance.TutorialUnlock();
             }, () =>
             {
@@ -105,7 +105,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
         case 9:
             // The pointer carries BT_Beginner as its pressed object. The wait condition below
             // reads pointer.pressedObj, so this argument is required.
-            var pointer = Util.CreateNewPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, SecretDungeonUIPopupState.instance.popupObject.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>());
+            var pointer = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, SecretDungeonUIPopupState.instance.popupObject.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>());
             SecretDungeonUIPopupState.instance.OnStartButtonDown(ref pointer);
             GameUI.Instance.TutorialLock();
 
@@ -114,7 +114,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
                 var okButton = SecretDungeonUIPopupState.instance.popupObject.transform.Find("07Button_Ok").GetComponent<UIButton>();
                 DungeonGuidePopupState.OpenInstance(okButton.transform);
                 GameUI.Instance.TutorialUnlock();
-            }, () => !pointer.pressedObj.targetObject.transform.Find("Object").animation.isPlaying);
+            }, () => !pointer.targetObj.gameObject.transform.Find("Object").animation.isPlaying);
             break;
 
         case 10:
@@ -123,10 +123,10 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             {
                 SecretDungeonUIPopupState.instance.OnOkButtonClick();
             });
-            SkipTutorial();
+            UpdateScripts();
             break;
         }
 
-        base.UpdateMain();
+        base.CheckNowStateAndProcess();
     }
 }

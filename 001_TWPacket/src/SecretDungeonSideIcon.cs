@@ -17,18 +17,18 @@ public sealed class SecretDungeonSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			return;
 		}
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_KINGS_AWAKEN))
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		// Set before the push so the pushed state sees a shortcut entry.
 		GeneralData.GetGeneralData().isSecretDungeonShortCut = true;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.WM_UI_SECRET_DUNGEON);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		UISecretDungeon component = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SecretDungeon, 0).GetComponent<UISecretDungeon>();
 		if (component != null)
 		{
-			WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.WM_UI_SECRET_DUNGEON) as WorldMapUIPopupState;
+			WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 			if (worldMapUIPopupState != null)
 			{
 				worldMapUIPopupState.jmt(component);
@@ -44,6 +44,6 @@ public sealed class SecretDungeonSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 				}
 			}
 		}
-		VillageSideIconManager.qjx.fnt();
+		VillageSideIconManager.Instance.CloseAllPopups();
 	}
 }

@@ -24,11 +24,11 @@ public sealed class SecretDungeonUIPopupState : PopupState
     {
         get
         {
-            return Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_SECRET_DUNGEON_UI) as SecretDungeonUIPopupState;
+            return Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI) as SecretDungeonUIPopupState;
         }
     }
     public static GameObject GetRoot() { return main.root; }
-	public static bool isShow { get { return Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_SECRET_DUNGEON_UI); } }
+	public static bool isShow { get { return Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI); } }
 
     public override void InitializeBodyMethod()
     {
@@ -76,22 +76,22 @@ public sealed class SecretDungeonUIPopupState : PopupState
 		main.selectStage = _selectStage;
 		main.selectedInfo = selectedInfo;
 
-        Game.PushSubGameState(Game.SUB_GAME_STATE.POPUP_SECRET_DUNGEON_UI);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI);
     }
 
     void UpdateText()
     {
-		Util.AttachKoreanLocalizedText(root.transform, "00Title_Name", "Common_SecretDungeon");
-        Util.AttachKoreanLocalizedText(root.transform, "05Reward/Text_Info", "Common_RewardToPostBoxWhenSharelsEnd");
-        Util.AttachKoreanLocalizedText(root.transform, "06Button_Cancel/Text", "txt_close");
+		Util.SetLocalize(root.transform, "00Title_Name", "Common_SecretDungeon", new object[0]);
+        Util.SetLocalize(root.transform, "05Reward/Text_Info", "Common_RewardToPostBoxWhenSharelsEnd", new object[0]);
+        Util.SetLocalize(root.transform, "06Button_Cancel/Text", "txt_close", new object[0]);
 
-        Util.AttachKoreanLocalizedText(root.transform, "02Button_Level/BT_Beginner/Text_Level", "Common_Beginner");
-        Util.AttachKoreanLocalizedText(root.transform, "02Button_Level/BT_Intermediate/Text_Level", "Common_Intermediate");
-        Util.AttachKoreanLocalizedText(root.transform, "02Button_Level/BT_Advanced/Text_Level", "Common_Advanced");
+        Util.SetLocalize(root.transform, "02Button_Level/BT_Beginner/Text_Level", "Common_Beginner", new object[0]);
+        Util.SetLocalize(root.transform, "02Button_Level/BT_Intermediate/Text_Level", "Common_Intermediate", new object[0]);
+        Util.SetLocalize(root.transform, "02Button_Level/BT_Advanced/Text_Level", "Common_Advanced", new object[0]);
 
-        Util.SetSpriteText(titleText, "Common_SecretDungeonLevel");
-        Util.SetSpriteText(okText, "Common_EnterDungeon");
-        Util.AttachKoreanLocalizedText(root.transform, "06Button_Cancel/Text", "Common_Close");
+        Util.SetLocalize(titleText, "Common_SecretDungeonLevel");
+        Util.SetLocalize(okText, "Common_EnterDungeon");
+        Util.SetLocalize(root.transform, "06Button_Cancel/Text", "Common_Close", new object[0]);
 
 		selectedStage = 0;
 
@@ -99,14 +99,14 @@ public sealed class SecretDungeonUIPopupState : PopupState
 		{
             // Example: with secretDungeonLoad 2, beginner and intermediate are open and advanced
             // is locked. With 0, all three are locked.
-            stageButton[i].transform.Find("Lock").gameObject.SetActive(i+1 > PlayerInfo.secretDungeonLoad);
+            stageButton[i].transform.Find("Lock").gameObject.SetActive(i+1 > PlayerInfo.stageKey);
 		}
     }
 
     public static void CloseByCode()
     {
         // A TAP pointer is built so the cancel handler's tap check passes.
-        POINTER_INFO ptr = Util.CreatePointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
+        POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
 
         main.btnCancelResult(ref ptr);
     }
@@ -135,7 +135,7 @@ public sealed class SecretDungeonUIPopupState : PopupState
     {
         // The popup is popped before the stage is re-initialised. Stage info whose end_ticks is
         // already past the estimated server time shows a toast and is not selected.
-        Game.PopSubGameState(Game.SUB_GAME_STATE.POPUP_SECRET_DUNGEON_UI, true);
+        Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI, true);
         main.selectStage.Init(info.GetStageType(), info);
 
         if (info.end_ticks - TWNetwork.EstimatedCurrentServerTime < 0)
@@ -152,7 +152,7 @@ public sealed class SecretDungeonUIPopupState : PopupState
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
         
         main.selectedInfo = null;
-        WorldMapUIPopupState worldmap = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_WORLDMAP_UI) as WorldMapUIPopupState;
+        WorldMapUIPopupState worldmap = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
         
         UISecretStageList dungeonList = UIDungeon.StageList as UISecretStageList;
         // Restores the selection mark in the stage list before the popup closes.

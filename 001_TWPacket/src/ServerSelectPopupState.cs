@@ -1,5 +1,4 @@
 using UnityEngine;
-using SRCommon;
 
 
 public class ServerSelectPopupState : PopupState
@@ -31,28 +30,28 @@ public class ServerSelectPopupState : PopupState
 		// Slot 1 is reserved for the current selection, so other servers fill slots from 2 upward;
 		// the current one is skipped in this loop.
 		int index = 2;
-		for (int i = 0; i < TWServerManager.vtServerInfoKindList.Count; ++i)
+		for (int i = 0; i < TWServerManager.server_list.Count; ++i)
 		{
-			if ((int)m_SelectedServer == TWServerManager.vtServerInfoKindList[i])
+			if ((int)m_SelectedServer == TWServerManager.server_list[i])
 			{
 				continue;
 			};
-			UIRadioBtn pRadioBtn = Util.GetGameObject<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption" + index);
+			UIRadioBtn pRadioBtn = Util.GetChild<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption" + index);
 			if(pRadioBtn != null)
 			{
-				pRadioBtn.Key = TWServerManager.vtServerInfoKindList[i];
+				pRadioBtn.Data = TWServerManager.server_list[i];
 				pRadioBtn.SetInputDelegate(OnSelectServer);
 				pRadioBtn.Value = false;
-				SpriteText pSpriteText = Util.GetGameObject<SpriteText>(pRadioBtn.transform, "Text_Option");
+				SpriteText pSpriteText = Util.GetChild<SpriteText>(pRadioBtn.transform, "Text_Option");
 				if(pSpriteText != null)
 				{
-					pSpriteText.Text = TWServerManager.myGetServerCountryName((TWServerManager.SERVER_TYPE)TWServerManager.vtServerInfoKindList[i]);
+					pSpriteText.Text = TWServerManager.GetServerName((TWServerManager.SERVER_TYPE)TWServerManager.server_list[i]);
 				}
 
-				pSpriteText = Util.GetGameObject<SpriteText>(pRadioBtn.transform, "Text_Time");
+				pSpriteText = Util.GetChild<SpriteText>(pRadioBtn.transform, "Text_Time");
 				if(pSpriteText != null)
 				{
-					pSpriteText.Text = TWServerManager.myGetServerCountryTimeString((TWServerManager.SERVER_TYPE)TWServerManager.vtServerInfoKindList[i]);
+					pSpriteText.Text = TWServerManager.myGetServerCountryTimeString((TWServerManager.SERVER_TYPE)TWServerManager.server_list[i]);
 				}
 			}
 
@@ -61,18 +60,18 @@ public class ServerSelectPopupState : PopupState
 			index++;
 		}
 
-		UIRadioBtn pMainRadioBtn = Util.GetGameObject<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption1");
+		UIRadioBtn pMainRadioBtn = Util.GetChild<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption1");
 		if(pMainRadioBtn != null)
 		{
-			pMainRadioBtn.Key = (int)m_SelectedServer;
+			pMainRadioBtn.Data = (int)m_SelectedServer;
 			pMainRadioBtn.SetInputDelegate(OnSelectServer);
 			pMainRadioBtn.Value = true;
 			if(pMainRadioBtn != null)
 			{
-				pMainRadioBtn.Text = TWServerManager.myGetServerCountryName(m_SelectedServer);
+				pMainRadioBtn.Text = TWServerManager.GetServerName(m_SelectedServer);
 			}
 
-			SpriteText pSpriteText = Util.GetGameObject<SpriteText>(pMainRadioBtn.transform, "Text_Time");
+			SpriteText pSpriteText = Util.GetChild<SpriteText>(pMainRadioBtn.transform, "Text_Time");
 			if(pSpriteText != null)
 			{
 				pSpriteText.Text = TWServerManager.myGetServerCountryTimeString(m_SelectedServer);
@@ -82,9 +81,9 @@ public class ServerSelectPopupState : PopupState
 
 		// Hides slots past the server count, assuming the current selection is one of the listed
 		// kinds. With 4 kinds, slots 5 and 6 are hidden.
-		for(int i = (TWServerManager.vtServerInfoKindList.Count + 1); i <= DEFAULT_SERVERS_NUM; i++)
+		for(int i = (TWServerManager.server_list.Count + 1); i <= DEFAULT_SERVERS_NUM; i++)
 		{
-			UIRadioBtn pRadioBtn = Util.GetGameObject<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption" + i);
+			UIRadioBtn pRadioBtn = Util.GetChild<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption" + i);
 			if(pRadioBtn != null)
 			{
 				pRadioBtn.gameObject.SetActive(false);
@@ -129,14 +128,14 @@ public class ServerSelectPopupState : PopupState
 			return;
 		};
 
-		TWServerManager.rmPlayServer(m_SelectedServer);
+		TWServerManager.SetSERVER_TYPE(m_SelectedServer);
 		// The popup is popped before the title state is told to go to the title screen.
-		Game.PopSubGameState(Game.SUB_GAME_STATE.SERVER_SELECT_POPUP, false);
+		Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SERVER_SELECT_UI, false);
 
-		TitleState pTitleState = Game.GetGSO(Game.GAME_STATE.TITLE_STATE) as TitleState;
+		TitleState pTitleState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_TITLE) as TitleState;
 		if( pTitleState != null )
 		{
-			pTitleState.SetGotoTitleScreen();
+			pTitleState.My_BackToTouchToStart();
 		}
 	}
 }

@@ -19,14 +19,14 @@ public class ShopBuyPopupState : PopupState
        	BTButton _btn = mRoot.Find("Popup/Button").GetComponent<BTButton>();
 		_btn.SetInputDelegate(btnCloseResult);
 
-		Game.twSound.PlayUI2DSound("General_PopUp_Good");
+		Game.twSound.SE_Play("General_PopUp_Good", false);
 	}
 
     public override void UpdateTextMethod()
     {
-		Util.AttachKoreanLocalizedText(transform, "Popup/ButtonText_YES", "Common_Confirm");
-		Util.AttachKoreanLocalizedText(transform, "Popup/Title_Image/Text", "ShopBuyPopupState_PurchaseShop");
-		Util.AttachKoreanLocalizedText(transform, "Popup/Text_NoticeForUse", "ShopBuyPopupState_NoticeForUseShopItem");
+		Util.SetLocalize(transform, "Popup/ButtonText_YES", "Common_Confirm", new object[0]);
+		Util.SetLocalize(transform, "Popup/Title_Image/Text", "ShopBuyPopupState_PurchaseShop", new object[0]);
+		Util.SetLocalize(transform, "Popup/Text_NoticeForUse", "ShopBuyPopupState_NoticeForUseShopItem", new object[0]);
 	}
 
     public override void ClearSelectedMethod()

@@ -47,7 +47,7 @@ public class ShopListItemContainer : UIListItemContainer
         currencyText = transform.Find("Currency/Text").GetComponent<SpriteText>();
         freeText = transform.Find("Currency/Text_Free").GetComponent<SpriteText>();
         // The free label is filled once here and never rewritten for each row.
-        Util.HardTypingSpriteText(freeText, LocalizedText.Get_EX("Common_Free"));
+        Util.SetLocalizeText(freeText, LocalizedText.GetText("Common_Free"));
         summonText = transform.Find("Summon/Text_info").GetComponent<SpriteText>();
         timeText = transform.Find("Currency/Text_Time").GetComponent<SpriteText>();
         chanceText = transform.Find("Currency/Text_Chance").GetComponent<SpriteText>();
@@ -77,11 +77,11 @@ public class ShopListItemContainer : UIListItemContainer
         float dialength = 0.0f;
         // Requires m_data to hold a Shop; the DIA branch centres the currency child and does not
         // move the price text.
-        if ((m_data as Shop).type == Shop.CurrencyType.DIA)
+        if ((m_data as Shop).currencyType == Shop.CurrencyType.DIA)
         {
             // The child is found by the string form of the currency value, so a child name must
             // exist for every value used.
-            SpriteText temptext = currencyObject.transform.Find((m_data as Shop).currency.ToString()).GetComponent<SpriteText>();
+            SpriteText temptext = currencyObject.transform.Find((m_data as Shop).currencyType.ToString()).GetComponent<SpriteText>();
             dialength = temptext.GetWidth(temptext.Text) / 2;
             currencyObject.transform.localPosition = new Vector3(0.0f, 0.0f, -1.0f);
         }

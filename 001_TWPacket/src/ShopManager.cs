@@ -104,16 +104,16 @@ public class ShopManager
                 if(m_goodsType == GarsaTo.TWGoodsType.Type.UNIT)
                 {
                     //display unit with CU
-                    ClassUpUIPopupState.OpenClassUpPopupUI(unit, TWNotifyWindow.IconType.Unit, m_ShopInstance);
-                    AchievementManager.TWAchivCountupMsg(GarsaTo.Achievement.PURPOSE_TYPE.ACHIEVEMENT_UNIT_CLASS_UP, 1);
+                    ClassUpUIPopupState.OpenClassUpPopupUI(unit, IconType.Unit, m_ShopInstance);
+                    AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.ACHIEVEMENT_UNIT_CLASS_UP, 1);
                     
                 }
                 else
                 {
-                    ClassUpUIPopupState.OpenClassUpPopupUI(unit, TWNotifyWindow.IconType.GASHA, m_ShopInstance);
+                    ClassUpUIPopupState.OpenClassUpPopupUI(unit, IconType.Gacha, m_ShopInstance);
                     if (m_goodsType == GarsaTo.TWGoodsType.Type.OFFICIAL_CHARACTER_GACHA_2 || m_goodsType == GarsaTo.TWGoodsType.Type.UNIT_GASHA_3_RANDOM)
                     {
-                        AchievementManager.TWAchivCountupMsg(GarsaTo.Achievement.PURPOSE_TYPE.ACHIEVEMENT_SPIN_FLAME_GACHA, 1);
+                        AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.ACHIEVEMENT_SPIN_FLAME_GACHA, 1);
                     }
                 }
 
@@ -140,14 +140,14 @@ public class ShopManager
                 m_ItemDisplayList.Add(item);
 
                 // The popup sub-state is pushed first and then handed the equipment to show.
-                Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIP_GACHA_SELECT_POPUP);
+                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_GACHA_DISPLAY_UI);
 
-                EquipGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_GACHA_SELECT_POPUP) as EquipGachaDisplayPopupState;
+                EquipGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_GACHA_DISPLAY_UI) as EquipGachaDisplayPopupState;
                 state.m_Equipment = item;
 
                 if (m_goodsType == GarsaTo.TWGoodsType.Type.WEAPON_GASHA_3_RANDOM)
                 {
-                    AchievementManager.TWAchivCountupMsg(GarsaTo.Achievement.PURPOSE_TYPE.ACHIEVEMENT_SPIN_SERIAL_GACHA, 1);
+                    AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.ACHIEVEMENT_SPIN_SERIAL_GACHA, 1);
                 }
                 break;
         }

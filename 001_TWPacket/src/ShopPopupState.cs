@@ -94,19 +94,19 @@ public partial class ShopPopupState : PopupState
 
 	private void OnBuySuccess(TWNetResult res)
 	{
-		if (res.success)
+		if (res.ReceivedPacketSucceeded)
 		{
-			ShopUIPopupState shopUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SHOP_MENU) as ShopUIPopupState;
+			ShopUIPopupState shopUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
 			shopUIPopupState.RefreshShopItems();
 		}
 	}
 
 	public override void OnLocalize()
 	{
-		Util.SetLocalizeText(transform.transform, "Popup867x378/Text_Title", "ShopPopupState_BuyTitle");
-		Util.SetLocalizeText(transform.transform, "Popup867x378/Text_Sale", "Common_PurchasingCost");
-		Util.SetLocalizeText(transform.transform, "Popup867x378/BT01_Yes/Text_YES", "Common_DoingPurchase");
-		Util.SetLocalizeText(transform.transform, "Popup867x378/BT01_No/Text_NO", "Common_Cancel");
+		Util.SetLocalize(transform.transform, "Popup867x378/Text_Title", "ShopPopupState_BuyTitle", new object[0]);
+		Util.SetLocalize(transform.transform, "Popup867x378/Text_Sale", "Common_PurchasingCost", new object[0]);
+		Util.SetLocalize(transform.transform, "Popup867x378/BT01_Yes/Text_YES", "Common_DoingPurchase", new object[0]);
+		Util.SetLocalize(transform.transform, "Popup867x378/BT01_No/Text_NO", "Common_Cancel", new object[0]);
 	}
 
 	private void OnNoButton(ref POINTER_INFO ptr)
@@ -125,7 +125,7 @@ public partial class ShopPopupState : PopupState
 		if (packageInstance != null)
 		{
 			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.FindSubPackage(shop.shopId);
-			TWNetwork.RequestPacket("TWReqShopPackageCooltimeFreeBuy", packageInstance.uid, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").onSuccess = OnBuySuccess;
+			TWNetwork.RequestPacket("TWReqShopPackageCooltimeFreeBuy", packageInstance.uid, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 	}
 
@@ -135,7 +135,7 @@ public partial class ShopPopupState : PopupState
 		if (packageInstance != null)
 		{
 			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.FindSubPackage(shop.shopId);
-			TWNetwork.RequestPacket("TWReqShopPackageCooltimePaidBuy", packageInstance.uid, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").onSuccess = OnBuySuccess;
+			TWNetwork.RequestPacket("TWReqShopPackageCooltimePaidBuy", packageInstance.uid, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 	}
 
@@ -145,7 +145,7 @@ public partial class ShopPopupState : PopupState
 		if (packageInstance != null)
 		{
 			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.FindSubPackage(shop.shopId);
-			TWNetwork.RequestPacket("TWReqShopPackageDiamondBuy", packageInstance.uid, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").onSuccess = OnBuySuccess;
+			TWNetwork.RequestPacket("TWReqShopPackageDiamondBuy", packageInstance.uid, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 	}
 
@@ -156,7 +156,7 @@ public partial class ShopPopupState : PopupState
 			// Guests on the SDK market can't buy in-app items. The buy popup is closed first so
 			// the login prompt opens over the shop list, and the return skips the closing pop at
 			// the end.
-			if ((InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.SDK) && PlayerInfo.isGuestOnHive)
+			if ((InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.SDK) && PlayerInfo.isGuest)
 			{
 				Game.PopSubGameState(remove: false);
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_HiveLoginFromLebi", "Common_NeedHiveLoginFromLebi", "Common_No", "Common_Yes", OpenHubAlert, null);
@@ -167,7 +167,7 @@ public partial class ShopPopupState : PopupState
 		}
 		else
 		{
-			TWNetwork.RequestPacket("TWReqShopGoodsBuy", shop.shopId, "{}").onSuccess = OnBuySuccess;
+			TWNetwork.RequestPacket("TWReqShopGoodsBuy", shop.shopId, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 		// Closes the buy popup for both the in-app and goods paths; OnYesButton does not pop again
 		// for these types.

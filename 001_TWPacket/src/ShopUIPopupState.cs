@@ -50,9 +50,9 @@ public partial class ShopUIPopupState : PopupState
 	/// </summary>
 	public static void OpenShop(TOP_MENU_TAP_STATE tap)
 	{
-		ShopUIPopupState shopUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SHOP_MENU) as ShopUIPopupState;
+		ShopUIPopupState shopUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
 		shopUIPopupState.topMenuTapState = tap;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.SHOP_MENU);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI);
 		InterruptActionManager.PushList(InterruptActionManager.ShowType.Event);
 	}
 
@@ -92,16 +92,16 @@ public partial class ShopUIPopupState : PopupState
 			switch ((TOP_MENU_TAP_STATE)(i + 1))
 			{
 			case TOP_MENU_TAP_STATE.GETCHA:
-				Util.SetLocalizeText(uIRadioBtn.gameObject.transform, "Text", "Common_Gacha");
+				Util.SetLocalize(uIRadioBtn.gameObject.transform, "Text", "Common_Gacha", new object[0]);
 				break;
 			case TOP_MENU_TAP_STATE.CRYSTAL_SHOP:
-				Util.SetLocalizeText(uIRadioBtn.gameObject.transform, "Text", "ShopUIPopupState_Currency");
+				Util.SetLocalize(uIRadioBtn.gameObject.transform, "Text", "ShopUIPopupState_Currency", new object[0]);
 				break;
 			case TOP_MENU_TAP_STATE.SUNG_SHOP:
-				Util.SetLocalizeText(uIRadioBtn.gameObject.transform, "Text", "ShopUIPopupState_Limited");
+				Util.SetLocalize(uIRadioBtn.gameObject.transform, "Text", "ShopUIPopupState_Limited", new object[0]);
 				break;
 			case TOP_MENU_TAP_STATE.ETC:
-				Util.SetLocalizeText(uIRadioBtn.gameObject.transform, "Text", "ShopUIPopupState_Etc");
+				Util.SetLocalize(uIRadioBtn.gameObject.transform, "Text", "ShopUIPopupState_Etc", new object[0]);
 				break;
 			}
 		}
@@ -116,15 +116,15 @@ public partial class ShopUIPopupState : PopupState
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.StoreMenu, null);
 		}
 		// The policy link is shown only for the Korean language setting.
-		if (LocalizedText.GetCurrentLanguage().Equals("KOR"))
+		if (LocalizedText.GetLanguage().Equals("KOR"))
 		{
-			Util.FindComponent<Transform>(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(true);
+			Util.GetChild<Transform>(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(true);
 			UIButton component3 = transform.transform.Find("ClassUpUI/03ShopInfoBox/Text_Policy/button").GetComponent<UIButton>();
 			component3.SetInputDelegate(OnPolicyButton);
 		}
 		else
 		{
-			Util.FindComponent<Transform>(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(false);
+			Util.GetChild<Transform>(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(false);
 		}
 		UpdateLebiBalance();
 		UpdateRateLink();
@@ -132,12 +132,12 @@ public partial class ShopUIPopupState : PopupState
 
 	private void UpdateRateLink()
 	{
-		Transform transform = Util.FindComponent<Transform>(this.transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link");
+		Transform transform = Util.GetChild<Transform>(this.transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link");
 		if (topMenuTapState == TOP_MENU_TAP_STATE.GETCHA && TWServerManager.isViewRateLink)
 		{
 			transform.gameObject.SetActive(true);
-			Util.SetLocalizeText(transform, "Button/Text", "Common_SummonRate");
-			UIButton uIButton = Util.FindComponent<UIButton>(transform, "Button");
+			Util.SetLocalize(transform, "Button/Text", "Common_SummonRate", new object[0]);
+			UIButton uIButton = Util.GetChild<UIButton>(transform, "Button");
 			if (uIButton != null)
 			{
 				uIButton.SetInputDelegate(OnSummonRateButton);
@@ -153,23 +153,23 @@ public partial class ShopUIPopupState : PopupState
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-			Game.twSound.PlayEffectSound("UI_Button_Click");
+			Game.twSound.SE_Play("UI_Button_Click", false);
 			Game.instance.OpenSummonRate();
 		}
 	}
 
 	private void UpdateLebiBalance()
 	{
-		Transform lebiBackground = Util.FindComponent<Transform>(transform.transform, "ClassUpUI/12ShopSelect/05Title/Lebi");
+		Transform lebiBackground = Util.GetChild<Transform>(transform.transform, "ClassUpUI/12ShopSelect/05Title/Lebi");
 		// The balance shows only for signed-in SDK users; guests are blocked from in-app buys in
 		// ShopPopupState.RequestGoodsBuy.
-		if (InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.SDK && !PlayerInfo.isGuestOnHive)
+		if (InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.SDK && !PlayerInfo.isGuest)
 		{
 			lebiBackground.gameObject.SetActive(true);
-			Util.SetLocalizeText(lebiBackground, "Text_lebi", "Common_BalanceLebi");
+			Util.SetLocalize(lebiBackground, "Text_lebi", "Common_BalanceLebi", new object[0]);
 			int lebiBalance = InAppManager.GetLebiBalance();
-			string text = Util.GetText(lebiBalance, LocalizedText.GetText("Common_LebiCurrency"));
-			Util.SetLabel(lebiBackground, "Text_num", text);
+			string text = Util.Concat(lebiBalance, LocalizedText.GetText("Common_LebiCurrency"));
+			Util.SetLocalize(lebiBackground, "Text_num", text);
 		}
 		else
 		{
@@ -179,10 +179,10 @@ public partial class ShopUIPopupState : PopupState
 
 	public override void OnLocalize()
 	{
-		Util.SetLocalizeText(transform.transform, "ClassUpUI/12ShopSelect/05Title/Text", "ShopUIPopupState_GoodsList");
-		Util.SetLocalizeText(transform.transform, "ClassUpUI/01Title/01Title_Frame/Text", "Common_Shop");
-		Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/TextInfo2", "Common_ShopPolicy");
-		Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/button/Button_text", "Common_PolicyBtn");
+		Util.SetLocalize(transform.transform, "ClassUpUI/12ShopSelect/05Title/Text", "ShopUIPopupState_GoodsList", new object[0]);
+		Util.SetLocalize(transform.transform, "ClassUpUI/01Title/01Title_Frame/Text", "Common_Shop", new object[0]);
+		Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/TextInfo2", "Common_ShopPolicy", new object[0]);
+		Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/button/Button_text", "Common_PolicyBtn", new object[0]);
 	}
 
 	public override void OnShowState()
@@ -229,13 +229,13 @@ public partial class ShopUIPopupState : PopupState
 	public override void OnExitState()
 	{
 		// The FP bar stays visible when the next state is STORE_DIAMOND or SUNG_SHOP.
-		if (Game.TopSubGameState != Game.SUB_GAME_STATE.STORE_DIAMOND && Game.TopSubGameState != Game.SUB_GAME_STATE.SUNG_SHOP)
+		if (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP && Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_SHOP_BUY_POPUP)
 		{
 			GameUI.SetVisibleFPUI(isVisible: false);
 		}
 		UIButton component = transform.transform.Find("ClassUpUI/Close_Button").GetComponent<UIButton>();
 		component.RemoveInputDelegate(OnCloseButton);
-		UIButton uIButton = Util.FindComponent<UIButton>(transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link/Button");
+		UIButton uIButton = Util.GetChild<UIButton>(transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link/Button");
 		if (uIButton != null)
 		{
 			uIButton.RemoveInputDelegate(OnSummonRateButton);
@@ -309,7 +309,7 @@ public partial class ShopUIPopupState : PopupState
 			UpdateTopMenu();
 			RefreshItemList();
 			UpdateRateLink();
-			Game.twSound.PlayEffectSound("UI_Button_Click");
+			Game.twSound.SE_Play("UI_Button_Click", false);
 		}
 	}
 
@@ -319,13 +319,13 @@ public partial class ShopUIPopupState : PopupState
 		{
 			return;
 		}
-		Game.twSound.PlayEffectSound("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState(remove: false);
 	}
 
 	public void OnShopItemSelected(ShopListItemContainer obj)
 	{
-		Game.twSound.PlayEffectSound("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		GarsaTo.Shop shop = obj.itemData as GarsaTo.Shop;
 		// Offerwall items open the offerwall only while it is activated; otherwise they fall
 		// through to the buy popup like any other item.
@@ -338,7 +338,7 @@ public partial class ShopUIPopupState : PopupState
 			// Pushed before reading SubGameStateOBJECT so that the object is the buy popup. Every
 			// list item is sent with buy type DIAMOND, which OnYesButton routes to
 			// RequestGoodsBuy.
-			Game.PushSubGameState(Game.SUB_GAME_STATE.SHOP_BUY);
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP);
 			ShopPopupState shopPopupState = Game.SubGameStateOBJECT as ShopPopupState;
 			if (shopPopupState == null)
 			{
@@ -353,19 +353,19 @@ public partial class ShopUIPopupState : PopupState
 		switch (tap)
 		{
 		case TOP_MENU_TAP_STATE.GETCHA:
-			Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gacha");
+			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gacha", new object[0]);
 			break;
 		case TOP_MENU_TAP_STATE.CRYSTAL_SHOP:
-			Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Crystal");
+			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Crystal", new object[0]);
 			break;
 		case TOP_MENU_TAP_STATE.SUNG_SHOP:
-			Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gold");
+			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gold", new object[0]);
 			break;
 		case TOP_MENU_TAP_STATE.ETC:
-			Util.SetLocalizeText(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Etc");
+			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Etc", new object[0]);
 			break;
 		default:
-			Util.SetLabel(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", string.Empty);
+			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", string.Empty);
 			break;
 		}
 	}
@@ -373,7 +373,7 @@ public partial class ShopUIPopupState : PopupState
 	public override void OnRevertState()
 	{
 		// In the STORY game state the shop closes instead of resuming.
-		if (Game.GameState == Game.GAME_STATE.STORY)
+		if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 		{
 			Game.PopSubGameState(remove: false);
 		}
@@ -390,6 +390,6 @@ public partial class ShopUIPopupState : PopupState
 			return;
 		}
 		Application.OpenURL(TWNetwork.ShopPolicyURL);
-		Game.twSound.PlayEffectSound("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 	}
 }

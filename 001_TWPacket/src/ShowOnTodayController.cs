@@ -22,7 +22,7 @@ public class ShowOnTodayController
     public void Clear()
     {
         showOnTodayDict.Clear();
-        UserDataManager.SystemDataSave();
+        UserDataManager.Save();
     }
 
 	public long Get(int showID)
@@ -47,7 +47,7 @@ public class ShowOnTodayController
             this.showOnTodayDict.Add(showID, time);
         }
 
-        UserDataManager.SystemDataSave();
+        UserDataManager.Save();
 	}
 
 	public JSONObject GetUserDataJSON()

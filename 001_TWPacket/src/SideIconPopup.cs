@@ -22,7 +22,7 @@ public abstract class SideIconPopup : UnityEngine.MonoBehaviour, ISideIcon
 		this._type = type;
 		// Registers this icon with the manager under its type. Call this before relying on
 		// OpenPopup or HidePopup.
-		VillageSideIconManager.qjx.fnt(this._type, this);
+		VillageSideIconManager.Instance.AddSideIconPopup(this._type, this);
 	}
 	public virtual void UpdateClipped()
 	{
@@ -48,7 +48,7 @@ public abstract class SideIconPopup : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			return;
 		}
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_KINGS_AWAKEN))
 		{
 			return;
 		}
@@ -58,7 +58,7 @@ public abstract class SideIconPopup : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		if (!this._isOpen)
 		{
 			this.PopupOn(true);
@@ -96,13 +96,13 @@ public abstract class SideIconPopup : UnityEngine.MonoBehaviour, ISideIcon
 		this._popupAni.Stop();
 		this._popupAni.Play(this._onAni);
 		this.ColliderActive(true);
-		VillageSideIconManager.qjx.fnt(this._type);
+		VillageSideIconManager.Instance.ClosePopupsExcept(this._type);
 	}
 	public virtual void OpenPopup()
 	{
 		// These act on the icon object the manager returns for this type, which may not be this
 		// instance.
-		UnityEngine.GameObject iconObject = VillageSideIconManager.qjx.fnt(this._type, 0);
+		UnityEngine.GameObject iconObject = VillageSideIconManager.Instance.GetSideIconObject(this._type, 0);
 		if (iconObject != null)
 		{
 			SideIconPopup component = iconObject.GetComponent<SideIconPopup>();
@@ -114,7 +114,7 @@ public abstract class SideIconPopup : UnityEngine.MonoBehaviour, ISideIcon
 	}
 	public virtual void HidePopup()
 	{
-		UnityEngine.GameObject iconObject = VillageSideIconManager.qjx.fnt(this._type, 0);
+		UnityEngine.GameObject iconObject = VillageSideIconManager.Instance.GetSideIconObject(this._type, 0);
 		if (iconObject != null)
 		{
 			SideIconPopup component = iconObject.GetComponent<SideIconPopup>();
@@ -130,7 +130,7 @@ public abstract class SideIconPopup : UnityEngine.MonoBehaviour, ISideIcon
 		if (this._popupAni == null)
 		{
 			// Looked up lazily because ColliderActive can run before _popupAni is set.
-			this._popupAni = Util.lyi<UnityEngine.Animation>(base.transform, "Popup");
+			this._popupAni = Util.GetChild<UnityEngine.Animation>(base.transform, "Popup");
 		}
 		UnityEngine.BoxCollider[] componentsInChildren = this._popupAni.GetComponentsInChildren<UnityEngine.BoxCollider>();
 		for (int i = 0; i < componentsInChildren.Length; i++)

@@ -6,41 +6,41 @@ using UnityEngine;
 /// </summary>
 public class SixthBattleProcess : AbstractTutorialProcess
 {
-    public override void Initialize()
+    public override void Init()
     {
-        tutorialType = TutorialManager.TutorialType.SixthBattle;
-        tutorialProcessType = TutorialManager.TutorialProcessType.TUTORIAL_WITH_BATTLE;
-        finalCursor = 19;
+        curTutorialType = TutorialManager.TutorialType.SixthBattle;
+        processType = TutorialProcessType.Forced;
+        maxProcess = 19;
 
-        if (Game.GameState == Game.GAME_STATE.VILLAGE)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
         {
-            cursor = 1;
+            CurProcessNum = 1;
         }
         else
         {
-            cursor = 5;
+            CurProcessNum = 5;
         }
     }
 
-    public override void UpdateMain(int _ = -1)
+    public override void CheckNowStateAndProcess(int _ = -1)
     {
-        var popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.PARTY_SELECT_UI) as PartySelectUIPopupState);
-        var worldMapState = (Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP) as WorldMapUIPopupState);
-        var pointerInfo = Util.CreateNewPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
+        var popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState);
+        var worldMapState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState);
+        var pointerInfo = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 
-        switch (cursor)
+        switch (CurProcessNum)
         {
         case -2:
             GameUI.Instance.BattlePlayAgainButton();
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
-            }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
+            }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
             break;
         case -1:
             popupState.OnYesClick(ref pointerInfo);
             // Rejoins at 6, the step right after the Yes click.
-            cursor = 6;
+            CurProcessNum = 6;
             break;
         // ガチャ引っ張ってこれる
         case 1:
@@ -50,14 +50,14 @@ public class SixthBattleProcess : AbstractTutorialProcess
                 // Unlike SecondBattleProcess, the gacha mark is set every time, without checking
                 // for the icon first.
                 VillageNotificationMarkCenter.Instance.SetNotificationMarkDisplay(VillageNotificationMarkCenter.NotificationType.GACHA, 1);
-                DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Gacha, false).transform);
+                DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform);
                 GameUI.Instance.TutorialUnlock();
 
             }, () => Game.isFirstStarting == false);
             break;
         case 2:
             GameUI.Instance.TutorialLock();
-            var sideIcon = VillageSideIconManager.Instance.GetVillageCharaIcon(IconType.Gacha, false);
+            var sideIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha);
             sideIcon.GetComponent<StorySideIcon>().OnButtonClicked(ref pointerInfo);
             GameUI.Instance.ConditionDelayedAction(() =>
             {
@@ -69,13 +69,13 @@ public class SixthBattleProcess : AbstractTutorialProcess
         // ダンジョン選択画面に移動
         case 3:
             GameUI.Instance.TutorialLock();
-            Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP);
+            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
             var rookieDungeon = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.NORMAL, 0).GetComponent<UINormalDungeon>();
             rookieDungeon.Select();
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 5 here must match SelectStageAt(5) in step 4.
-                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(5).targetObject);
+                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(5).gameObject);
                 GameUI.Instance.TutorialUnlock();
             }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
             break;
@@ -118,20 +118,20 @@ public class SixthBattleProcess : AbstractTutorialProcess
             break;
         case 13:
             GameUI.Instance.HideInfiniteToastPopup();
-            SkipTutorial();
+            UpdateScripts();
             break;
         case 14:
             // The completion events and the guide to the OK button are sent only inside the clear
             // callback, after the clear is recorded.
             TutorialManager.SetTutorialClear(TutorialManager.TutorialType.SixthBattle, () =>
             {
-                MATManager.MeasureEvent(MATManager.EventType.TUTORIAL_COMPLETE);
+                MATManager.MeasureEvent(MATManager.EventType.Tutorial);
                 PartyTrackManager.SendPartyTrackTutorial();
                 DungeonGuidePopupState.OpenInstance(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_OK").transform);
             });
             break;
         case 15:
-            SkipTutorial();
+            UpdateScripts();
             GameUI.Instance.BattleEndButton();
             break;
         case 16:
@@ -140,8 +140,8 @@ public class SixthBattleProcess : AbstractTutorialProcess
             {
                 // worldMapState is read again after the push. The value read at the top of
                 // UpdateMain came from before this state was pushed.
-                Game.PushSubGameState(Game.SUB_GAME_STATE.WORLD_MAP);
-                worldMapState = (Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP) as WorldMapUIPopupState);
+                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
+                worldMapState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState);
                 var coroutine = GameUI.Instance.StartCoroutine(worldMapState.SkipOpenDisplayAndMoveFromBattleToField());
                 // Input unlocks as soon as the coroutine starts, not when it finishes.
                 GameUI.Instance.TutorialUnlock();
@@ -151,14 +151,14 @@ public class SixthBattleProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 0 here must match SelectStageAt(0) in step 18.
-                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(0).targetObject);
+                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(0).gameObject);
             }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
             break;
         case 18:
             UIDungeon.StageList.SelectStageAt(0);
             // Read again after stage 0 is selected. Step 19 reads its own copy at the top of that
             // call.
-            popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.PARTY_SELECT_UI) as PartySelectUIPopupState);
+            popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState);
             DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
             break;
         case 19:
@@ -171,12 +171,12 @@ public class SixthBattleProcess : AbstractTutorialProcess
                 UnitManager.SetPlayer(tutorialInstance.CharacterID);
             }
             popupState.OnYesClick(ref pointerInfo);
-            SkipTutorial();
+            UpdateScripts();
 
             break;
         }
 
-        base.UpdateMain();
+        base.CheckNowStateAndProcess();
     }
 
 

@@ -147,7 +147,7 @@ public sealed partial class SkillIcon : MonoBehaviour
 
         // The recursive call also sets the root's layer, so the root has to be reassigned after
         // it.
-        Util.SetGameObjectLayerRecursively(gameObject, Game.modelessLayer);
+        Util.SetSpriteLayer(gameObject, Game.modelessLayer);
         gameObject.layer = Game.modelessUILayer;
     }
     public object GetSkill()
@@ -269,9 +269,9 @@ public sealed partial class SkillIcon : MonoBehaviour
 
             String type = String.Empty;
             // Any equipment type other than weapon or armor shows the accessory sprite.
-            if (skill.type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_WEAPON)
+            if (skill.equipment_type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_WEAPON)
                 type = "weapon";
-            else if (skill.type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_ARMOR)
+            else if (skill.equipment_type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_ARMOR)
                 type = "armor";
             else
                 type = "accessory";

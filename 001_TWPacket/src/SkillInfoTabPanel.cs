@@ -143,7 +143,7 @@ public partial class SkillInfoTabPanel : AbstractTabPanel
 		{
 			return;
 		}
-		SkillPreviewPopupState popState = Game.GetSubGSO(Game.SUB_GAME_STATE.SKILLPREGVIEW) as SkillPreviewPopupState;
+		SkillPreviewPopupState popState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
 		// Skill numbers passed to the preview start at 1, while the index starts at 0.
 		popState.SetRscID(SelectedUnit.rsc_id, selectedNormalSkillIdx + 1, SelectedUnit.level) ;
 	}
@@ -191,7 +191,7 @@ public partial class SkillInfoTabPanel : AbstractTabPanel
 		// The click sound plays only when an awakened skill was already selected before this tap.
 		if (oldSelectedIdx != -1)
 		{
-			Game.twSound.PlaySFX("UI_Button_Click");
+			Game.twSound.SE_Play("UI_Button_Click", false);
 		}
 	}
 

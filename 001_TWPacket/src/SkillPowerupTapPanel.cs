@@ -51,12 +51,12 @@ public class SkillPowerupTapPanel : AbstractTabPanel
     #region Methods
     public override void SetUIText()
     {
-        Util.SetLocalizeText(transform, "00Title/01Text", "SkillPowerupTapPanel_SkillPowerUp");
-        Util.SetLocalizeText(transform, "00Title/02CanPowerup/Text", "Common_CanPowerUp");
-        Util.SetLocalizeText(transform, "01Target/Material_Button/Text", "Common_SelectMaterial");
-        Util.SetLocalizeText(transform, "01Target/Target_Button/Text", "Common_SelectTarget");
-        Util.SetLocalizeText(transform, "03Powerup/Powerup_Button/Text", "Common_Advance");
-        Util.SetLocalizeText(transform, "02Info/01Text_Empty", "SkillPowerupTapPanel_NeedHero");
+        Util.SetLocalize(transform, "00Title/01Text", "SkillPowerupTapPanel_SkillPowerUp", new object[0]);
+        Util.SetLocalize(transform, "00Title/02CanPowerup/Text", "Common_CanPowerUp", new object[0]);
+        Util.SetLocalize(transform, "01Target/Material_Button/Text", "Common_SelectMaterial", new object[0]);
+        Util.SetLocalize(transform, "01Target/Target_Button/Text", "Common_SelectTarget", new object[0]);
+        Util.SetLocalize(transform, "03Powerup/Powerup_Button/Text", "Common_Advance", new object[0]);
+        Util.SetLocalize(transform, "02Info/01Text_Empty", "SkillPowerupTapPanel_NeedHero", new object[0]);
     }
 
     public override void open()
@@ -108,7 +108,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
 
         m_materialUnit = null;
         status = SkillPowerupStatus.SELECT_MATERIAL;
-        Game.twSound.PlayOneShot("UI_Button_Click");
+        Game.twSound.SE_Play("UI_Button_Click", false);
 
         update();
     }
@@ -140,14 +140,14 @@ public class SkillPowerupTapPanel : AbstractTabPanel
             }
 
             // #.3 만약 지워진 것이 1팀이고, 지금 파티 화면이라면 기본 파티를 다시 보여준다.
-            if (foundMyTeam == true && Game.GameState == Game.MAIN_GAME_STATE.INTO_WORLD)
+            if (foundMyTeam == true && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
                 Game.partySet.GotoNowUsingParty();
 
             #endregion
 
             // ------------------------------------ 서버에 수정된 리스트를 전송한다. ------------------------------------ 
             TWNetResult result = TWNetwork.RequestPacket("TWReqPartyListSetting", new object[] { content });
-            result.successCallback = (TWNetResult inResult) =>
+            result.callback_DealWithResp = (TWNetResult inResult) =>
             {
                 OnExecutePowerup();
             };
@@ -155,7 +155,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         }
 
 
-        HeroPubUIPopupState heroPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.REWARD) as HeroPubUIPopupState);
+        HeroPubUIPopupState heroPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState);
         heroPopupState.rewardPopupCallback = OnPowerupResponse;
 
         TWNetResult res = TWNetwork.RequestPacket("TWReqUnitAwaken", new object[] { m_targetUnit.id, m_materialUnit.id });
@@ -194,7 +194,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         status = SkillPowerupStatus.INIT;
         update();
 
-        Game.twSound.PlayOneShot("request05");
+        Game.twSound.SE_Play("request05", false);
     }
 
     public void OnPrevSkillButton(ref POINTER_INFO ptr)
@@ -263,11 +263,11 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         var block = changedIcon.blockComponent;
         if (block != null && block.activeSelf == true)
         {
-            GameUI.ToastPopupMessege(LocalizedText.enf("Common_Flash_IsChangeCooltime", new object[] { }));    // 조각 변경하는 동안 불가
+            GameUI.ToastPopupMessege(LocalizedText.GetText("Common_Flash_IsChangeCooltime", new object[] { }));    // 조각 변경하는 동안 불가
             return;
         }
 
-        POINTER_INFO dummyPtr = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
+        POINTER_INFO dummyPtr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
 
         // 타겟 유닛을 클릭한 경우
         if (m_targetUnit == unit)
@@ -314,7 +314,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
 
                     m_targetUnit = unit;
                     status = SkillPowerupStatus.SELECT_MATERIAL;
-                    Game.twSound.PlayOneShot("UI_Button_Click");
+                    Game.twSound.SE_Play("UI_Button_Click", false);
 
                     break;
                 }
@@ -341,13 +341,13 @@ public class SkillPowerupTapPanel : AbstractTabPanel
 #if DLC_CHECK
                     else if (UnitManager.IsLockUnit(unit.id) == true)
                     {
-                        GameUI.ToastPopupMessege(LocalizedText.enf("Common_IsLockUnit_Advance", new object[] { }));    // 잠금 설정된 유닛은 강화 불가
+                        GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLockUnit_Advance", new object[] { }));    // 잠금 설정된 유닛은 강화 불가
                         return;
                     }
 #endif
                     else if (UnitManager.IsLeaderExcludeUnit(unit.id) == true)
                     {
-                        GameUI.ToastPopupMessege(LocalizedText.enf("Common_IsLeaderExclude_Advance", new object[] { }));    // 대표 유닛 제외 설정된 유닛은 강화 불가
+                        GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLeaderExclude_Advance", new object[] { }));    // 대표 유닛 제외 설정된 유닛은 강화 불가
                         return;
                     }
                     else if (Game.partySet.CheckReference(PartySet.PartyType.ARENA_DEFENCE, unit.id) == true)
@@ -363,7 +363,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
 
                     m_materialUnit = unit;
                     status = SkillPowerupStatus.WAITING_RESPONSE;
-                    Game.twSound.PlayOneShot("UI_Button_Click");
+                    Game.twSound.SE_Play("UI_Button_Click", false);
 
                     break;
                 }

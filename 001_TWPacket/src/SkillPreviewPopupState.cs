@@ -693,7 +693,7 @@ public class SkillPreviewPopupState : PopupState
 		GameUI.Instance.LockInput();
 		yield return new WaitForSeconds(1.5f);
 
-		POINTER_INFO ptr = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
+		POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
 		switch (skillButtonType)
 		{
 			case 0:
@@ -984,7 +984,7 @@ public class SkillPreviewPopupState : PopupState
 
 		CalculateEnemy();
 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.PREVIEW_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI);
 	}
 
 	/// <summary>팝업종료 콜백메소드</summary>

@@ -15,25 +15,25 @@ public class SkillUpgradeDisplayPopupState : PopupState {
 	{
 		isLoadedAllContents = true;
 	
-		particle_array_loop = rootPopup.transform.Find("particle_center_loop").GetComponentsInChildren<ParticleSystem>();
+		particle_array_loop = contents.transform.Find("particle_center_loop").GetComponentsInChildren<ParticleSystem>();
 		
 		// Both particle groups are stopped at load so that nothing shows before the one-shot
 		// effect begins.
 		for(int i=0; i < particle_array_loop.Length; i++)
 			particle_array_loop[i].Stop();
 		
-		particle_array = rootPopup.transform.Find("particle_center_once").GetComponentsInChildren<ParticleSystem>();
+		particle_array = contents.transform.Find("particle_center_once").GetComponentsInChildren<ParticleSystem>();
 		
 		for(int i=0; i < particle_array.Length; i++)
 			particle_array[i].Stop();
 		
-		skillIcon = rootPopup.transform.Find("01Icon").GetComponent<SkillIcon>();
+		skillIcon = contents.transform.Find("01Icon").GetComponent<SkillIcon>();
 	}
 	
 	public override void Localize ()
 	{
 		base.Localize();
-		Util.SetLocalizeTextByKey(rootPopup.transform, "Text_UpgradeSuccess", "SkillUpgradeDisplayPopupState_SkillAwakenSuccess");
+		Util.SetLocalize(contents.transform, "Text_UpgradeSuccess", "SkillUpgradeDisplayPopupState_SkillAwakenSuccess", new object[0]);
 	}
 	
 	public override void OnUpdateImp()
@@ -63,7 +63,7 @@ public class SkillUpgradeDisplayPopupState : PopupState {
 			particle_array[i].Play();
 		}
 		
-		var anim = rootPopup.animation;
+		var anim = contents.animation;
 		var played = anim.Play("SkillUpgradeDisplay_on");
 		var aniEvent = anim.GetComponent<AniEvent>();
 		aniEvent.SetRoutine(PlayLoop, 1);
@@ -71,7 +71,7 @@ public class SkillUpgradeDisplayPopupState : PopupState {
 	
 	void PlayLoop()
 	{
-		var anim = rootPopup.animation;
+		var anim = contents.animation;
 		var played = anim.Play("SkillUpgradeDisplay_Loop");
 		
 		for(int i=0; i < particle_array_loop.Length; i++)

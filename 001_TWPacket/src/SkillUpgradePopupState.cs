@@ -16,7 +16,7 @@ public partial class SkillUpgradePopupState : PopupState
     public override void __n4bf5122f344554c53bde2ebb()
     {
         _isPopupSubState = true;
-        trPopup = _goPopUpUI.transform;
+        trPopup = contents.transform;
 
         UIButton btn = null;
 
@@ -29,10 +29,10 @@ public partial class SkillUpgradePopupState : PopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.SetText(_goPopUpUI.transform, "Popup/Text_Title", "SkillUpgradePopupState_SkillUpgrade");
+        Util.SetLocalize(contents.transform, "Popup/Text_Title", "SkillUpgradePopupState_SkillUpgrade", new object[0]);
 
-        Util.SetText(_goPopUpUI.transform, "Popup/BT01_No/Text_NO", "Common_Cancel");
-        Util.SetText(_goPopUpUI.transform, "Popup/BT01_Yes/Text_YES", "Common_DoingPowerUp");
+        Util.SetLocalize(contents.transform, "Popup/BT01_No/Text_NO", "Common_Cancel", new object[0]);
+        Util.SetLocalize(contents.transform, "Popup/BT01_Yes/Text_YES", "Common_DoingPowerUp", new object[0]);
 	}
     public override void __ndbc1b4c900ffe48d575b5da5()
     {

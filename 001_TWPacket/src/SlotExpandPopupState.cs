@@ -19,16 +19,16 @@ public class SlotExpandPopupState : PopupState
 	/// </summary>
 	public static void OpenState(ExpandType eType, System.Action callback = null)
 	{
-		SlotExpandPopupState pStateObject = Game.GetSubGSO( Game.SUB_GAME_STATE.SLOT_EXPAND_POPUP ) as SlotExpandPopupState;
+		SlotExpandPopupState pStateObject = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_SLOT_EXPAND_POPUP ) as SlotExpandPopupState;
 		pStateObject.state	 = eType;
 		pStateObject.action = callback;
-		Game.PushSubGameState( Game.SUB_GAME_STATE.SLOT_EXPAND_POPUP );
+		Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SLOT_EXPAND_POPUP );
 	}
 
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		_isPopupSubState	= true;
-		var trRoot			 = _goPopUpUI.transform;
+		var trRoot			 = contents.transform;
 
 		Transform buttons = null;
 		UIButton  button  = null;
@@ -41,7 +41,7 @@ public class SlotExpandPopupState : PopupState
 		button  = buttons.GetComponent < UIButton > ();
 		button.SetInputDelegate( OnExpandSlot );
 
-		Transform tr		 = _goPopUpUI.transform;
+		Transform tr		 = contents.transform;
 		int       beforeQty	 = 0;
 		int       afterQty	 = 0;
 		int       qty		 = 0;
@@ -49,7 +49,7 @@ public class SlotExpandPopupState : PopupState
 		// Any value other than UNIT is treated as equipment.
 		if ( state == ExpandType.UNIT )
 		{
-            Util.SetText( tr, "Popup867x428/Text_Title", "SlotExpandPopupState_AddUnitSlot" );
+            Util.SetLocalize( tr, "Popup867x428/Text_Title", "SlotExpandPopupState_AddUnitSlot", new object[0]);
 
 			beforeQty	 = UserStat.MyStat.PaidSlotCount;
 			// For example, 20 paid slots plus an expand quantity of 5 shows 20 before and 25
@@ -59,25 +59,25 @@ public class SlotExpandPopupState : PopupState
 		}
 		else
 		{
-            Util.SetText(tr, "Popup867x428/Text_Title", "SlotExpandPopupState_AddEquipmentSlot");
+            Util.SetLocalize(tr, "Popup867x428/Text_Title", "SlotExpandPopupState_AddEquipmentSlot", new object[0]);
 
 			beforeQty	 = UserStat.MyStat.PaidEquipmentSlotCount;
 			afterQty	 = beforeQty + GeneralData.GetGeneralData().equip_total_slot_expand_qty;
 			qty			 = GeneralData.calcEquipmentSlotExpandCost();
 		}
 
-		Util.SetText( tr, "Popup867x428/Text_Money", qty.ToString() );
-		Util.SetText( tr, "Popup867x428/Text_SlotBefore", beforeQty.ToString() );
-		Util.SetText( tr, "Popup867x428/Text_SlotAfter", afterQty.ToString() );
+		Util.SetLocalize( tr, "Popup867x428/Text_Money", qty.ToString() );
+		Util.SetLocalize( tr, "Popup867x428/Text_SlotBefore", beforeQty.ToString() );
+		Util.SetLocalize( tr, "Popup867x428/Text_SlotAfter", afterQty.ToString() );
 	}
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetText(_goPopUpUI.transform, "Popup867x428/Text_Cost", "Common_PurchasingCost");
-		Util.SetText(_goPopUpUI.transform, "Popup867x428/Text_Really", "SlotExpandPopupState_AskAddSlot");
-		Util.SetText(_goPopUpUI.transform, "Popup867x428/Text_Title", "SlotExpandPopupState_AskAddSlot");
+		Util.SetLocalize(contents.transform, "Popup867x428/Text_Cost", "Common_PurchasingCost", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x428/Text_Really", "SlotExpandPopupState_AskAddSlot", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x428/Text_Title", "SlotExpandPopupState_AskAddSlot", new object[0]);
 
-		Util.SetText(_goPopUpUI.transform, "Popup867x428/BT02_UP/Text_YES", "Common_Confirm");
-		Util.SetText(_goPopUpUI.transform, "Popup867x428/BT01_NO/Text_NO", "Common_Cancel");
+		Util.SetLocalize(contents.transform, "Popup867x428/BT02_UP/Text_YES", "Common_Confirm", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x428/BT01_NO/Text_NO", "Common_Cancel", new object[0]);
 	}
 	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
@@ -127,9 +127,9 @@ public class SlotExpandPopupState : PopupState
 			                                            "Common_No", "Common_Yes", OnNextSlotPopup_GemState, null);
 		}
 		else if (state == ExpandType.UNIT)
-			TWNetwork.RequestPacket ("TWReqUnitSlotExpand").OnSuccess = OnSlotExpand;
+			TWNetwork.RequestPacket ("TWReqUnitSlotExpand").callback_DealWithResp = OnSlotExpand;
 		else
-			TWNetwork.RequestPacket ("TWReqEquipmentSlotExpand").OnSuccess = OnEquipmentSlotExpand;
+			TWNetwork.RequestPacket ("TWReqEquipmentSlotExpand").callback_DealWithResp = OnEquipmentSlotExpand;
 	}
 	
 	private static void OnNextSlotPopup_GemState()

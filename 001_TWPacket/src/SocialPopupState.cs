@@ -51,45 +51,45 @@ public class SocialPopupState
         // Button i is stored at index i - 1, so list order follows the button suffixes.
         for(int i = 1; i <= 4; ++i)
         {
-            var radioBtn = _goPopUpUI.transform.Find("SocialUI/01Top/TopButton0" + i).GetComponent<UIRadioBtn>();
+            var radioBtn = contents.transform.Find("SocialUI/01Top/TopButton0" + i).GetComponent<UIRadioBtn>();
             radioBtn.SetInputDelegate (CallTopButton);
             radioBtnList.Add(radioBtn);
         }
 
-        var BackBtn = _goPopUpUI.transform.Find("SocialUI/01Top/Close Button").GetComponent<UIBtnChangePanel>();
+        var BackBtn = contents.transform.Find("SocialUI/01Top/Close Button").GetComponent<UIBtnChangePanel>();
         BackBtn.SetInputDelegate(OnClick_Back);
 
-        requestNew = _goPopUpUI.transform.Find("SocialUI/01Top/TopButton01/Flag_NEW").GetComponent<MeshRenderer>();
-        invitedNew = _goPopUpUI.transform.Find("SocialUI/01Top/TopButton03/Flag_NEW").GetComponent<MeshRenderer>();
-        currentFriendCountText = _goPopUpUI.transform.Find("SocialUI/01Top/001Friend/Text_Number").GetComponent<SpriteText>();
+        requestNew = contents.transform.Find("SocialUI/01Top/TopButton01/Flag_NEW").GetComponent<MeshRenderer>();
+        invitedNew = contents.transform.Find("SocialUI/01Top/TopButton03/Flag_NEW").GetComponent<MeshRenderer>();
+        currentFriendCountText = contents.transform.Find("SocialUI/01Top/001Friend/Text_Number").GetComponent<SpriteText>();
 
         TabPanelList = new List<AbstractTabPanel>();
 
         // An existing panel component is reused so reopening does not add a second one. These four
         // adds must stay in TAB_PANEL_TYPE order, because panels are looked up by type - 1.
-        if(_goPopUpUI.transform.Find("SocialUI/03Middle_FriendGame").GetComponent<FriendListTabPanel>() == null)
-            TabPanelList.Add(_goPopUpUI.transform.Find("SocialUI/03Middle_FriendGame").gameObject.AddComponent<FriendListTabPanel>());
+        if(contents.transform.Find("SocialUI/03Middle_FriendGame").GetComponent<FriendListTabPanel>() == null)
+            TabPanelList.Add(contents.transform.Find("SocialUI/03Middle_FriendGame").gameObject.AddComponent<FriendListTabPanel>());
         else
-             TabPanelList.Add(_goPopUpUI.transform.Find("SocialUI/03Middle_FriendGame").GetComponent<FriendListTabPanel>());     
+             TabPanelList.Add(contents.transform.Find("SocialUI/03Middle_FriendGame").GetComponent<FriendListTabPanel>());     
 
-        if(_goPopUpUI.transform.Find("SocialUI/04Middle_LookFriend").GetComponent<SearchFriendTabPanel>() == null)
-            TabPanelList.Add(_goPopUpUI.transform.Find("SocialUI/04Middle_LookFriend").gameObject.AddComponent<SearchFriendTabPanel>());
+        if(contents.transform.Find("SocialUI/04Middle_LookFriend").GetComponent<SearchFriendTabPanel>() == null)
+            TabPanelList.Add(contents.transform.Find("SocialUI/04Middle_LookFriend").gameObject.AddComponent<SearchFriendTabPanel>());
         else
-             TabPanelList.Add(_goPopUpUI.transform.Find("SocialUI/04Middle_LookFriend").GetComponent<SearchFriendTabPanel>());     
+             TabPanelList.Add(contents.transform.Find("SocialUI/04Middle_LookFriend").GetComponent<SearchFriendTabPanel>());     
 
-        if(_goPopUpUI.transform.Find("SocialUI/05Middle_Request").GetComponent<RequestListTabPanel>() == null)
-            TabPanelList.Add(_goPopUpUI.transform.Find("SocialUI/05Middle_Request").gameObject.AddComponent<RequestListTabPanel>());
+        if(contents.transform.Find("SocialUI/05Middle_Request").GetComponent<RequestListTabPanel>() == null)
+            TabPanelList.Add(contents.transform.Find("SocialUI/05Middle_Request").gameObject.AddComponent<RequestListTabPanel>());
         else
-             TabPanelList.Add(_goPopUpUI.transform.Find("SocialUI/05Middle_Request").GetComponent<RequestListTabPanel>());     
+             TabPanelList.Add(contents.transform.Find("SocialUI/05Middle_Request").GetComponent<RequestListTabPanel>());     
     
-        if(_goPopUpUI.transform.Find("SocialUI/06Middle_RequestSend").GetComponent<InvitedListTabPanel>() == null)
-            TabPanelList.Add(_goPopUpUI.transform.Find("SocialUI/06Middle_RequestSend").gameObject.AddComponent<InvitedListTabPanel>());
+        if(contents.transform.Find("SocialUI/06Middle_RequestSend").GetComponent<InvitedListTabPanel>() == null)
+            TabPanelList.Add(contents.transform.Find("SocialUI/06Middle_RequestSend").gameObject.AddComponent<InvitedListTabPanel>());
         else
-             TabPanelList.Add(_goPopUpUI.transform.Find("SocialUI/06Middle_RequestSend").GetComponent<InvitedListTabPanel>());     
+             TabPanelList.Add(contents.transform.Find("SocialUI/06Middle_RequestSend").GetComponent<InvitedListTabPanel>());     
 
         FriendListItemContainer = (GameObject)Game.contents.Load("Prefabs/ListItems/FriendListItemContainer", typeof(GameObject));
 
-        scrollList = _goPopUpUI.transform.Find("SocialUI/02ScrollList").GetComponent<UIScrollList>();
+        scrollList = contents.transform.Find("SocialUI/02ScrollList").GetComponent<UIScrollList>();
         {
             // The empty-list text stays hidden until SetEmptyText shows it for an empty list.
             var EmptyText = scrollList.transform.Find("Empty_TEXT").gameObject;
@@ -111,14 +111,14 @@ public class SocialPopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetText(_goPopUpUI.transform, "SocialUI/01Top/TopButton01/Text", "SocialPopupState_GameFriend");
-		Util.SetText(_goPopUpUI.transform, "SocialUI/01Top/TopButton02/Text", "SocialPopupState_FindFriend");
-		Util.SetText(_goPopUpUI.transform, "SocialUI/01Top/TopButton03/Text", "SocialPopupState_ReceivedRequest");
-		Util.SetText(_goPopUpUI.transform, "SocialUI/01Top/TopButton04/Text", "SocialPopupState_InvitedRequest");
+		Util.SetLocalize(contents.transform, "SocialUI/01Top/TopButton01/Text", "SocialPopupState_GameFriend", new object[0]);
+		Util.SetLocalize(contents.transform, "SocialUI/01Top/TopButton02/Text", "SocialPopupState_FindFriend", new object[0]);
+		Util.SetLocalize(contents.transform, "SocialUI/01Top/TopButton03/Text", "SocialPopupState_ReceivedRequest", new object[0]);
+		Util.SetLocalize(contents.transform, "SocialUI/01Top/TopButton04/Text", "SocialPopupState_InvitedRequest", new object[0]);
 
-		Util.SetText(_goPopUpUI.transform, "SocialUI/02ScrollList/Empty_TEXT", "SocialPopupState_ListIsEmpty");
+		Util.SetLocalize(contents.transform, "SocialUI/02ScrollList/Empty_TEXT", "SocialPopupState_ListIsEmpty", new object[0]);
 
-		Util.SetText(_goPopUpUI.transform, "Title/Title/01Title/Text", "Common_Friend");
+		Util.SetLocalize(contents.transform, "Title/Title/01Title/Text", "Common_Friend", new object[0]);
 	}
 
     public override void __n4d7b3ef7300acf70c892d832()
@@ -186,7 +186,7 @@ public class SocialPopupState
 
     public void SetFriendCount()
     {
-	    Util.SetText( currentFriendCountText
+	    Util.SetLocalize( currentFriendCountText
                      , "SocialPopupState_FriendCount"
                      , new object[]{TWSocial.CurrentFriendCount.ToString()
                                    ,TWSocial.MaxFriendCount.ToString()}
@@ -258,7 +258,7 @@ public class SocialPopupState
     /// </summary>
     private static GameObject instanceItemContainer()
     {
-        var sps = Game.GetSubGSO (Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+        var sps = Game.GetSubGSO (Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
         var container = new GameObject("SocialListItemContainer");
 
         var itemContainer = container.AddComponent<UIListItemContainer>();
@@ -299,8 +299,8 @@ public class SocialPopupState
     public static UIListItemContainer UseItemContainer()
     {
         GameObject container = null;
-        var socialpopup = Game.GetSubGSO (Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
-        var UIpool = socialpopup._goPopUpUI.transform.Find("SocialListItemPool");
+        var socialpopup = Game.GetSubGSO (Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
+        var UIpool = socialpopup.contents.transform.Find("SocialListItemPool");
         
         // A pooled container is reused when one exists. A new one is built only when the pool is
         // empty.
@@ -322,8 +322,8 @@ public class SocialPopupState
 
     public static void ReleaseItemContainer()
     {
-        var sps = Game.GetSubGSO (Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
-        var UIpool = sps._goPopUpUI.transform.Find("SocialListItemPool");
+        var sps = Game.GetSubGSO (Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
+        var UIpool = sps.contents.transform.Find("SocialListItemPool");
 
         // The loop runs from the end because each removal shifts the later indices.
         for(int a = sps.scrollList.Count - 1; a >= 0; a--)
@@ -341,7 +341,7 @@ public class SocialPopupState
 
     public static void SetEmptyText()
     {
-        var sps = Game.GetSubGSO (Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+        var sps = Game.GetSubGSO (Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
         GameObject EmptyText = sps.scrollList.transform.Find("Empty_TEXT").gameObject;
         // The empty text is visible exactly when the list has no items.
         EmptyText.SetActive(sps.scrollList.Count == 0);

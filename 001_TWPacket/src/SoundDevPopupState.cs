@@ -11,13 +11,13 @@ public class SoundDevPopupState : PopupState
     {
         _isPopupSubState = true;
 
-		UIButton playButton = _goPopUpUI.transform.Find("Popup/02Button_Play").GetComponent<UIButton>();
+		UIButton playButton = contents.transform.Find("Popup/02Button_Play").GetComponent<UIButton>();
 		playButton.SetInputDelegate(SetPlayEffect);
 		
-		UIButton okButton = _goPopUpUI.transform.Find("Popup/03Button_Ok").GetComponent<UIButton>();
+		UIButton okButton = contents.transform.Find("Popup/03Button_Ok").GetComponent<UIButton>();
 		okButton.SetInputDelegate(SetOk);
 		
-		effectRoot = _goPopUpUI.transform.Find("Popup/01Effect").gameObject;
+		effectRoot = contents.transform.Find("Popup/01Effect").gameObject;
 	}
 
     public override void __ndbc1b4c900ffe48d575b5da5()
@@ -71,7 +71,7 @@ public class SoundDevPopupState : PopupState
 		// The skill must be set before the push so the popup has it when it opens.
 		this.selectedSkill = _selectedSkill;
 		
-		Game.PushSubGameState(Game.SUB_GAME_STATE.SOUNDDEVPOPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SOUND_DEV_POPUP);
 	}
 	
 	public void SetPlayEffect()

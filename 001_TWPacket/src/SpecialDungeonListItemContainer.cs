@@ -95,14 +95,14 @@ public class SpecialDungeonListItemContainer : AbstractListItemContainer
 
         // The equipment popup is checked first and wins if both are stacked; with neither, the
         // mark shows but no state is told.
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_DUNGEON_SELECT_BASE))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI))
         {
-            EquipmentDungeonPopupState state = (Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_DUNGEON_SELECT_BASE) as EquipmentDungeonPopupState);
+            EquipmentDungeonPopupState state = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI) as EquipmentDungeonPopupState);
             state.SelectDungeon(m_data);
         }
-        else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.JEWEL_DUNGEON_SELECT_BASE))
+        else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI))
         {
-            JewelDungeonPopupState state = (Game.GetSubGSO(Game.SUB_GAME_STATE.JEWEL_DUNGEON_SELECT_BASE) as JewelDungeonPopupState);
+            JewelDungeonPopupState state = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI) as JewelDungeonPopupState);
             state.SelectDungeon(m_data);
         }
     }

@@ -19,7 +19,7 @@ public class StarterRewardGetPopupState : PopupState
 	{
 		_isPopupSubState = true;
 
-		UIButton OkButton = _goPopUpUI.transform.Find("Button_OK").GetComponent<UIButton>();
+		UIButton OkButton = contents.transform.Find("Button_OK").GetComponent<UIButton>();
         OkButton.SetInputDelegate (OnOkButtonTouch);
 
 		// With no starterReward, or a goods type not listed below, the info text keeps its
@@ -27,25 +27,25 @@ public class StarterRewardGetPopupState : PopupState
 		if( starterReward != null )
 		{
 
-			SpriteText text = _goPopUpUI.transform.Find("InfoText/Text_Asset").GetComponent<SpriteText>();
+			SpriteText text = contents.transform.Find("InfoText/Text_Asset").GetComponent<SpriteText>();
 			switch((GarsaTo.TWGoodsType.Type)starterReward.goodsType)
 			{
 			case GarsaTo.TWGoodsType.Type.TABLE_STARTAK_GET_GOLD:
-				text.Text = LocalizedText.get("Common_StarterRewardBegnner1"); 
+				text.Text = LocalizedText.GetText("Common_StarterRewardBegnner1"); 
 				break;
 			case GarsaTo.TWGoodsType.Type.BEGINNER_METAL:
-				text.Text = LocalizedText.get("Common_StarterRewardBegnner2"); 
+				text.Text = LocalizedText.GetText("Common_StarterRewardBegnner2"); 
 				break;
 			case GarsaTo.TWGoodsType.Type.TABLE_STARTAK_GET_MINERAL:
-				text.Text = LocalizedText.get("Common_StarterRewardBegnner3");
+				text.Text = LocalizedText.GetText("Common_StarterRewardBegnner3");
 				break;
 			case GarsaTo.TWGoodsType.Type.TABLE_STARTAK_GET_CRISTAL:
-				text.Text = LocalizedText.get("Common_StarterRewardBegnner4"); 
+				text.Text = LocalizedText.GetText("Common_StarterRewardBegnner4"); 
 				break;
 			}
 		}
 
-		IconRoot = _goPopUpUI.transform.Find("Icon").gameObject;
+		IconRoot = contents.transform.Find("Icon").gameObject;
 
 		// One child per entry is named by its index. Goods types without a case still get an
 		// empty, positioned object.
@@ -91,9 +91,9 @@ public class StarterRewardGetPopupState : PopupState
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetText(_goPopUpUI.transform, "01Title/Text_Title", "Common_RewardCheck");
-		Util.SetText(_goPopUpUI.transform, "InfoText/Text_Really", "StarterRewardGetPopupState_Geted");
-		Util.SetText(_goPopUpUI.transform, "Button_Text_OK", "Common_Confirm");
+		Util.SetLocalize(contents.transform, "01Title/Text_Title", "Common_RewardCheck", new object[0]);
+		Util.SetLocalize(contents.transform, "InfoText/Text_Really", "StarterRewardGetPopupState_Geted", new object[0]);
+		Util.SetLocalize(contents.transform, "Button_Text_OK", "Common_Confirm", new object[0]);
 	}
     public override void __ndbc1b4c900ffe48d575b5da5()
     {

@@ -47,7 +47,7 @@ public partial class StarterRewardListItemContainer : UIListItemContainer
 		SpriteText Text_LevelLimit = transform.Find("Button/Text/Text_LevelLimit").GetComponent<SpriteText>();
 		
 		SpriteText Text_info = transform.Find("Button/Text/Text_info").GetComponent<SpriteText>();
-		Util.SetSpriteTextUseDic(Text_info, "Common_GetReward");
+		Util.SetLocalize(Text_info, "Common_GetReward");
 		
 		GameObject Frame_Black = transform.Find("Button/Frame_Black").gameObject;
 		
@@ -71,7 +71,7 @@ public partial class StarterRewardListItemContainer : UIListItemContainer
 				center_flare_NextReward.SetActive(false);
 				Text_LevelLimit.gameObject.SetActive(true);
 				// Example: pack.level 10 shows "Lv.10".
-				Text_LevelLimit.Text = Util.GetStringSpriteText("Lv." + pack.level);
+				Text_LevelLimit.Text = Util.Concat("Lv." + pack.level);
 				Text_info.gameObject.SetActive(false);
 				
 				break;
@@ -82,7 +82,7 @@ public partial class StarterRewardListItemContainer : UIListItemContainer
 				center_loop.SetActive(false);
 				center_flare_NextReward.SetActive(true);
 				Text_LevelLimit.gameObject.SetActive(true);
-				Text_LevelLimit.Text = Util.GetStringSpriteText("Lv." + pack.level);
+				Text_LevelLimit.Text = Util.Concat("Lv." + pack.level);
 				Text_info.gameObject.SetActive(false);
 				break;
 			case RewardState.NEXT_GET:	// 획득가능
@@ -111,19 +111,19 @@ public partial class StarterRewardListItemContainer : UIListItemContainer
         {
             case TWGoodsType.Type.JEWEL:
                 transform.Find("Icon/1_Image").gameObject.SetActive(true);
-                Text_title.Text = LocalizedText.Get_EX("Common_StarterRewardBegnner1");
+                Text_title.Text = LocalizedText.GetText("Common_StarterRewardBegnner1");
                 break;
             case TWGoodsType.Type.SILVER:
                 transform.Find("Icon/2_Image").gameObject.SetActive(true);
-                Text_title.Text = LocalizedText.Get_EX("Common_StarterRewardBegnner2");
+                Text_title.Text = LocalizedText.GetText("Common_StarterRewardBegnner2");
                 break;
             case TWGoodsType.Type.GOLD:
                 transform.Find("Icon/3_Image").gameObject.SetActive(true);
-                Text_title.Text = LocalizedText.Get_EX("Common_StarterRewardBegnner3");
+                Text_title.Text = LocalizedText.GetText("Common_StarterRewardBegnner3");
                 break;
             case TWGoodsType.Type.DIA:
                 transform.Find("Icon/4_Image").gameObject.SetActive(true);
-                Text_title.Text = LocalizedText.Get_EX("Common_StarterRewardBegnner4");
+                Text_title.Text = LocalizedText.GetText("Common_StarterRewardBegnner4");
                 break;
         }
     }

@@ -5,14 +5,11 @@ public class StarterRewardPopupState : PopupState
     public static bool isStarterRewardChecked;
 
     /// <summary>
-    /// The current state must be a LobbyRootGSM, or the cast throws. This always returns true after
-    /// asking the lobby to check the starter-reward popup.
+    /// This always returns true after asking the village to check the starter-reward icon again.
     /// </summary>
     public static bool isEmptyStarterReward()
     {
-        var gsm = Game.Instance.GameStateMachine;
-        var lrgsm = (LobbyRootGSM)gsm.CurrentState;
-        lrgsm.CheckStarterRewardPopup();
+        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.StarterReward, 0);
         return true;
     }
 
@@ -22,8 +19,8 @@ public class StarterRewardPopupState : PopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.SetText(_goPopUpUI.transform, "PartySelectUI/01Top/01Title/Text", "StarterRewardPopupState_StarterRewardPakage");
-        Util.SetText(_goPopUpUI.transform, "PartySelectUI/03Bottom/Toggle_ListItem/Text_Option", "Common_CheckViewToday");
+        Util.SetLocalize(contents.transform, "PartySelectUI/01Top/01Title/Text", "StarterRewardPopupState_StarterRewardPakage", new object[0]);
+        Util.SetLocalize(contents.transform, "PartySelectUI/03Bottom/Toggle_ListItem/Text_Option", "Common_CheckViewToday", new object[0]);
     }
     public override void __ndbc1b4c900ffe48d575b5da5()
     {
@@ -36,7 +33,7 @@ public class StarterRewardPopupState : PopupState
 
     public override void __ne52d9c508c502347344d8c07()
     {
-        UIButton CloseBtn = _goPopUpUI.transform.Find("PartySelectUI/Close_Button").GetComponent<UIButton>();
+        UIButton CloseBtn = contents.transform.Find("PartySelectUI/Close_Button").GetComponent<UIButton>();
         // The close handler is detached and the list items cleared when the popup leaves.
         CloseBtn.RemoveInputDelegate(BackBtnPress);
         UIScrollList_starterReward.ClearList(true);
@@ -52,7 +49,7 @@ public class StarterRewardPopupState : PopupState
 		
         // The close time is stored under the StarterReward key, converted from the local server
         // time with time zone.
-        UserDataManager.Instance.LocalTable.SetPopupClosedTime((int)UserDataManager.LocalKeyType.StarterReward, Util.ConvertServerTimeToTime(TWNetwork.LocalServerTimeWithTimeZone));
-        Game.PopSubGameState((Game.SUB_GAME_STATE.STARTER_REWARD_POPUP_STATE), false);
+        UserDataManager.GetCurrentUserData.LocalTable.SetPopupClosedTime((int)UserDataManager.LocalKeyType.StarterReward, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
+        Game.PopSubGameState((Game.SUB_GAME_STATE.SUBSTATE_STARTER_PACKAGE_POPUP), false);
     }
 }

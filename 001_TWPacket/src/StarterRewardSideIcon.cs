@@ -15,11 +15,11 @@ public class StarterRewardSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			return;
 		}
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.KINGS_AWAKEN))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_DUNGEON) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_KINGS_AWAKEN))
 		{
 			return;
 		}
-		Game.twSound.kgp("UI_Button_Choose", false, 1f, 1f);
-		Game.PushSubGameState(Game.SUB_GAME_STATE.PopupStarterReward);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_STARTER_PACKAGE_POPUP);
 	}
 }

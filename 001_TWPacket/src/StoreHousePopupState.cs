@@ -1,7 +1,5 @@
 using UnityEngine;
-using WebNet;
 using GarsaTo;
-using WtRSCProtocol;
 using CJson = JsonFx.Json;
 
 /// <summary>
@@ -19,7 +17,7 @@ public class StoreHousePopupState : PopupState
 
 	public static void ShowPopup()
 	{
-		Game.PushSubGameState(Game.SUB_GAME_STATE.StoreHousePopup);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_STORE_HOUSE_UI);
 	}
 
 	/// <summary>
@@ -30,13 +28,13 @@ public class StoreHousePopupState : PopupState
 	public override void OnPushGameState()
 	{
 		m_bPopUp = true;
-		m_objBasePopup.transform.Find("StoreHouseListPlacement").gameObject.SetActive(true);
-		m_objBasePopup.transform.Find("BubblePlacement").gameObject.SetActive(true);
+		contents.transform.Find("StoreHouseListPlacement").gameObject.SetActive(true);
+		contents.transform.Find("BubblePlacement").gameObject.SetActive(true);
 
-		IUIObject btnBack = m_objBasePopup.transform.Find("StoreHouseListPlacement/GoodsList/00CloseButton").gameObject.GetComponent<UIButton>();
+		IUIObject btnBack = contents.transform.Find("StoreHouseListPlacement/GoodsList/00CloseButton").gameObject.GetComponent<UIButton>();
 		GameUI.SetMethodUIControls(btnBack, "ClosePointMarketButton");
 
-		m_lstItemList = m_objBasePopup.transform.Find("StoreHouseListPlacement/GoodsList/02GoodsList").GetComponent<StoreHouseUIItemList>();
+		m_lstItemList = contents.transform.Find("StoreHouseListPlacement/GoodsList/02GoodsList").GetComponent<StoreHouseUIItemList>();
 		m_lstItemList.BASE_POPUP = this;
 
 		// 탭을 누르면 내용이 갱신되도록.
@@ -44,9 +42,9 @@ public class StoreHousePopupState : PopupState
 
 		m_lstItemList.InitPopupList();
 
-		m_btnCategoryTabScroll = m_objBasePopup.transform.Find("StoreHouseListPlacement/GoodsList/Tap_01Summon").gameObject.GetComponent<UIRadioBtn>();
+		m_btnCategoryTabScroll = contents.transform.Find("StoreHouseListPlacement/GoodsList/Tap_01Summon").gameObject.GetComponent<UIRadioBtn>();
 		m_btnCategoryTabScroll.SetInputDelegate(POPUP_TouchInputControl_Scroll);
-		m_btnCategoryTabTicket = m_objBasePopup.transform.Find("StoreHouseListPlacement/GoodsList/Tap_02Fragment").gameObject.GetComponent<UIRadioBtn>();
+		m_btnCategoryTabTicket = contents.transform.Find("StoreHouseListPlacement/GoodsList/Tap_02Fragment").gameObject.GetComponent<UIRadioBtn>();
 		m_btnCategoryTabTicket.SetInputDelegate(POPUP_TouchInputControl_Ticket);
 
 		// The highlighted tab follows the list's current CATEGORY rather than always starting on
@@ -70,17 +68,17 @@ public class StoreHousePopupState : PopupState
 		m_objBackBlack.gameObject.SetActive(true);
 
 		// 도깨비 말풍선.
-		m_lblSpeechBubble = m_objBasePopup.transform.Find("BubblePlacement/BubbleTalk/Text").GetComponent<SpriteText>();
+		m_lblSpeechBubble = contents.transform.Find("BubblePlacement/BubbleTalk/Text").GetComponent<SpriteText>();
 		// GetSpeechBubbleText reads CATEGORY and LIST_COUNT, so this runs only after SetTabInput
 		// and InitPopupList have filled the list.
-		Util.DynamicTextTableONLY(m_lblSpeechBubble, GetSpeechBubbleText());
+		Util.SetLocalizeText(m_lblSpeechBubble, GetSpeechBubbleText());
 
 		// 애니메이션 클립 교체 순서로 인해서 말풍선을 먼저 찾는다.
-		m_animSpeechBubble = m_objBasePopup.transform.Find("BubblePlacement/BubbleTalk").animation;
+		m_animSpeechBubble = contents.transform.Find("BubblePlacement/BubbleTalk").animation;
 
 		// Both animations must be found before InputNetworkRequest at the end, which does nothing
 		// while either one is null.
-		m_animCharacter = m_objBasePopup.transform.Find("BubblePlacement/StoreHouse_Npc").animation;
+		m_animCharacter = contents.transform.Find("BubblePlacement/StoreHouse_Npc").animation;
 
 		SetLinkButton();
 
@@ -105,23 +103,23 @@ public class StoreHousePopupState : PopupState
 
 	public override void OnSetPopupMessage()
 	{
-		Util.DynamicTextTable(m_objBasePopup.transform, "StoreHouseListPlacement/GoodsList/01Frame/00Title/Text", "Common_StoreHouse");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup01_Info/00Title_Name", "Common_StoreHouse");
+		Util.SetLocalize(contents.transform, "StoreHouseListPlacement/GoodsList/01Frame/00Title/Text", "Common_StoreHouse", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup01_Info/00Title_Name", "Common_StoreHouse", new object[0]);
 
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup01_Info/02Text/02Info", "StoreHousePopupState_Comment");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup01_Info/03Button_Ok/Text", "Common_Close");
+		Util.SetLocalize(contents.transform, "Popup01_Info/02Text/02Info", "StoreHousePopupState_Comment", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup01_Info/03Button_Ok/Text", "Common_Close", new object[0]);
 
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup02_Summon/02Text/01Option", "StoreHousePopupState_UseScroll");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup02_Summon/04Button_Cancel/Text", "Common_Close");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup02_Summon/03Button_Buy/Text", "Common_Gacha");
+		Util.SetLocalize(contents.transform, "Popup02_Summon/02Text/01Option", "StoreHousePopupState_UseScroll", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup02_Summon/04Button_Cancel/Text", "Common_Close", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup02_Summon/03Button_Buy/Text", "Common_Gacha", new object[0]);
 
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup03_FragmentInfo/00Title_Name", "Common_FragmentList");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup03_FragmentInfo/03Button_Cancel/Text", "Common_Close");
+		Util.SetLocalize(contents.transform, "Popup03_FragmentInfo/00Title_Name", "Common_FragmentList", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup03_FragmentInfo/03Button_Cancel/Text", "Common_Close", new object[0]);
 
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup03_FragmentInfo/01Text", "StoreHousePopupState_NoticeFragment");
+		Util.SetLocalize(contents.transform, "Popup03_FragmentInfo/01Text", "StoreHousePopupState_NoticeFragment", new object[0]);
 
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup04_HeroInfo/03Button_Ok/Text", "Common_Gacha");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup04_HeroInfo/04Button_Cancel/Text", "Common_Close");
+		Util.SetLocalize(contents.transform, "Popup04_HeroInfo/03Button_Ok/Text", "Common_Gacha", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup04_HeroInfo/04Button_Cancel/Text", "Common_Close", new object[0]);
 	}
 
 	public override void OnPushPopupState()
@@ -155,11 +153,11 @@ public class StoreHousePopupState : PopupState
 		m_objBackBlack.gameObject.SetActive(false);
 
 		// Detaches the delegate that SetLinkButton attached to the summon-rate link.
-		UIButton btnSSLink = Util.FindGetComponent<UIButton>(m_objBasePopup.transform, "Button_Link/Button");
+		UIButton btnSSLink = Util.GetChild<UIButton>(contents.transform, "Button_Link/Button");
 		if(btnSSLink != null)
 			btnSSLink.RemoveInputDelegate(InputButton_SSLink);
 
-		m_objBasePopup.transform.Find("StoreHouseListPlacement").gameObject.SetActive(false);
+		contents.transform.Find("StoreHouseListPlacement").gameObject.SetActive(false);
 	}
 
 	public void SetDim(Transform tf)
@@ -180,7 +178,7 @@ public class StoreHousePopupState : PopupState
 
 	public void SetTabInput()
 	{
-		m_lstItemList.SetItemList(m_objBasePopup.transform, m_lstItemList.CATEGORY);
+		m_lstItemList.SetItemList(contents.transform, m_lstItemList.CATEGORY);
 	}
 
 	/// <summary>
@@ -200,7 +198,7 @@ public class StoreHousePopupState : PopupState
 		m_btnCategoryTabTicket.transform.Find("Icon_Text").GetComponent<PackedSprite>().Color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 
 		UpdateSpeechBubble();
-		Game.twSound.PlaySound("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 
 		SetLinkButton();
 	}
@@ -218,7 +216,7 @@ public class StoreHousePopupState : PopupState
 		m_btnCategoryTabTicket.transform.Find("Icon_Text").GetComponent<PackedSprite>().Color = new Color(1f, 1f, 1f, 1f);
 
 		UpdateSpeechBubble();
-		Game.twSound.PlaySound("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 
 		SetLinkButton();
 	}
@@ -234,15 +232,15 @@ public class StoreHousePopupState : PopupState
 	/// </summary>
 	private void SetLinkButton()
 	{
-		Transform tfLinkButton = Util.FindTransform(m_objBasePopup.transform, "Button_Link");
+		Transform tfLinkButton = Util.GetChild<Transform>(contents.transform, "Button_Link");
 		if(m_lstItemList.CATEGORY == StoreHouseUIItemList.Category.Scroll)
 		{
 			if(TWServerManager.IsSuggestSSUse)
 			{
 				tfLinkButton.gameObject.SetActive(true);
-				Util.DynamicTextTable(tfLinkButton, "Button/Text", "Common_SummonRate");
+				Util.SetLocalize(tfLinkButton, "Button/Text", "Common_SummonRate", new object[0]);
 
-				UIButton btnSSLink = Util.FindGetComponent<UIButton>(tfLinkButton, "Button");
+				UIButton btnSSLink = Util.GetChild<UIButton>(tfLinkButton, "Button");
 				if(btnSSLink != null)
 				{
 					btnSSLink.SetInputDelegate(InputButton_SSLink);
@@ -264,7 +262,7 @@ public class StoreHousePopupState : PopupState
 		if (rPointerData.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		Game.twSound.PlaySound("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 
 		Game.instance.OpenSummonRate();
 	}
@@ -318,7 +316,7 @@ public class StoreHousePopupState : PopupState
 			return;
 
 		// 대사를 바꾼다.
-		Util.DynamicTextTableONLY(m_lblSpeechBubble, GetSpeechBubbleText());
+		Util.SetLocalizeText(m_lblSpeechBubble, GetSpeechBubbleText());
 	}
 
 	/// <summary>

@@ -93,11 +93,11 @@ public sealed class StoreHouseUIItem : MonoBehaviour {
         switch(category) {
             case StoreHouseUIItemList.Category.Fragment:
                 m_Icon_Logo = storeHouseItemPrefab.transform.Find("Logo_02Fragment");
-                m_st_title.Text = LocalizedText.enf("Common_FragmentList");
+                m_st_title.Text = LocalizedText.GetText("Common_FragmentList");
                 break;
             case StoreHouseUIItemList.Category.Asset:
                 m_Icon_Logo = storeHouseItemPrefab.transform.Find("Logo_01Summon");
-                m_st_title.Text = LocalizedText.enf("StoreHouseUIItem_UseScroll");
+                m_st_title.Text = LocalizedText.GetText("StoreHouseUIItem_UseScroll");
                 break;
         }
 

@@ -386,7 +386,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			{
 				return;
 			}
-			TWNetwork.RequestPacket(string.Format("{0}", "TWReqTicketChange"), unitTicketInstance.id).onSuccess = successHandler;
+			TWNetwork.RequestPacket(string.Format("{0}", "TWReqTicketChange"), unitTicketInstance.id).callback_DealWithResp = successHandler;
 			break;
 		}
 		case GarsaTo.TWGoodsType.Type.eqp: /* ETQ. TICKET */
@@ -395,7 +395,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			if (equipmentTicketInstance == null) {
 				return;
 			}
-			TWNetwork.RequestPacket("TWReqTicketChange", equipmentTicketInstance.id).onSuccess = successHandler;
+			TWNetwork.RequestPacket("TWReqTicketChange", equipmentTicketInstance.id).callback_DealWithResp = successHandler;
 			break;
 		}
 		case GarsaTo.TWGoodsType.Type.gem:  /* GEM TICKET */
@@ -404,12 +404,12 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			if (jewelTicketInstance == null) {
 				return;
 			}
-			TWNetwork.RequestPacket("TWReqTicketChange", jewelTicketInstance.id).onSuccess = successHandler;
+			TWNetwork.RequestPacket("TWReqTicketChange", jewelTicketInstance.id).callback_DealWithResp = successHandler;
 			break;
 		}
 		}
 		// Reached only after a request was sent; success is handled in OnRecvPurchaseItem.
-		Game.twSound.PlaySound("request08");
+		Game.twSound.SE_Play("request08", false);
 	}
 
 	private void OnSummon(ref POINTER_INFO ptr)
@@ -436,7 +436,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
                     {
                         HeroPubUIPopupState.hxn = 3;
                         HeroPubUIPopupState.hxo = 1;
-                        Game.PushSubGameState(Game.SUB_GAME_STATE.HeroPubUIPopup);
+                        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
                     };
 					GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_NoSlot", "Common_No", "Common_Yes", callback);
 					return;
@@ -451,7 +451,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 					{
 						HeroPubUIPopupState.hxn = 2;
 						HeroPubUIPopupState.hxo = 3;
-						Game.PushSubGameState(Game.SUB_GAME_STATE.HeroPubUIPopup);
+						Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 					};
 					GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", callback2);
 					return;
@@ -478,7 +478,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 	{
 		TWNetResult.SuccessCallbackMethod successHandler = OnRecvFragmentSummon;
 		StoreHouseItem @byIndex = Game.storeHouseInfoList.rmp(m_selectedTabIndex);
-		TWNetwork.RequestPacket("TWReqMarketSummonMarketBuy", @byIndex.qmz).onSuccess = successHandler;
+		TWNetwork.RequestPacket("TWReqMarketSummonMarketBuy", @byIndex.qmz).callback_DealWithResp = successHandler;
 	}
 
 	private void OnFragmentSummon(ref POINTER_INFO ptr)
@@ -508,7 +508,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
                 {
                     HeroPubUIPopupState.hxn = 3;
                     HeroPubUIPopupState.hxo = 1;
-                    Game.PushSubGameState(Game.SUB_GAME_STATE.HeroPubUIPopup);
+                    Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
                 };
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_NoSlot", "Common_No", "Common_Yes", callback);
 				return;
@@ -524,7 +524,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			return;
 		}
 		UIRadioBtn uIRadioBtn = ptr.targetObj as UIRadioBtn;
-		Game.twSound.PlaySound("UI_Button_Click");
+		Game.twSound.SE_Play("UI_Button_Click", false);
 		if (uIRadioBtn.gameObject.name == "Notice")
 		{
 			if (m_noticePopup != null)
@@ -740,13 +740,13 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 		{
 		case Category.Hero:
 			active = true;
-			m_noticePopup_Title.Text = LocalizedText.Get("Common_StoreHouse");
-			m_noticePopup_Text.Text = LocalizedText.Get("StoreHouseUIItemList_StoreHouseDetail");
+			m_noticePopup_Title.Text = LocalizedText.GetText("Common_StoreHouse");
+			m_noticePopup_Text.Text = LocalizedText.GetText("StoreHouseUIItemList_StoreHouseDetail");
 			break;
 		case Category.Fragment:
 			active2 = true;
-			m_noticePopup_Title.Text = LocalizedText.Get("Common_FragmentList");
-			m_noticePopup_Text.Text = LocalizedText.Get("StoreHouseUIItemList_FragmentDetail");
+			m_noticePopup_Title.Text = LocalizedText.GetText("Common_FragmentList");
+			m_noticePopup_Text.Text = LocalizedText.GetText("StoreHouseUIItemList_FragmentDetail");
 			break;
 		}
 		m_noticePopup_Logo_01_Summon.gameObject.SetActive(active);
@@ -859,11 +859,11 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 	private void SkillInfoBox()
 	{
 		// The raycast only hits objects on either of the two popup layers.
-		int num = 1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.mcv) | 1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.mcu);
+		int num = 1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.ModelessUI) | 1 << LayerMask.NameToLayer(WTLayerMaskDef.Popup.Modeless);
 		if (Input.GetMouseButtonDown(0))
 		{
 			Ray ray = Game.guiCam.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
-			GameObject gameObject = Util.RaycastForGameObject(ray, "tag_BlackMarket", num);
+			GameObject gameObject = Util.GetRaycastTargetWithMask(ray, "tag_BlackMarket", num);
 			if (gameObject != null)
 			{
 				SkillIcon component = gameObject.GetComponent<SkillIcon>();
@@ -881,7 +881,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 				return;
 			}
 			Ray ray2 = Game.guiCam.ScreenPointToRay(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0f));
-			GameObject gameObject2 = Util.RaycastForGameObject(ray2, "tag_BlackMarket", num);
+			GameObject gameObject2 = Util.GetRaycastTargetWithMask(ray2, "tag_BlackMarket", num);
 			if (gameObject2 != null)
 			{
 				SkillIcon component2 = gameObject2.GetComponent<SkillIcon>();
@@ -899,7 +899,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 
 	private void OnRecvPurchaseItem(TWNetResult result)
 	{
-		if (result.pass)
+		if (result.ReceivedPacketSucceeded)
 		{
 			// Summon runs before UnSelectItemFlag because it takes the selected index; after the
 			// reset the index is -1.
@@ -913,7 +913,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 	
 	private void OnRecvFragmentSummon(TWNetResult result)
 	{
-		if (result.pass)
+		if (result.ReceivedPacketSucceeded)
 		{
 			// FragmentSummon has to read m_selectedTabIndex before UnSelectItemFlag sets it to -1;
 			// swapping these lines would look up entry -1.

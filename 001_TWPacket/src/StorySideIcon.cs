@@ -23,14 +23,14 @@ public sealed class StorySideIcon:SideIconPopup
     {
         base.UpdateState();
 
-        SetType(SideIconManager.IconType.Story);
+        SetType(IconType.Story_Icon);
 
         // These child paths must exist under the icon's prefab, or GetComponent runs on a null
         // transform and throws.
         spriteTextPopup = transform.Find("Popup/Text").GetComponent<SpriteText>();
         spriteTextButton = transform.Find("Popup/Button/Text").GetComponent<SpriteText>();
 
-        Util.LocalizeSpriteText(spriteTextButton, "StorySideIcon_ShortCut");
+        Util.SetLocalize(spriteTextButton, "StorySideIcon_ShortCut");
 
         buttonButton = transform.Find("Popup/Button").GetComponent<BTButton>();
         buttonButton.SetInputDelegate(OnShortCutButtonClicked);
@@ -84,12 +84,12 @@ public sealed class StorySideIcon:SideIconPopup
             // handling is skipped as well.
             if (TutorialManager.IsTutorialPlaying == true)
                 return;
-            else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_BATTLE) == true ||
-                Game.IsStackedSubGameState(Game.SUB_GAME_STATE.DEFENSE_EVENT_BATTLE) == true) // 이벤트 던전
+            else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_BATTLE) == true ||
+                Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DEFENSE_EVENT_BATTLE) == true) // 이벤트 던전
                 return;
         }
 
-        Game.twSound.PlaySFX("UI_Button_Choose");
+        Game.twSound.SE_Play("UI_Button_Choose", false);
 
         particleSystem.Stop();
         playParticle = false;
@@ -98,31 +98,31 @@ public sealed class StorySideIcon:SideIconPopup
         // are cleared, the text keeps its previous value.
         if(!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.DungeonEvent1_2))
         {
-            Util.LocalizeSpriteText(spriteTextPopup, "StorySideIcon_TodoDungeon1Clear");
+            Util.SetLocalize(spriteTextPopup, "StorySideIcon_TodoDungeon1Clear");
         }
         else if(!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.DungeonEvent2_2))
         {
-            Util.LocalizeSpriteText(spriteTextPopup, "StorySideIcon_TodoDungeon2Clear");
+            Util.SetLocalize(spriteTextPopup, "StorySideIcon_TodoDungeon2Clear");
         }
         else if(!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.DungeonEvent3_2))
         {
-            Util.LocalizeSpriteText(spriteTextPopup, "StorySideIcon_TodoDungeon3Clear");
+            Util.SetLocalize(spriteTextPopup, "StorySideIcon_TodoDungeon3Clear");
         }
         else if(!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.DungeonEvent4_2))
         {
-            Util.LocalizeSpriteText(spriteTextPopup, "StorySideIcon_TodoDungeon4Clear");
+            Util.SetLocalize(spriteTextPopup, "StorySideIcon_TodoDungeon4Clear");
         }
         else if(!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.DungeonEvent5_2))
         {
-            Util.LocalizeSpriteText(spriteTextPopup, "StorySideIcon_TodoDungeon5Clear");
+            Util.SetLocalize(spriteTextPopup, "StorySideIcon_TodoDungeon5Clear");
         }
         else if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.DungeonEvent6_2))
         {
-            Util.LocalizeSpriteText(spriteTextPopup, "StorySideIcon_TodoDungeon6Clear");
+            Util.SetLocalize(spriteTextPopup, "StorySideIcon_TodoDungeon6Clear");
         }
         else if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.DungeonEvent7_2))
         {
-            Util.LocalizeSpriteText(spriteTextPopup, "StorySideIcon_TodoDungeon7Clear");
+            Util.SetLocalize(spriteTextPopup, "StorySideIcon_TodoDungeon7Clear");
         }
 
         if (PlayerInfo.IsLure == false)
@@ -130,7 +130,7 @@ public sealed class StorySideIcon:SideIconPopup
 
         // If the popup is still open after the base handler, it is closed through the manager.
         if (_isOpen)
-            VillageSideIconManager.Instance.CloseSideIcon(SideIconManager.IconType.Story);
+            VillageSideIconManager.Instance.CloseSideIcon(IconType.Story_Icon);
     }
 
     public void OnShortCutButtonClicked(ref POINTER_INFO info)
@@ -143,7 +143,7 @@ public sealed class StorySideIcon:SideIconPopup
 
         // The state is pushed before any action is queued, even when all seven dungeons are
         // cleared and nothing is queued.
-        Game.PushSubGameState(Game.SUB_GAME_STATE.STORYSIDEICON_POPUP);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 
         // Same order as the hint text. DungeonEventN_2 maps to NORMAL dungeon index N-1, for
         // example DungeonEvent3_2 maps to index 2.
@@ -158,7 +158,7 @@ public sealed class StorySideIcon:SideIconPopup
                 },
                 delegate
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.STORYSIDEICON_POPUP;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
                 }
             );
         }
@@ -172,7 +172,7 @@ public sealed class StorySideIcon:SideIconPopup
                 },
                 delegate
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.STORYSIDEICON_POPUP;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
                 }
             );
         }
@@ -186,7 +186,7 @@ public sealed class StorySideIcon:SideIconPopup
                 },
                 delegate
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.STORYSIDEICON_POPUP;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
                 }
             );
         }
@@ -200,7 +200,7 @@ public sealed class StorySideIcon:SideIconPopup
                 },
                 delegate
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.STORYSIDEICON_POPUP;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
                 }
             );
         }
@@ -214,7 +214,7 @@ public sealed class StorySideIcon:SideIconPopup
                 },
                 delegate
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.STORYSIDEICON_POPUP;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
                 }
             );
         }
@@ -228,7 +228,7 @@ public sealed class StorySideIcon:SideIconPopup
                 },
                 delegate
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.STORYSIDEICON_POPUP;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
                 }
             );
         }
@@ -242,7 +242,7 @@ public sealed class StorySideIcon:SideIconPopup
                 },
                 delegate
                 {
-                    return Game.TopSubGameState == Game.SUB_GAME_STATE.STORYSIDEICON_POPUP;
+                    return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
                 }
             );
         }

@@ -6,40 +6,40 @@ using System.Collections.Generic;
 /// </summary>
 public class SummonHeroProcess : AbstractTutorialProcess
 {
-	public override void Initialize()
+	public override void Init()
 	{
-		type = TutorialManager.TutorialType.SummonHero;
-		processType = TutorialProcessType.StateCondition;
-		tutorialCode = 16;
+		curTutorialType = TutorialManager.TutorialType.SummonHero;
+		processType = TutorialProcessType.Forced;
+		maxProcess = 16;
 		
 		// Resume point comes from saved progress: empty nickname starts at 1, then friend summon
 		// at 6, then crystal summon at 10. If both are cleared, 16 only marks this tutorial
 		// cleared.
 		if (PlayerInfo.nickname == string.Empty)
 		{
-			currentDialog = 1;
+			CurProcessNum = 1;
 		}
 		else if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.SummonHeroByFriend))
 		{
-			currentDialog = 6;
+			CurProcessNum = 6;
 		}
 		else if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.SummonHeroByCrystal))
 		{
-			currentDialog = 10;
+			CurProcessNum = 10;
 		}
 		else
 		{
-			currentDialog = 16;
+			CurProcessNum = 16;
 		}
 	}
 
-	public override void Condition(int index = -1)
+	public override void CheckNowStateAndProcess(int index = -1)
 	{
 		// Fetched on every call; cases 7 to 14 use these states without checking them.
-		var shopGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.VIEW_SHOP) as ShopUIPopupState;
-		var unitInfo = Game.GetSubGSO(Game.SUB_GAME_STATE.VIEW_UNIT) as UnitdetailinfoState;
+		var shopGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
+		var unitInfo = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
 
-		switch (currentDialog)
+		switch (CurProcessNum)
 		{
 			#region Nickname
 			case 1:
@@ -66,17 +66,17 @@ public class SummonHeroProcess : AbstractTutorialProcess
 			case 3:
 				// If the server reports RESULT false, this jumps straight to 5 and runs it in the
 				// same call. Step 4 has no case, so only the base step logic runs for it.
-				TWNetwork.RequestPacket("TWReqSupportBeginnerBonusState").successCallback = (ret) =>
+				TWNetwork.RequestPacket("TWReqSupportBeginnerBonusState").callback_DealWithResp = (ret) =>
 				{
-					if (ret.RESULT == true)
+					if (ret.ReceivedPacketSucceeded == true)
 					{
 						Game.PushSubGameState(Game.SUB_GAME_STATE.BUTLE_SUPPORT);
 						GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_STATE_143);
 					}
 					else
 					{
-						currentDialog = 5;
-						Condition();
+						CurProcessNum = 5;
+						CheckNowStateAndProcess();
 					}
 				};
 				break;
@@ -102,7 +102,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				GameUI.Instance.TutorialLock();
 				// The tab is set before the push so the shop opens on the hero list.
 				shopGSO._top_menu_tap = ShopUIPopupState.TOP_MENU_TAP_STATE.SHOP_HERO;
-				Game.PushSubGameState(Game.SUB_GAME_STATE.VIEW_SHOP);
+				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI);
 				GameUI.SetVisibleInfoUI(false, true);
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
@@ -145,7 +145,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				},
 				() =>
 				{
-					return Game.TopSubGameState == Game.SUB_GAME_STATE.VIEW_UNIT;
+					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO;
 				});
 				break;
 			#endregion
@@ -154,7 +154,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 			case 10:
 				// Step 10 is reached either straight after step 9 with unit detail still open, or
 				// fresh from Initialize. Each case points at a different button.
-				if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.VIEW_UNIT))
+				if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO))
 				{
 					DungeonGuidePopupState.SetViewButtonPointer(unitInfo._popUp.transform.Find("00Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
 				}
@@ -176,9 +176,9 @@ public class SummonHeroProcess : AbstractTutorialProcess
 			case 11:
 				// Coming from step 10 the shop is still underneath unit detail, so it is enough to
 				// close unit detail. Otherwise the shop is reopened on the hero tab, as in step 7.
-				if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.VIEW_SHOP) == true)
+				if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) == true)
 				{
-					Game.PopSubGameState(Game.SUB_GAME_STATE.VIEW_UNIT);
+					Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO);
 					GameUI.SetVisibleInfoUI(false, true);
 					for (int i = 0; i < shopGSO.sList.Count; i++)
 					{
@@ -197,7 +197,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				{
 					GameUI.Instance.TutorialLock();
 					shopGSO._top_menu_tap = ShopUIPopupState.TOP_MENU_TAP_STATE.SHOP_HERO;
-					Game.PushSubGameState(Game.SUB_GAME_STATE.VIEW_SHOP);
+					Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI);
 					GameUI.SetVisibleInfoUI(false, true);
 					GameUI.Instance.ConditionDelayedAction(() =>
 					{
@@ -231,7 +231,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				},
 				() =>
 				{
-					return Game.TopSubGameState == Game.SUB_GAME_STATE.VIEW_UNIT;
+					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO;
 				});
 				break;
 
@@ -242,7 +242,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 			case 14:
 				// Unit detail is popped before the pointer is set, so the pointer lands on the
 				// shop's close button.
-				Game.PopSubGameState(Game.SUB_GAME_STATE.VIEW_UNIT);
+				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO);
 				GameUI.SetVisibleInfoUI(false, true);
 				DungeonGuidePopupState.SetViewButtonPointer(shopGSO._popUp.transform.Find("ClassUpUI/Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
 				break;
@@ -253,7 +253,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				GameUI.Instance.TutorialLock();
 
 				// Input stays locked through the party request; SetPartyComplete unlocks it.
-				Game.PopSubGameState(Game.SUB_GAME_STATE.VIEW_SHOP);
+				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI);
 
 				var content = Game.tutorialInstanceDic[112];
 
@@ -275,17 +275,17 @@ public class SummonHeroProcess : AbstractTutorialProcess
 
 				Game.partySet.ResetCurrentPartyList(PartySet.PARTY_TYPE.MAIN, false);
 
-				TWNetwork.RequestPacket("TWReqPartyListSetting", partyList).successCallback = SetPartyComplete;
+				TWNetwork.RequestPacket("TWReqPartyListSetting", partyList).callback_DealWithResp = SetPartyComplete;
 				break;
 
 			case 16:
 				// Clearing chains into FirstBattle through SummonHeroProcessFinish.
 				TutorialManager.SetTutorialClear(TutorialManager.TutorialType.SummonHero, SummonHeroProcessFinish);
-				NextStep();
+				UpdateScripts();
 				break;
 				#endregion
 		}
-		base.Condition(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 
 	/// <summary>
@@ -294,7 +294,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 	/// </summary>
 	static void SetPartyComplete(TWNetResult a)
 	{
-		if (a.RESULT == true)
+		if (a.ReceivedPacketSucceeded == true)
 		{
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_STATE_13);
 		}
@@ -305,6 +305,6 @@ public class SummonHeroProcess : AbstractTutorialProcess
 	{
 		TutorialManager.StartTutorial(TutorialManager.TutorialType.FirstBattle);
 		// Runs the new tutorial's first step at once rather than waiting for player input.
-		TutorialManager.CurrentTutorialProcess.Condition();
+		TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 	}
 }

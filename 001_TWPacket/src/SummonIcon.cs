@@ -23,7 +23,7 @@ public class SummonIcon : ItemIcon
 		
 		RefreshSprite();
         	
-        Util.SetLayerDeap(this.gameObject, Game.modelessLayer);
+        Util.SetSpriteLayer(this.gameObject, Game.modelessLayer);
         this.gameObject.layer = Game.modelessUILayer;
 		SetLayer(this.gameObject.layer);
 		this.SetSize( iconSize.x, iconSize.y );

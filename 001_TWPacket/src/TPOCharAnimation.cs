@@ -324,7 +324,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		{
 			if ( animation.IsPlaying( GetAnimationName(aniState) ) == false ) 
 			{
-				if ( Game.GameState == Game.GAME_STATE.BATTLE )
+				if ( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE )
 				{
 					AniState = CHAR_ANI_STATE.IDLE_ORIGIN;
 				}
@@ -337,8 +337,8 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		else if ( aniState == CHAR_ANI_STATE.CHEER )
 		{
 			// Outside battle and skill preview, cheer never ends on its own.
-			if ( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SKILL_PREVIEW ) || 
-				Game.GameState == Game.GAME_STATE.BATTLE )
+			if ( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI ) || 
+				Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE )
 			{
 				if ( animation.IsPlaying( GetAnimationName(aniState) ) == false )
 				{
@@ -645,7 +645,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		// sometimes error may occur.
 		if ( animation.GetClip( animationName ) == null )
 		{
-			GameUI.ToastPopupMessege("Cannot find " + name + " animation!", GameUI.ToastPopupType.None );
+			GameUI.ToastPopupMessege("Cannot find " + name + " animation!", 0 );
 			return;
 		}
 		
@@ -679,9 +679,9 @@ public sealed class TPOCharAnimation : MonoBehaviour
 	{
 		BattleSquadSlot returnval = null;
 
-		if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SKILL_PREVIEW ) )
+		if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI ) )
 		{	   	  
-			SkillPreviewPopupState spps = (SkillPreviewPopupState)Game.GetSubGSO( Game.SUB_GAME_STATE.SKILL_PREVIEW );
+			SkillPreviewPopupState spps = (SkillPreviewPopupState)Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI );
 			returnval = spps.battleHeroSquad.GetSquadSlotWithMatchingAsUnitActor( ua );
 		} 
 		else {
@@ -696,9 +696,9 @@ public sealed class TPOCharAnimation : MonoBehaviour
 	{
 		BattleSquadSlot returnval = null;
 
-		if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SKILL_PREVIEW ) )
+		if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI ) )
 		{
-			SkillPreviewPopupState spps = (SkillPreviewPopupState)Game.GetSubGSO( Game.SUB_GAME_STATE.SKILL_PREVIEW );
+			SkillPreviewPopupState spps = (SkillPreviewPopupState)Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI );
 			returnval = spps.battleEnemySquad.GetSquadSlotWithMatchingAsUnitActor( ua );
 		} 
 		else {

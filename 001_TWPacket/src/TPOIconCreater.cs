@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TexturePacker;
 using UnityEngine;
 
 /// <summary>
@@ -143,7 +142,7 @@ public class TPOIconCreater
 	public static bool Create(TPOIconCreater.TPO_TYPE type, Transform parent, string name, string imageName, float width, float height, Camera renderCamera, bool hide = false)
 	{
 		// name is searched under parent; no such child gives false.
-		Transform transform = Util.FindChildByName<Transform>(parent, name);
+		Transform transform = Util.GetChild<Transform>(parent, name);
 		if(null == transform)
 			return false;
 		return TPOIconCreater.Create(type, transform, imageName, width, height, renderCamera, hide);
@@ -191,7 +190,7 @@ public class TPOIconCreater
 	public static bool SetSprite(TPOIconCreater.TPO_TYPE type, Transform parent, string name, string imageName, float width, float height, Camera renderCamera, bool hide = false)
 	{
 		// No null check here; a missing child reaches the next overload as null and gives false.
-		Transform parent2 = Util.FindChildByName<Transform>(parent, name);
+		Transform parent2 = Util.GetChild<Transform>(parent, name);
 		return TPOIconCreater.SetSprite(type, parent2, imageName, width, height, renderCamera, hide);
 	}
 	/// <summary>
@@ -291,7 +290,7 @@ public class TPOIconCreater
 		if(!flag)
 			return false;
 		// The child is found again by name to reach the transform Create just set up.
-		Transform transform = Util.FindChildByName<Transform>(parent, name);
+		Transform transform = Util.GetChild<Transform>(parent, name);
 		return TPOIconCreater.CreateAnimation(transform, setAnimationClips);
 	}
 	/// <summary>
@@ -309,7 +308,7 @@ public class TPOIconCreater
 		bool flag = TPOIconCreater.SetSprite(type, parent, name, imageName, width, height, renderCamera, hide);
 		if(!flag)
 			return false;
-		Transform transform = Util.FindChildByName<Transform>(parent, name);
+		Transform transform = Util.GetChild<Transform>(parent, name);
 		return TPOIconCreater.CreateAnimation(transform, setAnimationClips);
 	}
 	/// <summary>

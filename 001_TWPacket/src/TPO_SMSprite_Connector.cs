@@ -70,7 +70,7 @@ public sealed class TPO_SMSprite_Connector : MonoBehaviour
 		if(component.Managed)
 		{
 			Camera fieldCam = Game.fieldCam;
-			component.RenderCamera = fieldCam;
+			component.renderCamera = fieldCam;
 			component.Anchor = SpriteRoot.ANCHOR_METHOD.TEXTURE_OFFSET;
 			component.SetWindingOrder(SpriteRoot.WINDING_ORDER.CW);
 			// Atlas pixel y grows downward, so a frame at y=10 with h=32 has its bottom row at 41.
@@ -89,7 +89,7 @@ public sealed class TPO_SMSprite_Connector : MonoBehaviour
 			}
 			meshRenderer.sharedMaterial = this.material;
 			Camera fieldCam2 = Game.fieldCam;
-			component.RenderCamera = fieldCam2;
+			component.renderCamera = fieldCam2;
 			component.Anchor = SpriteRoot.ANCHOR_METHOD.TEXTURE_OFFSET;
 			component.SetWindingOrder(SpriteRoot.WINDING_ORDER.CW);
 			component.SetMaterial(meshRenderer.sharedMaterial);
@@ -127,7 +127,7 @@ public sealed class TPO_SMSprite_Connector : MonoBehaviour
 		if(component.Managed)
 		{
 			Camera fieldCam = Game.fieldCam;
-			component.RenderCamera = fieldCam;
+			component.renderCamera = fieldCam;
 			component.Anchor = SpriteRoot.ANCHOR_METHOD.TEXTURE_OFFSET;
 			component.SetWindingOrder(SpriteRoot.WINDING_ORDER.CW);
 			component.SetPixelDimensions(new Vector2(frame.frame.size.w, frame.frame.size.h));
@@ -144,7 +144,7 @@ public sealed class TPO_SMSprite_Connector : MonoBehaviour
 			}
 			meshRenderer.sharedMaterial = this.material;
 			Camera fieldCam2 = Game.fieldCam;
-			component.RenderCamera = fieldCam2;
+			component.renderCamera = fieldCam2;
 			component.Anchor = SpriteRoot.ANCHOR_METHOD.TEXTURE_OFFSET;
 			component.SetWindingOrder(SpriteRoot.WINDING_ORDER.CW);
 			component.SetPixelDimensions(new Vector2(frame.frame.size.w, frame.frame.size.h));

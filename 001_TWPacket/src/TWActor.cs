@@ -53,7 +53,7 @@ public abstract class TWActor : MonoBehaviour
         // Casts from the object's own position along +Z to find the ground tile under it. If no
         // tile with "tag_Ground" is hit, the GetComponent call below has nothing to act on.
         Ray ray = new Ray(gameObject.transform.position, new Vector3(0, 0, 1));
-        GameObject groundTile = Util.GetHitObjectByRay(ray, "tag_Ground");
+        GameObject groundTile = Util.GetRaycastTarget(ray, "tag_Ground");
 
         ColliderTileInfo tileInfo = groundTile.GetComponent<ColliderTileInfo>();
 

@@ -95,7 +95,7 @@ public sealed class TWBattleDamage : MonoBehaviour
         damage_Effect_list.Add(damage_Effect9);
         damage_Effect_list.Add(damage_Effect10);
 
-        if(GameUI.displayType == global::GameUI.DISPLAY_ASPECT_RATIO_TYPE._4X3)
+        if(GameUI.displayType == global::GameUI.DISPLAY_ASPECT_RATIO_TYPE.RATIO_4_3)
         {
             directCam_hero_critical = directCam_Hero_SkillCritical_4X3;
             directCam_enemy_critical = directCam_Enemy_SkillCritical_4X3;
@@ -405,7 +405,7 @@ public sealed class TWBattleDamage : MonoBehaviour
                     }
 
                     // No camera shake while a cutscene sub-state is stacked.
-                    if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.CUTSCEN_PLAY_STATE) == false)
+                    if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_CUTSCEN_PLAY_STATE) == false)
                     {
                         if (new_dmg_info.IS_SKILL == true)
                             PlayDirectionCameraCriticalAni();

@@ -51,7 +51,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 		
-		Game.twSound.PlaySound("UI_Button_Choose");
+		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
 		if( chatSettingPopup != null )
 		{
@@ -139,7 +139,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		                                );
 		
 		// poll 사이즈가 제한을 넘어가면 구버전부터 날려줌 
-		if(_queNotify.Count  > UserDataManager.Current.ChattingNumberofLines)
+		if(_queNotify.Count  > UserDataManager.GetCurrentUserData.ChattingNumberofLines)
 		{
 			// 혹시 모르니 카운트 0일 때 예외처리 
 			if(_queNotify.Count > 0)
@@ -191,18 +191,18 @@ public sealed partial class TWChatUI : MonoBehaviour
 			int endPoint = orgCount - 1;
 			// This runs Count - limit times, taking that many of the oldest entries off the pool.
 			// With 8 pooled entries and a limit of 5, three are dropped.
-			for( int i = endPoint ; i >= UserDataManager.Current.ChattingNumberofLines; --i )
+			for( int i = endPoint ; i >= UserDataManager.GetCurrentUserData.ChattingNumberofLines; --i )
 			{
 				NotifyInfo info = _queNotify.Dequeue();
 				// 폴 큐에 있는 노티파이가..초과되면 지움. 
 			}
 		}
 		
-		if( m_notifies.Count >= UserDataManager.Current.ChattingNumberofLines)
+		if( m_notifies.Count >= UserDataManager.GetCurrentUserData.ChattingNumberofLines)
 		{
 			int startLine = 0;
 			int endPoint = (m_notifies.Count - 1);
-			for( int i = endPoint; i >= UserDataManager.Current.ChattingNumberofLines; --i)
+			for( int i = endPoint; i >= UserDataManager.GetCurrentUserData.ChattingNumberofLines; --i)
 			{
 				m_notifies[startLine].DestoryNotify();
 				m_notifies.RemoveAt(startLine);
@@ -221,7 +221,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 	{
 		for( int i = 0; i < m_notifies.Count; ++i)
 		{
-			if(UserDataManager.Current.IsToggleChattingLine == true)
+			if(UserDataManager.GetCurrentUserData.IsToggleChattingLine == true)
 			{
 				m_notifies[i].ClearCoroutines();
 			}
@@ -278,7 +278,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		{
 			// The oldest pop-up is evicted before the new one is added, so the list stays at or
 			// below ChattingNumberofLines.
-			if( m_notifies.Count >= UserDataManager.Current.ChattingNumberofLines)
+			if( m_notifies.Count >= UserDataManager.GetCurrentUserData.ChattingNumberofLines)
 			{
 				m_notifies[0].GetComponent<ChatNotifyPopup>().DestoryNotify();
 				m_notifies.RemoveAt(0);
@@ -348,7 +348,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		jewelInfoChatPopup = base.transform.parent.Find("Popup_JewelInfoUI").GetComponent<JewelInfoChatPopup>();
 		jewelInfoChatPopup.gameObject.SetActive(false);
 
-		Transform settingPopupRoot = Util.FindChildSafe<Transform>(base.transform.parent, "Popup_Chatting_setting");
+		Transform settingPopupRoot = Util.GetChild<Transform>(base.transform.parent, "Popup_Chatting_setting");
 		chatSettingPopup = settingPopupRoot.GetComponent<ChattingSetttingPopupState>();
 		if (chatSettingPopup == null)
 		{
@@ -393,11 +393,11 @@ public sealed partial class TWChatUI : MonoBehaviour
 		
 		m_history.ScrollPosition = 1;
 		
-		Util.SetLocalizeText( base.transform, "Body/01Top/Channel_Frame/Channel_Button/Channel_Text", "TWChatUI_Channel");
-		Util.SetLocalizeText( base.transform, "Body/00BG/Text_Info", "TWChatUI_GuideChangeChannel");
+		Util.SetLocalize( base.transform, "Body/01Top/Channel_Frame/Channel_Button/Channel_Text", "TWChatUI_Channel", new object[0]);
+		Util.SetLocalize( base.transform, "Body/00BG/Text_Info", "TWChatUI_GuideChangeChannel", new object[0]);
 
-		chatBoxBlack = Util.FindChildSafe<BTSprite>(base.transform, "Body/Box_Black");
-		chatBackBlack = Util.FindChildSafe<PackedSprite>(base.transform, "BACK_BLACK");
+		chatBoxBlack = Util.GetChild<BTSprite>(base.transform, "Body/Box_Black");
+		chatBackBlack = Util.GetChild<PackedSprite>(base.transform, "BACK_BLACK");
 		SetChatBoxAlpha();
 
 		// This local hides the field of the same name. It deactivates the system notice popup, and
@@ -414,7 +414,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 			{
 				// Outside MAIN the box and backdrop use different alphas (0.7 and 0.6). In MAIN
 				// both use 0.784. Nothing changes unless both sprites were found.
-				if (Game.GameState != Game.GAME_STATE.MAIN)
+				if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
 				{
 					chatBoxBlack.SetColor(new Color(1f, 1f, 1f, 0.7f));
 					chatBackBlack.SetColor(new Color(1f, 1f, 1f, 0.6f));
@@ -540,7 +540,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 				tmTextMeshEx.text = Emoticon.markup(Tranform, strSlice[i], tmTextMeshEx);
 
 
-				span[i] = Util.GetTextMeshWidth(tmTextMeshEx);
+				span[i] = Util.GetTextMeshValue(tmTextMeshEx);
 
 				// Only the first three slices are placed. Each later one starts 12.06 past the
 				// first slice's x (-655.94 against -668) plus the widths before it. If span[0] is
@@ -560,7 +560,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 			}
 		}
 		
-		string processedText = Util.ProcessTextMesh(displayText, 1170f);
+		string processedText = Util.CropString(displayText, 1170f);
 		if (processedText != null)
 		{
 			displayText.lineSpacing = 0.72f;
@@ -585,7 +585,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 				string[] customTextMesh = chattingMsg.Split(':');
 				string chatNickName = chattingMsg.Substring(0, chattingMsg.IndexOf(":"));
 
-				float nicknameWidth = Util.GetTextMeshWidth(txtMesh, chatNickName);
+				float nicknameWidth = Util.GetTextMeshValue(txtMesh, chatNickName);
 				tmpULSprite.SetSize(nicknameWidth, tmpULSprite.height);
 
 				if (bMine)
@@ -733,12 +733,12 @@ public sealed partial class TWChatUI : MonoBehaviour
 
 			if (tmpStr.version != string.Empty)
 			{
-				if (Util.ParseAppVersion(tmpStr.version) > Util.ParseAppVersion(NativeBridgeInterface.Instance().GetAppVersion()))
+				if (Util.ToResourceVersionInteger(tmpStr.version) > Util.ToResourceVersionInteger(NativeBridgeInterface.GetInstance().GetAppVersion()))
 				{
 					continue;
 				}
 			}
-			if (!tmpStr.country.Equals(LocalizedText.GetCountry()))
+			if (!tmpStr.country.Equals(LocalizedText.GetLanguage()))
 			{
 				continue;
 			}
@@ -768,9 +768,9 @@ public sealed partial class TWChatUI : MonoBehaviour
 		}
 
 		if(!string.IsNullOrEmpty(strSlice[1]))
-			m_noticeText.Text = Util.stringFormat("{0}\n{1}", strSlice[0], strSlice[1]);
+			m_noticeText.Text = string.Format("{0}\n{1}", strSlice[0], strSlice[1]);
 		else if(!string.IsNullOrEmpty(strSlice[0]))
-			m_noticeText.Text = Util.stringFormat("{0}", strSlice[0]);
+			m_noticeText.Text = string.Format("{0}", strSlice[0]);
 
 		UpdateNotice();
 	}
@@ -869,7 +869,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 	
 	public bool IsChatPopupUI()
 	{
-		if( Game.GameState == Game.GAME_STATE.MAIN || Game.GameState == Game.GAME_STATE.SELECTSERVER )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY || Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE )
 		{
 			// More than one stacked sub-state always hides pop-ups. With exactly one, a full-close
 			// popup, menus, dialogs, cinemas and the listed reward or result popups hide them too.
@@ -878,32 +878,32 @@ public sealed partial class TWChatUI : MonoBehaviour
 				return false;
 			if( Game.CountSubGameStateStack == 1 )
 			{
-				if( Game.TopSubGameState != Game.SUB_GAME_STATE.MAIN_POPUP)
+				if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_MAIN_POPUP)
 				{
 					PopupState ps = Game.SubGameStateOBJECT as PopupState;
 					if( ps != null && ps.IsFullClose() )
 						return false;
 				}
-				if( Game.TopSubGameState == Game.SUB_GAME_STATE.MENU
-					|| Game.TopSubGameState == Game.SUB_GAME_STATE.DIALOG
-					|| Game.TopSubGameState == Game.SUB_GAME_STATE.CINEMA
-					|| Game.TopSubGameState == Game.SUB_GAME_STATE.ONCECINEMA)
+				if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_MENU
+					|| Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_DIALOG
+					|| Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_CINEMA
+					|| Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_ONCECINEMA)
 				{
 					return false;
 				}
 				
-				if( Game.TopSubGameState == Game.SUB_GAME_STATE.GAIN_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.GAINPOPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.GET_ITEM_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.GET_DIAMA_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.GUILD_GET_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.BUTTLE_EXP_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.BUTTLE_RESULT_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.RAID_RESULT_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.ARENAPVP_RESULT_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.BossBattleRESULT_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.ChallengeBattleRESULT_POPUP
-				   || Game.TopSubGameState == Game.SUB_GAME_STATE.RankDungeonRESULT_POPUP )
+				if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_GAIN_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_GAINPOPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_GET_ITEM_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_GET_DIAMA_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_GUILD_GET_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BUTTLE_EXP_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BUTTLE_RESULT_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_RAID_RESULT_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_ARENAPVP_RESULT_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BossBattleRESULT_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_ChallengeBattleRESULT_POPUP
+				   || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_RankDungeonRESULT_POPUP )
 				{
 					return false;
 				}
@@ -1011,7 +1011,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 	
 	public void OnPingFailed()
 	{
-		string result = Util.MakeRichColor(DisconnectedColor) + LocalizedText.Get("TWChatUI_ServerDisconnected");
+		string result = Util.ColorToString(DisconnectedColor) + LocalizedText.GetText("TWChatUI_ServerDisconnected");
 		GameObject emptyGo = AddMessage(result);
 		
 		TWMessenger.Instance.DisconnectMessenger();
@@ -1068,7 +1068,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		// The history line is always added. The pop-up only appears in MAIN or SELECTSERVER,
 		// either at once or after delayTime seconds.
 		CommonSystemNotify( result, chatType, data, underLine, underLineColor);
-		if( Game.GameState == Game.GAME_STATE.MAIN || Game.GameState == Game.GAME_STATE.SELECTSERVER )
+		if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY || Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE )
 		{
 			if( delayTime <= 0 )
 				NotifyMessage(result, data, underLine , underLineColor);
@@ -1098,7 +1098,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 	
 	public void OnRecvServerChatNotify(string jsonSource)
 	{
-		JSONObject obj = JSONObjectPool.ConvertJsonString(jsonSource);
+		JSONObject obj = JSONObjectPool.Get(jsonSource);
 		
 		SystemMessageStruct param_struct = new SystemMessageStruct();
 		param_struct.delay		= (float)obj.GetField("delay").n;
@@ -1108,14 +1108,14 @@ public sealed partial class TWChatUI : MonoBehaviour
 		
 		if( param_struct.version != string.Empty )
 		{
-			if( Util.ParseAppVersion(param_struct.version) > Util.ParseAppVersion(NativeBridgeInterface.Instance().GetAppVersion()) )
+			if( Util.ToResourceVersionInteger(param_struct.version) > Util.ToResourceVersionInteger(NativeBridgeInterface.GetInstance().GetAppVersion()) )
 			{
 				return;
 			}
 		}
 		// The message's language field is compared with the country code. Messages for any other
 		// value are dropped.
-		if( !param_struct.language.Equals( LocalizedText.GetCountry() ) )
+		if( !param_struct.language.Equals( LocalizedText.GetLanguage() ) )
 		{
 			return;
 		}
@@ -1143,10 +1143,10 @@ public sealed partial class TWChatUI : MonoBehaviour
 		}
 
         // Messages are queued only in MAIN or SELECTSERVER, and are otherwise discarded.
-        if (Game.GameState == Game.GAME_STATE.MAIN || Game.GameState == Game.GAME_STATE.SELECTSERVER)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY || Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
             TWMessenger.Instance.AddSystemNotifyMessageList(param_struct.messages, param_struct.delay);
 
-        JSONObjectPool.CloseJsonObject(obj);
+        JSONObjectPool.Release(obj);
 	}
 	
 	private struct EquipNotify
@@ -1231,7 +1231,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		if( !success ) return;
 		m_lastChannelNum = chatGroupNum;
 		
-		string result =  Util.MakeRichColor(SystemMessageColor) + LocalizedText.Get("TWChatUI_JoinChattingGroup", chatGroupNum);
+		string result =  Util.ColorToString(SystemMessageColor) + LocalizedText.GetText("TWChatUI_JoinChattingGroup", chatGroupNum);
 		GameObject emptyGo = AddMessage(result);
 		m_chatGroupText.Text = chatGroupNum.ToString();
 	}
@@ -1240,27 +1240,27 @@ public sealed partial class TWChatUI : MonoBehaviour
 	
 	public void OnRecvError( TWMessenger.ERROR error )
 	{
-		string result = Util.MakeRichColor(SystemMessageColor);
+		string result = Util.ColorToString(SystemMessageColor);
 		switch( error )
 		{
-		case TWMessenger.ERROR.INVALID_USER:
-			result += LocalizedText.Get("TWChatUI_Error_InvalidUser");
+		case TWMessenger.ERROR.MESSENGER_AUTH_FAILED:
+			result += LocalizedText.GetText("TWChatUI_Error_InvalidUser");
 			GameObject o0 = AddMessage(result);
 			break;
-		case TWMessenger.ERROR.MAX_USER:
-			result += LocalizedText.Get("TWChatUI_Error_MaxUser");
+		case TWMessenger.ERROR.MESSENGER_INVALID_USER_SEQUENCE:
+			result += LocalizedText.GetText("TWChatUI_Error_MaxUser");
 			GameObject o1 = AddMessage(result);
 			break;
-		case TWMessenger.ERROR.INVALID_SERVER:
-			result += LocalizedText.Get("TWChatUI_Error_InvalidServerId");
+		case TWMessenger.ERROR.MESSENGER_INVALID_GROUP:
+			result += LocalizedText.GetText("TWChatUI_Error_InvalidServerId");
 			GameObject o2 = AddMessage(result);
 			break;
-		case TWMessenger.ERROR.CONNECTION:
-			result += LocalizedText.Get("TWChatUI_Error_SameUserConnect");
+		case TWMessenger.ERROR.MESSENGER_INVALID_PACKET:
+			result += LocalizedText.GetText("TWChatUI_Error_SameUserConnect");
 			GameObject o3 = AddMessage(result);
 			break;
-		case TWMessenger.ERROR.OVER_COUNT:
-			result += LocalizedText.Get("TWChatUI_Error_ManyChatMsg");
+		case TWMessenger.ERROR.MESSENGER_SEND_PACKET:
+			result += LocalizedText.GetText("TWChatUI_Error_ManyChatMsg");
 			GameObject o4 = AddMessage(result);
 			break;
 		default:
@@ -1283,9 +1283,9 @@ public sealed partial class TWChatUI : MonoBehaviour
 		if( string.IsNullOrEmpty(msg) )
 			return;
 
-		JSONObject obj = JSONObjectPool.GetJsonObject();
+		JSONObject obj = JSONObjectPool.Get();
 
-		obj.AddField("language_code", LocalizedText.GetCountry());
+		obj.AddField("language_code", LocalizedText.GetLanguage());
 		obj.AddField("chat_type", (int)type);
 		
 		// "type" is sent only for a real GotType, and "user_name" only when one is given. The
@@ -1300,7 +1300,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		
 		TWMessenger.Instance.SendUserChat(obj.ToString());
 		
-		JSONObjectPool.CloseJsonObject(obj);
+		JSONObjectPool.Release(obj);
 	}
 
 	public void SendNotify(TWElementSO item, GotType type)
@@ -1311,10 +1311,10 @@ public sealed partial class TWChatUI : MonoBehaviour
 		if( TWMessenger.Instance == null )
 			return;
 		
-		JSONObject obj = JSONObjectPool.GetJsonObject();
+		JSONObject obj = JSONObjectPool.Get();
 
-		obj.AddField("language_code", LocalizedText.GetCountry());
-		obj.AddField("user_name", PlayerInfo.mName);
+		obj.AddField("language_code", LocalizedText.GetLanguage());
+		obj.AddField("user_name", PlayerInfo.nickname);
 		obj.AddField("type", (int)type);
 		
 		if(item is TWUnitInstance)
@@ -1334,7 +1334,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 			obj.AddField("item_data", ((item as TWEquipmentInstance).ToJSONObject()).ToString());
 			
 			JSONObject source = (item as TWEquipmentInstance).ToJSONObject();
-			JSONObject socketObj = JSONObjectPool.GetJsonObject();
+			JSONObject socketObj = JSONObjectPool.Get();
 			for(int i = 0; i < (item as TWEquipmentInstance).SocketCapacity; ++i)
 			{
 				TWJewelInstance socketItem = (item as TWEquipmentInstance).GetJewelInstance(i);
@@ -1342,12 +1342,12 @@ public sealed partial class TWChatUI : MonoBehaviour
 				{
 					// Socket keys are 1-based. A jewel at slot index 0 is sent as "socket1", and
 					// empty slots are left out.
-					socketObj.AddField(Util.stringFormat("socket{0}", (i+1).ToString()),
+					socketObj.AddField(string.Format("socket{0}", (i+1).ToString()),
 						socketItem.ToJSONObject());
 				}
 			}
 			// The socket object is sent as a string, not a nested JSON object.
-			obj.AddField("socket_data", Util.stringFormat("{0}", socketObj));
+			obj.AddField("socket_data", string.Format("{0}", socketObj));
 		}
 		else if(item is TWJewelInstance)
 		{
@@ -1358,7 +1358,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 
 		TWMessenger.Instance.SendUserChat(obj.ToString());
 
-		JSONObjectPool.CloseJsonObject(obj);
+		JSONObjectPool.Release(obj);
 	}
 
 	public void SendSocialNotify(long[] recv_id_list, ChatType type)
@@ -1369,13 +1369,13 @@ public sealed partial class TWChatUI : MonoBehaviour
 		if( TWMessenger.Instance == null )
 			return;
 		
-		JSONObject obj = JSONObjectPool.GetJsonObject();
+		JSONObject obj = JSONObjectPool.Get();
 
-		obj.AddField("language_code", LocalizedText.GetCountry());
-		obj.AddField("user_name", PlayerInfo.mName);
+		obj.AddField("language_code", LocalizedText.GetLanguage());
+		obj.AddField("user_name", PlayerInfo.nickname);
 		obj.AddField("chat_type", (int)type);
 		
-		JSONObject arrayObj = JSONObjectPool.GetJsonObject();
+		JSONObject arrayObj = JSONObjectPool.Get();
 		for (int ii = 0; ii < recv_id_list.Length; ++ii)
 		{
 			arrayObj.Add(recv_id_list[ii]);
@@ -1386,7 +1386,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		
 		TWMessenger.Instance.SendUserListChat(obj.ToString(), recv_id_list);
 		
-		JSONObjectPool.CloseJsonObject(obj);
+		JSONObjectPool.Release(obj);
 	}
 	
 	public void SendUserInfoList(long[] recv_id_list, Action callback = null)
@@ -1413,12 +1413,12 @@ public sealed partial class TWChatUI : MonoBehaviour
 
 	private static void OnRequestListNetworkCallback(object param)
 	{
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SOCIAL) == false )
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) == false )
 		{
 			return;
 		}
 		
-		SocialPopupState ps = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL) as SocialPopupState;
+		SocialPopupState ps = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 		
 		// If the SOCIAL popup is showing a different tab, the tab panel is reloaded instead of
 		// being handed the network result.
@@ -1440,12 +1440,12 @@ public sealed partial class TWChatUI : MonoBehaviour
 
 	private static void OnFriendListNetworkCallback(object param)
 	{
-		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SOCIAL) == false )
+		if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) == false )
 		{
 			return;
 		}
 		
-		SocialPopupState ps = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL) as SocialPopupState;
+		SocialPopupState ps = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 		
 		FriendListTabPanel activeTab = ps.GetActiveTab() as FriendListTabPanel;
 		if( activeTab == null )

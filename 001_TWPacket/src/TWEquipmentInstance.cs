@@ -108,7 +108,7 @@ public partial class TWEquipmentInstance : TWElementSO
 	/// </summary>
 	public JSONObject CreateJSONObject()
 	{
-		JSONObject jsonobject = JSONObjectPool.Take();
+		JSONObject jsonobject = JSONObjectPool.Get();
 		jsonobject.AddField("equipment_id", this.id);
 		jsonobject.AddField("equipment_rsc_id", this.rsc_id);
 		jsonobject.AddField("equipment_powerup_level", this.powerupLevel);
@@ -125,27 +125,27 @@ public partial class TWEquipmentInstance : TWElementSO
 		}
 		jsonobject2.AddField(name, num);
 		jsonobject.AddField("equipment_socket_count", this.socketCount);
-		JSONObject jsonobject3 = JSONObjectPool.Take();
+		JSONObject jsonobject3 = JSONObjectPool.Get();
 		jsonobject3.AddField("type", (int)this.optionList[0].function);
 		jsonobject3.AddField("capacity", (int)this.optionList[0].value.Value);
 		jsonobject.AddField("base", jsonobject3);
-		JSONObject jsonobject4 = JSONObjectPool.Take();
+		JSONObject jsonobject4 = JSONObjectPool.Get();
 		jsonobject4.AddField("type", (int)this.optionList[1].function);
 		jsonobject4.AddField("capacity", (int)this.optionList[1].value.Value);
 		jsonobject.AddField("option1", jsonobject4);
-		JSONObject jsonobject5 = JSONObjectPool.Take();
+		JSONObject jsonobject5 = JSONObjectPool.Get();
 		jsonobject5.AddField("type", (int)this.optionList[2].function);
 		jsonobject5.AddField("capacity", (int)this.optionList[2].value.Value);
 		jsonobject.AddField("option2", jsonobject5);
 		for (int i = 0; i < this.socketList.Count; i++)
 		{
 			Socket socket = this.socketList[i];
-			JSONObject jsonobject6 = JSONObjectPool.Take();
+			JSONObject jsonobject6 = JSONObjectPool.Get();
 			jsonobject6.AddField("mount_state", 0);
 			jsonobject6.AddField("jewel_shape", (int)socket.shape);
 			jsonobject6.AddField("jewel_id", 0);
 			// Keys are one-based: socket index 0 becomes "socket1".
-			jsonobject.AddField(Util.Combine(new object[]
+			jsonobject.AddField(Util.Concat(new object[]
 			{
 				"socket",
 				(i + 1).ToString()

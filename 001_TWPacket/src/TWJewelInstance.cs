@@ -63,7 +63,7 @@ public partial class TWJewelInstance : TWElementSO
 
 	public JSONObject CreateJSONObject()
 	{
-		JSONObject jsonobject = JSONObjectPool.Take();
+		JSONObject jsonobject = JSONObjectPool.Get();
 		jsonobject.AddField("jewel_id", this.id);
 		jsonobject.AddField("jewel_rsc_id", this.rsc_id);
 		jsonobject.AddField("jewel_powerup_level", this.powerupLevel);
@@ -80,7 +80,7 @@ public partial class TWJewelInstance : TWElementSO
 		}
 		jsonobject2.AddField(name, num);
 		jsonobject.AddField("jewel_extend_skill", this.extendLevel);
-		JSONObject jsonobject3 = JSONObjectPool.Take();
+		JSONObject jsonobject3 = JSONObjectPool.Get();
 		jsonobject3.AddField("type", (int)this.option.function);
 		jsonobject3.AddField("capacity", (int)this.option.value.Value);
 		jsonobject.AddField("jewel_base", jsonobject3);

@@ -148,13 +148,13 @@ public sealed class TWMessenger : UnityEngine.MonoBehaviour
 	private IEnumerator ConnectMessengerCoroutine(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		if (TWChatClient.Instance.IsConnected || Game.GameState == Game.GAME_STATE.EVENTPROLOGUE)
+		if (TWChatClient.Instance.IsConnected || Game.GameState == Game.GAME_STATE.GAMESTATE_PROLOGUE)
 		{
 			yield break;
 		}
 		TWNetResult request_p = TWNetwork.RequestPacket("TWReqChatServerList");
 		// This polls every frame with no time limit. Only StopCoroutine ends it early.
-		while (!request_p.success)
+		while (!request_p.process_finished)
 		{
 			yield return null;
 		}
@@ -164,12 +164,12 @@ public sealed class TWMessenger : UnityEngine.MonoBehaviour
 		}
 		// Checked again because the requests above can span many frames, and a connection or a
 		// state change may have happened meanwhile.
-		if (TWChatClient.Instance.IsConnected || Game.GameState == Game.GAME_STATE.EVENTPROLOGUE)
+		if (TWChatClient.Instance.IsConnected || Game.GameState == Game.GAME_STATE.GAMESTATE_PROLOGUE)
 		{
 			yield break;
 		}
 		TWNetResult request_n = TWNetwork.RequestPacket("TWReqNoticeList");
-		while (!request_n.success)
+		while (!request_n.process_finished)
 		{
 			yield return null;
 		}
@@ -243,7 +243,7 @@ public sealed class TWMessenger : UnityEngine.MonoBehaviour
 
 	public void Reconnect()
 	{
-		if (Game.GameState == Game.GAME_STATE.EVENTPROLOGUE)
+		if (Game.GameState == Game.GAME_STATE.GAMESTATE_PROLOGUE)
 		{
 			return;
 		}
@@ -304,7 +304,7 @@ public sealed class TWMessenger : UnityEngine.MonoBehaviour
 		m_port = svr_info.port;
 		m_gameServerID = svr_info.gameServerID;
 		m_loginKey = svr_info.loginKey;
-		m_channelUserID = PlayerInfo.Instance.userID;
+		m_channelUserID = PlayerInfo.current.uidFromServer;
 		m_chattingGroupNum = svr_info.chatGroupNum;
 		m_langCode = svr_info.langCode;
 		TWChatClient.Instance.Connect(m_ip, m_port);
@@ -411,7 +411,7 @@ public sealed class TWMessenger : UnityEngine.MonoBehaviour
 		// The JSON text goes out as an ordinary wide chat and is Base64-encoded like any other
 		// message.
 		SendUserWideChat(jSONObject.ToString());
-		JSONObjectPool.Set(jSONObject);
+		JSONObjectPool.Release(jSONObject);
 	}
 
 	public void SendUserListChat(string message, long[] user_id_list)
@@ -732,7 +732,7 @@ public sealed class TWMessenger : UnityEngine.MonoBehaviour
 			// WaitForSeconds runs on scaled time. Multiplying by timeScale keeps the notice up for
 			// delay real seconds. For example, delay 3 at timeScale 2 waits 6 game seconds, which
 			// is 3 real seconds.
-			if (Game.GameState == Game.GAME_STATE.BATTLE && Time.timeScale > 1f)
+			if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Time.timeScale > 1f)
 			{
 				yield return new WaitForSeconds(delay * Time.timeScale);
 			}

@@ -334,14 +334,14 @@ public class TWNetErrorCode
     public static void kdn( TextTable table, string language )
     {
         // language must not be null. It is upper-cased before being compared with
-        // LocalizedText.enf().
+        // LocalizedText.GetLanguage().
         language = language.ToUpper();
         // The early return needs both conditions: the language matches the current one and the
         // same table is already set. Any other call replaces the table.
-        if( LocalizedText.enf() == language )
+        if( LocalizedText.GetLanguage() == language )
             if( qpg.textTable == table )
                 return;
-        if( !LanguageCode.SupportedLanguage.dia( language ) )
+        if( !LanguageCode.SupportedLanguage.IsSupported( language ) )
             language = LanguageCode.dho();
         qpg.textTable = table;
     }
@@ -361,12 +361,12 @@ public class TWNetErrorCode
             {
                 if( qpg.textTable == null )
                     return (string.Empty);
-                message = qpg.textTable.enk( key, args );
+                message = qpg.textTable.GetTextOrEmptyText( key, args );
                 return message;
             }
         // Reached for codes under 1000, negative codes and the listed exceptions. For example, 444
         // and 2000 are looked up as "444" and "2000".
-        message = TitleText.enp( key, args );
+        message = TitleText.GetText( key, args );
         return message; //타이틀 텍스트에만 존재 합니다.
     }
 
@@ -390,10 +390,10 @@ public class TWNetErrorCode
             case 1310:
             case 1610:
             case 2401:
-                title = TitleText.enp( "txt_notice" );
+                title = TitleText.GetText( "txt_notice" );
                 break;
             default:
-                title = TitleText.enp( "txt_error" );
+                title = TitleText.GetText( "txt_error" );
                 break;
         }
         return (title);

@@ -14,13 +14,13 @@ public partial class TWNetResult
     WWW www = null;
     string requestJson = null; //요청한 json string
     string responseJson = null; //받은 json string
-    public Dictionary<string, object> kdv = new Dictionary<string, object>();
+    public Dictionary<string, object> packet = new Dictionary<string, object>();
 
     public bool kdw = false;    //타임아웃 여부.
-    public bool kdx = true;     //클라이언트 에러없이 패킷을 받았는지에 대한 베릴리케이션 여부.    
-    public bool kdy = false;    //네트워크 상태 표시창을 띄우고, 응답받을 때까지 블락을 할지.
-    public TWNetResult.SuccessCallbackMethod kea = null;
-    public int kdz = TWNetErrorCode.jsn;              //에러 여부를 판단 하는 코드.
+    public bool ReceivedPacketSucceeded = true;     //클라이언트 에러없이 패킷을 받았는지에 대한 베릴리케이션 여부.    
+    public bool process_finished = false;    //응답 처리가 끝났는지 여부.
+    public TWNetResult.SuccessCallbackMethod callback_DealWithResp = null;
+    public int ReceivedPacketRetcode = TWNetErrorCode.jsn;              //에러 여부를 판단 하는 코드.
 
     public TWNetResult( string requestMessage )
     {
@@ -28,12 +28,12 @@ public partial class TWNetResult
     }
     
     // call  update
-    public void keb()
+    public void WaitResponse()
     {
         // Called once per frame. In battle the clock runs only while rbv() is above zero and the
         // state is PLAYING, PLAY_CUTSCENE or BOSS_MOVIE. Each frame adds deltaTime divided by
         // rbv(): with rbv() at 2, a 0.02 s frame adds 0.01, so the 30 timeout takes 60 s.
-        if ( Game.GameState == Game.GAME_STATE.BATTLE )
+        if ( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE )
         {
             if ( Battle.psr.rbv() > 0f && (Battle.psr.psb == Battle.BATTLE_STATE.PLAYING || (Battle.psr.psb == Battle.BATTLE_STATE.PLAY_CUTSCENE || Battle.psr.psb == Battle.BATTLE_STATE.BOSS_MOVIE ) )  )
                 elapsedTime += Time.deltaTime / Battle.psr.rbv();
@@ -103,7 +103,7 @@ public partial class TWNetResult
         GameUI.StopNetDelayIndicator();
     }
 
-    public void kei()
+    public void StartRequest()
     {
         // Stopping first keeps at most one send coroutine per request.
         StopSendRoutine();
@@ -125,13 +125,44 @@ public partial class TWNetResult
         Coroutine handle = TWNetwork.Instance.StartCoroutine( this.sendRoutine );
     }
 
-    public JSONObject qph
+    //응답을 받았는지 여부.
+    public bool isRespond
+    {
+        get
+        {
+            return ( this.responseJson != null );
+        }
+    }
+
+    /// <summary>
+    /// 요청 json을 서버에 POST로 보내고, 받은 json을 저장합니다. 지연 표시와 타임아웃은 WaitResponse가 맡습니다.
+    /// </summary>
+    IEnumerator rph()
+    {
+        this.www = new WWW( TWServerManager.Server_URL, System.Text.Encoding.UTF8.GetBytes( this.requestJson ) );
+
+        yield return this.www;
+
+        this.sendRoutine = null;
+
+        // 연결 실패는 실패 패킷으로 넘겨 재시도 여부를 묻습니다.
+        if ( string.IsNullOrEmpty( this.www.error ) == false )
+        {
+            FinishRequest();
+            yield break;
+        }
+
+        this.responseJson = this.www.text;
+        DisposeRequest();
+    }
+
+    public JSONObject reqPacket
     {
         get
         {
             if( this.requestJson == null )
                 return (null);
-            return (JSONObjectPool.mbj( this.requestJson ));
+            return (JSONObjectPool.Get( this.requestJson ));
 		}
 	}
 
@@ -139,11 +170,11 @@ public partial class TWNetResult
     {
         get
         {
-            JSONObject jsonObject = qph;
+            JSONObject jsonObject = reqPacket;
             int serverSequence = 0;
             if ( TWNetwork.PacketQueue.Count > 0 )
             {
-                serverSequence = (int)TWNetwork.PacketQueue.Peek().qph.mpl( "seq" ).qxq;
+                serverSequence = (int)TWNetwork.PacketQueue.Peek().reqPacket.GetField( "seq" ).n;
             }
             else
             {
@@ -153,22 +184,22 @@ public partial class TWNetResult
             // This getter also writes TWNetwork.sent_Sequence. With seq 7 at the queue head, this
             // request takes 7 and sent_Sequence becomes 6.
             TWNetwork.sent_Sequence = (serverSequence - 1);
-            jsonObject.__ndbc1b4c900ffe48d575b5da5( "seq", serverSequence );
+            jsonObject.SetField( "seq", serverSequence );
             return jsonObject.ToString();
         }
     }
 
-    public JSONObject qpj
+    public JSONObject respPacket
     {
 		get
         {
             if( this.responseJson == null )
                 return (null);
-            return (JSONObjectPool.mbj( this.responseJson ));
+            return (JSONObjectPool.Get( this.responseJson ));
         }
     }
 
-    public void kel()
+    public void RetryProcess()
     {
         // Must run before ReorderQueue increments the queued numbers. With 7 and 8 queued, this
         // request takes 7, the others become 8 and 9, and this one is appended last.
@@ -177,15 +208,15 @@ public partial class TWNetResult
         // Reset so the delay indicator and the timeout count from the resend.
         elapsedTime = 0f;
         responseJson = null;
-        kdx = true;
+        ReceivedPacketSucceeded = true;
         kdw = false;
-        kdy = false;
+        process_finished = false;
         
         ReorderQueue();
         
         TWNetwork.ProcessingPacket = this;
 
-        kei();
+        StartRequest();
     }
 
     /// <summary>
@@ -201,8 +232,8 @@ public partial class TWNetResult
         {
             TWNetResult result = TWNetwork.PacketQueue.Dequeue();
 
-            int seq = (int)result.qph.mpl( "seq" ).qxq;
-            result.qph.__ndbc1b4c900ffe48d575b5da5( "seq", seq + 1 );
+            int seq = (int)result.reqPacket.GetField( "seq" ).n;
+            result.reqPacket.SetField( "seq", seq + 1 );
 
             tempQueue.Enqueue( result );
         }

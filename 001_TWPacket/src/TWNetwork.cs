@@ -1,4 +1,3 @@
-using publicAlertPopup;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,15 +5,20 @@ using UnityEngine;
 using Jurassic;
 using Jurassic.Library;
 using GarsaTo;
-using Shop;
 
 public sealed partial class TWNetwork : MonoBehaviour
 {
     public enum NETWORK_STATE
     {
-        kfq,
-        kfr,
-        kfs
+        NONE,
+        CELLULAR,
+        WIFI
+    }
+
+    public enum RESULT
+    {
+        SUCCESS,
+        FAIL
     }
 
     public const string aes_key = "PLACEHOLDER_KEY_";
@@ -63,7 +67,7 @@ public sealed partial class TWNetwork : MonoBehaviour
     {
         get
         {
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.NETWORK_ERROR_ALERT))
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_NETWORK_ERROR_ALERT))
 	        {
                 return true;
 		}
@@ -118,7 +122,7 @@ public sealed partial class TWNetwork : MonoBehaviour
 
         // The seed request waits until the app store review prompt raised during the country step
         // has closed.
-        while (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.APPSTORE_REVIEW))
+        while (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_APPSTORE_REVIEW))
         {
             yield return null;
         }
@@ -182,7 +186,7 @@ public sealed partial class TWNetwork : MonoBehaviour
             // plus the offset.
             return (long)server_time +
                     (Mathf.FloorToInt(Time.realtimeSinceStartup) - systemtime_last_get_servertime) +
-                    Util.UtcTimeZoneOffset;
+                    Util.LocalTimeZoneOffset;
         }
     }
 
@@ -190,7 +194,7 @@ public sealed partial class TWNetwork : MonoBehaviour
     {
         get
         {
-            DateTime dt = Util.ConvertCurrentServerTimeToKSTDateTime(EstimatedCurrentServerTime);
+            DateTime dt = Util.ConvertUnixTimeToDateTime(EstimatedCurrentServerTime);
             return dt;
         }
     }
@@ -209,7 +213,7 @@ public sealed partial class TWNetwork : MonoBehaviour
     {
         get
         {
-            DateTime dt = Util.ConvertCurrentServerTimeToKSTDateTime(UtcCurrentServerTime);
+            DateTime dt = Util.ConvertUnixTimeToDateTime(UtcCurrentServerTime);
             return dt;
         }
     }
@@ -229,7 +233,7 @@ public sealed partial class TWNetwork : MonoBehaviour
     {
         get
         {
-            DateTime dt = Util.ConvertCurrentServerTimeToKSTDateTime(UtcCurrentServerTime);
+            DateTime dt = Util.ConvertUnixTimeToDateTime(UtcCurrentServerTime);
             dt = dt.AddSeconds(Util.LocalTimeZoneOffset);
             return dt;
         }
@@ -259,7 +263,7 @@ public sealed partial class TWNetwork : MonoBehaviour
                     // sent_Sequence plus the queue length. For example, with sent_Sequence 5 and
                     // two packets queued, a packet with seq 8 waits. Pre-login packets send
                     // user_id 0 and skip this check.
-                    if (currPacket.reqPacket["user_id"].number != 0 && currPacket.reqPacket["seq"].number > sent_Sequence + PacketQueue.Count)
+                    if (currPacket.reqPacket["user_id"].n != 0 && currPacket.reqPacket["seq"].n > sent_Sequence + PacketQueue.Count)
                     {
                         return;
                     }
@@ -272,7 +276,7 @@ public sealed partial class TWNetwork : MonoBehaviour
                     {
                         DealWith__ReceivePacket(ProcessingPacket);
 
-                        JSONObjectPool.Remove(ProcessingPacket.respPacket);
+                        JSONObjectPool.Release(ProcessingPacket.respPacket);
 
                         if (ProcessingPacket.callback_DealWithResp != null)
                         {
@@ -304,9 +308,9 @@ public sealed partial class TWNetwork : MonoBehaviour
         }
         else
         {
-            string title = TitleText.Value("txt_error");
-            string message = TitleText.Value("msg_cannotConnect1");
-            string btn_ok = TitleText.Value("txt_yes");
+            string title = TitleText.GetText("txt_error");
+            string message = TitleText.GetText("msg_cannotConnect1");
+            string btn_ok = TitleText.GetText("txt_yes");
             Action btn_ok_callback = delegate ()
             {
                 // FailedPacket is cleared before the retry runs, so the packet is read into a
@@ -318,15 +322,15 @@ public sealed partial class TWNetwork : MonoBehaviour
                 tempFailPacket.RetryProcess();
             };
 
-            string btn_cancel =TitleText.Value("txt_no");
+            string btn_cancel =TitleText.GetText("txt_no");
             // Declining the retry opens a second prompt with only a confirm button. Confirming
             // drops every pending packet and stops this object's coroutines, including the startup
             // check. It leaves battle before logging out.
             Action btn_cancel_callback = delegate ()
             {                
-                title = TitleText.Value("txt_error");
-                message = TitleText.Value("msg_cannotConnect3");
-                btn_ok = TitleText.Value("txt_confirm");
+                title = TitleText.GetText("txt_error");
+                message = TitleText.GetText("msg_cannotConnect3");
+                btn_ok = TitleText.GetText("txt_confirm");
                 Action okCallback = delegate ()
                 {
 
@@ -335,17 +339,17 @@ public sealed partial class TWNetwork : MonoBehaviour
                     PacketQueue.Clear();
                     Instance.StopAllCoroutines();
 
-                    if (Game.GameState == Game.GAME_STATE.BATTLE)
+                    if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
                     {
                         Battle.psr.Trans(Battle.BATTLE_STATE.BACK);
                     }
 
                     Game.LogoutSeq(false, false);
                 };
-                NetworkErrorAlertPopupState.NetworkErrorAlertPopupData(title, message, btn_ok, okCallback, null, null);
+                NetworkErrorAlertPopupState.OpenPopup(title, message, btn_ok, okCallback, null, null);
             };
 
-            NetworkErrorAlertPopupState.NetworkErrorAlertPopupData(title, message, btn_ok, btn_ok_callback, btn_cancel, btn_cancel_callback);
+            NetworkErrorAlertPopupState.OpenPopup(title, message, btn_ok, btn_ok_callback, btn_cancel, btn_cancel_callback);
         }
     }
 
@@ -438,7 +442,7 @@ public sealed partial class TWNetwork : MonoBehaviour
         else
         {
             text = respPacket["api"].str;
-            num = (int)respPacket["retcode"].number;
+            num = (int)respPacket["retcode"].n;
         }
         netResult.ReceivedPacketRetcode = num;
         // The version, country and seed checks are exempt from the client version check. For any
@@ -464,12 +468,29 @@ public sealed partial class TWNetwork : MonoBehaviour
             return;
         }
         netResult.ReceivedPacketSucceeded = true;
-        Set_Server_time((int)respPacket["timestamp"].number);
+        Set_Server_time((int)respPacket["timestamp"].n);
         JSONObject jsonObject = respPacket["retdata"];
         IProtocol iprotocol = 
             Activator.CreateInstance(Type.GetType("TWPacket." + text)) as IProtocol;
         iprotocol.DealByServerRet(jsonObject, netResult);
         return;
+    }
+
+    /// <summary>
+    /// retcode가 100이 아닌 응답의 처리. 메시지와 제목은 TWNetErrorCode에서 가져옵니다.
+    /// 1000 미만의 코드(클라이언트 측 오류, 444 포함)는 확인 후 로그아웃하고, 그 밖의 코드는 알림만 띄웁니다.
+    /// </summary>
+    private static void HandlerFromServerError(string api, int retcode, JSONObject respPacket)
+    {
+        string title = TWNetErrorCode.kdn(retcode);
+        string message = TWNetErrorCode.kdn(retcode, new object[0]);
+        if (retcode < TWNetErrorCode.jss)
+        {
+            GameUI.OpenMessagePopup(title, message, OnClicked_KickNetworkBtn);
+            return;
+        }
+
+        GameUI.OpenMessagePopup(title, message, null);
     }
 
     private static void OnClicked_KickServerBtn()
@@ -479,7 +500,7 @@ public sealed partial class TWNetwork : MonoBehaviour
 
     private static void OnClicked_KickNetworkBtn()
     {
-        if (Game.GameState == Game.GAME_STATE.BATTLE)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
         {
             Battle.psr.Trans(Battle.BATTLE_STATE.BACK);
         }
@@ -489,7 +510,7 @@ public sealed partial class TWNetwork : MonoBehaviour
 
     private static void OnClicked_Server_Kick()
     {
-        if (Game.GameState == Game.GAME_STATE.BATTLE)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
         {
             Battle.psr.Trans(Battle.BATTLE_STATE.BACK);
         }
@@ -499,7 +520,7 @@ public sealed partial class TWNetwork : MonoBehaviour
 
     private static void OnClicked_Update_Kick()
     {
-        if (Game.GameState == Game.GAME_STATE.BATTLE)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
         {
             Battle.psr.Trans(Battle.BATTLE_STATE.BACK);
         }

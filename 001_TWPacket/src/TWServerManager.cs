@@ -50,7 +50,7 @@ public static partial class TWServerManager
     {
         get
         {
-            string text = LocalizedText.Get_SystemLanguage();
+            string text = LanguageCode.GetLanguageCode();
             bool flag;
             if (TWServerManager.country_type == TWServerManager.COUNTRY_TYPE.Korea)
             {
@@ -65,14 +65,97 @@ public static partial class TWServerManager
     }
 
     /// <summary>
-    /// Returns the same value as FTW_Server_URL. HTTP_Server_URL is the plain http twin.
+    /// 접속할 게임 서버 주소. 환경 변수 TW_SERVER_URL에서 읽고, 없으면 이 기기(127.0.0.1)의 서버를 씁니다.
+    /// FTW_Server_URL과 HTTP_Server_URL의 주소는 고르지 않습니다.
     /// </summary>
     public static string Server_URL
     {
         get
         {
-            return TWServerManager.FTW_Server_URL;
+            string url = Environment.GetEnvironmentVariable(SERVER_URL_SETTING);
+            if (string.IsNullOrEmpty(url))
+            {
+                return DEFAULT_SERVER_URL;
+            }
+            return url;
         }
+    }
+
+    public const string SERVER_URL_SETTING = "TW_SERVER_URL";
+    public const string DEFAULT_SERVER_URL = "http://127.0.0.1:8080/nordaza/gateway.php";
+
+    /// <summary>
+    /// CheckCountry 응답의 서버 시간대(Util.PrimaryNativeServerTime)와 지역 서버 시간대(Util.SecondaryNativeServerTime).
+    /// 비어 있으면 네이티브 시간 변환을 하지 않습니다.
+    /// </summary>
+    public static string PrimaryNativeKey = string.Empty;
+    public static string SecondaryNativeKey = string.Empty;
+
+    /// <summary>
+    /// CheckCountry 응답의 interface 값이 1이 아니면 true.
+    /// </summary>
+    public static bool eww = true;
+
+    public static bool IsSuggestSSUse = false;
+    public static bool UseChannelingMarket = false;
+    public static bool isHiveGlobalDevicePlatform = false;
+    public static bool isViewRateLink = false;
+
+    /// <summary>
+    /// 네이티브에 넘기는 서버 정보, 문의 주소. 설정된 주소가 없으면 빈 문자열입니다.
+    /// </summary>
+    public static string old_ServerInfoURL = string.Empty;
+    public static string old_InquiryURL = string.Empty;
+
+    /// <summary>
+    /// CheckCountry 응답의 country_code를 COUNTRY_TYPE으로 저장합니다.
+    /// </summary>
+    public static void exc(int country_code)
+    {
+        TWServerManager.country_type = (TWServerManager.COUNTRY_TYPE)country_code;
+    }
+
+    /// <summary>
+    /// 시간대 정보를 준비합니다. SetServerType이 서버를 고르기 전에 부릅니다.
+    /// </summary>
+    static void InitServerManager()
+    {
+        if (TWServerManager.Korean_TimeZone == null)
+        {
+            TWServerManager.Korean_TimeZone = TimeZoneInfo.FindSystemTimeZoneById(TWServerManager.korean_time_zone_id);
+        }
+        if (TWServerManager.Default_TimeZone == null)
+        {
+            TWServerManager.Default_TimeZone = TimeZoneInfo.FindSystemTimeZoneById(TWServerManager.default_time_zone_id);
+            TWServerManager.Pacific_TimeZone = TWServerManager.Default_TimeZone;
+        }
+    }
+
+    /// <summary>
+    /// 타이틀 진입 때 다음 접속에 쓸 서버를 정합니다.
+    /// </summary>
+    public static void SetNextServerList()
+    {
+        TWServerManager.SetServerType();
+    }
+
+    /// <summary>
+    /// 서버 선택 목록에서 각 서버 지역의 현재 시각. 한국 서버는 한국 시간, 그 밖에는 기본 시간대를 씁니다.
+    /// </summary>
+    public static string myGetServerCountryTimeString(TWServerManager.SERVER_TYPE a_type)
+    {
+        TWServerManager.InitServerManager();
+        TimeZoneInfo zone = TWServerManager.Default_TimeZone;
+        switch (a_type)
+        {
+        case TWServerManager.SERVER_TYPE.QA_SERVER_KOREA:
+        case TWServerManager.SERVER_TYPE.STAGING_SERVER_KOREA:
+        case TWServerManager.SERVER_TYPE.REAL_SERVER_KOREA:
+            zone = TWServerManager.Korean_TimeZone;
+            break;
+        }
+        DateTime utc = DateTimeOffset.FromUnixTimeSeconds(TWNetwork.UtcCurrentServerTime).UtcDateTime;
+        return TimeZoneInfo.ConvertTimeFromUtc(utc, zone).ToString("HH:mm");
     }
 
     /// <summary>
@@ -187,7 +270,7 @@ public static partial class TWServerManager
         case TWServerManager.SERVER_TYPE.QA_SERVER_GLOBALZ:
         case TWServerManager.SERVER_TYPE.STAGING_SERVER_GLOBALZ:
         case TWServerManager.SERVER_TYPE.REAL_SERVER_GLOBALZ:
-            text = Util.StringConCat(new object[]
+            text = Util.Concat(new object[]
             {
                 text,
                 "SERVER_GLOBALZ"
@@ -208,7 +291,7 @@ public static partial class TWServerManager
         case TWServerManager.SERVER_TYPE.QA_SERVER_GLOBAL:
         case TWServerManager.SERVER_TYPE.STAGING_SERVER_GLOBAL:
         case TWServerManager.SERVER_TYPE.REAL_SERVER_GLOBAL:
-            text = Util.StringConCat(new object[]
+            text = Util.Concat(new object[]
             {
                 text,
                 "SERVER_GLOBAL"
@@ -217,7 +300,7 @@ public static partial class TWServerManager
         case TWServerManager.SERVER_TYPE.QA_SERVER_ASIA:
         case TWServerManager.SERVER_TYPE.STAGING_SERVER_ASIA:
         case TWServerManager.SERVER_TYPE.REAL_SERVER_ASIA:
-            text = Util.StringConCat(new object[]
+            text = Util.Concat(new object[]
             {
                 text,
                 "SERVER_ASIA"
@@ -234,13 +317,13 @@ public static partial class TWServerManager
         }
         // Only the three grouped cases break out of the switch to reach this lookup. Every other
         // case returns earlier.
-        return TitleText.Get(text);
+        return TitleText.GetText(text);
     }
 
     /// <summary>
     /// Display name of a server type. QA and staging types carry a "QA_" or "STAGING_" prefix, and
     /// real types use the localized region name alone. For example, QA_SERVER_KOREA gives "QA_"
-    /// plus TitleText.Get("Server_Korea"). DEFAULT_SERVER and unlisted values give an empty string.
+    /// plus TitleText.GetText("Server_Korea"). DEFAULT_SERVER and unlisted values give an empty string.
     /// </summary>
     public static string GetServerName(TWServerManager.SERVER_TYPE a_type)
     {
@@ -249,40 +332,40 @@ public static partial class TWServerManager
         case TWServerManager.SERVER_TYPE.DEV_SERVER:
             return "DEV";
         case TWServerManager.SERVER_TYPE.QA_SERVER_GLOBALZ:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "QA_",
-                TitleText.Get("Server_GlobalZ")
+                TitleText.GetText("Server_GlobalZ")
             });
         case TWServerManager.SERVER_TYPE.QA_SERVER_KOREA:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "QA_",
-                TitleText.Get("Server_Korea")
+                TitleText.GetText("Server_Korea")
             });
         case TWServerManager.SERVER_TYPE.QA_SERVER_JAPAN:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "QA_",
-                TitleText.Get("Server_Japan")
+                TitleText.GetText("Server_Japan")
             });
         case TWServerManager.SERVER_TYPE.QA_SERVER_CHINA:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "QA_",
-                TitleText.Get("Server_China")
+                TitleText.GetText("Server_China")
             });
         case TWServerManager.SERVER_TYPE.QA_SERVER_GLOBAL:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "QA_",
-                TitleText.Get("Server_Global")
+                TitleText.GetText("Server_Global")
             });
         case TWServerManager.SERVER_TYPE.QA_SERVER_ASIA:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "QA_",
-                TitleText.Get("Server_Asia")
+                TitleText.GetText("Server_Asia")
             });
         case TWServerManager.SERVER_TYPE.LONG_SERVER:
             return "TEST_LONG";
@@ -291,53 +374,53 @@ public static partial class TWServerManager
         case TWServerManager.SERVER_TYPE.SUNNY_SERVER:
             return "TEST_MORGAN";
         case TWServerManager.SERVER_TYPE.STAGING_SERVER_GLOBALZ:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "STAGING_",
-                TitleText.Get("Server_GlobalZ")
+                TitleText.GetText("Server_GlobalZ")
             });
         case TWServerManager.SERVER_TYPE.STAGING_SERVER_KOREA:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "STAGING_",
-                TitleText.Get("Server_Korea")
+                TitleText.GetText("Server_Korea")
             });
         case TWServerManager.SERVER_TYPE.STAGING_SERVER_JAPAN:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "STAGING_",
-                TitleText.Get("Server_Japan")
+                TitleText.GetText("Server_Japan")
             });
         case TWServerManager.SERVER_TYPE.STAGING_SERVER_CHINA:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "STAGING_",
-                TitleText.Get("Server_China")
+                TitleText.GetText("Server_China")
             });
         case TWServerManager.SERVER_TYPE.STAGING_SERVER_GLOBAL:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "STAGING_",
-                TitleText.Get("Server_Global")
+                TitleText.GetText("Server_Global")
             });
         case TWServerManager.SERVER_TYPE.STAGING_SERVER_ASIA:
-            return Util.StringConCat(new object[]
+            return Util.Concat(new object[]
             {
                 "STAGING_",
-                TitleText.Get("Server_Asia")
+                TitleText.GetText("Server_Asia")
             });
         case TWServerManager.SERVER_TYPE.REAL_SERVER_GLOBALZ:
-            return TitleText.Get("Server_GlobalZ");
+            return TitleText.GetText("Server_GlobalZ");
         case TWServerManager.SERVER_TYPE.REAL_SERVER_KOREA:
-            return TitleText.Get("Server_Korea");
+            return TitleText.GetText("Server_Korea");
         case TWServerManager.SERVER_TYPE.REAL_SERVER_JAPAN:
-            return TitleText.Get("Server_Japan");
+            return TitleText.GetText("Server_Japan");
         case TWServerManager.SERVER_TYPE.REAL_SERVER_CHINA:
-            return TitleText.Get("Server_China");
+            return TitleText.GetText("Server_China");
         case TWServerManager.SERVER_TYPE.REAL_SERVER_GLOBAL:
-            return TitleText.Get("Server_Global");
+            return TitleText.GetText("Server_Global");
         case TWServerManager.SERVER_TYPE.REAL_SERVER_ASIA:
-            return TitleText.Get("Server_Asia");
+            return TitleText.GetText("Server_Asia");
         default:
             return string.Empty;
         }
@@ -439,7 +522,7 @@ public static partial class TWServerManager
     /// </summary>
     private static TWServerManager.SERVER_TYPE GetServerType()
     {
-        int sERVER_TYPE = UserDataManager.Option_UserPref.SERVER_TYPE;
+        int sERVER_TYPE = UserDataManager.GetCurrentUserData.SERVER_TYPE;
         for (int i = 0; i < TWServerManager.server_list.Count; i++)
         {
             if (sERVER_TYPE == TWServerManager.server_list[i])
@@ -458,10 +541,10 @@ public static partial class TWServerManager
     /// </summary>
     public static void SetSERVER_TYPE(TWServerManager.SERVER_TYPE a_type)
     {
-        UserDataManager.Option_UserPref.SERVER_TYPE = (int)a_type;
+        UserDataManager.GetCurrentUserData.SERVER_TYPE = (int)a_type;
         TWServerManager.server_type = a_type;
         GameUI.uiCommonUI.transform.Find("Version/Text_ServerType").GetComponent<SpriteText>().Text = string.Concat("Ser.", TWServerManager.ServerName);
-        GameUI.uiCommonUI.transform.Find("Version/Text_Revision").GetComponent<SpriteText>().Text = Util.StringConCat(new object[]
+        GameUI.uiCommonUI.transform.Find("Version/Text_Revision").GetComponent<SpriteText>().Text = Util.Concat(new object[]
         {
             "Rev.",
             Game.Instance.Revision_Version
@@ -636,12 +719,12 @@ public static partial class TWServerManager
                     // The suggestion is stored on the popup state before the popup is pushed, so
                     // it opens preset. If the state is not a ServerSelectPopupState, the popup is
                     // still pushed with no preset.
-                    ServerSelectPopupState serverSelectPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SERVERSELECT_POPUP) as ServerSelectPopupState;
+                    ServerSelectPopupState serverSelectPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SERVER_SELECT_UI) as ServerSelectPopupState;
                     if (serverSelectPopupState != null)
                     {
                         serverSelectPopupState.NextState = sERVER_TYPE;
                     }
-                    Game.PushSubGameState(Game.SUB_GAME_STATE.SERVERSELECT_POPUP);
+                    Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SERVER_SELECT_UI);
                 }
             }
         }

@@ -331,6 +331,31 @@ public class TWSound
 	}
 
 	/// <summary>
+	/// Stops the BGM and every SE. The BGM clip stays set, so GetBGMClipSource still names it.
+	/// </summary>
+	public void PauseAll()
+	{
+		StopBGM();
+		SE_AllStop();
+	}
+
+	/// <summary>
+	/// Plays the looping BGM clip that is set again. Nothing plays when none is set.
+	/// </summary>
+	public void PlayCurrentBGM()
+	{
+		Play( GetBGMClipSource() );
+	}
+
+	/// <summary>
+	/// The BGM and SE switches are kept in the common user data, so this saves it.
+	/// </summary>
+	public void SaveSound()
+	{
+		UserDataManager.SaveCommonData();
+	}
+
+	/// <summary>
 	/// Set the pitch.
 	/// </summary>
 	public void SetAllPitch( float Pitch )

@@ -625,7 +625,7 @@ public partial class TWUnitInstance : TWElementSO
     {
         UnitActor actor = MakeUnitActor(rsc_id, type);
         TPOCharAnimation animation = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
-        animation.SetInfo(rsc_master, LayerMask.NameToLayer(WTLayerMaskDef.Village.name), Game.fieldCam);
+        animation.SetInfo(rsc_master, LayerMask.NameToLayer(WTLayerMaskDef.Village.GUI), Game.fieldCam);
         animation.Init();
         actor.base_unit = this;
         actor.MakeSettingType(UnitActor.SETTING_TYPE.SETTING_TYPE_SMALL);
@@ -636,7 +636,7 @@ public partial class TWUnitInstance : TWElementSO
             if (actor.base_unit != null)
             {
                 effect.SetAuraShow(actor.base_unit.CanSupport(), actor.base_unit.IsCanLegendAcquisition());
-                effect.SetEffect(LayerMask.NameToLayer(WTLayerMaskDef.Village.name), type, actor.GetMagnification());
+                effect.SetEffect(LayerMask.NameToLayer(WTLayerMaskDef.Village.GUI), type, actor.GetMagnification());
             }
         }
 
@@ -1158,7 +1158,7 @@ public partial class TWUnitInstance : TWElementSO
     {
         get
         {
-            if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUB_GAME_STATE_MODAL_SELECT_HERO))
+            if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI))
             {
                 GarsaTo.Stage currentStage = Battle.psr.CurrentStage;
                 if (currentStage != null)
@@ -1582,7 +1582,7 @@ public partial class TWUnitInstance : TWElementSO
 
             HeroMetaInfo heroMetaInfo = new HeroMetaInfo(jsonObj);
 
-            JSONObjectPool.Push(jsonObj);
+            JSONObjectPool.Release(jsonObj);
 
             effect.Set(heroMetaInfo);
         }

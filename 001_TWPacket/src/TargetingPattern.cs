@@ -969,7 +969,7 @@ public partial class TargetingPattern {
 
     private static void Qual1191( BattleSquadSlot slot, ref BattleTargetSet bts )
     {
-        if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.BATTLE_TUTORIAL ) )
+        if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_TUTORIAL_OPEN_DISPLAY_UI ) )
         {
             bts.AddSquad( slot.fightto_index, slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
             Battle.Instance.perf_target.AddTargetSlot( slot );

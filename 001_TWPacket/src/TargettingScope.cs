@@ -179,7 +179,7 @@ public class TargettingScope
                 throw new UnityException();
             }
 
-            Util.DisableObjectRenderer(go);
+            Util.SetObjectRendererEnabled(go, false);
         }
 
         for (int i = 0; i < gScopedFoes.Count; ++i)
@@ -190,7 +190,7 @@ public class TargettingScope
                 throw new UnityException();
             }
 
-            Util.DisableObjectRenderer(go);
+            Util.SetObjectRendererEnabled(go, false);
         }
 
 

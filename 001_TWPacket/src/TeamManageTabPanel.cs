@@ -53,7 +53,7 @@ public class TeamManageTabPanel : AbstractTabPanel
 
     public override void SetUIText()
     {
-        Util.SetLocalizeText(transform, "02Right_Party/PartyDeck/01Title_Party/Party_Text_Frame/Party_Text_PART", "TeamManageTabPanel_LeaderHeros");
+        Util.SetLocalize(transform, "02Right_Party/PartyDeck/01Title_Party/Party_Text_Frame/Party_Text_PART", "TeamManageTabPanel_LeaderHeros", new object[0]);
     }
 
     public override void open()
@@ -61,7 +61,7 @@ public class TeamManageTabPanel : AbstractTabPanel
         base.open();
 
         partyPanel.open();
-        Util.SetLocalizeText(transform, "02Right_Party/01PartyPage/Center/Text", "TeamManageTabPanel_Formation");
+        Util.SetLocalize(transform, "02Right_Party/01PartyPage/Center/Text", "TeamManageTabPanel_Formation", new object[0]);
         (parentPopup as HeroPubUIPopupState).ChangePartyTabPanel(0, 1);
     }
 

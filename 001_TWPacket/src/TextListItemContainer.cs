@@ -27,6 +27,6 @@ public class TextListItemContainer : UIListItemContainer
         txtText.maxWidth = width;
         // The size is set before the cut so widths are measured at the new size.
         txtText.SetCharacterSize(fontSize);
-        txtText.Text = Util.GetLineCutString(strText, txtText.maxWidth, new Util.GetStringWidthCallback(txtText.GetWidth));
+        txtText.Text = Util.WordwrapStringAll(strText, txtText.maxWidth, new Util.GetStringWidthCallback(txtText.GetWidth));
     }
 }

@@ -27,10 +27,10 @@ public class TextureFileManager
         if (url == null || url == string.Empty)
             return;
 
-        if (Util.IsFileExist(filename) == true)
+        if (FileUtil.ExistsFile(filename) == true)
             return;
 
-        string basicFilePath = DeviceFilePathManager.LOCAL_ROOT_PATH + "/texture/";
+        string basicFilePath = DeviceFilePathManager.PersistentDataPath() + "/texture/";
 
         if (Directory.Exists(basicFilePath) == false)
         {
@@ -53,14 +53,14 @@ public class TextureFileManager
     /// </summary>
     public static void RemoveAllTextureFile()
     {
-        string basicPath = DeviceFilePathManager.LOCAL_ROOT_PATH + "/texture/";
+        string basicPath = DeviceFilePathManager.PersistentDataPath() + "/texture/";
         if (Directory.Exists(basicPath) == false)
             return;
 
         string[] filePaths = Directory.GetFiles(basicPath);
         foreach (string path in filePaths)
         {
-            FileUtil.DeleteFile(path);
+            FileUtil.DeleteFileOrDirectory(path);
         }
 
         m_textureDic.Clear();
@@ -91,7 +91,7 @@ public class TextureFileManager
             return;
         }
 
-        FileUtil.DeleteFile(m_textureDic[url]);
+        FileUtil.DeleteFileOrDirectory(m_textureDic[url]);
         m_textureDic.Remove(url);
     }
 
@@ -103,7 +103,7 @@ public class TextureFileManager
             return;
         }
 
-        FileUtil.DeleteFile(fullPath);
+        FileUtil.DeleteFileOrDirectory(fullPath);
         foreach (KeyValuePair<string, string> pair in m_textureDic)
         {
             if (pair.Value.Equals(fullPath))

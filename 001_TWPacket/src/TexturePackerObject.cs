@@ -35,7 +35,7 @@ public class TexturePackerObject
         // SetUp has read everything.
         JSONObject json = JSONObjectPool.Get(text);
         this.SetUp(json);
-        JSONObjectPool.Remove(json);
+        JSONObjectPool.Release(json);
         Game.contents.UnloadAsset(textAsset);
     }
 

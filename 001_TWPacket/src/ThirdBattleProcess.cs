@@ -2,32 +2,32 @@ using UnityEngine;
 
 public class ThirdBattleProcess : AbstractTutorialProcess
 {
-	public override void Initialize()
+	public override void Init()
 	{
-		type = TutorialManager.TutorialType.ThirdBattle;
-		processType = TutorialProcessType.StateCondition;
-		tutorialCode = 13;
+		curTutorialType = TutorialManager.TutorialType.ThirdBattle;
+		processType = TutorialProcessType.Forced;
+		maxProcess = 13;
 
 		// From the village the tutorial starts at stage selection; anywhere else it starts at 5,
 		// which presses Start.
-		if (Game.GameState == Game.GAME_STATE.SCENE_VILLAGE)
+		if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 		{
-			currentDialog = 1;
+			CurProcessNum = 1;
 		}
 		else
 		{
-			currentDialog = 5;
+			CurProcessNum = 5;
 		}
 	}
 
-	public override void Condition(int index = -1)
+	public override void CheckNowStateAndProcess(int index = -1)
 	{
-		var partyGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.VIEW_PARTY) as PartySelectUIPopupState;
+		var partyGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState;
 
 		// A synthetic tap, passed to handlers that expect a real pointer event.
 		POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
 
-		switch (currentDialog)
+		switch (CurProcessNum)
 		{
 			// Play-again path: point at Start only once the party screen is on top and its Start
 			// button is enabled.
@@ -40,7 +40,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 				},
 				() =>
 				{
-					if (Game.TopSubGameState == Game.SUB_GAME_STATE.VIEW_PARTY)
+					if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI)
 					{
 						return partyGSO._startButton.controlIsEnabled;
 					}
@@ -54,7 +54,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 			case -1:
 				partyGSO.OnStartButtonPush(ref ptr);
 				// Jumps past stage selection to the battle steps.
-				currentDialog = 6;
+				CurProcessNum = 6;
 				break;
 
 			#region Stage selection
@@ -63,7 +63,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
 					VillageNotificationMarkCenter.Instance.addExploreShortcutMark(VillageNotificationMarkCenter.NotificationType.EXPLORATION, 1);
-					DungeonGuidePopupState.SetViewButtonPointer(VillageSideIconManager.Instance.FindSideIcon(IconType.STORY, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					DungeonGuidePopupState.SetViewButtonPointer(VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
 					GameUI.Instance.TutorialUnlock();
 				},
 				() =>
@@ -74,7 +74,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 
 			case 2:
 				GameUI.Instance.TutorialLock();
-				var popup = VillageSideIconManager.Instance.FindSideIcon(IconType.STORY, 0);
+				var popup = VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0);
 
 				// Simulates a tap on the story icon. The pointer then waits for the popup
 				// animation to finish, so it is placed at the button's final position.
@@ -93,7 +93,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 
 			case 3:
 				GameUI.Instance.TutorialLock();
-				Game.PushSubGameState(Game.SUB_GAME_STATE.VIEW_MAP);
+				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 				var dungeonButton = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.NORMAL, 0).GetComponent<UINormalDungeon>();
 
 				dungeonButton.Select();
@@ -148,7 +148,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 
 			case 12:
 				GameUI.Instance.HideInfiniteToastPopup();
-				NextStep();
+				UpdateScripts();
 				break;
 			#endregion
 
@@ -160,18 +160,18 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 				TutorialManager.SetTutorialClear(TutorialManager.TutorialType.ThirdBattle, () =>
 				{
 					TutorialManager.StartTutorial(TutorialManager.TutorialType.EquipmentManagement);
-					TutorialManager.CurrentTutorialProcess.Condition();
+					TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 					GameUI.Instance.DelayedAction(() =>
 					{
 						GameUI.Instance.TutorialUnlock();
 					}
 					, 0.5f);
 				});
-				NextStep();
+				UpdateScripts();
 				break;
 				#endregion
 
 		}
-		base.Condition(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

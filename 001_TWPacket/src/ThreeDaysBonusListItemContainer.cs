@@ -38,28 +38,28 @@ public partial class ThreeDaysBonusListItemContainer : UIListItemContainer
 			case BonusState.NEXT_REWARD:	// 다음 보상
 				Get.SetActive(true);
 				black.SetActive(true);
-				Util.SetSpriteTextUseDic(TextReceive, "Common_GetReward");
+				Util.SetLocalize(TextReceive, "Common_GetReward");
 				center_loop.SetActive(false);
 				center_flare_NextReward.SetActive(false);
 				break;
 			case BonusState.NEXT_LOCK:	// 레벨 제한
 				Get.SetActive(false);
 				black.SetActive(true);
-				Util.SetSpriteTextUseDic(TextReceive, "Common_GetReward");
+				Util.SetLocalize(TextReceive, "Common_GetReward");
 				center_loop.SetActive(false);
 				center_flare_NextReward.SetActive(true);
 				break;
 			case BonusState.NEXT_GET:	// 획득가능
 				Get.SetActive(false);
 				black.SetActive(false);
-				Util.SetSpriteTextUseDic(TextReceive, "Common_GetReward");
+				Util.SetLocalize(TextReceive, "Common_GetReward");
 				center_loop.SetActive(true);
 				center_flare_NextReward.SetActive(false);
 				break;
 			case BonusState.ALREADY_GET:	// 이미 받음
 				Get.SetActive(true);
 				black.SetActive(true);
-				Util.SetSpriteTextUseDic(TextReceive, "ThreeDaysBonusListItemContainer_Received");
+				Util.SetLocalize(TextReceive, "ThreeDaysBonusListItemContainer_Received");
 				center_loop.SetActive(false);
 				center_flare_NextReward.SetActive(false);
 				break;

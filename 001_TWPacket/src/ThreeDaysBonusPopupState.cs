@@ -1,7 +1,5 @@
 using UnityEngine;
-using WebNet;
 using GarsaTo;
-using WtRSCProtocol;
 
 public class ThreeDaysBonusPopupState : PopupState
 {
@@ -14,11 +12,11 @@ public class ThreeDaysBonusPopupState : PopupState
 
 	public override void OnSetPopupMessage()
 	{
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup/01Top/01Title/Text", "ThreeDaysBonusPopupState_TitleText");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup/01Top/01Title/Text2", "ThreeDaysBonusPopupState_TitleText2");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup/03Bottom/Text_Info1", "ThreeDaysBonusPopupState_InfoText1");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup/03Bottom/Text_Info2", "ThreeDaysBonusPopupState_InfoText2");
-		Util.DynamicTextTable(m_objBasePopup.transform, "Popup/03Bottom/Text_Info3", "ThreeDaysBonusPopupState_InfoText3");
+		Util.SetLocalize(contents.transform, "Popup/01Top/01Title/Text", "ThreeDaysBonusPopupState_TitleText", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/01Top/01Title/Text2", "ThreeDaysBonusPopupState_TitleText2", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/03Bottom/Text_Info1", "ThreeDaysBonusPopupState_InfoText1", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/03Bottom/Text_Info2", "ThreeDaysBonusPopupState_InfoText2", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/03Bottom/Text_Info3", "ThreeDaysBonusPopupState_InfoText3", new object[0]);
 	}
 
 	public override void OnUpdate()
@@ -32,13 +30,13 @@ public class ThreeDaysBonusPopupState : PopupState
 		int opTime = (int)(OPEN_TIME - TWNetwork.LocalServerTimeWithTimeZone);
 		if(opTime <= 0)
 		{
-			Game.PopSubGameState(Game.SUB_GAME_STATE.ThreeDaysBonusPopup);
+			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_3DAYS_BONUS_POPUP);
 		}
 	}
 
 	public override void OnPopPopupState()
 	{
-		UIButton btnBack = m_objBasePopup.transform.Find("Popup/Close_Button").GetComponent<UIButton>();
+		UIButton btnBack = contents.transform.Find("Popup/Close_Button").GetComponent<UIButton>();
 		btnBack.RemoveInputDelegate(POPUP_TouchInputControl);
 
 		m_lstGoods.ClearList(true);
@@ -50,8 +48,8 @@ public class ThreeDaysBonusPopupState : PopupState
 			if(TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.SummonHeroByFriend) == false)
 			{
 				// 여서 튜토리얼을 완료시켜준다.
-				TutorialManager.CurrentTutorialProcess.SetTutorialCompleted();
-				TutorialManager.CurrentTutorialProcess.OnUpdate(-1);
+				TutorialManager.CurrentTutorialProcess.UpdateScripts();
+				TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);
 			}
 		}
 	}
@@ -61,6 +59,6 @@ public class ThreeDaysBonusPopupState : PopupState
 		if (rPointerData.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		Game.PopSubGameState(Game.SUB_GAME_STATE.ThreeDaysBonusPopup);
+		Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_3DAYS_BONUS_POPUP);
 	}
 }

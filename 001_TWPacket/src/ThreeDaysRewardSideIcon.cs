@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ThreeDaysRewardSideIcon:MonoBehaviour, ISideIcon
 {
-    SideIconManager.IconType type;
+    IconType type;
     bool isTimerOn = false;
     public int count = 0;
 
@@ -10,7 +10,7 @@ public class ThreeDaysRewardSideIcon:MonoBehaviour, ISideIcon
     {
         // This icon reports as InvitePopup. The same type's count is cleared when the countdown
         // expires.
-        type = SideIconManager.IconType.InvitePopup;
+        type = IconType.InvitePopup;
 
         UIButton button = transform.Find("Button").GetComponent<UIButton>();
         button.SetInputDelegate(OnButtonClicked);
@@ -40,11 +40,11 @@ public class ThreeDaysRewardSideIcon:MonoBehaviour, ISideIcon
             // prefix. 3600 shows bare.
             if(remain > (60 * 60 * 24))
             {
-                Util.LocalizeSpriteText(time, "Common_PreLeft", Util.TimeDuration((long)remain));
+                Util.SetLocalize(time, "Common_PreLeft", Util.GetTimeString((long)remain));
             }
             else
             {
-                Util.SetSpriteText(time, Util.TimeDuration((long)remain));
+                Util.SetLocalizeText(time, Util.GetTimeString((long)remain));
             }
         }
         else
@@ -52,7 +52,7 @@ public class ThreeDaysRewardSideIcon:MonoBehaviour, ISideIcon
             this.CancelInvoke("UpdateByTimer");
             // Reset so the next UpdateState restarts the timer.
             isTimerOn = false;
-            VillageSideIconManager.Instance.ClearIconCount(SideIconManager.IconType.InvitePopup);
+            VillageSideIconManager.Instance.ClearIconCount(IconType.InvitePopup);
         }
     }
 
@@ -64,13 +64,13 @@ public class ThreeDaysRewardSideIcon:MonoBehaviour, ISideIcon
         // Village에서만 터치 가능
         if (TutorialManager.IsTutorialPlaying == true)
             return;
-        else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EVENT_BATTLE) == true ||
-            Game.IsStackedSubGameState(Game.SUB_GAME_STATE.DEFENSE_EVENT_BATTLE) == true) // 이벤트 던전
+        else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVENT_BATTLE) == true ||
+            Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DEFENSE_EVENT_BATTLE) == true) // 이벤트 던전
             return;
 
-        Game.twSound.PlaySFX("UI_Button_Choose");
+        Game.twSound.SE_Play("UI_Button_Choose", false);
 
         // Unlike the story icon, there is no Lure check here.
-        Game.PushSubGameState(Game.SUB_GAME_STATE.THREEDAYS_REWARDICON_POPUP);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_3DAYS_BONUS_POPUP);
     }
 }

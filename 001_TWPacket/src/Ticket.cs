@@ -61,7 +61,7 @@ public class Ticket : TWElement
 
         SpriteRoot root = temp.GetComponent<SpriteRoot>();
         root.Hide(hide);
-        root.RenderCamera = renderCamera;
+        root.renderCamera = renderCamera;
         root.SetSize(width, height);
 
         return temp;

@@ -227,6 +227,14 @@ public class TimeDealer
         return sec - HMSToH(sec) * 3600 - HMSToM(sec) * 60;
     }
 
+    /// <summary>
+    /// Whole days in a second count, e.g. 90000 gives 1.
+    /// </summary>
+    public static int GetRemainDay(int sec)
+    {
+        return sec / DEF.SECONDS_PER_DAY;
+    }
+
     public static int HMStoSec(int nHour, int nMin, int nSec)
     {
         return nHour * 3600 + nMin * 60 + nSec;

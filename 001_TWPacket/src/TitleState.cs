@@ -1,7 +1,5 @@
-using TWNetworkDefine;
 using UnityEngine;
 using System;
-using WtRSCProtocol;
 using GarsaTo;
 using System.Net.Sockets;
 using System.Collections;
@@ -27,6 +25,13 @@ public class TitleState : GameStateObject
     EZScreenPlacement m_CopyrightEZP;
     SpriteText m_VersionText;
     static System.Action UpdateGotoStore;
+    // True from the title's start to its end.
+    public static bool IsInTitleState = false;
+    // Set once the first login request has gone out; a guest created after that is checked with the server first.
+    public static bool firstCheckUserComplete = false;
+    public static bool isClear = false;
+    public static bool m_bPushedHubLogout = false;
+    public static bool dzs = false;
 
     public override IEnumerator __nca358758f6d27e6cf4527293()
     {
@@ -35,6 +40,7 @@ public class TitleState : GameStateObject
 	
     public override void __n4bf5122f344554c53bde2ebb()
     {
+        IsInTitleState = true;
         TWMessenger.Instance.DisconnectMessenger();
 
         ContentsManager.Instance.PreAssetDownloading = true;
@@ -43,7 +49,7 @@ public class TitleState : GameStateObject
         GameObject objBlack = GameUI.uiCommonUI.transform.Find("Front_BLACK").gameObject;
         objBlack.SetActive(false);
 
-        if (UserDataManager.Instance.GetConfig(UserCommonData.GAME_SETTING.NOT_SLEEP_DEVICE))
+        if (UserDataManager.GetCurrentUserData.GetConfig(UserCommonData.GAME_SETTING.NOT_SLEEP_DEVICE))
         {
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }
@@ -85,7 +91,7 @@ public class TitleState : GameStateObject
         s_bIsGuestAccountCheck = false;
 
         // 하이브 로그인 버튼
-        m_HiveLogin = Util.FindChildObjectByName<Transform>(objTitle.transform, "05HiveLogin");        
+        m_HiveLogin = Util.GetChild<Transform>(objTitle.transform, "05HiveLogin");        
         if (m_HiveLogin != null)
         {            
             EZScreenPlacement hiveLoginScreenPlacement = m_HiveLogin.GetComponent< EZScreenPlacement > ();
@@ -98,7 +104,7 @@ public class TitleState : GameStateObject
             // Hidden until My_HideTouchToStart shows it, and then only when user data exists.
             m_HiveLogin.gameObject.SetActive(false);
 
-            UIButton _btnHiveLogin = Util.FindChildObjectByName<UIButton> ( m_HiveLogin, "Button" );
+            UIButton _btnHiveLogin = Util.GetChild<UIButton>( m_HiveLogin, "Button" );
             if (_btnHiveLogin != null)
             {
                 _btnHiveLogin.transform.localPosition = new Vector3(-150, -60, 0);
@@ -117,15 +123,15 @@ public class TitleState : GameStateObject
 
 
         m_VersionText = objTitle.transform.Find("Version/Text_Version").gameObject.GetComponent<SpriteText>();
-        m_VersionText.Text = "v." + NativeBridgeInterface.Instance.GetAppVersion();        
+        m_VersionText.Text = "v." + NativeBridgeInterface.GetInstance().GetAppVersion();        
 
         m_CopyrightEZP = objTitle.transform.Find("Copyright").gameObject.GetComponent<EZScreenPlacement>();
         m_CopyrightEZP.SetCamera(Game.guiCam);
         m_CopyrightEZP.PositionOnScreenRecursively();
-        SpriteText _spriteText = Util.FindChildObjectByName<SpriteText>(m_CopyrightEZP.transform, "Corp");
+        SpriteText _spriteText = Util.GetChild<SpriteText>(m_CopyrightEZP.transform, "Corp");
         if (_spriteText != null)
         {
-            _spriteText.Text = TitleText.GetUIText("TitleState_Copyright");
+            _spriteText.Text = TitleText.GetText("TitleState_Copyright");
         }
 
         m_bPreAssetDownloading = false;
@@ -138,24 +144,24 @@ public class TitleState : GameStateObject
         My_NetWorkState(TWNetwork.NetworkState);
         Game.ClearSubGameState();
 
-        string strLanguageCode = TitleText.GetLanguageCode();
+        string strLanguageCode = TitleText.GetLanguage();
         // Hide every supported logo first so that at most one stays visible.
-        for ( int idx = 0; idx < LanguageCode.SupportedLanguageCode.Length; ++idx )
+        for ( int idx = 0; idx < LanguageCode.SupportedLanguage.GetArray().Length; ++idx )
         {
-            Transform _Lang = Util.FindChildObjectByName<Transform>(objTitle.transform, "01TitleLogo/" + LanguageCode.SupportedLanguageCode[idx]);
+            Transform _Lang = Util.GetChild<Transform>(objTitle.transform, "01TitleLogo/" + LanguageCode.SupportedLanguage.GetArray()[idx]);
             if (_Lang != null)
             {
                 _Lang.gameObject.SetActive(false);
             }
         }
-        Transform _LangESet = Util.FindChildObjectByName<Transform>(objTitle.transform, "01TitleLogo/" + strLanguageCode);
+        Transform _LangESet = Util.GetChild<Transform>(objTitle.transform, "01TitleLogo/" + strLanguageCode);
         if (_LangESet != null)
         {
             _LangESet.gameObject.SetActive(true);
         }
         else if ( _LangESet == null )
         {
-            Transform _LangESet2 = Util.FindChildObjectByName<Transform>(objTitle.transform, "01TitleLogo/ENG");
+            Transform _LangESet2 = Util.GetChild<Transform>(objTitle.transform, "01TitleLogo/ENG");
             _LangESet2.gameObject.SetActive(true);
         }
 
@@ -174,10 +180,10 @@ public class TitleState : GameStateObject
 			if (null == UpdateGotoStore) {
 				UpdateGotoStore = new System.Action(ForceUpdate);
 			} // if
-			string caption = TitleText.GetUIText("txt_notice");
-			string msg = TitleText.GetUIText("txt_force_update");
-			string btnText = TitleText.GetUIText("txt_confirm");												
-			NetworkErrorAlertPopupState.ShowInformationPopUp(caption, msg, btnText, UpdateGotoStore, null, null);
+			string caption = TitleText.GetText("txt_notice");
+			string msg = TitleText.GetText("txt_force_update");
+			string btnText = TitleText.GetText("txt_confirm");												
+			NetworkErrorAlertPopupState.OpenPopup(caption, msg, btnText, UpdateGotoStore, null, null);
 		}
     }
 
@@ -209,8 +215,8 @@ public class TitleState : GameStateObject
         yield return tmpCoroutine;
 
 		// The first run builds the network module. Later runs only restart its init helper.
-		if (!ModuleBuilder.instance.hasModule(ModuleBuilder.MODULE_TYPE.MODULE_NETWORK))
-            ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.MODULE_NETWORK);
+		if (!ModuleBuilder.instance.hasModule(ModuleBuilder.MODULE_TYPE.HUB))
+            ModuleBuilder.instance.buildModule(ModuleBuilder.MODULE_TYPE.HUB);
         else
             Game.netInitHelper.InitHelperStart();
 
@@ -283,7 +289,7 @@ public class TitleState : GameStateObject
         // With no network, show an error and stay on the title screen.
         if (TWNetwork.NetworkState == TWNetwork.NETWORK_STATE.NONE)
         {
-			NetworkErrorAlertPopupState.ShowNoticePopUp("txt_error", "txt_module_network_unreachable", "txt_confirm");
+			NetworkErrorAlertPopupState.ShowConfirmPopup("txt_error", "txt_module_network_unreachable", "txt_confirm");
 
             return;
         }
@@ -373,7 +379,7 @@ public class TitleState : GameStateObject
                 else
                 {
                     s_bIsGuestAccountCheck = true;
-                    TWNetResult result = TWNetwork.RequestPacket<TWReqHubGuestExistCheck>();
+                    TWNetResult result = TWNetwork.RequestPacket("TWReqHubGuestExistCheck");
                 }
             }
             else
@@ -386,7 +392,7 @@ public class TitleState : GameStateObject
 
     static public void GuestAccountExistenceCheck()
     {
-        TWNetResult result = TWNetwork.RequestPacket<TWReqHubGuestExistCheck>();
+        TWNetResult result = TWNetwork.RequestPacket("TWReqHubGuestExistCheck");
     }
 
     /// <summary>
@@ -424,19 +430,38 @@ public class TitleState : GameStateObject
 
     public override void __ne52d9c508c502347344d8c07()
     {
+        IsInTitleState = false;
+    }
+
+    /// <summary>
+    /// Called when the content download has finished: with switchNetworkState the login starts at once (auto
+    /// login), otherwise "touch to start" is shown and waits for the tap.
+    /// </summary>
+    public void SwitchTitleMode(bool switchNetworkState = true)
+    {
+        if (switchNetworkState)
+            My_NextTouchToStart();
+        else
+            My_HideTouchToStart(false);
+    }
+
+    public void SetTitleBGM()
+    {
+        Game.twSound.Play("1.MASTER_WONDERTACTICS_TITLE", true, 1f);
     }
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
         CameraConfig.Instance.ConfigureCam(CameraConfig.CAMERA_GROUP_CONFIG.UI_CONFIG);
 
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.FORCE_IN_SCENECAMERA);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.IN_GUI_CAMERA);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.VILLAGE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.VILLAGE_BATTLE);
     }
 
     static public void My_Login()
     {
-        TWNetResult result = TWNetwork.RequestPacket<TWReqLogin>();
+        firstCheckUserComplete = true;
+        TWNetResult result = TWNetwork.RequestPacket("TWReqLogin");
     }
 
     void My_TitleNetWorkAvailable(bool _isAvailable)
@@ -458,10 +483,10 @@ public class TitleState : GameStateObject
 
     void SetServerInfo()
     {
-        NativeBridgeInterface.Instance.SetJsonServerInfo( TWServerManager.old_ServerInfoURL );
-        NativeBridgeInterface.Instance.SetJsonSurveyInfo ( TWServerManager.old_InquiryURL );
+        NativeBridgeInterface.GetInstance().SetJsonServerInfo( TWServerManager.old_ServerInfoURL );
+        NativeBridgeInterface.GetInstance().SetJsonSurveyInfo ( TWServerManager.old_InquiryURL );
         // The timezone passed to native code is always "UTC".
-        NativeBridgeInterface.Instance.SetTimezone("UTC");
+        NativeBridgeInterface.GetInstance().SetUtcTimeZone("UTC");
     }
 
 	public override void __nbeead77994cf573341ec17b5()
@@ -498,7 +523,7 @@ public class TitleState : GameStateObject
         m_TooSlowDevice.Add("iPod3,1");
         m_TooSlowDevice.Add("iPod4,1");
 
-        string deviceModel = NativeBridgeInterface.Instance.GetDeviceModel();
+        string deviceModel = NativeBridgeInterface.GetInstance().GetDeviceName();
 
         // Only an exact, case-sensitive match on the native model string counts. Any unknown model
         // returns true.
@@ -527,7 +552,7 @@ public class TitleState : GameStateObject
         m_TooFastDevice.Add("iPad2,7");
         m_TooFastDevice.Add("iPod5,1");
 
-        string getDeviceModel = NativeBridgeInterface.Instance.GetDeviceModel();        
+        string getDeviceModel = NativeBridgeInterface.GetInstance().GetDeviceName();        
 
         for (int i = 0; i < m_TooFastDevice.Count; i++)
         {

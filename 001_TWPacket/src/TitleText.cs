@@ -32,7 +32,7 @@ public class TitleText
 		{
 			return;
 		}
-		if (!LanguageCode.SupportedLanguage.Contains(langCode))
+		if (!LanguageCode.SupportedLanguage.IsSupported(langCode))
 		{
 			langCode = LanguageCode.LangOption_Default();
 		}

@@ -16,33 +16,33 @@ public class TowerBattleStartState : BattlePrepareState
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {     
-        GameUI.SetCamera__CullingType( GameUI.CAMERA_CULLING_TYPE.FORCE_IN_SCENECAMERA );
-        GameUI.SetInputCamera__InUIManager( GameUI.CAMERA_INPUT_TYPE.IN_SCENE_CAMERA );
+        GameUI.SetCamera__CullingType( GameUI.CAMERA_CULLING_TYPE.BATTLE );
+        GameUI.SetInputCamera__InUIManager( GameUI.CAMERA_INPUT_TYPE.BATTLE );
     }
 	
     public override IEnumerator __n67586e98fad27da0b9968bc0()
     {
         // Polled once per frame until the request completes.
-        TWNetResult networkResult = TWNetwork.RequestPacket<TWReqBattleStartTower>(Battle.instance.CurrentStage.currentTowerId, Battle.instance.CurrentTowerFloor);
-        while (networkResult.isDone == false) yield return null;
+        TWNetResult networkResult = TWNetwork.RequestPacket("TWReqBattleStartTower", Battle.instance.CurrentStage.currentTowerId, Battle.instance.CurrentTowerFloor);
+        while (networkResult.process_finished == false) yield return null;
 
-        if (networkResult.isSuccess == false)
+        if (networkResult.ReceivedPacketSucceeded == false)
         {
-            switch (networkResult.errorCode)
+            switch (networkResult.ReceivedPacketRetcode)
             {
                 // Over the max count: after popping, refresh tower state and, if that succeeds,
                 // reset the battle ticket in the tower popup.
                 case (int)ERROR_CODE.BATTLE_START_TOWER_OVER_MAXCOUNT:
                     {
                         Game.Instance.StopAllCoroutines();
-                        Game.PopSubGameState(Game.SUB_GAME_STATE.WT_BATTLE_START);
+                        Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
 
-                        networkResult = TWNetwork.RequestPacket<TWReqTowerState>();
-                        while (networkResult.isDone == false) yield return null;
+                        networkResult = TWNetwork.RequestPacket("TWReqTowerState");
+                        while (networkResult.process_finished == false) yield return null;
 
-                        if (networkResult.isSuccess)
+                        if (networkResult.ReceivedPacketSucceeded)
                         {
-                            TowerOfTreasureUIPopupState towerPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.WT_POPUP_TOWER) as TowerOfTreasureUIPopupState;
+                            TowerOfTreasureUIPopupState towerPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI) as TowerOfTreasureUIPopupState;
                             towerPopup.ResetBattleTicket();
                         }
                     }
@@ -51,7 +51,7 @@ public class TowerBattleStartState : BattlePrepareState
                 default:
                     {
                         Game.Instance.StopAllCoroutines();
-                        Game.PopSubGameState(Game.SUB_GAME_STATE.WT_BATTLE_START);
+                        Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
                     }
                     break;
             }

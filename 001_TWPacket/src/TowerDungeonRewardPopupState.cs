@@ -15,16 +15,16 @@ public class TowerDungeonRewardPopupState : PopupState
 	{
 		m_bPopUp = true;
 
-		UIButton btnBack = m_objBasePopup.transform.Find("Close_Button").GetComponent<UIButton>();
+		UIButton btnBack = contents.transform.Find("Close_Button").GetComponent<UIButton>();
 		btnBack.SetInputDelegate(POPUP_TouchInputControl);
 
-		m_listReward = m_objBasePopup.transform.Find("RewardList").GetComponent<UIScrollList>();
+		m_listReward = contents.transform.Find("RewardList").GetComponent<UIScrollList>();
 		SetInfo();
 	}
 
 	public override void OnSetPopupMessage()
 	{
-		Util.DynamicTextTable(m_objBasePopup.transform, "01Title/Text_Title", "TowerDungeonRewardPopupState_TowerReward");
+		Util.SetLocalize(contents.transform, "01Title/Text_Title", "TowerDungeonRewardPopupState_TowerReward", new object[0]);
 	}
 
 	public override void OnUpdate()
@@ -86,14 +86,14 @@ public class TowerDungeonRewardPopupState : PopupState
 
 		// Floors 1 and 5 use the TowerReward2 text; every other row uses TowerReward3.
 		if (stage == 1 || stage == 5)
-			textStage.Text = LocalizedText.Get("TowerDungeonRewardPopupState_TowerReward2", stage);
+			textStage.Text = LocalizedText.GetText("TowerDungeonRewardPopupState_TowerReward2", stage);
 		else
-			textStage.Text = LocalizedText.Get("TowerDungeonRewardPopupState_TowerReward3", stage);
+			textStage.Text = LocalizedText.GetText("TowerDungeonRewardPopupState_TowerReward3", stage);
 
 		GameObject goParent = itemLIC.transform.Find("IconFrame/Icon").gameObject;
-		m_objItemInfo = TWGoodsTypeInstance.SetToggleItemInfo((TWGoodsType.Type)rewardInfo.TYPE, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.RESULT_CLEAR_REWARD, rewardInfo.ID, 0, 0, true);
+		m_objItemInfo = TWGoodsTypeInstance.SetToggleItemInfo((TWGoodsType.Type)rewardInfo.rewardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.RESULT_CLEAR_REWARD, rewardInfo.rewardID, 0, 0, true);
 
-		textReward.Text = TWGoodsTypeInstance.CurrencyText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.REWARD_AMOUNT1_PU_MARK, rewardInfo.COUNT, rewardInfo.TYPE, rewardInfo.ID);
+		textReward.Text = TWGoodsTypeInstance.CurrencyText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.REWARD_AMOUNT1_PU_MARK, rewardInfo.rewardAmount, rewardInfo.rewardType, rewardInfo.rewardID);
 
 		// An icon is parented only when one was created. ScanChildren lets the list item pick up
 		// the new child controls.
@@ -113,9 +113,9 @@ public class TowerDungeonRewardPopupState : PopupState
 	/// </summary>
 	public static void ShowPopup(List<Stage> receive)
 	{
-		TowerDungeonRewardPopupState popup = (TowerDungeonRewardPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.TowerDungeonRewardPopup);
+		TowerDungeonRewardPopupState popup = (TowerDungeonRewardPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_DUNGEON_REWARD_POPUP);
 		popup.RECEIVE_REWARD = receive;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.TowerDungeonRewardPopup);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_DUNGEON_REWARD_POPUP);
 	}
 
 	public void POPUP_TouchInputControl(ref POINTER_INFO rPointerData)

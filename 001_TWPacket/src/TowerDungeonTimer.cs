@@ -37,7 +37,7 @@ public sealed class TowerDungeonTimer : MonoBehaviour
 		}
 		else
 		{
-			Util.SetSpriteText( txtTimer, "Common_PreLeft", Util.GetTimeFormatString( GeneralData.GetGeneralData().towerResetTime - TWNetwork.EstimatedCurrentServerTime, false ) );
+			Util.SetLocalize( txtTimer, "Common_PreLeft", Util.GetTimeString( GeneralData.GetGeneralData().towerResetTime - TWNetwork.EstimatedCurrentServerTime, false ) );
 		}
 	}
 	
@@ -46,15 +46,15 @@ public sealed class TowerDungeonTimer : MonoBehaviour
 		TWNetResult packet = TWNetwork.RequestPacket("TWReqTowerState");
 
 		// The request is polled once per frame with no timeout.
-		while (false == packet.bReceived)
+		while (false == packet.process_finished)
 		{
 			yield return null;
 		}
 
-		if( true == packet.bSuccess )
+		if( true == packet.ReceivedPacketSucceeded )
 		{
 			// The as-cast yields null if the sub state is of another type.
-			TowerOfTreasureUIPopupState towerPopup = Game.GetSubGSO( Game.SUB_GAME_STATE.TowerOfTreasure ) as TowerOfTreasureUIPopupState;
+			TowerOfTreasureUIPopupState towerPopup = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI ) as TowerOfTreasureUIPopupState;
 
 			towerPopup.ReInitTower();
 		}

@@ -112,9 +112,9 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
             int bossUnitID = stage.BossUnit;
             // MineStageID 0 marks every floor cleared. Otherwise the floor equal to it is ready,
             // lower floors are cleared, and higher floors are locked, so exactly one mark shows.
-            rootTrans.Find("Frame/Ready").gameObject.SetActive((UserStat.MyStat.MineStageID > 0) && (UserStat.MyStat.MineStageID == stage.ID));
-            rootTrans.Find("Frame/ClearMark").gameObject.SetActive((UserStat.MyStat.MineStageID == 0) || (UserStat.MyStat.MineStageID > stage.ID));
-            rootTrans.Find("Frame/locked").gameObject.SetActive(UserStat.MyStat.MineStageID > 0 && UserStat.MyStat.MineStageID < stage.ID);
+            rootTrans.Find("Frame/Ready").gameObject.SetActive((UserStat.MyStat.MineStageID > 0) && (UserStat.MyStat.MineStageID == stage.stageId));
+            rootTrans.Find("Frame/ClearMark").gameObject.SetActive((UserStat.MyStat.MineStageID == 0) || (UserStat.MyStat.MineStageID > stage.stageId));
+            rootTrans.Find("Frame/locked").gameObject.SetActive(UserStat.MyStat.MineStageID > 0 && UserStat.MyStat.MineStageID < stage.stageId);
             // 층: UPDATE
             if (stageIDX % 5 == 0)
             {
@@ -241,7 +241,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
                         friendButton.transform.Find("Photo").gameObject.SetActive(true);
                         friendButton.transform.Find("PhotoDefault").gameObject.SetActive(false);
 
-                        TextureFileManager.RequestTextureFileAsync(texPicture.transform, friendButton.transform.Find("PhotoDefault"), friend.socialInfo.pictureURL, friend.socialInfo.platformID.ToString(), false, null);
+                        TextureFileManager.LoadImage(texPicture.transform, friendButton.transform.Find("PhotoDefault"), friend.socialInfo.pictureURL, friend.socialInfo.platformID.ToString(), false, null);
                     }
                     else
                     {
@@ -271,7 +271,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
             return;
 
-        TowerOfTreasureUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.TOWER_OF_TREASURE) as TowerOfTreasureUIPopupState;
+        TowerOfTreasureUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI) as TowerOfTreasureUIPopupState;
         // The tap is ignored when the tower popup is not stacked.
         if (popup != null)
         {
@@ -288,7 +288,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
             return;
 
-        TowerOfTreasureUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.TOWER_OF_TREASURE) as TowerOfTreasureUIPopupState;
+        TowerOfTreasureUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI) as TowerOfTreasureUIPopupState;
         // Uses the same floor filter as FriendPositionCheck; ids that are not known friends are
         // dropped from the list.
         int floornum = popup.GetStageIndex(this);

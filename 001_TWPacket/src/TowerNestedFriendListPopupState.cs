@@ -21,23 +21,23 @@ public class TowerNestedFriendListPopupState : PopupState
 	/// </summary>
 	public static void ShowFriendListPopup(int tier, List<Friend> list)
 	{
-		TowerNestedFriendListPopupState popup = (TowerNestedFriendListPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.TowerNestedFriendListPopup);
+		TowerNestedFriendListPopupState popup = (TowerNestedFriendListPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_NESTED_FRIENDLIST_UI);
 		popup.m_nTowerTier = tier;
 		popup.m_listFriendInfo = list;
 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.TowerNestedFriendListPopup);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_NESTED_FRIENDLIST_UI);
 	}
 
 	public override void OnPushGameState()
 	{
 		m_bPopUp = true;
 
-		m_tfPopup = m_objBasePopup.transform.Find("Popup");
+		m_tfPopup = contents.transform.Find("Popup");
 
 		UIButton btnBack = m_tfPopup.Find("02ButtonClose").GetComponent<UIButton>();
 		btnBack.SetInputDelegate(POPUP_TouchInputControl);
 
-		Util.DynamicTextTable(m_tfPopup, "01Title_Name", "TowerNestedFriendListPopupState_FloorName", m_nTowerTier);
+		Util.SetLocalize(m_tfPopup, "01Title_Name", "TowerNestedFriendListPopupState_FloorName", m_nTowerTier);
 
 		m_listFriend = m_tfPopup.Find("03FriendList").GetComponent<UIScrollList>();
 		RefreshFriendList();
@@ -82,7 +82,7 @@ public class TowerNestedFriendListPopupState : PopupState
 					sprProfileImg.gameObject.SetActive(true);
 					goPhotoDefault.SetActive(false);
 
-					TextureFileManager.GetExternalTexture(sprProfileImg.transform, goPhotoDefault.transform, friendInfo.m_Profile.ProfileServerUrl, friendInfo.m_Profile.ProfileVersion.ToString(), false);
+					TextureFileManager.LoadImage(sprProfileImg.transform, goPhotoDefault.transform, friendInfo.m_Profile.ProfileServerUrl, friendInfo.m_Profile.ProfileVersion.ToString(), false);
 				}
 				else
 				{
@@ -135,11 +135,11 @@ public class TowerNestedFriendListPopupState : PopupState
 		// Data holds the Friend so the photo pass and FriendVisitButton can get it back from the
 		// row.
 		itemLIC.Data = friend;
-		itemLIC.transform.Find("01Info/Text_Level").GetComponent<SpriteText>().Text = Util.GetStringBuilder("Lv.", friend.m_nLevel.ToString());
+		itemLIC.transform.Find("01Info/Text_Level").GetComponent<SpriteText>().Text = Util.Concat("Lv.", friend.m_nLevel.ToString());
 		itemLIC.transform.Find("01Info/Text_ID").GetComponent<UIDynamicLabel>().Text = friend.m_TwitterName;
 
 		itemLIC.transform.Find("02Button").GetComponent<UIButton>().SetInputDelegate(FriendVisitButton);
-		Util.DynamicTextTable(itemLIC.transform, "02Button/Text", "Common_Visit");
+		Util.SetLocalize(itemLIC.transform, "02Button/Text", "Common_Visit", new object[0]);
 
 		itemLIC.ScanChildren();
 	}

@@ -53,7 +53,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 
 	public override void Initialize()
 	{
-		mainPopup = ui.transform.Find("TowerDungeonSelectUI");
+		mainPopup = contents.transform.Find("TowerDungeonSelectUI");
 		UIButton uiButton = null;
 		uiButton = mainPopup.Find("Close_Button").GetComponent<UIButton>();
 		uiButton.SetInputDelegate(delegate(ref POINTER_INFO ptr)
@@ -125,18 +125,18 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		// Recreated on each open because OnDestroy clears and nulls it.
 		allStages_ = new List<Stage>();
 		InitFloorList();
-		Game.twSound.PlayAudio("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
-		HelpPopupState.Help(ui.transform, "TowerDungeonSelectUI/HelpButton", HelpPopupState.MenuIndex.TreasureTower_Info);
+		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
+		HelpPopupState.Help(contents.transform, "TowerDungeonSelectUI/HelpButton", HelpPopupState.MenuIndex.TreasureTower_Info);
 		// Both player markers get the same photo. With a non-empty uid the texture is loaded into
 		// Photo with PhotoDefault passed along; otherwise only PhotoDefault is shown.
 		PackedSprite photo = (bottomUnitNotclear_.transform.Find("Photo") as Transform).GetComponent<PackedSprite>();
 		if (photo != null)
 		{
-			if (PlayerInfo.profile.uid != string.Empty)
+			if (PlayerInfo.current.pictureURL != string.Empty)
 			{
 				(bottomUnitNotclear_.transform.Find("Photo") as Transform).gameObject.SetActive(true);
 				(bottomUnitNotclear_.transform.Find("PhotoDefault") as Transform).gameObject.SetActive(false);
-				TextureFileManager.Load(photo.transform, bottomUnitNotclear_.transform.Find("PhotoDefault") as Transform, PlayerInfo.profile.uid, PlayerInfo.profile.index.ToString(), isFaceBook: false, null);
+				TextureFileManager.LoadImage(photo.transform, bottomUnitNotclear_.transform.Find("PhotoDefault") as Transform, PlayerInfo.current.pictureURL, PlayerInfo.current.UserNo.ToString(), isFaceBook: false, null);
 			}
 			else
 			{
@@ -147,11 +147,11 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		PackedSprite photo2 = (bottomUnitClear_.transform.Find("Photo") as Transform).GetComponent<PackedSprite>();
 		if (photo2 != null)
 		{
-			if (PlayerInfo.profile.uid != string.Empty)
+			if (PlayerInfo.current.pictureURL != string.Empty)
 			{
 				(bottomUnitClear_.transform.Find("Photo") as Transform).gameObject.SetActive(true);
 				(bottomUnitClear_.transform.Find("PhotoDefault") as Transform).gameObject.SetActive(false);
-				TextureFileManager.Load(photo2.transform, bottomUnitClear_.transform.Find("PhotoDefault") as Transform, PlayerInfo.profile.uid, PlayerInfo.profile.index.ToString(), isFaceBook: false, null);
+				TextureFileManager.LoadImage(photo2.transform, bottomUnitClear_.transform.Find("PhotoDefault") as Transform, PlayerInfo.current.pictureURL, PlayerInfo.current.UserNo.ToString(), isFaceBook: false, null);
 			}
 			else
 			{
@@ -163,13 +163,13 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 
 	public override void Localize()
 	{
-		Util.SetLabelText(ui.transform, "TowerDungeonSelectUI/01Title/Title/Text", "Common_TowerOfTreasure");
-		Util.SetLabelText(ui.transform, "TowerDungeonSelectUI/01Title/Title2/Text", "Common_TowerOfTreasure");
-		Util.SetLabelText(ui.transform, "TowerDungeonSelectUI/03DungeonInfoBox/02AllClearFrame/Title", "TowerOfTreasureUIPopupState_AllClearedDungeon");
-		Util.SetLabelText(ui.transform, "TowerDungeonSelectUI/03DungeonInfoBox/04Start_Button/Text_YES", "Common_TeamSelect");
-		Util.SetLabelText(ui.transform, "TowerDungeonSelectUI/Reward_Button/Reward_Text", "Common_ConfirmReward");
-		Util.SetLabelText(ui.transform, "TowerDungeonSelectUI/04Time/Text", "TowerOfTreasureUIPopupState_TowerReset");
-		Util.SetLabelText(ui.transform, "TowerDungeonSelectUI/03DungeonInfoBox/01Right_Party/01Title/01Text", string.Empty);
+		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/01Title/Title/Text", "Common_TowerOfTreasure", new object[0]);
+		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/01Title/Title2/Text", "Common_TowerOfTreasure", new object[0]);
+		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/03DungeonInfoBox/02AllClearFrame/Title", "TowerOfTreasureUIPopupState_AllClearedDungeon", new object[0]);
+		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/03DungeonInfoBox/04Start_Button/Text_YES", "Common_TeamSelect", new object[0]);
+		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/Reward_Button/Reward_Text", "Common_ConfirmReward", new object[0]);
+		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/04Time/Text", "TowerOfTreasureUIPopupState_TowerReset", new object[0]);
+		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/03DungeonInfoBox/01Right_Party/01Title/01Text", string.Empty);
 	}
 
 	public override void OnPopupChildShow()
@@ -184,7 +184,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 	/// </summary>
 	public void search_user()
 	{
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.F2PPACKAGE_POPUP))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_NESTED_FRIENDLIST_UI))
 		{
 			TWSocial.Instance.isRefreshStatus = true;
 			// Only friends without a uid are requested, by their index.
@@ -199,16 +199,16 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 			}
 			// The leader index and server timestamp are sent only when PlayerInfo asks for party
 			// leader info; otherwise both are 0.
-			if (PlayerInfo.needRequestPartyLeaderInfo)
+			if (PlayerInfo.isGuest)
 			{
-				HubManager.Users(list.ToArray(), PlayerInfo.partyLeaderUserIndex, DeviceInfo.m_serverTimestamp);
+				HubManager.Users(list.ToArray(), PlayerInfo.guestUid, DeviceInfo.didFromServer);
 			}
 			else
 			{
 				HubManager.Users(list.ToArray(), 0L, 0L);
 			}
 			// Time left is the tower reset time minus the estimated server time.
-			Util.SetLabelText(mainPopup, "04Time/Time", "Common_PreLeft", Util.ConvertTsToString(GeneralData.GetGeneralData().towerResetTime - TWNetwork.EstimatedCurrentServerTime, converse_to_cetral_time: false));
+			Util.SetLocalize(mainPopup, "04Time/Time", "Common_PreLeft", Util.GetTimeString(GeneralData.GetGeneralData().towerResetTime - TWNetwork.EstimatedCurrentServerTime, false));
 			mainPopup.Find("04Time").GetComponent<TowerDungeonTimer>().StartTimer();
 			Coroutine coroutine = Game.Instance.StartCoroutine(UpdateSelectedStage());
 		}
@@ -268,7 +268,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 				break;
 			}
 			Stage stage = allStages_[num];
-			if (UserStat.MyStat.MineStageID == stage.id)
+			if (UserStat.MyStat.MineStageID == stage.stageId)
 			{
 				selectedStage_ = stage;
 				selectedFloor_ = num + 1;
@@ -332,13 +332,13 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 	/// </summary>
 	public void SelectTower(TowerFloorSlotListItemContainer item)
 	{
-		if (UserStat.MyStat.MineStageID > 0 && (item.itemData as Stage).id > UserStat.MyStat.MineStageID ? true : false)
+		if (UserStat.MyStat.MineStageID > 0 && (item.itemData as Stage).stageId > UserStat.MyStat.MineStageID ? true : false)
 		{
 			GameUI.ToastPopupMessegeWithTextID("Common_LockStage");
 		}
 		else
 		{
-			if (selectedStage_ != null && (item.itemData as Stage).id == selectedStage_.id)
+			if (selectedStage_ != null && (item.itemData as Stage).stageId == selectedStage_.stageId)
 			{
 				return;
 			}
@@ -431,7 +431,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 			{
 				break;
 			}
-			if (UserStat.MyStat.MineStageID == allStages_[num].id)
+			if (UserStat.MyStat.MineStageID == allStages_[num].stageId)
 			{
 				TowerFloorSlotListItemContainer towerFloorSlotListItemContainer = scrollList_.GetItem(i) as TowerFloorSlotListItemContainer;
 				return towerFloorSlotListItemContainer;
@@ -459,7 +459,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 			BoxCollider userButton = towerFloorSlotListItemContainer.GetUserButton();
 			if (userButton != null)
 			{
-				num = Util.CalcRelativeBoundsPosition(scrollList_.GetComponent<BoxCollider>(), userButton);
+				num = Util.CalculateGap(scrollList_.GetComponent<BoxCollider>(), userButton);
 			}
 		}
 		switch (num)
@@ -504,7 +504,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		for (int i = 0; i < allStages_.Count; i++)
 		{
 			Stage stage = allStages_[num];
-			if ((item.itemData as Stage).id == stage.id)
+			if ((item.itemData as Stage).stageId == stage.stageId)
 			{
 				break;
 			}

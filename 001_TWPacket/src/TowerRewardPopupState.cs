@@ -17,7 +17,7 @@ public class TowerRewardPopupState : PopupState
 	/// </summary>
 	public override void Initialize()
 	{
-		ParticleSystem ps = ui.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
+		ParticleSystem ps = contents.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
 		ps.Stop(withChildren: true);
 		ps.Play(withChildren: true);
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
@@ -26,13 +26,13 @@ public class TowerRewardPopupState : PopupState
 		rewardOpenEnd = false;
 		GameUI.Instance.DelayedAction(delegate
 		{
-			ParticleSystem component = ui.transform.Find("Popup/particle_center_loop").GetComponent<ParticleSystem>();
+			ParticleSystem component = contents.transform.Find("Popup/particle_center_loop").GetComponent<ParticleSystem>();
 			ps.Stop(withChildren: true);
 			component.Stop(withChildren: true);
 			component.Play(withChildren: true);
 			rewardOpenEnd = true;
 		}, 1f);
-		Game.twSound.PlayEffect("General_PopUp_Good");
+		Game.twSound.SE_Play("General_PopUp_Good", false);
 	}
 
 	public override void OnPopupChildShow()
@@ -43,9 +43,9 @@ public class TowerRewardPopupState : PopupState
 
 	public override void Localize()
 	{
-		Util.SetLabelText(ui.transform, "Popup/OneButton/Button_Text_YES", "Common_Confirm");
-		Util.SetLabelText(ui.transform, "Popup/TwoButton/Button_Text_YES", "Common_Confirm");
-		Util.SetLabelText(ui.transform, "Popup/TwoButton/Button_Text_Next", "Common_NextGame");
+		Util.SetLocalize(contents.transform, "Popup/OneButton/Button_Text_YES", "Common_Confirm", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/TwoButton/Button_Text_YES", "Common_Confirm", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/TwoButton/Button_Text_Next", "Common_NextGame", new object[0]);
 	}
 
 	public override void OnAddSubGameState()
@@ -66,11 +66,11 @@ public class TowerRewardPopupState : PopupState
 			Object.Destroy(reward_icon);
 		}
 		reward_icon = null;
-		UIButton uIButton = ui.transform.Find("Popup/OneButton/Button").GetComponent<UIButton>();
+		UIButton uIButton = contents.transform.Find("Popup/OneButton/Button").GetComponent<UIButton>();
 		uIButton.RemoveInputDelegate(OnNext);
-		uIButton = ui.transform.Find("Popup/TwoButton/Button").GetComponent<UIButton>();
+		uIButton = contents.transform.Find("Popup/TwoButton/Button").GetComponent<UIButton>();
 		uIButton.RemoveInputDelegate(OnNext);
-		uIButton = ui.transform.Find("Popup/TwoButton/Button_Next").GetComponent<UIButton>();
+		uIButton = contents.transform.Find("Popup/TwoButton/Button_Next").GetComponent<UIButton>();
 		uIButton.RemoveInputDelegate(OnCancel);
 	}
 
@@ -79,26 +79,26 @@ public class TowerRewardPopupState : PopupState
 	/// </summary>
 	public void SetReward(BattleResult.BattleResultReward.reward_item reward, System.Action action_next = null, System.Action action_cancel = null)
 	{
-		Game.PushSubGameState(Game.SUB_GAME_STATE.TOWER_REWARD_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_REWARD_POPUP);
 		action_onNext = action_next;
 		action_onCancel = action_cancel;
-		UIButton uIButton = ui.transform.Find("Popup/OneButton/Button").GetComponent<UIButton>();
+		UIButton uIButton = contents.transform.Find("Popup/OneButton/Button").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnNext);
-		uIButton = ui.transform.Find("Popup/TwoButton/Button").GetComponent<UIButton>();
+		uIButton = contents.transform.Find("Popup/TwoButton/Button").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnNext);
-		uIButton = ui.transform.Find("Popup/TwoButton/Button_Next").GetComponent<UIButton>();
+		uIButton = contents.transform.Find("Popup/TwoButton/Button_Next").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnCancel);
 		// During the tutorial or on floor 100, only the single confirm button is shown, without
 		// the next-game button.
 		if (TutorialManager.IsTutorialPlaying || Battle.Instance.CurrentTowerFloor == 100)
 		{
-			ui.transform.Find("Popup/OneButton").gameObject.SetActive(value: true);
-			ui.transform.Find("Popup/TwoButton").gameObject.SetActive(value: false);
+			contents.transform.Find("Popup/OneButton").gameObject.SetActive(value: true);
+			contents.transform.Find("Popup/TwoButton").gameObject.SetActive(value: false);
 		}
 		else
 		{
-			ui.transform.Find("Popup/OneButton").gameObject.SetActive(value: false);
-			ui.transform.Find("Popup/TwoButton").gameObject.SetActive(value: true);
+			contents.transform.Find("Popup/OneButton").gameObject.SetActive(value: false);
+			contents.transform.Find("Popup/TwoButton").gameObject.SetActive(value: true);
 		}
 		TWGoodsType.Type type = BattleLoot.GetType(reward.type);
 		int num = reward.value;
@@ -107,12 +107,12 @@ public class TowerRewardPopupState : PopupState
 		{
 			num = 1;
 		}
-		Util.SetLabelText(ui.transform, "Popup/Text_Title", "TowerRewardPopupState_ClearCount", Battle.Instance.CurrentTowerFloor.ToString());
+		Util.SetLocalize(contents.transform, "Popup/Text_Title", "TowerRewardPopupState_ClearCount", Battle.Instance.CurrentTowerFloor.ToString());
 		reward_icon = reward.GetIcon(TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BIG, 171f);
-		Util.SetLabelText(ui.transform, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountDisplayStr(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.ODIVDOT_X_X, num, (int)type, reward.value));
+		Util.SetLocalize(contents.transform, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountDisplayStr(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.ODIVDOT_X_X, num, (int)type, reward.value));
 		if ((bool)reward_icon)
 		{
-			reward_icon.transform.parent = ui.transform.Find("Popup/Icon").transform;
+			reward_icon.transform.parent = contents.transform.Find("Popup/Icon").transform;
 			reward_icon.transform.localPosition = Vector3.zero;
 			reward_icon.transform.localScale = Vector3.one;
 			reward_icon.layer = Game.modelessLayer;

@@ -13,25 +13,25 @@ public class TranscendPopupState : PopupState
 	public override void Initialize()
 	{
 		actionPerFrame = true;
-		unitIcon1 = ui.transform.Find("Popup867x428/HeroFrame/HeroFrame01").GetComponent<UnitIcon>();
+		unitIcon1 = contents.transform.Find("Popup867x428/HeroFrame/HeroFrame01").GetComponent<UnitIcon>();
 		unitIcon1.SetUnit(hero1);
 		unitIcon1.SetSize(158f, 158f);
-		Util.SetLabelText(ui.transform, "Popup867x428/InfoText/Level_Now", $"Max Lv {hero1.maxLevel}");
+		Util.SetLocalize(contents.transform, "Popup867x428/InfoText/Level_Now", $"Max Lv {hero1.maxLevel}");
 		// The cap preview adds 2, so a hero at Max Lv 60 shows Max Lv 62.
-		Util.SetLabelText(ui.transform, "Popup867x428/InfoText/Level_Next", $"Max Lv {hero1.maxLevel + 2}");
+		Util.SetLocalize(contents.transform, "Popup867x428/InfoText/Level_Next", $"Max Lv {hero1.maxLevel + 2}");
 		UIButton uIButton = null;
-		uIButton = ui.transform.Find("Popup867x428/BT02_YES").GetComponent<UIButton>();
+		uIButton = contents.transform.Find("Popup867x428/BT02_YES").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnYes);
-		uIButton = ui.transform.Find("Popup867x428/BT01_NO").GetComponent<UIButton>();
+		uIButton = contents.transform.Find("Popup867x428/BT01_NO").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnCancel);
 	}
 
 	public override void Localize()
 	{
-		Util.SetLabelText(ui.transform, "Popup867x428/BT02_YES/Text_YES", "Common_DoTranscend");
-		Util.SetLabelText(ui.transform, "Popup867x428/BT01_NO/Text_NO", "Common_Cancel");
-		Util.SetLabelText(ui.transform, "Popup867x428/01Title/Text_Title", "Common_HeroTranscend");
-		Util.SetLabelText(ui.transform, "Popup867x428/InfoText/Text_Info", "TranscendPopupState_TranscendDetail");
+		Util.SetLocalize(contents.transform, "Popup867x428/BT02_YES/Text_YES", "Common_DoTranscend", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x428/BT01_NO/Text_NO", "Common_Cancel", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x428/01Title/Text_Title", "Common_HeroTranscend", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x428/InfoText/Text_Info", "TranscendPopupState_TranscendDetail", new object[0]);
 	}
 
 	/// <summary>
@@ -40,9 +40,9 @@ public class TranscendPopupState : PopupState
 	public override void OnDestroy()
 	{
 		UIButton uIButton = null;
-		uIButton = ui.transform.Find("Popup867x428/BT02_YES").GetComponent<UIButton>();
+		uIButton = contents.transform.Find("Popup867x428/BT02_YES").GetComponent<UIButton>();
 		uIButton.RemoveInputDelegate(OnYes);
-		uIButton = ui.transform.Find("Popup867x428/BT01_NO").GetComponent<UIButton>();
+		uIButton = contents.transform.Find("Popup867x428/BT01_NO").GetComponent<UIButton>();
 		uIButton.RemoveInputDelegate(OnCancel);
 		unitIcon1.Clear();
 		unitIcon1.ReleaseObject();
@@ -55,11 +55,11 @@ public class TranscendPopupState : PopupState
 	/// </summary>
 	public void Open(TWUnitInstance hero1, TWUnitInstance hero2, Action action_)
 	{
-		TranscendPopupState transcendPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.TRANSCEND_POPUP) as TranscendPopupState;
+		TranscendPopupState transcendPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TRANSCEND_POPUP) as TranscendPopupState;
 		transcendPopupState.hero1 = hero1;
 		transcendPopupState.hero2 = hero2;
 		transcendPopupState.action_ = action_;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.TRANSCEND_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TRANSCEND_POPUP);
 	}
 
 	/// <summary>

@@ -88,11 +88,11 @@ public partial class TranscendTabPanel : AbstractTabPanel
 		transcendButton = transform.Find("03Transcend/Transcend_Button").GetComponent<UIButton>();
 		transcendButton.SetInputDelegate(OnTranscendButton);
 
-		Util.SetLocalizedText(transform, "00Title/01Text", "Common_HeroTranscend");
-		Util.SetLocalizedText(transform, "01Target/Material_Button/Text", "Common_SelectMaterial");
-		Util.SetLocalizedText(transform, "01Target/Target_Button/Text", "Common_SelectTarget");
-		Util.SetLocalizedText(transform, "03Transcend/Transcend_Button/Text", "Common_Transend");
-		Util.SetLocalizedText(transform, "02NewHero/Text", "Common_SelectedHero");
+		Util.SetLocalize(transform, "00Title/01Text", "Common_HeroTranscend", new object[0]);
+		Util.SetLocalize(transform, "01Target/Material_Button/Text", "Common_SelectMaterial", new object[0]);
+		Util.SetLocalize(transform, "01Target/Target_Button/Text", "Common_SelectTarget", new object[0]);
+		Util.SetLocalize(transform, "03Transcend/Transcend_Button/Text", "Common_Transend", new object[0]);
+		Util.SetLocalize(transform, "02NewHero/Text", "Common_SelectedHero", new object[0]);
 	}
 
 	public override void open()
@@ -123,8 +123,8 @@ public partial class TranscendTabPanel : AbstractTabPanel
 		}
 
 		// The target label always shows grade 6, whichever unit is selected.
-		Util.SetLocalizedText(targetRankText, "Common_HeroGrade", "6");
-		Util.SetLocalizedText(materialRankText, "Common_EqualHero");
+		Util.SetLocalize(targetRankText, "Common_HeroGrade", "6");
+		Util.SetLocalize(materialRankText, "Common_EqualHero");
 
 		materialUnitIcon.Clear();
 		materialUnitIcon.SetUnit(m_materialUnit);
@@ -298,7 +298,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 		// Saves the scroll position before the confirm popup so the list can return to it.
 		UnitList.PrevScrollPosition = UnitList.scrollList.ScrollPosition;
 
-		var state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_TRANSCEND) as TranscendPopupState;
+		var state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TRANSCEND_POPUP) as TranscendPopupState;
 		// The popup calls OnExecuteTranscend only when the player confirms.
 		state.InitTranscendPopup(m_targetUnit, m_materialUnit, OnExecuteTranscend);
 	}
@@ -328,12 +328,12 @@ public partial class TranscendTabPanel : AbstractTabPanel
 			}
 
 			// Reselects the PVP party only while the social screen is showing.
-			if (need_go_home == true && Game.GameState == Game.GAME_STATE.SOCIAL)
+			if (need_go_home == true && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 			{
 				Game.partySet.SelectPartyData(PartySet.PARTY_TYPE.PVP, false);
 			}
 
-			TWNetwork.RequestPacket("TWReqPartyListSetting", partyList).successCallback = (result) => {
+			TWNetwork.RequestPacket("TWReqPartyListSetting", partyList).callback_DealWithResp = (result) => {
 				OnExecuteTranscend();
 			};
 			return;
@@ -341,7 +341,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 
 		var materialID = m_materialUnit.id;
 		var targetID = m_targetUnit.id;
-		var state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_HEROPUB) as HeroPubUIPopupState;
+		var state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 		// The response is handled when the hero pub result popup closes.
 		state.m_onResultPopupClosed = OnTranscendResponse;
 		var result = TWNetwork.RequestPacket("TWReqUnitBreakout", targetID, materialID);
@@ -357,7 +357,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 		if (unit == null)
 			return;
 
-		POINTER_INFO ptr = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
+		POINTER_INFO ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 
 		// Tapping a unit that is already selected works like tapping its button and deselects it;
 		// the target is checked before the material.
@@ -436,13 +436,13 @@ public partial class TranscendTabPanel : AbstractTabPanel
 				// in FilterTranscendUnitList, so change both together.
 				if (UnitManager.CanOfLock(unit.id))
 				{
-					GameUI.ToastPopupMessege(LocalizedText.Get("Common_IsLockUnit_Transend"));
+					GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLockUnit_Transend"));
 					return;
 				}
 
 				if (UnitManager.CanOfRepresent(unit.id))
 				{
-					GameUI.ToastPopupMessege(LocalizedText.Get("Common_IsLeaderExclude_Transend"));
+					GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLeaderExclude_Transend"));
 					return;
 				}
 

@@ -2,27 +2,27 @@ using UnityEngine;
 
 public class TreasureTowerProcess : AbstractTutorialProcess
 {
-	public override void Initialize()
+	public override void Init()
 	{
-		type = TutorialManager.TutorialType.TreasureTower;
-		processType = TutorialProcessType.StateCondition;
-		tutorialCode = 7;
+		curTutorialType = TutorialManager.TutorialType.TreasureTower;
+		processType = TutorialProcessType.Forced;
+		maxProcess = 7;
 
 		// Coming from battle, step 1 first shows the tower-unlocked display; otherwise the
 		// tutorial starts at the village icon.
-		if (Game.GameState == Game.GAME_STATE.SCENE_BATTLE)
+		if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
 		{
-			currentDialog = 1;
+			CurProcessNum = 1;
 		}
 		else
 		{
-			currentDialog = 2;
+			CurProcessNum = 2;
 		}
 	}
 
-	public override void Condition(int index = -1)
+	public override void CheckNowStateAndProcess(int index = -1)
 	{
-		switch (currentDialog)
+		switch (CurProcessNum)
 		{
 			#region Tutorial
 			case 1:
@@ -30,7 +30,7 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 				{
 					// The step advances only when the display closes, and battle music is then
 					// restarted.
-					NextStep();
+					UpdateScripts();
 					Battle.BattleView.StopBackgroundMusic();
 					Battle.BattleView.PlayBackgroundMusic();
 				});
@@ -42,13 +42,13 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
 					VillageSideIconManager.Instance.LockSideIcon(IconType.TOWER, true);
-					DungeonGuidePopupState.SetViewButtonPointer(VillageSideIconManager.Instance.FindSideIcon(IconType.TOWER, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					DungeonGuidePopupState.SetViewButtonPointer(VillageSideIconManager.Instance.GetSideIconObject(IconType.TOWER, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
 					GameUI.Instance.TutorialUnlock();
 				},
 				() =>
 				{
 					// Waits until the tower side icon exists before pointing at it.
-					return VillageSideIconManager.Instance.FindSideIcon(IconType.TOWER, 0) != null;
+					return VillageSideIconManager.Instance.GetSideIconObject(IconType.TOWER, 0) != null;
 				});
 				break;
 
@@ -59,7 +59,7 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 			case 4:
 				GameUI.Instance.TutorialLock();
 
-				Game.PushSubGameState(Game.SUB_GAME_STATE.VIEW_MAP);
+				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 
 				// Waits for the map to be on top before selecting the tower. The pointer follows
 				// half a second later, and input stays locked until then.
@@ -67,7 +67,7 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 				{
 					var stage = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.TOWER, 0).GetComponent<UITowerDungeon>();
 
-					(Game.GetSubGSO(Game.SUB_GAME_STATE.VIEW_MAP) as WorldMapUIPopupState).SelectDungeon(stage);
+					(Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState).SelectDungeon(stage);
 
 					GameUI.Instance.DelayedAction(() =>
 					{
@@ -78,17 +78,17 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 				},
 				() =>
 				{
-					return Game.TopSubGameState == Game.SUB_GAME_STATE.VIEW_MAP;
+					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI;
 				});
 				break;
 
 			case 5:
 				var towerDungeon = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.TOWER, 0).GetComponent<UITowerDungeon>();
 				towerDungeon.Select();
-				NextStep();
+				UpdateScripts();
 				// Step 6 runs in this same call, so selecting the tower needs no extra tap. The
 				// base step logic then runs twice.
-				Condition();
+				CheckNowStateAndProcess();
 				break;
 
 			case 6:
@@ -101,15 +101,15 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 				() =>
 				{
 					// The explanation waits until the tower view is on top.
-					return Game.TopSubGameState == Game.SUB_GAME_STATE.VIEW_TOWER;
+					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI;
 				});
 				break;
 
 			case 7:
 				TutorialManager.SetTutorialClear(TutorialManager.TutorialType.TreasureTower);
-				NextStep();
+				UpdateScripts();
 				break;
 		}
-		base.Condition(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

@@ -181,7 +181,7 @@ public sealed class TutorialManager : MonoBehaviour
     {
         foreach (var process in nonForcedTutorialProcessList)
         {
-            if (process.Type == type)
+            if (process.CurTutorialType == type)
             {
                 m_quest = process;
             }
@@ -192,7 +192,7 @@ public sealed class TutorialManager : MonoBehaviour
     {
         foreach(var process in nonForcedTutorialProcessList)
         {
-            if (process.Type == type)
+            if (process.CurTutorialType == type)
                 return true;
         }
 
@@ -314,7 +314,7 @@ public sealed class TutorialManager : MonoBehaviour
 
                 // Becomes the quest only at exactly the start level and in the village. With a
                 // start level of 4, level 4 sets the quest; at level 5 the process is only listed.
-                if (UserStat.MyStat.Level == GetStartLevel(TutorialType.BlackMarket) && Game.GAME_STATE.Village == Game.GameState)
+                if (UserStat.MyStat.Level == GetStartLevel(TutorialType.BlackMarket) && Game.GAME_STATE.GAMESTATE_PLAY == Game.GameState)
                 {
                     SetQuest(TutorialType.BlackMarket);
                 }
@@ -327,7 +327,7 @@ public sealed class TutorialManager : MonoBehaviour
             {
                 TutorialManager.StartTutorial(TutorialType.PointMarket);
 
-                if (UserStat.MyStat.Level == GetStartLevel(TutorialType.PointMarket) && Game.GAME_STATE.Village == Game.GameState)
+                if (UserStat.MyStat.Level == GetStartLevel(TutorialType.PointMarket) && Game.GAME_STATE.GAMESTATE_PLAY == Game.GameState)
                 {
                     SetQuest(TutorialType.PointMarket);
                 }
@@ -342,7 +342,7 @@ public sealed class TutorialManager : MonoBehaviour
                 
                 // Each of these blocks may call SetQuest, so when several are due in one call the
                 // later one wins. HardMode, checked last, overrides the rest.
-                if (UserStat.MyStat.Level == GetStartLevel(TutorialType.Artifact) && Game.GAME_STATE.Village == Game.GameState)
+                if (UserStat.MyStat.Level == GetStartLevel(TutorialType.Artifact) && Game.GAME_STATE.GAMESTATE_PLAY == Game.GameState)
                 {
                     SetQuest(TutorialType.Artifact);
                 }
@@ -357,20 +357,20 @@ public sealed class TutorialManager : MonoBehaviour
             {
                 TutorialManager.StartTutorial(TutorialType.HardMode);
                 
-                if (Game.GAME_STATE.Village == Game.GameState)
+                if (Game.GAME_STATE.GAMESTATE_PLAY == Game.GameState)
                 {
                     SetQuest(TutorialType.HardMode);
                 }
             }            
         }
 
-        if (null != CurrentQuest && Game.GAME_STATE.Village == Game.GameState)
+        if (null != CurrentQuest && Game.GAME_STATE.GAMESTATE_PLAY == Game.GameState)
         {
             // A quest already past step 1 is not restarted here. A step of 0 or below is forced to
             // 1 before it runs.
-            if (CurrentQuest.nowStep <= 1)
+            if (CurrentQuest.CurProcessNum <= 1)
             {
-                CurrentQuest.nowStep = 1;
+                CurrentQuest.CurProcessNum = 1;
                 CurrentQuest.CheckNowStateAndProcess();
                 isOpenTutorial = true;
             }
@@ -440,7 +440,7 @@ public sealed class TutorialManager : MonoBehaviour
 
         if (null != process)
         {
-            process.SetQuestProcess();
+            process.Init();
 
             switch (process.ProcessType)
             {
@@ -475,13 +475,13 @@ public sealed class TutorialManager : MonoBehaviour
         //start 체크
         foreach (var p in forcedTutorialProcessQueue)
         {
-            if (p.Type == type)
+            if (p.CurTutorialType == type)
                 return process;
         }
 
         foreach (var p in nonForcedTutorialProcessList)
         {
-            if (p.Type == type)
+            if (p.CurTutorialType == type)
                 return process;
         }
 
@@ -622,9 +622,9 @@ public sealed class TutorialManager : MonoBehaviour
             // isClear is not changed here.
             if (callback != null)
             {
-                TWNetwork.RequestPacket("TWReqTutorialAction", new object[] { ((int)type) }).onSuccess = (TWNetResult result) =>
+                TWNetwork.RequestPacket("TWReqTutorialAction", new object[] { ((int)type) }).callback_DealWithResp = (TWNetResult result) =>
                 {
-                    if (false == result.isSuccess)
+                    if (false == result.ReceivedPacketSucceeded)
                     {
                         string title = TitleText.GetText("txt_notice");
                         string message = TitleText.GetText("txt_diff_restart_bit");
@@ -641,9 +641,9 @@ public sealed class TutorialManager : MonoBehaviour
             else
             {
                 TWNetwork.RequestPacket("TWReqTutorialAction", new object[] { ((int)type) })
-                    .onSuccess = (TWNetResult result) =>
+                    .callback_DealWithResp = (TWNetResult result) =>
                     {
-                        if (false == result.isSuccess)
+                        if (false == result.ReceivedPacketSucceeded)
                         {
                             string title = TitleText.GetText("txt_notice");
                             string message = TitleText.GetText("txt_diff_restart_bit");
@@ -661,14 +661,14 @@ public sealed class TutorialManager : MonoBehaviour
         // If either fails, nothing is cleared and the callback never runs.
         if (false == Game.tutorialInstanceDic.ContainsKey((long)type))
         {
-            TWNetwork.RequestPacket("TWReqTutorialUpdate").onSuccess = (TWNetResult result) =>
+            TWNetwork.RequestPacket("TWReqTutorialUpdate").callback_DealWithResp = (TWNetResult result) =>
             {
-                if (false == result.isSuccess)
+                if (false == result.ReceivedPacketSucceeded)
                     return;
 
-                TWNetwork.RequestPacket("TWReqTutorialState").onSuccess = (TWNetResult stateResult) =>
+                TWNetwork.RequestPacket("TWReqTutorialState").callback_DealWithResp = (TWNetResult stateResult) =>
                 {
-                    if (stateResult.isSuccess)
+                    if (stateResult.ReceivedPacketSucceeded)
                         ClearCallback();
                 };
             };
@@ -740,7 +740,7 @@ public sealed class TutorialManager : MonoBehaviour
     /// </summary>
     public static void DungeonGuide_Step_Button(int index = -1)
     {
-        DungeonGuidePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.DUNGEON_GUIDE_POPUP) as DungeonGuidePopupState;
+        DungeonGuidePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_DUNGEON_GUIDE_POPUP) as DungeonGuidePopupState;
 
         if (null == state)
         {

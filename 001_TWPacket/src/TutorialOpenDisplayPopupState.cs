@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using JsonFx.Json;
-using Shared;
 using UnityEngine;
 
 /// <summary>
@@ -78,13 +77,13 @@ public class TutorialOpenDisplayPopupState : PopupState
 		// Only ExistNews labels the button as a move; every other type shows a plain confirm.
 		if (this.m_tutorialOpenType == TutorialOpenDisplayPopupState.TutorialOpenType.ExistNews)
 		{
-			Util.SetTransformDataLocalizeText(this.m_oKButton.transform, "ButtonText_YES", "Common_Move", new object[0]);
+			Util.SetLocalize(this.m_oKButton.transform, "ButtonText_YES", "Common_Move", new object[0]);
 		}
 		else
 		{
-			Util.SetTransformDataLocalizeText(this.m_oKButton.transform, "ButtonText_YES", "Common_Confirm", new object[0]);
+			Util.SetLocalize(this.m_oKButton.transform, "ButtonText_YES", "Common_Confirm", new object[0]);
 		}
-		Util.SetTransformDataLocalizeText(this.m_PopupBG.transform, "02Frame/01Text_UserLevel", "TutorialOpenDisplayPopupState_HasArrivedQuest", new object[0]);
+		Util.SetLocalize(this.m_PopupBG.transform, "02Frame/01Text_UserLevel", "TutorialOpenDisplayPopupState_HasArrivedQuest", new object[0]);
 		context.onceParticle = this.m_PopupBG.transform.Find("particle_center_once").GetComponent<ParticleSystem>();
 		// Stop then Play restarts the burst each time the popup is shown.
 		context.onceParticle.Stop(true);
@@ -121,16 +120,16 @@ public class TutorialOpenDisplayPopupState : PopupState
 		{
 		case TutorialOpenDisplayPopupState.TutorialOpenType.ExistNews:
 		case TutorialOpenDisplayPopupState.TutorialOpenType.ExistNewsButNotChaptersGo:
-			result = LocalizedText.enf("TutorialOpenDisplayPopupState_ExistNewsAtVillage", new object[0]);
+			result = LocalizedText.GetText("TutorialOpenDisplayPopupState_ExistNewsAtVillage", new object[0]);
 			break;
 		case TutorialOpenDisplayPopupState.TutorialOpenType.ArrivedBlackMerchant:
-			result = LocalizedText.enf("TutorialOpenDisplayPopupState_HasArrivedBlackMarket", new object[0]);
+			result = LocalizedText.GetText("TutorialOpenDisplayPopupState_HasArrivedBlackMarket", new object[0]);
 			break;
 		case TutorialOpenDisplayPopupState.TutorialOpenType.ArrivedPointMerchant:
-			result = LocalizedText.enf("TutorialOpenDisplayPopupState_HasArrivedPointMarket", new object[0]);
+			result = LocalizedText.GetText("TutorialOpenDisplayPopupState_HasArrivedPointMarket", new object[0]);
 			break;
 		case TutorialOpenDisplayPopupState.TutorialOpenType.OpenedArtifactRoments:
-			result = LocalizedText.enf("TutorialOpenDisplayPopupState_HasOpendArtifact", new object[0]);
+			result = LocalizedText.GetText("TutorialOpenDisplayPopupState_HasOpendArtifact", new object[0]);
 			break;
 		}
 		return result;
@@ -155,14 +154,14 @@ public class TutorialOpenDisplayPopupState : PopupState
 	{
 		// Only one notice at a time. A call while one is stacked is dropped along with its
 		// endAction.
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.TUTORIAL_DISPLAY))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TUTORIAL_OPEN_DISPLAY_UI))
 		{
 			return;
 		}
 		// Fields are set before the push because setup reads them.
-		TutorialOpenDisplayPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.TUTORIAL_DISPLAY) as TutorialOpenDisplayPopupState;
+		TutorialOpenDisplayPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TUTORIAL_OPEN_DISPLAY_UI) as TutorialOpenDisplayPopupState;
 		subGSO.m_tutorialOpenType = tutorialOpenType;
 		subGSO.m_endAction = endAction;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.TUTORIAL_DISPLAY);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TUTORIAL_OPEN_DISPLAY_UI);
 	}
 }

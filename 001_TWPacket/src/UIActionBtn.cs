@@ -37,7 +37,7 @@ public class UIActionBtn : UIButton
                 (controlState == UIButton.CONTROL_STATE.ACTIVE) ? UIManager.RAY_ACTIVE_STATE.Active
                     : UIManager.RAY_ACTIVE_STATE.PassAble;
         }
-        else if (ptr.mdx == whenToInvoke)
+        else if (ptr.evt == whenToInvoke)
         {
             // 반복 클릭이 아니라면
             UIManager.instance.RayActive = UIManager.RAY_ACTIVE_STATE.Momentary;

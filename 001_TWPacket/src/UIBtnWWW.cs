@@ -38,7 +38,7 @@ public class UIBtnWWW : UIButton
         }
 
         // URL로 이동
-        if (ptr.mdx == whenToInvoke)
+        if (ptr.evt == whenToInvoke)
         {
             // Invoke looks up DoURL by name, so renaming that method breaks this call without a
             // compile error. The page opens after delay seconds.

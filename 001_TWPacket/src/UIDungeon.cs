@@ -168,7 +168,7 @@ public abstract partial class UIDungeon : MonoBehaviour
 			{
 				continue;
 			}
-			if( ui.Dungeon.id == uiDungeon.Dungeon.id )
+			if( ui.Dungeon.dungeonId == uiDungeon.Dungeon.dungeonId )
 			{
 				return true;
 			}
@@ -217,7 +217,7 @@ public abstract partial class UIDungeon : MonoBehaviour
 					if( ( 0 <= index ) &&
 					    ( index < category2.dungeons.Count ) )
 					{
-						if( ui.Dungeon.id == category2.dungeons[index].id )
+						if( ui.Dungeon.dungeonId == category2.dungeons[index].dungeonId )
 						{
 							return ui.gameObject;
 						}
@@ -319,7 +319,7 @@ public abstract partial class UIDungeon : MonoBehaviour
 		uiDungeonSelected = this;
 		uiPrevSelectedDungeon = this;
 		
-		Game.twSound.PlaySE("UI_Button_Click",false);
+		Game.twSound.SE_Play("UI_Button_Click",false);
 	}
 	
 	/// <summary>

@@ -83,7 +83,7 @@ public sealed class UIDungeonClearReward : MonoBehaviour
 					{
 						for(int i = 0; i < text.Length; i++)
 						{
-							Color tcol = text[i].color;
+							Color tcol = text[i].Color;
 							tcol.a = initFrameColor.a;
 							text[i].SetColor(tcol);
 						}
@@ -113,7 +113,7 @@ public sealed class UIDungeonClearReward : MonoBehaviour
 					{
 						for(int i = 0; i < text.Length; i++)
 						{
-							Color tcol = text[i].color;
+							Color tcol = text[i].Color;
 							tcol.a = completedColor.a;
 							text[i].SetColor(tcol);
 						}

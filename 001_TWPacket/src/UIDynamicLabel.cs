@@ -670,7 +670,7 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
         {
             // The width callback is GetDynamicTextWidth, so line breaks are measured with the
             // current size, spacing and scale.
-            displayTxt = Util.StrSplitCalLength( displayTxt, LineMaxWidth, new Util.GetStringWidthCallback(GetDynamicTextWidth), PossibleLineSpaceCount );
+            displayTxt = Util.WordwrapStringAll( displayTxt, LineMaxWidth, new Util.GetStringWidthCallback(GetDynamicTextWidth), PossibleLineSpaceCount );
         }
         else if (resizeType == AUTORESIZE_TYPE.ELIIPSIS)
         {
@@ -693,7 +693,7 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
             if (displayTxt.Length > 3 && addDot)
             {
                 displayTxt = displayTxt.Remove(displayTxt.Length - 3, displayTxt.Length - (displayTxt.Length - 3));
-                displayTxt = Util.ConvertString(displayTxt, "...");
+                displayTxt = Util.Concat(displayTxt, "...");
 
                 List<int> keyNumList = new List<int>();
                 Dictionary<int, string>.Enumerator it = emoticonTag.GetEnumerator();
@@ -1134,7 +1134,7 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
         {
             if (emoticonTag.ContainsKey(index))
             {
-                Transform findObj = Util.FindChildByName<Transform>(this.transform, index.ToString());
+                Transform findObj = Util.GetChild<Transform>(this.transform, index.ToString());
                 if ( findObj != null )
                 {                  
                     pos.x += Emoticon.emoticonWidth;
@@ -1150,7 +1150,7 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
 
                 if ( emoficonObj != null )
                 {
-                    Animation anim = Util.FindChildByName<Animation>(emoficonObj, "emoticon");
+                    Animation anim = Util.GetChild<Animation>(emoficonObj, "emoticon");
                     if( anim != null )
                     {
                         emoAni.Add(anim);

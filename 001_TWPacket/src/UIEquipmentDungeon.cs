@@ -15,12 +15,12 @@ public sealed class UIEquipmentDungeon : UIDungeon
 	{
 		Battle.PlayBGM( BattleInfo.WORLDMAP2 );
 
-		EquipmentDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_DUNGEON_POPUP) as EquipmentDungeonPopupState;
+		EquipmentDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI) as EquipmentDungeonPopupState;
 
-		Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_DUNGEON_POPUP);
-		TWNetwork.RequestPacket("TWReqFarmingEquipmentState").OnSuccess = delegate ( TWNetResult result )
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI);
+		TWNetwork.RequestPacket("TWReqFarmingEquipmentState").callback_DealWithResp = delegate ( TWNetResult result )
 		{
-			if(result.IsSuccess)
+			if(result.ReceivedPacketSucceeded)
 			{
 				state.Open();
 			}
@@ -43,7 +43,7 @@ public sealed class UIEquipmentDungeon : UIDungeon
 	/// </summary>
 	public	void	UpdateEquipDungeonKey()
 	{
-		Transform key = Util.FindChild( transform, "Title/Title/EnergyGroup" );
+		Transform key = Util.GetChild<Transform>( transform, "Title/Title/EnergyGroup" );
 		if( key != null )
 		{
 			int	energy = 0;
@@ -52,7 +52,7 @@ public sealed class UIEquipmentDungeon : UIDungeon
 			if( IsLocked() == false && energy > 0 )
 			{
 				key.gameObject.SetActive(true);
-				Util.FindChildren(key, "Text", "x"+energy.ToString());
+				Util.SetLocalize(key, "Text", "x"+energy.ToString());
 			}
 			else
 			{
@@ -70,7 +70,7 @@ public sealed class UIEquipmentDungeon : UIDungeon
 		if( IsLocked() == true )
 		{
 			// The toast names the level at which the equipment dungeon tutorial starts.
-			GameUI.ToastPopupMessege( LocalizedText.Get("Common_LockContensByLevel",TutorialManager.GetStartLevel(TutorialManager.TutorialType.EquipmentDungeon)) , 0 );
+			GameUI.ToastPopupMessege( LocalizedText.GetText("Common_LockContensByLevel",TutorialManager.GetStartLevel(TutorialManager.TutorialType.EquipmentDungeon)) , 0 );
 			return false;
 		}
 		return true;
@@ -86,7 +86,7 @@ public sealed class UIEquipmentDungeon : UIDungeon
 	{
 		SetNameText();
 		{
-			WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_UI_POPUP) as WorldMapUIPopupState;
+			WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 			state.PopupPartyParts(this as UIDungeon);
 		}
 	}

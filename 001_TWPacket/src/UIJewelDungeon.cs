@@ -15,12 +15,12 @@ public sealed class UIJewelDungeon : UIDungeon
 	{
 		Battle.PlayBGM( BattleInfo.WORLDMAP2 );
 
-		JewelDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.JEWEL_DUNGEON_POPUP) as JewelDungeonPopupState;
+		JewelDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI) as JewelDungeonPopupState;
 	
-		Game.PushSubGameState(Game.SUB_GAME_STATE.JEWEL_DUNGEON_POPUP);
-		TWNetwork.RequestPacket("TWReqFarmingJewelState").OnSuccess = delegate ( TWNetResult result )
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI);
+		TWNetwork.RequestPacket("TWReqFarmingJewelState").callback_DealWithResp = delegate ( TWNetResult result )
 		{
-			if(result.IsSuccess)
+			if(result.ReceivedPacketSucceeded)
 			{
 				state.Open();
 			}
@@ -44,7 +44,7 @@ public sealed class UIJewelDungeon : UIDungeon
 	/// </summary>
 	public	void	UpdateJewelDungeonKey()
 	{		
-		Transform key = Util.FindChild( transform, "Title/Title/EnergyGroup" );
+		Transform key = Util.GetChild<Transform>( transform, "Title/Title/EnergyGroup" );
 		if( key != null )
 		{
 			int	energy = 0;
@@ -54,7 +54,7 @@ public sealed class UIJewelDungeon : UIDungeon
 			if( energy > 0 && IsLocked() == false )
 			{
 				key.gameObject.SetActive(true);
-				Util.FindChildren( key, "Text", ("x"+energy.ToString()) );
+				Util.SetLocalize( key, "Text", ("x"+energy.ToString()) );
 			}
 			else
 			{
@@ -68,7 +68,7 @@ public sealed class UIJewelDungeon : UIDungeon
 		if( IsLocked() == true )
 		{
 			// The toast names the level at which the jewel dungeon tutorial starts.
-			GameUI.ToastPopupMessege( LocalizedText.Get("Common_LockContensByLevel",TutorialManager.GetStartLevel(TutorialManager.TutorialType.JewelDungeon)) , 0 );
+			GameUI.ToastPopupMessege( LocalizedText.GetText("Common_LockContensByLevel",TutorialManager.GetStartLevel(TutorialManager.TutorialType.JewelDungeon)) , 0 );
 			return false;
 		}
 		return true;
@@ -88,7 +88,7 @@ public sealed class UIJewelDungeon : UIDungeon
 	{
 		SetNameText();
 		{
-			WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_UI_POPUP) as WorldMapUIPopupState;
+			WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 			state.PopupPartyParts(this as UIDungeon);
 		}
 	}

@@ -1,4 +1,3 @@
-using EZJson;
 using UnityEngine;
 using GarsaTo;
 
@@ -12,8 +11,8 @@ public sealed class UINormalDungeon : UIDungeon
 	public override void Init(Dungeon dungeon)
 	{
 		base.Init(dungeon);
-		Transform transform = Util.FindChild<Transform>(base.transform, "Title/Title/Icon_Hard");
-		Transform transform2 = Util.FindChild<Transform>(base.transform, "Title/Title/Icon_Hell");
+		Transform transform = Util.GetChild<Transform>(base.transform, "Title/Title/Icon_Hard");
+		Transform transform2 = Util.GetChild<Transform>(base.transform, "Title/Title/Icon_Hell");
 		// All badges and numbers are hidden first so that only the current difficulty's elements
 		// end up visible. Without this, a reused item would keep the previous difficulty's icon.
 		if (transform != null)
@@ -24,12 +23,12 @@ public sealed class UINormalDungeon : UIDungeon
 		{
 			transform2.gameObject.SetActive(false);
 		}
-		Transform transform3 = Util.FindChild<Transform>(base.transform, "Title/Title/Number_Normal");
-		Transform transform4 = Util.FindChild<Transform>(base.transform, "Title/Title/Number_Hard");
-		Transform transform5 = Util.FindChild<Transform>(base.transform, "Title/Title/Number_Hell");
-		SpriteText spriteText = Util.FindChild<SpriteText>(base.transform, "Title/Title/Text_DungeonName/Mover/TextContainer/Text");
-		SpriteText spriteText2 = Util.FindChild<SpriteText>(base.transform, "Title/Title/Text_DungeonName/Text");
-		PackedSprite packedSprite = Util.FindChild<PackedSprite>(base.transform, "Title/Title");
+		Transform transform3 = Util.GetChild<Transform>(base.transform, "Title/Title/Number_Normal");
+		Transform transform4 = Util.GetChild<Transform>(base.transform, "Title/Title/Number_Hard");
+		Transform transform5 = Util.GetChild<Transform>(base.transform, "Title/Title/Number_Hell");
+		SpriteText spriteText = Util.GetChild<SpriteText>(base.transform, "Title/Title/Text_DungeonName/Mover/TextContainer/Text");
+		SpriteText spriteText2 = Util.GetChild<SpriteText>(base.transform, "Title/Title/Text_DungeonName/Text");
+		PackedSprite packedSprite = Util.GetChild<PackedSprite>(base.transform, "Title/Title");
 		if (transform3 != null)
 		{
 			transform3.gameObject.SetActive(false);
@@ -42,7 +41,7 @@ public sealed class UINormalDungeon : UIDungeon
 		{
 			transform5.gameObject.SetActive(false);
 		}
-		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP);
+		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		// NORMAL has no badge, only its number. All three branches give the title backdrop the
 		// same alpha and change only its tint. A category outside these three leaves everything
 		// hidden and untinted.
@@ -115,13 +114,13 @@ public sealed class UINormalDungeon : UIDungeon
 
 	protected override void OpenUI()
 	{
-		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP);
+		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		worldMapUIPopupState.StartMapEffectOfNormalDungeonCategory(this);
 	}
 
 	protected override void CloseUI()
 	{
-		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP);
+		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		worldMapUIPopupState.CloseMapScrollListOfNormalDungeonCategory();
 	}
 
@@ -133,7 +132,7 @@ public sealed class UINormalDungeon : UIDungeon
 	protected override void OpenEffect()
 	{
 		SetNameText();
-		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP);
+		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		worldMapUIPopupState.OpenMapEffectOfNormalDungeonCategory(this);
 	}
 

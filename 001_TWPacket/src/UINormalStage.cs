@@ -35,7 +35,7 @@ public sealed partial class UINormalStage : UIStage
 			{
 				HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.EQUIPMENT;
 				HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT;
-				Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_MANAGEMENT_POPUP);
+				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 			};
 			GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_EquipementIsFull", "Common_No", "Common_Yes", action, null);
 		}
@@ -56,7 +56,7 @@ public sealed partial class UINormalStage : UIStage
 		{
 			return;
 		}
-		Game.twSound.PlayUISound("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		if (!this.stage.Opened)
 		{
 			GameUI.ToastPopupMessegeWithTextID("Common_LockStage", 0);
@@ -76,13 +76,13 @@ public sealed partial class UINormalStage : UIStage
 	{
 		HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.UNIT;
 		HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT_STATUS;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_MANAGEMENT_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 
 	private static void GotoHeroPubPopupState()
 	{
 		HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.EQUIPMENT;
 		HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_MANAGEMENT_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 }

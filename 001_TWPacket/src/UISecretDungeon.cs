@@ -5,7 +5,7 @@ public sealed class UISecretDungeon : UIDungeon
 {
 	protected override void OpenUI()
 	{
-		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP);
+		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		worldMapUIPopupState.StartMapEffectOfSecretDungeonCategory(this);
 	}
 
@@ -28,7 +28,7 @@ public sealed class UISecretDungeon : UIDungeon
 
 	protected override void CloseUI()
 	{
-		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP);
+		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		worldMapUIPopupState.CloseMapScrollListOfNormalDungeonCategory();
 	}
 
@@ -40,7 +40,7 @@ public sealed class UISecretDungeon : UIDungeon
 	protected override void OpenEffect()
 	{
 		SetNameText();
-		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP);
+		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		worldMapUIPopupState.OpenMapEffectOfNormalDungeonCategory(this);
 	}
 

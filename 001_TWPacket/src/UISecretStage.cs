@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using GalvaZa.Bridge;
 using GarsaTo;
 
 public sealed partial class UISecretStage : UIStage
@@ -42,7 +41,7 @@ public sealed partial class UISecretStage : UIStage
 		// social list, the name label is left unchanged.
 		if (this.m_ssi.ownerId == UserStat.MyStat.Userid)
 		{
-			component.Text = PlayerInfo.name;
+			component.Text = PlayerInfo.nickname;
 			gameObject2.SetActive(true);
 		}
 		else
@@ -62,12 +61,12 @@ public sealed partial class UISecretStage : UIStage
 		case SecretStageInfo.SecretDungeonState.NOT_ENOUGH_STAR:
 			gameObject3.SetActive(false);
 			gameObject.SetActive(false);
-			Util.SetLoc(component3, "Common_NotEnoughStar", new object[0]);
+			Util.SetLocalize(component3, "Common_NotEnoughStar", new object[0]);
 			break;
 		case SecretStageInfo.SecretDungeonState.OPENABLE:
 			gameObject3.SetActive(true);
 			gameObject.SetActive(false);
-			Util.SetLoc(component3, "Common_CanOpenState", new object[0]);
+			Util.SetLocalize(component3, "Common_CanOpenState", new object[0]);
 			// OPENABLE counts down to the general close time, not to the entry's own end time.
 			this.SetRemainTimer(true);
 			break;
@@ -76,15 +75,15 @@ public sealed partial class UISecretStage : UIStage
 			gameObject.SetActive(false);
 			if (this.m_ssi.category == 1)
 			{
-				Util.SetLoc(component3, "Common_Beginner", new object[0]);
+				Util.SetLocalize(component3, "Common_Beginner", new object[0]);
 			}
 			else if (this.m_ssi.category == 2)
 			{
-				Util.SetLoc(component3, "Common_Intermediate", new object[0]);
+				Util.SetLocalize(component3, "Common_Intermediate", new object[0]);
 			}
 			else
 			{
-				Util.SetLoc(component3, "Common_Advanced", new object[0]);
+				Util.SetLocalize(component3, "Common_Advanced", new object[0]);
 			}
 			this.boss_icon.Clear();
 			this.SetRemainTimer(false);
@@ -95,15 +94,15 @@ public sealed partial class UISecretStage : UIStage
 			gameObject.SetActive(this.m_ssi.cleared);
 			if (this.m_ssi.category == 1)
 			{
-				Util.SetLoc(component3, "Common_Beginner", new object[0]);
+				Util.SetLocalize(component3, "Common_Beginner", new object[0]);
 			}
 			else if (this.m_ssi.category == 2)
 			{
-				Util.SetLoc(component3, "Common_Intermediate", new object[0]);
+				Util.SetLocalize(component3, "Common_Intermediate", new object[0]);
 			}
 			else
 			{
-				Util.SetLoc(component3, "Common_Advanced", new object[0]);
+				Util.SetLocalize(component3, "Common_Advanced", new object[0]);
 			}
 			base.SetDungeonBossUnitIcon(this.stage.boss_icon_rsc);
 			this.SetRemainTimer(false);
@@ -116,9 +115,9 @@ public sealed partial class UISecretStage : UIStage
 		// This branch covers a secret stage that can be opened while dungeonSet's beginnerToHard
 		// is 0 and adventure_point is -1. It replays a release on the button, which goes through
 		// the state switch instead of entering battle.
-		if (this.stage.type == Dungeon.DUNGEON_CATEGORY.SECRET && GeneralData.GetGeneralData().IsOpenableSecretDungeon && Game.dungeonSet.secretStageInfo.beginnerToHard == 0 && this.stage.adventure_point == -1)
+		if (this.stage.category == Dungeon.DUNGEON_CATEGORY.SECRET && GeneralData.GetGeneralData().IsOpenableSecretDungeon && Game.dungeonSet.secretStageInfo.beginnerToHard == 0 && this.stage.adventure_point == -1)
 		{
-			POINTER_INFO pointer_INFO = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
+			POINTER_INFO pointer_INFO = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
 			this.OnStageButton(ref pointer_INFO);
 		}
 		else
@@ -147,7 +146,7 @@ public sealed partial class UISecretStage : UIStage
 				{
 					HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.EQUIPMENT;
 					HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT;
-					Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_MANAGEMENT_POPUP);
+					Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 				};
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_EquipementIsFull", "Common_No", "Common_Yes", action, null);
 			}
@@ -169,7 +168,7 @@ public sealed partial class UISecretStage : UIStage
 		{
 			return;
 		}
-		Game.twSound.PlayUISound("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		switch (this.m_ssi.state)
 		{
 		case SecretStageInfo.SecretDungeonState.NOT_ENOUGH_STAR:
@@ -254,9 +253,9 @@ public sealed partial class UISecretStage : UIStage
 		int num = (int)(this.m_ssi.endTime - TWNetwork.EstimatedCurrentServerTime);
 		if (num >= 0)
 		{
-			int num2 = TimeDealer.RemainHour(num);
-			int num3 = TimeDealer.RemainMinute(num);
-			int num4 = TimeDealer.RemainSecond(num);
+			int num2 = TimeDealer.HMSToH(num);
+			int num3 = TimeDealer.HMSToM(num);
+			int num4 = TimeDealer.HMSToS(num);
 			this.m_remainTimeText.Text = string.Format("{0}{1:00}:{2:00}:{3:00}", new object[]
 			{
 				(num >= 600) ? "[#5a3737]" : "[#f00000]",
@@ -273,7 +272,7 @@ public sealed partial class UISecretStage : UIStage
 		// with an empty level label, so the next tap shows the expired toast.
 		if (this.m_ssi.ownerId == UserStat.MyStat.Userid)
 		{
-			Util.SetLoc(component, "Common_NotEnoughStar", new object[0]);
+			Util.SetLocalize(component, "Common_NotEnoughStar", new object[0]);
 			this.m_ssi.state = SecretStageInfo.SecretDungeonState.NOT_ENOUGH_STAR;
 		}
 		else
@@ -293,13 +292,13 @@ public sealed partial class UISecretStage : UIStage
 	{
 		HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.UNIT;
 		HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT_STATUS;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_MANAGEMENT_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 
 	private static void GotoHeroPubPopupState()
 	{
 		HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.EQUIPMENT;
 		HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_MANAGEMENT_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 }

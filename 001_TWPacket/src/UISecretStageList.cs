@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using GalvaZa.Bridge;
 using GarsaTo;
 
 public sealed partial class UISecretStageList : UIStageList
@@ -31,7 +30,7 @@ public sealed partial class UISecretStageList : UIStageList
 		if (flag)
 		{
 			GeneralData.GetGeneralData().isSecretDungeonShortCut = true;
-			TWNetwork.RequestPacket("TWReqFriendList").onSuccess = delegate(TWNetResult result)
+			TWNetwork.RequestPacket("TWReqFriendList").callback_DealWithResp = delegate(TWNetResult result)
 			{
 				TWNetResult pkt = TWNetwork.RequestPacket("TWReqSecretStageList");
 			};
@@ -44,7 +43,7 @@ public sealed partial class UISecretStageList : UIStageList
 	/// </summary>
 	public void SetSelectedMarkForSecretStage()
 	{
-		if (this.dungeon.type != Dungeon.DUNGEON_CATEGORY.SECRET)
+		if (this.dungeon.category != Dungeon.DUNGEON_CATEGORY.SECRET)
 		{
 			return;
 		}

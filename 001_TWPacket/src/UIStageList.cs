@@ -1,9 +1,7 @@
-using EZJson;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using GalvaZa.Bridge;
 using GarsaTo;
 
 public partial class UIStageList : MonoBehaviour
@@ -96,7 +94,7 @@ public partial class UIStageList : MonoBehaviour
 				if (normalStageListItemContainer != null)
 				{
 					this.scrollList.RemoveItem(j, false);
-					Util.DestoryGameObject(normalStageListItemContainer.gameObject);
+					Util.DestroyGameObject(normalStageListItemContainer.gameObject);
 					TWObjectPoolManager.GetInstance().Discard("Prefabs/Dungeon List Items/01Dungeon Normal List", normalStageListItemContainer.gameObject, false);
 				}
 			}

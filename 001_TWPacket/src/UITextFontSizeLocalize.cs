@@ -54,7 +54,7 @@ public sealed class UITextFontSizeLocalize : MonoBehaviour
         public string GetLanCode()
         {
             // 지원 언어 코드
-            string[] supportCode = LanguageCode.SupportedLanguage.Dump();
+            string[] supportCode = LanguageCode.SupportedLanguage.GetArray();
 
             // An empty code is returned when the enum value has no matching entry in the supported
             // code array.
@@ -120,7 +120,7 @@ public sealed class UITextFontSizeLocalize : MonoBehaviour
             for (int i = 0; fontSizeInfo != null && i < fontSizeInfo.Count; i++)
             {
                 // 지역화 언어에 일치되는 폰트 사이즈 정보를 찾았으면
-                if (LocalizedText.GetCurrentLanguage().Equals(fontSizeInfo[i].GetLanCode()))
+                if (LocalizedText.GetLanguage().Equals(fontSizeInfo[i].GetLanCode()))
                 {
                     // 해당 폰트 사이즈 할당
                     fontSize = fontSizeInfo[i].fontSize;

@@ -11,11 +11,11 @@ public sealed class UITowerDungeon : UIDungeon
 	protected override void OpenUI()
 	{
 		Battle.stTempBattleInfo.Clear();
-		TowerOfTreasureUIPopupState towerState = (TowerOfTreasureUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.TOWER_OF_TREASURE_POPUP);
-		Game.PushSubGameState(Game.SUB_GAME_STATE.TOWER_OF_TREASURE_POPUP);
-		TWNetwork.RequestPacket("TWReqTowerState").onSuccess = delegate(TWNetResult result)
+		TowerOfTreasureUIPopupState towerState = (TowerOfTreasureUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI);
+		TWNetwork.RequestPacket("TWReqTowerState").callback_DealWithResp = delegate(TWNetResult result)
 		{
-			if (result.isSuccess)
+			if (result.ReceivedPacketSucceeded)
 			{
 				towerState.ShowTowerState();
 			}
@@ -55,7 +55,7 @@ public sealed class UITowerDungeon : UIDungeon
 	protected override void OpenEffect()
 	{
 		SetNameText();
-		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.WORLD_MAP_POPUP);
+		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		worldMapUIPopupState.OpenMapEffectOfNormalDungeonCategory(this);
 	}
 

@@ -32,7 +32,7 @@ public sealed class UIWorldBossDungeon : UIDungeon
 
 		// 에너지 정보를 가져온다.
 		if ( this.energyGroup == null )
-			energyGroup = Util.GetObject<UnityEngine.Transform>(this.transform, "Title/Title/EnergyGroup");
+			energyGroup = Util.GetChild<UnityEngine.Transform>(this.transform, "Title/Title/EnergyGroup");
 
 		// Refreshes the counter right after the lookup. If "Title/Title/EnergyGroup" is not found,
 		// the counter is never touched.
@@ -67,10 +67,10 @@ public sealed class UIWorldBossDungeon : UIDungeon
 					this.energyGroup.gameObject.SetActive(true);	
 
 					// 텍스트 갱신
-					SpriteText text = Util.GetObject<SpriteText>(energyGroup, "Text");
+					SpriteText text = Util.GetChild<SpriteText>(energyGroup, "Text");
 					// Shows remaining over maximum attempts. For example, try_count 3 and
 					// world_boss_max_try_count 5 give "3/5".
-					text.Text = Util.ConcatenateString(GeneralData.GetGeneralData().worldbossInfo.try_count.ToString(), "/", GeneralData.GetGeneralData().world_boss_max_try_count.ToString());
+					text.Text = Util.Concat(GeneralData.GetGeneralData().worldbossInfo.try_count.ToString(), "/", GeneralData.GetGeneralData().world_boss_max_try_count.ToString());
 				}
 				else
 					this.energyGroup.gameObject.SetActive(false);
@@ -134,7 +134,7 @@ public sealed class UIWorldBossDungeon : UIDungeon
 		SetNameText();
 
 		// 보스전 Intro를 계산해주는걸 시도한다.
-		WorldMapUIPopupState worldMap = (Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_WORLD_MAP) as WorldMapUIPopupState);
+		WorldMapUIPopupState worldMap = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState);
 		// Expects the world-map popup sub-state to be a WorldMapUIPopupState, because the as-cast
 		// yields null for any other type.
 		worldMap.SetBossIntroTime(this);

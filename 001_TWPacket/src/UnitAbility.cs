@@ -78,7 +78,7 @@ public partial class UnitAbility
                 finalCri = 0f;
             }
 
-            float returnCri = Util.ClampFloat(finalCri, 2);
+            float returnCri = Util.RoundDecimal(finalCri, 2);
 
             return returnCri;
         }
@@ -127,7 +127,7 @@ public partial class UnitAbility
                 finRunOffChance = 0;
             }
 
-            float val = Util.ClampFloat(finRunOffChance, 2);
+            float val = Util.RoundDecimal(finRunOffChance, 2);
             return val;
         }
 
@@ -143,7 +143,7 @@ public partial class UnitAbility
         get
         {
             float rate = FinalEnv.runAwayRate;
-            return Util.ClampFloat(rate, 2);
+            return Util.RoundDecimal(rate, 2);
         }
     }
 
@@ -283,7 +283,7 @@ public partial class UnitAbility
 
         float getRoundValue(float value)
         {
-            return Util.ClampFloat(value, 2);
+            return Util.RoundDecimal(value, 2);
         }
 
 
@@ -455,7 +455,7 @@ public partial class UnitAbility
         /// </summary>
         float getGameValue(float value, float opCommon, float addOther, float itemTmp, int iroha = 2)
         {
-            return Util.ClampFloat(value + opCommon + addOther + itemTmp, iroha);
+            return Util.RoundDecimal(value + opCommon + addOther + itemTmp, iroha);
         }
 
         public int atk
@@ -471,7 +471,7 @@ public partial class UnitAbility
                 float bonus = 0.0f;
                 // bonus 0.1 adds 10% of pAtk, and only in battle state, in a battle-type dungeon,
                 // for the home team.
-                if (Game.GameState == Game.GAME_STATE.BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -500,7 +500,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_POWER) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pAtkEx * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_POWER_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -523,7 +523,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pDef * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -552,7 +552,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pDefEx * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -597,7 +597,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_RANK) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pRank * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_RANK_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -620,7 +620,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_RANK) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pRankEx * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_RANK_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -1039,7 +1039,7 @@ public partial class UnitAbility
         /// </summary>
         float getChargeClassValueC(float value, float op01, float op02)
         {
-            float baseVal = Util.ClampFloat(value + op01 + op02, 2);
+            float baseVal = Util.RoundDecimal(value + op01 + op02, 2);
             float r = 0f;
             if (baseVal > 0)
             {
@@ -1086,7 +1086,7 @@ public partial class UnitAbility
         }
         float getChargeClassValueG(float value, float op01, int iroha = 2)
         {
-            float r = Util.ClampFloat(value + (op01 / 100), iroha);
+            float r = Util.RoundDecimal(value + (op01 / 100), iroha);
             if (r > 0)
             {
                 if (r > 100)

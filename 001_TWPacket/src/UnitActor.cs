@@ -127,7 +127,7 @@ public sealed class UnitActor : TWActor
 
 		if(this.type == SETTING_TYPE.SKILLPREVIEWER_PARTY_MEMBER || this.type == SETTING_TYPE.SKILLGROW_PARTY_MEMBER)
 		{
-            SkillPreviewPopupState sps = Game.GetSubGSO(Game.SUB_GAME_STATE.SKILL_PREVIEW_POPUP_STATE) as SkillPreviewPopupState;
+            SkillPreviewPopupState sps = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
 			sps.izh++;
 		}
 	}
@@ -152,7 +152,7 @@ public sealed class UnitActor : TWActor
 	{
 		// Works only in the village. Actors without a UnitEffect or without base_unit are left
 		// unchanged.
-		if (Game.GameState != Game.GAME_STATE.VILLAGE)
+		if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
 			return;
 
 		GameObject unitsLayer = GameObject.Find("UnitsLayer");
@@ -383,7 +383,7 @@ public sealed class UnitActor : TWActor
     void CreateActorByType(SETTING_TYPE type)
     {
         m_normal_clip_objs = null;
-        string bundlePath = Util.AppendString("Prefabs/HeroGroup/", this.GetCA().charImageNumber.ToString(), "/");
+        string bundlePath = Util.Concat("Prefabs/HeroGroup/", this.GetCA().charImageNumber.ToString(), "/");
 
         switch (type)
         {
@@ -398,7 +398,7 @@ public sealed class UnitActor : TWActor
                     foreach (string charAniClipName in TPOCharAnimation.charAniClipName)
                     {
                         UnityEngine.Object obj 
-                            = Game.contents.LoadExcepted(bundlePath, Util.AppendString("AnimationClip/Normal/"
+                            = Game.contents.LoadExcepted(bundlePath, Util.Concat("AnimationClip/Normal/"
                                 , charAniClipName)
                                 , typeof(AnimationClip));
                         if (obj)
@@ -452,7 +452,7 @@ public sealed class UnitActor : TWActor
                      foreach (string charAniClipName in TPOCharAnimation.charAniClipName)
                      {
                          UnityEngine.Object obj
-                             = Game.contents.LoadExcepted(bundlePath, Util.AppendString("AnimationClip/Normal/"
+                             = Game.contents.LoadExcepted(bundlePath, Util.Concat("AnimationClip/Normal/"
                                  , charAniClipName)
                                  , typeof(AnimationClip));
                          if (obj)
@@ -851,7 +851,7 @@ public sealed class UnitActor : TWActor
     static List<UnitActor> IsCrashWidthOther(UnitActor actor)
     {
         List<UnitActor> retVal = new List<UnitActor>();
-        if (Game.GameState != Game.GAME_STATE.VILLAGE)
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
             return retVal;
         
         if (null == actor)

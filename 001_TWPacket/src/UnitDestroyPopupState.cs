@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using JsonFx.Json;
-using Shared;
 using UnityEngine;
 
 /// <summary>
@@ -84,8 +83,8 @@ public class UnitDestroyPopupState : PopupState
 		component = this.m_PopupBG.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
 		component.SetInputDelegate(new EZInputDelegate(this.ServerResultNoButtonDelegate));
 		this.m_textNo = this.m_PopupBG.transform.Find("Popup/BT01_No/Text_NO").GetComponent<SpriteText>();
-		this.m_textYes.Text = LocalizedText.enf("Common_Yes", new object[0]);
-		this.m_textNo.Text = LocalizedText.enf("Common_No", new object[0]);
+		this.m_textYes.Text = LocalizedText.GetText("Common_Yes", new object[0]);
+		this.m_textNo.Text = LocalizedText.GetText("Common_No", new object[0]);
 		this.m_textServerResultTitle = this.m_PopupBG.transform.Find("Popup/Text_Title").GetComponent<SpriteText>();
 		this.m_textServerResultWarning = this.m_PopupBG.transform.Find("Popup/Text_Warning").GetComponent<SpriteText>();
 		this.m_textServerResultAssetText = this.m_PopupBG.transform.Find("Popup/Asset/Text_Sale").GetComponent<SpriteText>();
@@ -95,34 +94,34 @@ public class UnitDestroyPopupState : PopupState
 		switch (this.m_type)
 		{
 		case UnitDestroyPopupState.DestroyType.Sell:
-			this.m_textServerResultWarning.Text = LocalizedText.enf("UnitDestroyPopupState_WarningExp_Sell", new object[0]);
-			this.m_textServerResultTitle.Text = LocalizedText.enf("Common_DoingSell", new object[0]);
-			this.m_textServerResultAssetText.Text = LocalizedText.enf("Common_CostOfSell", new object[0]);
+			this.m_textServerResultWarning.Text = LocalizedText.GetText("UnitDestroyPopupState_WarningExp_Sell", new object[0]);
+			this.m_textServerResultTitle.Text = LocalizedText.GetText("Common_DoingSell", new object[0]);
+			this.m_textServerResultAssetText.Text = LocalizedText.GetText("Common_CostOfSell", new object[0]);
 			break;
 		case UnitDestroyPopupState.DestroyType.PowerUp:
-			this.m_textServerResultWarning.Text = LocalizedText.enf("UnitDestroyPopupState_WarningExp_PowerUp", new object[0]);
-			this.m_textServerResultTitle.Text = LocalizedText.enf("Common_DoingPowerUp", new object[0]);
-			this.m_textServerResultAssetText.Text = LocalizedText.enf("Common_UseMoney", new object[0]);
+			this.m_textServerResultWarning.Text = LocalizedText.GetText("UnitDestroyPopupState_WarningExp_PowerUp", new object[0]);
+			this.m_textServerResultTitle.Text = LocalizedText.GetText("Common_DoingPowerUp", new object[0]);
+			this.m_textServerResultAssetText.Text = LocalizedText.GetText("Common_UseMoney", new object[0]);
 			break;
 		case UnitDestroyPopupState.DestroyType.Mix:
-			this.m_textServerResultWarning.Text = LocalizedText.enf("UnitDestroyPopupState_WarningExp_Evolution", new object[0]);
-			this.m_textServerResultTitle.Text = LocalizedText.enf("UnitDestroyPopupState_DoingMix", new object[0]);
-			this.m_textServerResultAssetText.Text = LocalizedText.enf("Common_UseMoney", new object[0]);
+			this.m_textServerResultWarning.Text = LocalizedText.GetText("UnitDestroyPopupState_WarningExp_Evolution", new object[0]);
+			this.m_textServerResultTitle.Text = LocalizedText.GetText("UnitDestroyPopupState_DoingMix", new object[0]);
+			this.m_textServerResultAssetText.Text = LocalizedText.GetText("Common_UseMoney", new object[0]);
 			break;
 		case UnitDestroyPopupState.DestroyType.MixSuccession:
-			this.m_textServerResultWarning.Text = LocalizedText.enf("UnitDestroyPopupState_WarningExp_Evolution", new object[0]);
-			this.m_textServerResultTitle.Text = LocalizedText.enf("UnitDestroyPopupState_DoingMix", new object[0]);
-			this.m_textServerResultAssetText.Text = LocalizedText.enf("Common_UseMoney", new object[0]);
+			this.m_textServerResultWarning.Text = LocalizedText.GetText("UnitDestroyPopupState_WarningExp_Evolution", new object[0]);
+			this.m_textServerResultTitle.Text = LocalizedText.GetText("UnitDestroyPopupState_DoingMix", new object[0]);
+			this.m_textServerResultAssetText.Text = LocalizedText.GetText("Common_UseMoney", new object[0]);
 			break;
 		case UnitDestroyPopupState.DestroyType.Transcent:
-			this.m_textServerResultWarning.Text = LocalizedText.enf("UnitDestroyPopupState_WarningExp_Transend", new object[0]);
-			this.m_textServerResultTitle.Text = LocalizedText.enf("Common_DoTranscend", new object[0]);
-			this.m_textServerResultAssetText.Text = LocalizedText.enf("Common_UseMoney", new object[0]);
+			this.m_textServerResultWarning.Text = LocalizedText.GetText("UnitDestroyPopupState_WarningExp_Transend", new object[0]);
+			this.m_textServerResultTitle.Text = LocalizedText.GetText("Common_DoTranscend", new object[0]);
+			this.m_textServerResultAssetText.Text = LocalizedText.GetText("Common_UseMoney", new object[0]);
 			break;
 		case UnitDestroyPopupState.DestroyType.Advance:
-			this.m_textServerResultWarning.Text = LocalizedText.enf("UnitDestroyPopupState_WarningExp_Advance", new object[0]);
-			this.m_textServerResultTitle.Text = LocalizedText.enf("UnitDestroyPopupState_DoingAdvance", new object[0]);
-			this.m_textServerResultAssetText.Text = LocalizedText.enf("Common_UseMoney", new object[0]);
+			this.m_textServerResultWarning.Text = LocalizedText.GetText("UnitDestroyPopupState_WarningExp_Advance", new object[0]);
+			this.m_textServerResultTitle.Text = LocalizedText.GetText("UnitDestroyPopupState_DoingAdvance", new object[0]);
+			this.m_textServerResultAssetText.Text = LocalizedText.GetText("Common_UseMoney", new object[0]);
 			break;
 		}
 		// The number is shown as given. For non-Sell types the Yes handler also compares it with
@@ -197,13 +196,13 @@ public class UnitDestroyPopupState : PopupState
 	/// </summary>
 	public static void ShowPopup(object param, UnitDestroyPopupState.DestroyType type, int value, Action endAction = null)
 	{
-		UnitDestroyPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_DESTROY_POPUP) as UnitDestroyPopupState;
+		UnitDestroyPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP) as UnitDestroyPopupState;
 		subGSO.m_endAction = endAction;
 		subGSO.m_type = type;
 		subGSO.m_value = value;
 		subGSO.m_ClearDestroyList();
 		subGSO.m_destroyParamList.Add(param);
-		Game.PushSubGameState(Game.SUB_GAME_STATE.UNIT_DESTROY_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP);
 	}
 
 	/// <summary>

@@ -157,26 +157,26 @@ public partial class UnitdetailinfoState : PopupState
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalizedText(GUI.transform, "02PowerUpResult/01Result_Success/Text_Success", "Common_PowerUpSuccess");
-		Util.SetLocalizedText(GUI.transform, "02PowerUpResult/02Result_Failure/Text_Failure", "Common_PowerUpFail");
-		Util.SetLocalizedText(GUI.transform, "Button_SummonMore/Button_Ok/Text", "UnitdetailinfoState_OneMoreSummon");
-		Util.SetLocalizedText(GUI.transform, "Button_SummonMore/Button_Ok/Currency/Text_Free", "Common_Free");
-		Util.SetLocalizedText(GUI.transform, "Button_SummonMore/Text", "UnitdetailinfoState_HaveAsset");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/05BasicInfoText/00Title", "Common_DefaultInfo");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/05BasicInfoText/01Level", "Common_Level");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/06AbilityInfoText/00Title", "Common_BasicAbility");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/06AbilityInfoText/01ATT", "Common_AttackPoint");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/06AbilityInfoText/02DEF", "Common_DefencePoint");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/06AbilityInfoText/03HP", "Common_HelathPoint");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/01Speed", "Common_AttackSpeed");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/02Critical", "Common_CriticalRate");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/03CriDamage", "Common_AddCiriticalRate");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/04Pierce", "Common_IgnoreDefence");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/05Hit", "Common_HitRate");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/06Dodge", "Common_EvasionRate");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/00Text_Title", "UnitdetailinfoState_SpecialAbility");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/08NormalSkillIcon/Title_Text", "Common_Skill");
-		Util.SetLocalizedText(GUI.transform, "HeroInfoUI/09AwakenSkillIcon/Title_Text", "Common_AwakenSkill");
+		Util.SetLocalize(GUI.transform, "02PowerUpResult/01Result_Success/Text_Success", "Common_PowerUpSuccess", new object[0]);
+		Util.SetLocalize(GUI.transform, "02PowerUpResult/02Result_Failure/Text_Failure", "Common_PowerUpFail", new object[0]);
+		Util.SetLocalize(GUI.transform, "Button_SummonMore/Button_Ok/Text", "UnitdetailinfoState_OneMoreSummon", new object[0]);
+		Util.SetLocalize(GUI.transform, "Button_SummonMore/Button_Ok/Currency/Text_Free", "Common_Free", new object[0]);
+		Util.SetLocalize(GUI.transform, "Button_SummonMore/Text", "UnitdetailinfoState_HaveAsset", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/05BasicInfoText/00Title", "Common_DefaultInfo", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/05BasicInfoText/01Level", "Common_Level", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/06AbilityInfoText/00Title", "Common_BasicAbility", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/06AbilityInfoText/01ATT", "Common_AttackPoint", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/06AbilityInfoText/02DEF", "Common_DefencePoint", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/06AbilityInfoText/03HP", "Common_HelathPoint", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/01Speed", "Common_AttackSpeed", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/02Critical", "Common_CriticalRate", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/03CriDamage", "Common_AddCiriticalRate", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/04Pierce", "Common_IgnoreDefence", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/05Hit", "Common_HitRate", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/06Dodge", "Common_EvasionRate", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/00Text_Title", "UnitdetailinfoState_SpecialAbility", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/08NormalSkillIcon/Title_Text", "Common_Skill", new object[0]);
+		Util.SetLocalize(GUI.transform, "HeroInfoUI/09AwakenSkillIcon/Title_Text", "Common_AwakenSkill", new object[0]);
 	}
 
 	public override void __n4d7b3ef7300acf70c892d832()
@@ -201,7 +201,7 @@ public partial class UnitdetailinfoState : PopupState
 			if (m_MouseDownonUI && !Game.DidAnyHitUI() && Time.realtimeSinceStartup - m_PressTime >= m_HoldDurationTask)
 			{
 				// Builds a TAP event so the close handler's TAP filter lets it through.
-				POINTER_INFO pointerInfo = Util.MakePointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
+				POINTER_INFO pointerInfo = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
 				InfoCloseDelegate(ref pointerInfo);
 			}
 			m_MouseDownonUI = false;
@@ -291,9 +291,9 @@ public partial class UnitdetailinfoState : PopupState
 		m_PetRotationButton = null;
 		// If the hero pub popup sits below this one with its list scrolled past 0, it is flagged
 		// to reset its scroll.
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HERO_PUB_UI_PUP_UP_STATE))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
 		{
-			HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUB_UI_PUP_UP_STATE) as HeroPubUIPopupState;
+			HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 			if (heroPubUIPopupState.UnitViewer.PrevScrollPosition > 0f)
 			{
 				heroPubUIPopupState.IsScrollInitialize = true;
@@ -327,7 +327,7 @@ public partial class UnitdetailinfoState : PopupState
 		}
 		SpriteText component = GUI.transform.Find("HeroInfoUI/Gacha_Number_Left").GetComponent<SpriteText>();
 		// Shows the remaining count, for example Max 10 and current 3 gives 7 of 10.
-		Util.SetLocalizedText(component, "UnitdetailinfoState_ContinueGacha", MaxNumber - currentNumber, MaxNumber);
+		Util.SetLocalize(component, "UnitdetailinfoState_ContinueGacha", MaxNumber - currentNumber, MaxNumber);
 		component.gameObject.SetActive(true);
 	}
 
@@ -401,7 +401,7 @@ public partial class UnitdetailinfoState : PopupState
 		m_MaxLvAni.Stop("NumberPlusAni");
 		m_MaxLvAni.Rewind();
 		SpriteText component = m_MaxLvAni.GetComponent<SpriteText>();
-		component.color = Color.yellow;
+		component.Color = Color.yellow;
 		Transform transform = m_MaxLvAni.transform;
 		transform.localScale = Vector3.one;
 	}
@@ -470,7 +470,7 @@ public partial class UnitdetailinfoState : PopupState
 			{
 				return;
 			}
-			var obj = Game.GetSubGSO(Game.SUB_GAME_STATE.SKILL_PREVIEW_POP_UP_STATE) as SkillPreviewPopupState;
+			var obj = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
 			// The stored index is zero-based, and the preview takes the one-based skill number.
 			obj.ShowSkillPreview(m_CurrentInfoUnit.rsc_id, m_NormalCurrentSkillNumber + 1, m_CurrentInfoUnit.Level);
 		}
@@ -560,7 +560,7 @@ public partial class UnitdetailinfoState : PopupState
 			return;
 		}
 		// Only RARE and FAVOR start another summon. Any other currency type does nothing.
-		switch (m_GachaInfo.__n4bf5122f344554c53bde2ebb)
+		switch (m_GachaInfo.currencyType)
 		{
 		case Shop.CurrencyType.RARE:
 			GameUI.Instance.RareGachaButton(m_GachaInfo);
@@ -578,6 +578,6 @@ public partial class UnitdetailinfoState : PopupState
 			return;
 		}
 		UnitReviewPopupState.NavigateToReview(m_CurrentInfoUnit);
-		Game.twSound.PlaySE("UI_Button_Click", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
 	}
 }

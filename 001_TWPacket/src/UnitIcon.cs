@@ -1,4 +1,3 @@
-using SMFramework;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -254,11 +253,11 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
         // Power-up level 3 shows as "+3"; zero or less clears the text.
         if (m_unit.powerUpLevel > 0)
         {
-            Util.SetText( powerUpLv, "+" + m_unit.powerUpLevel.ToString() );
+            Util.SetLocalizeText( powerUpLv, "+" + m_unit.powerUpLevel.ToString() );
         }
         else
         {        
-            Util.SetText( powerUpLv,string.Empty );
+            Util.SetLocalizeText( powerUpLv,string.Empty );
         }
         powerUpLv.Hide(false);
 
@@ -275,7 +274,7 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
                 : "*";
             starOne = starNext + star_c;
         }
-        Util.SetText( star, starOne );
+        Util.SetLocalizeText( star, starOne );
         star.Hide(false);
 	}
 
@@ -350,7 +349,7 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
 
         // Layers are set after the marks and sprite exist. SetLayer then puts the icon and all its
         // children, inactive ones included, on modelessUILayer.
-        Util.AddChildLayer(gameObject, Game.modelessLayer);
+        Util.SetSpriteLayer(gameObject, Game.modelessLayer);
         gameObject.layer = Game.modelessUILayer;    // 오브젝트 소팅(우선순위)을 신경쓰지 않아도 항상 이팩트보다 위에 나타날 수 있도록 GUI 레이어에 넣는다
         SetLayer( gameObject.layer );
         SetSize(iconSize.x, iconSize.y);
@@ -484,7 +483,7 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
         {
             SetMark(MarkType.TARGET);
             // The label is set after SetMark so the TARGET entry exists.
-            Util.SetText( tMarkDic[MarkType.TARGET].transform, "TEXT", "Common_Target" );
+            Util.SetLocalize( tMarkDic[MarkType.TARGET].transform, "TEXT", "Common_Target", new object[0]);
         }
         else
         {
@@ -497,7 +496,7 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
         if (val)
         {
             SetMark(MarkType.MATERIAL);
-            Util.SetText( tMarkDic[MarkType.MATERIAL].transform, "TEXT", "Common_Material" );
+            Util.SetLocalize( tMarkDic[MarkType.MATERIAL].transform, "TEXT", "Common_Material", new object[0]);
         }
         else
         {

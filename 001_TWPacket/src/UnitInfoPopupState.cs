@@ -1,5 +1,4 @@
 using System.Runtime.CompilerServices;
-using Shared;
 using UnityEngine;
 
 public partial class UnitInfoPopupState : PopupState
@@ -41,36 +40,36 @@ public partial class UnitInfoPopupState : PopupState
 	/// </summary>
 	public static void ShowDisplay(TWUnitInstance unit, PopupState.PopupPosition popupPositionType = PopupState.PopupPosition.BUTTON, bool showBuy = false, UnitInfoPopupState.CloseAction endAction = null)
 	{
-		UnitInfoPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_INFO) as UnitInfoPopupState;
+		UnitInfoPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI) as UnitInfoPopupState;
 		subGSO.m_twUnitInstance = unit;
 		subGSO.m_popupPositionType = popupPositionType;
 		subGSO.m_bShowBuy = showBuy;
 		subGSO.m_endAction = endAction;
 		subGSO.m_selectedAction = null;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.UNIT_INFO);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI);
 	}
 
 	public static void ShowDisplay(TWUnitInstance unit, PopupState.PopupPosition popupPositionType = PopupState.PopupPosition.BUTTON, bool showBuy = false, UnitInfoPopupState.CloseAction endAction = null, UnitInfoPopupState.CloseAction selectedAction = null)
 	{
-		UnitInfoPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_INFO) as UnitInfoPopupState;
+		UnitInfoPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI) as UnitInfoPopupState;
 		subGSO.m_twUnitInstance = unit;
 		subGSO.m_popupPositionType = popupPositionType;
 		subGSO.m_bShowBuy = showBuy;
 		subGSO.m_endAction = endAction;
 		subGSO.m_selectedAction = selectedAction;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.UNIT_INFO);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI);
 	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetTransformDataLocalizeText(this.m_PopupBG.transform, "Popup/02Text/01Att", "Common_AttackPoint", new object[0]);
-		Util.SetTransformDataLocalizeText(this.m_PopupBG.transform, "Popup/02Text/02Def", "Common_DefencePoint", new object[0]);
-		Util.SetTransformDataLocalizeText(this.m_PopupBG.transform, "Popup/02Text/03HP", "Common_HelathPoint", new object[0]);
-		Util.SetTransformDataLocalizeText(this.m_PopupBG.transform, "Popup/02Text/04Skill_Title", "Common_Skill", new object[0]);
-		Util.SetTransformDataLocalizeText(this.m_PopupBG.transform, "Popup/02Text/05Awaken_Title", "Common_AwakenSkill", new object[0]);
-		Util.SetTransformDataLocalizeText(this.m_PopupBG.transform, "Popup/05Button_Cancel/Text", "Common_Close", new object[0]);
-		Util.SetTransformDataLocalizeText(this.m_PopupBG.transform, "Popup/03Button_Ok/Text", "Common_Confirm", new object[0]);
-		Util.SetTransformDataLocalizeText(this.m_PopupBG.transform, "Popup/04Button_Buy/Text", "Common_Buy", new object[0]);
+		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/01Att", "Common_AttackPoint", new object[0]);
+		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/02Def", "Common_DefencePoint", new object[0]);
+		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/03HP", "Common_HelathPoint", new object[0]);
+		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/04Skill_Title", "Common_Skill", new object[0]);
+		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/05Awaken_Title", "Common_AwakenSkill", new object[0]);
+		Util.SetLocalize(this.m_PopupBG.transform, "Popup/05Button_Cancel/Text", "Common_Close", new object[0]);
+		Util.SetLocalize(this.m_PopupBG.transform, "Popup/03Button_Ok/Text", "Common_Confirm", new object[0]);
+		Util.SetLocalize(this.m_PopupBG.transform, "Popup/04Button_Buy/Text", "Common_Buy", new object[0]);
 	}
 
 	/// <summary>
@@ -117,7 +116,7 @@ public partial class UnitInfoPopupState : PopupState
 	/// </summary>
 	public override void __n4d7b3ef7300acf70c892d832()
 	{
-		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.TOTEM_SKILL))
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
 		{
 			if (Game.CountSubGameStateStack == 2)
 			{

@@ -79,7 +79,7 @@ public class UnitLog {
             
             // Polls once per frame. The snapshot is updated once any response arrives, whatever
             // its outcome.
-            while (result.isRecved == false)
+            while (result.process_finished == false)
             {
                 yield return new WaitForEndOfFrame();
             }
@@ -123,7 +123,7 @@ public class UnitLog {
             args.Add(f_cur_equip == true ? (n_cur_equip == true ? 1 : 2) : 0);
             TWNetResult result = TWNetwork.RequestPacket("TWReqWriteAttributeLog", args);
 
-            while(result.isRecved == false)
+            while(result.process_finished == false)
             {
                 yield return new WaitForEndOfFrame();
             }

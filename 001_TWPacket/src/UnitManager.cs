@@ -61,7 +61,7 @@ public class UnitManager
     {
         // Only PURPOSE_GACHA resource ids are searched; anything else returns null.
         GarsaTo.Unit rsc = UnitSys.get_unit_det( nRsc_ID );
-        if ( rsc.Purpose != GarsaTo.Unit.PurposeType.PURPOSE_GACHA )
+        if ( rsc.purpose_type != GarsaTo.Unit.PurposeType.PURPOSE_GACHA )
         {
             // 존재할 수 없는 UnitID
             return null;

@@ -9,33 +9,33 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 	/// <summary>
 	/// Picks the starting step: 1 inside a battle, otherwise 2.
 	/// </summary>
-	public override void __n4bf5122f344554c53bde2ebb()
+	public override void Init()
 	{
-		this.lik = TutorialManager.TutorialType.UnitPowerup;
-		this.lij = TutorialProcessType.PowerEnhance;
-		this.lil = 11;
-		if (Game.GameState == Game.GAME_STATE.Battle)
+		this.curTutorialType = TutorialManager.TutorialType.UnitPowerup;
+		this.processType = TutorialProcessType.NonForced;
+		this.maxProcess = 11;
+		if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
 		{
-			this.qru = 1;
+			this.CurProcessNum = 1;
 		}
 		else
 		{
-			this.qru = 2;
+			this.CurProcessNum = 2;
 		}
 	}
 
 	/// <summary>
-	/// Runs the step held in qru and ignores the argument. Every path reaches the base call, either
+	/// Runs the step held in CurProcessNum and ignores the argument. Every path reaches the base call, either
 	/// directly or through the re-entry in steps 6 to 8.
 	/// </summary>
-	public override void __ndbc1b4c900ffe48d575b5da5(int a = -1)
+	public override void CheckNowStateAndProcess(int a = -1)
 	{
-		switch (this.qru)
+		switch (this.CurProcessNum)
 		{
 			case 1:
 				TutorialOpenDisplayPopupState.jfr(TutorialOpenDisplayPopupState.TutorialOpenType.BuildingIntroduce, delegate ()
 				{
-					this.lio();
+					this.UpdateScripts();
 					Battle.psr.bby();
 				});
 				break;
@@ -45,10 +45,10 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				GameUI.Instance.TutorialLock();
 				GameUI.Instance.ConditionDelayedAction(delegate ()
 				{
-					VillageSideIconManager.qjx.fnt(IconType.VillageTapUnit, true);
-					DungeonGuidePopupState.hfe(VillageSideIconManager.qjx.fnt(IconType.VillageTapUnit, 0).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+					VillageSideIconManager.Instance.ScrollTo(IconType.VillageTapUnit, true);
+					DungeonGuidePopupState.hfe(VillageSideIconManager.Instance.GetSideIconObject(IconType.VillageTapUnit, 0).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
 					GameUI.Instance.TutorialUnlock();
-				}, () => VillageSideIconManager.qjx.fnt(IconType.VillageTapUnit, 0) != null);
+				}, () => VillageSideIconManager.Instance.GetSideIconObject(IconType.VillageTapUnit, 0) != null);
 				break;
 			case 3:
 				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.POWER_ENHANCE_1);
@@ -73,32 +73,32 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				// step.
 				GameUI.Instance.ConditionDelayedAction(delegate ()
 				{
-					this.lio();
-					this.__ndbc1b4c900ffe48d575b5da5(-1);
+					this.UpdateScripts();
+					this.CheckNowStateAndProcess(-1);
 				}, () => TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.UnitPowerupTarget) && TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.UnitPowerupMaterial) && TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.UnitPowerupCost));
 				break;
 			}
 			case 5:
 				HeroPubUIPopupState.hxn = 3;
 				HeroPubUIPopupState.hxo = 1;
-				Game.PushSubGameState(Game.SUB_GAME_STATE.HeroPubUI);
+				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 				GameUI.SetVisibleInfoUI(false, true);
 				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.POWERUP);
 				break;
 			case 6:
 			{
-				HeroPubUIPopupState heroPubUISubGameState2 = Game.GetSubGSO(Game.SUB_GAME_STATE.HeroPubUI) as HeroPubUIPopupState;
+				HeroPubUIPopupState heroPubUISubGameState2 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				GameUI.Instance.TutorialLock();
 				// The indexer throws if key 1201 is absent.
 				TutorialInstance ti = Game.tutorialInstanceDic[1201L];
-				// With no valid unit, the whole tutorial is marked cleared and qru jumps to 12. No
+				// With no valid unit, the whole tutorial is marked cleared and CurProcessNum jumps to 12. No
 				// case matches 12, so the re-entry runs only the base call. The unlock balances
 				// the lock taken above.
 				if (!UnitManager.lwx(ti.lir))
 				{
 					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, null);
-					this.qru = 12;
-					this.__ndbc1b4c900ffe48d575b5da5(-1);
+					this.CurProcessNum = 12;
+					this.CheckNowStateAndProcess(-1);
 					GameUI.Instance.TutorialUnlock();
 					return;
 				}
@@ -120,7 +120,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 			}
 			case 7:
 			{
-				HeroPubUIPopupState heroPubUISubGameState3 = Game.GetSubGSO(Game.SUB_GAME_STATE.HeroPubUI) as HeroPubUIPopupState;
+				HeroPubUIPopupState heroPubUISubGameState3 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				TutorialInstance ti2 = Game.tutorialInstanceDic[1201L];
 				// Unit 1201 is tapped first, then the arrow moves on to unit 1202.
 				heroPubUISubGameState3.qnu.TapIcon(UnitManager.rth(ti2.lir));
@@ -128,8 +128,8 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				if (!UnitManager.lwx(ti2.lir))
 				{
 					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, null);
-					this.qru = 12;
-					this.__ndbc1b4c900ffe48d575b5da5(-1);
+					this.CurProcessNum = 12;
+					this.CheckNowStateAndProcess(-1);
 					return;
 				}
 				else
@@ -149,13 +149,13 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 			}
 			case 8:
 			{
-				HeroPubUIPopupState heroPubUISubGameState4 = Game.GetSubGSO(Game.SUB_GAME_STATE.HeroPubUI) as HeroPubUIPopupState;
+				HeroPubUIPopupState heroPubUISubGameState4 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				TutorialInstance ti3 = Game.tutorialInstanceDic[1202L];
 				if (!UnitManager.lwx(ti3.lir))
 				{
 					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, null);
-					this.qru = 12;
-					this.__ndbc1b4c900ffe48d575b5da5(-1);
+					this.CurProcessNum = 12;
+					this.CheckNowStateAndProcess(-1);
 					return;
 				}
 				else
@@ -177,10 +177,10 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 			case 9:
 			{
 				GameUI.Instance.TutorialLock();
-				HeroPubUIPopupState heroPubUISubGameState5 = Game.GetSubGSO(Game.SUB_GAME_STATE.HeroPubUI) as HeroPubUIPopupState;
+				HeroPubUIPopupState heroPubUISubGameState5 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				PowerupTabPanel componentInChildren = (heroPubUISubGameState5.qnt as HeroPowerupTabPanel).CurrentSubTabPanel as PowerupTabPanel;
 				// A synthetic RELEASE event stands in for the player's button press.
-				POINTER_INFO ptd = Util.lyi(POINTER_INFO.INPUT_EVENT.RELEASE, null);
+				POINTER_INFO ptd = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
 				componentInChildren.OnPowerupButton(ref ptd);
 				GameUI.Instance.ConditionDelayedAction(delegate ()
 				{
@@ -188,33 +188,33 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 					GameUI.Instance.TutorialUnlock();
 				}, delegate ()
 				{
-					PowerUpPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.POWERUP) as PowerUpPopupState;
+					PowerUpPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP) as PowerUpPopupState;
 					// Waits until the powerup popup is on top and its animation has stopped, so
 					// the arrow lands on a settled button.
-					return Game.TopSubGameState == Game.SUB_GAME_STATE.POWERUP && !subGSO.qnx.animation.isPlaying;
+					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP && !subGSO.qnx.animation.isPlaying;
 				});
 				break;
 			}
 			case 10:
 			{
 				GameUI.Instance.TutorialLock();
-				PowerUpPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.POWERUP) as PowerUpPopupState;
-				POINTER_INFO ptd2 = Util.lyi(POINTER_INFO.INPUT_EVENT.RELEASE, null);
+				PowerUpPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP) as PowerUpPopupState;
+				POINTER_INFO ptd2 = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
 				subGSO.itz(ref ptd2);
 				GameUI.Instance.ConditionDelayedAction(delegate ()
 				{
-					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup4, delegate ()
+					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, delegate ()
 					{
 						GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.POWERUP_RESULT);
 						GameUI.Instance.TutorialUnlock();
 					});
-				}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.VILLAGE);
+				}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_NONE);
 				break;
 			}
 			case 11:
-				this.lio();
+				this.UpdateScripts();
 				break;
 		}
-		base.__ndbc1b4c900ffe48d575b5da5(-1);
+		base.CheckNowStateAndProcess(-1);
 	}
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using ClientCommon;
 
 public class UnitReviewListItemData : IListData
 {

@@ -1,9 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ClientCommon;
-using WtRSCProtocol;
-using ClientData;
-using ClientUtil;
 
 public partial class UnitReviewPopupState : PopupState
 {
@@ -54,33 +50,33 @@ public partial class UnitReviewPopupState : PopupState
 	/// </summary>
 	public static void ShowPopup( TWUnitInstance i_pInstance )
 	{
-		UnitReviewPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_REVIEW_POPUP) as UnitReviewPopupState;
+		UnitReviewPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_REVIEW) as UnitReviewPopupState;
 		state.m_pInstance = i_pInstance;
 		
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.COLLECTION_UNIT_POPUP))
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_COLLECTION_UI))
 		{
-			CollectionUIPopupState collectState = Game.GetSubGSO(Game.SUB_GAME_STATE.COLLECTION_UNIT_POPUP) as CollectionUIPopupState;
+			CollectionUIPopupState collectState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_COLLECTION_UI) as CollectionUIPopupState;
 			// Closes tutorial key popup 1, which Exit reopens with OperateTutorialKeyPopup(1)
 			// while the collection popup is still stacked.
 			collectState.CloseTutorialKeyPopup(1);
 		}
 		
-		Game.PushSubGameState(Game.SUB_GAME_STATE.UNIT_REVIEW_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_REVIEW);
 	}
 
 	public override void Enter()
 	{
-		Util.SetLocalizeText(m_uiPopup.transform, "Text_Empty", "UnitReviewPopupState_Nothing");
+		Util.SetLocalize(m_uiPopup.transform, "Text_Empty", "UnitReviewPopupState_Nothing", new object[0]);
 
-		Util.SetLocalizeText(m_uiPopup.transform, "Text_Arrange_1", "UnitReviewPopupState_Recently");
-		Util.SetLocalizeText(m_uiPopup.transform, "Text_Arrange_2", "UnitReviewPopupState_Recommend");
+		Util.SetLocalize(m_uiPopup.transform, "Text_Arrange_1", "UnitReviewPopupState_Recently", new object[0]);
+		Util.SetLocalize(m_uiPopup.transform, "Text_Arrange_2", "UnitReviewPopupState_Recommend", new object[0]);
 	}
 
 	public override void Exit()
 	{
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.COLLECTION_UNIT_POPUP))
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_COLLECTION_UI))
 		{
-			CollectionUIPopupState collectState = Game.GetSubGSO(Game.SUB_GAME_STATE.COLLECTION_UNIT_POPUP) as CollectionUIPopupState;
+			CollectionUIPopupState collectState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_COLLECTION_UI) as CollectionUIPopupState;
 			collectState.OperateTutorialKeyPopup(1);
 		}
 		
@@ -238,7 +234,7 @@ public partial class UnitReviewPopupState : PopupState
 			m_pMoreBtn = pMoreContainer.transform.FindChild("Button").GetComponent<UIButton>();
 			m_pMoreBtn.SetInputDelegate( this.OnRequestMoreReview );
 
-			Util.SetLocalizeText(pMoreContainer.transform, "Text", "Common_MoreReview");
+			Util.SetLocalize(pMoreContainer.transform, "Text", "Common_MoreReview", new object[0]);
 		
 			m_pReviewScrollList.AddItem( pMoreContainer );
 		}
@@ -264,9 +260,9 @@ public partial class UnitReviewPopupState : PopupState
 		i_pContainer.Data = i_pReview;
 
 		// 추천한 사람 정보
-		Util.SetLocalizeText(i_pContainer.transform, "02Button/01Good/Text_Good", "UnitReviewPopupState_Good");
-		Util.SetLocalizeText(i_pContainer.transform, "02Button/02Bad/Text_Bad", "UnitReviewPopupState_Bad");
-		Util.SetLocalizeText(i_pContainer.transform, "02Button/03Fun/Text_Fun", "UnitReviewPopupState_Fun");
+		Util.SetLocalize(i_pContainer.transform, "02Button/01Good/Text_Good", "UnitReviewPopupState_Good", new object[0]);
+		Util.SetLocalize(i_pContainer.transform, "02Button/02Bad/Text_Bad", "UnitReviewPopupState_Bad", new object[0]);
+		Util.SetLocalize(i_pContainer.transform, "02Button/03Fun/Text_Fun", "UnitReviewPopupState_Fun", new object[0]);
 
 		if(i_pReview.eReviewitemType == UnitReviewListItemData.ReviewType.BEST_REVIEW)
 		{
@@ -341,7 +337,7 @@ public partial class UnitReviewPopupState : PopupState
 			return;
 
 		Game.PopSubGameState();
-		Game.twSound.PlaySFX( "UI_Button_Click", false );
+		Game.twSound.SE_Play( "UI_Button_Click", false );
 	}
 
 	// 탭 전환 요청이 tap 중복되지 않도록 지연 처리
@@ -502,7 +498,7 @@ public partial class UnitReviewPopupState : PopupState
 
 	void OnFinishFocusChangeRecommend()
 	{
-		if(Game.IsStackedSubGameState( Game.SUB_GAME_STATE.UNIT_REVIEW_POPUP ))
+		if(Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_REVIEW ))
 		{
 			m_bFocusChangeRecommend = false;
 			return;
@@ -513,7 +509,7 @@ public partial class UnitReviewPopupState : PopupState
 	{
 		TWNetResult res = TWNetwork.RequestPacket( "TWReqBoardUnitReviewDelete", m_pInstance.rsc_id );
 		// The list reloads only when the delete succeeds.
-		res.successDelegate = OnDeleteConfirmed;
+		res.callback_DealWithResp = OnDeleteConfirmed;
 	}
 
 	void OnDeleteConfirmed(TWNetResult result)

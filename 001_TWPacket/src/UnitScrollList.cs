@@ -259,7 +259,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
 
     public void SortUnit()
     {
-        SortUnit((UNIT_SORT_TYPE)UserDataManager.Instance.UnitSortType);
+        SortUnit((UNIT_SORT_TYPE)UserDataManager.GetCurrentUserData.UnitSortType);
     }
 
     public void SortUnit(UNIT_SORT_TYPE sortType)
@@ -434,7 +434,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
         m_scrollList.viewableArea = new Vector2(SlotSize.x * ColumnCount + SlotPadding.x * ColumnCount, 530);
         m_scrollList.orientation = UIScrollList.ORIENTATION.VERTICAL;
         m_scrollList.itemSpacing = SlotPadding.y;
-        layer = LayerMask.NameToLayer(WTLayerMaskDef.Popup.Name);
+        layer = LayerMask.NameToLayer(WTLayerMaskDef.Popup.ModelessUI);
         gameObject.layer = layer;
 
         var icon = transform.Find("Icon").gameObject;
@@ -644,10 +644,10 @@ public sealed partial class UnitScrollList : MonoBehaviour
 
     private void OnAddSlotExcute()
     {
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HERO_PUB_STATE))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
         {
             HeroPubUIPopupState UIPopopState =
-                Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUB_STATE) as HeroPubUIPopupState;
+                Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 
             UIPopopState.CallHeroTumbler();
         }
@@ -661,18 +661,18 @@ public sealed partial class UnitScrollList : MonoBehaviour
         // Add tiles do not respond during PartySetting tutorial steps 6 and 9.
         if (TutorialManager.IsTutorialPlaying)
         {
-            if (TutorialManager.CurrentTutorialProcess.TutorialType == TutorialManager.TutorialType.PartySetting)
+            if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.PartySetting)
             {
-                if (TutorialManager.CurrentTutorialProcess.StepIndex == 6 || TutorialManager.CurrentTutorialProcess.StepIndex == 9)
+                if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 6 || TutorialManager.CurrentTutorialProcess.CurProcessNum == 9)
                 {
                     return;
                 }
             }
         }
 
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HERO_PUB_STATE))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
         {
-            var heroPub = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUB_STATE) as HeroPubUIPopupState;
+            var heroPub = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 
             if (heroPub.IsActiveAnuouncementPopup() || heroPub.IsActiveFreeGetPopup())
                 return;
@@ -699,7 +699,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
             // TapIcon ignores units that are not in the list, so a tap on an empty slot, whose
             // Data is null, does nothing.
             if (m_iconTapDel != null)
-                TapIcon(info.targetZone.Data as TWUnitInstance);
+                TapIcon(info.targetObj.Data as TWUnitInstance);
 
             m_bPressed = false;
             m_pressUnit = null;
@@ -707,7 +707,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
         else if (info.evt == POINTER_INFO.INPUT_EVENT.PRESS)
         {
             m_bPressed = true;
-            m_pressUnit = info.targetZone.Data as TWUnitInstance;
+            m_pressUnit = info.targetObj.Data as TWUnitInstance;
             m_pressTimer = 0;
         }
         else if (info.evt == POINTER_INFO.INPUT_EVENT.RELEASE ||
@@ -721,7 +721,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
         {
             // Squared lengths are compared to avoid a square root. A drag past the scroll
             // threshold cancels the pending long press.
-            if (Vector3.SqrMagnitude(info.current - info.start) > m_scrollList.dragThreshold * m_scrollList.dragThreshold)
+            if (Vector3.SqrMagnitude(info.current_pos - info.start_pos) > m_scrollList.dragThreshold * m_scrollList.dragThreshold)
             {
                 m_bPressed = false;
                 m_pressUnit = null;
@@ -770,7 +770,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
 
     public static void SortUnitList(List<TWUnitInstance> unitList)
     {
-        SortUnitList(unitList, (UNIT_SORT_TYPE)UserDataManager.Instance.UnitSortType);
+        SortUnitList(unitList, (UNIT_SORT_TYPE)UserDataManager.GetCurrentUserData.UnitSortType);
     }
 
     public enum UNIT_SORT_TYPE
@@ -992,7 +992,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
             {
                 SpriteRoot spr = obj.GetComponent<SpriteRoot>();
                 sm_slot.RemoveSprite(spr);
-                spr.managed = false;
+                spr.Managed = false;
             }
         }
 

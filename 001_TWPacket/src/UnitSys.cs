@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using GarsaTo;
-using WtRSCProtocol;
 
 public static partial class UnitSys
 {
@@ -68,13 +67,13 @@ public static partial class UnitSys
     //----------------------------------------------------------
     public static string GetClassNameWithUnit(Unit unit)
     {
-		switch (unit.type)
+		switch (unit.class_type)
 		{
-		case Unit.ClassType.Defense:	return LocalizedText.Get("UnitSys_Defense");
-		case Unit.ClassType.Attack:		return LocalizedText.Get("UnitSys_Attack");
-		case Unit.ClassType.Support:	return LocalizedText.Get("UnitSys_Support");
+		case Unit.ClassType.Defense:	return LocalizedText.GetText("UnitSys_Defense");
+		case Unit.ClassType.Attack:		return LocalizedText.GetText("UnitSys_Attack");
+		case Unit.ClassType.Support:	return LocalizedText.GetText("UnitSys_Support");
 		// Unknown class types show the Support text.
-		default: return LocalizedText.Get("UnitSys_Support");
+		default: return LocalizedText.GetText("UnitSys_Support");
 		}
     }
 

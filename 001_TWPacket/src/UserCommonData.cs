@@ -52,28 +52,81 @@ public class UserCommonData
     private int m_formationSkillRangCount;
     private bool m_bFormationSkillRangeFullData;
 
+    /// <summary>
+    /// Each key is the name of the value it stores.
+    /// </summary>
+    public UserCommonData()
+    {
+        m_strKeyLastBingoEventID = "LastBingoEventID";
+        m_strKeyLastBattleTeamNo = "LastBattleTeamNo";
+        m_strKeyLastConnectedDate = "LastConnectedDate";
+        m_strKeyFriendRegFromIDPlus = "FriendRegFromIDPlus";
+        m_strKeyPreventAutoMode = "PreventAutoMode";
+        m_strKeyFormationSkillRange = "FormationSkillRange";
+        m_strKeyFormationSkillRangeFullData = "FormationSkillRangeFullData";
+        m_gameSettingDict = new Dictionary<string, bool>();
+        m_gameSoundDict = new Dictionary<string, bool>();
+    }
+
+    /// <summary>
+    /// Reads what GetUserDataString writes. Keys that are missing keep their values.
+    /// </summary>
+    public void ParseJSON(string jsonString)
+    {
+        JSONObject json = JSONObjectPool.Get(jsonString);
+        if (json == null)
+        {
+            return;
+        }
+
+        if (json.HasField(m_strKeyPreventAutoMode)) m_isCheckNextStageIsBossStage = json.GetField(m_strKeyPreventAutoMode).b;
+        if (json.HasField(m_strKeyLastBattleTeamNo)) m_curBattleTeamNo = (int)json.GetField(m_strKeyLastBattleTeamNo).n;
+        if (json.HasField(m_strKeyLastConnectedDate)) m_lastConnectedDate = json.GetField(m_strKeyLastConnectedDate).str;
+        if (json.HasField(m_strKeyFormationSkillRange)) m_formationSkillRangCount = (int)json.GetField(m_strKeyFormationSkillRange).n;
+        if (json.HasField(m_strKeyFormationSkillRangeFullData)) m_bFormationSkillRangeFullData = json.GetField(m_strKeyFormationSkillRangeFullData).b;
+        if (json.HasField(m_strKeyFriendRegFromIDPlus)) m_friendRegFromIDPlus = json.GetField(m_strKeyFriendRegFromIDPlus).str;
+        if (json.HasField(m_strKeyLastBingoEventID)) m_IsLastBingoEventRewarded = json.GetField(m_strKeyLastBingoEventID).b;
+
+        foreach (GAME_SETTING setting in System.Enum.GetValues(typeof(GAME_SETTING)))
+        {
+            if (json.HasField(setting.ToString()))
+            {
+                m_gameSettingDict[setting.ToString()] = json.GetField(setting.ToString()).b;
+            }
+        }
+        foreach (SOUND_TYPE sound in System.Enum.GetValues(typeof(SOUND_TYPE)))
+        {
+            if (json.HasField(sound.ToString()))
+            {
+                m_gameSoundDict[sound.ToString()] = json.GetField(sound.ToString()).b;
+            }
+        }
+
+        JSONObjectPool.Release(json);
+    }
+
     public bool IsFormationSkillRangeFullData
     {
         get { return m_bFormationSkillRangeFullData; }
-        set { m_bFormationSkillRangeFullData = value; UserDataManager.UserDataSave(); }
+        set { m_bFormationSkillRangeFullData = value; UserDataManager.Save(); }
     }
 
     public int FormationSkillRangeCount
     {
         get { return m_formationSkillRangCount; }
-        set { m_formationSkillRangCount = value; UserDataManager.UserDataSave(); }
+        set { m_formationSkillRangCount = value; UserDataManager.Save(); }
     }
 
     public string FriendRegFromIDPlus
     {
         get { return m_friendRegFromIDPlus; }
-        set { m_friendRegFromIDPlus = value; UserDataManager.UserDataSave(); }
+        set { m_friendRegFromIDPlus = value; UserDataManager.Save(); }
     }
 
     public int CurBattleTeamNo
     {
         get { return m_curBattleTeamNo; }
-        set { m_curBattleTeamNo = value; UserDataManager.UserDataSave(); }
+        set { m_curBattleTeamNo = value; UserDataManager.Save(); }
     }
 
     public bool GetGameSetting(GAME_SETTING key_type)
@@ -126,7 +179,7 @@ public class UserCommonData
 
         if (useSaveProcess == true)
         {
-            UserDataManager.UserDataSave();
+            UserDataManager.Save();
         }
     }
 
@@ -163,40 +216,40 @@ public class UserCommonData
 
         if (key_type == SOUND_TYPE.BGM)
         {
-            Game.twSound.BGMOn = is_on;
+            Game.twSound.IsBGM = is_on;
             if (true == useSaveProcess)
             {
                 if (is_on == true)
                 {
-                    Game.twSound.PlayBGM("3.MASTER_WONDERTACTICS_Menu", true, 1f);
+                    Game.twSound.Play("3.MASTER_WONDERTACTICS_Menu", true, 1f);
                 }
                 else
                 {
-                    Game.twSound.StopLobbyPlaying();
+                    Game.twSound.StopBGM();
                 }
             }            
         }
         else if(key_type == SOUND_TYPE.SE)
         {
-            Game.twSound.SEOn = is_on;
+            Game.twSound.IsSE = is_on;
         }
 
         if (true == useSaveProcess)
         {
-            UserDataManager.UserDataSave();
+            UserDataManager.Save();
         }
     }
 
     public bool IsLastBingoEventRewarded
     {
         get { return m_IsLastBingoEventRewarded; }
-        set { m_IsLastBingoEventRewarded = value; UserDataManager.UserDataSave(); }
+        set { m_IsLastBingoEventRewarded = value; UserDataManager.Save(); }
     }
 
     public bool IsCheckNextStageIsBossStage
     {
         get { return m_isCheckNextStageIsBossStage; }
-        set { m_isCheckNextStageIsBossStage = value; UserDataManager.UserDataSave(); }
+        set { m_isCheckNextStageIsBossStage = value; UserDataManager.Save(); }
     }
 
     public string GetUserDataString()
@@ -233,6 +286,6 @@ public class UserCommonData
     public string LastConnectedDate
     {
         get { return m_lastConnectedDate; }
-        set { m_lastConnectedDate = value; UserDataManager.UserDataSave(); }
+        set { m_lastConnectedDate = value; UserDataManager.Save(); }
     }
 }

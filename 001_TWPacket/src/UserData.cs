@@ -128,10 +128,10 @@ public partial class UserData
 
 		// This builds one entry per stored type, in dictionary order. An empty dictionary still
 		// sends an empty array.
-		JSONObject settingArray = JSONObjectPool.Create();
+		JSONObject settingArray = JSONObjectPool.Get();
 		foreach (KeyValuePair<PushSettingData.PUSH_TYPE, PushSettingData> kj in PushSettingDataList)
 		{
-			JSONObject subObject = JSONObjectPool.Create();
+			JSONObject subObject = JSONObjectPool.Get();
 			subObject.AddField("push_type", (int)kj.Key);
 			subObject.AddField("push_on", kj.Value.PushOn);
 
@@ -471,7 +471,7 @@ public partial class UserData
 	/// </summary>
 	public string GetJsonObjectString()
 	{
-		JSONObject jsonObject = JSONObjectPool.Create();
+		JSONObject jsonObject = JSONObjectPool.Get();
 
 		jsonObject.AddField("lastConnectTime", this.m_lastConnectTime);
 		jsonObject.AddField("battle_play_speed", this.m_battlePlaySpeed);
@@ -488,10 +488,10 @@ public partial class UserData
 		jsonObject.AddField("arena_tab_index", this.m_arenaTabIndex);
 		jsonObject.AddField("awakenSkillPopupOn", this.m_awakenSkillPopupOn);
 
-		// Both controllers must be non-null here, because getJSONObject is called on them
+		// Both controllers must be non-null here, because GetUserDataJSON is called on them
 		// directly.
-		jsonObject.AddField("showOnToday", this.showOnTodayMngr.getJSONObject());
-		jsonObject.AddField("refreshTime", this.refreshMngr.getJSONObject());
+		jsonObject.AddField("showOnToday", this.showOnTodayMngr.GetUserDataJSON());
+		jsonObject.AddField("refreshTime", this.refreshMngr.GetUserDataJSON());
 
 		jsonObject.AddField("starterPackStart", this.dwStarterPackStart);
 		jsonObject.AddField("reviewTimeStamp", this.m_ReviewTimeStamp);
@@ -512,7 +512,7 @@ public partial class UserData
 	/// </summary>
 	public void SetJsonObjectString(string jsonString)
 	{
-		JSONObject inputObject = JSONObjectPool.JSON_Create(jsonString);
+		JSONObject inputObject = JSONObjectPool.Get(jsonString);
 		if (inputObject != null)
 		{
 			if (inputObject.type != JSONObject.Type.NULL)
@@ -630,7 +630,7 @@ public partial class UserData
 				// has an object to write.
 				if (inputObject.HasField("showOnToday") == true)
 				{
-					this.showOnTodayMngr.ParseJSON(inputObject.GetField("showOnToday"));
+					this.showOnTodayMngr.Load(inputObject.GetField("showOnToday"));
 				}
 				else
 				{
@@ -639,7 +639,7 @@ public partial class UserData
 
 				if (inputObject.HasField("refreshTime") == true)
 				{
-					this.refreshMngr.ParseJSON(inputObject.GetField("refreshTime"));
+					this.refreshMngr.Load(inputObject.GetField("refreshTime"));
 				}
 				else
 				{

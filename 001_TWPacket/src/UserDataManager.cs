@@ -24,6 +24,38 @@ public class UserDataManager
 	private static string currentIndex;
 
 	/// <summary>
+	/// Reads the common data and every saved account. The player starts in the DEFAULT_KEY slot,
+	/// which is created empty when it was not saved.
+	/// </summary>
+	public static void Init()
+	{
+		InitCommonData();
+
+		localUserData = new Dictionary<string, UserData>();
+		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.LOCALUSER_DATA, false);
+		prefs.Load(USERDATA_CODE_KEY, USERDATA_CODE_IV);
+		JSONObject jsonRootObject = JSONObjectPool.Get(prefs.ToString());
+		if (jsonRootObject != null && jsonRootObject.keys != null)
+		{
+			foreach (string key in jsonRootObject.keys)
+			{
+				UserData userData = new UserData();
+				userData.SetJsonObjectString(jsonRootObject.GetField(key).str);
+				localUserData[key] = userData;
+			}
+		}
+		JSONObjectPool.Release(jsonRootObject);
+
+		if (localUserData.ContainsKey(DEFAULT_KEY) == false)
+		{
+			UserData userData = new UserData();
+			userData.SetJsonObjectString("{}");
+			localUserData.Add(DEFAULT_KEY, userData);
+		}
+		currentIndex = DEFAULT_KEY;
+	}
+
+	/// <summary>
 	/// 전체 공통으로 사용되는 유저데이터를 초기화 한다.
 	/// 암호키는 둘다 동일하게 할 예정임.
 	/// </summary>
@@ -33,7 +65,7 @@ public class UserDataManager
 		// and a missing COMMON_USERDATA_KEY leaves it as it was.
 		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.USER_COMMON_DATA, false);
 		prefs.Load(USERDATA_CODE_KEY, USERDATA_CODE_IV);
-		JSONObject jsonRootObject = JSONObjectPool.JSON_Create(prefs.ToString());
+		JSONObject jsonRootObject = JSONObjectPool.Get(prefs.ToString());
 
 		JSONObject data = jsonRootObject.GetField(COMMON_USERDATA_KEY);
 		if (commonData == null)
@@ -43,7 +75,7 @@ public class UserDataManager
 			commonData.ParseJSON(data.str);
 
 		// The root object goes back to the pool only after ParseJSON has used it.
-		JSONObjectPool.JSON_Destory(jsonRootObject);
+		JSONObjectPool.Release(jsonRootObject);
 	}
 
 	/// <summary>
@@ -116,7 +148,7 @@ public class UserDataManager
 	public static void SaveCommonData()
 	{
 		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.USER_COMMON_DATA, false);
-		prefs.AddField(COMMON_USERDATA_KEY, commonData.getJSONObject());
+		prefs.AddField(COMMON_USERDATA_KEY, commonData.GetUserDataString());
 		prefs.Save(USERDATA_CODE_KEY, USERDATA_CODE_IV);
 	}
 	//-----------------------------------------------------------

@@ -89,7 +89,7 @@ public class UserIAPReceiptData
         }
 
         data.Add( in_key, _inAppResultInfo );
-        UserDataManager.SaveAsyncUserData();
+        UserDataManager.Save();
     }
 
     /// <summary>
@@ -136,7 +136,7 @@ public class UserIAPReceiptData
         if ( !data.ContainsKey( in_key ) )                                  return;
 
         bool result = data.Remove( in_key );
-        UserDataManager.SaveAsyncUserData();
+        UserDataManager.Save();
     }
 
     /// <summary>

@@ -229,17 +229,17 @@ public sealed partial class UserStat : MonoBehaviour
         Gacha_Premium = (int)json["gacha_premium"].n;
 
         // 에너지 시간
-        if (json.HasKey("last_energy_update_time"))
-            last_energy_update_time = Util.TWStringTime(json["last_energy_update_time"].str);
+        if (json.HasField("last_energy_update_time"))
+            last_energy_update_time = Util.ConvertDateTimeStringToUnixTime(json["last_energy_update_time"].str);
 
-        if (json.HasKey("last_bp_update_time"))
-            last_bp_update_time = Util.TWStringTime(json["last_bp_update_time"].str);
+        if (json.HasField("last_bp_update_time"))
+            last_bp_update_time = Util.ConvertDateTimeStringToUnixTime(json["last_bp_update_time"].str);
 
-        if (json.HasKey("last_efp_update_time"))
-            last_efarmingp_update_time = Util.TWStringTime(json["last_efp_update_time"].str);
+        if (json.HasField("last_efp_update_time"))
+            last_efarmingp_update_time = Util.ConvertDateTimeStringToUnixTime(json["last_efp_update_time"].str);
 
-        if (json.HasKey("last_jfp_update_time"))
-            last_jfarmingp_update_time = Util.TWStringTime(json["last_jfp_update_time"].str);
+        if (json.HasField("last_jfp_update_time"))
+            last_jfarmingp_update_time = Util.ConvertDateTimeStringToUnixTime(json["last_jfp_update_time"].str);
 
         // Refill is applied before the counters are redrawn and before the recharge pushes are
         // rescheduled, so both see the refilled values.
@@ -247,7 +247,7 @@ public sealed partial class UserStat : MonoBehaviour
 
         UserStat.Update_UserStatUI(this);
 
-        if (UserDataManager.inst.IsUsePushType(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
+        if (UserDataManager.GetCurrentUserData.IsUsePushType(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
         {
             // Unregistering first leaves a single pending push of each type instead of stacking a
             // new one on every load.
@@ -255,19 +255,19 @@ public sealed partial class UserStat : MonoBehaviour
             PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.AP_RECHARGED, 0);
         }
 
-        if (UserDataManager.inst.IsUsePushType(PushSettingData.PUSH_TYPE.BP_RECHARGED_PUSH))
+        if (UserDataManager.GetCurrentUserData.IsUsePushType(PushSettingData.PUSH_TYPE.BP_RECHARGED_PUSH))
         {
             PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.BP_RECHARGED);
             PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.BP_RECHARGED, 0);
         }
 
-        if (UserDataManager.inst.IsUsePushType(PushSettingData.PUSH_TYPE.EP_RECHARGED_PUSH))
+        if (UserDataManager.GetCurrentUserData.IsUsePushType(PushSettingData.PUSH_TYPE.EP_RECHARGED_PUSH))
         {
             PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.EP_RECHARGED);
             PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.EP_RECHARGED, 0);
         }
 
-        if (UserDataManager.inst.IsUsePushType(PushSettingData.PUSH_TYPE.JP_RECHARGED_PUSH))
+        if (UserDataManager.GetCurrentUserData.IsUsePushType(PushSettingData.PUSH_TYPE.JP_RECHARGED_PUSH))
         {
             PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.JP_RECHARGED);
             PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.JP_RECHARGED, 0);
@@ -299,7 +299,7 @@ public sealed partial class UserStat : MonoBehaviour
 
             // Assumes GetSubGSO returns an AchievementPopupState; if it returns something else,
             // the cast yields null and the next call throws.
-            AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_ACHIVE) as AchievementPopupState;
+            AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
             state.RefreshAchievementPoint();
         }
         get { achievement_point.V = Mathf.Clamp(achievement_point.V, 0, int.MaxValue); return achievement_point.V; }
@@ -330,7 +330,7 @@ public sealed partial class UserStat : MonoBehaviour
             {
                 if( before > 0 )
                 {
-                    AchievementManager.TryPurposePointPlus(GarsaTo.Achievement.PURPOSE_TYPE.GOLD_USE, before);
+                    AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.GOLD_USE, before);
                 }
             }
             
@@ -706,7 +706,7 @@ public sealed partial class UserStat : MonoBehaviour
 
     void UpdateEnergyTimeUI()
     {
-        if (Game.GameState != Game.GAME_STATE.GAME_STATE_MAIN)
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
         {
             return;
         }
@@ -776,7 +776,7 @@ public sealed partial class UserStat : MonoBehaviour
     #region BP
     void UpdateBPTimeUI()
     {
-        if (Game.GameState != Game.GAME_STATE.GAME_STATE_MAIN)
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
             return;
 
         SpriteText time_text = GameUI.uiCommonUI.transform.Find("InfoUIGroup/Group/BPGroup/Time/Time_Text").gameObject.GetComponent<SpriteText>();
@@ -825,12 +825,12 @@ public sealed partial class UserStat : MonoBehaviour
     #region EFarming P
     void UpdateEFarmingPTimeUI()
     {
-        if (Game.GameState != Game.GAME_STATE.GAME_STATE_MAIN)
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
             return;
 
         // The dungeon key refreshes whenever the popup is anywhere in the stack, but the time text
         // below is only written when the popup is on top.
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_EQUIPMENT_DUNGEON))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI))
         {
             UIEquipmentDungeon dungeon = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.EQUIP, 0).GetComponent<UIEquipmentDungeon>();
             if (dungeon != null)
@@ -840,11 +840,11 @@ public sealed partial class UserStat : MonoBehaviour
         }
 
 
-        if (Game.TopSubGameState != Game.SUB_GAME_STATE.POPUP_EQUIPMENT_DUNGEON)
+        if (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI)
         {
             return;
         }
-        EquipmentDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_EQUIPMENT_DUNGEON) as EquipmentDungeonPopupState;
+        EquipmentDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI) as EquipmentDungeonPopupState;
         SpriteText time_text = state.popupUI.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Time/Time_Text").gameObject.GetComponent<SpriteText>();
 
         if (EFarmingP < EFarmingPDefaultLimit)
@@ -895,24 +895,24 @@ public sealed partial class UserStat : MonoBehaviour
     }
     public void UpdateEFarmingPUI()
     {
-        if (Game.GameState != Game.GAME_STATE.GAME_STATE_MAIN)
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
             return;
 
         // Returns unless the equipment dungeon popup is stacked, so the party select text further
         // down only updates when both are stacked.
-        if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_EQUIPMENT_DUNGEON))
+        if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI))
             return;
 
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_EQUIPMENT_DUNGEON))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI))
         {
-            EquipmentDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_EQUIPMENT_DUNGEON) as EquipmentDungeonPopupState;
+            EquipmentDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI) as EquipmentDungeonPopupState;
             SpriteText p = state.popupUI.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Text_Energy").gameObject.GetComponent<SpriteText>();
             p.Text = string.Format("{0}/{1}", EFarmingP, EFarmingPDefaultLimit);
         }
 
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_DEFIP_SELECT))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI))
         {
-            PartySelectUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_DEFIP_SELECT) as PartySelectUIPopupState;
+            PartySelectUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState;
             SpriteText p = state.popupUI.transform.Find("PartySelectUI/Start_Button/Text_Count").gameObject.GetComponent<SpriteText>();
             p.Text = string.Format("{0}/{1}", EFarmingP, EFarmingPDefaultLimit);
         }
@@ -924,10 +924,10 @@ public sealed partial class UserStat : MonoBehaviour
     void UpdateJFarmingPTimeUI()
     {
 
-        if (Game.GameState != Game.GAME_STATE.GAME_STATE_MAIN)
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
             return;
 
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_JEWEL_DUNGEON))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI))
         {
             UIJewelDungeon dungeon = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.JEWEL, 0).GetComponent<UIJewelDungeon>();
             if (dungeon != null)
@@ -936,12 +936,12 @@ public sealed partial class UserStat : MonoBehaviour
             }
         }
 
-        if (Game.TopSubGameState != Game.SUB_GAME_STATE.POPUP_JEWEL_DUNGEON)
+        if (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI)
         {
             return;
         }
 
-        JewelDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_JEWEL_DUNGEON) as JewelDungeonPopupState;
+        JewelDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI) as JewelDungeonPopupState;
         SpriteText time_text = state.popupUI.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Time/Time_Text").gameObject.GetComponent<SpriteText>();
 
         if (JFarmingP < JFarmingPDefaultLimit)
@@ -991,24 +991,24 @@ public sealed partial class UserStat : MonoBehaviour
 
     public void UpdateJFarmingPUI()
     {
-        if (Game.GameState != Game.GAME_STATE.GAME_STATE_MAIN)
+        if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
             return;
 
         // Returns unless the jewel dungeon popup is stacked, so the party select text further down
         // only updates when both are stacked.
-        if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_JEWEL_DUNGEON))
+        if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI))
             return;
 
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_JEWEL_DUNGEON))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI))
         {
-            JewelDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_JEWEL_DUNGEON) as JewelDungeonPopupState;
+            JewelDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI) as JewelDungeonPopupState;
             SpriteText p = state.popupUI.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Text_Energy").gameObject.GetComponent<SpriteText>();
             p.Text = string.Format("{0}/{1}", JFarmingP, JFarmingPDefaultLimit);
         }
 
-        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_DEFIP_SELECT))
+        if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI))
         {
-            PartySelectUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_DEFIP_SELECT) as PartySelectUIPopupState;
+            PartySelectUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState;
             SpriteText p = state.popupUI.transform.Find("PartySelectUI/Start_Button/Text_Count").gameObject.GetComponent<SpriteText>();
             p.Text = string.Format("{0}/{1}", JFarmingP, JFarmingPDefaultLimit);
         }

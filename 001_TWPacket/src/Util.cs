@@ -22,7 +22,7 @@ public class Util
 			if (TWServerManager.PrimaryNativeKey == string.Empty) {
 				return result;
 			}
-			result = NativeBridgeInterface.GetInstance().__ndc0e9c3658a1a3ed1ec94274(TWNetwork.UtcCurrentServerTime);
+			result = NativeBridgeInterface.GetInstance().GetTimeUtcToServer(TWNetwork.UtcCurrentServerTime);
 			return result;
 		}
 	}
@@ -33,7 +33,7 @@ public class Util
 			if (TWServerManager.SecondaryNativeKey == string.Empty) {
 				return result;
 			}
-			result = NativeBridgeInterface.GetInstance().__n4d7b3ef7300acf70c892d832(TWNetwork.UtcCurrentServerTime);
+			result = NativeBridgeInterface.GetInstance().GetTimeUtcToLocalServer(TWNetwork.UtcCurrentServerTime);
 			return result;
 		}
 	}
@@ -197,9 +197,9 @@ public class Util
             bUseAutoLineFeed = false;
         }
 
-        if (LocalizedText.GetCountryCode().Equals("JPN") || 
-            LocalizedText.GetCountryCode().Equals("ZHO") || 
-            LocalizedText.GetCountryCode().Equals("CHI"))
+        if (LocalizedText.GetLanguage().Equals("JPN") || 
+            LocalizedText.GetLanguage().Equals("ZHO") || 
+            LocalizedText.GetLanguage().Equals("CHI"))
         {
             bUseAutoLineFeed = false;
         }
@@ -455,9 +455,9 @@ public class Util
             bUseAutoLineFeed = false;
         }
         
-        if (LocalizedText.GetCountryCode().Equals(LocalizedText.LanguageCode_JPN) ||
-            LocalizedText.GetCountryCode().Equals(LocalizedText.LanguageCode_ZHO) ||
-            LocalizedText.GetCountryCode().Equals(LocalizedText.LanguageCode_CHI))
+        if (LocalizedText.GetLanguage().Equals(LanguageCode.SupportedLanguage.JAPANESE) ||
+            LocalizedText.GetLanguage().Equals(LanguageCode.SupportedLanguage.CHINES_SIMPLE) ||
+            LocalizedText.GetLanguage().Equals(LanguageCode.SupportedLanguage.CHINES_TRADITIONAL))
         {
             bUseAutoLineFeed = false;
         }
@@ -521,11 +521,11 @@ public class Util
             {
                 if (remainStr.Length > 0)
                 {
-                    if (remainStr[remainStr.Length - 1].Equals(LocalizedText.QUOTEHALFWIDTH_LEFT) ||
-                        remainStr[remainStr.Length - 1].Equals(LocalizedText.BRACKET_LITTLE_LEFT) ||
-                        remainStr[remainStr.Length - 1].Equals(LocalizedText.BRACKET_CURVE_LITTLE_LEFT) ||
-                        remainStr[remainStr.Length - 1].Equals(LocalizedText.BRACKET_SQUARE_LEFT) ||
-                        remainStr[remainStr.Length - 1].Equals(LocalizedText.BRACKET_ANGLE_LEFT) ||
+                    if (remainStr[remainStr.Length - 1].Equals('「') ||
+                        remainStr[remainStr.Length - 1].Equals('(') ||
+                        remainStr[remainStr.Length - 1].Equals('{') ||
+                        remainStr[remainStr.Length - 1].Equals('[') ||
+                        remainStr[remainStr.Length - 1].Equals('<') ||
                         remainStr[remainStr.Length - 1].Equals(' ') || remainStr[remainStr.Length - 1].Equals('\t'))
                     {
                         string prefix = checkStr[checkStr.Length - 1].ToString();
@@ -582,7 +582,7 @@ public class Util
 
     public static string GetMemoryUsage()
     {
-        return string.Format("{0:F1}/{1:F1} MB", NativeBridgeInterface.GetInstance().__ne52d9c508c502347344d8c07(), SystemInfo.systemMemorySize);
+        return string.Format("{0:F1}/{1:F1} MB", NativeBridgeInterface.GetInstance().GetMemUsage(), SystemInfo.systemMemorySize);
     }
 
     #endregion
@@ -788,7 +788,7 @@ public class Util
 		// Days
         if (t.TotalDays >= 1)
         {
-            return LocalizedText.Get("Common_Days", Convert.ToInt32(t.TotalDays));
+            return LocalizedText.GetText("Common_Days", Convert.ToInt32(t.TotalDays));
         }
         else
         {
@@ -800,15 +800,15 @@ public class Util
             {
                 if (t.TotalHours >= 1)
                 {
-                    return LocalizedText.Get("Common_Hours", Convert.ToInt32(t.TotalHours));
+                    return LocalizedText.GetText("Common_Hours", Convert.ToInt32(t.TotalHours));
                 }
                 else if (t.TotalMinutes >= 1)
                 {
-                    return LocalizedText.Get("Common_Minute", Convert.ToInt32(t.TotalMinutes));
+                    return LocalizedText.GetText("Common_Minute", Convert.ToInt32(t.TotalMinutes));
                 }
                 else
                 {
-                    return LocalizedText.Get("Common_Minute", "1");
+                    return LocalizedText.GetText("Common_Minute", "1");
                 }
             }
         }
@@ -1620,11 +1620,11 @@ public class Util
 
         if(args.Length > 0)
         {
-            msg = LocalizedText.Get(msgToken, args);
+            msg = LocalizedText.GetText(msgToken, args);
         }
         else
         {
-            msg = LocalizedText.Get(msgToken);
+            msg = LocalizedText.GetText(msgToken);
         }
 
         SetLocalizeText(target, msg);
@@ -1720,5 +1720,186 @@ public class Util
             return 0;
         }
     }
+
+    #region ------ GameObject helpers ----------
+    public static void DestroyGameObject(GameObject obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        UnityEngine.Object.Destroy(obj);
+    }
+
+    public static void DestroyAllChildren(GameObject obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        foreach (Transform child in obj.transform)
+        {
+            UnityEngine.Object.Destroy(child.gameObject);
+        }
+    }
+
+    /// <summary>
+    /// Destroys every child but the one named BG.
+    /// </summary>
+    public static void DestroyChildExceptBG(GameObject obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        foreach (Transform child in obj.transform)
+        {
+            if (child.name != "BG")
+            {
+                UnityEngine.Object.Destroy(child.gameObject);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Gives every child the tag of obj.
+    /// </summary>
+    public static void SetTagRecursively(GameObject obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        foreach (Transform child in obj.GetComponentsInChildren<Transform>(true))
+        {
+            child.gameObject.tag = obj.tag;
+        }
+    }
+
+    /// <summary>
+    /// Puts the sprites and texts under obj on obj's own layer.
+    /// </summary>
+    public static void SetGameObjectToSpriteLayer(GameObject obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        SetSpriteLayer(obj, obj.layer);
+    }
+
+    public static void SetObjectRendererEnabled(GameObject obj, bool enabled)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        foreach (Renderer renderer in obj.GetComponentsInChildren<Renderer>(true))
+        {
+            renderer.enabled = enabled;
+        }
+    }
+
+    public static void SetActiveForCount(GameObject obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        obj.SetActive(true);
+    }
+
+    public static void SafeDeactivate(GameObject obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        obj.SetActive(false);
+    }
+
+    /// <summary>
+    /// Shows obj; with bMultiple, only the child at animElement of its image children is shown.
+    /// </summary>
+    public static void SafeActivateImageRevealing(GameObject obj, bool bMultiple, int animElement)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        obj.SetActive(true);
+        if (bMultiple && animElement >= 0 && animElement < obj.transform.childCount)
+        {
+            for (int i = 0; i < obj.transform.childCount; i++)
+            {
+                obj.transform.GetChild(i).gameObject.SetActive(i == animElement);
+            }
+        }
+    }
+
+    public static void Log(GameObject obj)
+    {
+        Debug.Log(obj.name);
+    }
+    #endregion
+
+    #region ------ Time zone ----------
+    /// <summary>
+    /// Offset of the device's time zone from UTC, in seconds.
+    /// </summary>
+    public static int LocalTimeZoneOffset
+    {
+        get
+        {
+            return (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalSeconds;
+        }
+    }
+
+    public static long ConvertServerTime(double serverTime)
+    {
+        return (long)serverTime;
+    }
+    #endregion
+
+    #region ------ Text encoding ----------
+    /// <summary>
+    /// Text as the hex digits of its bytes in the encoding, e.g. "AB" in UTF-8 gives "4142".
+    /// </summary>
+    public static string Str2Hex(string str, Encoding encoding)
+    {
+        byte[] bytes = encoding.GetBytes(str);
+        StringBuilder sb = new StringBuilder(bytes.Length * 2);
+        foreach (byte b in bytes)
+        {
+            sb.Append(b.ToString("X2"));
+        }
+        return sb.ToString();
+    }
+
+    /// <summary>
+    /// The reverse of Str2Hex.
+    /// </summary>
+    public static string Buff2Str(string hex, Encoding encoding)
+    {
+        byte[] bytes = new byte[hex.Length / 2];
+        for (int i = 0; i < bytes.Length; i++)
+        {
+            bytes[i] = Convert.ToByte(hex.Substring(i * 2, 2), 16);
+        }
+        return encoding.GetString(bytes);
+    }
+
+    /// <summary>
+    /// Escapes backslashes, quotes and line breaks so the text can stand inside a JSON string.
+    /// </summary>
+    public static string GetEscapeConvertString(string str)
+    {
+        if (str == null)
+        {
+            return string.Empty;
+        }
+        return str.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r");
+    }
+    #endregion
 
 }

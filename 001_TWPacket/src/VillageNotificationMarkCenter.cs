@@ -71,7 +71,7 @@ public class VillageNotificationMarkCenter {
 	void Initialize() {
 		// Outside the village nothing is set up and isInitialized stays false, so Update returns
 		// at once.
-		if (Game.GameState != Game.STATE.VILLAGE) {
+		if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) {
 			return;
 		}
 
@@ -121,7 +121,7 @@ public class VillageNotificationMarkCenter {
 
 		// The daily check is asked only when slot 3 differs from today's local date. Once slot 3
 		// holds today, it is not asked again that day.
-		if (UserDataManager.Instance.CurrentUserData.GetTimestamp(3) != Util.GetLocalDateOfDay(TWNetwork.LocalServerTimeWithTimeZone)) {
+		if (UserDataManager.GetCurrentUserData.GetTimestamp(3) != Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone)) {
             pendingRequests.Enqueue("TWReqEventDailyCheck");
 		}
         pendingRequests.Enqueue("TWReqCombineShopPackage");
@@ -129,8 +129,8 @@ public class VillageNotificationMarkCenter {
 		// The beginner bonus state is asked while slot 2 is unset (0) or while 9 has not yet
 		// passed since it. For example, with slot 2 at 100, it is asked while today's value is up
 		// to 108 and stops at 109.
-		if (UserDataManager.Instance.CurrentUserData.GetTimestamp(2) == 0L ||
-			UserDataManager.Instance.CurrentUserData.GetTimestamp(2) + 9L > Util.GetLocalDateOfDay(TWNetwork.LocalServerTimeWithTimeZone)) {
+		if (UserDataManager.GetCurrentUserData.GetTimestamp(2) == 0L ||
+			UserDataManager.GetCurrentUserData.GetTimestamp(2) + 9L > Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone)) {
             pendingRequests.Enqueue("TWReqSupportBeginnerBonusState");
 		}
 
@@ -157,7 +157,7 @@ public class VillageNotificationMarkCenter {
             // The callback chain starts with TWReqCombineUserNoti because it is always at the head
             // here. The early return above means pendingRequests was empty before it was enqueued
             // first. Reordering the enqueues would break that match.
-            TWNetwork.RequestPacket("TWReqCombineUserNoti").SuccessCallback = this.OnCombineUserNotiResult;
+            TWNetwork.RequestPacket("TWReqCombineUserNoti").callback_DealWithResp = this.OnCombineUserNotiResult;
 		}
 	}
 
@@ -176,12 +176,12 @@ public class VillageNotificationMarkCenter {
 				// jsonObject is always null here, so no request body is sent.
 				TWNetResult tWNetResult = TWNetwork.RequestPacket(apiName, jsonObject);
 
-				while (tWNetResult.IsFinished == false) {
+				while (tWNetResult.process_finished == false) {
 					yield return null;
 				}
 
-				JSONObject jSONObject = tWNetResult.ResultData;
-				if (tWNetResult.IsSucceeded == true) {
+				JSONObject jSONObject = tWNetResult.respPacket;
+				if (tWNetResult.ReceivedPacketSucceeded == true) {
                     this.receivedResults.Enqueue(new NordaZa.Tuple<string, JSONObject>(jSONObject.GetField("api").str, jSONObject.GetField("retdata")));
 				} else {
                     // A failed request is stored under an empty name. Consumers can tell it apart
@@ -233,7 +233,7 @@ public class VillageNotificationMarkCenter {
 					nextApi == "TWReqBossUserState")) {
 				this.OnPacketReceived (nextApi, JSONObjectPool.Get());
 			} else {
-				TWNetwork.RequestPacket(nextApi, jsonObject).SuccessCallback = this.OnPacketResult;
+				TWNetwork.RequestPacket(nextApi, jsonObject).callback_DealWithResp = this.OnPacketResult;
 			}
 		}
 	}
@@ -257,7 +257,7 @@ public class VillageNotificationMarkCenter {
 	/// state instead of from server answers.
 	/// </summary>
 	public void UpdateUI() {
-		if (Game.GameState != Game.STATE.VILLAGE) {
+		if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) {
 			return;
 		}
 
@@ -305,10 +305,10 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (leftIconMover.transform.Find("NoticeIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.Notice, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.Notice_Icon, 0);
 			}
 
-			GameObject noticeIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.Notice, 0);
+			GameObject noticeIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Notice_Icon, 0);
 			if (noticeIcon != null) {
 				noticeIcon.GetComponent<NoticeSideIcon>().SetCount(count);
 				noticeIcon.GetComponent<NoticeSideIcon>().UpdateState();
@@ -325,10 +325,10 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (leftIconMover.transform.Find("EventNoticeIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.EventNotice, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.EventNotice_Icon, 0);
 			}
 
-			GameObject eventIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.EventNotice, 0);
+			GameObject eventIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.EventNotice_Icon, 0);
 			if (eventIcon != null) {
 				eventIcon.GetComponent<EventSideIcon>().UpdateState();
 			}
@@ -344,10 +344,10 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (leftIconMover.transform.Find("PostIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.PostBox, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.PostBox_Icon, 0);
 			}
 
-			GameObject postIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.PostBox, 0);
+			GameObject postIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.PostBox_Icon, 0);
 			if (postIcon != null) {
 				postIcon.GetComponent<PostBoxSideIcon>().UpdateState();
 			}
@@ -459,7 +459,7 @@ public class VillageNotificationMarkCenter {
 			// repeated updates do not add a second icon. With count 0 the icon is made first and
 			// then removed.
 			if (rightIconMover.transform.Find("SecretDungeonIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.SecretDungeon, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.SecretDungeon, 0);
 			}
 
 			if (count == 0) {
@@ -467,7 +467,7 @@ public class VillageNotificationMarkCenter {
 				break;
 			}
 
-			GameObject secretDungeonIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.SecretDungeon, 0);
+			GameObject secretDungeonIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.SecretDungeon, 0);
 			if (secretDungeonIcon != null) {
 				secretDungeonIcon.GetComponent<SecretDungeonSideIcon>().UpdateState();
 			}
@@ -492,15 +492,15 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (rightIconMover.transform.Find("WorldBossIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.WorldBoss, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.WorldBossRaid_Icon, 0);
 			}
 
 			if (count == 0) {
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.WorldBoss, 0);
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.WorldBossRaid_Icon, 0);
 				break;
 			}
 
-			GameObject worldBossIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.WorldBoss, 0);
+			GameObject worldBossIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.WorldBossRaid_Icon, 0);
 			if (worldBossIcon != null) {
 				worldBossIcon.GetComponent<WorldBossSideIcon>().UpdateState();
 			}
@@ -513,14 +513,14 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (leftIconMover.transform.Find("GoldBoosterIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.GoldBooster, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.GoldBooster_Icon, 0);
 			}
 			if (count == 0) {
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.GoldBooster, 0);
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.GoldBooster_Icon, 0);
 				break;
 			}
 
-			GameObject goldBoosterIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.GoldBooster, 0);
+			GameObject goldBoosterIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.GoldBooster_Icon, 0);
 			if (goldBoosterIcon != null) {
 				goldBoosterIcon.GetComponent<GoldBoosterSideIcon>().UpdateState();
 			}
@@ -533,15 +533,15 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (leftIconMover.transform.Find("ExpBoosterIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.ExpBooster, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.ExpBooster_Icon, 0);
 			}
 
 			if (count == 0) {
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.ExpBooster, 0);
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.ExpBooster_Icon, 0);
 				break;
 			}
 
-			GameObject expBoosterIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.ExpBooster, 0);
+			GameObject expBoosterIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.ExpBooster_Icon, 0);
 			if (expBoosterIcon != null) {
 				expBoosterIcon.GetComponent<ExpBoosterSideIcon>().UpdateState();
 			}
@@ -554,10 +554,10 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (leftIconMover.transform.Find("StarterRewardIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.StarterReward, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.StarterReward_Icon, 0);
 			}
 
-			GameObject starterRewardIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.StarterReward, 0);
+			GameObject starterRewardIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.StarterReward_Icon, 0);
 			if (starterRewardIcon != null) {
 				starterRewardIcon.GetComponent<StarterRewardSideIcon>().UpdateState();
 			}
@@ -570,10 +570,10 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (leftIconMover.transform.Find("3DaysRewardIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.RewardFor3Days, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.ThreeDaysReward_Icon, 0);
 			}
 
-			GameObject threeDaysRewardIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.RewardFor3Days, 0);
+			GameObject threeDaysRewardIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.ThreeDaysReward_Icon, 0);
 			if (threeDaysRewardIcon != null) {
 				// count is set before UpdateState so that UpdateState reads the new value.
 				threeDaysRewardIcon.GetComponent<ThreeDaysRewardSideIcon>().count = count;
@@ -588,15 +588,15 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (rightIconMover.transform.Find("StoryIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.STORY, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.Story_Icon, 0);
 			}
 
 			if (count == 0) {
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.STORY, 0);
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.Story_Icon, 0);
 				break;
 			}
 
-			GameObject storyIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.STORY, 0);
+			GameObject storyIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0);
 			if (storyIcon != null) {
 				storyIcon.GetComponent<StorySideIcon>().Refresh();
 			}
@@ -609,15 +609,15 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (rightIconMover.transform.Find("ForcedTutorialIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.ForcedTutorial, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.Tutotiral_FTM_Icon, 0);
 			}
 
 			if (count == 0) {
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.ForcedTutorial, 0);
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.Tutotiral_FTM_Icon, 0);
 				break;
 			}
 
-			GameObject forcedTutorialIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.ForcedTutorial, 0);
+			GameObject forcedTutorialIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Tutotiral_FTM_Icon, 0);
 			if (forcedTutorialIcon != null) {
 				forcedTutorialIcon.GetComponent<ForcedTutorialSideIcon>().UpdateState();
 			}
@@ -631,15 +631,15 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (rightIconMover.transform.Find("BlackmarketTutorialIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.BlackmarketTutorial, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.Tutotiral_BM_Icon, 0);
 			}
 
 			if (count == 0) {
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.BlackmarketTutorial, 0);
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.Tutotiral_BM_Icon, 0);
 				break;
 			}
 
-			GameObject blackMarketIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.BlackmarketTutorial, 0);
+			GameObject blackMarketIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Tutotiral_BM_Icon, 0);
 			if (blackMarketIcon != null) {
 				blackMarketIcon.GetComponent<BlackmarketTutorialSideIcon>().UpdateState();
 			}
@@ -651,15 +651,15 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (rightIconMover.transform.Find("PointmarketTutorialIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.PointmarketTutorial, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.Tutotiral_PM_Icon, 0);
 			}
 
 			if (count == 0) {
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.PointmarketTutorial, 0);
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.Tutotiral_PM_Icon, 0);
 				break;
 			}
 
-			GameObject pointMarketIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.PointmarketTutorial, 0);
+			GameObject pointMarketIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Tutotiral_PM_Icon, 0);
 			if (pointMarketIcon != null) {
 				pointMarketIcon.GetComponent<PointmarketTutorialSideIcon>().UpdateState();
 			}
@@ -671,15 +671,15 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (rightIconMover.transform.Find("ArtifactTutorialIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.ArtifactTutorial, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.Tutotiral_Artifact_Icon, 0);
 			}
 
 			if (count == 0) {
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.ArtifactTutorial, 0);
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.Tutotiral_Artifact_Icon, 0);
 				break;
 			}
 
-			GameObject artifactIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.ArtifactTutorial, 0);
+			GameObject artifactIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Tutotiral_Artifact_Icon, 0);
 			if (artifactIcon != null) {
 				artifactIcon.GetComponent<ArtifactTutorialSideIcon>().UpdateState();
 			}
@@ -691,22 +691,22 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (rightIconMover.transform.Find("HardModeTutorialIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.HardModeTutorial, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.Tutotiral_Hard_Icon, 0);
 			}
 
 			if (count == 0) {
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.HardModeTutorial, 0);
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.Tutotiral_Hard_Icon, 0);
 				break;
 			}
 
-			GameObject hardModeIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.HardModeTutorial, 0);
+			GameObject hardModeIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Tutotiral_Hard_Icon, 0);
 			if (hardModeIcon != null) {
 				hardModeIcon.GetComponent<HardModeTutorialSideIcon>().UpdateState();
 			}
 			break;
 		case NotificationType.GameCenter:
 			// GameCenter needs no mover, and the component is added when the icon lacks one.
-			GameObject gameCenterObject = VillageSideIconManager.Instance.MakeSideIcon(IconType.GameCenter, 0);
+			GameObject gameCenterObject = VillageSideIconManager.Instance.GetSideIconObject(IconType.GAMECENTER, 0);
 			if (gameCenterObject != null) {
 				GameCenterIcon gameCenterIcon = gameCenterObject.GetComponent<GameCenterIcon>();
 				if (gameCenterIcon == null) {
@@ -729,15 +729,15 @@ public class VillageNotificationMarkCenter {
 			// while -12 removes it.
 			if (leftIconMover.transform.Find("PackageIcon" + ("" + Mathf.Abs(count))) == null)
 			{
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.Package, Mathf.Abs(count));
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.LeftSide, IconType.Package_Icon, Mathf.Abs(count));
 			}
 			if (count < 0)
 			{
-				VillageSideIconManager.Instance.RemoveSideIcon(IconType.Package, Mathf.Abs(count));
+				VillageSideIconManager.Instance.RemoveSideIcon(IconType.Package_Icon, Mathf.Abs(count));
 				break;
 			}
 
-			GameObject packageIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.Package, Mathf.Abs(count));
+			GameObject packageIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Package_Icon, Mathf.Abs(count));
 			if (packageIcon != null)
 			{
 				// count is positive or zero here, so the stored id equals the absolute value used
@@ -754,10 +754,10 @@ public class VillageNotificationMarkCenter {
 			}
 
 			if (rightIconMover.transform.Find("ArenaIcon") == null) {
-				VillageSideIconManager.Instance.MakeSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.Arena, 0);
+				VillageSideIconManager.Instance.AddSideIcon(VillageSideIconManager.PlacementSide.RightSide, IconType.PVP_Icon, 0);
 			}
 
-			GameObject arenaIcon = VillageSideIconManager.Instance.MakeSideIcon(IconType.Arena, 0);
+			GameObject arenaIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.PVP_Icon, 0);
 			if (arenaIcon != null) {
 				arenaIcon.GetComponent<ArenaSideIcon>().UpdateState();
 			}
@@ -777,8 +777,8 @@ public class VillageNotificationMarkCenter {
 	}
 
 	void OnCombineUserNotiResult(TWNetResult tWNetResult) {
-        JSONObject jSONObject = tWNetResult.ResultData;
-		if (tWNetResult.IsSucceeded == true) {
+        JSONObject jSONObject = tWNetResult.respPacket;
+		if (tWNetResult.ReceivedPacketSucceeded == true) {
             this.OnPacketReceived(jSONObject.GetField("api").str, jSONObject.GetField("retdata"));
 		} else {
             this.OnPacketReceived(string.Empty, jSONObject.GetField("retdata"));
@@ -786,8 +786,8 @@ public class VillageNotificationMarkCenter {
 	}
 
     void OnPacketResult(TWNetResult tWNetResult) {
-        JSONObject jSONObject = tWNetResult.ResultData;
-		if (tWNetResult.IsSucceeded == true) {
+        JSONObject jSONObject = tWNetResult.respPacket;
+		if (tWNetResult.ReceivedPacketSucceeded == true) {
             this.OnPacketReceived(jSONObject.GetField("api").str, jSONObject.GetField("retdata"));
 		} else {
             this.OnPacketReceived(string.Empty, jSONObject.GetField("retdata"));
@@ -795,7 +795,7 @@ public class VillageNotificationMarkCenter {
 	}
 
 	static void OnDailyCheckConfirmed(object a) {
-		Game.PushSubGameState(Game.SUB_GAME_STATE.VILLAGE_DailyCheck);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DAILY_BONUS_UI);
 		TWDailyCheck.Instance.requestDaily = false;
 	}
 }

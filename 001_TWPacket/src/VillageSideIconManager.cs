@@ -267,7 +267,7 @@ public class VillageSideIconManager
 				break;
 			case IconType.PurpleStoneBonus_Icon:
 				// This icon is found under a HUD path outside both scroll lists.
-				tr = Util.GetTransform<Transform>(GameUI.uiVillageHUD_obj.transform, "MainHUD/RightSideIcon/PGSIcon");
+				tr = Util.GetChild<Transform>(GameUI.uiVillageHUD_obj.transform, "MainHUD/RightSideIcon/PGSIcon");
 				break;
 			case IconType.Package_Icon:	
 				tr = m_uiLeftList.transform.Find("Mover/" + string.Format("PackageIcon{0}", eventID.ToString()));

@@ -58,8 +58,8 @@ public class WarningPopupState : PopupState
 		component = m_PopupDialogObj.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
 		component.SetInputDelegate(OnNoButton);
 		m_noButtonText = m_PopupDialogObj.transform.Find("Popup/BT01_No/Text_NO").GetComponent<SpriteText>();
-		m_yesButtonText.Text = LocalizedText.Get("Common_Confirm");
-		m_noButtonText.Text = LocalizedText.Get("Common_No");
+		m_yesButtonText.Text = LocalizedText.GetText("Common_Confirm");
+		m_noButtonText.Text = LocalizedText.GetText("Common_No");
 		GameObject gameObject = m_PopupDialogObj.transform.Find("Popup/Warning_Disuse").gameObject;
 		gameObject.SetActive(true);
 		// Must be assigned before WarningParsing, which writes the warning text into it.
@@ -70,9 +70,9 @@ public class WarningPopupState : PopupState
 	public override void SetLocalize()
 	{
 		Transform transform = m_PopupDialogObj.transform;
-		Util.SetLabelSpriteText(transform, "Popup/Text_Title", "Common_Warning");
-		Util.SetLabelSpriteText(transform, "Popup/Warning_Disuse/Text_Warning", "WarningPopupState_WarningOfItemSale");
-		Util.SetLabelSpriteText(transform, "Popup/Warning_Evolution/Text_Evolution_Warning", "WarningPopupState_WarningOfItemSale");
+		Util.SetLocalize(transform, "Popup/Text_Title", "Common_Warning", new object[0]);
+		Util.SetLocalize(transform, "Popup/Warning_Disuse/Text_Warning", "WarningPopupState_WarningOfItemSale", new object[0]);
+		Util.SetLocalize(transform, "Popup/Warning_Evolution/Text_Evolution_Warning", "WarningPopupState_WarningOfItemSale", new object[0]);
 	}
 
 	public override void Start()
@@ -288,7 +288,7 @@ public class WarningPopupState : PopupState
 		{
 			m_warningText = m_PopupDialogObj.transform.Find("Popup/Warning_Disuse/Text_Warning").GetComponent<SpriteText>();
 		}
-		m_warningText.Text = LocalizedText.Get("WarningPopupState_Warning");
+		m_warningText.Text = LocalizedText.GetText("WarningPopupState_Warning");
 	}
 
 	/// <summary>
@@ -298,12 +298,12 @@ public class WarningPopupState : PopupState
 	/// </summary>
 	public static void Set(object a_item, bool isEnchantInclude, System.Action Action = null)
 	{
-		WarningPopupState warningPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.WARNING_POPUP) as WarningPopupState;
+		WarningPopupState warningPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WARNING_POPUP) as WarningPopupState;
 		warningPopupState.Result = Action;
 		warningPopupState.WarningLabelClear();
 		warningPopupState.m_listTargetItem.Add(a_item);
 		warningPopupState.IsEnchantInclude = isEnchantInclude;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.WARNING_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WARNING_POPUP);
 	}
 
 	/// <summary>

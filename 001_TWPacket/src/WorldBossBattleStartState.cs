@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using WtRSCProtocol;
 using GarsaTo;
 
 /// <summary>
@@ -17,8 +16,8 @@ public class WorldBossBattleStartState : BattlePrepareState
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
-        GameUI.SetCamera__CullingType( GameUI.CAMERA_CULLING_TYPE.FORCE_IN_SCENECAMERA );
-        GameUI.SetInputCamera__InUIManager( GameUI.CAMERA_INPUT_TYPE.IN_SCENE_CAMERA );
+        GameUI.SetCamera__CullingType( GameUI.CAMERA_CULLING_TYPE.BATTLE );
+        GameUI.SetInputCamera__InUIManager( GameUI.CAMERA_INPUT_TYPE.BATTLE );
     }
 
     void SetBossHUD()
@@ -57,14 +56,14 @@ public class WorldBossBattleStartState : BattlePrepareState
 
     public override IEnumerator __n67586e98fad27da0b9968bc0()
     {
-        TWNetResult networkResult = TWNetwork.RequestPacket<TWReqBattleStartBoss>(Battle.instance.CurrentStage.currentBossId);
+        TWNetResult networkResult = TWNetwork.RequestPacket("TWReqBattleStartBoss", Battle.instance.CurrentStage.currentBossId);
 
-        while(networkResult.isDone == false)
+        while(networkResult.process_finished == false)
             yield return null;
 
-        if (networkResult.isSuccess == false)
+        if (networkResult.ReceivedPacketSucceeded == false)
         {
-            int errorCode = networkResult.errorCode;
+            int errorCode = networkResult.ReceivedPacketRetcode;
             // Only a default case, so every error code is handled the same way: stop coroutines
             // and pop the battle start sub-state.
             switch (errorCode)
@@ -72,7 +71,7 @@ public class WorldBossBattleStartState : BattlePrepareState
                 default:
                     {
                         Game.Instance.StopAllCoroutines();
-                        Game.PopSubGameState(Game.SUB_GAME_STATE.WT_BATTLE_START);
+                        Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
                     }
                     break;
             }

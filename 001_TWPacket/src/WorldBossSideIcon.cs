@@ -57,7 +57,7 @@ public sealed class WorldBossSideIcon : MonoBehaviour, ISideIcon
 	// Button Event
 	public void OnButtonClicked (ref POINTER_INFO info)
 	{
-		if (info.inputEvent != POINTER_INFO.INPUT_EVENT.TAP)
+		if (info.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
@@ -67,7 +67,7 @@ public sealed class WorldBossSideIcon : MonoBehaviour, ISideIcon
 			return;
 		}
 		
-		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.Popup_Boss) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.Popup_BossReward))
+		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_REWARD_UI))
 		{
 			return;
 		}

@@ -2,8 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using WtRSCProtocol;
-using WtRSCProtocol.TWPacket;
+using TWPacket;
 using GarsaTo;
 
 public partial class WorldMapUIPopupState : PopupState
@@ -97,7 +96,7 @@ public partial class WorldMapUIPopupState : PopupState
 	{
 		get
 		{
-			return m_dungeonListScrollView.GetItem(0).mSafeChildObj.transform;
+			return m_dungeonListScrollView.GetItem(0).transform;
 		}
 	}
 
@@ -124,13 +123,13 @@ public partial class WorldMapUIPopupState : PopupState
 	{
 		// The hard-mode tutorial always starts on NORMAL, whatever was saved.
 		if( TutorialManager.CurrentQuest != null 
-			&& TutorialManager.CurrentQuest.type == TutorialManager.TutorialType.HardMode )
+			&& TutorialManager.CurrentQuest.CurTutorialType == TutorialManager.TutorialType.HardMode )
 		{
 			m_difficult = DungeonDifficult.NORMAL;
 			return;
 		}
 		
-		int lastDifficult = UserDataManager.UserModePreference.lastDifficult;
+		int lastDifficult = UserDataManager.GetCurrentUserData.lastDifficult;
 		
 		// -1 means no difficulty has been saved yet. The highest unlocked one is then picked, but
 		// only if this popup has not chosen one already.
@@ -249,21 +248,21 @@ public partial class WorldMapUIPopupState : PopupState
 		++tempIndex;
 		
 		// remember dungeon
-		if( UserDataManager.UserModePreference.lastSelectedDungeon >= 0 )
+		if( UserDataManager.GetCurrentUserData.lastSelectedDungeon >= 0 )
 		{
 			// The remembered slot is reused only if it was saved under the current difficulty.
 			// Otherwise the last opened slot found above replaces it.
-			if( UserDataManager.UserModePreference.lastDifficult == (int)this.m_difficult )
+			if( UserDataManager.GetCurrentUserData.lastDifficult == (int)this.m_difficult )
 			{
 				string dungeonName = "DungeonListPlacement/DungeonList/Normal";
-				int lastSelectedDungeon = UserDataManager.UserModePreference.lastSelectedDungeon;
+				int lastSelectedDungeon = UserDataManager.GetCurrentUserData.lastSelectedDungeon;
 				// Slot numbers are padded to two digits to match "Normal01".."Normal07", so slot 3
 				// gives "Normal03".
 				if( lastSelectedDungeon < 10 )
 				{
-					dungeonName = Util.StringAdd(dungeonName, "0");
+					dungeonName = Util.Concat(dungeonName, "0");
 				}
-				dungeonName = Util.StringAdd(dungeonName, lastSelectedDungeon.ToString());
+				dungeonName = Util.Concat(dungeonName, lastSelectedDungeon.ToString());
 				UnityEngine.Transform tempItem = tempListTransform.Find( dungeonName );
 				if( tempItem != null )
 				{
@@ -282,7 +281,7 @@ public partial class WorldMapUIPopupState : PopupState
 		
 		// No scroll or highlight happens while a new-difficulty announcement is pending or the
 		// stage list is stacked above.
-		if( PlayerInfo.IsNewDifficultyOpen == false && Game.IsStackedSubGameState(Game.SUB_GAME_STATE.STAGE_LIST) == false )
+		if( PlayerInfo.IsNewDifficultyOpen == false && Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) == false )
 		{
 			if( selectedDungeon != null )
 			{
@@ -371,7 +370,7 @@ public partial class WorldMapUIPopupState : PopupState
 		m_dungeonListScrollView.blockInputWhileEasing = true;
 		m_dungeonListScrollView.scrollDecelCoef = 0.5f;
 		
-		float worldToPixelRatio = Util.WorldToPixelRatio(Game.guiCam);	
+		float worldToPixelRatio = Util.GetScreenToWorldUnit(Game.guiCam);	
 		
 		// The viewable area is the whole screen converted from pixels to world units.
 		m_dungeonListScrollView.viewableArea = new Vector2(UnityEngine.Screen.width * worldToPixelRatio, UnityEngine.Screen.height * worldToPixelRatio);
@@ -400,10 +399,10 @@ public partial class WorldMapUIPopupState : PopupState
 		// Kept hidden until OnPopupEnable.
 		m_dungeonListScrollView.gameObject.SetActive(false);
 		
-		UnityEngine.Transform clearRewardObj = Util.GetComponentFind<UnityEngine.Transform>( listUI, "CommonUI/DungeonClearRewardPreview");
+		UnityEngine.Transform clearRewardObj = Util.GetChild<UnityEngine.Transform>( listUI, "CommonUI/DungeonClearRewardPreview");
 		// Each call adds another UIDungeonClearReward to the same object.
 		m_clearReward = clearRewardObj.gameObject.AddComponent<UIDungeonClearReward>();
-		m_clearReward.Init( Util.GetComponentFind<UnityEngine.Transform>( listUI, "CommonUI" ) );
+		m_clearReward.Init( Util.GetChild<UnityEngine.Transform>( listUI, "CommonUI" ) );
 	}
 	
 	/// <summary>
@@ -415,7 +414,7 @@ public partial class WorldMapUIPopupState : PopupState
 	{
 		yield return new WaitForSeconds( 0.5f );
 		
-		if( Game.TopSubGameState == Game.SUB_GAME_STATE.DUNGEON_CHANGE_MESSAGE )
+		if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI )
 		{
 			int dungeonIndex = Game.dungeonSet.dungeonOpenQueue.Dequeue();
 			// The flag tells the popup whether more announcements follow this one.
@@ -497,13 +496,13 @@ public partial class WorldMapUIPopupState : PopupState
 		if( UserStat.MyStat.NeedRefreshFriendList || UserStat.MyStat.NeedRefreshSecretStageList ) 
 		{
 			TWNetResult result = TWNetwork.RequestPacket("TWReqFriendList");
-			result.successCallBack = OnSuccessRequestFriendList;
+			result.callback_DealWithResp = OnSuccessRequestFriendList;
 		}
 
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, false);
 
-		Game.twSound.PlayBgm("4.MASTER_WONDERTACTICS_Lobby", true, 1);		
+		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1);		
 		
 		EZScreenPlacement stageListEZScreen = this.popup.transform.Find("CommonUI/00StageListPlacement").gameObject.GetComponent<EZScreenPlacement>();
 		stageListEZScreen.RenderCamera = Game.guiCam;
@@ -520,7 +519,7 @@ public partial class WorldMapUIPopupState : PopupState
 	
 	public override void OnPopupLanguage()
 	{
-		Util.SetLabelText( this.popup.transform, "WorldMapCloseButton/Text", "Common_ToVillage" );
+		Util.SetLocalize( this.popup.transform, "WorldMapCloseButton/Text", "Common_ToVillage", new object[0]);
 	}
 	
 	/// <summary>
@@ -669,25 +668,25 @@ public partial class WorldMapUIPopupState : PopupState
 		// hell bases, and ListInitialize turns it back into "Normal0N". Example: hard actIdx 13
 		// saves 3. Any other m_difficult writes lastDifficult but leaves lastSelectedDungeon as it
 		// was.
-		UserDataManager.UserModePreference.lastDifficult = (int)m_difficult;
+		UserDataManager.GetCurrentUserData.lastDifficult = (int)m_difficult;
 		if(m_difficult == DungeonDifficult.NORMAL)
 		{
-			UserDataManager.UserModePreference.lastSelectedDungeon = dungeonNo;
+			UserDataManager.GetCurrentUserData.lastSelectedDungeon = dungeonNo;
 		}
 		else if(m_difficult == DungeonDifficult.HARD)
 		{
-			UserDataManager.UserModePreference.lastSelectedDungeon = dungeonNo-10;;
+			UserDataManager.GetCurrentUserData.lastSelectedDungeon = dungeonNo-10;;
 		}
 		else if(m_difficult == DungeonDifficult.HELL)
 		{
-			UserDataManager.UserModePreference.lastSelectedDungeon = dungeonNo-20;;
+			UserDataManager.GetCurrentUserData.lastSelectedDungeon = dungeonNo-20;;
 		}
 	}
 	
 	public override void OnPopupFocus()
 	{
 		if( !TutorialManager.IsTutorialPlaying 
-			&& ( TutorialManager.CurrentQuest == null || TutorialManager.CurrentQuest.type != TutorialManager.TutorialType.HardMode )
+			&& ( TutorialManager.CurrentQuest == null || TutorialManager.CurrentQuest.CurTutorialType != TutorialManager.TutorialType.HardMode )
 			&& Game.dungeonSet.dungeonOpenQueue.Count > 0 )
 		{
 			Coroutine co = GameUI.Instance.StartCoroutine( ShowSecretDungeonOpenPopup() );
@@ -740,18 +739,18 @@ public partial class WorldMapUIPopupState : PopupState
 		}
 	}
 	
-	public override void OnBackKey()
+	public override void OnClosePopupState()
 	{
 		if( UIDungeon.DungeonSelected != null )
 		{
 			// With a stage list open, the back key closes only the list. A synthesized TAP is
 			// needed because ForceCloseStageListTouch ignores other events.
-			POINTER_INFO ptr = Util.CreatePointerInfo( POINTER_INFO.INPUT_EVENT.TAP, null );
+			POINTER_INFO ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.TAP, null );
 			ForceCloseStageListTouch( ref ptr );
 		}
 		else
 		{
-			base.OnBackKey();
+			base.OnClosePopupState();
 			UIDungeon.DungeonSelectedClear();
 		}
 	}
@@ -774,7 +773,7 @@ public partial class WorldMapUIPopupState : PopupState
 		// 버튼 글씨
 		for (int nIndex = 0; nIndex < m_difficultButton.transform.childCount; nIndex++)
 		{
-			buttonT = m_difficultButton.transform.Find(Util.StringAdd("0", (nIndex+1).ToString()));
+			buttonT = m_difficultButton.transform.Find(Util.Concat("0", (nIndex+1).ToString()));
 			btn = buttonT.GetComponent<UIButton>();
 			tempColor = btn.Color;
 			tempColor.a = 1;
@@ -797,7 +796,7 @@ public partial class WorldMapUIPopupState : PopupState
 			// 숫자별로 나눠서 색칠해줘야 함. 영어로 바뀔 시 숫자 번호가 다시 바뀔 수 있음.
 			for (int nIndex = 0; nIndex < m_difficultButton.transform.childCount; nIndex++)
 			{
-				buttonT = m_difficultButton.transform.Find(Util.StringAdd("0", (nIndex+1).ToString()));
+				buttonT = m_difficultButton.transform.Find(Util.Concat("0", (nIndex+1).ToString()));
 				btn = buttonT.GetComponent<UIButton>();
 				tempColor = btn.Color;
 				
@@ -857,7 +856,7 @@ public partial class WorldMapUIPopupState : PopupState
 	{
 		MeshFilter scrollBackMeshF = this.popup.transform.Find("CommonUI/00StageListPlacement/StageList/back/StageList_Frame").gameObject.GetComponent<MeshFilter>();
 		
-		float worldToPixelRatio = Util.WorldToPixelRatio(Game.guiCam);	
+		float worldToPixelRatio = Util.GetScreenToWorldUnit(Game.guiCam);	
 		int Width1 = Mathf.FloorToInt(scrollBackMeshF.mesh.bounds.size.x / worldToPixelRatio);
 		int Width2 = UnityEngine.Screen.width;			
 		float padding = (Width2 - Width1 ) / 2;		
@@ -891,7 +890,7 @@ public partial class WorldMapUIPopupState : PopupState
 	{
 		MeshFilter scrollBackMeshF = this.popup.transform.Find("CommonUI/00StageListPlacement/StageList/back/StageList_Frame").gameObject.GetComponent<MeshFilter>();
 		
-		float worldToPixelRatio = Util.WorldToPixelRatio(Game.guiCam);	
+		float worldToPixelRatio = Util.GetScreenToWorldUnit(Game.guiCam);	
 		
 		int Width1 = Mathf.FloorToInt(scrollBackMeshF.mesh.bounds.size.x / worldToPixelRatio);
 		int Width2 = UnityEngine.Screen.width;			
@@ -926,7 +925,7 @@ public partial class WorldMapUIPopupState : PopupState
 		if(ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 		
-		Game.twSound.PlaySfx("UI_Button_Choose", false, 1f, 1f);
+		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		
 		Game.PopSubGameState(false);
 		UIDungeon.DungeonSelectedClear();
@@ -959,7 +958,7 @@ public partial class WorldMapUIPopupState : PopupState
 		GeneralData.GetGeneralData().isSecretDungeonShortCut = true;
 		
 		TWNetResult result = TWNetwork.RequestPacket("TWReqFriendList");
-		result.successCallBack = OnSuccessRefreshFriendList;
+		result.callback_DealWithResp = OnSuccessRefreshFriendList;
 	}	
 	
 	public void SetDifficultNormal(ref POINTER_INFO ptr)

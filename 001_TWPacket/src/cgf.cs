@@ -23,22 +23,22 @@ public class BossRaidRewardPreviewPopupState : PopupState
 		{
 			case 1:
 			{
-				text = LocalizedText.enf("Common_RankST", new object[] { text });
+				text = LocalizedText.GetText("Common_RankST", new object[] { text });
 				break;
 			}
 			case 2:
 			{
-				text = LocalizedText.enf("Common_RankND", new object[] { text });
+				text = LocalizedText.GetText("Common_RankND", new object[] { text });
 				break;
 			}
 			case 3:
 			{
-				text = LocalizedText.enf("Common_RankRD", new object[] { text });
+				text = LocalizedText.GetText("Common_RankRD", new object[] { text });
 				break;
 			}
 			default:
 			{
-				text = LocalizedText.enf("Common_RankTH", new object[] { text });
+				text = LocalizedText.GetText("Common_RankTH", new object[] { text });
 				break;
 			}
 		}
@@ -46,12 +46,12 @@ public class BossRaidRewardPreviewPopupState : PopupState
 	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2 () {
-		Util.lyi(this.irw.transform, "01Title/Text_Title", "BossRaidRewardPreviewPopupState_BossraidReward", new object[0]);
-		Util.lyi(this.irw.transform, "01Title/Text_Info", "BossRaidRewardPreviewPopupState_BossraidRewardTip", new object[0]);
-		Util.lyi(this.irw.transform, "02Line_L/Title_NO", "Common_PopupRanking", new object[0]);
-		Util.lyi(this.irw.transform, "02Line_L/Title_Reward", "Common_Reward", new object[0]);
-		Util.lyi(this.irw.transform, "03Line_R/Text_NO", "Common_PopupRanking", new object[0]);
-		Util.lyi(this.irw.transform, "03Line_R/Text_Reward", "Common_Reward", new object[0]);
+		Util.SetLocalize(this.contents.transform, "01Title/Text_Title", "BossRaidRewardPreviewPopupState_BossraidReward", new object[0]);
+		Util.SetLocalize(this.contents.transform, "01Title/Text_Info", "BossRaidRewardPreviewPopupState_BossraidRewardTip", new object[0]);
+		Util.SetLocalize(this.contents.transform, "02Line_L/Title_NO", "Common_PopupRanking", new object[0]);
+		Util.SetLocalize(this.contents.transform, "02Line_L/Title_Reward", "Common_Reward", new object[0]);
+		Util.SetLocalize(this.contents.transform, "03Line_R/Text_NO", "Common_PopupRanking", new object[0]);
+		Util.SetLocalize(this.contents.transform, "03Line_R/Text_Reward", "Common_Reward", new object[0]);
 		return;
 	}
 
@@ -65,7 +65,7 @@ public class BossRaidRewardPreviewPopupState : PopupState
 
 	private void OnCloseButton(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
@@ -105,7 +105,7 @@ public class BossRaidUIPopupState : PopupState
 	}
 
 	public override void __n4bf5122f344554c53bde2ebb () {
-		this.bossUI = this.irw.transform.Find("BossUI");
+		this.bossUI = this.contents.transform.Find("BossUI");
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 		this.closeButton = this.bossUI.Find("Close_Button").GetComponent<UIButton>();
@@ -136,7 +136,7 @@ public class BossRaidUIPopupState : PopupState
 		// hierarchy order.
 		this.tabButtons[0].SetInputDelegate(new EZInputDelegate(this.OnBossListTab));
 		this.tabButtons[1].SetInputDelegate(new EZInputDelegate(this.OnRankingTab));
-		Game.twSound.kgk("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
+		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
 		// Panels and user info are set before the timer starts, so the first UpdateTimer tick
 		// finds lastDay reset and the labels filled.
 		this.ResetPanels();
@@ -152,22 +152,22 @@ public class BossRaidUIPopupState : PopupState
 		}
 		// Ticks UpdateTimer and re-requests the boss list through BossRaidTimer at a 1f interval.
 		this.timer.InitTimer(new BossRaidTimer.Repeat(this.UpdateTimer), new BossRaidTimer.Repeat(this.RequestBossList), 1f);
-		HelpPopupState.hwp(this.irw.transform, "BossUI/05Bottom_Info/01UserInfo/HelpButton", HelpPopupState.MenuIndex.BossRaid_Info, null);
+		HelpPopupState.hwp(this.contents.transform, "BossUI/05Bottom_Info/01UserInfo/HelpButton", HelpPopupState.MenuIndex.BossRaid_Info, null);
 		// A null instance starts the 30-second rank-info polling chain without resolving anything.
 		OnRankInfoRefresh(null);
 		return;
 	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2 () {
-		Util.lyi(this.irw.transform, "BossUI/01Title/01Title/Text", "Common_WorldBoss", new object[0]);
-		Util.lyi(this.irw.transform, "BossUI/02Top_TapMenu/01/Text", "BossRaidUIPopupState_BossList", new object[0]);
-		Util.lyi(this.irw.transform, "BossUI/02Top_TapMenu/02/Text", "Common_Ranking", new object[0]);
-		Util.lyi(this.irw.transform, "BossUI/03Middle_SubPanel/01BossListPanel/01Left_BossList/Text", "BossRaidUIPopupState_BossList", new object[0]);
-		Util.lyi(this.irw.transform, "BossUI/03Middle_SubPanel/02RankingPanel/Bar_Middle/Text", "Common_RankingList", new object[0]);
-		Util.lyi(this.irw.transform, "BossUI/03Middle_SubPanel/02RankingPanel/Bar_Right/01Text", "Common_TopRanking", new object[0]);
-		Util.lyi(this.irw.transform, "BossUI/05Bottom_Info/03Button_RewardPreview/Text_Reward", "Common_RewardCheck", new object[0]);
-		Util.lyi(this.irw.transform, "BossUI/05Bottom_Info/02Account/Text_Account", "BossRaidRewardPreviewPopupState_RewardTime", new object[0]);
-		Util.lyi(this.irw.transform, "BossUI/05Bottom_Info/02Account/Text_Total", "Common_Tallying", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BossUI/01Title/01Title/Text", "Common_WorldBoss", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BossUI/02Top_TapMenu/01/Text", "BossRaidUIPopupState_BossList", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BossUI/02Top_TapMenu/02/Text", "Common_Ranking", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BossUI/03Middle_SubPanel/01BossListPanel/01Left_BossList/Text", "BossRaidUIPopupState_BossList", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BossUI/03Middle_SubPanel/02RankingPanel/Bar_Middle/Text", "Common_RankingList", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BossUI/03Middle_SubPanel/02RankingPanel/Bar_Right/01Text", "Common_TopRanking", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BossUI/05Bottom_Info/03Button_RewardPreview/Text_Reward", "Common_RewardCheck", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BossUI/05Bottom_Info/02Account/Text_Account", "BossRaidRewardPreviewPopupState_RewardTime", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BossUI/05Bottom_Info/02Account/Text_Total", "Common_Tallying", new object[0]);
 		return;
 	}
 
@@ -224,7 +224,7 @@ public class BossRaidUIPopupState : PopupState
 		if (!RefreshInstanceManager.rkm("BOSS_ACCOUNT_FINISH") || RefreshInstanceManager.fhu("BOSS_ACCOUNT_FINISH"))
 		{
 			TWNetResult accountResult = TWNetwork.RequestPacket("TWReqAccountTimeInfo");
-			while (!accountResult.kdy)
+			while (!accountResult.process_finished)
 			{
 				yield return null;
 			}
@@ -232,15 +232,15 @@ public class BossRaidUIPopupState : PopupState
 		if (WorldBossInfo.efm())
 		{
 			TWNetResult stateResult = TWNetwork.RequestPacket("TWReqBossUserState");
-			while (!stateResult.kdy)
+			while (!stateResult.process_finished)
 			{
 				yield return null;
 			}
-			if (stateResult.kdx)
+			if (stateResult.ReceivedPacketSucceeded)
 			{
-				Game.PushSubGameState(Game.SUB_GAME_STATE.BOSS_RAID);
+				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI);
 				stateResult = TWNetwork.RequestPacket("TWReqBossMatchBossList");
-				while (!stateResult.kdy)
+				while (!stateResult.process_finished)
 				{
 					yield return null;
 				}
@@ -250,25 +250,25 @@ public class BossRaidUIPopupState : PopupState
 		{
 			// When efm is false, no popup opens. A toast shows qaj formatted through Util.lyi
 			// instead.
-			GameUI.ToastPopupMessege(LocalizedText.enf("Common_NoticeWeeklyRankingDeadLine", new object[] { Util.lyi((long)Game.bossRaid.qaj, false) }), 0);
+			GameUI.ToastPopupMessege(LocalizedText.GetText("Common_NoticeWeeklyRankingDeadLine", new object[] { Util.GetTimeString((long)Game.bossRaid.qaj, false) }), 0);
 		}
 	}
 
 	public IEnumerator RequestRanking()
 	{
 		TWNetResult rankResult = TWNetwork.RequestPacket("TWReqBossRankStateTop");
-		while (!rankResult.kdy)
+		while (!rankResult.process_finished)
 		{
 			yield return null;
 		}
 		rankResult = TWNetwork.RequestPacket("TWReqBossRankStateFriend");
-		while (!rankResult.kdy)
+		while (!rankResult.process_finished)
 		{
 			yield return null;
 		}
 		// Only the friend request's result is checked. The top list is still walked here whatever
 		// its own request returned.
-		if (rankResult.kdx)
+		if (rankResult.ReceivedPacketSucceeded)
 		{
 			List<long> userIds = new List<long>();
 			foreach (BossRaidUserInfo info in Game.bossRaid.cqk)
@@ -297,9 +297,9 @@ public class BossRaidUIPopupState : PopupState
 					userIds.Add(info.gmz.gps);
 				}
 			}
-			if (PlayerInfo.gqq)
+			if (PlayerInfo.isGuest)
 			{
-				HubManager.Users(userIds.ToArray(), PlayerInfo.gqr, DeviceInfo.gqf);
+				HubManager.Users(userIds.ToArray(), PlayerInfo.guestUid, DeviceInfo.didFromServer);
 			}
 			else
 			{
@@ -366,12 +366,12 @@ public class BossRaidUIPopupState : PopupState
 	public void RefreshUserInfo()
 	{
 		UserStat stat = UserStat.MyStat;
-		this.userLevelText.Text = Util.lyi(new object[] { "LV.", stat.Level.ToString() });
-		this.userIdLabel.Text = PlayerInfo.gql;
-		this.pointText.Text = LocalizedText.enf("Common_ScoreFormat", new object[] { Game.bossRaid.qao.qau });
-		this.userRankText.Text = LocalizedText.enf("Common_PreRanking", new object[] { Game.bossRaid.qao.qas });
+		this.userLevelText.Text = Util.Concat(new object[] { "LV.", stat.Level.ToString() });
+		this.userIdLabel.Text = PlayerInfo.nickname;
+		this.pointText.Text = LocalizedText.GetText("Common_ScoreFormat", new object[] { Game.bossRaid.qao.qau });
+		this.userRankText.Text = LocalizedText.GetText("Common_PreRanking", new object[] { Game.bossRaid.qao.qas });
 		// Shows the efi count against world_boss_max_try_count from general data.
-		this.energyText.Text = LocalizedText.enf("BossRaidUIPopupState_ChallengeCount", new object[] { GeneralData.GetGeneralData().worldbossInfo.efi, GeneralData.GetGeneralData().world_boss_max_try_count });
+		this.energyText.Text = LocalizedText.GetText("BossRaidUIPopupState_ChallengeCount", new object[] { GeneralData.GetGeneralData().worldbossInfo.efi, GeneralData.GetGeneralData().world_boss_max_try_count });
 		return;
 	}
 
@@ -429,13 +429,13 @@ public class BossRaidUIPopupState : PopupState
 		this.accountTimeText.gameObject.SetActive(true);
 		this.accountText.gameObject.SetActive(true);
 		this.tallyingText.gameObject.SetActive(false);
-		Util.lyi(this.accountTimeText, "BossRaidUIPopupState_PreLeft", new object[] { Util.lyi((long)Game.bossRaid.cqe, false) });
+		Util.SetLocalize(this.accountTimeText, "BossRaidUIPopupState_PreLeft", new object[] { Util.GetTimeString((long)Game.bossRaid.cqe, false) });
 		return;
 	}
 
 	private void OnCloseButton(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
@@ -444,11 +444,11 @@ public class BossRaidUIPopupState : PopupState
 
 	private void OnRewardPreviewButton(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
-		Game.PushSubGameState(Game.SUB_GAME_STATE.BOSS_RAID_REWARD_PREVIEW);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_REWARD_PREVIEW_UI);
 	}
 
 	/// <summary>
@@ -478,7 +478,7 @@ public class BossRaidUIPopupState : PopupState
 			{
 				photo.gameObject.SetActive(true);
 				defaultPhoto.SetActive(false);
-				TextureFileManager.dij(photo.transform, defaultPhoto.transform, info.qaz, info.qay.ToString(), false, null);
+				TextureFileManager.LoadImage(photo.transform, defaultPhoto.transform, info.qaz, info.qay.ToString(), false, null);
 			}
 			else
 			{
@@ -554,7 +554,7 @@ public class BossRaidUIPopupState : PopupState
 
 	private void OnBossListTab(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
@@ -566,7 +566,7 @@ public class BossRaidUIPopupState : PopupState
 
 	private void OnRankingTab(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
@@ -587,7 +587,7 @@ public class BossRaidUIPopupState : PopupState
 	/// </summary>
 	private void OnRankTypeButton(ref POINTER_INFO ptr)
 	{
-		if (ptr.mdx != POINTER_INFO.INPUT_EVENT.TAP)
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			return;
 		}
@@ -606,12 +606,12 @@ public class BossRaidUIPopupState : PopupState
 	{
 		if (this.rankType == RankType.Top)
 		{
-			this.rankTypeText.Text = LocalizedText.enf("Common_TopRanking", new object[0]);
+			this.rankTypeText.Text = LocalizedText.GetText("Common_TopRanking", new object[0]);
 			this.ShowTopRanking();
 		}
 		else
 		{
-			this.rankTypeText.Text = LocalizedText.enf("Common_FriendRanking", new object[0]);
+			this.rankTypeText.Text = LocalizedText.GetText("Common_FriendRanking", new object[0]);
 			this.ShowFriendRanking();
 		}
 		return;
@@ -658,7 +658,7 @@ public class BossRaidUIPopupState : PopupState
 		// state is written onto the found entry itself, together with the value Util.lyj derives
 		// from it.
 		bUserInfo.gnf = state;
-		bUserInfo.gne = Util.lyj(state);
+		bUserInfo.gne = Util.GetLevelFromExperience(state);
 		GameUI.SetFriendUserInfoUI(bUserInfo);
 		Game.partySet.fam(PartySet.PARTY_TYPE.FRIEND, false);
 		return;
@@ -670,7 +670,7 @@ public class BossRaidUIPopupState : PopupState
 	/// </summary>
 	public static void OnRankInfoRefresh(RefreshInstanceManager.RefreshInstance instance)
 	{
-		if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.BOSS_RAID))
+		if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI))
 		{
 			if (instance != null)
 			{
@@ -678,13 +678,13 @@ public class BossRaidUIPopupState : PopupState
 			}
 			return;
 		}
-		TWNetwork.RequestPacket("TWReqBossUserStateNoti").kea = delegate(TWNetResult result)
+		TWNetwork.RequestPacket("TWReqBossUserStateNoti").callback_DealWithResp = delegate(TWNetResult result)
 		{
 			if (instance != null)
 			{
 				// The refresh instance is resolved either way. fiq is called on success and rko on
 				// failure.
-				if (result.kdx)
+				if (result.ReceivedPacketSucceeded)
 				{
 					instance.fiq();
 				}
@@ -713,7 +713,7 @@ public class BossRaidUIPopupState : PopupState
 		Game.PopSubGameState();
 		HeroPubUIPopupState.hxn = 3;
 		HeroPubUIPopupState.hxo = 1;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_PUB);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 		return;
 	}
 
@@ -721,7 +721,7 @@ public class BossRaidUIPopupState : PopupState
 	{
 		HeroPubUIPopupState.hxn = 2;
 		HeroPubUIPopupState.hxo = 3;
-		Game.PushSubGameState(Game.SUB_GAME_STATE.HERO_PUB);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 		return;
 	}
 

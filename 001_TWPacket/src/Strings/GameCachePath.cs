@@ -18,49 +18,49 @@ namespace Strings {
 		/// </summary>
 		public static string FullPath_Receipt {
 			get {
-				return Util.Concat(new object[]{ DeviceFilePathManager.deviceFileFolder, SaveFileName_Receipt });
+				return Util.Concat(new object[]{ DeviceFilePathManager.PersistentDataPath(), SaveFileName_Receipt });
 			}
 		}
 
 		public static string FullPath_CheckData {
 			get {
-				return Util.Concat(new object[]{ DeviceFilePathManager.deviceFileFolder, SaveFileName_CheckData });
+				return Util.Concat(new object[]{ DeviceFilePathManager.PersistentDataPath(), SaveFileName_CheckData });
 			}
 		}
 
 		public static string FullPath_UserData {
 			get {
-				return Util.Concat(new object[]{ DeviceFilePathManager.deviceFileFolder, SaveFileName_UserData });
+				return Util.Concat(new object[]{ DeviceFilePathManager.PersistentDataPath(), SaveFileName_UserData });
 			}
 		}
 
 		public static string FullPath_TutorialData {
 			get {
-				return Util.Concat(new object[]{ DeviceFilePathManager.deviceFileFolder, SaveFileName_TutorialData });
+				return Util.Concat(new object[]{ DeviceFilePathManager.PersistentDataPath(), SaveFileName_TutorialData });
 			}
 		}
 
 		public static string FullPath_ResourceData {
 			get {
-				return Util.Concat(new object[]{ DeviceFilePathManager.deviceFileFolder, SaveFileName_ResourceData });
+				return Util.Concat(new object[]{ DeviceFilePathManager.PersistentDataPath(), SaveFileName_ResourceData });
 			}
 		}
 
 		public static string FullPath_ResourceExData {
 			get {
-				return Util.Concat(new object[]{ DeviceFilePathManager.deviceFileFolder, SaveFileName_ResourceExData });
+				return Util.Concat(new object[]{ DeviceFilePathManager.PersistentDataPath(), SaveFileName_ResourceExData });
 			}
 		}
 
 		public static string FullPath_DownloadStatusData {
 			get {
-				return Util.Concat(new object[]{ DeviceFilePathManager.deviceFileFolder, SaveFileName_DownloadStatus });
+				return Util.Concat(new object[]{ DeviceFilePathManager.PersistentDataPath(), SaveFileName_DownloadStatus });
 			}
 		}
 
 		public static string FullPath_BuildCodeData {
 			get {
-				return Util.Concat(new object[]{ DeviceFilePathManager.deviceFileFolder, SaveFileName_BuildCode });
+				return Util.Concat(new object[]{ DeviceFilePathManager.PersistentDataPath(), SaveFileName_BuildCode });
 			}
 		}
 	}

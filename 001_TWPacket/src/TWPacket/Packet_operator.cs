@@ -1,10 +1,8 @@
-using SimpleJSON;
 using System;
 
 using JsonFx.Json;
 
 using GarsaTo;
-using WingC;
 
 namespace TWPacket
 {
@@ -12,12 +10,12 @@ namespace TWPacket
 	// 유저가 Game Start 상태가 될때 요청을 하여 System 이 초기화 되었는지 유저가 값을 못받았는지 확인 하는 Protocal
 	public class TWReqAdvanceInfo : IProtocol
 	{
-		public JSONObject SetRequestBody(JSONObject body, params object[] iArgs)
+		public JSONObject MakePacket(JSONObject body, params object[] iArgs)
 		{
 			return body;			
 		}
 		
-		public void SetResponseBody(JSONObject body, TWNetResult result)
+		public void DealByServerRet(JSONObject body, TWNetResult result)
 		{
 			SetAdvanceInfo(body, result);
 		}
@@ -37,12 +35,12 @@ namespace TWPacket
 	// 이벤트 출석체크
 	public class TWReqEventDailyCheck : IProtocol
 	{
-		public JSONObject SetRequestBody(JSONObject body, params object[] iArgs)
+		public JSONObject MakePacket(JSONObject body, params object[] iArgs)
 		{
 			return body;			
 		}
 		
-		public void SetResponseBody(JSONObject body, TWNetResult result)
+		public void DealByServerRet(JSONObject body, TWNetResult result)
 		{
 			TWDailyCheck twDailyCheck = TWDailyCheck.Instance;
 			// Clear runs first, so every reply rebuilds both reward lists.
@@ -54,13 +52,13 @@ namespace TWPacket
 			
 			// This must run before the StoreTime below. A second reply on the same server day
 			// finds the day already stored and does not set isReceipt.
-			if( UserDataManager.ProfileData.LastTimeDailyCheckBonus.GetStoreTime((int) 3 /* 이벤트 출석체크*/) != Util.Duration_TWDay_Number(TWNetwork.LocalServerTimeWithTimeZone) )
+			if( UserDataManager.GetCurrentUserData.LastTimeDailyCheckBonus.GetStoreTime((int) 3 /* 이벤트 출석체크*/) != Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) )
 			{
 				// 로긴 받음
 				twDailyCheck.isReceipt = true;
 			}
 			
-			UserDataManager.ProfileData.LastTimeDailyCheckBonus.StoreTime((int) 3 /* 이벤트 출석체크*/, Util.Duration_TWDay_Number(TWNetwork.LocalServerTimeWithTimeZone));
+			UserDataManager.GetCurrentUserData.LastTimeDailyCheckBonus.StoreTime((int) 3 /* 이벤트 출석체크*/, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
 		}
 		
 		// 보상 리스트
@@ -158,18 +156,18 @@ namespace TWPacket
 	// 유저 초기화
 	public class TWReqInitializeUser : IProtocol
 	{
-		public JSONObject SetRequestBody(JSONObject body, params object[] iArgs)
+		public JSONObject MakePacket(JSONObject body, params object[] iArgs)
 		{
 			return body;
 		}
 		
-		public void SetResponseBody(JSONObject body, TWNetResult result)
+		public void DealByServerRet(JSONObject body, TWNetResult result)
 		{
 			// Sound settings and user data are saved before the logout discards the session.
 			Game.twSound.SaveSound();
 			
 			// 디바이스 아이디를 지우고 다시 로그인
-			UserDataManager.Save(PlayerInfo.NICK_NAME);	// UserDataManager 내에 AchievementPoint 를 저장하기 때문에 사용됨
+			UserDataManager.Save();	// UserDataManager 내에 AchievementPoint 를 저장하기 때문에 사용됨
 			Game.LogoutSeq(true, false);
 		}
 	}
@@ -179,28 +177,28 @@ namespace TWPacket
 	// 로그인
 	public class TWReqLogin : IProtocol
 	{
-		public JSONObject SetRequestBody(JSONObject body, params object[] iArgs)
+		public JSONObject MakePacket(JSONObject body, params object[] iArgs)
 		{
-			body.Add("platform_uid", PlayerInfo.PlatformInfo.uid);								// 유저 uid
-			body.Add("did", DeviceInfo.DID);														// 디바이스 아이디
-			body.Add("platform_name", PlayerInfo.PlatformInfo.platform_name);						// 플랫폼 이름
-			body.Add("avatar_url", PlayerInfo.PlatformInfo.avatar_url);								// 아바타 임시 URL
-			body.Add("fb_uid", PlayerInfo.PlatformInfo.fb_uid);								// FB UID
-			body.Add("country", PlayerInfo.PlatformInfo.country);							// 국가 코드
-			body.Add("language", UserDataManager.LocalCashData.language);							// 언어 코드
-			body.Add("device", NativeBridgeInterface.GetInstance().getModel());						// 디바이스 정보
-			body.Add("os_ver", UnityEngine.SystemInfo.operatingSystem);	// 안드로이드 기준의 OS버전,ver 4.04,API_LEVEL_14,sdk 버전
-			body.Add("app_ver", NativeBridgeInterface.GetInstance().getVersion());					// 버전 정보
-			body.Add("appid", NativeBridgeInterface.GetInstance().getPackageName() );				// 안드로이드 바로가기 키 스킴 (ANDROID)
-			body.Add("session_key", DeviceInfo.PPID );											// ppid 값 추가
+			body.AddField("platform_uid", PlayerInfo.current.uidFromServer);								// 유저 uid
+			body.AddField("did", DeviceInfo.didFromServer);														// 디바이스 아이디
+			body.AddField("platform_name", PlayerInfo.current.platform_name);						// 플랫폼 이름
+			body.AddField("avatar_url", PlayerInfo.current.pictureURL);								// 아바타 임시 URL
+			body.AddField("fb_uid", PlayerInfo.current.uidFromFB);								// FB UID
+			body.AddField("country", PlayerInfo.current.country);							// 국가 코드
+			body.AddField("language", UserDataManager.GetCurrentUserData.language);							// 언어 코드
+			body.AddField("device", NativeBridgeInterface.GetInstance().GetDeviceName());						// 디바이스 정보
+			body.AddField("os_ver", UnityEngine.SystemInfo.operatingSystem);	// 안드로이드 기준의 OS버전,ver 4.04,API_LEVEL_14,sdk 버전
+			body.AddField("app_ver", NativeBridgeInterface.GetInstance().GetAppVersion());					// 버전 정보
+			body.AddField("appid", NativeBridgeInterface.GetInstance().GetAppID() );				// 안드로이드 바로가기 키 스킴 (ANDROID)
+			body.AddField("session_key", DeviceInfo.PPID );											// ppid 값 추가
 			// The push module must already be started, because this reads its registration id.
-			body.Add("push_token", PushManager.GetRegistrationID() );
-			body.Add("bundle_type", string.Empty );
+			body.AddField("push_token", PushManager.GetRegistrationID() );
+			body.AddField("bundle_type", string.Empty );
 			
 			return body;
 		}
 		
-		public void SetResponseBody(JSONObject body, TWNetResult result)
+		public void DealByServerRet(JSONObject body, TWNetResult result)
 		{
 			//파라미터 세팅 부분.
 			TWNetwork.server_sid = body.GetField("sid").str;
@@ -217,7 +215,7 @@ namespace TWPacket
 			
 			// A guest who still needs the popup stops here. The UI update, MATManager.SetUID and
 			// the switch to LOGIN are all skipped.
-			if(TitleState.NeedToWriteGuestPopup && PlayerInfo.IsGuest && Game.GameState == Game.GAME_STATE.SYSTEM)
+			if(TitleState.s_bIsGuestAccountCheck && PlayerInfo.isGuest && Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
 			{
 				// 어드리니 팝업 띄운다
 				HubManager.GuestAcquireUID();
@@ -226,19 +224,19 @@ namespace TWPacket
 			
 			// ui update
 			GameUI.uiCommonUI.transform.Find("UserInfo/UserID_TEXT").GetComponent<SpriteText>().Text = UserStat.MyStat.Userid.ToString();
-			GameUI.uiCommonUI.transform.Find("UserInfo/DID_TEXT").GetComponent<SpriteText>().Text = DeviceInfo.DID.ToString();
-			GameUI.uiCommonUI.transform.Find("UserInfo/UID_TEXT").GetComponent<SpriteText>().Text = PlayerInfo.PlatformInfo.uid.ToString();
+			GameUI.uiCommonUI.transform.Find("UserInfo/DID_TEXT").GetComponent<SpriteText>().Text = DeviceInfo.didFromServer.ToString();
+			GameUI.uiCommonUI.transform.Find("UserInfo/UID_TEXT").GetComponent<SpriteText>().Text = PlayerInfo.current.uidFromServer.ToString();
 			
 
 			MATManager.SetUID();
 			// Title ui
-			if(Game.GameState == Game.GAME_STATE.SYSTEM)
+			if(Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE)
 			{	
-				TitleState state = Game.GetGSO(Game.GAME_STATE.SYSTEM) as TitleState;
-				if(state != null) state.SetGuestButton(false);
+				TitleState state = Game.GetGSO(Game.GAME_STATE.GAMESTATE_TITLE) as TitleState;
+				if(state != null) state.My_SetActiveHiveLogin(false);
 			}
 			
-			Game.SetGameState(Game.GAME_STATE.LOGIN);
+			Game.SetGameState(Game.GAME_STATE.GAMESTATE_GAMEINIT);
 		}			
 		
 		private void SetPlayerStat(JSONObject body)
@@ -253,27 +251,27 @@ namespace TWPacket
                 stat.PaidEquipmentSlotCount = (int)body.GetField("cur_equipment_total_slot").n;		// 보유 장비 수
                 stat.Exp = (int)body.GetField("user_exp").n;
                 // Level is computed from Exp on the client; it is not read from the reply.
-                stat.Level = Util.GetUserLevel( stat.Exp );
+                stat.Level = Util.GetLevelFromExperience( stat.Exp );
                 stat.AppStoreReView = (int)body.GetField("appstore_review").n;
                 
-                stat.ResetTime = Util.Converter_DateTime( body.GetField("reset_time").str );
+                stat.ResetTime = Util.ConvertDateTimeStringToUnixTime( body.GetField("reset_time").str );
                 
                 TWSocial.nMAX_FRIEND_COUNT		= (int)body.GetField("cur_frd_total_slot").n;		// 보유 친구 수
 
-                PlayerInfo.NICK_NAME = body.GetField("nickname").str;
+                PlayerInfo.nickname = body.GetField("nickname").str;
 				
 				// boss_unit itself must be present, and only unit_id may be missing. When it is
 				// missing, BOSS_UNIT keeps its previous value.
-				if( body.GetField("boss_unit").IsExistField("unit_id") != false )
+				if( body.GetField("boss_unit").HasField("unit_id") != false )
 				{
 					PlayerInfo.BOSS_UNIT = body.GetField("boss_unit").GetField("unit_id").n;
 				}
 				
 				// 로컬라이징
-				UserDataManager.SetLocalizing(PlayerInfo.NICK_NAME);
+				UserDataManager.changeUser(PlayerInfo.nickname);
 
 				// Initialize 전에 startServerTime 이 셋팅될 수 있도록 여기서 넣어준다.
-				UserDataManager.ProfileData.startServerTime = TWNetwork.EstimatedCurrentServerTime;
+				UserDataManager.GetCurrentUserData.startServerTime = TWNetwork.EstimatedCurrentServerTime;
 				// 로컬 저장
 				UserDataManager.Save();
 			}

@@ -11,7 +11,7 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqShopPackageDiamondBuy : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 			//package_id
 			json.AddField("package_id", (int)parameters[0]);
@@ -30,12 +30,12 @@ namespace TWPacket
 			return json;
 		}
 
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			List<TWGoodsTypeInstance> lstGoods = new List<TWGoodsTypeInstance>();
 
 			//goods_take_info
-			CommonPacket.SetGoodsTypeInstanceFromJson(lstGoods, packetJson["goods_take_info"]);
+			CommonPacket.ParseRewardList(lstGoods, packetJson["goods_take_info"]);
 
 			// The message list is requested on every diamond purchase. The other buy handlers
 			// request it only when goods of type 51 or 52 arrive.
@@ -45,9 +45,9 @@ namespace TWPacket
 			UserStat.MyStat.SetStatByJSON(packetJson["user_goods_state"]);
 
 			TWNetResult stateRet = TWNetwork.RequestPacket("TWReqShopPackageDiamondState");
-			stateRet.Success = delegate( TWNetResult r ){
+			stateRet.callback_DealWithResp = delegate( TWNetResult r ){
 				// On a failed state request, the shop is not refreshed and no popup is shown.
-				if( !r.success )  {
+				if( !r.ReceivedPacketSucceeded )  {
 					return;
 				}
 
@@ -68,13 +68,13 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqShopPackageDiamondState : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 
 			return json;
 		}
 		
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			TWReqShopPackageDiamondState.SetShopPackageDiamondInfo( packetJson, result );
 		}
@@ -89,7 +89,7 @@ namespace TWPacket
 					continue;
 				if( jsonData[i].type == JSONObject.Type.NULL )
 					continue;
-				int key = CommonPacket.GetGoodsTypeKeyInt( jsonData[i] );
+				int key = CommonPacket.SetPackageInfo( jsonData[i] );
 			}
 		}
 	}
@@ -100,7 +100,7 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqShopPackageEventBuy : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 			//package_id
 			json.AddField("package_id", (int)parameters[0]);
@@ -116,12 +116,12 @@ namespace TWPacket
 			return json;
 		}
 		
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			List<TWGoodsTypeInstance> lstGoods = new List<TWGoodsTypeInstance>();
 			
 			//goods_take_info
-			CommonPacket.SetGoodsTypeInstanceFromJson(lstGoods, packetJson["goods_take_info"]);
+			CommonPacket.ParseRewardList(lstGoods, packetJson["goods_take_info"]);
 			
 			CheckGoodsTypeInstance(lstGoods);
 			
@@ -133,8 +133,8 @@ namespace TWPacket
 			int packageId = (int)packetJson[ "package_id" ].n;
 
 			TWNetResult ret = TWNetwork.RequestPacket("TWReqShopPackageEventState");
-			ret.Success = delegate( TWNetResult r ) {
-				if( r.success ) {
+			ret.callback_DealWithResp = delegate( TWNetResult r ) {
+				if( r.ReceivedPacketSucceeded ) {
 					// In each island case, return leaves the callback when that screen isn't
 					// stacked, so no popup or toast is shown. Any other package id falls to the
 					// default, which shows a popup when the shop is open and a toast otherwise.
@@ -221,13 +221,13 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqShopPackageEventState : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 			
 			return json;
 		}
 		
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			TWReqShopPackageEventState.SetShopPackageEventInfo( packetJson, result );
 		}
@@ -239,7 +239,7 @@ namespace TWPacket
 			for( int i = 0; i < jsonData.list.Count; ++i ) {
 				if( jsonData[i] == null ) continue;
 				if( jsonData[i].type == JSONObject.Type.NULL ) continue;
-				int key = CommonPacket.GetGoodsTypeKeyInt( jsonData[i] );
+				int key = CommonPacket.SetPackageInfo( jsonData[i] );
 			}
 
 			// Every event UI type starts in this list. Types that have a package on sale right now
@@ -277,13 +277,13 @@ namespace TWPacket
 				switch((PackageInfoPopupState.PACKAGE_UI_TYPE)index)
 				{
 				case PackageInfoPopupState.PACKAGE_UI_TYPE.EventShopMileageIsland:
-					UserDataManager.Instance.m_npcManager.SetForceAppearTime(5, 0);
+					UserDataManager.GetCurrentUserData.m_npcManager.SetForceAppearTime(5, 0);
 					break;
 				case PackageInfoPopupState.PACKAGE_UI_TYPE.EventShopDiarymondIsland:
-					UserDataManager.Instance.m_npcManager.SetForceAppearTime(6, 0);
+					UserDataManager.GetCurrentUserData.m_npcManager.SetForceAppearTime(6, 0);
 					break;
 				case PackageInfoPopupState.PACKAGE_UI_TYPE.EventShopMileageCostumeIsland:
-					UserDataManager.Instance.m_npcManager.SetForceAppearTime(7, 0);
+					UserDataManager.GetCurrentUserData.m_npcManager.SetForceAppearTime(7, 0);
 					break;
 				}
 			}
@@ -297,7 +297,7 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqShopPackageLimitedBuy : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 			//package_id
 			json.AddField("package_id", (int)parameters[0]);
@@ -313,12 +313,12 @@ namespace TWPacket
 			return json;
 		}
 
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			List<TWGoodsTypeInstance> lstGoods = new List<TWGoodsTypeInstance>();
 
 			//goods_take_info
-			CommonPacket.SetGoodsTypeInstanceFromJson(lstGoods, packetJson["goods_take_info"]);
+			CommonPacket.ParseRewardList(lstGoods, packetJson["goods_take_info"]);
 			
 			CheckGoodsTypeInstance(lstGoods);
 			
@@ -326,8 +326,8 @@ namespace TWPacket
 			UserStat.MyStat.SetStatByJSON(packetJson["user_goods_state"]);
 
 			TWNetResult ret = TWNetwork.RequestPacket("TWReqShopPackageLimitedState");
-			ret.Success = delegate(TWNetResult r) {
-				if( r.success )  {
+			ret.callback_DealWithResp = delegate(TWNetResult r) {
+				if( r.ReceivedPacketSucceeded )  {
 					if (UserStat.MyStat.packageDic.Count > 0) {
 						PackageInstance[] packageInstances = PackageInstance.GetCurrentPackageList(Package.PackageType.PACKAGE_TYPE_LIMITED);
 						foreach(PackageInstance PI in packageInstances)
@@ -374,13 +374,13 @@ namespace TWPacket
 
 	public class TWReqShopPackageLimitedState : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 
 			return json;
 		}
 
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			TWReqShopPackageLimitedState.SetShopPackageLimitedInfo( packetJson, result );
 		}
@@ -392,7 +392,7 @@ namespace TWPacket
 			for( int i = 0; i < jsonData.list.Count; ++i ) {
 				if( jsonData[i] == null ) continue;
 				if( jsonData[i].type == JSONObject.Type.NULL ) continue;
-				int key = CommonPacket.GetGoodsTypeKeyInt( jsonData[i] );
+				int key = CommonPacket.SetPackageInfo( jsonData[i] );
 			}
 		}
 	}
@@ -403,7 +403,7 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqShopPackageRetentionBuy : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 			//package_id
 			json.AddField("package_id", (int)parameters[0]);
@@ -419,12 +419,12 @@ namespace TWPacket
 			return json;
 		}
 
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			List<TWGoodsTypeInstance> lstGoods = new List<TWGoodsTypeInstance>();
 
 			//goods_take_info
-			CommonPacket.SetGoodsTypeInstanceFromJson(lstGoods, packetJson["goods_take_info"]);
+			CommonPacket.ParseRewardList(lstGoods, packetJson["goods_take_info"]);
 			
 			CheckGoodsTypeInstance(lstGoods);
 			
@@ -432,8 +432,8 @@ namespace TWPacket
 			UserStat.MyStat.SetStatByJSON(packetJson["user_goods_state"]);
 
 			TWNetResult ret = TWNetwork.RequestPacket("TWReqShopPackageRetentionState");
-			ret.Success = delegate( TWNetResult r ){
-				if( r.success )  {
+			ret.callback_DealWithResp = delegate( TWNetResult r ){
+				if( r.ReceivedPacketSucceeded )  {
 					// While the package info screen is open, only that screen is refreshed and the
 					// popup shown. Notification marks are updated only when it is not open.
 					if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PackageShopInfo) == true)
@@ -493,13 +493,13 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqShopPackageRetentionState : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 
 			return json;
 		}
 
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			TWReqShopPackageRetentionState.SetShopPackageRetentionInfo( packetJson, result );
 		}
@@ -511,14 +511,14 @@ namespace TWPacket
 			for( int i = 0; i < jsonData.list.Count; ++i ) {
 				if( jsonData[i] == null ) continue;
 				if( jsonData[i].type == JSONObject.Type.NULL ) continue;
-				int key = CommonPacket.GetGoodsTypeKeyInt( jsonData[i] );
+				int key = CommonPacket.SetPackageInfo( jsonData[i] );
 				PackageInstance package = null;
 				if(UserStat.MyStat.packageDic.TryGetValue(key, out package))
 				{
 					// Time left on this package is its end time minus the estimated server time. A
 					// package that is already expired gives a negative value and gets no timer.
 					long sub = package.endTime - TWNetwork.EstimatedCurrentServerTime;
-					int localTimeZone = Util.CalcLocalTimeZone(TWNetwork.LocalServerTimeWithTimeZone);
+					int localTimeZone = Util.GetCurrentDayRemainSec(TWNetwork.LocalServerTimeWithTimeZone);
 					// A one-shot refresh is scheduled only when more time is left than the span
 					// from CalcLocalTimeZone. For example, with 7200 left and a span of 3600, the
 					// timer fires at now + 3600. With 3600 or less left, nothing is scheduled.
@@ -541,8 +541,8 @@ namespace TWPacket
 			// back through SetShopPackageRetentionInfo, so a new timer is set for as long as the
 			// package still has more than the span left.
 			TWNetResult ret = TWNetwork.RequestPacket("TWReqShopPackageRetentionState");
-			ret.Success = delegate( TWNetResult r ) {
-				if( r.success ) {
+			ret.callback_DealWithResp = delegate( TWNetResult r ) {
+				if( r.ReceivedPacketSucceeded ) {
 					// The timer's end time is used only when the refresh succeeds. A failed
 					// request shows the instance's error message instead.
 					instance.UseEndTime();
@@ -560,7 +560,7 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqShopPackageStarterBuy : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 			//package_id
 			json.AddField("package_id", (int)parameters[0]);
@@ -576,12 +576,12 @@ namespace TWPacket
 			return json;
 		}
 		
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			List<TWGoodsTypeInstance> lstGoods = new List<TWGoodsTypeInstance>();
 			
 			//goods_take_info
-			CommonPacket.SetGoodsTypeInstanceFromJson(lstGoods, packetJson["goods_take_info"]);
+			CommonPacket.ParseRewardList(lstGoods, packetJson["goods_take_info"]);
 			
 			CheckGoodsTypeInstance(lstGoods);
 			
@@ -589,8 +589,8 @@ namespace TWPacket
 			UserStat.MyStat.SetStatByJSON(packetJson["user_goods_state"]);
 			
 			TWNetResult ret = TWNetwork.RequestPacket("TWReqShopPackageStarterState");
-			ret.Success = delegate( TWNetResult r ) {
-				if( r.success )  {
+			ret.callback_DealWithResp = delegate( TWNetResult r ) {
+				if( r.ReceivedPacketSucceeded )  {
 					// While the beginner island screen is open, only that screen is refreshed.
 					// Otherwise the starter marks are updated and a popup or toast follows.
 					if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PackageShopBeginnerIsland) == true)
@@ -648,13 +648,13 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqShopPackageStarterState : IProtocol
 	{
-		public JSONObject CreateJsonParam(JSONObject json, params System.Object[] parameters)
+		public JSONObject MakePacket(JSONObject json, params System.Object[] parameters)
 		{
 			
 			return json;
 		}
 		
-		public void OnResponse(JSONObject packetJson, TWNetResult result)
+		public void DealByServerRet(JSONObject packetJson, TWNetResult result)
 		{
 			TWReqShopPackageStarterState.SetShopPackageStarterInfo( packetJson, result );
 		}
@@ -666,7 +666,7 @@ namespace TWPacket
 			for( int i = 0; i < jsonData.list.Count; ++i ) {
 				if( jsonData[i] == null ) continue;
 				if( jsonData[i].type == JSONObject.Type.NULL ) continue;
-				int key = CommonPacket.GetGoodsTypeKeyInt( jsonData[i] );
+				int key = CommonPacket.SetPackageInfo( jsonData[i] );
 			}
 		}
 	}

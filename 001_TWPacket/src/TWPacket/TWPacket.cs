@@ -9,25 +9,37 @@ using GarsaTo;
 namespace TWPacket {
     public class TWReqExploreReward : IProtocol {
         public TWReqExploreReward() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p) {
+        public JSONObject MakePacket(JSONObject _param, params object[] _p) {
             // _p[0] must be a boxed int; any other boxed type throws on unboxing.
-            _param.__ndbc1b4c900ffe48d575b5da5("explore_rsc_id", (int)_p[0]);
+            _param.SetField("explore_rsc_id", (int)_p[0]);
             return _param;
+        }
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
+        {
+            // The reward comes in as goods.
+            UserStat.MyStat.SetStatByJSON(_result.GetField("user_goods_state"));
         }
     }
 	public class TWReqExploreSetting : IProtocol {
 		public TWReqExploreSetting() { }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
+        {
+            // _p[0] is the explore_setting_list the sender built: one entry per deck, named by
+            // explore_rsc_id, as the reply lists them back.
+            _param.SetField("explore_setting_list", (JSONObject)_p[0]);
+            return _param;
+        }
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
 		{
-            JSONObject _explorerSettingArr = _result.mpl("explore_setting_list");
+            JSONObject _explorerSettingArr = _result.GetField("explore_setting_list");
 
             // rie is called on every deck named in the reply; decks not listed are left as they
             // are.
-            for(int i=0; i < _explorerSettingArr.qxp; ++i)
+            for(int i=0; i < _explorerSettingArr.Count; ++i)
             {
                 JSONObject _elem =_explorerSettingArr[i];
 
-                int _expRscId = (int)_elem.mpl("explore_rsc_id").qxq;
+                int _expRscId = (int)_elem.GetField("explore_rsc_id").n;
                 ExploreDeck _deck = Game.exploreSet.dpz[_expRscId];
                 _deck.rie();
             }                
@@ -36,22 +48,22 @@ namespace TWPacket {
 
 	public class TWReqExploreStart : IProtocol {
 		public TWReqExploreStart() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
-            _param.__ndbc1b4c900ffe48d575b5da5("explore_rsc_id", (int)_p[0]);
+            _param.SetField("explore_rsc_id", (int)_p[0]);
             return _param;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
             // 탐색 시작 정보
-            JSONObject _exploreStateStartData = _result.mpl("explore_state_start");
-            UserStat.MyStat.SetStatByJSON(_result.mpl("user_goods_state"));
+            JSONObject _exploreStateStartData = _result.GetField("explore_state_start");
+            UserStat.MyStat.SetStatByJSON(_result.GetField("user_goods_state"));
 
             CommonPacket.est(_exploreStateStartData);
         
             // The old explore-end push is unregistered before registering, so at most one is
             // pending. Both steps run only when qgg.dlh is true for EXPLORE_END_PUSH.
-            if(UserDataManager.qgg.dlh(PushSettingData.PUSH_TYPE.EXPLORE_END_PUSH))
+            if(UserDataManager.GetCurrentUserData.dlh(PushSettingData.PUSH_TYPE.EXPLORE_END_PUSH))
             {
                 PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.EXPLORE_END);
 	            PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.EXPLORE_END, (int)0);
@@ -61,8 +73,8 @@ namespace TWPacket {
 
 	public class TWReqExploreState : IProtocol {
 		public TWReqExploreState() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p) {return _param;}
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p) {return _param;}
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
             ParseExploreState(_result, _original);
         }
@@ -71,20 +83,20 @@ namespace TWPacket {
         {
             // A missing or JSON-null reply leaves the explore set untouched, so dqa is not called.
             if(_result == null)		return;
-            if(_result.mpa == JSONObject.Type.NULL)	return;
+            if(_result.type == JSONObject.Type.NULL)	return;
 
             // All state and unit parsing sits between dqa and dqb. New per-entry parsing has to go
             // inside this pair.
             Game.exploreSet.dqa();
 
-            JSONObject _exploreStateArr = _result.mpl("explore_state_list");
-            for(int i=0; i < _exploreStateArr.qxp; ++i)
+            JSONObject _exploreStateArr = _result.GetField("explore_state_list");
+            for(int i=0; i < _exploreStateArr.Count; ++i)
             {
                 CommonPacket.est(_exploreStateArr[i]);
             }
 
-            JSONObject _exploreUnitArr = _result.mpl("explore_unit_list");
-            for(int i=0; i < _exploreUnitArr.qxp; ++i)
+            JSONObject _exploreUnitArr = _result.GetField("explore_unit_list");
+            for(int i=0; i < _exploreUnitArr.Count; ++i)
             {
                 ParseExploreUnit(_exploreUnitArr[i]);
             }
@@ -97,11 +109,11 @@ namespace TWPacket {
             if(_param == null)      return;
             
             // Entries that are not JSON objects are skipped without error.
-            if(_param.mpa == JSONObject.Type.OBJECT)
+            if(_param.type == JSONObject.Type.OBJECT)
             {
-                int _expRscId = (int)_param.mpl("explore_rsc_id").qxq;
-                int _index = (int)_param.mpl("unit_index").qxq;
-                long _unitId = _param.mpl("unit_id").qxq;
+                int _expRscId = (int)_param.GetField("explore_rsc_id").n;
+                int _index = (int)_param.GetField("unit_index").n;
+                long _unitId = _param.GetField("unit_id").n;
 
                 ExploreDeck _deck = Game.exploreSet.dpz[_expRscId];
                 _deck.rif(_index, _unitId);
@@ -111,99 +123,99 @@ namespace TWPacket {
 
     public class TWReqExploreStop : IProtocol {
 		public TWReqExploreStop() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
             // _p[0] must be a boxed int. The reply applies nothing locally.
-            _param.__ndbc1b4c900ffe48d575b5da5("explore_rsc_id", (int)_p[0]);
+            _param.SetField("explore_rsc_id", (int)_p[0]);
             return _param;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original){}
+        public void DealByServerRet(JSONObject _result, TWNetResult _original){}
     }
 
 	public class TWReqInAppAppleRegist : IProtocol {
 		public TWReqInAppAppleRegist() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
             // _p[0] must be a boxed int currency id and _p[1] a JSONObject. The reply applies
             // nothing to local state.
-            _param.__ndbc1b4c900ffe48d575b5da5("currency_id", (int)_p[0]);
-            _param.__ndbc1b4c900ffe48d575b5da5("inapp_info", (JSONObject)_p[1]);
+            _param.SetField("currency_id", (int)_p[0]);
+            _param.SetField("inapp_info", (JSONObject)_p[1]);
             return _param;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original){}
+        public void DealByServerRet(JSONObject _result, TWNetResult _original){}
     }
 
 	public class TWReqInAppGoogleRegist : IProtocol {
 		public TWReqInAppGoogleRegist() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
             // Same argument layout as the Apple request: boxed int currency id, then JSONObject.
-            _param.__ndbc1b4c900ffe48d575b5da5("currency_id", (int)_p[0]);
-            _param.__ndbc1b4c900ffe48d575b5da5("inapp_info", (JSONObject)_p[1]);
+            _param.SetField("currency_id", (int)_p[0]);
+            _param.SetField("inapp_info", (JSONObject)_p[1]);
             return _param;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original){}
+        public void DealByServerRet(JSONObject _result, TWNetResult _original){}
     }
 
 	public class TWReqInAppLebiRegist : IProtocol {
 		public TWReqInAppLebiRegist() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
             // Same argument layout as the other in-app register requests.
-            _param.__ndbc1b4c900ffe48d575b5da5("currency_id", (int)_p[0]);
-            _param.__ndbc1b4c900ffe48d575b5da5("inapp_info", (JSONObject)_p[1]);
+            _param.SetField("currency_id", (int)_p[0]);
+            _param.SetField("inapp_info", (JSONObject)_p[1]);
             return _param;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original){}
+        public void DealByServerRet(JSONObject _result, TWNetResult _original){}
     }
 
     public class TWReqJewelList : IProtocol {
         public TWReqJewelList() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p) {return _param;}
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p) {return _param;}
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
             ParseJewelList(_result, _original);
         }
 
         static public void ParseJewelList(JSONObject _result, TWNetResult _original)
         {
-            JSONObject _jewelListData = _result.mpl("jewel_list");
+            JSONObject _jewelListData = _result.GetField("jewel_list");
             // Game.jewelInstanceDic is passed to esp together with the reply list.
-            CommonPacket.esp(_jewelListData, Game.jewelInstanceDic);
+            CommonPacket.ParseJewelList(_jewelListData, Game.jewelInstanceDic);
         }
     }
 
 	public class TWReqJewelMount : IProtocol {
 		public TWReqJewelMount() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
 			// The argument order differs from the key order: _p[0] is the equipment id, _p[2] the
 			// jewel id and _p[1] the socket index. Each must be boxed as exactly the type cast
 			// here (long, long, int), because unboxing a boxed int as long throws
 			// InvalidCastException.
-			_param.__ndbc1b4c900ffe48d575b5da5("equipment_id", (long)_p[0]);
-            _param.__ndbc1b4c900ffe48d575b5da5("jewel_id", (long)_p[2]);
-            _param.__ndbc1b4c900ffe48d575b5da5("socket_index", (int)_p[1]);
+			_param.SetField("equipment_id", (long)_p[0]);
+            _param.SetField("jewel_id", (long)_p[2]);
+            _param.SetField("socket_index", (int)_p[1]);
 
             return _param;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
             TWJewelInstance _jewelData = null;
-            long _jewelId = _result.mpl("jewel_id").qxq;
+            long _jewelId = _result.GetField("jewel_id").n;
             if(Game.jewelInstanceDic.ContainsKey(_jewelId))             _jewelData = Game.jewelInstanceDic[_jewelId];
 
 			TWEquipmentInstance _equipData = null;
-			long _equipId = _result.mpl("equipment_id").qxq;
+			long _equipId = _result.GetField("equipment_id").n;
 			if(Game.equipmentInstanceDic.ContainsKey(_equipId))		    _equipData = Game.equipmentInstanceDic[_equipId];
 
             _equipData.eiq(_jewelData);
             TWUnitInstance _unitInst = UnitManager.lwx(_equipData);
             if(_unitInst) UnitManager.lwz(_unitInst);
 
-            if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HERO_PUB_UI))
+            if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
             {
-                HeroPubUIPopupState _data = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUB_UI) as HeroPubUIPopupState;
+                HeroPubUIPopupState _data = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
                 if(_data != null)
                 {
                     // hxp is invoked once with null and then cleared, so a later mount or unmount
@@ -217,38 +229,38 @@ namespace TWPacket {
 
 	public class TWReqJewelPowerup : IProtocol {
 		public TWReqJewelPowerup() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
             // _p[0] is the base jewel id as a boxed long and _p[1] a List<long> of material ids.
             // An empty list still sends "jewel_id_material" as an empty array.
             List<long> _jewelIds = (List<long>)_p[1];
-			_param.__ndbc1b4c900ffe48d575b5da5("jewel_id_base", (long)_p[0]);
+			_param.SetField("jewel_id_base", (long)_p[0]);
             
-			JSONObject _jewelIdMaterialArr = JSONObjectPool.mbj(JSONObject.Type.ARRAY);
+			JSONObject _jewelIdMaterialArr = JSONObjectPool.Get(JSONObject.Type.ARRAY);
             foreach(var jewelId in _jewelIds)
 			{
-				_jewelIdMaterialArr.__n4bf5122f344554c53bde2ebb(jewelId);
+				_jewelIdMaterialArr.Add(jewelId);
 			}
-            _param.__ndbc1b4c900ffe48d575b5da5("jewel_id_material", _jewelIdMaterialArr);
+            _param.SetField("jewel_id_material", _jewelIdMaterialArr);
 
             return _param;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
-            UserStat.MyStat.SetStatByJSON(_result.mpl("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(_result.GetField("user_goods_state"));
 
-            JSONObject _jewelMaterialDelDataArr = _result.mpl("jewel_id_material");
-            int _baseRscId = Game.jewelInstanceDic[_jewelMaterialDelDataArr[0].qxq].rsc_id;
+            JSONObject _jewelMaterialDelDataArr = _result.GetField("jewel_id_material");
+            int _baseRscId = Game.jewelInstanceDic[_jewelMaterialDelDataArr[0].n].rsc_id;
 
-            for(int i=0; i<_jewelMaterialDelDataArr.qxp; ++i)
+            for(int i=0; i<_jewelMaterialDelDataArr.Count; ++i)
             {
-                bool z = Game.jewelInstanceDic.Remove(_jewelMaterialDelDataArr[i].qxq);
+                bool z = Game.jewelInstanceDic.Remove(_jewelMaterialDelDataArr[i].n);
             }
 
-			JewelManagementPopupState _jewelData = Game.GetSubGSO(Game.SUB_GAME_STATE.JEWEL_MANAGEMENT) as JewelManagementPopupState;
-			_jewelData.icd((int)_result.mpl("jewel_powerup_level").qxq, (int)_result.mpl("jewel_powerup_skill").qxq);
+			JewelManagementPopupState _jewelData = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_MANAGEMENT_UI) as JewelManagementPopupState;
+			_jewelData.icd((int)_result.GetField("jewel_powerup_level").n, (int)_result.GetField("jewel_powerup_skill").n);
 
-            long _newJewelId = _result.mpl("jewel_id_base").qxq;            
+            long _newJewelId = _result.GetField("jewel_id_base").n;            
 			// The base jewel is looked up after the materials were removed, so jewel_id_base must
 			// not appear in the reply's material list.
 			TWJewelInstance _jewelInst = Game.jewelInstanceDic[_newJewelId];
@@ -285,32 +297,32 @@ namespace TWPacket {
 			}
         }
 
-        private static void _achLevel()			{AchievementManager.aun(Achievement.PURPOSE_TYPE.JEWEL_POWERUP, 1);}
-        private static void _achColor_Fire()			{AchievementManager.aun(Achievement.PURPOSE_TYPE.JEWEL_FIRE, 1);}
-        private static void _achColor_FireSleepDown()	{AchievementManager.aun(Achievement.PURPOSE_TYPE.JEWEL_FIRESLEEPDOWN, 1);}
-        private static void _achColor_Critical()		{AchievementManager.aun(Achievement.PURPOSE_TYPE.JEWEL_CRITICAL, 1);}
-        private static void _achColor_CriticalSleepDown(){AchievementManager.aun(Achievement.PURPOSE_TYPE.JEWEL_CRITICALSLEEPDOWN, 1);}
-        private static void _achColor_BandHit()			{AchievementManager.aun(Achievement.PURPOSE_TYPE.JEWEL_BANDHIT, 1);}
-        private static void _achColor_BandHitSleepDown()	{AchievementManager.aun(Achievement.PURPOSE_TYPE.JEWEL_BANDHITSLEEPDOWN, 1);}
+        private static void _achLevel()			{AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_POWERUP, 1);}
+        private static void _achColor_Fire()			{AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_FIRE, 1);}
+        private static void _achColor_FireSleepDown()	{AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_FIRESLEEPDOWN, 1);}
+        private static void _achColor_Critical()		{AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_CRITICAL, 1);}
+        private static void _achColor_CriticalSleepDown(){AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_CRITICALSLEEPDOWN, 1);}
+        private static void _achColor_BandHit()			{AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_BANDHIT, 1);}
+        private static void _achColor_BandHitSleepDown()	{AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_BANDHITSLEEPDOWN, 1);}
 	}
 
 	public class TWReqJewelUNMount : IProtocol {
 		public TWReqJewelUNMount() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
-            _param.__ndbc1b4c900ffe48d575b5da5("equipment_id", (long)_p[0]);
-            _param.__ndbc1b4c900ffe48d575b5da5("socket_index", (int)_p[1]);
+            _param.SetField("equipment_id", (long)_p[0]);
+            _param.SetField("socket_index", (int)_p[1]);
 
             return _param;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
             TWJewelInstance _jewelData = null;
-            long _jewelId = _result.mpl("jewel_id").qxq;
+            long _jewelId = _result.GetField("jewel_id").n;
             if(Game.jewelInstanceDic.ContainsKey(_jewelId))				_jewelData = Game.jewelInstanceDic[_jewelId];
 
 			TWEquipmentInstance _equipData = null;
-			long _equipId = _result.mpl("equipment_id").qxq;
+			long _equipId = _result.GetField("equipment_id").n;
 			if(Game.equipmentInstanceDic.ContainsKey(_equipId))		    _equipData = Game.equipmentInstanceDic[_equipId];
 
             _equipData.rjb(_jewelData);            
@@ -319,12 +331,12 @@ namespace TWPacket {
 
             // The unmount reply carries user_goods_state, so goods are refreshed here. The mount
             // reply applies none.
-            UserStat.MyStat.SetStatByJSON(_result.mpl("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(_result.GetField("user_goods_state"));
 
             // Unlike the mount reply, this runs without an IsStackedSubGameState check. The as
             // cast yields null when the state is not a HeroPubUIPopupState, and the null check
             // then skips the refresh.
-            HeroPubUIPopupState _data = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUB_UI) as HeroPubUIPopupState;
+            HeroPubUIPopupState _data = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
             if(_data != null)
             {
                 _data.hxp(null);
@@ -335,25 +347,42 @@ namespace TWPacket {
 
 	public class TWReqPushSetting : IProtocol {
 		public TWReqPushSetting() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
             // The whole request body is whatever qgg.rhs returns for this parameter object.
-            return UserDataManager.qgg.rhs(_param);
+            return UserDataManager.GetCurrentUserData.rhs(_param);
+        }
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
+        {
+            // The settings were the client's own; the reply applies nothing locally.
         }
     }
 
 	public class TWReqShopPackageCooltimeFreeBuy : IProtocol {
 		public TWReqShopPackageCooltimeFreeBuy() { }
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
             // _p[0] package id, _p[1] currency id and _p[2] index must each be a boxed int.
-            _param.__ndbc1b4c900ffe48d575b5da5("package_id", (int)_p[0]);
-            _param.__ndbc1b4c900ffe48d575b5da5("currency_id", (int)_p[1]);
-            _param.__ndbc1b4c900ffe48d575b5da5("index", (int)_p[2]);
+            _param.SetField("package_id", (int)_p[0]);
+            _param.SetField("currency_id", (int)_p[1]);
+            _param.SetField("index", (int)_p[2]);
 
 			return _param;
 		}
+
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
+        {
+            List<TWGoodsTypeInstance> _list = new List<TWGoodsTypeInstance>();
+            CommonPacket.ParseRewardList(_list, _result.GetField("goods_take_info"));
+            _checkTakenGoods(_list);
+
+            UserStat.MyStat.SetStatByJSON(_result.GetField("user_goods_state"));
+
+            // The shop is refreshed once the free state has come back.
+            TWNetResult _stateResult = TWNetwork.RequestPacket("TWReqShopPackageCooltimeFreeState");
+            _stateResult.callback_DealWithResp = _refreshShopState;
+        }
 
         private void	_checkTakenGoods(List<TWGoodsTypeInstance>	_list)
         {
@@ -383,11 +412,11 @@ namespace TWPacket {
 
         private static void	_refreshShopState(TWNetResult _original)
         {
-            if(_original.kdx == false)	return;
+            if(_original.ReceivedPacketSucceeded == false)	return;
 
-            if(!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SHOP))	return;
+            if(!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI))	return;
 
-            ShopUIPopupState	_shopState = Game.GetSubGSO(Game.SUB_GAME_STATE.SHOP) as ShopUIPopupState;
+            ShopUIPopupState	_shopState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
             _shopState.iyn();
         
             // 마을 쿨타임무료 구매 가능 현황 아이콘 갯수 셋팅
@@ -423,28 +452,28 @@ namespace TWPacket {
     public class TWReqShopPackageCooltimeFreeState : IProtocol {
 		public TWReqShopPackageCooltimeFreeState() { }
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p) { return _param; }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p) { return _param; }
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
             ParseFreeState(_result, _original);
         }
 
         static public void ParseFreeState(JSONObject _result, TWNetResult _original)
         {
-            JSONObject _d = _result.mpl("shop_package_cooltime_free_info_state");
-            for(int i = 0; i < _d.qxp; ++i)
+            JSONObject _d = _result.GetField("shop_package_cooltime_free_info_state");
+            for(int i = 0; i < _d.Count; ++i)
             {
                 // Null and JSON-null entries are skipped, so a list with gaps still applies every
                 // real entry.
                 if(_d[i] == null)       continue;
-                if(_d[i].mpa == JSONObject.Type.NULL)       continue;
+                if(_d[i].type == JSONObject.Type.NULL)       continue;
 
-                CommonPacket.rjl(_d[i]);
+                CommonPacket.SetPackageInfo(_d[i]);
             }
             
             // The summon-hero push is re-registered only after every state entry has been applied
             // by rjl. It is unregistered first so only one stays pending.
-            if(UserDataManager.qgg.dlh(PushSettingData.PUSH_TYPE.SUMMON_HERO_PUSH))
+            if(UserDataManager.GetCurrentUserData.dlh(PushSettingData.PUSH_TYPE.SUMMON_HERO_PUSH))
             {
                 PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.SUMMON_HERO);
                 PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.SUMMON_HERO, (int)0);
@@ -454,35 +483,35 @@ namespace TWPacket {
 
 	public class TWReqShopPackageCooltimePaidBuy : IProtocol {
 		public TWReqShopPackageCooltimePaidBuy() { }
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
-            _param.__ndbc1b4c900ffe48d575b5da5("package_id", (int)_p[0]);
-            _param.__ndbc1b4c900ffe48d575b5da5("currency_id", (int)_p[1]);
-            _param.__ndbc1b4c900ffe48d575b5da5("index", (int)_p[2]);
+            _param.SetField("package_id", (int)_p[0]);
+            _param.SetField("currency_id", (int)_p[1]);
+            _param.SetField("index", (int)_p[2]);
             // Here inapp_info is cast as a string, while the in-app register requests cast it as a
             // JSONObject. The caller must box the matching type.
-            _param.__ndbc1b4c900ffe48d575b5da5("inapp_info", (string)_p[3]);
+            _param.SetField("inapp_info", (string)_p[3]);
 
             return _param;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
             //서버에서 내려오는 결과 가공
             List<TWGoodsTypeInstance> _list = new List<TWGoodsTypeInstance>();
-            CommonPacket.esp(_list, _result.mpl("goods_take_info"));
+            CommonPacket.ParseRewardList(_list, _result.GetField("goods_take_info"));
 
             // 4.2. 우편함 목록 다시 요청하기
             TWNetResult _result2 = TWNetwork.RequestPacket("TWReqMessageList");
 
-            int currency_id = (int)_result.mpl("currency_id").qxq;
+            int currency_id = (int)_result.GetField("currency_id").n;
 
-            UserStat.MyStat.SetStatByJSON(_result.mpl("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(_result.GetField("user_goods_state"));
 
             // The paid state is fetched after the goods update, and _achieve is attached as its
             // success callback. The shop refresh and the popup therefore wait for that second
             // reply.
             TWNetResult _result3 = TWNetwork.RequestPacket("TWReqShopPackageCooltimePaidState");
-            _result3.kea = _achieve;
+            _result3.callback_DealWithResp = _achieve;
         }
 
         /// <summary>
@@ -491,11 +520,11 @@ namespace TWPacket {
         static private TWNetResult.SuccessCallbackMethod _achieve = (TWNetResult _original) => {
             // Nothing happens unless kdx is true. When the player has left the shop, neither the
             // refresh nor the purchase popup runs.
-            if(_original.kdx == false)  {return;}
+            if(_original.ReceivedPacketSucceeded == false)  {return;}
             
-            if(!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SHOP) )  {return;}
+            if(!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) )  {return;}
              
-            ShopUIPopupState _shopState  = Game.GetSubGSO(Game.SUB_GAME_STATE.SHOP) as ShopUIPopupState;
+            ShopUIPopupState _shopState  = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
             _shopState.iyn();
 
             // 구매했다고 알려줌.
@@ -506,23 +535,23 @@ namespace TWPacket {
     public class TWReqShopPackageCooltimePaidState : IProtocol
     {
         public TWReqShopPackageCooltimePaidState() {}
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject _param, params object[] _p){ return _param; }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject _result, TWNetResult _original)
+        public JSONObject MakePacket(JSONObject _param, params object[] _p){ return _param; }
+        public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
             ParsePaidState(_result, _original);
         }
 
         static public void ParsePaidState(JSONObject _result, TWNetResult _original)
         {
-            JSONObject _d = _result.mpl("shop_package_cooltime_paid_info_state");
-            for(int i = 0; i < _d.qxp; ++i)
+            JSONObject _d = _result.GetField("shop_package_cooltime_paid_info_state");
+            for(int i = 0; i < _d.Count; ++i)
             {
                 // Null and JSON-null entries are skipped the same way as in the free state. No
                 // push is touched here.
                 if(_d[i] == null)       continue;
-                if(_d[i].mpa == JSONObject.Type.NULL)       continue;
+                if(_d[i].type == JSONObject.Type.NULL)       continue;
 
-                CommonPacket.rjl(_d[i]);
+                CommonPacket.SetPackageInfo(_d[i]);
             }
         }
     }

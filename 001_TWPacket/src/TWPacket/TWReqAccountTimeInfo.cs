@@ -1,18 +1,17 @@
 using JsonFx.Json;
 using TWPacket;
-using TW;
 using UnityEngine;
 
 namespace TWPacket
 {
     public class TWReqAccountTimeInfo : IProtocol
     {
-        public JSONObject MakeSendPacket(JSONObject jsonObj, params object[] optional)
+        public JSONObject MakePacket(JSONObject jsonObj, params object[] optional)
         {
             return jsonObj;
         }
 
-        public void OnReceivePacket(JSONObject jsonObjData, TWNetResult result)
+        public void DealByServerRet(JSONObject jsonObjData, TWNetResult result)
         {
             OnReceiveData(jsonObjData, result);
         }
@@ -28,7 +27,7 @@ namespace TWPacket
             data.account_finish_time_pvp = (int)jsonObjData.GetField("account_finish_time_pvp").n;
 
             // End-of-league pushes are only rescheduled when IsFirst is false.
-            if (false == UserDataManager.Instance.IsFirst)
+            if (false == UserDataManager.GetCurrentUserData.IsFirst)
             {
                 // Re-registers the arena-end push only when more than 2 * 3600 = 7200 seconds
                 // remain; at 7200 or less the existing push is left untouched. Unregistering first
@@ -46,7 +45,7 @@ namespace TWPacket
             Game.bossRaid.league_start_time = (int)jsonObjData.GetField("league_start_time_boss").n;
             Game.bossRaid.account_finish_time = (int)jsonObjData.GetField("account_finish_time_boss").n;
 
-            if (false == UserDataManager.Instance.IsFirst)
+            if (false == UserDataManager.GetCurrentUserData.IsFirst)
             {
                 // Same 7200-second rule as the arena block, applied to the boss-raid end push.
                 if (Game.bossRaid.remain_time > 2 * 3600)
@@ -83,10 +82,10 @@ namespace TWPacket
         /// </summary>
         public static void OnCompleteRefresh(RefreshInstanceManager.RefreshInstance target)
         {
-            TWNetwork.RequestPacket("TWReqAccountTimeInfo").mCallbackSelector = (a) =>
+            TWNetwork.RequestPacket("TWReqAccountTimeInfo").callback_DealWithResp = (a) =>
                                                                                 {
                                                                                     // 주기 체크 실패 시 다시 갱신
-                                                                                    if (a.Success)
+                                                                                    if (a.ReceivedPacketSucceeded)
                                                                                     {
                                                                                         target.Release();
                                                                                     }

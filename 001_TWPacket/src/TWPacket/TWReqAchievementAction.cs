@@ -9,11 +9,28 @@ namespace TWPacket
 {
     public class TWReqAchievementAction : IProtocol
     {
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        /// <summary>
+        /// b[0] is AchievementManager's queue of (achievement_rsc_id, amount) pairs.
+        /// </summary>
+        public JSONObject MakePacket(JSONObject a, params object[] b)
+        {
+            JSONObject actionList = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+            foreach (NordaZa.Tuple<int, int> action in (List<NordaZa.Tuple<int, int>>)b[0])
+            {
+                JSONObject item = JSONObjectPool.Get();
+                item.AddField("achievement_rsc_id", action.Item1);
+                item.AddField("action_count", action.Item2);
+                actionList.Add(item);
+            }
+            a.AddField("achievement_action_list", actionList);
+            return a;
+        }
+
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             {
-                JSONObject jsonAchievementStateList = a.mpl("achievement_state_list");
-                for (int i = 0; i < jsonAchievementStateList.qxp; i++)
+                JSONObject jsonAchievementStateList = a.GetField("achievement_state_list");
+                for (int i = 0; i < jsonAchievementStateList.Count; i++)
                 {
                     JSONObject jsonTemp = jsonAchievementStateList[i];
                     if (jsonTemp == null)
@@ -21,7 +38,7 @@ namespace TWPacket
                         continue;
                     }
 
-                    if ((JSONObject.sfs)jsonTemp.mpa == JSONObject.sfs.TYPE_NULL)
+                    if ((JSONObject.Type)jsonTemp.type == JSONObject.Type.NULL)
                     {
                         // array가 null 인경우 json 변환시 정수인지로 구분
                         continue;
@@ -62,11 +79,11 @@ namespace TWPacket
             }
 
             // 팝업 데이터 갱신
-            if (Game.GameState == Game.GAME_STATE.GS_COMMON)
+            if (Game.GameState == Game.GAME_STATE.GAMESTATE_COMMON)
             {
-                if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_ACHIEVEMENTLIST) == true)
+                if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) == true)
                 {
-                    AchievementPopupState achlistPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_ACHIEVEMENTLIST) as AchievementPopupState;
+                    AchievementPopupState achlistPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
                     achlistPopup.guo();
                     achlistPopup.gup();
                     achlistPopup.guq();
@@ -83,8 +100,8 @@ namespace TWPacket
 
             List<AchievementInstance> listNoti = new List<AchievementInstance>();
 
-            JSONObject jsonAchState = jsonAchievementState.mpl("achievement_state");
-            for (int i = 0; i < jsonAchState.qxp; i++)
+            JSONObject jsonAchState = jsonAchievementState.GetField("achievement_state");
+            for (int i = 0; i < jsonAchState.Count; i++)
             {
                 JSONObject jsonTemp = jsonAchState[i];
                 if (jsonTemp == null)
@@ -92,18 +109,18 @@ namespace TWPacket
                     continue;
                 }
 
-                if ((JSONObject.sfs)jsonTemp.mpa == JSONObject.sfs.TYPE_NULL)
+                if ((JSONObject.Type)jsonTemp.type == JSONObject.Type.NULL)
                 {
                     // array가 null 인경우 json 변환시 정수인지로 구분
                     continue;
                 }
 
-                int instID = (int)jsonTemp.mpl("achievement_rsc_id").qxq;
+                int instID = (int)jsonTemp.GetField("achievement_rsc_id").n;
                 AchievementInstance inst = null;
                 if (Game.achievementInstanceDic.TryGetValue(instID, out inst))
                 {
                     int iMark = inst.aud;
-                    inst.aud = Mathf.Min((int)jsonTemp.mpl("action_count").qxq, inst.pru.__nca358758f6d27e6cf4527293);
+                    inst.aud = Mathf.Min((int)jsonTemp.GetField("action_count").n, inst.pru.__nca358758f6d27e6cf4527293);
 
                     if (inst.auf <= 1 && inst.aue == 0)
                     {

@@ -6,27 +6,27 @@ namespace TWPacket
 {
     public class TWReqAchievementReward : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
-            a.__ndbc1b4c900ffe48d575b5da5("achievement_rsc_id", (int)b[0]);
+            a.SetField("achievement_rsc_id", (int)b[0]);
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
-            JSONObject achievementNow = a.mpl("achievement_now");
+            JSONObject achievementNow = a.GetField("achievement_now");
             ParseArchievementNow(achievementNow);
 
-            JSONObject achievementNext = a.mpl("achievement_next");
+            JSONObject achievementNext = a.GetField("achievement_next");
             ParseArchievementNext(achievementNext);
 
-            JSONObject achievementReward = a.mpl("achievement_reward");
+            JSONObject achievementReward = a.GetField("achievement_reward");
             ParseArchievementReward(achievementReward);
 
             // 팝업 데이터 갱신
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_ACHIEVEMENTLIST) == true)
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) == true)
             {
-                AchievementPopupState achlistPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_ACHIEVEMENTLIST) as AchievementPopupState;
+                AchievementPopupState achlistPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
                 achlistPopup.guo();
                 achlistPopup.gup();
                 achlistPopup.guq();
@@ -44,7 +44,7 @@ namespace TWPacket
 
             VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.UserAchievement, iRewardCount);
 
-            UserStat.MyStat.SetStatByJSON(a.mpl("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
         }
 
         private void ParseArchievementNow(JSONObject achievementNow)
@@ -59,15 +59,15 @@ namespace TWPacket
                 return;
             }
 
-            if (achievementNow[0].qxp > 0)
+            if (achievementNow[0].Count > 0)
             {
                 JSONObject jNow = achievementNow[0];
-                int instID = (int)jNow.mpl("achievement_rsc_id").qxq;
+                int instID = (int)jNow.GetField("achievement_rsc_id").n;
                 AchievementInstance inst = null;
 
                 if (Game.achievementInstanceDic.TryGetValue(instID, out inst))
                 {
-                    inst.aue = (int)jNow.mpl("rewarded").qxq;
+                    inst.aue = (int)jNow.GetField("rewarded").n;
                     inst.aui();
 
                     // 리워드 받았으니 updateAchievements 호출
@@ -83,9 +83,9 @@ namespace TWPacket
                 return;
             }
 
-            if (achievementNext.qxp > 0)
+            if (achievementNext.Count > 0)
             {
-                int instID = (int)achievementNext.mpl("next_achievement_rsc_id").qxq;
+                int instID = (int)achievementNext.GetField("next_achievement_rsc_id").n;
                 AchievementInstance inst = null;
 
                 if (Game.achievementInstanceDic.TryGetValue(instID, out inst) == false)
@@ -97,8 +97,8 @@ namespace TWPacket
                 }
 
                 inst.aue = 0;
-                inst.aud = (int)achievementNext.mpl("next_achievement_done").qxq;
-                inst.auf = (int)achievementNext.mpl("next_achievement_lock_state").qxq;
+                inst.aud = (int)achievementNext.GetField("next_achievement_done").n;
+                inst.auf = (int)achievementNext.GetField("next_achievement_lock_state").n;
             }
         }
 
@@ -109,11 +109,11 @@ namespace TWPacket
                 return;
             }
 
-            if (achievementReward.qxp > 0)
+            if (achievementReward.Count > 0)
             {
-                if (achievementReward.rwl("reward_point"))
+                if (achievementReward.HasField("reward_point"))
                 {
-                    int plusPoint = (int)achievementReward.mpl("reward_point").qxq;
+                    int plusPoint = (int)achievementReward.GetField("reward_point").n;
 
                     UserStat.MyStat.AchievementPoint = UserStat.MyStat.AchievementPoint + plusPoint;
 
@@ -122,12 +122,12 @@ namespace TWPacket
 
                     if (plusPoint > 0)
                     {
-                        AchievementManager.aun(Achievement.PURPOSE_TYPE.PURPOSE_ACHIEVEMENT_POINT_COUNT, plusPoint);
+                        AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.PURPOSE_ACHIEVEMENT_POINT_COUNT, plusPoint);
                     }
                 }
 
                 TWGoodsTypeInstance twGoodsInst = new TWGoodsTypeInstance();
-                CommonPacket.esp(achievementReward, ref twGoodsInst);
+                CommonPacket.ParseReward(achievementReward, ref twGoodsInst);
             }
         }
     }

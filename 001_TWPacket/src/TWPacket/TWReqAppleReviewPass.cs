@@ -16,31 +16,31 @@ namespace TWPacket
 		/// Argument order is fixed: b[0] package id, b[1] currency id, b[2] slot index, b[3]
 		/// purchase details; a missing or wrongly typed entry throws on the cast.
 		/// </summary>
-		public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+		public JSONObject MakePacket(JSONObject a, params object[] b)
 		{
-			a.__ndbc1b4c900ffe48d575b5da5("package_id", (int)b[0]);
-			a.__ndbc1b4c900ffe48d575b5da5("currency_id", (int)b[1]);
-			a.__ndbc1b4c900ffe48d575b5da5("index", (int)b[2]);
+			a.SetField("package_id", (int)b[0]);
+			a.SetField("currency_id", (int)b[1]);
+			a.SetField("index", (int)b[2]);
 			// Purchase details may arrive as a parsed JSON object or as a raw string; any other
 			// type throws on the string cast.
 			if (b[3] is JSONObject)
 			{
-				a.__ndbc1b4c900ffe48d575b5da5("inapp_info", (JSONObject)b[3]);
+				a.SetField("inapp_info", (JSONObject)b[3]);
 			}
 			else
 			{
-				a.__ndbc1b4c900ffe48d575b5da5("inapp_info", (string)b[3]);
+				a.SetField("inapp_info", (string)b[3]);
 			}
 			return a;
 		}
 
-		public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+		public void DealByServerRet(JSONObject a, TWNetResult b)
 		{
 			System.Collections.Generic.List<TWGoodsTypeInstance> collection = new System.Collections.Generic.List<TWGoodsTypeInstance>();
-			CommonPacket.esp(collection, a.mpl("goods_take_info"));
+			CommonPacket.ParseRewardList(collection, a.GetField("goods_take_info"));
 			RefreshMessagesForGoods(collection);
-			UserStat.MyStat.SetStatByJSON(a.mpl("user_goods_state"));
-			int num = (int)a.mpl("package_id").qxq;
+			UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
+			int num = (int)a.GetField("package_id").n;
 			PackageInfoPopupState.PACKAGE_UI_TYPE packageType = (PackageInfoPopupState.PACKAGE_UI_TYPE)num;
 			// Only package type 100 refreshes the starter state; types without a case refresh no
 			// shop state.

@@ -6,10 +6,19 @@ namespace TWPacket
 {
     public class TWReqArtifactLevelup : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
-            a.__ndbc1b4c900ffe48d575b5da5("artifact_id", (int)b[0]);
+            a.SetField("artifact_id", (int)b[0]);
             return a;
+        }
+
+        /// <summary>
+        /// The honor points spent and the new artifact levels come back in the reply.
+        /// </summary>
+        public void DealByServerRet(JSONObject a, TWNetResult b)
+        {
+            UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
+            TWReqArtifactState.SetArtifactState(a, b);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket {
@@ -16,33 +15,33 @@ namespace TWPacket {
 		/// args[0] is the stage id and args[1] the result, both unboxed as int, so args needs at
 		/// least two elements holding boxed ints or this throws.
 		/// </summary>
-		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
+		public JSONObject MakePacket (JSONObject request, params object[] args) {
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 
-			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+			request.SetField ("stage_id", (int)args[0]);
 
 			// A give-up goes out as giveup 1 with winner LOSE, so the GIVEUP value itself is never
 			// sent as winner.
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				request.SetField ("giveup", 1);
+				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
 			} else {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				request.SetField ("giveup", 0);
+				request.SetField ("winner", (int)result);
 			}
 
-			request.__ndbc1b4c900ffe48d575b5da5 ("score", UserStat.MyStat.BossScore);
+			request.SetField ("score", UserStat.MyStat.BossScore);
 			// last_wave is psk + 2 on a win and psk + 1 otherwise. With psk = 3, a win sends 5 and
 			// a loss or give-up sends 4.
 			if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-				request.__ndbc1b4c900ffe48d575b5da5 ("last_wave",Battle.psr.psk+2);
+				request.SetField ("last_wave",Battle.psr.psk+2);
 			} else {
-				request.__ndbc1b4c900ffe48d575b5da5 ("last_wave",Battle.psr.psk+1);
+				request.SetField ("last_wave",Battle.psr.psk+1);
 			}
 			
 			return request;
 		}
-		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			// A local give-up ends through bby and returns before the score, rewards or stats are
 			// touched.
 			if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
@@ -52,18 +51,18 @@ namespace TWPacket {
 			BossRaidItem bossRaidItem = Battle.psr.CurrentBossRaidItem;
 			// Score and wave are read back from the data that was sent, so they match what the
 			// server received even if BossScore has changed since.
-			JSONObject requestData = netResult.qph.mpl("reqdata");
-			int score = (int)requestData.mpl("score").qxq;
-            int lastWaveNum = (int)requestData.mpl("last_wave").qxq;
+			JSONObject requestData = netResult.reqPacket.GetField("reqdata");
+			int score = (int)requestData.GetField("score").n;
+            int lastWaveNum = (int)requestData.GetField("last_wave").n;
             
 			// Keeps the best score, so a lower score never overwrites qad.
 			if (bossRaidItem.qad < score)
 				bossRaidItem.qad = score;
-			JSONObject reward = response.mpl("reward");
+			JSONObject reward = response.GetField("reward");
 			
 			// cce on bzv runs before esq reads the reward into the same result.
 			Battle.psr.axw.bzv.cce();
-			CommonPacket.esq (reward, Battle.psr.axw);
+			CommonPacket.ParseBattleDrop (reward, Battle.psr.axw);
 			
 			// The state change, result dialog, daily boss count and goods update run only after
 			// the delay of 2 passed to DelayedAction. The callback captures response, lastWaveNum
@@ -74,8 +73,8 @@ namespace TWPacket {
                 var resultDlg = Resources.Load<GameObject>(BossRaidResultDlg.bundlePath).GetComponent<BossRaidResultDlg>();                
                 resultDlg.SetReward(response, lastWaveNum, score);
 
-				AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_BossRaid, 1);
-				UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state")); 
+				AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_BossRaid, 1);
+				UserStat.MyStat.SetStatByJSON (response.GetField("user_goods_state")); 
 			}, 2f);
 		}
 	}
@@ -92,30 +91,30 @@ namespace TWPacket {
 		/// args[0] is the stage id, args[1] the result and args[2] the floor, all unboxed as int,
 		/// so args needs three elements.
 		/// </summary>
-		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
-			JSONObject aliveArray = JSONObjectPool.qwn;
-			JSONObject deadArray = JSONObjectPool.qwn;
-			JSONObject aliveFriendArray = JSONObjectPool.qwn;
-			JSONObject deadFriendArray = JSONObjectPool.qwn;
+		public JSONObject MakePacket (JSONObject request, params object[] args) {
+			JSONObject aliveArray = JSONObjectPool.Get();
+			JSONObject deadArray = JSONObjectPool.Get();
+			JSONObject aliveFriendArray = JSONObjectPool.Get();
+			JSONObject deadFriendArray = JSONObjectPool.Get();
 			
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 
-			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
-			request.__ndbc1b4c900ffe48d575b5da5 ("floor", (int)args[2]);
+			request.SetField ("stage_id", (int)args[0]);
+			request.SetField ("floor", (int)args[2]);
 
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				request.SetField ("giveup", 1);
+				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
 				// cleared_wave is psk for a give-up or a loss and psk + 1 only on a win. With psk
 				// = 2, a win sends 3 and anything else sends 2.
-				request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+				request.SetField ("cleared_wave", Battle.psr.psk);
 			} else {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				request.SetField ("giveup", 0);
+				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk+1);
+					request.SetField ("cleared_wave", Battle.psr.psk+1);
 				} else {
-					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+					request.SetField ("cleared_wave", Battle.psr.psk);
 				}
 
 				// Slots are sorted only when the player did not give up, but a give-up still sends
@@ -128,51 +127,51 @@ namespace TWPacket {
 					
 					if (TWSocial.rml(slot.fbi)) {
 						if (slot.pxz == true)
-							aliveFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+							aliveFriendArray.Add(slot.rfj());
 						else
-							deadFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+							deadFriendArray.Add(slot.rfj());
 						continue;
 					}
 					
 					if (slot.pxz == true)
-						aliveArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						aliveArray.Add(slot.rfj());
 					else
-						deadArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						deadArray.Add(slot.rfj());
 				}
 			}
 			
-			JSONObject bonusArray = JSONObjectPool.qwn;
+			JSONObject bonusArray = JSONObjectPool.Get();
 
 			// Bonus drops are sent for every result, give-up included. Only Equipment drops with
 			// pwj false and bym above zero qualify, and the count sent is byn, not bym.
 			foreach (BattleLoot loot in Battle.psr.psi) {
 				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
 					if (loot.pwj == false && loot.bym > 0) {
-						JSONObject bonus = JSONObjectPool.mbi ();
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("wave_num", loot.byo);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("unit_id", loot.byj);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("type", (int)loot.byk);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("rsc_id", loot.byl);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("bonus_num", loot.byn);
-						bonusArray.__n4bf5122f344554c53bde2ebb (bonus);
+						JSONObject bonus = JSONObjectPool.Get ();
+						bonus.SetField ("wave_num", loot.byo);
+						bonus.SetField ("unit_id", loot.byj);
+						bonus.SetField ("type", (int)loot.byk);
+						bonus.SetField ("rsc_id", loot.byl);
+						bonus.SetField ("bonus_num", loot.byn);
+						bonusArray.Add (bonus);
 					}
 				}
 			}
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_bonus", bonusArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live", aliveArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead", deadArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live_frd", aliveFriendArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead_frd", deadFriendArray);
+			request.SetField ("unit_list_bonus", bonusArray);
+			request.SetField ("unit_list_live", aliveArray);
+			request.SetField ("unit_list_dead", deadArray);
+			request.SetField ("unit_list_live_frd", aliveFriendArray);
+			request.SetField ("unit_list_dead_frd", deadFriendArray);
 
 			return request;
 		}
-		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.psr.axw;
 			
 			// bzo is set from the reply first. Winner 2 together with a local give-up ends through
 			// bby with no reward, state change or stat update. Winner 2 without a give-up takes
 			// the normal path.
-			battleResult.bzo = (int)response.mpl("winner").qxq;
+			battleResult.bzo = (int)response.GetField("winner").n;
 			if (battleResult.bzo == 2) {
 				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 					Battle.psr.bby();
@@ -180,16 +179,16 @@ namespace TWPacket {
 				}
 			}
 			
-			JSONObject reward = response.mpl("reward");
-			CommonPacket.esp (reward, battleResult);
+			JSONObject reward = response.GetField("reward");
+			CommonPacket.ParseBattleResult (reward, battleResult);
 			// The daily squad clear counts only when winner is 1 and pwr is set.
 			if (battleResult.bzo == 1) {
 				if (Battle.psr.axi.pwr == true) 
-					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
+					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
 			
 			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
-			UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state"));
+			UserStat.MyStat.SetStatByJSON (response.GetField("user_goods_state"));
 		}
 	}
 
@@ -200,28 +199,28 @@ namespace TWPacket {
 		public TWReqBattleFinishJewel () : base () { }
 
 		
-		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
-			JSONObject aliveArray = JSONObjectPool.qwn;
-			JSONObject deadArray = JSONObjectPool.qwn;
-			JSONObject aliveFriendArray = JSONObjectPool.qwn;
-			JSONObject deadFriendArray = JSONObjectPool.qwn;
+		public JSONObject MakePacket (JSONObject request, params object[] args) {
+			JSONObject aliveArray = JSONObjectPool.Get();
+			JSONObject deadArray = JSONObjectPool.Get();
+			JSONObject aliveFriendArray = JSONObjectPool.Get();
+			JSONObject deadFriendArray = JSONObjectPool.Get();
 
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 			
-			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
-			request.__ndbc1b4c900ffe48d575b5da5 ("floor", (int)args[2]);
+			request.SetField ("stage_id", (int)args[0]);
+			request.SetField ("floor", (int)args[2]);
 			
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+				request.SetField ("giveup", 1);
+				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				request.SetField ("cleared_wave", Battle.psr.psk);
 			} else {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				request.SetField ("giveup", 0);
+				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk+1);
+					request.SetField ("cleared_wave", Battle.psr.psk+1);
 				} else {
-					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+					request.SetField ("cleared_wave", Battle.psr.psk);
 				}
 				
 				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
@@ -230,48 +229,48 @@ namespace TWPacket {
 					
 					if (TWSocial.rml(slot.fbi)) {
 						if (slot.pxz == true)
-							aliveFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+							aliveFriendArray.Add(slot.rfj());
 						else
-							deadFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+							deadFriendArray.Add(slot.rfj());
 						continue;
 					}
 					
 					if (slot.pxz == true)
-						aliveArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						aliveArray.Add(slot.rfj());
 					else
-						deadArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						deadArray.Add(slot.rfj());
 				}
 			}
 			
-			JSONObject bonusArray = JSONObjectPool.qwn;
+			JSONObject bonusArray = JSONObjectPool.Get();
 			
 			foreach (BattleLoot loot in Battle.psr.psi) {
 				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
 					if (loot.pwj == false && loot.bym > 0) {
-						JSONObject bonus = JSONObjectPool.mbi ();
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("wave_num", loot.byo);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("unit_id", loot.byj);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("type", (int)loot.byk);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("rsc_id", loot.byl);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("bonus_num", loot.byn);
-						bonusArray.__n4bf5122f344554c53bde2ebb (bonus);
+						JSONObject bonus = JSONObjectPool.Get ();
+						bonus.SetField ("wave_num", loot.byo);
+						bonus.SetField ("unit_id", loot.byj);
+						bonus.SetField ("type", (int)loot.byk);
+						bonus.SetField ("rsc_id", loot.byl);
+						bonus.SetField ("bonus_num", loot.byn);
+						bonusArray.Add (bonus);
 
 					}
 				}
 			}
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_bonus", bonusArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live", aliveArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead", deadArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live_frd", aliveFriendArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead_frd", deadFriendArray);
+			request.SetField ("unit_list_bonus", bonusArray);
+			request.SetField ("unit_list_live", aliveArray);
+			request.SetField ("unit_list_dead", deadArray);
+			request.SetField ("unit_list_live_frd", aliveFriendArray);
+			request.SetField ("unit_list_dead_frd", deadFriendArray);
 			
 			return request;
 		}
 		
-		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.psr.axw;
 			
-			battleResult.bzo = (int)response.mpl("winner").qxq;
+			battleResult.bzo = (int)response.GetField("winner").n;
 			if (battleResult.bzo == 2) {
 				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 					Battle.psr.bby();
@@ -279,15 +278,15 @@ namespace TWPacket {
 				}
 			}
 			
-			JSONObject reward = response.mpl("reward");
-			CommonPacket.esp (reward, battleResult);
+			JSONObject reward = response.GetField("reward");
+			CommonPacket.ParseBattleResult (reward, battleResult);
 			if (battleResult.bzo == 1) {
 				if (Battle.psr.axi.pwr == true) 
-					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
+					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
 			
 			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
-			UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state"));
+			UserStat.MyStat.SetStatByJSON (response.GetField("user_goods_state"));
 		}
 	}
 
@@ -299,27 +298,27 @@ namespace TWPacket {
 		public TWReqBattleFinishNormal () : base () { }
 
 
-		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
-			JSONObject aliveArray = JSONObjectPool.qwn;
-			JSONObject deadArray = JSONObjectPool.qwn;
-			JSONObject aliveFriendArray = JSONObjectPool.qwn;
-			JSONObject deadFriendArray = JSONObjectPool.qwn;
+		public JSONObject MakePacket (JSONObject request, params object[] args) {
+			JSONObject aliveArray = JSONObjectPool.Get();
+			JSONObject deadArray = JSONObjectPool.Get();
+			JSONObject aliveFriendArray = JSONObjectPool.Get();
+			JSONObject deadFriendArray = JSONObjectPool.Get();
 			
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 			
-			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+			request.SetField ("stage_id", (int)args[0]);
 
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+				request.SetField ("giveup", 1);
+				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				request.SetField ("cleared_wave", Battle.psr.psk);
 			} else {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				request.SetField ("giveup", 0);
+				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk+1);
+					request.SetField ("cleared_wave", Battle.psr.psk+1);
 				} else {
-					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+					request.SetField ("cleared_wave", Battle.psr.psk);
 				}
 				
 				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
@@ -328,49 +327,49 @@ namespace TWPacket {
 					
 					if (TWSocial.rml(slot.fbi)) {
 						if (slot.pxz == true)
-							aliveFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+							aliveFriendArray.Add(slot.rfj());
 						else
-							deadFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+							deadFriendArray.Add(slot.rfj());
 						continue;
 					}
 					
 					if (slot.pxz == true)
-						aliveArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						aliveArray.Add(slot.rfj());
 					else
-						deadArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						deadArray.Add(slot.rfj());
 				}
 			}
 			
 
-			JSONObject bonusArray = JSONObjectPool.qwn;
+			JSONObject bonusArray = JSONObjectPool.Get();
 
 			foreach (BattleLoot loot in Battle.psr.psi) {
 				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
 					if (loot.pwj == false && loot.bym > 0) {
-						JSONObject bonus = JSONObjectPool.mbi ();
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("wave_num", loot.byo);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("unit_id", loot.byj);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("type", (int)loot.byk);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("rsc_id", loot.byl);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("bonus_num", loot.byn);
-						bonusArray.__n4bf5122f344554c53bde2ebb (bonus);
+						JSONObject bonus = JSONObjectPool.Get ();
+						bonus.SetField ("wave_num", loot.byo);
+						bonus.SetField ("unit_id", loot.byj);
+						bonus.SetField ("type", (int)loot.byk);
+						bonus.SetField ("rsc_id", loot.byl);
+						bonus.SetField ("bonus_num", loot.byn);
+						bonusArray.Add (bonus);
 
 					}
 				}
 			}
 
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_bonus", bonusArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live", aliveArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead", deadArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live_frd", aliveFriendArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead_frd", deadFriendArray);
+			request.SetField ("unit_list_bonus", bonusArray);
+			request.SetField ("unit_list_live", aliveArray);
+			request.SetField ("unit_list_dead", deadArray);
+			request.SetField ("unit_list_live_frd", aliveFriendArray);
+			request.SetField ("unit_list_dead_frd", deadFriendArray);
 
 			return request;
 		}
-		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.psr.axw;
 			
-			battleResult.bzo = (int)response.mpl("winner").qxq;
+			battleResult.bzo = (int)response.GetField("winner").n;
 			if (battleResult.bzo == 2) {
 				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 					Battle.psr.bby();
@@ -378,24 +377,24 @@ namespace TWPacket {
 				}
 			}
 
-			JSONObject masterList = response.mpl("master");
+			JSONObject masterList = response.GetField("master");
 			// The bzt queue is refilled from the master list before the reward is applied.
 			ParseMasterReward (masterList);
 
-			battleResult.bzp = (int)response.mpl("star").qxq;
+			battleResult.bzp = (int)response.GetField("star").n;
 
-			JSONObject reward = response.mpl("reward");
+			JSONObject reward = response.GetField("reward");
 			// user_exp is read here and added to Exp further down. Level is taken as the server
 			// sends it and is not derived from experience.
-			int userExp = (int)reward.mpl("user_exp").qxq;
-			CommonPacket.esp (reward, battleResult);
+			int userExp = (int)reward.GetField("user_exp").n;
+			CommonPacket.ParseBattleResult (reward, battleResult);
 
 			if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) {
 				if (Battle.psr.axi.pwr == true)
-					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
+					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
 				Stage currentStage = Battle.psr.CurrentStage;
-                if (currentStage.Category == Dungeon.DUNGEON_CATEGORY.NORMAL)
+                if (currentStage.category == Dungeon.DUNGEON_CATEGORY.NORMAL)
 				{
 					// Dungeons are queued only on the first clear of a NORMAL stage. IDs below 7,
 					// 11 to 16 and 21 to 26 queue ID + 1, and 17 queues 21. So clearing 6 queues
@@ -416,17 +415,17 @@ namespace TWPacket {
 						if (Battle.psr.CurrentDungeon.ID <= 7)
 						{
 							if (Battle.psr.CurrentDungeon.ID == 7)
-								AchievementManager.aun(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_01, 1);
+								AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_01, 1);
 						}
 						else if (Battle.psr.CurrentDungeon.ID >= 11 && Battle.psr.CurrentDungeon.ID < 20)
 						{
 							if (Battle.psr.CurrentDungeon.ID == 17)
-								AchievementManager.aun(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_02, 1);
+								AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_02, 1);
 						}
 						else if (Battle.psr.CurrentDungeon.ID >= 21 && Battle.psr.CurrentDungeon.ID < 30)
 						{
 							if (Battle.psr.CurrentDungeon.ID == 27)
-								AchievementManager.aun(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_03, 1);
+								AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_03, 1);
 						}
 					}
 				}
@@ -439,22 +438,22 @@ namespace TWPacket {
 
 			// open = 1 sets the refresh flag. Nothing here clears it, so a later battle without an
 			// opening leaves it set.
-			battleResult.bzr = (int)response.mpl("secret_stage_info").mpl("open").qxq == 1;
+			battleResult.bzr = (int)response.GetField("secret_stage_info").GetField("open").n == 1;
 			if (battleResult.bzr) {
 				UserStat.MyStat.NeedRefreshSecretStageList = true;
 			}
 			
 			UserStat userStat = UserStat.MyStat;
-			bool isLevelUp = (int)response.mpl("level_up").qxq == 1;
-			userStat.Level = (int)response.mpl("level").qxq;
+			bool isLevelUp = (int)response.GetField("level_up").n == 1;
+			userStat.Level = (int)response.GetField("level").n;
 			userStat.Exp += userExp;
 			battleResult.bzq = isLevelUp;
 
 			// bzw keeps the dungeon reward only when it has provision_type. Otherwise it is set to
 			// null so an earlier battle's value does not carry over.
-			if (reward.mpl ("dungeon_reward") != null) {
-				if (reward.mpl ("dungeon_reward").mpl ("provision_type") != null) {
-					battleResult.bzw = reward.mpl ("dungeon_reward");
+			if (reward.GetField ("dungeon_reward") != null) {
+				if (reward.GetField ("dungeon_reward").GetField ("provision_type") != null) {
+					battleResult.bzw = reward.GetField ("dungeon_reward");
 				} else {
 					battleResult.bzw = null;
 				}
@@ -462,17 +461,17 @@ namespace TWPacket {
 				battleResult.bzw = null;
 			}
 				
-			AchievementInstance levelAchievement = AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.UserLevel);
+			AchievementInstance levelAchievement = AchievementManager.GetAchievementInstance(GarsaTo.Achievement.PURPOSE_TYPE.UserLevel);
 			if (levelAchievement != null) {
 				int progress;
 				// progress is a local count starting at aud, so UserLevel advances Level − aud
 				// times. With aud = 5 and Level = 8 that is three calls, and there are none when
 				// aud is already at or above Level.
 				for(progress = levelAchievement.aud; progress < userStat.Level; ++progress) {
-					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.UserLevel, 1);
+					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.UserLevel, 1);
 				}
 			}
-			userStat.SetStatByJSON (response.mpl("user_goods_state"));
+			userStat.SetStatByJSON (response.GetField("user_goods_state"));
 		}
 		/// <summary>
 		/// bzt is cleared first so entries from an earlier battle never remain, and a null list
@@ -482,14 +481,14 @@ namespace TWPacket {
 		private void ParseMasterReward (JSONObject masterList) {
 			Battle.psr.axw.bzt.Clear ();
 			if (masterList != null) {
-				for(int index = 0; index < masterList.qxp; ++index) {
+				for(int index = 0; index < masterList.Count; ++index) {
 					JSONObject masterItem = masterList[index];
-					if (masterItem is JSONObject && (int)masterItem.mpa != 0) {
-						if (masterItem.rwl("unit_id")) {
+					if (masterItem is JSONObject && (int)masterItem.type != 0) {
+						if (masterItem.HasField("unit_id")) {
 							MasterRewardInfo rewardInfo = new MasterRewardInfo();
-							rewardInfo.bzi = masterItem.mpl("unit_id").qxq;
-							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.mpl("type").qxq;
-							rewardInfo.bzk = (int)masterItem.mpl("qty").qxq;
+							rewardInfo.bzi = masterItem.GetField("unit_id").n;
+							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
+							rewardInfo.bzk = (int)masterItem.GetField("qty").n;
 							Battle.psr.axw.bzt.Enqueue(rewardInfo);
 						}
 					}
@@ -504,44 +503,44 @@ namespace TWPacket {
 		public TWReqBattleFinishPVP () : base () { }
 		
 		
-		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
+		public JSONObject MakePacket (JSONObject request, params object[] args) {
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 
-			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+			request.SetField ("stage_id", (int)args[0]);
 
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				request.SetField ("giveup", 1);
+				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
 			} else if (result == Battle.BATTLE_RESULT_STATE.DRAW) {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", 3);
+				request.SetField ("giveup", 0);
+				request.SetField ("winner", 3);
 			} else {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				request.SetField ("giveup", 0);
+				request.SetField ("winner", (int)result);
 			}
 
 
 
 			return request;
 		}
-		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.psr.axw;
 
-			battleResult.bzo = (int)response.mpl("winner").qxq;
+			battleResult.bzo = (int)response.GetField("winner").n;
 			// Daily play counts for every reply. A win or loss is added only when winner equals
 			// WIN or LOSE, so any other value counts as play alone.
-			AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpPlay, 1);
+			AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpPlay, 1);
 			if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) {
-				AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpWin, 1);
+				AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpWin, 1);
 			} else if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.LOSE) {
-				AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpLose, 1);
+				AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpLose, 1);
 			}
 
-			battleResult.bzv.cbt = (int)response.mpl("add_pvp_score").qxq;
-			battleResult.bzv.cbu = (int)response.mpl("add_honor_point").qxq;
+			battleResult.bzv.cbt = (int)response.GetField("add_pvp_score").n;
+			battleResult.bzv.cbu = (int)response.GetField("add_honor_point").n;
 
 			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
-			UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state"));
+			UserStat.MyStat.SetStatByJSON (response.GetField("user_goods_state"));
 		}
 	}
 	
@@ -554,30 +553,30 @@ namespace TWPacket {
 		public TWReqBattleFinishSecret () : base () { }
 		
 		
-		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject request, params object[] args) {
-			JSONObject aliveArray = JSONObjectPool.qwn;
-			JSONObject deadArray = JSONObjectPool.qwn;
-			JSONObject aliveFriendArray = JSONObjectPool.qwn;
-			JSONObject deadFriendArray = JSONObjectPool.qwn;
+		public JSONObject MakePacket (JSONObject request, params object[] args) {
+			JSONObject aliveArray = JSONObjectPool.Get();
+			JSONObject deadArray = JSONObjectPool.Get();
+			JSONObject aliveFriendArray = JSONObjectPool.Get();
+			JSONObject deadFriendArray = JSONObjectPool.Get();
 			
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 			
-			request.__ndbc1b4c900ffe48d575b5da5 ("stage_id", (int)args[0]);
+			request.SetField ("stage_id", (int)args[0]);
 			// These two values change while the request is built, before any reply arrives, and
 			// nothing here resets them.
 			Battle.psr.axw.bzr = false;
 			GeneralData.GetGeneralData().isSecretDungeonShortCut = true;
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 1);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+				request.SetField ("giveup", 1);
+				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
+				request.SetField ("cleared_wave", Battle.psr.psk);
 			} else {
-				request.__ndbc1b4c900ffe48d575b5da5 ("giveup", 0);
-				request.__ndbc1b4c900ffe48d575b5da5 ("winner", (int)result);
+				request.SetField ("giveup", 0);
+				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk + 1);
+					request.SetField ("cleared_wave", Battle.psr.psk + 1);
 				} else {
-					request.__ndbc1b4c900ffe48d575b5da5 ("cleared_wave", Battle.psr.psk);
+					request.SetField ("cleared_wave", Battle.psr.psk);
 				}
 				
 				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
@@ -586,47 +585,47 @@ namespace TWPacket {
 					
 					if (TWSocial.rml(slot.fbi)) {
 						if (slot.pxz == true)
-							aliveFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+							aliveFriendArray.Add(slot.rfj());
 						else
-							deadFriendArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+							deadFriendArray.Add(slot.rfj());
 						continue;
 					}
 					
 					if (slot.pxz == true)
-						aliveArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						aliveArray.Add(slot.rfj());
 					else
-						deadArray.__n4bf5122f344554c53bde2ebb(slot.rfj());
+						deadArray.Add(slot.rfj());
 				}
 			}
 			
-			JSONObject bonusArray = JSONObjectPool.qwn;
+			JSONObject bonusArray = JSONObjectPool.Get();
 			
 			foreach (BattleLoot loot in Battle.psr.psi) {
 				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
 					if (loot.pwj == false && loot.bym > 0) {
-						JSONObject bonus = JSONObjectPool.mbi ();
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("wave_num", loot.byo);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("unit_id", loot.byj);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("type", (int)loot.byk);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("rsc_id", loot.byl);
-						bonus.__ndbc1b4c900ffe48d575b5da5 ("bonus_num", loot.byn);
-						bonusArray.__n4bf5122f344554c53bde2ebb (bonus);
+						JSONObject bonus = JSONObjectPool.Get ();
+						bonus.SetField ("wave_num", loot.byo);
+						bonus.SetField ("unit_id", loot.byj);
+						bonus.SetField ("type", (int)loot.byk);
+						bonus.SetField ("rsc_id", loot.byl);
+						bonus.SetField ("bonus_num", loot.byn);
+						bonusArray.Add (bonus);
 						
 					}
 				}
 			}
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_bonus", bonusArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live", aliveArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead", deadArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_live_frd", aliveFriendArray);
-			request.__ndbc1b4c900ffe48d575b5da5 ("unit_list_dead_frd", deadFriendArray);
+			request.SetField ("unit_list_bonus", bonusArray);
+			request.SetField ("unit_list_live", aliveArray);
+			request.SetField ("unit_list_dead", deadArray);
+			request.SetField ("unit_list_live_frd", aliveFriendArray);
+			request.SetField ("unit_list_dead_frd", deadFriendArray);
 			
 			return request;
 		}
-		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject response, TWNetResult netResult) {
+		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.psr.axw;
 			
-			battleResult.bzo = (int)response.mpl("winner").qxq;
+			battleResult.bzo = (int)response.GetField("winner").n;
 			if (battleResult.bzo == 2) {
 				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 					Battle.psr.bby();
@@ -657,51 +656,51 @@ namespace TWPacket {
 				}
 			}
 
-			JSONObject masterList = response.mpl("master");
+			JSONObject masterList = response.GetField("master");
 			ParseMasterReward (masterList);
 			
-			JSONObject reward = response.mpl("reward");
-			int userExp = (int)reward.mpl("user_exp").qxq;
-			CommonPacket.esp (reward, battleResult);
+			JSONObject reward = response.GetField("reward");
+			int userExp = (int)reward.GetField("user_exp").n;
+			CommonPacket.ParseBattleResult (reward, battleResult);
 			if (battleResult.bzo == 1) {
 				if (Battle.psr.axi.pwr == true)
-					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
+					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
 				// The daily secret dungeon clear counts only when psv equals this user's own id.
 				if (UserStat.MyStat.Userid == Battle.psr.psv) {
-					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.Daily_SecretDungeonClear, 1);
+					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SecretDungeonClear, 1);
 				}
 			}
 			
 			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
 			
 			UserStat userStat = UserStat.MyStat;
-			bool isLevelUp = (int)response.mpl("level_up").qxq == 1;
-			userStat.Level = (int)response.mpl("level").qxq;
+			bool isLevelUp = (int)response.GetField("level_up").n == 1;
+			userStat.Level = (int)response.GetField("level").n;
 			userStat.Exp += userExp;
 			battleResult.bzq = isLevelUp;
 			
-			AchievementInstance levelAchievement = AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.UserLevel);
+			AchievementInstance levelAchievement = AchievementManager.GetAchievementInstance(GarsaTo.Achievement.PURPOSE_TYPE.UserLevel);
 			if (levelAchievement != null) {
 				int progress;
 				for(progress = levelAchievement.aud; progress < userStat.Level; ++progress) {
-					AchievementManager.aun (GarsaTo.Achievement.PURPOSE_TYPE.UserLevel, 1);
+					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.UserLevel, 1);
 				}
 			}
-			UserStat.MyStat.SetStatByJSON (response.mpl("user_goods_state"));
+			UserStat.MyStat.SetStatByJSON (response.GetField("user_goods_state"));
 		}
 		
 		private void ParseMasterReward (JSONObject masterList) {
 			Battle.psr.axw.bzt.Clear ();
 			if (masterList != null) {
-				for(int index = 0; index < masterList.qxp; ++index) {
+				for(int index = 0; index < masterList.Count; ++index) {
 					JSONObject masterItem = masterList[index];
-					if (masterItem is JSONObject && (int)masterItem.mpa != 0) {
-						if (masterItem.rwl("unit_id")) {
+					if (masterItem is JSONObject && (int)masterItem.type != 0) {
+						if (masterItem.HasField("unit_id")) {
 							MasterRewardInfo rewardInfo = new MasterRewardInfo();
-							rewardInfo.bzi = masterItem.mpl("unit_id").qxq;
-							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.mpl("type").qxq;
-							rewardInfo.bzk = (int)masterItem.mpl("qty").qxq;
+							rewardInfo.bzi = masterItem.GetField("unit_id").n;
+							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
+							rewardInfo.bzk = (int)masterItem.GetField("qty").n;
 							Battle.psr.axw.bzt.Enqueue(rewardInfo);
 						}
 					}

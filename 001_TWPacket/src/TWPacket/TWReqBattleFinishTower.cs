@@ -9,11 +9,11 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqBattleFinishTower : IProtocol
 	{
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
-			JSONObject unitlistLive = JSONObjectPool.NewArray;
-			JSONObject unitlistDead = JSONObjectPool.NewArray;
-			JSONObject unitlistBounce = JSONObjectPool.NewArray;
+			JSONObject unitlistLive = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject unitlistDead = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject unitlistBounce = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)_arg[1];
 
@@ -63,7 +63,7 @@ namespace TWPacket
 				{
 					if( loot.num > 0 )
 					{
-						JSONObject bonusloot = JSONObjectPool.ValProtoBuffJSONObject();
+						JSONObject bonusloot = JSONObjectPool.Get();
 
 						bonusloot.AddField( "wave_num", loot.waveNo );
 						bonusloot.AddField( "unit_id", loot.slotNum );
@@ -83,7 +83,7 @@ namespace TWPacket
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			BattleResult result = Battle.inst.result;
 			
@@ -98,16 +98,16 @@ namespace TWPacket
 			result.defaultLootList.Clear();
 			if( result.winner == 1 )
 			{
-				CommonPacket.ParseReward( reward, result );
+				CommonPacket.ParseBattleResult( reward, result );
 				
-				AchievementInstance ai = AchievementManager.Progress( Achievement.PURPOSE_TYPE.TOWER_CLEAR );
+				AchievementInstance ai = AchievementManager.GetAchievementInstance( Achievement.PURPOSE_TYPE.TOWER_CLEAR );
 				if( ai != null )
 				{
 					// The loop count is fixed from the progress read here. With progress 3 and
 					// next_floor 6 it makes two more calls, for i = 3 and 4.
 					for( int i = (int)ai.progress; i < floor - 1; ++i )
 					{
-						AchievementManager.Progress( Achievement.PURPOSE_TYPE.TOWER_CLEAR, 1 );
+						AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.TOWER_CLEAR, 1 );
 					}
 				}
 			}
@@ -122,14 +122,14 @@ namespace TWPacket
 			stat.Exp = stat.Exp + prevExp;
 			result.levelup = level_up;
 			
-			AchievementInstance ai1 = AchievementManager.Progress( Achievement.PURPOSE_TYPE.LEVEL );
+			AchievementInstance ai1 = AchievementManager.GetAchievementInstance( Achievement.PURPOSE_TYPE.LEVEL );
 			if( ai1 != null )
 			{
 				int max = (int)ai1.progress;
 				// This adds one step per level not yet counted. With progress 4 and Level 7 it
 				// makes three calls.
 				for( int i = max; i < stat.Level; ++i )
-					AchievementManager.Progress( Achievement.PURPOSE_TYPE.LEVEL, 1 );
+					AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.LEVEL, 1 );
 			}
 			
 			

@@ -4,7 +4,7 @@ namespace TWPacket
 {
 	public class TWReqBattleFriendSelect : IProtocol
 	{
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			// If the chosen friend is not in the list, both ids are sent as 0.
 			Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
@@ -24,7 +24,7 @@ namespace TWPacket
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
 			

@@ -1,6 +1,5 @@
 using System;
 using GarsaTo;
-using WtRSCProtocol;
 using UnityEngine;
 
 namespace TWPacket
@@ -10,7 +9,7 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqBattleStartBoss : IProtocol
 	{
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
 			_in.AddField( "boss_index", Battle.inst.CurrentBossRaidItem.index );
@@ -18,12 +17,12 @@ namespace TWPacket
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			JSONObject enemy = _json.GetField( "battle_enemy" );
 			JSONObject reward = _json.GetField( "battle_reward" );
 			
-			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
 			Battle.ui.UpdateBattleEnemyInfos();
@@ -35,7 +34,7 @@ namespace TWPacket
 
 	public class TWReqBattleStartEquipment : IProtocol
 	{
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
 			_in.AddField( "floor", (int)_arg[1] );
@@ -43,12 +42,12 @@ namespace TWPacket
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			JSONObject enemy = _json.GetField( "battle_enemy" );
 			JSONObject reward = _json.GetField( "battle_reward" );
 			
-			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
 			Battle.ui.UpdateBattleEnemyInfos();
@@ -61,7 +60,7 @@ namespace TWPacket
 					// The time is stamped at battle start using the estimated server clock.
 					// USE_FRIEND advances only when the helper is still a listed friend.
 					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
-					AchievementManager.Progress( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
+					AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
 				}
 			}
 
@@ -69,13 +68,13 @@ namespace TWPacket
 			
 			// The dungeon clear achievement is counted when the battle starts, not when it
 			// finishes.
-			AchievementManager.Progress( Achievement.PURPOSE_TYPE.CLEAR_EQUIPMENT_DUNGEON, 1 );
+			AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.CLEAR_EQUIPMENT_DUNGEON, 1 );
 		}
 	}
 
 	public class TWReqBattleStartJewel : IProtocol
 	{
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
 			_in.AddField( "floor", (int)_arg[1] );
@@ -83,12 +82,12 @@ namespace TWPacket
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			JSONObject enemy = _json.GetField( "battle_enemy" );
 			JSONObject reward = _json.GetField( "battle_reward" );
 			
-			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
 			Battle.ui.UpdateBattleEnemyInfos();
@@ -99,31 +98,31 @@ namespace TWPacket
 				if( friend != null )
 				{
 					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
-					AchievementManager.Progress( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
+					AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
 				}
 			}
 
 			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
 			
-			AchievementManager.Progress( Achievement.PURPOSE_TYPE.CLEAR_JEWEL_DUNGEON, 1 );
+			AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.CLEAR_JEWEL_DUNGEON, 1 );
 		}
 	}
 
 	public class TWReqBattleStartNormal : IProtocol
 	{
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
 			
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			JSONObject enemy = _json.GetField( "battle_enemy" );
 			JSONObject reward = _json.GetField( "battle_reward" );
 			
-			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
 			Battle.ui.UpdateBattleEnemyInfos();
@@ -134,7 +133,7 @@ namespace TWPacket
 				if( friend != null )
 				{
 					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
-					AchievementManager.Progress( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
+					AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
 				}
 			}
 
@@ -145,14 +144,14 @@ namespace TWPacket
 			
 			if( prevEnergy > UserStat.MyStat.Energy )
 			{
-				AchievementManager.Progress( Achievement.PURPOSE_TYPE.EXPENDING_ENERGY, (prevEnergy - UserStat.MyStat.Energy) );
+				AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.EXPENDING_ENERGY, (prevEnergy - UserStat.MyStat.Energy) );
 			}
 		}
 	}
 	
 	public class TWReqBattleStartPVP : IProtocol
 	{
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
 			
@@ -164,16 +163,16 @@ namespace TWPacket
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			JSONObject enemy = _json.GetField( "battle_enemy" );
 			JSONObject reward = _json.GetField( "battle_reward" );
 			
-			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
 			JSONObject pvp_artifact = _json.GetField( "battle_enemy_artifact" );
-			CommonPacket.ParseReward( pvp_artifact );
+			CommonPacket.ParseArtifactList( pvp_artifact );
 			
 			// The opponent name comes from the first entry of battle_enemy, so that array must not
 			// be empty.
@@ -184,7 +183,7 @@ namespace TWPacket
 			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
 			
 			if( prevBP > UserStat.MyStat.BP )
-				AchievementManager.Progress( Achievement.PURPOSE_TYPE.EXPENDING_BP, (prevBP - UserStat.MyStat.BP) );
+				AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.EXPENDING_BP, (prevBP - UserStat.MyStat.BP) );
 		}
 	}
 
@@ -193,7 +192,7 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqBattleStartSecret : IProtocol
 	{
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
 			_in.AddField( "ss_user_id", (long)_arg[1] );
@@ -202,7 +201,7 @@ namespace TWPacket
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			// The scenario uses the stage id that the server returns.
 			Battle.inst.SetStageScenario( (int)_json.GetField( "stage_id" ).i );
@@ -210,7 +209,7 @@ namespace TWPacket
 			JSONObject enemy = _json.GetField( "battle_enemy" );
 			JSONObject reward = _json.GetField( "battle_reward" );
 			
-			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
 			Battle.ui.UpdateBattleEnemyInfos();
@@ -221,7 +220,7 @@ namespace TWPacket
 				if( friend != null )
 				{
 					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
-					AchievementManager.Progress( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
+					AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
 				}
 			}
 
@@ -229,13 +228,13 @@ namespace TWPacket
 			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
 			
 			if( prevEnergy > UserStat.MyStat.Energy )
-				AchievementManager.Progress( Achievement.PURPOSE_TYPE.EXPENDING_ENERGY, (prevEnergy - UserStat.MyStat.Energy) );
+				AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.EXPENDING_ENERGY, (prevEnergy - UserStat.MyStat.Energy) );
 		}
 	}
 	
 	public class TWReqBattleStartTower : IProtocol
 	{
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
 			_in.AddField( "floor", (int)_arg[1] );
@@ -251,12 +250,12 @@ namespace TWPacket
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			JSONObject enemy = _json.GetField( "battle_enemy" );
 			JSONObject reward = _json.GetField( "battle_reward" );
 			
-			CommonPacket.ParseBattleInfo( enemy, ref Game.BEnemy );
+			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
 			Battle.ui.UpdateBattleEnemyInfos();
@@ -266,7 +265,7 @@ namespace TWPacket
 			
 			if( prevEnergy > UserStat.MyStat.Energy )
 			{
-				AchievementManager.Progress( Achievement.PURPOSE_TYPE.EXPENDING_ENERGY, (prevEnergy - UserStat.MyStat.Energy) );
+				AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.EXPENDING_ENERGY, (prevEnergy - UserStat.MyStat.Energy) );
 			}
 		}
 	}

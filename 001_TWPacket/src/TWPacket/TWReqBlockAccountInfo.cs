@@ -1,17 +1,15 @@
 using System.Collections.Generic;
-using CTSNet;
-using CTSProtocol;
 using JsonFx.Json;
 
 namespace TWPacket
 {
     public class TWReqBlockAccountInfo : IProtocol
     {
-        public JSONObject MakeSendPacket(JSONObject jsonObj, params object[] optional)
+        public JSONObject MakePacket(JSONObject jsonObj, params object[] optional)
         {
             return jsonObj;
         }
-        public void OnReceivePacket(JSONObject jsonObjData, TWNetResult result)
+        public void DealByServerRet(JSONObject jsonObjData, TWNetResult result)
         {
             OnReceiveData(jsonObjData, result);
         }

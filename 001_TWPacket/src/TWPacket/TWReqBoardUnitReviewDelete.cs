@@ -9,9 +9,9 @@ namespace TWPacket
 		//
 		// send
 		//
-		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		public JSONObject MakePacket(JSONObject parameter, params object[] param)
 		{
-			parameter.Middle("unit_rsc_id", (int)param[0]);
+			parameter.AddField("unit_rsc_id", (int)param[0]);
 
 			return parameter;
 		}
@@ -19,7 +19,7 @@ namespace TWPacket
 		//
 		// receive
 		//
-		public void Response(JSONObject result, TWNetResult wr)
+		public void DealByServerRet(JSONObject result, TWNetResult wr)
 		{
 			return;
 		}

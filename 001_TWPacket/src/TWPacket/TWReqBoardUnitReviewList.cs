@@ -12,11 +12,11 @@ namespace TWPacket
 		//
 		// send
 		//
-		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		public JSONObject MakePacket(JSONObject parameter, params object[] param)
 		{
-			parameter.Middle("unit_rsc_id", (int)param[0]);
-			parameter.Middle("start_index_recently", (int)param[1]);
-			parameter.Middle("start_index_recommend", (int)param[2]);
+			parameter.AddField("unit_rsc_id", (int)param[0]);
+			parameter.AddField("start_index_recently", (int)param[1]);
+			parameter.AddField("start_index_recommend", (int)param[2]);
 
 			return parameter;
 		}
@@ -25,14 +25,14 @@ namespace TWPacket
 		// receive
 		//
 
-		public void Response(JSONObject result, TWNetResult wr)
+		public void DealByServerRet(JSONObject result, TWNetResult wr)
 		{
-			JSONObject review_mine = result.Get("review_mine");
-			JSONObject review_top = result.Get("review_list_top");
-			JSONObject review_recently = result.Get("review_list_recently");
-			JSONObject review_recommend = result.Get("review_list_recommend");
+			JSONObject review_mine = result.GetField("review_mine");
+			JSONObject review_top = result.GetField("review_list_top");
+			JSONObject review_recently = result.GetField("review_list_recently");
+			JSONObject review_recommend = result.GetField("review_list_recommend");
 
-			UnitReviewPopupState uiReviewPopupUI = (Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_REVIEW_POPUP) as UnitReviewPopupState);
+			UnitReviewPopupState uiReviewPopupUI = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_REVIEW) as UnitReviewPopupState);
 			if (uiReviewPopupUI == null)
 				return;
 
@@ -49,15 +49,15 @@ namespace TWPacket
 					mineData.recommend_type = UnitReviewListItemData.RecommendType.NONE;
 					mineData.is_funny_recommend = false;
 					mineData.is_top = false;
-					mineData.unitRscID = (int)review_mine.Get("unit_rsc_id").n;
-					mineData.writerLevel = (int)review_mine.Get("writer_level").n;
-					mineData.writerID = review_mine.Get("writer_id").n;
-					mineData.writerNickName = review_mine.Get("writer_nickname").str;
-					mineData.comment = Util.Buff2Str(review_mine.Get("comment").str, Encoding.UTF8);
-					mineData.like = (int)review_mine.Get("like").n;
-					mineData.hate = (int)review_mine.Get("hate").n;
-					mineData.funny = (int)review_mine.Get("funny").n;
-					mineData.writeTime = Util.ConvertTimeStringToLong(review_mine.Get("write_time").str);
+					mineData.unitRscID = (int)review_mine.GetField("unit_rsc_id").n;
+					mineData.writerLevel = (int)review_mine.GetField("writer_level").n;
+					mineData.writerID = review_mine.GetField("writer_id").n;
+					mineData.writerNickName = review_mine.GetField("writer_nickname").str;
+					mineData.comment = Util.Buff2Str(review_mine.GetField("comment").str, Encoding.UTF8);
+					mineData.like = (int)review_mine.GetField("like").n;
+					mineData.hate = (int)review_mine.GetField("hate").n;
+					mineData.funny = (int)review_mine.GetField("funny").n;
+					mineData.writeTime = Util.ConvertDateTimeStringToUnixTime(review_mine.GetField("write_time").str);
 				}
 			}
 			_GetListViewContext(review_top, true, ref items);
@@ -85,18 +85,18 @@ namespace TWPacket
 
 				UnitReviewListItemData data = new UnitReviewListItemData();
 				data.type = (isTop == true) ? UnitReviewListItemData.ReviewType.TOP : UnitReviewListItemData.ReviewType.LIST;
-				data.recommend_type = (UnitReviewListItemData.RecommendType)(int)item.Get("state_recommend").n;
-				data.is_funny_recommend = (item.Get("funny_recommend").n != 0);
+				data.recommend_type = (UnitReviewListItemData.RecommendType)(int)item.GetField("state_recommend").n;
+				data.is_funny_recommend = (item.GetField("funny_recommend").n != 0);
 				data.is_top = isTop;
-				data.unitRscID = (int)item.Get("unit_rsc_id").n;
-				data.writerLevel = (int)item.Get("writer_level").n;
-				data.writerID = item.Get("writer_id").n;
-				data.writerNickName = item.Get("writer_nickname").str;
-				data.comment = Util.Buff2Str(item.Get("comment").str, Encoding.UTF8);
-				data.like = (int)item.Get("like").n;
-				data.hate = (int)item.Get("hate").n;
-				data.funny = (int)item.Get("funny").n;
-				data.writeTime = (int)item.Get("write_time").n;
+				data.unitRscID = (int)item.GetField("unit_rsc_id").n;
+				data.writerLevel = (int)item.GetField("writer_level").n;
+				data.writerID = item.GetField("writer_id").n;
+				data.writerNickName = item.GetField("writer_nickname").str;
+				data.comment = Util.Buff2Str(item.GetField("comment").str, Encoding.UTF8);
+				data.like = (int)item.GetField("like").n;
+				data.hate = (int)item.GetField("hate").n;
+				data.funny = (int)item.GetField("funny").n;
+				data.writeTime = (int)item.GetField("write_time").n;
 
 				items.Add(data);
 			}

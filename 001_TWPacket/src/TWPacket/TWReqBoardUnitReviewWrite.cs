@@ -11,13 +11,13 @@ namespace TWPacket
 		//
 		// send
 		//
-		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		public JSONObject MakePacket(JSONObject parameter, params object[] param)
 		{
-			parameter.Middle("unit_rsc_id", (int)param[0]);
+			parameter.AddField("unit_rsc_id", (int)param[0]);
 
 			string parameterReview = Util.Str2Hex((string)param[1], Encoding.UTF8);
 
-			parameter.Middle("comment", parameterReview);
+			parameter.AddField("comment", parameterReview);
 
 			return parameter;
 		}
@@ -25,9 +25,9 @@ namespace TWPacket
 		//
 		// receive
 		//
-		public void Response(JSONObject result, TWNetResult wr)
+		public void DealByServerRet(JSONObject result, TWNetResult wr)
 		{
-			UnitReviewPopupState uiReviewPopupUI = (Game.GetSubGSO(Game.SUB_GAME_STATE.UNIT_REVIEW_POPUP) as UnitReviewPopupState);
+			UnitReviewPopupState uiReviewPopupUI = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_REVIEW) as UnitReviewPopupState);
 			if (uiReviewPopupUI == null)
 				return;
 

@@ -35,13 +35,13 @@ namespace TWPacket
     /// </summary>
     public class TWReqBoosterState : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             ewf(result, response);
         }
@@ -54,32 +54,32 @@ namespace TWPacket
         {
             JSONObject boosterStatusJSON;
             // booster_state must be present, because qxp is read without a null check.
-            boosterStatusJSON = result.mpl("booster_state");
+            boosterStatusJSON = result.GetField("booster_state");
             UserStat stat;
             stat = UserStat.MyStat;
 
-            for (int i = 0; i < boosterStatusJSON.qxp; i = i + 1)
+            for (int i = 0; i < boosterStatusJSON.Count; i = i + 1)
             {
                 JSONObject boosterStatJSON;
                 boosterStatJSON = boosterStatusJSON[i];
 
                 if (boosterStatJSON != null)
                 {
-                    if (boosterStatJSON.mpa != JSONObjectType.gjg)
+                    if (boosterStatJSON.type != JSONObject.Type.NULL)
                     {
-                        if (boosterStatJSON.rwl("booster_type") == true)
+                        if (boosterStatJSON.HasField("booster_type") == true)
                         {
                             // booster_size is a percentage, e.g. 150 means 150%. Types other than
                             // the two cases are ignored, and booster_remain_time is never read.
-                            switch ((TWGoodsType.Type)(int)boosterStatJSON.mpl("booster_type").qxq)
+                            switch ((TWGoodsType.Type)(int)boosterStatJSON.GetField("booster_type").n)
                             {
                                 case TWGoodsType.Type.EXPERIENCE_RAISE_15_:
-                                    stat.BoosterExperienceRatio = (int)boosterStatJSON.mpl("booster_size").qxq;
-                                    stat.BoosterExperienceFinishTime = Util.rtr(boosterStatJSON.mpl("booster_finish_time").mpd);
+                                    stat.BoosterExperienceRatio = (int)boosterStatJSON.GetField("booster_size").n;
+                                    stat.BoosterExperienceFinishTime = Util.ConvertDateTimeStringToUnixTime(boosterStatJSON.GetField("booster_finish_time").str);
                                     break;
                                 case TWGoodsType.Type.GOLD_RAISE_15_:
-                                    stat.BoosterGoldRatio = (int)boosterStatJSON.mpl("booster_size").qxq;
-                                    stat.BoosterGoldFinishTime = Util.rtr(boosterStatJSON.mpl("booster_finish_time").mpd);
+                                    stat.BoosterGoldRatio = (int)boosterStatJSON.GetField("booster_size").n;
+                                    stat.BoosterGoldFinishTime = Util.ConvertDateTimeStringToUnixTime(boosterStatJSON.GetField("booster_finish_time").str);
                                     break;
                                 default:
                                     break;

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using JsonFx.Json;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket
@@ -14,21 +13,21 @@ namespace TWPacket
 
         #endregion
 		
-		public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+		public JSONObject MakePacket(JSONObject a, params object[] b)
 		{
 			return a;
 		}
 
-		public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+		public void DealByServerRet(JSONObject a, TWNetResult b)
 		{
-            string serverIp = a.mpl("server_ip").mpd;
+            string serverIp = a.GetField("server_ip").str;
             // These numbers arrive as long and are narrowed to int. A value outside int range
             // wraps instead of failing.
-            int serverPort = (int)a.mpl("server_port").qxq;
-            int gameServerId = (int)a.mpl("game_server_id").qxq;
-            int loginKey = (int)a.mpl("login_key").qxq;
-            int chatGroupNum = (int)a.mpl("chat_group_num").qxq;
-            int langCode = (int)a.mpl("lang_code").qxq;
+            int serverPort = (int)a.GetField("server_port").n;
+            int gameServerId = (int)a.GetField("game_server_id").n;
+            int loginKey = (int)a.GetField("login_key").n;
+            int chatGroupNum = (int)a.GetField("chat_group_num").n;
+            int langCode = (int)a.GetField("lang_code").n;
 
             TWMessenger.Instance.SetServerInfo(serverIp, serverPort, gameServerId, loginKey, chatGroupNum, langCode);
 		}

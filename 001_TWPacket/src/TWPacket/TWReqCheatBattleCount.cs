@@ -8,12 +8,12 @@ namespace TWPacket
 		/// <summary>
 		/// Adds no fields, so the request holds only what joOut already contains.
 		/// </summary>
-		public JSONObject build(JSONObject joOut, params object[] args)
+		public JSONObject MakePacket(JSONObject joOut, params object[] args)
 		{
 			return joOut;
 		}
 
-		public void parse(JSONObject joIn, TWNetResult result)
+		public void DealByServerRet(JSONObject joIn, TWNetResult result)
 		{
 		}
 	}

@@ -5,33 +5,33 @@ namespace TWPacket {
 
 	public class TWReqCheatBattleFinishBoss : IProtocol {
 
-		public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject request,params object[] args) {
+		public JSONObject MakePacket(JSONObject request,params object[] args) {
 			// args[0] is the stage id and args[1] the result state as an int; both casts throw if
 			// the caller passes other types.
 			Battle.BATTLE_RESULT_STATE resultState = (Battle.BATTLE_RESULT_STATE) (int) args[1];
-			request.__ndbc1b4c900ffe48d575b5da5("stage_id", (int) args[0]);
+			request.SetField("stage_id", (int) args[0]);
 			// A give-up is reported to the server as a loss with the giveup flag set, never as its
 			// own winner value.
 			if (resultState == Battle.BATTLE_RESULT_STATE.GIVE_UP)
 			{
-				request.__ndbc1b4c900ffe48d575b5da5("giveup", 1);
-				request.__ndbc1b4c900ffe48d575b5da5("winner", (int) Battle.BATTLE_RESULT_STATE.GAME_OVER);
+				request.SetField("giveup", 1);
+				request.SetField("winner", (int) Battle.BATTLE_RESULT_STATE.GAME_OVER);
 			}
 			else
 			{
-				request.__ndbc1b4c900ffe48d575b5da5("giveup", 0);
-				request.__ndbc1b4c900ffe48d575b5da5("winner", (int) resultState);
+				request.SetField("giveup", 0);
+				request.SetField("winner", (int) resultState);
 			}
-			request.__ndbc1b4c900ffe48d575b5da5("score", UserStat.MyStat.BossScore);
+			request.SetField("score", UserStat.MyStat.BossScore);
 			// A win reports one wave past a loss, e.g. psk 3 sends 5 on a win and 4 otherwise.
 			if (resultState == Battle.BATTLE_RESULT_STATE.WIN)
-				request.__ndbc1b4c900ffe48d575b5da5("last_wave", Battle.psr.psk + 2);
+				request.SetField("last_wave", Battle.psr.psk + 2);
 			else
-				request.__ndbc1b4c900ffe48d575b5da5("last_wave", Battle.psr.psk + 1);
+				request.SetField("last_wave", Battle.psr.psk + 1);
 			return request;
 		}
 
-		public void __ndbc1b4c900ffe48d575b5da5(JSONObject response, TWNetResult result) {
+		public void DealByServerRet(JSONObject response, TWNetResult result) {
 			// A give-up skips score, rewards and results entirely.
 			if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVE_UP)
 			{
@@ -40,22 +40,22 @@ namespace TWPacket {
 			}
 			BossRaidItem bossRaidItem = Battle.psr.CurrentBossRaidItem;
 			// Score and wave are read back from the sent request, not the response.
-			JSONObject reqData = result.qph.mpl("reqdata");
-			int score = (int) reqData.mpl("score").qxq;
-			int lastWave = (int) reqData.mpl("last_wave").qxq;
+			JSONObject reqData = result.reqPacket.GetField("reqdata");
+			int score = (int) reqData.GetField("score").n;
+			int lastWave = (int) reqData.GetField("last_wave").n;
 			// Only a higher score replaces the stored best.
 			if (bossRaidItem.qad < score)
 				bossRaidItem.qad = score;
-			JSONObject reward = response.mpl("reward");
+			JSONObject reward = response.GetField("reward");
 			Battle.psr.axw.bzv.cce();
-			CommonPacket.esq(reward, Battle.psr.axw);
+			CommonPacket.ParseBattleDrop(reward, Battle.psr.axw);
 			// Results, achievement and currency refresh run after a two-second delay.
 			GameUI.Instance.DelayedAction(delegate {
 				Battle.psr.bai(Battle.BATTLE_STATE.FINISH);
 				Battle.psr.bbk(false);
 				Battle.psr.axw.cac(response, lastWave, score);
-				AchievementManager.aun( GarsaTo.Achievement.PURPOSE_TYPE.BOSS_RAID_PLAY, 1);
-				UserStat.MyStat.SetStatByJSON( response.mpl("user_goods_state"));
+				AchievementManager.ReceiveAchievementRequest( GarsaTo.Achievement.PURPOSE_TYPE.BOSS_RAID_PLAY, 1);
+				UserStat.MyStat.SetStatByJSON( response.GetField("user_goods_state"));
 			}, 2f);
 		}
 	}

@@ -21,15 +21,15 @@ namespace TWPacket
 			}
 		}
 
-		public JSONObject build(JSONObject joOut, params object[] args)
+		public JSONObject MakePacket(JSONObject joOut, params object[] args)
 		{
-			joOut.Put("equipment_id", (long)args[0]);
+			joOut.AddField("equipment_id", (long)args[0]);
 			// Sent as 1 or 0 rather than a bool.
-			joOut.Put("is_tutorial", TutorialManager.IsTutorialPlaying ? 1 : 0);
+			joOut.AddField("is_tutorial", TutorialManager.IsTutorialPlaying ? 1 : 0);
 			return joOut;
 		}
 
-		public void parse(JSONObject joIn, TWNetResult result)
+		public void DealByServerRet(JSONObject joIn, TWNetResult result)
 		{
 			int success = (int)joIn.GetField("success").n;
 			// Holds the state before the reply is applied, so the popup can show before and after.
@@ -45,7 +45,7 @@ namespace TWPacket
 			// Must run before UpdateEquipInfo, which overwrites notifier.equipment with the server
 			// values.
 			previousEquipment.Assign(notifier.equipment);
-			CommonPacket.UpdateEquipInfo(equipmentJson, ref notifier.equipment, Game.jewelInstanceDic);
+			CommonPacket.ParseEquipment(equipmentJson, ref notifier.equipment, Game.jewelInstanceDic);
 			// For a synth level, the local instance is reassigned from the snapshot's origin
 			// equipment.
 			if (previousEquipment.isSynthLevel)
@@ -53,7 +53,7 @@ namespace TWPacket
 				notifier.equipment.Assign(previousEquipment._originEquipment);
 			}
 			UserStat.MyStat.SetStatByJSON(joIn.GetField("user_goods_state"));
-			EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIPMENT_POWERUP_DISPLAY_POPUP) as EquipPowerupDisplayPopupState;
+			EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI) as EquipPowerupDisplayPopupState;
 			GameUI gameUI = GameObject.Find("GameUI").GetComponent<GameUI>();
 			gameUI.StartCoroutine(equipPowerupDisplayPopupState.SetEquipment(notifier.equipment, previousEquipment, success == 1));
 			if (success == 1)
@@ -66,14 +66,14 @@ namespace TWPacket
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
-							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.WEAPON_PLUS_5, 1);
+							AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.WEAPON_PLUS_5, 1);
 						}, 5f);
 					}
 					else if (notifier.equipment.level == 10)
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
-							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.WEAPON_PLUS_10, 1);
+							AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.WEAPON_PLUS_10, 1);
 						}, 5f);
 					}
 					break;
@@ -82,14 +82,14 @@ namespace TWPacket
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
-							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.ARMOR_PLUS_5, 1);
+							AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.ARMOR_PLUS_5, 1);
 						}, 5f);
 					}
 					else if (notifier.equipment.level == 10)
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
-							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.ARMOR_PLUS_10, 1);
+							AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.ARMOR_PLUS_10, 1);
 						}, 5f);
 					}
 					break;
@@ -98,14 +98,14 @@ namespace TWPacket
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
-							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.ACCESSORIES_PLUS_5, 1);
+							AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.ACCESSORIES_PLUS_5, 1);
 						}, 5f);
 					}
 					else if (notifier.equipment.level == 10)
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
-							AchievementManager.OnActID(Achievement.PURPOSE_TYPE.ACCESSORIES_PLUS_10, 1);
+							AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.ACCESSORIES_PLUS_10, 1);
 						}, 5f);
 					}
 					break;
@@ -120,7 +120,7 @@ namespace TWPacket
 			// Counted on every reply, whether the powerup succeeded or not.
 			GameUI.Instance.DelayedAction(delegate
 			{
-				AchievementManager.OnActID(Achievement.PURPOSE_TYPE.EQUIPMENT_POWERUP_COUNT, 1);
+				AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.EQUIPMENT_POWERUP_COUNT, 1);
 			}, 5f);
 		}
 	}

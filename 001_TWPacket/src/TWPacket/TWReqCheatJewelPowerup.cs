@@ -20,43 +20,43 @@ namespace TWPacket
 				case Jewel.JEWEL_COLOR.JEWEL_JJANG:
 					if (this.jewel.Level == 3)
 					{
-						AchievementManager.OnActID(Achievement.PURPOSE_TYPE.JEWEL_JJANG_LV3, 1);
+						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_JJANG_LV3, 1);
 					}
 					else if (this.jewel.Level == 7)
 					{
-						AchievementManager.OnActID(Achievement.PURPOSE_TYPE.JEWEL_JJANG_LV7, 1);
+						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_JJANG_LV7, 1);
 					}
 					break;
 				case Jewel.JEWEL_COLOR.JEWEL_RED:
 					if (this.jewel.Level == 3)
 					{
-						AchievementManager.OnActID(Achievement.PURPOSE_TYPE.JEWEL_RED_LV3, 1);
+						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_RED_LV3, 1);
 					}
 					else if (this.jewel.Level == 7)
 					{
-						AchievementManager.OnActID(Achievement.PURPOSE_TYPE.JEWEL_RED_LV7, 1);
+						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_RED_LV7, 1);
 					}
 					break;
 				case Jewel.JEWEL_COLOR.JEWEL_BLUE:
 					if (this.jewel.Level == 3)
 					{
-						AchievementManager.OnActID(Achievement.PURPOSE_TYPE.JEWEL_BLUE_LV3, 1);
+						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_BLUE_LV3, 1);
 					}
 					else if (this.jewel.Level == 7)
 					{
-						AchievementManager.OnActID(Achievement.PURPOSE_TYPE.JEWEL_BLUE_LV7, 1);
+						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_BLUE_LV7, 1);
 					}
 					break;
 				}
 			}
 		}
 
-		public JSONObject build(JSONObject joOut, params object[] args)
+		public JSONObject MakePacket(JSONObject joOut, params object[] args)
 		{
 			// args[0] is the base jewel id and args[1] the list of material jewel ids.
 			List<long> list = (List<long>)args[1];
-			joOut.Put("jewel_id_base", (long)args[0]);
-			JSONObject materialArray = JSONObjectPool.GetJSONObject(JSONObject.Type.ARRAY);
+			joOut.AddField("jewel_id_base", (long)args[0]);
+			JSONObject materialArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			using (List<long>.Enumerator enumerator = list.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
@@ -65,11 +65,11 @@ namespace TWPacket
 					materialArray.Add(current);
 				}
 			}
-			joOut.Put("jewel_id_material", materialArray);
+			joOut.AddField("jewel_id_material", materialArray);
 			return joOut;
 		}
 
-		public void parse(JSONObject joIn, TWNetResult result)
+		public void DealByServerRet(JSONObject joIn, TWNetResult result)
 		{
 			UserStat.MyStat.SetStatByJSON(joIn.GetField("user_goods_state"));
 			JSONObject field = joIn.GetField("jewel_id_material");
@@ -81,7 +81,7 @@ namespace TWPacket
 				Game.jewelInstanceDic.Remove(field[i].n);
 				i++;
 			}
-			JewelManagementPopupState jewelManagementPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.JEWEL_MANAGEMENT_POPUP) as JewelManagementPopupState;
+			JewelManagementPopupState jewelManagementPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_MANAGEMENT_UI) as JewelManagementPopupState;
 			jewelManagementPopupState.SetExpEffect((int)joIn.GetField("jewel_powerup_level").n, (int)joIn.GetField("jewel_powerup_skill").n);
 			long baseJewelId = joIn.GetField("jewel_id_base").n;
 			TWReqCheatJewelPowerup.JewelAchievementCheck achievementCheck = new TWReqCheatJewelPowerup.JewelAchievementCheck();

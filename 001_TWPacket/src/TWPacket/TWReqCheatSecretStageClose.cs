@@ -5,14 +5,14 @@ namespace TWPacket
 {
 	public class TWReqCheatSecretStageClose : IProtocol
 	{
-		public JSONObject build(JSONObject joOut, params object[] args)
+		public JSONObject MakePacket(JSONObject joOut, params object[] args)
 		{
 			// args[0] must be a boxed int interval.
-			joOut.Put("interval", (int)args[0]);
+			joOut.AddField("interval", (int)args[0]);
 			return joOut;
 		}
 
-		public void parse(JSONObject joIn, TWNetResult result)
+		public void DealByServerRet(JSONObject joIn, TWNetResult result)
 		{
 		}
 	}

@@ -6,13 +6,13 @@ namespace TWPacket
 {
 	public class TWReqCheatSecretStageTargetOpen : IProtocol
 	{
-		public JSONObject build(JSONObject joOut, params object[] args)
+		public JSONObject MakePacket(JSONObject joOut, params object[] args)
 		{
-			joOut.Put("stage_id", (int)args[0]);
+			joOut.AddField("stage_id", (int)args[0]);
 			return joOut;
 		}
 
-		public void parse(JSONObject joIn, TWNetResult result)
+		public void DealByServerRet(JSONObject joIn, TWNetResult result)
 		{
 			// Reset before filling so the record holds only this reply's values.
 			Game.dungeonSet.curSecretDungeon.clear();
@@ -40,7 +40,7 @@ namespace TWPacket
 				component.SendSocialNotify(list.ToArray(), TWChatUI.ChatType.SECRET_STAGE_ALART);
 			}
 			// The popup is refreshed only when it is the top sub state.
-			if (Game.TopSubGameState == Game.SUB_GAME_STATE.SECRET_DUNGEON_UI_POPUP)
+			if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI)
 			{
 				SecretDungeonUIPopupState.Setup(Game.dungeonSet.curSecretDungeon);
 			}

@@ -2,25 +2,25 @@ namespace TWPacket
 {
 	public class TWReqCheatSetScore : IProtocol
 	{
-		public JSONObject build(JSONObject joOut, params object[] args)
+		public JSONObject MakePacket(JSONObject joOut, params object[] args)
 		{
 			// Only types 7 and 11 are filled, and type 11 also needs args[2] as the boss index.
 			switch ((int)args[0])
 			{
 			case 7:
-				joOut.Put("type", 7);
-				joOut.Put("score", (int)args[1]);
+				joOut.AddField("type", 7);
+				joOut.AddField("score", (int)args[1]);
 				break;
 			case 11:
-				joOut.Put("type", 11);
-				joOut.Put("score", (int)args[1]);
-				joOut.Put("boss_index", (int)args[2]);
+				joOut.AddField("type", 11);
+				joOut.AddField("score", (int)args[1]);
+				joOut.AddField("boss_index", (int)args[2]);
 				break;
 			}
 			return joOut;
 		}
 
-		public void parse(JSONObject joIn, TWNetResult result)
+		public void DealByServerRet(JSONObject joIn, TWNetResult result)
 		{
 			// Any type other than 11 updates the rank score.
 			if ((int)joIn.GetField("type").n == 11)

@@ -2,14 +2,14 @@ namespace TWPacket
 {
 	public class TWReqCheatStageClearEquipment : IProtocol
 	{
-		public JSONObject build(JSONObject joOut, params object[] args)
+		public JSONObject MakePacket(JSONObject joOut, params object[] args)
 		{
 			// args[0] must be a boxed int stage id.
-			joOut.Put("stage_id", (int)args[0]);
+			joOut.AddField("stage_id", (int)args[0]);
 			return joOut;
 		}
 
-		public void parse(JSONObject joIn, TWNetResult result)
+		public void DealByServerRet(JSONObject joIn, TWNetResult result)
 		{
 		}
 	}

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Jurassic;
 using JsonFx.Json;
-using WartRuneProtocol;
 namespace TWPacket
 {
 	/// <summary>
@@ -11,25 +10,25 @@ namespace TWPacket
 	/// </summary>
 	public class TWReqCheatUnitCreate : IProtocol
 	{
-		public JSONObject MakeProtocol(JSONObject jsonSend, params object[] options)
+		public JSONObject MakePacket(JSONObject jsonSend, params object[] options)
 		{
 			// options[0] must be a TWUnitInstance or null; any other type makes this cast throw.
 			TWUnitInstance UnitInstance = (TWUnitInstance)options [0];
 			// A null unit sends the packet without any unit fields.
 			if (UnitInstance != null) {
-				jsonSend.BuildJson ("unit_rsc_id", UnitInstance.rsc_id);
+				jsonSend.AddField ("unit_rsc_id", UnitInstance.rsc_id);
 				// Quality, powerup, level and breakout count are cast to int so they are written
 				// as plain integers.
-				jsonSend.BuildJson ("unit_quality", (int)UnitInstance.unit_quality);
-				jsonSend.BuildJson ("unit_powerup", (int)UnitInstance.unit_powerup);
-				jsonSend.BuildJson ("unit_level", (int)UnitInstance.nowLevel);
-				jsonSend.BuildJson ("unit_experience", UnitInstance.nowExp);
-				jsonSend.BuildJson ("unit_breakout_cnt", (int)UnitInstance.unit_breakout_cnt);
-				jsonSend.BuildJson ("unit_awaken", UnitInstance.awaken_level);
+				jsonSend.AddField ("unit_quality", (int)UnitInstance.unit_quality);
+				jsonSend.AddField ("unit_powerup", (int)UnitInstance.unit_powerup);
+				jsonSend.AddField ("unit_level", (int)UnitInstance.nowLevel);
+				jsonSend.AddField ("unit_experience", UnitInstance.nowExp);
+				jsonSend.AddField ("unit_breakout_cnt", (int)UnitInstance.unit_breakout_cnt);
+				jsonSend.AddField ("unit_awaken", UnitInstance.awaken_level);
 			}
 			return jsonSend;
 		}
-		public void MakeRecv(JSONObject jsonRecv, TWNetResult recv)
+		public void DealByServerRet(JSONObject jsonRecv, TWNetResult recv)
 		{
 			TWUnitInstance unitInstance = ScriptableObject.CreateInstance<TWUnitInstance> ();
 			List<int> collectionUnits = new List<int> ();

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using JsonFx.Json;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket
@@ -14,28 +13,28 @@ namespace TWPacket
 
         #endregion
 		
-		public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+		public JSONObject MakePacket(JSONObject a, params object[] b)
 		{
 			return a;
 		}
 
-		public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+		public void DealByServerRet(JSONObject a, TWNetResult b)
 		{
-            if(a.rwl("country_code"))
+            if(a.HasField("country_code"))
             {
-                TWServerManager.exc((int)a.mpl("country_code").qxq);
+                TWServerManager.exc((int)a.GetField("country_code").n);
             }
             
-            if (a.rwl("local_timezone"))
+            if (a.HasField("local_timezone"))
             {
-                TWServerManager.ewv = a.mpl("local_timezone").mpd;
+                TWServerManager.SecondaryNativeKey = a.GetField("local_timezone").str;
             }
 
             // An interface of exactly 1 turns eww off. Any other value, or no interface field at
             // all, turns it on.
-            if(a.rwl("interface"))
+            if(a.HasField("interface"))
             {
-                int chinaInterface = (int)a.mpl("interface").qxq;
+                int chinaInterface = (int)a.GetField("interface").n;
                 TWServerManager.eww = (chinaInterface == 1) ? false : true;
             }
             else
@@ -45,11 +44,11 @@ namespace TWPacket
 
             // These calls run whether or not the reply held the fields, so ewv and ewu keep their
             // earlier values when absent.
-            NativeBridgeInterface.dih().__nef6cbd2161eaea7943ce8693(TWServerManager.ewv);
-            NativeBridgeInterface.dih().__ne7cf46a078fed4fafd0b5e3a(TWServerManager.ewu);
-            NativeBridgeInterface.dih().__n9d1e0e2d9459d06523ad13e2("UTC");
+            NativeBridgeInterface.GetInstance().SetLocalServerTimeZone(TWServerManager.SecondaryNativeKey);
+            NativeBridgeInterface.GetInstance().SetServerTimeZone(TWServerManager.PrimaryNativeKey);
+            NativeBridgeInterface.GetInstance().SetUtcTimeZone("UTC");
 
-            TWServerManager.rjq();
+            TWServerManager.CheckAddServerType();
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 
 using JsonFx.Json;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket
@@ -16,10 +15,10 @@ namespace TWPacket
 
         #endregion
 		
-		public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+		public JSONObject MakePacket(JSONObject a, params object[] b)
 		{            
-            a.__ndbc1b4c900ffe48d575b5da5("app_ver", NativeBridgeInterface.dih().__n4bf5122f344554c53bde2ebb());
-            a.__ndbc1b4c900ffe48d575b5da5("app_id", NativeBridgeInterface.dih().__ndbc1b4c900ffe48d575b5da5());
+            a.SetField("app_ver", NativeBridgeInterface.GetInstance().GetAppVersion());
+            a.SetField("app_id", NativeBridgeInterface.GetInstance().GetAppID());
             
             # if UNITY_ANDROID
             AndroidJavaClass playerClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -31,31 +30,31 @@ namespace TWPacket
 			return a;
 		}
 
-		public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+		public void DealByServerRet(JSONObject a, TWNetResult b)
 		{
 			ewp(a, b);
 		}
 		
 		public static void ewp(JSONObject a, TWNetResult b)
 		{
-            TWNetwork.Instance.update_code = (int)a.mpl("update_code").qxq;
-            string gameStoreURL = a.mpl("latest_version_url").mpd;
+            TWNetwork.Instance.update_code = (int)a.GetField("update_code").n;
+            string gameStoreURL = a.GetField("latest_version_url").str;
             TWNetwork.Instance.latest_version_url = gameStoreURL;
 
-            JSONObject p_cdn_info = a.mpl("cdn_info");
+            JSONObject p_cdn_info = a.GetField("cdn_info");
 
             if(p_cdn_info != null)
             {
-                for(int i = 0; i < p_cdn_info.qxp; ++i)
+                for(int i = 0; i < p_cdn_info.Count; ++i)
                 {
-                    if (p_cdn_info[i].mpl("type").mpd.Equals("contents"))
+                    if (p_cdn_info[i].GetField("type").str.Equals("contents"))
                     {
-                        gameStoreURL = p_cdn_info[i].mpl("url").mpd;
-                        TWNetwork.Instance.CDN_contents_root_url = p_cdn_info[i].mpl("url").mpd;
+                        gameStoreURL = p_cdn_info[i].GetField("url").str;
+                        TWNetwork.Instance.CDN_contents_root_url = p_cdn_info[i].GetField("url").str;
                     }
-                    if (p_cdn_info[i].mpl("type").mpd.Equals("csv"))
+                    if (p_cdn_info[i].GetField("type").str.Equals("csv"))
                     {
-                        gameStoreURL = p_cdn_info[i].mpl("url").mpd;
+                        gameStoreURL = p_cdn_info[i].GetField("url").str;
                         TWNetwork.Instance.CDN_rsc_url = gameStoreURL;
                     }
                 }
@@ -63,10 +62,10 @@ namespace TWPacket
             
             if (TWNetwork.Instance.update_code != (int)TWConst.UpdateCode.NONE)
 			{
-				string title = TitleText.enp("txt_notice");
-                string massage = TitleText.enp("txt_force_update");
-                string btnLabel = TitleText.enp("txt_confirm");
-                NetworkErrorAlertPopupState.idm(title, massage, btnLabel, OnForceUpdateConfirm, null);
+				string title = TitleText.GetText("txt_notice");
+                string massage = TitleText.GetText("txt_force_update");
+                string btnLabel = TitleText.GetText("txt_confirm");
+                NetworkErrorAlertPopupState.OpenPopup(title, massage, btnLabel, OnForceUpdateConfirm, null);
             }            
 		}
 		

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TWCommon;
 using Jurassic;
 namespace TWPacket
 {
@@ -12,62 +11,62 @@ namespace TWPacket
         /// <summary>
         /// Sends the request body unchanged; this combined request adds no fields of its own.
         /// </summary>
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
             return json;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
-            // For each part, progress is recorded with dgb before its handler runs. The blocks are
+            // For each part, progress is recorded with AddTrigger before its handler runs. The blocks are
             // independent, so a missing key skips only that one part.
-            if (json.rwl("req_jewel_list"))
+            if (json.HasField("req_jewel_list"))
             {
-                Game.netInitHelper.dgb("TWReqJewelList");
-                JSONObject jewelList = json.mpl("req_jewel_list");
-                TWReqJewelList.eud(jewelList, result);
+                Game.netInitHelper.AddTrigger("TWReqJewelList");
+                JSONObject jewelList = json.GetField("req_jewel_list");
+                TWReqJewelList.ParseJewelList(jewelList, result);
             }
-            if (json.rwl("req_equipment_list"))
+            if (json.HasField("req_equipment_list"))
             {
-                Game.netInitHelper.dgb("TWReqEquipmentList");
-                JSONObject equipmentList = json.mpl("req_equipment_list");
-                TWReqEquipmentList.etl(equipmentList, result);
+                Game.netInitHelper.AddTrigger("TWReqEquipmentList");
+                JSONObject equipmentList = json.GetField("req_equipment_list");
+                TWReqEquipmentList.OnRecvPacket(equipmentList, result);
             }
-            if (json.rwl("req_unit_list"))
+            if (json.HasField("req_unit_list"))
             {
-                Game.netInitHelper.dgb("TWReqUnitList");
-                JSONObject unitList = json.mpl("req_unit_list");
-                TWReqUnitList.eyc(unitList, result);
+                Game.netInitHelper.AddTrigger("TWReqUnitList");
+                JSONObject unitList = json.GetField("req_unit_list");
+                TWReqUnitList.ResponseUnitList(unitList, result);
             }
-            if (json.rwl("req_fragment_list"))
+            if (json.HasField("req_fragment_list"))
             {
-                Game.netInitHelper.dgb("TWReqFragmentList");
-                JSONObject fragmentList = json.mpl("req_fragment_list");
-                TWReqFragmentList.exz(fragmentList, result);
+                Game.netInitHelper.AddTrigger("TWReqFragmentList");
+                JSONObject fragmentList = json.GetField("req_fragment_list");
+                TWReqFragmentList.SetFragmentMyData(fragmentList, result);
             }
-            if (json.rwl("req_ticket_list"))
+            if (json.HasField("req_ticket_list"))
             {
-                Game.netInitHelper.dgb("TWReqTicketList");
-                JSONObject ticketList = json.mpl("req_ticket_list");
+                Game.netInitHelper.AddTrigger("TWReqTicketList");
+                JSONObject ticketList = json.GetField("req_ticket_list");
                 TWReqTicketList.ewm(ticketList, result);
             }
             // The three market lists follow the same pattern and are handled in the order black,
             // point, summon.
-            if (json.rwl("req_market_black_market_list"))
+            if (json.HasField("req_market_black_market_list"))
             {
-                Game.netInitHelper.dgb("TWReqMarketBlackMarketList");
-                JSONObject blackMarketList = json.mpl("req_market_black_market_list");
+                Game.netInitHelper.AddTrigger("TWReqMarketBlackMarketList");
+                JSONObject blackMarketList = json.GetField("req_market_black_market_list");
                 TWReqMarketBlackMarketList.ewg(blackMarketList, result);
             }
-            if (json.rwl("req_market_point_market_list"))
+            if (json.HasField("req_market_point_market_list"))
             {
-                Game.netInitHelper.dgb("TWReqMarketPointMarketList");
-                JSONObject pointMarketList = json.mpl("req_market_point_market_list");
+                Game.netInitHelper.AddTrigger("TWReqMarketPointMarketList");
+                JSONObject pointMarketList = json.GetField("req_market_point_market_list");
                 TWReqMarketPointMarketList.ewh(pointMarketList, result);
             }
-            if (json.rwl("req_market_summon_market_list"))
+            if (json.HasField("req_market_summon_market_list"))
             {
-                Game.netInitHelper.dgb("TWReqMarketSummonMarketList");
-                JSONObject summonMarketList = json.mpl("req_market_summon_market_list");
+                Game.netInitHelper.AddTrigger("TWReqMarketSummonMarketList");
+                JSONObject summonMarketList = json.GetField("req_market_summon_market_list");
                 TWReqMarketSummonMarketList.ewi(summonMarketList, result);
             }
         }

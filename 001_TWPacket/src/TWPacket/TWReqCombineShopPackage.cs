@@ -1,5 +1,4 @@
 using UnityEngine;
-using TWCommon;
 using Jurassic;
 namespace TWPacket
 {
@@ -9,31 +8,31 @@ namespace TWPacket
     /// </summary>
     public class TWReqCombineShopPackage : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
             return json;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
             // Every key is read and passed to its handler in the fixed order below, whether or not
             // the server sent it. Each handler must cope with whatever mpl returns for an absent
             // key.
-            JSONObject limitedState = json.mpl("req_shop_package_limited_state");
-            TWReqShopPackageLimitedState.evh(limitedState, result);
-            JSONObject thriftyState = json.mpl("req_shop_package_thrifty_state");
-            TWReqShopPackageThriftyState.evn(thriftyState, result);
-            JSONObject cooltimeFreeState = json.mpl("req_shop_package_cooltime_free_state");
-            TWReqShopPackageCooltimeFreeState.euu(cooltimeFreeState, result);
-            JSONObject cooltimePaidState = json.mpl("req_shop_package_cooltime_paid_state");
-            TWReqShopPackageCooltimePaidState.eux(cooltimePaidState, result);
-            JSONObject diamondState = json.mpl("req_shop_package_diamond_state");
-            TWReqShopPackageDiamondState.eva(diamondState, result);
-            JSONObject starterState = json.mpl("req_shop_package_starter_state");
-            TWReqShopPackageStarterState.evl(starterState, result);
-            JSONObject expertState = json.mpl("req_shop_package_expert_state");
-            TWReqShopPackageExpertState.eve(expertState, result);
-            JSONObject retentionState = json.mpl("req_shop_package_retention_state");
-            TWReqShopPackageRetentionState.evj(retentionState, result);
+            JSONObject limitedState = json.GetField("req_shop_package_limited_state");
+            TWReqShopPackageLimitedState.SetShopPackageLimitedInfo(limitedState, result);
+            JSONObject thriftyState = json.GetField("req_shop_package_thrifty_state");
+            TWReqShopPackageThriftyState.SetState(thriftyState, result);
+            JSONObject cooltimeFreeState = json.GetField("req_shop_package_cooltime_free_state");
+            TWReqShopPackageCooltimeFreeState.ParseFreeState(cooltimeFreeState, result);
+            JSONObject cooltimePaidState = json.GetField("req_shop_package_cooltime_paid_state");
+            TWReqShopPackageCooltimePaidState.ParsePaidState(cooltimePaidState, result);
+            JSONObject diamondState = json.GetField("req_shop_package_diamond_state");
+            TWReqShopPackageDiamondState.SetShopPackageDiamondInfo(diamondState, result);
+            JSONObject starterState = json.GetField("req_shop_package_starter_state");
+            TWReqShopPackageStarterState.SetShopPackageStarterInfo(starterState, result);
+            JSONObject expertState = json.GetField("req_shop_package_expert_state");
+            TWReqShopPackageExpertState.CreatePackageState(expertState, result);
+            JSONObject retentionState = json.GetField("req_shop_package_retention_state");
+            TWReqShopPackageRetentionState.SetShopPackageRetentionInfo(retentionState, result);
         }
     }
 }

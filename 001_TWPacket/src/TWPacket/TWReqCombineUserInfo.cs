@@ -1,5 +1,4 @@
 using UnityEngine;
-using TWCommon;
 using Jurassic;
 namespace TWPacket
 {
@@ -9,30 +8,30 @@ namespace TWPacket
     /// </summary>
     public class TWReqCombineUserInfo : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
             return json;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
-            // Progress for each part is recorded with dgb just before its handler is called.
-            if (json.rwl("req_push_setting_info"))
+            // Progress for each part is recorded with AddTrigger just before its handler is called.
+            if (json.HasField("req_push_setting_info"))
             {
-                Game.netInitHelper.dgb("TWReqPushSettingInfo");
-                JSONObject pushSettingInfo = json.mpl("req_push_setting_info");
+                Game.netInitHelper.AddTrigger("TWReqPushSettingInfo");
+                JSONObject pushSettingInfo = json.GetField("req_push_setting_info");
                 TWReqPushSettingInfo.eqz(pushSettingInfo, result);
             }
-            if (json.rwl("req_account_time_info"))
+            if (json.HasField("req_account_time_info"))
             {
-                Game.netInitHelper.dgb("TWReqAccountTimeInfo");
-                JSONObject accountTimeInfo = json.mpl("req_account_time_info");
-                TWReqAccountTimeInfo.eqs(accountTimeInfo, result);
+                Game.netInitHelper.AddTrigger("TWReqAccountTimeInfo");
+                JSONObject accountTimeInfo = json.GetField("req_account_time_info");
+                TWReqAccountTimeInfo.OnReceiveData(accountTimeInfo, result);
             }
-            if (json.rwl("req_advance_info"))
+            if (json.HasField("req_advance_info"))
             {
-                Game.netInitHelper.dgb("TWReqAdvanceInfo");
-                JSONObject advanceInfo = json.mpl("req_advance_info");
-                TWReqAdvanceInfo.eqt(advanceInfo, result);
+                Game.netInitHelper.AddTrigger("TWReqAdvanceInfo");
+                JSONObject advanceInfo = json.GetField("req_advance_info");
+                TWReqAdvanceInfo.SetAdvanceInfo(advanceInfo, result);
             }
         }
     }

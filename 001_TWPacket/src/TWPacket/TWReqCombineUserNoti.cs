@@ -1,5 +1,4 @@
 using UnityEngine;
-using TWCommon;
 using Jurassic;
 namespace TWPacket
 {
@@ -9,22 +8,22 @@ namespace TWPacket
     /// </summary>
     public class TWReqCombineUserNoti : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
             return json;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
-            JSONObject messageList = json.mpl("req_message_list");
-            TWReqMessageList.evs(messageList, result);
-            JSONObject achievementState = json.mpl("req_achievement_state");
+            JSONObject messageList = json.GetField("req_message_list");
+            TWReqMessageList.MessageList(messageList, result);
+            JSONObject achievementState = json.GetField("req_achievement_state");
             // TWReqCombineUserState also passes req_achievement_state to this same handler. If
             // both replies carry that key, it runs once for each reply.
             TWReqAchievementState.ere(achievementState, result);
-            JSONObject fixedEventStateInfo = json.mpl("req_fixed_event_state_info");
-            TWReqFixedEventStateInfo.eub(fixedEventStateInfo, result);
-            JSONObject shopPackageEventState = json.mpl("req_shop_package_event_state");
-            TWReqShopPackageEventState.evc(shopPackageEventState, result);
+            JSONObject fixedEventStateInfo = json.GetField("req_fixed_event_state_info");
+            TWReqFixedEventStateInfo.OnRecvPacket(fixedEventStateInfo, result);
+            JSONObject shopPackageEventState = json.GetField("req_shop_package_event_state");
+            TWReqShopPackageEventState.SetShopPackageEventInfo(shopPackageEventState, result);
         }
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TWCommon;
 using Jurassic;
 namespace TWPacket
 {
@@ -9,10 +8,10 @@ namespace TWPacket
     /// </summary>
     public class TWReqCombineVersion : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
-            json.__ndbc1b4c900ffe48d575b5da5("app_ver", NativeBridgeInterface.dih().__n4bf5122f344554c53bde2ebb());
-            json.__ndbc1b4c900ffe48d575b5da5("app_id", NativeBridgeInterface.dih().__ndbc1b4c900ffe48d575b5da5());
+            json.SetField("app_ver", NativeBridgeInterface.GetInstance().GetAppVersion());
+            json.SetField("app_id", NativeBridgeInterface.GetInstance().GetAppID());
             // The cookie comes from the current Unity Android activity. This path depends on
             // AndroidJavaClass, so it needs an Android player.
             AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
@@ -20,17 +19,17 @@ namespace TWPacket
             // The cookie is derived from TWNetwork.Instance.xignSeed, so that seed must be set
             // before this request is built.
             string osCookie = currentActivity.Call<string>("getXigncodeCookie2", TWNetwork.Instance.xignSeed);
-            json.__ndbc1b4c900ffe48d575b5da5("os_cookie", osCookie);
+            json.SetField("os_cookie", osCookie);
             return json;
         }
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
             // Both parts are read without an rwl guard. The version check is handled before the
             // resource version.
-            JSONObject checkVersion = json.mpl("req_check_version");
+            JSONObject checkVersion = json.GetField("req_check_version");
             TWReqCheckVersion.ewp(checkVersion, result);
-            JSONObject rscVersion = json.mpl("req_get_rsc_version");
-            TWReqGetRscVersion.evw(rscVersion, result);
+            JSONObject rscVersion = json.GetField("req_get_rsc_version");
+            TWReqGetRscVersion.SetCurVer(rscVersion, result);
         }
     }
 }

@@ -1,20 +1,18 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public partial class TWReqDungeonState : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             //No params
 
             return jsonData;
         }
 		
-		public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+		public void DealByServerRet(JSONObject jsonData, TWNetResult result)
 		{
 			OnRecvPacket (jsonData, result);
 		}

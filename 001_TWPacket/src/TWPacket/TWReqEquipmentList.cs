@@ -1,18 +1,16 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqEquipmentList : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             return jsonData;
         }
 
-        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        public void DealByServerRet(JSONObject jsonData, TWNetResult result)
         {
             OnRecvPacket(jsonData, result);
         }
@@ -23,7 +21,7 @@ namespace TWPacket
 
             // Both instance dictionaries are passed, so one list updates equipment and jewels
             // alike.
-            CommonPacket.ApplyEquipmentList(equipment_list, Game.equipmentInstanceDic, Game.jewelInstanceDic);
+            CommonPacket.ParseEquipmentList(equipment_list, Game.equipmentInstanceDic, Game.jewelInstanceDic);
         }
     }
 }

@@ -1,13 +1,11 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqEquipmentMount : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             long unit_id = (long)param[0];
             long equip_id = (long)param[1];
@@ -18,7 +16,7 @@ namespace TWPacket
             return jsonData;
         }
 
-        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        public void DealByServerRet(JSONObject jsonData, TWNetResult result)
         {
             TWEquipmentInstance eq = null;
 
@@ -46,19 +44,19 @@ namespace TWPacket
 
             // Deletions are applied after mounting and before UpdateProp, so the recomputed stats
             // see the final set.
-            CommonPacket.ApplyDeleteEquipmentList(jsonDeleteEquipmentList);
+            CommonPacket.RemoveEquipmentList(jsonDeleteEquipmentList);
 
             JSONObject jsonDeleteJewelList = jsonData["delete_jewel_list"];
 
-            CommonPacket.ApplyDeleteJewelList(jsonDeleteJewelList);
+            CommonPacket.RemoveJewelList(jsonDeleteJewelList);
 
             UnitManager.UpdateProp(unitInstance);
 
 
             // hero manage
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HEROMANAGE_POPUP) == true)
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) == true)
             {
-                HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.HEROMANAGE_POPUP)
+                HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI)
                     as HeroPubUIPopupState;
 
                 if (heroPubUIPopupState != null)

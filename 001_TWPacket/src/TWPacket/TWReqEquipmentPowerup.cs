@@ -1,13 +1,11 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqEquipmentPowerup : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             // param[0] must be a boxed long equipment ID. The tutorial flag is sent as 1 or 0.
             jsonData.AddField("equipment_id", (long)param[0]);
@@ -16,7 +14,7 @@ namespace TWPacket
             return jsonData;
         }
 
-        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        public void DealByServerRet(JSONObject jsonData, TWNetResult result)
         {
             int success = (int)jsonData["success"].n;
 
@@ -37,7 +35,7 @@ namespace TWPacket
 
             afterEquip.CloneValue(doneInstance);
 
-            CommonPacket.ApplyEquipment(equipment, ref doneInstance, Game.jewelInstanceDic);
+            CommonPacket.ParseEquipment(equipment, ref doneInstance, Game.jewelInstanceDic);
 
             // When the copy reports a change, its derived instance overwrites the applied values.
             if (afterEquip.isChange == true)
@@ -50,7 +48,7 @@ namespace TWPacket
 
             #region DisplayAchievedPopup
 
-            EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_PWR_DISPLAY_POPUP) as
+            EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI) as
                 EquipPowerupDisplayPopupState;
         
             MonoBehaviour topObject = GameObject.Find("GameUI").GetComponent<GameUI>();
@@ -72,11 +70,11 @@ namespace TWPacket
                         {
                             if (doneInstance.enhanceLevel == 5)
                             {
-                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_WEAPON_COUNT_5, 1), 5.0f);
+                                GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_WEAPON_COUNT_5, 1), 5.0f);
                             }
                             else if (doneInstance.enhanceLevel == 10)
                             {
-                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_WEAPON_COUNT_10, 1), 5.0f);
+                                GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_WEAPON_COUNT_10, 1), 5.0f);
                             }
                         }
 
@@ -85,11 +83,11 @@ namespace TWPacket
                         {
                             if (doneInstance.enhanceLevel == 5)
                             {
-                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_RING_COUNT_5, 1), 5.0f);
+                                GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_RING_COUNT_5, 1), 5.0f);
                             }
                             else if (doneInstance.enhanceLevel == 10)
                             {
-                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_RING_COUNT_10, 1), 5.0f);
+                                GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_RING_COUNT_10, 1), 5.0f);
                             }
                         }
 
@@ -98,11 +96,11 @@ namespace TWPacket
                         {
                             if (doneInstance.enhanceLevel == 5)
                             {
-                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_ARMOR_COUNT_5, 1), 5.0f);
+                                GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_ARMOR_COUNT_5, 1), 5.0f);
                             }
                             else if (doneInstance.enhanceLevel == 10)
                             {
-                                GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_ARMOR_COUNT_10, 1), 5.0f);
+                                GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_ARMOR_COUNT_10, 1), 5.0f);
                             }
                         }
                         break;
@@ -128,7 +126,7 @@ namespace TWPacket
             #endregion
 
             // This is counted for every upgrade attempt, successful or not.
-            GameUI.Instance.DelayedAction(() => AchievementManager.OnAchievementProgressToNetwork(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_UP_EQUIP_COUNT, 1), 5.0f);
+            GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_UP_EQUIP_COUNT, 1), 5.0f);
         }
     }
 }

@@ -1,27 +1,25 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqEquipmentSlotExpand : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
 
             return jsonData;
         }
 		
-		public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+		public void DealByServerRet(JSONObject jsonData, TWNetResult result)
 		{
             // The server's total replaces the local count rather than adding to it.
             UserStat.MyStat.PaidEquipmentSlotCount = (int)jsonData["cur_equipment_total_slot"].n;
             UserStat.MyStat.SetStatByJSON(jsonData["user_goods_state"]);
 
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HEROMANAGE_POPUP))
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
             {
-                HeroPubUIPopupState heromanageUIState = Game.GetSubGSO(Game.SUB_GAME_STATE.HEROMANAGE_POPUP) as HeroPubUIPopupState;
+                HeroPubUIPopupState heromanageUIState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
                 // The list refreshes only when the hero popup is stacked and its equipment sub tab
                 // is showing.
                 if (heromanageUIState.currentTabPanel is HeroManageTabPanel)

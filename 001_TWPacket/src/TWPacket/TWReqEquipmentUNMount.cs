@@ -1,13 +1,11 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqEquipmentUNMount : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             long unit_id = (long)param[0];
             // param[1] is the equipment type as a boxed int.
@@ -19,7 +17,7 @@ namespace TWPacket
             return jsonData;
         }
 
-        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        public void DealByServerRet(JSONObject jsonData, TWNetResult result)
         {
             TWUnitInstance unitInstance = UnitManager.FindUnit(jsonData["unit_id"].n);
             TWEquipmentInstance teq = unitInstance.Find(
@@ -33,7 +31,7 @@ namespace TWPacket
             UnitManager.UpdateProp(unitInstance);
 
 
-            HeroPubUIPopupState obj = Game.GetSubGSO(Game.SUB_GAME_STATE.HEROMANAGE_POPUP)
+            HeroPubUIPopupState obj = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI)
                 as HeroPubUIPopupState;
 
             if (obj != null)

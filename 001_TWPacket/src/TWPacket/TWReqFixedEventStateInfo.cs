@@ -1,18 +1,16 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqFixedEventStateInfo : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             return jsonData;
         }
 		
-        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        public void DealByServerRet(JSONObject jsonData, TWNetResult result)
         {
             OnRecvPacket(jsonData, result);
         }
@@ -57,8 +55,8 @@ namespace TWPacket
                 UserStat.MyStat.eventDic.Remove((int)fixedInstance.eventType);
             }
 
-            fixedInstance.dateStart = Util.GetTimeLongByTimeString(jsonData["date_start"].str);
-            fixedInstance.dateEnd = Util.GetTimeLongByTimeString(jsonData["date_end"].str);
+            fixedInstance.dateStart = Util.ConvertDateTimeStringToUnixTime(jsonData["date_start"].str);
+            fixedInstance.dateEnd = Util.ConvertDateTimeStringToUnixTime(jsonData["date_end"].str);
             
             // "free" is true only for the value 1.
             fixedInstance.isFree = jsonData["free"].n == (long)1;
@@ -85,7 +83,7 @@ namespace TWPacket
             // At most one booster request is sent, however many boosters are active.
             if (isRequestBoosterState == true)
             {
-                TWNetwork.RequestPacket("TWReqBoosterState").successCallback = (TWNetResult result) =>
+                TWNetwork.RequestPacket("TWReqBoosterState").callback_DealWithResp = (TWNetResult result) =>
                 {
                     UserStat userStat = UserStat.MyStat;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 
-using TWNet;
 using GarsaTo;
 
 namespace TWPacket
@@ -22,7 +21,7 @@ namespace TWPacket
         /// <returns>
         /// 만들고자 하는 json.
         /// </returns>
-        public JSONObject MakePacketJsonData(JSONObject sending_json, params object[] args)
+        public JSONObject MakePacket(JSONObject sending_json, params object[] args)
         {
             return sending_json;
         }
@@ -32,7 +31,7 @@ namespace TWPacket
         /// </summary>
         /// <param name="responsed_json"> HTTP로 불러운 Json 데이터 넘어옴. </param>
         /// <param name="result"> 통신 결과. </param>
-        public void SetMyData(JSONObject responsed_json, TWNetResult result)
+        public void DealByServerRet(JSONObject responsed_json, TWNetResult result)
         {
             TWReqFragmentList.SetFragmentMyData(responsed_json, result);
         }

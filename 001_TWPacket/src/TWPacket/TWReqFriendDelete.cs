@@ -9,16 +9,16 @@ namespace TWPacket
 		//
 		// send
 		//
-		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		public JSONObject MakePacket(JSONObject parameter, params object[] param)
 		{
-			parameter.Middle("frd_userid", (long)param[0]);
+			parameter.AddField("frd_userid", (long)param[0]);
 			return parameter;
 		}
 
 		//
 		// receive
 		//
-		public void Response(JSONObject result, TWNetResult wr)
+		public void DealByServerRet(JSONObject result, TWNetResult wr)
 		{
 		}
 	}

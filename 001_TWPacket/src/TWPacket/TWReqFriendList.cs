@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using GarsaTo;
-using WtRSCProtocol;
-using com.cyvinix.constant;
 
 
 /// <summary>
@@ -35,13 +33,13 @@ namespace TWPacket
     /// </summary>
     public class TWReqFriendList : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             evy(result, response);
         }
@@ -54,7 +52,7 @@ namespace TWPacket
         public static void evy(JSONObject result, TWNetResult response)
         {
             JSONObject objectValue;
-            objectValue = (JSONObject)result.mpl("friend_list");
+            objectValue = (JSONObject)result.GetField("friend_list");
             evy(objectValue);
             // Cleared even when the reply has no friend_list, because the overload below returns
             // early on null.
@@ -65,19 +63,19 @@ namespace TWPacket
             if (PlayerInfo.qmy == true) return;
             // The party-select popup takes precedence. After refreshing it the method returns, so
             // the HubManager.Users call below is skipped in that case.
-            if (true == Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT_POPUP))
+            if (true == Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI))
             {
                 PartySelectUIPopupState partySelectUIPopupState;
-                partySelectUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.PARTY_SELECT_POPUP) as PartySelectUIPopupState;
+                partySelectUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState;
                 partySelectUIPopupState.iqp();
                 return;
             }
             else
             {
-                if (true == Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SOCIAL_POPUP))
+                if (true == Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI))
                 {
                     SocialPopupState socialPopupState;
-                    socialPopupState = (SocialPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP);
+                    socialPopupState = (SocialPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI);
                     socialPopupState.jcd();
                     socialPopupState.jce();
                 }
@@ -99,11 +97,11 @@ namespace TWPacket
                 }
             }
 
-            // With PlayerInfo.gqq false, both trailing arguments are 0L instead of PlayerInfo.gqr
-            // and DeviceInfo.gqf.
-            if (PlayerInfo.gqq == true)
+            // With PlayerInfo.isGuest false, both trailing arguments are 0L instead of PlayerInfo.guestUid
+            // and DeviceInfo.didFromServer.
+            if (PlayerInfo.isGuest == true)
             {
-                HubManager.Users(usersNotUnits.ToArray(), PlayerInfo.gqr, DeviceInfo.gqf);
+                HubManager.Users(usersNotUnits.ToArray(), PlayerInfo.guestUid, DeviceInfo.didFromServer);
             }
             else
             {
@@ -122,15 +120,15 @@ namespace TWPacket
 
             TWSocial.qmq.goy();
 
-            for (int i = 0; i < friendList.qxp; i = i + 1)
+            for (int i = 0; i < friendList.Count; i = i + 1)
             {
                 JSONObject temp;
                 temp = friendList[i];
 
-                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                if (temp != null && temp.type != JSONObject.Type.NULL)
                 {
                     // Entries with an empty nickname are dropped.
-                    if (temp.mpl("nickname").mpd != string.Empty)
+                    if (temp.GetField("nickname").str != string.Empty)
                     {
                         Friend friend;
                         friend = new Friend();

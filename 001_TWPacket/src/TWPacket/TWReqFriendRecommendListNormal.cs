@@ -1,7 +1,5 @@
 using UnityEngine;
 using GarsaTo;
-using WtRSCProtocol;
-using com.cyvinix.constant;
 
 /// <summary>
 /// 45. 유저 친구추천 리스트(일반)(A1045)
@@ -44,16 +42,16 @@ namespace TWPacket
     /// </summary>
     public class TWReqFriendRecommendListNormal : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             JSONObject friendRecommnedList;
-            friendRecommnedList = (JSONObject)result.mpl("friend_recommend_list_normal");
+            friendRecommnedList = (JSONObject)result.GetField("friend_recommend_list_normal");
             SetRecommendFriendList(friendRecommnedList);
         }
 
@@ -68,19 +66,19 @@ namespace TWPacket
 
             TWSocial.gph();
 
-            for (int i = 0; i < friendRecommendList.qxp; i = i + 1)
+            for (int i = 0; i < friendRecommendList.Count; i = i + 1)
             {
                 JSONObject temp;
                 temp = friendRecommendList[i];
 
-                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                if (temp != null && temp.type != JSONObject.Type.NULL)
                 {
                     Friend friend;
                     friend = new Friend();
                     friend.gnm(temp);
 
-                    // An entry whose gna equals PlayerInfo.gql is never added.
-                    if (friend.gna == PlayerInfo.gql)
+                    // An entry whose gna equals PlayerInfo.nickname is never added.
+                    if (friend.gna == PlayerInfo.nickname)
                     {
                         continue;
                     }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using WtRSCProtocol;
-using com.cyvinix.constant;
 
 
 
@@ -41,10 +39,10 @@ namespace TWPacket
     /// </summary>
     public class TWReqFriendRecommendListPlatform : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             JSONObject uids;
-            uids = JSONObjectPool.mbi();
+            uids = JSONObjectPool.Get();
             
             // Each goy entry gives one frd_platform_uid_list element. With no entries an empty
             // array is sent.
@@ -52,19 +50,19 @@ namespace TWPacket
             {
                 SocialInfo info;
                 info = TWSocial.goy(i).gmz;
-                uids.__n4bf5122f344554c53bde2ebb(info.gps);
+                uids.Add(info.gps);
             }
 
-            param.__ndbc1b4c900ffe48d575b5da5("frd_platform_uid_list", uids);
+            param.SetField("frd_platform_uid_list", uids);
 
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             JSONObject friendsList;
-            friendsList = (JSONObject)result.mpl("friend_recommend_list_platform");
+            friendsList = (JSONObject)result.GetField("friend_recommend_list_platform");
             SetPlatformRecommendFriendList(friendsList);
             // Runs even when the reply has no friend_recommend_list_platform.
             TWSocial.qmq.gox(true);
@@ -87,24 +85,24 @@ namespace TWPacket
 
             TWSocial.gph();
 
-            for (int i = 0; i < friendListPlatform.qxp; i = i + 1)
+            for (int i = 0; i < friendListPlatform.Count; i = i + 1)
             {
                 JSONObject temp;
                 temp = friendListPlatform[i];
 
-                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                if (temp != null && temp.type != JSONObject.Type.NULL)
                 {
                     foreach (Friend fbFriend in fbFriendList)
                     {
                         // Matched by platform_uid. The reply is written into the existing Friend
                         // object, so the goy entry itself changes.
-                        if (fbFriend.gmz.gps == temp.mpl("platform_uid").qxq)
+                        if (fbFriend.gmz.gps == temp.GetField("platform_uid").n)
                         {
                             fbFriend.gnm(temp);
 
                             // This continue moves to the next list friend. A match equal to
-                            // PlayerInfo.gql is still updated by gnm but is not added.
-                            if (fbFriend.gna == PlayerInfo.gql)
+                            // PlayerInfo.nickname is still updated by gnm but is not added.
+                            if (fbFriend.gna == PlayerInfo.nickname)
                             {
                                 continue;
                             }

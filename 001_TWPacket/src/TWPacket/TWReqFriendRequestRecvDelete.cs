@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 /// <summary>
@@ -22,15 +21,15 @@ namespace TWPacket
     /// </summary>
     public class TWReqFriendRequestRecvDelete : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
-            param.__ndbc1b4c900ffe48d575b5da5("req_userid", (long)args[0]);
+            param.SetField("req_userid", (long)args[0]);
 
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response) 
+        public void DealByServerRet(JSONObject result, TWNetResult response) 
         {
 
         }

@@ -1,6 +1,5 @@
 using UnityEngine;
 using GarsaTo;
-using WtRSCProtocol;
 
 
 /// <summary>
@@ -38,13 +37,13 @@ namespace TWPacket
     /// </summary>
     public class TWReqFriendRequestRecvList : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             ewb(result, response);
         }
@@ -57,10 +56,10 @@ namespace TWPacket
         public static void ewb(JSONObject result, TWNetResult response)
         {
             JSONObject requestList;
-            requestList = (JSONObject) result.mpl("friend_recv_request_list");
+            requestList = (JSONObject) result.GetField("friend_recv_request_list");
             ewb(requestList);
 
-            if (Game.GameState == Game.GAME_STATE.VILLAGE_TOP)
+            if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
             {
                 VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.FRIEND_REQ, TWSocial.qmv);
             }
@@ -78,18 +77,18 @@ namespace TWPacket
             TWSocial.gpk();
             TWSocial.qmq.gpf();
 
-            for (int i = 0; i < requestList.qxp; i = i + 1)
+            for (int i = 0; i < requestList.Count; i = i + 1)
             {
                 JSONObject temp;
                 temp = requestList[i];
 
-                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                if (temp != null && temp.type != JSONObject.Type.NULL)
                 {
-                    if (temp.mpl("nickname").mpd != string.Empty)
+                    if (temp.GetField("nickname").str != string.Empty)
                     {
                         // A requester already returned by qmq.gox is skipped. Each new request is
                         // stored twice, through TWSocial.gpf and qmq.goz.
-                        if (TWSocial.qmq.gox(temp.mpl("user_id").qxq) == null)
+                        if (TWSocial.qmq.gox(temp.GetField("user_id").n) == null)
                         {
                             Friend friend;
                             friend = new Friend();

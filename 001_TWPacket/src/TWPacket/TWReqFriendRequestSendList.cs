@@ -1,7 +1,5 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
-using com.cyvinix.constant;
 
 
 
@@ -40,16 +38,16 @@ namespace TWPacket
     /// </summary>
     public class TWReqFriendRequestSendList : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             JSONObject requestList;
-            requestList = (JSONObject)result.mpl("friend_send_request_list");
+            requestList = (JSONObject)result.GetField("friend_send_request_list");
             SetSendRequestList(requestList);
         }
 
@@ -64,18 +62,18 @@ namespace TWPacket
 
             TWSocial.gpn();
 
-            for (int i = 0; i < requestList.qxp; i = i + 1)
+            for (int i = 0; i < requestList.Count; i = i + 1)
             {
                 JSONObject temp;
                 temp = requestList[i];
 
-                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                if (temp != null && temp.type != JSONObject.Type.NULL)
                 {
                     // Entries with an empty nickname, or whose user_id qmq.gox already returns,
                     // are skipped.
-                    if (temp.mpl("nickname").mpd != string.Empty)
+                    if (temp.GetField("nickname").str != string.Empty)
                     {
-                        if (TWSocial.qmq.gox(temp.mpl("user_id").qxq) == null)
+                        if (TWSocial.qmq.gox(temp.GetField("user_id").n) == null)
                         {
                             Friend friend;
                             friend = new Friend();

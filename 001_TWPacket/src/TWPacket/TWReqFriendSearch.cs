@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 
@@ -35,11 +34,18 @@ namespace TWPacket
     /// </summary>
     public class TWReqFriendSearch : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
-            param.__ndbc1b4c900ffe48d575b5da5("frd_nickname", (string)args[0]);
+            param.SetField("frd_nickname", (string)args[0]);
 
             return param;
+        }
+
+        /// <summary>
+        /// The found user is read from the reply by the sender's callback; nothing is stored here.
+        /// </summary>
+        public void DealByServerRet(JSONObject result, TWNetResult response)
+        {
         }
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 
@@ -68,30 +67,30 @@ namespace TWPacket
     /// </summary>
     public class TWReqFriendUnitInfo : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             // Both args must be boxed longs. The reply is matched by the friend_user_id sent here,
             // not by anything in the reply.
-            param.__ndbc1b4c900ffe48d575b5da5("friend_user_id", (long)args[0]);
-            param.__ndbc1b4c900ffe48d575b5da5("friend_unit_id", (long)args[1]);
+            param.SetField("friend_user_id", (long)args[0]);
+            param.SetField("friend_unit_id", (long)args[1]);
 
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             JSONObject requestParam;
             // The key is read back from the sent request (reqdata). If friend_user_id is
             // null-typed there, userId stays 0.
-            requestParam = response.qph.mpl("reqdata");
+            requestParam = response.reqPacket.GetField("reqdata");
 
             long userId;
             userId = 0;
 
-            if (requestParam.mpl("friend_user_id").mpa != JSONObjectType.gjg)
+            if (requestParam.GetField("friend_user_id").type != JSONObject.Type.NULL)
             {
-                userId = requestParam.mpl("friend_user_id").qxq;
+                userId = requestParam.GetField("friend_user_id").n;
             }
 
             Friend friend;
@@ -148,15 +147,15 @@ namespace TWPacket
             {
                 // jewel_list, equipment_list and unit are applied in that order.
                 JSONObject jewelListObject;
-                jewelListObject = (JSONObject)result.mpl("jewel_list");
+                jewelListObject = (JSONObject)result.GetField("jewel_list");
                 friend.gnp(jewelListObject);
 
                 JSONObject equipmentListObject;
-                equipmentListObject = (JSONObject)result.mpl("equipment_list");
+                equipmentListObject = (JSONObject)result.GetField("equipment_list");
                 friend.gno(equipmentListObject);
 
                 JSONObject unitObject;
-                unitObject = (JSONObject)result.mpl("unit");
+                unitObject = (JSONObject)result.GetField("unit");
                 friend.gnn(unitObject);
             }
         }

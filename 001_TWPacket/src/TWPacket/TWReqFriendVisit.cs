@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 
@@ -33,14 +32,14 @@ namespace TWPacket
     /// </summary>
     public class TWReqFriendVisit : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
-            param.__ndbc1b4c900ffe48d575b5da5("visit_user_id", (long)args[0]);
+            param.SetField("visit_user_id", (long)args[0]);
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             // Cleared first so nothing from a previous visit survives.
             TWSocial.gor.Clear();
@@ -49,25 +48,25 @@ namespace TWPacket
 
             TWSocial.gou.fan();
             // boss_unit_id is cast to int, so values outside the int range are truncated.
-            TWSocial.goq = (int)result.mpl("boss_unit_id").qxq;
+            TWSocial.goq = (int)result.GetField("boss_unit_id").n;
             
             JSONObject jewelList;
-            jewelList = result.mpl("jewel_list");
+            jewelList = result.GetField("jewel_list");
             // Jewels are parsed into got before equipment, because the equipment parse is also
             // given got.
-            CommonPacket.esp(jewelList, TWSocial.got);
+            CommonPacket.ParseJewelList(jewelList, TWSocial.got);
 
             JSONObject equipmentList;
-            equipmentList = result.mpl("equipment_list");
-            CommonPacket.esp(equipmentList, TWSocial.gos, TWSocial.got);
+            equipmentList = result.GetField("equipment_list");
+            CommonPacket.ParseEquipmentList(equipmentList, TWSocial.gos, TWSocial.got);
 
             JSONObject unitList;
-            unitList = result.mpl("unit_list");
-            CommonPacket.esp(unitList, true);
+            unitList = result.GetField("unit_list");
+            CommonPacket.ParseUnitList(unitList, true);
 
             JSONObject partyObject;
-            partyObject = result.mpl("party");
-            CommonPacket.esq(partyObject, true);
+            partyObject = result.GetField("party");
+            CommonPacket.ParsePartyList(partyObject, true);
 
             // The party type is set to SUB after the party has been parsed.
             TWSocial.gou.fal = PartySet.PartyType.SUB;
@@ -75,52 +74,52 @@ namespace TWPacket
             // Screens are notified only in VILLAGE_TOP. Elsewhere the data is stored but no
             // callback runs. Checks run in order: chat popup, social popup, arena, boss raid,
             // tower friend list.
-            if (Game.GameState == Game.GAME_STATE.VILLAGE_TOP)
+            if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
             {
                 if (TWChatUI.Instance.userInfoChatPopup.isActiveAndEnabled == true)
                 {
-                    TWChatUI.Instance.userInfoChatPopup.OnVisitCallback((int)result.mpl("friend_exp").qxq);
+                    TWChatUI.Instance.userInfoChatPopup.OnVisitCallback((int)result.GetField("friend_exp").n);
                 }
-                else if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SOCIAL_POPUP))
+                else if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI))
                 {
                     SocialPopupState socialPopupState;
-                    socialPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SOCIAL_POPUP) as SocialPopupState;
+                    socialPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
                     FriendListTabPanel friendListTabPanel;
                     friendListTabPanel = socialPopupState.ror() as FriendListTabPanel;
 
                     if (friendListTabPanel != null)
                     {
-                        friendListTabPanel.OnVisitCallback((int)result.mpl("friend_exp").qxq);
+                        friendListTabPanel.OnVisitCallback((int)result.GetField("friend_exp").n);
                     }
                 }
-                else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ARENA_UI_POPUP))
+                else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
                 {
                     ArenaUIPopupState arenaUIPopupState;
-                    arenaUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.ARENA_UI_POPUP) as ArenaUIPopupState;
+                    arenaUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
                     ArenaRankingPanel arenaRankingPanel;
                     arenaRankingPanel = arenaUIPopupState.qng as ArenaRankingPanel;
 
                     if (arenaRankingPanel != null)
                     {
-                        arenaRankingPanel.OnVisitCallback((int)result.mpl("friend_exp").qxq);
+                        arenaRankingPanel.OnVisitCallback((int)result.GetField("friend_exp").n);
                     }
                 }
-                else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.BOSS_RAID_POPUP) == true)
+                else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) == true)
                 {
                     BossRaidUIPopupState state;
-                    state = Game.GetSubGSO(Game.SUB_GAME_STATE.BOSS_RAID_POPUP) as BossRaidUIPopupState;
+                    state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) as BossRaidUIPopupState;
 
                     JSONObject requestParam;
-                    requestParam = response.qph.mpl("reqdata");
+                    requestParam = response.reqPacket.GetField("reqdata");
                     // The boss raid screen also gets the visited user id, taken from the sent
                     // request.
-                    state.hbc(requestParam.mpl("visit_user_id").qxq, (int)result.mpl("friend_exp").qxq);
+                    state.hbc(requestParam.GetField("visit_user_id").n, (int)result.GetField("friend_exp").n);
                 }
-                else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.TOWER_NESTED_FRIEND_LIST_POPUP))
+                else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_NESTED_FRIENDLIST_UI))
                 {
                     TowerNestedFriendListPopupState state;
-                    state = Game.GetSubGSO(Game.SUB_GAME_STATE.TOWER_NESTED_FRIEND_LIST_POPUP) as TowerNestedFriendListPopupState;
-                    state.jed((int)result.mpl("friend_exp").qxq);
+                    state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_NESTED_FRIENDLIST_UI) as TowerNestedFriendListPopupState;
+                    state.jed((int)result.GetField("friend_exp").n);
                 }
             }
         }

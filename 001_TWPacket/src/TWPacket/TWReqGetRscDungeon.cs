@@ -8,7 +8,7 @@ namespace TWPacket
 		{
 		}
 
-		public void Set()
+		public override void RSCWriteRequestPacket()
 		{
 			Game.dungeonSet.Init();
 		}

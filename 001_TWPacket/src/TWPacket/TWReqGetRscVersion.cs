@@ -13,7 +13,7 @@ namespace TWPacket
 		//
 		// send
 		//
-		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		public JSONObject MakePacket(JSONObject parameter, params object[] param)
 		{
 			return parameter;
 		}
@@ -21,14 +21,14 @@ namespace TWPacket
 		//
 		// receive
 		//
-		public void Response(JSONObject result, TWNetResult wr)
+		public void DealByServerRet(JSONObject result, TWNetResult wr)
 		{
 			SetCurVer(result, wr);
 		}
 
 		public static void SetCurVer(JSONObject result, TWNetResult wr)
 		{
-			JSONObject versions = result.Get("version");
+			JSONObject versions = result.GetField("version");
 
 			Dictionary<string, int> dic_versions = new Dictionary<string, int>();
 			for (int i = 0; i < versions.Count; ++i)

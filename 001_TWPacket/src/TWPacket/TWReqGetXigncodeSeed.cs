@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using JsonFx.Json;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket
@@ -14,18 +13,18 @@ namespace TWPacket
 
         #endregion
 		
-		public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+		public JSONObject MakePacket(JSONObject a, params object[] b)
 		{            
-            a.__ndbc1b4c900ffe48d575b5da5("app_ver", NativeBridgeInterface.dih().__n4bf5122f344554c53bde2ebb());
-            a.__ndbc1b4c900ffe48d575b5da5("app_id", NativeBridgeInterface.dih().__ndbc1b4c900ffe48d575b5da5());
+            a.SetField("app_ver", NativeBridgeInterface.GetInstance().GetAppVersion());
+            a.SetField("app_id", NativeBridgeInterface.GetInstance().GetAppID());
             return a;
 		}
 
-		public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+		public void DealByServerRet(JSONObject a, TWNetResult b)
 		{
             // The version check request passes this seed to the Android activity to get its
             // cookie, so the seed must be fetched before that request.
-            TWNetwork.Instance.xignSeed = a.mpl("seed").mpd;
+            TWNetwork.Instance.xignSeed = a.GetField("seed").str;
 		}
 	}
 }

@@ -1,14 +1,12 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 using System.Collections.Generic;
 
 namespace TWPacket
 {
     public class TWReqGoodsSale : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             // Both params must be non-null lists of IDs, because foreach on a null list throws.
             List<long> equipmentIDs = (List<long>)param[0];
@@ -20,7 +18,7 @@ namespace TWPacket
 
             foreach (long id in equipmentIDs)
             {
-                JSONObject jsonEquipment = JSONObjectPool.GetEmpty();
+                JSONObject jsonEquipment = JSONObjectPool.Get();
                 jsonEquipment.AddField("goods_type", (int)GarsaTo.TWGoodsType.Type.EQUIPMENT);
                 jsonEquipment.AddField("goods_id", id);
 
@@ -29,7 +27,7 @@ namespace TWPacket
 
             foreach (long id in jewelIDs)
             {
-                JSONObject jsonJewel = JSONObjectPool.GetEmpty();
+                JSONObject jsonJewel = JSONObjectPool.Get();
                 jsonJewel.AddField("goods_type", (int)GarsaTo.TWGoodsType.Type.RING);
                 jsonJewel.AddField("goods_id", id);
 
@@ -41,7 +39,7 @@ namespace TWPacket
             return jsonData;
         }
 		
-		public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+		public void DealByServerRet(JSONObject jsonData, TWNetResult result)
 		{
             JSONObject jsonSaleGoodsList = jsonData["sale_goods_list"];
 
@@ -86,7 +84,7 @@ namespace TWPacket
 
             UserStat.MyStat.SetStatByJSON(jsonData["user_goods_state"]);
 
-            HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.HEROMANAGE_POPUP)
+            HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI)
                 as HeroPubUIPopupState;
 
             // closeAll is run once and then cleared.

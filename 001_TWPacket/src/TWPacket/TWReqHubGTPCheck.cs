@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 
@@ -17,21 +16,21 @@ namespace TWPacket
     /// </summary>
     public class TWReqHubGTPCheck : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
-            param.__ndbc1b4c900ffe48d575b5da5("guest_uid", PlayerInfo.gqr);
-            param.__ndbc1b4c900ffe48d575b5da5("did", DeviceInfo.gqf);
-            param.__ndbc1b4c900ffe48d575b5da5("candidate_uid", PlayerInfo.gqs);
+            param.SetField("guest_uid", PlayerInfo.guestUid);
+            param.SetField("did", DeviceInfo.didFromServer);
+            param.SetField("candidate_uid", PlayerInfo.candidateUid);
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             bool exist;
             // Only exactly 1 counts as existing. Any other value, including 0, leads to
             // registration.
-            exist = (result.mpl("exist").qxq == 1L);
+            exist = (result.GetField("exist").n == 1L);
             
             if (exist == true)
             {
@@ -42,35 +41,35 @@ namespace TWPacket
                 useInfo = new AccountInfo();
 
                 JSONObject guestUserData;
-                guestUserData = result.mpl("guest_user_data");
+                guestUserData = result.GetField("guest_user_data");
                 this.SetAccountInfo(guestUserData, ref guestInfo);
 
                 JSONObject hiveUserData;
-                hiveUserData = result.mpl("hive_user_data");
+                hiveUserData = result.GetField("hive_user_data");
                 this.SetAccountInfo(hiveUserData, ref useInfo);
 
                 bool rewardCrystal;
-                rewardCrystal = result.mpl("is_rewarded").qxq == 1L;
+                rewardCrystal = result.GetField("is_rewarded").n == 1L;
 
                 AccountChangePopupState.gtp(guestInfo, useInfo, rewardCrystal);
             }
             else
             {
                 TWNetResult result2;
-                // Registers with PlayerInfo.gqr, the same value sent as guest_uid, as use_uid.
-                result2 = TWNetwork.RequestPacket("TWReqHubGTPRegist", new object[]{PlayerInfo.gqr});
+                // Registers with PlayerInfo.guestUid, the same value sent as guest_uid, as use_uid.
+                result2 = TWNetwork.RequestPacket("TWReqHubGTPRegist", new object[]{PlayerInfo.guestUid});
             }
         }
 
 
         void SetAccountInfo(JSONObject refJSONObject, ref AccountInfo accountInfo)
         {
-            accountInfo.gtd = (int)refJSONObject.mpl("user_level").qxq;
+            accountInfo.gtd = (int)refJSONObject.GetField("user_level").n;
             // The crystal total is crystal_free plus crystal_cash, e.g. 500 + 100 = 600. Each part
             // is cast to int before adding.
-            accountInfo.gtf = (int)refJSONObject.mpl("crystal_free").qxq + (int)refJSONObject.mpl("crystal_cash").qxq;
-            accountInfo.gte = (int)refJSONObject.mpl("gold").qxq;
-            accountInfo.gtg = (int)refJSONObject.mpl("total_unit_count").qxq;
+            accountInfo.gtf = (int)refJSONObject.GetField("crystal_free").n + (int)refJSONObject.GetField("crystal_cash").n;
+            accountInfo.gte = (int)refJSONObject.GetField("gold").n;
+            accountInfo.gtg = (int)refJSONObject.GetField("total_unit_count").n;
         }
     }
 }

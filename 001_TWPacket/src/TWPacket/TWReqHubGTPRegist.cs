@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket
@@ -9,16 +8,16 @@ namespace TWPacket
     /// </summary>
     public class TWReqHubGTPRegist : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
-            param.__ndbc1b4c900ffe48d575b5da5("guest_uid", PlayerInfo.gqr);
-            param.__ndbc1b4c900ffe48d575b5da5("candidate_uid", PlayerInfo.gqs);
-            param.__ndbc1b4c900ffe48d575b5da5("use_uid", (long)args[0]);
+            param.SetField("guest_uid", PlayerInfo.guestUid);
+            param.SetField("candidate_uid", PlayerInfo.candidateUid);
+            param.SetField("use_uid", (long)args[0]);
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             TitleState.dzs = false;
             // Saved before HubManager.GuestBind runs, so the flag is already stored whatever

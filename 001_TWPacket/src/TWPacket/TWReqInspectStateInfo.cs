@@ -15,20 +15,20 @@ namespace TWPacket
 
         #endregion
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
              return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             // The reply must carry inspect_state_info, because its count is read without a null
             // check.
-            JSONObject inspect_state_info = a.mpl("inspect_state_info");
+            JSONObject inspect_state_info = a.GetField("inspect_state_info");
 
-            if (inspect_state_info.qxp > 0)
+            if (inspect_state_info.Count > 0)
             {
-                for (int i = 0; i < inspect_state_info.qxp; ++i)
+                for (int i = 0; i < inspect_state_info.Count; ++i)
                 {
                     // Each entry opens its own notice popup.
                     ShowInspectNotice(inspect_state_info[i]);
@@ -41,8 +41,8 @@ namespace TWPacket
             if(p_inspect_info == null)
                 return;
 
-            int inspect_type = (int)p_inspect_info.mpl("inspect_type").qxq;
-            long inspect_finish = Util.rtr(p_inspect_info.mpl("inspect_finish").mpd);
+            int inspect_type = (int)p_inspect_info.GetField("inspect_type").n;
+            long inspect_finish = Util.ConvertDateTimeStringToUnixTime(p_inspect_info.GetField("inspect_finish").str);
 
             // The time left is measured against the estimated server time. A finish time already
             // passed gives a negative span.
@@ -55,25 +55,25 @@ namespace TWPacket
             case 0:
                     // Hours include whole days, so 1 day, 2 hours and 5 minutes shows as 26 hours
                     // and 5 minutes.
-                    text = TitleText.enp("txt_inspect_0", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds);
+                    text = TitleText.GetText("txt_inspect_0", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds);
                 break;
             case 1:
-                    text = TitleText.enp("txt_inspect_1", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds);
+                    text = TitleText.GetText("txt_inspect_1", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds);
                 break;
 
             case 2:
-                    text = TitleText.enp("txt_inspect_2", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds);
+                    text = TitleText.GetText("txt_inspect_2", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds);
                 break;
 
             case 3:
-                    text = TitleText.enp("txt_inspect_3", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds);
+                    text = TitleText.GetText("txt_inspect_3", ts.Hours + ts.Days * 24, ts.Minutes, ts.Seconds);
                 break;
             }
 
-            string title = TitleText.enp("txt_notice");
+            string title = TitleText.GetText("txt_notice");
             string massage = text;
-            string btnLabel = TitleText.enp("txt_confirm");
-            NetworkErrorAlertPopupState.idm(title, massage, btnLabel, OnInspectNoticeConfirm, null);
+            string btnLabel = TitleText.GetText("txt_confirm");
+            NetworkErrorAlertPopupState.OpenPopup(title, massage, btnLabel, OnInspectNoticeConfirm, null);
         }
 		
 		/// <summary>

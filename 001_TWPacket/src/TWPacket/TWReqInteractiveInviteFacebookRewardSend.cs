@@ -1,4 +1,3 @@
-using WtRSCProtocol;
 using GarsaTo;
 using UnityEngine;
 
@@ -6,16 +5,16 @@ namespace TWPacket
 {
     public class TWReqInteractiveInviteFacebookRewardSend : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
-            param.__ndbc1b4c900ffe48d575b5da5("fb_appscope_id", PlayerInfo.gqk.gpw);
+            param.SetField("fb_appscope_id", PlayerInfo.facebookInfo.FBId);
             // Reads PlayerInfo.gqv, so the reward info reply must have set it first.
-            param.__ndbc1b4c900ffe48d575b5da5("last_invite_fb_appscope_id", PlayerInfo.gqv.gqi);
+            param.SetField("last_invite_fb_appscope_id", PlayerInfo.gqv.gqi);
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             // Marks the reward claimed locally without reading anything from the reply.
             PlayerInfo.gqv.gqg = true;

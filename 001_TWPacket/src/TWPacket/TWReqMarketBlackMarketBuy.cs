@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 
@@ -72,35 +71,35 @@ namespace TWPacket
     /// </summary>
     public class TWReqMarketBlackMarketBuy : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
-            param.__ndbc1b4c900ffe48d575b5da5("goods_id", (int)args[0]);
-            param.__ndbc1b4c900ffe48d575b5da5("select_index", (int)args[1]);
+            param.SetField("goods_id", (int)args[0]);
+            param.SetField("select_index", (int)args[1]);
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         { 
             TWGoodsType.Type type;
-            type = (TWGoodsType.Type)(int)result.mpl("goods_type").qxq;
+            type = (TWGoodsType.Type)(int)result.GetField("goods_type").n;
 
             JSONObject detailJsonObject;
-            detailJsonObject = result.mpl("goods_detail");
+            detailJsonObject = result.GetField("goods_detail");
 
             // Currency is applied before the item, and also when goods_detail is missing or
             // null-typed.
-            UserStat.MyStat.SetStatByJSON(result.mpl("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(result.GetField("user_goods_state"));
 
             if (detailJsonObject != null)
             {
-                if (detailJsonObject.mpa != JSONObjectType.gjg)
+                if (detailJsonObject.type != JSONObject.Type.NULL)
                 {
                     // Types outside the six branches change only the currency.
                     if (type == TWGoodsType.Type.UNIT)
                     {
                         TWUnitInstance newInstance = null;
-                        CommonPacket.esp(detailJsonObject, ref newInstance, Game.equipmentInstanceDic);
+                        CommonPacket.ParseUnit(detailJsonObject, ref newInstance, Game.equipmentInstanceDic);
                         Game.AddUnitInstance(newInstance, false);
                         // Any unit waiting in newUnitSetForCollection, not only this one, triggers
                         // a TWReqUnitCollectionSetting request.
@@ -109,14 +108,14 @@ namespace TWPacket
                             TWNetResult result2 = TWNetwork.RequestPacket("TWReqUnitCollectionSetting");
                         }
 
-                        AchievementManager.aun(GarsaTo.Achievement.PURPOSE_TYPE.SINGLE_GET_MONSTER, 1);
+                        AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.SINGLE_GET_MONSTER, 1);
                     }
                     else if (type == TWGoodsType.Type.EQUIPMENT)
                     {
                         TWEquipmentInstance equipment = null;
                         // Equipment is parsed with null, where unit parsing is given
                         // Game.equipmentInstanceDic.
-                        CommonPacket.esp(detailJsonObject, ref equipment, null);
+                        CommonPacket.ParseEquipment(detailJsonObject, ref equipment, null);
 
                         if (Game.newItemList.Contains(equipment) == false)
                         {
@@ -127,12 +126,12 @@ namespace TWPacket
                         // which ends the handler before the achievement update.
                         Game.equipmentInstanceDic.Add(equipment.id, equipment);
 
-                        AchievementManager.aun(GarsaTo.Achievement.PURPOSE_TYPE.SINGLE_GET_WEAPON, 1);
+                        AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.SINGLE_GET_WEAPON, 1);
                     }
                     else if (type == TWGoodsType.Type.JEWEL)
                     {
                         TWJewelInstance instance = null;
-                        CommonPacket.esp(detailJsonObject, ref instance);
+                        CommonPacket.ParseJewel(detailJsonObject, ref instance);
 
                         if (Game.newItemList.Contains(instance) == false)
                         {
@@ -141,12 +140,12 @@ namespace TWPacket
 
                         Game.jewelInstanceDic.Add(instance.id, instance);
 
-                        AchievementManager.aun(GarsaTo.Achievement.PURPOSE_TYPE.SINGLE_GET_JEWEL, 1);
+                        AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.SINGLE_GET_JEWEL, 1);
                     }
                     else if (type == TWGoodsType.Type.UNIT_TICKET)
                     {
                         TWUnitTicketInstance instance = null;
-                        CommonPacket.esp(detailJsonObject, ref instance);
+                        CommonPacket.ParseUnitTicket(detailJsonObject, ref instance);
 
                         if (Game.newTicketList.Contains(instance) == false)
                         {
@@ -158,7 +157,7 @@ namespace TWPacket
                     else if (type == TWGoodsType.Type.EQUIPMENT_TICKET)
                     {
                         TWEquipmentTicketInstance instance = null;
-                        CommonPacket.esp(detailJsonObject, ref instance);
+                        CommonPacket.ParseEquipmentTicket(detailJsonObject, ref instance);
 
                         if (Game.newTicketList.Contains(instance) == false)
                         {
@@ -170,7 +169,7 @@ namespace TWPacket
                     else if (type == TWGoodsType.Type.JEWEL_TICKET)
                     {
                         TWJewelTicketInstance instance = null;
-                        CommonPacket.esp(detailJsonObject, ref instance);
+                        CommonPacket.ParseJewelTicket(detailJsonObject, ref instance);
 
                         if (Game.newTicketList.Contains(instance) == false)
                         {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 
@@ -29,24 +28,24 @@ namespace TWPacket
     /// </summary>
     public class TWReqMarketBlackMarketList : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             // args[0] must be a boxed int. Without it refresh_type is 0. The documented values are
             // SINGLE = 1, GEM_CASH = 2, FREE = 3 and GIFTBOX = 4.
             if (args != null && args.Length > 0 && args[0] != null)
             {
-                param.__ndbc1b4c900ffe48d575b5da5("refresh_type", (int)args[0]);
+                param.SetField("refresh_type", (int)args[0]);
             }
             else
             {
-                param.__ndbc1b4c900ffe48d575b5da5("refresh_type", 0);
+                param.SetField("refresh_type", 0);
             }
 
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             ewg(result, response);
         }
@@ -55,15 +54,15 @@ namespace TWPacket
         public static void ewg(JSONObject result, TWNetResult response)
         {
             int heroLevel;
-            heroLevel = (int)result.mpl("market_level").qxq;
+            heroLevel = (int)result.GetField("market_level").n;
             int refreshCount;
-            refreshCount = (int)result.mpl("refresh_count").qxq;
+            refreshCount = (int)result.GetField("refresh_count").n;
             long refreshTime;
-            refreshTime = Util.rtr(result.mpl("refresh_time").mpd);
+            refreshTime = Util.ConvertDateTimeStringToUnixTime(result.GetField("refresh_time").str);
             int goodsCount;
-            goodsCount = (int)result.mpl("goods_count").qxq;
+            goodsCount = (int)result.GetField("goods_count").n;
 
-            UserDataManager.qgg.qgb.dkf(RefreshTimeController.RefreshType.BLACKMARKET, refreshTime);
+            UserDataManager.GetCurrentUserData.RefreshManager.SetRefreshTime(RefreshTimeController.RefreshType.BLACKMARKET, refreshTime);
             long tResult;
             // Negative means the refresh time has passed, e.g. refresh_time 1000 against server
             // time 1200 gives -200.
@@ -92,12 +91,12 @@ namespace TWPacket
             Game.balckMarketInfoList.pzp = goodsCount;
 
             JSONObject goodsList;
-            goodsList = (JSONObject)result.mpl("goods_list");
+            goodsList = (JSONObject)result.GetField("goods_list");
 
             ewg(goodsList);
 
             // Currency is applied last, after the goods list.
-            UserStat.MyStat.SetStatByJSON(result.mpl("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(result.GetField("user_goods_state"));
         }
 
 
@@ -109,14 +108,14 @@ namespace TWPacket
         {
             if (goodsListJo == null) return;
 
-            for (int i = 0; i < goodsListJo.qxp; i = i + 1)
+            for (int i = 0; i < goodsListJo.Count; i = i + 1)
             {
                 JSONObject temp;
                 temp = goodsListJo[i];
 
-                if (temp != null && temp.mpa != JSONObjectType.gjg)
+                if (temp != null && temp.type != JSONObject.Type.NULL)
                 {
-                    if (temp.rwl("goods_id") == true)
+                    if (temp.HasField("goods_id") == true)
                     {
                         BlackMarketItem goods;
                         goods = new BlackMarketItem();
@@ -124,49 +123,49 @@ namespace TWPacket
                         // col runs before any field is assigned.
                         goods.col();
 
-                        goods.pzr = (int)temp.mpl("goods_id").qxq;
-                        goods.pzt = (int)temp.mpl("goods_price").qxq;
-                        goods.pzs = (TWGoodsType.Type)(int)temp.mpl("goods_type").qxq;
+                        goods.pzr = (int)temp.GetField("goods_id").n;
+                        goods.pzt = (int)temp.GetField("goods_price").n;
+                        goods.pzs = (TWGoodsType.Type)(int)temp.GetField("goods_type").n;
                         // Only goods_bought equal to 1 counts as bought.
-                        goods.pzu = (int)temp.mpl("goods_bought").qxq == 1 ? true : false;
+                        goods.pzu = (int)temp.GetField("goods_bought").n == 1 ? true : false;
 
                         JSONObject detatilJo;
-                        detatilJo = temp.mpl("goods_detail");
+                        detatilJo = temp.GetField("goods_detail");
                         // Types outside these six keep only id, price, type and bought flag.
                         if (goods.pzs == TWGoodsType.Type.UNIT)
                         {
                             TWUnitInstance unitInstance = null;
-                            CommonPacket.esp(detatilJo, ref unitInstance, Game.equipmentInstanceDic);
+                            CommonPacket.ParseUnit(detatilJo, ref unitInstance, Game.equipmentInstanceDic);
                             goods.pzw = unitInstance;
                         }
                         else if (goods.pzs == TWGoodsType.Type.EQUIPMENT)
                         {
                             TWEquipmentInstance equipmentInstance = null;
-                            CommonPacket.esp(detatilJo, ref equipmentInstance, null);
+                            CommonPacket.ParseEquipment(detatilJo, ref equipmentInstance, null);
                             goods.pzv = equipmentInstance;
                         }
                         else if (goods.pzs == TWGoodsType.Type.JEWEL)
                         {
                             TWJewelInstance jewelInstance = null;
-                            CommonPacket.esp(detatilJo, ref jewelInstance);
+                            CommonPacket.ParseJewel(detatilJo, ref jewelInstance);
                             goods.pzx = jewelInstance;
                         }
                         else if (goods.pzs == TWGoodsType.Type.UNIT_TICKET)
                         {
                             TWUnitTicketInstance instance = null;
-                            CommonPacket.esp(detatilJo, ref instance);
+                            CommonPacket.ParseUnitTicket(detatilJo, ref instance);
                             goods.pzy = instance;
                         }
                         else if (goods.pzs == TWGoodsType.Type.EQUIPMENT_TICKET)
                         {
                             TWEquipmentTicketInstance instance = null;
-                            CommonPacket.esp(detatilJo, ref instance);
+                            CommonPacket.ParseEquipmentTicket(detatilJo, ref instance);
                             goods.qaa = instance;
                         }
                         else if (goods.pzs == TWGoodsType.Type.JEWEL_TICKET)
                         {
                             TWJewelTicketInstance instance = null;
-                            CommonPacket.esp(detatilJo, ref instance);
+                            CommonPacket.ParseJewelTicket(detatilJo, ref instance);
                             goods.pzz = instance;
                         }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using WtRSCProtocol;
 using GarsaTo;
 
 
@@ -11,27 +10,27 @@ namespace TWPacket
     /// </summary>
     public class TWReqMarketPointMarketBuy : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
-            param.__ndbc1b4c900ffe48d575b5da5("buy_type", (int)args[0]);
-            param.__ndbc1b4c900ffe48d575b5da5("select_id", (int)args[1]);
+            param.SetField("buy_type", (int)args[0]);
+            param.SetField("select_id", (int)args[1]);
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             // goods_bought is parsed only when present. user_goods_state is applied either way.
-            if (result.rwl("goods_bought") == true)
+            if (result.HasField("goods_bought") == true)
             {
                 JSONObject goodsBought;
-                goodsBought = result.mpl("goods_bought");
+                goodsBought = result.GetField("goods_bought");
                 System.Collections.Generic.List<TWGoodsTypeInstance> goodsList;
                 goodsList = new System.Collections.Generic.List<TWGoodsTypeInstance>();
-                CommonPacket.esp(goodsList, goodsBought);
+                CommonPacket.ParseRewardList(goodsList, goodsBought);
             }
 
-            UserStat.MyStat.SetStatByJSON(result.mpl("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(result.GetField("user_goods_state"));
         }
     }
 }

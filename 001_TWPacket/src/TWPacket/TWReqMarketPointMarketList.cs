@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using JsonFx.Json;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket
@@ -14,12 +13,12 @@ namespace TWPacket
 
         #endregion
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             ewh(a, b);
         }
@@ -30,28 +29,28 @@ namespace TWPacket
             // its update time, then its goods list, then the flags from its bought list.
             Game.pointMarketInfoList.fbq();
             
-            Game.pointMarketInfoList.qij = Util.rtr(a.mpl("daily_goods_update_time").mpd);
-            JSONObject daily_goods_list = a.mpl("daily_goods_list");
+            Game.pointMarketInfoList.qij = Util.ConvertDateTimeStringToUnixTime(a.GetField("daily_goods_update_time").str);
+            JSONObject daily_goods_list = a.GetField("daily_goods_list");
             ewh(daily_goods_list);
-            JSONObject daily_goods_bought_list = a.mpl("daily_goods_bought_list");
+            JSONObject daily_goods_bought_list = a.GetField("daily_goods_bought_list");
             ewh(daily_goods_bought_list, PointMarketUIItemList.Category.DAILY);
             
-            Game.pointMarketInfoList.qik = Util.rtr(a.mpl("weekly_goods_update_time").mpd);
-            JSONObject weekly_goods_list = a.mpl("weekly_goods_list");
+            Game.pointMarketInfoList.qik = Util.ConvertDateTimeStringToUnixTime(a.GetField("weekly_goods_update_time").str);
+            JSONObject weekly_goods_list = a.GetField("weekly_goods_list");
             ewh(weekly_goods_list);
-            JSONObject weekly_goods_bought_list = a.mpl("weekly_goods_bought_list");
+            JSONObject weekly_goods_bought_list = a.GetField("weekly_goods_bought_list");
             ewh(weekly_goods_bought_list, PointMarketUIItemList.Category.WEEKLY);
             
-            Game.pointMarketInfoList.qil = Util.rtr(a.mpl("monthly_goods_update_time").mpd);
+            Game.pointMarketInfoList.qil = Util.ConvertDateTimeStringToUnixTime(a.GetField("monthly_goods_update_time").str);
             
-            JSONObject monthly_goods_list = a.mpl("monthly_goods_list");
+            JSONObject monthly_goods_list = a.GetField("monthly_goods_list");
             ewh(monthly_goods_list);
-            JSONObject monthly_goods_bought_list = a.mpl("monthly_goods_bought_list");
+            JSONObject monthly_goods_bought_list = a.GetField("monthly_goods_bought_list");
             ewh(monthly_goods_bought_list, PointMarketUIItemList.Category.MONTHLY);
 
             // Only the daily update time is passed to the refresh timer. The weekly and monthly
             // times are stored but not scheduled here.
-            UserDataManager.qgg.qgb.dkf(RefreshTimeController.RefreshType.POINT_MARKET, Game.pointMarketInfoList.qij);
+            UserDataManager.GetCurrentUserData.RefreshManager.SetRefreshTime(RefreshTimeController.RefreshType.POINT_MARKET, Game.pointMarketInfoList.qij);
 
             VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.SHOP, (Game.pointMarketInfoList.qim == true) ? (1) : (0));
 
@@ -66,13 +65,13 @@ namespace TWPacket
             if (a == null) { }
             else
             {
-                for (int i = 0; i < a.qxp; ++i)
+                for (int i = 0; i < a.Count; ++i)
                 {
                     JSONObject srcData = a[i];
 
                     if (srcData != null)
                     {
-                        int clear_flag = (int)srcData.qxq;
+                        int clear_flag = (int)srcData.n;
 
                         PointMarketItem item = Game.pointMarketInfoList.fbq(i, b);
 

@@ -3,7 +3,6 @@ using System;
 using UnityEngine;
 
 using JsonFx.Json;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket
@@ -16,24 +15,24 @@ namespace TWPacket
 
         #endregion
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
-            a.__ndbc1b4c900ffe48d575b5da5("select_id", (int)b[0]);
+            a.SetField("select_id", (int)b[0]);
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             // Only UNIT_INSTANCE gets handling in this method. Other summon types are read and
             // then left alone.
-            TWGoodsType.Type summon_type = (TWGoodsType.Type)(int)a.mpl("summon_type").qxq;
-            int summon_cost = (int)a.mpl("summon_cost").qxq;
+            TWGoodsType.Type summon_type = (TWGoodsType.Type)(int)a.GetField("summon_type").n;
+            int summon_cost = (int)a.GetField("summon_cost").n;
 
             if (summon_type == TWGoodsType.Type.UNIT_INSTANCE)
             {
                 TWUnitInstance unitInstance = null;
-                JSONObject p_summon_unit = a.mpl("summon_unit");
-                CommonPacket.esp(p_summon_unit, ref unitInstance, Game.equipmentInstanceDic);
+                JSONObject p_summon_unit = a.GetField("summon_unit");
+                CommonPacket.ParseUnit(p_summon_unit, ref unitInstance, Game.equipmentInstanceDic);
                 Game.AddUnitInstance(unitInstance);
 
 

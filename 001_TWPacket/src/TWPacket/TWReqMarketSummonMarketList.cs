@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using JsonFx.Json;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket
@@ -14,12 +13,12 @@ namespace TWPacket
 
         #endregion
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             ewi(a, b);
         }
@@ -29,7 +28,7 @@ namespace TWPacket
             // grx and gry wrap the parse of unit_info_list, so keep the parse between them.
             Game.storeHouseInfoList.grx();
 
-            JSONObject unit_infoList = a.mpl("unit_info_list");
+            JSONObject unit_infoList = a.GetField("unit_info_list");
             ewi(unit_infoList);
             Game.storeHouseInfoList.gry();
         }

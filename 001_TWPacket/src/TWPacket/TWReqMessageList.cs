@@ -15,7 +15,7 @@ namespace TWPacket
 		//
 		// send
 		//
-		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		public JSONObject MakePacket(JSONObject parameter, params object[] param)
 		{
 			return parameter;
 		}
@@ -23,7 +23,7 @@ namespace TWPacket
 		//
 		// receive
 		//
-		public void Response(JSONObject result, TWNetResult wr)
+		public void DealByServerRet(JSONObject result, TWNetResult wr)
 		{
 			MessageList(result, wr);
 		}
@@ -33,7 +33,7 @@ namespace TWPacket
 		{
 			Game.postList.Clear();
 
-			JSONObject textList = result.Get("message_text_list");
+			JSONObject textList = result.GetField("message_text_list");
 			Dictionary<int, Dictionary<string, string>> dicTextList = new Dictionary<int, Dictionary<string, string>>();
 			if (textList != null)
 			{
@@ -45,20 +45,20 @@ namespace TWPacket
 
 					Dictionary<string, string> dicLanguesList = new Dictionary<string, string>();
 
-					dicLanguesList.Add("KOR", aTextItem.Get("KOR").str);
-					dicLanguesList.Add("ENG", aTextItem.Get("ENG").str);
-					dicLanguesList.Add("JPN", aTextItem.Get("JPN").str);
-					dicLanguesList.Add("ZHO", aTextItem.Get("ZHO").str);
-					dicLanguesList.Add("CHI", aTextItem.Get("CHI").str);
-					dicLanguesList.Add("FRA", aTextItem.Get("FRA").str);
-					dicLanguesList.Add("DEU", aTextItem.Get("DEU").str);
-					dicLanguesList.Add("RUS", aTextItem.Get("RUS").str);
+					dicLanguesList.Add("KOR", aTextItem.GetField("KOR").str);
+					dicLanguesList.Add("ENG", aTextItem.GetField("ENG").str);
+					dicLanguesList.Add("JPN", aTextItem.GetField("JPN").str);
+					dicLanguesList.Add("ZHO", aTextItem.GetField("ZHO").str);
+					dicLanguesList.Add("CHI", aTextItem.GetField("CHI").str);
+					dicLanguesList.Add("FRA", aTextItem.GetField("FRA").str);
+					dicLanguesList.Add("DEU", aTextItem.GetField("DEU").str);
+					dicLanguesList.Add("RUS", aTextItem.GetField("RUS").str);
 
-					dicTextList.Add((int)aTextItem.Get("text_id").n, dicLanguesList);
+					dicTextList.Add((int)aTextItem.GetField("text_id").n, dicLanguesList);
 				}
 			}
 
-			JSONObject inboxList = result.Get("inbox_list");
+			JSONObject inboxList = result.GetField("inbox_list");
 			if (inboxList != null)
 			{
 				for (int i = 0; i < inboxList.Count; ++i)
@@ -68,47 +68,47 @@ namespace TWPacket
 						continue;
 					PostMessage post = ScriptableObject.CreateInstance<PostMessage>();
 
-					post.msgID = item.Get("msgid").n;                // long
-					post.senderName = item.Get("sender_name").str;		// string
-					post.senderUserID = (int)item.Get("sender_userid").n;     // int
-					post.postType = (GarsaTo.TWGoodsType.Type)(int)item.Get("type").n;
-					post.amount = (int)item.Get("qty").n;                // int
-					post.rsc_id = (int)item.Get("number").n;             // id에 맞게 가져다 쓰기.
+					post.msgID = item.GetField("msgid").n;                // long
+					post.senderName = item.GetField("sender_name").str;		// string
+					post.senderUserID = (int)item.GetField("sender_userid").n;     // int
+					post.postType = (GarsaTo.TWGoodsType.Type)(int)item.GetField("type").n;
+					post.amount = (int)item.GetField("qty").n;                // int
+					post.rsc_id = (int)item.GetField("number").n;             // id에 맞게 가져다 쓰기.
 
-					post.expireTime = Util.ConvertTimeStringToLong(item.Get("expire_time").str);    // string
+					post.expireTime = Util.ConvertDateTimeStringToUnixTime(item.GetField("expire_time").str);    // string
 
-					post.msgType = (PostMessage.MessageType)(int)item.Get("comment").Get("type").n;
+					post.msgType = (PostMessage.MessageType)(int)item.GetField("comment").GetField("type").n;
 
-					if (item.Get("comment").ContainsKey("number") == true)
+					if (item.GetField("comment").HasField("number") == true)
 					{
-						post.nComment_Number = (int)item.Get("comment").Get("number").n;
+						post.nComment_Number = (int)item.GetField("comment").GetField("number").n;
 					}
-					if (item.Get("comment").ContainsKey("text_id") == true)
+					if (item.GetField("comment").HasField("text_id") == true)
 					{
-						post.textID = (int)item.Get("comment").Get("text_id").n; // int
+						post.textID = (int)item.GetField("comment").GetField("text_id").n; // int
 
 						if (dicTextList.Count > 0 && dicTextList.ContainsKey(post.textID) == true)
 						{
-							if (dicTextList[post.textID].ContainsKey(LocalizedText.GetLocalizeCode()) == false)
+							if (dicTextList[post.textID].ContainsKey(LocalizedText.GetLanguage()) == false)
 								post.RealDesc = string.Empty;
 							else
-								post.RealDesc = dicTextList[post.textID][LocalizedText.GetLocalizeCode()];
+								post.RealDesc = dicTextList[post.textID][LocalizedText.GetLanguage()];
 						}
 						else
 							post.RealDesc = string.Empty;
 					}
 
-					if (item.Get("comment").ContainsKey("provide_count") == true)
+					if (item.GetField("comment").HasField("provide_count") == true)
 					{
-						post.nProvideCount = (int)item.Get("comment").Get("provide_count").n;
+						post.nProvideCount = (int)item.GetField("comment").GetField("provide_count").n;
 					}
-					if (item.Get("comment").ContainsKey("bonus_index") == true)
+					if (item.GetField("comment").HasField("bonus_index") == true)
 					{
-						post.nBonusIndex = (int)item.Get("comment").Get("bonus_index").n;
+						post.nBonusIndex = (int)item.GetField("comment").GetField("bonus_index").n;
 					}
-					if (item.Get("comment").ContainsKey("remain_count") == true)
+					if (item.GetField("comment").HasField("remain_count") == true)
 					{
-						post.nRemainCount = (int)item.Get("comment").Get("remain_count").n;
+						post.nRemainCount = (int)item.GetField("comment").GetField("remain_count").n;
 					}
 
 					Game.postList.Add(post);
@@ -120,14 +120,14 @@ namespace TWPacket
 			}
 
 			// 메시지 수신함 팝업 오픈상태일 경우 메시지 업데이트.
-			if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POST_POPUP) == true)
+			if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POST_POPUP) == true)
 			{
-				PostPopupState postPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.POST_POPUP) as PostPopupState);
+				PostPopupState postPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_POPUP) as PostPopupState);
 				postPopupState.AppendPostList(Game.postList);
 			}
 
 			// 메신저 메뉴 버튼상의 읽지 않은 메일 갯수 표시 업데이트			
-			if (Game.GameState == Game.STATE.VILLAGE)
+			if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 			{
 				VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.POST, Game.postList.Count);
 			}

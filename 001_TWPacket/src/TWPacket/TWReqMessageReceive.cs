@@ -15,18 +15,18 @@ namespace TWPacket
 		//
 		// send
 		//
-		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		public JSONObject MakePacket(JSONObject parameter, params object[] param)
 		{
-			parameter.Middle("msgid", (long)param[0]);
+			parameter.AddField("msgid", (long)param[0]);
 			return parameter;
 		}
 
 		//
 		// receive
 		//
-		public void Response(JSONObject result, TWNetResult wr)
+		public void DealByServerRet(JSONObject result, TWNetResult wr)
 		{
-			long iMsgUID = result.Get("msgid").n;
+			long iMsgUID = result.GetField("msgid").n;
 			int iGold = UserStat.MyStat.Gold;
 			int iCrystal = UserStat.MyStat.Crystal;
 			int iDiamond = UserStat.MyStat.Diamond;
@@ -39,7 +39,7 @@ namespace TWPacket
 			int iJFarmingP = UserStat.MyStat.JFarmingP;
 			int iEFarmingP = UserStat.MyStat.EFarmingP;
 
-			UserStat.MyStat.SetStatByJSON(result.Get("user_goods_state"));
+			UserStat.MyStat.SetStatByJSON(result.GetField("user_goods_state"));
 
 			iGold = UserStat.MyStat.Gold - iGold;
 			iCrystal = UserStat.MyStat.Crystal - iCrystal;
@@ -53,7 +53,7 @@ namespace TWPacket
 			iJFarmingP = UserStat.MyStat.JFarmingP - iJFarmingP;
 			iEFarmingP = UserStat.MyStat.EFarmingP - iEFarmingP;
 
-			PostPopupState postPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.POST_POPUP) as PostPopupState);
+			PostPopupState postPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_POPUP) as PostPopupState);
 			postPopupState.UpdatePostList();
 
 			if (iMsgUID == 0)
@@ -62,7 +62,7 @@ namespace TWPacket
 
 				if (iGold + iCrystal + iHeart + iEnergy + iHonorPoint + iBP + iDiamond > 0)
 				{
-					PostGetAllPopupStage getAllPopupStage = (Game.GetSubGSO(Game.SUB_GAME_STATE.POST_GETALL_POPUP) as PostGetAllPopupStage);
+					PostGetAllPopupStage getAllPopupStage = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_GET_ALL_POPUP) as PostGetAllPopupStage);
 					getAllPopupStage.paramGold = iGold;
 					getAllPopupStage.paramCrystal = iCrystal;
 					getAllPopupStage.paramDiamond = iDiamond;
@@ -73,7 +73,7 @@ namespace TWPacket
 					getAllPopupStage.paramGacha_JFarmingP = iJFarmingP;
 					getAllPopupStage.paramGacha_EFarmingP = iEFarmingP;
 
-					Game.PushSubGameState(Game.SUB_GAME_STATE.POST_GETALL_POPUP);
+					Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POST_GET_ALL_POPUP);
 				}
 			}
 			else
@@ -90,60 +90,60 @@ namespace TWPacket
 
 				if (msg == null)
 					return;
-				JSONObject jGoodsInfos = result.Get("goods_info");
+				JSONObject jGoodsInfos = result.GetField("goods_info");
 
 				List<TWGoodsTypeInstance> goodsInfos = new List<TWGoodsTypeInstance>();
-				CommonPacket.GetGoodsTakeInfo(goodsInfos, jGoodsInfos);
+				CommonPacket.ParseRewardList(goodsInfos, jGoodsInfos);
 				for (int i = 0; i < goodsInfos.Count; ++i)
 				{
 					TWGoodsTypeInstance ins = goodsInfos[i];
 					switch (ins.type)
 					{
 						case Type.ENERGY_POINT:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_Energy"), iEnergy));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("Common_Energy"), iEnergy));
 							break;
 						case Type.CRYSTAL:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_Crystal"), iCrystal));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("Common_Crystal"), iCrystal));
 							break;
 						case Type.DIAMOND:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_Diamond"), iDiamond));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("Common_Diamond"), iDiamond));
 							break;
 						case Type.HEART_POINT:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_Heart"), iHeart));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("Common_Heart"), iHeart));
 							break;
 						case Type.GOLD:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireGold", iGold));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireGold", iGold));
 							break;
 						case Type.BPPOINT:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_BattlePoint"), iBP));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("Common_BattlePoint"), iBP));
 							break;
 						case Type.HONOR_POINT:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_HonorPoint"), iHonorPoint));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("Common_HonorPoint"), iHonorPoint));
 							break;
 						case Type.VOUCHER_GACHAVIP:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_VipGachaTicket"), iGacha_Vip));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("Common_VipGachaTicket"), iGacha_Vip));
 							break;
 						case Type.VOUCHER_GACHAPREMIUM:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("Common_PremiumGachaTicket"), iGacha_Premium));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("Common_PremiumGachaTicket"), iGacha_Premium));
 							break;
 						case Type.JUMPSTART_FARMING_POINT:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireMessage", LocalizedText.Get("TWReqMessageReceive_UnitFragment"), ins.amount));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("TWReqMessageReceive_UnitFragment"), ins.amount));
 							break;
 						case Type.VOUCHER_FREE_SUMMON_TICKET_SHOPITEM:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireTicket", LocalizedText.Get("Common_SummonTicketEquipment"), msg.amount));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketEquipment"), msg.amount));
 							break;
 						case Type.VOUCHER_FREE_SUMMON_TICKET_SHOPBADGE:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireTicket", LocalizedText.Get("Common_SummonTicketJewel"), msg.amount));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketJewel"), msg.amount));
 							break;
 						case Type.VOUCHER_FREE_SUMMON_TICKET_UNIT:
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireTicket", LocalizedText.Get("Common_SummonTicketUnit"), msg.amount));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketUnit"), msg.amount));
 							break;
 						case Type.UNIT_HERO:
 						case Type.UNIT_MONSTER:
 							TWUnitInstance unit_ins = ins.instance as TWUnitInstance;
 
-							Game.PushSubGameState(Game.SUB_GAME_STATE.POST_HERO_CHECK);
-							PostHeroCheckPopup popup = (Game.GetSubGSO(Game.SUB_GAME_STATE.POST_HERO_CHECK) as PostHeroCheckPopup);
+							Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POST_CHECK);
+							PostHeroCheckPopup popup = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_CHECK) as PostHeroCheckPopup);
 							popup.SetUnitDetail(unit_ins);
 
 							if (unit_ins.data.purpose != GarsaTo.Unit.PurposeType.SPECIAL_RITUAL)
@@ -163,24 +163,24 @@ namespace TWPacket
 
 
 							//unit result
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireItem", unit_ins.data.name));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireItem", unit_ins.data.name));
 							break;
 						case Type.ITEMBOX:
 						case Type.VOUCHER_UNIT_SUMMON_SHOPITEM:
 							TWJewelInstance jewelInstance = ins.instance as TWJewelInstance;
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireItem", jewelInstance.data.name));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireItem", jewelInstance.data.name));
 							break;
 						case Type.UNIT_MEDAL:
 						case Type.VOUCHER_UNIT_SUMMON_SHOPBADGE:
 							TWEquipmentInstance ins_equip = ins.instance as TWEquipmentInstance;
-							GameUI.ToastPopupMessege(LocalizedText.Get("TWReqMessageReceive_AcquireItem", ins_equip.data.name));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireItem", ins_equip.data.name));
 							break;
 					}
 				}
-				if (result.Get("booster_state").Count > 0)
+				if (result.GetField("booster_state").Count > 0)
 				{
 					TWNetResult res = TWNetwork.RequestPacket(typeof(TWReqBoosterState).Name);
-					res.Ext_Command = delegate (TWNetResult trs)
+					res.callback_DealWithResp = delegate (TWNetResult trs)
 					{
 						UserStat st = UserStat.MyStat;
 						if (st.BoosterGoldFinishTime - TWNetwork.EstimatedCurrentServerTime > 0)

@@ -7,27 +7,27 @@ namespace TWPacket
 {
     public class TWReqNicknameSetting : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
-            a.__ndbc1b4c900ffe48d575b5da5("nickname", (string)b[0]);
+            a.SetField("nickname", (string)b[0]);
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             Game.PopSubGameState(false);
-            int crystal = (int)a.mpl("reward_crystal").qxq;
+            int crystal = (int)a.GetField("reward_crystal").n;
 
-            UserStat.MyStat.SetStatByJSON(a.mpl("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
 
-            PlayerInfo.gql = a.mpl("nickname").mpd;
+            PlayerInfo.nickname = a.GetField("nickname").str;
 
-            UserDataManager.dme(PlayerInfo.gql);
+            UserDataManager.changeUser(PlayerInfo.nickname);
             GameUI.SetUserInfoUI(false);
 
             TutorialManager.SetTutorialClear(TutorialManager.TutorialType.Nickname, delegate()
             {
-                NicknameSettingRewardPopupState npts = Game.GetSubGSO(Game.SUB_GAME_STATE.PopUP_CHANGE_NICKNAME_SUCCESS) as NicknameSettingRewardPopupState;
+                NicknameSettingRewardPopupState npts = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_NICKNAME_SETTING_REWARD_POPUP) as NicknameSettingRewardPopupState;
                 npts.idw(1, crystal);
             });
         }

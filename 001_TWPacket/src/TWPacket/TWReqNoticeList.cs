@@ -8,18 +8,18 @@ namespace TWPacket
 {
     public class TWReqNoticeList : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             TWChatUI.Instance.SetNoticeEmpty();
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             List<TWChatUI.NoticeStruct> noticeListWork = new List<TWChatUI.NoticeStruct>();
 
-            JSONObject jsonNoticeList = a.mpl("notice_list");
-            for (int i = 0; i < jsonNoticeList.qxp; i++)
+            JSONObject jsonNoticeList = a.GetField("notice_list");
+            for (int i = 0; i < jsonNoticeList.Count; i++)
             {
                 JSONObject jsonTemp = jsonNoticeList[i];
                 if (jsonTemp == null)
@@ -27,19 +27,19 @@ namespace TWPacket
                     continue;
                 }
 
-                if ((JSONObject.sfs)jsonTemp.mpa == JSONObject.sfs.TYPE_NULL)
+                if ((JSONObject.Type)jsonTemp.type == JSONObject.Type.NULL)
                 {
                     // array가 null 인경우 json 변환시 정수인지로 구분
                     continue;
                 }
 
                 TWChatUI.NoticeStruct ns = new TWChatUI.NoticeStruct();
-                ns.jpe = jsonTemp.mpl("market").mpd;
-                ns.jpf = jsonTemp.mpl("version").mpd;
-                ns.jpg = jsonTemp.mpl("language").mpd;
-                ns.jph = jsonTemp.mpl("contents").mpd;
-                ns.jpi = Util.rtr(jsonTemp.mpl("post_start_date_time").mpd);
-                ns.jpj = Util.rtr(jsonTemp.mpl("post_end_date_time").mpd);
+                ns.jpe = jsonTemp.GetField("market").str;
+                ns.jpf = jsonTemp.GetField("version").str;
+                ns.jpg = jsonTemp.GetField("language").str;
+                ns.jph = jsonTemp.GetField("contents").str;
+                ns.jpi = Util.ConvertDateTimeStringToUnixTime(jsonTemp.GetField("post_start_date_time").str);
+                ns.jpj = Util.ConvertDateTimeStringToUnixTime(jsonTemp.GetField("post_end_date_time").str);
 
                 noticeListWork.Add(ns);
             }

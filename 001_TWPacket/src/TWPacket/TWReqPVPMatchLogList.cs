@@ -8,19 +8,19 @@ namespace TWPacket
 {
     public class TWReqPVPMatchLogList : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
-            if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_ARENA))
+            if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
             {
                 return;
             }
 
-            JSONObject jsonPvpLogList = a.mpl("pvp_log_list");
+            JSONObject jsonPvpLogList = a.GetField("pvp_log_list");
 
             ParsePvpLogList(jsonPvpLogList, RankData.qjh.qjl);
         }
@@ -33,7 +33,7 @@ namespace TWPacket
             }
 
             defenceLogList.Clear();
-            for (int i = 0; i < jsonPvpLogList.qxp; i++)
+            for (int i = 0; i < jsonPvpLogList.Count; i++)
             {
                 JSONObject jsonTemp = jsonPvpLogList[i];
                 if (jsonTemp == null)
@@ -41,19 +41,19 @@ namespace TWPacket
                     continue;
                 }
 
-                if (!jsonTemp.qxo)
+                if (!jsonTemp.IsObject)
                 {
                     // dictionary가 null 인경우 json 변환시 인덱스 존재여부로 구분
                     continue;
                 }
 
-                if (jsonTemp.mpl("enemy_user_id").qxq == 0 || jsonTemp.mpl("winner_battle").qxq == 0) continue;
+                if (jsonTemp.GetField("enemy_user_id").n == 0 || jsonTemp.GetField("winner_battle").n == 0) continue;
 
                 RankerInfo info = new RankerInfo();
 
-                info.fft = (int)jsonTemp.mpl("log_index").qxq;
-                info.ffv.gmy = jsonTemp.mpl("enemy_user_id").qxq;
-                long lwk = jsonTemp.mpl("winner_battle").qxq;
+                info.fft = (int)jsonTemp.GetField("log_index").n;
+                info.ffv.gmy = jsonTemp.GetField("enemy_user_id").n;
+                long lwk = jsonTemp.GetField("winner_battle").n;
 
                 if (lwk >= 1 && lwk <= 3)
                 {
@@ -71,7 +71,7 @@ namespace TWPacket
                     }
                 }
 
-                lwk = jsonTemp.mpl("winner_revenge").qxq;
+                lwk = jsonTemp.GetField("winner_revenge").n;
 
                 if (lwk >= 0 && lwk <= 3)
                 {
@@ -92,18 +92,18 @@ namespace TWPacket
                     }
                 }
 
-                info.fga = Util.rtr(jsonTemp.mpl("log_time").mpd);
-                info.ffv.gna = jsonTemp.mpl("enemy_nickname").mpd;
-                info.ffv.gmz.gps = jsonTemp.mpl("enemy_platform_uid").qxq;
-                info.ffv.gne = Util.lyj((int)jsonTemp.mpl("enemy_experience").qxq);
+                info.fga = Util.ConvertDateTimeStringToUnixTime(jsonTemp.GetField("log_time").str);
+                info.ffv.gna = jsonTemp.GetField("enemy_nickname").str;
+                info.ffv.gmz.gps = jsonTemp.GetField("enemy_platform_uid").n;
+                info.ffv.gne = Util.GetLevelFromExperience((int)jsonTemp.GetField("enemy_experience").n);
 
-                JSONObject jsonTempList2 = jsonTemp.mpl("enemy_unit_info");
+                JSONObject jsonTempList2 = jsonTemp.GetField("enemy_unit_info");
                 if (jsonTempList2 == null)
                 {
                     continue;
                 }
 
-                for (int j = 0; j < jsonTempList2.qxp; j++)
+                for (int j = 0; j < jsonTempList2.Count; j++)
                 {
                     JSONObject jsonTemp2 = jsonTempList2[j];
                     if (jsonTemp2 == null)
@@ -113,8 +113,8 @@ namespace TWPacket
 
                     TWUnitInstance twUnitinst = ScriptableObject.CreateInstance<TWUnitInstance>();
 
-                    twUnitinst.rsc_id = (int)jsonTemp2.mpl("unit_rsc_id").qxq;
-                    twUnitinst.qpy = (int)jsonTemp2.mpl("unit_quality").qxq;
+                    twUnitinst.rsc_id = (int)jsonTemp2.GetField("unit_rsc_id").n;
+                    twUnitinst.qpy = (int)jsonTemp2.GetField("unit_quality").n;
                     info.fgb.Add(twUnitinst);
                 }
 

@@ -8,30 +8,30 @@ namespace TWPacket
 {
     public class TWReqPVPMatchUserList : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
-            a.__ndbc1b4c900ffe48d575b5da5("refresh_type", (int)b[0]);
+            a.SetField("refresh_type", (int)b[0]);
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
-            if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_ARENA))
+            if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
             {
                 return;
             }
 
             RankData pvpdata = RankData.qjh;
 
-            GeneralData.GetGeneralData().arenaInfo.eff = Util.rtr((a).mpl("refresh_time").mpd);
-            UserStat.MyStat.SetStatByJSON(a.mpl("user_goods_state"));
+            GeneralData.GetGeneralData().arenaInfo.eff = Util.ConvertDateTimeStringToUnixTime((a).GetField("refresh_time").str);
+            UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
 
-            JSONObject jsonMatchUserDetailList = a.mpl("match_user_detail_list");
+            JSONObject jsonMatchUserDetailList = a.GetField("match_user_detail_list");
 
             if(jsonMatchUserDetailList != null)
             {
                 pvpdata.qjk.Clear();
-                for (int i = 0; i < jsonMatchUserDetailList.qxp; i++)
+                for (int i = 0; i < jsonMatchUserDetailList.Count; i++)
                 {
                     RankerInfo rbi = new RankerInfo();
 
@@ -41,24 +41,24 @@ namespace TWPacket
                         continue;
                     }
 
-                    if (!jsonTemp.qxo)
+                    if (!jsonTemp.IsObject)
                     {
                         // dictionary가 null 인경우 json 변환시 인덱스 존재여부로 구분
                         continue;
                     }
 
                     // User Info Parsing
-                    JSONObject jsonUserInfo = jsonTemp.mpl("user_info");
-                    CommonPacket.esp(jsonUserInfo, rbi);
+                    JSONObject jsonUserInfo = jsonTemp.GetField("user_info");
+                    CommonPacket.ParseRankerInfo(jsonUserInfo, rbi);
 
                     // User Unit list Parsing
-                    JSONObject jsonPartyInfo = jsonTemp.mpl("party_info");
-                    CommonPacket.esq(jsonPartyInfo, rbi);
+                    JSONObject jsonPartyInfo = jsonTemp.GetField("party_info");
+                    CommonPacket.ParseRankerUnitList(jsonPartyInfo, rbi);
                     pvpdata.qjk.Add(rbi);
                 }
             }
             
-            JSONObject jsonMatchUserList = a.mpl("match_user_list");
+            JSONObject jsonMatchUserList = a.GetField("match_user_list");
 
             pvpdata.ffg = new int[10];
             for (int i = 0; i < pvpdata.ffg.Length; ++i)
@@ -66,9 +66,9 @@ namespace TWPacket
                 pvpdata.ffg[i] = 0;
             }
 
-            for (int i = 0; i < jsonMatchUserList.qxp; ++i)
+            for (int i = 0; i < jsonMatchUserList.Count; ++i)
             {
-                pvpdata.ffg[i] = (int)jsonMatchUserList[i].mpl("state").qxq;
+                pvpdata.ffg[i] = (int)jsonMatchUserList[i].GetField("state").n;
 
                 if (pvpdata.qjk.Count <= i)
                 {

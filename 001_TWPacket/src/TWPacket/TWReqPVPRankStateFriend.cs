@@ -6,26 +6,26 @@ namespace TWPacket
 {
     public class TWReqPVPRankStateFriend : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
-            if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_ARENA))
+            if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
             {
                 return;
             }
 
             RankData pvpdata = RankData.qjh;
 
-            JSONObject jsonRankInfoFriend = a.mpl("pvp_rank_info_friend");
+            JSONObject jsonRankInfoFriend = a.GetField("pvp_rank_info_friend");
 
             if(jsonRankInfoFriend != null)
             {
                 pvpdata.qjj.Clear();
-                for (int i = 0; i < jsonRankInfoFriend.qxp; i++)
+                for (int i = 0; i < jsonRankInfoFriend.Count; i++)
                 {
                     RankerInfo rbi = new RankerInfo();
 
@@ -35,13 +35,13 @@ namespace TWPacket
                         continue;
                     }
 
-                    if (!jsonTemp.qxo)
+                    if (!jsonTemp.IsObject)
                     {
                         // dictionary가 null 인경우 json 변환시 인덱스 존재여부로 구분
                         continue;
                     }
 
-                    CommonPacket.esp(jsonTemp, rbi);
+                    CommonPacket.ParseRankerInfo(jsonTemp, rbi);
                     pvpdata.qjj.Add(rbi);
                 }
             }

@@ -6,9 +6,17 @@ namespace TWPacket
 {
     public class TWReqPVPUserState : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             return a;
+        }
+
+        /// <summary>
+        /// The user state carries the same rank_user_info as the notification reply.
+        /// </summary>
+        public void DealByServerRet(JSONObject a, TWNetResult b)
+        {
+            new TWReqPVPUserStateNoti().DealByServerRet(a, b);
         }
     }
 }

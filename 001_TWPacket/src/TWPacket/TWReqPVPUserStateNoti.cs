@@ -6,23 +6,23 @@ namespace TWPacket
 {
     public class TWReqPVPUserStateNoti : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             RankData pvpdata = RankData.qjh;
 
-            JSONObject jsonRankUserInfo = a.mpl("rank_user_info");
+            JSONObject jsonRankUserInfo = a.GetField("rank_user_info");
 
             if (jsonRankUserInfo != null)
             {
-                pvpdata.ffe.ffu = (int)jsonRankUserInfo.mpl("rank").qxq;
+                pvpdata.ffe.ffu = (int)jsonRankUserInfo.GetField("rank").n;
                 pvpdata.ffh = pvpdata.ffe.ffx;
-                pvpdata.ffe.ffx = (RankerInfo.ArenaGrade)((int)jsonRankUserInfo.mpl("group").qxq);
-                pvpdata.ffe.ffw = (int)jsonRankUserInfo.mpl("score").qxq;
+                pvpdata.ffe.ffx = (RankerInfo.ArenaGrade)((int)jsonRankUserInfo.GetField("group").n);
+                pvpdata.ffe.ffw = (int)jsonRankUserInfo.GetField("score").n;
             }
         }
     }

@@ -1,18 +1,16 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqPartyList : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             return jsonData;
         }
 		
-		public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+		public void DealByServerRet(JSONObject jsonData, TWNetResult result)
 		{
 			OnRecvPacket (jsonData, result);
 		}
@@ -25,7 +23,7 @@ namespace TWPacket
         {
             JSONObject partyList = jsonData["party"];
 
-            CommonPacket.ApplyPartyData(partyList, false);
+            CommonPacket.ParsePartyList(partyList, false);
         }
     }
 }

@@ -1,19 +1,17 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 using System.Collections.Generic;
 
 namespace TWPacket
 {
     public class TWReqPartyListSetting : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             // param[0] must be a List<Party>. A null list still sends an empty "party" array.
             List<Party> parties = (List<Party>) param[0];
 
-            JSONObject jsonParties = JSONObjectPool.NewArray;
+            JSONObject jsonParties = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
             if ( parties != null )
             {
@@ -31,11 +29,11 @@ namespace TWPacket
                     }
                     else
                     {
-                        JSONObject jsonParty = JSONObjectPool.GetEmpty();
+                        JSONObject jsonParty = JSONObjectPool.Get();
                         
                         jsonParty.AddField("partyid",party.rsc_id);
 
-                        JSONObject jsonMembers = JSONObjectPool.NewArray;
+                        JSONObject jsonMembers = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
                         foreach( PartySlot pslot in party.members)
                         {
@@ -58,7 +56,7 @@ namespace TWPacket
             return jsonData;
         }
 		
-		public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+		public void DealByServerRet(JSONObject jsonData, TWNetResult result)
 		{
             // Do Nothing...
 		}

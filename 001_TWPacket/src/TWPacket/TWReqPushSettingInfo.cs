@@ -6,12 +6,12 @@ namespace TWPacket
 {
     public class TWReqPushSettingInfo : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             TWReqPushSettingInfo.eqz(a, b);
         }

@@ -6,28 +6,28 @@ namespace TWPacket
 {
     public class TWReqRankRewardPVP : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             RankData.qjh.fff = true;
-            UserStat.MyStat.SetStatByJSON(a.mpl("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
 
-            JSONObject jsonRankRewardBonus = a.mpl("rank_reward_bonus");
+            JSONObject jsonRankRewardBonus = a.GetField("rank_reward_bonus");
 
-            if (jsonRankRewardBonus != null && jsonRankRewardBonus.qxp > 0)
+            if (jsonRankRewardBonus != null && jsonRankRewardBonus.Count > 0)
             {
-                ArenaRankRewardPopupState.gvl((RankerInfo.ArenaGrade)((int)a.mpl("rank_group").qxq), delegate()
+                ArenaRankRewardPopupState.gvl((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), delegate()
                 {
-                    RankRandomRewardPopupState.ius((RankerInfo.ArenaGrade)((int)a.mpl("rank_group").qxq), jsonRankRewardBonus, 0);
+                    RankRandomRewardPopupState.ius((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), jsonRankRewardBonus, 0);
                 });
             }
             else
             {
-                ArenaRankRewardPopupState.gvl((RankerInfo.ArenaGrade)((int)a.mpl("rank_group").qxq), null);
+                ArenaRankRewardPopupState.gvl((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), null);
             }
         }
     }

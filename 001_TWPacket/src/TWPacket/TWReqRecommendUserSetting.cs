@@ -1,5 +1,4 @@
 using UnityEngine;
-using WtRSCProtocol;
 using GarsaTo;
 
 
@@ -13,21 +12,21 @@ namespace TWPacket
         /// <summary>
         /// args[0] must be a string nickname.
         /// </summary>
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
-            param.__ndbc1b4c900ffe48d575b5da5("nickname", (string)args[0]);
+            param.SetField("nickname", (string)args[0]);
             
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             // On reply the handler pops the top sub state, advances the current tutorial process,
             // then shows the completion toast.
             Game.PopSubGameState(false);
-            TutorialManager.CurrentTutorialProcess.lio();
-            TutorialManager.CurrentTutorialProcess.__ndbc1b4c900ffe48d575b5da5(-1);
+            TutorialManager.CurrentTutorialProcess.UpdateScripts();
+            TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);
             GameUI.ToastPopupMessegeWithTextID("TWReqRecommendUserSetting_RecommendFriendCompleted", 0);
         }
     }

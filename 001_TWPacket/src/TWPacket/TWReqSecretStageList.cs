@@ -1,19 +1,17 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqSecretStageList : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
 
             return jsonData;
         }
 
-        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        public void DealByServerRet(JSONObject jsonData, TWNetResult result)
         {
             OnRecvPacket(jsonData, result);
         }
@@ -25,7 +23,7 @@ namespace TWPacket
 
             // output state.
             GeneralData.GetGeneralData().SetIsOpenableSecretDungeon(jsonData["secret_stage_info"]["open"].n == (long)1, false);
-            GeneralData.GetGeneralData().secret_stage_close_time = Util.GetTimeLongByTimeString(jsonData["secret_stage_info"]["close_time"].str);
+            GeneralData.GetGeneralData().secret_stage_close_time = Util.ConvertDateTimeStringToUnixTime(jsonData["secret_stage_info"]["close_time"].str);
 
             // clear.
             Game.dungeonSet.secretDungeonClear.ClearAll();
@@ -46,7 +44,7 @@ namespace TWPacket
                 Game.dungeonSet.secretDungeonClear.stageID = (int)secretStage["stage_id"].n;
                 Game.dungeonSet.secretDungeonClear.openLevel = (int)secretStage["open_level"].n;
                 Game.dungeonSet.secretDungeonClear.isOpen = secretStage["stage_state"].n == (long)1;
-                Game.dungeonSet.secretDungeonClear.closeTime = Util.GetTimeLongByTimeString(secretStage["close_time"].str);
+                Game.dungeonSet.secretDungeonClear.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
                 Game.dungeonSet.secretDungeonClear.isClear = secretStage["stage_cleared"].n == (long)1;
                 Game.dungeonSet.secretDungeonClear.isAttend = secretStage["attend_state"].n == (long)1;
             }
@@ -72,7 +70,7 @@ namespace TWPacket
                 secretDungeon.stageID = (int)secretStage["stage_id"].n;
                 secretDungeon.openLevel = (int)secretStage["open_level"].n;
                 secretDungeon.isOpen = secretStage["stage_state"].n == (long)1;
-                secretDungeon.closeTime = Util.GetTimeLongByTimeString(secretStage["close_time"].str);
+                secretDungeon.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
                 secretDungeon.isClear = secretStage["stage_cleared"].n == (long)1;
                 secretDungeon.UpdateStruct();
                 Game.dungeonSet.secretDungeonClearFriendList.Add(secretDungeon);
@@ -82,7 +80,7 @@ namespace TWPacket
             UserStat.MyStat.NeedRefreshSecretStageList = false;
 
             // short-cut.
-            if (Game.TopSubGameState == Game.SUB_GAME_STATE.SECRET_STAGE_POPUP)
+            if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI)
             {
                 if (GeneralData.GetGeneralData().isSecretDungeonShortCut == true)
                 {
@@ -90,7 +88,7 @@ namespace TWPacket
                     // is skipped while a tutorial plays.
                     GeneralData.GetGeneralData().isSecretDungeonShortCut = false;
 
-                    WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SECRET_STAGE_POPUP) as WorldMapUIPopupState;
+                    WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                     if (TutorialManager.IsTutorialPlaying == false) worldMapUIPopupState.m_Secret.Select();
                 }
             }
@@ -98,7 +96,7 @@ namespace TWPacket
             //==========================
             // [비밀동굴] 노티 표시
             //==========================
-            if (Game.GameState == GAME_STATE.VILLAGE)
+            if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
             {
                 // The mark count is the number of uncleared stages. For example, 3 current and 1
                 // cleared gives 2.

@@ -1,20 +1,18 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqSecretStageOpen : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             // param[0] must be a boxed int.
             jsonData.AddField("open_level", (int) param[0]);
             return jsonData;
         }
 
-        public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+        public void DealByServerRet(JSONObject jsonData, TWNetResult result)
         {
             // clear.
             Game.dungeonSet.secretDungeonClear.ClearAll();
@@ -27,7 +25,7 @@ namespace TWPacket
             Game.dungeonSet.secretDungeonClear.stageID = (int)secretStage["stage_id"].n;
             Game.dungeonSet.secretDungeonClear.openLevel = (int)secretStage["open_level"].n;
             Game.dungeonSet.secretDungeonClear.isOpen = secretStage["stage_state"].n == (long)1;
-            Game.dungeonSet.secretDungeonClear.closeTime = Util.GetTimeLongByTimeString(secretStage["close_time"].str);
+            Game.dungeonSet.secretDungeonClear.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
             // A freshly opened stage is always stored as not cleared, whatever the reply holds.
             Game.dungeonSet.secretDungeonClear.isClear = false;
             Game.dungeonSet.secretDungeonClear.UpdateStruct();
@@ -51,7 +49,7 @@ namespace TWPacket
             }
 
             // if state is secret.
-            if (Game.TopSubGameState == Game.SUB_GAME_STATE.SECRET_STAGE_READY_POPUP)
+            if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI)
             {
                 // The record is handed to the popup only when the ready popup is on top.
                 SecretDungeonUIPopupState.StateChangeBySecretStageClear(Game.dungeonSet.secretDungeonClear);

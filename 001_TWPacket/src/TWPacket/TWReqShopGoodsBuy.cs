@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using JsonFx.Json;
-using WtRSCProtocol;
 using GarsaTo;
 
 namespace TWPacket
@@ -17,22 +16,31 @@ namespace TWPacket
 
         #endregion
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             // b[0] must be a boxed int. Any other boxed numeric type throws on unboxing.
-            a.__ndbc1b4c900ffe48d575b5da5("currency_id", (int)b[0]);
+            a.SetField("currency_id", (int)b[0]);
 
             // b[1] may be a JSONObject or a string. Any other type throws at the string cast.
             if (b[1] is JSONObject)
             {
-                a.__ndbc1b4c900ffe48d575b5da5("inapp_info", (JSONObject)b[1]);
+                a.SetField("inapp_info", (JSONObject)b[1]);
             }
             else
             {
-                a.__ndbc1b4c900ffe48d575b5da5("inapp_info", (string)b[1]);
+                a.SetField("inapp_info", (string)b[1]);
             }
 
             return a;
+        }
+
+        public void DealByServerRet(JSONObject a, TWNetResult b)
+        {
+            List<TWGoodsTypeInstance> goodsList = new List<TWGoodsTypeInstance>();
+            CommonPacket.ParseRewardList(goodsList, a.GetField("goods_take_info"));
+            ewj(goodsList);
+
+            UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
         }
 
         // private method

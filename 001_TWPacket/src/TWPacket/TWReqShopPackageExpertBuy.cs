@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using GarsaTo;
 using TWPacket;
-using TWModel;
-using TWModelData;
 
 namespace TWPacket
 {
@@ -21,7 +19,7 @@ namespace TWPacket
 		/// Expects args in fixed order: package id, currency id, slot index, then the receipt. Any
 		/// other type in the first three throws on the cast.
 		/// </summary>
-		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject jsonRequestObject, params object[] args)
+		public JSONObject MakePacket (JSONObject jsonRequestObject, params object[] args)
 		{
 			jsonRequestObject.SetField ("package_id", (int)args [0]);
 			jsonRequestObject.SetField ("currency_id", (int)args [1]);
@@ -36,20 +34,20 @@ namespace TWPacket
 			return jsonRequestObject;
 		}
 
-		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject jsonRequestObj, TWNetResult netResult)
+		public void DealByServerRet (JSONObject jsonRequestObj, TWNetResult netResult)
 		{
 			List<TWGoodsTypeInstance> list;
 			list = new List<TWGoodsTypeInstance>();
 			// Goods are built and checked before stats are applied, so any message refresh is
 			// queued ahead of the state request below.
-			CommonPacket.CreateGoodsTypeList(list, jsonRequestObj.GetField("goods_take_info"));
+			CommonPacket.ParseRewardList(list, jsonRequestObj.GetField("goods_take_info"));
 			DataCheck(list);
 			UserStat.MyStat.SetStatByJSON(jsonRequestObj.GetField("user_goods_state"));
 			// The popup and marks are shown only after bundle state is refreshed, so they reflect
 			// the new purchase limits.
 			TWNetResult result = TWNetwork.RequestPacket("TWReqShopPackageExpertState");
-			result.successCallback = delegate(TWNetResult res){
-				if(res.isSuccess) {
+			result.callback_DealWithResp = delegate(TWNetResult res){
+				if(res.ReceivedPacketSucceeded) {
 					if (Game.IsStackedSubGameState (Game.SUB_GAME_STATE.Shop)) {
 						PackageInfoPopupState.CreateState((int)jsonRequestObj.GetField ("package_id").n);
 						GameUI.OpenMessagePopupWithTextID ("Common_Information", "Common_GuidePackaageGoodsBuy");

@@ -1,9 +1,6 @@
-using Emoticon;
 
 using GarsaTo;
 using TWPacket;
-using TWModel;
-using TWModelData;
 
 namespace TWPacket
 {
@@ -13,12 +10,12 @@ namespace TWPacket
 		{
 		}
 
-		public JSONObject __n4bf5122f344554c53bde2ebb (JSONObject jsonRequestObject, params object[] args)
+		public JSONObject MakePacket (JSONObject jsonRequestObject, params object[] args)
 		{
 			return jsonRequestObject;
 		}
 
-		public void __ndbc1b4c900ffe48d575b5da5 (JSONObject jsonRequestObj, TWNetResult netResult)
+		public void DealByServerRet (JSONObject jsonRequestObj, TWNetResult netResult)
 		{
 			CreatePackageState (jsonRequestObj, netResult);
 		}
@@ -35,7 +32,7 @@ namespace TWPacket
 			for (int i = 0; i < jsonShopPackageExpertInfoState.Count; i++) {
 				if (jsonShopPackageExpertInfoState [i] != null) {
 					if ((int)jsonShopPackageExpertInfoState [i].type != 0) {
-						CommonPacket.CreatePackageState (jsonShopPackageExpertInfoState [i]);
+						CommonPacket.SetPackageInfo (jsonShopPackageExpertInfoState [i]);
 					}
 				}
 			}

@@ -12,34 +12,34 @@ namespace TWPacket
 		{
 		}
 
-		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		public JSONObject MakePacket(JSONObject parameter, params object[] param)
 		{
-			parameter.Middle("package_id", (int)param[0]);
-			parameter.Middle("currency_id", (int)param[1]);
-			parameter.Middle("index", (int)param[2]);
+			parameter.AddField("package_id", (int)param[0]);
+			parameter.AddField("currency_id", (int)param[1]);
+			parameter.AddField("index", (int)param[2]);
 			if (param[3] is JSONObject)
-				parameter.Middle("inapp_info", (JSONObject)param[3]);
+				parameter.AddField("inapp_info", (JSONObject)param[3]);
 			else
-				parameter.Middle("inapp_info", (string)param[3]);
+				parameter.AddField("inapp_info", (string)param[3]);
 			return parameter;
 		}
 
-		public void Response(JSONObject result, TWNetResult wr)
+		public void DealByServerRet(JSONObject result, TWNetResult wr)
 		{
 			List<TWGoodsTypeInstance> goodsTakeInfo = new List<TWGoodsTypeInstance>();
-			CommonPacket.GetGoodsTakeInfo(goodsTakeInfo, result.Get("goods_take_info"));
+			CommonPacket.ParseRewardList(goodsTakeInfo, result.GetField("goods_take_info"));
 			ActiveTimer(goodsTakeInfo);
 
-			UserStat.MyStat.SetStatByJSON(result.Get("user_goods_state"));
+			UserStat.MyStat.SetStatByJSON(result.GetField("user_goods_state"));
 
-			TWNetwork.RequestPacket(typeof(TWReqShopPackageThriftyState).Name).Ext_Command =
+			TWNetwork.RequestPacket(typeof(TWReqShopPackageThriftyState).Name).callback_DealWithResp =
 				delegate(TWNetResult wr2)
 				{
-					if (wr2.bResult == true)
+					if (wr2.ReceivedPacketSucceeded == true)
 					{
 						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PACKAGE_INFO_POPUP) == true)
 						{
-							PackageInfoPopupState.ShowNextPackageOf((int)result.Get("package_id").n);
+							PackageInfoPopupState.ShowNextPackageOf((int)result.GetField("package_id").n);
 							GameUI.OpenMessagePopupWithTextID("Common_Information", "Common_GuidePackaageGoodsBuy");
 						}
 						else

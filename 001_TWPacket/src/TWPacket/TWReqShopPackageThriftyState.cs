@@ -12,7 +12,7 @@ namespace TWPacket
 		// send
 		//
 
-		public JSONObject Parameter(JSONObject parameter, params object[] param)
+		public JSONObject MakePacket(JSONObject parameter, params object[] param)
 		{
 			return parameter;
 		}
@@ -20,22 +20,22 @@ namespace TWPacket
 		//
 		// receive
 		//
-		public void Response(JSONObject result, TWNetResult wr)
+		public void DealByServerRet(JSONObject result, TWNetResult wr)
 		{
 			SetState(result, wr);
 		}
 
 		public static void SetState(JSONObject result, TWNetResult wr)
 		{
-			JSONObject packageInfos = result.Get("shop_package_thrifty_info_state");
+			JSONObject packageInfos = result.GetField("shop_package_thrifty_info_state");
 			for (int i = 0; i < packageInfos.Count; ++i)
 			{
 				if (packageInfos[i] == null)
 					continue;
-				if ((int)packageInfos[i].t == 0)
+				if ((int)packageInfos[i].type == 0)
 					continue;
 
-				int iPackageID = CommonPacket.GetPackageID(packageInfos[i]);
+				int iPackageID = CommonPacket.SetPackageInfo(packageInfos[i]);
 				PackageInstance instance = PackageMgr.Inst().GetPackageForce(iPackageID);
 				if (instance == null)
 					continue;

@@ -1,12 +1,11 @@
 using GarsaTo;
-using WtRSCProtocol;
 
 namespace TWPacket
 {
 	public partial class TWReqSupportBeginnerBonusAction : IProtocol
 	{
 		
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "bonus_index", (int)_arg[0] );
 			return _in;
@@ -16,7 +15,7 @@ namespace TWPacket
 		/// Reads the bonus state, then requests the message list again and shows the received-goods
 		/// toast.
 		/// </summary>
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			JSONObject _support_beginner_bonus = _json.GetField ("support_beginner_bonus");
 			
@@ -31,12 +30,12 @@ namespace TWPacket
 	public class TWReqSupportBeginnerBonusState : IProtocol
 	{
 		
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			JSONObject _support_beginner_bonus = _json.GetField ("support_beginner_bonus");
 			
@@ -46,8 +45,8 @@ namespace TWPacket
 		private void UpdateCallStateNotiCondition( RefreshInstanceManager.RefreshInstance clsStateNoticeInstance )
 		{
 			TWNetResult ret = TWNetwork.RequestPacket("TWReqSupportBeginnerBonusState");
-			ret.onSuccess = delegate(TWNetResult _packet) {
-				if( _packet.isSuccessJSONParse ) {
+			ret.callback_DealWithResp = delegate(TWNetResult _packet) {
+				if( _packet.ReceivedPacketSucceeded ) {
 					clsStateNoticeInstance.SetDataFromJSONObject();
 				} else {
 					clsStateNoticeInstance.ClearData();
@@ -60,7 +59,7 @@ namespace TWPacket
 		/// </summary>
 		static void PushAuthUIPopup( object o )
 		{
-			Game.PushSubGameState( Game.SUB_GAME_STATE.AUTH_UI_POPUP);
+			Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_3DAYS_BONUS_POPUP);
 		}
 	}
 }

@@ -1,5 +1,4 @@
 using GarsaTo;
-using WtRSCProtocol;
 
 namespace TWPacket
 {
@@ -9,23 +8,28 @@ namespace TWPacket
 		/// <summary>
 		/// _arg[0] is the pack resource id to claim.
 		/// </summary>
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "pack_rsc_id", (int)_arg[0] );
 			
 			return _in;
+		}
+
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
+		{
+			TWReqSupportBeginnerPackState.ParseState( _json, p );
 		}
 	}
 
 	public partial class TWReqSupportBeginnerPackState : IProtocol
 	{
 		
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			ParseState( _json, p );
 		}
@@ -48,12 +52,12 @@ namespace TWPacket
 		/// <summary>
 		/// Sends no fields, and the reply is ignored.
 		/// </summary>
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 
 		}

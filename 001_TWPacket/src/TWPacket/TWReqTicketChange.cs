@@ -16,24 +16,24 @@ namespace TWPacket
 
         #endregion
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {            
             // b[0] must be a boxed long. A boxed int throws on unboxing.
-            a.__ndbc1b4c900ffe48d575b5da5("ticket_id", (long)b[0]);
+            a.SetField("ticket_id", (long)b[0]);
 
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             // The ticket id is read back from the request this reply answers, under reqdata, not
             // from the reply body.
-            JSONObject reqdata = b.qph;
+            JSONObject reqdata = b.reqPacket;
             
-            TWGoodsType.Type ticket_type = (TWGoodsType.Type)(int)a.mpl("goods_type").qxq;
-            JSONObject p_goods_created = a.mpl("goods_created");
-            JSONObject __reqdata = reqdata.mpl("reqdata");
-            long ticket_id = __reqdata.mpl("ticket_id").qxq;
+            TWGoodsType.Type ticket_type = (TWGoodsType.Type)(int)a.GetField("goods_type").n;
+            JSONObject p_goods_created = a.GetField("goods_created");
+            JSONObject __reqdata = reqdata.GetField("reqdata");
+            long ticket_id = __reqdata.GetField("ticket_id").n;
 
             int ticket_rsc_id = 0;
             // goods_type names the created goods, so the cases are instance types, not ticket
@@ -67,11 +67,11 @@ namespace TWPacket
             if (p_goods_created == null)
                 return;
 
-            if ((int)p_goods_created.mpa == 0)
+            if ((int)p_goods_created.type == 0)
                 return;
 
             TWUnitInstance unitInstance = null;
-            CommonPacket.esp(p_goods_created, ref unitInstance, Game.equipmentInstanceDic);
+            CommonPacket.ParseUnit(p_goods_created, ref unitInstance, Game.equipmentInstanceDic);
             
             Game.AddUnitInstance(unitInstance);
 
@@ -105,12 +105,12 @@ namespace TWPacket
         private void AddEquipmentFromTicket(JSONObject p_goods_created, int p_ticket_rsc_id)
         {
             if (p_goods_created == null) return;
-            if ((int)p_goods_created.mpa == 0) return;
+            if ((int)p_goods_created.type == 0) return;
 
             int rare = TWTicketManager.lha(p_ticket_rsc_id);
             
             TWEquipmentInstance equipmentInstance = null;
-            CommonPacket.esp(p_goods_created, ref equipmentInstance);
+            CommonPacket.ParseEquipment(p_goods_created, ref equipmentInstance);
             
             if (!Game.newItemList.Contains(equipmentInstance))
 			{
@@ -123,8 +123,8 @@ namespace TWPacket
             
             // The popup is pushed first so that GetSubGSO returns the new state, and its fields
             // are then set on that instance.
-            Game.PushSubGameState(Game.SUB_GAME_STATE.EQUIP_GACHA_DISPLAY_POPUP);            
-            EquipGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.EQUIP_GACHA_DISPLAY_POPUP) as EquipGachaDisplayPopupState;
+            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_GACHA_DISPLAY_UI);            
+            EquipGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_GACHA_DISPLAY_UI) as EquipGachaDisplayPopupState;
             state.hgq = equipmentInstance;
             state.hgs = EquipGachaDisplayPopupState.EquipGachaType.TICKET;
 
@@ -140,12 +140,12 @@ namespace TWPacket
         {
             if (p_goods_created == null) return;
 
-            if ((int)p_goods_created.mpa == 0) return;
+            if ((int)p_goods_created.type == 0) return;
 
             int rare = TWTicketManager.lhb(p_ticket_rsc_id);
 
             TWJewelInstance jewelInstance = null;
-            CommonPacket.esp(p_goods_created, ref jewelInstance);
+            CommonPacket.ParseJewel(p_goods_created, ref jewelInstance);
 
             if (!Game.newItemList.Contains(jewelInstance))
             {
@@ -155,8 +155,8 @@ namespace TWPacket
             // Dictionary.Add throws if this id is already present.
             Game.jewelInstanceDic.Add(jewelInstance.id, jewelInstance);
 
-            Game.PushSubGameState(Game.SUB_GAME_STATE.GEM_GACHA_DISPLAY_POPUP);
-            JewelGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.GEM_GACHA_DISPLAY_POPUP) as JewelGachaDisplayPopupState;
+            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_GACHA_DISPLAY_UI);
+            JewelGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_GACHA_DISPLAY_UI) as JewelGachaDisplayPopupState;
             state.hzw = jewelInstance;
             state.hzy = JewelGachaDisplayPopupState.JewelGachaType.TICKET;
 

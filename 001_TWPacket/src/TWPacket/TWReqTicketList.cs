@@ -15,19 +15,19 @@ namespace TWPacket
 
         #endregion
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             ewm(a, b);
         }
 
         public static void ewm(JSONObject a, TWNetResult b)
         {
-            JSONObject ticket_list = a.mpl("ticket_list");
+            JSONObject ticket_list = a.GetField("ticket_list");
 
             // Runs before the null and empty checks, so it takes effect even when the reply
             // carries no tickets.
@@ -36,10 +36,10 @@ namespace TWPacket
             if (ticket_list == null) { }
             else
             {
-                if ((int)ticket_list.mpa == 0) { }
+                if ((int)ticket_list.type == 0) { }
                 else
                 {
-                    for (int i = 0; i < ticket_list.qxp; ++i)
+                    for (int i = 0; i < ticket_list.Count; ++i)
                     {
                         JSONObject ticket = ticket_list[i];
 
@@ -47,10 +47,10 @@ namespace TWPacket
                         if (ticket == null)
                             continue;
 
-                        if ((int)ticket.mpa == 0)
+                        if ((int)ticket.type == 0)
                             continue;
 
-                        TWGoodsType.Type ticket_type = (TWGoodsType.Type)(int)ticket.mpl("ticket_type").qxq;
+                        TWGoodsType.Type ticket_type = (TWGoodsType.Type)(int)ticket.GetField("ticket_type").n;
 
                         // Only unit, equipment and jewel tickets are kept. Entries of any other
                         // type are dropped without notice.

@@ -1,25 +1,23 @@
 using UnityEngine;
 using Jurassic;
-using TWNetworkLibrary;
-using TWDefine;
 
 namespace TWPacket
 {
     public class TWReqTowerState : IProtocol
     {
-        public JSONObject SetSendJSONPacket(JSONObject jsonData, params System.Object[] param)
+        public JSONObject MakePacket(JSONObject jsonData, params System.Object[] param)
         {
             //No params
             return jsonData;
         }
 		
-		public void ReceiveJSONResult(JSONObject jsonData, TWNetResult result)
+		public void DealByServerRet(JSONObject jsonData, TWNetResult result)
 		{
             UserStat.MyStat.MineStageID = (int) jsonData["stage_id"].n;
             UserStat.MyStat.MineFloor = (int) jsonData["floor"].n;
 
             GeneralData gd1 = GeneralData.GetGeneralData();
-            gd1.towerResetTime = Util.GetTimeLongByTimeString(jsonData["next_update_time"].str);
+            gd1.towerResetTime = Util.ConvertDateTimeStringToUnixTime(jsonData["next_update_time"].str);
 
             // The friend position list is rebuilt from scratch on every reply.
             gd1.towerUserPosDataList.Clear();
@@ -32,7 +30,7 @@ namespace TWPacket
             //========================
             // 타워 로컬노티 
             //========================
-            if (UserDataManager.Instance.firstFloorData.isFirstOpen == false)
+            if (UserDataManager.GetCurrentUserData.firstFloorData.isFirstOpen == false)
             {
                 GeneralData gd = GeneralData.GetGeneralData();
 

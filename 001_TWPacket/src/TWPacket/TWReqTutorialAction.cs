@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using TWNet;
 using GarsaTo;
 namespace TWPacket
 {
@@ -21,7 +20,7 @@ namespace TWPacket
         /// <returns>
         /// 만들고자 하는 json.
         /// </returns>
-        public JSONObject MakePacketJsonData(JSONObject sending_json, params object[] args)
+        public JSONObject MakePacket(JSONObject sending_json, params object[] args)
         {
             // args[0] must be a boxed int tutorial id. A missing argument throws, and so does a
             // boxed long, because unboxing to int fails.
@@ -41,7 +40,7 @@ namespace TWPacket
         /// </summary>
         /// <param name="responsed_json"> HTTP로 불러운 Json 데이터 넘어옴. </param>
         /// <param name="result"> 통신 결과. </param>
-        public void SetMyData(JSONObject responsed_json, TWNetResult result)
+        public void DealByServerRet(JSONObject responsed_json, TWNetResult result)
         {
             // The reply names the tutorial that advanced. Setting action_count to 1 makes
             // CheckAutoClearTutorial skip it, since that method skips any nonzero count.
@@ -69,7 +68,7 @@ namespace TWPacket
                 if (tutoReward_json.Count > 0)
                 {
                     List<TWGoodsTypeInstance> list = new List<TWGoodsTypeInstance>();
-                    CommonPacket.ReadGoodsJson(list, tutoReward_json);
+                    CommonPacket.ParseRewardList(list, tutoReward_json);
                     foreach (TWGoodsTypeInstance item in list)
                     {
                         if (item.type == TWGoodsType.Type.Unit)
@@ -86,7 +85,7 @@ namespace TWPacket
                                     // The summon result is shown only when the gacha result popup
                                     // is on top. This call passes 1, and the crystal case passes
                                     // 2. item.data must be a TWUnitInstance, or the cast throws.
-                                    if (Game.TopSubGameState == Game.SUB_GAME_STATE.GACHARESULT_POPUP)
+                                    if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_CLASS_UP_UI)
                                     {
                                         ClassUpUIPopupState.gachaResult_SummonHeroTutorial((TWUnitInstance)item.data, 1, null);
                                     }
@@ -96,7 +95,7 @@ namespace TWPacket
                                 {
                                     TutorialInstance tutorialInstance2 = Game.tutorialInstanceDic[112L];
                                     tutorialInstance2.ItemID = item.id;
-                                    if (Game.TopSubGameState == Game.SUB_GAME_STATE.GACHARESULT_POPUP)
+                                    if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_CLASS_UP_UI)
                                     {
                                         ClassUpUIPopupState.gachaResult_SummonHeroTutorial((TWUnitInstance)item.data, 2, null);
                                     }

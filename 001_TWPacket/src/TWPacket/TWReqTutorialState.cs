@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using TWNet;
 using GarsaTo;
 
 namespace TWPacket
@@ -22,7 +21,7 @@ namespace TWPacket
         /// <returns>
         /// 만들고자 하는 json.
         /// </returns>
-        public JSONObject MakePacketJsonData(JSONObject sending_json, params object[] args)
+        public JSONObject MakePacket(JSONObject sending_json, params object[] args)
         {
             return sending_json;
         }
@@ -32,7 +31,7 @@ namespace TWPacket
         /// </summary>
         /// <param name="responsed_json"> HTTP로 불러운 Json 데이터 넘어옴. </param>
         /// <param name="result"> 통신 결과. </param>
-        public void SetMyData(JSONObject responsed_json, TWNetResult result)
+        public void DealByServerRet(JSONObject responsed_json, TWNetResult result)
         {
             TWReqTutorialState.SetTutorialMyData(responsed_json, result);
         }
@@ -92,6 +91,25 @@ namespace TWPacket
                         tutorialByItemRSCID3.ItemID = n3;
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// tutorial_progress holds one {tutorial_rsc_id, action_count} entry per tutorial; each
+        /// becomes that tutorial's instance in Game.tutorialInstanceDic, keyed by its rsc id.
+        /// </summary>
+        public static void UpdateTutorialProgress(JSONObject tutorial_progress)
+        {
+            for (int i = 0; i < tutorial_progress.Count; i++)
+            {
+                JSONObject progress = tutorial_progress[i];
+                if (progress.type != JSONObject.Type.OBJECT)
+                    continue;
+
+                TutorialInstance tutorialInstance = UnityEngine.ScriptableObject.CreateInstance<TutorialInstance>();
+                tutorialInstance.rsc_id = progress.GetField("tutorial_rsc_id").i;
+                tutorialInstance.action_count = progress.GetField("action_count").i;
+                Game.tutorialInstanceDic[tutorialInstance.rsc_id] = tutorialInstance;
             }
         }
 

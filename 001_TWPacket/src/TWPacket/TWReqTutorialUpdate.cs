@@ -1,4 +1,3 @@
-using TWNet;
 using GarsaTo;
 
 namespace TWPacket
@@ -19,7 +18,7 @@ namespace TWPacket
         /// <returns>
         /// 만들고자 하는 json.
         /// </returns>
-        public JSONObject MakePacketJsonData(JSONObject sending_json, params object[] args)
+        public JSONObject MakePacket(JSONObject sending_json, params object[] args)
         {
             // Sends the request unchanged and ignores the reply, so no local tutorial state
             // changes from it.
@@ -31,7 +30,7 @@ namespace TWPacket
         /// </summary>
         /// <param name="responsed_json"> HTTP로 불러운 Json 데이터 넘어옴. </param>
         /// <param name="result"> 통신 결과. </param>
-        public void SetMyData(JSONObject responsed_json, TWNetResult result)
+        public void DealByServerRet(JSONObject responsed_json, TWNetResult result)
         {
         }
     }

@@ -10,25 +10,25 @@ namespace TWPacket
         /// Both args are unboxed with (long), so callers must pass boxed longs. A boxed int throws
         /// InvalidCastException. args[0] is the main unit id and args[1] is the sub unit id.
         /// </summary>
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
-            json.put("main_unit", (long)args[0]);
-            json.put("sub_unit", (long)args[1]);
+            json.AddField("main_unit", (long)args[0]);
+            json.AddField("sub_unit", (long)args[1]);
 
             return json;
         }
 
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
-            long mainUnitID = json.get("main_unit").n;
-            long subUnitID = json.get("sub_unit").n;
+            long mainUnitID = json.GetField("main_unit").n;
+            long subUnitID = json.GetField("sub_unit").n;
 
             bool isTowerState = true;
 
-            JSONObject eqIds = json.get("delete_equipment_list");
-            CommonPacket.DelEquipment(eqIds);
-            JSONObject jwlIds = json.get("delete_jewel_list");
-            CommonPacket.DelJewel(jwlIds);
+            JSONObject eqIds = json.GetField("delete_equipment_list");
+            CommonPacket.RemoveEquipmentList(eqIds);
+            JSONObject jwlIds = json.GetField("delete_jewel_list");
+            CommonPacket.RemoveJewelList(jwlIds);
 
             // Delete Sub Unit
             UnitManager.DelUnitSameID(subUnitID, false);
@@ -36,14 +36,14 @@ namespace TWPacket
             // Setting User Info
             TWUnitInstance mainUnit = UnitManager.GetUnit(mainUnitID);
             Dictionary<string, float> growthInfo = new Dictionary<string, float>();
-            JSONObject awaken = json.get("awaken_unit");
+            JSONObject awaken = json.GetField("awaken_unit");
             // isFullPower is true only when the awaken value in awaken_unit is exactly 1.
-            mainUnit.isFullPower = ((int)awaken.get("awaken").n == 1 ? true : false);
-            growthInfo.Add("awaken", (int)awaken.get("awaken").n);
+            mainUnit.isFullPower = ((int)awaken.GetField("awaken").n == 1 ? true : false);
+            growthInfo.Add("awaken", (int)awaken.GetField("awaken").n);
 
-            UserStat.MyStat.SetStatByJSON(json.get("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(json.GetField("user_goods_state"));
 
-            HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP) as HeroPubUIPopupState;
+            HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
             if (heroPubUiPopup != null)
             {
                 // The popup gets a growth dictionary holding only "awaken". The handler is cleared
@@ -53,7 +53,7 @@ namespace TWPacket
             }
 
             SkillUpgradeDisplayPopupState skillUpDisplayPopup =
-                Game.GetSubGSO(Game.SUB_GAME_STATE.SKILL_UPGRADE_DISPLAY_POPUP) as SkillUpgradeDisplayPopupState;
+                Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_UPGRADE_DISPLAY_POPUP) as SkillUpgradeDisplayPopupState;
             skillUpDisplayPopup.SetSkillStepUpInfo(mainUnit);
         }
     }

@@ -7,14 +7,14 @@ namespace TWPacket
         /// <summary>
         /// args[0] must be a boxed long. Nothing from the response is applied locally.
         /// </summary>
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
-            json.put("boss_unit_id", (long)args[0]);
+            json.AddField("boss_unit_id", (long)args[0]);
             
             return json;
         }
 
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
         }
     }

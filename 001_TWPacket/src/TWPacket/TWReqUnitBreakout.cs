@@ -10,49 +10,49 @@ using GarsaTo;
         /// Only one sub unit id is taken from args[1], but it is sent wrapped in an array under
         /// sub_unit.
         /// </summary>
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
-            json.put("main_unit", (long)args[0]);
+            json.AddField("main_unit", (long)args[0]);
             
-            JSONObject subID = JSONObjectPool.Instance;
+            JSONObject subID = JSONObjectPool.Get();
             subID.Add((long)args[1]);
             
-            json.put("sub_unit", subID);
+            json.AddField("sub_unit", subID);
 
             return json;
         }
         
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
-            int mainUnitID = (int)json.get("main_unit").n;
+            int mainUnitID = (int)json.GetField("main_unit").n;
 
             bool isTowerState = true;
 
-            JSONObject subArray = json.get("sub_unit");
+            JSONObject subArray = json.GetField("sub_unit");
             // The sub units are removed before the main unit is updated from breakout_unit.
             DelSubUnit(subArray);
 
-            JSONObject eqIds = json.get("delete_equipment_list");
-            CommonPacket.DelEquipment(eqIds);
-            JSONObject jwlIds = json.get("delete_jewel_list");
-            CommonPacket.DelJewel(jwlIds);
+            JSONObject eqIds = json.GetField("delete_equipment_list");
+            CommonPacket.RemoveEquipmentList(eqIds);
+            JSONObject jwlIds = json.GetField("delete_jewel_list");
+            CommonPacket.RemoveJewelList(jwlIds);
 
             // Setting User Info
             TWUnitInstance mainUnitInfo = UnitManager.GetUnit(mainUnitID);
             Dictionary<string, float> growthInfo = new Dictionary<string, float>();
-            JSONObject upUnit = json.get("breakout_unit");
+            JSONObject upUnit = json.GetField("breakout_unit");
 
             int oldLv = mainUnitInfo.level;
-            mainUnitInfo.level = (int)upUnit.get("level_max").n;
+            mainUnitInfo.level = (int)upUnit.GetField("level_max").n;
             // "lv" is the gain from raising the level to level_max. For example, level 30 with
             // level_max 40 gives 10.
             growthInfo.Add("lv", mainUnitInfo.level - oldLv);
 
-            mainUnitInfo.breakOutCount = (int)upUnit.get("breakout_cnt").n;
+            mainUnitInfo.breakOutCount = (int)upUnit.GetField("breakout_cnt").n;
 
-            UserStat.MyStat.SetStatByJSON(json.get("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(json.GetField("user_goods_state"));
 
-            HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP) as HeroPubUIPopupState;
+            HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
             if (heroPubUiPopup != null)
             {
                 heroPubUiPopup.returnHandler(new NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>>(isTowerState, mainUnitInfo, growthInfo));

@@ -2,12 +2,12 @@ namespace TWPacket
 {
     public class TWReqUnitCollectionList : IProtocol
     {
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
             return json;
         }
 
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
             ResponseUnitCollectionList(json, result);
         }
@@ -18,8 +18,8 @@ namespace TWPacket
         /// </summary>
         public static void ResponseUnitCollectionList(JSONObject json, TWNetResult result)
         {
-            JSONObject unitCollectionArray = json.get("unit_collection");
-            JSONObject unitMasterArray = json.get("unit_master");
+            JSONObject unitCollectionArray = json.GetField("unit_collection");
+            JSONObject unitMasterArray = json.GetField("unit_master");
 
             GeneralData data = GeneralData.GetGeneralData();
 

@@ -10,9 +10,9 @@ namespace TWPacket
         /// Drains Game.newUnitSetForCollection. Each queued unit's rsc_id is sent, and the set is
         /// cleared before any reply. Units queued after this go out with the next request.
         /// </summary>
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
-            JSONObject unitRscIdArray = JSONObjectPool.Instance;
+            JSONObject unitRscIdArray = JSONObjectPool.Get();
 
             foreach (TWUnitInstance newUnit in Game.newUnitSetForCollection)
             {
@@ -21,15 +21,15 @@ namespace TWPacket
 
             Game.newUnitSetForCollection.Clear();
 
-            json.put("unit_rsc_id", unitRscIdArray);
+            json.AddField("unit_rsc_id", unitRscIdArray);
 
             return json;
         }
 
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
             //< 서버에 저장된 도감 업데이트
-            JSONObject unitRscIdArray = json.get("unit_rsc_id");
+            JSONObject unitRscIdArray = json.GetField("unit_rsc_id");
             GeneralData data = GeneralData.GetGeneralData();
             HashSet<int> newRscIDs = data.NewCollectedRscIDs;
             HashSet<int> collectedRscIDs = data.CollectedRscIDs;
@@ -64,19 +64,19 @@ namespace TWPacket
             // A reward is sent only when a count changed, and the amount is the delta. For
             // example, 12 before and 14 after rewards 2.
             if (oldEarthAttrCount != newEarthAttrCount)
-                AchievementManager.RewardAchievement(Achievement.PURPOSE_TYPE.EARTH_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.EARTH) - oldEarthAttrCount);
+                AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.EARTH_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.EARTH) - oldEarthAttrCount);
 
             if (oldWindAttrCount != newWindAttrCount)
-                AchievementManager.RewardAchievement(Achievement.PURPOSE_TYPE.WIND_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.WIND) - oldWindAttrCount);
+                AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.WIND_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.WIND) - oldWindAttrCount);
 
             if (oldWaterAttrCount != newWaterAttrCount)
-                AchievementManager.RewardAchievement(Achievement.PURPOSE_TYPE.WATER_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.WATER) - oldWaterAttrCount);
+                AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.WATER_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.WATER) - oldWaterAttrCount);
 
             if (oldFireAttrCount != newFireAttrCount)
-                AchievementManager.RewardAchievement(Achievement.PURPOSE_TYPE.FIRE_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.FIRE) - oldFireAttrCount);
+                AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.FIRE_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.FIRE) - oldFireAttrCount);
 
             if (oldDarkAttrCount != newDarkAttrCount)
-                AchievementManager.RewardAchievement(Achievement.PURPOSE_TYPE.DARK_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.DARK) - oldDarkAttrCount);
+                AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.DARK_BOOK, data.GetCollectionCountByAttribute(Unit.AttributeType.DARK) - oldDarkAttrCount);
         }
     }
 }

@@ -10,12 +10,12 @@ namespace TWPacket
         /// args[0] is the evo type (int) and args[1] is the next quality (int). args[2] must be a
         /// List&lt;long&gt; of fusion unit ids, read only for UNIT_EVOLUTION and UNIT_COMBINE.
         /// </summary>
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
-            json.put("type", (int)args[0]);
-            json.put("next_quality", (int)args[1]);
+            json.AddField("type", (int)args[0]);
+            json.AddField("next_quality", (int)args[1]);
             
-            JSONObject fusionArray = JSONObjectPool.Instance;
+            JSONObject fusionArray = JSONObjectPool.Get();
             if ((int)args[0] == (int)Unit.EvoType.UNIT_EVOLUTION || (int)args[0] == (int)Unit.EvoType.UNIT_COMBINE)
             {
                 List<long> ids = (List<long>)args[2];
@@ -28,18 +28,18 @@ namespace TWPacket
                 }
             }
             // fusion_unit is always sent, as an empty array for other types.
-            json.put("fusion_unit", fusionArray);
+            json.AddField("fusion_unit", fusionArray);
 
             return json;
         }
 
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
-            int type = (int)json.get("type").n;
+            int type = (int)json.GetField("type").n;
             // Fusion units are removed locally only for the two types that sent them.
             if (type == (int)Unit.EvoType.UNIT_EVOLUTION || type == (int)Unit.EvoType.UNIT_COMBINE)
             {
-                JSONObject fusionArray = json.get("fusion_unit");
+                JSONObject fusionArray = json.GetField("fusion_unit");
                 for (int i = 0; i < fusionArray.Count; i++)
                 {
                     int delSubUnit = (int)fusionArray[i].n;
@@ -47,16 +47,16 @@ namespace TWPacket
                 }
             }
 
-            JSONObject eqIds = json.get("delete_equipment_list");
-            CommonPacket.DelEquipment(eqIds);
-            JSONObject jwlIds = json.get("delete_jewel_list");
-            CommonPacket.DelJewel(jwlIds);
+            JSONObject eqIds = json.GetField("delete_equipment_list");
+            CommonPacket.RemoveEquipmentList(eqIds);
+            JSONObject jwlIds = json.GetField("delete_jewel_list");
+            CommonPacket.RemoveJewelList(jwlIds);
 
             TWUnitInstance addMainUnit = null;
-            JSONObject ret = json.get("gacha_unit");
+            JSONObject ret = json.GetField("gacha_unit");
             // The resulting unit is built from gacha_unit into addMainUnit through the ref
             // argument, then added to the game.
-            CommonPacket.ParseFullUnit(ret, ref addMainUnit, Game.equipmentInstanceDic);
+            CommonPacket.ParseUnit(ret, ref addMainUnit, Game.equipmentInstanceDic);
             Game.AddUnitInstance(addMainUnit, false);
             // If the collection queue is non-empty after adding, a collection sync is requested at
             // once, and that request empties the queue.
@@ -71,31 +71,31 @@ namespace TWPacket
             {
                 case (int)Unit.EvoType.UNIT_EVOLUTION:
                     {
-                        HeroPubUIPopupState heroPubUiPopup1 = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP) as HeroPubUIPopupState;
+                        HeroPubUIPopupState heroPubUiPopup1 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
                         if (heroPubUiPopup1 != null)
                         {
                             heroPubUiPopup1.newUnitInstance = addMainUnit;
                             heroPubUiPopup1.returnHandler(new NordaZa.Tuple<bool, TWUnitInstance>(true, addMainUnit));
                             heroPubUiPopup1.returnHandler = null;
                         }
-                        AchievementManager.RewardAchievement(Achievement.PURPOSE_TYPE.EVOLUTION_UNIT, 1);
+                        AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.EVOLUTION_UNIT, 1);
                     }
                     break;
                 case (int)Unit.EvoType.UNIT_COMBINE:
                     {
-                        HeroPubUIPopupState heroPubUiPopup2 = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP) as HeroPubUIPopupState;
+                        HeroPubUIPopupState heroPubUiPopup2 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
                         if (heroPubUiPopup2 != null)
                         {
                             heroPubUiPopup2.newUnitInstance = addMainUnit;
                             heroPubUiPopup2.returnHandler(new NordaZa.Tuple<bool, TWUnitInstance>(true, addMainUnit));
                             heroPubUiPopup2.returnHandler = null;
                         }
-                        AchievementManager.RewardAchievement(Achievement.PURPOSE_TYPE.EVOLUTION_UNIT, 1);
+                        AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.EVOLUTION_UNIT, 1);
                     }
                     break;
             }
 
-            UserStat.MyStat.SetStatByJSON(json.get("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(json.GetField("user_goods_state"));
             UserStat.Update_UserStatUI(UserStat.MyStat);
             // Chat is notified for neither rival nor raid bosses. Monsters need quality 4 or more,
             // and all other units need 5 or more. A quality 4 monster notifies, but a quality 4

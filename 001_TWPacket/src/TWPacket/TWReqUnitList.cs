@@ -2,12 +2,12 @@ namespace TWPacket
 {
     public class TWReqUnitList : IProtocol
     {
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
             return json;
         }
 
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
             ResponseUnitList(json, result);
         }
@@ -18,8 +18,8 @@ namespace TWPacket
         /// </summary>
         public static void ResponseUnitList(JSONObject json, TWNetResult result)
         {
-            JSONObject unitArray = json.get("unit_list");
-            CommonPacket.ParseFullUnit(unitArray, false);
+            JSONObject unitArray = json.GetField("unit_list");
+            CommonPacket.ParseUnitList(unitArray, false);
         }
     }
 }

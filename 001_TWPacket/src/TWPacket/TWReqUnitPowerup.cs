@@ -6,40 +6,40 @@ namespace TWPacket
 {
     public class TWReqUnitPowerup : IProtocol
     {
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
-            json.put("main_unit", (long)args[0]);
+            json.AddField("main_unit", (long)args[0]);
             
-            JSONObject subID = JSONObjectPool.Instance;
+            JSONObject subID = JSONObjectPool.Get();
             subID.Add((long)args[1]);
             
-            json.put("sub_unit", subID);
+            json.AddField("sub_unit", subID);
 
             // is_tutorial is 1 only while a tutorial is playing and its current process is
             // UnitPowerup. Otherwise it is 0.
-            json.put("is_tutorial", (TutorialManager.IsTutorialPlaying && TutorialManager.CurrentTutorialProcess.type == TutorialManager.TutorialType.UnitPowerup) ? 1 : 0);
+            json.AddField("is_tutorial", (TutorialManager.IsTutorialPlaying && TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.UnitPowerup) ? 1 : 0);
 
             return json;
         }
 
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
-            int mainUnitID = (int)json.get("main_unit").n;
+            int mainUnitID = (int)json.GetField("main_unit").n;
             // The "success" flag is passed to the popup as the first tuple element.
-            bool is_tower = json.get("success").b;
+            bool is_tower = json.GetField("success").b;
 
-            JSONObject upUnit = json.get("powerup_unit");
+            JSONObject upUnit = json.GetField("powerup_unit");
 
-            JSONObject subArray = json.get("sub_unit");
+            JSONObject subArray = json.GetField("sub_unit");
 
-            JSONObject eqIds = json.get("delete_equipment_list");
-            CommonPacket.DelEquipment(eqIds);
-            JSONObject jwlIds = json.get("delete_jewel_list");
-            CommonPacket.DelJewel(jwlIds);
+            JSONObject eqIds = json.GetField("delete_equipment_list");
+            CommonPacket.RemoveEquipmentList(eqIds);
+            JSONObject jwlIds = json.GetField("delete_jewel_list");
+            CommonPacket.RemoveJewelList(jwlIds);
 
             // Goods state and the stat UI are updated before sub units are removed and growth is
             // computed.
-            UserStat.MyStat.SetStatByJSON(json.get("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(json.GetField("user_goods_state"));
             UserStat.Update_UserStatUI(UserStat.MyStat);
 
             DelSubUnit(subArray);
@@ -48,7 +48,7 @@ namespace TWPacket
             Dictionary<string, float> growthInfo = SetUpUserInfo(upUnit, mainUnitID);
             TWUnitInstance MainUnit = UnitManager.GetUnit(mainUnitID);
 
-            HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP) as HeroPubUIPopupState;
+            HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
             if (heroPubUiPopup != null)
             {
                 heroPubUiPopup.returnHandler(new NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>>(is_tower, MainUnit, growthInfo));
@@ -56,7 +56,7 @@ namespace TWPacket
             }
 
             // One POWER_UP_UNIT achievement is counted per response, whatever the success flag.
-            AchievementManager.RewardAchievement(Achievement.PURPOSE_TYPE.POWER_UP_UNIT, 1);
+            AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.POWER_UP_UNIT, 1);
         }
 
         /// <summary>
@@ -95,12 +95,12 @@ namespace TWPacket
             TWUnitInstance updateUnit = UnitManager.GetUnit(mainUnitID);
             Dictionary<string, float> growthInfo = new Dictionary<string, float>();
 
-            updateUnit.id = (long)upUnit.get("unit_id").n;
+            updateUnit.id = (long)upUnit.GetField("unit_id").n;
 
             // 레벨 증가값 계산용
             int beforeLv = updateUnit.limitLv.GetValue();
 
-            updateUnit.powerUpLv = (int)upUnit.get("powerup_lv").n;
+            updateUnit.powerUpLv = (int)upUnit.GetField("powerup_lv").n;
 
             if (updateUnit.limitLv.GetValue() != beforeLv)
             {

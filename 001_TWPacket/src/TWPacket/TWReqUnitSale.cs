@@ -9,9 +9,9 @@ namespace TWPacket
         /// args[0] must be a List&lt;long&gt;. Ids of zero or below are skipped, so the array sent
         /// may be empty.
         /// </summary>
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
-            JSONObject saleArray = JSONObjectPool.Instance;
+            JSONObject saleArray = JSONObjectPool.Get();
             
             List<long> ids = (List<long>)args[0];   
             for (int i = 0; i < ids.Count; ++i)
@@ -23,29 +23,29 @@ namespace TWPacket
                 saleArray.Add(id);
             }
             
-            json.put("sale_unit_list", saleArray);
+            json.AddField("sale_unit_list", saleArray);
 
             return json;
         }
 
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
             //< 판매된 유닛 정보를 UI 조건에 맞춰 변경시키고,
-            JSONObject delIds = json.get("sale_unit_list");
+            JSONObject delIds = json.GetField("sale_unit_list");
             DelUnit(delIds);
 
-            JSONObject eqIds = json.get("delete_equipment_list");
-            CommonPacket.DelEquipment(eqIds);
-            JSONObject jwlIds = json.get("delete_jewel_list");
-            CommonPacket.DelJewel(jwlIds);
+            JSONObject eqIds = json.GetField("delete_equipment_list");
+            CommonPacket.RemoveEquipmentList(eqIds);
+            JSONObject jwlIds = json.GetField("delete_jewel_list");
+            CommonPacket.RemoveJewelList(jwlIds);
 
-            UserStat.MyStat.SetStatByJSON(json.get("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(json.GetField("user_goods_state"));
 
             // The handler is called with null only when the hero popup is the top sub state, not
             // merely stacked.
-            if (Game.TopSubGameState == Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP)
+            if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI)
             {
-                HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP) as HeroPubUIPopupState;
+                HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
                 heroPubUiPopup.returnHandler(null);
                 heroPubUiPopup.returnHandler = null;
             }

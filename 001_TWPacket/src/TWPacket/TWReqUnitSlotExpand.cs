@@ -2,27 +2,27 @@ namespace TWPacket
 {
     public class TWReqUnitSlotExpand : IProtocol
     {
-        public JSONObject Request(JSONObject json, params object[] args)
+        public JSONObject MakePacket(JSONObject json, params object[] args)
         {
             return json;
         }
 
-        public void Response(JSONObject json, TWNetResult result)
+        public void DealByServerRet(JSONObject json, TWNetResult result)
         {
             // The slot total comes from cur_unit_total_slot and is applied before the goods state.
-            UserStat.MyStat.PaidSlotCount = (int)json.get("cur_unit_total_slot").n;
+            UserStat.MyStat.PaidSlotCount = (int)json.GetField("cur_unit_total_slot").n;
 
-            UserStat.MyStat.SetStatByJSON(json.get("user_goods_state"));
+            UserStat.MyStat.SetStatByJSON(json.GetField("user_goods_state"));
 
             // 강화 팝업에서 확장을 시도한 경유 ui 갱신 
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP))
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
             {
-                HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.HERO_PUBLIC_UI_POPUP) as HeroPubUIPopupState;
+                HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
                 heroPubUiPopup.__StackWarpper();
             }
-            else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ARENA_UI_POPUP))
+            else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
             {
-                ArenaUIPopupState arenaUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.ARENA_UI_POPUP) as ArenaUIPopupState;
+                ArenaUIPopupState arenaUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
                 if (arenaUiPopup.curPanel != null)
                 {
                     if (arenaUiPopup.curPanel is ArenaDefencePartyPanel)
@@ -31,9 +31,9 @@ namespace TWPacket
                     }
                 }
             }
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PARTY_SELECT_UI_POPUP))
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI))
             {
-                PartySelectUIPopupState partySelectUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.PARTY_SELECT_UI_POPUP) as PartySelectUIPopupState;
+                PartySelectUIPopupState partySelectUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState;
                 partySelectUiPopup.SetPartyList();
             }
         }

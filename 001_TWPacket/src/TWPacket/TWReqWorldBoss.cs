@@ -1,6 +1,5 @@
 using System;
 using GarsaTo;
-using WtRSCProtocol;
 using UnityEngine;
 
 namespace TWPacket
@@ -8,12 +7,12 @@ namespace TWPacket
 	public class TWReqBossMatchBossList : IProtocol
 	{
 		
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			// A missing or JSON-null reply leaves all world boss data untouched.
 			if( _json == null ) return;
@@ -47,9 +46,9 @@ namespace TWPacket
 				}
 			
 			// The popup is refreshed only while it is on the sub-state stack.
-			if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.BOSSRAID ) )
+			if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI ) )
 			{
-				BossRaidUIPopupState brups = Game.GetSubGSO(Game.SUB_GAME_STATE.BOSSRAID) as BossRaidUIPopupState;
+				BossRaidUIPopupState brups = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) as BossRaidUIPopupState;
 				brups.UpdateBossListInfo();
 				brups.UpdateRankInfoNoNetwork();
 				brups.UpdateRemainTime();
@@ -59,12 +58,12 @@ namespace TWPacket
 	public class TWReqBossRankStateFriend : IProtocol
 	{
 		
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			if( _json == null ) return;
 			if( _json.type == JSONObject.Type.NULL ) return;
@@ -72,7 +71,7 @@ namespace TWPacket
 			JSONObject _boss_rank_info_friend = _json.GetField( "boss_rank_info_friend" );
 			ParseRankInfoFriend (_boss_rank_info_friend);
 			
-			BossRaidUIPopupState brups = Game.GetSubGSO(Game.SUB_GAME_STATE.BOSSRAID) as BossRaidUIPopupState;
+			BossRaidUIPopupState brups = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) as BossRaidUIPopupState;
 			brups.UpdateRankInfoFriend();
 			brups.lastRankFriendCheckedTime = false;
 		}
@@ -104,7 +103,7 @@ namespace TWPacket
 					info.platformUid = t.GetField( "platform_uid" ).i;
 					info.exp = (int)t.GetField("experience").i;
 					// The level is not sent and is derived from experience.
-					info.level = Util.GetLevelByExp( info.exp );
+					info.level = Util.GetLevelFromExperience( info.exp );
 					
 					Game.bossRaid.friendRankList.Add( info );
 				}
@@ -118,12 +117,12 @@ namespace TWPacket
 	public class TWReqBossRankStateTop : IProtocol
 	{
 		
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			if( _json == null ) return;
 			if( _json.type == JSONObject.Type.NULL ) return;
@@ -156,7 +155,7 @@ namespace TWPacket
 					info.userNick = t.GetField( "nickname" ).str;
 					info.platformUid = t.GetField( "platform_uid" ).i;
 					info.exp = (int)t.GetField("experience").i;
-					info.level = Util.GetLevelByExp( info.exp );
+					info.level = Util.GetLevelFromExperience( info.exp );
 
 					Game.bossRaid.topRankList.Add( info );
 				}
@@ -166,12 +165,12 @@ namespace TWPacket
 	public class TWReqBossUserState : IProtocol
 	{
 		
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			if( _json == null ) return;
 			if( _json.type == JSONObject.Type.NULL ) return;
@@ -205,8 +204,8 @@ namespace TWPacket
 			// The check day is taken from the server's time zone date.
 			GeneralData.GetGeneralData().worldbossInfo.lastCheckDayOfYear = TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear;
 			
-			if( Game.GameState == Game.STATE.MAIN_GAME ) {
-				if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.DUNGEON_WORLD_BOSS ) ) {
+			if( Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY ) {
+				if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI ) ) {
 					GameObject dungeonObject =
 						UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.SPECIAL_WORLD_BOSS, 0 );
 					if( dungeonObject != null ) {
@@ -218,7 +217,7 @@ namespace TWPacket
 				}
 			}
 
-			if( UserDataManager.MyUserData.blockUnconnectedPush == false && Game.bossRaid.refreshRemainTime > 7200 ) {
+			if( UserDataManager.GetCurrentUserData.blockUnconnectedPush == false && Game.bossRaid.refreshRemainTime > 7200 ) {
 				// Unregistering first leaves only one end notice pending. The notice is set only
 				// when pushes are allowed and refreshRemainTime exceeds 7200.
 				PushManager.UnRegisterLocalPush( PushManager.PUSH_TYPE.BOSSRAID_END );
@@ -229,12 +228,12 @@ namespace TWPacket
 	public class TWReqBossUserStateNoti : IProtocol
 	{
 		
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			JSONObject userInfo = _json.GetField("rank_user_info");
 			if( userInfo.type == JSONObject.Type.OBJECT )
@@ -249,12 +248,12 @@ namespace TWPacket
 	public class TWReqRankRewardBoss : IProtocol
 	{
 		
-		public JSONObject Request( JSONObject _in, params object[] _arg )
+		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			return _in;
 		}
 		
-		public void Response( JSONObject _json, TWNetResult p )
+		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			if( _json == null ) {
 				return;

@@ -1,4 +1,3 @@
-using WtRSCProtocol;
 using GarsaTo;
 using NordaZa;
 
@@ -11,31 +10,31 @@ namespace TWPacket
             KaKao = 4
         }
 
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject param, params object[] args)
+        public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             // media_id is always KaKao (4), the only defined value.
-            param.__ndbc1b4c900ffe48d575b5da5("media_id", (int)INVITE_MEDIA_ID.KaKao);
+            param.SetField("media_id", (int)INVITE_MEDIA_ID.KaKao);
 
-            NordaZa.JSONObject uIdList;
-            // args[0] must be a NordaZa.JSONObject, a different type from the JSONObject used
-            // for param. Each qyk element's qye is copied into a new array.
-            uIdList = (NordaZa.JSONObject)args[0];
+            JSONObject uIdList;
+            // args[0] must be the hub's receivers array. Each receiver's uid string is copied into
+            // a new array.
+            uIdList = (JSONObject)args[0];
 
             JSONObject uIdListArray;
-            uIdListArray = JSONObjectPool.mbi();
+            uIdListArray = JSONObjectPool.Get();
             
-            for (int i = 0; i < uIdList.qyk.Count; i = i + 1)
+            for (int i = 0; i < uIdList.list.Count; i = i + 1)
             {
-                uIdListArray.__n4bf5122f344554c53bde2ebb(uIdList.qyk[i].qye);
+                uIdListArray.Add(uIdList.list[i].str);
             }
 
-            param.__ndbc1b4c900ffe48d575b5da5("media_guest_uid_list", uIdListArray);
+            param.SetField("media_guest_uid_list", uIdListArray);
 
             return param;
         }
 
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject result, TWNetResult response)
+        public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             return;
         }

@@ -5,13 +5,13 @@ namespace TWPacket
 {
     public class TWReqBattleContinue : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
-            a.__ndbc1b4c900ffe48d575b5da5("stage_id", (int)b[0]);
+            a.SetField("stage_id", (int)b[0]);
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             UserStat.MyStat.Crystal -= GeneralData.GetGeneralData().BattleContinueCost;
             Battle.psr.bai(Battle.BATTLE_STATE.Continue);
@@ -20,23 +20,23 @@ namespace TWPacket
 
     public class TWReqBattleEnemyList : IProtocol
     {
-        public JSONObject __n4bf5122f344554c53bde2ebb(JSONObject a, params object[] b)
+        public JSONObject MakePacket(JSONObject a, params object[] b)
         {
-            a.__ndbc1b4c900ffe48d575b5da5("stage_id", (int)b[0]);
-            a.__ndbc1b4c900ffe48d575b5da5("floor", (int)b[1]);
+            a.SetField("stage_id", (int)b[0]);
+            a.SetField("floor", (int)b[1]);
             return a;
         }
 
-        public void __ndbc1b4c900ffe48d575b5da5(JSONObject a, TWNetResult b)
+        public void DealByServerRet(JSONObject a, TWNetResult b)
         {
-            JSONObject jsonBattleEnemy = a.mpl("battle_enemy");
-            CommonPacket.esp(jsonBattleEnemy, ref Game.TOTEnemy);
+            JSONObject jsonBattleEnemy = a.GetField("battle_enemy");
+            CommonPacket.ParseWaveList(jsonBattleEnemy, ref Game.TOTEnemy);
 
             Battle.awq.auz();
 
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.POPUP_STAGE_ENTER_N))
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI))
             {
-                TowerOfTreasureUIPopupState totUIpopup = Game.GetSubGSO(Game.SUB_GAME_STATE.POPUP_STAGE_ENTER_N) as TowerOfTreasureUIPopupState;
+                TowerOfTreasureUIPopupState totUIpopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI) as TowerOfTreasureUIPopupState;
                 totUIpopup.jew();
             }
         }

@@ -1,4 +1,3 @@
-using TWNet;
 
 namespace TWPacket
 {
@@ -18,7 +17,7 @@ namespace TWPacket
         /// <returns>
         /// 만들고자 하는 json.
         /// </returns>
-        public JSONObject MakePacketJsonData(JSONObject sending_json, params object[] args)
+        public JSONObject MakePacket(JSONObject sending_json, params object[] args)
         {
             // Sends the request with no extra fields and ignores the reply. Any effect comes only
             // from making the call.
@@ -30,7 +29,7 @@ namespace TWPacket
         /// </summary>
         /// <param name="responsed_json"> HTTP로 불러운 Json 데이터 넘어옴. </param>
         /// <param name="result"> 통신 결과. </param>
-        public void SetMyData(JSONObject responsed_json, TWNetResult result)
+        public void DealByServerRet(JSONObject responsed_json, TWNetResult result)
         {
         }
 

@@ -1,0 +1,2 @@
+// Stand-in for EZ GUI's drag-and-drop delegate.
+public delegate void EZDragDropDelegate(EZDragDropParams parms);

@@ -1,0 +1,43 @@
+// Stand-in for the DRATADEX Mercury (notice and event board) plugin. There are no notices here: showing a
+// board opens nothing, and a badge request is never answered, as the native side does when nothing is
+// unread.
+using UnityEngine;
+
+public class DRATADEXMercuryPlugin : MonoBehaviour
+{
+	public void createPlugin()
+	{
+	}
+
+	public void setCallback(IMercuryCallback callback)
+	{
+	}
+
+	public void setIsUsingStaging(bool staging)
+	{
+	}
+
+	public void setLog(bool log)
+	{
+	}
+
+	public void setUid(string uid)
+	{
+	}
+
+	public void mercuryShowEx(string uid, int showType, string gameIdentify)
+	{
+	}
+
+	public void mercuryGetBadge(int badgeType)
+	{
+	}
+
+	public void setPaused()
+	{
+	}
+
+	public void setResumed()
+	{
+	}
+}

@@ -1,0 +1,180 @@
+// Stands in for the Unity engine: the legacy Animation component, its states, clips and events. Nothing is animated here: playing completes at once.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class Animation : Behaviour, IEnumerable
+	{
+		private readonly List<AnimationState> m_states = new List<AnimationState>();
+
+		public AnimationClip clip { get; set; }
+
+		public bool playAutomatically { get; set; } = true;
+
+		public WrapMode wrapMode { get; set; }
+
+		public bool animatePhysics { get; set; }
+
+		/// <summary>Playing completes at once, so nothing is ever still playing.</summary>
+		public bool isPlaying { get { return false; } }
+
+		/// <summary>
+		/// The state of a clip, or null when there is none. On a placeholder object (a prefab that isn't
+		/// written) the state of a clip asked for is created blank.
+		/// </summary>
+		public AnimationState this[string name]
+		{
+			get
+			{
+				AnimationState s = m_states.Find(x => x.name == name);
+				if (s == null && gameObject != null && gameObject.m_placeholder)
+				{
+					AddClip(new AnimationClip { name = name }, name);
+					s = m_states.Find(x => x.name == name);
+				}
+				return s;
+			}
+		}
+
+		public void AddClip(AnimationClip clip, string newName)
+		{
+			RemoveClip(newName);
+			m_states.Add(new AnimationState(clip, newName));
+			if (this.clip == null) this.clip = clip;
+		}
+
+		public void RemoveClip(string clipName) { m_states.RemoveAll(x => x.name == clipName); }
+
+		public void RemoveClip(AnimationClip clip) { m_states.RemoveAll(x => x.clip == clip); }
+
+		public AnimationClip GetClip(string name) { return this[name]?.clip; }
+
+		public int GetClipCount() { return m_states.Count; }
+
+		public bool IsPlaying(string name) { return false; }
+
+		public bool Play() { return Play(PlayMode.StopSameLayer); }
+
+		public bool Play(PlayMode mode)
+		{
+			if (clip == null) return false;
+			return Play(clip.name, mode);
+		}
+
+		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
+
+		public bool Play(string animation, PlayMode mode)
+		{
+			AnimationState s = this[animation];
+			if (s == null) return false;
+			s.time = s.length;
+			return true;
+		}
+
+		public void CrossFade(string animation) { Play(animation); }
+
+		public void CrossFade(string animation, float fadeLength) { Play(animation); }
+
+		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
+
+		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
+
+		public AnimationState PlayQueued(string animation, QueueMode queue) { return PlayQueued(animation, queue, PlayMode.StopSameLayer); }
+
+		public AnimationState PlayQueued(string animation, QueueMode queue, PlayMode mode)
+		{
+			Play(animation, mode);
+			return this[animation];
+		}
+
+		public void Blend(string animation) { Play(animation); }
+
+		public void Blend(string animation, float targetWeight) { Play(animation); }
+
+		public void Blend(string animation, float targetWeight, float fadeLength) { Play(animation); }
+
+		public void Stop() { }
+
+		public void Stop(string name) { }
+
+		public void Rewind() { foreach (AnimationState s in m_states) s.time = 0f; }
+
+		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
+
+		public void Sample() { }
+
+		public IEnumerator GetEnumerator() { return m_states.ToArray().GetEnumerator(); }
+	}
+
+	public sealed class AnimationState
+	{
+		internal AnimationState(AnimationClip clip, string name)
+		{
+			this.clip = clip;
+			this.name = name;
+			wrapMode = clip != null ? clip.wrapMode : WrapMode.Default;
+		}
+
+		/// <summary>True for a state that exists, as the engine's tracked references convert.</summary>
+		public static implicit operator bool(AnimationState exists) { return exists != null; }
+
+		internal AnimationState Copy()
+		{
+			return new AnimationState(clip, name) { enabled = enabled, weight = weight, wrapMode = wrapMode, time = time, speed = speed, layer = layer, blendMode = blendMode };
+		}
+
+		public AnimationClip clip { get; private set; }
+		public string name { get; set; }
+		public bool enabled { get; set; }
+		public float weight { get; set; }
+		public WrapMode wrapMode { get; set; }
+		public float time { get; set; }
+		public float speed { get; set; } = 1f;
+		public int layer { get; set; }
+		public AnimationBlendMode blendMode { get; set; }
+		public float length { get { return clip != null ? clip.length : 0f; } }
+
+		public float normalizedTime
+		{
+			get { return length > 0f ? time / length : 1f; }
+			set { time = value * length; }
+		}
+
+		public float normalizedSpeed
+		{
+			get { return length > 0f ? speed / length : speed; }
+			set { speed = value * length; }
+		}
+	}
+
+	public sealed class AnimationClip : Object
+	{
+		private readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+
+		public float length { get; set; }
+		public float frameRate { get; set; } = 60f;
+		public WrapMode wrapMode { get; set; }
+		public bool legacy { get; set; } = true;
+
+		public AnimationEvent[] events
+		{
+			get { return m_events.ToArray(); }
+			set { m_events.Clear(); m_events.AddRange(value); }
+		}
+
+		public void AddEvent(AnimationEvent evt) { m_events.Add(evt); }
+	}
+
+	public sealed class AnimationEvent
+	{
+		public string functionName { get; set; }
+		public float time { get; set; }
+		public int intParameter { get; set; }
+		public float floatParameter { get; set; }
+		public string stringParameter { get; set; }
+		public Object objectReferenceParameter { get; set; }
+		public SendMessageOptions messageOptions { get; set; }
+		public AnimationState animationState { get; internal set; }
+	}
+}
