@@ -191,7 +191,7 @@ public class PvPBattleStartState : BattlePrepareState
     /// </summary>
     protected override void __n01ba4719c80b6fe911b091a7()
     {
-        List<BattleEnemyUnitInfo> enemies = Game.BEnemy[0].unitInfoList;
+        List<BattleEnemyUnitInfo> enemies = Game.BEnemy[0].list;
 
         List<DungeonUnit> mondamUnitList = Battle.Instance._dungeonUnitList;
         // Cleared first so repeated calls do not add to old counts.
@@ -199,7 +199,7 @@ public class PvPBattleStartState : BattlePrepareState
 
         foreach (BattleEnemyUnitInfo enemy in enemies)
         {
-            int id = enemy._monster.Info.__n084fed08b978af4d7d196a74;
+            int id = enemy.unitInstance.unitData.__n084fed08b978af4d7d196a74;
 
             // Id 0 is never counted.
             if (id == 0)

@@ -59,7 +59,7 @@ public class SecretBattleStartState : BattlePrepareState
         {
             // The refill notification is rescheduled only after a successful start and only when
             // that push type is enabled.
-            if (UserDataManager.GetCurrentUserData.ifEnabledPush(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
+            if (UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
             {
                 // At or above the default limit, no refill notification is scheduled.
                 if (UserStat.MyStat.Energy < UserStat.MyStat.EnergyDefaultLimit)

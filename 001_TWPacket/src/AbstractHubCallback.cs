@@ -61,7 +61,7 @@ public abstract class AbstractHubCallback
         
         if(Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
         {
-            Battle.instance.SetBattleState(Battle.BATTLE_STATE.QUIT);
+            Battle.Instance.SetBattleState(Battle.BATTLE_STATE.QUIT);
         }
         
         Game.LogoutSeq(true, true);

@@ -93,7 +93,7 @@ public class TutorialBossBattleStartState : BattlePrepareState
 
     private void LoadNewMap()
     {
-        Battle.instance.MakeWave(1);
+        Battle.Instance.MakeWave(1);
     }
 
     protected override void MakeWave()

@@ -7,9 +7,9 @@ public class AccountChangePopupState : PopupState
 	private AccountInfo currentAccountInfo;
 	private Transform mortgageAccountGUIPopup;
 	private bool achieveUser;
-	private BTButton currentGameUserButton;
-	private BTButton prevGameUserButton;
-	private BTButton inputButton;
+	private UIButton currentGameUserButton;
+	private UIButton prevGameUserButton;
+	private UIButton inputButton;
 	private int selectedAccount;
 
 	public AccountChangePopupState()
@@ -31,13 +31,13 @@ public class AccountChangePopupState : PopupState
 	/// selectedAccount is 0 while nothing is chosen, 1 for the current data (left frame) and 2 for
 	/// the previous data (right frame).
 	/// </summary>
-	public override void Enter()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		this.isInputBlocked = true;
 		// Starts with no choice on every entry, so the select button stays disabled until the
 		// player taps a frame.
 		this.selectedAccount = 0;
-		this.mortgageAccountGUIPopup = this.popupRoot.transform.Find("Popup867x428");
+		this.mortgageAccountGUIPopup = this.contents.transform.transform.Find("Popup867x428");
 		// Pass 0 fills the left frame from the current account and pass 1 fills the right frame
 		// from the previous one. Each uses the same four rows: level, paid green pass, max speed,
 		// max round.
@@ -67,29 +67,29 @@ public class AccountChangePopupState : PopupState
 				component.Text = this.prevAccountInfo.MaxRound.ToString();
 			}
 		}
-		this.currentGameUserButton = this.mortgageAccountGUIPopup.Find("02Button_Left/Frame").gameObject.GetComponent<BTButton>();
+		this.currentGameUserButton = this.mortgageAccountGUIPopup.Find("02Button_Left/Frame").gameObject.GetComponent<UIButton>();
 		this.currentGameUserButton.SetInputDelegate(Control_InputDelegate);
-		this.prevGameUserButton = this.mortgageAccountGUIPopup.Find("03Button_Right/Frame").gameObject.GetComponent<BTButton>();
+		this.prevGameUserButton = this.mortgageAccountGUIPopup.Find("03Button_Right/Frame").gameObject.GetComponent<UIButton>();
 		this.prevGameUserButton.SetInputDelegate(Control_InputDelegate);
-		this.inputButton = this.mortgageAccountGUIPopup.Find("04Button/Button_Input").gameObject.GetComponent<BTButton>();
+		this.inputButton = this.mortgageAccountGUIPopup.Find("04Button/Button_Input").gameObject.GetComponent<UIButton>();
 		this.inputButton.SetInputDelegate(DataSelect_control);
 		this.inputButton.controlIsEnabled = false;
-		BTButton cancelButton = this.mortgageAccountGUIPopup.Find("04Button/Button_Cancel").gameObject.GetComponent<BTButton>();
+		UIButton cancelButton = this.mortgageAccountGUIPopup.Find("04Button/Button_Cancel").gameObject.GetComponent<UIButton>();
 		cancelButton.SetInputDelegate(Cancel_control);
 	}
 
-	public override void SetStaticUI()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/01Title/Text_Title", TitleText.GetText("AccountChangePopupState_AccountChange"));
-		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/01Title/Text_Time", TitleText.GetText("AccountChangePopupState_AlreadyData"));
-		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/02Button_Left/Frame/TextFrame/ButtonText", TitleText.GetText("AccountChangePopupState_CurrentGameData"));
-		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/03Button_Right/Frame/TextFrame/ButtonText", TitleText.GetText("AccountChangePopupState_PrevGameData"));
-		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/04Button/Button_Cancel/ButtonText_Cancel", TitleText.GetText("txt_cancel"));
-		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/04Button/Button_Input/ButtonText_YES", TitleText.GetText("txt_select"));
-		Util.SetLocalize(this.popupRoot.transform, "Popup867x428/04Button/Text_Time", TitleText.GetText("AccountChangePopupState_GuideDataSelectedForGTP"));
+		Util.SetLocalize(this.contents.transform.transform, "Popup867x428/01Title/Text_Title", TitleText.GetText("AccountChangePopupState_AccountChange"));
+		Util.SetLocalize(this.contents.transform.transform, "Popup867x428/01Title/Text_Time", TitleText.GetText("AccountChangePopupState_AlreadyData"));
+		Util.SetLocalize(this.contents.transform.transform, "Popup867x428/02Button_Left/Frame/TextFrame/ButtonText", TitleText.GetText("AccountChangePopupState_CurrentGameData"));
+		Util.SetLocalize(this.contents.transform.transform, "Popup867x428/03Button_Right/Frame/TextFrame/ButtonText", TitleText.GetText("AccountChangePopupState_PrevGameData"));
+		Util.SetLocalize(this.contents.transform.transform, "Popup867x428/04Button/Button_Cancel/ButtonText_Cancel", TitleText.GetText("txt_cancel"));
+		Util.SetLocalize(this.contents.transform.transform, "Popup867x428/04Button/Button_Input/ButtonText_YES", TitleText.GetText("txt_select"));
+		Util.SetLocalize(this.contents.transform.transform, "Popup867x428/04Button/Text_Time", TitleText.GetText("AccountChangePopupState_GuideDataSelectedForGTP"));
 	}
 
-	public override void OnPopupReset()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 	}
 
@@ -101,12 +101,12 @@ public class AccountChangePopupState : PopupState
 	/// Removes the handlers attached in Enter. The cancel button is not kept in a field, so it is
 	/// found again by path.
 	/// </summary>
-	public override void Exit()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		this.currentGameUserButton.RemoveInputDelegate(Control_InputDelegate);
 		this.prevGameUserButton.RemoveInputDelegate(Control_InputDelegate);
 		this.inputButton.RemoveInputDelegate(DataSelect_control);
-		BTButton cancelButton = this.mortgageAccountGUIPopup.Find("04Button/Button_Cancel").gameObject.GetComponent<BTButton>();
+		UIButton cancelButton = this.mortgageAccountGUIPopup.Find("04Button/Button_Cancel").gameObject.GetComponent<UIButton>();
 		cancelButton.RemoveInputDelegate(Cancel_control);
 	}
 
@@ -116,7 +116,7 @@ public class AccountChangePopupState : PopupState
 		{
 			return;
 		}
-		BTButton sender = ptr.targetObj as BTButton;
+		UIButton sender = ptr.targetObj as UIButton;
 		// Any sender other than the left frame counts as the right frame.
 		if (sender == this.currentGameUserButton)
 		{

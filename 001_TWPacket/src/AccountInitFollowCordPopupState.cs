@@ -9,7 +9,7 @@ public class AccountInitFollowCordPopupState : PopupState
     /// Focus, commit and the input button all route to Insert_CordNumber overloads. Cancel pops
     /// this popup.
     /// </summary>
-    public override void Enter()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         _show = true;
 
@@ -28,7 +28,7 @@ public class AccountInitFollowCordPopupState : PopupState
     /// <summary>
     /// Undoes what Enter set. _field is nulled, so this must only run after Enter.
     /// </summary>
-    public override void Exit()
+    public override void __ne52d9c508c502347344d8c07()
     {
         _field.RemoveFocusDelegate( Insert_CordNumber );
         _field.RemoveCommitDelegate( Insert_CordNumber );

@@ -12,26 +12,26 @@ public class AchieveRewardPopupState : PopupState
 	{
 	}
 
-	public override void Enter()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		this.isInputBlocked = true;
 		// Taps on the button are ignored until the delayed action below sets this after 1 second.
 		this.isSkip = false;
-		this.rewardGUIPopup = this.popupRoot.transform;
-		this.popupRoot.transform.Find("Popup/Button").GetComponent<UIButton>().SetInputDelegate(Control_InputDelegate);
+		this.rewardGUIPopup = this.contents.transform.transform;
+		this.contents.transform.transform.Find("Popup/Button").GetComponent<UIButton>().SetInputDelegate(Control_InputDelegate);
 		// Removes an icon left from an earlier showing, so icons do not pile up under Popup/Icon.
 		if (this.rewardItem != null)
 		{
 			UnityEngine.Object.Destroy(this.rewardItem);
 		}
 		this.rewardItem = null;
-		ParticleSystem components = this.popupRoot.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
+		ParticleSystem components = this.contents.transform.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
 		// Stopping before playing restarts the burst from the beginning on every entry.
 		components.Stop(true);
 		components.Play(true);
 		GameUI.Instance.DelayedAction(delegate
 		{
-			ParticleSystem component = this.popupRoot.transform.Find("Popup/particle_center_loop").GetComponent<ParticleSystem>();
+			ParticleSystem component = this.contents.transform.transform.Find("Popup/particle_center_loop").GetComponent<ParticleSystem>();
 			// After 1 second the one-shot effect is stopped, the looping effect is started and
 			// closing is allowed.
 			components.Stop(true);
@@ -41,11 +41,11 @@ public class AchieveRewardPopupState : PopupState
 		}, 1f);
 	}
 
-	public override void SetStaticUI()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 	}
 
-	public override void OnPopupReset()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 	}
 
@@ -53,7 +53,7 @@ public class AchieveRewardPopupState : PopupState
 	{
 	}
 
-	public override void Exit()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		if (this.rewardItem)
 		{

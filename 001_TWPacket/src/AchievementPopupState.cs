@@ -57,10 +57,10 @@ public class AchievementPopupState : PopupState
 
     public override void __n4bf5122f344554c53bde2ebb()
 	{
-		m_flageDay = transform.Find("AchievementUI/02TopMenu/01Button__Day/Flag_GET").GetComponent<MeshRenderer>();
-		m_flageWeek= transform.Find("AchievementUI/02TopMenu/02Button_Week/Flag_GET").GetComponent<MeshRenderer>();
-		m_flageNormal = transform.Find("AchievementUI/02TopMenu/03Button_Normal/Flag_GET").GetComponent<MeshRenderer>();
-		m_achievementList = transform.Find("AchievementUI/Achievement Scroll List").gameObject.GetComponent<UIScrollList>();
+		m_flageDay = contents.transform.Find("AchievementUI/02TopMenu/01Button__Day/Flag_GET").GetComponent<MeshRenderer>();
+		m_flageWeek= contents.transform.Find("AchievementUI/02TopMenu/02Button_Week/Flag_GET").GetComponent<MeshRenderer>();
+		m_flageNormal = contents.transform.Find("AchievementUI/02TopMenu/03Button_Normal/Flag_GET").GetComponent<MeshRenderer>();
+		m_achievementList = contents.transform.Find("AchievementUI/Achievement Scroll List").gameObject.GetComponent<UIScrollList>();
 
         // The flags must be computed before SettingAchievementTab reads them. The three
         // MeshRenderer lookups above must run before this line, since InitAchievementNoticeFlag
@@ -77,22 +77,22 @@ public class AchievementPopupState : PopupState
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         GameUI.SetVisibleInfoUI(true);
 
-        IUIObject closeButton = transform.Find("AchievementUI/Close Button").gameObject.GetComponent<UIButton>();
+        IUIObject closeButton = contents.transform.Find("AchievementUI/Close Button").gameObject.GetComponent<UIButton>();
         GameUI.SetMethodUIControls(closeButton, "AchievementUICloseButton");
 
-        IUIObject achievementList = transform.Find("AchievementUI/Achievement Scroll List").gameObject.GetComponent<UIScrollList>();
+        IUIObject achievementList = contents.transform.Find("AchievementUI/Achievement Scroll List").gameObject.GetComponent<UIScrollList>();
         GameUI.SetMethodUIControls(achievementList, "AchievementListSelect");
 
-        IUIObject dayTabBtn = transform.Find("AchievementUI/02TopMenu/01Button__Day").gameObject.GetComponent<UIRadioBtn>();
+        IUIObject dayTabBtn = contents.transform.Find("AchievementUI/02TopMenu/01Button__Day").gameObject.GetComponent<UIRadioBtn>();
         GameUI.SetMethodUIControls(dayTabBtn, "AchievementDailyTab");
 
-        IUIObject weekTapBtn = transform.Find("AchievementUI/02TopMenu/02Button_Week").gameObject.GetComponent<UIRadioBtn>();
+        IUIObject weekTapBtn = contents.transform.Find("AchievementUI/02TopMenu/02Button_Week").gameObject.GetComponent<UIRadioBtn>();
         GameUI.SetMethodUIControls(weekTapBtn, "AchievementWeeklyTab");
 
-        IUIObject eventTapBtn = transform.Find("AchievementUI/02TopMenu/03Button_Normal").gameObject.GetComponent<UIRadioBtn>();
+        IUIObject eventTapBtn = contents.transform.Find("AchievementUI/02TopMenu/03Button_Normal").gameObject.GetComponent<UIRadioBtn>();
         GameUI.SetMethodUIControls(eventTapBtn, "AchievementNormalTab");
 
-        IUIObject completedTapBtn = transform.Find("AchievementUI/02TopMenu/04Button_All").gameObject.GetComponent<UIRadioBtn>();
+        IUIObject completedTapBtn = contents.transform.Find("AchievementUI/02TopMenu/04Button_All").gameObject.GetComponent<UIRadioBtn>();
         GameUI.SetMethodUIControls(completedTapBtn, "AchievementCompletedTab");
 
         // Opening the popup clears the achievement notification count.
@@ -104,20 +104,20 @@ public class AchievementPopupState : PopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(transform, "AchievementUI/01Title/01Title/01Title/Text", "AchievementPopupState_Achievement", new object[0]);
-		Util.SetLocalize(transform, "AchievementUI/02TopMenu/01Button__Day/Text", "AchievementPopupState_Daily", new object[0]);
-		Util.SetLocalize(transform, "AchievementUI/02TopMenu/02Button_Week/Text", "AchievementPopupState_Weekly", new object[0]);
-		Util.SetLocalize(transform, "AchievementUI/02TopMenu/03Button_Normal/Text", "AchievementPopupState_Normal", new object[0]);
-        Util.SetLocalize(transform, "AchievementUI/02TopMenu/04Button_All/Text",   "AchievementPopupState_Complete", new object[0]);
+		Util.SetLocalize(contents.transform, "AchievementUI/01Title/01Title/01Title/Text", "AchievementPopupState_Achievement", new object[0]);
+		Util.SetLocalize(contents.transform, "AchievementUI/02TopMenu/01Button__Day/Text", "AchievementPopupState_Daily", new object[0]);
+		Util.SetLocalize(contents.transform, "AchievementUI/02TopMenu/02Button_Week/Text", "AchievementPopupState_Weekly", new object[0]);
+		Util.SetLocalize(contents.transform, "AchievementUI/02TopMenu/03Button_Normal/Text", "AchievementPopupState_Normal", new object[0]);
+        Util.SetLocalize(contents.transform, "AchievementUI/02TopMenu/04Button_All/Text",   "AchievementPopupState_Complete", new object[0]);
 
-		Util.SetLocalize(transform, "AchievementUI/03TitleBox/00PointBox/01Text_Title", "AchievementPopupState_AchievementScore", new object[0]);
-		Util.SetLocalize(transform, "AchievementUI/03TitleBox/01PointBox/01Text_Title", "AchievementPopupState_AchievementScore", new object[0]);
-        Util.SetLocalize(transform, "AchievementUI/05InfoBox/01All/02InfoTEXT", "AchievementPopupState_GuideAchievementRefresh", new object[0]);
+		Util.SetLocalize(contents.transform, "AchievementUI/03TitleBox/00PointBox/01Text_Title", "AchievementPopupState_AchievementScore", new object[0]);
+		Util.SetLocalize(contents.transform, "AchievementUI/03TitleBox/01PointBox/01Text_Title", "AchievementPopupState_AchievementScore", new object[0]);
+        Util.SetLocalize(contents.transform, "AchievementUI/05InfoBox/01All/02InfoTEXT", "AchievementPopupState_GuideAchievementRefresh", new object[0]);
 	}
 
     private void UpdateAchievementLeftTime()
     { 
-        SpriteText label = Util.GetChild<SpriteText>(transform, "AchievementUI/03TitleBox/01PointBox/06TimeLeft");
+        SpriteText label = Util.GetChild<SpriteText>(contents.transform, "AchievementUI/03TitleBox/01PointBox/06TimeLeft");
 
         if (label == null)
         {
@@ -170,8 +170,8 @@ public class AchievementPopupState : PopupState
 
 	private void UpdateAchievementCategoryText()
 	{
-		Transform trInfoPointBox = Util.GetChild<Transform>(transform, "AchievementUI/03TitleBox/00PointBox");
-		Transform trInfoPointBox2 = Util.GetChild<Transform>(transform, "AchievementUI/03TitleBox/01PointBox");
+		Transform trInfoPointBox = Util.GetChild<Transform>(contents.transform, "AchievementUI/03TitleBox/00PointBox");
+		Transform trInfoPointBox2 = Util.GetChild<Transform>(contents.transform, "AchievementUI/03TitleBox/01PointBox");
 		
 		if (trInfoPointBox != null)
 		{
@@ -358,28 +358,28 @@ public class AchievementPopupState : PopupState
 			{
 				if (m_flageNormal.enabled == false)
 				{
-					transform.Find("AchievementUI/02TopMenu/01Button__Day").GetComponent<UIRadioBtn>().Value = true;
+					contents.transform.Find("AchievementUI/02TopMenu/01Button__Day").GetComponent<UIRadioBtn>().Value = true;
 					return ACHIEVEMENT_TAB.DAY;
 					//no notice daily tap move
 				}
 				else
 				{
 					//no notice week tap	normal move
-					transform.Find("AchievementUI/02TopMenu/03Button_Normal").GetComponent<UIRadioBtn>().Value = true;
+					contents.transform.Find("AchievementUI/02TopMenu/03Button_Normal").GetComponent<UIRadioBtn>().Value = true;
 					return ACHIEVEMENT_TAB.NORMAL;
 				}
 			}
 			else
 			{
 				//no notice daily tap	week    move
-				transform.Find("AchievementUI/02TopMenu/02Button_Week").GetComponent<UIRadioBtn>().Value = true;
+				contents.transform.Find("AchievementUI/02TopMenu/02Button_Week").GetComponent<UIRadioBtn>().Value = true;
 				return ACHIEVEMENT_TAB.WEEK;
 			}
 		}
 		else
 		{
 			//notice daily tap
-			transform.Find("AchievementUI/02TopMenu/01Button__Day").GetComponent<UIRadioBtn>().Value = true;
+			contents.transform.Find("AchievementUI/02TopMenu/01Button__Day").GetComponent<UIRadioBtn>().Value = true;
 			return ACHIEVEMENT_TAB.DAY;
 		}
 	}
@@ -766,8 +766,8 @@ public class AchievementPopupState : PopupState
 
         // Both point boxes get the score, because UpdateAchievementCategoryText decides which one
         // is visible.
-        Util.SetLocalize(transform, "AchievementUI/03TitleBox/00PointBox/03Text_PointNumber", MyAchievementInfo.AchievementPoint.ToString());
-        Util.SetLocalize(transform, "AchievementUI/03TitleBox/01PointBox/03Text_PointNumber", MyAchievementInfo.AchievementPoint.ToString());
+        Util.SetLocalize(contents.transform, "AchievementUI/03TitleBox/00PointBox/03Text_PointNumber", MyAchievementInfo.AchievementPoint.ToString());
+        Util.SetLocalize(contents.transform, "AchievementUI/03TitleBox/01PointBox/03Text_PointNumber", MyAchievementInfo.AchievementPoint.ToString());
 
         // The score is reported to the leaderboard on every call that gets past the state checks.
         GameCenterManager.ReportScoreToLeaderBoard(MyAchievementInfo.AchievementPoint);

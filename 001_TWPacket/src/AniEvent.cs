@@ -435,7 +435,7 @@ public sealed class AniEvent : MonoBehaviour
 	// for Event 승천의 기린 Animation Event
 	public void OnEvent_Jump_start()
 	{
-		Battle.instance.battleCanvasRoot.BattleMessage.ShowCutOutText ();
+		Battle.Instance.battleCanvasRoot.BattleMessage.ShowCutOutText ();
     }
 	
 #endregion Sound

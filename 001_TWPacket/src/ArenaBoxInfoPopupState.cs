@@ -7,7 +7,7 @@ public partial class ArenaBoxInfoPopupState : PopupState
     Vector2 mScreeIconsize = new Vector2(60, 65);
 
     public ArenaBoxInfoPopupState() : base() { }
-    public override void EnterState()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         bStartState = true;
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
@@ -20,34 +20,34 @@ public partial class ArenaBoxInfoPopupState : PopupState
             UIComponents_onInputEvent(i);
         }
 
-        UIButton closeButton = mRootWnd.transform.Find("Close_Button").GetComponent<UIButton>();
+        UIButton closeButton = contents.transform.Find("Close_Button").GetComponent<UIButton>();
         // Added on every entry and removed in ExitState, so re-entering does not stack duplicate
         // close handlers.
         closeButton.SetInputDelegate(this.UIComponents_onInputEvent);
     }
-    public override void InitState()
+    public override void __n9d1e0e2d9459d06523ad13e2()
     {
         // 문자열 배치
-        Util.SetLocalize(mRootWnd.transform, "01Title/Text_title", "Common_GetRewardList", new object[0]);
-        Util.SetLocalize(mRootWnd.transform, "01Title/Info", "Common_RewardBox", new object[0]);
+        Util.SetLocalize(contents.transform, "01Title/Text_title", "Common_GetRewardList", new object[0]);
+        Util.SetLocalize(contents.transform, "01Title/Info", "Common_RewardBox", new object[0]);
     }
 
-    public override void LeaveState() // 일반적인 상태 변경으로 인한 해당 상태를 빠져나갈때
+    public override void __n2b4c342f5433ebe591a1da77() // 일반적인 상태 변경으로 인한 해당 상태를 빠져나갈때
     {
         // Keeps the same visibility EnterState set: play controls hidden, info bar shown.
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         GameUI.SetVisibleInfoUI(true, true);
     }
-    public override void ReturnState()
+    public override void __nbeead77994cf573341ec17b5()
     {
     }
 
-    public override void Update()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
     }
-    public override void ExitState()
+    public override void __ne52d9c508c502347344d8c07()
     {
-        UIButton closeButton = mRootWnd.transform.Find("Close_Button").GetComponent<UIButton>();
+        UIButton closeButton = contents.transform.Find("Close_Button").GetComponent<UIButton>();
         closeButton.RemoveInputDelegate(this.UIComponents_onInputEvent); //생성할때 한 작업들을 모두 되돌린다.
     }
     private void UIComponents_onInputEvent(ref POINTER_INFO ptr)

@@ -433,7 +433,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   }
   else
   {
-   UserDataManager.GetCurrentUserData.qgf = sortTypeValue;
+   UserDataManager.GetCurrentUserData.SortTypeOnSummonsUnitList = sortTypeValue;
    this.m_unitScrollList.SortUnitByExporing();
    this.UpdateSortButton();
   }

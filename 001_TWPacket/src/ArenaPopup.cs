@@ -232,7 +232,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
             UnitIcon icon = btn.GetComponent<UnitIcon>();
             if(icon.GetUnit() != null)
             {
-                UnitInfoPopupState.Create(icon.GetUnit(), PopupState.PopupPosition.DefaultConfig, true, null);
+                UnitInfoPopupState.Create(icon.GetUnit(), PopupState.PopupPosition.Center, true, null);
             }
         }
     }

@@ -41,10 +41,10 @@ public class ArenaProcess : AbstractTutorialProcess
                 System.Action action = () =>
                 {
                     VillageSideIconManager.Instance.UnLock(IconType.PVP_Icon);
-                    DungeonGuidePopupState.Init(VillageSideIconManager.Instance.FindIconButton(IconType.PVP_Icon).transform, xOffset: 0, yOffset: 0, curTutorialType: DungeonGuidePopupState.IndicatorType.UpArrow);
+                    DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.PVP_Icon).transform, x: 0, y: 0, type: DungeonGuidePopupState.IndicatorType.ARROW);
                     GameUI.Instance.TutorialUnlock();
                 };
-                GameUI.Instance.ConditionDelayedAction(action, () => (null != VillageSideIconManager.Instance.FindIconButton(IconType.PVP_Icon)));
+                GameUI.Instance.ConditionDelayedAction(action, () => (null != VillageSideIconManager.Instance.GetSideIconObject(IconType.PVP_Icon)));
             }
             break;
         case ArenaProcessStep.MaxLevelBattle:
@@ -63,7 +63,7 @@ public class ArenaProcess : AbstractTutorialProcess
                     // Waits half a second before placing the pointer and unlocking input.
                     GameUI.Instance.DelayedAction(() =>
                     {
-                        DungeonGuidePopupState.Init(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.PVP).transform, xOffset: 0, yOffset: 0, curTutorialType: DungeonGuidePopupState.IndicatorType.UpArrow);
+                        DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.PVP).transform, x: 0, y: 0, type: DungeonGuidePopupState.IndicatorType.ARROW);
                         GameUI.Instance.TutorialUnlock();
                     }, .5f);
                 };
@@ -136,8 +136,8 @@ public class ArenaProcess : AbstractTutorialProcess
     {
         UpdateScripts();
 
-        Battle.instance.Lock();
-        Battle.instance.CheckTouchableTutorial();
+        Battle.Instance.Lock();
+        Battle.Instance.CheckTouchableTutorial();
     }
 
     /// <summary>

@@ -340,7 +340,7 @@ public partial class ArenaUIPopupState : PopupState
 		this.refreshBattleValueBar();
 		// Reopens the tab saved at teardown. Max keeps an unset value of 0 from leaving no tab
 		// open.
-		this.setMyRankingUI(Mathf.Max(UserDataManager.GetCurrentUserData.preArenaSelectTab, 1));
+		this.setMyRankingUI(Mathf.Max(UserDataManager.GetCurrentUserData.arenaTabIndex, 1));
 
 		// The response is not waited on here.
 		if (rank.isRankingReward == false)
@@ -392,7 +392,7 @@ public partial class ArenaUIPopupState : PopupState
 	public override void __ne52d9c508c502347344d8c07()
 	{
 		// Saved before the panels are torn down so the next opening returns to this tab.
-		UserDataManager.GetCurrentUserData.preArenaSelectTab = Mathf.Max(this.tabPanelIndex, 1);
+		UserDataManager.GetCurrentUserData.arenaTabIndex = Mathf.Max(this.tabPanelIndex, 1);
 
 		foreach (var e in this.tabPanels)
 		{

@@ -9,7 +9,7 @@ public class ArenaVisitFriendPopupState : PopupState
     /// Needs SetFriendData(RankerInfo) to have run first, since visitFriendRankerInfo is read here
     /// without a null check.
     /// </summary>
-    public override void Enter()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         _show = true;
 
@@ -37,7 +37,7 @@ public class ArenaVisitFriendPopupState : PopupState
         GameUI.Instance.DelayedAction( () => { Quit_Popup(); }, 0.5f );
     }
 
-    public override void Localize()
+    public override void __n9d1e0e2d9459d06523ad13e2()
     {
         Util.SetLocalize(this.contents.transform, "Popup867x378/Text_Title", "ArenaVisitFriendPopupState_VisitVillage", new object[0]);
         Util.SetLocalize(this.contents.transform, "Popup867x378/Cancel_Button/Text_NO", "Common_No", new object[0]);
@@ -47,17 +47,17 @@ public class ArenaVisitFriendPopupState : PopupState
     /// <summary>
     /// Reapplies the same GUI settings that Enter applied.
     /// </summary>
-    public override void Resume()
+    public override void __nbeead77994cf573341ec17b5()
     {
         GameUI.SetActiveGUI_ON_PLAY_STATE( false );
         GameUI.SetVisibleInfoUI( true, true );
     }
 
-    public override void Pause()
+    public override void __n2b4c342f5433ebe591a1da77()
     {
     }
 
-    public override void Exit()
+    public override void __ne52d9c508c502347344d8c07()
     {
         UIButton confirm_button = contents.transform.Find( "Popup867x378/Confirm_Button" ).GetComponent< UIButton >();
         confirm_button.RemoveInputDelegate( Visit_Friend );

@@ -37,9 +37,9 @@ public class ArtifactProcess : AbstractTutorialProcess
                         TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
                     }
                     else
-                    if (Battle.instance.CurrentDungeon.type == Dungeon.DUNGEON_CATEGORY.TOWER)
+                    if (Battle.Instance.CurrentDungeon.type == Dungeon.DUNGEON_CATEGORY.TOWER)
                     {
-                        Battle.instance.Lock();
+                        Battle.Instance.Lock();
                     }
                 });
             }

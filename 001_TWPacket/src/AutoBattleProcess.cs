@@ -25,13 +25,13 @@ public class AutoBattleProcess : AbstractTutorialProcess
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AUTOBATTLE1);
 			break;
 		case 2:
-			DungeonGuidePopupState.GuidePointingOnly(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT")
-                .transform.Find("OFF"), 0f, 0f, DungeonGuidePopupState.IndicatorType.DownP_Red);
+			DungeonGuidePopupState.SetTouchTargetButton(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT")
+                .transform.Find("OFF"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AUTOBATTLE2);
 			break;
 		case 4:
 			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP, true);
-			DungeonGuidePopupState.GuidePointing(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT")
+			DungeonGuidePopupState.SetTouchTargetButton(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT")
                 .transform.Find("OFF"));
 			break;
 		case 5:
@@ -41,9 +41,9 @@ public class AutoBattleProcess : AbstractTutorialProcess
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AutoBattle, () => {
                 GameUI.Instance.BattleAutoButton_OFF();
 
-				if ( Battle.instance.stageInfo.wStage > 0 ) {
+				if ( Battle.Instance.stageInfo.wStage > 0 ) {
 					if ( !TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.BonusMonster) ) {
-						DungeonGuidePopupState.GuidePointingOnly(Battle.instance.stageInfo.currentWave.currentMonsterController.transform, 0f, -65f, DungeonGuidePopupState.IndicatorType.UpP_Red);
+						DungeonGuidePopupState.SetTouchTargetButton(Battle.Instance.stageInfo.currentWave.currentMonsterController.transform, 0f, -65f, DungeonGuidePopupState.IndicatorType.ARROW);
 						GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.BONUSMONSTER1);
 					}
 				}

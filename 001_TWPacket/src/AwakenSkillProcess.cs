@@ -39,7 +39,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 			break;
 		case 2:
 			UpdateScripts();
-			Battle.instance.SpendBPAfterBattle();
+			Battle.Instance.SpendBPAfterBattle();
 			break;
 		case 3:
             // Entry 401 holds an equipment id in tutorialScriptParamID2. Zero means there is none,
@@ -76,17 +76,17 @@ public class AwakenSkillProcess : AbstractTutorialProcess
                     // Input stays locked until the hero button is pointed at. After a battle stage
                     // this happens after half a second. In the village it waits until
                     // isFirstStarting is false.
-                    if ( Battle.instance.CurrentStage != null ) {
+                    if ( Battle.Instance.CurrentStage != null ) {
                         GameUI.Instance.TutorialLock();
                         GameUI.Instance.DelayedAction(() => {
-                            DungeonGuidePopupState.GuidePointing(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), y_adj: 20);
+                            DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), y_adj: 20);
                             GameUI.Instance.TutorialUnlock();
                         }, 0.5f);
                     }
                     else {
                         GameUI.Instance.TutorialLock();
                         GameUI.Instance.ConditionDelayedAction(() => {
-                            DungeonGuidePopupState.GuidePointing(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), y_adj: 20);
+                            DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), y_adj: 20);
                             GameUI.Instance.TutorialUnlock();
                         }, () => {
                             return !Game.isFirstStarting;
@@ -105,7 +105,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 
             tutorialInstance = Game.tutorialInstanceDic[111];
             GameUI.Instance.ConditionDelayedAction(() => {
-                DungeonGuidePopupState.GuidePointing(heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2).transform);
+                DungeonGuidePopupState.SetTouchTargetButton(heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2).transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => {
                 // Every poll scrolls the hero list to the unit from entry 111, until its icon can
@@ -123,7 +123,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 
 			GameUI.Instance.ConditionDelayedAction(() => {
                 var skillInfoPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
-                DungeonGuidePopupState.GuidePointing(skillInfoPanel.transform.Find("02Skill/SkillIcons/1"));
+                DungeonGuidePopupState.SetTouchTargetButton(skillInfoPanel.transform.Find("02Skill/SkillIcons/1"));
                 GameUI.Instance.TutorialUnlock();
             }, () => {
                 return heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2) != null;
@@ -142,7 +142,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
-            DungeonGuidePopupState.GuidePointingOnly(infoSkillPanel.transform.Find("InfoBox/jewels/jewel1"), 0f, 0f, DungeonGuidePopupState.IndicatorType.DownP_White);
+            DungeonGuidePopupState.SetTouchTargetButton(infoSkillPanel.transform.Find("InfoBox/jewels/jewel1"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
             break;
         case 8:
             infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
@@ -154,18 +154,18 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
-            DungeonGuidePopupState.GuidePointing(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/03Middle_HeroManage/01Left_SubTab/03"));
+            DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/03Middle_HeroManage/01Left_SubTab/03"));
             break;
         case 10:
             (heroManageUI.currentTab as HeroManageTabPanel).UpdateSubTab(3);
             var equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
-            DungeonGuidePopupState.GuidePointing(equipPanel.transform.Find("01Equipment/1"));
+            DungeonGuidePopupState.SetTouchTargetButton(equipPanel.transform.Find("01Equipment/1"));
             break;
         case 11:
 			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.transform.Find("01Equipment/1").GetComponent<UIButton>());
             equipPanel.OnEquipedButton(ref p);
-            DungeonGuidePopupState.GuidePointing(equipPanel.equipedMiniPopup.transform.Find("jewelry01/BT_Frame"), y_adj: 0);
+            DungeonGuidePopupState.SetTouchTargetButton(equipPanel.equipedMiniPopup.transform.Find("jewelry01/BT_Frame"), y_adj: 0);
             break;
         case 12:
 			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
@@ -178,7 +178,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 
 			GameUI.Instance.TutorialLock();
             GameUI.Instance.ConditionDelayedAction(() => {
-                DungeonGuidePopupState.GuidePointing(equipPanel.GetItemList().FindItemIconByItemID(tutorialInstance.tutorialScriptParamID2).transform);
+                DungeonGuidePopupState.SetTouchTargetButton(equipPanel.GetItemList().FindItemIconByItemID(tutorialInstance.tutorialScriptParamID2).transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => {
                 return equipPanel.GetItemList().FindItemIconByItemID(tutorialInstance.tutorialScriptParamID2) != null;
@@ -190,7 +190,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 			var itemList = equipPanel.GetItemList();
             // The cast yields null when the BattleForJewel reward is not a TWJewelInstance.
             itemList.TapIcon(TutorialManager.GetTutorialRewardItem(TutorialManager.TutorialType.BattleForJewel) as TWJewelInstance);
-            DungeonGuidePopupState.GuidePointing(equipPanel.itemMiniPopup.transform.Find("Button01"), y_adj: 0);
+            DungeonGuidePopupState.SetTouchTargetButton(equipPanel.itemMiniPopup.transform.Find("Button01"), y_adj: 0);
             break;
         case 14:
 			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
@@ -203,7 +203,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             });
             break;
         case 15:
-            DungeonGuidePopupState.GuidePointing(heroManageUI.tweenObj.transform.Find("HeroPubUI/01Top/Close_Button"), y_adj: 0);
+            DungeonGuidePopupState.SetTouchTargetButton(heroManageUI.tweenObj.transform.Find("HeroPubUI/01Top/Close_Button"), y_adj: 0);
             break;
         case 16:
             // FifthBattle starts only once IsTutorialPlaying turns false, so the two tutorials

@@ -711,7 +711,7 @@ public partial class BattleATB
 
     public void bjp(BattleSquadSlot slot, BattleSquadSlot target)
     {
-        SelectedCounterSkillInfo selectedCounterSkillInfo = counterSkillPool.njq();
+        SelectedCounterSkillInfo selectedCounterSkillInfo = counterSkillPool.GetNew();
         selectedCounterSkillInfo.bmc(slot, target);
         counterSkillQueue.Enqueue(selectedCounterSkillInfo);
     }
@@ -723,7 +723,7 @@ public partial class BattleATB
 
     public void bjd(BattleSquadSlot slot, BattleTargetSet targets, bool option = false)
     {
-        SelectedRepeatSkillInfo selectedRepeatSkillInfo = repeatSkillPool.njq();
+        SelectedRepeatSkillInfo selectedRepeatSkillInfo = repeatSkillPool.GetNew();
         selectedRepeatSkillInfo.blz(slot, targets, option);
         repeatSkillQueue.Enqueue(selectedRepeatSkillInfo);
     }
@@ -735,7 +735,7 @@ public partial class BattleATB
 
     public void bjd(BattleSquadSlot slot, int skillIndex)
     {
-        SelectedAddtionSKillInfo selectedAddtionSKillInfo = additionSkillPool.njq();
+        SelectedAddtionSKillInfo selectedAddtionSKillInfo = additionSkillPool.GetNew();
         selectedAddtionSKillInfo.blv(slot, skillIndex);
         additionSkillQueue.Enqueue(selectedAddtionSKillInfo);
     }
@@ -747,7 +747,7 @@ public partial class BattleATB
 
     public void bjd(BattleSquadSlot slot, BattleSquadSlot target, GarsaTo.ActiveSkill skill, int value)
     {
-        AwakenedActiveSkillInfo awakenedActiveSkillInfo = awakenedSkillPool.njq();
+        AwakenedActiveSkillInfo awakenedActiveSkillInfo = awakenedSkillPool.GetNew();
         awakenedActiveSkillInfo.bls(slot, target, skill, value);
         bhe.Enqueue(awakenedActiveSkillInfo);
     }
@@ -782,11 +782,11 @@ public partial class BattleATB
     /// </summary>
     public void bjt()
     {
-        normalSkillPool.rxj();
-        counterSkillPool.rxj();
-        repeatSkillPool.rxj();
-        additionSkillPool.rxj();
-        awakenedSkillPool.rxj();
+        normalSkillPool.PoolAllObject();
+        counterSkillPool.PoolAllObject();
+        repeatSkillPool.PoolAllObject();
+        additionSkillPool.PoolAllObject();
+        awakenedSkillPool.PoolAllObject();
     }
 
     public void bju()
@@ -798,7 +798,7 @@ public partial class BattleATB
 
         // Everything below runs only while Battle.psr.axk.pwh is true. The cooldown updates above
         // run on every call.
-        if (Battle.psr.axk.pwh)
+        if (Battle.Instance.axk.pwh)
         {
             bjz();
 
@@ -1121,7 +1121,7 @@ public partial class BattleATB
                 // and rbv() 1.0, the step is 30,000, so the gauge fills on the 34th tick (33 ticks
                 // give only 990,000). Every active slot gains on every tick, including slots that
                 // become ready in that same tick.
-                int num = Mathf.FloorToInt(battleSquadSlot.pxu.lag.lrj.quv*turnDelayValue*Game.battle.rbv());
+                int num = Mathf.FloorToInt(battleSquadSlot.pxu.lag.lrj.quv*turnDelayValue*Game.battle.GetCurSpeedMultifly());
                 battleSquadSlot.pyo += num;
 
                 if (battleSquadSlot.pyo >= pte)
@@ -1144,7 +1144,7 @@ public partial class BattleATB
             for (int j = readySlots.Count - 1; j >= 0; j--)
             {
                 BattleSquadSlot slot = readySlots[j];
-                SelectedNormalSkillInfo selectedNormalSkillInfo = normalSkillPool.njq();
+                SelectedNormalSkillInfo selectedNormalSkillInfo = normalSkillPool.GetNew();
                 selectedNormalSkillInfo.bmg(slot, slot.pyo);
                 normalSkillInfos.Add(selectedNormalSkillInfo);
             }
@@ -1334,19 +1334,19 @@ public partial class BattleATB
     {
         // psj marks that the first AI pass has run, and only that pass gets firstTurn true. The
         // player side is chosen by AI only when pse is 1 or more.
-        if (!Battle.psr.psj)
+        if (!Battle.Instance.psj)
         {
-            if ((int)Battle.psr.pse >= 1)
+            if ((int)Battle.Instance.autoStartState >= 1)
             {
                 UpdatePlayerSkillAI(true);
             }
 
             UpdateEnemySkillAI(true);
-            Battle.psr.psj = true;
+            Battle.Instance.psj = true;
         }
         else
         {
-            if ((int)Battle.psr.pse >= 1)
+            if ((int)Battle.Instance.autoStartState >= 1)
             {
                 UpdatePlayerSkillAI(false);
             }
@@ -1408,10 +1408,10 @@ public partial class BattleATB
 
     private void LogContinuousBuff(BattleSquadSlot slot)
     {
-        BattleLog battleLog = Battle.psr.axk.bxi(BattleSquad.USE_TYPE.SELF);
+        BattleLog battleLog = Battle.Instance.axk.bxi(BattleSquad.USE_TYPE.SELF);
         battleLog.bte(slot);
-        Battle.psr.axk.bxl(battleLog);
-        Battle.psr.axk.bxm();
+        Battle.Instance.axk.bxl(battleLog);
+        Battle.Instance.axk.bxm();
     }
 
     private bool IsPlayerSkillPending
@@ -1576,7 +1576,7 @@ public partial class BattleATB
                                     GameUI.ToastPopupMessegeWithTextID("Common_TutorialNeedSlotChange1");
                                     GameUI.Instance.DelayedAction(delegate
                                     {
-                                        DungeonGuidePopupState.hfe(2f, Battle.psr.axi.rfd(1).transform, -90f, -100f);
+                                        DungeonGuidePopupState.SetDimOnly(2f, Battle.Instance.axi.rfd(1).transform, -90f, -100f);
                                         TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
                                         GameUI.Instance.TutorialUnlock();
                                     }, 1f);
@@ -1590,7 +1590,7 @@ public partial class BattleATB
                                     GameUI.ToastPopupMessegeWithTextID("Common_TutorialNeedSlotChange2");
                                     GameUI.Instance.DelayedAction(delegate
                                     {
-                                        DungeonGuidePopupState.hfe(2f, Battle.psr.axi.rfd(4).transform, -150f, -100f);
+                                        DungeonGuidePopupState.SetDimOnly(2f, Battle.Instance.axi.rfd(4).transform, -150f, -100f);
                                         TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
                                         GameUI.Instance.TutorialUnlock();
                                     }, 1f);
@@ -1603,12 +1603,12 @@ public partial class BattleATB
 
                     // The tutorial test battle selects first, and checks CanUseSkill only
                     // afterwards, before calling bcu.
-                    if (Battle.psr.psb == Battle.BATTLE_STATE.BATTLE_TUTORIAL_TEST)
+                    if (Battle.Instance.CurState == Battle.BATTLE_STATE.BATTLE_TUTORIAL_TEST)
                     {
                         bool flag = bjs(slotIndex, skillIndex, true, true);
                         if (CanUseSkill(slotIndex, skillIndex))
                         {
-                            Battle.psr.bcu();
+                            Battle.Instance.bcu();
 
                             if (BattleSkillGuide.rex())
                             {
@@ -1622,7 +1622,7 @@ public partial class BattleATB
                         // training.
                         if (PlayerInfo.qmy || Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DEBUG_PANEL))
                         {
-                            if (Battle.psr.psb != Battle.BATTLE_STATE.TRAINING)
+                            if (Battle.Instance.CurState != Battle.BATTLE_STATE.TRAINING)
                             {
                                 return;
                             }
@@ -1646,8 +1646,8 @@ public partial class BattleATB
                             // In training and world boss battles a successful selection replaces
                             // the reservation. While enemySquad.pwy is set, the new selection is
                             // reserved at once.
-                            if (Battle.psr.psb == Battle.BATTLE_STATE.TRAINING ||
-                                Battle.psr.psb == Battle.BATTLE_STATE.WORLD_BOSS)
+                            if (Battle.Instance.CurState == Battle.BATTLE_STATE.TRAINING ||
+                                Battle.Instance.CurState == Battle.BATTLE_STATE.WORLD_BOSS)
                             {
                                 reservedSkill.bmk();
 
@@ -1710,13 +1710,13 @@ public partial class BattleATB
             localPosition.x -= num;
         }
 
-        Battle.psr.bai(activeSkill, localPosition.x);
+        Battle.Instance.bai(activeSkill, localPosition.x);
         skillInfoShown = true;
     }
 
     private void HideSkillInfo()
     {
-        Battle.psr.bar();
+        Battle.Instance.bar();
         ResetPress();
         skillInfoShown = false;
     }
@@ -1780,7 +1780,7 @@ public partial class BattleATB
                 // Only a caster with a pyd is passed on to bai.
                 if (!(info.ptx.pyd == null))
                 {
-                    Battle.psr.bai(info.ptx.pyc, skill);
+                    Battle.Instance.bai(info.ptx.pyc, skill);
                 }
             }
         }
@@ -1794,7 +1794,7 @@ public partial class BattleATB
             {
                 if (!(info.ptx.pyd == null))
                 {
-                    Battle.psr.bai(info.ptx.pyc);
+                    Battle.Instance.bai(info.ptx.pyc);
                 }
             }
         }
@@ -2512,13 +2512,13 @@ public partial class BattleATB
             return;
         }
 
-        Battle.psr.bai(activeSkill, -1f);
+        Battle.Instance.bai(activeSkill, -1f);
         skillInfoShown = true;
     }
 
     private void HideBossSkillInfo()
     {
-        Battle.psr.bar();
+        Battle.Instance.bar();
         ResetPress();
         skillInfoShown = false;
     }

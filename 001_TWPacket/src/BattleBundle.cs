@@ -301,12 +301,12 @@ public partial class BattleBundle
 		{
 			// Looked up by path on every access. Returns null for any category other than AREA and
 			// SECRET.
-			if (Battle.We.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.AREA)
+			if (Battle.Instance.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.AREA)
 			{
 				return BattleObject.transform.Find("BattleHUD/Normal/SquadRewardUIPool").gameObject;
 			}
 	
-			if (Battle.We.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.SECRET)
+			if (Battle.Instance.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.SECRET)
 			{
 				return BattleObject.transform.Find("BattleHUD/Secret/SquadRewardUIPool").gameObject;
 			}
@@ -317,13 +317,13 @@ public partial class BattleBundle
 	{
 		get
 		{
-			if (Battle.We.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.AREA)
+			if (Battle.Instance.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.AREA)
 			{
 				return BattleObject.transform.Find("BattleHUD/Normal/BonusMobUIPool").gameObject;
 
 			}
 	
-			if (Battle.We.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.SECRET)
+			if (Battle.Instance.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.SECRET)
 			{
 				return BattleObject.transform.Find("BattleHUD/Secret/BonusMobUIPool").gameObject;
 			}
@@ -411,7 +411,7 @@ public partial class BattleBundle
 	public virtual void Restart()
 	{
 		// Runs first, because the setup steps below read their counts from Battle.We.
-		Battle.We.ResetData();
+		Battle.Instance.ResetData();
 	
 		CreateMaterials();
 
@@ -433,14 +433,14 @@ public partial class BattleBundle
 		// This branch tests CurrentDungeon, while the reward and mob pool properties test
 		// CurrentStage. Both must report AREA or SECRET, or those properties return null and the
 		// setup below throws.
-		if (Battle.We.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.AREA
+		if (Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.AREA
 		    ||
-		    Battle.We.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.SECRET)
+		    Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.SECRET)
 		{
 			SettingSquadRewardUIPool();
 			SettingBonusMobUIPool();
 		}
-		else if (Battle.We.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.ARENA)
+		else if (Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.ARENA)
 		{
 			SettingCharacterInfoOfEnemy();
 		}
@@ -573,9 +573,9 @@ public partial class BattleBundle
 	/// </summary>
 	public void SetupHeroAllUIUnit()
 	{
-		for (int i = 0; i < Battle.We.m_Party.m_kUnitSlot.Count; ++i)
+		for (int i = 0; i < Battle.Instance.m_Party.m_kUnitSlot.Count; ++i)
 		{
-			PartySlot partySlot = Battle.We.m_Party.m_kUnitSlot[i];
+			PartySlot partySlot = Battle.Instance.m_Party.m_kUnitSlot[i];
 			// Only slots marked IsTarget get a result model. Enemy models are created one per unit
 			// on the battlefield.
 			if (!partySlot.IsTarget)
@@ -588,7 +588,7 @@ public partial class BattleBundle
 			oActor.gameObject.transform.localPosition = ART_POS;
 		}
 
-		for (int i = 0; i < Battle.We.m_NumEnemyOnBattlefield; i++)
+		for (int i = 0; i < Battle.Instance.m_NumEnemyOnBattlefield; i++)
 		{
 			UnitActor oActor = TWUnitInstance.CreateUnitActor(UnitActor.SETTING_TYPE.SHAKED1);
 			oActor.gameObject.transform.parent = _oEnemyUnitModelPool.transform;
@@ -655,9 +655,9 @@ public partial class BattleBundle
 	/// </summary>
 	public virtual void SetupHeroUnitActor()
 	{
-		for (int i = 0; i < Battle.We.m_Party.m_kUnitSlot.Count; ++i)
+		for (int i = 0; i < Battle.Instance.m_Party.m_kUnitSlot.Count; ++i)
 		{
-			PartySlot partySlot = Battle.We.m_Party.m_kUnitSlot[i];
+			PartySlot partySlot = Battle.Instance.m_Party.m_kUnitSlot[i];
 			if (!partySlot.IsTarget)
 			{
 				continue;
@@ -820,7 +820,7 @@ public partial class BattleBundle
 	/// </summary>
 	private void SettingSquadRewardUIPool()
 	{
-		int num = Battle.We.m_Party.m_NumHero;
+		int num = Battle.Instance.m_Party.m_NumHero;
 	
 		if (m_oSquadSlotForHero == null)
 		{
@@ -868,7 +868,7 @@ public partial class BattleBundle
 
 		}
 	
-		for (int i = 0; i < Battle.We.m_TotalEnemyNumber; i++)
+		for (int i = 0; i < Battle.Instance.m_TotalEnemyNumber; i++)
 		{
 			GameObject oObject = (GameObject)GameObject.Instantiate(m_oCharacterInfoUIForEnemy);
 			oObject.transform.parent = _UI_ENEMY_BS_ENEMY_POOL.transform;
@@ -897,7 +897,7 @@ public partial class BattleBundle
 	/// </summary>
 	private void SettingBonusMobUIPool()
 	{
-		int num = Battle.We.m_NumBonusMob;
+		int num = Battle.Instance.m_NumBonusMob;
 		// With no bonus mobs, nothing is loaded and the layer is left unchanged.
 		if (num <= 0)
 		{
@@ -962,8 +962,8 @@ public partial class BattleBundle
 	protected virtual void SettingCollision_For_EFForHero()
 	{
 		// One hero effect per hero plus supporter, so 4 heroes and 2 supports give 6 clones.
-		int heroTotalNum = Battle.We.m_Party.m_NumHero;
-		heroTotalNum += Battle.We.m_Party.m_NumSupport;
+		int heroTotalNum = Battle.Instance.m_Party.m_NumHero;
+		heroTotalNum += Battle.Instance.m_Party.m_NumSupport;
 
 		if (m_oEFForHero == null)
 		{
@@ -979,7 +979,7 @@ public partial class BattleBundle
 			oObject.name = m_oEFForHero.name;
 		}
 
-		int enemyTotalNum = Battle.We.m_TotalEnemyNumber;
+		int enemyTotalNum = Battle.Instance.m_TotalEnemyNumber;
 
 		if (m_oEFForEnemy == null)
 		{
@@ -1135,7 +1135,7 @@ public partial class BattleBundle
 	public void SetupSquadAndCharacterInfoOfEnemy()
 	{
 		// Game.BEnemy must hold at least squadNum squads. Both top and bottom units are collected.
-		for (var squadIndex = 0; squadIndex < Battle.We.CurrentStage.squadNum; squadIndex++)
+		for (var squadIndex = 0; squadIndex < Battle.Instance.CurrentStage.squadNum; squadIndex++)
 		{
 			var squad = Game.BEnemy[squadIndex];
 			for (var unitIndex = 0; unitIndex < squad._hTopUnits.Count; unitIndex++)
@@ -1173,7 +1173,7 @@ public partial class BattleBundle
 	}
 	public void ResetSquadEnemy( )
 	{
-		Transform squad = Battle.We.GetLiveSquadEmenyTransform( );
+		Transform squad = Battle.Instance.GetLiveSquadEmenyTransform( );
 		if (squad)
 		{
 			// renderer.material gives this renderer its own material instance, so the color change
@@ -1191,7 +1191,7 @@ public partial class BattleBundle
 			return;
 		}
 
-		Transform squad = Battle.We.GetLiveSquadEmenyTransform( );
+		Transform squad = Battle.Instance.GetLiveSquadEmenyTransform( );
 		if (squad)
 		{
 			squad.renderer.material.color = UNKNOWN_ENEMY_CIRCLE_COLOR;
@@ -1229,7 +1229,7 @@ public partial class BattleBundle
 			return SQUAD_POS_OF_BATTLE_3_POINS_USED_REBORN;
 		}
 
-		var stage = Battle.We.CurrentStage;
+		var stage = Battle.Instance.CurrentStage;
 		if ((stage != null) && (stage.category == Dungeon.DUNGEON_CATEGORY.ARENA))
 		{
 			return SQUAD_POS_OF_BATTLE_2_POINTS;

@@ -258,7 +258,7 @@ public class BattleLog
         get
         {
             if ( this.squad_use_type == BattleSquad.USE_TYPE.BATTLE )
-                return Battle.instance.m_BattleBundle;
+                return Battle.Instance.m_BattleBundle;
 
             // Any use type other than BATTLE reads the skill preview popup's bundle, so that
             // sub-state must be open.
@@ -279,7 +279,7 @@ public class BattleLog
         
         BattleTargetSquad.ResetUnActionList();
         
-        Battle.instance.m_BattleEffectHandler.ResetEffectExec();
+        Battle.Instance.m_BattleEffectHandler.ResetEffectExec();
         
         this.AtkSquadSlot = null;
         this.PushSkill = null;
@@ -748,7 +748,7 @@ public class BattleLog
     public void ShowCounterAttack()
     {
         if ( AtkSquadSlot.exbat.shout_info.__USE_SHOUT )
-            Battle.instance.ShowShout( false, LocalizedText.GetText( "BattleLog_ShoutCounterAttack" ) );
+            Battle.Instance.ShowShout( false, LocalizedText.GetText( "BattleLog_ShoutCounterAttack" ) );
         else
         {
             BSUIInfo ui_info = AtkSquadSlot.squad_ui_info;
@@ -809,7 +809,7 @@ public class BattleLog
 
         // Shouting units skip the cast scale, the camera setup and the camera animation.
         if ( AtkSquadSlot.exbat.shout_info.__USE_SHOUT )
-            Battle.instance.ShowShout( false, skill.__NAME );
+            Battle.Instance.ShowShout( false, skill.__NAME );
         else
         {
             BSUIInfo ui_info = AtkSquadSlot.squad_ui_info;
@@ -820,7 +820,7 @@ public class BattleLog
         }
 
         if ( AtkSquadSlot != null )
-            Battle.instance.OnSkillCast( AtkSquadSlot );
+            Battle.Instance.OnSkillCast( AtkSquadSlot );
     }
 
     /// <summary> 타겟에 피격 이펙트를 표시한다. </summary>
@@ -980,8 +980,8 @@ public class BattleLog
 
         GameObject directionCam;
         // OWNER 0 uses the party direction camera; any other owner uses the enemy one.
-        if ( AtkSquadSlot.OWNER == 0 ) directionCam = Battle.instance.m_PartyCamFactory;
-        else directionCam = Battle.instance.m_EnemyCamFactory;
+        if ( AtkSquadSlot.OWNER == 0 ) directionCam = Battle.Instance.m_PartyCamFactory;
+        else directionCam = Battle.Instance.m_EnemyCamFactory;
         CameraConfig.Instance.DirectionCamSetActive( true, directionCam );
         CameraConfig.Instance.FieldCamSetActive( false );
     }

@@ -123,7 +123,7 @@ public partial class BattleLogManager
         {
             if (m_runLog.bsp == BattleSquad.USE_TYPE.PLAYER)
             {
-                return Battle.psr.aza;
+                return Battle.Instance.m_BattleBundle;
             }
             SkillPreviewPopupState popupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
             return popupState.izo;
@@ -366,9 +366,9 @@ public partial class BattleLogManager
         {
             // Etc
             {
-                while (Battle.psr.ayz.bhe.Count > 0)
+                while (Battle.Instance.ayz.bhe.Count > 0)
                 {
-                    AwakenedActiveSkillInfo skill = Battle.psr.ayz.bhe.Dequeue();
+                    AwakenedActiveSkillInfo skill = Battle.Instance.ayz.bhe.Dequeue();
 
                     // The id checks come before the type checks, so a skill with one of these ids
                     // lands in its id list even if its type field would match 4000 or 4001.
@@ -416,8 +416,8 @@ public partial class BattleLogManager
 
                         _log.btf(tmpAASkilInfo.ptz);
                     }
-                    Battle.psr.bdf();
-                    Battle.psr.bdj();
+                    Battle.Instance.bdf();
+                    Battle.Instance.bdj();
 
                     // The wait scales with the group size: 3 guard skills give 0.3s.
                     yield return new WaitForSeconds(0.1f * m_AwakenedActiveSkillList_guard.Count);
@@ -436,8 +436,8 @@ public partial class BattleLogManager
                         ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
                         _log.btf(tmpAASkilInfo.ptz);
                     }
-                    Battle.psr.bdf();
-                    Battle.psr.bdj();
+                    Battle.Instance.bdf();
+                    Battle.Instance.bdj();
 
                     yield return new WaitForSeconds(0.1f * m_AwakenedActiveSkillList_debuff.Count);
                 }
@@ -457,14 +457,14 @@ public partial class BattleLogManager
 
                         _log.btf(tmpAASkilInfo.ptz);
                     }
-                    Battle.psr.bdf();
-                    Battle.psr.bdj();
+                    Battle.Instance.bdf();
+                    Battle.Instance.bdj();
 
 
                     yield return new WaitForSeconds(0.1f * m_AwakenedActiveSkillList_etc.Count);
                 }   
                 // An extra 0.1s is added when rcg is false, before the valentine group starts.
-                if (Battle.psr.rcg() == false)
+                if (Battle.Instance.rcg() == false)
                 {
                     yield return new WaitForSeconds(0.1f);
                 }
@@ -515,8 +515,8 @@ public partial class BattleLogManager
                         }
                         // In this group bdf and bdj run after every skill. The other groups run
                         // them once per group.
-                        Battle.psr.bdf();
-                        Battle.psr.bdj();
+                        Battle.Instance.bdf();
+                        Battle.Instance.bdj();
                     }
                     yield return new WaitForSeconds(0.1f);
                 }
@@ -642,7 +642,7 @@ public partial class BattleLogManager
                     yield return new WaitForSeconds(0.1f);
                 }
 
-                Battle.psr.bdj();
+                Battle.Instance.bdj();
             }
 
             // pwf is set before the lists are cleared, so pwi turns false 0.01s before the lists
@@ -661,7 +661,7 @@ public partial class BattleLogManager
         // Set Log
         bya();
 
-        m_awakenedLog = Battle.psr.axk.bxi(BattleSquad.USE_TYPE.PLAYER);
+        m_awakenedLog = Battle.Instance.axk.bxi(BattleSquad.USE_TYPE.PLAYER);
         pwf = AWAKENED_SKILL_STATE.RUNNING;
 
         Coroutine aasp = Game.instance.StartCoroutine(AwakenedSkillProc(m_awakenedLog));
@@ -678,12 +678,12 @@ public partial class BattleLogManager
 
     public void bxv()
     {
-        Battle.psr.bdf();
+        Battle.Instance.bdf();
     }
 
     public void bxw()
     {
-        Battle.psr.bdj();
+        Battle.Instance.bdj();
     }
 
 
@@ -710,7 +710,7 @@ public partial class BattleLogManager
     public bool res()
     {
         bool res = false;
-        if (Battle.psr.ayz.bhe.Count > 0)
+        if (Battle.Instance.ayz.bhe.Count > 0)
         {
             res = true;
         }
@@ -722,15 +722,15 @@ public partial class BattleLogManager
     /// </summary>
     public bool reu()
     {
-        if (Battle.psr.rcg()== false)
+        if (Battle.Instance.rcg()== false)
         {
             return false;
         }
-        if (Battle.psr.rcf() == false)
+        if (Battle.Instance.rcf() == false)
         {
             return false;
         }
-        if (Battle.psr.rch() == true)
+        if (Battle.Instance.rch() == true)
         {
             return false;
         }
@@ -760,11 +760,11 @@ public partial class BattleLogManager
             BattleSquadSlot[] tmpSlot;
             if (unit == 0)
             {
-                tmpSlot = Battle.psr.axi.ceo;
+                tmpSlot = Battle.Instance.axi.ceo;
             }
             else
             {
-                tmpSlot = Battle.psr.axj.ceo;
+                tmpSlot = Battle.Instance.axj.ceo;
             }
 
             foreach (BattleSquadSlot slot in tmpSlot)
@@ -776,7 +776,7 @@ public partial class BattleLogManager
 
                 // m_DamageInfo is reset before each slot and again after each buff, so one buff's
                 // damage never carries into the next AddDamage.
-                BattleDamageInfo.bqu(m_DamageInfo);
+                BattleDamageInfo.ReturnToPool(m_DamageInfo);
 
                 for (int i = 0; i < slot.chs.cth.Count; i++)
                 {
@@ -808,14 +808,14 @@ public partial class BattleLogManager
                     _isChet = true;
 
                     slot.pxp.AddDamage(false, m_DamageInfo, tmpBuff.cxj);
-                    BattleDamageInfo.bqu(m_DamageInfo);
+                    BattleDamageInfo.ReturnToPool(m_DamageInfo);
                 }
             }
         }
 
         if (_isChet)
         {
-            Battle.psr.bdf();
+            Battle.Instance.bdf();
         }
     }
 
@@ -827,11 +827,11 @@ public partial class BattleLogManager
             BattleSquadSlot[] tmpSlot;
             if (unit == 0)
             {
-                tmpSlot = Battle.psr.axi.ceo;
+                tmpSlot = Battle.Instance.axi.ceo;
             }
             else
             {
-                tmpSlot = Battle.psr.axj.ceo;
+                tmpSlot = Battle.Instance.axj.ceo;
             }
 
             foreach (BattleSquadSlot slot in tmpSlot)

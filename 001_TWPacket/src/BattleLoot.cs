@@ -50,7 +50,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		{
 			if (value)
 			{
-				Battle.s_Instance.PickUpLoot(this);
+				Battle.Instance.PickUpLoot(this);
 			}
 			this._can_pickup = value;
 		}

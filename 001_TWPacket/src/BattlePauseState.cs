@@ -30,7 +30,7 @@ public class BattlePauseState : PopupState
         stopButton.SetInputDelegate(new EZInputDelegate(this.OnStopButton));
         // The frame's TimeScaleIndependentAnimation is enabled only when Battle.psr.aze is true;
         // otherwise it keeps its prefab state.
-        if (Battle.psr.aze)
+        if (Battle.Instance.aze)
         {
             TimeScaleIndependentAnimation frameAnimation = contents.transform.Find("Frame").gameObject.GetComponent<TimeScaleIndependentAnimation>();
             frameAnimation.enabled = true;
@@ -55,7 +55,7 @@ public class BattlePauseState : PopupState
         {
             return;
         }
-        Dungeon.DUNGEON_CATEGORY category = Battle.psr.CurrentDungeon.__n4bf5122f344554c53bde2ebb;
+        Dungeon.DUNGEON_CATEGORY category = Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb;
         // This key is the default for any category the switch does not list.
         String messageId = "BattlePauseState_BattleStop";
         switch (category)
@@ -96,6 +96,6 @@ public class BattlePauseState : PopupState
 
     private static void ExitBattle()
     {
-        Battle.psr.bck();
+        Battle.Instance.bck();
     }
 }

@@ -41,7 +41,7 @@ public partial class BattleResult {
 			{
 				if ( _battleResultReward.IsLevelUpDone == false )
 				{
-					_battleResultReward.UpdateLevelUp( Battle.instance.battleSquad );
+					_battleResultReward.UpdateLevelUp( Battle.Instance.battleSquad );
 				}
 				else
 				{
@@ -59,13 +59,13 @@ public partial class BattleResult {
 			// request in Save.
 			if(_battleResultReward._expReward > 0)
 			{
-				_battleResultReward.Save( Battle.instance.battleSquad );
+				_battleResultReward.Save( Battle.Instance.battleSquad );
 			}
 			_ChangeAniState( RESULT_ANI_STATE.WAIT_START_ANI );
 			break;
 		case RESULT_ANI_STATE.WAIT_START_ANI:
 			// 전투 종료 연출이 끝날때까지 기다림
-            if (Battle.instance.CurrentStage.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.NORMAL)
+            if (Battle.Instance.CurrentStage.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.NORMAL)
             {
                 if (_nextDelayBossResult < Time.time - _startTime)
                 {
@@ -101,7 +101,7 @@ public partial class BattleResult {
 			break;
 		case RESULT_ANI_STATE.BONUS_ITEM_GET:
 			// 추가 보상 획득 연출이 끝날 때까지 대기
-            if (Battle.instance.CurrentStage.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.NORMAL)
+            if (Battle.Instance.CurrentStage.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.NORMAL)
             {
                 _ChangeAniState(RESULT_ANI_STATE.DROP_ITEM_GET);
             }
@@ -149,13 +149,13 @@ public partial class BattleResult {
 		case RESULT_ANI_STATE.RESULT_TOUCH_WAIT:
 			if ( Input.GetMouseButtonUp( 0 ) )
 			{
-				Battle.instance._prevInterrupter();
+				Battle.Instance._prevInterrupter();
 			}
 			break;
 		// Boss raid box sequence: open animation, then a tap, then the second open animation, then
 		// BOSS_BONUS_MESSAGE_WAIT3, which has no step in this method.
 		case RESULT_ANI_STATE.BOSS_BONUS_BOX_OPEN_START:
-			if ( Battle.instance._BossRaidBonusEffectInstance().animation.IsPlaying( "BossRaid_Result" ) == false )
+			if ( Battle.Instance._BossRaidBonusEffectInstance().animation.IsPlaying( "BossRaid_Result" ) == false )
 			{
 				_ChangeAniState( RESULT_ANI_STATE.BOSS_BONUS_MESSAGE_WAIT2 );
 			}
@@ -167,7 +167,7 @@ public partial class BattleResult {
 			}
 			break;
 		case RESULT_ANI_STATE.BOSS_BONUS_BOX_OPEN2:
-			if ( Battle.instance._BossRaidBonusEffectInstance().animation.IsPlaying( "BossRaid_Result_Open" ) == false )
+			if ( Battle.Instance._BossRaidBonusEffectInstance().animation.IsPlaying( "BossRaid_Result_Open" ) == false )
 			{
 				_ChangeAniState( RESULT_ANI_STATE.BOSS_BONUS_MESSAGE_WAIT3 );
 			}
@@ -175,7 +175,7 @@ public partial class BattleResult {
 		// Equip/jewel sequence with the same pattern: the box animation, then a tap, then the open
 		// animation, then BONUS_ITEM_GET_FINISH.
 		case RESULT_ANI_STATE.BONUSITEM_DROP_MESSAGE_WAIT:
-			if ( Battle.instance._BossRaidBonusEffectInstance().animation.IsPlaying( "EquipJewel_Result" ) == false )
+			if ( Battle.Instance._BossRaidBonusEffectInstance().animation.IsPlaying( "EquipJewel_Result" ) == false )
 			{
 				_ChangeAniState( RESULT_ANI_STATE.BONUSITEM_DROP_START_WAIT );
 			}
@@ -187,7 +187,7 @@ public partial class BattleResult {
 			}
 			break;
 		case RESULT_ANI_STATE.BONUSITEM_OPEN_START:
-			if ( Battle.instance._BossRaidBonusEffectInstance().animation.IsPlaying( "EquipJewel_Result_Open" ) == false )
+			if ( Battle.Instance._BossRaidBonusEffectInstance().animation.IsPlaying( "EquipJewel_Result_Open" ) == false )
 			{
 				_ChangeAniState( RESULT_ANI_STATE.BONUS_ITEM_GET_FINISH );
 			}
@@ -196,7 +196,7 @@ public partial class BattleResult {
 	}
 
     public void SetBattleResultData() {
-        switch ( Battle.instance.CurrentStage.DungeonOrAreaType ) {
+        switch ( Battle.Instance.CurrentStage.DungeonOrAreaType ) {
 		case Dungeon.DUNGEON_CATEGORY.NORMAL:
 			SearchUpdateStatView();
 			break;
@@ -211,7 +211,7 @@ public partial class BattleResult {
     
 	void SearchUpdateStatView()
 	{
-		_battleResultChild = Battle.instance.battleUI.UiRoot;
+		_battleResultChild = Battle.Instance.battleUI.UiRoot;
 		Transform _search = _battleResultChild.transform.Find( "BattleHUD/Normal/ResultUI" );
 
 		if ( _search == null )
@@ -237,7 +237,7 @@ public partial class BattleResult {
     /// early because their own setup chooses the state.
     /// </summary>
     public void SetDestination() {
-        switch ( Battle.instance.CurrentStage.DungeonOrAreaType ) {
+        switch ( Battle.Instance.CurrentStage.DungeonOrAreaType ) {
 		case Dungeon.DUNGEON_CATEGORY.NORMAL:
 			SetDestinationForNormalDungeon();
 			break;
@@ -439,11 +439,11 @@ public partial class BattleResult {
     {
         _ChangeAniState(RESULT_ANI_STATE.START);
 
-	    _battleResultChild = Battle.instance.battleUI.UiRoot;
+	    _battleResultChild = Battle.Instance.battleUI.UiRoot;
 		_battleResultUi = _battleResultChild.transform.Find( "BattleHUD/WorldBoss/04BattleResult" ).gameObject;
 		
 		MonoBehaviour script_with_method_to_invoke = GameObject.Find( "GameUI" ).GetComponent<GameUI>();
-		BossRaidItem bossRaidItem = Battle.instance.CurrentBossRaidItem;
+		BossRaidItem bossRaidItem = Battle.Instance.CurrentBossRaidItem;
 
 		int score = battleScore;
 		int recordScore = bossRaidItem.Score;
@@ -521,7 +521,7 @@ public partial class BattleResult {
 		button_replay.scriptWithMethodToInvoke = script_with_method_to_invoke;
 		button_replay.methodToInvoke = "WorldBossBattlePlayAgainButton";
 		// Replay also stays disabled whenever the boss raid item state is not 0.
-		if ( isOpenBox || Battle.instance.CurrentBossRaidItem.GetState() != 0 )
+		if ( isOpenBox || Battle.Instance.CurrentBossRaidItem.GetState() != 0 )
 		{
 			button_replay.controlIsEnabled = false;
 		}
@@ -609,7 +609,7 @@ public partial class BattleResult {
 		{
 			tryTitleText.Text = LocalizedText.GetText("BattleResult_BossTryCount");
 		}
-		tryCountText.Text = string.Format( "{0}/{1}", generalData.worldbossInfo.TryCount, generalData.world_boss_max_try_count );
+		tryCountText.Text = string.Format( "{0}/{1}", generalData.worldbossInfo.tryRemaining, generalData.world_boss_max_try_count );
 
 		SpriteText recordScoreText = _battleResultUi.transform.Find( "05RaidPoint_Record/Text_Number" ).GetComponent<SpriteText>();
 		SpriteText scoreText = _battleResultUi.transform.Find( "04RaidPoint_Now/Text_Number" ).GetComponent<SpriteText>();
@@ -647,7 +647,7 @@ public partial class BattleResult {
 		// The tower reward is shown only for a win on the floor equal to MineFloor; any other
 		// result returns straight away. On the last battle, level-up server state is refreshed
 		// first and the reward follows the level-up popup.
-		if ( _battleResult == 1 && Battle.instance.CurrentTowerFloor == UserStat.MyStat.MineFloor )
+		if ( _battleResult == 1 && Battle.Instance.CurrentTowerFloor == UserStat.MyStat.MineFloor )
 		{
 			System.Action showReward = ShowTowerReward;
 			if ( _isLastBattle )
@@ -661,7 +661,7 @@ public partial class BattleResult {
 		}
 		else
 		{
-			Battle.instance._prevInterrupter();
+			Battle.Instance._prevInterrupter();
 		}
 	}
 
@@ -684,16 +684,16 @@ public partial class BattleResult {
 			{
 			case BattleLoot.DROP_TYPE.UNIT:
 				TWUnitInstance unit = UnitManager.GetUnit( reward.Id );
-				UnitInfoPopupState.Show( unit, PopupState.PopupPosition.UNDEFINED, false, null );
+				UnitInfoPopupState.Show( unit, PopupState.PopupPosition.Center, false, null );
 				break;
 			case BattleLoot.DROP_TYPE.EQUIPMENT:
 				// Indexes the dictionary directly, so the reward Id must be present in it.
 				TWEquipmentInstance equipment = Game.equipmentInstanceDic[reward.Id];
-				EquipmentInfoPopupState.Show( equipment, PopupState.PopupPosition.UNDEFINED, null );
+				EquipmentInfoPopupState.Show( equipment, PopupState.PopupPosition.Center, null );
 				break;
 			case BattleLoot.DROP_TYPE.JEWEL:
 				TWJewelInstance jewel = Game.jewelInstanceDic[reward.Id];
-				JewelInfoPopupState.Show( jewel, PopupState.PopupPosition.UNDEFINED, null );
+				JewelInfoPopupState.Show( jewel, PopupState.PopupPosition.Center, null );
 				break;
 			}
 		}
@@ -702,7 +702,7 @@ public partial class BattleResult {
 	public void SetDestinationForPVP()
 	{
 		_ChangeAniState( RESULT_ANI_STATE.START );
-		_battleResultChild = Battle.instance.battleUI.UiRoot;
+		_battleResultChild = Battle.Instance.battleUI.UiRoot;
 		_battleResultUi = _battleResultChild.transform.Find( "BattleHUD/PVP/BattleResult" ).gameObject;
 
 		// Point
@@ -808,7 +808,7 @@ public partial class BattleResult {
 		if ( _battleResult == 1 )
 		{
 			_ChangeAniState( RESULT_ANI_STATE.BONUSITEM_DROP_MESSAGE_WAIT );
-			_battleResultChild = Battle.instance.battleUI.UiRoot;
+			_battleResultChild = Battle.Instance.battleUI.UiRoot;
 			_battleResultUi = _battleResultChild.transform.Find( "BattleHUD/EquipJewel/BattleResult" ).gameObject;
 
 			MonoBehaviour script_with_method_to_invoke = GameObject.Find( "GameUI" ).GetComponent<GameUI>();
@@ -829,7 +829,7 @@ public partial class BattleResult {
 			// EQUIP_JEWEL picks the box by the rarity of the first equipment drop. The search
 			// stops at that first equipment even when it is missing from the dictionary. With no
 			// rarity match, box 1 is shown.
-			if ( Battle.instance.CurrentStage.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL )
+			if ( Battle.Instance.CurrentStage.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL )
 			{
 				bool isBoxShown = false;
 				int index = 0;
@@ -981,7 +981,7 @@ public partial class BattleResult {
 		}
 		else
 		{
-			Battle.instance._prevInterrupter();
+			Battle.Instance._prevInterrupter();
 		}
 	}
 
@@ -995,12 +995,12 @@ public partial class BattleResult {
 		}
 
 		_battleResultChild = null;
-		if ( Battle.instance.CurrentDungeon.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.NORMAL )
+		if ( Battle.Instance.CurrentDungeon.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.NORMAL )
 		{
 			GameObject itemGroup = _battleResultUi.transform.Find( "ItemGroup" ).gameObject;
 			ClearChildren( itemGroup );
 		}
-		else if ( Battle.instance.CurrentDungeon.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.SECRET )
+		else if ( Battle.Instance.CurrentDungeon.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.SECRET )
 		{
 			GameObject itemGroup = _battleResultUi.transform.Find( "ItemGroup" ).gameObject;
 			ClearChildren( itemGroup );
@@ -1016,7 +1016,7 @@ public partial class BattleResult {
 	{
 		TutorialManager.TutorialCheckCondition();
 		TowerRewardPopupState popup = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_TOWER_REWARD_POPUP ) as TowerRewardPopupState;
-		BattleResultReward.reward_item reward = Battle.instance.battleResult._battleResultReward.FirstItem;
+		BattleResultReward.reward_item reward = Battle.Instance.battleResult._battleResultReward.FirstItem;
 		popup.SetDestination( reward, OnTowerRewardExit, OnTowerRewardNext );
 	}
 
@@ -1033,7 +1033,7 @@ public partial class BattleResult {
 
 	private static void OnTowerRewardExit()
 	{
-		Battle.instance._prevInterrupter();
+		Battle.Instance._prevInterrupter();
 	}
 
 	private static void OnTowerRewardNext()

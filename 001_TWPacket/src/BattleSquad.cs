@@ -414,7 +414,7 @@ public class BattleSquad
             // set. Empty party slots stay cleared but still use up a position.
             if (slot.IsUnitDataPossible == true)
             {
-                TWUnitInstance unitData = Battle.getBattleUnitData(slot.unitInstanceId);
+                TWUnitInstance unitData = Battle.GetUnitInstance(slot.unitInstanceId);
                 slot.rsc_id = unitData.rsc_id;
                 slot.unitSizeType = UNIT_SIZE_TYPE.M;
                 slot.unitClassType.Setup(unitData.unitClass.GetClassType());
@@ -477,11 +477,11 @@ public class BattleSquad
         {
             // posIndex is 1-based: 1 gives squadSlots[0] and 9 gives squadSlots[8]. A value of 0
             // or above MAX_UNIT_COUNT throws.
-            BattleSquadSlot slot = squadSlots[member.posIndex - 1];
-            slot.unitInstanceId = member.uniqueNumber;
+            BattleSquadSlot slot = squadSlots[member.pos - 1];
+            slot.unitInstanceId = member.id;
             slot.rsc_id = member.unitInstance.unitData.__n084fed08b978af4d7d196a74;
             // unitSize must be 1 (M) or 2 (L). Other values cast through without a check.
-            slot.unitSizeType = (UNIT_SIZE_TYPE)(member.unitSize);
+            slot.unitSizeType = (UNIT_SIZE_TYPE)(member.size);
 
             slot.unitClassType.Setup(member.unitInstance.unitClass.GetClassType());
 
@@ -1517,8 +1517,8 @@ public class BattleSquad
             // cachedBattleDamageInfo is shared by every slot. It is handed back before being
             // filled and again after SetDamage, so one unit's entry is never passed along with
             // another's.
-            BattleDamageInfo.FromPoolBattleDamageInfo(cachedBattleDamageInfo);
-            TWUnitInstance unitData = Battle.getBattleUnitData(squadslot.unitInstanceId);
+            BattleDamageInfo.ReturnToPool(cachedBattleDamageInfo);
+            TWUnitInstance unitData = Battle.GetUnitInstance(squadslot.unitInstanceId);
 
             // Flat option value plus attack times the rate option as a percentage, rounded down.
             // Example: 20 + floor(150 * 10 / 100) = 35. The penetration value on the next line is
@@ -1539,12 +1539,12 @@ public class BattleSquad
                 {
                     continue;
                 }
-                BattleDamageInfo cachedAttackInfo = BattleDamageInfo.pool.Get();
-                cachedAttackInfo.BattleDataSetup(stack_damage, false, false, false, true, true, false, true, true);
+                BattleDamageInfo cachedAttackInfo = BattleDamageInfo.m_pool.GetNew();
+                cachedAttackInfo.SetDamage(stack_damage, false, false, false, true, true, false, true, true);
                 cachedBattleDamageInfo.Add(cachedAttackInfo);
                 squadslot.unitBoss.SetDamage(false, cachedBattleDamageInfo, null);
                 squadslot.unitBoss.SetEnable = true;
-                BattleDamageInfo.FromPoolBattleDamageInfo(cachedBattleDamageInfo);
+                BattleDamageInfo.ReturnToPool(cachedBattleDamageInfo);
             }
         }
     }

@@ -26,15 +26,15 @@ public class BattleState : GameStateObject
 		LoadingUI.instance.HideLoading();
 		// Evo slots come from the stage the battle holds on entry, so CurrentStage must already be
 		// set.
-		GarsaTo.Stage currentStage = Battle.psr.CurrentStage;
+		GarsaTo.Stage currentStage = Battle.Instance.CurrentStage;
 		Game.dungeonSet.ApplyDungeonEvoSlot(currentStage);
 		GameUI.Instance.ChattingButtonTransformZ();
-		Battle.psr.ReserveBattleStateVoice();
+		Battle.Instance.ReserveBattleStateVoice();
 	}
 
 	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
-		Battle.psr.OnPauseBattle();
+		Battle.Instance.OnPauseBattle();
 	}
 
 	public override void __n084fed08b978af4d7d196a74()
@@ -47,7 +47,7 @@ public class BattleState : GameStateObject
 	public override void __ne52d9c508c502347344d8c07()
 	{
 		// Passing true includes inactive children, so meshes under hidden objects are freed too.
-		MeshFilter[] componentsInChildren = Battle.psr.spriteParent.GetComponentsInChildren<MeshFilter>(true);
+		MeshFilter[] componentsInChildren = Battle.Instance.spriteParent.GetComponentsInChildren<MeshFilter>(true);
 		MeshFilter[] meshFilters = componentsInChildren;
 		for (int i = 0; i < meshFilters.Length; i++)
 		{
@@ -65,7 +65,7 @@ public class BattleState : GameStateObject
 			}
 		}
 		// This runs after the loop, so each mesh is destroyed before its parent is.
-		UnityEngine.Object.Destroy(Battle.psr.spriteParent);
+		UnityEngine.Object.Destroy(Battle.Instance.spriteParent);
 		if (GameUI.Instance.IsActiveToastPopup)
 		{
 			GameUI.Instance.HideToastPopup();

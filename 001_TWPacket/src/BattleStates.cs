@@ -49,7 +49,7 @@ public class BattlePrepareState : GameStateObject
 
     protected virtual void __n01ba4719c80b6fe911b091a7()
     {
-        Battle.psr.BattleStateLoadBase();
+        Battle.Instance.BattleStateLoadBase();
 	}
 
 	[DebuggerHidden]
@@ -58,8 +58,8 @@ public class BattlePrepareState : GameStateObject
         GameUI.GoProgressStart();
         // Subclasses can replace this load step. The base version calls BattleStateLoadBase.
         __n01ba4719c80b6fe911b091a7();
-        Battle.psr.aza.__ndbc1b4c900ffe48d575b5da5();
-        Battle.psr.bbf();
+        Battle.Instance.m_BattleBundle.__ndbc1b4c900ffe48d575b5da5();
+        Battle.Instance.bbf();
         GameUI.GoProgressFinish("load UI bundle, icon assets");
         // isUpdateProgressBar is cleared only in BattleStateCallBackStartFunc. BattlePrepareState
         // never calls it itself, so a subclass must call it or this loop never ends.
@@ -70,7 +70,7 @@ public class BattlePrepareState : GameStateObject
         yield return new WaitForEndOfFrame();
 
         GameUI.GoProgressStart();
-        Battle.psr.bbj();
+        Battle.Instance.bbj();
         GameUI.GoProgressFinish("load map, slot init");
         while (GameUI.isUpdateProgressBar)
         {
@@ -79,7 +79,7 @@ public class BattlePrepareState : GameStateObject
         yield return new WaitForEndOfFrame();
 
         GameUI.GoProgressStart();
-        Battle.psr.aza.__n084fed08b978af4d7d196a74();
+        Battle.Instance.m_BattleBundle.__n084fed08b978af4d7d196a74();
         GameUI.GoProgressFinish("load BSUI, EF, battle effects");
         while (GameUI.isUpdateProgressBar)
         {
@@ -88,7 +88,7 @@ public class BattlePrepareState : GameStateObject
         yield return new WaitForEndOfFrame();
 
         GameUI.GoProgressStart();
-        Battle.psr.bbq();
+        Battle.Instance.bbq();
         // Subclass hook that runs inside the fourth stage after bbq. It is empty here.
         __ne7cf46a078fed4fafd0b5e3a();
         GameUI.GoProgressFinish("load char, init special");
@@ -156,7 +156,7 @@ public class BattlestartState : BattlePrepareState
         // before the start request is sent.
         if (Game.partySet.qif.qib)
         {
-            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
             while (!friendResult.process_finished)
             {
                 yield return null;
@@ -171,7 +171,7 @@ public class BattlestartState : BattlePrepareState
             }
         }
 
-        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartNormal", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartNormal", new object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
         while (!startResult.process_finished)
         {
             yield return null;
@@ -181,7 +181,7 @@ public class BattlestartState : BattlePrepareState
             Game.Instance.StopAllCoroutines();
             Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
         }
-        else if (UserDataManager.GetCurrentUserData.dlh(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
+        else if (UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
         {
             if (UserStat.MyStat.Energy < UserStat.MyStat.EnergyDefaultLimit)
             {
@@ -214,7 +214,7 @@ public class EquipmentBattleStartState : BattlePrepareState
     {
         if (Game.partySet.qif.qib)
         {
-            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
             while (!friendResult.process_finished)
             {
                 yield return null;
@@ -227,7 +227,7 @@ public class EquipmentBattleStartState : BattlePrepareState
             }
             // Equipment battles also check party restrictions once the friend request succeeds,
             // and show a notice when the check fails.
-            if (!PartyDeck.CheckRestriction(Battle.psr.CurrentStage, Game.partySet.qif))
+            if (!PartyDeck.CheckRestriction(Battle.Instance.CurrentStage, Game.partySet.qif))
             {
                 Game.Instance.StopAllCoroutines();
                 Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
@@ -237,7 +237,7 @@ public class EquipmentBattleStartState : BattlePrepareState
         }
 
         // Unlike a normal start, this sends CurrentEquipFloor and does not register an AP push.
-        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartEquipment", new object[] { Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5, Battle.psr.CurrentEquipFloor });
+        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartEquipment", new object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5, Battle.Instance.CurrentEquipFloor });
         while (!startResult.process_finished)
         {
             yield return null;

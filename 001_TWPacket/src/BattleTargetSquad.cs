@@ -49,7 +49,7 @@ public class BattleTargetSquad
     public static BattleTargetSquad FromPool(BattleSquad.USE_TYPE usetype) {
         // Only the use type is set here. Reset does not clear it, so every pooled record gets it
         // again on reuse.
-        BattleTargetSquad result = s_pool.NewObject();
+        BattleTargetSquad result = s_pool.GetNew();
         result.m_usetype = usetype;
 
         return (result);
@@ -143,7 +143,7 @@ public class BattleTargetSquad
         int result = 0;
 
         if (GetBarrelsSquadType == global::BattleSquad.TYPE.BARRELS) {
-            result = Battle.TheInstance.enemySquads.GetIndex(m_nTargetSquadSeq);
+            result = Battle.Instance.enemySquad.GetIndex(m_nTargetSquadSeq);
 
             if (result <= -1) {
                 throw new System.Exception();
@@ -151,7 +151,7 @@ public class BattleTargetSquad
             
         }
         else {
-            result = Battle.TheInstance.friendlySquads.GetIndex(m_nTargetSquadSeq);
+            result = Battle.Instance.heroSquad.GetIndex(m_nTargetSquadSeq);
 
             if (result <= -1) {
                 throw new System.Exception();
@@ -192,21 +192,21 @@ public class BattleTargetSquad
         BattleSquadSlot squad = null;
 
         if (GetBarrelsSquadType == global::BattleSquad.TYPE.BARRELS) {
-            int index = Battle.TheInstance.enemySquads.GetIndex(m_nTargetSquadSeq);
+            int index = Battle.Instance.enemySquad.GetIndex(m_nTargetSquadSeq);
 
             if (index > -1) {
 
-                squad = Battle.TheInstance.enemySquads.arrayBattleSquadSlot[index];
+                squad = Battle.Instance.enemySquad.arrayBattleSquadSlot[index];
             }
             else {
                 return null; 
             }
         }
         else {
-            int index = Battle.TheInstance.friendlySquads.GetIndex(m_nTargetSquadSeq);
+            int index = Battle.Instance.heroSquad.GetIndex(m_nTargetSquadSeq);
 
             if (index > -1) {
-                squad = Battle.TheInstance.friendlySquads.arrayBattleSquadSlot[index];
+                squad = Battle.Instance.heroSquad.arrayBattleSquadSlot[index];
             }
             else
             {

@@ -77,27 +77,27 @@ public class BlackMarketPopupState : PopupState
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		this.isCustomIndexingPanel = true;
-		this.panelDataTable.transform.FindChild("BlackMarketListPlacement").gameObject.SetActive(true);
-		this.panelDataTable.transform.FindChild("BubblePlacement").gameObject.SetActive(true);
-		UIButton component = this.panelDataTable.transform.FindChild("BlackMarketListPlacement/GoodsList/00CloseButton").gameObject.GetComponent<UIButton>();
+		this.contents.transform.FindChild("BlackMarketListPlacement").gameObject.SetActive(true);
+		this.contents.transform.FindChild("BubblePlacement").gameObject.SetActive(true);
+		UIButton component = this.contents.transform.FindChild("BlackMarketListPlacement/GoodsList/00CloseButton").gameObject.GetComponent<UIButton>();
 		GameUI.SetMethodUIControls(component, "CloseBlackMarketButton");
-		Util.SetLocalize(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/GemStone/GemStone_NumberText", TWGoodsTypeInstance.GetItemLabel(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.WITH_TYPE_ICON, (float)GeneralData.GetGeneralData().blackMarketInfo.reset_cost_amount, 0, 0));
-		Util.SetLocalize(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/Text_Reset", "Common_Refresh", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/GemStone/GemStone_NumberText", TWGoodsTypeInstance.GetItemLabel(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.WITH_TYPE_ICON, (float)GeneralData.GetGeneralData().blackMarketInfo.reset_cost_amount, 0, 0));
+		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/Text_Reset", "Common_Refresh", new object[0]);
 		UIButton uIButton = null;
-		uIButton = this.panelDataTable.transform.FindChild("BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button").GetComponent<UIButton>();
+		uIButton = this.contents.transform.FindChild("BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(new EZInputDelegate(this.OnReset_Down));
-		this.mBlackMarketItemList = this.panelDataTable.transform.FindChild("BlackMarketListPlacement/GoodsList/02GoodsList").GetComponent<BlackMarketUIItemList>();
+		this.mBlackMarketItemList = this.contents.transform.FindChild("BlackMarketListPlacement/GoodsList/02GoodsList").GetComponent<BlackMarketUIItemList>();
 		this.mBlackMarketItemList.BASE_POPUP = this;
 		this.SetCommonItems();
 		this.mBlackMarketItemList.InitPopupList();
-		this.mHighTimeText = this.panelDataTable.transform.FindChild("BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Text_Time").GetComponent<SpriteText>();
+		this.mHighTimeText = this.contents.transform.FindChild("BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Text_Time").GetComponent<SpriteText>();
 		this.NewStartTimer();
 		this.SPECIAL_SKILL_INFO_WND = GameUI.uiModelessPopupUIs.transform.FindChild("BACK_BLACK");
 		this.SPECIAL_SKILL_INFO_WND.gameObject.SetActive(true);
-		this.mMarketSpeakText = this.panelDataTable.transform.FindChild("BubblePlacement/BubbleTalk/Text").GetComponent<SpriteText>();
+		this.mMarketSpeakText = this.contents.transform.FindChild("BubblePlacement/BubbleTalk/Text").GetComponent<SpriteText>();
 		Util.SetLocalize(this.mMarketSpeakText, this.GetSpeakScriptByState(), new object[0]);
-		this.mSpeakBoxAnim = this.panelDataTable.transform.FindChild("BubblePlacement/BubbleTalk").animation;
-		this.mMarketAnim = this.panelDataTable.transform.FindChild("BubblePlacement/BlackMarket_Npc").animation;
+		this.mSpeakBoxAnim = this.contents.transform.FindChild("BubblePlacement/BubbleTalk").animation;
+		this.mMarketAnim = this.contents.transform.FindChild("BubblePlacement/BlackMarket_Npc").animation;
 		// Until the black-market tutorial is cleared, the merchant's entry animation is not played
 		// here.
 		if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.BlackMarket))
@@ -111,8 +111,8 @@ public class BlackMarketPopupState : PopupState
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/00Title/Text", "BlackMarketPopupState_Title", new object[0]);
-		Util.SetLocalize(this.panelDataTable.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Text_Title", "BlackMarketPopupState_TimeText", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/00Title/Text", "BlackMarketPopupState_Title", new object[0]);
+		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Text_Title", "BlackMarketPopupState_TimeText", new object[0]);
 	}
 
 	public override void __n4d7b3ef7300acf70c892d832()
@@ -140,7 +140,7 @@ public class BlackMarketPopupState : PopupState
 		this.StopTimer();
 		this.mBlackMarketItemList.UnsetItemList();
 		this.SPECIAL_SKILL_INFO_WND.gameObject.SetActive(false);
-		this.panelDataTable.transform.FindChild("BlackMarketListPlacement").gameObject.SetActive(false);
+		this.contents.transform.FindChild("BlackMarketListPlacement").gameObject.SetActive(false);
 	}
 
 	/// <summary>
@@ -231,7 +231,7 @@ public class BlackMarketPopupState : PopupState
 
 	public void SetCommonItems()
 	{
-		this.mBlackMarketItemList.SetItemList(this.panelDataTable.transform);
+		this.mBlackMarketItemList.SetItemList(this.contents.transform);
 	}
 
 	/// <summary>
@@ -355,7 +355,7 @@ public class BlackMarketPopupState : PopupState
 			// handler leaves it out.
 			AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.BLACKMARKET, 1);
 			this.mBlackMarketItemList.Refresh();
-			this.mBlackMarketItemList.SetItemList(this.panelDataTable.transform);
+			this.mBlackMarketItemList.SetItemList(this.contents.transform);
 			if (this.mBlackMarketTimer != null)
 			{
 				this.mBlackMarketTimer.StartRemainTimer();
@@ -370,7 +370,7 @@ public class BlackMarketPopupState : PopupState
 		if (result.ReceivedPacketSucceeded)
 		{
 			this.mBlackMarketItemList.Refresh();
-			this.mBlackMarketItemList.SetItemList(this.panelDataTable.transform);
+			this.mBlackMarketItemList.SetItemList(this.contents.transform);
 			if (this.mBlackMarketTimer != null)
 			{
 				this.mBlackMarketTimer.StartRemainTimer();

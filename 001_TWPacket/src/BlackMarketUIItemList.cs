@@ -86,7 +86,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				SelectedItemFlag( tabIndex );
 				if( tabIndex >= 0 )
 				{
-					if( Game.balckMarketInfoList.cnr( tabIndex ).pzs == TWGoodsType.Type.SOCKET )
+					if( Game.balckMarketInfoList.cnr( tabIndex ).goodsType == TWGoodsType.Type.SOCKET )
 					{
 						Popup_Show( ITEM_LIST_TYPE.cpi );
 					}
@@ -179,7 +179,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		{
 			return;
 		}
-		if( UserStat.MyStat.Gold < item.pzt )
+		if( UserStat.MyStat.Gold < item.displayGold )
 		{
 			string a_lStringPath = "Common_Notice";
 			string a_lStringPath2 = "Common_GuideNeedGold";
@@ -195,7 +195,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			}
 			// Each goods type passes its own name and rsc_id to the confirm popup. The purchase
 			// request is sent only from that popup's confirm callback.
-			switch( item.pzs )
+			switch( item.goodsType )
 			{
 				case TWGoodsType.Type.SOCKET:
 				{
@@ -207,7 +207,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.hby( item.pzs, TWGoodsType.Type.GOLD, item.pzw.qqp.__n4bf5122f344554c53bde2ebb, item.pzt, 1, 0, item.pzw.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.unit.qqp.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.unit.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -217,7 +217,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.EQUIPMENT:
 				{
-					if( EquipmentSys.eii() )
+					if( EquipmentSys.IsInventoryFull() )
 					{
 						GameUI.OpenMessageTwoButtonPopupWithTextID( "Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", new System.Action( delegate()
 						{
@@ -231,7 +231,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.hby( item.pzs, TWGoodsType.Type.GOLD, item.pzv.qgz.__n4bf5122f344554c53bde2ebb, item.pzt, 1, 0, item.pzv.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.pzv.qgz.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzv.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -242,7 +242,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				case TWGoodsType.Type.JEWEL:
 				{
 					// Jewels share the equipment inventory check and redirect.
-					if( EquipmentSys.eii() )
+					if( EquipmentSys.IsInventoryFull() )
 					{
 						GameUI.OpenMessageTwoButtonPopupWithTextID( "Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", new System.Action( delegate()
 						{
@@ -256,7 +256,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.hby( item.pzs, TWGoodsType.Type.GOLD, item.pzx.qhb.__n4bf5122f344554c53bde2ebb, item.pzt, 1, 0, item.pzx.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.pzx.qhb.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzx.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -266,7 +266,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.MATERIAL:
 				{
-					BuyRequestPopupState.hby( item.pzs, TWGoodsType.Type.GOLD, item.pzy.qrk.__n4bf5122f344554c53bde2ebb, item.pzt, 1, 0, item.pzy.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.pzy.qrk.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzy.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -275,7 +275,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.ETC:
 				{
-					BuyRequestPopupState.hby( item.pzs, TWGoodsType.Type.GOLD, item.qaa.qri.__n4bf5122f344554c53bde2ebb, item.pzt, 1, 0, item.qaa.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.qaa.qri.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.qaa.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -284,7 +284,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.VILLIGE:
 				{
-					BuyRequestPopupState.hby( item.pzs, TWGoodsType.Type.GOLD, item.pzz.qrj.__n4bf5122f344554c53bde2ebb, item.pzt, 1, 0, item.pzz.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.pzz.qrj.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzz.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -294,7 +294,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				// Unknown types can still be bought, shown with an empty name and resource id 0.
 				default:
 				{
-					BuyRequestPopupState.hby( item.pzs, TWGoodsType.Type.GOLD, string.Empty, item.pzt, 1, 0, 0, null, new System.Action( delegate()
+					BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, string.Empty, item.displayGold, 1, 0, 0, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -341,7 +341,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		okButton.SetInputDelegate( new EZInputDelegate( OnExplainOk ) );
 		Util.SetLocalize( m_noticePopup, "00Title_Name", "BlackMarketUIItemList_Familiarity", new object[]
 			{
-				Game.balckMarketInfoList.pzm
+				Game.balckMarketInfoList.familiarity
 			} );
 		Util.SetLocalize( m_noticePopup, "02Text/02Info", "BlackMarketUIItemList_Comment", new object[0] );
 		m_scroll.ClearList( true );
@@ -478,30 +478,30 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		// popup.
 		if( showItemInfo )
 		{
-			if( m_ItemInfo.pzs == TWGoodsType.Type.EQUIPMENT )
+			if( m_ItemInfo.goodsType == TWGoodsType.Type.EQUIPMENT )
 			{
-				EquipmentInfoPopupState.hka( m_ItemInfo.pzv, PopupState.PopupPosition.RIGHT_POPUP, new EquipmentInfoPopupState.CloseAction( CloseSubPopup ), new EquipmentInfoPopupState.CloseAction( OnBuy ) );
+				EquipmentInfoPopupState.hka( m_ItemInfo.pzv, PopupState.PopupPosition.Right, new EquipmentInfoPopupState.CloseAction( CloseSubPopup ), new EquipmentInfoPopupState.CloseAction( OnBuy ) );
 			}
-			else if( m_ItemInfo.pzs == TWGoodsType.Type.JEWEL )
+			else if( m_ItemInfo.goodsType == TWGoodsType.Type.JEWEL )
 			{
-				JewelInfoPopupState.iau( m_ItemInfo.pzx, PopupState.PopupPosition.RIGHT_POPUP, new JewelInfoPopupState.CloseAction( CloseSubPopup ), new JewelInfoPopupState.CloseAction( OnBuy ) );
+				JewelInfoPopupState.iau( m_ItemInfo.pzx, PopupState.PopupPosition.Right, new JewelInfoPopupState.CloseAction( CloseSubPopup ), new JewelInfoPopupState.CloseAction( OnBuy ) );
 			}
-			else if( m_ItemInfo.pzs == TWGoodsType.Type.MATERIAL )
+			else if( m_ItemInfo.goodsType == TWGoodsType.Type.MATERIAL )
 			{
-				EtcInfoPopupState.hlj( m_ItemInfo.pzy, PopupState.PopupPosition.RIGHT_POPUP, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
+				EtcInfoPopupState.hlj( m_ItemInfo.pzy, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
-			else if( m_ItemInfo.pzs == TWGoodsType.Type.ETC )
+			else if( m_ItemInfo.goodsType == TWGoodsType.Type.ETC )
 			{
-				EtcInfoPopupState.hlj( m_ItemInfo.qaa, PopupState.PopupPosition.RIGHT_POPUP, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
+				EtcInfoPopupState.hlj( m_ItemInfo.qaa, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
-			else if( m_ItemInfo.pzs == TWGoodsType.Type.VILLIGE )
+			else if( m_ItemInfo.goodsType == TWGoodsType.Type.VILLIGE )
 			{
-				EtcInfoPopupState.hlj( m_ItemInfo.pzz, PopupState.PopupPosition.RIGHT_POPUP, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
+				EtcInfoPopupState.hlj( m_ItemInfo.pzz, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
 		}
 		if( showSocketInfo )
 		{
-			UnitInfoPopupState.jhj( m_ItemInfo.pzw, PopupState.PopupPosition.RIGHT_POPUP, false, new UnitInfoPopupState.CloseAction( CloseSubPopup ), new UnitInfoPopupState.CloseAction( OnBuy ) );
+			UnitInfoPopupState.jhj( m_ItemInfo.unit, PopupState.PopupPosition.Right, false, new UnitInfoPopupState.CloseAction( CloseSubPopup ), new UnitInfoPopupState.CloseAction( OnBuy ) );
 		}
 	}
 	/// <summary>

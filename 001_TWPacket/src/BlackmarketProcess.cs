@@ -35,8 +35,8 @@ public class BlackmarketProcess : AbstractTutorialProcess
                 if ( TutorialManager.IsTutorialPlaying ) {
 					TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 				}
-				else if ( Battle.instance.CurrentDungeon.category == DUNGEON_CATEGORY.ACT ) {
-					Battle.instance.SpendBPAfterBattle();
+				else if ( Battle.Instance.CurrentDungeon.category == DUNGEON_CATEGORY.ACT ) {
+					Battle.Instance.SpendBPAfterBattle();
 				}
 			});
 			break;

@@ -22,7 +22,7 @@ public class BlockAccountInfoPopupState : PopupState
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BLOCK_ACCOUNT_INFO);
 	}
 	
-	public override void Enter()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		hasEntered = true;
 		
@@ -32,26 +32,26 @@ public class BlockAccountInfoPopupState : PopupState
 		TWNetwork.Instance.StopAllCoroutines();
 		
 		// confirm button
-		UIButton btnConfirm = popupTransform.Find("Popup/Confirm_Button").GetComponent<UIButton>();
+		UIButton btnConfirm = contents.transform.Find("Popup/Confirm_Button").GetComponent<UIButton>();
 		btnConfirm.SetInputDelegate(OnInputConfirm);
 		
 		// 1:1 문의하기 버튼
-		UIButton btn1On1 = popupTransform.Find("Popup/OneOnOne_Button").GetComponent<UIButton>();
+		UIButton btn1On1 = contents.transform.Find("Popup/OneOnOne_Button").GetComponent<UIButton>();
 		btn1On1.SetInputDelegate(OnInput1On1);
 	}
 	
-	public override void SetLanguage()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		SpriteText labelTitle = popupTransform.Find("Popup/Text_Title").GetComponent<SpriteText>();
+		SpriteText labelTitle = contents.transform.Find("Popup/Text_Title").GetComponent<SpriteText>();
 		labelTitle.Text = TitleText.GetText("BlockAccountInfoPopupState_popupTitle");
-		SpriteText label1 = popupTransform.Find("Popup/Label_BlockReason").GetComponent<SpriteText>();
+		SpriteText label1 = contents.transform.Find("Popup/Label_BlockReason").GetComponent<SpriteText>();
 		label1.Text = TitleText.GetText("BlockAccountInfoPopupState_labelBlockReason");
-		SpriteText label2 = popupTransform.Find("Popup/Label_BlockTime").GetComponent<SpriteText>();
+		SpriteText label2 = contents.transform.Find("Popup/Label_BlockTime").GetComponent<SpriteText>();
 		label2.Text = TitleText.GetText("BlockAccountInfoPopupState_labelBlockTime");
 		
-		SpriteText confirmBtnText = popupTransform.Find("Popup/Confirm_Button/Text_YES").GetComponent<SpriteText>();
+		SpriteText confirmBtnText = contents.transform.Find("Popup/Confirm_Button/Text_YES").GetComponent<SpriteText>();
 		confirmBtnText.Text = TitleText.GetText("txt_confirm");
-		SpriteText cancelBtnText = popupTransform.Find("Popup/OneOnOne_Button/Text_NO").GetComponent<SpriteText>();
+		SpriteText cancelBtnText = contents.transform.Find("Popup/OneOnOne_Button/Text_NO").GetComponent<SpriteText>();
 		cancelBtnText.Text = TitleText.GetText("OptionInfoPopupState_CS");
 		
 		// With no suspension entries the static labels are still set, but the account ID, reason
@@ -62,13 +62,13 @@ public class BlockAccountInfoPopupState : PopupState
 		// Only the first suspension entry is shown.
 		BlockAccountInfo blockAccount = PlayerInfo.BlockAccountInfoList[0];
 		
-		SpriteText labelHiveID = popupTransform.Find("Popup/Text_HiveID").GetComponent<SpriteText>();
+		SpriteText labelHiveID = contents.transform.Find("Popup/Text_HiveID").GetComponent<SpriteText>();
 		labelHiveID.Text = PlayerInfo.current.hiveID;
 		
-		SpriteText labelReason = popupTransform.Find("Popup/Text_BlockReason").GetComponent<SpriteText>();
+		SpriteText labelReason = contents.transform.Find("Popup/Text_BlockReason").GetComponent<SpriteText>();
 		labelReason.Text = blockAccount.GetBlockReasonString();
 		
-		SpriteText labelTime = popupTransform.Find("Popup/Text_BlockTime").GetComponent<SpriteText>();
+		SpriteText labelTime = contents.transform.Find("Popup/Text_BlockTime").GetComponent<SpriteText>();
 		// Remaining suspension time, in whatever units BlockEndTime and EstimatedCurrentServerTime
 		// share; a negative value means the end time has passed, so the label is blanked.
 		long blockTime = blockAccount.BlockEndTime - TWNetwork.EstimatedCurrentServerTime;
@@ -90,14 +90,14 @@ public class BlockAccountInfoPopupState : PopupState
 	/// Recomputes the label every frame so the countdown stays live; this must stay in step with
 	/// SetLanguage.
 	/// </summary>
-	public override void Update()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 		if (0 == PlayerInfo.BlockAccountInfoList.Count)
 			return;
 
 		BlockAccountInfo blockAccount = PlayerInfo.BlockAccountInfoList[0];
 		
-		SpriteText labelTime = popupTransform.Find("Popup/Text_BlockTime").GetComponent<SpriteText>();
+		SpriteText labelTime = contents.transform.Find("Popup/Text_BlockTime").GetComponent<SpriteText>();
 		long blockTime = blockAccount.BlockEndTime - TWNetwork.EstimatedCurrentServerTime;
 		if (blockTime < 0)
 		{
@@ -117,12 +117,12 @@ public class BlockAccountInfoPopupState : PopupState
 	/// Removes the delegates added in Enter so they are not registered twice when the popup is
 	/// shown again.
 	/// </summary>
-	public override void Exit()
+	public override void __ne52d9c508c502347344d8c07()
 	{
-		UIButton btnConfirm = popupTransform.Find("Popup/Confirm_Button").GetComponent<UIButton>();
+		UIButton btnConfirm = contents.transform.Find("Popup/Confirm_Button").GetComponent<UIButton>();
 		btnConfirm.RemoveInputDelegate(OnInputConfirm);
 
-		UIButton btn1On1 = popupTransform.Find("Popup/OneOnOne_Button").GetComponent<UIButton>();
+		UIButton btn1On1 = contents.transform.Find("Popup/OneOnOne_Button").GetComponent<UIButton>();
 		btn1On1.RemoveInputDelegate(OnInput1On1);
 	}
 

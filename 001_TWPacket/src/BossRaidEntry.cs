@@ -267,7 +267,7 @@ public partial class BossRaidInfo
 	}
 
 	/// <summary>
-	/// Saturday removes one hour from the value from Util.lyj. For example, 7200 s becomes 3600 s,
+	/// Saturday removes one hour from the value from Util.GetCurrentDayRemainSec. For example, 7200 s becomes 3600 s,
 	/// shown as "01:00:00".
 	/// </summary>
 	public TimeSpan qal

@@ -38,10 +38,10 @@ public partial class BossRaidInfoUIPopupState : PopupState
 
     public override void __n4bf5122f344554c53bde2ebb()
     {
-        UIButton uIButton = this.panelDataTable.transform.Find("05Button_Ok").GetComponent<UIButton>();
+        UIButton uIButton = this.contents.transform.Find("05Button_Ok").GetComponent<UIButton>();
         uIButton.SetInputDelegate(new EZInputDelegate(this.EndPopup_Down));
-        this.mNameText = this.panelDataTable.transform.Find("00Title_Name").GetComponent<SpriteText>();
-        this.mAttDefText = this.panelDataTable.transform.Find("02Text/01Att").GetComponent<SpriteText>();
+        this.mNameText = this.contents.transform.Find("00Title_Name").GetComponent<SpriteText>();
+        this.mAttDefText = this.contents.transform.Find("02Text/01Att").GetComponent<SpriteText>();
         // Both arrays are allocated once and reused across openings. The five slots map to child
         // objects named 1 to 5.
         if (this.mEquipSkillIcon == null)
@@ -50,7 +50,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
         }
         for (int i = 0; i < 5; i = i + 1)
         {
-            this.mEquipSkillIcon[i] = this.panelDataTable.transform.Find(Util.Concat("02Text/03SkillIcon/", (i + 1).ToString())).GetComponent<SkillIcon>();
+            this.mEquipSkillIcon[i] = this.contents.transform.Find(Util.Concat("02Text/03SkillIcon/", (i + 1).ToString())).GetComponent<SkillIcon>();
             this.mEquipSkillIcon[i].gameObject.SetActive(false);
             // RaycastCheckSkillTap filters hits by this tag. An icon without it never shows its
             // info box.
@@ -62,7 +62,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
         }
         for (int i = 0; i < 5; i = i + 1)
         {
-            this.mAwakenSkillIcon[i] = this.panelDataTable.transform.Find(Util.Concat("02Text/05AwakenIcon/", (i + 1).ToString())).GetComponent<SkillIcon>();
+            this.mAwakenSkillIcon[i] = this.contents.transform.Find(Util.Concat("02Text/05AwakenIcon/", (i + 1).ToString())).GetComponent<SkillIcon>();
             this.mAwakenSkillIcon[i].gameObject.SetActive(false);
             this.mAwakenSkillIcon[i].tag = "tag_BlackMarket";
         }
@@ -72,9 +72,9 @@ public partial class BossRaidInfoUIPopupState : PopupState
 
     public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.SetLocalize(this.panelDataTable.transform, "02Text/02Skill_Title", "Common_Skill", new object[0]);
-        Util.SetLocalize(this.panelDataTable.transform, "02Text/04Awaken_Title", "Common_AwakenSkill", new object[0]);
-        Util.SetLocalize(this.panelDataTable.transform, "05Button_Ok/Text", "Common_Confirm", new object[0]);
+        Util.SetLocalize(this.contents.transform, "02Text/02Skill_Title", "Common_Skill", new object[0]);
+        Util.SetLocalize(this.contents.transform, "02Text/04Awaken_Title", "Common_AwakenSkill", new object[0]);
+        Util.SetLocalize(this.contents.transform, "05Button_Ok/Text", "Common_Confirm", new object[0]);
     }
 
     public override void __ndbc1b4c900ffe48d575b5da5()
@@ -155,13 +155,13 @@ public partial class BossRaidInfoUIPopupState : PopupState
             UnityEngine.Object.Destroy(this.mUnitInst);
             this.mUnitInst = null;
         }
-        Transform parent = this.panelDataTable.transform.Find("01BossIcon");
+        Transform parent = this.contents.transform.Find("01BossIcon");
         this.mUnitInst = TWGoodsTypeInstance.GetItemObject(GarsaTo.TWGoodsType.Type.BOSS_RAID, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.MIDIUM_XL, this.mUnitInstance.rsc_id, 112f, 112f, false);
         this.mUnitInst.transform.parent = parent;
         this.mUnitInst.transform.localPosition = new Vector3(0f, 0f, -1f);
         UnitIcon component = this.mUnitInst.GetComponent<UnitIcon>();
         component.MarkUnitLv(false);
-        this.mUIScroll = this.panelDataTable.transform.Find("02Text/01Att").gameObject.GetComponent<UIScrollList>();
+        this.mUIScroll = this.contents.transform.Find("02Text/01Att").gameObject.GetComponent<UIScrollList>();
         this.mUIScroll.enabled = true;
         // Cleared before adding, so the list holds only this boss's description.
         this.mUIScroll.ClearList(true);
@@ -246,7 +246,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
     {
         if (this.SPECIAL_SKILL_INFO_WND == null)
         {
-            this.SPECIAL_SKILL_INFO_WND = this.panelDataTable.transform.Find("SkillInfoBox");
+            this.SPECIAL_SKILL_INFO_WND = this.contents.transform.Find("SkillInfoBox");
         }
         if (this.popup_SkillName != null)
         {

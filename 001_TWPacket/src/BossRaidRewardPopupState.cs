@@ -28,14 +28,14 @@ public class BossRaidRewardPopupState : PopupState
 
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
-		var t = this.panelDataTable.transform.Find("RewardFrame/Icon").gameObject;
+		var t = this.contents.transform.Find("RewardFrame/Icon").gameObject;
 		var type = (GarsaTo.TWGoodsType.Type)Game.bossRaid.reward_type;
 		this.reward_unit_icon = TWGoodsTypeInstance.GetItemObject(type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.MIDIUM_L, 0, 0, 0, false);
 		this.reward_unit_icon.layer = Game.modelessLayer;
 		this.reward_unit_icon.transform.parent = t.transform;
 		this.reward_unit_icon.transform.localScale = Vector3.one;
 		this.reward_unit_icon.transform.localPosition = Vector3.zero;
-		Util.SetLocalize(this.panelDataTable.transform, "RewardFrame/TEXT_Quantity", "Common_Acquire", Game.bossRaid.reward_amount);
+		Util.SetLocalize(this.contents.transform, "RewardFrame/TEXT_Quantity", "Common_Acquire", Game.bossRaid.reward_amount);
 		if (this.reward_unit_icon)
 		{
 			var width = this.reward_unit_icon.GetComponentInChildren<SpriteRoot>().width;
@@ -61,14 +61,14 @@ public class BossRaidRewardPopupState : PopupState
 			}
 			this.reward_unit_icon.transform.localScale = new Vector3(scale, scale, 1f);
 		}
-		var particle = this.panelDataTable.transform.Find("RewardFrame/particle_center_once").GetComponent<ParticleSystem>();
+		var particle = this.contents.transform.Find("RewardFrame/particle_center_once").GetComponent<ParticleSystem>();
 		particle.Stop(true);
 		particle.Play(true);
 		// After one second the one-shot effect gives way to the loop. One second later, taps are
 		// accepted.
 		GameUI.Instance.DelayedAction(delegate
 		{
-			var loopParticle = this.panelDataTable.transform.Find("RewardFrame/particle_center_loop").GetComponent<ParticleSystem>();
+			var loopParticle = this.contents.transform.Find("RewardFrame/particle_center_loop").GetComponent<ParticleSystem>();
 			particle.Stop(true);
 			loopParticle.Stop(true);
 			loopParticle.Play(true);
@@ -82,7 +82,7 @@ public class BossRaidRewardPopupState : PopupState
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		base.__n9d1e0e2d9459d06523ad13e2();
-		Util.SetLocalize(this.panelDataTable.transform, "RewardFrame/TEXT_Title", "BossRaidRewardPreviewPopupState_BossraidReward", new object[0]);
+		Util.SetLocalize(this.contents.transform, "RewardFrame/TEXT_Title", "BossRaidRewardPreviewPopupState_BossraidReward", new object[0]);
 	}
 
 	public override void __ndbc1b4c900ffe48d575b5da5()

@@ -515,11 +515,11 @@ public partial class BuffDish
 					// Own squad and other squads call opposite playerPool methods.
 					if (bss.squad_type == SquadType.MY)
 					{
-						Battle.TheBattle.playerPool.MAGIC_BIND(bss);
+						Battle.Instance.playerPool.MAGIC_BIND(bss);
 					}
 					else
 					{
-						Battle.TheBattle.playerPool.REMOVE_MAGIC_BIND(bss);
+						Battle.Instance.playerPool.REMOVE_MAGIC_BIND(bss);
 					}
 				}
 				if (_bi.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)

@@ -23,7 +23,7 @@ public class BuyRequestPopupState : PopupState
 
 	}
 	// Use this for initialization
-	public override void	OnPopupStart()
+	public override void	__n4bf5122f344554c53bde2ebb()
 	{
 		_isGUIActiveSave = true;
 
@@ -79,7 +79,7 @@ public class BuyRequestPopupState : PopupState
 		// Rows and icons are made visible only after all texts are written.
 		select_button_callback();
 	}
-	public override void	OnPopupTypeface()
+	public override void	__n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "Popup/BT01_Yes/Text_YES", "Common_DoingPurchase", new object[0]);
 		Util.SetLocalize(contents.transform, "Popup/BT01_No/Text_NO", "Common_Cancel", new object[0]);
@@ -87,15 +87,15 @@ public class BuyRequestPopupState : PopupState
 		Util.SetLocalize(contents.transform, "Popup/Currency/Text_Sale", "Common_PurchasingCost", new object[0]);
 		Util.SetLocalize(contents.transform, "Popup/Currency_Own/Text_Sale", "Common_PurchasingCost", new object[0]);
 	}
-	public override void	OnPopupUpdate()
+	public override void	__ndbc1b4c900ffe48d575b5da5()
 	{
 	}
 	// Update is called once per frame
-	public override void	Update()
+	public override void	__n084fed08b978af4d7d196a74()
 	{
 
 	}
-	public override void	OnPopupEnd()
+	public override void	__ne52d9c508c502347344d8c07()
 	{
 	}
 	// when popup state

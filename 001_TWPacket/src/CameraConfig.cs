@@ -159,7 +159,7 @@ public sealed class CameraConfig : MonoBehaviour
 			this.fieldCam.farClipPlane = 5000f;
 			this.fieldCam.gameObject.transform.localPosition = new Vector3(0f, 964f, -6430f);
 			this.fieldCam.gameObject.transform.localRotation = Quaternion.Euler(28f, 0f, 0f);
-			Dungeon currentDungeon = Battle.psr.CurrentDungeon;
+			Dungeon currentDungeon = Battle.Instance.CurrentDungeon;
 			// With no current dungeon the field camera keeps whatever FOV it had before.
 			if (currentDungeon != null)
 			{

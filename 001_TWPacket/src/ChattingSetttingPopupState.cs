@@ -26,13 +26,13 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 		_lineToggle = Util.GetChild<UIStateToggleBtn>(transform, _lineTogglePath);
 		// Toggle states are zero-based and the line count is one-based. Count 1 selects state 0,
 		// and state 2 stores count 3.
-		_lineToggle.SetToggleState(UserDataManager.GetCurrentUserData.m_nChatLineNo - 1);
+		_lineToggle.SetToggleState(UserDataManager.GetCurrentUserData.ChattingNumberofLines - 1);
 		_lineToggle.SetValueChangedDelegate(OnChangeLineToggle);
 
 		// 채팅표시
 		_chatOnOff = Util.GetChild<UIStateToggleBtn>(transform, _chatOnOffPath);
 		_chatOnOff.SetValueChangedDelegate(OnChangeChatOnOffToggle);
-		if (UserDataManager.GetCurrentUserData.m_isOffChatLine == true)
+		if (UserDataManager.GetCurrentUserData.IsToggleChattingLine == true)
 		{
 			_chatOnOff.SetToggleState((int)TOGGLE_STATE.OFF);
 		}
@@ -40,7 +40,7 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 		{
 			_chatOnOff.SetToggleState((int)TOGGLE_STATE.ON);
 		}
-		_closeBtn = Util.GetChild<BTButton>(transform, _closeBtnPath);
+		_closeBtn = Util.GetChild<UIButton>(transform, _closeBtnPath);
 		_closeBtn.SetInputDelegate(OnCloseBtn);
 
 		Util.SetLocalize(transform, "Popup/00Title_Name", "ChattingSetttingPopupState_ChatSetting", new object[0]);
@@ -71,7 +71,7 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 		UIStateToggleBtn target = obj as UIStateToggleBtn;
 
 		Game.twSound.SE_Play("UI_Button_Click", false);
-		UserDataManager.GetCurrentUserData.m_nChatLineNo = target.StateNum + 1;
+		UserDataManager.GetCurrentUserData.ChattingNumberofLines = target.StateNum + 1;
 		// The chat UI may not exist yet, so the refresh is skipped and only the stored count
 		// changes.
 		if (TWChatUI.Instance != null)
@@ -90,11 +90,11 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 		{
 			if (target.StateNum == (int)TOGGLE_STATE.OFF)
 			{
-				UserDataManager.GetCurrentUserData.m_isOffChatLine = true;
+				UserDataManager.GetCurrentUserData.IsToggleChattingLine = true;
 			}
 			else
 			{
-				UserDataManager.GetCurrentUserData.m_isOffChatLine = false;
+				UserDataManager.GetCurrentUserData.IsToggleChattingLine = false;
 			}
 			TWChatUI.Instance.SetDisplayChatLine();
 		}

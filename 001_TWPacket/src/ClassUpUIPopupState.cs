@@ -91,7 +91,7 @@ public class ClassUpUIPopupState : PopupState
 	}
 	
 	//--------------------------------------------------
-	public override void	OnPopupStart()
+	public override void	__n4bf5122f344554c53bde2ebb()
 	{
 		_potential_swing = false;
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
@@ -111,16 +111,16 @@ public class ClassUpUIPopupState : PopupState
 		
 		initialize_display_region();
 	}
-	public override void	OnPopupTypeface()
+	public override void	__n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "ClassUpDisplay/01Title/Title_Magic/Text", LocalizedText.GetText("ClassUpUIPopupState_SummonTicketUnitTitle"));
 	}
-	public override void	OnPopupResume()
+	public override void	__nbeead77994cf573341ec17b5()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(false, true);
 	}
-	public override void	OnPopupUpdate()
+	public override void	__ndbc1b4c900ffe48d575b5da5()
 	{
 		// end popup after animation
 		if (!_potential_swing)
@@ -135,12 +135,12 @@ public class ClassUpUIPopupState : PopupState
 		}
 	}
 	// Update is called once per frame
-	public override void	Update()
+	public override void	__n084fed08b978af4d7d196a74()
 	{
 	}
 	
 	//--------------------------------------------------
-	public override void	OnPopupEnd()
+	public override void	__ne52d9c508c502347344d8c07()
 	{
 		Game.twSound.SE_AllStop();
 		if (_anim != null)
@@ -165,23 +165,23 @@ public class ClassUpUIPopupState : PopupState
 		{
 			uiState.OnPopUpDetailInfoUI(_unit, true, null, 3f, ()=>
 			{
-				if(Game.shopManager.mCoinResultCount == 1)
+				if(Game.shopManager.InitItemCount == 1)
 				{
 					if(Game.shopManager.IsContainGift())
 					{
-						ContinualGachaResultPopupState.Call(Game.shopManager.AcquiredBundles);
+						ContinualGachaResultPopupState.Call(Game.shopManager.m_ItemDisplayList);
 						return;
 					}
-					Game.shopManager.CallPackPopup();
+					Game.shopManager.DequeueAndBill();
 				}
 			});
 			// With one result the passed shop info is shown. With more than one, the coin product
 			// info and count are shown. With zero, no packet popup is shown.
-			if (Game.shopManager.mCoinResultCount == 1)
+			if (Game.shopManager.InitItemCount == 1)
 			{
 				uiState.OnPopUpPacket(_shopInfo);
 			}
-			if (Game.shopManager.mCoinResultCount > 1) uiState.OnPopUpPacket(Game.shopManager.mCoinProductInfo, Game.shopManager.mCoinResultCount);
+			if (Game.shopManager.InitItemCount > 1) uiState.OnPopUpPacket(Game.shopManager.m_ShopInstance, Game.shopManager.InitItemCount);
 		}
 		// RADDY plays at once, one time. READY and then IDLE are queued to start after the clips
 		// before them finish.
@@ -207,13 +207,13 @@ public class ClassUpUIPopupState : PopupState
 		{
 			if (UserStat.MyStat.AppStoreReView == 0)
 			{
-				if (UserDataManager.GetCurrentUserData.m_nlastAppReviewDate < TWNetwork.EstimatedCurrentServerTime)
+				if (UserDataManager.GetCurrentUserData.ReviewTimeStamp < TWNetwork.EstimatedCurrentServerTime)
 				{
 					if(UserStat.MyStat.Level < 15)
 					{
 						// Pushes the next allowed prompt 86400 ahead. A prompt at server time
 						// 1,000,000 blocks further prompts until after 1,086,400.
-						UserDataManager.GetCurrentUserData.m_nlastAppReviewDate = TWNetwork.EstimatedCurrentServerTime + 86400;
+						UserDataManager.GetCurrentUserData.ReviewTimeStamp = TWNetwork.EstimatedCurrentServerTime + 86400;
 						GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_AppstoreReview", "Common_No", "Common_Yes", appReviewOKCallback, null);
 					}
 				}

@@ -76,7 +76,7 @@ public partial class CollectionUIPopupState : PopupState
         SUB_TAB_PANEL_SKILL             = 2,
     }
 
-    public override void OnInitGUI()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         GameUI.SetVisibleInfoUI( true, true );
@@ -164,7 +164,7 @@ public partial class CollectionUIPopupState : PopupState
         ClickSelectTab((int)TAB_PANEL_TYPE.TAB_PANEL_FIRE_COLLECTION);
     }
 
-    public override void SetLanguage()
+    public override void __n9d1e0e2d9459d06523ad13e2()
     {
         Util.SetLocalize( contents.transform, "CollectionUI/01Top/01Title/01Title_Hero/01Title_Frame/Text",   "CollectionUIPopupState_Collection"  , new object[0]);
         Util.SetLocalize( contents.transform, "CollectionUI/01Top/02TopMenu/TopMenu01/Text",   "Common_ElementFire"  , new object[0]);
@@ -176,7 +176,7 @@ public partial class CollectionUIPopupState : PopupState
         Util.SetLocalize( contents.transform, "CollectionUI/02Middle/01Left_SubTab/02/Text", "Common_Skill" , new object[0]);
     }
     
-    public override void OnFocusGained()
+    public override void __nbeead77994cf573341ec17b5()
     {
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         GameUI.SetVisibleInfoUI( true, true );
@@ -328,18 +328,18 @@ public partial class CollectionUIPopupState : PopupState
     //
     // Event Handlers
     //
-    public override void OnInit()
+    public void OnInit()
     {
     }
 
-    public override void OnUpdate()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
     }
     
     //
     // 영웅 컬렉션
     //
-    public override void OnDestroyGUI() 
+    public override void OnDestroyPopup() 
     {
         // The delegates are detached before the list is ended and destroyed so no callback reaches
         // this state afterwards.

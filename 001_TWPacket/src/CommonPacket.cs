@@ -304,8 +304,8 @@ public partial class CommonPacket
 
 		JSONObject jsonBaseOption = ai_equipmentInfo ["base"];
 		EquipmentOption uo_baseOption = new EquipmentOption ();
-		uo_baseOption.type = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)jsonBaseOption ["type"].i;
-		uo_baseOption.capacity.value = (float)(int)jsonBaseOption ["capacity"].i;
+		uo_baseOption.function = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)jsonBaseOption ["type"].i;
+		uo_baseOption.value = (float)(int)jsonBaseOption ["capacity"].i;
 		atxe_equipmentInstance.m_listOption.Add(uo_baseOption);
 		
 		// Only option1 and option2 are read. An option that is absent, JSON null, or whose first
@@ -319,8 +319,8 @@ public partial class CommonPacket
 				{
 					if ((int)jsonNOption [0].i > 0) {
 						EquipmentOption un_option = new EquipmentOption ();
-						un_option.type = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)jsonNOption ["type"].i;
-						un_option.capacity.value = (float)jsonNOption ["capacity"].i;
+						un_option.function = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)jsonNOption ["type"].i;
+						un_option.value = (float)jsonNOption ["capacity"].i;
 						atxe_equipmentInstance.m_listOption.Add (un_option);
 					}
 				}
@@ -544,8 +544,8 @@ public partial class CommonPacket
 			sgsp_BaseInfo.bonus_num = (int)jws_UnitInfo["bonus_num"].i;
 			sgsp_BaseInfo.bonus_type = (BattleEnemyUnitInfo.Bonus_Type)(int)jws_UnitInfo["bonus_type"].i;
 			// The outer null check guards the category read below.
-			if(Battle.Current.CurrentDungeon!=null)
-			if (Battle.Current.CurrentDungeon.dungeon_category==Dungeon.DUNGEON_CATEGORY.ENEMY_CAMP_BASE_DUG)
+			if(Battle.Instance.CurrentDungeon!=null)
+			if (Battle.Instance.CurrentDungeon.dungeon_category==Dungeon.DUNGEON_CATEGORY.ENEMY_CAMP_BASE_DUG)
 			{
 				// Ids are negated in this dungeon category. Example: 1234 becomes -1234.
 				sgsp_BaseInfo.id *= -1;
@@ -673,7 +673,7 @@ public partial class CommonPacket
 			// lookup of an existing unit with the same id.
 			ParseUnit(jsonUnitData, ref unitInstance, Game.equipmentInstanceDic);
 			Game.AddUnitInstance(unitInstance, false);
-			Battle.Current.dropResult.bonusResult.AddDrop(jsonUnitData["unit_id"].i, (int)jsonUnitData["unit_rsc_id"].i, BattleLoot.DROP_TYPE.UNIT, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(jsonUnitData["unit_id"].i, (int)jsonUnitData["unit_rsc_id"].i, BattleLoot.DROP_TYPE.UNIT, 1);
 		}
 	}
 	
@@ -708,7 +708,7 @@ public partial class CommonPacket
 			
 			// Add throws if this equipment id is already owned.
 			Game.equipmentInstanceDic.Add(newEquipment.id, newEquipment);
-			Battle.Current.dropResult.bonusResult.AddDrop(jsonEquipmentData["equipment_id"].i, (int)jsonEquipmentData["equipment_rsc_id"].i, BattleLoot.DROP_TYPE.EQUIPMENT, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(jsonEquipmentData["equipment_id"].i, (int)jsonEquipmentData["equipment_rsc_id"].i, BattleLoot.DROP_TYPE.EQUIPMENT, 1);
 		}
 	}
 	
@@ -743,7 +743,7 @@ public partial class CommonPacket
 			// Add throws if this jewel id is already owned.
 			Game.jewelInstanceDic.Add(newItem.id, newItem);
 			
-			Battle.Current.dropResult.bonusResult.AddDrop(jsonInfoData["jewel_id"].i, (int)jsonInfoData["jewel_rsc_id"].i, BattleLoot.DROP_TYPE.JEWEL, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(jsonInfoData["jewel_id"].i, (int)jsonInfoData["jewel_rsc_id"].i, BattleLoot.DROP_TYPE.JEWEL, 1);
 		}
 	}
 	
@@ -774,7 +774,7 @@ public partial class CommonPacket
 			int receiveFragmentNumber = (int)infoJson ["fragment_count"].i;
 			UserStat.MyStat.SetFragment(TWGoodsType.Type.UNIT_FRAGMENT, newItem_rscId, hasFragment + receiveFragmentNumber);
 
-			Battle.Current.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.FRAGMENT, receiveFragmentNumber);
+			Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.FRAGMENT, receiveFragmentNumber);
 		}
 	}
 	
@@ -808,14 +808,14 @@ public partial class CommonPacket
 			TWGoodsType.Type ticket_type = (TWGoodsType.Type)(int)infoJson ["ticket_type"].i;
 			switch (ticket_type) {
 			case TWGoodsType.Type.UNIT_TICKET:				
-				Battle.Current.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.UNIT_TICKET, 1);
+				Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.UNIT_TICKET, 1);
 				if (ticket_id != -1) {
 					TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem (ticket_type, infoJson);
 					TWTicketManager.AddTicket (unitTicket);
 				}
 				break;
 			case TWGoodsType.Type.EQUIPMENT_TICKET:				
-				Battle.Current.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.EQUIPMENT_TICKET, 1);
+				Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.EQUIPMENT_TICKET, 1);
 				if (ticket_id != -1) {
 					TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem (ticket_type, infoJson);
 					TWTicketManager.AddTicket (equipmentTicket);
@@ -823,7 +823,7 @@ public partial class CommonPacket
 				break;
 
 			case TWGoodsType.Type.JEWEL_TICKET:				
-				Battle.Current.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.JEWEL_TICKET, 1);
+				Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.JEWEL_TICKET, 1);
 				if (ticket_id != -1) {
 					TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem (ticket_type, infoJson);
 					TWTicketManager.AddTicket (jewelTicket);
@@ -856,7 +856,7 @@ public partial class CommonPacket
 			
 			// The quantity goes in the value slot and the count is 1, as with the other point
 			// drops below.
-			Battle.Current.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.ACTION_POINT, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.ACTION_POINT, 1);
 		}
 	}
 	
@@ -876,7 +876,7 @@ public partial class CommonPacket
 			
 			int v_qty = (int)jsonInfoData["qty"].i;
 			
-			Battle.Current.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.BATTLE_POINT, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.BATTLE_POINT, 1);
 		}
 	}
 	
@@ -896,7 +896,7 @@ public partial class CommonPacket
 			
 			int v_qty = (int)jsonInfoData["qty"].i;
 			
-			Battle.Current.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.FRIEND_POINT, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.FRIEND_POINT, 1);
 		}
 	}
 	
@@ -916,7 +916,7 @@ public partial class CommonPacket
 			
 			int v_qty = (int)jsonInfoData["qty"].i;
 			
-			Battle.Current.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.CRYSTAL, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.CRYSTAL, 1);
 		}
 	}
 	
@@ -936,7 +936,7 @@ public partial class CommonPacket
 			
 			int v_qty = (int)jsonInfoData["qty"].i;
 			
-			Battle.Current.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.GOLD, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.GOLD, 1);
 		}
 	}
 

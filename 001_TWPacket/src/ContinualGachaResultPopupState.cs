@@ -10,9 +10,9 @@ public class ContinualGachaResultPopupState : PopupState
     UIScrollList _iconList;
     List<TWElementSO> _continualResultList = new List<TWElementSO>();
 
-    public override void OnInitGUI()
+    public override void __n4bf5122f344554c53bde2ebb()
 	{
-        base.OnInitGUI();
+        base.__n4bf5122f344554c53bde2ebb();
 
         _iconList = contents.transform.Find("IconList").GetComponent<UIScrollList>();
         _iconList.ClearList( true );
@@ -26,7 +26,7 @@ public class ContinualGachaResultPopupState : PopupState
         okButton.SetInputDelegate( ClickClose );
 	}
 
-    public override void SetLanguage()
+    public override void __n9d1e0e2d9459d06523ad13e2()
     {
         Util.SetLocalize( contents.transform, "01Title/Text_Title", "Common_SummonResult" , new object[0]);
         Util.SetLocalize( contents.transform, "Button_Text_OK", "Common_Confirm" , new object[0]);
@@ -64,7 +64,7 @@ public class ContinualGachaResultPopupState : PopupState
     {
         if ( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
         
-        Game.shopManager.CheckCompletePurchase();
+        Game.shopManager.Empty();
         Game.PopSubGameState( false );
     }
 
@@ -93,9 +93,9 @@ public class ContinualGachaResultPopupState : PopupState
         Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_11_GACHA_POPUP );
     }
     
-    public override void OnDestroyGUI() 
+    public override void OnDestroyPopup() 
     {
-        base.OnDestroyGUI();
+        base.OnDestroyPopup();
 
         // The list is emptied so the next opening shows only the results passed to
         // SetContinualResult.

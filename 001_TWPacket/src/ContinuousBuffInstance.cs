@@ -36,7 +36,7 @@ public class ContinuousBuffInstance {
 	/// 対象のスロットを返す
 	/// </summary>
 	public BattleSquadSlot slot {
-		get { return Battle.GetBattleSquadSlot(m_slot_id); }
+		get { return Battle.GetSquadSlot(m_slot_id); }
 	}
 
 	/// <summary>
@@ -69,7 +69,7 @@ public class ContinuousBuffInstance {
 	public void ResultCalculateDamage()
     {
 		// Entries left in the list from a previous call go back to the pool before reuse.
-		BattleDamageInfo.ReleasePoolList(m_degree_list);
+		BattleDamageInfo.ReturnToPool(m_degree_list);
 
 		// アニメ再生検知用
 		bool anim_play = false;
@@ -101,7 +101,7 @@ public class ContinuousBuffInstance {
                     this.slot.m_damage.AddDamage(false, m_degree_list, buff_instance.m_caster);
 
 					// リリース
-					BattleDamageInfo.ReleasePoolList(m_degree_list);
+					BattleDamageInfo.ReturnToPool(m_degree_list);
 				}
 
                 // 状態異常は次ターン

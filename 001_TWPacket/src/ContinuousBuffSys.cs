@@ -99,7 +99,7 @@ public class ContinuousBuffSys {
 	/// </summary>
 	public void AllClear(){
 		m_continuous_buff_list.Clear();
-		m_continuous_poolwcr.BreakCollective();
+		m_continuous_poolwcr.PoolAllObject();
 	}
 	
 	/// <summary>

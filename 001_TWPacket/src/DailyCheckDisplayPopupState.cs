@@ -59,7 +59,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         return days;
     }
     
-    public override void OnInitGUI()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         enActiveGUI_ON_PLAY_STATE = true;
 
@@ -132,17 +132,17 @@ public partial class DailyCheckDisplayPopupState : PopupState
         GameUI.SetVisibleInfoUI(false, true);
     }
 
-	public override void SetLanguage()
+	public override void __n9d1e0e2d9459d06523ad13e2()
     {
         Util.SetLocalize( contents.transform, "01Title/Text_Title", "DailyCheckDisplayPopupState_DailyBonus1" , new object[0]);
         Util.SetLocalize( contents.transform, "01Title/Text_Info", "DailyCheckDisplayPopupState_DailyBonus3" , new object[0]);
 	}
 
-    public override void OnInit()
+    public void OnInit()
     {
     }
 
-    public override void OnUpdate()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
         // The effects run in sequence. When the day effect's one-shot ends, it switches to its
         // loop. If a bonus effect is active, the bonus slot's check mark is then shown and its
@@ -191,7 +191,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         }
     }
 
-    public override void OnDestroyGUI()
+    public override void OnDestroyPopup()
     {
     }
 

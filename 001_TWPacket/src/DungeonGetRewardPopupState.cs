@@ -11,7 +11,7 @@ public class DungeonGetRewardPopupState : PopupState {
 
 	System.Action _endCallBack;
 
-	BTButton _okButton;
+	UIButton _okButton;
 
 	bool isMailGet;
 
@@ -69,17 +69,17 @@ public class DungeonGetRewardPopupState : PopupState {
 		Game.twSound.SE_Play( "RewardPopup" , false);
 	}
 
-	public override void Init()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{		
 		_isInited = true;
 
-		_okButton = Util.GetChild<BTButton>(myPanel.transform, "RewardFrame/Button/Button_OK");
+		_okButton = Util.GetChild<UIButton>(contents.transform, "RewardFrame/Button/Button_OK");
 		_okButton.SetInputDelegate ( OnClickOKButton );
 
-		Util.SetLocalize(myPanel.transform, "RewardFrame/TitleFrame/TEXT_Title", "DungeonGetRewardPopupState_DungeonClear", this.clearDungeonName );
+		Util.SetLocalize(contents.transform, "RewardFrame/TitleFrame/TEXT_Title", "DungeonGetRewardPopupState_DungeonClear", this.clearDungeonName );
 
 
-		_textGetReward = Util.GetChild<SpriteText>(myPanel.transform, "RewardFrame/TEXT_GetInfo");
+		_textGetReward = Util.GetChild<SpriteText>(contents.transform, "RewardFrame/TEXT_GetInfo");
 		if ( isMailGet == true )
 		{
 			Util.SetLocalize(_textGetReward, "DungeonGetRewardPopupState_GetMailBox" );
@@ -90,15 +90,15 @@ public class DungeonGetRewardPopupState : PopupState {
 		}
 
 
-		Util.SetLocalize(myPanel.transform, "RewardFrame/Button/Button_OK/ButtonText_OK", "Common_Confirm" , new object[0]);
+		Util.SetLocalize(contents.transform, "RewardFrame/Button/Button_OK/ButtonText_OK", "Common_Confirm" , new object[0]);
 
 		_textGetReward.gameObject.SetActive(false);
 
 		SetReward();
 
 
-		rewardCenter = Util.GetChild<Transform>(myPanel.transform, "RewardFrame/Reward");
-		Animation rewardFrameAnim = Util.GetChild<Animation>(myPanel.transform, "RewardFrame");
+		rewardCenter = Util.GetChild<Transform>(contents.transform, "RewardFrame/Reward");
+		Animation rewardFrameAnim = Util.GetChild<Animation>(contents.transform, "RewardFrame");
 		AnimationClip	clip = rewardFrameAnim.GetClip("DungeonClearReward_Open");
 		// Icons appear only after the frame's open clip has finished. Until then Init keeps
 		// rewardCenter and the OK button hidden.
@@ -179,7 +179,7 @@ public class DungeonGetRewardPopupState : PopupState {
 
 		GameObject rewardIcon = TWGoodsTypeInstance.CreateInvenIcon(type, _itemUISizeType, thisId );
 
-		GameObject rewardItem = Instantiate(frameObj) as GameObject;
+		GameObject rewardItem = UnityEngine.Object.Instantiate(frameObj) as GameObject;
 
 
 
@@ -215,7 +215,7 @@ public class DungeonGetRewardPopupState : PopupState {
 		}
 
 
-		rewardItem.transform.parent = myPanel.transform.Find( "RewardFrame/Reward" );
+		rewardItem.transform.parent = contents.transform.Find( "RewardFrame/Reward" );
 		rewardItem.transform.localPosition = Vector3.zero;
 
 		rewardIcon.transform.parent = rewardItem.transform.Find( "Frame" );
@@ -301,7 +301,7 @@ public class DungeonGetRewardPopupState : PopupState {
 			TWBoosterInstance _boosterInstance = _itemInstanceList[i] as TWBoosterInstance;
 			if (_boosterInstance != null )
 			{
-				goodsType = (TWGoodsType.Type)_boosterInstance.data.boost_type;
+				goodsType = _boosterInstance.type;
 				thisId = _boosterInstance.rsc_id;
 			}
 			// Each instance is shown with an amount of 1.
@@ -310,9 +310,9 @@ public class DungeonGetRewardPopupState : PopupState {
 		}
 	}
 
-	public override void Unload()
+	public override void OnDestroyPopup()
 	{
-		myPanel.gameObject.SetActive(false);
+		contents.gameObject.SetActive(false);
 
 		_okButton.RemoveInputDelegate( OnClickOKButton );
 		_okButton= null;

@@ -53,7 +53,7 @@ public class DungeonGuidePopupState : PopupState {
     public IndicatorType indicatorType;
 
     // Popup Base
-    public override void OnInitialize()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         popupRoot = base.contents.transform;
 
@@ -118,7 +118,7 @@ public class DungeonGuidePopupState : PopupState {
     }
 
 
-    public override void OnDestroy()
+    public override void OnDestroyPopup()
     {
         // Skips cleanup if OnInitialize never ran or cleanup already happened.
         if (popupRoot != null)

@@ -37,7 +37,7 @@ public class DungeonModeOpenDisplayPopupState : PopupState
     private SpriteText text;
     private Transform img;
 
-    public override void OnProcess()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
         UnityEngine.Animation anim = ((Component)contents).GetComponent<UnityEngine.Animation>();
         // Taps are ignored while "Notice_on" plays. Any mouse release after that closes the popup.
@@ -50,7 +50,7 @@ public class DungeonModeOpenDisplayPopupState : PopupState
         }
     }
 
-    public override void OnDestroy()
+    public override void OnDestroyPopup()
     {
         
         if (dm != DungeonMode.Unknown)

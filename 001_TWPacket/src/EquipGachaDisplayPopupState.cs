@@ -36,7 +36,7 @@ public partial class EquipGachaDisplayPopupState : PopupState
 
     // Popup Base
 
-    public override void OnInitialize()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         showBelowAllPopups = true; // 모든 팝업보다 아래에 출력 (튜토리얼 제외)
         touch = false;
@@ -52,14 +52,14 @@ public partial class EquipGachaDisplayPopupState : PopupState
         anim.Play("EquipGacha_on");
     }
 
-    public override void OnString()
+    public override void __n9d1e0e2d9459d06523ad13e2()
     {
         Util.SetLocalize(base.contents.transform, "EquipGachaDisplay/01Text_EquipCacha/Text", "EquipGachaDisplayPopupState_Equipment", new object[0]);
         Util.SetLocalize(base.contents.transform, "EquipGachaDisplay/08Button_OK/Text_OK", "Common_Confirm", new object[0]);
         Util.SetLocalize(base.contents.transform, "EquipGachaDisplay/09Button_OneMore/Text_OneMore", "Common_OneMoreTime", new object[0]);
     }
 
-    public override void OnProcess()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
         // A press and its release must both happen while in UP. The release then advances the
         // animation once.
@@ -84,7 +84,7 @@ public partial class EquipGachaDisplayPopupState : PopupState
     {
     }
 
-    public override void OnDestroy()
+    public override void OnDestroyPopup()
     {
         // Releases the item icon before the animation and equipment are dropped.
         ItemIcon icon = contents.transform.Find("EquipGachaDisplay/05Equip/Equip").GetComponent<ItemIcon>();

@@ -56,7 +56,7 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI);
 	}
 
-	public override void OnAwake() {
+	public override void __n4bf5122f344554c53bde2ebb() {
 		m_IsLocked = false;
 
 		this.m_eAniState = ANIMATION_STATE.INTRO;
@@ -119,16 +119,16 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		SetActive(false);
 	}
 
-	public override void BindLocalizeKey() {
+	public override void __n9d1e0e2d9459d06523ad13e2() {
 		Util.SetLocalize( this.contents.transform, "EquipPowerupDisplay/07Right_Info/03PowerUp_Button/Text", "Common_PowerUp", new object[0]);
 		Util.SetLocalize( this.contents.transform, "EquipPowerupDisplay/01Text_EquipCacha/00Title/01Text", "EquipPowerupDisplayPopupState_PowerUpEquipment", new object[0]);
 		Util.SetLocalize( this.contents.transform, "EquipPowerupDisplay/07Right_Info/01EquipInfoBox/ExpectInfo/02Text_Option04", "Common_JewelSocket", new object[0]);
 	}
 	
-	public override void OnUpdate() {
+	public override void __ndbc1b4c900ffe48d575b5da5() {
 	}
 	
-	public override void OnPop() {
+	public override void __ne52d9c508c502347344d8c07() {
 	}
 
 	/// <summary>

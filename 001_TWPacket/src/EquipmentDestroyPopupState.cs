@@ -39,7 +39,7 @@ public class EquipmentDestroyPopupState : PopupState {
 		containerGoes.Clear();
 	}
 
-	public override void OnAwake() {
+	public override void __n4bf5122f344554c53bde2ebb() {
 		IsRemainUIParts = true;
 		
 		UIButton button = contents.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
@@ -113,13 +113,13 @@ public class EquipmentDestroyPopupState : PopupState {
 		}
 	}
 
-	public override void OnUpdate() {
+	public override void __ndbc1b4c900ffe48d575b5da5() {
 	}
 	
-	public override void OnPop() {
+	public override void __ne52d9c508c502347344d8c07() {
 	}
 
-	public override void OnDestroy() {
+	public override void OnDestroyPopup() {
 		AllClear();
 	}
 

@@ -17,7 +17,7 @@ public partial class EquipmentDungeonPopupState : PopupState {
 	public EquipmentDungeonPopupState() : base() {
 	}
 
-	public override void OnAwake() {
+	public override void __n4bf5122f344554c53bde2ebb() {
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 		
@@ -80,13 +80,13 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		Util.SetLocalize( upTimeobj.transform , "Time_Text", "" );
 	}
 	
-	public override void BindLocalizeKey() {
+	public override void __n9d1e0e2d9459d06523ad13e2() {
 		Util.SetLocalize( contents.transform, "SpecialDungeonUI/01Title/Text", "Common_AcientDungeon", new object[0]);
 		Util.SetLocalize( contents.transform, "SpecialDungeonUI/03Middle_SubPanel/02InfoBox/Info_Title", "Common_DungeonInfo", new object[0]);
 		Util.SetLocalize( contents.transform, "SpecialDungeonUI/03Middle_SubPanel/01DungeonInfoPanel/04Start_Button/Text_YES", "Common_TeamSelect", new object[0]);
 	}
 	
-	public override void OnCreate() {
+	public override void __n4d7b3ef7300acf70c892d832() {
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 	}
@@ -188,13 +188,13 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		UpdateInfo();
 	} // UpdateSelectedStage
 	
-	public override void OnUpdate() {
+	public override void __ndbc1b4c900ffe48d575b5da5() {
 	}
 
-	public override void OnPop() {
+	public override void __ne52d9c508c502347344d8c07() {
 	}
 	
-	public override void OnDestroy() {
+	public override void OnDestroyPopup() {
 		// Moves the UI out of view at x 10000.
 		base_ui.localPosition = new Vector3( 10000f, 0f, 0f );
 		foreach( var icon in partyIconList ) {

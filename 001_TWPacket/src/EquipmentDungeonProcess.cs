@@ -27,8 +27,8 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
                 TutorialOpenDisplayPopupState.OpenTutorialOpenPopup(TutorialOpenDisplayPopupState.TutorialOpenType.EquipmentDungeon, () =>
                 {
                     UpdateScripts();
-                    Battle.instance.BattleStart();
-                    Battle.instance.ResumeBattle();
+                    Battle.Instance.BattleStart();
+                    Battle.Instance.ResumeBattle();
                 });
                 break;
 
@@ -38,8 +38,8 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
                 GameUI.Instance.ConditionDelayedAction(() =>
                 {
                     VillageSideIconManager.Instance.ScrollTo(IconType.EQUIPMENTDUNGEON_BUTTON, true);
-                    DungeonGuidePopupState.OpenDungeonGuidePopup(VillageSideIconManager.Instance.GetSideIconObject(IconType.EQUIPMENTDUNGEON_BUTTON).transform,
-                        0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                    DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.EQUIPMENTDUNGEON_BUTTON).transform,
+                        0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                     GameUI.Instance.TutorialUnlock();
                 },
                 () =>
@@ -67,8 +67,8 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
                     // Input stays locked until then.
                     GameUI.Instance.DelayedAction(() =>
                     {
-                        DungeonGuidePopupState.OpenDungeonGuidePopup(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.EQUIP, 0).transform,
-                            0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                        DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.EQUIP, 0).transform,
+                            0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                         GameUI.Instance.TutorialUnlock();
                     }, 0.5f);
                 },

@@ -51,11 +51,11 @@ public class EquipmentInfoPopupState : PopupState
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI);
 	}
 
-	override public void OnLoad()
+	override public void __n4bf5122f344554c53bde2ebb()
 	{
 		IsFullyLoaded = true;
 
-		Transform PopupUI = UI.transform;
+		Transform PopupUI = contents.transform;
 		PopupUI.gameObject.SetActive(true);
 
 		EZScreenPlacement ezsp = PopupUI.GetComponent<EZScreenPlacement>();
@@ -111,7 +111,7 @@ public class EquipmentInfoPopupState : PopupState
 		ItemIcon EquipIcon = PopupUI.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
 		EquipIcon.SetItem(m_EquipmentInfo);
 		EquipIcon.SetSize(GRID_SIZE, GRID_SIZE);
-		EquipIcon.SetLayer(UI.layer);
+		EquipIcon.SetLayer(contents.layer);
 		EquipIcon.MarkSocket(false);
 
 		SpriteText Text = PopupUI.Find("Popup/00Title_Name").GetComponent<SpriteText>();
@@ -135,14 +135,14 @@ public class EquipmentInfoPopupState : PopupState
 					option = m_EquipmentInfo.list_option[i];
 				}
 
-				Util.SetLocalizeText(OptionText, EquipmentOption.getOptionName(option.type));
+				Util.SetLocalizeText(OptionText, EquipmentOption.GetUiText(option.function));
 				if (OptionValue != null)
 				{
-					if (EquipmentOption.isRateType(option.type))
+					if (EquipmentOption.IsRate(option.function))
 					{
-						OptionValue.Text = string.Format("+{0}%",option.option_value.description);
+						OptionValue.Text = string.Format("+{0}%",option.value);
 					} else {
-						OptionValue.Text = string.Format("+{0}",option.option_value.description);
+						OptionValue.Text = string.Format("+{0}",option.value);
 					}
 					OptionValue.Color = TWEquipmentInstance.getItemOptionColor();
 				}
@@ -179,18 +179,18 @@ public class EquipmentInfoPopupState : PopupState
 		RefreshUI();
 	}
 
-	/* virtual */ public override void OnLocalize()
+	/* virtual */ public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(UI.transform, "Popup/03Button_Buy/Text",  "Common_Buy", new object[0]);
-		Util.SetLocalize(UI.transform, "Popup/04Button_Cancel/Text",  "Common_Close", new object[0]);
-		Util.SetLocalize(UI.transform, "Popup/05Button_Ok/Text",  "Common_Confirm", new object[0]);
-		Util.SetLocalize(UI.transform, "Popup/06Text_Soket",  "Common_JewelSocket", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/03Button_Buy/Text",  "Common_Buy", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/04Button_Cancel/Text",  "Common_Close", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/05Button_Ok/Text",  "Common_Confirm", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/06Text_Soket",  "Common_JewelSocket", new object[0]);
 
 	}
 
-	/* virtual */ public override void OnUnload()
+	/* virtual */ public override void OnDestroyPopup()
 	{
-		ItemIcon EquipIcon = UI.transform.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
+		ItemIcon EquipIcon = contents.transform.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
 		EquipIcon.Clear();
 		EquipIcon.ReleaseObject();
 		// Jewel icons are released only for the current socket count, matching the slots OnLoad
@@ -199,13 +199,13 @@ public class EquipmentInfoPopupState : PopupState
 		{
 			for (int i = 0; i < m_EquipmentInfo.socket; ++i)
 			{
-				ItemIcon jewelIcon = UI.transform.Find("Popup/02Text/jewelry0" + (i+1).ToString()).GetComponent<ItemIcon>();
+				ItemIcon jewelIcon = contents.transform.Find("Popup/02Text/jewelry0" + (i+1).ToString()).GetComponent<ItemIcon>();
 				jewelIcon.Clear();
 				jewelIcon.ReleaseObject();
 			}
 		}
 
-		Transform popupUI = UI.transform;
+		Transform popupUI = contents.transform;
 		// OnLoad adds these delegates on every open, so they are removed here. Otherwise one tap
 		// would fire a handler twice on the next opening.
 		UIButton Button = popupUI.Find("Popup/05Button_Ok").GetComponent<UIButton>();
@@ -220,11 +220,11 @@ public class EquipmentInfoPopupState : PopupState
 		Button = popupUI.Find("Popup/03Button_Buy").GetComponent<UIButton>();
 		Button.RemoveInputDelegate(HandleOnInput);
 
-		EZScreenPlacement ezsp = UI.GetComponent<EZScreenPlacement>();
+		EZScreenPlacement ezsp = contents.GetComponent<EZScreenPlacement>();
 		ezsp.enabled = false;
 	}
 
-	/* virtual */ public override void OnCloseBefore()
+	/* virtual */ public override void __ne52d9c508c502347344d8c07()
 	{
 		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
 		{

@@ -58,7 +58,7 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
 
             case 2:
                 UpdateScripts();
-                Battle.instance.BattleStart();
+                Battle.Instance.BattleStart();
                 break;
 
             case 3:
@@ -80,15 +80,15 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
 
                 // With a stage loaded, a fixed 0.5 s delay is used. Otherwise the guide waits
                 // until isFirstStarting turns false.
-                if (Battle.instance.CurrentStage != null)
+                if (Battle.Instance.CurrentStage != null)
                 {
                     GameUI.Instance.TutorialLock();
                     GameUI.Instance.DelayedAction(() =>
                     {
                         // A hard-coded hierarchy path. Renaming any object along it makes Find
                         // return null.
-                        DungeonGuidePopupState.OpenDungeonGuidePopup(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"),
-                            0f, 20f, DungeonGuidePopupState.IndicatorType.UP);
+                        DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"),
+                            0f, 20f, DungeonGuidePopupState.IndicatorType.ARROW);
                         GameUI.Instance.TutorialUnlock();
                     }, 0.5f);
                 }
@@ -97,8 +97,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                     GameUI.Instance.TutorialLock();
                     GameUI.Instance.ConditionDelayedAction(() =>
                     {
-                        DungeonGuidePopupState.OpenDungeonGuidePopup(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"),
-                            0f, 20f, DungeonGuidePopupState.IndicatorType.UP);
+                        DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"),
+                            0f, 20f, DungeonGuidePopupState.IndicatorType.ARROW);
                         GameUI.Instance.TutorialUnlock();
                     },
                 () =>
@@ -133,8 +133,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 {
                     GameUI.Instance.ConditionDelayedAction(() =>
                     {
-                        DungeonGuidePopupState.OpenDungeonGuidePopup(heroPubPopupState.unitListReadOnlyPanel.FindUnitIconByUnitID(tutorial_questline_instance.targetId).transform,
-                            0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                        DungeonGuidePopupState.SetTouchTargetButton(heroPubPopupState.unitListReadOnlyPanel.FindUnitIconByUnitID(tutorial_questline_instance.targetId).transform,
+                            0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                         GameUI.Instance.TutorialUnlock();
                     },
                     () =>
@@ -174,8 +174,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
 
                         GameUI.Instance.ConditionDelayedAction(() =>
                         {
-                            DungeonGuidePopupState.OpenDungeonGuidePopup(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId).transform,
-                                0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                            DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId).transform,
+                                0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                             GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_28_STATE);
                             GameUI.Instance.TutorialUnlock();
                         },
@@ -215,8 +215,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                     // Unlike the other waits, this one neither locks nor unlocks input.
                     GameUI.Instance.ConditionDelayedAction(() =>
                     {
-                        DungeonGuidePopupState.OpenDungeonGuidePopup(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId).transform,
-                            0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                        DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId).transform,
+                            0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                     },
                     () =>
                     {
@@ -234,8 +234,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 // Tapping the item opens the mini popup, whose Button01 is then pointed at.
                 itemList.TapIcon(Game.equipmentInstanceDic[tutorial_questline_instance.targetId]);
 
-                DungeonGuidePopupState.OpenDungeonGuidePopup(equipment_tab_panel.itemMiniPopup.transform.Find("Button01"),
-                    0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.itemMiniPopup.transform.Find("Button01"),
+                    0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                 break;
 
             case 9:
@@ -256,8 +256,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
 
             case 10:
                 equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
-                DungeonGuidePopupState.OpenDungeonGuidePopup(equipment_tab_panel.equipedMiniPopup.transform.Find("Button02"),
-                    0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.equipedMiniPopup.transform.Find("Button02"),
+                    0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                 break;
 
             case 11:
@@ -281,8 +281,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
 
 
             case 12:
-                DungeonGuidePopupState.OpenDungeonGuidePopup(equipPowerupDisplayPopupState.anchor_runeenchant_popup.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button"),
-                    0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                DungeonGuidePopupState.SetTouchTargetButton(equipPowerupDisplayPopupState.anchor_runeenchant_popup.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button"),
+                    0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                 break;
 
             case 13:
@@ -295,8 +295,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 GameUI.Instance.ConditionDelayedAction(() =>
                 {
                     equipPowerupDisplayPopupState.isTutorial = false;
-                    DungeonGuidePopupState.OpenDungeonGuidePopup(equipPowerupDisplayPopupState.anchor_runeenchant_popup.transform.Find("EquipPowerupDisplay/07Right_Info/02Cancel_Button"),
-                        0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                    DungeonGuidePopupState.SetTouchTargetButton(equipPowerupDisplayPopupState.anchor_runeenchant_popup.transform.Find("EquipPowerupDisplay/07Right_Info/02Cancel_Button"),
+                        0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                     GameUI.Instance.TutorialUnlock();
 
                 },
@@ -316,8 +316,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 GameUI.Instance.TutorialLock();
                 GameUI.Instance.ConditionDelayedAction(() =>
                 {
-                    DungeonGuidePopupState.OpenDungeonGuidePopup(heroPubPopupState.anchor_runeenchant_popup.transform.Find("HeroPubUI/01Top/Close_Button"),
-                        0f, 0f, DungeonGuidePopupState.IndicatorType.UP);
+                    DungeonGuidePopupState.SetTouchTargetButton(heroPubPopupState.anchor_runeenchant_popup.transform.Find("HeroPubUI/01Top/Close_Button"),
+                        0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                     GameUI.Instance.TutorialUnlock();
                 },
                 () =>

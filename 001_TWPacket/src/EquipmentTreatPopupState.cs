@@ -55,15 +55,15 @@ public class EquipmentTreatPopupState : PopupState
 		return result;
 	}
 
-	override public void OnLoad()
+	override public void __n4bf5122f344554c53bde2ebb()
 	{
 		IsFullyLoaded = true;
 		
-		Transform tr = UI.transform;
+		Transform tr = contents.transform;
 		// Moves the popup 100 units toward negative z per stacked sub state, so 3 states give z =
 		// -300. OnUnload puts it back at zero.
 		tr.localPosition = new Vector3(0.0f, 0.0f, (Game.CountSubGameStateStack * -100));
-		UI.SetActive(true);
+		contents.SetActive(true);
 		
 		ItemIcon equipIcon = tr.Find("Popup867x378/EquipFrame").GetComponent<ItemIcon>();
 		equipIcon.SetItem(m_treatModel);
@@ -152,29 +152,29 @@ public class EquipmentTreatPopupState : PopupState
 		}		
 	}
 
-	public override void OnLocalize()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		//localize
-		Util.SetLocalize(UI.transform, "Popup867x378/Cancel_Button/Text_NO", "Common_Cancel", new object[0]);
-		Util.SetLocalize(UI.transform, "Popup867x378/Confirm_Button/Text_YES", "Common_Confirm", new object[0]);
-		Util.SetLocalize(UI.transform, "Popup867x378/PowerUP/Text_Consume", "Common_CostOfSell", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x378/Cancel_Button/Text_NO", "Common_Cancel", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x378/Confirm_Button/Text_YES", "Common_Confirm", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup867x378/PowerUP/Text_Consume", "Common_CostOfSell", new object[0]);
 	}
 	
-	/* virtual */ public override void OnPreProcessBeforeOpen()
+	/* virtual */ public void OnPreProcessBeforeOpen()
 	{
 	}
 
-	/* virtual */ public override void OnOpenAfter()
+	/* virtual */ public override void __n4d7b3ef7300acf70c892d832()
 	{
 	}
 
-	/* virtual */ public override void OnUnload()
+	/* virtual */ public override void OnDestroyPopup()
 	{
-		ItemIcon equipIcon = UI.transform.Find("Popup867x378/EquipFrame").GetComponent<ItemIcon>();
+		ItemIcon equipIcon = contents.transform.Find("Popup867x378/EquipFrame").GetComponent<ItemIcon>();
 		equipIcon.Clear();
 		equipIcon.ReleaseObject();
-		UI.transform.localPosition = Vector3.zero;
-		UI.SetActive(false);
+		contents.transform.localPosition = Vector3.zero;
+		contents.SetActive(false);
 
 		m_treatModel = null;
 		treatReplacementModel = null;

@@ -50,7 +50,7 @@ public class EtcInfoPopupState : PopupState
 
     public static void PushEtcInfoPopupState(
         TWElementSO _commonData,
-        PopupPosition _position = PopupPosition.PP_NONE,
+        PopupPosition _position = PopupPosition.Center,
         CloseAction _onCloseAction = null,
         CloseAction _onOkBuyAction = null
     )
@@ -74,7 +74,7 @@ public class EtcInfoPopupState : PopupState
 
     public static void PushEtcInfoPopupState_OpenBuyPopup(
        TWElementSO _commonData,
-       PopupPosition _position = PopupPosition.PP_NONE,
+       PopupPosition _position = PopupPosition.Center,
        CloseAction _onCloseAction = null,
        CloseAction _onOkBuyAction = null
    )
@@ -94,7 +94,7 @@ public class EtcInfoPopupState : PopupState
 
     public static void PushEtcInfoPopupState_OpenBuyPopup(
         UnitFragment _unitFragment,
-        PopupPosition _position = PopupPosition.PP_NONE,
+        PopupPosition _position = PopupPosition.Center,
         CloseAction _onCloseAction = null,
         CloseAction _onOkBuyAction = null
     )
@@ -114,7 +114,7 @@ public class EtcInfoPopupState : PopupState
 
     public static void PushEtcInfoPopupState_OpenBuyPopup(
         BoostItem _boostItem,
-        PopupPosition _position = PopupPosition.PP_NONE,
+        PopupPosition _position = PopupPosition.Center,
         CloseAction _onCloseAction = null,
         CloseAction _onOkBuyAction = null
     )
@@ -135,7 +135,7 @@ public class EtcInfoPopupState : PopupState
     public static void PushEtcInfoPopupState_OpenBuyPopup(
         TWGoodsType.Type _goodsType,
         int _goodsNumber,
-        PopupPosition _position = PopupPosition.PP_NONE,
+        PopupPosition _position = PopupPosition.Center,
         CloseAction _onCloseAction = null,
         CloseAction _onOkBuyAction = null
     )
@@ -158,7 +158,7 @@ public class EtcInfoPopupState : PopupState
 
     public static void PushEtcInfoPopupState_OpenSummonPopup(
         TWElementSO _commonData,
-        PopupPosition _position = PopupPosition.PP_NONE,
+        PopupPosition _position = PopupPosition.Center,
         CloseAction _onCloseAction = null,
         CloseAction _onOkBuyAction = null
     )
@@ -189,7 +189,7 @@ public class EtcInfoPopupState : PopupState
     }
 
 
-    public override void SetLocalizeInfo()
+    public override void __n9d1e0e2d9459d06523ad13e2()
     {
         Util.SetLocalize(contents.transform, "Popup/03Button_Buy/Text", "Common_Buy", new object[0]);
         Util.SetLocalize(contents.transform, "Popup/04Button_Cancel/Text", "Common_Close", new object[0]);
@@ -197,7 +197,7 @@ public class EtcInfoPopupState : PopupState
         Util.SetLocalize(contents.transform, "Popup/07Button_Summon/Text", "Common_Summon", new object[0]);
     }
 
-    public override void onGUICleanup()
+    public override void OnDestroyPopup()
     {
         ItemIcon itemIcon = contents.transform.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
         itemIcon.Clear();
@@ -217,7 +217,7 @@ public class EtcInfoPopupState : PopupState
 
     }
 
-    public override void onPopSubGameState()
+    public override void __ne52d9c508c502347344d8c07()
     {
         // Play-state UI is restored only when the shop pop-up is in the stack and the stack count
         // reads 2.

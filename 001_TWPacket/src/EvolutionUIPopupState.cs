@@ -14,7 +14,7 @@ public class EvolutionUIPopupState : PopupState
 
     private UnitActor instMiniRoom_CachedActor;         // Cache the actor used in the mini-room to prevent flickering.
 
-    public override void onInitialized()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         twWaitPopState = false;
 
@@ -46,14 +46,14 @@ public class EvolutionUIPopupState : PopupState
         AnimationState as2 = charAni.animation.PlayQueued(TPOCharAnimation.charAniClipName[(int)TPOCharAnimation.CHAR_ANI_STATE.TAUNT]);
     }
 
-    public override void onPopSubGameState()
+    public override void __ne52d9c508c502347344d8c07()
     {
         // GUI stays hidden because the unit detail pop-up is shown next.
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         GameUI.SetVisibleInfoUI(false);
     }
 
-    public override void onUpdate()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
         // Once a press has been seen, the end of the animation no longer pops. Only the release
         // does.
@@ -84,11 +84,11 @@ public class EvolutionUIPopupState : PopupState
         }
     }
 
-    public override void onInitializedControlBoard()
+    public void onInitializedControlBoard()
     {
     }
 
-    public override void onGUICleanup()
+    public override void OnDestroyPopup()
     {
         Game.twSound.StopBGM();
         // Garbage collection.

@@ -57,15 +57,15 @@ public sealed class ExpBoosterSideIcon : MonoBehaviour, ISideIcon
 
         // Event 2 overrides the booster while inside its window, inclusive at both ends. Ratios
         // are held at ten times the multiplier, so a rate of 1.5 gives 15.
-        if (eventInstance != null && eventInstance.goodsFinishTime >= TWNetwork.EstimatedCurrentServerTime
-            && eventInstance.goodsStartTime <= TWNetwork.EstimatedCurrentServerTime)
+        if (eventInstance != null && eventInstance.dateEnd >= TWNetwork.EstimatedCurrentServerTime
+            && eventInstance.dateStart <= TWNetwork.EstimatedCurrentServerTime)
         {
             //이벤트가 있으면 기간과 증가율 표시 
-            fRatio = eventInstance.goodsExpGotRate * 10f;
+            fRatio = eventInstance.reward_ratio * 10f;
 
             // The event's end time replaces the booster countdown only when the two ratios differ.
-            if(eventInstance.goodsExpGotRate * 10f != UserStat.MyStat.BoosterExperienceRatio)
-                nRemainTime = (int)(eventInstance.goodsFinishTime - TWNetwork.EstimatedCurrentServerTime);
+            if(eventInstance.reward_ratio * 10f != UserStat.MyStat.BoosterExperienceRatio)
+                nRemainTime = (int)(eventInstance.dateEnd - TWNetwork.EstimatedCurrentServerTime);
 
         }
         

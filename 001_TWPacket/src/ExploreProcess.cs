@@ -62,7 +62,7 @@ public class ExploreProcess : AbstractTutorialProcess
 					()=>{ 
 					UpdateScripts();
 					
-					Battle.TheBattleManager.QuickBattleExit();
+					Battle.Instance.QuickBattleExit();
 				} );
 			break;
 			
@@ -74,7 +74,7 @@ public class ExploreProcess : AbstractTutorialProcess
 				GameUI.Instance.ConditionDelayedAction(()=>
 				{
 					VillageSideIconManager.Instance.GetSideIconObject(IconType.EXPLORE, 0);
-					DungeonGuidePopupState.SetInfo( VillageSideIconManager.Instance.GetSideIconObject(IconType.EXPLORE, 0).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+					DungeonGuidePopupState.SetTouchTargetButton( VillageSideIconManager.Instance.GetSideIconObject(IconType.EXPLORE, 0).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				},()=>{
 					return VillageSideIconManager.Instance.GetSideIconObject(IconType.EXPLORE, 0) != null;
@@ -100,7 +100,7 @@ public class ExploreProcess : AbstractTutorialProcess
 			break;
 			
 			case 5:	// 탐험 지역 선택화면의 UI
-				DungeonGuidePopupState.SetInfo( exploreListPopupState.MyExploreList().transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+				DungeonGuidePopupState.SetTouchTargetButton( exploreListPopupState.MyExploreList().transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			break;
 			
 			case 6:	// 시작 버튼
@@ -115,7 +115,7 @@ public class ExploreProcess : AbstractTutorialProcess
 				
 				GameUI.Instance.ConditionDelayedAction(()=>
 				{ 
-					DungeonGuidePopupState.SetInfoFixed( exploreListItemContainer.transform.Find("Pivot/SpreadFrame"), 190.0f, -40.0f, DungeonGuidePopupState.IndicatorType.E);
+					DungeonGuidePopupState.SetTouchTargetButton( exploreListItemContainer.transform.Find("Pivot/SpreadFrame"), 190.0f, -40.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					// 다음 단계에 무엇을 하라는 설명
 					GameUI.OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE.EXPLORE_EXPLAIN3 );
 					GameUI.Instance.TutorialUnlock();
@@ -130,7 +130,7 @@ public class ExploreProcess : AbstractTutorialProcess
 				
 				GameUI.Instance.ConditionDelayedAction(()=>
 				{ 
-					DungeonGuidePopupState.SetInfo( exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.INSTANCE_ID).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+					DungeonGuidePopupState.SetTouchTargetButton( exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.INSTANCE_ID).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				},()=>
 				{ 
@@ -154,7 +154,7 @@ public class ExploreProcess : AbstractTutorialProcess
 				// chosen.
 				GameUI.Instance.ConditionDelayedAction(()=>
 				{
-					DungeonGuidePopupState.SetInfo( exploreListItemContainer.transform.Find("Pivot/SelectHero/Start_Btn"), 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+					DungeonGuidePopupState.SetTouchTargetButton( exploreListItemContainer.transform.Find("Pivot/SelectHero/Start_Btn"), 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 					
 				},()=>{ return exploreListItemContainer.transform.Find("Pivot/SelectHero/Start_Btn").GetComponent<UIButton>().controlIsEnabled; });

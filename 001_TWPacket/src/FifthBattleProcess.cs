@@ -33,7 +33,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 		case -2:	// 전투 패배
             GameUI.Instance.BattlePlayAgainButton();
             GameUI.Instance.ConditionDelayedAction(()=> 
-            { DungeonGuidePopupState.SetInfo( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E); }, 
+            { DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW); }, 
                 ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.StartButton.controlIsEnabled; } );
 				
             break;
@@ -82,7 +82,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 				
 		TWNetResult rs = TWNetwork.RequestPacket("TWReqJewelMount",  new object[]{ ti.INSTANCE_ID, 1, dropItem_instanceId } );
 			}
-			DungeonGuidePopupState.SetInfo( VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+			DungeonGuidePopupState.SetTouchTargetButton( VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			break;
 			
 			
@@ -94,7 +94,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			icon.GetComponent<StorySideIcon>().OnButtonClicked( ref ptr );
 			
 			GameUI.Instance.ConditionDelayedAction(()=> 
-			                      { DungeonGuidePopupState.SetInfo( icon.transform.Find("Popup/Button"), 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+			                      { DungeonGuidePopupState.SetTouchTargetButton( icon.transform.Find("Popup/Button"), 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 				
 				icon.GetComponent<SideIconPopup>().OpenPopup();
 				GameUI.Instance.TutorialUnlock();
@@ -112,7 +112,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			normalSelectDungeonUI.Select();
 			
 			GameUI.Instance.ConditionDelayedAction(()=>
-			                              { DungeonGuidePopupState.SetInfo( UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.NORMAL, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E); 
+			                              { DungeonGuidePopupState.SetTouchTargetButton( UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.NORMAL, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW); 
 				GameUI.Instance.TutorialUnlock();
 			},()=>{ return UIDungeon.StageList.transform.parent.animation.isPlaying != true; 
 			} );
@@ -124,7 +124,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			// Index 4 is the fifth stage, counting index 0 as the first.
 			UIDungeon.StageList.SelectStageAt(4);
 			
-			DungeonGuidePopupState.SetInfo( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+			DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			// 전투 대기 화면상의 UI
 			break;
 			
@@ -170,7 +170,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			break;
 			
 		case 15:
-			DungeonGuidePopupState.SetInfo( UnityEngine.GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_NextStage").transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E); 
+			DungeonGuidePopupState.SetTouchTargetButton( UnityEngine.GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_NextStage").transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW); 
 			break;
 			
 		case 16:
@@ -182,7 +182,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			
 			GameUI.Instance.TutorialLock();
 			GameUI.Instance.ConditionDelayedAction(()=>
-			{ DungeonGuidePopupState.SetInfo( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+			{ DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 				GameUI.Instance.TutorialUnlock();},
                 ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.StartButton.controlIsEnabled; } );
 				

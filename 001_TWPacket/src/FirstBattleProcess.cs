@@ -37,7 +37,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				
 				GameUI.Instance.ConditionDelayedAction(()=> 
 				{
-					DungeonGuidePopupState.SetInfo( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+					DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 				},()=>{
 					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.StartButton.controlIsEnabled;
 				});
@@ -91,7 +91,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				// Input stays locked until the first start has ended and the party is of story
 				// type, so the pointer does not appear over the startup screens.
 				GameUI.Instance.ConditionDelayedAction(()=>
-				{ DungeonGuidePopupState.SetInfo( GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/01NormalDungeonButton"), 0.0f, 20.0f, DungeonGuidePopupState.IndicatorType.E);
+				{ DungeonGuidePopupState.SetTouchTargetButton( GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/01NormalDungeonButton"), 0.0f, 20.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock(); },
 				()=>{ 
 					return !Game.isFirstStarting && firstParty.PARTY_TYPE == PartySet.PARTY_TYPE.MY_PARTY_STORY; 
@@ -104,7 +104,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI );
 				
 				GameUI.Instance.ConditionDelayedAction(()=>
-				{ DungeonGuidePopupState.SetInfo( UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.NORMAL, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+				{ DungeonGuidePopupState.SetTouchTargetButton( UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.NORMAL, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock(); },
 				()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI; } );
 				
@@ -119,7 +119,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				// Waits for the stage list animation to stop so the pointer lands on the settled
 				// dungeon button.
 				GameUI.Instance.ConditionDelayedAction(()=>
-				{ DungeonGuidePopupState.SetInfo( UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.NORMAL, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+				{ DungeonGuidePopupState.SetTouchTargetButton( UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.NORMAL, 0 ).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock(); },
 				()=>{ return UIDungeon.StageList.transform.parent.animation.isPlaying != true; 
 				});
@@ -130,7 +130,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				// Index 0 is the first stage of the first normal dungeon.
 				UIDungeon.StageList.SelectStageAt(0);
 				
-				DungeonGuidePopupState.SetInfo( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E);
+				DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 				// 전투 대기 화면상의 UI
 			break;
 			
@@ -142,10 +142,10 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			break;
 			
 			case 7:		// 우리측 스토리 직책 포지션 캐릭터들을 약간 확대해서 보여줌. 둘은 서로 인접함.
-				BattleSquadSlot storyFormation1 = Battle.TheBattleManager.storySquadUI.SearchSlot(0);
-				BattleSquadSlot storyFormation2 = Battle.TheBattleManager.storySquadUI.SearchSlot(1);
+				BattleSquadSlot storyFormation1 = Battle.Instance.storySquadUI.SearchSlot(0);
+				BattleSquadSlot storyFormation2 = Battle.Instance.storySquadUI.SearchSlot(1);
 				
-				DungeonGuidePopupState.SetInfo( storyFormation1.indicator.transform, storyFormation2.indicator.transform, 0.0f, -50.0f, 0.0f, -50.0f );
+				DungeonGuidePopupState.SetTouchTargetButton( storyFormation1.indicator.transform, storyFormation2.indicator.transform, 0.0f, -50.0f, 0.0f, -50.0f );
 			break;
 			
 			case 8:		// 왼쪽의 캐릭터가 기사, 오른쪽이 각각 NPC 캐릭터라고 알려줌
@@ -155,7 +155,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			case 9:
 				GameUI.ToastPopupMessegeWithTextID("FirstBattleProcess_useSkill");
 				
-				DungeonGuidePopupState.SetInfo( UnityEngine.GameObject.Find("Battle/BattleHUD/Common/BattleSkillIconUI/SkillIconFrame_001/03SkillIcon/01").transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.W);
+				DungeonGuidePopupState.SetTouchTargetButton( UnityEngine.GameObject.Find("Battle/BattleHUD/Common/BattleSkillIconUI/SkillIconFrame_001/03SkillIcon/01").transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			break;
 			
 			case 10:	// 스탬프를 사용 후, 사용자 턴으로 넘기기
@@ -163,16 +163,16 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				// step 1 would have set. The move bar pointers are refreshed after the turn
 				// changes.
 				if ( UnitManager.FindMyMasterUnit() != null )
-					Battle.TheBattleManager.turnManager.SetAllyFormationTurnOver( Battle.TheBattleManager.squadUI.SearchByUnitId( UnitManager.FindMyMasterUnit().id ) );
+					Battle.Instance.turnManager.SetAllyFormationTurnOver( Battle.Instance.squadUI.SearchByUnitId( UnitManager.FindMyMasterUnit().id ) );
 				else
 				{
 					TutorialInstance ti = Game.tutorialInstanceDic[ 112 ];	// 새로운 기사 - 기 아벤트라
-					Battle.TheBattleManager.turnManager.SetAllyFormationTurnOver( Battle.TheBattleManager.squadUI.SearchByUnitId( ti.INSTANCE_ID ) );
+					Battle.Instance.turnManager.SetAllyFormationTurnOver( Battle.Instance.squadUI.SearchByUnitId( ti.INSTANCE_ID ) );
 				}
 				
-				bool hasAllyTurn = Battle.TheBattleManager.turnManager.SetNextFormationTurn( 0, 0, false, false );
+				bool hasAllyTurn = Battle.Instance.turnManager.SetNextFormationTurn( 0, 0, false, false );
 				
-				Battle.TheBattleManager.AllMoveBarPointer();
+				Battle.Instance.AllMoveBarPointer();
 			break;
 			case 11:	// 스탬프 사용 막음
 				GameUI.Instance.HideInfiniteToastPopup();
@@ -180,13 +180,13 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			case 12:
 				// Every squad slot loses its extra popup and has its turn ended, so no slot stays
 				// active while the explanation is open.
-				for ( int slotIndex = 0; slotIndex < Battle.TheBattleManager.squadUI.slotCount; slotIndex++ ) // 전체 패널 Off
+				for ( int slotIndex = 0; slotIndex < Battle.Instance.squadUI.slotCount; slotIndex++ ) // 전체 패널 Off
 				{
-					BattleSquadSlot InfoSet1 = Battle.TheBattleManager.squadUI.SearchSlot( slotIndex );
+					BattleSquadSlot InfoSet1 = Battle.Instance.squadUI.SearchSlot( slotIndex );
 					
 					InfoSet1.RemoveAdditionalPopupUI();
 					
-					bool deactivate = Battle.TheBattleManager.turnManager.SetAllyFormationTurnOver( InfoSet1 );
+					bool deactivate = Battle.Instance.turnManager.SetAllyFormationTurnOver( InfoSet1 );
 				}
 				
 				GameUI.OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE.FIRST_BATTLE_EXPLAIN3 );
@@ -195,14 +195,14 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				BattleSquadSlot InfoSet;
 				
 				if ( UnitManager.FindMyMasterUnit() != null )
-					InfoSet = Battle.TheBattleManager.squadUI.SearchByUnitId( UnitManager.FindMyMasterUnit().id );
+					InfoSet = Battle.Instance.squadUI.SearchByUnitId( UnitManager.FindMyMasterUnit().id );
 				else
 				{
 					TutorialInstance ti = Game.tutorialInstanceDic[ 112 ];	// 새로운 기사 - 기 아벤트라
-					InfoSet = Battle.TheBattleManager.squadUI.SearchByUnitId( ti.INSTANCE_ID );
+					InfoSet = Battle.Instance.squadUI.SearchByUnitId( ti.INSTANCE_ID );
 				}
 				
-				DungeonGuidePopupState.SetInfo( 3f, InfoSet.indicator.transform, -15.0f, -145.0f, DungeonGuidePopupState.IndicatorType.NW ); // 가이드 팝업을 y좌표를 움직여서 보여주도록 변경
+				DungeonGuidePopupState.SetDimOnly( 3f, InfoSet.indicator.transform, -15.0f, -145.0f, DungeonGuidePopupState.IndicatorType.ARROW ); // 가이드 팝업을 y좌표를 움직여서 보여주도록 변경
 			break;
 			
 			case 15:
@@ -220,9 +220,9 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				GameUI.uiCommonUI.transform.Find("ToastPopup").localPosition = oldPos;
 				
 				GameUI.ToastPopupMessegeWithTextID("FirstBattleProcess_useSkill");
-				DungeonGuidePopupState.SetInfo( 
+				DungeonGuidePopupState.SetTouchTargetButton( 
 					UnityEngine.GameObject.Find("Battle/BattleHUD/Common/BattleSkillIconUI/SkillIconFrame_002/03SkillIcon/02").transform,
-					0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.W);
+					0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 				
 				GameUI.Instance.ConditionDelayedAction (()=> {
 					
@@ -236,8 +236,8 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			break;
 			
 			case 17:		// 스탬프를 사용 후, 사용자 턴으로 넘기기
-				bool hasAllyTurn2 = Battle.TheBattleManager.turnManager.SetNextFormationTurn( 1, 1, false, false );
-				Battle.TheBattleManager.AllMoveBarPointer();
+				bool hasAllyTurn2 = Battle.Instance.turnManager.SetNextFormationTurn( 1, 1, false, false );
+				Battle.Instance.AllMoveBarPointer();
 			break;
 			case 18:	// 스탬프 사용 막음
 				GameUI.Instance.HideInfiniteToastPopup();
@@ -261,7 +261,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				// 다음 단계에 무엇을 하라는 설명
 			break;
 		case 22:
-			DungeonGuidePopupState.SetInfo( UnityEngine.GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_OK").transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.E); 
+			DungeonGuidePopupState.SetTouchTargetButton( UnityEngine.GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_OK").transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW); 
 			break;
 		case 23:
 			// ExitTutorial runs before the battle end button is pressed.

@@ -27,7 +27,7 @@ public class FourthBattleProcess : AbstractTutorialProcess
 			GameUI.Instance.BattlePlayAgainButton();
 			// The pointer is placed only once the party-select popup is on top and its button
 			// accepts input.
-			GameUI.Instance.ConditionDelayedAction(() => DungeonGuidePopupState.SetDungeonButton(partySelectUIPopupState.partySelectBtn.transform), () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && partySelectUIPopupState.partySelectBtn.controlIsEnabled);
+			GameUI.Instance.ConditionDelayedAction(() => DungeonGuidePopupState.SetTouchTargetButton(partySelectUIPopupState.partySelectBtn.transform), () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && partySelectUIPopupState.partySelectBtn.controlIsEnabled);
 			break;
 		case -1:
 			partySelectUIPopupState.OnPartySelectBtn_Up(ref pOINTER_INFO);
@@ -50,7 +50,7 @@ public class FourthBattleProcess : AbstractTutorialProcess
 			}, () => !Game.isFirstStarting);
 			break;
 		case 2:
-			DungeonGuidePopupState.SetDungeonButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform);
+			DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform);
 			break;
 		case 3:
 		{
@@ -59,7 +59,7 @@ public class FourthBattleProcess : AbstractTutorialProcess
 			sideIconObj.GetComponent<StorySideIcon>().OnButtonClicked(ref pOINTER_INFO);
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
-				DungeonGuidePopupState.SetDungeonButton(sideIconObj.transform.Find("Popup/Button"));
+				DungeonGuidePopupState.SetTouchTargetButton(sideIconObj.transform.Find("Popup/Button"));
 				sideIconObj.GetComponent<SideIconPopup>().OpenPopup();
 				GameUI.Instance.TutorialUnlock();
 			}, () => !sideIconObj.transform.Find("Popup").animation.isPlaying);
@@ -74,14 +74,14 @@ public class FourthBattleProcess : AbstractTutorialProcess
 				GameUI.Instance.ConditionDelayedAction(delegate
 				{
 					// Item 3 here is the same stage that step 5 selects, so change both together.
-					DungeonGuidePopupState.SetDungeonButton(UIDungeon.StageList.ScrollList.GetItem(3).gameObject);
+					DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(3).gameObject);
 					GameUI.Instance.TutorialUnlock();
 				}, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
 				break;
 			}
 		case 5:
 			UIDungeon.StageList.SelectStageAt(3);
-			DungeonGuidePopupState.SetDungeonButton(partySelectUIPopupState.partySelectBtn.transform);
+			DungeonGuidePopupState.SetTouchTargetButton(partySelectUIPopupState.partySelectBtn.transform);
 			break;
 		case 6:
 			partySelectUIPopupState.OnPartySelectBtn_Up(ref pOINTER_INFO);

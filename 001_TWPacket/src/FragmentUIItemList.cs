@@ -170,7 +170,7 @@ public sealed class FragmentUIItemList : MonoBehaviour {
                 instance.powerup_lv = 0;
                 instance.max_powerup_lv = instance.unit_max_powerup_lv;
 
-                UnitInfoPopupState.ShowUnitState(instance, PopupState.PopupPosition.C, false, null);
+                UnitInfoPopupState.ShowUnitState(instance, PopupState.PopupPosition.Center, false, null);
                 break;
         }
     }

@@ -202,7 +202,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
             TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_data.id, m_data.unitInst.id).callback_DealWithResp = delegate(TWNetResult result) {
-                UnitInfoPopupState.NavigateUnitID(m_data.unitInst, PopupState.PopupPosition.MIDDLE, false, null);
+                UnitInfoPopupState.NavigateUnitID(m_data.unitInst, PopupState.PopupPosition.Center, false, null);
             };
 		}
 	}

@@ -117,7 +117,7 @@ public class GachaResultListItemContainer : UIListItemContainer
         if ( btn.Data is TWUnitInstance )
         {
             TWUnitInstance instance = btn.Data as TWUnitInstance;
-            UnitInfoPopupState.NavigateUnitID( instance, PopupState.PopupPosition.MIDDLE, false, null );
+            UnitInfoPopupState.NavigateUnitID( instance, PopupState.PopupPosition.Center, false, null );
         }
         
         return;

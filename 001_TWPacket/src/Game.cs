@@ -814,7 +814,7 @@ public sealed partial class Game : MonoBehaviour
 		if( IsStackedSubGameState(SUB_GAME_STATE.SUBSTATE_TUTORIAL_OPEN_DISPLAY_UI)) return;
 		if( IsStackedSubGameState(SUB_GAME_STATE.SUBSTATE_SHOP_UI))
 		{
-			if( shopManager.IsLockedUntilPurchase())
+			if( shopManager.NumOfRestItem > 0)
 				return;
 		}
 

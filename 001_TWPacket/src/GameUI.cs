@@ -433,7 +433,7 @@ public sealed partial class GameUI : MonoBehaviour {
 											if( ( Battle.Instance.CurrentDungeon.CATEGORY == Dungeon.DUNGEON_CATEGORY.NORMAL ) ||
 												( Battle.Instance.CurrentDungeon.CATEGORY == Dungeon.DUNGEON_CATEGORY.BOSS_NEST ) )
 											{
-												if(Battle.Instance.BattleResultScript.iSteAniState == BattleResult.RESULT_ANI_STATE.RESULT_OPTION_MENU_END)
+												if(Battle.Instance.battleResult.iSteAniState == BattleResult.RESULT_ANI_STATE.RESULT_OPTION_MENU_END)
 													Instance.BattleEndButton();
 											}
 										}
@@ -1068,9 +1068,9 @@ public sealed partial class GameUI : MonoBehaviour {
 	{
 		Game.twSound.SE_Play("UI_Button_Click", false);
 		
-		UserDataManager.GetCurrentUserData.attackSpeed = speedy;
+		UserDataManager.GetCurrentUserData.battlePlaySpeed = speedy;
 		
-		Game.battle.SetAttackSpeed( UserDataManager.GetCurrentUserData.attackSpeed );
+		Game.battle.SetAttackSpeed( UserDataManager.GetCurrentUserData.battlePlaySpeed );
 	}
 	
 
@@ -1124,7 +1124,7 @@ public sealed partial class GameUI : MonoBehaviour {
 			}
 			// The preference is stored per dungeon category as a byte, so AutoStartState values
 			// must fit in 0..255.
-			UserDataManager.GetCurrentUserData.autoStartState = (byte)nAutoState;
+			UserDataManager.GetCurrentUserData.AutoInBattle = (byte)nAutoState;
 			break;
 
 		case Dungeon.DUNGEON_CATEGORY.GUILD_DUNGEON:
@@ -1132,11 +1132,11 @@ public sealed partial class GameUI : MonoBehaviour {
 			break;
 
 		case Dungeon.DUNGEON_CATEGORY.ARENA:
-			UserDataManager.GetCurrentUserData.autoStartStateForArenaMode = (byte)nAutoState;
+			UserDataManager.GetCurrentUserData.AutoInBattleArena = (byte)nAutoState;
 			break;
 						
 		case Dungeon.DUNGEON_CATEGORY.BOSS_NEST:
-			UserDataManager.GetCurrentUserData.autoStartStateForBossNest = (byte)nAutoState;
+			UserDataManager.GetCurrentUserData.AutoInBattleBoss = (byte)nAutoState;
 			break;
 
 		case Dungeon.DUNGEON_CATEGORY.BATTLE_ARENA:
@@ -1146,7 +1146,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		case Dungeon.DUNGEON_CATEGORY.TOWER_OF_WINDS:
 			// 3성 클리어 상황이면 스테이지 진입때 무조건 끄기 지정에 대한 예외 처리
 			if( nAutoState != Battle.AutoStartState.AUTO_ON_2_T )
-				UserDataManager.GetCurrentUserData.autoStartStateForWindTower = (byte)nAutoState;
+				UserDataManager.GetCurrentUserData.AutoInBattleTower = (byte)nAutoState;
 			
 			break;
 		case Dungeon.DUNGEON_CATEGORY.WORLD_BOSS:
@@ -1187,7 +1187,7 @@ public sealed partial class GameUI : MonoBehaviour {
 						Instance.DelayedAction(
 							()=> // Click Left
 							{
-								DungeonGuidePopupState.Show(2.0f, Battle.Instance.BattleSceneControl.GetSquad(1).transform, -90.0f, -100.0f);
+								DungeonGuidePopupState.SetDimOnly(2.0f, Battle.Instance.BattleSceneControl.GetSquad(1).transform, -90.0f, -100.0f);
 								TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
 								Instance.TutorialUnlock();
 							}
@@ -1203,7 +1203,7 @@ public sealed partial class GameUI : MonoBehaviour {
 						Instance.DelayedAction(
 							()=>// Click Right
 							{
-								DungeonGuidePopupState.Show(2.0f, Battle.Instance.BattleSceneControl.GetSquad(4).transform, -150.0f, -100.0f);
+								DungeonGuidePopupState.SetDimOnly(2.0f, Battle.Instance.BattleSceneControl.GetSquad(4).transform, -150.0f, -100.0f);
 								TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
 								Instance.TutorialUnlock();
 							}
@@ -1618,6 +1618,15 @@ public sealed partial class GameUI : MonoBehaviour {
 			StoreHousePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.STORE_HOUSE_POPUP) as StoreHousePopupState;
 			state.OnCheckSpriteTabIndex();
 		};
+	}
+	
+	/// <summary>
+	/// Opens the chat window when it is closed and closes it when it is open.
+	/// </summary>
+	public void ChattingButton()
+	{
+		TWChatUI.Instance.gameObject.SetActive( !TWChatUI.Instance.gameObject.activeSelf );
+		ChattingButtonTransformZ();
 	}
 	
 	public void ChattingButtonTransformZ()

@@ -58,10 +58,10 @@ public class GameinitState : GameStateObject
 	{
 		// Registers the achievement refresh on local time, both all-time and daily, with GameUI's
 		// callback.
-		RefreshInstanceManager.fhu("ACHIEVEMENT_REFRESH", Util.GetHeartRecoveryEndTimeUTCTime(), new RefreshInstanceManager.RefreshCallback(GameUI.Instance.RefreshAchievementCallback), RefreshInstanceManager.RefreshType.AllTimeAndDay, RefreshInstanceManager.RefreshTimeZone.LOCAL_TIME);
+		RefreshInstanceManager.AddRefreshInstance("ACHIEVEMENT_REFRESH", Util.GetHeartRecoveryEndTimeUTCTime(), new RefreshInstanceManager.RefreshCallback(GameUI.Instance.RefreshAchievementCallback), RefreshInstanceManager.RefreshType.TIMER_SECIENT, RefreshInstanceManager.RefreshTimeZone.LOCAL_TIME);
 		TextureFileManager.dij();
 		AchievementPopupState achievementPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
-		achievementPopupState.guk(30);
+		achievementPopupState.InitAchievementListItemPool(30);
 		if (Game.IsAutoLogin)
 		{
 			Game.IsAutoLogin = false;

@@ -15,11 +15,11 @@ public class ExploreExpPopupState : PopupState
 	Explore      _exploreInfo;
 
 	#region MEMBER_FUNCTIONS
-	public override void CallState()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		Active = true;
 		
-		_popup = _uiRoot.transform.Find("Popup");
+		_popup = contents.transform.Find("Popup");
 
 		UIButton cancel_button = _popup.Find("02Cancel_Button").GetComponent<UIButton>();
 		cancel_button.SetInputDelegate(ButtonClickBack);
@@ -32,20 +32,20 @@ public class ExploreExpPopupState : PopupState
 		}
 	}
 
-	public override void LocalizeStrings()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(_uiRoot.transform, "Popup/05/01Text", "Common_GetRewardList", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/05/01Text", "Common_GetRewardList", new object[0]);
 	}
 	
-	public override void UpdateState()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 	}
 
-	public override void LateUpdateState()
+	public override void __n084fed08b978af4d7d196a74()
 	{
 	}
 
-	public override void ExitState()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 	}
 	#endregion
@@ -239,7 +239,7 @@ public partial class ExploreListPopupState : PopupState
     SpriteText _RewardCountText;
 
 	#region MEMBER_FUNCTIONS
-	public override void CallState()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         // The info UI is shown only when no battle load has been received and no tutorial is
@@ -252,7 +252,7 @@ public partial class ExploreListPopupState : PopupState
             }
         }
 
-		_popup = _uiRoot.transform.Find("ExploreList");
+		_popup = contents.transform.Find("ExploreList");
 		
 		_unitList = UnitScrollList.Create(null, null);
         _unitList.ColumnCount = 5;
@@ -285,7 +285,7 @@ public partial class ExploreListPopupState : PopupState
 		_RewardCount = _popup.Find( "03Right_Explore/02Title_Explore/Reward_Number" ).gameObject;
 		_RewardCountNumber = _popup.Find( "03Right_Explore/02Title_Explore/Reward_Number/Number" ).GetComponent<SpriteText>();
 		
-		_tipsList = _uiRoot.transform.Find("ExploreList/04Left/03InfoBox/Info_TEXT").GetComponent<UIScrollList>();
+		_tipsList = contents.transform.Find("ExploreList/04Left/03InfoBox/Info_TEXT").GetComponent<UIScrollList>();
 		_tipsList.ClearList(true);
 		GameObject obj = (GameObject)GameObject.Instantiate(Game.contents.Load("Prefabs/ListItems/TextListItemContainer",typeof(GameObject)));
 
@@ -304,20 +304,20 @@ public partial class ExploreListPopupState : PopupState
         SetExploreList();
 	}
 	
-	public override void LocalizeStrings()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-        Util.SetLocalize(_uiRoot.transform, "ExploreList/01Top/01Title/01Title_Hero/01Title_Frame/Text", "ExploreListPopupState_Explore", new object[0]);
-        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/01/Text", "Common_Quality", new object[0]);
-        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/02/Text", "Common_AttackPoint", new object[0]);
-        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/03/Text", "Common_DefencePoint", new object[0]);
-        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/04/Text", "Common_HelathPoint", new object[0]);
-        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/05/Text", "Common_AcquireBy", new object[0]);
-        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/06/Text", "Common_Level", new object[0]);
-        Util.SetLocalize(_uiRoot.transform, "ExploreList/04Left/02Sort/07/Text", "Common_Using", new object[0]);
-        Util.SetLocalize(_uiRoot.transform, "ExploreList/03Right_Explore/02Title_Explore/Text_Frame/Text", "ExploreListPopupState_RemoveExploreMember", new object[0]);
+        Util.SetLocalize(contents.transform, "ExploreList/01Top/01Title/01Title_Hero/01Title_Frame/Text", "ExploreListPopupState_Explore", new object[0]);
+        Util.SetLocalize(contents.transform, "ExploreList/04Left/02Sort/01/Text", "Common_Quality", new object[0]);
+        Util.SetLocalize(contents.transform, "ExploreList/04Left/02Sort/02/Text", "Common_AttackPoint", new object[0]);
+        Util.SetLocalize(contents.transform, "ExploreList/04Left/02Sort/03/Text", "Common_DefencePoint", new object[0]);
+        Util.SetLocalize(contents.transform, "ExploreList/04Left/02Sort/04/Text", "Common_HelathPoint", new object[0]);
+        Util.SetLocalize(contents.transform, "ExploreList/04Left/02Sort/05/Text", "Common_AcquireBy", new object[0]);
+        Util.SetLocalize(contents.transform, "ExploreList/04Left/02Sort/06/Text", "Common_Level", new object[0]);
+        Util.SetLocalize(contents.transform, "ExploreList/04Left/02Sort/07/Text", "Common_Using", new object[0]);
+        Util.SetLocalize(contents.transform, "ExploreList/03Right_Explore/02Title_Explore/Text_Frame/Text", "ExploreListPopupState_RemoveExploreMember", new object[0]);
 	}
 
-    public override void ReturnState()
+    public override void __nbeead77994cf573341ec17b5()
     {
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         if (!PlayerInfo.ReceiveBattleLoad)
@@ -329,11 +329,11 @@ public partial class ExploreListPopupState : PopupState
         }
     }
 	
-	public override void UpdateState()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 	}
 
-	public override void LateUpdateState()
+	public override void __n084fed08b978af4d7d196a74()
 	{
 	}
 
@@ -341,7 +341,7 @@ public partial class ExploreListPopupState : PopupState
 	/// Pooled objects are released before ClearList(true) destroys the items. The delegates added
 	/// in CallState are removed here, so entering the state again does not register them twice.
 	/// </summary>
-	public override void ExitState()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		_unitList.End();
         _unitList = null;
@@ -617,11 +617,11 @@ public class FragmentSummonDisplayPopupState : PopupState
     Transform _parentIcon;
 
     #region MEMBER_FUNCTIONS
-    public override void CallState()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         Active = true;
 
-        _parentIcon = _uiRoot.transform.Find("01Icon");
+        _parentIcon = contents.transform.Find("01Icon");
         // Destroy only takes effect at the end of the frame, so childCount stays the same during
         // the loop and every old icon is indexed and removed.
         if (_parentIcon.childCount > 0)
@@ -631,7 +631,7 @@ public class FragmentSummonDisplayPopupState : PopupState
                 UnityEngine.Object.Destroy(_parentIcon.GetChild(i).gameObject);
             }
         }
-        _name = _uiRoot.transform.Find("Text_HeroName").GetComponent<SpriteText>();
+        _name = contents.transform.Find("Text_HeroName").GetComponent<SpriteText>();
         // unitId must already have been set by PopState and must name an existing unit, because
         // inst is dereferenced right away.
         TWUnitInstance inst = UnitManager.GetUnit(unitId);
@@ -655,21 +655,21 @@ public class FragmentSummonDisplayPopupState : PopupState
 
         unitIcon.transform.localPosition = new Vector3(0, 0, -10);
 
-        AniEvent aniEvt = _uiRoot.GetComponent<AniEvent>();
+        AniEvent aniEvt = contents.GetComponent<AniEvent>();
 
         {
             // When the open animation raises its event, HandleOpenAnim switches to the looping
             // clip.
             aniEvt.SetRoutine(HandleOpenAnim, 1, null);
         }
-        Animation anim = _uiRoot.GetComponent<Animation>();
+        Animation anim = contents.GetComponent<Animation>();
         anim.wrapMode = WrapMode.Once;
         bool res1 = anim.Play("FragmentOpen_on");
     }
     
-    public override void UpdateState()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
-        Animation anim = _uiRoot.GetComponent<Animation>();
+        Animation anim = contents.GetComponent<Animation>();
         // Clicks and touches are ignored until "FragmentOpen_on" has finished. After that,
         // releasing the primary button anywhere closes the popup.
         if (anim.IsPlaying("FragmentOpen_on") == false)
@@ -681,19 +681,19 @@ public class FragmentSummonDisplayPopupState : PopupState
         }
     }
 
-    public override void LateUpdateState()
+    public override void __n084fed08b978af4d7d196a74()
     {
     }
 
    private void PlayLoop()
     {
-        Animation anim = _uiRoot.GetComponent<Animation>();
+        Animation anim = contents.GetComponent<Animation>();
         anim.wrapMode = WrapMode.Loop;
         bool res = anim.Play("FragmentOpen_Loop");
 
     }
 
-    public override void ExitState()
+    public override void __ne52d9c508c502347344d8c07()
     {
 
     }
@@ -735,19 +735,19 @@ public class GenericRewardPopupState : PopupState
 	bool _isCanGetReward;
 
 	#region MEMBER_FUNCTIONS
-	public override void CallState()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
         Active = true;
 		// The confirm button stays inactive until OnComplete runs one second later.
 		_isCanGetReward = false;
-		_window = _uiRoot.transform;
+		_window = contents.transform;
 
         _title = _window.Find("Popup/Text_Title").GetComponent<SpriteText>();
         _product = _window.Find("Popup/Text_Product").GetComponent<SpriteText>();
         _info = _window.Find("Popup/Text_Info").GetComponent<SpriteText>();
 		_image = _window.Find("Popup/Icon").gameObject;
 
-		UIButton receptionButton = _uiRoot.transform.Find("Popup/Button").GetComponent<UIButton>();
+		UIButton receptionButton = contents.transform.Find("Popup/Button").GetComponent<UIButton>();
         receptionButton.SetInputDelegate(ButtonClickOtherPlace);
         _window.gameObject.SetActive(true);
 
@@ -764,7 +764,7 @@ public class GenericRewardPopupState : PopupState
 		bool res = _window.Find("Popup").animation.Play();
 
 
-        ParticleSystem once = _uiRoot.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
+        ParticleSystem once = contents.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
         // Stop and then Play restarts the one-shot particles even if they are still running from
         // an earlier showing.
         once.Stop(true);
@@ -777,28 +777,28 @@ public class GenericRewardPopupState : PopupState
 
 	void OnComplete()
     {
-        ParticleSystem once = _uiRoot.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
-		ParticleSystem loop = _uiRoot.transform.Find("Popup/particle_center_loop").GetComponent<ParticleSystem>();
+        ParticleSystem once = contents.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
+		ParticleSystem loop = contents.transform.Find("Popup/particle_center_loop").GetComponent<ParticleSystem>();
         once.Stop(true);
 		loop.Stop(true);
         loop.Play(true);
 		
 		_isCanGetReward 		= true;
     }
-    public override void LocalizeStrings()
+    public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-        Util.SetLocalize(_uiRoot.transform, "Popup/Button/Text_YES", "Common_Confirm", new object[0]);
+        Util.SetLocalize(contents.transform, "Popup/Button/Text_YES", "Common_Confirm", new object[0]);
 	}
 	
-	public override void UpdateState()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 	}
 
-	public override void LateUpdateState()
+	public override void __n084fed08b978af4d7d196a74()
 	{
 	}
 
-	public override void ExitState()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		if (_image)
         {

@@ -58,7 +58,7 @@ public sealed class GoldBoosterSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		{
 			this.txtTime = base.transform.Find("Button/Text_Time").GetComponent<SpriteText>();
 		}
-		if (eventInstance != null && eventInstance.end_date >= TWNetwork.EstimatedCurrentServerTime && eventInstance.start_date <= TWNetwork.EstimatedCurrentServerTime)
+		if (eventInstance != null && eventInstance.dateEnd >= TWNetwork.EstimatedCurrentServerTime && eventInstance.dateStart <= TWNetwork.EstimatedCurrentServerTime)
 		{
 			// Both ratios are stored in tenths, for example reward_ratio 15 becomes 150 and
 			// displays "X15", and a BoosterGoldRatio of 15 displays "X1.5".
@@ -67,7 +67,7 @@ public sealed class GoldBoosterSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 			// player's own booster ratio. If they match, the booster finish time is kept.
 			if ((float)eventInstance.reward_ratio * 10f != UserStat.MyStat.BoosterGoldRatio)
 			{
-				num = (int)(eventInstance.end_date - TWNetwork.EstimatedCurrentServerTime);
+				num = (int)(eventInstance.dateEnd - TWNetwork.EstimatedCurrentServerTime);
 			}
 		}
 		this.txtRatio.Text = string.Format("X{0:0.#}", boosterGoldRatio / 10f);

@@ -232,9 +232,9 @@ public partial class HelpPopupState : PopupState {
         Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HELP_POPUP);
     }
 
-    public override void OnEnter()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
-        base.OnEnter();
+        base.__n4bf5122f344554c53bde2ebb();
 
         // The table must be loaded before ParseXML, which walks its keys.
         LoadTable();
@@ -796,7 +796,7 @@ public partial class HelpPopupState : PopupState {
         if (isShowingHelpList)
         {
             currentMenuIndex = MenuIndex.All;
-            OnEnter();
+            __n4bf5122f344554c53bde2ebb();
         }
         else
         {
@@ -1330,7 +1330,7 @@ public partial class HelpPopupState : PopupState {
             currentMenuIndex = (MenuIndex)(int)btn.Data;
             // Re-enters through OnEnter, which now sees a single menu and shows it. Loading and
             // parsing are skipped because both are already done.
-            OnEnter();
+            __n4bf5122f344554c53bde2ebb();
         }
     }
 
@@ -1345,9 +1345,9 @@ public partial class HelpPopupState : PopupState {
         ClosePopup();
     }
 
-    public override void OnPop()
+    public override void __ne52d9c508c502347344d8c07()
     {
-        base.OnPop();
+        base.__ne52d9c508c502347344d8c07();
 
         Game.PopSubGameState(false);
     }

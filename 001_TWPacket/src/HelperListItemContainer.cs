@@ -13,7 +13,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
 	private GameObject rankIcons = null;
 	private GameObject selectedObject = null;
 	private UnitIcon unitIcon = null;
-	private BTButton button = null;
+	private UIButton button = null;
 	
 	private Action<Friend> m_buttonClick = null;
 
@@ -32,7 +32,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
 		selectedObject = transform.Find("Select").gameObject;
 		selectedObject.SetActive(false);
 		unitIcon = transform.Find("HeroIcon").GetComponent<UnitIcon>();
-		button = transform.Find("Frame").GetComponent<BTButton>();
+		button = transform.Find("Frame").GetComponent<UIButton>();
 		button.SetInputDelegate(OnButtonClicked);
 		lvText = transform.Find("Text_UserLevel").GetComponent<SpriteText>();
 		rankIcons = transform.Find("RankIcon").gameObject;
@@ -48,7 +48,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
 		unitIcon = null;
 		m_buttonClick = null;
 		
-		button = transform.Find("Frame").GetComponent<BTButton>();
+		button = transform.Find("Frame").GetComponent<UIButton>();
 		button.RemoveInputDelegate(OnButtonClicked);
 		button = null;
         
@@ -74,7 +74,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
 					TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_pressFriend.id, m_pressFriend.unitInst.id).callback_DealWithResp = delegate(TWNetResult result) {
 						if ( m_pressFriend != null )
 						{
-							UnitInfoPopupState.NavigateUnitID(m_pressFriend.unitInst, PopupState.PopupPosition.MIDDLE, false, null);
+							UnitInfoPopupState.NavigateUnitID(m_pressFriend.unitInst, PopupState.PopupPosition.Center, false, null);
 						}
 					};
 				}

@@ -86,7 +86,7 @@ public partial class HeroPubUIPopupState : PopupState
         infoText.ClearList(true);
         
         // insert TextListItem
-        var goResource   = (GameObject)Instantiate(Game.contents.Load("Prefabs/ListItems/TextListItemContainer", typeof(GameObject)));
+        var goResource   = (GameObject)UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/TextListItemContainer", typeof(GameObject)));
         if (goResource!=null) {
             textListItem = goResource.GetComponent<TextListItemContainer>();
             textListItem.Init( desc, (int)infoText.viewableArea.x, 32f );
@@ -137,7 +137,7 @@ public partial class HeroPubUIPopupState : PopupState
 		infoText.enabled = false;
     }
     
-    public override void onEnterGuiManagedThread ()
+    public override void __n4bf5122f344554c53bde2ebb ()
     {
         currentTabIdx = 0;
         sortIs_Descending = false;
@@ -242,7 +242,7 @@ public partial class HeroPubUIPopupState : PopupState
 
     
     
-    public override void updateUI ()
+    public override void __n9d1e0e2d9459d06523ad13e2 ()
     {
 		Util.SetLocalize(contents.transform, "HeroPubUI/01Top/01Title/01Title_Hero/01Title_Frame/Text", "HeroPubUIPopupState_HeroManagement", new object[0]);
 		Util.SetLocalize(contents.transform, "HeroPubUI/01Top/01Title/02Title_FriendHero/Title/Text", "HeroPubUIPopupState_HoldingHeroList", new object[0]);
@@ -268,7 +268,7 @@ public partial class HeroPubUIPopupState : PopupState
 
 
 
-    public override void onEnterGuiControlMode()
+    public override void __n4d7b3ef7300acf70c892d832()
     {
         infoText.enabled = true;
         
@@ -500,7 +500,7 @@ public partial class HeroPubUIPopupState : PopupState
         
         infoText.ClearList (true);
         
-        go   = (GameObject)Instantiate(Game.contents.Load("Prefabs/ListItems/TextListItemContainer", typeof(GameObject)));
+        go   = (GameObject)UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/TextListItemContainer", typeof(GameObject)));
         
         if (go != null) {
             textListItem = go.GetComponent<TextListItemContainer>();
@@ -516,15 +516,15 @@ public partial class HeroPubUIPopupState : PopupState
     }
     
     
-    public override void onUpdateGuiControlMode ()
+    public override void __ndbc1b4c900ffe48d575b5da5 ()
     {
     }
 
-    public override void onLeaveGuiControlMode ()
+    public override void __ne52d9c508c502347344d8c07 ()
     {
     }
 
-    public override void onLeaveGuiManagedThread()
+    public override void OnDestroyPopup()
     {
         // Panels are hidden and destroyed first. updateList still runs while unitScrollList
         // exists.
@@ -731,7 +731,7 @@ public partial class HeroPubUIPopupState : PopupState
             sortButtonAni.Play("SortButtonAni_On");
         }
         else {
-            UserDataManager.GetCurrentUserData.lastUnitScrollListSortTypeIdx = sortButtonIndex;
+            UserDataManager.GetCurrentUserData.SortTypeOnSummonsUnitList = sortButtonIndex;
             
 			unitScrollList.SortUnit ();
 			updateList ();

@@ -14,7 +14,7 @@ public class HubGTPAlertPopupState : PopupState
 
 	private SpriteText m_stGuideText;
 
-	public override void Begin()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		m_bWillClosed = true;
 		UIButton uIButton = base.contents.transform.Find("03Button/Button_Ok").gameObject.GetComponent<UIButton>();
@@ -35,7 +35,7 @@ public class HubGTPAlertPopupState : PopupState
 		Util.SetLocalizeText(m_stGuideText, "HubGTPAlertPopupState_RewardInviteFriend");
 	}
 
-	public override void End()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		Util.SetLocalize(base.contents.transform, "03Button/Button_Ok_Text", "Common_Login", new object[0]);
 		Util.SetLocalize(base.contents.transform, "03Button/Button_Cancel_Text", "Common_Cancel", new object[0]);
@@ -46,7 +46,7 @@ public class HubGTPAlertPopupState : PopupState
 		Util.SetLocalize(base.contents.transform, "02Middle/Button03/Button03_Text", "HubGTPAlertPopupState_JoinGift", new object[0]);
 	}
 
-	public override void OnDestory()
+	public override void OnDestroyPopup()
 	{
 		for (int i = 0; i < 3; i++)
 		{

@@ -114,6 +114,48 @@ public partial class ItemIcon : MonoBehaviour,
         }
     }
     /// <summary>
+    /// A mark's prefab is made under MarkObj the first time it is set, at the depth MarkInfo gives it, and is only
+    /// shown or hidden after that.
+    /// </summary>
+    private void SetMark(MarkType type)
+    {
+        GameObject mark;
+        if (!tMarkDic.TryGetValue(type, out mark) || mark == null)
+        {
+            NordaZa.Tuple<string, float> info = MarkInfo[(int)type];
+            mark = UnityEngine.Object.Instantiate(Game.contents.Load(info.Item1, typeof(GameObject))) as GameObject;
+            mark.transform.parent = MarkObj.transform;
+            mark.transform.localPosition = new Vector3(0f, 0f, info.Item2);
+            mark.transform.localScale = Vector3.one;
+            mark.layer = MarkObj.layer;
+            tMarkDic[type] = mark;
+        }
+        mark.SetActive(true);
+    }
+
+    private void UnSetMark(MarkType type)
+    {
+        GameObject mark;
+        if (tMarkDic.TryGetValue(type, out mark) && mark != null)
+        {
+            mark.SetActive(false);
+        }
+    }
+
+    // Destroys every mark made so far, so a pooled icon comes back without them.
+    private void InitMarkDic()
+    {
+        foreach (GameObject mark in tMarkDic.Values)
+        {
+            if (mark != null)
+            {
+                UnityEngine.Object.Destroy(mark);
+            }
+        }
+        tMarkDic.Clear();
+    }
+
+    /// <summary>
     /// Reuses a child named "Sprite" if there is one. Otherwise it takes one from the pool or
     /// instantiates the prefab, placed at z -1 under this transform.
     /// </summary>

@@ -28,7 +28,7 @@ public class JSONObject
 	public long n;
 	public double d;
 	public bool b;
-	public bool useInt;
+	bool useInt;
 
 	public JSONObject()
 	{

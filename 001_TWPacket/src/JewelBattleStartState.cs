@@ -26,7 +26,7 @@ public class JewelBattleStartState : BattlePrepareState
 		{
 			TWNetResult result = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[]
 			{
-				Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5
+				Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5
 			});
 			// Waits one frame at a time until the request reports kdy.
 			while (!result.process_finished)
@@ -41,7 +41,7 @@ public class JewelBattleStartState : BattlePrepareState
 				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
 				yield break;
 			}
-			if (!PartyDeck.CheckRestriction(Battle.psr.CurrentStage, Game.partySet.qif))
+			if (!PartyDeck.CheckRestriction(Battle.Instance.CurrentStage, Game.partySet.qif))
 			{
 				Game.Instance.StopAllCoroutines();
 				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
@@ -52,8 +52,8 @@ public class JewelBattleStartState : BattlePrepareState
 		// Sends the current stage and jewel floor.
 		TWNetResult battleStartResult = TWNetwork.RequestPacket("TWReqBattleStartJewel", new object[]
 		{
-			Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5,
-			Battle.psr.CurrentJewelFloor
+			Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5,
+			Battle.Instance.CurrentJewelFloor
 		});
 		while (!battleStartResult.process_finished)
 		{

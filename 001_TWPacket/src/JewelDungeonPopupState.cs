@@ -19,7 +19,7 @@ public partial class JewelDungeonPopupState : PopupState
 
 	private List<UnitIcon> m_lstPartyIcons;
 
-	public override void Begin()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
@@ -70,14 +70,14 @@ public partial class JewelDungeonPopupState : PopupState
 		Util.SetLocalize(gameObject.transform, "Time_Text", string.Empty);
 	}
 
-	public override void End()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		Util.SetLocalize(contents.transform, "SpecialDungeonUI/01Title/Text", "Common_JewelDungeon", new object[0]);
 		Util.SetLocalize(contents.transform, "SpecialDungeonUI/03Middle_SubPanel/02InfoBox/Info_Title", "Common_DungeonInfo", new object[0]);
 		Util.SetLocalize(contents.transform, "SpecialDungeonUI/03Middle_SubPanel/01DungeonInfoPanel/04Start_Button/Text_YES", "Common_TeamSelect", new object[0]);
 	}
 
-	public override void EndPrev()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 		// Re-applies the same HUD state that Begin sets.
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
@@ -161,15 +161,15 @@ public partial class JewelDungeonPopupState : PopupState
 		BottomRightNBoard();
 	}
 
-	public override void Update()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 	}
 
-	public override void OnPause()
+	public override void __n2b4c342f5433ebe591a1da77()
 	{
 	}
 
-	public override void OnDestory()
+	public override void OnDestroyPopup()
 	{
 		// Moves the root far off-screen instead of deactivating it.
 		m_TRootUI.localPosition = new Vector3(10000f, 0f, 0f);

@@ -34,7 +34,7 @@ public class JewelGachaDisplayPopupState : PopupState
 
 	public int m_OnceMoreTicketType;
 
-	public override void Begin()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		m_bWillClosed = true;
 		m_bCheckResetCount = false;
@@ -49,7 +49,7 @@ public class JewelGachaDisplayPopupState : PopupState
 		m_anim.Play("jewelGacha_on");
 	}
 
-	public override void End()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		Util.SetLocalize(contents.transform, "JewelGachaDisplay/01Text_jewelCacha/Text", LocalizedText.GetText("JewelGachaDisplayPopupState_SummonTicketJewelTitle"));
 		Util.SetLocalize(contents.transform, "JewelGachaDisplay/08Button_OK/Text_OK", "Common_Confirm", new object[0]);
@@ -62,7 +62,7 @@ public class JewelGachaDisplayPopupState : PopupState
 		component.Text = m_NewJewel.m_Template.Name;
 		SpriteText component2 = contents.transform.Find("JewelGachaDisplay/07JewelName/Text_Ability01").GetComponent<SpriteText>();
 		EquipmentOption firstOption = m_NewJewel.m_FirstOption;
-		if (firstOption.option_id == EquipmentOption.Type.TYPE_NONE)
+		if (firstOption.function == EquipmentOption.OPTION_FUNCTION_TYPE.NONE)
 		{
 			component2.gameObject.SetActive(false);
 		}
@@ -70,13 +70,13 @@ public class JewelGachaDisplayPopupState : PopupState
 		{
 			component2.gameObject.SetActive(true);
 			// Rate options get a percent sign, e.g. a value of 5 shows "+5%".
-			if (EquipmentOption.IsRate(firstOption.option_id))
+			if (EquipmentOption.IsRate(firstOption.function))
 			{
-				component2.Text = string.Format("{0} +{1}%", LocalizedText.GetText(EquipmentOption.GetUiText(firstOption.option_id)), firstOption.option_value.value);
+				component2.Text = string.Format("{0} +{1}%", LocalizedText.GetText(EquipmentOption.GetUiText(firstOption.function)), firstOption.value);
 			}
 			else
 			{
-				component2.Text = string.Format("{0} +{1}", LocalizedText.GetText(EquipmentOption.GetUiText(firstOption.option_id)), firstOption.option_value.value);
+				component2.Text = string.Format("{0} +{1}", LocalizedText.GetText(EquipmentOption.GetUiText(firstOption.function)), firstOption.value);
 			}
 			component2.Color = TWEquipmentInstance.GetOptionColor();
 		}
@@ -104,7 +104,7 @@ public class JewelGachaDisplayPopupState : PopupState
 		component4.SetSize(150f, 150f);
 	}
 
-	public override void Update()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 		// Tap to skip. The press must start while the intro is still running, so a release left
 		// over from an earlier tap does not skip it.
@@ -118,11 +118,11 @@ public class JewelGachaDisplayPopupState : PopupState
 		}
 	}
 
-	public override void OnPause()
+	public override void __n2b4c342f5433ebe591a1da77()
 	{
 	}
 
-	public override void OnDestory()
+	public override void OnDestroyPopup()
 	{
 		ItemIcon component = contents.transform.Find("JewelGachaDisplay/05jewel/Jewel").GetComponent<ItemIcon>();
 		component.Clear();

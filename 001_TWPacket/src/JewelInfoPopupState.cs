@@ -49,7 +49,7 @@ public class JewelInfoPopupState : PopupState
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI);
 	}
 
-	public override void End()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		Util.SetLocalize(contents.transform, "Popup/03Button_Buy/Text", "Common_Buy", new object[0]);
 		Util.SetLocalize(contents.transform, "Popup/04Button_Cancel/Text", "Common_Close", new object[0]);
@@ -60,7 +60,7 @@ public class JewelInfoPopupState : PopupState
 	/// Removes the close handler from OK, back click and cancel, and the buy handler from Buy, then
 	/// turns off screen placement.
 	/// </summary>
-	public override void OnDestory()
+	public override void OnDestroyPopup()
 	{
 		ItemIcon component = contents.transform.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
 		component.Clear();
@@ -78,7 +78,7 @@ public class JewelInfoPopupState : PopupState
 		component5.enabled = false;
 	}
 
-	public override void EndPrev()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 		// Restores the main HUD only when this pop-up sits directly above the item inventory, with
 		// two states on the stack.

@@ -59,7 +59,7 @@ public partial class JewelManagementPopupState : PopupState
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_MANAGEMENT_UI);
 	}
 	
-	public override void OnEnter ()
+	public override void __n4bf5122f344554c53bde2ebb ()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
@@ -116,7 +116,7 @@ public partial class JewelManagementPopupState : PopupState
 		OnClickPopState();
 	}
 	
-	public override void OnLocalize()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "JewelUI/00BG/00Title/01Text",
 			"Common_JewelPowerUp", new object[0]);
@@ -132,17 +132,17 @@ public partial class JewelManagementPopupState : PopupState
 			"Common_CompletedPowerUp", new object[0]);
 	}
 	
-	public override void OnResume ()
+	public override void __nbeead77994cf573341ec17b5 ()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 	}
 	
-	public override void OnUpdate ()
+	public override void __ndbc1b4c900ffe48d575b5da5 ()
 	{
 	}
 	
-	public override void OnPause ()
+	public override void __n2b4c342f5433ebe591a1da77 ()
 	{
 	}
 	
@@ -150,7 +150,7 @@ public partial class JewelManagementPopupState : PopupState
 	/// OnExit nulls the target and the option texts. Callbacks still pending from
 	/// OnPlayPowerUpEffect test those fields and skip their work once the popup has closed.
 	/// </summary>
-	public override void OnExit ()
+	public override void __ne52d9c508c502347344d8c07 ()
 	{
 		curTargetJewel= null;
 		feedList.Clear();
@@ -415,7 +415,7 @@ public partial class JewelManagementPopupState : PopupState
 	/// </summary>
 	public void OnPlayPowerUpEffect(int lv, int sideEffectRes)
 	{
-		GameObject bgEnchantEffect = (GameObject)Instantiate(
+		GameObject bgEnchantEffect = (GameObject)UnityEngine.Object.Instantiate(
 				(GameObject)Game.contents.Load(string.Format("Prefabs/UIEffect/Popup_jewelUI_enchant_{0}", (int)curTargetJewel.mObjJewelInfo.mJewelColor),
 				typeof(GameObject)));
 		bgEnchantEffect.transform.parent = animationMagic.transform;
@@ -562,18 +562,18 @@ public partial class JewelManagementPopupState : PopupState
 			// For a colourless jewel the option texts are left as they were.
 			if ( curTargetJewel.mObjJewelInfo.mJewelColor != Jewel.JEWEL_COLOR.JEWEL_NONE )
 			{
-				if (EquipmentOption.IsPercentTypeVisualOption (curTargetJewel.mUnequipSideResOption.res_category))
+				if (EquipmentOption.IsRate(curTargetJewel.mUnequipSideResOption.function))
 				{
-					option =LocalizedText.GetText(EquipmentOption.GetDescriptionTextID(curTargetJewel.mUnequipSideResOption.res_category));
+					option =LocalizedText.GetText(EquipmentOption.GetUiText(curTargetJewel.mUnequipSideResOption.function));
 					// Percent-type options get a % suffix; other options show the raw ratio.
-					upgradedOptionText.Text = string.Format("{0} +{1}%", option, curTargetJewel.mUnequipSideResOption.ratio);
-					expectOptionText.Text = string.Format("+{0}%", tempJewel.mUnequipSideResOption.ratio);
+					upgradedOptionText.Text = string.Format("{0} +{1}%", option, curTargetJewel.mUnequipSideResOption.value);
+					expectOptionText.Text = string.Format("+{0}%", tempJewel.mUnequipSideResOption.value);
 				}
 				else
 				{
-					option =LocalizedText.GetText(EquipmentOption.GetDescriptionTextID(curTargetJewel.mUnequipSideResOption.res_category));
-					upgradedOptionText.Text = string.Format("{0} +{1}", option, curTargetJewel.mUnequipSideResOption.ratio);
-					expectOptionText.Text = string.Format("+{0}", tempJewel.mUnequipSideResOption.ratio);
+					option =LocalizedText.GetText(EquipmentOption.GetUiText(curTargetJewel.mUnequipSideResOption.function));
+					upgradedOptionText.Text = string.Format("{0} +{1}", option, curTargetJewel.mUnequipSideResOption.value);
+					expectOptionText.Text = string.Format("+{0}", tempJewel.mUnequipSideResOption.value);
 				}
 			}			
 		}

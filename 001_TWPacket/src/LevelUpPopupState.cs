@@ -38,7 +38,7 @@ public class LevelUpPopupState : PopupState
 		return ;
 	}
 	
-	public override void OnEnter ()
+	public override void __n4bf5122f344554c53bde2ebb ()
 	{
         stateShutterBlack = true;
 		root = contents.transform;
@@ -61,18 +61,18 @@ public class LevelUpPopupState : PopupState
         AnimationState loop = Ani.PlayQueued("UserLevelUP_Loop");
 	}
 	
-	public override void OnPause ()
+	public override void __n2b4c342f5433ebe591a1da77 ()
 	{
 	}
 	
-	public override void OnExit ()
+	public override void __ne52d9c508c502347344d8c07 ()
 	{		
 		root.gameObject.SetActive(false);
         onStateActive.Invoke();
         onStateActive = null;
 	}
 	
-	public override void OnUpdate ()
+	public override void __ndbc1b4c900ffe48d575b5da5 ()
 	{	
 		if (Input.GetMouseButtonUp(0))
 		{	

@@ -19,7 +19,7 @@ public class MagicSocketPopupState : PopupState
 		return ;
 	}
 	
-	public override void OnEnter ()
+	public override void __n4bf5122f344554c53bde2ebb ()
 	{		
 		stateShutterBlack = true;
 		ItemIcon socketItem = contents.transform.Find("Popup867x378/JewelIcon/jewel").GetComponent<ItemIcon>();
@@ -51,7 +51,7 @@ public class MagicSocketPopupState : PopupState
 		return ;
 	}
 	
-	public override void OnLocalize ()
+	public override void __n9d1e0e2d9459d06523ad13e2 ()
 	{		
 		Util.SetLocalize(contents.transform, "Popup867x378/BT01_No/Text_NO",
 			"Common_Cancel", new object[0]);
@@ -63,18 +63,18 @@ public class MagicSocketPopupState : PopupState
 			"MagicSocketPopupState_GuideMagicSocket", new object[0]);
 	}
 	
-	public override void OnResume ()
+	public override void __nbeead77994cf573341ec17b5 ()
 	{		
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 	}
 	
-	public override void OnUpdate ()
+	public override void __ndbc1b4c900ffe48d575b5da5 ()
 	{
 	
 	}
 	
-	public override void OnPause ()
+	public override void __n2b4c342f5433ebe591a1da77 ()
 	{
 	
 	}
@@ -83,7 +83,7 @@ public class MagicSocketPopupState : PopupState
 	/// The icons and buttons are found again by the same paths OnEnter used. These paths must stay
 	/// in sync with OnEnter.
 	/// </summary>
-	public override void OnExit ()
+	public override void __ne52d9c508c502347344d8c07 ()
 	{		
 		ItemIcon socketItem = contents.transform.Find("Popup867x378/JewelIcon/jewel").GetComponent<ItemIcon>();
 		socketItem.Clear();

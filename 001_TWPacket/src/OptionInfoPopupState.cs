@@ -128,9 +128,9 @@ public partial class OptionInfoPopupState : PopupState
 
     private Dictionary<UserCommonData.GAME_SETTING, bool> activeUserInfoData = new Dictionary<UserCommonData.GAME_SETTING, bool>();
 
-    public override void UpdatePerFrame()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
-        base.UpdatePerFrame();
+        base.__ndbc1b4c900ffe48d575b5da5();
         this.checkTouchEscapeAllPopup = true;
         this.UpdateOptionInfo();
         this.UpdateToggleBtn();
@@ -148,14 +148,14 @@ public partial class OptionInfoPopupState : PopupState
         this.SetOptionInfo("Popup_Option/00_Title/Text_Title", "OptionInfoPopupState_Title", OPTION_MENU_TYPE.CLOSE);
         this.SetOptionInfo("Popup_Option/00Button_Close", OPTION_MENU_TYPE.CLOSE_BIND, new OptionMenu.OnButton(this.OnCloseBind));
         this.SetOptionInfo("Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/Button_Photo", OPTION_MENU_TYPE.HUB_PROFILE, new OptionMenu.OnButton(this.OnHubProfile));
-        hubProfile = Util.GetChild<PackedSprite>(this.eventInfoRoot, "Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/Photo");
+        hubProfile = Util.GetChild<PackedSprite>(this.contents.transform, "Popup_Option/01_OptionInfo_Top/01_Profile/Hive_Profile/Photo");
         GameUI.SetUserPicture(hubProfile);
         this.SetOptionInfo("Popup_Option/01_OptionInfo_Top/Hive", OPTION_MENU_TYPE.HUB_BIND, new OptionMenu.OnButton(this.OnHubBind));
         // On the global platform the Facebook entry is never registered, so this hide runs every
         // frame. On other platforms the button is wired once.
         if (TWServerManager.isHiveGlobalDevicePlatform)
         {
-            Util.GetChild<UIButton>(this.eventInfoRoot, "Popup_Option/01_OptionInfo_Top/Facebook").gameObject.SetActive(false);
+            Util.GetChild<UIButton>(this.contents.transform, "Popup_Option/01_OptionInfo_Top/Facebook").gameObject.SetActive(false);
         }
         else
         {
@@ -167,14 +167,14 @@ public partial class OptionInfoPopupState : PopupState
         // No info object is registered here. The user name is written straight to the dynamic
         // label below, every frame.
         this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/03_GameId/Text_Title", null, "OptionInfoPopupState_UserName", null, OPTION_MENU_TYPE.GAME_ID, true, false);
-        Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/03_GameId/Text_Info").Text = PlayerInfo.current.userName;
+        Util.GetChild<UIDynamicLabel>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/03_GameId/Text_Info").Text = PlayerInfo.current.userName;
 
-        this.versionInfo = Util.GetChild<SpriteText>(this.eventInfoRoot.transform, "Popup_Option/Version_Info");
+        this.versionInfo = Util.GetChild<SpriteText>(this.contents.transform.transform, "Popup_Option/Version_Info");
         // For example, version "1.2.3" and resource version 45 give "Ver.1.2.3(45)".
         string client = Util.Concat(NativeBridgeInterface.GetInstance().GetAppVersion(), "(" + Game.Instance.RSCVersion.ToString() + ")");
         this.versionInfo.Text = "Ver." + client;
 
-        this.compatibilityInfo = Util.GetChild<SpriteText>(this.eventInfoRoot.transform, "Popup_Option/Compatibility_Info");
+        this.compatibilityInfo = Util.GetChild<SpriteText>(this.contents.transform.transform, "Popup_Option/Compatibility_Info");
         // Three lines: "cl: " cooking logic, input value, signature, logic value and logic
         // signature; "se: " major.minor.step; "co: " config offset. Always built, but kept hidden.
         string backword = Util.Concat("cl: ", Game.backwardCompatibility.CookingLogic.ToString(), ".", Game.backwardCompatibility.CookingLogicID.inputValue.ToString(), "(", Game.backwardCompatibility.signatureValue.ToString(), ").", Game.backwardCompatibility.CookingLogicID.logicValue.ToString(), "(", Game.backwardCompatibility.logicSignatureValue.ToString(), ")\n", "se: ", Game.backwardCompatibility.ScriptExchange.Major.ToString(), ".", Game.backwardCompatibility.ScriptExchange.Minor.ToString(), ".", Game.backwardCompatibility.ScriptExchange.Step.ToString(), "\n", "co: ", Game.backwardCompatibility.ConfigOffset.ToString());
@@ -189,12 +189,12 @@ public partial class OptionInfoPopupState : PopupState
         {
             this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer", string.Empty, string.Empty, OPTION_MENU_TYPE.SERVER_SELECT, new OptionMenu.OnButton(this.OnServerSelect));
 
-            UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
+            UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
             serverInfo.textColor = new Color(0.847f, 0.815f, 0.733f, 1f);
             serverInfo.Text = TWServerManager.GetServerName(TWServerManager.GetCurrentServerType());
-            Util.GetChild<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Arrow_Icon").gameObject.SetActive(true);
+            Util.GetChild<Transform>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Arrow_Icon").gameObject.SetActive(true);
 
-            BTButton button = Util.GetChild<BTButton>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer");
+            UIButton button = Util.GetChild<UIButton>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer");
             if (button != null)
             {
                 button.controlIsEnabled = true;
@@ -204,12 +204,12 @@ public partial class OptionInfoPopupState : PopupState
         {
             this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer", string.Empty, string.Empty, OPTION_MENU_TYPE.SERVER_SELECT, null);
 
-            UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
+            UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
             serverInfo.textColor = new Color(0.513f, 0.482f, 0.447f, 1f);
             serverInfo.Text = TWServerManager.GetServerName(TWServerManager.GetCurrentServerType());
-            Util.GetChild<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Arrow_Icon").gameObject.SetActive(false);
+            Util.GetChild<Transform>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Arrow_Icon").gameObject.SetActive(false);
 
-            BTButton button = Util.GetChild<BTButton>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer");
+            UIButton button = Util.GetChild<UIButton>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Button_ChangeServer");
             if (button != null)
             {
                 button.controlIsEnabled = false;
@@ -217,7 +217,7 @@ public partial class OptionInfoPopupState : PopupState
         }
 
         this.SetOptionInfoTextAndObject("Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Button_LanguageSetting", string.Empty, string.Empty, OPTION_MENU_TYPE.LANGUAGE_SELECT, new OptionMenu.OnButton(this.OnLanguageSelect));
-        UIDynamicLabel languageInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Text_Info");
+        UIDynamicLabel languageInfo = Util.GetChild<UIDynamicLabel>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Text_Info");
         languageInfo.Text = LocalizedText.GetText(Util.Concat("OptionInfoPopupState_", LocalizedText.GetLanguage()));
 
         this.SetOptionInfoTextAndObject("Popup_Option/02_OptionInfo_Bottom/02_Terms", "Popup_Option/02_OptionInfo_Bottom/02_Terms/Text_Info", "OptionInfoPopupState_Terms", OPTION_MENU_TYPE.TERMS, new OptionMenu.OnButton(this.OnTerms));
@@ -228,21 +228,21 @@ public partial class OptionInfoPopupState : PopupState
         this.SetOptionInfoTextAndObject("Popup_Option/02_OptionInfo_Bottom/05_Logout", "Popup_Option/02_OptionInfo_Bottom/05_Logout/Text_Info", "Common_Logout", OPTION_MENU_TYPE.LOGOUT, new OptionMenu.OnButton(this.OnLogout));
 
 
-        bgmToggleBtn = Util.GetChild<UIStateToggleBtn>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/06_SoundSetting/Toggle_BGM");
-        effectToggleBtn = Util.GetChild<UIStateToggleBtn>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/06_SoundSetting/Toggle_EFFECT");
+        bgmToggleBtn = Util.GetChild<UIStateToggleBtn>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/06_SoundSetting/Toggle_BGM");
+        effectToggleBtn = Util.GetChild<UIStateToggleBtn>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/06_SoundSetting/Toggle_EFFECT");
 
-        Transform appleGameCenter = Util.GetChild<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/BT_iOS_GameCenter");
+        Transform appleGameCenter = Util.GetChild<Transform>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/BT_iOS_GameCenter");
         if (appleGameCenter != null)
         {
             appleGameCenter.gameObject.SetActive(false);
         }
 
-        Transform googlePlay = Util.GetChild<Transform>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/BT_GooglePlay");
+        Transform googlePlay = Util.GetChild<Transform>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/BT_GooglePlay");
         if (googlePlay != null)
         {
             googlePlay.gameObject.SetActive(true);
         }
-        Util.SetLocalize(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/Text_GameCenter", "OptioninfoPopupState_PGSLoginTitle", new object[0]);
+        Util.SetLocalize(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/07_GameCenter/Text_GameCenter", "OptioninfoPopupState_PGSLoginTitle", new object[0]);
 
         // Only the auth state on the first frame picks the label text, because the entry is
         // registered after that. Later changes go through UpdateGameCenterState.
@@ -310,17 +310,17 @@ public partial class OptionInfoPopupState : PopupState
 
         if (!string.IsNullOrEmpty(title))
         {
-            titleObject = Util.GetChild<SpriteText>(this.eventInfoRoot, title);
+            titleObject = Util.GetChild<SpriteText>(this.contents.transform, title);
         }
 
         if (!string.IsNullOrEmpty(buttonName))
         {
-            buttonObject = Util.GetChild<UIButton>(this.eventInfoRoot, buttonName);
+            buttonObject = Util.GetChild<UIButton>(this.contents.transform, buttonName);
         }
 
         if (!string.IsNullOrEmpty(info))
         {
-            infoObject = Util.GetChild<SpriteText>(this.eventInfoRoot, info);
+            infoObject = Util.GetChild<SpriteText>(this.contents.transform, info);
         }
 
         OptionMenu option = this.SetOptionInfo(type);
@@ -390,7 +390,7 @@ public partial class OptionInfoPopupState : PopupState
         {
             popup.Close();
         }
-        UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
+        UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
         // Reads the committed server, not serverSelectType, so an unconfirmed pick never shows
         // here.
         serverInfo.Text = TWServerManager.GetServerName(TWServerManager.GetCurrentServerType());
@@ -449,7 +449,7 @@ public partial class OptionInfoPopupState : PopupState
             bool exist = table.Load("Texts/title_str", languageSelectType, false);
             TitleText.Load(table, languageSelectType);
             LocalizedText.Load(languageSelectType);
-            UserDataManager.GetCurrentUserData.storeLanguage = (string)LocalizedText.GetLanguage();
+            UserDataManager.GetCurrentUserData.language = (string)LocalizedText.GetLanguage();
 
             Game.LogoutSeq(true, false);
         }
@@ -468,7 +468,7 @@ public partial class OptionInfoPopupState : PopupState
         bgmToggleBtn.Text = LocalizedText.GetText("OptionInfoPopupState_BGM");
         effectToggleBtn.Text = LocalizedText.GetText("OptionInfoPopupState_SE");
 
-        UIDynamicLabel languageInfo = Util.GetChild<UIDynamicLabel>(this.eventInfoRoot.transform, "Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Text_Info");
+        UIDynamicLabel languageInfo = Util.GetChild<UIDynamicLabel>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/05_LanguageSetting/Text_Info");
         languageInfo.Text = LocalizedText.GetText(Util.Concat("OptionInfoPopupState_", LocalizedText.GetLanguage()));
 
         OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_LIST_UI) as OptionListPopupState;
@@ -513,13 +513,13 @@ public partial class OptionInfoPopupState : PopupState
         // OnCSValueChange is applied in turn.
         if (popup.itemAllOnOff)
         {
-            UserDataManager.GetCurrentUserData.enableAllSetting(true);
+            UserDataManager.GetCommonData.enableAllSetting(true);
         }
         else
         {
             foreach (KeyValuePair<UserCommonData.GAME_SETTING, bool> item in activeUserInfoData)
             {
-                UserDataManager.GetCurrentUserData.changeSettingOptionValue(item.Key, item.Value);
+                UserDataManager.GetCommonData.SetGameSetting(item.Key, item.Value);
             }
         }
 
@@ -700,8 +700,8 @@ public partial class OptionInfoPopupState : PopupState
         }
 
         // State 0 means on and 1 means off, both here and in the toggle handlers.
-        this.bgmToggleBtn.SetToggleState(UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.BGM) ? 0 : 1);
-        this.effectToggleBtn.SetToggleState(UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.SE) ? 0 : 1);
+        this.bgmToggleBtn.SetToggleState(UserDataManager.GetCommonData.GetSoundSetting(UserCommonData.SOUND_TYPE.BGM) ? 0 : 1);
+        this.effectToggleBtn.SetToggleState(UserDataManager.GetCommonData.GetSoundSetting(UserCommonData.SOUND_TYPE.SE) ? 0 : 1);
 
         // Called every frame. EZ GUI's Set replaces the existing delegate rather than adding one,
         // so handlers do not pile up.
@@ -721,17 +721,17 @@ public partial class OptionInfoPopupState : PopupState
         var btn = (UIStateToggleBtn)obj;
         if (btn.StateNum == 0)
         {
-            if (!UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.BGM))
+            if (!UserDataManager.GetCommonData.GetSoundSetting(UserCommonData.SOUND_TYPE.BGM))
             {
                 // Writes only when the stored setting differs from the toggle state.
-                UserDataManager.GetCurrentUserData.changeSettingOptionValue(UserCommonData.SOUND_TYPE.BGM, true);
+                UserDataManager.GetCommonData.SetSoundSetting(UserCommonData.SOUND_TYPE.BGM, true);
             }
         }
         else
         {
-            if (UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.BGM))
+            if (UserDataManager.GetCommonData.GetSoundSetting(UserCommonData.SOUND_TYPE.BGM))
             {
-                UserDataManager.GetCurrentUserData.changeSettingOptionValue(UserCommonData.SOUND_TYPE.BGM, false);
+                UserDataManager.GetCommonData.SetSoundSetting(UserCommonData.SOUND_TYPE.BGM, false);
             }
         }
     }
@@ -742,16 +742,16 @@ public partial class OptionInfoPopupState : PopupState
         var btn = (UIStateToggleBtn)obj;
         if (btn.StateNum == 0)
         {
-            if (!UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.SE))
+            if (!UserDataManager.GetCommonData.GetSoundSetting(UserCommonData.SOUND_TYPE.SE))
             {
-                UserDataManager.GetCurrentUserData.changeSettingOptionValue(UserCommonData.SOUND_TYPE.SE, true);
+                UserDataManager.GetCommonData.SetSoundSetting(UserCommonData.SOUND_TYPE.SE, true);
             }
         }
         else
         {
-            if (UserDataManager.GetCurrentUserData.isActiveSetting(UserCommonData.SOUND_TYPE.SE))
+            if (UserDataManager.GetCommonData.GetSoundSetting(UserCommonData.SOUND_TYPE.SE))
             {
-                UserDataManager.GetCurrentUserData.changeSettingOptionValue(UserCommonData.SOUND_TYPE.SE, false);
+                UserDataManager.GetCommonData.SetSoundSetting(UserCommonData.SOUND_TYPE.SE, false);
             }
         }
     }
@@ -762,11 +762,11 @@ public partial class OptionInfoPopupState : PopupState
     /// new delegate instances still match, because delegates with the same target and method
     /// compare equal.
     /// </summary>
-    public override void Close()
+    public override void __ne52d9c508c502347344d8c07()
     {
         OnCloseBind();
 
-        base.Close();
+        base.__ne52d9c508c502347344d8c07();
 
         bgmToggleBtn.RemoveValueChangedDelegate(new EZValueChangedDelegate(this.OnToggleBGM));
         effectToggleBtn.RemoveValueChangedDelegate(new EZValueChangedDelegate(this.OnToggleEffect));

@@ -79,21 +79,21 @@ public class OptionListAllOnOffPopupState : PopupState
 		Game.twSound.SE_Play("UI_Button_Choose", false, 1.0f,1.0f);
 	}
 	
-	public override void OnStart()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
-		base.OnStart();
+		base.__n4bf5122f344554c53bde2ebb();
 		FixPopupState = true;
 		Init_Ui();
 	}
 	
 	private void Init_Ui()
 	{
-		m_TitleText = Util.GetChild<SpriteText>(m_pParent, OPTION_INPUTPOPUPSTATE_TITLE_TEXT);
-		m_ToggleObj = Util.GetChild<UIStateToggleBtn>(m_pParent, OPTION_INPUTPOPUPSTATE_TOGGLE_ALLON_OFF);
-		m_TTileText = Util.GetChild<SpriteText>(m_pParent, OPTION_INPUTPOPUPSTATE_BLOCKTITLE);
-		scrollList = Util.GetChild<UIScrollList>(m_pParent, OPTION_INPUTPOPUPSTATE_SCROLLLIST);
-		m_OKButton = Util.GetChild<BTButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_OK);
-		m_CancelButton = Util.GetChild<BTButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_CANCEL);
+		m_TitleText = Util.GetChild<SpriteText>(contents.transform, OPTION_INPUTPOPUPSTATE_TITLE_TEXT);
+		m_ToggleObj = Util.GetChild<UIStateToggleBtn>(contents.transform, OPTION_INPUTPOPUPSTATE_TOGGLE_ALLON_OFF);
+		m_TTileText = Util.GetChild<SpriteText>(contents.transform, OPTION_INPUTPOPUPSTATE_BLOCKTITLE);
+		scrollList = Util.GetChild<UIScrollList>(contents.transform, OPTION_INPUTPOPUPSTATE_SCROLLLIST);
+		m_OKButton = Util.GetChild<UIButton>(contents.transform, OPTION_INPUTPOPUPSTATE_BUTTON_OK);
+		m_CancelButton = Util.GetChild<UIButton>(contents.transform, OPTION_INPUTPOPUPSTATE_BUTTON_CANCEL);
 		
 		// The header state is set before its value-changed delegate is registered, so the initial
 		// state never pushes a value onto the items.
@@ -364,9 +364,9 @@ public class OptionListAllOnOffPopupState : PopupState
 		Game.PopSubGameState(false);
 	}
 	
-	public override void OnDestroy()
+	public override void OnDestroyPopup()
 	{
-		base.OnDestroy();
+		base.OnDestroyPopup();
 		m_TitleText = null;
 		m_OKButton.RemoveInputDelegate(OnInput_OK);
 		m_OKButton = null;

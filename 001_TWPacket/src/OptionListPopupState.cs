@@ -76,20 +76,20 @@ public class OptionListPopupState : PopupState
 		Game.twSound.SE_Play("UI_Button_Choose", false, 1.0f,1.0f);
 	}
 	
-	public override void OnStart()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
-		base.OnStart();
+		base.__n4bf5122f344554c53bde2ebb();
 		FixPopupState = true;
 		Init_Ui();
 	}
 	
 	private void Init_Ui()
 	{
-		m_TitleText = Util.GetChild<UIDynamicLabel>(m_pParent, OPTION_INPUTPOPUPSTATE_TITLE_TEXT);
-		m_BlockTitleText = Util.GetChild<UIDynamicLabel>(m_pParent, OPTION_INPUTPOPUPSTATE_BLOCKTITLE);
-		m_Parent = Util.GetChild<UnityEngine.Transform>(m_pParent, OPTION_INPUTPOPUPSTATE_SCROLLLIST);
-		m_OKButton = Util.GetChild<UIButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_OK);
-		m_CancelButton = Util.GetChild<UIButton>(m_pParent, OPTION_INPUTPOPUPSTATE_BUTTON_CANCEL);
+		m_TitleText = Util.GetChild<UIDynamicLabel>(contents.transform, OPTION_INPUTPOPUPSTATE_TITLE_TEXT);
+		m_BlockTitleText = Util.GetChild<UIDynamicLabel>(contents.transform, OPTION_INPUTPOPUPSTATE_BLOCKTITLE);
+		m_Parent = Util.GetChild<UnityEngine.Transform>(contents.transform, OPTION_INPUTPOPUPSTATE_SCROLLLIST);
+		m_OKButton = Util.GetChild<UIButton>(contents.transform, OPTION_INPUTPOPUPSTATE_BUTTON_OK);
+		m_CancelButton = Util.GetChild<UIButton>(contents.transform, OPTION_INPUTPOPUPSTATE_BUTTON_CANCEL);
 		// SetList must run first, because ViewTextRefresh and SetToggleValue walk GridLlist, which
 		// SetList builds.
 		SetList();
@@ -344,9 +344,9 @@ public class OptionListPopupState : PopupState
 		base.OnClosePopupState();
 	}
 	
-	public override void OnDestroy()
+	public override void OnDestroyPopup()
 	{
-		base.OnDestroy();
+		base.OnDestroyPopup();
 		m_TitleText = null;
 		m_BlockTitleText = null;
 		m_OKButton.RemoveInputDelegate(OnInput_OK);

@@ -151,9 +151,9 @@ public partial class OptionPushSettingPopupState : PopupState
         _pushBtText = Util.GetChild<SpriteText>(contents.transform, PUSH_TOGGLE_TEXT);
         _pushAllOnOffBt.SetValueChangedDelegate(OnPushAllToggleChanged);
 
-        _okBt = Util.GetChild<BTButton>(contents.transform, BG_BUTTON_INPUT);
+        _okBt = Util.GetChild<UIButton>(contents.transform, BG_BUTTON_INPUT);
         _okBt.SetInputDelegate(OnOkButton);
-        _cancelBt = Util.GetChild<BTButton>(contents.transform, BG_BUTTON_CANCEL);
+        _cancelBt = Util.GetChild<UIButton>(contents.transform, BG_BUTTON_CANCEL);
         _cancelBt.SetInputDelegate(OnCancelButton);
 
         _toggleList = Util.GetChild<UIScrollList>(contents.transform, TOGGLE_BASE);
@@ -269,12 +269,12 @@ public partial class OptionPushSettingPopupState : PopupState
     {
         _titleText.Text = LocalizedText.GetText("Common_PushSetting");
 
-        _startLimitTimer.UpdateTimer(UserDataManager.GetCurrentUserData.pushRestrictStartTime);
+        _startLimitTimer.UpdateTimer(UserDataManager.GetCurrentUserData.DoNotDisturbBeginTime);
         // pushRestrictEndTime is stored as a length from the start, so the end clock time is start
         // plus length.
-        _endLimitTimer.UpdateTimer(UserDataManager.GetCurrentUserData.pushRestrictEndTime + UserDataManager.GetCurrentUserData.pushRestrictStartTime);
+        _endLimitTimer.UpdateTimer(UserDataManager.GetCurrentUserData.DoNotDisturbEndTime + UserDataManager.GetCurrentUserData.DoNotDisturbBeginTime);
 
-        if (UserDataManager.GetCurrentUserData.isUsePushRestrict)
+        if (UserDataManager.GetCurrentUserData.IsPushDonotDisturbOn())
         {
             _timerOnOffBt.SetToggleState((int)TOGGLE_STATE.ON);
         }
@@ -329,15 +329,15 @@ public partial class OptionPushSettingPopupState : PopupState
         bool bAlarm = false;
 
         bool isUsePushDontDisturb = _timerOnOffBt.StateNum == (int)TOGGLE_STATE.ON ? true : false;
-        if(UserDataManager.GetCurrentUserData.isUsePushRestrict != isUsePushDontDisturb )
+        if(UserDataManager.GetCurrentUserData.IsPushDonotDisturbOn() != isUsePushDontDisturb )
         {
-            UserDataManager.GetCurrentUserData.isUsePushRestrict = _timerOnOffBt.StateNum == (int)TOGGLE_STATE.ON ? true : false;
+            UserDataManager.GetCurrentUserData.IsPushDonotDisturbOn() = _timerOnOffBt.StateNum == (int)TOGGLE_STATE.ON ? true : false;
             bAlarm = true;
         }
 
         // Read-back values are in server time. One add or subtract of a day brings them into range
         // before storing.
-        if(UserDataManager.GetCurrentUserData.pushRestrictStartTime != _startLimitTimer.GetTimerValue())
+        if(UserDataManager.GetCurrentUserData.DoNotDisturbBeginTime != _startLimitTimer.GetTimerValue())
         {
             int timer = _startLimitTimer.GetTimerValue();
             if( timer < 0)
@@ -350,7 +350,7 @@ public partial class OptionPushSettingPopupState : PopupState
                 timer -= DEF.SECONDS_PER_DAY;
             }
 
-            UserDataManager.GetCurrentUserData.pushRestrictStartTime = timer;
+            UserDataManager.GetCurrentUserData.DoNotDisturbBeginTime = timer;
             bAlarm = true;
         }
 
@@ -361,9 +361,9 @@ public partial class OptionPushSettingPopupState : PopupState
         {
             endtimer += DEF.SECONDS_PER_DAY;
         }
-        if (UserDataManager.GetCurrentUserData.pushRestrictEndTime != endtimer )
+        if (UserDataManager.GetCurrentUserData.DoNotDisturbEndTime != endtimer )
         {
-            UserDataManager.GetCurrentUserData.pushRestrictEndTime = endtimer;
+            UserDataManager.GetCurrentUserData.DoNotDisturbEndTime = endtimer;
             bAlarm = true;
         }
 
@@ -376,10 +376,10 @@ public partial class OptionPushSettingPopupState : PopupState
                 // Each item's data is its PUSH_TYPE. Only changed types are written, as 1 or 0.
                 PushSettingData.PUSH_TYPE key = (PushSettingData.PUSH_TYPE)item.GetData();
                 bool bValue = item.GetValue();
-                if (UserDataManager.GetCurrentUserData.getPushSetting(key)!= bValue)
+                if (UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(key)!= bValue)
                 {
                     bAlarm = true;
-                    UserDataManager.GetCurrentUserData.setPushSetting((int)key, bValue ? 1 : 0);
+                    UserDataManager.GetCurrentUserData.SetPushSettingValue((int)key, bValue ? 1 : 0);
                 }
             }
         }

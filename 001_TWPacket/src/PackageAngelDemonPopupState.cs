@@ -15,9 +15,9 @@ public class PackageAngelDemonPopupState : PackageInfoTimePopupState
 #endregion // FrontField
 
 #region //FrontPublicMethod
-public override void lin()
+public override void __n9d1e0e2d9459d06523ad13e2()
 		{
-			base.lin();
+			base.__n9d1e0e2d9459d06523ad13e2();
 			// Skip the title labels when the base setup leaves iol false.
 			if (!iol)
 				return;
@@ -32,9 +32,9 @@ public override void lin()
 /// StartArugment selects the item line: 0 and 1 show amounts in two formats, any other value shows
 /// the scale only.
 /// </summary>
-protected override void litLevel0Tier1(Transform item, ShopItem highRankData, int StartArugment)
+protected override void OnSetSimpleSummaryFrame(Transform item, ShopItem highRankData, int StartArugment)
 		{
-			base.litLevel0Tier1(item, highRankData, StartArugment);
+			base.OnSetSimpleSummaryFrame(item, highRankData, StartArugment);
 			if (StartArugment == 0)
 				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
 			else if (StartArugment == 1)

@@ -44,9 +44,9 @@ public class PackageExpertPopupState : PackageInfoPopupState
 #endregion // FrontField
 
 #region //FrontPublicMethod
-		public override void lin()
+		public override void __n9d1e0e2d9459d06523ad13e2()
 		{
-			base.lin();
+			base.__n9d1e0e2d9459d06523ad13e2();
 			if (!iol)
 				return;
 			Util.SetLocalize(contents.transform, "01Title/Text_Info", "Common_BuyOnceGoods", new object[0]);
@@ -60,9 +60,9 @@ public class PackageExpertPopupState : PackageInfoPopupState
 		/// StartArugment 0 and 1 show the scale, 2 shows the upgrade stage, and anything higher
 		/// shows the full amount.
 		/// </summary>
-		protected override void litLevel0Tier1(Transform item, ShopItem highRankData, int StartArugment)
+		protected override void OnSetSimpleSummaryFrame(Transform item, ShopItem highRankData, int StartArugment)
 		{
-			base.litLevel0Tier1(item, highRankData, StartArugment);
+			base.OnSetSimpleSummaryFrame(item, highRankData, StartArugment);
 			if (StartArugment < 2)
 				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_1, highRankData.scale));
 			else if (StartArugment == 2)
@@ -83,14 +83,14 @@ public class PackageExpertPopupState : PackageInfoPopupState
 				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
 		}
 
-		protected override void li()
+		protected override void __nf299791cddd3d6664f667084()
 		{
-			base.li();
+			base.__nf299791cddd3d6664f667084();
 		}
 
-		public override void lit()
+		public override void __n4d7b3ef7300acf70c892d832()
 		{
-			base.lit();
+			base.__n4d7b3ef7300acf70c892d832();
 		}
 #endregion // FrontPrivateMethod
 }

@@ -28,7 +28,7 @@ public partial class PackageInfoPopupState : PopupState
     private const string ICON_FRAME = "01ItemList/Icon_Frame_";
 
     private UIButton _closeBt;
-    private BTButton _policyBt = null;
+    private UIButton _policyBt = null;
 
     private static Action CloseCallback = null;
 
@@ -122,12 +122,12 @@ public partial class PackageInfoPopupState : PopupState
 	}
 
     /// <summary>
-    /// The policy notice is built only when LocalizedText.GetText() returns "KOR". Otherwise
+    /// The policy notice is built only when LocalizedText.GetLanguage() returns "KOR". Otherwise
     /// _policyBt stays null, which the teardown checks.
     /// </summary>
     private void initPolicy()
     {
-        if (!LocalizedText.GetText().Equals("KOR"))
+        if (!LocalizedText.GetLanguage().Equals("KOR"))
         {
             return;
         }
@@ -140,7 +140,7 @@ public partial class PackageInfoPopupState : PopupState
         Util.SetLocalize(notification.transform, "button/Button_text", "Common_PolicyBtn", new object[0]);
         Util.SetLocalize(notification.transform, "TextInfo", "Common_ShopPolicy", new object[0]);
 
-        _policyBt = Util.GetChild<BTButton>(notification.transform, "button");
+        _policyBt = Util.GetChild<UIButton>(notification.transform, "button");
         _policyBt.SetInputDelegate(policyBtHandler);
     }
 
@@ -167,9 +167,9 @@ public partial class PackageInfoPopupState : PopupState
                     OnSetSimpleSummaryFrame(item, itemList[i], itemList[i].i_item);
                 }
 
-                BTButton button = Util.GetChild<BTButton>(packageRoot.transform, "04Button/FrameButton_normal");
-                // Each button carries its Shop in param, so one handler serves every container.
-                button.param = shop;
+                UIButton button = Util.GetChild<UIButton>(packageRoot.transform, "04Button/FrameButton_normal");
+                // Each button carries its Shop in Data, so one handler serves every container.
+                button.Data = shop;
                 button.SetInputDelegate(btnInput);
                 Util.SetLocalize(packageRoot.transform, "04Button/FrameButton_normal/Text", LanguageCode.GetShopPackageText(shop));
 
@@ -200,6 +200,13 @@ public partial class PackageInfoPopupState : PopupState
     protected virtual void OnSetSubData(Transform transform, GarsaTo.Shop shop)
     {
 
+    }
+
+    /// <summary>
+    /// Refreshes what the package popups share after a purchase result; the subclasses add their own parts.
+    /// </summary>
+    protected virtual void __nf299791cddd3d6664f667084()
+    {
     }
 
     protected virtual void OnSetSimpleSummaryFrame(Transform transform, ShopItem item, int goodsType)

@@ -176,8 +176,8 @@ public partial class PackageInstance
           // true without queueing anything.
           if (Game.isFirstLoading)
           {
-            if (UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id) == 0 ||
-              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id))
+            if (UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id) == 0 ||
+              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id))
             {
               InterruptActionManager.Add(InterruptActionManager.ShowType.Default, resource.resource_id, showPackage, rsc_id);
             }
@@ -193,8 +193,8 @@ public partial class PackageInstance
         {
           if (Game.isFirstLoading)
           {
-            if (UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id) == 0 ||
-              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id))
+            if (UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id) == 0 ||
+              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id))
             {
               InterruptActionManager.Add(InterruptActionManager.ShowType.AfterQuest, resource.resource_id, onCloseDefault, rsc_id);
             }
@@ -210,8 +210,8 @@ public partial class PackageInstance
         {
           if (Game.isFirstLoading)
           {
-            if (UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id) == 0 ||
-              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id))
+            if (UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id) == 0 ||
+              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id))
             {
               InterruptActionManager.Add(InterruptActionManager.ShowType.CharacterSelect, resource.resource_id, onCloseCharacterSelect, rsc_id);
             }
@@ -227,8 +227,8 @@ public partial class PackageInstance
         {
           if (Game.isFirstLoading)
           {
-            if (UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id) == 0 ||
-              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id))
+            if (UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id) == 0 ||
+              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id))
             {
               InterruptActionManager.Add(InterruptActionManager.ShowType.AfterTambourine, resource.resource_id, onClose, rsc_id);
             }
@@ -244,8 +244,8 @@ public partial class PackageInstance
         {
           if (Game.isFirstLoading)
           {
-            if (UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id) == 0 ||
-              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id))
+            if (UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id) == 0 ||
+              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id))
             {
               InterruptActionManager.Add(InterruptActionManager.ShowType.WorldMapDialog, resource.resource_id, onCloseLevel3to15, rsc_id);
             }
@@ -260,8 +260,8 @@ public partial class PackageInstance
         {
           if (Game.isFirstLoading)
           {
-            if (UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id) == 0 ||
-              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id))
+            if (UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id) == 0 ||
+              Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) != UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id))
             {
               InterruptActionManager.Add(InterruptActionManager.ShowType.WorldMapDialog, resource.resource_id, onCloseLevel30to50, rsc_id);
             }
@@ -278,7 +278,7 @@ public partial class PackageInstance
           // tested for 0, so onCloseAlert's 1 stops further popups for good.
           if (!IsShowEnableBuyTiket)
           {
-            if (UserDataManager.GetCurrentUserData.globalInfo.GetPackageInfoDaily(rsc_id) == 0)
+            if (UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(rsc_id) == 0)
             {
               InterruptActionManager.Add(InterruptActionManager.ShowType.DontCare, resource.resource_id, onCloseAlert, rsc_id);
             }
@@ -304,13 +304,13 @@ public partial class PackageInstance
 
   void onCloseDefault(object _param)
   {
-    UserDataManager.GetCurrentUserData.globalInfo.SetPackageInfoDaily(rsc_id, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
+    UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set(rsc_id, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
     PackageInfoPopupState.Open((int)_param);
   }
 
   void onCloseCharacterSelect(object _param)
   {
-    UserDataManager.GetCurrentUserData.globalInfo.SetPackageInfoDaily(rsc_id, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
+    UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set(rsc_id, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
     PackageInfoPopupState.Open((int)_param);
   }
 
@@ -331,7 +331,7 @@ public partial class PackageInstance
 
   void onCloseAlert(object _param)
   {
-    UserDataManager.GetCurrentUserData.globalInfo.SetPackageInfoDaily(rsc_id, 1);
+    UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set(rsc_id, 1);
     PackageInfoPopupState.Open((int)_param);
   }
 }

@@ -7,9 +7,9 @@ public class PackageLimitBuyPopupState : PackageInfoTimePopupState
     {
     }
 
-    public override void Init()
+    public override void __n4bf5122f344554c53bde2ebb()
 	{
-		base.Init();
+		base.__n4bf5122f344554c53bde2ebb();
 		// Non-shop items keep the title set by base.Init.
 		if (!this.isShopItem)
 		{
@@ -18,19 +18,19 @@ public class PackageLimitBuyPopupState : PackageInfoTimePopupState
 		Util.SetLocalize(this.popupTransform.transform, "01Title/Text_Info", "PackageLimitBuyPopupState_LimitBuyOnce", new object[0]);
 	}
 
-	public override void Update()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
-		base.Update();
+		base.__ndbc1b4c900ffe48d575b5da5();
 	}
 
-	protected override void Hide()
+	public override void __ne52d9c508c502347344d8c07()
 	{
-		base.Hide();
+		base.__ne52d9c508c502347344d8c07();
 	}
 
-	protected override void SetHeadText(Transform ItemFrame, ShopItem shopItem, int index)
+	protected override void OnSetSimpleSummaryFrame(Transform ItemFrame, ShopItem shopItem, int index)
 	{
-		base.SetHeadText(ItemFrame, shopItem, index);
+		base.OnSetSimpleSummaryFrame(ItemFrame, shopItem, index);
 		// Rows 0 and 1 show an item count; every later row formats Amount as a date instead.
 		if (index < 2)
 		{

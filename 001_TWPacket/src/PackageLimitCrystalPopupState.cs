@@ -10,9 +10,9 @@ public class PackageLimitCrystalPopupState : PackageInfoPopupState
 	private UIStateToggleBtn m_ToggleBtn;
 	private bool m_bToggled = false;
 
-	protected override void __n4a64a107f0cb32536e5bce6c(Transform trans, GarsaTo.ShopItem goodsinfo, int iIndex)
+	protected override void OnSetSimpleSummaryFrame(Transform trans, GarsaTo.ShopItem goodsinfo, int iIndex)
 	{
-		base.__n4a64a107f0cb32536e5bce6c(trans, goodsinfo, iIndex);
+		base.OnSetSimpleSummaryFrame(trans, goodsinfo, iIndex);
 
 		if (iIndex == 0)
 		{

@@ -13,10 +13,10 @@ public class PackageLimitGoldPopupState : PackageInfoPopupState
 
     public PackageLimitGoldPopupState(){}
 
-    protected override void __n4a64a107f0cb32536e5bce6c(Transform itemNode, ShopItem item, int index)
+    protected override void OnSetSimpleSummaryFrame(Transform itemNode, ShopItem item, int index)
     {
         // Base setup runs first, so the "Text" label it fills is then overwritten below.
-        base.__n4a64a107f0cb32536e5bce6c(itemNode,item,index);
+        base.OnSetSimpleSummaryFrame(itemNode,item,index);
         switch(index)
         {
             // Only the first listed item gets the detailed amount, built from two more item

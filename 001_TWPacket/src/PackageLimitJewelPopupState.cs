@@ -13,10 +13,10 @@ public class PackageLimitJewelPopupState : PackageInfoPopupState
 
     public PackageLimitJewelPopupState(){}
 
-    protected override void __n4a64a107f0cb32536e5bce6c(Transform itemNode, ShopItem item, int index)
+    protected override void OnSetSimpleSummaryFrame(Transform itemNode, ShopItem item, int index)
     {
         // The base call must come first so this override's "Text" label is the one left showing.
-        base.__n4a64a107f0cb32536e5bce6c(itemNode,item,index);
+        base.OnSetSimpleSummaryFrame(itemNode,item,index);
 
         switch(index)
         {

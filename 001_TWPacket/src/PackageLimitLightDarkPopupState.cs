@@ -13,10 +13,10 @@ public class PackageLimitLightDarkPopupState : PackageInfoPopupState
 
     public PackageLimitLightDarkPopupState(){}
 
-    protected override void __n4a64a107f0cb32536e5bce6c(Transform itemNode, ShopItem item, int index)
+    protected override void OnSetSimpleSummaryFrame(Transform itemNode, ShopItem item, int index)
     {
         // Base setup runs first; the "Text" label set below then replaces whatever it wrote.
-        base.__n4a64a107f0cb32536e5bce6c(itemNode,item,index);
+        base.OnSetSimpleSummaryFrame(itemNode,item,index);
 
         switch(index)
         {

@@ -17,9 +17,9 @@ public class PackageNewYearPopupState : PackageInfoTimePopupState
 		Util.SetLocalize(m_popupRoot.transform, "01Title/Text_Info_Bot", "Common_BuyOnceGoods", new object[0]);
 		Util.SetLocalize(m_popupRoot.transform, "01Title/Text_Info_Top", "PackageNewYearPopupState_TitleChanceText", new object[0]);
 	}
-    protected override void __n4a64a107f0cb32536e5bce6c(Transform itemNode, ShopItem item, int index)
+    protected override void OnSetSimpleSummaryFrame(Transform itemNode, ShopItem item, int index)
     {
-        base.__n4a64a107f0cb32536e5bce6c(itemNode,item,index);
+        base.OnSetSimpleSummaryFrame(itemNode,item,index);
 
         // Here the order is reversed: indices 0–2 show the plain amount, and index 3 onward shows
         // the detailed amount.

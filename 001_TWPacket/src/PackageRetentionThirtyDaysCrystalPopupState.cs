@@ -12,9 +12,9 @@ public class PackageRetentionThirtyDaysCrystalPopupState : PackageInfoPopupState
 	} // constructor
 
 
-	protected override void AddItem(Transform goShopItem, GarsaTo.ShopItem shopItem, int iIndex )
+	protected override void OnSetSimpleSummaryFrame(Transform goShopItem, GarsaTo.ShopItem shopItem, int iIndex )
     {
-        base.AddItem(goShopItem, shopItem, iIndex);
+        base.OnSetSimpleSummaryFrame(goShopItem, shopItem, iIndex);
 
 		Util.SetLocalize( goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SIMPLE, shopItem.count, 0, 0 ) );
 
@@ -35,15 +35,15 @@ public class PackageRetentionThirtyDaysCrystalPopupState : PackageInfoPopupState
 			GameUI.Instance.ItemSimpleSummaryByImg( Util.GetChild<Transform>( goShopItem, "Image" ), (GarsaTo.TWGoodsType.Type)shopItem.type, shopItem.id );
 		}
 	}
-    protected override void UpdateCommon()
+    protected override void __nf299791cddd3d6664f667084()
     {
-        base.UpdateCommon();
+        base.__nf299791cddd3d6664f667084();
 
     }
 
-	public override void StateExit()
+	public override void __ne52d9c508c502347344d8c07()
 	{
-		base.StateExit();
+		base.__ne52d9c508c502347344d8c07();
 	}
 
 } // class PackageRetentionThirtyDaysCrystalPopupState

@@ -14,9 +14,9 @@ public class PackageStarterPackPopupState : PackageInfoPopupState
 	{
 	} // constructor
 	
-	public override void StateUpdate()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
-		base.StateUpdate();
+		base.__ndbc1b4c900ffe48d575b5da5();
 
 		// The texts below are set only while active; the base update still runs either way.
 		if( isActivity_ == false )
@@ -29,9 +29,9 @@ public class PackageStarterPackPopupState : PackageInfoPopupState
 		Util.SetLocalize( m_goPopup.transform, "00BG/BubbleTalk/Text", "PackageStarterPackPopupState_BuyLimitLevel", new object[] { PackageStarterPackPopupState_ITEM_ACTION_PO } );
 	}
 
-	protected override void AddItem(Transform goShopItem, GarsaTo.ShopItem shopItem, int iIndex )
+	protected override void OnSetSimpleSummaryFrame(Transform goShopItem, GarsaTo.ShopItem shopItem, int iIndex )
     {
-		base.AddItem(goShopItem,  shopItem,  iIndex);
+		base.OnSetSimpleSummaryFrame(goShopItem,  shopItem,  iIndex);
 
         // The constant 3 is an index threshold here: indexes 0 to 2 show a plain integer amount,
         // and from index 3 on the amount is formatted with a limit from type and id.
@@ -44,15 +44,15 @@ public class PackageStarterPackPopupState : PackageInfoPopupState
             Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER_WITH_LIMIT, shopItem.count, shopItem.type, shopItem.id ));
         }
 	}
-    protected override void UpdateCommon()
+    protected override void __nf299791cddd3d6664f667084()
     {
-        base.UpdateCommon();
+        base.__nf299791cddd3d6664f667084();
 
     }
 
-	public override void StateExit()
+	public override void __ne52d9c508c502347344d8c07()
 	{
-		base.StateExit();
+		base.__ne52d9c508c502347344d8c07();
 	}
 
 } // class PackageStarterPackPopupState

@@ -9,9 +9,9 @@ public class PackageThriftyPopupState : PackageInfoTimePopupState
 	{
 	} // constructor
 	
-	public override void StateUpdate()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
-		base.StateUpdate();
+		base.__ndbc1b4c900ffe48d575b5da5();
 
 		if( isActivity_ == false )
         {
@@ -21,9 +21,9 @@ public class PackageThriftyPopupState : PackageInfoTimePopupState
 		UpdateWeefek();
 	}
 
-	protected override void AddItem(Transform goShopItem, GarsaTo.ShopItem shopItem, int iIndex )
+	protected override void OnSetSimpleSummaryFrame(Transform goShopItem, GarsaTo.ShopItem shopItem, int iIndex )
     {
-		base.AddItem(goShopItem,  shopItem,  iIndex);
+		base.OnSetSimpleSummaryFrame(goShopItem,  shopItem,  iIndex);
 
 		SpriteText text_Limit = Util.GetChild<SpriteText>( goShopItem, "Text" );
 
@@ -55,11 +55,11 @@ public class PackageThriftyPopupState : PackageInfoTimePopupState
         }
 	}
 
-    protected override void UpdateCommon()
+    protected override void __nf299791cddd3d6664f667084()
     {
         UpdateWeefek();
 
-		base.UpdateCommon();
+		base.__nf299791cddd3d6664f667084();
     }
 
 } // class PackageThriftyPopupState

@@ -183,9 +183,9 @@ public class Party : TWElement
                 if (party_slot.is_exist)
                 {
                     // Only positive offsets add up, e.g. offsets 2, -1 and 0 give 2.
-                    if (Battle.getUnitInstance(party_slot.uuid).getSkillLvOffset() > 0)
+                    if (Battle.GetUnitInstance(party_slot.uuid).getSkillLvOffset() > 0)
                     {
-                        cnt += Battle.getUnitInstance(party_slot.uuid).getSkillLvOffset();
+                        cnt += Battle.GetUnitInstance(party_slot.uuid).getSkillLvOffset();
                     }
                 }
             }
@@ -320,7 +320,7 @@ public class Party : TWElement
         {
             if (party_slot.is_exist)
             {
-                if (Battle.getUnitInstance(party_slot.uuid).hasSkillPatternType(skillPatternType))
+                if (Battle.GetUnitInstance(party_slot.uuid).hasSkillPatternType(skillPatternType))
                 {
                     return true;
                 }
@@ -338,7 +338,7 @@ public class Party : TWElement
         {
             if (party_slot.is_exist)
             {
-                GarsaTo.ActiveSkillPatternInfo info = Battle.getUnitInstance(party_slot.uuid).getActiveSkillPatternInfo(skillPatternType);
+                GarsaTo.ActiveSkillPatternInfo info = Battle.GetUnitInstance(party_slot.uuid).getActiveSkillPatternInfo(skillPatternType);
                 if (info != null)
                 {
                     return info;

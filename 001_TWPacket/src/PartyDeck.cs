@@ -394,7 +394,7 @@ public sealed class PartyDeck : MonoBehaviour
             // Convert.ToInt32 throw.
             int slot_to = Convert.ToInt32(((GameObject)dropObject.gameObject.transform.parent.gameObject).name);
 
-            Game.twSound.Play("UI_Character_Fall&Set", false, 1.0f, 1.0f);
+            Game.twSound.SE_Play("UI_Character_Fall&Set", false, 1.0f, 1.0f);
 
             UIButton dragObject = dndParams.ptr.targetObj as UIButton;
 
@@ -668,7 +668,7 @@ public sealed class PartyDeck : MonoBehaviour
         {
             // 위반시 메시지 팝업
             string content = string.Empty;
-            switch (Battle.instance.CurrentStage.RestrictionType)
+            switch (Battle.Instance.CurrentStage.RestrictionType)
             {
                 case 1:
                 case 2:
@@ -677,7 +677,7 @@ public sealed class PartyDeck : MonoBehaviour
                 case 5:
                     // Types 1..5 cap rarity at the type value. Types 302..307 require rarity of at
                     // least type - 300, so 304 needs rarity 4 or more.
-                    content = LocalizedText.GetText("Common_RestrictionStar", Battle.instance.CurrentStage.RestrictionType);
+                    content = LocalizedText.GetText("Common_RestrictionStar", Battle.Instance.CurrentStage.RestrictionType);
                     break;
                 case 6:
                     content = LocalizedText.GetText("Common_RestrictionType", LocalizedText.GetText("UnitSys_Defense"));
@@ -697,7 +697,7 @@ public sealed class PartyDeck : MonoBehaviour
                 case 305:
                 case 306:
                 case 307:
-                    content = LocalizedText.GetText("Common_DungeonRestrictionByAboveUnityQuaility", Battle.instance.CurrentStage.RestrictionType - 300);
+                    content = LocalizedText.GetText("Common_DungeonRestrictionByAboveUnityQuaility", Battle.Instance.CurrentStage.RestrictionType - 300);
                     break;
                 case 100: // Fall Through
                 default:
@@ -751,7 +751,7 @@ public sealed class PartyDeck : MonoBehaviour
     }
     private bool CheckRestriction()
     {
-        if (Battle.instance.CurrentStage == null)
+        if (Battle.Instance.CurrentStage == null)
             return true;
 
         foreach (var slot in m_editParty.Slots)
@@ -870,17 +870,17 @@ public sealed class PartyDeck : MonoBehaviour
     private bool CheckRestriction(TWUnitInstance unit)
     {
         // 유효성 체크는 패스
-        if (Battle.instance.CurrentStage == null)
+        if (Battle.Instance.CurrentStage == null)
             return true;
 
-        switch (Battle.instance.CurrentStage.RestrictionType)
+        switch (Battle.Instance.CurrentStage.RestrictionType)
         {
             case 1:
             case 2:
             case 3:
             case 4:
             case 5:
-                if (unit.ownerUnitRecord.GetCurRarity() > Battle.instance.CurrentStage.RestrictionType)
+                if (unit.ownerUnitRecord.GetCurRarity() > Battle.Instance.CurrentStage.RestrictionType)
                     return false;
                 break;
             case 6:
@@ -940,7 +940,7 @@ public sealed class PartyDeck : MonoBehaviour
             case 305:
             case 306:
             case 307:
-                if (unit.ownerUnitRecord.GetCurRarity() < Battle.instance.CurrentStage.RestrictionType - 300)
+                if (unit.ownerUnitRecord.GetCurRarity() < Battle.Instance.CurrentStage.RestrictionType - 300)
                     return false;
                 break;
         }
@@ -975,7 +975,7 @@ public sealed class PartyDeck : MonoBehaviour
             int party_type = party.ID - 1;
 
             //케릭터가 들어있는 파티를 저장해야 할 경우
-            if (party_type == (int)Party_Enum.PartyNumber.PartyType_Normal)
+            if (party_type == (int)PartySet.PartyType.Main)
             {
                 includeControllerUnit = true;
                 break;
@@ -992,7 +992,7 @@ public sealed class PartyDeck : MonoBehaviour
             return;
         }
 
-        Party hero_party = Game.partySet.Party[(int)Party_Enum.PartyType.PartyType_Normal];
+        Party hero_party = Game.partySet.Party[(int)PartySet.PartyType.Main];
         // In party exp mode an empty normal party stops the save. Nothing is sent and onResponse
         // is not invoked.
         if (PlayerInfo.ms_bPartyExp == true)
@@ -1040,7 +1040,7 @@ public sealed class PartyDeck : MonoBehaviour
             int party_type = party.ID - 1;
 
             //케릭터가 들어있는 파티를 저장해야 할 경우
-            if (party_type == (int)Party_Enum.PartyNumber.PartyType_Normal)
+            if (party_type == (int)PartySet.PartyType.Main)
             {
                 includeControllerUnit = true;
                 break;

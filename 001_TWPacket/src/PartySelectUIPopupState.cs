@@ -54,7 +54,7 @@ public partial class PartySelectUIPopupState : PopupState
 		this.normalPanel = this.partySelectRoot.Find("03Left/01Left_Normal").gameObject;
 		this.arenaPanel = this.partySelectRoot.Find("03Left/02Left_Arena").gameObject;
 		this.helperItemPool = this.normalPanel.transform.Find("HelperItemPool");
-		DUNGEON_CATEGORY dungeonCategory = Battle.psr.CurrentDungeon.__n4bf5122f344554c53bde2ebb;
+		DUNGEON_CATEGORY dungeonCategory = Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb;
 		this.unitScrollList = UnitScrollList.Create(null, null);
 		UnitScrollList scrollList = this.unitScrollList;
 		int columnCount;
@@ -124,13 +124,13 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 		case DUNGEON_CATEGORY.ARENA:
 			this.energyType = CostEnergy.ENERGY_TYPE.BATTLE_POINT;
-			Util.SetLocalizeText(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, (float)Battle.psr.CurrentStage.__n01ba4719c80b6fe911b091a7, 0, 0));
+			Util.SetLocalizeText(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, (float)Battle.Instance.CurrentStage.__n01ba4719c80b6fe911b091a7, 0, 0));
 			component2.gameObject.SetActive(true);
 			gameObject.SetActive(true);
 			break;
 		case DUNGEON_CATEGORY.WORLD_BOSS:
 			this.energyType = CostEnergy.ENERGY_TYPE.WORLD_BOSS_COUNT;
-			Util.SetLocalizeText(component3, string.Format("{0}/{1}", generalData.worldbossInfo.efi, generalData.world_boss_max_try_count));
+			Util.SetLocalizeText(component3, string.Format("{0}/{1}", generalData.worldbossInfo.tryRemaining, generalData.world_boss_max_try_count));
 			component3.gameObject.SetActive(true);
 			break;
 		case DUNGEON_CATEGORY.EQUIP_DUNGEON:
@@ -151,13 +151,13 @@ public partial class PartySelectUIPopupState : PopupState
 			this.energyType = CostEnergy.ENERGY_TYPE.ENERGY;
 			// Tower floors below UserStat.MyStat.MineFloor display a cost of 0. The start handler
 			// must charge 0 under the same test.
-			if (dungeonCategory == DUNGEON_CATEGORY.TOWER && Battle.psr.CurrentTowerFloor < UserStat.MyStat.MineFloor)
+			if (dungeonCategory == DUNGEON_CATEGORY.TOWER && Battle.Instance.CurrentTowerFloor < UserStat.MyStat.MineFloor)
 			{
 				Util.SetLocalizeText(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, 0f, 0, 0));
 			}
 			else
 			{
-				int num = Battle.psr.CurrentStage.__n01ba4719c80b6fe911b091a7;
+				int num = Battle.Instance.CurrentStage.__n01ba4719c80b6fe911b091a7;
 				if (dungeonCategory == DUNGEON_CATEGORY.NORMAL)
 				{
 					num = EventInstance.dpb(EventInstance.EventType.NORMAL_ENERGY_DISCOUNT, num);
@@ -355,7 +355,7 @@ public partial class PartySelectUIPopupState : PopupState
 		this.unitScrollList.EnabledAddSlot = false;
 		UnitScrollList.SortUnitListByExporing(list);
 		this.unitScrollList.SetUnitList(list);
-		DUNGEON_CATEGORY dungeonCategory = Battle.psr.CurrentDungeon.__n4bf5122f344554c53bde2ebb;
+		DUNGEON_CATEGORY dungeonCategory = Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb;
 		if (dungeonCategory != DUNGEON_CATEGORY.ARENA && dungeonCategory != DUNGEON_CATEGORY.TOWER && dungeonCategory != DUNGEON_CATEGORY.WORLD_BOSS)
 		{
 			// The friend list is rebuilt from scratch on every refresh. The "empty" text shows
@@ -566,7 +566,7 @@ public partial class PartySelectUIPopupState : PopupState
 			}
 			// For world boss, a raid that has timed out or ended blocks the start with its own
 			// notice, after the general bossRaid check.
-			BossRaidItem.PlayableState playableState = Battle.psr.CurrentBossRaidItem.cpt();
+			BossRaidItem.PlayableState playableState = Battle.Instance.CurrentBossRaidItem.cpt();
 			if (playableState == BossRaidItem.PlayableState.TIME_OVER)
 			{
 				GameUI.ToastPopupMessegeWithTextID("Bossraid_NoticeBossraidEndTime", 0);
@@ -584,14 +584,14 @@ public partial class PartySelectUIPopupState : PopupState
 		if (this.energyType == CostEnergy.ENERGY_TYPE.WORLD_BOSS_COUNT)
 		{
 			GeneralData generalData = GeneralData.GetGeneralData();
-			if (generalData.worldbossInfo.efi <= 0)
+			if (generalData.worldbossInfo.tryRemaining <= 0)
 			{
 				GameUI.OpenMessagePopupWithTextID("Common_Notice", "PartySelectUIPopupState_BossCannotPlay", null);
 				return;
 			}
 			// Only the label is lowered by one here. This method never changes the stored count.
 			// With 3 of 5 tries left, the label reads "2/5" before the battle starts.
-			Util.SetLocalize(this.partySelectRoot, "Start_Button/Text_BossCount", string.Format("{0}/{1}", generalData.worldbossInfo.efi - 1, generalData.world_boss_max_try_count));
+			Util.SetLocalize(this.partySelectRoot, "Start_Button/Text_BossCount", string.Format("{0}/{1}", generalData.worldbossInfo.tryRemaining - 1, generalData.world_boss_max_try_count));
 		}
 		else if (this.energyType == CostEnergy.ENERGY_TYPE.EQUIP_FARMING_POINT)
 		{
@@ -611,7 +611,7 @@ public partial class PartySelectUIPopupState : PopupState
 			}
 			Util.SetLocalize(this.partySelectRoot, "Start_Button/Text_Count", string.Format("{0}/{1}", UserStat.MyStat.JFarmingP - 1, 5));
 		}
-		else if (Battle.psr.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.TOWER && Battle.psr.CurrentTowerFloor < UserStat.MyStat.MineFloor)
+		else if (Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.TOWER && Battle.Instance.CurrentTowerFloor < UserStat.MyStat.MineFloor)
 		{
 			cost = 0;
 		}
@@ -620,16 +620,16 @@ public partial class PartySelectUIPopupState : PopupState
 			// The stage cost plus the per-category event discount is computed again here rather
 			// than read from the label. It must match the setup method's display logic, or the
 			// player is charged a different amount from the one shown.
-			cost = Battle.psr.CurrentStage.__n01ba4719c80b6fe911b091a7;
-			if (Battle.psr.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.NORMAL)
+			cost = Battle.Instance.CurrentStage.__n01ba4719c80b6fe911b091a7;
+			if (Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.NORMAL)
 			{
 				cost = EventInstance.dpb(EventInstance.EventType.NORMAL_ENERGY_DISCOUNT, cost);
 			}
-			else if (Battle.psr.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.EVENT)
+			else if (Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.EVENT)
 			{
 				cost = EventInstance.dpb(EventInstance.EventType.EVENT_ENERGY_DISCOUNT, cost);
 			}
-			else if (Battle.psr.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.TOWER)
+			else if (Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.TOWER)
 			{
 				cost = EventInstance.dpb(EventInstance.EventType.TOWER_ENERGY_DISCOUNT, cost);
 			}
@@ -725,23 +725,23 @@ public partial class PartySelectUIPopupState : PopupState
 			// On the world map, leaving restores the previous stage, dungeon and category, plus
 			// the floor for floor-based dungeons. This happens only when a previous stage exists
 			// and its stage differs from the current one.
-			if (Battle.psr.PrevStage != null)
+			if (Battle.Instance.PrevStage != null)
 			{
-				if (Battle.psr.CurrentStage.__ndbc1b4c900ffe48d575b5da5 != Battle.psr.PrevStage.__ndbc1b4c900ffe48d575b5da5)
+				if (Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 != Battle.Instance.PrevStage.__ndbc1b4c900ffe48d575b5da5)
 				{
-					Battle.psr.CurrentStage = Battle.psr.PrevStage;
-					Battle.psr.CurrentDungeon = Battle.psr.PrevDungeon;
-					Battle.psr.CurrentCategory = Battle.psr.PrevCategory;
-					switch (Battle.psr.PrevDungeon.__n4bf5122f344554c53bde2ebb)
+					Battle.Instance.CurrentStage = Battle.Instance.PrevStage;
+					Battle.Instance.CurrentDungeon = Battle.Instance.PrevDungeon;
+					Battle.Instance.CurrentCategory = Battle.Instance.PrevCategory;
+					switch (Battle.Instance.PrevDungeon.__n4bf5122f344554c53bde2ebb)
 					{
 					case DUNGEON_CATEGORY.EQUIP_DUNGEON:
-						Battle.psr.CurrentEquipFloor = Battle.psr.PrevEquipFloor;
+						Battle.Instance.CurrentEquipFloor = Battle.Instance.PrevEquipFloor;
 						break;
 					case DUNGEON_CATEGORY.JEWEL_DUNGEON:
-						Battle.psr.CurrentJewelFloor = Battle.psr.PrevJewelFloor;
+						Battle.Instance.CurrentJewelFloor = Battle.Instance.PrevJewelFloor;
 						break;
 					case DUNGEON_CATEGORY.TOWER:
-						Battle.psr.CurrentTowerFloor = Battle.psr.PrevTowerFloor;
+						Battle.Instance.CurrentTowerFloor = Battle.Instance.PrevTowerFloor;
 						break;
 					}
 				}
@@ -792,7 +792,7 @@ public partial class PartySelectUIPopupState : PopupState
 		}
 		else
 		{
-			UserDataManager.GetCurrentUserData.qgf = num;
+			UserDataManager.GetCurrentUserData.SortTypeOnSummonsUnitList = num;
 			this.unitScrollList.SortUnit();
 			this.iqv();
 		}

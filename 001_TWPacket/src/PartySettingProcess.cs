@@ -58,7 +58,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 				GameUI.Instance.TutorialLock();
 				GameUI.Instance.DelayedAction(delegate
 				{
-					DungeonGuidePopupState.SetDungeonButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), 0f, 20f);
+					DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), 0f, 20f);
 					GameUI.Instance.TutorialUnlock();
 				}, 0.5f);
 			}
@@ -67,7 +67,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 				GameUI.Instance.TutorialLock();
 				GameUI.Instance.ConditionDelayedAction(delegate
 				{
-					DungeonGuidePopupState.SetDungeonButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), 0f, 20f);
+					DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button"), 0f, 20f);
 					GameUI.Instance.TutorialUnlock();
 				}, () => !Game.isFirstStarting);
 			}
@@ -86,7 +86,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 			TutorialInstance tutorialInstance4 = Game.tutorialInstanceDic[121L];
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
-				DungeonGuidePopupState.SetDungeonButton(heroPubPopup.heroLeadUI.FindUnitIconByUnitID(tutorialInstance4.unitID).transform);
+				DungeonGuidePopupState.SetTouchTargetButton(heroPubPopup.heroLeadUI.FindUnitIconByUnitID(tutorialInstance4.unitID).transform);
 				GameUI.Instance.TutorialUnlock();
 			}, () => heroPubPopup.heroLeadUI.FindUnitIconByUnitID(tutorialInstance4.unitID) != null);
 			break;
@@ -124,7 +124,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 		{
 			TeamManageTabPanel teamManageTabPanel = heroPubPopup.rootTabPanel as TeamManageTabPanel;
 			PartyDeck partyDeck = teamManageTabPanel.partyPanel.GetComponentInChildren<PartyDeck>();
-			DungeonGuidePopupState.SetInfoLabel(3f, partyDeck.transform.Find("02PartySlot/4"), 0f, 0f, DungeonGuidePopupState.IndicatorType.Up);
+			DungeonGuidePopupState.SetDimOnly(3f, partyDeck.transform.Find("02PartySlot/4"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			GameUI.ToastPopupMessegeWithTextID("PartySettingProcess_Tutorial_PositionChange1", 0);
 			break;
 		}
@@ -152,7 +152,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 		{
 			TeamManageTabPanel teamManageTabPanel = heroPubPopup.rootTabPanel as TeamManageTabPanel;
 			PartyDeck partyDeck = teamManageTabPanel.partyPanel.GetComponentInChildren<PartyDeck>();
-			DungeonGuidePopupState.SetInfoLabel(3f, partyDeck.transform.Find("02PartySlot/4"), 0f, 0f, DungeonGuidePopupState.IndicatorType.Down);
+			DungeonGuidePopupState.SetDimOnly(3f, partyDeck.transform.Find("02PartySlot/4"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			GameUI.ToastPopupMessegeWithTextID("PartySettingProcess_Tutorial_PositionChange3", 0);
 			break;
 		}
@@ -161,7 +161,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_07);
 			break;
 		case 11:
-			DungeonGuidePopupState.SetDungeonButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/01Top/Close_Button"));
+			DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/01Top/Close_Button"));
 			break;
 		case 12:
 			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI, true);

@@ -30,7 +30,7 @@ public class PlayState : GameStateObject
 
     public override IEnumerator __nca358758f6d27e6cf4527293()
     {
-        nGameStateCond = GameStateObject.GS_State.STATE_LOADING;
+        m_BGSState = GameStateObject.GS_State.STARTSTART;
 
         this.PlayStateLoading();
 
@@ -720,7 +720,7 @@ public class PlayState : GameStateObject
 
     public override void __ne52d9c508c502347344d8c07()
     {
-        nGameStateCond = GameStateObject.GS_State.STATE_LEAVING;
+        m_BGSState = GameStateObject.GS_State.ENDFINISH;
 
         // The HUD and village scene objects are destroyed on leaving, along with every dungeon UI
         // object.
@@ -738,7 +738,7 @@ public class PlayState : GameStateObject
 
     public override void __nbeead77994cf573341ec17b5()
     {
-        nGameStateCond = GameStateObject.GS_State.STATE_PLAYING;
+        m_BGSState = GameStateObject.GS_State.STARTFINISH;
 
         // Lookups are cached after the first hit. GameObject.Find only returns active objects, so
         // a miss is retried on the next call.
@@ -806,7 +806,7 @@ public class PlayState : GameStateObject
 
     public override void __n2b4c342f5433ebe591a1da77()
     {
-        nGameStateCond = GameStateObject.GS_State.STATE_NOT_AT_PLAYING;
+        m_BGSState = GameStateObject.GS_State.ENDSTART;
 
         if (null == VillageBackGround_sunParticle)
         {
@@ -901,7 +901,7 @@ public class PlayState : GameStateObject
         yield return new WaitForSeconds(0.5f);
 
         // The state returns to PLAYING only after an extra half second past the unlock.
-        nGameStateCond = GameStateObject.GS_State.STATE_PLAYING;
+        m_BGSState = GameStateObject.GS_State.STARTFINISH;
     }
 
     public override void __ndbc1b4c900ffe48d575b5da5()
@@ -1079,7 +1079,7 @@ public class PlayState : GameStateObject
                                     this.Touching_WorkingActorCollider = a.GetColliderObject();
 
                                     AudioSource c = TWActor_ObjectPickONCharacter.GetComponent<AudioSource>();
-                                    Game.twSound.SE_Play("UI_Character_Catched", false, c, 1f);
+                                    Game.twSound.Play("UI_Character_Catched", false, c, 1f);
                                 }
                             }
                         }
@@ -1115,7 +1115,7 @@ public class PlayState : GameStateObject
                                 UnitActor.IsCrashWidthOherCharacterBySelectDown(recvTWActor);
 
                                 AudioSource a = recvTWActor.gameObject.GetComponent<AudioSource>();
-                                Game.twSound.SE_Play("UI_Character_Fall&Set", false, a, 1f);
+                                Game.twSound.Play("UI_Character_Fall&Set", false, a, 1f);
                                 this.Touching_WorkingActorCollider = null;
                             }
                             else
@@ -1191,7 +1191,7 @@ public class PlayState : GameStateObject
                 tpoAni.AniState = TPOCharAnimation.CHAR_ANI_STATE.PLACED;
 
                 AudioSource x_aud = recvTWActor.gameObject.GetComponent<AudioSource>();
-                Game.twSound.SE_Play("UI_Character_Fall&Set", false, x_aud, 1f);
+                Game.twSound.Play("UI_Character_Fall&Set", false, x_aud, 1f);
                 this.Touching_WorkingActorCollider = null;
             }
         }
@@ -1301,9 +1301,9 @@ public class PlayState : GameStateObject
     {
         // The stored day-of-year is compared with the server's local day. On the first tick of a
         // new day the boss raid tries are refilled and the rest of the method is skipped.
-        if (GeneralData.GetGeneralData().worldbossInfo.dateTime != TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear)
+        if (GeneralData.GetGeneralData().worldbossInfo.lastCheckDayOfYear != TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear)
         {
-            GeneralData.GetGeneralData().worldbossInfo.dateTime = TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear;
+            GeneralData.GetGeneralData().worldbossInfo.lastCheckDayOfYear = TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear;
             GeneralData.GetGeneralData().worldbossInfo.tryRemaining = GeneralData.GetGeneralData().world_boss_max_try_count;
             if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI))
             {

@@ -34,7 +34,7 @@ public class PlayerInfo
 
     public static long UID;
     public static long Seq;
-    public static int userInfo_UID;
+    public static long userInfo_UID;
     public static double BOSS_UNIT;
     public static int stageKey;
 

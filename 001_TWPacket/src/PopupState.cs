@@ -7,7 +7,9 @@ public class PopupState : GameStateObject
     // 팝업창의 위치 열거형
     public enum PopupPosition
     {
-        Center, Left, Right
+        Center, Left, Right,
+        // Next to where the player touched, next to the pressed button, beside the unit and monster lists, over the unit info.
+        MouseClickPoint, BUTTON, MONSTER_AND_HERO, POSITION_UNIT_INFO
     }
 
     // Popup 종류
@@ -280,6 +282,7 @@ public class PopupState : GameStateObject
         {
             if (contents != null)
             {
+                OnDestroyPopup();
                 ReleasePopupUI(bActive);
             }
             return;
@@ -309,22 +312,27 @@ public class PopupState : GameStateObject
 
     public override void __n4bf5122f344554c53bde2ebb()
     {
+        OnEnterPopupState();
     }
 
     public override void __ndbc1b4c900ffe48d575b5da5()
     {
+        OnUpdatePopupState();
     }
 
     public override void __n084fed08b978af4d7d196a74()
     {
+        OnLatePopupState();
     }
 
     public override void __ne52d9c508c502347344d8c07()
     {
+        OnExitPopupState();
     }
 
     public override void __nbeead77994cf573341ec17b5()
     {
+        OnResumePopupState();
     }
 
     public override void __n2b4c342f5433ebe591a1da77()
@@ -333,6 +341,12 @@ public class PopupState : GameStateObject
 
     // Sets the popup's static labels once its prefab is loaded.
     public virtual void __n9d1e0e2d9459d06523ad13e2()
+    {
+        SetLocalizingStaticLabels();
+    }
+
+    // Runs once the popup has left the stack, before its prefab is released.
+    public virtual void OnDestroyPopup()
     {
     }
 

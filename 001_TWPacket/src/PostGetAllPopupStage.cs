@@ -140,6 +140,6 @@ public class PostGetAllPopupStage : PopupState
             return;
         }
 
-        Game.PopSubGameState(isExitAni: false);
+        Game.PopSubGameState(immediately: false);
     }
 }

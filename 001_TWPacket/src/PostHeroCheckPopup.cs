@@ -95,7 +95,7 @@ public class PostHeroCheckPopup : PopupState
             return;
         }
 
-        Game.PopSubGameState(isExitAni: false);
+        Game.PopSubGameState(immediately: false);
     }
 
     private void OnInfoButtonClick(ref POINTER_INFO ptr)
@@ -106,7 +106,7 @@ public class PostHeroCheckPopup : PopupState
         }
 
         // Closes this popup first, then opens the detail view with the stored unit.
-        Game.PopSubGameState(isExitAni: false);
+        Game.PopSubGameState(immediately: false);
 
         UnitdetailinfoState unitInfo = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
         unitInfo.InitUnitInfoState(unit);

@@ -13,9 +13,9 @@ public class PostHeroGachaDisplayPopup : PopupState
 
 	private TWUnitInstance _unit;
 
-	public override void _OnState_Enter()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
-		Transform transform = _popup.transform;
+		Transform transform = contents.transform;
 		Transform transform2 = transform.Find("PostHeroGachaDisplay");
 		_animation = transform2.gameObject.animation;
 		// Stopping first restarts the intro from the beginning when the popup is shown again. The
@@ -30,21 +30,21 @@ public class PostHeroGachaDisplayPopup : PopupState
 		iUIObject2.SetInputDelegate(HeroInfoButtonCB);
 	}
 
-	public override void UpdateString()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(_popup.transform, "PostHeroGachaDisplay/08Button_OK/Text_OK", "Common_Confirm", new object[0]);
-		Util.SetLocalize(_popup.transform, "PostHeroGachaDisplay/09Button_HeroInfo/Text_HeroInfo", "Common_ShowDetail", new object[0]);
+		Util.SetLocalize(contents.transform, "PostHeroGachaDisplay/08Button_OK/Text_OK", "Common_Confirm", new object[0]);
+		Util.SetLocalize(contents.transform, "PostHeroGachaDisplay/09Button_HeroInfo/Text_HeroInfo", "Common_ShowDetail", new object[0]);
 	}
 
-	public override void _OnState_Exit()
-	{
-	}
-
-	public override void _OnState_Pause()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 	}
 
-	public override void _OnState_Destroy()
+	public override void __n2b4c342f5433ebe591a1da77()
+	{
+	}
+
+	public override void OnDestroyPopup()
 	{
 		if (_unitIcon != null)
 		{
@@ -84,7 +84,7 @@ public class PostHeroGachaDisplayPopup : PopupState
 	public void SetHeroInfo(TWUnitInstance _unit)
 	{
 		this._unit = _unit;
-		Transform transform = _popup.transform.Find("PostHeroGachaDisplay");
+		Transform transform = contents.transform.Find("PostHeroGachaDisplay");
 		string text = string.Empty;
 		// One star per grade. For example, a class limit grade of 5 gives "*****".
 		for (int i = 0; i < _unit.classLevel.GetClassLimit_Grade(); i++)

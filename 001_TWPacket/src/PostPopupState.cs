@@ -34,36 +34,36 @@ public partial class PostPopupState : PopupState
 		packetWait = false;
 	}
 
-	public override void _OnState_Enter()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 		GameUI.SetVisibleFPUI(true);
 		GameUI.SetVisibleHonorPointUI(false);
 		packetWait = false;
-		Transform transform = _popup.transform.Find("PostUI");
+		Transform transform = contents.transform.Find("PostUI");
 		_scrollList = transform.transform.Find("Post Scroll List").gameObject.GetComponent<UIScrollList>();
-		IUIObject iUIObject = _popup.transform.Find("PostUI/Close Button").gameObject.GetComponent<UIButton>();
+		IUIObject iUIObject = contents.transform.Find("PostUI/Close Button").gameObject.GetComponent<UIButton>();
 		GameUI.SetMethodUIControls(iUIObject, "PostUICloseButton");
 		UIButton button = null;
-		button = _popup.transform.Find("PostUI/03TitleBox/02Box").GetComponent<UIButton>();
+		button = contents.transform.Find("PostUI/03TitleBox/02Box").GetComponent<UIButton>();
 		button.SetInputDelegate(RefreshCB);
-		button = _popup.transform.Find("PostUI/05InfoBox/01All/03Button_All").gameObject.GetComponent<UIButton>();
+		button = contents.transform.Find("PostUI/05InfoBox/01All/03Button_All").gameObject.GetComponent<UIButton>();
 		button.SetInputDelegate(ReceiveAllCB);
 		TWNetResult result = TWNetwork.RequestPacket("TWReqMessageList");
 	}
 
-	public override void UpdateString()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(_popup.transform, "PostUI/01Title/01Title/01Title/Text", "Common_Mail", new object[0]);
-		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/00PointBox/01Text_Title", "PostPopupState_MailBox", new object[0]);
-		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/02Box/01Text", "Common_Refresh", new object[0]);
-		Util.SetLocalize(_popup.transform, "PostUI/05InfoBox/01All/02InfoTEXT", "PostPopupState_GuideAutoDeletePost", new object[0]);
-		Util.SetLocalize(_popup.transform, "PostUI/05InfoBox/01All/03Button_All_Text_YES", "PostPopupState_ReceiveAll", new object[0]);
-		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", 0);
+		Util.SetLocalize(contents.transform, "PostUI/01Title/01Title/01Title/Text", "Common_Mail", new object[0]);
+		Util.SetLocalize(contents.transform, "PostUI/03TitleBox/00PointBox/01Text_Title", "PostPopupState_MailBox", new object[0]);
+		Util.SetLocalize(contents.transform, "PostUI/03TitleBox/02Box/01Text", "Common_Refresh", new object[0]);
+		Util.SetLocalize(contents.transform, "PostUI/05InfoBox/01All/02InfoTEXT", "PostPopupState_GuideAutoDeletePost", new object[0]);
+		Util.SetLocalize(contents.transform, "PostUI/05InfoBox/01All/03Button_All_Text_YES", "PostPopupState_ReceiveAll", new object[0]);
+		Util.SetLocalize(contents.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", 0);
 	}
 
-	public override void _OnState_Resume()
+	public override void __nbeead77994cf573341ec17b5()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
@@ -71,20 +71,20 @@ public partial class PostPopupState : PopupState
 		GameUI.SetVisibleHonorPointUI(false);
 	}
 
-	public override void _OnState_Exit()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 	}
 
-	public override void _OnState_Pause()
+	public override void __n2b4c342f5433ebe591a1da77()
 	{
 	}
 
-	public override void _OnState_Destroy()
+	public override void OnDestroyPopup()
 	{
 		GameUI.SetVisibleFPUI(false);
 		ClearPostList();
 		_scrollList = null;
-		UIButton button = _popup.transform.Find("PostUI/03TitleBox/02Box").GetComponent<UIButton>();
+		UIButton button = contents.transform.Find("PostUI/03TitleBox/02Box").GetComponent<UIButton>();
 		button.RemoveInputDelegate(RefreshCB);
 		Game.isFirstClosePostBox = true;
 		// Stops a running build so it does not add items after the list is cleared.
@@ -128,7 +128,7 @@ public partial class PostPopupState : PopupState
 	private IEnumerator _CreateMailItems(List<PostMessage> _list)
 	{
 		UnityEngine.Object prefab = Game.contents.Load("Prefabs/ListItems/Post Item Container", typeof(GameObject));
-		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _list.Count);
+		Util.SetLocalize(contents.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _list.Count);
 		for (int i = 0; i < _list.Count; i++)
 		{
 			GameObject itemObject = (GameObject)UnityEngine.Object.Instantiate(prefab);
@@ -244,7 +244,7 @@ public partial class PostPopupState : PopupState
 		}
 		// Replaces the initial count with the number actually listed, which excludes expired
 		// mails.
-		Util.SetLocalize(_popup.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _scrollList.Count);
+		Util.SetLocalize(contents.transform, "PostUI/03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _scrollList.Count);
 		_scrollList.UpdateCamera();
 		if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POST_HERO_GACHA_DISPLAY)
 		{
@@ -256,7 +256,7 @@ public partial class PostPopupState : PopupState
 
 	public void BuildMailList(List<PostMessage> _list)
 	{
-		Transform transform = _popup.transform.Find("PostUI");
+		Transform transform = contents.transform.Find("PostUI");
 		// _scrollList is looked up again when Destroy has nulled it. The method returns without
 		// building if it is still missing.
 		if (_scrollList == null)
@@ -311,7 +311,7 @@ public partial class PostPopupState : PopupState
 			UnityEngine.Object.DestroyImmediate(container.gameObject);
 		};
 		GameUI.Instance.DelayedAction(destroyLater, 0.1f);
-		Transform postUI = _popup.transform.Find("PostUI");
+		Transform postUI = contents.transform.Find("PostUI");
 		Util.SetLocalize(postUI, "03TitleBox/01Box/01Text", "PostPopupState_CountOfPost", _scrollList.Count);
 	}
 
@@ -358,7 +358,7 @@ public partial class PostPopupState : PopupState
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_NoSlot", "Common_No", "Common_Yes", OpenHeroPubForSlot_CB, null);
 				return;
 			}
-			if ((message.type == TWGoodsType.Type.Gear || message.type == TWGoodsType.Type.ExchangeItem || message.type == TWGoodsType.Type.GearSummonReward || message.type == TWGoodsType.Type.ExchangeItemForPost) && EquipmentSys.HasFullGear())
+			if ((message.type == TWGoodsType.Type.Gear || message.type == TWGoodsType.Type.ExchangeItem || message.type == TWGoodsType.Type.GearSummonReward || message.type == TWGoodsType.Type.ExchangeItemForPost) && EquipmentSys.IsInventoryFull())
 			{
 				Action onYes = OpenHeroPubForGear_CB;
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", onYes, null);

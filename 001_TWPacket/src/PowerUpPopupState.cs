@@ -19,7 +19,7 @@ public class PowerUpPopupState : PopupState
 
 	int cost;
 
-	public override void OnLoadedAllContentsImp ()
+	public override void __n4bf5122f344554c53bde2ebb ()
 	{
 		this.isLoadedAllContents = true;
 		
@@ -35,7 +35,7 @@ public class PowerUpPopupState : PopupState
 		yesButton.SetInputDelegate(DecideYesNo2);		
 	}
 
-	public override void Localize ()
+	public override void __n9d1e0e2d9459d06523ad13e2 ()
 	{
 		Util.SetLocalize(contents.transform, "01Title/Text_Title", "Common_HeroPowerUp", new object[0]);
 		Util.SetLocalize(contents.transform, "InfoText/Text_Sale", "PowerUpPopupState_CostOfPowerUp", new object[0]);
@@ -44,15 +44,15 @@ public class PowerUpPopupState : PopupState
 		Util.SetLocalize(contents.transform, "Text_NO", "Common_Cancel", new object[0]);
 	}
 
-	public override void OnUpdateImp ()
+	public override void __ndbc1b4c900ffe48d575b5da5 ()
 	{
 	}
 
-	public override void OnInvisible ()
+	public override void __ne52d9c508c502347344d8c07 ()
 	{
 	}
 
-	public override void OnFocusOutImp ()
+	public override void OnDestroyPopup ()
 	{
 		if(unit != null)
 		{

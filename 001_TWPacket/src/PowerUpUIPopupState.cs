@@ -14,7 +14,7 @@ public class PowerUpUIPopupState : PopupState {
 	public TWUnitInstance unit;
 	public Dictionary<string,float> beforAndAfterStatus;
 
-	public override void OnLoadedAllContentsImp ()
+	public override void __n4bf5122f344554c53bde2ebb ()
 	{
 		_skiped = false;
 		
@@ -50,13 +50,13 @@ public class PowerUpUIPopupState : PopupState {
 
 	}
 	
-	public override void OnVisibleImp ()
+	public override void __n4d7b3ef7300acf70c892d832 ()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(false, true);
 	}
 	
-	public override void OnUpdateImp()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{		
 		// When the animation stops without a skip, hand over to the detail state. InitState reads
 		// unit before it is cleared, so keep that order.
@@ -130,9 +130,9 @@ public class PowerUpUIPopupState : PopupState {
 		}
 	}	
 	
-	public override void OnInvisible(){ }
+	public override void __ne52d9c508c502347344d8c07(){ }
 	
-	public override void OnFocusOutImp ()
+	public override void OnDestroyPopup ()
 	{
 		Game.twSound.SE_AllStop();
 		

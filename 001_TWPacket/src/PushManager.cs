@@ -122,7 +122,7 @@ public sealed class PushManager : MonoBehaviour, IModuleManager
 			
 		// Sleep start is shifted by the client time zone. A negative result is wrapped once, so
 		// the sum must stay above -ONEDAY_SECONDS_TIMEZONES.
-		int UserSleepTime = UserDataManager.GetCurrentUserData.UserSleepTime + OptionPushSettingPopupState.GetClinetTimeZone(false);
+		int UserSleepTime = UserDataManager.GetCurrentUserData.DoNotDisturbBeginTime + OptionPushSettingPopupState.GetClinetTimeZone(false);
 		
 		if( UserSleepTime < 0 )
 		{
@@ -131,7 +131,7 @@ public sealed class PushManager : MonoBehaviour, IModuleManager
 		
 		// Wake time is sleep start plus the UserWakeUpTime length. Only a value past one day
 		// wraps; a value exactly equal stays.
-		int UserWakeTime = UserSleepTime + UserDataManager.GetCurrentUserData.UserWakeUpTime;
+		int UserWakeTime = UserSleepTime + UserDataManager.GetCurrentUserData.DoNotDisturbEndTime;
 		
 		if( UserWakeTime > DEF.SECONDS_PER_DAY )
 		{

@@ -5,7 +5,7 @@ using UnityEngine;
 /// opens the more-games hub.
 /// </summary>
 public class QuitPopupState : PopupState {
-	public override void OnLoadedAllContentsImp ()
+	public override void __n4bf5122f344554c53bde2ebb ()
 	{
 		this.isLoadedAllContents = true;
 
@@ -20,7 +20,7 @@ public class QuitPopupState : PopupState {
 		button.SetInputDelegate(OnClickMoreGamesButton);
 	}
 	
-	public override void Localize ()
+	public override void __n9d1e0e2d9459d06523ad13e2 ()
 	{
 		Util.SetLocalize(contents.transform, "Popup867x378/Text_Title", TitleText.GetText("txt_notice"));
 		Util.SetLocalize(contents.transform, "Popup867x378/Text_Notice", TitleText.GetText("QuitPopupState_AskGameQuit"));
@@ -29,11 +29,11 @@ public class QuitPopupState : PopupState {
 		Util.SetLocalize(contents.transform, "Popup867x378/Confirm_Button/Text_YES", TitleText.GetText("txt_yes"));
 	}
 	
-	public override void OnUpdateImp ()
+	public override void __ndbc1b4c900ffe48d575b5da5 ()
 	{
 	}
 	
-	public override void OnInvisible()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 	}
 	
@@ -41,7 +41,7 @@ public class QuitPopupState : PopupState {
 	/// This pairs with the registration in OnLoadedAllContentsImp, so each button keeps at most one
 	/// copy of each handler if contents are loaded again.
 	/// </summary>
-	public override void OnFocusOutImp ()
+	public override void OnDestroyPopup ()
 	{
 		UIButton button;
 		button = contents.transform.Find("Popup867x378/Cancel_Button").GetComponent<UIButton>();

@@ -34,19 +34,19 @@ public class RankRandomRewardPopupState : PopupState {
 	public RankRandomRewardPopupState() : base() {
 	}
 	
-	public override void Localize ()
+	public override void __n9d1e0e2d9459d06523ad13e2 ()
 	{
 		Util.SetLocalize(contents.transform, "RewardFrame/TEXT_TouchScreen", "BattleResult_TouchTreasureBox", new object[0]);
 		Util.SetLocalize(contents.transform, "RewardFrame/Button/Button_OK/ButtonText_OK", "Common_Confirm", new object[0]);
 	}
 	
-	public override void OnVisibleImp ()
+	public override void __n4d7b3ef7300acf70c892d832 ()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 	}
 	
-	public override void OnUpdateImp()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 		if(UnityEngine.Input.GetMouseButtonUp(0)) {
 			var anim = contents.transform.Find("RewardFrame").animation;
@@ -82,10 +82,10 @@ public class RankRandomRewardPopupState : PopupState {
 		}
 	}
 	
-	public override void OnInvisible()
+	public override void __ne52d9c508c502347344d8c07()
 	{ }
 	
-	public override void OnFocusOutImp ()
+	public override void OnDestroyPopup ()
 	{
 	}
 	

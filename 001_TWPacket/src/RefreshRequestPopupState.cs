@@ -11,7 +11,7 @@ public class RefreshRequestPopupState : PopupState
 	TWGoodsType.Type type;
 	int cost;
 	Action callback;
-	public override void OnLoadedAllContentsImp ()
+	public override void __n4bf5122f344554c53bde2ebb ()
 	{
 		this.isLoadedAllContents = true;
 
@@ -29,7 +29,7 @@ public class RefreshRequestPopupState : PopupState
 		SetCurrencyIcon();
 	}
 	
-	public override void Localize ()
+	public override void __n9d1e0e2d9459d06523ad13e2 ()
 	{
 		Util.SetLocalize(contents.transform, "Popup/BT01_No/Text_NO", "Common_No", new object[0]);
 		Util.SetLocalize(contents.transform, "Popup/BT01_Yes/Text_YES", "Common_Yes", new object[0]);
@@ -38,13 +38,13 @@ public class RefreshRequestPopupState : PopupState
 		Util.SetLocalize(contents.transform, "Popup/Text_Title", "Common_RefreshList", new object[0]);
 	}
 	
-	public override void OnUpdateImp ()
+	public override void __ndbc1b4c900ffe48d575b5da5 ()
 	{}
 	
-	public override void OnInvisible()
+	public override void __ne52d9c508c502347344d8c07()
 	{}
 	
-	public override void OnFocusOutImp ()
+	public override void OnDestroyPopup ()
 	{}
 	
 	void SetCurrencyIcon()

@@ -10,34 +10,34 @@ public class SalePopupState : PopupState
     UnitIcon icon = null;
     TWUnitInstance target = null;
 	System.Action	onSale	= null;
-    public override void InitializeBodyMethod()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
         active = true;
 
-        UIButton btn = transform.Find("BT01_NO").gameObject.GetComponent<UIButton>();
+        UIButton btn = contents.transform.Find("BT01_NO").gameObject.GetComponent<UIButton>();
         btn.SetInputDelegate(this.btnNoSaleResult);
 
-        btn = transform.Find("BT02_Sale").gameObject.GetComponent<UIButton>();
+        btn = contents.transform.Find("BT02_Sale").gameObject.GetComponent<UIButton>();
         btn.SetInputDelegate(this.btnSaleResult);
     }
 
-    public override void UpdateTextMethod()
+    public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.SetLocalize(transform, "Text_NO",    "Common_Cancel", new object[0]);
-        Util.SetLocalize(transform, "Text_YES",	"Common_DoingSell", new object[0]);
-        Util.SetLocalize(transform, "Text_Title", "SalePopupState_SellHero", new object[0]);
-        Util.SetLocalize(transform, "Text_Sale",  "Common_CostOfSell", new object[0]);
+        Util.SetLocalize(contents.transform, "Text_NO",    "Common_Cancel", new object[0]);
+        Util.SetLocalize(contents.transform, "Text_YES",	"Common_DoingSell", new object[0]);
+        Util.SetLocalize(contents.transform, "Text_Title", "SalePopupState_SellHero", new object[0]);
+        Util.SetLocalize(contents.transform, "Text_Sale",  "Common_CostOfSell", new object[0]);
     }
 
-    public override void ClearSelectedMethod()
-    {
-    }
-
-    public override void SetNextStateMethodBeforeResourceLoad()
+    public void ClearSelectedMethod()
     {
     }
 
-    public override void OnDestroyMethod()
+    public void SetNextStateMethodBeforeResourceLoad()
+    {
+    }
+
+    public override void OnDestroyPopup()
     {
         // icon is set only by SetTargetUnitInfo, so it is null if the popup closes before a target
         // was given.
@@ -49,15 +49,15 @@ public class SalePopupState : PopupState
 
         target = null;
 
-        Transform obj = transform;
+        Transform obj = contents.transform;
         Transform backPanel = GameUI.uiModelessPopupUIs.transform.Find("BACK_BLACK");
         obj.gameObject.SetActive(false);
         backPanel.gameObject.SetActive(false);
 
-		UIButton btn = transform.Find("BT01_NO").gameObject.GetComponent<UIButton>();
+		UIButton btn = contents.transform.Find("BT01_NO").gameObject.GetComponent<UIButton>();
 		btn.RemoveInputDelegate(this.btnNoSaleResult);
 
-		btn = transform.Find("BT02_Sale").gameObject.GetComponent<UIButton>();
+		btn = contents.transform.Find("BT02_Sale").gameObject.GetComponent<UIButton>();
 		btn.RemoveInputDelegate(this.btnSaleResult);
     }
 
@@ -67,7 +67,7 @@ public class SalePopupState : PopupState
     /// </summary>
     public void SetTargetUnitInfo(TWUnitInstance target, System.Action onSale = null)
     {
-        Transform mRoot = transform;
+        Transform mRoot = contents.transform;
         Transform backPanel = GameUI.uiModelessPopupUIs.transform.Find("BACK_BLACK");
 
         Util.SetLocalize(mRoot, "Text_Name", "SalePopupState_AskSellConfirm", new object[] { target.masterUnit.name_text });

@@ -30,7 +30,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             GameUI.Instance.BattlePlayAgainButton();
             GameUI.Instance.ConditionDelayedAction(() =>
             {
-                DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
+                DungeonGuidePopupState.SetTouchTargetButton(popupState.YesButton.transform);
             }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
             break;
         case -1:
@@ -81,7 +81,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             break;
         // ストーリーガチャボタンを押すよう促す
         case 2:
-            DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform);
+            DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform);
             break;
         // ガチャ開く
         case 3:
@@ -93,7 +93,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             // the button's final position.
             GameUI.Instance.ConditionDelayedAction(() =>
             {
-                DungeonGuidePopupState.OpenInstance(sideIcon.transform.Find("Popup/Button"));
+                DungeonGuidePopupState.SetTouchTargetButton(sideIcon.transform.Find("Popup/Button"));
                 sideIcon.GetComponent<SideIconPopup>().OpenPopup();
                 GameUI.Instance.TutorialUnlock();
             }, () => !sideIcon.transform.Find("Popup").animation.isPlaying);
@@ -107,14 +107,14 @@ public class SecondBattleProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 1 here must match SelectStageAt(1) in step 5.
-                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(1).gameObject);
+                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(1).gameObject);
                 GameUI.Instance.TutorialUnlock();
             }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
             break;
         // ダンジョン攻略
         case 5:
             UIDungeon.StageList.SelectStageAt(1);
-            DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
+            DungeonGuidePopupState.SetTouchTargetButton(popupState.YesButton.transform);
             break;
         case 6:
             popupState.OnYesClick(ref pointerInfo);
@@ -154,7 +154,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             });
             break;
         case 15:
-            DungeonGuidePopupState.OpenInstance(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_NextStage").transform);
+            DungeonGuidePopupState.SetTouchTargetButton(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_NextStage").transform);
             break;
         case 16:
             GameUI.Instance.BattleNextStageButton();
@@ -164,7 +164,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             GameUI.Instance.TutorialLock();
             GameUI.Instance.ConditionDelayedAction(() =>
             {
-                DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
+                DungeonGuidePopupState.SetTouchTargetButton(popupState.YesButton.transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
             break;

@@ -2,41 +2,41 @@ using UnityEngine;
 
 public class SecretDungeonOpenDisplayPopupState : PopupState
 {
-	public override void InitializeBodyMethod()
+	public override void __n4bf5122f344554c53bde2ebb()
     {
         active = true;
         
-        UIButton btn = transform.Find("Cancel_Button").GetComponent<UIButton>();
+        UIButton btn = contents.transform.Find("Cancel_Button").GetComponent<UIButton>();
         btn.SetInputDelegate(cancelResult);
 
-        btn = transform.Find("Confirm_Button").GetComponent<UIButton>();
+        btn = contents.transform.Find("Confirm_Button").GetComponent<UIButton>();
         btn.SetInputDelegate(confirmResult);
 
 		// When AniEvent fires routine 1, closeResult switches the intro animation, which plays
 		// once, over to the looping one.
-		AniEvent evt = gameObject.GetComponent<AniEvent>();
+		AniEvent evt = contents.GetComponent<AniEvent>();
 		evt.SetRoutine(closeResult, 1, null);
 
-		Animation anim = gameObject.GetComponent<Animation>();
+		Animation anim = contents.GetComponent<Animation>();
 		anim.wrapMode = WrapMode.Once;
 		anim.Play("NoticeSecret_on");
     }
 
-    public override void UpdateTextMethod()
+    public override void __n9d1e0e2d9459d06523ad13e2()
     {
-        Util.SetLocalize(transform, "Text_Title", "SecretDungeonOpenDisplayPopupState_HasBeenOpend", new object[0]);
-        Util.SetLocalize(transform, "Text_DungeonName", "SecretDungeonOpenDisplayPopupState_AskMoveToSecretDungeon", new object[0]);
-		Util.SetLocalize(transform, "Confirm_Button/Text_YES",	"Common_Move", new object[0]);
-		Util.SetLocalize(transform, "Cancel_Button/Text_NO",	"Common_Close", new object[0]);
+        Util.SetLocalize(contents.transform, "Text_Title", "SecretDungeonOpenDisplayPopupState_HasBeenOpend", new object[0]);
+        Util.SetLocalize(contents.transform, "Text_DungeonName", "SecretDungeonOpenDisplayPopupState_AskMoveToSecretDungeon", new object[0]);
+		Util.SetLocalize(contents.transform, "Confirm_Button/Text_YES",	"Common_Move", new object[0]);
+		Util.SetLocalize(contents.transform, "Cancel_Button/Text_NO",	"Common_Close", new object[0]);
     }
 
-    public override void OnDestroyMethod()
+    public override void OnDestroyPopup()
     {
     }
 
 	void loopNoticeImage()
 	{
-		Animation anim = gameObject.GetComponent<Animation>();
+		Animation anim = contents.GetComponent<Animation>();
 		anim.wrapMode = WrapMode.Loop;
 		anim.Play("NoticeSecret_loop");
 	}
@@ -50,7 +50,7 @@ public class SecretDungeonOpenDisplayPopupState : PopupState
 		Game.PopSubGameState();
 		//move secret dungeon
 		GeneralData.GetGeneralData().isSecretDungeonShortCut = true;
-		Battle.instance.Open();
+		Battle.Instance.Open();
 
     }
     

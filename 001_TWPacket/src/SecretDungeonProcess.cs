@@ -53,7 +53,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
                     return;
                 }
                 VillageSideIconManager.Instance.ScrollTo(IconType.Dungeon, true);
-                DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetSideIconObject(IconType.Dungeon).transform);
+                DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Dungeon).transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => VillageSideIconManager.Instance.GetSideIconObject(IconType.Dungeon) != null);
             break;
@@ -70,7 +70,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
                 GameUI.Instance.DelayedAction(() =>
                 {
                     // The guide opens 0.5 s after the map loads.
-                    DungeonGuidePopupState.OpenInstance(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).transform);
+                    DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).transform);
                     GameUI.Instance.TutorialUnlock();
                 }, 0.5f);
             }, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
@@ -81,7 +81,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 0 here must match SelectStageAt(0) in step 6.
-                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(0).gameObject);
+                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(0).gameObject);
                 GameUI.Instance.TutorialUnlock();
             }, () =>
             {
@@ -100,7 +100,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             break;
         case 8:
             var dungeonStartButton = SecretDungeonUIPopupState.instance.popupObject.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>();
-            DungeonGuidePopupState.OpenInstance(dungeonStartButton.transform);
+            DungeonGuidePopupState.SetTouchTargetButton(dungeonStartButton.transform);
             break;
         case 9:
             // The pointer carries BT_Beginner as its pressed object. The wait condition below
@@ -112,7 +112,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 var okButton = SecretDungeonUIPopupState.instance.popupObject.transform.Find("07Button_Ok").GetComponent<UIButton>();
-                DungeonGuidePopupState.OpenInstance(okButton.transform);
+                DungeonGuidePopupState.SetTouchTargetButton(okButton.transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => !pointer.targetObj.gameObject.transform.Find("Object").animation.isPlaying);
             break;

@@ -30,24 +30,24 @@ public sealed class SecretDungeonUIPopupState : PopupState
     public static GameObject GetRoot() { return main.root; }
 	public static bool isShow { get { return Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI); } }
 
-    public override void InitializeBodyMethod()
+    public override void __n4bf5122f344554c53bde2ebb()
     {
-        titleText = root.transform.Find("01Text/Text_Title").GetComponent<SpriteText>();
+        titleText = contents.transform.Find("01Text/Text_Title").GetComponent<SpriteText>();
 
-        okText = root.transform.Find("07Button_Ok/Text").GetComponent<SpriteText>();
+        okText = contents.transform.Find("07Button_Ok/Text").GetComponent<SpriteText>();
 
-        stageButton[0] = root.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>();
+        stageButton[0] = contents.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>();
         // All three level buttons share OnBeginer, which tells them apart by object name.
         stageButton[0].SetInputDelegate(OnBeginer);
-        stageButton[1] = root.transform.Find("02Button_Level/BT_Intermediate").GetComponent<UIButton>();
+        stageButton[1] = contents.transform.Find("02Button_Level/BT_Intermediate").GetComponent<UIButton>();
         stageButton[1].SetInputDelegate(OnBeginer);
-        stageButton[2] = root.transform.Find("02Button_Level/BT_Advanced").GetComponent<UIButton>();
+        stageButton[2] = contents.transform.Find("02Button_Level/BT_Advanced").GetComponent<UIButton>();
         stageButton[2].SetInputDelegate(OnBeginer);
 
-        UIButton btn = root.transform.Find("06Button_Cancel").GetComponent<UIButton>();
+        UIButton btn = contents.transform.Find("06Button_Cancel").GetComponent<UIButton>();
         btn.SetInputDelegate(btnCancelResult);
         
-        btn = root.transform.Find("07Button_Ok").GetComponent<UIButton>();
+        btn = contents.transform.Find("07Button_Ok").GetComponent<UIButton>();
         btn.SetInputDelegate(btnOkResult);
 
         // UpdateText also clears the selection and refreshes the locks, so every initialization
@@ -55,17 +55,17 @@ public sealed class SecretDungeonUIPopupState : PopupState
         SecretDungeonUIPopupState.main.UpdateText();
     }
 
-	public override void OnDestroyMethod()
+	public override void OnDestroyPopup()
 	{
 		for(int i = 0; i < 3; i++)
 		{
 			stageButton[i].RemoveInputDelegate(OnBeginer);
 		}
 
-		UIButton btn = root.transform.Find("06Button_Cancel").GetComponent<UIButton>();
+		UIButton btn = contents.transform.Find("06Button_Cancel").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(btnCancelResult);
 
-		btn = root.transform.Find("07Button_Ok").GetComponent<UIButton>();
+		btn = contents.transform.Find("07Button_Ok").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(btnOkResult);
 	}
 
@@ -81,17 +81,17 @@ public sealed class SecretDungeonUIPopupState : PopupState
 
     void UpdateText()
     {
-		Util.SetLocalize(root.transform, "00Title_Name", "Common_SecretDungeon", new object[0]);
-        Util.SetLocalize(root.transform, "05Reward/Text_Info", "Common_RewardToPostBoxWhenSharelsEnd", new object[0]);
-        Util.SetLocalize(root.transform, "06Button_Cancel/Text", "txt_close", new object[0]);
+		Util.SetLocalize(contents.transform, "00Title_Name", "Common_SecretDungeon", new object[0]);
+        Util.SetLocalize(contents.transform, "05Reward/Text_Info", "Common_RewardToPostBoxWhenSharelsEnd", new object[0]);
+        Util.SetLocalize(contents.transform, "06Button_Cancel/Text", "txt_close", new object[0]);
 
-        Util.SetLocalize(root.transform, "02Button_Level/BT_Beginner/Text_Level", "Common_Beginner", new object[0]);
-        Util.SetLocalize(root.transform, "02Button_Level/BT_Intermediate/Text_Level", "Common_Intermediate", new object[0]);
-        Util.SetLocalize(root.transform, "02Button_Level/BT_Advanced/Text_Level", "Common_Advanced", new object[0]);
+        Util.SetLocalize(contents.transform, "02Button_Level/BT_Beginner/Text_Level", "Common_Beginner", new object[0]);
+        Util.SetLocalize(contents.transform, "02Button_Level/BT_Intermediate/Text_Level", "Common_Intermediate", new object[0]);
+        Util.SetLocalize(contents.transform, "02Button_Level/BT_Advanced/Text_Level", "Common_Advanced", new object[0]);
 
         Util.SetLocalize(titleText, "Common_SecretDungeonLevel");
         Util.SetLocalize(okText, "Common_EnterDungeon");
-        Util.SetLocalize(root.transform, "06Button_Cancel/Text", "Common_Close", new object[0]);
+        Util.SetLocalize(contents.transform, "06Button_Cancel/Text", "Common_Close", new object[0]);
 
 		selectedStage = 0;
 

@@ -10,20 +10,20 @@ public class ServerSelectPopupState : PopupState
 
 	public TWServerManager.SERVER_TYPE m_SelectedServer = TWServerManager.SERVER_TYPE.DEFAULT_SERVER;
 
-	public override void Enter ()
+	public override void __n4bf5122f344554c53bde2ebb ()
 	{
-		base.Enter ();
+		base.__n4bf5122f344554c53bde2ebb ();
 		Transform pTransform;
 		SpriteText pText;
 
-		pTransform = m_Window.transform.Find("04TitleFrame/Text_Title");
+		pTransform = contents.transform.Find("04TitleFrame/Text_Title");
 		pText = pTransform.GetComponent<SpriteText>();
 		pText.Text =  TitleText.GetText("txt_selectServer");
 
-		pTransform = m_Window.transform.Find("SubTitle_Background/Text_SubTitle");
+		pTransform = contents.transform.Find("SubTitle_Background/Text_SubTitle");
 		pText = pTransform.GetComponent<SpriteText>();
 		pText.Text =  TitleText.GetText("msg_select_play_server");
-		pTransform = m_Window.transform.Find("Button/ButtonText_YES");
+		pTransform = contents.transform.Find("Button/ButtonText_YES");
 		pText = pTransform.GetComponent<SpriteText>();
 		pText.Text =  TitleText.GetText("txt_select");
 
@@ -36,7 +36,7 @@ public class ServerSelectPopupState : PopupState
 			{
 				continue;
 			};
-			UIRadioBtn pRadioBtn = Util.GetChild<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption" + index);
+			UIRadioBtn pRadioBtn = Util.GetChild<UIRadioBtn>(contents.transform, "ServerList/ServerOption" + index);
 			if(pRadioBtn != null)
 			{
 				pRadioBtn.Data = TWServerManager.server_list[i];
@@ -60,7 +60,7 @@ public class ServerSelectPopupState : PopupState
 			index++;
 		}
 
-		UIRadioBtn pMainRadioBtn = Util.GetChild<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption1");
+		UIRadioBtn pMainRadioBtn = Util.GetChild<UIRadioBtn>(contents.transform, "ServerList/ServerOption1");
 		if(pMainRadioBtn != null)
 		{
 			pMainRadioBtn.Data = (int)m_SelectedServer;
@@ -83,29 +83,29 @@ public class ServerSelectPopupState : PopupState
 		// kinds. With 4 kinds, slots 5 and 6 are hidden.
 		for(int i = (TWServerManager.server_list.Count + 1); i <= DEFAULT_SERVERS_NUM; i++)
 		{
-			UIRadioBtn pRadioBtn = Util.GetChild<UIRadioBtn>(m_Window.transform, "ServerList/ServerOption" + i);
+			UIRadioBtn pRadioBtn = Util.GetChild<UIRadioBtn>(contents.transform, "ServerList/ServerOption" + i);
 			if(pRadioBtn != null)
 			{
 				pRadioBtn.gameObject.SetActive(false);
 			}
 		}
 
-		UIButton pServerSelectButton = m_Window.transform.Find("Button/Button_Select").GetComponent<UIButton>();
+		UIButton pServerSelectButton = contents.transform.Find("Button/Button_Select").GetComponent<UIButton>();
 		pServerSelectButton.SetInputDelegate(this.OnSelectButton);
 	}
-	public override void Exit ()
+	public override void __ne52d9c508c502347344d8c07 ()
 	{
 		// Walks every slot, including hidden ones, because Enter may have bound a delegate to any
 		// of them; a missing slot here throws.
 		for(int i = 1; i <= DEFAULT_SERVERS_NUM; i++)
 		{
-			UIRadioBtn pRadioBtn = m_Window.transform.Find("ServerList/ServerOption" + i).GetComponent<UIRadioBtn>();
+			UIRadioBtn pRadioBtn = contents.transform.Find("ServerList/ServerOption" + i).GetComponent<UIRadioBtn>();
 			{
 				pRadioBtn.RemoveInputDelegate(OnSelectServer);
 			}
 		}
 
-		UIButton pServerSelectButton = m_Window.transform.Find("Button/Button_Select").GetComponent<UIButton>();
+		UIButton pServerSelectButton = contents.transform.Find("Button/Button_Select").GetComponent<UIButton>();
 		pServerSelectButton.RemoveInputDelegate(OnSelectButton);
 	}
 

@@ -11,33 +11,33 @@ public class ShopBuyPopupState : PopupState
 	private bool		mNeedToMail		= false;
 	private Vector2		mHeroFrameWH	= new Vector2(170.0f, 170.0f);
 	
-	public override void InitializeBodyMethod()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		active		= true;
-		mRoot		= transform;
+		mRoot		= contents.transform;
 
-       	BTButton _btn = mRoot.Find("Popup/Button").GetComponent<BTButton>();
+       	UIButton _btn = mRoot.Find("Popup/Button").GetComponent<UIButton>();
 		_btn.SetInputDelegate(btnCloseResult);
 
 		Game.twSound.SE_Play("General_PopUp_Good", false);
 	}
 
-    public override void UpdateTextMethod()
+    public override void __n9d1e0e2d9459d06523ad13e2()
     {
-		Util.SetLocalize(transform, "Popup/ButtonText_YES", "Common_Confirm", new object[0]);
-		Util.SetLocalize(transform, "Popup/Title_Image/Text", "ShopBuyPopupState_PurchaseShop", new object[0]);
-		Util.SetLocalize(transform, "Popup/Text_NoticeForUse", "ShopBuyPopupState_NoticeForUseShopItem", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/ButtonText_YES", "Common_Confirm", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/Title_Image/Text", "ShopBuyPopupState_PurchaseShop", new object[0]);
+		Util.SetLocalize(contents.transform, "Popup/Text_NoticeForUse", "ShopBuyPopupState_NoticeForUseShopItem", new object[0]);
 	}
 
-    public override void ClearSelectedMethod()
+    public void ClearSelectedMethod()
     {
     }
 
-    public override void SetNextStateMethodBeforeResourceLoad()
+    public void SetNextStateMethodBeforeResourceLoad()
     {
     }
 
-    public override void OnDestroyMethod()
+    public override void OnDestroyPopup()
     {
     }
 	

@@ -10,7 +10,7 @@ public class ShopManager
     public Queue<TWGoodsTypeInstance> m_list;
     public List<TWElementSO> m_ItemDisplayList;
     GarsaTo.TWGoodsType.Type m_goodsType;
-    Shop m_ShopInstance;
+    public Shop m_ShopInstance;
     int itemCount;
 
     public ShopManager()

@@ -61,10 +61,10 @@ public partial class ShopPopupState : PopupState
 		}
 	}
 
-	public override void OnCreatedState()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		base.isCreatedState = true;
-		popupRoot = transform.transform;
+		popupRoot = contents.transform.transform;
 		popupRoot.Find("Popup867x378/BT01_No").GetComponent<UIButton>().SetInputDelegate(OnNoButton);
 		popupRoot.Find("Popup867x378/BT01_Yes").GetComponent<UIButton>().SetInputDelegate(OnYesButton);
 		friendPointIcon = popupRoot.Find("Popup867x378/Icon_FriendP");
@@ -77,15 +77,15 @@ public partial class ShopPopupState : PopupState
 		saleText = popupRoot.Find("Popup867x378/Text_Sale");
 	}
 
-	public override void OnDestroyState()
+	public override void OnDestroyPopup()
 	{
 	}
 
-	public override void OnIngameState()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 	}
 
-	public override void OnExitState()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		// Cleared on exit so a reused popup never sends a request for the previous item.
 		shop = null;
@@ -101,19 +101,19 @@ public partial class ShopPopupState : PopupState
 		}
 	}
 
-	public override void OnLocalize()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(transform.transform, "Popup867x378/Text_Title", "ShopPopupState_BuyTitle", new object[0]);
-		Util.SetLocalize(transform.transform, "Popup867x378/Text_Sale", "Common_PurchasingCost", new object[0]);
-		Util.SetLocalize(transform.transform, "Popup867x378/BT01_Yes/Text_YES", "Common_DoingPurchase", new object[0]);
-		Util.SetLocalize(transform.transform, "Popup867x378/BT01_No/Text_NO", "Common_Cancel", new object[0]);
+		Util.SetLocalize(contents.transform.transform, "Popup867x378/Text_Title", "ShopPopupState_BuyTitle", new object[0]);
+		Util.SetLocalize(contents.transform.transform, "Popup867x378/Text_Sale", "Common_PurchasingCost", new object[0]);
+		Util.SetLocalize(contents.transform.transform, "Popup867x378/BT01_Yes/Text_YES", "Common_DoingPurchase", new object[0]);
+		Util.SetLocalize(contents.transform.transform, "Popup867x378/BT01_No/Text_NO", "Common_Cancel", new object[0]);
 	}
 
 	private void OnNoButton(ref POINTER_INFO ptr)
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-			Game.PopSubGameState(remove: false);
+			Game.PopSubGameState(immediately: false);
 		}
 	}
 
@@ -158,7 +158,7 @@ public partial class ShopPopupState : PopupState
 			// the end.
 			if ((InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.SDK) && PlayerInfo.isGuest)
 			{
-				Game.PopSubGameState(remove: false);
+				Game.PopSubGameState(immediately: false);
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_HiveLoginFromLebi", "Common_NeedHiveLoginFromLebi", "Common_No", "Common_Yes", OpenHubAlert, null);
 				return;
 			}
@@ -171,7 +171,7 @@ public partial class ShopPopupState : PopupState
 		}
 		// Closes the buy popup for both the in-app and goods paths; OnYesButton does not pop again
 		// for these types.
-		Game.PopSubGameState(remove: false);
+		Game.PopSubGameState(immediately: false);
 	}
 
 	private void OnYesButton(ref POINTER_INFO ptr)
@@ -195,20 +195,20 @@ public partial class ShopPopupState : PopupState
 		case SHOP_BUY_TYPE.GOLD:
 		case SHOP_BUY_TYPE.GOLD_FREE:
 			RequestCooltimeFreeBuy();
-			Game.PopSubGameState(remove: false);
+			Game.PopSubGameState(immediately: false);
 			break;
 		case SHOP_BUY_TYPE.GOLD_TICKET_PAID:
 		case SHOP_BUY_TYPE.DIAMOND_PAID:
 		case SHOP_BUY_TYPE.GOLD_TICKET_COOLTIME_FREE:
 		case SHOP_BUY_TYPE.GOLD_TICKET_COOLTIME_PAID:
 			RequestCooltimePaidBuy();
-			Game.PopSubGameState(remove: false);
+			Game.PopSubGameState(immediately: false);
 			break;
 		case SHOP_BUY_TYPE.CRYSTAL_TICKET_PAID:
 		case SHOP_BUY_TYPE.FRIEND_POINT:
 		case SHOP_BUY_TYPE.CRYSTAL_TICKET_COOLTIME_FREE:
 			RequestDiamondBuy();
-			Game.PopSubGameState(remove: false);
+			Game.PopSubGameState(immediately: false);
 			break;
 		}
 	}

@@ -56,19 +56,19 @@ public partial class ShopUIPopupState : PopupState
 		InterruptActionManager.PushList(InterruptActionManager.ShowType.Event);
 	}
 
-	public override void OnCreatedState()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
-		GameUI.SetActiveGUI_ON_PLAY_STATE(isActiveALL: false);
-		GameUI.SetVisibleFPUI(isVisible: true);
-		GameUI.SetVisibleHonorPointUI(isVisible: false);
+		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+		GameUI.SetVisibleFPUI(true);
+		GameUI.SetVisibleHonorPointUI(false);
 		if (!TutorialManager.IsTutorialPlaying)
 		{
-			GameUI.SetVisibleInfoUI(isVisible: true, isForceHide: true);
+			GameUI.SetVisibleInfoUI(true, true);
 		}
 		InitItemPool();
-		UIButton component = transform.transform.Find("ClassUpUI/Close_Button").GetComponent<UIButton>();
+		UIButton component = contents.transform.transform.Find("ClassUpUI/Close_Button").GetComponent<UIButton>();
 		component.SetInputDelegate(OnCloseButton);
-		topMenu = transform.transform.Find("ClassUpUI/02TopMenu");
+		topMenu = contents.transform.transform.Find("ClassUpUI/02TopMenu");
 		// Cleared first because the list is an instance field that would otherwise gain duplicate
 		// buttons on a second create.
 		topMenuButtons.Clear();
@@ -105,7 +105,7 @@ public partial class ShopUIPopupState : PopupState
 				break;
 			}
 		}
-		shopItemList = transform.transform.Find("ClassUpUI/ShopItemList").GetComponent<UIScrollList>();
+		shopItemList = contents.transform.transform.Find("ClassUpUI/ShopItemList").GetComponent<UIScrollList>();
 		UpdateTopMenu();
 		RefreshItemList();
 		// The free-gacha explanation opens at most once: it is marked cleared right after, and it
@@ -118,13 +118,13 @@ public partial class ShopUIPopupState : PopupState
 		// The policy link is shown only for the Korean language setting.
 		if (LocalizedText.GetLanguage().Equals("KOR"))
 		{
-			Util.GetChild<Transform>(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(true);
-			UIButton component3 = transform.transform.Find("ClassUpUI/03ShopInfoBox/Text_Policy/button").GetComponent<UIButton>();
+			Util.GetChild<Transform>(contents.transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(true);
+			UIButton component3 = contents.transform.transform.Find("ClassUpUI/03ShopInfoBox/Text_Policy/button").GetComponent<UIButton>();
 			component3.SetInputDelegate(OnPolicyButton);
 		}
 		else
 		{
-			Util.GetChild<Transform>(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(false);
+			Util.GetChild<Transform>(contents.transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy").gameObject.SetActive(false);
 		}
 		UpdateLebiBalance();
 		UpdateRateLink();
@@ -160,7 +160,7 @@ public partial class ShopUIPopupState : PopupState
 
 	private void UpdateLebiBalance()
 	{
-		Transform lebiBackground = Util.GetChild<Transform>(transform.transform, "ClassUpUI/12ShopSelect/05Title/Lebi");
+		Transform lebiBackground = Util.GetChild<Transform>(contents.transform.transform, "ClassUpUI/12ShopSelect/05Title/Lebi");
 		// The balance shows only for signed-in SDK users; guests are blocked from in-app buys in
 		// ShopPopupState.RequestGoodsBuy.
 		if (InAppManager.instance.Market == GarsaTo.InAppInfo.MarketType.SDK && !PlayerInfo.isGuest)
@@ -177,22 +177,22 @@ public partial class ShopUIPopupState : PopupState
 		}
 	}
 
-	public override void OnLocalize()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(transform.transform, "ClassUpUI/12ShopSelect/05Title/Text", "ShopUIPopupState_GoodsList", new object[0]);
-		Util.SetLocalize(transform.transform, "ClassUpUI/01Title/01Title_Frame/Text", "Common_Shop", new object[0]);
-		Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/TextInfo2", "Common_ShopPolicy", new object[0]);
-		Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/button/Button_text", "Common_PolicyBtn", new object[0]);
+		Util.SetLocalize(contents.transform.transform, "ClassUpUI/12ShopSelect/05Title/Text", "ShopUIPopupState_GoodsList", new object[0]);
+		Util.SetLocalize(contents.transform.transform, "ClassUpUI/01Title/01Title_Frame/Text", "Common_Shop", new object[0]);
+		Util.SetLocalize(contents.transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/TextInfo2", "Common_ShopPolicy", new object[0]);
+		Util.SetLocalize(contents.transform.transform, "ClassUpUI/03ShopInfoBox/Text_Policy/button/Button_text", "Common_PolicyBtn", new object[0]);
 	}
 
-	public override void OnShowState()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
-		GameUI.SetActiveGUI_ON_PLAY_STATE(isActiveALL: false);
-		GameUI.SetVisibleFPUI(isVisible: true);
-		GameUI.SetVisibleHonorPointUI(isVisible: false);
+		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
+		GameUI.SetVisibleFPUI(true);
+		GameUI.SetVisibleHonorPointUI(false);
 		if (!TutorialManager.IsTutorialPlaying)
 		{
-			GameUI.SetVisibleInfoUI(isVisible: true, isForceHide: true);
+			GameUI.SetVisibleInfoUI(true, true);
 		}
 	}
 
@@ -205,12 +205,12 @@ public partial class ShopUIPopupState : PopupState
 		SetInfoText(topMenuTapState);
 	}
 
-	public override void OnDestroyState()
+	public override void OnDestroyPopup()
 	{
 		InterruptActionManager.Release();
 	}
 
-	public override void OnIngameState()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 		// Item timers are refreshed only on the gacha tab and only when ads are not possible.
 		if (topMenuTapState == TOP_MENU_TAP_STATE.GETCHA && !PlayerInfo.isPossibleAd)
@@ -226,16 +226,16 @@ public partial class ShopUIPopupState : PopupState
 		}
 	}
 
-	public override void OnExitState()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		// The FP bar stays visible when the next state is STORE_DIAMOND or SUNG_SHOP.
 		if (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP && Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_SHOP_BUY_POPUP)
 		{
-			GameUI.SetVisibleFPUI(isVisible: false);
+			GameUI.SetVisibleFPUI(false);
 		}
-		UIButton component = transform.transform.Find("ClassUpUI/Close_Button").GetComponent<UIButton>();
+		UIButton component = contents.transform.transform.Find("ClassUpUI/Close_Button").GetComponent<UIButton>();
 		component.RemoveInputDelegate(OnCloseButton);
-		UIButton uIButton = Util.GetChild<UIButton>(transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link/Button");
+		UIButton uIButton = Util.GetChild<UIButton>(contents.transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link/Button");
 		if (uIButton != null)
 		{
 			uIButton.RemoveInputDelegate(OnSummonRateButton);
@@ -320,7 +320,7 @@ public partial class ShopUIPopupState : PopupState
 			return;
 		}
 		Game.twSound.SE_Play("UI_Button_Choose", false);
-		Game.PopSubGameState(remove: false);
+		Game.PopSubGameState(immediately: false);
 	}
 
 	public void OnShopItemSelected(ShopListItemContainer obj)
@@ -353,33 +353,33 @@ public partial class ShopUIPopupState : PopupState
 		switch (tap)
 		{
 		case TOP_MENU_TAP_STATE.GETCHA:
-			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gacha", new object[0]);
+			Util.SetLocalize(contents.transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gacha", new object[0]);
 			break;
 		case TOP_MENU_TAP_STATE.CRYSTAL_SHOP:
-			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Crystal", new object[0]);
+			Util.SetLocalize(contents.transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Crystal", new object[0]);
 			break;
 		case TOP_MENU_TAP_STATE.SUNG_SHOP:
-			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gold", new object[0]);
+			Util.SetLocalize(contents.transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Gold", new object[0]);
 			break;
 		case TOP_MENU_TAP_STATE.ETC:
-			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Etc", new object[0]);
+			Util.SetLocalize(contents.transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", "ShopUIPopupState_Tip_Etc", new object[0]);
 			break;
 		default:
-			Util.SetLocalize(transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", string.Empty);
+			Util.SetLocalize(contents.transform.transform, "ClassUpUI/03ShopInfoBox/TextInfo", string.Empty);
 			break;
 		}
 	}
 
-	public override void OnRevertState()
+	public override void __nbeead77994cf573341ec17b5()
 	{
 		// In the STORY game state the shop closes instead of resuming.
 		if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 		{
-			Game.PopSubGameState(remove: false);
+			Game.PopSubGameState(immediately: false);
 		}
 		else
 		{
-			base.OnRevertState();
+			base.__nbeead77994cf573341ec17b5();
 		}
 	}
 

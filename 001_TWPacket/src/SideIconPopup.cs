@@ -24,6 +24,10 @@ public abstract class SideIconPopup : UnityEngine.MonoBehaviour, ISideIcon
 		// OpenPopup or HidePopup.
 		VillageSideIconManager.Instance.AddSideIconPopup(this._type, this);
 	}
+	// Refreshes the icon from the player's current data; the base has nothing to refresh.
+	public virtual void UpdateState()
+	{
+	}
 	public virtual void UpdateClipped()
 	{
 		if (this._button == null)

@@ -34,7 +34,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             GameUI.Instance.BattlePlayAgainButton();
             GameUI.Instance.ConditionDelayedAction(() =>
             {
-                DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
+                DungeonGuidePopupState.SetTouchTargetButton(popupState.YesButton.transform);
             }, () => (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) && (popupState.YesButton.controlIsEnabled));
             break;
         case -1:
@@ -50,7 +50,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
                 // Unlike SecondBattleProcess, the gacha mark is set every time, without checking
                 // for the icon first.
                 VillageNotificationMarkCenter.Instance.SetNotificationMarkDisplay(VillageNotificationMarkCenter.NotificationType.GACHA, 1);
-                DungeonGuidePopupState.OpenInstance(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform);
+                DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform);
                 GameUI.Instance.TutorialUnlock();
 
             }, () => Game.isFirstStarting == false);
@@ -61,7 +61,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             sideIcon.GetComponent<StorySideIcon>().OnButtonClicked(ref pointerInfo);
             GameUI.Instance.ConditionDelayedAction(() =>
             {
-                DungeonGuidePopupState.OpenInstance(sideIcon.transform.Find("Popup/Button"));
+                DungeonGuidePopupState.SetTouchTargetButton(sideIcon.transform.Find("Popup/Button"));
                 sideIcon.GetComponent<SideIconPopup>().OpenPopup();
                 GameUI.Instance.TutorialUnlock();
             }, () => !sideIcon.transform.Find("Popup").animation.isPlaying);
@@ -75,14 +75,14 @@ public class SixthBattleProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 5 here must match SelectStageAt(5) in step 4.
-                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(5).gameObject);
+                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(5).gameObject);
                 GameUI.Instance.TutorialUnlock();
             }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
             break;
         // ダンジョン攻略
         case 4:
             UIDungeon.StageList.SelectStageAt(5);
-            DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
+            DungeonGuidePopupState.SetTouchTargetButton(popupState.YesButton.transform);
             break;
         case 5:
             popupState.OnYesClick(ref pointerInfo);
@@ -127,7 +127,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             {
                 MATManager.MeasureEvent(MATManager.EventType.Tutorial);
                 PartyTrackManager.SendPartyTrackTutorial();
-                DungeonGuidePopupState.OpenInstance(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_OK").transform);
+                DungeonGuidePopupState.SetTouchTargetButton(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_OK").transform);
             });
             break;
         case 15:
@@ -151,7 +151,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 0 here must match SelectStageAt(0) in step 18.
-                DungeonGuidePopupState.OpenInstance(UIDungeon.StageList.ScrollList.GetItem(0).gameObject);
+                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(0).gameObject);
             }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
             break;
         case 18:
@@ -159,7 +159,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             // Read again after stage 0 is selected. Step 19 reads its own copy at the top of that
             // call.
             popupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState);
-            DungeonGuidePopupState.OpenInstance(popupState.YesButton.transform);
+            DungeonGuidePopupState.SetTouchTargetButton(popupState.YesButton.transform);
             break;
         case 19:
             var tutorialInstance = Game.tutorialInstanceDic[112];

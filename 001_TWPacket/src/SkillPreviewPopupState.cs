@@ -322,11 +322,11 @@ public class SkillPreviewPopupState : PopupState
 	private BattleSquadSlot DummyEnemy { get { return enemySquad.squadSlots[4]; } }
 
 	/// <summary>팝업 초기화.</summary>
-	public override void OnInitialize () {
+	public override void __n4bf5122f344554c53bde2ebb () {
 		isShadowVisible = true;
 
 		// 로컬 카메라 컬링 마스크
-		var guiCam = popup.transform.Find("Popup/GUI Camera").GetComponent<Camera>();
+		var guiCam = contents.transform.Find("Popup/GUI Camera").GetComponent<Camera>();
 		guiCam.orthographicSize = Game.guiCam.orthographicSize;
 
 		guiCam.cullingMask = (1 << LayerMask.NameToLayer(WTLayerMaskDef.Battle.POPUP));
@@ -334,31 +334,31 @@ public class SkillPreviewPopupState : PopupState
 		// over it.
 		guiCam.depth = 5;
 
-		var mapCam = popup.transform.Find("Popup/Battle Map Camera").GetComponent<Camera>();
+		var mapCam = contents.transform.Find("Popup/Battle Map Camera").GetComponent<Camera>();
 		mapCam.cullingMask = (1 << LayerMask.NameToLayer(WTLayerMaskDef.Battle.POPUP_FOR_MAP));
 		mapCam.fieldOfView = CameraConfig.Instance.PreviewCamFOV;
 		mapCam.depth = 4;
 
-		contentsScroll = popup.transform.Find("Popup/ScrollList_Contents").gameObject.GetComponent<UIScrollList>();
-		contentsList = popup.transform.Find("Popup/ScrollList_Contents/TextListItemContainer").gameObject.GetComponent<TextListItemContainer>();
+		contentsScroll = contents.transform.Find("Popup/ScrollList_Contents").gameObject.GetComponent<UIScrollList>();
+		contentsList = contents.transform.Find("Popup/ScrollList_Contents/TextListItemContainer").gameObject.GetComponent<TextListItemContainer>();
 
-		var closeBtn = popup.transform.Find("Popup/Button_Close").gameObject.GetComponent<UIButton>();
+		var closeBtn = contents.transform.Find("Popup/Button_Close").gameObject.GetComponent<UIButton>();
 		closeBtn.SetInputDelegate(OnClosePopup);
 		// All buttons start disabled. StartPreview enables them through OnAcceptedCloseBtn once
 		// the stage is built.
 		closeBtn.controlIsEnabled = false;
 		
-		var skillBtn1 = popup.transform.Find("Popup/RadioBtn_SkillIcon1").gameObject.GetComponent<UIRadioBtn>();
+		var skillBtn1 = contents.transform.Find("Popup/RadioBtn_SkillIcon1").gameObject.GetComponent<UIRadioBtn>();
 		skillBtn1.SetInputDelegate(OnClick_Skill1);
 		skillBtn1.controlIsEnabled = false;
-		var skillBtn2 = popup.transform.Find("Popup/RadioBtn_SkillIcon2").gameObject.GetComponent<UIRadioBtn>();
+		var skillBtn2 = contents.transform.Find("Popup/RadioBtn_SkillIcon2").gameObject.GetComponent<UIRadioBtn>();
 		skillBtn2.SetInputDelegate(OnClick_Skill2);
 		skillBtn2.controlIsEnabled = false;
-		var skillBtn3 = popup.transform.Find("Popup/RadioBtn_SkillIcon3").gameObject.GetComponent<UIRadioBtn>();
+		var skillBtn3 = contents.transform.Find("Popup/RadioBtn_SkillIcon3").gameObject.GetComponent<UIRadioBtn>();
 		skillBtn3.SetInputDelegate(OnClick_Skill3);
 		skillBtn3.controlIsEnabled = false;
 
-		var soundDevBtn = popup.transform.Find("Popup/SoundDevBtn").gameObject;
+		var soundDevBtn = contents.transform.Find("Popup/SoundDevBtn").gameObject;
 		soundDevBtn.SetActive(false);
 
 
@@ -489,12 +489,12 @@ public class SkillPreviewPopupState : PopupState
 	}
 
 	/// <summary> 매 프레임 스킬 재생 상태 갱신 </summary>
-	public override void OnUpdate()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 		UpdateSkillState();
 	}
 
-	public override void OnSuspendPopup()
+	public override void __n2b4c342f5433ebe591a1da77()
 	{
 	}
 
@@ -522,19 +522,19 @@ public class SkillPreviewPopupState : PopupState
 		switch(skillButtonType)
 		{
 			case 0:
-				var skillBtn1 = popup.transform.Find("Popup/RadioBtn_SkillIcon1").gameObject.GetComponent<UIRadioBtn>();
+				var skillBtn1 = contents.transform.Find("Popup/RadioBtn_SkillIcon1").gameObject.GetComponent<UIRadioBtn>();
 				skillBtn1.Value = true;
 				break;
 			case 1:
-				var skillBtn2 = popup.transform.Find("Popup/RadioBtn_SkillIcon2").gameObject.GetComponent<UIRadioBtn>();
+				var skillBtn2 = contents.transform.Find("Popup/RadioBtn_SkillIcon2").gameObject.GetComponent<UIRadioBtn>();
 				skillBtn2.Value = true;
 				break;	
 			case 2:
-				var skillBtn3 = popup.transform.Find("Popup/RadioBtn_SkillIcon3").gameObject.GetComponent<UIRadioBtn>();
+				var skillBtn3 = contents.transform.Find("Popup/RadioBtn_SkillIcon3").gameObject.GetComponent<UIRadioBtn>();
 				skillBtn3.Value = true;
 				break;	
 			default:
-				var skillBtn0 = popup.transform.Find("Popup/RadioBtn_SkillIcon1").gameObject.GetComponent<UIRadioBtn>();
+				var skillBtn0 = contents.transform.Find("Popup/RadioBtn_SkillIcon1").gameObject.GetComponent<UIRadioBtn>();
 				skillBtn0.Value = true;
 				break;	
 		}
@@ -544,15 +544,15 @@ public class SkillPreviewPopupState : PopupState
 	void OnAcceptedCloseBtn()
 	{
 		// 닫기 버튼
-		UIButton closeBtn = popup.transform.Find("Popup/Button_Close").gameObject.GetComponent<UIButton>();
+		UIButton closeBtn = contents.transform.Find("Popup/Button_Close").gameObject.GetComponent<UIButton>();
 		closeBtn.controlIsEnabled = true;
 
 		// 스킬 버튼1
-		UIRadioBtn skillBtn1 = popup.transform.Find("Popup/RadioBtn_SkillIcon1").gameObject.GetComponent<UIRadioBtn>();
+		UIRadioBtn skillBtn1 = contents.transform.Find("Popup/RadioBtn_SkillIcon1").gameObject.GetComponent<UIRadioBtn>();
 		skillBtn1.controlIsEnabled = true;
 
 		// 스킬 버튼2
-		UIRadioBtn skillBtn2 = popup.transform.Find("Popup/RadioBtn_SkillIcon2").gameObject.GetComponent<UIRadioBtn>();
+		UIRadioBtn skillBtn2 = contents.transform.Find("Popup/RadioBtn_SkillIcon2").gameObject.GetComponent<UIRadioBtn>();
 		// Button 1 (weapon skill) is always enabled. Buttons 2 and 3 are enabled only when the
 		// matching active skill exists.
 		ActiveSkill activeSkill2 = allyUnitInstance.GetActiveSkill(0);
@@ -562,7 +562,7 @@ public class SkillPreviewPopupState : PopupState
 			skillBtn2.controlIsEnabled = false;
 
 		// 스킬 버튼3
-		UIRadioBtn skillBtn3 = popup.transform.Find("Popup/RadioBtn_SkillIcon3").gameObject.GetComponent<UIRadioBtn>();
+		UIRadioBtn skillBtn3 = contents.transform.Find("Popup/RadioBtn_SkillIcon3").gameObject.GetComponent<UIRadioBtn>();
 		ActiveSkill activeSkill3 = allyUnitInstance.GetActiveSkill(1);
 		if (activeSkill3 != null)
 			skillBtn3.controlIsEnabled = true;
@@ -658,14 +658,14 @@ public class SkillPreviewPopupState : PopupState
 		// The list holds every created icon so OnDestroyPopup can destroy them.
 		_additionalEquip.Clear();
 
-		Transform iconRoot1 = popup.transform.Find("Popup/RadioBtn_SkillIcon1");
+		Transform iconRoot1 = contents.transform.Find("Popup/RadioBtn_SkillIcon1");
 		GameObject icon1 = ActiveSkillSys.CreateSkillIcon(UnitSys.GetWeaponSkill(allyUnitInstance.rsc), 132f, 132f, Game.modelessLayer, Game.guiCam, false);
 		icon1.transform.parent = iconRoot1;
 		icon1.transform.localPosition = iconOffset;
 		icon1.layer = Game.modelessUILayer;
 		_additionalEquip.Add(icon1);
 
-		Transform iconRoot2 = popup.transform.Find("Popup/RadioBtn_SkillIcon2");
+		Transform iconRoot2 = contents.transform.Find("Popup/RadioBtn_SkillIcon2");
 		if (allyUnitInstance.GetActiveSkill(0) != null)
 		{
 			GameObject icon2 = ActiveSkillSys.CreateSkillIcon(allyUnitInstance.GetActiveSkill(0), 132f, 132f, Game.modelessLayer, Game.guiCam, false);
@@ -675,7 +675,7 @@ public class SkillPreviewPopupState : PopupState
 			_additionalEquip.Add(icon2);
 		}
 
-		Transform iconRoot3 = popup.transform.Find("Popup/RadioBtn_SkillIcon3");
+		Transform iconRoot3 = contents.transform.Find("Popup/RadioBtn_SkillIcon3");
 		if (allyUnitInstance.GetActiveSkill(1) != null)
 		{
 			GameObject icon3 = ActiveSkillSys.CreateSkillIcon(allyUnitInstance.GetActiveSkill(1), 132f, 132f, Game.modelessLayer, Game.guiCam, false);
@@ -988,7 +988,7 @@ public class SkillPreviewPopupState : PopupState
 	}
 
 	/// <summary>팝업종료 콜백메소드</summary>
-	public override void OnPopupExit()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		// GUI 카메라 컬링 마스크에서 컨텐츠 레이어 제외.
 		Game.guiCam.cullingMask &= ~(1 << LayerMask.NameToLayer(WTLayerMaskDef.UI.CONTENTS));

@@ -11,7 +11,7 @@ public class SkillUpgradeDisplayPopupState : PopupState {
 	
 	bool isCompleted = false;
 	
-	public override void OnLoadedAllContentsImp ()
+	public override void __n4bf5122f344554c53bde2ebb ()
 	{
 		isLoadedAllContents = true;
 	
@@ -30,13 +30,13 @@ public class SkillUpgradeDisplayPopupState : PopupState {
 		skillIcon = contents.transform.Find("01Icon").GetComponent<SkillIcon>();
 	}
 	
-	public override void Localize ()
+	public override void __n9d1e0e2d9459d06523ad13e2 ()
 	{
-		base.Localize();
+		base.__n9d1e0e2d9459d06523ad13e2();
 		Util.SetLocalize(contents.transform, "Text_UpgradeSuccess", "SkillUpgradeDisplayPopupState_SkillAwakenSuccess", new object[0]);
 	}
 	
-	public override void OnUpdateImp()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 		if(isCompleted == false)	return;
 
@@ -46,9 +46,9 @@ public class SkillUpgradeDisplayPopupState : PopupState {
 		}
 	}
 	
-	public override void OnInvisible(){ }
+	public override void __ne52d9c508c502347344d8c07(){ }
 	
-	public override void OnFocusOutImp ()
+	public override void OnDestroyPopup ()
 	{
 		skillIcon.ReleaseObject();
 	}

@@ -49,7 +49,7 @@ public class StarterRewardPopupState : PopupState
 		
         // The close time is stored under the StarterReward key, converted from the local server
         // time with time zone.
-        UserDataManager.GetCurrentUserData.LocalTable.SetPopupClosedTime((int)UserDataManager.LocalKeyType.StarterReward, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
+        UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set((int)UserDataManager.LocalKeyType.StarterReward, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
         Game.PopSubGameState((Game.SUB_GAME_STATE.SUBSTATE_STARTER_PACKAGE_POPUP), false);
     }
 }

@@ -25,7 +25,7 @@ public class StoreHousePopupState : PopupState
 	/// tab icons, speech bubble and link button are set, because those read the list's CATEGORY and
 	/// LIST_COUNT.
 	/// </summary>
-	public override void OnPushGameState()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		m_bPopUp = true;
 		contents.transform.Find("StoreHouseListPlacement").gameObject.SetActive(true);
@@ -101,7 +101,7 @@ public class StoreHousePopupState : PopupState
 			InputNetworkRequest(true, false);
 	}
 
-	public override void OnSetPopupMessage()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "StoreHouseListPlacement/GoodsList/01Frame/00Title/Text", "Common_StoreHouse", new object[0]);
 		Util.SetLocalize(contents.transform, "Popup01_Info/00Title_Name", "Common_StoreHouse", new object[0]);
@@ -122,11 +122,11 @@ public class StoreHousePopupState : PopupState
 		Util.SetLocalize(contents.transform, "Popup04_HeroInfo/04Button_Cancel/Text", "Common_Close", new object[0]);
 	}
 
-	public override void OnPushPopupState()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 	}
 
-	public override void OnUpdate()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 		// 아이템 리스트 갱신.
 		if(m_lstItemList != null)
@@ -135,7 +135,7 @@ public class StoreHousePopupState : PopupState
 		}
 	}
 
-	public override void OnFocus()
+	public override void __nbeead77994cf573341ec17b5()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(true);
 		GameUI.SetVisibleInfoUI(true, false);
@@ -145,7 +145,7 @@ public class StoreHousePopupState : PopupState
 		m_objBackBlack.gameObject.SetActive(true);
 	}
 
-	public override void OnPopPopupState()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		// 리스트 종료.
 		m_lstItemList.Destroy();

@@ -445,7 +445,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
             else if (summonitem.qna == GarsaTo.TWGoodsType.Type.eqp || summonitem.qna == GarsaTo.TWGoodsType.Type.gem)
 			{
 				// Equipment and gem tickets both check the equipment inventory.
-				if (EquipmentSys.eii())
+				if (EquipmentSys.IsInventoryFull())
 				{
 					System.Action callback2 = delegate
 					{

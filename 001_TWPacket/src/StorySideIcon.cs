@@ -8,7 +8,7 @@ public sealed class StorySideIcon:SideIconPopup
 {
     private SpriteText spriteTextPopup;
     private SpriteText spriteTextButton;
-    private BTButton buttonButton;
+    private UIButton buttonButton;
     private ParticleSystem particleSystem;
 
     private bool playParticle = false;
@@ -32,7 +32,7 @@ public sealed class StorySideIcon:SideIconPopup
 
         Util.SetLocalize(spriteTextButton, "StorySideIcon_ShortCut");
 
-        buttonButton = transform.Find("Popup/Button").GetComponent<BTButton>();
+        buttonButton = transform.Find("Popup/Button").GetComponent<UIButton>();
         buttonButton.SetInputDelegate(OnShortCutButtonClicked);
 
         particleSystem = transform.Find("Particle_Loop/Arrrow").GetComponent<ParticleSystem>();

@@ -89,7 +89,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				GameUI.Instance.TutorialLock();
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
-					DungeonGuidePopupState.SetViewButtonPointer(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/54Shop Button"), 0, 20, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/54Shop Button"), 0, 20, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				},
 				() =>
@@ -127,7 +127,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 
 					if (itemData._type == ShopUIPopupState.friendSummonType)
 					{
-						DungeonGuidePopupState.SetViewButtonPointer(listItemContainer.transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+						DungeonGuidePopupState.SetTouchTargetButton(listItemContainer.transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 
 						break;
 					}
@@ -156,14 +156,14 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				// fresh from Initialize. Each case points at a different button.
 				if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO))
 				{
-					DungeonGuidePopupState.SetViewButtonPointer(unitInfo._popUp.transform.Find("00Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					DungeonGuidePopupState.SetTouchTargetButton(unitInfo._popUp.transform.Find("00Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				}
 				else
 				{
 					GameUI.Instance.TutorialLock();
 					GameUI.Instance.ConditionDelayedAction(() =>
 					{
-						DungeonGuidePopupState.SetViewButtonPointer(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/54Shop Button"), 0, 20, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+						DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/54Shop Button"), 0, 20, DungeonGuidePopupState.IndicatorType.ARROW);
 						GameUI.Instance.TutorialUnlock();
 					},
 					() =>
@@ -187,7 +187,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 
 						if (itemData._type == ShopUIPopupState.crystalSummonType)
 						{
-							DungeonGuidePopupState.SetViewButtonPointer(listItemContainer.transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+							DungeonGuidePopupState.SetTouchTargetButton(listItemContainer.transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 
 							break;
 						}
@@ -208,7 +208,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 
 							if (itemData._type == ShopUIPopupState.crystalSummonType)
 							{
-								DungeonGuidePopupState.SetViewButtonPointer(listItemContainer.transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+								DungeonGuidePopupState.SetTouchTargetButton(listItemContainer.transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 								break;
 							}
 						}
@@ -236,7 +236,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				break;
 
 			case 13:
-				DungeonGuidePopupState.SetViewButtonPointer(unitInfo._popUp.transform.Find("00Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+				DungeonGuidePopupState.SetTouchTargetButton(unitInfo._popUp.transform.Find("00Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				break;
 
 			case 14:
@@ -244,7 +244,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				// shop's close button.
 				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO);
 				GameUI.SetVisibleInfoUI(false, true);
-				DungeonGuidePopupState.SetViewButtonPointer(shopGSO._popUp.transform.Find("ClassUpUI/Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+				DungeonGuidePopupState.SetTouchTargetButton(shopGSO._popUp.transform.Find("ClassUpUI/Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				break;
 			#endregion
 

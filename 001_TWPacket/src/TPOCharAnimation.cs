@@ -686,7 +686,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		} 
 		else {
 
-			returnval = Battle.instance.heroSquad.GetSquadSlotWithMatchingAsUnitActor( ua );
+			returnval = Battle.Instance.heroSquad.GetSquadSlotWithMatchingAsUnitActor( ua );
 		}
 
 		return returnval;
@@ -703,7 +703,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		} 
 		else {
 
-			returnval = Battle.instance.enemySquad.GetSquadSlotWithMatchingAsUnitActor( ua );
+			returnval = Battle.Instance.enemySquad.GetSquadSlotWithMatchingAsUnitActor( ua );
 		}
 		
 		return returnval;

@@ -115,7 +115,7 @@ public sealed class TWBattleDamage : MonoBehaviour
 
 	public void Clear()
 	{
-		BattleDamageInfo.Release(damage_info_list);
+		BattleDamageInfo.ReturnToPool(damage_info_list);
 		damaged_ca = damaged_slot.Stuff.GetCA();
         damageIndex = 0;
     }
@@ -127,8 +127,8 @@ public sealed class TWBattleDamage : MonoBehaviour
         {
             BattleDamageInfo bdi = bdi_list[i];
             // Entries are pooled copies that carry only the amount. The caller's list is not kept.
-            BattleDamageInfo new_bdi = BattleDamageInfo.__pool.Pop();
-            new_bdi.Set(bdi.DAMAGE);
+            BattleDamageInfo new_bdi = BattleDamageInfo.m_pool.GetNew();
+            new_bdi.SetDamage(bdi.DAMAGE);
             damage_info_list.Add(new_bdi);
         }
 
@@ -149,8 +149,8 @@ public sealed class TWBattleDamage : MonoBehaviour
 		for (int i = 0; i < bdi_list.Count; ++i)
 		{
 			BattleDamageInfo bdi = bdi_list[i];
-			BattleDamageInfo new_bdi = BattleDamageInfo.__pool.Pop();
-			new_bdi.Set(bdi.DAMAGE, bdi.IS_DODGE, bdi.IS_CRITICAL, bdi.IS_SKILL, bdi.IS_HEAL, bdi.IS_MAGIC, bdi.IS_CONTINUOUS, bdi.IS_PLUNDER, bdi.NOT_DIE_ONCE);
+			BattleDamageInfo new_bdi = BattleDamageInfo.m_pool.GetNew();
+			new_bdi.SetDamage(bdi.DAMAGE, bdi.IS_DODGE, bdi.IS_CRITICAL, bdi.IS_SKILL, bdi.IS_HEAL, bdi.IS_MAGIC, bdi.IS_CONTINUOUS, bdi.IS_PLUNDER, bdi.NOT_DIE_ONCE);
 			damage_info_list.Add(new_bdi);
 		}
 
@@ -313,7 +313,7 @@ public sealed class TWBattleDamage : MonoBehaviour
 					}
 
 					// On a marching slot, the kill handling is replaced by a 1 HP heal.
-					if(!Battle.instance.boardSys.IsMarch(damaged_slot))
+					if(!Battle.Instance.boardSys.IsMarch(damaged_slot))
 					{
 						if(isPlunder)
 						{
@@ -341,7 +341,7 @@ public sealed class TWBattleDamage : MonoBehaviour
             else
             {
                 // A slot that is already dead takes and shows 0.
-                if(Battle.instance.skillActionSys.IsDeadSlot(damaged_slot))
+                if(Battle.Instance.skillActionSys.IsDeadSlot(damaged_slot))
                 {
                     damage = 0;
                 }
@@ -423,7 +423,7 @@ public sealed class TWBattleDamage : MonoBehaviour
                         }
                     }
 
-                    if (!Battle.instance.boardSys.IsMarch(damaged_slot))
+                    if (!Battle.Instance.boardSys.IsMarch(damaged_slot))
                     {
                         if (isPlunder)
                         {
@@ -526,7 +526,7 @@ public sealed class TWBattleDamage : MonoBehaviour
 		damageIndex = 0;
 		attack_Slot = null;
 
-        BattleDamageInfo.Release(damage_info_list);
+        BattleDamageInfo.ReturnToPool(damage_info_list);
 	}
 
     public bool IsStarted

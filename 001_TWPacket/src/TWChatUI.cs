@@ -161,14 +161,14 @@ public sealed partial class TWChatUI : MonoBehaviour
 				// The count is read once before the loop. NotifyMessage can put an entry back into
 				// the pool when pop-ups are not allowed, and the fixed bound keeps those re-added
 				// entries out of this pass, so the loop always ends. Entries whose own
-				// IsChatPopupUI check fails are dropped.
+				// IsAvailable check fails are dropped.
 				for(int i = 0; i < queCount; ++i)
 				{
 					NotifyInfo info = _queNotify.Dequeue();
 					// 채팅 UI가 나오면 
-					if(info.IsChatPopupUI())
+					if(info.IsAvailable())
 					{
-						NotifyMessage(info.message, info.data, info.underLine, info.underLineColor, info.leftTime, false);
+						NotifyMessage(info.text, info.obj, info.scripttxt, info.scriptcolor, info.autoCloseTime, false);
 					}
 				}
 			}
@@ -296,12 +296,12 @@ public sealed partial class TWChatUI : MonoBehaviour
 			// 약간 유동적인 연출을 위해 개별 시간 갱신 
 			for (  int i = 0; i < m_notifies.Count; ++i )
 			{
-				m_notifies[i].info.leftTime = 0;
+				m_notifies[i].info.autoCloseTime = 0;
 				// Multiplication binds first, so this adds refreshTime * Count and then subtracts
 				// 1, not refreshTime * (Count - 1). With refreshTime 1.5 and three pop-ups, index
 				// 0 gets 3.5, index 1 gets 2.0 and index 2 (the newest) gets 0.5.
-				m_notifies[i].info.leftTime += refreshTime * m_notifies.Count - 1;
-				m_notifies[i].info.leftTime -= refreshTime * i;
+				m_notifies[i].info.autoCloseTime += refreshTime * m_notifies.Count - 1;
+				m_notifies[i].info.autoCloseTime -= refreshTime * i;
 				m_notifies[i].RefreshCoroutines();
 		    }
 
@@ -400,10 +400,9 @@ public sealed partial class TWChatUI : MonoBehaviour
 		chatBackBlack = Util.GetChild<PackedSprite>(base.transform, "BACK_BLACK");
 		SetChatBoxAlpha();
 
-		// This local hides the field of the same name. It deactivates the system notice popup, and
-		// the settings component stays in the field.
-		GameObject chatSettingPopup = GameUI.uiCommonUI.transform.Find("SystemNoticeGroup/Popup_SystemNotice").gameObject;
-		chatSettingPopup.SetActive(false);
+		// The system notice popup starts hidden; the settings component stays in chatSettingPopup.
+		GameObject systemNoticePopup = GameUI.uiCommonUI.transform.Find("SystemNoticeGroup/Popup_SystemNotice").gameObject;
+		systemNoticePopup.SetActive(false);
 	}
 
 	public void SetChatBoxAlpha()
@@ -810,9 +809,9 @@ public sealed partial class TWChatUI : MonoBehaviour
 		if( info.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		// The tapped object is cast to BTButton with no type check, and its Data decides which
+		// The tapped object is cast to UIButton with no type check, and its Data decides which
 		// detail popup opens.
-		BTButton bt = info.targetObj as BTButton;
+		UIButton bt = info.targetObj as UIButton;
 		if( bt.Data == null )
 			return;
 		
@@ -851,11 +850,11 @@ public sealed partial class TWChatUI : MonoBehaviour
 		{
 			// Visible pop-ups go back into the pool with their remaining time, where the pool cap
 			// can drop the oldest. Then the frame is collapsed to zero height.
-			AddMessagePool(m_notifies[i].info.message,
-							m_notifies[i].info.data,
-							m_notifies[i].info.leftTime, 
-							m_notifies[i].info.underLine,
-							m_notifies[i].info.underLineColor);
+			AddMessagePool(m_notifies[i].info.text,
+							m_notifies[i].info.obj,
+							m_notifies[i].info.autoCloseTime, 
+							m_notifies[i].info.scripttxt,
+							m_notifies[i].info.scriptcolor);
 
 			m_notifies[i].DestoryNotify();
 		}
@@ -962,13 +961,32 @@ public sealed partial class TWChatUI : MonoBehaviour
 		string newText = field.SetInputText( field.Text , ref insertionPoint );
 	}
 	
+	// The typed line goes out as a normal chat message, with prohibited words masked. An empty line sends
+	// nothing.
+	private void OnMsgCommit(IKeyFocusable control)
+	{
+		TWChatClient client = GameUI.uiCommonUI.transform.Find("Messenger").GetComponent<TWChatClient>();
+		if( !client.IsConnected )
+		{
+			GameUI.ToastPopupMessegeWithTextID("TWChat_CannotUseChatServer", 0);
+			return;
+		}
+		
+		string displayText = control.Content.Trim();
+		if( displayText.Length == 0 )
+			return;
+		
+		SendNormalNotify(ChatType.Messege, Game.GetFilteredStringWithChatProhibitedWord(displayText));
+		m_textField.Text = string.Empty;
+	}
+	
 	//채널 체팅방 
 	private void OnChannelCommit(IKeyFocusable control)
 	{
 		TWChatClient client = GameUI.uiCommonUI.transform.Find("Messenger").GetComponent<TWChatClient>();
 		if( !client.IsConnected )
 		{
-			GameUI.ToastPopupMessegeWithTextID("TWChat_CannotUseChatServer", ToastPopup.eTimeType.SHORT);
+			GameUI.ToastPopupMessegeWithTextID("TWChat_CannotUseChatServer", 0);
 			return;
 		}
 		
@@ -1042,7 +1060,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		// code relies on both.
 		BoxCollider collider = utem.transform.Find("Button").GetComponent<BoxCollider>();
 
-		BTButton btn = utem.transform.Find("Button").GetComponent<BTButton>();
+		UIButton btn = utem.transform.Find("Button").GetComponent<UIButton>();
 		btn.transform.localPosition = new Vector3(btn.transform.localPosition.x, btn.transform.localPosition.y, -30.0f);
 
 		UIDynamicLabel label = utem.transform.Find("Message").GetComponent<UIDynamicLabel>();

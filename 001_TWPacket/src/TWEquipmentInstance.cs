@@ -127,15 +127,15 @@ public partial class TWEquipmentInstance : TWElementSO
 		jsonobject.AddField("equipment_socket_count", this.socketCount);
 		JSONObject jsonobject3 = JSONObjectPool.Get();
 		jsonobject3.AddField("type", (int)this.optionList[0].function);
-		jsonobject3.AddField("capacity", (int)this.optionList[0].value.Value);
+		jsonobject3.AddField("capacity", (int)this.optionList[0].value);
 		jsonobject.AddField("base", jsonobject3);
 		JSONObject jsonobject4 = JSONObjectPool.Get();
 		jsonobject4.AddField("type", (int)this.optionList[1].function);
-		jsonobject4.AddField("capacity", (int)this.optionList[1].value.Value);
+		jsonobject4.AddField("capacity", (int)this.optionList[1].value);
 		jsonobject.AddField("option1", jsonobject4);
 		JSONObject jsonobject5 = JSONObjectPool.Get();
 		jsonobject5.AddField("type", (int)this.optionList[2].function);
-		jsonobject5.AddField("capacity", (int)this.optionList[2].value.Value);
+		jsonobject5.AddField("capacity", (int)this.optionList[2].value);
 		jsonobject.AddField("option2", jsonobject5);
 		for (int i = 0; i < this.socketList.Count; i++)
 		{

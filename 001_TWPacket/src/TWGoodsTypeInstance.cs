@@ -142,7 +142,7 @@ public class TWGoodsTypeInstance
                         if (Game.equipmentInstanceDic.ContainsKey(argJSONParam.GetField("atk_equipment_id").n))
                             wUnitEso.atk_equipment = Game.equipmentInstanceDic[argJSONParam.GetField("atk_equipment_id").n];
                         else
-                            wUnitEso.atk_equipment = Battle.equipmentInstanceDic[argJSONParam.GetField("atk_equipment_id").n];
+                            wUnitEso.atk_equipment = Battle.EquipmentInstanceDic[argJSONParam.GetField("atk_equipment_id").n];
                     }
                 }
 
@@ -153,7 +153,7 @@ public class TWGoodsTypeInstance
                         if (Game.equipmentInstanceDic.ContainsKey(argJSONParam.GetField("def_equipment_id").n))
                             wUnitEso.def_equipment = Game.equipmentInstanceDic[argJSONParam.GetField("def_equipment_id").n];
                         else
-                            wUnitEso.def_equipment = Battle.equipmentInstanceDic[argJSONParam.GetField("def_equipment_id").n];
+                            wUnitEso.def_equipment = Battle.EquipmentInstanceDic[argJSONParam.GetField("def_equipment_id").n];
                     }
                 }
 
@@ -164,7 +164,7 @@ public class TWGoodsTypeInstance
                         if (Game.equipmentInstanceDic.ContainsKey(argJSONParam.GetField("acc_equipment_id").n))
                             wUnitEso.acc_equipment = Game.equipmentInstanceDic[argJSONParam.GetField("acc_equipment_id").n];
                         else
-                            wUnitEso.acc_equipment = Battle.equipmentInstanceDic[argJSONParam.GetField("acc_equipment_id").n];
+                            wUnitEso.acc_equipment = Battle.EquipmentInstanceDic[argJSONParam.GetField("acc_equipment_id").n];
                     }
                 }
 
@@ -185,10 +185,10 @@ public class TWGoodsTypeInstance
                 
                 JSONObject wBasicOptionData = argJSONParam.GetField("base");
                 EquipmentOption wBasicOption = new EquipmentOption();
-                wBasicOption.nEF_TYPE = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)wBasicOptionData.GetField("type").n;
+                wBasicOption.function = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)wBasicOptionData.GetField("type").n;
                 // The base option's capacity is truncated to a whole number, while option1 and
                 // option2 below keep any fraction.
-                wBasicOption.fOptionValue = (int)wBasicOptionData.GetField("capacity").n;
+                wBasicOption.value = (int)wBasicOptionData.GetField("capacity").n;
                 wEquipmentEso.equipmentOptionList.Add(wBasicOption);
 
                 // Only option1 and option2 are read. A missing or empty option object adds
@@ -203,8 +203,8 @@ public class TWGoodsTypeInstance
                         if ((int)wOption[0].n > 0)
                         {
                             EquipmentOption wAdditionalOption = new EquipmentOption();
-                            wAdditionalOption.nEF_TYPE = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)wOption.GetField("type").n;
-                            wAdditionalOption.fOptionValue = wOption.GetField("capacity").n;
+                            wAdditionalOption.function = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)wOption.GetField("type").n;
+                            wAdditionalOption.value = wOption.GetField("capacity").n;
                             wEquipmentEso.equipmentOptionList.Add(wAdditionalOption);
                         }
                     }

@@ -35,8 +35,8 @@ public partial class TWNetResult
         // rbv(): with rbv() at 2, a 0.02 s frame adds 0.01, so the 30 timeout takes 60 s.
         if ( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE )
         {
-            if ( Battle.psr.rbv() > 0f && (Battle.psr.psb == Battle.BATTLE_STATE.PLAYING || (Battle.psr.psb == Battle.BATTLE_STATE.PLAY_CUTSCENE || Battle.psr.psb == Battle.BATTLE_STATE.BOSS_MOVIE ) )  )
-                elapsedTime += Time.deltaTime / Battle.psr.rbv();
+            if ( Battle.Instance.GetCurSpeedMultifly() > 0f && (Battle.Instance.CurState == Battle.BATTLE_STATE.PLAYING || (Battle.Instance.CurState == Battle.BATTLE_STATE.PLAY_CUTSCENE || Battle.Instance.CurState == Battle.BATTLE_STATE.BOSS_MOVIE ) )  )
+                elapsedTime += Time.deltaTime / Battle.Instance.GetCurSpeedMultifly();
         }
         else
             elapsedTime += Time.deltaTime;

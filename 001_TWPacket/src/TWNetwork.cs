@@ -341,7 +341,7 @@ public sealed partial class TWNetwork : MonoBehaviour
 
                     if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
                     {
-                        Battle.psr.Trans(Battle.BATTLE_STATE.BACK);
+                        Battle.Instance.SetBattleState(Battle.BATTLE_STATE.BACK);
                     }
 
                     Game.LogoutSeq(false, false);
@@ -502,7 +502,7 @@ public sealed partial class TWNetwork : MonoBehaviour
     {
         if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
         {
-            Battle.psr.Trans(Battle.BATTLE_STATE.BACK);
+            Battle.Instance.SetBattleState(Battle.BATTLE_STATE.BACK);
         }
 
         Game.LogoutSeq(true, true);
@@ -512,7 +512,7 @@ public sealed partial class TWNetwork : MonoBehaviour
     {
         if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
         {
-            Battle.psr.Trans(Battle.BATTLE_STATE.BACK);
+            Battle.Instance.SetBattleState(Battle.BATTLE_STATE.BACK);
         }
 
         Game.LogoutSeq(true, false);
@@ -522,7 +522,7 @@ public sealed partial class TWNetwork : MonoBehaviour
     {
         if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
         {
-            Battle.psr.Trans(Battle.BATTLE_STATE.BACK);
+            Battle.Instance.SetBattleState(Battle.BATTLE_STATE.BACK);
         }
 
         Game.LogoutSeq(true, true);

@@ -1160,7 +1160,7 @@ public partial class TWUnitInstance : TWElementSO
         {
             if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI))
             {
-                GarsaTo.Stage currentStage = Battle.psr.CurrentStage;
+                GarsaTo.Stage currentStage = Battle.Instance.CurrentStage;
                 if (currentStage != null)
                 {
                     if (currentStage.category != GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_HONOR)

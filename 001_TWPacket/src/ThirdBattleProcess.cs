@@ -36,7 +36,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
-					DungeonGuidePopupState.SetViewButtonPointer(partyGSO._startButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					DungeonGuidePopupState.SetTouchTargetButton(partyGSO._startButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				},
 				() =>
 				{
@@ -63,7 +63,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
 					VillageNotificationMarkCenter.Instance.addExploreShortcutMark(VillageNotificationMarkCenter.NotificationType.EXPLORATION, 1);
-					DungeonGuidePopupState.SetViewButtonPointer(VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				},
 				() =>
@@ -81,7 +81,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 				popup.GetComponent<StorySideIcon>().OnButtonClicked(ref ptr);
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
-					DungeonGuidePopupState.SetViewButtonPointer(popup.transform.Find("Popup/Button"), 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					DungeonGuidePopupState.SetTouchTargetButton(popup.transform.Find("Popup/Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 					popup.GetComponent<SideIconPopup>().OpenPopup();
 					GameUI.Instance.TutorialUnlock();
 				},
@@ -100,7 +100,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
 					// Index 2 is the third stage; step 4 selects the same index.
-					DungeonGuidePopupState.SetViewButtonPointer(UIDungeon.StageList.ScrollList.GetItem(2).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(2).transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				},
 				() =>
@@ -111,7 +111,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 
 			case 4:
 				UIDungeon.StageList.SelectStageAt(2);
-				DungeonGuidePopupState.SetViewButtonPointer(partyGSO._startButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+				DungeonGuidePopupState.SetTouchTargetButton(partyGSO._startButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				break;
 
 			case 5:

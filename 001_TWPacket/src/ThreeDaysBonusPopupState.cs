@@ -10,7 +10,7 @@ public class ThreeDaysBonusPopupState : PopupState
 	public static int HERO_REINCARNATION;
 	public static int HERO_MAX_LEVEL;
 
-	public override void OnSetPopupMessage()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "Popup/01Top/01Title/Text", "ThreeDaysBonusPopupState_TitleText", new object[0]);
 		Util.SetLocalize(contents.transform, "Popup/01Top/01Title/Text2", "ThreeDaysBonusPopupState_TitleText2", new object[0]);
@@ -19,11 +19,11 @@ public class ThreeDaysBonusPopupState : PopupState
 		Util.SetLocalize(contents.transform, "Popup/03Bottom/Text_Info3", "ThreeDaysBonusPopupState_InfoText3", new object[0]);
 	}
 
-	public override void OnUpdate()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 	}
 
-	public override void OnPushPopupState()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		// This is the time left until OPEN_TIME, in the same units as LocalServerTimeWithTimeZone.
 		// For example, 1000 − 1000 = 0, so the popup pops itself as soon as it is pushed.
@@ -34,7 +34,7 @@ public class ThreeDaysBonusPopupState : PopupState
 		}
 	}
 
-	public override void OnPopPopupState()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		UIButton btnBack = contents.transform.Find("Popup/Close_Button").GetComponent<UIButton>();
 		btnBack.RemoveInputDelegate(POPUP_TouchInputControl);

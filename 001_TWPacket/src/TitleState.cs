@@ -49,7 +49,7 @@ public class TitleState : GameStateObject
         GameObject objBlack = GameUI.uiCommonUI.transform.Find("Front_BLACK").gameObject;
         objBlack.SetActive(false);
 
-        if (UserDataManager.GetCurrentUserData.GetConfig(UserCommonData.GAME_SETTING.NOT_SLEEP_DEVICE))
+        if (UserDataManager.GetCommonData.GetGameSetting(UserCommonData.GAME_SETTING.NOT_SLEEP_DEVICE))
         {
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
         }

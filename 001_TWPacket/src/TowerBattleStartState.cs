@@ -23,7 +23,7 @@ public class TowerBattleStartState : BattlePrepareState
     public override IEnumerator __n67586e98fad27da0b9968bc0()
     {
         // Polled once per frame until the request completes.
-        TWNetResult networkResult = TWNetwork.RequestPacket("TWReqBattleStartTower", Battle.instance.CurrentStage.currentTowerId, Battle.instance.CurrentTowerFloor);
+        TWNetResult networkResult = TWNetwork.RequestPacket("TWReqBattleStartTower", Battle.Instance.CurrentStage.currentTowerId, Battle.Instance.CurrentTowerFloor);
         while (networkResult.process_finished == false) yield return null;
 
         if (networkResult.ReceivedPacketSucceeded == false)

@@ -11,7 +11,7 @@ public class TowerDungeonRewardPopupState : PopupState
 
 	private GameObject m_objItemInfo;
 
-	public override void OnPushGameState()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		m_bPopUp = true;
 
@@ -22,20 +22,20 @@ public class TowerDungeonRewardPopupState : PopupState
 		SetInfo();
 	}
 
-	public override void OnSetPopupMessage()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "01Title/Text_Title", "TowerDungeonRewardPopupState_TowerReward", new object[0]);
 	}
 
-	public override void OnUpdate()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 	}
 
-	public override void OnPushPopupState()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 	}
 
-	public override void OnPopPopupState()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 	}
 
@@ -53,14 +53,14 @@ public class TowerDungeonRewardPopupState : PopupState
 		m_listReward.ClearList(true);
 
 		int start = 0;
-		GameObject goOne = Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_RewardListItemContainer", typeof(GameObject))) as GameObject;
+		GameObject goOne = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_RewardListItemContainer", typeof(GameObject))) as GameObject;
 		UIListItemContainer itemLICOne = goOne.GetComponent<UIListItemContainer>();
 		SetListItemInfo(itemLICOne, RECEIVE_REWARD[0], 1);
 
 		m_listReward.AddItem(itemLICOne);
 
 		start = 4;
-		GameObject goTwo = Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_RewardListItemContainer", typeof(GameObject))) as GameObject;
+		GameObject goTwo = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_RewardListItemContainer", typeof(GameObject))) as GameObject;
 		UIListItemContainer itemLICTwo = goTwo.GetComponent<UIListItemContainer>();
 
 		SetListItemInfo(itemLICTwo, RECEIVE_REWARD[start], (start + 1));
@@ -68,7 +68,7 @@ public class TowerDungeonRewardPopupState : PopupState
 
 		for (int i = 1; i <= 10; i++)
 		{
-			GameObject goThree = Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_RewardListItemContainer", typeof(GameObject))) as GameObject;
+			GameObject goThree = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_RewardListItemContainer", typeof(GameObject))) as GameObject;
 			UIListItemContainer itemLICThree = goThree.GetComponent<UIListItemContainer>();
 			// For example, i = 3 reads index 29 and labels it floor 30.
 			SetListItemInfo(itemLICThree, RECEIVE_REWARD[(i * 10) - 1], i * 10);

@@ -28,7 +28,7 @@ public class TowerNestedFriendListPopupState : PopupState
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_NESTED_FRIENDLIST_UI);
 	}
 
-	public override void OnPushGameState()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		m_bPopUp = true;
 
@@ -44,7 +44,7 @@ public class TowerNestedFriendListPopupState : PopupState
 		OnEndTween();
 	}
 
-	public override void OnUpdate()
+	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 	}
 
@@ -53,7 +53,7 @@ public class TowerNestedFriendListPopupState : PopupState
 	/// Only items active in the hierarchy get their photo and are then dropped from tracking.
 	/// Inactive ones stay and are tried again on the next call.
 	/// </summary>
-	public override void OnPushPopupState()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 		if (m_listFriendContainer.Count == 0)
 			return;
@@ -95,7 +95,7 @@ public class TowerNestedFriendListPopupState : PopupState
 		}
 	}
 
-	public override void OnPopPopupState()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		UIButton btnBack = m_tfPopup.Find("02ButtonClose").GetComponent<UIButton>();
 		btnBack.RemoveInputDelegate(POPUP_TouchInputControl);
@@ -118,7 +118,7 @@ public class TowerNestedFriendListPopupState : PopupState
 		
 		foreach (Friend friend in m_listFriendInfo)
 		{
-			GameObject go = Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_FriendListItemContainer", typeof(GameObject))) as GameObject;
+			GameObject go = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/TowerDungeon_FriendListItemContainer", typeof(GameObject))) as GameObject;
 			UIListItemContainer itemLIC = go.GetComponent<UIListItemContainer>();
 
 			SetFriendListItemInfo(itemLIC, friend);

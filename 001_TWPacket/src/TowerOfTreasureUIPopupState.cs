@@ -51,7 +51,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		TWObjectPoolManager.GetInstance().Register("Prefabs/TowerDungeonScrollList", gameObject);
 	}
 
-	public override void Initialize()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		mainPopup = contents.transform.Find("TowerDungeonSelectUI");
 		UIButton uiButton = null;
@@ -161,7 +161,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		}
 	}
 
-	public override void Localize()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/01Title/Title/Text", "Common_TowerOfTreasure", new object[0]);
 		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/01Title/Title2/Text", "Common_TowerOfTreasure", new object[0]);
@@ -172,7 +172,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		Util.SetLocalize(contents.transform, "TowerDungeonSelectUI/03DungeonInfoBox/01Right_Party/01Title/01Text", string.Empty);
 	}
 
-	public override void OnPopupChildShow()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
@@ -376,12 +376,12 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		}
 	}
 
-	public override void OnAddSubGameState()
+	public void OnAddSubGameState()
 	{
 		AutoCameraSetFloor();
 	}
 
-	public override void OnRemoveAllSubGameState()
+	public void OnRemoveAllSubGameState()
 	{
 	}
 
@@ -389,7 +389,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 	/// Returns the scroll list to the pool and nulls scrollList_. After that, RefreshFloors,
 	/// GetTowerFloorItem and AutoCameraSetFloor return early.
 	/// </summary>
-	public override void OnDestroy()
+	public override void OnDestroyPopup()
 	{
 		bottomUnitClear_.GetComponent<UIButton>().RemoveInputDelegate(OnScrollToMyFloor);
 		bottomUnitNotclear_.GetComponent<UIButton>().RemoveInputDelegate(OnScrollToMyFloor);

@@ -15,13 +15,13 @@ public class TowerRewardPopupState : PopupState
 	/// The one-shot burst plays first. After one second it stops, the looping effect starts and
 	/// rewardOpenEnd is set; both buttons ignore taps until then.
 	/// </summary>
-	public override void Initialize()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		ParticleSystem ps = contents.transform.Find("Popup/particle_center_once").GetComponent<ParticleSystem>();
 		ps.Stop(withChildren: true);
 		ps.Play(withChildren: true);
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
-		GameUI.SetVisibleInfoUI(isOn: false, isPausible: true);
+		GameUI.SetVisibleInfoUI(false, true);
 		actionPerFrame = false;
 		rewardOpenEnd = false;
 		GameUI.Instance.DelayedAction(delegate
@@ -35,31 +35,31 @@ public class TowerRewardPopupState : PopupState
 		Game.twSound.SE_Play("General_PopUp_Good", false);
 	}
 
-	public override void OnPopupChildShow()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
-		GameUI.SetVisibleInfoUI(isOn: false, isPausible: true);
+		GameUI.SetVisibleInfoUI(false, true);
 	}
 
-	public override void Localize()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "Popup/OneButton/Button_Text_YES", "Common_Confirm", new object[0]);
 		Util.SetLocalize(contents.transform, "Popup/TwoButton/Button_Text_YES", "Common_Confirm", new object[0]);
 		Util.SetLocalize(contents.transform, "Popup/TwoButton/Button_Text_Next", "Common_NextGame", new object[0]);
 	}
 
-	public override void OnAddSubGameState()
+	public void OnAddSubGameState()
 	{
 	}
 
-	public override void OnRemoveAllSubGameState()
+	public void OnRemoveAllSubGameState()
 	{
 	}
 
 	/// <summary>
 	/// The icon is created per reward and parented into the popup, so it is destroyed here.
 	/// </summary>
-	public override void OnDestroy()
+	public override void OnDestroyPopup()
 	{
 		if ((bool)reward_icon)
 		{

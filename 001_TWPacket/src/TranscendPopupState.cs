@@ -10,7 +10,7 @@ public class TranscendPopupState : PopupState
 
 	private Action action_;
 
-	public override void Initialize()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		actionPerFrame = true;
 		unitIcon1 = contents.transform.Find("Popup867x428/HeroFrame/HeroFrame01").GetComponent<UnitIcon>();
@@ -26,7 +26,7 @@ public class TranscendPopupState : PopupState
 		uIButton.SetInputDelegate(OnCancel);
 	}
 
-	public override void Localize()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "Popup867x428/BT02_YES/Text_YES", "Common_DoTranscend", new object[0]);
 		Util.SetLocalize(contents.transform, "Popup867x428/BT01_NO/Text_NO", "Common_Cancel", new object[0]);
@@ -37,7 +37,7 @@ public class TranscendPopupState : PopupState
 	/// <summary>
 	/// action_ is cleared so a closed popup keeps no callback.
 	/// </summary>
-	public override void OnDestroy()
+	public override void OnDestroyPopup()
 	{
 		UIButton uIButton = null;
 		uIButton = contents.transform.Find("Popup867x428/BT02_YES").GetComponent<UIButton>();

@@ -42,7 +42,7 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
 					VillageSideIconManager.Instance.LockSideIcon(IconType.TOWER, true);
-					DungeonGuidePopupState.SetViewButtonPointer(VillageSideIconManager.Instance.GetSideIconObject(IconType.TOWER, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+					DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.TOWER, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				},
 				() =>
@@ -71,7 +71,7 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 
 					GameUI.Instance.DelayedAction(() =>
 					{
-						DungeonGuidePopupState.SetViewButtonPointer(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.TOWER, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.UPPER_LEFT);
+						DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.TOWER, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 						GameUI.Instance.TutorialUnlock();
 					}
 					, 0.5f);

@@ -22,7 +22,7 @@ public class TutorialOpenDisplayPopupState : PopupState
 
 	private Action m_endAction;
 
-	private BTButton m_oKButton;
+	private UIButton m_oKButton;
 
 	/// <summary>
 	/// Carries state from setup to the animation-event callback, which runs after setup has
@@ -44,7 +44,7 @@ public class TutorialOpenDisplayPopupState : PopupState
 		/// </summary>
 		internal void OnOpenAnimationEnd()
 		{
-			ParticleSystem component = this.owner.m_PopupBG.transform.Find("particle_center_loop").GetComponent<ParticleSystem>();
+			ParticleSystem component = this.owner.contents.transform.Find("particle_center_loop").GetComponent<ParticleSystem>();
 			this.onceParticle.Stop(true);
 			// Stop before Play restarts the loop from its start even if it was still playing.
 			component.Stop(true);
@@ -67,10 +67,10 @@ public class TutorialOpenDisplayPopupState : PopupState
 		TutorialOpenDisplayPopupState.ParticleContext context = new TutorialOpenDisplayPopupState.ParticleContext();
 		context.owner = this;
 		this.m_bAttatch = true;
-		SpriteText component = this.m_PopupBG.transform.Find("02Frame/01Text_UserLevel").GetComponent<SpriteText>();
+		SpriteText component = this.contents.transform.Find("02Frame/01Text_UserLevel").GetComponent<SpriteText>();
 		component.Text = this.m_GetTextOfType();
 		base.m_SetupCommon();
-		this.m_oKButton = this.m_PopupBG.transform.Find("Button/Button_Input").GetComponent<BTButton>();
+		this.m_oKButton = this.contents.transform.Find("Button/Button_Input").GetComponent<UIButton>();
 		this.m_oKButton.SetInputDelegate(new EZInputDelegate(this.OKButtonInputDelegate));
 		// Blocks dismissal during the open animation; EnableOkButton turns it back on.
 		this.m_oKButton.controlIsEnabled = false;
@@ -83,12 +83,12 @@ public class TutorialOpenDisplayPopupState : PopupState
 		{
 			Util.SetLocalize(this.m_oKButton.transform, "ButtonText_YES", "Common_Confirm", new object[0]);
 		}
-		Util.SetLocalize(this.m_PopupBG.transform, "02Frame/01Text_UserLevel", "TutorialOpenDisplayPopupState_HasArrivedQuest", new object[0]);
-		context.onceParticle = this.m_PopupBG.transform.Find("particle_center_once").GetComponent<ParticleSystem>();
+		Util.SetLocalize(this.contents.transform, "02Frame/01Text_UserLevel", "TutorialOpenDisplayPopupState_HasArrivedQuest", new object[0]);
+		context.onceParticle = this.contents.transform.Find("particle_center_once").GetComponent<ParticleSystem>();
 		// Stop then Play restarts the burst each time the popup is shown.
 		context.onceParticle.Stop(true);
 		context.onceParticle.Play(true);
-		Animation animation = this.m_PopupBG.animation;
+		Animation animation = this.contents.animation;
 		AniEvent aniEvent = animation.GetComponent<AniEvent>();
 		aniEvent.SetRoutine(new Action(context.OnOpenAnimationEnd), 1, null);
 		animation.wrapMode = WrapMode.Once;

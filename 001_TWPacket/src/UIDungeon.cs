@@ -280,6 +280,18 @@ public abstract partial class UIDungeon : MonoBehaviour
 		return false;
 	}
 	
+	/// <summary>
+	/// Binds the button to its dungeon: taps go to OnDungeonButton, the lock shows while the dungeon is
+	/// locked, and the title starts in its idle look.
+	/// </summary>
+	public virtual void	Init( Dungeon p_dungeon )
+	{
+		dungeon = p_dungeon;
+		uiButton.SetInputDelegate( OnDungeonButton );
+		lockSprite.Hide( IsLocked() == false );
+		InitNameText();
+	}
+
 	public void CheatBtn(Dungeon dungeon)
 	{
 	}

@@ -29,7 +29,7 @@ public sealed partial class UINormalStage : UIStage
 			string bottom_right2 = "Common_Yes";
 			GameUI.OpenMessageTwoButtonPopupWithTextID(title2, title3, bottom_left2, bottom_right2, new Action(UINormalStage.GotoPartyPopupStateUnitTab), null);
 		}
-		else if (EquipmentSys.HaveReachedLimitNumber())
+		else if (EquipmentSys.IsInventoryFull())
 		{
 			Action action = delegate()
 			{

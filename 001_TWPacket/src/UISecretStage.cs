@@ -140,7 +140,7 @@ public sealed partial class UISecretStage : UIStage
 				string bottom_right2 = "Common_Yes";
 				GameUI.OpenMessageTwoButtonPopupWithTextID(title2, title3, bottom_left2, bottom_right2, new Action(UISecretStage.GotoPartyPopupStateUnitTab), null);
 			}
-			else if (EquipmentSys.HaveReachedLimitNumber())
+			else if (EquipmentSys.IsInventoryFull())
 			{
 				Action action = delegate()
 				{

@@ -54,7 +54,7 @@ public sealed class UIWorldBossDungeon : UIDungeon
 		if ( this.energyGroup != null )
 		{
 			// 에너지 정보를 가져온다.			
-			int tryCnt = GeneralData.GetGeneralData().worldbossInfo.try_count;
+			int tryCnt = GeneralData.GetGeneralData().worldbossInfo.tryRemaining;
 
 			// 시도 횟수 갱신
 			if ( WorldBossInfo.IsShowTryCount() && tryCnt > 0)
@@ -70,7 +70,7 @@ public sealed class UIWorldBossDungeon : UIDungeon
 					SpriteText text = Util.GetChild<SpriteText>(energyGroup, "Text");
 					// Shows remaining over maximum attempts. For example, try_count 3 and
 					// world_boss_max_try_count 5 give "3/5".
-					text.Text = Util.Concat(GeneralData.GetGeneralData().worldbossInfo.try_count.ToString(), "/", GeneralData.GetGeneralData().world_boss_max_try_count.ToString());
+					text.Text = Util.Concat(GeneralData.GetGeneralData().worldbossInfo.tryRemaining.ToString(), "/", GeneralData.GetGeneralData().world_boss_max_try_count.ToString());
 				}
 				else
 					this.energyGroup.gameObject.SetActive(false);
@@ -88,10 +88,10 @@ public sealed class UIWorldBossDungeon : UIDungeon
 	protected override void OpenUI()
 	{
 		// 진행중인 배틀을 종료시킴		
-		Battle.i.ForceQuit(false);
+		Battle.Instance.ForceQuit(false);
 
 		// 즉시 인게임으로 진행
-		GameUIManager.StartCoroutine(WorldBossUIDungeon.ProcessPossesed());
+		GameUI.Instance.StartCoroutine(WorldBossUIDungeon.ProcessPossesed());
 	}
 	/// <summary>
 	/// 열려도 되는 상황인지 체크

@@ -122,7 +122,7 @@ public sealed class UnitActor : TWActor
         // These counters are only incremented here. Nothing in this class decrements them.
         if (this.type == SETTING_TYPE.BATTLE_PARTY_MEMBER || this.type == SETTING_TYPE.TITLE_PARTY_MEMBER)
 		{							// 결전장의  배치, 마을의 맵에서 레벨업  패널에서 
-			Battle.psr.axo++;
+			Battle.Instance.axo++;
 		}
 
 		if(this.type == SETTING_TYPE.SKILLPREVIEWER_PARTY_MEMBER || this.type == SETTING_TYPE.SKILLGROW_PARTY_MEMBER)
@@ -677,7 +677,7 @@ public sealed class UnitActor : TWActor
                         // state. Battle.psr.psk of 0 selects the ordinary entry.
                         SetMagnificationType(UnitActor.MAGNIFICATION_TYPE.ENEMY_ORIGIN);
 
-                        if (0 == Battle.psr.psk)
+                        if (0 == Battle.Instance.psk)
                         {
                             ca.AniState = TPOCharAnimation.CHAR_ANI_STATE.ENTER_ARENA;
                         }

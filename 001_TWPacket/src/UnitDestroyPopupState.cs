@@ -77,18 +77,18 @@ public class UnitDestroyPopupState : PopupState
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		this.m_bAttatch = true;
-		UIButton component = this.m_PopupBG.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
+		UIButton component = this.contents.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
 		component.SetInputDelegate(new EZInputDelegate(this.ServerwResulYesButtonDelegate));
-		this.m_textYes = this.m_PopupBG.transform.Find("Popup/BT01_Yes/Text_YES").GetComponent<SpriteText>();
-		component = this.m_PopupBG.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
+		this.m_textYes = this.contents.transform.Find("Popup/BT01_Yes/Text_YES").GetComponent<SpriteText>();
+		component = this.contents.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
 		component.SetInputDelegate(new EZInputDelegate(this.ServerResultNoButtonDelegate));
-		this.m_textNo = this.m_PopupBG.transform.Find("Popup/BT01_No/Text_NO").GetComponent<SpriteText>();
+		this.m_textNo = this.contents.transform.Find("Popup/BT01_No/Text_NO").GetComponent<SpriteText>();
 		this.m_textYes.Text = LocalizedText.GetText("Common_Yes", new object[0]);
 		this.m_textNo.Text = LocalizedText.GetText("Common_No", new object[0]);
-		this.m_textServerResultTitle = this.m_PopupBG.transform.Find("Popup/Text_Title").GetComponent<SpriteText>();
-		this.m_textServerResultWarning = this.m_PopupBG.transform.Find("Popup/Text_Warning").GetComponent<SpriteText>();
-		this.m_textServerResultAssetText = this.m_PopupBG.transform.Find("Popup/Asset/Text_Sale").GetComponent<SpriteText>();
-		this.m_textServerResultAssetValue = this.m_PopupBG.transform.Find("Popup/Asset/Text_Money").GetComponent<SpriteText>();
+		this.m_textServerResultTitle = this.contents.transform.Find("Popup/Text_Title").GetComponent<SpriteText>();
+		this.m_textServerResultWarning = this.contents.transform.Find("Popup/Text_Warning").GetComponent<SpriteText>();
+		this.m_textServerResultAssetText = this.contents.transform.Find("Popup/Asset/Text_Sale").GetComponent<SpriteText>();
+		this.m_textServerResultAssetValue = this.contents.transform.Find("Popup/Asset/Text_Money").GetComponent<SpriteText>();
 		// Mix and MixSuccession share all three texts. Only Sell uses the sell-cost label; the
 		// others use the money-use label.
 		switch (this.m_type)
@@ -127,7 +127,7 @@ public class UnitDestroyPopupState : PopupState
 		// The number is shown as given. For non-Sell types the Yes handler also compares it with
 		// the player's gold.
 		this.m_textServerResultAssetValue.Text = this.m_value.ToString();
-		this.m_anchor = this.m_PopupBG.transform.Find("Popup/Anchor").gameObject;
+		this.m_anchor = this.contents.transform.Find("Popup/Anchor").gameObject;
 		// Entries that are not TWUnitInstance are skipped. Each icon's x is the list count before
 		// adding it × 120, so a unit with two awaken units sits at 0, 120, 240.
 		for (int i = 0; i < this.m_destroyParamList.Count; i++)

@@ -76,30 +76,30 @@ public partial class UnitdetailinfoState : PopupState
 
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
-		m_MaxLvAni = GUI.transform.Find("HeroInfoUI/01Title/Text_Plus")
+		m_MaxLvAni = contents.transform.Find("HeroInfoUI/01Title/Text_Plus")
 			.GetComponent<Animation>();
-		m_JobIcon_Transform = GUI.transform.Find("HeroInfoUI/02JobIcon");
+		m_JobIcon_Transform = contents.transform.Find("HeroInfoUI/02JobIcon");
 		for (int i = 0; i < 2; i++)
 		{
-			UIButton component = GUI.transform.Find("HeroInfoUI/08NormalSkillIcon/SkillIcons/" + (i + 1)).GetComponent<UIButton>();
+			UIButton component = contents.transform.Find("HeroInfoUI/08NormalSkillIcon/SkillIcons/" + (i + 1)).GetComponent<UIButton>();
 			// The SkillIcon is stored on the button's Data, which is how the touch handlers find
 			// it.
 			component.Data = m_NormalSkillIcons[i] = component.GetComponent<SkillIcon>();
 			component.SetInputDelegate(m_ddNormalSkillOnTouchHandler);
 		}
-		UIButton component2 = GUI.transform.Find("HeroInfoUI/08NormalSkillIcon/SkillIcons/3").GetComponent<UIButton>();
+		UIButton component2 = contents.transform.Find("HeroInfoUI/08NormalSkillIcon/SkillIcons/3").GetComponent<UIButton>();
 		component2.Data = m_AwakenSkillIcon = component2.GetComponent<SkillIcon>();
 		component2.SetInputDelegate(m_ddAwakenSkillOnTouchHandler);
 		for (int j = 0; j < 3; j++)
 		{
-			UIButton component3 = GUI.transform.Find("HeroInfoUI/09AwakenSkillIcon/SkillIcons/" + (j + 1)).GetComponent<UIButton>();
+			UIButton component3 = contents.transform.Find("HeroInfoUI/09AwakenSkillIcon/SkillIcons/" + (j + 1)).GetComponent<UIButton>();
 			component3.Data = m_EvolutionSkillIcon[j] = component3.GetComponent<SkillIcon>();
 			component3.SetInputDelegate(m_ddEvolutionSkillOnTouchHandler);
 		}
-		m_ActiveSkillName = GUI.transform.Find("HeroInfoUI/11SkillInfoBox/01Text_SkillName").GetComponent<SpriteText>();
-		m_ActiveSkillInfoList = GUI.transform.Find("HeroInfoUI/11SkillInfoBox/02Text_SkillInfo").GetComponent<UIScrollList>();
+		m_ActiveSkillName = contents.transform.Find("HeroInfoUI/11SkillInfoBox/01Text_SkillName").GetComponent<SpriteText>();
+		m_ActiveSkillInfoList = contents.transform.Find("HeroInfoUI/11SkillInfoBox/02Text_SkillInfo").GetComponent<UIScrollList>();
 		m_ActiveSkillInfoList.ClearList(true);
-		m_ActiveSkillPreview = GUI.transform.Find("HeroInfoUI/11SkillInfoBox/Button_SkillPreview").GetComponent<UIButton>();
+		m_ActiveSkillPreview = contents.transform.Find("HeroInfoUI/11SkillInfoBox/Button_SkillPreview").GetComponent<UIButton>();
 		m_ActiveSkillPreview.SetInputDelegate(m_ddSkillPreviewOnTouchHandler);
 		m_NormalCurrentSkillNumber = -1;
 		m_EvolutionCurrentSkillNumber = -1;
@@ -111,7 +111,7 @@ public partial class UnitdetailinfoState : PopupState
 			// rather than creating new ones.
 			if (m_JewelList[k] == null)
 			{
-				m_JewelList[k] = GUI.transform.Find("HeroInfoUI/11SkillInfoBox/jewels/jewel" + (k + 1))
+				m_JewelList[k] = contents.transform.Find("HeroInfoUI/11SkillInfoBox/jewels/jewel" + (k + 1))
 					.GetComponent<ItemIcon>();
 			}
 			if (m_TWJewelInstanceList[k] == null)
@@ -119,30 +119,30 @@ public partial class UnitdetailinfoState : PopupState
 				m_TWJewelInstanceList[k] = ScriptableObject.CreateInstance<TWJewelInstance>();
 			}
 		}
-		m_PowerUpResultPanel = GUI.transform.Find("02PowerUpResult")
+		m_PowerUpResultPanel = contents.transform.Find("02PowerUpResult")
 			.GetComponent<TWPowerUpResultPanel>();
-		m_TranscendResultPanel = GUI.transform.Find("03Transcend")
+		m_TranscendResultPanel = contents.transform.Find("03Transcend")
 			.GetComponent<TWTranscendResultPanel>();
 
-		var buttonInfoClose = GUI.transform.Find("00Close_Button").gameObject
+		var buttonInfoClose = contents.transform.Find("00Close_Button").gameObject
 			.GetComponent<UIButton>();
 		buttonInfoClose.SetInputDelegate(InfoCloseDelegate);
 
-		var buttonNextClose = GUI.transform.Find("00Next_Button").gameObject
+		var buttonNextClose = contents.transform.Find("00Next_Button").gameObject
 			.GetComponent<UIButton>();
 		buttonNextClose.SetInputDelegate(InfoCloseDelegate);
 		// Next and the remaining-count label start hidden. SetContinueNeedGacha turns them on.
 		buttonNextClose.gameObject.SetActive(false);
 
-		GameObject continueNextButton = GUI.transform.Find("HeroInfoUI/Gacha_Number_Left").gameObject;
+		GameObject continueNextButton = contents.transform.Find("HeroInfoUI/Gacha_Number_Left").gameObject;
 		continueNextButton.SetActive(false);
 
-		UIButton component4 = GUI.transform.Find("HeroInfoUI/10UnitActor").gameObject.GetComponent<UIButton>();
+		UIButton component4 = contents.transform.Find("HeroInfoUI/10UnitActor").gameObject.GetComponent<UIButton>();
 		component4.SetInputDelegate(m_ddPetTouchHandler);
-		m_PetRotationButton = GUI.transform.Find("Button_SummonMore").gameObject;
+		m_PetRotationButton = contents.transform.Find("Button_SummonMore").gameObject;
 		UIButton component5 = m_PetRotationButton.transform.Find("Button_Ok").GetComponent<UIButton>();
 		component5.SetInputDelegate(m_PetRotationButtonOnTouchHandler);
-		UIButton component6 = GUI.transform.Find("Button_Discuss/Button")
+		UIButton component6 = contents.transform.Find("Button_Discuss/Button")
 			.GetComponent<UIButton>();
 		component6.SetInputDelegate(m_UnitReviewButtonOnTouch);
 		// Tap order of animation states, each cast to CHAR_ANI_STATE. Each value must index into
@@ -157,26 +157,26 @@ public partial class UnitdetailinfoState : PopupState
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(GUI.transform, "02PowerUpResult/01Result_Success/Text_Success", "Common_PowerUpSuccess", new object[0]);
-		Util.SetLocalize(GUI.transform, "02PowerUpResult/02Result_Failure/Text_Failure", "Common_PowerUpFail", new object[0]);
-		Util.SetLocalize(GUI.transform, "Button_SummonMore/Button_Ok/Text", "UnitdetailinfoState_OneMoreSummon", new object[0]);
-		Util.SetLocalize(GUI.transform, "Button_SummonMore/Button_Ok/Currency/Text_Free", "Common_Free", new object[0]);
-		Util.SetLocalize(GUI.transform, "Button_SummonMore/Text", "UnitdetailinfoState_HaveAsset", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/05BasicInfoText/00Title", "Common_DefaultInfo", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/05BasicInfoText/01Level", "Common_Level", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/06AbilityInfoText/00Title", "Common_BasicAbility", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/06AbilityInfoText/01ATT", "Common_AttackPoint", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/06AbilityInfoText/02DEF", "Common_DefencePoint", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/06AbilityInfoText/03HP", "Common_HelathPoint", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/01Speed", "Common_AttackSpeed", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/02Critical", "Common_CriticalRate", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/03CriDamage", "Common_AddCiriticalRate", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/04Pierce", "Common_IgnoreDefence", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/05Hit", "Common_HitRate", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/06Dodge", "Common_EvasionRate", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/07SpecialAbilityInfoText/00Text_Title", "UnitdetailinfoState_SpecialAbility", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/08NormalSkillIcon/Title_Text", "Common_Skill", new object[0]);
-		Util.SetLocalize(GUI.transform, "HeroInfoUI/09AwakenSkillIcon/Title_Text", "Common_AwakenSkill", new object[0]);
+		Util.SetLocalize(contents.transform, "02PowerUpResult/01Result_Success/Text_Success", "Common_PowerUpSuccess", new object[0]);
+		Util.SetLocalize(contents.transform, "02PowerUpResult/02Result_Failure/Text_Failure", "Common_PowerUpFail", new object[0]);
+		Util.SetLocalize(contents.transform, "Button_SummonMore/Button_Ok/Text", "UnitdetailinfoState_OneMoreSummon", new object[0]);
+		Util.SetLocalize(contents.transform, "Button_SummonMore/Button_Ok/Currency/Text_Free", "Common_Free", new object[0]);
+		Util.SetLocalize(contents.transform, "Button_SummonMore/Text", "UnitdetailinfoState_HaveAsset", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/05BasicInfoText/00Title", "Common_DefaultInfo", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/05BasicInfoText/01Level", "Common_Level", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/06AbilityInfoText/00Title", "Common_BasicAbility", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/06AbilityInfoText/01ATT", "Common_AttackPoint", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/06AbilityInfoText/02DEF", "Common_DefencePoint", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/06AbilityInfoText/03HP", "Common_HelathPoint", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/07SpecialAbilityInfoText/01Speed", "Common_AttackSpeed", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/07SpecialAbilityInfoText/02Critical", "Common_CriticalRate", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/07SpecialAbilityInfoText/03CriDamage", "Common_AddCiriticalRate", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/07SpecialAbilityInfoText/04Pierce", "Common_IgnoreDefence", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/07SpecialAbilityInfoText/05Hit", "Common_HitRate", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/07SpecialAbilityInfoText/06Dodge", "Common_EvasionRate", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/07SpecialAbilityInfoText/00Text_Title", "UnitdetailinfoState_SpecialAbility", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/08NormalSkillIcon/Title_Text", "Common_Skill", new object[0]);
+		Util.SetLocalize(contents.transform, "HeroInfoUI/09AwakenSkillIcon/Title_Text", "Common_AwakenSkill", new object[0]);
 	}
 
 	public override void __n4d7b3ef7300acf70c892d832()
@@ -228,7 +228,7 @@ public partial class UnitdetailinfoState : PopupState
 		{
 			// Each handler is removed with the same method group that was added, so the delegates
 			// compare equal and removal works.
-			UIButton component = GUI.transform.Find("HeroInfoUI/08NormalSkillIcon/SkillIcons/" + (j + 1)).GetComponent<UIButton>();
+			UIButton component = contents.transform.Find("HeroInfoUI/08NormalSkillIcon/SkillIcons/" + (j + 1)).GetComponent<UIButton>();
 			if (m_NormalSkillIcons[j] != null)
 			{
 				m_NormalSkillIcons[j].ReleaseObject();
@@ -237,12 +237,12 @@ public partial class UnitdetailinfoState : PopupState
 			component.Data = null;
 			component.RemoveInputDelegate(m_ddNormalSkillOnTouchHandler);
 		}
-		UIButton component2 = GUI.transform.Find("HeroInfoUI/08NormalSkillIcon/SkillIcons/3").GetComponent<UIButton>();
+		UIButton component2 = contents.transform.Find("HeroInfoUI/08NormalSkillIcon/SkillIcons/3").GetComponent<UIButton>();
 		component2.Data = null;
 		component2.RemoveInputDelegate(m_ddAwakenSkillOnTouchHandler);
 		for (int k = 0; k < 3; k++)
 		{
-			UIButton component3 = GUI.transform.Find("HeroInfoUI/09AwakenSkillIcon/SkillIcons/" + (k + 1)).GetComponent<UIButton>();
+			UIButton component3 = contents.transform.Find("HeroInfoUI/09AwakenSkillIcon/SkillIcons/" + (k + 1)).GetComponent<UIButton>();
 			if (m_EvolutionSkillIcon[k] != null)
 			{
 				m_EvolutionSkillIcon[k].ReleaseObject();
@@ -257,25 +257,25 @@ public partial class UnitdetailinfoState : PopupState
 		m_ActiveSkillPreview.RemoveInputDelegate(m_ddSkillPreviewOnTouchHandler);
 		m_ActiveSkillPreview = null;
 
-		var buttonInfoClose = GUI.transform.Find("00Close_Button").gameObject
+		var buttonInfoClose = contents.transform.Find("00Close_Button").gameObject
 			.GetComponent<UIButton>();
 		buttonInfoClose.RemoveInputDelegate(InfoCloseDelegate);
 
-		var buttonNextClose = GUI.transform.Find("00Next_Button").gameObject
+		var buttonNextClose = contents.transform.Find("00Next_Button").gameObject
 			.GetComponent<UIButton>();
 		buttonNextClose.RemoveInputDelegate(InfoCloseDelegate);
 		buttonNextClose.gameObject.SetActive(false);
 
-		GameObject continueNextButton = GUI.transform.Find("HeroInfoUI/Gacha_Number_Left")
+		GameObject continueNextButton = contents.transform.Find("HeroInfoUI/Gacha_Number_Left")
 			.gameObject;
 		continueNextButton.SetActive(false);
 
-		UIButton component4 = GUI.transform.Find("HeroInfoUI/10UnitActor").gameObject.GetComponent<UIButton>();
+		UIButton component4 = contents.transform.Find("HeroInfoUI/10UnitActor").gameObject.GetComponent<UIButton>();
 		component4.RemoveInputDelegate(m_ddPetTouchHandler);
-		m_PetRotationButton = GUI.transform.Find("Button_SummonMore").gameObject;
+		m_PetRotationButton = contents.transform.Find("Button_SummonMore").gameObject;
 		UIButton component5 = m_PetRotationButton.transform.Find("Button_Ok").GetComponent<UIButton>();
 		component5.RemoveInputDelegate(m_PetRotationButtonOnTouchHandler);
-		UIButton component6 = GUI.transform.Find("Button_Discuss/Button")
+		UIButton component6 = contents.transform.Find("Button_Discuss/Button")
 			.GetComponent<UIButton>();
 		component6.RemoveInputDelegate(m_UnitReviewButtonOnTouch);
 		if (m_AwakenSkillIcon != null)
@@ -310,9 +310,9 @@ public partial class UnitdetailinfoState : PopupState
 
 	public void SetContinueNeedGacha(int currentNumber, int MaxNumber)
 	{
-		var button = GUI.transform.Find("00Close_Button").gameObject
+		var button = contents.transform.Find("00Close_Button").gameObject
 			.GetComponent<UIButton>();
-		var button2 = GUI.transform.Find("00Next_Button").gameObject
+		var button2 = contents.transform.Find("00Next_Button").gameObject
 			.GetComponent<UIButton>();
 		// A nonzero count swaps Close for Next. Both run InfoCloseDelegate.
 		if (currentNumber != 0)
@@ -325,7 +325,7 @@ public partial class UnitdetailinfoState : PopupState
 			button.gameObject.SetActive(true);
 			button2.gameObject.SetActive(false);
 		}
-		SpriteText component = GUI.transform.Find("HeroInfoUI/Gacha_Number_Left").GetComponent<SpriteText>();
+		SpriteText component = contents.transform.Find("HeroInfoUI/Gacha_Number_Left").GetComponent<SpriteText>();
 		// Shows the remaining count, for example Max 10 and current 3 gives 7 of 10.
 		Util.SetLocalize(component, "UnitdetailinfoState_ContinueGacha", MaxNumber - currentNumber, MaxNumber);
 		component.gameObject.SetActive(true);
@@ -355,7 +355,7 @@ public partial class UnitdetailinfoState : PopupState
 
 	private void FlashObject(bool bValue)
 	{
-		Transform val = GUI.transform.Find("01EvolutionAni");
+		Transform val = contents.transform.Find("01EvolutionAni");
 		val.gameObject.SetActive(bValue);
 		if (bValue)
 		{
@@ -365,7 +365,7 @@ public partial class UnitdetailinfoState : PopupState
 
 	private void ActiveStatusArrow(Dictionary<string, float> arrowmode = null)
 	{
-		Transform val = GUI.transform.Find("01EvolutionAni");
+		Transform val = contents.transform.Find("01EvolutionAni");
 		Transform val2 = val.Find("01Arrow");
 		Transform val3 = val.Find("03Arrow");
 		// A null map hides both arrow groups. Otherwise only the presence of each key counts, and
@@ -415,7 +415,7 @@ public partial class UnitdetailinfoState : PopupState
 		// The actor is cleared and the panels hidden before the pop, and InfoClosed runs only
 		// after the state has been popped.
 		Game.ClearUnitActor(m_PrevUnitActor, false);
-		Transform val = GUI.transform.Find("01EvolutionAni");
+		Transform val = contents.transform.Find("01EvolutionAni");
 		val.gameObject.SetActive(false);
 		m_PetAniIdx = -1;
 		m_IsMouseDown = false;
@@ -525,7 +525,7 @@ public partial class UnitdetailinfoState : PopupState
 		skillIcon.MarkSelect(true);
 		m_ActiveSkillName.Text = (skill as ActiveSkill).__ndbc1b4c900ffe48d575b5da5;
 		SetActiveSkillInfoText((skill as ActiveSkill).__n4bf5122f344554c53bde2ebb);
-		Transform transform = GUI.transform.Find("HeroInfoUI/11SkillInfoBox/jewels");
+		Transform transform = contents.transform.Find("HeroInfoUI/11SkillInfoBox/jewels");
 		// The jewel row is hidden while a normal skill is shown.
 		transform.gameObject.SetActive(false);
 	}

@@ -62,14 +62,14 @@ public partial class UnitInfoPopupState : PopupState
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/01Att", "Common_AttackPoint", new object[0]);
-		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/02Def", "Common_DefencePoint", new object[0]);
-		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/03HP", "Common_HelathPoint", new object[0]);
-		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/04Skill_Title", "Common_Skill", new object[0]);
-		Util.SetLocalize(this.m_PopupBG.transform, "Popup/02Text/05Awaken_Title", "Common_AwakenSkill", new object[0]);
-		Util.SetLocalize(this.m_PopupBG.transform, "Popup/05Button_Cancel/Text", "Common_Close", new object[0]);
-		Util.SetLocalize(this.m_PopupBG.transform, "Popup/03Button_Ok/Text", "Common_Confirm", new object[0]);
-		Util.SetLocalize(this.m_PopupBG.transform, "Popup/04Button_Buy/Text", "Common_Buy", new object[0]);
+		Util.SetLocalize(this.contents.transform, "Popup/02Text/01Att", "Common_AttackPoint", new object[0]);
+		Util.SetLocalize(this.contents.transform, "Popup/02Text/02Def", "Common_DefencePoint", new object[0]);
+		Util.SetLocalize(this.contents.transform, "Popup/02Text/03HP", "Common_HelathPoint", new object[0]);
+		Util.SetLocalize(this.contents.transform, "Popup/02Text/04Skill_Title", "Common_Skill", new object[0]);
+		Util.SetLocalize(this.contents.transform, "Popup/02Text/05Awaken_Title", "Common_AwakenSkill", new object[0]);
+		Util.SetLocalize(this.contents.transform, "Popup/05Button_Cancel/Text", "Common_Close", new object[0]);
+		Util.SetLocalize(this.contents.transform, "Popup/03Button_Ok/Text", "Common_Confirm", new object[0]);
+		Util.SetLocalize(this.contents.transform, "Popup/04Button_Buy/Text", "Common_Buy", new object[0]);
 	}
 
 	/// <summary>
@@ -79,12 +79,12 @@ public partial class UnitInfoPopupState : PopupState
 	/// </summary>
 	public override void __ne52d9c508c502347344d8c07()
 	{
-		UnitIcon component = this.m_PopupBG.transform.Find("Popup/01Icon/UnitFrame").GetComponent<UnitIcon>();
+		UnitIcon component = this.contents.transform.Find("Popup/01Icon/UnitFrame").GetComponent<UnitIcon>();
 		component.Clear();
 		component.ReleaseObject();
 		for (int i = 0; i < 2; i++)
 		{
-			UIButton component2 = this.m_PopupBG.transform.Find("Popup/02Text/04SkillIcon/" + (i + 1)).GetComponent<UIButton>();
+			UIButton component2 = this.contents.transform.Find("Popup/02Text/04SkillIcon/" + (i + 1)).GetComponent<UIButton>();
 			component2.RemoveInputDelegate(new EZInputDelegate(this.SkillIconInputDelegate));
 			component2.Data = null;
 			SkillIcon component3 = component2.GetComponent<SkillIcon>();
@@ -92,21 +92,21 @@ public partial class UnitInfoPopupState : PopupState
 		}
 		for (int j = 0; j < 3; j++)
 		{
-			UIButton component4 = this.m_PopupBG.transform.Find("Popup/02Text/05AwakenIcon/" + (j + 1)).GetComponent<UIButton>();
+			UIButton component4 = this.contents.transform.Find("Popup/02Text/05AwakenIcon/" + (j + 1)).GetComponent<UIButton>();
 			component4.Data = null;
 			component4.RemoveInputDelegate(new EZInputDelegate(this.AwakenIconInputDelegate));
 			SkillIcon component5 = component4.GetComponent<SkillIcon>();
 			component5.Clear();
 		}
-		SkillIcon component6 = this.m_PopupBG.transform.Find("Popup/02Text/04SkillIcon/3").GetComponent<SkillIcon>();
+		SkillIcon component6 = this.contents.transform.Find("Popup/02Text/04SkillIcon/3").GetComponent<SkillIcon>();
 		component6.Clear();
 		// The OK delegate is removed from both OK and BACK_CLICK, so tapping the backdrop behaves
 		// like OK.
-		UIButton button = this.m_PopupBG.transform.Find("Popup/03Button_Ok").GetComponent<UIButton>();
+		UIButton button = this.contents.transform.Find("Popup/03Button_Ok").GetComponent<UIButton>();
 		button.RemoveInputDelegate(new EZInputDelegate(this.OkButtonInputDelegate));
-		button = this.m_PopupBG.transform.Find("Popup/BACK_CLICK").GetComponent<UIButton>();
+		button = this.contents.transform.Find("Popup/BACK_CLICK").GetComponent<UIButton>();
 		button.RemoveInputDelegate(new EZInputDelegate(this.OkButtonInputDelegate));
-		EZScreenPlacement placement = this.m_PopupBG.GetComponent<EZScreenPlacement>();
+		EZScreenPlacement placement = this.contents.GetComponent<EZScreenPlacement>();
 		placement.enabled = false;
 	}
 

@@ -36,7 +36,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				TutorialOpenDisplayPopupState.jfr(TutorialOpenDisplayPopupState.TutorialOpenType.BuildingIntroduce, delegate ()
 				{
 					this.UpdateScripts();
-					Battle.psr.bby();
+					Battle.Instance.bby();
 				});
 				break;
 			case 2:
@@ -46,7 +46,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				GameUI.Instance.ConditionDelayedAction(delegate ()
 				{
 					VillageSideIconManager.Instance.ScrollTo(IconType.VillageTapUnit, true);
-					DungeonGuidePopupState.hfe(VillageSideIconManager.Instance.GetSideIconObject(IconType.VillageTapUnit, 0).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+					DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.VillageTapUnit, 0).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				}, () => VillageSideIconManager.Instance.GetSideIconObject(IconType.VillageTapUnit, 0) != null);
 				break;
@@ -106,7 +106,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				{
 					GameUI.Instance.ConditionDelayedAction(delegate ()
 					{
-						DungeonGuidePopupState.hfe(heroPubUISubGameState2.qnu.FindUnitIconByUnitID(ti.lir).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+						DungeonGuidePopupState.SetTouchTargetButton(heroPubUISubGameState2.qnu.FindUnitIconByUnitID(ti.lir).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 						GameUI.Instance.TutorialUnlock();
 					}, delegate ()
 					{
@@ -137,7 +137,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 					GameUI.Instance.TutorialLock();
 					GameUI.Instance.ConditionDelayedAction(delegate ()
 					{
-						DungeonGuidePopupState.hfe(heroPubUISubGameState3.qnu.FindUnitIconByUnitID(ti2.lir).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+						DungeonGuidePopupState.SetTouchTargetButton(heroPubUISubGameState3.qnu.FindUnitIconByUnitID(ti2.lir).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 						GameUI.Instance.TutorialUnlock();
 					}, delegate ()
 					{
@@ -168,7 +168,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 					GameUI.Instance.ConditionDelayedAction(delegate ()
 					{
 						// Find returns null if this hierarchy path is renamed.
-						DungeonGuidePopupState.hfe(heroPubUISubGameState4.qnx.transform.Find("HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/03Powerup/Powerup_Button"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+						DungeonGuidePopupState.SetTouchTargetButton(heroPubUISubGameState4.qnx.transform.Find("HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/03Powerup/Powerup_Button"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 						GameUI.Instance.TutorialUnlock();
 					}, () => heroPubUISubGameState4.qnu.FindUnitIconByUnitID(ti3.lir) != null);
 				}
@@ -184,7 +184,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				componentInChildren.OnPowerupButton(ref ptd);
 				GameUI.Instance.ConditionDelayedAction(delegate ()
 				{
-					DungeonGuidePopupState.hfe(GameUI.uiModelessPopupUIs.transform.Find("Popup_PowerUp/BT02_YES"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW_TO_DOWN);
+					DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_PowerUp/BT02_YES"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				}, delegate ()
 				{

@@ -64,15 +64,15 @@ public partial class UnitReviewPopupState : PopupState
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_REVIEW);
 	}
 
-	public override void Enter()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
-		Util.SetLocalize(m_uiPopup.transform, "Text_Empty", "UnitReviewPopupState_Nothing", new object[0]);
+		Util.SetLocalize(contents.transform, "Text_Empty", "UnitReviewPopupState_Nothing", new object[0]);
 
-		Util.SetLocalize(m_uiPopup.transform, "Text_Arrange_1", "UnitReviewPopupState_Recently", new object[0]);
-		Util.SetLocalize(m_uiPopup.transform, "Text_Arrange_2", "UnitReviewPopupState_Recommend", new object[0]);
+		Util.SetLocalize(contents.transform, "Text_Arrange_1", "UnitReviewPopupState_Recently", new object[0]);
+		Util.SetLocalize(contents.transform, "Text_Arrange_2", "UnitReviewPopupState_Recommend", new object[0]);
 	}
 
-	public override void Exit()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_COLLECTION_UI))
 		{
@@ -80,11 +80,11 @@ public partial class UnitReviewPopupState : PopupState
 			collectState.OperateTutorialKeyPopup(1);
 		}
 		
-		UnitIcon pIcon = m_uiPopup.transform.FindChild("HeroProfile/HeroIcon").GetComponent<UnitIcon>();
+		UnitIcon pIcon = contents.transform.FindChild("HeroProfile/HeroIcon").GetComponent<UnitIcon>();
 		pIcon.Clear();
 		pIcon.ReleaseObject();
 
-		UIButton pCloseBtn = m_uiPopup.transform.FindChild("00Button_Close").GetComponent<UIButton>();
+		UIButton pCloseBtn = contents.transform.FindChild("00Button_Close").GetComponent<UIButton>();
 		pCloseBtn.RemoveInputDelegate( this.OnClose );	
 
 		m_pReviewTabToggle.RemoveInputDelegate( this.OnChangeReviewTabType );
@@ -195,18 +195,18 @@ public partial class UnitReviewPopupState : PopupState
 				if(m_nReviewStartIndex > 0)	// 처음 들어올때빼고는 내 리뷰는 베스트 탭에 있어서 스킵
 					continue;				// 이후에 내가 쓴거에 대한 리스트 추천이 올 수 있으니 여기서 처리해줌
 				
-				pContainer = Instantiate(Game.contents.Load("Prefabs/ListItems/ReviewBest_ListItemContainer", typeof(GameObject))) as GameObject;
+				pContainer = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/ReviewBest_ListItemContainer", typeof(GameObject))) as GameObject;
 				break;
 
 			case UnitReviewListItemData.ReviewType.BEST_REVIEW:
 				if(m_nReviewStartIndex > 0)
 					continue;
 
-				pContainer = Instantiate(Game.contents.Load("Prefabs/ListItems/ReviewBest_ListItemContainer", typeof(GameObject))) as GameObject;
+				pContainer = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/ReviewBest_ListItemContainer", typeof(GameObject))) as GameObject;
 				break;
 
 			case UnitReviewListItemData.ReviewType.NORMAL_REVIEW:
-				pContainer = Instantiate(Game.contents.Load("Prefabs/ListItems/ReviewListItemContainer", typeof(GameObject))) as GameObject;
+				pContainer = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/ReviewListItemContainer", typeof(GameObject))) as GameObject;
 				// Only normal reviews advance m_nReviewStartIndex, because the start index counts
 				// only normal reviews.
 				nReceivedNormalCount += 1;
@@ -228,7 +228,7 @@ public partial class UnitReviewPopupState : PopupState
 			// A full page is 10 normal reviews. First page: 10 arrive, so index 0→10 and a More
 			// button is added. Next: 10 more, so 10→20 and the button is added again. Then 7, so
 			// 20→27 and there is no button.
-			GameObject pMoreReview = Instantiate(Game.contents.Load("Prefabs/ListItems/ReviewMoreBTN_ListItemContainer", typeof(GameObject))) as GameObject;
+			GameObject pMoreReview = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/ListItems/ReviewMoreBTN_ListItemContainer", typeof(GameObject))) as GameObject;
 			UIListItemContainer pMoreContainer = pMoreReview.GetComponent<UIListItemContainer>();
 
 			m_pMoreBtn = pMoreContainer.transform.FindChild("Button").GetComponent<UIButton>();

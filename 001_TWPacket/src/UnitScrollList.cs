@@ -259,7 +259,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
 
     public void SortUnit()
     {
-        SortUnit((UNIT_SORT_TYPE)UserDataManager.GetCurrentUserData.UnitSortType);
+        SortUnit((UNIT_SORT_TYPE)UserDataManager.GetCurrentUserData.SortTypeOnSummonsUnitList);
     }
 
     public void SortUnit(UNIT_SORT_TYPE sortType)
@@ -510,7 +510,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
                 {
                     m_bPressed = false;
                     if (EnabledLongPress)
-                        UnitInfoPopupState.ShowPopup(m_pressUnit, PopupState.PopupPosition.CENTER);
+                        UnitInfoPopupState.ShowPopup(m_pressUnit, PopupState.PopupPosition.Center);
                 }
             }
         }
@@ -770,7 +770,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
 
     public static void SortUnitList(List<TWUnitInstance> unitList)
     {
-        SortUnitList(unitList, (UNIT_SORT_TYPE)UserDataManager.GetCurrentUserData.UnitSortType);
+        SortUnitList(unitList, (UNIT_SORT_TYPE)UserDataManager.GetCurrentUserData.SortTypeOnSummonsUnitList);
     }
 
     public enum UNIT_SORT_TYPE

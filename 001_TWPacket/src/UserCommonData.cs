@@ -183,6 +183,18 @@ public class UserCommonData
         }
     }
 
+    /// <summary>
+    /// Turns every game setting on or off and saves once.
+    /// </summary>
+    public void enableAllSetting(bool is_on)
+    {
+        foreach (GAME_SETTING key_type in System.Enum.GetValues(typeof(GAME_SETTING)))
+        {
+            SetGameSetting(key_type, is_on, false);
+        }
+        UserDataManager.Save();
+    }
+
     public bool GetSoundSetting(SOUND_TYPE key_type)
     {
         if (m_gameSoundDict == null)

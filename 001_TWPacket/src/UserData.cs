@@ -90,7 +90,7 @@ public partial class UserData
 			this.SetPushSettingValue(pushType, pushOn);
 		}
 
-		Save();
+		UserDataManager.Save();
 	}
 
 	public JSONObject GetPushSettingRequestTWPacket(JSONObject packetMap)
@@ -382,6 +382,46 @@ public partial class UserData
 			UserDataManager.Save();
 		}
 	}
+
+	private string cdnStoreDirectory = string.Empty;
+
+	/// <summary>
+	/// Folder the downloaded contents are kept in. Until one is chosen it is the folder
+	/// DeviceFilePathManager picks.
+	/// </summary>
+	public string CdnStoreDirectory
+	{
+		get
+		{
+			if (string.IsNullOrEmpty(this.cdnStoreDirectory))
+			{
+				return DeviceFilePathManager.PersistentDataPath();
+			}
+			return this.cdnStoreDirectory;
+		}
+		set
+		{
+			this.cdnStoreDirectory = value;
+		}
+	}
+
+	public int ChattingNumberofLines { get; set; }
+
+	public bool IsToggleChattingLine { get; set; }
+
+	public string language { get; set; }
+
+	public bool isLogin { get; set; }
+
+	public int SERVER_TYPE { get; set; }
+
+	public bool IsFirst { get; set; }
+
+	public long startServerTime { get; set; }
+
+	public bool isUsePushAllOnOff { get; set; }
+
+	public bool blockUnconnectedPush { get; set; }
 
 	public ShowOnTodayController ShowOnTodayManager
 	{

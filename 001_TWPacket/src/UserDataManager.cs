@@ -10,6 +10,14 @@ public class UserDataManager
 	/// </summary>
 	public const string DEFAULT_KEY = "NordazaTutorialPlayer";
 
+	/// <summary>
+	/// Keys of the per-account times kept in ShowOnTodayManager, after its own TYPE_ keys 1 to 8.
+	/// </summary>
+	public enum LocalKeyType
+	{
+		StarterReward = 9,
+	}
+
 	private const string COMMON_USERDATA_KEY = "UserCommonData";
 
 	private const string USERDATA_CODE_KEY = "USERDATA_CODE_KEY_PLACEHOLDER";
@@ -32,7 +40,7 @@ public class UserDataManager
 		InitCommonData();
 
 		localUserData = new Dictionary<string, UserData>();
-		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.LOCALUSER_DATA, false);
+		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.FullPath_UserData, false);
 		prefs.Load(USERDATA_CODE_KEY, USERDATA_CODE_IV);
 		JSONObject jsonRootObject = JSONObjectPool.Get(prefs.ToString());
 		if (jsonRootObject != null && jsonRootObject.keys != null)
@@ -63,7 +71,7 @@ public class UserDataManager
 	{
 		// commonData is created only on the first call. Later calls parse into the same instance,
 		// and a missing COMMON_USERDATA_KEY leaves it as it was.
-		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.USER_COMMON_DATA, false);
+		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.FullPath_CheckData, false);
 		prefs.Load(USERDATA_CODE_KEY, USERDATA_CODE_IV);
 		JSONObject jsonRootObject = JSONObjectPool.Get(prefs.ToString());
 
@@ -147,7 +155,7 @@ public class UserDataManager
 
 	public static void SaveCommonData()
 	{
-		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.USER_COMMON_DATA, false);
+		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.FullPath_CheckData, false);
 		prefs.AddField(COMMON_USERDATA_KEY, commonData.GetUserDataString());
 		prefs.Save(USERDATA_CODE_KEY, USERDATA_CODE_IV);
 	}
@@ -159,7 +167,7 @@ public class UserDataManager
 		// Common data is written first. The account file is then rebuilt from scratch, and a null
 		// localUserData writes it with no accounts.
 		SaveCommonData();
-		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.LOCALUSER_DATA, false);
+		JSONPrefsObject prefs = new JSONPrefsObject(Strings.GameCachePath.FullPath_UserData, false);
 		if (localUserData != null)
 		{
 			foreach(KeyValuePair<string, UserData> userData in localUserData)

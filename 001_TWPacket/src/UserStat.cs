@@ -18,6 +18,11 @@ public sealed partial class UserStat : MonoBehaviour
     /// Refill stops once BP reaches this value. BP itself can still be set up to int.MaxValue.
     /// </summary>
     const int bpDefaultLimit = 10;
+    /// <summary>
+    /// Refill stops once either farming point reaches 5, the maximum the party screen shows.
+    /// </summary>
+    const int eFarmingPDefaultLimit = 5;
+    const int jFarmingPDefaultLimit = 5;
     const int bpLimit = 2147483647;
     const int ejFarmingPLimit = 2147483647;
     const int goldLimit = 2147483647;
@@ -211,6 +216,36 @@ public sealed partial class UserStat : MonoBehaviour
     /// Every *PlusTime value must be set before this runs, because UpdateStat divides by them.
     /// Crystal is the sum of the free and cash amounts.
     /// </summary>
+    /// <summary>
+    /// Forgets the signed-out player's stats: every count goes back to 0 and the packages,
+    /// events and fragments are cleared. The refill periods and limits stay.
+    /// </summary>
+    public void Init()
+    {
+        userid = 0;
+        name_str = string.Empty;
+
+        energy.V = 0;
+        bp.V = 0;
+        gold.V = 0;
+        crystal.V = 0;
+        diamond.V = 0;
+        efarmingp.V = 0;
+        jfarmingp.V = 0;
+        achievement_point.V = 0;
+        friendship_point.V = 0;
+        honor_point.V = 0;
+        user_level.V = 0;
+        user_exp.V = 0;
+        star.V = 0;
+        gacha_vip.V = 0;
+        gacha_premium.V = 0;
+
+        packageDic.Clear();
+        eventDic.Clear();
+        tUnitFragments.Clear();
+    }
+
     public void SetStatByJSON(JSONObject json)
     {
         Crystal = (int)json["crystal_free"].n + (int)json["crystal_cash"].n;
@@ -247,7 +282,7 @@ public sealed partial class UserStat : MonoBehaviour
 
         UserStat.Update_UserStatUI(this);
 
-        if (UserDataManager.GetCurrentUserData.IsUsePushType(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
+        if (UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(PushSettingData.PUSH_TYPE.AP_RECHARGED_PUSH))
         {
             // Unregistering first leaves a single pending push of each type instead of stacking a
             // new one on every load.
@@ -255,19 +290,19 @@ public sealed partial class UserStat : MonoBehaviour
             PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.AP_RECHARGED, 0);
         }
 
-        if (UserDataManager.GetCurrentUserData.IsUsePushType(PushSettingData.PUSH_TYPE.BP_RECHARGED_PUSH))
+        if (UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(PushSettingData.PUSH_TYPE.BP_RECHARGED_PUSH))
         {
             PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.BP_RECHARGED);
             PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.BP_RECHARGED, 0);
         }
 
-        if (UserDataManager.GetCurrentUserData.IsUsePushType(PushSettingData.PUSH_TYPE.EP_RECHARGED_PUSH))
+        if (UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(PushSettingData.PUSH_TYPE.EP_RECHARGED_PUSH))
         {
             PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.EP_RECHARGED);
             PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.EP_RECHARGED, 0);
         }
 
-        if (UserDataManager.GetCurrentUserData.IsUsePushType(PushSettingData.PUSH_TYPE.JP_RECHARGED_PUSH))
+        if (UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(PushSettingData.PUSH_TYPE.JP_RECHARGED_PUSH))
         {
             PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.JP_RECHARGED);
             PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.JP_RECHARGED, 0);
@@ -281,6 +316,8 @@ public sealed partial class UserStat : MonoBehaviour
     public int EnergyLimit { get { return int.MaxValue; } }
     public int BPLimit { get { return int.MaxValue; } }
     public int BPDefaultLimit { get { return bpDefaultLimit; } }
+    public int EFarmingPDefaultLimit { get { return eFarmingPDefaultLimit; } }
+    public int JFarmingPDefaultLimit { get { return jFarmingPDefaultLimit; } }
     public int EJFarmingPLimit { get { return int.MaxValue; } }
     public int GoldLimit { get { return int.MaxValue; } }
     public int HonorLimit { get { return int.MaxValue; } }

@@ -388,7 +388,7 @@ public class Util
 
     public static string CropString(SpriteText spriteText, string str)
     {
-        if (LanguageCode.GetCountryCode().Equals("JPN") || LanguageCode.GetCountryCode().Equals("ZHO") || LanguageCode.GetCountryCode().Equals("CHI"))
+        if (LocalizedText.GetLanguage().Equals("JPN") || LocalizedText.GetLanguage().Equals("ZHO") || LocalizedText.GetLanguage().Equals("CHI"))
         {
             return str;
         }
@@ -1688,7 +1688,7 @@ public class Util
     {
         byte[] compressed = System.Convert.FromBase64String(z);
 
-        return GZipStream.DecompressString(compressed);
+        return GZipStream.UncompressString(compressed);
     }
     #endregion // Zlib
 

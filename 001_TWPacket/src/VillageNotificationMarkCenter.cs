@@ -121,7 +121,7 @@ public class VillageNotificationMarkCenter {
 
 		// The daily check is asked only when slot 3 differs from today's local date. Once slot 3
 		// holds today, it is not asked again that day.
-		if (UserDataManager.GetCurrentUserData.GetTimestamp(3) != Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone)) {
+		if (UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(3) != Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone)) {
             pendingRequests.Enqueue("TWReqEventDailyCheck");
 		}
         pendingRequests.Enqueue("TWReqCombineShopPackage");
@@ -129,8 +129,8 @@ public class VillageNotificationMarkCenter {
 		// The beginner bonus state is asked while slot 2 is unset (0) or while 9 has not yet
 		// passed since it. For example, with slot 2 at 100, it is asked while today's value is up
 		// to 108 and stops at 109.
-		if (UserDataManager.GetCurrentUserData.GetTimestamp(2) == 0L ||
-			UserDataManager.GetCurrentUserData.GetTimestamp(2) + 9L > Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone)) {
+		if (UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(2) == 0L ||
+			UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(2) + 9L > Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone)) {
             pendingRequests.Enqueue("TWReqSupportBeginnerBonusState");
 		}
 

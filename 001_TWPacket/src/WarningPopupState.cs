@@ -49,41 +49,41 @@ public class WarningPopupState : PopupState
 		m_listWarningType.Clear();
 	}
 
-	public override void InitPopup()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		m_initialized = true;
-		UIButton component = m_PopupDialogObj.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
+		UIButton component = contents.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();
 		component.SetInputDelegate(OnYesButton);
-		m_yesButtonText = m_PopupDialogObj.transform.Find("Popup/BT01_Yes/Text_YES").GetComponent<SpriteText>();
-		component = m_PopupDialogObj.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
+		m_yesButtonText = contents.transform.Find("Popup/BT01_Yes/Text_YES").GetComponent<SpriteText>();
+		component = contents.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
 		component.SetInputDelegate(OnNoButton);
-		m_noButtonText = m_PopupDialogObj.transform.Find("Popup/BT01_No/Text_NO").GetComponent<SpriteText>();
+		m_noButtonText = contents.transform.Find("Popup/BT01_No/Text_NO").GetComponent<SpriteText>();
 		m_yesButtonText.Text = LocalizedText.GetText("Common_Confirm");
 		m_noButtonText.Text = LocalizedText.GetText("Common_No");
-		GameObject gameObject = m_PopupDialogObj.transform.Find("Popup/Warning_Disuse").gameObject;
+		GameObject gameObject = contents.transform.Find("Popup/Warning_Disuse").gameObject;
 		gameObject.SetActive(true);
 		// Must be assigned before WarningParsing, which writes the warning text into it.
-		m_warningText = m_PopupDialogObj.transform.Find("Popup/Warning_Disuse/Text_Warning").GetComponent<SpriteText>();
+		m_warningText = contents.transform.Find("Popup/Warning_Disuse/Text_Warning").GetComponent<SpriteText>();
 		WarningParsing();
 	}
 
-	public override void SetLocalize()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Transform transform = m_PopupDialogObj.transform;
+		Transform transform = contents.transform;
 		Util.SetLocalize(transform, "Popup/Text_Title", "Common_Warning", new object[0]);
 		Util.SetLocalize(transform, "Popup/Warning_Disuse/Text_Warning", "WarningPopupState_WarningOfItemSale", new object[0]);
 		Util.SetLocalize(transform, "Popup/Warning_Evolution/Text_Evolution_Warning", "WarningPopupState_WarningOfItemSale", new object[0]);
 	}
 
-	public override void Start()
+	public void Start()
 	{
 	}
 
-	public override void OnPush(object a_param)
+	public void OnPush(object a_param)
 	{
 	}
 
-	public override void OnStatePop()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 	}
 
@@ -286,7 +286,7 @@ public class WarningPopupState : PopupState
 		// Looked up again here in case the label has not been assigned yet.
 		if (m_warningText == null)
 		{
-			m_warningText = m_PopupDialogObj.transform.Find("Popup/Warning_Disuse/Text_Warning").GetComponent<SpriteText>();
+			m_warningText = contents.transform.Find("Popup/Warning_Disuse/Text_Warning").GetComponent<SpriteText>();
 		}
 		m_warningText.Text = LocalizedText.GetText("WarningPopupState_Warning");
 	}

@@ -27,14 +27,14 @@ public class WorldBossBattleStartState : BattlePrepareState
 
         // All boss photos are hidden first. The child named by the unit's tid is shown, and if
         // none matches, no photo appears.
-        Transform sprBoss = (Battle.instance.CurrentStage.m_objBattlefield.m_objPVP.transform.Find ("BattleHUD/WorldBoss/BattleUIGroup_T_L/BattleUI_L/BossPhoto"));
+        Transform sprBoss = (Battle.Instance.CurrentStage.m_objBattlefield.m_objPVP.transform.Find ("BattleHUD/WorldBoss/BattleUIGroup_T_L/BattleUI_L/BossPhoto"));
         PackedSprite[] Sprs = sprBoss.GetComponentsInChildren<PackedSprite>();
         foreach (PackedSprite Span in Sprs)
         {
             Span.gameObject.SetActive(false);
         }
 
-        GarsaTo.Unit unit = UnitSys.GetUnit(Battle.instance.CurrentStage.spotUid);
+        GarsaTo.Unit unit = UnitSys.GetUnit(Battle.Instance.CurrentStage.spotUid);
         Transform _spriteBoss = sprBoss.Find(unit.tid.ToString());
         // Unity's object-to-bool conversion: true only when the child exists and is not destroyed.
         if (!!_spriteBoss)
@@ -43,10 +43,10 @@ public class WorldBossBattleStartState : BattlePrepareState
         }
 
 
-        Battle.instance.SetLeftHp (1);
+        Battle.Instance.SetLeftHp (1);
 
         // For example, monster level 12 gives "Lv12".
-        level.Text = "Lv" + Battle.instance.MonsterLevel.ToString();
+        level.Text = "Lv" + Battle.Instance.MonsterLevel.ToString();
     }
 
     protected override void effectUpdateWhenLoad()
@@ -56,7 +56,7 @@ public class WorldBossBattleStartState : BattlePrepareState
 
     public override IEnumerator __n67586e98fad27da0b9968bc0()
     {
-        TWNetResult networkResult = TWNetwork.RequestPacket("TWReqBattleStartBoss", Battle.instance.CurrentStage.currentBossId);
+        TWNetResult networkResult = TWNetwork.RequestPacket("TWReqBattleStartBoss", Battle.Instance.CurrentStage.currentBossId);
 
         while(networkResult.process_finished == false)
             yield return null;

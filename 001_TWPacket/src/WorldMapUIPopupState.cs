@@ -129,7 +129,7 @@ public partial class WorldMapUIPopupState : PopupState
 			return;
 		}
 		
-		int lastDifficult = UserDataManager.GetCurrentUserData.lastDifficult;
+		int lastDifficult = UserDataManager.GetCurrentUserData.NormalDungeonCurModeLevel;
 		
 		// -1 means no difficulty has been saved yet. The highest unlocked one is then picked, but
 		// only if this popup has not chosen one already.
@@ -248,14 +248,14 @@ public partial class WorldMapUIPopupState : PopupState
 		++tempIndex;
 		
 		// remember dungeon
-		if( UserDataManager.GetCurrentUserData.lastSelectedDungeon >= 0 )
+		if( UserDataManager.GetCurrentUserData.NormalDungeonCurDnLevel >= 0 )
 		{
 			// The remembered slot is reused only if it was saved under the current difficulty.
 			// Otherwise the last opened slot found above replaces it.
-			if( UserDataManager.GetCurrentUserData.lastDifficult == (int)this.m_difficult )
+			if( UserDataManager.GetCurrentUserData.NormalDungeonCurModeLevel == (int)this.m_difficult )
 			{
 				string dungeonName = "DungeonListPlacement/DungeonList/Normal";
-				int lastSelectedDungeon = UserDataManager.GetCurrentUserData.lastSelectedDungeon;
+				int lastSelectedDungeon = UserDataManager.GetCurrentUserData.NormalDungeonCurDnLevel;
 				// Slot numbers are padded to two digits to match "Normal01".."Normal07", so slot 3
 				// gives "Normal03".
 				if( lastSelectedDungeon < 10 )
@@ -425,7 +425,7 @@ public partial class WorldMapUIPopupState : PopupState
 			GameUI.Instance.StartCoroutine( ShowSecretDungeonOpenPopup() );		
 	}
 	
-	public override void OnPopupEnable()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{		
 		// This must run before SetDungeonList, whose ListInitialize indexes by m_difficult.
 		InitializeDungeonDifficult();
@@ -433,31 +433,31 @@ public partial class WorldMapUIPopupState : PopupState
 		m_dungeonListScrollView.gameObject.SetActive(true);
 		
 		// Common
- 		Transform commonUI = popup.transform.Find("CommonUI");
+ 		Transform commonUI = contents.transform.Find("CommonUI");
 		commonUI.gameObject.SetActive(true);
 
 		// Enable close button
-		m_closeBtn = popup.transform.Find("WorldMapCloseButton").gameObject;	
+		m_closeBtn = contents.transform.Find("WorldMapCloseButton").gameObject;	
 		m_closeBtn.SetActive(true);
 		m_closeBtn.GetComponent<EZScreenPlacement>().enabled = true;
 		m_closeBtn.GetComponent<EZScreenPlacement>().PositionOnScreen();
 		
 		// Difficult Menu
-		m_difficultButton = popup.transform.Find("CommonUI/Button_Difficult/Button").gameObject;
+		m_difficultButton = contents.transform.Find("CommonUI/Button_Difficult/Button").gameObject;
 		m_difficultButton.SetActive( false );
 		
 		// Stage Refresh Button
-		m_stageRefreshButton = popup.transform.Find("CommonUI/00StageListPlacement/StageList/RefreshButton").gameObject;
+		m_stageRefreshButton = contents.transform.Find("CommonUI/00StageListPlacement/StageList/RefreshButton").gameObject;
 		
 		UIButton btn = null;
 		btn = m_closeBtn.GetComponent<UIButton>();
 		btn.SetInputDelegate(OnCloseButton);
 
-		btn = popup.transform.Find("CommonUI/Button_Difficult/DifficultButton/Normal").GetComponent<UIButton>();
+		btn = contents.transform.Find("CommonUI/Button_Difficult/DifficultButton/Normal").GetComponent<UIButton>();
 		btn.SetInputDelegate(OnDifficultButton);
-		btn = popup.transform.Find("CommonUI/Button_Difficult/DifficultButton/Hard").GetComponent<UIButton>();
+		btn = contents.transform.Find("CommonUI/Button_Difficult/DifficultButton/Hard").GetComponent<UIButton>();
 		btn.SetInputDelegate(OnDifficultButton);
-		btn = popup.transform.Find("CommonUI/Button_Difficult/DifficultButton/Hell").GetComponent<UIButton>();
+		btn = contents.transform.Find("CommonUI/Button_Difficult/DifficultButton/Hell").GetComponent<UIButton>();
 		btn.SetInputDelegate(OnDifficultButton);
 
 		btn = m_difficultButton.transform.Find("01").GetComponent<UIButton>();
@@ -468,14 +468,14 @@ public partial class WorldMapUIPopupState : PopupState
 		btn.SetInputDelegate(SetDifficultHell);
 		
 		// Stage Close Button
-		btn = popup.transform.Find("CommonUI/00StageListPlacement/StageList/CloseButton").GetComponent<UIButton>();
+		btn = contents.transform.Find("CommonUI/00StageListPlacement/StageList/CloseButton").GetComponent<UIButton>();
 		btn.SetInputDelegate(ForceCloseStageListTouch);
 		
 		btn = m_stageRefreshButton.GetComponent<UIButton>();
 		btn.SetInputDelegate(OnSecreteStageRefreshButton);
 		
 		// Parks the stage list above the screen until a dungeon is picked.
-		popup.transform.Find("CommonUI/00StageListPlacement/StageList").localPosition 				= new Vector3(4f, 1100f, -55f);		
+		contents.transform.Find("CommonUI/00StageListPlacement/StageList").localPosition 				= new Vector3(4f, 1100f, -55f);		
 				
 		
 		// Refreshes the opened flags before SetDungeonList reads them.
@@ -504,46 +504,46 @@ public partial class WorldMapUIPopupState : PopupState
 
 		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1);		
 		
-		EZScreenPlacement stageListEZScreen = this.popup.transform.Find("CommonUI/00StageListPlacement").gameObject.GetComponent<EZScreenPlacement>();
+		EZScreenPlacement stageListEZScreen = this.contents.transform.Find("CommonUI/00StageListPlacement").gameObject.GetComponent<EZScreenPlacement>();
 		stageListEZScreen.RenderCamera = Game.guiCam;
 		stageListEZScreen.PositionOnScreen();
 		
-		EZScreenPlacement difficultEZ = this.popup.transform.Find("CommonUI/Button_Difficult").gameObject.GetComponent<EZScreenPlacement>();
+		EZScreenPlacement difficultEZ = this.contents.transform.Find("CommonUI/Button_Difficult").gameObject.GetComponent<EZScreenPlacement>();
 		difficultEZ.RenderCamera = Game.guiCam;
 		difficultEZ.PositionOnScreen();
 		
-		EZScreenPlacement backBtnEZ = this.popup.transform.Find("WorldMapCloseButton").gameObject.GetComponent<EZScreenPlacement>();
+		EZScreenPlacement backBtnEZ = this.contents.transform.Find("WorldMapCloseButton").gameObject.GetComponent<EZScreenPlacement>();
 		backBtnEZ.RenderCamera = Game.guiCam;
 		backBtnEZ.PositionOnScreen();
 	}
 	
-	public override void OnPopupLanguage()
+	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
-		Util.SetLocalize( this.popup.transform, "WorldMapCloseButton/Text", "Common_ToVillage", new object[0]);
+		Util.SetLocalize( this.contents.transform, "WorldMapCloseButton/Text", "Common_ToVillage", new object[0]);
 	}
 	
 	/// <summary>
 	/// Every delegate added in OnPopupEnable is removed here. If one is missed, the next enable
 	/// registers it a second time and one tap fires it twice.
 	/// </summary>
-	public override void OnPopupDisable()
+	public override void __ne52d9c508c502347344d8c07()
 	{
 		InterruptListOpen(true);
 		UIStageList stageList = UIDungeon.StageList;
 		stageList.Clear();
 		
-		this.popup.transform.Find("CommonUI").gameObject.SetActive( false );
+		this.contents.transform.Find("CommonUI").gameObject.SetActive( false );
 		
 		UIButton btn = null;
 		m_closeBtn.GetComponent<EZScreenPlacement>().enabled = false;
 		btn = m_closeBtn.GetComponent<UIButton>();
 		btn.RemoveInputDelegate(OnCloseButton);
 
-		btn = popup.transform.Find("CommonUI/Button_Difficult/DifficultButton/Normal").GetComponent<UIButton>();
+		btn = contents.transform.Find("CommonUI/Button_Difficult/DifficultButton/Normal").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(OnDifficultButton);
-		btn = popup.transform.Find("CommonUI/Button_Difficult/DifficultButton/Hard").GetComponent<UIButton>();
+		btn = contents.transform.Find("CommonUI/Button_Difficult/DifficultButton/Hard").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(OnDifficultButton);
-		btn = popup.transform.Find("CommonUI/Button_Difficult/DifficultButton/Hell").GetComponent<UIButton>();
+		btn = contents.transform.Find("CommonUI/Button_Difficult/DifficultButton/Hell").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(OnDifficultButton);
 
 		btn = m_difficultButton.transform.Find("01").GetComponent<UIButton>();
@@ -554,7 +554,7 @@ public partial class WorldMapUIPopupState : PopupState
 		btn.RemoveInputDelegate(SetDifficultHell);
 		
 		// Stage Close Button
-		btn = popup.transform.Find("CommonUI/00StageListPlacement/StageList/CloseButton").GetComponent<UIButton>();
+		btn = contents.transform.Find("CommonUI/00StageListPlacement/StageList/CloseButton").GetComponent<UIButton>();
 		btn.RemoveInputDelegate(ForceCloseStageListTouch);
 		
 		btn = m_stageRefreshButton.GetComponent<UIButton>();
@@ -563,7 +563,7 @@ public partial class WorldMapUIPopupState : PopupState
 		m_dungeonListScrollView.gameObject.SetActive(false);
 	}
 	
-	public override void OnInAppMessageTimerTimeUpdate ()
+	public void OnInAppMessageTimerTimeUpdate ()
 	{		
 		// StageList is expected to be a UISecretStageList whenever the secret dungeon is selected.
 		if( UIDungeon.DungeonSelected is UISecretDungeon ) 
@@ -582,7 +582,7 @@ public partial class WorldMapUIPopupState : PopupState
 		
 		m_closeBtn.SetActive( false );
 		
-		popup.transform.Find("CommonUI").gameObject.SetActive( false );
+		contents.transform.Find("CommonUI").gameObject.SetActive( false );
 		
 		if( UIDungeon.PrevSelectedDungeon != null )
 		{
@@ -594,7 +594,7 @@ public partial class WorldMapUIPopupState : PopupState
 	
 	void SetDifficultClose()
 	{
-		popup.transform.Find("CommonUI").gameObject.SetActive( true );
+		contents.transform.Find("CommonUI").gameObject.SetActive( true );
 		m_closeBtn.SetActive( true );
 		normalDungeonParent.Find("DungeonListPlacement").gameObject.SetActive( true );
 
@@ -668,22 +668,22 @@ public partial class WorldMapUIPopupState : PopupState
 		// hell bases, and ListInitialize turns it back into "Normal0N". Example: hard actIdx 13
 		// saves 3. Any other m_difficult writes lastDifficult but leaves lastSelectedDungeon as it
 		// was.
-		UserDataManager.GetCurrentUserData.lastDifficult = (int)m_difficult;
+		UserDataManager.GetCurrentUserData.NormalDungeonCurModeLevel = (int)m_difficult;
 		if(m_difficult == DungeonDifficult.NORMAL)
 		{
-			UserDataManager.GetCurrentUserData.lastSelectedDungeon = dungeonNo;
+			UserDataManager.GetCurrentUserData.NormalDungeonCurDnLevel = dungeonNo;
 		}
 		else if(m_difficult == DungeonDifficult.HARD)
 		{
-			UserDataManager.GetCurrentUserData.lastSelectedDungeon = dungeonNo-10;;
+			UserDataManager.GetCurrentUserData.NormalDungeonCurDnLevel = dungeonNo-10;;
 		}
 		else if(m_difficult == DungeonDifficult.HELL)
 		{
-			UserDataManager.GetCurrentUserData.lastSelectedDungeon = dungeonNo-20;;
+			UserDataManager.GetCurrentUserData.NormalDungeonCurDnLevel = dungeonNo-20;;
 		}
 	}
 	
-	public override void OnPopupFocus()
+	public override void __nbeead77994cf573341ec17b5()
 	{
 		if( !TutorialManager.IsTutorialPlaying 
 			&& ( TutorialManager.CurrentQuest == null || TutorialManager.CurrentQuest.CurTutorialType != TutorialManager.TutorialType.HardMode )
@@ -696,17 +696,17 @@ public partial class WorldMapUIPopupState : PopupState
 		GameUI.SetVisibleInfoUI(true, false);
 	}
 	
-	public override void OnPopupHide()
+	public override void __n2b4c342f5433ebe591a1da77()
 	{
 		SetDifficultOpen();
 	}
 	
-	public override void OnPopupShow()
+	public override void __n4d7b3ef7300acf70c892d832()
 	{
 		SetDifficultClose();
 	}
 	
-	public override void OnPopupInterrupt()
+	public void OnPopupInterrupt()
 	{
 		InterruptActionManager.ProcessInterrupt();
 	}
@@ -730,12 +730,12 @@ public partial class WorldMapUIPopupState : PopupState
 		// -1 marks that no dungeon's reward preview is open.
 		m_clearReward.openedDugeonId = -1;
 		
-		if( popup != null )
+		if( contents != null )
 		{
 			// Moves the stage list off screen at y 1200 and stops its animation so the animation
 			// no longer moves it.
-			popup.transform.Find("CommonUI/00StageListPlacement/StageList").localPosition = new Vector3(4f, 1200f, -55f);
-			popup.transform.Find("CommonUI/00StageListPlacement/StageList").animation.Stop();
+			contents.transform.Find("CommonUI/00StageListPlacement/StageList").localPosition = new Vector3(4f, 1200f, -55f);
+			contents.transform.Find("CommonUI/00StageListPlacement/StageList").animation.Stop();
 		}
 	}
 	
@@ -854,7 +854,7 @@ public partial class WorldMapUIPopupState : PopupState
 	/// </summary>
 	public void SetFocusCenterScroll( UIDungeon uiDungeon )
 	{
-		MeshFilter scrollBackMeshF = this.popup.transform.Find("CommonUI/00StageListPlacement/StageList/back/StageList_Frame").gameObject.GetComponent<MeshFilter>();
+		MeshFilter scrollBackMeshF = this.contents.transform.Find("CommonUI/00StageListPlacement/StageList/back/StageList_Frame").gameObject.GetComponent<MeshFilter>();
 		
 		float worldToPixelRatio = Util.GetScreenToWorldUnit(Game.guiCam);	
 		int Width1 = Mathf.FloorToInt(scrollBackMeshF.mesh.bounds.size.x / worldToPixelRatio);
@@ -888,7 +888,7 @@ public partial class WorldMapUIPopupState : PopupState
 	/// </summary>
 	public void FocusCenterScroll( UIDungeon uiDungeon )
 	{
-		MeshFilter scrollBackMeshF = this.popup.transform.Find("CommonUI/00StageListPlacement/StageList/back/StageList_Frame").gameObject.GetComponent<MeshFilter>();
+		MeshFilter scrollBackMeshF = this.contents.transform.Find("CommonUI/00StageListPlacement/StageList/back/StageList_Frame").gameObject.GetComponent<MeshFilter>();
 		
 		float worldToPixelRatio = Util.GetScreenToWorldUnit(Game.guiCam);	
 		

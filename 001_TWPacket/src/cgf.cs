@@ -144,7 +144,7 @@ public class BossRaidUIPopupState : PopupState
 		this.UpdateTimer();
 		if (Game.bossRaid.qap)
 		{
-			if (WorldBossInfo.efm())
+			if (WorldBossInfo.IsOpen())
 			{
 				// This request is not awaited, and its result is not read here.
 				TWNetResult rewardResult = TWNetwork.RequestPacket("TWReqRankRewardBoss");
@@ -229,7 +229,7 @@ public class BossRaidUIPopupState : PopupState
 				yield return null;
 			}
 		}
-		if (WorldBossInfo.efm())
+		if (WorldBossInfo.IsOpen())
 		{
 			TWNetResult stateResult = TWNetwork.RequestPacket("TWReqBossUserState");
 			while (!stateResult.process_finished)
@@ -248,7 +248,7 @@ public class BossRaidUIPopupState : PopupState
 		}
 		else
 		{
-			// When efm is false, no popup opens. A toast shows qaj formatted through Util.lyi
+			// When efm is false, no popup opens. A toast shows qaj formatted through Util.GetTimeString
 			// instead.
 			GameUI.ToastPopupMessege(LocalizedText.GetText("Common_NoticeWeeklyRankingDeadLine", new object[] { Util.GetTimeString((long)Game.bossRaid.qaj, false) }), 0);
 		}
@@ -371,7 +371,7 @@ public class BossRaidUIPopupState : PopupState
 		this.pointText.Text = LocalizedText.GetText("Common_ScoreFormat", new object[] { Game.bossRaid.qao.qau });
 		this.userRankText.Text = LocalizedText.GetText("Common_PreRanking", new object[] { Game.bossRaid.qao.qas });
 		// Shows the efi count against world_boss_max_try_count from general data.
-		this.energyText.Text = LocalizedText.GetText("BossRaidUIPopupState_ChallengeCount", new object[] { GeneralData.GetGeneralData().worldbossInfo.efi, GeneralData.GetGeneralData().world_boss_max_try_count });
+		this.energyText.Text = LocalizedText.GetText("BossRaidUIPopupState_ChallengeCount", new object[] { GeneralData.GetGeneralData().worldbossInfo.tryRemaining, GeneralData.GetGeneralData().world_boss_max_try_count });
 		return;
 	}
 
@@ -655,7 +655,7 @@ public class BossRaidUIPopupState : PopupState
 			return;
 		}
 		GameUI.SetActiveToggleVisitFriendMenu();
-		// state is written onto the found entry itself, together with the value Util.lyj derives
+		// state is written onto the found entry itself, together with the value Util.GetLevelFromExperience derives
 		// from it.
 		bUserInfo.gnf = state;
 		bUserInfo.gne = Util.GetLevelFromExperience(state);

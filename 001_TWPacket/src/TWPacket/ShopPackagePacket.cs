@@ -277,13 +277,13 @@ namespace TWPacket
 				switch((PackageInfoPopupState.PACKAGE_UI_TYPE)index)
 				{
 				case PackageInfoPopupState.PACKAGE_UI_TYPE.EventShopMileageIsland:
-					UserDataManager.GetCurrentUserData.m_npcManager.SetForceAppearTime(5, 0);
+					UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set(5, 0);
 					break;
 				case PackageInfoPopupState.PACKAGE_UI_TYPE.EventShopDiarymondIsland:
-					UserDataManager.GetCurrentUserData.m_npcManager.SetForceAppearTime(6, 0);
+					UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set(6, 0);
 					break;
 				case PackageInfoPopupState.PACKAGE_UI_TYPE.EventShopMileageCostumeIsland:
-					UserDataManager.GetCurrentUserData.m_npcManager.SetForceAppearTime(7, 0);
+					UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set(7, 0);
 					break;
 				}
 			}

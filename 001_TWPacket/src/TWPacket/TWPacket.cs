@@ -63,7 +63,7 @@ namespace TWPacket {
         
             // The old explore-end push is unregistered before registering, so at most one is
             // pending. Both steps run only when qgg.dlh is true for EXPLORE_END_PUSH.
-            if(UserDataManager.GetCurrentUserData.dlh(PushSettingData.PUSH_TYPE.EXPLORE_END_PUSH))
+            if(UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(PushSettingData.PUSH_TYPE.EXPLORE_END_PUSH))
             {
                 PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.EXPLORE_END);
 	            PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.EXPLORE_END, (int)0);
@@ -350,7 +350,7 @@ namespace TWPacket {
         public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
             // The whole request body is whatever qgg.rhs returns for this parameter object.
-            return UserDataManager.GetCurrentUserData.rhs(_param);
+            return UserDataManager.GetCurrentUserData.GetPushSettingRequestTWPacket(_param);
         }
         public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
@@ -434,10 +434,10 @@ namespace TWPacket {
                     for(int j=0; j<_len; ++j)
                     {
                         PackageItem _elem = _item.qhw.__n4bf5122f344554c53bde2ebb[j];
-                        PackageSub _packageSub = _item.rjw(_elem.__n084fed08b978af4d7d196a74);
+                        PackageInstance.SubPackageInfo _packageSub = _item.getSubpackage(_elem.__n084fed08b978af4d7d196a74);
                         
                         long _serverTime = TWNetwork.EstimatedCurrentServerTime;
-                        if(_packageSub.ezg < _serverTime)
+                        if(_packageSub.start_time < _serverTime)
                         {
                             _packageAvailableCount++;
                         }
@@ -473,7 +473,7 @@ namespace TWPacket {
             
             // The summon-hero push is re-registered only after every state entry has been applied
             // by rjl. It is unregistered first so only one stays pending.
-            if(UserDataManager.GetCurrentUserData.dlh(PushSettingData.PUSH_TYPE.SUMMON_HERO_PUSH))
+            if(UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(PushSettingData.PUSH_TYPE.SUMMON_HERO_PUSH))
             {
                 PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.SUMMON_HERO);
                 PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.SUMMON_HERO, (int)0);

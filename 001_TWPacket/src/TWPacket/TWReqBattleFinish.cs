@@ -34,9 +34,9 @@ namespace TWPacket {
 			// last_wave is psk + 2 on a win and psk + 1 otherwise. With psk = 3, a win sends 5 and
 			// a loss or give-up sends 4.
 			if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-				request.SetField ("last_wave",Battle.psr.psk+2);
+				request.SetField ("last_wave",Battle.Instance.psk+2);
 			} else {
-				request.SetField ("last_wave",Battle.psr.psk+1);
+				request.SetField ("last_wave",Battle.Instance.psk+1);
 			}
 			
 			return request;
@@ -44,11 +44,11 @@ namespace TWPacket {
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			// A local give-up ends through bby and returns before the score, rewards or stats are
 			// touched.
-			if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-				Battle.psr.bby();
+			if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+				Battle.Instance.bby();
 				return;
 			}
-			BossRaidItem bossRaidItem = Battle.psr.CurrentBossRaidItem;
+			BossRaidItem bossRaidItem = Battle.Instance.CurrentBossRaidItem;
 			// Score and wave are read back from the data that was sent, so they match what the
 			// server received even if BossScore has changed since.
 			JSONObject requestData = netResult.reqPacket.GetField("reqdata");
@@ -61,15 +61,15 @@ namespace TWPacket {
 			JSONObject reward = response.GetField("reward");
 			
 			// cce on bzv runs before esq reads the reward into the same result.
-			Battle.psr.axw.bzv.cce();
-			CommonPacket.ParseBattleDrop (reward, Battle.psr.axw);
+			Battle.Instance.battleResult.bzv.cce();
+			CommonPacket.ParseBattleDrop (reward, Battle.Instance.battleResult);
 			
 			// The state change, result dialog, daily boss count and goods update run only after
 			// the delay of 2 passed to DelayedAction. The callback captures response, lastWaveNum
 			// and score for that later call.
 			GameUI.Instance.DelayedAction( delegate() {
-				Battle.psr.bai(Battle.BATTLE_STATE.BOSS_RESULT);
-				Battle.psr.bbk(false);
+				Battle.Instance.SetBattleState(Battle.BATTLE_STATE.BOSS_RESULT);
+				Battle.Instance.bbk(false);
                 var resultDlg = Resources.Load<GameObject>(BossRaidResultDlg.bundlePath).GetComponent<BossRaidResultDlg>();                
                 resultDlg.SetReward(response, lastWaveNum, score);
 
@@ -92,10 +92,10 @@ namespace TWPacket {
 		/// so args needs three elements.
 		/// </summary>
 		public JSONObject MakePacket (JSONObject request, params object[] args) {
-			JSONObject aliveArray = JSONObjectPool.Get();
-			JSONObject deadArray = JSONObjectPool.Get();
-			JSONObject aliveFriendArray = JSONObjectPool.Get();
-			JSONObject deadFriendArray = JSONObjectPool.Get();
+			JSONObject aliveArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject deadArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject aliveFriendArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject deadFriendArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 
@@ -107,21 +107,21 @@ namespace TWPacket {
 				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
 				// cleared_wave is psk for a give-up or a loss and psk + 1 only on a win. With psk
 				// = 2, a win sends 3 and anything else sends 2.
-				request.SetField ("cleared_wave", Battle.psr.psk);
+				request.SetField ("cleared_wave", Battle.Instance.psk);
 			} else {
 				request.SetField ("giveup", 0);
 				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.SetField ("cleared_wave", Battle.psr.psk+1);
+					request.SetField ("cleared_wave", Battle.Instance.psk+1);
 				} else {
-					request.SetField ("cleared_wave", Battle.psr.psk);
+					request.SetField ("cleared_wave", Battle.Instance.psk);
 				}
 
 				// Slots are sorted only when the player did not give up, but a give-up still sends
 				// all five list keys with nothing added to them. Slots with a null pxu are
 				// skipped. A slot for which rml(fbi) is true goes only to a _frd list and never to
 				// the own lists as well.
-				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
+				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
 					if (slot.pxu == null)
 						continue;
 					
@@ -140,11 +140,11 @@ namespace TWPacket {
 				}
 			}
 			
-			JSONObject bonusArray = JSONObjectPool.Get();
+			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
 			// Bonus drops are sent for every result, give-up included. Only Equipment drops with
 			// pwj false and bym above zero qualify, and the count sent is byn, not bym.
-			foreach (BattleLoot loot in Battle.psr.psi) {
+			foreach (BattleLoot loot in Battle.Instance.loots) {
 				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
 					if (loot.pwj == false && loot.bym > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
@@ -166,15 +166,15 @@ namespace TWPacket {
 			return request;
 		}
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
-			BattleResult battleResult = Battle.psr.axw;
+			BattleResult battleResult = Battle.Instance.battleResult;
 			
 			// bzo is set from the reply first. Winner 2 together with a local give-up ends through
 			// bby with no reward, state change or stat update. Winner 2 without a give-up takes
 			// the normal path.
 			battleResult.bzo = (int)response.GetField("winner").n;
 			if (battleResult.bzo == 2) {
-				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-					Battle.psr.bby();
+				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+					Battle.Instance.bby();
 					return;
 				}
 			}
@@ -183,11 +183,11 @@ namespace TWPacket {
 			CommonPacket.ParseBattleResult (reward, battleResult);
 			// The daily squad clear counts only when winner is 1 and pwr is set.
 			if (battleResult.bzo == 1) {
-				if (Battle.psr.axi.pwr == true) 
+				if (Battle.Instance.axi.pwr == true) 
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
 			
-			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+			Battle.Instance.SetBattleState(Battle.BATTLE_STATE.RESULT);
 			UserStat.MyStat.SetStatByJSON (response.GetField("user_goods_state"));
 		}
 	}
@@ -200,10 +200,10 @@ namespace TWPacket {
 
 		
 		public JSONObject MakePacket (JSONObject request, params object[] args) {
-			JSONObject aliveArray = JSONObjectPool.Get();
-			JSONObject deadArray = JSONObjectPool.Get();
-			JSONObject aliveFriendArray = JSONObjectPool.Get();
-			JSONObject deadFriendArray = JSONObjectPool.Get();
+			JSONObject aliveArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject deadArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject aliveFriendArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject deadFriendArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 			
@@ -213,17 +213,17 @@ namespace TWPacket {
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 				request.SetField ("giveup", 1);
 				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				request.SetField ("cleared_wave", Battle.psr.psk);
+				request.SetField ("cleared_wave", Battle.Instance.psk);
 			} else {
 				request.SetField ("giveup", 0);
 				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.SetField ("cleared_wave", Battle.psr.psk+1);
+					request.SetField ("cleared_wave", Battle.Instance.psk+1);
 				} else {
-					request.SetField ("cleared_wave", Battle.psr.psk);
+					request.SetField ("cleared_wave", Battle.Instance.psk);
 				}
 				
-				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
+				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
 					if (slot.pxu == null)
 						continue;
 					
@@ -242,9 +242,9 @@ namespace TWPacket {
 				}
 			}
 			
-			JSONObject bonusArray = JSONObjectPool.Get();
+			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			
-			foreach (BattleLoot loot in Battle.psr.psi) {
+			foreach (BattleLoot loot in Battle.Instance.loots) {
 				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
 					if (loot.pwj == false && loot.bym > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
@@ -268,12 +268,12 @@ namespace TWPacket {
 		}
 		
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
-			BattleResult battleResult = Battle.psr.axw;
+			BattleResult battleResult = Battle.Instance.battleResult;
 			
 			battleResult.bzo = (int)response.GetField("winner").n;
 			if (battleResult.bzo == 2) {
-				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-					Battle.psr.bby();
+				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+					Battle.Instance.bby();
 					return;
 				}
 			}
@@ -281,11 +281,11 @@ namespace TWPacket {
 			JSONObject reward = response.GetField("reward");
 			CommonPacket.ParseBattleResult (reward, battleResult);
 			if (battleResult.bzo == 1) {
-				if (Battle.psr.axi.pwr == true) 
+				if (Battle.Instance.axi.pwr == true) 
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
 			
-			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+			Battle.Instance.SetBattleState(Battle.BATTLE_STATE.RESULT);
 			UserStat.MyStat.SetStatByJSON (response.GetField("user_goods_state"));
 		}
 	}
@@ -299,10 +299,10 @@ namespace TWPacket {
 
 
 		public JSONObject MakePacket (JSONObject request, params object[] args) {
-			JSONObject aliveArray = JSONObjectPool.Get();
-			JSONObject deadArray = JSONObjectPool.Get();
-			JSONObject aliveFriendArray = JSONObjectPool.Get();
-			JSONObject deadFriendArray = JSONObjectPool.Get();
+			JSONObject aliveArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject deadArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject aliveFriendArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject deadFriendArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 			
@@ -311,17 +311,17 @@ namespace TWPacket {
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 				request.SetField ("giveup", 1);
 				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				request.SetField ("cleared_wave", Battle.psr.psk);
+				request.SetField ("cleared_wave", Battle.Instance.psk);
 			} else {
 				request.SetField ("giveup", 0);
 				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.SetField ("cleared_wave", Battle.psr.psk+1);
+					request.SetField ("cleared_wave", Battle.Instance.psk+1);
 				} else {
-					request.SetField ("cleared_wave", Battle.psr.psk);
+					request.SetField ("cleared_wave", Battle.Instance.psk);
 				}
 				
-				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
+				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
 					if (slot.pxu == null)
 						continue;
 					
@@ -341,9 +341,9 @@ namespace TWPacket {
 			}
 			
 
-			JSONObject bonusArray = JSONObjectPool.Get();
+			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
-			foreach (BattleLoot loot in Battle.psr.psi) {
+			foreach (BattleLoot loot in Battle.Instance.loots) {
 				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
 					if (loot.pwj == false && loot.bym > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
@@ -367,12 +367,12 @@ namespace TWPacket {
 			return request;
 		}
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
-			BattleResult battleResult = Battle.psr.axw;
+			BattleResult battleResult = Battle.Instance.battleResult;
 			
 			battleResult.bzo = (int)response.GetField("winner").n;
 			if (battleResult.bzo == 2) {
-				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-					Battle.psr.bby();
+				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+					Battle.Instance.bby();
 					return;
 				}
 			}
@@ -390,10 +390,10 @@ namespace TWPacket {
 			CommonPacket.ParseBattleResult (reward, battleResult);
 
 			if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) {
-				if (Battle.psr.axi.pwr == true)
+				if (Battle.Instance.axi.pwr == true)
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
-				Stage currentStage = Battle.psr.CurrentStage;
+				Stage currentStage = Battle.Instance.CurrentStage;
                 if (currentStage.category == Dungeon.DUNGEON_CATEGORY.NORMAL)
 				{
 					// Dungeons are queued only on the first clear of a NORMAL stage. IDs below 7,
@@ -401,30 +401,30 @@ namespace TWPacket {
 					// 7, clearing 17 queues 21, and clearing 7 or 27 queues nothing.
 					if (currentStage.ClearStage == false)
 					{
-						if (Battle.psr.CurrentDungeon.ID < 7
-							|| (Battle.psr.CurrentDungeon.ID >= 11 && Battle.psr.CurrentDungeon.ID < 17)
-							|| (Battle.psr.CurrentDungeon.ID >= 21 && Battle.psr.CurrentDungeon.ID < 27))
+						if (Battle.Instance.CurrentDungeon.ID < 7
+							|| (Battle.Instance.CurrentDungeon.ID >= 11 && Battle.Instance.CurrentDungeon.ID < 17)
+							|| (Battle.Instance.CurrentDungeon.ID >= 21 && Battle.Instance.CurrentDungeon.ID < 27))
 						{
-							Game.dungeonSet.dmp.Enqueue(Battle.psr.CurrentDungeon.ID + 1);
+							Game.dungeonSet.dmp.Enqueue(Battle.Instance.CurrentDungeon.ID + 1);
 						}
-						if (Battle.psr.CurrentDungeon.ID == 17)
+						if (Battle.Instance.CurrentDungeon.ID == 17)
 							Game.dungeonSet.dmp.Enqueue(21);
 
 						// The daily dungeon clear achievements fire only for IDs 7, 17 and 27, one
 						// for each range.
-						if (Battle.psr.CurrentDungeon.ID <= 7)
+						if (Battle.Instance.CurrentDungeon.ID <= 7)
 						{
-							if (Battle.psr.CurrentDungeon.ID == 7)
+							if (Battle.Instance.CurrentDungeon.ID == 7)
 								AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_01, 1);
 						}
-						else if (Battle.psr.CurrentDungeon.ID >= 11 && Battle.psr.CurrentDungeon.ID < 20)
+						else if (Battle.Instance.CurrentDungeon.ID >= 11 && Battle.Instance.CurrentDungeon.ID < 20)
 						{
-							if (Battle.psr.CurrentDungeon.ID == 17)
+							if (Battle.Instance.CurrentDungeon.ID == 17)
 								AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_02, 1);
 						}
-						else if (Battle.psr.CurrentDungeon.ID >= 21 && Battle.psr.CurrentDungeon.ID < 30)
+						else if (Battle.Instance.CurrentDungeon.ID >= 21 && Battle.Instance.CurrentDungeon.ID < 30)
 						{
-							if (Battle.psr.CurrentDungeon.ID == 27)
+							if (Battle.Instance.CurrentDungeon.ID == 27)
 								AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_03, 1);
 						}
 					}
@@ -434,7 +434,7 @@ namespace TWPacket {
 					currentStage.ClearStar = battleResult.bzp;
 			}
 			
-			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+			Battle.Instance.SetBattleState(Battle.BATTLE_STATE.RESULT);
 
 			// open = 1 sets the refresh flag. Nothing here clears it, so a later battle without an
 			// opening leaves it set.
@@ -479,17 +479,17 @@ namespace TWPacket {
 		/// skipped. The rest are queued in list order.
 		/// </summary>
 		private void ParseMasterReward (JSONObject masterList) {
-			Battle.psr.axw.bzt.Clear ();
+			Battle.Instance.battleResult.bzt.Clear ();
 			if (masterList != null) {
 				for(int index = 0; index < masterList.Count; ++index) {
 					JSONObject masterItem = masterList[index];
 					if (masterItem is JSONObject && (int)masterItem.type != 0) {
 						if (masterItem.HasField("unit_id")) {
 							MasterRewardInfo rewardInfo = new MasterRewardInfo();
-							rewardInfo.bzi = masterItem.GetField("unit_id").n;
+							rewardInfo.UnitID = masterItem.GetField("unit_id").n;
 							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
 							rewardInfo.bzk = (int)masterItem.GetField("qty").n;
-							Battle.psr.axw.bzt.Enqueue(rewardInfo);
+							Battle.Instance.battleResult.bzt.Enqueue(rewardInfo);
 						}
 					}
 				}
@@ -524,7 +524,7 @@ namespace TWPacket {
 			return request;
 		}
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
-			BattleResult battleResult = Battle.psr.axw;
+			BattleResult battleResult = Battle.Instance.battleResult;
 
 			battleResult.bzo = (int)response.GetField("winner").n;
 			// Daily play counts for every reply. A win or loss is added only when winner equals
@@ -539,7 +539,7 @@ namespace TWPacket {
 			battleResult.bzv.cbt = (int)response.GetField("add_pvp_score").n;
 			battleResult.bzv.cbu = (int)response.GetField("add_honor_point").n;
 
-			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+			Battle.Instance.SetBattleState(Battle.BATTLE_STATE.RESULT);
 			UserStat.MyStat.SetStatByJSON (response.GetField("user_goods_state"));
 		}
 	}
@@ -554,32 +554,32 @@ namespace TWPacket {
 		
 		
 		public JSONObject MakePacket (JSONObject request, params object[] args) {
-			JSONObject aliveArray = JSONObjectPool.Get();
-			JSONObject deadArray = JSONObjectPool.Get();
-			JSONObject aliveFriendArray = JSONObjectPool.Get();
-			JSONObject deadFriendArray = JSONObjectPool.Get();
+			JSONObject aliveArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject deadArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject aliveFriendArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
+			JSONObject deadFriendArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)(int)args[1];
 			
 			request.SetField ("stage_id", (int)args[0]);
 			// These two values change while the request is built, before any reply arrives, and
 			// nothing here resets them.
-			Battle.psr.axw.bzr = false;
+			Battle.Instance.battleResult.bzr = false;
 			GeneralData.GetGeneralData().isSecretDungeonShortCut = true;
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 				request.SetField ("giveup", 1);
 				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				request.SetField ("cleared_wave", Battle.psr.psk);
+				request.SetField ("cleared_wave", Battle.Instance.psk);
 			} else {
 				request.SetField ("giveup", 0);
 				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.SetField ("cleared_wave", Battle.psr.psk + 1);
+					request.SetField ("cleared_wave", Battle.Instance.psk + 1);
 				} else {
-					request.SetField ("cleared_wave", Battle.psr.psk);
+					request.SetField ("cleared_wave", Battle.Instance.psk);
 				}
 				
-				foreach(BattleSquadSlot slot in Battle.psr.axi.ceo) {
+				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
 					if (slot.pxu == null)
 						continue;
 					
@@ -598,9 +598,9 @@ namespace TWPacket {
 				}
 			}
 			
-			JSONObject bonusArray = JSONObjectPool.Get();
+			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			
-			foreach (BattleLoot loot in Battle.psr.psi) {
+			foreach (BattleLoot loot in Battle.Instance.loots) {
 				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
 					if (loot.pwj == false && loot.bym > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
@@ -623,12 +623,12 @@ namespace TWPacket {
 			return request;
 		}
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
-			BattleResult battleResult = Battle.psr.axw;
+			BattleResult battleResult = Battle.Instance.battleResult;
 			
 			battleResult.bzo = (int)response.GetField("winner").n;
 			if (battleResult.bzo == 2) {
-				if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-					Battle.psr.bby();
+				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
+					Battle.Instance.bby();
 					return;
 				}
 			}
@@ -636,8 +636,8 @@ namespace TWPacket {
 			// When psv equals this user's id, only dmn is updated, and only if its dmy matches
 			// psu. Otherwise the first dmo entry whose dmx equals psv is updated and the search
 			// stops there.
-			if (Battle.psr.psv == UserStat.MyStat.Userid) {
-				if(Game.dungeonSet.dmn.dmy == Battle.psr.psu)
+			if (Battle.Instance.psv == UserStat.MyStat.Userid) {
+				if(Game.dungeonSet.dmn.dmy == Battle.Instance.psu)
 				{
 					Game.dungeonSet.dmn.dne = true;
 					Game.dungeonSet.dmn.dnd = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
@@ -646,7 +646,7 @@ namespace TWPacket {
 				
 			} else {
 				foreach(SecretStageInfo stageInfo in Game.dungeonSet.dmo) {
-					if(stageInfo.dmx == Battle.psr.psv)
+					if(stageInfo.dmx == Battle.Instance.psv)
 					{
 						stageInfo.dne = true;
 						stageInfo.dnd = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
@@ -663,16 +663,16 @@ namespace TWPacket {
 			int userExp = (int)reward.GetField("user_exp").n;
 			CommonPacket.ParseBattleResult (reward, battleResult);
 			if (battleResult.bzo == 1) {
-				if (Battle.psr.axi.pwr == true)
+				if (Battle.Instance.axi.pwr == true)
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
 				// The daily secret dungeon clear counts only when psv equals this user's own id.
-				if (UserStat.MyStat.Userid == Battle.psr.psv) {
+				if (UserStat.MyStat.Userid == Battle.Instance.psv) {
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SecretDungeonClear, 1);
 				}
 			}
 			
-			Battle.psr.bai (Battle.BATTLE_STATE.RESULT);
+			Battle.Instance.SetBattleState(Battle.BATTLE_STATE.RESULT);
 			
 			UserStat userStat = UserStat.MyStat;
 			bool isLevelUp = (int)response.GetField("level_up").n == 1;
@@ -691,17 +691,17 @@ namespace TWPacket {
 		}
 		
 		private void ParseMasterReward (JSONObject masterList) {
-			Battle.psr.axw.bzt.Clear ();
+			Battle.Instance.battleResult.bzt.Clear ();
 			if (masterList != null) {
 				for(int index = 0; index < masterList.Count; ++index) {
 					JSONObject masterItem = masterList[index];
 					if (masterItem is JSONObject && (int)masterItem.type != 0) {
 						if (masterItem.HasField("unit_id")) {
 							MasterRewardInfo rewardInfo = new MasterRewardInfo();
-							rewardInfo.bzi = masterItem.GetField("unit_id").n;
+							rewardInfo.UnitID = masterItem.GetField("unit_id").n;
 							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
 							rewardInfo.bzk = (int)masterItem.GetField("qty").n;
-							Battle.psr.axw.bzt.Enqueue(rewardInfo);
+							Battle.Instance.battleResult.bzt.Enqueue(rewardInfo);
 						}
 					}
 				}

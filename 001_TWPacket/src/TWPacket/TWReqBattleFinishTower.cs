@@ -18,13 +18,13 @@ namespace TWPacket
 			Battle.BATTLE_RESULT_STATE result = (Battle.BATTLE_RESULT_STATE)_arg[1];
 
 			// Cleared before the request goes out. The response below does not set it back.
-			Battle.inst.result.isClear = false;
+			Battle.Instance.battleResult.isClear = false;
 
 			_in.AddField( "stage_id", (int)_arg[0] );
 			_in.AddField( "floor", (int)_arg[2] );
 			
 			// A forfeit always reports winner 2 and sends the three unit lists empty.
-			if( result == Battle.BATTLE_RESULT_STATE.FORFEIT ) // stage GiveUp
+			if( result == Battle.BATTLE_RESULT_STATE.GIVEUP ) // stage GiveUp
 			{
 				_in.AddField( "giveup", 1 );
 				_in.AddField( "winner", 2 );
@@ -34,7 +34,7 @@ namespace TWPacket
 				_in.AddField( "giveup", 0 );
 				_in.AddField( "winner", (int)result );
 				
-				foreach( BattleSquadSlot squad in Battle.inst.squads.formations )
+				foreach( BattleSquadSlot squad in Battle.Instance.squads.formations )
 				{
 					if( squad.ownerUnit != null )
 					{
@@ -55,7 +55,7 @@ namespace TWPacket
 			}
 
 			//보너스
-			foreach( BattleLoot loot in Battle.inst.loots )
+			foreach( BattleLoot loot in Battle.Instance.loots )
 			{
 				// Only unit drops that were picked up and have a positive count are reported as
 				// bonus loot.
@@ -85,7 +85,7 @@ namespace TWPacket
 		
 		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
-			BattleResult result = Battle.inst.result;
+			BattleResult result = Battle.Instance.battleResult;
 			
 			JSONObject reward = _json.GetField("reward");
 			// user_exp is treated as a gain and added to the local Exp below, not used as the new
@@ -112,7 +112,7 @@ namespace TWPacket
 				}
 			}
 			
-			Battle.inst.SetState( Battle.BATTLE_STATE.RESULT );
+			Battle.Instance.SetBattleState( Battle.BATTLE_STATE.RESULT );
 			
 			UserStat stat = UserStat.MyStat;
 			

@@ -12,7 +12,7 @@ namespace TWPacket
 		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
-			_in.AddField( "boss_index", Battle.inst.CurrentBossRaidItem.index );
+			_in.AddField( "boss_index", Battle.Instance.CurrentBossRaidItem.index );
 			
 			return _in;
 		}
@@ -28,7 +28,7 @@ namespace TWPacket
 			Battle.ui.UpdateBattleEnemyInfos();
 			
 			// One try is subtracted locally here. The count is not read from the reply.
-			GeneralData.GetGeneralData().worldbossInfo.useCount--;
+			GeneralData.GetGeneralData().worldbossInfo.tryRemaining--;
 		}
 	}
 
@@ -155,10 +155,10 @@ namespace TWPacket
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
 			
-			_in.AddField( "pvp_user_id", Battle.inst.pvpTargetUserID );
+			_in.AddField( "pvp_user_id", Battle.Instance.pvpTargetUserID );
 			// pvp_revenge_try is 1 exactly when a nonzero revenge index is set.
-			_in.AddField( "pvp_revenge_try", (Battle.inst.pvpRevengerIndex != 0? 1:0) );
-			_in.AddField( "pvp_revenge_index", Battle.inst.pvpRevengerIndex );
+			_in.AddField( "pvp_revenge_try", (Battle.Instance.pvpRevengerIndex != 0? 1:0) );
+			_in.AddField( "pvp_revenge_index", Battle.Instance.pvpRevengerIndex );
 			
 			return _in;
 		}
@@ -176,7 +176,7 @@ namespace TWPacket
 			
 			// The opponent name comes from the first entry of battle_enemy, so that array must not
 			// be empty.
-			Battle.inst.pvpTargetName = enemy[0].GetField("name").str;
+			Battle.Instance.pvpTargetName = enemy[0].GetField("name").str;
 			
 			// BP spent is the drop across the stat update, and a rise is ignored.
 			int prevBP = UserStat.MyStat.BP;
@@ -204,7 +204,7 @@ namespace TWPacket
 		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			// The scenario uses the stage id that the server returns.
-			Battle.inst.SetStageScenario( (int)_json.GetField( "stage_id" ).i );
+			Battle.Instance.SetStageScenario( (int)_json.GetField( "stage_id" ).i );
 			
 			JSONObject enemy = _json.GetField( "battle_enemy" );
 			JSONObject reward = _json.GetField( "battle_reward" );
@@ -241,10 +241,10 @@ namespace TWPacket
 			
 			// The highest tower floor reached is raised locally before the server answers. It is
 			// never lowered here.
-			if( Battle.inst.CurrentTowerFloor > UserStat.MyStat.MineFloor )
+			if( Battle.Instance.CurrentTowerFloor > UserStat.MyStat.MineFloor )
 			{
-				UserStat.MyStat.MineStageID = Battle.inst.CurrentStage.stage_id;
-				UserStat.MyStat.MineFloor = Battle.inst.CurrentTowerFloor;
+				UserStat.MyStat.MineStageID = Battle.Instance.CurrentStage.stage_id;
+				UserStat.MyStat.MineFloor = Battle.Instance.CurrentTowerFloor;
 			}
 			
 			return _in;

@@ -37,7 +37,7 @@ namespace TWPacket
                 oInfo.blockType = (BlockAccountInfo.BLOCK_TYPE)(int)values.GetField("block_type").n;
                 oInfo.blockReason = (BlockAccountInfo.BLOCK_REASON)(int)values.GetField("block_reason").n;
                 oInfo.blockStartTime = Util.ConvertServerTime(values.GetField("start_date").d);
-                oInfo.blockEndTime = Util.ConvertServerTime(values.GetField("end_date").d);
+                oInfo.BlockEndTime = Util.ConvertServerTime(values.GetField("end_date").d);
 
                 PlayerInfo.BlockAccountInfoList.Add(oInfo);
             }

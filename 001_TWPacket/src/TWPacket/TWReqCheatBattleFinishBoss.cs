@@ -12,10 +12,10 @@ namespace TWPacket {
 			request.SetField("stage_id", (int) args[0]);
 			// A give-up is reported to the server as a loss with the giveup flag set, never as its
 			// own winner value.
-			if (resultState == Battle.BATTLE_RESULT_STATE.GIVE_UP)
+			if (resultState == Battle.BATTLE_RESULT_STATE.GIVEUP)
 			{
 				request.SetField("giveup", 1);
-				request.SetField("winner", (int) Battle.BATTLE_RESULT_STATE.GAME_OVER);
+				request.SetField("winner", (int) Battle.BATTLE_RESULT_STATE.LOSE);
 			}
 			else
 			{
@@ -25,20 +25,20 @@ namespace TWPacket {
 			request.SetField("score", UserStat.MyStat.BossScore);
 			// A win reports one wave past a loss, e.g. psk 3 sends 5 on a win and 4 otherwise.
 			if (resultState == Battle.BATTLE_RESULT_STATE.WIN)
-				request.SetField("last_wave", Battle.psr.psk + 2);
+				request.SetField("last_wave", Battle.Instance.psk + 2);
 			else
-				request.SetField("last_wave", Battle.psr.psk + 1);
+				request.SetField("last_wave", Battle.Instance.psk + 1);
 			return request;
 		}
 
 		public void DealByServerRet(JSONObject response, TWNetResult result) {
 			// A give-up skips score, rewards and results entirely.
-			if (Battle.psr.axn == Battle.BATTLE_RESULT_STATE.GIVE_UP)
+			if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP)
 			{
-				Battle.psr.bby();
+				Battle.Instance.bby();
 				return;
 			}
-			BossRaidItem bossRaidItem = Battle.psr.CurrentBossRaidItem;
+			BossRaidItem bossRaidItem = Battle.Instance.CurrentBossRaidItem;
 			// Score and wave are read back from the sent request, not the response.
 			JSONObject reqData = result.reqPacket.GetField("reqdata");
 			int score = (int) reqData.GetField("score").n;
@@ -47,13 +47,13 @@ namespace TWPacket {
 			if (bossRaidItem.qad < score)
 				bossRaidItem.qad = score;
 			JSONObject reward = response.GetField("reward");
-			Battle.psr.axw.bzv.cce();
-			CommonPacket.ParseBattleDrop(reward, Battle.psr.axw);
+			Battle.Instance.battleResult.bzv.cce();
+			CommonPacket.ParseBattleDrop(reward, Battle.Instance.battleResult);
 			// Results, achievement and currency refresh run after a two-second delay.
 			GameUI.Instance.DelayedAction(delegate {
-				Battle.psr.bai(Battle.BATTLE_STATE.FINISH);
-				Battle.psr.bbk(false);
-				Battle.psr.axw.cac(response, lastWave, score);
+				Battle.Instance.SetBattleState(Battle.BATTLE_STATE.FINISH);
+				Battle.Instance.bbk(false);
+				Battle.Instance.battleResult.cac(response, lastWave, score);
 				AchievementManager.ReceiveAchievementRequest( GarsaTo.Achievement.PURPOSE_TYPE.BOSS_RAID_PLAY, 1);
 				UserStat.MyStat.SetStatByJSON( response.GetField("user_goods_state"));
 			}, 2f);

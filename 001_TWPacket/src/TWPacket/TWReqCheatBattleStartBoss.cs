@@ -8,7 +8,7 @@ namespace TWPacket {
 		public JSONObject MakePacket(JSONObject request,params object[] args) {
 			request.SetField("stage_id", (int) args[0]);
 			// The boss index comes from the current raid item, so it must be set before sending.
-			request.SetField("boss_index", Battle.psr.CurrentBossRaidItem.qab);
+			request.SetField("boss_index", Battle.Instance.CurrentBossRaidItem.qab);
 
 			return request;
 		}
@@ -22,7 +22,7 @@ namespace TWPacket {
 			Battle.awq.auz();
 
 			// One raid ticket is spent locally only once the enemies and rewards are loaded.
-			GeneralData.GetGeneralData().worldbossInfo.efi--;
+			GeneralData.GetGeneralData().worldbossInfo.tryRemaining--;
 		}
 
 	}

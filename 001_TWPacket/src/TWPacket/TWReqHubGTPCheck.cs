@@ -64,12 +64,12 @@ namespace TWPacket
 
         void SetAccountInfo(JSONObject refJSONObject, ref AccountInfo accountInfo)
         {
-            accountInfo.gtd = (int)refJSONObject.GetField("user_level").n;
+            accountInfo.Lv = (int)refJSONObject.GetField("user_level").n;
             // The crystal total is crystal_free plus crystal_cash, e.g. 500 + 100 = 600. Each part
             // is cast to int before adding.
-            accountInfo.gtf = (int)refJSONObject.GetField("crystal_free").n + (int)refJSONObject.GetField("crystal_cash").n;
-            accountInfo.gte = (int)refJSONObject.GetField("gold").n;
-            accountInfo.gtg = (int)refJSONObject.GetField("total_unit_count").n;
+            accountInfo.MaxSpeed = (int)refJSONObject.GetField("crystal_free").n + (int)refJSONObject.GetField("crystal_cash").n;
+            accountInfo.PaidGreenPass = (int)refJSONObject.GetField("gold").n;
+            accountInfo.MaxRound = (int)refJSONObject.GetField("total_unit_count").n;
         }
     }
 }

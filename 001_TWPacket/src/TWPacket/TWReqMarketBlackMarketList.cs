@@ -85,9 +85,9 @@ namespace TWPacket
             // overload then receives each goods entry.
             Game.balckMarketInfoList.cnr();
 
-            Game.balckMarketInfoList.pzm = heroLevel;
+            Game.balckMarketInfoList.familiarity = heroLevel;
             Game.balckMarketInfoList.pzn = refreshCount;
-            Game.balckMarketInfoList.pzo = refreshTime;
+            Game.balckMarketInfoList.nextRefreshTime = refreshTime;
             Game.balckMarketInfoList.pzp = goodsCount;
 
             JSONObject goodsList;
@@ -124,45 +124,45 @@ namespace TWPacket
                         goods.col();
 
                         goods.pzr = (int)temp.GetField("goods_id").n;
-                        goods.pzt = (int)temp.GetField("goods_price").n;
-                        goods.pzs = (TWGoodsType.Type)(int)temp.GetField("goods_type").n;
+                        goods.displayGold = (int)temp.GetField("goods_price").n;
+                        goods.goodsType = (TWGoodsType.Type)(int)temp.GetField("goods_type").n;
                         // Only goods_bought equal to 1 counts as bought.
                         goods.pzu = (int)temp.GetField("goods_bought").n == 1 ? true : false;
 
                         JSONObject detatilJo;
                         detatilJo = temp.GetField("goods_detail");
                         // Types outside these six keep only id, price, type and bought flag.
-                        if (goods.pzs == TWGoodsType.Type.UNIT)
+                        if (goods.goodsType == TWGoodsType.Type.UNIT)
                         {
                             TWUnitInstance unitInstance = null;
                             CommonPacket.ParseUnit(detatilJo, ref unitInstance, Game.equipmentInstanceDic);
-                            goods.pzw = unitInstance;
+                            goods.unit = unitInstance;
                         }
-                        else if (goods.pzs == TWGoodsType.Type.EQUIPMENT)
+                        else if (goods.goodsType == TWGoodsType.Type.EQUIPMENT)
                         {
                             TWEquipmentInstance equipmentInstance = null;
                             CommonPacket.ParseEquipment(detatilJo, ref equipmentInstance, null);
                             goods.pzv = equipmentInstance;
                         }
-                        else if (goods.pzs == TWGoodsType.Type.JEWEL)
+                        else if (goods.goodsType == TWGoodsType.Type.JEWEL)
                         {
                             TWJewelInstance jewelInstance = null;
                             CommonPacket.ParseJewel(detatilJo, ref jewelInstance);
                             goods.pzx = jewelInstance;
                         }
-                        else if (goods.pzs == TWGoodsType.Type.UNIT_TICKET)
+                        else if (goods.goodsType == TWGoodsType.Type.UNIT_TICKET)
                         {
                             TWUnitTicketInstance instance = null;
                             CommonPacket.ParseUnitTicket(detatilJo, ref instance);
                             goods.pzy = instance;
                         }
-                        else if (goods.pzs == TWGoodsType.Type.EQUIPMENT_TICKET)
+                        else if (goods.goodsType == TWGoodsType.Type.EQUIPMENT_TICKET)
                         {
                             TWEquipmentTicketInstance instance = null;
                             CommonPacket.ParseEquipmentTicket(detatilJo, ref instance);
                             goods.qaa = instance;
                         }
-                        else if (goods.pzs == TWGoodsType.Type.JEWEL_TICKET)
+                        else if (goods.goodsType == TWGoodsType.Type.JEWEL_TICKET)
                         {
                             TWJewelTicketInstance instance = null;
                             CommonPacket.ParseJewelTicket(detatilJo, ref instance);

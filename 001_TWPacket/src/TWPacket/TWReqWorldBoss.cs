@@ -22,10 +22,10 @@ namespace TWPacket
 				// Remaining tries equal the maximum minus the tries already used. With a maximum
 				// of 3 and try_count 1 that leaves 2. If the field is absent, the full maximum is
 				// assumed.
-				GeneralData.GetGeneralData().worldbossInfo.useCount =
+				GeneralData.GetGeneralData().worldbossInfo.tryRemaining =
 					GeneralData.GetGeneralData().world_boss_max_try_count- (int)_json.GetField( "try_count" ).i;
 			} else {
-				GeneralData.GetGeneralData().worldbossInfo.useCount = GeneralData.GetGeneralData().world_boss_max_try_count;
+				GeneralData.GetGeneralData().worldbossInfo.tryRemaining = GeneralData.GetGeneralData().world_boss_max_try_count;
 			}
 			
 			JSONObject _boss_state = _json.GetField( "boss_state" );
@@ -196,10 +196,10 @@ namespace TWPacket
 			}
 
 			if( _json.HasField( "try_count" ) ) {
-				GeneralData.GetGeneralData().worldbossInfo.useCount =
+				GeneralData.GetGeneralData().worldbossInfo.tryRemaining =
 					GeneralData.GetGeneralData().world_boss_max_try_count- (int)_json.GetField( "try_count" ).i;
 			} else {
-				GeneralData.GetGeneralData().worldbossInfo.useCount = GeneralData.GetGeneralData().world_boss_max_try_count;
+				GeneralData.GetGeneralData().worldbossInfo.tryRemaining = GeneralData.GetGeneralData().world_boss_max_try_count;
 			}
 			// The check day is taken from the server's time zone date.
 			GeneralData.GetGeneralData().worldbossInfo.lastCheckDayOfYear = TWNetwork.LocalServerDateTimeWithTimeZone.DayOfYear;

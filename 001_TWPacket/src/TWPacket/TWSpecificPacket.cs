@@ -14,7 +14,7 @@ namespace TWPacket
         public void DealByServerRet(JSONObject a, TWNetResult b)
         {
             UserStat.MyStat.Crystal -= GeneralData.GetGeneralData().BattleContinueCost;
-            Battle.psr.bai(Battle.BATTLE_STATE.Continue);
+            Battle.Instance.SetBattleState(Battle.BATTLE_STATE.Continue);
         }
     }
 

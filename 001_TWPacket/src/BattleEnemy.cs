@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// One enemy wave of the stage (Game.BEnemy / Game.TOTEnemy), filled by CommonPacket.ParseWaveList
+/// from the battle-start answer. The unit infos come from one shared store that is emptied before
+/// every parse.
+/// </summary>
+public class BattleEnemy
+{
+    private static List<BattleEnemyUnitInfo> s_unitInfos = new List<BattleEnemyUnitInfo>();
+    private static int s_usedUnitInfos = 0;
+
+    public int wave_id;
+    public List<BattleEnemyUnitInfo> list = new List<BattleEnemyUnitInfo>();
+
+    public void InitBEnemy()
+    {
+        wave_id = 0;
+        list.Clear();
+    }
+
+    public static void manager_clearList()
+    {
+        for (int i = 0; i < s_usedUnitInfos; ++i)
+        {
+            s_unitInfos[i].Clear();
+        }
+        s_usedUnitInfos = 0;
+    }
+
+    public BattleEnemyUnitInfo manager_getInstance()
+    {
+        if (s_usedUnitInfos == s_unitInfos.Count)
+        {
+            s_unitInfos.Add(new BattleEnemyUnitInfo());
+        }
+        return s_unitInfos[s_usedUnitInfos++];
+    }
+
+    public void inventory_clear()
+    {
+        list.Clear();
+    }
+
+    public void AddUnitInfo(BattleEnemyUnitInfo info)
+    {
+        list.Add(info);
+    }
+}

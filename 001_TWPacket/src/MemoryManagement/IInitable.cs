@@ -1,0 +1,8 @@
+namespace MemoryManagement
+{
+    /// <summary>An object a pool prepares when it hands it out.</summary>
+    public interface IInitable
+    {
+        void OnInit();
+    }
+}

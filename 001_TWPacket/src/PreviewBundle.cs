@@ -1,0 +1,6 @@
+using System;
+using UnityEngine;
+
+public class PreviewBundle : BattleBundle
+{
+}

@@ -1,0 +1,152 @@
+// Stands in for the game's server: the small in-memory account made at login (user, goods, heroes, party,
+// dungeon progress, tutorials, attendance, push settings) and its JSON as the client's replies read it.
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public class Account
+	{
+		public const int MaxActionPoint = 30;
+		public const int MaxBattlePoint = 5;
+		public const int PartyCount = 10;
+		public const int PartySize = 5;
+
+		public long UserId;
+		public string Sid;
+		public string PlatformUid;
+		public string Did;
+		public string Nickname;
+		public string Country;
+		public string Language;
+		public DateTime Created = DateTime.UtcNow;
+		public DateTime LastLogin = DateTime.UtcNow;
+
+		public int Exp;
+		public int Gold = 10000;
+		public int CrystalFree = 100;
+		public int CrystalCash;
+		public int Diamond;
+		public int Star;
+		public int ActionPoint = MaxActionPoint;
+		public int BattlePoint = MaxBattlePoint;
+		public int EFarmingPoint = 5;
+		public int JFarmingPoint = 5;
+		public int FriendPoint;
+		public int HonorsPoint;
+		public DateTime LastEnergyUpdate = DateTime.UtcNow;
+
+		public int UnitSlots = 50;
+		public int EquipmentSlots = 50;
+		public int FriendSlots = 20;
+		public long NextUnitId;
+
+		public readonly List<AccountUnit> Units = new List<AccountUnit>();
+		/// <summary>Party id → unit ids by slot (0 = empty).</summary>
+		public readonly SortedDictionary<int, long[]> Parties = new SortedDictionary<int, long[]>();
+		/// <summary>Cleared stage id → best star count.</summary>
+		public readonly SortedDictionary<int, int> StageStars = new SortedDictionary<int, int>();
+		/// <summary>Tutorial rsc id → action count (1 = done).</summary>
+		public readonly SortedDictionary<int, int> Tutorials = new SortedDictionary<int, int>();
+		public readonly List<long> Friends = new List<long>();
+
+		public int AttendanceCount;
+		/// <summary>Bit i set = beginner bonus i taken.</summary>
+		public int BeginnerBonusTaken;
+		public DateTime LastAttendanceDay = DateTime.MinValue;
+		public JsonObject PushSetting;
+
+		/// <summary>The stage of the battle begun and not yet finished (0 = none), and the gold it drops.</summary>
+		public int BattleStage;
+		public int BattleDropGold;
+		public long BattleFriend;
+
+		public int Level { get { return GameData.UserLevelFor(Exp); } }
+
+		public AccountUnit AddUnit(int rscId)
+		{
+			AccountUnit u = new AccountUnit();
+			u.Id = ++NextUnitId;
+			u.RscId = rscId;
+			Units.Add(u);
+			return u;
+		}
+
+		public AccountUnit FindUnit(long id)
+		{
+			return Units.Find(u => u.Id == id);
+		}
+
+		/// <summary>The leader shown to friends: the first unit of party 1, else the first unit.</summary>
+		public AccountUnit BossUnit
+		{
+			get
+			{
+				long[] first;
+				if (Parties.TryGetValue(1, out first) && FindUnit(first[0]) != null)
+					return FindUnit(first[0]);
+				return Units.Count > 0 ? Units[0] : null;
+			}
+		}
+
+		public JsonObject UserJson()
+		{
+			JsonObject o = new JsonObject();
+			o["user_id"] = UserId;
+			o["nickname"] = Nickname;
+			o["user_exp"] = Exp;
+			o["level"] = Level;
+			o["cur_unit_total_slot"] = UnitSlots;
+			o["cur_equipment_total_slot"] = EquipmentSlots;
+			o["cur_frd_total_slot"] = FriendSlots;
+			o["appstore_review"] = 0;
+			o["reset_time"] = GameServer.DateText(DateTime.UtcNow.Date.AddDays(1));
+			AccountUnit boss = BossUnit;
+			o["boss_unit"] = boss != null ? boss.ToBossJson() : new JsonObject();
+			return o;
+		}
+
+		/// <summary>Goods as UserStat.SetStatByJSON reads them.</summary>
+		public JsonObject GoodsJson()
+		{
+			JsonObject o = new JsonObject();
+			o["crystal_free"] = CrystalFree;
+			o["crystal_cash"] = CrystalCash;
+			o["diamond"] = Diamond;
+			o["star"] = Star;
+			o["gold"] = Gold;
+			o["action_point"] = ActionPoint;
+			o["battle_point"] = BattlePoint;
+			o["efarming_point"] = EFarmingPoint;
+			o["jfarming_point"] = JFarmingPoint;
+			o["friend_point"] = FriendPoint;
+			o["honors_point"] = HonorsPoint;
+			o["gacha_vip"] = 0;
+			o["gacha_premium"] = 0;
+			string last = GameServer.DateText(LastEnergyUpdate);
+			o["last_energy_update_time"] = last;
+			o["last_bp_update_time"] = last;
+			o["last_efp_update_time"] = last;
+			o["last_jfp_update_time"] = last;
+			return o;
+		}
+
+		public JsonObject FriendJson()
+		{
+			JsonObject o = new JsonObject();
+			o["user_id"] = UserId;
+			o["level"] = Level;
+			o["platform_uid"] = 0;
+			o["facebook_uid"] = string.Empty;
+			o["nickname"] = Nickname;
+			o["last_login"] = GameServer.DateText(LastLogin);
+			o["last_help"] = GameServer.DateText(Created);
+			o["avatar_url"] = string.Empty;
+			o["group"] = 0;
+			AccountUnit boss = BossUnit;
+			o["boss_unit"] = boss != null ? boss.ToBossJson() : new JsonObject();
+			return o;
+		}
+	}
+}

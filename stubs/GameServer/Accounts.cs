@@ -1,0 +1,89 @@
+// Stands in for the game's server: the accounts it keeps in memory, found by user id or by the platform
+// uid the client logs in with. A new player gets the starter heroes in party 1, the first stage open and
+// the boot tutorials done; every player has the helper as a friend for the first battle.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+	public class Accounts
+	{
+		const long FirstUserId = 100001;
+
+		readonly GameData data;
+		readonly Dictionary<long, Account> byId = new Dictionary<long, Account>();
+		readonly Dictionary<string, Account> byPlatform = new Dictionary<string, Account>();
+		long nextUserId = FirstUserId;
+
+		/// <summary>The friend who lends a hero in battle.</summary>
+		public readonly Account Helper;
+
+		public Accounts(GameData data)
+		{
+			this.data = data;
+			Helper = Create("helper", string.Empty);
+			Helper.Nickname = "Helper";
+			Helper.Units.Clear();
+			Helper.Parties.Clear();
+			AccountUnit lent = Helper.AddUnit(GameData.FriendHero);
+			lent.Exp = GameData.UnitLevelExp[4];
+			Helper.Parties[1] = new long[] { lent.Id, 0, 0, 0, 0 };
+			Helper.Exp = GameData.UserLevelExp[4];
+		}
+
+		public Account Find(long userId)
+		{
+			Account a;
+			return byId.TryGetValue(userId, out a) ? a : null;
+		}
+
+		public Account FindByPlatform(string platformUid)
+		{
+			Account a;
+			return platformUid != null && byPlatform.TryGetValue(platformUid, out a) ? a : null;
+		}
+
+		/// <summary>The account of this platform uid, made on its first login; each login opens a new session.</summary>
+		public Account Login(string platformUid, string did)
+		{
+			Account a = FindByPlatform(platformUid);
+			if (a == null)
+			{
+				a = Create(platformUid, did);
+				a.Friends.Add(Helper.UserId);
+			}
+			a.Did = did;
+			a.Sid = Guid.NewGuid().ToString("N");
+			a.LastLogin = DateTime.UtcNow;
+			return a;
+		}
+
+		Account Create(string platformUid, string did)
+		{
+			Account a = new Account();
+			a.UserId = nextUserId++;
+			a.PlatformUid = platformUid;
+			a.Did = did;
+			a.Nickname = "Player" + a.UserId;
+			a.NextUnitId = a.UserId * 1000;
+
+			long[] party = new long[Account.PartySize];
+			for (int i = 0; i < GameData.StarterHeroes.Length; i++)
+			{
+				party[i] = a.AddUnit(GameData.StarterHeroes[i]).Id;
+			}
+			for (int id = 1; id <= Account.PartyCount; id++)
+			{
+				a.Parties[id] = id == 1 ? party : new long[Account.PartySize];
+			}
+			foreach (int tutorial in GameData.BootTutorials)
+			{
+				a.Tutorials[tutorial] = 1;
+			}
+			byId[a.UserId] = a;
+			if (platformUid != null)
+				byPlatform[platformUid] = a;
+			return a;
+		}
+	}
+}

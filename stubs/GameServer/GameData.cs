@@ -1,0 +1,224 @@
+// Stands in for the game's server: the game data (WtRSC) it serves over HTTP, in its plainest working form,
+// and the tables the request handlers compute from (heroes, the first dungeon, levels, the shop, the boot tutorials).
+using System.Collections.Generic;
+using System.IO;
+using GarsaTo;
+
+namespace GameServer
+{
+	public class GameData
+	{
+		/// <summary>Version named as "version" (and the other lists) in the GetRscVersion reply; the client downloads
+		/// {csv url}/{Version}/WtRSC.dat when it differs from the one it keeps.</summary>
+		public const int Version = 1;
+		public static readonly string[] ResourceNames = { "general", "dungeon", "jewel" };
+
+		/// <summary>Heroes the account starts with (unit rsc id → active skill id).</summary>
+		public static readonly int[] StarterHeroes = { 10001, 10002, 10003 };
+		/// <summary>The hero the helper friend lends in battle.</summary>
+		public const int FriendHero = 10004;
+		public const int FirstDungeon = 1;
+		/// <summary>Tutorials the boot checks (Prologue, BeforeMaxLevelBattle, MaxLevelBattle, AfterMaxLevelBattle) and
+		/// AutoBattle, which the tutorial-state reply clears on its own.</summary>
+		public static readonly int[] BootTutorials = { 1, 2, 3, 4, 701 };
+
+		/// <summary>Exp needed to reach level i+2 from level 1 (user), and per level (unit).</summary>
+		public static readonly int[] UserLevelExp = { 0, 30, 80, 150, 250, 400, 600, 850, 1150, 1500 };
+		public static readonly int[] UnitLevelExp = { 0, 20, 50, 90, 140, 200, 270, 350, 440, 540 };
+		public const int UnitMaxLevel = 10;
+
+		public readonly Dictionary<int, Unit> Units = new Dictionary<int, Unit>();
+		public readonly Dictionary<int, ActiveSkill> Skills = new Dictionary<int, ActiveSkill>();
+		public readonly Dictionary<int, Dungeon> Dungeons = new Dictionary<int, Dungeon>();
+		/// <summary>Waves of each stage: stage id → waves → enemy unit rsc ids.</summary>
+		public readonly Dictionary<int, int[][]> StageWaves = new Dictionary<int, int[][]>();
+		public readonly Dictionary<int, Tutorial> Tutorials = new Dictionary<int, Tutorial>();
+
+		public WtRSC Rsc { get; private set; }
+		public byte[] RscBytes { get; private set; }
+
+		public GameData()
+		{
+			AddHero(10001, "Knight", Unit.ClassType.Defense, 20001, "Shield Bash");
+			AddHero(10002, "Archer", Unit.ClassType.Attack, 20002, "Arrow Rain");
+			AddHero(10003, "Mage", Unit.ClassType.Attack, 20003, "Fire Ball");
+			AddHero(10004, "Priest", Unit.ClassType.Support, 20004, "Heal");
+			AddEnemy(30001, "Goblin");
+			AddEnemy(30002, "Orc");
+			AddEnemy(30003, "Goblin Chief");
+
+			Dungeon first = new Dungeon();
+			first.dungeonId = FirstDungeon;
+			first.category = Dungeon.DUNGEON_CATEGORY.NORMAL;
+			first.actIdx = 1;
+			first.opened = true;
+			first.stages = new List<Stage>();
+			AddStage(first, 101, 1, 3, 0, new[] { new[] { 30001, 30001 }, new[] { 30001, 30002 } });
+			AddStage(first, 102, 2, 3, 0, new[] { new[] { 30001, 30002 }, new[] { 30002, 30002 } });
+			AddStage(first, 103, 3, 4, 30003, new[] { new[] { 30002, 30002 }, new[] { 30001, 30003 } });
+			Dungeons.Add(first.dungeonId, first);
+
+			foreach (int id in BootTutorials)
+			{
+				Tutorial t = new Tutorial();
+				t.gold = id == 1 ? 1000 : 0;
+				Tutorials.Add(id, t);
+			}
+
+			Rsc = BuildRsc();
+			using (MemoryStream stream = new MemoryStream())
+			{
+				new WtRSCProtocol().Serialize(stream, Rsc);
+				RscBytes = stream.ToArray();
+			}
+		}
+
+		void AddHero(int id, string name, Unit.ClassType classType, int skillId, string skillName)
+		{
+			Unit u = NewUnit(id, name, Unit.PurposeType.HERO);
+			u.class_type = classType;
+			u.active_skill = skillId;
+			Units.Add(id, u);
+
+			ActiveSkill s = new ActiveSkill();
+			s.skillId = skillId;
+			s.__NAME = skillName;
+			s.description = skillName;
+			s.scopeId = 1;
+			Skills.Add(skillId, s);
+		}
+
+		void AddEnemy(int id, string name)
+		{
+			Units.Add(id, NewUnit(id, name, Unit.PurposeType.MONSTER));
+		}
+
+		static Unit NewUnit(int id, string name, Unit.PurposeType purpose)
+		{
+			Unit u = new Unit();
+			u.rsc_id = id;
+			u.tid = id;
+			u.name = name;
+			u.purpose_type = purpose;
+			u.img_id = id;
+			u.charImageID = id;
+			u.resource = id;
+			u.awaken_skills = new List<int>();
+			return u;
+		}
+
+		void AddStage(Dungeon d, int stageId, int index, int actionPoint, int boss, int[][] waves)
+		{
+			Stage s = new Stage();
+			s.stageId = stageId;
+			s.stage_idx = index;
+			s.category = d.category;
+			s.Opened = index == 1;
+			s.NewStage = index == 1;
+			s.adventure_point = actionPoint;
+			s.BossUnit = boss;
+			s.boss_icon_rsc = boss;
+			s.rewardType = (int)TWGoodsType.Type.GOLD;
+			s.rewardAmount = 100 * index;
+			d.stages.Add(s);
+			StageWaves.Add(stageId, waves);
+		}
+
+		WtRSC BuildRsc()
+		{
+			WtRSC rsc = new WtRSC();
+			rsc.__n4bf5122f344554c53bde2ebb = Version;
+			rsc.Protocols = new List<MetaInfo>();
+
+			UnitProtocol units = new UnitProtocol();
+			units.__n4bf5122f344554c53bde2ebb = Units;
+			rsc.Protocols.Add(units);
+
+			ActiveSkillProtocol skills = new ActiveSkillProtocol();
+			skills.Skills = Skills;
+			rsc.Protocols.Add(skills);
+
+			DungeonProtocol dungeons = new DungeonProtocol();
+			dungeons.Dungeons = Dungeons;
+			rsc.Protocols.Add(dungeons);
+
+			UserLevelProtocol userLevels = new UserLevelProtocol();
+			userLevels.__n4bf5122f344554c53bde2ebb = new List<UserLevel>();
+			for (int i = 0; i < UserLevelExp.Length; i++)
+			{
+				userLevels.__n4bf5122f344554c53bde2ebb.Add(new UserLevel());
+			}
+			rsc.Protocols.Add(userLevels);
+
+			UnitLevelProtocol unitLevels = new UnitLevelProtocol();
+			UnitLevel unitLevel = new UnitLevel();
+			unitLevel.level = new List<int>(UnitLevelExp);
+			unitLevels.__n4bf5122f344554c53bde2ebb = new List<UnitLevel> { unitLevel };
+			rsc.Protocols.Add(unitLevels);
+
+			ShopProtocol shops = new ShopProtocol();
+			Shop shop = new Shop();
+			shop.shopId = 1;
+			shop.currencyType = Shop.CurrencyType.DIA;
+			shop.goodsType_Type = (int)TWGoodsType.Type.GOLD;
+			shops.Shops = new List<Shop> { shop };
+			rsc.Protocols.Add(shops);
+
+			ShopDetailProtocol shopItems = new ShopDetailProtocol();
+			ShopItem item = new ShopItem();
+			item.id = 1;
+			item.type = (int)TWGoodsType.Type.GOLD;
+			item.count = 1000;
+			item.Amount = 10;
+			item.GoodsID = 1;
+			shopItems.Shops = new List<ShopItem> { item };
+			rsc.Protocols.Add(shopItems);
+
+			TutorialProtocol tutorials = new TutorialProtocol();
+			tutorials.__n4bf5122f344554c53bde2ebb = Tutorials;
+			rsc.Protocols.Add(tutorials);
+			return rsc;
+		}
+
+		/// <summary>The stage with this id in any dungeon, or null.</summary>
+		public Stage FindStage(int stageId, out Dungeon dungeon)
+		{
+			foreach (Dungeon d in Dungeons.Values)
+			{
+				foreach (Stage s in d.stages)
+				{
+					if (s.stageId == stageId)
+					{
+						dungeon = d;
+						return s;
+					}
+				}
+			}
+			dungeon = null;
+			return null;
+		}
+
+		/// <summary>User level reached with this total exp (1-based).</summary>
+		public static int UserLevelFor(int exp)
+		{
+			int level = 1;
+			for (int i = 1; i < UserLevelExp.Length; i++)
+			{
+				if (exp >= UserLevelExp[i])
+					level = i + 1;
+			}
+			return level;
+		}
+
+		public static int UnitLevelFor(int exp)
+		{
+			int level = 1;
+			for (int i = 1; i < UnitLevelExp.Length && i < UnitMaxLevel; i++)
+			{
+				if (exp >= UnitLevelExp[i])
+					level = i + 1;
+			}
+			return level;
+		}
+	}
+}

@@ -1,0 +1,195 @@
+// Stands in for the game's server: the account loads after login (the TWReqCombine* requests of the game-data
+// step and the single lists they combine: units, parties, friends, dungeon and tutorial state, league times).
+using System;
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+
+namespace GameServer
+{
+	public static class LoadHandlers
+	{
+		/// <summary>Leagues (arena, boss raid) run a week from Monday 00:00 UTC; settling blocks the last hour.</summary>
+		const int LeagueBlockSeconds = 3600;
+
+		public static void Register(GameServer s)
+		{
+			s.Handlers["TWReqCombineUserInfo"] = CombineUserInfo;
+			s.Handlers["TWReqCombineUserList"] = CombineUserList;
+			s.Handlers["TWReqCombineObjectList"] = CombineObjectList;
+			s.Handlers["TWReqCombineUserState"] = CombineUserState;
+			s.Handlers["TWReqAccountTimeInfo"] = r => AccountTimeInfo(r.Account);
+			s.Handlers["TWReqAdvanceInfo"] = r => AdvanceInfo(r.Account);
+			s.Handlers["TWReqPartyList"] = r => PartyList(r.Account);
+			s.Handlers["TWReqFriendList"] = r => FriendList(r);
+			s.Handlers["TWReqUnitList"] = r => UnitList(r.Account);
+			s.Handlers["TWReqEquipmentList"] = r => Json.EmptyList("equipment_list");
+			s.Handlers["TWReqDungeonState"] = r => DungeonState(r.Data, r.Account);
+			s.Handlers["TWReqTutorialState"] = r => TutorialState(r.Account);
+		}
+
+		static JsonObject CombineUserInfo(ApiRequest r)
+		{
+			Account a = r.Account;
+			JsonObject o = new JsonObject();
+			o["req_push_setting_info"] = BootHandlers.PushSettingInfo(a);
+			o["req_account_time_info"] = AccountTimeInfo(a);
+			o["req_advance_info"] = AdvanceInfo(a);
+			return o;
+		}
+
+		static JsonObject CombineUserList(ApiRequest r)
+		{
+			Account a = r.Account;
+			JsonObject o = new JsonObject();
+			o["req_party_list"] = PartyList(a);
+			o["req_friend_list"] = FriendList(r);
+			return o;
+		}
+
+		/// <summary>Only the heroes: the account holds no equipment, jewels, fragments or tickets.</summary>
+		static JsonObject CombineObjectList(ApiRequest r)
+		{
+			JsonObject o = new JsonObject();
+			o["req_unit_list"] = UnitList(r.Account);
+			return o;
+		}
+
+		static JsonObject CombineUserState(ApiRequest r)
+		{
+			Account a = r.Account;
+			JsonObject o = new JsonObject();
+			o["req_tutorial_state"] = TutorialState(a);
+			o["req_dungeon_state"] = DungeonState(r.Data, a);
+			o["req_booster_state"] = Json.EmptyList("booster_state");
+			return o;
+		}
+
+		/// <summary>Seconds left in this week's league, seconds since it began, and seconds until it settles.</summary>
+		public static JsonObject AccountTimeInfo(Account a)
+		{
+			DateTime now = DateTime.UtcNow;
+			DateTime start = now.Date.AddDays(-(((int)now.DayOfWeek + 6) % 7));
+			int remain = (int)(start.AddDays(7) - now).TotalSeconds;
+			int since = (int)(now - start).TotalSeconds;
+			int finish = Math.Max(0, remain - LeagueBlockSeconds);
+			JsonObject o = new JsonObject();
+			foreach (string kind in new[] { "pvp", "boss" })
+			{
+				o["refresh_remain_time_" + kind] = remain;
+				o["refresh_block_time_" + kind] = LeagueBlockSeconds;
+				o["league_start_time_" + kind] = since;
+				o["account_finish_time_" + kind] = finish;
+			}
+			return o;
+		}
+
+		/// <summary>A player who has not fought in the arena is unranked in the lowest group.</summary>
+		public static JsonObject AdvanceInfo(Account a)
+		{
+			JsonObject pvp = new JsonObject();
+			pvp["rank"] = 0;
+			pvp["group"] = 0;
+			JsonObject o = new JsonObject();
+			o["advance_info_pvp"] = pvp;
+			return o;
+		}
+
+		public static JsonObject PartyList(Account a)
+		{
+			JsonArray parties = new JsonArray();
+			foreach (KeyValuePair<int, long[]> p in a.Parties)
+			{
+				JsonArray member = new JsonArray();
+				foreach (long id in p.Value)
+					member.Add(id);
+				JsonObject party = new JsonObject();
+				party["partyid"] = p.Key;
+				party["member"] = member;
+				parties.Add(party);
+			}
+			JsonObject o = new JsonObject();
+			o["party"] = parties;
+			return o;
+		}
+
+		public static JsonObject FriendList(ApiRequest r)
+		{
+			JsonArray list = new JsonArray();
+			foreach (long id in r.Account.Friends)
+			{
+				Account f = r.Server.Accounts.Find(id);
+				if (f != null)
+					list.Add(f.FriendJson());
+			}
+			JsonObject o = new JsonObject();
+			o["friend_list"] = list;
+			return o;
+		}
+
+		public static JsonObject UnitList(Account a)
+		{
+			JsonArray list = new JsonArray();
+			foreach (AccountUnit u in a.Units)
+				list.Add(u.ToJson());
+			JsonObject o = new JsonObject();
+			o["unit_list"] = list;
+			return o;
+		}
+
+		/// <summary>Cleared dungeons (every stage cleared) and, per dungeon with an open stage, each stage's state.</summary>
+		public static JsonObject DungeonState(GameData data, Account a)
+		{
+			JsonArray clear = new JsonArray();
+			JsonArray progress = new JsonArray();
+			foreach (GarsaTo.Dungeon d in data.Dungeons.Values)
+			{
+				JsonArray stages = new JsonArray();
+				bool all = true;
+				bool open = true;
+				foreach (GarsaTo.Stage s in d.stages)
+				{
+					int star;
+					bool cleared = a.StageStars.TryGetValue(s.stageId, out star);
+					if (!open)
+						break;
+					JsonObject st = new JsonObject();
+					st["stage_id"] = s.stageId;
+					st["clear"] = cleared ? 1 : 0;
+					st["star"] = cleared ? star : 0;
+					stages.Add(st);
+					all &= cleared;
+					// The next stage opens once this one is cleared.
+					open = cleared;
+				}
+				if (all && stages.Count == d.stages.Count)
+					clear.Add(d.dungeonId);
+				JsonObject dp = new JsonObject();
+				dp["dungeon_id"] = d.dungeonId;
+				dp["stage"] = stages;
+				progress.Add(dp);
+			}
+			JsonObject o = new JsonObject();
+			o["dungeon_clear"] = clear;
+			o["dungeon_progress"] = progress;
+			return o;
+		}
+
+		public static JsonObject TutorialState(Account a)
+		{
+			JsonArray progress = new JsonArray();
+			foreach (KeyValuePair<int, int> t in a.Tutorials)
+			{
+				JsonObject o1 = new JsonObject();
+				o1["tutorial_rsc_id"] = t.Key;
+				o1["action_count"] = t.Value;
+				progress.Add(o1);
+			}
+			JsonObject o = new JsonObject();
+			o["tutorial_progress"] = progress;
+			o["tutorial_unit"] = new JsonArray();
+			o["tutorial_equipment"] = new JsonArray();
+			o["tutorial_jewel"] = new JsonArray();
+			return o;
+		}
+	}
+}

@@ -1,0 +1,48 @@
+// Stands in for the game's server: the console entry. It reads the ports from the arguments or the
+// environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
+using System;
+using System.Threading;
+
+namespace GameServer
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int httpPort = Setting(args, 0, GameServer.HttpPortSetting, GameServer.DefaultHttpPort);
+			int chatPort = Setting(args, 1, GameServer.ChatPortSetting, GameServer.DefaultChatPort);
+			if (httpPort < 0 || chatPort < 0)
+			{
+				Console.Error.WriteLine("usage: GameServer [http_port [chat_port]]  (or TW_SERVER_PORT / TW_CHAT_PORT)");
+				return 2;
+			}
+
+			GameServer server = new GameServer(httpPort, chatPort);
+			server.Log = Console.WriteLine;
+			server.Start();
+			Console.WriteLine("game server on " + server.GatewayUrl + ", chat on 127.0.0.1:" + server.ChatPort);
+
+			ManualResetEvent stop = new ManualResetEvent(false);
+			Console.CancelKeyPress += delegate (object sender, ConsoleCancelEventArgs e) { e.Cancel = true; stop.Set(); };
+			if (!Console.IsInputRedirected)
+			{
+				new Thread(() => { Console.ReadLine(); stop.Set(); }) { IsBackground = true }.Start();
+			}
+			stop.WaitOne();
+			server.Stop();
+			return 0;
+		}
+
+		/// <summary>The argument at index, else the environment variable, else the default; -1 when not a port.</summary>
+		static int Setting(string[] args, int index, string name, int fallback)
+		{
+			string text = args.Length > index ? args[index] : Environment.GetEnvironmentVariable(name);
+			if (string.IsNullOrEmpty(text))
+				return fallback;
+			int port;
+			if (!int.TryParse(text, out port) || port < 0 || port > 65535)
+				return -1;
+			return port;
+		}
+	}
+}
