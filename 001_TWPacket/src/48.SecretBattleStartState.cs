@@ -12,7 +12,7 @@ public class SecretBattleStartState : BattlePrepareState
 
     public override void __ndbc1b4c900ffe48d575b5da5()
     {
-        UpdateBattlePrepare();
+        BattleStateCallBackStartFunc();
     }
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()

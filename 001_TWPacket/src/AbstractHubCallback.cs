@@ -47,7 +47,7 @@ public abstract class AbstractHubCallback
             {
                 return;
             }
-            TWSocial.social.HideFacebookLoginButton(false);           
+            TWSocial.Instance.HideFacebookLoginButton(false);           
         }
     }
 

@@ -80,15 +80,15 @@ public abstract class AbstractTutorialProcess
 
 public class TutorialBossBattleStartState : BattlePrepareState
 {
-    public override void Enter()
+    public override void __ndbc1b4c900ffe48d575b5da5()
     {
-        this.OnDraw();
+        this.BattleStateCallBackStartFunc();
     }
 
-    public override void Exit()
+    public override void __ne77b9a9ae9e30b0dbdb6f510()
     {
-        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.VILLAGE_BATTLE);
-        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.VILLAGE_BATTLE);
+        GameUI.SetCamera__CullingType(GameUI.CAMERA_CULLING_TYPE.BATTLE);
+        GameUI.SetInputCamera__InUIManager(GameUI.CAMERA_INPUT_TYPE.BATTLE);
     }
 
     private void LoadNewMap()
@@ -96,7 +96,7 @@ public class TutorialBossBattleStartState : BattlePrepareState
         Battle.Instance.MakeWave(1);
     }
 
-    protected override void MakeWave()
+    protected override void __ne7cf46a078fed4fafd0b5e3a()
     {
         LoadNewMap();
     }

@@ -342,7 +342,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   // The hero is added without waiting for dqa. The callback only refreshes the list.
   if (unit.lbo())
   {
-   Game.exploreSet.dqa(unit.id, delegate
+   Game.exploreSet.RemoveUserBattleTeamState(unit.id, delegate
    {
     this.UpdateList();
     this.ClearFilter();

@@ -251,9 +251,9 @@ public class ArenaRankingPanel : AbstractTabPanel
     {
         TWSocial.gok = false;
         GameUI.SetActiveToggleVisitFriendMenu();
-        // gnf and gne are both set from exp before ffv is passed to SetFriendUserInfoUI.
-        this.selectedRanker.ffv.gnf = exp;
-        this.selectedRanker.ffv.gne = Util.GetLevelFromExperience(exp);
+        // exp and m_nLevel are both set from exp before ffv is passed to SetFriendUserInfoUI.
+        this.selectedRanker.ffv.exp = exp;
+        this.selectedRanker.ffv.m_nLevel = Util.GetLevelFromExperience(exp);
         GameUI.SetFriendUserInfoUI(this.selectedRanker.ffv);
         Game.partySet.fam(PartySet.PARTY_TYPE.PARTY_DUNGEON, false);
         Game.ClearSubGameState(false);

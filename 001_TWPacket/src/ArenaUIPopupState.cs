@@ -703,9 +703,9 @@ public partial class ArenaUIPopupState : PopupState
 		          			refresh.restartImmediatelyBecauseFailedToCommunicateWithServer();
 		          	}
 
-		          	if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ARENA_UI) == true)
+		          	if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA) == true)
 		          	{
-		          		ArenaUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.ARENA_UI) as ArenaUIPopupState;
+		          		ArenaUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
 
 		          		popup.refreshBattleValueBar();
 

@@ -19,7 +19,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
     private GameObject winBonusObj10;
 
     /// <summary>
-    /// Rows still waiting for photo setup. UpdateList fills this list and UpdateThumbnail empties
+    /// Rows still waiting for photo setup. update fills this list and UpdateThumbnail empties
     /// it.
     /// </summary>
     private List<GameObject> uninitializedListItems = new List<GameObject>();
@@ -68,7 +68,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
     /// Rebuilds one row per entry of RankData.Instance.list. The queue is cleared first so that
     /// only rows of this build get thumbnails.
     /// </summary>
-    private void UpdateList()
+    public override void update()
     {
 		if ( parentPopup == null)
 			return;

@@ -32,7 +32,7 @@ public class AutoBattleProcess : AbstractTutorialProcess
 		case 4:
 			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP, true);
 			DungeonGuidePopupState.SetTouchTargetButton(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT")
-                .transform.Find("OFF"));
+                .transform.Find("OFF"), 0, 0);
 			break;
 		case 5:
 			// The auto button is turned off only after the clear is recorded. The bonus monster

@@ -123,7 +123,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 
 			GameUI.Instance.ConditionDelayedAction(() => {
                 var skillInfoPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
-                DungeonGuidePopupState.SetTouchTargetButton(skillInfoPanel.transform.Find("02Skill/SkillIcons/1"));
+                DungeonGuidePopupState.SetTouchTargetButton(skillInfoPanel.transform.Find("02Skill/SkillIcons/1"), 0, 0);
                 GameUI.Instance.TutorialUnlock();
             }, () => {
                 return heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2) != null;
@@ -154,12 +154,12 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
-            DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/03Middle_HeroManage/01Left_SubTab/03"));
+            DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/03Middle_HeroManage/01Left_SubTab/03"), 0, 0);
             break;
         case 10:
             (heroManageUI.currentTab as HeroManageTabPanel).UpdateSubTab(3);
             var equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
-            DungeonGuidePopupState.SetTouchTargetButton(equipPanel.transform.Find("01Equipment/1"));
+            DungeonGuidePopupState.SetTouchTargetButton(equipPanel.transform.Find("01Equipment/1"), 0, 0);
             break;
         case 11:
 			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;

@@ -128,10 +128,10 @@ public class AwakenedSkillBattleControl
     static public void fuk( BattleSquadSlot slot )
     {
         // Returns before the clear, so a slot with qii false keeps whatever lists it already had.
-        if( slot.qii == false )
+        if( slot.IsUnitDataPossible == false )
             return;
 
-        TWUnitInstance tw_unit = slot.pxu;
+        TWUnitInstance tw_unit = slot.unitInstance;
 
         // バトル用の術師情報をクリアする。
         fuk( tw_unit );

@@ -48,7 +48,7 @@ public class AwakenedSkillInstance : TWElementSO
         {
             if( fyl == null )
             {
-                fyl = AwakenedSkillSys.fza( rsc_id );
+                fyl = AwakenedSkillSys.GetData( rsc_id );
 
                 if( fyl == null )
                     throw new System.Exception();
@@ -126,7 +126,7 @@ public class AwakenedSkillInstance : TWElementSO
         
         GarsaTo.Pattern buffPattern = PatternSys.cyo( patternId );
 
-        slot.pyc.AddEffectFont(
+        slot.effctFont.AddEffectFont(
             buffPattern.__n4bf5122f344554c53bde2ebb ,
             buffPattern.__n4bf5122f344554c53bde2ebb ,
             default( SkillInvocationProtocal.Timing )
@@ -139,6 +139,6 @@ public class AwakenedSkillInstance : TWElementSO
     public void fyp( BattleSquadSlot slot )
     {
         // フォント商品のエフェクトを削除。
-        slot.pyc.StopEffectFont();
+        slot.effctFont.StopEffectFont();
     }
 }

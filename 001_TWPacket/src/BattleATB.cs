@@ -272,8 +272,8 @@ public partial class BattleATB
         float globalDelayTime = GeneralData.GetGeneralData().BATTLE_GLOBAL_DELAY_TIME;
         turnDelayTime = GeneralData.GetGeneralData().BATTLE_TURN_DELAY_TIME;
         turnDelayValue = GeneralData.GetGeneralData().BATTLE_TURN_DELAY_VALUE;
-        playerSelectedSkill.bmi.bms(globalDelayTime, Battle.avx);
-        enemySelectedSkill.bmi.bms(globalDelayTime, Battle.avx);
+        playerSelectedSkill.bmi.bms(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
+        enemySelectedSkill.bmi.bms(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
         InitSkillIconUI();
         playerSquad = player;
         enemySquad = enemy;
@@ -444,12 +444,12 @@ public partial class BattleATB
 
     public void bjd(BattleSquadSlot slot)
     {
-        if (slot.cha == BattleSquad.TYPE.ENEMY)
+        if (slot.teamType == BattleSquad.TYPE.ENEMY)
         {
             return;
         }
 
-        BattleSquad squad = slot.rfo();
+        BattleSquad squad = slot.GetMyBattleSquad();
         int index = squad.cfl(slot);
         bie[index * 2].Text = string.Empty;
         bie[index * 2 + 1].Text = string.Empty;
@@ -584,12 +584,12 @@ public partial class BattleATB
     /// </summary>
     public void bjd(BattleSquadSlot slot, bool hide)
     {
-        if (slot.cha == BattleSquad.TYPE.ENEMY)
+        if (slot.teamType == BattleSquad.TYPE.ENEMY)
         {
             return;
         }
 
-        BattleSquad squad = slot.rfo();
+        BattleSquad squad = slot.GetMyBattleSquad();
         int index = squad.cfl(slot);
         for (int i = 0; i < 2; i++)
         {
@@ -634,7 +634,7 @@ public partial class BattleATB
         {
             SelectedCounterSkillInfo selectedCounterSkillInfo = counterSkillQueue.Dequeue();
 
-            if (selectedCounterSkillInfo.ptx.rfj() != slot.rfj())
+            if (selectedCounterSkillInfo.ptx.unitInstanceId != slot.unitInstanceId)
             {
                 queue.Enqueue(selectedCounterSkillInfo);
             }
@@ -647,7 +647,7 @@ public partial class BattleATB
         {
             SelectedCounterSkillInfo selectedCounterSkillInfo2 = queue.Dequeue();
 
-            if (selectedCounterSkillInfo2.ptx.rfj() != slot.rfj())
+            if (selectedCounterSkillInfo2.ptx.unitInstanceId != slot.unitInstanceId)
             {
                 counterSkillQueue.Enqueue(selectedCounterSkillInfo2);
             }
@@ -659,7 +659,7 @@ public partial class BattleATB
         {
             SelectedRepeatSkillInfo selectedRepeatSkillInfo = repeatSkillQueue.Dequeue();
 
-            if (selectedRepeatSkillInfo.ptx.rfj() != slot.rfj())
+            if (selectedRepeatSkillInfo.ptx.unitInstanceId != slot.unitInstanceId)
             {
                 queue2.Enqueue(selectedRepeatSkillInfo);
             }
@@ -672,7 +672,7 @@ public partial class BattleATB
         {
             SelectedRepeatSkillInfo selectedRepeatSkillInfo2 = queue2.Dequeue();
 
-            if (selectedRepeatSkillInfo2.ptx.rfj() != slot.rfj())
+            if (selectedRepeatSkillInfo2.ptx.unitInstanceId != slot.unitInstanceId)
             {
                 repeatSkillQueue.Enqueue(selectedRepeatSkillInfo2);
             }
@@ -684,7 +684,7 @@ public partial class BattleATB
         {
             SelectedAddtionSKillInfo selectedAddtionSKillInfo = additionSkillQueue.Dequeue();
 
-            if (selectedAddtionSKillInfo.ptx.rfj() != slot.rfj())
+            if (selectedAddtionSKillInfo.ptx.unitInstanceId != slot.unitInstanceId)
             {
                 queue3.Enqueue(selectedAddtionSKillInfo);
             }
@@ -697,7 +697,7 @@ public partial class BattleATB
         {
             SelectedAddtionSKillInfo selectedAddtionSKillInfo2 = queue3.Dequeue();
 
-            if (selectedAddtionSKillInfo2.ptx.rfj() != slot.rfj())
+            if (selectedAddtionSKillInfo2.ptx.unitInstanceId != slot.unitInstanceId)
             {
                 additionSkillQueue.Enqueue(selectedAddtionSKillInfo2);
             }
@@ -872,8 +872,8 @@ public partial class BattleATB
             // Pending skills are ordered by higher caster quv first, then lower rfp, then cha.
             pendingActiveSkills.Sort(delegate(SelectedActiveSkillInfo a, SelectedActiveSkillInfo b)
             {
-                int num = a.ptx.pxu.lag.lrj.quv;
-                int num2 = b.ptx.pxu.lag.lrj.quv;
+                int num = a.ptx.unitInstance.lag.lrj.quv;
+                int num2 = b.ptx.unitInstance.lag.lrj.quv;
                 int num3 = num2.CompareTo(num);
                 if (num3 == 0)
                 {
@@ -881,7 +881,7 @@ public partial class BattleATB
                     num3 = num4.CompareTo(b.ptx.rfp());
                     if (num3 == 0)
                     {
-                        num3 = a.ptx.cha.CompareTo(b.ptx.cha);
+                        num3 = a.ptx.teamType.CompareTo(b.ptx.teamType);
                     }
 
                     return num3;
@@ -904,9 +904,9 @@ public partial class BattleATB
         for (int i = 0; i < count; i++)
         {
             SelectedActiveSkillInfo selectedActiveSkillInfo = pendingActiveSkills[i];
-            SkillCoolTime skillCoolTime = selectedActiveSkillInfo.ptx.cim(selectedActiveSkillInfo.pug);
+            SkillCoolTime skillCoolTime = selectedActiveSkillInfo.ptx.GetSkillAlive(selectedActiveSkillInfo.pug);
 
-            if (selectedActiveSkillInfo.ptx.cha == BattleSquad.TYPE.ENEMY)
+            if (selectedActiveSkillInfo.ptx.teamType == BattleSquad.TYPE.ENEMY)
             {
                 if (skillCoolTime.gdw())
                 {
@@ -942,16 +942,16 @@ public partial class BattleATB
 
         // The chosen entry is reset and removed from pendingActiveSkills even when its caster is
         // not pxz and nothing fired. A dead caster's selection therefore never stays pending.
-        if (ptx.pxz)
+        if (ptx.IsSquadSelfAlive)
         {
             ptx.ciy(pug);
-            SkillCoolTime skillCoolTime = ptx.cim(pug);
+            SkillCoolTime skillCoolTime = ptx.GetSkillAlive(pug);
             skillCoolTime.gdy();
             selectedActiveSkillInfo.bmi.bmt();
             // pui is the icon index, slot × 2 + skill, so pui 7 means slot 3, second skill. For a
             // player cast this shows that icon's skill cooldown sprite, moves the start effect
             // onto the icon, parks the reserved effect and shows all global cooldown sprites.
-            if (selectedActiveSkillInfo.ptx.cha == BattleSquad.TYPE.PLAYER)
+            if (selectedActiveSkillInfo.ptx.teamType == BattleSquad.TYPE.PLAYER)
             {
                 bjd(false, pui);
                 bkv();
@@ -988,14 +988,14 @@ public partial class BattleATB
             // processing.
             SelectedCounterSkillInfo selectedCounterSkillInfo = counterSkillQueue.Dequeue();
             BattleSquadSlot ptx = selectedCounterSkillInfo.ptx;
-            if (ptx.pxz)
+            if (ptx.IsSquadSelfAlive)
             {
-                if (!selectedCounterSkillInfo.pue.pxz)
+                if (!selectedCounterSkillInfo.pue.IsSquadSelfAlive)
                 {
                     return false;
                 }
 
-                if (ptx.chs.qde)
+                if (ptx.m_buff.qde)
                 {
                     return false;
                 }
@@ -1017,7 +1017,7 @@ public partial class BattleATB
             BattleSquadSlot ptx = selectedRepeatSkillInfo.ptx;
             // Entries for slots that are not pxz, or whose puc lacks pzg, are discarded with
             // false. The blocking flag depends on puc.pzc: qdc when it is set, qde otherwise.
-            if (ptx.pxz)
+            if (ptx.IsSquadSelfAlive)
             {
                 if (!selectedRepeatSkillInfo.puc.pzg)
                 {
@@ -1026,12 +1026,12 @@ public partial class BattleATB
 
                 if (selectedRepeatSkillInfo.puc.pzc)
                 {
-                    if (ptx.chs.qdc)
+                    if (ptx.m_buff.qdc)
                     {
                         return false;
                     }
                 }
-                else if (ptx.chs.qde)
+                else if (ptx.m_buff.qde)
                 {
                     return false;
                 }
@@ -1050,18 +1050,18 @@ public partial class BattleATB
         {
             SelectedAddtionSKillInfo selectedAddtionSKillInfo = additionSkillQueue.Dequeue();
             BattleSquadSlot ptx = selectedAddtionSKillInfo.ptx;
-            if (ptx.pxz)
+            if (ptx.IsSquadSelfAlive)
             {
                 // A pub of -1 is checked against qde, and any other index against qdc. ciz
                 // receives pub unchanged, including -1.
                 if (selectedAddtionSKillInfo.pub == -1)
                 {
-                    if (ptx.chs.qde)
+                    if (ptx.m_buff.qde)
                     {
                         return false;
                     }
                 }
-                else if (ptx.chs.qdc)
+                else if (ptx.m_buff.qdc)
                 {
                     return false;
                 }
@@ -1078,7 +1078,7 @@ public partial class BattleATB
     {
         // Calls cub on the slot, then cyj, then cyd(slot). Returns true, and writes a log entry,
         // when the buff system is PLAYING afterwards.
-        slot.chs.cub();
+        slot.m_buff.cub();
         bgo.cyj();
         bgo.cyd(slot);
         if (bgo.qev == ContinuousBuffSys.STATE.PLAYING)
@@ -1121,7 +1121,7 @@ public partial class BattleATB
                 // and rbv() 1.0, the step is 30,000, so the gauge fills on the 34th tick (33 ticks
                 // give only 990,000). Every active slot gains on every tick, including slots that
                 // become ready in that same tick.
-                int num = Mathf.FloorToInt(battleSquadSlot.pxu.lag.lrj.quv*turnDelayValue*Game.battle.GetCurSpeedMultifly());
+                int num = Mathf.FloorToInt(battleSquadSlot.unitInstance.lag.lrj.quv*turnDelayValue*Game.battle.GetCurSpeedMultifly());
                 battleSquadSlot.pyo += num;
 
                 if (battleSquadSlot.pyo >= pte)
@@ -1158,18 +1158,18 @@ public partial class BattleATB
                     int num2 = b.puf.CompareTo(a.puf);
                     if (num2 == 0)
                     {
-                        int num3 = a.ptx.pxu.lag.lrj.quv;
-                        int num4 = b.ptx.pxu.lag.lrj.quv;
+                        int num3 = a.ptx.unitInstance.lag.lrj.quv;
+                        int num4 = b.ptx.unitInstance.lag.lrj.quv;
                         num2 = num4.CompareTo(num3);
                         if (num2 == 0)
                         {
-                            if (a.ptx.cha != b.ptx.cha)
+                            if (a.ptx.teamType != b.ptx.teamType)
                             {
-                                num2 = a.ptx.cha.CompareTo(b.ptx.cha);
+                                num2 = a.ptx.teamType.CompareTo(b.ptx.teamType);
                                 return num2;
                             }
 
-                            BattleSquad squad = a.ptx.rfo();
+                            BattleSquad squad = a.ptx.GetMyBattleSquad();
                             int index = squad.cfn(a.ptx);
                             int index2 = squad.cfn(b.ptx);
                             num2 = index.CompareTo(index2);
@@ -1221,13 +1221,13 @@ public partial class BattleATB
             BattleSquadSlot ptx = selectedNormalSkillInfo.ptx;
             // An entry whose slot is no longer pxz is consumed and returns false, so the frame
             // goes on to active and normal skills.
-            if (ptx.pxz)
+            if (ptx.IsSquadSelfAlive)
             {
-                if (ptx.chs.qde)
+                if (ptx.m_buff.qde)
                 {
                     ptx.pyo = 0;
                     ptx.ckp();
-                    ptx.rfo().cex(ptx, false);
+                    ptx.GetMyBattleSquad().cex(ptx, false);
                 }
                 else
                 {
@@ -1266,7 +1266,7 @@ public partial class BattleATB
                         {
                             SelectedNormalSkillInfo selectedNormalSkillInfo = normalSkillQueue.Dequeue();
                             BattleSquadSlot ptx = selectedNormalSkillInfo.ptx;
-                            if (ptx.pxz)
+                            if (ptx.IsSquadSelfAlive)
                             {
                                 // When the continuous buff system starts playing for this slot,
                                 // the action is deferred. The entry moves to heldNormalSkillQueue,
@@ -1283,11 +1283,11 @@ public partial class BattleATB
                                 // squad's cex(ptx, false), instead of the ckj action.
                                 // ProcessHeldNormalSkill repeats this branch, so keep the two in
                                 // step.
-                                if (ptx.chs.qde)
+                                if (ptx.m_buff.qde)
                                 {
                                     ptx.pyo = 0;
                                     ptx.ckp();
-                                    ptx.rfo().cex(ptx, false);
+                                    ptx.GetMyBattleSquad().cex(ptx, false);
                                 }
                                 else
                                 {
@@ -1445,7 +1445,7 @@ public partial class BattleATB
             {
                 if (!enemySelectedSkill.bmi.pul)
                 {
-                    if (!enemySelectedSkill.ptx.cim(enemySelectedSkill.pug).qmg)
+                    if (!enemySelectedSkill.ptx.GetSkillAlive(enemySelectedSkill.pug).qmg)
                     {
                         return true;
                     }
@@ -1466,7 +1466,7 @@ public partial class BattleATB
             {
                 if (!playerSelectedSkill.bmi.pul)
                 {
-                    if (!playerSelectedSkill.ptx.cim(playerSelectedSkill.pug).qmg)
+                    if (!playerSelectedSkill.ptx.GetSkillAlive(playerSelectedSkill.pug).qmg)
                     {
                         return true;
                     }
@@ -1489,7 +1489,7 @@ public partial class BattleATB
         // run.
         foreach (BattleSquadSlot battleSquadSlot in playerSquad.ceo)
         {
-            if (battleSquadSlot.pxz)
+            if (battleSquadSlot.IsSquadSelfAlive)
             {
                 activeSlots.Add(battleSquadSlot);
             }
@@ -1497,7 +1497,7 @@ public partial class BattleATB
 
         foreach (BattleSquadSlot battleSquadSlot2 in enemySquad.ceo)
         {
-            if (battleSquadSlot2.pxz)
+            if (battleSquadSlot2.IsSquadSelfAlive)
             {
                 activeSlots.Add(battleSquadSlot2);
             }
@@ -1686,12 +1686,12 @@ public partial class BattleATB
         }
 
         BattleSquadSlot slot = playerSquad.cex(slotIndex);
-        if (!slot.qii)
+        if (!slot.IsUnitDataPossible)
         {
             return;
         }
 
-        GarsaTo.ActiveSkill activeSkill = slot.pxu.lau(skillIndex);
+        GarsaTo.ActiveSkill activeSkill = slot.unitInstance.lau(skillIndex);
         if (activeSkill == null)
         {
             return;
@@ -1780,7 +1780,7 @@ public partial class BattleATB
                 // Only a caster with a pyd is passed on to bai.
                 if (!(info.ptx.pyd == null))
                 {
-                    Battle.Instance.bai(info.ptx.pyc, skill);
+                    Battle.Instance.bai(info.ptx.effctFont, skill);
                 }
             }
         }
@@ -1794,7 +1794,7 @@ public partial class BattleATB
             {
                 if (!(info.ptx.pyd == null))
                 {
-                    Battle.Instance.bai(info.ptx.pyc);
+                    Battle.Instance.bai(info.ptx.effctFont);
                 }
             }
         }
@@ -1816,7 +1816,7 @@ public partial class BattleATB
         }
 
         BattleSquadSlot slot = playerSquad.cex(slotIndex);
-        if (!slot.qii)
+        if (!slot.IsUnitDataPossible)
         {
             return false;
         }
@@ -1826,12 +1826,12 @@ public partial class BattleATB
             return false;
         }
 
-        if (slot.chs.qdc)
+        if (slot.m_buff.qdc)
         {
             return false;
         }
 
-        GarsaTo.ActiveSkill activeSkill = slot.pxu.lau(skillIndex);
+        GarsaTo.ActiveSkill activeSkill = slot.unitInstance.lau(skillIndex);
         if (activeSkill == null)
         {
             return false;
@@ -1875,7 +1875,7 @@ public partial class BattleATB
         }
 
         BattleSquadSlot slot = playerSquad.cex(slotIndex);
-        if (!slot.qii)
+        if (!slot.IsUnitDataPossible)
         {
             return false;
         }
@@ -1885,12 +1885,12 @@ public partial class BattleATB
             return false;
         }
 
-        if (slot.chs.qdc)
+        if (slot.m_buff.qdc)
         {
             return false;
         }
 
-        GarsaTo.ActiveSkill skill = slot.pxu.lau(skillIndex);
+        GarsaTo.ActiveSkill skill = slot.unitInstance.lau(skillIndex);
         if (skill == null)
         {
             return false;
@@ -1993,7 +1993,7 @@ public partial class BattleATB
     private void SetEnemySkill(SkillAIInfo info)
     {
         enemySelectedSkill.bmk(info.qmc, info.qmd);
-        GarsaTo.ActiveSkill activeSkill = enemySelectedSkill.ptx.pxu.lau(info.qmd);
+        GarsaTo.ActiveSkill activeSkill = enemySelectedSkill.ptx.unitInstance.lau(info.qmd);
         if (activeSkill == null)
         {
             return;
@@ -2127,12 +2127,12 @@ public partial class BattleATB
 
     public void bje(BattleSquadSlot slot, bool hide)
     {
-        if (slot.cha == BattleSquad.TYPE.ENEMY)
+        if (slot.teamType == BattleSquad.TYPE.ENEMY)
         {
             return;
         }
 
-        BattleSquad squad = slot.rfo();
+        BattleSquad squad = slot.GetMyBattleSquad();
         int index = squad.cfl(slot);
         SpriteRoot spriteRoot = bjf(index);
         if (spriteRoot == null)
@@ -2160,12 +2160,12 @@ public partial class BattleATB
 
     public void bjf(BattleSquadSlot slot, bool hide)
     {
-        if (slot.cha == BattleSquad.TYPE.ENEMY)
+        if (slot.teamType == BattleSquad.TYPE.ENEMY)
         {
             return;
         }
 
-        BattleSquad squad = slot.rfo();
+        BattleSquad squad = slot.GetMyBattleSquad();
         int index = squad.cfl(slot);
         Transform transform = rde(index);
         if (transform == null)

@@ -1638,7 +1638,7 @@ public partial class BattleBundle
 			efObject = pool[pool.Count - 1];
 			efObject.transform.parent = null;
 
-			bool isHero = (battleSquadSlot.squadType == BattleSquad.TYPE.HERO);
+			bool isHero = (battleSquadSlot.teamType == BattleSquad.TYPE.HERO);
 			// Facing per category: A and BUFF use 0° for heroes and 180° for enemies, M and T use
 			// the reverse, and B is always 0°.
 			switch (category)

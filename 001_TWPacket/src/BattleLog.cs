@@ -6,11 +6,8 @@ using System.Collections.Generic;
 using WlExtensions;
 using WlGameDataLib;
 
-using BsiIndices = BsiCellSquad.BSI_INDEX;
-using EMC = ActiveSkillSys.EXPAND_MERGE_CONDITION;
 using PlayState = BattleLog.PLAY_STATE;
 using Proto = GarsaTo;
-using PSC = PatternSys.SET_CONDITION;
 using SkillScope = GarsaTo.SkillEffect.SCOPE_TYPE;
 using TargetList = System.Collections.Generic.Dictionary<long, BattleTargetSquad>;
 
@@ -465,9 +462,9 @@ public class BattleLog
 
         // Makes sure the character object carries an AniEvent component, adding one when it has
         // none.
-        AniEvent ae = AtkSquadSlot.squad_ptr.GetCA().gameObject.transform.GetComponent<AniEvent>();
+        AniEvent ae = AtkSquadSlot.unitActor.GetCA().gameObject.transform.GetComponent<AniEvent>();
         if ( ae == null )
-            ae = AtkSquadSlot.squad_ptr.GetCA().gameObject.AddComponent<AniEvent>();
+            ae = AtkSquadSlot.unitActor.GetCA().gameObject.AddComponent<AniEvent>();
     }
 
     /// <summary>
@@ -498,7 +495,7 @@ public class BattleLog
     {
         get
         {
-            if ( AtkSquadSlot.is_spawn )
+            if ( AtkSquadSlot.IsSummoned )
                 return true;
 
             return false;
@@ -653,7 +650,7 @@ public class BattleLog
 
             case Proto.SkillEffect.MOVE_TYPE.IDX_7:
             // 정면에 있는놈 뒤뒤로.
-            BattleSquad TargetedSide = AtkSquadSlot.TargetedSquad;
+            BattleSquad TargetedSide = AtkSquadSlot.GetEnemySquad();
             // Always aims at slot object 4 of the squad the attacker targets, not at the chosen
             // target.
             GameObject t_Target = TargetedSide.GetSlotObject(4);
@@ -670,7 +667,7 @@ public class BattleLog
             int[] AdjacentPosList = { 1, 4, 7 };
             BattleSquadSlot target_slot = tg_squad.FrontSlot;
             int target_iqScrIdx = target_slot.target_idx;
-            BattleSquad parent = target_slot.parent_squad;
+            BattleSquad parent = target_slot.GetMyBattleSquad();
             // target_idx / SLOT_NUM must be 0, 1 or 2 to index AdjacentPosList, so only slot
             // objects 1, 4 and 7 are ever used.
             int target_pr_idx = target_iqScrIdx / BattleSquad.SLOT_NUM;
@@ -709,7 +706,7 @@ public class BattleLog
             else
             {
                 AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition = Vector3.zero;
-                TPOCharAnimation animator = AtkSquadSlot.squad_ptr.GetCA();
+                TPOCharAnimation animator = AtkSquadSlot.unitActor.GetCA();
                 bool result = animator.gameObject.animation.Play( TPOCharAnimation.charAniClipName[1] );
                 return false;
             }
@@ -768,7 +765,7 @@ public class BattleLog
     /// <summary> 시전 연출 크기 조절 </summary>
     public void PlayCastScale()
     {
-        UnitActor actor = AtkSquadSlot.squad_ptr;
+        UnitActor actor = AtkSquadSlot.unitActor;
         // A missing actor throws, while a missing animator is skipped without error.
         if ( actor == null )
             throw new UnityException();
@@ -784,7 +781,7 @@ public class BattleLog
     /// <summary> 시전 연출 크기 되돌리기 </summary>
     public void PlayReturnScale()
     {
-        UnitActor actor = AtkSquadSlot.squad_ptr;
+        UnitActor actor = AtkSquadSlot.unitActor;
         if ( actor == null )
             throw new UnityException();
 
@@ -879,7 +876,7 @@ public class BattleLog
     {
         int num;
 
-        BattleSquad s_enemy = AtkSquadSlot.enemy_sqd;
+        BattleSquad s_enemy = AtkSquadSlot.GetEnemySquad();
         num = s_enemy.CharLen;
         for ( int i = 0; i < num; i++ )
         {
@@ -889,20 +886,20 @@ public class BattleLog
                 // A dead attacker is not darkened. Only the enemy loop has this check.
                 if ( AtkSquadSlot != temp )
                 {
-                    temp.squad_ptr.GetCA().SetDarkColor();
+                    temp.unitActor.GetCA().SetDarkColor();
                     temp.StatePanelSet( false, false );
                 }
             }
         }
 
-        BattleSquad s_friendly = AtkSquadSlot.friendly_sqd;
+        BattleSquad s_friendly = AtkSquadSlot.GetMyBattleSquad();
         num = s_friendly.CharLen;
         for ( int i = 0; i < num; i++ )
         {
             BattleSquadSlot temp = s_friendly.GetSlot( i );
             if ( temp.IsDead )
             {
-                temp.squad_ptr.GetCA().SetDarkColor();
+                temp.unitActor.GetCA().SetDarkColor();
                 temp.StatePanelSet( false, false );
             }
         }
@@ -945,7 +942,7 @@ public class BattleLog
     {
         int num;
 
-        BattleSquad s_enemy = AtkSquadSlot.enemy_sqd;
+        BattleSquad s_enemy = AtkSquadSlot.GetEnemySquad();
         num = s_enemy.CharLen;
         for ( int i = 0; i < num; i++ )
         {
@@ -954,20 +951,20 @@ public class BattleLog
             {
                 if ( AtkSquadSlot != temp )
                 {
-                    temp.squad_ptr.GetCA().SetOriginColor();
+                    temp.unitActor.GetCA().SetOriginColor();
                     temp.StatePanelSet( true, false );
                 }
             }
         }
 
-        BattleSquad s_friendly = AtkSquadSlot.friendly_sqd;
+        BattleSquad s_friendly = AtkSquadSlot.GetMyBattleSquad();
         num = s_friendly.CharLen;
         for ( int i = 0; i < num; i++ )
         {
             BattleSquadSlot temp = s_friendly.GetSlot( i );
             if ( temp.IsDead )
             {
-                temp.squad_ptr.GetCA().SetOriginColor();
+                temp.unitActor.GetCA().SetOriginColor();
                 temp.StatePanelSet( true, false );
             }
         }
@@ -1070,8 +1067,8 @@ public class BattleLog
     // 이펙트 렌더큐 조작용.
     public void PlayEffectUIRendererOrder( Proto.SkillInvocationProtocal.Timing timing )
     {
-        BattleSquad squadp = AtkSquadSlot.parent_squad;
-        BattleSquad squad = AtkSquadSlot.GetTargetingSquad();
+        BattleSquad squadp = AtkSquadSlot.GetMyBattleSquad();
+        BattleSquad squad = AtkSquadSlot.GetEnemySquad();
         if ( squadp != null )
         {
             // Covers all SLOT_NUM × PARALLEL_NUM slots of the attacker's own squad, then of its

@@ -536,7 +536,7 @@ public partial class BattleLogManager
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[i];
                         BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
 
-                        if (targetSlot.pyi.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE)
+                        if (targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE)
                         {
                             activeDanceStepSkillCount++;
                         }
@@ -585,7 +585,7 @@ public partial class BattleLogManager
 
                         // A target already in DODGE gets neither the hit animation nor the effect
                         // for this step.
-                        if (targetSlot.pya != BattleSquadSlot.STATUS_TYPE.DODGE)
+                        if (targetSlot.status != BattleSquadSlot.STATUS_TYPE.DODGE)
                         {
                             SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb.__n4bf5122f344554c53bde2ebb;
                             // 현재는 각 스킬에 타격 애니메이션이 다르기 때문에 일단 하드코딩
@@ -627,8 +627,8 @@ public partial class BattleLogManager
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[i];
                         BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
 
-                        if (targetSlot.pya == BattleSquadSlot.STATUS_TYPE.DODGE
-                            && targetSlot.pyi.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE)
+                        if (targetSlot.status == BattleSquadSlot.STATUS_TYPE.DODGE
+                            && targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE)
                         {
                             slotDancingCount++;
                         }
@@ -769,7 +769,7 @@ public partial class BattleLogManager
 
             foreach (BattleSquadSlot slot in tmpSlot)
             {
-                if (slot.pxz == false)
+                if (slot.IsSquadSelfAlive == false)
                 {
                     continue;   /// 살아있지 않은 녀석은 패스
                 }
@@ -778,9 +778,9 @@ public partial class BattleLogManager
                 // damage never carries into the next AddDamage.
                 BattleDamageInfo.ReturnToPool(m_DamageInfo);
 
-                for (int i = 0; i < slot.chs.cth.Count; i++)
+                for (int i = 0; i < slot.m_buff.cth.Count; i++)
                 {
-                    BuffInstance tmpBuff = slot.chs.cth[i];
+                    BuffInstance tmpBuff = slot.m_buff.cth[i];
 
                     // 패시브 검색
                     if (!BuffSys.rgu(tmpBuff.qeo))
@@ -807,7 +807,7 @@ public partial class BattleLogManager
 
                     _isChet = true;
 
-                    slot.pxp.AddDamage(false, m_DamageInfo, tmpBuff.cxj);
+                    slot.m_damage.AddDamage(false, m_DamageInfo, tmpBuff.cxj);
                     BattleDamageInfo.ReturnToPool(m_DamageInfo);
                 }
             }
@@ -836,12 +836,12 @@ public partial class BattleLogManager
 
             foreach (BattleSquadSlot slot in tmpSlot)
             {
-                if (slot.pxz == false)
+                if (slot.IsSquadSelfAlive == false)
                 {
                     continue;   /// 살아있지 않은 녀석은 패스
                 }
 
-                slot.chs.ctm();
+                slot.m_buff.ctm();
             }
         }
     }

@@ -1214,7 +1214,7 @@ public partial class BattleResult {
             int depth = 0;
 			foreach ( BattleSquadSlot slot in squad.squadSlots )
 			{
-				if ( slot.is_exist )
+				if ( slot.IsUnitDataPossible )
 				{
                     if (slot.IsFound == true)
                     {
@@ -1225,18 +1225,18 @@ public partial class BattleResult {
                         depth = NotFoundDepth;
                     }
 
-					if ( slot.member_type != BattleSquadSlot.MEMBER_TYPE.GUEST )
+					if ( slot.squadMemberType != BattleSquadSlot.MEMBER_TYPE.GUEST )
 					{
                         // uiInfo holds the target: the expected level and fill after the reward.
                         // serverInfo holds what is displayed, starting from the current level and
                         // exp percent and stepping toward the target.
                         LevelUPInfo uiInfo = _uiLevelInfo[infoIndex];
 					    uiInfo.ServerValue = depth;
-					    uiInfo.UIValue = slot.unit.GetExpectedLevel( depth, ref uiInfo.accumulate );
+					    uiInfo.UIValue = slot.unitInstance.GetExpectedLevel( depth, ref uiInfo.accumulate );
                         LevelUPInfo serverInfo = _serverLevelInfo[infoIndex];
-                        serverInfo.UIValue = slot.unit.unitBasicInstance.GetLevel();
+                        serverInfo.UIValue = slot.unitInstance.unitBasicInstance.GetLevel();
                         serverInfo.ServerValue = depth;
-                        serverInfo.accumulate = slot.unit.GetExpPercent();
+                        serverInfo.accumulate = slot.unitInstance.GetExpPercent();
 						// Only slots with no Owner are flagged to animate. UpdateLevelUp touches
 						// the same slots, so owned slots never keep IsLevelUpDone false.
 						if ( slot.Owner == null )
@@ -1294,9 +1294,9 @@ public partial class BattleResult {
             bool levelUp = false;
 			foreach ( BattleSquadSlot slot in squad.squadSlots )
 			{
-				if ( slot.is_exist )
+				if ( slot.IsUnitDataPossible )
 				{
-					if ( slot.member_type != BattleSquadSlot.MEMBER_TYPE.GUEST )
+					if ( slot.squadMemberType != BattleSquadSlot.MEMBER_TYPE.GUEST )
 					{
 						if ( slot.Owner == null )
 						{
@@ -1324,7 +1324,7 @@ public partial class BattleResult {
 									slot.RefreshLevel();
 									// Reaching the unit's TargetLevel also ends the animation for
 									// this slot, whatever the fill is.
-									if ( serverInfo.UIValue == slot.unit.TargetLevel )
+									if ( serverInfo.UIValue == slot.unitInstance.TargetLevel )
 									{
 										serverInfo.IsLevelUpPlaying = false;
 									}
@@ -1333,7 +1333,7 @@ public partial class BattleResult {
 
 								// Below TargetLevel the bar shows exp linked to this slot's
 								// reward; at or above it, the bar is shown as full.
-								if( slot.chaUnitLink.GetLevel() < slot.unit.TargetLevel )
+								if( slot.unitInstance.GetLevel() < slot.unitInstance.TargetLevel )
 								{
 									slot.ExpLink( serverInfo.ServerValue );
 								}
@@ -1384,20 +1384,20 @@ public partial class BattleResult {
             bool levelUp = false;
 			foreach ( BattleSquadSlot slot in squad.squadSlots )
 			{
-				if ( slot.is_exist )
+				if ( slot.IsUnitDataPossible )
 				{
-					if ( slot.member_type != BattleSquadSlot.MEMBER_TYPE.GUEST )
+					if ( slot.squadMemberType != BattleSquadSlot.MEMBER_TYPE.GUEST )
 					{	
-						int prev = slot.unit.unitBasicInstance.GetLevel();
+						int prev = slot.unitInstance.unitBasicInstance.GetLevel();
 						if ( slot.IsFound == true )
 						{
-							int expReward = slot.unit.UpdateExp( _expReward );
+							int expReward = slot.unitInstance.UpdateExp( _expReward );
 						}
 						else
 						{
-							int expReward = slot.unit.UpdateExp( _expReward / 2 );
+							int expReward = slot.unitInstance.UpdateExp( _expReward / 2 );
 						}
-	                    if ( prev != slot.unit.unitBasicInstance.GetLevel() )
+	                    if ( prev != slot.unitInstance.unitBasicInstance.GetLevel() )
 	                        levelUp = true;
 					}
 				}

@@ -122,7 +122,7 @@ public class BattleSquad
     {
         for (int iter = 0; iter < squadSlots.Length; ++iter)
         {
-            if (squadSlots[iter].IsAlive == false)
+            if (squadSlots[iter].IsSquadSelfAlive == false)
             {
                 continue;
             }
@@ -798,7 +798,7 @@ public class BattleSquad
         BattleSquadSlot found = null;
         foreach (BattleSquadSlot squadslot in this.squadSlots)
         {
-            if (squadslot.squadUnitDataCore == unitData)
+            if (squadslot.unitInstance == unitData)
             {
                 found = squadslot;
                 break;
@@ -930,7 +930,7 @@ public class BattleSquad
             {
                 continue;
             }
-            if (member.squadUnitDataCore == null)
+            if (member.unitInstance == null)
             {
                 continue;
             }
@@ -953,9 +953,9 @@ public class BattleSquad
                     continue;
                 }
                 TPOCharAnimation anim = member.unitActor.GetCA();
-                if (member.squadUnitDataCore != null)
+                if (member.unitInstance != null)
                 {
-                    if (member.squadUnitDataCore.unitData.__n4bf5122f344554c53bde2ebb == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
+                    if (member.unitInstance.unitData.__n4bf5122f344554c53bde2ebb == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
                     {
                         if (member.IsSquadSelfAlive == true)
                         {
@@ -1252,10 +1252,10 @@ public class BattleSquad
 
                     squadslot.unitFrame.UpdateSummoning();
                     // The skill count is read once at loop start, into skill_index.
-                    for (int skill_index = squadslot.squadUnitDataCore.ActiveSkillCount, down = 0; down < skill_index; ++down)
+                    for (int skill_index = squadslot.unitInstance.ActiveSkillCount, down = 0; down < skill_index; ++down)
                     {
                         SkillCoolTime skill_elements = squadslot.GetSkillAlive(down);
-                        GarsaTo.ActiveSkill target_skill_core = squadslot.squadUnitDataCore.GetActiveSkill(down);
+                        GarsaTo.ActiveSkill target_skill_core = squadslot.unitInstance.GetActiveSkill(down);
 
                         if (skill_elements.IsSquadAssignTimer == true)
                         {
@@ -1433,7 +1433,7 @@ public class BattleSquad
 
                 // Threshold is half of total hp, rounded down. Example: 101 hp gives 50, so 50 or
                 // less is true.
-                if (squadslot.battleHealthPoint <= UnityEngine.Mathf.FloorToInt(squadslot.squadUnitDataCore.parameter.total.hp * 0.5f))
+                if (squadslot.battleHealthPoint <= UnityEngine.Mathf.FloorToInt(squadslot.unitInstance.parameter.total.hp * 0.5f))
                 {
                     return true;
                 }
@@ -1456,7 +1456,7 @@ public class BattleSquad
                 }
 
                 // True when any summoned member is below total hp, even by 1.
-                if (squadslot.battleHealthPoint < squadslot.squadUnitDataCore.parameter.total.hp)
+                if (squadslot.battleHealthPoint < squadslot.unitInstance.parameter.total.hp)
                 {
                     return true;
                 }
@@ -1495,7 +1495,7 @@ public class BattleSquad
                 {
                     continue;
                 }
-                if (squadslot.squadUnitDataCore.unitData.__n4bf5122f344554c53bde2ebb == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
+                if (squadslot.unitInstance.unitData.__n4bf5122f344554c53bde2ebb == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
                 {
                     ++buff;
                 }
@@ -1542,8 +1542,8 @@ public class BattleSquad
                 BattleDamageInfo cachedAttackInfo = BattleDamageInfo.m_pool.GetNew();
                 cachedAttackInfo.SetDamage(stack_damage, false, false, false, true, true, false, true, true);
                 cachedBattleDamageInfo.Add(cachedAttackInfo);
-                squadslot.unitBoss.SetDamage(false, cachedBattleDamageInfo, null);
-                squadslot.unitBoss.SetEnable = true;
+                squadslot.m_damage.SetDamage(false, cachedBattleDamageInfo, null);
+                squadslot.m_damage.SetEnable = true;
                 BattleDamageInfo.ReturnToPool(cachedBattleDamageInfo);
             }
         }
@@ -1568,9 +1568,9 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
-                GarsaTo.ActiveSkill core_element = member.squadUnitDataCore.GetActiveSkill(down);
+                GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
                 if (ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.AI_SELF_TARGET) == true)
                 {
                     SkillCoolTime skill_one = member.GetSkillAlive(down);
@@ -1602,9 +1602,9 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
-                GarsaTo.ActiveSkill core_element = member.squadUnitDataCore.GetActiveSkill(down);
+                GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
                 //味方の人に回復スキルをわたす
                 if (
@@ -1649,9 +1649,9 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
-                GarsaTo.ActiveSkill core_element = member.squadUnitDataCore.GetActiveSkill(down);
+                GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
                 if (ActiveSkillSys.IsActRecoverySquad(core_element) == true)
                 {
@@ -1667,7 +1667,7 @@ public class BattleSquad
                             BattleSquadSlot one = targetsquad.GetSlot();
                             // Only targets at or below half of total hp, rounded down, count
                             // toward the range check.
-                            if (one.battleHealthPoint <= UnityEngine.Mathf.FloorToInt(one.squadUnitDataCore.parameter.total.hp * 0.5f))
+                            if (one.battleHealthPoint <= UnityEngine.Mathf.FloorToInt(one.unitInstance.parameter.total.hp * 0.5f))
                             {
                                 ++count;
                             }
@@ -1701,9 +1701,9 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
-                GarsaTo.ActiveSkill core_element = member.squadUnitDataCore.GetActiveSkill(down);
+                GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
                 if (ActiveSkillSys.IsActDefenseUpSquad(core_element) == true)
                 {
@@ -1740,9 +1740,9 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
-                GarsaTo.ActiveSkill core_element = member.squadUnitDataCore.GetActiveSkill(down);
+                GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
                 if (ActiveSkillSys.IsActAttackUpSquad(core_element) == true)
                 {
@@ -1779,9 +1779,9 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
-                GarsaTo.ActiveSkill core_element = member.squadUnitDataCore.GetActiveSkill(down);
+                GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
                 if (ActiveSkillSys.IsActCoolTimeDownSquad(core_element) == true)
                 {
@@ -1800,7 +1800,7 @@ public class BattleSquad
                             BattleTargetSquad targetsquad = pair.Value;
                             BattleSquadSlot one = targetsquad.GetSlot();
 
-                            for (int i2 = one.squadUnitDataCore.ActiveSkillCount, down2 = 0; down2 < i2; ++down2)
+                            for (int i2 = one.unitInstance.ActiveSkillCount, down2 = 0; down2 < i2; ++down2)
                             {
                                 SkillCoolTime skill_one2 = one.GetSkillAlive(down2);
                                 if (skill_one2.IsSquadAssignTimer == true)
@@ -1839,9 +1839,9 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
-                GarsaTo.ActiveSkill core_element = member.squadUnitDataCore.GetActiveSkill(down);
+                GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
                 if (ActiveSkillSys.IsActStackUpSquad(core_element) == true)
                 {
@@ -1857,7 +1857,7 @@ public class BattleSquad
                             BattleTargetSquad targetsquad = pair.Value;
                             BattleSquadSlot one = targetsquad.GetSlot();
 
-                            for (int i2 = one.squadUnitDataCore.ActiveSkillCount, down2 = 0; down2 < i2; ++down2)
+                            for (int i2 = one.unitInstance.ActiveSkillCount, down2 = 0; down2 < i2; ++down2)
                             {
                                 SkillCoolTime skill_one2 = one.GetSkillAlive(down2);
                                 // Here count holds skills whose IsSquadAssignOff is false, a
@@ -1897,9 +1897,9 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
-                GarsaTo.ActiveSkill core_element = member.squadUnitDataCore.GetActiveSkill(down);
+                GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
                 // With direct false, every squad-support pattern is excluded. With true, only the
                 // heal and cooldown-down kinds are, so defense, attack and stack-up skills still
@@ -1965,7 +1965,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
                 SkillCoolTime skill_one = member.GetSkillAlive(down);
                 if (skill_one.IsSquadAssignTimer == true)
@@ -1995,7 +1995,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.squadUnitDataCore.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
             {
                 SkillCoolTime skill_one = member.GetSkillAlive(down);
                 if (skill_one.IsSquadAssignTimer == true)
@@ -2119,11 +2119,11 @@ public class BattleSquad
             {
                 continue;
             }
-            if (member.squadUnitDataCore == null)
+            if (member.unitInstance == null)
             {
                 continue;
             }
-            if (member.squadUnitDataCore.unitData.__n4bf5122f344554c53bde2ebb == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
+            if (member.unitInstance.unitData.__n4bf5122f344554c53bde2ebb == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
             {
                 member.InitLocal();
             }

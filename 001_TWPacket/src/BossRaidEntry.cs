@@ -389,14 +389,14 @@ public partial class BossRaidInfo
 		List< BossRaidUserInfo > list = new List< BossRaidUserInfo >();
 		foreach( BossRaidUserInfo userInfo in cqk )
 		{
-			if( userInfo.qay == userId )
+			if( userInfo.platformUid == userId )
 			{
 				list.Add( userInfo );
 			}
 		}
 		foreach( BossRaidUserInfo userInfo in cql )
 		{
-			if( userInfo.qay == userId )
+			if( userInfo.platformUid == userId )
 			{
 				list.Add( userInfo );
 			}

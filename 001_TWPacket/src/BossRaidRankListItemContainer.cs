@@ -88,7 +88,7 @@ public class BossRaidRankListItemContainer : UIListItemContainer
 		
 		// For the player's own entry the visit button is disabled; OnGoVillageButton repeats the
 		// same check.
-		if( targetInfo.playerId == UserStat.MyStat.Userid)
+		if( targetInfo.userIdx == UserStat.MyStat.Userid)
 		{
 			// 비활성화
 			goVillageBtn.controlIsEnabled = false;
@@ -124,14 +124,14 @@ public class BossRaidRankListItemContainer : UIListItemContainer
 	{
 		if(info.evt != POINTER_INFO.INPUT_EVENT.RELEASE) return;
 		
-		if( targetInfo.playerId == UserStat.MyStat.Userid)
+		if( targetInfo.userIdx == UserStat.MyStat.Userid)
 		{
 			return; // No possible
 		}
 		
 		// Visit request for the listed player; the result is not awaited here.
 		TWNetResult r = TWNetwork.RequestPacket("TWReqFriendVisit",
-			targetInfo.playerId);
+			targetInfo.userIdx);
 	}
 	#endregion
 }

@@ -6,8 +6,8 @@ public class BossRaidUserInfo : Friend, IComparable
 	private int m_value1;
 	private int m_value2;
 	private int m_value3;
-	public bool crm;
-	public int qas
+	public bool isPictureSet;
+	public int rank
 	{
 		get
 		{
@@ -19,7 +19,7 @@ public class BossRaidUserInfo : Friend, IComparable
 		}
 	}
 
-	public int qat
+	public int rate
 	{
 		get
 		{
@@ -31,7 +31,7 @@ public class BossRaidUserInfo : Friend, IComparable
 		}
 	}
 
-	public int qau
+	public int score
 	{
 		get
 		{
@@ -43,7 +43,7 @@ public class BossRaidUserInfo : Friend, IComparable
 		}
 	}
 
-	public int qav
+	public int group
 	{
 		get
 		{
@@ -55,51 +55,51 @@ public class BossRaidUserInfo : Friend, IComparable
 		}
 	}
 
-	public long qaw
+	public long userIdx
 	{
 		get
 		{
-			return gmy;
+			return id;
 		}
 		set
 		{
-			gmy = value;
+			id = value;
 		}
 	}
 
-	public string qax
+	public string userNick
 	{
 		get
 		{
-			return gna;
+			return nickname;
 		}
 		set
 		{
-			gna = value;
+			nickname = value;
 		}
 	}
 
-	public long qay
+	public long platformUid
 	{
 		get
 		{
-			return this.gmz.gps;
+			return this.m_kSocialInfo.m_nPlatformUid;
 		}
 		set
 		{
-			this.gmz.gps = value;
+			this.m_kSocialInfo.m_nPlatformUid = value;
 		}
 	}
 
-	public string qaz
+	public string pictureUrl
 	{
 		get
 		{
-			return this.gmz.gpr;
+			return this.m_kSocialInfo.m_avatarURL;
 		}
 		set
 		{
-			this.gmz.gpr = value;
+			this.m_kSocialInfo.m_avatarURL = value;
 		}
 	}
 
@@ -107,28 +107,28 @@ public class BossRaidUserInfo : Friend, IComparable
 	{
 		get
 		{
-			return gnf;
+			return exp;
 		}
 		set
 		{
-			gnf = value;
+			exp = value;
 		}
 	}
 
-	public int qbb
+	public int level
 	{
 		get
 		{
-			return base.qmo;
+			return base.LEVEL;
 		}
 
 		set
 		{
-			gne = value;
+			m_nLevel = value;
 		}
 	}
 	/// <summary>
-	/// Sorts by rank qas ascending, and places this before null or objects of other types.
+	/// Sorts by rank ascending, and places this before null or objects of other types.
 	/// </summary>
 	public int CompareTo( object obj )
 	{
@@ -137,11 +137,11 @@ public class BossRaidUserInfo : Friend, IComparable
 		{
 			return -1;
 		}
-		if( this.qas > bossRaidUserInfo.qas )
+		if( this.rank > bossRaidUserInfo.rank )
 		{
 			return 1;
 		}
-		if( this.qas < bossRaidUserInfo.qas )
+		if( this.rank < bossRaidUserInfo.rank )
 		{
 			return -1;
 		}

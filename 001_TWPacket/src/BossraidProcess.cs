@@ -40,7 +40,7 @@ public class BossraidProcess : AbstractTutorialProcess
 			GameUI.Instance.TutorialLock();
 			GameUI.Instance.ConditionDelayedAction(() => {
                 VillageSideIconManager.Instance.ScrollTo(IconType.WorldBossRaid_Icon, true);
-                DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.WorldBossRaid_Icon, 0).transform);
+                DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.WorldBossRaid_Icon, 0).transform, 0, 0);
                 GameUI.Instance.TutorialUnlock();
             }, () => {
                 return VillageSideIconManager.Instance.GetSideIconObject(IconType.WorldBossRaid_Icon, 0) != null;
@@ -59,7 +59,7 @@ public class BossraidProcess : AbstractTutorialProcess
                 var worldMapPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                 worldMapPopup.SelectWorldDungeon(UIDungeon.GetGameObject(DUNGEON_CATEGORY.WORLDBOSS, 0).GetComponent<UIWorldBossDungeon>());
                 GameUI.Instance.DelayedAction(() => {
-                    DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(DUNGEON_CATEGORY.WORLDBOSS, 0).transform);
+                    DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(DUNGEON_CATEGORY.WORLDBOSS, 0).transform, 0, 0);
                     GameUI.Instance.TutorialUnlock();
                 }, 0.5f);
             }, () => {

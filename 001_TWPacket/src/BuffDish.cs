@@ -513,7 +513,7 @@ public partial class BuffDish
 				if (BuffSys.GetPattern(_bi.COLLECTION).type == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND)
 				{
 					// Own squad and other squads call opposite playerPool methods.
-					if (bss.squad_type == SquadType.MY)
+					if (bss.teamType == BattleSquad.TYPE.HERO)
 					{
 						Battle.Instance.playerPool.MAGIC_BIND(bss);
 					}
@@ -900,7 +900,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetBuffMultTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetBuffMultTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -909,7 +909,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -918,7 +918,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetSkillDamageBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetSkillDamageBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -927,7 +927,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetBonusBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetBonusBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -936,7 +936,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -945,7 +945,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -954,7 +954,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicAttackBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicAttackBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -963,7 +963,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicHealBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicHealBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -972,7 +972,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicDamageBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicDamageBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -981,7 +981,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicDurationBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicDurationBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -990,7 +990,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicCoolTimeBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicCoolTimeBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -999,7 +999,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenAttackBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenAttackBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1008,7 +1008,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1017,7 +1017,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenHealBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenHealBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1026,7 +1026,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicReduceAPBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicReduceAPBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1035,7 +1035,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicChargeAPBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicChargeAPBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1044,7 +1044,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDurationBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenDurationBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1053,7 +1053,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenCoolTimeBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenCoolTimeBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1062,7 +1062,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicTargettingBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetLeaderMagicTargettingBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1071,7 +1071,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedAttackBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetFixedAttackBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1080,7 +1080,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetFixedDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1089,7 +1089,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedSkillDamageBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetFixedSkillDamageBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1098,7 +1098,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedBonusBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetFixedBonusBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1107,7 +1107,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetPlusChargingPointTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetPlusChargingPointTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			// Negative totals are clamped to 0.
 			if (num < 0f)
 			{
@@ -1121,7 +1121,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetMinusChargingPointTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetMinusChargingPointTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			if (num < 0f)
 			{
 				num = 0f;
@@ -1134,7 +1134,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedMagicBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetFixedMagicBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1143,7 +1143,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedHealBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetFixedHealBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1152,7 +1152,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedDurationBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetFixedDurationBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1161,7 +1161,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null, bss);
+			float num = PatternSys.GetBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null, bss);
 			return num;
 		}
 	}
@@ -1170,7 +1170,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetDefenseBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null, bss);
+			float num = PatternSys.GetDefenseBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null, bss);
 			return num;
 		}
 	}
@@ -1179,7 +1179,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAttackBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null, bss);
+			float num = PatternSys.GetAttackBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null, bss);
 			return num;
 		}
 	}
@@ -1188,7 +1188,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetSkillDamageBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null, bss);
+			float num = PatternSys.GetSkillDamageBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null, bss);
 			return num;
 		}
 	}
@@ -1197,7 +1197,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenBonusBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenBonusBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1206,7 +1206,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenHealBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenHealBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1215,7 +1215,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDamageBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenDamageBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1224,7 +1224,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenAttackBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenAttackBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1233,7 +1233,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDefenseBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenDefenseBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1242,7 +1242,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDurationBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenDurationBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1251,7 +1251,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenChargingTimeBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenChargingTimeBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1260,7 +1260,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenTargettingBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenTargettingBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1269,7 +1269,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDelayBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.squad_id), list, null);
+			float num = PatternSys.GetAwakenDelayBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public sealed class ChatNotifyFrame : MonoBehaviour
 {
-    BTSprite frame;
+    PackedSprite frame;
     /// <summary>
     /// 팝업 창 크기
     /// </summary>
@@ -86,7 +86,7 @@ public sealed class ChatNotifyFrame : MonoBehaviour
         // top of the GUI view.
         transform.localPosition = new Vector3(this.transform.localPosition.x,
             CameraConfig.Instance.GUICam.orthographicSize - 80, -6200f);
-        frame = this.gameObject.GetComponent<BTSprite>();
+        frame = this.gameObject.GetComponent<PackedSprite>();
         //보정 수치를 계산함.
         float dScale = CameraConfig.Instance.GUICam.orthographicSize / Screen.height;
         float width = Screen.width * dScale;

@@ -87,7 +87,7 @@ public class ContinuousBuffInstance {
             if (buff_instance != null)
             {
                 // ダメージ計算
-                if (squad_slot != null && squad_slot.m_status == BattleSquadSlot.STATUS_TYPE.ACTIVITY)
+                if (squad_slot != null && squad_slot.status == BattleSquadSlot.STATUS_TYPE.ACTIVITY)
                 {
                     ContinuousBuffLogicPattern.Logic(this.slot, buff_instance, ref m_degree_list);
                     if(buff_instance.m_buff.type == global::GarsaTo.Pattern.PATTERN.PARAMETASU_PLACE_BOMB)

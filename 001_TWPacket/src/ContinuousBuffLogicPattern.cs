@@ -196,11 +196,11 @@ public sealed class ContinuousBuffLogicPattern : MonoBehaviour {
         // calls hp_change.
         if (total >= 100.0f)
         {
-            damage = slot.hp * 2;
+            damage = slot.battleHealthPoint * 2;
         }
         else
         {
-            damage = (int)((slot.hp * (float)total) / 100.0f);
+            damage = (int)((slot.battleHealthPoint * (float)total) / 100.0f);
         }
 
         // ダメージ情報入手
@@ -213,7 +213,7 @@ public sealed class ContinuousBuffLogicPattern : MonoBehaviour {
         // 一括送りデータを作成し、加算
         degree_list.Add(result_damage);
 
-        slot.m_effect.AddEffectFont(GarsaTo.SkillInvocationProtocal.InvocationType.DamageFrontLineAndDrain);
+        slot.effctFont.AddEffectFont(GarsaTo.SkillInvocationProtocal.InvocationType.DamageFrontLineAndDrain);
     }
 
     /// <summary>
@@ -236,7 +236,7 @@ public sealed class ContinuousBuffLogicPattern : MonoBehaviour {
 
         // 一括送りデータを作成し、加算
         degree_list.Add(result_damage);
-        slot.m_effect.AddEffectFont(GarsaTo.SkillInvocationProtocal.InvocationType.DamageFrontLineTurnEnd);
+        slot.effctFont.AddEffectFont(GarsaTo.SkillInvocationProtocal.InvocationType.DamageFrontLineTurnEnd);
     }
 
     /// <summary>
@@ -249,7 +249,7 @@ public sealed class ContinuousBuffLogicPattern : MonoBehaviour {
 
         // On the final turn the damage is twice the current hp. Unlike the other handlers, the
         // last SetDamage flag is false here.
-        int damage = slot.hp * 2;
+        int damage = slot.battleHealthPoint * 2;
 
         BattleDamageInfo result_damage = BattleDamageInfo.m_pool.GetNew();
 

@@ -74,12 +74,12 @@ public class ContinuousBuffSys {
 					)&&
 					buff.m_cycle.state == global::BuffCycle.CYCLE_STATE.ACTIVATION_AFTER_TURN
 	                ){
-					instance = m_continuous_buff_list.Find(x => x.slot_id == slot.entity_id);
+					instance = m_continuous_buff_list.Find(x => x.slot_id == slot.unitInstanceId);
 					if(instance == null){
 						instance = m_continuous_poolwcr.GetNew();
 						m_continuous_buff_list.Add(instance);
 					}
-					instance.SetSlotId(slot.entity_id);
+					instance.SetSlotId(slot.unitInstanceId);
 					instance.Enqueue(buff);
 				}
 			}

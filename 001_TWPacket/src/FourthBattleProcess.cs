@@ -50,7 +50,7 @@ public class FourthBattleProcess : AbstractTutorialProcess
 			}, () => !Game.isFirstStarting);
 			break;
 		case 2:
-			DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform);
+			DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform, 0, 0);
 			break;
 		case 3:
 		{
@@ -59,7 +59,7 @@ public class FourthBattleProcess : AbstractTutorialProcess
 			sideIconObj.GetComponent<StorySideIcon>().OnButtonClicked(ref pOINTER_INFO);
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
-				DungeonGuidePopupState.SetTouchTargetButton(sideIconObj.transform.Find("Popup/Button"));
+				DungeonGuidePopupState.SetTouchTargetButton(sideIconObj.transform.Find("Popup/Button"), 0, 0);
 				sideIconObj.GetComponent<SideIconPopup>().OpenPopup();
 				GameUI.Instance.TutorialUnlock();
 			}, () => !sideIconObj.transform.Find("Popup").animation.isPlaying);

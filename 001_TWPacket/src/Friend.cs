@@ -4,12 +4,14 @@ using UnityEngine;
 
 public class Friend : IDisposable, IListData
 {
-    public long m_longUserId;
+    public long id;
 	public SocialInfo m_kSocialInfo;
-    public string m_stNickname;
+    public string nickname;
     public long m_lLastLogin;
     public long m_lastHelp;
     public int m_nLevel;
+    public int exp;
+    public string userGuildName;
     public int m_nArenaGrade;
     public int m_nArenaRank;
     public RankerInfo.ArenaGrade m_ArenaGrade;
@@ -48,8 +50,8 @@ public class Friend : IDisposable, IListData
             bool val = TWSocial.FriendIds.Remove(m_kRepresentInfo.m_longUnitId);
         }
 
-        m_longUserId = 0;
-        m_stNickname = null;
+        id = 0;
+        nickname = null;
         m_lLastLogin = 0;
         m_nArenaRank = 0;
         m_ArenaGrade = 0;
@@ -59,6 +61,19 @@ public class Friend : IDisposable, IListData
         m_kRepresentInfo.m_nUnitLevelNumberic = 0;
         m_dicEquips.Clear();
         m_dicJewels.Clear();
+    }
+
+    /// <summary>
+    /// Makes this an entry that stands for no user (a fixed row of a friend list): every field
+    /// cleared, no representative unit.
+    /// </summary>
+    public void MakeVirtualFriendList()
+    {
+        Clear();
+        m_kSocialInfo.Init();
+        m_nLevel = 0;
+        exp = 0;
+        m_bossUnit = null;
     }
 
     public void Dispose()
@@ -88,7 +103,7 @@ public class Friend : IDisposable, IListData
         // present.
         Clear();
         
-        m_longUserId = jsonObject.GetField("user_id").i;
+        id = jsonObject.GetField("user_id").i;
         
         if (jsonObject.HasField("level"))
             m_nLevel = (int)jsonObject.GetField("level").i;        
@@ -97,7 +112,7 @@ public class Friend : IDisposable, IListData
 		if (jsonObject.HasField("facebook_uid"))
 			m_kSocialInfo.m_stFacebookUid = jsonObject.GetField("facebook_uid").str;
 
-        m_stNickname = jsonObject.GetField("nickname").str;
+        nickname = jsonObject.GetField("nickname").str;
 
         if (jsonObject.HasField("last_login"))
             m_lLastLogin = Util.ConvertDateTimeStringToUnixTime(jsonObject.GetField("last_login").str);
@@ -147,10 +162,10 @@ public class Friend : IDisposable, IListData
     public JSONObject GetFriendJsonObject()
     {
         JSONObject retJsonObject = JSONObjectPool.Get();
-        retJsonObject.AddField("user_id", m_longUserId);
+        retJsonObject.AddField("user_id", id);
 		retJsonObject.AddField("platform_uid", m_kSocialInfo.m_nPlatformUid);
 		retJsonObject.AddField("facebook_uid", m_kSocialInfo.m_stFacebookUid);
-        retJsonObject.AddField("nickname", m_stNickname);
+        retJsonObject.AddField("nickname", nickname);
         retJsonObject.AddField("last_login", m_lLastLogin);
         retJsonObject.AddField("last_help", m_lastHelp);
         retJsonObject.AddField("level", m_nLevel);

@@ -92,7 +92,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 
 		if ( m_data != null && m_data.id > 0 )
 		{
-			if ( m_data.unitInst != null )
+			if ( m_data.GetBossUnit() != null )
 			{
 				if ( thumbnail.GetUnit() == null )
 				{
@@ -113,7 +113,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 	void SetIcon()
 	{
 		// the unit !
-		TWUnitInstance unit = m_data.unitInst;
+		TWUnitInstance unit = m_data.GetBossUnit();
 
 
 		thumbnail.SetUnit( unit );
@@ -185,13 +185,13 @@ public class FriendListItemContainer : AbstractListItemContainer
 			return;
 		}
 
-		if( TWSocial.GetInstance.FindFriend(text) != null )
+		if( TWSocial.Instance.FindFriend(text) != null )
 		{
 			GameUI.ToastPopupMessegeWithTextID( "Common_CannotSearchAlreadyFriend" );
 			return;
 		}
 
-		TWSocial.GetInstance.SearchUser( OnSearchCallback, text );
+		TWSocial.Instance.SearchUser( OnSearchCallback, text );
 	}
 
 	/// <summary>
@@ -201,8 +201,8 @@ public class FriendListItemContainer : AbstractListItemContainer
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-            TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_data.id, m_data.unitInst.id).callback_DealWithResp = delegate(TWNetResult result) {
-                UnitInfoPopupState.NavigateUnitID(m_data.unitInst, PopupState.PopupPosition.Center, false, null);
+            TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_data.id, m_data.GetBossUnit().id).callback_DealWithResp = delegate(TWNetResult result) {
+                UnitInfoPopupState.NavigateUnitID(m_data.GetBossUnit(), PopupState.PopupPosition.Center, false, null);
             };
 		}
 	}
@@ -217,13 +217,13 @@ public class FriendListItemContainer : AbstractListItemContainer
 		{
 			if ( PlayerInfo.isFacebookAuthed == false )
 			{
-				TWSocial.GetInstance.FacebookLogin(delegate(bool sucess) {
+				TWSocial.Instance.FacebookLogin(delegate(bool sucess) {
 					GameUI.Instance.HubButton();
 				});
 			}
 			else
 			{			
-				TWSocial.GetInstance.FacebookInvite( OnFacebookInviteReady );
+				TWSocial.Instance.FacebookInvite( OnFacebookInviteReady );
 				
 				((UIButton)ptr.targetObj).controlIsEnabled = false;
 			}
@@ -250,7 +250,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 					"Common_Cancel",
 					"Common_Confirm",
 					delegate () {
-						TWSocial.GetInstance.DeleteFriend(
+						TWSocial.Instance.DeleteFriend(
 							m_data.id,
 							new TWSocial.CallbackAction( OnDeleteFriendCallback ), 
 							m_data
@@ -260,14 +260,14 @@ public class FriendListItemContainer : AbstractListItemContainer
 					);
 				break;
 			case SocialPopupState.TAB_PANEL_TYPE.REQUEST:
-				TWSocial.GetInstance.DeleteRequest(
+				TWSocial.Instance.DeleteRequest(
 					m_data.id,
 					new TWSocial.CallbackAction( OnDeleteRequestCallback ), 
 					m_data
 					);
 				break;
 			case SocialPopupState.TAB_PANEL_TYPE.INVITED:
-				TWSocial.GetInstance.DeleteInvite(
+				TWSocial.Instance.DeleteInvite(
 					m_data.id,
 					new TWSocial.CallbackAction( OnDeleteInvitationCallback ), 
 					m_data
@@ -311,7 +311,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 				GameUI.ToastPopupMessegeWithTextID("Common_GuideRequestFriendSlotIsFull");
 			else
 			{
-				TWSocial.GetInstance.RequestFriend(
+				TWSocial.Instance.RequestFriend(
 					m_data.id,
 					new TWSocial.CallbackAction( OnRequestCompleted ), 
 					m_data
@@ -334,7 +334,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 				GameUI.ToastPopupMessegeWithTextID("FriendListItemContainer_GuideAcceptFriendSlotIsFull");
 			else
 			{
-				TWSocial.GetInstance.AcceptRequest(
+				TWSocial.Instance.AcceptRequest(
 					m_data.id,
 					new TWSocial.CallbackAction( OnAcceptCallback ), 
 					m_data
@@ -365,7 +365,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 					if (TWSocial.friendsCount >= TWSocial.friendSlotsLimit)
                         GameUI.ToastPopupMessegeWithTextID("Common_GuideRequestFriendSlotIsFull" );
 					else
-						TWSocial.GetInstance.RequestFriend(
+						TWSocial.Instance.RequestFriend(
 							friend.id,
 							new TWSocial.CallbackAction( OnRequestCompleted ), 
 							friend
@@ -499,12 +499,12 @@ public class FriendListItemContainer : AbstractListItemContainer
 			return;
 		}
 		
-		TWSocial.GetInstance.FacebookInviteDialog( OnFBDialogCallback, true );
+		TWSocial.Instance.FacebookInviteDialog( OnFBDialogCallback, true );
 	}
 	
 	private void DeleteFriendConfirmed()
 	{
-		TWSocial.GetInstance.DeleteFriend(
+		TWSocial.Instance.DeleteFriend(
 			m_data.id,
 			new TWSocial.CallbackAction( OnDeleteFriendCallback ), 
 			m_data

@@ -76,7 +76,7 @@ public class FriendListTabPanel : AbstractTabPanel
 		SocialPopupState.ClearScrollList();
 
 		List<Friend> resultFriendList = new List<Friend>();
-		for (int i = 0; i < TWSocial.friendListCnt; ++i)
+		for (int i = 0; i < TWSocial.friendsCount; ++i)
 		{
 			resultFriendList.Add(TWSocial.Instance.GetFriend(i));
 		}
@@ -86,7 +86,7 @@ public class FriendListTabPanel : AbstractTabPanel
 		case FRIENDLIST_SORT_TYPE.FST_TIME:
 			// Most recent login first.
 			resultFriendList.Sort((f1, f2) => {
-				return f2.last_login_time.CompareTo(f1.last_login_time);
+				return f2.m_lLastLogin.CompareTo(f1.m_lLastLogin);
 			});
 			break;
 		case FRIENDLIST_SORT_TYPE.FST_LEVEL:
@@ -98,16 +98,16 @@ public class FriendListTabPanel : AbstractTabPanel
 					return 0;
 				}
 
-				if (f1.unit == null || f2.unit == null)
+				if (f1.GetBossUnit() == null || f2.GetBossUnit() == null)
 				{
 					return 0;
 				}
 
-				int ret = f2.level.CompareTo(f1.level);
+				int ret = f2.m_nLevel.CompareTo(f1.m_nLevel);
 				if (ret == 0)
 				{
-					int rank1 = f2.unit.unitBaseStat.BreakoutGrade;
-					ret = rank1.CompareTo(f1.unit.unitBaseStat.BreakoutGrade);
+					int rank1 = f2.GetBossUnit().unitBaseStat.BreakoutGrade;
+					ret = rank1.CompareTo(f1.GetBossUnit().unitBaseStat.BreakoutGrade);
 				}
 
 				return ret;
@@ -146,7 +146,7 @@ public class FriendListTabPanel : AbstractTabPanel
 		resultFriendList.Clear();
 
 		SocialPopupState socialPopupState = parentPopup as SocialPopupState;
-		socialPopupState.SetFriendCnt(TWSocial.friendListCnt, TWSocial.maxFriendListCnt);
+		socialPopupState.SetFriendCnt(TWSocial.friendsCount, TWSocial.friendSlotsLimit);
 
 		// Does not restore the scroll position while a message popup is on top.
 		if (!(Game.SubGameStateOBJECT is MessagePopupState))
@@ -230,12 +230,12 @@ public class FriendListTabPanel : AbstractTabPanel
 		// is present.
 		if (chatUI != null)
 		{
-			long[] id_list = new long[1] { data.user_id.user_id };
+			long[] id_list = new long[1] { data.id };
 			chatUI.SendSocialNotify(id_list, TWChatUI.ChatType.DEL_FRIEND);
 		}
 
 		GameUI.ToastPopupMessegeWithTextID("FriendListTabPanel_DeleteFriend");
-		TWSocial.Instance.DeleteFriend(data);
+		TWSocial.DeleteFriend(data);
 		this.update();
 	}
 
@@ -245,7 +245,7 @@ public class FriendListTabPanel : AbstractTabPanel
 		m_selectedFriend.exp = exp;
 		// The level is recomputed from the returned experience; this requires m_selectedFriend to
 		// be set.
-		m_selectedFriend.level = Util.GetLevelFromExperience(exp);
+		m_selectedFriend.m_nLevel = Util.GetLevelFromExperience(exp);
 		GameUI.SetActiveToggleVisitFriendMenu();
 		GameUI.SetFriendUserInfoUI(m_selectedFriend);
 		Game.partySet.SelectPartyData(PartySet.PARTY_TYPE.NORMAL, false);

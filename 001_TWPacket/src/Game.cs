@@ -280,6 +280,12 @@ public sealed partial class Game : MonoBehaviour
 		SUBSTATE_ChallengeBattleRESULT_POPUP,
 		SUBSTATE_RankDungeonRESULT_POPUP,
 		SUBSTATE_APPSTORE_REVIEW,
+		SUBSTATE_PackageShopEventIsland,
+		SUBSTATE_EventShopDiamondIsland,
+		SUBSTATE_EventShopMileageCostumeIsland,
+		SUBSTATE_PackageShopHaulingDiamondIsland,
+		SUBSTATE_PackageShopWorkingDiamondIsland,
+		SUBSTATE_PackageShopBeginnerIsland,
 
 		SUBSTATE_MAX
 	}
@@ -835,8 +841,8 @@ public sealed partial class Game : MonoBehaviour
 				achCorountineRef = AchCoroutine(ach);
 				Coroutine cc = StartCoroutine(achCorountineRef);
 				if(GameState == GAME_STATE.GAMESTATE_PLAY)
-					VillageSideIconManager.Instance.SetVillageContentsButtonNotification
-                    (IconType.Achievement, 1);
+					VillageNotificationMarkCenter.Instance.SetMark
+                    (VillageNotificationMarkCenter.NotificationType.Achievement, 1);
 				return;
 			}
 		}
@@ -1122,16 +1128,16 @@ public sealed partial class Game : MonoBehaviour
 			RefreshModelesses();
 		}
 
-        // The village side icons are removed for every popup except the account change UI.
+        // The village side icon popups are closed for every popup except the account change UI.
         if(sub_state != SUB_GAME_STATE.SUBSTATE_ACCOUNT_CHANGE_UI)
         {
-            GameObject obj = VillageSideIconManager.Instance.CreateVillageContentsButton(IconType.Story_Icon, 0);
+            GameObject obj = VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0);
             if( obj != null)
             {
                 StorySideIcon storySideIcon = obj.GetComponent<StorySideIcon>();
-                storySideIcon.RemoveBalloon();
+                storySideIcon.HidePopup();
             }
-            VillageSideIconManager.Instance.RemoveVillageContentsIcon();
+            VillageSideIconManager.Instance.CloseAllPopups();
         }
 
 		// Chat notifications are cleared unless the chat popup itself is open.
@@ -1677,7 +1683,7 @@ public sealed partial class Game : MonoBehaviour
 	public void SetStateHackError(string error_msg)
 	{
 		// The message is set before the transition so the hack error state has it when it starts.
-		HackErrorState.error_msg = error_msg;
+		HackErrorState.errMessage = error_msg;
 		ClearSubGameState(false);
 		
 		SceneLoadState sceneLoadState = GetGSO(GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;

@@ -1588,7 +1588,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			if( result.ReceivedPacketSucceeded == false ) return;
 			
-			StoreHousePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.STORE_HOUSE_POPUP) as StoreHousePopupState;
+			StoreHousePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_STORE_HOUSE_UI) as StoreHousePopupState;
 			state.OnCheckSpriteTabIndex();
 		};
 	}
@@ -1615,7 +1615,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			if( result.ReceivedPacketSucceeded == false ) return;
 			
-			StoreHousePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.STORE_HOUSE_POPUP) as StoreHousePopupState;
+			StoreHousePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_STORE_HOUSE_UI) as StoreHousePopupState;
 			state.OnCheckSpriteTabIndex();
 		};
 	}
@@ -2557,9 +2557,9 @@ public sealed partial class GameUI : MonoBehaviour {
 			if(netRslt.ReceivedPacketSucceeded == false)
 				return;
 			
-			if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ACHIEVEMENT_POPUP) )
+			if( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) )
 			{
-				AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.ACHIEVEMENT_POPUP) as AchievementPopupState;
+				AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
 				state.updateAchievementTabState();
 				state.UpdateAchievementList();
 			}

@@ -57,7 +57,7 @@ public class HardModeProcess : AbstractTutorialProcess
 			GameUI.Instance.TutorialLock();
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
-				DungeonGuidePopupState.SetTouchTargetButton(((PopupState)worldMapPopup).UiPopup.transform.Find("CommonUI/Button_Difficult/Button/02"));
+				DungeonGuidePopupState.SetTouchTargetButton(((PopupState)worldMapPopup).UiPopup.transform.Find("CommonUI/Button_Difficult/Button/02"), 0, 0);
 				GameUI.Instance.TutorialUnlock();
 			}, () => !((PopupState)worldMapPopup).UiPopup.transform.Find("CommonUI/Button_Difficult/Button").animation.isPlaying);
 			break;

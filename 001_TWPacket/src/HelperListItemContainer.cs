@@ -68,13 +68,13 @@ public sealed class HelperListItemContainer : UIListItemContainer
 
 			if ( m_pressTimer > 0.3f )
 			{
-				if ( m_pressFriend.unitInst != null )
+				if ( m_pressFriend.GetBossUnit() != null )
 				{
 					m_bPressed = false;
-					TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_pressFriend.id, m_pressFriend.unitInst.id).callback_DealWithResp = delegate(TWNetResult result) {
+					TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_pressFriend.id, m_pressFriend.GetBossUnit().id).callback_DealWithResp = delegate(TWNetResult result) {
 						if ( m_pressFriend != null )
 						{
-							UnitInfoPopupState.NavigateUnitID(m_pressFriend.unitInst, PopupState.PopupPosition.Center, false, null);
+							UnitInfoPopupState.NavigateUnitID(m_pressFriend.GetBossUnit(), PopupState.PopupPosition.Center, false, null);
 						}
 					};
 				}
@@ -93,7 +93,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
             if (((Friend)Data).id > 0)
             {
                 // unit data load check
-                if (((Friend)Data).unitInst != null)
+                if (((Friend)Data).GetBossUnit() != null)
                 {
                     if (unitIcon.GetUnit() == null)
                     {
@@ -116,7 +116,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
         // Remaining cooldown = last request + reuse term − estimated server time. For example,
         // 1000 + 600 − 1300 = 300: the overlay shows that duration and the button is disabled. At
         // 0 or below it is enabled.
-        long cool = helper.lastRequestTime + GeneralData.GetGeneralData().frd_reuse_term - TWNetwork.EstimatedCurrentServerTime;
+        long cool = helper.m_lastHelp + GeneralData.GetGeneralData().frd_reuse_term - TWNetwork.EstimatedCurrentServerTime;
         transform.Find("Frame_Disable").gameObject.SetActive(cool > 0);
         ((SpriteText)transform.Find("Frame_Disable/Text_CoolTime").GetComponent(typeof(SpriteText))).Text =
             cool > 0 ? Util.GetTimeString(cool) : string.Empty;
@@ -126,7 +126,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
 	private void SetIcon(Friend helper)
 	{
 		// the unit !
-		TWUnitInstance unit = helper.unitInst;	
+		TWUnitInstance unit = helper.GetBossUnit();	
 
 		// define icon
         unitIcon.SetUnit( unit );

@@ -380,11 +380,11 @@ public partial class HeroPubUIPopupState : PopupState
         // In friend scope the count label shows one value and the add-slot entry is hidden. In own
         // scope it shows the count against the paid slots.
         if (!TWSocial.isMyScope) {
-            foreach (var element in TWSocial.haveElementList.Values) {
+            foreach (var element in TWSocial.unitInstanceDic.Values) {
                 inst = element as TWUnitInstance;
                 unitInstanceList.Add(inst);
             }
-            Util.SetLocalize(slotNumText, "Common_HoldingHeroCount1", TWSocial.haveElementList.Count);
+            Util.SetLocalize(slotNumText, "Common_HoldingHeroCount1", TWSocial.unitInstanceDic.Count);
             
             UnitScrollList.SortUnitList(unitInstanceList);
             

@@ -21,12 +21,12 @@ public class HubFBInvitation : AbstractHubCallback
                 TWNetResult _reqPacket = TWNetwork.RequestPacket("TWReqWriteInviteLog", new object[] { _invited_list });
             }
 
-            TWSocial.instance.UpdateInviteFriendsList(isLog: true);
+            TWSocial.Instance.UpdateInviteFriendsList(isLog: true);
         }
         else if (m_nStatus == (int)TW_HUB_RESULT_CODE.TW_USER_FACEBOOK_CANCEL)
         {
             // A cancelled dialog still refreshes the list, but without logging.
-            TWSocial.instance.UpdateInviteFriendsList(isLog: false);
+            TWSocial.Instance.UpdateInviteFriendsList(isLog: false);
         }
 
         // Input is unlocked for every result code, including ones not handled above.

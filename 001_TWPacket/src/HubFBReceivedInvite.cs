@@ -25,9 +25,9 @@ public class HubFBReceivedInvite : AbstractHubCallback
             {
                 GameUI.Instance.UnlockInput();
 
-                TWSocial.instance.funcSetStatusText.Invoke();
+                TWSocial.Instance.funcSetStatusText.Invoke();
                 // Cleared after use so the same callback cannot fire twice.
-                TWSocial.instance.funcSetStatusText = null;
+                TWSocial.Instance.funcSetStatusText = null;
 
                 Release();
 
@@ -42,7 +42,7 @@ public class HubFBReceivedInvite : AbstractHubCallback
                 PlayerInfo.current.uidFromInvitationLink = 0;
             }
 
-            TWSocial.instance.FindFriendWithFBID();
+            TWSocial.Instance.FindFriendWithFBID();
         }
 
         GameUI.Instance.UnlockInput();

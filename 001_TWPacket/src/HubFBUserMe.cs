@@ -41,13 +41,13 @@ public class HubFBUserMe : AbstractHubCallback
 		{
             if (PlayerInfo.current.uidFromFBSearch == 0)
             {
-                TWSocial.instance.funcSetStatusText.Invoke();
+                TWSocial.Instance.funcSetStatusText.Invoke();
                 // Cleared after the call so the callback fires only once.
-                TWSocial.instance.funcSetStatusText = null;
+                TWSocial.Instance.funcSetStatusText = null;
             }
             else
             {
-                TWSocial.instance.FindFriendWithFBID();
+                TWSocial.Instance.FindFriendWithFBID();
             }
         }
 

@@ -28,25 +28,25 @@ public class HubFriends : AbstractHubCallback
 				{
 					Friend Friend = new Friend();
 
-					if (!Int64.TryParse(_friend.GetField("uid").str, out Friend.data.uidFromServer))
+					if (!Int64.TryParse(_friend.GetField("uid").str, out Friend.m_kSocialInfo.m_nPlatformUid))
                     {
 						// An unparseable uid is kept as 0 rather than dropping the friend.
-						Friend.data.uidFromServer = 0;
+						Friend.m_kSocialInfo.m_nPlatformUid = 0;
                     }
-					Friend.data.uidForAppleReview = _friend.GetField("id").str;
+					Friend.m_kSocialInfo.uidForAppleReview = _friend.GetField("id").str;
 
 					// Name and fbid are written only when present, so a missing value keeps the
 					// new Friend's default. Picture and country may end up null.
 					if (_friend.GetField("name").str != null)
                     {
-						Friend.data.userName = _friend.GetField("name").str;
+						Friend.m_kSocialInfo.userName = _friend.GetField("name").str;
                     }
 					if (_friend.GetField("fbid").str != null)
                     {
-						Friend.data.uidFromFB = _friend.GetField("fbid").str;
+						Friend.m_kSocialInfo.m_stFacebookUid = _friend.GetField("fbid").str;
                     }
-					Friend.data.pictureURL = _friend.GetField("picture").str;
-					Friend.data.country = _friend.GetField("country").str;
+					Friend.m_kSocialInfo.m_avatarURL = _friend.GetField("picture").str;
+					Friend.m_kSocialInfo.country = _friend.GetField("country").str;
 
                     TWSocial.AddFriendToList(Friend);
 				}
@@ -60,7 +60,7 @@ public class HubFriends : AbstractHubCallback
             }
             else
             {
-                TWSocial.instance.UpdateInviteFriendsList(isLog: true);
+                TWSocial.Instance.UpdateInviteFriendsList(isLog: true);
             }
         }
 

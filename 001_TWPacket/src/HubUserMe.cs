@@ -72,13 +72,13 @@ public class HubUserMe : AbstractHubCallback
                 {
                     if (PlayerInfo.current.uidFromFB == string.Empty)
                     {
-                        TWSocial.instance.funcSetStatusText.Invoke();
+                        TWSocial.Instance.funcSetStatusText.Invoke();
                         // Cleared after use so the status callback fires only once.
-                        TWSocial.instance.funcSetStatusText = null;
+                        TWSocial.Instance.funcSetStatusText = null;
                     }
                     else
                     {
-                        TWSocial.instance.FindFriendWithFBID();
+                        TWSocial.Instance.FindFriendWithFBID();
                     }
                 }
                 //picture

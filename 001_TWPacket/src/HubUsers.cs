@@ -64,12 +64,12 @@ public class HubUsers : AbstractHubCallback
                         }
 
                         // friend list
-                        if (TWSocial.instance.isRefreshFriendList)
+                        if (TWSocial.Instance.isRefreshFriendList)
                         {
-                            Friend friend = TWSocial.instance.GetFriend(_uid);
+                            Friend friend = TWSocial.Instance.GetFriend(_uid);
                             if (friend != null)
                             {
-                                friend.data.pictureURL = _user.GetField("picture").str;
+                                friend.m_kSocialInfo.m_avatarURL = _user.GetField("picture").str;
                             }
                         }
 
@@ -77,11 +77,11 @@ public class HubUsers : AbstractHubCallback
                 }
             }
 
-            if (TWSocial.instance.isRefreshFriendList)
+            if (TWSocial.Instance.isRefreshFriendList)
             {
                 // Cleared only after the whole list is processed, so every user in this reply is
                 // applied to friends and later replies are not.
-                TWSocial.instance.isRefreshFriendList = false;
+                TWSocial.Instance.isRefreshFriendList = false;
             }
         }
 

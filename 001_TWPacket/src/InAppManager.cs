@@ -459,9 +459,9 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
             if (a.ReceivedPacketSucceeded)
             {
                 // The crystal count is refreshed only when the shop popup is on the stack.
-                if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ShopPopup))
+                if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI))
                 {
-                    ShopUIPopupState tShopPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.ShopPopup) as ShopUIPopupState;
+                    ShopUIPopupState tShopPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
                     tShopPopup.UpdateCrystalCount();
                 }
 

@@ -142,6 +142,28 @@ public partial class ItemIcon : MonoBehaviour,
         }
     }
 
+    /// <summary>
+    /// As for UnitIcon: 132 is the base pixel size, so the scale is size/132. The marks made so far and the item
+    /// sprite, if there is one, are rescaled.
+    /// </summary>
+    public void SetSize(float x, float y)
+    {
+        iconSize = new Vector2(x, y);
+
+        foreach (GameObject mark in tMarkDic.Values)
+        {
+            if (mark != null)
+            {
+                mark.transform.localScale = new Vector3(x / 132f, y / 132f, 1);
+            }
+        }
+
+        if (m_itemSprite != null)
+        {
+            m_itemSprite.transform.localScale = new Vector3(x / 132f, y / 132f, 1);
+        }
+    }
+
     // Destroys every mark made so far, so a pooled icon comes back without them.
     private void InitMarkDic()
     {

@@ -9,7 +9,7 @@ public class JewelBattleStartState : BattlePrepareState
 
 	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
-		this.dvy();
+		this.BattleStateCallBackStartFunc();
 	}
 
 	public override void __ne77b9a9ae9e30b0dbdb6f510()

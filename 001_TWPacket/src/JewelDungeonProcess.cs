@@ -27,7 +27,7 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
 				VillageSideIconManager.Instance.ScrollTo(IconType.JewelDungeon, true);
-				DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.JewelDungeon).transform);
+				DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.JewelDungeon).transform, 0, 0);
 				GameUI.Instance.TutorialUnlock();
 			}, () => VillageSideIconManager.Instance.GetSideIconObject(IconType.JewelDungeon) != null);
 			break;
@@ -45,7 +45,7 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 				worldMapUIPopupState.SwitchContentUI(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).GetComponent<UIJewelDungeon>());
 				GameUI.Instance.DelayedAction(delegate
 				{
-					DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).transform);
+					DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).transform, 0, 0);
 					GameUI.Instance.TutorialUnlock();
 				}, 0.5f);
 			}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);

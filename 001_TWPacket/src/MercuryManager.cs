@@ -167,16 +167,16 @@ public sealed class MercuryManager : MonoBehaviour, IModuleManager
         public void onMercuryResult(int result)
         {
             // Badge results that arrive outside the game are dropped.
-            if (!Game.IsInGame)
+            if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY)
                 return;
             if (result == MERCURY_NOTICE_BADGE)
             {
-                VillageNotificationMarkCenter.Instance.RequestSetActive(VillageNotificationMarkCenter.NotificationType.Notice, 1);
+                VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Notice, 1);
             }
             else if (result == MERCURY_EVENT_BADGE)
             {
                 // Event badges light the Mail mark.
-                VillageNotificationMarkCenter.Instance.RequestSetActive(VillageNotificationMarkCenter.NotificationType.Mail, 1);
+                VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Mail, 1);
             }
         }
     }

@@ -251,10 +251,10 @@ public partial class MixRandomTapPanel : AbstractTabPanel
             return;
 
         if (m_targetUnit.IsMyLockUnit() == true)
-            Game.exploreSet.CancelLockUnit(m_targetUnit.id, null);
+            Game.exploreSet.RemoveUserBattleTeamState(m_targetUnit.id, null);
 
         if (m_materialUnit.IsMyLockUnit() == true)
-            Game.exploreSet.CancelLockUnit(m_materialUnit.id, null);
+            Game.exploreSet.RemoveUserBattleTeamState(m_materialUnit.id, null);
 
         // Cost depends on the target's grade. When short of gold, the prompt opens after a 0.2 s
         // delay and its first callback opens the gold shop.

@@ -264,12 +264,12 @@ public partial class MixTabPanel : AbstractTabPanel
         // 탐험중인 유닛이라면 강제로 제작중지 후 진행
 		if( m_targetUnit.IsExploring())
 		{
-			Game.exploreSet.UpdateRewardInfo( m_targetUnit.id, null );
+			Game.exploreSet.RemoveUserBattleTeamState( m_targetUnit.id, null );
 		}
 
 		if( m_materialUnit.IsExploring())
 		{
-			Game.exploreSet.UpdateRewardInfo( m_materialUnit.id, null );
+			Game.exploreSet.RemoveUserBattleTeamState( m_materialUnit.id, null );
 		}
 
         // On a gold shortfall the mix stops. A Yes/No popup appears after 0.2 s, and Yes opens the

@@ -9,7 +9,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 	private UIButton _cafeButton;
 	private UnityEngine.Transform _newSBMark;
 	private int _newNoticeCount;
-	private BTSprite bg;
+	private PackedSprite bg;
 	private float width_withCafe = 460f;
 	private float width_noCafe = 350f;
 	private UnityEngine.Vector3 loc_noCafe = new UnityEngine.Vector3(-60f, 0f, 0f);
@@ -33,7 +33,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 		this._cafeButton = Util.GetChild<UIButton>(base.transform, "Popup/03Cafe");
 		if (this._cafeButton != null)
 		{
-			this.bg = Util.GetChild<BTSprite>(base.transform, "Popup/Frame");
+			this.bg = Util.GetChild<PackedSprite>(base.transform, "Popup/Frame");
 			// With the cafe button, the frame is 460 wide at the origin. Without it, the frame is
 			// 350 wide and shifted -60 on x. In both cases bg.nli() runs after width and position
 			// are set.

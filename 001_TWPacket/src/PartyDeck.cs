@@ -191,7 +191,7 @@ public sealed class PartyDeck : MonoBehaviour
                 {
                     // A unit missing from the slot's own lookup may be a friend unit known only to
                     // the social instance.
-                    partyUnit = TWSocial.ms_instance.GetUnitInstanceByID(slot_data.UnitID);
+                    partyUnit = TWSocial.Instance.GetUnitInstanceByID(slot_data.UnitID);
                 }
                 if (partyUnit == null)
                 {
@@ -595,7 +595,7 @@ public sealed class PartyDeck : MonoBehaviour
         if (TWSocial.IsSocialUnit(unit.id) == true)
         {
             // The + 1 turns the slot position into the 1-based FriendSlotNumber.
-            m_editParty.SetFriend(m_editParty.GetFriendSlotNumber(slot) + 1, TWSocial.ms_instance.GetFriend(unit.id).friendID, unit.id);
+            m_editParty.SetFriend(m_editParty.GetFriendSlotNumber(slot) + 1, TWSocial.Instance.GetFriend(unit.id).id, unit.id);
         }
 
         // If the new party is invalid, the previous unit and, when it was social, its friend
@@ -609,7 +609,7 @@ public sealed class PartyDeck : MonoBehaviour
             slot.UnitID = prevUnitId;
             if (TWSocial.IsSocialUnit(prevUnitId) == true)
             {
-                m_editParty.SetFriend(m_editParty.GetFriendSlotNumber(slot) + 1, TWSocial.ms_instance.GetFriend(prevUnitId).friendID, prevUnitId);
+                m_editParty.SetFriend(m_editParty.GetFriendSlotNumber(slot) + 1, TWSocial.Instance.GetFriend(prevUnitId).id, prevUnitId);
             }
         }
     }
@@ -734,9 +734,9 @@ public sealed class PartyDeck : MonoBehaviour
             TWUnitInstance unit = null;
             if (Game.unitInstanceDic.TryGetValue(slot.UnitID, out unit) == false)
             {
-                if (TWSocial.ms_instance.GetFriend(slot.UnitID) != null)
+                if (TWSocial.Instance.GetFriend(slot.UnitID) != null)
                 {
-                    unit = TWSocial.ms_instance.GetFriend(slot.UnitID).GetUnitInstance();
+                    unit = TWSocial.Instance.GetFriend(slot.UnitID).GetBossUnit();
                 }
                 else
                 {
@@ -762,9 +762,9 @@ public sealed class PartyDeck : MonoBehaviour
             TWUnitInstance unit = null;
             if (Game.unitInstanceDic.TryGetValue(slot.UnitID, out unit) == false)
             {
-                if (TWSocial.ms_instance.GetFriend(slot.UnitID) != null)
+                if (TWSocial.Instance.GetFriend(slot.UnitID) != null)
                 {
-                    unit = TWSocial.ms_instance.GetFriend(slot.UnitID).GetUnitInstance();
+                    unit = TWSocial.Instance.GetFriend(slot.UnitID).GetBossUnit();
                 }
                 else
                 {
@@ -830,9 +830,9 @@ public sealed class PartyDeck : MonoBehaviour
                         }
                         else
                         {
-                            if (TWSocial.ms_instance.GetFriend(slot.UnitID) != null)
+                            if (TWSocial.Instance.GetFriend(slot.UnitID) != null)
                             {
-                                intTribeCount[(int)TWSocial.ms_instance.GetFriend(slot.UnitID).GetUnitInstance().unitRecord.Tribe - 1]++;
+                                intTribeCount[(int)TWSocial.Instance.GetFriend(slot.UnitID).GetBossUnit().unitRecord.Tribe - 1]++;
                             }
                         }
                     }
@@ -914,9 +914,9 @@ public sealed class PartyDeck : MonoBehaviour
                         }
                         else
                         {
-                            if (TWSocial.ms_instance.GetFriend(slot.UnitID) != null)
+                            if (TWSocial.Instance.GetFriend(slot.UnitID) != null)
                             {
-                                intTribeCount[(int)TWSocial.ms_instance.GetFriend(slot.UnitID).GetUnitInstance().unitRecord.Tribe - 1]++;
+                                intTribeCount[(int)TWSocial.Instance.GetFriend(slot.UnitID).GetBossUnit().unitRecord.Tribe - 1]++;
                             }
                         }
                     }

@@ -161,7 +161,7 @@ public class PartyPositionTabPanel : AbstractTabPanel
         // its reward update calls back.
         if (unit.IsExploring())
         {
-            Game.exploreSet.UpdateRewardInfo(unit.id, () => { update(); });
+            Game.exploreSet.RemoveUserBattleTeamState(unit.id, () => { update(); });
         }
 
 		m_selectedUnit = unit;

@@ -323,7 +323,7 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 			HelperListItemContainer helperListItemContainer = this.friendScrollList.GetItem(i) as HelperListItemContainer;
 			// A friend row is highlighted when its leader unit is the current selection.
-			helperListItemContainer.MarkSelect(this.selectedUnit == (helperListItemContainer.Data as Friend).rmd());
+			helperListItemContainer.MarkSelect(this.selectedUnit == (helperListItemContainer.Data as Friend).GetBossUnit());
 		}
 	}
 
@@ -362,9 +362,9 @@ public partial class PartySelectUIPopupState : PopupState
 			// only when there are no friends at all.
 			this.ClearHelperList();
 			List<Friend> list2 = new List<Friend>();
-			for (int i = 0; i < TWSocial.qmr; i++)
+			for (int i = 0; i < TWSocial.friendsCount; i++)
 			{
-				Friend item = TWSocial.qmq.rmg(i);
+				Friend item = TWSocial.Instance.GetFriend(i);
 				list2.Add(item);
 			}
 			list2.Sort(new Comparison<Friend>(PartySelectUIPopupState.iqp));
@@ -377,7 +377,7 @@ public partial class PartySelectUIPopupState : PopupState
 				component.UpdateData(friend);
 			}
 			this.friendScrollList.UpdateCamera();
-			if (TWSocial.qmr > 0)
+			if (TWSocial.friendsCount > 0)
 			{
 				this.emptyFriendText.SetActive(false);
 			}
@@ -483,11 +483,11 @@ public partial class PartySelectUIPopupState : PopupState
 			GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType", 0);
 			return;
 		}
-		// A unit for which lbo() is true is handed to exploreSet.dqa. It still joins the party at
+		// A unit for which lbo() is true is handed to exploreSet.RemoveUserBattleTeamState. It still joins the party at
 		// once, and the party is refreshed again when the callback fires.
 		if (unit.lbo())
 		{
-			Game.exploreSet.dqa(unit.id, new Action(this.OnExploreUnitReleased));
+			Game.exploreSet.RemoveUserBattleTeamState(unit.id, new Action(this.OnExploreUnitReleased));
 		}
 		Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
 		this.selectedUnit = unit;
@@ -518,7 +518,7 @@ public partial class PartySelectUIPopupState : PopupState
 
 	private void OnHelperSelected(Friend friend)
 	{
-		TWUnitInstance twunitInstance = friend.rmd();
+		TWUnitInstance twunitInstance = friend.GetBossUnit();
 		// A friend without a leader unit cannot be added, so a toast is shown instead.
 		if (twunitInstance == null)
 		{

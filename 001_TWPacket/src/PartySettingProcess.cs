@@ -161,7 +161,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_07);
 			break;
 		case 11:
-			DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/01Top/Close_Button"));
+			DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/01Top/Close_Button"), 0, 0);
 			break;
 		case 12:
 			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI, true);

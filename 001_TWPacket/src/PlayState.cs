@@ -70,11 +70,11 @@ public class PlayState : GameStateObject
         // screen they left. Every other entry takes the plain village path.
         if ((Game.PrevGameState == Game.GAME_STATE.GAMESTATE_BATTLE) && !PlayerInfo.isBossRaidPlay && !TutorialManager.IsTutorialPlaying && !TutorialManager.IsExistQuest(TutorialManager.TutorialType.HardMode))
         {
-            VillageNotificationMarkCenter.Instance.refreshNotification(true);
-            VillageSideIconManager.Instance.RefreshVillageSideIcons();
+            VillageNotificationMarkCenter.Instance.Update(true);
+            VillageSideIconManager.Instance.ResetList();
             GameUI.GoProgressFinish("RefreshNotification");
             // The dungeon screen is not reopened until the reward packet download has finished.
-            while (VillageNotificationMarkCenter.Instance.isDownloadRewardPacket)
+            while (VillageNotificationMarkCenter.Instance.IsUpdating)
             {
                 yield return null;
             }
@@ -305,8 +305,8 @@ public class PlayState : GameStateObject
             // restored in either case.
             if (!PlayerInfo.isBossRaidPlay)
             {
-                VillageNotificationMarkCenter.Instance.refreshNotification(false);
-                VillageSideIconManager.Instance.RefreshVillageSideIcons();
+                VillageNotificationMarkCenter.Instance.Update(false);
+                VillageSideIconManager.Instance.ResetList();
             }
             Game.twSound.Play("3.MASTER_WONDERTACTICS_Menu", 0.05f, true, 1f);
             this.UpdateLoadProgress();
@@ -427,15 +427,15 @@ public class PlayState : GameStateObject
             }
         }
 
-        VillageSideIconManager.Instance.VillageSideIconActiveRefresh();
+        VillageSideIconManager.Instance.Init();
 
         GameUI.Instance.SetNewIconForVillageBackground();
 
 
         // These notices start at zero on every entry.
-        VillageNotificationMarkCenter.Instance.SetNotificationUI(VillageNotificationMarkCenter.NotificationType.GUILD, 0);
-        VillageNotificationMarkCenter.Instance.SetNotificationUI(VillageNotificationMarkCenter.NotificationType.TALK_TO_TWIN, 0);
-        VillageNotificationMarkCenter.Instance.SetNotificationUI(VillageNotificationMarkCenter.NotificationType.FIX_UP, 0);
+        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.GUILD, 0);
+        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.TALK_TO_TWIN, 0);
+        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.FIX_UP, 0);
         bool TutorialEnable = TutorialManager.TutorialCheckCondition();
         #region 푸시 세팅
         if (UserDataManager.GetCurrentUserData.IsCheckPlayPushLeveling())
@@ -881,7 +881,7 @@ public class PlayState : GameStateObject
         {
             if (IsOpeningAniEnd)
             {
-                if (VillageNotificationMarkCenter.Instance.isDownloadedRewardPacket)
+                if (VillageNotificationMarkCenter.Instance.IsUpdateCompleted)
                 {
                     break;
                 }
@@ -990,7 +990,7 @@ public class PlayState : GameStateObject
             {
                 this.touch_state = 1;
                 this.IsCharacterTouching = false;
-                VillageSideIconManager.Instance.SetCloseVillageSideIconButton();
+                VillageSideIconManager.Instance.CloseAllPopups();
 
                 Ray inputRay = Game.fieldCam.ScreenPointToRay(new Vector3(touch.position.x, touch.position.y, 0f));
                 GameObject aa = Game.guiCam.gameObject;
@@ -1240,7 +1240,7 @@ public class PlayState : GameStateObject
             {
                 if (UserStat.MyStat.Level >= TutorialManager.GetStartLevel(TutorialManager.TutorialType.BlackMarket))
                 {
-                    VillageNotificationMarkCenter.Instance.SetNotificationUI(VillageNotificationMarkCenter.NotificationType.BLACKMARKET, 1);
+                    VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.BlackMarket, 1);
                 }
             }
         } 
@@ -1291,7 +1291,7 @@ public class PlayState : GameStateObject
             {
                 if (UserStat.MyStat.Level >= TutorialManager.GetStartLevel(TutorialManager.TutorialType.PointMarket))
                 {
-                    VillageNotificationMarkCenter.Instance.SetNotificationUI(VillageNotificationMarkCenter.NotificationType.POINTMARKET, 1);
+                    VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.PointMarket, 1);
                 }
             }
         }
@@ -1328,7 +1328,7 @@ public class PlayState : GameStateObject
                 {
                     // The badge shows Max_Treasure only when it is 1 to 6. Zero, negatives and 7
                     // or more all show 0.
-                    VillageNotificationMarkCenter.Instance.SetNotificationUI(VillageNotificationMarkCenter.NotificationType.BOSSRAID, (Game.bossRaid.Max_Treasure > 0 && Game.bossRaid.Max_Treasure < 7) ? Game.bossRaid.Max_Treasure : 0);
+                    VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.WorldBoss, (Game.bossRaid.Max_Treasure > 0 && Game.bossRaid.Max_Treasure < 7) ? Game.bossRaid.Max_Treasure : 0);
                 }
             }, 1f);
             return;
@@ -1336,6 +1336,6 @@ public class PlayState : GameStateObject
 
         // 데일리 보스레이드 체크
         if (Game.bossRaid.play_timesec < 0)
-            VillageNotificationMarkCenter.Instance.SetNotificationUI(VillageNotificationMarkCenter.NotificationType.BOSSRAID, 0);
+            VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.WorldBoss, 0);
     }
 }

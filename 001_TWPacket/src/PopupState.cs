@@ -300,6 +300,12 @@ public class PopupState : GameStateObject
         }
     }
 
+    // True while the popup's prefab is on screen, that is from its push until it has left the stack.
+    public bool PopupOpened
+    {
+        get { return contents != null; }
+    }
+
     public bool IsFullClose()
     {
         return bIsFullScreen;

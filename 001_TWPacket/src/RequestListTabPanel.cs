@@ -176,7 +176,7 @@ public class RequestListTabPanel : AbstractTabPanel
             return;
         }
 
-        GameUI.ToastPopupMessageFromDynamic(LocalizedText.GetText("RequestListTabPanel_AcceptFriend", data.nickName));
+        GameUI.ToastPopupMessageFromDynamic(LocalizedText.GetText("RequestListTabPanel_AcceptFriend", data.nickname));
 
         //채팅쪽 알림
         {
@@ -186,7 +186,7 @@ public class RequestListTabPanel : AbstractTabPanel
             {
                 List<long> userGlobalPcIdList = new List<long>();
 
-                userGlobalPcIdList.Add(data.userData.global_pc_id);
+                userGlobalPcIdList.Add(data.id);
 
                 chatUI.SendSocialNotify(
                     userGlobalPcIdList.ToArray(),
@@ -204,7 +204,7 @@ public class RequestListTabPanel : AbstractTabPanel
 
 
         //프렌드리스트에도 추가시켜준다
-        TWSocial.GetFriend(null, null);
+        TWSocial.Instance.GetFriendList(null);
     }
 
     public void OnDelete(Friend data)

@@ -101,7 +101,7 @@ public class SalePopupState : PopupState
 
 		if(unit.isExploreMember())
 		{
-            Game.exploreSet.ExplorerChange_None(unit.id, () =>
+            Game.exploreSet.RemoveUserBattleTeamState(unit.id, () =>
             {
                 SaleToServer(unitId, onSale);
             });

@@ -76,10 +76,10 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
         {
             Friend infoFriend = new Friend();
             infoFriend.MakeVirtualFriendList();
-            infoFriend.userNo = SocialPopupState.CMD_KOREA_INFO;
+            infoFriend.id = SocialPopupState.CMD_KOREA_INFO;
 
             if(this.resultFriendList.Count < 1 
-                || this.resultFriendList[0].userNo != SocialPopupState.CMD_KOREA_INFO)
+                || this.resultFriendList[0].id != SocialPopupState.CMD_KOREA_INFO)
             {
                 this.resultFriendList.Insert(0,infoFriend);
             }
@@ -97,17 +97,17 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
 
                 if(i == 0)
                 {
-                    infoFriend.userNo = SocialPopupState.CMD_KOREA_INFO;
+                    infoFriend.id = SocialPopupState.CMD_KOREA_INFO;
 
                     if(this.resultFriendList.Count < SocialPopupState.SPECIAL_FRIEND_LEN
-                        || this.resultFriendList[0].userNo != SocialPopupState.CMD_KOREA_INFO)
+                        || this.resultFriendList[0].id != SocialPopupState.CMD_KOREA_INFO)
                     {
                         this.resultFriendList.Insert(0,infoFriend);
                     }
                 }
                 else
                 {
-                    infoFriend.userNo = SocialPopupState.CMD_REKO_EVENT;
+                    infoFriend.id = SocialPopupState.CMD_REKO_EVENT;
 
                     if(this.resultFriendList.Count < SocialPopupState.SPECIAL_FRIEND_LEN)
                     {
@@ -115,7 +115,7 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
                     }
                     else
                     {
-                        if(this.resultFriendList[1].userNo == SocialPopupState.CMD_REKO_EVENT)
+                        if(this.resultFriendList[1].id == SocialPopupState.CMD_REKO_EVENT)
                         {
                             continue;
                         }
@@ -146,11 +146,11 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
                         Friend data = resultFriendList[(i * 2 + j)];
                         // Virtual entries switch the slot to its own display type and are never
                         // passed to update() as user data.
-                        if (data.userNo == SocialPopupState.CMD_KOREA_INFO)
+                        if (data.id == SocialPopupState.CMD_KOREA_INFO)
                         {
                             containerItem.init(FriendListItemContainer.FRIENDLIST_TYPE.KOREA_INFO);
                         }
-                        else if (data.userNo == SocialPopupState.CMD_REKO_EVENT)
+                        else if (data.id == SocialPopupState.CMD_REKO_EVENT)
                         {
                             containerItem.init(FriendListItemContainer.FRIENDLIST_TYPE.REKO_EVENT);
                         }
@@ -241,7 +241,7 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
             {
                 List<long> userGlobalPcIdList = new List<long>();
 
-                userGlobalPcIdList.Add(data.userData.global_pc_id);
+                userGlobalPcIdList.Add(data.id);
 
                 chatUI.SendSocialNotify(
                     userGlobalPcIdList.ToArray(),

@@ -81,7 +81,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             break;
         // ストーリーガチャボタンを押すよう促す
         case 2:
-            DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform);
+            DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform, 0, 0);
             break;
         // ガチャ開く
         case 3:
@@ -93,7 +93,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             // the button's final position.
             GameUI.Instance.ConditionDelayedAction(() =>
             {
-                DungeonGuidePopupState.SetTouchTargetButton(sideIcon.transform.Find("Popup/Button"));
+                DungeonGuidePopupState.SetTouchTargetButton(sideIcon.transform.Find("Popup/Button"), 0, 0);
                 sideIcon.GetComponent<SideIconPopup>().OpenPopup();
                 GameUI.Instance.TutorialUnlock();
             }, () => !sideIcon.transform.Find("Popup").animation.isPlaying);
@@ -154,7 +154,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             });
             break;
         case 15:
-            DungeonGuidePopupState.SetTouchTargetButton(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_NextStage").transform);
+            DungeonGuidePopupState.SetTouchTargetButton(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_NextStage").transform, 0, 0);
             break;
         case 16:
             GameUI.Instance.BattleNextStageButton();

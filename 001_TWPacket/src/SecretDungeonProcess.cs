@@ -53,7 +53,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
                     return;
                 }
                 VillageSideIconManager.Instance.ScrollTo(IconType.Dungeon, true);
-                DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Dungeon).transform);
+                DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Dungeon).transform, 0, 0);
                 GameUI.Instance.TutorialUnlock();
             }, () => VillageSideIconManager.Instance.GetSideIconObject(IconType.Dungeon) != null);
             break;
@@ -70,7 +70,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
                 GameUI.Instance.DelayedAction(() =>
                 {
                     // The guide opens 0.5 s after the map loads.
-                    DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).transform);
+                    DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).transform, 0, 0);
                     GameUI.Instance.TutorialUnlock();
                 }, 0.5f);
             }, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);

@@ -1,10 +1,8 @@
-using System;
-using System.Collections.Generic;
-
 /// <summary>
-/// A skill chosen for a slot in the battle turn: the slot that uses it, which skill and its target.
-/// The Selected*SkillInfo kinds are the queues BattleATB works through.
+/// A skill chosen in the battle turn: ptx is the slot it belongs to (for an awakened skill, the
+/// slot it falls on). The Selected*SkillInfo kinds are the queues BattleATB works through.
 /// </summary>
 public class SelectedSkillInfo
 {
+    public BattleSquadSlot ptx;
 }

@@ -50,7 +50,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
                 // Unlike SecondBattleProcess, the gacha mark is set every time, without checking
                 // for the icon first.
                 VillageNotificationMarkCenter.Instance.SetNotificationMarkDisplay(VillageNotificationMarkCenter.NotificationType.GACHA, 1);
-                DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform);
+                DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform, 0, 0);
                 GameUI.Instance.TutorialUnlock();
 
             }, () => Game.isFirstStarting == false);
@@ -61,7 +61,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             sideIcon.GetComponent<StorySideIcon>().OnButtonClicked(ref pointerInfo);
             GameUI.Instance.ConditionDelayedAction(() =>
             {
-                DungeonGuidePopupState.SetTouchTargetButton(sideIcon.transform.Find("Popup/Button"));
+                DungeonGuidePopupState.SetTouchTargetButton(sideIcon.transform.Find("Popup/Button"), 0, 0);
                 sideIcon.GetComponent<SideIconPopup>().OpenPopup();
                 GameUI.Instance.TutorialUnlock();
             }, () => !sideIcon.transform.Find("Popup").animation.isPlaying);
@@ -127,7 +127,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             {
                 MATManager.MeasureEvent(MATManager.EventType.Tutorial);
                 PartyTrackManager.SendPartyTrackTutorial();
-                DungeonGuidePopupState.SetTouchTargetButton(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_OK").transform);
+                DungeonGuidePopupState.SetTouchTargetButton(GameObject.Find("Battle/BattleHUD/Normal/ResultUI/Button/Button_OK").transform, 0, 0);
             });
             break;
         case 15:

@@ -396,7 +396,7 @@ public sealed partial class SkillIcon : MonoBehaviour
             m_blindMark = TWObjectPoolManager.Instance().GetObject("Prefabs/HeroBlack");
             m_blindMark.transform.parent = transform;
             m_blindMark.transform.localPosition = new Vector3(0, 0, -3);
-            m_blindMark.GetComponent<BTSprite>().Hide(false);
+            m_blindMark.GetComponent<PackedSprite>().Hide(false);
             SetSize(iconSize.x, iconSize.y);
         }
         else if (m_blinded == false && m_blindMark != null)

@@ -400,8 +400,8 @@ public class SkillPreviewPopupState : PopupState
 		allySquad.AsBattle(true);
 
 		var slot = allySquad.squadSlots[4];
-		slot.instId = allyUnitInstance.id;
-		slot.memberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
+		slot.unitInstanceId = allyUnitInstance.id;
+		slot.squadMemberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
 		slot.rsc_id = allyUnitInstance.rsc.unitAssets;
 		slot.spValue.Set(99999);
 		slot.hpValue.Set(99999);
@@ -420,8 +420,8 @@ public class SkillPreviewPopupState : PopupState
 		bundle.SetupSlotEnvironment(allyAffSlot, BattleSquad.TYPE.ALLY);
 		allyAffSlot.ResetSlot();
 		allyAffSlot.ReleasePilotActor();
-		allyAffSlot.instId = affinityAllyInstance.id;
-		allyAffSlot.memberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
+		allyAffSlot.unitInstanceId = affinityAllyInstance.id;
+		allyAffSlot.squadMemberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
 		allyAffSlot.rsc_id = affinityAllyInstance.rsc.unitAssets;
 		allyAffSlot.spValue.Set(0);
 		allyAffSlot.hpValue.Set(99999);
@@ -467,8 +467,8 @@ public class SkillPreviewPopupState : PopupState
 			TWUnitInstance unitInstance = FindUnitInstance(-(i + 1));
 			if (unitInstance != null)
 			{
-				enemySlot.instId = unitInstance.id;
-				enemySlot.memberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
+				enemySlot.unitInstanceId = unitInstance.id;
+				enemySlot.squadMemberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
 				enemySlot.rsc_id = unitInstance.rsc.unitAssets;
 				enemySlot.spValue.Set(99999);
 				enemySlot.hpValue.Set(99999);
@@ -757,10 +757,10 @@ public class SkillPreviewPopupState : PopupState
 		}
 
 		// HP is refilled before every cast, so looped replays never deplete the dummies.
-		DummyAlly.curHp = 99999;
+		DummyAlly.battleHealthPoint = 99999;
 		for (int i = 0; i < 9; ++i)
 		{
-			enemySquad.squadSlots[i].curHp = 99999;
+			enemySquad.squadSlots[i].battleHealthPoint = 99999;
 		}
 
 		DummyAlly.DoActiveSkill();
@@ -868,7 +868,7 @@ public class SkillPreviewPopupState : PopupState
 		// 아군 슬롯을 초기화
 		foreach (var slot in allySquad.squadSlots)
 		{
-			if (!slot.isValid)
+			if (!slot.IsUnitDataPossible)
 				continue;
 			// Dummy slots share the bundle's pilot resource. Other slots take an instance of their
 			// unit's lobby image.
@@ -887,7 +887,7 @@ public class SkillPreviewPopupState : PopupState
 	{
 		foreach (var slot in enemySquad.squadSlots)
 		{
-			if (!slot.isValid)
+			if (!slot.IsUnitDataPossible)
 				continue;
 			var actor = bundle.InstantiatePilot(slot.unitInstance.rsc.lobbyImage);
 			slot.pilotActor = actor.GetComponent<UnitActor>();
@@ -904,7 +904,7 @@ public class SkillPreviewPopupState : PopupState
 
 		foreach (var slot in allySquad.squadSlots)
 		{
-			if (!slot.isValid)
+			if (!slot.IsUnitDataPossible)
 				continue;
 
 			UnitActor actor = slot.pilotActor;
@@ -923,7 +923,7 @@ public class SkillPreviewPopupState : PopupState
 
 		foreach (var slot in enemySquad.squadSlots)
 		{
-			if (!slot.isValid)
+			if (!slot.IsUnitDataPossible)
 				continue;
 
 			UnitActor actor = slot.pilotActor;

@@ -188,8 +188,8 @@ public class SocialPopupState
     {
 	    Util.SetLocalize( currentFriendCountText
                      , "SocialPopupState_FriendCount"
-                     , new object[]{TWSocial.CurrentFriendCount.ToString()
-                                   ,TWSocial.MaxFriendCount.ToString()}
+                     , new object[]{TWSocial.friendsCount.ToString()
+                                   ,TWSocial.friendSlotsLimit.ToString()}
                     );
     }
 

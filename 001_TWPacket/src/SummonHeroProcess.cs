@@ -70,7 +70,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				{
 					if (ret.ReceivedPacketSucceeded == true)
 					{
-						Game.PushSubGameState(Game.SUB_GAME_STATE.BUTLE_SUPPORT);
+						Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_3DAYS_BONUS_POPUP);
 						GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_STATE_143);
 					}
 					else

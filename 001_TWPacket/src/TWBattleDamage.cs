@@ -116,7 +116,7 @@ public sealed class TWBattleDamage : MonoBehaviour
 	public void Clear()
 	{
 		BattleDamageInfo.ReturnToPool(damage_info_list);
-		damaged_ca = damaged_slot.Stuff.GetCA();
+		damaged_ca = damaged_slot.unitActor.GetCA();
         damageIndex = 0;
     }
 
@@ -176,7 +176,7 @@ public sealed class TWBattleDamage : MonoBehaviour
             }
             total_damage += bdi.DAMAGE;
         }
-        return (damaged_slot.CurHP - total_damage)< 0 ? 0 : (damaged_slot.CurHP - total_damage);
+        return (damaged_slot.battleHealthPoint - total_damage)< 0 ? 0 : (damaged_slot.battleHealthPoint - total_damage);
     }
 
 	private IEnumerator PlayDamageCoroutine()
@@ -295,7 +295,7 @@ public sealed class TWBattleDamage : MonoBehaviour
                 else
                 {
                     // Checked after HP was applied, so CurHP already includes this hit.
-                    if (damaged_slot.CurHP == 0 && isNotDieOnce)
+                    if (damaged_slot.battleHealthPoint == 0 && isNotDieOnce)
                     {
                         AwakenedSkillSys.DispatchAwakenedSkillEvent(AwakenedSkillSys.ApplyTiming.DIED, attack_Slot, damaged_slot);
                     }
@@ -317,12 +317,12 @@ public sealed class TWBattleDamage : MonoBehaviour
 					{
 						if(isPlunder)
 						{
-							damaged_slot.SetIsPlunder(damaged_slot.CurHP == 0, isContinuous);
+							damaged_slot.SetIsPlunder(damaged_slot.battleHealthPoint == 0, isContinuous);
 						}
 
                         // In this branch GAIN_KILL is dispatched even with no attacker.
                         // ATTACK_KILL needs one.
-                        if (damaged_slot.CurHP == 0)
+                        if (damaged_slot.battleHealthPoint == 0)
                         {
                             AwakenedSkillSys.DispatchAwakenedSkillEvent(AwakenedSkillSys.ApplyTiming.GAIN_KILL, attack_Slot, damaged_slot);
 
@@ -364,7 +364,7 @@ public sealed class TWBattleDamage : MonoBehaviour
                 }
                 else
                 {
-                    if (damaged_slot.CurHP == 0 && isNotDieOnce)
+                    if (damaged_slot.battleHealthPoint == 0 && isNotDieOnce)
                     {
                         AwakenedSkillSys.DispatchAwakenedSkillEvent(AwakenedSkillSys.ApplyTiming.DIED, attack_Slot, damaged_slot);
                     }
@@ -427,11 +427,11 @@ public sealed class TWBattleDamage : MonoBehaviour
                     {
                         if (isPlunder)
                         {
-                            damaged_slot.SetIsPlunder(damaged_slot.CurHP == 0);
+                            damaged_slot.SetIsPlunder(damaged_slot.battleHealthPoint == 0);
                         }
                         
                         // In the skill branch, both kill events need an attacker.
-                        if(damaged_slot.CurHP == 0 && attack_Slot != null)
+                        if(damaged_slot.battleHealthPoint == 0 && attack_Slot != null)
                         {
                             AwakenedSkillSys.DispatchAwakenedSkillEvent(AwakenedSkillSys.ApplyTiming.GAIN_KILL, attack_Slot, damaged_slot);
                             AwakenedSkillSys.DispatchAwakenedSkillEvent(AwakenedSkillSys.ApplyTiming.ATTACK_KILL, attack_Slot, damaged_slot);
@@ -454,7 +454,7 @@ public sealed class TWBattleDamage : MonoBehaviour
 
         // Stops when the queue is used up or the target reaches 0 HP. Any entries left are
         // released by DamageEnd.
-        if (damage_info_list.Count == damageIndex || damaged_slot.CurHP == 0)
+        if (damage_info_list.Count == damageIndex || damaged_slot.battleHealthPoint == 0)
         {
             DamageEnd();
             enabled = false;
@@ -489,7 +489,7 @@ public sealed class TWBattleDamage : MonoBehaviour
 
 		if(CameraConfig.Instance.DirectionCam.isActiveAndEnabled)
 		{
-			if(attack_Slot.teamType == TeamType.HERO)
+			if(attack_Slot.teamType == BattleSquad.TYPE.HERO)
 			{
                 CameraConfig.Instance.DirectionCamAnimationPlay(directCam_hero_critical);
 			}

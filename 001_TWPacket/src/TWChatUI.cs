@@ -83,7 +83,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 	public JewelInfoChatPopup jewelInfoChatPopup;
 	
 	private PackedSprite chatBackBlack;
-	private BTSprite chatBoxBlack;
+	private PackedSprite chatBoxBlack;
 
     private ChatNotifyFrame notifyFrame;
 
@@ -396,7 +396,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		Util.SetLocalize( base.transform, "Body/01Top/Channel_Frame/Channel_Button/Channel_Text", "TWChatUI_Channel", new object[0]);
 		Util.SetLocalize( base.transform, "Body/00BG/Text_Info", "TWChatUI_GuideChangeChannel", new object[0]);
 
-		chatBoxBlack = Util.GetChild<BTSprite>(base.transform, "Body/Box_Black");
+		chatBoxBlack = Util.GetChild<PackedSprite>(base.transform, "Body/Box_Black");
 		chatBackBlack = Util.GetChild<PackedSprite>(base.transform, "BACK_BLACK");
 		SetChatBoxAlpha();
 
@@ -572,7 +572,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 			TextMesh txtMesh = go.transform.GetComponent<TextMesh>();
 
 			Transform underLine = item.transform.Find("Underline");
-			BTSprite tmpULSprite = underLine.GetComponent<BTSprite>();
+			PackedSprite tmpULSprite = underLine.GetComponent<PackedSprite>();
 			// The underline setup below only runs in the single-mesh branch. For Messege, msg must
 			// contain ':' because the underline spans the nickname before the first colon, and
 			// processedText must be non-null.
@@ -675,7 +675,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 			return null;
 		label.EmoticonText = UIDynamicLabel.IsEmoticonMaxStr(msg); // 이모티콘 max값으로 출력할건지..
 		
-		BTSprite underLine = item2.transform.Find("Underline").GetComponent<BTSprite>();
+		PackedSprite underLine = item2.transform.Find("Underline").GetComponent<PackedSprite>();
 		if( !string.IsNullOrEmpty(underLineTxt) )
 		{
 			Vector3 pos = underLine.transform.localPosition;
@@ -819,7 +819,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		{
 			Friend f = bt.Data as Friend;
 			// Tapping your own name does nothing.
-			if( f.userId == UserStat.MyStat.Userid  )
+			if( f.id == UserStat.MyStat.Userid  )
 				return;
 			
 			UserInfoChatPopup.OpenPopup(f);
@@ -1440,10 +1440,10 @@ public sealed partial class TWChatUI : MonoBehaviour
 		
 		// If the SOCIAL popup is showing a different tab, the tab panel is reloaded instead of
 		// being handed the network result.
-		RequestListTabPanel activeTab = ps.GetActiveTab() as RequestListTabPanel;
+		RequestListTabPanel activeTab = ps.getCurrentPanel() as RequestListTabPanel;
 		if( activeTab == null )
 		{
-			ps.LoadTabPanel();
+			ps.CallTopButton();
 		}
 		else
 		{
@@ -1465,10 +1465,10 @@ public sealed partial class TWChatUI : MonoBehaviour
 		
 		SocialPopupState ps = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
 		
-		FriendListTabPanel activeTab = ps.GetActiveTab() as FriendListTabPanel;
+		FriendListTabPanel activeTab = ps.getCurrentPanel() as FriendListTabPanel;
 		if( activeTab == null )
 		{
-			ps.LoadTabPanel();
+			ps.CallTopButton();
 		}
 		else
 		{

@@ -227,7 +227,7 @@ public partial class TWJewelInstance : TWElementSO
 		}
 		else
 		{
-			awakenedSkill = AwakenedSkillSys.GetSkill(awakenedSkillPackage.legendSkillRscID[0]);
+			awakenedSkill = AwakenedSkillSys.GetData(awakenedSkillPackage.legendSkillRscID[0]);
 		}
 		return awakenedSkill;
 	}

@@ -1797,7 +1797,7 @@ public partial class TWUnitInstance : TWElementSO
         {
             if (StackedAwakenedSkill(legend_effect.legend_skill[i]))
             {
-                return AwakenedSkillSys.GetAwakenedSkill(legend_effect.legend_skill[i]);
+                return AwakenedSkillSys.GetData(legend_effect.legend_skill[i]);
             }
         }
         return null;

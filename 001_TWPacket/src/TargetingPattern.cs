@@ -601,7 +601,7 @@ public partial class TargetingPattern {
         }
 
         // 방어구축시 강제 타겟 치환..
-        if( true == slot.chs.squad_under_structure )
+        if( true == slot.m_buff.squad_under_structure )
         {
             targeting = 3011;
         }
@@ -983,7 +983,7 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot squad_slot in my_squad.squad )
         {
-            if( squad_slot.squad_is_alive )
+            if( squad_slot.IsSquadSelfAlive )
             {
                 mark_count = squad_slot.GetBattleMarkCount();
 
@@ -1009,7 +1009,7 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot squad_slot in my_squad.squad )
         {
-            if( squad_slot.squad_is_alive )
+            if( squad_slot.IsSquadSelfAlive )
             {
                 mark_count = squad_slot.GetBattleMarkCount();
 
@@ -1055,7 +1055,7 @@ public partial class TargetingPattern {
         {
             target_slot = my_squad.squad[index];
 
-            if( target_slot.squad_is_alive )
+            if( target_slot.IsSquadSelfAlive )
             {
                 bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
                 Battle.Instance.perf_target.AddTargetSlot( target_slot );
@@ -1075,7 +1075,7 @@ public partial class TargetingPattern {
             {
                 target_slot = my_squad.squad[index];
 
-                if( target_slot.squad_is_alive )
+                if( target_slot.IsSquadSelfAlive )
                 {
                     bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
                     Battle.Instance.perf_target.AddTargetSlot( target_slot );
@@ -1110,7 +1110,7 @@ public partial class TargetingPattern {
         {
             target_slot = my_squad.squad[index];
 
-            if( target_slot.squad_is_alive )
+            if( target_slot.IsSquadSelfAlive )
             {
                 bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
                 addCount++;
@@ -1125,7 +1125,7 @@ public partial class TargetingPattern {
         {
             target_slot = my_squad.squad[index];
 
-            if( target_slot.squad_is_alive )
+            if( target_slot.IsSquadSelfAlive )
             {
                 bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
                 addCount++;
@@ -1526,7 +1526,7 @@ public partial class TargetingPattern {
 
             target_slot = squad.squad[slot];
 
-            if( true == target_slot.squad_is_exist )
+            if( true == target_slot.IsUnitDataPossible )
             {
                 // The excluded centre is skipped before perf_target records it, so it is also left
                 // out of the perf list.
@@ -1573,7 +1573,7 @@ public partial class TargetingPattern {
 
             target_slot = squad.squad[slot];
 
-            if( true == target_slot.squad_is_exist )
+            if( true == target_slot.IsUnitDataPossible )
             {
                 if( true == exclude_center && slot == center_index )
                 {
@@ -1638,7 +1638,7 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot target_slot in squad.squad )
         {
-            if( target_slot.squad_is_exist )
+            if( target_slot.IsUnitDataPossible )
             {
                 AddTargetByStatus( target_slot, ref bts, ref target_count, status );
             }
@@ -1664,7 +1664,7 @@ public partial class TargetingPattern {
         {
             if( CROSS_PATTERN_MASK[index] )
             {
-                if( target_slot.squad_is_exist )
+                if( target_slot.IsUnitDataPossible )
                 {
                     AddTargetByStatus( target_slot, ref bts, ref target_count, status );
                 }
@@ -1723,7 +1723,7 @@ public partial class TargetingPattern {
         {
             target_slot = squad.squad[ index_list[i] ];
 
-            if( target_slot.squad_is_exist )
+            if( target_slot.IsUnitDataPossible )
             {
                 AddTargetByStatus( target_slot, ref bts, ref target_count, status );
             }
@@ -1855,7 +1855,7 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot targetSquad in squad.squad )
         {
-            if( targetSquad.squad_is_exist )
+            if( targetSquad.IsUnitDataPossible )
             {
                 AddCandidateByStatus( targetSquad, ref possibleTargetRandomList, unit_status );
             }
@@ -1942,7 +1942,7 @@ public partial class TargetingPattern {
         switch( status )
         {
             case UNIT_STATUE_TYPE.ALL:
-                if( false == target_slot.squad_is_dead )
+                if( false == target_slot.IsDead )
                 {
                     bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
                     target_count = target_count + 1;
@@ -1950,9 +1950,9 @@ public partial class TargetingPattern {
                 break;
 
             case UNIT_STATUE_TYPE.TANKER:
-                if( false == target_slot.squad_is_dead )
+                if( false == target_slot.IsDead )
                 {
-                    if( target_slot.chs.is_tanker || target_slot.IsProvoke() )
+                    if( target_slot.m_buff.is_tanker || target_slot.IsProvoke() )
                     {
                         bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
                     }
@@ -1962,9 +1962,9 @@ public partial class TargetingPattern {
                 break;
 
             case UNIT_STATUE_TYPE.DEAD:
-                if( false == target_slot.squad_is_dead )
+                if( false == target_slot.IsDead )
                 {
-                    if( target_slot.chs.is_dying )
+                    if( target_slot.m_buff.is_dying )
                     {
                         bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
                     }
@@ -1974,7 +1974,7 @@ public partial class TargetingPattern {
                 break;
 
             case UNIT_STATUE_TYPE.LIVE:
-                if( target_slot.squad_is_dead )
+                if( target_slot.IsDead )
                 {
                     bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
                 }
@@ -1993,16 +1993,16 @@ public partial class TargetingPattern {
         switch( status )
         {
             case UNIT_STATUE_TYPE.ALL:
-                if( false == target_slot.squad_is_dead )
+                if( false == target_slot.IsDead )
                 {
                     candidate_list.Add( target_slot );
                 }
                 break;
 
             case UNIT_STATUE_TYPE.TANKER:
-                if( false == target_slot.squad_is_dead )
+                if( false == target_slot.IsDead )
                 {
-                    if( target_slot.chs.is_tanker || target_slot.IsProvoke() )
+                    if( target_slot.m_buff.is_tanker || target_slot.IsProvoke() )
                     {
                         candidate_list.Add( target_slot );
                     }
@@ -2010,9 +2010,9 @@ public partial class TargetingPattern {
                 break;
 
             case UNIT_STATUE_TYPE.DEAD:
-                if( false == target_slot.squad_is_dead )
+                if( false == target_slot.IsDead )
                 {
-                    if( target_slot.chs.is_dying )
+                    if( target_slot.m_buff.is_dying )
                     {
                         candidate_list.Add( target_slot );
                     }
@@ -2020,7 +2020,7 @@ public partial class TargetingPattern {
                 break;
 
             case UNIT_STATUE_TYPE.LIVE:
-                if( target_slot.squad_is_dead )
+                if( target_slot.IsDead )
                 {
                     candidate_list.Add( target_slot );
                 }
@@ -2072,8 +2072,8 @@ public partial class TargetingPattern {
 
         if( result == 0 )
         {
-            int rhs_hp = rhs.hp;
-            result = rhs_hp.CompareTo( lhs.hp );
+            int rhs_hp = rhs.battleHealthPoint;
+            result = rhs_hp.CompareTo( lhs.battleHealthPoint );
 
             if( result == 0 )
             {
@@ -2095,8 +2095,8 @@ public partial class TargetingPattern {
 
         if( result == 0 )
         {
-            int lhs_hp = lhs.hp;
-            result = lhs_hp.CompareTo( rhs.hp );
+            int lhs_hp = lhs.battleHealthPoint;
+            result = lhs_hp.CompareTo( rhs.battleHealthPoint );
 
             if( result == 0 )
             {

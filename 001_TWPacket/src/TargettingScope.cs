@@ -107,8 +107,8 @@ public class TargettingScope
             return;
         }
 
-        BattleSquad.TYPE battleSquadType = slot.squadType;
-        int slotIndex = slot.GetSlotIndex();
+        BattleSquad.TYPE battleSquadType = slot.teamType;
+        int slotIndex = slot.GetSquadIndex();
         if (slotIndex < 0)
         {
             throw new UnityException();

@@ -57,7 +57,7 @@ public class TeamBuffControl
     {
         foreach (BattleSquadSlot slot in _slots)
         {
-            if (false == slot.isLive)
+            if (false == slot.IsSquadSelfAlive)
                 continue;
 
             TWUnitInstance _unit = slot.unitInstance;
@@ -74,7 +74,7 @@ public class TeamBuffControl
     {
         foreach (BattleSquadSlot slot in _allSlots)
         {
-            if (false == slot.isLive)
+            if (false == slot.IsSquadSelfAlive)
                 continue;
 
             TWUnitInstance _unit = slot.unitInstance;

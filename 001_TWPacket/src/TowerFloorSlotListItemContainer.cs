@@ -228,7 +228,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
             buttonUser.SetInputDelegate(OnNestedFriendButton);
 
             // 실제 친구의 프로필 이미지 주입
-            Friend friend = TWSocial.instance.GetFriend((ulong)item.name);
+            Friend friend = TWSocial.Instance.GetFriend((ulong)item.name);
             PackedSprite texPicture = friendButton.transform.Find("Photo").GetComponent<PackedSprite>();
             if (texPicture != null)
             {
@@ -236,12 +236,12 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
                 {
                     // An empty URL shows the default photo. An unknown friend leaves both photo
                     // objects as they were.
-                    if (friend.socialInfo.pictureURL != string.Empty)
+                    if (friend.m_kSocialInfo.m_avatarURL != string.Empty)
                     {
                         friendButton.transform.Find("Photo").gameObject.SetActive(true);
                         friendButton.transform.Find("PhotoDefault").gameObject.SetActive(false);
 
-                        TextureFileManager.LoadImage(texPicture.transform, friendButton.transform.Find("PhotoDefault"), friend.socialInfo.pictureURL, friend.socialInfo.platformID.ToString(), false, null);
+                        TextureFileManager.LoadImage(texPicture.transform, friendButton.transform.Find("PhotoDefault"), friend.m_kSocialInfo.m_avatarURL, friend.m_kSocialInfo.m_nPlatformUid.ToString(), false, null);
                     }
                     else
                     {
@@ -299,7 +299,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         {
             if (item.floor == floornum)
             {
-                Friend friend = TWSocial.instance.GetFriend((ulong)item.name);
+                Friend friend = TWSocial.Instance.GetFriend((ulong)item.name);
                 if (friend != null)
                     friendslist.Add(friend);
             }

@@ -77,12 +77,12 @@ public class TowerNestedFriendListPopupState : PopupState
 
 			if (sprProfileImg != null)
 			{
-				if (friendInfo.m_Profile.ProfileServerUrl != string.Empty)
+				if (friendInfo.m_kSocialInfo.m_avatarURL != string.Empty)
 				{
 					sprProfileImg.gameObject.SetActive(true);
 					goPhotoDefault.SetActive(false);
 
-					TextureFileManager.LoadImage(sprProfileImg.transform, goPhotoDefault.transform, friendInfo.m_Profile.ProfileServerUrl, friendInfo.m_Profile.ProfileVersion.ToString(), false);
+					TextureFileManager.LoadImage(sprProfileImg.transform, goPhotoDefault.transform, friendInfo.m_kSocialInfo.m_avatarURL, friendInfo.m_kSocialInfo.m_nPlatformUid.ToString(), false);
 				}
 				else
 				{
@@ -136,7 +136,7 @@ public class TowerNestedFriendListPopupState : PopupState
 		// row.
 		itemLIC.Data = friend;
 		itemLIC.transform.Find("01Info/Text_Level").GetComponent<SpriteText>().Text = Util.Concat("Lv.", friend.m_nLevel.ToString());
-		itemLIC.transform.Find("01Info/Text_ID").GetComponent<UIDynamicLabel>().Text = friend.m_TwitterName;
+		itemLIC.transform.Find("01Info/Text_ID").GetComponent<UIDynamicLabel>().Text = friend.nickname;
 
 		itemLIC.transform.Find("02Button").GetComponent<UIButton>().SetInputDelegate(FriendVisitButton);
 		Util.SetLocalize(itemLIC.transform, "02Button/Text", "Common_Visit", new object[0]);
@@ -166,7 +166,7 @@ public class TowerNestedFriendListPopupState : PopupState
 		m_TargetFriend = btnVisit.transform.parent.GetComponent<UIListItemContainer>().Data as Friend;
 
 		// m_TargetFriend is kept so that FriendVisitSuccess can fill in its formation position.
-		TWNetResult friendVisitResult = TWNetwork.RequestPacket("TWReqFriendVisit", m_TargetFriend.m_nUserNumber);
+		TWNetResult friendVisitResult = TWNetwork.RequestPacket("TWReqFriendVisit", m_TargetFriend.id);
 	}
 
 	/// <summary>
@@ -182,8 +182,8 @@ public class TowerNestedFriendListPopupState : PopupState
 
 		GameUI.SetActiveToggleVisitFriendMenu();
 
-		m_TargetFriend.m_nFormationPos = postion;
-		m_TargetFriend.m__PositionList = Util.GetFriendFormationPosition(postion);
+		m_TargetFriend.exp = postion;
+		m_TargetFriend.m_nLevel = Util.GetLevelFromExperience(postion);
 		GameUI.SetFriendUserInfoUI(m_TargetFriend);
 
 		Game.partySet.SelectInstanceJobEquip(PartySet.PARTY_TYPE.FRIEND, false); 

@@ -186,15 +186,15 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 	{
 		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_NESTED_FRIENDLIST_UI))
 		{
-			TWSocial.Instance.isRefreshStatus = true;
+			TWSocial.Instance.isRefreshFriendList = true;
 			// Only friends without a uid are requested, by their index.
 			List<long> list = new List<long>();
-			for (int i = 0; i < TWSocial.freindNumber; i++)
+			for (int i = 0; i < TWSocial.friendsCount; i++)
 			{
-				Friend friend = TWSocial.Instance.FriendList(i);
-				if (friend.profile.uid == string.Empty)
+				Friend friend = TWSocial.Instance.GetFriend(i);
+				if (friend.m_kSocialInfo.m_avatarURL == string.Empty)
 				{
-					list.Add(friend.profile.index);
+					list.Add(friend.m_kSocialInfo.m_nPlatformUid);
 				}
 			}
 			// The leader index and server timestamp are sent only when PlayerInfo asks for party
@@ -222,7 +222,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 	/// </summary>
 	private IEnumerator UpdateSelectedStage()
 	{
-		while (TWSocial.Instance.isRefreshStatus)
+		while (TWSocial.Instance.isRefreshFriendList)
 		{
 			yield return new WaitForEndOfFrame();
 		}

@@ -271,7 +271,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 		// then stops for lack of gold.
 		if (m_materialUnit.isExplore == true)
 		{
-			Game.exploreSet.SendExploreUpdate(m_materialUnit.id, null);
+			Game.exploreSet.RemoveUserBattleTeamState(m_materialUnit.id, null);
 		}
 
 		// With too little gold, a popup opens after 0.2 s; Yes opens the gold shop and No does

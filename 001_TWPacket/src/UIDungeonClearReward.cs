@@ -128,7 +128,7 @@ public sealed class UIDungeonClearReward : MonoBehaviour
 	private readonly string _openAni = "DungeonClearRewardPreview_Open";
 	private List<IconFrame> iconFrameList = new List<IconFrame>(); // 背景枠のリスト
 	private Transform _completeTrans;
-	private BTSprite _popupFrame;	// 本文の背景フレーム(長さは可変）
+	private PackedSprite _popupFrame;	// 本文の背景フレーム(長さは可変）
 	private Vector2 frameSize = new Vector2(300.0f,206.0f);
 	private int addFrameWidth = 200;
 	private GameObject iconFrameOrigin;
@@ -154,7 +154,7 @@ public sealed class UIDungeonClearReward : MonoBehaviour
 		// Drops wrappers from earlier calls; ActiveIcon creates new frames as needed.
 		iconFrameList.Clear();
 		// 背景を伸縮させるためUI.OBJで対応するしかない
-		_popupFrame = transform.Find("DungeonClearRewardPreview/PopupFrame/Frame").GetComponent<BTSprite>();
+		_popupFrame = transform.Find("DungeonClearRewardPreview/PopupFrame/Frame").GetComponent<PackedSprite>();
 		// 枠を上に表示したいためパッキング解除しておく
 		_popupFrame.CancelPack();
 		gameObject.SetActive(false);

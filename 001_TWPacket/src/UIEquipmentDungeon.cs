@@ -26,7 +26,7 @@ public sealed class UIEquipmentDungeon : UIDungeon
 			}
 			else
 			{
-				Game.PopSubGameState(Game.SUB_GAME_STATE.EQUIPMENT_DUNGEON_POPUP);
+				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI);
 			}
 		};
 	}

@@ -26,7 +26,7 @@ public sealed class UIJewelDungeon : UIDungeon
 			}
 			else
 			{
-				Game.PopSubGameState(Game.SUB_GAME_STATE.JEWEL_DUNGEON_POPUP);
+				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI);
 			}
 		};
 	}

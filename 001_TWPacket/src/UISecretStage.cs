@@ -46,10 +46,10 @@ public sealed partial class UISecretStage : UIStage
 		}
 		else
 		{
-			Friend friend = TWSocial.SocialInfo.FindFriend(this.m_ssi.ownerId);
+			Friend friend = TWSocial.Instance.GetFriend(this.m_ssi.ownerId);
 			if (friend != null)
 			{
-				component.Text = friend.name;
+				component.Text = friend.nickname;
 			}
 			gameObject2.SetActive(false);
 		}

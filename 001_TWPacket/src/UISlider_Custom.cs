@@ -2,9 +2,9 @@ using UnityEngine;
 
 public sealed class UISlider_Custom : MonoBehaviour
 {
-	private BTSprite _background;
+	private PackedSprite _background;
 
-	private BTSprite _knob;
+	private PackedSprite _knob;
 
 	private UIScrollList _scroll;
 
@@ -26,9 +26,9 @@ public sealed class UISlider_Custom : MonoBehaviour
 	private void CommonInit(UIScrollList scroll)
 	{
 		scroll.SetInputDragSliderDrag(new EZValueChangedDelegate(this.ScrollValueChange));
-		this._background = base.gameObject.GetComponent<BTSprite>();
+		this._background = base.gameObject.GetComponent<PackedSprite>();
 		// Throws if there is no child named "knob".
-		this._knob = base.transform.Find("knob").GetComponent<BTSprite>();
+		this._knob = base.transform.Find("knob").GetComponent<PackedSprite>();
 		this._knob.gameObject.layer = scroll.gameObject.layer;
 		this._background.gameObject.layer = scroll.gameObject.layer;
 	}

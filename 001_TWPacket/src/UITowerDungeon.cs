@@ -21,7 +21,7 @@ public sealed class UITowerDungeon : UIDungeon
 			}
 			else
 			{
-				Game.PopSubGameState(Game.SUB_GAME_STATE.TOWER_OF_TREASURE_POPUP, true);
+				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI, true);
 			}
 		};
 	}

@@ -50,14 +50,14 @@ public partial class UnitAbility
             if (isRunAway)
             {
                 // When isRunAway is set, only half the defender's critical resistance counts.
-                enemyCri = dfs.self.Ability.FinalEnv.criticalResistRate / 2f;
+                enemyCri = dfs.unitInstance.Ability.FinalEnv.criticalResistRate / 2f;
             }
             else
             {
-                enemyCri = dfs.self.Ability.FinalEnv.criticalResistRate;
+                enemyCri = dfs.unitInstance.Ability.FinalEnv.criticalResistRate;
             }
 
-            levelRate = GetBaseCriticalRate(dfs.self);
+            levelRate = GetBaseCriticalRate(dfs.unitInstance);
             raQuickRate = FinalEnv.rankDiffRate * atk.Battle_RankDiff(dfs);
             // rankPlusLuc is never negative, but this term turns negative once the rank difference
             // exceeds 6.
@@ -100,7 +100,7 @@ public partial class UnitAbility
             float lucRate = 0;
             float enemyBlock = 0f;
 
-            enemyBlock = dfs.self.Ability.FinalEnv.runawayBlockRate;
+            enemyBlock = dfs.unitInstance.Ability.FinalEnv.runawayBlockRate;
             ra_rankPlusVal = FinalEnv.runawayRankPlusRate * atk.Battle_RankDiff(dfs);
             lucRate = FinalEnv.runawayPlusLuck * (6 - atk.Battle_RankDiff(dfs));
             // Example: runAwayRate 20, runawayLevOutput 0.5 at average level 10 gives 5, and
@@ -532,7 +532,7 @@ public partial class UnitAbility
                     // A FLAG squad adds another 0.1, so bonus reaches 0.2 for a home-team unit in
                     // a flag squad.
                     BattleSquadSlot mySl = Battle.GetSquadSlot(myUnit.id);
-                    if(mySl.GetOwnSquad().squadType == BattleSquad.TYPE.FLAG)
+                    if(mySl.GetMyBattleSquad().squadType == BattleSquad.TYPE.FLAG)
                     {
                         bonus += 0.1f;
                     }
@@ -559,7 +559,7 @@ public partial class UnitAbility
                         bonus = 0.1f;
                     }
                     BattleSquadSlot mySl = Battle.GetSquadSlot(myUnit.id);
-                    if (mySl.GetOwnSquad().squadType == BattleSquad.TYPE.FLAG)
+                    if (mySl.GetMyBattleSquad().squadType == BattleSquad.TYPE.FLAG)
                     {
                         bonus += 0.1f;
                     }

@@ -75,7 +75,7 @@ public class UnitManager
             for ( int i = 0; i < 9; ++i )
             {
                 BattleSquadSlot squadSlot = squad.GetSlot( i );
-                if ( squadSlot != null && unit.id == squadSlot.unit_id )
+                if ( squadSlot != null && unit.id == squadSlot.unitInstanceId )
                 {
                     bInSquad = true;
                     break;

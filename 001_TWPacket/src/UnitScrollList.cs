@@ -682,7 +682,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
             heroPub.m_slotListUI.PrevScrollPosition = this.scrollList.ScrollPosition;
         }
 
-        if (UserStat.MyStat.PaidSlotCount >= GameDB.GeneralData.GetGeneralData().max_hero_total_slot)
+        if (UserStat.MyStat.PaidSlotCount >= GeneralData.GetGeneralData().max_hero_total_slot)
         {
             GameUI.ToastPopupMessegeWithTextID("Common_SlotIsMax");
         }

@@ -39,6 +39,10 @@ public class VillageNotificationMarkCenter {
 		HardMode,			// 동화의 탑
 		ForcedTutorial,		// 강제 튜토리얼
 		Package,			// 패키지
+		// The village has no mark for these; SetMark leaves them alone.
+		GUILD,
+		TALK_TO_TWIN,
+		FIX_UP,
 	}
 
     Queue<string> pendingRequests;

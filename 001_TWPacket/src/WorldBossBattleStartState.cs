@@ -11,7 +11,7 @@ public class WorldBossBattleStartState : BattlePrepareState
 {
     public override void __ndbc1b4c900ffe48d575b5da5()
     {
-        __n36430aafd2e477a76358b792 ();
+        BattleStateCallBackStartFunc();
     }
 
     public override void __ne77b9a9ae9e30b0dbdb6f510()

@@ -275,26 +275,26 @@ public class BossRaidUIPopupState : PopupState
 			{
 				// Entries with qay above 90000000000 are not sent to HubManager. They are marked
 				// ready with no photo, so LoadRankPhotos gives them the default picture.
-				if (info.qay > 90000000000L)
+				if (info.platformUid > 90000000000L)
 				{
-					info.crm = true;
-					info.qaz = string.Empty;
+					info.isPictureSet = true;
+					info.pictureUrl = string.Empty;
 				}
 				else
 				{
-					userIds.Add(info.gmz.gps);
+					userIds.Add(info.platformUid);
 				}
 			}
 			foreach (BossRaidUserInfo info in Game.bossRaid.cql)
 			{
-				if (info.qay > 90000000000L)
+				if (info.platformUid > 90000000000L)
 				{
-					info.crm = true;
-					info.qaz = string.Empty;
+					info.isPictureSet = true;
+					info.pictureUrl = string.Empty;
 				}
 				else
 				{
-					userIds.Add(info.gmz.gps);
+					userIds.Add(info.platformUid);
 				}
 			}
 			if (PlayerInfo.isGuest)
@@ -368,8 +368,8 @@ public class BossRaidUIPopupState : PopupState
 		UserStat stat = UserStat.MyStat;
 		this.userLevelText.Text = Util.Concat(new object[] { "LV.", stat.Level.ToString() });
 		this.userIdLabel.Text = PlayerInfo.nickname;
-		this.pointText.Text = LocalizedText.GetText("Common_ScoreFormat", new object[] { Game.bossRaid.qao.qau });
-		this.userRankText.Text = LocalizedText.GetText("Common_PreRanking", new object[] { Game.bossRaid.qao.qas });
+		this.pointText.Text = LocalizedText.GetText("Common_ScoreFormat", new object[] { Game.bossRaid.qao.score });
+		this.userRankText.Text = LocalizedText.GetText("Common_PreRanking", new object[] { Game.bossRaid.qao.rank });
 		// Shows the efi count against world_boss_max_try_count from general data.
 		this.energyText.Text = LocalizedText.GetText("BossRaidUIPopupState_ChallengeCount", new object[] { GeneralData.GetGeneralData().worldbossInfo.tryRemaining, GeneralData.GetGeneralData().world_boss_max_try_count });
 		return;
@@ -468,17 +468,17 @@ public class BossRaidUIPopupState : PopupState
 			{
 				continue;
 			}
-			if (!info.crm)
+			if (!info.isPictureSet)
 			{
 				continue;
 			}
 			// An empty qaz means there is no photo to fetch, so the default photo is shown
 			// instead.
-			if (info.qaz != string.Empty)
+			if (info.pictureUrl != string.Empty)
 			{
 				photo.gameObject.SetActive(true);
 				defaultPhoto.SetActive(false);
-				TextureFileManager.LoadImage(photo.transform, defaultPhoto.transform, info.qaz, info.qay.ToString(), false, null);
+				TextureFileManager.LoadImage(photo.transform, defaultPhoto.transform, info.pictureUrl, info.platformUid.ToString(), false, null);
 			}
 			else
 			{
@@ -631,7 +631,7 @@ public class BossRaidUIPopupState : PopupState
 			for (int i = 0; i < Game.bossRaid.cql.Count; i++)
 			{
 				BossRaidUserInfo bUserInfo2 = Game.bossRaid.cql[i];
-				if (bUserInfo2 != null && bUserInfo2.qaw == userId)
+				if (bUserInfo2 != null && bUserInfo2.userIdx == userId)
 				{
 					bUserInfo = bUserInfo2;
 					break;
@@ -643,7 +643,7 @@ public class BossRaidUIPopupState : PopupState
 			for (int i = 0; i < Game.bossRaid.cqk.Count; i++)
 			{
 				BossRaidUserInfo bUserInfo3 = Game.bossRaid.cqk[i];
-				if (bUserInfo3 != null && bUserInfo3.qaw == userId)
+				if (bUserInfo3 != null && bUserInfo3.userIdx == userId)
 				{
 					bUserInfo = bUserInfo3;
 					break;
@@ -657,8 +657,8 @@ public class BossRaidUIPopupState : PopupState
 		GameUI.SetActiveToggleVisitFriendMenu();
 		// state is written onto the found entry itself, together with the value Util.GetLevelFromExperience derives
 		// from it.
-		bUserInfo.gnf = state;
-		bUserInfo.gne = Util.GetLevelFromExperience(state);
+		bUserInfo.exp = state;
+		bUserInfo.m_nLevel = Util.GetLevelFromExperience(state);
 		GameUI.SetFriendUserInfoUI(bUserInfo);
 		Game.partySet.fam(PartySet.PARTY_TYPE.FRIEND, false);
 		return;
@@ -696,9 +696,9 @@ public class BossRaidUIPopupState : PopupState
 			// This is checked again because the popup may have closed while the request was in
 			// flight. Only an open popup refreshes and schedules the next poll, 30 server seconds
 			// later, as a one-shot.
-			if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.BOSS_RAID))
+			if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI))
 			{
-				BossRaidUIPopupState bossRaidUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.BOSS_RAID) as BossRaidUIPopupState;
+				BossRaidUIPopupState bossRaidUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) as BossRaidUIPopupState;
 				bossRaidUIPopupState.RefreshUserInfo();
 				RefreshInstanceManager.fhu("BOSS_RANKINFO_TIMER", TWNetwork.EstimatedCurrentServerTime + 30L, new RefreshInstanceManager.RefreshCallback(BossRaidUIPopupState.OnRankInfoRefresh), RefreshInstanceManager.RefreshType.Once, RefreshInstanceManager.RefreshTimeZone.Server);
 			}

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public class Account
 	{
@@ -12,6 +12,8 @@ namespace GameServer
 		public const int MaxBattlePoint = 5;
 		public const int PartyCount = 10;
 		public const int PartySize = 5;
+		/// <summary>Seconds per action point recovered, up to MaxActionPoint.</summary>
+		public const int ActionPointSeconds = 300;
 
 		public long UserId;
 		public string Sid;
@@ -50,6 +52,8 @@ namespace GameServer
 		/// <summary>Tutorial rsc id → action count (1 = done).</summary>
 		public readonly SortedDictionary<int, int> Tutorials = new SortedDictionary<int, int>();
 		public readonly List<long> Friends = new List<long>();
+		/// <summary>Unit rsc ids recorded in the hero collection.</summary>
+		public readonly SortedSet<int> Collection = new SortedSet<int>();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>
@@ -63,6 +67,31 @@ namespace GameServer
 		public long BattleFriend;
 
 		public int Level { get { return GameData.UserLevelFor(Exp); } }
+
+		/// <summary>Adds the action points recovered since the last stamp; the stamp keeps the partial period.</summary>
+		public void Refill(DateTime now)
+		{
+			if (ActionPoint >= MaxActionPoint)
+				return;
+			int past = (int)(now - LastEnergyUpdate).TotalSeconds;
+			int add = Math.Min(past / ActionPointSeconds, MaxActionPoint - ActionPoint);
+			if (add > 0)
+			{
+				ActionPoint += add;
+				LastEnergyUpdate = now.AddSeconds(-(past % ActionPointSeconds));
+			}
+		}
+
+		/// <summary>Spends action points; recovery counts from now when they were full.</summary>
+		public void SpendActionPoint(int amount, DateTime now)
+		{
+			Refill(now);
+			if (ActionPoint < amount)
+				throw new ApiError(ApiError.NotEnoughGoods);
+			if (ActionPoint >= MaxActionPoint)
+				LastEnergyUpdate = now;
+			ActionPoint -= amount;
+		}
 
 		public AccountUnit AddUnit(int rscId)
 		{

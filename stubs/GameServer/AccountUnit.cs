@@ -1,7 +1,7 @@
 // Stands in for the game's server: one hero an account holds, written as the client's CommonPacket.ParseUnit reads it.
 using System.Text.Json.Nodes;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public class AccountUnit
 	{

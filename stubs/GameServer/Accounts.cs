@@ -4,11 +4,12 @@
 using System;
 using System.Collections.Generic;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public class Accounts
 	{
-		const long FirstUserId = 100001;
+		// Ids stay below 2^24 (user id * 1000 + n for units) so that a client reading numbers as float keeps them exact.
+		const long FirstUserId = 1001;
 
 		readonly GameData data;
 		readonly Dictionary<long, Account> byId = new Dictionary<long, Account>();

@@ -2,7 +2,7 @@
 // the numbers are taken from the client's TWNetErrorCode (444 = unreadable reply, 1000 and up = server errors).
 using System;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public class ApiError : Exception
 	{

@@ -1,8 +1,9 @@
 // Stands in for the game's server: one request as the handlers see it (the api, its reqdata and the
 // account named by user_id).
+using System;
 using System.Text.Json.Nodes;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public class ApiRequest
 	{
@@ -26,14 +27,15 @@ namespace GameServer
 
 		public GameData Data { get { return Server.Data; } }
 
-		/// <summary>The logged-in account of user_id; a request without one is refused.</summary>
+		/// <summary>The logged-in account of user_id with the sid of its current session; any other request is refused.</summary>
 		public Account Account
 		{
 			get
 			{
 				Account account = Server.Accounts.Find(UserId);
-				if (account == null)
+				if (account == null || account.Sid != Json.Str(Packet, "sid"))
 					throw new ApiError(ApiError.NoSession);
+				account.Refill(DateTime.UtcNow);
 				return account;
 			}
 		}

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Text.Json.Nodes;
 using GarsaTo;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public static class BattleHandlers
 	{
@@ -60,10 +60,7 @@ namespace GameServer
 		{
 			Account a = r.Account;
 			Stage s = OpenStage(r, a);
-			if (a.ActionPoint < s.adventure_point)
-				throw new ApiError(ApiError.NotEnoughGoods);
-			a.ActionPoint -= s.adventure_point;
-			a.LastEnergyUpdate = DateTime.UtcNow;
+			a.SpendActionPoint(s.adventure_point, DateTime.UtcNow);
 
 			int[][] waves = r.Data.StageWaves[s.stageId];
 			JsonArray enemy = new JsonArray();

@@ -4,7 +4,7 @@ using System;
 using System.Security.Cryptography;
 using System.Text.Json.Nodes;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public static class BootHandlers
 	{

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using GarsaTo;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public class GameData
 	{
@@ -33,6 +33,8 @@ namespace GameServer
 		/// <summary>Waves of each stage: stage id → waves → enemy unit rsc ids.</summary>
 		public readonly Dictionary<int, int[][]> StageWaves = new Dictionary<int, int[][]>();
 		public readonly Dictionary<int, Tutorial> Tutorials = new Dictionary<int, Tutorial>();
+		/// <summary>The one shop's goods: id = the currency id the client buys with, Amount crystals for count gold.</summary>
+		public readonly List<ShopItem> ShopItems = new List<ShopItem>();
 
 		public WtRSC Rsc { get; private set; }
 		public byte[] RscBytes { get; private set; }
@@ -171,7 +173,8 @@ namespace GameServer
 			item.count = 1000;
 			item.Amount = 10;
 			item.GoodsID = 1;
-			shopItems.Shops = new List<ShopItem> { item };
+			ShopItems.Add(item);
+			shopItems.Shops = ShopItems;
 			rsc.Protocols.Add(shopItems);
 
 			TutorialProtocol tutorials = new TutorialProtocol();

@@ -10,7 +10,7 @@ using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public class GameServer
 	{
@@ -59,6 +59,14 @@ namespace GameServer
 		{
 			chat = new ChatServer(ChatPort);
 			chat.Log = Log;
+			chat.CheckLogin = delegate (long channelUserId, int loginKey)
+			{
+				lock (Accounts)
+				{
+					Account a = Accounts.FindByPlatform(channelUserId.ToString());
+					return a != null && a.Sid != null && ChatServer.LoginKey(a.PlatformUid, a.Sid) == loginKey;
+				}
+			};
 			chat.Start();
 			ChatPort = chat.Port;
 

@@ -4,7 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public static class LoadHandlers
 	{
@@ -22,6 +22,9 @@ namespace GameServer
 			s.Handlers["TWReqPartyList"] = r => PartyList(r.Account);
 			s.Handlers["TWReqFriendList"] = r => FriendList(r);
 			s.Handlers["TWReqUnitList"] = r => UnitList(r.Account);
+			s.Handlers["TWReqUnitCollectionList"] = r => UnitCollectionList(r.Account);
+			s.Handlers["TWReqUnitCollectionSetting"] = UnitCollectionSetting;
+			s.Handlers["TWReqPartyListSetting"] = PartyListSetting;
 			s.Handlers["TWReqEquipmentList"] = r => Json.EmptyList("equipment_list");
 			s.Handlers["TWReqDungeonState"] = r => DungeonState(r.Data, r.Account);
 			s.Handlers["TWReqTutorialState"] = r => TutorialState(r.Account);
@@ -42,6 +45,7 @@ namespace GameServer
 			Account a = r.Account;
 			JsonObject o = new JsonObject();
 			o["req_party_list"] = PartyList(a);
+			o["req_unit_collection_list"] = UnitCollectionList(a);
 			o["req_friend_list"] = FriendList(r);
 			return o;
 		}
@@ -109,6 +113,59 @@ namespace GameServer
 			}
 			JsonObject o = new JsonObject();
 			o["party"] = parties;
+			return o;
+		}
+
+		/// <summary>Keeps the parties the client sent (party id → members); a party id out of range is refused.</summary>
+		static JsonObject PartyListSetting(ApiRequest r)
+		{
+			Account a = r.Account;
+			JsonArray parties = r.ReqData["party"] as JsonArray;
+			if (parties == null)
+				throw new ApiError(ApiError.InvalidArgument);
+			foreach (JsonNode n in parties)
+			{
+				JsonObject party = n as JsonObject;
+				int id = party != null ? (int)Json.Long(party, "partyid", 0) : 0;
+				if (id < 1 || id > Account.PartyCount)
+					throw new ApiError(ApiError.InvalidArgument);
+				long[] members = new long[Account.PartySize];
+				JsonArray list = party["member"] as JsonArray;
+				for (int i = 0; list != null && i < list.Count && i < members.Length; i++)
+					members[i] = Json.Long(list[i], 0);
+				a.Parties[id] = members;
+			}
+			return new JsonObject();
+		}
+
+		public static JsonObject UnitCollectionList(Account a)
+		{
+			JsonArray collection = new JsonArray();
+			foreach (int id in a.Collection)
+				collection.Add(id);
+			JsonObject o = new JsonObject();
+			o["unit_collection"] = collection;
+			o["unit_master"] = new JsonArray();
+			return o;
+		}
+
+		/// <summary>Records in the collection the heroes the client names that the account holds; the reply lists those newly recorded.</summary>
+		static JsonObject UnitCollectionSetting(ApiRequest r)
+		{
+			Account a = r.Account;
+			JsonArray added = new JsonArray();
+			JsonArray ids = r.ReqData["unit_rsc_id"] as JsonArray;
+			if (ids != null)
+			{
+				foreach (JsonNode n in ids)
+				{
+					int id = (int)Json.Long(n, 0);
+					if (a.Units.Exists(u => u.RscId == id) && a.Collection.Add(id))
+						added.Add(id);
+				}
+			}
+			JsonObject o = new JsonObject();
+			o["unit_rsc_id"] = added;
 			return o;
 		}
 

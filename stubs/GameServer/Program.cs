@@ -1,12 +1,15 @@
 // Stands in for the game's server: the console entry. It reads the ports from the arguments or the
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
+// TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode.
 using System;
 using System.Threading;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public static class Program
 	{
+		public const string FailSetting = "TW_SERVER_FAIL";
+
 		public static int Main(string[] args)
 		{
 			int httpPort = Setting(args, 0, GameServer.HttpPortSetting, GameServer.DefaultHttpPort);
@@ -18,6 +21,21 @@ namespace GameServer
 			}
 
 			GameServer server = new GameServer(httpPort, chatPort);
+			string fail = Environment.GetEnvironmentVariable(FailSetting);
+			if (!string.IsNullOrEmpty(fail))
+			{
+				foreach (string item in fail.Split(','))
+				{
+					string[] pair = item.Split('=');
+					int code;
+					if (pair.Length != 2 || !int.TryParse(pair[1], out code))
+					{
+						Console.Error.WriteLine(FailSetting + ": expected api=retcode[,api=retcode]");
+						return 2;
+					}
+					server.FailApis[pair[0].Trim()] = code;
+				}
+			}
 			server.Log = Console.WriteLine;
 			server.Start();
 			Console.WriteLine("game server on " + server.GatewayUrl + ", chat on 127.0.0.1:" + server.ChatPort);

@@ -4,7 +4,7 @@ using System;
 using System.Text.Json.Nodes;
 using GarsaTo;
 
-namespace GameServer
+namespace GameServerStandIn
 {
 	public static class VillageHandlers
 	{
@@ -28,6 +28,7 @@ namespace GameServer
 			s.Handlers["TWReqMessageList"] = r => MessageList(r.Account);
 			s.Handlers["TWReqAchievementState"] = r => AchievementState(r.Account);
 			s.Handlers["TWReqFixedEventStateInfo"] = r => Json.EmptyList("fixed_event_state_info");
+			s.Handlers["TWReqShopGoodsBuy"] = ShopGoodsBuy;
 		}
 
 		public static JsonObject Goods(Account a)
@@ -183,6 +184,30 @@ namespace GameServer
 			JsonObject o = new JsonObject();
 			o["tutorial_now"] = id;
 			o["tutorial_reward"] = new JsonObject();
+			o["user_goods_state"] = a.GoodsJson();
+			return o;
+		}
+
+		/// <summary>Buys the shop goods named by currency_id with crystals. A purchase paid in the store (with
+		/// inapp_info) is refused: no receipt is checked here, so it counts as unpaid.</summary>
+		static JsonObject ShopGoodsBuy(ApiRequest r)
+		{
+			Account a = r.Account;
+			int id = r.Int("currency_id", -1);
+			ShopItem item = r.Data.ShopItems.Find(x => x.id == id);
+			if (item == null)
+				throw new ApiError(ApiError.InvalidArgument);
+			JsonNode inapp = r.ReqData["inapp_info"];
+			if (inapp != null && !(inapp is JsonValue && string.IsNullOrEmpty(Json.Str(r.ReqData, "inapp_info"))))
+				throw new ApiError(ApiError.NotEnoughGoods);
+			if (a.CrystalFree + a.CrystalCash < item.Amount)
+				throw new ApiError(ApiError.NotEnoughGoods);
+			int fromFree = Math.Min(a.CrystalFree, item.Amount);
+			a.CrystalFree -= fromFree;
+			a.CrystalCash -= item.Amount - fromFree;
+			a.Gold += item.count;
+			JsonObject o = new JsonObject();
+			o["goods_take_info"] = new JsonObject();
 			o["user_goods_state"] = a.GoodsJson();
 			return o;
 		}

@@ -256,7 +256,7 @@ namespace TWPacket
                 
                 stat.ResetTime = Util.ConvertDateTimeStringToUnixTime( body.GetField("reset_time").str );
                 
-                TWSocial.nMAX_FRIEND_COUNT		= (int)body.GetField("cur_frd_total_slot").n;		// 보유 친구 수
+                TWSocial.friendSlotsLimit		= (int)body.GetField("cur_frd_total_slot").n;		// 보유 친구 수
 
                 PlayerInfo.nickname = body.GetField("nickname").str;
 				

@@ -53,9 +53,9 @@ namespace TWPacket
 
 				// The shop tab is refreshed and the popup shown only while the shop UI is on the
 				// sub-state stack.
-				if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ShopUI) == false)
+				if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) == false)
 					return;
-				ShopUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.ShopUI) as ShopUIPopupState;
+				ShopUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
 				state.TabRefresh();
 
 				GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
@@ -142,7 +142,7 @@ namespace TWPacket
 					{
 					case PackageInfoPopupState.PACKAGE_UI_TYPE.EventShopMileageIsland:
 						{
-							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PackageShopEventIsland) == false)
+							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PackageShopEventIsland) == false)
 								return;
 							PackageInfoPopupState.RefreshState(packageId);
 							GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
@@ -150,7 +150,7 @@ namespace TWPacket
 									break;
 					case PackageInfoPopupState.PACKAGE_UI_TYPE.EventShopDiarymondIsland:
 						{
-							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EventShopDiamondIsland) == false)
+							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EventShopDiamondIsland) == false)
 								return;
 							PackageInfoPopupState.RefreshState(packageId);
 							GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
@@ -158,7 +158,7 @@ namespace TWPacket
 									break;
 					case PackageInfoPopupState.PACKAGE_UI_TYPE.EventShopMileageCostumeIsland:
 						{
-							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.EventShopMileageCostumeIsland) == false)
+							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EventShopMileageCostumeIsland) == false)
 								return;
 							PackageInfoPopupState.RefreshState(packageId);
 							GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
@@ -166,7 +166,7 @@ namespace TWPacket
 									break;
 					case PackageInfoPopupState.PACKAGE_UI_TYPE.PackageShopHaulingDiarymondIsland:
 						{
-							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PackageShopHaulingDiamondIsland) == false)
+							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PackageShopHaulingDiamondIsland) == false)
 								return;
 							PackageInfoPopupState.RefreshState(packageId);
 							GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
@@ -174,14 +174,14 @@ namespace TWPacket
 						break;
 					case PackageInfoPopupState.PACKAGE_UI_TYPE.PackageShopWorkingDiamondIsland:
 						{
-							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PackageShopWorkingDiamondIsland) == false)
+							if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PackageShopWorkingDiamondIsland) == false)
 								return;
 							PackageInfoPopupState.RefreshState(packageId);
 							GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
 						}
 						break;
 					default:
-						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ShopUI) == true)
+						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) == true)
 						{
 							GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
 						}
@@ -342,7 +342,7 @@ namespace TWPacket
 							}
 						}
 					}
-					if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ShopUI) == true)
+					if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) == true)
 					{
 						GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
 					}
@@ -436,7 +436,7 @@ namespace TWPacket
 				if( r.ReceivedPacketSucceeded )  {
 					// While the package info screen is open, only that screen is refreshed and the
 					// popup shown. Notification marks are updated only when it is not open.
-					if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PackageShopInfo) == true)
+					if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_GENERAL) == true)
 					{
 						PackageInfoPopupState.RefreshState((int)packetJson["package_id"].n);
 						GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
@@ -455,7 +455,7 @@ namespace TWPacket
 							}
 						}
 					
-						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ShopUI) == true)
+						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) == true)
 						{
 							GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
 						}
@@ -593,7 +593,7 @@ namespace TWPacket
 				if( r.ReceivedPacketSucceeded )  {
 					// While the beginner island screen is open, only that screen is refreshed.
 					// Otherwise the starter marks are updated and a popup or toast follows.
-					if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PackageShopBeginnerIsland) == true)
+					if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PackageShopBeginnerIsland) == true)
 					{
 						PackageInfoPopupState.RefreshState((int)packetJson["package_id"].n);
 						GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
@@ -611,7 +611,7 @@ namespace TWPacket
 								}
 							}
 						}
-						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.ShopUI) == true)
+						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) == true)
 						{
 							GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
 						}

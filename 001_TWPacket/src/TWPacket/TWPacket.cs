@@ -40,7 +40,7 @@ namespace TWPacket {
                 JSONObject _elem =_explorerSettingArr[i];
 
                 int _expRscId = (int)_elem.GetField("explore_rsc_id").n;
-                ExploreDeck _deck = Game.exploreSet.dpz[_expRscId];
+                ExploreDeck _deck = Game.exploreSet.ExploreDeckLists[_expRscId];
                 _deck.rie();
             }                
         }
@@ -115,8 +115,8 @@ namespace TWPacket {
                 int _index = (int)_param.GetField("unit_index").n;
                 long _unitId = _param.GetField("unit_id").n;
 
-                ExploreDeck _deck = Game.exploreSet.dpz[_expRscId];
-                _deck.rif(_index, _unitId);
+                ExploreDeck _deck = Game.exploreSet.ExploreDeckLists[_expRscId];
+                _deck.SetExploreUnitId(_index, _unitId);
             }
         }
     }

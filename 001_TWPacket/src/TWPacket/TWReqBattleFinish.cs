@@ -122,21 +122,21 @@ namespace TWPacket {
 				// skipped. A slot for which rml(fbi) is true goes only to a _frd list and never to
 				// the own lists as well.
 				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
-					if (slot.pxu == null)
+					if (slot.unitInstance == null)
 						continue;
 					
-					if (TWSocial.rml(slot.fbi)) {
-						if (slot.pxz == true)
-							aliveFriendArray.Add(slot.rfj());
+					if (TWSocial.IsSocialUnit(slot.fbi)) {
+						if (slot.IsSquadSelfAlive == true)
+							aliveFriendArray.Add(slot.unitInstanceId);
 						else
-							deadFriendArray.Add(slot.rfj());
+							deadFriendArray.Add(slot.unitInstanceId);
 						continue;
 					}
 					
-					if (slot.pxz == true)
-						aliveArray.Add(slot.rfj());
+					if (slot.IsSquadSelfAlive == true)
+						aliveArray.Add(slot.unitInstanceId);
 					else
-						deadArray.Add(slot.rfj());
+						deadArray.Add(slot.unitInstanceId);
 				}
 			}
 			
@@ -224,21 +224,21 @@ namespace TWPacket {
 				}
 				
 				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
-					if (slot.pxu == null)
+					if (slot.unitInstance == null)
 						continue;
 					
-					if (TWSocial.rml(slot.fbi)) {
-						if (slot.pxz == true)
-							aliveFriendArray.Add(slot.rfj());
+					if (TWSocial.IsSocialUnit(slot.fbi)) {
+						if (slot.IsSquadSelfAlive == true)
+							aliveFriendArray.Add(slot.unitInstanceId);
 						else
-							deadFriendArray.Add(slot.rfj());
+							deadFriendArray.Add(slot.unitInstanceId);
 						continue;
 					}
 					
-					if (slot.pxz == true)
-						aliveArray.Add(slot.rfj());
+					if (slot.IsSquadSelfAlive == true)
+						aliveArray.Add(slot.unitInstanceId);
 					else
-						deadArray.Add(slot.rfj());
+						deadArray.Add(slot.unitInstanceId);
 				}
 			}
 			
@@ -322,21 +322,21 @@ namespace TWPacket {
 				}
 				
 				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
-					if (slot.pxu == null)
+					if (slot.unitInstance == null)
 						continue;
 					
-					if (TWSocial.rml(slot.fbi)) {
-						if (slot.pxz == true)
-							aliveFriendArray.Add(slot.rfj());
+					if (TWSocial.IsSocialUnit(slot.fbi)) {
+						if (slot.IsSquadSelfAlive == true)
+							aliveFriendArray.Add(slot.unitInstanceId);
 						else
-							deadFriendArray.Add(slot.rfj());
+							deadFriendArray.Add(slot.unitInstanceId);
 						continue;
 					}
 					
-					if (slot.pxz == true)
-						aliveArray.Add(slot.rfj());
+					if (slot.IsSquadSelfAlive == true)
+						aliveArray.Add(slot.unitInstanceId);
 					else
-						deadArray.Add(slot.rfj());
+						deadArray.Add(slot.unitInstanceId);
 				}
 			}
 			
@@ -580,21 +580,21 @@ namespace TWPacket {
 				}
 				
 				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
-					if (slot.pxu == null)
+					if (slot.unitInstance == null)
 						continue;
 					
-					if (TWSocial.rml(slot.fbi)) {
-						if (slot.pxz == true)
-							aliveFriendArray.Add(slot.rfj());
+					if (TWSocial.IsSocialUnit(slot.fbi)) {
+						if (slot.IsSquadSelfAlive == true)
+							aliveFriendArray.Add(slot.unitInstanceId);
 						else
-							deadFriendArray.Add(slot.rfj());
+							deadFriendArray.Add(slot.unitInstanceId);
 						continue;
 					}
 					
-					if (slot.pxz == true)
-						aliveArray.Add(slot.rfj());
+					if (slot.IsSquadSelfAlive == true)
+						aliveArray.Add(slot.unitInstanceId);
 					else
-						deadArray.Add(slot.rfj());
+						deadArray.Add(slot.unitInstanceId);
 				}
 			}
 			

@@ -36,12 +36,12 @@ namespace TWPacket
 				
 				foreach( BattleSquadSlot squad in Battle.Instance.squads.formations )
 				{
-					if( squad.ownerUnit != null )
+					if( squad.unitInstance != null )
 					{
 						// A friend's helper unit is left out of both the live and the dead list.
 						if( TWSocial.IsMyFriend( squad.userID ) == true )
 							continue;
-						if( squad.liveFlag == true )
+						if( squad.IsSquadSelfAlive == true )
 						{
 							unitlistLive.Add( squad.unitSlotData() );
 						}

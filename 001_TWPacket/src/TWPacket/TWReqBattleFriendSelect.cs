@@ -7,12 +7,12 @@ namespace TWPacket
 		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			// If the chosen friend is not in the list, both ids are sent as 0.
-			Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+			Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
 			
 			_in.AddField( "stage_id", (int)_arg[0] );
 			if( friend != null )
 			{
-				_in.AddField( "friend_user_id", friend.uid );
+				_in.AddField( "friend_user_id", friend.id );
 				_in.AddField( "friend_unit_id", friend.FriendSquad.unitID );
 			}
 			else
@@ -30,20 +30,20 @@ namespace TWPacket
 			
 			// There is no null check, so the friend must still be in the list when the reply
 			// arrives.
-			Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+			Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
 			
 			JSONObject jewel = _json.GetField( "jewel_list" );
-			friend.SetJewelListByJSON( jewel );
+			friend.FriendJewelData( jewel );
 			
 			JSONObject equipment = _json.GetField( "equipment_list" );
-			friend.SetEquipmentListByJSON( equipment );
+			friend.FriendEquipData( equipment );
 			
 			JSONObject unit = _json.GetField( "unit" );
-			friend.SetUnitByJSON( unit );
+			friend.FriendUnitData( unit );
 			
 			// The squad's cached id and stats are copied from the unit instance the server just
 			// sent. The party slot is then pointed at that unit.
-			TWUnitInstance unitInst = friend.useUnitInstance();
+			TWUnitInstance unitInst = friend.GetBossUnit();
 			
 			friend.FriendSquad.unitID = unitInst.id;
 			friend.FriendSquad.unitRSCID = unitInst.rsc_id;

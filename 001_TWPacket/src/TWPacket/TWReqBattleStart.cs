@@ -54,12 +54,12 @@ namespace TWPacket
 			
 			if( Game.partySet.ffSquad.useFF == true )
 			{
-				Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
 				if( friend != null )
 				{
 					// The time is stamped at battle start using the estimated server clock.
 					// USE_FRIEND advances only when the helper is still a listed friend.
-					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
+					friend.m_lastHelp = TWNetwork.EstimatedCurrentServerTime;
 					AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
 				}
 			}
@@ -94,10 +94,10 @@ namespace TWPacket
 			
 			if( Game.partySet.ffSquad.useFF == true )
 			{
-				Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
 				if( friend != null )
 				{
-					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
+					friend.m_lastHelp = TWNetwork.EstimatedCurrentServerTime;
 					AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
 				}
 			}
@@ -129,10 +129,10 @@ namespace TWPacket
 			
 			if( Game.partySet.ffSquad.useFF == true )
 			{
-				Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
 				if( friend != null )
 				{
-					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
+					friend.m_lastHelp = TWNetwork.EstimatedCurrentServerTime;
 					AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
 				}
 			}
@@ -216,10 +216,10 @@ namespace TWPacket
 			
 			if( Game.partySet.ffSquad.useFF == true )
 			{
-				Friend friend = TWSocial.friendList.Find( Game.partySet.ffSquad.friendUID );
+				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
 				if( friend != null )
 				{
-					friend.lastWinBattleTime = TWNetwork.EstimatedCurrentServerTime;
+					friend.m_lastHelp = TWNetwork.EstimatedCurrentServerTime;
 					AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.USE_FRIEND, 1 );
 				}
 			}

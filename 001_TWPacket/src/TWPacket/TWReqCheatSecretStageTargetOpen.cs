@@ -32,10 +32,10 @@ namespace TWPacket
 			{
 				List<long> list = new List<long>();
 				// Every friend is alerted, with one id per friend index.
-				for (int i = 0; i < TWSocial.SocialFriendsCount; i++)
+				for (int i = 0; i < TWSocial.friendsCount; i++)
 				{
 					Friend friend = TWSocial.Instance.GetFriend(i);
-					list.Add(friend.user.userId);
+					list.Add(friend.id);
 				}
 				component.SendSocialNotify(list.ToArray(), TWChatUI.ChatType.SECRET_STAGE_ALART);
 			}

@@ -81,19 +81,19 @@ namespace TWPacket
                 }
             }
 
-            TWSocial.qmq.goc = true;
+            TWSocial.Instance.goc = true;
             List<long> usersNotUnits;
             usersNotUnits = new List<long>();
 
-            // Only friends whose gpr is empty are collected for HubManager.Users.
-            for (int i = 0; i < TWSocial.qmr; i = i + 1)
+            // Only friends whose avatar is empty are collected for HubManager.Users.
+            for (int i = 0; i < TWSocial.friendsCount; i = i + 1)
             {
                 Friend f;
-                f = TWSocial.qmq.rmg(i);
+                f = TWSocial.Instance.GetFriend(i);
 
-                if (f.gmz.gpr == string.Empty)
+                if (f.m_kSocialInfo.m_avatarURL == string.Empty)
                 {
-                    usersNotUnits.Add(f.gmz.gps);
+                    usersNotUnits.Add(f.m_kSocialInfo.m_nPlatformUid);
                 }
             }
 
@@ -118,7 +118,7 @@ namespace TWPacket
         {
             if (friendList == null) return;
 
-            TWSocial.qmq.goy();
+            TWSocial.Instance.goy();
 
             for (int i = 0; i < friendList.Count; i = i + 1)
             {
@@ -132,8 +132,8 @@ namespace TWPacket
                     {
                         Friend friend;
                         friend = new Friend();
-                        friend.gnm(temp);
-                        TWSocial.qmq.gox(friend);
+                        friend.GetFriendData(temp);
+                        TWSocial.AcceptFriend(friend);
                     }
                 }
             }
@@ -141,11 +141,11 @@ namespace TWPacket
             // gpb runs while Game.isFirstLoading is true, and gpc runs afterwards.
             if (Game.isFirstLoading == false)
             {
-                TWSocial.qmq.gpc();
+                TWSocial.Instance.gpc();
             }
             else
             {
-                TWSocial.qmq.gpb();
+                TWSocial.Instance.gpb();
             }
         }
     }

@@ -75,16 +75,16 @@ namespace TWPacket
                 {
                     Friend friend;
                     friend = new Friend();
-                    friend.gnm(temp);
+                    friend.GetFriendData(temp);
 
                     // An entry whose gna equals PlayerInfo.nickname is never added.
-                    if (friend.gna == PlayerInfo.nickname)
+                    if (friend.nickname == PlayerInfo.nickname)
                     {
                         continue;
                     }
 
                     // Only entries for which rmd returns non-null are added.
-                    if (friend.rmd() != null)
+                    if (friend.GetBossUnit() != null)
                     {
                         TWSocial.gpc(friend);
                     }

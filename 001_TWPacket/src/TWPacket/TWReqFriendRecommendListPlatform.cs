@@ -46,11 +46,11 @@ namespace TWPacket
             
             // Each goy entry gives one frd_platform_uid_list element. With no entries an empty
             // array is sent.
-            for (int i = 0; i < TWSocial.qmu; i = i + 1)
+            for (int i = 0; i < TWSocial.recommendFriendCount; i = i + 1)
             {
                 SocialInfo info;
-                info = TWSocial.goy(i).gmz;
-                uids.Add(info.gps);
+                info = TWSocial.goy(i).m_kSocialInfo;
+                uids.Add(info.m_nPlatformUid);
             }
 
             param.SetField("frd_platform_uid_list", uids);
@@ -65,7 +65,7 @@ namespace TWPacket
             friendsList = (JSONObject)result.GetField("friend_recommend_list_platform");
             SetPlatformRecommendFriendList(friendsList);
             // Runs even when the reply has no friend_recommend_list_platform.
-            TWSocial.qmq.gox(true);
+            TWSocial.Instance.UpdateInviteFriendsList(true);
         }
 
 
@@ -78,7 +78,7 @@ namespace TWPacket
             List<Friend> fbFriendList;
             fbFriendList = new List<Friend>();
 
-            for (int i = 0; i < TWSocial.qmu; i = i + 1)
+            for (int i = 0; i < TWSocial.recommendFriendCount; i = i + 1)
             {
                 fbFriendList.Add(TWSocial.goy(i));
             }
@@ -96,18 +96,18 @@ namespace TWPacket
                     {
                         // Matched by platform_uid. The reply is written into the existing Friend
                         // object, so the goy entry itself changes.
-                        if (fbFriend.gmz.gps == temp.GetField("platform_uid").n)
+                        if (fbFriend.m_kSocialInfo.m_nPlatformUid == temp.GetField("platform_uid").n)
                         {
-                            fbFriend.gnm(temp);
+                            fbFriend.GetFriendData(temp);
 
                             // This continue moves to the next list friend. A match equal to
-                            // PlayerInfo.nickname is still updated by gnm but is not added.
-                            if (fbFriend.gna == PlayerInfo.nickname)
+                            // PlayerInfo.nickname is still updated by GetFriendData but is not added.
+                            if (fbFriend.nickname == PlayerInfo.nickname)
                             {
                                 continue;
                             }
 
-                            if (fbFriend.rmd() != null)
+                            if (fbFriend.GetBossUnit() != null)
                             {
                                 TWSocial.gpc(fbFriend);
                             }

@@ -50,7 +50,7 @@ namespace TWPacket
 
 
         /// <summary>
-        /// Applies the list, then sets the village FRIEND_REQ mark to the new TWSocial.qmv count,
+        /// Applies the list, then sets the village FRIEND_REQ mark to the new TWSocial.invitedFriendCount count,
         /// only while in VILLAGE_TOP.
         /// </summary>
         public static void ewb(JSONObject result, TWNetResult response)
@@ -61,21 +61,21 @@ namespace TWPacket
 
             if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
             {
-                VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.FRIEND_REQ, TWSocial.qmv);
+                VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.FRIEND_REQ, TWSocial.invitedFriendCount);
             }
         }
 
 
         /// <summary>
-        /// TWSocial.gpk and TWSocial.qmq.gpf both run before rebuilding. A null list leaves both
+        /// TWSocial.ClearInvitedFriend and TWSocial.Instance.gpf both run before rebuilding. A null list leaves both
         /// untouched, while an empty array clears them.
         /// </summary>
         public static void ewb(JSONObject requestList)
         {
             if (requestList == null) return;
 
-            TWSocial.gpk();
-            TWSocial.qmq.gpf();
+            TWSocial.ClearInvitedFriend();
+            TWSocial.Instance.gpf();
 
             for (int i = 0; i < requestList.Count; i = i + 1)
             {
@@ -88,13 +88,13 @@ namespace TWPacket
                     {
                         // A requester already returned by qmq.gox is skipped. Each new request is
                         // stored twice, through TWSocial.gpf and qmq.goz.
-                        if (TWSocial.qmq.gox(temp.GetField("user_id").n) == null)
+                        if (TWSocial.Instance.GetFriend(temp.GetField("user_id").n) == null)
                         {
                             Friend friend;
                             friend = new Friend();
-                            friend.gnm(temp);
+                            friend.GetFriendData(temp);
                             TWSocial.gpf(friend);
-                            TWSocial.qmq.goz(friend);
+                            TWSocial.Instance.goz(friend);
                         }
                     }
                 }

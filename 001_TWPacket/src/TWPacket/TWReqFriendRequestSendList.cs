@@ -53,14 +53,14 @@ namespace TWPacket
 
 
         /// <summary>
-        /// TWSocial.gpn runs before parsing, so an empty array clears the list while a missing
+        /// TWSocial.ClearInvitedList runs before parsing, so an empty array clears the list while a missing
         /// field (null) keeps the old one.
         /// </summary>
         void SetSendRequestList(JSONObject requestList)
         {
             if (requestList == null) return;
 
-            TWSocial.gpn();
+            TWSocial.ClearInvitedList();
 
             for (int i = 0; i < requestList.Count; i = i + 1)
             {
@@ -73,11 +73,11 @@ namespace TWPacket
                     // are skipped.
                     if (temp.GetField("nickname").str != string.Empty)
                     {
-                        if (TWSocial.qmq.gox(temp.GetField("user_id").n) == null)
+                        if (TWSocial.Instance.GetFriend(temp.GetField("user_id").n) == null)
                         {
                             Friend friend;
                             friend = new Friend();
-                            friend.gnm(temp);
+                            friend.GetFriendData(temp);
                             TWSocial.gph(friend);
                         }
                     }

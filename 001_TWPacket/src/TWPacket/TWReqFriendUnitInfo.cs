@@ -94,7 +94,7 @@ namespace TWPacket
             }
 
             Friend friend;
-            friend = TWSocial.qmq.gox(userId);
+            friend = TWSocial.Instance.GetFriend(userId);
 
             // Lookup order is qmq.gox, then the gpb entries, then goy, then goz. A later list is
             // searched only if no earlier one matched.
@@ -106,7 +106,7 @@ namespace TWPacket
                     visitor = TWSocial.gpb(i);
 
                     // There is no break, so if several entries share the id, the last one wins.
-                    if (visitor.gmy == userId)
+                    if (visitor.id == userId)
                     {
                         friend = visitor;
                     }
@@ -116,12 +116,12 @@ namespace TWPacket
 
             if (friend == null)
             {
-                for (int i = 0; i < TWSocial.qmu; i = i + 1)
+                for (int i = 0; i < TWSocial.recommendFriendCount; i = i + 1)
                 {
                     Friend hubFriend;
                     hubFriend = TWSocial.goy(i);
 
-                    if (hubFriend.gmy == userId)
+                    if (hubFriend.id == userId)
                     {
                         friend = hubFriend;
                     }
@@ -130,12 +130,12 @@ namespace TWPacket
 
             if (friend == null)
             {
-                for (int i = 0; i < TWSocial.qmv; i = i + 1)
+                for (int i = 0; i < TWSocial.invitedFriendCount; i = i + 1)
                 {
                     Friend recv;
-                    recv = TWSocial.goz(i);
+                    recv = TWSocial.GetInvitedFriend(i);
 
-                    if (recv.gmy == userId)
+                    if (recv.id == userId)
                     {
                         friend = recv;
                     }
@@ -148,15 +148,15 @@ namespace TWPacket
                 // jewel_list, equipment_list and unit are applied in that order.
                 JSONObject jewelListObject;
                 jewelListObject = (JSONObject)result.GetField("jewel_list");
-                friend.gnp(jewelListObject);
+                friend.FriendJewelData(jewelListObject);
 
                 JSONObject equipmentListObject;
                 equipmentListObject = (JSONObject)result.GetField("equipment_list");
-                friend.gno(equipmentListObject);
+                friend.FriendEquipData(equipmentListObject);
 
                 JSONObject unitObject;
                 unitObject = (JSONObject)result.GetField("unit");
-                friend.gnn(unitObject);
+                friend.FriendUnitData(unitObject);
             }
         }
     }

@@ -42,11 +42,11 @@ namespace TWPacket
         public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             // Cleared first so nothing from a previous visit survives.
-            TWSocial.gor.Clear();
-            TWSocial.gos.Clear();
+            TWSocial.unitInstanceDic.Clear();
+            TWSocial.equipmentInstanceDic.Clear();
             TWSocial.got.Clear();
 
-            TWSocial.gou.fan();
+            TWSocial.partySet.fan();
             // boss_unit_id is cast to int, so values outside the int range are truncated.
             TWSocial.goq = (int)result.GetField("boss_unit_id").n;
             
@@ -58,7 +58,7 @@ namespace TWPacket
 
             JSONObject equipmentList;
             equipmentList = result.GetField("equipment_list");
-            CommonPacket.ParseEquipmentList(equipmentList, TWSocial.gos, TWSocial.got);
+            CommonPacket.ParseEquipmentList(equipmentList, TWSocial.equipmentInstanceDic, TWSocial.got);
 
             JSONObject unitList;
             unitList = result.GetField("unit_list");
@@ -69,7 +69,7 @@ namespace TWPacket
             CommonPacket.ParsePartyList(partyObject, true);
 
             // The party type is set to SUB after the party has been parsed.
-            TWSocial.gou.fal = PartySet.PartyType.SUB;
+            TWSocial.partySet.fal = PartySet.PartyType.SUB;
 
             // Screens are notified only in VILLAGE_TOP. Elsewhere the data is stored but no
             // callback runs. Checks run in order: chat popup, social popup, arena, boss raid,

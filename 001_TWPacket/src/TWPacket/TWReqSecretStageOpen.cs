@@ -39,10 +39,10 @@ namespace TWPacket
                 // Collects the user ID of every social entry so the notice goes to all of them.
                 // This is skipped when no chat component is found.
                 System.Collections.Generic.List<long> socialInfoIDList = new System.Collections.Generic.List<long>();
-                for (int i = 0; i < TWSocial.socialCount; i++)
+                for (int i = 0; i < TWSocial.friendsCount; i++)
                 {
-                    Friend friend = TWSocial.socialContainer.GetSocialListByIndex(i);
-                    socialInfoIDList.Add(friend.FriendUnit.user_id);
+                    Friend friend = TWSocial.Instance.GetFriend(i);
+                    socialInfoIDList.Add(friend.id);
                 }
 
                 chatUI.SendSocialNotify(socialInfoIDList.ToArray(), TWChatUI.ChatType.SecretStageBook);

@@ -48,7 +48,7 @@ namespace TWPacket
 			TWNetResult result = TWNetwork.RequestPacket("TWReqShopPackageExpertState");
 			result.callback_DealWithResp = delegate(TWNetResult res){
 				if(res.ReceivedPacketSucceeded) {
-					if (Game.IsStackedSubGameState (Game.SUB_GAME_STATE.Shop)) {
+					if (Game.IsStackedSubGameState (Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI)) {
 						PackageInfoPopupState.CreateState((int)jsonRequestObj.GetField ("package_id").n);
 						GameUI.OpenMessagePopupWithTextID ("Common_Information", "Common_GuidePackaageGoodsBuy");
 					} else {
@@ -69,7 +69,7 @@ namespace TWPacket
 							}
 						}
 						
-						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.Home))
+						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_NONE))
 						{
 							GameUI.OpenMessagePopupWithTextID ("Common_Information", "Common_GuidePackaageGoodsBuy");	
 						} else {

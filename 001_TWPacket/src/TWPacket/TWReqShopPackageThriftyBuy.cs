@@ -37,7 +37,7 @@ namespace TWPacket
 				{
 					if (wr2.ReceivedPacketSucceeded == true)
 					{
-						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.PACKAGE_INFO_POPUP) == true)
+						if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_GENERAL) == true)
 						{
 							PackageInfoPopupState.ShowNextPackageOf((int)result.GetField("package_id").n);
 							GameUI.OpenMessagePopupWithTextID("Common_Information", "Common_GuidePackaageGoodsBuy");
@@ -55,7 +55,7 @@ namespace TWPacket
 										VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.GUIDEPACK, -inst.rscID);
 								}
 							}
-							if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.MENU_VILLAGE) == true)
+							if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_NONE) == true)
 								GameUI.OpenMessagePopupWithTextID("Common_Information", "Common_GuidePackaageGoodsBuy");
 							else
 								GameUI.ToastPopupMessegeWithTextID("InAppManager_RestoredItem");
