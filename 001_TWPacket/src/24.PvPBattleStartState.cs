@@ -91,7 +91,7 @@ public class PvPBattleStartState : BattlePrepareState
 
         // Enemy photos are set only when the enemy is found in RankData. Otherwise those objects
         // are left as they are.
-        RankerInfo enemyInfo = rankData.FindRanker(Battle.Instance.EnemyUserNo);
+        RankerInfo enemyInfo = rankData.GetRankerInfo(Battle.Instance.EnemyUserNo);
 
         if (enemyInfo != null)
         {
@@ -164,7 +164,7 @@ public class PvPBattleStartState : BattlePrepareState
 
     public override IEnumerator __n67586e98fad27da0b9968bc0()
     {
-        TWNetResult result = TWNetwork.RequestPacket("TWReqBattleStartPVP", new System.Object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+        TWNetResult result = TWNetwork.RequestPacket("TWReqBattleStartPVP", new System.Object[] { Battle.Instance.CurrentStage.stageId });
 
         while (!result.process_finished)
             yield return null;
@@ -199,7 +199,7 @@ public class PvPBattleStartState : BattlePrepareState
 
         foreach (BattleEnemyUnitInfo enemy in enemies)
         {
-            int id = enemy.unitInstance.unitData.__n084fed08b978af4d7d196a74;
+            int id = enemy.unitInstance.rsc_master.__n084fed08b978af4d7d196a74;
 
             // Id 0 is never counted.
             if (id == 0)

@@ -26,7 +26,7 @@ public class SecretBattleStartState : BattlePrepareState
         // The friend-select request is sent first, only when this flag is enabled.
         if (Game.partySet.ifCheckReverseOrderByLevelDown.bEnabled)
         {
-            TWNetResult tempResult1 = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new System.Object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+            TWNetResult tempResult1 = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new System.Object[] { Battle.Instance.CurrentStage.stageId });
 
             while (!tempResult1.process_finished)
                 yield return null;
@@ -43,7 +43,7 @@ public class SecretBattleStartState : BattlePrepareState
         }
 
         TWNetResult tempResult = TWNetwork.RequestPacket("TWReqBattleStartSecret",
-            new System.Object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5, Battle.Instance._oldGuildSkillIndex, Battle.Instance._bRefugeesOrder });
+            new System.Object[] { Battle.Instance.CurrentStage.stageId, Battle.Instance._oldGuildSkillIndex, Battle.Instance._bRefugeesOrder });
 
         while (!tempResult.process_finished)
             yield return null;

@@ -41,7 +41,7 @@ public abstract class AbstractHubCallback
             // The error popup is always shown. The Facebook button call only runs while the friend
             // search tab is the current social popup.
             SocialPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
-            SearchFriendTabPanel searchFriend = state.GetCurrentPopup() as SearchFriendTabPanel;
+            SearchFriendTabPanel searchFriend = state.getCurrentPanel() as SearchFriendTabPanel;
 
             if (searchFriend == null)
             {

@@ -59,10 +59,18 @@ public abstract class AbstractTutorialProcess
                     break;
             }
 
-            VillageNotificationMarkCenter.GetInstance().UpdateTutorialTable();
+            VillageNotificationMarkCenter.Instance.UpdateTutorialMarks();
 
             GameCenterManager.RequestQuest(curTutorialType);//서버에 퀘스트 완료 요청
         }
+    }
+
+    /// <summary>
+    /// Called when a new guide is put up over this process's one. A process keeps no guide of its
+    /// own beyond the guide popup, which the caller reuses, so there is nothing to close here.
+    /// </summary>
+    public virtual void CloseGuide()
+    {
     }
 
     public bool HasTutorial

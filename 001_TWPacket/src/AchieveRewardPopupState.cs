@@ -68,10 +68,10 @@ public class AchieveRewardPopupState : PopupState
 	/// </summary>
 	public void AchievementSetReward(AchievementInstance achieveIns)
 	{
-		TWGoodsType.Type goodsType = (TWGoodsType.Type)achieveIns.tInfo.iuSubType;
-		int rewardValue = achieveIns.tInfo.iRewardValue;
-		string sUiName = achieveIns.tInfo.sUiName;
-		string sUiDesc = achieveIns.tInfo.sUiDesc;
+		TWGoodsType.Type goodsType = (TWGoodsType.Type)achieveIns.Achievement.bonus_type;
+		int rewardValue = achieveIns.Achievement.bonus_amount;
+		string sUiName = achieveIns.Achievement.name;
+		string sUiDesc = achieveIns.Achievement.description;
 		this.rewardGUIPopup.gameObject.SetActive(true);
 		Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Title", sUiName);
 		Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Info", sUiDesc);
@@ -86,22 +86,22 @@ public class AchieveRewardPopupState : PopupState
 		case TWGoodsType.Type.GreenPass:
 		case TWGoodsType.Type.Card:
 		case TWGoodsType.Type.Quit:
-			this.rewardItem = TWGoodsTypeInstance.CreateGoodsIconInstance(goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BIG, 0, 0f, 0f, false);
+			this.rewardItem = TWGoodsTypeInstance.CreateGoodsIcon(goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, 0, 0f, 0f, false);
 			break;
 		case TWGoodsType.Type.Endurance:
 		case TWGoodsType.Type.Spin:
 		case TWGoodsType.Type.Magnet:
-			this.rewardItem = TWGoodsTypeInstance.CreateGoodsIconInstance(goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BIG, rewardValue, 90f, 99f, false);
+			this.rewardItem = TWGoodsTypeInstance.CreateGoodsIcon(goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, rewardValue, 90f, 99f, false);
 			break;
 		}
 		// Boost items show an amount of 1 in the text, whatever rewardValue is.
 		if (isBoostItem)
 		{
-			Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT_PLUS, 1f, achieveIns.tInfo.iuSubType, 0));
+			Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_ADDITION_AMOUNT, 1f, achieveIns.Achievement.bonus_type, 0));
 		}
 		else
 		{
-			Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT_PLUS, rewardValue, achieveIns.tInfo.iuSubType, 0));
+			Util.SetLocalize(this.rewardGUIPopup, "Popup/Text_Product", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_ADDITION_AMOUNT, rewardValue, achieveIns.Achievement.bonus_type, 0));
 		}
 		if (this.rewardItem)
 		{

@@ -36,6 +36,35 @@ public partial class AchievementInstance : TWElementSO
 		}
 	}
 
+	/// <summary>
+	/// The achievement's row in the game data (Game.wtRSC), found by rsc_id; null before the data is
+	/// loaded or when no row has this id.
+	/// </summary>
+	public Achievement Achievement
+	{
+		get
+		{
+			AchievementProtocol table = ActiveSkillSys.GetProtocol<AchievementProtocol>();
+			Achievement row = null;
+			if (table != null && table.__n4bf5122f344554c53bde2ebb != null)
+			{
+				table.__n4bf5122f344554c53bde2ebb.TryGetValue(this.rsc_id, out row);
+			}
+			return row;
+		}
+	}
+
+	/// <summary>
+	/// Daily and weekly achievements start over each period.
+	/// </summary>
+	public bool IsPeriodic
+	{
+		get
+		{
+			return this.Achievement.Category == Achievement.CATEGORY.DAY || this.Achievement.Category == Achievement.CATEGORY.WEEK;
+		}
+	}
+
 	public void ShowAchievementCompletePopup()
 	{
 		// The state is pushed before the popup object is read. If that object is not an
@@ -47,7 +76,7 @@ public partial class AchievementInstance : TWElementSO
 			return;
 		}
 		
-		achieveRewardPopupState.SetAchievement(this);
+		achieveRewardPopupState.AchievementSetReward(this);
 		
 	}
 }

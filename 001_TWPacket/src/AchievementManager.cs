@@ -13,6 +13,23 @@ public static class AchievementManager
 	private static float counting	=	0f;
 	private static List<Tuple<int, int>> achievementList = new List<Tuple<int, int>>();
 
+	/// <summary>
+	/// Set while a chapter (daily) or challenge (weekly) reward-claim achievement is still open;
+	/// the achievement list then shows only the first step of unfinished daily or weekly rows.
+	/// </summary>
+	public static bool bActiveDaily = false;
+	public static bool bActiveWeek = false;
+
+	public static void auq()
+	{
+		bActiveDaily = true;
+	}
+
+	public static void aur()
+	{
+		bActiveWeek = true;
+	}
+
 	public static void Update()
 	{
 		// While the queue is empty the timer does not run. In other game states it keeps growing,
@@ -400,7 +417,7 @@ public static class AchievementManager
                                 {
                                     if (equip_inst.Equipment.EquipmentType == GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON)
                                     {
-                                        if (equip_inst.improvementLevel >= improvement_level_target)
+                                        if (equip_inst.powerupLevel >= improvement_level_target)
                                         {
                                             isFind = true;
                                             break;
@@ -430,7 +447,7 @@ public static class AchievementManager
                                 {
                                     if (equip_inst.Equipment.EquipmentType == GarsaTo.Equipment.EQUIPMENT_TYPE.ARMOR)
                                     {
-                                        if (equip_inst.improvementLevel >= improvement_level_target)
+                                        if (equip_inst.powerupLevel >= improvement_level_target)
                                         {
                                             isFind = true;
                                             break;
@@ -460,7 +477,7 @@ public static class AchievementManager
                                 {
                                     if (equip_inst.Equipment.EquipmentType == GarsaTo.Equipment.EQUIPMENT_TYPE.ACCESSORY)
                                     {
-                                        if (equip_inst.improvementLevel >= improvement_level_target)
+                                        if (equip_inst.powerupLevel >= improvement_level_target)
                                         {
                                             isFind = true;
                                             break;

@@ -96,7 +96,7 @@ public class AchievementPopupState : PopupState
         GameUI.SetMethodUIControls(completedTapBtn, "AchievementCompletedTab");
 
         // Opening the popup clears the achievement notification count.
-        VillageNotificationMarkCenter.Instance.ChangeNotificationCount(VillageNotificationMarkCenter.NotificationType.ACHIEVEMENT_NOTICE, 0);
+        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Achievement, 0);
 
         UpdateAchievementLeftTime();
         UpdateAchievementCategoryText();
@@ -318,11 +318,11 @@ public class AchievementPopupState : PopupState
         foreach(var it in Game.achievementInstanceDic.Values)
         {
             AchievementInstance instance = it as AchievementInstance;
-            if(instance.achievement_state == 0)
+            if(instance.rewardState == 0)
             {
-                if(instance.isActiveInfo == true)
+                if(instance.IsFinished == true)
                 {
-                    switch ((int)instance.myInfo.category)
+                    switch ((int)instance.Achievement.Category)
                     {
                         case (int)Achievement.CATEGORY.DAY :
                             m_flageDay.enabled = true;
@@ -397,40 +397,40 @@ public class AchievementPopupState : PopupState
         {
             AchievementInstance instance = it as AchievementInstance;
             //도전과제는 목록에서 뺍니다.
-            if(instance.page_state > 1)
+            if(instance.stage > 1)
             {
                 continue;
             }
 
-            if(instance.myInfo.grade_lv > UserStat.MyStat.Level)
+            if(instance.Achievement.grade_lv > UserStat.MyStat.Level)
             {
                 continue;
             }
 
-            if (instance.achievement_state == 0)
+            if (instance.rewardState == 0)
             {
-                if (instance.isActiveInfo == true)
+                if (instance.IsFinished == true)
                 {
                     UIListItemContainer listData = GetAchievemntListItemPoolItem();
 
                     switch(myListType)
                     {
                         case ACHIEVEMENT_TAB.DAY:
-                            if(instance.myInfo.category == Achievement.CATEGORY.DAY)
+                            if(instance.Achievement.Category == Achievement.CATEGORY.DAY)
                             {
                                 setAchievementStaticData(instance, listData);
                                 m_achievementList.AddItem(listData);
                             }
                             break;
                         case ACHIEVEMENT_TAB.WEEK:
-                            if (instance.myInfo.category == Achievement.CATEGORY.WEEK)
+                            if (instance.Achievement.Category == Achievement.CATEGORY.WEEK)
                             {
                                 setAchievementStaticData(instance, listData);
                                 m_achievementList.AddItem(listData);
                             }
                             break;
                         case ACHIEVEMENT_TAB.NORMAL:
-                            if (instance.myInfo.category == Achievement.CATEGORY.NORMAL)
+                            if (instance.Achievement.Category == Achievement.CATEGORY.NORMAL)
                             {
                                 setAchievementStaticData(instance, listData);
                                 m_achievementList.AddItem(listData);
@@ -450,26 +450,26 @@ public class AchievementPopupState : PopupState
         {
             AchievementInstance instance = it as AchievementInstance;
 
-            if(instance.page_state > 1)
+            if(instance.stage > 1)
             {
                 continue;
             }
 
-            if(instance.myInfo.grade_lv > UserStat.MyStat.Level)
+            if(instance.Achievement.grade_lv > UserStat.MyStat.Level)
             {
                 continue;
             }
             
-            if(instance.achievement_state == 0)
+            if(instance.rewardState == 0)
             {
-                if(instance.isActiveInfo == false)
+                if(instance.IsFinished == false)
                 {
                     //미완료 첫단계만 뜨게 해달래
-                    if(instance.myInfo.category == Achievement.CATEGORY.DAY && AchievementManager.bActiveDaily == true && instance.myInfo.grade_lv > 0)
+                    if(instance.Achievement.Category == Achievement.CATEGORY.DAY && AchievementManager.bActiveDaily == true && instance.Achievement.grade_lv > 0)
                     {
                         continue;
                     }
-                    if(instance.myInfo.category == Achievement.CATEGORY.WEEK && AchievementManager.bActiveWeek == true && instance.myInfo.grade_lv > 0)
+                    if(instance.Achievement.Category == Achievement.CATEGORY.WEEK && AchievementManager.bActiveWeek == true && instance.Achievement.grade_lv > 0)
                     {
                         continue;
                     }
@@ -477,21 +477,21 @@ public class AchievementPopupState : PopupState
                     switch (myListType)
                     {
                         case ACHIEVEMENT_TAB.DAY:
-                            if (instance.myInfo.category == Achievement.CATEGORY.DAY)
+                            if (instance.Achievement.Category == Achievement.CATEGORY.DAY)
                             {
                                 setAchievementStaticData(instance, listData);
                                 m_achievementList.AddItem(listData);
                             }
                             break;
                         case ACHIEVEMENT_TAB.WEEK:
-                            if (instance.myInfo.category == Achievement.CATEGORY.WEEK)
+                            if (instance.Achievement.Category == Achievement.CATEGORY.WEEK)
                             {
                                 setAchievementStaticData(instance, listData);
                                 m_achievementList.AddItem(listData);
                             }
                             break;
                         case ACHIEVEMENT_TAB.NORMAL:
-                            if (instance.myInfo.category == Achievement.CATEGORY.NORMAL)
+                            if (instance.Achievement.Category == Achievement.CATEGORY.NORMAL)
                             {
                                 setAchievementStaticData(instance, listData);
                                 m_achievementList.AddItem(listData);
@@ -509,28 +509,28 @@ public class AchievementPopupState : PopupState
         {
             AchievementInstance instance = it as AchievementInstance;
 
-            if(instance.achievement_state == 1)
+            if(instance.rewardState == 1)
             {
                 UIListItemContainer listData = GetAchievemntListItemPoolItem();
 
                 switch (myListType)
                 {
                     case ACHIEVEMENT_TAB.DAY:
-                        if (instance.myInfo.category == Achievement.CATEGORY.DAY)
+                        if (instance.Achievement.Category == Achievement.CATEGORY.DAY)
                         {
                             setAchievementStaticData(instance, listData);
                             m_achievementList.AddItem(listData);
                         }
                         break;
                     case ACHIEVEMENT_TAB.WEEK:
-                        if (instance.myInfo.category == Achievement.CATEGORY.WEEK)
+                        if (instance.Achievement.Category == Achievement.CATEGORY.WEEK)
                         {
                             setAchievementStaticData(instance, listData);
                             m_achievementList.AddItem(listData);
                         }
                         break;
                     case ACHIEVEMENT_TAB.COMPLETE:
-                        if (instance.myInfo.category == Achievement.CATEGORY.NORMAL)
+                        if (instance.Achievement.Category == Achievement.CATEGORY.NORMAL)
                         {
                             setAchievementStaticData(instance, listData);
                             m_achievementList.AddItem(listData);
@@ -557,26 +557,26 @@ public class AchievementPopupState : PopupState
     //-----------------------------------------------------------------------------
     private void setAchievementStaticData(AchievementInstance instance, UIListItemContainer listData)
     {
-        Util.SetLocalizeText(listData.GetTextElement("Text_Title"), instance.myInfo.name);
-        Util.SetLocalizeText(listData.GetTextElement("Text_Info"), instance.myInfo.description);
+        Util.SetLocalizeText(listData.GetTextElement("Text_Title"), instance.Achievement.name);
+        Util.SetLocalizeText(listData.GetTextElement("Text_Info"), instance.Achievement.description);
 
-		Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity1"), instance.myInfo.gems.ToString());
+		Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity1"), instance.Achievement.gems.ToString());
 		// Belt, gauntlet and head rewards always show a quantity of 1. Every other reward type
 		// shows bonus_amount.
-		if (instance.myInfo.bonus_type == (int)TWGoodsType.Type.BELT)
+		if (instance.Achievement.bonus_type == (int)TWGoodsType.Type.BELT)
 		{
-			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, 1));
+			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_AND_AMOUNT, 1));
 		}
-		else if (instance.myInfo.bonus_type == (int)TWGoodsType.Type.GAUNLET)
+		else if (instance.Achievement.bonus_type == (int)TWGoodsType.Type.GAUNLET)
 		{
-			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, 1));
+			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_AND_AMOUNT, 1));
 		}
-		else if (instance.myInfo.bonus_type == (int)TWGoodsType.Type.HEAD)
+		else if (instance.Achievement.bonus_type == (int)TWGoodsType.Type.HEAD)
 		{
-			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, 1));
+			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_AND_AMOUNT, 1));
 		}
 		else
-			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GenerateAmountDisplayString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.TYPE_TWGOODSTYPE, instance.myInfo.bonus_amount));
+			Util.SetLocalizeText(listData.GetTextElement("Text_RewardQuantity2"), TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_AND_AMOUNT, instance.Achievement.bonus_amount));
 
 		// The quantity text is moved to z -1.1 so it is layered apart from the reward icons, which
 		// are placed at z -0.3.
@@ -609,15 +609,15 @@ public class AchievementPopupState : PopupState
 			Object.DestroyImmediate(iconTrans.gameObject);
 		}
 
-		GameObject icon1 = TWGoodsTypeInstance.GenerateItemUI((TWGoodsType.Type)GarsaTo.TWGoodsType.Type.GEM, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_128, 0, 0, 0, false);
-		GameObject icon2 = TWGoodsTypeInstance.GenerateItemUI((TWGoodsType.Type)instance.myInfo.bonus_type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_128, instance.myInfo.bonus_amount, 0, 0, true);
+		GameObject icon1 = TWGoodsTypeInstance.CreateGoodsIcon((TWGoodsType.Type)GarsaTo.TWGoodsType.Type.GEM, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE, 0, 0, 0, false);
+		GameObject icon2 = TWGoodsTypeInstance.CreateGoodsIcon((TWGoodsType.Type)instance.Achievement.bonus_type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE, instance.Achievement.bonus_amount, 0, 0, true);
 		icon1.name = "icon1";
 		icon2.name = "icon2";
 		listData.MakeChild(icon1);
 		listData.MakeChild(icon2);
 		icon1.transform.localPosition = new Vector3(250.0f, 0.0f, -0.3f);
 		icon2.transform.localPosition = new Vector3(406.0f, 0.0f, -0.3f);
-		bool loadPossible = TPOIconCreater.CreateTPOIcon(TPOIconCreater.TPO_TYPE.ACHIEVEMENT_TPO, listData.transform, ICON_RESOURCE_NAME, instance.myInfo.icon_id.ToString(), m_iconSize.x,m_iconSize.y);
+		bool loadPossible = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.ACHIEVEMENT, listData.transform, ICON_RESOURCE_NAME, instance.Achievement.icon_id.ToString(), m_iconSize.x,m_iconSize.y);
 
 		// The container's name carries the rsc_id. GetAchievementInstance parses it back with
 		// int.Parse, so any other name breaks the tap handler.
@@ -650,7 +650,7 @@ public class AchievementPopupState : PopupState
 		if(listData != null)
 		{
 			Util.SetLocalizeText(listData.GetTextElement("Text_ProgressNumber"),
-				string.Format("{0}/{1}", instance.current_count, instance.myInfo.condition_count));
+				string.Format("{0}/{1}", instance.currentAmount, instance.Achievement.AmountToFinish));
 		}
 	}
 
@@ -660,14 +660,14 @@ public class AchievementPopupState : PopupState
 		{
 			SpriteRoot blackBox = listData.GetElement("Frame_BlackBox");
 			SpriteRoot complete = listData.GetElement("Complete");
-			if (instance.achievement_state == 1)
+			if (instance.rewardState == 1)
 			{
 				blackBox.gameObject.transform.localPosition = new Vector3(blackBox.gameObject.transform.localPosition.x, blackBox.gameObject.transform.localPosition.y, -1.0f);
 				complete.gameObject.transform.localPosition = new Vector3(complete.gameObject.transform.localPosition.x, complete.gameObject.transform.localPosition.y, -1.1f);
 			}
 			else
 			{
-				if(instance.page_state > 1)
+				if(instance.stage > 1)
 				{
 					blackBox.gameObject.transform.localPosition = new Vector3(blackBox.gameObject.transform.localPosition.x, blackBox.gameObject.transform.localPosition.y, -1.0f);
 				}
@@ -689,7 +689,7 @@ public class AchievementPopupState : PopupState
 			SpriteText detailText = listData.GetTextElement("Text_Info");
 			// Locked rows hide their description. Unlocked rows restore it, because pooled
 			// containers may still carry the locked state.
-			if (instance.page_state > 1)
+			if (instance.stage > 1)
 			{
 				blackBox.gameObject.transform.localPosition = new Vector3(blackBox.gameObject.transform.localPosition.x, blackBox.gameObject.transform.localPosition.y, -1.0f);
 				disable.gameObject.transform.localPosition = new Vector3(disable.gameObject.transform.localPosition.x, disable.gameObject.transform.localPosition.y, -0.9f);
@@ -699,7 +699,7 @@ public class AchievementPopupState : PopupState
 			{
 				blackBox.gameObject.transform.localPosition = new Vector3(blackBox.gameObject.transform.localPosition.x, blackBox.gameObject.transform.localPosition.y, 0.1f);
 				disable.gameObject.transform.localPosition = new Vector3(disable.gameObject.transform.localPosition.x, disable.gameObject.transform.localPosition.y, 0.1f);
-				Util.SetLocalizeText(detailText, instance.myInfo.description);
+				Util.SetLocalizeText(detailText, instance.Achievement.description);
 			}
 		}
 	}
@@ -716,18 +716,18 @@ public class AchievementPopupState : PopupState
 
             UIButton achievementButton = button as UIButton;
 
-			if (instance.achievement_state == 1)
+			if (instance.rewardState == 1)
 			{
 				achievementButton.controlIsEnabled = false;
 				Util.SetLocalize(achievementButton.transform, "Text", "AchievementPopupState_RewardComplete", new object[0]);
 			}
 			else
 			{
-				if(instance.page_state > 1)
+				if(instance.stage > 1)
 				{
 					achievementButton.controlIsEnabled = false;
 				}
-				else if (instance.isActiveInfo == true)
+				else if (instance.IsFinished == true)
 				{	
 					achievementButton.controlIsEnabled = true;
 					achievementButton.transform.localScale = Vector3.one;

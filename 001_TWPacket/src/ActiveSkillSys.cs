@@ -86,7 +86,6 @@ public static class ActiveSkillSys
         {
             case Pattern.PATTERN.BIND:
             case Pattern.PATTERN.ASTOLT_BIND:
-            case Pattern.PATTERN.MAGIC_BIND:
                 return true;
         }
         return false;

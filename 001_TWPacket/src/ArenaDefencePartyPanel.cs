@@ -117,7 +117,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
    this.partyDecks[i].SetParty((PartySet.PartyType)(7 + i), null);
    i++;
   }
-  (this.parentPopup as ArenaUIPopupState).gwq(false);
+  (this.parentPopup as ArenaUIPopupState).refreshBattleValueBar(false);
   this.update();
  }
 
@@ -138,7 +138,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
  /// </summary>
  public void SendPartySetting(System.Action callback)
  {
-  List<Party> list = Game.partySet.rkd();
+  List<Party> list = Game.partySet.partyList;
   if (list.Count == 0)
   {
    callback();
@@ -222,7 +222,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   }
   Util.SetLocalize(this.heroCountText, "Common_HoldingHeroCount2", new object[]
   {
-   UnitManager.qwc,
+   UnitManager.CountTotal,
    UserStat.MyStat.PaidSlotCount
   });
   this.m_unitScrollList.EnabledAddSlot = true;
@@ -268,7 +268,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   {
    if (i != (int)this.currentType)
    {
-    this.partyDecks[i].ExcludeMember(UnitManager.rth(unit_id));
+    this.partyDecks[i].ExcludeMember(UnitManager.GetUnit(unit_id));
    }
   }
   this.UpdatePopup();
@@ -284,7 +284,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   TWUnitInstance unit = icon.GetUnit();
   // If the hero is already in the deck, the tap removes it. A deck may never drop to zero members,
   // so with one member left the tap only shows a toast.
-  if (Game.partySet.faj[7 + (int)this.currentType].ezv(unit.id))
+  if (Game.partySet.partyList[7 + (int)this.currentType].isHave(unit.id))
   {
    if (this.partyDecks[(int)this.currentType].EditPartyMemberCount == 1)
    {
@@ -308,12 +308,12 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   for (int j = 0; j < 9; j++)
   {
    PartySlot partySlotByIndex = this.partyDecks[(int)this.currentType].GetPartySlotByIndex(j);
-   TWUnitInstance twUnitInstance = partySlotByIndex.fbj();
+   TWUnitInstance twUnitInstance = partySlotByIndex.getTWUnitInstanceObject();
    if (!(twUnitInstance == null))
    {
-    if (UnitManager.lwx(twUnitInstance))
+    if (UnitManager.HasValue(twUnitInstance))
     {
-     if (UnitManager.lwx(unit))
+     if (UnitManager.HasValue(unit))
      {
       if (twUnitInstance.rsc_id == unit.rsc_id && twUnitInstance.id != unit.id)
       {
@@ -324,23 +324,23 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
     }
    }
   }
-  if (unit.lbp())
+  if (unit.IsExploring())
   {
    GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero", 0);
    return;
   }
-  if (unit.qqp.__n4bf5122f344554c53bde2ebb == TranscendPurpose)
+  if (unit.purposeType == TranscendPurpose)
   {
    GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType", 0);
    return;
   }
-  if (unit.qqp.__n4bf5122f344554c53bde2ebb == SkillPowerUpPurpose)
+  if (unit.purposeType == SkillPowerUpPurpose)
   {
    GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType", 0);
    return;
   }
   // The hero is added without waiting for dqa. The callback only refreshes the list.
-  if (unit.lbo())
+  if (unit.IsExploring())
   {
    Game.exploreSet.RemoveUserBattleTeamState(unit.id, delegate
    {
@@ -368,17 +368,17 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
    return;
   }
   TWUnitInstance unit = icon.GetUnit();
-  bool isInParty = Game.partySet.faj[7 + (int)this.currentType].ezv(unit.id);
-  bool isExploring = unit.lbo();
-  bool isExploreLocked = unit.lbp();
+  bool isInParty = Game.partySet.partyList[7 + (int)this.currentType].isHave(unit.id);
+  bool isExploring = unit.IsExploring();
+  bool isExploreLocked = unit.IsExploring();
   bool isChemicalUnit = unit.lbn();
-  bool isMaterialPurpose = unit.qqp.__n4bf5122f344554c53bde2ebb == TranscendPurpose || unit.qqp.__n4bf5122f344554c53bde2ebb == SkillPowerUpPurpose;
+  bool isMaterialPurpose = unit.purposeType == TranscendPurpose || unit.purposeType == SkillPowerUpPurpose;
   // Heroes for which lbo holds are marked but not blinded, so they stay tappable.
   bool isBlind = isInParty || isExploreLocked || isMaterialPurpose;
   icon.MarkUsing(isInParty, isExploring, isChemicalUnit);
   icon.SetBlind(isBlind);
   icon.MarkSelect(this.m_unit == unit);
-  icon.MarkRepresent(UnitManager.lwz(icon.GetUnit().id));
+  icon.MarkRepresent(UnitManager.IsLeaderUnit(icon.GetUnit().id));
  }
 
  private void OnDeckTabButton(ref POINTER_INFO ptr)
@@ -407,7 +407,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
    GameUI.ToastPopupMessegeWithTextID("Common_SlotIsMax", 0);
    return;
   }
-  SlotExpandPopupState.jbo(SlotExpandPopupState.ExpandType.qpd, null);
+  SlotExpandPopupState.OpenState(SlotExpandPopupState.ExpandType.UNIT, null);
  }
 
  private void OnSortButton(ref POINTER_INFO ptr)
@@ -436,6 +436,27 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
    UserDataManager.GetCurrentUserData.SortTypeOnSummonsUnitList = sortTypeValue;
    this.m_unitScrollList.SortUnitByExporing();
    this.UpdateSortButton();
+  }
+ }
+
+ /// <summary>
+ /// Marks the sort button of the stored sort type; the other six lose their mark.
+ /// </summary>
+ private void UpdateSortButton()
+ {
+  int sortTypeValue = UserDataManager.GetCurrentUserData.SortTypeOnSummonsUnitList;
+  for (int j = 1; j <= 7; j++)
+  {
+   Transform selectMark = this.transform.Find(Util.Concat(new object[]
+   {
+    "01Left/02Sort/0",
+    j,
+    "/Select"
+   }));
+   if (selectMark != null)
+   {
+    selectMark.gameObject.SetActive(j == sortTypeValue);
+   }
   }
  }
 }

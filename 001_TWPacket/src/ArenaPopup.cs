@@ -72,7 +72,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
     /// <summary>
     /// parentPopup must be an ArenaUIPopupState; otherwise the cast yields null and this throws.
     /// </summary>
-    public UIScrollList ScrollList { get { return (parentPopup as ArenaUIPopupState).scrollList; } }
+    public UIScrollList ScrollList { get { return (parentPopup as ArenaUIPopupState).BattleValueUserList; } }
 
     private List<GameObject> uninitializedListItems = new List<GameObject>();
     private SpriteText emptyText;
@@ -88,7 +88,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
     {
         base.open();
 
-        (parentPopup as ArenaUIPopupState).ShowHelpButton(true);
+        (parentPopup as ArenaUIPopupState).refreshBattleValueBar(true);
 
         // The first open, or an open after bNeedRefresh is set again, fetches from the server and
         // draws in the callback. Later opens redraw from cached RankData.
@@ -121,29 +121,29 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
         }
 
         // Clears the previous items first so repeated updates do not duplicate rows.
-        ArenaUIPopupState.DestroyList();
+        ArenaUIPopupState.ClearList();
 
         uninitializedListItems.Clear();
 
         RankData rangdata = RankData.Instance;        
 
         // sort
-        rangdata.rankList.Sort(delegate(RankerInfo ranker1, RankerInfo ranker2)
+        rangdata.WorldRankList.Sort(delegate(RankerInfo ranker1, RankerInfo ranker2)
         {
             // Descending by trophy. This sorts the shared RankData list in place.
-            return ranker2.trophy.CompareTo(ranker1.trophy);
+            return ranker2.battlePoint.CompareTo(ranker1.battlePoint);
         });
 
-        for(int i = 0; i < rangdata.rankList.Count; ++i)
+        for(int i = 0; i < rangdata.WorldRankList.Count; ++i)
         {
-            GameObject item = MakeRankerSlot(rangdata.rankList[i]);
+            GameObject item = MakeRankerSlot(rangdata.WorldRankList[i]);
             uninitializedListItems.Add(item);
 
             ScrollList.AddItem(item);
         }
 
         // emptyText is set only by init(PopupState), so this panel needs that overload.
-        if(rangdata.rankList.Count > 0)
+        if(rangdata.WorldRankList.Count > 0)
         {
             emptyText.gameObject.SetActive(false);
         }
@@ -214,7 +214,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
 
     public override void hide()
     {
-        ArenaUIPopupState.DestroyList();
+        ArenaUIPopupState.ClearList();
 
         base.hide();
     }
@@ -232,7 +232,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
             UnitIcon icon = btn.GetComponent<UnitIcon>();
             if(icon.GetUnit() != null)
             {
-                UnitInfoPopupState.Create(icon.GetUnit(), PopupState.PopupPosition.Center, true, null);
+                UnitInfoPopupState.ShowDisplay(icon.GetUnit(), PopupState.PopupPosition.Center, true, null);
             }
         }
     }
@@ -248,14 +248,14 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
         // checks above and below drop it then.
         ArenaUIPopupState pop = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_ARENA ) as ArenaUIPopupState;
 
-        if (pop.currentTabPanel != null)
+        if (pop.CurrentTabPanel != null)
             {
-            if( pop.currentTabPanel is ArenaDefenceLogPanel )
+            if( pop.CurrentTabPanel is ArenaDefenceLogPanel )
             {
                 if(result.ReceivedPacketSucceeded == true)
                 {
                     List<long> uids = new List<long>();
-                    foreach(var ranker in RankData.Instance.rankList)
+                    foreach(var ranker in RankData.Instance.WorldRankList)
                     {
                         // Rankers above this pcode are marked finished with no request. The rest
                         // are requested in one batch and stay pending for UpdateThumbnail until
@@ -296,7 +296,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
     //===========================================================================
     static private int SortByScore(RankerInfo ranker1, RankerInfo ranker2)
     {
-        return ranker2.trophy.CompareTo(ranker1.trophy);
+        return ranker2.battlePoint.CompareTo(ranker1.battlePoint);
     }
 
     static private void OnShop(){

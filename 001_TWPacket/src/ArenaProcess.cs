@@ -31,7 +31,7 @@ public class ArenaProcess : AbstractTutorialProcess
         {
         case ArenaProcessStep.LoginStart:
             {
-                TutorialOpenDisplayPopupState.ExecuteOpenTutorialPopup(TutorialOpenDisplayPopupState.TutorialOpenType.Arena, OnLogin);
+                TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.Arena, OnLogin);
             }
             break;
         case ArenaProcessStep.GoToArena:
@@ -40,7 +40,7 @@ public class ArenaProcess : AbstractTutorialProcess
                 GameUI.Instance.TutorialLock();
                 System.Action action = () =>
                 {
-                    VillageSideIconManager.Instance.UnLock(IconType.PVP_Icon);
+                    VillageSideIconManager.Instance.LockSideIcon(IconType.PVP_Icon, false);
                     DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.PVP_Icon).transform, x: 0, y: 0, type: DungeonGuidePopupState.IndicatorType.ARROW);
                     GameUI.Instance.TutorialUnlock();
                 };
@@ -59,7 +59,7 @@ public class ArenaProcess : AbstractTutorialProcess
                     // The action runs only once WORLD_MAP_UI_POPUP is the top sub-state, so the
                     // cast is expected to find it.
                     WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
-                    state.SetDungeonInfo(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.PVP).GetComponent<UIArenaDungeon>());
+                    state.SetFocusCenterScroll(UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.PVP).GetComponent<UIArenaDungeon>());
                     // Waits half a second before placing the pointer and unlocking input.
                     GameUI.Instance.DelayedAction(() =>
                     {
@@ -104,15 +104,15 @@ public class ArenaProcess : AbstractTutorialProcess
                 // Party slots 7, 8 and 9 (7 + i for i = 0 to 2) are filled only when slot 7 has
                 // canUseParty == 0. The tutorial unit goes into the first element of each. The
                 // tutorial is cleared whatever the reply.
-                if (Game.partySet.partyInstances[7].canUseParty == 0)
+                if (Game.partySet.partyList[7].canUseParty == 0)
                 {
                     var partyList = new System.Collections.Generic.List<Party>();
 
                     for (int i = 0; i < 3; i++)
                     {
-                        var party = Game.partySet.partyInstances[7 + i];
-                        if (null != UnitManager.GetTutorialUnit())
-                            party.partyElements[0].unitInstanceId = UnitManager.GetTutorialUnit().id;
+                        var party = Game.partySet.partyList[7 + i];
+                        if (null != UnitManager.GetMyWarShopUnit())
+                            party.party_slot_list[0].uuid = UnitManager.GetMyWarShopUnit().id;
 
                         partyList.Add(party);
                     }

@@ -24,7 +24,7 @@ public class ArenaRankingPanel : AbstractTabPanel
         {
             // The scroll list belongs to the parent popup, which is why UpdateList and hide check
             // it for null.
-            return (this.parentPopup as ArenaUIPopupState).qnh;
+            return (this.parentPopup as ArenaUIPopupState).BattleValueUserList;
         }
     }
 
@@ -40,7 +40,7 @@ public class ArenaRankingPanel : AbstractTabPanel
     public override void open()
     {
         base.open();
-        (this.parentPopup as ArenaUIPopupState).gwq(true);
+        (this.parentPopup as ArenaUIPopupState).refreshBattleValueBar(true);
         // When a refresh is needed, the rebuild waits for the top and then the friend requests.
         // Otherwise it uses the cached RankData.
         if (this.bNeedRefresh)
@@ -88,21 +88,21 @@ public class ArenaRankingPanel : AbstractTabPanel
         // rows from this build.
         this.ScrollList.ClearList(true);
         this.uninitializedListItems.Clear();
-        RankData rankData = RankData.qjh;
+        RankData rankData = RankData.Instance;
         List<RankerInfo> list;
         if (this.rank_type == ArenaRankingPanel.RankingType.Top)
         {
-            list = rankData.qji;
+            list = rankData.WorldRankList;
         }
         else
         {
-            list = rankData.qjj;
+            list = rankData.FriendRankList;
         }
         List<RankerInfo> rankers = list;
-        RankerInfo myInfo = rankData.ffe;
+        RankerInfo myInfo = rankData.MyRankInfo;
         // Only the friend list gets the player's own entry. Contains prevents a second copy on
         // later rebuilds, since the shared list is changed in place.
-        if (rankers == rankData.qjj)
+        if (rankers == rankData.FriendRankList)
         {
             if (!rankers.Contains(myInfo))
             {
@@ -111,7 +111,7 @@ public class ArenaRankingPanel : AbstractTabPanel
         }
         // The list is sorted in place by ffw, highest first. List.Sort is unstable, so rows with
         // equal ffw may swap between builds.
-        rankers.Sort((RankerInfo ranker1, RankerInfo ranker2) => ranker2.ffw.CompareTo(ranker1.ffw));
+        rankers.Sort((RankerInfo ranker1, RankerInfo ranker2) => ranker2.battlePoint.CompareTo(ranker1.battlePoint));
         for (int i = 0; i < rankers.Count; i++)
         {
             GameObject item = this.MakeRankerSlot(rankers[i]);
@@ -132,19 +132,19 @@ public class ArenaRankingPanel : AbstractTabPanel
             PackedSprite profile = item.transform.Find("01UserInfo/Photo").GetComponent<PackedSprite>();
             GameObject default_profile = item.transform.Find("01UserInfo/DefaultPhoto").gameObject;
             RankerInfo ranker = item.transform.Find("04Button").GetComponent<UIButton>().Data as RankerInfo;
-            // Rows where gqa is set stay queued. While any row remains, another pass starts after
+            // Rows whose profile is still requested stay queued. While any row remains, another pass starts after
             // the next fixed update.
-            if (ranker.ffv.gmz.gqa)
+            if (ranker.friendData.m_kSocialInfo.m_bProfileRequesting)
             {
                 continue;
             }
-            // A non-empty gpr shows the photo, with gps passed as text. An empty gpr shows the
+            // A non-empty avatar URL shows the photo, with the platform uid passed as text. An empty one shows the
             // default photo.
-            if (ranker.ffv.gmz.gpr != string.Empty)
+            if (ranker.friendData.m_kSocialInfo.m_avatarURL != string.Empty)
             {
                 profile.gameObject.SetActive(true);
                 default_profile.SetActive(false);
-                TextureFileManager.LoadImage(profile.transform, default_profile.transform, ranker.ffv.gmz.gpr, ranker.ffv.gmz.gps.ToString(), false, null);
+                TextureFileManager.LoadImage(profile.transform, default_profile.transform, ranker.friendData.m_kSocialInfo.m_avatarURL, ranker.friendData.m_kSocialInfo.m_nPlatformUid.ToString(), false, null);
             }
             else
             {
@@ -196,25 +196,25 @@ public class ArenaRankingPanel : AbstractTabPanel
         visitButton.Data = ranker;
         visitButton.SetInputDelegate(new EZInputDelegate(this.OnVisitButton));
         // The player's own row cannot be visited.
-        if (ranker.ffv.gmy == UserStat.MyStat.Userid)
+        if (ranker.friendData.id == UserStat.MyStat.Userid)
         {
             visitButton.controlIsEnabled = false;
         }
         // Ranks below 4 must be 1, 2 or 3, because only NO1 to NO3 are looked up under 02Top3.
-        if (ranker.ffu < 4)
+        if (ranker.rank < 4)
         {
             rank.gameObject.SetActive(false);
-            top.Find("NO" + ranker.ffu.ToString()).gameObject.SetActive(true);
+            top.Find("NO" + ranker.rank.ToString()).gameObject.SetActive(true);
         }
         else
         {
             top.gameObject.SetActive(false);
-            rankNumber.Text = ranker.ffu.ToString();
+            rankNumber.Text = ranker.rank.ToString();
         }
         // For example, qmo 25 shows as "Lv.25".
-        level.Text = "Lv." + ranker.ffv.qmo.ToString();
-        id.Text = ranker.ffv.gna;
-        Util.SetLocalizeText(battlePoint, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.qmh, (float)ranker.ffw, 0, 0));
+        level.Text = "Lv." + ranker.friendData.LEVEL.ToString();
+        id.Text = ranker.friendData.nickname;
+        Util.SetLocalizeText(battlePoint, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)ranker.battlePoint, 0, 0));
         gameObject.GetComponent<UIListItemContainer>().ScanChildren();
         return gameObject;
     }
@@ -243,7 +243,7 @@ public class ArenaRankingPanel : AbstractTabPanel
         this.selectedRanker = (button.Data as RankerInfo);
         TWNetResult result = TWNetwork.RequestPacket("TWReqFriendVisit", new object[]
         {
-            this.selectedRanker.ffv.gmy
+            this.selectedRanker.friendData.id
         });
     }
 
@@ -252,9 +252,9 @@ public class ArenaRankingPanel : AbstractTabPanel
         TWSocial.gok = false;
         GameUI.SetActiveToggleVisitFriendMenu();
         // exp and m_nLevel are both set from exp before ffv is passed to SetFriendUserInfoUI.
-        this.selectedRanker.ffv.exp = exp;
-        this.selectedRanker.ffv.m_nLevel = Util.GetLevelFromExperience(exp);
-        GameUI.SetFriendUserInfoUI(this.selectedRanker.ffv);
+        this.selectedRanker.friendData.exp = exp;
+        this.selectedRanker.friendData.m_nLevel = Util.GetLevelFromExperience(exp);
+        GameUI.SetFriendUserInfoUI(this.selectedRanker.friendData);
         Game.partySet.fam(PartySet.PARTY_TYPE.PARTY_DUNGEON, false);
         Game.ClearSubGameState(false);
     }
@@ -280,45 +280,45 @@ public class ArenaRankingPanel : AbstractTabPanel
         if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
         {
             ArenaUIPopupState arenaUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
-            if (arenaUIPopupState.qng != null)
+            if (arenaUIPopupState.CurrentTabPanel != null)
             {
-                if (arenaUIPopupState.qng is ArenaRankingPanel)
+                if (arenaUIPopupState.CurrentTabPanel is ArenaRankingPanel)
                 {
                     if (result1.ReceivedPacketSucceeded)
                     {
                         List<long> list = new List<long>();
-                        using (List<RankerInfo>.Enumerator enumerator = RankData.qjh.qji.GetEnumerator())
+                        using (List<RankerInfo>.Enumerator enumerator = RankData.Instance.WorldRankList.GetEnumerator())
                         {
                             while (enumerator.MoveNext())
                             {
                                 RankerInfo current = enumerator.Current;
-                                // A gps above 90000000000 gets gqd. Any other gps gets gqc and is
+                                // A platform uid above 90000000000 is an NPC (MarkAsNpc). Any other gets MarkAsUser and is
                                 // collected for HubManager.Users. A ranker in both lists is
                                 // collected twice.
-                                if (current.ffv.gmz.gps > 90000000000L)
+                                if (current.friendData.m_kSocialInfo.m_nPlatformUid > 90000000000L)
                                 {
-                                    current.ffv.gmz.gqd();
+                                    current.friendData.m_kSocialInfo.MarkAsNpc();
                                 }
                                 else
                                 {
-                                    current.ffv.gmz.gqc();
-                                    list.Add(current.ffv.gmz.gps);
+                                    current.friendData.m_kSocialInfo.MarkAsUser();
+                                    list.Add(current.friendData.m_kSocialInfo.m_nPlatformUid);
                                 }
                             }
                         }
-                        using (List<RankerInfo>.Enumerator enumerator2 = RankData.qjh.qjj.GetEnumerator())
+                        using (List<RankerInfo>.Enumerator enumerator2 = RankData.Instance.FriendRankList.GetEnumerator())
                         {
                             while (enumerator2.MoveNext())
                             {
                                 RankerInfo current2 = enumerator2.Current;
-                                if (current2.ffv.gmz.gps > 90000000000L)
+                                if (current2.friendData.m_kSocialInfo.m_nPlatformUid > 90000000000L)
                                 {
-                                    current2.ffv.gmz.gqd();
+                                    current2.friendData.m_kSocialInfo.MarkAsNpc();
                                 }
                                 else
                                 {
-                                    current2.ffv.gmz.gqc();
-                                    list.Add(current2.ffv.gmz.gps);
+                                    current2.friendData.m_kSocialInfo.MarkAsUser();
+                                    list.Add(current2.friendData.m_kSocialInfo.m_nPlatformUid);
                                 }
                             }
                         }

@@ -172,7 +172,7 @@ public partial class ArenaUIPopupState : PopupState
 		GameUI gui = GameObject.Find("GameUI").GetComponent<GameUI>();
 
 		// 박대결 첫 진입시 파티 1/2/3을 한명만 있는 파티로 설정한다.
-		if (Game.partySet.twParties[7].FormationInstanceID == 0)
+		if (Game.partySet.partyList[7].FormationInstanceID == 0)
 		{
 			List<Party> parties = new List<Party>();
 
@@ -180,11 +180,11 @@ public partial class ArenaUIPopupState : PopupState
 			// main unit, the party is sent unchanged.
 			for (int i = 0; i < 3; i++)
 			{
-				var party = Game.partySet.twParties[7 + i];
+				var party = Game.partySet.partyList[7 + i];
 
-				if (UnitManager.GetCurrentMainUnit() != null)
+				if (UnitManager.GetMyWarShopUnit() != null)
 				{
-					party.formation[0].UnitId = UnitManager.GetCurrentMainUnit().id;
+					party.party_slot_list[0].uuid = UnitManager.GetMyWarShopUnit().id;
 				}
 				
 				parties.Add(party);
@@ -210,7 +210,7 @@ public partial class ArenaUIPopupState : PopupState
 			gui.StartCoroutine(refreshUI());
 		}
 
-		HelpPopupState.Set(this.contents.transform,
+		HelpPopupState.SetHelpIcon(this.contents.transform,
 		                   "ArenaUI/05Bottom_Info/01UserInfo/HelpButton",
 		                   HelpPopupState.MenuIndex.Arena_Info);
 
@@ -404,7 +404,7 @@ public partial class ArenaUIPopupState : PopupState
 		// The loop ends only if Push moves each child out of this container.
 		while (trans.childCount > 0)
 		{
-			TWObjectPoolManager.GetInstance().Push("Prefabs/ListItems/Arena_BattleListItemContainer",
+			TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/ListItems/Arena_BattleListItemContainer",
 			                                       trans.GetChild(0).gameObject,
 			                                       false);
 		}
@@ -564,6 +564,15 @@ public partial class ArenaUIPopupState : PopupState
 	}
 
 	/// <summary>
+	/// Empties the shared list before a tab refills it. The ARENA_UI sub state must be on the stack.
+	/// </summary>
+	public static void ClearList()
+	{
+		ArenaUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
+		popup.battleValueUserList.ClearList(true);
+	}
+
+	/// <summary>
 	/// Takes the first pooled container if there is one, otherwise a new one. A reused item stays
 	/// under BattleListContainerPool until the caller moves it, so the next call would return the
 	/// same object. The ARENA_UI sub state must be on the stack.
@@ -640,7 +649,7 @@ public partial class ArenaUIPopupState : PopupState
 	/// </summary>
 	public static GameObject GetRankIconObject(RankerInfo.ArenaGrade arenaGrade, Vector2 size)
 	{
-		if (arenaGrade == RankerInfo.ArenaGrade.NONE)
+		if (arenaGrade == RankerInfo.ArenaGrade.ARENA_GRADE_COPPER_BRONZE)
 			return null;
 
 		int index = GetTextureIndex(arenaGrade);

@@ -8,7 +8,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
     /// Casts parentPopup to ArenaUIPopupState. If the parent is another popup type, the cast yields
     /// null and reading myVersusList throws.
     /// </summary>
-    public UIScrollList ScrollList { get { return (parentPopup as ArenaUIPopupState).myVersusList; } }
+    public UIScrollList ScrollList { get { return (parentPopup as ArenaUIPopupState).BattleValueUserList; } }
 
     private SpriteText winBonusText7_1;
     private SpriteText winBonusText7_2;
@@ -49,7 +49,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
     { 
         base.open();
 
-        (parentPopup as ArenaUIPopupState).SetMenuButtonActive (true); 
+        (parentPopup as ArenaUIPopupState).refreshBattleValueBar (true); 
 
         // When a refresh is pending, the list is fetched with argument 0 and rebuilt in
         // OnResponseMatchList. Otherwise it is redrawn from the RankData already held.
@@ -225,7 +225,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
         UnitIcon unitIcon = button.GetComponent<UnitIcon>();
         
         if (unitIcon.GetUnit() != null)
-            UnitInfoPopupState.Show(unitIcon.GetUnit(), PopupState.PopupPosition.Center);
+            UnitInfoPopupState.ShowDisplay(unitIcon.GetUnit(), PopupState.PopupPosition.Center);
     }
 
     #endregion
@@ -241,10 +241,10 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
         
         ArenaUIPopupState challengeGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
 
-        if (challengeGSO.myPopup == null)
+        if (challengeGSO.CurrentTabPanel == null)
             return;
 
-        if (challengeGSO.myPopup is ArenaVersusListPanel == false)
+        if (challengeGSO.CurrentTabPanel is ArenaVersusListPanel == false)
             return;
 
         if ( result.ReceivedPacketSucceeded == true)

@@ -17,10 +17,10 @@ public class ArenaVisitFriendPopupState : PopupState
         GameUI.SetVisibleInfoUI( true, true );
 
         UIDynamicLabel label = Util.GetChild< UIDynamicLabel >( this.contents.transform, "Popup867x378/Text_Question" );
-        label.Text = LocalizedText.GetText( "ArenaVisitFriendPopupState_ConfirmVisit", visitFriendRankerInfo.rankerUser.wzNickName );
+        label.Text = LocalizedText.GetText( "ArenaVisitFriendPopupState_ConfirmVisit", visitFriendRankerInfo.friendData.nickname );
 
         UIDynamicLabel id_text = Util.GetChild< UIDynamicLabel >( this.contents.transform, "Popup867x378/UserInfo/Text_ID" );
-        id_text.Text = visitFriendRankerInfo.rankerUser.wzNickName;
+        id_text.Text = visitFriendRankerInfo.friendData.nickname;
 
         photo = contents.transform.Find( "Popup867x378/UserInfo/Photo" ).GetComponent< PackedSprite >();
 
@@ -81,11 +81,11 @@ public class ArenaVisitFriendPopupState : PopupState
     private void Visit_Friend()
     {
         // An empty picture path leaves the photo unloaded.
-        if ( visitFriendRankerInfo.rankerUser.userPicture.wzPickturePath == string.Empty )                                              return;
+        if ( visitFriendRankerInfo.friendData.m_kSocialInfo.m_avatarURL == string.Empty )                                              return;
 
         if ( photo != null )
         {
-            TextureFileManager.GetOrLoadTextureAsyncToPackedSprite( photo.transform, visitFriendRankerInfo.rankerUser.userPicture.wzPickturePath, visitFriendRankerInfo.rankerUser.userPicture.ullPictureRsc.ToString() );
+            TextureFileManager.LoadImage( photo.transform, photo.transform, visitFriendRankerInfo.friendData.m_kSocialInfo.m_avatarURL, visitFriendRankerInfo.friendData.m_kSocialInfo.m_nPlatformUid.ToString() );
         }
     }
 
@@ -94,8 +94,8 @@ public class ArenaVisitFriendPopupState : PopupState
         if ( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP )                                                                                  return;
 
         // A tap on the player's own entry sends no visit request.
-        if ( visitFriendRankerInfo.rankerUser.ullUserUid == UserStat.MyStat.Userid )                                                    return;
-        TWNetResult netRes = TWNetwork.RequestPacket( "TWReqFriendVisit", visitFriendRankerInfo.rankerUser.ullUserUid  );
+        if ( visitFriendRankerInfo.friendData.id == UserStat.MyStat.Userid )                                                    return;
+        TWNetResult netRes = TWNetwork.RequestPacket( "TWReqFriendVisit", visitFriendRankerInfo.friendData.id  );
 
         Game.twSound.Play( "UI_Button_Choose" );
     }
@@ -110,10 +110,10 @@ public class ArenaVisitFriendPopupState : PopupState
 
         GameUI.SetActiveToggleVisitFriendMenu();
 
-        visitFriendRankerInfo.rankerUser.dwLevel = userLevel;
-        visitFriendRankerInfo.rankerUser.iFriendLevel = Util.GetFriendsExp(userLevel);
+        visitFriendRankerInfo.friendData.m_nLevel = userLevel;
+        visitFriendRankerInfo.friendData.exp = Util.GetFriendsExp(userLevel);
 
-        GameUI.SetFriendUserInfoUI( visitFriendRankerInfo.rankerUser );
+        GameUI.SetFriendUserInfoUI( visitFriendRankerInfo.friendData );
 
         Game.partySet.SetAttackPartySet( PartySet.PARTY_TYPE.ARENA );
         Game.ClearSubGameState( false );

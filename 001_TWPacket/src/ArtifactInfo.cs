@@ -86,4 +86,72 @@ public class ArtifactInfo
 		return _artifactList[artifactType].V;
 	}
 
+	/// <summary>
+	/// The game data of an artifact: its level table, or null when the data hold none.
+	/// </summary>
+	private Artifact GetArtifactData(Artifact.ArtifactType artifactType)
+	{
+		foreach (MetaInfo protocol in Game.Instance.wtRSC.Protocols)
+		{
+			ArtifactProtocol artifactProtocol = protocol as ArtifactProtocol;
+			if (artifactProtocol == null || artifactProtocol.__n4bf5122f344554c53bde2ebb == null)
+				continue;
+
+			Artifact artifact;
+			if (artifactProtocol.__n4bf5122f344554c53bde2ebb.TryGetValue(artifactType, out artifact))
+				return artifact;
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// The level-table row of a level: the first value is the honor points that level costs, the
+	/// second the effect it gives (in 1/10000).
+	/// </summary>
+	private Artifact.LevelData GetLevelData(Artifact.ArtifactType artifactType, int level)
+	{
+		Artifact artifact = GetArtifactData(artifactType);
+		Artifact.LevelData levelData;
+		if (artifact != null && artifact.__n4bf5122f344554c53bde2ebb != null && artifact.__n4bf5122f344554c53bde2ebb.TryGetValue(level, out levelData))
+			return levelData;
+		return null;
+	}
+
+	/// <summary>
+	/// Honor points to raise the artifact to its next level; 0 when there is none.
+	/// </summary>
+	public int rbr(Artifact.ArtifactType artifactType)
+	{
+		Artifact.LevelData next = GetLevelData(artifactType, GetArtifact(artifactType) + 1);
+		return (next != null) ? next.__n4bf5122f344554c53bde2ebb : 0;
+	}
+
+	/// <summary>
+	/// The effect of the artifact at its current level, in 1/10000.
+	/// </summary>
+	public int GetArtifactBasicOption(Artifact.ArtifactType artifactType)
+	{
+		Artifact.LevelData current = GetLevelData(artifactType, GetArtifact(artifactType));
+		return (current != null) ? current.__ndbc1b4c900ffe48d575b5da5 : 0;
+	}
+
+	public string auz(Artifact.ArtifactType artifactType)
+	{
+		return LocalizedText.GetText("ArtifactInfo_Name_" + ((int)artifactType).ToString());
+	}
+
+	/// <summary>
+	/// The effect text of a level, with the effect in percent.
+	/// </summary>
+	public string auz(Artifact.ArtifactType artifactType, int level)
+	{
+		Artifact.LevelData levelData = GetLevelData(artifactType, level);
+		float percent = (levelData != null) ? levelData.__ndbc1b4c900ffe48d575b5da5 / 100f : 0f;
+		return LocalizedText.GetText("ArtifactInfo_Effect_" + ((int)artifactType).ToString(), percent);
+	}
+
+	public string ava(Artifact.ArtifactType artifactType)
+	{
+		return LocalizedText.GetText("ArtifactInfo_Info_" + ((int)artifactType).ToString());
+	}
 }

@@ -90,7 +90,7 @@ public class ArtifactInfoPopupState : PopupState
         {
             return;
         }
-        int level = Game.artifact.avb(artifactType);
+        int level = Game.artifact.GetArtifact(artifactType);
         int cost = Game.artifact.rbr(artifactType);
         // Below level 10 the current and next effects are shown. At 10 or above, the max-level
         // block replaces them.
@@ -122,7 +122,7 @@ public class ArtifactInfoPopupState : PopupState
             // "(MAX)" on a new line.
             maxLevelText.Text = Util.Concat(new object[] { LocalizedText.GetText("Common_Current", new object[0]), " Lv.", level.ToString(), " ", Game.artifact.auz(artifactType, level), "\n(MAX)" });
         }
-        costText.Text = TWGoodsTypeInstance.jrk(0, (float)cost, 0, 0);
+        costText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, (float)cost, 0, 0);
         // The cost is written even at max level. Its color only marks whether the current honor
         // points cover it.
         if (UserStat.MyStat.HonorPoint >= cost)

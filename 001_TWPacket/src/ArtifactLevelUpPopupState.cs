@@ -17,7 +17,7 @@ public class ArtifactLevelUpPopupState : PopupState
         {
             return;
         }
-        int level = Game.artifact.avb(artifactType);
+        int level = Game.artifact.GetArtifact(artifactType);
         SpriteText levelText = contents.transform.Find("02Frame/01Text_ArtifactLevel").GetComponent<SpriteText>();
         levelText.Text = Util.Concat(new object[] { "LV.", level });
         SpriteText nameText = contents.transform.Find("02Frame/01Text_ArtifactName").GetComponent<SpriteText>();

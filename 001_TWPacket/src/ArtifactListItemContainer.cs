@@ -62,7 +62,7 @@ public class ArtifactListItemContainer : UIListItemContainer
 		
 		if(m_ArtifactType == Artifact.ArtifactType.Artifact_None) return;
 		
-		int currentLevel = Game.artifact.avb(m_ArtifactType);
+		int currentLevel = Game.artifact.GetArtifact(m_ArtifactType);
 		
 		titleText.Text = Game.artifact.auz(m_ArtifactType);
 		levelText.Text = "LV." + currentLevel;
@@ -83,8 +83,8 @@ public class ArtifactListItemContainer : UIListItemContainer
 		// lower than it. At max level it shows MAX in red.
 		if(currentLevel < GeneralData.GetGeneralData().ArtifactMaxLevel) {
 			
-			currencyText.Text = TWGoodsTypeInstance.Amount2StringWithUnitSelect(
-                TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.IN_NUMBER, 
+			currencyText.Text = TWGoodsTypeInstance.GetTextItemAmount(
+                TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, 
                 (float)Game.artifact.rbr(m_ArtifactType), 
                 0, 
                 0); 

@@ -26,7 +26,7 @@ public class ArtifactProcess : AbstractTutorialProcess
         {
         case ArtifactProcessStep.Start:
             {
-                TutorialOpenDisplayPopupState.ExecuteOpenTutorialPopup(TutorialOpenDisplayPopupState.TutorialOpenType.Arti, () =>
+                TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.OpenedArtifactRoments, () =>
                 {
                     UpdateScripts();
 
@@ -37,7 +37,7 @@ public class ArtifactProcess : AbstractTutorialProcess
                         TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
                     }
                     else
-                    if (Battle.Instance.CurrentDungeon.type == Dungeon.DUNGEON_CATEGORY.TOWER)
+                    if (Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.TOWER)
                     {
                         Battle.Instance.Lock();
                     }

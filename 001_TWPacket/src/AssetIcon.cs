@@ -92,8 +92,8 @@ public sealed class AssetIcon : MonoBehaviour
 		}
 		m_itemSprite = null;
 
-		m_itemSprite = TWGoodsTypeInstance.Instantiate (type, 
-		                                                TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_UISIZE_TYPE_NORMAL,
+		m_itemSprite = TWGoodsTypeInstance.CreateGoodsIcon (type, 
+		                                                TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_MEDIUM,
 		                                                0, 0f, 0f, false);
 
 		m_itemSprite.transform.parent = this.transform;

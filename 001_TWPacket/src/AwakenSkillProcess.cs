@@ -45,7 +45,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             // Entry 401 holds an equipment id in tutorialScriptParamID2. Zero means there is none,
             // and the tutorial goes straight to its closing step.
             var tutorialInstance = Game.tutorialInstanceDic[401];
-            if ( tutorialInstance.tutorialScriptParamID2 == 0 ) {
+            if ( tutorialInstance.ItemID == 0 ) {
 				// The step is set to 16 before the clear, so the callback's StartTutorial runs the
 				// closing case.
 				CurProcessNum = 16;
@@ -57,16 +57,16 @@ public class AwakenSkillProcess : AbstractTutorialProcess
                 long currentUtid;
                 // If that equipment is not mounted, a mount request is sent with the id from entry
                 // 111 and the equipment id.
-                if ( !Game.equipmentInstanceDic[tutorialInstance.tutorialScriptParamID2].isMount ) {
-                    currentUtid = tutorialInstance.tutorialScriptParamID2;
+                if ( !Game.equipmentInstanceDic[tutorialInstance.ItemID].IsMounted ) {
+                    currentUtid = tutorialInstance.ItemID;
                     tutorialInstance = Game.tutorialInstanceDic[111];
-                    var netResult = TWNetwork.RequestPacket("TWReqEquipmentMount", tutorialInstance.tutorialScriptParamID2, currentUtid);
+                    var netResult = TWNetwork.RequestPacket("TWReqEquipmentMount", tutorialInstance.ItemID, currentUtid);
                 }
 
                 tutorialInstance = Game.tutorialInstanceDic[501];
 				// The zero check comes first, so a zero id never reaches jewelInstanceDic. An
 				// already socketed jewel also skips to the end.
-				if ( tutorialInstance.tutorialScriptParamID2 == 0 || Game.jewelInstanceDic[tutorialInstance.tutorialScriptParamID2].isSocketing ) {
+				if ( tutorialInstance.ItemID == 0 || Game.jewelInstanceDic[tutorialInstance.ItemID].IsMounted ) {
 					CurProcessNum = 16;
 					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.AwakenSkill, () => {
                         CheckNowStateAndProcess(-1);
@@ -98,20 +98,20 @@ public class AwakenSkillProcess : AbstractTutorialProcess
         case 4:
 			GameUI.Instance.TutorialLock();
             // Both indexes are set before the push that opens the hero pub popup.
-            HeroPubUIPopupState.categoryIndex = 2;
-            HeroPubUIPopupState.tabIndex = 2;
+            HeroPubUIPopupState.defaultTabIdx = 2;
+            HeroPubUIPopupState.selectedTabNum = 2;
             Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
             GameUI.SetVisibleInfoUI(false, true);
 
             tutorialInstance = Game.tutorialInstanceDic[111];
             GameUI.Instance.ConditionDelayedAction(() => {
-                DungeonGuidePopupState.SetTouchTargetButton(heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2).transform);
+                DungeonGuidePopupState.SetTouchTargetButton(heroManageUI.heroScrollList.FindUnitIconByUnitID(tutorialInstance.ItemID).transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => {
                 // Every poll scrolls the hero list to the unit from entry 111, until its icon can
                 // be found.
-                heroManageUI.heroList.SetPosition(UnitManager.GetPlayerUnit(tutorialInstance.tutorialScriptParamID2));
-                return heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2) != null;
+                heroManageUI.heroScrollList.SetPosition(UnitManager.GetUnit(tutorialInstance.ItemID));
+                return heroManageUI.heroScrollList.FindUnitIconByUnitID(tutorialInstance.ItemID) != null;
             });
             break;
         case 5:
@@ -119,73 +119,73 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             tutorialInstance = Game.tutorialInstanceDic[111];
             // Tapping the unit's icon opens its panel. Pointing at skill icon 1 waits until the
             // unit icon lookup succeeds.
-            heroManageUI.heroList.TapIcon(UnitManager.GetPlayerUnit(tutorialInstance.tutorialScriptParamID2));
+            heroManageUI.heroScrollList.TapIcon(UnitManager.GetUnit(tutorialInstance.ItemID));
 
 			GameUI.Instance.ConditionDelayedAction(() => {
-                var skillInfoPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+                var skillInfoPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
                 DungeonGuidePopupState.SetTouchTargetButton(skillInfoPanel.transform.Find("02Skill/SkillIcons/1"), 0, 0);
                 GameUI.Instance.TutorialUnlock();
             }, () => {
-                return heroManageUI.heroList.FindUnitIconByUnitID(tutorialInstance.tutorialScriptParamID2) != null;
+                return heroManageUI.heroScrollList.FindUnitIconByUnitID(tutorialInstance.ItemID) != null;
             });
 			break;
 		case 6:
             // Steps 6 to 9 each re-tap skill icon 1, so the awakened skill view is open before the
             // next popup or pointer.
-            var infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+            var infoSkillPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
 
             var p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
             GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AWAKEN_SKILL1);
             break;
 		case 7:
-            infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+            infoSkillPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
             DungeonGuidePopupState.SetTouchTargetButton(infoSkillPanel.transform.Find("InfoBox/jewels/jewel1"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
             break;
         case 8:
-            infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+            infoSkillPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
             GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.TUTORIAL_AWAKEN_SKILL2);
             break;
         case 9:
-            infoSkillPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
+            infoSkillPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as SkillInfoTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, infoSkillPanel.transform.Find("02Skill/SkillIcons/1").GetComponent<UIButton>());
             infoSkillPanel.OnAwakenedSkillButton(ref p);
             DungeonGuidePopupState.SetTouchTargetButton(GameUI.uiModelessPopupUIs.transform.Find("Popup_HeroPubUI/HeroPubUI/03Middle_HeroManage/01Left_SubTab/03"), 0, 0);
             break;
         case 10:
-            (heroManageUI.currentTab as HeroManageTabPanel).UpdateSubTab(3);
-            var equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+            (heroManageUI.currentTabPanel as HeroManageTabPanel).UpdateSubTab(3);
+            var equipPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
             DungeonGuidePopupState.SetTouchTargetButton(equipPanel.transform.Find("01Equipment/1"), 0, 0);
             break;
         case 11:
-			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+			equipPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.transform.Find("01Equipment/1").GetComponent<UIButton>());
             equipPanel.OnEquipedButton(ref p);
             DungeonGuidePopupState.SetTouchTargetButton(equipPanel.equipedMiniPopup.transform.Find("jewelry01/BT_Frame"), y_adj: 0);
             break;
         case 12:
-			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+			equipPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.equipedMiniPopup.transform.Find("jewelry01/BT_Frame").GetComponent<UIButton>());
             equipPanel.equipedMiniPopup.OnSocketJewelButton(ref p);
             tutorialInstance = Game.tutorialInstanceDic[501];
             // The item list is scrolled to the jewel from entry 501 before polling, so that its
             // icon can be found.
-            equipPanel.GetItemList().SetPosition(Game.jewelInstanceDic[tutorialInstance.tutorialScriptParamID2]);
+            equipPanel.GetItemList().SetPosition(Game.jewelInstanceDic[tutorialInstance.ItemID]);
 
 			GameUI.Instance.TutorialLock();
             GameUI.Instance.ConditionDelayedAction(() => {
-                DungeonGuidePopupState.SetTouchTargetButton(equipPanel.GetItemList().FindItemIconByItemID(tutorialInstance.tutorialScriptParamID2).transform);
+                DungeonGuidePopupState.SetTouchTargetButton(equipPanel.GetItemList().FindItemIconByItemID(tutorialInstance.ItemID).transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => {
-                return equipPanel.GetItemList().FindItemIconByItemID(tutorialInstance.tutorialScriptParamID2) != null;
+                return equipPanel.GetItemList().FindItemIconByItemID(tutorialInstance.ItemID) != null;
             });
 			break;
 		case 13:
-			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+			equipPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
 
 			var itemList = equipPanel.GetItemList();
             // The cast yields null when the BattleForJewel reward is not a TWJewelInstance.
@@ -193,7 +193,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             DungeonGuidePopupState.SetTouchTargetButton(equipPanel.itemMiniPopup.transform.Find("Button01"), y_adj: 0);
             break;
         case 14:
-			equipPanel = (heroManageUI.currentTab as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+			equipPanel = (heroManageUI.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
             p = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, equipPanel.itemMiniPopup.transform.Find("Button01").GetComponent<UIButton>());
             equipPanel.itemMiniPopup.OnEquipButton(ref p);
             // AwakenSkill is cleared here, and the exit explanation opens only after
@@ -203,7 +203,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
             });
             break;
         case 15:
-            DungeonGuidePopupState.SetTouchTargetButton(heroManageUI.tweenObj.transform.Find("HeroPubUI/01Top/Close_Button"), y_adj: 0);
+            DungeonGuidePopupState.SetTouchTargetButton(heroManageUI.UiPopup.transform.Find("HeroPubUI/01Top/Close_Button"), y_adj: 0);
             break;
         case 16:
             // FifthBattle starts only once IsTutorialPlaying turns false, so the two tutorials

@@ -16,9 +16,9 @@ public class AwakenedSkillBattleControl
     static public void fuk( TWUnitInstance unit )
     {
         // 基礎術師情報
-        unit.lal.Clear();
+        unit.designatedSkillList.Clear();
         // 術師情報
-        unit.lam.Clear();
+        unit.designatedAdvancedSkillList.Clear();
     }
 
     /// <summary>
@@ -31,7 +31,7 @@ public class AwakenedSkillBattleControl
     )
     {
         // The loop indexes lal with qqx, so qqx must not exceed lal.Count.
-        int _skillTotalCount = unit.qqx;
+        int _skillTotalCount = unit.activeSkillNum;
 
         bool is_add_basic = false;
         
@@ -44,14 +44,14 @@ public class AwakenedSkillBattleControl
         // with the same id goes into lam.
         for( int i = 0 ; i < _skillTotalCount ; i++ )
         {
-            AwakenedSkillInstance skill = unit.lal[ i ];
+            AwakenedSkillInstance skill = unit.designatedSkillList[ i ];
 
             GarsaTo.AwakenedSkill skill_info = skill.qly;
 
             // 基礎術師スキルか調べる。
             if( skill_info.__n4bf5122f344554c53bde2ebb == awakenedSkill.__n4bf5122f344554c53bde2ebb )
             {
-                unit.lam.Add( new_battle_active_skill );
+                unit.designatedAdvancedSkillList.Add( new_battle_active_skill );
                 is_add_basic = true;
                 break;
             }
@@ -59,7 +59,7 @@ public class AwakenedSkillBattleControl
 
         if( is_add_basic == false )
         {
-            unit.lal.Add( new_battle_active_skill );
+            unit.designatedSkillList.Add( new_battle_active_skill );
         }
     }
 
@@ -97,18 +97,18 @@ public class AwakenedSkillBattleControl
         fuk( unit );
 
         // 術師スキルの合計数。
-        int _skillTotalCount = unit.qre;
+        int _skillTotalCount = unit.total_awakened_skill_num;
 
         // 基礎術師スキルのスキル合計数。
-        int _basicSkillTotalCount = unit.qrh;
+        int _basicSkillTotalCount = unit.awakened_skill_num;
 
         // 術師スキルを登録し続ける。
         for( int i = 0 ; i < _skillTotalCount ; i++ )
         {
-            GarsaTo.AwakenedSkill skill = unit.rqa( i );
+            GarsaTo.AwakenedSkill skill = unit.GetAwakenedSkill( i );
 
             // Entries where rqd is false are skipped and never reach lal or lam.
-            if( unit.rqd( i ) == false )
+            if( unit.IsActivatedSkill( i ) == false )
                 continue;
 
             // 術師からの好意。
@@ -118,7 +118,7 @@ public class AwakenedSkillBattleControl
         for( int i = 0 ; i < _basicSkillTotalCount ; i++ )
         {
             // 術師からの好意。
-            fuk( unit , unit.lbo( i ) , AwakenedSkillInstance.CREATE_TYPE.FROM_BATTLESQUAD_OTHER );
+            fuk( unit , unit.GetAddedAwakenedSkill( i ) , AwakenedSkillInstance.CREATE_TYPE.FROM_BATTLESQUAD_OTHER );
         }
     }
 
@@ -137,21 +137,21 @@ public class AwakenedSkillBattleControl
         fuk( tw_unit );
 
         // 術師スキルの合計数。
-        int _skillTotalCount = tw_unit.qre;
+        int _skillTotalCount = tw_unit.total_awakened_skill_num;
 
 
         // 基礎術師スキルのスキル合計数。
-        int _basicSkillTotalCount = tw_unit.qrh;
+        int _basicSkillTotalCount = tw_unit.awakened_skill_num;
 
         // 秘密術師スキルのスキル合計数。
-        int _secretSkillTotalCount = tw_unit.qrg;
+        int _secretSkillTotalCount = tw_unit.advancedSkillList_Count;
         
         // 術師スキルを登録し続ける。
         for( int i = 0 ; i < _skillTotalCount ; i++ )
         {
-            GarsaTo.AwakenedSkill skill = tw_unit.rqa( i );
+            GarsaTo.AwakenedSkill skill = tw_unit.GetAwakenedSkill( i );
 
-            if( tw_unit.rqd( i ) == false )
+            if( tw_unit.IsActivatedSkill( i ) == false )
                 continue;
 
             // 術師からの好意。
@@ -163,13 +163,13 @@ public class AwakenedSkillBattleControl
         for( int i = 0 ; i < _secretSkillTotalCount ; i++ )
         {
             // 術師からの好意。
-            fuk( tw_unit , tw_unit.lbn( i ) , AwakenedSkillInstance.CREATE_TYPE.OTHER );
+            fuk( tw_unit , tw_unit.GetAdvancedSkill( i ) , AwakenedSkillInstance.CREATE_TYPE.OTHER );
         }
 
         for( int i = 0 ; i < _basicSkillTotalCount ; i++ )
         {
             // 術師からの好意。
-            fuk( tw_unit , tw_unit.lbo( i ) , AwakenedSkillInstance.CREATE_TYPE.FROM_BATTLESQUAD_OTHER );
+            fuk( tw_unit , tw_unit.GetAddedAwakenedSkill( i ) , AwakenedSkillInstance.CREATE_TYPE.FROM_BATTLESQUAD_OTHER );
         }
     }
 }

@@ -281,7 +281,7 @@ public partial class AwakenedSkillDish
         {
             // Every getter in this region passes a null buff list and sums over fwe for owner.pxu;
             // an empty fwe is still passed through to PatternSys.
-            return PatternSys.rgw( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.rgw( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
         }
     }
 
@@ -292,7 +292,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyt( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cyt( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -302,7 +302,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyp( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.cyp( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
         }
     }
 
@@ -311,7 +311,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyq( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.cyq( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
         }
     }
 
@@ -320,7 +320,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyu( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cyu( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -329,7 +329,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyv( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cyv( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -338,7 +338,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cys( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cys( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -347,7 +347,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyx( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cyx( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -356,7 +356,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyr( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.cyr( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
         }
     }
 
@@ -365,7 +365,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyw( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cyw( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -375,7 +375,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyy( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cyy( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -384,7 +384,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyz( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cyz( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -393,7 +393,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cza( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cza( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -402,7 +402,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czb( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czb( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -411,7 +411,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czc( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czc( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
     
@@ -420,7 +420,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czd( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czd( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -429,7 +429,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cze( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.cze( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -438,7 +438,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czf( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czf( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -447,7 +447,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czg( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czg( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -456,7 +456,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czh( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czh( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
     
@@ -465,7 +465,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czi( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czi( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
     
@@ -474,7 +474,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czj( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czj( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
     
@@ -483,7 +483,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czk( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czk( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -494,7 +494,7 @@ public partial class AwakenedSkillDish
         {
             // Clamped at zero: a sum of -0.2 returns 0. Only qlg and qlh clamp; the other getters
             // can return negatives.
-            float value = PatternSys.czl( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            float value = PatternSys.czl( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
 
             if( value < 0.0f )
                 value = 0.0f;
@@ -508,7 +508,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            float value = PatternSys.czm( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            float value = PatternSys.czm( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
             
             if( value < 0.0f )
                 value = 0.0f;
@@ -522,7 +522,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czn( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czn( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -531,7 +531,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czo( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czo( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -540,7 +540,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czp( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czp( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -552,7 +552,7 @@ public partial class AwakenedSkillDish
         {
             // These overloads also receive owner, unlike the resistance getters that call the same
             // PatternSys methods.
-            return PatternSys.cyo( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.cyo( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
         }
     }
     
@@ -561,7 +561,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyp( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.cyp( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
         }
     }
     
@@ -570,7 +570,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyq( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.cyq( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
         }
     }
 
@@ -579,7 +579,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyr( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.cyr( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
         }
     }
 
@@ -588,7 +588,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czr( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czr( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -597,7 +597,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czq( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czq( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -606,7 +606,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czs( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czs( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -615,7 +615,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czt( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czt( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -624,7 +624,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czu( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czu( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -633,7 +633,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czv( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czv( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -642,7 +642,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czw( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czw( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -651,7 +651,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czx( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czx( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -660,7 +660,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czy( PatternSys.CALL_TYPE.UNIT_BATTLE_INSTANCE_IN_SKILL , owner.unitInstance , null , fwe );
+            return PatternSys.czy( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 

@@ -41,7 +41,7 @@ public static class AwakenedSkillSys
             return;
         }
 
-        foreach (AwakenedSkillInstance instance in owner.unitInstance.lal)
+        foreach (AwakenedSkillInstance instance in owner.unitInstance.designatedSkillList)
         {
             AwakenedSkill skill = instance.qly;
             if (skill == null || skill.target != (int)timing)

@@ -6,9 +6,9 @@ public sealed class BSUIInfo : UnityEngine.MonoBehaviour
 {
 	public struct EffectFontInfo
 	{
-		public string szFont;
+		public string actionFontName;
 
-		public GarsaTo.Pattern.ACTION_FONT_ANIM anim_type;
+		public GarsaTo.Pattern.ACTION_FONT_ANIM actionFontAnimType;
 	}
 
 	private const string skilllEmpty = "";
@@ -329,8 +329,8 @@ public sealed class BSUIInfo : UnityEngine.MonoBehaviour
 		timing = GarsaTo.SkillInvocationProtocal.Timing.DAMAGE_FONT;
 		BSUIInfo.EffectFontInfo item = new BSUIInfo.EffectFontInfo
 		{
-			anim_type = anim_type,
-			szFont = text
+			actionFontAnimType = anim_type,
+			actionFontName = text
 		};
 		if (timing == GarsaTo.SkillInvocationProtocal.Timing.INSTANT_FONT)
 		{

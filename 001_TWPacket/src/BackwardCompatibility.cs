@@ -234,21 +234,21 @@ public sealed class BackwardCompatibilityBits : System.IComparable
 
         string r = TWNetwork.packetSec.DoEncrypt(tJson.ToString(), "");
 
-        FileUtil.WriteFile(Encoding.UTF8.GetBytes(r), Strings.GameCachePath.qpu);
+        FileUtil.WriteFile(Encoding.UTF8.GetBytes(r), Strings.GameCachePath.FullPath_BuildCodeData);
 
         JSONObjectPool.Release(tJson);
     }
 
     public void esg()
     {
-        if (FileUtil.ExistsFile(Strings.GameCachePath.qpu) == false)
+        if (FileUtil.ExistsFile(Strings.GameCachePath.FullPath_BuildCodeData) == false)
         {
             ese();
             esf();
             return;
         }
 
-        byte[] r = FileUtil.ReadFile(Strings.GameCachePath.qpu);
+        byte[] r = FileUtil.ReadFile(Strings.GameCachePath.FullPath_BuildCodeData);
 
         if (r == null)
         {

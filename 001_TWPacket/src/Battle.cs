@@ -60,8 +60,652 @@ public class Battle
     public static Dictionary<long, TWEquipmentInstance> EquipmentInstanceDic = new Dictionary<long, TWEquipmentInstance>();
     public static Dictionary<Artifact.ArtifactType, int> ArtifactInstanceDic = new Dictionary<Artifact.ArtifactType, int>();
 
+
+    // ---------------------------------------------------------------- what is fought
+
+    public Dungeon CurrentDungeon;
+    public Dungeon PrevDungeon;
+    public Stage CurrentStage;
+    public Stage PrevStage;
+    public Dungeon.DUNGEON_CATEGORY CurrentCategory;
+    public Dungeon.DUNGEON_CATEGORY PrevCategory;
+    public int CurrentTowerFloor;
+    public int PrevTowerFloor;
+    public int CurrentJewelFloor;
+    public int PrevJewelFloor;
+    public int CurrentEquipFloor;
+    public int PrevEquipFloor;
+    public BossRaidItem CurrentBossRaidItem;
+    public int worldboss_gameData_index;
+    public Party m_Party;
+
+    // PvP: the opponent.
+    public string EnemyNickname;
+    public long EnemyUserNo;
+    public int pvpRevengerIndex;
+    public int PvPTurnCount;
+
+    // Secret dungeon: its owner (psv) and stage (psu), the guild skill and refugee order sent at start.
+    public long psv;
+    public int psu;
+    public int _oldGuildSkillIndex;
+    public bool _bRefugeesOrder;
+    public List<DungeonUnit> _dungeonUnitList = new List<DungeonUnit>();
+
+    // ---------------------------------------------------------------- the run
+
+    public BATTLE_STATE CurState = BATTLE_STATE.BATTLE_EMPTY;
+    public BATTLE_RESULT_STATE _battleResult = BATTLE_RESULT_STATE.LOSE;
+    public AutoStartState autoStartState = AutoStartState.AUTO_OFF;
+
+    public BattleSquad heroSquad;
+    public BattleSquad enemySquad;
+    public BattleATB ayz = new BattleATB();
+    public BattleLogManager axk = new BattleLogManager();
+    public BattleBundle m_BattleBundle;
+    public BattleResult battleResult = new BattleResult();
+    public List<BattleLoot> loots = new List<BattleLoot>();
+    public GameObject spriteParent;
+    public BattleTargetPerf perf_target = new BattleTargetPerf();
+
+    // The wave being fought (0-based); the finish request reports it.
+    public int psk;
+    // The first AI pass of the battle has run.
+    public bool psj;
+    // Party actors placed in this battle.
+    public int axo;
+    public int m_TotalEnemyNumber;
+    public int m_NumEnemyOnBattlefield;
+    public int m_NumBonusMob;
+    public int MonsterLevel;
+    // While set, leaving the app does not pause the battle.
+    public bool FreezStateBattlePause;
+    // The pause popup was opened by the player (its frame animates).
+    public bool aze;
+
+    private int m_attackSpeed = 1;
+    private bool m_paused;
+    private bool m_hold;
+    private bool m_checkEnd = true;
+    private bool m_finishSent;
+
     public Battle()
     {
         Instance = this;
+    }
+
+    // ---------------------------------------------------------------- unit look-up
+
+    /// <summary>The unit of a battle slot: the player's own units, else the enemy and guest units of this battle.</summary>
+    public static TWUnitInstance GetUnitInstance(long unitId)
+    {
+        TWUnitInstance unit = UnitManager.GetUnit(unitId);
+        if (unit != null)
+        {
+            return unit;
+        }
+        for (int i = 0; Game.BEnemy != null && i < Game.BEnemy.Length; ++i)
+        {
+            if (Game.BEnemy[i] == null)
+            {
+                continue;
+            }
+            foreach (BattleEnemyUnitInfo info in Game.BEnemy[i].list)
+            {
+                if (info.id == unitId)
+                {
+                    return info.unitInstance;
+                }
+            }
+        }
+        return null;
+    }
+
+    /// <summary>The slot that holds the unit, on either side, or null.</summary>
+    public static BattleSquadSlot GetSquadSlot(long unitId)
+    {
+        if (Instance == null)
+        {
+            return null;
+        }
+        BattleSquadSlot slot = null;
+        if (Instance.heroSquad != null)
+        {
+            slot = Instance.heroSquad.GetSquadSlot(unitId);
+        }
+        if (slot == null && Instance.enemySquad != null)
+        {
+            slot = Instance.enemySquad.GetSquadSlot(unitId);
+        }
+        return slot;
+    }
+
+    public BattleSquad.TYPE HomeTeamType
+    {
+        get { return BattleSquad.TYPE.HERO; }
+    }
+
+    // ---------------------------------------------------------------- entering (BattlePrepareState)
+
+    /// <summary>First load step: a new battle for CurrentStage with the chosen party.</summary>
+    public void BattleStateLoadBase()
+    {
+        ResetData();
+        if (m_Party == null)
+        {
+            m_Party = Game.partySet.mainParty;
+        }
+        if (m_BattleBundle == null)
+        {
+            m_BattleBundle = new BattleBundle();
+        }
+        CurState = BATTLE_STATE.BATTLE_SETTING;
+    }
+
+    /// <summary>Forgets the last battle.</summary>
+    public void ResetData()
+    {
+        psk = 0;
+        psj = false;
+        axo = 0;
+        PvPTurnCount = 0;
+        m_paused = false;
+        m_hold = false;
+        m_checkEnd = true;
+        m_finishSent = false;
+        aze = false;
+        _battleResult = BATTLE_RESULT_STATE.LOSE;
+        loots.Clear();
+        UpdateBattleEnemyInfos();
+    }
+
+    /// <summary>Second load step: the battle's objects in the scene.</summary>
+    public void bbf()
+    {
+        m_BattleBundle.SetBattleObject();
+    }
+
+    /// <summary>Third load step: the field and its slots.</summary>
+    public void bbj()
+    {
+        heroSquad = new BattleSquad(BattleSquad.TYPE.HERO, BattleSquad.USE_TYPE.BATTLE);
+        enemySquad = new BattleSquad(BattleSquad.TYPE.ENEMY, BattleSquad.USE_TYPE.BATTLE);
+        heroSquad.Init(true);
+        enemySquad.Init(true);
+    }
+
+    /// <summary>Last load step: the party, the first wave and the turn order; then the battle waits for the fight to start.</summary>
+    public void bbq()
+    {
+        heroSquad.SetupHero(m_Party);
+        MakeWave(0);
+        ayz.bjd(heroSquad, enemySquad);
+        _checkAuto();
+        CurState = BATTLE_STATE.BATTLE_QUEUE_READY;
+    }
+
+    /// <summary>Counts the enemies of all waves of the stage (after the battle-start answer).</summary>
+    public void UpdateBattleEnemyInfos()
+    {
+        m_TotalEnemyNumber = 0;
+        m_NumBonusMob = 0;
+        MonsterLevel = 0;
+        for (int i = 0; Game.BEnemy != null && i < Game.BEnemy.Length; ++i)
+        {
+            if (Game.BEnemy[i] == null)
+            {
+                continue;
+            }
+            foreach (BattleEnemyUnitInfo info in Game.BEnemy[i].list)
+            {
+                ++m_TotalEnemyNumber;
+                if (info.bonus_num > 0)
+                {
+                    ++m_NumBonusMob;
+                }
+                if (info.unitInstance != null && info.unitInstance.level > MonsterLevel)
+                {
+                    MonsterLevel = info.unitInstance.level;
+                }
+            }
+        }
+    }
+
+    /// <summary>Puts wave `wave` (0-based) on the enemy side.</summary>
+    public void MakeWave(int wave)
+    {
+        psk = wave;
+        enemySquad.SetupZako(Game.BEnemy[wave]);
+        m_NumEnemyOnBattlefield = enemySquad.GetAliveNum();
+    }
+
+    /// <summary>The player starts the fight.</summary>
+    public void RequestStartFight()
+    {
+        BattleStart();
+    }
+
+    public void BattleStart()
+    {
+        if (CurState == BATTLE_STATE.BATTLE_QUEUE_READY || CurState == BATTLE_STATE.BATTLE_SETTING)
+        {
+            SetBattleState(BATTLE_STATE.PLAYING);
+        }
+    }
+
+    // ---------------------------------------------------------------- state
+
+    public void SetBattleState(BATTLE_STATE state)
+    {
+        CurState = state;
+        switch (state)
+        {
+            case BATTLE_STATE.RESULT:
+            case BATTLE_STATE.BOSS_RESULT:
+                battleResult._battleResult = (int)_battleResult;
+                battleResult.SetBattleResultData();
+                battleResult.SetDestination();
+                break;
+            case BATTLE_STATE.Continue:
+                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_CONTINUE_POPUP);
+                break;
+            case BATTLE_STATE.BACK:
+            case BATTLE_STATE.QUIT:
+            case BATTLE_STATE.FINISH:
+                BattleReleaseNGOTO();
+                break;
+        }
+    }
+
+    /// <summary>Per frame while the battle state is on top (BattleState).</summary>
+    public void UpdateBattle()
+    {
+        if (m_paused)
+        {
+            return;
+        }
+        switch (CurState)
+        {
+            case BATTLE_STATE.PLAYING:
+            case BATTLE_STATE.TRAINING:
+            case BATTLE_STATE.WORLD_BOSS:
+            case BATTLE_STATE.BATTLE_TUTORIAL_TEST:
+                if (!m_hold)
+                {
+                    ayz.bju();
+                }
+                axk.bxq();
+                if (m_checkEnd)
+                {
+                    CheckEnd();
+                }
+                break;
+            case BATTLE_STATE.RESULT:
+            case BATTLE_STATE.BOSS_RESULT:
+                battleResult.RewardExpGageUpdate();
+                break;
+        }
+    }
+
+    /// <summary>A wave without living enemies brings the next, or the win; a party without living units loses.</summary>
+    private void CheckEnd()
+    {
+        if (heroSquad.GetAliveNum() == 0)
+        {
+            _battleResult = BATTLE_RESULT_STATE.LOSE;
+            _processEnd();
+            return;
+        }
+        if (enemySquad.GetAliveNum() > 0)
+        {
+            return;
+        }
+        if (psk + 1 < Game.BEnemy.Length && Game.BEnemy[psk + 1].list.Count > 0)
+        {
+            MakeWave(psk + 1);
+            ayz.bjd(heroSquad, enemySquad);
+            return;
+        }
+        _battleResult = BATTLE_RESULT_STATE.WIN;
+        _processEnd();
+    }
+
+    /// <summary>Turns the end check on or off (a PvP draw ends by the button).</summary>
+    public void checkEndBattle(bool enable)
+    {
+        m_checkEnd = enable;
+    }
+
+    /// <summary>Ends the battle with _battleResult: the finish request of the battle's kind goes out once.</summary>
+    public void _processEnd()
+    {
+        if (m_finishSent)
+        {
+            return;
+        }
+        m_finishSent = true;
+        CurState = (_battleResult == BATTLE_RESULT_STATE.WIN) ? BATTLE_STATE.BATTLE_WIN : BATTLE_STATE.BATTLE_FAIL;
+        int stageId = (CurrentStage != null) ? CurrentStage.stageId : 0;
+        switch (CurrentDungeon != null ? CurrentDungeon.category : Dungeon.DUNGEON_CATEGORY.NORMAL)
+        {
+            case Dungeon.DUNGEON_CATEGORY.PVP:
+            case Dungeon.DUNGEON_CATEGORY.ARENA:
+            case Dungeon.DUNGEON_CATEGORY.BATTLE_ARENA:
+            case Dungeon.DUNGEON_CATEGORY.ArenaDungeon:
+                TWNetwork.RequestPacket("TWReqBattleFinishPVP", stageId, (int)_battleResult);
+                break;
+            case Dungeon.DUNGEON_CATEGORY.SECRET:
+            case Dungeon.DUNGEON_CATEGORY.SecretDungeon:
+                TWNetwork.RequestPacket("TWReqBattleFinishSecret", stageId, (int)_battleResult);
+                break;
+            case Dungeon.DUNGEON_CATEGORY.TOWER:
+            case Dungeon.DUNGEON_CATEGORY.TOWER_OF_WINDS:
+            case Dungeon.DUNGEON_CATEGORY.TowerDungeon:
+                TWNetwork.RequestPacket("TWReqBattleFinishTower", stageId, (int)_battleResult, CurrentTowerFloor);
+                break;
+            case Dungeon.DUNGEON_CATEGORY.WORLD_BOSS:
+            case Dungeon.DUNGEON_CATEGORY.BOSS_NEST:
+            case Dungeon.DUNGEON_CATEGORY.DC_RAID:
+            case Dungeon.DUNGEON_CATEGORY.WorldBossDungeon:
+                TWNetwork.RequestPacket("TWReqBattleFinishBoss", stageId, (int)_battleResult);
+                break;
+            case Dungeon.DUNGEON_CATEGORY.EQUIP:
+            case Dungeon.DUNGEON_CATEGORY.EquipmentDungeon:
+                TWNetwork.RequestPacket("TWReqBattleFinishEquipment", stageId, (int)_battleResult, CurrentEquipFloor);
+                break;
+            case Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL:
+            case Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL:
+            case Dungeon.DUNGEON_CATEGORY.JewelDungeon:
+                TWNetwork.RequestPacket("TWReqBattleFinishJewel", stageId, (int)_battleResult, CurrentJewelFloor);
+                break;
+            default:
+                TWNetwork.RequestPacket("TWReqBattleFinishNormal", stageId, (int)_battleResult);
+                break;
+        }
+    }
+
+    /// <summary>A give-up was answered: the battle is left without a result screen.</summary>
+    public void bby()
+    {
+        BattleReleaseNGOTO();
+    }
+
+    /// <summary>The result is on screen; bHold keeps the battle frozen behind it.</summary>
+    public void bbk(bool bHold)
+    {
+        m_hold = bHold;
+    }
+
+    /// <summary>The player gives up from the pause popup.</summary>
+    public void bck()
+    {
+        Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP, true);
+        m_paused = false;
+        _battleResult = BATTLE_RESULT_STATE.GIVEUP;
+        _processEnd();
+    }
+
+    /// <summary>Out of continues: the battle ends as lost.</summary>
+    public void RequestBattleExit()
+    {
+        _battleResult = BATTLE_RESULT_STATE.LOSE;
+        _processEnd();
+    }
+
+    /// <summary>Leaves the battle for the village.</summary>
+    public void BattleReleaseNGOTO()
+    {
+        battleResult.ClearResult();
+        CurState = BATTLE_STATE.BATTLE_EMPTY;
+        m_paused = false;
+        Game.GoToVillage();
+    }
+
+    // ---------------------------------------------------------------- time, speed, pause, auto
+
+    public void SetAttackSpeed(int speed)
+    {
+        m_attackSpeed = Mathf.Max(1, speed);
+    }
+
+    /// <summary>How many times normal speed the battle runs.</summary>
+    public float GetCurSpeedMultifly()
+    {
+        return m_attackSpeed;
+    }
+
+    public void SetAutoStart(AutoStartState state)
+    {
+        autoStartState = state;
+    }
+
+    /// <summary>Takes the auto setting the player keeps for this kind of dungeon.</summary>
+    public void _checkAuto()
+    {
+        UserData data = UserDataManager.GetCurrentUserData;
+        byte stored = data.AutoInBattle;
+        switch (CurrentDungeon != null ? CurrentDungeon.category : Dungeon.DUNGEON_CATEGORY.NORMAL)
+        {
+            case Dungeon.DUNGEON_CATEGORY.SECRET: stored = data.AutoInBattleSecret; break;
+            case Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL: stored = data.AutoInBattleJewel; break;
+            case Dungeon.DUNGEON_CATEGORY.ARENA: stored = data.AutoInBattleArena; break;
+            case Dungeon.DUNGEON_CATEGORY.BOSS_NEST: stored = data.AutoInBattleBoss; break;
+            case Dungeon.DUNGEON_CATEGORY.TOWER_OF_WINDS: stored = data.AutoInBattleTower; break;
+        }
+        SetAutoStart((AutoStartState)stored);
+        SetAttackSpeed(data.battlePlaySpeed);
+    }
+
+    /// <summary>The pause popup opens (true) or closes (false); the battle stands still while it is open.</summary>
+    public void SetPauseBattle(bool pause)
+    {
+        if (pause == m_paused)
+        {
+            return;
+        }
+        m_paused = pause;
+        if (pause)
+        {
+            aze = true;
+            Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP);
+        }
+        else
+        {
+            aze = false;
+            Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP, true);
+        }
+    }
+
+    /// <summary>Stops the battle without the pause popup (a tutorial or a dialog takes over).</summary>
+    public void PauseBattle()
+    {
+        m_paused = true;
+    }
+
+    public void ResumeBattle()
+    {
+        m_paused = false;
+    }
+
+    /// <summary>The turn order waits while an awakened skill plays.</summary>
+    public void bdf()
+    {
+        m_hold = true;
+    }
+
+    public void bdj()
+    {
+        m_hold = false;
+    }
+
+    /// <summary>The battle is being fought.</summary>
+    public bool rcg()
+    {
+        return CurState == BATTLE_STATE.PLAYING || CurState == BATTLE_STATE.TRAINING || CurState == BATTLE_STATE.WORLD_BOSS || CurState == BATTLE_STATE.BATTLE_TUTORIAL_TEST;
+    }
+
+    /// <summary>The turn order runs (nothing holds it).</summary>
+    public bool rcf()
+    {
+        return !m_hold;
+    }
+
+    /// <summary>The battle is paused.</summary>
+    public bool rch()
+    {
+        return m_paused;
+    }
+
+    // ---------------------------------------------------------------- loot
+
+    /// <summary>A dropped item is picked up: it counts for the result.</summary>
+    public void PickUpLoot(BattleLoot loot)
+    {
+        if (!loots.Contains(loot))
+        {
+            loots.Add(loot);
+        }
+    }
+
+    // ---------------------------------------------------------------- shown during the fight
+
+    /// <summary>The stage the server starts (its answer names the stage id) within the current dungeon.</summary>
+    public void SetStageScenario(int stageId)
+    {
+        if (CurrentDungeon == null || CurrentDungeon.stages == null)
+        {
+            return;
+        }
+        foreach (Stage stage in CurrentDungeon.stages)
+        {
+            if (stage.stageId == stageId)
+            {
+                PrevStage = CurrentStage;
+                CurrentStage = stage;
+                return;
+            }
+        }
+    }
+
+    /// <summary>Input to the skill icons stops (a tutorial step takes over).</summary>
+    public void Lock()
+    {
+        ayz.bjd(true);
+    }
+
+    /// <summary>Ends a running battle at once, without a result; gotoVillage also leaves for the village.</summary>
+    public void ForceQuit(bool gotoVillage)
+    {
+        if (CurState == BATTLE_STATE.BATTLE_EMPTY)
+        {
+            return;
+        }
+        m_paused = false;
+        m_hold = false;
+        m_finishSent = true;
+        CurState = BATTLE_STATE.BATTLE_EMPTY;
+        if (gotoVillage)
+        {
+            Game.GoToVillage();
+        }
+    }
+
+    /// <summary>The result screen was tapped away: the battle is left.</summary>
+    public void _prevInterrupter()
+    {
+        BattleReleaseNGOTO();
+    }
+
+    /// <summary>A unit's shout (instead of its skill cast) is shown as a message.</summary>
+    public void ShowShout(bool hide, string text)
+    {
+        if (!hide)
+        {
+            GameUI.ToastPopupMessageFromDynamic(text);
+        }
+    }
+
+    /// <summary>A skill was cast: its effect fonts play on the caster.</summary>
+    public void OnSkillCast(BattleSquadSlot slot)
+    {
+        if (slot.effctFont != null)
+        {
+            slot.effctFont.SetPlayEffectFont();
+        }
+    }
+
+    private Transform SkillInfoBox
+    {
+        get
+        {
+            GameObject skillIconUI = GameObject.Find("Battle/BattleHUD/Common/BattleSkillIconUI");
+            return (skillIconUI != null) ? skillIconUI.transform.Find("SkillInfoBox") : null;
+        }
+    }
+
+    /// <summary>Shows the skill's name and description in the info box over the icon row, at x.</summary>
+    public void bai(ActiveSkill skill, float x)
+    {
+        Transform box = SkillInfoBox;
+        if (box == null || skill == null)
+        {
+            return;
+        }
+        Vector3 position = box.localPosition;
+        position.x = x;
+        box.localPosition = position;
+        SpriteText[] texts = box.GetComponentsInChildren<SpriteText>(true);
+        if (texts.Length > 0)
+        {
+            texts[0].Text = skill.__NAME;
+        }
+        if (texts.Length > 1)
+        {
+            texts[1].Text = skill.description;
+        }
+        box.gameObject.SetActive(true);
+    }
+
+    public void bar()
+    {
+        Transform box = SkillInfoBox;
+        if (box != null)
+        {
+            box.gameObject.SetActive(false);
+        }
+    }
+
+    /// <summary>The chosen skill's name shows over its caster.</summary>
+    public void bai(BSUIInfo casterUI, ActiveSkill skill)
+    {
+        casterUI.SkillCastHide(false, skill.__NAME);
+    }
+
+    public void bai(BSUIInfo casterUI)
+    {
+        casterUI.SkillCastHide(true);
+    }
+
+    /// <summary>The tutorial's skill was used: the tutorial battle goes on.</summary>
+    public void bcu()
+    {
+        ResumeBattle();
+    }
+
+    /// <summary>The camp object of the first living enemy, or null.</summary>
+    public Transform GetLiveSquadEmenyTransform()
+    {
+        if (enemySquad == null)
+        {
+            return null;
+        }
+        for (int i = 0; i < BattleSquad.MAX_UNIT_COUNT; ++i)
+        {
+            if (enemySquad.squadSlots[i].IsSquadSelfAlive && enemySquad.squad[i] != null)
+            {
+                return enemySquad.squad[i].transform;
+            }
+        }
+        return null;
     }
 }

@@ -277,7 +277,7 @@ public partial class BattleATB
         InitSkillIconUI();
         playerSquad = player;
         enemySquad = enemy;
-        bgo.cyh();
+        bgo.ClearSetting();
         bjf();
     }
 
@@ -349,7 +349,7 @@ public partial class BattleATB
         {
             // Each hero icon gets a 67.5 × 67.5 sprite, the same size as bft, and the sprite is
             // kept in bif.
-            SpriteRoot component = TWUnitInstance.lau(67.5f, 67.5f, Game.battleUILayer, Game.guiCam, false).GetComponent<SpriteRoot>();
+            SpriteRoot component = TWUnitInstance.MakeParticleHero(67.5f, 67.5f, Game.battleUILayer, Game.guiCam, false).GetComponent<SpriteRoot>();
 
             component.gameObject.transform.parent = bhz[i2];
             component.gameObject.transform.localPosition = Vector3.zero;
@@ -420,7 +420,7 @@ public partial class BattleATB
         playerSelectedSkill.bmk();
         playerSelectedSkill.bmk(reservedSkill.ptx, reservedSkill.pug);
         bjd(playerSelectedSkill, playerSelectedSkill.puh);
-        bks(playerSquad.cfk(playerSelectedSkill.ptx), playerSelectedSkill.pug);
+        bks(playerSquad.GetIndexSquadSlotIsMySelf(playerSelectedSkill.ptx), playerSelectedSkill.pug);
     }
 
     public bool rcl()
@@ -450,7 +450,7 @@ public partial class BattleATB
         }
 
         BattleSquad squad = slot.GetMyBattleSquad();
-        int index = squad.cfl(slot);
+        int index = squad.GetIndexSquadSlotIsMySelf(slot);
         bie[index * 2].Text = string.Empty;
         bie[index * 2 + 1].Text = string.Empty;
     }
@@ -498,7 +498,7 @@ public partial class BattleATB
 
         for (int i = 0; i < 10; i++)
         {
-            BattleSquadSlot slot = playerSquad.cex(i/2);
+            BattleSquadSlot slot = playerSquad.GetBattleSquadSlotSearchIndex(i/2);
 
             if (slot == null)
             {
@@ -523,7 +523,7 @@ public partial class BattleATB
     {
         for (int i = 0; i < 10; i++)
         {
-            BattleSquadSlot slot = playerSquad.cex(i/2);
+            BattleSquadSlot slot = playerSquad.GetBattleSquadSlotSearchIndex(i/2);
 
             if (slot == null)
             {
@@ -590,7 +590,7 @@ public partial class BattleATB
         }
 
         BattleSquad squad = slot.GetMyBattleSquad();
-        int index = squad.cfl(slot);
+        int index = squad.GetIndexSquadSlotIsMySelf(slot);
         for (int i = 0; i < 2; i++)
         {
             SpriteRoot spriteRoot = bjh(index*2 + i);
@@ -951,7 +951,7 @@ public partial class BattleATB
             // pui is the icon index, slot × 2 + skill, so pui 7 means slot 3, second skill. For a
             // player cast this shows that icon's skill cooldown sprite, moves the start effect
             // onto the icon, parks the reserved effect and shows all global cooldown sprites.
-            if (selectedActiveSkillInfo.ptx.teamType == BattleSquad.TYPE.PLAYER)
+            if (selectedActiveSkillInfo.ptx.teamType == BattleSquad.TYPE.HERO)
             {
                 bjd(false, pui);
                 bkv();
@@ -969,9 +969,9 @@ public partial class BattleATB
         bool flag = pendingActiveSkills.Remove(selectedActiveSkillInfo);
         if (result)
         {
-            if (BattleSkillGuide.rex())
+            if (BattleSkillGuide.GetEnableState())
             {
-                BattleSkillGuide.cea(true);
+                BattleSkillGuide.SetSkillGuideState(true);
             }
         }
 
@@ -995,7 +995,7 @@ public partial class BattleATB
                     return false;
                 }
 
-                if (ptx.m_buff.qde)
+                if (ptx.m_buff.IsBind)
                 {
                     return false;
                 }
@@ -1026,12 +1026,12 @@ public partial class BattleATB
 
                 if (selectedRepeatSkillInfo.puc.pzc)
                 {
-                    if (ptx.m_buff.qdc)
+                    if (ptx.m_buff.HasSilence)
                     {
                         return false;
                     }
                 }
-                else if (ptx.m_buff.qde)
+                else if (ptx.m_buff.IsBind)
                 {
                     return false;
                 }
@@ -1056,12 +1056,12 @@ public partial class BattleATB
                 // receives pub unchanged, including -1.
                 if (selectedAddtionSKillInfo.pub == -1)
                 {
-                    if (ptx.m_buff.qde)
+                    if (ptx.m_buff.IsBind)
                     {
                         return false;
                     }
                 }
-                else if (ptx.m_buff.qdc)
+                else if (ptx.m_buff.HasSilence)
                 {
                     return false;
                 }
@@ -1079,9 +1079,9 @@ public partial class BattleATB
         // Calls cub on the slot, then cyj, then cyd(slot). Returns true, and writes a log entry,
         // when the buff system is PLAYING afterwards.
         slot.m_buff.cub();
-        bgo.cyj();
-        bgo.cyd(slot);
-        if (bgo.qev == ContinuousBuffSys.STATE.PLAYING)
+        bgo.AllClear();
+        bgo.Init(slot);
+        if (bgo.state == ContinuousBuffSys.STATE.READY)
         {
             LogContinuousBuff(slot);
             return true;
@@ -1170,8 +1170,8 @@ public partial class BattleATB
                             }
 
                             BattleSquad squad = a.ptx.GetMyBattleSquad();
-                            int index = squad.cfn(a.ptx);
-                            int index2 = squad.cfn(b.ptx);
+                            int index = squad.GetIndexSquadSlotIsMySelf(a.ptx);
+                            int index2 = squad.GetIndexSquadSlotIsMySelf(b.ptx);
                             num2 = index.CompareTo(index2);
                             return num2;
                         }
@@ -1223,7 +1223,7 @@ public partial class BattleATB
             // goes on to active and normal skills.
             if (ptx.IsSquadSelfAlive)
             {
-                if (ptx.m_buff.qde)
+                if (ptx.m_buff.IsBind)
                 {
                     ptx.pyo = 0;
                     ptx.ckp();
@@ -1283,7 +1283,7 @@ public partial class BattleATB
                                 // squad's cex(ptx, false), instead of the ckj action.
                                 // ProcessHeldNormalSkill repeats this branch, so keep the two in
                                 // step.
-                                if (ptx.m_buff.qde)
+                                if (ptx.m_buff.IsBind)
                                 {
                                     ptx.pyo = 0;
                                     ptx.ckp();
@@ -1378,7 +1378,7 @@ public partial class BattleATB
             {
                 // Goes through bjs with examine false, so SkillExamination is skipped. The input
                 // lock, slot and qdc checks still apply, and the result is not used.
-                bool selected = bjs(playerSquad.cfk(skillAIInfo.qmc), skillAIInfo.qmd, false);
+                bool selected = bjs(playerSquad.GetIndexSquadSlotIsMySelf(skillAIInfo.qmc), skillAIInfo.qmd, false);
             }
         }
     }
@@ -1487,7 +1487,7 @@ public partial class BattleATB
         activeSlots.Clear();
         // Player slots are listed before enemy slots, and only pxz slots take part in the gauge
         // run.
-        foreach (BattleSquadSlot battleSquadSlot in playerSquad.ceo)
+        foreach (BattleSquadSlot battleSquadSlot in playerSquad.squadSlots)
         {
             if (battleSquadSlot.IsSquadSelfAlive)
             {
@@ -1495,7 +1495,7 @@ public partial class BattleATB
             }
         }
 
-        foreach (BattleSquadSlot battleSquadSlot2 in enemySquad.ceo)
+        foreach (BattleSquadSlot battleSquadSlot2 in enemySquad.squadSlots)
         {
             if (battleSquadSlot2.IsSquadSelfAlive)
             {
@@ -1568,15 +1568,15 @@ public partial class BattleATB
                             // dropped.
                             if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 14)
                             {
-                                BattleSquadSlot firstSlot = playerSquad.rff(UnitManager.rte().id);
-                                BattleSquadSlot secondSlot = playerSquad.rff(UnitManager.lwy().id);
+                                BattleSquadSlot firstSlot = playerSquad.GetSquadSlot(UnitManager.GetMyWarShopUnit().id);
+                                BattleSquadSlot secondSlot = playerSquad.GetSquadSlot(UnitManager.lwy().id);
                                 if (firstSlot.rfp() != 1)
                                 {
                                     GameUI.Instance.TutorialLock();
                                     GameUI.ToastPopupMessegeWithTextID("Common_TutorialNeedSlotChange1");
                                     GameUI.Instance.DelayedAction(delegate
                                     {
-                                        DungeonGuidePopupState.SetDimOnly(2f, Battle.Instance.axi.rfd(1).transform, -90f, -100f);
+                                        DungeonGuidePopupState.SetDimOnly(2f, Battle.Instance.heroSquad.Function_GameObject(1).transform, -90f, -100f);
                                         TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
                                         GameUI.Instance.TutorialUnlock();
                                     }, 1f);
@@ -1590,7 +1590,7 @@ public partial class BattleATB
                                     GameUI.ToastPopupMessegeWithTextID("Common_TutorialNeedSlotChange2");
                                     GameUI.Instance.DelayedAction(delegate
                                     {
-                                        DungeonGuidePopupState.SetDimOnly(2f, Battle.Instance.axi.rfd(4).transform, -150f, -100f);
+                                        DungeonGuidePopupState.SetDimOnly(2f, Battle.Instance.heroSquad.Function_GameObject(4).transform, -150f, -100f);
                                         TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
                                         GameUI.Instance.TutorialUnlock();
                                     }, 1f);
@@ -1610,9 +1610,9 @@ public partial class BattleATB
                         {
                             Battle.Instance.bcu();
 
-                            if (BattleSkillGuide.rex())
+                            if (BattleSkillGuide.GetEnableState())
                             {
-                                BattleSkillGuide.cea(true);
+                                BattleSkillGuide.SetSkillGuideState(true);
                             }
                         }
                     }
@@ -1658,9 +1658,9 @@ public partial class BattleATB
                             }
                         }
 
-                        if (BattleSkillGuide.rex())
+                        if (BattleSkillGuide.GetEnableState())
                         {
-                            BattleSkillGuide.cea(true);
+                            BattleSkillGuide.SetSkillGuideState(true);
                         }
                     }
                 }
@@ -1680,18 +1680,18 @@ public partial class BattleATB
 
     private void ShowSkillInfo(int slotIndex, int skillIndex)
     {
-        if (playerSquad.pwv - 1 < slotIndex)
+        if (playerSquad.IsPossibleNumber - 1 < slotIndex)
         {
             return;
         }
 
-        BattleSquadSlot slot = playerSquad.cex(slotIndex);
+        BattleSquadSlot slot = playerSquad.GetBattleSquadSlotSearchIndex(slotIndex);
         if (!slot.IsUnitDataPossible)
         {
             return;
         }
 
-        GarsaTo.ActiveSkill activeSkill = slot.unitInstance.lau(skillIndex);
+        GarsaTo.ActiveSkill activeSkill = slot.unitInstance.GetActiveSkill(skillIndex);
         if (activeSkill == null)
         {
             return;
@@ -1810,12 +1810,12 @@ public partial class BattleATB
             return false;
         }
 
-        if (playerSquad.pwv - 1 < slotIndex)
+        if (playerSquad.IsPossibleNumber - 1 < slotIndex)
         {
             return false;
         }
 
-        BattleSquadSlot slot = playerSquad.cex(slotIndex);
+        BattleSquadSlot slot = playerSquad.GetBattleSquadSlotSearchIndex(slotIndex);
         if (!slot.IsUnitDataPossible)
         {
             return false;
@@ -1826,12 +1826,12 @@ public partial class BattleATB
             return false;
         }
 
-        if (slot.m_buff.qdc)
+        if (slot.m_buff.HasSilence)
         {
             return false;
         }
 
-        GarsaTo.ActiveSkill activeSkill = slot.unitInstance.lau(skillIndex);
+        GarsaTo.ActiveSkill activeSkill = slot.unitInstance.GetActiveSkill(skillIndex);
         if (activeSkill == null)
         {
             return false;
@@ -1845,7 +1845,7 @@ public partial class BattleATB
     /// </summary>
     public bool bjr(int slotIndex, int skillIndex)
     {
-        BattleSquadSlot slot = playerSquad.cex(slotIndex);
+        BattleSquadSlot slot = playerSquad.GetBattleSquadSlotSearchIndex(slotIndex);
         if (!playerSelectedSkill.ptw)
         {
             if (playerSelectedSkill.ptx == slot)
@@ -1869,12 +1869,12 @@ public partial class BattleATB
 
         // pwv - 1 < slotIndex rejects slots beyond the squad size. With pwv 3, slot indexes 3 and
         // 4 are refused.
-        if (playerSquad.pwv - 1 < slotIndex)
+        if (playerSquad.IsPossibleNumber - 1 < slotIndex)
         {
             return false;
         }
 
-        BattleSquadSlot slot = playerSquad.cex(slotIndex);
+        BattleSquadSlot slot = playerSquad.GetBattleSquadSlotSearchIndex(slotIndex);
         if (!slot.IsUnitDataPossible)
         {
             return false;
@@ -1885,12 +1885,12 @@ public partial class BattleATB
             return false;
         }
 
-        if (slot.m_buff.qdc)
+        if (slot.m_buff.HasSilence)
         {
             return false;
         }
 
-        GarsaTo.ActiveSkill skill = slot.unitInstance.lau(skillIndex);
+        GarsaTo.ActiveSkill skill = slot.unitInstance.GetActiveSkill(skillIndex);
         if (skill == null)
         {
             return false;
@@ -1993,7 +1993,7 @@ public partial class BattleATB
     private void SetEnemySkill(SkillAIInfo info)
     {
         enemySelectedSkill.bmk(info.qmc, info.qmd);
-        GarsaTo.ActiveSkill activeSkill = enemySelectedSkill.ptx.unitInstance.lau(info.qmd);
+        GarsaTo.ActiveSkill activeSkill = enemySelectedSkill.ptx.unitInstance.GetActiveSkill(info.qmd);
         if (activeSkill == null)
         {
             return;
@@ -2133,7 +2133,7 @@ public partial class BattleATB
         }
 
         BattleSquad squad = slot.GetMyBattleSquad();
-        int index = squad.cfl(slot);
+        int index = squad.GetIndexSquadSlotIsMySelf(slot);
         SpriteRoot spriteRoot = bjf(index);
         if (spriteRoot == null)
         {
@@ -2166,7 +2166,7 @@ public partial class BattleATB
         }
 
         BattleSquad squad = slot.GetMyBattleSquad();
-        int index = squad.cfl(slot);
+        int index = squad.GetIndexSquadSlotIsMySelf(slot);
         Transform transform = rde(index);
         if (transform == null)
         {
@@ -2536,9 +2536,9 @@ public partial class BattleATB
                     pattern.__ne52d9c508c502347344d8c07 == 2145 ||
                     pattern.__ne52d9c508c502347344d8c07 == 1191)
                 {
-                    TargetingPattern.giy(playerSelectedSkill.ptx, ref targetingLog.bsq, playerSelectedSkill.puh, pattern);
+                    TargetingPattern.giy(playerSelectedSkill.ptx, ref targetingLog.atk_targetset, playerSelectedSkill.puh, pattern);
 
-                    if (targetingLog.bsq.cll.Count == 0)
+                    if (targetingLog.atk_targetset.cll.Count == 0)
                     {
                         bkn();
                     }
@@ -2558,9 +2558,9 @@ public partial class BattleATB
                 pattern2.__ne52d9c508c502347344d8c07 == 2145 ||
                 pattern2.__ne52d9c508c502347344d8c07 == 1191)
             {
-                TargetingPattern.giy(enemySelectedSkill.ptx, ref targetingLog.bsq, enemySelectedSkill.puh, pattern2);
+                TargetingPattern.giy(enemySelectedSkill.ptx, ref targetingLog.atk_targetset, enemySelectedSkill.puh, pattern2);
 
-                if (targetingLog.bsq.cll.Count == 0)
+                if (targetingLog.atk_targetset.cll.Count == 0)
                 {
                     bko();
                 }

@@ -471,7 +471,7 @@ public partial class BattleBundle
 	}
 	private void MaterialForBuffIcon()
 	{
-		m_BuffOtherMaterial = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.BUFF);
+		m_BuffOtherMaterial = TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.BUFF);
 		var smr = spm_battle_buff_icon.gameObject.GetComponent<SkinnedMeshRenderer>();
 		smr.sharedMaterial = m_BuffOtherMaterial;
 	}
@@ -485,7 +485,7 @@ public partial class BattleBundle
 
 	private void MaterialForUnitIcon()
 	{
-		m_UnitOtherMaterial = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.BATTLE_UNIT_OTHER);
+		m_UnitOtherMaterial = TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.HERO);
 		var smr = spm_battle_unit_icon.gameObject.GetComponent<SkinnedMeshRenderer>();
 		smr.sharedMaterial = m_UnitOtherMaterial;
 	}
@@ -499,7 +499,7 @@ public partial class BattleBundle
 
 	private void MaterialForSkillIcon()
 	{
-		m_SkillIconMaterial = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.SKILL_ICON);
+		m_SkillIconMaterial = TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.SKILL);
 
 		var smr = spm_battle_skill_icon.gameObject.GetComponent<SkinnedMeshRenderer>();
 		smr.sharedMaterial = m_SkillIconMaterial;
@@ -513,7 +513,7 @@ public partial class BattleBundle
 
 	private void MaterialForScopeIcon()
 	{
-		m_ScopeIconMaterial = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.SKILL_SCOPE);
+		m_ScopeIconMaterial = TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.RANGE);
 
 		var smr = spm_battle_target_scope_icon.gameObject.GetComponent<SkinnedMeshRenderer>();
 		smr.sharedMaterial = m_ScopeIconMaterial;
@@ -573,9 +573,9 @@ public partial class BattleBundle
 	/// </summary>
 	public void SetupHeroAllUIUnit()
 	{
-		for (int i = 0; i < Battle.Instance.m_Party.m_kUnitSlot.Count; ++i)
+		for (int i = 0; i < Battle.Instance.m_Party.party_slot_list.Count; ++i)
 		{
-			PartySlot partySlot = Battle.Instance.m_Party.m_kUnitSlot[i];
+			PartySlot partySlot = Battle.Instance.m_Party.party_slot_list[i];
 			// Only slots marked IsTarget get a result model. Enemy models are created one per unit
 			// on the battlefield.
 			if (!partySlot.IsTarget)
@@ -583,14 +583,14 @@ public partial class BattleBundle
 				continue;
 			}
 
-			UnitActor oActor = TWUnitInstance.CreateUnitActor(UnitActor.SETTING_TYPE.RESULT_UI);
+			UnitActor oActor = TWUnitInstance.MakeUnitActorHero(UnitActor.SETTING_TYPE.RESULT_UI);
 			oActor.gameObject.transform.parent = _ART_HERO_B_POOL.transform;
 			oActor.gameObject.transform.localPosition = ART_POS;
 		}
 
 		for (int i = 0; i < Battle.Instance.m_NumEnemyOnBattlefield; i++)
 		{
-			UnitActor oActor = TWUnitInstance.CreateUnitActor(UnitActor.SETTING_TYPE.SHAKED1);
+			UnitActor oActor = TWUnitInstance.MakeUnitActorHero(UnitActor.SETTING_TYPE.SHAKED1);
 			oActor.gameObject.transform.parent = _oEnemyUnitModelPool.transform;
 			oActor.gameObject.transform.localPosition = ART_POS;
 		}
@@ -655,22 +655,22 @@ public partial class BattleBundle
 	/// </summary>
 	public virtual void SetupHeroUnitActor()
 	{
-		for (int i = 0; i < Battle.Instance.m_Party.m_kUnitSlot.Count; ++i)
+		for (int i = 0; i < Battle.Instance.m_Party.party_slot_list.Count; ++i)
 		{
-			PartySlot partySlot = Battle.Instance.m_Party.m_kUnitSlot[i];
+			PartySlot partySlot = Battle.Instance.m_Party.party_slot_list[i];
 			if (!partySlot.IsTarget)
 			{
 				continue;
 			}
 
-			long unitId = partySlot.unitId;
+			long unitId = partySlot.uuid;
 			TWUnitInstance unit = Battle.GetUnitInstance(unitId);
 			if (unit.GetAttachmentCount() > 0)
 			{
 				SetupAttachment(_ART_HERO_B_POOL.transform, unit);
 			}
 
-			UnitActor oActor = unit.GetUnitActor();
+			UnitActor oActor = unit.MakeUnitActorBattle();
 			oActor.gameObject.transform.parent = _ART_HERO_B_POOL.transform;
 			oActor.gameObject.transform.localPosition = ART_POS;
 		}
@@ -1316,7 +1316,7 @@ public partial class BattleBundle
 	protected void SettingCollisionToEFArtPool(ActiveSkill skill)
 	{
 		EF_CATEGORY efCategory = EF_CATEGORY.A;
-		SkillEffect effect = ActiveSkillSys.GetActionEFData(skill);
+		SkillEffect effect = ActiveSkillSys.GetSkillEffect(skill);
 		if (effect == null)
 		{
 			return;
@@ -1341,7 +1341,7 @@ public partial class BattleBundle
 	protected void SettingCollisionToEFArtPoolForMagicCircle(ActiveSkill skill)
 	{
 		EF_CATEGORY efCategory = EF_CATEGORY.B;
-		SkillEffect effect = ActiveSkillSys.GetActionEFData(skill);
+		SkillEffect effect = ActiveSkillSys.GetSkillEffect(skill);
 		if (effect == null)
 		{
 			return;
@@ -1377,9 +1377,9 @@ public partial class BattleBundle
 		SettingCollisionToEFArtPoolM(activeSkill);
 		SettingCollisionToEFArtPoolT(activeSkill);
 
-		for (int i = 0, iLength = unit.skillNum; i < iLength; ++i)
+		for (int i = 0, iLength = unit.active_skill_num; i < iLength; ++i)
 		{
-			ActiveSkill skill = unit.GetSkill(i);
+			ActiveSkill skill = unit.GetActiveSkill(i);
 			SettingCollisionToEFArtPool(skill);
 			SettingCollisionToEFArtPoolForMagicCircle(skill);
 			SettingCollisionToEFArtPoolM(skill);
@@ -1398,29 +1398,29 @@ public partial class BattleBundle
 	/// </summary>
 	protected void SettingCollision_ForSkillIcon(TWUnitInstance unit)
 	{
-		for (int i = 0, iLength = unit.skillNum; i < iLength; ++i)
+		for (int i = 0, iLength = unit.active_skill_num; i < iLength; ++i)
 		{
-			ActiveSkill skill = unit.GetSkill(i);
+			ActiveSkill skill = unit.GetActiveSkill(i);
 			SettingCollisionToBuffEFArtPool(skill);
 			SettingCollisionToSEPoolForHero(skill);
 		}
 
-		for (int i = 0, iLength = unit.awakenedSkillNum; i < iLength; ++i)
+		for (int i = 0, iLength = unit.awakened_skill_num; i < iLength; ++i)
 		{
-			var skill = unit.GetAwakenSkill(i);
+			var skill = unit.GetAwakenedSkill(i);
 			if (skill.skillId == 0)
 			{
 				continue;
 			}
 			// Hero awakened skills are collected only when directly learned; the enemy version has
 			// no such check. Entries with skill id 0 are skipped.
-			if(unit.IsDirectLearnedAwakenSkill(i) == false)
+			if(unit.IsActivatedSkill(i) == false)
 			{
 				continue;
 			}
 
 			// Link effects are collected only for skills whose pattern has the ATTACK purpose.
-			Pattern ptn = PatternSys.GetPattern((int)skill.pattern);
+			Pattern ptn = PatternSys.Get((int)skill.pattern);
 			if (ptn.purpose_type == Pattern.PURPOSE_TYPE.ATTACK)
 			{
 				//連携合体技のCollisionをストック
@@ -1437,7 +1437,7 @@ public partial class BattleBundle
 				continue;
 			}
 
-			Pattern ptn = PatternSys.GetPattern((int)skill.pattern);
+			Pattern ptn = PatternSys.Get((int)skill.pattern);
 			if (ptn.purpose_type == Pattern.PURPOSE_TYPE.ATTACK)
 			{
 				//連携合体技のCollisionをストック
@@ -1452,22 +1452,22 @@ public partial class BattleBundle
 	/// </summary>
 	protected void SettingCollision_ForEnemySkillIcon(TWUnitInstance unit)
 	{
-		for (int i = 0, iLength = unit.skillNum; i < iLength; ++i)
+		for (int i = 0, iLength = unit.active_skill_num; i < iLength; ++i)
 		{
-			ActiveSkill skill = unit.GetSkill(i);
+			ActiveSkill skill = unit.GetActiveSkill(i);
 			SettingCollisionToBuffEFArtPool(skill);
 			SettingCollisionToSEPoolForEnemy(skill);
 		}
 
-		for (int i = 0, iLength = unit.awakenedSkillNum; i < iLength; ++i)
+		for (int i = 0, iLength = unit.awakened_skill_num; i < iLength; ++i)
 		{
-			var skill = unit.GetAwakenSkill(i);
+			var skill = unit.GetAwakenedSkill(i);
 			if (skill.skillId == 0)
 			{
 				continue;
 			}
 
-			Pattern ptn = PatternSys.GetPattern((int)skill.pattern);
+			Pattern ptn = PatternSys.Get((int)skill.pattern);
 			if (ptn.purpose_type == Pattern.PURPOSE_TYPE.ATTACK)
 			{
 				//連携合体技のCollisionをストック
@@ -1484,7 +1484,7 @@ public partial class BattleBundle
 				continue;
 			}
 
-			Pattern ptn = PatternSys.GetPattern((int)skill.pattern);
+			Pattern ptn = PatternSys.Get((int)skill.pattern);
 			if (ptn.purpose_type == Pattern.PURPOSE_TYPE.ATTACK)
 			{
 				//連携合体技のCollisionをストック
@@ -1841,4 +1841,143 @@ public partial class BattleBundle
 		BUFF
 	}
 
+	private UnityEngine.Object m_oSquadUIForHero;
+	private UnityEngine.Object m_oSquadUIForEnemy;
+
+	/// <summary>
+	/// 部隊UIスロット(BSUI)のプールを作る
+	/// </summary>
+	private void SettingSquadUIPool()
+	{
+		if (m_oSquadUIForHero == null)
+		{
+			m_oSquadUIForHero = Game.contents.Load("Prefabs/BSUI/Hero/BSUI", typeof(GameObject));
+		}
+		if (m_oSquadUIForEnemy == null)
+		{
+			m_oSquadUIForEnemy = Game.contents.Load("Prefabs/BSUI/Enemy/BSUI", typeof(GameObject));
+		}
+		FillSquadUIPool(m_oSquadUIForHero, _oSquadUIPoolForHero);
+		FillSquadUIPool(m_oSquadUIForEnemy, _oSquadUIPoolForEnemy);
+	}
+
+	private void FillSquadUIPool(UnityEngine.Object prefab, GameObject pool)
+	{
+		for (int i = pool.transform.childCount; i < BattleSquad.MAX_UNIT_COUNT; ++i)
+		{
+			GameObject oObject = (GameObject)UnityEngine.Object.Instantiate(prefab);
+			oObject.transform.parent = pool.transform;
+			oObject.transform.localPosition = INVISIBLE_ART_POS;
+			oObject.name = prefab.name;
+		}
+	}
+
+	private GameObject PickHeroUISquadSlot()
+	{
+		return PickFirstChild(_oSquadUIPoolForHero);
+	}
+
+	private GameObject PickEnemyUISquadSlot()
+	{
+		return PickFirstChild(_oSquadUIPoolForEnemy);
+	}
+
+	private static GameObject PickFirstChild(GameObject pool)
+	{
+		if (pool.transform.childCount == 0)
+		{
+			return null;
+		}
+		GameObject pickOne = pool.transform.GetChild(0).gameObject;
+		pickOne.transform.parent = null;
+		return pickOne;
+	}
+
+	/// <summary>
+	/// エフェクトを1つ作ってカテゴリのプールに置く
+	/// </summary>
+	private GameObject _CreateSkillEffectForHitEffect(EF_CATEGORY category, int effectID)
+	{
+		UnityEngine.Object prefab = Game.contents.Load("Prefabs/EFs/" + GetEFCategoryName(category) + "/" + effectID, typeof(GameObject));
+		GameObject oObject = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		oObject.name = effectID.ToString();
+		oObject.transform.parent = _SE_POOL(category).transform;
+		oObject.transform.localPosition = Vector3.zero;
+		oObject.SetActive(false);
+		return oObject;
+	}
+
+	/// <summary>
+	/// エフェクトIDをカテゴリのプールに1つ登録する (0は登録しない)
+	/// </summary>
+	private void AddEffectToPool(EF_CATEGORY category, int effectID)
+	{
+		if (effectID == 0 || _Pool[category].ContainsKey(effectID))
+		{
+			return;
+		}
+		List<GameObject> effects = new List<GameObject>();
+		effects.Add(_CreateSkillEffectForHitEffect(category, effectID));
+		_Pool[category].Add(effectID, effects);
+	}
+
+	/// <summary>
+	/// コリジョン -> ヒットエフェクトのPrefab収集
+	/// </summary>
+	protected void SettingCollisionToEFArtPoolM(ActiveSkill skill)
+	{
+		SkillEffect effect = ActiveSkillSys.GetSkillEffect(skill);
+		if (effect != null)
+		{
+			AddEffectToPool(EF_CATEGORY.M, effect.__HIT_EFFECT_ID);
+		}
+	}
+
+	/// <summary>
+	/// コリジョン -> 上段カットのPrefab収集
+	/// </summary>
+	protected void SettingCollisionToEFArtPoolT(ActiveSkill skill)
+	{
+		SkillEffect effect = ActiveSkillSys.GetSkillEffect(skill);
+		if (effect != null)
+		{
+			AddEffectToPool(EF_CATEGORY.T, effect.topCut);
+		}
+	}
+
+	/// <summary>
+	/// スキルが味方にかけるバフのエフェクトのPrefab収集
+	/// </summary>
+	protected void SettingCollisionToBuffEFArtPool(ActiveSkill skill)
+	{
+		SkillEffect effect = ActiveSkillSys.GetSkillEffect(skill);
+		if (effect != null)
+		{
+			AddEffectToPool(EF_CATEGORY.BUFF, effect.__HIT_EFFECT_ID);
+		}
+	}
+
+	/// <summary>
+	/// 連携技の発動エフェクトのPrefab収集
+	/// </summary>
+	protected void SettingCollisionToEFArtPoolForLinkSkill(TWUnitInstance unit, AwakenedSkill skill)
+	{
+		if (skill != null)
+		{
+			AddEffectToPool(EF_CATEGORY.A, skill.effectId);
+		}
+	}
+
+	/// <summary>
+	/// 連携技のヒットエフェクト (味方側・敵側)
+	/// </summary>
+	protected void SettingLinkEffectForHero(int effectId)
+	{
+		AddEffectToPool(EF_CATEGORY.M, effectId);
+	}
+
+	protected void SettingLinkEffectForEnemy(int effectId)
+	{
+		AddEffectToPool(EF_CATEGORY.M, effectId);
+	}
 }

@@ -3,16 +3,22 @@ using System.Collections.Generic;
 
 /// <summary>
 /// One enemy wave of the stage (Game.BEnemy / Game.TOTEnemy), filled by CommonPacket.ParseWaveList
-/// from the battle-start answer. The unit infos come from one shared store that is emptied before
-/// every parse.
+/// from the battle-start answer. The unit infos come from one shared store; before every parse
+/// the store and every wave are emptied, so no wave keeps units of an earlier battle.
 /// </summary>
 public class BattleEnemy
 {
     private static List<BattleEnemyUnitInfo> s_unitInfos = new List<BattleEnemyUnitInfo>();
     private static int s_usedUnitInfos = 0;
+    private static List<BattleEnemy> s_waves = new List<BattleEnemy>();
 
     public int wave_id;
     public List<BattleEnemyUnitInfo> list = new List<BattleEnemyUnitInfo>();
+
+    public BattleEnemy()
+    {
+        s_waves.Add(this);
+    }
 
     public void InitBEnemy()
     {
@@ -27,6 +33,10 @@ public class BattleEnemy
             s_unitInfos[i].Clear();
         }
         s_usedUnitInfos = 0;
+        foreach (BattleEnemy wave in s_waves)
+        {
+            wave.InitBEnemy();
+        }
     }
 
     public BattleEnemyUnitInfo manager_getInstance()

@@ -218,12 +218,12 @@ public class BattleLog
     /// <summary> 로그가 가진 스킬의 발동 이펙트 패턴 </summary>
     public Proto.SkillEffect InvokerSkillEffectPattern
     {
-        get { return ActiveSkillSys.GetInvokerSkillEffectPattern( PushSkill ); }
+        get { return ActiveSkillSys.GetSkillEffect( PushSkill ); }
     }
 
     public bool IsSlotEnable
     {
-        get { return AtkSquadSlot.is_enable; }
+        get { return AtkSquadSlot.IsSummoned; }
     }
 
     /// <summary>
@@ -271,8 +271,8 @@ public class BattleLog
         // Also clears shared state: the static un-action list and the battle effect executor.
         // squad_use_type, ReflectEscape, atk_type, target_pos and skill_move_caches are not reset,
         // so a FORCE use type stays until WarInformation is called.
-        this.atk_targetset.Clear();
-        this.atk_targetset_cache.Clear();
+        this.atk_targetset.FullReset();
+        this.atk_targetset_cache.FullReset();
         
         BattleTargetSquad.ResetUnActionList();
         
@@ -353,7 +353,7 @@ public class BattleLog
         this.BspType = 1;
         this.all_buf_complete_value = 0;
         var log = this;
-        log.atk_targetset.Clone( atk_targetset );
+        log.atk_targetset.CopyFrom( atk_targetset );
         this.AllTargetsClear();
         this.reflexMode = false;
     }
@@ -423,7 +423,7 @@ public class BattleLog
     {
         // Heads back to local zero at 5000 × avgFrameTime per call, twice the step of SetV. Call
         // once per frame until IsCharacterReturn turns false.
-        AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition = Vector3.MoveTowards( AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition, Vector3.zero, 5000f * Game.avgFrameTime );
+        AtkSquadSlot.effctFont.gameObject.transform.localPosition = Vector3.MoveTowards( AtkSquadSlot.effctFont.gameObject.transform.localPosition, Vector3.zero, 5000f * Game.avgFrameTime );
         this.AtkSquadSlot.HUDStatus.transform.localPosition = Vector3.MoveTowards( this.AtkSquadSlot.HUDStatus.transform.localPosition, Vector3.zero, 5000f * Game.avgFrameTime );
         
     }
@@ -435,7 +435,7 @@ public class BattleLog
     {
         // Moves in world space toward target_pos at 2500 × avgFrameTime per call. The HUD takes
         // the same step so it stays with the unit.
-        this.AtkSquadSlot.squad_ui_info.gameObject.transform.position = Vector3.MoveTowards( this.AtkSquadSlot.squad_ui_info.gameObject.transform.position, target_pos, 2500f * Game.avgFrameTime );
+        this.AtkSquadSlot.effctFont.gameObject.transform.position = Vector3.MoveTowards( this.AtkSquadSlot.effctFont.gameObject.transform.position, target_pos, 2500f * Game.avgFrameTime );
         this.AtkSquadSlot.HUDStatus.transform.position = Vector3.MoveTowards( this.AtkSquadSlot.HUDStatus.transform.position, target_pos, 2500f * Game.avgFrameTime );
     }
 
@@ -446,7 +446,7 @@ public class BattleLog
     {
         // dist is measured to target_pos, so call this only after target_pos has been set for the
         // current attack.
-        float dist = (AtkSquadSlot.squad_ui_info.gameObject.transform.position - target_pos).magnitude;
+        float dist = (AtkSquadSlot.effctFont.gameObject.transform.position - target_pos).magnitude;
         float default_dist = 0;
         int SkillMv = PushSkill.__NEW_mv_spd.__VALUE;
         // Values of 5 and above fall back to table entry 0. The table holds five entries, indices
@@ -473,14 +473,14 @@ public class BattleLog
     /// <returns>이미 충분하게 가까이 갔다면 true.</returns>
     public bool NearPosV()
     {
-        Vector3 crt_pos = AtkSquadSlot.squad_ui_info.gameObject.transform.position;
+        Vector3 crt_pos = AtkSquadSlot.effctFont.gameObject.transform.position;
         Vector3 dest_pos = target_pos;
 
         // The slot visual and its HUD take the same step. MoveTowards never passes dest_pos.
-        AtkSquadSlot.squad_ui_info.gameObject.transform.position = Vector3.MoveTowards( crt_pos, dest_pos, distance_once_frame );
+        AtkSquadSlot.effctFont.gameObject.transform.position = Vector3.MoveTowards( crt_pos, dest_pos, distance_once_frame );
         AtkSquadSlot.HUDStatus.transform.position = Vector3.MoveTowards( AtkSquadSlot.HUDStatus.transform.position, dest_pos, distance_once_frame );
 
-        float dist = Vector3.Distance( AtkSquadSlot.squad_ui_info.gameObject.transform.position, dest_pos );
+        float dist = Vector3.Distance( AtkSquadSlot.effctFont.gameObject.transform.position, dest_pos );
 
         if ( dist < 0f )
             return true;
@@ -507,7 +507,7 @@ public class BattleLog
         get
         {
             // Only the local x offset is checked, so y and z may still be off.
-            if ( Mathf.Abs( AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition.x ) < MOVE_COMPLETE_DIST )
+            if ( Mathf.Abs( AtkSquadSlot.effctFont.gameObject.transform.localPosition.x ) < MOVE_COMPLETE_DIST )
                 return true;
 
             return false;
@@ -524,7 +524,7 @@ public class BattleLog
         get
         {
             //도착지점과 현재위치가 일정 거리 이상인경우
-            if ( Vector3.Distance( AtkSquadSlot.squad_ui_info.gameObject.transform.position, target_pos ) > MOVE_COMPLETE_DIST )
+            if ( Vector3.Distance( AtkSquadSlot.effctFont.gameObject.transform.position, target_pos ) > MOVE_COMPLETE_DIST )
                 return true;
 
             return false;
@@ -536,7 +536,7 @@ public class BattleLog
     /// </summary>
     public bool CheckTargetingExisted()
     {
-        BattleTargetSquad target = atk_targetset.main_target;
+        BattleTargetSquad target = atk_targetset.FirstTarget;
 
         if ( atk_targetset.target_seeds.Count == 0 )
         {
@@ -563,7 +563,7 @@ public class BattleLog
         if ( LargerThanDistRange ) moveDirectionValue = 110;
         else moveDirectionValue = 80;
 
-        BattleTargetSquad tg_squad = atk_targetset.main_target;
+        BattleTargetSquad tg_squad = atk_targetset.FirstTarget;
 
         // Without seeds the target falls back from main_target to second_target and throws if both
         // are null. isEnemy then comes from cur_hp_about_id being zero, not from the squad side.
@@ -604,9 +604,9 @@ public class BattleLog
             // 정면에 있는 놈한테 차징
             BattleSquadSlot FrontSlot = null;
 
-            FrontSlot = tg_squad.FrontSlot;
+            FrontSlot = tg_squad.GetAttachSquadInfo();
 
-            Vector3 tg_Vec = FrontSlot.squad_ui_info.gameObject.transform.position;
+            Vector3 tg_Vec = FrontSlot.effctFont.gameObject.transform.position;
             // When IsSideState holds, the attacker goes straight onto the front slot's position.
             // Otherwise the gap is added on x for party attackers and subtracted for enemy
             // attackers.
@@ -653,7 +653,7 @@ public class BattleLog
             BattleSquad TargetedSide = AtkSquadSlot.GetEnemySquad();
             // Always aims at slot object 4 of the squad the attacker targets, not at the chosen
             // target.
-            GameObject t_Target = TargetedSide.GetSlotObject(4);
+            GameObject t_Target = TargetedSide.Function_GameObject(4);
             tg_Vec = t_Target.transform.position;
             if ( AtkSquadSlot.cur_Side == BattleSquad.SIDE.PARTY )
                 target_pos = new Vector3( tg_Vec.x + moveDirectionValue, tg_Vec.y, tg_Vec.z );
@@ -665,13 +665,13 @@ public class BattleLog
             case Proto.SkillEffect.MOVE_TYPE.IDX_8:
             // 내 열에 인접한 후열 후방에 위치
             int[] AdjacentPosList = { 1, 4, 7 };
-            BattleSquadSlot target_slot = tg_squad.FrontSlot;
-            int target_iqScrIdx = target_slot.target_idx;
+            BattleSquadSlot target_slot = tg_squad.GetAttachSquadInfo();
+            int target_iqScrIdx = target_slot.GetSquadIndex();
             BattleSquad parent = target_slot.GetMyBattleSquad();
             // target_idx / SLOT_NUM must be 0, 1 or 2 to index AdjacentPosList, so only slot
             // objects 1, 4 and 7 are ever used.
-            int target_pr_idx = target_iqScrIdx / BattleSquad.SLOT_NUM;
-            t_Target = parent.GetSlotObject( AdjacentPosList[target_pr_idx] );
+            int target_pr_idx = target_iqScrIdx / BattleSquad.MEMBER_SLOT_COUNT;
+            t_Target = parent.Function_GameObject( AdjacentPosList[target_pr_idx] );
             tg_Vec = t_Target.transform.position;
             if ( AtkSquadSlot.cur_Side == BattleSquad.SIDE.PARTY )
                 target_pos = new Vector3( tg_Vec.x + moveDirectionValue, tg_Vec.y, tg_Vec.z );
@@ -701,11 +701,11 @@ public class BattleLog
         {
             // Reading this has side effects. Once within MOVE_COMPLETE_DIST it snaps the visual to
             // local zero and plays clip 1 on every read.
-            if ( Vector3.Distance( AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition, Vector3.zero ) > MOVE_COMPLETE_DIST )
+            if ( Vector3.Distance( AtkSquadSlot.effctFont.gameObject.transform.localPosition, Vector3.zero ) > MOVE_COMPLETE_DIST )
                 return true;
             else
             {
-                AtkSquadSlot.squad_ui_info.gameObject.transform.localPosition = Vector3.zero;
+                AtkSquadSlot.effctFont.gameObject.transform.localPosition = Vector3.zero;
                 TPOCharAnimation animator = AtkSquadSlot.unitActor.GetCA();
                 bool result = animator.gameObject.animation.Play( TPOCharAnimation.charAniClipName[1] );
                 return false;
@@ -728,7 +728,7 @@ public class BattleLog
     public void ShowEffect()
     {
         var staticSkill = PushSkill;
-        var skillEffect = ActiveSkillSys.GetInvokerSkillEffectPattern( staticSkill );
+        var skillEffect = ActiveSkillSys.GetSkillEffect( staticSkill );
 
         // Throws when no attacker slot is set, as after LogClear.
         if ( AtkSquadSlot != null )
@@ -748,7 +748,7 @@ public class BattleLog
             Battle.Instance.ShowShout( false, LocalizedText.GetText( "BattleLog_ShoutCounterAttack" ) );
         else
         {
-            BSUIInfo ui_info = AtkSquadSlot.squad_ui_info;
+            BSUIInfo ui_info = AtkSquadSlot.effctFont;
             ui_info.AddEffectFont( Proto.SkillInvocationProtocal.InvocationType.IDX_26 );
         }
     }
@@ -809,7 +809,7 @@ public class BattleLog
             Battle.Instance.ShowShout( false, skill.__NAME );
         else
         {
-            BSUIInfo ui_info = AtkSquadSlot.squad_ui_info;
+            BSUIInfo ui_info = AtkSquadSlot.effctFont;
             GameObject cast_obj = ui_info.SkillCastHide( false, skill.__NAME );
             PlayCastScale();
             SetCameraRestoreOfSkill();
@@ -827,12 +827,12 @@ public class BattleLog
         Proto.SkillEffect skillEffect = InvokerSkillEffectPattern;
         BattleTargetSet targetset = atk_targetset;
 
-        SkillScope scope = ActiveSkillSys.GetInvokerSkillEffectPattern( skill ).__SCOPE_TYPE;
+        SkillScope scope = ActiveSkillSys.GetSkillEffect( skill ).__SCOPE_TYPE;
         if ( scope == SkillScope.IDX_1 )
         {
-            foreach ( var target in targetset.target_squad )
+            foreach ( var target in targetset.m_dicTargetSquad )
             {
-                BattleSquadSlot target_slot = target.Value.FrontSlot;
+                BattleSquadSlot target_slot = target.Value.GetAttachSquadInfo();
                 // For pattern 101113 a target squad is skipped unless its front slot appears in
                 // hit_slots. A null front slot throws below.
                 if ( target_slot != null && skill.__NEW_PATTERN_ID.__VALUE == 101113 &&
@@ -856,9 +856,9 @@ public class BattleLog
             // Needs at least one target seed. The effect object comes from slot 0 of the target
             // squad but is placed on the seeded slot. Other scope types show no hit effect.
             BattleSquadPos target = targetset.target_seeds[0];
-            BattleSquad target_squad = target.squad;
-            GameObject slot_obj = target_squad.GetSlotObject( target.idx );
-            BattleSquadSlot first_slot = target_squad.GetSlot( 0 );
+            BattleSquad target_squad = target.BattleSquad;
+            GameObject slot_obj = target_squad.Function_GameObject( target.BattleSquadPosition );
+            BattleSquadSlot first_slot = target_squad.GetBattleSquadSlotSearchIndex( 0 );
             if ( AtkSquadSlot != null && first_slot != null )
             {
                 GameObject effect_obj = first_slot.GetSlotChildByFormat( BattleBundle.EF_CATEGORY.M, skillEffect.__HIT_EFFECT_ID );
@@ -877,10 +877,10 @@ public class BattleLog
         int num;
 
         BattleSquad s_enemy = AtkSquadSlot.GetEnemySquad();
-        num = s_enemy.CharLen;
+        num = s_enemy.IsPossibleNumber;
         for ( int i = 0; i < num; i++ )
         {
-            BattleSquadSlot temp = s_enemy.GetSlot( i );
+            BattleSquadSlot temp = s_enemy.GetBattleSquadSlotSearchIndex( i );
             if ( temp.IsDead )
             {
                 // A dead attacker is not darkened. Only the enemy loop has this check.
@@ -893,10 +893,10 @@ public class BattleLog
         }
 
         BattleSquad s_friendly = AtkSquadSlot.GetMyBattleSquad();
-        num = s_friendly.CharLen;
+        num = s_friendly.IsPossibleNumber;
         for ( int i = 0; i < num; i++ )
         {
-            BattleSquadSlot temp = s_friendly.GetSlot( i );
+            BattleSquadSlot temp = s_friendly.GetBattleSquadSlotSearchIndex( i );
             if ( temp.IsDead )
             {
                 temp.unitActor.GetCA().SetDarkColor();
@@ -904,10 +904,10 @@ public class BattleLog
             }
         }
         
-        foreach ( var target in atk_targetset.target_squad )
+        foreach ( var target in atk_targetset.m_dicTargetSquad )
         {
             BattleTargetSquad squad = target.Value;
-            BattleSquadSlot target_slot = squad.FrontSlot;
+            BattleSquadSlot target_slot = squad.GetAttachSquadInfo();
             if ( target_slot != null )
             {
                 // A class-changed target also shows its reflex slot when that slot is a different
@@ -918,7 +918,7 @@ public class BattleLog
 
                     if ( target_refliex_slot != null )
                     {
-                        if ( target_slot.slot_physical_index != target_refliex_slot.slot_physical_index )
+                        if ( target_slot.GetSquadIndex() != target_refliex_slot.GetSquadIndex() )
                         {
                             if ( target_refliex_slot.IsDead == false )
                             {
@@ -943,10 +943,10 @@ public class BattleLog
         int num;
 
         BattleSquad s_enemy = AtkSquadSlot.GetEnemySquad();
-        num = s_enemy.CharLen;
+        num = s_enemy.IsPossibleNumber;
         for ( int i = 0; i < num; i++ )
         {
-            BattleSquadSlot temp = s_enemy.GetSlot( i );
+            BattleSquadSlot temp = s_enemy.GetBattleSquadSlotSearchIndex( i );
             if ( temp.IsDead )
             {
                 if ( AtkSquadSlot != temp )
@@ -958,10 +958,10 @@ public class BattleLog
         }
 
         BattleSquad s_friendly = AtkSquadSlot.GetMyBattleSquad();
-        num = s_friendly.CharLen;
+        num = s_friendly.IsPossibleNumber;
         for ( int i = 0; i < num; i++ )
         {
-            BattleSquadSlot temp = s_friendly.GetSlot( i );
+            BattleSquadSlot temp = s_friendly.GetBattleSquadSlotSearchIndex( i );
             if ( temp.IsDead )
             {
                 temp.unitActor.GetCA().SetOriginColor();
@@ -1073,22 +1073,22 @@ public class BattleLog
         {
             // Covers all SLOT_NUM × PARALLEL_NUM slots of the attacker's own squad, then of its
             // targeting squad. Null slots are skipped.
-            for ( int i = 0; i < BattleSquad.SLOT_NUM * BattleSquad.PARALLEL_NUM; ++i )
+            for ( int i = 0; i < BattleSquad.MEMBER_SLOT_COUNT * BattleSquad.FORMATION_TYPE_COUNT; ++i )
             {
-                BattleSquadSlot slot = squadp.GetSlot( i );
+                BattleSquadSlot slot = squadp.GetBattleSquadSlotSearchIndex( i );
                 if ( slot != null )
                     if ( slot.IsSkillInvocate )
-                        slot.squad_ui_info.SetPlayEffectFont( timing );
+                        slot.effctFont.SetPlayEffectFont( timing );
             }
         }
         if ( squad != null )
         {
-            for ( int i = 0; i < BattleSquad.SLOT_NUM * BattleSquad.PARALLEL_NUM; ++i )
+            for ( int i = 0; i < BattleSquad.MEMBER_SLOT_COUNT * BattleSquad.FORMATION_TYPE_COUNT; ++i )
             {
-                BattleSquadSlot slot = squad.GetSlot( i );
+                BattleSquadSlot slot = squad.GetBattleSquadSlotSearchIndex( i );
                 if ( slot != null )
                     if ( slot.IsSkillInvocate )
-                        slot.squad_ui_info.SetPlayEffectFont( timing );
+                        slot.effctFont.SetPlayEffectFont( timing );
             }
         }
     }
@@ -1103,9 +1103,9 @@ public class BattleLog
         this.ForceMoveResetChecker();
         BattleLog log = this;
         ActiveSkillSys.ExpandMergePushSkill( this.PushSkill, this.AtkSquadSlot, ref log );
-        log.ReflectEscape = PatternSys.GetPatternByteType( ActiveSkillSys.GetInvokerSkillEffectPattern( this.PushSkill ).__NEW_PATTERN_ID.__VALUE ) ? true : false;
+        log.ReflectEscape = PatternSys.GetPatternByteType( ActiveSkillSys.GetSkillEffect( this.PushSkill ).__NEW_PATTERN_ID.__VALUE ) ? true : false;
         // The cache copy is taken after expansion, so it holds the expanded target set.
-        log.atk_targetset_cache.Clone( log.atk_targetset );
+        log.atk_targetset_cache.CopyFrom( log.atk_targetset );
 
         int Range = 0;
         // Range is the skill's shot distance when no force-move entry was recorded, otherwise the

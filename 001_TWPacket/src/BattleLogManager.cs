@@ -45,7 +45,7 @@ public partial class BattleLogManager
     /// Pool callbacks: btl resets a log, btj runs for the main pool's second callback, btk for the
     /// special pool's.
     /// </summary>
-    private static System.Action<BattleLog> m_cbreset = (BattleLog log) => log.btl();
+    private static System.Action<BattleLog> m_cbreset = (BattleLog log) => log.LogClear();
     private static System.Action<BattleLog> m_cbDel   = (BattleLog log) => log.btj();
     private static System.Action<BattleLog> m_cbPop   = (BattleLog log) => log.btk();
 
@@ -121,7 +121,7 @@ public partial class BattleLogManager
     {
         get
         {
-            if (m_runLog.bsp == BattleSquad.USE_TYPE.PLAYER)
+            if (m_runLog.squad_use_type == BattleSquad.USE_TYPE.BATTLE)
             {
                 return Battle.Instance.m_BattleBundle;
             }
@@ -137,7 +137,7 @@ public partial class BattleLogManager
     public BattleLog bxi(BattleSquad.USE_TYPE nType)
     {
         BattleLog pdc = null;
-        if (nType == BattleSquad.USE_TYPE.PLAYER)
+        if (nType == BattleSquad.USE_TYPE.BATTLE)
         {
             pdc = m_battleLogPool.njh();
         }
@@ -146,7 +146,7 @@ public partial class BattleLogManager
             pdc = m_especialBattleLogPool.njh();
         }
 
-        pdc.btl();
+        pdc.LogClear();
 
         return pdc;
     }
@@ -157,7 +157,7 @@ public partial class BattleLogManager
     /// </summary>
     public void bxi(BattleLog log)
     {
-        if (log.bsp == BattleSquad.USE_TYPE.PLAYER)
+        if (log.squad_use_type == BattleSquad.USE_TYPE.BATTLE)
         {
             m_battleLogPool.njh(log);
         }
@@ -273,13 +273,13 @@ public partial class BattleLogManager
         {
             return;
         }
-        if (log.pvs == null)
+        if (log.squad_slot == null)
         {
             return;
         }
-        if (log.bsp == BattleSquad.USE_TYPE.ENEMY)
+        if (log.squad_use_type == BattleSquad.USE_TYPE.ENEMY)
         {
-            log.pvs.cjo(true, false);
+            log.squad_slot.cjo(true, false);
         }
         else
         {
@@ -300,8 +300,8 @@ public partial class BattleLogManager
             {
                 if (infoCam != null)
                 {
-                    log.pvs.rfo().cfa(infoCam, directCam);
-                    log.pvs.rfq().cfa(infoCam, directCam);
+                    log.squad_slot.GetMyBattleSquad().cfa(infoCam, directCam);
+                    log.squad_slot.rfq().cfa(infoCam, directCam);
                 }
             }
         }
@@ -359,7 +359,7 @@ public partial class BattleLogManager
     /// </summary>
     IEnumerator AwakenedSkillProc(BattleLog _log)
     {
-        _log.bsq.clu(_log.bsr);
+        _log.atk_targetset.clu(_log.bsr);
         ClearAwakenedSkillList();
 
         // plyaer
@@ -410,7 +410,7 @@ public partial class BattleLogManager
                         {
                             // Every entry in this list already has type 4000, so giy runs once per
                             // guard skill.
-                            TargetingPattern.giy(ref _log.bsq);
+                            TargetingPattern.giy(ref _log.atk_targetset);
                         }
                         ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
 
@@ -661,7 +661,7 @@ public partial class BattleLogManager
         // Set Log
         bya();
 
-        m_awakenedLog = Battle.Instance.axk.bxi(BattleSquad.USE_TYPE.PLAYER);
+        m_awakenedLog = Battle.Instance.axk.bxi(BattleSquad.USE_TYPE.BATTLE);
         pwf = AWAKENED_SKILL_STATE.RUNNING;
 
         Coroutine aasp = Game.instance.StartCoroutine(AwakenedSkillProc(m_awakenedLog));
@@ -696,7 +696,7 @@ public partial class BattleLogManager
 
         if (log.bsk == BattleLog.ATTACK_TYPE.AWAKEN)
         {
-            if (log.pvs != null)
+            if (log.squad_slot != null)
             {
                 flag = true;
             }
@@ -739,12 +739,12 @@ public partial class BattleLogManager
     // 로그 실행 가능 상태인가.
     public bool rer(BattleLog log)
     {
-        if (log.pvs.pya == BattleSquadSlot.STATUS_TYPE.DODGE)
+        if (log.squad_slot.status == BattleSquadSlot.STATUS_TYPE.DODGE)
         {
-            if (log.pvs.pyi.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.DANCE
-                || log.pvs.pyi.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.CONFUSION
-                || log.pvs.pyi.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.InCurse
-                || log.pvs.pyi.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.Confused)
+            if (log.squad_slot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.DANCE
+                || log.squad_slot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.CONFUSION
+                || log.squad_slot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.InCurse
+                || log.squad_slot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.Confused)
                 return false;
         }
         return true;
@@ -760,11 +760,11 @@ public partial class BattleLogManager
             BattleSquadSlot[] tmpSlot;
             if (unit == 0)
             {
-                tmpSlot = Battle.Instance.axi.ceo;
+                tmpSlot = Battle.Instance.heroSquad.squadSlots;
             }
             else
             {
-                tmpSlot = Battle.Instance.axj.ceo;
+                tmpSlot = Battle.Instance.enemySquad.squadSlots;
             }
 
             foreach (BattleSquadSlot slot in tmpSlot)
@@ -778,9 +778,9 @@ public partial class BattleLogManager
                 // damage never carries into the next AddDamage.
                 BattleDamageInfo.ReturnToPool(m_DamageInfo);
 
-                for (int i = 0; i < slot.m_buff.cth.Count; i++)
+                for (int i = 0; i < slot.m_buff.list.Count; i++)
                 {
-                    BuffInstance tmpBuff = slot.m_buff.cth[i];
+                    BuffInstance tmpBuff = slot.m_buff.list[i];
 
                     // 패시브 검색
                     if (!BuffSys.rgu(tmpBuff.qeo))
@@ -827,11 +827,11 @@ public partial class BattleLogManager
             BattleSquadSlot[] tmpSlot;
             if (unit == 0)
             {
-                tmpSlot = Battle.Instance.axi.ceo;
+                tmpSlot = Battle.Instance.heroSquad.squadSlots;
             }
             else
             {
-                tmpSlot = Battle.Instance.axj.ceo;
+                tmpSlot = Battle.Instance.enemySquad.squadSlots;
             }
 
             foreach (BattleSquadSlot slot in tmpSlot)

@@ -21,6 +21,21 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		DT_DIC_EXP,
 		DT_SEAL_SCROLL,
 		DT_UNSEAL_SCROLL,
+		RUBY,
+		CRYSTAL,
+		MATERIAL,
+		FRAGMENT,
+		SPECIAL_KEY_FRAGMENT,
+		GOLD_KEY_FRAGMENT,
+		TICKET,
+		UNIT_TICKET,
+		EQUIPMENT_TICKET,
+		JEWEL_TICKET,
+		RELIC,
+		ARTIFACT,
+		BATTLE_POINT,
+		ACTION_POINT,
+		FRIEND_POINT,
 		DT_MAX
 	}
 
@@ -136,6 +151,19 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		{
 			return GarsaTo.TWGoodsType.Type.TIMBER;
 		}
+		switch (type)
+		{
+			case BattleLoot.DROP_TYPE.RUBY: return GarsaTo.TWGoodsType.Type.RUBY;
+			case BattleLoot.DROP_TYPE.CRYSTAL: return GarsaTo.TWGoodsType.Type.CRYSTAL;
+			case BattleLoot.DROP_TYPE.MATERIAL: return GarsaTo.TWGoodsType.Type.MATERIAL;
+			case BattleLoot.DROP_TYPE.FRAGMENT: return GarsaTo.TWGoodsType.Type.FRAGMENT;
+			case BattleLoot.DROP_TYPE.UNIT_TICKET: return GarsaTo.TWGoodsType.Type.UNIT_TICKET;
+			case BattleLoot.DROP_TYPE.EQUIPMENT_TICKET: return GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET;
+			case BattleLoot.DROP_TYPE.JEWEL_TICKET: return GarsaTo.TWGoodsType.Type.JEWEL_TICKET;
+			case BattleLoot.DROP_TYPE.BATTLE_POINT: return GarsaTo.TWGoodsType.Type.BATTLE_POINT;
+			case BattleLoot.DROP_TYPE.ACTION_POINT: return GarsaTo.TWGoodsType.Type.ACTION_POINT;
+			case BattleLoot.DROP_TYPE.FRIEND_POINT: return GarsaTo.TWGoodsType.Type.FRIEND_POINT;
+		}
 		return GarsaTo.TWGoodsType.Type.RSC_TYPE_NONE;
 	}
 
@@ -174,7 +202,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		{
 		case BattleLoot.DROP_TYPE.DT_CHARACTER:
 		{
-			GameObject gameObject = TWUnitInstance.Create(this.rsc_id, size_x, size_y, layer, cam, hide);
+			GameObject gameObject = TWUnitInstance.MakeHeroIcon(this.rsc_id, size_x, size_y, layer, cam, hide);
 			gameObject.name = "sprite";
 			result = gameObject;
 			break;
@@ -207,7 +235,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		case BattleLoot.DROP_TYPE.DT_SP:
 		{
 			// SP alone uses the BATTLE_INFO_MINOR size. The other goods use SLOT_BIG.
-			GameObject gameObject4 = TWGoodsTypeInstance.CreateDynamicIcon(GarsaTo.TWGoodsType.Type.SP, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BATTLE_INFO_MINOR, 0, 0f, 0f, false);
+			GameObject gameObject4 = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.SP, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_SMALL, 0, 0f, 0f, false);
 			gameObject4.name = "sprite";
 			// In the goods branches the layer is set on the root only, not on its children.
 			gameObject4.layer = layer;
@@ -218,7 +246,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		}
 		case BattleLoot.DROP_TYPE.DT_OIL:
 		{
-			GameObject gameObject5 = TWGoodsTypeInstance.CreateDynamicIcon(GarsaTo.TWGoodsType.Type.OIL, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SLOT_BIG, 0, 0f, 0f, false);
+			GameObject gameObject5 = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.OIL, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, 0, 0f, 0f, false);
 			gameObject5.name = "sprite";
 			gameObject5.layer = layer;
 			gameObject5.GetComponent<SpriteRoot>().renderCamera = cam;
@@ -228,7 +256,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		}
 		case BattleLoot.DROP_TYPE.DT_TOWER:
 		{
-			GameObject gameObject6 = TWGoodsTypeInstance.CreateDynamicIcon(GarsaTo.TWGoodsType.Type.TOWERTICKET, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SLOT_BIG, 0, 0f, 0f, false);
+			GameObject gameObject6 = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.TOWERTICKET, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, 0, 0f, 0f, false);
 			gameObject6.name = "sprite";
 			gameObject6.layer = layer;
 			gameObject6.GetComponent<SpriteRoot>().renderCamera = cam;
@@ -238,7 +266,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		}
 		case BattleLoot.DROP_TYPE.DT_TIMBER:
 		{
-			GameObject gameObject7 = TWGoodsTypeInstance.CreateDynamicIcon(GarsaTo.TWGoodsType.Type.TIMBER, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SLOT_BIG, 0, 0f, 0f, false);
+			GameObject gameObject7 = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.TIMBER, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, 0, 0f, 0f, false);
 			gameObject7.name = "sprite";
 			gameObject7.layer = layer;
 			gameObject7.GetComponent<SpriteRoot>().renderCamera = cam;
@@ -248,7 +276,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		}
 		case BattleLoot.DROP_TYPE.DT_FOOD:
 		{
-			GameObject gameObject8 = TWGoodsTypeInstance.CreateDynamicIcon(GarsaTo.TWGoodsType.Type.FOOD, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SLOT_BIG, 0, 0f, 0f, false);
+			GameObject gameObject8 = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.FOOD, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, 0, 0f, 0f, false);
 			gameObject8.name = "sprite";
 			gameObject8.layer = layer;
 			gameObject8.GetComponent<SpriteRoot>().renderCamera = cam;
@@ -258,7 +286,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		}
 		case BattleLoot.DROP_TYPE.DT_COIN:
 		{
-			GameObject gameObject9 = TWGoodsTypeInstance.CreateDynamicIcon(GarsaTo.TWGoodsType.Type.COIN, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SLOT_BIG, 0, 0f, 0f, false);
+			GameObject gameObject9 = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.COIN, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, 0, 0f, 0f, false);
 			gameObject9.name = "sprite";
 			gameObject9.layer = layer;
 			gameObject9.GetComponent<SpriteRoot>().renderCamera = cam;
@@ -271,7 +299,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 			// DIC_EXP and both scroll kinds pass rsc_id to pick the icon. They look up SpriteRoot
 			// with GetComponentInChildren, which also searches the root, rather than with
 			// GetComponent.
-			GameObject gameObject10 = TWGoodsTypeInstance.CreateDynamicIcon(GarsaTo.TWGoodsType.Type.DIC_EXP, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SLOT_BIG, this.rsc_id, 0f, 0f, false);
+			GameObject gameObject10 = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.DIC_EXP, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, this.rsc_id, 0f, 0f, false);
 			gameObject10.name = "sprite";
 			gameObject10.layer = layer;
 			gameObject10.GetComponentInChildren<SpriteRoot>().renderCamera = cam;
@@ -281,7 +309,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		}
 		case BattleLoot.DROP_TYPE.DT_SEAL_SCROLL:
 		{
-			GameObject gameObject11 = TWGoodsTypeInstance.CreateDynamicIcon(GarsaTo.TWGoodsType.Type.NONE_RUNE, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SLOT_BIG, this.rsc_id, 0f, 0f, false);
+			GameObject gameObject11 = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.NONE_RUNE, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, this.rsc_id, 0f, 0f, false);
 			gameObject11.name = "sprite";
 			gameObject11.layer = layer;
 			gameObject11.GetComponentInChildren<SpriteRoot>().renderCamera = cam;
@@ -291,7 +319,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		}
 		case BattleLoot.DROP_TYPE.DT_UNSEAL_SCROLL:
 		{
-			GameObject gameObject12 = TWGoodsTypeInstance.CreateDynamicIcon(GarsaTo.TWGoodsType.Type.ALL_RUNE, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SLOT_BIG, this.rsc_id, 0f, 0f, false);
+			GameObject gameObject12 = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.ALL_RUNE, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, this.rsc_id, 0f, 0f, false);
 			gameObject12.name = "sprite";
 			gameObject12.layer = layer;
 			gameObject12.GetComponentInChildren<SpriteRoot>().renderCamera = cam;

@@ -41,7 +41,7 @@ public partial class BattleResult {
 			{
 				if ( _battleResultReward.IsLevelUpDone == false )
 				{
-					_battleResultReward.UpdateLevelUp( Battle.Instance.battleSquad );
+					_battleResultReward.UpdateLevelUp( Battle.Instance.heroSquad );
 				}
 				else
 				{
@@ -59,13 +59,13 @@ public partial class BattleResult {
 			// request in Save.
 			if(_battleResultReward._expReward > 0)
 			{
-				_battleResultReward.Save( Battle.Instance.battleSquad );
+				_battleResultReward.Save( Battle.Instance.heroSquad );
 			}
 			_ChangeAniState( RESULT_ANI_STATE.WAIT_START_ANI );
 			break;
 		case RESULT_ANI_STATE.WAIT_START_ANI:
 			// 전투 종료 연출이 끝날때까지 기다림
-            if (Battle.Instance.CurrentStage.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.NORMAL)
+            if (Battle.Instance.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.NORMAL)
             {
                 if (_nextDelayBossResult < Time.time - _startTime)
                 {
@@ -101,7 +101,7 @@ public partial class BattleResult {
 			break;
 		case RESULT_ANI_STATE.BONUS_ITEM_GET:
 			// 추가 보상 획득 연출이 끝날 때까지 대기
-            if (Battle.Instance.CurrentStage.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.NORMAL)
+            if (Battle.Instance.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.NORMAL)
             {
                 _ChangeAniState(RESULT_ANI_STATE.DROP_ITEM_GET);
             }
@@ -196,7 +196,7 @@ public partial class BattleResult {
 	}
 
     public void SetBattleResultData() {
-        switch ( Battle.Instance.CurrentStage.DungeonOrAreaType ) {
+        switch ( Battle.Instance.CurrentStage.category ) {
 		case Dungeon.DUNGEON_CATEGORY.NORMAL:
 			SearchUpdateStatView();
 			break;
@@ -211,7 +211,7 @@ public partial class BattleResult {
     
 	void SearchUpdateStatView()
 	{
-		_battleResultChild = Battle.Instance.battleUI.UiRoot;
+		_battleResultChild = Battle.Instance.m_BattleBundle.BattleObject;
 		Transform _search = _battleResultChild.transform.Find( "BattleHUD/Normal/ResultUI" );
 
 		if ( _search == null )
@@ -237,7 +237,7 @@ public partial class BattleResult {
     /// early because their own setup chooses the state.
     /// </summary>
     public void SetDestination() {
-        switch ( Battle.Instance.CurrentStage.DungeonOrAreaType ) {
+        switch ( Battle.Instance.CurrentStage.category ) {
 		case Dungeon.DUNGEON_CATEGORY.NORMAL:
 			SetDestinationForNormalDungeon();
 			break;
@@ -405,14 +405,14 @@ public partial class BattleResult {
 			count++;
 
 			BattleResultReward.reward_item reward = _battleResultReward._itemList[i];
-			if ( reward.DropType == BattleLoot.DROP_TYPE.UNIT && reward != null && reward.Id != 0L )
+			if ( reward.DropType == BattleLoot.DROP_TYPE.DT_CHARACTER && reward != null && reward.Id != 0L )
 			{
 				TWUnitInstance unit = UnitManager.GetUnit( reward.Id );
 				if ( unit != null )
 				{
 					// A dropped unit whose purpose type is HERO also posts a notification to the
 					// chat UI.
-					if ( unit.UnitData.PurposeType == GarsaTo.Unit.PurposeType.HERO )
+					if ( unit.rsc_master.PurposeType == GarsaTo.Unit.PurposeType.HERO )
 					{
 						TWChatUI chatUI = GameUI.uiCommonUI.transform.Find( "Messenger/ChattingUI" ).GetComponent<TWChatUI>();
 						if ( chatUI != null )
@@ -439,7 +439,7 @@ public partial class BattleResult {
     {
         _ChangeAniState(RESULT_ANI_STATE.START);
 
-	    _battleResultChild = Battle.Instance.battleUI.UiRoot;
+	    _battleResultChild = Battle.Instance.m_BattleBundle.BattleObject;
 		_battleResultUi = _battleResultChild.transform.Find( "BattleHUD/WorldBoss/04BattleResult" ).gameObject;
 		
 		MonoBehaviour script_with_method_to_invoke = GameObject.Find( "GameUI" ).GetComponent<GameUI>();
@@ -545,7 +545,7 @@ public partial class BattleResult {
 			BattleResultReward.reward_item reward_data = _battleResultReward.FirstItem;
 			if ( reward_data != null )
 			{
-				GameObject icon = reward_data.CreateIcon( TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BATTLE_RESULT_BONUS, 150f );
+				GameObject icon = reward_data.CreateIcon( TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_MEDIUM, 150f );
 				if ( icon != null )
 				{
 					icon.transform.parent = rewardGO.transform;
@@ -562,7 +562,7 @@ public partial class BattleResult {
 				buttonGO.transform.localScale = Vector3.one;
 
 				UIButton button = buttonGO.AddComponent<UIButton>();
-				if ( reward_data.DropType == BattleLoot.DROP_TYPE.EQUIPMENT || reward_data.DropType == BattleLoot.DROP_TYPE.UNIT )
+				if ( reward_data.DropType == BattleLoot.DROP_TYPE.DT_EQUIPMENT || reward_data.DropType == BattleLoot.DROP_TYPE.DT_CHARACTER )
 				{
 					button.width = button.height = 132f;
 				}
@@ -582,14 +582,14 @@ public partial class BattleResult {
 				// with an amount of 1.
 				switch ( reward_data.DropType )
 				{
-				case BattleLoot.DROP_TYPE.GOLD:
+				case BattleLoot.DROP_TYPE.DT_COIN:
 				case BattleLoot.DROP_TYPE.SPECIAL_KEY_FRAGMENT:
 				case BattleLoot.DROP_TYPE.RUBY:
 					amount = reward_data.Value;
 					break;
-				case BattleLoot.DROP_TYPE.UNIT:
-				case BattleLoot.DROP_TYPE.EQUIPMENT:
-				case BattleLoot.DROP_TYPE.JEWEL:
+				case BattleLoot.DROP_TYPE.DT_CHARACTER:
+				case BattleLoot.DROP_TYPE.DT_EQUIPMENT:
+				case BattleLoot.DROP_TYPE.DT_JEWEL:
 				case BattleLoot.DROP_TYPE.MATERIAL:
 				case BattleLoot.DROP_TYPE.TICKET:
 				case BattleLoot.DROP_TYPE.ARTIFACT:
@@ -598,7 +598,7 @@ public partial class BattleResult {
 					id = reward_data.Value;
 					break;
 				}
-				labelName.Text = TWGoodsTypeInstance.GetStringForUI( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NAME, amount, (int)BattleLoot.ToGoodsType( reward_data.DropType ), id );
+				labelName.Text = TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_ONLY, amount, (int)BattleLoot.ConvertLootType2TwGoodsType( reward_data.DropType ), id );
 			}
 		}
 
@@ -682,18 +682,18 @@ public partial class BattleResult {
 			BattleResultReward.reward_item reward = button.Data as BattleResultReward.reward_item;
 			switch ( reward.DropType )
 			{
-			case BattleLoot.DROP_TYPE.UNIT:
+			case BattleLoot.DROP_TYPE.DT_CHARACTER:
 				TWUnitInstance unit = UnitManager.GetUnit( reward.Id );
-				UnitInfoPopupState.Show( unit, PopupState.PopupPosition.Center, false, null );
+				UnitInfoPopupState.ShowDisplay( unit, PopupState.PopupPosition.Center, false, null );
 				break;
-			case BattleLoot.DROP_TYPE.EQUIPMENT:
+			case BattleLoot.DROP_TYPE.DT_EQUIPMENT:
 				// Indexes the dictionary directly, so the reward Id must be present in it.
 				TWEquipmentInstance equipment = Game.equipmentInstanceDic[reward.Id];
 				EquipmentInfoPopupState.Show( equipment, PopupState.PopupPosition.Center, null );
 				break;
-			case BattleLoot.DROP_TYPE.JEWEL:
+			case BattleLoot.DROP_TYPE.DT_JEWEL:
 				TWJewelInstance jewel = Game.jewelInstanceDic[reward.Id];
-				JewelInfoPopupState.Show( jewel, PopupState.PopupPosition.Center, null );
+				JewelInfoPopupState.Open( jewel, PopupState.PopupPosition.Center, null );
 				break;
 			}
 		}
@@ -702,7 +702,7 @@ public partial class BattleResult {
 	public void SetDestinationForPVP()
 	{
 		_ChangeAniState( RESULT_ANI_STATE.START );
-		_battleResultChild = Battle.Instance.battleUI.UiRoot;
+		_battleResultChild = Battle.Instance.m_BattleBundle.BattleObject;
 		_battleResultUi = _battleResultChild.transform.Find( "BattleHUD/PVP/BattleResult" ).gameObject;
 
 		// Point
@@ -715,20 +715,20 @@ public partial class BattleResult {
 		aniEvent.SetRoutine( SetBattlePointPlay, 1, null );
 
 		// my rank
-		RankData rankData = RankData.Rank;
+		RankData rankData = RankData.Instance;
 
 		SpriteText spriteTextBattlePointNumber = _battleResultUi.transform.Find( "02BattlePoint/Text_BattlePointNumber" ).GetComponent<SpriteText>();
 		SpriteText spriteTextBonusPoint = _battleResultUi.transform.Find( "02BattlePoint/Text_BonusPoint" ).GetComponent<SpriteText>();
 		SpriteText spriteTextHonorPointNumber = _battleResultUi.transform.Find( "03HonorPoint/Text_HonorPointNumber" ).GetComponent<SpriteText>();
 
 		// Shows the ranked point plus this battle's reward.
-		spriteTextBattlePointNumber.Text = TWGoodsTypeInstance.GetStringForUI( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, rankData.MyRankInfo.Point + _battleResultReward._battlePointReward, 0, 0 );
+		spriteTextBattlePointNumber.Text = TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, rankData.MyRankInfo.battlePoint + _battleResultReward._battlePointReward, 0, 0 );
 		
 		// A positive change shows as plus, zero shows nothing, and a negative change shows its
 		// absolute value as minus.
 		if ( 0 < _battleResultReward._battlePointReward )
 		{
-			spriteTextBonusPoint.Text = TWGoodsTypeInstance.GetStringForUI( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.PLUS, Mathf.Abs( _battleResultReward._battlePointReward ), 0, 0 );
+			spriteTextBonusPoint.Text = TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_ADDITION_AMOUNT, Mathf.Abs( _battleResultReward._battlePointReward ), 0, 0 );
 		}
 		else if ( 0 == _battleResultReward._battlePointReward )
 		{
@@ -736,10 +736,10 @@ public partial class BattleResult {
 		}
 		else
 		{
-			spriteTextBonusPoint.Text = TWGoodsTypeInstance.GetStringForUI( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.MINUS, Mathf.Abs( _battleResultReward._battlePointReward ), 0, 0 );
+			spriteTextBonusPoint.Text = TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_SUBTRACTION_AMOUNT, Mathf.Abs( _battleResultReward._battlePointReward ), 0, 0 );
 		}
 
-		spriteTextHonorPointNumber.Text = TWGoodsTypeInstance.GetStringForUI( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.PLUS__NON_LOCALIZE, _battleResultReward._honorPointReward, 0, 0 );
+		spriteTextHonorPointNumber.Text = TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_ADDITION_AMOUNT, _battleResultReward._honorPointReward, 0, 0 );
 		UserStat.MyStat.HonorPoint += _battleResultReward._honorPointReward;	// 클라이언트 딴에서도 올ㄹ려주어야 HelpPopup 등에서 나오는 수가 정확해진다.
 
 		SpriteText spriteTextBattleRecord = _battleResultUi.transform.Find( "04Record/Text_Record" ).GetComponent<SpriteText>();
@@ -756,17 +756,17 @@ public partial class BattleResult {
 			RankerInfo rankerInfo = rankData.Win_loss_stack_list[winLossStackIndex];
 			GameObject battleResultUiLogLabel = _battleResultUi.transform.Find( Util.Concat( "04Record/", logIndex.ToString() ) ).gameObject;
 
-			switch ( rankerInfo.ArenaResult )
+			switch ( rankerInfo.arena_result_state )
 			{
-			case RankerInfo.ArenaResultState.WIN:
+			case RankerInfo.ArenaResultState.ARENA_RESULT_WIN:
 				battleResultUiLogLabel.transform.Find( "WIN" ).GetComponent<MeshRenderer>().enabled = true;
 				++logIndex;
 				break;
-			case RankerInfo.ArenaResultState.LOSE:
+			case RankerInfo.ArenaResultState.ARENA_RESULT_LOSE:
 				battleResultUiLogLabel.transform.Find( "LOSE" ).GetComponent<MeshRenderer>().enabled = true;
 				++logIndex;
 				break;
-			case RankerInfo.ArenaResultState.DRAW:
+			case RankerInfo.ArenaResultState.ARENA_RESULT_DRAW:
 				battleResultUiLogLabel.transform.Find( "DRAW" ).GetComponent<MeshRenderer>().enabled = true;
 				++logIndex;
 				break;
@@ -808,7 +808,7 @@ public partial class BattleResult {
 		if ( _battleResult == 1 )
 		{
 			_ChangeAniState( RESULT_ANI_STATE.BONUSITEM_DROP_MESSAGE_WAIT );
-			_battleResultChild = Battle.Instance.battleUI.UiRoot;
+			_battleResultChild = Battle.Instance.m_BattleBundle.BattleObject;
 			_battleResultUi = _battleResultChild.transform.Find( "BattleHUD/EquipJewel/BattleResult" ).gameObject;
 
 			MonoBehaviour script_with_method_to_invoke = GameObject.Find( "GameUI" ).GetComponent<GameUI>();
@@ -829,13 +829,13 @@ public partial class BattleResult {
 			// EQUIP_JEWEL picks the box by the rarity of the first equipment drop. The search
 			// stops at that first equipment even when it is missing from the dictionary. With no
 			// rarity match, box 1 is shown.
-			if ( Battle.Instance.CurrentStage.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL )
+			if ( Battle.Instance.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL )
 			{
 				bool isBoxShown = false;
 				int index = 0;
 				while ( index < _battleResultReward.ItemCount )
 				{
-					if ( _battleResultReward._itemList[index].DropType == BattleLoot.DROP_TYPE.EQUIPMENT )
+					if ( _battleResultReward._itemList[index].DropType == BattleLoot.DROP_TYPE.DT_EQUIPMENT )
 					{
 						if ( Game.equipmentInstanceDic.ContainsKey( _battleResultReward._itemList[index].Id ) )
 						{
@@ -872,12 +872,12 @@ public partial class BattleResult {
 				int index = 0;
 				while ( index < _battleResultReward.ItemCount )
 				{
-					if ( _battleResultReward._itemList[index].DropType == BattleLoot.DROP_TYPE.JEWEL )
+					if ( _battleResultReward._itemList[index].DropType == BattleLoot.DROP_TYPE.DT_JEWEL )
 					{
 						if ( Game.jewelInstanceDic.ContainsKey( _battleResultReward._itemList[index].Id ) )
 						{
 							TWJewelInstance jewel = Game.jewelInstanceDic[_battleResultReward._itemList[index].Id];
-							if ( jewel.JewelData.Color == Jewel.JEWEL_COLOR.RAINBOW )
+							if ( jewel.color == Jewel.JEWEL_COLOR.RAINBOW )
 							{
 								hasRainbowJewel = true;
 								break;
@@ -949,7 +949,7 @@ public partial class BattleResult {
 				buttonGO.transform.localScale = Vector3.one;
 
 				UIButton button = buttonGO.AddComponent<UIButton>();
-				if ( _battleResultReward._itemList[i].DropType == BattleLoot.DROP_TYPE.EQUIPMENT || _battleResultReward._itemList[i].DropType == BattleLoot.DROP_TYPE.UNIT )
+				if ( _battleResultReward._itemList[i].DropType == BattleLoot.DROP_TYPE.DT_EQUIPMENT || _battleResultReward._itemList[i].DropType == BattleLoot.DROP_TYPE.DT_CHARACTER )
 				{
 					button.width = button.height = 132f;
 				}
@@ -995,12 +995,12 @@ public partial class BattleResult {
 		}
 
 		_battleResultChild = null;
-		if ( Battle.Instance.CurrentDungeon.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.NORMAL )
+		if ( Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.NORMAL )
 		{
 			GameObject itemGroup = _battleResultUi.transform.Find( "ItemGroup" ).gameObject;
 			ClearChildren( itemGroup );
 		}
-		else if ( Battle.Instance.CurrentDungeon.DungeonOrAreaType == Dungeon.DUNGEON_CATEGORY.SECRET )
+		else if ( Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.SECRET )
 		{
 			GameObject itemGroup = _battleResultUi.transform.Find( "ItemGroup" ).gameObject;
 			ClearChildren( itemGroup );
@@ -1232,11 +1232,11 @@ public partial class BattleResult {
                         // exp percent and stepping toward the target.
                         LevelUPInfo uiInfo = _uiLevelInfo[infoIndex];
 					    uiInfo.ServerValue = depth;
-					    uiInfo.UIValue = slot.unitInstance.GetExpectedLevel( depth, ref uiInfo.accumulate );
+					    uiInfo.UIValue = slot.unitInstance.CalcLvUp( depth, ref uiInfo.accumulate );
                         LevelUPInfo serverInfo = _serverLevelInfo[infoIndex];
-                        serverInfo.UIValue = slot.unitInstance.unitBasicInstance.GetLevel();
+                        serverInfo.UIValue = slot.unitInstance.level;
                         serverInfo.ServerValue = depth;
-                        serverInfo.accumulate = slot.unitInstance.GetExpPercent();
+                        serverInfo.accumulate = slot.unitInstance.GetExpPer();
 						// Only slots with no Owner are flagged to animate. UpdateLevelUp touches
 						// the same slots, so owned slots never keep IsLevelUpDone false.
 						if ( slot.Owner == null )
@@ -1324,7 +1324,7 @@ public partial class BattleResult {
 									slot.RefreshLevel();
 									// Reaching the unit's TargetLevel also ends the animation for
 									// this slot, whatever the fill is.
-									if ( serverInfo.UIValue == slot.unitInstance.TargetLevel )
+									if ( serverInfo.UIValue == slot.unitInstance.unit_max_lv )
 									{
 										serverInfo.IsLevelUpPlaying = false;
 									}
@@ -1333,7 +1333,7 @@ public partial class BattleResult {
 
 								// Below TargetLevel the bar shows exp linked to this slot's
 								// reward; at or above it, the bar is shown as full.
-								if( slot.unitInstance.GetLevel() < slot.unitInstance.TargetLevel )
+								if( slot.unitInstance.level < slot.unitInstance.unit_max_lv )
 								{
 									slot.ExpLink( serverInfo.ServerValue );
 								}
@@ -1388,16 +1388,16 @@ public partial class BattleResult {
 				{
 					if ( slot.squadMemberType != BattleSquadSlot.MEMBER_TYPE.GUEST )
 					{	
-						int prev = slot.unitInstance.unitBasicInstance.GetLevel();
+						int prev = slot.unitInstance.level;
 						if ( slot.IsFound == true )
 						{
-							int expReward = slot.unitInstance.UpdateExp( _expReward );
+							int expReward = slot.unitInstance.AddExp( _expReward );
 						}
 						else
 						{
-							int expReward = slot.unitInstance.UpdateExp( _expReward / 2 );
+							int expReward = slot.unitInstance.AddExp( _expReward / 2 );
 						}
-	                    if ( prev != slot.unitInstance.unitBasicInstance.GetLevel() )
+	                    if ( prev != slot.unitInstance.level )
 	                        levelUp = true;
 					}
 				}
@@ -1457,7 +1457,7 @@ public partial class BattleResult {
 		{
 			for ( int i = 0; i < _itemCount; i++ )
 			{
-				if ( _itemList[i].DropType == BattleLoot.DROP_TYPE.GOLD )
+				if ( _itemList[i].DropType == BattleLoot.DROP_TYPE.DT_COIN )
 				{
 					_itemList[i].Value += amount;
 					return true;
@@ -1520,7 +1520,7 @@ public partial class BattleResult {
 		public void AddItem( long id, int value, BattleLoot.DROP_TYPE dropType, int count = 1 )
 		{
 			int index = 0;
-			if ( dropType == BattleLoot.DROP_TYPE.GOLD )
+			if ( dropType == BattleLoot.DROP_TYPE.DT_COIN )
 			{
 				if ( AddGold( value ) )
 				{
@@ -1562,7 +1562,7 @@ public partial class BattleResult {
 			int total = 0;
 			for ( int i = 0; i < _itemList.Length; i++ )
 			{
-				if ( _itemList[i] != null && _itemList[i].Value != 0 && _itemList[i].DropType == BattleLoot.DROP_TYPE.GOLD )
+				if ( _itemList[i] != null && _itemList[i].Value != 0 && _itemList[i].DropType == BattleLoot.DROP_TYPE.DT_COIN )
 				{
 					total += _itemList[i].Value;
 				}
@@ -1651,7 +1651,7 @@ public partial class BattleResult {
 			{
 				GameObject item = (GameObject)UnityEngine.Object.Instantiate( Game.contents.Load( "Prefabs/RewardItem", typeof( GameObject ) ) );
 				SetupItem( item );
-				GameObject icon = CreateIcon( TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BATTLE_RESULT, 132f );
+				GameObject icon = CreateIcon( TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_MEDIUM, 132f );
 				AttachIcon( icon, item );
 				return item;
 			}
@@ -1660,7 +1660,7 @@ public partial class BattleResult {
 			{
 				GameObject item = (GameObject)UnityEngine.Object.Instantiate( Game.contents.Load( "Prefabs/RewardItemForEquipJewel", typeof( GameObject ) ) );
 				SetupItem( item );
-				GameObject icon = CreateIcon( TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BATTLE_RESULT_BONUS, 150f );
+				GameObject icon = CreateIcon( TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_MEDIUM, 150f );
 				AttachIcon( icon, item );
 				return item;
 			}
@@ -1686,7 +1686,7 @@ public partial class BattleResult {
 				int id = 0;
 				switch ( DropType )
 				{
-				case BattleLoot.DROP_TYPE.GOLD:
+				case BattleLoot.DROP_TYPE.DT_COIN:
 				case BattleLoot.DROP_TYPE.SPECIAL_KEY_FRAGMENT:
 				case BattleLoot.DROP_TYPE.RUBY:
 					amount = Value;
@@ -1697,13 +1697,13 @@ public partial class BattleResult {
 					amount = Count;
 					frame.SetActive( true );
 					break;
-				case BattleLoot.DROP_TYPE.UNIT:
-				case BattleLoot.DROP_TYPE.EQUIPMENT:
+				case BattleLoot.DROP_TYPE.DT_CHARACTER:
+				case BattleLoot.DROP_TYPE.DT_EQUIPMENT:
 					amount = 1;
 					id = Value;
 					frame.SetActive( false );
 					break;
-				case BattleLoot.DROP_TYPE.JEWEL:
+				case BattleLoot.DROP_TYPE.DT_JEWEL:
 				case BattleLoot.DROP_TYPE.TICKET:
 				case BattleLoot.DROP_TYPE.ARTIFACT:
 				case BattleLoot.DROP_TYPE.RELIC:
@@ -1716,7 +1716,7 @@ public partial class BattleResult {
 				// The count text is shown only when more than one is dropped.
 				if ( amount > 1 )
 				{
-					countText.Text = TWGoodsTypeInstance.GetStringForUI( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.PLUS__NON_LOCALIZE, amount, (int)BattleLoot.ToGoodsType( DropType ), id );
+					countText.Text = TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_ADDITION_AMOUNT, amount, (int)BattleLoot.ConvertLootType2TwGoodsType( DropType ), id );
 				}
 				else
 				{
@@ -1737,7 +1737,7 @@ public partial class BattleResult {
 				case BattleLoot.DROP_TYPE.RUBY:
 					icon = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.RUBY, sizeType, 0, 0f, 0f, false );
 					break;
-				case BattleLoot.DROP_TYPE.GOLD:
+				case BattleLoot.DROP_TYPE.DT_COIN:
 					icon = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.GOLD, sizeType, 0, 0f, 0f, false );
 					break;
 				case BattleLoot.DROP_TYPE.SPECIAL_KEY_FRAGMENT:
@@ -1749,7 +1749,7 @@ public partial class BattleResult {
 				case BattleLoot.DROP_TYPE.BATTLE_POINT:
 					icon = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.BATTLE_POINT, sizeType, 0, 0f, 0f, false );
 					break;
-				case BattleLoot.DROP_TYPE.UNIT:
+				case BattleLoot.DROP_TYPE.DT_CHARACTER:
 					TWUnitInstance unit = UnitManager.GetUnit( Id );
 					GameObject unitGO = new GameObject( "sprite" );
 					UnitIcon unitIcon = unitGO.AddComponent<UnitIcon>();
@@ -1759,7 +1759,7 @@ public partial class BattleResult {
 					unitIcon.SetLayer( Game.battleUILayer );
 					icon = unitGO;
 					break;
-				case BattleLoot.DROP_TYPE.EQUIPMENT:
+				case BattleLoot.DROP_TYPE.DT_EQUIPMENT:
 					TWEquipmentInstance equipment = Game.equipmentInstanceDic[Id];
 					GameObject equipmentGO = new GameObject( "sprite" );
 					ItemIcon equipmentIcon = equipmentGO.AddComponent<ItemIcon>();
@@ -1769,7 +1769,7 @@ public partial class BattleResult {
 					equipmentIcon.SetLayer( Game.battleUILayer );
 					icon = equipmentGO;
 					break;
-				case BattleLoot.DROP_TYPE.JEWEL:
+				case BattleLoot.DROP_TYPE.DT_JEWEL:
 					TWJewelInstance jewel = Game.jewelInstanceDic[Id];
 					GameObject jewelGO = new GameObject( "sprite" );
 					ItemIcon jewelIcon = jewelGO.AddComponent<ItemIcon>();
@@ -1855,5 +1855,46 @@ public partial class BattleResult {
 		public const float ITEM_ICON_SIZE = 132f;
 		public const float ITEM_BONUS_ICON_SIZE = 150f;
 		public const float ITEM_BONUS_ICON_PADDING = 20f;
+	}
+	/// <summary>
+	/// Moves the result animation on; the timed states count from this moment.
+	/// </summary>
+	private void _ChangeAniState( RESULT_ANI_STATE state )
+	{
+		_resultAniState = state;
+		_startTime = Time.time;
+	}
+
+	private static void ClearChildren( GameObject parent )
+	{
+		// The anchor child stays, emptied: the item rows are laid out under it.
+		for ( int i = parent.transform.childCount - 1; i >= 0; i-- )
+		{
+			Transform child = parent.transform.GetChild( i );
+			if ( child.name == "anchor" )
+			{
+				ClearChildren( child.gameObject );
+			}
+			else
+			{
+				UnityEngine.Object.Destroy( child.gameObject );
+			}
+		}
+	}
+
+	private void SetDestinationForNormalDungeon()
+	{
+		_battleResultChild = Battle.Instance.m_BattleBundle.BattleObject;
+		_battleResultUi = _battleResultChild.transform.Find( "BattleHUD/Normal/BattleResult" ).gameObject;
+		SetStageClearState();
+		SetRewardItems();
+	}
+
+	private void SetDestinationForSecretDungeon()
+	{
+		_battleResultChild = Battle.Instance.m_BattleBundle.BattleObject;
+		_battleResultUi = _battleResultChild.transform.Find( "BattleHUD/Secret/BattleResult" ).gameObject;
+		SetStageClearState();
+		SetRewardItemsWithNotify();
 	}
 } // BattleResult

@@ -30,7 +30,7 @@ public sealed class BattleSkillGuide
         int count = 0;
         // Only locked slots count, and SetActiveCasting walks them in the same order, so arrow i
         // belongs to the i-th locked slot.
-        foreach (BattleSquadSlot slot in squad.m_Slot)
+        foreach (BattleSquadSlot slot in squad.squadSlots)
         {
             if (!slot.isLock)
                 continue;
@@ -241,7 +241,7 @@ public sealed class BattleSkillGuide
         int nIndex = 0;
         bool modified = false;
 
-        foreach (var squadslot in squad.m_Slot)
+        foreach (var squadslot in squad.squadSlots)
         {
             if (!squadslot.isLock)
                 continue;

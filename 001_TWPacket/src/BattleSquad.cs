@@ -24,6 +24,9 @@ public class BattleSquad
     {
         BATTLE,     // バトルで使用するキャラクター.
         HELPER,     // コレクションビューのヘルパーキャラクター.
+        ENEMY,      // 敵側のログ.
+        SELF,       // 自分自身にかかるログ (継続バフ).
+        FORCE,      // 強制行動のログ (カメラ演出なし).
     }
 
     // ブロック単位のチームの種類を表す型.
@@ -31,6 +34,9 @@ public class BattleSquad
     {
         HERO,   // 味方.
         ENEMY,  // 敵.
+        BARRELS,    // 樽などの設置物.
+        BORNIN,     // 戦闘中に生まれたもの.
+        FLAG,       // 旗.
     }
 
     // ユニットのサイズを表す型.
@@ -363,9 +369,9 @@ public class BattleSquad
                     SkillPreviewPopupState prevPopState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
 
                     if (this.teamType == TYPE.HERO)
-                        this.squad[i] = prevPopState.Popup.transform.Find("Popup/Battle/HeroCamp/" + (i + 1).ToString()).gameObject;
+                        this.squad[i] = prevPopState.UiPopup.transform.Find("Popup/Battle/HeroCamp/" + (i + 1).ToString()).gameObject;
                     else
-                        this.squad[i] = prevPopState.Popup.transform.Find("Popup/Battle/EnemyCamp/" + (i + 1).ToString()).gameObject;
+                        this.squad[i] = prevPopState.UiPopup.transform.Find("Popup/Battle/EnemyCamp/" + (i + 1).ToString()).gameObject;
                     break;
             }
         }
@@ -402,13 +408,13 @@ public class BattleSquad
         // turn.
         TeamBuffControl.ResetBuff(teamBuff);
 
-        foreach (PartySlot member in party.memberSlots)
+        foreach (PartySlot member in party.party_slot_list)
         {
             // Party slot order maps directly onto squad positions. More than MAX_UNIT_COUNT member
             // slots would run past the array.
             BattleSquadSlot slot = squadSlots[count];
             slot.InitLocal();
-            slot.unitInstanceId = member.unitInstanceId;
+            slot.unitInstanceId = member.uuid;
 
             // Checked after unitInstanceId is assigned, because occupancy depends on the id just
             // set. Empty party slots stay cleared but still use up a position.
@@ -417,7 +423,7 @@ public class BattleSquad
                 TWUnitInstance unitData = Battle.GetUnitInstance(slot.unitInstanceId);
                 slot.rsc_id = unitData.rsc_id;
                 slot.unitSizeType = UNIT_SIZE_TYPE.M;
-                slot.unitClassType.Setup(unitData.unitClass.GetClassType());
+                slot.unitClassType = unitData.rsc_master.class_type;
 
                 // The leader is matched by instance id, so exactly the one slot holding
                 // party.leaderUnitInstanceId gets LEADER.
@@ -479,11 +485,11 @@ public class BattleSquad
             // or above MAX_UNIT_COUNT throws.
             BattleSquadSlot slot = squadSlots[member.pos - 1];
             slot.unitInstanceId = member.id;
-            slot.rsc_id = member.unitInstance.unitData.__n084fed08b978af4d7d196a74;
+            slot.rsc_id = member.unitInstance.rsc_master.__n084fed08b978af4d7d196a74;
             // unitSize must be 1 (M) or 2 (L). Other values cast through without a check.
             slot.unitSizeType = (UNIT_SIZE_TYPE)(member.size);
 
-            slot.unitClassType.Setup(member.unitInstance.unitClass.GetClassType());
+            slot.unitClassType = member.unitInstance.rsc_master.class_type;
 
             slot.UpdateMaster();
 
@@ -492,13 +498,13 @@ public class BattleSquad
             TWUnitInstance ref_data = member.unitInstance;
             // Enemy maximum and displayed HP both start from the unit's total hp before
             // SetupParameter runs.
-            slot.unitHealthMaximum.Setup(ref_data.parameter.total.hp);
+            slot.unitHealthMaximum = ref_data.parameter.total.hp;
             slot.displayHealthPoint = ref_data.parameter.total.hp;
             slot.statusAilmentTypeTimelimit = 0;
 
             // contributionPoint becomes unitPurposeType. GetSquadCardCurtain later looks for a
             // value above 0.
-            slot.unitPurposeType.Setup(member.contributionPoint);
+            slot.unitPurposeType = member.contributionPoint;
             slot.SetupParameter();
             slot.SetupSkill();
             slot.SetupView();
@@ -552,7 +558,7 @@ public class BattleSquad
 
             foreach (BattleSquadSlot possible in squadSlots)
             {
-                if (possible.battleHealthPoint != possible.unitHealthMaximum.GetValue())
+                if (possible.battleHealthPoint != possible.unitHealthMaximum)
                     return false;
             }
             return true;
@@ -853,7 +859,7 @@ public class BattleSquad
 
             if (bsuiinfo.effectFont != null)
             {
-                UnityEngine.GameObject hold = member.GetHoldPosition();
+                UnityEngine.GameObject hold = member.GetSlotObject();
                 // Built from the hold position with y set to 0, so the effect text follows the
                 // unit's ground point. EffectFontFixedY then lifts it.
                 UnityEngine.Vector3 hold_screen = worldCamera.WorldToScreenPoint(new UnityEngine.Vector3(hold.transform.position.x, 0f, hold.transform.position.z));
@@ -955,7 +961,7 @@ public class BattleSquad
                 TPOCharAnimation anim = member.unitActor.GetCA();
                 if (member.unitInstance != null)
                 {
-                    if (member.unitInstance.unitData.__n4bf5122f344554c53bde2ebb == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
+                    if (member.unitInstance.purposeType == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
                     {
                         if (member.IsSquadSelfAlive == true)
                         {
@@ -1209,7 +1215,7 @@ public class BattleSquad
                 {
                     continue;
                 }
-                if (squadslot.unitPurposeType.GetValue() > 0)
+                if (squadslot.unitPurposeType > 0)
                 {
                     return squadslot;
                 }
@@ -1252,7 +1258,7 @@ public class BattleSquad
 
                     squadslot.unitFrame.UpdateSummoning();
                     // The skill count is read once at loop start, into skill_index.
-                    for (int skill_index = squadslot.unitInstance.ActiveSkillCount, down = 0; down < skill_index; ++down)
+                    for (int skill_index = squadslot.unitInstance.active_skill_num, down = 0; down < skill_index; ++down)
                     {
                         SkillCoolTime skill_elements = squadslot.GetSkillAlive(down);
                         GarsaTo.ActiveSkill target_skill_core = squadslot.unitInstance.GetActiveSkill(down);
@@ -1495,7 +1501,7 @@ public class BattleSquad
                 {
                     continue;
                 }
-                if (squadslot.unitInstance.unitData.__n4bf5122f344554c53bde2ebb == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
+                if (squadslot.unitInstance.purposeType == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
                 {
                     ++buff;
                 }
@@ -1523,8 +1529,8 @@ public class BattleSquad
             // Flat option value plus attack times the rate option as a percentage, rounded down.
             // Example: 20 + floor(150 * 10 / 100) = 35. The penetration value on the next line is
             // worked out the same way.
-            float stack_reservation = unitData.GetStackOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.STACK_DAMAGE) + UnityEngine.Mathf.FloorToInt(unitData.parameter.basic.attack * unitData.GetStackOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.STACK_DAMAGE_RATE) / 100f);
-            float penetration_reservation = unitData.GetPenetrationOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.STACK_DAMAGE) + UnityEngine.Mathf.FloorToInt(unitData.parameter.basic.attack * unitData.GetPenetrationOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.STACK_DAMAGE_RATE) / 100f);
+            float stack_reservation = unitData.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.STACK_DAMAGE) + UnityEngine.Mathf.FloorToInt(unitData.parameter.basic.attack * unitData.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.STACK_DAMAGE_RATE) / 100f);
+            float penetration_reservation = unitData.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.STACK_DAMAGE) + UnityEngine.Mathf.FloorToInt(unitData.parameter.basic.attack * unitData.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.STACK_DAMAGE_RATE) / 100f);
             // The float sum is truncated toward zero when cast to int.
             int stack_damage = (int)(stack_reservation + penetration_reservation);
             // Base stack damage is scaled by the correction rate and truncated, then added.
@@ -1533,7 +1539,7 @@ public class BattleSquad
 
             // Damage is applied only to a unit already below its maximum HP and only when the
             // total is positive. A unit at full HP takes no stack damage.
-            if (squadslot.battleHealthPoint < squadslot.unitHealthMaximum.GetValue() && stack_damage > 0)
+            if (squadslot.battleHealthPoint < squadslot.unitHealthMaximum && stack_damage > 0)
             {
                 if (squadslot.unitParameter.IsInvincible == true)
                 {
@@ -1568,10 +1574,10 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
-                if (ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.AI_SELF_TARGET) == true)
+                if (ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.AI_SELF_TARGET) == true)
                 {
                     SkillCoolTime skill_one = member.GetSkillAlive(down);
                     // is_available is compared with IsSquadAssignTimer, so false collects the
@@ -1602,15 +1608,15 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
                 //味方の人に回復スキルをわたす
                 if (
-                    ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_SUPER) == true ||
-                    ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_MODERATION) == true ||
-                    ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_NATURAL) == true
+                    ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_SUPER) == true ||
+                    ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_MODERATION) == true ||
+                    ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_NATURAL) == true
                     )
                 {
                     SkillCoolTime skill_one = member.GetSkillAlive(down);
@@ -1619,10 +1625,10 @@ public class BattleSquad
                         // cachedLog is static, so every squad shares one targetSquad.
                         // TargetingSetup refills it before each read, and the value must be used
                         // before the next call.
-                        TargetingPattern.TargetingSetup(member, ref cachedLog.targetSquad, core_element, core_element.__n4bf5122f344554c53bde2ebb);
-                        if (cachedLog.targetSquad.squad.Count > 0)
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        if (cachedLog.atk_targetset.m_dicTargetSquad.Count > 0)
                         {
-                            if (SkillAI._CheckAiInfoSetRange(cachedLog.targetSquad.squad.Count, cachedLog.targetSquad.unitOfTargetNumber) == true)
+                            if (SkillAI._CheckAiInfoSetRange(cachedLog.atk_targetset.m_dicTargetSquad.Count, cachedLog.atk_targetset.target_count) == true)
                             {
                                 SkillAIInfo skill_status = SkillAI.SkillAiInfo_Get();
                                 skill_status.SkillAiInfoSetElements(member, down);
@@ -1649,7 +1655,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
@@ -1658,13 +1664,13 @@ public class BattleSquad
                     SkillCoolTime skill_one = member.GetSkillAlive(down);
                     if (skill_one.IsSquadAssignTimer == is_available)
                     {
-                        TargetingPattern.TargetingSetup(member, ref cachedLog.targetSquad, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
 
                         int count = 0;
-                        foreach (System.Collections.Generic.KeyValuePair<long, BattleTargetSquad> pair in cachedLog.targetSquad.squad)
+                        foreach (System.Collections.Generic.KeyValuePair<long, BattleTargetSquad> pair in cachedLog.atk_targetset.m_dicTargetSquad)
                         {
                             BattleTargetSquad targetsquad = pair.Value;
-                            BattleSquadSlot one = targetsquad.GetSlot();
+                            BattleSquadSlot one = targetsquad.GetAttachSquadInfo();
                             // Only targets at or below half of total hp, rounded down, count
                             // toward the range check.
                             if (one.battleHealthPoint <= UnityEngine.Mathf.FloorToInt(one.unitInstance.parameter.total.hp * 0.5f))
@@ -1674,7 +1680,7 @@ public class BattleSquad
                         }
                         if (count > 0)
                         {
-                            if (SkillAI._CheckAiInfoSetRange(count, cachedLog.targetSquad.unitOfTargetNumber) == true)
+                            if (SkillAI._CheckAiInfoSetRange(count, cachedLog.atk_targetset.target_count) == true)
                             {
                                 SkillAIInfo skill_status = SkillAI.SkillAiInfo_Get();
                                 skill_status.SkillAiInfoSetElements(member, down);
@@ -1701,7 +1707,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
@@ -1710,10 +1716,10 @@ public class BattleSquad
                     SkillCoolTime skill_one = member.GetSkillAlive(down);
                     if (skill_one.IsSquadAssignTimer == is_available)
                     {
-                        TargetingPattern.TargetingSetup(member, ref cachedLog.targetSquad, core_element, core_element.__n4bf5122f344554c53bde2ebb);
-                        if (cachedLog.targetSquad.squad.Count > 0)
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        if (cachedLog.atk_targetset.m_dicTargetSquad.Count > 0)
                         {
-                            if (SkillAI._CheckAiInfoSetRange(cachedLog.targetSquad.squad.Count, cachedLog.targetSquad.unitOfTargetNumber) == true)
+                            if (SkillAI._CheckAiInfoSetRange(cachedLog.atk_targetset.m_dicTargetSquad.Count, cachedLog.atk_targetset.target_count) == true)
                             {
                                 SkillAIInfo skill_status = SkillAI.SkillAiInfo_Get();
                                 skill_status.SkillAiInfoSetElements(member, down);
@@ -1740,7 +1746,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
@@ -1749,10 +1755,10 @@ public class BattleSquad
                     SkillCoolTime skill_one = member.GetSkillAlive(down);
                     if (skill_one.IsSquadAssignTimer == is_available)
                     {
-                        TargetingPattern.TargetingSetup(member, ref cachedLog.targetSquad, core_element, core_element.__n4bf5122f344554c53bde2ebb);
-                        if (cachedLog.targetSquad.squad.Count > 0)
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        if (cachedLog.atk_targetset.m_dicTargetSquad.Count > 0)
                         {
-                            if (SkillAI._CheckAiInfoSetRange(cachedLog.targetSquad.squad.Count, cachedLog.targetSquad.unitOfTargetNumber) == true)
+                            if (SkillAI._CheckAiInfoSetRange(cachedLog.atk_targetset.m_dicTargetSquad.Count, cachedLog.atk_targetset.target_count) == true)
                             {
                                 SkillAIInfo skill_status = SkillAI.SkillAiInfo_Get();
                                 skill_status.SkillAiInfoSetElements(member, down);
@@ -1779,7 +1785,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
@@ -1793,14 +1799,14 @@ public class BattleSquad
                         // four timers gives a check of (4, 6).
                         int count = 0;
                         int mysquad_count = 0;
-                        TargetingPattern.TargetingSetup(member, ref cachedLog.targetSquad, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
 
-                        foreach (System.Collections.Generic.KeyValuePair<long, BattleTargetSquad> pair in cachedLog.targetSquad.squad)
+                        foreach (System.Collections.Generic.KeyValuePair<long, BattleTargetSquad> pair in cachedLog.atk_targetset.m_dicTargetSquad)
                         {
                             BattleTargetSquad targetsquad = pair.Value;
-                            BattleSquadSlot one = targetsquad.GetSlot();
+                            BattleSquadSlot one = targetsquad.GetAttachSquadInfo();
 
-                            for (int i2 = one.unitInstance.ActiveSkillCount, down2 = 0; down2 < i2; ++down2)
+                            for (int i2 = one.unitInstance.active_skill_num, down2 = 0; down2 < i2; ++down2)
                             {
                                 SkillCoolTime skill_one2 = one.GetSkillAlive(down2);
                                 if (skill_one2.IsSquadAssignTimer == true)
@@ -1839,7 +1845,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
@@ -1850,14 +1856,14 @@ public class BattleSquad
                     {
                         int count = 0;
                         int mysquad_count = 0;
-                        TargetingPattern.TargetingSetup(member, ref cachedLog.targetSquad, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
 
-                        foreach (System.Collections.Generic.KeyValuePair<long, BattleTargetSquad> pair in cachedLog.targetSquad.squad)
+                        foreach (System.Collections.Generic.KeyValuePair<long, BattleTargetSquad> pair in cachedLog.atk_targetset.m_dicTargetSquad)
                         {
                             BattleTargetSquad targetsquad = pair.Value;
-                            BattleSquadSlot one = targetsquad.GetSlot();
+                            BattleSquadSlot one = targetsquad.GetAttachSquadInfo();
 
-                            for (int i2 = one.unitInstance.ActiveSkillCount, down2 = 0; down2 < i2; ++down2)
+                            for (int i2 = one.unitInstance.active_skill_num, down2 = 0; down2 < i2; ++down2)
                             {
                                 SkillCoolTime skill_one2 = one.GetSkillAlive(down2);
                                 // Here count holds skills whose IsSquadAssignOff is false, a
@@ -1897,7 +1903,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 GarsaTo.ActiveSkill core_element = member.unitInstance.GetActiveSkill(down);
 
@@ -1907,9 +1913,9 @@ public class BattleSquad
                 if (direct == false)
                 {
                     //味方サポート系のスキルは全面的に除外
-                    if (ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_SUPER) == true ||
-                        ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_MODERATION) == true ||
-                        ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_NATURAL) == true ||
+                    if (ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_SUPER) == true ||
+                        ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_MODERATION) == true ||
+                        ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_NATURAL) == true ||
 
                         ActiveSkillSys.IsActRecoverySquad(core_element) == true ||
                         ActiveSkillSys.IsActDefenseUpSquad(core_element) == true || //#1
@@ -1921,9 +1927,9 @@ public class BattleSquad
                     }
                 }
                 else if (
-                        ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_SUPER) == true ||
-                        ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_MODERATION) == true ||
-                        ActiveSkillSys.AffiliationPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_NATURAL) == true ||
+                        ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_SUPER) == true ||
+                        ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_MODERATION) == true ||
+                        ActiveSkillSys.HasPattern(core_element, SkillPatternInfo.ACTIVE_SKILL_PATTERN.SQUAD_SWEETS_NATURAL) == true ||
 
                         ActiveSkillSys.IsActRecoverySquad(core_element) == true ||
                         ActiveSkillSys.IsActCoolTimeDownSquad(core_element) == true
@@ -1935,9 +1941,9 @@ public class BattleSquad
                 SkillCoolTime skill_one = member.GetSkillAlive(down);
                 if (skill_one.IsSquadAssignTimer == is_available)
                 {
-                    TargetingPattern.TargetingSetup(member, ref cachedLog.targetSquad, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                    TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
                     // Needs only one target. No range check is made, unlike the other collectors.
-                    if (cachedLog.targetSquad.squad.Count > 0)
+                    if (cachedLog.atk_targetset.m_dicTargetSquad.Count > 0)
                     {
                         SkillAIInfo skill_status = SkillAI.SkillAiInfo_Get();
                         skill_status.SkillAiInfoSetElements(member, down);
@@ -1965,7 +1971,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 SkillCoolTime skill_one = member.GetSkillAlive(down);
                 if (skill_one.IsSquadAssignTimer == true)
@@ -1995,7 +2001,7 @@ public class BattleSquad
                 continue;
             }
 
-            for (int i = member.unitInstance.ActiveSkillCount, down = 0; down < i; ++down)
+            for (int i = member.unitInstance.active_skill_num, down = 0; down < i; ++down)
             {
                 SkillCoolTime skill_one = member.GetSkillAlive(down);
                 if (skill_one.IsSquadAssignTimer == true)
@@ -2123,10 +2129,24 @@ public class BattleSquad
             {
                 continue;
             }
-            if (member.unitInstance.unitData.__n4bf5122f344554c53bde2ebb == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
+            if (member.unitInstance.purposeType == GarsaTo.Unit.PurposeType.DRAGON_BOSS)
             {
                 member.InitLocal();
             }
         }
+    }
+
+    // 戦闘不能になったキャラクターの数.
+    public int get_DiedUnitCount()
+    {
+        int count = 0;
+        foreach (BattleSquadSlot slot in squadSlots)
+        {
+            if (slot.IsDead)
+            {
+                ++count;
+            }
+        }
+        return count;
     }
 }

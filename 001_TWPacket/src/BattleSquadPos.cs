@@ -56,7 +56,7 @@ public class BattleSquadPos
         {
             // Only valid after Reset(squad, pos); in the reset state the squad is null and the
             // index is -1, so this throws.
-            return BattleSquad.battleSquadSlots[BattleSquadPosition];
+            return BattleSquad.squadSlots[BattleSquadPosition];
         }
     }
 

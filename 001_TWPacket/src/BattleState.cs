@@ -34,7 +34,7 @@ public class BattleState : GameStateObject
 
 	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
-		Battle.Instance.OnPauseBattle();
+		Battle.Instance.UpdateBattle();
 	}
 
 	public override void __n084fed08b978af4d7d196a74()

@@ -156,7 +156,7 @@ public class BattlestartState : BattlePrepareState
         // before the start request is sent.
         if (Game.partySet.qif.qib)
         {
-            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.Instance.CurrentStage.stageId });
             while (!friendResult.process_finished)
             {
                 yield return null;
@@ -171,7 +171,7 @@ public class BattlestartState : BattlePrepareState
             }
         }
 
-        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartNormal", new object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartNormal", new object[] { Battle.Instance.CurrentStage.stageId });
         while (!startResult.process_finished)
         {
             yield return null;
@@ -214,7 +214,7 @@ public class EquipmentBattleStartState : BattlePrepareState
     {
         if (Game.partySet.qif.qib)
         {
-            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 });
+            TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.Instance.CurrentStage.stageId });
             while (!friendResult.process_finished)
             {
                 yield return null;
@@ -237,7 +237,7 @@ public class EquipmentBattleStartState : BattlePrepareState
         }
 
         // Unlike a normal start, this sends CurrentEquipFloor and does not register an AP push.
-        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartEquipment", new object[] { Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5, Battle.Instance.CurrentEquipFloor });
+        TWNetResult startResult = TWNetwork.RequestPacket("TWReqBattleStartEquipment", new object[] { Battle.Instance.CurrentStage.stageId, Battle.Instance.CurrentEquipFloor });
         while (!startResult.process_finished)
         {
             yield return null;

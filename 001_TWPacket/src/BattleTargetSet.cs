@@ -22,6 +22,12 @@ public class BattleTargetSet
     GarsaTo.ActiveSkill m_usedActiveSkill = null;
     int m_attackOrderByBonusPotion = 0;
 
+    //타겟 수 (타겟팅 패턴이 센다)
+    public int target_count = 0;
+    public int target_count_add = 0;
+    //반복 공격이 스킬인가
+    public bool pzc = false;
+
     public BattleTargetSet() { }
 
     //사용안함
@@ -49,7 +55,7 @@ public class BattleTargetSet
         foreach(var srcPos in src.m_listPosition) {
             // Copies use Append2, so they are plain new objects and are not taken from
             // BattleSquadPos.s_pool.
-            Append2(srcPos.squad, srcPos.pos);
+            Append2(srcPos.BattleSquad, srcPos.BattleSquadPosition);
         }
 
         foreach(var srcDmgInfo in src.m_dicTargetSquad) {
@@ -80,6 +86,18 @@ public class BattleTargetSet
         m_attackOrderByBonusPotion = 0;
     }
 
+    //반복 공격에 남은 타겟이 있는가
+    public bool pzg {
+        get { return m_dicTargetSquad.Count > 0; }
+    }
+
+    //타겟 목록만 초기화.
+    public void ClearTarget() {
+        m_dicTargetSquad.Clear();
+        target_count = 0;
+        target_count_add = 0;
+    }
+
     //데이타 초기화.
     public void FullReset() {
         //적방정보
@@ -94,6 +112,9 @@ public class BattleTargetSet
         m_nResultDamage = 0;
         m_usedActiveSkill = null;
         m_attackOrderByBonusPotion = 0;
+        target_count = 0;
+        target_count_add = 0;
+        pzc = false;
     }
 
     /// <summary>
@@ -156,7 +177,7 @@ public class BattleTargetSet
         get {
             foreach (var p in m_listPosition) {
                 if (p != null) {
-                    if (p.Squad.IsExistSquad) {
+                    if (p.BattleSquadSlot.IsExistSquad) {
                         return true;
                     }
                 }
@@ -194,8 +215,8 @@ public class BattleTargetSet
         get {
             foreach (var p in m_listPosition) {
                 if (p != null) {
-                    if (p.Squad.IsExistSquad) {
-                        if (p.Squad.Unit.UnitExpandData.Purpose == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
+                    if (p.BattleSquadSlot.IsExistSquad) {
+                        if (p.BattleSquadSlot.Unit.UnitExpandData.Purpose == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
                             return true;
                         }
                     }
@@ -258,8 +279,8 @@ public class BattleTargetSet
     /// Pooled entry; it returns with ClearPosition.
     /// </summary>
     public void Append(BattleSquad squad, int pos) {
-        BattleSquadPos p = BattleSquadPos.s_pool.NewObject();
-        p.Init(squad, pos);
+        BattleSquadPos p = BattleSquadPos.Pool.NewObject();
+        p.Reset(squad, pos);
         m_listPosition.Add(p);
     }
 
@@ -268,14 +289,14 @@ public class BattleTargetSet
     /// </summary>
     public void Append2(BattleSquad squad, int pos) {
         BattleSquadPos p = new BattleSquadPos();
-        p.Init(squad, pos);
+        p.Reset(squad, pos);
         m_listPosition.Add(p);
     }
 
     //Pool 리턴 
     public void ClearPosition() {
         m_listPosition.Clear();
-        BattleSquadPos.s_pool.PoolAllObject();
+        BattleSquadPos.Pool.PoolAllObject();
     }
 
 
@@ -285,7 +306,7 @@ public class BattleTargetSet
         // While the skill info popup is stacked, lookups resolve against the popup's squads
         // instead of the battle's.
         if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) == true) {
-            useType = BattleSquad.USE_TYPE.SKILL_PREVIEW;
+            useType = BattleSquad.USE_TYPE.HELPER;
         }
 
         BattleTargetSquad dmg = BattleTargetSquad.FromPool(useType);
@@ -301,7 +322,7 @@ public class BattleTargetSet
         BattleSquad.USE_TYPE useType = BattleSquad.USE_TYPE.BATTLE;
 
         if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) == true) {
-            useType = BattleSquad.USE_TYPE.SKILL_PREVIEW;
+            useType = BattleSquad.USE_TYPE.HELPER;
         }
 
         // The clone is built with new rather than FromPool.

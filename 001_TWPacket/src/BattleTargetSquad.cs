@@ -111,7 +111,7 @@ public class BattleTargetSquad
             case global::BattleSquad.USE_TYPE.BATTLE:
                 slot = GetAttachSquadInfoBattleMode();
                 break;
-            case global::BattleSquad.USE_TYPE.SKILL_PREVIEW:
+            case global::BattleSquad.USE_TYPE.HELPER:
                 slot = GetAttachSquadInfoSkillPreviewMode();
                 break;
         }
@@ -129,7 +129,7 @@ public class BattleTargetSquad
             case global::BattleSquad.USE_TYPE.BATTLE:
                 index = GetAttachSquadIndexBattleMode();
                 break;
-            case global::BattleSquad.USE_TYPE.SKILL_PREVIEW:
+            case global::BattleSquad.USE_TYPE.HELPER:
                 index = GetAttachSquadIndexSkillPreviewMode();
                 break;
         }
@@ -143,7 +143,7 @@ public class BattleTargetSquad
         int result = 0;
 
         if (GetBarrelsSquadType == global::BattleSquad.TYPE.BARRELS) {
-            result = Battle.Instance.enemySquad.GetIndex(m_nTargetSquadSeq);
+            result = Battle.Instance.enemySquad.GetIndexSquadSlot(m_nTargetSquadSeq);
 
             if (result <= -1) {
                 throw new System.Exception();
@@ -151,7 +151,7 @@ public class BattleTargetSquad
             
         }
         else {
-            result = Battle.Instance.heroSquad.GetIndex(m_nTargetSquadSeq);
+            result = Battle.Instance.heroSquad.GetIndexSquadSlot(m_nTargetSquadSeq);
 
             if (result <= -1) {
                 throw new System.Exception();
@@ -192,21 +192,21 @@ public class BattleTargetSquad
         BattleSquadSlot squad = null;
 
         if (GetBarrelsSquadType == global::BattleSquad.TYPE.BARRELS) {
-            int index = Battle.Instance.enemySquad.GetIndex(m_nTargetSquadSeq);
+            int index = Battle.Instance.enemySquad.GetIndexSquadSlot(m_nTargetSquadSeq);
 
             if (index > -1) {
 
-                squad = Battle.Instance.enemySquad.arrayBattleSquadSlot[index];
+                squad = Battle.Instance.enemySquad.squadSlots[index];
             }
             else {
                 return null; 
             }
         }
         else {
-            int index = Battle.Instance.heroSquad.GetIndex(m_nTargetSquadSeq);
+            int index = Battle.Instance.heroSquad.GetIndexSquadSlot(m_nTargetSquadSeq);
 
             if (index > -1) {
-                squad = Battle.Instance.heroSquad.arrayBattleSquadSlot[index];
+                squad = Battle.Instance.heroSquad.squadSlots[index];
             }
             else
             {

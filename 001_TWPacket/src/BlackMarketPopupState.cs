@@ -81,7 +81,7 @@ public class BlackMarketPopupState : PopupState
 		this.contents.transform.FindChild("BubblePlacement").gameObject.SetActive(true);
 		UIButton component = this.contents.transform.FindChild("BlackMarketListPlacement/GoodsList/00CloseButton").gameObject.GetComponent<UIButton>();
 		GameUI.SetMethodUIControls(component, "CloseBlackMarketButton");
-		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/GemStone/GemStone_NumberText", TWGoodsTypeInstance.GetItemLabel(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.WITH_TYPE_ICON, (float)GeneralData.GetGeneralData().blackMarketInfo.reset_cost_amount, 0, 0));
+		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/GemStone/GemStone_NumberText", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)GeneralData.GetGeneralData().blackMarketInfo.reset_cost_amount, 0, 0));
 		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/Text_Reset", "Common_Refresh", new object[0]);
 		UIButton uIButton = null;
 		uIButton = this.contents.transform.FindChild("BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button").GetComponent<UIButton>();
@@ -222,7 +222,7 @@ public class BlackMarketPopupState : PopupState
 		}
 		else
 		{
-			RefreshRequestPopupState.OpenMarketRefreshConfirmPopup(GarsaTo.TWGoodsType.Type.MAGIC_STONE, reset_cost_amount, delegate
+			RefreshRequestPopupState.ShowRefreshRequestPopup(GarsaTo.TWGoodsType.Type.MAGIC_STONE, reset_cost_amount, delegate
 			{
 				this.SendStartMarket();
 			});

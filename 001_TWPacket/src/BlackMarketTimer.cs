@@ -39,10 +39,10 @@ public sealed class BlackMarketTimer : MonoBehaviour
 			// The mark is raised only once the player reaches the black market tutorial start
 			// level.
 			if (UserStat.MyStat.Level >= TutorialManager.GetStartLevel(TutorialManager.TutorialType.BlackMarket))
-				VillageNotificationMarkCenter.Instance.SetNotificationByCondition(VillageNotificationMarkCenter.NotificationType.BlackMarket, 1);
+				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.BlackMarket, 1);
 		}
 		else
-			VillageNotificationMarkCenter.Instance.SetNotificationByCondition(VillageNotificationMarkCenter.NotificationType.BlackMarket, 0);
+			VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.BlackMarket, 0);
 		
 		// Invoked by method name, so renaming the method stops the countdown without an error. The
 		// first tick runs at once, then every second.

@@ -129,7 +129,7 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 			case TWGoodsType.Type.UNIT:
 				if (m_ItemInfo.unit != null)
 				{
-					name = m_ItemInfo.unit.rsc_data.name;
+					name = m_ItemInfo.unit.rsc_master.name;
 					rsc_id = m_ItemInfo.unit.rsc_id;
 				}
 				else
@@ -188,9 +188,9 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 
             m_title.Text = name;
             // Price line built from displayGold in the need-money format.
-            m_title_Sub.Text = TWGoodsTypeInstance.Get(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.DISPLAY_NEEDMONEY, (float)m_ItemInfo.displayGold, 0, 0);
+            m_title_Sub.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)m_ItemInfo.displayGold, 0, 0);
 
-			m_ItemSpriteObject = TWGoodsTypeInstance.Get(m_ItemInfo.goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.DISPLAY_MIDDLE, rsc_id, 0f, 0f, false);
+			m_ItemSpriteObject = TWGoodsTypeInstance.CreateGoodsIcon(m_ItemInfo.goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_MEDIUM, rsc_id, 0f, 0f, false);
 			GameObject sprite_for_ui = CreateSpriteForUI(m_ItemInfo.goodsType,m_ItemSpriteObject);
 			// Parented after setup, so the local position below is relative to Icon.
 			m_ItemSpriteObject.transform.parent = m_Icon;

@@ -20,7 +20,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 	public enum ITEM_LIST_TYPE
 	{
 		cpf = 0,
-		cpg = 1,
+		INFOR_SLOT = 1,
 		cph = 2,
 		cpi = 3,
 	}
@@ -41,7 +41,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 	{
 		Popup_Show(ITEM_LIST_TYPE.cpf);
 	}
-	public void TIM()
+	public void SetKeyTouchProcess()
 	{
 	}
 	/// <summary>
@@ -67,7 +67,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				else
 				{
-					Popup_Show( ITEM_LIST_TYPE.cpg );
+					Popup_Show( ITEM_LIST_TYPE.INFOR_SLOT );
 					SelectedNotice();
 				}
 			}
@@ -159,7 +159,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			{
 				m_ItemInfo.pzr,
 				m_selectedTabIndex
-			} ).kea = fun;
+			} ).callback_DealWithResp = fun;
 	}
 	/// <summary>
 	/// Acts only while one of the shop or PvP sub states is on top. Gold is checked before the
@@ -201,7 +201,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				{
 					// Socket goods need a free unit slot. When there is none, the player is
 					// offered the hero pub unit tab instead.
-					if( UnitManager.lwx() )
+					if( UnitManager.IsInventoryFull() )
 					{
 						GameUI.OpenMessageTwoButtonPopupWithTextID( "Common_Notice", "Common_NoSlot", "Common_No", "Common_Yes", new System.Action( GoToHeroPubUnitTab ), null );
 					}
@@ -223,8 +223,8 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 						{
 							Game.PopSubGameState( false );
 							CloseSubPopup();
-							HeroPubUIPopupState.hxn = 2;
-							HeroPubUIPopupState.hxo = 3;
+							HeroPubUIPopupState.defaultTabIdx = 2;
+							HeroPubUIPopupState.selectedTabNum = 3;
 							Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 						}
 							), null );
@@ -248,8 +248,8 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 						{
 							Game.PopSubGameState( false );
 							CloseSubPopup();
-							HeroPubUIPopupState.hxn = 2;
-							HeroPubUIPopupState.hxo = 3;
+							HeroPubUIPopupState.defaultTabIdx = 2;
+							HeroPubUIPopupState.selectedTabNum = 3;
 							Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 						}
 							), null );
@@ -444,7 +444,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		bool showSocketInfo = false;
 		switch( type )
 		{
-			case ITEM_LIST_TYPE.cpg:
+			case ITEM_LIST_TYPE.INFOR_SLOT:
 			{
 				showNotice = true;
 				UnSelectItemFlag();
@@ -484,7 +484,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.JEWEL )
 			{
-				JewelInfoPopupState.iau( m_ItemInfo.pzx, PopupState.PopupPosition.Right, new JewelInfoPopupState.CloseAction( CloseSubPopup ), new JewelInfoPopupState.CloseAction( OnBuy ) );
+				JewelInfoPopupState.Open( m_ItemInfo.pzx, PopupState.PopupPosition.Right, new JewelInfoPopupState.CloseAction( CloseSubPopup ), new JewelInfoPopupState.CloseAction( OnBuy ) );
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.MATERIAL )
 			{
@@ -501,7 +501,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		}
 		if( showSocketInfo )
 		{
-			UnitInfoPopupState.jhj( m_ItemInfo.unit, PopupState.PopupPosition.Right, false, new UnitInfoPopupState.CloseAction( CloseSubPopup ), new UnitInfoPopupState.CloseAction( OnBuy ) );
+			UnitInfoPopupState.ShowDisplay( m_ItemInfo.unit, PopupState.PopupPosition.Right, false, new UnitInfoPopupState.CloseAction( CloseSubPopup ), new UnitInfoPopupState.CloseAction( OnBuy ) );
 		}
 	}
 	/// <summary>
@@ -543,8 +543,8 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		{
 			Game.PopSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI, true );
 		}
-		HeroPubUIPopupState.hxn = 3;
-		HeroPubUIPopupState.hxo = 1;
+		HeroPubUIPopupState.defaultTabIdx = 3;
+		HeroPubUIPopupState.selectedTabNum = 1;
 		Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 	}
 }

@@ -28,7 +28,7 @@ public class BlackmarketProcess : AbstractTutorialProcess
 	{
 		switch (CurProcessNum) {
 		case 1:
-			TutorialOpenDisplayPopupState.Open(TutorialOpenDisplayPopupState.TutorialOpenType.RANDOM_SHOP, () => {
+			TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.ArrivedBlackMerchant, () => {
                 UpdateScripts();
                 // If another tutorial is playing after the notice, it continues here. Otherwise BP
                 // is spent only when the dungeon category is ACT.

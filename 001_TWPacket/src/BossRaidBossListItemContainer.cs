@@ -3,7 +3,7 @@ using System;
 
 using GarsaTo;
 
-using BossRaidInfo;
+using static BossRaidInfo;
 
 public class BossRaidBossListItemContainer : UIListItemContainer 
 {
@@ -185,7 +185,7 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 			break;
 		}
 		
-		TimeSpan ts = TimeSpan.FromSeconds( Util.GetAdjustedCurrentServerTimeInSeconds() + openTime);
+		TimeSpan ts = TimeSpan.FromSeconds( Util.GetCurrentDayRemainSec( TWNetwork.LocalServerTimeWithTimeZone ) + openTime);
 
 		// Whole days are folded into hours, so 1 day 2 h 3 m 4 s prints as 26:03:04.
 		txtTimer.Text = 

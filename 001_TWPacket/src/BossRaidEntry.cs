@@ -81,7 +81,7 @@ public class BossRaidItem
 		{
 			return PlayableState.cpv;
 		}
-		if( Game.bossRaid.qak == 6 )
+		if( Game.bossRaid.weekDay == 6 )
 		{
 			if( TWNetwork.LocalServerDateTimeWithTimeZone.DayOfWeek == DayOfWeek.Saturday )
 			{
@@ -141,13 +141,13 @@ public partial class BossRaidInfo
 {
 	public enum WEEK_INDEX
 	{
-		cqx = 0,
-		cqy = 1,
-		cqz = 2,
-		cra = 3,
-		crb = 4,
-		crc = 5,
-		crd = 6,
+		sunday = 0,
+		monday = 1,
+		tuesday = 2,
+		wednesday = 3,
+		thursday = 4,
+		friday = 5,
+		saturday = 6,
 	}
 
 	public enum PLAY_STATE
@@ -169,8 +169,8 @@ public partial class BossRaidInfo
 	public int cqg;
 	public int cqh;
 	private List< BossRaidItem > m_itemList = new List< BossRaidItem >();
-	public List< BossRaidUserInfo > cqk = new List< BossRaidUserInfo >();
-	public List< BossRaidUserInfo > cql = new List< BossRaidUserInfo >();
+	public List< BossRaidUserInfo > friendRankList = new List< BossRaidUserInfo >();
+	public List< BossRaidUserInfo > topRankList = new List< BossRaidUserInfo >();
 	public int qag
 	{
 		get
@@ -258,7 +258,7 @@ public partial class BossRaidInfo
 		return PLAY_STATE.cre;
 	}
 
-	public int qak
+	public int weekDay
 	{
 		get
 		{
@@ -283,7 +283,7 @@ public partial class BossRaidInfo
 		}
 	}
 
-	public long qam
+	public long remainTime
 	{
 		get
 		{
@@ -291,7 +291,7 @@ public partial class BossRaidInfo
 		}
 	}
 
-	public string qan
+	public string remainTimeString
 	{
 		get
 		{
@@ -303,7 +303,7 @@ public partial class BossRaidInfo
 		}
 	}
 
-	public BossRaidUserInfo qao
+	public BossRaidUserInfo myRankInfo
 	{
 		get
 		{
@@ -316,7 +316,7 @@ public partial class BossRaidInfo
 		}
 	}
 
-	public bool qap
+	public bool boolRankReward
 	{
 		get
 		{
@@ -328,7 +328,7 @@ public partial class BossRaidInfo
 		}
 	}
 
-	public int qaq
+	public int reward_type
 	{
 		get
 		{
@@ -340,7 +340,7 @@ public partial class BossRaidInfo
 		}
 	}
 
-	public int qar
+	public int reward_amount
 	{
 		get
 		{
@@ -352,7 +352,7 @@ public partial class BossRaidInfo
 		}
 	}
 
-	public BossRaidItem rge( int raidId )
+	public BossRaidItem GetRaidItem( int raidId )
 	{
 		for( int i = 0; i < m_itemList.Count; i++ )
 		{
@@ -368,9 +368,9 @@ public partial class BossRaidInfo
 	/// <summary>
 	/// Updates the entry for raidId or adds it, which keeps one entry per raid id.
 	/// </summary>
-	public void cqq( int raidId, int value1, int value2 )
+	public void UpdateBossInfo( int raidId, int value1, int value2 )
 	{
-		BossRaidItem bossRaidItem = this.rge( raidId );
+		BossRaidItem bossRaidItem = this.GetRaidItem( raidId );
 		if( bossRaidItem == null )
 		{
 			bossRaidItem = new BossRaidItem();
@@ -382,19 +382,19 @@ public partial class BossRaidInfo
 	}
 
 	/// <summary>
-	/// Collects matches from cqk first, then from cql. A user present in both lists appears twice.
+	/// Collects matches from friendRankList first, then from topRankList. A user present in both lists appears twice.
 	/// </summary>
-	public BossRaidUserInfo[] cqq( long userId )
+	public BossRaidUserInfo[] GetBossRaidUserInfoListAll( long userId )
 	{
 		List< BossRaidUserInfo > list = new List< BossRaidUserInfo >();
-		foreach( BossRaidUserInfo userInfo in cqk )
+		foreach( BossRaidUserInfo userInfo in friendRankList )
 		{
 			if( userInfo.platformUid == userId )
 			{
 				list.Add( userInfo );
 			}
 		}
-		foreach( BossRaidUserInfo userInfo in cql )
+		foreach( BossRaidUserInfo userInfo in topRankList )
 		{
 			if( userInfo.platformUid == userId )
 			{

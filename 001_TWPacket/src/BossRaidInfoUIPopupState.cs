@@ -126,9 +126,9 @@ public partial class BossRaidInfoUIPopupState : PopupState
         // skipped, but the boss icon and description still use rsc_id.
         this.mUnitInstance = ScriptableObject.CreateInstance<TWUnitInstance>();
         this.mUnitInstance.rsc_id = itemContainer.id;
-        if (this.mUnitInstance.bdata != null)
+        if (this.mUnitInstance.rsc_master != null)
         {
-            this.mNameText.Text = this.mUnitInstance.bdata.__n4bf5122f344554c53bde2ebb;
+            this.mNameText.Text = this.mUnitInstance.rsc_master.__n4bf5122f344554c53bde2ebb;
             int equipSkillStorageCount = this.mUnitInstance.EquipSkillStorageCount;
             for (int i = 0; i < equipSkillStorageCount; i = i + 1)
             {
@@ -141,7 +141,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
             equipSkillStorageCount = this.mUnitInstance.AwakenSkillStorageCount;
             for (int i = 0; i < equipSkillStorageCount; i = i + 1)
             {
-                GarsaTo.AwakenedSkill eSkill = UnitSys.GetAwakenSkillByIndex(this.mUnitInstance.bdata, i);
+                GarsaTo.AwakenedSkill eSkill = UnitSys.GetAwakenSkillByIndex(this.mUnitInstance.rsc_master, i);
                 this.mAwakenSkillIcon[i].Clear();
                 this.mAwakenSkillIcon[i].SetSkill(eSkill);
                 this.mAwakenSkillIcon[i].SetSize(112f, 112f);
@@ -156,7 +156,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
             this.mUnitInst = null;
         }
         Transform parent = this.contents.transform.Find("01BossIcon");
-        this.mUnitInst = TWGoodsTypeInstance.GetItemObject(GarsaTo.TWGoodsType.Type.BOSS_RAID, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.MIDIUM_XL, this.mUnitInstance.rsc_id, 112f, 112f, false);
+        this.mUnitInst = TWGoodsTypeInstance.CreateGoodsIcon(GarsaTo.TWGoodsType.Type.BOSS_RAID, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, this.mUnitInstance.rsc_id, 112f, 112f, false);
         this.mUnitInst.transform.parent = parent;
         this.mUnitInst.transform.localPosition = new Vector3(0f, 0f, -1f);
         UnitIcon component = this.mUnitInst.GetComponent<UnitIcon>();

@@ -3,7 +3,6 @@ using System;
 
 using GarsaTo;
 
-using BossRaidInfo;
 
 public class BossRaidRankListItemContainer : UIListItemContainer 
 {
@@ -73,8 +72,8 @@ public class BossRaidRankListItemContainer : UIListItemContainer
 		goVillageBtn.Data = targetInfo;
 		goVillageBtn.SetInputDelegate(OnGoVillageButton);
 		
-		txtID.Text = targetInfo.playerName;
-		txtPoint.Text = LocalizedText.GetText("Common_ScoreFormat", targetInfo.highScore);
+		txtID.Text = targetInfo.userNick;
+		txtPoint.Text = LocalizedText.GetText("Common_ScoreFormat", targetInfo.score);
 		
 		// Every badge and the rank text are reset before one is picked, so a reused row drops the
 		// previous rank's display.

@@ -30,7 +30,7 @@ public class BossRaidRewardPopupState : PopupState
 	{
 		var t = this.contents.transform.Find("RewardFrame/Icon").gameObject;
 		var type = (GarsaTo.TWGoodsType.Type)Game.bossRaid.reward_type;
-		this.reward_unit_icon = TWGoodsTypeInstance.GetItemObject(type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.MIDIUM_L, 0, 0, 0, false);
+		this.reward_unit_icon = TWGoodsTypeInstance.CreateGoodsIcon(type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE, 0, 0, 0, false);
 		this.reward_unit_icon.layer = Game.modelessLayer;
 		this.reward_unit_icon.transform.parent = t.transform;
 		this.reward_unit_icon.transform.localScale = Vector3.one;

@@ -29,7 +29,7 @@ public class BossraidProcess : AbstractTutorialProcess
 		switch (CurProcessNum) {
 		case 1:
 			// BP is spent and the world boss info popup opens only after the notice closes.
-			TutorialOpenDisplayPopupState.Open(TutorialOpenDisplayPopupState.TutorialOpenType.WORLDBOSS_SHOP, delegate {
+			TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.WORLDBOSS_SHOP, delegate {
                 UpdateScripts();
                 Battle.Instance.SpendBPAfterBattle();
 				Battle.Instance.OpenWorldBossInfoPopup();
@@ -57,7 +57,7 @@ public class BossraidProcess : AbstractTutorialProcess
 			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 			GameUI.Instance.ConditionDelayedAction(() => {
                 var worldMapPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
-                worldMapPopup.SelectWorldDungeon(UIDungeon.GetGameObject(DUNGEON_CATEGORY.WORLDBOSS, 0).GetComponent<UIWorldBossDungeon>());
+                worldMapPopup.SetFocusCenterScroll(UIDungeon.GetGameObject(DUNGEON_CATEGORY.WORLDBOSS, 0).GetComponent<UIWorldBossDungeon>());
                 GameUI.Instance.DelayedAction(() => {
                     DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(DUNGEON_CATEGORY.WORLDBOSS, 0).transform, 0, 0);
                     GameUI.Instance.TutorialUnlock();

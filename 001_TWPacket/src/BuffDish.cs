@@ -88,45 +88,45 @@ public partial class BuffDish
 		{
 			// If the mapped pattern is already on the list, the new buff is refused here, before
 			// Immune's duration comparison can run.
-			if (pattern != GarsaTo.Pattern.PATTERN.NONE && _bi.COLLECTION.PATTERN == pattern)
+			if (pattern != GarsaTo.Pattern.PATTERN.NONE && _bi.m_buff.PATTERN == pattern)
 			{
-				return _bi.COLLECTION.PATTERN;
+				return _bi.m_buff.PATTERN;
 			}
-			if (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SYA_STAT)
+			if (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SYA_STAT)
 			{
 				switch (buff.PATTERN)
 				{
 				case GarsaTo.Pattern.PATTERN.ATTACK_UP:
 				case GarsaTo.Pattern.PATTERN.DEFENSE_UP:
 				case GarsaTo.Pattern.PATTERN.SKILL_UP:
-					return _bi.COLLECTION.PATTERN;
+					return _bi.m_buff.PATTERN;
 				}
 			}
-			if (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SONG_STAT)
+			if (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SONG_STAT)
 			{
 				switch (buff.PATTERN)
 				{
 				case GarsaTo.Pattern.PATTERN.ATTACK_DOWN:
 				case GarsaTo.Pattern.PATTERN.SLOW:
 				case GarsaTo.Pattern.PATTERN.SKILL_DOWN:
-					return _bi.COLLECTION.PATTERN;
+					return _bi.m_buff.PATTERN;
 				}
 			}
-			if (patternType == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND && (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SYA || _bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_IMO))
+			if (patternType == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND && (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SYA || _bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_IMO))
 			{
-				return _bi.COLLECTION.PATTERN;
+				return _bi.m_buff.PATTERN;
 			}
-			if (patternType == GarsaTo.Pattern.PATTERN_TYPE.CHARM && _bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_MERI)
+			if (patternType == GarsaTo.Pattern.PATTERN_TYPE.CHARM && _bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_MERI)
 			{
-				return _bi.COLLECTION.PATTERN;
+				return _bi.m_buff.PATTERN;
 			}
-			if (patternType == GarsaTo.Pattern.PATTERN_TYPE.SONG && (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SONG || _bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_IMO))
+			if (patternType == GarsaTo.Pattern.PATTERN_TYPE.SONG && (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SONG || _bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_IMO))
 			{
-				return _bi.COLLECTION.PATTERN;
+				return _bi.m_buff.PATTERN;
 			}
-			if (buff.type == GarsaTo.Buff.BUFF_TYPE.DEBUFF && _bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_PLATE)
+			if (buff.type == GarsaTo.Buff.BUFF_TYPE.DEBUFF && _bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_PLATE)
 			{
-				return _bi.COLLECTION.PATTERN;
+				return _bi.m_buff.PATTERN;
 			}
 		}
 		return GarsaTo.Pattern.PATTERN.NONE;
@@ -138,7 +138,7 @@ public partial class BuffDish
 		{
 			foreach (BuffInstance _bi in list)
 			{
-				if (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.TITAN_GUARD)
+				if (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.TITAN_GUARD)
 				{
 					return true;
 				}
@@ -155,7 +155,7 @@ public partial class BuffDish
 	private bool CheckDissipate(ref BuffInstance _bi)
 	{
 		float num = 0f;
-		GarsaTo.Pattern.PATTERN_TYPE _pType = BuffSys.GetPattern(_bi.COLLECTION).type;
+		GarsaTo.Pattern.PATTERN_TYPE _pType = BuffSys.GetPattern(_bi.m_buff).type;
 		if (PatternSys.IsAttackBuff(_pType))
 		{
 			float num2 = bss.squadBattler.futureSquadStatus.awakenedSkillEffect.dissipateAttackBuff;
@@ -183,7 +183,7 @@ public partial class BuffDish
 			}
 			num += num4;
 		}
-		if (_bi.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
+		if (_bi.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
 		{
 			float num5 = bss.squadBattler.futureSquadStatus.awakenedSkillEffect.dissipateBonusBuff;
 			if (num5 > 0f)
@@ -201,7 +201,7 @@ public partial class BuffDish
 		{
 			foreach (BuffInstance _bi in list)
 			{
-				if (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SONG)
+				if (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.IMMUNE_SONG)
 				{
 					return true;
 				}
@@ -319,12 +319,12 @@ public partial class BuffDish
 	public bool Immune(ref BuffInstance _bf)
 	{
 		bool result = false;
-		GarsaTo.Pattern.PATTERN pattern = _bf.COLLECTION.PATTERN;
+		GarsaTo.Pattern.PATTERN pattern = _bf.m_buff.PATTERN;
 		for (int num = list.Count - 1; num >= 0; num--)
 		{
-			if (list[num].COLLECTION.PATTERN == pattern)
+			if (list[num].m_buff.PATTERN == pattern)
 			{
-				if (list[num].duration.left <= _bf.duration.left)
+				if (list[num].m_duration.left <= _bf.m_duration.left)
 				{
 					RemoveBuff(list[num]);
 					result = false;
@@ -356,7 +356,7 @@ public partial class BuffDish
 		for (int num2 = list.Count - 1; num2 >= 0; num2--)
 		{
 			BuffInstance buffInstance = list[num2];
-			GarsaTo.Pattern.PATTERN pattern = buffInstance.COLLECTION.PATTERN;
+			GarsaTo.Pattern.PATTERN pattern = buffInstance.m_buff.PATTERN;
 			if (pattern == GarsaTo.Pattern.PATTERN.BURN)
 			{
 				RemoveBuff(buffInstance);
@@ -376,7 +376,7 @@ public partial class BuffDish
 		for (int num2 = list.Count - 1; num2 >= 0; num2--)
 		{
 			BuffInstance _bi = list[num2];
-			if (BuffSys.GetPattern(_bi.COLLECTION).type == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND)
+			if (BuffSys.GetPattern(_bi.m_buff).type == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND)
 			{
 				RemoveBuff(_bi);
 				num++;
@@ -405,7 +405,7 @@ public partial class BuffDish
 		for (int num2 = list.Count - 1; num2 >= 0; num2--)
 		{
 			BuffInstance buffInstance = list[num2];
-			if (buffInstance.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
+			if (buffInstance.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
 			{
 				RemoveBuff(buffInstance);
 				num++;
@@ -433,7 +433,7 @@ public partial class BuffDish
 		for (int num2 = list.Count - 1; num2 >= 0; num2--)
 		{
 			BuffInstance _bi = list[num2];
-			if (_bi.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
+			if (_bi.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
 			{
 				RemoveBuff(_bi);
 				num++;
@@ -457,7 +457,7 @@ public partial class BuffDish
 		for (int num2 = list.Count - 1; num2 >= 0; num2--)
 		{
 			BuffInstance _bi = list[num2];
-			if (_bi.duration.state == BuffDuration.DURATION_STATE.PAUSE)
+			if (_bi.m_duration.state == BuffDuration.DURATION_STATE.PAUSE)
 			{
 				RemoveBuff(_bi);
 				num++;
@@ -478,11 +478,11 @@ public partial class BuffDish
 
 	public void EnqueueBuff(int _skillId, int _count, int _rate, BattleSquadSlot _bs = null)
 	{
-		BuffInstance buffInstance = BuffInstance.Construct(_skillId);
+		BuffInstance buffInstance = BuffInstance.Create(_skillId);
 		buffInstance.nTryCount = _count;
 		// _rate is a percentage, so 75 is stored as 0.75.
 		buffInstance.rate = (float)_rate / 100f;
-		buffInstance.casterBattler = _bs;
+		buffInstance.m_caster = _bs;
 		pendingQueue.Enqueue(buffInstance);
 	}
 
@@ -492,7 +492,7 @@ public partial class BuffDish
 	/// </summary>
 	public void AddClientBuff(int _skillId, int _count, int _rate)
 	{
-		BuffInstance buffInstance = BuffInstance.Construct(_skillId);
+		BuffInstance buffInstance = BuffInstance.Create(_skillId);
 		buffInstance.nTryCount = _count;
 		buffInstance.rate = (float)_rate / 100f;
 		list.Add(buffInstance);
@@ -509,8 +509,8 @@ public partial class BuffDish
 			{
 				list.Add(_bi);
 				_bi.Start(this);
-				bss.AddBuff(_bi.COLLECTION);
-				if (BuffSys.GetPattern(_bi.COLLECTION).type == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND)
+				bss.AddBuff(_bi.m_buff);
+				if (BuffSys.GetPattern(_bi.m_buff).type == GarsaTo.Pattern.PATTERN_TYPE.MAGIC_BIND)
 				{
 					// Own squad and other squads call opposite playerPool methods.
 					if (bss.teamType == BattleSquad.TYPE.HERO)
@@ -522,11 +522,11 @@ public partial class BuffDish
 						Battle.Instance.playerPool.REMOVE_MAGIC_BIND(bss);
 					}
 				}
-				if (_bi.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
+				if (_bi.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
 				{
 					Game.twSound.SE_Play("BattleSkillBuff", false, bss.host, 1f);
 				}
-				else if (_bi.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
+				else if (_bi.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
 				{
 					Game.twSound.SE_Play("BattleCharacterDamagedEffect", false, bss.host, 1f);
 				}
@@ -556,7 +556,7 @@ public partial class BuffDish
 	public void RemoveBuff(BuffInstance _bi)
 	{
 		_bi.Destory();
-		bss.MinusBuff(_bi.COLLECTION);
+		bss.MinusBuff(_bi.m_buff);
 		list.Remove(_bi);
 		UnityEngine.Object.Destroy(_bi);
 	}
@@ -695,12 +695,12 @@ public partial class BuffDish
 			num3 = (float)(num / 5) * 35.26f;
 			// This is an exact float comparison, so only icons already placed exactly on their
 			// slot are left out of moveList.
-			if (item.BUFF_ICON_BTN.transform.localPosition.x == num2 && item.BUFF_ICON_BTN.transform.localPosition.y == num3)
+			if (item.m_icon.transform.localPosition.x == num2 && item.m_icon.transform.localPosition.y == num3)
 			{
 				num++;
 				continue;
 			}
-			item.target_pos = new Vector3(num2, num3, 0f);
+			item.m_position = new Vector3(num2, num3, 0f);
 			moveList.Add(item);
 			num++;
 		}
@@ -735,7 +735,7 @@ public partial class BuffDish
 			{
 				// Snaps to the exact target so the exact comparison in CalculateIconPositions
 				// matches on the next pass.
-				icon.BUFF_ICON_BTN.transform.localPosition = icon.target_pos;
+				icon.m_icon.transform.localPosition = icon.m_position;
 				moveList.Remove(icon);
 			}
 		}
@@ -744,13 +744,13 @@ public partial class BuffDish
 
 	private float MoveIcon(ref BuffInstance _bi)
 	{
-		Vector3 target_pos = _bi.target_pos;
-		Vector3 localPosition = _bi.BUFF_ICON_BTN.transform.localPosition;
+		Vector3 target_pos = _bi.m_position;
+		Vector3 localPosition = _bi.m_icon.transform.localPosition;
 		// The step is 3526 units per unit of avgFrameTime. At 0.016 that is about 56.4 units per
 		// call, more than one 35.26 slot.
 		float num = 3526f * Game.avgFrameTime;
-		_bi.BUFF_ICON_BTN.transform.localPosition = Vector3.MoveTowards(localPosition, target_pos, num);
-		return Vector3.Distance(_bi.BUFF_ICON_BTN.transform.localPosition, target_pos);
+		_bi.m_icon.transform.localPosition = Vector3.MoveTowards(localPosition, target_pos, num);
+		return Vector3.Distance(_bi.m_icon.transform.localPosition, target_pos);
 	}
 
 	public void Initialize()
@@ -848,7 +848,7 @@ public partial class BuffDish
 		for (int num = list.Count - 1; num >= 0; num--)
 		{
 			buffInstance = list[num];
-			if (buffInstance.duration.state == BuffDuration.DURATION_STATE.TIMES_DEPLETED)
+			if (buffInstance.m_duration.state == BuffDuration.DURATION_STATE.TIMES_DEPLETED)
 			{
 				RemoveBuff(buffInstance);
 				num2++;
@@ -900,7 +900,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetBuffMultTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetBuffMultTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -909,7 +909,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetDefenseBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -918,7 +918,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetSkillDamageBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetSkillDamageBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -927,7 +927,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetBonusBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetBonusBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -936,7 +936,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -945,7 +945,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicDefenseBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -954,7 +954,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicAttackBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicAttackBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -963,7 +963,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicHealBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicHealBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -972,7 +972,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicDamageBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicDamageBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -981,7 +981,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicDurationBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicDurationBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -990,7 +990,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicCoolTimeBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicCoolTimeBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -999,7 +999,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenAttackBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenAttackBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1008,7 +1008,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenDefenseBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1017,7 +1017,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenHealBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenHealBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1026,7 +1026,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicReduceAPBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicReduceAPBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1035,7 +1035,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicChargeAPBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicChargeAPBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1044,7 +1044,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDurationBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenDurationBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1053,7 +1053,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenCoolTimeBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenCoolTimeBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1062,7 +1062,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetLeaderMagicTargettingBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetLeaderMagicTargettingBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1071,7 +1071,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedAttackBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetFixedAttackBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1080,7 +1080,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedDefenseBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetFixedDefenseBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1089,7 +1089,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedSkillDamageBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetFixedSkillDamageBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1098,7 +1098,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedBonusBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetFixedBonusBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1107,7 +1107,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetPlusChargingPointTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetPlusChargingPointTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			// Negative totals are clamped to 0.
 			if (num < 0f)
 			{
@@ -1121,7 +1121,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetMinusChargingPointTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetMinusChargingPointTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			if (num < 0f)
 			{
 				num = 0f;
@@ -1134,7 +1134,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedMagicBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetFixedMagicBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1143,7 +1143,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedHealBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetFixedHealBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1152,7 +1152,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetFixedDurationBuffTotal(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetFixedDurationBuffTotal(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1161,7 +1161,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null, bss);
+			float num = PatternSys.GetBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null, bss);
 			return num;
 		}
 	}
@@ -1170,7 +1170,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetDefenseBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null, bss);
+			float num = PatternSys.GetDefenseBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null, bss);
 			return num;
 		}
 	}
@@ -1179,7 +1179,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAttackBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null, bss);
+			float num = PatternSys.GetAttackBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null, bss);
 			return num;
 		}
 	}
@@ -1188,7 +1188,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetSkillDamageBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null, bss);
+			float num = PatternSys.GetSkillDamageBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null, bss);
 			return num;
 		}
 	}
@@ -1197,7 +1197,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenBonusBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenBonusBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1206,7 +1206,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenHealBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenHealBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1215,7 +1215,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDamageBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenDamageBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1224,7 +1224,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenAttackBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenAttackBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1233,7 +1233,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDefenseBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenDefenseBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1242,7 +1242,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDurationBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenDurationBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1251,7 +1251,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenChargingTimeBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenChargingTimeBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1260,7 +1260,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenTargettingBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenTargettingBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1269,7 +1269,7 @@ public partial class BuffDish
 	{
 		get
 		{
-			float num = PatternSys.GetAwakenDelayBuffMult(PatternSys.CALL_TYPE.BATTLE, Battle.GetBattleSquadType(bss.unitInstanceId), list, null);
+			float num = PatternSys.GetAwakenDelayBuffMult(PatternSys.CALL_TYPE.BUFF, Battle.GetUnitInstance(bss.unitInstanceId), list, null);
 			return num;
 		}
 	}
@@ -1280,7 +1280,7 @@ public partial class BuffDish
 		{
 			foreach (BuffInstance _bi in list)
 			{
-				switch (_bi.COLLECTION.PATTERN)
+				switch (_bi.m_buff.PATTERN)
 				{
 				case GarsaTo.Pattern.PATTERN.ATTACK_UP:
 				case GarsaTo.Pattern.PATTERN.DEFENSE_UP:
@@ -1299,13 +1299,13 @@ public partial class BuffDish
 		{
 			foreach (BuffInstance _bi in list)
 			{
-				switch (_bi.COLLECTION.PATTERN)
+				switch (_bi.m_buff.PATTERN)
 				{
 				case GarsaTo.Pattern.PATTERN.ATTACK_UP:
 				case GarsaTo.Pattern.PATTERN.DEFENSE_UP:
 				case GarsaTo.Pattern.PATTERN.SPEED_UP:
 				case GarsaTo.Pattern.PATTERN.SKILL_UP:
-					return _bi.COLLECTION.PATTERN;
+					return _bi.m_buff.PATTERN;
 				}
 			}
 			return GarsaTo.Pattern.PATTERN.NONE;
@@ -1318,7 +1318,7 @@ public partial class BuffDish
 		{
 			foreach (BuffInstance _bi in list)
 			{
-				GarsaTo.Pattern.PATTERN pattern = _bi.COLLECTION.PATTERN;
+				GarsaTo.Pattern.PATTERN pattern = _bi.m_buff.PATTERN;
 				if (pattern == GarsaTo.Pattern.PATTERN.ATTACK_UP || pattern == GarsaTo.Pattern.PATTERN.SKILL_UP)
 				{
 					return true;
@@ -1336,7 +1336,7 @@ public partial class BuffDish
 			float num = 0f;
 			foreach (BuffInstance _bi in list)
 			{
-				if (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.SLOW && num < _bi.GetValue())
+				if (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.SLOW && num < _bi.GetValue())
 				{
 					num = _bi.GetValue();
 				}
@@ -1353,7 +1353,7 @@ public partial class BuffDish
 	{
 		foreach (BuffInstance _bi in list)
 		{
-			GarsaTo.Pattern.PATTERN pattern = _bi.COLLECTION.PATTERN;
+			GarsaTo.Pattern.PATTERN pattern = _bi.m_buff.PATTERN;
 			if (pattern == GarsaTo.Pattern.PATTERN.INVINCIBLE)
 			{
 				_damage = 0;
@@ -1367,7 +1367,7 @@ public partial class BuffDish
 				{
 					// Expired here, not removed, because removing from list inside this foreach
 					// would throw.
-					_bi.duration.Expire();
+					_bi.m_duration.Expire();
 				}
 			}
 		}
@@ -1385,7 +1385,7 @@ public partial class BuffDish
 		{
 			foreach (BuffInstance _bi in list)
 			{
-				if (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.INVINCIBLE)
+				if (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.INVINCIBLE)
 				{
 					return true;
 				}
@@ -1400,7 +1400,7 @@ public partial class BuffDish
 		bool result = false;
 		foreach (BuffInstance _bi in list)
 		{
-			if (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.INVINCIBLE)
+			if (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.INVINCIBLE)
 			{
 				result = _bi.CheckLimit(_value);
 			}
@@ -1416,7 +1416,7 @@ public partial class BuffDish
 			{
 				// A shield with no charges left does not count, even while it is still on the
 				// list.
-				if (_bi.COLLECTION.PATTERN == GarsaTo.Pattern.PATTERN.SHIELD && _bi.shieldCount > 0)
+				if (_bi.m_buff.PATTERN == GarsaTo.Pattern.PATTERN.SHIELD && _bi.shieldCount > 0)
 				{
 					return true;
 				}
@@ -1541,7 +1541,7 @@ public partial class BuffDish
 	{
 		foreach (BuffInstance _bi in list)
 		{
-			if (_bi.COLLECTION.PATTERN == _pattern)
+			if (_bi.m_buff.PATTERN == _pattern)
 			{
 				return true;
 			}
@@ -1553,7 +1553,7 @@ public partial class BuffDish
 	{
 		foreach (BuffInstance _bi in list)
 		{
-			if (BuffSys.GetPattern(_bi.COLLECTION).type == _patternType)
+			if (BuffSys.GetPattern(_bi.m_buff).type == _patternType)
 			{
 				return true;
 			}
@@ -1567,7 +1567,7 @@ public partial class BuffDish
 		for (int num2 = list.Count - 1; num2 >= 0; num2--)
 		{
 			BuffInstance _bi = list[num2];
-			if (_pattern == _bi.COLLECTION.PATTERN)
+			if (_pattern == _bi.m_buff.PATTERN)
 			{
 				RemoveBuff(_bi);
 				num++;
@@ -1608,7 +1608,7 @@ public partial class BuffDish
 	{
 		foreach (BuffInstance _bi in list)
 		{
-			if (_bi.COLLECTION.BUFF_TYPE == _buffType)
+			if (_bi.m_buff.BUFF_TYPE == _buffType)
 			{
 				return true;
 			}
@@ -1654,7 +1654,7 @@ public partial class BuffDish
 		{
 			foreach (BuffInstance _bi in list)
 			{
-				GarsaTo.Pattern.PATTERN pattern = _bi.COLLECTION.PATTERN;
+				GarsaTo.Pattern.PATTERN pattern = _bi.m_buff.PATTERN;
 				if (pattern == GarsaTo.Pattern.PATTERN.SUSTAIN || pattern == GarsaTo.Pattern.PATTERN.SUSTAIN_EX)
 				{
 					return true;
@@ -1683,7 +1683,7 @@ public partial class BuffDish
 			int num = 0;
 			foreach (BuffInstance current in list)
 			{
-				if (current.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
+				if (current.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
 				{
 					num++;
 				}
@@ -1699,7 +1699,7 @@ public partial class BuffDish
 			int num = 0;
 			foreach (BuffInstance current in list)
 			{
-				if (current.COLLECTION.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
+				if (current.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
 				{
 					num++;
 				}

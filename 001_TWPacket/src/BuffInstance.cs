@@ -24,6 +24,22 @@ public partial class BuffInstance : TWElementSO
 	public int              m_add_count;   //!< 追加更新回数（ルア専用）
 	public BattleSquadSlot  m_caster;      //!< parametasu特性による解除 Null以外で発動, resistance特性で使用
 
+	/// <summary>
+	/// The buff record rsc_id of the game data.
+	/// </summary>
+	public Buff m_buff
+	{
+		get {
+			BuffProtocol table = ActiveSkillSys.GetProtocol<BuffProtocol>();
+			Buff buff = null;
+			if (table != null && table.__n4bf5122f344554c53bde2ebb != null)
+			{
+				table.__n4bf5122f344554c53bde2ebb.TryGetValue(rsc_id, out buff);
+			}
+			return buff;
+		}
+	}
+
 	public Pattern m_pattern
     {
 		get {
@@ -127,7 +143,7 @@ public partial class BuffInstance : TWElementSO
 	/// </summary>
 	public void DrawBuffIcon(BuffDish item)
     {
-		int count = item.m_buff_array.Count;
+		int count = item.list.Count;
 
 		GameObject icon_parent = item.GetImageIconRoot();
 		GameObject buff_icon_root = item.GetBuffIconRoot();
@@ -141,7 +157,7 @@ public partial class BuffInstance : TWElementSO
 		m_count.Text = string.Empty;
 
 		int asset = BuffSys.GetPattern(m_buff).sprite_Index;
-		bool bCreateIcon = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.TPOTYPE_BATTLE_BUFF_ICON, m_icon.transform, asset.ToString(), 35.26f, 35.26f, false);
+		bool bCreateIcon = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.BUFF, m_icon.transform, asset.ToString(), 35.26f, 35.26f, false);
 		m_icon.transform.parent = icon_parent.transform;
 
 		// The icon goes at index count - 1 in a grid five wide, spaced 35.26. Integer division
@@ -227,5 +243,81 @@ public partial class BuffInstance : TWElementSO
 	private void __MyMethd_AfterAnimISeeDoneBuff()
     {
 		CountUpdateUI();
+	}
+
+	public int     shieldCount;	//!< シールドが防ぐ残り回数
+	public float   rate = 1f;	//!< 付与率
+	public int     nTryCount;	//!< 付与を試みる回数
+	private bool   m_paused;
+
+	/// <summary>
+	/// 増幅バフの値
+	/// </summary>
+	public float GetValue()
+	{
+		return m_value;
+	}
+
+	public void pause()
+	{
+		m_paused = true;
+	}
+
+	public void resume()
+	{
+		m_paused = false;
+	}
+
+	/// <summary>
+	/// 被弾で数えるバフ (シールド) か
+	/// </summary>
+	public bool counter()
+	{
+		return m_buff != null && m_buff.PATTERN == Pattern.PATTERN.SHIELD;
+	}
+
+	/// <summary>
+	/// ターン経過: 止まっていなければ残りターンを減らす
+	/// </summary>
+	public void TurnConsume(bool countDown = true)
+	{
+		if (m_paused || !countDown)
+		{
+			return;
+		}
+		m_duration.CountDown();
+	}
+
+	/// <summary>
+	/// 解除をrateの確率で防ぐ (rateは0から1)
+	/// </summary>
+	public bool block(float rate)
+	{
+		return UnityEngine.Random.value < rate;
+	}
+
+	/// <summary>
+	/// 無敵が受け止められる値か
+	/// </summary>
+	public bool CheckLimit(int value)
+	{
+		return value <= m_value;
+	}
+
+	/// <summary>
+	/// アイコンを出して効果を始める
+	/// </summary>
+	public void Start(BuffDish dish)
+	{
+		DrawBuffIcon(dish);
+	}
+
+	public void Destory()
+	{
+		if (m_icon != null)
+		{
+			UnityEngine.Object.Destroy(m_icon);
+			m_icon = null;
+		}
 	}
 }

@@ -40,15 +40,15 @@ public class BuyRequestPopupState : PopupState
 		{
 		case TWGoodsType.Type.FRIENDP:
 			text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
-			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
+			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.MONEY:
 			text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
-			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
+			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.INGOT:
 			text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
-			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
+			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.FRAGMENT:
 			text = contents.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
@@ -56,26 +56,26 @@ public class BuyRequestPopupState : PopupState
 			// plain integer, not through BuildAmountString.
 			text.Text = UserStat.MyStat.GetFragment(TWGoodsType.Type.FRAGMENT, _loaded_buying_goods_amount).ToString();
 			text = contents.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
-			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
+			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.HONOR:
 			text = contents.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
-			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, UserStat.MyStat.HonorPoint, 0, '\0');
+			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, UserStat.MyStat.HonorPoint, 0, '\0');
 			text = contents.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
-			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
+			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
 		case TWGoodsType.Type.ACHIEVEMENT_POINT:
 			text = contents.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
-			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, UserStat.MyStat.AchievementPoint, 0, '\0');
+			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, UserStat.MyStat.AchievementPoint, 0, '\0');
 			text = contents.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
-			text.Text = TWGoodsTypeInstance.BuildAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, _requested_price, 0, '\0');
+			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
 		}
 		text = contents.transform.Find("Popup/Text_Title").GetComponent<SpriteText>();
 		text.Text = _title_message;
 		// The product line formats _loaded_buying_goods_amount in units of _price_goods, not
 		// _buying_goods.
-		Util.SetLocalize(contents.transform, "Popup/Text_Product", "Common_AskPurchaseConfirm",TWGoodsTypeInstance.BuildAmountString(_price_goods,_loaded_buying_goods_amount));
+		Util.SetLocalize(contents.transform, "Popup/Text_Product", "Common_AskPurchaseConfirm",TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_AND_AMOUNT, _loaded_buying_goods_amount, (int)_price_goods));
 		// Rows and icons are made visible only after all texts are written.
 		select_button_callback();
 	}

@@ -17,7 +17,7 @@ public class	CheatArenaPopupState : PopupState
 
 	}
 	// Use this for initialization
-	public override void	OnPopupStart()
+	public override void	OnEnterPopupState()
 	{
 		_isGUIActiveSave = true;
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
@@ -26,7 +26,7 @@ public class	CheatArenaPopupState : PopupState
 		// The input field always uses the JPN bitmap font and material, whatever the current
 		// language.
 		TextAsset	new_skin = (TextAsset)Game.contents.Load(Strings.MultilingualBMFont.FontName("JPN"), typeof(TextAsset));
-		Material	new_material = (Material)Game.contents.Load(Strings.MultilingualBMFont.FontMaterial("JPN"), typeof(Material));
+		Material	new_material = (Material)Game.contents.Load(Strings.MultilingualBMFont.getMaterialPath("JPN"), typeof(Material));
 		_inputText.textMesh.SetFont(new_skin, new_material);
 		_inputText.SetFocusDelegate(display_overlap_number);
 		_inputText.SetCommitDelegate(display_overlap_number);
@@ -64,20 +64,20 @@ public class	CheatArenaPopupState : PopupState
 		}
 	}
 
-	public override void	OnPopupResume()
+	public override void	OnResumePopupState()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 	}
-	public override void	OnPopupUpdate()
+	public void	OnPopupUpdate()
 	{
 	}
 	// Update is called once per frame
-	public override void	Update()
+	public override void	OnUpdatePopupState()
 	{
 		display_overlap_number();
 	}
-	public override void	OnPopupEnd()
+	public override void	OnExitPopupState()
 	{
 		_display_overlap_text = null;
 		UIButton	btn = contents.transform.Find("Popup867x378/Confirm_Button").GetComponent<UIButton>();
@@ -109,9 +109,9 @@ public class	CheatArenaPopupState : PopupState
 		{
 			ArenaUIPopupState kill = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
 			//-------------
-			if(kill._arena_ui != null)
+			if(kill.CurrentTabPanel != null)
 			{
-				if(kill._arena_ui is ArenaDefenceLogPanel)
+				if(kill.CurrentTabPanel is ArenaDefenceLogPanel)
 				{
 					TWNetResult	result = TWNetwork.RequestPacket("TWReqPVPMatchLogList");
 					result.callback_DealWithResp = (TWNetResult result_packet)=>
@@ -120,7 +120,7 @@ public class	CheatArenaPopupState : PopupState
 						if(result_packet.ReceivedPacketSucceeded)
 						{
 							List<long> acct_ids = new List<long>();
-							foreach(RankerInfo ranker in RankData.Inst._list)
+							foreach(RankerInfo ranker in RankData.Instance.list)
 							{
 								// Ids above 90000000000 are marked as NPCs and left out of the id
 								// list. All other ids are marked as users and sent to HubManager.

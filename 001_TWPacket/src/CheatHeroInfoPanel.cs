@@ -150,4 +150,22 @@ public class CheatHeroInfoPanel : AbstractTabPanel
 
         base.destroy();
 	}
+
+	/// <summary>
+	/// Shows the unit's icon, level against its maximum, and its progress through the current
+	/// level's experience; with no unit nothing changes.
+	/// </summary>
+	public override void update()
+	{
+		TWUnitInstance unit = SelectedUnit;
+		if (unit == null)
+			return;
+		unitIcon.SetUnit(unit);
+		lvText.Text = unit.level.ToString();
+		lvMaxText.Text = "/" + unit.unit_max_lv.ToString();
+		int expRange = unit.lv_max_exp - unit.lv_start_exp;
+		int expNow = unit.unit_exp - unit.lv_start_exp;
+		expProgressbar.Value = (expRange > 0) ? (float)expNow / expRange : 1f;
+		expText.Text = string.Format("{0}/{1}", expNow, expRange);
+	}
 }

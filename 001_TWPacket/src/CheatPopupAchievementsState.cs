@@ -73,9 +73,9 @@ public class CheatPopupAchievementsState : PopupState
 	UIButton[] uiSecretDungeon;
 	UIButton[] uiInGame;
 
-	public override void OnStateEnter()
+	public override void OnEnterPopupState()
 	{
-		IsPopupOpened = true;
+		_isPopupSubState = true;
 		// Find returns null for a missing child, so a renamed or absent object in the popup prefab
 		// throws here.
 		UIButton btn_exit = contents.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
@@ -145,15 +145,15 @@ public class CheatPopupAchievementsState : PopupState
 		}
 	}
 
-	public override void OnStateLeave()
+	public override void OnExitPopupState()
 	{
 	}
 
-	public override void OnStateProcess()
+	public override void OnUpdatePopupState()
 	{
 	}
 
-	public override void OnStateEventProcess()
+	public override void OnLatePopupState()
 	{
 	}
 

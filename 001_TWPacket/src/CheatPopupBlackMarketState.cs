@@ -71,9 +71,9 @@ public class CheatPopupBlackMarketState : PopupState
 	UIButton[] uiInGame;
 
 	
-	public override void OnStateEnter()
+	public override void OnEnterPopupState()
 	{
-		IsPopupOpened = true;
+		_isPopupSubState = true;
 		UIButton btn_exit = contents.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
 		btn_exit.SetInputDelegate(OnTapClose);
 		
@@ -143,15 +143,15 @@ public class CheatPopupBlackMarketState : PopupState
 		}
 	}
 	
-	public override void OnStateLeave()
+	public override void OnExitPopupState()
 	{
 	}
 	
-	public override void OnStateProcess()
+	public override void OnUpdatePopupState()
 	{
 	}
 	
-	public override void OnStateEventProcess()
+	public override void OnLatePopupState()
 	{
 	}
 	

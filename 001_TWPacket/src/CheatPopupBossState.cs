@@ -73,9 +73,9 @@ public class CheatPopupBossState : PopupState
 	UIButton[] uiInGame;
 	
 	
-	public override void OnStateEnter()
+	public override void OnEnterPopupState()
 	{
-		IsPopupOpened = true;
+		_isPopupSubState = true;
 		UIButton btn_exit = contents.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
 		btn_exit.SetInputDelegate(OnTapClose);
 		
@@ -145,15 +145,15 @@ public class CheatPopupBossState : PopupState
 		}
 	}
 	
-	public override void OnStateLeave()
+	public override void OnExitPopupState()
 	{
 	}
 	
-	public override void OnStateProcess()
+	public override void OnUpdatePopupState()
 	{
 	}
 	
-	public override void OnStateEventProcess()
+	public override void OnLatePopupState()
 	{
 	}
 	

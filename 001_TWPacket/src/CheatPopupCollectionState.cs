@@ -124,9 +124,9 @@ public class CheatPopupCollectionState : PopupState
 
 	}
 	
-	public override void OnStateEnter()
+	public override void OnEnterPopupState()
 	{
-		IsPopupOpened = true;
+		_isPopupSubState = true;
 		UIButton btn_exit = contents.transform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
 		btn_exit.SetInputDelegate(OnTapClose);
 		
@@ -192,15 +192,15 @@ public class CheatPopupCollectionState : PopupState
 		}
 	}
 	
-	public override void OnStateLeave()
+	public override void OnExitPopupState()
 	{
 	}
 	
-	public override void OnStateProcess()
+	public override void OnUpdatePopupState()
 	{
 	}
 	
-	public override void OnStateEventProcess()
+	public override void OnLatePopupState()
 	{
 	}
 	

@@ -44,10 +44,11 @@ public class CheatPopupInGameState : PopupState
 	
 	UIButton[] m_InGame;
 	
-	override public void Start()
+	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		// Call parent class's method
-		base.Start();
+		base.__n4bf5122f344554c53bde2ebb();
+		Transform myPopupTransform = contents.transform;
 		
 		UIButton Cancel = myPopupTransform.Find ("Popup/01Button_Cancel").GetComponent<UIButton>();
 		Cancel.SetInputDelegate (BackButtonDelegate);
@@ -127,17 +128,17 @@ public class CheatPopupInGameState : PopupState
 		}
 	}
 	
-	public override void Show()
+	public void Show()
 	{
 		
 	}
 	
-	public override void Show(PopupState previous)
+	public void Show(PopupState previous)
 	{
 		
 	}
 	
-	public override void Hide()
+	public void Hide()
 	{
 		
 	}

@@ -104,9 +104,9 @@ public class CheatPopupSecretDungeonState : PopupState
     UIButton[] buttonCheatSecretDungeon = null;
     UIButton[] buttonCheatInGame = null;
 
-    public override void Init()
+    public override void OnEnterPopupState()
     {
-        IsPush = true;
+        _isPopupSubState = true;
 
         // Transform.Find yields null for a missing path, which makes this line throw.
         UIButton cancelButton = contents.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
@@ -190,17 +190,17 @@ public class CheatPopupSecretDungeonState : PopupState
         }
     }
 
-    public override void InitTable()
+    public void InitTable()
     {
 
     }
 
-    public override void PopStateClose()
+    public void PopStateClose()
     {
         
     }
 
-    public override void PushStateInit()
+    public void PushStateInit()
     {
         
     }

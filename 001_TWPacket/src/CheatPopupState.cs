@@ -103,9 +103,9 @@ public class CheatPopupState : PopupState
     UIButton[] buttonCheatSecretDungeon = null;
     UIButton[] buttonCheatInGame = null;
 
-    public override void Init()
+    public override void OnEnterPopupState()
     {
-        IsPush = true;
+        _isPopupSubState = true;
 
         // Transform.Find returns null for a missing path, so a renamed prefab node throws here.
         UIButton cancelButton = contents.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
@@ -180,17 +180,17 @@ public class CheatPopupState : PopupState
         }
     }
 
-    public override void InitTable()
+    public void InitTable()
     {
 
     }
 
-    public override void PopStateClose()
+    public void PopStateClose()
     {
         
     }
 
-    public override void PushStateInit()
+    public void PushStateInit()
     {
         
     }

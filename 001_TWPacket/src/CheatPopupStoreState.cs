@@ -105,9 +105,9 @@ public class CheatPopupStoreState : PopupState
     UIButton[] buttonCheatSecretDungeon = null;
     UIButton[] buttonCheatInGame = null;
 
-    public override void Init()
+    public override void OnEnterPopupState()
     {
-        IsPush = true;
+        _isPopupSubState = true;
 
         // Transform.Find returns null for a missing path, so a renamed prefab node throws before
         // any group is set up.
@@ -194,17 +194,17 @@ public class CheatPopupStoreState : PopupState
         }
     }
 
-    public override void InitTable()
+    public void InitTable()
     {
 
     }
 
-    public override void PopStateClose()
+    public void PopStateClose()
     {
         
     }
 
-    public override void PushStateInit()
+    public void PushStateInit()
     {
         
     }

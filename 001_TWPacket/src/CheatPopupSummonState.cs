@@ -104,9 +104,9 @@ public class CheatPopupSummonState : PopupState
     UIButton[] buttonCheatSecretDungeon = null;
     UIButton[] buttonCheatInGame = null;
 
-    public override void Init()
+    public override void OnEnterPopupState()
     {
-        IsPush = true;
+        _isPopupSubState = true;
 
         // Transform.Find returns null if the path is missing, so renaming the cancel node throws
         // here.
@@ -192,17 +192,17 @@ public class CheatPopupSummonState : PopupState
         }
     }
 
-    public override void InitTable()
+    public void InitTable()
     {
 
     }
 
-    public override void PopStateClose()
+    public void PopStateClose()
     {
         
     }
 
-    public override void PushStateInit()
+    public void PushStateInit()
     {
         
     }

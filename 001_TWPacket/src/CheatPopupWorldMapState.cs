@@ -104,9 +104,9 @@ public class CheatPopupWorldMapState : PopupState
     UIButton[] buttonCheatSecretDungeon = null;
     UIButton[] buttonCheatInGame = null;
 
-    public override void Init()
+    public override void OnEnterPopupState()
     {
-        IsPush = true;
+        _isPopupSubState = true;
 
         // A missing cancel node makes Transform.Find return null and this line throw.
         UIButton cancelButton = contents.transform.Find("Popup/01Button_Cancel").GetComponent<UIButton>();
@@ -191,17 +191,17 @@ public class CheatPopupWorldMapState : PopupState
         }
     }
 
-    public override void InitTable()
+    public void InitTable()
     {
 
     }
 
-    public override void PopStateClose()
+    public void PopStateClose()
     {
         
     }
 
-    public override void PushStateInit()
+    public void PushStateInit()
     {
         
     }

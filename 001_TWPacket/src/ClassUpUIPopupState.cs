@@ -185,16 +185,16 @@ public class ClassUpUIPopupState : PopupState
 		}
 		// RADDY plays at once, one time. READY and then IDLE are queued to start after the clips
 		// before them finish.
-		uiState.ChangeUnitAvatarState(
+		uiState.PlayAni(
 				TPOCharAnimation.CHAR_ANI_STATE.RADDY,
 		QueueMode.PlayNow,
 		PlayMode.StopAll).wrapMode = WrapMode.Once;
-		AnimationState tmpState = uiState.ChangeUnitAvatarState(
+		AnimationState tmpState = uiState.PlayAni(
 				TPOCharAnimation.CHAR_ANI_STATE.READY,
 		QueueMode.CompleteOthers,
 		PlayMode.StopAll);
 
-		AnimationState idleState = uiState.ChangeUnitAvatarState(
+		AnimationState idleState = uiState.PlayAni(
 			TPOCharAnimation.CHAR_ANI_STATE.IDLE,
 		QueueMode.CompleteOthers,
 		PlayMode.StopAll);

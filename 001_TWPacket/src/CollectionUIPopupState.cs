@@ -433,7 +433,7 @@ public partial class CollectionUIPopupState : PopupState
         curTWUnitInst = unitIcon.GetUnit();
         // The unit's new mark is dropped both in the stored data and on the icon. The tab markers
         // are then recounted at the end.
-        UnitManager.DeleteNewUnit( curTWUnitInst.rsc_id );
+        UnitManager.RemoveNewFirstCollection( curTWUnitInst.rsc_id );
         unitIcon.MarkNew( false );
         // OnFilterUnitIcon is set again so every icon's select, blind and new marks are rebuilt
         // for the new selection.
@@ -464,7 +464,7 @@ public partial class CollectionUIPopupState : PopupState
 
         unitIcon.MarkSelect( (curTWUnitInst == unitInst) ? true : false );
         unitIcon.SetBlind( generalData.CollectedRscIDs.Contains( unitInst.rsc_id ) ? false : true );
-        unitIcon.MarkNew( UnitManager.NewUnitCheck( unitInst.rsc_id ) );
+        unitIcon.MarkNew( UnitManager.CheckFirstCollectionMarked( unitInst.rsc_id ) );
     }
     
     /// <summary>

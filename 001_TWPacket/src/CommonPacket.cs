@@ -19,7 +19,7 @@ public partial class CommonPacket
 				continue;
 			if (ui_UnitInfo["unit_id"] != null) {
 				long v_unit_id = ui_UnitInfo["unit_id"].i;
-				TWUnitInstance unitInstance = UnitManager.GetUnitInstance(v_unit_id);
+				TWUnitInstance unitInstance = UnitManager.GetUnit(v_unit_id);
 				// Checked before ParseUnit, because ParseUnit replaces a null reference with a new
 				// instance, so afterwards unitInstance is never null and a new unit could no
 				// longer be told apart from one already held.
@@ -184,9 +184,9 @@ public partial class CommonPacket
 				if (jsonPartySlot.type != JSONObject.Type.NULL) {
 					PartySlot aPartySlot = new PartySlot();
 					
-					aPartySlot.unit_instance_id = (int)jsonPartySlot.i;
+					aPartySlot.uuid = (int)jsonPartySlot.i;
 					
-					aParty.member [i] = aPartySlot;
+					aParty.party_slot_list [i] = aPartySlot;
 				}
 			}
 		}
@@ -204,28 +204,28 @@ public partial class CommonPacket
 
 		atxu_UnitInstance.id = ai_UnitInfo ["unit_id"].i;
 		atxu_UnitInstance.rsc_id = (int)ai_UnitInfo ["unit_rsc_id"].i;
-		atxu_UnitInstance.exp = (int)ai_UnitInfo ["exp"].i;
+		atxu_UnitInstance.unit_exp = (int)ai_UnitInfo ["exp"].i;
 		atxu_UnitInstance.level = (int)ai_UnitInfo ["level_now"].i;
-		atxu_UnitInstance.max_level = (int)ai_UnitInfo ["level_max"].i;
-		atxu_UnitInstance.powerUpBonus = (int)ai_UnitInfo ["powerup_bonus_rate"].i;
-		atxu_UnitInstance.powerUpLv = (int)ai_UnitInfo ["powerup_lv"].i;
-		atxu_UnitInstance.breakOutCnt = (int)ai_UnitInfo ["breakout_cnt"].i;
+		atxu_UnitInstance.unit_max_lv = (int)ai_UnitInfo ["level_max"].i;
+		atxu_UnitInstance.powerup_bonus_rate = (int)ai_UnitInfo ["powerup_bonus_rate"].i;
+		atxu_UnitInstance.powerup_lv = (int)ai_UnitInfo ["powerup_lv"].i;
+		atxu_UnitInstance.breakout_cnt = (int)ai_UnitInfo ["breakout_cnt"].i;
 		// Only the value 1 counts as locked. Any other value unlocks.
-		atxu_UnitInstance.isLocked = (int)ai_UnitInfo ["missing_lock"].i == 1;
-		atxu_UnitInstance.workingState = (Unit.UnitState)ai_UnitInfo ["working_state"].i;
+		atxu_UnitInstance.is_locked = (int)ai_UnitInfo ["missing_lock"].i == 1;
+		atxu_UnitInstance.element_state = (Unit.UnitState)ai_UnitInfo ["working_state"].i;
 		// Optional, so a reused instance keeps its previous awaken flag when the field is absent.
 		if(ai_UnitInfo.HasField("awaken"))
-			atxu_UnitInstance.isAwaken = (int)ai_UnitInfo ["awaken"].i == 1;
+			atxu_UnitInstance.is_awaken = (int)ai_UnitInfo ["awaken"].i == 1;
 		
 		if (ai_UnitInfo.HasField ("quality_now") == true) {
-			atxu_UnitInstance.currentQuality = (int)ai_UnitInfo ["quality_now"].i;
+			atxu_UnitInstance.quality_now_preinit = (int)ai_UnitInfo ["quality_now"].i;
 			// When the unit's template has no ranks, the server's quality is overridden by the
 			// quality template id.
-			if (atxu_UnitInstance.unit_template.GetMaxRank() <= 0) {
-				atxu_UnitInstance.currentQuality = atxu_UnitInstance.quality_template.id;				
+			if (atxu_UnitInstance.unit_max_quality <= 0) {
+				atxu_UnitInstance.quality_now_preinit = atxu_UnitInstance._QUALITY_NORMAL;				
 			}
 		} else {
-			atxu_UnitInstance.currentQuality = atxu_UnitInstance.quality_template.id;
+			atxu_UnitInstance.quality_now_preinit = atxu_UnitInstance._QUALITY_NORMAL;
 		}
 		
 		JSONObject jsonUnitInstance = ai_UnitInfo;
@@ -236,22 +236,22 @@ public partial class CommonPacket
 				// equipment has to be parsed into this dictionary before the units that wear it. A
 				// zero or missing mount state leaves any slot already set on a reused instance as
 				// it was.
-				atxu_UnitInstance.atkEquipment = adict_equipmentInstanceDic [jsonUnitInstance ["atk_equipment_id"].i];
-				atxu_UnitInstance.atkEquipment.OnEquipUnit (atxu_UnitInstance);
+				atxu_UnitInstance.equipment = adict_equipmentInstanceDic [jsonUnitInstance ["atk_equipment_id"].i];
+				atxu_UnitInstance.equipment.Mount (atxu_UnitInstance);
 			}
 		}
 		
 		if (jsonUnitInstance.HasField("def_mount_state") == true) {
 			if ((int)jsonUnitInstance ["def_mount_state"].i != 0) {
-				atxu_UnitInstance.defEquipment = adict_equipmentInstanceDic [jsonUnitInstance ["def_equipment_id"].i];
-				atxu_UnitInstance.defEquipment.OnEquipUnit (atxu_UnitInstance);
+				atxu_UnitInstance.accessoryA = adict_equipmentInstanceDic [jsonUnitInstance ["def_equipment_id"].i];
+				atxu_UnitInstance.accessoryA.Mount (atxu_UnitInstance);
 			}
 		}
 		
 		if (jsonUnitInstance.HasField("acc_mount_state") == true) {
 			if ((int)jsonUnitInstance ["acc_mount_state"].i != 0) {
-				atxu_UnitInstance.accEquipment = adict_equipmentInstanceDic [jsonUnitInstance ["acc_equipment_id"].i];
-				atxu_UnitInstance.accEquipment.OnEquipUnit (atxu_UnitInstance);
+				atxu_UnitInstance.accessoryB = adict_equipmentInstanceDic [jsonUnitInstance ["acc_equipment_id"].i];
+				atxu_UnitInstance.accessoryB.Mount (atxu_UnitInstance);
 			}
 		}
 	}
@@ -264,7 +264,7 @@ public partial class CommonPacket
 			atxj_jewelInstance = ScriptableObject.CreateInstance<TWJewelInstance>();		
 		}
 		atxj_jewelInstance.rsc_id = aiJewel_rsc_id;
-		atxj_jewelInstance.powerUpLevel = (int)ai_equipmentInfo ["jewel_powerup_level"].i;
+		atxj_jewelInstance.powerupLevel = (int)ai_equipmentInfo ["jewel_powerup_level"].i;
 		atxj_jewelInstance.id = ai_equipmentInfo ["jewel_id"].i;
 		
 		// Reset to 0 when absent, so a reused instance does not keep a skill from an earlier
@@ -293,12 +293,12 @@ public partial class CommonPacket
 		}
 		else
 		{
-			atxe_equipmentInstance.Reset();
+			atxe_equipmentInstance.Recycle();
 		}
 		atxe_equipmentInstance.rsc_id = aiEquipment_rsc_id;
 		atxe_equipmentInstance.id = ai_equipmentInfo ["equipment_id"].i;
 
-		atxe_equipmentInstance.powerUpLevel = (int)ai_equipmentInfo ["equipment_powerup_level"].i;
+		atxe_equipmentInstance.powerupLevel = (int)ai_equipmentInfo ["equipment_powerup_level"].i;
 		// Called after powerUpLevel is assigned, so it sees the new level.
 		atxe_equipmentInstance.OnChangePowerUpLevel();
 
@@ -306,7 +306,7 @@ public partial class CommonPacket
 		EquipmentOption uo_baseOption = new EquipmentOption ();
 		uo_baseOption.function = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)jsonBaseOption ["type"].i;
 		uo_baseOption.value = (float)(int)jsonBaseOption ["capacity"].i;
-		atxe_equipmentInstance.m_listOption.Add(uo_baseOption);
+		atxe_equipmentInstance.optionList.Add(uo_baseOption);
 		
 		// Only option1 and option2 are read. An option that is absent, JSON null, or whose first
 		// element is not positive adds nothing.
@@ -321,7 +321,7 @@ public partial class CommonPacket
 						EquipmentOption un_option = new EquipmentOption ();
 						un_option.function = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)jsonNOption ["type"].i;
 						un_option.value = (float)jsonNOption ["capacity"].i;
-						atxe_equipmentInstance.m_listOption.Add (un_option);
+						atxe_equipmentInstance.optionList.Add (un_option);
 					}
 				}
 			}
@@ -332,7 +332,7 @@ public partial class CommonPacket
 		int v_socketCount = (int)ai_equipmentInfo ["equipment_socket_count"].i;
 		for (int j = 1; j <= v_socketCount; ++j) {
 			JSONObject socketInfo = ai_equipmentInfo ["socket" + j.ToString()];
-			atxe_equipmentInstance.OnMountJewel((Socket.SOCKET_STATE)(int)socketInfo ["mount_state"].i, (Jewel.JEWEL_SHAPE)(int)socketInfo ["jewel_shape"].i, socketInfo ["jewel_id"].i, adict_jewelInstanceDic);
+			atxe_equipmentInstance.AddSocket((Socket.SOCKET_STATE)(int)socketInfo ["mount_state"].i, (Jewel.JEWEL_SHAPE)(int)socketInfo ["jewel_shape"].i, socketInfo ["jewel_id"].i, adict_jewelInstanceDic);
 		}
 	}
 	
@@ -442,13 +442,13 @@ public partial class CommonPacket
 			return;
 
 		ainr_RankInfo.rank = (int)ai_RankerInfo ["rank"].i;
-		ainr_RankInfo.myFriendInfo.m_UserId = ai_RankerInfo ["user_id"].i;
-		ainr_RankInfo.pvpMasteryClass = (RankerInfo.ArenaGrade)(int)ai_RankerInfo ["group"].i;
-		ainr_RankInfo.score = (int)ai_RankerInfo ["score"].i;
-		ainr_RankInfo.myFriendInfo.nickname = ai_RankerInfo ["nickname"].str;
-		ainr_RankInfo.myFriendInfo.platform_uid.uid = ai_RankerInfo["platform_uid"].i;
+		ainr_RankInfo.friendData.id = ai_RankerInfo ["user_id"].i;
+		ainr_RankInfo.current_grade = (RankerInfo.ArenaGrade)(int)ai_RankerInfo ["group"].i;
+		ainr_RankInfo.battlePoint = (int)ai_RankerInfo ["score"].i;
+		ainr_RankInfo.friendData.nickname = ai_RankerInfo ["nickname"].str;
+		ainr_RankInfo.friendData.m_kSocialInfo.m_nPlatformUid = ai_RankerInfo["platform_uid"].i;
 		// The level is derived from the experience value, not sent directly.
-		ainr_RankInfo.myFriendInfo.level = Util.GetLevelFromExperience((int)ai_RankerInfo["experience"].i);
+		ainr_RankInfo.friendData.m_nLevel = Util.GetLevelFromExperience((int)ai_RankerInfo["experience"].i);
 	}
 	
 	public static void ParseRankerUnitList(JSONObject jsonUnitList, RankerInfo ainr_RankInfo)
@@ -467,9 +467,9 @@ public partial class CommonPacket
 			TWUnitInstance unitInstance = ScriptableObject.CreateInstance<TWUnitInstance>();
 			
 			unitInstance.rsc_id = (int)jsonUnitInfo["unit_rsc_id"].i;
-			unitInstance.currentQuality = (int)jsonUnitInfo["unit_quality"].i;
+			unitInstance.quality_now_preinit = (int)jsonUnitInfo["unit_quality"].i;
 			
-			ainr_RankInfo.m_originArenaUnitList.Add(unitInstance);
+			ainr_RankInfo.leaderUnitList.Add(unitInstance);
 		}
 	}
 	
@@ -519,6 +519,51 @@ public partial class CommonPacket
 		}		
 	}
 
+	/// <summary>
+	/// One explore state entry names an exploration by explore_rsc_id; its deck is made in
+	/// Game.exploreSet when the set has none yet, so its units can be read into it.
+	/// </summary>
+	public static void est(JSONObject ai_exploreState)
+	{
+		if (ai_exploreState == null || ai_exploreState.type != JSONObject.Type.OBJECT)
+			return;
+		if (ai_exploreState.HasField("explore_rsc_id") == false)
+			return;
+
+		int rscId = (int)ai_exploreState["explore_rsc_id"].i;
+		if (Game.exploreSet.ExploreDeckLists.ContainsKey(rscId) == false)
+		{
+			Game.exploreSet.ExploreDeckLists.Add(rscId, new ExploreDeck(rscId));
+		}
+	}
+
+	/// <summary>The enemy units of the wave being read, by unit id, from its unit_state_list.</summary>
+	private static Dictionary<long, TWUnitInstance> waveUnitStates = new Dictionary<long, TWUnitInstance>();
+
+	/// <summary>
+	/// unit_state_list holds each enemy unit of the wave as a unit entry (as ParseUnit reads it);
+	/// they are kept by unit id until unit_info_list places them.
+	/// </summary>
+	private static void ParseUnitStateList(JSONObject ai_unitStateList, BattleEnemy abs_waveInfo)
+	{
+		waveUnitStates.Clear();
+		if (ai_unitStateList == null)
+			return;
+
+		for(int i = 0; i < ai_unitStateList.Count; ++i)
+		{
+			JSONObject jws_UnitState = ai_unitStateList[i];
+			if (jws_UnitState == null || jws_UnitState.type == JSONObject.Type.NULL)
+				continue;
+			if (jws_UnitState.HasField("unit_id") == false)
+				continue;
+
+			TWUnitInstance unitInstance = null;
+			ParseUnit(jws_UnitState, ref unitInstance, Battle.EquipmentInstanceDic);
+			waveUnitStates[jws_UnitState["unit_id"].i] = unitInstance;
+		}
+	}
+
 	private static void ParseUnitInfoList(JSONObject ai_unitInfoList, BattleEnemy abs_waveInfo)
 	{
 		if (ai_unitInfoList == null)
@@ -539,13 +584,14 @@ public partial class CommonPacket
 			// The unit is linked to its wave before it is added to it.
 			sgsp_BaseInfo.SetWave(abs_waveInfo);
 			sgsp_BaseInfo.id = jws_UnitInfo["unit_id"].i;
+			waveUnitStates.TryGetValue(sgsp_BaseInfo.id, out sgsp_BaseInfo.unitInstance);
 			sgsp_BaseInfo.size = (int)jws_UnitInfo["size"].i;
 			sgsp_BaseInfo.pos = (int)jws_UnitInfo["pos"].i;
 			sgsp_BaseInfo.bonus_num = (int)jws_UnitInfo["bonus_num"].i;
 			sgsp_BaseInfo.bonus_type = (BattleEnemyUnitInfo.Bonus_Type)(int)jws_UnitInfo["bonus_type"].i;
 			// The outer null check guards the category read below.
 			if(Battle.Instance.CurrentDungeon!=null)
-			if (Battle.Instance.CurrentDungeon.dungeon_category==Dungeon.DUNGEON_CATEGORY.ENEMY_CAMP_BASE_DUG)
+			if (Battle.Instance.CurrentDungeon.category==Dungeon.DUNGEON_CATEGORY.ENEMY_CAMP_BASE_DUG)
 			{
 				// Ids are negated in this dungeon category. Example: 1234 becomes -1234.
 				sgsp_BaseInfo.id *= -1;
@@ -644,7 +690,7 @@ public partial class CommonPacket
 			// AddDrop takes (id, value, type, count). For item drops the value is the rsc_id. For
 			// currencies it is the amount, with count 1. Example: 500 gold becomes AddDrop(0, 500,
 			// GOLD, 1).
-			ab_BattleResult.bonusResult.AddDrop (0, ab_BattleResult.bonusResult.gainUserGold, BattleLoot.DROP_TYPE.GOLD, 1);
+			ab_BattleResult.bonusResult.AddDrop (0, ab_BattleResult.bonusResult.gainUserGold, BattleLoot.DROP_TYPE.DT_COIN, 1);
 		}
 		if (ab_BattleResult.bonusResult.gainCrystalMainFirstClear > 0) {
 			ab_BattleResult.bonusResult.AddDrop (0, ab_BattleResult.bonusResult.gainCrystalMainFirstClear, BattleLoot.DROP_TYPE.CRYSTAL, 1);
@@ -673,7 +719,7 @@ public partial class CommonPacket
 			// lookup of an existing unit with the same id.
 			ParseUnit(jsonUnitData, ref unitInstance, Game.equipmentInstanceDic);
 			Game.AddUnitInstance(unitInstance, false);
-			Battle.Instance.dropResult.bonusResult.AddDrop(jsonUnitData["unit_id"].i, (int)jsonUnitData["unit_rsc_id"].i, BattleLoot.DROP_TYPE.UNIT, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(jsonUnitData["unit_id"].i, (int)jsonUnitData["unit_rsc_id"].i, BattleLoot.DROP_TYPE.DT_CHARACTER, 1);
 		}
 	}
 	
@@ -708,7 +754,7 @@ public partial class CommonPacket
 			
 			// Add throws if this equipment id is already owned.
 			Game.equipmentInstanceDic.Add(newEquipment.id, newEquipment);
-			Battle.Instance.dropResult.bonusResult.AddDrop(jsonEquipmentData["equipment_id"].i, (int)jsonEquipmentData["equipment_rsc_id"].i, BattleLoot.DROP_TYPE.EQUIPMENT, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(jsonEquipmentData["equipment_id"].i, (int)jsonEquipmentData["equipment_rsc_id"].i, BattleLoot.DROP_TYPE.DT_EQUIPMENT, 1);
 		}
 	}
 	
@@ -743,7 +789,7 @@ public partial class CommonPacket
 			// Add throws if this jewel id is already owned.
 			Game.jewelInstanceDic.Add(newItem.id, newItem);
 			
-			Battle.Instance.dropResult.bonusResult.AddDrop(jsonInfoData["jewel_id"].i, (int)jsonInfoData["jewel_rsc_id"].i, BattleLoot.DROP_TYPE.JEWEL, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(jsonInfoData["jewel_id"].i, (int)jsonInfoData["jewel_rsc_id"].i, BattleLoot.DROP_TYPE.DT_JEWEL, 1);
 		}
 	}
 	
@@ -810,23 +856,23 @@ public partial class CommonPacket
 			case TWGoodsType.Type.UNIT_TICKET:				
 				Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.UNIT_TICKET, 1);
 				if (ticket_id != -1) {
-					TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem (ticket_type, infoJson);
-					TWTicketManager.AddTicket (unitTicket);
+					TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam (ticket_type, infoJson);
+					TWTicketManager.AddUnitTicketInstance (unitTicket);
 				}
 				break;
 			case TWGoodsType.Type.EQUIPMENT_TICKET:				
 				Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.EQUIPMENT_TICKET, 1);
 				if (ticket_id != -1) {
-					TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem (ticket_type, infoJson);
-					TWTicketManager.AddTicket (equipmentTicket);
+					TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam (ticket_type, infoJson);
+					TWTicketManager.AddEquipmentTicketInstance (equipmentTicket);
 				}
 				break;
 
 			case TWGoodsType.Type.JEWEL_TICKET:				
 				Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.JEWEL_TICKET, 1);
 				if (ticket_id != -1) {
-					TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem (ticket_type, infoJson);
-					TWTicketManager.AddTicket (jewelTicket);
+					TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam (ticket_type, infoJson);
+					TWTicketManager.AddJewelTicketInstance (jewelTicket);
 				}
 				break;
 
@@ -936,7 +982,7 @@ public partial class CommonPacket
 			
 			int v_qty = (int)jsonInfoData["qty"].i;
 			
-			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.GOLD, 1);
+			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.DT_COIN, 1);
 		}
 	}
 
@@ -952,8 +998,8 @@ public partial class CommonPacket
 			// matches stays in atxgt_item. Example: both reward_gold and reward_crystal present
 			// gives CRYSTAL. atxgt_item must be non-null, because it is written but never created
 			// here.
-			atxgt_item.rsc_id = (int)reward_ticket.GetField ("ticket_rsc_id").i;
-			atxgt_item.qty = 1;
+			atxgt_item.id = (int)reward_ticket.GetField ("ticket_rsc_id").i;
+			atxgt_item.reward_amount = 1;
 			if(reward_ticket.HasField("ticket_id") == true)
 				atxgt_item.id = reward_ticket.GetField ("ticket_id").i;
 			else
@@ -962,16 +1008,16 @@ public partial class CommonPacket
 			switch (atxgt_item.type)
 			{
 			case TWGoodsType.Type.UNIT_TICKET:
-				TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem(atxgt_item.type, reward_ticket);
-                TWTicketManager.AddTicket (unitTicket);
+				TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(atxgt_item.type, reward_ticket);
+                TWTicketManager.AddUnitTicketInstance (unitTicket);
 				break;
 			case TWGoodsType.Type.EQUIPMENT_TICKET:
-				TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem(atxgt_item.type, reward_ticket);
-                TWTicketManager.AddTicket (equipmentTicket);
+				TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(atxgt_item.type, reward_ticket);
+                TWTicketManager.AddEquipmentTicketInstance (equipmentTicket);
 				break;
 			case TWGoodsType.Type.JEWEL_TICKET:
-				TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem(atxgt_item.type, reward_ticket);
-                TWTicketManager.AddTicket (jewelTicket);
+				TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(atxgt_item.type, reward_ticket);
+                TWTicketManager.AddJewelTicketInstance (jewelTicket);
 				break;
 			}
 		}
@@ -980,8 +1026,8 @@ public partial class CommonPacket
 		// reward_ticket form above.
 		if (ai_rewardList.HasField ("ticket_id") == true) {
 			atxgt_item.type = (TWGoodsType.Type)(int)ai_rewardList.GetField ("ticket_type").i;
-			atxgt_item.rsc_id = (int)ai_rewardList.GetField ("ticket_rsc_id").i;
-			atxgt_item.qty = 1;
+			atxgt_item.id = (int)ai_rewardList.GetField ("ticket_rsc_id").i;
+			atxgt_item.reward_amount = 1;
 			if (ai_rewardList.HasField ("ticket_id") == true)
 				atxgt_item.id = ai_rewardList.GetField ("ticket_id").i;
 			else
@@ -990,16 +1036,16 @@ public partial class CommonPacket
 			switch (atxgt_item.type)
 			{
 			case TWGoodsType.Type.UNIT_TICKET:
-				TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem(atxgt_item.type, ai_rewardList);
-                TWTicketManager.AddTicket (unitTicket);
+				TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(atxgt_item.type, ai_rewardList);
+                TWTicketManager.AddUnitTicketInstance (unitTicket);
 				break;
 			case TWGoodsType.Type.EQUIPMENT_TICKET:
-				TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem(atxgt_item.type, ai_rewardList);
-                TWTicketManager.AddTicket (equipmentTicket);
+				TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(atxgt_item.type, ai_rewardList);
+                TWTicketManager.AddEquipmentTicketInstance (equipmentTicket);
 				break;
 			case TWGoodsType.Type.JEWEL_TICKET:
-				TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem(atxgt_item.type, ai_rewardList);
-                TWTicketManager.AddTicket (jewelTicket);
+				TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(atxgt_item.type, ai_rewardList);
+                TWTicketManager.AddJewelTicketInstance (jewelTicket);
 				break;
 			}
 		}
@@ -1021,13 +1067,13 @@ public partial class CommonPacket
 			Game.equipmentInstanceDic.Add(equipInstance.id, equipInstance);
 			atxgt_item.type = TWGoodsType.Type.EQUIPMENT;
 			atxgt_item.id = (int)ai_rewardList["equipment_id"].i;
-			atxgt_item.rsc_id = equipInstance.rsc_id;
+			atxgt_item.id = equipInstance.rsc_id;
 		}
 
 		if(ai_rewardList.HasField("unit_id"))
 		{
 			long v_unit_id = ai_rewardList["unit_id"].i;
-			TWUnitInstance unitInstance = UnitManager.GetUnitInstance(v_unit_id);
+			TWUnitInstance unitInstance = UnitManager.GetUnit(v_unit_id);
 			bool isNewUnit = (unitInstance == null);
 			ParseUnit(ai_rewardList, ref unitInstance, Game.equipmentInstanceDic);
 			// An existing unit is updated in place. Only units not yet held are added to the game.
@@ -1036,7 +1082,7 @@ public partial class CommonPacket
 			
 			atxgt_item.type = TWGoodsType.Type.UNIT;
 			atxgt_item.id = (int)ai_rewardList["unit_id"].i;
-			atxgt_item.rsc_id = unitInstance.rsc_id;
+			atxgt_item.id = unitInstance.rsc_id;
 
 
 			// Sent after the unit has been added, so the new unit is included in the pending
@@ -1063,43 +1109,43 @@ public partial class CommonPacket
 			Game.jewelInstanceDic.Add(newJewelInstance.id, newJewelInstance);
 			atxgt_item.type = TWGoodsType.Type.JEWEL;
 			atxgt_item.id = (int)ai_rewardList["jewel_id"].i;
-			atxgt_item.rsc_id = newJewelInstance.rsc_id;
+			atxgt_item.id = newJewelInstance.rsc_id;
 		}
 		if(ai_rewardList.HasField("reward_gold"))
 		{
 			atxgt_item.type = TWGoodsType.Type.GOLD;
 			atxgt_item.id = 0;
-			atxgt_item.qty = (int)ai_rewardList["reward_gold"].i;
+			atxgt_item.reward_amount = (int)ai_rewardList["reward_gold"].i;
 		}
 		if(ai_rewardList.HasField("reward_crystal"))
 		{
 			atxgt_item.type = TWGoodsType.Type.CRYSTAL;
 			atxgt_item.id = 0;
-			atxgt_item.qty = (int)ai_rewardList["reward_crystal"].i;
+			atxgt_item.reward_amount = (int)ai_rewardList["reward_crystal"].i;
 		}
 		if(ai_rewardList.HasField("reward_action_point"))
 		{
 			atxgt_item.type = TWGoodsType.Type.ACTION_POINT;
 			atxgt_item.id = 0;
-			atxgt_item.qty = (int)ai_rewardList["reward_action_point"].i;
+			atxgt_item.reward_amount = (int)ai_rewardList["reward_action_point"].i;
 		}
 		if(ai_rewardList.HasField("reward_battle_point"))
 		{
 			atxgt_item.type = TWGoodsType.Type.BATTLE_POINT;
 			atxgt_item.id = 0;
-			atxgt_item.qty = (int)ai_rewardList["reward_battle_point"].i;
+			atxgt_item.reward_amount = (int)ai_rewardList["reward_battle_point"].i;
 		}
 		if(ai_rewardList.HasField("reward_friend_point"))
 		{
 			atxgt_item.type = TWGoodsType.Type.FRIEND_POINT;
 			atxgt_item.id = 0;
-			atxgt_item.qty = (int)ai_rewardList["reward_friend_point"].i;
+			atxgt_item.reward_amount = (int)ai_rewardList["reward_friend_point"].i;
 		}
 		if(ai_rewardList.HasField("reward_honors_point"))
 		{
 			atxgt_item.type = TWGoodsType.Type.HONORS_POINT;
 			atxgt_item.id = 0;
-			atxgt_item.qty = (int)ai_rewardList["reward_honors_point"].i;
+			atxgt_item.reward_amount = (int)ai_rewardList["reward_honors_point"].i;
 		}
 	}
 	
@@ -1116,11 +1162,11 @@ public partial class CommonPacket
 				TWGoodsTypeInstance newInstance = new TWGoodsTypeInstance ();
 
 				newInstance.type = (TWGoodsType.Type)(int)ticket.GetField ("ticket_type").i;
-				newInstance.rsc_id = (int)ticket.GetField ("ticket_rsc_id").i;
+				newInstance.id = (int)ticket.GetField ("ticket_rsc_id").i;
 				// Each ticket entry counts as one item. The id is -1 when the server sends none.
 				// Types other than the three ticket kinds are still listed but not registered with
 				// TWTicketManager.
-				newInstance.qty = 1;
+				newInstance.reward_amount = 1;
 				if(ticket.HasField("ticket_id") == true)
 					newInstance.id = ticket.GetField ("ticket_id").i;
 				else
@@ -1129,16 +1175,16 @@ public partial class CommonPacket
 				switch (newInstance.type)
 				{
 				case TWGoodsType.Type.UNIT_TICKET:
-					TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem(newInstance.type, ticket);
-                    TWTicketManager.AddTicket (unitTicket);
+					TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(newInstance.type, ticket);
+                    TWTicketManager.AddUnitTicketInstance (unitTicket);
 					break;
 				case TWGoodsType.Type.EQUIPMENT_TICKET:
-					TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem(newInstance.type, ticket);
-                    TWTicketManager.AddTicket (equipmentTicket);
+					TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(newInstance.type, ticket);
+                    TWTicketManager.AddEquipmentTicketInstance (equipmentTicket);
 					break;
 				case TWGoodsType.Type.JEWEL_TICKET:
-					TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateGoodsTypeItem(newInstance.type, ticket);
-                    TWTicketManager.AddTicket (jewelTicket);
+					TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(newInstance.type, ticket);
+                    TWTicketManager.AddJewelTicketInstance (jewelTicket);
 					break;
 				}
 
@@ -1166,9 +1212,9 @@ public partial class CommonPacket
 				Game.equipmentInstanceDic.Add(equipInstance.id, equipInstance);
 				newInstance.type = TWGoodsType.Type.EQUIPMENT;
 				newInstance.id = (int)equipment["equipment_id"].i;
-				newInstance.rsc_id = equipInstance.rsc_id;
+				newInstance.id = equipInstance.rsc_id;
 
-				newInstance.singleItem = equipInstance;
+				newInstance.gi = equipInstance;
 
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1181,7 +1227,7 @@ public partial class CommonPacket
 				TWGoodsTypeInstance newInstance = new TWGoodsTypeInstance ();
 
 				long v_unit_id = unit ["unit_id"].i;
-				TWUnitInstance unitInstance = UnitManager.GetUnitInstance(v_unit_id);
+				TWUnitInstance unitInstance = UnitManager.GetUnit(v_unit_id);
 				bool isNewUnit = (unitInstance == null);
 				ParseUnit(unit, ref unitInstance, Game.equipmentInstanceDic);
 				if(isNewUnit)
@@ -1190,9 +1236,9 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.UNIT;
 				newInstance.id = (int)unit_list[i]["unit_id"].i;
-				newInstance.rsc_id = unitInstance.rsc_id;
+				newInstance.id = unitInstance.rsc_id;
 
-				newInstance.singleItem = unitInstance;
+				newInstance.gi = unitInstance;
 
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1223,9 +1269,9 @@ public partial class CommonPacket
 				Game.jewelInstanceDic.Add(newJewelInstance.id, newJewelInstance);
 				newInstance.type = TWGoodsType.Type.JEWEL;
 				newInstance.id = (int)jewel_list[i]["jewel_id"].i;
-				newInstance.rsc_id = newJewelInstance.rsc_id;
+				newInstance.id = newJewelInstance.rsc_id;
 				
-				newInstance.singleItem = newJewelInstance;
+				newInstance.gi = newJewelInstance;
 
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1240,7 +1286,7 @@ public partial class CommonPacket
 				newInstance.id = 0;
 				// Each bare number becomes its own entry. Example: [100, 50] gives two GOLD
 				// entries with qty 100 and 50.
-				newInstance.qty = (int)gold_list[i].i;
+				newInstance.reward_amount = (int)gold_list[i].i;
 
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1253,7 +1299,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.CRYSTAL;
 				newInstance.id = 0;
-				newInstance.qty = (int)crystal_list[i].i;
+				newInstance.reward_amount = (int)crystal_list[i].i;
 			
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1266,7 +1312,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.ACTION_POINT;
 				newInstance.id = 0;
-				newInstance.qty = (int)action_point_list[i].i;
+				newInstance.reward_amount = (int)action_point_list[i].i;
 			
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1279,7 +1325,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.BATTLE_POINT;
 				newInstance.id = 0;
-				newInstance.qty = (int)battle_point_list[i].i;
+				newInstance.reward_amount = (int)battle_point_list[i].i;
 
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1292,7 +1338,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.FRIEND_POINT;
 				newInstance.id = 0;
-				newInstance.qty = (int)friend_point_list[i].i;
+				newInstance.reward_amount = (int)friend_point_list[i].i;
 			
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1306,7 +1352,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.DIAMOND;
 				newInstance.id = 0;
-				newInstance.qty = (int)crystal_list[i].i;
+				newInstance.reward_amount = (int)crystal_list[i].i;
 			
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1319,7 +1365,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.HONORS_POINT;
 				newInstance.id = 0;
-				newInstance.qty = (int)honors_point_list[i].i;
+				newInstance.reward_amount = (int)honors_point_list[i].i;
 				
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1332,7 +1378,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.E_FARMING_POINT;
 				newInstance.id = 0;
-				newInstance.qty = (int)efarming_point_list[i].i;
+				newInstance.reward_amount = (int)efarming_point_list[i].i;
 				
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1345,7 +1391,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.J_FARMING_POINT;
 				newInstance.id = 0;
-				newInstance.qty = (int)jfarming_point_list[i].i;
+				newInstance.reward_amount = (int)jfarming_point_list[i].i;
 				
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1356,11 +1402,11 @@ public partial class CommonPacket
 			{
 				TWGoodsTypeInstance newInstance = new TWGoodsTypeInstance ();
 				newInstance.type = (TWGoodsType.Type)(int)list[i].GetField ("fragment_type").i;
-				newInstance.rsc_id = (int)list[i].GetField ("fragment_rsc_id").i;
+				newInstance.id = (int)list[i].GetField ("fragment_rsc_id").i;
 				newInstance.id = 0;
-				newInstance.qty = (int)list[i].GetField ("fragment_count").i;
+				newInstance.reward_amount = (int)list[i].GetField ("fragment_count").i;
 				
-				UserStat.MyStat.SetFragment(newInstance.type, newInstance.rsc_id, newInstance.qty);
+				UserStat.MyStat.SetFragment(newInstance.type, newInstance.id, newInstance.reward_amount);
 				
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1384,7 +1430,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.SUMMONSTONE;
 				newInstance.id = 0;
-				newInstance.qty = (int)gachaPremiumList[i].i;
+				newInstance.reward_amount = (int)gachaPremiumList[i].i;
 
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1397,7 +1443,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.MYSTIC_EYES;
 				newInstance.id = 0;
-				newInstance.qty = (int)gachaVipList[i].i;
+				newInstance.reward_amount = (int)gachaVipList[i].i;
 				
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1408,21 +1454,21 @@ public partial class CommonPacket
 	{
 		PackageInstance package = new PackageInstance();
 
-		package.iPackageMasterIndex = (int)jPackageInfo["package_id"].i;
+		package.rsc_id = (int)jPackageInfo["package_id"].i;
 
 		// Any existing entry is removed first so that the Add at the end cannot throw on the same
 		// key. The new package fully replaces the old one.
-		if(UserStat.MyStat.packageDic.ContainsKey(package.iPackageMasterIndex) == true)
-			UserStat.MyStat.packageDic.Remove(package.iPackageMasterIndex);
+		if(UserStat.MyStat.packageDic.ContainsKey(package.rsc_id) == true)
+			UserStat.MyStat.packageDic.Remove(package.rsc_id);
 
 		if(jPackageInfo.HasField("time_open") == true)
-			package.dtOpen = Util.ConvertDateTimeStringToUnixTime(jPackageInfo["time_open"].str);
+			package.buy_start_time = Util.ConvertDateTimeStringToUnixTime(jPackageInfo["time_open"].str);
 		
 		if(jPackageInfo.HasField("time_close") == true)
-			package.dtClose = Util.ConvertDateTimeStringToUnixTime(jPackageInfo["time_close"].str);
+			package.buy_end_time = Util.ConvertDateTimeStringToUnixTime(jPackageInfo["time_close"].str);
 		
 		if(jPackageInfo.HasField("update_time") == true)
-			package.dtUpdate = Util.ConvertDateTimeStringToUnixTime(jPackageInfo["update_time"].str);
+			package.update_time = Util.ConvertDateTimeStringToUnixTime(jPackageInfo["update_time"].str);
 		
 		if(jPackageInfo.HasField("time_update") == true)
 			package.load_wait = (int)jPackageInfo["time_update"].i;
@@ -1443,22 +1489,22 @@ public partial class CommonPacket
 			PackageInstance.SubPackageInfo subPackageInfo = new PackageInstance.SubPackageInfo();
 
 			if(jsonSubPackageInfo.HasField("currency_id") == true)
-				subPackageInfo.ParentGoodsId = (int)jsonSubPackageInfo["currency_id"].i;
+				subPackageInfo.rsc_id = (int)jsonSubPackageInfo["currency_id"].i;
 
 			if(jsonSubPackageInfo.HasField("count") == true)
-				subPackageInfo.Count = (int)jsonSubPackageInfo["count"].i;
+				subPackageInfo.buyable_cnt = (int)jsonSubPackageInfo["count"].i;
 
 			if(jsonSubPackageInfo.HasField("package_index") == true)
 				subPackageInfo.iPackageIndex = (int)jsonSubPackageInfo["package_index"].i;
 
 			if(jsonSubPackageInfo.HasField("update_time") == true)
-				subPackageInfo.iStartTime = Util.ConvertDateTimeStringToUnixTime(jsonSubPackageInfo["update_time"].str);
+				subPackageInfo.start_time = Util.ConvertDateTimeStringToUnixTime(jsonSubPackageInfo["update_time"].str);
 
 			// The goods list is rebuilt from scratch for every sub package.
-			if(subPackageInfo.goodsList == null)
-				subPackageInfo.goodsList = new List<PackageInstance.SubItemInfo>();
+			if(subPackageInfo.item_list == null)
+				subPackageInfo.item_list = new List<PackageInstance.SubItemInfo>();
 
-			subPackageInfo.goodsList.Clear();
+			subPackageInfo.item_list.Clear();
 
 			if(jsonSubPackageInfo.HasField("currency_goods_list") == true)
 			{
@@ -1476,41 +1522,41 @@ public partial class CommonPacket
 					PackageInstance.SubItemInfo subItemInfo = new PackageInstance.SubItemInfo();
 
 					if(jsonSubItemInfo.HasField("currency_id") == true)
-						subItemInfo.iItemId = (int)jsonSubItemInfo["currency_id"].i;
+						subItemInfo.rsc_id = (int)jsonSubItemInfo["currency_id"].i;
 
 					if(jsonSubItemInfo.HasField("currency_index") == true)
-						subItemInfo.iItemIndex = (int)jsonSubItemInfo["currency_index"].i;
+						subItemInfo.kind = (int)jsonSubItemInfo["currency_index"].i;
 					
 					if(jsonSubItemInfo.HasField("count") == true)
-						subItemInfo.iItemCount = (int)jsonSubItemInfo["count"].i;
+						subItemInfo.num = (int)jsonSubItemInfo["count"].i;
 				
 					if(jsonSubItemInfo.HasField("retention_time_finish") == true)
 					{
-						subItemInfo.iOutTime = Util.ConvertDateTimeStringToUnixTime(jsonSubItemInfo["retention_time_finish"].str);
+						subItemInfo.end_time = Util.ConvertDateTimeStringToUnixTime(jsonSubItemInfo["retention_time_finish"].str);
 						// The latest finish time across all goods decides whether the sub package
 						// is still active.
-						iEndTime = Mathf.Max(iEndTime, (int)subItemInfo.iOutTime);
+						iEndTime = Mathf.Max(iEndTime, (int)subItemInfo.end_time);
 					}
 
 					if(jsonSubItemInfo.HasField("retention_time_update") == true)
-						subItemInfo.iReplaceTime = Util.ConvertDateTimeStringToUnixTime(jsonSubItemInfo["retention_time_update"].str);
+						subItemInfo.start_time = Util.ConvertDateTimeStringToUnixTime(jsonSubItemInfo["retention_time_update"].str);
 
-					subPackageInfo.goodsList.Add(subItemInfo);
+					subPackageInfo.item_list.Add(subItemInfo);
 				}
 
 				// Count is replaced with 1 while the latest retention_time_finish is not yet past
 				// the estimated server time, and with 0 otherwise. Example: finishes 100 and 250
 				// with server time 200 give Count 1, and with server time 300 give Count 0. With
 				// no finish times iEndTime stays 0.
-				subPackageInfo.Count = (iEndTime < TWNetwork.EstimatedCurrentServerTime) ? 0 : 1;
+				subPackageInfo.buyable_cnt = (iEndTime < TWNetwork.EstimatedCurrentServerTime) ? 0 : 1;
 			}
 
-			package.AddSubPackageInfo(subPackageInfo);
+			package.addSubpackage(subPackageInfo);
 		}
 
-		UserStat.MyStat.packageDic.Add(package.iPackageMasterIndex, package);
+		UserStat.MyStat.packageDic.Add(package.rsc_id, package);
 
 		// Returns the package id so the caller can find the entry just stored.
-		return package.iPackageMasterIndex;
+		return package.rsc_id;
 	}
 }

@@ -214,7 +214,7 @@ public sealed partial class ContentsManager : MonoBehaviour
 		{
 			yield return new WaitForSeconds(0.01f);
 		}
-		Game.PopSubGameState(@switch: false);
+		Game.PopSubGameState(false);
 	}
 
 	private IEnumerator CreateFromFile(string path, Action<AssetBundle> callback)
@@ -294,13 +294,13 @@ public sealed partial class ContentsManager : MonoBehaviour
 			// Reads controllerTitles[0] through [6], so that array needs at least seven entries.
 			for (int j = 0; j < 7; j++)
 			{
-				Game.contents.LoadExcepted("UnitActorAnis/", Strings.UnitActorAnis.controllerTitles[j], typeof(AnimationClip));
+				Game.contents.LoadExcepted("UnitActorAnis/", Strings.UnitActorAnis.names[j], typeof(AnimationClip));
 			}
 			AssetBundleManager.LoadAssetBundle("Prefabs/HeroEffect/");
 		}
 		TPOIconCreater.InitPool();
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.ACHIEVEMENT, "Prefabs/AchievementIcons/");
-		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.BHAFF, "Prefabs/BuffIcons/");
+		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.BUFF, "Prefabs/BuffIcons/");
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.EQUIP_ITEM, "Prefabs/EquipmentSprites/");
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.HERO, "Prefabs/HeroBustIcons/");
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.EMBLEM, "Prefabs/HeroEmblems/");

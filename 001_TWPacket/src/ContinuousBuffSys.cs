@@ -61,10 +61,10 @@ public class ContinuousBuffSys {
         // earlier in this loop. The result is one instance per slot, holding every qualifying
         // buff.
         AllClear();
-        if (slot.m_enable)
+        if (slot.IsSummoned)
         {
-			for(int i = 0; i < slot.m_buff.m_buff_array.Count; i++){
-				buff = slot.m_buff.m_buff_array[i];
+			for(int i = 0; i < slot.m_buff.list.Count; i++){
+				buff = slot.m_buff.list[i];
 				// Only buffs whose cycle is still in ACTIVATION_AFTER_TURN are taken. Each type
 				// queued here must have a handler in ContinuousBuffLogicPattern, or Logic throws.
 				if((BuffSys.IsActiveSkillRelatedBuff(buff.m_buff) ||

@@ -40,7 +40,7 @@ public sealed partial class CurrencyText : MonoBehaviour {
 		currency_code = currency;
 		
 		// costText is set in Awake, so this call relies on Awake having already run.
-		costText.Text = TWGoodsTypeInstance.MakeAmountUnit(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NONE, cost, 0, 0);
+		costText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, cost, 0, 0);
 
 		costText.SetCharacterSize(s);
 		size = new Vector2(s - (s / 10.0f), s);
@@ -68,6 +68,23 @@ public sealed partial class CurrencyText : MonoBehaviour {
 		else {
 			iconParentTrans.localPosition = new Vector3(-(half_width + size.x * 2.0f / 3.0f), 0, -1);
 			costText.transform.localPosition = new Vector3(0, 0, -1);
+		}
+	}
+
+	/// <summary>
+	/// Shows only the icon under Icons named after the goods type. With a currency code the
+	/// "currency" child shows that currency's symbol instead.
+	/// </summary>
+	void UpdateCost () {
+		bool hasCurrency = !string.IsNullOrEmpty(currency_code);
+		for (int i = 0; i < iconParentTrans.childCount; i++) {
+			Transform child = iconParentTrans.GetChild(i);
+			child.gameObject.SetActive(hasCurrency ? child.name == "currency" : child.name == type.ToString());
+		}
+
+		Transform icon = iconParentTrans.Find("currency");
+		if (hasCurrency && icon != null) {
+			icon.GetComponent<SpriteText>().Text = LanguageCode.GetCurrency(currency_code);
 		}
 	}
 }

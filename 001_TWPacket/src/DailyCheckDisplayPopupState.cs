@@ -92,7 +92,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         _bonus02.Find( "particle_center_loop").gameObject.SetActive( false );
         _bonus02.Find( "particle_center_once").gameObject.SetActive( false );
 
-        TWDailyCheck dailyCheck = TWDailyCheck.Inst;
+        TWDailyCheck dailyCheck = TWDailyCheck.Instance;
     
         // There are 24 day slots, and DailyItemList is read 1-based. Every day up to and including
         // TodayIndex gets its check mark.
@@ -100,13 +100,13 @@ public partial class DailyCheckDisplayPopupState : PopupState
         {
             Transform trans = contents.transform.Find(string.Format("Day{0:D2}", i+1));
             
-            if ( (i+1) <= dailyCheck.TodayIndex )
+            if ( (i+1) <= dailyCheck.attendanceCount )
             {
-                SetDailyItem( dailyCheck.DailyItemList[i+1], true, trans );
+                SetDailyItem( dailyCheck.dicNormalList[i+1], true, trans );
             }
             else
             {
-                SetDailyItem( dailyCheck.DailyItemList[i+1], false, trans );
+                SetDailyItem( dailyCheck.dicNormalList[i+1], false, trans );
             }
         }
 
@@ -116,16 +116,16 @@ public partial class DailyCheckDisplayPopupState : PopupState
         {
             Transform trans = contents.transform.Find(string.Format("DayBonus{0:D2}", i+1) );
 
-            if( dailyCheck.TodayIndex > 0 )
+            if( dailyCheck.attendanceCount > 0 )
             {
-                if ( (i + 1) <= (dailyCheck.TodayIndex / 6) )
+                if ( (i + 1) <= (dailyCheck.attendanceCount / 6) )
                 {
-                    SetDailyBonusItem( dailyCheck.DailyBonusItemList[i+1], true, trans );
+                    SetDailyBonusItem( dailyCheck.dicSpecialList[i+1], true, trans );
                     continue;
                 }
             }
             
-            SetDailyBonusItem( dailyCheck.DailyBonusItemList[i+1], false, trans );
+            SetDailyBonusItem( dailyCheck.dicSpecialList[i+1], false, trans );
         }
 
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
@@ -219,7 +219,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
             
             if ( b == btn )
             {
-                ClickPopupButton( TWDailyCheck.Inst.DailyItemList[i+1] );
+                ClickPopupButton( TWDailyCheck.Instance.dicNormalList[i+1] );
             }
         }
         
@@ -229,7 +229,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
             
             if ( b == btn )
             {
-                ClickPopupButton( TWDailyCheck.Inst.DailyBonusItemList[i+1] );
+                ClickPopupButton( TWDailyCheck.Instance.dicSpecialList[i+1] );
             }
         }
     }
@@ -262,7 +262,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         Transform rewardTransform = t.Find("Reward");
         GameObject itemObject = null;
 
-        amountText.Text = TWGoodsTypeInstance.GetAmountText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SHOW_NO_AMOUNT, (float)dailyItem.rewardAmount, 0, 0);
+        amountText.Text = TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_ONLY, (float)dailyItem.goodsCount, 0, 0);
         itemObject = GetRewardEffect( dailyItem );
 
         if ( itemObject )
@@ -288,7 +288,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
 
         // There is only one _bonus01, so if several items have isEffect, the last one processed
         // keeps the effect. The check-in sound plays once for each such item.
-        if ( dailyItem.isEffect )
+        if ( dailyItem.isAttendance )
         {
             targetEffect.gameObject.SetActive( true );
             _bonus01.gameObject.SetActive( true );
@@ -317,7 +317,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         Transform rewardTransform = t.Find("Reward");
         GameObject itemObject = null;
 
-        amountText.Text = TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SHOW_NO_AMOUNT, (float)dailyItem.rewardAmount, 0, 0);
+        amountText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_ONLY, (float)dailyItem.goodsCount, 0, 0);
         itemObject = GetRewardEffect( dailyItem );
 
         if ( itemObject )
@@ -343,7 +343,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
 
         // The bonus effect is only placed and made active here. Its one-shot starts from OnUpdate
         // after the day effect finishes.
-        if ( dailyItem.isEffect )
+        if ( dailyItem.isAttendance )
         {
             targetEffect.gameObject.SetActive( true );
             _bonus02.gameObject.SetActive( true );
@@ -364,7 +364,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
 
     GameObject GetRewardEffect( TWDailyCheck.TWDailyItem dailyItem )
     {
-        GameObject itemObject = TWGoodsTypeInstance.CreateGoodsIconMeshOnlyPrefab(dailyItem.rewardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEMICON, dailyItem.rewardID, 0.0f, 0.0f, true);
+        GameObject itemObject = TWGoodsTypeInstance.CreateGoodsIcon(dailyItem.awardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_MEDIUM, dailyItem.goodsID, 0.0f, 0.0f, true);
         
         return itemObject;
     }

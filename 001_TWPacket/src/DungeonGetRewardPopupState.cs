@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using GarsaTo;
+using static UnityEngine.Object;
 
 /// <summary>
 /// Popup listing dungeon-clear rewards. Parsing also registers new tickets, jewels, equipment and
@@ -177,7 +178,7 @@ public class DungeonGetRewardPopupState : PopupState {
 	void CreateRewardIcon(GameObject frameObj, GarsaTo.TWGoodsType.Type type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE _itemUISizeType, string numString, int thisId = 0, TWElementSO inItem = null )
 	{
 
-		GameObject rewardIcon = TWGoodsTypeInstance.CreateInvenIcon(type, _itemUISizeType, thisId );
+		GameObject rewardIcon = TWGoodsTypeInstance.CreateGoodsIcon(type, _itemUISizeType, thisId );
 
 		GameObject rewardItem = UnityEngine.Object.Instantiate(frameObj) as GameObject;
 
@@ -230,7 +231,7 @@ public class DungeonGetRewardPopupState : PopupState {
 	void SetReward()
 	{
 		GameObject frameObj = (GameObject)Game.contents.Load("Prefabs/GotDungeonClearItem", typeof(GameObject));
-		TWGoodsTypeInstance.ITEM_UISIZE_TYPE _itemUISizeType = TWGoodsTypeInstance.ITEM_UISIZE_TYPE.REWARD_POPUP;
+		TWGoodsTypeInstance.ITEM_UISIZE_TYPE _itemUISizeType = TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE;
 
 		foreach (KeyValuePair<GarsaTo.TWGoodsType.Type, int> current in _goodsDic)
 		{
@@ -242,10 +243,10 @@ public class DungeonGetRewardPopupState : PopupState {
 
 			if (current.Key == GarsaTo.TWGoodsType.Type.BOOSTER_SAME || current.Key == GarsaTo.TWGoodsType.Type.BOOSTER_NORMAL)
 			{
-				_itemUISizeType = TWGoodsTypeInstance.ITEM_UISIZE_TYPE.REWARD_POPUP_SMALL;
+				_itemUISizeType = TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_SMALL;
 			}
 
-			CreateRewardIcon(frameObj, current.Key, _itemUISizeType, TWGoodsTypeInstance.GetAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT, current.Value, (int)current.Key, 0 ) );
+			CreateRewardIcon(frameObj, current.Key, _itemUISizeType, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, current.Value, (int)current.Key, 0 ) );
 		}
 
 
@@ -256,7 +257,7 @@ public class DungeonGetRewardPopupState : PopupState {
 			GarsaTo.TWGoodsType.Type goodsType = GarsaTo.TWGoodsType.Type.NONE;
 			int thisId = 0;
 			// Every instance reward uses the small icon size.
-			_itemUISizeType = TWGoodsTypeInstance.ITEM_UISIZE_TYPE.REWARD_POPUP_SMALL;
+			_itemUISizeType = TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_SMALL;
 
 			TWUnitTicketInstance unitTicketInstance = _itemInstanceList[i] as TWUnitTicketInstance;
 			if (unitTicketInstance != null )
@@ -305,7 +306,7 @@ public class DungeonGetRewardPopupState : PopupState {
 				thisId = _boosterInstance.rsc_id;
 			}
 			// Each instance is shown with an amount of 1.
-			CreateRewardIcon(frameObj, goodsType, _itemUISizeType, TWGoodsTypeInstance.GetAmountString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AMOUNT, 1f, (int)goodsType, thisId ), thisId, _itemInstanceList[i] );
+			CreateRewardIcon(frameObj, goodsType, _itemUISizeType, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, 1f, (int)goodsType, thisId ), thisId, _itemInstanceList[i] );
 
 		}
 	}
@@ -459,25 +460,25 @@ public class DungeonGetRewardPopupState : PopupState {
 				// added to TWTicketManager, but every parsed ticket is still listed.
 				GarsaTo.TWGoodsType.Type type = ( GarsaTo.TWGoodsType.Type ) (int)td[ "ticket_type" ].n;
 
-				TWElementSO ticketTWElementSO = TWGoodsTypeInstance.CreateElementSO( type, td );
+				TWElementSO ticketTWElementSO = TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam( type, td );
 
 				if ( type == GarsaTo.TWGoodsType.Type.UNIT_TICKET )
 				{
 					TWUnitTicketInstance unitTicketInstance = (TWUnitTicketInstance)ticketTWElementSO;
 
-					TWTicketManager.AddTicket( unitTicketInstance );
+					TWTicketManager.AddUnitTicketInstance( unitTicketInstance );
 				}
 				else if ( type == GarsaTo.TWGoodsType.Type.JEWEL_TICKET )
 				{
 					TWJewelTicketInstance jewelTicketInstance = (TWJewelTicketInstance)ticketTWElementSO;
 
-					TWTicketManager.AddTicket( jewelTicketInstance );
+					TWTicketManager.AddJewelTicketInstance( jewelTicketInstance );
 				}
 				else if ( type == GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET )
 				{
 					TWEquipmentTicketInstance equipmentTicketInstance = (TWEquipmentTicketInstance)ticketTWElementSO;
 
-					TWTicketManager.AddTicket( equipmentTicketInstance );
+					TWTicketManager.AddEquipmentTicketInstance( equipmentTicketInstance );
 				}
 
 
@@ -507,7 +508,7 @@ public class DungeonGetRewardPopupState : PopupState {
 			if ( goodsType == GarsaTo.TWGoodsType.Type.JEWEL )
 			{
 
-				TWJewelInstance jewelInstance = (TWJewelInstance)TWGoodsTypeInstance.CreateElementSO(goodsType, td);
+				TWJewelInstance jewelInstance = (TWJewelInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(goodsType, td);
 
 				// new 태그 달기위한 임시 리스트
 				if(!Game.newItemList.Contains((TWElementSO)jewelInstance))
@@ -522,7 +523,7 @@ public class DungeonGetRewardPopupState : PopupState {
 			else if ( goodsType == GarsaTo.TWGoodsType.Type.EQUIPMENT )
 			{
 
-				TWEquipmentInstance equipmentInstance = (TWEquipmentInstance)TWGoodsTypeInstance.CreateElementSO(goodsType, td);
+				TWEquipmentInstance equipmentInstance = (TWEquipmentInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(goodsType, td);
 
 				// new 태그 달기위한 임시 리스트
 				if(!Game.newItemList.Contains((TWElementSO)equipmentInstance))
@@ -537,7 +538,7 @@ public class DungeonGetRewardPopupState : PopupState {
 			else if ( goodsType == GarsaTo.TWGoodsType.Type.UNIT )
 			{
 				
-				TWUnitInstance unitInstance = (TWUnitInstance)TWGoodsTypeInstance.CreateElementSO(goodsType, td);
+				TWUnitInstance unitInstance = (TWUnitInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(goodsType, td);
 
 				Game.AddUnitInstance(unitInstance);
 				_itemInstanceList.Add ( unitInstance );

@@ -39,7 +39,7 @@ public class DungeonModeOpenDisplayPopupState : PopupState
 
     public override void __ndbc1b4c900ffe48d575b5da5()
     {
-        UnityEngine.Animation anim = ((Component)contents).GetComponent<UnityEngine.Animation>();
+        UnityEngine.Animation anim = contents.GetComponent<UnityEngine.Animation>();
         // Taps are ignored while "Notice_on" plays. Any mouse release after that closes the popup.
         if (anim.IsPlaying("Notice_on"))
             return;
@@ -67,10 +67,10 @@ public class DungeonModeOpenDisplayPopupState : PopupState
                 switch (dm)
                 {
                     case DungeonMode.Normal:
-                        worldMap.NormalModeButton(ref ptr);
+                        worldMap.SetDifficultNormal(ref ptr);
                         break;
                     case DungeonMode.Hard:
-                        worldMap.HardModeButton(ref ptr);
+                        worldMap.SetDifficultHard(ref ptr);
                         break;
                     case DungeonMode.Hell:
                         // Hell makes no button call but still waits for the tween.
@@ -107,7 +107,7 @@ public class DungeonModeOpenDisplayPopupState : PopupState
 
     private void PlayLoop()
     {
-        Animation animation = ((Component)contents).GetComponent<UnityEngine.Animation>();
+        Animation animation = contents.GetComponent<UnityEngine.Animation>();
         animation.wrapMode = WrapMode.Loop;
         animation.Play("Notice_loop");
     }

@@ -21,6 +21,23 @@ public class DungeonCategory
 
         return null;
     }
+
+    public Stage GetStageByID(int stageId)
+    {
+        foreach (Dungeon loopDungeon in dungeonList)
+        {
+            if (loopDungeon.stages == null)
+                continue;
+
+            foreach (Stage loopStage in loopDungeon.stages)
+            {
+                if (loopStage.stageId == stageId)
+                    return loopStage;
+            }
+        }
+
+        return null;
+    }
 }
 
 public partial class DungeonSet
@@ -31,6 +48,8 @@ public partial class DungeonSet
     public SecretStageInfo localInfo = new SecretStageInfo();
     public List<SecretStageInfo> friendList = new List<SecretStageInfo>();
     public Queue<int> friendIndexQueue = new Queue<int>();
+    // 새로 열린 던전 (월드맵에서 차례로 연출)
+    public Queue<int> dungeonOpenQueue = new Queue<int>();
 
     /// <summary>
     /// Only normal-category stages whose id ends in 01 count: 1201 is a trial, 1202 is not.
@@ -165,5 +184,48 @@ public partial class DungeonSet
         stage.NewStage = false;
 
         Game.dungeonSet.InitNoneTryList();
+    }
+
+    public Stage GetStageByID(Dungeon.DUNGEON_CATEGORY category, int stageId)
+    {
+        int index = (int)category;
+        if (index < 0 || index >= categoryList.Count)
+            return null;
+
+        return categoryList[index].GetStageByID(stageId);
+    }
+
+    /// <summary>
+    /// Stores the normal-dungeon stages already tried (NewStage cleared), encrypted, under the key
+    /// LoadTriedList reads.
+    /// </summary>
+    public void InitNoneTryList()
+    {
+        JSONObject triedIds = JSONObjectPool.Get();
+        int index = (int)Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_NORMAL;
+        if (index < categoryList.Count)
+        {
+            foreach (Dungeon loopDungeon in categoryList[index].dungeonList)
+            {
+                if (loopDungeon.stages == null)
+                    continue;
+
+                foreach (Stage loopStage in loopDungeon.stages)
+                {
+                    if (loopStage.NewStage == false)
+                        triedIds.Add(loopStage.stageId);
+                }
+            }
+        }
+
+        JSONObject mrms = JSONObjectPool.Get();
+        mrms.AddField("tried normal dungeon", triedIds);
+        byte[] bytes = Security.Encrypt(System.Text.Encoding.UTF8.GetBytes(mrms.ToString()), "USERDATA_CODE_KEY_PLACEHOLDER", "USERDATA_CODE_IV_PLACEHOLDER");
+        JSONObjectPool.Release(mrms);
+
+        if (bytes != null)
+        {
+            UnityEngine.PlayerPrefs.SetString(Strings.GameCachePath.TEST_CYCLE, Convert.ToBase64String(bytes));
+        }
     }
 }

@@ -147,7 +147,7 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		// If a socket was gained, this records the shape of the newest one. For example, 2 to 3
 		// sockets reads socket index 2.
 		if( equipment.socketCount > preEquipment.socketCount ) {
-			this.jewelSlotChanged = equipment.GetSocketJewelShapeType( equipment.socketCount - 1 );
+			this.jewelSlotChanged = equipment.GetSocketShape( equipment.socketCount - 1 );
 		}
 
 		// If an option was gained, this stores its index, e.g. 2 to 3 options gives 2. Otherwise
@@ -194,9 +194,9 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		if( this.m_IsLocked ) return;
 		
 		HeroPubUIPopupState heroPubState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-		heroPubState.eventForClose( null );
+		heroPubState.returnHandler( null );
 		// The callback is cleared after its call so it runs only once per close.
-		heroPubState.eventForClose = null;
+		heroPubState.returnHandler = null;
 		
 		Game.PopSubGameState(false);
 	}

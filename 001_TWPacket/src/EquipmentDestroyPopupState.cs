@@ -85,7 +85,7 @@ public class EquipmentDestroyPopupState : PopupState {
 				containerGoes.Add(go);
 				
 				for (int j=0; j<targetEquip.socketCount; ++j) {
-					TWJewelInstance targetJewel = targetEquip.GetJewel(j);
+					TWJewelInstance targetJewel = targetEquip.GetJewelInstance(j);
 					if (targetJewel != null) {
 						UnityEngine.GameObject jewelGo = CreateItemIcon(targetJewel);
 						jewelGo.transform.parent = anchor.transform;

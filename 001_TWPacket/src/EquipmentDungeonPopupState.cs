@@ -73,7 +73,7 @@ public partial class EquipmentDungeonPopupState : PopupState {
 
 		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
 
-		HelpPopupState.SetHelp(  contents.transform , "SpecialDungeonUI/03Middle_SubPanel/HelpButton", HelpPopupState.MenuIndex.AcientDungeon_Info );
+		HelpPopupState.SetHelpIcon(  contents.transform , "SpecialDungeonUI/03Middle_SubPanel/HelpButton", HelpPopupState.MenuIndex.AcientDungeon_Info );
 
 		GameObject upTimeobj = base_ui.Find("02Top_TapMenu/EnergyGroup/Time").gameObject;
 		upTimeobj.SetActive(true);
@@ -225,7 +225,7 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		var btn = ptr.targetObj as UIButton;
 
 		if( btn.Data != null ) {
-			UnitInfoPopupState.OpenPopup( btn.Data as TWUnitInstance, PopupState.PopupPosition.POSITION_UNIT_INFO, false );
+			UnitInfoPopupState.ShowDisplay( btn.Data as TWUnitInstance, PopupState.PopupPosition.POSITION_UNIT_INFO, false );
 		}		
 	} // OnPartyUnitSelectDelegate()
 	
@@ -256,14 +256,14 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		// This state is popped before the pub opens. OpenRGModeUI instead pushes the pub on top of
 		// this state.
 		Game.PopSubGameState();
-		HeroPubUIPopupState.type = 3;
-		HeroPubUIPopupState.Tab = 1;
+		HeroPubUIPopupState.defaultTabIdx = 3;
+		HeroPubUIPopupState.selectedTabNum = 1;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 	
 	private static void OpenRGModeUI() {
-		HeroPubUIPopupState.type = 2;
-		HeroPubUIPopupState.Tab = 3;
+		HeroPubUIPopupState.defaultTabIdx = 2;
+		HeroPubUIPopupState.selectedTabNum = 3;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 }

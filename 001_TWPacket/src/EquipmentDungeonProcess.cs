@@ -24,7 +24,7 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
             case 1:
                 // The close callback tears this process down and resumes the battle, so the steps
                 // after 1 do not follow from this path.
-                TutorialOpenDisplayPopupState.OpenTutorialOpenPopup(TutorialOpenDisplayPopupState.TutorialOpenType.EquipmentDungeon, () =>
+                TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.EquipmentDungeon, () =>
                 {
                     UpdateScripts();
                     Battle.Instance.BattleStart();
@@ -61,7 +61,7 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
                 {
                     WorldMapUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                     UIDungeon equipment_dungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.EQUIP, 0).GetComponent<UIEquipmentDungeon>();
-                    state.ActiveDungeonPopup(equipment_dungeon);
+                    state.SetFocusCenterScroll(equipment_dungeon);
 
                     // The guide is placed half a second after the dungeon popup is activated.
                     // Input stays locked until then.

@@ -57,7 +57,7 @@ public class EquipmentIcon : ItemIcon
             }
             MeshRenderer mr = spriteItem.gameObject.GetComponent<MeshRenderer>();
             MeshFilter mf = spriteItem.gameObject.GetComponent<MeshFilter>();
-            spriteItem.SetMaterial(TPOIconCreater.GetTPOTexture(TPOIconCreater.TPO_TYPE.TPO_TYPE_EQUIP));
+            spriteItem.SetMaterial(TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.EQUIP_ITEM));
             spriteItem.manager = sm;
             spriteItem.Managed = true;
 
@@ -76,7 +76,7 @@ public class EquipmentIcon : ItemIcon
             }
 
             spriteItem.Managed = false;
-            spriteItem.SetMaterial(TPOIconCreater.GetTPOTexture(TPOIconCreater.TPO_TYPE.TPO_TYPE_EQUIP));
+            spriteItem.SetMaterial(TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.EQUIP_ITEM));
         }
     }
 
@@ -90,7 +90,7 @@ public class EquipmentIcon : ItemIcon
         {
             SpriteObj.gameObject.SetActive(true);
             SpriteObj.Hide(false);
-            bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_EQUIP, SpriteObj.transform, ((int)(m_equip.elkInfo.type)).ToString(), iconSize.x, iconSize.y);
+            bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.EQUIP_ITEM, SpriteObj.transform, ((int)(m_equip.elkInfo.type)).ToString(), iconSize.x, iconSize.y);
         }
     }
 }

@@ -115,8 +115,8 @@ public class EquipmentInfoPopupState : PopupState
 		EquipIcon.MarkSocket(false);
 
 		SpriteText Text = PopupUI.Find("Popup/00Title_Name").GetComponent<SpriteText>();
-		Text.Text = m_EquipmentInfo.equipment_name.description;
-		Text.Color = m_EquipmentInfo.getItemGradeColor();
+		Text.Text = m_EquipmentInfo.displayName;
+		Text.Color = m_EquipmentInfo.GetColor();
 
 		// There are three fixed rows. Row 1 shows enable_option instead of list_option[0], yet a
 		// row is filled only while its index is below list_option.Count. Example: Count 2 fills
@@ -126,13 +126,13 @@ public class EquipmentInfoPopupState : PopupState
 			// "{0:00}" pads to two digits, giving child names 01Option to 03Option.
 			SpriteText OptionText = PopupUI.Find("Popup/02Text/" + string.Format("{0:00}", i+1) + "Option").GetComponent<SpriteText>();
 			SpriteText OptionValue = PopupUI.Find("Popup/02Text/" + string.Format("{0:00}", i+1) + "Option_Num").GetComponent<SpriteText>();
-			if (i < m_EquipmentInfo.list_option.Count)
+			if (i < m_EquipmentInfo.optionList.Count)
 			{
 				EquipmentOption option;
 				if (i==0) {
-					option = m_EquipmentInfo.enable_option;
+					option = m_EquipmentInfo.BaseOption;
 				}else{
-					option = m_EquipmentInfo.list_option[i];
+					option = m_EquipmentInfo.optionList[i];
 				}
 
 				Util.SetLocalizeText(OptionText, EquipmentOption.GetUiText(option.function));
@@ -144,7 +144,7 @@ public class EquipmentInfoPopupState : PopupState
 					} else {
 						OptionValue.Text = string.Format("+{0}",option.value);
 					}
-					OptionValue.Color = TWEquipmentInstance.getItemOptionColor();
+					OptionValue.Color = TWEquipmentInstance.GetNumbColor();
 				}
 			} else {
 				if (OptionText != null)
@@ -159,7 +159,7 @@ public class EquipmentInfoPopupState : PopupState
 		}
 
 		// Child names are "jewelry0" plus the slot number, so they match only up to nine sockets.
-		for (int i = 0; i < m_EquipmentInfo.socket; ++i)
+		for (int i = 0; i < m_EquipmentInfo.socketCount; ++i)
 		{
 			ItemIcon jewelIcon = PopupUI.Find("Popup/02Text/jewelry0" + (i+1).ToString()).GetComponent<ItemIcon>();
 			TWJewelInstance jewel = ScriptableObject.CreateInstance<TWJewelInstance>();
@@ -197,7 +197,7 @@ public class EquipmentInfoPopupState : PopupState
 		// filled.
 		if (m_EquipmentInfo != null)
 		{
-			for (int i = 0; i < m_EquipmentInfo.socket; ++i)
+			for (int i = 0; i < m_EquipmentInfo.socketCount; ++i)
 			{
 				ItemIcon jewelIcon = contents.transform.Find("Popup/02Text/jewelry0" + (i+1).ToString()).GetComponent<ItemIcon>();
 				jewelIcon.Clear();

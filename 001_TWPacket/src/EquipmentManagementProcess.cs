@@ -65,7 +65,7 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 // Entry 401's targetId is used as a key into equipmentInstanceDic. The `||`
                 // short-circuits, so a targetId of 0 is never looked up there.
                 tutorial_questline_instance = Game.tutorialInstanceDic[401];
-                if (tutorial_questline_instance.targetId == 0 || Game.equipmentInstanceDic[tutorial_questline_instance.targetId].IsEquipped)
+                if (tutorial_questline_instance.ItemID == 0 || Game.equipmentInstanceDic[tutorial_questline_instance.ItemID].IsMounted)
                 {
                     // Set before clearing so that the NextProcess() in the clear callback targets
                     // the closing step.
@@ -113,14 +113,14 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
             case 4:
                 GameUI.Instance.TutorialLock();
                 // Static menu indexes are assigned before the hero screen is pushed.
-                HeroPubUIPopupState.menu = 2;
-                HeroPubUIPopupState.menu_sub = 3;
+                HeroPubUIPopupState.defaultTabIdx = 2;
+                HeroPubUIPopupState.selectedTabNum = 3;
                 Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
                 GameUI.SetVisibleInfoUI(false, true);
                 // Entry 111's targetId is used as a unit ID. A value of 0 ends the tutorial
                 // through step 15.
                 tutorial_questline_instance = Game.tutorialInstanceDic[111];
-                if(tutorial_questline_instance.targetId == 0)
+                if(tutorial_questline_instance.ItemID == 0)
                 {
                     this.CurProcessNum = 15;
                     TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
@@ -133,7 +133,7 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 {
                     GameUI.Instance.ConditionDelayedAction(() =>
                     {
-                        DungeonGuidePopupState.SetTouchTargetButton(heroPubPopupState.unitListReadOnlyPanel.FindUnitIconByUnitID(tutorial_questline_instance.targetId).transform,
+                        DungeonGuidePopupState.SetTouchTargetButton(heroPubPopupState.heroScrollList.FindUnitIconByUnitID(tutorial_questline_instance.ItemID).transform,
                             0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                         GameUI.Instance.TutorialUnlock();
                     },
@@ -141,8 +141,8 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                     {
                         // The list is scrolled to the unit on every poll. The wait ends once the
                         // unit's icon exists.
-                        heroPubPopupState.unitListReadOnlyPanel.SetPosition(UnitManager.GetMyUnitData_unitID(tutorial_questline_instance.targetId));
-                        return heroPubPopupState.unitListReadOnlyPanel.FindUnitIconByUnitID(tutorial_questline_instance.targetId) != null;
+                        heroPubPopupState.heroScrollList.SetPosition(UnitManager.GetUnit(tutorial_questline_instance.ItemID));
+                        return heroPubPopupState.heroScrollList.FindUnitIconByUnitID(tutorial_questline_instance.ItemID) != null;
                     });
                 }
                 
@@ -151,7 +151,7 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
             case 5:
                 GameUI.Instance.TutorialLock();
                 tutorial_questline_instance = Game.tutorialInstanceDic[111];
-                if (tutorial_questline_instance.targetId == 0)
+                if (tutorial_questline_instance.ItemID == 0)
                 {
                     this.CurProcessNum = 15;
                     TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
@@ -164,17 +164,17 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 {
                     // The unit icon is tapped for the player. The outer wait is for that unit
                     // icon, and the inner wait is for the equipment icon.
-                    heroPubPopupState.unitListReadOnlyPanel.TapIcon(UnitManager.GetMyUnitData_unitID(tutorial_questline_instance.targetId));
+                    heroPubPopupState.heroScrollList.TapIcon(UnitManager.GetUnit(tutorial_questline_instance.ItemID));
                     GameUI.Instance.ConditionDelayedAction(() =>
                     {
-                        equipment_tab_panel = (heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+                        equipment_tab_panel = (heroPubPopupState.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
                         // The captured variable is switched to entry 401 only after the outer
                         // condition has passed. That condition reads the same variable.
                         tutorial_questline_instance = Game.tutorialInstanceDic[401];
 
                         GameUI.Instance.ConditionDelayedAction(() =>
                         {
-                            DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId).transform,
+                            DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.ItemID).transform,
                                 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                             GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.EXPLAIN_28_STATE);
                             GameUI.Instance.TutorialUnlock();
@@ -182,13 +182,13 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                         () =>
                         {
                             // Scrolls to the item on every poll until its icon is found.
-                            equipment_tab_panel.GetItemList().SetPosition(Game.equipmentInstanceDic[tutorial_questline_instance.targetId]);
-                            return equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId) != null;
+                            equipment_tab_panel.GetItemList().SetPosition(Game.equipmentInstanceDic[tutorial_questline_instance.ItemID]);
+                            return equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.ItemID) != null;
                         });
                     },
                     () =>
                     {
-                        return heroPubPopupState.unitListReadOnlyPanel.FindUnitIconByUnitID(tutorial_questline_instance.targetId) != null;
+                        return heroPubPopupState.heroScrollList.FindUnitIconByUnitID(tutorial_questline_instance.ItemID) != null;
                     });
                 }
                 
@@ -198,10 +198,10 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
             case 7:
                 // The item info popup is closed before the item is pointed at again.
                 Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI);
-                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+                equipment_tab_panel = ((heroPubPopupState.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
 
                 tutorial_questline_instance = Game.tutorialInstanceDic[401];
-                if(tutorial_questline_instance.targetId == 0)
+                if(tutorial_questline_instance.ItemID == 0)
                 {
                     this.CurProcessNum = 15;
                     TutorialManager.SetTutorialClear(TutorialManager.TutorialType.EquipmentManagement, () =>
@@ -215,31 +215,31 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                     // Unlike the other waits, this one neither locks nor unlocks input.
                     GameUI.Instance.ConditionDelayedAction(() =>
                     {
-                        DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId).transform,
+                        DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.ItemID).transform,
                             0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                     },
                     () =>
                     {
-                        equipment_tab_panel.GetItemList().SetPosition(Game.equipmentInstanceDic[tutorial_questline_instance.targetId]);
-                        return equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.targetId) != null;
+                        equipment_tab_panel.GetItemList().SetPosition(Game.equipmentInstanceDic[tutorial_questline_instance.ItemID]);
+                        return equipment_tab_panel.GetItemList().FindItemIconByItemID(tutorial_questline_instance.ItemID) != null;
                     });
                 }
 
                 break;
 
             case 8:
-                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+                equipment_tab_panel = ((heroPubPopupState.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
                 var itemList = equipment_tab_panel.GetItemList();
                 tutorial_questline_instance = Game.tutorialInstanceDic[401];
                 // Tapping the item opens the mini popup, whose Button01 is then pointed at.
-                itemList.TapIcon(Game.equipmentInstanceDic[tutorial_questline_instance.targetId]);
+                itemList.TapIcon(Game.equipmentInstanceDic[tutorial_questline_instance.ItemID]);
 
                 DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.itemMiniPopup.transform.Find("Button01"),
                     0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                 break;
 
             case 9:
-                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+                equipment_tab_panel = ((heroPubPopupState.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
 
                 // Builds a synthetic press bound to Button01 so the equip handler receives that
                 // button.
@@ -255,13 +255,13 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 break;
 
             case 10:
-                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+                equipment_tab_panel = ((heroPubPopupState.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
                 DungeonGuidePopupState.SetTouchTargetButton(equipment_tab_panel.equipedMiniPopup.transform.Find("Button02"),
                     0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                 break;
 
             case 11:
-                equipment_tab_panel = ((heroPubPopupState.heroManageTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
+                equipment_tab_panel = ((heroPubPopupState.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel);
 
                 // The power-up screen is opened through an unbound press. The wait below holds
                 // until that screen is on top.
@@ -309,14 +309,14 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
             case 14:
                 // Invoked directly and then cleared, so it is not called a second time through
                 // this field. Invoking a null delegate here would throw.
-                heroPubPopupState.onClosePopup(null);
-                heroPubPopupState.onClosePopup = null;
+                heroPubPopupState.returnHandler(null);
+                heroPubPopupState.returnHandler = null;
                 Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI);
 
                 GameUI.Instance.TutorialLock();
                 GameUI.Instance.ConditionDelayedAction(() =>
                 {
-                    DungeonGuidePopupState.SetTouchTargetButton(heroPubPopupState.anchor_runeenchant_popup.transform.Find("HeroPubUI/01Top/Close_Button"),
+                    DungeonGuidePopupState.SetTouchTargetButton(heroPubPopupState.UiPopup.transform.Find("HeroPubUI/01Top/Close_Button"),
                         0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                     GameUI.Instance.TutorialUnlock();
                 },

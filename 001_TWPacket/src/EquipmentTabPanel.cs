@@ -18,7 +18,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
 
     private ItemIcon[] equipmentIcons = new ItemIcon[3];
 
-    private ItemScrollList.ITEM_SORT_TYPE m_sortType = ItemScrollList.ITEM_SORT_TYPE.NEWLY_ACTION;
+    private ItemScrollList.ITEM_SORT_TYPE m_sortType = ItemScrollList.ITEM_SORT_TYPE.ALL_ID;
 
     private List<TWElementSO> sellList;
 
@@ -250,13 +250,13 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             switch (num4)
             {
                 case 0:
-                    tWEquipmentInstance = SelectedUnit.eqTabletWeapon;
+                    tWEquipmentInstance = SelectedUnit.equipment;
                     break;
                 case 1:
-                    tWEquipmentInstance = SelectedUnit.eqTabletArmor;
+                    tWEquipmentInstance = SelectedUnit.accessoryA;
                     break;
                 case 2:
-                    tWEquipmentInstance = SelectedUnit.eqTabletRing;
+                    tWEquipmentInstance = SelectedUnit.accessoryB;
                     break;
             }
             equipmentIcons[num4].Clear();
@@ -361,18 +361,18 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         {
             foreach (TWJewelInstance value in Game.jewelInstanceDic.Values)
             {
-                if (!value.IsEquiped)
+                if (!value.IsMounted)
                 {
                     // A FREE socket accepts any unequipped jewel whose own shape is not FREE. Any
                     // other socket accepts only jewels of exactly its shape.
                     if (selectedSocketShape == GarsaTo.Jewel.JEWEL_SHAPE.FREE)
                     {
-                        if (value.tabletJewel.Shape != GarsaTo.Jewel.JEWEL_SHAPE.FREE)
+                        if (value.shape != GarsaTo.Jewel.JEWEL_SHAPE.FREE)
                         {
                             list.Add(value);
                         }
                     }
-                    else if (value.tabletJewel.Shape == selectedSocketShape)
+                    else if (value.shape == selectedSocketShape)
                     {
                         list.Add(value);
                     }
@@ -383,14 +383,14 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         {
             foreach (TWEquipmentInstance current in Game.equipmentInstanceDic.Values)
             {
-                if (!current.IsEquiped)
+                if (!current.IsMounted)
                 {
                     list.Add(current);
                 }
             }
             foreach (TWJewelInstance value2 in Game.jewelInstanceDic.Values)
             {
-                if (!value2.IsEquiped)
+                if (!value2.IsMounted)
                 {
                     list.Add(value2);
                 }
@@ -424,7 +424,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         for (int num = jewelList.Count - 1; num >= 0; num--)
         {
             TWJewelInstance tWJewelInstance = jewelList[num];
-            if (tWJewelInstance.tabletJewel.Shape == shape)
+            if (tWJewelInstance.shape == shape)
             {
                 jewelList.Remove(tWJewelInstance);
                 return tWJewelInstance;
@@ -514,11 +514,11 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         }
         HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         // After the treat popup closes, the panel is reopened so its contents reflect the sale.
-        heroPubUIPopupState.closeAction = delegate
+        heroPubUIPopupState.returnHandler = delegate
         {
             open();
         };
-        EquipmentTreatPopupState.ShowEquipmentTreatPopup(sellList);
+        EquipmentTreatPopupState.Show(sellList);
     }
 
     private void OnJewelEquipButton(ref POINTER_INFO ptr)
@@ -554,7 +554,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         // request is sent.
         if (GetSocketShapeOfSelectedEquipment(tempIndex) == GarsaTo.Jewel.JEWEL_SHAPE.FREE)
         {
-            MagicSocketPopupState.ShowMagicSocketPopupState(selectedItem as TWJewelInstance, delegate
+            MagicSocketPopupState.Go(selectedItem as TWJewelInstance, delegate
             {
                 StringBuilder stringBuilder = new StringBuilder();
                 GameUI.Instance.LockInput();
@@ -611,7 +611,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
 
     public void SelectEquiptedJewel(ItemMiniPopup child, TWEquipmentInstance equip, int jewelIndex)
     {
-        TWJewelInstance ti = equip.GetTabletJewelByIndex(jewelIndex);
+        TWJewelInstance ti = equip.GetJewelInstance(jewelIndex);
         selectedItem = ti;
         // The close handler depends on which popup asked for the jewel. Called from the item
         // popup, it shows the jewel in the equipped popup and restores the equipment as the
@@ -752,11 +752,11 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         // returns -1.
         if (selectedEquipment != null)
         {
-            return selectedEquipment.GetTabletJewelSocketIndex(jewel);
+            return selectedEquipment.FindSocketIndexByJewelInstance(jewel);
         }
         if (tempSelectedEquipment != null)
         {
-            return tempSelectedEquipment.GetTabletJewelSocketIndex(jewel);
+            return tempSelectedEquipment.FindSocketIndexByJewelInstance(jewel);
         }
         return -1;
     }
@@ -765,11 +765,11 @@ public partial class EquipmentTabPanel : AbstractTabPanel
     {
         if (selectedEquipment != null)
         {
-            return selectedEquipment.GetTabletJewelSocketShape(index);
+            return selectedEquipment.GetSocketShape(index);
         }
         if (tempSelectedEquipment != null)
         {
-            return tempSelectedEquipment.GetTabletJewelSocketShape(index);
+            return tempSelectedEquipment.GetSocketShape(index);
         }
         // With no equipment selected, the shape is NONE.
         return GarsaTo.Jewel.JEWEL_SHAPE.NONE;
@@ -878,7 +878,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                     if (a.ReceivedPacketSucceeded)
                     {
                         TWNetResult tWNetResult = TWNetwork.RequestPacket("TWReqEquipmentMount", SelectedUnit.id, eqi.id);
-                        oldState.closeAction = lbackEquipmentMount;
+                        oldState.returnHandler = lbackEquipmentMount;
                     }
                 };
                 // If the unit already wears equipment of this type, a sell-information popup is
@@ -886,7 +886,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 TWEquipmentInstance tWEquipmentInstance = SelectedUnit.GetMountableEquipment((GarsaTo.Equipment.EQUIPMENT_TYPE)eqi.tabletEquipment.EquipmentType);
                 if (tWEquipmentInstance != null)
                 {
-                    EquipmentDestroyPopupState.GoPageEquipmentDestroyPopupWithAction(tWEquipmentInstance, EquipmentDestroyPopupState.DestroyType.INFORMATION_SELL_MESSAGE, delegate
+                    EquipmentDestroyPopupState.OpenPopup(tWEquipmentInstance, EquipmentDestroyPopupState.DestroyType.INFORMATION_SELL_MESSAGE, delegate
                     {
                         lbackEquipmentMountConfirm(curResult);
                     });
@@ -915,7 +915,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                     }
                     else
                     {
-                        oldState.closeAction = lbackEquipmentUnmount;
+                        oldState.returnHandler = lbackEquipmentUnmount;
                         TWNetResult t = TWNetwork.RequestPacket("TWReqEquipmentUNMount", SelectedUnit.id, selectedEquipment.tabletEquipment.EquipmentType);
                     }
                 }, null);
@@ -933,14 +933,14 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 if (tempSelectedEquipment == null)
                 {
                     selectedEquipmentID = selectedEquipment.id;
-                    socketIdx = selectedEquipment.GetTabletJewelSocketIndex(jewel);
-                    tWJewelInstance = selectedEquipment.GetTabletJewelByIndex(socketIdx);
+                    socketIdx = selectedEquipment.FindSocketIndexByJewelInstance(jewel);
+                    tWJewelInstance = selectedEquipment.GetJewelInstance(socketIdx);
                 }
                 else
                 {
                     selectedEquipmentID = tempSelectedEquipment.id;
-                    socketIdx = tempSelectedEquipment.GetTabletJewelSocketIndex(jewel);
-                    tWJewelInstance = tempSelectedEquipment.GetTabletJewelByIndex(socketIdx);
+                    socketIdx = tempSelectedEquipment.FindSocketIndexByJewelInstance(jewel);
+                    tWJewelInstance = tempSelectedEquipment.GetJewelInstance(socketIdx);
                 }
                 TWNetResult.SuccessCallbackMethod lbackJewelMountRequest = delegate(TWNetResult a)
                 {
@@ -949,7 +949,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                         // Socket indices are zero-based on this side and one-based in the request,
                         // so socket 0 is sent as 1.
                         TWNetResult tWNetResult = TWNetwork.RequestPacket("TWReqJewelMount", selectedEquipmentID, socketIdx + 1, jewel.id);
-                        oldState.closeAction = lbackJewelMount;
+                        oldState.returnHandler = lbackJewelMount;
                     }
                 };
                 if (tWJewelInstance != null)
@@ -968,7 +968,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                         }
                         else
                         {
-                            oldState.closeAction = delegate
+                            oldState.returnHandler = delegate
                             {
                             };
                             // Replacing an occupied socket takes two requests. The unmount goes
@@ -991,12 +991,12 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 if (tempSelectedEquipment == null)
                 {
                     selectedEquipmentID = selectedEquipment.id;
-                    socketIdx = selectedEquipment.GetTabletJewelMountedIndex(jewel);
+                    socketIdx = selectedEquipment.FindSocketIndexByJewelInstance(jewel);
                 }
                 else
                 {
                     selectedEquipmentID = tempSelectedEquipment.id;
-                    socketIdx = tempSelectedEquipment.GetTabletJewelMountedIndex(jewel);
+                    socketIdx = tempSelectedEquipment.FindSocketIndexByJewelInstance(jewel);
                 }
                 TWNetResult.SuccessCallbackMethod lbackJewelUnmountRequest = delegate(TWNetResult a)
                 {
@@ -1004,7 +1004,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                     {
                         TWNetResult tWNetResult = TWNetwork.RequestPacket("TWReqJewelUNMount", selectedEquipmentID, socketIdx + 1);
                         // A jewel unmount uses the same close handler as a mount.
-                        oldState.closeAction = lbackJewelMount;
+                        oldState.returnHandler = lbackJewelMount;
                     }
                 };
                 GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_AlertUnmountJewel", jewel.GemstoneAssaySellingGoldPrice), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
@@ -1065,7 +1065,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
     public void PowerupItem(TWElementSO item)
     {
         HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-        heroPubUIPopupState.closeAction = delegate
+        heroPubUIPopupState.returnHandler = delegate
         {
             // The refresh runs only if the popup sub-state is still stacked. DEFAULT_JEWEL is
             // kept, and any other mode returns to DEFAULT.
@@ -1091,7 +1091,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         }
         else
         {
-            JewelManagementPopupState.ShowJewelManagementPopup(item as TWJewelInstance);
+            JewelManagementPopupState.Go(item as TWJewelInstance);
         }
     }
 
@@ -1099,10 +1099,10 @@ public partial class EquipmentTabPanel : AbstractTabPanel
     {
         HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         // The panel is reopened once the sell popup closes.
-        heroPubUIPopupState.closeAction = delegate
+        heroPubUIPopupState.returnHandler = delegate
         {
             open();
         };
-        EquipmentTreatPopupState.ShowEquipmentTreatPopup(EquipmentTreatPopupState.TREAT_TYPE.SELL, item, SelectedUnit);
+        EquipmentTreatPopupState.Show(EquipmentTreatPopupState.TREAT_TYPE.SELL, item, SelectedUnit);
     }
 }

@@ -91,7 +91,7 @@ public class EquipmentTreatPopupState : PopupState
 			}
 			else
 			{
-				Util.SetLocalize(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), (m_treatModel as TWJewelInstance).jewel_name.description);
+				Util.SetLocalize(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), (m_treatModel as TWJewelInstance).displayName);
 			}
 			Text_EquipNamePos.y = 140.0f;
 			SellPricePos.y = -100.0f;
@@ -125,7 +125,7 @@ public class EquipmentTreatPopupState : PopupState
 				SellPriceValue = (m_treatModel as TWJewelInstance).sell_price;
 			}
 			
-			Util.SetLocalize(SellPrice.transform,"Text_ConsumeNumber", TWGoodsTypeInstance.GetStringAmountDisplay(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.COMMA,SellPriceValue));
+			Util.SetLocalize(SellPrice.transform,"Text_ConsumeNumber", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER,SellPriceValue));
 			okButton.SetInputDelegate(HandleOnInput);
 			break;
 			
@@ -146,7 +146,7 @@ public class EquipmentTreatPopupState : PopupState
 				}
 			}
 			
-			Util.SetLocalize(SellPrice.transform,"Text_ConsumeNumber", TWGoodsTypeInstance.GetStringAmountDisplay(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.COMMA,totalSellValue));
+			Util.SetLocalize(SellPrice.transform,"Text_ConsumeNumber", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER,totalSellValue));
 			okButton.SetInputDelegate(HandleOnInputSellConfirmMultiple);
 			break;
 		}		
@@ -279,7 +279,7 @@ public class EquipmentTreatPopupState : PopupState
 		{
 			if (element is TWEquipmentInstance)
 			{
-				if (WarningPopupState.CheckRareItem(element))
+				if (WarningPopupState.IsWarningCheck(element))
 				{
 					haveRareItem = true;
 				}
@@ -288,7 +288,7 @@ public class EquipmentTreatPopupState : PopupState
 			}
 			else
 			{
-				if (WarningPopupState.CheckRareItem(element))
+				if (WarningPopupState.IsWarningCheck(element))
 				{
 					haveRareItem = true;
 				}
@@ -303,13 +303,13 @@ public class EquipmentTreatPopupState : PopupState
 		{
 			Action okAction = ()=> successCallback(result);
 			WarningPopupState warning = (WarningPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WARNING_POPUP);
-			warning.okAction			= okAction;
-			warning.CheckRareItem();
+			warning.Result			= okAction;
+			warning.WarningLabelClear();
 			
 			// Every element is passed to the warning, not only the rare ones.
 			for(int i = 0;i < m_elementSOList.Count;i++)
 			{
-				warning.rareElementList.Add(m_elementSOList[i]);
+				warning.m_listTargetItem.Add(m_elementSOList[i]);
 			}
 			
 			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WARNING_POPUP);			
@@ -358,10 +358,10 @@ public class EquipmentTreatPopupState : PopupState
 
 					// Sets the post action only when none is queued, so an existing one is kept.
 					// The new one reopens the equipment tab that is current at this moment.
-					if(hupGSO.onPostAction == null)
+					if(hupGSO.returnHandler == null)
 					{
-						EquipmentTabPanel equipmentTab = (hupGSO.m_hmBGPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
-						hupGSO.onPostAction = (obj) => { equipmentTab.open(); };
+						EquipmentTabPanel equipmentTab = (hupGSO.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+						hupGSO.returnHandler = (obj) => { equipmentTab.open(); };
 					}
 
 					List<long> equipments	= new List<long>();
@@ -375,7 +375,7 @@ public class EquipmentTreatPopupState : PopupState
 			
 			TWUnitInstance IMSunitSO	= treatReplacementModel as TWUnitInstance;
 			
-			if(equipment.is_mount == true)
+			if(equipment.IsMounted == true)
 			{
 				string Title = LocalizedText.GetText("Common_Warning");
 				string Description = LocalizedText.GetText("Common_UnMountEuqipment", equipment.unmount_price);
@@ -400,15 +400,15 @@ public class EquipmentTreatPopupState : PopupState
 
 					// Equipment holding jewels gets a second confirmation, and No closes this
 					// popup.
-					if (equipment.HasJewel())
+					if (equipment.HasMountedJewel())
 					{
 						GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Warning", "EquipmentTreatPopupState_AlertSellEquipmentContainsJewel", "Common_No", "Common_Yes",
-							() => { TWNetwork.RequestPacket("TWReqEquipmentUNMount", IMSunitSO.id, equipment.equipment_name.id).callback_DealWithResp = successCallback; },
+							() => { TWNetwork.RequestPacket("TWReqEquipmentUNMount", IMSunitSO.id, equipment.id).callback_DealWithResp = successCallback; },
 							() => Game.PopSubGameState(false));
 					}
 					else
 					{
-						TWNetwork.RequestPacket("TWReqEquipmentUNMount", IMSunitSO.id, equipment.equipment_name.id).callback_DealWithResp = successCallback;
+						TWNetwork.RequestPacket("TWReqEquipmentUNMount", IMSunitSO.id, equipment.id).callback_DealWithResp = successCallback;
 					}
 				};
 				
@@ -429,10 +429,10 @@ public class EquipmentTreatPopupState : PopupState
 				{
 					HeroPubUIPopupState hupGSO = (HeroPubUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 					
-					if(hupGSO.onPostAction == null)
+					if(hupGSO.returnHandler == null)
 					{
-						EquipmentTabPanel equipmentTab = (hupGSO.m_hmBGPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
-						hupGSO.onPostAction = (obj) => { equipmentTab.open(); };
+						EquipmentTabPanel equipmentTab = (hupGSO.currentTabPanel as HeroManageTabPanel).CurrentSubTabPanel as EquipmentTabPanel;
+						hupGSO.returnHandler = (obj) => { equipmentTab.open(); };
 					}
 					
 					List<long> equipments	= new List<long>();
@@ -444,9 +444,9 @@ public class EquipmentTreatPopupState : PopupState
 				}
 			};
 			
-			if(jewel.is_mount == true)
+			if(jewel.IsMounted == true)
 			{
-				int socket								= equip.GetJewelSocket(jewel);
+				int socket								= equip.FindSocketIndexByJewelInstance(jewel);
 				string Title = LocalizedText.GetText("Common_Warning");
 				string Description = LocalizedText.GetText("Common_AlertUnmountJewel", jewel.unmount_price);
 				string noButton = LocalizedText.GetText("Common_No");

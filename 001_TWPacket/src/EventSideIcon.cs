@@ -14,7 +14,7 @@ public sealed class EventSideIcon : MonoBehaviour, ISideIcon
 		button = transform.Find("Button").GetComponent<UIButton>();
 		button.SetInputDelegate(OnButtonClicked);
 
-		transform.Localize("Button/Text_InApp", "EventSideIcon_Event");
+		Util.SetLocalize(transform, "Button/Text_InApp", "EventSideIcon_Event", new object[0]);
 	}
 
 	public void OnButtonClicked(ref POINTER_INFO info)
@@ -34,7 +34,7 @@ public sealed class EventSideIcon : MonoBehaviour, ISideIcon
 
 		MercuryManager.OnForcedShowNoticeEvent();
 		// The event mark is cleared on every accepted tap, before the event popup opens.
-		VillageNotificationMarkCenter.Instance.UnMarkNotification(VillageNotificationMarkCenter.NotificationType.EVENT_SIDE_ICON);
+		VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.EventNotice, 0);
 		VillageSideIconManager.Instance.OpenPopup(VillageSideIconManager.PopupScene.EVENT);
 	}
 }

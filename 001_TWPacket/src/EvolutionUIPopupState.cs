@@ -35,7 +35,7 @@ public class EvolutionUIPopupState : PopupState
 
         // Releases any actor left from an earlier run before creating a new one.
         Game.ClearUnitActor(instMiniRoom_CachedActor);
-        instMiniRoom_CachedActor = TWUnitInstance.CreateActor(instBeforeInfo.rsc_id, UnitActor.SETTING_TYPE.DEFAULT, true);
+        instMiniRoom_CachedActor = TWUnitInstance.MakeHeroSmallActorDisplayer(instBeforeInfo.rsc_id, UnitActor.SETTING_TYPE.DEFAULT, true);
         instMiniRoom_CachedActor.transform.parent = evolutionAnimation.transform.Find("03Chracter");
         instMiniRoom_CachedActor.transform.localPosition = new Vector3(0, 0, -8f);  //<- 8 is depth value.
 

@@ -37,7 +37,7 @@ public sealed class ExpBoosterSideIcon : MonoBehaviour, ISideIcon
             CancelInvoke("UpdateByTimer");
             isTimerOn = false;
 
-            VillageNotificationMarkCenter.Instance.UnMarkNotification(VillageNotificationMarkCenter.NotificationType.SAMSUNG_EXP_INCREASE);
+            VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.ExpBooster, 0);
         }
     }
 

@@ -139,17 +139,17 @@ public partial class ExploreListItemContainer : UIListItemContainer
 			// A new ticket instance carrying only rsc_id is enough for the info popup.
 			TWUnitTicketInstance unitTicket = ScriptableObject.CreateInstance<TWUnitTicketInstance>();
 			unitTicket.rsc_id =  rewItem.rscId;					
-			EtcInfoPopupState.Show(unitTicket);
+			EtcInfoPopupState.PushEtcInfoPopupState(unitTicket);
 			break;
 		case TWGoodsType.Type.EquipmentTicket :
 			TWEquipmentTicketInstance equipTicket = ScriptableObject.CreateInstance<TWEquipmentTicketInstance>();
 			equipTicket.rsc_id = rewItem.rscId;
-			EtcInfoPopupState.Show(equipTicket);
+			EtcInfoPopupState.PushEtcInfoPopupState(equipTicket);
 			break;
 		case TWGoodsType.Type.JewelTicket :
 			TWJewelTicketInstance jewelTicket = ScriptableObject.CreateInstance<TWJewelTicketInstance>();
 			jewelTicket.rsc_id = rewItem.rscId;
-			EtcInfoPopupState.Show(jewelTicket);
+			EtcInfoPopupState.PushEtcInfoPopupState(jewelTicket);
 			break;
 		}
 		
@@ -349,15 +349,15 @@ public partial class ExploreListItemContainer : UIListItemContainer
 	
 	private static void OnSupportHero()
 	{
-		HeroPubUIPopupState.hiringType = 2;
-		HeroPubUIPopupState.hiredType = 3; 
+		HeroPubUIPopupState.defaultTabIdx = 2;
+		HeroPubUIPopupState.selectedTabNum = 3; 
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 	
 	private static void OnTransferHero()
 	{
-		HeroPubUIPopupState.hiringType = 3;
-		HeroPubUIPopupState.hiredType = 1; 
+		HeroPubUIPopupState.defaultTabIdx = 3;
+		HeroPubUIPopupState.selectedTabNum = 1; 
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 	

@@ -58,7 +58,7 @@ public class ExploreProcess : AbstractTutorialProcess
 		{
 			case 1:
 				// Closing the reward popup ends the tutorial and leaves the battle.
-				TutorialOpenDisplayPopupState.Open( TutorialOpenDisplayPopupState.TutorialOpenType.RewardPop,
+				TutorialOpenDisplayPopupState.ShowDisplay( TutorialOpenDisplayPopupState.TutorialOpenType.RewardPop,
 					()=>{ 
 					UpdateScripts();
 					
@@ -130,21 +130,21 @@ public class ExploreProcess : AbstractTutorialProcess
 				
 				GameUI.Instance.ConditionDelayedAction(()=>
 				{ 
-					DungeonGuidePopupState.SetTouchTargetButton( exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.INSTANCE_ID).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
+					DungeonGuidePopupState.SetTouchTargetButton( exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.ItemID).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				},()=>
 				{ 
 					// The list is scrolled to the unit on every check, so the scroll repeats until
 					// the unit's icon is found.
-					exploreListPopupState.scrollListUI.SetPosition( UnitManager.GetUnitLocalPosition( ti.INSTANCE_ID ) );
-					return exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.INSTANCE_ID) != null;
+					exploreListPopupState.scrollListUI.SetPosition( UnitManager.GetUnit( ti.ItemID ) );
+					return exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.ItemID) != null;
 				});
 				
 			break;
 			
 			case 9:	// 기사 고르기
 				ti = Game.tutorialInstanceDic[ 1601 ];	// 지혜시소ⅵ
-				exploreListPopupState.scrollListUI.TapIcon(UnitManager.GetUnitLocalPosition(ti.INSTANCE_ID));
+				exploreListPopupState.scrollListUI.TapIcon(UnitManager.GetUnit(ti.ItemID));
 				
 				exploreListItemContainer = exploreListPopupState.MyExploreList();
 				

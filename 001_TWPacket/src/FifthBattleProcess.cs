@@ -33,8 +33,8 @@ public class FifthBattleProcess : AbstractTutorialProcess
 		case -2:	// 전투 패배
             GameUI.Instance.BattlePlayAgainButton();
             GameUI.Instance.ConditionDelayedAction(()=> 
-            { DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW); }, 
-                ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.StartButton.controlIsEnabled; } );
+            { DungeonGuidePopupState.SetTouchTargetButton( psuips.YesButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW); }, 
+                ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.YesButton.controlIsEnabled; } );
 				
             break;
 			
@@ -62,7 +62,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 					
 					VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0);
 					// 파편 아이콘을 미리 띄워 놓음.
-					VillageNotificationMarkCenter.Instance.SetUnReadCount( VillageNotificationMarkCenter.NotificationType.STORY_ICON, 1 );
+					VillageNotificationMarkCenter.Instance.SetMark( VillageNotificationMarkCenter.NotificationType.Story, 1 );
 				}
 				GameUI.Instance.TutorialUnlock();
 			},()=>{ return !Game.isFirstStarting; } );
@@ -75,12 +75,12 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			// The mount request is sent only while the entry-501 jewel is unmounted, so revisiting
 			// this step sends no second request. Its arguments are the entry-401 instance, 1 and
 			// the jewel's instance id.
-			if ( Game.jewelInstanceDic[ ti.INSTANCE_ID ].isMounted == false )
+			if ( Game.jewelInstanceDic[ ti.ItemID ].IsMounted == false )
 			{
-				long dropItem_instanceId = ti.INSTANCE_ID;
+				long dropItem_instanceId = ti.ItemID;
 				ti = Game.tutorialInstanceDic[ 401 ];	// 염력완드
 				
-		TWNetResult rs = TWNetwork.RequestPacket("TWReqJewelMount",  new object[]{ ti.INSTANCE_ID, 1, dropItem_instanceId } );
+		TWNetResult rs = TWNetwork.RequestPacket("TWReqJewelMount",  new object[]{ ti.ItemID, 1, dropItem_instanceId } );
 			}
 			DungeonGuidePopupState.SetTouchTargetButton( VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			break;
@@ -124,7 +124,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			// Index 4 is the fifth stage, counting index 0 as the first.
 			UIDungeon.StageList.SelectStageAt(4);
 			
-			DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
+			DungeonGuidePopupState.SetTouchTargetButton( psuips.YesButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			// 전투 대기 화면상의 UI
 			break;
 			
@@ -182,9 +182,9 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			
 			GameUI.Instance.TutorialLock();
 			GameUI.Instance.ConditionDelayedAction(()=>
-			{ DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
+			{ DungeonGuidePopupState.SetTouchTargetButton( psuips.YesButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 				GameUI.Instance.TutorialUnlock();},
-                ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.StartButton.controlIsEnabled; } );
+                ()=>{ return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.YesButton.controlIsEnabled; } );
 				
 			break;
 		case 17:

@@ -37,9 +37,9 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				
 				GameUI.Instance.ConditionDelayedAction(()=> 
 				{
-					DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
+					DungeonGuidePopupState.SetTouchTargetButton( psuips.YesButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 				},()=>{
-					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.StartButton.controlIsEnabled;
+					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && psuips.YesButton.controlIsEnabled;
 				});
 				
 			break;
@@ -65,17 +65,17 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				
 				// The entry-112 instance becomes the master unit only when none is set, so an
 				// existing master unit is kept.
-				if ( UnitManager.FindMyMasterUnit() == null )
-					UnitManager.SetMyMasterUnit( ti.INSTANCE_ID );	// 기사
+				if ( UnitManager.GetMyWarShopUnit() == null )
+					UnitManager.SetEmperor( ti.ItemID );	// 기사
 				
 				//				시작 덱.
 				if ( firstParty.PARTY_TYPE != PartySet.PARTY_TYPE.MY_PARTY_STORY )
 				{
 					// - 2 파편은 두 개, 이 값은 파편으로 설정
-					firstParty.partyMembers[3].pieceInstanceUID = ti.INSTANCE_ID;	// 새로운 기사 - 기 아벤트라
+					firstParty.party_slot_list[3].uuid = ti.ItemID;	// 새로운 기사 - 기 아벤트라
 					
 					ti = Game.tutorialInstanceDic[ 111 ];	// 가 아벤트라 나이팅게일
-					firstParty.partyMembers[4].pieceInstanceUID = ti.INSTANCE_ID;	// 신규 획득한 인스턴스(나이팅게일)
+					firstParty.party_slot_list[4].uuid = ti.ItemID;	// 신규 획득한 인스턴스(나이팅게일)
 					
 					
 					//세팅이 바뀌었으니 서버에 보낸다
@@ -130,7 +130,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				// Index 0 is the first stage of the first normal dungeon.
 				UIDungeon.StageList.SelectStageAt(0);
 				
-				DungeonGuidePopupState.SetTouchTargetButton( psuips.StartButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
+				DungeonGuidePopupState.SetTouchTargetButton( psuips.YesButton.transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 				// 전투 대기 화면상의 UI
 			break;
 			
@@ -162,12 +162,12 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				// With no master unit, this falls back to the entry-112 instance, the same one
 				// step 1 would have set. The move bar pointers are refreshed after the turn
 				// changes.
-				if ( UnitManager.FindMyMasterUnit() != null )
-					Battle.Instance.turnManager.SetAllyFormationTurnOver( Battle.Instance.squadUI.SearchByUnitId( UnitManager.FindMyMasterUnit().id ) );
+				if ( UnitManager.GetMyWarShopUnit() != null )
+					Battle.Instance.turnManager.SetAllyFormationTurnOver( Battle.Instance.squadUI.SearchByUnitId( UnitManager.GetMyWarShopUnit().id ) );
 				else
 				{
 					TutorialInstance ti = Game.tutorialInstanceDic[ 112 ];	// 새로운 기사 - 기 아벤트라
-					Battle.Instance.turnManager.SetAllyFormationTurnOver( Battle.Instance.squadUI.SearchByUnitId( ti.INSTANCE_ID ) );
+					Battle.Instance.turnManager.SetAllyFormationTurnOver( Battle.Instance.squadUI.SearchByUnitId( ti.ItemID ) );
 				}
 				
 				bool hasAllyTurn = Battle.Instance.turnManager.SetNextFormationTurn( 0, 0, false, false );
@@ -194,12 +194,12 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			case 13:
 				BattleSquadSlot InfoSet;
 				
-				if ( UnitManager.FindMyMasterUnit() != null )
-					InfoSet = Battle.Instance.squadUI.SearchByUnitId( UnitManager.FindMyMasterUnit().id );
+				if ( UnitManager.GetMyWarShopUnit() != null )
+					InfoSet = Battle.Instance.squadUI.SearchByUnitId( UnitManager.GetMyWarShopUnit().id );
 				else
 				{
 					TutorialInstance ti = Game.tutorialInstanceDic[ 112 ];	// 새로운 기사 - 기 아벤트라
-					InfoSet = Battle.Instance.squadUI.SearchByUnitId( ti.INSTANCE_ID );
+					InfoSet = Battle.Instance.squadUI.SearchByUnitId( ti.ItemID );
 				}
 				
 				DungeonGuidePopupState.SetDimOnly( 3f, InfoSet.indicator.transform, -15.0f, -145.0f, DungeonGuidePopupState.IndicatorType.ARROW ); // 가이드 팝업을 y좌표를 움직여서 보여주도록 변경

@@ -27,10 +27,10 @@ public class FourthBattleProcess : AbstractTutorialProcess
 			GameUI.Instance.BattlePlayAgainButton();
 			// The pointer is placed only once the party-select popup is on top and its button
 			// accepts input.
-			GameUI.Instance.ConditionDelayedAction(() => DungeonGuidePopupState.SetTouchTargetButton(partySelectUIPopupState.partySelectBtn.transform), () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && partySelectUIPopupState.partySelectBtn.controlIsEnabled);
+			GameUI.Instance.ConditionDelayedAction(() => DungeonGuidePopupState.SetTouchTargetButton(partySelectUIPopupState.YesButton.transform), () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI && partySelectUIPopupState.YesButton.controlIsEnabled);
 			break;
 		case -1:
-			partySelectUIPopupState.OnPartySelectBtn_Up(ref pOINTER_INFO);
+			partySelectUIPopupState.OnYesClick(ref pOINTER_INFO);
 			// Jumps ahead to the battle explanation branch instead of going back through steps 1
 			// to 6.
 			base.CurProcessNum = 7;
@@ -44,7 +44,7 @@ public class FourthBattleProcess : AbstractTutorialProcess
 				// present.
 				if (VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon) == null)
 				{
-					VillageNotificationMarkCenter.Instance.SetNotifyMarkCount(VillageNotificationMarkCenter.NotificationType.RESERVE_BTN, 1);
+					VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Dungeon, 1);
 				}
 				GameUI.Instance.TutorialUnlock();
 			}, () => !Game.isFirstStarting);
@@ -74,17 +74,17 @@ public class FourthBattleProcess : AbstractTutorialProcess
 				GameUI.Instance.ConditionDelayedAction(delegate
 				{
 					// Item 3 here is the same stage that step 5 selects, so change both together.
-					DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(3).gameObject);
+					DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(3).transform);
 					GameUI.Instance.TutorialUnlock();
 				}, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
 				break;
 			}
 		case 5:
 			UIDungeon.StageList.SelectStageAt(3);
-			DungeonGuidePopupState.SetTouchTargetButton(partySelectUIPopupState.partySelectBtn.transform);
+			DungeonGuidePopupState.SetTouchTargetButton(partySelectUIPopupState.YesButton.transform);
 			break;
 		case 6:
-			partySelectUIPopupState.OnPartySelectBtn_Up(ref pOINTER_INFO);
+			partySelectUIPopupState.OnYesClick(ref pOINTER_INFO);
 			break;
 		case 7:
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.BATTLE_EXPLAIN_03);

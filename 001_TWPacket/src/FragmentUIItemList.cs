@@ -164,13 +164,13 @@ public sealed class FragmentUIItemList : MonoBehaviour {
                 TWUnitInstance instance = ScriptableObject.CreateInstance<TWUnitInstance>();
                 instance.rsc_id = (btn.Data as GarsaTo.Unit).rsc_id;
 
-                instance.lv = 1;
-                instance.max_lv = GeneralData.GetGeneralData().unit_basic_max_lv;
+                instance.level = 1;
+                instance.unit_max_lv = GeneralData.GetGeneralData().unit_basic_max_lv;
 
                 instance.powerup_lv = 0;
                 instance.max_powerup_lv = instance.unit_max_powerup_lv;
 
-                UnitInfoPopupState.ShowUnitState(instance, PopupState.PopupPosition.Center, false, null);
+                UnitInfoPopupState.ShowDisplay(instance, PopupState.PopupPosition.Center, false, null);
                 break;
         }
     }

@@ -148,9 +148,9 @@ public class Friend : IDisposable, IListData
         TWUnitInstance unitInstance = ScriptableObject.CreateInstance<TWUnitInstance>();
         unitInstance.id = m_kRepresentInfo.m_longUnitId;
         unitInstance.rsc_id = m_kRepresentInfo.m_unitRSCID;
-        unitInstance.quality_now = m_kRepresentInfo.m_nUnitQualityNumberic;
+        unitInstance.quality_now_preinit = m_kRepresentInfo.m_nUnitQualityNumberic;
         unitInstance.powerup_lv = m_kRepresentInfo.m_nUnitPowerupNumberic;
-        unitInstance.level_now = m_kRepresentInfo.m_nUnitLevelNumberic;
+        unitInstance.level = m_kRepresentInfo.m_nUnitLevelNumberic;
 
         return unitInstance;
     }

@@ -28,6 +28,9 @@ public class FriendListItemContainer : AbstractListItemContainer
 		SEARCH,
 		FACEBOOK_UNAUTHED_FREIND,
 		FACEBOOK_LEVEL_UNDER_30_FRIEND,
+		// Fixed entries of the search list that show a notice instead of a user.
+		KOREA_INFO,
+		REKO_EVENT,
 	}
 
 	/// <summary>
@@ -202,7 +205,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
             TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_data.id, m_data.GetBossUnit().id).callback_DealWithResp = delegate(TWNetResult result) {
-                UnitInfoPopupState.NavigateUnitID(m_data.GetBossUnit(), PopupState.PopupPosition.Center, false, null);
+                UnitInfoPopupState.ShowDisplay(m_data.GetBossUnit(), PopupState.PopupPosition.Center, false, null);
             };
 		}
 	}
@@ -241,9 +244,9 @@ public class FriendListItemContainer : AbstractListItemContainer
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
-			switch (popup.currentTabType)
+			switch (popup.getPanelType())
 			{
-			case SocialPopupState.TAB_PANEL_TYPE.FRIEND:
+			case SocialPopupState.TAB_PANEL_TYPE.FRIENDLIST:
 				GameUI.OpenMessageTwoButtonPopupWithTextID(
 					"Common_Notice", 
 					"FriendListItemContainer_ConfirmRemoveFriend", 
@@ -259,14 +262,14 @@ public class FriendListItemContainer : AbstractListItemContainer
 					OnDeleteCanceled
 					);
 				break;
-			case SocialPopupState.TAB_PANEL_TYPE.REQUEST:
+			case SocialPopupState.TAB_PANEL_TYPE.REQUESTLIST:
 				TWSocial.Instance.DeleteRequest(
 					m_data.id,
 					new TWSocial.CallbackAction( OnDeleteRequestCallback ), 
 					m_data
 					);
 				break;
-			case SocialPopupState.TAB_PANEL_TYPE.INVITED:
+			case SocialPopupState.TAB_PANEL_TYPE.INVITED_LIST:
 				TWSocial.Instance.DeleteInvite(
 					m_data.id,
 					new TWSocial.CallbackAction( OnDeleteInvitationCallback ), 
@@ -289,7 +292,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
 			SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
-			FriendListTabPanel panel = popup.GetPageObject() as FriendListTabPanel;
+			FriendListTabPanel panel = popup.getCurrentPanel() as FriendListTabPanel;
 			if ( panel == null ) return;
 
 			panel.m_selectedFriend = m_data;
@@ -384,7 +387,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		Friend friend = param as Friend;
 
 		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
-		RequestListTabPanel panel = popup.GetPageObject() as RequestListTabPanel;
+		RequestListTabPanel panel = popup.getCurrentPanel() as RequestListTabPanel;
 
 		if ( panel != null )
 		{
@@ -415,7 +418,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		Friend friend = param as Friend;
 		
 		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
-		SearchFriendTabPanel panel = popup.GetPageObject() as SearchFriendTabPanel;
+		SearchFriendTabPanel panel = popup.getCurrentPanel() as SearchFriendTabPanel;
 
 		if ( panel != null )
 		{
@@ -431,7 +434,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		Friend friend = param as Friend;
 		
 		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
-		RequestListTabPanel panel = popup.GetPageObject() as RequestListTabPanel;
+		RequestListTabPanel panel = popup.getCurrentPanel() as RequestListTabPanel;
 
 		if ( panel != null )
 		{
@@ -447,7 +450,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		Friend friend = param as Friend;
 		
 		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
-		InvitedListTabPanel panel = popup.GetPageObject() as InvitedListTabPanel;
+		InvitedListTabPanel panel = popup.getCurrentPanel() as InvitedListTabPanel;
 
 		if ( panel != null )
 		{
@@ -463,7 +466,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		Friend friend = param as Friend;
 
 		SocialPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
-		FriendListTabPanel panel = popup.GetPageObject() as FriendListTabPanel;
+		FriendListTabPanel panel = popup.getCurrentPanel() as FriendListTabPanel;
 
 		if ( panel != null )
 		{
@@ -521,6 +524,61 @@ public class FriendListItemContainer : AbstractListItemContainer
 		if ( btn.controlIsEnabled == false )
 		{
 			btn.controlIsEnabled = true;
+		}
+	}
+
+	/// <summary>
+	/// Shows one user in this slot, or hides the slot for null. The buttons follow the list type
+	/// init gave: friends get delete, visit and send, requests accept and delete, invitations
+	/// delete, and a search result send.
+	/// </summary>
+	public override void update(IListData data = null)
+	{
+		m_data = data as Friend;
+		if (m_data == null)
+		{
+			gameObject.SetActive(false);
+			return;
+		}
+		gameObject.SetActive(true);
+
+		thumbnail = Util.GetChild<UnitIcon>(transform, "HeroIcon");
+		nickname = Util.GetChild<UIDynamicLabel>(transform, "Text_UserID");
+		level = Util.GetChild<SpriteText>(transform, "Text_UserLevel");
+		lastTime = Util.GetChild<SpriteText>(transform, "Text_LastLogin");
+		searchObj = transform.Find("Search").gameObject;
+		facebookObj = transform.Find("Facebook").gameObject;
+		searchObj.SetActive(false);
+		facebookObj.SetActive(false);
+
+		if (nickname != null)
+			nickname.Text = m_data.nickname;
+		if (level != null)
+			level.Text = "Lv." + m_data.m_nLevel;
+		if (lastTime != null)
+			lastTime.Text = Util.GetTimeString(TWNetwork.EstimatedCurrentServerTime - m_data.m_lLastLogin);
+		if (thumbnail != null)
+		{
+			thumbnail.GetComponent<UIButton>().SetInputDelegate(OnUnitInfo);
+			SetIcon();
+		}
+
+		bool isFriend = (idx == (int)ContainerType.FRIEND);
+		bool isRequest = (idx == (int)ContainerType.REQUEST);
+		bool isInvitation = (idx == (int)ContainerType.INVITATION);
+		SetButton("Button/Button_Delete", OnDelete, isFriend || isRequest || isInvitation);
+		SetButton("Button/Button_Visit", OnVisit, isFriend);
+		SetButton("Button/Button_Send", OnSend, isFriend || idx == (int)ContainerType.SEARCH);
+		SetButton("Button/Button_Accept", OnAccept, isRequest);
+	}
+
+	void SetButton(string path, EZInputDelegate del, bool show)
+	{
+		UIButton button = transform.Find(path).GetComponent<UIButton>();
+		button.gameObject.SetActive(show);
+		if (show)
+		{
+			button.SetInputDelegate(del);
 		}
 	}
 }

@@ -73,7 +73,7 @@ public class FriendListTabPanel : AbstractTabPanel
 
 	public override void update()
 	{
-		SocialPopupState.ClearScrollList();
+		SocialPopupState.ReleaseItemContainer();
 
 		List<Friend> resultFriendList = new List<Friend>();
 		for (int i = 0; i < TWSocial.friendsCount; ++i)
@@ -119,11 +119,11 @@ public class FriendListTabPanel : AbstractTabPanel
 		// slot in the last row, and 0 friends give no rows.
 		for (int i = 0; i < (resultFriendList.Count + 2 - 1) / 2; ++i)
 		{
-			UIListItemContainer item = SocialPopupState.AddScrollItem();
+			UIListItemContainer item = SocialPopupState.UseItemContainer();
 			for (int j = 0; j < 2; ++j)
 			{
 				FriendListItemContainer Container = item.transform.Find((j + 1).ToString()).GetComponent<FriendListItemContainer>();
-				Container.init(STATUS_TYPE.FRIEND);
+				Container.init((int)FriendListItemContainer.ContainerType.FRIEND);
 
 				if (i * 2 + j < resultFriendList.Count)
 				{
@@ -146,7 +146,7 @@ public class FriendListTabPanel : AbstractTabPanel
 		resultFriendList.Clear();
 
 		SocialPopupState socialPopupState = parentPopup as SocialPopupState;
-		socialPopupState.SetFriendCnt(TWSocial.friendsCount, TWSocial.friendSlotsLimit);
+		socialPopupState.SetFriendCount();
 
 		// Does not restore the scroll position while a message popup is on top.
 		if (!(Game.SubGameStateOBJECT is MessagePopupState))
@@ -164,7 +164,7 @@ public class FriendListTabPanel : AbstractTabPanel
 		// Drops dependent friend data and returns paging to the first page.
 		TWSocial.Instance.InitFriendData();   // 종속데이터 정리
 		TWSocial.Instance.FriendListPageIdx = 0;   // 페이지 초기화
-		SocialPopupState.ClearScrollList();
+		SocialPopupState.ReleaseItemContainer();
 	}
 
 	void OnSortButton(ref POINTER_INFO ptr)
@@ -208,7 +208,7 @@ public class FriendListTabPanel : AbstractTabPanel
 
 		// Ignores replies that arrive after the popup is gone or while another tab uses the shared
 		// list.
-		if ((parentPopup as SocialPopupState).currentTabType != SocialPopupState.TAB_PANEL_TYPE.FRIEND_LIST)
+		if ((parentPopup as SocialPopupState).getPanelType() != SocialPopupState.TAB_PANEL_TYPE.FRIENDLIST)
 		{
 			return;
 		}

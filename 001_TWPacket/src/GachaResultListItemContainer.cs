@@ -40,7 +40,7 @@ public class GachaResultListItemContainer : UIListItemContainer
 
 			// Tier 4 and above get the highlight effect. Each particle system is toggled: a
 			// playing one is stopped and cleared, a stopped one is started.
-			if ( instance.info.tier >= 4 )
+			if ( instance.rsc_master.tier >= 4 )
             {
                 GameObject effect = (GameObject)GameObject.Instantiate(Game.contents.Load("Prefabs/UIEffect/Higher_Item_Reward", typeof(GameObject)));
                 effect.transform.parent = icon.transform;
@@ -117,7 +117,7 @@ public class GachaResultListItemContainer : UIListItemContainer
         if ( btn.Data is TWUnitInstance )
         {
             TWUnitInstance instance = btn.Data as TWUnitInstance;
-            UnitInfoPopupState.NavigateUnitID( instance, PopupState.PopupPosition.Center, false, null );
+            UnitInfoPopupState.ShowDisplay( instance, PopupState.PopupPosition.Center, false, null );
         }
         
         return;

@@ -441,7 +441,7 @@ public sealed partial class Game : MonoBehaviour
 			}
 		}
 		
-		dungeonSet.curBattleDungeonType = DUNGEON_TYPE.NORMAL;
+		dungeonSet.curDungeonCategory = Dungeon.DUNGEON_CATEGORY.NORMAL;
 		
 		guiCam = CameraConfig.Instance.GUICam;
 		fieldCam = CameraConfig.Instance.FieldCam;
@@ -461,7 +461,7 @@ public sealed partial class Game : MonoBehaviour
 
 		backwardCompatibility.InitializeOrdinalArray();
 
-        string fontName = UserDataManager.gameStrings.fontFloatLimit;
+        string fontName = LanguageCode.GetLanguageCode();
         TextTable table = new TextTable();
         bool b = table.Load("Texts/title_str", fontName, false);
         TitleText.Load(table, fontName);
@@ -872,24 +872,24 @@ public sealed partial class Game : MonoBehaviour
 
 		Transform Icon_AchievementTransform = AchievementGuideTransform.Find("IconAchievement");
 		Icon_AchievementTransform.gameObject.SetActive(true);
-		TPOIconCreater.CreateTPOIconSpriteAsync(TPOIconCreater.TPO_TYPE.ACHIEVEMENT, Icon_AchievementTransform, ach.ach.ImageIndex.ToString(), achIconSize.x, achIconSize.y);
-		if( ach.IsComplete)
+		TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.ACHIEVEMENT, Icon_AchievementTransform, ach.Achievement.ImageIndex.ToString(), achIconSize.x, achIconSize.y);
+		if( ach.IsFinished)
 			AchievementGuideTransform.Find("Complete").gameObject.SetActive(true);
 		else
 			AchievementGuideTransform.Find("Complete").gameObject.SetActive(false);
 		SpriteText Text_TitleSpriteText = AchievementGuideTransform.Find("Text_Title").gameObject.GetComponent<SpriteText>();
-		Text_TitleSpriteText.Text = ach.ach.name;
+		Text_TitleSpriteText.Text = ach.Achievement.name;
 		Text_TitleSpriteText.enabled = true;
 		
 		GameObject Text_Seperator = AchievementGuideTransform.Find("Text_Seperator").gameObject;
 		
 		SpriteText Text_ProgressNumberSpriteText = AchievementGuideTransform.Find("Text_ProgressNumber").gameObject.GetComponent<SpriteText>();
-		Text_ProgressNumberSpriteText.Text = ach.accumulation.ToString();
+		Text_ProgressNumberSpriteText.Text = ach.currentAmount.ToString();
 		Text_ProgressNumberSpriteText.gameObject.animation.Play("AchievementGuideNumber");
 		var aniEvent = Text_ProgressNumberSpriteText.gameObject.GetComponent<AniEvent>();
 		aniEvent.StartColorChange();
 		SpriteText Text_CompleteNumberSpriteText = AchievementGuideTransform.Find("Text_CompleteNumber").gameObject.GetComponent<SpriteText>();
-		Text_CompleteNumberSpriteText.Text = ach.ach.QualifyValue.ToString();
+		Text_CompleteNumberSpriteText.Text = ach.Achievement.AmountToFinish.ToString();
 		
 		AchievementGuideTransform.localPosition = new Vector3(0, -195, 0);
 		
@@ -1571,9 +1571,9 @@ public sealed partial class Game : MonoBehaviour
 			return;
 		
 		UnitManager.SetContentsAbilityValue(unit);
-		UnitManager.AddUnitToStorage(unit);
+		UnitManager.AddUnitInstance(unit);
 		
-		if(unit.unit.purposeType == Unit.PurposeType.MATCH)
+		if(unit.purposeType == Unit.PurposeType.MATCH)
 		{
 			// The achievement counts are posted achDisplayTime (3 s) later through DelayedAction.
 			// Exactly one race count is added per unit.
@@ -1605,7 +1605,7 @@ public sealed partial class Game : MonoBehaviour
 
 	public static void RemoveUnitInstance(TWUnitInstance unit)
 	{
-		UnitManager.RemoveUnitFromStorage(unit.id, false);
+		UnitManager.RemoveUnitInstance(unit.id, false);
 	}
 
 	public static void SetProhibiteWords(string[] words)

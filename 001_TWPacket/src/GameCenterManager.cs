@@ -130,7 +130,7 @@ public sealed class GameCenterManager : MonoBehaviour, IModuleManager {
 		// On a setup error the service button in the village side bar is hidden. Other non-success
 		// codes change nothing.
 		if (code == GameCenterPlugIn.PGS_INIT_CODE_ERROR) {
-			GameObject obj = VillageSideIconManager.Instance.GetButton (IconType.GAMECENTER);
+			GameObject obj = VillageSideIconManager.Instance.GetSideIconObject(IconType.GAMECENTER);
 			if (obj != null) {
 				obj.SetActive (false);
 			}

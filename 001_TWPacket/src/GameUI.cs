@@ -430,8 +430,8 @@ public sealed partial class GameUI : MonoBehaviour {
 											// The battle can be left from the win screen only in
 											// NORMAL and BOSS_NEST dungeons, and only after the
 											// result option menu animation has ended.
-											if( ( Battle.Instance.CurrentDungeon.CATEGORY == Dungeon.DUNGEON_CATEGORY.NORMAL ) ||
-												( Battle.Instance.CurrentDungeon.CATEGORY == Dungeon.DUNGEON_CATEGORY.BOSS_NEST ) )
+											if( ( Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.NORMAL ) ||
+												( Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.BOSS_NEST ) )
 											{
 												if(Battle.Instance.battleResult.iSteAniState == BattleResult.RESULT_ANI_STATE.RESULT_OPTION_MENU_END)
 													Instance.BattleEndButton();
@@ -664,7 +664,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		
 	public void ToastItemSimpleSummary(GarsaTo.TWGoodsType.Type type, int rsc_id)
 	{
-		string message = TWGoodsTypeInstance.GetName(type, rsc_id);
+		string message = TWGoodsTypeInstance.GetTextItemRscName(type, rsc_id);
 		if( string.IsNullOrEmpty( message ) ) return;
 		
 		ToastPopupMessege(message);
@@ -1174,8 +1174,8 @@ public sealed partial class GameUI : MonoBehaviour {
 				{
 					// 강화 유도
 					// 상태 조사
-					BattleSquadSlot hero_slot = Battle.Instance.BattleSceneControl.GetSquadSlot( UnitManager.GetHero().id );		
-					BattleSquadSlot fairy_slot = Battle.Instance.BattleSceneControl.GetSquadSlot( UnitManager.GetFairy().id );
+					BattleSquadSlot hero_slot = Battle.Instance.heroSquad.GetSquadSlot( UnitManager.GetMyWarShopUnit().id );		
+					BattleSquadSlot fairy_slot = Battle.Instance.heroSquad.GetSquadSlot( UnitManager.GetFairy().id );
 					
 					if( hero_slot.GetLv() != 1 )
 					{
@@ -1187,7 +1187,7 @@ public sealed partial class GameUI : MonoBehaviour {
 						Instance.DelayedAction(
 							()=> // Click Left
 							{
-								DungeonGuidePopupState.SetDimOnly(2.0f, Battle.Instance.BattleSceneControl.GetSquad(1).transform, -90.0f, -100.0f);
+								DungeonGuidePopupState.SetDimOnly(2.0f, Battle.Instance.heroSquad.Function_GameObject(1).transform, -90.0f, -100.0f);
 								TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
 								Instance.TutorialUnlock();
 							}
@@ -1203,7 +1203,7 @@ public sealed partial class GameUI : MonoBehaviour {
 						Instance.DelayedAction(
 							()=>// Click Right
 							{
-								DungeonGuidePopupState.SetDimOnly(2.0f, Battle.Instance.BattleSceneControl.GetSquad(4).transform, -150.0f, -100.0f);
+								DungeonGuidePopupState.SetDimOnly(2.0f, Battle.Instance.heroSquad.Function_GameObject(4).transform, -150.0f, -100.0f);
 								TutorialManager.CurrentTutorialProcess.CurProcessNum = 14;
 								Instance.TutorialUnlock();
 							}
@@ -1229,19 +1229,19 @@ public sealed partial class GameUI : MonoBehaviour {
 	{
 		// The checks run in this order, and the first one that fails shows its message: leader,
 		// locked, arena defence party, exploring. onProcess runs only when all of them pass.
-		if( UnitManager.IsLeader(unit.id) )
+		if( UnitManager.IsLeaderUnit(unit.id) )
 		{
 			ToastPopupMessege(LocalizedText.GetText("Common_IsLeaderExclude_Sell"));
 			return;
 		}
 		
-		if( UnitManager.GetLock(unit.id) == true )
+		if( UnitManager.TreasureMarked(unit.id) == true )
 		{
 			ToastPopupMessege(LocalizedText.GetText("Common_IsLockUnit_Sell"));
 			return;
 		}
 		
-		if( Game.partySet.IsFormationsWinPCbId((PartySet.PartyType.PHYSICAL_WIN_PC_DEFENCE_ME_PARTY), unit.id) )
+		if( Game.partySet.isContainParty((PartySet.PartyType.PHYSICAL_WIN_PC_DEFENCE_ME_PARTY), unit.id) )
 		{
 			OpenMessagePopupWithTextID("Common_Notice", "Common_NotUseArenaDefenceHero");
 			return;
@@ -1332,7 +1332,7 @@ public sealed partial class GameUI : MonoBehaviour {
 			
 			// World boss battles send the world boss game data index, and all others send the
 			// current stage's GAMEDATA_IDX.
-			if(Battle.Instance.CurrentDungeon.CATEGORY == Dungeon.DUNGEON_CATEGORY.WORLD_BOSS)
+			if(Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.WORLD_BOSS)
 				GameData_Index = Battle.Instance.worldboss_gameData_index;
 			else
 				GameData_Index = Battle.Instance.CurrentStage.GAMEDATA_IDX;
@@ -1415,7 +1415,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		if(Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP)
 		{
 			Game.twSound.SE_Play("UI_Button_Choose", false);
-			ShopUIPopupState.Show (ShopUIPopupState.TOP_MENU_TAP_STATE.Hero_Altar);
+			ShopUIPopupState.OpenShop (ShopUIPopupState.TOP_MENU_TAP_STATE.GETCHA);
 		}
 	}
 		
@@ -1523,10 +1523,10 @@ public sealed partial class GameUI : MonoBehaviour {
 	void AchievementCompletedTab()
 	{
 		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
-		if(state.CurrentState != AchievementPopupState.ACHIEVEMENT_TAB.COMPLEATED)
+		if(state.myListType != AchievementPopupState.ACHIEVEMENT_TAB.COMPLETE)
 		{
 			Game.twSound.SE_Play("UI_Button_Click", false);
-			state.CurrentState = AchievementPopupState.ACHIEVEMENT_TAB.COMPLEATED;
+			state.myListType = AchievementPopupState.ACHIEVEMENT_TAB.COMPLETE;
 			state.updateAchievementTabState();
 		}
 	}
@@ -1534,10 +1534,10 @@ public sealed partial class GameUI : MonoBehaviour {
 	void AchievementNormalTab()
 	{
 		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
-		if(state.CurrentState != AchievementPopupState.ACHIEVEMENT_TAB.NORMAL)
+		if(state.myListType != AchievementPopupState.ACHIEVEMENT_TAB.NORMAL)
 		{
 			Game.twSound.SE_Play("UI_Button_Click", false);
-			state.CurrentState = AchievementPopupState.ACHIEVEMENT_TAB.NORMAL;
+			state.myListType = AchievementPopupState.ACHIEVEMENT_TAB.NORMAL;
 			state.updateAchievementTabState();
 		}
 	}
@@ -1545,10 +1545,10 @@ public sealed partial class GameUI : MonoBehaviour {
 	void AchievementDailyTab()
 	{
 		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
-		if(state.CurrentState != AchievementPopupState.ACHIEVEMENT_TAB.DAILY)
+		if(state.myListType != AchievementPopupState.ACHIEVEMENT_TAB.DAY)
 		{
 			Game.twSound.SE_Play("UI_Button_Click", false);
-			state.CurrentState = AchievementPopupState.ACHIEVEMENT_TAB.DAILY;
+			state.myListType = AchievementPopupState.ACHIEVEMENT_TAB.DAY;
 			state.updateAchievementTabState();
 		}
 	}
@@ -1556,10 +1556,10 @@ public sealed partial class GameUI : MonoBehaviour {
 	void AchievementWeeklyTab()
 	{
 		AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
-		if(state.CurrentState != AchievementPopupState.ACHIEVEMENT_TAB.WEEKLY)
+		if(state.myListType != AchievementPopupState.ACHIEVEMENT_TAB.WEEK)
 		{
 			Game.twSound.SE_Play("UI_Button_Click", false);
-			state.CurrentState = AchievementPopupState.ACHIEVEMENT_TAB.WEEKLY;
+			state.myListType = AchievementPopupState.ACHIEVEMENT_TAB.WEEK;
 			state.updateAchievementTabState();
 		}
 	}
@@ -1567,7 +1567,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	public void EquipTicketButton(int rsc_id)
 	{				
 		Game.twSound.SE_Play("UI_Button_Final", false);
-		TWEquipmentTicketInstance ticket = TWTicketManager.GetEquipInstance(rsc_id);
+		TWEquipmentTicketInstance ticket = TWTicketManager.GetFirstEquipmentTicket(rsc_id);
 		if( ticket == null ) return;
 		
 		// With a full equipment inventory, the ticket is not exchanged. The player is offered the
@@ -1576,8 +1576,8 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			Action action = () =>
 			{
-				HeroPubUIPopupState.LinkKeyTab = 2;
-				HeroPubUIPopupState.LinkKeySubTab = 3;
+				HeroPubUIPopupState.defaultTabIdx = 2;
+				HeroPubUIPopupState.selectedTabNum = 3;
 				Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 			};
 			OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", action);
@@ -1596,15 +1596,15 @@ public sealed partial class GameUI : MonoBehaviour {
 	public void JewelTicketButton(int rsc_id)
 	{
 		Game.twSound.SE_Play("UI_Button_Final", false);
-		TWJewelTicketInstance ticket = TWTicketManager.GetJewelInstance(rsc_id);
+		TWJewelTicketInstance ticket = TWTicketManager.GetFirstJewelTicket(rsc_id);
 		if( ticket == null ) return;
 		
 		if( EquipmentSys.IsInventoryFull() )
 		{
 			Action action = () =>
 			{
-				HeroPubUIPopupState.LinkKeyTab = 2;
-				HeroPubUIPopupState.LinkKeySubTab = 3;
+				HeroPubUIPopupState.defaultTabIdx = 2;
+				HeroPubUIPopupState.selectedTabNum = 3;
 				Game.PushSubGameState( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI );
 			};
 			OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", action);
@@ -1641,7 +1641,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		}
 		else if( Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE )
 		{
-			Transform tr = Battle.Instance.BattleSceneControl.bpanel_battle.transform.Find("BattleHUD/Common");			
+			Transform tr = Battle.Instance.heroSquad.bpanel_battle.transform.Find("BattleHUD/Common");			
 			
 			// btn_chasst 를 음수 depth 를 줄수 없기에, 배틀 UI 로 옮겼 를 더하여 땜질.
 			Transform btn = tr.Find("BattleUIGroup_T_R/Button_chatting");			
@@ -1909,13 +1909,13 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( TopShopButtonLock )
 			return;
 		
-		ShopUIPopupState.Show(ShopUIPopupState.TOP_MENU_TAP_STATE.Money_Shop);
+		ShopUIPopupState.OpenShop(ShopUIPopupState.TOP_MENU_TAP_STATE.CRYSTAL_SHOP);
 		
-		ShopUIPopupState gso_shop = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP) as ShopUIPopupState;
+		ShopUIPopupState gso_shop = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
 		
 		// The scroll index is applied after Show, so the tab list must already exist at that
 		// point.
-		gso_shop._tabScroll.ScrollToItem( 8, 0.1f );
+		gso_shop.SHOP_ITEM_LIST.ScrollToItem( 8, 0.1f );
 	}
 	
 	public void OpenShop_GoldTap_Button()
@@ -1951,7 +1951,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( TopShopButtonLock )
 			return;
 		
-		ShopUIPopupState.Show(ShopUIPopupState.TOP_MENU_TAP_STATE.Money_Shop);
+		ShopUIPopupState.OpenShop(ShopUIPopupState.TOP_MENU_TAP_STATE.CRYSTAL_SHOP);
 	}
 	
 	public void OpenShop_EnergyTap_Button()
@@ -1986,7 +1986,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( TopShopButtonLock )
 			return;
 		
-		ShopUIPopupState.Show(ShopUIPopupState.TOP_MENU_TAP_STATE.Item_Shop);
+		ShopUIPopupState.OpenShop(ShopUIPopupState.TOP_MENU_TAP_STATE.SUNG_SHOP);
 	}
 	
 	// 미스테리 + 골드 + 우정포인트 일 경우
@@ -2022,12 +2022,12 @@ public sealed partial class GameUI : MonoBehaviour {
 		if( TopShopButtonLock )
 			return;
 		
-		ShopUIPopupState.Show(ShopUIPopupState.TOP_MENU_TAP_STATE.Item_Shop);
+		ShopUIPopupState.OpenShop(ShopUIPopupState.TOP_MENU_TAP_STATE.SUNG_SHOP);
 		
-		ShopUIPopupState gso_shop = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_POPUP) as ShopUIPopupState;
+		ShopUIPopupState gso_shop = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
 		
 		// 0 미스테리(가비샵) 1:골드 2:에너지 3:우정포인트
-		gso_shop._tabScroll.ScrollListTo( 1, 0.1f, EZAnimation.EASING_TYPE.Linear);
+		gso_shop.SHOP_ITEM_LIST.ScrollListTo( 1, 0.1f, EZAnimation.EASING_TYPE.Linear);
 	}
 	
 	private void CloseEquipmentUpgradePopup()
@@ -2042,6 +2042,119 @@ public sealed partial class GameUI : MonoBehaviour {
 		Battle.Instance.BattleReleaseNGOTO();
 	}
 	
+	/// <summary>
+	/// Picks the stage just fought again: its party select popup opens as from the stage list.
+	/// </summary>
+	public void BattlePlayAgainButton()
+	{
+		Game.twSound.SE_Play("UI_Button_Choose", false);
+		Battle.stTempBattleInfo.Init(Battle.Instance.CurrentStage, 0L, 0);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
+	}
+
+	/// <summary>
+	/// Picks the stage after the one just fought in its dungeon (the same stage when it was the
+	/// last) and opens its party select popup.
+	/// </summary>
+	public void BattleNextStageButton()
+	{
+		Game.twSound.SE_Play("UI_Button_Choose", false);
+		Stage stage = Battle.Instance.CurrentStage;
+		Dungeon dungeon = Battle.Instance.CurrentDungeon;
+		if (dungeon != null && dungeon.stages != null)
+		{
+			int index = dungeon.stages.IndexOf(stage);
+			if (index >= 0 && index + 1 < dungeon.stages.Count)
+			{
+				stage = dungeon.stages[index + 1];
+			}
+		}
+		Battle.stTempBattleInfo.Init(stage, 0L, 0);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
+	}
+
+	/// <summary>
+	/// Buys one draw of a gacha shop item; the drawn goods come back with the purchase
+	/// (TWReqShopGoodsBuy). A null shop does nothing.
+	/// </summary>
+	private void BuyGacha(Shop shop)
+	{
+		Game.twSound.SE_Play("UI_Button_Final", false);
+		if (shop == null)
+		{
+			return;
+		}
+		Game.shopManager.m_ShopInstance = shop;
+		TWNetwork.RequestPacket("TWReqShopGoodsBuy", new object[] { shop.shopId, string.Empty });
+	}
+
+	public void RareGachaButton(Shop shop)
+	{
+		BuyGacha(shop);
+	}
+
+	public void FriendshipGachaButton(Shop shop)
+	{
+		BuyGacha(shop);
+	}
+
+	public void VipGachaButton(Shop shop)
+	{
+		BuyGacha(shop);
+	}
+
+	public void PremiumGachaButton(Shop shop)
+	{
+		BuyGacha(shop);
+	}
+
+	/// <summary>
+	/// Draws the equipment gacha again: the gacha shop item bought last.
+	/// </summary>
+	public void EquipGachaButton()
+	{
+		BuyGacha(Game.shopManager.m_ShopInstance);
+	}
+
+	/// <summary>
+	/// Refreshes the marks on the village background's buildings, as worked out from local state.
+	/// </summary>
+	public void SetNewIconForVillageBackground()
+	{
+		VillageNotificationMarkCenter.Instance.UpdateUI();
+	}
+
+	/// <summary>
+	/// Shows the player's nickname and level in the village HUD; after a profile change
+	/// (isChangedName) the picture is loaded again too.
+	/// </summary>
+	public static void SetUserInfoUI(bool isChangedName)
+	{
+		if (uiVillageHUD_obj == null)
+			return;
+
+		Transform group = uiVillageHUD_obj.transform.Find("MainHUD/UserinfoGroup");
+		Util.SetLocalize(group, "Text_Name", PlayerInfo.nickname);
+		Util.SetLocalize(group, "Text_Level", UserStat.MyStat.Level.ToString());
+		if (isChangedName)
+		{
+			SetUserPicture(Util.GetChild<PackedSprite>(group, "PhotoGroup/Photo"));
+		}
+	}
+
+	/// <summary>
+	/// Shows the visited friend's nickname and level in the visit HUD.
+	/// </summary>
+	public static void SetFriendUserInfoUI(Friend friend)
+	{
+		if (uiVillageHUD_obj == null || friend == null)
+			return;
+
+		Transform group = uiVillageHUD_obj.transform.Find("VisitHUD/VisitUIGroup");
+		Util.SetLocalize(group, "Text_Name", friend.nickname);
+		Util.SetLocalize(group, "Text_Level", friend.m_nLevel.ToString());
+	}
+
 	void WorldBossBattlePlayAgainButton()
 	{		
 		Game.twSound.SE_Play("UI_Button_Choose", false);
@@ -2200,7 +2313,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			TWNetResult.SuccessCallbackMethod callback = (TWNetResult result) => {
 				BlackMarketPopupState.Show(BlackMarketPopupState.MarketState.CHANGE_PANEL);
-				VillageNotificationMarkCenter.instance.SetMark(VillageNotificationMarkCenter.NotificationType.BLACK_MARKET_NEXT_CHANGE, -1);
+				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.DarkStore, -1);
 				
 				PlayState play = Game.GetGSO(Game.GAME_STATE.GAMESTATE_PLAY) as PlayState;
 				play.RemoveBlackMarketIcon();
@@ -2232,7 +2345,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	public bool PointMarketIconActive()
 	{
-		return Game.pointMarketInfoList.IsRefreshMarketPointMarket;
+		return Game.pointMarketInfoList.IsTimeToRefresh;
 	}
 	
 	public void CloseBlackMarketButton()
@@ -2240,7 +2353,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState();
 		
-		VillageNotificationMarkCenter.instance.SetMark(VillageNotificationMarkCenter.NotificationType.BLACK_MARKET_NEXT_CHANGE, -1);
+		VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.DarkStore, -1);
 	}
 	
 	public void OpenPointMarketButton()
@@ -2276,7 +2389,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			TWNetResult.SuccessCallbackMethod callback = (TWNetResult result) => {
 				PointMarketPopupState.AddPopup(PointMarketPopupState.MarketState.CHANGE_PANEL);
-				VillageNotificationMarkCenter.instance.SetMark(VillageNotificationMarkCenter.NotificationType.POINT_MARKET_NEXT_CHANGE, -1);
+				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.PointStore, -1);
 			
 				PlayState play = Game.GetGSO(Game.GAME_STATE.GAMESTATE_PLAY) as PlayState;
 				play.RemovePointMarketIcon();
@@ -2311,7 +2424,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Game.PopSubGameState();
 		
-		VillageNotificationMarkCenter.instance.SetMark(VillageNotificationMarkCenter.NotificationType.POINT_MARKET_NEXT_CHANGE, -1);
+		VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.PointStore, -1);
 	}
 	
 	public void CloseStoreHouseButton()
@@ -2400,7 +2513,7 @@ public sealed partial class GameUI : MonoBehaviour {
 					LocalizedText.GetText
 					(
 						"Common_NoticeWeeklyRankingDeadLine"
-						, new object[]{ Util.GetTimeString( (long)RankData.UserRank.DeadLine, false ) }
+						, new object[]{ Util.GetTimeString( (long)RankData.Instance.DeadLine, false ) }
 					)
 				);
 			}
@@ -2509,7 +2622,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		return;
 		
 		Dictionary<string, string> dic = new Dictionary<string, string>();
-		dic.Add("lang", LanguageCode.GetCode(LanguageCode.LanguageCodeType.ANDROID_TYPE));
+		dic.Add("lang", LanguageCode.GetLanguageCode(LanguageCode.LanguageCodeType.GLOBAL));
 		dic.Add("coupon", coupon_serial);
 		dic.Add("platform", "h");
 		dic.Add("h", PlayerInfo.current.UserNo.ToString());
@@ -2561,7 +2674,7 @@ public sealed partial class GameUI : MonoBehaviour {
 			{
 				AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
 				state.updateAchievementTabState();
-				state.UpdateAchievementList();
+				state.updateAchievementList();
 			}
 			
 		};
@@ -2569,11 +2682,11 @@ public sealed partial class GameUI : MonoBehaviour {
 
 		// The refresh instance is registered again 86400 s, one day, later. For example, an end
 		// time of 1000 becomes 87400, so the callback repeats daily.
-		RefreshInstanceManager.AddRefreshInstance(inst.refreshType,
-												  inst.endTimeBySecond + 86400L,
-	                                              inst.arrange,
-	                                              inst.arg, 
-	                                              inst.data
+		RefreshInstanceManager.AddRefreshInstance(inst.key,
+												  inst.clear_time + 86400L,
+	                                              inst.callback,
+	                                              inst.type, 
+	                                              inst.timezone
 	                                              );
 	}
 
@@ -2587,7 +2700,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		
 		if(UserStat.MyStat.packageDic.Count > 0)
 		{
-			PackageInstance[] packageInsts =  PackageInstance.GetItemListBy(GarsaTo.Package.PackageType.SHARE_PACKAGE);
+			PackageInstance[] packageInsts =  PackageInstance.GetPackageList(GarsaTo.Package.PackageType.SHARE_PACKAGE);
 			foreach(PackageInstance package in packageInsts)
 			{
 				package.DecreasePeriod();

@@ -59,7 +59,7 @@ public class GameinitState : GameStateObject
 		// Registers the achievement refresh on local time, both all-time and daily, with GameUI's
 		// callback.
 		RefreshInstanceManager.AddRefreshInstance("ACHIEVEMENT_REFRESH", Util.GetHeartRecoveryEndTimeUTCTime(), new RefreshInstanceManager.RefreshCallback(GameUI.Instance.RefreshAchievementCallback), RefreshInstanceManager.RefreshType.TIMER_SECIENT, RefreshInstanceManager.RefreshTimeZone.LOCAL_TIME);
-		TextureFileManager.dij();
+		TextureFileManager.RemoveAllTextureFile();
 		AchievementPopupState achievementPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
 		achievementPopupState.InitAchievementListItemPool(30);
 		if (Game.IsAutoLogin)

@@ -74,28 +74,28 @@ public class ExploreExpPopupState : PopupState
 		switch( type )
 		{
 		case TWGoodsType.Type.TDM:
-			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.TDM, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			iconObj = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.TDM, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE,0,0,0, false );
 		break;
 		case TWGoodsType.Type.VIS:
-			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.VIS, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			iconObj = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.VIS, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE,0,0,0, false );
 			break;
 		case TWGoodsType.Type.SAPPHIRE:
-			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.SAPPHIRE, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			iconObj = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.SAPPHIRE, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE,0,0,0, false );
 			break;
 		case TWGoodsType.Type.SP:
-			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.SP, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			iconObj = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.SP, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE,0,0,0, false );
 			break;
 		case TWGoodsType.Type.ST:
-			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.ST, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			iconObj = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.ST, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE,0,0,0, false );
 			break;
 		case TWGoodsType.Type.KC:
-			iconObj = TWGoodsTypeInstance.CreateObj( TWGoodsType.Type.KC, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._116X116,0,0,0, false );
+			iconObj = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.KC, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE,0,0,0, false );
 			break;
 		case TWGoodsType.Type.UNIT_FRAGMENT:
 		{
 			TWUnitInstance inst = ScriptableObject.CreateInstance<TWUnitInstance>();
 			inst.rsc_id = id;
-			inst.icon_piece_id = inst.Beta.icon_piece_id;
+			inst.icon_piece_id = inst.rsc_master.icon_piece_id;
 			
 			GameObject image = new GameObject("sprite");
 			UnitIcon unitIcon = image.AddComponent<UnitIcon>();
@@ -228,7 +228,7 @@ public partial class ExploreListPopupState : PopupState
     TWUnitInstance _selectedUnit = null;
 
 	bool _sortListOpen = false;
-    UnitScrollList.UNIT_SORT_TYPE _selectedSortType = UnitScrollList.UNIT_SORT_TYPE.QUALITY_DOWN;
+    UnitScrollList.UNIT_SORT_TYPE _selectedSortType = UnitScrollList.UNIT_SORT_TYPE.RARE;
 	
     Transform _sortList_trans;
     SpriteText _selectedSlotText;
@@ -493,8 +493,8 @@ public partial class ExploreListPopupState : PopupState
         {
             if (icon.IsBlinded() == false)
             {
-                Game.partySet.RemovePartyListTempImsi(unit.id);
-                res = TWNetwork.RequestPacket("TWReqPartyListSetting", Game.partySet.PartyList);
+                Game.partySet.removeTargetUuid(unit.id);
+                res = TWNetwork.RequestPacket("TWReqPartyListSetting", Game.partySet.partyList);
 
                 // Yields one frame at a time until the server answers.
                 while (!res.process_finished)
@@ -505,7 +505,7 @@ public partial class ExploreListPopupState : PopupState
             }
         }
 
-        if (unit.IsAssistUnit())
+        if (unit.IsExistInAssistParty())
         {
             if (icon.IsBlinded() == false)
             {
@@ -534,7 +534,7 @@ public partial class ExploreListPopupState : PopupState
                 {
                     if (exploreDeck.GetExploreUnit(i) == null)
                     {
-                        if (exploreDeck.GetExploreClassPositionId(i) == (int)unit.Beta.class_id)
+                        if (exploreDeck.GetExploreClassPositionId(i) == (int)unit.rsc_master.class_type)
                         {
                             if (exploreDeck.GetExplorClassPositionLevel(i) <= unit.level.GetLevel())
                             {
@@ -635,10 +635,10 @@ public class FragmentSummonDisplayPopupState : PopupState
         // unitId must already have been set by PopState and must name an existing unit, because
         // inst is dereferenced right away.
         TWUnitInstance inst = UnitManager.GetUnit(unitId);
-        _name.Text = inst.Beta.name;
+        _name.Text = inst.rsc_master.name;
 
         // The fragment picture id is copied from Beta before the icon is given the unit.
-        inst.icon_piece_id = inst.Beta.icon_piece_id;
+        inst.icon_piece_id = inst.rsc_master.icon_piece_id;
 
         GameObject image = new GameObject("sprite");
         UnitIcon unitIcon = image.AddComponent<UnitIcon>();
@@ -751,11 +751,11 @@ public class GenericRewardPopupState : PopupState
         receptionButton.SetInputDelegate(ButtonClickOtherPlace);
         _window.gameObject.SetActive(true);
 
-		GameObject obj = (GameObject)TWGoodsTypeInstance.CreateObj(_type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE._160X160, _id, 240, 240, false );
+		GameObject obj = (GameObject)TWGoodsTypeInstance.CreateGoodsIcon(_type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, _id, 240, 240, false );
 		obj.transform.parent = _image.transform;
 		obj.transform.localPosition = Vector3.zero;
 
-		_title.Text = TWGoodsTypeInstance.GetTypeName(_type, _id);
+		_title.Text = TWGoodsTypeInstance.GetTextItemRscName(_type, _id);
 		// A count of 3, for example, shows as "x3".
 		_product.Text = "x"+_count;
 		

@@ -37,7 +37,7 @@ public sealed class GoldBoosterSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		// notification mark is cleared.
 		base.CancelInvoke("UpdateByTimer");
 		this.isTimerOn = false;
-		VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.SideBtn_BoosterGold, 0);
+		VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.GoldBooster, 0);
 	}
 	private void SetData()
 	{

@@ -49,7 +49,7 @@ public class HackErrorState : GameStateObject
 		// The black front overlay is hidden so the popup can be seen.
 		GameObject gameObject = Util.GetChild<Transform>(GameUI.uiCommonUI, "Front_BLACK").gameObject;
 		gameObject.SetActive(false);
-		string gcy = UserDataManager.GetCurrentUserData.GCY;
+		string gcy = UserDataManager.GetCurrentUserData.language;
 		TextTable textTable = new TextTable();
 		// Texts are loaded for the user's GCY language code.
 		bool flag = textTable.Load("Texts/title_str", gcy, false);

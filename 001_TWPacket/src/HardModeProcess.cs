@@ -17,7 +17,7 @@ public class HardModeProcess : AbstractTutorialProcess
 		switch (base.CurProcessNum)
 		{
 		case 1:
-			TutorialOpenDisplayPopupState.SetUpReserve(TutorialOpenDisplayPopupState.TutorialOpenType.HardMode, delegate
+			TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.HardMode, delegate
 			{
 				// Ends this tutorial, then resumes whichever tutorial is current. If none is
 				// playing and the current dungeon is a story dungeon, battle play is skipped
@@ -27,7 +27,7 @@ public class HardModeProcess : AbstractTutorialProcess
 				{
 					TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 				}
-				else if (Battle.Instance.CurrentDungeon.DungeonCategory == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
+				else if (Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
 				{
 					Battle.Instance.BattlePlaySkip();
 				}
@@ -53,7 +53,7 @@ public class HardModeProcess : AbstractTutorialProcess
 			DungeonGuidePopupState.SetTouchTargetButton(((PopupState)worldMapPopup).UiPopup.transform.Find("CommonUI/Button_Difficult/DifficultButton/Normal"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			break;
 		case 5:
-			worldMapPopup.OnBtnDifficult_UpForAbyss(ref inputEvent);
+			worldMapPopup.OnDifficultButton(ref inputEvent);
 			GameUI.Instance.TutorialLock();
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
@@ -66,7 +66,7 @@ public class HardModeProcess : AbstractTutorialProcess
 			{
 				WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 				// Switches back to normal difficulty before ending, then runs Process once more.
-				worldMapUIPopupState.OnBtnDifficult_UpForNormal(ref inputEvent);
+				worldMapUIPopupState.SetDifficultNormal(ref inputEvent);
 				UpdateScripts();
 				CheckNowStateAndProcess();
 			});

@@ -38,6 +38,6 @@ public sealed class HelpIcon : MonoBehaviour
             return;
 
         Game.twSound.SE_Play("UI_Button_Click", false, 1, 1);
-        HelpPopupState.Go(menu);
+        HelpPopupState.OpenHelpUI(menu);
     }
 }

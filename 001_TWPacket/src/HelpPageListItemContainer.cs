@@ -54,7 +54,7 @@ public class HelpPageListItemContainer : UIListItemContainer
                 
                 if ( t != null )
                 {
-                    t.Text = HelpPopupState.PopulateByID(contentsList[i]);
+                    t.Text = HelpPopupState.GetText(contentsList[i]);
                 }
             }
         }

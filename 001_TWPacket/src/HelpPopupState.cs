@@ -210,6 +210,22 @@ public partial class HelpPopupState : PopupState {
     }
 
     /// <summary>
+    /// The menu a table key names, as the int the list buttons carry in Data (keys are MenuIndex names);
+    /// None for a key that names no menu.
+    /// </summary>
+    static public int GetLodItemIndex(string key)
+    {
+        foreach (MenuIndex menu in System.Enum.GetValues(typeof(MenuIndex)))
+        {
+            if (menu.ToString().Equals(key))
+            {
+                return (int)menu;
+            }
+        }
+        return (int)MenuIndex.None;
+    }
+
+    /// <summary>
     /// The menu is stored on the registered state before the push so OnEnter can read it. Nothing
     /// happens if no help state is registered.
     /// </summary>
@@ -962,6 +978,20 @@ public partial class HelpPopupState : PopupState {
         prefabTransform.name = name;
 
         return prefabTransform.gameObject;
+    }
+
+    /// <summary>
+    /// Redraws the lists that are built, after their items were changed.
+    /// </summary>
+    private void RefreshPopup()
+    {
+        foreach (UIScrollList scl in new UIScrollList[] { scl_Menu, scl_Page, scl_PageCnt, scl_List })
+        {
+            if (scl != null)
+            {
+                scl.UpdateCamera();
+            }
+        }
     }
 
     /// <summary>

@@ -74,7 +74,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
 					TWNetwork.RequestPacket("TWReqFriendUnitInfo", m_pressFriend.id, m_pressFriend.GetBossUnit().id).callback_DealWithResp = delegate(TWNetResult result) {
 						if ( m_pressFriend != null )
 						{
-							UnitInfoPopupState.NavigateUnitID(m_pressFriend.GetBossUnit(), PopupState.PopupPosition.Center, false, null);
+							UnitInfoPopupState.ShowDisplay(m_pressFriend.GetBossUnit(), PopupState.PopupPosition.Center, false, null);
 						}
 					};
 				}
@@ -112,7 +112,7 @@ public sealed class HelperListItemContainer : UIListItemContainer
         Data = helper;
 		SetIcon(helper);
 		idText.Text = helper.nickname;
-		lvText.Text = (Util.Concat("Lv.", helper.level.ToString()));
+		lvText.Text = (Util.Concat("Lv.", helper.m_nLevel.ToString()));
         // Remaining cooldown = last request + reuse term − estimated server time. For example,
         // 1000 + 600 − 1300 = 300: the overlay shows that duration and the button is disabled. At
         // 0 or below it is enabled.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using WTUtil;
 using System.Linq;
 using GarsaTo;
 
@@ -231,11 +230,11 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		
 		// These unit types are rejected before the delayed action, so no leader change and no list
 		// reset happen for them.
-		if(SelectedUnit.unit.purpose_type == Unit.PurposeType.KINGDOM_LEADER_KILL){
+		if(SelectedUnit.rsc_master.purpose_type == Unit.PurposeType.KINGDOM_LEADER_KILL){
 			GameUI.ToastPopupMessegeWithTextID("Common_CannotUseLeaderTranscendMonster",0);
 			return;
 		}
-		else if(SelectedUnit.unit.purpose_type == Unit.PurposeType.KINGDOM_LEADER_KILL_OVERDRIVE){
+		else if(SelectedUnit.rsc_master.purpose_type == Unit.PurposeType.KINGDOM_LEADER_KILL_OVERDRIVE){
 			GameUI.ToastPopupMessegeWithTextID("Common_CannotUseLeaderSkillpowerupMonster",0);
 			return;
 		}
@@ -253,7 +252,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 			
 			// 딜레이 후 정렬을 위해. list 초기화
 			var ps = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-			ps.ResetList();
+			ps.updateList_();
 
 			Game.twSound.SE_Play("UI_Button_Choose", false);
 		},0.1f);
@@ -268,11 +267,11 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		{
 			// The lock flag is the button state when the delayed action runs, not when it was
 			// tapped.
-			UnitManager.AddLockedUnit(SelectedUnit.id, lockButton.StateName == ON_STATE);
+			UnitManager.BlockSellTreasure(SelectedUnit.id, lockButton.StateName == ON_STATE);
 			
 			// 딜레이 후 정렬을 위해. list 초기화
 			var ps = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-			ps.ResetList();
+			ps.updateList_();
 		},0.1f);
 	}
 	
@@ -292,7 +291,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		Util.SetLocalizeText(modelStarText, starText.Text);
 		// Any earlier actor is cleared before a new one replaces the reference.
 		Game.ClearUnitActor(m_actor,false);
-		m_actor = TWUnitInstance.CreateAppearActor(SelectedUnit.rsc_id, UnitActor.SETTING_TYPE.FRIEND, false);
+		m_actor = TWUnitInstance.MakeHeroSmallActorDisplayer(SelectedUnit.rsc_id, UnitActor.SETTING_TYPE.FRIEND, false);
 		
 		// If no actor could be created, the popup still opens with the name and stars but no
 		// model.
@@ -310,7 +309,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 				// The aura follows the unit's legend flag and growth level.
 				if (SelectedUnit != null) 
 				{ 
-					effect_manager.SetAuraShow(SelectedUnit.HasLegendAura(), SelectedUnit.GetGrowthLevel());
+					effect_manager.SetAuraShow(SelectedUnit.IsCanLegendAcquisition(), SelectedUnit.GetGrowthLevel());
 				}
 			} 
 		}
@@ -324,19 +323,19 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		// Checks run in this order and the first match only shows a notice. Grades 2, 10 and 11 go
 		// to their own messages, then exploration, arena defence, locked and starter leader. Only
 		// a unit that passes all of them reaches the sell flow.
-		if (SelectedUnit.unit.m_grade == 2)
+		if (SelectedUnit.rsc_master.m_grade == 2)
 		{
 			GameUI.OpenMessagePopupWithTextID("Common_Notice","Common_IsLegendHero_Sell");
 		}
-		else if(SelectedUnit.unit.m_grade == 10)
+		else if(SelectedUnit.rsc_master.m_grade == 10)
 		{
 			GameUI.OpenMessagePopupWithTextID("Common_Notice","Common_IsTranscendMonster_Sell");
 		}
-		else if(SelectedUnit.unit.m_grade == 11)
+		else if(SelectedUnit.rsc_master.m_grade == 11)
 		{
 			GameUI.OpenMessagePopupWithTextID("Common_Notice","Common_IsSkillpowerupMonster_Sell");
 		}
-		else if(SelectedUnit.IsExplorationUnit())
+		else if(SelectedUnit.IsExploring())
 		{
 			GameUI.OpenMessagePopupWithTextID("Common_Notice","Common_IsExplorationHero_Sell");
 		}
@@ -344,7 +343,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		{
 			GameUI.OpenMessagePopupWithTextID("Common_Notice","Common_IsArenaDefenceHero_Sell");
 		}
-		else if(SelectedUnit.IsLockedUnit)
+		else if(SelectedUnit.is_locked)
 		{
 			GameUI.OpenMessagePopupWithTextID("Common_Notice","Common_IsLockUnit_Sell");
 		}
@@ -359,19 +358,19 @@ public class HeroInfoTabPanel : AbstractTabPanel
 				var pop = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				// The callback is installed on the pub popup before the sale popup is pushed, so
 				// it is in place whenever the sale popup reports back.
-				pop.uiCallBack = delegate(object o) {
+				pop.returnHandler = delegate(object o) {
 					// 마지막 페이지에서 판매했으면 인덱스-1
-					int idx = UnitList.GetIndex(pop.SelectedUnit);
+					int idx = UnitList.GetIndex(pop.forceUnitInstance);
 					
-					if (idx == UnitManager.Count) idx--;
+					if (idx == UnitManager.CountTotal) idx--;
 					
-					pop.SelectedUnit = null;
+					pop.forceUnitInstance = null;
 					pop.SelectedUnit_freeObject();
 					pop.CloseAllState();
 					update();
 					
 					// When no units remain, no icon is tapped and nothing stays selected.
-					if (UnitManager.Count > 0)
+					if (UnitManager.CountTotal > 0)
 					{
 						UnitList.TapIconAt(idx);
 					}
@@ -400,7 +399,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 			return;
 		}
 		
-		UnitReviewPopupState.StartUnitReviewPopupState(SelectedUnit);
+		UnitReviewPopupState.ShowPopup(SelectedUnit);
 		Game.twSound.SE_Play("UI_Button_Click", false);
 	}
 	
@@ -416,5 +415,23 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		Util.SetLocalizeText(modelStarText,string.Empty);
 		modelParentTrans = transform.Find("05Popup_UnitModel/03Model");
 		modelViewObj.SetActive(false);
+	}
+
+	/// <summary>
+	/// Shows the unit's icon, level against its maximum, and its progress through the current
+	/// level's experience; with no unit nothing changes.
+	/// </summary>
+	public override void update()
+	{
+		TWUnitInstance unit = SelectedUnit;
+		if (unit == null)
+			return;
+		unitIcon.SetUnit(unit);
+		lvText.Text = unit.level.ToString();
+		lvMaxText.Text = "/" + unit.unit_max_lv.ToString();
+		int expRange = unit.lv_max_exp - unit.lv_start_exp;
+		int expNow = unit.unit_exp - unit.lv_start_exp;
+		expProgressbar.Value = (expRange > 0) ? (float)expNow / expRange : 1f;
+		expText.Text = string.Format("{0}/{1}", expNow, expRange);
 	}
 }

@@ -75,7 +75,7 @@ public class HeroLookTabPanel : AbstractTabPanel
     {
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
         
-        UnitReviewPopupState.Show(SelectedUnit);
+        UnitReviewPopupState.ShowPopup(SelectedUnit);
 
         Game.twSound.SE_Play("UI_Button_Click", false);
 	}
@@ -88,7 +88,7 @@ public class HeroLookTabPanel : AbstractTabPanel
         // Clears the previous actor first so that only one model sits under 04Model. If creation
         // returns null, nothing is placed.
         Game.ClearUnitActor(m_actor);
-        m_actor = TWUnitInstance.CreateUnitActor(SelectedUnit.rsc_id, UnitActor.SETTING_TYPE.TROOP);
+        m_actor = TWUnitInstance.MakeHeroSmallActorDisplayer(SelectedUnit.rsc_id, UnitActor.SETTING_TYPE.TROOP);
         
         if (m_actor != null)
         {
@@ -116,5 +116,15 @@ public class HeroLookTabPanel : AbstractTabPanel
             }
             m_actor.transform.localPosition = new Vector3(0f, y, -10f);
         }
+    }
+
+    /// <summary>
+    /// Shows the selected unit's model; with no unit selected nothing changes.
+    /// </summary>
+    public override void update()
+    {
+        if (SelectedUnit == null)
+            return;
+        WaitUnitActor();
     }
 }

@@ -9,10 +9,10 @@ using System.Collections.Generic;
 public class HeroManageTabPanel : AbstractTabPanel
 {
 	public UnitScrollList UnitList{
-		get{ return (parentPopup as HeroPubUIPopupState).unitList; }
+		get{ return (parentPopup as HeroPubUIPopupState).heroScrollList; }
 	}
 	public TWUnitInstance SelectedUnit{
-		get{ return (parentPopup as HeroPubUIPopupState).SelectedUnit; }
+		get{ return (parentPopup as HeroPubUIPopupState).forceUnitInstance; }
 	}
 
 	// 서브탭
@@ -120,13 +120,13 @@ public class HeroManageTabPanel : AbstractTabPanel
 		int targetSubMenu = 0;
 		// s_DefaultSubMenu is used once and then reset to 0. Without TWSocial the Info tab is
 		// always opened.
-		if (!TWSocial.IsActive || HeroPubUIPopupState.s_DefaultSubMenu == 0) {
+		if (!TWSocial.IsActive || HeroPubUIPopupState.selectedTabNum == 0) {
 			targetSubMenu = 1;
 		} else {
-			targetSubMenu = HeroPubUIPopupState.s_DefaultSubMenu;
+			targetSubMenu = HeroPubUIPopupState.selectedTabNum;
 		}
 		
-		HeroPubUIPopupState.s_DefaultSubMenu = 0;
+		HeroPubUIPopupState.selectedTabNum = 0;
 		
 		UpdateSubTab(targetSubMenu);
 	}

@@ -1,4 +1,3 @@
-using Boomlagoon.JSON;
 
 /// <summary>
 /// Effect ids and attachment anchors for a hero's body and two weapons. Each JSON key is the field
@@ -26,17 +25,17 @@ public class HeroMetaInfo {
         // These literal keys must stay equal to the constants that ToJson writes, so a rename must
         // change both.
         if (jo["ef_body_id"] != null) 
-            body_id = (int)jo["ef_body_id"].Number;
+            body_id = (int)jo["ef_body_id"].n;
         if (jo["ef_body_anchor"] != null) 
-            body_anchor = jo["ef_body_anchor"].Str;
+            body_anchor = jo["ef_body_anchor"].str;
         if (jo["ef_weapon_1_id"] != null) 
-            weapon_1_id = (int)jo["ef_weapon_1_id"].Number;
+            weapon_1_id = (int)jo["ef_weapon_1_id"].n;
         if (jo["ef_weapon_1_anchor"] != null)
-            weapon_1_anchor = jo["ef_weapon_1_anchor"].Str;
+            weapon_1_anchor = jo["ef_weapon_1_anchor"].str;
         if (jo["ef_weapon_2_id"] != null)
-            weapon_2_id = (int)jo["ef_weapon_2_id"].Number;
+            weapon_2_id = (int)jo["ef_weapon_2_id"].n;
         if (jo["ef_weapon_2_anchor"] != null)
-            weapon_2_anchor = jo["ef_weapon_2_anchor"].Str;
+            weapon_2_anchor = jo["ef_weapon_2_anchor"].str;
 
     }
 
@@ -54,14 +53,14 @@ public class HeroMetaInfo {
     /// </summary>
     public JSONObject ToJson()
     {
-        JSONObject jo = JSONObjectPool.Instance;
+        JSONObject jo = JSONObjectPool.Get();
 
-        jo.Add(ef_body_id, body_id);
-        jo.Add(ef_body_anchor, body_anchor);
-        jo.Add(ef_weapon_1_id, weapon_1_id);
-        jo.Add(ef_weapon_1_anchor, weapon_1_anchor);
-        jo.Add(ef_weapon_2_id, weapon_2_id);
-        jo.Add(ef_weapon_2_anchor, weapon_2_anchor);
+        jo.AddField(ef_body_id, body_id);
+        jo.AddField(ef_body_anchor, body_anchor);
+        jo.AddField(ef_weapon_1_id, weapon_1_id);
+        jo.AddField(ef_weapon_1_anchor, weapon_1_anchor);
+        jo.AddField(ef_weapon_2_id, weapon_2_id);
+        jo.AddField(ef_weapon_2_anchor, weapon_2_anchor);
 
         return jo;
     }

@@ -19,8 +19,8 @@ public class HeroPowerupTabPanel : AbstractTabPanel
     };
 
 
-    public UnitScrollList UnitList { get { return (parentPopup as HeroPubUIPopupState).unitList; } }
-    public TWUnitInstance SelectedUnit { get { return (parentPopup as HeroPubUIPopupState).selectedUnit; } }
+    public UnitScrollList UnitList { get { return (parentPopup as HeroPubUIPopupState).heroScrollList; } }
+    public TWUnitInstance SelectedUnit { get { return (parentPopup as HeroPubUIPopupState).forceUnitInstance; } }
     public AbstractTabPanel CurrentSubTabPanel 
     { 
         get 
@@ -111,12 +111,12 @@ public class HeroPowerupTabPanel : AbstractTabPanel
         int tabIdx = 0;
         // openedSubTabIndexTemp is a one-shot request. 0 falls back to tab 1 (Powerup), and it is
         // cleared right after reading so later opens default again.
-        if (HeroPubUIPopupState.openedSubTabIndexTemp == 0)
+        if (HeroPubUIPopupState.selectedTabNum == 0)
             tabIdx = 1;
         else
-            tabIdx = HeroPubUIPopupState.openedSubTabIndexTemp;
+            tabIdx = HeroPubUIPopupState.selectedTabNum;
 
-        HeroPubUIPopupState.openedSubTabIndexTemp = 0;
+        HeroPubUIPopupState.selectedTabNum = 0;
         UpdateSubTab(tabIdx);
     }
 

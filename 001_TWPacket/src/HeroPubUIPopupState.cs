@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using NordaZa;
+using static UnityEngine.Object;
 
 public partial class HeroPubUIPopupState : PopupState
 {
@@ -23,7 +24,7 @@ public partial class HeroPubUIPopupState : PopupState
 	public static int defaultTabIdx = 0;
 	public static int selectedTabNum = 0;
 
-	public Action<object> friendHeroBackPopupCB;
+	public Action<object> returnHandler;
 
 	public AbstractTabPanel currentTabPanel {
 		get {
@@ -103,15 +104,15 @@ public partial class HeroPubUIPopupState : PopupState
 	
 	bool isDirty;
 
-	public Tuple<GameObject, GameObject> frameTuple_;
+	public NordaZa.Tuple<GameObject, GameObject> frameTuple_;
 
-	public Tuple<GameObject, GameObject> FrameTuple
+	public NordaZa.Tuple<GameObject, GameObject> FrameTuple
 	{
 		get {
 			// Looked up once and cached. It is reset on leave so the next opening finds the frames
 			// again.
 			if (frameTuple_ == null)
-				frameTuple_ = new Tuple<GameObject, GameObject>(contents.transform.Find("HeroPubUI/00BG/Frame").gameObject, 
+				frameTuple_ = new NordaZa.Tuple<GameObject, GameObject>(contents.transform.Find("HeroPubUI/00BG/Frame").gameObject, 
 					contents.transform.Find("HeroPubUI/00BG/Equipment_Frame").gameObject);
 			return frameTuple_;
 		}
@@ -218,22 +219,22 @@ public partial class HeroPubUIPopupState : PopupState
         
         Game.exploreSet.heroPubOpened = true;
         
-        HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/03Middle_HeroManage/03Right_Skill/01Skill/HelpButton",
+        HelpPopupState.SetHelpIcon(contents.transform, "HeroPubUI/03Middle_HeroManage/03Right_Skill/01Skill/HelpButton",
         		HelpPopupState.MenuIndex.Skill_Info, "HeroPubUI/03Middle_HeroManage/03Right_Skill/01Skill/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/03Middle_HeroManage/04Right_Equipment/00Title/HelpButton",
+    	HelpPopupState.SetHelpIcon(contents.transform, "HeroPubUI/03Middle_HeroManage/04Right_Equipment/00Title/HelpButton",
     			HelpPopupState.MenuIndex.Equip_Info, "HeroPubUI/03Middle_HeroManage/04Right_Equipment/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/00Title/HelpButton",
+    	HelpPopupState.SetHelpIcon(contents.transform, "HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/00Title/HelpButton",
     			HelpPopupState.MenuIndex.Hero_PowerUp, "HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/03Right_Mix/00Title/HelpButton", 
+    	HelpPopupState.SetHelpIcon(contents.transform, "HeroPubUI/04Middle_HeroPowerup/03Right_Mix/00Title/HelpButton", 
     			HelpPopupState.MenuIndex.Hero_Evolve, "HeroPubUI/04Middle_HeroPowerup/03Right_Mix/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/04Right_Mix_Random/00Title/HelpButton", 
+    	HelpPopupState.SetHelpIcon(contents.transform, "HeroPubUI/04Middle_HeroPowerup/04Right_Mix_Random/00Title/HelpButton", 
     			HelpPopupState.MenuIndex.Hero_Evolve, "HeroPubUI/04Middle_HeroPowerup/04Right_Mix_Random/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/05Right_Transcend/00Title/HelpButton",
+    	HelpPopupState.SetHelpIcon(contents.transform, "HeroPubUI/04Middle_HeroPowerup/05Right_Transcend/00Title/HelpButton",
     			HelpPopupState.MenuIndex.Hero_Trance, "HeroPubUI/04Middle_HeroPowerup/05Right_Transcend/00Title/01Text");        
-    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/04Middle_HeroPowerup/06Right_SkillPowerup/00Title/HelpButton",
+    	HelpPopupState.SetHelpIcon(contents.transform, "HeroPubUI/04Middle_HeroPowerup/06Right_SkillPowerup/00Title/HelpButton",
     			HelpPopupState.MenuIndex.Skill_Awaken, "HeroPubUI/04Middle_HeroPowerup/06Right_SkillPowerup/00Title/01Text");
     			
-    	HelpPopupState.AddHelpButton(contents.transform, "HeroPubUI/02Middle_TeamManage/HelpButton", 
+    	HelpPopupState.SetHelpIcon(contents.transform, "HeroPubUI/02Middle_TeamManage/HelpButton", 
     			HelpPopupState.MenuIndex.BattleRule_AttackGauge);
     			
         // Marks the list dirty so the first control-mode entry builds it.
@@ -400,7 +401,7 @@ public partial class HeroPubUIPopupState : PopupState
                 unitInstanceList.Add ( kv.Value );
             }
 
-            Util.SetLocalize(slotNumText, "Common_HoldingHeroCount2", UnitManager.myUnitCount, UserStat.MyStat.PaidSlotCount);            
+            Util.SetLocalize(slotNumText, "Common_HoldingHeroCount2", UnitManager.CountTotal, UserStat.MyStat.PaidSlotCount);            
             unitScrollList.EnabledAddSlot = true;
                         
             
@@ -426,6 +427,14 @@ public partial class HeroPubUIPopupState : PopupState
 		unitScrollList.SetIconFilterDelegate(unitIconFilterDelegateManageTabPanel);
     }
     
+    // Refreshes the icons on screen after the list was rebuilt or re-sorted.
+    public void updateList()
+    {
+        if (unitScrollList == null)
+            return;
+        unitScrollList.UpdateScrollList();
+    }
+
  	/// <summary>
  	/// tabType here is 0-based (0 party, 1 manage, 2 power-up), unlike TAB_PANEL_TYPE. Unmatched
  	/// pairs keep the default text.
@@ -697,11 +706,11 @@ public partial class HeroPubUIPopupState : PopupState
         unitScrollList.PrevScrollPosition = unitScrollList.scrollList.ScrollPosition;
 
         
-        SlotExpandPopupState.Show ( SlotExpandPopupState.ExpandType.HERO, delegate{
+        SlotExpandPopupState.OpenState ( SlotExpandPopupState.ExpandType.UNIT, delegate{
             // The popup callback first checks that this state is still on the stack before
             // restoring the scroll.
-            if ( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.HOME_HERO) ) {
-                (Game.GetSubGSO ( Game.SUB_GAME_STATE.HOME_HERO ) as HeroPubUIPopupState).prevScroll();
+            if ( Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) ) {
+                (Game.GetSubGSO ( Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI ) as HeroPubUIPopupState).prevScroll();
             }
         });
     }
@@ -795,10 +804,10 @@ public partial class HeroPubUIPopupState : PopupState
         // In friend scope none of the busy flags apply, and the representative hero is compared
         // against the friend's id.
         if ( TWSocial.isMyScope ) {
-            bUnitUsing    = unitIcon.GetUnit().IsInAnotherParty();
+            bUnitUsing    = unitIcon.GetUnit().IsExistInParty();
             bUnitFixing   = unitIcon.GetUnit().IsFixing();
             bRepairing    = unitIcon.GetUnit().IsRepairing();
-            bRepresentHero = UnitManager.isRepresentHeroId(unitIcon.GetUnit().id);
+            bRepresentHero = UnitManager.IsLeaderUnit(unitIcon.GetUnit().id);
         }
         else {
             bUnitUsing  = false;
@@ -815,10 +824,10 @@ public partial class HeroPubUIPopupState : PopupState
         
         // The NEW mark is hidden while the hero is in another party or being fixed.
         unitIcon.MarkNew         (bUnitUsing || bUnitFixing ? false : Game.newUnitSet.Contains(unitIcon.GetUnit()));
-        unitIcon.MarkBreakCnt    (unitIcon.GetUnit().growthStep == 5);
+        unitIcon.MarkBreakCnt    (unitIcon.GetUnit().breakout_cnt == 5);
         // The lock mark is shown only when the hero is not in another party.
         unitIcon.MarkLock        (!bUnitUsing && 
-					              UnitManager.isLockerUnitId(unitIcon.GetUnit().id));
+					              UnitManager.TreasureMarked(unitIcon.GetUnit().id));
         unitIcon.MarkRepresent   (bRepresentHero);
     }
     

@@ -117,7 +117,7 @@ public class HubGTPAlertPopupState : PopupState
 		component2.enabled = true;
 	}
 
-	public void OnPop()
+	public void SetInit()
 	{
 		contents.gameObject.SetActive(true);
 		// Starting at 2 makes the first advance land on tab 0.

@@ -29,7 +29,7 @@ public class HubLogout : AbstractHubCallback
             Game.isFirstReachLevel30_50 = false;
             Game.isFirstClosePostBox = false;
 
-            Game.partySet.Clear();
+            Game.partySet.partyListClearAll();
             // Runs after the party and player data are cleared, so their managed references are
             // gone before unused assets are unloaded.
             System.GC.Collect();

@@ -40,12 +40,12 @@ public class HubUsers : AbstractHubCallback
                         {
                             // Every ranker entry with this uid gets the picture, because the same
                             // user can appear more than once.
-                            RankerInfo[] _rankerInfoArray = RankData.instance.GetRankerInfoListAll(_uid);
+                            RankerInfo[] _rankerInfoArray = RankData.Instance.GetRankerInfoListAll(_uid);
                             for (int _i = 0; _i < _rankerInfoArray.Length; _i++)
                             {
                                 if (_rankerInfoArray[_i] != null)
                                 {
-                                    _rankerInfoArray[_i].dataUserInfo.network.SetPictureUrl(_user.GetField("picture").str);
+                                    _rankerInfoArray[_i].friendData.m_kSocialInfo.SetPictureUrl(_user.GetField("picture").str);
                                 }
                             }
                         }

@@ -63,6 +63,45 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
 		public string       		receipt							= string.Empty;
 		public string       		purchaseData							= string.Empty;
         public bool         		isProcessed							= false;
+        //영수증 처리 단계와 참조 상태
+        public ResultParseErrorCode	eStep						= ResultParseErrorCode.NONE;
+        public int					nReceiptReferenceState		= 0;
+
+		/// <summary>
+		/// The purchase state as a JSON object, one field a member, for keeping receipts on the device.
+		/// </summary>
+		public JSONObject GetJSON()
+		{
+			JSONObject json = JSONObjectPool.Get();
+			json.AddField("result", (int)result);
+			json.AddField("market", (int)market);
+			json.AddField("uid", uid);
+			json.AddField("packageIndex", packageIndex);
+			json.AddField("packageKind", packageKind);
+			json.AddField("shopID", shopID);
+			json.AddField("orderKey", orderKey);
+			json.AddField("productID", productID);
+			json.AddField("currencyCode", currencyCode);
+			json.AddField("registCommand", registCommand);
+			json.AddField("buyCommand", buyCommand);
+			json.AddField("signature", signature);
+			json.AddField("billingNumber", billingNumber);
+			json.AddField("receipt", receipt);
+			json.AddField("purchaseData", purchaseData);
+			json.AddField("isProcessed", isProcessed);
+			json.AddField("eStep", (int)eStep);
+			json.AddField("nReceiptReferenceState", nReceiptReferenceState);
+			return json;
+		}
+	}
+
+	/// <summary>
+	/// How far a stored receipt got: SUCCESS once its result was parsed without error.
+	/// </summary>
+	public enum ResultParseErrorCode
+	{
+		NONE = 0,
+		SUCCESS = 1,
 	}
 
 	//서버 결과 코드
@@ -419,7 +458,7 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
                 break;
         }
 
-        jsonObject.AddField("device_lang", LanguageCode.GetUserCode());
+        jsonObject.AddField("device_lang", LanguageCode.GetLanguageCode());
         RegisterReceipt(resultInfo, jsonObject);
     }
 
@@ -462,7 +501,7 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
                 if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI))
                 {
                     ShopUIPopupState tShopPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
-                    tShopPopup.UpdateCrystalCount();
+                    tShopPopup.RefreshShopItems();
                 }
 
                 // Only BUY_SUCCESS calls BuyFinish in this branch.

@@ -64,16 +64,16 @@ public class InvitedListTabPanel : AbstractTabPanel
 
 	public override void update()
 	{
-		SocialPopupState.ClearScrollList();
+		SocialPopupState.ReleaseItemContainer();
 
 		// Two invitations per row, (Count + 1) / 2 rows, with an empty slot after an odd count.
 		for (int i = 0; i < (this.resultFriendList.Count + 2 - 1) / 2; ++i)
 		{
-			UIListItemContainer item = SocialPopupState.AddScrollItem();
+			UIListItemContainer item = SocialPopupState.UseItemContainer();
 			for (int j = 0; j < 2; ++j)
 			{
 				FriendListItemContainer Container = item.transform.Find((j + 1).ToString()).GetComponent<FriendListItemContainer>();
-				Container.init(STATUS_TYPE.INVITED);
+				Container.init((int)FriendListItemContainer.ContainerType.INVITATION);
 
 				if (i * 2 + j < this.resultFriendList.Count)
 				{
@@ -105,7 +105,7 @@ public class InvitedListTabPanel : AbstractTabPanel
 	public override void hide()
 	{
 		base.hide();
-		SocialPopupState.ClearScrollList();
+		SocialPopupState.ReleaseItemContainer();
 	}
 
 	private void OnAllClearButton(ref POINTER_INFO ptr)
@@ -128,12 +128,12 @@ public class InvitedListTabPanel : AbstractTabPanel
 	public void OnNetworkCallback(System.Object param)
 	{
 		// Ignores replies while another tab uses the shared list.
-		if ((parentPopup as SocialPopupState).currentTabType != SocialPopupState.TAB_PANEL_TYPE.INVITED_LIST)
+		if ((parentPopup as SocialPopupState).getPanelType() != SocialPopupState.TAB_PANEL_TYPE.INVITED_LIST)
 		{
 			return;
 		}
 
-		SocialPopupState.ClearScrollList();
+		SocialPopupState.ReleaseItemContainer();
 
 		if (this.resultFriendList.Count > 0)
 		{

@@ -93,7 +93,7 @@ public partial class ItemIcon : MonoBehaviour,
             // Must run before m_itemSprite is cleared. The overrides return early when it is null,
             // so the sprite would go back to the pool still attached to its SpriteManager.
             SetManagerIcon(null);
-            TWObjectPoolManager.Instance.Release("Prefabs/TPOSprite", m_itemSprite);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/TPOSprite", m_itemSprite);
 
             m_itemSprite = null;
             m_sprite = null;
@@ -192,7 +192,7 @@ public partial class ItemIcon : MonoBehaviour,
                 {
                     if (bUseObjectPool == true)
                     {
-                        m_itemSprite = TWObjectPoolManager.Instance.Alloc("Prefabs/TPOSprite");
+                        m_itemSprite = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/TPOSprite");
                         // A pooled object can still carry children from the icon that used it
                         // before.
                         Util.DestroyAllChildren(m_itemSprite);
@@ -392,15 +392,15 @@ public partial class ItemIcon : MonoBehaviour,
             {
                 // The equipment picture is chosen by equipment type number, not by the individual
                 // item.
-                bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_EQUIP, ItemSpriteObj.transform, ((int)((m_item as TWEquipmentInstance).elkInfo.type)).ToString(), iconSize.x, iconSize.y);
+                bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.EQUIP_ITEM, ItemSpriteObj.transform, ((int)((m_item as TWEquipmentInstance).elkInfo.type)).ToString(), iconSize.x, iconSize.y);
             }
             else if (m_item as TWJewelInstance)
             {
-                bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_JEWEL, ItemSpriteObj.transform, ((m_item as TWJewelInstance).jewelId).ToString(), iconSize.x * JewelScale, iconSize.y * JewelScale);
+                bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.JEWEL, ItemSpriteObj.transform, ((m_item as TWJewelInstance).rsc_id).ToString(), iconSize.x * JewelScale, iconSize.y * JewelScale);
             }
             else if (m_item as TWUnitTicketInstance)
             {
-                bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_TICKET, ItemSpriteObj.transform, ((int)((m_item as TWUnitTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
+                bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.SUMMON, ItemSpriteObj.transform, ((int)((m_item as TWUnitTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
                 // The glow kind is the goods type modulo 5: type 7 gives 2, and non-negative types
                 // give 0 to 4.
                 int nTicketKind = (int)((m_item as TWGoodsInstance).type) % 5;
@@ -408,20 +408,20 @@ public partial class ItemIcon : MonoBehaviour,
             }
             else if (m_item as TWEquipmentTicketInstance)
             {
-                bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_TICKET, ItemSpriteObj.transform, ((int)((m_item as TWEquipmentTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
+                bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.SUMMON, ItemSpriteObj.transform, ((int)((m_item as TWEquipmentTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
                 int nTicketKind = (int)((m_item as TWGoodsInstance).type) % 5;
                 TPOIconCreater.miniCreateEffectGlowSprite((TPOIconCreater.GLOW_TYPE)nTicketKind, ItemSpriteObj.transform);
             }
             else if (m_item as TWJewelTicketInstance)
             {
-                bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_TICKET, ItemSpriteObj.transform, ((int)((m_item as TWJewelTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
+                bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.SUMMON, ItemSpriteObj.transform, ((int)((m_item as TWJewelTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
                 int nTicketKind = (int)((m_item as TWGoodsInstance).type) % 5;
                 TPOIconCreater.miniCreateEffectGlowSprite((TPOIconCreater.GLOW_TYPE)nTicketKind, ItemSpriteObj.transform);
             }
             else if (m_item as TWBoosterInstance)
             {
                 // Same three-quarter size as the tickets, written as a literal: 99 x 99.
-                bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_BOOSTER, ItemSpriteObj.transform
+                bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.BOOSTER, ItemSpriteObj.transform
                                                                     , ((int)((m_item as TWBoosterInstance).type)).ToString(), iconSize.x * 0.75f, iconSize.y * 0.75f);
             }
         }
@@ -436,7 +436,7 @@ public partial class ItemIcon : MonoBehaviour,
         int powerupLv = 0;
         if (m_item as TWEquipmentInstance)
         {
-            powerupLv = (m_item as TWEquipmentInstance).eil;
+            powerupLv = (m_item as TWEquipmentInstance).powerupLevel;
             SpriteText objPowerupLv = tMarkDic[MarkType.MarkType_PowerupLv].transform.Find("PowerUpLv").GetComponent<SpriteText>();
             if (powerupLv > 0)
             {
@@ -451,7 +451,7 @@ public partial class ItemIcon : MonoBehaviour,
         }
         else if (m_item as TWJewelInstance)
         {
-            powerupLv = (m_item as TWJewelInstance).ejc;
+            powerupLv = (m_item as TWJewelInstance).powerupLevel;
             SpriteText objPowerupLv = tMarkDic[MarkType.MarkType_JewelLv].transform.Find("JewelLvMark").GetComponent<SpriteText>();
             Util.SetLocalizeText(objPowerupLv, "Lv." + powerupLv.ToString());
             objPowerupLv.Hide(false);

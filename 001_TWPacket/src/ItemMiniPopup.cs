@@ -24,17 +24,17 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 	/// <summary>
 	/// Fixed at three option rows, filled in Awake in the order 02, 03, 04.
 	/// </summary>
-	private List<Tuple<SpriteText, SpriteText>> functionTotalTextList = new List<Tuple<SpriteText, SpriteText>>();
+	private List<NordaZa.Tuple<SpriteText, SpriteText>> functionTotalTextList = new List<NordaZa.Tuple<SpriteText, SpriteText>>();
 	/// <summary>
 	/// Index i holds socket "jewelry0(i+1)": empty socket icon, jewel icon, text, legend text,
 	/// legend label. Tuple order matters to readers of this list.
 	/// </summary>
-	private List<Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>> jewelFunctionList = new List<Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>>();
+	private List<NordaZa.Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>> jewelFunctionList = new List<NordaZa.Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>>();
 	/// <summary>
 	/// Same indexing as jewelFunctionList: the equip-on and powerup-on markers of each socket.
 	/// </summary>
-	private List<Tuple<GameObject, GameObject>> jewelStateObjList = new List<Tuple<GameObject, GameObject>>();
-	private Tuple<GameObject, GameObject> jewelExtendObj;
+	private List<NordaZa.Tuple<GameObject, GameObject>> jewelStateObjList = new List<NordaZa.Tuple<GameObject, GameObject>>();
+	private NordaZa.Tuple<GameObject, GameObject> jewelExtendObj;
 
 	private UIScrollList legendJewelOptionList;
 	private SpriteText legendJewelOptionText;
@@ -46,23 +46,23 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		// Find return null and throws on the following member access.
 		this.itemIcon = base.transform.Find("EquipFrame").GetComponent<ItemIcon>();
 		this.nameText = base.transform.Find("01Name").GetComponent<SpriteText>();
-		this.functionTotalTextList.Add(new Tuple<SpriteText, SpriteText>(base.transform.Find("02Option").GetComponent<SpriteText>(), base.transform.Find("02Option_Num").GetComponent<SpriteText>()));
-		this.functionTotalTextList.Add(new Tuple<SpriteText, SpriteText>(base.transform.Find("03Option").GetComponent<SpriteText>(), base.transform.Find("03Option_Num").GetComponent<SpriteText>()));
-		this.functionTotalTextList.Add(new Tuple<SpriteText, SpriteText>(base.transform.Find("04Option").GetComponent<SpriteText>(), base.transform.Find("04Option_Num").GetComponent<SpriteText>()));
-		this.jewelFunctionList.Add(new Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry01/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry01/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry01/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry01/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry01/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
-		this.jewelFunctionList.Add(new Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry02/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry02/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry02/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry02/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry02/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
-		this.jewelFunctionList.Add(new Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry03/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry03/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry03/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry03/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry03/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
-		this.jewelFunctionList.Add(new Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry04/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry04/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry04/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry04/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry04/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
+		this.functionTotalTextList.Add(new NordaZa.Tuple<SpriteText, SpriteText>(base.transform.Find("02Option").GetComponent<SpriteText>(), base.transform.Find("02Option_Num").GetComponent<SpriteText>()));
+		this.functionTotalTextList.Add(new NordaZa.Tuple<SpriteText, SpriteText>(base.transform.Find("03Option").GetComponent<SpriteText>(), base.transform.Find("03Option_Num").GetComponent<SpriteText>()));
+		this.functionTotalTextList.Add(new NordaZa.Tuple<SpriteText, SpriteText>(base.transform.Find("04Option").GetComponent<SpriteText>(), base.transform.Find("04Option_Num").GetComponent<SpriteText>()));
+		this.jewelFunctionList.Add(new NordaZa.Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry01/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry01/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry01/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry01/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry01/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
+		this.jewelFunctionList.Add(new NordaZa.Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry02/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry02/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry02/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry02/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry02/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
+		this.jewelFunctionList.Add(new NordaZa.Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry03/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry03/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry03/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry03/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry03/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
+		this.jewelFunctionList.Add(new NordaZa.Tuple<ItemIcon, ItemIcon, SpriteText, SpriteText, SpriteText>(base.transform.Find("jewelry04/BT_Frame/empty_socket").GetComponent<ItemIcon>(), base.transform.Find("jewelry04/BT_Frame/jewel_icon").GetComponent<ItemIcon>(), base.transform.Find("jewelry04/BT_Frame/text").GetComponent<SpriteText>(), base.transform.Find("jewelry04/BT_Frame/Text_Legend/text").GetComponent<SpriteText>(), base.transform.Find("jewelry04/BT_Frame/Text_Legend/text_Legend").GetComponent<SpriteText>()));
 
 		this.legendJewelOptionText = Util.GetChild<SpriteText>(this.transform, "jewelry_Info/OptionList/TextListItemContainer/Text");
 		this.legendJewelOptionList = Util.GetChild<UIScrollList>(this.transform, "jewelry_Info/OptionList");
 
-		this.jewelExtendObj = new Tuple<GameObject, GameObject>(base.transform.Find("jewelry_Info").gameObject, base.transform.Find("jewelry_Info/text_Legend_exp").gameObject);
+		this.jewelExtendObj = new NordaZa.Tuple<GameObject, GameObject>(base.transform.Find("jewelry_Info").gameObject, base.transform.Find("jewelry_Info/text_Legend_exp").gameObject);
 
-		this.jewelStateObjList.Add(new Tuple<GameObject, GameObject>(base.transform.Find("jewelry01/BT_Frame/BT_Equip_on").gameObject, base.transform.Find("jewelry01/BT_Frame/BT_Powerup_on").gameObject));
-		this.jewelStateObjList.Add(new Tuple<GameObject, GameObject>(base.transform.Find("jewelry02/BT_Frame/BT_Equip_on").gameObject, base.transform.Find("jewelry02/BT_Frame/BT_Powerup_on").gameObject));
-		this.jewelStateObjList.Add(new Tuple<GameObject, GameObject>(base.transform.Find("jewelry03/BT_Frame/BT_Equip_on").gameObject, base.transform.Find("jewelry03/BT_Frame/BT_Powerup_on").gameObject));
-		this.jewelStateObjList.Add(new Tuple<GameObject, GameObject>(base.transform.Find("jewelry04/BT_Frame/BT_Equip_on").gameObject, base.transform.Find("jewelry04/BT_Frame/BT_Powerup_on").gameObject));
+		this.jewelStateObjList.Add(new NordaZa.Tuple<GameObject, GameObject>(base.transform.Find("jewelry01/BT_Frame/BT_Equip_on").gameObject, base.transform.Find("jewelry01/BT_Frame/BT_Powerup_on").gameObject));
+		this.jewelStateObjList.Add(new NordaZa.Tuple<GameObject, GameObject>(base.transform.Find("jewelry02/BT_Frame/BT_Equip_on").gameObject, base.transform.Find("jewelry02/BT_Frame/BT_Powerup_on").gameObject));
+		this.jewelStateObjList.Add(new NordaZa.Tuple<GameObject, GameObject>(base.transform.Find("jewelry03/BT_Frame/BT_Equip_on").gameObject, base.transform.Find("jewelry03/BT_Frame/BT_Powerup_on").gameObject));
+		this.jewelStateObjList.Add(new NordaZa.Tuple<GameObject, GameObject>(base.transform.Find("jewelry04/BT_Frame/BT_Equip_on").gameObject, base.transform.Find("jewelry04/BT_Frame/BT_Powerup_on").gameObject));
 
 		// Each socket's BT_Frame and the close button under its BT_Setting get the same handlers.
 		// The handlers work out which socket was hit from the sender's parent chain, not from a
@@ -156,6 +156,15 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		UpdateUI();
 	}
 
+	/// <summary>
+	/// Closes the popup; UpdateUI does nothing until the next ShowPopup.
+	/// </summary>
+	public void HidePopup()
+	{
+		m_item = null;
+		this.gameObject.SetActive(false);
+	}
+
 	public void UpdateUI()
 	{
 		if (m_item == null)
@@ -195,14 +204,14 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 				TWEquipmentInstance equip = m_item as TWEquipmentInstance;
 				
 				//판매하기
-				base.transform.Find("Button03").gameObject.SetActive(!equip._isEquipped);
+				base.transform.Find("Button03").gameObject.SetActive(!equip.IsMounted);
 			}
 			else
 			{
 				TWJewelInstance jewel = m_item as TWJewelInstance;
 				
 				//판매하기
-				base.transform.Find("Button03").gameObject.SetActive(!jewel._isEquipped);
+				base.transform.Find("Button03").gameObject.SetActive(!jewel.IsMounted);
 			}
 
 			//장비 착용, 끄기
@@ -210,12 +219,12 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 			{
 				// The equip button is shown for a jewel only if it is not SPECIAL and the selected
 				// equipment has a socket that fits it (index not -1).
-				base.transform.Find("Button01").gameObject.SetActive((m_item as TWJewelInstance)._jewel._jewelColor != Jewel.JEWEL_COLOR.SPECIAL
+				base.transform.Find("Button01").gameObject.SetActive((m_item as TWJewelInstance).color != Jewel.JEWEL_COLOR.SPECIAL
 				 && (parentTab.GetSocketIndexOfSelectedEquipment(m_item as TWJewelInstance) != -1));
-				base.transform.Find("Button02").gameObject.SetActive(!((m_item as TWJewelInstance)._jewel._jewelColor == Jewel.JEWEL_COLOR.SPECIAL));
+				base.transform.Find("Button02").gameObject.SetActive(!((m_item as TWJewelInstance).color == Jewel.JEWEL_COLOR.SPECIAL));
 
 				TWJewelInstance jewel = m_item as TWJewelInstance;
-				if (jewel._isEquipped)
+				if (jewel.IsMounted)
 				{
 					base.transform.Find("Button01/Text").GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_UnEquipping");
 				}
@@ -296,7 +305,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		// sockets 01 to 09.
 		int socketIndex = int.Parse((button.transform.parent.parent).name.Substring(8)) - 1;
 
-		TWJewelInstance mItem = (m_item as TWEquipmentInstance).getMountedJewel(socketIndex);
+		TWJewelInstance mItem = (m_item as TWEquipmentInstance).GetJewelInstance(socketIndex);
 
 		if (parentTab.itemMiniPopup == this)
 		{
@@ -321,9 +330,41 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 
 		int socketIndex = int.Parse((button.transform.parent.parent).name.Substring(8)) - 1;
 
-		TWJewelInstance mItem = (m_item as TWEquipmentInstance).getMountedJewel(socketIndex);
+		TWJewelInstance mItem = (m_item as TWEquipmentInstance).GetJewelInstance(socketIndex);
 		
 		parentTab.PowerupItem(mItem);
+	}
+
+	/// <summary>
+	/// A tap on a socket that holds a jewel shows that jewel through the tab. A tap on an empty socket switches
+	/// the tab to choosing a jewel of the socket's shape; its cancel button undoes this.
+	/// </summary>
+	public void OnSocketJewelButton(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+		UIButton button = ptr.targetObj as UIButton;
+
+		// BT_Frame sits directly under its socket root "jewelry0N".
+		int socketIndex = int.Parse(button.transform.parent.name.Substring(8)) - 1;
+		TWEquipmentInstance equip = m_item as TWEquipmentInstance;
+		if (equip.GetSocketState(socketIndex) == Socket.SOCKET_STATE.EXIST)
+		{
+			parentTab.SelectEquiptedJewel(this, equip, socketIndex);
+			return;
+		}
+
+		if (parentTab.itemMiniPopup == this)
+		{
+			parentTab.tempSelectedEquipment = equip;
+		}
+		PlaySocketSelectedEffect(socketIndex, true);
+		parentTab.selectedSocketShape = equip.GetSocketShape(socketIndex);
+		parentTab.state = EquipmentTabPanel.EquipmentTabState.JEWEL_SOCKET_SELECT;
+		parentTab.UpdateItemList();
+		parentTab.update();
 	}
 
 	private void OnSocketMenuCloseButton(ref POINTER_INFO ptr)
@@ -369,12 +410,12 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		if (m_item is TWJewelInstance)
 		{
 			TWJewelInstance jInst = (TWJewelInstance)m_item;
-			bEquip = !jInst._isEquipped; 
+			bEquip = !jInst.IsMounted; 
 		}
 		else if (m_item is TWEquipmentInstance)
 		{
 			TWEquipmentInstance eInst = (TWEquipmentInstance)m_item;
-			bEquip = !eInst._isEquipped;
+			bEquip = !eInst.IsMounted;
 		}
 
 		if (parentTab.itemMiniPopup == this && m_item is TWJewelInstance)
@@ -401,7 +442,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		//레인보우 문장은 장착할 수 없습니다.
 		if (m_item is TWJewelInstance && bEquip)
 		{
-			if (((m_item as TWJewelInstance)._jewel._jewelColor == Jewel.JEWEL_COLOR.SPECIAL))
+			if (((m_item as TWJewelInstance).color == Jewel.JEWEL_COLOR.SPECIAL))
 			{
 				GameUI.ToastPopupMessegeWithTextID("Common_CannotEquipRainbowJewel");
 				return;
@@ -419,7 +460,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 				// MagicSocketPopupState. The return below stops the immediate MountItem call.
 				if (parentTab.GetSocketShapeOfSelectedEquipment(socketIndex) == Jewel.JEWEL_SHAPE.MAGIC)
 				{
-					MagicSocketPopupState.Show(m_item as TWJewelInstance, () =>
+					MagicSocketPopupState.Go(m_item as TWJewelInstance, () =>
 					{			
 						// Input stays locked for the 1 second the particle plays, and the effect
 						// is parented to the target socket on the equipped popup. MountItem runs
@@ -473,7 +514,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		if (m_item is TWJewelInstance)
 		{
 			//레인보우 문장은 강화할 수 없습니다.
-			if((m_item as TWJewelInstance)._jewel._jewelColor == Jewel.JEWEL_COLOR.SPECIAL)
+			if((m_item as TWJewelInstance).color == Jewel.JEWEL_COLOR.SPECIAL)
 			{
 				GameUI.ToastPopupMessegeWithTextID("ItemMiniPopup_CannotPowerUpRainbowJewel");
 				return;

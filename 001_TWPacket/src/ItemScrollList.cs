@@ -312,7 +312,7 @@ public sealed class ItemScrollList : MonoBehaviour
 
     public GameObject CreateRowContainer(string rowName, float width, float height)
     {
-        GameObject go = TWObjectPoolManager.GetInstance().GetObject("Prefabs/ItemRow");
+        GameObject go = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/ItemRow");
         UIListItemContainer container = go.GetComponent<UIListItemContainer>();
         go.name = rowName;
         // Fixed size, so the scroll list spaces rows by itemSize instead of measuring their
@@ -449,7 +449,7 @@ public sealed class ItemScrollList : MonoBehaviour
             sm_icon_equip = equipIconObj.AddComponent<SpriteManager>();
             sm_icon_equip.transform.parent = base.gameObject.transform;
             SkinnedMeshRenderer renderer = sm_icon_equip.GetComponent<SkinnedMeshRenderer>();
-            Material mat = TPOIconCreater.GetIconMaterial(TPOIconCreater.TPO_TYPE.TPO_EQUIP);
+            Material mat = TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.EQUIP_ITEM);
             renderer.sharedMaterial = mat;
         }
 
@@ -460,7 +460,7 @@ public sealed class ItemScrollList : MonoBehaviour
             sm_icon_jewel = equipIconObj.AddComponent<SpriteManager>();
             sm_icon_jewel.transform.parent = base.gameObject.transform;
             SkinnedMeshRenderer renderer = sm_icon_jewel.GetComponent<SkinnedMeshRenderer>();
-            Material mat = TPOIconCreater.GetIconMaterial(TPOIconCreater.TPO_TYPE.TPO_JEWEL);
+            Material mat = TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.JEWEL);
             renderer.sharedMaterial = mat;
         }
 
@@ -471,7 +471,7 @@ public sealed class ItemScrollList : MonoBehaviour
             sm_icon_summon = equipIconObj.AddComponent<SpriteManager>();
             sm_icon_summon.transform.parent = base.gameObject.transform;
             SkinnedMeshRenderer renderer = sm_icon_summon.GetComponent<SkinnedMeshRenderer>();
-            Material mat = TPOIconCreater.GetIconMaterial(TPOIconCreater.TPO_TYPE.TPO_SUMMON);
+            Material mat = TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.SUMMON);
             renderer.sharedMaterial = mat;
         }
         // slots
@@ -639,7 +639,7 @@ public sealed class ItemScrollList : MonoBehaviour
     {
         GameObject go = CreateObjectPool();
 
-        GameObject addBtn = TWObjectPoolManager.GetInstance().GetObject("Prefabs/UnitSlotAdd");
+        GameObject addBtn = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/UnitSlotAdd");
         addBtn.name = "AddMark";
         addBtn.transform.parent = go.transform;
         addBtn.transform.localPosition = new Vector3(0.0f, 0.0f, -1.0f);
@@ -682,7 +682,7 @@ public sealed class ItemScrollList : MonoBehaviour
         // Saved so OnAddSlotExcute can return the list to this place after the expansion popup.
         PrevScrollPosition = scrollList.ScrollPosition;
         // Popup the Slot
-        SlotExpandPopupState.Bind(SlotExpandPopupState.ExpandType.Equipment, OnAddSlotExcute);
+        SlotExpandPopupState.OpenState(SlotExpandPopupState.ExpandType.EQUIPMENT, OnAddSlotExcute);
     }
 
     private void OnSlotButton(ref POINTER_INFO info)
@@ -884,7 +884,7 @@ public sealed class ItemScrollList : MonoBehaviour
         }
         else
         {
-            go = TWObjectPoolManager.GetInstance().GetObject("Prefabs/ItemSlot");
+            go = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/ItemSlot");
         }
 
         go.layer = layer;
@@ -953,7 +953,7 @@ public sealed class ItemScrollList : MonoBehaviour
             Transform tf = go.transform.Find("AddMark");
             if (tf != null)
             {
-                TWObjectPoolManager.GetInstance().HoldObject("Prefabs/UnitSlotAdd", tf.gameObject, false);
+                TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/UnitSlotAdd", tf.gameObject, false);
             }
             go.transform.parent = iconPool.transform;
             go.transform.localPosition = Vector3.zero;
@@ -970,7 +970,7 @@ public sealed class ItemScrollList : MonoBehaviour
             UIListItemContainer con = m_scrollList.GetItem(i) as UIListItemContainer;
             m_scrollList.RemoveItem(i, false);
             Util.SetTagRecursively(con.gameObject);
-            TWObjectPoolManager.GetInstance().HoldObject("Prefabs/ItemRow", con.gameObject, false);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/ItemRow", con.gameObject, false);
         }
 
         UpdateScrollList();
@@ -993,9 +993,9 @@ public sealed class ItemScrollList : MonoBehaviour
             Transform tf = go.transform.Find("AddMark");
             if (tf != null)
             {
-                TWObjectPoolManager.GetInstance().HoldObject("Prefabs/UnitSlotAdd", tf.gameObject, false);
+                TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/UnitSlotAdd", tf.gameObject, false);
             }
-            TWObjectPoolManager.GetInstance().HoldObject("Prefabs/ItemSlot", go, false);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/ItemSlot", go, false);
         }
 
         m_ObjectPool.Clear();

@@ -26,7 +26,7 @@ public class JewelBattleStartState : BattlePrepareState
 		{
 			TWNetResult result = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[]
 			{
-				Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5
+				Battle.Instance.CurrentStage.stageId
 			});
 			// Waits one frame at a time until the request reports kdy.
 			while (!result.process_finished)
@@ -52,7 +52,7 @@ public class JewelBattleStartState : BattlePrepareState
 		// Sends the current stage and jewel floor.
 		TWNetResult battleStartResult = TWNetwork.RequestPacket("TWReqBattleStartJewel", new object[]
 		{
-			Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5,
+			Battle.Instance.CurrentStage.stageId,
 			Battle.Instance.CurrentJewelFloor
 		});
 		while (!battleStartResult.process_finished)

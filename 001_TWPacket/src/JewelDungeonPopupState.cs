@@ -64,7 +64,7 @@ public partial class JewelDungeonPopupState : PopupState
 			}
 		}
 		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
-		HelpPopupState.ShowHelp(contents.transform, "SpecialDungeonUI/03Middle_SubPanel/HelpButton", HelpPopupState.MenuIndex.JewelDungeon_Info, null);
+		HelpPopupState.SetHelpIcon(contents.transform, "SpecialDungeonUI/03Middle_SubPanel/HelpButton", HelpPopupState.MenuIndex.JewelDungeon_Info, null);
 		GameObject gameObject = m_TRootUI.Find("02Top_TapMenu/EnergyGroup/Time").gameObject;
 		gameObject.SetActive(true);
 		Util.SetLocalize(gameObject.transform, "Time_Text", string.Empty);
@@ -203,7 +203,7 @@ public partial class JewelDungeonPopupState : PopupState
 		UIButton uIButton = ptr.targetObj as UIButton;
 		if (uIButton.Data != null)
 		{
-			UnitInfoPopupState.Open(uIButton.Data as TWUnitInstance, PopupState.PopupPosition.Center, false, null);
+			UnitInfoPopupState.ShowDisplay(uIButton.Data as TWUnitInstance, PopupState.PopupPosition.Center, false, null);
 		}
 	}
 
@@ -241,15 +241,15 @@ public partial class JewelDungeonPopupState : PopupState
 	private static void BtnUpgradeSkill()
 	{
 		Game.PopSubGameState();
-		HeroPubUIPopupState.m_iChallangeMemu = 3;
-		HeroPubUIPopupState.m_iBeforeChallangeMemu = 1;
+		HeroPubUIPopupState.defaultTabIdx = 3;
+		HeroPubUIPopupState.selectedTabNum = 1;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI);
 	}
 
 	private static void BtnUnitLevelUp()
 	{
-		HeroPubUIPopupState.m_iChallangeMemu = 2;
-		HeroPubUIPopupState.m_iBeforeChallangeMemu = 3;
+		HeroPubUIPopupState.defaultTabIdx = 2;
+		HeroPubUIPopupState.selectedTabNum = 3;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI);
 	}
 }

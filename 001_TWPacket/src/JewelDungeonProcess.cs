@@ -14,7 +14,7 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 		switch (base.CurProcessNum)
 		{
 		case 1:
-			TutorialOpenDisplayPopupState.SetUpReserve(TutorialOpenDisplayPopupState.TutorialOpenType.JewelDungeon, delegate
+			TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.JewelDungeon, delegate
 			{
 				UpdateScripts();
 				// After ending the tutorial, skips battle play and leaves the battle.
@@ -42,7 +42,7 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 				WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 				// The content switches only once the world map is on top, and the pointer is
 				// placed 0.5 s after that.
-				worldMapUIPopupState.SwitchContentUI(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).GetComponent<UIJewelDungeon>());
+				worldMapUIPopupState.SetFocusCenterScroll(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).GetComponent<UIJewelDungeon>());
 				GameUI.Instance.DelayedAction(delegate
 				{
 					DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL, 0).transform, 0, 0);

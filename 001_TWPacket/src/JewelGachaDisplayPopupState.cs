@@ -59,9 +59,9 @@ public class JewelGachaDisplayPopupState : PopupState
 	private void ResetUI()
 	{
 		SpriteText component = contents.transform.Find("JewelGachaDisplay/07JewelName/Text").GetComponent<SpriteText>();
-		component.Text = m_NewJewel.m_Template.Name;
+		component.Text = m_NewJewel.displayName;
 		SpriteText component2 = contents.transform.Find("JewelGachaDisplay/07JewelName/Text_Ability01").GetComponent<SpriteText>();
-		EquipmentOption firstOption = m_NewJewel.m_FirstOption;
+		EquipmentOption firstOption = m_NewJewel.option;
 		if (firstOption.function == EquipmentOption.OPTION_FUNCTION_TYPE.NONE)
 		{
 			component2.gameObject.SetActive(false);
@@ -78,7 +78,7 @@ public class JewelGachaDisplayPopupState : PopupState
 			{
 				component2.Text = string.Format("{0} +{1}", LocalizedText.GetText(EquipmentOption.GetUiText(firstOption.function)), firstOption.value);
 			}
-			component2.Color = TWEquipmentInstance.GetOptionColor();
+			component2.Color = TWEquipmentInstance.GetNumbColor();
 		}
 		UIButton uIButton = contents.transform.Find("JewelGachaDisplay/08Button_OK/ClassUp_Button").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnOK);
@@ -163,7 +163,7 @@ public class JewelGachaDisplayPopupState : PopupState
 			m_anim.Stop();
 			ResetUI();
 			// Jewel levels below 4 play the bad reveal; 4 and above play the good one.
-			if (m_NewJewel.m_iJewelLevel < 4)
+			if (m_NewJewel.powerupLevel < 4)
 			{
 				m_anim.Play("jewelGacha_Bad");
 			}

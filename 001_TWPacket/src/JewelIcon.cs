@@ -50,7 +50,7 @@ public class JewelIcon : ItemIcon
 
             MeshRenderer mr = spriteItem.gameObject.GetComponent<MeshRenderer>();
             MeshFilter mf = spriteItem.gameObject.GetComponent<MeshFilter>();
-            spriteItem.SetMaterial(TPOIconCreater.GetTPOTexture(TPOIconCreater.TPO_TYPE.TPO_TYPE_JEWEL));
+            spriteItem.SetMaterial(TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.JEWEL));
             spriteItem.manager = sm;
             spriteItem.Managed = true;
 
@@ -69,7 +69,7 @@ public class JewelIcon : ItemIcon
             }
 
             spriteItem.Managed = false;
-            spriteItem.SetMaterial(TPOIconCreater.GetTPOTexture(TPOIconCreater.TPO_TYPE.TPO_TYPE_JEWEL));
+            spriteItem.SetMaterial(TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.JEWEL));
         }
     }
     public override void RefreshSprite()
@@ -83,7 +83,7 @@ public class JewelIcon : ItemIcon
             SpriteObj.gameObject.SetActive(true);
             SpriteObj.Hide(false);
             // Drawn at 99 x 99 for the default 132 icon size.
-            bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_JEWEL, SpriteObj.transform, ((m_jewel.jewelId)).ToString(), iconSize.x * JewelScale, iconSize.y * JewelScale);
+            bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.JEWEL, SpriteObj.transform, ((m_jewel.rsc_id)).ToString(), iconSize.x * JewelScale, iconSize.y * JewelScale);
         }
     }
 
@@ -100,6 +100,6 @@ public class JewelIcon : ItemIcon
         }
 
         sprite.gameObject.SetActive(true);
-        bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_JEWEL, sprite.transform, (jewel.jewelId).ToString(), width, height);
+        bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.JEWEL, sprite.transform, (jewel.rsc_id).ToString(), width, height);
     }
 }

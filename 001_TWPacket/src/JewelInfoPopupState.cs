@@ -37,7 +37,7 @@ public class JewelInfoPopupState : PopupState
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI);
 	}
 
-	public static void Open(TWJewelInstance equip, PopupState.PopupPosition pos = PopupState.PopupPosition.MouseClickPoint, CloseAction InOnCloseWithEquipAction = null)
+	public static void Open(TWJewelInstance equip, PopupState.PopupPosition pos, CloseAction InOnCloseWithEquipAction)
 	{
 		JewelInfoPopupState jewelInfoPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI) as JewelInfoPopupState;
 		jewelInfoPopupState.m_PopupEquipment = equip;

@@ -19,7 +19,7 @@ public partial class JewelManagementPopupState : PopupState
 	private readonly string STR_UIBTN_ACTIVE = "Active";
 	private readonly string STR_UIBTN_DEACTIVE = "Deactive";
 	
-	private ItemScrollList.ITEM_SORT_TYPE curForegroundSortType = ItemScrollList.ITEM_SORT_TYPE.newGet;
+	private ItemScrollList.ITEM_SORT_TYPE curForegroundSortType = ItemScrollList.ITEM_SORT_TYPE.ALL_ID;
 	
 	private List<TWJewelInstance> feedList = new List<TWJewelInstance>();
 	
@@ -246,21 +246,21 @@ public partial class JewelManagementPopupState : PopupState
 			return;
 		
 		var heroManage = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-		heroManage.onPopStateDelegate(null);
-		heroManage.onPopStateDelegate = null;
+		heroManage.returnHandler(null);
+		heroManage.returnHandler = null;
 		
 		if (curTargetJewel != null)
 		{
-			if (curTargetJewel.mbMaxEnchant == true)
+			if (curTargetJewel.isPowerupLvMax() == false)
 			{
-				if (curTargetJewel.objEquipInfo != null)
+				if (curTargetJewel.equipmentInstance != null)
 				{
-					if (curTargetJewel.objEquipInfo.bRentalBelongings == true)
+					if (curTargetJewel.equipmentInstance.IsMounted == true)
 					{
-						if(curTargetJewel.objEquipInfo.objEquipHero!= null)
+						if(curTargetJewel.equipmentInstance.unitInstance!= null)
 						{
 							// 메뉴에서 포그라운드로 갈수있으므로, 한타입 상위 UI를 체크해줌
-							var currHeroManage = heroManage.CurrentSubTabPanel as HeroManageTabPanel;
+							var currHeroManage = heroManage.currentTabPanel as HeroManageTabPanel;
 							// Both casts give null unless the hero panel is currently showing its
 							// equipment tab. In that case the refresh is skipped.
 							if (currHeroManage != null)
@@ -317,7 +317,7 @@ public partial class JewelManagementPopupState : PopupState
 				uiStateBtnPowerUp.SetToggleState(STR_UIBTN_DEACTIVE);
 			}, 0.05f);
 		
-		if (curTargetJewel.IsPowerUpable() == false)
+		if (curTargetJewel.isPowerupLvMax() == false)
 		{
 			GameUI.ToastPopupMessegeWithTextID("JewelManagementPopupState_CannotPowerUpJewel");
 			return;
@@ -328,7 +328,7 @@ public partial class JewelManagementPopupState : PopupState
 			// The message takes the enchant level, the shape name and the missing count. With one
 			// jewel fed it asks for 2 more.
 			GameUI.ToastPopupMessege(LocalizedText.GetText("JewelManagementPopupState_NoEnoughJewelForPowerUp",
-				curTargetJewel.mnEnchantLv, GetJewelShapeNameForMessage(curTargetJewel.mObjJewelInfo.mJewelShape),
+				curTargetJewel.powerupLevel, GetJewelShapeNameForMessage(curTargetJewel.shape),
 				MAX_FEED_SLOT_COUNT-feedList.Count));
 			return;
 		}
@@ -416,7 +416,7 @@ public partial class JewelManagementPopupState : PopupState
 	public void OnPlayPowerUpEffect(int lv, int sideEffectRes)
 	{
 		GameObject bgEnchantEffect = (GameObject)UnityEngine.Object.Instantiate(
-				(GameObject)Game.contents.Load(string.Format("Prefabs/UIEffect/Popup_jewelUI_enchant_{0}", (int)curTargetJewel.mObjJewelInfo.mJewelColor),
+				(GameObject)Game.contents.Load(string.Format("Prefabs/UIEffect/Popup_jewelUI_enchant_{0}", (int)curTargetJewel.color),
 				typeof(GameObject)));
 		bgEnchantEffect.transform.parent = animationMagic.transform;
 		bgEnchantEffect.transform.localPosition = new Vector3(0, 0, -1);
@@ -435,18 +435,18 @@ public partial class JewelManagementPopupState : PopupState
 		// then the target still shows its old values.
 		aniEvent.SetRoutine(()=>
 		{
-			curTargetJewel.mnEnchantLv = lv;
+			curTargetJewel.powerupLevel = lv;
 			curTargetJewel.mnSideEffectRes = sideEffectRes;
 
-			if (curTargetJewel.mbMaxEnchant == true)
+			if (curTargetJewel.isPowerupLvMax() == false)
 			{
-				if (curTargetJewel.objEquipInfo != null)
+				if (curTargetJewel.equipmentInstance != null)
 				{
-					if (curTargetJewel.objEquipInfo.bRentalBelongings == true)
+					if (curTargetJewel.equipmentInstance.IsMounted == true)
 					{
-						if(curTargetJewel.objEquipInfo.objEquipHero!= null)
+						if(curTargetJewel.equipmentInstance.unitInstance!= null)
 						{
-							curTargetJewel.objEquipInfo.objEquipHero.LoadBigPortrait();
+							curTargetJewel.equipmentInstance.unitInstance.LoadBigPortrait();
 						}	
 					}
 				}
@@ -488,7 +488,7 @@ public partial class JewelManagementPopupState : PopupState
 				{
 					// When no further power-up is possible, play the target icon animation and
 					// show the max-upgrade effect.
-					if ( curTargetJewel.IsPowerUpable() == false )
+					if ( curTargetJewel.isPowerupLvMax() == false )
 					{
 						bool iconResult = bgTargetItemIcon.animation.Play();
 						bgMaxUpgradeEffect.SetActive(true);
@@ -541,7 +541,7 @@ public partial class JewelManagementPopupState : PopupState
 		if (upgradedOptionText == null)
 			return;
 		
-		bool powerUpable = curTargetJewel.IsPowerUpable();
+		bool powerUpable = curTargetJewel.isPowerupLvMax();
 		
 		upgradedOptionText.gameObject.SetActive(powerUpable);
 		expectOptionText.gameObject.SetActive(powerUpable);
@@ -556,24 +556,24 @@ public partial class JewelManagementPopupState : PopupState
 			
 			tempJewel.id = 0;
 			tempJewel.rsc_id = curTargetJewel.rsc_id;
-			tempJewel.mnEnchantLv = curTargetJewel.mnEnchantLv + 1;
+			tempJewel.powerupLevel = curTargetJewel.powerupLevel + 1;
 			
 			string option = string.Empty;
 			// For a colourless jewel the option texts are left as they were.
-			if ( curTargetJewel.mObjJewelInfo.mJewelColor != Jewel.JEWEL_COLOR.JEWEL_NONE )
+			if ( curTargetJewel.color != Jewel.JEWEL_COLOR.JEWEL_NONE )
 			{
-				if (EquipmentOption.IsRate(curTargetJewel.mUnequipSideResOption.function))
+				if (EquipmentOption.IsRate(curTargetJewel.option.function))
 				{
-					option =LocalizedText.GetText(EquipmentOption.GetUiText(curTargetJewel.mUnequipSideResOption.function));
+					option =LocalizedText.GetText(EquipmentOption.GetUiText(curTargetJewel.option.function));
 					// Percent-type options get a % suffix; other options show the raw ratio.
-					upgradedOptionText.Text = string.Format("{0} +{1}%", option, curTargetJewel.mUnequipSideResOption.value);
-					expectOptionText.Text = string.Format("+{0}%", tempJewel.mUnequipSideResOption.value);
+					upgradedOptionText.Text = string.Format("{0} +{1}%", option, curTargetJewel.option.value);
+					expectOptionText.Text = string.Format("+{0}%", tempJewel.option.value);
 				}
 				else
 				{
-					option =LocalizedText.GetText(EquipmentOption.GetUiText(curTargetJewel.mUnequipSideResOption.function));
-					upgradedOptionText.Text = string.Format("{0} +{1}", option, curTargetJewel.mUnequipSideResOption.value);
-					expectOptionText.Text = string.Format("+{0}", tempJewel.mUnequipSideResOption.value);
+					option =LocalizedText.GetText(EquipmentOption.GetUiText(curTargetJewel.option.function));
+					upgradedOptionText.Text = string.Format("{0} +{1}", option, curTargetJewel.option.value);
+					expectOptionText.Text = string.Format("+{0}", tempJewel.option.value);
 				}
 			}			
 		}
@@ -582,7 +582,7 @@ public partial class JewelManagementPopupState : PopupState
 		int currentTicketNum = 0;
 		if ( curTargetJewel != null )
 		{
-			if ( curTargetJewel.IsPowerUpable() == true )
+			if ( curTargetJewel.isPowerupLvMax() == true )
 				currentTicketNum = curTargetJewel.mn_Upgrade_Price;
 		}
 		
@@ -605,7 +605,7 @@ public partial class JewelManagementPopupState : PopupState
 				feedSlotBtns[i].Data = null;
 				// The choose-material prompt is hidden while the magic animation plays or when the
 				// target is maxed.
-				if ( animationMagic.isPlaying == true || curTargetJewel.IsPowerUpable() == false )
+				if ( animationMagic.isPlaying == true || curTargetJewel.isPowerupLvMax() == false )
 					itemOfslot.Text = string.Empty;
 				else
 					itemOfslot.Text = LocalizedText.GetText("Common_ChoiceMaterial");

@@ -127,13 +127,27 @@ public static class LanguageCode
     }
 
 
+    /// <summary>
+    /// The language used when a stored or requested one is not supported: the device's language if
+    /// it is supported, else English.
+    /// </summary>
+    public static string LangOption_Default()
+    {
+        string language = GetLanguageCode();
+        if (language != string.Empty && SupportedLanguage.IsSupported(language))
+        {
+            return language;
+        }
+        return SupportedLanguage.ENGLISH;
+    }
+
     public static string GetLanguageForLebi()
     {
        return "ENG";
     }
 
 
-    public static void ResetClientText(string name_comp_parent_obj)
+    public static void ReloadGUI(string name_comp_parent_obj)
     {
         GameObject all_text = GameObject.Find(name_comp_parent_obj);
         if (all_text != null)

@@ -176,7 +176,7 @@ public sealed class MercuryManager : MonoBehaviour, IModuleManager
             else if (result == MERCURY_EVENT_BADGE)
             {
                 // Event badges light the Mail mark.
-                VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Mail, 1);
+                VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Post, 1);
             }
         }
     }

@@ -99,12 +99,12 @@ public partial class MixRandomTapPanel : AbstractTabPanel
             targetUnitIcon.SetUnit(m_targetUnit);
             targetUnitIcon.SetSize(145.0f, 145.0f);
 
-            Util.SetLocalize(targetRankText, "Common_HeroGrade", m_targetUnit.unitData.eGradeInfoID.ToString());
+            Util.SetLocalize(targetRankText, "Common_HeroGrade", m_targetUnit.quality_now_preinit.ToString());
             // Material must match the target's grade, so it shows the target grade. The result is
             // one grade higher, e.g. 3 and 3 give 4.
-            Util.SetLocalize(materialRankText, "Common_HeroGrade", m_targetUnit.unitData.eGradeInfoID.ToString());
-            Util.SetLocalize(resultRankText, "Common_HeroGrade", (m_targetUnit.unitData.eGradeInfoID + 1).ToString());
-            currencyText.SetCost(TWGoodsType.Type.USER_MONEY, GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.unitData.eGradeInfoID), 28, string.Empty);
+            Util.SetLocalize(materialRankText, "Common_HeroGrade", m_targetUnit.quality_now_preinit.ToString());
+            Util.SetLocalize(resultRankText, "Common_HeroGrade", (m_targetUnit.quality_now_preinit + 1).ToString());
+            currencyText.SetCost(TWGoodsType.Type.USER_MONEY, GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.quality_now_preinit), 28, string.Empty);
         }
         else
         {
@@ -250,15 +250,15 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
             return;
 
-        if (m_targetUnit.IsMyLockUnit() == true)
+        if (m_targetUnit.is_locked == true)
             Game.exploreSet.RemoveUserBattleTeamState(m_targetUnit.id, null);
 
-        if (m_materialUnit.IsMyLockUnit() == true)
+        if (m_materialUnit.is_locked == true)
             Game.exploreSet.RemoveUserBattleTeamState(m_materialUnit.id, null);
 
         // Cost depends on the target's grade. When short of gold, the prompt opens after a 0.2 s
         // delay and its first callback opens the gold shop.
-        if (UserStat.MyStat.Gold < GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.unitData.eGradeInfoID))
+        if (UserStat.MyStat.Gold < GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.quality_now_preinit))
         {
             GameUI.Instance.DelayedAction(
                 delegate ()
@@ -289,7 +289,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         UnitDestroyPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP) as UnitDestroyPopupState;
         state.anyCallback = delegate () { OnExecuteMixRandom(); };
         state.MyDestroyType = UnitDestroyPopupState.DestroyType.Random;
-        state.useGoldCount = GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.unitData.eGradeInfoID);
+        state.useGoldCount = GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.quality_now_preinit);
         state.SetUIinfo();
         state.selectedUnits.Add(m_targetUnit);
         state.selectedUnits.Add(m_materialUnit);
@@ -303,15 +303,15 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         // Party units are first removed from every party and the new party list is sent. On
         // success this method runs again, and the evolution request goes out only once neither
         // unit reports being in a party.
-        if (m_materialUnit.IsMyPartyUnit() || m_targetUnit.IsMyPartyUnit())
+        if (m_materialUnit.IsExistInParty() || m_targetUnit.IsExistInParty())
         {
             Game.partySet.ResetCurrentParty();
 
-            Game.partySet.DeleteUnitIDFromParty(m_materialUnit.id);
-            Game.partySet.DeleteUnitIDFromParty(m_targetUnit.id);
+            Game.partySet.removeTargetUuid(m_materialUnit.id);
+            Game.partySet.removeTargetUuid(m_targetUnit.id);
 
             bool hasFirstParty = false;
-            List<Party> partyList = Game.partySet.GetPartyListWithDefenceParty();
+            List<Party> partyList = Game.partySet.partyList;
             foreach (Party party in partyList)
             {
                 if (party.rsc_id == 1)
@@ -338,9 +338,9 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         materialUnitIDs.Add(m_materialUnit.id);
 
         // The requested grade is one above the target's, e.g. target grade 4 asks for grade 5.
-        int gradeInfoID = m_targetUnit.unitData.eGradeInfoID + 1;
+        int gradeInfoID = m_targetUnit.quality_now_preinit + 1;
 
-        (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState).onLoadResult = OnMixResponse;
+        (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState).returnHandler = OnMixResponse;
         TWNetwork.RequestPacket(
                         "TWReqUnitEvolution",
                         new object[]
@@ -385,19 +385,19 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                     // general condition message.
                     if (unit.IsAssignableUnit() == false)
                     {
-                        if (unit.unitData.PurposeType == Unit.PurposeType.TRANSCEND)
+                        if (unit.rsc_master.PurposeType == Unit.PurposeType.TRANSCEND)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
                         }
-                        else if (unit.unitData.PurposeType == Unit.PurposeType.SKILLPOWERUP)
+                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.SKILLPOWERUP)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
                         }
-                        else if (unit.unitData.PurposeType == Unit.PurposeType.EVENT)
+                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.EVENT)
                         {
                             GameUI.ToastPopupMessegeWithTextID("MixRandomTapPanel_GuideMixCondition2");
                         }
-                        else if (unit.unitData.eGradeInfoID >= 6)
+                        else if (unit.quality_now_preinit >= 6)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_AlreadyQualityMax");
                         }
@@ -409,25 +409,25 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                         return;
                     }
 
-                    if (Game.partySet.IsMyPartyUnit(PartySet.PartyType.DEFENCE, unit.id) == true)
+                    if (Game.partySet.isContainParty(PartySet.PartyType.DEFENCE, unit.id) == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");
                         return;
                     }
 
-                    if (unit.IsMyExploreUnit() == true)
+                    if (unit.IsExploring() == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
                         return;
                     }
 
-                    if (UnitManager.IsLockUnit(unit.id) == true)
+                    if (UnitManager.TreasureMarked(unit.id) == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_IsLockMaterialUnit");
                         return;
                     }
 
-                    if (UnitManager.IsPartyLeaderUnit(unit.id) == true)
+                    if (UnitManager.IsLeaderUnit(unit.id) == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_IsLeaderMaterialUnit");
                         return;
@@ -444,21 +444,21 @@ public partial class MixRandomTapPanel : AbstractTabPanel
             case MixRandomStatus.Possible:
                 {
                     // A grade mismatch is reported before any purpose-type reason.
-                    if (m_targetUnit.IsSameGradeInfoID(unit) == false)
+                    if (m_targetUnit.IsSameQuality(unit) == false)
                     {
-                        if (m_targetUnit.unitData.eGradeInfoID != unit.unitData.eGradeInfoID)
+                        if (m_targetUnit.quality_now_preinit != unit.quality_now_preinit)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_SelectHeroEqualQuality");
                         }
-                        else if (unit.unitData.PurposeType == Unit.PurposeType.TRANSCEND)
+                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.TRANSCEND)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
                         }
-                        else if (unit.unitData.PurposeType == Unit.PurposeType.SKILLPOWERUP)
+                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.SKILLPOWERUP)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupTyp");
                         }
-                        else if (unit.unitData.PurposeType == Unit.PurposeType.EVENT)
+                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.EVENT)
                         {
                             GameUI.ToastPopupMessegeWithTextID("MixRandomTapPanel_GuideMixCondition2");
                         }
@@ -470,25 +470,25 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                         return;
                     }
 
-                    if (UnitManager.IsLockUnit(unit.id) == true)
+                    if (UnitManager.TreasureMarked(unit.id) == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_IsLockMaterialUnit");
                         return;
                     }
 
-                    if (UnitManager.IsPartyLeaderUnit(unit.id) == true)
+                    if (UnitManager.IsLeaderUnit(unit.id) == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_IsLeaderMaterialUnit");
                         return;
                     }
 
-                    if (Game.partySet.IsMyPartyUnit(PartySet.PartyType.DEFENCE, unit.id) == true)
+                    if (Game.partySet.isContainParty(PartySet.PartyType.DEFENCE, unit.id) == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");
                         return;
                     }
 
-                    if (unit.IsMyExploreUnit() == true)
+                    if (unit.IsExploring() == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
                         return;
@@ -529,27 +529,27 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         icon.MarkSelect(false);
         icon.MarkTarget(m_targetUnit == unit);
         icon.MarkMaterial(m_materialUnit == unit);
-        icon.MarkLock(UnitManager.IsLockUnit(unit.id));
-        icon.MarkUsing(unit.IsMyPartyUnit(),
-                       unit.IsMyLockUnit(),
+        icon.MarkLock(UnitManager.TreasureMarked(unit.id));
+        icon.MarkUsing(unit.IsExistInParty(),
+                       unit.is_locked,
                        unit.IsMyDefenceUnit());
         // Party and locked units never show the new marker.
-        icon.MarkNew((unit.IsMyPartyUnit() == true || unit.IsMyLockUnit() == true) ? false : Game.newUnitSet.Contains(unit));
-        icon.MarkRepresent(UnitManager.IsPartyLeaderUnit(unit.id));
+        icon.MarkNew((unit.IsExistInParty() == true || unit.is_locked == true) ? false : Game.newUnitSet.Contains(unit));
+        icon.MarkRepresent(UnitManager.IsLeaderUnit(unit.id));
         
         switch (status)
         {
             case MixRandomStatus.Init:
-                icon.SetBlind(unit.IsAssignableUnit() == false || Game.partySet.IsMyPartyUnit(PartySet.PartyType.DEFENCE, unit.id) == true || unit.IsMyExploreUnit() == true);
+                icon.SetBlind(unit.IsAssignableUnit() == false || Game.partySet.isContainParty(PartySet.PartyType.DEFENCE, unit.id) == true || unit.IsExploring() == true);
                 break;
             case MixRandomStatus.MaterialPening:
             case MixRandomStatus.Possible:
                 icon.SetBlind(
-                    m_targetUnit.IsSameGradeInfoID(unit) == false || 
-                    UnitManager.IsLockUnit(unit.id) == true || 
-                    UnitManager.IsPartyLeaderUnit(unit.id) == true ||
-                    Game.partySet.IsMyPartyUnit(PartySet.PartyType.DEFENCE, unit.id) == true ||
-                    unit.IsMyExploreUnit() == true
+                    m_targetUnit.IsSameQuality(unit) == false || 
+                    UnitManager.TreasureMarked(unit.id) == true || 
+                    UnitManager.IsLeaderUnit(unit.id) == true ||
+                    Game.partySet.isContainParty(PartySet.PartyType.DEFENCE, unit.id) == true ||
+                    unit.IsExploring() == true
                 );
                 break;
             case MixRandomStatus.WaitingResult:

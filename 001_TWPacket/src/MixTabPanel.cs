@@ -104,19 +104,19 @@ public partial class MixTabPanel : AbstractTabPanel
 			targetUnitIcon.SetUnit( m_targetUnit ); 
 			targetUnitIcon.SetSize(145, 145); 
 
-			Util.SetLocalize(targetRankText, "Common_HeroGrade", m_targetUnit.Rank );
+			Util.SetLocalize(targetRankText, "Common_HeroGrade", m_targetUnit.quality_now_preinit );
 			// The material must match the target's grade, so the material slot shows the target's
 			// grade.
-			Util.SetLocalize(materialRankText, "Common_HeroGrade", m_targetUnit.Rank );
+			Util.SetLocalize(materialRankText, "Common_HeroGrade", m_targetUnit.quality_now_preinit );
 			// The result is one grade higher. For example, a grade 3 target shows grade 4.
-			Util.SetLocalize(resultRankText, "Common_HeroGrade", m_targetUnit.Rank + 1 );
+			Util.SetLocalize(resultRankText, "Common_HeroGrade", m_targetUnit.quality_now_preinit + 1 );
 
             resultUnitIcon.SetUnit(m_resultUnit);
 			resultUnitIcon.SetSize(145, 145);
 
             // The cost depends only on the target grade, and the gold check and the popup use the
             // same call.
-            currencyText.SetCost(GarsaTo.TWGoodsType.Type.GOLD, GeneralData.GetUnitEvolutionFixCost(m_targetUnit.Rank), 28);
+            currencyText.SetCost(GarsaTo.TWGoodsType.Type.GOLD, GeneralData.GetUnitEvolutionFixCost(m_targetUnit.quality_now_preinit), 28);
 
 		} 
         else 
@@ -274,7 +274,7 @@ public partial class MixTabPanel : AbstractTabPanel
 
         // On a gold shortfall the mix stops. A Yes/No popup appears after 0.2 s, and Yes opens the
         // gold shop tab.
-        if (UserStat.MyStat.Gold < GeneralData.GetUnitEvolutionFixCost(m_targetUnit.Rank))
+        if (UserStat.MyStat.Gold < GeneralData.GetUnitEvolutionFixCost(m_targetUnit.quality_now_preinit))
         {
             GameUI.Instance.DelayedAction(() =>
 			{
@@ -303,8 +303,8 @@ public partial class MixTabPanel : AbstractTabPanel
         {
             OnExecuteFixedMix();
         };
-        subGso.destroyType = UnitDestroyPopupState.DestroyType.FIXED_MIXING;
-        subGso.costGold = GeneralData.GetUnitEvolutionFixCost(m_targetUnit.Rank);
+        subGso.destroyType = UnitDestroyPopupState.DestroyType.Mix;
+        subGso.costGold = GeneralData.GetUnitEvolutionFixCost(m_targetUnit.quality_now_preinit);
         subGso.SettingUnitData();
         subGso.destroyTargetUnits.Add(m_materialUnit);
         Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP);
@@ -323,10 +323,10 @@ public partial class MixTabPanel : AbstractTabPanel
             Game.partySet.PrevPartyResultIdList();
 
             // 제물로 사용한 히어로가 대표 히어로라면 다른 히어로로 변경
-            Game.partySet.RemoveRepresentHero(m_materialUnit.id);
+            Game.partySet.removeTargetUuid(m_materialUnit.id);
 
             bool isRepresentParty = false;
-            var useParty = Game.partySet.GetPartyList();
+            var useParty = Game.partySet.partyList;
             foreach (var value in useParty)
             {
                 // Party rsc_id is one higher than its PARTY_TYPE value. For example, the party
@@ -355,12 +355,12 @@ public partial class MixTabPanel : AbstractTabPanel
         materials.Add(m_targetUnit.id);
         materials.Add(m_materialUnit.id);
 
-        int rank = m_targetUnit.Rank + 1;
+        int rank = m_targetUnit.quality_now_preinit + 1;
 
         var subGso = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         // The close callback is set before the request is sent, so it is in place when the
         // response arrives.
-        subGso.onCloseUICb = OnMixResponse;
+        subGso.returnHandler = OnMixResponse;
 
         TWNetwork.RequestPacket("TWReqUnitEvolution", (int)GarsaTo.Unit.PurposeType.FIXED_MIXING, rank, materials);
 
@@ -398,17 +398,17 @@ public partial class MixTabPanel : AbstractTabPanel
             switch (status)
             {
                 case MixStatus.INIT:
-                    if (!unit.IsMix())
+                    if (!unit.CanUpgrade())
                     {
-                        if (unit.encorps.purposeType == GarsaTo.Unit.PurposeType.TRANSCENDENCE)
+                        if (unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.TRANSCENDENCE)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
                         }
-                        else if (unit.encorps.purposeType == GarsaTo.Unit.PurposeType.SKILLPIECE_REGIST)
+                        else if (unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.SKILLPIECE_REGIST)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
                         }
-                        else if (unit.Rank >= 6)
+                        else if (unit.quality_now_preinit >= 6)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_AlreadyQualityMax");
                         }
@@ -419,7 +419,7 @@ public partial class MixTabPanel : AbstractTabPanel
                     }
                     else
                     {
-                        if (unit.IsExploreInProgress())
+                        if (unit.IsExploring())
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
                             return;
@@ -440,19 +440,19 @@ public partial class MixTabPanel : AbstractTabPanel
                     // to the material only, never to the target.
                     if (!m_targetUnit.IsSameUnit(unit))
                     {
-                        if (m_targetUnit.Rank != unit.Rank)
+                        if (m_targetUnit.quality_now_preinit != unit.quality_now_preinit)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_SelectHeroEqualQuality");
                         }
-                        else if (unit.encorps.purposeType == GarsaTo.Unit.PurposeType.TRANSCENDENCE)
+                        else if (unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.TRANSCENDENCE)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
                         }
-                        else if (unit.encorps.purposeType == GarsaTo.Unit.PurposeType.SKILLPIECE_REGIST)
+                        else if (unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.SKILLPIECE_REGIST)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
                         }
-                        else if (unit.encorps.purposeType == GarsaTo.Unit.PurposeType.SKILLUP_MATERIAL)
+                        else if (unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.SKILLUP_MATERIAL)
                         {
                             GameUI.ToastPopupMessegeWithTextID("MixRandomTapPanel_GuideMixMaterialCondition");
                         }
@@ -463,7 +463,7 @@ public partial class MixTabPanel : AbstractTabPanel
                     }
                     else
                     {
-                        if (UnitManager.IsLockUnit(unit.id))
+                        if (UnitManager.TreasureMarked(unit.id))
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_IsLockMaterialUnit");
                         }
@@ -471,11 +471,11 @@ public partial class MixTabPanel : AbstractTabPanel
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_IsLeaderMaterialUnit");
                         }
-                        else if (Game.partySet.PreUsedParty(PartySet.PartyType.ARENA_DEFENCE, unit.id))
+                        else if (Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id))
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");
                         }
-                        else if (unit.IsExploreInProgress())
+                        else if (unit.IsExploring())
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
                         }
@@ -511,7 +511,7 @@ public partial class MixTabPanel : AbstractTabPanel
         m_resultUnit.rsc_id = unit.rsc_id;
 
         m_resultUnit.id = unit.id;
-        m_resultUnit.skillgrade_rarity = unit.Rank + 1;
+        m_resultUnit.skillgrade_rarity = unit.quality_now_preinit + 1;
         m_resultUnit.hp_plus = 0;
         m_resultUnit.attack_plus = 0;
         m_resultUnit.skill_level = 0;
@@ -528,7 +528,7 @@ public partial class MixTabPanel : AbstractTabPanel
         icon.MarkSelect (false);
         icon.MarkTarget (m_targetUnit == unit);
         icon.MarkMaterial (m_materialUnit == unit);
-        icon.MarkLock (UnitManager.IsLockUnit (unit.id));
+        icon.MarkLock (UnitManager.TreasureMarked (unit.id));
         icon.MarkUsing (unit.IsLeader (), unit.IsExploring(), unit.IsNewHero());
         icon.MarkNew ((unit.IsLeader() || unit.IsExploring()) ? false : Game.newUnitSet.Contains(icon.GetUnit()));
         icon.MarkRepresent (UnitManager.IsLeaderUnit (unit.id));
@@ -536,17 +536,17 @@ public partial class MixTabPanel : AbstractTabPanel
         switch (status)
         {
             case MixStatus.INIT:
-                icon.SetBlind(!unit.IsMix() || unit.IsExploreInProgress());
+                icon.SetBlind(!unit.CanUpgrade() || unit.IsExploring());
                 break;
             case MixStatus.TARGET:
             case MixStatus.MATERIAL:
                 // These conditions mirror the material checks in SetMixUnit, so the two must
                 // change together. Blinded icons are exactly the ones a tap would reject.
                 icon.SetBlind(!m_targetUnit.IsSameUnit(unit)
-                    || UnitManager.IsLockUnit(unit.id)
+                    || UnitManager.TreasureMarked(unit.id)
                     || UnitManager.IsLeaderUnit(unit.id)
-                    || Game.partySet.PreUsedParty(PartySet.PartyType.ARENA_DEFENCE, unit.id)
-                    || unit.IsExploreInProgress());
+                    || Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id)
+                    || unit.IsExploring());
                 break;
             case MixStatus.NETWORK_WAIT:
                 // While waiting on the network, nothing is blinded.

@@ -35,7 +35,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 		{
 			this.bg = Util.GetChild<PackedSprite>(base.transform, "Popup/Frame");
 			// With the cafe button, the frame is 460 wide at the origin. Without it, the frame is
-			// 350 wide and shifted -60 on x. In both cases bg.nli() runs after width and position
+			// 350 wide and shifted -60 on x. In both cases bg.Final() runs after width and position
 			// are set.
 			if (!TWServerManager.IsChina)
 			{
@@ -50,7 +50,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 				this.bg.width = this.width_noCafe;
 				this.bg.transform.localPosition = this.loc_noCafe;
 			}
-			this.bg.nli();
+			this.bg.Final();
 		}
 		// The new mark starts hidden. NewMark shows it only when the popup opens with a positive
 		// count.
@@ -73,7 +73,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 			VillageSideIconManager.Instance.ScrollTo(IconType.Notice_Icon, true);
 		}
 	}
-	public void OnInputDelegate_OnChangeNewNoticeCount(int cnt)
+	public void SetCount(int cnt)
 	{
 		// Only stored here. The mark is updated at the next PopupOn.
 		this._newNoticeCount = cnt;
@@ -86,7 +86,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 		}
 		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
 		// The NEW_NOTICE mark is cleared before the notices are shown.
-		VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.NEW_NOTICE, 0);
+		VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Notice, 0);
 		MercuryManager.OnForcedShowNotice();
 	}
 	public void OnInputDelegate_ShowHelp(ref POINTER_INFO ptr)
@@ -96,7 +96,7 @@ public sealed class NoticeSideIcon : SideIconPopup
 			return;
 		}
 		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
-		HelpPopupState.hwp(HelpPopupState.MenuIndex.All);
+		HelpPopupState.OpenHelpUI(HelpPopupState.MenuIndex.All);
 	}
 	private void NewMark(bool isOn)
 	{

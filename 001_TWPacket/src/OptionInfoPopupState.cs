@@ -388,7 +388,7 @@ public partial class OptionInfoPopupState : PopupState
         OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_LIST_UI) as OptionListPopupState;
         if (popup != null)
         {
-            popup.Close();
+            popup.OnCancelPopupState();
         }
         UIDynamicLabel serverInfo = Util.GetChild<UIDynamicLabel>(this.contents.transform.transform, "Popup_Option/01_OptionInfo_Top/04_Server/Text_Info");
         // Reads the committed server, not serverSelectType, so an unconfirmed pick never shows
@@ -474,8 +474,8 @@ public partial class OptionInfoPopupState : PopupState
         OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_LIST_UI) as OptionListPopupState;
         if (popup != null)
         {
-            popup.GetText();
-            popup.Close();
+            popup.ViewTextRefresh();
+            popup.OnCancelPopupState();
         }
     }
 
@@ -489,7 +489,7 @@ public partial class OptionInfoPopupState : PopupState
         OptionListPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_LIST_UI) as OptionListPopupState;
         if (popup != null)
         {
-            popup.GetText();
+            popup.ViewTextRefresh();
         }
     }
 
@@ -532,7 +532,7 @@ public partial class OptionInfoPopupState : PopupState
         OptionListAllOnOffPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_ALL_ON_OFF_UI) as OptionListAllOnOffPopupState;
         if (popup != null)
         {
-            popup.GetText();
+            popup.ViewTextRefresh();
         }
     }
 

@@ -36,10 +36,10 @@ protected override void OnSetSimpleSummaryFrame(Transform item, ShopItem highRan
 		{
 			base.OnSetSimpleSummaryFrame(item, highRankData, StartArugment);
 			if (StartArugment == 0)
-				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
 			else if (StartArugment == 1)
 			{
-				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_5, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
 				// Each parent link is checked because the grade label depends on the grandparent's
 				// name; an item without one keeps its amount and gets no grade.
 				if (null != item && null != item.parent && null != item.parent.parent)
@@ -55,7 +55,7 @@ protected override void OnSetSimpleSummaryFrame(Transform item, ShopItem highRan
 				}
 			}
 			else
-				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_1, highRankData.scale));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, highRankData.scale));
 		}
 #endregion // FrontPrivateMethod
 }

@@ -64,7 +64,7 @@ public class PackageExpertPopupState : PackageInfoPopupState
 		{
 			base.OnSetSimpleSummaryFrame(item, highRankData, StartArugment);
 			if (StartArugment < 2)
-				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_1, highRankData.scale));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, highRankData.scale));
 			else if (StartArugment == 2)
 			{
 				// Container 0 means awakening; any other container, or an item missing a
@@ -80,7 +80,7 @@ public class PackageExpertPopupState : PackageInfoPopupState
 					Util.SetLocalize(item, "Text", LocalizedText.GetText("Common_TranscendExclusive"));
 			}
 			else
-				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.BM_AMOUNT_2, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
+				Util.SetLocalize(item, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, highRankData.scale, highRankData.g_count, highRankData.buyLimitCount));
 		}
 
 		protected override void __nf299791cddd3d6664f667084()

@@ -56,7 +56,7 @@ public partial class PackageInfoPopupState : PopupState
         {
             default:
                 {
-                    code_text = TWGoodsTypeInstance.IdToTWGoods(goodsType, code);
+                    code_text = TWGoodsTypeInstance.GetTextItemRscName(goodsType, code);
                     code_text = code_text + " x" + count.ToString();             //보유개수
                 }
                 break;

@@ -334,4 +334,38 @@ public partial class PackageInstance
     UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set(rsc_id, 1);
     PackageInfoPopupState.Open((int)_param);
   }
+
+  /// <summary>
+  /// The package is sold only until its end time.
+  /// </summary>
+  public bool IsExistTimeLimit()
+  {
+    return buy_end_time > 0;
+  }
+
+  /// <summary>
+  /// Inside its sale window on the server clock, with a sub package still to buy.
+  /// </summary>
+  public bool IsBuyPossible()
+  {
+    long now = TWNetwork.EstimatedCurrentServerTime;
+    if (buy_start_time > 0 && now < buy_start_time)
+      return false;
+    if (IsExistTimeLimit() && now >= buy_end_time)
+      return false;
+    return !IsBuyDoneThriftyPackage();
+  }
+
+  /// <summary>
+  /// Every sub package is bought up.
+  /// </summary>
+  public bool IsBuyDoneThriftyPackage()
+  {
+    foreach (SubPackageInfo sub_pack in sub_package_list)
+    {
+      if (sub_pack.buyable_cnt > 0)
+        return false;
+    }
+    return true;
+  }
 }

@@ -22,11 +22,11 @@ public class PackageLimitGoldPopupState : PackageInfoPopupState
             // Only the first listed item gets the detailed amount, built from two more item
             // values.
             case 0:
-                Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AmountDetail,item.__ne52d9c508c502347344d8c07,item.__n084fed08b978af4d7d196a74,item.__ne77b9a9ae9e30b0dbdb6f510));
+                Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_AND_AMOUNT,item.__ne52d9c508c502347344d8c07,item.__n084fed08b978af4d7d196a74,item.__ne77b9a9ae9e30b0dbdb6f510));
                 break;
             // Every later index, however many there are, shows the plain amount.
             default:
-                Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.Amount,item.__ne52d9c508c502347344d8c07));
+                Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER,item.__ne52d9c508c502347344d8c07));
                 break;
         }
     }

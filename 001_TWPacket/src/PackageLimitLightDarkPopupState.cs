@@ -22,11 +22,11 @@ public class PackageLimitLightDarkPopupState : PackageInfoPopupState
         {
             // The first item shows the detailed amount, using two more item values.
             case 0:
-                Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.AmountDetail,item.__ne52d9c508c502347344d8c07,item.__n084fed08b978af4d7d196a74,item.__ne77b9a9ae9e30b0dbdb6f510));
+                Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_AND_AMOUNT,item.__ne52d9c508c502347344d8c07,item.__n084fed08b978af4d7d196a74,item.__ne77b9a9ae9e30b0dbdb6f510));
                 break;
             // All remaining items show only the plain amount, whatever the list length.
             default:
-                Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetAmountText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.Amount,item.__ne52d9c508c502347344d8c07));
+                Util.SetLocalize(itemNode, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER,item.__ne52d9c508c502347344d8c07));
                 break;
         }
     }

@@ -16,7 +16,7 @@ public class PackageRetentionThirtyDaysCrystalPopupState : PackageInfoPopupState
     {
         base.OnSetSimpleSummaryFrame(goShopItem, shopItem, iIndex);
 
-		Util.SetLocalize( goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SIMPLE, shopItem.count, 0, 0 ) );
+		Util.SetLocalize( goShopItem, "Text", TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, shopItem.count, 0, 0 ) );
 
 		// Index 0 is titled as the immediate payout and index 1 as the thirty-day crystals; other
 		// indexes keep the title set by the base.

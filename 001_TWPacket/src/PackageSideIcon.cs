@@ -21,6 +21,27 @@ public sealed class PackageSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		// type and this package_id.
 		VillageSideIconManager.Instance.RemoveSideIcon(IconType.Package_Icon, this.package_id);
 	}
+	/// <summary>
+	/// Binds the icon to the package set in package_id and starts the expiry timer once; an id
+	/// with no package leaves the icon without a timer.
+	/// </summary>
+	public void UpdateState()
+	{
+		this.type = IconType.Package_Icon;
+		UIButton button = base.transform.Find("Button").GetComponent<UIButton>();
+		button.SetInputDelegate(new EZInputDelegate(this.OnButtonClicked));
+		this.package = PackageInstance.Find(this.package_id);
+		if (this.package == null)
+		{
+			return;
+		}
+		this.expiredTime = this.package.buy_end_time;
+		if (!this.isTimerOn)
+		{
+			base.InvokeRepeating("UpdateByTimer", 0f, 1f);
+			this.isTimerOn = true;
+		}
+	}
 	public void OnButtonClicked(ref POINTER_INFO info)
 	{
 		if (info.evt != POINTER_INFO.INPUT_EVENT.RELEASE)

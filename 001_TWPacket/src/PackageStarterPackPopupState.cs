@@ -37,11 +37,11 @@ public class PackageStarterPackPopupState : PackageInfoPopupState
         // and from index 3 on the amount is formatted with a limit from type and id.
         if(iIndex < PackageStarterPackPopupState_ITEM_GOLD)
         {
-			Util.SetLocalize( goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER, shopItem.count, 0, 0 ) );
+			Util.SetLocalize( goShopItem, "Text", TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, shopItem.count, 0, 0 ) );
         }
         else
         {
-            Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER_WITH_LIMIT, shopItem.count, shopItem.type, shopItem.id ));
+            Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, shopItem.count, shopItem.type, shopItem.id ));
         }
 	}
     protected override void __nf299791cddd3d6664f667084()

@@ -47,11 +47,11 @@ public class PackageThriftyPopupState : PackageInfoTimePopupState
         // limit.
         if(iIndex < PackageThriftyPopupState_OVER_CRYSTAL)
         {
-			Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SIMPLE, shopItem.count, 0, 0 ));
+			Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, shopItem.count, 0, 0 ));
         }
         else
         {
-            Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetShopItemTypeShowText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.INTEGER_WITH_LIMIT, shopItem.count, shopItem.type, shopItem.id ));
+            Util.SetLocalize(goShopItem, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, shopItem.count, shopItem.type, shopItem.id ));
         }
 	}
 

@@ -320,7 +320,7 @@ public class Party : TWElement
         {
             if (party_slot.is_exist)
             {
-                if (Battle.GetUnitInstance(party_slot.uuid).hasSkillPatternType(skillPatternType))
+                if (Battle.GetUnitInstance(party_slot.uuid).HasActiveSkill(skillPatternType))
                 {
                     return true;
                 }
@@ -338,7 +338,7 @@ public class Party : TWElement
         {
             if (party_slot.is_exist)
             {
-                GarsaTo.ActiveSkillPatternInfo info = Battle.GetUnitInstance(party_slot.uuid).getActiveSkillPatternInfo(skillPatternType);
+                GarsaTo.ActiveSkillPatternInfo info = Battle.GetUnitInstance(party_slot.uuid).PatternActiveSkill(skillPatternType);
                 if (info != null)
                 {
                     return info;
@@ -346,5 +346,25 @@ public class Party : TWElement
             }
         }
         return null;
+    }
+
+    // 친구 유닛: 파티 슬롯 번호(1부터, 0이면 없음), 그 유닛의 id, 친구의 유저 id
+    public int  FriendSlotNumber;
+    public long FriendID;
+    public long FriendUserID;
+
+    public bool UseFriend
+    {
+        get { return FriendSlotNumber > 0; }
+    }
+
+    /// <summary>
+    /// Puts a friend's unit at a slot (1-based); SetFriend(0, 0, 0) takes it out.
+    /// </summary>
+    public void SetFriend(int slotNumber, long friendUserId, long unitId)
+    {
+        FriendSlotNumber = slotNumber;
+        FriendUserID = friendUserId;
+        FriendID = unitId;
     }
 }

@@ -30,7 +30,7 @@ public sealed class PartyDeck : MonoBehaviour
         if (index < 0 || index >= 9)
             return null;
 
-        return m_editParty.Slots[index];
+        return m_editParty.party_slot_list[index];
     }
 
     public Transform GetSlotTransformByIndex(int index)
@@ -81,7 +81,7 @@ public sealed class PartyDeck : MonoBehaviour
                 if (TutorialManager.IsTutorialPlaying)
                     return;
 
-                UnitInfoPopupState.Open(m_pressUnit);
+                UnitInfoPopupState.ShowDisplay(m_pressUnit);
             }
         }
     }
@@ -107,7 +107,7 @@ public sealed class PartyDeck : MonoBehaviour
         if (newParty != null)
             m_editParty = newParty;
         else
-            m_editParty = Game.partySet.Party[(int)type];
+            m_editParty = Game.partySet.partyList[(int)type];
     }
 
     public void SetParty(Party tempParty)
@@ -184,19 +184,19 @@ public sealed class PartyDeck : MonoBehaviour
             PartySlot slot_data = GetPartySlotByIndex(idx);
             b.Data = slot_data;
 
-            if (slot_data.UnitID > 0)
+            if (slot_data.uuid > 0)
             {
-                TWUnitInstance partyUnit = slot_data.FindUnit();
+                TWUnitInstance partyUnit = slot_data.getTWUnitInstanceObject();
                 if (partyUnit == null)
                 {
                     // A unit missing from the slot's own lookup may be a friend unit known only to
                     // the social instance.
-                    partyUnit = TWSocial.Instance.GetUnitInstanceByID(slot_data.UnitID);
+                    partyUnit = TWSocial.Instance.GetUnitInstanceByID(slot_data.uuid);
                 }
                 if (partyUnit == null)
                 {
                     // 유닛이 없으니 비우자
-                    slot_data.UnitID = 0;
+                    slot_data.uuid = 0;
                     // The stale ID is written back as 0 in the party data. The slot stays empty
                     // and cannot be dragged.
                     continue;
@@ -244,7 +244,7 @@ public sealed class PartyDeck : MonoBehaviour
         {
             // Five members fill the party. Every frame then shows "Full" and hides "NO_Entry", and
             // the reverse when there are fewer.
-            SetIconsFullMember(m_editParty.MemberCount >= 5);
+            SetIconsFullMember(m_editParty.unit_cnt >= 5);
         }
     }
 
@@ -280,7 +280,7 @@ public sealed class PartyDeck : MonoBehaviour
         {
             PartySlot slot_data = unitButton.Data as PartySlot;
 
-            if (slot_data.UnitID > 0)
+            if (slot_data.uuid > 0)
             {
                 if (TutorialManager.IsTutorialPlaying)
                 {
@@ -300,7 +300,7 @@ public sealed class PartyDeck : MonoBehaviour
                 {
                     // Battle01-03 parties must keep at least one member, so the last unit cannot
                     // be tapped out.
-                    if (m_editParty.MemberCount == 1)
+                    if (m_editParty.unit_cnt == 1)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_AlertMemberCountZero");
                         return;
@@ -309,9 +309,9 @@ public sealed class PartyDeck : MonoBehaviour
 
                 // This is captured before ExcludeMember sets UnitID to 0, so the callback receives
                 // the removed unit's ID.
-                long unitId = slot_data.UnitID;
+                long unitId = slot_data.uuid;
 
-                if (m_editParty.FriendID == slot_data.UnitID)
+                if (m_editParty.FriendID == slot_data.uuid)
                     m_editParty.SetFriend(0, 0, 0);
 
                 ExcludeMember(slot_data);
@@ -329,7 +329,7 @@ public sealed class PartyDeck : MonoBehaviour
         {
             m_bPressed = true;
             // For an empty slot this may be null. Update then counts the press but opens nothing.
-            m_pressUnit = (unitButton.Data as PartySlot).FindUnit();
+            m_pressUnit = (unitButton.Data as PartySlot).getTWUnitInstanceObject();
             m_pressTimer = 0f;
         }
         else if (info.evt == POINTER_INFO.INPUT_EVENT.RELEASE ||
@@ -413,7 +413,7 @@ public sealed class PartyDeck : MonoBehaviour
                     {
                         // Step 6 only accepts dragging the player's own unit onto slot 2. Any
                         // other drop rolls back to step 5 and no swap happens.
-                        if ((m_editParty.Slots[partyIndex - 1].UnitID != UnitManager.MyUnit().id) || 2 != slot_to)
+                        if ((m_editParty.party_slot_list[partyIndex - 1].uuid != UnitManager.GetMyWarShopUnit().id) || 2 != slot_to)
                         {
                             TutorialManager.CurrentTutorialProcess.CurProcessNum = 5;
                             TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);
@@ -424,7 +424,7 @@ public sealed class PartyDeck : MonoBehaviour
                     {
                         // Step 9 only accepts dragging the tutorial NPC's target unit onto slot 8.
                         // Otherwise it rolls back to step 8.
-                        if ((m_editParty.Slots[partyIndex - 1].UnitID != npcData.TargetID) || 8 != slot_to)
+                        if ((m_editParty.party_slot_list[partyIndex - 1].uuid != npcData.ItemID) || 8 != slot_to)
                         {
                             TutorialManager.CurrentTutorialProcess.CurProcessNum = 8;
                             TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);
@@ -463,7 +463,7 @@ public sealed class PartyDeck : MonoBehaviour
     {
         get
         {
-            return (m_editParty != null) ? m_editParty.MemberCount : 0;
+            return (m_editParty != null) ? m_editParty.unit_cnt : 0;
         }
     }
 
@@ -486,7 +486,7 @@ public sealed class PartyDeck : MonoBehaviour
                 UIButton b = btn[i];
                 // Slots are re-read in frame order, so Slots[i] always matches the visible frame
                 // named i+1 after a swap.
-                m_editParty.Slots[i] = b.Data as PartySlot;
+                m_editParty.party_slot_list[i] = b.Data as PartySlot;
             }
         }
 
@@ -502,7 +502,7 @@ public sealed class PartyDeck : MonoBehaviour
                 {
                     // Slots[1], [4] and [7] are frames 2, 5 and 8, the positions the tutorial asks
                     // for.
-                    if (m_editParty.Slots[1].UnitID != UnitManager.MyUnit().id)
+                    if (m_editParty.party_slot_list[1].uuid != UnitManager.GetMyWarShopUnit().id)
                     {
                         TutorialManager.CurrentTutorialProcess.CurProcessNum = 5;
                     }
@@ -515,15 +515,15 @@ public sealed class PartyDeck : MonoBehaviour
                 }
                 else if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 9)
                 {
-                    if (m_editParty.Slots[1].UnitID != UnitManager.MyUnit().id)
+                    if (m_editParty.party_slot_list[1].uuid != UnitManager.GetMyWarShopUnit().id)
                     {
                         TutorialManager.CurrentTutorialProcess.CurProcessNum = 8;
                     }
-                    else if (m_editParty.Slots[4].UnitID != hero.TargetID)
+                    else if (m_editParty.party_slot_list[4].uuid != hero.ItemID)
                     {
                         TutorialManager.CurrentTutorialProcess.CurProcessNum = 8;
                     }
-                    else if (m_editParty.Slots[7].UnitID != npc.TargetID)
+                    else if (m_editParty.party_slot_list[7].uuid != npc.ItemID)
                     {
                         TutorialManager.CurrentTutorialProcess.CurProcessNum = 8;
                     }
@@ -541,13 +541,13 @@ public sealed class PartyDeck : MonoBehaviour
     private PartySlot GetAvailableSlot()
     {
         // This returns the first empty slot in index order, or null once five members are placed.
-        if (m_editParty.MemberCount < 5)
+        if (m_editParty.unit_cnt < 5)
         {
             for (int i = 0; i < 9; ++i)
             {
-                if (m_editParty.Slots[i].UnitID == 0)
+                if (m_editParty.party_slot_list[i].uuid == 0)
                 {
-                    return m_editParty.Slots[i];
+                    return m_editParty.party_slot_list[i];
                 }
             }
         }
@@ -562,14 +562,14 @@ public sealed class PartyDeck : MonoBehaviour
         }
         // When a friend is already used, a new non-player unit takes over the current friend slot
         // instead of a free one.
-        return m_editParty.Slots[m_editParty.FriendSlotNumber - 1];
+        return m_editParty.party_slot_list[m_editParty.FriendSlotNumber - 1];
     }
 
     public void IncludeMember(TWUnitInstance unit)
     {
         PartySlot slot = null;
 
-        if (UnitManager.IsPlayer(unit))       // 개인 유닛만 체크
+        if (UnitManager.HasValue(unit))       // 개인 유닛만 체크
         {
             slot = GetAvailableSlot();
         }
@@ -584,18 +584,18 @@ public sealed class PartyDeck : MonoBehaviour
             return;
         }
 
-        long prevUnitId = slot.UnitID;
+        long prevUnitId = slot.uuid;
         // If the slot held a friend unit, the friend record is cleared before the slot is reused.
-        if (TWSocial.IsSocialUnit(slot.UnitID) == true)
+        if (TWSocial.IsSocialUnit(slot.uuid) == true)
         {
             m_editParty.SetFriend(0, 0, 0);
         }
 
-        slot.UnitID = unit.id;
+        slot.uuid = unit.id;
         if (TWSocial.IsSocialUnit(unit.id) == true)
         {
             // The + 1 turns the slot position into the 1-based FriendSlotNumber.
-            m_editParty.SetFriend(m_editParty.GetFriendSlotNumber(slot) + 1, TWSocial.Instance.GetFriend(unit.id).id, unit.id);
+            m_editParty.SetFriend(m_editParty.getIndex(slot) + 1, TWSocial.Instance.GetFriend(unit.id).id, unit.id);
         }
 
         // If the new party is invalid, the previous unit and, when it was social, its friend
@@ -606,10 +606,10 @@ public sealed class PartyDeck : MonoBehaviour
             {
                 m_editParty.SetFriend(0, 0, 0);
             }
-            slot.UnitID = prevUnitId;
+            slot.uuid = prevUnitId;
             if (TWSocial.IsSocialUnit(prevUnitId) == true)
             {
-                m_editParty.SetFriend(m_editParty.GetFriendSlotNumber(slot) + 1, TWSocial.Instance.GetFriend(prevUnitId).id, prevUnitId);
+                m_editParty.SetFriend(m_editParty.getIndex(slot) + 1, TWSocial.Instance.GetFriend(prevUnitId).id, prevUnitId);
             }
         }
     }
@@ -618,9 +618,9 @@ public sealed class PartyDeck : MonoBehaviour
     {
         for (int i = 0; i < 9; i++)
         {
-            if (m_editParty.Slots[i].UnitID == unit.id)
+            if (m_editParty.party_slot_list[i].uuid == unit.id)
             {
-                ExcludeMember(m_editParty.Slots[i]);
+                ExcludeMember(m_editParty.party_slot_list[i]);
             }
         }
     }
@@ -630,25 +630,25 @@ public sealed class PartyDeck : MonoBehaviour
         if (partySlot == null)
             return;
 
-        if (partySlot.UnitID <= 0)
+        if (partySlot.uuid <= 0)
             return;
 
-        if (TWSocial.IsSocialUnit(partySlot.UnitID) == true)
+        if (TWSocial.IsSocialUnit(partySlot.uuid) == true)
         {
             m_editParty.SetFriend(0, 0, 0);
         }
-        partySlot.UnitID = 0;
+        partySlot.uuid = 0;
     }
 
     public bool CheckVaildParty()
     {
-        if (m_editParty.MemberCount <= 0)       // 파티에 포함된 유닛이 하나도 없다는데...ㅡㅡ;;;
+        if (m_editParty.unit_cnt <= 0)       // 파티에 포함된 유닛이 하나도 없다는데...ㅡㅡ;;;
         {
             GameUI.ToastPopupMessegeWithTextID("Common_AlertMemberCountZero", 0);
             return false;
         }
 
-        if (m_editParty.MemberCount == 1)       // 파티원이 1명
+        if (m_editParty.unit_cnt == 1)       // 파티원이 1명
         {
             // One member while a friend is in use means the only member is the friend, which is
             // rejected.
@@ -725,18 +725,18 @@ public sealed class PartyDeck : MonoBehaviour
         if (currentStage == null)
             return true;
 
-        foreach (var slot in currentParty.Slots)
+        foreach (var slot in currentParty.party_slot_list)
         {
-            if (slot.UnitID == 0)
+            if (slot.uuid == 0)
                 continue;
 
 
             TWUnitInstance unit = null;
-            if (Game.unitInstanceDic.TryGetValue(slot.UnitID, out unit) == false)
+            if (Game.unitInstanceDic.TryGetValue(slot.uuid, out unit) == false)
             {
-                if (TWSocial.Instance.GetFriend(slot.UnitID) != null)
+                if (TWSocial.Instance.GetFriend(slot.uuid) != null)
                 {
-                    unit = TWSocial.Instance.GetFriend(slot.UnitID).GetBossUnit();
+                    unit = TWSocial.Instance.GetFriend(slot.uuid).GetBossUnit();
                 }
                 else
                 {
@@ -754,17 +754,17 @@ public sealed class PartyDeck : MonoBehaviour
         if (Battle.Instance.CurrentStage == null)
             return true;
 
-        foreach (var slot in m_editParty.Slots)
+        foreach (var slot in m_editParty.party_slot_list)
         {
-            if (slot.UnitID == 0)
+            if (slot.uuid == 0)
                 continue;
 
             TWUnitInstance unit = null;
-            if (Game.unitInstanceDic.TryGetValue(slot.UnitID, out unit) == false)
+            if (Game.unitInstanceDic.TryGetValue(slot.uuid, out unit) == false)
             {
-                if (TWSocial.Instance.GetFriend(slot.UnitID) != null)
+                if (TWSocial.Instance.GetFriend(slot.uuid) != null)
                 {
-                    unit = TWSocial.Instance.GetFriend(slot.UnitID).GetBossUnit();
+                    unit = TWSocial.Instance.GetFriend(slot.uuid).GetBossUnit();
                 }
                 else
                 {
@@ -793,20 +793,20 @@ public sealed class PartyDeck : MonoBehaviour
             case 4:
             case 5:
                 // For example, type 3 rejects a unit whose current rarity is 4.
-                if (unit.ownerUnitRecord.GetCurRarity() > currentStage.RestrictionType)
+                if (unit.rsc_master.GetCurRarity() > currentStage.RestrictionType)
                     return false;
                 break;
             case 6:
                 // Types 6, 7 and 8 each ban one class: defend, striker and support.
-                if (unit.unitRecord.Function == GarsaTo.Unit.ClassType.CT_DEFEND)
+                if (unit.rsc_master.class_type == GarsaTo.Unit.ClassType.CT_DEFEND)
                     return false;
                 break;
             case 7:
-                if (unit.unitRecord.Function == GarsaTo.Unit.ClassType.CT_STRIKER)
+                if (unit.rsc_master.class_type == GarsaTo.Unit.ClassType.CT_STRIKER)
                     return false;
                 break;
             case 8:
-                if (unit.unitRecord.Function == GarsaTo.Unit.ClassType.CT_SUPPORT)
+                if (unit.rsc_master.class_type == GarsaTo.Unit.ClassType.CT_SUPPORT)
                     return false;
                 break;
             case 200:
@@ -817,22 +817,22 @@ public sealed class PartyDeck : MonoBehaviour
                     for (int i = 0; i < 5; i++)
                         intTribeCount[i] = 0;
 
-                    foreach (var slot in currentParty.Slots)
+                    foreach (var slot in currentParty.party_slot_list)
                     {
                         // 같은 유닛일 경우는 체크하지 않는다
-                        if (slot.UnitID == unit.id)
+                        if (slot.uuid == unit.id)
                             continue;
 
                         TWUnitInstance addUnit = null;
-                        if (Game.unitInstanceDic.TryGetValue(slot.UnitID, out addUnit))
+                        if (Game.unitInstanceDic.TryGetValue(slot.uuid, out addUnit))
                         {
-                            intTribeCount[(int)addUnit.unitRecord.Tribe - 1]++;
+                            intTribeCount[(int)addUnit.rsc_master.Tribe - 1]++;
                         }
                         else
                         {
-                            if (TWSocial.Instance.GetFriend(slot.UnitID) != null)
+                            if (TWSocial.Instance.GetFriend(slot.uuid) != null)
                             {
-                                intTribeCount[(int)TWSocial.Instance.GetFriend(slot.UnitID).GetBossUnit().unitRecord.Tribe - 1]++;
+                                intTribeCount[(int)TWSocial.Instance.GetFriend(slot.uuid).GetBossUnit().rsc_master.Tribe - 1]++;
                             }
                         }
                     }
@@ -842,7 +842,7 @@ public sealed class PartyDeck : MonoBehaviour
                         // 편성중인 파티목록에 유닛과 같은 클래스가 있음, 그런상황에서 추가하려는 유닛의 클래스가 같으면 편성 안됨
                         if (intTribeCount[i] >= 1)
                         {
-                            if ((int)unit.unitRecord.Tribe - 1 == i)
+                            if ((int)unit.rsc_master.Tribe - 1 == i)
                             {
                                 return false;
                             }
@@ -857,7 +857,7 @@ public sealed class PartyDeck : MonoBehaviour
             case 306:
             case 307:
                 // For example, type 305 rejects a unit whose current rarity is 4.
-                if (unit.ownerUnitRecord.GetCurRarity() < currentStage.RestrictionType - 300)
+                if (unit.rsc_master.GetCurRarity() < currentStage.RestrictionType - 300)
                     return false;
                 break;
         }
@@ -880,19 +880,19 @@ public sealed class PartyDeck : MonoBehaviour
             case 3:
             case 4:
             case 5:
-                if (unit.ownerUnitRecord.GetCurRarity() > Battle.Instance.CurrentStage.RestrictionType)
+                if (unit.rsc_master.GetCurRarity() > Battle.Instance.CurrentStage.RestrictionType)
                     return false;
                 break;
             case 6:
-                if (unit.unitRecord.Function == GarsaTo.Unit.ClassType.CT_DEFEND)
+                if (unit.rsc_master.class_type == GarsaTo.Unit.ClassType.CT_DEFEND)
                     return false;
                 break;
             case 7:
-                if (unit.unitRecord.Function == GarsaTo.Unit.ClassType.CT_STRIKER)
+                if (unit.rsc_master.class_type == GarsaTo.Unit.ClassType.CT_STRIKER)
                     return false;
                 break;
             case 8:
-                if (unit.unitRecord.Function == GarsaTo.Unit.ClassType.CT_SUPPORT)
+                if (unit.rsc_master.class_type == GarsaTo.Unit.ClassType.CT_SUPPORT)
                     return false;
                 break;
             case 200:
@@ -901,22 +901,22 @@ public sealed class PartyDeck : MonoBehaviour
                     for (int i = 0; i < 5; i++)
                         intTribeCount[i] = 0;
 
-                    foreach (var slot in m_editParty.Slots)
+                    foreach (var slot in m_editParty.party_slot_list)
                     {
                         // 같은 유닛일 경우는 체크하지 않는다
-                        if (slot.UnitID == unit.id)
+                        if (slot.uuid == unit.id)
                             continue;
 
                         TWUnitInstance addUnit = null;
-                        if (Game.unitInstanceDic.TryGetValue(slot.UnitID, out addUnit))
+                        if (Game.unitInstanceDic.TryGetValue(slot.uuid, out addUnit))
                         {
-                            intTribeCount[(int)addUnit.unitRecord.Tribe - 1]++;
+                            intTribeCount[(int)addUnit.rsc_master.Tribe - 1]++;
                         }
                         else
                         {
-                            if (TWSocial.Instance.GetFriend(slot.UnitID) != null)
+                            if (TWSocial.Instance.GetFriend(slot.uuid) != null)
                             {
-                                intTribeCount[(int)TWSocial.Instance.GetFriend(slot.UnitID).GetBossUnit().unitRecord.Tribe - 1]++;
+                                intTribeCount[(int)TWSocial.Instance.GetFriend(slot.uuid).GetBossUnit().rsc_master.Tribe - 1]++;
                             }
                         }
                     }
@@ -926,7 +926,7 @@ public sealed class PartyDeck : MonoBehaviour
                         // 편성중인 파티목록에 유닛과 같은 클래스가 있음, 그런상황에서 추가하려는 유닛의 클래스가 같으면 편성 안됨
                         if (intTribeCount[i] >= 1)
                         {
-                            if ((int)unit.unitRecord.Tribe - 1 == i)
+                            if ((int)unit.rsc_master.Tribe - 1 == i)
                             {
                                 return false;
                             }
@@ -940,7 +940,7 @@ public sealed class PartyDeck : MonoBehaviour
             case 305:
             case 306:
             case 307:
-                if (unit.ownerUnitRecord.GetCurRarity() < Battle.Instance.CurrentStage.RestrictionType - 300)
+                if (unit.rsc_master.GetCurRarity() < Battle.Instance.CurrentStage.RestrictionType - 300)
                     return false;
                 break;
         }
@@ -968,7 +968,7 @@ public sealed class PartyDeck : MonoBehaviour
         }
         
         bool includeControllerUnit = false;
-        List<Party> party_list = Game.partySet.GetValidParty();
+        List<Party> party_list = Game.partySet.partyList;
         foreach (Party party in party_list)
         {
             // ID is 1-based, so ID - 1 compares against the enum values.
@@ -992,12 +992,12 @@ public sealed class PartyDeck : MonoBehaviour
             return;
         }
 
-        Party hero_party = Game.partySet.Party[(int)PartySet.PartyType.Main];
+        Party hero_party = Game.partySet.partyList[(int)PartySet.PartyType.Main];
         // In party exp mode an empty normal party stops the save. Nothing is sent and onResponse
         // is not invoked.
         if (PlayerInfo.ms_bPartyExp == true)
         {
-            if (hero_party.MemberCount == 0)
+            if (hero_party.unit_cnt == 0)
             {
                 return;
             }
@@ -1034,7 +1034,7 @@ public sealed class PartyDeck : MonoBehaviour
         }
 
         bool includeControllerUnit = false;
-        List<Party> party_list = Game.partySet.GetValidParty();
+        List<Party> party_list = Game.partySet.partyList;
         foreach (Party party in party_list)
         {
             int party_type = party.ID - 1;

@@ -126,7 +126,7 @@ public class PartyPositionTabPanel : AbstractTabPanel
         {
             var slotBlock = partyDeck.GetPartySlotByIndex(n);
 
-            var slotUnit = slotBlock.GetUnit();
+            var slotUnit = slotBlock.getTWUnitInstanceObject();
             if (slotUnit == null)
                 continue;
 
@@ -140,18 +140,18 @@ public class PartyPositionTabPanel : AbstractTabPanel
 
         // These checks run after the duplicate check, so an overlapping hero always gets the
         // overlap toast.
-        if (unit.IsExploreInProgress())
+        if (unit.IsExploring())
         {
 			GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
             return;
         }
 			
-        if (unit.encorps.purposeType == GarsaTo.Unit.PurposeType.TRANSCENDENCE)
+        if (unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.TRANSCENDENCE)
         {
 			GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
             return;
         }
-        else if (unit.encorps.purposeType == GarsaTo.Unit.PurposeType.SKILLPIECE_REGIST)
+        else if (unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.SKILLPIECE_REGIST)
         {
 			GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
             return;
@@ -188,13 +188,13 @@ public class PartyPositionTabPanel : AbstractTabPanel
         bool newHero 			= unit.IsNewHero();
 		// Blinded icons never show the lock mark.
 		bool blind 				= usingDeck || newHero ||
-            unit.encorps.purposeType == GarsaTo.Unit.PurposeType.TRANSCENDENCE ||
-            unit.encorps.purposeType == GarsaTo.Unit.PurposeType.SKILLPIECE_REGIST;
+            unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.TRANSCENDENCE ||
+            unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.SKILLPIECE_REGIST;
 				
         icon.MarkUsing (usingDeck, exploring, newHero);
         icon.SetBlind (blind);
         icon.MarkSelect(m_selectedUnit == unit);
-        icon.MarkLock(!blind && UnitManager.IsLockUnit(icon.GetUnit().id));
+        icon.MarkLock(!blind && UnitManager.TreasureMarked(icon.GetUnit().id));
         icon.MarkRepresent(UnitManager.IsLeaderUnit(icon.GetUnit().id));
         icon.MarkNew((usingDeck || exploring || newHero) ? false : Game.newUnitSet.Contains(icon.GetUnit()));
     }

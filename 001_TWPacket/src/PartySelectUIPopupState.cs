@@ -30,7 +30,7 @@ public partial class PartySelectUIPopupState : PopupState
 
 	private GameObject arenaPanel;
 
-	public UIButton iqg;
+	public UIButton YesButton;
 
 	private UIButton closeButton;
 
@@ -100,10 +100,10 @@ public partial class PartySelectUIPopupState : PopupState
 			component.SetInputDelegate(new EZInputDelegate(this.OnSortButton));
 		}
 		this.sortMenu = this.arenaPanel.transform.Find("02Sort");
-		this.iqg = this.partySelectRoot.Find("Start_Button").GetComponent<UIButton>();
-		this.iqg.SetInputDelegate(new EZInputDelegate(this.iqp));
+		this.YesButton = this.partySelectRoot.Find("Start_Button").GetComponent<UIButton>();
+		this.YesButton.SetInputDelegate(new EZInputDelegate(this.OnYesClick));
 		// The start button stays disabled until iqp() runs after a party type has been set.
-		this.iqg.controlIsEnabled = false;
+		this.YesButton.controlIsEnabled = false;
 		this.closeButton = this.partySelectRoot.Find("Close_Button").GetComponent<UIButton>();
 		this.closeButton.SetInputDelegate(new EZInputDelegate(this.OnCloseButton));
 		this.partyTitleText = this.partySelectRoot.Find("02Right_Party/PartyDeck/01Title/01Text").GetComponent<SpriteText>();
@@ -124,7 +124,7 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 		case DUNGEON_CATEGORY.ARENA:
 			this.energyType = CostEnergy.ENERGY_TYPE.BATTLE_POINT;
-			Util.SetLocalizeText(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, (float)Battle.Instance.CurrentStage.__n01ba4719c80b6fe911b091a7, 0, 0));
+			Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)Battle.Instance.CurrentStage.__n01ba4719c80b6fe911b091a7, 0, 0));
 			component2.gameObject.SetActive(true);
 			gameObject.SetActive(true);
 			break;
@@ -134,7 +134,7 @@ public partial class PartySelectUIPopupState : PopupState
 			component3.gameObject.SetActive(true);
 			break;
 		case DUNGEON_CATEGORY.EQUIP_DUNGEON:
-			this.energyType = CostEnergy.ENERGY_TYPE.EQUIP_FARMING_POINT;
+			this.energyType = CostEnergy.ENERGY_TYPE.EF_POINT;
 			// Farming points are shown as remaining over a fixed 5. The start handler uses the
 			// same 5 when it lowers the label.
 			Util.SetLocalizeText(component2, string.Format("{0}/{1}", UserStat.MyStat.EFarmingP, 5));
@@ -142,7 +142,7 @@ public partial class PartySelectUIPopupState : PopupState
 			gameObject3.gameObject.SetActive(true);
 			break;
 		case DUNGEON_CATEGORY.JEWEL_DUNGEON:
-			this.energyType = CostEnergy.ENERGY_TYPE.JEWEL_FARMING_POINT;
+			this.energyType = CostEnergy.ENERGY_TYPE.JF_POINT;
 			Util.SetLocalizeText(component2, string.Format("{0}/{1}", UserStat.MyStat.JFarmingP, 5));
 			component2.gameObject.SetActive(true);
 			gameObject4.gameObject.SetActive(true);
@@ -153,7 +153,7 @@ public partial class PartySelectUIPopupState : PopupState
 			// must charge 0 under the same test.
 			if (dungeonCategory == DUNGEON_CATEGORY.TOWER && Battle.Instance.CurrentTowerFloor < UserStat.MyStat.MineFloor)
 			{
-				Util.SetLocalizeText(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, 0f, 0, 0));
+				Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, 0f, 0, 0));
 			}
 			else
 			{
@@ -170,7 +170,7 @@ public partial class PartySelectUIPopupState : PopupState
 				{
 					num = EventInstance.dpb(EventInstance.EventType.TOWER_ENERGY_DISCOUNT, num);
 				}
-				Util.SetLocalizeText(component2, TWGoodsTypeInstance.jrk(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, (float)num, 0, 0));
+				Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)num, 0, 0));
 			}
 			component2.gameObject.SetActive(true);
 			gameObject2.SetActive(true);
@@ -178,7 +178,7 @@ public partial class PartySelectUIPopupState : PopupState
 		}
 		GameUI.SetVisibleInfoUI(true, true);
 		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
-		HelpPopupState.hwp(this.contents.transform, "PartySelectUI/02Right_Party/HelpButton", HelpPopupState.MenuIndex.BattleRule_AttackGauge, null);
+		HelpPopupState.SetHelpIcon(this.contents.transform, "PartySelectUI/02Right_Party/HelpButton", HelpPopupState.MenuIndex.BattleRule_AttackGauge, null);
 	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
@@ -246,9 +246,9 @@ public partial class PartySelectUIPopupState : PopupState
 			component = this.arenaPanel.transform.Find("02Sort/0" + i.ToString()).GetComponent<UIButton>();
 			component.RemoveInputDelegate(new EZInputDelegate(this.OnSortButton));
 		}
-		this.iqg.controlIsEnabled = false;
-		this.iqg.RemoveInputDelegate(new EZInputDelegate(this.iqp));
-		this.iqg = null;
+		this.YesButton.controlIsEnabled = false;
+		this.YesButton.RemoveInputDelegate(new EZInputDelegate(this.OnYesClick));
+		this.YesButton = null;
 		this.closeButton.controlIsEnabled = true;
 		this.closeButton.RemoveInputDelegate(new EZInputDelegate(this.OnCloseButton));
 		this.closeButton = null;
@@ -301,7 +301,7 @@ public partial class PartySelectUIPopupState : PopupState
 	public void iqp()
 	{
 		Game.partySet.fat();
-		this.iqg.controlIsEnabled = true;
+		this.YesButton.controlIsEnabled = true;
 		this.RefreshUnitList();
 		this.RefreshParty();
 		// isa() runs only while this popup is the top sub-state and no message popup is in front
@@ -335,11 +335,11 @@ public partial class PartySelectUIPopupState : PopupState
 		// handler also rejects them.
 		foreach (TWUnitInstance twunitInstance in Game.unitInstanceDic.Values)
 		{
-			if (twunitInstance.qqp.__n4bf5122f344554c53bde2ebb == PurposeType.TRANSCEND)
+			if (twunitInstance.purposeType == PurposeType.TRANSCEND)
 			{
 				continue;
 			}
-			if (twunitInstance.qqp.__n4bf5122f344554c53bde2ebb == PurposeType.SKILL_POWERUP)
+			if (twunitInstance.purposeType == PurposeType.SKILL_POWERUP)
 			{
 				continue;
 			}
@@ -347,7 +347,7 @@ public partial class PartySelectUIPopupState : PopupState
 		}
 		Util.SetLocalize(this.contents.transform, "PartySelectUI/03Left/02Left_Arena/01Slot_Number/Text", "Common_HoldingHeroCount2", new object[]
 		{
-			UnitManager.qwc,
+			UnitManager.CountTotal,
 			UserStat.MyStat.PaidSlotCount
 		});
 		// The capacity is trimmed to the count once the list is complete.
@@ -403,7 +403,7 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 			HelperListItemContainer helperListItemContainer = this.friendScrollList.GetItem(i) as HelperListItemContainer;
 			this.friendScrollList.RemoveItem(i, false);
-			TWObjectPoolManager.kfz().kfz("Prefabs/ListItems/HelperListContainer", helperListItemContainer.gameObject, false);
+			TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/ListItems/HelperListContainer", helperListItemContainer.gameObject, false);
 		}
 	}
 
@@ -414,7 +414,7 @@ public partial class PartySelectUIPopupState : PopupState
 		// fetched from the pool manager by prefab path.
 		if (this.helperItemPool.childCount == 0)
 		{
-			gameObject = TWObjectPoolManager.kfz().kgb("Prefabs/ListItems/HelperListContainer");
+			gameObject = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/ListItems/HelperListContainer");
 		}
 		else
 		{
@@ -437,7 +437,7 @@ public partial class PartySelectUIPopupState : PopupState
 		TWUnitInstance unit = icon.GetUnit();
 		// Tapping a unit that is already in the party removes it. This check comes before the
 		// restrictions below, so a member can always be taken out.
-		if (Game.partySet.faj[(int)this.partyType].ezv(unit.id))
+		if (Game.partySet.partyList[(int)this.partyType].isHave(unit.id))
 		{
 			this.partyDeck.ExcludeMember(unit);
 			this.selectedUnit = null;
@@ -445,16 +445,16 @@ public partial class PartySelectUIPopupState : PopupState
 			return;
 		}
 		// All 9 slots are scanned. When both the slot's unit and the tapped unit pass
-		// UnitManager.lwx, a different unit with the same rsc_id is rejected.
+		// UnitManager.HasValue, a different unit with the same rsc_id is rejected.
 		for (int i = 0; i < 9; i++)
 		{
 			PartySlot partySlotByIndex = this.partyDeck.GetPartySlotByIndex(i);
-			TWUnitInstance twunitInstance = partySlotByIndex.fbj();
+			TWUnitInstance twunitInstance = partySlotByIndex.getTWUnitInstanceObject();
 			if (!(twunitInstance == null))
 			{
-				if (UnitManager.lwx(twunitInstance))
+				if (UnitManager.HasValue(twunitInstance))
 				{
-					if (UnitManager.lwx(unit))
+					if (UnitManager.HasValue(unit))
 					{
 						if (twunitInstance.rsc_id == unit.rsc_id)
 						{
@@ -468,24 +468,24 @@ public partial class PartySelectUIPopupState : PopupState
 				}
 			}
 		}
-		if (unit.lbp())
+		if (unit.IsExploring())
 		{
 			GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero", 0);
 			return;
 		}
-		if (unit.qqp.__n4bf5122f344554c53bde2ebb == PurposeType.TRANSCEND)
+		if (unit.purposeType == PurposeType.TRANSCEND)
 		{
 			GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType", 0);
 			return;
 		}
-		if (unit.qqp.__n4bf5122f344554c53bde2ebb == PurposeType.SKILL_POWERUP)
+		if (unit.purposeType == PurposeType.SKILL_POWERUP)
 		{
 			GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType", 0);
 			return;
 		}
 		// A unit for which lbo() is true is handed to exploreSet.RemoveUserBattleTeamState. It still joins the party at
 		// once, and the party is refreshed again when the callback fires.
-		if (unit.lbo())
+		if (unit.IsExploring())
 		{
 			Game.exploreSet.RemoveUserBattleTeamState(unit.id, new Action(this.OnExploreUnitReleased));
 		}
@@ -502,18 +502,18 @@ public partial class PartySelectUIPopupState : PopupState
 			return;
 		}
 		TWUnitInstance unit = icon.GetUnit();
-		bool isInParty = Game.partySet.faj[(int)this.partyType].ezv(unit.id);
-		bool flag = unit.lbo();
-		bool flag2 = unit.lbp();
+		bool isInParty = Game.partySet.partyList[(int)this.partyType].isHave(unit.id);
+		bool flag = unit.IsExploring();
+		bool flag2 = unit.IsExploring();
 		bool flag3 = unit.lbn();
-		bool isMaterial = unit.qqp.__n4bf5122f344554c53bde2ebb == PurposeType.TRANSCEND || unit.qqp.__n4bf5122f344554c53bde2ebb == PurposeType.SKILL_POWERUP;
+		bool isMaterial = unit.purposeType == PurposeType.TRANSCEND || unit.purposeType == PurposeType.SKILL_POWERUP;
 		// An icon is blinded if its unit is in the party, lbp() is true, or it is material. A unit
 		// for which lbo() is true is only marked, not blinded.
 		bool isBlind = isInParty || flag2 || isMaterial;
 		icon.MarkUsing(isInParty, flag, flag3);
 		icon.SetBlind(isBlind);
 		icon.MarkSelect(this.selectedUnit == unit);
-		icon.MarkRepresent(UnitManager.lwz(icon.GetUnit().id));
+		icon.MarkRepresent(UnitManager.IsLeaderUnit(icon.GetUnit().id));
 	}
 
 	private void OnHelperSelected(Friend friend)
@@ -525,7 +525,7 @@ public partial class PartySelectUIPopupState : PopupState
 			GameUI.ToastPopupMessegeWithTextID("PartySelectUIPopupState_CannotWidthUserNoneLeader", 0);
 			return;
 		}
-		if (Game.partySet.faj[(int)this.partyType].ezv(twunitInstance.id))
+		if (Game.partySet.partyList[(int)this.partyType].isHave(twunitInstance.id))
 		{
 			this.partyDeck.ExcludeMember(twunitInstance);
 			this.selectedUnit = null;
@@ -537,7 +537,7 @@ public partial class PartySelectUIPopupState : PopupState
 		this.RefreshParty();
 	}
 
-	public void iqp(ref POINTER_INFO ptr)
+	public void OnYesClick(ref POINTER_INFO ptr)
 	{
 		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
 		{
@@ -551,7 +551,7 @@ public partial class PartySelectUIPopupState : PopupState
 		}
 		if (this.partyType == PartySet.PartyType.ARENA)
 		{
-			if (!RankData.qjh.ffq())
+			if (!RankData.Instance.ffq())
 			{
 				GameUI.ToastPopupMessegeWithTextID("Common_BlockGame", 0);
 				return;
@@ -593,7 +593,7 @@ public partial class PartySelectUIPopupState : PopupState
 			// With 3 of 5 tries left, the label reads "2/5" before the battle starts.
 			Util.SetLocalize(this.partySelectRoot, "Start_Button/Text_BossCount", string.Format("{0}/{1}", generalData.worldbossInfo.tryRemaining - 1, generalData.world_boss_max_try_count));
 		}
-		else if (this.energyType == CostEnergy.ENERGY_TYPE.EQUIP_FARMING_POINT)
+		else if (this.energyType == CostEnergy.ENERGY_TYPE.EF_POINT)
 		{
 			if (UserStat.MyStat.EFarmingP <= 0)
 			{
@@ -602,7 +602,7 @@ public partial class PartySelectUIPopupState : PopupState
 			}
 			Util.SetLocalize(this.partySelectRoot, "Start_Button/Text_Count", string.Format("{0}/{1}", UserStat.MyStat.EFarmingP - 1, 5));
 		}
-		else if (this.energyType == CostEnergy.ENERGY_TYPE.JEWEL_FARMING_POINT)
+		else if (this.energyType == CostEnergy.ENERGY_TYPE.JF_POINT)
 		{
 			if (UserStat.MyStat.JFarmingP <= 0)
 			{
@@ -646,22 +646,22 @@ public partial class PartySelectUIPopupState : PopupState
 					this.partyDeck.EditPartyMemberCount
 				}), LocalizedText.GetText("Common_No", new object[0]), LocalizedText.GetText("Common_Yes", new object[0]), new Action(() =>
 				{
-					this.iqg.controlIsEnabled = false;
+					this.YesButton.controlIsEnabled = false;
 					this.closeButton.controlIsEnabled = false;
 					// The cost is passed negated so the effect shows a spend. StartBattle runs
 					// only when the effect calls back.
-					GameUI.ShowCostEnergyEffect(this.iqg, this.energyType, -cost, new Action(this.StartBattle));
+					GameUI.ShowCostEnergyEffect(this.YesButton, this.energyType, -cost, new Action(this.StartBattle));
 				}), null);
 				return;
 			}
 		}
 		// The start and close buttons, deck and unit list are locked before the spend effect so a
 		// second tap cannot start another battle. iqw re-enables them.
-		this.iqg.controlIsEnabled = false;
+		this.YesButton.controlIsEnabled = false;
 		this.closeButton.controlIsEnabled = false;
 		this.partyDeck.ControlIsEnabled(false);
 		this.unitScrollList.enabled = false;
-		GameUI.ShowCostEnergyEffect(this.iqg, this.energyType, -cost, new Action(this.StartBattle));
+		GameUI.ShowCostEnergyEffect(this.YesButton, this.energyType, -cost, new Action(this.StartBattle));
 	}
 
 	private void StartBattle()
@@ -727,7 +727,7 @@ public partial class PartySelectUIPopupState : PopupState
 			// and its stage differs from the current one.
 			if (Battle.Instance.PrevStage != null)
 			{
-				if (Battle.Instance.CurrentStage.__ndbc1b4c900ffe48d575b5da5 != Battle.Instance.PrevStage.__ndbc1b4c900ffe48d575b5da5)
+				if (Battle.Instance.CurrentStage.stageId != Battle.Instance.PrevStage.stageId)
 				{
 					Battle.Instance.CurrentStage = Battle.Instance.PrevStage;
 					Battle.Instance.CurrentDungeon = Battle.Instance.PrevDungeon;
@@ -766,7 +766,7 @@ public partial class PartySelectUIPopupState : PopupState
 			GameUI.ToastPopupMessegeWithTextID("Common_SlotIsMax", 0);
 			return;
 		}
-		SlotExpandPopupState.jbo(SlotExpandPopupState.ExpandType.HERO, null);
+		SlotExpandPopupState.OpenState(SlotExpandPopupState.ExpandType.UNIT, null);
 	}
 
 	private void OnSortButton(ref POINTER_INFO ptr)
@@ -813,9 +813,9 @@ public partial class PartySelectUIPopupState : PopupState
 	public void iqw()
 	{
 		// The null checks are needed because teardown sets these fields to null.
-		if (this.iqg != null)
+		if (this.YesButton != null)
 		{
-			this.iqg.controlIsEnabled = true;
+			this.YesButton.controlIsEnabled = true;
 		}
 		if (this.closeButton != null)
 		{

@@ -175,7 +175,7 @@ public class PartySet
 	{
 		get
 		{
-			Party party = TWSocial.getSupportReq(0);			
+			Party party = TWSocial.partySet.mainParty;			
 			return party;
 			
 
@@ -336,7 +336,7 @@ public class PartySet
 					}
 					TWUnitInstance uim = uh[party_slot.uuid];
 
-					UnitActor unit = uim.unit(TPOCharAnimation.FLIP_TYPE.FLIP);
+					UnitActor unit = uim.MakeUnitActor(TPOCharAnimation.FLIP_TYPE.FLIP);
 					TPOCharAnimation	taro = unit.gameObject.GetComponentInChildren<TPOCharAnimation>();
 					taro.AniState = TPOCharAnimation.CHAR_ANI_STATE.WALK;
 		

@@ -9,11 +9,11 @@ public class PartySettingProcess : AbstractTutorialProcess
 		base.maxProcess = 12;
 		// When party 0 already holds unit 112 in slot 1, unit 111 in slot 4 and unit 121 in slot
 		// 7, the tutorial starts at step 12, which only closes the hero pub and clears.
-		Party party = Game.partySet.m_parties[0];
+		Party party = Game.partySet.partyList[0];
 		TutorialInstance tutorialInstance = Game.tutorialInstanceDic[112L];
 		TutorialInstance tutorialInstance2 = Game.tutorialInstanceDic[121L];
 		TutorialInstance tutorialInstance3 = Game.tutorialInstanceDic[111L];
-		if (party.m_PartyMembers[1].unitID == tutorialInstance.unitID && party.m_PartyMembers[4].unitID == tutorialInstance3.unitID && party.m_PartyMembers[7].unitID == tutorialInstance2.unitID)
+		if (party.party_slot_list[1].uuid == tutorialInstance.ItemID && party.party_slot_list[4].uuid == tutorialInstance3.ItemID && party.party_slot_list[7].uuid == tutorialInstance2.ItemID)
 		{
 			base.CurProcessNum = 12;
 		}
@@ -31,21 +31,21 @@ public class PartySettingProcess : AbstractTutorialProcess
 		{
 		case 1:
 		{
-			Party party = Game.partySet.m_parties[0];
+			Party party = Game.partySet.partyList[0];
 			TutorialInstance tutorialInstance4 = Game.tutorialInstanceDic[112L];
 			// The leader falls back to unit 112 only when no leader is set.
-			if (UnitManager.GetLeaderUnitUniqueID() == null)
+			if (UnitManager.GetMyWarShopUnit() == null)
 			{
-				UnitManager.SetLeaderUnitUniqueID(tutorialInstance4.unitID);
+				UnitManager.SetEmperor(tutorialInstance4.ItemID);
 			}
 			// With fewer than two of the player's units, slots 3 and 4 get units 112 and 111 and
 			// the party list is sent to the server. Init and step 4 look for unit 112 in slot 1,
 			// not slot 3.
-			if (party.m_myUnitCount < 2)
+			if (party.unit_cnt < 2)
 			{
-				party.m_PartyMembers[3].unitID = tutorialInstance4.unitID;
+				party.party_slot_list[3].uuid = tutorialInstance4.ItemID;
 				TutorialInstance tutorialInstance5 = Game.tutorialInstanceDic[111L];
-				party.m_PartyMembers[4].unitID = tutorialInstance5.unitID;
+				party.party_slot_list[4].uuid = tutorialInstance5.ItemID;
 				list = new List<Party> { party };
 				Game.partySet.UpdateTempParty(PartySet.PARTY_TYPE.BATTLE, false);
 				TWNetwork.RequestPacket("TWReqPartyListSetting", list);
@@ -75,7 +75,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 		}
 		case 2:
 			// OpenState is set before the push so the hero pub opens with that value.
-			HeroPubUIPopupState.OpenState = 1;
+			HeroPubUIPopupState.defaultTabIdx = 1;
 			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 			GameUI.SetVisibleInfoUI(false, true);
 			GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.DUNGEON_EXPLAIN_05);
@@ -86,28 +86,28 @@ public class PartySettingProcess : AbstractTutorialProcess
 			TutorialInstance tutorialInstance4 = Game.tutorialInstanceDic[121L];
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
-				DungeonGuidePopupState.SetTouchTargetButton(heroPubPopup.heroLeadUI.FindUnitIconByUnitID(tutorialInstance4.unitID).transform);
+				DungeonGuidePopupState.SetTouchTargetButton(heroPubPopup.heroScrollList.FindUnitIconByUnitID(tutorialInstance4.ItemID).transform);
 				GameUI.Instance.TutorialUnlock();
-			}, () => heroPubPopup.heroLeadUI.FindUnitIconByUnitID(tutorialInstance4.unitID) != null);
+			}, () => heroPubPopup.heroScrollList.FindUnitIconByUnitID(tutorialInstance4.ItemID) != null);
 			break;
 		}
 		case 4:
 		{
-			TeamManageTabPanel teamManageTabPanel2 = heroPubPopup.rootTabPanel as TeamManageTabPanel;
+			TeamManageTabPanel teamManageTabPanel2 = heroPubPopup.currentTabPanel as TeamManageTabPanel;
 			PartyDeck partySlot = teamManageTabPanel2.partyPanel.GetComponentInChildren<PartyDeck>();
 			// The reward unit is tapped only while the edit party has fewer than three members.
 			// The wait below then needs exactly three.
 			if (partySlot.EditPartyMemberCount < 3)
 			{
-				heroPubPopup.heroLeadUI.TapIcon(TutorialManager.GetTutorialRewardItem(TutorialManager.TutorialType.FirstBattle) as TWUnitInstance);
+				heroPubPopup.heroScrollList.TapIcon(TutorialManager.GetTutorialRewardItem(TutorialManager.TutorialType.FirstBattle) as TWUnitInstance);
 			}
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
-				Party leaderParty = Game.partySet.m_parties[0];
+				Party leaderParty = Game.partySet.partyList[0];
 				TutorialInstance leaderInstance = Game.tutorialInstanceDic[112L];
 				// With unit 112 already in slot 1, the position explanation is skipped: the
 				// switching UI opens and step 7 runs right away.
-				if (leaderParty.m_PartyMembers[1].unitID == leaderInstance.unitID)
+				if (leaderParty.party_slot_list[1].uuid == leaderInstance.ItemID)
 				{
 					heroPubPopup.partySwitchingUI.SetActive(true);
 					base.CurProcessNum = 7;
@@ -122,7 +122,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 		}
 		case 5:
 		{
-			TeamManageTabPanel teamManageTabPanel = heroPubPopup.rootTabPanel as TeamManageTabPanel;
+			TeamManageTabPanel teamManageTabPanel = heroPubPopup.currentTabPanel as TeamManageTabPanel;
 			PartyDeck partyDeck = teamManageTabPanel.partyPanel.GetComponentInChildren<PartyDeck>();
 			DungeonGuidePopupState.SetDimOnly(3f, partyDeck.transform.Find("02PartySlot/4"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			GameUI.ToastPopupMessegeWithTextID("PartySettingProcess_Tutorial_PositionChange1", 0);
@@ -133,11 +133,11 @@ public class PartySettingProcess : AbstractTutorialProcess
 			break;
 		case 7:
 		{
-			Party party = Game.partySet.m_parties[0];
+			Party party = Game.partySet.partyList[0];
 			TutorialInstance tutorialInstance4 = Game.tutorialInstanceDic[121L];
 			// With unit 121 already in slot 7, the tutorial jumps to step 10 and runs it
 			// immediately.
-			if (party.m_PartyMembers[7].unitID == tutorialInstance4.unitID)
+			if (party.party_slot_list[7].uuid == tutorialInstance4.ItemID)
 			{
 				base.CurProcessNum = 10;
 				CheckNowStateAndProcess();
@@ -150,7 +150,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 		}
 		case 8:
 		{
-			TeamManageTabPanel teamManageTabPanel = heroPubPopup.rootTabPanel as TeamManageTabPanel;
+			TeamManageTabPanel teamManageTabPanel = heroPubPopup.currentTabPanel as TeamManageTabPanel;
 			PartyDeck partyDeck = teamManageTabPanel.partyPanel.GetComponentInChildren<PartyDeck>();
 			DungeonGuidePopupState.SetDimOnly(3f, partyDeck.transform.Find("02PartySlot/4"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			GameUI.ToastPopupMessegeWithTextID("PartySettingProcess_Tutorial_PositionChange3", 0);

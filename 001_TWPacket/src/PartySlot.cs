@@ -13,10 +13,10 @@ public class PartySlot : TWElement
           return null;
       }
     
-      uim = UnitManager.getTWUnitInstanceObject(uuid);
+      uim = UnitManager.GetUnit(uuid);
       if(uim == null)
       {
-        uim = TWSocial.supportRequestReceive.getUnit(uuid);
+        uim = TWSocial.Instance.GetUnitInstanceByID(uuid);
       }
 
       return uim;

@@ -267,11 +267,11 @@ public static class PatternSys
                 // The unit is looked up in the left squad first, then the right. Battle.mInstance
                 // and both squads must exist. A unit found in neither squad adds nothing for this
                 // code.
-                BattleSquadSlot slot = Battle.Instance.heroSquad.get_SquadSlot(a_Unit.id);
+                BattleSquadSlot slot = Battle.Instance.heroSquad.GetSquadSlot(a_Unit.id);
 
                 if (slot == null)
                 {
-                    slot = Battle.Instance.enemySquad.get_SquadSlot(a_Unit.id);
+                    slot = Battle.Instance.enemySquad.GetSquadSlot(a_Unit.id);
                 }
 
                 if (slot != null)
@@ -354,11 +354,11 @@ public static class PatternSys
             {
                 // Same left-then-right lookup as the stat total. The CP and HP branches in this
                 // method need a non-null a_Unit.
-                BattleSquadSlot slot = Battle.Instance.heroSquad.get_SquadSlot(a_Unit.id);
+                BattleSquadSlot slot = Battle.Instance.heroSquad.GetSquadSlot(a_Unit.id);
 
                 if (slot == null)
                 {
-                    slot = Battle.Instance.enemySquad.get_SquadSlot(a_Unit.id);
+                    slot = Battle.Instance.enemySquad.GetSquadSlot(a_Unit.id);
                 }
 
                 if (slot != null)
@@ -455,11 +455,11 @@ public static class PatternSys
             }
             else if (pattern == PATTERN.SKL_DMG_PER_DAMAGE_705301)
             {
-                BattleSquadSlot slot = Battle.Instance.heroSquad.get_SquadSlot(a_Unit.id);
+                BattleSquadSlot slot = Battle.Instance.heroSquad.GetSquadSlot(a_Unit.id);
 
                 if (slot == null)
                 {
-                    slot = Battle.Instance.enemySquad.get_SquadSlot(a_Unit.id);
+                    slot = Battle.Instance.enemySquad.GetSquadSlot(a_Unit.id);
                 }
 
                 if (slot != null)
@@ -752,7 +752,7 @@ public static class PatternSys
             {
                 // Counts deaths on the opposing side. A unit found in the left squad reads the
                 // right squad's dead count, and the reverse for the right squad.
-                BattleSquadSlot slot = Battle.Instance.heroSquad.get_SquadSlot(a_Unit.id);
+                BattleSquadSlot slot = Battle.Instance.heroSquad.GetSquadSlot(a_Unit.id);
 
                 int diedUnitCnt = 0;
 
@@ -762,7 +762,7 @@ public static class PatternSys
                 }
                 else
                 {
-                    slot = Battle.Instance.enemySquad.get_SquadSlot(a_Unit.id);
+                    slot = Battle.Instance.enemySquad.GetSquadSlot(a_Unit.id);
 
                     if (slot != null)
                     {
@@ -786,11 +786,11 @@ public static class PatternSys
 
             else if (pattern == PATTERN.BUFF_SKL_PRO_HP_704202)
             {
-                BattleSquadSlot slot = Battle.Instance.heroSquad.get_SquadSlot(a_Unit.id);
+                BattleSquadSlot slot = Battle.Instance.heroSquad.GetSquadSlot(a_Unit.id);
 
                 if (slot == null)
                 {
-                    slot = Battle.Instance.enemySquad.get_SquadSlot(a_Unit.id);
+                    slot = Battle.Instance.enemySquad.GetSquadSlot(a_Unit.id);
                 }
 
                 if (slot != null)
@@ -850,11 +850,11 @@ public static class PatternSys
 
             else if (pattern == PATTERN.PER_DMG_SKL_TEXID_706205)
             {
-                BattleSquadSlot slot = Battle.Instance.heroSquad.get_SquadSlot(a_Unit.id);
+                BattleSquadSlot slot = Battle.Instance.heroSquad.GetSquadSlot(a_Unit.id);
 
                 if (slot == null)
                 {
-                    slot = Battle.Instance.enemySquad.get_SquadSlot(a_Unit.id);
+                    slot = Battle.Instance.enemySquad.GetSquadSlot(a_Unit.id);
                 }
 
                 if (slot != null)
@@ -1202,11 +1202,11 @@ public static class PatternSys
             }
             else if (pattern == PATTERN.BUFF_SKL_HEAL_U_PERCENT_DAMAGE_711201)
             {
-                BattleSquadSlot slot = Battle.Instance.heroSquad.get_SquadSlot(a_Unit.id);
+                BattleSquadSlot slot = Battle.Instance.heroSquad.GetSquadSlot(a_Unit.id);
 
                 if (slot == null)
                 {
-                    slot = Battle.Instance.enemySquad.get_SquadSlot(a_Unit.id);
+                    slot = Battle.Instance.enemySquad.GetSquadSlot(a_Unit.id);
                 }
 
                 if (slot != null)
@@ -1732,5 +1732,19 @@ public static class PatternSys
         }
 
         return iRetValue;
+    }
+
+    /// <summary>
+    /// The pattern record rsc_id of the game data, or null.
+    /// </summary>
+    public static Pattern Get(int rsc_id)
+    {
+        PatternProtocol table = ActiveSkillSys.GetProtocol<PatternProtocol>();
+        Pattern pattern = null;
+        if (table != null && table.__n4bf5122f344554c53bde2ebb != null)
+        {
+            table.__n4bf5122f344554c53bde2ebb.TryGetValue(rsc_id, out pattern);
+        }
+        return pattern;
     }
 }

@@ -38,8 +38,8 @@ public class PlayState : GameStateObject
         GameUI.GoProgressFinish("flush refresh instance");
         RefreshInstanceManager.SendFlushRefreshInstance();
 
-        // The flush request is re-sent on every frame until every instance reset reply has
-        // arrived. There is no timeout.
+        // Due refresh callbacks are flushed again every frame until none is left waiting to run.
+        // There is no timeout.
         while (!RefreshInstanceManager.IsGetReplyAllInstanceResetList())
         {
             yield return new WaitForEndOfFrame();
@@ -49,7 +49,7 @@ public class PlayState : GameStateObject
 
         this.UpdateLoadProgress();
 
-        if (null == UnitManager.GetRepresentHero())
+        if (null == UnitManager.GetMyWarShopUnit())
         {
             TWUnitInstance lastUnit = null;
             // Keeps the last unit the dictionary enumerates. An empty dictionary leaves no
@@ -60,7 +60,7 @@ public class PlayState : GameStateObject
             }
             if (null != lastUnit)
             {
-                UnitManager.SetRepresentHero(lastUnit.id);
+                UnitManager.SetEmperor(lastUnit.id);
             }
         }
 
@@ -395,19 +395,19 @@ public class PlayState : GameStateObject
         BlackMarketPopupState _blackmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI) as BlackMarketPopupState;
         // Finds the instance by the name set when it was created. The name must match the third
         // path segment exactly or Find returns null.
-        _blackmarket_popup.SetBlackMarketPopupUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_BlackMarketUI".Split('/')[2]));
+        _blackmarket_popup.SetBlackMarketTimer(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_BlackMarketUI".Split('/')[2]));
 
         PointMarketPopupState _pointmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
-        _pointmarket_popup.SetPointMarketPopupUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_PointMarketUI".Split('/')[2]));
+        _pointmarket_popup.SetMarketTimer(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_PointMarketUI".Split('/')[2]));
 
         StoreHousePopupState _storehouse_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_STORE_HOUSE_UI) as StoreHousePopupState;
-        _storehouse_popup.SetStoreHousePopupUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_StoreHouseUI".Split('/')[2]));
+        _storehouse_popup.SetDim(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_StoreHouseUI".Split('/')[2]));
 
         WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
-        worldmap_popup.SetWorldMapPopupUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_WorldMapUI".Split('/')[2]));
+        worldmap_popup.Initialize(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_WorldMapUI".Split('/')[2]));
 
         HeroPubUIPopupState hero_pub_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-        hero_pub_popup.SetHeroPubUIObject(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_HeroPubUI".Split('/')[2]));
+        hero_pub_popup.doubleDirtyMark(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_HeroPubUI".Split('/')[2]));
 
         // Both timers are taken from their popup states, so the popup objects must be wired to
         // those states first.
@@ -922,7 +922,7 @@ public class PlayState : GameStateObject
     {
         AchievementManager.Update();
 
-        RefreshInstanceManager.QueryRefreshInstance();
+        RefreshInstanceManager.RefreshInstance_UpdateState();
 
         BlackMarket_RefreshTimeCheck();
 
@@ -951,7 +951,7 @@ public class PlayState : GameStateObject
             }
 
             // With no dungeon found for argument 1, no guide arrow is shown.
-            if (Game.dungeonSet.CheckDungeon(1) == null)
+            if (Game.dungeonSet.GetDungeonByID(1) == null)
             {
                 return;
             }
@@ -1200,7 +1200,7 @@ public class PlayState : GameStateObject
     public void SetBlackMarketTimeCheck()
     {
         BlackMarketPopupState blackmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI) as BlackMarketPopupState;
-        BlackMarketRefreshCheckTimer = blackmarket_popup.GetBlackMarketUI();
+        BlackMarketRefreshCheckTimer = blackmarket_popup.GetTimer();
         BlackMarketRefreshCheckTimer.StartRemainTimer();
     }
     public void ResetBlackMarketTimer()
@@ -1252,7 +1252,7 @@ public class PlayState : GameStateObject
         // Unlike the black market setter, an existing timer is kept and is not restarted.
         if (null == PointMarketRefreshCheckTimer)
         {
-            PointMarketRefreshCheckTimer = pointmarket_popup.GetPointMarketUI();
+            PointMarketRefreshCheckTimer = pointmarket_popup.GetPointMarketTimer();
             PointMarketRefreshCheckTimer.StartRemainTimer();
         }
     }

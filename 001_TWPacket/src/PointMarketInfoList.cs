@@ -212,4 +212,24 @@ public class PointMarketInfoList
         }
         return false;
     }
+
+    /// <summary>
+    /// The list was read and is bought out: the next goods come only at a refresh.
+    /// </summary>
+    public bool IsSawNextGoodsList;
+
+    /// <summary>
+    /// Every offer of the list is bought out.
+    /// </summary>
+    public bool rkg()
+    {
+        if (_itemList.Count == 0)
+            return false;
+        foreach (PointMarketItem _item in _itemList)
+        {
+            if (!_item.soldOut)
+                return false;
+        }
+        return true;
+    }
 }

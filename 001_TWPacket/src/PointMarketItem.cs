@@ -23,6 +23,7 @@ public class PointMarketItem
 	/// </summary>
 	private int _categoryIndex;
 	private bool _newSect;
+	private bool _soldOut;
 
     //Model & Ticket Instance
     private TWUnitInstance _unitInstance;
@@ -216,5 +217,14 @@ public class PointMarketItem
     {
         get { return m_boostItem; }
         set { m_boostItem = value; }
+    }
+
+    /// <summary>
+    /// The offer is bought out (the server's clear flag, or a purchase made here).
+    /// </summary>
+    public bool soldOut
+    {
+        get { return _soldOut; }
+        set { _soldOut = value; }
     }
 }

@@ -31,13 +31,13 @@ public sealed class PointMarketTimer : MonoBehaviour
 
         switch (category)
         {
-            case PointMarketUIItemList.Category.CAT_DAILY :
+            case PointMarketUIItemList.Category.DAILY :
                 m_remainTimeText_Daily = remainTimeText;
                 break;
-            case PointMarketUIItemList.Category.CAT_WEEKLY:
+            case PointMarketUIItemList.Category.WEEKLY:
                 m_remainTimeText_Weekly = remainTimeText;
                 break;
-            case PointMarketUIItemList.Category.CAT_MONTHLY:
+            case PointMarketUIItemList.Category.MONTHLY:
                 m_remainTimeText_Monthly = remainTimeText;
                 break;
         }
@@ -49,7 +49,7 @@ public sealed class PointMarketTimer : MonoBehaviour
     /// </summary>
     public void StartRemainTimer()
     {
-        VillageNotificationMarkCenter.Instance.SetNotificationCount( VillageNotificationMarkCenter.NotificationType.BUILDING_POINTMARIKET, 0);
+        VillageNotificationMarkCenter.Instance.SetMark( VillageNotificationMarkCenter.NotificationType.PointStore, 0);
 
         // Unity finds these methods by name, so renaming an update method breaks its timer without
         // a compile error.

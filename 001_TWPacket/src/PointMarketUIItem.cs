@@ -139,22 +139,22 @@ public sealed class PointMarketUIItem : MonoBehaviour
         // For a category not listed below, remainSeconds stays 0 and the countdown shows zeros.
         int remainSeconds = 0;
         switch(category) {
-        case PointMarketUIItemList.Category.Limited:
+        case PointMarketUIItemList.Category.DAILY:
             m_Icon_Logo = pointMarketItemPrefab.transform.Find("Logo_01Limited");
             m_st_title.Text = LocalizedText.GetText("Common_PointMarketDaily");
             // A reset time minus estimated server time, truncated to int seconds. It turns zero or
             // negative once the reset has passed.
-            remainSeconds = (int)(Game.pointMarketInfoList.Next1AM - TWNetwork.EstimatedCurrentServerTime);
+            remainSeconds = (int)(Game.pointMarketInfoList.LastRefreshTimeDaily - TWNetwork.EstimatedCurrentServerTime);
             break;
-        case PointMarketUIItemList.Category.Hero:
+        case PointMarketUIItemList.Category.WEEKLY:
             m_Icon_Logo = pointMarketItemPrefab.transform.Find("Logo_02Hero");
             m_st_title.Text = LocalizedText.GetText("Common_PointMarketWeekly");
-            remainSeconds = (int)(Game.pointMarketInfoList.NextWeekTuesday1AM - TWNetwork.EstimatedCurrentServerTime);
+            remainSeconds = (int)(Game.pointMarketInfoList.LastRefreshTimeWeekly - TWNetwork.EstimatedCurrentServerTime);
             break;
-        case PointMarketUIItemList.Category.Equip:
+        case PointMarketUIItemList.Category.MONTHLY:
             m_Icon_Logo = pointMarketItemPrefab.transform.Find("Logo_03Equip");
             m_st_title.Text = LocalizedText.GetText("Common_PointMarketMonthly");
-            remainSeconds = (int)(Game.pointMarketInfoList.NextMonthFirstDay1AM - TWNetwork.EstimatedCurrentServerTime);
+            remainSeconds = (int)(Game.pointMarketInfoList.LastRefreshTimeMonthly - TWNetwork.EstimatedCurrentServerTime);
             break;
         }
 
@@ -218,22 +218,22 @@ public sealed class PointMarketUIItem : MonoBehaviour
         int rsc_id = 0;
         // Each goods type reads its own payload field. A null payload returns early with no icon
         // created, and Ribbon_Limet and Text_Sell keep their previous state.
-        switch(m_ItemInfo.rsc_type)
+        switch(m_ItemInfo.Kind)
         {
             // The title is the pack name, " X " and the count, so a count of 3 gives "<name> X 3".
             case GarsaTo.TWGoodsType.Type.C_SKIN_PACK:
                 if (m_ItemInfo.goods_skin_pack != null)
                 {
-                    strSpriteName = m_ItemInfo.goods_skin_pack.name + " X " + m_ItemInfo.rsc_count;
+                    strSpriteName = m_ItemInfo.goods_skin_pack.name + " X " + m_ItemInfo.Count;
                     rsc_id = m_ItemInfo.goods_skin_pack.rsc_id;
                 }
                 else return;
                 break;
             case GarsaTo.TWGoodsType.Type.C_UNIT:
-                if (m_ItemInfo.rsc_unit != null)
+                if (m_ItemInfo.UnitInstance != null)
                 {
-                    strSpriteName = m_ItemInfo.rsc_unit.unit_type.name;
-                    rsc_id = m_ItemInfo.rsc_unit.unit_type.rsc_id;
+                    strSpriteName = m_ItemInfo.UnitInstance.rsc_master.name;
+                    rsc_id = m_ItemInfo.UnitInstance.rsc_master.rsc_id;
                 }
                 else return;
                 break;
@@ -267,18 +267,18 @@ public sealed class PointMarketUIItem : MonoBehaviour
                 else return;
                 break;
             case GarsaTo.TWGoodsType.Type.C_ITEM_EQUIP :
-                if( m_ItemInfo.rsc_equip != null ) {
-                    strSpriteName = m_ItemInfo.rsc_equip.equip_type.name;
-                    rsc_id = m_ItemInfo.rsc_equip.rsc_id;
+                if( m_ItemInfo.EquipItemInstance != null ) {
+                    strSpriteName = m_ItemInfo.EquipItemInstance.equip_type.name;
+                    rsc_id = m_ItemInfo.EquipItemInstance.rsc_id;
                 }
                 else return;
                 break;
             // C_FIX_ITEM uses the same rsc_gem payload as C_GEM.
             case GarsaTo.TWGoodsType.Type.C_FIX_ITEM:
             case GarsaTo.TWGoodsType.Type.C_GEM : {
-                if( m_ItemInfo.rsc_gem != null ) {
-                    strSpriteName = TWGoodsTypeInstance.TWString_GoodsTypeAssetNameWithRCID( m_ItemInfo.rsc_type, m_ItemInfo.rsc_gem.name );
-                    rsc_id = m_ItemInfo.rsc_gem.rsc_id;
+                if( m_ItemInfo.JewelItemInstance != null ) {
+                    strSpriteName = TWGoodsTypeInstance.TWString_GoodsTypeAssetNameWithRCID( m_ItemInfo.Kind, m_ItemInfo.JewelItemInstance.name );
+                    rsc_id = m_ItemInfo.JewelItemInstance.rsc_id;
                 }
                 else return;
                 break;
@@ -288,7 +288,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
             case GarsaTo.TWGoodsType.Type.C_REWARD_COIN:
             case GarsaTo.TWGoodsType.Type.C_REWARD_CUBE :
             {
-                strSpriteName = TWGoodsTypeInstance.TWString_GoodsTypeAssetNameWithRCID(m_ItemInfo.rsc_type, 0) + "x" + m_ItemInfo.rsc_count.ToString();
+                strSpriteName = TWGoodsTypeInstance.TWString_GoodsTypeAssetNameWithRCID(m_ItemInfo.Kind, 0) + "x" + m_ItemInfo.Count.ToString();
                 rsc_id = 0;
                 break;
             }
@@ -296,7 +296,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
 
         // The honor marker follows rsc_g_type, the price's currency, not the offered goods'
         // rsc_type.
-        if(m_ItemInfo.rsc_g_type == GarsaTo.TWGoodsType.Type.C_HONOR)
+        if(m_ItemInfo.Kind == GarsaTo.TWGoodsType.Type.C_HONOR)
         {
             m_Icon_Asset_Honor.gameObject.SetActive(true);
         }
@@ -307,7 +307,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
 
         m_Sprite_Limit.gameObject.SetActive(false);
 
-        if (m_ItemInfo.is_sale == true)
+        if (m_ItemInfo.soldOut == true)
         {
             m_Text_Sell.gameObject.SetActive(true);
         }
@@ -321,12 +321,12 @@ public sealed class PointMarketUIItem : MonoBehaviour
         m_st_title.Text = strSpriteName;
         // The price goes through float, which holds whole numbers exactly only up to 16,777,216. A
         // larger count can display rounded.
-        m_st_value.Text = TWGoodsTypeInstance.TWString_GoodsTypeAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NORMAL, (float)m_ItemInfo.point_goods_count, 0, 0);
+        m_st_value.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)m_ItemInfo.Count, 0, 0);
 
         if(m_Icon != null)
         {
             // Nothing in this overload turns m_Icon on. Init and ChangeStateSoldOut do.
-            m_ItemSpriteObject = CreateSpriteForUI(m_ItemInfo.rsc_type, rsc_id);
+            m_ItemSpriteObject = CreateSpriteForUI(m_ItemInfo.Kind, rsc_id);
             m_ItemSpriteObject.transform.parent = m_Icon;
             // A local z of -1 offsets the icon from the Icon plane.
             m_ItemSpriteObject.transform.localPosition = new Vector3(0f, 0f, -1f);
@@ -393,7 +393,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
             {
                 TWUnitInstance unit_Type = ScriptableObject.CreateInstance<TWUnitInstance>();
                 unit_Type.rsc_id = rsc_id;
-                unit_Type.rsc_star = unit_Type.unit_type.rarity;
+                unit_Type.rsc_star = unit_Type.rsc_master.rarity;
 
                 GameObject skinPackobj = new GameObject("sprite");
                 UnitIcon skinPackIcon = skinPackobj.AddComponent<UnitIcon>();
@@ -416,7 +416,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
                 GameObject costumeobj = new GameObject("sprite");
                 UnitIcon costumeIcon = costumeobj.AddComponent<UnitIcon>();
                 costumeIcon.SetUseObjectPool(false);
-                costumeIcon.SetUnit(m_ItemInfo.rsc_unit);
+                costumeIcon.SetUnit(m_ItemInfo.UnitInstance);
 
                 costumeIcon.SetSize(width, height);
                 costumeIcon.SetLayer(Game.modelessLayer);
@@ -486,7 +486,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
                 GameObject equipObj = new GameObject("sprite");
                 ItemIcon equipIcon = equipObj.AddComponent<ItemIcon>();
                 equipIcon.SetUseObjectPool(false);
-                equipIcon.SetItem(m_ItemInfo.rsc_equip);
+                equipIcon.SetItem(m_ItemInfo.EquipItemInstance);
 
                 equipIcon.SetSize(width, height);
                 equipIcon.SetLayer(Game.modelessLayer);
@@ -499,9 +499,9 @@ public sealed class PointMarketUIItem : MonoBehaviour
             case GarsaTo.TWGoodsType.Type.C_GEM:
             case GarsaTo.TWGoodsType.Type.C_FIX_ITEM:
             {
-                GameObject assetObj = TWGoodsTypeInstance.TWGoodsType_CreateGameObject( type
+                GameObject assetObj = TWGoodsTypeInstance.CreateGoodsIcon( type
                                                                                       , TWGoodsTypeInstance.ITEM_UISIZE_TYPE.COUNT
-                                                                                      , m_ItemInfo.rsc_gem.rsc_id, 0f, 0f, false );
+                                                                                      , m_ItemInfo.JewelItemInstance.rsc_id, 0f, 0f, false );
 
                 resultGameObject = assetObj;
                 break;
@@ -510,7 +510,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
             case GarsaTo.TWGoodsType.Type.C_REWARD_COIN:
             case GarsaTo.TWGoodsType.Type.C_REWARD_CUBE:
             {
-                GameObject assetObj = TWGoodsTypeInstance.TWGoodsType_CreateGameObject(type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.COUNT
+                GameObject assetObj = TWGoodsTypeInstance.CreateGoodsIcon(type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.COUNT
                                                                                         , 0, 0f, 0f, false);
 
                 resultGameObject = assetObj;
@@ -538,6 +538,6 @@ public sealed class PointMarketUIItem : MonoBehaviour
         if(m_ItemInfo == null)
             return -1;
 
-        return m_ItemInfo.goods_shop_id;
+        return m_ItemInfo.ProductID;
     }
 }

@@ -19,9 +19,9 @@ public sealed class PointMarketUIItemList : MonoBehaviour
     public enum Category
     {
         NONE = 0,
-        DAILY_LIMITED,
-        WEEKLY_LIMITED,
-        MONTHLY_LIMITED,
+        DAILY,
+        WEEKLY,
+        MONTHLY,
     }
 
     private const float ItemIconSize = 132f;
@@ -46,7 +46,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
     private int m_selectedTabIndex = selectedTabIndex_base_value;
     private PointMarketPopupState basePopup = null;
 
-    private Category tCategory = Category.DAILY_LIMITED;
+    private Category tCategory = Category.DAILY;
 
     public void InitPopupList()
     {
@@ -104,17 +104,17 @@ public sealed class PointMarketUIItemList : MonoBehaviour
 
         switch (CATEGORY)
         {
-            case Category.DAILY_LIMITED:
+            case Category.DAILY:
                 show01Limited = true;
                 m_noticePopup_Title.Text = LocalizedText.GetText("Common_PointMarketDaily");
                 m_noticePopup_Text.Text = LocalizedText.GetText("PointMarketUIItemList_DailyExp");
                 break;
-            case Category.WEEKLY_LIMITED:
+            case Category.WEEKLY:
                 show02Hero = true;
                 m_noticePopup_Title.Text = LocalizedText.GetText("Common_PointMarketWeekly");
                 m_noticePopup_Text.Text = LocalizedText.GetText("PointMarketUIItemList_WeeklyExp");
                 break;
-            case Category.MONTHLY_LIMITED:
+            case Category.MONTHLY:
                 show03Equip = true;
                 m_noticePopup_Title.Text = LocalizedText.GetText("Common_PointMarketMonthly");
                 m_noticePopup_Text.Text = LocalizedText.GetText("PointMarketUIItemList_MonthlyExp");
@@ -151,7 +151,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
         }
 
         // Returns without touching the list or the category while _count and GetCount() disagree.
-        if( Game.pointMarketInfoList._count != Game.pointMarketInfoList.GetCount() )
+        if( Game.pointMarketInfoList._count != Game.pointMarketInfoList.GetItemCount() )
             return;
 
         // Must be stored before Popup_Set_Notice, which reads it through CATEGORY.
@@ -177,15 +177,15 @@ public sealed class PointMarketUIItemList : MonoBehaviour
             AddNotice(item, category);
             m_scroll.AddItem(item);
         }
-        for( int i=0; i<Game.pointMarketInfoList.GetCount(); i++)
+        for( int i=0; i<Game.pointMarketInfoList.GetItemCount(); i++)
         {
-            PointMarketItem itemInfo = Game.pointMarketInfoList.GetItem(i);
+            PointMarketItem itemInfo = Game.pointMarketInfoList.GetItemAt(i);
             if (itemInfo == null)
                 continue;
 
             // Rows are named with i, the index in the full list rather than the position in the
             // scroll. OnSelectPointMarket and BuyItem look goods up by that index.
-            if ((int)category != itemInfo.purchaseLimitCategory)
+            if ((int)category != itemInfo.CategoryIndex)
                 continue;
 
             item = (GameObject)GameObject.Instantiate(Game.contents.Load("Prefabs/PointMarket/GoodsListItemContainer", typeof(GameObject)));
@@ -296,7 +296,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
             }
         }
 
-        PointMarketItem itemInfo = Game.pointMarketInfoList.GetItem(index);
+        PointMarketItem itemInfo = Game.pointMarketInfoList.GetItemAt(index);
         if( itemInfo != null )
         {
             itemInfo.soldOut = true;
@@ -312,7 +312,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
                 {
                     // Rows are matched by goods ID rather than scroll position, because the scroll
                     // also holds the notice row and only one category's goods.
-                    if(item.GetGoodID() == itemInfo.GoodsID )
+                    if(item.GetGoodID() == itemInfo.ProductID )
                     {
                         item.ChangeStateSoldOut();
                         break;
@@ -383,8 +383,8 @@ public sealed class PointMarketUIItemList : MonoBehaviour
 
         if (index >= 0)
         {
-            PointMarketItem itemInfo = Game.pointMarketInfoList.GetItem(index);
-            if (itemInfo.goodsType == GarsaTo.TWGoodsType.Type.YooEnergyElement)
+            PointMarketItem itemInfo = Game.pointMarketInfoList.GetItemAt(index);
+            if (itemInfo.Kind == GarsaTo.TWGoodsType.Type.YooEnergyElement)
             {
                 Popup_Show(ITEM_LIST_TYPE.USAGE);
             }
@@ -409,9 +409,9 @@ public sealed class PointMarketUIItemList : MonoBehaviour
         // SendBuyItemInvest buys whatever m_selectedTabIndex holds when the reply arrives, so the
         // selection must not change in between.
         TWNetResult.SuccessCallbackMethod wheel = SendBuyItemInvest;
-        PointMarketItem info = Game.pointMarketInfoList.GetItem(m_selectedTabIndex);
+        PointMarketItem info = Game.pointMarketInfoList.GetItemAt(m_selectedTabIndex);
         TWNetwork.RequestPacket("TWReqMarketPointMarketBuy",
-            new object[] { info.purchaseLimitCategory, info.GoodsID}).successCallback = wheel;
+            new object[] { info.CategoryIndex, info.ProductID}).callback_DealWithResp = wheel;
     }
 
     /// <summary>
@@ -429,7 +429,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
             return;
         }
 
-        PointMarketItem itemInfo = Game.pointMarketInfoList.GetItem(m_selectedTabIndex);
+        PointMarketItem itemInfo = Game.pointMarketInfoList.GetItemAt(m_selectedTabIndex);
         if (itemInfo == null)
             return;
 
@@ -438,16 +438,16 @@ public sealed class PointMarketUIItemList : MonoBehaviour
 
         string message;
 
-        GarsaTo.TWGoodsType.Type type = itemInfo.purchaseType;
+        GarsaTo.TWGoodsType.Type type = itemInfo.Kind;
         switch (type)
         {
             case GarsaTo.TWGoodsType.Type.HonorPoint:
                 {
-                    if (UserStat.MyStat.HonorPoint >= itemInfo.purchaseAmount)
+                    if (UserStat.MyStat.HonorPoint >= itemInfo.Price)
                     {
-                        BuyRequestPopupState.Show(itemInfo.goodsType, GarsaTo.TWGoodsType.Type.HonorPoint,
+                        BuyRequestPopupState.Show(itemInfo.Kind, GarsaTo.TWGoodsType.Type.HonorPoint,
                             LocalizedText.GetText("Common_HonorPoint"),
-                            itemInfo.purchaseAmount, 1, 0, itemInfo.Limited_Remaining, null,
+                            itemInfo.Price, 1, 0, itemInfo.ProductCount, null,
                             () =>
                             {
                                 SendServerBuyItem();
@@ -457,7 +457,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
                     else
                     {
                         // Shows the shortfall: a price of 500 with 320 points shows 180.
-                        message = string.Format(LocalizedText.GetText("Common_NeedHonorPoint"), itemInfo.purchaseAmount - UserStat.MyStat.HonorPoint);
+                        message = string.Format(LocalizedText.GetText("Common_NeedHonorPoint"), itemInfo.Price - UserStat.MyStat.HonorPoint);
                         GameUI.OpenMessagePopup(LocalizedText.GetText("Common_Notice"), message, null);
                     }
                 }
@@ -533,17 +533,17 @@ public sealed class PointMarketUIItemList : MonoBehaviour
         // Each detail popup gets CloseSubPopup as its close action and OnBuy as its buy action.
         if( _USAGE == true )
         {
-            PointMarketItem item = Game.pointMarketInfoList.GetItem(m_selectedTabIndex);
-            UnitInfoPopupState.Show(item.TWUnitSOData, 
+            PointMarketItem item = Game.pointMarketInfoList.GetItemAt(m_selectedTabIndex);
+            UnitInfoPopupState.ShowDisplay(item.UnitInstance, 
                 PopupState.PopupPosition.MONSTER_AND_HERO, false, 
                 new UnitInfoPopupState.CloseAction(CloseSubPopup), 
                 new UnitInfoPopupState.CloseAction(OnBuy));
         }
         if (_INFO == true)
         {
-            PointMarketItem item = Game.pointMarketInfoList.GetItem(m_selectedTabIndex);
+            PointMarketItem item = Game.pointMarketInfoList.GetItemAt(m_selectedTabIndex);
 
-            switch (item.goodsType)
+            switch (item.Kind)
             {
                 case GarsaTo.TWGoodsType.Type.SOC:
                     EtcInfoPopupState.ShowElement((TWElementSO)item.TWSocSOData, 
@@ -558,7 +558,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
                         new EtcInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.Equipment:
-                    EquipmentInfoPopupState.Show(item.TWEquipmentSOData,
+                    EquipmentInfoPopupState.Show(item.EquipItemInstance,
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EquipmentInfoPopupState.CloseAction(CloseSubPopup), 
                         new EquipmentInfoPopupState.CloseAction(OnBuy));
@@ -570,32 +570,32 @@ public sealed class PointMarketUIItemList : MonoBehaviour
                         new EtcInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.Jewel:
-                    JewelInfoPopupState.Show(item.TWJewelSOData,
+                    JewelInfoPopupState.Open(item.JewelItemInstance,
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new JewelInfoPopupState.CloseAction(CloseSubPopup), 
                         new JewelInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.GrowthStone:
-                    EtcInfoPopupState.Show(item.TWGrowthStoneSOData,
+                    EtcInfoPopupState.PushEtcInfoPopupState(item.TWGrowthStoneSOData,
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.MonstraProducingMaster:
-                    EtcInfoPopupState.Show(item.TWDevelopmentOfGolemSOData,
+                    EtcInfoPopupState.PushEtcInfoPopupState(item.TWDevelopmentOfGolemSOData,
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.Voucher:
-                    EtcInfoPopupState.Show(item.TWDevelopmentOfGolemSOData,
+                    EtcInfoPopupState.PushEtcInfoPopupState(item.TWDevelopmentOfGolemSOData,
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.Token:
                 case GarsaTo.TWGoodsType.Type.Coupon:
-                    EtcInfoPopupState.Show(item.goodsType, item.goodsAmount,
+                    EtcInfoPopupState.PushEtcInfoPopupState(item.Kind, item.Count,
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));

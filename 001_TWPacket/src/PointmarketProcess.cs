@@ -14,14 +14,14 @@ public class PointmarketProcess : AbstractTutorialProcess
 		switch (base.CurProcessNum)
 		{
 		case 1:
-			TutorialOpenDisplayPopupState.SetUpReserve(TutorialOpenDisplayPopupState.TutorialOpenType.PointMarket, delegate
+			TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.ArrivedPointMerchant, delegate
 			{
 				UpdateScripts();
 				if (TutorialManager.IsTutorialPlaying)
 				{
 					TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 				}
-				else if (Battle.Instance.CurrentDungeon.DungeonCategory == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
+				else if (Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
 				{
 					Battle.Instance.BattlePlaySkip();
 				}

@@ -35,6 +35,15 @@ public class PopupState : GameStateObject
 
     protected bool isRealloc = false;
 
+    // Set by popups when they are pushed as a sub state.
+    protected bool _isPopupSubState = false;
+
+    // Flags the popups set when they enter (opened, contents loaded) and display options they set there.
+    // Nothing reads them back.
+    protected bool _show, m_bPopUp, hasEntered, bStartState, m_initialized, isLoadedAllContents, _isInited, _isInit, m_isOpened, IsFullyLoaded, Active;
+    protected bool stateShutterBlack, m_bWillClosed, actionPerFrame, showBelowAllPopups, IsRemainUIParts, isShadowVisible, _isGUIActiveSave, m_bAttatch,
+        FixPopupState, isCustomIndexingPanel, isCreatedState;
+
     // Popup 배경 Mask 출력 여부
     public bool isEnableMask = false;
 

@@ -118,7 +118,7 @@ public class PostGetAllPopupStage : PopupState
             return;
         }
 
-        GameObject itemObj = TWGoodsTypeInstance.CreateGreetingItemFrame(goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SMALL);
+        GameObject itemObj = TWGoodsTypeInstance.CreateGoodsIcon(goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_SMALL);
         GameObject asset = (GameObject)Game.contents.Load("Prefabs/GotPostItem", typeof(GameObject));
         GameObject obj = UnityEngine.Object.Instantiate(asset) as GameObject;
         obj.transform.parent = contents.transform.Find("Frame");

@@ -55,7 +55,7 @@ public class PostHeroCheckPopup : PopupState
 
         string unitStarCountString = string.Empty;
         // One "*" per initial star level; a level of 0 or less gives an empty string.
-        for (int i = 0; i < unit.originalUnit.GetInitStarLevel(); ++i)
+        for (int i = 0; i < unit.rsc_master.GetInitStarLevel(); ++i)
         {
             unitStarCountString += "*";
         }
@@ -66,11 +66,11 @@ public class PostHeroCheckPopup : PopupState
 
         // 이름
         SpriteText unitName = contents.transform.Find("CharacterInfo/02Text_Name").GetComponent<SpriteText>();
-        unitName.Text = unit.data.Name;
+        unitName.Text = unit.rsc_master.name;
 
         // 타입
         SpriteText unitType = contents.transform.Find("CharacterInfo/03Text_Type").GetComponent<SpriteText>();
-        unitType.Text = UnitSys.GetUnitType(unit.data);
+        unitType.Text = UnitSys.GetUnitType(unit.rsc_master);
 
         // 초상화
         if (unitIcon == null)

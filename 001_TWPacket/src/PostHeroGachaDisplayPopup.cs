@@ -76,9 +76,9 @@ public class PostHeroGachaDisplayPopup : PopupState
 		Game.PopSubGameState(false);
 		UnitdetailinfoState unitdetailinfoState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
 		unitdetailinfoState.StateArgs(_unit, true, null, 3f, null);
-		unitdetailinfoState.PlayAnimation(TPOCharAnimation.CHAR_ANI_STATE.IDLE2, QueueMode.PlayNow, PlayMode.StopAll).wrapMode = WrapMode.Once;
-		AnimationState special = unitdetailinfoState.PlayAnimation(TPOCharAnimation.CHAR_ANI_STATE.SPECIAL1, QueueMode.CompleteOthers, PlayMode.StopAll);
-		AnimationState stand = unitdetailinfoState.PlayAnimation(TPOCharAnimation.CHAR_ANI_STATE.STAND, QueueMode.CompleteOthers, PlayMode.StopAll);
+		unitdetailinfoState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.IDLE2, QueueMode.PlayNow, PlayMode.StopAll).wrapMode = WrapMode.Once;
+		AnimationState special = unitdetailinfoState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.SPECIAL1, QueueMode.CompleteOthers, PlayMode.StopAll);
+		AnimationState stand = unitdetailinfoState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.STAND, QueueMode.CompleteOthers, PlayMode.StopAll);
 	}
 
 	public void SetHeroInfo(TWUnitInstance _unit)
@@ -94,9 +94,9 @@ public class PostHeroGachaDisplayPopup : PopupState
 		SpriteText component = transform.transform.Find("06Star/Text").GetComponent<SpriteText>();
 		component.Text = text;
 		SpriteText component2 = transform.transform.Find("07EquipName/Text").GetComponent<SpriteText>();
-		component2.Text = _unit.characterInfo.CName;
+		component2.Text = _unit.rsc_master.name;
 		SpriteText component3 = transform.transform.Find("07EquipName/Text_Type").GetComponent<SpriteText>();
-		component3.Text = UnitSys.GetClassTypeText(_unit.characterInfo);
+		component3.Text = UnitSys.GetClassTypeText(_unit.rsc_master);
 		// The existing icon is reused rather than recreated when the popup is filled again.
 		if (_unitIcon == null)
 		{

@@ -46,7 +46,7 @@ public class PostMessage : TWElementSO
 
     public TWGoodsType.Type m_itemSOType;
     public int m_itemSONumber;
-    public long m_itemAmount;
+    public int m_itemAmount;
 
     public MessageType m_message_type;
     public int m_guildID;
@@ -55,4 +55,13 @@ public class PostMessage : TWElementSO
     public int m_dailyEventID;
     public int m_socGrade;
     public string m_giftPackIconImage = null;
+
+    // 코멘트 (서버 comment): 텍스트 id와 그 텍스트, 번호, 지급/남은 수, 보너스 번호
+    public int senderUserID;
+    public int textID;
+    public string RealDesc = string.Empty;
+    public int nComment_Number;
+    public int nProvideCount;
+    public int nRemainCount;
+    public int nBonusIndex;
 }

@@ -136,12 +136,12 @@ public partial class PostPopupState : PopupState
 			PostMessage message = _list[i];
 			// Positive means unexpired. For example, time 1000 against server time 400 leaves 600.
 			// Only items with remainTime above 0 are added to the scroll list.
-			long remainTime = message.time - TWNetwork.EstimatedCurrentServerTime;
+			long remainTime = message.m_expireTime - TWNetwork.EstimatedCurrentServerTime;
 			UIButton button = container.transform.transform.Find("04Button").GetComponent<UIButton>();
 			UIDynamicLabel infoLabel = container.transform.transform.Find("02Info").GetComponent<UIDynamicLabel>();
 			SpriteText timeText = container.transform.transform.Find("03Time").GetComponent<SpriteText>();
 			SpriteText qtyText = container.transform.transform.Find("RewardQty").GetComponent<SpriteText>();
-			if (_list[i].type == TWGoodsType.Type.EQUIP_UPGD_FREE_TICKET || _list[i].type == TWGoodsType.Type.EQUIP_MAKE_FREE_TICKET)
+			if (_list[i].m_itemSOType == TWGoodsType.Type.EQUIP_UPGD_FREE_TICKET || _list[i].m_itemSOType == TWGoodsType.Type.EQUIP_MAKE_FREE_TICKET)
 			{
 				Util.SetLocalize(container.transform, "04Button_Text", "Common_Use", new object[0]);
 			}
@@ -155,18 +155,18 @@ public partial class PostPopupState : PopupState
 			qtyText.Text = string.Empty;
 			if (remainTime > 0)
 			{
-				if (_list[i].type == TWGoodsType.Type.Hero || _list[i].type == TWGoodsType.Type.Post_HeroSummonReward || _list[i].type == TWGoodsType.Type.ExchangeItem || _list[i].type == TWGoodsType.Type.ExchangeItemForPost || _list[i].type == TWGoodsType.Type.Gear || _list[i].type == TWGoodsType.Type.GearSummonReward)
+				if (_list[i].m_itemSOType == TWGoodsType.Type.Hero || _list[i].m_itemSOType == TWGoodsType.Type.Post_HeroSummonReward || _list[i].m_itemSOType == TWGoodsType.Type.ExchangeItem || _list[i].m_itemSOType == TWGoodsType.Type.ExchangeItemForPost || _list[i].m_itemSOType == TWGoodsType.Type.Gear || _list[i].m_itemSOType == TWGoodsType.Type.GearSummonReward)
 				{
 					qtyText.Text = string.Empty;
 				}
 				else
 				{
-					qtyText.Text = TWGoodsTypeInstance.GetString(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SHORTEN, (float)message.num, 0, 0);
+					qtyText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)message.m_itemAmount, 0, 0);
 				}
 				// z of -2.5 keeps the quantity in front of the icon, which sits at -1.
 				qtyText.transform.localPosition = new Vector3(qtyText.transform.localPosition.x, qtyText.transform.localPosition.y, -2.5f);
 				button.SetInputDelegate(ReceiveButtonCB);
-				switch (message.message)
+				switch (message.m_message_type)
 				{
 				case PostMessage.MessageType.HeroPub:
 				case PostMessage.MessageType.HeroPubAdvancedLimit:
@@ -179,52 +179,52 @@ public partial class PostPopupState : PopupState
 				case PostMessage.MessageType.Argent_RaidTermReward:
 					// Text table keys are the message type's integer value as a string, so
 					// renumbering MessageType changes which text is shown.
-					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString());
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.m_message_type).ToString());
 					break;
 				case PostMessage.MessageType.ColosseumArenaRewardDetail:
-					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.targetName);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.m_message_type).ToString(), message.m_from);
 					break;
 				case PostMessage.MessageType.SummonGearReward:
 				case PostMessage.MessageType.SummonHeroReward:
-					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.ground);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.m_message_type).ToString(), message.nBonusIndex);
 					break;
 				case PostMessage.MessageType.Summon10Label:
 					// rank is zero-based here and shown one-based, so rank 0 displays as 1.
-					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.rank + 1);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.m_message_type).ToString(), message.nComment_Number + 1);
 					break;
 				case PostMessage.MessageType.ColosseumReward:
-					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.num2, message.num3);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.m_message_type).ToString(), message.nProvideCount, message.nRemainCount);
 					break;
 				case PostMessage.MessageType.Summon10LabelReward:
-					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString(), message.rank + 1, message.num2, message.num3);
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.m_message_type).ToString(), message.nComment_Number + 1, message.nProvideCount, message.nRemainCount);
 					break;
 				case PostMessage.MessageType.Summon10:
 					// An empty local message falls back to the text table entry keyed 100.
-					if (message.localMessage.Length <= 0)
+					if (message.RealDesc.Length <= 0)
 					{
 						infoLabel.Text = TextTable.GetTextOrEmptyText(100.ToString());
 					}
 					else
 					{
-						infoLabel.Text = message.localMessage;
+						infoLabel.Text = message.RealDesc;
 					}
 					break;
 				default:
-					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.message).ToString());
+					infoLabel.Text = TextTable.GetTextOrEmptyText(((int)message.m_message_type).ToString());
 					break;
 				}
 				Util.SetLocalize(timeText, "Common_PreLeft", Util.GetTimeString(remainTime, false) + " ");
-				GameObject itemIcon = TWGoodsTypeInstance.GetTWItem(message.type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_ICON, message.rsc_id, 0f, 0f, true);
+				GameObject itemIcon = TWGoodsTypeInstance.CreateGoodsIcon(message.m_itemSOType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_MEDIUM, message.rsc_id, 0f, 0f, true);
 				Transform itemBox = container.transform.transform.Find("Itembox");
 				if (itemIcon != null)
 				{
 					itemIcon.transform.parent = itemBox;
 					itemIcon.transform.localScale = Vector3.one * 0.8f;
-					if (message.type == TWGoodsType.Type.Hero || message.type == TWGoodsType.Type.SkillItem || message.type == TWGoodsType.Type.Gear || message.type == TWGoodsType.Type.Post_HeroSummonReward || message.type == TWGoodsType.Type.GearSummonReward)
+					if (message.m_itemSOType == TWGoodsType.Type.Hero || message.m_itemSOType == TWGoodsType.Type.SkillItem || message.m_itemSOType == TWGoodsType.Type.Gear || message.m_itemSOType == TWGoodsType.Type.Post_HeroSummonReward || message.m_itemSOType == TWGoodsType.Type.GearSummonReward)
 					{
 						itemIcon.transform.localPosition = new Vector3(0f, 0f, -1f);
 					}
-					else if (message.type == TWGoodsType.Type.ExchangeItem || message.type == TWGoodsType.Type.ExchangeItemForPost)
+					else if (message.m_itemSOType == TWGoodsType.Type.ExchangeItem || message.m_itemSOType == TWGoodsType.Type.ExchangeItemForPost)
 					{
 						itemIcon.transform.localPosition = new Vector3(0f, 0f, -1f);
 						// Exchange items move the quantity 60 units up.
@@ -294,7 +294,7 @@ public partial class PostPopupState : PopupState
 			container = _scrollList.GetItem(i) as UIListItemContainer;
 			message = container.Data as PostMessage;
 			// Matches the parameter against message.index. Nothing changes when no item matches.
-			if (_time == message.index)
+			if (_time == message.id)
 			{
 				found = true;
 				break;
@@ -330,19 +330,19 @@ public partial class PostPopupState : PopupState
 		}
 		// Expiry is checked against estimated server time before any request. Expired mail is
 		// dropped from both the list and Game.postList.
-		if (message.time < TWNetwork.EstimatedCurrentServerTime)
+		if (message.m_expireTime < TWNetwork.EstimatedCurrentServerTime)
 		{
-			DeleteMessage(message.index);
+			DeleteMessage(message.id);
 			bool removed = Game.postList.Remove(message);
 			GameUI.OpenMessagePopupWithTextID("Common_Notice", "PostPopupState_TimeExpired", null);
 			return;
 		}
-		if (message.type == TWGoodsType.Type.Friendship)
+		if (message.m_itemSOType == TWGoodsType.Type.Friendship)
 		{
 			// For example, 950 points + 100 from the mail − 1000 limit = 50, so the warning opens.
 			// Reaching exactly the limit is allowed. Yes opens the summon menu and does not claim
 			// the mail.
-			int overflow = UserStat.MyStat.FriendshipPoint + message.num - UserStat.MyStat.FPLimit;
+			int overflow = UserStat.MyStat.FriendshipPoint + message.m_itemAmount - UserStat.MyStat.FPLimit;
 			if (overflow > 0)
 			{
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "PostPopupState_FriendPointOver", "Common_No", "Common_Yes", SummonButton_CB, null);
@@ -353,24 +353,24 @@ public partial class PostPopupState : PopupState
 		{
 			// A full hero or gear inventory blocks the claim. Yes opens the hero pub at a tab
 			// chosen by the static fields set in the callbacks.
-			if ((message.type == TWGoodsType.Type.Hero || message.type == TWGoodsType.Type.Post_HeroSummonReward) && UnitManager.HasFullHero)
+			if ((message.m_itemSOType == TWGoodsType.Type.Hero || message.m_itemSOType == TWGoodsType.Type.Post_HeroSummonReward) && UnitManager.IsInventoryFull())
 			{
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_NoSlot", "Common_No", "Common_Yes", OpenHeroPubForSlot_CB, null);
 				return;
 			}
-			if ((message.type == TWGoodsType.Type.Gear || message.type == TWGoodsType.Type.ExchangeItem || message.type == TWGoodsType.Type.GearSummonReward || message.type == TWGoodsType.Type.ExchangeItemForPost) && EquipmentSys.IsInventoryFull())
+			if ((message.m_itemSOType == TWGoodsType.Type.Gear || message.m_itemSOType == TWGoodsType.Type.ExchangeItem || message.m_itemSOType == TWGoodsType.Type.GearSummonReward || message.m_itemSOType == TWGoodsType.Type.ExchangeItemForPost) && EquipmentSys.IsInventoryFull())
 			{
 				Action onYes = OpenHeroPubForGear_CB;
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", onYes, null);
 				return;
 			}
-			if (message.type == TWGoodsType.Type.EQUIP_UPGD_FREE_TICKET || message.type == TWGoodsType.Type.EQUIP_MAKE_FREE_TICKET)
+			if (message.m_itemSOType == TWGoodsType.Type.EQUIP_UPGD_FREE_TICKET || message.m_itemSOType == TWGoodsType.Type.EQUIP_MAKE_FREE_TICKET)
 			{
 				// Tickets are requested only after the player confirms in this popup.
 				Action onReceive = delegate
 				{
 					packetWait = true;
-					TWNetResult ticketResult = TWNetwork.RequestPacket("TWReqMessageReceive", message.index);
+					TWNetResult ticketResult = TWNetwork.RequestPacket("TWReqMessageReceive", message.id);
 					TWNetResult.SuccessCallbackMethod onTicketReceived = delegate(TWNetResult netResult)
 					{
 						if (!netResult.ReceivedPacketSucceeded)
@@ -380,7 +380,7 @@ public partial class PostPopupState : PopupState
 					};
 					ticketResult.callback_DealWithResp = onTicketReceived;
 				};
-				GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Notice"), LocalizedText.GetText("PostPopupState_AskReceiveMail", TWGoodsTypeInstance.GetString(message.type, message.rsc_id)), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), onReceive, null);
+				GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Notice"), LocalizedText.GetText("PostPopupState_AskReceiveMail", TWGoodsTypeInstance.GetTextItemRscName(message.m_itemSOType, message.rsc_id)), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), onReceive, null);
 				return;
 			}
 		}
@@ -394,7 +394,7 @@ public partial class PostPopupState : PopupState
 		packetWait = true;
 		UIButton button = container.transform.Find("04Button").GetComponent<UIButton>();
 		button.controlIsEnabled = false;
-		TWNetResult result = TWNetwork.RequestPacket("TWReqMessageReceive", message.index);
+		TWNetResult result = TWNetwork.RequestPacket("TWReqMessageReceive", message.id);
 		TWNetResult.SuccessCallbackMethod onReceived = delegate(TWNetResult netResult)
 		{
 			if (!netResult.ReceivedPacketSucceeded)
@@ -420,9 +420,9 @@ public partial class PostPopupState : PopupState
 			while (_item.MoveNext())
 			{
 				PostMessage current = _item.Current;
-				if (current.type == TWGoodsType.Type.Friendship)
+				if (current.m_itemSOType == TWGoodsType.Type.Friendship)
 				{
-					num += current.num;
+					num += current.m_itemAmount;
 				}
 			}
 		}
@@ -444,7 +444,7 @@ public partial class PostPopupState : PopupState
 
 	private static void SummonButton_CB()
 	{
-		ShopUIPopupState.ChangeTopMenuState(ShopUIPopupState.TOP_MENU_TAP_STATE.SUMMON);
+		ShopUIPopupState.OpenShop(ShopUIPopupState.TOP_MENU_TAP_STATE.GETCHA);
 	}
 
 	private static void OpenHeroPubForSlot_CB()
@@ -456,20 +456,20 @@ public partial class PostPopupState : PopupState
 			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI, true);
 		}
 		// These statics are set before the push so the new state reads them.
-		HeroPubUIPopupState.menuTapType = 3;
-		HeroPubUIPopupState.priceType = 1;
+		HeroPubUIPopupState.defaultTabIdx = 3;
+		HeroPubUIPopupState.selectedTabNum = 1;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 
 	private static void OpenHeroPubForGear_CB()
 	{
-		HeroPubUIPopupState.menuTapType = 2;
-		HeroPubUIPopupState.priceType = 3;
+		HeroPubUIPopupState.defaultTabIdx = 2;
+		HeroPubUIPopupState.selectedTabNum = 3;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 
 	private static void FriendPointOverAll_CB()
 	{
-		ShopUIPopupState.ChangeTopMenuState(ShopUIPopupState.TOP_MENU_TAP_STATE.SUMMON);
+		ShopUIPopupState.OpenShop(ShopUIPopupState.TOP_MENU_TAP_STATE.GETCHA);
 	}
 }

@@ -108,7 +108,7 @@ public class PowerUpPopupState : PopupState
 		}
 		else
 		{
-			UnitDestroyPopupState.ShowUnitDestroyPopup(targetUnitInstance, UnitDestroyPopupState.DestroyType.POWERUP, GeneralData.GetUnitPowerupCost(unitInstance.grade.GetValue(), unitInstance.level.GetValue()), DecideYesNo);
+			UnitDestroyPopupState.ShowPopup(targetUnitInstance, UnitDestroyPopupState.DestroyType.PowerUp, GeneralData.GetUnitPowerupCost(unitInstance.grade.GetValue(), unitInstance.level), DecideYesNo);
 		}
 	}
 

@@ -35,7 +35,7 @@ public class PowerUpUIPopupState : PopupState {
 		// Clears any actor left from an earlier showing before loading the model for unit.rsc_id,
 		// so unit must be set before this state loads.
 		Game.ClearUnitActor(_unitActor, false);
-		_unitActor = TWUnitInstance.GetUnitCharacterActor(unit.rsc_id, UnitActor.SETTING_TYPE.UNIT_DETAIL_INFO_UI3, true);
+		_unitActor = TWUnitInstance.MakeHeroSmallActorDisplayer(unit.rsc_id, UnitActor.SETTING_TYPE.UNIT_DETAIL_INFO_UI3, true);
 		_unitActor.transform.parent = _anim.transform.Find("03Chracter");
 		_unitActor.transform.localPosition = new Vector3(0, 0, -8);
 		
@@ -68,14 +68,14 @@ public class PowerUpUIPopupState : PopupState {
 				
 				UnitdetailinfoState detailState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
 				detailState.InitState(unit, isSuccess, beforAndAfterStatus, 0, null);
-				detailState.UiPopup.ShowPanel(isSuccess);
+				detailState.PowerUpResultPanel.ShowPanel(isSuccess);
 				
 				detailState.SetParticleType(true);
 				
-				detailState.SetCharAnimation(TPOCharAnimation.CHAR_ANI_STATE.STONECONTACT_01, QueueMode.PlayNow, PlayMode.StopAll).wrapMode = WrapMode.Once;
-				detailState.SetCharAnimation(TPOCharAnimation.CHAR_ANI_STATE.WIN_01, QueueMode.CompleteOthers, PlayMode.StopAll).wrapMode = WrapMode.Once;
+				detailState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.STONECONTACT_01, QueueMode.PlayNow, PlayMode.StopAll).wrapMode = WrapMode.Once;
+				detailState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.WIN_01, QueueMode.CompleteOthers, PlayMode.StopAll).wrapMode = WrapMode.Once;
 				
-				detailState.SetCharAnimation((isSuccess ? TPOCharAnimation.CHAR_ANI_STATE.BATTLE_STANBY : TPOCharAnimation.CHAR_ANI_STATE.DAMAGE_04)
+				detailState.PlayAni((isSuccess ? TPOCharAnimation.CHAR_ANI_STATE.BATTLE_STANBY : TPOCharAnimation.CHAR_ANI_STATE.DAMAGE_04)
 				                             , QueueMode.CompleteOthers, PlayMode.StopAll).wrapMode = WrapMode.Loop;
 				unit = null;
 				
@@ -105,15 +105,15 @@ public class PowerUpUIPopupState : PopupState {
 				
 				UnitdetailinfoState detailState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
 				detailState.InitState(unit, isSuccess, beforAndAfterStatus, 0, null);
-				detailState.UiPopup.ShowPanel(isSuccess);
+				detailState.PowerUpResultPanel.ShowPanel(isSuccess);
 				
 				detailState.SetParticleType(true);
 				
 									
-				detailState.SetCharAnimation(TPOCharAnimation.CHAR_ANI_STATE.STONECONTACT_01, QueueMode.PlayNow, PlayMode.StopAll).wrapMode = WrapMode.Once;
-				detailState.SetCharAnimation(TPOCharAnimation.CHAR_ANI_STATE.WIN_01, QueueMode.CompleteOthers, PlayMode.StopAll).wrapMode = WrapMode.Once;
+				detailState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.STONECONTACT_01, QueueMode.PlayNow, PlayMode.StopAll).wrapMode = WrapMode.Once;
+				detailState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.WIN_01, QueueMode.CompleteOthers, PlayMode.StopAll).wrapMode = WrapMode.Once;
 				
-				detailState.SetCharAnimation((isSuccess ? TPOCharAnimation.CHAR_ANI_STATE.BATTLE_STANBY : TPOCharAnimation.CHAR_ANI_STATE.DAMAGE_04)
+				detailState.PlayAni((isSuccess ? TPOCharAnimation.CHAR_ANI_STATE.BATTLE_STANBY : TPOCharAnimation.CHAR_ANI_STATE.DAMAGE_04)
 				                             , QueueMode.CompleteOthers, PlayMode.StopAll).wrapMode = WrapMode.Loop;										
 				
 				unit = null;

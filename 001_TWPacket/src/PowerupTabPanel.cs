@@ -70,7 +70,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 		materialButtonEFObj = transform.Find("01Target/Material_Button/Light").gameObject;
 
 		subText = transform.Find("02Info/01Powerup/02Text_Sub").GetComponent<SpriteText>();
-		subText.lyi("Common_ProbabilityOFSuccessPowerUp");
+		Util.SetLocalize(subText, "Common_ProbabilityOFSuccessPowerUp");
 		bonusText = transform.Find("02Info/01Powerup/02Text_bonus").GetComponent<SpriteText>();
 
 		// Places bonusText 10 units right of where subText ends. It must run after subText gets
@@ -92,22 +92,22 @@ public partial class PowerupTabPanel : AbstractTabPanel
 
 	public override void SetUIText()
 	{
-		transform.lyi("00Title/01Text"							, "Common_HeroPowerUp");
-		transform.lyi("00Title/02CanPowerup/Text"				, "Common_CanPowerUp");
-		transform.lyi("01Target/Material_Button/Text"			, "Common_SelectMaterial");
-		transform.lyi("01Target/Target_Button/Text"				, "Common_SelectTarget");
-		transform.lyi("02Info/01Powerup/01Text_sucess"			, "Common_ProbabilityOfSuccess");
-		transform.lyi("02Info/01Powerup/02Text_"				, "Common_IfFail");
-		transform.lyi("02Info/01Powerup/02Text_Sub"				, "Common_ProbabilityOFSuccessPowerUp");
-		transform.lyi("02Info/01Powerup/03Text_"				, "Common_IfSucceed");
-		transform.lyi("02Info/01Powerup/03Text_ATT"				, "Common_AttackPoint");
-		transform.lyi("02Info/01Powerup/04Text_DEF"				, "Common_DefencePoint");
-		transform.lyi("02Info/01Powerup/05Text_HP"				, "Common_HelathPoint");
-		transform.lyi("02Info/02Growup/02Text_"					, "Common_EarnExp");
-		transform.lyi("02Info/02Growup/03Text_"					, "Common_AttackPoint");
-		transform.lyi("02Info/02Growup/04Text_"					, "Common_DefencePoint");
-		transform.lyi("02Info/02Growup/05Text_"					, "Common_HelathPoint");
-		transform.lyi("03Powerup/Powerup_Button/Text"			, "Common_PowerUp");
+		Util.SetLocalize(transform, "00Title/01Text"							, "Common_HeroPowerUp", new object[0]);
+		Util.SetLocalize(transform, "00Title/02CanPowerup/Text"				, "Common_CanPowerUp", new object[0]);
+		Util.SetLocalize(transform, "01Target/Material_Button/Text"			, "Common_SelectMaterial", new object[0]);
+		Util.SetLocalize(transform, "01Target/Target_Button/Text"				, "Common_SelectTarget", new object[0]);
+		Util.SetLocalize(transform, "02Info/01Powerup/01Text_sucess"			, "Common_ProbabilityOfSuccess", new object[0]);
+		Util.SetLocalize(transform, "02Info/01Powerup/02Text_"				, "Common_IfFail", new object[0]);
+		Util.SetLocalize(transform, "02Info/01Powerup/02Text_Sub"				, "Common_ProbabilityOFSuccessPowerUp", new object[0]);
+		Util.SetLocalize(transform, "02Info/01Powerup/03Text_"				, "Common_IfSucceed", new object[0]);
+		Util.SetLocalize(transform, "02Info/01Powerup/03Text_ATT"				, "Common_AttackPoint", new object[0]);
+		Util.SetLocalize(transform, "02Info/01Powerup/04Text_DEF"				, "Common_DefencePoint", new object[0]);
+		Util.SetLocalize(transform, "02Info/01Powerup/05Text_HP"				, "Common_HelathPoint", new object[0]);
+		Util.SetLocalize(transform, "02Info/02Growup/02Text_"					, "Common_EarnExp", new object[0]);
+		Util.SetLocalize(transform, "02Info/02Growup/03Text_"					, "Common_AttackPoint", new object[0]);
+		Util.SetLocalize(transform, "02Info/02Growup/04Text_"					, "Common_DefencePoint", new object[0]);
+		Util.SetLocalize(transform, "02Info/02Growup/05Text_"					, "Common_HelathPoint", new object[0]);
+		Util.SetLocalize(transform, "03Powerup/Powerup_Button/Text"			, "Common_PowerUp", new object[0]);
 	}
 
 	public override void open()
@@ -171,9 +171,9 @@ public partial class PowerupTabPanel : AbstractTabPanel
 
 				// The power button is enabled in this state whatever the checks say; these checks
 				// only drive the "can power up" marker.
-				bool canPowerUp		= m_targetUnit.CanPowerUp(m_materialUnit);
-				bool isNotLock		= !UnitManager.IsLockUnit(m_materialUnit.id);
-				bool isNotLeader	= !UnitManager.IsLeaderCharacter(m_materialUnit.id);
+				bool canPowerUp		= m_targetUnit.Material_CanPowerup(m_materialUnit);
+				bool isNotLock		= !UnitManager.TreasureMarked(m_materialUnit.id);
+				bool isNotLeader	= !UnitManager.IsLeaderUnit(m_materialUnit.id);
 				canPowerupObject.SetActive(canPowerUp && isNotLock && isNotLeader);
 
 				targetButtonEFObj.SetActive(false);
@@ -278,7 +278,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 
 		// A reserved material is taken out of its explore battle team before the confirmation
 		// popup opens.
-		if (m_materialUnit.IsReservedUnit())
+		if (m_materialUnit.IsExistInAssistParty())
 		{
 			Game.exploreSet.RemoveUserBattleTeamState(m_materialUnit.id, null);
 		}
@@ -293,7 +293,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 		// A material that sits in a party is first removed from it, and the party list goes to the
 		// server. On success this method runs again, and it reaches the powerup request only once
 		// IsOnParty() is false.
-		if (m_materialUnit.IsOnParty())
+		if (m_materialUnit.IsExistInParty())
 		{
 			Game.partySet.SetPartySetByPartyType();
 			Game.partySet.RemovePartyUnitBySetUnitId(m_materialUnit.id);
@@ -332,7 +332,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
         HeroPubUIPopupState popState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
         // The callback is registered before the request is sent, so it is in place when the reply
         // comes back.
-        popState.callback = OnPowerUpResponse;
+        popState.returnHandler = OnPowerUpResponse;
         TWNetwork.RequestPacket("TWReqUnitPowerup", unitId, materialId);
 		// WAITING_RESPONSE disables every button until the reply changes the state.
 		status = PowerupStatus.WAITING_RESPONSE;
@@ -398,7 +398,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 					return;
 				}
 
-				if (!m_targetUnit.CanPowerUp(unit))
+				if (!m_targetUnit.Material_CanPowerup(unit))
 				{
 					if (unit.purposeType == Unit.PurposeType.TRANSCENDENCE)	GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
 					else if (unit.purposeType == Unit.PurposeType.SKILLPOWERUP) GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
@@ -408,25 +408,25 @@ public partial class PowerupTabPanel : AbstractTabPanel
 				}
 
 
-				if (UnitManager.IsLockUnit(unit.id))	
+				if (UnitManager.TreasureMarked(unit.id))	
 				{
 					GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLockUnit_PowerUp"));
 					return;
 				}
 
-				if (UnitManager.IsLeaderCharacter(unit.id))
+				if (UnitManager.IsLeaderUnit(unit.id))
 				{
                     GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLeaderExclude_PowerUp"));
 					return;
 				}
 
-				if (Game.partySet.HasUnit(PartySet.PartyType.COLOSSEUM, unit.id))
+				if (Game.partySet.isContainParty(PartySet.PartyType.COLOSSEUM, unit.id))
 				{
 					GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");
 					return;
 				}
 
-				if (unit.IsReservedUnit())
+				if (unit.IsExistInAssistParty())
 				{
 					GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
 					return;
@@ -461,11 +461,11 @@ public partial class PowerupTabPanel : AbstractTabPanel
 		icon.MarkSelect(false);
 		icon.MarkTarget(m_targetUnit == unit);
 		icon.MarkMaterial(m_materialUnit == unit);
-		icon.MarkLock(UnitManager.IsLockUnit(unit.id));
-		icon.MarkUsing(unit.IsOnParty(), unit.IsReservedUnit(), unit.CheckCurrentState<ExploreUserBattleTeamState>());
+		icon.MarkLock(UnitManager.TreasureMarked(unit.id));
+		icon.MarkUsing(unit.IsExistInParty(), unit.IsExistInAssistParty(), unit.IsExploring());
 		// The "new" marker is suppressed for units in a party or reserved.
-		icon.MarkNew(!unit.IsOnParty() && !unit.IsReservedUnit() ? Game.newUnitSet.Contains(icon.GetUnit()) : false);
-		icon.MarkRepresent(UnitManager.IsLeaderCharacter(unit.id));
+		icon.MarkNew(!unit.IsExistInParty() && !unit.IsExistInAssistParty() ? Game.newUnitSet.Contains(icon.GetUnit()) : false);
+		icon.MarkRepresent(UnitManager.IsLeaderUnit(unit.id));
 		switch (status)
 		{
 			case PowerupStatus.NO_SELECTION:
@@ -485,7 +485,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 			case PowerupStatus.FULL_SELECTION:
 				// An icon stays unblinded only when it passes the same five checks that
 				// SetPowerUpUnit applies to a material.
-				bool res = (m_targetUnit.CanPowerUp(unit) && !UnitManager.IsLockUnit(unit.id) && !UnitManager.IsLeaderCharacter(unit.id) && !Game.partySet.HasUnit(PartySet.PartyType.COLOSSEUM, unit.id) && !unit.IsReservedUnit()) ? false : true;
+				bool res = (m_targetUnit.Material_CanPowerup(unit) && !UnitManager.TreasureMarked(unit.id) && !UnitManager.IsLeaderUnit(unit.id) && !Game.partySet.isContainParty(PartySet.PartyType.COLOSSEUM, unit.id) && !unit.IsExistInAssistParty()) ? false : true;
 				icon.SetBlind(res);
 				break;
 		}

@@ -1,24 +1,28 @@
 public class PushDoNotDisturb
 {
-	public bool on = true;
+	public int DoNotDisturbOn = 1;
 	public int start_time;
 	public int interval;
+	// The option popup's own do-not-disturb settings, kept on this device only.
+	public int TimeBegin;
+	public int TimeEnd;
+	public int TimeIntervalIndex;
 
-	public void Parse (JSONObject json)
+	public void JsonParsePushDoNotDisturb (JSONObject json)
 	{
 		if (json == null) {
 			return;
 		}
 		
-		on = json.GetField("").i == 1L ? true : false;
+		DoNotDisturbOn = (int)json.GetField("dnd_on").i;
 		start_time = (int)json.GetField("start_time").i;
 		interval = (int)json.GetField("interval").i;
 	}
 
-	public JSONObject ToJSONObject ()
+	public JSONObject GetJsonObject ()
 	{
 		JSONObject json = JSONObjectPool.Get ();
-		json.AddField ("dnd_on", on == true ? 1 : 0);
+		json.AddField ("dnd_on", DoNotDisturbOn);
 		json.AddField ("start_time", start_time);
 		json.AddField ("interval", interval);
 		

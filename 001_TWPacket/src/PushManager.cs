@@ -109,6 +109,63 @@ public sealed class PushManager : MonoBehaviour, IModuleManager
 	}
 	
 	/// <summary>
+	/// Registers the push of this type to fire when its wait ends, offset seconds later: the recharge
+	/// pushes when the points are full again, the league pushes when the league ends. A type whose
+	/// wait is over or unknown to the client registers nothing. Title and text come from the text
+	/// table ("PushManager_Title", "PushManager_" + the type's name).
+	/// </summary>
+	public static void RegisterLocalPush(PUSH_TYPE type, int offset = 0)
+	{
+		long after = GetLocalPushWait(type);
+		if (after <= 0)
+		{
+			return;
+		}
+		after += offset;
+
+		string title = LocalizedText.GetText("PushManager_Title");
+		string msg = LocalizedText.GetText("PushManager_" + type.ToString());
+		RegisterLocalPush((int)type, title, msg, msg, "bar", string.Empty, string.Empty, "app", after, GarsaTo.TWPushType.REGISTER_TYPE.FORCE);
+	}
+
+	/// <summary>
+	/// Seconds until the push of this type is due; 0 when it is not (points full, no league time).
+	/// </summary>
+	private static long GetLocalPushWait(PUSH_TYPE type)
+	{
+		UserStat us = UserStat.MyStat;
+		switch (type)
+		{
+		case PUSH_TYPE.AP_RECHARGED:
+			return RechargeWait(us.Energy, us.EnergyDefaultLimit, us.EnergyPlusTime, us.APRemainTime);
+		case PUSH_TYPE.BP_RECHARGED:
+			return RechargeWait(us.BP, us.BPDefaultLimit, us.BPPlusTime, us.BPRemainTime);
+		case PUSH_TYPE.EP_RECHARGED:
+			return RechargeWait(us.EFarmingP, us.EFarmingPDefaultLimit, us.EFarmingPPlusTime, us.EFremainTime);
+		case PUSH_TYPE.JP_RECHARGED:
+			return RechargeWait(us.JFarmingP, us.JFarmingPDefaultLimit, us.JFarmingPPlusTime, us.JFremainTime);
+		case PUSH_TYPE.ARENA_END:
+			return RankData.Instance.refresh_remain_time_pvp;
+		case PUSH_TYPE.BOSSRAID_END:
+			return Game.bossRaid.remain_time;
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// Seconds until value refills to limit: the running period, then one full period a missing point
+	/// after the first.
+	/// </summary>
+	private static long RechargeWait(int value, int limit, int plusTime, int remainTime)
+	{
+		if (value >= limit)
+		{
+			return 0;
+		}
+		return remainTime + (long)(limit - value - 1) * plusTime;
+	}
+
+	/// <summary>
 	/// FORCE always registers. Otherwise this returns true only when the fire time (now plus after,
 	/// in seconds of the day) lies outside the sleep window.
 	/// </summary>

@@ -13,5 +13,5 @@ public class PushSettingData
         ARENA_DEFEAT_PUSH = 52
 	}
 
-    public int push_use_flag = 1;
+    public int PushOn = 1;
 }

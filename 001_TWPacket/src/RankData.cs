@@ -15,6 +15,8 @@ public class RankData
     private List<RankerInfo> friendRankList = new List<RankerInfo>();
 
     public RankerInfo MyRankInfo = new RankerInfo();
+    // 대전 상대 목록
+    public List<RankerInfo> list = new List<RankerInfo>();
     public bool IsInit = true;
 
     public int MyRank;
@@ -71,7 +73,7 @@ public class RankData
     {
         foreach ( RankerInfo rankerInfo in worldRankList)
         {
-            if ( rankerInfo.userInfo.gpsUID == gpsUID )
+            if ( rankerInfo.friendData.id == gpsUID )
             {
                 return rankerInfo;
             }
@@ -79,7 +81,7 @@ public class RankData
 
         foreach (RankerInfo rankerInfo in friendRankList)
         {
-            if (rankerInfo.userInfo.gpsUID == gpsUID)
+            if (rankerInfo.friendData.id == gpsUID)
             {
                 return rankerInfo;
             }
@@ -87,7 +89,7 @@ public class RankData
 
         foreach ( RankerInfo rankerInfo in myGuildRankList )
         {
-            if ( rankerInfo.userInfo.gpsUID == gpsUID )
+            if ( rankerInfo.friendData.id == gpsUID )
             {
                 return rankerInfo;
             }
@@ -95,7 +97,7 @@ public class RankData
 
         foreach (RankerInfo rankerInfo in guildRankList)       
         {
-            if (rankerInfo.userInfo.gpsUID == gpsUID)
+            if (rankerInfo.friendData.id == gpsUID)
             {
                 return rankerInfo;
             }
@@ -250,5 +252,22 @@ public class RankData
 
 
         return true;
+    }
+
+    /// <summary>
+    /// The rankers of all four lists with this platform uid (a user in two lists appears twice).
+    /// </summary>
+    public RankerInfo[] GetRankerInfoListAll(long platformUid)
+    {
+        List<RankerInfo> rankerInfoList = new List<RankerInfo>();
+        foreach (List<RankerInfo> rankList in new List<RankerInfo>[] { myGuildRankList, guildRankList, worldRankList, friendRankList })
+        {
+            foreach (RankerInfo rankerInfo in rankList)
+            {
+                if (rankerInfo.friendData.m_kSocialInfo.m_nPlatformUid == platformUid)
+                    rankerInfoList.Add(rankerInfo);
+            }
+        }
+        return rankerInfoList.ToArray();
     }
 }

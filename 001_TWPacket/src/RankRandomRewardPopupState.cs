@@ -112,16 +112,16 @@ public class RankRandomRewardPopupState : PopupState {
 			switch(popup.reward_type)
 			{
 			case TWGoodsType.Type.TICKET_UNIT:
-				TWUnitTicketInstance unitTicketInstance = (TWUnitTicketInstance)TWGoodsTypeInstance.LoadFromJSON(popup.reward_type, __json["ticket_list"][0]);
-				TWTicketManager.AddTicketInstance(unitTicketInstance);
+				TWUnitTicketInstance unitTicketInstance = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(popup.reward_type, __json["ticket_list"][0]);
+				TWTicketManager.AddUnitTicketInstance(unitTicketInstance);
 			break;
 			case TWGoodsType.Type.TICKET_EQUIP:
-				TWEquipmentTicketInstance equipmentTicketInstance = (TWEquipmentTicketInstance)TWGoodsTypeInstance.LoadFromJSON(popup.reward_type, __json["ticket_list"][0]);
-				TWTicketManager.AddTicketInstance(equipmentTicketInstance);
+				TWEquipmentTicketInstance equipmentTicketInstance = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(popup.reward_type, __json["ticket_list"][0]);
+				TWTicketManager.AddEquipmentTicketInstance(equipmentTicketInstance);
 			break;
 			case TWGoodsType.Type.TICKET_JEWEL:
-				TWJewelTicketInstance jewelTicketInstance = (TWJewelTicketInstance)TWGoodsTypeInstance.LoadFromJSON(popup.reward_type, __json["ticket_list"][0]);
-				TWTicketManager.AddTicketInstance(jewelTicketInstance);
+				TWJewelTicketInstance jewelTicketInstance = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(popup.reward_type, __json["ticket_list"][0]);
+				TWTicketManager.AddJewelTicketInstance(jewelTicketInstance);
 			break;
 			}
 		}

@@ -10,6 +10,7 @@ public class RankerInfo
 
         public int rankerLevel;
         public int battlePoint;
+        public int rank;
         public Friend friendData;
         public int current_room_level;
 
@@ -61,6 +62,7 @@ public class RankerInfo
             ARENA_DEFENCE_DEFENCE_NONE = 0,
             ARENA_DEFENCE_WIN = 1,
             ARENA_DEFENCE_LOSE = 2,
+            ARENA_DEFENCE_DRAW = 3,
         }
 
         public ArenaGrade current_grade;

@@ -323,6 +323,35 @@ public class RefreshInstanceManager
         return true;
     }
 
+    /// <summary>
+    /// Runs what is due now: entries whose timer has run are started, and a pass calls back every started
+    /// entry.
+    /// </summary>
+    public static void SendFlushRefreshInstance()
+    {
+        RefreshInstance_AllStart();
+        RefreshInstance_UpdateState();
+    }
+
+    /// <summary>
+    /// True once no entry is left waiting to be started or called back. An entry whose callback has run counts
+    /// as done here.
+    /// </summary>
+    public static bool IsGetReplyAllInstanceResetList()
+    {
+        foreach (RefreshInstance inst in id_instances.Values)
+        {
+            if (inst.state == RefreshState.RUN_TIMER_START || inst.state == RefreshState.CALLBACK_START)
+                return false;
+        }
+        foreach (RefreshInstance inst in key_instances.Values)
+        {
+            if (inst.state == RefreshState.RUN_TIMER_START || inst.state == RefreshState.CALLBACK_START)
+                return false;
+        }
+        return true;
+    }
+
     public static void AllDebugInfo()
     {
     }

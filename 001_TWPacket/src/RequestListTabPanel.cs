@@ -12,7 +12,7 @@ public class RequestListTabPanel : AbstractTabPanel
     {
         get
         {
-            return (this.parentPopup as SocialPopupState).friendList;
+            return (this.parentPopup as SocialPopupState).scrollList;
         }
     }
 
@@ -54,7 +54,7 @@ public class RequestListTabPanel : AbstractTabPanel
     {
         base.open();
 
-        (this.parentPopup as SocialPopupState).ResetScrollList();
+        (this.parentPopup as SocialPopupState).ResetScrollPosition();
 
         // With bNeedRefresh set, the server is asked again and OnNetworkCallback redraws.
         // Otherwise the cached list is redrawn as it is.
@@ -74,7 +74,7 @@ public class RequestListTabPanel : AbstractTabPanel
 
     public override void update()
     {
-        SocialPopupState.ReleaseScrollListItem();
+        SocialPopupState.ReleaseItemContainer();
 
         const int COLUMN = 2;
 
@@ -82,13 +82,13 @@ public class RequestListTabPanel : AbstractTabPanel
         // rows, and the last row's second slot is given null.
         for (int i = 0; i < (this.resultFriendList.Count + COLUMN - 1) / COLUMN; i++)
         {
-            UIListItemContainer item = SocialPopupState.GetNewScrollListItem();
+            UIListItemContainer item = SocialPopupState.UseItemContainer();
 
             {
                 for (int j = 0; j < 2; j++)
                 {
                     FriendListItemContainer containerItem = item.transform.Find((j + 1).ToString()).GetComponent<FriendListItemContainer>();
-                    containerItem.init(FriendListItemContainer.FRIENDLIST_TYPE.INVITED_LIST);
+                    containerItem.init((int)FriendListItemContainer.ContainerType.REQUEST);
 
                     if ((i * 2 + j) < this.resultFriendList.Count)
                     {
@@ -111,10 +111,10 @@ public class RequestListTabPanel : AbstractTabPanel
 
         SocialPopupState state = this.parentPopup as SocialPopupState;
 
-        state.RefreshGuideMessage();
+        SocialPopupState.SetEmptyText();
 
         // Clears the received-friend mark, passing the current invited count from TWSocial.
-        VillageNotificationMarkCenter.GetInstance().DisableMark(VillageNotificationMarkCenter.NotificationType.RECV_FRIEND_USER,TWSocial.invitedFriendCount);
+        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.FriendRequest,TWSocial.invitedFriendCount);
 
         // Auto-close is only armed while no message popup is the active sub-state.
         if (!(Game.SubGameStateOBJECT is MessagePopupState))
@@ -122,14 +122,14 @@ public class RequestListTabPanel : AbstractTabPanel
             this.parentPopup.ActiveAutoClose();
         }
 
-        SocialPopupState.ClearScrollListItem();
+        SocialPopupState.ReleaseItemContainer();
     }
 
     public override void hide()
     {
         base.hide();
 
-        SocialPopupState.ReleaseScrollListItem();
+        SocialPopupState.ReleaseItemContainer();
     }
 
     void OnAllClearButton(ref POINTER_INFO ptr)
@@ -153,7 +153,7 @@ public class RequestListTabPanel : AbstractTabPanel
     {
         // The reply can arrive after the user has switched tabs. Drawing then would fill the
         // shared scroll list under another tab, so the reply is dropped.
-        if ((this.parentPopup as SocialPopupState).GetCurTabSetState() != SocialPopupState.TAB_PANEL_TYPE.INVITEDLIST)
+        if ((this.parentPopup as SocialPopupState).getPanelType() != SocialPopupState.TAB_PANEL_TYPE.REQUESTLIST)
         {
             return;
         }

@@ -70,7 +70,7 @@ public class SalePopupState : PopupState
         Transform mRoot = contents.transform;
         Transform backPanel = GameUI.uiModelessPopupUIs.transform.Find("BACK_BLACK");
 
-        Util.SetLocalize(mRoot, "Text_Name", "SalePopupState_AskSellConfirm", new object[] { target.masterUnit.name_text });
+        Util.SetLocalize(mRoot, "Text_Name", "SalePopupState_AskSellConfirm", new object[] { target.rsc_master.name });
         mRoot.gameObject.SetActive(true);
         backPanel.gameObject.SetActive(true);
 
@@ -99,21 +99,21 @@ public class SalePopupState : PopupState
 		TWUnitInstance unit = UnitManager.GetUnit(unitId);
         if (unit == null) return;
 
-		if(unit.isExploreMember())
+		if(unit.IsExploring())
 		{
             Game.exploreSet.RemoveUserBattleTeamState(unit.id, () =>
             {
                 SaleToServer(unitId, onSale);
             });
 		}
-		else if(unit.isAssigned())
+		else if(unit.IsExploring())
 		{ 
 	        Game.partySet.MemberSetRefresh();
 	        Game.partySet.RemoveMemberInParty(unit.id);
 	        
 			bool aParty = false;
 			
-	        List<Party> parties = Game.partySet.GetPartyList();
+	        List<Party> parties = Game.partySet.partyList;
 	        foreach(Party party in parties)
 	        {
 	            // Only a party with rsc_id equal to 1 triggers the battle member refresh below.
@@ -159,7 +159,7 @@ void btnSaleResult(ref POINTER_INFO ptr)
     }
     else
     {
-            UnitDestroyPopupState.Show(target, UnitDestroyPopupState.DestroyType.SALE, target.cost, new System.Action(syncPopupClose));
+            UnitDestroyPopupState.ShowPopup(target, UnitDestroyPopupState.DestroyType.Sell, target.cost, new System.Action(syncPopupClose));
         }
     }
 

@@ -18,7 +18,7 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
     {
         get
         {
-            return (this.parentPopup as SocialPopupState).friendList;
+            return (this.parentPopup as SocialPopupState).scrollList;
         }
     }
 
@@ -68,7 +68,7 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
             return;
         }
 
-        SocialPopupState.ReleaseScrollListItem();
+        SocialPopupState.ReleaseItemContainer();
 
         // In the Korea build, one virtual CMD_KOREA_INFO entry is kept at index 0. It is only
         // inserted when not already there, so repeated updates don't stack copies.
@@ -132,14 +132,14 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
         // slot gets null.
         for (int i = 0; i < (this.resultFriendList.Count + COLUMN - 1) / COLUMN; i++)
         {
-            UIListItemContainer item = SocialPopupState.GetNewScrollListItem();
+            UIListItemContainer item = SocialPopupState.UseItemContainer();
 
             {
                 for (int j = 0; j < 2; j++)
                 {
                     FriendListItemContainer containerItem = item.transform.Find((j + 1).ToString()).GetComponent<FriendListItemContainer>();
 
-                    containerItem.init(FriendListItemContainer.FRIENDLIST_TYPE.SEARCH_FRIEND);
+                    containerItem.init((int)FriendListItemContainer.ContainerType.SEARCH);
 
                     if ((i * 2 + j) < this.resultFriendList.Count)
                     {
@@ -148,11 +148,11 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
                         // passed to update() as user data.
                         if (data.id == SocialPopupState.CMD_KOREA_INFO)
                         {
-                            containerItem.init(FriendListItemContainer.FRIENDLIST_TYPE.KOREA_INFO);
+                            containerItem.init((int)FriendListItemContainer.ContainerType.KOREA_INFO);
                         }
                         else if (data.id == SocialPopupState.CMD_REKO_EVENT)
                         {
-                            containerItem.init(FriendListItemContainer.FRIENDLIST_TYPE.REKO_EVENT);
+                            containerItem.init((int)FriendListItemContainer.ContainerType.REKO_EVENT);
                         }
                         else
                         {
@@ -179,7 +179,7 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
             this.parentPopup.ActiveAutoClose();
         }
 
-        SocialPopupState.ClearScrollListItem();
+        SocialPopupState.ReleaseItemContainer();
     }
 
     public override void hide()
@@ -195,12 +195,12 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
         // arrives.
         this.resultFriendList.Clear();
 
-        SocialPopupState.ReleaseScrollListItem();
+        SocialPopupState.ReleaseItemContainer();
     }
 
     public void OnNetworkCallback(System.Object param)
     {
-        if ((this.parentPopup as SocialPopupState).GetCurTabSetState() != SocialPopupState.TAB_PANEL_TYPE.SEARCH_FRIEND)
+        if ((this.parentPopup as SocialPopupState).getPanelType() != SocialPopupState.TAB_PANEL_TYPE.SEARCHFRIEND)
         {
             return;
         }
@@ -258,7 +258,25 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
 
         // Sets bNeedRefresh on the REQUESTLIST tab's panel, since the sent request changed what
         // that tab shows.
-        InvitedListTabPanel item = (this.parentPopup as SocialPopupState).GetTabPanel(SocialPopupState.TAB_PANEL_TYPE.REQUESTLIST) as InvitedListTabPanel;
+        InvitedListTabPanel item = (this.parentPopup as SocialPopupState).getTabPanel(SocialPopupState.TAB_PANEL_TYPE.INVITED_LIST) as InvitedListTabPanel;
         item.bNeedRefresh = true;
+    }
+
+    /// <summary>
+    /// Asks the server for users to befriend in the game; the answer fills the list through
+    /// OnNetworkCallback.
+    /// </summary>
+    public void OnFriendAtGame(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            return;
+        }
+
+        Game.twSound.SE_Play("UI_Button_Click", false);
+        TWNetwork.RequestPacket("TWReqFriendRecommendListNormal").callback_DealWithResp = delegate(TWNetResult result)
+        {
+            this.OnNetworkCallback(result);
+        };
     }
 }

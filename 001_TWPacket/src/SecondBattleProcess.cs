@@ -46,18 +46,18 @@ public class SecondBattleProcess : AbstractTutorialProcess
             // The starter party is padded only when it has fewer than 3 members. Slots 1, 4 and 7
             // get tutorial characters 112, 111 and 121. Members must have at least 8 entries, and
             // a missing key in tutorialInstanceDic throws.
-            if (myParty.Count < 3)
+            if (myParty.unit_cnt < 3)
             {
                 TutorialInstance addTutorialInstance;
 
                 addTutorialInstance = Game.tutorialInstanceDic[112];
-                myParty.Members[1].CharacterID = addTutorialInstance.CharacterID;
+                myParty.party_slot_list[1].uuid = addTutorialInstance.ItemID;
 
                 addTutorialInstance = Game.tutorialInstanceDic[111];
-                myParty.Members[4].CharacterID = addTutorialInstance.CharacterID;
+                myParty.party_slot_list[4].uuid = addTutorialInstance.ItemID;
 
                 addTutorialInstance = Game.tutorialInstanceDic[121];
-                myParty.Members[7].CharacterID = addTutorialInstance.CharacterID;
+                myParty.party_slot_list[7].uuid = addTutorialInstance.ItemID;
 
                 var list = new List<Party>();
                 list.Add(myParty);
@@ -73,7 +73,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
                 // The gacha notification mark is set only while no gacha side icon exists yet.
                 if (VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha) == null)
                 {
-                    VillageNotificationMarkCenter.Instance.SetNotificationMarkDisplay(VillageNotificationMarkCenter.NotificationType.GACHA, 1);
+                    VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Shop, 1);
                 }
                 GameUI.Instance.TutorialUnlock();
 
@@ -107,7 +107,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 1 here must match SelectStageAt(1) in step 5.
-                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(1).gameObject);
+                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(1).transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
             break;

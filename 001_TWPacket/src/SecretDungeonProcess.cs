@@ -29,7 +29,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
         switch (CurProcessNum)
         {
         case 1:
-            TutorialOpenDisplayPopupState.OpenInstance(TutorialOpenDisplayPopupState.TutorialOpenType.SecretDungeonEnterBattle, ()=> {
+            TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.SecretDungeonEnterBattle, ()=> {
                 // The flag is cleared before StartOpenDisplayBattle so the open display is not
                 // shown again.
                 Battle.Instance.battleInfo.isShowOpenDisplay = false;
@@ -66,7 +66,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
             GameUI.Instance.ConditionDelayedAction(() =>
             {
-                worldMapState.LoadTutorialWorldMap(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).GetComponent<UISecretDungeon>());
+                worldMapState.SetFocusCenterScroll(UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.SECRET, 0).GetComponent<UISecretDungeon>());
                 GameUI.Instance.DelayedAction(() =>
                 {
                     // The guide opens 0.5 s after the map loads.
@@ -77,17 +77,17 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             break;
         case 5:
             GameUI.Instance.TutorialLock();
-            worldMapState.selectedDungeon.Select();
+            worldMapState.m_uiScretDungeon.Select();
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 0 here must match SelectStageAt(0) in step 6.
-                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(0).gameObject);
+                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(0).transform);
                 GameUI.Instance.TutorialUnlock();
             }, () =>
             {
                 // StageList is looked up again on every poll, and the wait lasts until its
                 // animation stops.
-                GameObject scrollList = worldMapState.popupObject.transform.Find("CommonUI/00StageListPlacement/StageList").gameObject;
+                GameObject scrollList = worldMapState.UiPopup.transform.Find("CommonUI/00StageListPlacement/StageList").gameObject;
                 return !scrollList.animation.isPlaying;
             });
             break;

@@ -31,7 +31,7 @@ public sealed class SecretDungeonSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 			WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
 			if (worldMapUIPopupState != null)
 			{
-				worldMapUIPopupState.jmt(component);
+				worldMapUIPopupState.SetFocusCenterScroll(component);
 			}
 			// The shortcut flag is cleared here only when neither the friend list nor the secret
 			// stage list needs a refresh. Otherwise it stays set.
@@ -40,7 +40,7 @@ public sealed class SecretDungeonSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 				GeneralData.GetGeneralData().isSecretDungeonShortCut = false;
 				if (!TutorialManager.IsTutorialPlaying)
 				{
-					worldMapUIPopupState.jml.Select();
+					worldMapUIPopupState.m_uiScretDungeon.Select();
 				}
 			}
 		}

@@ -115,7 +115,7 @@ public sealed class SecretDungeonUIPopupState : PopupState
         // Returns -1 when the popup is not available or no stage info was given.
         if (main == null || main.selectedInfo == null) return -1;
 
-        return main.selectedInfo.secret_stage_id;
+        return main.selectedInfo.id;
     }
 
     public void SendSecretDungeonRequest()
@@ -138,7 +138,7 @@ public sealed class SecretDungeonUIPopupState : PopupState
         Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI, true);
         main.selectStage.Init(info.GetStageType(), info);
 
-        if (info.end_ticks - TWNetwork.EstimatedCurrentServerTime < 0)
+        if (info.closeTime - TWNetwork.EstimatedCurrentServerTime < 0)
         {
             GameUI.ToastPopupMessegeWithTextID("Common_ExpiredSecretDungeon");
             return;

@@ -9,45 +9,55 @@ public class SecretStageInfo
 	public enum SecretDungeonState
 	{
 		NONE,
-		LOCAL_USER_TODAY_IMPOSSIBLE,
-		LOCAL_USER_POSSIBLE,
-		FRIEND_IMPOSSIBLE,
-		FRIEND_POSSIBLE,
-		CLOSED
+		NOT_ENOUGH_STAR,
+		OPENABLE,
+		ALREADY_FOUGHT,
+		AVAILABLE,
+		EXPIRED
 	}
 
-	public int playIndex;
-	public long clientUid;
+	public int id;
+	public long userID;
 	public int dungeonClearFlag;
 	public int specialFlag;
 	public int nationId;
-	public bool bOpen;
-	public long dwExpiredTime;
-	public bool bClear;
+	public bool isOpen;
+	public long closeTime;
+	public bool isClear;
 	public bool bDead;
-	public SecretDungeonState currUserAndFriendState;
+	public SecretDungeonState state;
+	// As the stage list sends them: the fragment it rewards, its stage, the level (1 beginner, 2
+	// intermediate, 3 advanced) it was opened at, and whether the player has fought it.
+	public int fragmentResourceID;
+	public int stageID;
+	public int openLevel;
+	public bool isAttend;
 
-	public void Reset()
+	public void ClearAll()
 	{
-		playIndex = 0;
-		clientUid = 0;
+		id = 0;
+		userID = 0;
 		dungeonClearFlag = 0;
 		specialFlag = 0;
 		nationId = 0;
-		bOpen = false;
-		dwExpiredTime = 0;
-		bClear = false;
+		isOpen = false;
+		closeTime = 0;
+		isClear = false;
 		bDead = false;
-		currUserAndFriendState = SecretDungeonState.NONE;
+		state = SecretDungeonState.NONE;
+		fragmentResourceID = 0;
+		stageID = 0;
+		openLevel = 0;
+		isAttend = false;
 	}
 
 	/// <summary>
 	/// All time checks are strictly greater than zero, so the exact close or expiry moment counts
 	/// as over.
 	/// </summary>
-	public void CheckSecretState()
+	public void UpdateStruct()
 	{
-		if(clientUid == UserStat.MyStat.Userid)
+		if(userID == UserStat.MyStat.Userid)
 		{
 			// A zero clear flag means the player's own stage. Any other flag puts the own entry
 			// into the FRIEND_* states, where it is playable only while it is dead, not cleared
@@ -58,47 +68,47 @@ public class SecretStageInfo
                 {
                     if ((GeneralData.GetGeneralData().secret_stage_close_time - TWNetwork.EstimatedCurrentServerTime) > 0)
                     {
-                        currUserAndFriendState = SecretDungeonState.LOCAL_USER_POSSIBLE;
+                        state = SecretDungeonState.OPENABLE;
                     }
                     else
                     {
-                        currUserAndFriendState = SecretDungeonState.LOCAL_USER_TODAY_IMPOSSIBLE;
+                        state = SecretDungeonState.NOT_ENOUGH_STAR;
                     }
                 }
                 else
                 {
-                    currUserAndFriendState = SecretDungeonState.LOCAL_USER_TODAY_IMPOSSIBLE;
+                    state = SecretDungeonState.NOT_ENOUGH_STAR;
                 }
 			}
 			else
 			{
-                if((GeneralData.GetGeneralData().secret_stage_close_time - TWNetwork.EstimatedCurrentServerTime) > 0 && bClear == false)
+                if((GeneralData.GetGeneralData().secret_stage_close_time - TWNetwork.EstimatedCurrentServerTime) > 0 && isClear == false)
                 {
                     if (bDead)
                     {
-                        currUserAndFriendState = SecretDungeonState.FRIEND_POSSIBLE;
+                        state = SecretDungeonState.AVAILABLE;
                     }
                     else
                     {
-                        currUserAndFriendState = SecretDungeonState.FRIEND_IMPOSSIBLE;
+                        state = SecretDungeonState.ALREADY_FOUGHT;
                     }
                 }
                 else
                 {
-                    currUserAndFriendState = SecretDungeonState.CLOSED;
+                    state = SecretDungeonState.EXPIRED;
                 }
 			}
 		}
 		else
 		{
 			// A friend's entry depends on its own dwExpiredTime, not on the global close time.
-			if((dwExpiredTime - TWNetwork.EstimatedCurrentServerTime) > 0 && bClear == false)
+			if((closeTime - TWNetwork.EstimatedCurrentServerTime) > 0 && isClear == false)
 			{
-                currUserAndFriendState = SecretDungeonState.FRIEND_POSSIBLE;
+                state = SecretDungeonState.AVAILABLE;
 			}
 			else
 			{
-				currUserAndFriendState = SecretDungeonState.CLOSED;
+				state = SecretDungeonState.EXPIRED;
 			}
 		}
 	}
@@ -107,9 +117,9 @@ public class SecretStageInfo
 	/// The local entry is checked first, so after Reset a playIndex of 0 always resolves to
 	/// localInfo.
 	/// </summary>
-	public static SecretStageInfo FindInfoByPlayIndex(int playIndex)
+	public static SecretStageInfo FindInfoByPlayIndex(int id)
 	{
-		if(Game.dungeonSet.localInfo.playIndex == playIndex)
+		if(Game.dungeonSet.localInfo.id == id)
 		{
 			return Game.dungeonSet.localInfo;
 		}
@@ -117,7 +127,7 @@ public class SecretStageInfo
 		{
 			foreach(SecretStageInfo info in Game.dungeonSet.friendList)
 			{
-				if(info.playIndex == playIndex)
+				if(info.id == id)
 				{
 					return info;
 				}
@@ -127,17 +137,17 @@ public class SecretStageInfo
 		}
 	}
 
-	public static SecretStageInfo FindInfoByClientUid(long clientUid)
+	public static SecretStageInfo FindInfoByClientUid(long userID)
 	{
 		// The player's own uid always returns localInfo, even when it has been reset.
-		if(UserStat.MyStat.Userid == clientUid)
+		if(UserStat.MyStat.Userid == userID)
 		{
 			return Game.dungeonSet.localInfo;
 		}
 
 		foreach(SecretStageInfo info in Game.dungeonSet.friendList)
 		{
-			if(info.clientUid == clientUid)
+			if(info.userID == userID)
 			{
 				return info;
 			}
@@ -146,18 +156,18 @@ public class SecretStageInfo
 		return null;
 	}
 
-	public static int GetOpenedSecretStageCnt()
+	public static int GetCurrentCount()
 	{
 		int nCnt = 0;
 
-		if(Game.dungeonSet.localInfo.bOpen == true)
+		if(Game.dungeonSet.localInfo.isOpen == true)
 		{
 			nCnt += 1;
 		}
 
 		foreach(SecretStageInfo info in Game.dungeonSet.friendList)
 		{
-			if(info.bOpen == true)
+			if(info.isOpen == true)
 			{
 				nCnt += 1;
 			}
@@ -166,18 +176,18 @@ public class SecretStageInfo
 		return nCnt;
 	}
 
-	public static int GetClearSecretStageCnt()
+	public static int GetClearedCount()
 	{
 		int nCnt = 0;
 
-		if(Game.dungeonSet.localInfo.bClear == true)
+		if(Game.dungeonSet.localInfo.isClear == true)
 		{
 			nCnt += 1;
 		}
 
 		foreach(SecretStageInfo info in Game.dungeonSet.friendList)
 		{
-			if(info.bClear == true)
+			if(info.isClear == true)
 			{
 				nCnt += 1;
 			}
@@ -194,7 +204,7 @@ public class SecretStageInfo
 	{
 		if(Game.dungeonSet.localInfo == info)
 		{
-			Game.dungeonSet.localInfo.Reset();
+			Game.dungeonSet.localInfo.ClearAll();
 		}
 		else
 		{
@@ -203,5 +213,10 @@ public class SecretStageInfo
 				bool b = Game.dungeonSet.friendList.Remove(info);
 			}
 		}
+	}
+
+	public GarsaTo.Stage GetStageType()
+	{
+		return Game.dungeonSet.GetStageByID(stageID);
 	}
 }

@@ -45,9 +45,9 @@ public class ShopManager
 
         foreach (TWGoodsTypeInstance item in _inList)
         {
-            if (item.t_GoodsType == TWGoodsType.Type.UNIT)
+            if (item.type == TWGoodsType.Type.UNIT)
                 m_list.Enqueue(item);
-            else if (item.t_GoodsType == TWGoodsType.Type.WEAPON)
+            else if (item.type == TWGoodsType.Type.WEAPON)
                 m_list.Enqueue(item);
         }
 
@@ -91,11 +91,11 @@ public class ShopManager
 
         TWGoodsTypeInstance goodsInstance = m_list.Dequeue();
 
-        switch (goodsInstance.t_GoodsType)
+        switch (goodsInstance.type)
         {
             
             case GarsaTo.TWGoodsType.Type.UNIT:
-                TWUnitInstance unit = (TWUnitInstance)goodsInstance.t_GoodsTypeInstance as TWUnitInstance;
+                TWUnitInstance unit = (TWUnitInstance)goodsInstance.gi as TWUnitInstance;
 
                 m_ItemDisplayList.Add(unit);
 
@@ -118,10 +118,10 @@ public class ShopManager
                 }
 
                 //Unit Announce
-                if (unit.unitData.PurposeType_Type != GarsaTo.Unit.PurposeType.PURPOSE_COEXIST_IMAGES && unit.unitData.PurposeType_Type != GarsaTo.Unit.PurposeType.PURPOSE_COEXIST_THREAD_GUARD)
+                if (unit.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.PURPOSE_COEXIST_IMAGES && unit.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.PURPOSE_COEXIST_THREAD_GUARD)
                 {
                     // 4성 unit
-                    if ((unit.unitData.PurposeType_Type == GarsaTo.Unit.PurposeType.PURPOSE_PC && unit.CodeNum >= 4) || unit.CodeNum >= 5)
+                    if ((unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.PURPOSE_PC && unit.CodeNum >= 4) || unit.CodeNum >= 5)
                     {
                         var m_ChattingUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
                         if (m_ChattingUI != null)
@@ -131,7 +131,7 @@ public class ShopManager
                 break;
 
             case GarsaTo.TWGoodsType.Type.WEAPON:
-                TWEquipmentInstance item = (TWEquipmentInstance)goodsInstance.t_GoodsTypeInstance as TWEquipmentInstance;
+                TWEquipmentInstance item = (TWEquipmentInstance)goodsInstance.gi as TWEquipmentInstance;
 
                 GotEquipmentMarkCenter.CheckAndMark(item);
                 

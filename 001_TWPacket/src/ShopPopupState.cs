@@ -121,31 +121,31 @@ public partial class ShopPopupState : PopupState
 	{
 		// When no ordered package holds this shopId no request is sent; the caller still closes
 		// the popup.
-		PackageInstance packageInstance = PackageInstance.FindProductOrderedPackage(shop.shopId);
+		PackageInstance packageInstance = PackageInstance.Find(shop.shopId);
 		if (packageInstance != null)
 		{
-			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.FindSubPackage(shop.shopId);
-			TWNetwork.RequestPacket("TWReqShopPackageCooltimeFreeBuy", packageInstance.uid, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
+			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.getSubpackage(shop.shopId);
+			TWNetwork.RequestPacket("TWReqShopPackageCooltimeFreeBuy", packageInstance.rsc_id, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 	}
 
 	private void RequestCooltimePaidBuy()
 	{
-		PackageInstance packageInstance = PackageInstance.FindProductOrderedPackage(shop.shopId);
+		PackageInstance packageInstance = PackageInstance.Find(shop.shopId);
 		if (packageInstance != null)
 		{
-			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.FindSubPackage(shop.shopId);
-			TWNetwork.RequestPacket("TWReqShopPackageCooltimePaidBuy", packageInstance.uid, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
+			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.getSubpackage(shop.shopId);
+			TWNetwork.RequestPacket("TWReqShopPackageCooltimePaidBuy", packageInstance.rsc_id, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 	}
 
 	private void RequestDiamondBuy()
 	{
-		PackageInstance packageInstance = PackageInstance.FindProductOrderedPackage(shop.shopId);
+		PackageInstance packageInstance = PackageInstance.Find(shop.shopId);
 		if (packageInstance != null)
 		{
-			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.FindSubPackage(shop.shopId);
-			TWNetwork.RequestPacket("TWReqShopPackageDiamondBuy", packageInstance.uid, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
+			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.getSubpackage(shop.shopId);
+			TWNetwork.RequestPacket("TWReqShopPackageDiamondBuy", packageInstance.rsc_id, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 	}
 

@@ -132,7 +132,7 @@ public partial class ShopUIPopupState : PopupState
 
 	private void UpdateRateLink()
 	{
-		Transform transform = Util.GetChild<Transform>(this.transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link");
+		Transform transform = Util.GetChild<Transform>(this.contents.transform.transform, "ClassUpUI/12ShopSelect/05Title/Button_Link");
 		if (topMenuTapState == TOP_MENU_TAP_STATE.GETCHA && TWServerManager.isViewRateLink)
 		{
 			transform.gameObject.SetActive(true);
@@ -265,7 +265,7 @@ public partial class ShopUIPopupState : PopupState
 
 	public void ReturnItemsToPool()
 	{
-		Transform transform = this.transform.transform.Find("ClassUpUI/ShopItemPool");
+		Transform transform = this.contents.transform.transform.Find("ClassUpUI/ShopItemPool");
 		// Walks backwards so removing index num never shifts an item not yet visited. destroyItem
 		// false keeps the object alive for reuse.
 		for (int num = SHOP_ITEM_LIST.Count - 1; num >= 0; num--)

@@ -1,8 +1,5 @@
-using System;
-using System.Collections.Generic;
-using UnityEngine;
-using GarsaTo;
-
+/// <summary>A message a slot shows over its unit in turn (squad.showMessageQue), raised by a skill.</summary>
 public class ShowMessageInfo
 {
+    public GarsaTo.ActiveSkill skillInfo;
 }

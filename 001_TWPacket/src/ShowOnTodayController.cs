@@ -60,4 +60,26 @@ public class ShowOnTodayController
 		
 		return json;
 	}
+
+	/// <summary>
+	/// Reads back what GetUserDataJSON wrote: one field a show ID, holding its time. Keys that are
+	/// not numbers are skipped.
+	/// </summary>
+	public void Load(JSONObject json)
+	{
+		this.showOnTodayDict.Clear();
+		if (json == null || json.IsObject == false)
+		{
+			return;
+		}
+
+		for (int i = 0; i < json.keys.Count; i++)
+		{
+			int showID;
+			if (int.TryParse(json.keys[i], out showID) == true)
+			{
+				this.showOnTodayDict[showID] = json.list[i].n;
+			}
+		}
+	}
 }

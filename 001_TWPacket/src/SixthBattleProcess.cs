@@ -49,7 +49,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             {
                 // Unlike SecondBattleProcess, the gacha mark is set every time, without checking
                 // for the icon first.
-                VillageNotificationMarkCenter.Instance.SetNotificationMarkDisplay(VillageNotificationMarkCenter.NotificationType.GACHA, 1);
+                VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Shop, 1);
                 DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Gacha).transform, 0, 0);
                 GameUI.Instance.TutorialUnlock();
 
@@ -75,7 +75,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 5 here must match SelectStageAt(5) in step 4.
-                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(5).gameObject);
+                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(5).transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
             break;
@@ -105,9 +105,9 @@ public class SixthBattleProcess : AbstractTutorialProcess
         case 11:
             // Every player unit loses its rune skills before the parameter-limit explanation
             // opens.
-            for (int i = 0; i < Battle.Instance.playerUnits.Count; ++i)
+            for (int i = 0; i < Battle.Instance.heroSquad.IsPossibleNumber; ++i)
             {
-                var member = Battle.Instance.playerUnits.GetMember(i);
+                var member = Battle.Instance.heroSquad.GetBattleSquadSlotSearchIndex(i);
                 member.RemoveAllRuneSkill();
                 var unused = Battle.Instance.runeEffect.IsExistRuneSkill(member);
             }
@@ -151,7 +151,7 @@ public class SixthBattleProcess : AbstractTutorialProcess
             GameUI.Instance.ConditionDelayedAction(() =>
             {
                 // Item 0 here must match SelectStageAt(0) in step 18.
-                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(0).gameObject);
+                DungeonGuidePopupState.SetTouchTargetButton(UIDungeon.StageList.ScrollList.GetItem(0).transform);
             }, () => !UIDungeon.StageList.transform.parent.animation.isPlaying);
             break;
         case 18:
@@ -163,12 +163,12 @@ public class SixthBattleProcess : AbstractTutorialProcess
             break;
         case 19:
             var tutorialInstance = Game.tutorialInstanceDic[112];
-            var player = UnitManager.GetPlayer();
+            var player = UnitManager.GetMyWarShopUnit();
             // A player is set from tutorial character 112 only when none exists, and this happens
             // before the Yes click starts the stage.
             if (player == null)
             {
-                UnitManager.SetPlayer(tutorialInstance.CharacterID);
+                UnitManager.SetEmperor(tutorialInstance.ItemID);
             }
             popupState.OnYesClick(ref pointerInfo);
             UpdateScripts();

@@ -93,9 +93,9 @@ public class SkillCoolTime
         get { return (m_coolTime > 0f) ? m_elapsed / m_coolTime : 1f; }
     }
 
-    /// <summary>True while the skill frame shows the charging colour.</summary>
-    public bool coolTimeUpDateArrowControl
+    /// <summary>How much of the charge is still to run, 0 to 1 (0 once charged); the skill frame colours by it.</summary>
+    public float coolTimeUpDateArrowControl
     {
-        get { return !m_shownReady && coolTimeUpDateApplicationSquad == COOLTIME_STATE.PLAYING; }
+        get { return (coolTimeUpDateApplicationSquad == COOLTIME_STATE.PLAYING) ? 1f - coolTimeUpDateShowHoldGage : 0f; }
     }
 }

@@ -252,7 +252,7 @@ public sealed partial class SkillIcon : MonoBehaviour
             // has not changed in between.
             if (bUseObjectPool)
             {
-                m_conditionEquipMark = TWObjectPoolManager.Instance().GetObject("Prefabs/ConditionEquipMark");
+                m_conditionEquipMark = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/ConditionEquipMark");
             }
             else
             {
@@ -288,7 +288,7 @@ public sealed partial class SkillIcon : MonoBehaviour
         {
             if (bUseObjectPool)
             {
-                TWObjectPoolManager.Instance().ReleaseObject("Prefabs/ConditionEquipMark", m_conditionEquipMark, false);
+                TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/ConditionEquipMark", m_conditionEquipMark, false);
             }
             else
             {
@@ -308,7 +308,7 @@ public sealed partial class SkillIcon : MonoBehaviour
         {
             if (bUseObjectPool)
             {
-                m_awakenMark = TWObjectPoolManager.Instance().GetObject("Prefabs/AwakenMark");
+                m_awakenMark = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/AwakenMark");
             }
             else
             {
@@ -347,7 +347,7 @@ public sealed partial class SkillIcon : MonoBehaviour
         {
             if (bUseObjectPool)
             {
-                TWObjectPoolManager.Instance().ReleaseObject("Prefabs/AwakenMark", m_awakenMark, false);
+                TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/AwakenMark", m_awakenMark, false);
             }
             else
             {
@@ -393,7 +393,7 @@ public sealed partial class SkillIcon : MonoBehaviour
         if (m_blinded != false &&
             m_blindMark == null)
         {
-            m_blindMark = TWObjectPoolManager.Instance().GetObject("Prefabs/HeroBlack");
+            m_blindMark = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/HeroBlack");
             m_blindMark.transform.parent = transform;
             m_blindMark.transform.localPosition = new Vector3(0, 0, -3);
             m_blindMark.GetComponent<PackedSprite>().Hide(false);
@@ -401,7 +401,7 @@ public sealed partial class SkillIcon : MonoBehaviour
         }
         else if (m_blinded == false && m_blindMark != null)
         {
-            TWObjectPoolManager.Instance().ReleaseObject("Prefabs/HeroBlack", m_blindMark, false);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/HeroBlack", m_blindMark, false);
             m_blindMark = null;
         }
     }

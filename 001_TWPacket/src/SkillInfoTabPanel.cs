@@ -28,7 +28,7 @@ public partial class SkillInfoTabPanel : AbstractTabPanel
 	private int					selectedNormalSkillIdx = -1;
 	private int					selectedAwakenSkillIdx = -1;
 
-	private List<Tuple<ItemIcon, ItemIcon>> jewelItemIcons = new List<Tuple<ItemIcon, ItemIcon>>();
+	private List<NordaZa.Tuple<ItemIcon, ItemIcon>> jewelItemIcons = new List<NordaZa.Tuple<ItemIcon, ItemIcon>>();
 
 	private UnitScrollList UnitList
 	{
@@ -97,7 +97,7 @@ public partial class SkillInfoTabPanel : AbstractTabPanel
 		// Four jewel slots, each paired as an (empty, filled) icon.
 		for (int i = 0; i < 4; i++)
 		{
-			jewelItemIcons.Add(new Tuple<ItemIcon, ItemIcon>(
+			jewelItemIcons.Add(new NordaZa.Tuple<ItemIcon, ItemIcon>(
 				transform.Find("InfoBox/jewels/empty_jewel" + (i + 1).ToString()).GetComponent<ItemIcon>(),
 				transform.Find("InfoBox/jewels/jewel" + (i + 1).ToString()).GetComponent<ItemIcon>())
 				);
@@ -106,9 +106,9 @@ public partial class SkillInfoTabPanel : AbstractTabPanel
 
 	public override void SetUIText()
 	{
-		transform.lyi("02Skill/00Title/01Text", "Common_AwakenSkill");
-		transform.lyi("01Skill/00Title/01Text", "Common_Skill");
-		transform.lyi("01Skill/01Title/01Text", "Common_Advance");
+		Util.SetLocalize(transform, "02Skill/00Title/01Text", "Common_AwakenSkill", new object[0]);
+		Util.SetLocalize(transform, "01Skill/00Title/01Text", "Common_Skill", new object[0]);
+		Util.SetLocalize(transform, "01Skill/01Title/01Text", "Common_Advance", new object[0]);
 	}
 
     public override void open()

@@ -116,7 +116,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
     void OnExecutePowerup()
     {
         // #. 출전 중인 파티에서 재료 유닛을 제외한다.
-        if (m_materialUnit.IsUsing() == true)
+        if (m_materialUnit.IsExistInParty() == true)
         {
             Game.partySet.OnReferenceChanged();       // 파티의 모든 정보가 정상과 다를 수 있기 때문에 리프레시 해준다.
             long removedUnitID = m_materialUnit.id;
@@ -129,7 +129,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
             // #.2 리스트 중의 어떤 것이 1팀인지 확인해야 한다.
             bool foundMyTeam = false;
 
-            List<Party> content = Game.partySet.PartyList;
+            List<Party> content = Game.partySet.partyList;
             foreach (Party eachParty in content)
             {
                 if (eachParty.rsc_id - 1 == 0)
@@ -156,7 +156,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
 
 
         HeroPubUIPopupState heroPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState);
-        heroPopupState.rewardPopupCallback = OnPowerupResponse;
+        heroPopupState.returnHandler = OnPowerupResponse;
 
         TWNetResult res = TWNetwork.RequestPacket("TWReqUnitAwaken", new object[] { m_targetUnit.id, m_materialUnit.id });
 
@@ -292,11 +292,11 @@ public class SkillPowerupTapPanel : AbstractTabPanel
                         {
                             GameUI.ToastPopupMessegeWithTextID("SkillPowerupTapPanel_GuideSkillPowerUpCondition2");  // 강화 불가 조건 2
                         }
-                        else if (unit.purpose == Unit.PurposeType.PURPOSE_TRANSCEND)
+                        else if (unit.purposeType == Unit.PurposeType.PURPOSE_TRANSCEND)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
                         }
-                        else if (unit.purpose == Unit.PurposeType.PURPOSE_SKILLPOWERUP)
+                        else if (unit.purposeType == Unit.PurposeType.PURPOSE_SKILLPOWERUP)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
                         }    
@@ -323,11 +323,11 @@ public class SkillPowerupTapPanel : AbstractTabPanel
                 {
                     if (m_targetUnit.CanAwaken(unit) == false)
                     {
-                        if (unit.purpose == Unit.PurposeType.PURPOSE_TRANSCEND)
+                        if (unit.purposeType == Unit.PurposeType.PURPOSE_TRANSCEND)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
                         }
-                        else if (unit.purpose == Unit.PurposeType.PURPOSE_FUSION)
+                        else if (unit.purposeType == Unit.PurposeType.PURPOSE_FUSION)
                         {
                             GameUI.ToastPopupMessegeWithTextID("SkillPowerupTapPanel_GuideSkillPowerUpMaterialCondition2");
                         }
@@ -339,23 +339,23 @@ public class SkillPowerupTapPanel : AbstractTabPanel
                         return;
                     }
 #if DLC_CHECK
-                    else if (UnitManager.IsLockUnit(unit.id) == true)
+                    else if (UnitManager.TreasureMarked(unit.id) == true)
                     {
                         GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLockUnit_Advance", new object[] { }));    // 잠금 설정된 유닛은 강화 불가
                         return;
                     }
 #endif
-                    else if (UnitManager.IsLeaderExcludeUnit(unit.id) == true)
+                    else if (UnitManager.IsLeaderUnit(unit.id) == true)
                     {
                         GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLeaderExclude_Advance", new object[] { }));    // 대표 유닛 제외 설정된 유닛은 강화 불가
                         return;
                     }
-                    else if (Game.partySet.CheckReference(PartySet.PartyType.ARENA_DEFENCE, unit.id) == true)
+                    else if (Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id) == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");  // 아레나 방어 유닛은 재료로 사용할 수 없다.
                         return;
                     }
-                    else if (unit.IsExploringHeroInSquad() == true)
+                    else if (unit.IsExploring() == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
                         return;
@@ -384,9 +384,9 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         icon.MarkSelect(false);
         icon.MarkTarget(m_targetUnit == unit == true);
         icon.MarkMaterial(m_materialUnit == unit == true);
-        icon.MarkLock(UnitManager.IsLockUnit(unit.id) == true);
-        icon.MarkUsing(unit.IsUsing(), unit.IsExploringHero(), unit.IsDefenser());
-        icon.MarkRepresent(UnitManager.IsLeaderExcludeUnit(unit.id) == true);
+        icon.MarkLock(UnitManager.TreasureMarked(unit.id) == true);
+        icon.MarkUsing(unit.IsExistInParty(), unit.IsExploring(), unit.IsDefenser());
+        icon.MarkRepresent(UnitManager.IsLeaderUnit(unit.id) == true);
 
         switch (status)
         {
@@ -397,10 +397,10 @@ public class SkillPowerupTapPanel : AbstractTabPanel
             case SkillPowerupStatus.SELECT_MATERIAL:
             case SkillPowerupStatus.WAITING_RESPONSE:
 
-				bool usingLock = (m_targetUnit.CanAwaken(unit) == true) ? (UnitManager.IsLockUnit(unit.id) == true) : false;
-                bool usingRepresent = (m_targetUnit.CanAwaken(unit) == true) ? UnitManager.IsLeaderExcludeUnit(unit.id) : false;
-                bool arenaUnit = (m_targetUnit.CanAwaken(unit) == true) ? Game.partySet.CheckReference(PartySet.PartyType.ARENA_DEFENCE, unit.id) : false;
-                bool exploreUnit = (m_targetUnit.CanAwaken(unit) == true) ? unit.IsExploringHeroInSquad() : false;
+				bool usingLock = (m_targetUnit.CanAwaken(unit) == true) ? (UnitManager.TreasureMarked(unit.id) == true) : false;
+                bool usingRepresent = (m_targetUnit.CanAwaken(unit) == true) ? UnitManager.IsLeaderUnit(unit.id) : false;
+                bool arenaUnit = (m_targetUnit.CanAwaken(unit) == true) ? Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id) : false;
+                bool exploreUnit = (m_targetUnit.CanAwaken(unit) == true) ? unit.IsExploring() : false;
 
                 icon.SetBlind(m_targetUnit.CanAwaken(unit) == false || usingLock || usingRepresent || arenaUnit || exploreUnit);
 
@@ -424,5 +424,19 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         SELECT_MATERIAL = 1,
         WAITING_RESPONSE = 2,
         DONE = 3,
+    }
+
+    /// <summary>
+    /// Shows the chosen target and material; the powerup button works only once both are chosen.
+    /// </summary>
+    public override void update()
+    {
+        targetUnitIcon.Clear();
+        materialUnitIcon.Clear();
+        if (m_targetUnit != null)
+            targetUnitIcon.SetUnit(m_targetUnit);
+        if (m_materialUnit != null)
+            materialUnitIcon.SetUnit(m_materialUnit);
+        powerupButton.controlIsEnabled = (m_targetUnit != null && m_materialUnit != null);
     }
 }

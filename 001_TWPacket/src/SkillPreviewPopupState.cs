@@ -60,8 +60,8 @@ public class SkillPreviewPopupState : PopupState
 	private Dictionary<long, TWUnitInstance> enemyInstances = new Dictionary<long, TWUnitInstance>();
 	private TWUnitInstance _allyUnitInstance = ScriptableObject.CreateInstance<TWUnitInstance>();
 	private TWUnitInstance _enemyUnitInstance = ScriptableObject.CreateInstance<TWUnitInstance>();
-	public BattleSquad allySquad = new BattleSquad(BattleSquad.TYPE.ALLY, BattleSquad.USE_TYPE.PREVIEW, false);
-	public BattleSquad enemySquad = new BattleSquad(BattleSquad.TYPE.ENEMY, BattleSquad.USE_TYPE.PREVIEW, false);
+	public BattleSquad allySquad = new BattleSquad(BattleSquad.TYPE.HERO, BattleSquad.USE_TYPE.HELPER, false);
+	public BattleSquad enemySquad = new BattleSquad(BattleSquad.TYPE.ENEMY, BattleSquad.USE_TYPE.HELPER, false);
 	private List<GameObject> _additionalEquip = new List<GameObject>();
 	private Vector3 iconOffset = new Vector3(0f, 0f, 0.5f);
 	public BattleBundle bundle = new PreviewBundle();
@@ -402,7 +402,7 @@ public class SkillPreviewPopupState : PopupState
 		var slot = allySquad.squadSlots[4];
 		slot.unitInstanceId = allyUnitInstance.id;
 		slot.squadMemberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
-		slot.rsc_id = allyUnitInstance.rsc.unitAssets;
+		slot.rsc_id = allyUnitInstance.rsc_master.resource;
 		slot.spValue.Set(99999);
 		slot.hpValue.Set(99999);
 		// Max HP is copied from current HP, so both read 99999.
@@ -417,12 +417,12 @@ public class SkillPreviewPopupState : PopupState
 	private void SetupAffinitySlot()
 	{
 		var allyAffSlot = allySquad.squadSlots[1];
-		bundle.SetupSlotEnvironment(allyAffSlot, BattleSquad.TYPE.ALLY);
-		allyAffSlot.ResetSlot();
+		bundle.SetupSlotEnvironment(allyAffSlot, BattleSquad.TYPE.HERO);
+		allyAffSlot.InitLocal();
 		allyAffSlot.ReleasePilotActor();
 		allyAffSlot.unitInstanceId = affinityAllyInstance.id;
 		allyAffSlot.squadMemberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
-		allyAffSlot.rsc_id = affinityAllyInstance.rsc.unitAssets;
+		allyAffSlot.rsc_id = affinityAllyInstance.rsc_master.resource;
 		allyAffSlot.spValue.Set(0);
 		allyAffSlot.hpValue.Set(99999);
 		allyAffSlot.maxHpValue.Set(allyAffSlot.hpValue.Get());
@@ -431,9 +431,9 @@ public class SkillPreviewPopupState : PopupState
 
 		allySquad.originSquadInfo = allySquad.currentSquadInfo;
 
-		allyAffSlot.pilotActor = bundle.GetPilotResource().GetComponent<UnitActor>();
+		allyAffSlot.unitActor = bundle.GetPilotResource().GetComponent<UnitActor>();
 		allyAffSlot.SetShownActor(true);
-		allyAffSlot.pilotActor.GetCA().AniState = TPOCharAnimation.CHAR_ANI_STATE.STANDBY;
+		allyAffSlot.unitActor.GetCA().AniState = TPOCharAnimation.CHAR_ANI_STATE.STANDBY;
 		allyAffSlot.DoStandbyAnimation();
 		allyAffSlot.RefreshDurabilityBar();
 		allyAffSlot.DoOriginalPilotAnimation();
@@ -446,14 +446,14 @@ public class SkillPreviewPopupState : PopupState
 		slot.SetShownActor(false);
 		slot.ReleasePilotActor();
 
-		slot.pilotActor = bundle.InstantiateAndReuseOldest(allyUnitInstance.rsc.lobbyImage).GetComponent<UnitActor>();
+		slot.unitActor = bundle.InstantiateAndReuseOldest(allyUnitInstance.rsc.lobbyImage).GetComponent<UnitActor>();
 		slot.status = BattleSquadSlot.STATUS_TYPE.WAIT;
 		slot.SetShownActor(true);
 		slot.RefreshDurabilityBar();
 		slot.hpValue.Set(99999);
 		slot.maxHpValue.Set(slot.hpValue.Get());
 
-		slot.pilotActor.transform.localScale = new Vector3(0.72f, 0.72f, 1f);
+		slot.unitActor.transform.localScale = new Vector3(0.72f, 0.72f, 1f);
 	}
 
 	/// <summary> 적 슬롯 데이터 초기화 </summary>
@@ -469,7 +469,7 @@ public class SkillPreviewPopupState : PopupState
 			{
 				enemySlot.unitInstanceId = unitInstance.id;
 				enemySlot.squadMemberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
-				enemySlot.rsc_id = unitInstance.rsc.unitAssets;
+				enemySlot.rsc_id = unitInstance.rsc_master.resource;
 				enemySlot.spValue.Set(99999);
 				enemySlot.hpValue.Set(99999);
 				enemySlot.maxHpValue.Set(enemySlot.hpValue.Get());
@@ -485,7 +485,7 @@ public class SkillPreviewPopupState : PopupState
 	private void ClearAffinitySlot()
 	{
 		var slot = allySquad.squadSlots[1];
-		slot.ClearSlot();
+		slot.InitLocal();
 	}
 
 	/// <summary> 매 프레임 스킬 재생 상태 갱신 </summary>
@@ -633,7 +633,7 @@ public class SkillPreviewPopupState : PopupState
 	private void ResetToOrigin()
 	{
 		BattleSquadSlot slot = allySquad.squadSlots[4];
-		slot.pilotActor.gameObject.transform.localPosition = Vector3.zero;
+		slot.unitActor.gameObject.transform.localPosition = Vector3.zero;
 		slot.durabilityBarInstance.gameObject.transform.localPosition = Vector3.zero;
 		slot.ResetPilotAnimation(true, false);
 	}
@@ -645,8 +645,8 @@ public class SkillPreviewPopupState : PopupState
 		bundle.PreloadPilotResource();
 		bundle.InstantiatePilots();
 
-		if (allyUnitInstance.HasSkill(SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_COMBINATION_ATTACK)
-			|| allyUnitInstance.HasSkill(SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_COMBINATION_ATTACK_2))
+		if (allyUnitInstance.HasActiveSkill(SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_COMBINATION_ATTACK)
+			|| allyUnitInstance.HasActiveSkill(SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_COMBINATION_ATTACK_2))
 		{
 			((PreviewBundle)bundle).LoadCutInResource();
 		}
@@ -659,7 +659,7 @@ public class SkillPreviewPopupState : PopupState
 		_additionalEquip.Clear();
 
 		Transform iconRoot1 = contents.transform.Find("Popup/RadioBtn_SkillIcon1");
-		GameObject icon1 = ActiveSkillSys.CreateSkillIcon(UnitSys.GetWeaponSkill(allyUnitInstance.rsc), 132f, 132f, Game.modelessLayer, Game.guiCam, false);
+		GameObject icon1 = ActiveSkillSys.CreateSkillIcon(UnitSys.GetWeaponSkill(allyUnitInstance.rsc_master), 132f, 132f, Game.modelessLayer, Game.guiCam, false);
 		icon1.transform.parent = iconRoot1;
 		icon1.transform.localPosition = iconOffset;
 		icon1.layer = Game.modelessUILayer;
@@ -736,7 +736,7 @@ public class SkillPreviewPopupState : PopupState
 		_state = SKILL_PLAY_STATE.PLAYING;
 		// Cleared so the same request does not start the skill again on the next WAITING frame.
 		afterChangeSkill = null;
-		DummyAlly.buffState.Clear();
+		DummyAlly.m_buff.CLEAR();
 
 		// Combination attacks need a partner in slot 1. Status-effect skills get a buff on the
 		// dummy ally and on the dummy enemy instead. Any other skill empties slot 1.
@@ -748,8 +748,8 @@ public class SkillPreviewPopupState : PopupState
 		else if (ActiveSkillSys.HasPattern(_curSkill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_STATUS_EFFECT)
 			|| ActiveSkillSys.HasPattern(_curSkill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_STATUS_EFFECT_2))
 		{
-			DummyAlly.buffState.AddBuff(8015001, 0, 0);
-			DummyEnemy.buffState.AddBuff(7013001, 0, 0);
+			DummyAlly.m_buff.AddBuff(8015001, 0, 0);
+			DummyEnemy.m_buff.AddBuff(7013001, 0, 0);
 		}
 		else
 		{
@@ -783,7 +783,7 @@ public class SkillPreviewPopupState : PopupState
 		if (ActiveSkillSys.HasPattern(_curSkill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_STATUS_EFFECT)
 			|| ActiveSkillSys.HasPattern(_curSkill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_STATUS_EFFECT_2))
 		{
-			DummyAlly.buffState.Clear();
+			DummyAlly.m_buff.CLEAR();
 		}
 
 		_state = SKILL_PLAY_STATE.FINISH;
@@ -834,7 +834,7 @@ public class SkillPreviewPopupState : PopupState
 					return;
 				else if (DummyAlly.status == BattleSquadSlot.STATUS_TYPE.ACTIVE)
 				{
-					if (DummyAlly.pilotActor.GetCA().AniState != TPOCharAnimation.CHAR_ANI_STATE.STANDBY)
+					if (DummyAlly.unitActor.GetCA().AniState != TPOCharAnimation.CHAR_ANI_STATE.STANDBY)
 						return;
 				}
 
@@ -877,7 +877,7 @@ public class SkillPreviewPopupState : PopupState
 				resource = bundle.GetPilotResource();
 			else
 				resource = bundle.InstantiateAndReuseOldest(slot.unitInstance.rsc.lobbyImage);
-			slot.pilotActor = resource.GetComponent<UnitActor>();
+			slot.unitActor = resource.GetComponent<UnitActor>();
 			slot.DoOriginalPilotAnimation();
 			slot.DoStandbyAnimation();
 		}
@@ -890,7 +890,7 @@ public class SkillPreviewPopupState : PopupState
 			if (!slot.IsUnitDataPossible)
 				continue;
 			var actor = bundle.InstantiatePilot(slot.unitInstance.rsc.lobbyImage);
-			slot.pilotActor = actor.GetComponent<UnitActor>();
+			slot.unitActor = actor.GetComponent<UnitActor>();
 			slot.DoOriginalPilotAnimation();
 			slot.DoStandbyAnimation();
 		}
@@ -907,7 +907,7 @@ public class SkillPreviewPopupState : PopupState
 			if (!slot.IsUnitDataPossible)
 				continue;
 
-			UnitActor actor = slot.pilotActor;
+			UnitActor actor = slot.unitActor;
 			// 현재 모든 baked 된 애니메이션은 하위 오브젝트로 존재하기에 실제 애니메이션을 실행할 cmp를 하위 오브젝트에서 찾음.
 			TPOCharAnimation anim = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
 
@@ -926,7 +926,7 @@ public class SkillPreviewPopupState : PopupState
 			if (!slot.IsUnitDataPossible)
 				continue;
 
-			UnitActor actor = slot.pilotActor;
+			UnitActor actor = slot.unitActor;
 			// 현재 모든 baked 된 애니메이션은 하위 오브젝트로 존재하기에 실제 애니메이션을 실행할 cmp를 하위 오브젝트에서 찾음.
 			TPOCharAnimation anim = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
 
@@ -949,12 +949,12 @@ public class SkillPreviewPopupState : PopupState
         else if (instid > 0)
 		{
 			target = allySquad;
-			pos = target.FindUnitSlot(instid);
+			pos = target.GetIndexSquadSlot(instid);
 		}
         else
 		{
 			target = enemySquad;
-			pos = target.FindUnitSlot(instid);
+			pos = target.GetIndexSquadSlot(instid);
 		}
         // FindUnitSlot returns ID_NOTFOUND (-1) on a miss, so any index above that is a real slot.
         if (pos > ID_NOTFOUND)

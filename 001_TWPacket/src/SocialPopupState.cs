@@ -27,6 +27,12 @@ public class SocialPopupState
 
     public const int ITEMCONTAINER_MAX_COLUMN = 2;
 
+    // Ids of the virtual rows the search tab puts in front of the results (no user has an id below 0):
+    // the info row, then the event row, SPECIAL_FRIEND_LEN rows in all.
+    public const long CMD_KOREA_INFO = -1;
+    public const long CMD_REKO_EVENT = -2;
+    public const int SPECIAL_FRIEND_LEN = 2;
+
     public UIScrollList scrollList;
 
     private List<UIRadioBtn> radioBtnList;
@@ -223,6 +229,18 @@ public class SocialPopupState
         return TabPanelList[(int)type - 1];
     }
 
+    // Brings the shared list back to its top when a tab opens.
+    public void ResetScrollPosition()
+    {
+        scrollList.ScrollPosition = 0f;
+    }
+
+    // Redraws the open tab, e.g. after a friend was removed from it.
+    public void RefreshCurrentTabPanel()
+    {
+        getCurrentPanel().update();
+    }
+
     public TAB_PANEL_TYPE getPanelType()
     {
         return (TAB_PANEL_TYPE)nTabPanelIndex;
@@ -284,12 +302,12 @@ public class SocialPopupState
         itemContainer.itemSize = FriendListItemContainerSize;
 
         var transfomList = container.GetComponentsInChildren<Transform>(true);
-		container.layer = sps.contentsRoot.layer;
+		container.layer = sps.contents.layer;
 		// Every transform, inactive ones included, takes the popup's layer so the new row renders
 		// with the popup contents.
 		foreach( var t in transfomList)
 		{
-			t.gameObject.layer = sps.contentsRoot.layer;
+			t.gameObject.layer = sps.contents.layer;
 		}
 
         return container;

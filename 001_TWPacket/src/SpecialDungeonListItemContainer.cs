@@ -46,6 +46,24 @@ public class SpecialDungeonListItemContainer : AbstractListItemContainer
         transform.Find("CheatBtn").gameObject.SetActive(false);
     }
 
+    /// <summary>
+    /// Binds the row to a stage; null data hides it. An opened stage shows ready, any other the
+    /// lock, and a cleared one its clear mark. The selection starts cleared.
+    /// </summary>
+    public override void update(IListData data = null)
+    {
+        m_data = data as SpecialDungeonListData;
+        if (m_data == null || m_data.stage == null)
+        {
+            gameObject.SetActive(false);
+            return;
+        }
+        gameObject.SetActive(true);
+        clearObj.SetActive(m_data.stage.ClearStage);
+        SetReadyState(m_data.stage.Opened);
+        selectObj.SetActive(false);
+    }
+
     // 스택팝업들 사라질때 호출
     public void ClearSelectedButton()
     {

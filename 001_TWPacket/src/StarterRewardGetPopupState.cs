@@ -55,13 +55,13 @@ public class StarterRewardGetPopupState : PopupState
 			go.transform.parent = IconRoot.transform;
 			go.name = i.ToString();
 			
-			switch (goodsTypeInstanceList [i].goodsType) {
+			switch (goodsTypeInstanceList [i].type) {
 			case GarsaTo.TWGoodsType.Type.BEGINNER_GOLD:
 			case GarsaTo.TWGoodsType.Type.BEGINNER_METAL:
 			case GarsaTo.TWGoodsType.Type.BEGINNER_MINERAL:
 			{
 				var icon = go.AddComponent<AssetIcon>();
-				icon.SetItem(goodsTypeInstanceList [i].goodsType, goodsTypeInstanceList [i].amount);
+				icon.SetItem(goodsTypeInstanceList [i].type, goodsTypeInstanceList [i].reward_amount);
 				break;
 			}
 			case GarsaTo.TWGoodsType.Type.BEGINNER_ITEM:
@@ -71,14 +71,14 @@ public class StarterRewardGetPopupState : PopupState
 				// The pool is switched off so the icon stays a plain child of this popup's icon
 				// root.
 				icon.SetUseObjectPool(false);
-				icon.SetItem(goodsTypeInstanceList [i].goodsInstance);
+				icon.SetItem(goodsTypeInstanceList [i].gi);
 				break;
 			}
 				case GarsaTo.TWGoodsType.Type.BEGINNER_UNIT:
 				{
 					var icon = go.AddComponent<UnitIcon>();
 					icon.SetUseObjectPool(false);
-					icon.SetUnit((TWUnitInstance)goodsTypeInstanceList [i].goodsInstance);
+					icon.SetUnit((TWUnitInstance)goodsTypeInstanceList [i].gi);
 					break;
 				}
 			}

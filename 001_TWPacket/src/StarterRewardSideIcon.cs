@@ -5,6 +5,12 @@
 public class StarterRewardSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 {
 	private IconType type;
+	public void UpdateState()
+	{
+		this.type = IconType.StarterReward_Icon;
+		UIButton button = base.transform.Find("Button").GetComponent<UIButton>();
+		button.SetInputDelegate(new EZInputDelegate(this.OnButtonClicked));
+	}
 	public void OnButtonClicked(ref POINTER_INFO info)
 	{
 		if (info.evt != POINTER_INFO.INPUT_EVENT.RELEASE)

@@ -54,6 +54,17 @@ public class StoreHouseInfoList {
 
         return mItemInfoList[index];
     }
+    /// <summary>
+    /// True when no entry of any type has this ID.
+    /// </summary>
+    public bool IsEmptyInfo(int itemID) {
+        foreach(StoreHouseItem itemInfo in mItemInfoList) {
+            if(itemInfo.itemID == itemID) {
+                return false;
+            }
+        }
+        return true;
+    }
     public StoreHouseItem Get(TWGoodsType.Type type, int itemID) {
         foreach(StoreHouseItem itemInfo in mItemInfoList) {
             if(itemInfo.type == type) {

@@ -83,7 +83,7 @@ public class StoreHousePopupState : PopupState
 		SetLinkButton();
 
 		// 알림 끄기.
-		VillageNotificationMarkCenter.Instance.ClearMark(VillageNotificationMarkCenter.NotificationType.StoreHouse);
+		VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.StoreHouse, 0);
 
 		// 신규획득 초기화.
 		Game.newTicketList.Clear();
@@ -208,7 +208,7 @@ public class StoreHousePopupState : PopupState
 		if (rPointerData.evt != POINTER_INFO.INPUT_EVENT.TAP)
 			return;
 
-		m_lstItemList.Refresh(StoreHouseUIItemList.Category.Ticket);
+		m_lstItemList.Refresh(StoreHouseUIItemList.Category.Fragment);
 
 		m_btnCategoryTabScroll.transform.Find("Icon").GetComponent<PackedSprite>().Color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		m_btnCategoryTabScroll.transform.Find("Icon_Text").GetComponent<PackedSprite>().Color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
@@ -333,7 +333,7 @@ public class StoreHousePopupState : PopupState
 				return "StoreHousePopupState_SpeakScrollEmpty";
 			return "StoreHousePopupState_SpeakScrollHave";
 		}
-		case StoreHouseUIItemList.Category.Ticket:
+		case StoreHouseUIItemList.Category.Fragment:
 		{
 			if (m_lstItemList.LIST_COUNT <= 1)
 				return "StoreHousePopupState_SpeakFragmentEmpty";

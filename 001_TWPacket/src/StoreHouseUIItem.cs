@@ -95,7 +95,7 @@ public sealed class StoreHouseUIItem : MonoBehaviour {
                 m_Icon_Logo = storeHouseItemPrefab.transform.Find("Logo_02Fragment");
                 m_st_title.Text = LocalizedText.GetText("Common_FragmentList");
                 break;
-            case StoreHouseUIItemList.Category.Asset:
+            case StoreHouseUIItemList.Category.Scroll:
                 m_Icon_Logo = storeHouseItemPrefab.transform.Find("Logo_01Summon");
                 m_st_title.Text = LocalizedText.GetText("StoreHouseUIItem_UseScroll");
                 break;
@@ -149,9 +149,9 @@ public sealed class StoreHouseUIItem : MonoBehaviour {
             case GarsaTo.TWGoodsType.Type.Fragment: {
                     TWUnitInstance instance = ScriptableObject.CreateInstance<TWUnitInstance>();
                     instance.rsc_id = rsc_id;
-                    instance.lv = 1;
+                    instance.level = 1;
                     // The power-up cap comes from the unit's resource data, not from GeneralData.
-                    instance.max_powerup_lv = instance.unit.powerup_max_lv;
+                    instance.max_powerup_lv = instance.unit_max_powerup_lv;
 
                     GameObject unit = new GameObject("sprite");
                     UnitIcon icon = unit.AddComponent<UnitIcon>();

@@ -5,7 +5,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 {
 	public enum Category
 	{
-		Hero = 0,
+		Scroll = 0,
 		Fragment = 1,
 	}
 
@@ -105,7 +105,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 	/// <summary>
 	/// Does work only while the hero info popup is shown.
 	/// </summary>
-	public void TIM()
+	public void UpdateProcess()
 	{
 		if (m_heroPopup.gameObject.activeInHierarchy)
 		{
@@ -245,9 +245,9 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			m_scroll.AddItem(gameObject);
 		}
 		Popup_Set_Notice();
-		for (int i = 0; i < Game.storeHouseInfoList.rmo(); i++)
+		for (int i = 0; i < Game.storeHouseInfoList.GetCount(); i++)
 		{
-			StoreHouseItem storeHouseItem = Game.storeHouseInfoList.rmp(i);
+			StoreHouseItem storeHouseItem = Game.storeHouseInfoList.Get(i);
 			if (storeHouseItem == null)
 			{
 				continue;
@@ -258,25 +258,25 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			switch (category)
 			{
 			case Category.Fragment:
-				if (storeHouseItem.qna != GarsaTo.TWGoodsType.Type.fgm || UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.fgm, storeHouseItem.qnc) <= 0)
+				if (storeHouseItem.type != GarsaTo.TWGoodsType.Type.fgm || UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.fgm, storeHouseItem.itemID) <= 0)
 				{
 					continue;
 				}
 				break;
-			case Category.Hero:
-				if (storeHouseItem.qna != GarsaTo.TWGoodsType.Type.max && storeHouseItem.qna != GarsaTo.TWGoodsType.Type.eqp && storeHouseItem.qna != GarsaTo.TWGoodsType.Type.gem)
+			case Category.Scroll:
+				if (storeHouseItem.type != GarsaTo.TWGoodsType.Type.max && storeHouseItem.type != GarsaTo.TWGoodsType.Type.eqp && storeHouseItem.type != GarsaTo.TWGoodsType.Type.gem)
 				{
 					continue;
 				}
-				if (storeHouseItem.qna == GarsaTo.TWGoodsType.Type.max && TWTicketManager.rrb(storeHouseItem.qnc) <= 0)
+				if (storeHouseItem.type == GarsaTo.TWGoodsType.Type.max && TWTicketManager.GetUnitTicketCount(storeHouseItem.itemID) <= 0)
 				{
 					continue;
 				}
-				if (storeHouseItem.qna == GarsaTo.TWGoodsType.Type.eqp && TWTicketManager.lha(storeHouseItem.qnc) <= 0)
+				if (storeHouseItem.type == GarsaTo.TWGoodsType.Type.eqp && TWTicketManager.GetEquipmentTicketCount(storeHouseItem.itemID) <= 0)
 				{
 					continue;
 				}
-				if (storeHouseItem.qna == GarsaTo.TWGoodsType.Type.gem && TWTicketManager.lhb(storeHouseItem.qnc) <= 0)
+				if (storeHouseItem.type == GarsaTo.TWGoodsType.Type.gem && TWTicketManager.GetJewelTicketCount(storeHouseItem.itemID) <= 0)
 				{
 					continue;
 				}
@@ -374,13 +374,13 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 	private void SendServerSummon()
 	{
 		TWNetResult.SuccessCallbackMethod successHandler = OnRecvPurchaseItem;
-		StoreHouseItem @byIndex = Game.storeHouseInfoList.rmp(m_selectedTabIndex);
+		StoreHouseItem @byIndex = Game.storeHouseInfoList.Get(m_selectedTabIndex);
 
-		switch (@byIndex.qna)
+		switch (@byIndex.type)
 		{
 		case GarsaTo.TWGoodsType.Type.max: /* CHARACTER TICKET */
 		{
-			var unitTicketInstance = TWTicketManager.lgz(@byIndex.qnc);
+			var unitTicketInstance = TWTicketManager.GetFirstUnitTicket(@byIndex.itemID);
 			// A missing ticket instance returns without sending a request or playing the sound.
 			if (unitTicketInstance == null) 
 			{
@@ -391,7 +391,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 		}
 		case GarsaTo.TWGoodsType.Type.eqp: /* ETQ. TICKET */
 		{
-			var equipmentTicketInstance = TWTicketManager.rqz(@byIndex.qnc);
+			var equipmentTicketInstance = TWTicketManager.GetFirstEquipmentTicket(@byIndex.itemID);
 			if (equipmentTicketInstance == null) {
 				return;
 			}
@@ -400,7 +400,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 		}
 		case GarsaTo.TWGoodsType.Type.gem:  /* GEM TICKET */
 		{
-			var jewelTicketInstance = TWTicketManager.rra(@byIndex.qnc);
+			var jewelTicketInstance = TWTicketManager.GetFirstJewelTicket(@byIndex.itemID);
 			if (jewelTicketInstance == null) {
 				return;
 			}
@@ -420,37 +420,37 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 		}
 		if (m_summonPopup.gameObject.activeInHierarchy || m_heroPopup.gameObject.activeInHierarchy)
         {
-          StoreHouseItem summonitem = Game.storeHouseInfoList.rmp(m_selectedTabIndex);
+          StoreHouseItem summonitem = Game.storeHouseInfoList.Get(m_selectedTabIndex);
 			if (summonitem == null)
 			{
 				return;
 			}
 
-            if (summonitem.qna == GarsaTo.TWGoodsType.Type.max)
+            if (summonitem.type == GarsaTo.TWGoodsType.Type.max)
             {
                 // A full hero inventory stops the redeem. Yes opens HeroPubUIPopup instead, and
                 // nothing is sent to the server on this tap.
-                if (UnitManager.lwx())
+                if (UnitManager.IsInventoryFull())
                 {
                   System.Action callback = delegate
                     {
-                        HeroPubUIPopupState.hxn = 3;
-                        HeroPubUIPopupState.hxo = 1;
+                        HeroPubUIPopupState.defaultTabIdx = 3;
+                        HeroPubUIPopupState.selectedTabNum = 1;
                         Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
                     };
 					GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_NoSlot", "Common_No", "Common_Yes", callback);
 					return;
                 }
             }
-            else if (summonitem.qna == GarsaTo.TWGoodsType.Type.eqp || summonitem.qna == GarsaTo.TWGoodsType.Type.gem)
+            else if (summonitem.type == GarsaTo.TWGoodsType.Type.eqp || summonitem.type == GarsaTo.TWGoodsType.Type.gem)
 			{
 				// Equipment and gem tickets both check the equipment inventory.
 				if (EquipmentSys.IsInventoryFull())
 				{
 					System.Action callback2 = delegate
 					{
-						HeroPubUIPopupState.hxn = 2;
-						HeroPubUIPopupState.hxo = 3;
+						HeroPubUIPopupState.defaultTabIdx = 2;
+						HeroPubUIPopupState.selectedTabNum = 3;
 						Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 					};
 					GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_GuideIsFullEquipmentInventory", "Common_No", "Common_Yes", callback2);
@@ -465,20 +465,20 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 	{
 		// Local copy of the deduction, applied only after the server accepted the request. With 30
 		// fragments held and a qnb of 20, the stored count becomes 10.
-		if (Game.storeHouseInfoList.rmp(index).qna == GarsaTo.TWGoodsType.Type.fgm)
+		if (Game.storeHouseInfoList.Get(index).type == GarsaTo.TWGoodsType.Type.fgm)
 		{
-			var qnb = Game.storeHouseInfoList.rmp(index).qnb;
-			StoreHouseItem @byIndex = Game.storeHouseInfoList.rmp(index);
-			int num = UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.fgm, @byIndex.qnc) - qnb;
-			UserStat.MyStat.SetFragment(GarsaTo.TWGoodsType.Type.fgm, @byIndex.qnc, num);
+			var qnb = Game.storeHouseInfoList.Get(index).cost;
+			StoreHouseItem @byIndex = Game.storeHouseInfoList.Get(index);
+			int num = UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.fgm, @byIndex.itemID) - qnb;
+			UserStat.MyStat.SetFragment(GarsaTo.TWGoodsType.Type.fgm, @byIndex.itemID, num);
 		}
 	}
 
 	private void SendServerFragmentSummon()
 	{
 		TWNetResult.SuccessCallbackMethod successHandler = OnRecvFragmentSummon;
-		StoreHouseItem @byIndex = Game.storeHouseInfoList.rmp(m_selectedTabIndex);
-		TWNetwork.RequestPacket("TWReqMarketSummonMarketBuy", @byIndex.qmz).callback_DealWithResp = successHandler;
+		StoreHouseItem @byIndex = Game.storeHouseInfoList.Get(m_selectedTabIndex);
+		TWNetwork.RequestPacket("TWReqMarketSummonMarketBuy", @byIndex.UUID).callback_DealWithResp = successHandler;
 	}
 
 	private void OnFragmentSummon(ref POINTER_INFO ptr)
@@ -489,25 +489,25 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 		}
 		if (m_summonPopup.gameObject.activeInHierarchy || m_heroPopup.gameObject.activeInHierarchy)
 		{
-			StoreHouseItem @byIndex = Game.storeHouseInfoList.rmp(m_selectedTabIndex);
+			StoreHouseItem @byIndex = Game.storeHouseInfoList.Get(m_selectedTabIndex);
 			if (@byIndex == null)
 			{
 				return;
 			}
-			var qnb = @byIndex.qnb;
+			var qnb = @byIndex.cost;
 			// Blocks the request when the held fragments are below the cost: 15 held against a qnb
 			// of 20 shows the limit message and sends nothing.
-			if (UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.fgm, @byIndex.qnc) < qnb)
+			if (UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.fgm, @byIndex.itemID) < qnb)
 			{
 				GameUI.OpenMessagePopupWithTextID("Common_Notice", "StoreHouseUIItemList_FragmentLimit");
 				return;
 			}
-			if (UnitManager.lwx())
+			if (UnitManager.IsInventoryFull())
 			{
                 System.Action callback = delegate
                 {
-                    HeroPubUIPopupState.hxn = 3;
-                    HeroPubUIPopupState.hxo = 1;
+                    HeroPubUIPopupState.defaultTabIdx = 3;
+                    HeroPubUIPopupState.selectedTabNum = 1;
                     Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
                 };
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_NoSlot", "Common_No", "Common_Yes", callback);
@@ -539,7 +539,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 				{
 					switch (CATEGORY)
 					{
-					case Category.Hero:
+					case Category.Scroll:
 						Popup_Show(ITEM_LIST_TYPE.NOTICE_STOREHOUSE);
 						break;
 					case Category.Fragment:
@@ -562,8 +562,8 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 		SelectedItemFlag(num);
 		if (num >= 0)
 		{
-			StoreHouseItem @byIndex = Game.storeHouseInfoList.rmp(num);
-			switch (@byIndex.qna)
+			StoreHouseItem @byIndex = Game.storeHouseInfoList.Get(num);
+			switch (@byIndex.type)
 			{
 			case GarsaTo.TWGoodsType.Type.fgm:
 				Popup_Show(ITEM_LIST_TYPE.FRAGMENT);
@@ -650,7 +650,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 		float width = 132f;
 		float height = 132f;
 		GameObject gameObject = null;
-		switch (item.qna)
+		switch (item.type)
 		{
 		case GarsaTo.TWGoodsType.Type.fgm:
 		{
@@ -658,7 +658,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			// Fragment icons show the hero from qnd at grade 1, with the level and power-up marks
 			// hidden.
 			TWUnitInstance instance = ScriptableObject.CreateInstance<TWUnitInstance>();
-			instance.rsc_id = item.qnd;
+			instance.rsc_id = item.itemID;
 			instance.uo_grade = 1;
 			UnitIcon unitIcon = gameObject2.AddComponent<UnitIcon>();
 			unitIcon.SetUseObjectPool(false);
@@ -675,7 +675,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			GameObject gameObject2 = new GameObject("sprite");
 			var itemIcon = gameObject2.AddComponent<ItemIcon>();
 			itemIcon.SetUseObjectPool(false);
-			var unitTicketInstance = TWTicketManager.lgz(item.qnc);
+			var unitTicketInstance = TWTicketManager.GetFirstUnitTicket(item.itemID);
 			itemIcon.SetItem(unitTicketInstance);
 			itemIcon.SetSize(width, height);
 			itemIcon.SetLayer(Game.modelessLayer);
@@ -687,7 +687,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			GameObject gameObject2 = new GameObject("sprite");
 			var itemIcon = gameObject2.AddComponent<ItemIcon>();
 			itemIcon.SetUseObjectPool(false);
-			var equipmentTicketInstance = TWTicketManager.rqz(item.qnc);
+			var equipmentTicketInstance = TWTicketManager.GetFirstEquipmentTicket(item.itemID);
 			itemIcon.SetItem(equipmentTicketInstance);
 			itemIcon.SetSize(width, height);
 			itemIcon.SetLayer(Game.modelessLayer);
@@ -699,7 +699,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			GameObject gameObject2 = new GameObject("sprite");
 			var itemIcon = gameObject2.AddComponent<ItemIcon>();
 			itemIcon.SetUseObjectPool(false);
-			var jewelTicketInstance = TWTicketManager.rra(item.qnc);
+			var jewelTicketInstance = TWTicketManager.GetFirstJewelTicket(item.itemID);
 			itemIcon.SetItem(jewelTicketInstance);
 			itemIcon.SetSize(width, height);
 			itemIcon.SetLayer(Game.modelessLayer);
@@ -738,7 +738,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 		bool active2 = false;
 		switch (CATEGORY)
 		{
-		case Category.Hero:
+		case Category.Scroll:
 			active = true;
 			m_noticePopup_Title.Text = LocalizedText.GetText("Common_StoreHouse");
 			m_noticePopup_Text.Text = LocalizedText.GetText("StoreHouseUIItemList_StoreHouseDetail");

@@ -128,9 +128,9 @@ public sealed class StorySideIcon:SideIconPopup
         if (PlayerInfo.IsLure == false)
             base.OnButtonClicked(ref info);
 
-        // If the popup is still open after the base handler, it is closed through the manager.
+        // If the popup is still open after the base handler, it is closed here.
         if (_isOpen)
-            VillageSideIconManager.Instance.CloseSideIcon(IconType.Story_Icon);
+            HidePopup();
     }
 
     public void OnShortCutButtonClicked(ref POINTER_INFO info)

@@ -101,7 +101,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 			case 7:
 				GameUI.Instance.TutorialLock();
 				// The tab is set before the push so the shop opens on the hero list.
-				shopGSO._top_menu_tap = ShopUIPopupState.TOP_MENU_TAP_STATE.SHOP_HERO;
+				shopGSO.topMenuTapState = ShopUIPopupState.TOP_MENU_TAP_STATE.GETCHA;
 				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI);
 				GameUI.SetVisibleInfoUI(false, true);
 				GameUI.Instance.ConditionDelayedAction(() =>
@@ -113,16 +113,16 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				{
 					// Waits for the shop list to fill so that step 8 can find the friend summon
 					// item.
-					return shopGSO.sList.Count > 0;
+					return shopGSO.SHOP_ITEM_LIST.Count > 0;
 				});
 				break;
 
 			case 8:
 				// Points at the first friend summon entry only; if none exists, no pointer is
 				// shown.
-				for (int i = 0; i < shopGSO.sList.Count; i++)
+				for (int i = 0; i < shopGSO.SHOP_ITEM_LIST.Count; i++)
 				{
-					var listItemContainer = shopGSO.sList.GetItem(i) as ShopListItemContainer;
+					var listItemContainer = shopGSO.SHOP_ITEM_LIST.GetItem(i) as ShopListItemContainer;
 					var itemData = listItemContainer.itemData as GarsaTo.Shop;
 
 					if (itemData._type == ShopUIPopupState.friendSummonType)
@@ -156,7 +156,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				// fresh from Initialize. Each case points at a different button.
 				if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO))
 				{
-					DungeonGuidePopupState.SetTouchTargetButton(unitInfo._popUp.transform.Find("00Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
+					DungeonGuidePopupState.SetTouchTargetButton(unitInfo.UiPopup.transform.Find("00Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				}
 				else
 				{
@@ -180,9 +180,9 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				{
 					Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO);
 					GameUI.SetVisibleInfoUI(false, true);
-					for (int i = 0; i < shopGSO.sList.Count; i++)
+					for (int i = 0; i < shopGSO.SHOP_ITEM_LIST.Count; i++)
 					{
-						var listItemContainer = shopGSO.sList.GetItem(i) as ShopListItemContainer;
+						var listItemContainer = shopGSO.SHOP_ITEM_LIST.GetItem(i) as ShopListItemContainer;
 						var itemData = listItemContainer.itemData as GarsaTo.Shop;
 
 						if (itemData._type == ShopUIPopupState.crystalSummonType)
@@ -196,14 +196,14 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				else
 				{
 					GameUI.Instance.TutorialLock();
-					shopGSO._top_menu_tap = ShopUIPopupState.TOP_MENU_TAP_STATE.SHOP_HERO;
+					shopGSO.topMenuTapState = ShopUIPopupState.TOP_MENU_TAP_STATE.GETCHA;
 					Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI);
 					GameUI.SetVisibleInfoUI(false, true);
 					GameUI.Instance.ConditionDelayedAction(() =>
 					{
-						for (int i = 0; i < shopGSO.sList.Count; i++)
+						for (int i = 0; i < shopGSO.SHOP_ITEM_LIST.Count; i++)
 						{
-							var listItemContainer = shopGSO.sList.GetItem(i) as ShopListItemContainer;
+							var listItemContainer = shopGSO.SHOP_ITEM_LIST.GetItem(i) as ShopListItemContainer;
 							var itemData = listItemContainer.itemData as GarsaTo.Shop;
 
 							if (itemData._type == ShopUIPopupState.crystalSummonType)
@@ -216,7 +216,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 					},
 					() =>
 					{
-						return shopGSO.sList.Count > 0;
+						return shopGSO.SHOP_ITEM_LIST.Count > 0;
 					});
 				}
 				break;
@@ -236,7 +236,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				break;
 
 			case 13:
-				DungeonGuidePopupState.SetTouchTargetButton(unitInfo._popUp.transform.Find("00Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
+				DungeonGuidePopupState.SetTouchTargetButton(unitInfo.UiPopup.transform.Find("00Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				break;
 
 			case 14:
@@ -244,7 +244,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				// shop's close button.
 				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO);
 				GameUI.SetVisibleInfoUI(false, true);
-				DungeonGuidePopupState.SetTouchTargetButton(shopGSO._popUp.transform.Find("ClassUpUI/Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
+				DungeonGuidePopupState.SetTouchTargetButton(shopGSO.UiPopup.transform.Find("ClassUpUI/Close_Button"), 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				break;
 			#endregion
 

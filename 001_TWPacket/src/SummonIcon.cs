@@ -50,7 +50,7 @@ public class SummonIcon : ItemIcon
 
             MeshRenderer mr = spriteItem.gameObject.GetComponent<MeshRenderer>();
             MeshFilter mf = spriteItem.gameObject.GetComponent<MeshFilter>();
-			spriteItem.SetMaterial(TPOIconCreater.GetTPOTexture(TPOIconCreater.TPO_TYPE.TPO_TYPE_TICKET));
+			spriteItem.SetMaterial(TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.SUMMON));
 			spriteItem.manager = sm;
 			spriteItem.Managed = true;
 			
@@ -69,7 +69,7 @@ public class SummonIcon : ItemIcon
 			}
 			
 			spriteItem.Managed = false;
-			spriteItem.SetMaterial(TPOIconCreater.GetTPOTexture(TPOIconCreater.TPO_TYPE.TPO_TYPE_TICKET));
+			spriteItem.SetMaterial(TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.SUMMON));
 		}
 	}
 
@@ -87,20 +87,20 @@ public class SummonIcon : ItemIcon
 			// empty.
 			if(m_item as TWUnitTicketInstance)
 			{
-				bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_TICKET, ItemSpriteObj.transform, ((int)((m_item as TWUnitTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
+				bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.SUMMON, ItemSpriteObj.transform, ((int)((m_item as TWUnitTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
                 // The glow kind is the goods type modulo 5, e.g. type 12 gives 2.
                 int nTicketKind = (int)((m_item as TWGoodsInstance).type) % 5;
                 TPOIconCreater.miniCreateEffectGlowSprite((TPOIconCreater.GLOW_TYPE)nTicketKind, ItemSpriteObj.transform);
 			}
 			else if(m_item as TWEquipmentTicketInstance)
 			{
-				bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_TICKET, ItemSpriteObj.transform, ((int)((m_item as TWEquipmentTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
+				bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.SUMMON, ItemSpriteObj.transform, ((int)((m_item as TWEquipmentTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
                 int nTicketKind = (int)((m_item as TWGoodsInstance).type) % 5;
                 TPOIconCreater.miniCreateEffectGlowSprite((TPOIconCreater.GLOW_TYPE)nTicketKind, ItemSpriteObj.transform);
 			}
 			else if(m_item as TWJewelTicketInstance)
 			{
-				bool ret = TPOIconCreater.miniCreateTPOSprite(TPOIconCreater.TPO_TYPE.TPO_TYPE_TICKET, ItemSpriteObj.transform, ((int)((m_item as TWJewelTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
+				bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.SUMMON, ItemSpriteObj.transform, ((int)((m_item as TWJewelTicketInstance).type)).ToString(), iconSize.x * ticketScale, iconSize.y * ticketScale);
                 int nTicketKind = (int)((m_item as TWGoodsInstance).type) % 5;
                 TPOIconCreater.miniCreateEffectGlowSprite((TPOIconCreater.GLOW_TYPE)nTicketKind, ItemSpriteObj.transform);
 			}

@@ -381,7 +381,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 				
 				if ( ani_playing == true )
 				{
-					if ( squad.unit_rsc.purpose != Unit.PurposeType.AUTO )
+					if ( squad.unit_rsc.purpose_type != Unit.PurposeType.AUTO )
 					{
 						animation.Stop( GetAnimationName(aniState) );
 					}
@@ -391,7 +391,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 				// again next frame.
 				if ( squad.isPlayEffect == false )
 				{
-					Unit.PurposeType purpose = squad.unit_rsc.purpose;
+					Unit.PurposeType purpose = squad.unit_rsc.purpose_type;
 					if ( purpose == Unit.PurposeType.AUTO )
 					{
 						if ( ani_playing == false )
@@ -686,7 +686,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		} 
 		else {
 
-			returnval = Battle.Instance.heroSquad.GetSquadSlotWithMatchingAsUnitActor( ua );
+			returnval = Battle.Instance.heroSquad.GetSquadSlot( ua );
 		}
 
 		return returnval;
@@ -703,7 +703,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		} 
 		else {
 
-			returnval = Battle.Instance.enemySquad.GetSquadSlotWithMatchingAsUnitActor( ua );
+			returnval = Battle.Instance.enemySquad.GetSquadSlot( ua );
 		}
 		
 		return returnval;
@@ -818,7 +818,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		}
 		
 		if ( squad != null ) {
-			if ( squad.unit_rsc.purpose == Unit.PurposeType.AUTO ) {
+			if ( squad.unit_rsc.purpose_type == Unit.PurposeType.AUTO ) {
 				return false;
 			} 
 		}

@@ -19,6 +19,18 @@ public class TPOIconCreater
 		TPO_QUEST_BOSS,
 		TPO_COMMON_ICON,
 		TPO_ICON_BG_PARTS,
+		// The pools ContentsManager registers with CachePool at start.
+		ACHIEVEMENT,
+		BUFF,
+		EQUIP_ITEM,
+		HERO,
+		EMBLEM,
+		JEWEL,
+		RANGE,
+		SKILL,
+		SUMMON,
+		SHOP,
+		BOOSTER,
 		TPO_EXTENTION_IMAGE_00
 	}
 
@@ -74,7 +86,7 @@ public class TPOIconCreater
 	/// TPOIconCreatorにアセット名を登録
 	/// LoadExceptedを使うため、AssetBundleに入ってないといけない
 	/// </summary>
-	public static void Init(TPOIconCreater.TPO_TYPE type, string mgName)
+	public static void CachePool(TPOIconCreater.TPO_TYPE type, string mgName)
 	{
 		// The first registration for a type wins; a later Init with another mgName is ignored
 		// until Clear.
@@ -122,7 +134,7 @@ public class TPOIconCreater
 	/// 全部読み込んだことない用のTPOIconCreatorも登録されてるので、それを消す用
 	/// 壊れたくなかったら、必要無くなったら消すような実装入れといてください
 	/// </summary>
-	public static void Clear()
+	public static void InitPool()
 	{
 		// Drops every registration; Init must run again before icons of any type can be set.
 		TPOIconCreater.m_tpoDic.Clear();
@@ -377,5 +389,48 @@ public class TPOIconCreater
 			return null;
 		}
 		return gameObject;
+	}
+	/// <summary>
+	/// Puts a glow sprite under parent, tinted by glowType; a kind that GLOW_TYPE does not name
+	/// (the ticket kind 0) hides it.
+	/// </summary>
+	public static void miniCreateEffectGlowSprite(TPOIconCreater.GLOW_TYPE glowType, Transform parent)
+	{
+		if(null == parent)
+			return;
+		Transform glow = parent.Find("EffectGlow");
+		if(null == glow)
+		{
+			GameObject gameObject = new GameObject("EffectGlow");
+			gameObject.layer = parent.gameObject.layer;
+			glow = gameObject.transform;
+			glow.parent = parent;
+			glow.localPosition = Vector3.zero;
+			glow.localScale = Vector3.one;
+			gameObject.AddComponent<Sprite>();
+		}
+		Color color;
+		switch(glowType)
+		{
+		case TPOIconCreater.GLOW_TYPE.WHITE:
+			color = Color.white;
+			break;
+		case TPOIconCreater.GLOW_TYPE.GREEN:
+			color = Color.green;
+			break;
+		case TPOIconCreater.GLOW_TYPE.BLUE:
+			color = Color.blue;
+			break;
+		case TPOIconCreater.GLOW_TYPE.ORANGE:
+			color = new Color(1f, 0.5f, 0f, 1f);
+			break;
+		default:
+			glow.gameObject.SetActive(false);
+			return;
+		}
+		glow.gameObject.SetActive(true);
+		Sprite sprite = glow.GetComponent<Sprite>();
+		if(null != sprite)
+			sprite.SetColor(color);
 	}
 }

@@ -1338,7 +1338,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		if(item is TWUnitInstance)
 		{
 			obj.AddField("chat_type", (int)(ChatType.Cheers));
-			obj.AddField("item_data", ((item as TWUnitInstance).ToJSONObject()).ToString());
+			obj.AddField("item_data", ((item as TWUnitInstance).ToJson()).ToString());
 		}
 		else if(item is TWEquipmentInstance)
 		{
@@ -1349,11 +1349,11 @@ public sealed partial class TWChatUI : MonoBehaviour
 			else
 				obj.AddField("chat_type", (int)(ChatType.GuildN));
 
-			obj.AddField("item_data", ((item as TWEquipmentInstance).ToJSONObject()).ToString());
+			obj.AddField("item_data", ((item as TWEquipmentInstance).CreateJSONObject()).ToString());
 			
-			JSONObject source = (item as TWEquipmentInstance).ToJSONObject();
+			JSONObject source = (item as TWEquipmentInstance).CreateJSONObject();
 			JSONObject socketObj = JSONObjectPool.Get();
-			for(int i = 0; i < (item as TWEquipmentInstance).SocketCapacity; ++i)
+			for(int i = 0; i < (item as TWEquipmentInstance).socketCount; ++i)
 			{
 				TWJewelInstance socketItem = (item as TWEquipmentInstance).GetJewelInstance(i);
 				if( socketItem != null ) 
@@ -1361,7 +1361,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 					// Socket keys are 1-based. A jewel at slot index 0 is sent as "socket1", and
 					// empty slots are left out.
 					socketObj.AddField(string.Format("socket{0}", (i+1).ToString()),
-						socketItem.ToJSONObject());
+						socketItem.CreateJSONObject());
 				}
 			}
 			// The socket object is sent as a string, not a nested JSON object.
@@ -1371,7 +1371,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		{
 			obj.AddField("chat_type", (int)(ChatType.Secreat));
 			
-			obj.AddField("item_data", (item as TWJewelInstance).ToJSONObject().ToString());
+			obj.AddField("item_data", (item as TWJewelInstance).CreateJSONObject().ToString());
 		}
 
 		TWMessenger.Instance.SendUserChat(obj.ToString());

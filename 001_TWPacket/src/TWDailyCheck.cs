@@ -16,6 +16,8 @@ public class TWDailyCheck
 		private int m_itemId;
 		private int m_quantity;
 		private bool m_bIsTimeLimited;
+		// Set on the reward of the day the player has just checked in, which plays its effect.
+		public bool isAttendance;
 
 		public TWDailyItem()
 		{
@@ -25,19 +27,19 @@ public class TWDailyCheck
 			m_bIsTimeLimited = false;
 		}
 
-		public TWGoodsType.Type TWGoodsType
+		public TWGoodsType.Type awardType
 		{
 			get { return m_goodsType; }
 			set { m_goodsType = value; }
 		}
 
-		public int TWItemId
+		public int goodsID
 		{
 			get { return m_itemId; }
 			set { m_itemId = value; }
 		}
 
-		public int TWItemQuantity
+		public int goodsCount
 		{
 			get { return m_quantity; }
 			set { m_quantity = value; }
@@ -52,18 +54,21 @@ public class TWDailyCheck
 
 	private static TWDailyCheck s_instance = null;
 	
-	public Dictionary<int, TWDailyItem> m_dicFirstWeekReward	= new Dictionary<int, TWDailyItem>();
-	public Dictionary<int, TWDailyItem> m_dicSecondWeekReward	= new Dictionary<int, TWDailyItem>();
+	public Dictionary<int, TWDailyItem> dicNormalList	= new Dictionary<int, TWDailyItem>();
+	public Dictionary<int, TWDailyItem> dicSpecialList	= new Dictionary<int, TWDailyItem>();
 
 	private bool m_bCanCheck;
 	
 	private int m_totalCheckCount;
 
+	// Cleared once the daily bonus popup is pushed for this check-in.
+	public bool requestDaily;
+
 	public TWDailyCheck()
 	{
 	}	
 
-	public static TWDailyCheck TWInstance
+	public static TWDailyCheck Instance
 	{
 		get
 		{
@@ -77,19 +82,19 @@ public class TWDailyCheck
 		}
 	}	
 
-	public int TWTotalCheckCount
+	public int attendanceCount
 	{
 		get { return m_totalCheckCount; }
 		set { m_totalCheckCount = value; }
 	}
 
-	public bool TWCanCheck
+	public bool isReceipt
 	{
 		get
 		{
 			// With zero or fewer total check-ins this always reports false, whatever flag was
 			// stored.
-			if(TWTotalCheckCount > 0)
+			if(attendanceCount > 0)
 			{
 				return m_bCanCheck;
 			}
@@ -101,10 +106,10 @@ public class TWDailyCheck
 	/// <summary>
 	/// Resets tables and counters, but the singleton instance itself is kept.
 	/// </summary>
-	public void TWClearData()
+	public void Clear()
 	{
-		m_dicFirstWeekReward.Clear();
-		m_dicSecondWeekReward.Clear();
+		dicNormalList.Clear();
+		dicSpecialList.Clear();
 		m_totalCheckCount = 0;
 		m_bCanCheck = false;
 	}

@@ -13,7 +13,7 @@ public class TWDebug : object
 		{
 			case LogType.Log :
 			{
-				DebugLogList.TWInstance.TWAddLog(strCondition, DebugLogList.DebugType.ERROR);
+				DebugLogList.Instance.Log(strCondition, DebugLogList.DebugType.ERROR);
 				break;
 			}
 
@@ -26,7 +26,7 @@ public class TWDebug : object
 			case LogType.Assert :
 			case LogType.Exception :
 			{
-				DebugLogList.TWInstance.TWAddLog(strCondition + "\n" + strStackTrace, DebugLogList.DebugType.LOG_EXCEPTION);
+				DebugLogList.Instance.Log(strCondition + "\n" + strStackTrace, DebugLogList.DebugType.ERROR);
 				break;
 			}
 		}

@@ -175,7 +175,7 @@ public partial class TWEquipmentInstance : TWElementSO
 			EquipmentOption equipmentOption2 = equipmentOption;
 			if (equipmentOption2.function == function)
 			{
-				num += equipmentOption2.value.Value;
+				num += equipmentOption2.value;
 			}
 		}
 		return num;
@@ -486,4 +486,28 @@ public partial class TWEquipmentInstance : TWElementSO
 	public List<EquipmentOption> optionList = new List<EquipmentOption>();
 
 	private List<Socket> socketList = new List<Socket>();
+
+	/// <summary>
+	/// The basic option, the first of the option list; null while the list is empty.
+	/// </summary>
+	public EquipmentOption BaseOption
+	{
+		get
+		{
+			return (this.optionList.Count > 0) ? this.optionList[0] : null;
+		}
+	}
+
+	public int equipmentOptionCount
+	{
+		get
+		{
+			return this.optionList.Count;
+		}
+	}
+
+	public bool IsHaveSocket()
+	{
+		return this.socketCount > 0;
+	}
 }

@@ -89,7 +89,8 @@ public class TWGoodsTypeInstance
         ITEM_SIZE_LARGE,
         ITEM_SIZE_XLARGE,
         ITEM_SIZE_XXLARGE,
-        ITEM_SIZE_XXXLARGE
+        ITEM_SIZE_XXXLARGE,
+        COUNT
     }
 
     /// <summary>
@@ -110,28 +111,28 @@ public class TWGoodsTypeInstance
                 // JSON numbers are read as floats through n. The int casts below truncate them.
                 wUnitEso.id = argJSONParam.GetField("unit_id").n;
                 wUnitEso.rsc_id = (int)argJSONParam.GetField("unit_rsc_id").n;
-                wUnitEso.exp = (int)argJSONParam.GetField("exp").n;
-                wUnitEso.level_now = (int)argJSONParam.GetField("level_now").n;
-                wUnitEso.level_max = (int)argJSONParam.GetField("level_max").n;
+                wUnitEso.unit_exp = (int)argJSONParam.GetField("exp").n;
+                wUnitEso.level = (int)argJSONParam.GetField("level_now").n;
+                wUnitEso.unit_max_lv = (int)argJSONParam.GetField("level_max").n;
                 wUnitEso.powerup_bonus_rate = (int)argJSONParam.GetField("powerup_bonus_rate").n;
                 wUnitEso.powerup_lv = (int)argJSONParam.GetField("powerup_lv").n;
                 wUnitEso.breakout_cnt = (int)argJSONParam.GetField("breakout_cnt").n;
                 // Only a value of exactly 1 sets the flag. Any other number clears it.
-                wUnitEso.missing_lock = (int)argJSONParam.GetField("missing_lock").n == 1;
-                wUnitEso.working_state = (Unit.UnitState)argJSONParam.GetField("working_state").n;
-                wUnitEso.awaken = ((int)argJSONParam.GetField("awaken").n == 1 && true);
+                wUnitEso.is_locked = (int)argJSONParam.GetField("missing_lock").n == 1;
+                wUnitEso.element_state = (Unit.UnitState)argJSONParam.GetField("working_state").n;
+                wUnitEso.is_awaken = ((int)argJSONParam.GetField("awaken").n == 1 && true);
 
 
                 if (argJSONParam.HasField("quality_now"))
                 {
-                    wUnitEso.quality_now = (int)argJSONParam.GetField("quality_now").n;
+                    wUnitEso.quality_now_preinit = (int)argJSONParam.GetField("quality_now").n;
                     // quality_max is read from the new instance, not from the JSON. If it is 0 or
                     // less, the quality sent by the server is replaced with normal.
-                    if (wUnitEso.quality_max <= 0)
-                        wUnitEso.quality_now = wUnitEso._QUALITY_NORMAL;
+                    if (wUnitEso.unit_max_quality <= 0)
+                        wUnitEso.quality_now_preinit = wUnitEso._QUALITY_NORMAL;
                 }
                 else
-                    wUnitEso.quality_now = wUnitEso._QUALITY_NORMAL;
+                    wUnitEso.quality_now_preinit = wUnitEso._QUALITY_NORMAL;
                    
                 if (argJSONParam.HasField("atk_mount_state"))
                 {
@@ -140,9 +141,9 @@ public class TWGoodsTypeInstance
                         // The Game dictionary is checked first. The Battle dictionary is then
                         // indexed without a ContainsKey check.
                         if (Game.equipmentInstanceDic.ContainsKey(argJSONParam.GetField("atk_equipment_id").n))
-                            wUnitEso.atk_equipment = Game.equipmentInstanceDic[argJSONParam.GetField("atk_equipment_id").n];
+                            wUnitEso.equipment = Game.equipmentInstanceDic[argJSONParam.GetField("atk_equipment_id").n];
                         else
-                            wUnitEso.atk_equipment = Battle.EquipmentInstanceDic[argJSONParam.GetField("atk_equipment_id").n];
+                            wUnitEso.equipment = Battle.EquipmentInstanceDic[argJSONParam.GetField("atk_equipment_id").n];
                     }
                 }
 
@@ -151,9 +152,9 @@ public class TWGoodsTypeInstance
                     if ((int)argJSONParam.GetField("def_mount_state").n != 0)
                     {
                         if (Game.equipmentInstanceDic.ContainsKey(argJSONParam.GetField("def_equipment_id").n))
-                            wUnitEso.def_equipment = Game.equipmentInstanceDic[argJSONParam.GetField("def_equipment_id").n];
+                            wUnitEso.accessoryA = Game.equipmentInstanceDic[argJSONParam.GetField("def_equipment_id").n];
                         else
-                            wUnitEso.def_equipment = Battle.EquipmentInstanceDic[argJSONParam.GetField("def_equipment_id").n];
+                            wUnitEso.accessoryA = Battle.EquipmentInstanceDic[argJSONParam.GetField("def_equipment_id").n];
                     }
                 }
 
@@ -162,9 +163,9 @@ public class TWGoodsTypeInstance
                     if ((int)argJSONParam.GetField("acc_mount_state").n != 0)
                     {
                         if (Game.equipmentInstanceDic.ContainsKey(argJSONParam.GetField("acc_equipment_id").n))
-                            wUnitEso.acc_equipment = Game.equipmentInstanceDic[argJSONParam.GetField("acc_equipment_id").n];
+                            wUnitEso.accessoryB = Game.equipmentInstanceDic[argJSONParam.GetField("acc_equipment_id").n];
                         else
-                            wUnitEso.acc_equipment = Battle.EquipmentInstanceDic[argJSONParam.GetField("acc_equipment_id").n];
+                            wUnitEso.accessoryB = Battle.EquipmentInstanceDic[argJSONParam.GetField("acc_equipment_id").n];
                     }
                 }
 
@@ -176,7 +177,7 @@ public class TWGoodsTypeInstance
 
                 wEquipmentEso.rsc_id = (int)argJSONParam.GetField("equipment_rsc_id").n;
                 wEquipmentEso.id = argJSONParam.GetField("equipment_id").n;
-                wEquipmentEso.powerup_level = (int)argJSONParam.GetField("equipment_powerup_level").n;
+                wEquipmentEso.powerupLevel = (int)argJSONParam.GetField("equipment_powerup_level").n;
 
                 // The base option is added right after this call, so it always comes before
                 // option1 and option2 in equipmentOptionList.
@@ -189,7 +190,7 @@ public class TWGoodsTypeInstance
                 // The base option's capacity is truncated to a whole number, while option1 and
                 // option2 below keep any fraction.
                 wBasicOption.value = (int)wBasicOptionData.GetField("capacity").n;
-                wEquipmentEso.equipmentOptionList.Add(wBasicOption);
+                wEquipmentEso.optionList.Add(wBasicOption);
 
                 // Only option1 and option2 are read. A missing or empty option object adds
                 // nothing.
@@ -205,7 +206,7 @@ public class TWGoodsTypeInstance
                             EquipmentOption wAdditionalOption = new EquipmentOption();
                             wAdditionalOption.function = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)wOption.GetField("type").n;
                             wAdditionalOption.value = wOption.GetField("capacity").n;
-                            wEquipmentEso.equipmentOptionList.Add(wAdditionalOption);
+                            wEquipmentEso.optionList.Add(wAdditionalOption);
                         }
                     }
                 }
@@ -215,7 +216,7 @@ public class TWGoodsTypeInstance
                 for (int i = 1; i <= wSocketCnt; i++)
                 {
                     JSONObject wSocketData = argJSONParam.GetField("socket" + i);
-                    wEquipmentEso.CreateEquipmentSocket((Socket.SOCKET_STATE)(int)wSocketData.GetField("mount_state").n, (Jewel.JEWEL_SHAPE)(int)wSocketData.GetField("jewel_shape").n, wSocketData.GetField("jewel_id").n, Game.jewelInstanceDic);
+                    wEquipmentEso.AddSocket((Socket.SOCKET_STATE)(int)wSocketData.GetField("mount_state").n, (Jewel.JEWEL_SHAPE)(int)wSocketData.GetField("jewel_shape").n, wSocketData.GetField("jewel_id").n, Game.jewelInstanceDic);
                 }
 
                 wResultEso = wEquipmentEso;
@@ -224,16 +225,16 @@ public class TWGoodsTypeInstance
                 TWJewelInstance wJewelEso = ScriptableObject.CreateInstance<TWJewelInstance>();
 
                 wJewelEso.rsc_id = (int)argJSONParam.GetField("jewel_rsc_id").n;
-                wJewelEso.powerup_level = (int)argJSONParam.GetField("jewel_powerup_level").n;
+                wJewelEso.powerupLevel = (int)argJSONParam.GetField("jewel_powerup_level").n;
                 wJewelEso.id = argJSONParam.GetField("jewel_id").n;
                 // A missing extend skill is stored as 0.
                 if (argJSONParam.HasField("jewel_extend_skill"))
                 {
-                    wJewelEso.addSkill = (int)argJSONParam.GetField("jewel_extend_skill").n;
+                    wJewelEso.extend_skill_template_id = (int)argJSONParam.GetField("jewel_extend_skill").n;
                 }
                 else
                 {
-                    wJewelEso.addSkill = 0;
+                    wJewelEso.extend_skill_template_id = 0;
                 }
 
                 // Runs only after rsc_id, powerup_level and addSkill have been set above.
@@ -475,6 +476,31 @@ public class TWGoodsTypeInstance
     /// <summary>
     /// Scales the loaded icon by a preset factor instead of setting an exact size.
     /// </summary>
+    /// <summary>
+    /// The icon of a goods type at a UI size, placed at (argX, argY) under its future parent, with
+    /// its glow shown or hidden. Unit, equipment and jewel icons with a positive id use the icon of
+    /// that id. COUNT leaves the prefab's own size.
+    /// </summary>
+    public static GameObject CreateGoodsIcon(TWGoodsType.Type argItemType, ITEM_UISIZE_TYPE argSize, int argId = 0, float argX = 0f, float argY = 0f, bool argGlow = false)
+    {
+        GameObject wResultObj;
+        if (argId > 0 && (argItemType == TWGoodsType.Type.UNIT || argItemType == TWGoodsType.Type.EQUIPMENT || argItemType == TWGoodsType.Type.JEWEL))
+        {
+            wResultObj = GetGoodsTypeGameObject(argId, argSize);
+        }
+        else
+        {
+            wResultObj = GetGoodsTypeGameObject(argItemType, argSize);
+        }
+
+        if (wResultObj != null)
+        {
+            wResultObj.transform.localPosition = new Vector3(argX, argY, wResultObj.transform.localPosition.z);
+            SetGlowActive(wResultObj, argGlow);
+        }
+        return wResultObj;
+    }
+
     private static GameObject GetGoodsTypeGameObject(TWGoodsType.Type argItemType, ITEM_UISIZE_TYPE argSize)
     {
         GameObject wResultObj = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ItemSprites/" + (int)argItemType, typeof(GameObject)));

@@ -82,7 +82,7 @@ public partial class TWJewelInstance : TWElementSO
 		jsonobject.AddField("jewel_extend_skill", this.extendLevel);
 		JSONObject jsonobject3 = JSONObjectPool.Get();
 		jsonobject3.AddField("type", (int)this.option.function);
-		jsonobject3.AddField("capacity", (int)this.option.value.Value);
+		jsonobject3.AddField("capacity", (int)this.option.value);
 		jsonobject.AddField("jewel_base", jsonobject3);
 		return jsonobject;
 	}
@@ -95,7 +95,7 @@ public partial class TWJewelInstance : TWElementSO
 		float result;
 		if (this.option.function == function)
 		{
-			result = this.option.value.Value;
+			result = this.option.value;
 		}
 		else
 		{
@@ -223,7 +223,7 @@ public partial class TWJewelInstance : TWElementSO
 		// so that list must not be empty.
 		if (this.IsMounted && this.equipmentInstance && this.equipmentInstance.IsMounted && this.equipmentInstance.unitInstance)
 		{
-			awakenedSkill = this.equipmentInstance.unitInstance.GetAwakendSkill(awakenedSkillPackage);
+			awakenedSkill = this.equipmentInstance.unitInstance.ExistLegendSkill(awakenedSkillPackage);
 		}
 		else
 		{
@@ -249,4 +249,23 @@ public partial class TWJewelInstance : TWElementSO
 	public int extendLevel;
 
 	public TWEquipmentInstance equipmentInstance;
+
+	public GarsaTo.Jewel.JEWEL_SHAPE shape;
+
+	public GarsaTo.Jewel.JEWEL_COLOR color;
+
+	public EquipmentOption option = new EquipmentOption();
+
+	public int extend_skill_template_id;
+
+	/// <summary>
+	/// The powerup limit of a jewel, from the general game data.
+	/// </summary>
+	private int JEWEL_MAX_LEVEL
+	{
+		get
+		{
+			return GeneralData.jewel_powerup_lv_max;
+		}
+	}
 }

@@ -342,7 +342,7 @@ public class TWNetErrorCode
             if( qpg.textTable == table )
                 return;
         if( !LanguageCode.SupportedLanguage.IsSupported( language ) )
-            language = LanguageCode.dho();
+            language = LanguageCode.LangOption_Default();
         qpg.textTable = table;
     }
 

@@ -131,7 +131,7 @@ public class TWObjectPoolManager
 		}
 
 		//すでに生成されていたら、生成しない
-		if (_objCacheHash.ContainsKey(InstanceName))
+		if (_poolManager.ContainsKey(InstanceName))
 		{
 			return;
 		}
@@ -168,6 +168,12 @@ public class TWObjectPoolManager
 
 	public GameObject GetPoolObject( string InstanceName )
 	{
+		// Callers ask by prefab path without setting the pool up first; an unknown name gets an
+		// empty pool here, which then grows on demand.
+		if( !_poolManager.ContainsKey( InstanceName ) )
+		{
+			CreateObjectPool( InstanceName , 0 );
+		}
 		Stack<GameObject> InstanceStack = (Stack<GameObject>)_poolManager[InstanceName];
 		List<GameObject>  InstanceList  = (List<GameObject>)_AllPoolGameObjHash[InstanceName];
 		GameObject Instance = null;
@@ -229,6 +235,10 @@ public class TWObjectPoolManager
 
 	public void ReturnPoolObject( string InstanceName , GameObject ReturnObj , bool active = false)
 	{
+		if( !_poolManager.ContainsKey( InstanceName ) )
+		{
+			CreateObjectPool( InstanceName , 0 );
+		}
 		Stack<GameObject> InstanceStack = (Stack<GameObject>)_poolManager[InstanceName];
 		List<GameObject>  InstanceList  = (List<GameObject>)_AllPoolGameObjHash[InstanceName];
 

@@ -461,7 +461,7 @@ public static partial class TWServerManager
     private static TWServerManager.SERVER_TYPE GetLocaleServer()
     {
         TWServerManager.SERVER_TYPE result = TWServerManager.GetLocaleGlobal();
-        string text = LanguageCode.GetLocaleCode();
+        string text = LanguageCode.GetLanguageCode();
         if (text != null)
         {
             if (lang_server == null)
@@ -675,7 +675,7 @@ public static partial class TWServerManager
                         // The locale code must be non-null here, because Equals is called on it
                         // directly. Language wins over country for KOR, JPN, CHI and ZHO. For
                         // example, an Asia country with "JPN" suggests Japan.
-                        string text = LanguageCode.GetLocaleCode();
+                        string text = LanguageCode.GetLanguageCode();
                         if (text.Equals("KOR"))
                         {
                             sERVER_TYPE = TWServerManager.GetLocaleKorea();

@@ -322,6 +322,22 @@ public class TWSound
 	/// <summary>
 	/// SEs all stop.
 	/// </summary>
+	/// <summary>
+	/// The sound of a popup being closed: the plain button click.
+	/// </summary>
+	public void PlayCloseFx()
+	{
+		SE_Play("UI_Button_Click", false);
+	}
+
+	/// <summary>
+	/// The sound after received items are shown: the good-result popup sound.
+	/// </summary>
+	public void PostGetItemSFX_Event()
+	{
+		SE_Play("General_PopUp_Good", false);
+	}
+
 	public void SE_AllStop()
 	{
 		for( int i = SE_Sources.Length, index = 0 ; index < i ; index ++ )

@@ -169,7 +169,7 @@ public class TWTicketManager
         if(!Game.isFirstLoading)
         {
             Game.newTicketList.Add(instance);
-            VillageNotificationMarkCenter.GetInstance().AddMark(VillageNotificationMarkCenter.NotificationType.GACHA_TICKET,1);
+            VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.StoreHouse,1);
         }
     }
 
@@ -180,7 +180,7 @@ public class TWTicketManager
         if(!Game.isFirstLoading)
         {
             Game.newTicketList.Add(instance);
-            VillageNotificationMarkCenter.GetInstance().AddMark(VillageNotificationMarkCenter.NotificationType.GACHA_TICKET,1);
+            VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.StoreHouse,1);
         }
     }
 
@@ -191,7 +191,7 @@ public class TWTicketManager
         if(!Game.isFirstLoading)
         {
             Game.newTicketList.Add(instance);
-            VillageNotificationMarkCenter.GetInstance().AddMark(VillageNotificationMarkCenter.NotificationType.GACHA_TICKET,1);
+            VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.StoreHouse,1);
         }
     }
 

@@ -34,7 +34,7 @@ public partial class TWUnitInstance : TWElementSO
     public GarsaTo.Unit.UnitState element_state;
     public bool isadvanced;
 
-    public UnitAbility designatedAbility = new UnitAbility();
+    public UnitAbility Ability = new UnitAbility();
 
     public TWEquipmentInstance equipment;
     public TWEquipmentInstance accessoryA;
@@ -47,19 +47,22 @@ public partial class TWUnitInstance : TWElementSO
     private List<GarsaTo.AwakenedSkill> awakenedSkillList_fromsecure = new List<GarsaTo.AwakenedSkill>();
 
     /// <summary>
-    /// Field initializers have already run, so designatedAbility exists when it receives this.
+    /// Field initializers have already run, so Ability exists when it receives this.
     /// </summary>
     public TWUnitInstance()
     {
-        designatedAbility.Init(this);
+        Ability.SetTWUnitInstance(this);
     }
 
     /// <summary>
-    /// Write-only. Reads go through privateUnitLv.GetDvalue() or fake_unit_lv, and this setter
-    /// keeps the two equal.
+    /// Reads come from privateUnitLv; the setter keeps it and fake_unit_lv equal.
     /// </summary>
-    public int unit_lv
+    public int level
     {
+        get
+        {
+            return privateUnitLv.GetDvalue();
+        }
         set
         {
             privateUnitLv.SetValue(value);
@@ -69,6 +72,10 @@ public partial class TWUnitInstance : TWElementSO
 
     public int powerup_lv
     {
+        get
+        {
+            return privatePowerupLv.GetDvalue();
+        }
         set
         {
             privatePowerupLv.SetValue(value);
@@ -87,6 +94,10 @@ public partial class TWUnitInstance : TWElementSO
 
     public int quality_now_preinit
     {
+        get
+        {
+            return privateQualityNowPreinit.GetDvalue();
+        }
         set
         {
             privateQualityNowPreinit.SetValue(value);
@@ -119,7 +130,7 @@ public partial class TWUnitInstance : TWElementSO
         rsc_id = 0;
         displayName = string.Empty;
         unit_exp = 0;
-        unit_lv = 0;
+        level = 0;
         unit_max_lv = 0;
         unit_extra_lv = 0;
         powerup_lv = 0;
@@ -157,7 +168,7 @@ public partial class TWUnitInstance : TWElementSO
     {
         id = json.GetField("unit_id").n;
         rsc_id = (int)json.GetField("unit_rsc_id").n;
-        unit_lv = (int)json.GetField("unit_lv").n;
+        level = (int)json.GetField("unit_lv").n;
         powerup_lv = (int)json.GetField("unit_powerup_lv").n;
         quality_now_preinit = (int)json.GetField("unit_quality_now").n;
         isadvanced = json.GetField("unit_isadvanced").b;
@@ -245,33 +256,33 @@ public partial class TWUnitInstance : TWElementSO
                 this.equipment = ((isWear == true) ? equipment : null);
                 if (isWear == true)
                 {
-                    equipment.AttachUnit(this);
+                    equipment.Mount(this);
                 }
                 else
                 {
-                    equipment.DetachUnit();
+                    equipment.UnMount();
                 }
                 break;
             case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A:
                 accessoryA = ((isWear == true) ? equipment : null);
                 if (isWear == true)
                 {
-                    equipment.AttachUnit(this);
+                    equipment.Mount(this);
                 }
                 else
                 {
-                    equipment.DetachUnit();
+                    equipment.UnMount();
                 }
                 break;
             case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_B:
                 accessoryB = ((isWear == true) ? equipment : null);
                 if (isWear == true)
                 {
-                    equipment.AttachUnit(this);
+                    equipment.Mount(this);
                 }
                 else
                 {
-                    equipment.DetachUnit();
+                    equipment.UnMount();
                 }
                 break;
         }
@@ -289,71 +300,71 @@ public partial class TWUnitInstance : TWElementSO
             case GarsaTo.Unit.AttributeType.ATK_TYPE:
                 if (equipment != null)
                 {
-                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK_PER);
+                    value += equipment.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK_PER);
                 }
                 if (accessoryA != null)
                 {
-                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK_PER);
+                    value += accessoryA.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK_PER);
                 }
                 if (accessoryB != null)
                 {
-                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK_PER);
+                    value += accessoryB.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_ATK_PER);
                 }
                 break;
             case GarsaTo.Unit.AttributeType.DEF_TYPE:
                 if (equipment != null)
                 {
-                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF_PER);
+                    value += equipment.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF_PER);
                 }
                 if (accessoryA != null)
                 {
-                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF_PER);
+                    value += accessoryA.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF_PER);
                 }
                 if (accessoryB != null)
                 {
-                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF_PER);
+                    value += accessoryB.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_DEF_PER);
                 }
                 break;
             case GarsaTo.Unit.AttributeType.HP_TYPE:
                 if (equipment != null)
                 {
-                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER);
+                    value += equipment.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER);
                 }
                 if (accessoryA != null)
                 {
-                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER);
+                    value += accessoryA.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER);
                 }
                 if (accessoryB != null)
                 {
-                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER);
+                    value += accessoryB.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER);
                 }
                 break;
             case GarsaTo.Unit.AttributeType.STAR_TYPE:
                 if (equipment != null)
                 {
-                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR_PER);
+                    value += equipment.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR_PER);
                 }
                 if (accessoryA != null)
                 {
-                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR_PER);
+                    value += accessoryA.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR_PER);
                 }
                 if (accessoryB != null)
                 {
-                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR_PER);
+                    value += accessoryB.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STAR_PER);
                 }
                 break;
             case GarsaTo.Unit.AttributeType.STR_TYPE:
                 if (equipment != null)
                 {
-                    value += equipment.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR_PER);
+                    value += equipment.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR_PER);
                 }
                 if (accessoryA != null)
                 {
-                    value += accessoryA.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR_PER);
+                    value += accessoryA.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR_PER);
                 }
                 if (accessoryB != null)
                 {
-                    value += accessoryB.GetOptionValueByUnitType(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR_PER);
+                    value += accessoryB.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_STR_PER);
                 }
                 break;
         }
@@ -366,15 +377,15 @@ public partial class TWUnitInstance : TWElementSO
         float value = 0;
         if (equipment != null)
         {
-            value += equipment.GetOptionValueByUnitType(opType);
+            value += equipment.GetOptionValue(opType);
         }
         if (accessoryA != null)
         {
-            value += accessoryA.GetOptionValueByUnitType(opType);
+            value += accessoryA.GetOptionValue(opType);
         }
         if (accessoryB != null)
         {
-            value += accessoryB.GetOptionValueByUnitType(opType);
+            value += accessoryB.GetOptionValue(opType);
         }
 
         return value;
@@ -385,15 +396,15 @@ public partial class TWUnitInstance : TWElementSO
         float value = 0;
         if (equipment != null)
         {
-            value += equipment.GetOptionValueRateByUnitType(opType);
+            value += equipment.GetOptionValue(opType);
         }
         if (accessoryA != null)
         {
-            value += accessoryA.GetOptionValueRateByUnitType(opType);
+            value += accessoryA.GetOptionValue(opType);
         }
         if (accessoryB != null)
         {
-            value += accessoryB.GetOptionValueRateByUnitType(opType);
+            value += accessoryB.GetOptionValue(opType);
         }
 
         return value;
@@ -410,14 +421,14 @@ public partial class TWUnitInstance : TWElementSO
 
         if (equipment != null)
         {
-            returnData = equipment.GetJewel(shape);
+            returnData = equipment.GetJewelInstanceWithShape(shape);
         }
 
         if (accessoryA != null)
         {
-            TWJewelInstance tempData = accessoryA.GetJewel(shape);
+            TWJewelInstance tempData = accessoryA.GetJewelInstanceWithShape(shape);
             if ((returnData == null && tempData != null) ||
-                (returnData != null && (tempData != null && returnData.power < tempData.power)))
+                (returnData != null && (tempData != null && returnData.powerupLevel < tempData.powerupLevel)))
             {
                 returnData = tempData;
             }
@@ -425,9 +436,9 @@ public partial class TWUnitInstance : TWElementSO
 
         if (accessoryB != null)
         {
-            TWJewelInstance tempData = accessoryB.GetJewel(shape);
+            TWJewelInstance tempData = accessoryB.GetJewelInstanceWithShape(shape);
             if ((returnData == null && tempData != null) ||
-                (returnData != null && (tempData != null && returnData.power < tempData.power)))
+                (returnData != null && (tempData != null && returnData.powerupLevel < tempData.powerupLevel)))
             {
                 returnData = tempData;
             }
@@ -559,7 +570,7 @@ public partial class TWUnitInstance : TWElementSO
     public static GameObject MakeHeroIcon(int rsc_id, float x, float y, int layerNumber, Camera cam, bool no_title = false)
     {
         GarsaTo.Unit rsc = UnitSys.GetUnit(rsc_id);
-        GameObject returnData = TPOIconCreater.CreateTPOFromImgResource(TPOIconCreater.TPO_TYPE.TPO_TYPE_SMALL_ICON, null, x, y, layerNumber, rsc.img_id.ToString(), cam, no_title);
+        GameObject returnData = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.HERO, null, x, y, layerNumber, rsc.img_id.ToString(), cam, no_title);
         if (returnData != null)
         {
             SpriteRoot icon = returnData.GetComponent<SpriteRoot>();
@@ -574,7 +585,7 @@ public partial class TWUnitInstance : TWElementSO
     public static GameObject MakeParticleHero(float x, float y, int layerNumber, Camera cam, bool no_title = false)
     {
         GameObject returnData = null;
-        returnData = TPOIconCreater.CreateTPOFromImgResource(TPOIconCreater.TPO_TYPE.TPO_TYPE_SMALL_ICON, null, x, y, layerNumber, "000000", cam, no_title);
+        returnData = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.HERO, null, x, y, layerNumber, "000000", cam, no_title);
         if (returnData != null)
         {
             returnData.name = "blind";
@@ -589,7 +600,7 @@ public partial class TWUnitInstance : TWElementSO
     {
         GameObject returnData = null;
         GarsaTo.Unit rsc = UnitSys.GetUnit(rsc_id);
-        returnData = TPOIconCreater.CreateTPOFromImgResource(TPOIconCreater.TPO_TYPE.TPO_TYPE_SMALL_ICON, null, x, y, layerNumber, rsc.img_id.ToString(), cam, no_title);
+        returnData = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.HERO, null, x, y, layerNumber, rsc.img_id.ToString(), cam, no_title);
         if (returnData != null)
         {
             returnData.name = "heroIcon";
@@ -885,11 +896,11 @@ public partial class TWUnitInstance : TWElementSO
         {
             if (privateUnitLv.GetDvalue() >= unit_max_lv)
             {
-                return exp_master.instant_hero_list[unit_max_lv - 1] - 1;
+                return exp_master.level[unit_max_lv - 1] - 1;
             }
             else
             {
-                return exp_master.instant_hero_list[privateUnitLv.GetDvalue()] - 1;
+                return exp_master.level[privateUnitLv.GetDvalue()] - 1;
             }
         }
     }
@@ -903,19 +914,19 @@ public partial class TWUnitInstance : TWElementSO
             }
             else
             {
-                return exp_master.instant_hero_list[privateUnitLv.GetDvalue() - 1];
+                return exp_master.level[privateUnitLv.GetDvalue() - 1];
             }
         }
     }
     public bool IsExistInParty()
     {
-        return Game.partySet.isExistInParty(id);
+        return Game.partySet.isContainParty(id);
     }
     public bool IsExistInAssistParty()
     {
         return Game.partySet.isExistInParty(PartySet.PartyType.PartySet_Type_Assist, id);
     }
-    public bool IsInFarm()
+    public bool IsExploring()
     {
         return Game.exploreSet.IsExistInExplore(id);
     }
@@ -933,9 +944,9 @@ public partial class TWUnitInstance : TWElementSO
         {
             if (i < unit_max_lv - 1)
             {
-                if (exp_master.instant_hero_list[i] <= tryLv)
+                if (exp_master.level[i] <= tryLv)
                 {
-                    if (exp_master.instant_hero_list[i + 1] > tryLv)
+                    if (exp_master.level[i + 1] > tryLv)
                     {
                         tryPowerup = i + 1;
                         break;
@@ -951,7 +962,7 @@ public partial class TWUnitInstance : TWElementSO
 
         if (unit_max_lv > tryPowerup)
         {
-            rate = (float)(tryLv - exp_master.instant_hero_list[tryPowerup - 1]) / (float)(exp_master.instant_hero_list[tryPowerup] - exp_master.instant_hero_list[tryPowerup - 1]);
+            rate = (float)(tryLv - exp_master.level[tryPowerup - 1]) / (float)(exp_master.level[tryPowerup] - exp_master.level[tryPowerup - 1]);
         }
         else
         {
@@ -964,7 +975,7 @@ public partial class TWUnitInstance : TWElementSO
     {
         get
         {
-            return exp_master.instant_hero_list[unit_max_lv - 1];
+            return exp_master.level[unit_max_lv - 1];
         }
     }
 
@@ -988,9 +999,9 @@ public partial class TWUnitInstance : TWElementSO
         {
             if (i < unit_max_lv - 1)
             {
-                if (exp_master.instant_hero_list[i] <= exp)
+                if (exp_master.level[i] <= exp)
                 {
-                    if (exp_master.instant_hero_list[i + 1] > exp)
+                    if (exp_master.level[i + 1] > exp)
                     {
                         tryPowerup = i + 1;
                         break;
@@ -1004,7 +1015,7 @@ public partial class TWUnitInstance : TWElementSO
             }
         }
 
-        unit_lv = tryPowerup;
+        level = tryPowerup;
     }
 
     public bool CanLeaderSkill()
@@ -1068,7 +1079,7 @@ public partial class TWUnitInstance : TWElementSO
     public bool CanUseMaterial()
     {
         bool isNotCheck = IsExistInParty();
-        bool isNotCheckFarm = IsInFarm();
+        bool isNotCheckFarm = IsExploring();
         bool isgrayflag = rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_EXP;
         bool iswhiteflag = rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_SILVER_COIN;
 
@@ -1110,7 +1121,7 @@ public partial class TWUnitInstance : TWElementSO
     {
         get
         {
-            return designatedAbility.unitPower_master.underling_cost;
+            return Ability.unitPower_master.underling_cost;
         }
     }
 
@@ -1195,17 +1206,17 @@ public partial class TWUnitInstance : TWElementSO
             case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON:
                 if (equipment != null)
                 {
-                    bool canOpen = equipment.CanOpenSocket();
+                    bool canOpen = equipment.IsHaveSocket();
 
                     if (canOpen == true)
                     {
-                        for (int i = 0; i < equipment.socket_size; i++)
+                        for (int i = 0; i < equipment.socketCount; i++)
                         {
                             if (equipment.GetSocketState(i) == Socket.SOCKET_STATE.SOCKET_STATE_EQUIPMENT)
                             {
-                                TWJewelInstance jewel = equipment.GetJewel(i);
+                                TWJewelInstance jewel = equipment.GetJewelInstance(i);
 
-                                if (jewel.power >= powerLine)
+                                if (jewel.powerupLevel >= powerLine)
                                 {
                                     list.Add(jewel);
                                 }
@@ -1217,17 +1228,17 @@ public partial class TWUnitInstance : TWElementSO
             case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A:
                 if (accessoryA != null)
                 {
-                    bool canOpen = accessoryA.CanOpenSocket();
+                    bool canOpen = accessoryA.IsHaveSocket();
 
                     if (canOpen == true)
                     {
-                        for (int i = 0; i < accessoryA.socket_size; i++)
+                        for (int i = 0; i < accessoryA.socketCount; i++)
                         {
                             if (accessoryA.GetSocketState(i) == Socket.SOCKET_STATE.SOCKET_STATE_EQUIPMENT)
                             {
-                                TWJewelInstance jewel = accessoryA.GetJewel(i);
+                                TWJewelInstance jewel = accessoryA.GetJewelInstance(i);
 
-                                if (jewel.power >= powerLine)
+                                if (jewel.powerupLevel >= powerLine)
                                 {
                                     list.Add(jewel);
                                 }
@@ -1239,17 +1250,17 @@ public partial class TWUnitInstance : TWElementSO
             case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_B:
                 if (accessoryB != null)
                 {
-                    bool canOpen = accessoryB.CanOpenSocket();
+                    bool canOpen = accessoryB.IsHaveSocket();
 
                     if (canOpen == true)
                     {
-                        for (int i = 0; i < accessoryB.socket_size; i++)
+                        for (int i = 0; i < accessoryB.socketCount; i++)
                         {
                             if (accessoryB.GetSocketState(i) == Socket.SOCKET_STATE.SOCKET_STATE_EQUIPMENT)
                             {
-                                TWJewelInstance jewel = accessoryB.GetJewel(i);
+                                TWJewelInstance jewel = accessoryB.GetJewelInstance(i);
 
-                                if (jewel.power >= powerLine)
+                                if (jewel.powerupLevel >= powerLine)
                                 {
                                     list.Add(jewel);
                                 }
@@ -1302,7 +1313,7 @@ public partial class TWUnitInstance : TWElementSO
     {
         GarsaTo.Buff buff = BuffSys.GetBuff(buffId);
 
-        GarsaTo.Pattern.PATTERN pattern = PatternSys.GetPattern(buff.pattern_id);
+        GarsaTo.Pattern.PATTERN pattern = PatternSys.Get(buff.pattern_id);
 
         GarsaTo.Pattern.PATTERN_TYPE buffType = BuffSys.GetPatternInfo(buff).pattern_type;
 
@@ -1407,7 +1418,7 @@ public partial class TWUnitInstance : TWElementSO
         for (int Count = active_skill_num, i = 0; i < Count; i++)
         {
             GarsaTo.ActiveSkill skill = GetActiveSkill(i);
-            if (ActiveSkillSys.IsPattern(skill, pattern))
+            if (ActiveSkillSys.HasPattern(skill, pattern))
             {
                 return true;
             }
@@ -1421,7 +1432,7 @@ public partial class TWUnitInstance : TWElementSO
         for (int Count = active_skill_num, i = 0; i < Count; i++)
         {
             GarsaTo.ActiveSkill skill = GetActiveSkill(i);
-            GarsaTo.ActiveSkillPatternInfo work = ActiveSkillSys.GetPattern(skill, pattern);
+            GarsaTo.ActiveSkillPatternInfo work = ActiveSkillSys.GetPatternInfo(skill, pattern);
             if (work != null)
             {
                 return work;
@@ -1850,5 +1861,211 @@ public partial class TWUnitInstance : TWElementSO
             }
         }
         return legend_acquisition;
+    }
+
+    //=================================================================================================================================================
+    // 상태 (서버 unit 정보)
+    //=================================================================================================================================================
+    public bool is_awaken;
+    public int breakout_cnt;
+    public int powerup_bonus_rate;
+    public int max_powerup_lv;
+
+    /// <summary>
+    /// The purpose of the unit's game data.
+    /// </summary>
+    public GarsaTo.Unit.PurposeType purposeType
+    {
+        get
+        {
+            return rsc_master.purpose_type;
+        }
+    }
+
+    /// <summary>
+    /// The highest powerup level a unit can reach, from the general game data.
+    /// </summary>
+    public int unit_max_powerup_lv
+    {
+        get
+        {
+            return GeneralData.GetGeneralData().powerup_master_lv;
+        }
+    }
+
+    public UnitRace race
+    {
+        get
+        {
+            return new UnitRace(rsc_master);
+        }
+    }
+
+    /// <summary>
+    /// The powerup bonus the server reports, in percent, as a rate.
+    /// </summary>
+    public float GetPowerBonusRate()
+    {
+        return powerup_bonus_rate / 100f;
+    }
+
+    public bool IsFullPowerUp()
+    {
+        return privatePowerupLv.GetDvalue() >= unit_max_powerup_lv;
+    }
+
+    /// <summary>
+    /// The account's representative unit (the boss unit the player set).
+    /// </summary>
+    public bool IsLeader()
+    {
+        return UnitManager.IsLeaderUnit(id);
+    }
+
+    public bool IsNewHero()
+    {
+        return Game.newUnitSet.Contains(this);
+    }
+
+    public bool HaveEquip(GarsaTo.Equipment.EQUIPMENT_TYPE type)
+    {
+        return GetWornEquipment(type) != null;
+    }
+
+    /// <summary>
+    /// The active skill at this index: a unit holds at most one (see active_skill_num).
+    /// </summary>
+    public GarsaTo.ActiveSkill GetActiveSkill(int index)
+    {
+        if (index < 0 || index >= active_skill_num)
+            return null;
+        return GetActiveSkill();
+    }
+
+    public bool IsSameQuality(TWUnitInstance other)
+    {
+        return other != null && privateQualityNowPreinit.GetDvalue() == other.privateQualityNowPreinit.GetDvalue();
+    }
+
+    /// <summary>
+    /// Sum of an option over the worn equipment and the jewels in their sockets.
+    /// </summary>
+    public float GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE function)
+    {
+        float value = 0f;
+        foreach (TWEquipmentInstance worn in new TWEquipmentInstance[] { equipment, accessoryA, accessoryB })
+        {
+            if (worn != null)
+            {
+                value += worn.GetOptionValue(function) + worn.GetOptionValueByJewelAndTier(function);
+            }
+        }
+        return value;
+    }
+
+    /// <summary>
+    /// Sum of an option over the worn equipment's own options, jewels left out.
+    /// </summary>
+    public float GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE function)
+    {
+        float value = 0f;
+        foreach (TWEquipmentInstance worn in new TWEquipmentInstance[] { equipment, accessoryA, accessoryB })
+        {
+            if (worn != null)
+            {
+                value += worn.GetOptionValue(function);
+            }
+        }
+        return value;
+    }
+
+    /// <summary>
+    /// The unit level table of the game data: level[i] is the total exp at which level i + 1 is
+    /// reached.
+    /// </summary>
+    private GarsaTo.UnitLevel exp_master
+    {
+        get
+        {
+            foreach (GarsaTo.MetaInfo protocol in Game.Instance.wtRSC.Protocols)
+            {
+                GarsaTo.UnitLevelProtocol levelProtocol = protocol as GarsaTo.UnitLevelProtocol;
+                if (levelProtocol != null && levelProtocol.__n4bf5122f344554c53bde2ebb != null && levelProtocol.__n4bf5122f344554c53bde2ebb.Count > 0)
+                    return levelProtocol.__n4bf5122f344554c53bde2ebb[0];
+            }
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Exp and silver-coin material units are never the target of a powerup.
+    /// </summary>
+    private bool IsMaterialTarget()
+    {
+        return rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_EXP
+            && rsc_master.purpose_type != GarsaTo.Unit.PurposeType.MATERIAL_SILVER_COIN;
+    }
+
+    /// <summary>
+    /// The quality a freshly made unit has.
+    /// </summary>
+    public int _QUALITY_NORMAL
+    {
+        get
+        {
+            return 0;
+        }
+    }
+
+    /// <summary>
+    /// The highest quality a unit can be evolved to (the evolution checks stop at 5).
+    /// </summary>
+    public int unit_max_quality
+    {
+        get
+        {
+            return 5;
+        }
+    }
+
+    /// <summary>
+    /// The unit has grown past all its limits (five breakouts), which shows its growth aura.
+    /// </summary>
+    public bool GetGrowthLevel()
+    {
+        return breakout_cnt >= 5;
+    }
+
+    /// <summary>
+    /// The other unit is of the same kind (same game data).
+    /// </summary>
+    public bool IsSameUnit(TWUnitInstance other)
+    {
+        return other != null && other.rsc_id == rsc_id;
+    }
+
+    /// <summary>
+    /// The worn equipment changed: the ability layers take this unit (and its equipment) again.
+    /// </summary>
+    public void RefreshElementOptions()
+    {
+        Ability.SetTWUnitInstance(this);
+    }
+
+    /// <summary>
+    /// Material units (exp, silver coin) wear no equipment.
+    /// </summary>
+    public bool IsEquipableEquipment()
+    {
+        return IsMaterialTarget();
+    }
+
+    /// <summary>
+    /// The unit may be used up as material: it is in no party, not locked, not the
+    /// representative unit and not exploring.
+    /// </summary>
+    public bool IsAssignableUnit()
+    {
+        return !IsExistInParty() && !is_locked && !IsLeader() && !IsExploring();
     }
 }

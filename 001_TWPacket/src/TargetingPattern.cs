@@ -546,7 +546,7 @@ public partial class TargetingPattern {
             return false;
         }
 
-        GarsaTo.ActiveSkill active_skill = attack_slot.chr_cb.GetSkill( bts.n_active_skill_slot );
+        GarsaTo.ActiveSkill active_skill = attack_slot.chr_cb.GetSkill( bts.UsedActiveSkillSlotIndex );
 
         // 대상 스킬이 타겟이 2명 이상인가????
         if( bts.target_count_add > 0 )
@@ -572,13 +572,13 @@ public partial class TargetingPattern {
         }
 
         float percent = 0.0f;
-        if( ActiveSkillSys.IsSelectedPattern( active_skill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_HIT_SINGLE ) )
+        if( ActiveSkillSys.HasPattern( active_skill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_HIT_SINGLE ) )
             percent = 100.0f;
-        else if( ActiveSkillSys.IsSelectedPattern( active_skill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_BUFF_SINGLE ) )
+        else if( ActiveSkillSys.HasPattern( active_skill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_BUFF_SINGLE ) )
             percent = 50.0f;
-        else if( ActiveSkillSys.IsSelectedPattern( active_skill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_HIT_MULTI_3RD ) )
+        else if( ActiveSkillSys.HasPattern( active_skill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_HIT_MULTI_3RD ) )
             percent = 35.0f;
-        else if( ActiveSkillSys.IsSelectedPattern( active_skill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_DEBUFF_SINGLE ) )
+        else if( ActiveSkillSys.HasPattern( active_skill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_DEBUFF_SINGLE ) )
             percent = 50.0f;
         else
             percent = 20.0f;
@@ -652,24 +652,24 @@ public partial class TargetingPattern {
     {
         if( true == bClearTargetData )
         {
-            bts.Clear();
+            bts.FullReset();
         }
 
         BattleTargetSquad.ClearTargetingCount();
         Battle.Instance.perf_target.Clear();
 
-        bts.curr_active_skill = active_skill;
+        bts.UsedActiveSkill = active_skill;
 
         Default( target_squad_slot, ref bts, active_skill_pattern );
     }
 
     public static void DefenceTargeting( BattleSquadSlot target_squad_slot, ref BattleTargetSet bts, ActiveSkill active_skill, ActiveSkillPatternInfo active_skill_pattern )
     {
-        bts.Clear();
+        bts.FullReset();
         BattleTargetSquad.ClearTargetingCount();
         Battle.Instance.perf_target.Clear();
 
-        bts.curr_active_skill = active_skill;
+        bts.UsedActiveSkill = active_skill;
 
         Defence( target_squad_slot, ref bts, active_skill_pattern );
     }
@@ -679,7 +679,7 @@ public partial class TargetingPattern {
     /// </summary>
     public static void DefenceTargeting( BattleSquadSlot target_squad_slot, ref BattleTargetSet bts )
     {
-        bts.Clear();
+        bts.FullReset();
         BattleTargetSquad.ClearTargetingCount();
         Battle.Instance.perf_target.Clear();
         
@@ -691,11 +691,11 @@ public partial class TargetingPattern {
     /// </summary>
     public static void FightToDeathTargeting( BattleSquadSlot fight_to_death_unit, ref BattleTargetSet bts )
     {
-        bts.Clear();
+        bts.FullReset();
         BattleTargetSquad.ClearTargetingCount();
         Battle.Instance.perf_target.Clear();
 
-        bts.AddSquad( fight_to_death_unit.fightto_index, fight_to_death_unit.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+        bts.Append( fight_to_death_unit.fightto_index, fight_to_death_unit.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
         bts.target_count = 1;
     }
 
@@ -707,7 +707,7 @@ public partial class TargetingPattern {
     {
         summon_targets_list.Clear();
 
-        foreach( var target_squad in bts.squadTargetList )
+        foreach( var target_squad in bts.m_dicTargetSquad )
         {
             if( true == target_squad.Value.can_hit )
             {
@@ -719,7 +719,7 @@ public partial class TargetingPattern {
 
         foreach( var target_squad_id in summon_targets_list )
         {
-            bts.squadTargetList.Remove( target_squad_id );
+            bts.m_dicTargetSquad.Remove( target_squad_id );
         }
 
         summon_targets_list.Clear();
@@ -732,9 +732,9 @@ public partial class TargetingPattern {
     {
         BattleSquadSlot target_squad = target_squad_slot;
 
-        if( true == target_squad.squad_is_normal )
+        if( true == target_squad.IsSquadSelfAlive )
         {
-            bts.AddSquad( target_squad.fightto_index, target_squad.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+            bts.Append( target_squad.fightto_index, target_squad.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
             bts.target_count = 1;            
         }
     }
@@ -792,7 +792,7 @@ public partial class TargetingPattern {
     // 자기 자신을 타겟으로 한다.
     private static void Qual1050( BattleSquadSlot slot, ref BattleTargetSet bts )
     {
-        bts.AddSquad( slot.fightto_index, slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+        bts.Append( slot.fightto_index, slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
 
         Battle.Instance.perf_target.AddTargetSlot( slot );
 
@@ -806,8 +806,8 @@ public partial class TargetingPattern {
         Qual1050( slot, ref bts );
 
         BattleSquad my_squad = slot.GetMyBattleSquad();
-        BattleTargetSquad main_target = bts.main_target;
-        int centerIndex = my_squad.GetSlotIndex( main_target.fightto_index );
+        BattleTargetSquad main_target = bts.FirstTarget;
+        int centerIndex = my_squad.GetIndexSquadSlot( main_target.m_nTargetSquadSeq );
 
         // exclude_center stops the caster from being added again. The += keeps the 1 already
         // counted for the caster.
@@ -822,8 +822,8 @@ public partial class TargetingPattern {
         Qual1050( slot, ref bts );
 
         BattleSquad my_squad = slot.GetMyBattleSquad();
-        BattleTargetSquad main_target = bts.main_target;
-        int centerIndex = my_squad.GetSlotIndex( main_target.fightto_index );
+        BattleTargetSquad main_target = bts.FirstTarget;
+        int centerIndex = my_squad.GetIndexSquadSlot( main_target.m_nTargetSquadSeq );
 
         TargetingRow( my_squad, ref bts, true, centerIndex, true, ref addNormalCount, UNIT_STATUE_TYPE.ALL );
         bts.target_count += addNormalCount;
@@ -841,12 +841,12 @@ public partial class TargetingPattern {
         Qual1050( slot, ref bts );
 
         BattleSquad my_squad = slot.GetMyBattleSquad();
-        BattleTargetSquad main_target = bts.main_target;
-        int centerIndex = my_squad.GetSlotIndex( main_target.fightto_index );
+        BattleTargetSquad main_target = bts.FirstTarget;
+        int centerIndex = my_squad.GetIndexSquadSlot( main_target.m_nTargetSquadSeq );
 
         TargetingColumn( my_squad, ref bts, true, centerIndex, false, ref addNormalCount, UNIT_STATUE_TYPE.ALL );
         TargetingRow( my_squad, ref bts, true, centerIndex, false, ref addNormalCount, UNIT_STATUE_TYPE.ALL );
-        bts.SetCenterSquad( my_squad, centerIndex );
+        bts.Append( my_squad, centerIndex );
         bts.target_count += addNormalCount;
     }
 
@@ -889,7 +889,7 @@ public partial class TargetingPattern {
         // slot is considered only once.
         TargetingColumn( my_squad, ref bts, false, centerIndex, false, ref addNormalCount, UNIT_STATUE_TYPE.DEAD );
         TargetingRow( my_squad, ref bts, true, centerIndex, false, ref addNormalCount, UNIT_STATUE_TYPE.DEAD );
-        bts.SetCenterSquad( my_squad, centerIndex );
+        bts.Append( my_squad, centerIndex );
         bts.target_count += addNormalCount;
     }
 
@@ -962,7 +962,7 @@ public partial class TargetingPattern {
         }
 
         target_slot = slot.linked_slot;
-        bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+        bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
         Battle.Instance.perf_target.AddTargetSlot( target_slot );
         bts.target_count = 1;
     }
@@ -971,7 +971,7 @@ public partial class TargetingPattern {
     {
         if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_TUTORIAL_OPEN_DISPLAY_UI ) )
         {
-            bts.AddSquad( slot.fightto_index, slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+            bts.Append( slot.fightto_index, slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
             Battle.Instance.perf_target.AddTargetSlot( slot );
             bts.target_count = 1;
             return;
@@ -1028,7 +1028,7 @@ public partial class TargetingPattern {
 
         if( null != target_slot )
         {
-            bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+            bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
             Battle.Instance.perf_target.AddTargetSlot( target_slot );
             bts.target_count = 1;
         }
@@ -1041,8 +1041,8 @@ public partial class TargetingPattern {
 
         BattleSquadSlot target_slot = null;
         BattleSquad my_squad = slot.GetMyBattleSquad();
-        BattleTargetSquad main_target = bts.main_target;
-        int centerIndex = my_squad.GetSlotIndex( main_target.fightto_index );
+        BattleTargetSquad main_target = bts.FirstTarget;
+        int centerIndex = my_squad.GetIndexSquadSlot( main_target.m_nTargetSquadSeq );
         int index = -1;
         int addCount = 0;
 
@@ -1057,7 +1057,7 @@ public partial class TargetingPattern {
 
             if( target_slot.IsSquadSelfAlive )
             {
-                bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                 Battle.Instance.perf_target.AddTargetSlot( target_slot );
                 addCount++;
             }
@@ -1077,7 +1077,7 @@ public partial class TargetingPattern {
 
                 if( target_slot.IsSquadSelfAlive )
                 {
-                    bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                    bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                     Battle.Instance.perf_target.AddTargetSlot( target_slot );
                     addCount++;
                 }
@@ -1098,8 +1098,8 @@ public partial class TargetingPattern {
 
         BattleSquadSlot target_slot = null;
         BattleSquad my_squad = slot.GetMyBattleSquad();
-        BattleTargetSquad main_target = bts.main_target;
-        int centerIndex = my_squad.GetSlotIndex( main_target.fightto_index );
+        BattleTargetSquad main_target = bts.FirstTarget;
+        int centerIndex = my_squad.GetIndexSquadSlot( main_target.m_nTargetSquadSeq );
         int index = -1;
         int addCount = 0;
 
@@ -1112,7 +1112,7 @@ public partial class TargetingPattern {
 
             if( target_slot.IsSquadSelfAlive )
             {
-                bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                 addCount++;
             }
 
@@ -1127,7 +1127,7 @@ public partial class TargetingPattern {
 
             if( target_slot.IsSquadSelfAlive )
             {
-                bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                 addCount++;
             }
 
@@ -1145,7 +1145,7 @@ public partial class TargetingPattern {
         BattleSquad enemy_squad = slot.GetEnemySquad();
         int row_count = 3;
         int column_count = 3;
-        int my_column = my_squad.IndexOf( slot ) % column_count;
+        int my_column = my_squad.GetIndexSquadSlot( slot.unitInstanceId ) % column_count;
         int target_count = 0;
 
         // Enemy columns are searched nearest first for the attacker's column, and each column from
@@ -1159,7 +1159,7 @@ public partial class TargetingPattern {
             {
                 BattleSquadSlot candidate = enemy_squad.squad[column + j * column_count];
 
-                if( candidate.squad_is_normal )
+                if( candidate.IsSquadSelfAlive )
                 {
                     target_slot = candidate;
                     break;
@@ -1174,7 +1174,7 @@ public partial class TargetingPattern {
 
         if( null != target_slot )
         {
-            bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+            bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
             Battle.Instance.perf_target.AddTargetSlot( target_slot );
             target_count++;
         }
@@ -1193,10 +1193,10 @@ public partial class TargetingPattern {
         BattleSquad enemy_squad = slot.GetEnemySquad();
 
         // Qual2000 may find no enemy. Without a main target there is no column to extend.
-        if( null != bts.main_target )
+        if( null != bts.FirstTarget )
         {
-            BattleTargetSquad main_target = bts.main_target;
-            int centerIndex = enemy_squad.GetSlotIndex( main_target.fightto_index );
+            BattleTargetSquad main_target = bts.FirstTarget;
+            int centerIndex = enemy_squad.GetIndexSquadSlot( main_target.m_nTargetSquadSeq );
 
             TargetingColumn( enemy_squad, ref bts, true, centerIndex, true, ref addNormalCount, UNIT_STATUE_TYPE.ALL );
             bts.target_count += addNormalCount;
@@ -1229,7 +1229,7 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot targetSquad in enemy_squad.squad )
         {
-            if( targetSquad.squad_is_normal )
+            if( targetSquad.IsSquadSelfAlive )
             {
                 possibleTargetRandomList.Add( targetSquad );
             }
@@ -1288,14 +1288,14 @@ public partial class TargetingPattern {
 
         BattleSquad enemy_squad = slot.GetEnemySquad();
 
-        if( null != bts.main_target )
+        if( null != bts.FirstTarget )
         {
-            BattleTargetSquad main_target = bts.main_target;
-            int centerIndex = enemy_squad.GetSlotIndex( main_target.fightto_index );
+            BattleTargetSquad main_target = bts.FirstTarget;
+            int centerIndex = enemy_squad.GetIndexSquadSlot( main_target.m_nTargetSquadSeq );
 
             TargetingColumn( enemy_squad, ref bts, true, centerIndex, false, ref addNormalCount, UNIT_STATUE_TYPE.ALL );
             TargetingRow( enemy_squad, ref bts, true, centerIndex, false, ref addNormalCount, UNIT_STATUE_TYPE.ALL );
-            bts.SetCenterSquad( enemy_squad, centerIndex );
+            bts.Append( enemy_squad, centerIndex );
             bts.target_count += addNormalCount;
         }
     }
@@ -1355,10 +1355,10 @@ public partial class TargetingPattern {
 
         BattleSquad enemy_squad = slot.GetEnemySquad();
 
-        if( null != bts.main_target )
+        if( null != bts.FirstTarget )
         {
-            BattleTargetSquad main_target = bts.main_target;
-            int centerIndex = enemy_squad.GetSlotIndex( main_target.fightto_index );
+            BattleTargetSquad main_target = bts.FirstTarget;
+            int centerIndex = enemy_squad.GetIndexSquadSlot( main_target.m_nTargetSquadSeq );
             BattleSquadSlot side_slot = null;
 
             int left_index = GetLeftIndex( centerIndex );
@@ -1367,7 +1367,7 @@ public partial class TargetingPattern {
             {
                 BattleSquadSlot left_slot = enemy_squad.squad[left_index];
 
-                if( left_slot.squad_is_normal )
+                if( left_slot.IsSquadSelfAlive )
                 {
                     side_slot = left_slot;
                 }
@@ -1381,7 +1381,7 @@ public partial class TargetingPattern {
                 {
                     BattleSquadSlot right_slot = enemy_squad.squad[right_index];
 
-                    if( right_slot.squad_is_normal )
+                    if( right_slot.IsSquadSelfAlive )
                     {
                         side_slot = right_slot;
                     }
@@ -1397,7 +1397,7 @@ public partial class TargetingPattern {
                     BattleTargetSet chain_bts = new BattleTargetSet();
                     chain_bts.CopyFrom( bts );
                     chain_bts.ClearTarget();
-                    chain_bts.AddSquad( side_slot.fightto_index, side_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+                    chain_bts.Append( side_slot.fightto_index, side_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                     // The side hit is queued as a separate chain attack on a copy of bts with only
                     // the side slot. The current action still targets just the main enemy.
                     Battle.Instance.action_mgr.AddChainAttack( slot, chain_bts, false );
@@ -1478,18 +1478,18 @@ public partial class TargetingPattern {
         int addNormalCount = 0;
         // The main target is read before bts.Clear(), because clearing drops it. The column is
         // taken from the target's own squad, which may be either side.
-        BattleTargetSquad main_target = bts.main_target;
+        BattleTargetSquad main_target = bts.FirstTarget;
         // The target's own squad is used, not the caster's, so the column follows whoever the main
         // target is.
-        BattleSquadSlot target_slot = main_target.GetSquadSlot();
+        BattleSquadSlot target_slot = main_target.GetAttachSquadInfo();
         BattleSquad target_squad = target_slot.GetMyBattleSquad();
-        int centerIndex = target_squad.GetSlotIndex( main_target.fightto_index );
+        int centerIndex = target_squad.GetIndexSquadSlot( main_target.m_nTargetSquadSeq );
 
-        bts.Clear();
+        bts.FullReset();
 
         if( null != target_slot )
         {
-            bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+            bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
             Battle.Instance.perf_target.AddTargetSlot( target_slot );
             addNormalCount++;
         }
@@ -1545,7 +1545,7 @@ public partial class TargetingPattern {
         {
             // The centre is always the middle row of the column, col + 3. For example, column 2
             // centres on slot 5.
-            bts.SetCenterSquad( squad, MATRIX_COLUMN_INDEX[col, 1] );
+            bts.Append( squad, MATRIX_COLUMN_INDEX[col, 1] );
         }
     }
 
@@ -1590,7 +1590,7 @@ public partial class TargetingPattern {
         {
             // The centre is always the middle column of the row, row * 3 + 1. For example, row 2
             // centres on slot 7.
-            bts.SetCenterSquad( squad, MATRIX_ROW_INDEX[row, 1] );
+            bts.Append( squad, MATRIX_ROW_INDEX[row, 1] );
         }
     }
 
@@ -1604,11 +1604,11 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot target_slot in squad.squad )
         {
-            if( target_slot.squad_is_normal )
+            if( target_slot.IsSquadSelfAlive )
             {
                 if( slot != target_slot )
                 {
-                    bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                    bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                     target_count++;
                 }
             }
@@ -1620,9 +1620,9 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot target_slot in squad.squad )
         {
-            if( target_slot.squad_is_normal )
+            if( target_slot.IsSquadSelfAlive )
             {
-                bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                 target_count++;
             }
 
@@ -1647,7 +1647,7 @@ public partial class TargetingPattern {
         }
 
         // Slot 4 is the middle of the 3×3 grid. Whole-squad and cross patterns are centred there.
-        bts.SetCenterSquad( squad, 4 );
+        bts.Append( squad, 4 );
         bts.target_count = target_count;
     }
 
@@ -1675,7 +1675,7 @@ public partial class TargetingPattern {
             index++;
         }
 
-        bts.SetCenterSquad( squad, 4 );
+        bts.Append( squad, 4 );
         bts.target_count = target_count;
     }
 
@@ -1731,7 +1731,7 @@ public partial class TargetingPattern {
             Battle.Instance.perf_target.AddTargetSlot( target_slot );
         }
 
-        bts.SetCenterSquad( squad, center_index );
+        bts.Append( squad, center_index );
         bts.target_count += target_count;
     }
 
@@ -1743,7 +1743,7 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot candidate in squad.squad )
         {
-            if( candidate.squad_is_normal )
+            if( candidate.IsSquadSelfAlive )
             {
                 candidate_list.Add( candidate );
             }
@@ -1759,7 +1759,7 @@ public partial class TargetingPattern {
 
             if( null != target_slot )
             {
-                bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+                bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                 Battle.Instance.perf_target.AddTargetSlot( target_slot );
                 target_count++;
             }
@@ -1776,7 +1776,7 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot candidate in squad.squad )
         {
-            if( candidate.squad_is_normal )
+            if( candidate.IsSquadSelfAlive )
             {
                 candidate_list.Add( candidate );
             }
@@ -1790,7 +1790,7 @@ public partial class TargetingPattern {
 
             if( null != target_slot )
             {
-                bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.HIT );
+                bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                 Battle.Instance.perf_target.AddTargetSlot( target_slot );
                 target_count++;
             }
@@ -1810,7 +1810,7 @@ public partial class TargetingPattern {
 
         foreach( BattleSquadSlot candidate in squad.squad )
         {
-            if( candidate.squad_is_normal )
+            if( candidate.IsSquadSelfAlive )
             {
                 candidate_list.Add( candidate );
             }
@@ -1833,7 +1833,7 @@ public partial class TargetingPattern {
 
             if( null != target_slot )
             {
-                bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                 Battle.Instance.perf_target.AddTargetSlot( target_slot );
                 target_count++;
             }
@@ -1884,7 +1884,7 @@ public partial class TargetingPattern {
 
             BattleSquadSlot target_slot = possibleTargetRandomList[n];
 
-            bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+            bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
             Battle.Instance.perf_target.AddTargetSlot( target_slot );
             possibleTargetRandomList.Remove( target_slot );
             target_count++;
@@ -1944,7 +1944,7 @@ public partial class TargetingPattern {
             case UNIT_STATUE_TYPE.ALL:
                 if( false == target_slot.IsDead )
                 {
-                    bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                    bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                     target_count = target_count + 1;
                 }
                 break;
@@ -1952,9 +1952,9 @@ public partial class TargetingPattern {
             case UNIT_STATUE_TYPE.TANKER:
                 if( false == target_slot.IsDead )
                 {
-                    if( target_slot.m_buff.is_tanker || target_slot.IsProvoke() )
+                    if( target_slot.m_buff.IsTitan || target_slot.IsProvoke() )
                     {
-                        bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                        bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                     }
 
                     target_count = target_count + 1;
@@ -1966,7 +1966,7 @@ public partial class TargetingPattern {
                 {
                     if( target_slot.m_buff.is_dying )
                     {
-                        bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                        bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                     }
 
                     target_count = target_count + 1;
@@ -1976,7 +1976,7 @@ public partial class TargetingPattern {
             case UNIT_STATUE_TYPE.LIVE:
                 if( target_slot.IsDead )
                 {
-                    bts.AddSquad( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.SPLASH );
+                    bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                 }
 
                 target_count = target_count + 1;
@@ -2002,7 +2002,7 @@ public partial class TargetingPattern {
             case UNIT_STATUE_TYPE.TANKER:
                 if( false == target_slot.IsDead )
                 {
-                    if( target_slot.m_buff.is_tanker || target_slot.IsProvoke() )
+                    if( target_slot.m_buff.IsTitan || target_slot.IsProvoke() )
                     {
                         candidate_list.Add( target_slot );
                     }

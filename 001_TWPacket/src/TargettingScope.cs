@@ -40,7 +40,7 @@ public class TargettingScope
 
         for (int i = 0; i < (9); i++)
         {
-            GameObject go = casterSquad.GetCharacterFromSquadSlot(i);
+            GameObject go = casterSquad.Function_GameObject(i);
             if (go == null)
             {
                 throw new UnityException();
@@ -57,7 +57,7 @@ public class TargettingScope
 
         for (int i = 0; i < (9); i++)
         {
-            GameObject go = defenderSquad.GetCharacterFromSquadSlot(i);
+            GameObject go = defenderSquad.Function_GameObject(i);
             if (go == null)
             {
                 throw new UnityException();

@@ -17,7 +17,7 @@ public class TeamManageTabPanel : AbstractTabPanel
             // This only works inside a HeroPubUIPopupState; with any other parent the cast gives
             // null and this getter throws.
             HeroPubUIPopupState heroPanel = parentPopup as HeroPubUIPopupState;
-            return heroPanel.heroUnitList;
+            return heroPanel.heroScrollList;
         }
     }
 
@@ -26,7 +26,7 @@ public class TeamManageTabPanel : AbstractTabPanel
         get
         {
             HeroPubUIPopupState heroPanel = parentPopup as HeroPubUIPopupState;
-            return heroPanel.unitSelected;
+            return heroPanel.forceUnitInstance;
         }
     }
     #endregion

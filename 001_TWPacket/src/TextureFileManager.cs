@@ -40,6 +40,7 @@ public class TextureFileManager
         if (bForceRefresh == true)
             RemoveCahcheTextureFile(url);
         
+        AddTextureFile(url, basicFilePath + filename);
         string myFilePath = GetFilePath(url);
 
         ImageDownloader down = parentTrans.gameObject.AddComponent<ImageDownloader>();

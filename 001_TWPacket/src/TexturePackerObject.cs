@@ -1,5 +1,4 @@
 using System;
-using TexturePacker;
 using UnityEngine;
 /// <summary>
 /// Parsed TexturePacker atlas: one Frame per entry in "frames", plus the "meta" block.

@@ -62,7 +62,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 				GameUI.Instance.TutorialLock();
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
-					VillageNotificationMarkCenter.Instance.addExploreShortcutMark(VillageNotificationMarkCenter.NotificationType.EXPLORATION, 1);
+					VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Story, 1);
 					DungeonGuidePopupState.SetTouchTargetButton(VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0).transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				},

@@ -52,7 +52,7 @@ public class ThreeDaysRewardSideIcon:MonoBehaviour, ISideIcon
             this.CancelInvoke("UpdateByTimer");
             // Reset so the next UpdateState restarts the timer.
             isTimerOn = false;
-            VillageSideIconManager.Instance.ClearIconCount(IconType.InvitePopup);
+            VillageSideIconManager.Instance.UpdateSideIconStatus(IconType.InvitePopup, 0);
         }
     }
 

@@ -5,9 +5,6 @@ using System.Net.Sockets;
 using System.Collections;
 using System.Collections.Generic;
 using JsonFx.Json;
-using JsonFx.Serialization;
-using JsonFx.Serialization.Resolvers;
-using JsonFx.Serialization.Filters;
 
 public class TitleState : GameStateObject
 {

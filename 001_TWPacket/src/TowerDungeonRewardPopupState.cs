@@ -91,9 +91,9 @@ public class TowerDungeonRewardPopupState : PopupState
 			textStage.Text = LocalizedText.GetText("TowerDungeonRewardPopupState_TowerReward3", stage);
 
 		GameObject goParent = itemLIC.transform.Find("IconFrame/Icon").gameObject;
-		m_objItemInfo = TWGoodsTypeInstance.SetToggleItemInfo((TWGoodsType.Type)rewardInfo.rewardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.RESULT_CLEAR_REWARD, rewardInfo.rewardID, 0, 0, true);
+		m_objItemInfo = TWGoodsTypeInstance.CreateGoodsIcon((TWGoodsType.Type)rewardInfo.rewardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE, rewardInfo.rewardID, 0, 0, true);
 
-		textReward.Text = TWGoodsTypeInstance.CurrencyText(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.REWARD_AMOUNT1_PU_MARK, rewardInfo.rewardAmount, rewardInfo.rewardType, rewardInfo.rewardID);
+		textReward.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_ADDITION_AMOUNT, rewardInfo.rewardAmount, rewardInfo.rewardType, rewardInfo.rewardID);
 
 		// An icon is parented only when one was created. ScanChildren lets the list item pick up
 		// the new child controls.

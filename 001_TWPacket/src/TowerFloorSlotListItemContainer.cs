@@ -120,13 +120,13 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
             {
                 // The reward icon and amount appear only on every fifth floor, counted from
                 // stageIDX 0.
-                GameObject goGoodsIcon = TWGoodsTypeInstance.get_goodsicon((TWGoodsType.Type)stage.rewardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.XS, stage.rewardID);
+                GameObject goGoodsIcon = TWGoodsTypeInstance.CreateGoodsIcon((TWGoodsType.Type)stage.rewardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XSMALL, stage.rewardID);
                 goGoodsIcon.transform.parent = rewardIconTrans;
                 goGoodsIcon.layer = rewardIconTrans.gameObject.layer;
                 goGoodsIcon.transform.localPosition = Vector3.zero;
 
                 SpriteText effectText = rootTrans.Find("Frame/Reward/Text").GetComponent<SpriteText>();
-                effectText.Text = TWGoodsTypeInstance.get_amounttext(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.SHORT, (float)stage.rewardAmount);
+                effectText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)stage.rewardAmount);
             }
             else
                 rootTrans.Find("Frame/Reward").gameObject.SetActive(false);
@@ -134,7 +134,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
             // 보스 아이콘
             Unit bossUnit = UnitSys.GetUnitInfo(bossUnitID);
             // The boss icon is placed under Frame/Boss at 178 x 116.
-            TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.UNIT, rootTrans, "Frame/Boss", bossUnit.resource.ToString(), bossIconSize.x, bossIconSize.y, false);
+            TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.HERO, rootTrans, "Frame/Boss", bossUnit.resource.ToString(), bossIconSize.x, bossIconSize.y, false);
         }
     }
 
@@ -146,7 +146,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         // match.
         if (objUserButton != null)
         {
-            TWObjectPoolManager.GetInstance().ReleasePoolObject("Prefabs/TowerDungeon_User_Button", objUserButton);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/TowerDungeon_User_Button", objUserButton);
             objUserButton = null;
         }
         // The collider belongs to the user button, so it is only forgotten, not pooled.
@@ -157,12 +157,12 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         /// Friends
         if (objFriendButton01 != null)
         {
-            TWObjectPoolManager.GetInstance().ReleasePoolObject("Prefabs/TowerDungeon_Friend_Button01", objFriendButton01);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/TowerDungeon_Friend_Button01", objFriendButton01);
             objFriendButton01 = null;
         }
         if (objFriendButton02 != null)
         {
-            TWObjectPoolManager.GetInstance().ReleasePoolObject("Prefabs/TowerDungeon_Friend_Button02", objFriendButton02);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/TowerDungeon_Friend_Button02", objFriendButton02);
             objFriendButton02 = null;
         }
     }
@@ -192,12 +192,12 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
 
         if (objFriendButton01 != null)
         {
-            TWObjectPoolManager.GetInstance().ReleasePoolObject("Prefabs/TowerDungeon_Friend_Button01", objFriendButton01);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/TowerDungeon_Friend_Button01", objFriendButton01);
             objFriendButton01 = null;
         }
         if (objFriendButton02 != null)
         {
-            TWObjectPoolManager.GetInstance().ReleasePoolObject("Prefabs/TowerDungeon_Friend_Button02", objFriendButton02);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/TowerDungeon_Friend_Button02", objFriendButton02);
             objFriendButton02 = null;
         }
 
@@ -304,7 +304,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
                     friendslist.Add(friend);
             }
         }
-        TowerNestedFriendListPopupState.CreateState(floornum, friendslist);
+        TowerNestedFriendListPopupState.ShowFriendListPopup(floornum, friendslist);
     }
 
     public GameObject GetRootObject()

@@ -48,7 +48,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		GameObject gameObject = UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/TowerDungeonScrollList", typeof(GameObject))) as GameObject;
 		TowerDungeonScrollList towerDungeonScrollList = gameObject.GetComponent<TowerDungeonScrollList>();
 		towerDungeonScrollList.SetList();
-		TWObjectPoolManager.GetInstance().Register("Prefabs/TowerDungeonScrollList", gameObject);
+		TWObjectPoolManager.GetInstance().CreateObject("Prefabs/TowerDungeonScrollList", gameObject);
 	}
 
 	public override void __n4bf5122f344554c53bde2ebb()
@@ -74,12 +74,12 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		{
 			if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 			{
-				TowerDungeonRewardPopupState.Open(allStages_);
+				TowerDungeonRewardPopupState.ShowPopup(allStages_);
 			}
 		});
 		// The pooled list is reparented under the 02DungeonList placeholder, then reset to local
 		// origin and unit scale under its new parent.
-		GameObject gameObject = TWObjectPoolManager.GetInstance().Get("Prefabs/TowerDungeonScrollList");
+		GameObject gameObject = TWObjectPoolManager.GetInstance().GetObject("Prefabs/TowerDungeonScrollList");
 		Transform transform = mainPopup.Find("02DungeonList");
 		gameObject.transform.parent = transform;
 		gameObject.transform.localPosition = Vector3.zero;
@@ -119,14 +119,14 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		if (dungeons_ == null)
 		{
 			int towerIndex = 1;
-			category_ = Game.dungeonSet.dungeonCategories[towerIndex];
+			category_ = Game.dungeonSet.categoryList[towerIndex];
 			dungeons_ = category_.dungeons;
 		}
 		// Recreated on each open because OnDestroy clears and nulls it.
 		allStages_ = new List<Stage>();
 		InitFloorList();
 		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
-		HelpPopupState.Help(contents.transform, "TowerDungeonSelectUI/HelpButton", HelpPopupState.MenuIndex.TreasureTower_Info);
+		HelpPopupState.SetHelpIcon(contents.transform, "TowerDungeonSelectUI/HelpButton", HelpPopupState.MenuIndex.TreasureTower_Info);
 		// Both player markers get the same photo. With a non-empty uid the texture is loaded into
 		// Photo with PhotoDefault passed along; otherwise only PhotoDefault is shown.
 		PackedSprite photo = (bottomUnitNotclear_.transform.Find("Photo") as Transform).GetComponent<PackedSprite>();
@@ -321,7 +321,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 			UIButton uIButton = in_ptr.targetObj as UIButton;
 			if (uIButton.Data != null)
 			{
-				UnitInfoPopupState.show_unit(uIButton.Data as TWUnitInstance);
+				UnitInfoPopupState.ShowDisplay(uIButton.Data as TWUnitInstance);
 			}
 		}
 	}
@@ -372,7 +372,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 	{
 		if (ptr.evt == POINTER_INFO.INPUT_EVENT.TAP)
 		{
-			TowerDungeonRewardPopupState.Open(allStages_);
+			TowerDungeonRewardPopupState.ShowPopup(allStages_);
 		}
 	}
 
@@ -401,7 +401,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		party_box_.Clear();
 		party_box_ = null;
 		mainPopup.Find("04Time").GetComponent<TowerDungeonTimer>().StopTimer();
-		TWObjectPoolManager.GetInstance().Set("Prefabs/TowerDungeonScrollList", scrollList_.gameObject);
+		TWObjectPoolManager.GetInstance().ReturnObject("Prefabs/TowerDungeonScrollList", scrollList_.gameObject);
 		scrollList_ = null;
 		allStages_.Clear();
 		allStages_ = null;

@@ -108,8 +108,8 @@ public class TowerRewardPopupState : PopupState
 			num = 1;
 		}
 		Util.SetLocalize(contents.transform, "Popup/Text_Title", "TowerRewardPopupState_ClearCount", Battle.Instance.CurrentTowerFloor.ToString());
-		reward_icon = reward.GetIcon(TWGoodsTypeInstance.ITEM_UISIZE_TYPE.BIG, 171f);
-		Util.SetLocalize(contents.transform, "Popup/Text_Product", TWGoodsTypeInstance.GetAmountDisplayStr(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.ODIVDOT_X_X, num, (int)type, reward.value));
+		reward_icon = reward.GetIcon(TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, 171f);
+		Util.SetLocalize(contents.transform, "Popup/Text_Product", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, num, (int)type, reward.value));
 		if ((bool)reward_icon)
 		{
 			reward_icon.transform.parent = contents.transform.Find("Popup/Icon").transform;

@@ -16,9 +16,9 @@ public class TranscendPopupState : PopupState
 		unitIcon1 = contents.transform.Find("Popup867x428/HeroFrame/HeroFrame01").GetComponent<UnitIcon>();
 		unitIcon1.SetUnit(hero1);
 		unitIcon1.SetSize(158f, 158f);
-		Util.SetLocalize(contents.transform, "Popup867x428/InfoText/Level_Now", $"Max Lv {hero1.maxLevel}");
+		Util.SetLocalize(contents.transform, "Popup867x428/InfoText/Level_Now", $"Max Lv {hero1.unit_max_lv}");
 		// The cap preview adds 2, so a hero at Max Lv 60 shows Max Lv 62.
-		Util.SetLocalize(contents.transform, "Popup867x428/InfoText/Level_Next", $"Max Lv {hero1.maxLevel + 2}");
+		Util.SetLocalize(contents.transform, "Popup867x428/InfoText/Level_Next", $"Max Lv {hero1.unit_max_lv + 2}");
 		UIButton uIButton = null;
 		uIButton = contents.transform.Find("Popup867x428/BT02_YES").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnYes);
@@ -77,7 +77,7 @@ public class TranscendPopupState : PopupState
 				Game.PopSubGameState();
 				return;
 			}
-			UnitDestroyPopupState.Open(hero2, UnitDestroyPopupState.DestroyType.TRANSCEND, GeneralData.GetUnitBreakoutCost(hero1.unitData.GetRarity()), OnYes);
+			UnitDestroyPopupState.ShowPopup(hero2, UnitDestroyPopupState.DestroyType.Transcent, GeneralData.GetUnitBreakoutCost(hero1.rsc_master.GetRarity()), OnYes);
 		}
 	}
 

@@ -269,7 +269,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 
 		// This runs before the gold check, so the explore update is sent even when the transcend
 		// then stops for lack of gold.
-		if (m_materialUnit.isExplore == true)
+		if (m_materialUnit.IsExploring() == true)
 		{
 			Game.exploreSet.RemoveUserBattleTeamState(m_materialUnit.id, null);
 		}
@@ -307,7 +307,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 	{
 		// A representative material is first removed from every party and the party list is sent;
 		// on success this method runs again, and only that pass sends the breakout request.
-		if (m_materialUnit.isRepresent == true)
+		if (m_materialUnit.IsLeader() == true)
 		{
 			// 대표 캐릭터를 합성 재료로 선택했을시 반영 처리
 			Game.partySet.NotifyMutePartyData();
@@ -343,7 +343,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 		var targetID = m_targetUnit.id;
 		var state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 		// The response is handled when the hero pub result popup closes.
-		state.m_onResultPopupClosed = OnTranscendResponse;
+		state.returnHandler = OnTranscendResponse;
 		var result = TWNetwork.RequestPacket("TWReqUnitBreakout", targetID, materialID);
 
 		// Locks all three buttons until that response arrives.
@@ -381,15 +381,15 @@ public partial class TranscendTabPanel : AbstractTabPanel
 				{
 					// Purpose-type messages take precedence over the grade message; grade 6 or
 					// higher counts as already at maximum.
-					if (unit.PurposeType == GarsaTo.Unit.PurposeType.TRANSCEND_MATERIAL)
+					if (unit.purposeType == GarsaTo.Unit.PurposeType.TRANSCEND_MATERIAL)
 					{
 						GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
 					}
-					else if (unit.PurposeType == GarsaTo.Unit.PurposeType.SKILLPOWERUP_MATERIAL)
+					else if (unit.purposeType == GarsaTo.Unit.PurposeType.SKILLPOWERUP_MATERIAL)
 					{
 						GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
 					}
-					else if (unit.BreakoutGrade >= 6)
+					else if (unit.breakout_cnt >= 6)
 					{
 						GameUI.ToastPopupMessegeWithTextID("TranscendTabPanel_AlreadyBreakCountMax");
 					}
@@ -412,11 +412,11 @@ public partial class TranscendTabPanel : AbstractTabPanel
 			{
 				if (!m_targetUnit.BeMaterialTranscendObject(unit))
 				{
-					if (unit.PurposeType == GarsaTo.Unit.PurposeType.TRANSCEND_MATERIAL && m_targetUnit.PurposeType == GarsaTo.Unit.PurposeType.MELEE_DAMAGE)
+					if (unit.purposeType == GarsaTo.Unit.PurposeType.TRANSCEND_MATERIAL && m_targetUnit.purposeType == GarsaTo.Unit.PurposeType.MELEE_DAMAGE)
 					{
 						GameUI.ToastPopupMessegeWithTextID("TranscendTabPanel_GuideMaterialCondition2"); // 타겟은 근딜
 					}
-					else if (unit.PurposeType == GarsaTo.Unit.PurposeType.SKILLPOWERUP_MATERIAL)
+					else if (unit.purposeType == GarsaTo.Unit.PurposeType.SKILLPOWERUP_MATERIAL)
 					{
 						GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
 					}
@@ -434,25 +434,25 @@ public partial class TranscendTabPanel : AbstractTabPanel
 
 				// The first failing check shows its toast. These checks match the blind conditions
 				// in FilterTranscendUnitList, so change both together.
-				if (UnitManager.CanOfLock(unit.id))
+				if (UnitManager.TreasureMarked(unit.id))
 				{
 					GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLockUnit_Transend"));
 					return;
 				}
 
-				if (UnitManager.CanOfRepresent(unit.id))
+				if (UnitManager.IsLeaderUnit(unit.id))
 				{
 					GameUI.ToastPopupMessege(LocalizedText.GetText("Common_IsLeaderExclude_Transend"));
 					return;
 				}
 
-				if (Game.partySet.CanOfThereIsInParty(PartySet.PartyType.ARENA_DEFENCE, unit.id))
+				if (Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id))
 				{
 					GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");
 					return;
 				}
 
-				if (unit.isInExplore)
+				if (unit.IsExploring())
 				{
 					GameUI.ToastPopupMessegeWithTextID("Common_NotUseExploreHero");
 					return;
@@ -494,11 +494,11 @@ public partial class TranscendTabPanel : AbstractTabPanel
 		icon.MarkTarget(m_targetUnit == unit);
 		icon.MarkMaterial(m_materialUnit == unit);
 
-		icon.MarkLock(UnitManager.CanOfLock(unit.id));
-		icon.MarkUsing(unit.isRepresent, unit.isExplore, unit.isExploreSupport);
+		icon.MarkLock(UnitManager.TreasureMarked(unit.id));
+		icon.MarkUsing(unit.IsLeader(), unit.IsExploring(), unit.IsExploring());
 		// The new mark is hidden for representative or exploring units.
-		icon.MarkNew(((!unit.isRepresent && !unit.isExplore) && Game.newUnitSet.Contains(icon.GetUnit())));
-		icon.MarkRepresent(UnitManager.CanOfRepresent(unit.id));
+		icon.MarkNew(((!unit.IsLeader() && !unit.IsExploring()) && Game.newUnitSet.Contains(icon.GetUnit())));
+		icon.MarkRepresent(UnitManager.IsLeaderUnit(unit.id));
 
 		switch (status)
 		{
@@ -509,10 +509,10 @@ public partial class TranscendTabPanel : AbstractTabPanel
 		case TranscendStatus.TSS_MATERIAL:
 			icon.SetBlind(
 				!m_targetUnit.BeMaterialTranscendObject(unit) ||
-				UnitManager.CanOfLock(unit.id) ||
-				UnitManager.CanOfRepresent(unit.id) ||
-				Game.partySet.CanOfThereIsInParty(PartySet.PartyType.ARENA_DEFENCE, unit.id) ||
-				unit.isInExplore
+				UnitManager.TreasureMarked(unit.id) ||
+				UnitManager.IsLeaderUnit(unit.id) ||
+				Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id) ||
+				unit.IsExploring()
 				);
 			break;
 		case TranscendStatus.TSS_TRANSCEND:

@@ -26,7 +26,7 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 		{
 			#region Tutorial
 			case 1:
-				TutorialOpenDisplayPopupState.SetPopup(TutorialOpenDisplayPopupState.TutorialOpenType.TUTORIAL_OPEN_TOWER, () =>
+				TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.TUTORIAL_OPEN_TOWER, () =>
 				{
 					// The step advances only when the display closes, and battle music is then
 					// restarted.
@@ -67,7 +67,7 @@ public class TreasureTowerProcess : AbstractTutorialProcess
 				{
 					var stage = UIDungeon.GetGameObject(GarsaTo.Dungeon.DUNGEON_CATEGORY.TOWER, 0).GetComponent<UITowerDungeon>();
 
-					(Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState).SelectDungeon(stage);
+					(Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState).SetFocusCenterScroll(stage);
 
 					GameUI.Instance.DelayedAction(() =>
 					{

@@ -693,6 +693,28 @@ public sealed class TutorialManager : MonoBehaviour
         return 0;
     }
 
+    /// <summary>
+    /// The tutorial whose reward is an item of this kind (Unit, Equipment or Jewel) with this
+    /// rsc id, or null when none is.
+    /// </summary>
+    public static TutorialInstance GetTutorialByItemRSCID(GarsaTo.TWGoodsType.Type type, int rscId)
+    {
+        GarsaTo.TWGoodsType.Type rewardType = GarsaTo.TWGoodsType.Type.UNIT_INSTANCE;
+        if (type == GarsaTo.TWGoodsType.Type.Equipment)
+            rewardType = GarsaTo.TWGoodsType.Type.EQUIPMENT_INSTANCE;
+        else if (type == GarsaTo.TWGoodsType.Type.Jewel)
+            rewardType = GarsaTo.TWGoodsType.Type.JEWEL_INSTANCE;
+
+        foreach (TutorialInstance instance in Game.tutorialInstanceDic.Values)
+        {
+            GarsaTo.Tutorial info = instance.Info;
+            if (info != null && (GarsaTo.TWGoodsType.Type)info.RewardType == rewardType && info.RewardID == rscId)
+                return instance;
+        }
+
+        return null;
+    }
+
     //튜토리얼 보상 아이템 클라이언트 작업 위해 추가
     public static TWElementSO GetTutorialRewardItem(TutorialType type)
     {
@@ -702,25 +724,25 @@ public sealed class TutorialManager : MonoBehaviour
         if (Game.tutorialInstanceDic.TryGetValue((long)type, out instance))
         {
             TWElementSO rewardItem = null;
-            if (instance.rewardInstanceId == 0)
+            if (instance.ItemID == 0)
                 return rewardItem;
 
             switch ((GarsaTo.TWGoodsType.Type)instance.Info.RewardType)
             {
             case GarsaTo.TWGoodsType.Type.UNIT_INSTANCE:
-                TWUnitInstance unit = UnitManager.GetUnitInstance(instance.rewardInstanceId);
+                TWUnitInstance unit = UnitManager.GetUnit(instance.ItemID);
                 rewardItem = unit;
                 break;
             case GarsaTo.TWGoodsType.Type.EQUIPMENT_INSTANCE:
                 TWEquipmentInstance equip = null;
-                if (Game.equipmentInstanceDic.TryGetValue(instance.rewardInstanceId, out equip))
+                if (Game.equipmentInstanceDic.TryGetValue(instance.ItemID, out equip))
                 {
                     rewardItem = equip;
                 }
                 break;
             case GarsaTo.TWGoodsType.Type.JEWEL_INSTANCE:
                 TWJewelInstance jewel = null;
-                if (Game.jewelInstanceDic.TryGetValue(instance.rewardInstanceId, out jewel))
+                if (Game.jewelInstanceDic.TryGetValue(instance.ItemID, out jewel))
                 {
                     rewardItem = jewel;
                 }

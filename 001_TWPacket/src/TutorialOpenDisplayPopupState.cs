@@ -15,7 +15,17 @@ public class TutorialOpenDisplayPopupState : PopupState
 		ExistNewsButNotChaptersGo,
 		ArrivedBlackMerchant,
 		ArrivedPointMerchant,
-		OpenedArtifactRoments
+		OpenedArtifactRoments,
+		// Contents the tutorial processes announce; they have no text of their own yet.
+		Arena,
+		WORLDBOSS_SHOP,
+		RewardPop,
+		SecretDungeonEnterBattle,
+		EquipmentDungeon,
+		TUTORIAL_OPEN_TOWER,
+		HardMode,
+		JewelDungeon,
+		BuildingIntroduce
 	}
 
 	private TutorialOpenDisplayPopupState.TutorialOpenType m_tutorialOpenType;

@@ -213,7 +213,7 @@ public abstract partial class UIDungeon : MonoBehaviour
 			case Dungeon.DUNGEON_CATEGORY.SCENARIO1:
 				{
 					// The category enum value is used directly as the array index.
-					DungeonCategory category2 = Game.dungeonSet.categories[(int)category];
+					DungeonCategory category2 = Game.dungeonSet.categoryList[(int)category];
 					if( ( 0 <= index ) &&
 					    ( index < category2.dungeons.Count ) )
 					{

@@ -223,7 +223,7 @@ public sealed class UIDungeonClearReward : MonoBehaviour
 		}
 		
 		GameObject obj = null;
-		obj = TWGoodsTypeInstance.CreateItem(rewardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.SIZE_SMALL, rscId);
+		obj = TWGoodsTypeInstance.CreateGoodsIcon(rewardType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_SMALL, rscId);
 		
 		if (rewardType == TWGoodsType.Type.JEWELRY_FRAGMENT)
 		{

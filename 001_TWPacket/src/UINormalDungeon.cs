@@ -45,7 +45,7 @@ public sealed class UINormalDungeon : UIDungeon
 		// NORMAL has no badge, only its number. All three branches give the title backdrop the
 		// same alpha and change only its tint. A category outside these three leaves everything
 		// hidden and untinted.
-		if (worldMapUIPopupState.m_eSelectedStageCategory == WorldMapUIPopupState.DungeonDifficult.NORMAL)
+		if (worldMapUIPopupState.m_difficult == WorldMapUIPopupState.DungeonDifficult.NORMAL)
 		{
 			if (transform3 != null)
 			{
@@ -64,7 +64,7 @@ public sealed class UINormalDungeon : UIDungeon
 				packedSprite.SetColor(new Color(1f, 1f, 1f, 0.34509805f));
 			}
 		}
-		else if (worldMapUIPopupState.m_eSelectedStageCategory == WorldMapUIPopupState.DungeonDifficult.HARD)
+		else if (worldMapUIPopupState.m_difficult == WorldMapUIPopupState.DungeonDifficult.HARD)
 		{
 			if (transform != null)
 			{
@@ -87,7 +87,7 @@ public sealed class UINormalDungeon : UIDungeon
 				packedSprite.SetColor(new Color(0.7647059f, 0.87058824f, 1f, 0.34509805f));
 			}
 		}
-		else if (worldMapUIPopupState.m_eSelectedStageCategory == WorldMapUIPopupState.DungeonDifficult.HELL)
+		else if (worldMapUIPopupState.m_difficult == WorldMapUIPopupState.DungeonDifficult.HELL)
 		{
 			if (transform2 != null)
 			{
@@ -116,6 +116,12 @@ public sealed class UINormalDungeon : UIDungeon
 	{
 		WorldMapUIPopupState worldMapUIPopupState = (WorldMapUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
 		worldMapUIPopupState.StartMapEffectOfNormalDungeonCategory(this);
+	}
+
+	// A locked dungeon is opened by clearing the one before it, so it cannot be selected until then.
+	protected override bool CheckOpenable()
+	{
+		return !IsLocked();
 	}
 
 	protected override void CloseUI()

@@ -47,6 +47,25 @@ public sealed partial class UINormalStage : UIStage
 	}
 
 	/// <summary>
+	/// Binds the stage row: taps go to OnStageButton, and the boss icon shows the stage's boss.
+	/// </summary>
+	public override void Init(GarsaTo.Stage stage, SecretStageInfo secretInfo = null)
+	{
+		this.stage = stage;
+		UIListItem listItem = base.transform.Find("DungeonList").GetComponent<UIListItem>();
+		listItem.SetInputDelegate(new EZInputDelegate(this.OnStageButton));
+		this.boss_icon = base.transform.Find("Icon_Hero").GetComponent<UnitIcon>();
+		this.boss_icon.Clear();
+		this.SetDungeonBossUnitIcon(stage.boss_icon_rsc);
+	}
+
+	// The party, with a friend's helper, is chosen next; the party select popup starts the battle.
+	protected override void GotoSelectFriend()
+	{
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
+	}
+
+	/// <summary>
 	/// Only a release acts, so press and drag events never start a stage. The click sound plays
 	/// even for a locked stage.
 	/// </summary>

@@ -39,14 +39,14 @@ public sealed partial class UISecretStage : UIStage
 		}
 		// Your own entries show the player name and the user icon. For a friend not found in the
 		// social list, the name label is left unchanged.
-		if (this.m_ssi.ownerId == UserStat.MyStat.Userid)
+		if (this.m_ssi.userID == UserStat.MyStat.Userid)
 		{
 			component.Text = PlayerInfo.nickname;
 			gameObject2.SetActive(true);
 		}
 		else
 		{
-			Friend friend = TWSocial.Instance.GetFriend(this.m_ssi.ownerId);
+			Friend friend = TWSocial.Instance.GetFriend(this.m_ssi.userID);
 			if (friend != null)
 			{
 				component.Text = friend.nickname;
@@ -73,11 +73,11 @@ public sealed partial class UISecretStage : UIStage
 		case SecretStageInfo.SecretDungeonState.AVAILABLE:
 			gameObject3.SetActive(true);
 			gameObject.SetActive(false);
-			if (this.m_ssi.category == 1)
+			if (this.m_ssi.openLevel == 1)
 			{
 				Util.SetLocalize(component3, "Common_Beginner", new object[0]);
 			}
-			else if (this.m_ssi.category == 2)
+			else if (this.m_ssi.openLevel == 2)
 			{
 				Util.SetLocalize(component3, "Common_Intermediate", new object[0]);
 			}
@@ -91,12 +91,12 @@ public sealed partial class UISecretStage : UIStage
 		case SecretStageInfo.SecretDungeonState.ALREADY_FOUGHT:
 		case SecretStageInfo.SecretDungeonState.EXPIRED:
 			gameObject3.SetActive(true);
-			gameObject.SetActive(this.m_ssi.cleared);
-			if (this.m_ssi.category == 1)
+			gameObject.SetActive(this.m_ssi.isClear);
+			if (this.m_ssi.openLevel == 1)
 			{
 				Util.SetLocalize(component3, "Common_Beginner", new object[0]);
 			}
-			else if (this.m_ssi.category == 2)
+			else if (this.m_ssi.openLevel == 2)
 			{
 				Util.SetLocalize(component3, "Common_Intermediate", new object[0]);
 			}
@@ -115,7 +115,7 @@ public sealed partial class UISecretStage : UIStage
 		// This branch covers a secret stage that can be opened while dungeonSet's beginnerToHard
 		// is 0 and adventure_point is -1. It replays a release on the button, which goes through
 		// the state switch instead of entering battle.
-		if (this.stage.category == Dungeon.DUNGEON_CATEGORY.SECRET && GeneralData.GetGeneralData().IsOpenableSecretDungeon && Game.dungeonSet.secretStageInfo.beginnerToHard == 0 && this.stage.adventure_point == -1)
+		if (this.stage.category == Dungeon.DUNGEON_CATEGORY.SECRET && GeneralData.GetGeneralData().IsOpenableSecretDungeon && Game.dungeonSet.localInfo.openLevel == 0 && this.stage.adventure_point == -1)
 		{
 			POINTER_INFO pointer_INFO = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
 			this.OnStageButton(ref pointer_INFO);
@@ -153,10 +153,16 @@ public sealed partial class UISecretStage : UIStage
 			else
 			{
 				// Passes this entry's owner id and beginnerToHard, where normal stages pass 0.
-				Battle.stTempBattleInfo.Init(this.stage, this.m_ssi.ownerId, this.m_ssi.beginnerToHard);
+				Battle.stTempBattleInfo.Init(this.stage, this.m_ssi.userID, this.m_ssi.openLevel);
 				this.GotoSelectFriend();
 			}
 		}
+	}
+
+	// The party, with a friend's helper, is chosen next; the party select popup starts the battle.
+	protected override void GotoSelectFriend()
+	{
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
 	}
 
 	/// <summary>
@@ -183,11 +189,11 @@ public sealed partial class UISecretStage : UIStage
 		case SecretStageInfo.SecretDungeonState.EXPIRED:
 			// Expiry is measured against the estimated server time. An EXPIRED entry that is still
 			// in time only shows a toast when it is cleared; otherwise the tap does nothing.
-			if (this.m_ssi.endTime - TWNetwork.EstimatedCurrentServerTime < 0L)
+			if (this.m_ssi.closeTime - TWNetwork.EstimatedCurrentServerTime < 0L)
 			{
 				GameUI.ToastPopupMessegeWithTextID("Common_ExpiredSecretDungeon", 0);
 			}
-			else if (this.m_ssi.cleared)
+			else if (this.m_ssi.isClear)
 			{
 				GameUI.ToastPopupMessegeWithTextID("Common_CleardSecretDungeon", 0);
 			}
@@ -195,7 +201,7 @@ public sealed partial class UISecretStage : UIStage
 		// Covers AVAILABLE, ALREADY_FOUGHT and any other state. While still in time, the tap goes
 		// through Select's energy, inventory and equipment checks.
 		default:
-			if (this.m_ssi.endTime - TWNetwork.EstimatedCurrentServerTime < 0L)
+			if (this.m_ssi.closeTime - TWNetwork.EstimatedCurrentServerTime < 0L)
 			{
 				GameUI.ToastPopupMessegeWithTextID("Common_ExpiredSecretDungeon", 0);
 			}
@@ -217,9 +223,9 @@ public sealed partial class UISecretStage : UIStage
 		long num;
 		if (isOpenable)
 		{
-			this.m_ssi.endTime = GeneralData.GetGeneralData().secret_stage_close_time;
+			this.m_ssi.closeTime = GeneralData.GetGeneralData().secret_stage_close_time;
 		}
-		num = this.m_ssi.endTime - TWNetwork.EstimatedCurrentServerTime;
+		num = this.m_ssi.closeTime - TWNetwork.EstimatedCurrentServerTime;
 		if (num <= 0L)
 		{
 			this.m_remainTimeText.Text = string.Empty;
@@ -245,12 +251,12 @@ public sealed partial class UISecretStage : UIStage
 		{
 			return false;
 		}
-		if (this.m_ssi.endTime == 0L && this.m_ssi.category == 0)
+		if (this.m_ssi.closeTime == 0L && this.m_ssi.openLevel == 0)
 		{
 			return false;
 		}
 		// The difference is cast to int. The colour tag switches once fewer than 600 remain.
-		int num = (int)(this.m_ssi.endTime - TWNetwork.EstimatedCurrentServerTime);
+		int num = (int)(this.m_ssi.closeTime - TWNetwork.EstimatedCurrentServerTime);
 		if (num >= 0)
 		{
 			int num2 = TimeDealer.HMSToH(num);
@@ -270,7 +276,7 @@ public sealed partial class UISecretStage : UIStage
 		SpriteText component = base.transform.Find("Text_DungeonLevel").GetComponent<SpriteText>();
 		// On expiry, your own entry goes back to NOT_ENOUGH_STAR. A friend's entry becomes EXPIRED
 		// with an empty level label, so the next tap shows the expired toast.
-		if (this.m_ssi.ownerId == UserStat.MyStat.Userid)
+		if (this.m_ssi.userID == UserStat.MyStat.Userid)
 		{
 			Util.SetLocalize(component, "Common_NotEnoughStar", new object[0]);
 			this.m_ssi.state = SecretStageInfo.SecretDungeonState.NOT_ENOUGH_STAR;

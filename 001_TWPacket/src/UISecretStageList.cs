@@ -51,7 +51,7 @@ public sealed partial class UISecretStageList : UIStageList
 		{
 			UIListItemContainer uilistItemContainer = this.scrollList.GetItem(i) as UIListItemContainer;
 			UISecretStage component = uilistItemContainer.GetComponent<UISecretStage>();
-			component.selectedObj.SetActive(SecretDungeonUIPopupState.m_bSecretDungeonAreaClicked && component.m_ssi.ownerId == SecretDungeonUIPopupState.GetClickedFriendID());
+			component.selectedObj.SetActive(SecretDungeonUIPopupState.m_bSecretDungeonAreaClicked && component.m_ssi.userID == SecretDungeonUIPopupState.GetClickedFriendID());
 		}
 	}
 
@@ -63,14 +63,48 @@ public sealed partial class UISecretStageList : UIStageList
 	private static int CompareSecretStage(SecretStageInfo left, SecretStageInfo right)
 	{
 		int result = 0;
-		if (left.cleared != right.cleared)
+		if (left.isClear != right.isClear)
 		{
-			result = (left.cleared ? 1 : -1);
+			result = (left.isClear ? 1 : -1);
 		}
 		if (result == 0)
 		{
-			result = left.endTime.CompareTo(right.endTime);
+			result = left.closeTime.CompareTo(right.closeTime);
 		}
 		return result;
+	}
+
+	/// <summary>
+	/// One row for the player's own entry and one per friend entry, in CompareSecretStage order.
+	/// An entry whose stage is not known yet (the player's unopened one) shows the dungeon's first
+	/// stage.
+	/// </summary>
+	protected override void SetDungeon()
+	{
+		base.ScrollClear();
+		if (this.dungeon == null)
+		{
+			return;
+		}
+		System.Collections.Generic.List<SecretStageInfo> infos = new System.Collections.Generic.List<SecretStageInfo>();
+		infos.Add(Game.dungeonSet.localInfo);
+		infos.AddRange(Game.dungeonSet.friendList);
+		infos.Sort(UISecretStageList.CompareSecretStage);
+		for (int i = 0; i < infos.Count; i++)
+		{
+			Stage stage = infos[i].GetStageType();
+			if (stage == null && this.dungeon.stages != null && this.dungeon.stages.Count > 0)
+			{
+				stage = this.dungeon.stages[0];
+			}
+			GameObject row = TWObjectPoolManager.GetInstance().GetPoolObject(Strings.PreFabPath.ItemDungeonSecretList);
+			if (row == null || stage == null)
+			{
+				continue;
+			}
+			UISecretStage uiStage = row.AddComponent<UISecretStage>();
+			uiStage.Init(stage, infos[i]);
+			this.scrollList.AddItem(row);
+		}
 	}
 }

@@ -64,8 +64,8 @@ public sealed class UISlider_Custom : MonoBehaviour
 			this._min = -this._background.height * 0.5f + (this._knob.height * 0.5f + this._margin);
 			this._max = this._background.height - (this._knob.height + this._margin * 2f);
 		}
-		this._knob.nli();
-		this._background.nli();
+		this._knob.Final();
+		this._background.Final();
 		this.SetPosition(0f);
 	}
 

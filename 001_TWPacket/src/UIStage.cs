@@ -53,7 +53,7 @@ public abstract class UIStage : MonoBehaviour
 		twunitInstance.level = 0;
 		twunitInstance.grade = 1;
 		twunitInstance.max_grade = twunitInstance.GetRarity().max_grade;
-		twunitInstance.exp = 0;
+		twunitInstance.unit_exp = 0;
 		twunitInstance.isCodex = false;
 		if (!this.boss_icon)
 		{

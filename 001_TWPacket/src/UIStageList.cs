@@ -95,10 +95,33 @@ public partial class UIStageList : MonoBehaviour
 				{
 					this.scrollList.RemoveItem(j, false);
 					Util.DestroyGameObject(normalStageListItemContainer.gameObject);
-					TWObjectPoolManager.GetInstance().Discard("Prefabs/Dungeon List Items/01Dungeon Normal List", normalStageListItemContainer.gameObject, false);
+					TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/Dungeon List Items/01Dungeon Normal List", normalStageListItemContainer.gameObject, false);
 				}
 			}
 			this.scrollList.ClearList(true);
+		}
+	}
+
+	/// <summary>
+	/// Rebuilds the list with one pooled normal row per stage of the dungeon.
+	/// </summary>
+	protected virtual void SetDungeon()
+	{
+		this.ScrollClear();
+		if (this.dungeon == null || this.dungeon.stages == null)
+		{
+			return;
+		}
+		for (int i = 0; i < this.dungeon.stages.Count; i++)
+		{
+			GameObject row = TWObjectPoolManager.GetInstance().GetPoolObject(Strings.PreFabPath.ItemDungeonNormalList);
+			if (row == null)
+			{
+				continue;
+			}
+			UINormalStage uiStage = row.AddComponent<UINormalStage>();
+			uiStage.Init(this.dungeon.stages[i], null);
+			this.scrollList.AddItem(row);
 		}
 	}
 }

@@ -196,7 +196,7 @@ public partial class UnitAbility
             float dt1 = fData;
             float tmp4 = myUnit.unUnstand.GetValue();
             bool tag;
-            if (myUnit.piUnStatus.Value == GarsaTo.Unit.PurposeType.PURPOSE_TYPE_ENEMY)
+            if (myUnit.purposeType == GarsaTo.Unit.PurposeType.PURPOSE_TYPE_ENEMY)
             {
                 tag = true;
             }
@@ -221,7 +221,7 @@ public partial class UnitAbility
             float dt1 = fData;
             float tmp4 = myUnit.unUnstandRaw;
             bool tag;
-            if (myUnit.piUnStatus.Value == GarsaTo.Unit.PurposeType.PURPOSE_TYPE_ENEMY)
+            if (myUnit.purposeType == GarsaTo.Unit.PurposeType.PURPOSE_TYPE_ENEMY)
             {
                 tag = true;
             }
@@ -246,7 +246,7 @@ public partial class UnitAbility
             float dt1 = fData;
             float tmp4 = myUnit.unUnstand.GetValue();
             bool tag;
-            if (myUnit.piUnStatus.Value == GarsaTo.Unit.PurposeType.PURPOSE_TYPE_ENEMY)
+            if (myUnit.purposeType == GarsaTo.Unit.PurposeType.PURPOSE_TYPE_ENEMY)
             {
                 tag = true;
             }
@@ -270,7 +270,7 @@ public partial class UnitAbility
             float dt1 = fData;
             float tmp4 = myUnit.unUnstandRaw;
             bool tag;
-            if (myUnit.piUnStatus.Value == GarsaTo.Unit.PurposeType.PURPOSE_TYPE_ENEMY)
+            if (myUnit.purposeType == GarsaTo.Unit.PurposeType.PURPOSE_TYPE_ENEMY)
             {
                 tag = true;
             }
@@ -481,7 +481,7 @@ public partial class UnitAbility
 
                 // Pattern and SP attack power add together and act as a percentage of pAtk inside
                 // getGameValue.
-                float SeedModifier = PatternSys.GetPatternAttackPower(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null) + PatternSys.GetSP_AttackPower(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternAttackPower(PatternSys.CALL_TYPE.UNIT, myUnit, null, null) + PatternSys.GetSP_AttackPower(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
 
                 // GetPowerBonusRate goes in as hTmp, a fraction of pAtk like bonus.
                 return getGameValue(myUnit.Ability.BaseEnv.pAtk, SeedModifier, atkOptionVal, atkOptionVal_Straight, bonus, myUnit.GetPowerBonusRate());
@@ -508,7 +508,7 @@ public partial class UnitAbility
                     }
                 }
 
-                float SeedModifier = PatternSys.GetPatternAttackPower(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null) + PatternSys.GetSP_AttackPower(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternAttackPower(PatternSys.CALL_TYPE.UNIT, myUnit, null, null) + PatternSys.GetSP_AttackPower(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
 
 
             return getGameValue(myUnit.Ability.BaseEnv.pAtkEx, SeedModifier, atkOptionVal,atkOptionVal_Straight, bonus, myUnit.GetPowerBonusRate());
@@ -532,13 +532,13 @@ public partial class UnitAbility
                     // A FLAG squad adds another 0.1, so bonus reaches 0.2 for a home-team unit in
                     // a flag squad.
                     BattleSquadSlot mySl = Battle.GetSquadSlot(myUnit.id);
-                    if(mySl.GetMyBattleSquad().squadType == BattleSquad.TYPE.FLAG)
+                    if(mySl.GetMyBattleSquad().teamType == BattleSquad.TYPE.FLAG)
                     {
                         bonus += 0.1f;
                     }
                 }
 
-                float SeedModifier = PatternSys.GetPatternB_Defence(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null) + PatternSys.GetSP_B_Defence(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternB_Defence(PatternSys.CALL_TYPE.UNIT, myUnit, null, null) + PatternSys.GetSP_B_Defence(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
 
                 return getGameValue(myUnit.Ability.BaseEnv.pDef, SeedModifier, atkOptionVal, atkOptionVal_Straight, bonus, myUnit.GetPowerBonusRate());
             }
@@ -559,13 +559,13 @@ public partial class UnitAbility
                         bonus = 0.1f;
                     }
                     BattleSquadSlot mySl = Battle.GetSquadSlot(myUnit.id);
-                    if (mySl.GetMyBattleSquad().squadType == BattleSquad.TYPE.FLAG)
+                    if (mySl.GetMyBattleSquad().teamType == BattleSquad.TYPE.FLAG)
                     {
                         bonus += 0.1f;
                     }
                 }
 
-                float SeedModifier = PatternSys.GetPatternB_Defence(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null) + PatternSys.GetSP_B_Defence(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternB_Defence(PatternSys.CALL_TYPE.UNIT, myUnit, null, null) + PatternSys.GetSP_B_Defence(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
 
                 return getGameValue(myUnit.Ability.BaseEnv.pDefEx, SeedModifier, atkOptionVal, atkOptionVal_Straight, bonus, myUnit.GetPowerBonusRate());
             }
@@ -583,7 +583,7 @@ public partial class UnitAbility
 
                 float bonus = 0.0f;
 
-                float SeedModifier = PatternSys.GetPatternC_MDefence(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null) + PatternSys.GetSP_C_MDefence(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternC_MDefence(PatternSys.CALL_TYPE.UNIT, myUnit, null, null) + PatternSys.GetSP_C_MDefence(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
 
                 return getGameValue(myUnit.Ability.BaseEnv.pMDef, SeedModifier, atkOptionVal, atkOptionVal_Straight, bonus, 0f);
             }
@@ -605,7 +605,7 @@ public partial class UnitAbility
                     }
                 }
 
-                float SeedModifier = PatternSys.GetPatternD_Rank(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null) + PatternSys.GetSP_D_Rank(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternD_Rank(PatternSys.CALL_TYPE.UNIT, myUnit, null, null) + PatternSys.GetSP_D_Rank(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
 
                 // Rank uses GetRankBonusRate where atk and def use GetPowerBonusRate.
                 return getGameValue(myUnit.Ability.BaseEnv.pRank, SeedModifier, atkOptionVal, atkOptionVal_Straight, bonus, myUnit.GetRankBonusRate());
@@ -628,7 +628,7 @@ public partial class UnitAbility
                     }
                 }
 
-                float SeedModifier = PatternSys.GetPatternD_Rank(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null) + PatternSys.GetSP_D_Rank(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternD_Rank(PatternSys.CALL_TYPE.UNIT, myUnit, null, null) + PatternSys.GetSP_D_Rank(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
 
                 return getGameValue(myUnit.Ability.BaseEnv.pRankEx, SeedModifier, atkOptionVal, atkOptionVal_Straight, bonus, myUnit.GetRankBonusRate());
             }
@@ -640,7 +640,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = myUnit.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.RUNAWAY_PER);
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.RUNAWAY_PER);
-                float SeedModifier = PatternSys.GetPatternRunaway(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternRunaway(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 // The pattern value is added flat, not as a percentage of the base as in the int
                 // properties.
                 return getGameValue(myUnit.Ability.BaseEnv.runawayBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
@@ -657,7 +657,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternRunawayRankPlus(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternRunawayRankPlus(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(0f, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -668,7 +668,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternRunawayLuck(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternRunawayLuck(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(0f, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -679,7 +679,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternRunawayLevel(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternRunawayLevel(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(0f, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -690,7 +690,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = myUnit.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.RUNAWAY_BLOCK_PER);
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.RUNAWAY_BLOCK_PER);
-                float SeedModifier = PatternSys.GetPatternRunawayBlock(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternRunawayBlock(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.runawayBlockBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -701,7 +701,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = myUnit.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.ESCAPE_PER);
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ESCAPE_PER);
-                float SeedModifier = PatternSys.GetPatternEscape(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternEscape(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.escapeBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -712,7 +712,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = myUnit.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.ESCAPE_BLOCK_PER);
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ESCAPE_BLOCK_PER);
-                float SeedModifier = PatternSys.GetPatternEscapeBlock(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternEscapeBlock(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.escapeBlockBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -748,7 +748,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternCriticalDamage(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternCriticalDamage(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.criticalDamageBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -759,7 +759,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = myUnit.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.ATTCK_CRITICAL_PER);
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTCK_CRITICAL_PER);
-                float SeedModifier = PatternSys.GetPatternCriticalPercent(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternCriticalPercent(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.criticalBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -770,7 +770,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternRankDiff(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternRankDiff(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(0f, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -781,7 +781,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternRankPlusLuck(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternRankPlusLuck(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(0f, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -792,7 +792,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = myUnit.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.CRITICAL_RESIST_PER);
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.CRITICAL_RESIST_PER);
-                float SeedModifier = PatternSys.GetPatternCriticalResist(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternCriticalResist(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.criticalResistBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -803,7 +803,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = myUnit.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.AVOID_PER);
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.AVOID_PER);
-                float SeedModifier = PatternSys.GetPatternAvoidPercent(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternAvoidPercent(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.avoidBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -814,7 +814,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternAvoidHPPercent(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternAvoidHPPercent(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.avoidHpBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -825,7 +825,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = myUnit.GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.AVOID_ABNORMAL);
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.AVOID_ABNORMAL);
-                float SeedModifier = PatternSys.GetPatternAvoidStatusPercent(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternAvoidStatusPercent(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.avoidStatusBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -836,7 +836,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternThrowValue(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternThrowValue(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 // Passes 4 to Util.ClampFloat where the other values pass 2.
                 return getGameValue(0f, SeedModifier, atkOptionVal, atkOptionVal_Straight, 4);
             }
@@ -848,7 +848,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternMoveViolentPercent(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternMoveViolentPercent(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.moveViolentBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -859,7 +859,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternJumpMinus(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternJumpMinus(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.jumpMinusBase, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -871,7 +871,7 @@ public partial class UnitAbility
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
                 // Slot patterns take a fifth argument, here null.
-                float SeedModifier = PatternSys.GetPatternSlotAttack(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null, null);
+                float SeedModifier = PatternSys.GetPatternSlotAttack(PatternSys.CALL_TYPE.UNIT, myUnit, null, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.moveViolentBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -882,7 +882,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternSlotMDefence(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null, null);
+                float SeedModifier = PatternSys.GetPatternSlotMDefence(PatternSys.CALL_TYPE.UNIT, myUnit, null, null, null);
                 return getGameValue(0f, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -893,7 +893,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternB_Defence(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null, null);
+                float SeedModifier = PatternSys.GetPatternB_Defence(PatternSys.CALL_TYPE.UNIT, myUnit, null, null, null);
                 return getGameValue(0f, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -904,7 +904,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternD_Rank(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null, null);
+                float SeedModifier = PatternSys.GetPatternD_Rank(PatternSys.CALL_TYPE.UNIT, myUnit, null, null, null);
                 return getGameValue(0f, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -915,7 +915,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternSealResist(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternSealResist(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.moveViolentBaseRate, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -926,7 +926,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternFireResist(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternFireResist(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.fireRes, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -937,7 +937,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternWaterResist(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternWaterResist(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.waterRes, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -948,7 +948,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternEarthResist(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternEarthResist(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.earthRes, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -959,7 +959,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternWindResist(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternWindResist(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.windRes, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -970,7 +970,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternFireAtk(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternFireAtk(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.fireAtk, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -981,7 +981,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternWaterAtk(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternWaterAtk(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.waterAtk, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -992,7 +992,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternEarthAtk(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternEarthAtk(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.earthAtk, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }
@@ -1003,7 +1003,7 @@ public partial class UnitAbility
             {
                 float atkOptionVal = 0f;
                 float atkOptionVal_Straight = 0f;
-                float SeedModifier = PatternSys.GetPatternWindAtk(PatternSys.CALL_TYPE.GLOBAL, myUnit, null, null);
+                float SeedModifier = PatternSys.GetPatternWindAtk(PatternSys.CALL_TYPE.UNIT, myUnit, null, null);
                 return getGameValue(myUnit.Ability.BaseEnv.windAtk, SeedModifier, atkOptionVal, atkOptionVal_Straight, 2);
             }
         }

@@ -171,7 +171,7 @@ public sealed class UnitActor : TWActor
                 if (null != objects[i].base_unit)
                 {
 
-                    uE.SetAuraShow(objects[i].base_unit.lcc(), objects[i].base_unit.lcd());
+                    uE.SetAuraShow(objects[i].base_unit.IsCanLegendAcquisition(), objects[i].base_unit.GetGrowthLevel());
                 }
 			}
 		}
@@ -268,10 +268,10 @@ public sealed class UnitActor : TWActor
         // entries 0 and 1 by magnification type.
         for (int i = 0; i < 7; i++)
         {
-            if (null == this.animation[Strings.UnitActorAnis.kqu[i]])
+            if (null == this.animation[Strings.UnitActorAnis.names[i]])
             {
-                UnityEngine.Object sai = Game.contents.LoadExcepted("UnitActorAnis/", Strings.UnitActorAnis.kqu[i], typeof(AnimationClip));
-                this.animation.AddClip((AnimationClip)sai, Strings.UnitActorAnis.kqu[i]);
+                UnityEngine.Object sai = Game.contents.LoadExcepted("UnitActorAnis/", Strings.UnitActorAnis.names[i], typeof(AnimationClip));
+                this.animation.AddClip((AnimationClip)sai, Strings.UnitActorAnis.names[i]);
             }
         }
 
@@ -657,11 +657,11 @@ public sealed class UnitActor : TWActor
                         // still get the state change and the particle.
                         if (this.mag_type == MAGNIFICATION_TYPE.STANID)
                         {
-                            bool ret1 = this.animation.Play(Strings.UnitActorAnis.kqu[0]);
+                            bool ret1 = this.animation.Play(Strings.UnitActorAnis.names[0]);
                         }
                         else if (this.mag_type == MAGNIFICATION_TYPE.PROCESS)
                         {
-                            bool ret2 = this.animation.Play(Strings.UnitActorAnis.kqu[1]);
+                            bool ret2 = this.animation.Play(Strings.UnitActorAnis.names[1]);
                         }
                         // The child animation must contain "B_summon", or this indexer returns
                         // null and the call throws.
@@ -702,11 +702,11 @@ public sealed class UnitActor : TWActor
                 {
                     if (this.mag_type == MAGNIFICATION_TYPE.STANID)
                     {
-                        bool bn = this.animation.Play(Strings.UnitActorAnis.kqu[0]);
+                        bool bn = this.animation.Play(Strings.UnitActorAnis.names[0]);
                     }
                     else if (this.mag_type == MAGNIFICATION_TYPE.PROCESS)
                     {
-                        bool bn = this.animation.Play(Strings.UnitActorAnis.kqu[1]);
+                        bool bn = this.animation.Play(Strings.UnitActorAnis.names[1]);
                     }
                     ca.AniState = TPOCharAnimation.CHAR_ANI_STATE.MAGICSTONEARENA_MINE;
                     break;
@@ -722,7 +722,7 @@ public sealed class UnitActor : TWActor
                 }
             case ANI_TYPE.CHAR_PLAYCHEER_WIN_ARENA_ANI:
                 {
-                    bool bn = this.animation.Play(Strings.UnitActorAnis.kqv(6));//cheer애니메이션
+                    bool bn = this.animation.Play(Strings.UnitActorAnis.GetAniName(6));//cheer애니메이션
                     break;
                 }
         }
@@ -784,7 +784,7 @@ public sealed class UnitActor : TWActor
         // and 0 leaves the text empty.
         for (int i = 0; i < base_unit.lac.mbz(); i++)
         {
-            m_sb.Append((GarsaTo.Unit.PurposeType.MONSTER == this.base_unit.qqp.__n4bf5122f344554c53bde2ebb) ? "+" : "*");
+            m_sb.Append((GarsaTo.Unit.PurposeType.MONSTER == this.base_unit.purposeType) ? "+" : "*");
         }
         sst.Text = m_sb.ToString();
 

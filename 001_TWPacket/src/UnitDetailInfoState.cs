@@ -294,9 +294,9 @@ public partial class UnitdetailinfoState : PopupState
 		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
 		{
 			HeroPubUIPopupState heroPubUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-			if (heroPubUIPopupState.UnitViewer.PrevScrollPosition > 0f)
+			if (heroPubUIPopupState.heroScrollList.PrevScrollPosition > 0f)
 			{
-				heroPubUIPopupState.IsScrollInitialize = true;
+				heroPubUIPopupState.scrollTrigger = true;
 			}
 		}
 	}
@@ -472,7 +472,7 @@ public partial class UnitdetailinfoState : PopupState
 			}
 			var obj = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
 			// The stored index is zero-based, and the preview takes the one-based skill number.
-			obj.ShowSkillPreview(m_CurrentInfoUnit.rsc_id, m_NormalCurrentSkillNumber + 1, m_CurrentInfoUnit.Level);
+			obj.ShowSkillPreview(m_CurrentInfoUnit.rsc_id, m_NormalCurrentSkillNumber + 1, m_CurrentInfoUnit.level);
 		}
 		else
 		{
@@ -530,6 +530,79 @@ public partial class UnitdetailinfoState : PopupState
 		transform.gameObject.SetActive(false);
 	}
 
+	/// <summary>
+	/// Shows the awakened skill like m_ddNormalSkillOnTouchHandler shows a normal one.
+	/// </summary>
+	private void m_ddAwakenSkillOnTouchHandler(ref POINTER_INFO poInfo)
+	{
+		if (poInfo.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+		UIButton obj = poInfo.targetObj as UIButton;
+		SkillIcon skillIcon = obj.Data as SkillIcon;
+		object skill = skillIcon.GetSkill();
+		if (!(skill is ActiveSkill))
+		{
+			return;
+		}
+		// The preview plays normal skills only.
+		m_ActiveSkillPreview.gameObject.SetActive(false);
+		if (m_NormalCurrentSkillNumber != -1)
+		{
+			m_NormalSkillIcons[m_NormalCurrentSkillNumber].MarkSelect(false);
+		}
+		m_AwakenSkillIcon.MarkSelect(false);
+		if (m_EvolutionCurrentSkillNumber != -1)
+		{
+			m_EvolutionSkillIcon[m_EvolutionCurrentSkillNumber].MarkSelect(false);
+		}
+		m_NormalCurrentSkillNumber = -1;
+		m_EvolutionCurrentSkillNumber = -1;
+		skillIcon.MarkSelect(true);
+		m_ActiveSkillName.Text = (skill as ActiveSkill).__ndbc1b4c900ffe48d575b5da5;
+		SetActiveSkillInfoText((skill as ActiveSkill).__n4bf5122f344554c53bde2ebb);
+		// The jewel row, hidden while a normal skill is shown, comes back.
+		contents.transform.Find("HeroInfoUI/11SkillInfoBox/jewels").gameObject.SetActive(true);
+	}
+
+	/// <summary>
+	/// Shows one of the three evolution skills like m_ddNormalSkillOnTouchHandler shows a normal one.
+	/// </summary>
+	private void m_ddEvolutionSkillOnTouchHandler(ref POINTER_INFO poInfo)
+	{
+		if (poInfo.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+		UIButton obj = poInfo.targetObj as UIButton;
+		SkillIcon skillIcon = obj.Data as SkillIcon;
+		object skill = skillIcon.GetSkill();
+		if (!(skill is ActiveSkill))
+		{
+			return;
+		}
+		// The preview plays normal skills only.
+		m_ActiveSkillPreview.gameObject.SetActive(false);
+		if (m_NormalCurrentSkillNumber != -1)
+		{
+			m_NormalSkillIcons[m_NormalCurrentSkillNumber].MarkSelect(false);
+		}
+		m_AwakenSkillIcon.MarkSelect(false);
+		if (m_EvolutionCurrentSkillNumber != -1)
+		{
+			m_EvolutionSkillIcon[m_EvolutionCurrentSkillNumber].MarkSelect(false);
+		}
+		m_NormalCurrentSkillNumber = -1;
+		// The button's object name ("1" to "3") becomes the zero-based index.
+		m_EvolutionCurrentSkillNumber = int.Parse(obj.name) - 1;
+		skillIcon.MarkSelect(true);
+		m_ActiveSkillName.Text = (skill as ActiveSkill).__ndbc1b4c900ffe48d575b5da5;
+		SetActiveSkillInfoText((skill as ActiveSkill).__n4bf5122f344554c53bde2ebb);
+		// The jewel row, hidden while a normal skill is shown, comes back.
+		contents.transform.Find("HeroInfoUI/11SkillInfoBox/jewels").gameObject.SetActive(true);
+	}
+
 	private void SetActiveSkillInfoText(string texts)
 	{
 		// The list is always emptied first. An empty string leaves it empty and adds no item.
@@ -577,7 +650,7 @@ public partial class UnitdetailinfoState : PopupState
 		{
 			return;
 		}
-		UnitReviewPopupState.NavigateToReview(m_CurrentInfoUnit);
+		UnitReviewPopupState.ShowPopup(m_CurrentInfoUnit);
 		Game.twSound.SE_Play("UI_Button_Click", false, 1f, 1f);
 	}
 }

@@ -24,20 +24,20 @@ public class UnitEffect : MonoBehaviour {
     public void Set(HeroMetaInfo metaInfo)
     {
         //몸체 오라
-        if(metaInfo.auraBodyEffectId != 0)
+        if(metaInfo.body_id != 0)
         {
             //인스턴스화
-            GameObject prefab = Game.contents.LoadExcepted("Prefabs/HeroEffect/", metaInfo.auraBodyEffectId.ToString(), typeof(GameObject)) as GameObject;
+            GameObject prefab = Game.contents.LoadExcepted("Prefabs/HeroEffect/", metaInfo.body_id.ToString(), typeof(GameObject)) as GameObject;
             if(prefab)
             {
                 auraBodyObject = Object.Instantiate(prefab) as GameObject;
 
                 //붙여질 트랜스폼 찾기. 없는 경로이면 오라 파괴
-                string[] strArray = metaInfo.auraBodyPath.Split('/');
+                string[] strArray = metaInfo.body_anchor.Split('/');
                 // Drops the first two path segments and their two slashes, e.g. "A/BB/Bone/Hand"
                 // gives 1 + 2 + 2 = 5 and leaves "Bone/Hand". The path needs at least two '/' or
                 // the Split index or the Substring throws.
-                string bodyPathRangeString = metaInfo.auraBodyPath.Substring(strArray[0].Length 
+                string bodyPathRangeString = metaInfo.body_anchor.Substring(strArray[0].Length 
                                                                   + strArray[1].Length + 2);
                 // Find is relative to this object, so the remainder must be a path below the hero
                 // root.
@@ -64,17 +64,17 @@ public class UnitEffect : MonoBehaviour {
         }
 
         //무기1 오라
-        if(metaInfo.auraWeapon1EffectId != 0)
+        if(metaInfo.weapon_1_id != 0)
         {
             //인스턴스화
-            GameObject prefab = Game.contents.LoadExcepted("Prefabs/HeroEffect/", metaInfo.auraWeapon1EffectId.ToString(), typeof(GameObject)) as GameObject;
+            GameObject prefab = Game.contents.LoadExcepted("Prefabs/HeroEffect/", metaInfo.weapon_1_id.ToString(), typeof(GameObject)) as GameObject;
             if(prefab)
             {
                 auraWeapon1Object = Object.Instantiate(prefab) as GameObject;
 
                 //붙여질 트랜스폼 찾기. 없는 경로이면 오라 파괴
-                string[] strArray = metaInfo.auraWeapon1Path.Split('/');
-                string weapon1PathRangeString = metaInfo.auraWeapon1Path.Substring(strArray[0].Length
+                string[] strArray = metaInfo.weapon_1_anchor.Split('/');
+                string weapon1PathRangeString = metaInfo.weapon_1_anchor.Substring(strArray[0].Length
                                                                     + strArray[1].Length + 2);
                 var findedTrans = transform.Find(weapon1PathRangeString);
                 if(findedTrans)
@@ -96,17 +96,17 @@ public class UnitEffect : MonoBehaviour {
         }
 
         //무기2 오라
-        if(metaInfo.auraWeapon2EffectId != 0)
+        if(metaInfo.weapon_2_id != 0)
         {
             //인스턴스화
-            GameObject prefab = Game.contents.LoadExcepted("Prefabs/HeroEffect/", metaInfo.auraWeapon2EffectId.ToString(), typeof(GameObject)) as GameObject;
+            GameObject prefab = Game.contents.LoadExcepted("Prefabs/HeroEffect/", metaInfo.weapon_2_id.ToString(), typeof(GameObject)) as GameObject;
             if(prefab)
             {
                 auraWeapon2Object = Object.Instantiate(prefab) as GameObject;
 
                 //붙여질 트랜스폼 찾기. 없는 경로이면 오라 파괴
-                string[] strArray = metaInfo.auraWeapon2Path.Split('/');
-                string weapon2PathRangeString = metaInfo.auraWeapon2Path.Substring(strArray[0].Length
+                string[] strArray = metaInfo.weapon_2_anchor.Split('/');
+                string weapon2PathRangeString = metaInfo.weapon_2_anchor.Substring(strArray[0].Length
                                                                     + strArray[1].Length + 2);
                 var findedTrans = transform.Find(weapon2PathRangeString);
                 if(findedTrans)

@@ -95,7 +95,7 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
             // null checks cover a sprite that was managed before and already lost them.
             MeshRenderer mr = m_unitManaged.gameObject.GetComponent<MeshRenderer>();
             MeshFilter mf = m_unitManaged.gameObject.GetComponent<MeshFilter>();
-            m_unitManaged.SetMaterial(TPOIconCreater.new_mat_unlit(TPOIconCreater.TPO_TYPE.UNIT));
+            m_unitManaged.SetMaterial(TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.HERO));
             m_unitManaged.manager = sm;
             m_unitManaged.Managed = true;
             SpriteMesh_Managed submesh = sm.AddSprite(m_unitSprite.gameObject);
@@ -114,7 +114,7 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
                 }
             }
             m_unitManaged.Managed = false;
-            m_unitManaged.SetMaterial(TPOIconCreater.new_mat_unlit(TPOIconCreater.TPO_TYPE.UNIT));
+            m_unitManaged.SetMaterial(TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.HERO));
         }
     }
 
@@ -293,9 +293,9 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
 
         SpriteText powerUpLv = tMarkDic[MarkType.POWERUP_LV].transform.Find("PowerUpLv").GetComponent<SpriteText>();
         // Power-up level 3 shows as "+3"; zero or less clears the text.
-        if (m_unit.powerUpLevel > 0)
+        if (m_unit.powerup_lv > 0)
         {
-            Util.SetLocalizeText( powerUpLv, "+" + m_unit.powerUpLevel.ToString() );
+            Util.SetLocalizeText( powerUpLv, "+" + m_unit.powerup_lv.ToString() );
         }
         else
         {        
@@ -311,8 +311,8 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
         for(int s=0; s < m_unit.starCount; ++s)
         {
             string starNext = starOne;
-            string star_c = ( m_unit.rscData.Purpose == GarsaTo.Unit.PurposeType.PURPOSE_ATK || 
-                m_unit.rscData.Purpose == GarsaTo.Unit.PurposeType.PURPOSE_ATK_POINT ) ? "+"
+            string star_c = ( m_unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.PURPOSE_ATK || 
+                m_unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.PURPOSE_ATK_POINT ) ? "+"
                 : "*";
             starOne = starNext + star_c;
         }
@@ -342,7 +342,7 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
             m_unitSprite.Hide(false);
             // The portrait id is passed as a string resource key and drawn at the current
             // iconSize.
-            bool bSelform = TPOIconCreater.CreateUnitIcon( TPOIconCreater.TPO_TYPE.UNIT, m_unitSprite.transform, m_unit.rscData.Portrait.ToString(), iconSize.x, iconSize.y, false );
+            bool bSelform = TPOIconCreater.Create( TPOIconCreater.TPO_TYPE.HERO, m_unitSprite.transform, m_unit.rsc_master.img_id.ToString(), iconSize.x, iconSize.y, false );
         }
 	}
 

@@ -38,7 +38,7 @@ public partial class UnitInfoPopupState : PopupState
 	/// Resets m_selectedAction to null so a callback from an earlier show cannot fire from the Buy
 	/// button.
 	/// </summary>
-	public static void ShowDisplay(TWUnitInstance unit, PopupState.PopupPosition popupPositionType = PopupState.PopupPosition.BUTTON, bool showBuy = false, UnitInfoPopupState.CloseAction endAction = null)
+	public static void ShowDisplay(TWUnitInstance unit, PopupState.PopupPosition popupPositionType, bool showBuy, UnitInfoPopupState.CloseAction endAction)
 	{
 		UnitInfoPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI) as UnitInfoPopupState;
 		subGSO.m_twUnitInstance = unit;

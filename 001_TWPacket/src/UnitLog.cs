@@ -36,7 +36,7 @@ public class UnitLog {
     {
         unitUUID = unit.id;
         unitTableID = unit.rsc_id;
-        unitEvo = unit.evolution;
+        unitEvo = unit.quality_now_preinit;
 
         cur_gun = unit.HaveEquip(Equipment.EQUIPMENT_TYPE.GUN);
         cur_melee = unit.HaveEquip(Equipment.EQUIPMENT_TYPE.MELEE);
@@ -47,7 +47,7 @@ public class UnitLog {
     {
         // Fetched again through the stored id so the comparison uses current equipment, not the
         // snapshot.
-        TWUnitInstance unit = UnitManager.Instance(unitUUID);
+        TWUnitInstance unit = UnitManager.GetUnit(unitUUID);
 
         // 새로 조회한 장착 여부값..
         bool n_cur_gun = unit.HaveEquip(Equipment.EQUIPMENT_TYPE.GUN);
@@ -135,7 +135,7 @@ public class UnitLog {
         }
 
         // 캐시된 정보를 삭제한다.
-        UnitManager.DeleteInstance(unitUUID);
+        UnitManager.RemoveUnitInstance(unitUUID);
 
         yield return null;
     }

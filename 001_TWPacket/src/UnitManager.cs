@@ -42,7 +42,7 @@ public class UnitManager
     public static bool TreasureMarked (long key) {
         // Unknown keys read as unmarked.
         if ( HasKey (key) == false ) return false;
-        return GetUnit (key).marked_for_treasure;
+        return GetUnit (key).is_locked;
     }
 	//---------------------------------------------------
 
@@ -74,7 +74,7 @@ public class UnitManager
             // Checks squad slots 0 to 8; empty slots are skipped.
             for ( int i = 0; i < 9; ++i )
             {
-                BattleSquadSlot squadSlot = squad.GetSlot( i );
+                BattleSquadSlot squadSlot = squad.GetBattleSquadSlotSearchIndex( i );
                 if ( squadSlot != null && unit.id == squadSlot.unitInstanceId )
                 {
                     bInSquad = true;
@@ -102,7 +102,7 @@ public class UnitManager
         // Returns the first unit whose equipment includes equip.id.
         foreach ( TWUnitInstance unit in Game.unitInstanceDic.Values )
         {
-            if ( unit.GetUnitEquipmentByID( equip.id ) != null )
+            if ( unit.GetWornEquipment( equip.id ) != null )
                 return unit;
         }
         return null;
@@ -163,7 +163,7 @@ public class UnitManager
         TWUnitInstance miss = GetUnit(unitID);
 
         // The flag is set locally first, then sent as 1 or 0.
-        miss.marked_for_treasure = block;
+        miss.is_locked = block;
 
         string packet_str = "TWReqUnitMissLockSetting";
         
@@ -243,7 +243,7 @@ public class UnitManager
         {
             // The id is read before DestroyImmediate.
             long unit_key = val.id;
-            if ( val.rscData.Purpose == GarsaTo.Unit.PurposeType.PURPOSE_GACHA )
+            if ( val.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.PURPOSE_GACHA )
             {
                 // 가챠 생성용 미니어처, 가챠 끝나면 파괴
                 UnityEngine.Object.DestroyImmediate( val );
@@ -330,7 +330,7 @@ public class UnitManager
         }
 
         UnitLog unitLog = new UnitLog();
-        unitLog.UpdateUnitLog( obj );
+        unitLog.SetData( obj );
         Game.unitLogDic.Add(obj.id, unitLog);
     }
 
@@ -343,7 +343,7 @@ public class UnitManager
         }
         UnitLog curUnitLog = Game.unitLogDic[unitInstance.id];
         // Runs as a coroutine on Game.Instance, so the log is not yet updated when this returns.
-        Game.Instance.StartCoroutine( curUnitLog.UpdateUnitLog() );
+        Game.Instance.StartCoroutine( curUnitLog.CheckResetEquipLog() );
         return;
     }
 
@@ -355,7 +355,7 @@ public class UnitManager
             return;
         }
         UnitLog curUnitLog = Game.unitLogDic[unitID];
-        Game.Instance.StartCoroutine( curUnitLog.ClearUnitEquipInfo() );
+        Game.Instance.StartCoroutine( curUnitLog.CheckResetTeamLog() );
     }
 
     //로그 데이터를 제거한다
@@ -367,5 +367,21 @@ public class UnitManager
         }
 
         bool ret = Game.unitLogDic.Remove(unitID);
+    }
+
+    /// <summary>
+    /// The unit is the account's representative unit (the boss unit set with SetEmperor).
+    /// </summary>
+    public static bool IsLeaderUnit(long unitID)
+    {
+        return unitID != 0 && PlayerInfo.userInfo_UID == unitID;
+    }
+
+    /// <summary>
+    /// The owned units fill every unit slot the account has.
+    /// </summary>
+    public static bool IsInventoryFull()
+    {
+        return CountTotal >= UserStat.MyStat.PaidSlotCount;
     }
 }

@@ -33,7 +33,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 		switch (this.CurProcessNum)
 		{
 			case 1:
-				TutorialOpenDisplayPopupState.jfr(TutorialOpenDisplayPopupState.TutorialOpenType.BuildingIntroduce, delegate ()
+				TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.BuildingIntroduce, delegate ()
 				{
 					this.UpdateScripts();
 					Battle.Instance.bby();
@@ -79,8 +79,8 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				break;
 			}
 			case 5:
-				HeroPubUIPopupState.hxn = 3;
-				HeroPubUIPopupState.hxo = 1;
+				HeroPubUIPopupState.defaultTabIdx = 3;
+				HeroPubUIPopupState.selectedTabNum = 1;
 				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 				GameUI.SetVisibleInfoUI(false, true);
 				GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.POWERUP);
@@ -94,7 +94,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				// With no valid unit, the whole tutorial is marked cleared and CurProcessNum jumps to 12. No
 				// case matches 12, so the re-entry runs only the base call. The unlock balances
 				// the lock taken above.
-				if (!UnitManager.lwx(ti.lir))
+				if (!UnitManager.HasKey(ti.ItemID))
 				{
 					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, null);
 					this.CurProcessNum = 12;
@@ -106,14 +106,14 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				{
 					GameUI.Instance.ConditionDelayedAction(delegate ()
 					{
-						DungeonGuidePopupState.SetTouchTargetButton(heroPubUISubGameState2.qnu.FindUnitIconByUnitID(ti.lir).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
+						DungeonGuidePopupState.SetTouchTargetButton(heroPubUISubGameState2.heroScrollList.FindUnitIconByUnitID(ti.ItemID).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 						GameUI.Instance.TutorialUnlock();
 					}, delegate ()
 					{
 						// Each poll scrolls the list to the unit, so its icon exists before the
 						// arrow points at it.
-						heroPubUISubGameState2.qnu.SetPosition(UnitManager.rth(ti.lir));
-						return heroPubUISubGameState2.qnu.FindUnitIconByUnitID(ti.lir) != null;
+						heroPubUISubGameState2.heroScrollList.SetPosition(UnitManager.GetUnit(ti.ItemID));
+						return heroPubUISubGameState2.heroScrollList.FindUnitIconByUnitID(ti.ItemID) != null;
 					});
 				}
 				break;
@@ -123,9 +123,9 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				HeroPubUIPopupState heroPubUISubGameState3 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				TutorialInstance ti2 = Game.tutorialInstanceDic[1201L];
 				// Unit 1201 is tapped first, then the arrow moves on to unit 1202.
-				heroPubUISubGameState3.qnu.TapIcon(UnitManager.rth(ti2.lir));
+				heroPubUISubGameState3.heroScrollList.TapIcon(UnitManager.GetUnit(ti2.ItemID));
 				ti2 = Game.tutorialInstanceDic[1202L];
-				if (!UnitManager.lwx(ti2.lir))
+				if (!UnitManager.HasKey(ti2.ItemID))
 				{
 					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, null);
 					this.CurProcessNum = 12;
@@ -137,12 +137,12 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 					GameUI.Instance.TutorialLock();
 					GameUI.Instance.ConditionDelayedAction(delegate ()
 					{
-						DungeonGuidePopupState.SetTouchTargetButton(heroPubUISubGameState3.qnu.FindUnitIconByUnitID(ti2.lir).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
+						DungeonGuidePopupState.SetTouchTargetButton(heroPubUISubGameState3.heroScrollList.FindUnitIconByUnitID(ti2.ItemID).transform, 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 						GameUI.Instance.TutorialUnlock();
 					}, delegate ()
 					{
-						heroPubUISubGameState3.qnu.SetPosition(UnitManager.rth(ti2.lir));
-						return heroPubUISubGameState3.qnu.FindUnitIconByUnitID(ti2.lir) != null;
+						heroPubUISubGameState3.heroScrollList.SetPosition(UnitManager.GetUnit(ti2.ItemID));
+						return heroPubUISubGameState3.heroScrollList.FindUnitIconByUnitID(ti2.ItemID) != null;
 					});
 				}
 				break;
@@ -151,7 +151,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 			{
 				HeroPubUIPopupState heroPubUISubGameState4 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				TutorialInstance ti3 = Game.tutorialInstanceDic[1202L];
-				if (!UnitManager.lwx(ti3.lir))
+				if (!UnitManager.HasKey(ti3.ItemID))
 				{
 					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, null);
 					this.CurProcessNum = 12;
@@ -160,17 +160,17 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				}
 				else
 				{
-					PowerupTabPanel componentInChildren = (heroPubUISubGameState4.qnt as HeroPowerupTabPanel).CurrentSubTabPanel as PowerupTabPanel;
+					PowerupTabPanel componentInChildren = (heroPubUISubGameState4.currentTabPanel as HeroPowerupTabPanel).CurrentSubTabPanel as PowerupTabPanel;
 					// Unit 1202 is set as the powerup unit before the arrow points at the button.
-					componentInChildren.SetPowerUpUnit(UnitManager.rth(ti3.lir));
-					heroPubUISubGameState4.qnu.SetPosition(UnitManager.rth(ti3.lir));
+					componentInChildren.SetPowerUpUnit(UnitManager.GetUnit(ti3.ItemID));
+					heroPubUISubGameState4.heroScrollList.SetPosition(UnitManager.GetUnit(ti3.ItemID));
 					GameUI.Instance.TutorialLock();
 					GameUI.Instance.ConditionDelayedAction(delegate ()
 					{
 						// Find returns null if this hierarchy path is renamed.
-						DungeonGuidePopupState.SetTouchTargetButton(heroPubUISubGameState4.qnx.transform.Find("HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/03Powerup/Powerup_Button"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
+						DungeonGuidePopupState.SetTouchTargetButton(heroPubUISubGameState4.UiPopup.transform.Find("HeroPubUI/04Middle_HeroPowerup/02Right_Powerup/03Powerup/Powerup_Button"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 						GameUI.Instance.TutorialUnlock();
-					}, () => heroPubUISubGameState4.qnu.FindUnitIconByUnitID(ti3.lir) != null);
+					}, () => heroPubUISubGameState4.heroScrollList.FindUnitIconByUnitID(ti3.ItemID) != null);
 				}
 				break;
 			}
@@ -178,7 +178,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 			{
 				GameUI.Instance.TutorialLock();
 				HeroPubUIPopupState heroPubUISubGameState5 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-				PowerupTabPanel componentInChildren = (heroPubUISubGameState5.qnt as HeroPowerupTabPanel).CurrentSubTabPanel as PowerupTabPanel;
+				PowerupTabPanel componentInChildren = (heroPubUISubGameState5.currentTabPanel as HeroPowerupTabPanel).CurrentSubTabPanel as PowerupTabPanel;
 				// A synthetic RELEASE event stands in for the player's button press.
 				POINTER_INFO ptd = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
 				componentInChildren.OnPowerupButton(ref ptd);

@@ -34,5 +34,6 @@ public class UnitReviewListItemData : IListData
 	public bool bFlagBest;		// 베스트 본문여부
 	public RecommendType eRecommendType;		// 추천결과치. 0:추천없음 1:good, 2:bad
 	public bool bFlagFun;		// 재미있는 글 체크 여부
+	public int unitRscID;		// 리뷰 대상 영웅 리소스 아이디
 	
 }

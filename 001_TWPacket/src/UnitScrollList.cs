@@ -300,7 +300,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
 
     public GameObject CreateRowContainer(string rowName, float width, float height)
     {
-        var container = TWObjectPoolManager.Instance.CreateObject("Prefabs/UnitRow");
+        var container = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/UnitRow");
         var listItemContainer = container.GetComponent<UIListItemContainer>();
         container.name = rowName;
         listItemContainer.staticItemSize = true;
@@ -442,7 +442,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
         sm_icon = icon.AddComponent<SpriteManager>();
         sm_icon.transform.parent = gameObject.transform;
         var sr = sm_icon.GetComponent<SkinnedMeshRenderer>();
-        var icon_mat = TPOIconCreater.CreateUnitTpoMaterial(TPOIconCreater.TPO_TYPE.TPO_ITEMSLOT);
+        var icon_mat = TPOIconCreater.GetMaterial(TPOIconCreater.TPO_TYPE.HERO);
         sr.sharedMaterial = icon_mat;
 
         sm_slot = transform.Find("Slot").gameObject.AddComponent<SpriteManager>();
@@ -510,7 +510,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
                 {
                     m_bPressed = false;
                     if (EnabledLongPress)
-                        UnitInfoPopupState.ShowPopup(m_pressUnit, PopupState.PopupPosition.Center);
+                        UnitInfoPopupState.ShowDisplay(m_pressUnit, PopupState.PopupPosition.Center);
                 }
             }
         }
@@ -622,7 +622,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
     private GameObject MakeAddUnitSlot()
     {
         var slot = CreateObjectPool();
-        var mark = TWObjectPoolManager.Instance.CreateObject("Prefabs/UnitSlotAdd");
+        var mark = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/UnitSlotAdd");
         mark.name = "AddMark";
         mark.transform.parent = slot.transform;
         mark.transform.localPosition = new Vector3(0, 0, -1f);
@@ -649,7 +649,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
             HeroPubUIPopupState UIPopopState =
                 Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 
-            UIPopopState.CallHeroTumbler();
+            UIPopopState.prevScroll();
         }
     }
 
@@ -674,12 +674,12 @@ public sealed partial class UnitScrollList : MonoBehaviour
         {
             var heroPub = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 
-            if (heroPub.IsActiveAnuouncementPopup() || heroPub.IsActiveFreeGetPopup())
+            if (heroPub.isPopupFrame() || heroPub.isPopupJewelConfirmFrame())
                 return;
 
             // The current scroll position is copied to the hero pub slot list before the expand
             // popup opens.
-            heroPub.m_slotListUI.PrevScrollPosition = this.scrollList.ScrollPosition;
+            heroPub.heroScrollList.PrevScrollPosition = this.scrollList.ScrollPosition;
         }
 
         if (UserStat.MyStat.PaidSlotCount >= GeneralData.GetGeneralData().max_hero_total_slot)
@@ -688,7 +688,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
         }
         else
         {
-            SlotExpandPopupState.ShowPopup(SlotExpandPopupState.ExpandType.HERO, () => { OnAddSlotExcute(); });
+            SlotExpandPopupState.OpenState(SlotExpandPopupState.ExpandType.UNIT, () => { OnAddSlotExcute(); });
         }
     }
 
@@ -785,6 +785,17 @@ public sealed partial class UnitScrollList : MonoBehaviour
         VENGEANCE = 8
     }
 
+    /// <summary>
+    /// Higher combat power first, ties broken on ascending id, as in the other sort orders.
+    /// </summary>
+    private static int CompareByCP(TWUnitInstance unit1, TWUnitInstance unit2)
+    {
+        int result = unit2.BaseCP().CompareTo(unit1.BaseCP());
+        if (result == 0) result = unit1.id.CompareTo(unit2.id);
+
+        return result;
+    }
+
     public static void SortUnitList(List<TWUnitInstance> unitList, UNIT_SORT_TYPE sortType)
     {
         // An unlisted sort type leaves the order unchanged.
@@ -844,7 +855,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
 
                     // bool.CompareTo puts false before true, so units for which IsExpedition is
                     // false come first.
-                    result = unit1.IsExpedition().CompareTo(unit2.IsExpedition());
+                    result = unit1.IsExploring().CompareTo(unit2.IsExploring());
                     if (result == 0)
                         result = unit2.BaseCP().CompareTo(unit1.BaseCP());
                     if (result == 0)
@@ -899,7 +910,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
 
         else
         {
-            res = TWObjectPoolManager.Instance.CreateObject("Prefabs/UnitSlot");
+            res = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/UnitSlot");
         }
 
         res.layer = layer;
@@ -948,7 +959,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
             // unit does not keep the add tile's overlay.
             addMark = obj.transform.Find("AddMark");
             if(addMark != null)
-                TWObjectPoolManager.Instance.DestroyObject("Prefabs/UnitSlotAdd", addMark.gameObject, false);
+                TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/UnitSlotAdd", addMark.gameObject, false);
             obj.transform.parent = iconPool.transform;
             obj.transform.localPosition = Vector3.zero;
             obj.SetActive(true);
@@ -962,7 +973,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
             var container = m_scrollList.GetItem(i) as UIListItemContainer;
             m_scrollList.RemoveItem(i, false);
             Util.SetGameObjectToSpriteLayer(container.gameObject);
-            TWObjectPoolManager.Instance.DestroyObject("Prefabs/UnitRow", container.gameObject, false);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/UnitRow", container.gameObject, false);
         }
 
         UpdateScrollList();
@@ -985,8 +996,8 @@ public sealed partial class UnitScrollList : MonoBehaviour
             Util.SetGameObjectToSpriteLayer(obj);
             addMark = obj.transform.Find("AddMark");
             if (addMark != null)
-                TWObjectPoolManager.Instance.DestroyObject("Prefabs/UnitSlotAdd", addMark.gameObject, false);
-            TWObjectPoolManager.Instance.DestroyObject("Prefabs/UnitSlot", obj, true);
+                TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/UnitSlotAdd", addMark.gameObject, false);
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/UnitSlot", obj, true);
 
             if (sm_slot)
             {

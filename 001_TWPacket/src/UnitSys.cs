@@ -86,27 +86,27 @@ public static partial class UnitSys
 		// and 2, slot 4 maps to premium index 1 and slot 5 returns null.
 		AwakenedSkill awakenSkill = null;
 
-		int normalCount = unitInst.rsc_epc;
-		int premiumCount = unitInst.rsh_epc;
+		int normalCount = unitInst.awakened_skill_num;
+		int premiumCount = unitInst.advancedSkillList_Count;
 
 		if(slotIndex < normalCount) // 일반 슬롯이면
 		{
 			if(unitInst.is_awaken == true)
 			{
-				awakenSkill = GetAwakenSkillForSlot(unitInst.unit, slotIndex);
+				awakenSkill = GetAwakenSkillForSlot(unitInst.rsc_master, slotIndex);
 			}
 
 			// Fallback for normal slots. awaken_skills must hold at least rsc_epc entries or the
 			// indexer throws.
 			if(awakenSkill == null)
 			{
-				awakenSkill = AwakenedSkillSys.GetData(unitInst.unit.awaken_skills[slotIndex]);
+				awakenSkill = AwakenedSkillSys.GetData(unitInst.rsc_master.awaken_skills[slotIndex]);
 			}
 		}
 		else if(slotIndex < normalCount + premiumCount) // 프리미엄 슬롯이면
 		{
 			int premiumIndex = slotIndex - normalCount;
-			awakenSkill = unitInst.GetPremiumSlotInfo(premiumIndex);
+			awakenSkill = unitInst.GetAdvancedSkill(premiumIndex);
 		}
 
 		return awakenSkill;

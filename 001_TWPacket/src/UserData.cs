@@ -344,6 +344,87 @@ public partial class UserData
 		}
 	}
 
+	private byte m_autoStartStateForGuildDungen;
+
+	private byte m_autoStartStateForBattleArena;
+
+	private byte m_autoStartStateForWorldBossArena;
+
+	private bool m_pushOptionChanged;
+
+	/// <summary>
+	/// The tower's first floor: isFirstOpen is set while the tower has not been entered yet, and no
+	/// tower-end push is scheduled then.
+	/// </summary>
+	public FirstFloorData firstFloorData = new FirstFloorData();
+
+	public class FirstFloorData
+	{
+		public bool isFirstOpen;
+	}
+
+	public byte autoStartStateForGuildDungen
+	{
+		get
+		{
+			return this.m_autoStartStateForGuildDungen;
+		}
+		set
+		{
+			this.m_autoStartStateForGuildDungen = value;
+			UserDataManager.Save();
+		}
+	}
+
+	public byte autoStartStateForBattleArena
+	{
+		get
+		{
+			return this.m_autoStartStateForBattleArena;
+		}
+		set
+		{
+			this.m_autoStartStateForBattleArena = value;
+			UserDataManager.Save();
+		}
+	}
+
+	public byte autoStartStateForWorldBossArena
+	{
+		get
+		{
+			return this.m_autoStartStateForWorldBossArena;
+		}
+		set
+		{
+			this.m_autoStartStateForWorldBossArena = value;
+			UserDataManager.Save();
+		}
+	}
+
+	/// <summary>
+	/// The push settings were changed here; they are sent to the server when the village is
+	/// entered next (IsCheckPlayPushLeveling).
+	/// </summary>
+	public void setPushOption()
+	{
+		this.m_pushOptionChanged = true;
+		UserDataManager.Save();
+	}
+
+	/// <summary>
+	/// True once after setPushOption: the changed push settings are to be sent now.
+	/// </summary>
+	public bool IsCheckPlayPushLeveling()
+	{
+		if (this.m_pushOptionChanged == false)
+		{
+			return false;
+		}
+		this.m_pushOptionChanged = false;
+		return true;
+	}
+
 	public int LastShortcutInformationStage
 	{
 		get
@@ -524,6 +605,9 @@ public partial class UserData
 		jsonObject.AddField("auto_in_battle_tower", this.m_autoInBattleTower);
 		jsonObject.AddField("auto_in_battle_arena", this.m_autoInBattleArena);
 		jsonObject.AddField("auto_in_battle_boss", this.m_autoInBattleBoss);
+		jsonObject.AddField("auto_in_battle_guild", this.m_autoStartStateForGuildDungen);
+		jsonObject.AddField("auto_in_battle_battle_arena", this.m_autoStartStateForBattleArena);
+		jsonObject.AddField("auto_in_battle_world_boss", this.m_autoStartStateForWorldBossArena);
 		jsonObject.AddField("last_stage_tutorial", this.tutorialLastStage);
 		jsonObject.AddField("arena_tab_index", this.m_arenaTabIndex);
 		jsonObject.AddField("awakenSkillPopupOn", this.m_awakenSkillPopupOn);
@@ -637,6 +721,10 @@ public partial class UserData
 				{
 					this.m_autoInBattleBoss = 0;
 				}
+
+				this.m_autoStartStateForGuildDungen = inputObject.HasField("auto_in_battle_guild") ? (byte)inputObject.GetField("auto_in_battle_guild").i : (byte)0;
+				this.m_autoStartStateForBattleArena = inputObject.HasField("auto_in_battle_battle_arena") ? (byte)inputObject.GetField("auto_in_battle_battle_arena").i : (byte)0;
+				this.m_autoStartStateForWorldBossArena = inputObject.HasField("auto_in_battle_world_boss") ? (byte)inputObject.GetField("auto_in_battle_world_boss").i : (byte)0;
 
 				if (inputObject.HasField("last_stage_tutorial") == true)
 				{

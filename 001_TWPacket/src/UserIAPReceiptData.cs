@@ -21,7 +21,7 @@ public class UserIAPReceiptData
         {
             if ( data[key].eStep == InAppManager.ResultParseErrorCode.SUCCESS )
             {
-                if ( data[ key ].lUserId == wz_userid )
+                if ( data[ key ].uid == wz_userid )
                 {
                     resultData.Add_ReceiptData( key, data[ key ] );
                 }
@@ -60,7 +60,7 @@ public class UserIAPReceiptData
         {
             if ( data[ key ].nReceiptReferenceState == eState )
             {
-                if ( data[ key ].lUserId == wz_userid )
+                if ( data[ key ].uid == wz_userid )
                 {
                     if ( data[ key ].eStep == InAppManager.ResultParseErrorCode.SUCCESS )
                     {
@@ -149,7 +149,7 @@ public class UserIAPReceiptData
 
         foreach( KeyValuePair< string, InAppManager.InAppResultInfo > kv in data )
         {
-            tot_root.Add( kv.Key, kv.Value.GetJSON() );
+            tot_root.AddField( kv.Key, kv.Value.GetJSON() );
         }
 
         return tot_root.ToString();

@@ -316,6 +316,22 @@ public sealed partial class UserStat : MonoBehaviour
     public int EnergyLimit { get { return int.MaxValue; } }
     public int BPLimit { get { return int.MaxValue; } }
     public int BPDefaultLimit { get { return bpDefaultLimit; } }
+    /// <summary>
+    /// Refill stops once energy reaches this: the energy of the user level table's row for Level
+    /// (the last row past the table's end, 0 before the game data is loaded).
+    /// </summary>
+    public int EnergyDefaultLimit
+    {
+        get
+        {
+            List<GarsaTo.UserLevel> levels = Util.UserLevelTable;
+            if (levels.Count == 0)
+            {
+                return 0;
+            }
+            return levels[Mathf.Clamp(Level, 1, levels.Count) - 1].energy;
+        }
+    }
     public int EFarmingPDefaultLimit { get { return eFarmingPDefaultLimit; } }
     public int JFarmingPDefaultLimit { get { return jFarmingPDefaultLimit; } }
     public int EJFarmingPLimit { get { return int.MaxValue; } }
@@ -337,7 +353,7 @@ public sealed partial class UserStat : MonoBehaviour
             // Assumes GetSubGSO returns an AchievementPopupState; if it returns something else,
             // the cast yields null and the next call throws.
             AchievementPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
-            state.RefreshAchievementPoint();
+            state.updateAchievementScore();
         }
         get { achievement_point.V = Mathf.Clamp(achievement_point.V, 0, int.MaxValue); return achievement_point.V; }
     }

@@ -814,6 +814,54 @@ public class Util
         }
 	}
 
+    /// <summary>
+    /// The user level table of the game data (Game.wtRSC), one row a level from level 1; empty before
+    /// the data is loaded.
+    /// </summary>
+    public static List<GarsaTo.UserLevel> UserLevelTable
+    {
+        get
+        {
+            GarsaTo.UserLevelProtocol table = ActiveSkillSys.GetProtocol<GarsaTo.UserLevelProtocol>();
+            if (table == null || table.__n4bf5122f344554c53bde2ebb == null)
+            {
+                return new List<GarsaTo.UserLevel>();
+            }
+            return table.__n4bf5122f344554c53bde2ebb;
+        }
+    }
+
+    /// <summary>
+    /// The user level reached with this total exp: 1, plus one for each later row whose exp it
+    /// reaches.
+    /// </summary>
+    public static int GetLevelFromExperience(int exp)
+    {
+        List<GarsaTo.UserLevel> levels = UserLevelTable;
+        int level = 1;
+        for (int i = 1; i < levels.Count; i++)
+        {
+            if (exp >= levels[i].exp)
+            {
+                level = i + 1;
+            }
+        }
+        return level;
+    }
+
+    /// <summary>
+    /// The total exp at which this user level is reached; 0 for level 1 or a level past the table.
+    /// </summary>
+    public static int GetFriendsExp(int level)
+    {
+        List<GarsaTo.UserLevel> levels = UserLevelTable;
+        if (level < 1 || level > levels.Count)
+        {
+            return 0;
+        }
+        return levels[level - 1].exp;
+    }
+
     public static long GetDayRemain(long _timeSecond)
     {
         TimeSpan t = TimeSpan.FromSeconds(_timeSecond); //24init

@@ -280,10 +280,10 @@ public class VillageNotificationMarkCenter {
 
 		SetMark(NotificationType.WorldBoss,		test);
 		// A result of zero removes the icon. Any positive value is shown as a badge.
-		SetMark(NotificationType.SecretDungeon,	SecretStageInfo.GetSecretEntranceCount() - SecretStageInfo.GetSecretRaidEnteredCount());
+		SetMark(NotificationType.SecretDungeon,	SecretStageInfo.GetCurrentCount() - SecretStageInfo.GetClearedCount());
 	}
 
-	void UpdateTutorialMarks() {
+	public void UpdateTutorialMarks() {
 		SetMark(NotificationType.ForcedTutorial,	TutorialManager.CurrentTutorialProcess != null ? 1 : 0);
 		// Every tutorial mark is 0 or 1, and 0 removes its side icon.
 		SetMark(NotificationType.Story,			(TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.DungeonEvent7_2) == false) ? 1 : 0);
@@ -602,7 +602,7 @@ public class VillageNotificationMarkCenter {
 
 			GameObject storyIcon = VillageSideIconManager.Instance.GetSideIconObject(IconType.Story_Icon, 0);
 			if (storyIcon != null) {
-				storyIcon.GetComponent<StorySideIcon>().Refresh();
+				storyIcon.GetComponent<StorySideIcon>().UpdateState();
 			}
 			break;
 
@@ -801,5 +801,16 @@ public class VillageNotificationMarkCenter {
 	static void OnDailyCheckConfirmed(object a) {
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_DAILY_BONUS_UI);
 		TWDailyCheck.Instance.requestDaily = false;
+	}
+
+	/// <summary>
+	/// Shows the achievement mark while a daily or weekly reward-claim achievement is open.
+	/// </summary>
+	public void ActiveUserAchievement() {
+		if (isInitialized == false) {
+			return;
+		}
+
+		SetMark(NotificationType.Achievement, (AchievementManager.bActiveDaily || AchievementManager.bActiveWeek) ? 1 : 0);
 	}
 }

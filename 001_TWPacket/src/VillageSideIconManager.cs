@@ -526,4 +526,110 @@ public class VillageSideIconManager
 		m_uiRightList.UpdateCamera();
 	}
 
+	/// <summary>
+	/// The side icon popups OpenPopup and ClosePopup act on; NONE when none is open.
+	/// </summary>
+	public enum PopupScene
+	{
+		NONE,
+		EVENT,
+		EXP_BOOSTER,
+		ARTIFACT_SHOP_TUTORIAL,
+		BLACKMARKET_TUTORIAL
+	}
+
+	public static PopupScene mCurrentPopupScene = PopupScene.NONE;
+
+	private static IconType GetPopupIconType(PopupScene scene)
+	{
+		switch (scene)
+		{
+		case PopupScene.EVENT:
+			return IconType.EventNotice_Icon;
+		case PopupScene.EXP_BOOSTER:
+			return IconType.ExpBooster_Icon;
+		case PopupScene.ARTIFACT_SHOP_TUTORIAL:
+			return IconType.Tutotiral_Artifact_Icon;
+		default:
+			return IconType.Tutotiral_BM_Icon;
+		}
+	}
+
+	/// <summary>
+	/// Opens the popup registered for the scene's icon and closes every other one. A scene whose
+	/// icon registered no popup only becomes the current scene.
+	/// </summary>
+	public void OpenPopup(PopupScene scene)
+	{
+		if (scene == PopupScene.NONE)
+			return;
+		IconType type = GetPopupIconType(scene);
+		ClosePopupsExcept(type);
+		if (m_sideIconPopupList.ContainsKey(type))
+		{
+			m_sideIconPopupList[type].PopupOn(true);
+		}
+		mCurrentPopupScene = scene;
+	}
+
+	public void ClosePopup(PopupScene scene)
+	{
+		if (scene == PopupScene.NONE)
+			return;
+		IconType type = GetPopupIconType(scene);
+		if (m_sideIconPopupList.ContainsKey(type))
+		{
+			m_sideIconPopupList[type].HidePopup();
+		}
+		if (mCurrentPopupScene == scene)
+		{
+			mCurrentPopupScene = PopupScene.NONE;
+		}
+	}
+
+	/// <summary>
+	/// Shows count on the icon's Count_Frame badge (hidden at 0) and refreshes a popup icon. A
+	/// type with no icon in the lists does nothing.
+	/// </summary>
+	public void UpdateSideIconStatus(IconType type, int count)
+	{
+		GameObject iconObj = GetSideIconObject(type);
+		if (iconObj == null)
+			return;
+		Transform countFrame = Util.GetChild<Transform>(iconObj.transform, "Button/Count_Frame");
+		if (countFrame != null)
+		{
+			countFrame.gameObject.SetActive(count > 0);
+			SpriteText countText = Util.GetChild<SpriteText>(countFrame, "Count_Number");
+			if (countText != null)
+			{
+				countText.Text = count.ToString();
+			}
+		}
+		SideIconPopup popup = iconObj.GetComponent<SideIconPopup>();
+		if (popup != null)
+		{
+			popup.UpdateState();
+		}
+	}
+
+	/// <summary>
+	/// A locked icon's button takes no input and its "Lock" child, if any, is shown.
+	/// </summary>
+	public void LockSideIcon(IconType type, bool isLock)
+	{
+		GameObject iconObj = GetSideIconObject(type);
+		if (iconObj == null)
+			return;
+		UIButton button = Util.GetChild<UIButton>(iconObj.transform, "Button");
+		if (button != null)
+		{
+			button.controlIsEnabled = !isLock;
+		}
+		Transform lockMark = iconObj.transform.Find("Lock");
+		if (lockMark != null)
+		{
+			lockMark.gameObject.SetActive(isLock);
+		}
+	}
 }

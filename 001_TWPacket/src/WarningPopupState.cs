@@ -234,9 +234,9 @@ public class WarningPopupState : PopupState
 			}
 			if (tWEquipmentInstance.IsHaveSocket())
 			{
-				for (int l = 0; l < tWEquipmentInstance.MaxGemSlotCount; l++)
+				for (int l = 0; l < tWEquipmentInstance.socketCount; l++)
 				{
-					TWJewelInstance tWJewelInstance4 = tWEquipmentInstance.JewelSlot(l);
+					TWJewelInstance tWJewelInstance4 = tWEquipmentInstance.GetJewelInstance(l);
 					if (tWJewelInstance4 == null)
 					{
 						continue;

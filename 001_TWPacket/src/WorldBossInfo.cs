@@ -64,6 +64,6 @@ public class WorldBossInfo
 	/// </summary>
 	public static bool IsCanReceiveBossReward()
 	{
-		return IsOpen() && Game.bossRaid.qap;
+		return IsOpen() && Game.bossRaid.boolRankReward;
 	}
 }

@@ -105,7 +105,7 @@ public partial class WorldMapUIPopupState : PopupState
 		get
 		{
 			// BEGIN_HELL_IDX + 3 is map index 17, the fourth hell slot.
-			Dungeon dungeon = Game.dungeonSet.GetDungeonFromMap(BEGIN_HELL_IDX + 3);
+			Dungeon dungeon = Game.dungeonSet.GetDungeonByID(BEGIN_HELL_IDX + 3);
 			return dungeon.opened;
 		}
 	}
@@ -114,7 +114,7 @@ public partial class WorldMapUIPopupState : PopupState
 	{
 		get
 		{
-			Dungeon dungeon = Game.dungeonSet.GetDungeonFromMap(BEGIN_HARD_IDX);
+			Dungeon dungeon = Game.dungeonSet.GetDungeonByID(BEGIN_HARD_IDX);
 			return dungeon.opened;
 		}
 	}
@@ -173,7 +173,7 @@ public partial class WorldMapUIPopupState : PopupState
 				break;
 		}
 		
-		Game.dungeonSet.dungeonCategories[(int)cat].dungeons.Add(dungeon);
+		Game.dungeonSet.categoryList[(int)cat].dungeons.Add(dungeon);
 	}
 	
 	/// <summary>
@@ -191,7 +191,7 @@ public partial class WorldMapUIPopupState : PopupState
 		UIDungeon selectedDungeon = null; 
 		
 		// record
-		DungeonCategory normalDungeonCategory = Game.dungeonSet.dungeonCategories[0];
+		DungeonCategory normalDungeonCategory = Game.dungeonSet.categoryList[0];
 		UIDungeon uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal01" ).gameObject.GetComponent<UIDungeon>();
 		uiDungeon.Init( normalDungeonCategory.dungeons[tempIndex] );
 		uiDungeon.CheatBtn( normalDungeonCategory.dungeons[ tempIndex ] );		
@@ -302,7 +302,7 @@ public partial class WorldMapUIPopupState : PopupState
 		
 		this.ListInitialize();
 		
-		tempCategory = Game.dungeonSet.dungeonCategories[8];
+		tempCategory = Game.dungeonSet.categoryList[8];
 		
 		// Init below reads category 8, so this fills it only if ROADOF_KINGS casts to 8.
 		// DESTROYED_KINGDOM and category 9 below follow the same rule.
@@ -314,7 +314,7 @@ public partial class WorldMapUIPopupState : PopupState
 		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/SkyCastle").gameObject.GetComponent<UIDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 			
-		tempCategory = Game.dungeonSet.dungeonCategories[9];
+		tempCategory = Game.dungeonSet.categoryList[9];
 		
 		if( tempCategory.dungeons.Count == 0 )
 		{
@@ -325,32 +325,32 @@ public partial class WorldMapUIPopupState : PopupState
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// Tower of Treasure
-		tempCategory = Game.dungeonSet.dungeonCategories[1];
+		tempCategory = Game.dungeonSet.categoryList[1];
 		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/TowerOfTreasure").gameObject.GetComponent<UIDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 
 		// PVP
-		tempCategory = Game.dungeonSet.dungeonCategories[2];
+		tempCategory = Game.dungeonSet.categoryList[2];
 		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/PVP").gameObject.GetComponent<UIDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// World Boss
-		tempCategory = Game.dungeonSet.dungeonCategories[4];
+		tempCategory = Game.dungeonSet.categoryList[4];
 		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/WorldBoss").gameObject.GetComponent<UIDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// Equipment Dungeon
-		tempCategory = Game.dungeonSet.dungeonCategories[5];
+		tempCategory = Game.dungeonSet.categoryList[5];
 		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Equipment").gameObject.GetComponent<UIDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// Jewel Dungeon
-		tempCategory = Game.dungeonSet.dungeonCategories[6];
+		tempCategory = Game.dungeonSet.categoryList[6];
 		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Jewel").gameObject.GetComponent<UIDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// Secret Dungeon		
-		tempCategory = Game.dungeonSet.dungeonCategories[3];
+		tempCategory = Game.dungeonSet.categoryList[3];
 		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Secret").gameObject.GetComponent<UIDungeon>();
 		m_uiScretDungeon = uiDungeon as UISecretDungeon;		
 		uiDungeon.Init( tempCategory.dungeons[0] );
@@ -418,7 +418,7 @@ public partial class WorldMapUIPopupState : PopupState
 		{
 			int dungeonIndex = Game.dungeonSet.dungeonOpenQueue.Dequeue();
 			// The flag tells the popup whether more announcements follow this one.
-			DungeonModeOpenDisplayPopupState.Show( dungeonIndex, Game.dungeonSet.dungeonOpenQueue.Count > 0 );
+			DungeonModeOpenDisplayPopupState.OpenDungeonModeOpenDisplayPopupState( dungeonIndex, Game.dungeonSet.dungeonOpenQueue.Count > 0 );
 		}
 		
 		if( Game.dungeonSet.dungeonOpenQueue.Count > 0 )
@@ -790,8 +790,8 @@ public partial class WorldMapUIPopupState : PopupState
 		// every button keeps the alpha of 1 from the reset.
 		if( m_difficultButton.activeSelf )
 		{
-			Dungeon roadR = Game.dungeonSet.GetDungeonFromMap( BEGIN_HELL_IDX + 3 );
-			Dungeon roadS = Game.dungeonSet.GetDungeonFromMap( BEGIN_HARD_IDX );
+			Dungeon roadR = Game.dungeonSet.GetDungeonByID( BEGIN_HELL_IDX + 3 );
+			Dungeon roadS = Game.dungeonSet.GetDungeonByID( BEGIN_HARD_IDX );
 			
 			// 숫자별로 나눠서 색칠해줘야 함. 영어로 바뀔 시 숫자 번호가 다시 바뀔 수 있음.
 			for (int nIndex = 0; nIndex < m_difficultButton.transform.childCount; nIndex++)
@@ -880,6 +880,15 @@ public partial class WorldMapUIPopupState : PopupState
 		}
 		
 		m_dungeonListScrollView.ScrollListTo( rat / m_dungeonListScrollView.UnviewableArea , 1, EZAnimation.EASING_TYPE.BackOut );
+	}
+	
+	/// <summary>
+	/// Used when the village sends the player straight to a dungeon: the map scrolls to it and it is selected.
+	/// </summary>
+	public void SetSelectDungeon( UIDungeon uiDungeon )
+	{
+		SetFocusCenterScroll( uiDungeon );
+		uiDungeon.Select();
 	}
 	
 	/// <summary>
@@ -984,6 +993,36 @@ public partial class WorldMapUIPopupState : PopupState
 	/// Static and ignores result. It only chains the secret stage list request after the friend
 	/// list.
 	/// </summary>
+	// The hard and hell buttons of the difficulty menu. A difficulty whose first map is still closed
+	// (the buttons OnDifficultButton dims) only closes the menu.
+	public void SetDifficultHard(ref POINTER_INFO ptr)
+	{
+		SetDifficultLocked(ref ptr, DungeonDifficult.HARD, this.openedDestroyedKingdom);
+	}
+	
+	public void SetDifficultHell(ref POINTER_INFO ptr)
+	{
+		SetDifficultLocked(ref ptr, DungeonDifficult.HELL, this.openedRoadOfKingsDungeon);
+	}
+	
+	void SetDifficultLocked(ref POINTER_INFO ptr, DungeonDifficult difficult, bool opened)
+	{
+		if(ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+		
+		if (m_lockAllInput)
+			return;
+		
+		m_difficultButton.SetActive( false );
+
+		if (m_difficult == difficult || !opened)
+			return;
+
+		Game.Instance.StartCoroutine(SetDifficultAll( difficult ));
+	}
+	
 	static void OnSuccessRequestFriendList( TWNetResult result )
 	{
 		TWNetResult secretResult = TWNetwork.RequestPacket("TWReqSecretStageList");

@@ -142,7 +142,7 @@ public class BossRaidUIPopupState : PopupState
 		this.ResetPanels();
 		this.RefreshUserInfo();
 		this.UpdateTimer();
-		if (Game.bossRaid.qap)
+		if (Game.bossRaid.boolRankReward)
 		{
 			if (WorldBossInfo.IsOpen())
 			{
@@ -152,7 +152,7 @@ public class BossRaidUIPopupState : PopupState
 		}
 		// Ticks UpdateTimer and re-requests the boss list through BossRaidTimer at a 1f interval.
 		this.timer.InitTimer(new BossRaidTimer.Repeat(this.UpdateTimer), new BossRaidTimer.Repeat(this.RequestBossList), 1f);
-		HelpPopupState.hwp(this.contents.transform, "BossUI/05Bottom_Info/01UserInfo/HelpButton", HelpPopupState.MenuIndex.BossRaid_Info, null);
+		HelpPopupState.SetHelpIcon(this.contents.transform, "BossUI/05Bottom_Info/01UserInfo/HelpButton", HelpPopupState.MenuIndex.BossRaid_Info, null);
 		// A null instance starts the 30-second rank-info polling chain without resolving anything.
 		OnRankInfoRefresh(null);
 		return;
@@ -271,7 +271,7 @@ public class BossRaidUIPopupState : PopupState
 		if (rankResult.ReceivedPacketSucceeded)
 		{
 			List<long> userIds = new List<long>();
-			foreach (BossRaidUserInfo info in Game.bossRaid.cqk)
+			foreach (BossRaidUserInfo info in Game.bossRaid.friendRankList)
 			{
 				// Entries with qay above 90000000000 are not sent to HubManager. They are marked
 				// ready with no photo, so LoadRankPhotos gives them the default picture.
@@ -285,7 +285,7 @@ public class BossRaidUIPopupState : PopupState
 					userIds.Add(info.platformUid);
 				}
 			}
-			foreach (BossRaidUserInfo info in Game.bossRaid.cql)
+			foreach (BossRaidUserInfo info in Game.bossRaid.topRankList)
 			{
 				if (info.platformUid > 90000000000L)
 				{
@@ -316,12 +316,12 @@ public class BossRaidUIPopupState : PopupState
 		// smaller. With qab 1..5 and qak 3 the list reads 3, 4, 5, 1, 2. Empty slots are skipped.
 		for (int i = 0; i < 5; i++)
 		{
-			BossRaidItem bossRaidItem = Game.bossRaid.rge(i + 1);
+			BossRaidItem bossRaidItem = Game.bossRaid.GetRaidItem(i + 1);
 			if (bossRaidItem == null)
 			{
 				continue;
 			}
-			if (bossRaidItem.qab == Game.bossRaid.qak)
+			if (bossRaidItem.qab == Game.bossRaid.weekDay)
 			{
 				BossRaidBossListItemContainer container = this.bossScrollList.CreateItem((GameObject)Game.contents.Load("Prefabs/ListItems/BossRaid_BossListItemContainer_2", typeof(GameObject))) as BossRaidBossListItemContainer;
 				container.Init(bossRaidItem);
@@ -331,12 +331,12 @@ public class BossRaidUIPopupState : PopupState
 		}
 		for (int i = 0; i < 5; i++)
 		{
-			BossRaidItem bossRaidItem = Game.bossRaid.rge(i + 1);
+			BossRaidItem bossRaidItem = Game.bossRaid.GetRaidItem(i + 1);
 			if (bossRaidItem == null)
 			{
 				continue;
 			}
-			if (bossRaidItem.qab > Game.bossRaid.qak)
+			if (bossRaidItem.qab > Game.bossRaid.weekDay)
 			{
 				BossRaidBossListItemContainer container = this.bossScrollList.CreateItem((GameObject)Game.contents.Load("Prefabs/ListItems/BossRaid_BossListItemContainer_2", typeof(GameObject))) as BossRaidBossListItemContainer;
 				container.Init(bossRaidItem);
@@ -346,12 +346,12 @@ public class BossRaidUIPopupState : PopupState
 		}
 		for (int i = 0; i < 5; i++)
 		{
-			BossRaidItem bossRaidItem = Game.bossRaid.rge(i + 1);
+			BossRaidItem bossRaidItem = Game.bossRaid.GetRaidItem(i + 1);
 			if (bossRaidItem == null)
 			{
 				continue;
 			}
-			if (bossRaidItem.qab < Game.bossRaid.qak)
+			if (bossRaidItem.qab < Game.bossRaid.weekDay)
 			{
 				BossRaidBossListItemContainer container = this.bossScrollList.CreateItem((GameObject)Game.contents.Load("Prefabs/ListItems/BossRaid_BossListItemContainer_2", typeof(GameObject))) as BossRaidBossListItemContainer;
 				container.Init(bossRaidItem);
@@ -368,8 +368,8 @@ public class BossRaidUIPopupState : PopupState
 		UserStat stat = UserStat.MyStat;
 		this.userLevelText.Text = Util.Concat(new object[] { "LV.", stat.Level.ToString() });
 		this.userIdLabel.Text = PlayerInfo.nickname;
-		this.pointText.Text = LocalizedText.GetText("Common_ScoreFormat", new object[] { Game.bossRaid.qao.score });
-		this.userRankText.Text = LocalizedText.GetText("Common_PreRanking", new object[] { Game.bossRaid.qao.rank });
+		this.pointText.Text = LocalizedText.GetText("Common_ScoreFormat", new object[] { Game.bossRaid.myRankInfo.score });
+		this.userRankText.Text = LocalizedText.GetText("Common_PreRanking", new object[] { Game.bossRaid.myRankInfo.rank });
 		// Shows the efi count against world_boss_max_try_count from general data.
 		this.energyText.Text = LocalizedText.GetText("BossRaidUIPopupState_ChallengeCount", new object[] { GeneralData.GetGeneralData().worldbossInfo.tryRemaining, GeneralData.GetGeneralData().world_boss_max_try_count });
 		return;
@@ -379,11 +379,11 @@ public class BossRaidUIPopupState : PopupState
 	{
 		// Containers are only told about a day change once per qak value. ResetPanels sets lastDay
 		// to 0, so the first tick after entry always propagates unless qak is 0.
-		if (this.lastDay == Game.bossRaid.qak)
+		if (this.lastDay == Game.bossRaid.weekDay)
 		{
 			return;
 		}
-		this.lastDay = Game.bossRaid.qak;
+		this.lastDay = Game.bossRaid.weekDay;
 		for (int i = 0; i < this.bossScrollList.Count; i++)
 		{
 			BossRaidBossListItemContainer bossRaidBossListItemContainer = this.bossScrollList.GetItem(i) as BossRaidBossListItemContainer;
@@ -506,9 +506,9 @@ public class BossRaidUIPopupState : PopupState
 	{
 		this.rankScrollList.ClearList(true);
 		this.pendingRankItems.Clear();
-		for (int i = 0; i < Game.bossRaid.cqk.Count; i++)
+		for (int i = 0; i < Game.bossRaid.friendRankList.Count; i++)
 		{
-			BossRaidUserInfo bUserInfo = Game.bossRaid.cqk[i];
+			BossRaidUserInfo bUserInfo = Game.bossRaid.friendRankList[i];
 			if (bUserInfo == null)
 			{
 				continue;
@@ -533,9 +533,9 @@ public class BossRaidUIPopupState : PopupState
 	{
 		this.rankScrollList.ClearList(true);
 		this.pendingRankItems.Clear();
-		for (int i = 0; i < Game.bossRaid.cql.Count; i++)
+		for (int i = 0; i < Game.bossRaid.topRankList.Count; i++)
 		{
-			BossRaidUserInfo bUserInfo = Game.bossRaid.cql[i];
+			BossRaidUserInfo bUserInfo = Game.bossRaid.topRankList[i];
 			if (bUserInfo == null)
 			{
 				continue;
@@ -628,9 +628,9 @@ public class BossRaidUIPopupState : PopupState
 		BossRaidUserInfo bUserInfo = null;
 		if (this.rankType == RankType.Friend)
 		{
-			for (int i = 0; i < Game.bossRaid.cql.Count; i++)
+			for (int i = 0; i < Game.bossRaid.topRankList.Count; i++)
 			{
-				BossRaidUserInfo bUserInfo2 = Game.bossRaid.cql[i];
+				BossRaidUserInfo bUserInfo2 = Game.bossRaid.topRankList[i];
 				if (bUserInfo2 != null && bUserInfo2.userIdx == userId)
 				{
 					bUserInfo = bUserInfo2;
@@ -640,9 +640,9 @@ public class BossRaidUIPopupState : PopupState
 		}
 		else
 		{
-			for (int i = 0; i < Game.bossRaid.cqk.Count; i++)
+			for (int i = 0; i < Game.bossRaid.friendRankList.Count; i++)
 			{
-				BossRaidUserInfo bUserInfo3 = Game.bossRaid.cqk[i];
+				BossRaidUserInfo bUserInfo3 = Game.bossRaid.friendRankList[i];
 				if (bUserInfo3 != null && bUserInfo3.userIdx == userId)
 				{
 					bUserInfo = bUserInfo3;
@@ -711,16 +711,16 @@ public class BossRaidUIPopupState : PopupState
 	private static void OpenHeroPubFromBossRaid()
 	{
 		Game.PopSubGameState();
-		HeroPubUIPopupState.hxn = 3;
-		HeroPubUIPopupState.hxo = 1;
+		HeroPubUIPopupState.defaultTabIdx = 3;
+		HeroPubUIPopupState.selectedTabNum = 1;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 		return;
 	}
 
 	private static void OpenHeroPub()
 	{
-		HeroPubUIPopupState.hxn = 2;
-		HeroPubUIPopupState.hxo = 3;
+		HeroPubUIPopupState.defaultTabIdx = 2;
+		HeroPubUIPopupState.selectedTabNum = 3;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 		return;
 	}

@@ -89,6 +89,7 @@ namespace UnityEngine
 					if (go.transform.m_parent == null && !go.m_dontDestroyOnLoad && !go.m_destroyed)
 						DestroyNow(go);
 			}
+			bool first = !PlaceholderScene;
 			Application.loadedLevelName = name;
 			PlaceholderScene = true;
 			List<MonoBehaviour> outer = s_deferred;
@@ -106,7 +107,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour b in deferred)
 				Refresh(b);
-			if (!additive) SendToAll("OnLevelWasLoaded", Application.loadedLevel);
+			if (!additive && !first) SendToAll("OnLevelWasLoaded", Application.loadedLevel);
 		}
 
 		internal static AsyncOperation QueueLoad(string name, bool additive)

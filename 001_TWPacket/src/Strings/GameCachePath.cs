@@ -14,6 +14,11 @@ namespace Strings {
 		const string SaveFileName_BuildCode = "/WtBC.dat";
 
 		/// <summary>
+		/// PlayerPrefs key of the encrypted list of dungeons already tried (DungeonSet.LoadTriedList).
+		/// </summary>
+		public const string TEST_CYCLE = "WtTC";
+
+		/// <summary>
 		/// These are rebuilt on each read, so they follow the current deviceFileFolder.
 		/// </summary>
 		public static string FullPath_Receipt {

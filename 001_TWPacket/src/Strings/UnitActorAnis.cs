@@ -6,7 +6,7 @@ namespace Strings {
 		/// </summary>
 		public static string[] names = { "HeroSummon", "HeroSummon_x1", "HeroCasting", "HeroCasting_Boss", "HeroReturn", "HeroReturn_Boss", "HeroDebuff" };
 
-		public static string getName(int stage) {
+		public static string GetAniName(int stage) {
 			return names[stage];
 		}
 

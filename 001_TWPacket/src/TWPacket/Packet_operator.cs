@@ -27,8 +27,8 @@ namespace TWPacket
 		public static void SetAdvanceInfo(JSONObject body, TWNetResult result)
 		{	
 			JSONObject info = body.GetField("advance_info_pvp");
-			RankData.Instance.myRankerInfo.rank = (int)info.GetField("rank").n;
-			RankData.Instance.myRankerInfo.grade = (RankerInfo.ArenaGrade)((int)info.GetField("group").n);
+			RankData.Instance.MyRankInfo.rank = (int)info.GetField("rank").n;
+			RankData.Instance.MyRankInfo.current_grade = (RankerInfo.ArenaGrade)((int)info.GetField("group").n);
 		}
 	}
 			

@@ -56,7 +56,7 @@ namespace TWPacket
 				if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) == false)
 					return;
 				ShopUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
-				state.TabRefresh();
+				state.RefreshShopItems();
 
 				GameUI.OpenMessagePopupWithTextID( "Common_Information", "Common_GuidePackaageGoodsBuy", null );
 			};
@@ -204,7 +204,7 @@ namespace TWPacket
 				TWGoodsTypeInstance goods = lstGoods[i];
 				// One message-list request is sent for each matching item, so two such goods in
 				// one response send two requests.
-				switch ((int)goods.goodsType)
+				switch ((int)goods.type)
 				{
 				case 51:
 				case 52:
@@ -251,7 +251,7 @@ namespace TWPacket
 			// With an empty package dictionary, nothing is removed and all three types are handled
 			// below.
 			if (UserStat.MyStat.packageDic.Count > 0) {
-				PackageInstance[] packageInstances = PackageInstance.GetCurrentPackageList(Package.PackageType.PACKAGE_TYPE_EVENT);
+				PackageInstance[] packageInstances = PackageInstance.GetPackageList(Package.PackageType.PACKAGE_TYPE_EVENT);
 				if(packageInstances.Length > 0)
 				{
 					foreach(PackageInstance PI in packageInstances)
@@ -259,13 +259,13 @@ namespace TWPacket
 						// Here only buyable packages are marked. The limited, retention and
 						// starter paths also mark packages that are not buyable, using the negated
 						// index.
-						if(PI.IsBuyableIsland() == true)
-							VillageNotificationMarkCenter.Instance.SetReceiveMarkTo(VillageNotificationMarkCenter.NotificationType.UNTREATED_SHOP_PACKAGE, PI.index);
+						if(PI.IsBuyPossible() == true)
+							VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, PI.rsc_id);
 						bool isExistTimeLimit = PI.IsExistTimeLimit();
 						//exist show package
-						if(PI.startTime <= TWNetwork.EstimatedCurrentServerTime && PI.endTime > TWNetwork.EstimatedCurrentServerTime)
+						if(PI.buy_start_time <= TWNetwork.EstimatedCurrentServerTime && PI.buy_end_time > TWNetwork.EstimatedCurrentServerTime)
 						{
-							bool remove = packageType.Remove(PI.index);
+							bool remove = packageType.Remove(PI.rsc_id);
 						}
 					}
 				}
@@ -329,16 +329,16 @@ namespace TWPacket
 			ret.callback_DealWithResp = delegate(TWNetResult r) {
 				if( r.ReceivedPacketSucceeded )  {
 					if (UserStat.MyStat.packageDic.Count > 0) {
-						PackageInstance[] packageInstances = PackageInstance.GetCurrentPackageList(Package.PackageType.PACKAGE_TYPE_LIMITED);
+						PackageInstance[] packageInstances = PackageInstance.GetPackageList(Package.PackageType.PACKAGE_TYPE_LIMITED);
 						foreach(PackageInstance PI in packageInstances)
 						{
-							if (PI.IsBuyableIsland()) {
-								VillageNotificationMarkCenter.Instance.SetReceiveMarkTo(VillageNotificationMarkCenter.NotificationType.UNTREATED_SHOP_PACKAGE, PI.index);
+							if (PI.IsBuyPossible()) {
+								VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, PI.rsc_id);
 							} else {
 								// Packages that are not buyable are reported with the negated
 								// index, so the buyable and non-buyable cases differ only when the
 								// index is nonzero.
-								VillageNotificationMarkCenter.Instance.SetReceiveMarkTo(VillageNotificationMarkCenter.NotificationType.UNTREATED_SHOP_PACKAGE, -PI.index);
+								VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, -PI.rsc_id);
 							}
 						}
 					}
@@ -361,7 +361,7 @@ namespace TWPacket
 			for (int i = 0; i < lstGoods.Count; ++i)
 			{
 				TWGoodsTypeInstance goods = lstGoods[i];
-				switch ((int)goods.goodsType)
+				switch ((int)goods.type)
 				{
 				case 51:
 				case 52:
@@ -444,13 +444,13 @@ namespace TWPacket
 					else
 					{
 						if (UserStat.MyStat.packageDic.Count > 0) {
-							PackageInstance[] packageInstances = PackageInstance.GetCurrentPackageList(Package.PackageType.PACKAGE_TYPE_RETENTION);
+							PackageInstance[] packageInstances = PackageInstance.GetPackageList(Package.PackageType.PACKAGE_TYPE_RETENTION);
 							foreach(PackageInstance PI in packageInstances)
 							{
-								if (PI.IsBuyableIsland()) {
-									VillageNotificationMarkCenter.Instance.SetReceiveMarkTo(VillageNotificationMarkCenter.NotificationType.UNTREATED_SHOP_PACKAGE, PI.index);
+								if (PI.IsBuyPossible()) {
+									VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, PI.rsc_id);
 								} else {
-									VillageNotificationMarkCenter.Instance.SetReceiveMarkTo(VillageNotificationMarkCenter.NotificationType.UNTREATED_SHOP_PACKAGE, -PI.index);
+									VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, -PI.rsc_id);
 								}
 							}
 						}
@@ -475,7 +475,7 @@ namespace TWPacket
 			for (int i = 0; i < lstGoods.Count; ++i)
 			{
 				TWGoodsTypeInstance goods = lstGoods[i];
-				switch ((int)goods.goodsType)
+				switch ((int)goods.type)
 				{
 				case 51:
 				case 52:
@@ -517,7 +517,7 @@ namespace TWPacket
 				{
 					// Time left on this package is its end time minus the estimated server time. A
 					// package that is already expired gives a negative value and gets no timer.
-					long sub = package.endTime - TWNetwork.EstimatedCurrentServerTime;
+					long sub = package.buy_end_time - TWNetwork.EstimatedCurrentServerTime;
 					int localTimeZone = Util.GetCurrentDayRemainSec(TWNetwork.LocalServerTimeWithTimeZone);
 					// A one-shot refresh is scheduled only when more time is left than the span
 					// from CalcLocalTimeZone. For example, with 7200 left and a span of 3600, the
@@ -601,13 +601,13 @@ namespace TWPacket
 					else
 					{
 						if (UserStat.MyStat.packageDic.Count > 0) {
-							PackageInstance[] packageInstances = PackageInstance.GetCurrentPackageList(Package.PackageType.PACKAGE_TYPE_STARTER);
+							PackageInstance[] packageInstances = PackageInstance.GetPackageList(Package.PackageType.PACKAGE_TYPE_STARTER);
 							foreach(PackageInstance PI in packageInstances)
 							{
-								if (PI.IsBuyableIsland()) {
-									VillageNotificationMarkCenter.Instance.SetReceiveMarkTo(VillageNotificationMarkCenter.NotificationType.UNTREATED_SHOP_PACKAGE, PI.index);
+								if (PI.IsBuyPossible()) {
+									VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, PI.rsc_id);
 								} else {
-									VillageNotificationMarkCenter.Instance.SetReceiveMarkTo(VillageNotificationMarkCenter.NotificationType.UNTREATED_SHOP_PACKAGE, -PI.index);
+									VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, -PI.rsc_id);
 								}
 							}
 						}
@@ -631,7 +631,7 @@ namespace TWPacket
 			for (int i = 0; i < lstGoods.Count; ++i)
 			{
 				TWGoodsTypeInstance goods = lstGoods[i];
-				switch ((int)goods.goodsType)
+				switch ((int)goods.type)
 				{
 				case 51:
 				case 52:

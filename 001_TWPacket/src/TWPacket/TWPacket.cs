@@ -210,8 +210,8 @@ namespace TWPacket {
 			if(Game.equipmentInstanceDic.ContainsKey(_equipId))		    _equipData = Game.equipmentInstanceDic[_equipId];
 
             _equipData.eiq(_jewelData);
-            TWUnitInstance _unitInst = UnitManager.lwx(_equipData);
-            if(_unitInst) UnitManager.lwz(_unitInst);
+            TWUnitInstance _unitInst = UnitManager.GetUnit(_equipData);
+            if(_unitInst) UnitManager.AddUnitArmedInfoForUnitLog(_unitInst);
 
             if(Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
             {
@@ -220,8 +220,8 @@ namespace TWPacket {
                 {
                     // hxp is invoked once with null and then cleared, so a later mount or unmount
                     // reply cannot invoke the same callback a second time.
-                    _data.hxp(null);
-                    _data.hxp = null;
+                    _data.returnHandler(null);
+                    _data.returnHandler = null;
                 }
             }
         }
@@ -271,26 +271,26 @@ namespace TWPacket {
 			GameUI.Instance.DelayedAction(_achLevel, 3f);
 			switch(_jewelInst.qhb.__n4bf5122f344554c53bde2ebb){
 			case GarsaTo.Jewel.JEWEL_COLOR.JEWEL_COLOR_BLACK:
-                if(_jewelInst.ejc == 3)
+                if(_jewelInst.powerupLevel == 3)
                 {
 					GameUI.Instance.DelayedAction(_achColor_Fire, 3f);
-				} else if(_jewelInst.ejc == 7) {
+				} else if(_jewelInst.powerupLevel == 7) {
 					GameUI.Instance.DelayedAction(_achColor_FireSleepDown, 3f);
 				}
 				break;
 			case GarsaTo.Jewel.JEWEL_COLOR.JEWEL_COLOR_RED:
-                if(_jewelInst.ejc == 3)
+                if(_jewelInst.powerupLevel == 3)
                 {
 					GameUI.Instance.DelayedAction(_achColor_Critical, 3f);
-				} else if(_jewelInst.ejc == 7) {
+				} else if(_jewelInst.powerupLevel == 7) {
 					GameUI.Instance.DelayedAction(_achColor_CriticalSleepDown, 3f);
 				}
 				break;
 			case GarsaTo.Jewel.JEWEL_COLOR.JEWEL_COLOR_YELLOW:
-                if(_jewelInst.ejc == 3)
+                if(_jewelInst.powerupLevel == 3)
                 {
 					GameUI.Instance.DelayedAction(_achColor_BandHit, 3f);
-				} else if(_jewelInst.ejc == 7) {
+				} else if(_jewelInst.powerupLevel == 7) {
 					GameUI.Instance.DelayedAction(_achColor_BandHitSleepDown, 3f);
 				}
 				break;
@@ -326,8 +326,8 @@ namespace TWPacket {
 			if(Game.equipmentInstanceDic.ContainsKey(_equipId))		    _equipData = Game.equipmentInstanceDic[_equipId];
 
             _equipData.rjb(_jewelData);            
-            TWUnitInstance _unitInst = UnitManager.lwx(_equipData);
-            if(_unitInst) UnitManager.lwz(_unitInst);
+            TWUnitInstance _unitInst = UnitManager.GetUnit(_equipData);
+            if(_unitInst) UnitManager.AddUnitArmedInfoForUnitLog(_unitInst);
 
             // The unmount reply carries user_goods_state, so goods are refreshed here. The mount
             // reply applies none.
@@ -339,8 +339,8 @@ namespace TWPacket {
             HeroPubUIPopupState _data = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
             if(_data != null)
             {
-                _data.hxp(null);
-                _data.hxp = null;
+                _data.returnHandler(null);
+                _data.returnHandler = null;
             }
         }
     }
@@ -391,7 +391,7 @@ namespace TWPacket {
             for(int a = 0; a < _list.Count; ++a)
             {
                 TWGoodsTypeInstance _item = _list[a];
-                switch(_item.qpb)
+                switch(_item.type)
                 {
                     case TWGoodsType.Type.GOODS_TYPE_ITEM:
                         break;
@@ -417,13 +417,13 @@ namespace TWPacket {
             if(!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI))	return;
 
             ShopUIPopupState	_shopState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
-            _shopState.iyn();
+            _shopState.RefreshShopItems();
         
             // 마을 쿨타임무료 구매 가능 현황 아이콘 갯수 셋팅
             // 파키지 상품 갯수 세팅
             if(UserStat.MyStat.packageDic.Count > 0)
             {
-                PackageInstance[] _arr = PackageInstance.rjs(Package.PackageType.SHOP_TIME_PAY);
+                PackageInstance[] _arr = PackageInstance.GetPackageList(Package.PackageType.SHOP_TIME_PAY);
                 int _packageAvailableCount = 0;
 
                 int _length = _arr.Length;
@@ -444,7 +444,7 @@ namespace TWPacket {
                     }
                 }
 
-                VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.PackageCoolTimePurchase, _packageAvailableCount);
+                VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Shop, _packageAvailableCount);
             }
         }
 	}
@@ -525,7 +525,7 @@ namespace TWPacket {
             if(!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) )  {return;}
              
             ShopUIPopupState _shopState  = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
-            _shopState.iyn();
+            _shopState.RefreshShopItems();
 
             // 구매했다고 알려줌.
             GameUI.OpenMessagePopupWithTextID("Common_Information", "Common_GuidePackaageGoodsBuy", (System.Action)null);

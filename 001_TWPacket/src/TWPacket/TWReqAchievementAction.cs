@@ -52,9 +52,9 @@ namespace TWPacket
             {
                 AchievementInstance inst = pair.Value;
 
-                if (inst.pru.__n4bf5122f344554c53bde2ebb == Achievement.PURPOSE_TYPE.PURPOSE_REWARD_CLAIM_COUNT_CHAPTER)
+                if (inst.Achievement.PurposeType == Achievement.PURPOSE_TYPE.PURPOSE_REWARD_CLAIM_COUNT_CHAPTER)
                 {
-                    if (!inst.prv)
+                    if (!inst.IsFinished)
                     {
                         // 목적달성한 것을 가지고 있기만 하고 보상을 받지 않은 경우
                         AchievementManager.auq();
@@ -67,9 +67,9 @@ namespace TWPacket
             {
                 AchievementInstance inst = pair.Value;
 
-                if (inst.pru.__n4bf5122f344554c53bde2ebb == Achievement.PURPOSE_TYPE.PURPOSE_REWARD_CLAIM_COUNT_CHALLENGE)
+                if (inst.Achievement.PurposeType == Achievement.PURPOSE_TYPE.PURPOSE_REWARD_CLAIM_COUNT_CHALLENGE)
                 {
-                    if (!inst.prv)
+                    if (!inst.IsFinished)
                     {
                         // 목적달성한 것을 가지고 있기만 하고 보상을 받지 않은 경우
                         AchievementManager.aur();
@@ -84,9 +84,9 @@ namespace TWPacket
                 if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) == true)
                 {
                     AchievementPopupState achlistPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
-                    achlistPopup.guo();
-                    achlistPopup.gup();
-                    achlistPopup.guq();
+                    achlistPopup.InitAchievementNoticeFlag();
+                    achlistPopup.updateAchievementList();
+                    achlistPopup.updateAchievementScore();
                 }
             }
         }
@@ -119,13 +119,13 @@ namespace TWPacket
                 AchievementInstance inst = null;
                 if (Game.achievementInstanceDic.TryGetValue(instID, out inst))
                 {
-                    int iMark = inst.aud;
-                    inst.aud = Mathf.Min((int)jsonTemp.GetField("action_count").n, inst.pru.__nca358758f6d27e6cf4527293);
+                    int iMark = inst.currentAmount;
+                    inst.currentAmount = Mathf.Min((int)jsonTemp.GetField("action_count").n, inst.Achievement.AmountToFinish);
 
-                    if (inst.auf <= 1 && inst.aue == 0)
+                    if (inst.stage <= 1 && inst.rewardState == 0)
                     {
                         // 팩션, 객체 제한이 없고 미보상인 업적에 대해 체크
-                        if (inst.prv && iMark < inst.aud)
+                        if (inst.IsFinished && iMark < inst.currentAmount)
                         {
                             listNoti.Add(inst);
                         }

@@ -27,22 +27,22 @@ namespace TWPacket
             if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) == true)
             {
                 AchievementPopupState achlistPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ACHIEVEMENT_POPUP) as AchievementPopupState;
-                achlistPopup.guo();
-                achlistPopup.gup();
-                achlistPopup.guq();
+                achlistPopup.InitAchievementNoticeFlag();
+                achlistPopup.updateAchievementList();
+                achlistPopup.updateAchievementScore();
             }
 
             // 업적 배지 갱신
             int iRewardCount = 0;
             foreach (AchievementInstance inst in Game.achievementInstanceDic.Values)
             {
-                if (inst.prv && inst.aue == 0)
+                if (inst.IsFinished && inst.rewardState == 0)
                 {
                     iRewardCount++;
                 }
             }
 
-            VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.UserAchievement, iRewardCount);
+            VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Achievement, iRewardCount);
 
             UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
         }
@@ -67,11 +67,11 @@ namespace TWPacket
 
                 if (Game.achievementInstanceDic.TryGetValue(instID, out inst))
                 {
-                    inst.aue = (int)jNow.GetField("rewarded").n;
-                    inst.aui();
+                    inst.rewardState = (int)jNow.GetField("rewarded").n;
+                    inst.ShowAchievementCompletePopup();
 
                     // 리워드 받았으니 updateAchievements 호출
-                    GameCenterManager.RequestAch(inst.pru.__n4bf5122f344554c53bde2ebb);
+                    GameCenterManager.RequestAch(inst.Achievement.PurposeType);
                 }
             }
         }
@@ -92,13 +92,13 @@ namespace TWPacket
                 {
                     inst = ScriptableObject.CreateInstance<AchievementInstance>();
                     inst.rsc_id = instID;
-                    inst.auh();
+                    inst.Init();
                     Game.achievementInstanceDic.Add(inst.rsc_id, inst);
                 }
 
-                inst.aue = 0;
-                inst.aud = (int)achievementNext.GetField("next_achievement_done").n;
-                inst.auf = (int)achievementNext.GetField("next_achievement_lock_state").n;
+                inst.rewardState = 0;
+                inst.currentAmount = (int)achievementNext.GetField("next_achievement_done").n;
+                inst.stage = (int)achievementNext.GetField("next_achievement_lock_state").n;
             }
         }
 

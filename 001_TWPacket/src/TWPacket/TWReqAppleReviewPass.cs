@@ -83,7 +83,7 @@ namespace TWPacket
 			while (num < a.Count)
 			{
 				TWGoodsTypeInstance twgoodsTypeInstance = a[num];
-				switch (twgoodsTypeInstance.qpb)
+				switch (twgoodsTypeInstance.type)
 				{
 				case (GarsaTo.TWGoodsType.Type)31:
 					break;

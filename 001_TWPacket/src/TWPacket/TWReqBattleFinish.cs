@@ -121,11 +121,11 @@ namespace TWPacket {
 				// all five list keys with nothing added to them. Slots with a null pxu are
 				// skipped. A slot for which rml(fbi) is true goes only to a _frd list and never to
 				// the own lists as well.
-				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
+				foreach(BattleSquadSlot slot in Battle.Instance.heroSquad.squadSlots) {
 					if (slot.unitInstance == null)
 						continue;
 					
-					if (TWSocial.IsSocialUnit(slot.fbi)) {
+					if (TWSocial.IsSocialUnit(slot.unitInstanceId)) {
 						if (slot.IsSquadSelfAlive == true)
 							aliveFriendArray.Add(slot.unitInstanceId);
 						else
@@ -145,7 +145,7 @@ namespace TWPacket {
 			// Bonus drops are sent for every result, give-up included. Only Equipment drops with
 			// pwj false and bym above zero qualify, and the count sent is byn, not bym.
 			foreach (BattleLoot loot in Battle.Instance.loots) {
-				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
+				if (loot.byk == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
 					if (loot.pwj == false && loot.bym > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
 						bonus.SetField ("wave_num", loot.byo);
@@ -183,7 +183,7 @@ namespace TWPacket {
 			CommonPacket.ParseBattleResult (reward, battleResult);
 			// The daily squad clear counts only when winner is 1 and pwr is set.
 			if (battleResult.bzo == 1) {
-				if (Battle.Instance.axi.pwr == true) 
+				if (Battle.Instance.heroSquad.pwr == true) 
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
 			
@@ -223,11 +223,11 @@ namespace TWPacket {
 					request.SetField ("cleared_wave", Battle.Instance.psk);
 				}
 				
-				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
+				foreach(BattleSquadSlot slot in Battle.Instance.heroSquad.squadSlots) {
 					if (slot.unitInstance == null)
 						continue;
 					
-					if (TWSocial.IsSocialUnit(slot.fbi)) {
+					if (TWSocial.IsSocialUnit(slot.unitInstanceId)) {
 						if (slot.IsSquadSelfAlive == true)
 							aliveFriendArray.Add(slot.unitInstanceId);
 						else
@@ -245,7 +245,7 @@ namespace TWPacket {
 			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			
 			foreach (BattleLoot loot in Battle.Instance.loots) {
-				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
+				if (loot.byk == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
 					if (loot.pwj == false && loot.bym > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
 						bonus.SetField ("wave_num", loot.byo);
@@ -281,7 +281,7 @@ namespace TWPacket {
 			JSONObject reward = response.GetField("reward");
 			CommonPacket.ParseBattleResult (reward, battleResult);
 			if (battleResult.bzo == 1) {
-				if (Battle.Instance.axi.pwr == true) 
+				if (Battle.Instance.heroSquad.pwr == true) 
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
 			
@@ -321,11 +321,11 @@ namespace TWPacket {
 					request.SetField ("cleared_wave", Battle.Instance.psk);
 				}
 				
-				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
+				foreach(BattleSquadSlot slot in Battle.Instance.heroSquad.squadSlots) {
 					if (slot.unitInstance == null)
 						continue;
 					
-					if (TWSocial.IsSocialUnit(slot.fbi)) {
+					if (TWSocial.IsSocialUnit(slot.unitInstanceId)) {
 						if (slot.IsSquadSelfAlive == true)
 							aliveFriendArray.Add(slot.unitInstanceId);
 						else
@@ -344,7 +344,7 @@ namespace TWPacket {
 			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
 			foreach (BattleLoot loot in Battle.Instance.loots) {
-				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
+				if (loot.byk == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
 					if (loot.pwj == false && loot.bym > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
 						bonus.SetField ("wave_num", loot.byo);
@@ -390,7 +390,7 @@ namespace TWPacket {
 			CommonPacket.ParseBattleResult (reward, battleResult);
 
 			if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) {
-				if (Battle.Instance.axi.pwr == true)
+				if (Battle.Instance.heroSquad.pwr == true)
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
 				Stage currentStage = Battle.Instance.CurrentStage;
@@ -401,30 +401,30 @@ namespace TWPacket {
 					// 7, clearing 17 queues 21, and clearing 7 or 27 queues nothing.
 					if (currentStage.ClearStage == false)
 					{
-						if (Battle.Instance.CurrentDungeon.ID < 7
-							|| (Battle.Instance.CurrentDungeon.ID >= 11 && Battle.Instance.CurrentDungeon.ID < 17)
-							|| (Battle.Instance.CurrentDungeon.ID >= 21 && Battle.Instance.CurrentDungeon.ID < 27))
+						if (Battle.Instance.CurrentDungeon.dungeonId < 7
+							|| (Battle.Instance.CurrentDungeon.dungeonId >= 11 && Battle.Instance.CurrentDungeon.dungeonId < 17)
+							|| (Battle.Instance.CurrentDungeon.dungeonId >= 21 && Battle.Instance.CurrentDungeon.dungeonId < 27))
 						{
-							Game.dungeonSet.dmp.Enqueue(Battle.Instance.CurrentDungeon.ID + 1);
+							Game.dungeonSet.dungeonOpenQueue.Enqueue(Battle.Instance.CurrentDungeon.dungeonId + 1);
 						}
-						if (Battle.Instance.CurrentDungeon.ID == 17)
-							Game.dungeonSet.dmp.Enqueue(21);
+						if (Battle.Instance.CurrentDungeon.dungeonId == 17)
+							Game.dungeonSet.dungeonOpenQueue.Enqueue(21);
 
 						// The daily dungeon clear achievements fire only for IDs 7, 17 and 27, one
 						// for each range.
-						if (Battle.Instance.CurrentDungeon.ID <= 7)
+						if (Battle.Instance.CurrentDungeon.dungeonId <= 7)
 						{
-							if (Battle.Instance.CurrentDungeon.ID == 7)
+							if (Battle.Instance.CurrentDungeon.dungeonId == 7)
 								AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_01, 1);
 						}
-						else if (Battle.Instance.CurrentDungeon.ID >= 11 && Battle.Instance.CurrentDungeon.ID < 20)
+						else if (Battle.Instance.CurrentDungeon.dungeonId >= 11 && Battle.Instance.CurrentDungeon.dungeonId < 20)
 						{
-							if (Battle.Instance.CurrentDungeon.ID == 17)
+							if (Battle.Instance.CurrentDungeon.dungeonId == 17)
 								AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_02, 1);
 						}
-						else if (Battle.Instance.CurrentDungeon.ID >= 21 && Battle.Instance.CurrentDungeon.ID < 30)
+						else if (Battle.Instance.CurrentDungeon.dungeonId >= 21 && Battle.Instance.CurrentDungeon.dungeonId < 30)
 						{
-							if (Battle.Instance.CurrentDungeon.ID == 27)
+							if (Battle.Instance.CurrentDungeon.dungeonId == 27)
 								AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_DungeonClear_03, 1);
 						}
 					}
@@ -467,7 +467,7 @@ namespace TWPacket {
 				// progress is a local count starting at aud, so UserLevel advances Level − aud
 				// times. With aud = 5 and Level = 8 that is three calls, and there are none when
 				// aud is already at or above Level.
-				for(progress = levelAchievement.aud; progress < userStat.Level; ++progress) {
+				for(progress = levelAchievement.currentAmount; progress < userStat.Level; ++progress) {
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.UserLevel, 1);
 				}
 			}
@@ -579,11 +579,11 @@ namespace TWPacket {
 					request.SetField ("cleared_wave", Battle.Instance.psk);
 				}
 				
-				foreach(BattleSquadSlot slot in Battle.Instance.axi.ceo) {
+				foreach(BattleSquadSlot slot in Battle.Instance.heroSquad.squadSlots) {
 					if (slot.unitInstance == null)
 						continue;
 					
-					if (TWSocial.IsSocialUnit(slot.fbi)) {
+					if (TWSocial.IsSocialUnit(slot.unitInstanceId)) {
 						if (slot.IsSquadSelfAlive == true)
 							aliveFriendArray.Add(slot.unitInstanceId);
 						else
@@ -601,7 +601,7 @@ namespace TWPacket {
 			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			
 			foreach (BattleLoot loot in Battle.Instance.loots) {
-				if (loot.byk == BattleLoot.DROP_TYPE.Equipment) {
+				if (loot.byk == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
 					if (loot.pwj == false && loot.bym > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
 						bonus.SetField ("wave_num", loot.byo);
@@ -637,20 +637,20 @@ namespace TWPacket {
 			// psu. Otherwise the first dmo entry whose dmx equals psv is updated and the search
 			// stops there.
 			if (Battle.Instance.psv == UserStat.MyStat.Userid) {
-				if(Game.dungeonSet.dmn.dmy == Battle.Instance.psu)
+				if(Game.dungeonSet.localInfo.id == Battle.Instance.psu)
 				{
-					Game.dungeonSet.dmn.dne = true;
-					Game.dungeonSet.dmn.dnd = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
-					Game.dungeonSet.dmn.dnh();
+					Game.dungeonSet.localInfo.isAttend = true;
+					Game.dungeonSet.localInfo.isClear = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
+					Game.dungeonSet.localInfo.UpdateStruct();
 				}
 				
 			} else {
-				foreach(SecretStageInfo stageInfo in Game.dungeonSet.dmo) {
-					if(stageInfo.dmx == Battle.Instance.psv)
+				foreach(SecretStageInfo stageInfo in Game.dungeonSet.friendList) {
+					if(stageInfo.userID == Battle.Instance.psv)
 					{
-						stageInfo.dne = true;
-						stageInfo.dnd = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
-						stageInfo.dnh();
+						stageInfo.isAttend = true;
+						stageInfo.isClear = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
+						stageInfo.UpdateStruct();
 						break;
 					}
 				}
@@ -663,7 +663,7 @@ namespace TWPacket {
 			int userExp = (int)reward.GetField("user_exp").n;
 			CommonPacket.ParseBattleResult (reward, battleResult);
 			if (battleResult.bzo == 1) {
-				if (Battle.Instance.axi.pwr == true)
+				if (Battle.Instance.heroSquad.pwr == true)
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
 				// The daily secret dungeon clear counts only when psv equals this user's own id.
@@ -683,7 +683,7 @@ namespace TWPacket {
 			AchievementInstance levelAchievement = AchievementManager.GetAchievementInstance(GarsaTo.Achievement.PURPOSE_TYPE.UserLevel);
 			if (levelAchievement != null) {
 				int progress;
-				for(progress = levelAchievement.aud; progress < userStat.Level; ++progress) {
+				for(progress = levelAchievement.currentAmount; progress < userStat.Level; ++progress) {
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.UserLevel, 1);
 				}
 			}

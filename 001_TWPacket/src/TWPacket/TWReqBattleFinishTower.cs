@@ -34,7 +34,7 @@ namespace TWPacket
 				_in.AddField( "giveup", 0 );
 				_in.AddField( "winner", (int)result );
 				
-				foreach( BattleSquadSlot squad in Battle.Instance.squads.formations )
+				foreach( BattleSquadSlot squad in Battle.Instance.heroSquad.squadSlots )
 				{
 					if( squad.unitInstance != null )
 					{
@@ -43,11 +43,11 @@ namespace TWPacket
 							continue;
 						if( squad.IsSquadSelfAlive == true )
 						{
-							unitlistLive.Add( squad.unitSlotData() );
+							unitlistLive.Add( squad.unitInstanceId );
 						}
 						else
 						{
-							unitlistDead.Add( squad.unitSlotData() );
+							unitlistDead.Add( squad.unitInstanceId );
 						}
 					}
 					
@@ -59,7 +59,7 @@ namespace TWPacket
 			{
 				// Only unit drops that were picked up and have a positive count are reported as
 				// bonus loot.
-				if( loot.type == BattleLoot.DROP_TYPE.UNIT && loot.isGet == true )
+				if( loot.type == BattleLoot.DROP_TYPE.DT_CHARACTER && loot.isGet == true )
 				{
 					if( loot.num > 0 )
 					{
@@ -105,7 +105,7 @@ namespace TWPacket
 				{
 					// The loop count is fixed from the progress read here. With progress 3 and
 					// next_floor 6 it makes two more calls, for i = 3 and 4.
-					for( int i = (int)ai.progress; i < floor - 1; ++i )
+					for( int i = (int)ai.currentAmount; i < floor - 1; ++i )
 					{
 						AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.TOWER_CLEAR, 1 );
 					}
@@ -125,7 +125,7 @@ namespace TWPacket
 			AchievementInstance ai1 = AchievementManager.GetAchievementInstance( Achievement.PURPOSE_TYPE.LEVEL );
 			if( ai1 != null )
 			{
-				int max = (int)ai1.progress;
+				int max = (int)ai1.currentAmount;
 				// This adds one step per level not yet counted. With progress 4 and Level 7 it
 				// makes three calls.
 				for( int i = max; i < stat.Level; ++i )

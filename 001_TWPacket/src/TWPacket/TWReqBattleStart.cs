@@ -25,7 +25,7 @@ namespace TWPacket
 			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
-			Battle.ui.UpdateBattleEnemyInfos();
+			Battle.Instance.UpdateBattleEnemyInfos();
 			
 			// One try is subtracted locally here. The count is not read from the reply.
 			GeneralData.GetGeneralData().worldbossInfo.tryRemaining--;
@@ -50,7 +50,7 @@ namespace TWPacket
 			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
-			Battle.ui.UpdateBattleEnemyInfos();
+			Battle.Instance.UpdateBattleEnemyInfos();
 			
 			if( Game.partySet.ffSquad.useFF == true )
 			{
@@ -90,7 +90,7 @@ namespace TWPacket
 			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
-			Battle.ui.UpdateBattleEnemyInfos();
+			Battle.Instance.UpdateBattleEnemyInfos();
 			
 			if( Game.partySet.ffSquad.useFF == true )
 			{
@@ -125,7 +125,7 @@ namespace TWPacket
 			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
-			Battle.ui.UpdateBattleEnemyInfos();
+			Battle.Instance.UpdateBattleEnemyInfos();
 			
 			if( Game.partySet.ffSquad.useFF == true )
 			{
@@ -155,7 +155,7 @@ namespace TWPacket
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
 			
-			_in.AddField( "pvp_user_id", Battle.Instance.pvpTargetUserID );
+			_in.AddField( "pvp_user_id", Battle.Instance.EnemyUserNo );
 			// pvp_revenge_try is 1 exactly when a nonzero revenge index is set.
 			_in.AddField( "pvp_revenge_try", (Battle.Instance.pvpRevengerIndex != 0? 1:0) );
 			_in.AddField( "pvp_revenge_index", Battle.Instance.pvpRevengerIndex );
@@ -176,7 +176,7 @@ namespace TWPacket
 			
 			// The opponent name comes from the first entry of battle_enemy, so that array must not
 			// be empty.
-			Battle.Instance.pvpTargetName = enemy[0].GetField("name").str;
+			Battle.Instance.EnemyNickname = enemy[0].GetField("name").str;
 			
 			// BP spent is the drop across the stat update, and a rise is ignored.
 			int prevBP = UserStat.MyStat.BP;
@@ -212,7 +212,7 @@ namespace TWPacket
 			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
-			Battle.ui.UpdateBattleEnemyInfos();
+			Battle.Instance.UpdateBattleEnemyInfos();
 			
 			if( Game.partySet.ffSquad.useFF == true )
 			{
@@ -243,7 +243,7 @@ namespace TWPacket
 			// never lowered here.
 			if( Battle.Instance.CurrentTowerFloor > UserStat.MyStat.MineFloor )
 			{
-				UserStat.MyStat.MineStageID = Battle.Instance.CurrentStage.stage_id;
+				UserStat.MyStat.MineStageID = Battle.Instance.CurrentStage.stageId;
 				UserStat.MyStat.MineFloor = Battle.Instance.CurrentTowerFloor;
 			}
 			
@@ -258,7 +258,7 @@ namespace TWPacket
 			CommonPacket.ParseWaveList( enemy, ref Game.BEnemy );
 			CommonPacket.ParseBattleInfo( reward );
 			
-			Battle.ui.UpdateBattleEnemyInfos();
+			Battle.Instance.UpdateBattleEnemyInfos();
 			
 			int prevEnergy = UserStat.MyStat.Energy;
 			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );

@@ -45,19 +45,19 @@ namespace TWPacket
 				if(review_mine.Count > 0)
 				{
 					mineData = new UnitReviewListItemData();
-					mineData.type = UnitReviewListItemData.ReviewType.MINE;
-					mineData.recommend_type = UnitReviewListItemData.RecommendType.NONE;
-					mineData.is_funny_recommend = false;
-					mineData.is_top = false;
+					mineData.eReviewitemType = UnitReviewListItemData.ReviewType.MY_REVIEW;
+					mineData.eRecommendType = UnitReviewListItemData.RecommendType.EMPTY;
+					mineData.bFlagFun = false;
+					mineData.bFlagBest = false;
 					mineData.unitRscID = (int)review_mine.GetField("unit_rsc_id").n;
-					mineData.writerLevel = (int)review_mine.GetField("writer_level").n;
-					mineData.writerID = review_mine.GetField("writer_id").n;
-					mineData.writerNickName = review_mine.GetField("writer_nickname").str;
-					mineData.comment = Util.Buff2Str(review_mine.GetField("comment").str, Encoding.UTF8);
-					mineData.like = (int)review_mine.GetField("like").n;
-					mineData.hate = (int)review_mine.GetField("hate").n;
-					mineData.funny = (int)review_mine.GetField("funny").n;
-					mineData.writeTime = Util.ConvertDateTimeStringToUnixTime(review_mine.GetField("write_time").str);
+					mineData.nLevel = (int)review_mine.GetField("writer_level").n;
+					mineData.worker_Userid = review_mine.GetField("writer_id").n;
+					mineData.strUserID = review_mine.GetField("writer_nickname").str;
+					mineData.strContents = Util.Buff2Str(review_mine.GetField("comment").str, Encoding.UTF8);
+					mineData.nGoodNum = (int)review_mine.GetField("like").n;
+					mineData.nBadNum = (int)review_mine.GetField("hate").n;
+					mineData.nFunNum = (int)review_mine.GetField("funny").n;
+					mineData.dt = Util.ConvertDateTimeStringToUnixTime(review_mine.GetField("write_time").str);
 				}
 			}
 			_GetListViewContext(review_top, true, ref items);
@@ -84,19 +84,19 @@ namespace TWPacket
 					continue;
 
 				UnitReviewListItemData data = new UnitReviewListItemData();
-				data.type = (isTop == true) ? UnitReviewListItemData.ReviewType.TOP : UnitReviewListItemData.ReviewType.LIST;
-				data.recommend_type = (UnitReviewListItemData.RecommendType)(int)item.GetField("state_recommend").n;
-				data.is_funny_recommend = (item.GetField("funny_recommend").n != 0);
-				data.is_top = isTop;
+				data.eReviewitemType = (isTop == true) ? UnitReviewListItemData.ReviewType.BEST_REVIEW : UnitReviewListItemData.ReviewType.NORMAL_REVIEW;
+				data.eRecommendType = (UnitReviewListItemData.RecommendType)(int)item.GetField("state_recommend").n;
+				data.bFlagFun = (item.GetField("funny_recommend").n != 0);
+				data.bFlagBest = isTop;
 				data.unitRscID = (int)item.GetField("unit_rsc_id").n;
-				data.writerLevel = (int)item.GetField("writer_level").n;
-				data.writerID = item.GetField("writer_id").n;
-				data.writerNickName = item.GetField("writer_nickname").str;
-				data.comment = Util.Buff2Str(item.GetField("comment").str, Encoding.UTF8);
-				data.like = (int)item.GetField("like").n;
-				data.hate = (int)item.GetField("hate").n;
-				data.funny = (int)item.GetField("funny").n;
-				data.writeTime = (int)item.GetField("write_time").n;
+				data.nLevel = (int)item.GetField("writer_level").n;
+				data.worker_Userid = item.GetField("writer_id").n;
+				data.strUserID = item.GetField("writer_nickname").str;
+				data.strContents = Util.Buff2Str(item.GetField("comment").str, Encoding.UTF8);
+				data.nGoodNum = (int)item.GetField("like").n;
+				data.nBadNum = (int)item.GetField("hate").n;
+				data.nFunNum = (int)item.GetField("funny").n;
+				data.dt = (int)item.GetField("write_time").n;
 
 				items.Add(data);
 			}

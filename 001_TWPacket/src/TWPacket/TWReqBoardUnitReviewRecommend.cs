@@ -27,12 +27,12 @@ namespace TWPacket
 			JSONObject recommend_state = result.GetField("review_recommend_state");
 
 			UnitReviewListItemData data = new UnitReviewListItemData();
-			data.recommend_type = (UnitReviewListItemData.RecommendType)(int)recommend_state.GetField("state_recommend").n;
+			data.eRecommendType = (UnitReviewListItemData.RecommendType)(int)recommend_state.GetField("state_recommend").n;
 
-			data.is_funny_recommend = (recommend_state.GetField("funny_recommend").n != 0);
-			data.like = (int)item_state.GetField("like").n;
-			data.hate = (int)item_state.GetField("hate").n;
-			data.funny = (int)item_state.GetField("funny").n;
+			data.bFlagFun = (recommend_state.GetField("funny_recommend").n != 0);
+			data.nGoodNum = (int)item_state.GetField("like").n;
+			data.nBadNum = (int)item_state.GetField("hate").n;
+			data.nFunNum = (int)item_state.GetField("funny").n;
 
 			UnitReviewPopupState uiReviewPopupUI = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_REVIEW) as UnitReviewPopupState);
 			if (uiReviewPopupUI == null)

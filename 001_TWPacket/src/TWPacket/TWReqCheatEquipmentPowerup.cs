@@ -44,13 +44,13 @@ namespace TWPacket
 			}
 			// Must run before UpdateEquipInfo, which overwrites notifier.equipment with the server
 			// values.
-			previousEquipment.Assign(notifier.equipment);
+			previousEquipment.DeepCopy(notifier.equipment);
 			CommonPacket.ParseEquipment(equipmentJson, ref notifier.equipment, Game.jewelInstanceDic);
 			// For a synth level, the local instance is reassigned from the snapshot's origin
 			// equipment.
 			if (previousEquipment.isSynthLevel)
 			{
-				notifier.equipment.Assign(previousEquipment._originEquipment);
+				notifier.equipment.DeepCopy(previousEquipment._originEquipment);
 			}
 			UserStat.MyStat.SetStatByJSON(joIn.GetField("user_goods_state"));
 			EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI) as EquipPowerupDisplayPopupState;
@@ -62,14 +62,14 @@ namespace TWPacket
 				switch (notifier.equipment.kind)
 				{
 				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_WEAPON:
-					if (notifier.equipment.level == 5)
+					if (notifier.equipment.powerupLevel == 5)
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
 							AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.WEAPON_PLUS_5, 1);
 						}, 5f);
 					}
-					else if (notifier.equipment.level == 10)
+					else if (notifier.equipment.powerupLevel == 10)
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
@@ -78,14 +78,14 @@ namespace TWPacket
 					}
 					break;
 				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_ARMOR:
-					if (notifier.equipment.level == 5)
+					if (notifier.equipment.powerupLevel == 5)
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
 							AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.ARMOR_PLUS_5, 1);
 						}, 5f);
 					}
-					else if (notifier.equipment.level == 10)
+					else if (notifier.equipment.powerupLevel == 10)
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
@@ -94,14 +94,14 @@ namespace TWPacket
 					}
 					break;
 				case Equipment.EQUIPMENT_TYPE.ACCESSORY:
-					if (notifier.equipment.level == 5)
+					if (notifier.equipment.powerupLevel == 5)
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
 							AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.ACCESSORIES_PLUS_5, 1);
 						}, 5f);
 					}
-					else if (notifier.equipment.level == 10)
+					else if (notifier.equipment.powerupLevel == 10)
 					{
 						GameUI.Instance.DelayedAction(delegate
 						{
@@ -112,7 +112,7 @@ namespace TWPacket
 				}
 				// The chat notice is sent only at rank 6 or higher together with level 10 or
 				// higher.
-				if (notifier.equipment.rank >= 6 && notifier.equipment.level >= 10)
+				if (notifier.equipment.rank >= 6 && notifier.equipment.powerupLevel >= 10)
 				{
 					GameUI.Instance.DelayedAction(new Action(notifier.Notify), 5f);
 				}

@@ -15,34 +15,34 @@ namespace TWPacket
 			internal void Check()
 			{
 				// Only levels of exactly 3 and 7 count, and only for these three colours.
-				switch (this.jewel.eColor)
+				switch (this.jewel.color)
 				{
 				case Jewel.JEWEL_COLOR.JEWEL_JJANG:
-					if (this.jewel.Level == 3)
+					if (this.jewel.powerupLevel == 3)
 					{
 						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_JJANG_LV3, 1);
 					}
-					else if (this.jewel.Level == 7)
+					else if (this.jewel.powerupLevel == 7)
 					{
 						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_JJANG_LV7, 1);
 					}
 					break;
 				case Jewel.JEWEL_COLOR.JEWEL_RED:
-					if (this.jewel.Level == 3)
+					if (this.jewel.powerupLevel == 3)
 					{
 						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_RED_LV3, 1);
 					}
-					else if (this.jewel.Level == 7)
+					else if (this.jewel.powerupLevel == 7)
 					{
 						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_RED_LV7, 1);
 					}
 					break;
 				case Jewel.JEWEL_COLOR.JEWEL_BLUE:
-					if (this.jewel.Level == 3)
+					if (this.jewel.powerupLevel == 3)
 					{
 						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_BLUE_LV3, 1);
 					}
-					else if (this.jewel.Level == 7)
+					else if (this.jewel.powerupLevel == 7)
 					{
 						AchievementManager.ReceiveAchievementRequest(Achievement.PURPOSE_TYPE.JEWEL_BLUE_LV7, 1);
 					}

@@ -15,18 +15,18 @@ namespace TWPacket
 		public void DealByServerRet(JSONObject joIn, TWNetResult result)
 		{
 			// Reset before filling so the record holds only this reply's values.
-			Game.dungeonSet.curSecretDungeon.clear();
-			Game.dungeonSet.curSecretDungeon.userId = UserStat.MyStat.Userid;
+			Game.dungeonSet.localInfo.ClearAll();
+			Game.dungeonSet.localInfo.userID = UserStat.MyStat.Userid;
 			JSONObject field = joIn.GetField("open_secret_stage");
-			Game.dungeonSet.curSecretDungeon.secretStageId = (int)field["secret_stage_id"].n;
-			Game.dungeonSet.curSecretDungeon.fragmentRscId = (int)field["fragment_rsc_id"].n;
-			Game.dungeonSet.curSecretDungeon.stageId = (int)field["stage_id"].n;
-			Game.dungeonSet.curSecretDungeon.openLevel = (int)field["open_level"].n;
+			Game.dungeonSet.localInfo.id = (int)field["secret_stage_id"].n;
+			Game.dungeonSet.localInfo.fragmentResourceID = (int)field["fragment_rsc_id"].n;
+			Game.dungeonSet.localInfo.stageID = (int)field["stage_id"].n;
+			Game.dungeonSet.localInfo.openLevel = (int)field["open_level"].n;
 			// A stage_state of 1 means opened, and any other value means closed.
-			Game.dungeonSet.curSecretDungeon.isOpened = (field["stage_state"].n == 1L);
-			Game.dungeonSet.curSecretDungeon.closeTime = (int)field["close_time"].n;
-			Game.dungeonSet.curSecretDungeon.isPartyOpened = false;
-			Game.dungeonSet.curSecretDungeon.updateDungeon();
+			Game.dungeonSet.localInfo.isOpen = (field["stage_state"].n == 1L);
+			Game.dungeonSet.localInfo.closeTime = (int)field["close_time"].n;
+			Game.dungeonSet.localInfo.isAttend = false;
+			Game.dungeonSet.localInfo.UpdateStruct();
 			TWChatUI component = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
 			if (component != null)
 			{
@@ -42,7 +42,7 @@ namespace TWPacket
 			// The popup is refreshed only when it is the top sub state.
 			if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI)
 			{
-				SecretDungeonUIPopupState.Setup(Game.dungeonSet.curSecretDungeon);
+				SecretDungeonUIPopupState.Setup(Game.dungeonSet.localInfo);
 			}
 		}
 	}

@@ -49,7 +49,7 @@ namespace TWPacket
                 // Each clear entry is a bare dungeon ID number, not an object.
                 int dungeonID = (int)jsonDungeon.n;
       
-                GarsaTo.Dungeon dg = Game.dungeonSet.GetRscDungeon(dungeonID);
+                GarsaTo.Dungeon dg = Game.dungeonSet.GetDungeonByID(dungeonID);
 
                 // Entries only ever set this flag; nothing here resets it.
                 dg.Rewarded = true;
@@ -76,11 +76,39 @@ namespace TWPacket
 
                 int dungeonID = (int)jsonProgress["dungeon_id"].n;
 
-                GarsaTo.Dungeon dg = Game.dungeonSet.GetRscDungeon(dungeonID);
+                GarsaTo.Dungeon dg = Game.dungeonSet.GetDungeonByID(dungeonID);
 
                 // state list.
                 JSONObject jsonState = jsonProgress["stage"];
                 ApplyState(jsonState, dg);
+            }
+        }
+
+        /// <summary>
+        /// The list names each open stage of the dungeon as {stage_id, clear, star}; those stages
+        /// open, with their clear flag and stars, and an open stage not yet cleared is new. A
+        /// dungeon with an open stage is open.
+        /// </summary>
+        static public void ApplyState(JSONObject jo, GarsaTo.Dungeon dg)
+        {
+            if (jo == null || dg == null || dg.stages == null) return;
+
+            for (int i = 0; i < jo.Count; ++i)
+            {
+                JSONObject jsonStage = jo[i];
+                if (jsonStage == null) continue;
+
+                if ((int)jsonStage.type == (int)JSONObject.Type.NULL) continue;
+
+                int stageID = (int)jsonStage["stage_id"].n;
+                GarsaTo.Stage stage = dg.stages.Find(s => s.stageId == stageID);
+                if (stage == null) continue;
+
+                stage.Opened = true;
+                stage.ClearStage = (int)jsonStage["clear"].n == 1;
+                stage.ClearStar = (int)jsonStage["star"].n;
+                stage.NewStage = !stage.ClearStage;
+                dg.opened = true;
             }
         }
     }

@@ -28,17 +28,17 @@ namespace TWPacket
             }
 
             //hero off
-            TWUnitInstance unitInstance = UnitManager.FindUnit(jsonData["unit_id"].n);
+            TWUnitInstance unitInstance = UnitManager.GetUnit(jsonData["unit_id"].n);
             // Whatever is already mounted in the same slot type is taken off before the new item
             // goes on.
-            TWEquipmentInstance teq = unitInstance.Find(
+            TWEquipmentInstance teq = unitInstance.GetWornEquipment(
                 (GarsaTo.Equipment.EQUIPMENT_TYPE)(int)jsonData["equipment_type"].n);
             if (teq != null)
             {
-                unitInstance.SetEquipment(teq, false);
+                unitInstance.WearEquipment(teq, false);
             }
 
-            unitInstance.SetEquipment(eq, true);
+            unitInstance.WearEquipment(eq, true);
 
             JSONObject jsonDeleteEquipmentList = jsonData["delete_equipment_list"];
 
@@ -50,7 +50,7 @@ namespace TWPacket
 
             CommonPacket.RemoveJewelList(jsonDeleteJewelList);
 
-            UnitManager.UpdateProp(unitInstance);
+            UnitManager.AddUnitArmedInfoForUnitLog(unitInstance);
 
 
             // hero manage
@@ -62,10 +62,10 @@ namespace TWPacket
                 if (heroPubUIPopupState != null)
                 {
                     // close the all.
-                    heroPubUIPopupState.closeAll(null);
+                    heroPubUIPopupState.returnHandler(null);
                     // closeAll is run once and then cleared, so it cannot be called again through
                     // this field.
-                    heroPubUIPopupState.closeAll = null;
+                    heroPubUIPopupState.returnHandler = null;
                 }
             }
         }

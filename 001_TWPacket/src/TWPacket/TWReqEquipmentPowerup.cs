@@ -33,14 +33,14 @@ namespace TWPacket
                 doneInstance = Game.equipmentInstanceDic[equipment_id];
             }
 
-            afterEquip.CloneValue(doneInstance);
+            afterEquip.DeepCopy(doneInstance);
 
             CommonPacket.ParseEquipment(equipment, ref doneInstance, Game.jewelInstanceDic);
 
             // When the copy reports a change, its derived instance overwrites the applied values.
             if (afterEquip.isChange == true)
             {
-                doneInstance.CloneValue(afterEquip.GetDerivedInstance);
+                doneInstance.DeepCopy(afterEquip.GetDerivedInstance);
             }
 
 
@@ -68,11 +68,11 @@ namespace TWPacket
                 {
                     case GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON:
                         {
-                            if (doneInstance.enhanceLevel == 5)
+                            if (doneInstance.powerupLevel == 5)
                             {
                                 GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_WEAPON_COUNT_5, 1), 5.0f);
                             }
-                            else if (doneInstance.enhanceLevel == 10)
+                            else if (doneInstance.powerupLevel == 10)
                             {
                                 GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_WEAPON_COUNT_10, 1), 5.0f);
                             }
@@ -81,11 +81,11 @@ namespace TWPacket
                        break;
                     case GarsaTo.Equipment.EQUIPMENT_TYPE.RING:
                         {
-                            if (doneInstance.enhanceLevel == 5)
+                            if (doneInstance.powerupLevel == 5)
                             {
                                 GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_RING_COUNT_5, 1), 5.0f);
                             }
-                            else if (doneInstance.enhanceLevel == 10)
+                            else if (doneInstance.powerupLevel == 10)
                             {
                                 GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_RING_COUNT_10, 1), 5.0f);
                             }
@@ -94,11 +94,11 @@ namespace TWPacket
                         break;
                     case GarsaTo.Equipment.EQUIPMENT_TYPE.ARMOR:
                         {
-                            if (doneInstance.enhanceLevel == 5)
+                            if (doneInstance.powerupLevel == 5)
                             {
                                 GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_ARMOR_COUNT_5, 1), 5.0f);
                             }
-                            else if (doneInstance.enhanceLevel == 10)
+                            else if (doneInstance.powerupLevel == 10)
                             {
                                 GameUI.Instance.DelayedAction(() => AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.CAT_LV_ARMOR_COUNT_10, 1), 5.0f);
                             }
@@ -109,7 +109,7 @@ namespace TWPacket
 
                 // Rank 6 or above at level 10 or above also sends a chat notice after the same
                 // 5-second delay.
-                if (doneInstance.RscData.rank >= 6 && doneInstance.enhanceLevel >= 10)
+                if (doneInstance.RscData.rank >= 6 && doneInstance.powerupLevel >= 10)
                 {
                     GameUI.Instance.DelayedAction(() =>
                     {

@@ -19,16 +19,16 @@ namespace TWPacket
 
         public void DealByServerRet(JSONObject jsonData, TWNetResult result)
         {
-            TWUnitInstance unitInstance = UnitManager.FindUnit(jsonData["unit_id"].n);
-            TWEquipmentInstance teq = unitInstance.Find(
+            TWUnitInstance unitInstance = UnitManager.GetUnit(jsonData["unit_id"].n);
+            TWEquipmentInstance teq = unitInstance.GetWornEquipment(
                 (GarsaTo.Equipment.EQUIPMENT_TYPE)(int)jsonData["equipment_type"].n);
             // Takes off whatever the unit wears in that slot type. Stats are recomputed after the
             // goods state is applied.
-            unitInstance.SetEquipment(teq, false);
+            unitInstance.WearEquipment(teq, false);
 
             UserStat.MyStat.SetStatByJSON(jsonData["user_goods_state"]);
 
-            UnitManager.UpdateProp(unitInstance);
+            UnitManager.AddUnitArmedInfoForUnitLog(unitInstance);
 
 
             HeroPubUIPopupState obj = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI)
@@ -37,8 +37,8 @@ namespace TWPacket
             if (obj != null)
             {
                 // closeAll is run once and then cleared.
-                obj.closeAll(null);
-                obj.closeAll = null;
+                obj.returnHandler(null);
+                obj.returnHandler = null;
             }
         }
     }

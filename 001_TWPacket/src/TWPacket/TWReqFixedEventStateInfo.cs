@@ -92,21 +92,21 @@ namespace TWPacket
                     {
                         // A finish time still in the future sets the mark to 1, otherwise 0. The
                         // experience booster drives the daily-quest mark the same way.
-                        VillageNotificationMarkCenter.Instance.SetNotificationMarkBySyncPoint(VillageNotificationMarkCenter.NotificationType.AchievementRewardMark, 1);
+                        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Achievement, 1);
                     }
                     else
                     {
-                        VillageNotificationMarkCenter.Instance.SetNotificationMarkBySyncPoint(VillageNotificationMarkCenter.NotificationType.AchievementRewardMark, 0);
+                        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Achievement, 0);
                     }
 
                     // experience checked.
                     if (userStat.BoosterExperienceFinishTime - TWNetwork.EstimatedCurrentServerTime > 0)
                     {
-                        VillageNotificationMarkCenter.Instance.SetNotificationMarkBySyncPoint(VillageNotificationMarkCenter.NotificationType.DailyQuestsRewardMark, 1);
+                        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Achievement, 1);
                     }
                     else
                     {
-                        VillageNotificationMarkCenter.Instance.SetNotificationMarkBySyncPoint(VillageNotificationMarkCenter.NotificationType.DailyQuestsRewardMark, 0);
+                        VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Achievement, 0);
                     }
                 };
             }

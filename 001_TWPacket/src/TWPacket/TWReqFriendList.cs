@@ -76,8 +76,8 @@ namespace TWPacket
                 {
                     SocialPopupState socialPopupState;
                     socialPopupState = (SocialPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI);
-                    socialPopupState.jcd();
-                    socialPopupState.jce();
+                    socialPopupState.SetFriendCount();
+                    socialPopupState.SetAlarmFlag();
                 }
             }
 

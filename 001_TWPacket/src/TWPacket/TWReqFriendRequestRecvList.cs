@@ -61,7 +61,7 @@ namespace TWPacket
 
             if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
             {
-                VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.FRIEND_REQ, TWSocial.invitedFriendCount);
+                VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.FriendRequest, TWSocial.invitedFriendCount);
             }
         }
 

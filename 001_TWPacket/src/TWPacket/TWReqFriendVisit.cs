@@ -85,7 +85,7 @@ namespace TWPacket
                     SocialPopupState socialPopupState;
                     socialPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
                     FriendListTabPanel friendListTabPanel;
-                    friendListTabPanel = socialPopupState.ror() as FriendListTabPanel;
+                    friendListTabPanel = socialPopupState.getCurrentPanel() as FriendListTabPanel;
 
                     if (friendListTabPanel != null)
                     {
@@ -97,7 +97,7 @@ namespace TWPacket
                     ArenaUIPopupState arenaUIPopupState;
                     arenaUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
                     ArenaRankingPanel arenaRankingPanel;
-                    arenaRankingPanel = arenaUIPopupState.qng as ArenaRankingPanel;
+                    arenaRankingPanel = arenaUIPopupState.CurrentTabPanel as ArenaRankingPanel;
 
                     if (arenaRankingPanel != null)
                     {

@@ -88,8 +88,8 @@ namespace TWPacket
                 as HeroPubUIPopupState;
 
             // closeAll is run once and then cleared.
-            heroPubUIPopupState.closeAll(null);
-            heroPubUIPopupState.closeAll = null;
+            heroPubUIPopupState.returnHandler(null);
+            heroPubUIPopupState.returnHandler = null;
         }
     }
 }

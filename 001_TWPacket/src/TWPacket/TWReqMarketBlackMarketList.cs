@@ -73,12 +73,12 @@ namespace TWPacket
                 // mark unchanged.
                 if (UserStat.MyStat.Level >= TutorialManager.GetStartLevel(TutorialManager.TutorialType.BlackMarket))
                 {
-                    VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.BLACKMARKET, 1);
+                    VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.DarkStore, 1);
                 }
             }
             else
             {
-                VillageNotificationMarkCenter.qju.fmi(VillageNotificationMarkCenter.NotificationType.BLACKMARKET, 0);
+                VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.DarkStore, 0);
             }
 
             // The no-argument cnr runs before the new header values are stored, and the ref

@@ -68,16 +68,16 @@ namespace TWPacket
 						continue;
 					PostMessage post = ScriptableObject.CreateInstance<PostMessage>();
 
-					post.msgID = item.GetField("msgid").n;                // long
-					post.senderName = item.GetField("sender_name").str;		// string
+					post.id = item.GetField("msgid").n;                // long
+					post.m_from = item.GetField("sender_name").str;		// string
 					post.senderUserID = (int)item.GetField("sender_userid").n;     // int
-					post.postType = (GarsaTo.TWGoodsType.Type)(int)item.GetField("type").n;
-					post.amount = (int)item.GetField("qty").n;                // int
+					post.m_itemSOType = (GarsaTo.TWGoodsType.Type)(int)item.GetField("type").n;
+					post.m_itemAmount = (int)item.GetField("qty").n;                // int
 					post.rsc_id = (int)item.GetField("number").n;             // id에 맞게 가져다 쓰기.
 
-					post.expireTime = Util.ConvertDateTimeStringToUnixTime(item.GetField("expire_time").str);    // string
+					post.m_expireTime = Util.ConvertDateTimeStringToUnixTime(item.GetField("expire_time").str);    // string
 
-					post.msgType = (PostMessage.MessageType)(int)item.GetField("comment").GetField("type").n;
+					post.m_message_type = (PostMessage.MessageType)(int)item.GetField("comment").GetField("type").n;
 
 					if (item.GetField("comment").HasField("number") == true)
 					{
@@ -115,7 +115,7 @@ namespace TWPacket
 				}
 				Game.postList.Sort(delegate (PostMessage a, PostMessage b)
 				{
-					return b.msgID.CompareTo(a.msgID);
+					return b.id.CompareTo(a.id);
 				});
 			}
 
@@ -129,7 +129,7 @@ namespace TWPacket
 			// 메신저 메뉴 버튼상의 읽지 않은 메일 갯수 표시 업데이트			
 			if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 			{
-				VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.POST, Game.postList.Count);
+				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Post, Game.postList.Count);
 			}
 		}
 	}

@@ -81,7 +81,7 @@ namespace TWPacket
 				PostMessage msg = null;
 				for (int i = 0; i < Game.postList.Count; i++)
 				{
-					if (Game.postList[i].msgID == iMsgUID)
+					if (Game.postList[i].id == iMsgUID)
 					{
 						msg = Game.postList[i];
 						break;
@@ -127,30 +127,30 @@ namespace TWPacket
 							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("Common_PremiumGachaTicket"), iGacha_Premium));
 							break;
 						case Type.JUMPSTART_FARMING_POINT:
-							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("TWReqMessageReceive_UnitFragment"), ins.amount));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireMessage", LocalizedText.GetText("TWReqMessageReceive_UnitFragment"), ins.reward_amount));
 							break;
 						case Type.VOUCHER_FREE_SUMMON_TICKET_SHOPITEM:
-							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketEquipment"), msg.amount));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketEquipment"), msg.m_itemAmount));
 							break;
 						case Type.VOUCHER_FREE_SUMMON_TICKET_SHOPBADGE:
-							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketJewel"), msg.amount));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketJewel"), msg.m_itemAmount));
 							break;
 						case Type.VOUCHER_FREE_SUMMON_TICKET_UNIT:
-							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketUnit"), msg.amount));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketUnit"), msg.m_itemAmount));
 							break;
 						case Type.UNIT_HERO:
 						case Type.UNIT_MONSTER:
-							TWUnitInstance unit_ins = ins.instance as TWUnitInstance;
+							TWUnitInstance unit_ins = ins.gi as TWUnitInstance;
 
 							Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POST_CHECK);
 							PostHeroCheckPopup popup = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_CHECK) as PostHeroCheckPopup);
 							popup.SetUnitDetail(unit_ins);
 
-							if (unit_ins.data.purpose != GarsaTo.Unit.PurposeType.SPECIAL_RITUAL)
+							if (unit_ins.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.SPECIAL_RITUAL)
 							{
-								if (unit_ins.data.purpose != GarsaTo.Unit.PurposeType.SECRET_DUNGEON_REWARD)
+								if (unit_ins.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.SECRET_DUNGEON_REWARD)
 								{
-									if ((((int)unit_ins.grade.Grade >= (int)TWUnitInstance.GradeType.GRADE_3 && unit_ins.data.purpose == GarsaTo.Unit.PurposeType.GACHA) || (int)unit_ins.grade.Grade >= (int)TWUnitInstance.GradeType.GRADE_4))
+									if ((((int)unit_ins.grade.Grade >= (int)TWUnitInstance.GradeType.GRADE_3 && unit_ins.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.GACHA) || (int)unit_ins.grade.Grade >= (int)TWUnitInstance.GradeType.GRADE_4))
 									{
 										TWChatUI ChatUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
 										if (ChatUI != null)
@@ -163,17 +163,17 @@ namespace TWPacket
 
 
 							//unit result
-							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireItem", unit_ins.data.name));
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireItem", unit_ins.rsc_master.name));
 							break;
 						case Type.ITEMBOX:
 						case Type.VOUCHER_UNIT_SUMMON_SHOPITEM:
-							TWJewelInstance jewelInstance = ins.instance as TWJewelInstance;
-							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireItem", jewelInstance.data.name));
+							TWJewelInstance jewelInstance = ins.gi as TWJewelInstance;
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireItem", jewelInstance.displayName));
 							break;
 						case Type.UNIT_MEDAL:
 						case Type.VOUCHER_UNIT_SUMMON_SHOPBADGE:
-							TWEquipmentInstance ins_equip = ins.instance as TWEquipmentInstance;
-							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireItem", ins_equip.data.name));
+							TWEquipmentInstance ins_equip = ins.gi as TWEquipmentInstance;
+							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireItem", ins_equip.displayName));
 							break;
 					}
 				}
@@ -185,30 +185,30 @@ namespace TWPacket
 						UserStat st = UserStat.MyStat;
 						if (st.BoosterGoldFinishTime - TWNetwork.EstimatedCurrentServerTime > 0)
 						{
-							VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.BOOST_GOLD, 1);
+							VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.GoldBooster, 1);
 						}
 						else
 						{
-							VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.BOOST_GOLD, 0);
+							VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.GoldBooster, 0);
 						}
 
 						if (st.BoosterExperienceFinishTime - TWNetwork.EstimatedCurrentServerTime > 0)
 						{
-							VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.BOOST_EXP, 1);
+							VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.ExpBooster, 1);
 						}
 						else
 						{
-							VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.BOOST_EXP, 0);
+							VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.ExpBooster, 0);
 						}
 					};
 				}
 
 				if (msg != null)
 				{
-					postPopupState.UpdatePostList(msg.msgID);
+					postPopupState.UpdatePostList(msg.id);
 					Game.postList.Remove(msg);
 				}
-				VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.POST, Game.postList.Count);
+				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Post, Game.postList.Count);
 			}
 		}
 	}

@@ -22,7 +22,7 @@ namespace TWPacket
 
             JSONObject jsonPvpLogList = a.GetField("pvp_log_list");
 
-            ParsePvpLogList(jsonPvpLogList, RankData.qjh.qjl);
+            ParsePvpLogList(jsonPvpLogList, RankData.Instance.qjl);
         }
 
         private void ParsePvpLogList(JSONObject jsonPvpLogList, List<RankerInfo> defenceLogList)
@@ -52,7 +52,7 @@ namespace TWPacket
                 RankerInfo info = new RankerInfo();
 
                 info.fft = (int)jsonTemp.GetField("log_index").n;
-                info.ffv.gmy = jsonTemp.GetField("enemy_user_id").n;
+                info.friendData.id = jsonTemp.GetField("enemy_user_id").n;
                 long lwk = jsonTemp.GetField("winner_battle").n;
 
                 if (lwk >= 1 && lwk <= 3)
@@ -60,13 +60,13 @@ namespace TWPacket
                     switch (lwk - 1)
                     {
                         case 0:
-                            info.ffz = RankerInfo.ArenaDefenceResultState.ARENA_DEFENCE_WIN;
+                            info.arena_defence_result_state = RankerInfo.ArenaDefenceResultState.ARENA_DEFENCE_WIN;
                             break;
                         case 1:
-                            info.ffz = RankerInfo.ArenaDefenceResultState.ARENA_DEFENCE_LOSE;
+                            info.arena_defence_result_state = RankerInfo.ArenaDefenceResultState.ARENA_DEFENCE_LOSE;
                             break;
                         case 2:
-                            info.ffz = RankerInfo.ArenaDefenceResultState.ARENA_DEFENCE_DRAW;
+                            info.arena_defence_result_state = RankerInfo.ArenaDefenceResultState.ARENA_DEFENCE_DRAW;
                             break;
                     }
                 }
@@ -78,24 +78,24 @@ namespace TWPacket
                     switch (lwk)
                     {
                         case 0:
-                            info.ffy = RankerInfo.ArenaResultState.ARENA_NONE;
+                            info.arena_result_state = RankerInfo.ArenaResultState.ARENA_RESULT_NONE;
                             break;
                         case 1:
-                            info.ffy = RankerInfo.ArenaResultState.ARENA_WIN;
+                            info.arena_result_state = RankerInfo.ArenaResultState.ARENA_RESULT_WIN;
                             break;
                         case 2:
-                            info.ffy = RankerInfo.ArenaResultState.ARENA_LOSE;
+                            info.arena_result_state = RankerInfo.ArenaResultState.ARENA_RESULT_LOSE;
                             break;
                         case 3:
-                            info.ffy = RankerInfo.ArenaResultState.ARENA_DRAW;
+                            info.arena_result_state = RankerInfo.ArenaResultState.ARENA_RESULT_DRAW;
                             break;
                     }
                 }
 
-                info.fga = Util.ConvertDateTimeStringToUnixTime(jsonTemp.GetField("log_time").str);
-                info.ffv.gna = jsonTemp.GetField("enemy_nickname").str;
-                info.ffv.gmz.gps = jsonTemp.GetField("enemy_platform_uid").n;
-                info.ffv.gne = Util.GetLevelFromExperience((int)jsonTemp.GetField("enemy_experience").n);
+                info.rankedTime = Util.ConvertDateTimeStringToUnixTime(jsonTemp.GetField("log_time").str);
+                info.friendData.nickname = jsonTemp.GetField("enemy_nickname").str;
+                info.friendData.m_kSocialInfo.m_nPlatformUid = jsonTemp.GetField("enemy_platform_uid").n;
+                info.friendData.m_nLevel = Util.GetLevelFromExperience((int)jsonTemp.GetField("enemy_experience").n);
 
                 JSONObject jsonTempList2 = jsonTemp.GetField("enemy_unit_info");
                 if (jsonTempList2 == null)
@@ -114,8 +114,8 @@ namespace TWPacket
                     TWUnitInstance twUnitinst = ScriptableObject.CreateInstance<TWUnitInstance>();
 
                     twUnitinst.rsc_id = (int)jsonTemp2.GetField("unit_rsc_id").n;
-                    twUnitinst.qpy = (int)jsonTemp2.GetField("unit_quality").n;
-                    info.fgb.Add(twUnitinst);
+                    twUnitinst.quality_now_preinit = (int)jsonTemp2.GetField("unit_quality").n;
+                    info.leaderUnitList.Add(twUnitinst);
                 }
 
                 defenceLogList.Add(info);

@@ -21,7 +21,7 @@ namespace TWPacket
                 return;
             }
 
-            RankData pvpdata = RankData.qjh;
+            RankData pvpdata = RankData.Instance;
 
             GeneralData.GetGeneralData().arenaInfo.eff = Util.ConvertDateTimeStringToUnixTime((a).GetField("refresh_time").str);
             UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
@@ -30,7 +30,7 @@ namespace TWPacket
 
             if(jsonMatchUserDetailList != null)
             {
-                pvpdata.qjk.Clear();
+                pvpdata.list.Clear();
                 for (int i = 0; i < jsonMatchUserDetailList.Count; i++)
                 {
                     RankerInfo rbi = new RankerInfo();
@@ -54,7 +54,7 @@ namespace TWPacket
                     // User Unit list Parsing
                     JSONObject jsonPartyInfo = jsonTemp.GetField("party_info");
                     CommonPacket.ParseRankerUnitList(jsonPartyInfo, rbi);
-                    pvpdata.qjk.Add(rbi);
+                    pvpdata.list.Add(rbi);
                 }
             }
             
@@ -70,33 +70,33 @@ namespace TWPacket
             {
                 pvpdata.ffg[i] = (int)jsonMatchUserList[i].GetField("state").n;
 
-                if (pvpdata.qjk.Count <= i)
+                if (pvpdata.list.Count <= i)
                 {
                     continue;
                 }
 
-                RankerInfo rbi = pvpdata.qjk[i];
+                RankerInfo rbi = pvpdata.list[i];
 
                 switch (pvpdata.ffg[i])
                 {
                     case 0:
-                        rbi.ffy = RankerInfo.ArenaResultState.ARENA_NULL;
+                        rbi.arena_result_state = RankerInfo.ArenaResultState.ARENA_RESULT_NONE;
                         break;
                     case 1:
-                        rbi.ffy = RankerInfo.ArenaResultState.ARENA_WIN;
+                        rbi.arena_result_state = RankerInfo.ArenaResultState.ARENA_RESULT_WIN;
                         break;
                     case 2:
-                        rbi.ffy = RankerInfo.ArenaResultState.ARENA_LOSE;
+                        rbi.arena_result_state = RankerInfo.ArenaResultState.ARENA_RESULT_LOSE;
                         break;
                     case 3:
-                        rbi.ffy = RankerInfo.ArenaResultState.ARENA_DRAW;
+                        rbi.arena_result_state = RankerInfo.ArenaResultState.ARENA_RESULT_DRAW;
                         break;
                 }
             }
 
-            pvpdata.qjk.Sort(delegate(RankerInfo a1, RankerInfo b1)
+            pvpdata.list.Sort(delegate(RankerInfo a1, RankerInfo b1)
             {
-                return b1.ffu.CompareTo(a1.ffu);
+                return b1.rank.CompareTo(a1.rank);
             });
         }
     }

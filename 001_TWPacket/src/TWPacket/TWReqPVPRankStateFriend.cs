@@ -18,13 +18,13 @@ namespace TWPacket
                 return;
             }
 
-            RankData pvpdata = RankData.qjh;
+            RankData pvpdata = RankData.Instance;
 
             JSONObject jsonRankInfoFriend = a.GetField("pvp_rank_info_friend");
 
             if(jsonRankInfoFriend != null)
             {
-                pvpdata.qjj.Clear();
+                pvpdata.FriendRankList.Clear();
                 for (int i = 0; i < jsonRankInfoFriend.Count; i++)
                 {
                     RankerInfo rbi = new RankerInfo();
@@ -42,7 +42,7 @@ namespace TWPacket
                     }
 
                     CommonPacket.ParseRankerInfo(jsonTemp, rbi);
-                    pvpdata.qjj.Add(rbi);
+                    pvpdata.FriendRankList.Add(rbi);
                 }
             }
         }

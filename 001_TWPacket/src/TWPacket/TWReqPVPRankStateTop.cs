@@ -18,13 +18,13 @@ namespace TWPacket
                 return;
             }
 
-            RankData pvpdata = RankData.qjh;
+            RankData pvpdata = RankData.Instance;
 
             JSONObject jsonRankInfoTop = a.GetField("pvp_rank_info_top");
 
             if(jsonRankInfoTop != null)
             {
-                pvpdata.qji.Clear();
+                pvpdata.WorldRankList.Clear();
                 for (int i = 0; i < jsonRankInfoTop.Count; i++)
                 {
                     RankerInfo rbi = new RankerInfo();
@@ -42,7 +42,7 @@ namespace TWPacket
                     }
 
                     CommonPacket.ParseRankerInfo(jsonTemp, rbi);
-                    pvpdata.qji.Add(rbi);
+                    pvpdata.WorldRankList.Add(rbi);
                 }
             }
         }

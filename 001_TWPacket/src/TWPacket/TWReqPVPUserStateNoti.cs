@@ -13,16 +13,16 @@ namespace TWPacket
 
         public void DealByServerRet(JSONObject a, TWNetResult b)
         {
-            RankData pvpdata = RankData.qjh;
+            RankData pvpdata = RankData.Instance;
 
             JSONObject jsonRankUserInfo = a.GetField("rank_user_info");
 
             if (jsonRankUserInfo != null)
             {
-                pvpdata.ffe.ffu = (int)jsonRankUserInfo.GetField("rank").n;
-                pvpdata.ffh = pvpdata.ffe.ffx;
-                pvpdata.ffe.ffx = (RankerInfo.ArenaGrade)((int)jsonRankUserInfo.GetField("group").n);
-                pvpdata.ffe.ffw = (int)jsonRankUserInfo.GetField("score").n;
+                pvpdata.MyRankInfo.rank = (int)jsonRankUserInfo.GetField("rank").n;
+                pvpdata.ffh = pvpdata.MyRankInfo.ffx;
+                pvpdata.MyRankInfo.ffx = (RankerInfo.ArenaGrade)((int)jsonRankUserInfo.GetField("group").n);
+                pvpdata.MyRankInfo.battlePoint = (int)jsonRankUserInfo.GetField("score").n;
             }
         }
     }

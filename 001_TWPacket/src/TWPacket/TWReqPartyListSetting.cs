@@ -35,14 +35,14 @@ namespace TWPacket
 
                         JSONObject jsonMembers = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
-                        foreach( PartySlot pslot in party.members)
+                        foreach( PartySlot pslot in party.party_slot_list)
                         {
-                            // Members are sent as slot indexes in list order.
-                            jsonMembers.Add(pslot.index);
+                            // Members are sent as the slots' unit ids in list order.
+                            jsonMembers.Add(pslot.uuid);
                         }
 
                         jsonParty.AddField("member", jsonMembers);
-                        jsonParty.AddField("frd_idx", party.friend_idx);
+                        jsonParty.AddField("frd_idx", party.FriendSlotNumber);
 
                         jsonParties.Add(jsonParty);
                     }

@@ -13,7 +13,7 @@ namespace TWPacket
 
         public void DealByServerRet(JSONObject a, TWNetResult b)
         {
-            RankData.qjh.fff = true;
+            RankData.Instance.fff = true;
             UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
 
             JSONObject jsonRankRewardBonus = a.GetField("rank_reward_bonus");

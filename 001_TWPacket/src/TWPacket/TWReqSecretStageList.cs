@@ -52,7 +52,7 @@ namespace TWPacket
             Game.dungeonSet.secretDungeonClear.UpdateStruct();
 
             // clear friend.
-            Game.dungeonSet.secretDungeonClearFriendList.Clear();
+            Game.dungeonSet.friendList.Clear();
 
             // The friend list is rebuilt from scratch. Friend entries keep their own user ID and
             // carry no attend flag.
@@ -73,7 +73,7 @@ namespace TWPacket
                 secretDungeon.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
                 secretDungeon.isClear = secretStage["stage_cleared"].n == (long)1;
                 secretDungeon.UpdateStruct();
-                Game.dungeonSet.secretDungeonClearFriendList.Add(secretDungeon);
+                Game.dungeonSet.friendList.Add(secretDungeon);
             }
 
             // This is cleared only after both lists are applied.
@@ -89,7 +89,7 @@ namespace TWPacket
                     GeneralData.GetGeneralData().isSecretDungeonShortCut = false;
 
                     WorldMapUIPopupState worldMapUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
-                    if (TutorialManager.IsTutorialPlaying == false) worldMapUIPopupState.m_Secret.Select();
+                    if (TutorialManager.IsTutorialPlaying == false) worldMapUIPopupState.m_uiScretDungeon.Select();
                 }
             }
 
@@ -100,7 +100,7 @@ namespace TWPacket
             {
                 // The mark count is the number of uncleared stages. For example, 3 current and 1
                 // cleared gives 2.
-                VillageNotificationMarkCenter.Instance.SetNotificationMarkBySyncPoint(VillageNotificationMarkCenter.NotificationType.SecretStageMark,
+                VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.SecretDungeon,
                     SecretStageInfo.GetCurrentCount() - SecretStageInfo.GetClearedCount());
             }
         }

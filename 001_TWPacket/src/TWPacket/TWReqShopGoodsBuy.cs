@@ -55,7 +55,7 @@ namespace TWPacket
             {
                 TWGoodsTypeInstance goods = p_party_goods_list[i];
                 // The unit, equipment and jewel instance and ticket types need no follow-up here.
-                switch(goods.qpb)
+                switch(goods.type)
                 {
                 case TWGoodsType.Type.UNIT_INSTANCE:
                 case TWGoodsType.Type.EQUIPMENT_INSTANCE:

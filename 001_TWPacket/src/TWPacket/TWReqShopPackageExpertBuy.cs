@@ -54,17 +54,17 @@ namespace TWPacket
 					} else {
 						if(UserStat.MyStat.packageDic.Count > 0)
 						{
-							PackageInstance[] aobj = PackageInstance.GetList(Package.PackageType.Expert);
+							PackageInstance[] aobj = PackageInstance.GetPackageList(Package.PackageType.Expert);
 							foreach(PackageInstance i in aobj)
 							{
 								if(i.IsBuyPossible())
 								{
-									VillageNotificationMarkCenter.Inst.Add(VillageNotificationMarkCenter.NotificationType.Shop, i.id);
+									VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Shop, i.rsc_id);
 								}
 								else
 								{
 									// A negative id marks a bundle that can no longer be bought.
-									VillageNotificationMarkCenter.Inst.Add(VillageNotificationMarkCenter.NotificationType.Shop, -i.id);
+									VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Shop, -i.rsc_id);
 								}
 							}
 						}
@@ -90,7 +90,7 @@ namespace TWPacket
 			{
 				TWGoodsTypeInstance goodsInstance = goodsInstanceList[i];
 				
-				switch(goodsInstance.goodsType)
+				switch(goodsInstance.type)
 				{
 				case TWGoodsType.Type.Hero:
 					break;

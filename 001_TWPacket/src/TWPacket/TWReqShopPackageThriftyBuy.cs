@@ -46,13 +46,13 @@ namespace TWPacket
 						{
 							if(UserStat.MyStat.packageDic.Count > 0)
 							{
-								PackageInstance[] packs = PackageInstance.GetPackageWithType(GarsaTo.Package.PackageType.THRIFTY);
+								PackageInstance[] packs = PackageInstance.GetPackageList(GarsaTo.Package.PackageType.THRIFTY);
 								foreach(PackageInstance inst in packs)
 								{
 									if(inst.IsBuyDoneThriftyPackage() == true)
-										VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.GUIDEPACK, inst.rscID);
+										VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, inst.rsc_id);
 									else
-										VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.GUIDEPACK, -inst.rscID);
+										VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, -inst.rsc_id);
 								}
 							}
 							if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_NONE) == true)

@@ -42,9 +42,9 @@ namespace TWPacket
 
 				instance.CalculateCost();
 				if (instance.IsBuyDoneThriftyPackage() == true)
-					VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.GUIDEPACK, instance.rscID);
+					VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, instance.rsc_id);
 				else
-					VillageNotificationMarkCenter.Instance.AddMarkOnMenu(VillageNotificationMarkCenter.NotificationType.GUIDEPACK, -instance.rscID);
+					VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, -instance.rsc_id);
 			}
 		}
 	}

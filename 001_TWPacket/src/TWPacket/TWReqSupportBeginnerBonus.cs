@@ -25,6 +25,14 @@ namespace TWPacket
 
 			GameUI.ToastPopupMessegeWithTextID( "ThreeDaysBonusListItemContainer_ReceivedGoods", 0 );
 		}
+		
+		/// <summary>
+		/// The reply carries the whole bonus list again; the village mark follows it.
+		/// </summary>
+		private void UpdateBonusState( JSONObject _support_beginner_bonus )
+		{
+			TWReqSupportBeginnerBonusState.UpdateCallStateNotiCondition( _support_beginner_bonus );
+		}
 	}
 	
 	public class TWReqSupportBeginnerBonusState : IProtocol
@@ -40,6 +48,24 @@ namespace TWPacket
 			JSONObject _support_beginner_bonus = _json.GetField ("support_beginner_bonus");
 			
 			UpdateCallStateNotiCondition( _support_beginner_bonus );
+		}
+		
+		/// <summary>
+		/// support_beginner_bonus lists one {bonus_index, state, ...} entry a day (state 0 = not yet,
+		/// 1 = can be taken, 2 = taken); the village's 3-days reward mark shows how many can be taken.
+		/// </summary>
+		public static void UpdateCallStateNotiCondition( JSONObject _support_beginner_bonus )
+		{
+			int count = 0;
+			if( _support_beginner_bonus != null ) {
+				for( int i = 0; i < _support_beginner_bonus.Count; ++i ) {
+					JSONObject bonus = _support_beginner_bonus[i];
+					if( bonus != null && bonus.HasField("state") && bonus.GetField("state").i == 1 ) {
+						count++;
+					}
+				}
+			}
+			VillageNotificationMarkCenter.Instance.SetMark( VillageNotificationMarkCenter.NotificationType.RewardFor3Days, count );
 		}
 		
 		private void UpdateCallStateNotiCondition( RefreshInstanceManager.RefreshInstance clsStateNoticeInstance )

@@ -44,6 +44,24 @@ namespace TWPacket
 
 			UpdatePackProgress( _support_beginner_pack );
 		}
+		
+		/// <summary>
+		/// beginner_pack_progress lists one {pack_rsc_id, state} entry a pack (state 1 = can be
+		/// claimed); the village's starter reward mark shows how many can be claimed.
+		/// </summary>
+		static void UpdatePackProgress( JSONObject _support_beginner_pack )
+		{
+			int count = 0;
+			if( _support_beginner_pack != null ) {
+				for( int i = 0; i < _support_beginner_pack.Count; ++i ) {
+					JSONObject pack = _support_beginner_pack[i];
+					if( pack != null && pack.HasField("state") && pack.GetField("state").i == 1 ) {
+						count++;
+					}
+				}
+			}
+			VillageNotificationMarkCenter.Instance.SetMark( VillageNotificationMarkCenter.NotificationType.StarterReward, count );
+		}
 	}
 
 	public class TWReqSupportBeginnerPackUpdate : IProtocol

@@ -41,15 +41,15 @@ namespace TWPacket
             switch(ticket_type)
             {
             case TWGoodsType.Type.UNIT_INSTANCE:
-                ticket_rsc_id = TWTicketManager.rqv(ticket_id).rsc_id;
+                ticket_rsc_id = TWTicketManager.GetSpecificUnitTicket(ticket_id).rsc_id;
                 AddUnitFromTicket(p_goods_created, ticket_rsc_id);
                 break;
             case TWGoodsType.Type.EQUIPMENT_INSTANCE:
-                ticket_rsc_id = TWTicketManager.rqw(ticket_id).rsc_id;
+                ticket_rsc_id = TWTicketManager.GetSpecificEquipmentTicket(ticket_id).rsc_id;
                 AddEquipmentFromTicket(p_goods_created, ticket_rsc_id);
                 break;
             case TWGoodsType.Type.JEWEL_INSTANCE:
-                ticket_rsc_id = TWTicketManager.rqx(ticket_id).rsc_id;
+                ticket_rsc_id = TWTicketManager.GetSpecificJewelTicket(ticket_id).rsc_id;
                 AddJewelFromTicket(p_goods_created, ticket_rsc_id);
                 break;
             default:
@@ -58,7 +58,7 @@ namespace TWPacket
 
             // Runs for every goods_type, and only after the lookups above have read the ticket by
             // id.
-            TWTicketManager.rqy(ticket_id);
+            TWTicketManager.RemoveTicketInstanceByInstanceId(ticket_id);
         }
 
         // private method
@@ -85,14 +85,14 @@ namespace TWPacket
             ClassUpUIPopupState.hcp(unitInstance, 5, null);
 
             // Arena and training soldiers never send a chat notice.
-            if (unitInstance.qqp.__n4bf5122f344554c53bde2ebb == Unit.PurposeType.ARENASOLDIER)
+            if (unitInstance.purposeType == Unit.PurposeType.ARENASOLDIER)
                 return;
-            else if(unitInstance.qqp.__n4bf5122f344554c53bde2ebb == Unit.PurposeType.TRAININGSOLDIER)
+            else if(unitInstance.purposeType == Unit.PurposeType.TRAININGSOLDIER)
                 return;
 
             // A MAIN unit sends a notice at rank S or higher. A unit with any other purpose needs
             // SS or higher.
-            if ((unitInstance.lac.mbz() >= (int)Const.BaseStatusRank.S && unitInstance.qqp.__n4bf5122f344554c53bde2ebb == Unit.PurposeType.MAIN) ||
+            if ((unitInstance.lac.mbz() >= (int)Const.BaseStatusRank.S && unitInstance.purposeType == Unit.PurposeType.MAIN) ||
                 unitInstance.lac.mbz() >= (int)Const.BaseStatusRank.SS)
             {
                 TWChatUI gettedUnitsUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
@@ -107,7 +107,7 @@ namespace TWPacket
             if (p_goods_created == null) return;
             if ((int)p_goods_created.type == 0) return;
 
-            int rare = TWTicketManager.lha(p_ticket_rsc_id);
+            int rare = TWTicketManager.GetEquipmentTicketCount(p_ticket_rsc_id);
             
             TWEquipmentInstance equipmentInstance = null;
             CommonPacket.ParseEquipment(p_goods_created, ref equipmentInstance);
@@ -142,7 +142,7 @@ namespace TWPacket
 
             if ((int)p_goods_created.type == 0) return;
 
-            int rare = TWTicketManager.lhb(p_ticket_rsc_id);
+            int rare = TWTicketManager.GetJewelTicketCount(p_ticket_rsc_id);
 
             TWJewelInstance jewelInstance = null;
             CommonPacket.ParseJewel(p_goods_created, ref jewelInstance);

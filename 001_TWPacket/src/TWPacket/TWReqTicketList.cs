@@ -31,7 +31,7 @@ namespace TWPacket
 
             // Runs before the null and empty checks, so it takes effect even when the reply
             // carries no tickets.
-            TWTicketManager.lgz();
+            TWTicketManager.ClearTicketInstance();
 
             if (ticket_list == null) { }
             else
@@ -60,20 +60,20 @@ namespace TWPacket
                                 {
                                     // The cast relies on jrk returning the ticket class that
                                     // matches the type it is given.
-                                    TWUnitTicketInstance ticketInstance = (TWUnitTicketInstance)TWGoodsTypeInstance.jrk(TWGoodsType.Type.UNIT_TICKET, ticket);
-                                    TWTicketManager.lgz(ticketInstance);
+                                    TWUnitTicketInstance ticketInstance = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(TWGoodsType.Type.UNIT_TICKET, ticket);
+                                    TWTicketManager.AddUnitTicketInstance(ticketInstance);
                                 }
                                 break;
                             case TWGoodsType.Type.EQUIPMENT_TICKET:
                                 {
-                                    TWEquipmentTicketInstance ticketInstance = (TWEquipmentTicketInstance)TWGoodsTypeInstance.jrk(TWGoodsType.Type.EQUIPMENT_TICKET, ticket);
-                                    TWTicketManager.lgz(ticketInstance);
+                                    TWEquipmentTicketInstance ticketInstance = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(TWGoodsType.Type.EQUIPMENT_TICKET, ticket);
+                                    TWTicketManager.AddEquipmentTicketInstance(ticketInstance);
                                 }
                                 break;
                             case TWGoodsType.Type.JEWEL_TICKET:
                                 {
-                                    TWJewelTicketInstance ticketInstance = (TWJewelTicketInstance)TWGoodsTypeInstance.jrk(TWGoodsType.Type.JEWEL_TICKET, ticket);
-                                    TWTicketManager.lgz(ticketInstance);
+                                    TWJewelTicketInstance ticketInstance = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(TWGoodsType.Type.JEWEL_TICKET, ticket);
+                                    TWTicketManager.AddJewelTicketInstance(ticketInstance);
                                 }
                                 break;
                         }

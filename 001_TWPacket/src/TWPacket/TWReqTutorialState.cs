@@ -57,9 +57,9 @@ namespace TWPacket
             for (int i = 0; i < field2.Count; i++)
             {
                 long n = field2[i].n;
-                if (UnitManager.Exist(n))
+                if (UnitManager.HasKey(n))
                 {
-                    TutorialInstance tutorialByItemRSCID = TutorialManager.GetTutorialByItemRSCID(TWGoodsType.Type.Unit, UnitManager.GetInstance(n).rsc_id);
+                    TutorialInstance tutorialByItemRSCID = TutorialManager.GetTutorialByItemRSCID(TWGoodsType.Type.Unit, UnitManager.GetUnit(n).rsc_id);
                     if (tutorialByItemRSCID != null)
                     {
                         tutorialByItemRSCID.ItemID = n;
@@ -135,11 +135,11 @@ namespace TWPacket
                 {
                     continue;
                 }
-                if (current.open_level.scale <= 0)
+                if (current.Info.StartLevel <= 0)
                 {
                     continue;
                 }
-                if (current.open_level.scale >= UserStat.MyStat.Level)
+                if (current.Info.StartLevel >= UserStat.MyStat.Level)
                 {
                     continue;
                 }
@@ -154,9 +154,9 @@ namespace TWPacket
                 for (int i = 0; i < 3; i++)
                 {
                     Party party = Game.partySet.parties[7 + i];
-                    if (UnitManager.GetMyLeader() != null)
+                    if (UnitManager.GetMyWarShopUnit() != null)
                     {
-                        party.m_slots[0].unitUID = UnitManager.GetMyLeader().id;
+                        party.party_slot_list[0].uuid = UnitManager.GetMyWarShopUnit().id;
                     }
                     list.Add(party);
                 }

@@ -31,14 +31,14 @@ namespace TWPacket
             CommonPacket.RemoveJewelList(jwlIds);
 
             // Delete Sub Unit
-            UnitManager.DelUnitSameID(subUnitID, false);
+            UnitManager.RemoveUnitInstance(subUnitID, false);
 
             // Setting User Info
             TWUnitInstance mainUnit = UnitManager.GetUnit(mainUnitID);
             Dictionary<string, float> growthInfo = new Dictionary<string, float>();
             JSONObject awaken = json.GetField("awaken_unit");
             // isFullPower is true only when the awaken value in awaken_unit is exactly 1.
-            mainUnit.isFullPower = ((int)awaken.GetField("awaken").n == 1 ? true : false);
+            mainUnit.is_awaken = ((int)awaken.GetField("awaken").n == 1 ? true : false);
             growthInfo.Add("awaken", (int)awaken.GetField("awaken").n);
 
             UserStat.MyStat.SetStatByJSON(json.GetField("user_goods_state"));

@@ -48,7 +48,7 @@ using GarsaTo;
             // level_max 40 gives 10.
             growthInfo.Add("lv", mainUnitInfo.level - oldLv);
 
-            mainUnitInfo.breakOutCount = (int)upUnit.GetField("breakout_cnt").n;
+            mainUnitInfo.breakout_cnt = (int)upUnit.GetField("breakout_cnt").n;
 
             UserStat.MyStat.SetStatByJSON(json.GetField("user_goods_state"));
 
@@ -82,7 +82,7 @@ using GarsaTo;
                 if (subUnitID <= 0)
                     continue;
 
-                UnitManager.DelUnitSameID(subUnitID, false);
+                UnitManager.RemoveUnitInstance(subUnitID, false);
             }
         }
     }

@@ -43,7 +43,7 @@ namespace TWPacket
                 for (int i = 0; i < fusionArray.Count; i++)
                 {
                     int delSubUnit = (int)fusionArray[i].n;
-                    UnitManager.DelUnitSameID(delSubUnit, false);
+                    UnitManager.RemoveUnitInstance(delSubUnit, false);
                 }
             }
 
@@ -74,7 +74,7 @@ namespace TWPacket
                         HeroPubUIPopupState heroPubUiPopup1 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
                         if (heroPubUiPopup1 != null)
                         {
-                            heroPubUiPopup1.newUnitInstance = addMainUnit;
+                            heroPubUiPopup1.forceUnitInstance = addMainUnit;
                             heroPubUiPopup1.returnHandler(new NordaZa.Tuple<bool, TWUnitInstance>(true, addMainUnit));
                             heroPubUiPopup1.returnHandler = null;
                         }
@@ -86,7 +86,7 @@ namespace TWPacket
                         HeroPubUIPopupState heroPubUiPopup2 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
                         if (heroPubUiPopup2 != null)
                         {
-                            heroPubUiPopup2.newUnitInstance = addMainUnit;
+                            heroPubUiPopup2.forceUnitInstance = addMainUnit;
                             heroPubUiPopup2.returnHandler(new NordaZa.Tuple<bool, TWUnitInstance>(true, addMainUnit));
                             heroPubUiPopup2.returnHandler = null;
                         }
@@ -100,11 +100,11 @@ namespace TWPacket
             // Chat is notified for neither rival nor raid bosses. Monsters need quality 4 or more,
             // and all other units need 5 or more. A quality 4 monster notifies, but a quality 4
             // non-monster does not.
-            if (addMainUnit.rsc.purpose_type != Unit.PurposeType.RIVALBOSS)
+            if (addMainUnit.rsc_master.purpose_type != Unit.PurposeType.RIVALBOSS)
             {
-                if (addMainUnit.rsc.purpose_type != Unit.PurposeType.RAIDBOSS)
+                if (addMainUnit.rsc_master.purpose_type != Unit.PurposeType.RAIDBOSS)
                 {
-                    if ((addMainUnit.quality.GetValue() >= 4 && addMainUnit.rsc.purpose_type == Unit.PurposeType.MONSTER) || addMainUnit.quality.GetValue() >= 5)
+                    if ((addMainUnit.quality_now_preinit >= 4 && addMainUnit.rsc_master.purpose_type == Unit.PurposeType.MONSTER) || addMainUnit.quality_now_preinit >= 5)
                     {
                         TWChatUI chatUi = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
                         if (chatUi != null)

@@ -80,7 +80,7 @@ namespace TWPacket
                 if (subUnitID <= 0)
                     continue;
 
-                UnitManager.DelUnitSameID(subUnitID, false);
+                UnitManager.RemoveUnitInstance(subUnitID, false);
             }
         }
 
@@ -98,39 +98,39 @@ namespace TWPacket
             updateUnit.id = (long)upUnit.GetField("unit_id").n;
 
             // 레벨 증가값 계산용
-            int beforeLv = updateUnit.limitLv.GetValue();
+            int beforeLv = updateUnit.powerup_lv;
 
-            updateUnit.powerUpLv = (int)upUnit.GetField("powerup_lv").n;
+            updateUnit.powerup_lv = (int)upUnit.GetField("powerup_lv").n;
 
-            if (updateUnit.limitLv.GetValue() != beforeLv)
+            if (updateUnit.powerup_lv != beforeLv)
             {
                 // 증가전
-                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() - 1;
+                updateUnit.powerup_lv = updateUnit.powerup_lv - 1;
 
                 beforeLv = updateUnit.changeUnitState.grow.attack;
 
                 // 증가후
-                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() + 1;
+                updateUnit.powerup_lv = updateUnit.powerup_lv + 1;
 
                 growthInfo.Add("atk", updateUnit.changeUnitState.grow.attack - beforeLv);
 
                 // 증가전
-                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() - 1;
+                updateUnit.powerup_lv = updateUnit.powerup_lv - 1;
 
                 beforeLv = updateUnit.changeUnitState.grow.defense;
 
                 // 증가후
-                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() + 1;
+                updateUnit.powerup_lv = updateUnit.powerup_lv + 1;
 
                 growthInfo.Add("def", updateUnit.changeUnitState.grow.defense - beforeLv);
 
                 // 증가전
-                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() - 1;
+                updateUnit.powerup_lv = updateUnit.powerup_lv - 1;
 
                 beforeLv = updateUnit.changeUnitState.grow.maxHp;
 
                 // 증가후
-                updateUnit.powerUpLv = updateUnit.limitLv.GetValue() + 1;
+                updateUnit.powerup_lv = updateUnit.powerup_lv + 1;
 
                 growthInfo.Add("hp", updateUnit.changeUnitState.grow.maxHp - beforeLv);
             }

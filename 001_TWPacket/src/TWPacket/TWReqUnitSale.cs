@@ -72,7 +72,7 @@ namespace TWPacket
                 if (id <= 0)
                     continue;
 
-                UnitManager.DelUnitSameID(id, false);
+                UnitManager.RemoveUnitInstance(id, false);
             }
         }
     }

@@ -18,16 +18,16 @@ namespace TWPacket
             if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
             {
                 HeroPubUIPopupState heroPubUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-                heroPubUiPopup.__StackWarpper();
+                heroPubUiPopup.dirtyMark();
             }
             else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_ARENA))
             {
                 ArenaUIPopupState arenaUiPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA) as ArenaUIPopupState;
-                if (arenaUiPopup.curPanel != null)
+                if (arenaUiPopup.CurrentTabPanel != null)
                 {
-                    if (arenaUiPopup.curPanel is ArenaDefencePartyPanel)
+                    if (arenaUiPopup.CurrentTabPanel is ArenaDefencePartyPanel)
                     {
-                        (arenaUiPopup.curPanel as ArenaDefencePartyPanel).update();
+                        (arenaUiPopup.CurrentTabPanel as ArenaDefencePartyPanel).update();
                     }
                 }
             }

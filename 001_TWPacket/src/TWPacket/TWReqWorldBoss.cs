@@ -267,21 +267,21 @@ namespace TWPacket
 			// The reward has been claimed here, so the pending flag is cleared before the popup is
 			// queued.
 			Game.bossRaid.boolRankReward = false;
-			Game.bossRaid.boolRankRewardType = (int)_json.GetField("rank_reward_type").i;
-			Game.bossRaid.intRankRewardQuantity = (int)_json.GetField("rank_reward_quantity").i;
+			Game.bossRaid.reward_type = (int)_json.GetField("rank_reward_type").i;
+			Game.bossRaid.reward_amount = (int)_json.GetField("rank_reward_quantity").i;
 
 			JSONObject _rank_reward_bonus = _json.GetField("rank_reward_bonus");
 			// With bonus entries, the popup queues one rank reward popup for each. Otherwise a
 			// null callback is queued.
 			if( _rank_reward_bonus != null && _rank_reward_bonus.Count > 0 ) {
-				BossRaidRewardPopupState.SetPopupQueue( delegate () {
+				BossRaidRewardPopupState.OpenPopup( delegate () {
 					RankRandomRewardPopupState.SetQueueAll(
 						(RankerInfo.ArenaGrade)(int)_json.GetField("rank_group").i,
 						_rank_reward_bonus, 1
 						);
 				});
 			} else {
-				BossRaidRewardPopupState.SetPopupQueue( null );
+				BossRaidRewardPopupState.OpenPopup( null );
 			}
 		}
 	}

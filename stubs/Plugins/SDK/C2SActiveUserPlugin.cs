@@ -1,6 +1,6 @@
 // Stand-in for the C2S active-user plugin. Its user-agreement UI is not shown here: starting it answers
 // at once that the user agreed, by sending to the named method of the named GameObject. getDID gives the
-// did of this machine, the same one the sign-in hub stand-in hands out.
+// did of this machine, the same one the sign-in hub stand-in hands out. The terms page is not shown.
 using UnityEngine;
 
 public class C2SActiveUserPlugin
@@ -33,6 +33,13 @@ public class C2SActiveUserPlugin
 		{
 			target.SendMessage(m_callbackMethod, string.Empty);
 		}
+	}
+
+	/// <summary>
+	/// The terms page is not shown here.
+	/// </summary>
+	public void showUserAgreeTerms()
+	{
 	}
 
 	public void onApplicationPaused()

@@ -17,6 +17,11 @@ namespace C2SHub2Plugin
 {
 	public class C2SHub : MonoBehaviour
 	{
+		/// <summary>
+		/// The application id the hub knows this game by. No hub has registered it here.
+		/// </summary>
+		public const string APP_ID = "local";
+
 		private const string TYPE_DIALOG = "dialog";
 		private const string DIALOG_EDIT_FACEBOOK = "edit/facebook";
 

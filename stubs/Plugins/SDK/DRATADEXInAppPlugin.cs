@@ -1,9 +1,11 @@
 // Stand-in for the DRATADEX in-app billing plugin. There is no store here: like the native plugin it
 // answers on a later frame through the callbacks, and a purchase answers unpaid through the failure path
 // (BUY_FAILED with the store's ERROR code). Only a test's own call sets AnswerPaid; nothing in the program
-// does. The target selection answers the store the manager itself names (8); the balance is 0.
+// does. The target selection answers the store the manager itself names (8); initializing answers the
+// asked products; the balance is 0.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using CommonClass;
 using UnityEngine;
 
@@ -36,6 +38,22 @@ public class DRATADEXInAppPlugin : MonoBehaviour
 	public void iapSelectTarget(ISelectTargetCallback callback)
 	{
 		m_answers.Enqueue(() => callback.TARGETING_SUCCESS(STORE_TARGET));
+	}
+
+	/// <summary>
+	/// Answers GET_ITEM_LIST with the asked products (an ItemList[]), priced in this machine's currency.
+	/// </summary>
+	public void iapInitialize(int target, string[] productIds)
+	{
+		ItemList[] items = new ItemList[productIds.Length];
+		for (int i = 0; i < productIds.Length; i++)
+		{
+			items[i] = new ItemList();
+			items[i].productID = productIds[i];
+			items[i].currencyCode = RegionInfo.CurrentRegion.ISOCurrencySymbol;
+		}
+		IInAppCallback callback = m_callback;
+		m_answers.Enqueue(() => callback.GET_ITEM_LIST(string.Empty, 0, string.Empty, string.Empty, items));
 	}
 
 	public void iapStoreStart()
