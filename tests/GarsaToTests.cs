@@ -44,12 +44,14 @@ public class GarsaToTests
                 new TutorialProtocol { __n4bf5122f344554c53bde2ebb = new Dictionary<int, Tutorial> { { 1, new Tutorial { bgId = 5, gold = 300, mimicId = 9 } } } },
                 new ShopDetailProtocol { Shops = new List<ShopItem> { new ShopItem { id = 7, count = 2, __ne52d9c508c502347344d8c07 = 40 } } },
                 new InitAccountProtocol(3, 9),
+                new AchievementProtocol { __n4bf5122f344554c53bde2ebb = new Dictionary<int, Achievement> { { 8, new Achievement { PurposeType = Achievement.PURPOSE_TYPE.LEVEL, Category = Achievement.CATEGORY.LEVELUP, PurposeTarget = 5, name = "lv5" } } } },
+                new ActiveSkillProtocol { Skills = new Dictionary<int, ActiveSkill> { { 6, new ActiveSkill { skillId = 6, __NEW_PATTERN_ID = new SecProtoInt { SecretKey = 101113 }, effectValue = 30 } } } },
             }
         };
 
         WtRSC read = Read<WtRSC>(Write(data));
 
-        Assert.Equal(5, read.Protocols.Count);
+        Assert.Equal(7, read.Protocols.Count);
         Unit unit = Assert.IsType<UnitProtocol>(read.Protocols[0]).__n4bf5122f344554c53bde2ebb[11];
         Assert.Equal(("knight", Unit.PurposeType.MATERIAL_EXP, 1101), (unit.name, unit.purpose_type, unit.img_id));
         Assert.Equal(new[] { 3, 4 }, unit.awaken_skills);
@@ -63,6 +65,10 @@ public class GarsaToTests
         Assert.Equal((7, 2, 40), (item.id, item.count, item.__ne52d9c508c502347344d8c07));
         InitAccountProtocol account = Assert.IsType<InitAccountProtocol>(read.Protocols[4]);
         Assert.Equal((3, 9), (account.GameType.SecretKey, account.ProtocolType.SecretKey));
+        Achievement row = Assert.IsType<AchievementProtocol>(read.Protocols[5]).__n4bf5122f344554c53bde2ebb[8];
+        ActiveSkill skill = Assert.IsType<ActiveSkillProtocol>(read.Protocols[6]).Skills[6];
+        Assert.Equal((Achievement.PURPOSE_TYPE.LEVEL, Achievement.CATEGORY.LEVELUP, 5, "lv5", 101113, 30),
+            (row.PurposeType, row.Category, row.PurposeTarget, row.name, skill.__NEW_PATTERN_ID.SecretKey, skill.effectValue));
     }
 
     [Fact]

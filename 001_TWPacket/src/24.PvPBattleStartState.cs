@@ -100,12 +100,12 @@ public class PvPBattleStartState : BattlePrepareState
 
             if (profile != null)
             {
-                if (enemyInfo.UserInfo.Profile.PhotoUrl != String.Empty)
+                if (enemyInfo.friendData.m_kSocialInfo.m_avatarURL != String.Empty)
                 {
                     profile.gameObject.SetActive(true);
                     profileDefaultObj.SetActive(false);
 
-                    TextureFileManager.LoadImage(profile.transform, profileDefaultObj.transform, enemyInfo.UserInfo.Profile.PhotoUrl, enemyInfo.UserInfo.Profile.UserNo.ToString());
+                    TextureFileManager.LoadImage(profile.transform, profileDefaultObj.transform, enemyInfo.friendData.m_kSocialInfo.m_avatarURL, enemyInfo.friendData.m_kSocialInfo.m_nPlatformUid.ToString());
                 }
                 else
                 {
@@ -139,12 +139,12 @@ public class PvPBattleStartState : BattlePrepareState
             profile = start.Find("02EnermyInfo/Photo").GetComponent<PackedSprite>();
             profileDefaultObj = start.Find("02EnermyInfo/PhotoDefault").gameObject;
 
-            if (enemyInfo.UserInfo.Profile.PhotoUrl != String.Empty)
+            if (enemyInfo.friendData.m_kSocialInfo.m_avatarURL != String.Empty)
             {
                 profile.gameObject.SetActive(true);
                 profileDefaultObj.SetActive(false);
 
-                TextureFileManager.LoadImage(profile.transform, profileDefaultObj.transform, enemyInfo.UserInfo.Profile.PhotoUrl, enemyInfo.UserInfo.Profile.UserNo.ToString());
+                TextureFileManager.LoadImage(profile.transform, profileDefaultObj.transform, enemyInfo.friendData.m_kSocialInfo.m_avatarURL, enemyInfo.friendData.m_kSocialInfo.m_nPlatformUid.ToString());
             }
             else
             {
@@ -199,7 +199,7 @@ public class PvPBattleStartState : BattlePrepareState
 
         foreach (BattleEnemyUnitInfo enemy in enemies)
         {
-            int id = enemy.unitInstance.rsc_master.__n084fed08b978af4d7d196a74;
+            int id = enemy.unitInstance.rsc_master.rsc_id;
 
             // Id 0 is never counted.
             if (id == 0)

@@ -24,7 +24,7 @@ public class SecretBattleStartState : BattlePrepareState
     public override IEnumerator __n67586e98fad27da0b9968bc0()
     {
         // The friend-select request is sent first, only when this flag is enabled.
-        if (Game.partySet.ifCheckReverseOrderByLevelDown.bEnabled)
+        if (Game.partySet.mainParty.UseFriend)
         {
             TWNetResult tempResult1 = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new System.Object[] { Battle.Instance.CurrentStage.stageId });
 

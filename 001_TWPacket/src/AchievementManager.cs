@@ -381,19 +381,19 @@ public static class AchievementManager
                             }
                             break;
                         case GarsaTo.Achievement.PURPOSE_TYPE.CLEAR_DUNGEON_AdvanceOne:
-                            if (Game.dungeonSet.GetDungeonCleared(7).IsCleared)
+                            if (Game.dungeonSet.GetDungeonByID(7).IsCleared)
                             {
                                 ReceiveAchievementRequest(achInst.Achievement.PurposeType, 1);
                             }
                             break;
                         case GarsaTo.Achievement.PURPOSE_TYPE.CLEAR_DUNGEON_AdvanceTwo:
-                            if (Game.dungeonSet.GetDungeonCleared(17).IsCleared)
+                            if (Game.dungeonSet.GetDungeonByID(17).IsCleared)
                             {
                                 ReceiveAchievementRequest(achInst.Achievement.PurposeType, 1);
                             }
                             break;
                         case GarsaTo.Achievement.PURPOSE_TYPE.CLEAR_DUNGEON_AdvanceThree:
-                            if (Game.dungeonSet.GetDungeonCleared(27).IsCleared)
+                            if (Game.dungeonSet.GetDungeonByID(27).IsCleared)
                             {
                                 ReceiveAchievementRequest(achInst.Achievement.PurposeType, 1);
                             }
@@ -415,7 +415,7 @@ public static class AchievementManager
                                 }
                                 foreach (TWEquipmentInstance equip_inst in Game.equipmentInstanceDic.Values)
                                 {
-                                    if (equip_inst.Equipment.EquipmentType == GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON)
+                                    if (equip_inst.rsc_info.type == GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON)
                                     {
                                         if (equip_inst.powerupLevel >= improvement_level_target)
                                         {
@@ -445,7 +445,7 @@ public static class AchievementManager
                                 }
                                 foreach (TWEquipmentInstance equip_inst in Game.equipmentInstanceDic.Values)
                                 {
-                                    if (equip_inst.Equipment.EquipmentType == GarsaTo.Equipment.EQUIPMENT_TYPE.ARMOR)
+                                    if (equip_inst.rsc_info.type == GarsaTo.Equipment.EQUIPMENT_TYPE.ARMOR)
                                     {
                                         if (equip_inst.powerupLevel >= improvement_level_target)
                                         {
@@ -475,7 +475,7 @@ public static class AchievementManager
                                 }
                                 foreach (TWEquipmentInstance equip_inst in Game.equipmentInstanceDic.Values)
                                 {
-                                    if (equip_inst.Equipment.EquipmentType == GarsaTo.Equipment.EQUIPMENT_TYPE.ACCESSORY)
+                                    if (equip_inst.rsc_info.type == GarsaTo.Equipment.EQUIPMENT_TYPE.ACCESSORY)
                                     {
                                         if (equip_inst.powerupLevel >= improvement_level_target)
                                         {

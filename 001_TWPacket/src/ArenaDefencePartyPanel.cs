@@ -108,7 +108,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
  public override void open()
  {
   base.open();
-  Game.partySet.fam();
+  Game.partySet.backupInitialParty();
   // Party types 7, 8 and 9 back decks 0, 1 and 2. The tap and filter delegates use the same 7 +
   // index offset on Game.partySet.faj.
   int i = 0;
@@ -151,7 +151,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
    Party party = list[i];
    if (party.rsc_id - 1 == 7)
    {
-    if (party.qic == 0)
+    if (party.unit_cnt == 0)
     {
      list.Remove(party);
     }

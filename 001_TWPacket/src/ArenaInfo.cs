@@ -23,7 +23,7 @@ public class ArenaInfo
 	{
 		foreach (DungeonCategory category in Game.dungeonSet.categoryList)
 		{
-			foreach (Dungeon dungeon in category.dungeonList)
+			foreach (Dungeon dungeon in category.dungeons)
 			{
 				if (dungeon.category == Dungeon.DUNGEON_CATEGORY.PVP || dungeon.category == Dungeon.DUNGEON_CATEGORY.ARENA)
 					return true;

@@ -180,16 +180,16 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
             UIButton button = item.transform.Find("03Button").GetComponent<UIButton>();
             RankerInfo rankerInfo = button.Data as RankerInfo;
 
-            if( rankerInfo.userInfo.hubProfile.IsProfileRequesting )
+            if( rankerInfo.friendData.m_kSocialInfo.m_bProfileRequesting )
             {
                 // 프로필 정보를 기다리는 중이면 다음 차례에 처리
                 continue;
             }
-            else if( rankerInfo.userInfo.hubProfile.photoUrl != string.Empty )
+            else if( rankerInfo.friendData.m_kSocialInfo.m_avatarURL != string.Empty )
             {
                 photo.gameObject.SetActive( true );
                 defaultTexture.SetActive( false );
-                TextureFileManager.LoadImage( photo.transform, defaultTexture.transform, rankerInfo.userInfo.hubProfile.photoUrl, rankerInfo.userInfo.hubProfile.pcode.ToString(), false, null );
+                TextureFileManager.LoadImage( photo.transform, defaultTexture.transform, rankerInfo.friendData.m_kSocialInfo.m_avatarURL, rankerInfo.friendData.m_kSocialInfo.m_nPlatformUid.ToString(), false, null );
             }
             else
             {
@@ -260,14 +260,14 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
                         // Rankers above this pcode are marked finished with no request. The rest
                         // are requested in one batch and stay pending for UpdateThumbnail until
                         // answered.
-                        if( ranker.userInfo.hubProfile.pcode > 90000000000L )
+                        if( ranker.friendData.m_kSocialInfo.m_nPlatformUid > 90000000000L )
                         {
-                            ranker.userInfo.hubProfile.EndProfileRequest();
+                            ranker.friendData.m_kSocialInfo.MarkAsNpc();
                         }
                         else
                         {
-                            ranker.userInfo.hubProfile.BeginProfileRequest();
-                            uids.Add( ranker.userInfo.hubProfile.pcode );
+                            ranker.friendData.m_kSocialInfo.MarkAsUser();
+                            uids.Add( ranker.friendData.m_kSocialInfo.m_nPlatformUid );
                         }
                     }
 

@@ -104,7 +104,7 @@ public class ArenaProcess : AbstractTutorialProcess
                 // Party slots 7, 8 and 9 (7 + i for i = 0 to 2) are filled only when slot 7 has
                 // canUseParty == 0. The tutorial unit goes into the first element of each. The
                 // tutorial is cleared whatever the reply.
-                if (Game.partySet.partyList[7].canUseParty == 0)
+                if (Game.partySet.partyList[7].unit_cnt == 0)
                 {
                     var partyList = new System.Collections.Generic.List<Party>();
 

@@ -255,7 +255,7 @@ public class ArenaRankingPanel : AbstractTabPanel
         this.selectedRanker.friendData.exp = exp;
         this.selectedRanker.friendData.m_nLevel = Util.GetLevelFromExperience(exp);
         GameUI.SetFriendUserInfoUI(this.selectedRanker.friendData);
-        Game.partySet.fam(PartySet.PARTY_TYPE.PARTY_DUNGEON, false);
+        Game.partySet.unitEntry(PartySet.PARTY_TYPE.FRIEND, false);
         Game.ClearSubGameState(false);
     }
 

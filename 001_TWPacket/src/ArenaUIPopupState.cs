@@ -172,7 +172,7 @@ public partial class ArenaUIPopupState : PopupState
 		GameUI gui = GameObject.Find("GameUI").GetComponent<GameUI>();
 
 		// 박대결 첫 진입시 파티 1/2/3을 한명만 있는 파티로 설정한다.
-		if (Game.partySet.partyList[7].FormationInstanceID == 0)
+		if (Game.partySet.partyList[7].unit_cnt == 0)
 		{
 			List<Party> parties = new List<Party>();
 
@@ -682,8 +682,8 @@ public partial class ArenaUIPopupState : PopupState
 		RefreshInstanceManager.AddRefreshInstance("PVP_UI_TIMER",
 		                                          TWNetwork.EstimatedCurrentServerTime + 60L,
 		                                          refreshTimer,
-		                                          RefreshInstanceManager.RefreshType.ONCE_FROM_NOW, 
-		                                          RefreshInstanceManager.RefreshTimeZone.SERVER);
+		                                          RefreshInstanceManager.RefreshType.TIMER_SECIENT, 
+		                                          RefreshInstanceManager.RefreshTimeZone.SERVER_UNIXTIME);
 	}
 
 	/// <summary>
@@ -721,8 +721,8 @@ public partial class ArenaUIPopupState : PopupState
 		          		RefreshInstanceManager.AddRefreshInstance("PVP_RANKINFO_TIMER",
 		          		                                          TWNetwork.EstimatedCurrentServerTime + 30L,
 		          		                                          refreshUserData,
-		          		                                          RefreshInstanceManager.RefreshType.ONCE_FROM_NOW, 
-		          		                                          RefreshInstanceManager.RefreshTimeZone.SERVER);
+		          		                                          RefreshInstanceManager.RefreshType.TIMER_SECIENT, 
+		          		                                          RefreshInstanceManager.RefreshTimeZone.SERVER_UNIXTIME);
 		          	}
 		          };
 	}

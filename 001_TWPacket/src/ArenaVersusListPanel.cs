@@ -124,12 +124,12 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
 			}
 
             // An empty file_name shows the default photo instead of loading a texture.
-            if (rankerInfo.rankData.userInfo.file_name != string.Empty)
+            if (rankerInfo.friendData.m_kSocialInfo.m_avatarURL != string.Empty)
             {
                 photo.gameObject.SetActive(true);
                 defaultphoto.SetActive(false);
 
-                TextureFileManager.LoadImage(photo.transform, defaultphoto.transform, rankerInfo.rankData.userInfo.file_name, rankerInfo.rankData.userInfo.user_id.ToString());
+                TextureFileManager.LoadImage(photo.transform, defaultphoto.transform, rankerInfo.friendData.m_kSocialInfo.m_avatarURL, rankerInfo.friendData.m_kSocialInfo.m_nPlatformUid.ToString());
             }
             else
             {
@@ -262,7 +262,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
                 else
                 {
                     info.rankData.userInfo.havePhoto = true;
-                    userIds.Add(info.rankData.userInfo.user_id);
+                    userIds.Add(info.friendData.m_kSocialInfo.m_nPlatformUid);
                 }
             }
 
@@ -315,7 +315,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
                 else
                 {
                     info.rankData.userInfo.havePhoto = true;
-                    userIds.Add(info.rankData.userInfo.user_id);
+                    userIds.Add(info.friendData.m_kSocialInfo.m_nPlatformUid);
                 }
             }
             
@@ -339,4 +339,42 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
     }
 
     #endregion
+
+    /// <summary>
+    /// Asks the server for a new list of opponents (argument 1); the rows are locked meanwhile.
+    /// </summary>
+    void OnRefreshButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
+
+        MatchingRefreshCallBack();
+    }
+
+    /// <summary>
+    /// One opponent row: level, name and battle point, with the ranker on the action button's
+    /// Data, where SetStateAllBattleButton and UpdateThumbnail read it. Both photo objects start
+    /// hidden until UpdateThumbnail decides.
+    /// </summary>
+    private GameObject MakeRankerSlot(RankerInfo ranker)
+    {
+        Object obj = Game.contents.Load("Prefabs/ListItems/Arena_VersusListItemContainer", typeof(GameObject));
+        GameObject gameObject = UnityEngine.Object.Instantiate(obj) as GameObject;
+
+        SpriteText level = gameObject.transform.Find("01UserInfo/Text_Level").GetComponent<SpriteText>();
+        UIDynamicLabel id = gameObject.transform.Find("01UserInfo/Text_ID").GetComponent<UIDynamicLabel>();
+        SpriteText battlePoint = gameObject.transform.Find("01UserInfo/Text_BattlePoint").GetComponent<SpriteText>();
+
+        level.Text = "Lv." + ranker.friendData.LEVEL.ToString();
+        id.Text = ranker.friendData.nickname;
+        Util.SetLocalizeText(battlePoint, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)ranker.battlePoint, 0, 0));
+
+        gameObject.transform.Find("01UserInfo/Photo").gameObject.SetActive(false);
+        gameObject.transform.Find("01UserInfo/DefaultPhoto").gameObject.SetActive(true);
+
+        UIButton actionButton = gameObject.transform.Find("03Button").GetComponent<UIButton>();
+        actionButton.Data = ranker;
+
+        gameObject.GetComponent<UIListItemContainer>().ScanChildren();
+        return gameObject;
+    }
 }

@@ -66,7 +66,7 @@ public class AwakenedSkillBattleControl
     /// <summary>
     /// 武闘会の術師設定を追加する用。
     /// </summary>
-    static public void fuk( BattleSquadSlot[] slots )
+    static public void SetSquad( BattleSquadSlot[] slots )
     {
         foreach( BattleSquadSlot item in slots )
         {

@@ -124,7 +124,7 @@ public class AwakenedSkillInstance : TWElementSO
         // Reads fyl directly, not qly, so fyl must already be loaded before this runs.
         int patternId = (int )fyl.__n4bf5122f344554c53bde2ebb;
         
-        GarsaTo.Pattern buffPattern = PatternSys.cyo( patternId );
+        GarsaTo.Pattern buffPattern = PatternSys.Get( patternId );
 
         slot.effctFont.AddEffectFont(
             buffPattern.__n4bf5122f344554c53bde2ebb ,

@@ -199,6 +199,7 @@ public class Battle
         {
             m_BattleBundle = new BattleBundle();
         }
+        SetupPresentation();
         CurState = BATTLE_STATE.BATTLE_SETTING;
     }
 
@@ -219,10 +220,10 @@ public class Battle
         UpdateBattleEnemyInfos();
     }
 
-    /// <summary>Second load step: the battle's objects in the scene.</summary>
+    /// <summary>Second load step: the icon materials on the sprite managers the bundle found (BattleBundle.SetBattleObject runs before).</summary>
     public void bbf()
     {
-        m_BattleBundle.SetBattleObject();
+        m_BattleBundle.CreateAndApplyAtlasMaterials();
     }
 
     /// <summary>Third load step: the field and its slots.</summary>
@@ -707,5 +708,41 @@ public class Battle
             }
         }
         return null;
+    }
+    // ---------------------------------------------------------------- presentation
+
+    /// <summary>Anchor the direction camera is hung on while a party unit's skill plays (the hero camp).</summary>
+    public GameObject m_PartyCamFactory;
+
+    /// <summary>Anchor the direction camera is hung on while an enemy unit's skill plays (the enemy camp).</summary>
+    public GameObject m_EnemyCamFactory;
+
+    /// <summary>Plays the effect of the skill in progress; every new battle log resets it.</summary>
+    public BattleEffectHandler m_BattleEffectHandler;
+
+    private GameObject m_BossRaidBonusEffect;
+
+    /// <summary>
+    /// The bonus-box effect of the boss raid and equip/jewel result screens, made on first use.
+    /// BattleResult waits on its "BossRaid_Result*" and "EquipJewel_Result*" animations.
+    /// </summary>
+    public GameObject _BossRaidBonusEffectInstance()
+    {
+        if (m_BossRaidBonusEffect == null)
+        {
+            m_BossRaidBonusEffect = (GameObject)UnityEngine.Object.Instantiate(Game.contents.Load("Prefabs/BossRaidBonusEffect", typeof(GameObject)));
+        }
+        return m_BossRaidBonusEffect;
+    }
+
+    /// <summary>Finds the camera anchors and makes the effect handler for a new battle.</summary>
+    private void SetupPresentation()
+    {
+        m_PartyCamFactory = GameObject.Find("Battle/HeroCamp");
+        m_EnemyCamFactory = GameObject.Find("Battle/EnemyCamp");
+        if (m_BattleEffectHandler == null)
+        {
+            m_BattleEffectHandler = new GameObject("BattleEffectHandler").AddComponent<BattleEffectHandler>();
+        }
     }
 }

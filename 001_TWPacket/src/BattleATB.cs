@@ -1409,7 +1409,7 @@ public partial class BattleATB
     private void LogContinuousBuff(BattleSquadSlot slot)
     {
         BattleLog battleLog = Battle.Instance.axk.bxi(BattleSquad.USE_TYPE.SELF);
-        battleLog.bte(slot);
+        battleLog.SetAttacker(slot);
         Battle.Instance.axk.bxl(battleLog);
         Battle.Instance.axk.bxm();
     }
@@ -1569,7 +1569,7 @@ public partial class BattleATB
                             if (TutorialManager.CurrentTutorialProcess.CurProcessNum == 14)
                             {
                                 BattleSquadSlot firstSlot = playerSquad.GetSquadSlot(UnitManager.GetMyWarShopUnit().id);
-                                BattleSquadSlot secondSlot = playerSquad.GetSquadSlot(UnitManager.lwy().id);
+                                BattleSquadSlot secondSlot = playerSquad.GetSquadSlot(UnitManager.GetEmperor().id);
                                 if (firstSlot.rfp() != 1)
                                 {
                                     GameUI.Instance.TutorialLock();
@@ -2536,9 +2536,9 @@ public partial class BattleATB
                     pattern.__ne52d9c508c502347344d8c07 == 2145 ||
                     pattern.__ne52d9c508c502347344d8c07 == 1191)
                 {
-                    TargetingPattern.giy(playerSelectedSkill.ptx, ref targetingLog.atk_targetset, playerSelectedSkill.puh, pattern);
+                    TargetingPattern.HitTarget(playerSelectedSkill.ptx, ref targetingLog.atk_targetset, playerSelectedSkill.puh, pattern);
 
-                    if (targetingLog.atk_targetset.cll.Count == 0)
+                    if (targetingLog.atk_targetset.m_dicTargetSquad.Count == 0)
                     {
                         bkn();
                     }
@@ -2558,9 +2558,9 @@ public partial class BattleATB
                 pattern2.__ne52d9c508c502347344d8c07 == 2145 ||
                 pattern2.__ne52d9c508c502347344d8c07 == 1191)
             {
-                TargetingPattern.giy(enemySelectedSkill.ptx, ref targetingLog.atk_targetset, enemySelectedSkill.puh, pattern2);
+                TargetingPattern.HitTarget(enemySelectedSkill.ptx, ref targetingLog.atk_targetset, enemySelectedSkill.puh, pattern2);
 
-                if (targetingLog.atk_targetset.cll.Count == 0)
+                if (targetingLog.atk_targetset.m_dicTargetSquad.Count == 0)
                 {
                     bko();
                 }

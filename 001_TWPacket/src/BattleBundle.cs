@@ -578,7 +578,7 @@ public partial class BattleBundle
 			PartySlot partySlot = Battle.Instance.m_Party.party_slot_list[i];
 			// Only slots marked IsTarget get a result model. Enemy models are created one per unit
 			// on the battlefield.
-			if (!partySlot.IsTarget)
+			if (!partySlot.is_exist)
 			{
 				continue;
 			}
@@ -658,7 +658,7 @@ public partial class BattleBundle
 		for (int i = 0; i < Battle.Instance.m_Party.party_slot_list.Count; ++i)
 		{
 			PartySlot partySlot = Battle.Instance.m_Party.party_slot_list[i];
-			if (!partySlot.IsTarget)
+			if (!partySlot.is_exist)
 			{
 				continue;
 			}
@@ -820,7 +820,7 @@ public partial class BattleBundle
 	/// </summary>
 	private void SettingSquadRewardUIPool()
 	{
-		int num = Battle.Instance.m_Party.m_NumHero;
+		int num = Battle.Instance.m_Party.unit_cnt;
 	
 		if (m_oSquadSlotForHero == null)
 		{
@@ -962,7 +962,7 @@ public partial class BattleBundle
 	protected virtual void SettingCollision_For_EFForHero()
 	{
 		// One hero effect per hero plus supporter, so 4 heroes and 2 supports give 6 clones.
-		int heroTotalNum = Battle.Instance.m_Party.m_NumHero;
+		int heroTotalNum = Battle.Instance.m_Party.unit_cnt;
 		heroTotalNum += Battle.Instance.m_Party.m_NumSupport;
 
 		if (m_oEFForHero == null)
@@ -1514,12 +1514,12 @@ public partial class BattleBundle
 			return;
 		}
 
-		switch (TargetingPattern.GetTargetSquad(skill.target))
+		switch (TargetingPattern.GetTargetingType(skill.target))
 		{
 		case TargetingPattern.TARGET_SQUAD.ALLY:
 			SettingLinkEffectForHero(skill.effectId);
 			break;
-		case TargetingPattern.TARGET_SQUAD.OPPONENT:
+		case TargetingPattern.TARGET_SQUAD.ENEMY:
 			SettingLinkEffectForEnemy(skill.effectId);
 			break;
 		case TargetingPattern.TARGET_SQUAD.BOTH:
@@ -1539,7 +1539,7 @@ public partial class BattleBundle
 			return;
 		}
 
-		switch (TargetingPattern.GetTargetSquad(skill.target))
+		switch (TargetingPattern.GetTargetingType(skill.target))
 		{
 		// For an enemy skill, ALLY is the enemy side and OPPONENT is the hero side, so the targets
 		// are swapped compared with SettingLinkSkillForHero. Other TARGET_SQUAD values collect
@@ -1547,7 +1547,7 @@ public partial class BattleBundle
 		case TargetingPattern.TARGET_SQUAD.ALLY:
 			SettingLinkEffectForEnemy(skill.effectId);
 			break;
-		case TargetingPattern.TARGET_SQUAD.OPPONENT:
+		case TargetingPattern.TARGET_SQUAD.ENEMY:
 			SettingLinkEffectForHero(skill.effectId);
 			break;
 		case TargetingPattern.TARGET_SQUAD.BOTH:

@@ -72,6 +72,13 @@ public class BattleEffectHandler : MonoBehaviour
         }
     }
 
+    /// <summary>Stops the effect in progress, if any, so the next one starts clean.</summary>
+    public void ResetEffectExec()
+    {
+        StopAllCoroutines();
+        EffectFinish();
+    }
+
     public virtual void EffectFinish()
     {
         isPlaying = false;

@@ -37,6 +37,8 @@ public class BattleLog
         EFFECT_DMG	= 4,
         /// <summary> 대미지 감소 </summary>
         REDUCE_DMG	= 5,
+        /// <summary> 각성 스킬 </summary>
+        AWAKEN	= 6,
     }
 
     /// <summary> 게임 진행 변수 </summary>
@@ -448,7 +450,7 @@ public class BattleLog
         // current attack.
         float dist = (AtkSquadSlot.effctFont.gameObject.transform.position - target_pos).magnitude;
         float default_dist = 0;
-        int SkillMv = PushSkill.__NEW_mv_spd.__VALUE;
+        int SkillMv = PushSkill.__NEW_mv_spd.SecretKey;
         // Values of 5 and above fall back to table entry 0. The table holds five entries, indices
         // 0 to 4.
         if ( SkillMv >= 5 )
@@ -538,7 +540,7 @@ public class BattleLog
     {
         BattleTargetSquad target = atk_targetset.FirstTarget;
 
-        if ( atk_targetset.target_seeds.Count == 0 )
+        if ( atk_targetset.m_listPosition.Count == 0 )
         {
             if ( target == null ) // 타겟이 없다면
                 return false;
@@ -567,7 +569,7 @@ public class BattleLog
 
         // Without seeds the target falls back from main_target to second_target and throws if both
         // are null. isEnemy then comes from cur_hp_about_id being zero, not from the squad side.
-        if ( atk_targetset.target_seeds.Count == 0 )
+        if ( atk_targetset.m_listPosition.Count == 0 )
         {
             if ( tg_squad == null )
             {
@@ -580,10 +582,10 @@ public class BattleLog
         }
         else
         {
-            var target = atk_targetset.target_seeds[0];
-            var target_squad = target.squad;
-            isEnemy = (target_squad.side == BattleSquad.SIDE.ENEMY) ? true : false;
-            target_index = target.idx;
+            var target = atk_targetset.m_listPosition[0];
+            var target_squad = target.BattleSquad;
+            isEnemy = (target_squad.teamType == BattleSquad.TYPE.ENEMY) ? true : false;
+            target_index = target.BattleSquadPosition;
             
             // With target seeds, IDX_1 and IDX_8 stop here and skip the switch below. The x offset
             // is added whichever side the attacker is on.
@@ -614,7 +616,7 @@ public class BattleLog
                 target_pos = new Vector3( tg_Vec.x, tg_Vec.y, tg_Vec.z );
             else
             {
-                if ( AtkSquadSlot.cur_Side == BattleSquad.SIDE.PARTY )
+                if ( AtkSquadSlot.teamType == BattleSquad.TYPE.HERO )
                     target_pos = new Vector3( tg_Vec.x + moveDirectionValue, tg_Vec.y, tg_Vec.z );
                 else
                     target_pos = new Vector3( tg_Vec.x - moveDirectionValue, tg_Vec.y, tg_Vec.z );
@@ -655,7 +657,7 @@ public class BattleLog
             // target.
             GameObject t_Target = TargetedSide.Function_GameObject(4);
             tg_Vec = t_Target.transform.position;
-            if ( AtkSquadSlot.cur_Side == BattleSquad.SIDE.PARTY )
+            if ( AtkSquadSlot.teamType == BattleSquad.TYPE.HERO )
                 target_pos = new Vector3( tg_Vec.x + moveDirectionValue, tg_Vec.y, tg_Vec.z );
             else
                 target_pos = new Vector3( tg_Vec.x - moveDirectionValue, tg_Vec.y, tg_Vec.z );
@@ -673,7 +675,7 @@ public class BattleLog
             int target_pr_idx = target_iqScrIdx / BattleSquad.MEMBER_SLOT_COUNT;
             t_Target = parent.Function_GameObject( AdjacentPosList[target_pr_idx] );
             tg_Vec = t_Target.transform.position;
-            if ( AtkSquadSlot.cur_Side == BattleSquad.SIDE.PARTY )
+            if ( AtkSquadSlot.teamType == BattleSquad.TYPE.HERO )
                 target_pos = new Vector3( tg_Vec.x + moveDirectionValue, tg_Vec.y, tg_Vec.z );
             else
                 target_pos = new Vector3( tg_Vec.x - moveDirectionValue, tg_Vec.y, tg_Vec.z );
@@ -733,9 +735,9 @@ public class BattleLog
         // Throws when no attacker slot is set, as after LogClear.
         if ( AtkSquadSlot != null )
         {
-            GameObject atk = AtkSquadSlot.GetSlotChildByFormat( BattleBundle.EF_CATEGORY.A, skillEffect.__EFFECT_ID );
+            GameObject atk = AtkSquadSlot.GetSlotChildByFormat( BattleBundle.EF_CATEGORY.A, skillEffect.effectA );
             BattleEffectHandler BEH = atk.GetComponent<BattleEffectHandler>();
-            BEH.EffectStart( skillEffect.__NEW_PATTERN_ID.__VALUE, null );
+            BEH.EffectStart( skillEffect.__NEW_PATTERN_ID.SecretKey, null );
         }
         else
             throw new System.Exception();
@@ -788,7 +790,7 @@ public class BattleLog
         TPOCharAnimation animator = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
         if ( animator != null )
         {
-            animator.AniState = TPOCharAnimation.CHAR_ANI_STATE.IDLE;
+            animator.AniState = TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN;
             animator.PlayReturnScale( actor );
         }
     }
@@ -835,7 +837,7 @@ public class BattleLog
                 BattleSquadSlot target_slot = target.Value.GetAttachSquadInfo();
                 // For pattern 101113 a target squad is skipped unless its front slot appears in
                 // hit_slots. A null front slot throws below.
-                if ( target_slot != null && skill.__NEW_PATTERN_ID.__VALUE == 101113 &&
+                if ( target_slot != null && skill.__NEW_PATTERN_ID.SecretKey == 101113 &&
                     targetset.hit_slots.Find( slot => slot.GetSlotId() == target_slot.GetSlotId() ) == null )
                     continue;
 
@@ -855,7 +857,7 @@ public class BattleLog
         {
             // Needs at least one target seed. The effect object comes from slot 0 of the target
             // squad but is placed on the seeded slot. Other scope types show no hit effect.
-            BattleSquadPos target = targetset.target_seeds[0];
+            BattleSquadPos target = targetset.m_listPosition[0];
             BattleSquad target_squad = target.BattleSquad;
             GameObject slot_obj = target_squad.Function_GameObject( target.BattleSquadPosition );
             BattleSquadSlot first_slot = target_squad.GetBattleSquadSlotSearchIndex( 0 );
@@ -1103,7 +1105,7 @@ public class BattleLog
         this.ForceMoveResetChecker();
         BattleLog log = this;
         ActiveSkillSys.ExpandMergePushSkill( this.PushSkill, this.AtkSquadSlot, ref log );
-        log.ReflectEscape = PatternSys.GetPatternByteType( ActiveSkillSys.GetSkillEffect( this.PushSkill ).__NEW_PATTERN_ID.__VALUE ) ? true : false;
+        log.ReflectEscape = PatternSys.GetPatternByteType( ActiveSkillSys.GetSkillEffect( this.PushSkill ).__NEW_PATTERN_ID.SecretKey ) ? true : false;
         // The cache copy is taken after expansion, so it holds the expanded target set.
         log.atk_targetset_cache.CopyFrom( log.atk_targetset );
 

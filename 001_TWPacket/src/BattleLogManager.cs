@@ -536,7 +536,7 @@ public partial class BattleLogManager
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[i];
                         BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
 
-                        if (targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE)
+                        if (targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN)
                         {
                             activeDanceStepSkillCount++;
                         }
@@ -628,7 +628,7 @@ public partial class BattleLogManager
                         BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
 
                         if (targetSlot.status == BattleSquadSlot.STATUS_TYPE.DODGE
-                            && targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE)
+                            && targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN)
                         {
                             slotDancingCount++;
                         }
@@ -694,7 +694,7 @@ public partial class BattleLogManager
     {
         bool flag = false;
 
-        if (log.bsk == BattleLog.ATTACK_TYPE.AWAKEN)
+        if (log.atk_type == BattleLog.ATTACK_TYPE.AWAKEN)
         {
             if (log.squad_slot != null)
             {
@@ -849,9 +849,9 @@ public partial class BattleLogManager
     // 발동된 액티브 버프 로그 전송
     public void bxm(BattleLog _log)
     {
-        if (_log.pwd.__n4bf5122f344554c53bde2ebb != (SkillEffect.MOVE_TYPE)2)
+        if (_log.InvokerSkillEffectPattern.__n4bf5122f344554c53bde2ebb != (SkillEffect.MOVE_TYPE)2)
         {
-            if (_log.pwd.__n4bf5122f344554c53bde2ebb > 0 && m_bEggScene)
+            if (_log.InvokerSkillEffectPattern.__n4bf5122f344554c53bde2ebb > 0 && m_bEggScene)
             {
                 _log.rek();
             }

@@ -55,7 +55,7 @@ public class BattlePauseState : PopupState
         {
             return;
         }
-        Dungeon.DUNGEON_CATEGORY category = Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb;
+        Dungeon.DUNGEON_CATEGORY category = Battle.Instance.CurrentDungeon.category;
         // This key is the default for any category the switch does not list.
         String messageId = "BattlePauseState_BattleStop";
         switch (category)

@@ -417,7 +417,7 @@ public partial class BattleResult {
 						TWChatUI chatUI = GameUI.uiCommonUI.transform.Find( "Messenger/ChattingUI" ).GetComponent<TWChatUI>();
 						if ( chatUI != null )
 						{
-							chatUI.SendNotify( unit, TWChatUI.GotType.BATTLE_REWARD );
+							chatUI.SendNotify( unit, TWChatUI.GotType.Dungeon );
 						}
 					}
 				}
@@ -446,7 +446,7 @@ public partial class BattleResult {
 		BossRaidItem bossRaidItem = Battle.Instance.CurrentBossRaidItem;
 
 		int score = battleScore;
-		int recordScore = bossRaidItem.Score;
+		int recordScore = bossRaidItem.highScore;
 		
 		bool isOpenBox = false;
 		GameObject boxImage = null;
@@ -841,7 +841,7 @@ public partial class BattleResult {
 						{
 							isBoxShown = true;
 							TWEquipmentInstance equipment = Game.equipmentInstanceDic[_battleResultReward._itemList[index].Id];
-							switch ( equipment.EquipmentData.Rarity )
+							switch ( equipment.rsc_info.rarity )
 							{
 							case Equipment.EQUIPMENT_RARITY.LEGEND:
 								box4.SetActive( true );

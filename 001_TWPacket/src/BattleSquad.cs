@@ -485,7 +485,7 @@ public class BattleSquad
             // or above MAX_UNIT_COUNT throws.
             BattleSquadSlot slot = squadSlots[member.pos - 1];
             slot.unitInstanceId = member.id;
-            slot.rsc_id = member.unitInstance.rsc_master.__n084fed08b978af4d7d196a74;
+            slot.rsc_id = member.unitInstance.rsc_master.rsc_id;
             // unitSize must be 1 (M) or 2 (L). Other values cast through without a check.
             slot.unitSizeType = (UNIT_SIZE_TYPE)(member.size);
 
@@ -978,7 +978,7 @@ public class BattleSquad
                 {
                     continue;
                 }
-                if (anim.AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE ||
+                if (anim.AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN ||
                     anim.AniState == TPOCharAnimation.CHAR_ANI_STATE.WAIT)
                 {
                     ++count;

@@ -88,6 +88,9 @@ public class BattleSquadSlot
         teamType = type;
         useType = use;
         halfCircleOption = shieldOption;
+        chAbi = new BattleSlotAbility(this);
+        chBaSAb = new BattleSlotAbility(this);
+        unitParameter = new BattleUnitParameter(this);
     }
 
     // ---------------------------------------------------------------- unit
@@ -102,17 +105,18 @@ public class BattleSquadSlot
         get { return unitInstance != null ? unitInstance.rsc_master : null; }
     }
 
-    /// <summary>The unit's ability with patterns applied (UnitAbility.MidEnv).</summary>
-    public UnitAbility.MiddleEnvironment chAbi
-    {
-        get { return unitInstance.Ability.MidEnv; }
-    }
+    /// <summary>
+    /// Modifiers this slot's position in the squad adds to its unit's final ability. A separate
+    /// object from the unit's UnitAbility: UnitAbility.FinalEnvironment reads it, so it must not
+    /// hand the unit's own figures back.
+    /// </summary>
+    public BattleSlotAbility chAbi;
 
-    /// <summary>The unit's final ability with slot data applied (UnitAbility.FinalEnv).</summary>
-    public UnitAbility.FinalEnvironment chBaSAb
-    {
-        get { return unitInstance.Ability.FinalEnv; }
-    }
+    /// <summary>Modifiers the buffs on this slot add to its unit's final ability.</summary>
+    public BattleSlotAbility chBaSAb;
+
+    /// <summary>The unit's battle flags in this slot: rotation, reserved revive, invincibility, skill card.</summary>
+    public BattleUnitParameter unitParameter;
 
     public long fightto_index
     {

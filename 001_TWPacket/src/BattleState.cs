@@ -40,7 +40,7 @@ public class BattleState : GameStateObject
 	public override void __n084fed08b978af4d7d196a74()
 	{
 		AchievementManager.Update();
-		RefreshInstanceManager.fhw();
+		RefreshInstanceManager.RefreshInstance_UpdateState();
 		TWMessenger.Instance.Reconnect();
 	}
 

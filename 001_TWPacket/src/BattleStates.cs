@@ -58,7 +58,7 @@ public class BattlePrepareState : GameStateObject
         GameUI.GoProgressStart();
         // Subclasses can replace this load step. The base version calls BattleStateLoadBase.
         __n01ba4719c80b6fe911b091a7();
-        Battle.Instance.m_BattleBundle.__ndbc1b4c900ffe48d575b5da5();
+        Battle.Instance.m_BattleBundle.SetBattleObject();
         Battle.Instance.bbf();
         GameUI.GoProgressFinish("load UI bundle, icon assets");
         // isUpdateProgressBar is cleared only in BattleStateCallBackStartFunc. BattlePrepareState
@@ -79,7 +79,7 @@ public class BattlePrepareState : GameStateObject
         yield return new WaitForEndOfFrame();
 
         GameUI.GoProgressStart();
-        Battle.Instance.m_BattleBundle.__n084fed08b978af4d7d196a74();
+        Battle.Instance.m_BattleBundle.Restart();
         GameUI.GoProgressFinish("load BSUI, EF, battle effects");
         while (GameUI.isUpdateProgressBar)
         {
@@ -152,9 +152,9 @@ public class BattlestartState : BattlePrepareState
     [System.Diagnostics.DebuggerHidden]
     public override System.Collections.IEnumerator __n67586e98fad27da0b9968bc0()
     {
-        // The friend request goes first, and only when qib is set. Its failure ends the method
+        // The friend request goes first, and only when the party takes a friend. Its failure ends the method
         // before the start request is sent.
-        if (Game.partySet.qif.qib)
+        if (Game.partySet.mainParty.UseFriend)
         {
             TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.Instance.CurrentStage.stageId });
             while (!friendResult.process_finished)
@@ -212,7 +212,7 @@ public class EquipmentBattleStartState : BattlePrepareState
     [System.Diagnostics.DebuggerHidden]
     public override System.Collections.IEnumerator __n67586e98fad27da0b9968bc0()
     {
-        if (Game.partySet.qif.qib)
+        if (Game.partySet.mainParty.UseFriend)
         {
             TWNetResult friendResult = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[] { Battle.Instance.CurrentStage.stageId });
             while (!friendResult.process_finished)
@@ -227,7 +227,7 @@ public class EquipmentBattleStartState : BattlePrepareState
             }
             // Equipment battles also check party restrictions once the friend request succeeds,
             // and show a notice when the check fails.
-            if (!PartyDeck.CheckRestriction(Battle.Instance.CurrentStage, Game.partySet.qif))
+            if (!PartyDeck.CheckRestriction(Battle.Instance.CurrentStage, Game.partySet.mainParty))
             {
                 Game.Instance.StopAllCoroutines();
                 Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);

@@ -279,7 +279,7 @@ public class BattleTargetSet
     /// Pooled entry; it returns with ClearPosition.
     /// </summary>
     public void Append(BattleSquad squad, int pos) {
-        BattleSquadPos p = BattleSquadPos.Pool.NewObject();
+        BattleSquadPos p = BattleSquadPos.Pool.GetNew();
         p.Reset(squad, pos);
         m_listPosition.Add(p);
     }

@@ -448,25 +448,25 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			{
 				showNotice = true;
 				UnSelectItemFlag();
-				this.BASE_POPUP.gyw( false, true );
+				this.BASE_POPUP.ActiveAnimation( false, true );
 				break;
 			}
 			case ITEM_LIST_TYPE.cph:
 			{
 				showItemInfo = true;
-				this.BASE_POPUP.gyw( false, true );
+				this.BASE_POPUP.ActiveAnimation( false, true );
 				break;
 			}
 			case ITEM_LIST_TYPE.cpi:
 			{
 				showSocketInfo = true;
-				this.BASE_POPUP.gyw( false, true );
+				this.BASE_POPUP.ActiveAnimation( false, true );
 				break;
 			}
 			default:
 			{
 				UnSelectItemFlag();
-				this.BASE_POPUP.gyw( true, true );
+				this.BASE_POPUP.ActiveAnimation( true, true );
 				break;
 			}
 		}
@@ -480,7 +480,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		{
 			if( m_ItemInfo.goodsType == TWGoodsType.Type.EQUIPMENT )
 			{
-				EquipmentInfoPopupState.hka( m_ItemInfo.pzv, PopupState.PopupPosition.Right, new EquipmentInfoPopupState.CloseAction( CloseSubPopup ), new EquipmentInfoPopupState.CloseAction( OnBuy ) );
+				EquipmentInfoPopupState.Show( m_ItemInfo.pzv, PopupState.PopupPosition.Right, new EquipmentInfoPopupState.CloseAction( CloseSubPopup ), new EquipmentInfoPopupState.CloseAction( OnBuy ) );
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.JEWEL )
 			{
@@ -488,15 +488,15 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.MATERIAL )
 			{
-				EtcInfoPopupState.hlj( m_ItemInfo.pzy, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
+				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.pzy, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.ETC )
 			{
-				EtcInfoPopupState.hlj( m_ItemInfo.qaa, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
+				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.qaa, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.VILLIGE )
 			{
-				EtcInfoPopupState.hlj( m_ItemInfo.pzz, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
+				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.pzz, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
 		}
 		if( showSocketInfo )

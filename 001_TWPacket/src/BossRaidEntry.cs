@@ -4,7 +4,7 @@ using GarsaTo;
 using System;
 
 /// <summary>
-/// Per-raid entry, keyed by raid id qab.
+/// Per-raid entry, keyed by raid id bossNo.
 /// </summary>
 public class BossRaidItem
 {
@@ -18,7 +18,7 @@ public class BossRaidItem
 	private int m_raidId;
 	private int m_value1;
 	private int m_value2;
-	public int qab
+	public int bossNo
 	{
 		get
 		{
@@ -42,7 +42,7 @@ public class BossRaidItem
 		}
 	}
 
-	public int qad
+	public int highScore
 	{
 		get
 		{
@@ -54,7 +54,7 @@ public class BossRaidItem
 		}
 	}
 
-	public int qae
+	public int bossID
 	{
 		get
 		{
@@ -66,7 +66,7 @@ public class BossRaidItem
 	{
 		get
 		{
-			return UnitSys.lcm( qae );
+			return UnitSys.GetUnit( bossID );
 		}
 	}
 
@@ -164,10 +164,12 @@ public partial class BossRaidInfo
 	private bool m_flag;
 	private int m_value1;
 	private int m_value2;
-	public int cqe;
-	public int cqf;
-	public int cqg;
-	public int cqh;
+	public int refreshRemainTime;
+	public int refreshBlockTime;
+	public int leagueStartTime;
+	public int accountFinishTime;
+	// 0보다 크면 서버의 accountFinishTime 대신 쓰는 리그 종료까지의 초
+	public int m_iSetLeagueTime;
 	private List< BossRaidItem > m_itemList = new List< BossRaidItem >();
 	public List< BossRaidUserInfo > friendRankList = new List< BossRaidUserInfo >();
 	public List< BossRaidUserInfo > topRankList = new List< BossRaidUserInfo >();
@@ -175,19 +177,19 @@ public partial class BossRaidInfo
 	{
 		get
 		{
-			return cqe;
+			return refreshRemainTime;
 		}
 	}
 
 	/// <summary>
-	/// Seconds left until the server UTC timestamp cqf, or negative once it has passed. qai and qaj
-	/// do the same for cqg and cqh.
+	/// Seconds left until the server UTC timestamp refreshBlockTime, or negative once it has passed. qai and qaj
+	/// do the same for leagueStartTime and accountFinishTime.
 	/// </summary>
 	public int qah
 	{
 		get
 		{
-			return cqf - ( int )TWNetwork.UtcCurrentServerTime;
+			return refreshBlockTime - ( int )TWNetwork.UtcCurrentServerTime;
 		}
 	}
 
@@ -195,7 +197,7 @@ public partial class BossRaidInfo
 	{
 		get
 		{
-			return cqg - ( int )TWNetwork.UtcCurrentServerTime;
+			return leagueStartTime - ( int )TWNetwork.UtcCurrentServerTime;
 		}
 	}
 
@@ -203,12 +205,12 @@ public partial class BossRaidInfo
 	{
 		get
 		{
-			return cqh - ( int )TWNetwork.UtcCurrentServerTime;
+			return accountFinishTime - ( int )TWNetwork.UtcCurrentServerTime;
 		}
 	}
 
 	/// <summary>
-	/// Returns false when cqe &lt;= 0 and qai &lt; 0, when qah &lt; 0, or when qai and qaj are both
+	/// Returns false when refreshRemainTime &lt;= 0 and qai &lt; 0, when qah &lt; 0, or when qai and qaj are both
 	/// positive.
 	/// </summary>
 	public bool cqq()
@@ -357,7 +359,7 @@ public partial class BossRaidInfo
 		for( int i = 0; i < m_itemList.Count; i++ )
 		{
 			BossRaidItem bossRaidItem = m_itemList[i];
-			if( bossRaidItem.qab == raidId )
+			if( bossRaidItem.bossNo == raidId )
 			{
 				return bossRaidItem;
 			}
@@ -376,9 +378,9 @@ public partial class BossRaidInfo
 			bossRaidItem = new BossRaidItem();
 			m_itemList.Add( bossRaidItem );
 		}
-		bossRaidItem.qab = raidId;
+		bossRaidItem.bossNo = raidId;
 		bossRaidItem.qac = value1;
-		bossRaidItem.qad = value2;
+		bossRaidItem.highScore = value2;
 	}
 
 	/// <summary>

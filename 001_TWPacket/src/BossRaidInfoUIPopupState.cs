@@ -128,7 +128,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
         this.mUnitInstance.rsc_id = itemContainer.id;
         if (this.mUnitInstance.rsc_master != null)
         {
-            this.mNameText.Text = this.mUnitInstance.rsc_master.__n4bf5122f344554c53bde2ebb;
+            this.mNameText.Text = this.mUnitInstance.rsc_master.name;
             int equipSkillStorageCount = this.mUnitInstance.EquipSkillStorageCount;
             for (int i = 0; i < equipSkillStorageCount; i = i + 1)
             {
@@ -141,7 +141,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
             equipSkillStorageCount = this.mUnitInstance.AwakenSkillStorageCount;
             for (int i = 0; i < equipSkillStorageCount; i = i + 1)
             {
-                GarsaTo.AwakenedSkill eSkill = UnitSys.GetAwakenSkillByIndex(this.mUnitInstance.rsc_master, i);
+                GarsaTo.AwakenedSkill eSkill = UnitSys.GetAwakenSkill(this.mUnitInstance.rsc_master, i);
                 this.mAwakenSkillIcon[i].Clear();
                 this.mAwakenSkillIcon[i].SetSkill(eSkill);
                 this.mAwakenSkillIcon[i].SetSize(112f, 112f);

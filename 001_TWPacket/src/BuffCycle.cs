@@ -10,7 +10,8 @@ public class BuffCycle
     {
         IDLE,
         CYCLE,
-        END
+        END,
+        ACTIVATION_AFTER_TURN,
     }
     CYCLE_STATE _cycleState = CYCLE_STATE.IDLE;
     BuffInstance _currentCycle;
@@ -130,6 +131,68 @@ public class BuffCycle
     public CYCLE_STATE cycleState {
         get {
             return _cycleState;
+        }
+    }
+
+    bool _preUpdateSignaled = false;
+    bool _preUpdateResult = true;
+
+    /// <summary>
+    /// Ties the cycle to its buff for a fresh start: no pre-action check has run yet.
+    /// </summary>
+    public void Init (BuffInstance buff)
+    {
+        _currentCycle = buff;
+        _cycleState = CYCLE_STATE.IDLE;
+        _preUpdateSignaled = false;
+        _preUpdateResult = true;
+    }
+
+    public CYCLE_STATE state {
+        get {
+            return _cycleState;
+        }
+    }
+
+    // 効果発動をセット: the effect fires when the turn ends (ContinuousBuffSys picks the buff up).
+    public void SetStateActivationTurn ()
+    {
+        _cycleState = CYCLE_STATE.ACTIVATION_AFTER_TURN;
+    }
+
+    // 次ターンへ: the effect has fired for this turn.
+    public void SetStateActivationTurnNext ()
+    {
+        _cycleState = CYCLE_STATE.CYCLE;
+    }
+
+    // 行動前存続確認: the pre-action check has run once.
+    public void SignalCyclePreUpdate ()
+    {
+        _preUpdateSignaled = true;
+    }
+
+    // Result of the pre-action check (BuffInstance.BuffUpdateStart).
+    public bool CyclePreUpdateResult {
+        set {
+            _preUpdateResult = value;
+        }
+        get {
+            return _preUpdateResult;
+        }
+    }
+
+    // 最初の発動: no pre-action check has run yet and none failed.
+    public bool isFirstActivation {
+        get {
+            return !_preUpdateSignaled && _preUpdateResult;
+        }
+    }
+
+    // 初回発動済み: the first pre-action check has run and passed.
+    public bool isFirstActivationFinished {
+        get {
+            return _preUpdateSignaled && _preUpdateResult;
         }
     }
 }

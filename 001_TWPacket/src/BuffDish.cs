@@ -183,7 +183,7 @@ public partial class BuffDish
 			}
 			num += num4;
 		}
-		if (_bi.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
+		if (_bi.m_buff.type == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
 		{
 			float num5 = bss.squadBattler.futureSquadStatus.awakenedSkillEffect.dissipateBonusBuff;
 			if (num5 > 0f)
@@ -324,7 +324,7 @@ public partial class BuffDish
 		{
 			if (list[num].m_buff.PATTERN == pattern)
 			{
-				if (list[num].m_duration.left <= _bf.m_duration.left)
+				if (list[num].m_duration.Count <= _bf.m_duration.Count)
 				{
 					RemoveBuff(list[num]);
 					result = false;
@@ -405,7 +405,7 @@ public partial class BuffDish
 		for (int num2 = list.Count - 1; num2 >= 0; num2--)
 		{
 			BuffInstance buffInstance = list[num2];
-			if (buffInstance.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
+			if (buffInstance.m_buff.type == GarsaTo.Buff.BUFF_TYPE.BUFF)
 			{
 				RemoveBuff(buffInstance);
 				num++;
@@ -433,7 +433,7 @@ public partial class BuffDish
 		for (int num2 = list.Count - 1; num2 >= 0; num2--)
 		{
 			BuffInstance _bi = list[num2];
-			if (_bi.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
+			if (_bi.m_buff.type == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
 			{
 				RemoveBuff(_bi);
 				num++;
@@ -522,11 +522,11 @@ public partial class BuffDish
 						Battle.Instance.playerPool.REMOVE_MAGIC_BIND(bss);
 					}
 				}
-				if (_bi.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
+				if (_bi.m_buff.type == GarsaTo.Buff.BUFF_TYPE.BUFF)
 				{
 					Game.twSound.SE_Play("BattleSkillBuff", false, bss.host, 1f);
 				}
-				else if (_bi.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
+				else if (_bi.m_buff.type == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
 				{
 					Game.twSound.SE_Play("BattleCharacterDamagedEffect", false, bss.host, 1f);
 				}
@@ -1608,7 +1608,7 @@ public partial class BuffDish
 	{
 		foreach (BuffInstance _bi in list)
 		{
-			if (_bi.m_buff.BUFF_TYPE == _buffType)
+			if (_bi.m_buff.type == _buffType)
 			{
 				return true;
 			}
@@ -1683,7 +1683,7 @@ public partial class BuffDish
 			int num = 0;
 			foreach (BuffInstance current in list)
 			{
-				if (current.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.BUFF)
+				if (current.m_buff.type == GarsaTo.Buff.BUFF_TYPE.BUFF)
 				{
 					num++;
 				}
@@ -1699,7 +1699,7 @@ public partial class BuffDish
 			int num = 0;
 			foreach (BuffInstance current in list)
 			{
-				if (current.m_buff.BUFF_TYPE == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
+				if (current.m_buff.type == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
 				{
 					num++;
 				}

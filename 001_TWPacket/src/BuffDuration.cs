@@ -11,7 +11,9 @@ public class BuffDuration  {
         ACTIVATION_AFTER_TURN   = 0,    // ターン終了後に効果発動
         ACTIVATION_FLASH        = 1,    // 発動直後に効果発動
         FINISHED_TURN           = 2,    // ターン終了
-        FINISHED_BUFF           = 3     // 次のバフ行動
+        FINISHED_BUFF           = 3,    // 次のバフ行動
+        PAUSE                   = 4,    // 一時停止
+        TIMES_DEPLETED          = 5     // 回数切れ
     }
 
     private const int __NULL_COUNT = -1;
@@ -138,6 +140,14 @@ public class BuffDuration  {
             }
             return false;
         }
+    }
+
+    /// <summary>
+    /// 回数切れ: the buff is used up at once, whatever turns it had left.
+    /// </summary>
+    public void Expire(){
+        this.m_count = 0;
+        this.m_state = DURATION_STATE.TIMES_DEPLETED;
     }
 
     /// <summary>

@@ -63,11 +63,20 @@ public partial class BuffInstance : TWElementSO
 		instance.m_cycle.SetStateActivationTurn();
 
 		// For ATTACK_POWER buffs, m_add_count starts at the buff intensity.
-		if(instance.m_buff.type == Pattern.PATTERN.ATTACK_POWER){
+		if(instance.m_buff.PATTERN == Pattern.PATTERN.ATTACK_POWER){
 			instance.m_add_count = instance.m_buff.intensity;
 		}
 
 		return instance;
+	}
+
+	/// <summary>
+	/// The value this buff adds: its amplified value (m_value) with the evolution correction
+	/// (m_add_value). PatternSys reads it for BUFF entries.
+	/// </summary>
+	public float getSkillLevelMulValueForAwakenBuff()
+	{
+		return m_value + m_add_value;
 	}
 
 	//カウント比較

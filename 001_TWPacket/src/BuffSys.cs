@@ -3,6 +3,17 @@ using GarsaTo;
 
 public static class BuffSys {
 
+    /// <summary>The buff record rsc_id of the game data, or null.</summary>
+    public static Buff GetBuff(int rsc_id){
+		BuffProtocol table = ActiveSkillSys.GetProtocol<BuffProtocol>();
+		Buff buff = null;
+		if (table != null && table.__n4bf5122f344554c53bde2ebb != null)
+		{
+			table.__n4bf5122f344554c53bde2ebb.TryGetValue(rsc_id, out buff);
+		}
+		return buff;
+	}
+
     public static Pattern GetPattern(Buff buff){
 		return PatternSys.Get(buff.pattern_rsc_id);
 	}

@@ -25,7 +25,7 @@ public class	CheatArenaPopupState : PopupState
 		_inputText = contents.transform.Find("Popup867x378/Input_Frame/Text_Field").GetComponent<UITextField>();
 		// The input field always uses the JPN bitmap font and material, whatever the current
 		// language.
-		TextAsset	new_skin = (TextAsset)Game.contents.Load(Strings.MultilingualBMFont.FontName("JPN"), typeof(TextAsset));
+		TextAsset	new_skin = (TextAsset)Game.contents.Load(Strings.MultilingualBMFont.getTexturePath("JPN"), typeof(TextAsset));
 		Material	new_material = (Material)Game.contents.Load(Strings.MultilingualBMFont.getMaterialPath("JPN"), typeof(Material));
 		_inputText.textMesh.SetFont(new_skin, new_material);
 		_inputText.SetFocusDelegate(display_overlap_number);
@@ -124,14 +124,14 @@ public class	CheatArenaPopupState : PopupState
 							{
 								// Ids above 90000000000 are marked as NPCs and left out of the id
 								// list. All other ids are marked as users and sent to HubManager.
-								if(ranker._user_info.UserInfo.acctId > 90000000000L)
+								if(ranker.friendData.m_kSocialInfo.m_nPlatformUid > 90000000000L)
 								{
-									ranker._user_info.UserInfo.MarkAsNpc();
+									ranker.friendData.m_kSocialInfo.MarkAsNpc();
 								}
 								else
 								{
-									ranker._user_info.UserInfo.MarkAsUser();
-									acct_ids.Add(ranker._user_info.UserInfo.acctId);
+									ranker.friendData.m_kSocialInfo.MarkAsUser();
+									acct_ids.Add(ranker.friendData.m_kSocialInfo.m_nPlatformUid);
 								}
 							}
 							// When not logged in, zeros are passed for both the account id and the

@@ -402,7 +402,7 @@ public partial class CollectionUIPopupState : PopupState
         {
             foreach( int eachRscID in playerData.NewCollectedRscIDs )
             {
-                Unit newUnitData = UnitSys.GetUnitData( eachRscID );
+                Unit newUnitData = UnitSys.GetUnit( eachRscID );
                 (contents.transform.Find (
                     String.Format( "CollectionUI/01Top/02TopMenu/TopMenu0{0}/Flag_NEW", newUnitData.rsc_type ) ).GetComponent<MeshRenderer>()).enabled = true;
             }

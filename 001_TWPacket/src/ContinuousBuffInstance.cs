@@ -90,7 +90,7 @@ public class ContinuousBuffInstance {
                 if (squad_slot != null && squad_slot.status == BattleSquadSlot.STATUS_TYPE.ACTIVITY)
                 {
                     ContinuousBuffLogicPattern.Logic(this.slot, buff_instance, ref m_degree_list);
-                    if(buff_instance.m_buff.type == global::GarsaTo.Pattern.PATTERN.PARAMETASU_PLACE_BOMB)
+                    if(buff_instance.m_buff.PATTERN == global::GarsaTo.Pattern.PATTERN.PARAMETASU_PLACE_BOMB)
                     {
                         squad_slot.UpdateBuffPlaceInjure(buff_instance.m_buff);
                     }

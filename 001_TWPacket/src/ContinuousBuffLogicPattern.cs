@@ -34,7 +34,7 @@ public sealed class ContinuousBuffLogicPattern : MonoBehaviour {
     {
         // The indexer throws KeyNotFoundException for any type not registered above. The null
         // check only covers a null delegate.
-        BuffLogic logic = logicDic[buff.m_buff.type];
+        BuffLogic logic = logicDic[buff.m_buff.PATTERN];
         if (logic != null) { logic(slot, buff, ref degree_list); }
     }
 

@@ -68,9 +68,9 @@ public class ContinuousBuffSys {
 				// Only buffs whose cycle is still in ACTIVATION_AFTER_TURN are taken. Each type
 				// queued here must have a handler in ContinuousBuffLogicPattern, or Logic throws.
 				if((BuffSys.IsActiveSkillRelatedBuff(buff.m_buff) ||
-					(buff.m_buff.type == global::GarsaTo.Pattern.PATTERN.PARAMETASU_SKILL_DRAIN_FRONTLINE) ||
-					(buff.m_buff.type == global::GarsaTo.Pattern.PATTERN.PARAMETASU_PLACE_BOMB) ||
-					(buff.m_buff.type == global::GarsaTo.Pattern.PATTERN.PARAMETASU_HEM_DIDENEX)
+					(buff.m_buff.PATTERN == global::GarsaTo.Pattern.PATTERN.PARAMETASU_SKILL_DRAIN_FRONTLINE) ||
+					(buff.m_buff.PATTERN == global::GarsaTo.Pattern.PATTERN.PARAMETASU_PLACE_BOMB) ||
+					(buff.m_buff.PATTERN == global::GarsaTo.Pattern.PATTERN.PARAMETASU_HEM_DIDENEX)
 					)&&
 					buff.m_cycle.state == global::BuffCycle.CYCLE_STATE.ACTIVATION_AFTER_TURN
 	                ){

@@ -5,7 +5,7 @@ using GarsaTo;
 
 public class DungeonCategory
 {
-    public List<Dungeon> dungeonList = new List<Dungeon>();
+    public List<Dungeon> dungeons = new List<Dungeon>();
     public UIScrollList scrollList;
 
     /// <summary>
@@ -13,7 +13,7 @@ public class DungeonCategory
     /// </summary>
     public Dungeon GetDungeonByID(int dungeonId)
     {
-        foreach (Dungeon loopDungeon in dungeonList)
+        foreach (Dungeon loopDungeon in dungeons)
         {
             if (loopDungeon.dungeonId == dungeonId)
                 return loopDungeon;
@@ -24,7 +24,7 @@ public class DungeonCategory
 
     public Stage GetStageByID(int stageId)
     {
-        foreach (Dungeon loopDungeon in dungeonList)
+        foreach (Dungeon loopDungeon in dungeons)
         {
             if (loopDungeon.stages == null)
                 continue;
@@ -85,7 +85,7 @@ public partial class DungeonSet
     /// </summary>
     public int GetIndexOfDungeon(Dungeon dungeon)
     {
-		return Game.dungeonSet.categoryList[(int)dungeon.category].dungeonList.IndexOf (dungeon);
+		return Game.dungeonSet.categoryList[(int)dungeon.category].dungeons.IndexOf (dungeon);
     }
 
     /// <summary>
@@ -98,7 +98,7 @@ public partial class DungeonSet
 
         foreach (DungeonCategory subCollection in categoryList)
         {
-            foreach (Dungeon loopDungeon in subCollection.dungeonList)
+            foreach (Dungeon loopDungeon in subCollection.dungeons)
             {
                 if (loopDungeon.dungeonId == dungeonId)
                 {
@@ -205,7 +205,7 @@ public partial class DungeonSet
         int index = (int)Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_NORMAL;
         if (index < categoryList.Count)
         {
-            foreach (Dungeon loopDungeon in categoryList[index].dungeonList)
+            foreach (Dungeon loopDungeon in categoryList[index].dungeons)
             {
                 if (loopDungeon.stages == null)
                     continue;
@@ -226,6 +226,57 @@ public partial class DungeonSet
         if (bytes != null)
         {
             UnityEngine.PlayerPrefs.SetString(Strings.GameCachePath.TEST_CYCLE, Convert.ToBase64String(bytes));
+        }
+    }
+
+    /// <summary>
+    /// Builds one category a DUNGEON_CATEGORY value (categoryList is indexed by it) and sorts the
+    /// dungeons of the game data into them.
+    /// </summary>
+    public void Init()
+    {
+        categoryList.Clear();
+        int categoryCount = Enum.GetValues(typeof(Dungeon.DUNGEON_CATEGORY)).Length;
+        for (int i = 0; i < categoryCount; i++)
+        {
+            categoryList.Add(new DungeonCategory());
+        }
+
+        DungeonProtocol table = ActiveSkillSys.GetProtocol<DungeonProtocol>();
+        if (table != null && table.Dungeons != null)
+        {
+            foreach (Dungeon dungeon in table.Dungeons.Values)
+            {
+                int index = (int)dungeon.category;
+                if (index >= 0 && index < categoryList.Count)
+                {
+                    categoryList[index].dungeons.Add(dungeon);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// A dungeon is open once one of its stages is.
+    /// </summary>
+    public void CalculateDungeonOpenSatisfied()
+    {
+        foreach (DungeonCategory category in categoryList)
+        {
+            foreach (Dungeon dungeon in category.dungeons)
+            {
+                if (dungeon.stages == null)
+                    continue;
+
+                foreach (Stage stage in dungeon.stages)
+                {
+                    if (stage.Opened)
+                    {
+                        dungeon.opened = true;
+                        break;
+                    }
+                }
+            }
         }
     }
 }

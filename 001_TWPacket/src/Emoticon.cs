@@ -9,7 +9,7 @@ public static class Emoticon
 {
 	public const string emoticonPattern = @"\[emo\d+\]";
 	// Width an emoticon takes in a line of text.
-	public static float emoticonWidth = 40f;
+	public static int emoticonWidth = 40;
 
 	public static string Tag(int number)
 	{

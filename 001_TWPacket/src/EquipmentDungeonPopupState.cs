@@ -173,7 +173,7 @@ public partial class EquipmentDungeonPopupState : PopupState {
 				var item = items[i];
 
 				// If no item has gloryLv 6, nothing is selected here.
-				if(item.Data.gloryLv == 6  ) { 
+				if(item.Data.idx == 6  ) { 
 					var ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.TAP );
 					
 					item.OnClickButton( ref ptr );
@@ -213,8 +213,8 @@ public partial class EquipmentDungeonPopupState : PopupState {
 	}
 	
 	public void OnShowStageInfo( SpecialDungeonListData data ) {
-		selectedStageData =	data.data;
-		lastSelectStage = data.gloryLv;
+		selectedStageData =	data.stage;
+		lastSelectStage = data.idx;
 
 		UpdateUpTime();
 	} // OnShowStageInfo()

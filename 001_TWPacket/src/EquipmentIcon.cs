@@ -90,7 +90,7 @@ public class EquipmentIcon : ItemIcon
         {
             SpriteObj.gameObject.SetActive(true);
             SpriteObj.Hide(false);
-            bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.EQUIP_ITEM, SpriteObj.transform, ((int)(m_equip.elkInfo.type)).ToString(), iconSize.x, iconSize.y);
+            bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.EQUIP_ITEM, SpriteObj.transform, ((int)(m_equip.rsc_info.type)).ToString(), iconSize.x, iconSize.y);
         }
     }
 }

@@ -543,7 +543,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             GameUI.ToastPopupMessegeWithTextID("Common_DonotExistCorrectSocket", 0);
             return;
         }
-        if ((selectedItem as TWJewelInstance).tabletJewel.JewelColor == GarsaTo.Jewel.JEWEL_COLOR.RAINBOW)
+        if ((selectedItem as TWJewelInstance).color == GarsaTo.Jewel.JEWEL_COLOR.RAINBOW)
         {
             GameUI.ToastPopupMessegeWithTextID("Common_CannotEquipRainbowJewel", 0);
             return;
@@ -680,7 +680,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             return;
         }
         TWElementSO item = icon.GetItem();
-        icon.SetBlind(active: false);
+        icon.SetBlind(false);
         icon.MarkSelect(selectedItem != null && item == selectedItem);
         if (state == EquipmentTabState.SELL)
         {
@@ -688,14 +688,14 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             // selected.
             if (itemScrollList.GetItemList().Contains(item))
             {
-                icon.MarkCheck(isCheck: true, sellList.Contains(item) ? 1 : 0);
+                icon.MarkCheck(true, sellList.Contains(item) ? 1 : 0);
                 icon.MarkSelect(sellList.Contains(item));
             }
             icon.MarkNew(false);
         }
         else
         {
-            icon.MarkCheck(isCheck: false, 0);
+            icon.MarkCheck(false, 0);
             icon.MarkNew(Game.newItemList.Contains(item));
             if (item is TWEquipmentInstance)
             {
@@ -737,11 +737,11 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         {
             if (equipedMiniPopup.isActiveAndEnabled)
             {
-                equipedMiniPopup.PlaySocketSelectedEffect(i, on: false);
+                equipedMiniPopup.PlaySocketSelectedEffect(i, false);
             }
             if (itemMiniPopup.isActiveAndEnabled)
             {
-                itemMiniPopup.PlaySocketSelectedEffect(i, on: false);
+                itemMiniPopup.PlaySocketSelectedEffect(i, false);
             }
         }
     }
@@ -898,10 +898,10 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             }
             else
             {
-                GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_UnMountEuqipment", selectedEquipment.equipmentCost), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
+                GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_UnMountEuqipment", selectedEquipment.unmount_price), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
                 {
                     // The gold check applies only when the unmount cost is paid in gold.
-                    if (selectedEquipment.equipmentCostType == GarsaTo.TWGoodsType.Type.GOLD && UserStat.MyStat.Gold < selectedEquipment.equipmentCost)
+                    if (selectedEquipment.unmount_price_type == GarsaTo.TWGoodsType.Type.GOLD && UserStat.MyStat.Gold < selectedEquipment.unmount_price)
                     {
                         // The shop prompt opens 0.2 s after the confirm callback instead of from
                         // inside it.
@@ -954,9 +954,9 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 };
                 if (tWJewelInstance != null)
                 {
-                    GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_AlertUnmountJewel", tWJewelInstance.GemstoneAssaySellingGoldPrice), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
+                    GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_AlertUnmountJewel", tWJewelInstance.unmount_price), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
                     {
-                        if (UserStat.MyStat.Gold < tWJewelInstance.GemstoneAssaySellingGoldPrice)
+                        if (UserStat.MyStat.Gold < tWJewelInstance.unmount_price)
                         {
                             GameUI.Instance.DelayedAction(delegate
                             {
@@ -1007,9 +1007,9 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                         oldState.returnHandler = lbackJewelMount;
                     }
                 };
-                GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_AlertUnmountJewel", jewel.GemstoneAssaySellingGoldPrice), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
+                GameUI.OpenMessageTwoButtonPopup(LocalizedText.GetText("Common_Warning"), LocalizedText.GetText("Common_AlertUnmountJewel", jewel.unmount_price), LocalizedText.GetText("Common_No"), LocalizedText.GetText("Common_Yes"), delegate
                 {
-                    if (UserStat.MyStat.Gold < jewel.GemstoneAssaySellingGoldPrice)
+                    if (UserStat.MyStat.Gold < jewel.unmount_price)
                     {
                         GameUI.Instance.DelayedAction(delegate
                         {
@@ -1104,5 +1104,84 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             open();
         };
         EquipmentTreatPopupState.Show(EquipmentTreatPopupState.TREAT_TYPE.SELL, item, SelectedUnit);
+    }
+
+    /// <summary>
+    /// Shows the selected unit's three awakened skills, locked where the skill is not active, and
+    /// closes the skill detail box.
+    /// </summary>
+    private void RefreshAwakenSkillInfo()
+    {
+        awakenSkillSubInfoObj.SetActive(false);
+        for (int i = 0; i < skillIcon.Length; i++)
+        {
+            skillIcon[i].Clear();
+            skillIcon[i].MarkSelect(false);
+            if (SelectedUnit == null)
+            {
+                continue;
+            }
+
+            GarsaTo.AwakenedSkill skill = SelectedUnit.GetAwakenedSkill(i);
+            if (skill == null)
+            {
+                continue;
+            }
+
+            skillIcon[i].SetSkill(skill);
+            skillIcon[i].MarkLock(!SelectedUnit.IsActivatedSkill(i));
+        }
+    }
+
+    /// <summary>
+    /// A tap on an awakened skill selects it and opens the detail box; a tap on the selected one
+    /// closes the box again. Empty slots do nothing.
+    /// </summary>
+    private void OnAwakenedSkillButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            return;
+        }
+
+        UIButton button = ptr.targetObj as UIButton;
+        SkillIcon icon = (button != null) ? button.GetComponent<SkillIcon>() : null;
+        if (icon == null || icon.GetSkill() == null)
+        {
+            return;
+        }
+
+        bool open = !(awakenSkillSubInfoObj.activeSelf && icon.IsSelected);
+        for (int i = 0; i < skillIcon.Length; i++)
+        {
+            skillIcon[i].MarkSelect(false);
+        }
+        icon.MarkSelect(open);
+        awakenSkillSubInfoObj.SetActive(open);
+        Game.twSound.SE_Play("UI_Button_Click", false);
+    }
+
+    /// <summary>
+    /// Compares the slots recorded before the change with the unit's skills now and queues a
+    /// notice for every skill that has become active. True when anything was queued.
+    /// </summary>
+    private bool isChangedAwakenSkill()
+    {
+        changedAwakenSkill.Clear();
+        if (SelectedUnit == null)
+        {
+            return false;
+        }
+
+        int count = Mathf.Min(prevAwakenSkillState.Count, skillIcon.Length);
+        for (int i = 0; i < count; i++)
+        {
+            if (!prevAwakenSkillState[i] && SelectedUnit.IsActivatedSkill(i))
+            {
+                changedAwakenSkill.Enqueue(new NordaZa.Tuple<string, SkillIcon>(LocalizedText.GetText("Common_AwakenSkill"), skillIcon[i]));
+            }
+        }
+
+        return changedAwakenSkill.Count > 0;
     }
 }

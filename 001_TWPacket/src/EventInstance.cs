@@ -79,7 +79,7 @@ public class EventInstance
 		int cost = 0;
 		foreach (DungeonCategory category in Game.dungeonSet.categoryList)
 		{
-			foreach (Dungeon dungeon in category.dungeonList)
+			foreach (Dungeon dungeon in category.dungeons)
 			{
 				if (dungeon.stages == null)
 					continue;

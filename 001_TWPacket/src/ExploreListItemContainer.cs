@@ -379,5 +379,77 @@ public partial class ExploreListItemContainer : UIListItemContainer
 	        }
 	}
 	#endregion
+
+	/// <summary>
+	/// Starts the explore from the hero-selection step. It acts on the press, which is also what
+	/// the explore tutorial sends.
+	/// </summary>
+	public void OnClick_Start(ref POINTER_INFO ptr)
+	{
+		if(ptr.evt != POINTER_INFO.INPUT_EVENT.PRESS) return;
+		if(targetExplore == null || targetExplore.state != Explore.State.STAGE1) return;
+		
+		StartLoadingExplore();
+	}
 	
+	/// <summary>
+	/// Shows the block for the current state and hides the others. A STAGE1 row shows the hero
+	/// selection while it is spread and the normal block while it is collapsed.
+	/// </summary>
+	private void UpdateState()
+	{
+		transNormal.gameObject.SetActive(false);
+		transSelectHero.gameObject.SetActive(false);
+		transExploring.gameObject.SetActive(false);
+		transLocked.gameObject.SetActive(false);
+		transRewarded.gameObject.SetActive(false);
+		
+		switch(CurrState)
+		{
+		case Explore.State.LOCKED:
+			UpdateState_Locked();
+			break;
+		case Explore.State.PROGRESS:
+			transExploring.gameObject.SetActive(true);
+			UpdateFrame(1f);
+			UpdateStageImage(false, 1f);
+			UpdateImageFrame(1);
+			break;
+		case Explore.State.CLEARED:
+			transRewarded.gameObject.SetActive(true);
+			UpdateFrame(1f);
+			UpdateStageImage(false, 1f);
+			UpdateImageFrame(1);
+			break;
+		case Explore.State.STAGE1:
+			if(bSelect)
+				transSelectHero.gameObject.SetActive(true);
+			else
+				transNormal.gameObject.SetActive(true);
+			UpdateFrame(1f);
+			UpdateStageImage(false, 1f);
+			UpdateImageFrame(bSelect ? 1 : 0);
+			break;
+		}
+		
+		prevState = CurrState;
+	}
+	
+	/// <summary>
+	/// Greys the stage images to the given brightness when dim is set, and restores them otherwise.
+	/// </summary>
+	private void UpdateStageImage(bool dim, float value)
+	{
+		if(transStageImages == null) return;
+		
+		Color color = dim ? new Color(value, value, value) : Color.white;
+		foreach(Transform image in transStageImages)
+		{
+			if(image == null) continue;
+			
+			SpriteRoot sprite = image.GetComponent<SpriteRoot>();
+			if(sprite != null)
+				sprite.SetColor(color);
+		}
+	}
 }

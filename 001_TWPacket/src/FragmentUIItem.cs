@@ -24,4 +24,12 @@ public sealed class FragmentUIItem : MonoBehaviour
 		if (sub != null)
 			sub.gameObject.GetComponent<SpriteText>().Text = m_ItemInfo.cost.ToString();
 	}
+
+	/// <summary>
+	/// Destroys the tile's object; FragmentUIItemList calls it when it empties its list.
+	/// </summary>
+	public void Destroy()
+	{
+		UnityEngine.Object.Destroy(gameObject);
+	}
 }

@@ -248,7 +248,7 @@ public class FriendListTabPanel : AbstractTabPanel
 		m_selectedFriend.m_nLevel = Util.GetLevelFromExperience(exp);
 		GameUI.SetActiveToggleVisitFriendMenu();
 		GameUI.SetFriendUserInfoUI(m_selectedFriend);
-		Game.partySet.SelectPartyData(PartySet.PARTY_TYPE.NORMAL, false);
+		Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
 		Game.PopSubGameState(false);
 	}
 }

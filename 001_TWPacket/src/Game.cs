@@ -872,7 +872,7 @@ public sealed partial class Game : MonoBehaviour
 
 		Transform Icon_AchievementTransform = AchievementGuideTransform.Find("IconAchievement");
 		Icon_AchievementTransform.gameObject.SetActive(true);
-		TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.ACHIEVEMENT, Icon_AchievementTransform, ach.Achievement.ImageIndex.ToString(), achIconSize.x, achIconSize.y);
+		TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.ACHIEVEMENT, Icon_AchievementTransform, ach.Achievement.icon_id.ToString(), achIconSize.x, achIconSize.y);
 		if( ach.IsFinished)
 			AchievementGuideTransform.Find("Complete").gameObject.SetActive(true);
 		else

@@ -1175,7 +1175,7 @@ public sealed partial class GameUI : MonoBehaviour {
 					// 강화 유도
 					// 상태 조사
 					BattleSquadSlot hero_slot = Battle.Instance.heroSquad.GetSquadSlot( UnitManager.GetMyWarShopUnit().id );		
-					BattleSquadSlot fairy_slot = Battle.Instance.heroSquad.GetSquadSlot( UnitManager.GetFairy().id );
+					BattleSquadSlot fairy_slot = Battle.Instance.heroSquad.GetSquadSlot( UnitManager.GetEmperor().id );
 					
 					if( hero_slot.GetLv() != 1 )
 					{
@@ -1241,7 +1241,7 @@ public sealed partial class GameUI : MonoBehaviour {
 			return;
 		}
 		
-		if( Game.partySet.isContainParty((PartySet.PartyType.PHYSICAL_WIN_PC_DEFENCE_ME_PARTY), unit.id) )
+		if( Game.partySet.isContainParty((PartySet.PartyType.ARENA_DEFENCE), unit.id) )
 		{
 			OpenMessagePopupWithTextID("Common_Notice", "Common_NotUseArenaDefenceHero");
 			return;
@@ -1724,7 +1724,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 		TWSocial.isVisitNow = true;
 		SetActiveToggleVisitFriendMenu();	
-		Game.partySet.SetCurrentByType( PartySet.PARTY_TYPE.NORMAL );
+		Game.partySet.unitEntry( PartySet.PARTY_TYPE.MAIN );
 		
 		CameraFade.StartAlphaFade(new Color(0, 0, 0, 1), true, 1f, 0.1f, CallBackFadeIn, true);		
 		yield return null;
@@ -1860,7 +1860,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		TutorialManager.ClearProcessList();
 		
 		// 서버로 넘어가는 state 정리가 안된 경우가 있어 딜레이 시킴 
-		Instance.DelayedAction (()=>{ SetInactiveToggleVisitFriendMenu(); Game.partySet.SetCurrentByType( PartySet.PARTY_TYPE.NORMAL ); }, 1.0f);
+		Instance.DelayedAction (()=>{ SetInactiveToggleVisitFriendMenu(); Game.partySet.unitEntry( PartySet.PARTY_TYPE.MAIN ); }, 1.0f);
 	}
 	
 	public void OpenHubGTPAlertPopup()
@@ -2491,7 +2491,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		// The account time info is requested only when no Account_Finish refresh instance exists.
 		// The coroutine waits frame by frame until the request succeeds, and only then runs the
 		// PVP open checks.
-		if( RefreshInstanceManager.IsExistRefreshInstance(RefreshInstanceManager.RefreshType.Account_Finish) == false )
+		if( RefreshInstanceManager.RefreshInstance_IsEnable(RefreshInstanceManager.PVP_RANKING_ACCOUNT_FINISH) == false )
 		{
 			TWNetResult result = TWNetwork.RequestPacket("TWReqAccountTimeInfo");
 			while(!result.ReceivedPacketSucceeded)
@@ -2513,7 +2513,7 @@ public sealed partial class GameUI : MonoBehaviour {
 					LocalizedText.GetText
 					(
 						"Common_NoticeWeeklyRankingDeadLine"
-						, new object[]{ Util.GetTimeString( (long)RankData.Instance.DeadLine, false ) }
+						, new object[]{ Util.GetTimeString( (long)RankData.Instance.WeeklyRankingRemainTime, false ) }
 					)
 				);
 			}
@@ -2696,7 +2696,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		// inst may be null here. Share packages lose one period only when the user owns at least
 		// one package.
 		if(inst!= null)
-			inst.OnCallback();
+			inst.Destory();
 		
 		if(UserStat.MyStat.packageDic.Count > 0)
 		{

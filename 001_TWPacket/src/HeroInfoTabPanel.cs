@@ -347,7 +347,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		{
 			GameUI.OpenMessagePopupWithTextID("Common_Notice","Common_IsLockUnit_Sell");
 		}
-		else if(UnitManager.CheckStarterLeaderCharacter(SelectedUnit.id))
+		else if(UnitManager.IsLeaderUnit(SelectedUnit.id))
 		{
 			GameUI.OpenMessagePopupWithTextID("Common_Notice","Common_IsLeaderExclude_Sell");
 		}

@@ -392,7 +392,7 @@ public partial class ItemIcon : MonoBehaviour,
             {
                 // The equipment picture is chosen by equipment type number, not by the individual
                 // item.
-                bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.EQUIP_ITEM, ItemSpriteObj.transform, ((int)((m_item as TWEquipmentInstance).elkInfo.type)).ToString(), iconSize.x, iconSize.y);
+                bool ret = TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.EQUIP_ITEM, ItemSpriteObj.transform, ((int)((m_item as TWEquipmentInstance).rsc_info.type)).ToString(), iconSize.x, iconSize.y);
             }
             else if (m_item as TWJewelInstance)
             {
@@ -470,7 +470,7 @@ public partial class ItemIcon : MonoBehaviour,
             {
                 TWEquipmentInstance equipInstance = m_item as TWEquipmentInstance;
 
-                switch (equipInstance.elkInfo.type)
+                switch (equipInstance.rsc_info.type)
                 {
                     case GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON:
                         {
@@ -745,5 +745,35 @@ public partial class ItemIcon : MonoBehaviour,
     public bool IsSocket()
     {
         return tMarkDic.ContainsKey(MarkType.MarkType_Socket);
+    }
+
+    /// <summary>
+    /// Shows, for each of the four socket slots, the jewel mark when a jewel sits in it, the empty
+    /// mark when the slot is open but empty, and neither beyond the equipment's socket count.
+    /// </summary>
+    public void RefreshSocket()
+    {
+        TWEquipmentInstance equipment = m_item as TWEquipmentInstance;
+        for (int i = 0; i < m_socketIconList.Count; i++)
+        {
+            bool opened = equipment != null && i < equipment.socketCount;
+            bool filled = opened && equipment.GetJewelInstance(i) != null;
+            m_socketIconList[i].Item1.SetActive(opened && !filled);
+            m_socketIconList[i].Item2.SetActive(filled);
+        }
+    }
+
+    /// <summary>
+    /// Scales the marks made so far by the ratio the icon's sprite was resized with.
+    /// </summary>
+    public void MarkSize(float ratio)
+    {
+        foreach (GameObject mark in tMarkDic.Values)
+        {
+            if (mark != null)
+            {
+                mark.transform.localScale = new Vector3(ratio, ratio, 1);
+            }
+        }
     }
 }

@@ -20,9 +20,9 @@ public class JewelBattleStartState : BattlePrepareState
 
 	public override IEnumerator __n67586e98fad27da0b9968bc0()
 	{
-		// When qif.qib is set, the friend selection is sent and the party restrictions are checked
+		// When the party takes a friend, the friend selection is sent and the party restrictions are checked
 		// again before the battle starts.
-		if (Game.partySet.qif.qib)
+		if (Game.partySet.mainParty.UseFriend)
 		{
 			TWNetResult result = TWNetwork.RequestPacket("TWReqBattleFriendSelect", new object[]
 			{
@@ -41,7 +41,7 @@ public class JewelBattleStartState : BattlePrepareState
 				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);
 				yield break;
 			}
-			if (!PartyDeck.CheckRestriction(Battle.Instance.CurrentStage, Game.partySet.qif))
+			if (!PartyDeck.CheckRestriction(Battle.Instance.CurrentStage, Game.partySet.mainParty))
 			{
 				Game.Instance.StopAllCoroutines();
 				Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI, true);

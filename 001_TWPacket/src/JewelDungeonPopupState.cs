@@ -149,7 +149,7 @@ public partial class JewelDungeonPopupState : PopupState
 			for (int k = 0; k < componentsInChildren.Length; k++)
 			{
 				SpecialDungeonListItemContainer specialDungeonListItemContainer2 = componentsInChildren[k];
-				if (specialDungeonListItemContainer2.Data.stageNo == 6)
+				if (specialDungeonListItemContainer2.Data.idx == 6)
 				{
 					POINTER_INFO point2 = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 					specialDungeonListItemContainer2.OnClickButton(ref point2);
@@ -190,7 +190,7 @@ public partial class JewelDungeonPopupState : PopupState
 	{
 		// Called when a stage row is selected. The stored stage and number feed UpDateUI.
 		m_CurrentStage = Data.stage;
-		m_nDungeonType = Data.stageNo;
+		m_nDungeonType = Data.idx;
 		UpDateUI();
 	}
 

@@ -193,4 +193,18 @@ public static class LanguageCode
 			return Currency;
 		}
     }
+
+    /// <summary>
+    /// The label of a package's buy button in the current language. Every package is bought the
+    /// same way, so the shop only decides whether there is a button at all.
+    /// </summary>
+    public static string GetShopPackageText(GarsaTo.Shop shop)
+    {
+        if (shop == null)
+        {
+            return string.Empty;
+        }
+
+        return LocalizedText.GetText("Common_Buy");
+    }
 }

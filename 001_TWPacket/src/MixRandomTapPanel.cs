@@ -305,7 +305,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         // unit reports being in a party.
         if (m_materialUnit.IsExistInParty() || m_targetUnit.IsExistInParty())
         {
-            Game.partySet.ResetCurrentParty();
+            Game.partySet.backupInitialParty();
 
             Game.partySet.removeTargetUuid(m_materialUnit.id);
             Game.partySet.removeTargetUuid(m_targetUnit.id);
@@ -322,7 +322,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
             }
 
             if (hasFirstParty && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
-                Game.partySet.SetCurrentParty(PartySet.PARTY_TYPE.NORMAL, false);
+                Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
 
             TWNetwork.RequestPacket("TWReqPartyListSetting", new object[] { partyList }).callback_DealWithResp =
                 delegate (TWNetResult result)
@@ -385,15 +385,15 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                     // general condition message.
                     if (unit.IsAssignableUnit() == false)
                     {
-                        if (unit.rsc_master.PurposeType == Unit.PurposeType.TRANSCEND)
+                        if (unit.rsc_master.purpose_type == Unit.PurposeType.TRANSCEND)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
                         }
-                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.SKILLPOWERUP)
+                        else if (unit.rsc_master.purpose_type == Unit.PurposeType.SKILLPOWERUP)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupType");
                         }
-                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.EVENT)
+                        else if (unit.rsc_master.purpose_type == Unit.PurposeType.EVENT)
                         {
                             GameUI.ToastPopupMessegeWithTextID("MixRandomTapPanel_GuideMixCondition2");
                         }
@@ -409,7 +409,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                         return;
                     }
 
-                    if (Game.partySet.isContainParty(PartySet.PartyType.DEFENCE, unit.id) == true)
+                    if (Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id) == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");
                         return;
@@ -450,15 +450,15 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_SelectHeroEqualQuality");
                         }
-                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.TRANSCEND)
+                        else if (unit.rsc_master.purpose_type == Unit.PurposeType.TRANSCEND)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideTranscendType");
                         }
-                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.SKILLPOWERUP)
+                        else if (unit.rsc_master.purpose_type == Unit.PurposeType.SKILLPOWERUP)
                         {
                             GameUI.ToastPopupMessegeWithTextID("Common_GuideSkillpowerupTyp");
                         }
-                        else if (unit.rsc_master.PurposeType == Unit.PurposeType.EVENT)
+                        else if (unit.rsc_master.purpose_type == Unit.PurposeType.EVENT)
                         {
                             GameUI.ToastPopupMessegeWithTextID("MixRandomTapPanel_GuideMixCondition2");
                         }
@@ -482,7 +482,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                         return;
                     }
 
-                    if (Game.partySet.isContainParty(PartySet.PartyType.DEFENCE, unit.id) == true)
+                    if (Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id) == true)
                     {
                         GameUI.ToastPopupMessegeWithTextID("Common_NotUseArenaDefenceHero");
                         return;
@@ -532,7 +532,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         icon.MarkLock(UnitManager.TreasureMarked(unit.id));
         icon.MarkUsing(unit.IsExistInParty(),
                        unit.is_locked,
-                       unit.IsMyDefenceUnit());
+                       unit.IsArenaDefenceUnit());
         // Party and locked units never show the new marker.
         icon.MarkNew((unit.IsExistInParty() == true || unit.is_locked == true) ? false : Game.newUnitSet.Contains(unit));
         icon.MarkRepresent(UnitManager.IsLeaderUnit(unit.id));
@@ -540,7 +540,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         switch (status)
         {
             case MixRandomStatus.Init:
-                icon.SetBlind(unit.IsAssignableUnit() == false || Game.partySet.isContainParty(PartySet.PartyType.DEFENCE, unit.id) == true || unit.IsExploring() == true);
+                icon.SetBlind(unit.IsAssignableUnit() == false || Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id) == true || unit.IsExploring() == true);
                 break;
             case MixRandomStatus.MaterialPening:
             case MixRandomStatus.Possible:
@@ -548,7 +548,7 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                     m_targetUnit.IsSameQuality(unit) == false || 
                     UnitManager.TreasureMarked(unit.id) == true || 
                     UnitManager.IsLeaderUnit(unit.id) == true ||
-                    Game.partySet.isContainParty(PartySet.PartyType.DEFENCE, unit.id) == true ||
+                    Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, unit.id) == true ||
                     unit.IsExploring() == true
                 );
                 break;
@@ -560,4 +560,15 @@ public partial class MixRandomTapPanel : AbstractTabPanel
 
     }
     #endregion
+
+    /// <summary>
+    /// The reply to the random mix: the new unit is already in the unit list, so the picks are
+    /// cleared and the panel starts over.
+    /// </summary>
+    void OnMixResponse(object param)
+    {
+        ToInitState();
+
+        Game.twSound.SE_Play("request05", false);
+    }
 }

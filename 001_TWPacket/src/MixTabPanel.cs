@@ -320,7 +320,7 @@ public partial class MixTabPanel : AbstractTabPanel
         // only sent once the material no longer counts as leader.
         if (m_materialUnit.IsLeader())
         {
-            Game.partySet.PrevPartyResultIdList();
+            Game.partySet.backupInitialParty();
 
             // 제물로 사용한 히어로가 대표 히어로라면 다른 히어로로 변경
             Game.partySet.removeTargetUuid(m_materialUnit.id);
@@ -331,7 +331,7 @@ public partial class MixTabPanel : AbstractTabPanel
             {
                 // Party rsc_id is one higher than its PARTY_TYPE value. For example, the party
                 // whose rsc_id is DEFENCE + 1 is the defence party.
-                if (value.rsc_id - 1 == (int)PartySet.PARTY_TYPE.DEFENCE)
+                if (value.rsc_id - 1 == (int)PartySet.PartyType.Main)
                 {
                     isRepresentParty = true;
                     break;
@@ -339,7 +339,7 @@ public partial class MixTabPanel : AbstractTabPanel
             }
             if (isRepresentParty && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
             {
-                Game.partySet.RepresentPartyChange();
+                Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
             }
 			
 			var result = TWNetwork.RequestPacket("TWReqPartyListSetting", useParty);
@@ -555,4 +555,15 @@ public partial class MixTabPanel : AbstractTabPanel
         }
     }
     #endregion
+
+    /// <summary>
+    /// The reply to the fixed mix: the new unit is already in the unit list, so the picks are
+    /// cleared and the panel starts over.
+    /// </summary>
+    void OnMixResponse(object param)
+    {
+        ToInitState();
+
+        Game.twSound.SE_Play("request05", false);
+    }
 }

@@ -368,4 +368,51 @@ public partial class PackageInstance
     }
     return true;
   }
+
+  // time_update: 갱신 대기 시간
+  public int  load_wait;
+  // bought_item_count: 구매한 아이템 수
+  public int  iMaxCount;
+
+  /// <summary>
+  /// The package of the game data this instance stands for (by rsc_id), or null.
+  /// </summary>
+  public Package resource
+  {
+    get { return GetPackage(rsc_id); }
+  }
+
+  /// <summary>
+  /// The package of the game data with this id, or null.
+  /// </summary>
+  public static Package GetPackage(int id)
+  {
+    ShopPackageProtocol table = ActiveSkillSys.GetProtocol<ShopPackageProtocol>();
+    if (table != null && table._PackageList != null)
+    {
+      foreach (Package package in table._PackageList)
+      {
+        if (package.resource_id == id)
+          return package;
+      }
+    }
+    return null;
+  }
+
+  /// <summary>
+  /// The package item of the game data of this package kind, or null for plain goods.
+  /// </summary>
+  public static PackageItem GetPackageItem(int kind)
+  {
+    ShopPackageDetailProtocol table = ActiveSkillSys.GetProtocol<ShopPackageDetailProtocol>();
+    if (table != null && table._PackageItemList != null)
+    {
+      foreach (PackageItem item in table._PackageItemList)
+      {
+        if (item.kind == kind)
+          return item;
+      }
+    }
+    return null;
+  }
 }

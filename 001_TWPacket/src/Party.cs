@@ -367,4 +367,19 @@ public class Party : TWElement
         FriendUserID = friendUserId;
         FriendID = unitId;
     }
+
+    // UI가 파티에 붙여 두는 값 (목록을 받을 때 0)
+    public int customDataForUI;
+
+    /// <summary>
+    /// The unit in the leader slot (loc), or 0 when there is none.
+    /// </summary>
+    public long leaderUnitInstanceId
+    {
+        get
+        {
+            PartySlot leaderSlot = getTankLeaderSlot();
+            return (leaderSlot != null) ? leaderSlot.uuid : 0;
+        }
+    }
 }

@@ -221,7 +221,7 @@ public sealed class PartyDeck : MonoBehaviour
         }
 
         if( type != (PartySet.PartyType)(-1) )
-            Game.partySet.CurPartyType = (PartySet.PartyType)(m_editParty.ID - 1);
+            Game.partySet.mainPartyType = (PartySet.PartyType)(m_editParty.rsc_id - 1);
 
         RepositionFriendMark();
         UpdateIconsFullMember();
@@ -793,7 +793,7 @@ public sealed class PartyDeck : MonoBehaviour
             case 4:
             case 5:
                 // For example, type 3 rejects a unit whose current rarity is 4.
-                if (unit.rsc_master.GetCurRarity() > currentStage.RestrictionType)
+                if (unit.rsc_master.rarity > currentStage.RestrictionType)
                     return false;
                 break;
             case 6:
@@ -857,7 +857,7 @@ public sealed class PartyDeck : MonoBehaviour
             case 306:
             case 307:
                 // For example, type 305 rejects a unit whose current rarity is 4.
-                if (unit.rsc_master.GetCurRarity() < currentStage.RestrictionType - 300)
+                if (unit.rsc_master.rarity < currentStage.RestrictionType - 300)
                     return false;
                 break;
         }
@@ -880,7 +880,7 @@ public sealed class PartyDeck : MonoBehaviour
             case 3:
             case 4:
             case 5:
-                if (unit.rsc_master.GetCurRarity() > Battle.Instance.CurrentStage.RestrictionType)
+                if (unit.rsc_master.rarity > Battle.Instance.CurrentStage.RestrictionType)
                     return false;
                 break;
             case 6:
@@ -940,7 +940,7 @@ public sealed class PartyDeck : MonoBehaviour
             case 305:
             case 306:
             case 307:
-                if (unit.rsc_master.GetCurRarity() < Battle.Instance.CurrentStage.RestrictionType - 300)
+                if (unit.rsc_master.rarity < Battle.Instance.CurrentStage.RestrictionType - 300)
                     return false;
                 break;
         }
@@ -971,8 +971,8 @@ public sealed class PartyDeck : MonoBehaviour
         List<Party> party_list = Game.partySet.partyList;
         foreach (Party party in party_list)
         {
-            // ID is 1-based, so ID - 1 compares against the enum values.
-            int party_type = party.ID - 1;
+            // rsc_id (the party id) is 1-based, so rsc_id - 1 compares against the enum values.
+            int party_type = party.rsc_id - 1;
 
             //케릭터가 들어있는 파티를 저장해야 할 경우
             if (party_type == (int)PartySet.PartyType.Main)
@@ -1007,7 +1007,7 @@ public sealed class PartyDeck : MonoBehaviour
         {
             // Edit mode of the normal party is turned off before sending, only in the world state
             // while logged in.
-            Game.partySet.SetEditMode(PartySet.PARTY_TYPE.PARTY_TYPE_NORMAL, false);
+            Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
         }
 
         // onResponse runs whenever a response arrives. The result is not inspected.
@@ -1037,7 +1037,7 @@ public sealed class PartyDeck : MonoBehaviour
         List<Party> party_list = Game.partySet.partyList;
         foreach (Party party in party_list)
         {
-            int party_type = party.ID - 1;
+            int party_type = party.rsc_id - 1;
 
             //케릭터가 들어있는 파티를 저장해야 할 경우
             if (party_type == (int)PartySet.PartyType.Main)
@@ -1054,7 +1054,7 @@ public sealed class PartyDeck : MonoBehaviour
 
         if (includeControllerUnit && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
         {
-            Game.partySet.SetEditMode(PartySet.PARTY_TYPE.PARTY_TYPE_NORMAL, false);
+            Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
         }
 
         TWNetResult response = TWNetwork.RequestPacket("TWReqPartyListSetting", party_list);

@@ -18,7 +18,7 @@ public class PartyPositionTabPanel : AbstractTabPanel
 	{
 		base.init(parent);
 		
-		Game.partySet.PrevPartyResultIdList ();
+		Game.partySet.backupInitialParty ();
 		partyDeck = transform.Find("PartyDeck").GetComponent<PartyDeck>();
 	}
 	
@@ -27,9 +27,9 @@ public class PartyPositionTabPanel : AbstractTabPanel
 		base.open();
 		
 		Game.GameUI.StopExploreFX();
-        Game.partySet.PrevPartyResultIdList();
+        Game.partySet.backupInitialParty();
 
-		partyDeck.SetParty(PartySet.PartyType.MAIN, null);
+		partyDeck.SetParty(PartySet.PartyType.Main, null);
 		update();
 	}
 
@@ -112,7 +112,7 @@ public class PartyPositionTabPanel : AbstractTabPanel
         TWUnitInstance unit = icon.GetUnit ();
 
 		// NOTE: 이미 편성된 유닛이라면
-		if( Game.partySet.partyInfo.mainParty.IndexOf(unit.id) != -1 )
+		if( Game.partySet.mainParty.isHave(unit.id) )
 		{
 			partyDeck.ExcludeMember( unit );
 			m_selectedUnit = null; // 편성 해제는 ClearFilter()가 되지 않기 때문
@@ -183,7 +183,7 @@ public class PartyPositionTabPanel : AbstractTabPanel
 
         TWUnitInstance unit = icon.GetUnit ();
 
-        bool usingDeck 			= Game.partySet.partyInfo.mainParty.IndexOf(unit.id) != -1;
+        bool usingDeck 			= Game.partySet.mainParty.isHave(unit.id);
         bool exploring 			= unit.IsExploring();
         bool newHero 			= unit.IsNewHero();
 		// Blinded icons never show the lock mark.

@@ -50,11 +50,11 @@ public partial class PartySelectUIPopupState : PopupState
 		GameUI.SetVisibleHonorPointUI(false);
 		this.partySelectRoot = this.contents.transform.Find("PartySelectUI");
 		this.partyDeck = this.partySelectRoot.Find("02Right_Party/PartyDeck").GetComponent<PartyDeck>();
-		Game.partySet.fam();
+		Game.partySet.backupInitialParty();
 		this.normalPanel = this.partySelectRoot.Find("03Left/01Left_Normal").gameObject;
 		this.arenaPanel = this.partySelectRoot.Find("03Left/02Left_Arena").gameObject;
 		this.helperItemPool = this.normalPanel.transform.Find("HelperItemPool");
-		DUNGEON_CATEGORY dungeonCategory = Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb;
+		DUNGEON_CATEGORY dungeonCategory = Battle.Instance.CurrentDungeon.category;
 		this.unitScrollList = UnitScrollList.Create(null, null);
 		UnitScrollList scrollList = this.unitScrollList;
 		int columnCount;
@@ -124,7 +124,7 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 		case DUNGEON_CATEGORY.ARENA:
 			this.energyType = CostEnergy.ENERGY_TYPE.BATTLE_POINT;
-			Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)Battle.Instance.CurrentStage.__n01ba4719c80b6fe911b091a7, 0, 0));
+			Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)Battle.Instance.CurrentStage.adventure_point, 0, 0));
 			component2.gameObject.SetActive(true);
 			gameObject.SetActive(true);
 			break;
@@ -157,7 +157,7 @@ public partial class PartySelectUIPopupState : PopupState
 			}
 			else
 			{
-				int num = Battle.Instance.CurrentStage.__n01ba4719c80b6fe911b091a7;
+				int num = Battle.Instance.CurrentStage.adventure_point;
 				if (dungeonCategory == DUNGEON_CATEGORY.NORMAL)
 				{
 					num = EventInstance.dpb(EventInstance.EventType.NORMAL_ENERGY_DISCOUNT, num);
@@ -355,7 +355,7 @@ public partial class PartySelectUIPopupState : PopupState
 		this.unitScrollList.EnabledAddSlot = false;
 		UnitScrollList.SortUnitListByExporing(list);
 		this.unitScrollList.SetUnitList(list);
-		DUNGEON_CATEGORY dungeonCategory = Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb;
+		DUNGEON_CATEGORY dungeonCategory = Battle.Instance.CurrentDungeon.category;
 		if (dungeonCategory != DUNGEON_CATEGORY.ARENA && dungeonCategory != DUNGEON_CATEGORY.TOWER && dungeonCategory != DUNGEON_CATEGORY.WORLD_BOSS)
 		{
 			// The friend list is rebuilt from scratch on every refresh. The "empty" text shows
@@ -611,7 +611,7 @@ public partial class PartySelectUIPopupState : PopupState
 			}
 			Util.SetLocalize(this.partySelectRoot, "Start_Button/Text_Count", string.Format("{0}/{1}", UserStat.MyStat.JFarmingP - 1, 5));
 		}
-		else if (Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.TOWER && Battle.Instance.CurrentTowerFloor < UserStat.MyStat.MineFloor)
+		else if (Battle.Instance.CurrentDungeon.category == DUNGEON_CATEGORY.TOWER && Battle.Instance.CurrentTowerFloor < UserStat.MyStat.MineFloor)
 		{
 			cost = 0;
 		}
@@ -620,16 +620,16 @@ public partial class PartySelectUIPopupState : PopupState
 			// The stage cost plus the per-category event discount is computed again here rather
 			// than read from the label. It must match the setup method's display logic, or the
 			// player is charged a different amount from the one shown.
-			cost = Battle.Instance.CurrentStage.__n01ba4719c80b6fe911b091a7;
-			if (Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.NORMAL)
+			cost = Battle.Instance.CurrentStage.adventure_point;
+			if (Battle.Instance.CurrentDungeon.category == DUNGEON_CATEGORY.NORMAL)
 			{
 				cost = EventInstance.dpb(EventInstance.EventType.NORMAL_ENERGY_DISCOUNT, cost);
 			}
-			else if (Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.EVENT)
+			else if (Battle.Instance.CurrentDungeon.category == DUNGEON_CATEGORY.EVENT)
 			{
 				cost = EventInstance.dpb(EventInstance.EventType.EVENT_ENERGY_DISCOUNT, cost);
 			}
-			else if (Battle.Instance.CurrentDungeon.__n4bf5122f344554c53bde2ebb == DUNGEON_CATEGORY.TOWER)
+			else if (Battle.Instance.CurrentDungeon.category == DUNGEON_CATEGORY.TOWER)
 			{
 				cost = EventInstance.dpb(EventInstance.EventType.TOWER_ENERGY_DISCOUNT, cost);
 			}
@@ -732,7 +732,7 @@ public partial class PartySelectUIPopupState : PopupState
 					Battle.Instance.CurrentStage = Battle.Instance.PrevStage;
 					Battle.Instance.CurrentDungeon = Battle.Instance.PrevDungeon;
 					Battle.Instance.CurrentCategory = Battle.Instance.PrevCategory;
-					switch (Battle.Instance.PrevDungeon.__n4bf5122f344554c53bde2ebb)
+					switch (Battle.Instance.PrevDungeon.category)
 					{
 					case DUNGEON_CATEGORY.EQUIP_DUNGEON:
 						Battle.Instance.CurrentEquipFloor = Battle.Instance.PrevEquipFloor;

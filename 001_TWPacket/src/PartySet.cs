@@ -25,6 +25,21 @@ public class PartySet
 		PartyH,
 		PartyI,
 		PartySet10,
+
+		// 컨텐츠별 파티: 서버의 partyid - 1 슬롯
+		NORMAL			= Main,
+		TOWER			= PartyA,
+		ARENA			= PartyB,
+		EVENT			= PartyC,
+		WORLD_BOSS		= PartyD,
+		EQUIP_DUNGEON	= PartyE,
+		JEWEL_DUNGEON	= PartyF,
+		ARENA_DEFENCE	= PartyG,
+		COLOSSEUM		= PartyH,
+		// 개인 전투 파티 (partyList[7], [8], [9])
+		Battle01		= PartyG,
+		Battle02		= PartyH,
+		Battle03		= PartyI,
 	};
 
 	public enum PARTY_TYPE

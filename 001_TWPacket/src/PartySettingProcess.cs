@@ -47,7 +47,7 @@ public class PartySettingProcess : AbstractTutorialProcess
 				TutorialInstance tutorialInstance5 = Game.tutorialInstanceDic[111L];
 				party.party_slot_list[4].uuid = tutorialInstance5.ItemID;
 				list = new List<Party> { party };
-				Game.partySet.UpdateTempParty(PartySet.PARTY_TYPE.BATTLE, false);
+				Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
 				TWNetwork.RequestPacket("TWReqPartyListSetting", list);
 			}
 			// Inside a stage, the hero button is pointed at after a fixed 0.5 s. Otherwise it

@@ -185,7 +185,7 @@ public static class PatternSys
             case PatternSys.CALL_TYPE.AWAKEN:
                 {
                     AwakenedSkillInstance awaken = a_AwakenInfoList[a_Index];
-                    AwakenedSkill pattern = awaken.Pattern_Obj;
+                    AwakenedSkill pattern = awaken.qly;
 
                     a_Pattern = pattern.__n4bf5122f344554c53bde2ebb;
                     retValue = pattern.__ndbc1b4c900ffe48d575b5da5;
@@ -196,7 +196,7 @@ public static class PatternSys
             case PatternSys.CALL_TYPE.BUFF:
                 {
                     BuffInstance buff = a_BuffInfoList[a_Index];
-                    a_Pattern = buff.patternData.__n4bf5122f344554c53bde2ebb;
+                    a_Pattern = buff.m_buff.PATTERN;
                     // Buff entries take their value from the buff's skill-level scaling and get no
                     // skill-data percentage added.
                     retValue = buff.getSkillLevelMulValueForAwakenBuff();
@@ -277,9 +277,9 @@ public static class PatternSys
                 if (slot != null)
                 {
 
-                    float currentHp = slot._pkCurrentHp.getValue();
+                    float currentHp = slot.battleHealthPoint;
 
-                    float maxHp = slot._pkMaxHp.getValue();
+                    float maxHp = slot.unitHealthMaximum;
 
                     // Missing-HP percentage. Current 300 of max 1200 gives 100 - 25 = 75, and full
                     // health gives 0, which adds nothing. Max HP must be nonzero, otherwise the
@@ -363,8 +363,8 @@ public static class PatternSys
 
                 if (slot != null)
                 {
-                    float currentHp = slot._pkCurrentHp.getValue();
-                    float maxHp = slot._pkMaxHp.getValue();
+                    float currentHp = slot.battleHealthPoint;
+                    float maxHp = slot.unitHealthMaximum;
 
                     float hpRate = 100f - (currentHp / maxHp * 100.0f);
 
@@ -464,9 +464,9 @@ public static class PatternSys
 
                 if (slot != null)
                 {
-                    float currentHp = slot._pkCurrentHp.getValue();
+                    float currentHp = slot.battleHealthPoint;
 
-                    float maxHp = slot._pkMaxHp.getValue();
+                    float maxHp = slot.unitHealthMaximum;
 
                     float hpRate = 100f - (currentHp / maxHp * 100.0f);
 
@@ -795,9 +795,9 @@ public static class PatternSys
 
                 if (slot != null)
                 {
-                    float currentHp = slot._pkCurrentHp.getValue();
+                    float currentHp = slot.battleHealthPoint;
 
-                    float maxHp = slot._pkMaxHp.getValue();
+                    float maxHp = slot.unitHealthMaximum;
 
                     float hpRate = 100f - (currentHp / maxHp * 100.0f);
 
@@ -859,9 +859,9 @@ public static class PatternSys
 
                 if (slot != null)
                 {
-                    float currentHp = slot._pkCurrentHp.getValue();
+                    float currentHp = slot.battleHealthPoint;
 
-                    float maxHp = slot._pkMaxHp.getValue();
+                    float maxHp = slot.unitHealthMaximum;
 
                     float hpRate = 100f - (currentHp / maxHp * 100.0f);
 
@@ -1211,9 +1211,9 @@ public static class PatternSys
 
                 if (slot != null)
                 {
-                    float currentHp = slot._pkCurrentHp.getValue();
+                    float currentHp = slot.battleHealthPoint;
 
-                    float maxHp = slot._pkMaxHp.getValue();
+                    float maxHp = slot.unitHealthMaximum;
 
                     float hpRate = 100f - (currentHp / maxHp * 100.0f);
 
@@ -1746,5 +1746,952 @@ public static class PatternSys
             table.__n4bf5122f344554c53bde2ebb.TryGetValue(rsc_id, out pattern);
         }
         return pattern;
+    }
+
+    /// <summary>
+    /// Sums the values of the entries whose code is a_Plus and subtracts those whose code is
+    /// a_Minus (NONE for no subtraction), reading the source that a_CallType picks.
+    /// </summary>
+    private static float get_PatternTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList, List<AwakenedSkillInstance> a_AwakenInfoList, PATTERN a_Plus, PATTERN a_Minus)
+    {
+        float iRetValue = 0.0f;
+
+        float iValue = 0.0f;
+        int itrCnt = PatternSys.get_PatternCount(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList);
+
+        PATTERN pattern = default(PATTERN);
+
+        for (int i = 0; i < itrCnt; i++)
+        {
+            iValue = PatternSys.get_PatternValue(i, a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, out pattern);
+
+            if (pattern == a_Plus)
+            {
+                iRetValue += iValue;
+            }
+            else if (a_Minus != PATTERN.NONE && pattern == a_Minus)
+            {
+                iRetValue -= iValue;
+            }
+        }
+
+        return iRetValue;
+    }
+
+    /// <summary>
+    /// Multiplies (1 + value / 100) over the entries whose code is a_Plus and (1 - value / 100)
+    /// over those whose code is a_Minus, so no matching entry gives 1.
+    /// </summary>
+    private static float get_PatternMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList, List<AwakenedSkillInstance> a_AwakenInfoList, PATTERN a_Plus, PATTERN a_Minus)
+    {
+        float fRetValue = 1.0f;
+
+        float iValue = 0.0f;
+        int itrCnt = PatternSys.get_PatternCount(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList);
+
+        PATTERN pattern = default(PATTERN);
+
+        for (int i = 0; i < itrCnt; i++)
+        {
+            iValue = PatternSys.get_PatternValue(i, a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, out pattern);
+
+            if (pattern == a_Plus)
+            {
+                fRetValue *= 1.0f + iValue / 100.0f;
+            }
+            else if (a_Minus != PATTERN.NONE && pattern == a_Minus)
+            {
+                fRetValue *= 1.0f - iValue / 100.0f;
+            }
+        }
+
+        return fRetValue;
+    }
+
+    /// <summary>
+    /// Total attack power, in percent of pAtk (ATTACK_POWER).
+    /// </summary>
+    public static float GetPatternAttackPower(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ATTACK_POWER, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total SP attack power, in percent of pAtk (SP_ATTACK_POWER).
+    /// </summary>
+    public static float GetSP_AttackPower(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.SP_ATTACK_POWER, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total defence, in percent of pDef (B_DEFENCE).
+    /// </summary>
+    public static float GetPatternB_Defence(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.B_DEFENCE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total SP defence, in percent of pDef (SP_B_DEFENCE).
+    /// </summary>
+    public static float GetSP_B_Defence(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.SP_B_DEFENCE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total magic defence, in percent of pMDef (C_MDEFENCE).
+    /// </summary>
+    public static float GetPatternC_MDefence(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.C_MDEFENCE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total SP magic defence, in percent of pMDef (SP_C_MDEFENCE).
+    /// </summary>
+    public static float GetSP_C_MDefence(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.SP_C_MDEFENCE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total rank, in percent of pRank (D_RANK).
+    /// </summary>
+    public static float GetPatternD_Rank(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.D_RANK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total SP rank, in percent of pRank (SP_D_RANK).
+    /// </summary>
+    public static float GetSP_D_Rank(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.SP_D_RANK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total runaway rate (RUNAWAY).
+    /// </summary>
+    public static float GetPatternRunaway(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RUNAWAY, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total runaway rank plus rate (RUNAWAY_RANK_PLUS).
+    /// </summary>
+    public static float GetPatternRunawayRankPlus(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RUNAWAY_RANK_PLUS, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total runaway luck (RUNAWAY_LUCK).
+    /// </summary>
+    public static float GetPatternRunawayLuck(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RUNAWAY_LUCK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total runaway level output (RUNAWAY_LEVEL).
+    /// </summary>
+    public static float GetPatternRunawayLevel(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RUNAWAY_LEVEL, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total runaway block rate (RUNAWAY_BLOCK).
+    /// </summary>
+    public static float GetPatternRunawayBlock(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RUNAWAY_BLOCK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total escape rate (ESCAPE).
+    /// </summary>
+    public static float GetPatternEscape(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ESCAPE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total escape block rate (ESCAPE_BLOCK).
+    /// </summary>
+    public static float GetPatternEscapeBlock(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ESCAPE_BLOCK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total critical damage rate (CRITICAL_DAMAGE).
+    /// </summary>
+    public static float GetPatternCriticalDamage(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.CRITICAL_DAMAGE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total critical rate (CRITICAL_PERCENT).
+    /// </summary>
+    public static float GetPatternCriticalPercent(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.CRITICAL_PERCENT, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total rank difference rate (RANK_DIFF).
+    /// </summary>
+    public static float GetPatternRankDiff(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RANK_DIFF, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total rank plus luck (RANK_PLUS_LUCK).
+    /// </summary>
+    public static float GetPatternRankPlusLuck(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RANK_PLUS_LUCK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total critical resist rate (CRITICAL_RESIST).
+    /// </summary>
+    public static float GetPatternCriticalResist(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.CRITICAL_RESIST, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total avoid rate (AVOID_PERCENT).
+    /// </summary>
+    public static float GetPatternAvoidPercent(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AVOID_PERCENT, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total avoid HP rate (AVOID_HP_PERCENT).
+    /// </summary>
+    public static float GetPatternAvoidHPPercent(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AVOID_HP_PERCENT, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total status avoid rate (AVOID_STATUS_PERCENT).
+    /// </summary>
+    public static float GetPatternAvoidStatusPercent(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AVOID_STATUS_PERCENT, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total throw value (THROW_VALUE).
+    /// </summary>
+    public static float GetPatternThrowValue(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.THROW_VALUE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total violent move rate (MOVE_VIOLENT_PERCENT).
+    /// </summary>
+    public static float GetPatternMoveViolentPercent(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.MOVE_VIOLENT_PERCENT, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total jump minus (JUMP_MINUS).
+    /// </summary>
+    public static float GetPatternJumpMinus(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.JUMP_MINUS, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total slot attack rate (SLOT_ATTACK).
+    /// </summary>
+    public static float GetPatternSlotAttack(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.SLOT_ATTACK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total slot magic defence rate (SLOT_MDEFENCE).
+    /// </summary>
+    public static float GetPatternSlotMDefence(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.SLOT_MDEFENCE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total seal resist (SEAL_RESIST).
+    /// </summary>
+    public static float GetPatternSealResist(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.SEAL_RESIST, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total fire resist (FIRE_RESIST).
+    /// </summary>
+    public static float GetPatternFireResist(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.FIRE_RESIST, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total water resist (WATER_RESIST).
+    /// </summary>
+    public static float GetPatternWaterResist(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.WATER_RESIST, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total earth resist (EARTH_RESIST).
+    /// </summary>
+    public static float GetPatternEarthResist(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.EARTH_RESIST, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total wind resist (WIND_RESIST).
+    /// </summary>
+    public static float GetPatternWindResist(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.WIND_RESIST, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total fire attack (FIRE_ATK).
+    /// </summary>
+    public static float GetPatternFireAtk(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.FIRE_ATK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total water attack (WATER_ATK).
+    /// </summary>
+    public static float GetPatternWaterAtk(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.WATER_ATK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total earth attack (EARTH_ATK).
+    /// </summary>
+    public static float GetPatternEarthAtk(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.EARTH_ATK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total wind attack (WIND_ATK).
+    /// </summary>
+    public static float GetPatternWindAtk(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.WIND_ATK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total attack buffs less attack debuffs (ATTACK_UP less ATTACK_DOWN).
+    /// </summary>
+    public static float GetBuffMultTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ATTACK_UP, PATTERN.ATTACK_DOWN);
+    }
+
+    /// <summary>
+    /// Total defense buffs less defense debuffs (DEFENSE_UP less DEFENSE_DOWN).
+    /// </summary>
+    public static float GetDefenseBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEFENSE_UP, PATTERN.DEFENSE_DOWN);
+    }
+
+    /// <summary>
+    /// Total skill damage buffs less skill damage debuffs (SKILL_UP less SKILL_DOWN).
+    /// </summary>
+    public static float GetSkillDamageBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.SKILL_UP, PATTERN.SKILL_DOWN);
+    }
+
+    /// <summary>
+    /// Total bonus buffs (BONUS_UP).
+    /// </summary>
+    public static float GetBonusBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.BONUS_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic buffs (LEADER_MAGIC_UP).
+    /// </summary>
+    public static float GetLeaderMagicBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic defense buffs (LEADER_MAGIC_DEFENSE_UP).
+    /// </summary>
+    public static float GetLeaderMagicDefenseBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_DEFENSE_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic attack buffs (LEADER_MAGIC_ATTACK_UP).
+    /// </summary>
+    public static float GetLeaderMagicAttackBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_ATTACK_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic heal buffs (LEADER_MAGIC_HEAL_UP).
+    /// </summary>
+    public static float GetLeaderMagicHealBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_HEAL_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic damage buffs (LEADER_MAGIC_DAMAGE_UP).
+    /// </summary>
+    public static float GetLeaderMagicDamageBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_DAMAGE_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic duration buffs (LEADER_MAGIC_DURATION_UP).
+    /// </summary>
+    public static float GetLeaderMagicDurationBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_DURATION_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic cool-time buffs (LEADER_MAGIC_COOLTIME_UP).
+    /// </summary>
+    public static float GetLeaderMagicCoolTimeBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_COOLTIME_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic AP reduction (LEADER_MAGIC_REDUCE_AP).
+    /// </summary>
+    public static float GetLeaderMagicReduceAPBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_REDUCE_AP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic AP charge (LEADER_MAGIC_CHARGE_AP).
+    /// </summary>
+    public static float GetLeaderMagicChargeAPBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_CHARGE_AP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total leader magic targetting buffs (LEADER_MAGIC_TARGETTING_UP).
+    /// </summary>
+    public static float GetLeaderMagicTargettingBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.LEADER_MAGIC_TARGETTING_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total awaken attack buffs (AWAKEN_ATTACK_UP).
+    /// </summary>
+    public static float GetAwakenAttackBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_ATTACK_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total awaken defense buffs (AWAKEN_DEFENSE_UP).
+    /// </summary>
+    public static float GetAwakenDefenseBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_DEFENSE_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total awaken heal buffs (AWAKEN_HEAL_UP).
+    /// </summary>
+    public static float GetAwakenHealBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_HEAL_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total awaken duration buffs (AWAKEN_DURATION_UP).
+    /// </summary>
+    public static float GetAwakenDurationBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_DURATION_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total awaken cool-time buffs (AWAKEN_COOLTIME_UP).
+    /// </summary>
+    public static float GetAwakenCoolTimeBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_COOLTIME_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total fixed attack buffs (FIXED_ATTACK).
+    /// </summary>
+    public static float GetFixedAttackBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.FIXED_ATTACK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total fixed defense buffs (FIXED_DEFENSE).
+    /// </summary>
+    public static float GetFixedDefenseBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.FIXED_DEFENSE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total fixed skill damage buffs (FIXED_SKILL_DAMAGE).
+    /// </summary>
+    public static float GetFixedSkillDamageBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.FIXED_SKILL_DAMAGE, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total fixed bonus buffs (FIXED_BONUS).
+    /// </summary>
+    public static float GetFixedBonusBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.FIXED_BONUS, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total fixed magic buffs (FIXED_MAGIC).
+    /// </summary>
+    public static float GetFixedMagicBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.FIXED_MAGIC, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total fixed heal buffs (FIXED_HEAL).
+    /// </summary>
+    public static float GetFixedHealBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.FIXED_HEAL, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total fixed duration buffs (FIXED_DURATION).
+    /// </summary>
+    public static float GetFixedDurationBuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.FIXED_DURATION, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total charging points gained (PLUS_CHARGING_POINT).
+    /// </summary>
+    public static float GetPlusChargingPointTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.PLUS_CHARGING_POINT, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Total charging points lost (MINUS_CHARGING_POINT).
+    /// </summary>
+    public static float GetMinusChargingPointTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.MINUS_CHARGING_POINT, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Multiplier of squad attack buffs (ATTACK_UP against ATTACK_DOWN); 1 when none applies.
+    /// </summary>
+    public static float GetBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ATTACK_UP, PATTERN.ATTACK_DOWN);
+    }
+
+    /// <summary>
+    /// Multiplier of squad defense buffs (DEFENSE_UP against DEFENSE_DOWN); 1 when none applies.
+    /// </summary>
+    public static float GetDefenseBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEFENSE_UP, PATTERN.DEFENSE_DOWN);
+    }
+
+    /// <summary>
+    /// Multiplier of attack buffs (ATTACK_UP against ATTACK_DOWN); 1 when none applies.
+    /// </summary>
+    public static float GetAttackBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ATTACK_UP, PATTERN.ATTACK_DOWN);
+    }
+
+    /// <summary>
+    /// Multiplier of skill damage buffs (SKILL_UP against SKILL_DOWN); 1 when none applies.
+    /// </summary>
+    public static float GetSkillDamageBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.SKILL_UP, PATTERN.SKILL_DOWN);
+    }
+
+    /// <summary>
+    /// Multiplier of awaken bonus buffs (AWAKEN_BONUS_UP); 1 when none applies.
+    /// </summary>
+    public static float GetAwakenBonusBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_BONUS_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Multiplier of awaken heal buffs (AWAKEN_HEAL_UP); 1 when none applies.
+    /// </summary>
+    public static float GetAwakenHealBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_HEAL_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Multiplier of awaken damage buffs (AWAKEN_DAMAGE_UP); 1 when none applies.
+    /// </summary>
+    public static float GetAwakenDamageBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_DAMAGE_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Multiplier of awaken attack buffs (AWAKEN_ATTACK_UP); 1 when none applies.
+    /// </summary>
+    public static float GetAwakenAttackBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_ATTACK_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Multiplier of awaken defense buffs (AWAKEN_DEFENSE_UP); 1 when none applies.
+    /// </summary>
+    public static float GetAwakenDefenseBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_DEFENSE_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Multiplier of awaken duration buffs (AWAKEN_DURATION_UP); 1 when none applies.
+    /// </summary>
+    public static float GetAwakenDurationBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_DURATION_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Multiplier of awaken charging time buffs (AWAKEN_CHARGING_TIME_UP); 1 when none applies.
+    /// </summary>
+    public static float GetAwakenChargingTimeBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_CHARGING_TIME_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Multiplier of awaken targetting buffs (AWAKEN_TARGETTING_UP); 1 when none applies.
+    /// </summary>
+    public static float GetAwakenTargettingBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_TARGETTING_UP, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Multiplier of awaken delay buffs (AWAKEN_DELAY_UP); 1 when none applies.
+    /// </summary>
+    public static float GetAwakenDelayBuffMult(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternMult(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.AWAKEN_DELAY_UP, PATTERN.NONE);
+    }
+
+    // デバフ耐性アップ。
+    public static float rgw(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_DEBUFF, PATTERN.NONE);
+    }
+
+    // 催眠耐性アップ。
+    public static float cyt(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_HYPNOSIS, PATTERN.NONE);
+    }
+
+    // 妨害耐性アップ / 妨害発動体補正。
+    public static float cyp(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_OBSTRUCT, PATTERN.NONE);
+    }
+
+    // 衰弱耐性アップ / 衰弱発動体補正。
+    public static float cyq(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_WEAKEN, PATTERN.NONE);
+    }
+
+    // 洗脳耐性アップ。
+    public static float cyu(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_BRAINWASH, PATTERN.NONE);
+    }
+
+    // 毒耐性アップ。
+    public static float cyv(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_POISON, PATTERN.NONE);
+    }
+
+    // 即死耐性アップ。
+    public static float cys(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_INSTANT_DEATH, PATTERN.NONE);
+    }
+
+    // 盲目耐性アップ。
+    public static float cyx(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_BLIND, PATTERN.NONE);
+    }
+
+    // 毒針耐性アップ / 毒針発動。
+    public static float cyr(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_POISON_NEEDLE, PATTERN.NONE);
+    }
+
+    // 魅了耐性アップ。
+    public static float cyw(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_CHARM, PATTERN.NONE);
+    }
+
+    // 混乱耐性アップ。
+    public static float cyy(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_CONFUSION, PATTERN.NONE);
+    }
+
+    // 悪臭耐性アップ。
+    public static float cyz(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_STENCH, PATTERN.NONE);
+    }
+
+    // 挑発耐性アップ。
+    public static float cza(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_PROVOKE, PATTERN.NONE);
+    }
+
+    // 酒乱耐性アップ。
+    public static float czb(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_DRUNK, PATTERN.NONE);
+    }
+
+    // 調子要素アップ。
+    public static float czc(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.CONDITION_UP, PATTERN.NONE);
+    }
+
+    // 爆弾入手確率アップ。
+    public static float czd(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.BOMB_GET_RATE_UP, PATTERN.NONE);
+    }
+
+    // 催涙入手確率アップ。
+    public static float cze(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.TEAR_GAS_GET_RATE_UP, PATTERN.NONE);
+    }
+
+    // 詠唱速度アップ。
+    public static float czf(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.CAST_SPEED_UP, PATTERN.NONE);
+    }
+
+    // 死の宣告顕現日数減衰率。
+    public static float czg(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEATH_SENTENCE_DAYS_DECAY, PATTERN.NONE);
+    }
+
+    // 逃走時の判定成功率。
+    public static float czh(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ESCAPE_SUCCESS_RATE, PATTERN.NONE);
+    }
+
+    // イレギュラー呪文発動率。
+    public static float czi(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.IRREGULAR_SPELL_RATE, PATTERN.NONE);
+    }
+
+    // 術師素質。
+    public static float czj(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.CASTER_APTITUDE, PATTERN.NONE);
+    }
+
+    // 腐敗入手確率(減)。
+    public static float czk(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ROT_GET_RATE_DOWN, PATTERN.NONE);
+    }
+
+    // 医学知識得意度。
+    public static float czl(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.MEDICAL_KNOWLEDGE, PATTERN.NONE);
+    }
+
+    // 機械知識得意度。
+    public static float czm(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.MACHINE_KNOWLEDGE, PATTERN.NONE);
+    }
+
+    // 魔業知識得意度。
+    public static float czn(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.MAGIC_WORK_KNOWLEDGE, PATTERN.NONE);
+    }
+
+    // 教育知識得意度。
+    public static float czo(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.EDUCATION_KNOWLEDGE, PATTERN.NONE);
+    }
+
+    // 獣令犬愛好度。
+    public static float czp(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.BEAST_DOG_FONDNESS, PATTERN.NONE);
+    }
+
+    // デバフ強化。
+    public static float cyo(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEBUFF_ENHANCE, PATTERN.NONE);
+    }
+
+    // 死の宣告顕現日数減衰率。
+    public static float czr(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEATH_SENTENCE_DECAY, PATTERN.NONE);
+    }
+
+    // 死の宣告付き与ダメ。
+    public static float czq(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEATH_SENTENCE_DAMAGE, PATTERN.NONE);
+    }
+
+    // 催眠発動体補正。
+    public static float czs(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_HYPNOSIS, PATTERN.NONE);
+    }
+
+    // 毒発動体補正。
+    public static float czt(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_POISON, PATTERN.NONE);
+    }
+
+    // 悪臭発動体補正。
+    public static float czu(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_STENCH, PATTERN.NONE);
+    }
+
+    // 挑発発動体補正。
+    public static float czv(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_PROVOKE, PATTERN.NONE);
+    }
+
+    // 魅了発動体補正。
+    public static float czw(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_CHARM, PATTERN.NONE);
+    }
+
+    // 酒乱発動体補正。
+    public static float czx(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_DRUNK, PATTERN.NONE);
+    }
+
+    // 必殺のゲージ減少攻撃。
+    public static float czy(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    {
+        return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.GAUGE_REDUCE_ATTACK, PATTERN.NONE);
+    }
+
+    /// <summary>
+    /// Gives the pattern that, already on a slot, blocks a buff of pCode: its BUFF_STAT_*
+    /// counterpart, or NONE when it has none.
+    /// </summary>
+    public static PATTERN GetBuffPattern(PATTERN pCode)
+    {
+        return PatternSys.convPATTERN_for_BuffStat(pCode);
+    }
+
+    public static bool IsAttackBuff(PATTERN_TYPE pType)
+    {
+        return pType == PATTERN_TYPE.ATTACK_MULTIPLY || pType == PATTERN_TYPE.INVOCATION_ATTACK;
+    }
+
+    public static bool IsDefenseBuff(PATTERN_TYPE pType)
+    {
+        return pType == PATTERN_TYPE.RESIST_INVOCATION || PatternSys.isFixedDefCancleAdd(pType) || PatternSys.isFixedDefCancleMul(pType);
+    }
+
+    public static bool IsSkillDamageBuff(PATTERN_TYPE pType)
+    {
+        return pType == PATTERN_TYPE.OFFENSE_SKILL || pType == PATTERN_TYPE.OFFENSE_SKILL_REVERSE;
+    }
+
+    /// <summary>
+    /// True when the pattern rsc_id names is of the reversing kind (OFFENSE_SKILL_REVERSE); an
+    /// unknown id gives false.
+    /// </summary>
+    public static bool GetPatternByteType(int rsc_id)
+    {
+        Pattern pattern = PatternSys.Get(rsc_id);
+
+        return pattern != null && pattern.type == PATTERN_TYPE.OFFENSE_SKILL_REVERSE;
     }
 }

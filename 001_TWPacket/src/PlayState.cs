@@ -84,7 +84,7 @@ public class PlayState : GameStateObject
             TWNetResult result = null;
             if (null != Battle.Instance.CurrentDungeon)
             {
-                Dungeon.DUNGEON_CATEGORY category = Battle.Instance.CurrentDungeon.DungeonCategory;
+                Dungeon.DUNGEON_CATEGORY category = Battle.Instance.CurrentDungeon.category;
                 switch (category)
                 {
                     case Dungeon.DUNGEON_CATEGORY.NormalDungeon:
@@ -351,7 +351,7 @@ public class PlayState : GameStateObject
 
         GameUI.SetVisibleHonorPointUI(false);
 
-        Game.partySet.SetPartyDrop(PartySet.PARTY_TYPE.DEFAULT_PARTY, false);
+        Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
 
         #region Blackmarket
         GameObject obj_popup_BlackMarket = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_BlackMarketUI", typeof(GameObject)));

@@ -81,7 +81,7 @@ public class PointMarketPopupState : PopupState
         selectMonthlyPointItem.SetInputDelegate(OnGetMonthlyListInWeeklyMonthly);
         // The monthly tab is shown only when the MONTHLY entry of Game.pointMarketInfoList is
         // above zero.
-        selectMonthlyPointItem.gameObject.SetActive(Game.pointMarketInfoList[(int)PointMarketUIItemList.Category.MONTHLY] > 0 ? true : false);
+        selectMonthlyPointItem.gameObject.SetActive(Game.pointMarketInfoList.GetItemCountInCategory((int)PointMarketUIItemList.Category.MONTHLY) > 0 ? true : false);
 
         selectDailyPointItem = contents.transform.Find("PointMarketListPlacement/GoodsList/03DailyButton").gameObject.GetComponent<UIRadioBtn>();
         selectDailyPointItem.SetInputDelegate(OnGetRefreshListInDailyMonthly);

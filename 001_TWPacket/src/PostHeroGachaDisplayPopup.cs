@@ -96,7 +96,7 @@ public class PostHeroGachaDisplayPopup : PopupState
 		SpriteText component2 = transform.transform.Find("07EquipName/Text").GetComponent<SpriteText>();
 		component2.Text = _unit.rsc_master.name;
 		SpriteText component3 = transform.transform.Find("07EquipName/Text_Type").GetComponent<SpriteText>();
-		component3.Text = UnitSys.GetClassTypeText(_unit.rsc_master);
+		component3.Text = UnitSys.GetClassNameWithUnit(_unit.rsc_master);
 		// The existing icon is reused rather than recreated when the popup is filled again.
 		if (_unitIcon == null)
 		{

@@ -295,15 +295,15 @@ public partial class PowerupTabPanel : AbstractTabPanel
 		// IsOnParty() is false.
 		if (m_materialUnit.IsExistInParty())
 		{
-			Game.partySet.SetPartySetByPartyType();
-			Game.partySet.RemovePartyUnitBySetUnitId(m_materialUnit.id);
+			Game.partySet.backupInitialParty();
+			Game.partySet.removeTargetUuid(m_materialUnit.id);
 			
 			bool isSendPacketPartyListSetting = false;
-			List<Party> partys = Game.partySet.GetParties();
+			List<Party> partys = Game.partySet.partyList;
 			foreach (Party party in partys)
 			{
 				// Party rsc_id is one higher than the matching PartyType value.
-				if (party.rsc_id - 1 == (int)PartySet.PartyType.HOME)
+				if (party.rsc_id - 1 == (int)PartySet.PartyType.Main)
 				{
 					isSendPacketPartyListSetting = true;
 					break;
@@ -314,7 +314,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 			// MAINGAME.
 			if (isSendPacketPartyListSetting && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 			{
-				Game.partySet.SetPartySetByPartyType(PartySet.PartyType.HOME, false);
+				Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
 			}
 
 			TWNetwork.RequestPacket("TWReqPartyListSetting", partys).callback_DealWithResp =
@@ -488,6 +488,32 @@ public partial class PowerupTabPanel : AbstractTabPanel
 				bool res = (m_targetUnit.Material_CanPowerup(unit) && !UnitManager.TreasureMarked(unit.id) && !UnitManager.IsLeaderUnit(unit.id) && !Game.partySet.isContainParty(PartySet.PartyType.COLOSSEUM, unit.id) && !unit.IsExistInAssistParty()) ? false : true;
 				icon.SetBlind(res);
 				break;
+		}
+	}
+
+	/// <summary>
+	/// The reply to the power-up request: the picks are cleared and the panel starts over.
+	/// </summary>
+	private void OnPowerUpResponse(object param)
+	{
+		ToInitState();
+
+		Game.twSound.SE_Play("request05", false);
+	}
+
+	/// <summary>
+	/// The success box shows once target and material are both chosen, the growth box before
+	/// that. The bonus rate shows only when there is one.
+	/// </summary>
+	private void SetPowerupInfo(PowerupType type)
+	{
+		transform.Find("02Info/01Powerup").gameObject.SetActive(type != PowerupType.POWERUP_TARGET);
+		transform.Find("02Info/02Growup").gameObject.SetActive(type == PowerupType.POWERUP_TARGET);
+
+		bonusText.gameObject.SetActive(bonusRate > 0);
+		if (bonusRate > 0)
+		{
+			bonusText.Text = string.Format("+{0}%", bonusRate);
 		}
 	}
 }

@@ -147,7 +147,7 @@ public sealed class PushManager : MonoBehaviour, IModuleManager
 		case PUSH_TYPE.ARENA_END:
 			return RankData.Instance.refresh_remain_time_pvp;
 		case PUSH_TYPE.BOSSRAID_END:
-			return Game.bossRaid.remain_time;
+			return Game.bossRaid.refreshRemainTime;
 		}
 		return 0;
 	}

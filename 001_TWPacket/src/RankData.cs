@@ -270,4 +270,50 @@ public class RankData
         }
         return rankerInfoList.ToArray();
     }
+    // 아레나 리그 시간 (서버가 보내는 남은 초)
+    public int refresh_remain_time_pvp
+    {
+        get { return refreshRemainTimePvp; }
+        set
+        {
+            refreshRemainTimePvp = value;
+            refreshRemainServerTime = TWNetwork.EstimatedCurrentServerTime + value;
+        }
+    }
+    public int refresh_block_time_pvp;
+    public int league_start_time_pvp;
+    public int account_finish_time_pvp
+    {
+        get { return accountFinishTimePvp; }
+        set
+        {
+            accountFinishTimePvp = value;
+            accountFinishServerTime = TWNetwork.EstimatedCurrentServerTime + value;
+        }
+    }
+
+    private int refreshRemainTimePvp;
+    private int accountFinishTimePvp;
+    // 위 값을 받은 때의 서버 시간에 더한 종료 시각
+    private long refreshRemainServerTime;
+    private long accountFinishServerTime;
+
+    // 순위권 보상을 받았는지 (TWReqRankRewardPVP)
+    public bool isRankingReward;
+
+    /// <summary>
+    /// Seconds, by the estimated server clock, until this week's ranking is settled; 0 once it has.
+    /// </summary>
+    public int WeeklyRankingRemainTime
+    {
+        get { return (int)System.Math.Max(0L, accountFinishServerTime - TWNetwork.EstimatedCurrentServerTime); }
+    }
+
+    /// <summary>
+    /// Seconds, by the estimated server clock, until the league refreshes; 0 once it has.
+    /// </summary>
+    public int TotalTime
+    {
+        get { return (int)System.Math.Max(0L, refreshRemainServerTime - TWNetwork.EstimatedCurrentServerTime); }
+    }
 }

@@ -372,7 +372,7 @@ public class RefreshInstanceManager
         {
             if (id_instances.Count > 0)
             {
-                foreach (RefreshInstance inst in id_instances.Values)
+                foreach (RefreshInstance inst in new List<RefreshInstance>(id_instances.Values))
                 {
                     switch (inst.state)
                     {
@@ -410,7 +410,7 @@ public class RefreshInstanceManager
 
             if (key_instances.Count > 0)
             {
-                foreach (RefreshInstance inst in key_instances.Values)
+                foreach (RefreshInstance inst in new List<RefreshInstance>(key_instances.Values))
                 {
                     switch (inst.state)
                     {
@@ -523,10 +523,19 @@ public class RefreshInstanceManager
         /// The entry is removed on a later manager pass, not here, so lookups still find it until
         /// then.
         /// </summary>
-        public void RefreshInstance_Destory()
+        public void Destory()
         {
             state = RefreshState.DESTROY_START;
             clear_time = 0L;
+        }
+
+        /// <summary>
+        /// After a failed request the callback runs again on the next manager pass, and keeps doing so
+        /// until a reply succeeds and the entry is destroyed.
+        /// </summary>
+        public void restartImmediatelyBecauseFailedToCommunicateWithServer()
+        {
+            state = RefreshState.CALLBACK_START;
         }
     }
 }

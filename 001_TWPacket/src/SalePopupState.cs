@@ -108,8 +108,8 @@ public class SalePopupState : PopupState
 		}
 		else if(unit.IsExploring())
 		{ 
-	        Game.partySet.MemberSetRefresh();
-	        Game.partySet.RemoveMemberInParty(unit.id);
+	        Game.partySet.backupInitialParty();
+	        Game.partySet.removeTargetUuid(unit.id);
 	        
 			bool aParty = false;
 			
@@ -126,7 +126,7 @@ public class SalePopupState : PopupState
 
 	    if ( aParty && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY )
 	    {
-	        Game.partySet.MemberSetRefresh(PartySet.PARTY_TYPE.BATTLE, false);
+	        Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
 	    }
 
 	        // The party list is saved to the server first. The sale is retried only from its

@@ -245,7 +245,7 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
 
                 chatUI.SendSocialNotify(
                     userGlobalPcIdList.ToArray(),
-                    TWChatUI.ChatType.INVITE_FRIEND
+                    TWChatUI.ChatType.Invite
                     );
             }
         }

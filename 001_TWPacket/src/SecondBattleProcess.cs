@@ -42,7 +42,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
         // ガチャ引っ張ってこれる
         case 1:
             GameUI.Instance.TutorialLock();
-            Party myParty = Game.partySet.MyParties[0];
+            Party myParty = Game.partySet.partyList[0];
             // The starter party is padded only when it has fewer than 3 members. Slots 1, 4 and 7
             // get tutorial characters 112, 111 and 121. Members must have at least 8 entries, and
             // a missing key in tutorialInstanceDic throws.
@@ -62,7 +62,7 @@ public class SecondBattleProcess : AbstractTutorialProcess
                 var list = new List<Party>();
                 list.Add(myParty);
                 // The dungeon slot is saved before the updated party list is sent to the server.
-                Game.partySet.SavePartySlot(PartySet.PARTY_TYPE.DUNGEON, false);
+                Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
                 var wrapper = TWNetwork.RequestPacket("TWReqPartyListSetting", new object[]{ list });
             }
             // Input stays locked until Game.isFirstStarting clears, then the explanation opens and

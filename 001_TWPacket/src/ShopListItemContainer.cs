@@ -172,13 +172,68 @@ public class ShopListItemContainer : UIListItemContainer
         }
 
         Shop shop = itemData as Shop;
-        Package package = PackageInstance.GetData(shop.packageKind);
-        PackageItem pkgNoteDB = PackageInstance.GetDataPKG(shop.packageKind);
+        Package package = PackageInstance.GetPackage(shop.packageKind);
+        PackageItem pkgNoteDB = PackageInstance.GetPackageItem(shop.packageKind);
 
         GameUI.Instance.TutorialLock();    //결재중에는 일단 가이드 UI 를 숨겨둔다.
         // The tutorial lock comes before BuyItem so the guide is hidden for the whole purchase
         // flow.
         InAppManager.BuyItem(shop.packageKind);
 
+    }
+
+    /// <summary>
+    /// Binds the row to a shop (null keeps the one it holds and redraws it, as after a purchase).
+    /// A package row buys through the store at once; any other row opens the shop's buy popup.
+    /// </summary>
+    public void update(object data)
+    {
+        if (data != null)
+        {
+            m_data = data;
+        }
+
+        Shop shop = m_data as Shop;
+        if (shop == null)
+        {
+            return;
+        }
+
+        UpdateTimer();
+
+        UIButton button = transform.Find("FrameButton").GetComponent<UIButton>();
+        button.RemoveInputDelegate(OnBuyPackage);
+        button.RemoveInputDelegate(OnSelectItem);
+        if (shop.packageKind != 0)
+        {
+            button.SetInputDelegate(OnBuyPackage);
+        }
+        else
+        {
+            button.SetInputDelegate(OnSelectItem);
+        }
+    }
+
+    /// <summary>
+    /// No shop of this version carries a cool time or a chance count, so both lines stay hidden.
+    /// </summary>
+    public void UpdateTimer()
+    {
+        timeText.gameObject.SetActive(false);
+        chanceText.gameObject.SetActive(false);
+    }
+
+    private void OnSelectItem(ref POINTER_INFO info)
+    {
+        if (info.evt != POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            return;
+        }
+
+        ShopUIPopupState shopUI = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
+        if (shopUI != null)
+        {
+            shopUI.OnShopItemSelected(this);
+        }
     }
 }

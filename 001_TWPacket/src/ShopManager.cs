@@ -125,7 +125,7 @@ public class ShopManager
                     {
                         var m_ChattingUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
                         if (m_ChattingUI != null)
-                            m_ChattingUI.SendNotify(unit, TWChatUI.GotType.SCROUTUNIT);
+                            m_ChattingUI.SendNotify(unit, TWChatUI.GotType.Gacha);
                     }
                 }
                 break;

@@ -421,4 +421,48 @@ public sealed partial class SkillIcon : MonoBehaviour
 
         return true;
     }
+
+    /// <summary>
+    /// The image name of the skill in the skill atlas: an active skill's id, an awakened skill's
+    /// effect id, and empty for anything else.
+    /// </summary>
+    public string IconName
+    {
+        get
+        {
+            if (m_skill_element is ActiveSkill)
+                return (m_skill_element as ActiveSkill).skillId.ToString();
+            if (m_skill_element is AwakenedSkill)
+                return (m_skill_element as AwakenedSkill).effectId.ToString();
+            return string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// Draws the skill's image at the 132 base size (SetSize scales it) and shows it; with no image
+    /// name the sprite stays hidden.
+    /// </summary>
+    void RefreshSprite()
+    {
+        if (m_skillSprite == null)
+            return;
+
+        string iconName = IconName;
+        if (string.IsNullOrEmpty(iconName))
+        {
+            m_skillSprite.SetActive(false);
+            return;
+        }
+
+        TPOIconCreater.SetSprite(TPOIconCreater.TPO_TYPE.SKILL, m_skillSprite.transform, iconName, 132, 132);
+        m_skillSprite.SetActive(true);
+    }
+
+    /// <summary>
+    /// True while the select mark is shown.
+    /// </summary>
+    public bool IsSelected
+    {
+        get { return m_selectMark != null && m_selectMark.activeSelf; }
+    }
 }

@@ -231,4 +231,132 @@ public partial class SkillInfoTabPanel : AbstractTabPanel
 			skillDescriptList.UpdateCamera();
 		}
 	}
+
+	/// <summary>
+	/// Fills the icons from the unit: two normal skills, the advanced skill (its title shows only
+	/// when there is one) and three awakened skills, locked where not active. The current selection
+	/// is marked again; with none, the info box is emptied and the preview hidden.
+	/// </summary>
+	public override void update()
+	{
+		TWUnitInstance unit = SelectedUnit;
+
+		for (int i = 0; i < 2; i++)
+		{
+			normalSkillIcon[i].SetSkill(unit != null ? unit.GetActiveSkill(i) : null);
+			normalSkillIcon[i].MarkSelect(selectedNormalSkillIdx == i);
+		}
+
+		advanceSKillIcon.SetSkill(unit != null ? unit.GetAdvancedSkill(0) : null);
+		advancedSkillTitleObj.SetActive(advanceSKillIcon.GetSkill() != null);
+
+		for (int i = 0; i < 3; i++)
+		{
+			awakenSkillIcon[i].SetSkill(unit != null ? unit.GetAwakenedSkill(i) : null);
+			if (awakenSkillIcon[i].GetSkill() != null)
+			{
+				awakenSkillIcon[i].MarkLock(!unit.IsActivatedSkill(i));
+			}
+			awakenSkillIcon[i].MarkSelect(selectedAwakenSkillIdx == i);
+		}
+
+		skillPreviewButton.gameObject.SetActive(selectedNormalSkillIdx != -1);
+		if (selectedNormalSkillIdx == -1 && selectedAwakenSkillIdx == -1)
+		{
+			SetSKillInfoText(string.Empty);
+			skillColltimeText.Text = string.Empty;
+			SetJewelIconsVisible(false);
+		}
+	}
+
+	public void OnNormalSkillButton(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+
+		UIButton btn = ptr.targetObj as UIButton;
+		SkillIcon icon = btn.Data as SkillIcon;
+		// A slot without an active skill is ignored, and the current selection stays as it is.
+		if (!(icon.GetSkill() is ActiveSkill))
+		{
+			return;
+		}
+		ActiveSkill skill = icon.GetSkill() as ActiveSkill;
+
+		ClearSkillSelection();
+		// The index comes from the button's name ("1" or "2").
+		selectedNormalSkillIdx = int.Parse(btn.name) - 1;
+		icon.MarkSelect(true);
+
+		SetSKillInfoText(skill.description ?? string.Empty);
+		skillColltimeText.Text = string.Empty;
+		SetJewelIconsVisible(false);
+		// Only a normal skill can be previewed.
+		skillPreviewButton.gameObject.SetActive(true);
+		Game.twSound.SE_Play("UI_Button_Click", false);
+	}
+
+	public void OnAdvanceSkillButton(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+
+		if (!(advanceSKillIcon.GetSkill() is AwakenedSkill))
+		{
+			return;
+		}
+
+		ClearSkillSelection();
+		advanceSKillIcon.MarkSelect(true);
+
+		SetAwakenedSkillInfo(advanceSKillIcon.GetSkill() as AwakenedSkill);
+		skillPreviewButton.gameObject.SetActive(false);
+		Game.twSound.SE_Play("UI_Button_Click", false);
+	}
+
+	/// <summary>
+	/// The info box for an awakened or advanced skill: its value (as a rate where the skill is one)
+	/// and no cool time, since these skills are not cast.
+	/// </summary>
+	private void SetAwakenedSkillInfo(AwakenedSkill skill)
+	{
+		if (skill == null)
+		{
+			SetSKillInfoText(string.Empty);
+			return;
+		}
+
+		string value = skill.is_rate ? Util.Concat(new object[] { skill.value, "%" }) : skill.value.ToString();
+		SetSKillInfoText(Util.Concat(new object[] { LocalizedText.GetText("Common_AwakenSkill"), " ", value }));
+		skillColltimeText.Text = string.Empty;
+		SetJewelIconsVisible(false);
+	}
+
+	private void ClearSkillSelection()
+	{
+		selectedNormalSkillIdx = -1;
+		selectedAwakenSkillIdx = -1;
+		for (int i = 0; i < 2; i++)
+		{
+			normalSkillIcon[i].MarkSelect(false);
+		}
+		for (int i = 0; i < 3; i++)
+		{
+			awakenSkillIcon[i].MarkSelect(false);
+		}
+		advanceSKillIcon.MarkSelect(false);
+	}
+
+	private void SetJewelIconsVisible(bool visible)
+	{
+		foreach (NordaZa.Tuple<ItemIcon, ItemIcon> pair in jewelItemIcons)
+		{
+			pair.Item1.gameObject.SetActive(visible);
+			pair.Item2.gameObject.SetActive(visible);
+		}
+	}
 }

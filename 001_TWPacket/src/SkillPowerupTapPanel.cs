@@ -118,11 +118,11 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         // #. 출전 중인 파티에서 재료 유닛을 제외한다.
         if (m_materialUnit.IsExistInParty() == true)
         {
-            Game.partySet.OnReferenceChanged();       // 파티의 모든 정보가 정상과 다를 수 있기 때문에 리프레시 해준다.
+            Game.partySet.backupInitialParty();       // 파티의 모든 정보가 정상과 다를 수 있기 때문에 리프레시 해준다.
             long removedUnitID = m_materialUnit.id;
 
             // 제외한다.
-            Game.partySet.RemoveUnit(removedUnitID);
+            Game.partySet.removeTargetUuid(removedUnitID);
 
             #region 1팀을 삭제했다면 다음부터 1팀이 보이도록 기본 설정해둔다.
             // #.1 1팀의 리스트를 최신화 수정한 리스트가 넘어오기 때문에, 현재 어떤 파티가 1팀인지 모른다.
@@ -141,7 +141,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
 
             // #.3 만약 지워진 것이 1팀이고, 지금 파티 화면이라면 기본 파티를 다시 보여준다.
             if (foundMyTeam == true && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
-                Game.partySet.GotoNowUsingParty();
+                Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
 
             #endregion
 
@@ -259,7 +259,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
             return;
 
         // 리스트 터치가 들어오는 순간, 강화도에 대한 모든 현재 연출과 파티전송, 조각 선택 가능성을 막는다.
-        UnitIcon changedIcon = UnitList.FindIcon(unit.id);
+        UnitIcon changedIcon = UnitList.FindUnitIconByUnitID(unit.id);
         var block = changedIcon.blockComponent;
         if (block != null && block.activeSelf == true)
         {
@@ -385,7 +385,7 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         icon.MarkTarget(m_targetUnit == unit == true);
         icon.MarkMaterial(m_materialUnit == unit == true);
         icon.MarkLock(UnitManager.TreasureMarked(unit.id) == true);
-        icon.MarkUsing(unit.IsExistInParty(), unit.IsExploring(), unit.IsDefenser());
+        icon.MarkUsing(unit.IsExistInParty(), unit.IsExploring(), unit.IsArenaDefenceUnit());
         icon.MarkRepresent(UnitManager.IsLeaderUnit(unit.id) == true);
 
         switch (status)

@@ -212,4 +212,54 @@ public sealed class StoreHouseUIItem : MonoBehaviour {
         return retValue;
     }
     #endregion
+
+    /// <summary>
+    /// Binds the tile to one store-house entry: its icon, its name and, for fragments, how many
+    /// are held against what a summon costs. A null entry leaves the tile emptied.
+    /// </summary>
+    public void SetItemInfo(GameObject obj, ref StoreHouseItem itemInfo) {
+        storeHouseItemPrefab = obj;
+
+        UnsetItemInfo();
+
+        m_ItemInfo = itemInfo;
+
+        m_Icon = storeHouseItemPrefab.transform.Find("Icon");
+        m_Icon_Asset = storeHouseItemPrefab.transform.Find("Icon_Fragment");
+        m_Text_Sub = storeHouseItemPrefab.transform.Find("Text_Sub");
+        m_Text_Sub2 = storeHouseItemPrefab.transform.Find("Text_Sub2");
+        m_Text_Title = storeHouseItemPrefab.transform.Find("Text_Title");
+        m_Icon_Frame_Hide = storeHouseItemPrefab.transform.Find("IconFrameHide");
+
+        m_st_title = m_Text_Title.gameObject.GetComponent<SpriteText>();
+        m_st_sub = m_Text_Sub.gameObject.GetComponent<SpriteText>();
+        m_st_sub2 = m_Text_Sub2.gameObject.GetComponent<SpriteText>();
+
+        if(m_Icon_Logo)
+            m_Icon_Logo.gameObject.SetActive(false);
+
+        if(m_ItemInfo == null)
+            return;
+
+        m_Icon.gameObject.SetActive(true);
+        m_Text_Title.gameObject.SetActive(true);
+        m_Text_Sub.gameObject.SetActive(true);
+
+        m_st_title.Text = (m_ItemInfo.unitinfo != null) ? m_ItemInfo.unitinfo.name : string.Empty;
+
+        int owned = UserStat.MyStat.GetFragment(m_ItemInfo.type, m_ItemInfo.itemID);
+        if(m_ItemInfo.type == GarsaTo.TWGoodsType.Type.Fragment) {
+            m_Icon_Asset.gameObject.SetActive(true);
+            m_st_sub.Text = Util.Concat(new object[] { owned, "/", m_ItemInfo.cost });
+        }
+        else {
+            m_st_sub.Text = owned.ToString();
+        }
+
+        m_ItemSpriteObject = CreateSpriteForUI(m_ItemInfo.type, m_ItemInfo.itemID);
+        if(m_ItemSpriteObject != null) {
+            m_ItemSpriteObject.transform.parent = m_Icon;
+            m_ItemSpriteObject.transform.localPosition = Vector3.zero;
+        }
+    }
 }

@@ -924,4 +924,96 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			BASE_POPUP.SummonAfterActions();
 		}
 	}
+
+	/// <summary>
+	/// The hero popup for a fragment entry: the hero's name and its active skill. The text fields
+	/// and skill icons are looked up on first use and kept.
+	/// </summary>
+	private void Popup_Set_Hero(StoreHouseItem item)
+	{
+		if (!m_heroPopup || item == null)
+		{
+			return;
+		}
+		if (!m_unit_titleName)
+		{
+			m_unit_titleName = m_heroPopup.Find("00Title_Name").GetComponent<SpriteText>();
+		}
+		if (normalSkillIcon[0] == null)
+		{
+			normalSkillIcon[0] = m_heroPopup.Find("03Skill/SkillIcon01").GetComponent<SkillIcon>();
+		}
+		Popup_Init_SkillInfoBox();
+		Popup_SkillInfoBoxOn(false);
+		GarsaTo.Unit unit = item.unitinfo;
+		m_unit_titleName.Text = (unit != null) ? unit.name : string.Empty;
+		normalSkillIcon[0].SetSkill((unit != null) ? ActiveSkillSys.GetData(unit.active_skill) : null);
+	}
+
+	/// <summary>
+	/// The summon popup for a ticket entry: the ticket's icon and how many are held. The previous
+	/// icon is destroyed first.
+	/// </summary>
+	private void Popup_Set_Summon(StoreHouseItem item)
+	{
+		if (!m_summonPopup || item == null)
+		{
+			return;
+		}
+		if (!summon_title)
+		{
+			summon_title = m_summonPopup.Find("00Title_Name").GetComponent<SpriteText>();
+		}
+		if (!summon_text)
+		{
+			summon_text = m_summonPopup.Find("02Text/02Info").GetComponent<SpriteText>();
+		}
+		if (m_itemSpriteObject != null)
+		{
+			m_itemSpriteObject.transform.parent = null;
+			UnityEngine.Object.Destroy(m_itemSpriteObject);
+			m_itemSpriteObject = null;
+		}
+		summon_title.Text = LocalizedText.GetText("Common_StoreHouse");
+		summon_text.Text = UserStat.MyStat.GetFragment(item.type, item.itemID).ToString();
+		m_itemSpriteObject = CreateSpriteForUI(item);
+		if (m_itemSpriteObject != null)
+		{
+			m_itemSpriteObject.transform.parent = m_summonPopup.Find("01Icon");
+			m_itemSpriteObject.transform.localPosition = Vector3.zero;
+		}
+	}
+
+	/// <summary>
+	/// Opens the skill box over the pressed icon's skill: an active skill's name and description,
+	/// or an awakened skill's value.
+	/// </summary>
+	private void SetSkillBoxInfo(SkillIcon icon)
+	{
+		if (m_skillInfoPopup == null || icon == null)
+		{
+			return;
+		}
+		if (m_skillInfoBox_title == null || m_skillInfoBox_comment == null)
+		{
+			Popup_Init_SkillInfoBox();
+		}
+		object skill = icon.GetSkill();
+		if (skill is GarsaTo.ActiveSkill)
+		{
+			m_skillInfoBox_title.Text = (skill as GarsaTo.ActiveSkill).__NAME;
+			m_skillInfoBox_comment.Text = (skill as GarsaTo.ActiveSkill).description;
+		}
+		else if (skill is GarsaTo.AwakenedSkill)
+		{
+			GarsaTo.AwakenedSkill awakened = skill as GarsaTo.AwakenedSkill;
+			m_skillInfoBox_title.Text = LocalizedText.GetText("Common_AwakenSkill");
+			m_skillInfoBox_comment.Text = awakened.is_rate ? Util.Concat(new object[] { awakened.value, "%" }) : awakened.value.ToString();
+		}
+		else
+		{
+			return;
+		}
+		Popup_SkillInfoBoxOn(true);
+	}
 }

@@ -259,7 +259,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 
 				UnitManager.AddUnitInfo(content.id);
 
-				var party = Game.partySet.currentPartyList[0];
+				var party = Game.partySet.partyList[0];
 
 				// The first main party must have at least five slots; the two tutorial units go
 				// into slots 3 and 4.
@@ -273,7 +273,7 @@ public class SummonHeroProcess : AbstractTutorialProcess
 				var partyList = new List<Party>();
 				partyList.Add(party);
 
-				Game.partySet.ResetCurrentPartyList(PartySet.PARTY_TYPE.MAIN, false);
+				Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
 
 				TWNetwork.RequestPacket("TWReqPartyListSetting", partyList).callback_DealWithResp = SetPartyComplete;
 				break;

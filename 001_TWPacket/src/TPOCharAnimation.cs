@@ -74,6 +74,17 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		B_CHAR_TAKEN_DAMAGE, // 카드 UI 캐릭터의 다맞는 애니매이션... 스킬등이 결합될 수도 있으니 일단은 이렇게.
 		B_CHAR_DIE, // 카드 UI 캐릭터의 다어는 애니매이션.
 		B_RESURRECT_END, // 부활 끝.
+		WAIT,
+		CAST,
+		DANCE,
+		CONFUSION,
+		InCurse,
+		Confused,
+		IDLE_LOOP,
+		ENTER_ARENA,
+		ENTERARENA_ENEMY,
+		MAGICSTONEARENA_MINE,
+		MAGICSTONEARENA_ENEMY,
 	}
 
 	/// <summary>
@@ -107,6 +118,18 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		"B_die",
 		"idle",
 		"B_damage",
+		"idle", // B_RESURRECT_END: back to standing after the resurrection.
+		"wait",
+		"cast",
+		"dance",
+		"confusion",
+		"incurse",
+		"confused",
+		"idle_loop",
+		"enter_arena",
+		"enterarena_enemy",
+		"magicstonearena_mine",
+		"magicstonearena_enemy",
 	};
 
 	private string GetAnimationName(CHAR_ANI_STATE state)

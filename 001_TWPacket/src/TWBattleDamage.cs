@@ -341,7 +341,7 @@ public sealed class TWBattleDamage : MonoBehaviour
             else
             {
                 // A slot that is already dead takes and shows 0.
-                if(Battle.Instance.skillActionSys.IsDeadSlot(damaged_slot))
+                if(damaged_slot.IsDead)
                 {
                     damage = 0;
                 }

@@ -71,7 +71,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 	public Color LegendNameColor;
 	
 	private UnityEngine.Object m_noticePrefab;
-	private UnityEngine.Object m_ChatMessagePrefab;
+	private GameObject m_ChatMessagePrefab;
 	private UnityEngine.Object m_ChatMessageExPrefab;
 	
 	//---------------------------------
@@ -1194,6 +1194,9 @@ public sealed partial class TWChatUI : MonoBehaviour
 		Invite,
 		ChatLink,
 		SNSEvent,
+		SecretStageBook,
+		ACCEPT_FRIEND,
+		DEL_FRIEND,
 		None = 99
 	}
 	
@@ -1241,7 +1244,13 @@ public sealed partial class TWChatUI : MonoBehaviour
 		Achievement,
 		CertifyUser,
 		Dungeon,
-		Raid
+		Raid,
+		BIRTH,
+		ENHANCE,
+		SUCCESS_MULTIPLE_ENCHANT,
+		TICKET,
+		Evolution,
+		Combine
 	}
 	
 	public void OnRecvChangeGroup(bool success , int chatGroupNum)
@@ -1474,5 +1483,33 @@ public sealed partial class TWChatUI : MonoBehaviour
 		{
 			activeTab.OnNetworkCallback( param );
 		}
+	}
+
+	/// <summary>
+	/// A chat line another user sent (the shape SendNormalNotify builds). Lines from blocked users
+	/// and lines without text are dropped; the player's own lines take MyMessageColor.
+	/// </summary>
+	public void OnRecvUserChatNotify(string jsonSource)
+	{
+		JSONObject obj = JSONObjectPool.Get(jsonSource);
+
+		if( obj.HasField("user_id") && IsBlockUser((long)obj.GetField("user_id").n) )
+		{
+			JSONObjectPool.Release(obj);
+			return;
+		}
+
+		string userName = obj.HasField("user_name") ? obj.GetField("user_name").str : string.Empty;
+		string msg = obj.HasField("msg") ? obj.GetField("msg").str : string.Empty;
+		int chatType = obj.HasField("chat_type") ? (int)obj.GetField("chat_type").n : (int)ChatType.None;
+
+		if( !string.IsNullOrEmpty(msg) )
+		{
+			bool bMine = (userName == PlayerInfo.nickname);
+			string line = string.IsNullOrEmpty(userName) ? msg : Util.Concat(new object[] { userName, " : ", msg });
+			AddMessageEx(ColorArray(bMine ? MyMessageColor : MessageColor), line, (ChatType)chatType, bMine);
+		}
+
+		JSONObjectPool.Release(obj);
 	}
 }

@@ -510,4 +510,84 @@ public partial class TWEquipmentInstance : TWElementSO
 	{
 		return this.socketCount > 0;
 	}
+
+	/// <summary>
+	/// The equipment of the game data this instance is made from (by rsc_id), or null.
+	/// </summary>
+	public GarsaTo.Equipment rsc_info
+	{
+		get
+		{
+			GarsaTo.EquipmentProtocol table = ActiveSkillSys.GetProtocol<GarsaTo.EquipmentProtocol>();
+			GarsaTo.Equipment equipment = null;
+			if (table != null && table.__n4bf5122f344554c53bde2ebb != null)
+			{
+				table.__n4bf5122f344554c53bde2ebb.TryGetValue(this.rsc_id, out equipment);
+			}
+			return equipment;
+		}
+	}
+
+	/// <summary>
+	/// The rarity of the game data; null while the equipment is not in the data.
+	/// </summary>
+	public GarsaTo.Equipment.EQUIPMENT_RARITY? rarity
+	{
+		get
+		{
+			GarsaTo.Equipment info = this.rsc_info;
+			if (info == null)
+			{
+				return null;
+			}
+			return info.rarity;
+		}
+	}
+
+	public int GradeN
+	{
+		get
+		{
+			GarsaTo.Equipment info = this.rsc_info;
+			return (info != null) ? info.grade : 0;
+		}
+	}
+
+	public int Tier
+	{
+		get
+		{
+			GarsaTo.Equipment info = this.rsc_info;
+			return (info != null) ? info.tier : 0;
+		}
+	}
+
+	public int sell_price
+	{
+		get
+		{
+			GarsaTo.Equipment info = this.rsc_info;
+			return (info != null) ? info.sell_price : 0;
+		}
+	}
+
+	/// <summary>
+	/// Gold taken to take the equipment off its unit.
+	/// </summary>
+	public int unmount_price
+	{
+		get
+		{
+			GarsaTo.Equipment info = this.rsc_info;
+			return (info != null) ? info.unmount_price : 0;
+		}
+	}
+
+	public GarsaTo.TWGoodsType.Type unmount_price_type
+	{
+		get
+		{
+			return GarsaTo.TWGoodsType.Type.GOLD;
+		}
+	}
 }

@@ -268,4 +268,74 @@ public partial class TWJewelInstance : TWElementSO
 			return GeneralData.jewel_powerup_lv_max;
 		}
 	}
+
+	/// <summary>
+	/// The jewel of the game data this instance is made from (by rsc_id), or null.
+	/// </summary>
+	public GarsaTo.Jewel jewel_data
+	{
+		get
+		{
+			GarsaTo.JewelProtocol table = ActiveSkillSys.GetProtocol<GarsaTo.JewelProtocol>();
+			GarsaTo.Jewel jewel = null;
+			if (table != null && table.__n4bf5122f344554c53bde2ebb != null)
+			{
+				table.__n4bf5122f344554c53bde2ebb.TryGetValue(this.rsc_id, out jewel);
+			}
+			return jewel;
+		}
+	}
+
+	public int Grade
+	{
+		get
+		{
+			GarsaTo.Jewel data = this.jewel_data;
+			return (data != null) ? data.grade : 0;
+		}
+	}
+
+	public int sell_price
+	{
+		get
+		{
+			GarsaTo.Jewel data = this.jewel_data;
+			return (data != null) ? data.sell_price : 0;
+		}
+	}
+
+	/// <summary>
+	/// Gold taken to take the jewel out of its socket.
+	/// </summary>
+	public int unmount_price
+	{
+		get
+		{
+			GarsaTo.Jewel data = this.jewel_data;
+			return (data != null) ? data.unmount_price : 0;
+		}
+	}
+
+	/// <summary>
+	/// Gold of one powerup, from the jewel cost table entry of the jewel's grade; 0 when there is none.
+	/// </summary>
+	public int mn_Upgrade_Price
+	{
+		get
+		{
+			GarsaTo.JewelCostProtocol table = ActiveSkillSys.GetProtocol<GarsaTo.JewelCostProtocol>();
+			if (table != null && table.__n4bf5122f344554c53bde2ebb != null)
+			{
+				int grade = this.Grade;
+				foreach (GarsaTo.JewelCost cost in table.__n4bf5122f344554c53bde2ebb)
+				{
+					if (cost.rarity == grade)
+					{
+						return cost.gold;
+					}
+				}
+			}
+			return 0;
+		}
+	}
 }

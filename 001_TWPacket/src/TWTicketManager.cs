@@ -1,8 +1,8 @@
-public class TWEquipmentTicketInstance : TWElementSO
+public class TWEquipmentTicketInstance : TWGoodsInstance
 {
 }
 
-public class TWJewelTicketInstance : TWElementSO
+public class TWJewelTicketInstance : TWGoodsInstance
 {
 }
 
@@ -164,6 +164,7 @@ public class TWTicketManager
     /// </summary>
     public static void AddUnitTicketInstance(TWUnitTicketInstance instance)
     {
+        instance.type = GarsaTo.TWGoodsType.Type.TWGoodsType_UnitTicket;
         Game.unitTicketInstanceDic.Add(instance.id, instance);
 
         if(!Game.isFirstLoading)
@@ -175,6 +176,7 @@ public class TWTicketManager
 
     public static void AddEquipmentTicketInstance(TWEquipmentTicketInstance instance)
     {
+        instance.type = GarsaTo.TWGoodsType.Type.TWGoodsType_EquipmentTicket;
         Game.equipmentTicketInstanceDic.Add(instance.id, instance);
 
         if(!Game.isFirstLoading)
@@ -186,6 +188,7 @@ public class TWTicketManager
 
     public static void AddJewelTicketInstance(TWJewelTicketInstance instance)
     {
+        instance.type = GarsaTo.TWGoodsType.Type.TWGoodsType_JewelTicket;
         Game.jewelTicketInstanceDic.Add(instance.id, instance);
 
         if(!Game.isFirstLoading)
@@ -207,6 +210,6 @@ public class TWTicketManager
     }
 }
 
-public class TWUnitTicketInstance : TWElementSO
+public class TWUnitTicketInstance : TWGoodsInstance
 {
 }

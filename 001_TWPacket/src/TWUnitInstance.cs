@@ -28,6 +28,9 @@ public partial class TWUnitInstance : TWElementSO
     public int quality;
     public bool is_locked;
 
+    // 조각 아이콘 (게임 데이터의 icon_piece_id)
+    public int icon_piece_id;
+
     public SecInt privateQualityNowPreinit = new SecInt();
     public int last_quality_preinit;
 
@@ -232,12 +235,12 @@ public partial class TWUnitInstance : TWElementSO
         {
             if (isAdvancedActive)
             {
-                returnData = UnitSys.GetAdvancedSkill(rsc_master, index);
+                returnData = UnitSys.GetAwakenSkillForSlot(rsc_master, index);
             }
 
             if (returnData == null)
             {
-                returnData = UnitSys.GetAwakenedSkill(rsc_master, index);
+                returnData = UnitSys.GetAwakenSkill(rsc_master, index);
             }
         }
 
@@ -926,6 +929,13 @@ public partial class TWUnitInstance : TWElementSO
     {
         return Game.partySet.isExistInParty(PartySet.PartyType.PartySet_Type_Assist, id);
     }
+    /// <summary>
+    /// The unit stands in the arena defence party.
+    /// </summary>
+    public bool IsArenaDefenceUnit()
+    {
+        return Game.partySet.isContainParty(PartySet.PartyType.ARENA_DEFENCE, id);
+    }
     public bool IsExploring()
     {
         return Game.exploreSet.IsExistInExplore(id);
@@ -1154,6 +1164,27 @@ public partial class TWUnitInstance : TWElementSO
     /// <summary>
     /// Returns false when no awakened skill is tied to this equipment slot type.
     /// </summary>
+    /// <summary>
+    /// True when one of the designated skills of this unit is that skill of the game data.
+    /// </summary>
+    public bool isDesignatedSkill(GarsaTo.AwakenedSkill skill)
+    {
+        if (skill == null)
+        {
+            return false;
+        }
+
+        foreach (AwakenedSkillInstance instance in designatedSkillList)
+        {
+            if (AwakenedSkillSys.GetData(instance.rsc_id) == skill)
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+
     public bool isDesignatedEquipmentSkill(GarsaTo.Equipment.EQUIPMENT_TYPE type)
     {
         GarsaTo.AwakenedSkill skill = GetAwakenedSkillByEquipment(type);
@@ -1212,7 +1243,7 @@ public partial class TWUnitInstance : TWElementSO
                     {
                         for (int i = 0; i < equipment.socketCount; i++)
                         {
-                            if (equipment.GetSocketState(i) == Socket.SOCKET_STATE.SOCKET_STATE_EQUIPMENT)
+                            if (equipment.GetSocketState(i) == Socket.SOCKET_STATE.EXIST)
                             {
                                 TWJewelInstance jewel = equipment.GetJewelInstance(i);
 
@@ -1234,7 +1265,7 @@ public partial class TWUnitInstance : TWElementSO
                     {
                         for (int i = 0; i < accessoryA.socketCount; i++)
                         {
-                            if (accessoryA.GetSocketState(i) == Socket.SOCKET_STATE.SOCKET_STATE_EQUIPMENT)
+                            if (accessoryA.GetSocketState(i) == Socket.SOCKET_STATE.EXIST)
                             {
                                 TWJewelInstance jewel = accessoryA.GetJewelInstance(i);
 
@@ -1256,7 +1287,7 @@ public partial class TWUnitInstance : TWElementSO
                     {
                         for (int i = 0; i < accessoryB.socketCount; i++)
                         {
-                            if (accessoryB.GetSocketState(i) == Socket.SOCKET_STATE.SOCKET_STATE_EQUIPMENT)
+                            if (accessoryB.GetSocketState(i) == Socket.SOCKET_STATE.EXIST)
                             {
                                 TWJewelInstance jewel = accessoryB.GetJewelInstance(i);
 
@@ -1295,7 +1326,7 @@ public partial class TWUnitInstance : TWElementSO
             return null;
         }
 
-        return designatedSkillList[index].skillInfo;
+        return designatedSkillList[index].qly;
     }
 
 
@@ -1306,7 +1337,7 @@ public partial class TWUnitInstance : TWElementSO
             return AwakenedSkillInstance.CREATE_TYPE.NONE;
         }
 
-        return designatedSkillList[index].createType;
+        return designatedSkillList[index].fym;
     }
 
     public GarsaTo.Pattern.PATTERN GetPatternType(int buffId)

@@ -8,7 +8,8 @@ public partial class TargetingPattern {
     public enum TARGET_SQUAD {
         SELF = 0,
         ALLY = 1,
-        ENEMY = 2
+        ENEMY = 2,
+        BOTH = 3
     }
 
     public enum UNIT_STATUE_TYPE {
@@ -903,7 +904,7 @@ public partial class TargetingPattern {
     {
         BattleSquad my_squad = slot.GetMyBattleSquad();
 
-        if( my_squad.dead_count == 0 )
+        if( my_squad.get_DiedUnitCount() == 0 )
         {
             return;
         }
@@ -915,7 +916,7 @@ public partial class TargetingPattern {
     {
         BattleSquad my_squad = slot.GetMyBattleSquad();
 
-        if( my_squad.dead_count == 0 )
+        if( my_squad.get_DiedUnitCount() == 0 )
         {
             return;
         }
@@ -927,7 +928,7 @@ public partial class TargetingPattern {
     {
         BattleSquad my_squad = slot.GetMyBattleSquad();
 
-        if( my_squad.dead_count == 0 )
+        if( my_squad.get_DiedUnitCount() == 0 )
         {
             return;
         }
@@ -944,7 +945,7 @@ public partial class TargetingPattern {
     {
         BattleSquad my_squad = slot.GetMyBattleSquad();
 
-        if( my_squad.dead_count == 0 )
+        if( my_squad.get_DiedUnitCount() == 0 )
         {
             return;
         }
@@ -981,7 +982,7 @@ public partial class TargetingPattern {
         int mark_count = 0;
         int max_mark_count = 0;
 
-        foreach( BattleSquadSlot squad_slot in my_squad.squad )
+        foreach( BattleSquadSlot squad_slot in my_squad.squadSlots )
         {
             if( squad_slot.IsSquadSelfAlive )
             {
@@ -1007,7 +1008,7 @@ public partial class TargetingPattern {
         int index = 0;
         List<int> max_mark_index_list = new List<int>();
 
-        foreach( BattleSquadSlot squad_slot in my_squad.squad )
+        foreach( BattleSquadSlot squad_slot in my_squad.squadSlots )
         {
             if( squad_slot.IsSquadSelfAlive )
             {
@@ -1024,7 +1025,7 @@ public partial class TargetingPattern {
 
         BattleSquadSlot target_slot = null;
         int n = UnityEngine.Random.Range( 0, max_mark_index_list.Count );
-        target_slot = my_squad.squad[ max_mark_index_list[n] ];
+        target_slot = my_squad.squadSlots[ max_mark_index_list[n] ];
 
         if( null != target_slot )
         {
@@ -1053,7 +1054,7 @@ public partial class TargetingPattern {
 
         if( index != -1 )
         {
-            target_slot = my_squad.squad[index];
+            target_slot = my_squad.squadSlots[index];
 
             if( target_slot.IsSquadSelfAlive )
             {
@@ -1073,7 +1074,7 @@ public partial class TargetingPattern {
 
             if( index != -1 )
             {
-                target_slot = my_squad.squad[index];
+                target_slot = my_squad.squadSlots[index];
 
                 if( target_slot.IsSquadSelfAlive )
                 {
@@ -1108,7 +1109,7 @@ public partial class TargetingPattern {
 
         if( index != -1 )
         {
-            target_slot = my_squad.squad[index];
+            target_slot = my_squad.squadSlots[index];
 
             if( target_slot.IsSquadSelfAlive )
             {
@@ -1123,7 +1124,7 @@ public partial class TargetingPattern {
 
         if( index != -1 )
         {
-            target_slot = my_squad.squad[index];
+            target_slot = my_squad.squadSlots[index];
 
             if( target_slot.IsSquadSelfAlive )
             {
@@ -1157,7 +1158,7 @@ public partial class TargetingPattern {
 
             for( int j = 0; j < row_count; j++ )
             {
-                BattleSquadSlot candidate = enemy_squad.squad[column + j * column_count];
+                BattleSquadSlot candidate = enemy_squad.squadSlots[column + j * column_count];
 
                 if( candidate.IsSquadSelfAlive )
                 {
@@ -1227,7 +1228,7 @@ public partial class TargetingPattern {
         int addNormalCount = 0;
         BattleSquad enemy_squad = slot.GetEnemySquad();
 
-        foreach( BattleSquadSlot targetSquad in enemy_squad.squad )
+        foreach( BattleSquadSlot targetSquad in enemy_squad.squadSlots )
         {
             if( targetSquad.IsSquadSelfAlive )
             {
@@ -1365,7 +1366,7 @@ public partial class TargetingPattern {
 
             if( left_index != -1 )
             {
-                BattleSquadSlot left_slot = enemy_squad.squad[left_index];
+                BattleSquadSlot left_slot = enemy_squad.squadSlots[left_index];
 
                 if( left_slot.IsSquadSelfAlive )
                 {
@@ -1379,7 +1380,7 @@ public partial class TargetingPattern {
 
                 if( right_index != -1 )
                 {
-                    BattleSquadSlot right_slot = enemy_squad.squad[right_index];
+                    BattleSquadSlot right_slot = enemy_squad.squadSlots[right_index];
 
                     if( right_slot.IsSquadSelfAlive )
                     {
@@ -1524,7 +1525,7 @@ public partial class TargetingPattern {
         {
             slot = MATRIX_COLUMN_INDEX[col, i];
 
-            target_slot = squad.squad[slot];
+            target_slot = squad.squadSlots[slot];
 
             if( true == target_slot.IsUnitDataPossible )
             {
@@ -1571,7 +1572,7 @@ public partial class TargetingPattern {
         {
             slot = MATRIX_ROW_INDEX[row, i];
 
-            target_slot = squad.squad[slot];
+            target_slot = squad.squadSlots[slot];
 
             if( true == target_slot.IsUnitDataPossible )
             {
@@ -1602,7 +1603,7 @@ public partial class TargetingPattern {
         BattleSquad squad = slot.GetMyBattleSquad();
         int target_count = 0;
 
-        foreach( BattleSquadSlot target_slot in squad.squad )
+        foreach( BattleSquadSlot target_slot in squad.squadSlots )
         {
             if( target_slot.IsSquadSelfAlive )
             {
@@ -1618,7 +1619,7 @@ public partial class TargetingPattern {
 
         squad = slot.GetEnemySquad();
 
-        foreach( BattleSquadSlot target_slot in squad.squad )
+        foreach( BattleSquadSlot target_slot in squad.squadSlots )
         {
             if( target_slot.IsSquadSelfAlive )
             {
@@ -1636,7 +1637,7 @@ public partial class TargetingPattern {
     {
         int target_count = 0;
 
-        foreach( BattleSquadSlot target_slot in squad.squad )
+        foreach( BattleSquadSlot target_slot in squad.squadSlots )
         {
             if( target_slot.IsUnitDataPossible )
             {
@@ -1660,7 +1661,7 @@ public partial class TargetingPattern {
         int index = 0;
         int target_count = 0;
 
-        foreach( BattleSquadSlot target_slot in squad.squad )
+        foreach( BattleSquadSlot target_slot in squad.squadSlots )
         {
             if( CROSS_PATTERN_MASK[index] )
             {
@@ -1721,7 +1722,7 @@ public partial class TargetingPattern {
 
         for( int i = 0; i < index_list.Count; i++ )
         {
-            target_slot = squad.squad[ index_list[i] ];
+            target_slot = squad.squadSlots[ index_list[i] ];
 
             if( target_slot.IsUnitDataPossible )
             {
@@ -1741,7 +1742,7 @@ public partial class TargetingPattern {
         List<BattleSquadSlot> candidate_list = new List<BattleSquadSlot>();
         int target_count = 0;
 
-        foreach( BattleSquadSlot candidate in squad.squad )
+        foreach( BattleSquadSlot candidate in squad.squadSlots )
         {
             if( candidate.IsSquadSelfAlive )
             {
@@ -1774,7 +1775,7 @@ public partial class TargetingPattern {
         List<BattleSquadSlot> candidate_list = new List<BattleSquadSlot>();
         int target_count = 0;
 
-        foreach( BattleSquadSlot candidate in squad.squad )
+        foreach( BattleSquadSlot candidate in squad.squadSlots )
         {
             if( candidate.IsSquadSelfAlive )
             {
@@ -1808,7 +1809,7 @@ public partial class TargetingPattern {
         List<BattleSquadSlot> candidate_list = new List<BattleSquadSlot>();
         int target_count = 0;
 
-        foreach( BattleSquadSlot candidate in squad.squad )
+        foreach( BattleSquadSlot candidate in squad.squadSlots )
         {
             if( candidate.IsSquadSelfAlive )
             {
@@ -1853,7 +1854,7 @@ public partial class TargetingPattern {
 
         possibleTargetRandomList.Clear();
 
-        foreach( BattleSquadSlot targetSquad in squad.squad )
+        foreach( BattleSquadSlot targetSquad in squad.squadSlots )
         {
             if( targetSquad.IsUnitDataPossible )
             {

@@ -53,7 +53,7 @@ public class TeamBuff
 			// Matches by reference, not by value, so a different slot object with equal contents
 			// is not matched. Only the first match is removed; break also avoids indexing past a
 			// shrunk list.
-			if (teamBuffInfo != null && object.ReferenceEquals(teamBuffInfo.qmm, slot))
+			if (teamBuffInfo != null && object.ReferenceEquals(teamBuffInfo.BSSLOT, slot))
 			{
 				buffs.Remove(teamBuffInfo);
 				break;

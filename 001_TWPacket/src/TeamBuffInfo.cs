@@ -30,24 +30,24 @@ public class TeamBuffInfo
 /// </summary>
 public class TeamBuffControl
 {
-    public static void OnRelease(TeamBuff _buff)
+    public static void ResetBuff(TeamBuff _buff)
     {
         _buff.Clear();
     }
 
-    public static void OnTriggerTeamBuff(TeamBuff _buff, BattleSquadSlot _slot, AwakenedSkill _skill)
+    public static void SetSkill(TeamBuff _buff, BattleSquadSlot _slot, AwakenedSkill _skill)
     {
-        _buff.OnTriggerBuff(_slot, _skill);
+        _buff.AddBuff(_slot, _skill);
     }
 
     public static TeamBuffInfo GetTeamBuffInfo(TeamBuff _buff, int _index)
     {
-        return _buff.GetTeamBuffInfo(_index);
+        return _buff.GetBuff(_index);
     }
 
-    public static int GetTeamBuffQunatity(TeamBuff _buff)
+    public static int GetState(TeamBuff _buff)
     {
-        return _buff.GetTriggerTOBsQuantity();
+        return _buff.GetCount();
     }
 
     /// <summary>
@@ -70,7 +70,7 @@ public class TeamBuffControl
     /// except those whose source slot is the unit's own slot. The check compares references, so it
     /// must be the same BattleSquadSlot object.
     /// </summary>
-    public static void RegistedTeamBuff(TeamBuff _buff, BattleSquadSlot[] _allSlots)
+    public static void SetSquad(TeamBuff _buff, BattleSquadSlot[] _allSlots)
     {
         foreach (BattleSquadSlot slot in _allSlots)
         {
@@ -81,7 +81,7 @@ public class TeamBuffControl
             _unit.RemoveAppliedTeamBuffs();
 
             // The quantity is read again on every pass, so it must not change while this runs.
-            for (int i = 0; i < _buff.GetTriggerTOBsQuantity(); ++i)
+            for (int i = 0; i < _buff.GetCount(); ++i)
             {
                 TeamBuffInfo _info = TeamBuffControl.GetTeamBuffInfo(_buff, i);
                 if (_info.BSSLOT == slot) //같은유닛

@@ -70,4 +70,20 @@ private void CreateList()
         indexStage--;
     }
 }
+
+/// <summary>
+/// The tower's floors: the stages of every tower-category dungeon, lowest floor first, as
+/// CreateList expects (it walks the list from the end so the top floor is the first row).
+/// </summary>
+private void SetStage()
+{
+    DungeonCategory category = Game.dungeonSet.categoryList[(int)GarsaTo.Dungeon.DUNGEON_CATEGORY.TOWER];
+    foreach (GarsaTo.Dungeon dungeon in category.dungeons)
+    {
+        if (dungeon.stages == null)
+            continue;
+
+        m_stageList.AddRange(dungeon.stages);
+    }
+}
 }

@@ -132,7 +132,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
                 rootTrans.Find("Frame/Reward").gameObject.SetActive(false);
 
             // 보스 아이콘
-            Unit bossUnit = UnitSys.GetUnitInfo(bossUnitID);
+            Unit bossUnit = UnitSys.GetUnit(bossUnitID);
             // The boss icon is placed under Frame/Boss at 178 x 116.
             TPOIconCreater.Create(TPOIconCreater.TPO_TYPE.HERO, rootTrans, "Frame/Boss", bossUnit.resource.ToString(), bossIconSize.x, bossIconSize.y, false);
         }
@@ -228,7 +228,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
             buttonUser.SetInputDelegate(OnNestedFriendButton);
 
             // 실제 친구의 프로필 이미지 주입
-            Friend friend = TWSocial.Instance.GetFriend((ulong)item.name);
+            Friend friend = TWSocial.Instance.GetFriend((ulong)item.userID);
             PackedSprite texPicture = friendButton.transform.Find("Photo").GetComponent<PackedSprite>();
             if (texPicture != null)
             {
@@ -299,7 +299,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         {
             if (item.floor == floornum)
             {
-                Friend friend = TWSocial.Instance.GetFriend((ulong)item.name);
+                Friend friend = TWSocial.Instance.GetFriend((ulong)item.userID);
                 if (friend != null)
                     friendslist.Add(friend);
             }
@@ -329,5 +329,35 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
             }
         }
         return colUserButton;
+    }
+
+    /// <summary>
+    /// Places the player's own button on the floor being played (and takes it back from any other
+    /// floor), then the friends standing on this floor (rows run top floor first, so the floor is
+    /// the stage's own index, not the row's). Runs after updatedata.
+    /// </summary>
+    public void update()
+    {
+        Stage stage = m_data as Stage;
+        if (stage == null)
+            return;
+
+        bool isMyFloor = (UserStat.MyStat.MineStageID == stage.stageId);
+        if (isMyFloor && objUserButton == null)
+        {
+            objUserButton = TWObjectPoolManager.GetInstance().GetPoolObject("Prefabs/TowerDungeon_User_Button");
+            objUserButton.transform.parent = rootTrans.Find("User_Button");
+            objUserButton.transform.localScale = Vector3.one;
+            objUserButton.transform.localPosition = Vector3.zero;
+            colUserButton = objUserButton.GetComponent<BoxCollider>();
+        }
+        else if (!isMyFloor && objUserButton != null)
+        {
+            TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/TowerDungeon_User_Button", objUserButton);
+            objUserButton = null;
+            colUserButton = null;
+        }
+
+        FriendPositionCheck(stage.stage_idx);
     }
 }

@@ -186,7 +186,7 @@ public class TowerNestedFriendListPopupState : PopupState
 		m_TargetFriend.m_nLevel = Util.GetLevelFromExperience(postion);
 		GameUI.SetFriendUserInfoUI(m_TargetFriend);
 
-		Game.partySet.SelectInstanceJobEquip(PartySet.PARTY_TYPE.FRIEND, false); 
+		Game.partySet.unitEntry(PartySet.PARTY_TYPE.FRIEND, false); 
 	}
 	#endregion
 }

@@ -6,9 +6,9 @@ using GarsaTo;
 
 public class UserFloorPositionData
 {
-	public long userName;
+	public long userID;
 
-	public int x;
+	public int floor;
 }
 
 public partial class TowerOfTreasureUIPopupState : PopupState

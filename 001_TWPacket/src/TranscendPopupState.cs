@@ -77,7 +77,7 @@ public class TranscendPopupState : PopupState
 				Game.PopSubGameState();
 				return;
 			}
-			UnitDestroyPopupState.ShowPopup(hero2, UnitDestroyPopupState.DestroyType.Transcent, GeneralData.GetUnitBreakoutCost(hero1.rsc_master.GetRarity()), OnYes);
+			UnitDestroyPopupState.ShowPopup(hero2, UnitDestroyPopupState.DestroyType.Transcent, GeneralData.GetUnitBreakoutCost(hero1.rsc_master.rarity), OnYes);
 		}
 	}
 

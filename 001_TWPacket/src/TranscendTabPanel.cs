@@ -310,17 +310,17 @@ public partial class TranscendTabPanel : AbstractTabPanel
 		if (m_materialUnit.IsLeader() == true)
 		{
 			// 대표 캐릭터를 합성 재료로 선택했을시 반영 처리
-			Game.partySet.NotifyMutePartyData();
+			Game.partySet.backupInitialParty();
 
-			Game.partySet.RemoveRepresentFromPartyUnit(m_materialUnit.id);
+			Game.partySet.removeTargetUuid(m_materialUnit.id);
 
 			bool need_go_home = false;
-			var partyList = Game.partySet.GetPartyDataList();
+			var partyList = Game.partySet.partyList;
 			foreach (var party in partyList)
 			{
 				// Party rsc_id is one higher than its PARTY_TYPE value: a party with rsc_id n is
 				// the PVP party when n - 1 equals PARTY_TYPE.PVP.
-				if (party.rsc_id - 1 == (int)PartySet.PARTY_TYPE.PVP)
+				if (party.rsc_id - 1 == (int)PartySet.PartyType.Main)
 				{
 					need_go_home = true;
 					break;
@@ -330,7 +330,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 			// Reselects the PVP party only while the social screen is showing.
 			if (need_go_home == true && Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
 			{
-				Game.partySet.SelectPartyData(PartySet.PARTY_TYPE.PVP, false);
+				Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
 			}
 
 			TWNetwork.RequestPacket("TWReqPartyListSetting", partyList).callback_DealWithResp = (result) => {
@@ -519,5 +519,15 @@ public partial class TranscendTabPanel : AbstractTabPanel
 			icon.SetBlind(false);
 			break;
 		}
+	}
+
+	/// <summary>
+	/// The reply to the transcend request: the picks are cleared and the panel starts over.
+	/// </summary>
+	void OnTranscendResponse(object param)
+	{
+		ToInitState();
+
+		Game.twSound.SE_Play("request05", false);
 	}
 }

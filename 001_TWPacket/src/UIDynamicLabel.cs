@@ -1491,4 +1491,98 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
             }
         }
     }
+
+    /// <summary>
+    /// Strips the colour tags ([#RRGGBB] or [#RRGGBBAA] opens a colour, [-] closes it) from
+    /// currentTxt into displayTxt. When the text holds any tag, colorTag gets one entry per drawn
+    /// glyph (newlines draw nothing), as UpdateColor reads it; otherwise it stays empty and the
+    /// label colour applies.
+    /// </summary>
+    private void ParseStringToDynamicText(bool isColorTagCheck)
+    {
+        colorTag.Clear();
+
+        if (!isColorTagCheck || string.IsNullOrEmpty(currentTxt) || !Regex.IsMatch(currentTxt, colorTagPattern))
+        {
+            displayTxt = currentTxt;
+            return;
+        }
+
+        System.Text.StringBuilder builder = new System.Text.StringBuilder(currentTxt.Length);
+        bool inColor = false;
+        Color current = Color.white;
+        int pos = 0;
+        while (pos < currentTxt.Length)
+        {
+            Match tag = Regex.Match(currentTxt.Substring(pos), "^" + colorTagPattern);
+            if (tag.Success)
+            {
+                if (tag.Value == colorEndTag)
+                {
+                    inColor = false;
+                }
+                else
+                {
+                    string hex = tag.Groups[1].Value;
+                    current = Util.StringToColor(hex);
+                    if (hex.Length == 8)
+                    {
+                        current.a = System.Int32.Parse(hex.Substring(6, 2), System.Globalization.NumberStyles.HexNumber) / 255f;
+                    }
+                    inColor = true;
+                }
+                pos += tag.Length;
+                continue;
+            }
+
+            char c = currentTxt[pos];
+            builder.Append(c);
+            if (!c.Equals('\n'))
+            {
+                ColorTagInfo info = new ColorTagInfo();
+                info.isColorTag = inColor;
+                info.colorTag = current;
+                colorTag.Add(info);
+            }
+            pos++;
+        }
+
+        displayTxt = builder.ToString();
+    }
+
+    private const string colorTagPattern = @"\[#([0-9a-fA-F]{8}|[0-9a-fA-F]{6})\]|\[-\]";
+    private const string colorEndTag = "[-]";
+
+    /// <summary>
+    /// Replaces the characters the dynamic font cannot draw (those outside the basic plane, which
+    /// take two UTF-16 units) with the given text.
+    /// </summary>
+    private static string ReplaceUnSupportCharacter(string text, string replacement)
+    {
+        if (string.IsNullOrEmpty(text))
+        {
+            return text;
+        }
+
+        return Regex.Replace(text, @"[\uD800-\uDBFF][\uDC00-\uDFFF]", replacement);
+    }
+
+    /// <summary>
+    /// Keeps the first emoticonMax emoticons of a message and drops the tags past them, so a chat
+    /// line never draws more than that many.
+    /// </summary>
+    public static string IsEmoticonMaxStr(string msg)
+    {
+        if (string.IsNullOrEmpty(msg))
+        {
+            return msg;
+        }
+
+        int found = 0;
+        return Regex.Replace(msg, Emoticon.emoticonPattern, delegate (Match match)
+        {
+            found++;
+            return (found <= emoticonMax) ? match.Value : string.Empty;
+        });
+    }
 }

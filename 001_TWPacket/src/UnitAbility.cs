@@ -471,7 +471,7 @@ public partial class UnitAbility
                 float bonus = 0.0f;
                 // bonus 0.1 adds 10% of pAtk, and only in battle state, in a battle-type dungeon,
                 // for the home team.
-                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -500,7 +500,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_POWER) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pAtkEx * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_POWER_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -523,7 +523,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pDef * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -552,7 +552,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pDefEx * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -597,7 +597,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_RANK) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pRank * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_RANK_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {
@@ -620,7 +620,7 @@ public partial class UnitAbility
                 float atkOptionVal_Straight = myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_RANK) + Mathf.FloorToInt(myUnit.Ability.BaseEnv.pRankEx * myUnit.GetOptionValueStraight(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_RANK_RATE) / 100);
 
                 float bonus = 0.0f;
-                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.Value == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
+                if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE && Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE)
                 {
                     if (Battle.Instance.HomeTeamType == myUnit.piUnStatus.TeamType)
                     {

@@ -18,7 +18,9 @@ public sealed class UnitActor : TWActor
         TITLE_PARTY_MEMBER,				//partyeditor [titlemode Members]  - titlesence,lobby mode event
         VILLAGE_PARTY_MEMBER,           //partyeditor [village mode Members] - village mode event
         SKILLPREVIEWER_PARTY_MEMBER,			///skill숙련도 미리보기
-        SKILLGROW_PARTY_MEMBER
+        SKILLGROW_PARTY_MEMBER,
+        RESULT_UI,                      //battle result screen
+        SHAKED1,
     }
 
     /// <summary>
@@ -40,6 +42,7 @@ public sealed class UnitActor : TWActor
         CHAR_ENTER_MAGICSTONE_ARENA_ANI,
         CHAR_DEFENCE_MAGICSTONE_ARENA_ANI,
         CHAR_PLAYCHEER_WIN_ARENA_ANI,
+        DAMAGED,
     }
 
     public UnitActor() : base()

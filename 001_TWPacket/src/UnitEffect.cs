@@ -218,7 +218,7 @@ public class UnitEffect : MonoBehaviour {
     {
         // The value goes into the local Y axis. FLIP_NONE gives +3 and every other flip type gives
         // -3.
-        float z = flipType == TPOCharAnimation.FLIP_TYPE.FLIP_NONE ? directionDepth : -directionDepth;
+        float z = flipType == TPOCharAnimation.FLIP_TYPE.NONE ? directionDepth : -directionDepth;
         Vector3 position = new Vector3(0.0f, z, 0.0f);
 
         if(auraBodyObject != null)

@@ -717,4 +717,18 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
             m_unitSprite.SetSize(Mathf.Abs(m_unitSprite.width), m_unitSprite.height);
         }
     }
+
+    /// <summary>
+    /// The blind mark: while it is up the icon cannot be picked anywhere. Null when the icon was
+    /// never blinded.
+    /// </summary>
+    public GameObject blockComponent
+    {
+        get
+        {
+            GameObject mark = null;
+            tMarkDic.TryGetValue(MarkType.BLIND, out mark);
+            return mark;
+        }
+    }
 }

@@ -60,7 +60,7 @@ public class UnitManager
     public static TWUnitInstance GetMissARampUnit( BattleSquad squad, int nRsc_ID )
     {
         // Only PURPOSE_GACHA resource ids are searched; anything else returns null.
-        GarsaTo.Unit rsc = UnitSys.get_unit_det( nRsc_ID );
+        GarsaTo.Unit rsc = UnitSys.GetUnit( nRsc_ID );
         if ( rsc.purpose_type != GarsaTo.Unit.PurposeType.PURPOSE_GACHA )
         {
             // 존재할 수 없는 UnitID

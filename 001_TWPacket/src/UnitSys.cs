@@ -7,7 +7,7 @@ public static partial class UnitSys
     //----------------------------------------------------------
 	// 슬롯에 해당하는 패턴의 각성 스킬
 	//----------------------------------------------------------
-	public static AwakenedSkill GetAwakenSkillWithSlot(Unit unit, int slotIndex)
+	public static AwakenedSkill GetAwakenSkillForSlot(Unit unit, int slotIndex)
 	{
 		// Returns the first awaken skill whose type equals pattern 591000 + slotIndex, e.g. slot 2
 		// matches 591002. Returns null when none matches.
@@ -111,4 +111,19 @@ public static partial class UnitSys
 
 		return awakenSkill;
 	}
+
+    //----------------------------------------------------------
+    // 게임 데이터의 유닛
+    //----------------------------------------------------------
+    /// <summary>The unit of the game data with that resource id, or null.</summary>
+    public static Unit GetUnit(int rscId)
+    {
+        UnitProtocol table = ActiveSkillSys.GetProtocol<UnitProtocol>();
+        Unit unit = null;
+        if (table != null && table.__n4bf5122f344554c53bde2ebb != null)
+        {
+            table.__n4bf5122f344554c53bde2ebb.TryGetValue(rscId, out unit);
+        }
+        return unit;
+    }
 }

@@ -17,7 +17,7 @@ public class WorldBossInfo
 	{
 		foreach (DungeonCategory category in Game.dungeonSet.categoryList)
 		{
-			foreach (Dungeon dungeon in category.dungeonList)
+			foreach (Dungeon dungeon in category.dungeons)
 			{
 				if (dungeon.category == Dungeon.DUNGEON_CATEGORY.WORLD_BOSS || dungeon.category == Dungeon.DUNGEON_CATEGORY.WorldBossDungeon)
 					return dungeon;

@@ -219,9 +219,9 @@ public class BossRaidUIPopupState : PopupState
 	/// </summary>
 	public static IEnumerator OpenBossRaid()
 	{
-		// Account time info is fetched when BOSS_ACCOUNT_FINISH is not registered or fhu reports
-		// true. The coroutine waits for the reply before going on.
-		if (!RefreshInstanceManager.rkm("BOSS_ACCOUNT_FINISH") || RefreshInstanceManager.fhu("BOSS_ACCOUNT_FINISH"))
+		// Account time info is fetched when BOSS_ACCOUNT_FINISH is not registered or its deadline has
+		// passed. The coroutine waits for the reply before going on.
+		if (!RefreshInstanceManager.RefreshInstance_IsEnable("BOSS_ACCOUNT_FINISH") || RefreshInstanceManager.RefreshInstance_IsRun("BOSS_ACCOUNT_FINISH"))
 		{
 			TWNetResult accountResult = TWNetwork.RequestPacket("TWReqAccountTimeInfo");
 			while (!accountResult.process_finished)
@@ -312,8 +312,8 @@ public class BossRaidUIPopupState : PopupState
 	public void RefreshBossList()
 	{
 		this.bossScrollList.ClearList(true);
-		// Three passes over slots 1..5 set the order: qab equal to qak first, then greater, then
-		// smaller. With qab 1..5 and qak 3 the list reads 3, 4, 5, 1, 2. Empty slots are skipped.
+		// Three passes over slots 1..5 set the order: bossNo equal to qak first, then greater, then
+		// smaller. With bossNo 1..5 and qak 3 the list reads 3, 4, 5, 1, 2. Empty slots are skipped.
 		for (int i = 0; i < 5; i++)
 		{
 			BossRaidItem bossRaidItem = Game.bossRaid.GetRaidItem(i + 1);
@@ -321,7 +321,7 @@ public class BossRaidUIPopupState : PopupState
 			{
 				continue;
 			}
-			if (bossRaidItem.qab == Game.bossRaid.weekDay)
+			if (bossRaidItem.bossNo == Game.bossRaid.weekDay)
 			{
 				BossRaidBossListItemContainer container = this.bossScrollList.CreateItem((GameObject)Game.contents.Load("Prefabs/ListItems/BossRaid_BossListItemContainer_2", typeof(GameObject))) as BossRaidBossListItemContainer;
 				container.Init(bossRaidItem);
@@ -336,7 +336,7 @@ public class BossRaidUIPopupState : PopupState
 			{
 				continue;
 			}
-			if (bossRaidItem.qab > Game.bossRaid.weekDay)
+			if (bossRaidItem.bossNo > Game.bossRaid.weekDay)
 			{
 				BossRaidBossListItemContainer container = this.bossScrollList.CreateItem((GameObject)Game.contents.Load("Prefabs/ListItems/BossRaid_BossListItemContainer_2", typeof(GameObject))) as BossRaidBossListItemContainer;
 				container.Init(bossRaidItem);
@@ -351,7 +351,7 @@ public class BossRaidUIPopupState : PopupState
 			{
 				continue;
 			}
-			if (bossRaidItem.qab < Game.bossRaid.weekDay)
+			if (bossRaidItem.bossNo < Game.bossRaid.weekDay)
 			{
 				BossRaidBossListItemContainer container = this.bossScrollList.CreateItem((GameObject)Game.contents.Load("Prefabs/ListItems/BossRaid_BossListItemContainer_2", typeof(GameObject))) as BossRaidBossListItemContainer;
 				container.Init(bossRaidItem);
@@ -429,7 +429,7 @@ public class BossRaidUIPopupState : PopupState
 		this.accountTimeText.gameObject.SetActive(true);
 		this.accountText.gameObject.SetActive(true);
 		this.tallyingText.gameObject.SetActive(false);
-		Util.SetLocalize(this.accountTimeText, "BossRaidUIPopupState_PreLeft", new object[] { Util.GetTimeString((long)Game.bossRaid.cqe, false) });
+		Util.SetLocalize(this.accountTimeText, "BossRaidUIPopupState_PreLeft", new object[] { Util.GetTimeString((long)Game.bossRaid.refreshRemainTime, false) });
 		return;
 	}
 
@@ -660,7 +660,7 @@ public class BossRaidUIPopupState : PopupState
 		bUserInfo.exp = state;
 		bUserInfo.m_nLevel = Util.GetLevelFromExperience(state);
 		GameUI.SetFriendUserInfoUI(bUserInfo);
-		Game.partySet.fam(PartySet.PARTY_TYPE.FRIEND, false);
+		Game.partySet.unitEntry(PartySet.PARTY_TYPE.FRIEND, false);
 		return;
 	}
 
@@ -674,7 +674,7 @@ public class BossRaidUIPopupState : PopupState
 		{
 			if (instance != null)
 			{
-				instance.fiq();
+				instance.Destory();
 			}
 			return;
 		}
@@ -682,15 +682,15 @@ public class BossRaidUIPopupState : PopupState
 		{
 			if (instance != null)
 			{
-				// The refresh instance is resolved either way. fiq is called on success and rko on
+				// The refresh instance is resolved either way. Destory is called on success and a restart on
 				// failure.
 				if (result.ReceivedPacketSucceeded)
 				{
-					instance.fiq();
+					instance.Destory();
 				}
 				else
 				{
-					instance.rko();
+					instance.restartImmediatelyBecauseFailedToCommunicateWithServer();
 				}
 			}
 			// This is checked again because the popup may have closed while the request was in
@@ -700,7 +700,7 @@ public class BossRaidUIPopupState : PopupState
 			{
 				BossRaidUIPopupState bossRaidUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) as BossRaidUIPopupState;
 				bossRaidUIPopupState.RefreshUserInfo();
-				RefreshInstanceManager.fhu("BOSS_RANKINFO_TIMER", TWNetwork.EstimatedCurrentServerTime + 30L, new RefreshInstanceManager.RefreshCallback(BossRaidUIPopupState.OnRankInfoRefresh), RefreshInstanceManager.RefreshType.Once, RefreshInstanceManager.RefreshTimeZone.Server);
+				RefreshInstanceManager.AddRefreshInstance("BOSS_RANKINFO_TIMER", TWNetwork.EstimatedCurrentServerTime + 30L, new RefreshInstanceManager.RefreshCallback(BossRaidUIPopupState.OnRankInfoRefresh), RefreshInstanceManager.RefreshType.TIMER_SECIENT, RefreshInstanceManager.RefreshTimeZone.SERVER_UNIXTIME);
 			}
 		};
 	}

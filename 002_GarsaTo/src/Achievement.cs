@@ -7,6 +7,45 @@ namespace GarsaTo
     [ProtoContract]
     public class Achievement
     {
+        [ProtoMember(1)]
+        public PURPOSE_TYPE PurposeType;
+
+        [ProtoMember(2)]
+        public CATEGORY Category;
+
+        /// <summary>Level (or other target) the purpose aims at; a LEVELUP row counts once the player reaches it.</summary>
+        [ProtoMember(3)]
+        public int PurposeTarget;
+
+        [ProtoMember(4)]
+        public int AmountToFinish;
+
+        [ProtoMember(5)]
+        public int ConditionType;
+
+        [ProtoMember(6)]
+        public int icon_id;
+
+        [ProtoMember(7)]
+        public string name;
+
+        [ProtoMember(8)]
+        public string description;
+
+        /// <summary>Player level from which the row is shown as open.</summary>
+        [ProtoMember(9)]
+        public int grade_lv;
+
+        [ProtoMember(10)]
+        public int gems;
+
+        /// <summary>A TWGoodsType.Type value.</summary>
+        [ProtoMember(11)]
+        public int bonus_type;
+
+        [ProtoMember(12)]
+        public int bonus_amount;
+
         public enum PURPOSE_TYPE
         {
             Daily_SquadBattleClear,

@@ -30,5 +30,16 @@ namespace GarsaTo
 
         [ProtoMember(8)]
         public int __NEW_SHOT_DIST;
+
+        /// <summary>Move speed of the skill's shot.</summary>
+        [ProtoMember(9)]
+        public SecProtoInt __NEW_mv_spd;
+
+        [ProtoMember(10)]
+        public SecProtoInt __NEW_PATTERN_ID;
+
+        /// <summary>Amount the skill's effect gives (the HP a recovery skill restores).</summary>
+        [ProtoMember(11)]
+        public int effectValue;
     }
 }

@@ -19,6 +19,13 @@ namespace GarsaTo
         [ProtoMember(4)]
         public int pattern_rsc_id;
 
+        [ProtoMember(5)]
+        public int intensity;
+
+        /// <summary>Turns the buff lasts.</summary>
+        [ProtoMember(6)]
+        public int duration;
+
         public enum BUFF_TYPE
         {
             DEBUFF,

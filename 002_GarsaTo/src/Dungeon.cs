@@ -78,11 +78,34 @@ namespace GarsaTo
             EQUIP_DUNGEON,
             JEWEL_DUNGEON,
             EVENT,
+            ACT,
         }
 
         public bool NormalDungeonIsOpen()
         {
             return this.opened;
+        }
+
+        /// <summary>
+        /// Every stage of the dungeon is cleared; a dungeon without stages is not.
+        /// </summary>
+        public bool IsCleared
+        {
+            get
+            {
+                if (this.stages == null || this.stages.Count == 0)
+                {
+                    return false;
+                }
+                foreach (Stage stage in this.stages)
+                {
+                    if (!stage.ClearStage)
+                    {
+                        return false;
+                    }
+                }
+                return true;
+            }
         }
     }
 }

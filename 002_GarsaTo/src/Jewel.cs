@@ -25,6 +25,21 @@ namespace GarsaTo
         [ProtoMember(6)]
         public List<SecProtoFloat> _option;
 
+        [ProtoMember(7)]
+        public int jewel_category;
+
+        [ProtoMember(8)]
+        public int jewel_color;
+
+        [ProtoMember(9)]
+        public int grade;
+
+        [ProtoMember(10)]
+        public int sell_price;
+
+        [ProtoMember(11)]
+        public int unmount_price;
+
         public enum JEWEL_COLOR
         {
             SPECIAL,

@@ -13,6 +13,9 @@ namespace GarsaTo
         [ProtoMember(2)]
         public PackageType type;
 
+        [ProtoMember(3)]
+        public int resource_id;
+
         public enum PackageType
         {
             invalid,

@@ -7,5 +7,7 @@ namespace GarsaTo
     [ProtoContract]
     public class ShopPackageDetailProtocol : MetaInfo
     {
+        [ProtoMember(2)]
+        public List<PackageItem> _PackageItemList;
     }
 }

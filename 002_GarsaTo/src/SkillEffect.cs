@@ -40,6 +40,10 @@ namespace GarsaTo
         [ProtoMember(11)]
         public int topCut;
 
+        /// <summary>Pattern the attacker's effect (effectA) starts with.</summary>
+        [ProtoMember(12)]
+        public SecProtoInt __NEW_PATTERN_ID;
+
         public enum MOVE_TYPE
         {
             IDX_1,

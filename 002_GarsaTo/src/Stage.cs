@@ -48,5 +48,23 @@ namespace GarsaTo
 
         [ProtoMember(14)]
         public int rewardAmount;
+
+        /// <summary>Index of the stage's battle in the server's game data, sent back to continue a battle.</summary>
+        [ProtoMember(15)]
+        public int GAMEDATA_IDX;
+
+        /// <summary>Number of enemy squads (waves) the stage's battle sets up.</summary>
+        [ProtoMember(16)]
+        public int squadNum;
+
+        /// <summary>Unit rsc id of the boss shown at a world boss stage.</summary>
+        [ProtoMember(17)]
+        public int spotUid;
+
+        [ProtoMember(18)]
+        public int currentTowerId;
+
+        [ProtoMember(19)]
+        public int currentBossId;
     }
 }

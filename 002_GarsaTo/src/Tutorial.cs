@@ -33,5 +33,16 @@ namespace GarsaTo
 
         [ProtoMember(9)]
         public int mimicId;
+
+        /// <summary>Level the tutorial opens at; 0 gates on no level.</summary>
+        [ProtoMember(10)]
+        public int StartLevel;
+
+        /// <summary>A TWGoodsType.Type value: the kind of item the tutorial rewards.</summary>
+        [ProtoMember(11)]
+        public int RewardType;
+
+        [ProtoMember(12)]
+        public int RewardID;
     }
 }

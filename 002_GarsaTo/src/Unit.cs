@@ -46,6 +46,18 @@ namespace GarsaTo
         [ProtoMember(13)]
         public ClassType class_type;
 
+        [ProtoMember(14)]
+        public bool is_flip;
+
+        [ProtoMember(15)]
+        public int rarity;
+
+        [ProtoMember(16)]
+        public int tier;
+
+        [ProtoMember(17)]
+        public int icon_piece_id;
+
         public enum PurposeType
         {
             MATERIAL_SILVER_COIN,

@@ -81,6 +81,16 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
     {
         if (obj.GetType() != typeof(global::GarsaTo.ShopPackageDetailProtocol))
             TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.ShopPackageDetailProtocol), obj.GetType());
+        if (obj._PackageItemList != null)
+        {
+            foreach (global::GarsaTo.PackageItem item in obj._PackageItemList)
+            {
+                ProtoWriter.WriteFieldHeader(2, WireType.String, dest);
+                SubItemToken token = ProtoWriter.StartSubItem(item, dest);
+                Write(item, dest);
+                ProtoWriter.EndSubItem(token, dest);
+            }
+        }
     }
 
     private static global::GarsaTo.ShopPackageDetailProtocol ReadShopPackageDetailProtocol(global::GarsaTo.ShopPackageDetailProtocol obj, ProtoReader source)
@@ -95,6 +105,19 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             }
             switch (field)
             {
+            case 2:
+                {
+                    System.Collections.Generic.List<global::GarsaTo.PackageItem> list = obj._PackageItemList ?? new System.Collections.Generic.List<global::GarsaTo.PackageItem>();
+                    do
+                    {
+                        SubItemToken token = ProtoReader.StartSubItem(source);
+                        list.Add(ReadPackageItem(null, source));
+                        ProtoReader.EndSubItem(token, source);
+                    }
+                    while (source.TryReadFieldHeader(field));
+                    obj._PackageItemList = list;
+                }
+                break;
             default:
                 source.SkipField();
                 break;
@@ -919,6 +942,16 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
     {
         if (obj.GetType() != typeof(global::GarsaTo.UserLevel))
             TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.UserLevel), obj.GetType());
+        if (obj.exp != 0)
+        {
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.exp, dest);
+        }
+        if (obj.energy != 0)
+        {
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.energy, dest);
+        }
     }
 
     private static global::GarsaTo.UserLevel ReadUserLevel(global::GarsaTo.UserLevel obj, ProtoReader source)
@@ -933,6 +966,12 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             }
             switch (field)
             {
+            case 1:
+                obj.exp = source.ReadInt32();
+                break;
+            case 2:
+                obj.energy = source.ReadInt32();
+                break;
             default:
                 source.SkipField();
                 break;
@@ -1020,6 +1059,11 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.stacked_skill, dest);
         }
+        if (obj.skillId != 0)
+        {
+            ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.skillId, dest);
+        }
     }
 
     private static global::GarsaTo.AwakenedSkill ReadAwakenedSkill(global::GarsaTo.AwakenedSkill obj, ProtoReader source)
@@ -1076,6 +1120,9 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             case 14:
                 obj.stacked_skill = source.ReadInt32();
                 break;
+            case 15:
+                obj.skillId = source.ReadInt32();
+                break;
             default:
                 source.SkipField();
                 break;
@@ -1108,6 +1155,11 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
             ProtoWriter.WriteInt32((int)obj.purpose_type, dest);
         }
+        if (obj.sprite_Index != 0)
+        {
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.sprite_Index, dest);
+        }
     }
 
     private static global::GarsaTo.Pattern ReadPattern(global::GarsaTo.Pattern obj, ProtoReader source)
@@ -1130,6 +1182,9 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 3:
                 obj.purpose_type = (global::GarsaTo.Pattern.PURPOSE_TYPE)source.ReadInt32();
+                break;
+            case 4:
+                obj.sprite_Index = source.ReadInt32();
                 break;
             default:
                 source.SkipField();
@@ -1168,6 +1223,16 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.pattern_rsc_id, dest);
         }
+        if (obj.intensity != 0)
+        {
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.intensity, dest);
+        }
+        if (obj.duration != 0)
+        {
+            ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.duration, dest);
+        }
     }
 
     private static global::GarsaTo.Buff ReadBuff(global::GarsaTo.Buff obj, ProtoReader source)
@@ -1193,6 +1258,12 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 4:
                 obj.pattern_rsc_id = source.ReadInt32();
+                break;
+            case 5:
+                obj.intensity = source.ReadInt32();
+                break;
+            case 6:
+                obj.duration = source.ReadInt32();
                 break;
             default:
                 source.SkipField();
@@ -1273,6 +1344,66 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
     {
         if (obj.GetType() != typeof(global::GarsaTo.Achievement))
             TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.Achievement), obj.GetType());
+        if (obj.PurposeType != 0)
+        {
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
+            ProtoWriter.WriteInt32((int)obj.PurposeType, dest);
+        }
+        if (obj.Category != 0)
+        {
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
+            ProtoWriter.WriteInt32((int)obj.Category, dest);
+        }
+        if (obj.PurposeTarget != 0)
+        {
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.PurposeTarget, dest);
+        }
+        if (obj.AmountToFinish != 0)
+        {
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.AmountToFinish, dest);
+        }
+        if (obj.ConditionType != 0)
+        {
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.ConditionType, dest);
+        }
+        if (obj.icon_id != 0)
+        {
+            ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.icon_id, dest);
+        }
+        if (obj.name != null)
+        {
+            ProtoWriter.WriteFieldHeader(7, WireType.String, dest);
+            ProtoWriter.WriteString(obj.name, dest);
+        }
+        if (obj.description != null)
+        {
+            ProtoWriter.WriteFieldHeader(8, WireType.String, dest);
+            ProtoWriter.WriteString(obj.description, dest);
+        }
+        if (obj.grade_lv != 0)
+        {
+            ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.grade_lv, dest);
+        }
+        if (obj.gems != 0)
+        {
+            ProtoWriter.WriteFieldHeader(10, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.gems, dest);
+        }
+        if (obj.bonus_type != 0)
+        {
+            ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.bonus_type, dest);
+        }
+        if (obj.bonus_amount != 0)
+        {
+            ProtoWriter.WriteFieldHeader(12, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.bonus_amount, dest);
+        }
     }
 
     private static global::GarsaTo.Achievement ReadAchievement(global::GarsaTo.Achievement obj, ProtoReader source)
@@ -1287,6 +1418,42 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             }
             switch (field)
             {
+            case 1:
+                obj.PurposeType = (global::GarsaTo.Achievement.PURPOSE_TYPE)source.ReadInt32();
+                break;
+            case 2:
+                obj.Category = (global::GarsaTo.Achievement.CATEGORY)source.ReadInt32();
+                break;
+            case 3:
+                obj.PurposeTarget = source.ReadInt32();
+                break;
+            case 4:
+                obj.AmountToFinish = source.ReadInt32();
+                break;
+            case 5:
+                obj.ConditionType = source.ReadInt32();
+                break;
+            case 6:
+                obj.icon_id = source.ReadInt32();
+                break;
+            case 7:
+                obj.name = source.ReadString();
+                break;
+            case 8:
+                obj.description = source.ReadString();
+                break;
+            case 9:
+                obj.grade_lv = source.ReadInt32();
+                break;
+            case 10:
+                obj.gems = source.ReadInt32();
+                break;
+            case 11:
+                obj.bonus_type = source.ReadInt32();
+                break;
+            case 12:
+                obj.bonus_amount = source.ReadInt32();
+                break;
             default:
                 source.SkipField();
                 break;
@@ -1468,6 +1635,31 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.rewardAmount, dest);
         }
+        if (obj.GAMEDATA_IDX != 0)
+        {
+            ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.GAMEDATA_IDX, dest);
+        }
+        if (obj.squadNum != 0)
+        {
+            ProtoWriter.WriteFieldHeader(16, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.squadNum, dest);
+        }
+        if (obj.spotUid != 0)
+        {
+            ProtoWriter.WriteFieldHeader(17, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.spotUid, dest);
+        }
+        if (obj.currentTowerId != 0)
+        {
+            ProtoWriter.WriteFieldHeader(18, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.currentTowerId, dest);
+        }
+        if (obj.currentBossId != 0)
+        {
+            ProtoWriter.WriteFieldHeader(19, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.currentBossId, dest);
+        }
     }
 
     private static global::GarsaTo.Stage ReadStage(global::GarsaTo.Stage obj, ProtoReader source)
@@ -1523,6 +1715,21 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 14:
                 obj.rewardAmount = source.ReadInt32();
+                break;
+            case 15:
+                obj.GAMEDATA_IDX = source.ReadInt32();
+                break;
+            case 16:
+                obj.squadNum = source.ReadInt32();
+                break;
+            case 17:
+                obj.spotUid = source.ReadInt32();
+                break;
+            case 18:
+                obj.currentTowerId = source.ReadInt32();
+                break;
+            case 19:
+                obj.currentBossId = source.ReadInt32();
                 break;
             default:
                 source.SkipField();
@@ -1582,6 +1789,11 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
             ProtoWriter.WriteInt32((int)obj.type, dest);
         }
+        if (obj.resource_id != 0)
+        {
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.resource_id, dest);
+        }
     }
 
     private static global::GarsaTo.Package ReadPackage(global::GarsaTo.Package obj, ProtoReader source)
@@ -1601,6 +1813,9 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 2:
                 obj.type = (global::GarsaTo.Package.PackageType)source.ReadInt32();
+                break;
+            case 3:
+                obj.resource_id = source.ReadInt32();
                 break;
             default:
                 source.SkipField();
@@ -2006,6 +2221,25 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.__NEW_SHOT_DIST, dest);
         }
+        if (obj.__NEW_mv_spd != null)
+        {
+            ProtoWriter.WriteFieldHeader(9, WireType.String, dest);
+            SubItemToken token = ProtoWriter.StartSubItem(obj.__NEW_mv_spd, dest);
+            Write(obj.__NEW_mv_spd, dest);
+            ProtoWriter.EndSubItem(token, dest);
+        }
+        if (obj.__NEW_PATTERN_ID != null)
+        {
+            ProtoWriter.WriteFieldHeader(10, WireType.String, dest);
+            SubItemToken token = ProtoWriter.StartSubItem(obj.__NEW_PATTERN_ID, dest);
+            Write(obj.__NEW_PATTERN_ID, dest);
+            ProtoWriter.EndSubItem(token, dest);
+        }
+        if (obj.effectValue != 0)
+        {
+            ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.effectValue, dest);
+        }
     }
 
     private static global::GarsaTo.ActiveSkill ReadActiveSkill(global::GarsaTo.ActiveSkill obj, ProtoReader source)
@@ -2043,6 +2277,23 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 8:
                 obj.__NEW_SHOT_DIST = source.ReadInt32();
+                break;
+            case 9:
+                {
+                    SubItemToken token = ProtoReader.StartSubItem(source);
+                    obj.__NEW_mv_spd = ReadSecProtoInt(obj.__NEW_mv_spd, source);
+                    ProtoReader.EndSubItem(token, source);
+                }
+                break;
+            case 10:
+                {
+                    SubItemToken token = ProtoReader.StartSubItem(source);
+                    obj.__NEW_PATTERN_ID = ReadSecProtoInt(obj.__NEW_PATTERN_ID, source);
+                    ProtoReader.EndSubItem(token, source);
+                }
+                break;
+            case 11:
+                obj.effectValue = source.ReadInt32();
                 break;
             default:
                 source.SkipField();
@@ -2129,6 +2380,26 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(13, WireType.Variant, dest);
             ProtoWriter.WriteInt32((int)obj.class_type, dest);
         }
+        if (obj.is_flip)
+        {
+            ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
+            ProtoWriter.WriteBoolean(obj.is_flip, dest);
+        }
+        if (obj.rarity != 0)
+        {
+            ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.rarity, dest);
+        }
+        if (obj.tier != 0)
+        {
+            ProtoWriter.WriteFieldHeader(16, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.tier, dest);
+        }
+        if (obj.icon_piece_id != 0)
+        {
+            ProtoWriter.WriteFieldHeader(17, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.icon_piece_id, dest);
+        }
     }
 
     private static global::GarsaTo.Unit ReadUnit(global::GarsaTo.Unit obj, ProtoReader source)
@@ -2190,6 +2461,18 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             case 13:
                 obj.class_type = (global::GarsaTo.Unit.ClassType)source.ReadInt32();
                 break;
+            case 14:
+                obj.is_flip = source.ReadBoolean();
+                break;
+            case 15:
+                obj.rarity = source.ReadInt32();
+                break;
+            case 16:
+                obj.tier = source.ReadInt32();
+                break;
+            case 17:
+                obj.icon_piece_id = source.ReadInt32();
+                break;
             default:
                 source.SkipField();
                 break;
@@ -2207,6 +2490,51 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
     {
         if (obj.GetType() != typeof(global::GarsaTo.Equipment))
             TypeModel.ThrowUnexpectedSubtype(typeof(global::GarsaTo.Equipment), obj.GetType());
+        if (obj.rsc_id != 0)
+        {
+            ProtoWriter.WriteFieldHeader(1, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.rsc_id, dest);
+        }
+        if (obj.type != 0)
+        {
+            ProtoWriter.WriteFieldHeader(2, WireType.Variant, dest);
+            ProtoWriter.WriteInt32((int)obj.type, dest);
+        }
+        if (obj.rarity != 0)
+        {
+            ProtoWriter.WriteFieldHeader(3, WireType.Variant, dest);
+            ProtoWriter.WriteInt32((int)obj.rarity, dest);
+        }
+        if (obj.rank != 0)
+        {
+            ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.rank, dest);
+        }
+        if (obj.grade != 0)
+        {
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.grade, dest);
+        }
+        if (obj.tier != 0)
+        {
+            ProtoWriter.WriteFieldHeader(6, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.tier, dest);
+        }
+        if (obj.basic_option_rate != 0)
+        {
+            ProtoWriter.WriteFieldHeader(7, WireType.Fixed32, dest);
+            ProtoWriter.WriteSingle(obj.basic_option_rate, dest);
+        }
+        if (obj.sell_price != 0)
+        {
+            ProtoWriter.WriteFieldHeader(8, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.sell_price, dest);
+        }
+        if (obj.unmount_price != 0)
+        {
+            ProtoWriter.WriteFieldHeader(9, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.unmount_price, dest);
+        }
     }
 
     private static global::GarsaTo.Equipment ReadEquipment(global::GarsaTo.Equipment obj, ProtoReader source)
@@ -2221,6 +2549,33 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             }
             switch (field)
             {
+            case 1:
+                obj.rsc_id = source.ReadInt32();
+                break;
+            case 2:
+                obj.type = (global::GarsaTo.Equipment.EQUIPMENT_TYPE)source.ReadInt32();
+                break;
+            case 3:
+                obj.rarity = (global::GarsaTo.Equipment.EQUIPMENT_RARITY)source.ReadInt32();
+                break;
+            case 4:
+                obj.rank = source.ReadInt32();
+                break;
+            case 5:
+                obj.grade = source.ReadInt32();
+                break;
+            case 6:
+                obj.tier = source.ReadInt32();
+                break;
+            case 7:
+                obj.basic_option_rate = source.ReadSingle();
+                break;
+            case 8:
+                obj.sell_price = source.ReadInt32();
+                break;
+            case 9:
+                obj.unmount_price = source.ReadInt32();
+                break;
             default:
                 source.SkipField();
                 break;
@@ -2293,6 +2648,13 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(11, WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.topCut, dest);
         }
+        if (obj.__NEW_PATTERN_ID != null)
+        {
+            ProtoWriter.WriteFieldHeader(12, WireType.String, dest);
+            SubItemToken token = ProtoWriter.StartSubItem(obj.__NEW_PATTERN_ID, dest);
+            Write(obj.__NEW_PATTERN_ID, dest);
+            ProtoWriter.EndSubItem(token, dest);
+        }
     }
 
     private static global::GarsaTo.SkillEffect ReadSkillEffect(global::GarsaTo.SkillEffect obj, ProtoReader source)
@@ -2339,6 +2701,13 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 11:
                 obj.topCut = source.ReadInt32();
+                break;
+            case 12:
+                {
+                    SubItemToken token = ProtoReader.StartSubItem(source);
+                    obj.__NEW_PATTERN_ID = ReadSecProtoInt(obj.__NEW_PATTERN_ID, source);
+                    ProtoReader.EndSubItem(token, source);
+                }
                 break;
             default:
                 source.SkipField();

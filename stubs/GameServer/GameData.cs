@@ -22,7 +22,7 @@ namespace GameServerStandIn
 		/// AutoBattle, which the tutorial-state reply clears on its own.</summary>
 		public static readonly int[] BootTutorials = { 1, 2, 3, 4, 701 };
 
-		/// <summary>Exp needed to reach level i+2 from level 1 (user), and per level (unit).</summary>
+		/// <summary>Total exp at which level i+1 is reached (user), and per level (unit).</summary>
 		public static readonly int[] UserLevelExp = { 0, 30, 80, 150, 250, 400, 600, 850, 1150, 1500 };
 		public static readonly int[] UnitLevelExp = { 0, 20, 50, 90, 140, 200, 270, 350, 440, 540 };
 		public const int UnitMaxLevel = 10;
@@ -33,6 +33,8 @@ namespace GameServerStandIn
 		/// <summary>Waves of each stage: stage id → waves → enemy unit rsc ids.</summary>
 		public readonly Dictionary<int, int[][]> StageWaves = new Dictionary<int, int[][]>();
 		public readonly Dictionary<int, Tutorial> Tutorials = new Dictionary<int, Tutorial>();
+		/// <summary>Achievement rows by rsc id: a daily one and a level-up one.</summary>
+		public readonly Dictionary<int, Achievement> Achievements = new Dictionary<int, Achievement>();
 		/// <summary>The one shop's goods: id = the currency id the client buys with, Amount crystals for count gold.</summary>
 		public readonly List<ShopItem> ShopItems = new List<ShopItem>();
 
@@ -59,6 +61,9 @@ namespace GameServerStandIn
 			AddStage(first, 102, 2, 3, 0, new[] { new[] { 30001, 30002 }, new[] { 30002, 30002 } });
 			AddStage(first, 103, 3, 4, 30003, new[] { new[] { 30002, 30002 }, new[] { 30001, 30003 } });
 			Dungeons.Add(first.dungeonId, first);
+
+			AddAchievement(1, Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, Achievement.CATEGORY.DAY, 0, 3, "Daily battles", "Clear 3 stages today", 5, TWGoodsType.Type.GOLD, 500);
+			AddAchievement(2, Achievement.PURPOSE_TYPE.LEVEL, Achievement.CATEGORY.LEVELUP, 5, 1, "Level 5", "Reach level 5", 10, TWGoodsType.Type.GOLD, 1000);
 
 			foreach (int id in BootTutorials)
 			{
@@ -122,8 +127,26 @@ namespace GameServerStandIn
 			s.boss_icon_rsc = boss;
 			s.rewardType = (int)TWGoodsType.Type.GOLD;
 			s.rewardAmount = 100 * index;
+			s.GAMEDATA_IDX = stageId;
+			s.squadNum = waves.Length;
 			d.stages.Add(s);
 			StageWaves.Add(stageId, waves);
+		}
+
+		void AddAchievement(int id, Achievement.PURPOSE_TYPE purpose, Achievement.CATEGORY category, int target, int amount, string name, string description, int gems, TWGoodsType.Type bonusType, int bonusAmount)
+		{
+			Achievement a = new Achievement();
+			a.PurposeType = purpose;
+			a.Category = category;
+			a.PurposeTarget = target;
+			a.AmountToFinish = amount;
+			a.icon_id = id;
+			a.name = name;
+			a.description = description;
+			a.gems = gems;
+			a.bonus_type = (int)bonusType;
+			a.bonus_amount = bonusAmount;
+			Achievements.Add(id, a);
 		}
 
 		WtRSC BuildRsc()
@@ -148,7 +171,10 @@ namespace GameServerStandIn
 			userLevels.__n4bf5122f344554c53bde2ebb = new List<UserLevel>();
 			for (int i = 0; i < UserLevelExp.Length; i++)
 			{
-				userLevels.__n4bf5122f344554c53bde2ebb.Add(new UserLevel());
+				UserLevel row = new UserLevel();
+				row.exp = UserLevelExp[i];
+				row.energy = Account.MaxActionPoint;
+				userLevels.__n4bf5122f344554c53bde2ebb.Add(row);
 			}
 			rsc.Protocols.Add(userLevels);
 
@@ -180,6 +206,10 @@ namespace GameServerStandIn
 			TutorialProtocol tutorials = new TutorialProtocol();
 			tutorials.__n4bf5122f344554c53bde2ebb = Tutorials;
 			rsc.Protocols.Add(tutorials);
+
+			AchievementProtocol achievements = new AchievementProtocol();
+			achievements.__n4bf5122f344554c53bde2ebb = Achievements;
+			rsc.Protocols.Add(achievements);
 			return rsc;
 		}
 

@@ -14,8 +14,6 @@ namespace UnityEngine
 
 		public WrapMode wrapMode { get; set; }
 
-		public bool animatePhysics { get; set; }
-
 		/// <summary>Playing completes at once, so nothing is ever still playing.</summary>
 		public bool isPlaying { get { return false; } }
 
@@ -44,23 +42,13 @@ namespace UnityEngine
 			if (this.clip == null) this.clip = clip;
 		}
 
-		public void RemoveClip(string clipName) { m_states.RemoveAll(x => x.name == clipName); }
-
-		public void RemoveClip(AnimationClip clip) { m_states.RemoveAll(x => x.clip == clip); }
+		private void RemoveClip(string clipName) { m_states.RemoveAll(x => x.name == clipName); }
 
 		public AnimationClip GetClip(string name) { return this[name]?.clip; }
 
-		public int GetClipCount() { return m_states.Count; }
-
 		public bool IsPlaying(string name) { return false; }
 
-		public bool Play() { return Play(PlayMode.StopSameLayer); }
-
-		public bool Play(PlayMode mode)
-		{
-			if (clip == null) return false;
-			return Play(clip.name, mode);
-		}
+		public bool Play() { return clip != null && Play(clip.name, PlayMode.StopSameLayer); }
 
 		public bool Play(string animation) { return Play(animation, PlayMode.StopSameLayer); }
 
@@ -69,14 +57,21 @@ namespace UnityEngine
 			AnimationState s = this[animation];
 			if (s == null) return false;
 			s.time = s.length;
+			// The clip has played to its end by the next frame, so its events are sent then.
+			if (s.clip != null && s.clip.m_events.Count > 0)
+			{
+				AnimationEvent[] events = s.clip.m_events.ToArray();
+				Engine.NextFrame(() =>
+				{
+					if (!this || !gameObject.activeInHierarchy) return;
+					foreach (AnimationEvent e in events)
+						gameObject.SendMessage(e.functionName, null, SendMessageOptions.DontRequireReceiver);
+				});
+			}
 			return true;
 		}
 
-		public void CrossFade(string animation) { Play(animation); }
-
 		public void CrossFade(string animation, float fadeLength) { Play(animation); }
-
-		public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 
 		public AnimationState PlayQueued(string animation) { return PlayQueued(animation, QueueMode.CompleteOthers, PlayMode.StopSameLayer); }
 
@@ -88,10 +83,6 @@ namespace UnityEngine
 			return this[animation];
 		}
 
-		public void Blend(string animation) { Play(animation); }
-
-		public void Blend(string animation, float targetWeight) { Play(animation); }
-
 		public void Blend(string animation, float targetWeight, float fadeLength) { Play(animation); }
 
 		public void Stop() { }
@@ -99,10 +90,6 @@ namespace UnityEngine
 		public void Stop(string name) { }
 
 		public void Rewind() { foreach (AnimationState s in m_states) s.time = 0f; }
-
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0f; }
-
-		public void Sample() { }
 
 		public IEnumerator GetEnumerator() { return m_states.ToArray().GetEnumerator(); }
 	}
@@ -121,7 +108,7 @@ namespace UnityEngine
 
 		internal AnimationState Copy()
 		{
-			return new AnimationState(clip, name) { enabled = enabled, weight = weight, wrapMode = wrapMode, time = time, speed = speed, layer = layer, blendMode = blendMode };
+			return new AnimationState(clip, name) { enabled = enabled, weight = weight, wrapMode = wrapMode, time = time, speed = speed };
 		}
 
 		public AnimationClip clip { get; private set; }
@@ -131,8 +118,6 @@ namespace UnityEngine
 		public WrapMode wrapMode { get; set; }
 		public float time { get; set; }
 		public float speed { get; set; } = 1f;
-		public int layer { get; set; }
-		public AnimationBlendMode blendMode { get; set; }
 		public float length { get { return clip != null ? clip.length : 0f; } }
 
 		public float normalizedTime
@@ -140,41 +125,22 @@ namespace UnityEngine
 			get { return length > 0f ? time / length : 1f; }
 			set { time = value * length; }
 		}
-
-		public float normalizedSpeed
-		{
-			get { return length > 0f ? speed / length : speed; }
-			set { speed = value * length; }
-		}
 	}
 
 	public sealed class AnimationClip : Object
 	{
-		private readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+		internal readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
 
 		public float length { get; set; }
-		public float frameRate { get; set; } = 60f;
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
-
-		public AnimationEvent[] events
-		{
-			get { return m_events.ToArray(); }
-			set { m_events.Clear(); m_events.AddRange(value); }
-		}
 
 		public void AddEvent(AnimationEvent evt) { m_events.Add(evt); }
 	}
 
+	/// <summary>A call, by method name, that a clip makes on its object when it reaches the time.</summary>
 	public sealed class AnimationEvent
 	{
 		public string functionName { get; set; }
 		public float time { get; set; }
-		public int intParameter { get; set; }
-		public float floatParameter { get; set; }
-		public string stringParameter { get; set; }
-		public Object objectReferenceParameter { get; set; }
-		public SendMessageOptions messageOptions { get; set; }
-		public AnimationState animationState { get; internal set; }
 	}
 }

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: the attributes scripts are marked with. They change nothing here.
+// Stands in for the Unity engine: the attributes scripts are marked with. Only RequireComponent acts: AddComponent adds the component it names.
 using System;
 
 namespace UnityEngine
@@ -21,26 +21,14 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
+		internal Type m_Type0;
 
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
-		public AddComponentMenu(string menuName) { componentMenu = menuName; }
-
-		public AddComponentMenu(string menuName, int order) { componentMenu = menuName; componentOrder = order; }
-
-		public string componentMenu { get; private set; }
-
-		public int componentOrder { get; private set; }
+		public AddComponentMenu(string menuName) { }
 	}
 }

@@ -5,31 +5,6 @@ namespace UnityEngine
 {
 	public sealed class Camera : Behaviour
 	{
-		private static readonly List<Camera> s_cameras = new List<Camera>();
-
-		public Camera() { s_cameras.Add(this); }
-
-		/// <summary>The first enabled camera tagged "MainCamera".</summary>
-		public static Camera main
-		{
-			get
-			{
-				s_cameras.RemoveAll(c => c.m_destroyed);
-				return s_cameras.Find(c => c.isActiveAndEnabled && c.CompareTag("MainCamera"));
-			}
-		}
-
-		public static Camera current { get { return main; } }
-
-		public static Camera[] allCameras
-		{
-			get
-			{
-				s_cameras.RemoveAll(c => c.m_destroyed);
-				return s_cameras.FindAll(c => c.isActiveAndEnabled).ToArray();
-			}
-		}
-
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
@@ -41,9 +16,9 @@ namespace UnityEngine
 		public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0f);
 		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public float aspect { get { return pixelHeight > 0f ? pixelWidth / pixelHeight : 1f; } }
-		public float pixelWidth { get { return Screen.width * rect.width; } }
-		public float pixelHeight { get { return Screen.height * rect.height; } }
-		public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
+		private float pixelWidth { get { return Screen.width * rect.width; } }
+		private float pixelHeight { get { return Screen.height * rect.height; } }
+		private Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, pixelWidth, pixelHeight); } }
 
 		private float HalfHeightAt(float distance)
 		{
@@ -70,20 +45,6 @@ namespace UnityEngine
 			return new Vector3(px.x + px.width * 0.5f + nx * px.height * 0.5f, px.y + px.height * 0.5f + ny * px.height * 0.5f, local.z);
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 position)
-		{
-			Rect px = pixelRect;
-			return new Vector3(px.width > 0f ? (position.x - px.x) / px.width : 0f, px.height > 0f ? (position.y - px.y) / px.height : 0f, position.z);
-		}
-
-		public Vector3 WorldToViewportPoint(Vector3 position) { return ScreenToViewportPoint(WorldToScreenPoint(position)); }
-
-		public Vector3 ViewportToWorldPoint(Vector3 position)
-		{
-			Rect px = pixelRect;
-			return ScreenToWorldPoint(new Vector3(px.x + position.x * px.width, px.y + position.y * px.height, position.z));
-		}
-
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 near = ScreenToWorldPoint(new Vector3(position.x, position.y, nearClipPlane));
@@ -91,8 +52,6 @@ namespace UnityEngine
 			Vector3 dir = orthographic ? transform.forward : near - origin;
 			return new Ray(origin, dir);
 		}
-
-		public void Render() { }
 	}
 
 	public class Renderer : Component
@@ -100,13 +59,9 @@ namespace UnityEngine
 		private Material[] m_materials = new Material[0];
 
 		public bool enabled { get; set; } = true;
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public bool castShadows { get; set; }
 		public bool receiveShadows { get; set; }
 		public bool useLightProbes { get; set; }
-		public int sortingOrder { get; set; }
-		public int sortingLayerID { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
 		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		public Material sharedMaterial
@@ -119,15 +74,11 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (sharedMaterial == null) sharedMaterial = new Material((Shader)null);
+				if (sharedMaterial == null) sharedMaterial = new Material();
 				return sharedMaterial;
 			}
 			set { sharedMaterial = value; }
 		}
-
-		public Material[] sharedMaterials { get { return (Material[])m_materials.Clone(); } set { m_materials = (Material[])value.Clone(); } }
-
-		public Material[] materials { get { return m_materials; } set { m_materials = (Material[])value.Clone(); } }
 	}
 
 	public sealed class MeshRenderer : Renderer
@@ -137,17 +88,11 @@ namespace UnityEngine
 	public sealed class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh { get; set; }
-		public Transform rootBone { get; set; }
-		public Transform[] bones { get; set; } = new Transform[0];
 		public bool updateWhenOffscreen { get; set; }
 	}
 
 	public sealed class TrailRenderer : Renderer
 	{
-		public float time { get; set; } = 5f;
-		public float startWidth { get; set; } = 1f;
-		public float endWidth { get; set; }
-		public bool autodestruct { get; set; }
 	}
 
 	public sealed class MeshFilter : Component
@@ -171,97 +116,47 @@ namespace UnityEngine
 	{
 		public Vector3[] vertices { get; set; } = new Vector3[0];
 		public Vector2[] uv { get; set; } = new Vector2[0];
-		public Vector2[] uv2 { get; set; } = new Vector2[0];
 		public Color[] colors { get; set; } = new Color[0];
-		public Color32[] colors32 { get; set; } = new Color32[0];
 		public Vector3[] normals { get; set; } = new Vector3[0];
 		public int[] triangles { get; set; } = new int[0];
 		public Bounds bounds { get; set; }
-		public int vertexCount { get { return vertices.Length; } }
 
-		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; uv2 = new Vector2[0]; colors = new Color[0]; colors32 = new Color32[0]; normals = new Vector3[0]; triangles = new int[0]; }
-
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(Vector3.zero, Vector3.zero); return; }
-			Bounds b = new Bounds(vertices[0], Vector3.zero);
-			foreach (Vector3 v in vertices) b.Encapsulate(v);
-			bounds = b;
-		}
+		public void Clear() { vertices = new Vector3[0]; uv = new Vector2[0]; colors = new Color[0]; normals = new Vector3[0]; triangles = new int[0]; }
 
 		public void RecalculateNormals() { normals = new Vector3[vertices.Length]; }
-
-		public void MarkDynamic() { }
-	}
-
-	public sealed class Shader : Object
-	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
 	{
 		private readonly Dictionary<string, object> m_properties = new Dictionary<string, object>();
 
-		public Material(Shader shader) { this.shader = shader; }
-
-		public Material(Material source)
-		{
-			shader = source.shader;
-			mainTexture = source.mainTexture;
-			foreach (KeyValuePair<string, object> p in source.m_properties) m_properties[p.Key] = p.Value;
-			name = source.name;
-		}
-
-		public Shader shader { get; set; }
-		public Texture mainTexture { get; set; }
-		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; } = Vector2.one;
-		public int renderQueue { get; set; }
+		internal Material() { }
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-
-		public bool HasProperty(string propertyName) { return m_properties.ContainsKey(propertyName); }
 
 		public void SetColor(string propertyName, Color color) { m_properties[propertyName] = color; }
 
 		public Color GetColor(string propertyName) { return m_properties.TryGetValue(propertyName, out object v) && v is Color c ? c : Color.white; }
 
-		public void SetFloat(string propertyName, float value) { m_properties[propertyName] = value; }
-
 		public float GetFloat(string propertyName) { return m_properties.TryGetValue(propertyName, out object v) && v is float f ? f : 0f; }
-
-		public void SetTexture(string propertyName, Texture texture) { if (propertyName == "_MainTex") mainTexture = texture; else m_properties[propertyName] = texture; }
-
-		public Texture GetTexture(string propertyName) { return propertyName == "_MainTex" ? mainTexture : (m_properties.TryGetValue(propertyName, out object v) ? v as Texture : null); }
 	}
 
 	public class Texture : Object
 	{
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
-		public FilterMode filterMode { get; set; }
-		public TextureWrapMode wrapMode { get; set; }
-		public int anisoLevel { get; set; }
 	}
 
 	public sealed class Texture2D : Texture
 	{
-		private Color[] m_pixels;
-
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.ARGB32, false) { }
-
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
 			this.height = height;
-			this.format = format;
 		}
 
-		public TextureFormat format { get; private set; }
-
 		/// <summary>Image bytes are kept as given; they are not decoded here.</summary>
-		public byte[] rawData { get; private set; }
+		private byte[] rawData { get; set; }
 
 		/// <summary>Keeps the bytes and reads the size from a PNG or JPEG header; the pixels are not decoded.</summary>
 		public bool LoadImage(byte[] data)
@@ -293,25 +188,10 @@ namespace UnityEngine
 				return false;
 			}
 			rawData = data;
-			m_pixels = null;
 			return true;
 		}
 
 		public byte[] EncodeToPNG() { return rawData ?? new byte[0]; }
-
-		private Color[] Pixels { get { return m_pixels ?? (m_pixels = new Color[width * height]); } }
-
-		public Color GetPixel(int x, int y) { return Pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-
-		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) Pixels[y * width + x] = color; }
-
-		public Color[] GetPixels() { return (Color[])Pixels.Clone(); }
-
-		public void SetPixels(Color[] colors) { m_pixels = (Color[])colors.Clone(); }
-
-		public void Apply() { }
-
-		public void Apply(bool updateMipmaps) { }
 	}
 
 	public sealed class Font : Object
@@ -321,30 +201,16 @@ namespace UnityEngine
 
 		public Material material { get; set; }
 
-		public bool dynamic { get; set; } = true;
-
-		/// <summary>No glyphs are rendered here: a request for characters needs no rebuild, and a glyph has no info.</summary>
-		public void RequestCharactersInTexture(string characters) { }
-
-		public void RequestCharactersInTexture(string characters, int size) { }
-
 		public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
-
-		public bool GetCharacterInfo(char ch, out CharacterInfo info) { info = new CharacterInfo(); return false; }
-
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size) { info = new CharacterInfo(); return false; }
 
 		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style) { info = new CharacterInfo(); return false; }
 	}
 
 	public struct CharacterInfo
 	{
-		public int index;
 		public Rect uv;
 		public Rect vert;
 		public float width;
-		public int size;
-		public FontStyle style;
 		public bool flipped;
 	}
 
@@ -356,18 +222,14 @@ namespace UnityEngine
 		public FontStyle fontStyle { get; set; }
 		public float characterSize { get; set; } = 1f;
 		public float lineSpacing { get; set; } = 1f;
-		public float offsetZ { get; set; }
 		public TextAnchor anchor { get; set; }
 		public TextAlignment alignment { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool richText { get; set; } = true;
 	}
 
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public sealed class BoxCollider : Collider
@@ -376,29 +238,17 @@ namespace UnityEngine
 		public Vector3 size { get; set; } = Vector3.one;
 	}
 
-	public sealed class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; }
-		public float radius { get; set; } = 0.5f;
-	}
-
 	public struct RaycastHit
 	{
 		public Vector3 point { get; set; }
-		public Vector3 normal { get; set; }
 		public float distance { get; set; }
 		public Collider collider { get; set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
 	}
 
 	/// <summary>Ray casts against box colliders (axis-aligned in their own transform's space).</summary>
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = -5;
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
@@ -412,8 +262,6 @@ namespace UnityEngine
 		}
 
 		public static RaycastHit[] RaycastAll(Ray ray) { return RaycastAll(ray, Mathf.Infinity, DefaultRaycastLayers); }
-
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return RaycastAll(ray, distance, DefaultRaycastLayers); }
 
 		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
@@ -447,7 +295,7 @@ namespace UnityEngine
 				Vector3 point = t.TransformPoint(local);
 				float d = Vector3.Distance(ray.origin, point);
 				if (d > distance) continue;
-				hits.Add(new RaycastHit { point = point, distance = d, collider = box, normal = -ray.direction });
+				hits.Add(new RaycastHit { point = point, distance = d, collider = box });
 			}
 			return hits.ToArray();
 		}
@@ -456,67 +304,35 @@ namespace UnityEngine
 	public sealed class ParticleSystem : Component
 	{
 		private bool m_playing;
-		private bool m_paused;
 
 		public bool loop { get; set; } = true;
-		public float duration { get; set; } = 5f;
 		public float startDelay { get; set; }
 		public float playbackSpeed { get; set; } = 1f;
 		public Color startColor { get; set; } = Color.white;
 		public float startSize { get; set; } = 1f;
 		public float startSpeed { get; set; } = 5f;
-		public float startLifetime { get; set; } = 5f;
-		public float startRotation { get; set; }
-		public float emissionRate { get; set; } = 10f;
-		public bool enableEmission { get; set; } = true;
-		public bool playOnAwake { get; set; } = true;
-		public float time { get; set; }
-		public int particleCount { get { return 0; } }
-		public bool isPlaying { get { return m_playing && !m_paused; } }
-		public bool isPaused { get { return m_paused; } }
-		public bool isStopped { get { return !m_playing; } }
+		public bool isPlaying { get { return m_playing; } }
 
 		public void Play() { Play(true); }
 
 		public void Play(bool withChildren)
 		{
-			foreach (ParticleSystem ps in Family(withChildren)) { ps.m_playing = true; ps.m_paused = false; }
+			foreach (ParticleSystem ps in Family(withChildren)) ps.m_playing = true;
 		}
 
 		public void Stop() { Stop(true); }
 
 		public void Stop(bool withChildren)
 		{
-			foreach (ParticleSystem ps in Family(withChildren)) { ps.m_playing = false; ps.m_paused = false; ps.time = 0f; }
-		}
-
-		public void Pause() { Pause(true); }
-
-		public void Pause(bool withChildren)
-		{
-			foreach (ParticleSystem ps in Family(withChildren)) ps.m_paused = ps.m_playing;
+			foreach (ParticleSystem ps in Family(withChildren)) ps.m_playing = false;
 		}
 
 		public void Clear() { Clear(true); }
 
 		public void Clear(bool withChildren) { }
 
-		public void Simulate(float t) { Simulate(t, true, true); }
-
-		public void Simulate(float t, bool withChildren, bool restart)
-		{
-			foreach (ParticleSystem ps in Family(withChildren)) ps.time = restart ? t : ps.time + t;
-		}
-
-		/// <summary>No particles are emitted here, so a system is alive only while it loops and plays.</summary>
-		public bool IsAlive() { return IsAlive(true); }
-
-		public bool IsAlive(bool withChildren)
-		{
-			foreach (ParticleSystem ps in Family(withChildren))
-				if (ps.m_playing && ps.loop) return true;
-			return false;
-		}
+		/// <summary>Nothing is simulated here.</summary>
+		public void Simulate(float t, bool withChildren, bool restart) { }
 
 		private ParticleSystem[] Family(bool withChildren)
 		{
@@ -526,10 +342,6 @@ namespace UnityEngine
 
 	public sealed class AudioClip : Object
 	{
-		public float length { get; set; }
-		public int samples { get; set; }
-		public int channels { get; set; } = 1;
-		public int frequency { get; set; } = 44100;
 	}
 
 	public sealed class AudioSource : Behaviour
@@ -542,8 +354,6 @@ namespace UnityEngine
 		public bool loop { get; set; }
 		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
-		public float time { get; set; }
-		public int priority { get; set; } = 128;
 		public float minDistance { get; set; } = 1f;
 		public float maxDistance { get; set; } = 500f;
 
@@ -552,17 +362,9 @@ namespace UnityEngine
 
 		public void Play() { m_playing = clip != null; }
 
-		public void Play(ulong delay) { Play(); }
-
 		public void PlayDelayed(float delay) { Play(); }
 
-		public void PlayOneShot(AudioClip clip) { }
-
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-
 		public void Stop() { m_playing = false; }
-
-		public void Pause() { m_playing = false; }
 	}
 
 	public static class Gizmos
@@ -582,10 +384,6 @@ namespace UnityEngine
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
 
 		public static void EndHorizontal() { }
-
-		public static GUILayoutOption Width(float width) { return new GUILayoutOption(); }
-
-		public static GUILayoutOption Height(float height) { return new GUILayoutOption(); }
 	}
 
 	public sealed class GUILayoutOption

@@ -28,6 +28,7 @@ namespace UnityEngine
 		private static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		private static readonly List<KeyValuePair<Object, float>> s_destroys = new List<KeyValuePair<Object, float>>();
 		private static readonly List<Action> s_pendingLoads = new List<Action>();
+		private static readonly List<Action> s_nextFrame = new List<Action>();
 		private static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
 		private static List<MonoBehaviour> s_deferred;
 		private static int s_sceneBuild;
@@ -57,6 +58,7 @@ namespace UnityEngine
 			SendToActive("FixedUpdate");
 			ResumeCoroutines(Coroutine.Phase.FixedUpdate);
 			SendToActive("Update");
+			RunNextFrame();
 			RunInvokes();
 			ResumeCoroutines(Coroutine.Phase.Update);
 			SendToActive("LateUpdate");
@@ -107,7 +109,7 @@ namespace UnityEngine
 			}
 			foreach (MonoBehaviour b in deferred)
 				Refresh(b);
-			if (!additive && !first) SendToAll("OnLevelWasLoaded", Application.loadedLevel);
+			if (!additive && !first) SendToAll("OnLevelWasLoaded", 0);
 		}
 
 		internal static AsyncOperation QueueLoad(string name, bool additive)
@@ -131,6 +133,29 @@ namespace UnityEngine
 				Action load = s_pendingLoads[0];
 				s_pendingLoads.RemoveAt(0);
 				load();
+			}
+		}
+
+		/// <summary>Runs an action in the next frame, after Update.</summary>
+		internal static void NextFrame(Action action)
+		{
+			s_nextFrame.Add(action);
+		}
+
+		private static void RunNextFrame()
+		{
+			Action[] due = s_nextFrame.ToArray();
+			s_nextFrame.Clear();
+			foreach (Action a in due)
+			{
+				try
+				{
+					a();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
 			}
 		}
 
@@ -315,7 +340,6 @@ namespace UnityEngine
 			copy.m_activeSelf = source.m_activeSelf;
 			copy.layer = source.layer;
 			copy.tag = source.tag;
-			copy.isStatic = source.isStatic;
 			map[source] = copy;
 			Transform st = source.transform, ct = copy.transform;
 			ct.localPosition = st.localPosition;
@@ -611,12 +635,7 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime { get; private set; }
-		public static float unscaledDeltaTime { get; private set; }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static int frameCount { get; private set; }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static float realtimeSinceStartup { get { return (float)s_clock.Elapsed.TotalSeconds; } }
 
 		public static float timeScale
@@ -627,8 +646,6 @@ namespace UnityEngine
 
 		internal static void Advance(float dt)
 		{
-			unscaledDeltaTime = dt;
-			unscaledTime += dt;
 			deltaTime = dt * s_timeScale;
 			time += deltaTime;
 			frameCount++;

@@ -3,24 +3,13 @@ namespace UnityEngine
 {
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
-	public enum Space { World, Self }
-
-	[System.Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
-
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
 
 	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
 
 	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
 
-	public enum AnimationBlendMode { Blend, Additive }
-
 	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
-
-	public enum FilterMode { Point, Bilinear, Trilinear }
-
-	public enum TextureWrapMode { Repeat, Clamp }
 
 	public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, RGBA4444 = 13, PVRTC_RGB2 = 30, PVRTC_RGBA2 = 31, PVRTC_RGB4 = 32, PVRTC_RGBA4 = 33, ETC_RGB4 = 34 }
 
@@ -33,8 +22,6 @@ namespace UnityEngine
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
 
 	public enum SystemLanguage
 	{
@@ -54,6 +41,4 @@ namespace UnityEngine
 	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
 
 	public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
-
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
 }

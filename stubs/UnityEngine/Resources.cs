@@ -35,8 +35,6 @@ namespace UnityEngine
 			return LoadFrom(Application.dataPath, relative, type ?? typeof(Object));
 		}
 
-		public static T LoadAssetAtPath<T>(string assetPath) where T : Object { return (T)LoadAssetAtPath(assetPath, typeof(T)); }
-
 		internal static Object LoadFrom(string folder, string path, Type type)
 		{
 			string key = folder + "|" + path + "|" + type.FullName;
@@ -71,8 +69,8 @@ namespace UnityEngine
 			}
 			if (type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
 			if (type == typeof(TextAsset)) return new TextAsset(new byte[0]) { name = name };
-			if (type == typeof(Texture2D)) return new Texture2D(0, 0) { name = name };
-			if (type == typeof(Material)) return new Material((Shader)null) { name = name };
+			if (type == typeof(Texture2D)) return new Texture2D(0, 0, TextureFormat.ARGB32, false) { name = name };
+			if (type == typeof(Material)) return new Material { name = name };
 			Object blank = (Object)Activator.CreateInstance(type, true);
 			blank.name = name;
 			return blank;
@@ -112,12 +110,6 @@ namespace UnityEngine
 			return File.Exists(path) ? new AssetBundle { name = Path.GetFileNameWithoutExtension(path) } : null;
 		}
 
-		public Object mainAsset { get { return Load(name, typeof(Object)); } }
-
-		public bool Contains(string name) { return true; }
-
-		public Object Load(string name) { return Load(name, typeof(Object)); }
-
 		public Object Load(string name, Type type)
 		{
 			string key = name + "|" + (type ?? typeof(Object)).FullName;
@@ -125,8 +117,6 @@ namespace UnityEngine
 				m_assets[key] = asset = Resources.Blank(name, type ?? typeof(Object));
 			return asset;
 		}
-
-		public T LoadAsset<T>(string name) where T : Object { return (T)Load(name, typeof(T)); }
 
 		public void Unload(bool unloadAllLoadedObjects)
 		{
@@ -146,9 +136,5 @@ namespace UnityEngine
 		public bool isDone { get { return m_isDone; } }
 
 		public float progress { get { return m_progress; } }
-
-		public int priority { get; set; }
-
-		public bool allowSceneActivation { get; set; } = true;
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 		private sealed class Store
 		{
 			public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-			public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
 			public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
 		}
 
@@ -34,23 +33,15 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; Save(); }
 
-		public static void SetFloat(string key, float value) { Remove(key); Data.floats[key] = value; Save(); }
-
 		public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; Save(); }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-
 		public static int GetInt(string key, int defaultValue) { return Data.ints.TryGetValue(key, out int v) ? v : defaultValue; }
-
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-
-		public static float GetFloat(string key, float defaultValue) { return Data.floats.TryGetValue(key, out float v) ? v : defaultValue; }
 
 		public static string GetString(string key) { return GetString(key, string.Empty); }
 
 		public static string GetString(string key, string defaultValue) { return Data.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 
-		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
+		public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key); }
 
 		public static void DeleteKey(string key) { Remove(key); Save(); }
 
@@ -58,7 +49,6 @@ namespace UnityEngine
 		{
 			Store data = Data;
 			data.ints.Clear();
-			data.floats.Clear();
 			data.strings.Clear();
 			Save();
 		}
@@ -72,7 +62,6 @@ namespace UnityEngine
 		private static void Remove(string key)
 		{
 			Data.ints.Remove(key);
-			Data.floats.Remove(key);
 			Data.strings.Remove(key);
 		}
 	}

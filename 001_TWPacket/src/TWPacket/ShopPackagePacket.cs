@@ -527,8 +527,8 @@ namespace TWPacket
 						long timerEndTime = TWNetwork.EstimatedCurrentServerTime + localTimeZone;
 						// The method group resolves to the RefreshInstance overload below, because
 						// that is the only overload matching the callback's delegate type.
-						RefreshInstanceManager.SetInstance(key, timerEndTime, SetShopPackageRetentionInfo, RefreshInstanceManager.RefreshType.ONCE, 
-						                                   RefreshInstanceManager.RefreshTimeZone.LOCAL_SERVER_TIMEZONE);
+						RefreshInstanceManager.AddRefreshInstance(key, timerEndTime, SetShopPackageRetentionInfo, RefreshInstanceManager.RefreshType.TIMER_SECIENT, 
+						                                   RefreshInstanceManager.RefreshTimeZone.SERVER_UNIXTIME);
 					}
 				}
 			}
@@ -545,9 +545,9 @@ namespace TWPacket
 				if( r.ReceivedPacketSucceeded ) {
 					// The timer's end time is used only when the refresh succeeds. A failed
 					// request shows the instance's error message instead.
-					instance.UseEndTime();
+					instance.Destory();
 				} else {
-					instance.ShowErrorMessage();
+					instance.restartImmediatelyBecauseFailedToCommunicateWithServer();
 				}
 			};			
 		}

@@ -40,15 +40,15 @@ namespace TWPacket
             }
 
 
-            Game.bossRaid.remain_time = (int)jsonObjData.GetField("refresh_remain_time_boss").n;
-            Game.bossRaid.block_time = (int)jsonObjData.GetField("refresh_block_time_boss").n;
-            Game.bossRaid.league_start_time = (int)jsonObjData.GetField("league_start_time_boss").n;
-            Game.bossRaid.account_finish_time = (int)jsonObjData.GetField("account_finish_time_boss").n;
+            Game.bossRaid.refreshRemainTime = (int)jsonObjData.GetField("refresh_remain_time_boss").n;
+            Game.bossRaid.refreshBlockTime = (int)jsonObjData.GetField("refresh_block_time_boss").n;
+            Game.bossRaid.leagueStartTime = (int)jsonObjData.GetField("league_start_time_boss").n;
+            Game.bossRaid.accountFinishTime = (int)jsonObjData.GetField("account_finish_time_boss").n;
 
             if (false == UserDataManager.GetCurrentUserData.IsFirst)
             {
                 // Same 7200-second rule as the arena block, applied to the boss-raid end push.
-                if (Game.bossRaid.remain_time > 2 * 3600)
+                if (Game.bossRaid.refreshRemainTime > 2 * 3600)
                 {
                     PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.BOSSRAID_END);
                     PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.BOSSRAID_END, offset);
@@ -58,8 +58,8 @@ namespace TWPacket
 
             // Countdown target is the estimated server time plus the PVP finish offset. For
             // example, server time 1,000,000 plus 3,600 gives 1,003,600.
-            long estimatedTime = TWNetwork.EstimatedCurrentServerTime + data.AccountFinishTimePvp;
-            RefreshInstanceManager.SetInstanceNoPooling("PVP_ACCOUNT_FINISH", estimatedTime, OnCompleteRefresh, RefreshInstanceManager.RefreshType.COUNT_DOWN, RefreshInstanceManager.RefreshTimeZone.LOCAL);
+            long estimatedTime = TWNetwork.EstimatedCurrentServerTime + data.account_finish_time_pvp;
+            RefreshInstanceManager.AddRefreshInstance("PVP_ACCOUNT_FINISH", estimatedTime, OnCompleteRefresh, RefreshInstanceManager.RefreshType.WAIT_SEC, RefreshInstanceManager.RefreshTimeZone.SERVER_UNIXTIME);
 
             long estimatedBossTime = 0;
             // A positive m_iSetLeagueTime takes precedence over the server-sent finish time; zero
@@ -70,9 +70,9 @@ namespace TWPacket
             }
             else
             {
-                estimatedBossTime = TWNetwork.EstimatedCurrentServerTime + Game.bossRaid.AccountFinishTime;
+                estimatedBossTime = TWNetwork.EstimatedCurrentServerTime + Game.bossRaid.accountFinishTime;
             }
-            RefreshInstanceManager.SetInstanceNoPooling("BOSS_ACCOUNT_FINISH", estimatedBossTime, OnCompleteRefresh, RefreshInstanceManager.RefreshType.COUNT_DOWN, RefreshInstanceManager.RefreshTimeZone.LOCAL);
+            RefreshInstanceManager.AddRefreshInstance("BOSS_ACCOUNT_FINISH", estimatedBossTime, OnCompleteRefresh, RefreshInstanceManager.RefreshType.WAIT_SEC, RefreshInstanceManager.RefreshTimeZone.SERVER_UNIXTIME);
         }
 
         /// <summary>
@@ -87,11 +87,11 @@ namespace TWPacket
                                                                                     // 주기 체크 실패 시 다시 갱신
                                                                                     if (a.ReceivedPacketSucceeded)
                                                                                     {
-                                                                                        target.Release();
+                                                                                        target.Destory();
                                                                                     }
                                                                                     else
                                                                                     {
-                                                                                        target.ReviveInstanceNextFrame();
+                                                                                        target.restartImmediatelyBecauseFailedToCommunicateWithServer();
                                                                                     }
                                                                                 };
         }

@@ -55,9 +55,9 @@ namespace TWPacket {
 			int score = (int)requestData.GetField("score").n;
             int lastWaveNum = (int)requestData.GetField("last_wave").n;
             
-			// Keeps the best score, so a lower score never overwrites qad.
-			if (bossRaidItem.qad < score)
-				bossRaidItem.qad = score;
+			// Keeps the best score, so a lower score never overwrites highScore.
+			if (bossRaidItem.highScore < score)
+				bossRaidItem.highScore = score;
 			JSONObject reward = response.GetField("reward");
 			
 			// cce on bzv runs before esq reads the reward into the same result.

@@ -7,13 +7,13 @@ namespace TWPacket
 		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			// If the chosen friend is not in the list, both ids are sent as 0.
-			Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
+			Friend friend = TWSocial.Instance.GetFriend( Game.partySet.mainParty.FriendUserID );
 			
 			_in.AddField( "stage_id", (int)_arg[0] );
 			if( friend != null )
 			{
 				_in.AddField( "friend_user_id", friend.id );
-				_in.AddField( "friend_unit_id", friend.FriendSquad.unitID );
+				_in.AddField( "friend_unit_id", Game.partySet.mainParty.FriendID );
 			}
 			else
 			{
@@ -30,7 +30,7 @@ namespace TWPacket
 			
 			// There is no null check, so the friend must still be in the list when the reply
 			// arrives.
-			Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
+			Friend friend = TWSocial.Instance.GetFriend( Game.partySet.mainParty.FriendUserID );
 			
 			JSONObject jewel = _json.GetField( "jewel_list" );
 			friend.FriendJewelData( jewel );
@@ -51,7 +51,7 @@ namespace TWPacket
 			friend.FriendSquad.unitATK = unitInst.unitATK.Get();
 			friend.FriendSquad.unitSPD = unitInst.unitSPD.Get();
 			
-			Game.partySet.ffSquad.SetFriendUnit( friend.FriendSquad.unitID );
+			Game.partySet.mainParty.SetFriend( Game.partySet.mainParty.FriendSlotNumber, friend.id, unitInst.id );
 		}
 	}
 }

@@ -12,7 +12,7 @@ namespace TWPacket
 		public JSONObject MakePacket( JSONObject _in, params object[] _arg )
 		{
 			_in.AddField( "stage_id", (int)_arg[0] );
-			_in.AddField( "boss_index", Battle.Instance.CurrentBossRaidItem.index );
+			_in.AddField( "boss_index", Battle.Instance.CurrentBossRaidItem.bossNo );
 			
 			return _in;
 		}
@@ -52,9 +52,9 @@ namespace TWPacket
 			
 			Battle.Instance.UpdateBattleEnemyInfos();
 			
-			if( Game.partySet.ffSquad.useFF == true )
+			if( Game.partySet.mainParty.UseFriend == true )
 			{
-				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
+				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.mainParty.FriendUserID );
 				if( friend != null )
 				{
 					// The time is stamped at battle start using the estimated server clock.
@@ -92,9 +92,9 @@ namespace TWPacket
 			
 			Battle.Instance.UpdateBattleEnemyInfos();
 			
-			if( Game.partySet.ffSquad.useFF == true )
+			if( Game.partySet.mainParty.UseFriend == true )
 			{
-				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
+				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.mainParty.FriendUserID );
 				if( friend != null )
 				{
 					friend.m_lastHelp = TWNetwork.EstimatedCurrentServerTime;
@@ -127,9 +127,9 @@ namespace TWPacket
 			
 			Battle.Instance.UpdateBattleEnemyInfos();
 			
-			if( Game.partySet.ffSquad.useFF == true )
+			if( Game.partySet.mainParty.UseFriend == true )
 			{
-				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
+				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.mainParty.FriendUserID );
 				if( friend != null )
 				{
 					friend.m_lastHelp = TWNetwork.EstimatedCurrentServerTime;
@@ -214,9 +214,9 @@ namespace TWPacket
 			
 			Battle.Instance.UpdateBattleEnemyInfos();
 			
-			if( Game.partySet.ffSquad.useFF == true )
+			if( Game.partySet.mainParty.UseFriend == true )
 			{
-				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.ffSquad.friendUID );
+				Friend friend = TWSocial.Instance.GetFriend( Game.partySet.mainParty.FriendUserID );
 				if( friend != null )
 				{
 					friend.m_lastHelp = TWNetwork.EstimatedCurrentServerTime;

@@ -44,8 +44,8 @@ namespace TWPacket {
 			int score = (int) reqData.GetField("score").n;
 			int lastWave = (int) reqData.GetField("last_wave").n;
 			// Only a higher score replaces the stored best.
-			if (bossRaidItem.qad < score)
-				bossRaidItem.qad = score;
+			if (bossRaidItem.highScore < score)
+				bossRaidItem.highScore = score;
 			JSONObject reward = response.GetField("reward");
 			Battle.Instance.battleResult.bzv.cce();
 			CommonPacket.ParseBattleDrop(reward, Battle.Instance.battleResult);

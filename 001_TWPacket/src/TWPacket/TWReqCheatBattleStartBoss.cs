@@ -8,7 +8,7 @@ namespace TWPacket {
 		public JSONObject MakePacket(JSONObject request,params object[] args) {
 			request.SetField("stage_id", (int) args[0]);
 			// The boss index comes from the current raid item, so it must be set before sending.
-			request.SetField("boss_index", Battle.Instance.CurrentBossRaidItem.qab);
+			request.SetField("boss_index", Battle.Instance.CurrentBossRaidItem.bossNo);
 
 			return request;
 		}

@@ -16,7 +16,7 @@ namespace TWPacket
 				TWChatUI component = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
 				if (component != null)
 				{
-					component.SendNotify(this.equipment, TWChatUI.GotType.LevelUp);
+					component.SendNotify(this.equipment, TWChatUI.GotType.ENHANCE);
 				}
 			}
 		}
@@ -112,7 +112,7 @@ namespace TWPacket
 				}
 				// The chat notice is sent only at rank 6 or higher together with level 10 or
 				// higher.
-				if (notifier.equipment.rank >= 6 && notifier.equipment.powerupLevel >= 10)
+				if (notifier.equipment.rsc_info.rank >= 6 && notifier.equipment.powerupLevel >= 10)
 				{
 					GameUI.Instance.DelayedAction(new Action(notifier.Notify), 5f);
 				}

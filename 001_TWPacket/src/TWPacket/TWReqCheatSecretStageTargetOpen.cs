@@ -37,7 +37,7 @@ namespace TWPacket
 					Friend friend = TWSocial.Instance.GetFriend(i);
 					list.Add(friend.id);
 				}
-				component.SendSocialNotify(list.ToArray(), TWChatUI.ChatType.SECRET_STAGE_ALART);
+				component.SendSocialNotify(list.ToArray(), TWChatUI.ChatType.SecretStageBook);
 			}
 			// The popup is refreshed only when it is the top sub state.
 			if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI)

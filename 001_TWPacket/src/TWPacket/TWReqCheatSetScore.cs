@@ -28,7 +28,7 @@ namespace TWPacket
 				int newScore = (int)joIn.GetField("score").n;
 				int newIndex = (int)joIn.GetField("boss_index").n;
 				BossRaidItem raidItem = Game.bossRaid.GetRaidItem(newIndex);
-				raidItem.raidScore = newScore;
+				raidItem.highScore = newScore;
 			}
 			else
 			{

@@ -64,7 +64,7 @@ namespace TWPacket
             // seconds.
             if (success == 1)
             {
-                switch (doneInstance.RscData.type )
+                switch (doneInstance.rsc_info.type )
                 {
                     case GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON:
                         {
@@ -109,7 +109,7 @@ namespace TWPacket
 
                 // Rank 6 or above at level 10 or above also sends a chat notice after the same
                 // 5-second delay.
-                if (doneInstance.RscData.rank >= 6 && doneInstance.powerupLevel >= 10)
+                if (doneInstance.rsc_info.rank >= 6 && doneInstance.powerupLevel >= 10)
                 {
                     GameUI.Instance.DelayedAction(() =>
                     {

@@ -20,13 +20,13 @@ namespace TWPacket
             // match becomes cleared, and later entries are left as they are.
             foreach (SpecialDungeonListData state in GeneralData.GetGeneralData().equipmentStageDataList)
             {
-                if (state.dungeon.RscData.id == stageID)
+                if (state.stage.stageId == stageID)
                 {
-                    state.dungeon.IsClearState = true;
+                    state.stage.ClearStage = true;
                     break;
                 }
 
-                state.dungeon.IsActionableState = true;
+                state.stage.Opened = true;
             }
 		}
     }

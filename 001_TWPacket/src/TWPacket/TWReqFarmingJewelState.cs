@@ -20,13 +20,13 @@ namespace TWPacket
             // match is marked cleared, and the rest are untouched.
             foreach (SpecialDungeonListData state in GeneralData.GetGeneralData().jewelStageDataList)
             {
-                if (state.dungeon.RscData.id == stageID)
+                if (state.stage.stageId == stageID)
                 {
-                    state.dungeon.IsClearState = true;
+                    state.stage.ClearStage = true;
                     break;
                 }
 
-                state.dungeon.IsActionableState = true;
+                state.stage.Opened = true;
             }
 		}
     }

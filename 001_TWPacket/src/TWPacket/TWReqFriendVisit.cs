@@ -46,7 +46,7 @@ namespace TWPacket
             TWSocial.equipmentInstanceDic.Clear();
             TWSocial.got.Clear();
 
-            TWSocial.partySet.fan();
+            TWSocial.partySet.partyListClearAll();
             // boss_unit_id is cast to int, so values outside the int range are truncated.
             TWSocial.goq = (int)result.GetField("boss_unit_id").n;
             

@@ -34,12 +34,12 @@ namespace TWPacket
                 }
 
                 TWChatUI.NoticeStruct ns = new TWChatUI.NoticeStruct();
-                ns.jpe = jsonTemp.GetField("market").str;
-                ns.jpf = jsonTemp.GetField("version").str;
-                ns.jpg = jsonTemp.GetField("language").str;
-                ns.jph = jsonTemp.GetField("contents").str;
-                ns.jpi = Util.ConvertDateTimeStringToUnixTime(jsonTemp.GetField("post_start_date_time").str);
-                ns.jpj = Util.ConvertDateTimeStringToUnixTime(jsonTemp.GetField("post_end_date_time").str);
+                ns.market = jsonTemp.GetField("market").str;
+                ns.version = jsonTemp.GetField("version").str;
+                ns.country = jsonTemp.GetField("language").str;
+                ns.noticeMsg = jsonTemp.GetField("contents").str;
+                ns.beginTime = Util.ConvertDateTimeStringToUnixTime(jsonTemp.GetField("post_start_date_time").str);
+                ns.endTime = Util.ConvertDateTimeStringToUnixTime(jsonTemp.GetField("post_end_date_time").str);
 
                 noticeListWork.Add(ns);
             }

@@ -20,8 +20,8 @@ namespace TWPacket
             if (jsonRankUserInfo != null)
             {
                 pvpdata.MyRankInfo.rank = (int)jsonRankUserInfo.GetField("rank").n;
-                pvpdata.ffh = pvpdata.MyRankInfo.ffx;
-                pvpdata.MyRankInfo.ffx = (RankerInfo.ArenaGrade)((int)jsonRankUserInfo.GetField("group").n);
+                pvpdata.ffh = pvpdata.MyRankInfo.current_grade;
+                pvpdata.MyRankInfo.current_grade = (RankerInfo.ArenaGrade)((int)jsonRankUserInfo.GetField("group").n);
                 pvpdata.MyRankInfo.battlePoint = (int)jsonRankUserInfo.GetField("score").n;
             }
         }

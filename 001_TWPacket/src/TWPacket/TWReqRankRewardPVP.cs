@@ -13,7 +13,7 @@ namespace TWPacket
 
         public void DealByServerRet(JSONObject a, TWNetResult b)
         {
-            RankData.Instance.fff = true;
+            RankData.Instance.isRankingReward = true;
             UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
 
             JSONObject jsonRankRewardBonus = a.GetField("rank_reward_bonus");

@@ -26,9 +26,9 @@ namespace TWPacket
             GeneralData.GetGeneralData().secret_stage_close_time = Util.ConvertDateTimeStringToUnixTime(jsonData["secret_stage_info"]["close_time"].str);
 
             // clear.
-            Game.dungeonSet.secretDungeonClear.ClearAll();
+            Game.dungeonSet.localInfo.ClearAll();
             // The record is wiped and then owned by the local user before the list is read.
-            Game.dungeonSet.secretDungeonClear.userID = UserStat.MyStat.Userid;
+            Game.dungeonSet.localInfo.userID = UserStat.MyStat.Userid;
 
             JSONObject secretStageList = jsonData["secret_stage_list"];
             // Every entry writes into the same shared record, so after the loop it holds the last
@@ -39,17 +39,17 @@ namespace TWPacket
                 if (!secretStage.IsObject) continue;
 
                 // generate.
-                Game.dungeonSet.secretDungeonClear.id = (int)secretStage["secret_stage_id"].n;
-                Game.dungeonSet.secretDungeonClear.fragmentResourceID = (int)secretStage["fragment_rsc_id"].n;
-                Game.dungeonSet.secretDungeonClear.stageID = (int)secretStage["stage_id"].n;
-                Game.dungeonSet.secretDungeonClear.openLevel = (int)secretStage["open_level"].n;
-                Game.dungeonSet.secretDungeonClear.isOpen = secretStage["stage_state"].n == (long)1;
-                Game.dungeonSet.secretDungeonClear.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
-                Game.dungeonSet.secretDungeonClear.isClear = secretStage["stage_cleared"].n == (long)1;
-                Game.dungeonSet.secretDungeonClear.isAttend = secretStage["attend_state"].n == (long)1;
+                Game.dungeonSet.localInfo.id = (int)secretStage["secret_stage_id"].n;
+                Game.dungeonSet.localInfo.fragmentResourceID = (int)secretStage["fragment_rsc_id"].n;
+                Game.dungeonSet.localInfo.stageID = (int)secretStage["stage_id"].n;
+                Game.dungeonSet.localInfo.openLevel = (int)secretStage["open_level"].n;
+                Game.dungeonSet.localInfo.isOpen = secretStage["stage_state"].n == (long)1;
+                Game.dungeonSet.localInfo.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
+                Game.dungeonSet.localInfo.isClear = secretStage["stage_cleared"].n == (long)1;
+                Game.dungeonSet.localInfo.isAttend = secretStage["attend_state"].n == (long)1;
             }
             // UpdateStruct runs once, after all fields are set.
-            Game.dungeonSet.secretDungeonClear.UpdateStruct();
+            Game.dungeonSet.localInfo.UpdateStruct();
 
             // clear friend.
             Game.dungeonSet.friendList.Clear();

@@ -15,20 +15,20 @@ namespace TWPacket
         public void DealByServerRet(JSONObject jsonData, TWNetResult result)
         {
             // clear.
-            Game.dungeonSet.secretDungeonClear.ClearAll();
-            Game.dungeonSet.secretDungeonClear.userID = UserStat.MyStat.Userid;
+            Game.dungeonSet.localInfo.ClearAll();
+            Game.dungeonSet.localInfo.userID = UserStat.MyStat.Userid;
 
             // generate.
             JSONObject secretStage = jsonData["open_secret_stage"];
-            Game.dungeonSet.secretDungeonClear.id = (int)secretStage["secret_stage_id"].n;
-            Game.dungeonSet.secretDungeonClear.fragmentResourceID = (int)secretStage["fragment_rsc_id"].n;
-            Game.dungeonSet.secretDungeonClear.stageID = (int)secretStage["stage_id"].n;
-            Game.dungeonSet.secretDungeonClear.openLevel = (int)secretStage["open_level"].n;
-            Game.dungeonSet.secretDungeonClear.isOpen = secretStage["stage_state"].n == (long)1;
-            Game.dungeonSet.secretDungeonClear.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
+            Game.dungeonSet.localInfo.id = (int)secretStage["secret_stage_id"].n;
+            Game.dungeonSet.localInfo.fragmentResourceID = (int)secretStage["fragment_rsc_id"].n;
+            Game.dungeonSet.localInfo.stageID = (int)secretStage["stage_id"].n;
+            Game.dungeonSet.localInfo.openLevel = (int)secretStage["open_level"].n;
+            Game.dungeonSet.localInfo.isOpen = secretStage["stage_state"].n == (long)1;
+            Game.dungeonSet.localInfo.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
             // A freshly opened stage is always stored as not cleared, whatever the reply holds.
-            Game.dungeonSet.secretDungeonClear.isClear = false;
-            Game.dungeonSet.secretDungeonClear.UpdateStruct();
+            Game.dungeonSet.localInfo.isClear = false;
+            Game.dungeonSet.localInfo.UpdateStruct();
 
             //==========================
             // 소셜 알림
@@ -52,7 +52,7 @@ namespace TWPacket
             if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI)
             {
                 // The record is handed to the popup only when the ready popup is on top.
-                SecretDungeonUIPopupState.StateChangeBySecretStageClear(Game.dungeonSet.secretDungeonClear);
+                SecretDungeonUIPopupState.StateChangeBySecretStageClear(Game.dungeonSet.localInfo);
             }
         }
     }

@@ -73,9 +73,9 @@ namespace TWPacket
 			TWNetResult ret = TWNetwork.RequestPacket("TWReqSupportBeginnerBonusState");
 			ret.callback_DealWithResp = delegate(TWNetResult _packet) {
 				if( _packet.ReceivedPacketSucceeded ) {
-					clsStateNoticeInstance.SetDataFromJSONObject();
+					clsStateNoticeInstance.Destory();
 				} else {
-					clsStateNoticeInstance.ClearData();
+					clsStateNoticeInstance.restartImmediatelyBecauseFailedToCommunicateWithServer();
 				}
 			};
 		}

@@ -153,7 +153,7 @@ namespace TWPacket
                 List<Party> list = new List<Party>();
                 for (int i = 0; i < 3; i++)
                 {
-                    Party party = Game.partySet.parties[7 + i];
+                    Party party = Game.partySet.partyList[7 + i];
                     if (UnitManager.GetMyWarShopUnit() != null)
                     {
                         party.party_slot_list[0].uuid = UnitManager.GetMyWarShopUnit().id;

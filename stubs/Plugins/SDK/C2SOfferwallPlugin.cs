@@ -16,7 +16,7 @@ public class C2SOfferwallPlugin : MonoBehaviour
 	{
 	}
 
-	public void showEx(string connectionCode)
+	public void showEx(string locale)
 	{
 	}
 

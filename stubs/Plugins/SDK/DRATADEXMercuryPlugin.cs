@@ -25,7 +25,7 @@ public class DRATADEXMercuryPlugin : MonoBehaviour
 	{
 	}
 
-	public void mercuryShowEx(string uid, int showType, string gameIdentify)
+	public void mercuryShowEx(string uid, int showType, string locale)
 	{
 	}
 
