@@ -349,7 +349,7 @@ public static class AchievementManager
                                 bool isFind = false;
                                 foreach (int r_id in GeneralData.GetGeneralData().CollectedRscIDs)
                                 {
-                                    if (UnitSys.GetUnit(r_id).PurposeType == GarsaTo.Unit.PurposeType.SORCERER)
+                                    if (UnitSys.GetUnit(r_id).purpose_type == GarsaTo.Unit.PurposeType.SORCERER)
                                     {
                                         isFind = true;
                                         break;

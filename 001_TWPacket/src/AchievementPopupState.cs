@@ -820,4 +820,19 @@ public class AchievementPopupState : PopupState
     {
         GameUI.Instance.LockInput();
     }
+
+    //-----------------------------------------------------------------------------
+    // 탭 변경 후 리스트와 점수를 다시 채운다.
+    //-----------------------------------------------------------------------------
+    public void updateAchievementTabState()
+    {
+        updateAchievementList();
+        updateAchievementScore();
+    }
+
+    // The shared BACK_BLACK panel behind the popup.
+    private void ShowDarkLayer()
+    {
+        GameUI.uiModelessPopupUIs.transform.Find("BACK_BLACK").gameObject.SetActive(true);
+    }
 }

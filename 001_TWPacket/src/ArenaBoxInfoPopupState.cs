@@ -58,4 +58,12 @@ public partial class ArenaBoxInfoPopupState : PopupState
 
         Game.PopSubGameState(false);
     }
+
+    /// <summary>
+    /// Shows reward entry index (1 to 3) of the box.
+    /// </summary>
+    private void UIComponents_onInputEvent(int index)
+    {
+        contents.transform.Find(Util.Concat("Reward0", index)).gameObject.SetActive(true);
+    }
 }

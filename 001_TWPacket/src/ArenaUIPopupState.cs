@@ -348,10 +348,10 @@ public partial class ArenaUIPopupState : PopupState
 			// 순위권 보상 수령
 			TWNetResult resRankReward = TWNetwork.RequestPacket("TWReqRankRewardPVP");
 		}
-		else if (rank.clientRankIdx != 0 && rank.clientRankIdx > rank.rank.rankIdx)
+		else if (rank.clientRankIdx != 0 && rank.clientRankIdx > (int)rank.ArenaGrade)
 		{
-			rank.clientRankIdx = rank.rank.rankIdx;
-			ArenaClassUPPopupState.OpenByRank(rank.rank.rankIdx);
+			rank.clientRankIdx = (int)rank.ArenaGrade;
+			ArenaClassUPPopupState.OpenByRank((int)rank.ArenaGrade);
 		}
 	}
 

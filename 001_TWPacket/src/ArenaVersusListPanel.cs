@@ -117,7 +117,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
             RankerInfo rankerInfo = button.Data as RankerInfo;
 
 			// Rows without a photo are left with the layout MakeRankerSlot gave them.
-			if (rankerInfo.rankData.userInfo.havePhoto == false)
+			if (rankerInfo.userInfo.havePhoto == false)
 			{
 				uninitializedListItems.Remove(item);
 				continue;
@@ -255,13 +255,13 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
             {
                 // IndexOf returns -1 when "unknown" is absent, so only a match after index 0 marks
                 // the entry as having no photo. Only ids of entries with photos go to HubManager.
-                if (info.rankData.userInfo.image_url.IndexOf("unknown") > 0)
+                if (info.userInfo.image_url.IndexOf("unknown") > 0)
                 {
-                    info.rankData.userInfo.havePhoto = false;
+                    info.userInfo.havePhoto = false;
                 }
                 else
                 {
-                    info.rankData.userInfo.havePhoto = true;
+                    info.userInfo.havePhoto = true;
                     userIds.Add(info.friendData.m_kSocialInfo.m_nPlatformUid);
                 }
             }
@@ -308,13 +308,13 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
 
             foreach (RankerInfo info in RankData.Instance.list)
             {
-                if (info.rankData.userInfo.image_url.IndexOf("unknown") > 0)
+                if (info.userInfo.image_url.IndexOf("unknown") > 0)
                 {
-                    info.rankData.userInfo.havePhoto = false;
+                    info.userInfo.havePhoto = false;
                 }
                 else
                 {
-                    info.rankData.userInfo.havePhoto = true;
+                    info.userInfo.havePhoto = true;
                     userIds.Add(info.friendData.m_kSocialInfo.m_nPlatformUid);
                 }
             }

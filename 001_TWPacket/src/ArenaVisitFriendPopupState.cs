@@ -115,7 +115,7 @@ public class ArenaVisitFriendPopupState : PopupState
 
         GameUI.SetFriendUserInfoUI( visitFriendRankerInfo.friendData );
 
-        Game.partySet.SetAttackPartySet( PartySet.PARTY_TYPE.ARENA );
+        Game.partySet.SetAttackPartySet( PartySet.PartyType.ARENA );
         Game.ClearSubGameState( false );
     }
 

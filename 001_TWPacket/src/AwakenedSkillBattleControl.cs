@@ -37,7 +37,7 @@ public class AwakenedSkillBattleControl
         
         // 術師からの好意。
         AwakenedSkillInstance new_battle_active_skill = ScriptableObject.CreateInstance< AwakenedSkillInstance >();
-        new_battle_active_skill.rsc_id = awakenedSkill.__n4bf5122f344554c53bde2ebb;
+        new_battle_active_skill.rsc_id = (int)awakenedSkill.__n4bf5122f344554c53bde2ebb;
         new_battle_active_skill.fym = createType;
 
         // Only lal is searched: the first skill with a given id goes into lal, and any later one

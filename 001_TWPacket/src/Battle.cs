@@ -60,6 +60,9 @@ public class Battle
     public static Dictionary<long, TWEquipmentInstance> EquipmentInstanceDic = new Dictionary<long, TWEquipmentInstance>();
     public static Dictionary<Artifact.ArtifactType, int> ArtifactInstanceDic = new Dictionary<Artifact.ArtifactType, int>();
 
+    /// <summary>Artifacts of the enemy side; enemy units (id 0 or below) read their artifact options here instead of Game.artifact.</summary>
+    public static ArtifactInfo awq = new ArtifactInfo();
+
 
     // ---------------------------------------------------------------- what is fought
 
@@ -722,6 +725,12 @@ public class Battle
 
     private GameObject m_BossRaidBonusEffect;
 
+    /// <summary>The HUD's back button.</summary>
+    public BattleHudButton _backButton;
+
+    /// <summary>The HUD's auto button.</summary>
+    public BattleHudButton _autoButton;
+
     /// <summary>
     /// The bonus-box effect of the boss raid and equip/jewel result screens, made on first use.
     /// BattleResult waits on its "BossRaid_Result*" and "EquipJewel_Result*" animations.
@@ -740,6 +749,8 @@ public class Battle
     {
         m_PartyCamFactory = GameObject.Find("Battle/HeroCamp");
         m_EnemyCamFactory = GameObject.Find("Battle/EnemyCamp");
+        _backButton = new BattleHudButton(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIBackBT"));
+        _autoButton = new BattleHudButton(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT"));
         if (m_BattleEffectHandler == null)
         {
             m_BattleEffectHandler = new GameObject("BattleEffectHandler").AddComponent<BattleEffectHandler>();

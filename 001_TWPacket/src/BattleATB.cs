@@ -271,7 +271,7 @@ public partial class BattleATB
     {
         float globalDelayTime = GeneralData.GetGeneralData().BATTLE_GLOBAL_DELAY_TIME;
         turnDelayTime = GeneralData.GetGeneralData().BATTLE_TURN_DELAY_TIME;
-        turnDelayValue = GeneralData.GetGeneralData().BATTLE_TURN_DELAY_VALUE;
+        turnDelayValue = (int)GeneralData.GetGeneralData().BATTLE_TURN_DELAY_VALUE;
         playerSelectedSkill.bmi.bms(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
         enemySelectedSkill.bmi.bms(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
         InitSkillIconUI();
@@ -872,8 +872,8 @@ public partial class BattleATB
             // Pending skills are ordered by higher caster quv first, then lower rfp, then cha.
             pendingActiveSkills.Sort(delegate(SelectedActiveSkillInfo a, SelectedActiveSkillInfo b)
             {
-                int num = a.ptx.unitInstance.lag.lrj.quv;
-                int num2 = b.ptx.unitInstance.lag.lrj.quv;
+                int num = a.ptx.unitInstance.parameter.total.speed;
+                int num2 = b.ptx.unitInstance.parameter.total.speed;
                 int num3 = num2.CompareTo(num);
                 if (num3 == 0)
                 {
@@ -1121,7 +1121,7 @@ public partial class BattleATB
                 // and rbv() 1.0, the step is 30,000, so the gauge fills on the 34th tick (33 ticks
                 // give only 990,000). Every active slot gains on every tick, including slots that
                 // become ready in that same tick.
-                int num = Mathf.FloorToInt(battleSquadSlot.unitInstance.lag.lrj.quv*turnDelayValue*Game.battle.GetCurSpeedMultifly());
+                int num = Mathf.FloorToInt(battleSquadSlot.unitInstance.parameter.total.speed*turnDelayValue*Game.battle.GetCurSpeedMultifly());
                 battleSquadSlot.pyo += num;
 
                 if (battleSquadSlot.pyo >= pte)
@@ -1158,8 +1158,8 @@ public partial class BattleATB
                     int num2 = b.puf.CompareTo(a.puf);
                     if (num2 == 0)
                     {
-                        int num3 = a.ptx.unitInstance.lag.lrj.quv;
-                        int num4 = b.ptx.unitInstance.lag.lrj.quv;
+                        int num3 = a.ptx.unitInstance.parameter.total.speed;
+                        int num4 = b.ptx.unitInstance.parameter.total.speed;
                         num2 = num4.CompareTo(num3);
                         if (num2 == 0)
                         {
@@ -2439,8 +2439,8 @@ public partial class BattleATB
         }
 
         UIButton[] array = SkillIconPool.GetComponentsInChildren<UIButton>();
-        // The first num buttons get lcm skills in one row under SkillIconCenter, 70 apart. The
-        // next num2 get rqt skills 70 lower and stay under SkillIconPool. With num 3 and num2 2, x
+        // The first num buttons get active skills in one row under SkillIconCenter, 70 apart. The
+        // next num2 get awakened skills 70 lower and stay under SkillIconPool. With num 3 and num2 2, x
         // is 0, 70, 140 and then 0, 70 at y -70. Buttons beyond num + num2 keep their previous
         // skill.
         int num = unit.GetActiveSkillNum();
@@ -2456,7 +2456,7 @@ public partial class BattleATB
             {
                 SkillIcon component = uIButton.GetComponent<SkillIcon>();
                 component.SetUseObjectPool(false);
-                component.SetSkill(UnitSys.lcm(unit, num3));
+                component.SetSkill(UnitSys.GetActiveSkill(unit));
                 uIButton.transform.parent = SkillIconCenter;
                 uIButton.transform.localPosition = new Vector3(num3*70, 0f, 0f);
             }
@@ -2464,7 +2464,7 @@ public partial class BattleATB
             {
                 SkillIcon component2 = uIButton.GetComponent<SkillIcon>();
                 component2.SetUseObjectPool(false);
-                component2.SetSkill(UnitSys.rqt(unit, num3 - num));
+                component2.SetSkill(UnitSys.GetAwakenSkill(unit, num3 - num));
                 uIButton.transform.localPosition = new Vector3((num3 - num)*70, -70f, 0f);
             }
 

@@ -418,7 +418,7 @@ public partial class BattleBundle
 		SettingSquadUIPool();
 		SettingCollision_For_EFForHero();
 
-		SetupBattleEntry();
+		SetupHeroUnitActor();
 	
 		SetupSquadAndCharacterInfoOfEnemy();
 	
@@ -1408,7 +1408,7 @@ public partial class BattleBundle
 		for (int i = 0, iLength = unit.awakened_skill_num; i < iLength; ++i)
 		{
 			var skill = unit.GetAwakenedSkill(i);
-			if (skill.skillId == 0)
+			if (skill.__n4bf5122f344554c53bde2ebb == 0)
 			{
 				continue;
 			}
@@ -1462,7 +1462,7 @@ public partial class BattleBundle
 		for (int i = 0, iLength = unit.awakened_skill_num; i < iLength; ++i)
 		{
 			var skill = unit.GetAwakenedSkill(i);
-			if (skill.skillId == 0)
+			if (skill.__n4bf5122f344554c53bde2ebb == 0)
 			{
 				continue;
 			}
@@ -1942,6 +1942,32 @@ public partial class BattleBundle
 		if (effect != null)
 		{
 			AddEffectToPool(EF_CATEGORY.T, effect.topCut);
+		}
+	}
+
+	/// <summary>
+	/// 味方のスキルの発動エフェクト (A・B) のPrefab収集
+	/// </summary>
+	protected void SettingCollisionToSEPoolForHero(ActiveSkill skill)
+	{
+		SkillEffect effect = ActiveSkillSys.GetSkillEffect(skill);
+		if (effect != null)
+		{
+			AddEffectToPool(EF_CATEGORY.A, effect.effectA);
+			AddEffectToPool(EF_CATEGORY.B, effect.effectB);
+		}
+	}
+
+	/// <summary>
+	/// 敵のスキルの発動エフェクト (A・B) のPrefab収集; the enemy side pools the same categories.
+	/// </summary>
+	protected void SettingCollisionToSEPoolForEnemy(ActiveSkill skill)
+	{
+		SkillEffect effect = ActiveSkillSys.GetSkillEffect(skill);
+		if (effect != null)
+		{
+			AddEffectToPool(EF_CATEGORY.A, effect.effectA);
+			AddEffectToPool(EF_CATEGORY.B, effect.effectB);
 		}
 	}
 

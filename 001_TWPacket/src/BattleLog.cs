@@ -3,8 +3,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 
-using WlExtensions;
-using WlGameDataLib;
 
 using PlayState = BattleLog.PLAY_STATE;
 using Proto = GarsaTo;
@@ -262,7 +260,7 @@ public class BattleLog
             // Any use type other than BATTLE reads the skill preview popup's bundle, so that
             // sub-state must be open.
             SkillPreviewPopupState gso = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI ) as SkillPreviewPopupState;
-            return gso.m_BattleBundle;            
+            return gso.bundle;            
         }
     }
 
@@ -568,7 +566,7 @@ public class BattleLog
         BattleTargetSquad tg_squad = atk_targetset.FirstTarget;
 
         // Without seeds the target falls back from main_target to second_target and throws if both
-        // are null. isEnemy then comes from cur_hp_about_id being zero, not from the squad side.
+        // are null. isEnemy then comes from the target type, not from the squad side.
         if ( atk_targetset.m_listPosition.Count == 0 )
         {
             if ( tg_squad == null )
@@ -577,8 +575,8 @@ public class BattleLog
                 if ( tg_squad == null )
                     throw new System.Exception();
             }
-            isEnemy = (tg_squad.cur_hp_about_id == 0) ? (true) : (false);
-            target_index = tg_squad.GetBaseTargetIndex();
+            isEnemy = (tg_squad.m_targetType == BattleTargetSquad.TARGET_TYPE.ENEMY) ? (true) : (false);
+            target_index = tg_squad.GetAttachSquadIndex();
         }
         else
         {
@@ -591,7 +589,7 @@ public class BattleLog
             // is added whichever side the attacker is on.
             if ( move_type == Proto.SkillEffect.MOVE_TYPE.IDX_1 || move_type == Proto.SkillEffect.MOVE_TYPE.IDX_8 )
             {
-                var target_objs = target_squad.GetSlotObject(target_index);
+                var target_objs = target_squad.Function_GameObject(target_index);
                 target_pos = new Vector3(target_objs.transform.position.x + moveDirectionValue, target_objs.transform.position.y, target_objs.transform.position.z); // 유닛 안겹치게 하려고 넣음
                 AtkSquadSlot.TargetPosReset(); // 리셋
                 return;

@@ -126,7 +126,7 @@ public partial class BattleLogManager
                 return Battle.Instance.m_BattleBundle;
             }
             SkillPreviewPopupState popupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
-            return popupState.izo;
+            return popupState.bundle;
         }
     }
 
@@ -849,9 +849,9 @@ public partial class BattleLogManager
     // 발동된 액티브 버프 로그 전송
     public void bxm(BattleLog _log)
     {
-        if (_log.InvokerSkillEffectPattern.__n4bf5122f344554c53bde2ebb != (SkillEffect.MOVE_TYPE)2)
+        if (_log.InvokerSkillEffectPattern.__MV_TYPE != (SkillEffect.MOVE_TYPE)2)
         {
-            if (_log.InvokerSkillEffectPattern.__n4bf5122f344554c53bde2ebb > 0 && m_bEggScene)
+            if (_log.InvokerSkillEffectPattern.__MV_TYPE > 0 && m_bEggScene)
             {
                 _log.rek();
             }

@@ -412,7 +412,7 @@ public partial class BattleResult {
 				{
 					// A dropped unit whose purpose type is HERO also posts a notification to the
 					// chat UI.
-					if ( unit.rsc_master.PurposeType == GarsaTo.Unit.PurposeType.HERO )
+					if ( unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.HERO )
 					{
 						TWChatUI chatUI = GameUI.uiCommonUI.transform.Find( "Messenger/ChattingUI" ).GetComponent<TWChatUI>();
 						if ( chatUI != null )

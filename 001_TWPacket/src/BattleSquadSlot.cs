@@ -118,6 +118,9 @@ public class BattleSquadSlot
     /// <summary>The unit's battle flags in this slot: rotation, reserved revive, invincibility, skill card.</summary>
     public BattleUnitParameter unitParameter;
 
+    /// <summary>術師皿: the awakened skills this slot's unit uses in the battle (bound in SetupSkill).</summary>
+    public AwakenedSkillDish cht = new AwakenedSkillDish();
+
     public long fightto_index
     {
         get { return unitInstanceId; }
@@ -292,6 +295,7 @@ public class BattleSquadSlot
         {
             m_coolTimes[i].Setup(unit != null ? unit.GetActiveSkill(i) : null);
         }
+        cht.fwi(this);
     }
 
     /// <summary>Binds the slot to the views under its camp object (effect fonts, actor, damage numbers).</summary>
@@ -557,6 +561,25 @@ public class BattleSquadSlot
         BattleSquad squad = GetMyBattleSquad();
         int index = GetSquadIndex();
         return (squad != null && index >= 0) ? squad.squad[index] : null;
+    }
+
+    private SlotEFTransform m_efTransform;
+
+    /// <summary>Effect anchors of this slot's "EF" object, found on first use; null while the slot has no object.</summary>
+    public SlotEFTransform efTransform
+    {
+        get
+        {
+            if (m_efTransform == null)
+            {
+                GameObject slotObject = GetSlotObject();
+                if (slotObject != null)
+                {
+                    m_efTransform = new SlotEFTransform(slotObject.transform.Find("EF"));
+                }
+            }
+            return m_efTransform;
+        }
     }
 
     public GameObject host

@@ -177,7 +177,7 @@ public class BattleTargetSet
         get {
             foreach (var p in m_listPosition) {
                 if (p != null) {
-                    if (p.BattleSquadSlot.IsExistSquad) {
+                    if (p.BattleSquadSlot.IsUnitDataPossible) {
                         return true;
                     }
                 }
@@ -187,7 +187,7 @@ public class BattleTargetSet
                 if (p != null) {
                     // Null when the seq is not found in the current battle or preview squad lists.
                     if (p.GetAttachSquadInfo() != null) {
-                        if (p.GetAttachSquadInfo().IsExistSquad) {
+                        if (p.GetAttachSquadInfo().IsUnitDataPossible) {
                             return true;
                         }
                     }
@@ -196,7 +196,7 @@ public class BattleTargetSet
 
             foreach (var p in m_listBuffDeadLinkSlot) {
                 if (p != null) {
-                    if (p.IsExistSquad) {
+                    if (p.IsUnitDataPossible) {
                         return true;
                     }
                 }
@@ -215,7 +215,7 @@ public class BattleTargetSet
         get {
             foreach (var p in m_listPosition) {
                 if (p != null) {
-                    if (p.BattleSquadSlot.IsExistSquad) {
+                    if (p.BattleSquadSlot.IsUnitDataPossible) {
                         if (p.BattleSquadSlot.Unit.UnitExpandData.Purpose == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
                             return true;
                         }
@@ -226,7 +226,7 @@ public class BattleTargetSet
             foreach (var p in m_dicTargetSquad.Values) {
                 if (p != null) {
                     if (p.GetAttachSquadInfo() != null) {
-                        if (p.GetAttachSquadInfo().IsExistSquad) {
+                        if (p.GetAttachSquadInfo().IsUnitDataPossible) {
                             if (p.GetAttachSquadInfo().Unit.UnitExpandData.Purpose == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
                                 return true;
                             }
@@ -237,7 +237,7 @@ public class BattleTargetSet
 
             foreach (var p in m_listBuffDeadLinkSlot) {
                 if (p != null) {
-                    if (p.IsExistSquad) {
+                    if (p.IsUnitDataPossible) {
                         if (p.Unit.UnitExpandData.Purpose == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
                             return true;
                         }

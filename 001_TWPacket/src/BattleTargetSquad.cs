@@ -120,6 +120,14 @@ public class BattleTargetSquad
         return (slot);
     }
 
+    //맞힐 수 있는지: the attached slot is found and its unit still stands.
+    public bool can_hit {
+        get {
+            BattleSquadSlot slot = GetAttachSquadInfo();
+            return (slot != null && slot.IsSquadSelfAlive);
+        }
+    }
+
     //스쿼드 인덱스 리턴(파병)
     public int GetAttachSquadIndex() {
         int index = 0;
@@ -170,14 +178,14 @@ public class BattleTargetSquad
         int result = -1;
 
         if (GetBarrelsSquadType == global::BattleSquad.TYPE.BARRELS) {
-            result = state.enemySquads.GetIndex(m_nTargetSquadSeq);
+            result = state.enemySquad.GetIndexSquadSlot(m_nTargetSquadSeq);
 
             if (result <= -1) {
                 throw new System.Exception();
             }
         }
         else {
-            result = state.friendlySquads.GetIndex(m_nTargetSquadSeq);
+            result = state.allySquad.GetIndexSquadSlot(m_nTargetSquadSeq);
 
             if (result <= -1) {
                 throw new System.Exception();
@@ -223,21 +231,21 @@ public class BattleTargetSquad
         global::BattleSquadSlot squad = null;
 
         if (GetBarrelsSquadType == global::BattleSquad.TYPE.BARRELS) {
-            int index = state.enemySquads.GetIndex(m_nTargetSquadSeq);
+            int index = state.enemySquad.GetIndexSquadSlot(m_nTargetSquadSeq);
 
             if (index > -1) {
 
-                squad = state.enemySquads.arrayBattleSquadSlot[index];
+                squad = state.enemySquad.squadSlots[index];
             }
             else {
                 return null;
             }
         }
         else {
-            int index = state.friendlySquads.GetIndex(m_nTargetSquadSeq);
+            int index = state.allySquad.GetIndexSquadSlot(m_nTargetSquadSeq);
 
             if (index > -1) {
-                squad = state.friendlySquads.arrayBattleSquadSlot[index];
+                squad = state.allySquad.squadSlots[index];
             }
             else
             {

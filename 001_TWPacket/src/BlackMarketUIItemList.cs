@@ -207,7 +207,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.unit.qqp.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.unit.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.unit.rsc_master.name, item.displayGold, 1, 0, item.unit.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -231,7 +231,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.pzv.qgz.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzv.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzv.qgz.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzv.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -256,7 +256,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.pzx.qhb.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzx.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzx.qhb.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzx.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -266,7 +266,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.MATERIAL:
 				{
-					BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.pzy.qrk.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzy.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzy.qrk.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzy.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -275,7 +275,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.ETC:
 				{
-					BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.qaa.qri.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.qaa.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.qaa.qri.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.qaa.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -284,7 +284,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.VILLIGE:
 				{
-					BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, item.pzz.qrj.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzz.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzz.qrj.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzz.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -294,7 +294,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				// Unknown types can still be bought, shown with an empty name and resource id 0.
 				default:
 				{
-					BuyRequestPopupState.hby( item.goodsType, TWGoodsType.Type.GOLD, string.Empty, item.displayGold, 1, 0, 0, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, string.Empty, item.displayGold, 1, 0, 0, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -517,11 +517,11 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		BuyItem( m_selectedTabIndex );
 		if( Game.balckMarketInfoList.rgc() )
 		{
-			this.BASE_POPUP.gyr( BlackMarketPopupState.MarketState.BUY_LIMIT );
+			this.BASE_POPUP.SetSpeakType( BlackMarketPopupState.MarketState.SpeakSoldOut );
 		}
 		else
 		{
-			this.BASE_POPUP.gyr( BlackMarketPopupState.MarketState.ALREADY_BOUGHT );
+			this.BASE_POPUP.SetSpeakType( BlackMarketPopupState.MarketState.FriendShipUp );
 		}
 		CloseSubPopup();
 		// Pops only if the detail's shop or PvP state is still on top.

@@ -42,7 +42,7 @@ public class BlackmarketProcess : AbstractTutorialProcess
 			break;
 		case 2:
 			UpdateScripts();
-			BlackMarketPopupState.Open(BlackMarketPopupState.MarketState.DEFAULT);
+			BlackMarketPopupState.InitPopupState(BlackMarketPopupState.MarketState.SpeakNormal);
 			// The method calls itself straight after opening the market, so step 3 starts without
 			// waiting for input.
 			CheckNowStateAndProcess();
@@ -57,7 +57,7 @@ public class BlackmarketProcess : AbstractTutorialProcess
             break;
         case 4:
             var blackmarketPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI) as BlackMarketPopupState;
-            blackmarketPopup.OpenResult(true, false);
+            blackmarketPopup.ActiveAnimation(true, false);
 
             // The clear callback completes the step and runs StartTutorial once more.
             TutorialManager.SetTutorialClear(TutorialManager.TutorialType.BlackMarket, () => {

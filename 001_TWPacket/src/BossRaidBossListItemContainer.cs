@@ -209,6 +209,6 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_INFO_UI);
 		
 		BossRaidInfoUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_INFO_UI) as BossRaidInfoUIPopupState;
-		popup.SetInfo(targetItem);
+		popup.UpdateBossRaidInfoPopup(targetItem);
 	}
 }

@@ -58,7 +58,7 @@ public class BossRaidItem
 	{
 		get
 		{
-			return Game.bossRaid.cqq( m_raidId );
+			return Game.bossRaid.GetBossUnitID( m_raidId );
 		}
 	}
 
@@ -182,7 +182,7 @@ public partial class BossRaidInfo
 	}
 
 	/// <summary>
-	/// Seconds left until the server UTC timestamp refreshBlockTime, or negative once it has passed. qai and qaj
+	/// Seconds left until the server UTC timestamp refreshBlockTime, or negative once it has passed. qai and play_timesec
 	/// do the same for leagueStartTime and accountFinishTime.
 	/// </summary>
 	public int qah
@@ -201,7 +201,7 @@ public partial class BossRaidInfo
 		}
 	}
 
-	public int qaj
+	public int play_timesec
 	{
 		get
 		{
@@ -210,7 +210,7 @@ public partial class BossRaidInfo
 	}
 
 	/// <summary>
-	/// Returns false when refreshRemainTime &lt;= 0 and qai &lt; 0, when qah &lt; 0, or when qai and qaj are both
+	/// Returns false when refreshRemainTime &lt;= 0 and qai &lt; 0, when qah &lt; 0, or when qai and play_timesec are both
 	/// positive.
 	/// </summary>
 	public bool cqq()
@@ -228,7 +228,7 @@ public partial class BossRaidInfo
 		}
 		if( qai > 0 )
 		{
-			if( qaj > 0 )
+			if( play_timesec > 0 )
 			{
 				return false;
 			}
@@ -237,7 +237,7 @@ public partial class BossRaidInfo
 	}
 
 	/// <summary>
-	/// crf can only come from the case where qai and qaj are both positive, which has already made
+	/// crf can only come from the case where qai and play_timesec are both positive, which has already made
 	/// cqq() false.
 	/// </summary>
 	public PLAY_STATE rgd()
@@ -252,7 +252,7 @@ public partial class BossRaidInfo
 		}
 		if( qai > 0 )
 		{
-			if( qaj > 0 )
+			if( play_timesec > 0 )
 			{
 				return PLAY_STATE.crf;
 			}
@@ -404,6 +404,44 @@ public partial class BossRaidInfo
 			}
 		}
 		return list.ToArray();
+	}
+
+	/// <summary>
+	/// The boss unit (rsc id) of a raid, from the boss raid table of the game data; 0 when the raid
+	/// is not in it.
+	/// </summary>
+	public int GetBossUnitID( int raidId )
+	{
+		BossRaidProtocol table = ActiveSkillSys.GetProtocol< BossRaidProtocol >();
+		if( table != null && table.__n4bf5122f344554c53bde2ebb != null )
+		{
+			foreach( BossRaid raid in table.__n4bf5122f344554c53bde2ebb )
+			{
+				if( raid.__n4bf5122f344554c53bde2ebb == raidId )
+				{
+					return raid.__ndbc1b4c900ffe48d575b5da5;
+				}
+			}
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// The boss of the raid that can be played today, or 0 when none can.
+	/// </summary>
+	public int bossID
+	{
+		get
+		{
+			foreach( BossRaidItem item in m_itemList )
+			{
+				if( item.cpt() == BossRaidItem.PlayableState.cpu )
+				{
+					return item.bossID;
+				}
+			}
+			return 0;
+		}
 	}
 }
 

@@ -129,16 +129,16 @@ public partial class BossRaidInfoUIPopupState : PopupState
         if (this.mUnitInstance.rsc_master != null)
         {
             this.mNameText.Text = this.mUnitInstance.rsc_master.name;
-            int equipSkillStorageCount = this.mUnitInstance.EquipSkillStorageCount;
+            int equipSkillStorageCount = this.mUnitInstance.active_skill_num;
             for (int i = 0; i < equipSkillStorageCount; i = i + 1)
             {
-                GarsaTo.ActiveSkill eSkill = this.mUnitInstance.GetEquipSkillByIndex(i);
+                GarsaTo.ActiveSkill eSkill = this.mUnitInstance.GetActiveSkill(i);
                 this.mEquipSkillIcon[i].Clear();
                 this.mEquipSkillIcon[i].SetSkill(eSkill);
                 this.mEquipSkillIcon[i].SetSize(112f, 112f);
                 this.mEquipSkillIcon[i].gameObject.SetActive(true);
             }
-            equipSkillStorageCount = this.mUnitInstance.AwakenSkillStorageCount;
+            equipSkillStorageCount = this.mUnitInstance.awakened_skill_num;
             for (int i = 0; i < equipSkillStorageCount; i = i + 1)
             {
                 GarsaTo.AwakenedSkill eSkill = UnitSys.GetAwakenSkill(this.mUnitInstance.rsc_master, i);

@@ -37,7 +37,7 @@ public class BuffCycle
     public void setCycle (BuffInstance buff)
     {
         _currentCycle = buff;
-        _cycle = _currentCycle.config.fireTime;
+        _cycle = _currentCycle.m_buff.duration;
         _cycleState = CYCLE_STATE.IDLE;
         canEmit = true;
 		
@@ -74,7 +74,7 @@ public class BuffCycle
     public void resetCycle ()
     {
         // Call setCycle first, because a null buff here throws.
-        _cycle = _currentCycle.config.fireTime;
+        _cycle = _currentCycle.m_buff.duration;
         _cycleState = CYCLE_STATE.IDLE;
     }
 
@@ -97,7 +97,7 @@ public class BuffCycle
             if (_cycleState == CYCLE_STATE.CYCLE) {
                 // This holds only before the first countdown. With fireTime 3, one loadCycle
                 // leaves 2.
-                if (_cycle == _currentCycle.config.fireTime) {
+                if (_cycle == _currentCycle.m_buff.duration) {
                     if (_canEmit) {
                         return true;
                     }
@@ -110,7 +110,7 @@ public class BuffCycle
     public bool isReadyToStart {
         get {
             if (_cycleState == CYCLE_STATE.CYCLE) {
-                if (_cycle == _currentCycle.config.fireTime) {
+                if (_cycle == _currentCycle.m_buff.duration) {
                     return true;
                 }
             }

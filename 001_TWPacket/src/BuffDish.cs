@@ -775,7 +775,7 @@ public partial class BuffDish
 	/// </summary>
 	public GameObject InitBuffIconCenter()
 	{
-		if (bss.buffPanel == null)
+		if (bss.effctFont == null)
 		{
 			return null;
 		}
@@ -789,7 +789,7 @@ public partial class BuffDish
 
 	public GameObject InitBuffIconPool()
 	{
-		if (bss.buffPanel == null)
+		if (bss.effctFont == null)
 		{
 			return null;
 		}

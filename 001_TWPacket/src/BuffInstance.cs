@@ -154,8 +154,8 @@ public partial class BuffInstance : TWElementSO
     {
 		int count = item.list.Count;
 
-		GameObject icon_parent = item.GetImageIconRoot();
-		GameObject buff_icon_root = item.GetBuffIconRoot();
+		GameObject icon_parent = item.GetBUFFIconCenter();
+		GameObject buff_icon_root = item.GetBUFFIconPool();
 
 		m_icon = buff_icon_root.transform.Find("icon").gameObject;
 		if (m_icon == null) { return ;}

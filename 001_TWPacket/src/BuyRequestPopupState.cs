@@ -162,7 +162,7 @@ public class BuyRequestPopupState : PopupState
 	//*******************************************************************************
 	//	Right Side Input Event Callback Function Macros
 	//*******************************************************************************
-	public static void	SetBouns(TWGoodsType.Type requested_price_goods,
+	public static void	Show(TWGoodsType.Type requested_price_goods,
 		TWGoodsType.Type current_buying_goods,
 		string title_message,
 		int requested_price_amount,

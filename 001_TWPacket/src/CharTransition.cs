@@ -53,7 +53,7 @@ public sealed class CharTransition : MonoBehaviour
     Vector2 _purposePosition = Vector2.zero;
     Vector2 _direction = Vector2.zero;
     float _actionTime = 0f;
-    TPOCharAnimation.CHAR_ANI_STATE _currentOtherAction = TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE;
+    TPOCharAnimation.CHAR_ANI_STATE _currentOtherAction = TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN;
     /// <summary>
     /// Step interval of the walk coroutine and also the time factor in Translate; at speed 20 a
     /// normalized direction moves 20 * 0.02 = 0.4 units per step.
@@ -184,7 +184,7 @@ public sealed class CharTransition : MonoBehaviour
 		transform.localRotation = Quaternion.Euler (0, 180, 0);
 		if (unitEffect != null) 
 		{
-			unitEffect.SetDirection(TPOCharAnimation.FLIP_TYPE.D_LEFT);
+			unitEffect.SetDirection(TPOCharAnimation.FLIP_TYPE.HORIZONTAL);
 		}
 	}
 	
@@ -194,7 +194,7 @@ public sealed class CharTransition : MonoBehaviour
 		
 		if (unitEffect != null)
 		{
-			unitEffect.SetDirection(TPOCharAnimation.FLIP_TYPE.D_RIGHT);
+			unitEffect.SetDirection(TPOCharAnimation.FLIP_TYPE.NONE);
 		}
 	}
 
@@ -211,19 +211,19 @@ public sealed class CharTransition : MonoBehaviour
 
         StopAllCoroutines();
 
-        if (_existDestination && (_currentOtherAction == TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE || _currentOtherAction == TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_WALK))
+        if (_existDestination && (_currentOtherAction == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN || _currentOtherAction == TPOCharAnimation.CHAR_ANI_STATE.WALK))
         {
-            charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_WALK);
+            charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.WALK);
             StartCoroutine(UpdateCharacterAction());
         }
-        else if (_currentOtherAction != TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE && _currentOtherAction != TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_WALK)
+        else if (_currentOtherAction != TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN && _currentOtherAction != TPOCharAnimation.CHAR_ANI_STATE.WALK)
         {
             charAni.SetAniState_Immediately(_currentOtherAction);
             StartCoroutine(UpdateCharacterAction());
         }
         else
         {
-            charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE);
+            charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN);
             InitSetCharacterActionWalk();
             InitSetCharacterOtherAction();
         }
@@ -319,7 +319,7 @@ public sealed class CharTransition : MonoBehaviour
 			InitSetCharacterOtherAction();
 		}
 
-		if (charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_WALK)
+		if (charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.WALK)
         {
             // A walker interrupted by an action gives its walking slot back here.
             --walkingCharCnt;
@@ -549,7 +549,7 @@ public sealed class CharTransition : MonoBehaviour
 	void CommonWalkAction()
 	{
 		_existDestination = true;
-		charAni.AniState = TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_WALK;
+		charAni.AniState = TPOCharAnimation.CHAR_ANI_STATE.WALK;
 
 		if (_direction.x < 0)
 		{
@@ -576,7 +576,7 @@ public sealed class CharTransition : MonoBehaviour
             _purposePosition = RandomWalkLocalPos(_walkRandomXMin, _walkRandomXMax, _walkRandomYMin, _walkRandomYMax);
 
             //걷기 상태일 때 목적지 없이 파괴되면 길을 잃는다... (무한 루프를 돌게 됨)
-            if (charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE || charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_WALK)
+            if (charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN || charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.WALK)
             {
                 _isLastAttackAction = false;
                 _isForcedWalk = false;
@@ -642,14 +642,14 @@ public sealed class CharTransition : MonoBehaviour
     {
         if (_existDestination)
         {
-            while (charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_WALK)
+            while (charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.WALK)
             {
                 bool isMove = Translate();
 
 	            if (Vector3.Distance(GetPosition(), _purposePosition) < 16.0f || !isMove)
                 {
                     _existDestination = false;
-                    charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE);
+                    charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN);
                     // If the arrival spot overlaps another character, a new random walk starts at
                     // once instead of idling.
                     List<UnitActor> otherCharacterList = UnitActor.IsCrashWithOtherCharacterByCharTransition(transform);
@@ -660,7 +660,7 @@ public sealed class CharTransition : MonoBehaviour
                         {
                             charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE_ACTION2);
                             yield return new WaitForSeconds(1f);
-                            charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE);
+                            charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN);
 
                             _isLastAttackAction = false;
                         }
@@ -692,13 +692,13 @@ public sealed class CharTransition : MonoBehaviour
             }
         }
 
-        if (charAni.AniState != TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE &&
-            charAni.AniState != TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_WALK)
+        if (charAni.AniState != TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN &&
+            charAni.AniState != TPOCharAnimation.CHAR_ANI_STATE.WALK)
         {
             // Waits the clip length of the stored action before returning to idle.
             yield return new WaitForSeconds(charAni.GetCurrentAniTime(_currentOtherAction));
 
-            charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE);
+            charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN);
             yield return new WaitForSeconds(1f);
 
             if (_existDestination)
@@ -707,10 +707,10 @@ public sealed class CharTransition : MonoBehaviour
             }
             else
             {
-                charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE);
+                charAni.SetAniState_Immediately(TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN);
             }
 
-            _currentOtherAction = TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE;
+            _currentOtherAction = TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN;
             InitSetCharacterOtherAction();
         }
 	}
@@ -721,7 +721,7 @@ public sealed class CharTransition : MonoBehaviour
 	/// </summary>
 	public void AllClearAction()
     {
-        charAni.AniState = TPOCharAnimation.CHAR_ANI_STATE.CHAR_ANI_IDLE;
+        charAni.AniState = TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN;
         _existDestination = false;
         _isLastAttackAction = false;
         _isForcedWalk = false;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TPOCharAnimation;
 using GarsaTo;
 
 
@@ -35,7 +34,7 @@ public class ClassUpUIPopupState : PopupState
 		popup._unit = unit;
 		popup._partsCategory = partsCategory;
 		popup._shopInfo = shopInfo;
-		Transform					tf = popup.PopupObject.transform;
+		Transform					tf = popup.UiPopup.transform;
 		Transform					titleT = tf.Find("ClassUpDisplay");
 		Transform					titleEvolution = titleT.Find("01Title/Title_Evolution");
 		Transform					titleMagic = titleT.Find("01Title/Title_Magic");
@@ -76,7 +75,7 @@ public class ClassUpUIPopupState : PopupState
 
 		// classType 4 or higher also shows the rotation object, and OnPopupEnd may then ask for a
 		// store review.
-		if(unit.Grade.classType >= 4)
+		if(unit.GetRarity().classType >= 4)
 		{
 			unitRotation.gameObject.SetActive(true);
 		}
@@ -195,7 +194,7 @@ public class ClassUpUIPopupState : PopupState
 		PlayMode.StopAll);
 
 		AnimationState idleState = uiState.PlayAni(
-			TPOCharAnimation.CHAR_ANI_STATE.IDLE,
+			TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN,
 		QueueMode.CompleteOthers,
 		PlayMode.StopAll);
 
@@ -203,7 +202,7 @@ public class ClassUpUIPopupState : PopupState
 
 		// The review prompt needs all four conditions: classType at least 4, no review recorded,
 		// the stored date passed, and level below 15.
-		if (_unit.Grade.classType >= 4)
+		if (_unit.GetRarity().classType >= 4)
 		{
 			if (UserStat.MyStat.AppStoreReView == 0)
 			{

@@ -279,7 +279,7 @@ public partial class CommonPacket
 		}
 		
 		// Runs last, after every field it may read has been set.
-		atxj_jewelInstance.Initialize();
+		atxj_jewelInstance.CreateItemStatus();
 	}
 	
 	public static void ParseEquipment(JSONObject ai_equipmentInfo, ref TWEquipmentInstance atxe_equipmentInstance, Dictionary<long, TWJewelInstance> adict_jewelInstanceDic = null)
@@ -300,7 +300,7 @@ public partial class CommonPacket
 
 		atxe_equipmentInstance.powerupLevel = (int)ai_equipmentInfo ["equipment_powerup_level"].i;
 		// Called after powerUpLevel is assigned, so it sees the new level.
-		atxe_equipmentInstance.OnChangePowerUpLevel();
+		atxe_equipmentInstance.CreateEquipmentOption();
 
 		JSONObject jsonBaseOption = ai_equipmentInfo ["base"];
 		EquipmentOption uo_baseOption = new EquipmentOption ();
@@ -602,27 +602,27 @@ public partial class CommonPacket
 	
 	public static void ParseBattleResult(JSONObject ai_batteleResultData, BattleResult ab_BattleResult)
 	{
-		// Cleared even when the data is null, so a null result leaves no helpful bonus behind.
-		ab_BattleResult.bonusResult.clearHelpfulBonus ();
+		// Cleared even when the data is null, so a null result leaves no reward behind.
+		ab_BattleResult._battleResultReward.ResetReward ();
 		if (ai_batteleResultData == null)
 			return;
 			
 		// Each gain is overwritten only when its field is present. Otherwise the value already in
-		// bonusResult is kept.
+		// _battleResultReward is kept.
 		if (ai_batteleResultData.HasField("unit_exp") == true) {
-			ab_BattleResult.bonusResult.gainUnitExp = (int)ai_batteleResultData["unit_exp"].i;
+			ab_BattleResult._battleResultReward._expReward = (int)ai_batteleResultData["unit_exp"].i;
 		}
 		
 		if (ai_batteleResultData.HasField("user_gold") == true) {
-			ab_BattleResult.bonusResult.gainUserGold = (int)ai_batteleResultData["user_gold"].i;
+			ab_BattleResult._battleResultReward._goldReward = (int)ai_batteleResultData["user_gold"].i;
 		}
 		
 		if (ai_batteleResultData.HasField("crystal_win_first") == true) {
-			ab_BattleResult.bonusResult.gainCrystalMain = (int)ai_batteleResultData["crystal_win_first"].i;
+			ab_BattleResult._battleResultReward.gainCrystalMainFirstClear = (int)ai_batteleResultData["crystal_win_first"].i;
 		}
 		
 		if (ai_batteleResultData.HasField("crystal_perfect") == true) {
-			ab_BattleResult.bonusResult.gainCrystalPerfectBonus = (int)ai_batteleResultData["crystal_perfect"].i;
+			ab_BattleResult._battleResultReward.gainCrystalPerfectBonus = (int)ai_batteleResultData["crystal_perfect"].i;
 		}
 		
 		ParseBattleDrop(ai_batteleResultData, ab_BattleResult);			
@@ -630,7 +630,7 @@ public partial class CommonPacket
 	
 	/// <summary>
 	/// battle_reward of a battle start reply: the drops the server has decided for this battle go
-	/// into Battle.Current.dropResult, as the per-item drops of a battle result do.
+	/// into Battle.Instance.battleResult, as the per-item drops of a battle result do.
 	/// </summary>
 	public static void ParseBattleInfo(JSONObject ai_battleRewardData)
 	{
@@ -654,7 +654,7 @@ public partial class CommonPacket
 		if (ai_batteleResultData == null)
 			return;
 			
-		// The per-item drops below always go into Battle.Current.dropResult, whatever result
+		// The per-item drops below always go into Battle.Instance.battleResult, whatever result
 		// object was passed in. Only the summary drops at the end use ab_BattleResult.
 		JSONObject jsonUnitListData = ai_batteleResultData["unit"];
 		ParseDropUnit(jsonUnitListData);		
@@ -686,17 +686,17 @@ public partial class CommonPacket
 		JSONObject jsonTicketPointListData = ai_batteleResultData ["ticket"];
 		ParseDropTicket(jsonTicketPointListData);
 
-		if (ab_BattleResult.bonusResult.gainUserGold > 0) {
-			// AddDrop takes (id, value, type, count). For item drops the value is the rsc_id. For
-			// currencies it is the amount, with count 1. Example: 500 gold becomes AddDrop(0, 500,
+		if (ab_BattleResult._battleResultReward._goldReward > 0) {
+			// AddItem takes (id, value, type, count). For item drops the value is the rsc_id. For
+			// currencies it is the amount, with count 1. Example: 500 gold becomes AddItem(0, 500,
 			// GOLD, 1).
-			ab_BattleResult.bonusResult.AddDrop (0, ab_BattleResult.bonusResult.gainUserGold, BattleLoot.DROP_TYPE.DT_COIN, 1);
+			ab_BattleResult._battleResultReward.AddItem (0, ab_BattleResult._battleResultReward._goldReward, BattleLoot.DROP_TYPE.DT_COIN, 1);
 		}
-		if (ab_BattleResult.bonusResult.gainCrystalMainFirstClear > 0) {
-			ab_BattleResult.bonusResult.AddDrop (0, ab_BattleResult.bonusResult.gainCrystalMainFirstClear, BattleLoot.DROP_TYPE.CRYSTAL, 1);
+		if (ab_BattleResult._battleResultReward.gainCrystalMainFirstClear > 0) {
+			ab_BattleResult._battleResultReward.AddItem (0, ab_BattleResult._battleResultReward.gainCrystalMainFirstClear, BattleLoot.DROP_TYPE.CRYSTAL, 1);
 		}		
-		if (ab_BattleResult.bonusResult.gainActionPointMain > 0) {
-			ab_BattleResult.bonusResult.AddDrop (0, ab_BattleResult.bonusResult.gainActionPointMain, BattleLoot.DROP_TYPE.ACTION_POINT, 1);
+		if (ab_BattleResult._battleResultReward.gainActionPointMain > 0) {
+			ab_BattleResult._battleResultReward.AddItem (0, ab_BattleResult._battleResultReward.gainActionPointMain, BattleLoot.DROP_TYPE.ACTION_POINT, 1);
 		}
 	}
 	
@@ -719,7 +719,7 @@ public partial class CommonPacket
 			// lookup of an existing unit with the same id.
 			ParseUnit(jsonUnitData, ref unitInstance, Game.equipmentInstanceDic);
 			Game.AddUnitInstance(unitInstance, false);
-			Battle.Instance.dropResult.bonusResult.AddDrop(jsonUnitData["unit_id"].i, (int)jsonUnitData["unit_rsc_id"].i, BattleLoot.DROP_TYPE.DT_CHARACTER, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(jsonUnitData["unit_id"].i, (int)jsonUnitData["unit_rsc_id"].i, BattleLoot.DROP_TYPE.DT_CHARACTER, 1);
 		}
 	}
 	
@@ -754,7 +754,7 @@ public partial class CommonPacket
 			
 			// Add throws if this equipment id is already owned.
 			Game.equipmentInstanceDic.Add(newEquipment.id, newEquipment);
-			Battle.Instance.dropResult.bonusResult.AddDrop(jsonEquipmentData["equipment_id"].i, (int)jsonEquipmentData["equipment_rsc_id"].i, BattleLoot.DROP_TYPE.DT_EQUIPMENT, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(jsonEquipmentData["equipment_id"].i, (int)jsonEquipmentData["equipment_rsc_id"].i, BattleLoot.DROP_TYPE.DT_EQUIPMENT, 1);
 		}
 	}
 	
@@ -789,7 +789,7 @@ public partial class CommonPacket
 			// Add throws if this jewel id is already owned.
 			Game.jewelInstanceDic.Add(newItem.id, newItem);
 			
-			Battle.Instance.dropResult.bonusResult.AddDrop(jsonInfoData["jewel_id"].i, (int)jsonInfoData["jewel_rsc_id"].i, BattleLoot.DROP_TYPE.DT_JEWEL, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(jsonInfoData["jewel_id"].i, (int)jsonInfoData["jewel_rsc_id"].i, BattleLoot.DROP_TYPE.DT_JEWEL, 1);
 		}
 	}
 	
@@ -820,7 +820,7 @@ public partial class CommonPacket
 			int receiveFragmentNumber = (int)infoJson ["fragment_count"].i;
 			UserStat.MyStat.SetFragment(TWGoodsType.Type.UNIT_FRAGMENT, newItem_rscId, hasFragment + receiveFragmentNumber);
 
-			Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.FRAGMENT, receiveFragmentNumber);
+			Battle.Instance.battleResult._battleResultReward.AddItem(0L, newItem_rscId, BattleLoot.DROP_TYPE.FRAGMENT, receiveFragmentNumber);
 		}
 	}
 	
@@ -854,14 +854,14 @@ public partial class CommonPacket
 			TWGoodsType.Type ticket_type = (TWGoodsType.Type)(int)infoJson ["ticket_type"].i;
 			switch (ticket_type) {
 			case TWGoodsType.Type.UNIT_TICKET:				
-				Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.UNIT_TICKET, 1);
+				Battle.Instance.battleResult._battleResultReward.AddItem(0L, newItem_rscId, BattleLoot.DROP_TYPE.UNIT_TICKET, 1);
 				if (ticket_id != -1) {
 					TWUnitTicketInstance unitTicket = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam (ticket_type, infoJson);
 					TWTicketManager.AddUnitTicketInstance (unitTicket);
 				}
 				break;
 			case TWGoodsType.Type.EQUIPMENT_TICKET:				
-				Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.EQUIPMENT_TICKET, 1);
+				Battle.Instance.battleResult._battleResultReward.AddItem(0L, newItem_rscId, BattleLoot.DROP_TYPE.EQUIPMENT_TICKET, 1);
 				if (ticket_id != -1) {
 					TWEquipmentTicketInstance equipmentTicket = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam (ticket_type, infoJson);
 					TWTicketManager.AddEquipmentTicketInstance (equipmentTicket);
@@ -869,7 +869,7 @@ public partial class CommonPacket
 				break;
 
 			case TWGoodsType.Type.JEWEL_TICKET:				
-				Battle.Instance.dropResult.bonusResult.AddDrop(0L, newItem_rscId, BattleLoot.DROP_TYPE.JEWEL_TICKET, 1);
+				Battle.Instance.battleResult._battleResultReward.AddItem(0L, newItem_rscId, BattleLoot.DROP_TYPE.JEWEL_TICKET, 1);
 				if (ticket_id != -1) {
 					TWJewelTicketInstance jewelTicket = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam (ticket_type, infoJson);
 					TWTicketManager.AddJewelTicketInstance (jewelTicket);
@@ -902,7 +902,7 @@ public partial class CommonPacket
 			
 			// The quantity goes in the value slot and the count is 1, as with the other point
 			// drops below.
-			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.ACTION_POINT, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(0L, v_qty, BattleLoot.DROP_TYPE.ACTION_POINT, 1);
 		}
 	}
 	
@@ -922,7 +922,7 @@ public partial class CommonPacket
 			
 			int v_qty = (int)jsonInfoData["qty"].i;
 			
-			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.BATTLE_POINT, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(0L, v_qty, BattleLoot.DROP_TYPE.BATTLE_POINT, 1);
 		}
 	}
 	
@@ -942,7 +942,7 @@ public partial class CommonPacket
 			
 			int v_qty = (int)jsonInfoData["qty"].i;
 			
-			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.FRIEND_POINT, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(0L, v_qty, BattleLoot.DROP_TYPE.FRIEND_POINT, 1);
 		}
 	}
 	
@@ -962,7 +962,7 @@ public partial class CommonPacket
 			
 			int v_qty = (int)jsonInfoData["qty"].i;
 			
-			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.CRYSTAL, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(0L, v_qty, BattleLoot.DROP_TYPE.CRYSTAL, 1);
 		}
 	}
 	
@@ -982,7 +982,7 @@ public partial class CommonPacket
 			
 			int v_qty = (int)jsonInfoData["qty"].i;
 			
-			Battle.Instance.dropResult.bonusResult.AddDrop(0L, v_qty, BattleLoot.DROP_TYPE.DT_COIN, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(0L, v_qty, BattleLoot.DROP_TYPE.DT_COIN, 1);
 		}
 	}
 
@@ -1495,7 +1495,7 @@ public partial class CommonPacket
 				subPackageInfo.buyable_cnt = (int)jsonSubPackageInfo["count"].i;
 
 			if(jsonSubPackageInfo.HasField("package_index") == true)
-				subPackageInfo.iPackageIndex = (int)jsonSubPackageInfo["package_index"].i;
+				subPackageInfo.uiLineIndex = (int)jsonSubPackageInfo["package_index"].i;
 
 			if(jsonSubPackageInfo.HasField("update_time") == true)
 				subPackageInfo.start_time = Util.ConvertDateTimeStringToUnixTime(jsonSubPackageInfo["update_time"].str);

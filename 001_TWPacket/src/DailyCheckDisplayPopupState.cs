@@ -393,4 +393,26 @@ public partial class DailyCheckDisplayPopupState : PopupState
             particleSystem.Play(true);
         }
     }
+
+    /// <summary>
+    /// Opens the detail popup of one reward with its icon in the item frame; the close button
+    /// removes the icon again.
+    /// </summary>
+    void ClickPopupButton( TWDailyCheck.TWDailyItem dailyItem )
+    {
+        if ( _rewardGO )
+        {
+            GameObject.DestroyObject( _rewardGO );
+            _rewardGO = null;
+        }
+
+        _rewardGO = GetRewardEffect( dailyItem );
+        if ( _rewardGO )
+        {
+            _rewardGO.transform.parent = _popupItemFrameTransform;
+            _rewardGO.transform.localPosition = new Vector3( 0.0f, 0.0f, 0.0f );
+        }
+
+        _popupFrame.SetActive( true );
+    }
 }

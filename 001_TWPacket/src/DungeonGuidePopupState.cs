@@ -141,7 +141,7 @@ public class DungeonGuidePopupState : PopupState {
     }
 
     // touchbutton
-    public static void SetTouchTargetButton(Transform target, float x = 0, float y = 0, IndicatorType type = IndicatorType.ARROW)
+    public static void SetTouchTargetButton(Transform target, float x, float y = 0, IndicatorType type = IndicatorType.ARROW)
     {
         if (TWChatUI.Instance.isActiveAndEnabled)
             GameUI.Instance.ChattingButton();
@@ -289,7 +289,7 @@ public class DungeonGuidePopupState : PopupState {
     /// parameter. So SetTouchTargetButton(t) or (t, x, y) lands here as a touch box guide, and only
     /// an explicit type reaches the arrow overload.
     /// </summary>
-    public static void SetTouchTargetButton(Transform target, float x = 0, float y = 0)
+    public static void SetTouchTargetButton(Transform target, float x = 0, float y_adj = 0)
     {
         if (TWChatUI.Instance.isActiveAndEnabled)
             GameUI.Instance.ChattingButton();
@@ -312,7 +312,7 @@ public class DungeonGuidePopupState : PopupState {
         if (target != null)
         {
             Vector3 buttonPos = target.localToWorldMatrix.MultiplyPoint(Vector3.zero);
-            guide.indicators[(int)IndicatorType.TOUCHBOX].localPosition = new Vector3(buttonPos.x + x, buttonPos.y + y, -30);
+            guide.indicators[(int)IndicatorType.TOUCHBOX].localPosition = new Vector3(buttonPos.x + x, buttonPos.y + y_adj, -30);
         }
 
     }

@@ -158,7 +158,7 @@ public class EquipPowerupDisplayPopupState : PopupState {
 			this.addedOptionCount = equipment.equipmentOptionCount - 1;
 		} else {
 			for( int i=1; i<equipment.equipmentOptionCount; ++i ) {
-				if( equipment.GetOption(i).equipmentOptionInfo.idx != preEquipment.GetOption(i).equipmentOptionInfo.idx ) {
+				if( equipment.optionList[i].function != preEquipment.optionList[i].function ) {
 					this.powerChangedOptionCount = i;
 					break;
 				}

@@ -212,7 +212,7 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		selectedStageData = null;
 	}
 	
-	public void OnShowStageInfo( SpecialDungeonListData data ) {
+	public void SelectDungeon( SpecialDungeonListData data ) {
 		selectedStageData =	data.stage;
 		lastSelectStage = data.idx;
 
@@ -265,5 +265,35 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		HeroPubUIPopupState.defaultTabIdx = 2;
 		HeroPubUIPopupState.selectedTabNum = 3;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
+	}
+
+	/// <summary>
+	/// Fills the stage list and the time once the farming state has arrived from the server.
+	/// </summary>
+	public void Open() {
+		UpdateSelectedStage();
+		UpdateUpTime();
+	}
+
+	// The EF energy and the time to its next point.
+	private void UpdateUpTime() {
+		UserStat.MyStat.UpdateEFarmingPUI();
+	}
+
+	// The team select button works once a stage is chosen.
+	private void UpdateInfo() {
+		base_ui.Find("03Middle_SubPanel/01DungeonInfoPanel/04Start_Button").GetComponent<UIButton>().controlIsEnabled = selectedStageData != null;
+	}
+
+	/// <summary>
+	/// Team select: the chosen stage goes to the party select popup, which starts the battle.
+	/// </summary>
+	private void OnStartDelegate( ref POINTER_INFO ptr ) {
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
+		if( selectedStageData == null ) return;
+
+		Game.twSound.SE_Play("UI_Button_Choose", false);
+		Battle.stTempBattleInfo.Init(selectedStageData, 0L, 0);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
 	}
 }

@@ -165,7 +165,7 @@ public class EquipmentInfoPopupState : PopupState
 			TWJewelInstance jewel = ScriptableObject.CreateInstance<TWJewelInstance>();
 			// The cast binds before the multiply. The getJewel result becomes an int and is then
 			// scaled by 100.
-			jewel.rsc_id = (int)m_EquipmentInfo.getJewel(i)*100;
+			jewel.rsc_id = (int)m_EquipmentInfo.GetSocketShape(i)*100;
 			jewelIcon.SetItem(jewel);
 			// 135 - 37 gives 98-unit jewel icons.
 			jewelIcon.SetSize(GRID_SIZE-37, GRID_SIZE-37);

@@ -779,11 +779,11 @@ public partial class EquipmentTabPanel : AbstractTabPanel
     {
         if (selectedEquipment != null)
         {
-            return selectedEquipment.tabletEquipment.Quality;
+            return selectedEquipment.GradeN;
         }
         if (tempSelectedEquipment != null)
         {
-            return tempSelectedEquipment.tabletEquipment.Quality;
+            return tempSelectedEquipment.GradeN;
         }
         // With no equipment selected, the quality is 0.
         return 0;
@@ -830,7 +830,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
             // EquipmentType is one-based and selects the slot icon. For example, type 2 gives
             // index 1, the slot that update() fills from eqTabletArmor. Types outside 1..3 would
             // index past equipmentIcons.
-            selectedEquipmentIdx = selectedEquipment.tabletEquipment.EquipmentType - 1;
+            selectedEquipmentIdx = (int)selectedEquipment.rsc_info.type - 1;
             selectedItem = null;
             GameUI.Instance.LockInput();
             GameObject magic_effect = (GameObject)UnityEngine.Object.Instantiate((GameObject)Game.contents.Load("Prefabs/UIEffect/SkillActive", typeof(GameObject)));
@@ -883,10 +883,10 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 };
                 // If the unit already wears equipment of this type, a sell-information popup is
                 // shown first, and the mount goes ahead only from its callback.
-                TWEquipmentInstance tWEquipmentInstance = SelectedUnit.GetMountableEquipment((GarsaTo.Equipment.EQUIPMENT_TYPE)eqi.tabletEquipment.EquipmentType);
+                TWEquipmentInstance tWEquipmentInstance = SelectedUnit.GetWornEquipment((GarsaTo.Equipment.EQUIPMENT_TYPE)eqi.rsc_info.type);
                 if (tWEquipmentInstance != null)
                 {
-                    EquipmentDestroyPopupState.OpenPopup(tWEquipmentInstance, EquipmentDestroyPopupState.DestroyType.INFORMATION_SELL_MESSAGE, delegate
+                    EquipmentDestroyPopupState.OpenPopup(tWEquipmentInstance, EquipmentDestroyPopupState.DestroyType.SELL, delegate
                     {
                         lbackEquipmentMountConfirm(curResult);
                     });
@@ -916,7 +916,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                     else
                     {
                         oldState.returnHandler = lbackEquipmentUnmount;
-                        TWNetResult t = TWNetwork.RequestPacket("TWReqEquipmentUNMount", SelectedUnit.id, selectedEquipment.tabletEquipment.EquipmentType);
+                        TWNetResult t = TWNetwork.RequestPacket("TWReqEquipmentUNMount", SelectedUnit.id, selectedEquipment.rsc_info.type);
                     }
                 }, null);
             }
@@ -1031,7 +1031,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         // RefreshChangedAwakenSkill, run later from lbackCloseWork, relies on it holding the old
         // state. Keep this block after the branches above and not inside any callback.
         prevAwakenSkillState.Clear();
-        int num = SelectedUnit.SkillSlotCount;
+        int num = SelectedUnit.awakened_skill_num;
         for (int i = 0; i < num; i++)
         {
             prevAwakenSkillState.Add(SelectedUnit.IsActivatedSkill(i));
@@ -1069,7 +1069,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         {
             // The refresh runs only if the popup sub-state is still stacked. DEFAULT_JEWEL is
             // kept, and any other mode returns to DEFAULT.
-            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.UI_POPUP))
+            if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI))
             {
                 if (state != EquipmentTabState.DEFAULT_JEWEL)
                 {
@@ -1087,7 +1087,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         };
         if (item is TWEquipmentInstance)
         {
-            EquipPowerupDisplayPopupState.ShowEquipPowerupDisplayPopupState(item as TWEquipmentInstance);
+            EquipPowerupDisplayPopupState.Push(item as TWEquipmentInstance);
         }
         else
         {
@@ -1103,7 +1103,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         {
             open();
         };
-        EquipmentTreatPopupState.Show(EquipmentTreatPopupState.TREAT_TYPE.SELL, item, SelectedUnit);
+        EquipmentTreatPopupState.Show(EquipmentTreatPopupState.TREAT_TYPE.EQUIPMENT_SELL, item, SelectedUnit);
     }
 
     /// <summary>

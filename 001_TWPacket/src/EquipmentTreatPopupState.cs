@@ -87,7 +87,7 @@ public class EquipmentTreatPopupState : PopupState
 			// split recurs in every branch below.
 			if (m_treatModel is TWEquipmentInstance)
 			{
-				Util.SetLocalize(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), (m_treatModel as TWEquipmentInstance).equipment_name.description);
+				Util.SetLocalize(tr,"Popup867x378/Text_EquipName", GetDetailText(m_TreatType), (m_treatModel as TWEquipmentInstance).displayName);
 			}
 			else
 			{

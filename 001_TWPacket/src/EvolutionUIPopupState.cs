@@ -41,7 +41,7 @@ public class EvolutionUIPopupState : PopupState
 
         TPOCharAnimation charAni = instMiniRoom_CachedActor.GetComponentInChildren<TPOCharAnimation>();
         // Idle plays at quarter speed, and taunt is queued to follow it.
-        AnimationState waitState = charAni.animation.PlayQueued(TPOCharAnimation.charAniClipName[(int)TPOCharAnimation.CHAR_ANI_STATE.IDLE]);
+        AnimationState waitState = charAni.animation.PlayQueued(TPOCharAnimation.charAniClipName[(int)TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN]);
         waitState.speed = 0.25f;
         AnimationState as2 = charAni.animation.PlayQueued(TPOCharAnimation.charAniClipName[(int)TPOCharAnimation.CHAR_ANI_STATE.TAUNT]);
     }
@@ -112,7 +112,7 @@ public class EvolutionUIPopupState : PopupState
         state.SetVisibleCharacter(true);
 
         // Idle loops now, taunt plays once after it, then win loops.
-        TPOCharAnimation charAni = (TPOCharAnimation.CHAR_ANI_STATE.IDLE).PlayCharAni(state.miniRoomActor, QueueMode.PlayNow, PlayMode.StopAll);
+        TPOCharAnimation charAni = (TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN).PlayCharAni(state.miniRoomActor, QueueMode.PlayNow, PlayMode.StopAll);
         charAni.wrapMode = WrapMode.Loop;
         charAni = (TPOCharAnimation.CHAR_ANI_STATE.TAUNT).PlayCharAni(state.miniRoomActor, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
         charAni.wrapMode = WrapMode.Once;

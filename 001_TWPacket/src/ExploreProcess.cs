@@ -130,21 +130,21 @@ public class ExploreProcess : AbstractTutorialProcess
 				
 				GameUI.Instance.ConditionDelayedAction(()=>
 				{ 
-					DungeonGuidePopupState.SetTouchTargetButton( exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.ItemID).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
+					DungeonGuidePopupState.SetTouchTargetButton( exploreListPopupState._unitList.FindUnitIconByUnitID(ti.ItemID).transform, 0.0f, 0.0f, DungeonGuidePopupState.IndicatorType.ARROW);
 					GameUI.Instance.TutorialUnlock();
 				},()=>
 				{ 
 					// The list is scrolled to the unit on every check, so the scroll repeats until
 					// the unit's icon is found.
-					exploreListPopupState.scrollListUI.SetPosition( UnitManager.GetUnit( ti.ItemID ) );
-					return exploreListPopupState.scrollListUI.FindUnitIconByUnitID(ti.ItemID) != null;
+					exploreListPopupState._unitList.SetPosition( UnitManager.GetUnit( ti.ItemID ) );
+					return exploreListPopupState._unitList.FindUnitIconByUnitID(ti.ItemID) != null;
 				});
 				
 			break;
 			
 			case 9:	// 기사 고르기
 				ti = Game.tutorialInstanceDic[ 1601 ];	// 지혜시소ⅵ
-				exploreListPopupState.scrollListUI.TapIcon(UnitManager.GetUnit(ti.ItemID));
+				exploreListPopupState._unitList.TapIcon(UnitManager.GetUnit(ti.ItemID));
 				
 				exploreListItemContainer = exploreListPopupState.MyExploreList();
 				

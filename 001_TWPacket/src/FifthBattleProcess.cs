@@ -39,7 +39,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
             break;
 			
 		case -1:	// 전투 종료상태에서 
-			psuips.OnClick_Start( ref ptr );	// 덱선택 팝업창 없이 전투 시작
+			psuips.OnYesClick( ref ptr );	// 덱선택 팝업창 없이 전투 시작
 		
 			// After the battle restarts, the flow rejoins at step 7, the explanation shown once
 			// the battle has started, skipping steps 1 to 6.
@@ -129,7 +129,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 			break;
 			
 		case 6:
-			psuips.OnClick_Start( ref ptr );
+			psuips.OnYesClick( ref ptr );
 			break;	// 덱선택 팝업창 없이 전투 시작
 		case 7:
 			GameUI.OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE.FIFTH_BATTLE_EXPLAIN2 );
@@ -188,7 +188,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 				
 			break;
 		case 17:
-			psuips.OnClick_Start( ref ptr );	// 덱선택 팝업창 없이 전투 시작
+			psuips.OnYesClick( ref ptr );	// 덱선택 팝업창 없이 전투 시작
 			
 			// The battle is started before ExitTutorial, and the sixth-battle tutorial only after
 			// it.

@@ -45,7 +45,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			break;
 			
 			case -1:	// 전투 종료상태에서 
-				psuips.OnClick_Start( ref ptr );	// 덱선택 팝업창 없이 전투 시작
+				psuips.OnYesClick( ref ptr );	// 덱선택 팝업창 없이 전투 시작
 			
 				// After the battle restarts, the flow rejoins the normal sequence at step 5,
 				// skipping the village and dungeon selection steps 1 to 4.
@@ -135,7 +135,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 			break;
 			
 			case 5:
-				psuips.OnClick_Start( ref ptr );	// 덱선택 팝업창 없이 전투 시작
+				psuips.OnYesClick( ref ptr );	// 덱선택 팝업창 없이 전투 시작
 			break;
 			case 6:
 				GameUI.OpenExplainPopup( ExplainPopupState.EXPLAIN_STATE.FIRST_BATTLE_EXPLAIN1 );

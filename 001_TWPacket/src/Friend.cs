@@ -251,4 +251,18 @@ public class Friend : IDisposable, IListData
             }
         }
     }
+
+    /// <summary>
+    /// The friend's unit as it was lent to the squad: its id and stats when it was chosen.
+    /// </summary>
+    public class FriendSquadInfo
+    {
+        public long unitID;
+        public int unitRSCID;
+        public int unitHP;
+        public int unitATK;
+        public int unitSPD;
+    }
+
+    public FriendSquadInfo FriendSquad = new FriendSquadInfo();
 };

@@ -106,8 +106,8 @@ public class FriendListTabPanel : AbstractTabPanel
 				int ret = f2.m_nLevel.CompareTo(f1.m_nLevel);
 				if (ret == 0)
 				{
-					int rank1 = f2.GetBossUnit().unitBaseStat.BreakoutGrade;
-					ret = rank1.CompareTo(f1.GetBossUnit().unitBaseStat.BreakoutGrade);
+					int rank1 = f2.GetBossUnit().breakout_cnt;
+					ret = rank1.CompareTo(f1.GetBossUnit().breakout_cnt);
 				}
 
 				return ret;

@@ -1525,7 +1525,7 @@ public sealed partial class Game : MonoBehaviour
 				{
 					charTransition.CancelHeroMove(); // 워프상태를 치우고
 					TPOCharAnimation tpoCharAnimation = charTransition.gameObject.GetComponent<TPOCharAnimation>();
-					tpoCharAnimation.AniState = TPOCharAnimation.CHAR_ANI_STATE.TPO_IDLE; // Change Idle
+					tpoCharAnimation.AniState = TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN; // Change Idle
 				}
 			}
 		}

@@ -213,7 +213,7 @@ public sealed class GameCenterManager : MonoBehaviour, IModuleManager {
 			if (Game.IsStackedSubGameState (Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI)) {
 				OptionInfoPopupState state = Game.GetSubGSO (Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI) as OptionInfoPopupState;
 				if (state != null) {
-					state.SetViewState (true);
+					state.UpdateGameCenterState (true);
 				}
 			}
 		}

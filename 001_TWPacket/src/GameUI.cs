@@ -1247,7 +1247,7 @@ public sealed partial class GameUI : MonoBehaviour {
 			return;
 		}
 		
-		if( unit.UniqueTransRecord() != null )
+		if( unit.IsExploring() )
 		{
 			OpenMessagePopupWithTextID("Common_Notice", "Common_NotUseExploreHero");
 			return;
@@ -1672,7 +1672,7 @@ public sealed partial class GameUI : MonoBehaviour {
 			return;
 		}
 		
-		Game.Instance.StartCoroutine(BossRaidUIPopupState.IsRequestTWReqRaidTime());
+		Game.Instance.StartCoroutine(BossRaidUIPopupState.OpenBossRaid());
 	}
 
 	private void HerobookButton()
@@ -2158,7 +2158,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	void WorldBossBattlePlayAgainButton()
 	{		
 		Game.twSound.SE_Play("UI_Button_Choose", false);
-		BossRaidUIPopupState.OpenBossRaidPopupState(Battle.Instance.CurrentBossRaidItem);
+		BossRaidUIPopupState.Show(Battle.Instance.CurrentBossRaidItem);
 	}
 	
 	
@@ -2312,7 +2312,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		if(BlackMarketIconActive())
 		{
 			TWNetResult.SuccessCallbackMethod callback = (TWNetResult result) => {
-				BlackMarketPopupState.Show(BlackMarketPopupState.MarketState.CHANGE_PANEL);
+				BlackMarketPopupState.InitPopupState(BlackMarketPopupState.MarketState.SpeakNew);
 				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.DarkStore, -1);
 				
 				PlayState play = Game.GetGSO(Game.GAME_STATE.GAMESTATE_PLAY) as PlayState;
@@ -2325,11 +2325,11 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			if(Game.balckMarketInfoList.IsSawNextGoodsList)
 			{
-				BlackMarketPopupState.Show(BlackMarketPopupState.MarketState.NO_NEXT_GOODS_LIST);
+				BlackMarketPopupState.InitPopupState(BlackMarketPopupState.MarketState.SpeakNormal);
 			}
 			else
 			{
-				BlackMarketPopupState.Show(BlackMarketPopupState.MarketState.MAIN_PANEL);
+				BlackMarketPopupState.InitPopupState(BlackMarketPopupState.MarketState.SpeakNormal);
 			}
 		}
 		
@@ -2388,7 +2388,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		if(PointMarketIconActive())
 		{
 			TWNetResult.SuccessCallbackMethod callback = (TWNetResult result) => {
-				PointMarketPopupState.AddPopup(PointMarketPopupState.MarketState.CHANGE_PANEL);
+				PointMarketPopupState.OpenPopupMarket(PointMarketPopupState.MarketState.NEW);
 				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.PointStore, -1);
 			
 				PlayState play = Game.GetGSO(Game.GAME_STATE.GAMESTATE_PLAY) as PlayState;
@@ -2402,11 +2402,11 @@ public sealed partial class GameUI : MonoBehaviour {
 		{
 			if(Game.pointMarketInfoList.IsSawNextGoodsList)
 			{
-				PointMarketPopupState.AddPopup(PointMarketPopupState.MarketState.NO_NEXT_GOODS_LIST);
+				PointMarketPopupState.OpenPopupMarket(PointMarketPopupState.MarketState.NORMAL);
 			}
 			else
 			{
-				PointMarketPopupState.AddPopup(PointMarketPopupState.MarketState.MAIN_PANEL);
+				PointMarketPopupState.OpenPopupMarket(PointMarketPopupState.MarketState.NORMAL);
 			}
 		}
 		

@@ -17,7 +17,7 @@ public class ExploreExpPopupState : PopupState
 	#region MEMBER_FUNCTIONS
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
-		Active = true;
+		active = true;
 		
 		_popup = contents.transform.Find("Popup");
 
@@ -604,6 +604,123 @@ public partial class ExploreListPopupState : PopupState
 		}
 	}
     #endregion
+
+    #region EXPLORE_LIST
+    // Key of the explore deck the units are added to (Game.exploreSet.ExploreDeckLists).
+    int _selectExploreId;
+
+    /// <summary>
+    /// Fills the unit list in the chosen order, then marks and hooks its icons.
+    /// </summary>
+    void SetUnitList()
+    {
+        _unitList.SortUnit(_selectedSortType);
+        UpdateUnitList();
+    }
+
+    /// <summary>
+    /// One list item per explore deck; the first deck is the one units are added to.
+    /// </summary>
+    void SetExploreList()
+    {
+        _exploreList.ClearList(true);
+        GameObject prefab = (GameObject)Game.contents.Load("Prefabs/ListItems/ExploreListItemContainer", typeof(GameObject));
+        bool first = true;
+        foreach (int deckId in Game.exploreSet.ExploreDeckLists.Keys)
+        {
+            ExploreListItemContainer item = _exploreList.CreateItem(prefab) as ExploreListItemContainer;
+            item.UpdateData(null);
+            if (first)
+            {
+                _selectExploreId = deckId;
+                item.SetSelected(true);
+                first = false;
+            }
+        }
+        _exploreList.UpdateCamera();
+    }
+
+    /// <summary>
+    /// Number of explorations whose reward is ready.
+    /// </summary>
+    int GetReward()
+    {
+        int count = 0;
+        for (int i = 0; i < _exploreList.Count; i++)
+        {
+            ExploreListItemContainer item = _exploreList.GetItem(i) as ExploreListItemContainer;
+            if (item != null && item.CurrState == Explore.State.CLEARED)
+                count++;
+        }
+        return count;
+    }
+
+    /// <summary>
+    /// A tapped unit joins the chosen explore deck.
+    /// </summary>
+    void UnitList_SetIconTapDelegate(UnitIcon icon)
+    {
+        Game.Instance.StartCoroutine(AddExploreMember(icon));
+    }
+
+    /// <summary>
+    /// Units of the chosen explore deck are marked.
+    /// </summary>
+    void ResetUnitIconFilter(UnitIcon icon)
+    {
+        ExploreDeck deck;
+        Game.exploreSet.ExploreDeckLists.TryGetValue(_selectExploreId, out deck);
+        icon.MarkSelect(deck != null && icon.GetUnit() != null && deck.HasUnit(icon.GetUnit().id));
+    }
+
+    void ResetUnitIconFilter()
+    {
+        _unitList.ResetIconFilterDelegate(ResetUnitIconFilter);
+    }
+
+    /// <summary>
+    /// The decks are saved: the popup closes.
+    /// </summary>
+    void OnExploreDeckSaved()
+    {
+        Game.PopSubGameState();
+    }
+
+    /// <summary>
+    /// The list item of the chosen explore deck.
+    /// </summary>
+    public ExploreListItemContainer MyExploreList()
+    {
+        for (int i = 0; i < _exploreList.Count; i++)
+        {
+            ExploreListItemContainer item = _exploreList.GetItem(i) as ExploreListItemContainer;
+            if (item != null && item.GetSelected())
+                return item;
+        }
+        return GetExploreExpItem();
+    }
+
+    /// <summary>
+    /// A button of an explore item was pressed: that item becomes the chosen one.
+    /// </summary>
+    public void OnBtn_ItemState(ref POINTER_INFO ptr)
+    {
+        int index = 0;
+        foreach (int deckId in Game.exploreSet.ExploreDeckLists.Keys)
+        {
+            ExploreListItemContainer item = _exploreList.GetItem(index) as ExploreListItemContainer;
+            if (item != null && ptr.targetObj != null && ptr.targetObj.transform.IsChildOf(item.transform))
+            {
+                ClearExploreList();
+                item.SetSelected(true);
+                _selectExploreId = deckId;
+                ResetUnitIconFilter();
+                return;
+            }
+            index++;
+        }
+    }
+    #endregion
 }
 
 /// <summary>
@@ -619,7 +736,7 @@ public class FragmentSummonDisplayPopupState : PopupState
     #region MEMBER_FUNCTIONS
     public override void __n4bf5122f344554c53bde2ebb()
     {
-        Active = true;
+        active = true;
 
         _parentIcon = contents.transform.Find("01Icon");
         // Destroy only takes effect at the end of the frame, so childCount stays the same during
@@ -737,7 +854,7 @@ public class GenericRewardPopupState : PopupState
 	#region MEMBER_FUNCTIONS
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
-        Active = true;
+        active = true;
 		// The confirm button stays inactive until OnComplete runs one second later.
 		_isCanGetReward = false;
 		_window = contents.transform;

@@ -384,7 +384,7 @@ public class HeroInfoTabPanel : AbstractTabPanel
 				if(_sip == null)
 					return;
 				
-				_sip.ShowSellPopup(SelectedUnit,null);
+				_sip.SetTargetUnitInfo(SelectedUnit,null);
 				
 				// The scroll position is saved so the list can return to the same place after the
 				// sale.

@@ -6,7 +6,7 @@ public class HeroLookTabPanel : AbstractTabPanel
     /// Requires the parent popup to be a CollectionUIPopupState. Any other parent makes the cast
     /// null and the read throws.
     /// </summary>
-    private TWUnitInstance SelectedUnit { get { return (parentPopup as CollectionUIPopupState).SelectedUnitInfo; } }
+    private TWUnitInstance SelectedUnit { get { return (parentPopup as CollectionUIPopupState).CurUnitInst; } }
 
     private Transform    m_classIcon;     // 클래스 아이콘
     private Transform modelParentTrans;
@@ -60,7 +60,7 @@ public class HeroLookTabPanel : AbstractTabPanel
     public override void destroy()
     {
         // Releases the model created by WaitUnitActor before the panel is torn down.
-        Game.ClearUnitActor(m_actor);
+        Game.ClearUnitActor(m_actor, false);
 
         reviewButton.RemoveInputDelegate(OnReviewButton);
         reviewButton = null;
@@ -87,7 +87,7 @@ public class HeroLookTabPanel : AbstractTabPanel
     {
         // Clears the previous actor first so that only one model sits under 04Model. If creation
         // returns null, nothing is placed.
-        Game.ClearUnitActor(m_actor);
+        Game.ClearUnitActor(m_actor, false);
         m_actor = TWUnitInstance.MakeHeroSmallActorDisplayer(SelectedUnit.rsc_id, UnitActor.SETTING_TYPE.TROOP);
         
         if (m_actor != null)

@@ -882,4 +882,95 @@ public partial class HeroPubUIPopupState : PopupState
             unitScrollList.TapIcon (forceUnitInstance);
         }
     }
+
+    // Saved UI state of the pub: which sub tab each tab panel had open.
+    public enum UIStateDataKind
+    {
+        SELECTED_TAB,
+        SELECTED_SUB_TAB,
+    }
+
+    private Dictionary<int, int> uiStateData = new Dictionary<int, int>();
+    private bool lockInput = false;
+
+    public void SaveUIStateData(int kind, int value)
+    {
+        uiStateData[kind] = value;
+    }
+
+    /// <summary>
+    /// A tab panel reports the sub tab it opened; the pub keeps it as the saved sub tab.
+    /// </summary>
+    public void OnUpdateSubMenu(int tabIdx, int subTabIdx)
+    {
+        SaveUIStateData((int)UIStateDataKind.SELECTED_TAB, tabIdx);
+        SaveUIStateData((int)UIStateDataKind.SELECTED_SUB_TAB, subTabIdx);
+    }
+
+    public bool GetLockInput()
+    {
+        return lockInput;
+    }
+
+    /// <summary>
+    /// Blocks the top menu while the power-up panel works, so the tab cannot change under it.
+    /// </summary>
+    public void SetPowerupUIBlock()
+    {
+        lockInput = !lockInput;
+        mMenuBlockObj.SetActive(lockInput);
+    }
+
+    public GameObject UndimObj
+    {
+        get { return contents.transform.Find("HeroPubUI/05Left/Undim").gameObject; }
+    }
+
+    public GameObject partySwitchingUI
+    {
+        get { return contents.transform.Find("HeroPubUI/02Middle_TeamManage/PartySwitching").gameObject; }
+    }
+
+    public void ActivateCameraPosFocusExitButton()
+    {
+        contents.transform.Find("HeroPubUI/01Top/Close_Button").gameObject.SetActive(true);
+    }
+
+    /// <summary>
+    /// Drops the selected hero (e.g. after it was sold) and clears its mark in the list.
+    /// </summary>
+    public void SelectedUnit_freeObject()
+    {
+        forceUnitInstance = null;
+        if (unitScrollList != null)
+            unitScrollList.ResetIconFilterDelegate(unitIconFilterDelegateManageTabPanel);
+    }
+
+    /// <summary>
+    /// Closes the open tab panel's state and lets the list select again.
+    /// </summary>
+    public void CloseAllState()
+    {
+        lockInput = false;
+        mMenuBlockObj.SetActive(false);
+        dirtyMark();
+    }
+
+    /// <summary>
+    /// Hides the party-switching UI the team tab may have left open.
+    /// </summary>
+    public void CloseHeroPubActivateUI()
+    {
+        partySwitchingUI.SetActive(false);
+    }
+
+    /// <summary>
+    /// Opens the given tab (0-based, as DescTrigger takes it) with the given sub tab.
+    /// </summary>
+    public void ChangePartyTabPanel(int tabType, int subTabIdx)
+    {
+        SaveUIStateData((int)UIStateDataKind.SELECTED_TAB, tabType + 1);
+        SaveUIStateData((int)UIStateDataKind.SELECTED_SUB_TAB, subTabIdx);
+        DescTrigger(tabType, subTabIdx);
+    }
 }

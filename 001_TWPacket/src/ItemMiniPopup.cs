@@ -186,7 +186,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 
 		// In the Equipped tab state all three action buttons are hidden and the label updates
 		// below are skipped.
-		if (parentTab.state == EquipmentTabPanel.EquipmentTabState.Equipped)
+		if (parentTab.state == EquipmentTabPanel.EquipmentTabState.DEFAULT_JEWEL)
 		{
 			//장비 착용, 끄기, 판매 버튼
 			base.transform.Find("Button01").gameObject.SetActive(false);

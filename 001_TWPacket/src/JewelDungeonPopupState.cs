@@ -186,7 +186,7 @@ public partial class JewelDungeonPopupState : PopupState
 		m_CurrentStage = null;
 	}
 
-	public void CallBackSelected(SpecialDungeonListData Data)
+	public void SelectDungeon(SpecialDungeonListData Data)
 	{
 		// Called when a stage row is selected. The stored stage and number feed UpDateUI.
 		m_CurrentStage = Data.stage;
@@ -251,5 +251,44 @@ public partial class JewelDungeonPopupState : PopupState
 		HeroPubUIPopupState.defaultTabIdx = 2;
 		HeroPubUIPopupState.selectedTabNum = 3;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI);
+	}
+
+	/// <summary>
+	/// Fills the stage list and the energy once the farming state has arrived from the server.
+	/// </summary>
+	public void Open()
+	{
+		ResetUI();
+		UpDateUI();
+	}
+
+	// The JF energy and the time to its next point.
+	private void UpDateUI()
+	{
+		UserStat.MyStat.UpdateJFarmingPUI();
+	}
+
+	// The team select button works once a stage is chosen.
+	private void BottomRightNBoard()
+	{
+		m_TRootUI.Find("03Middle_SubPanel/01DungeonInfoPanel/04Start_Button").GetComponent<UIButton>().controlIsEnabled = m_CurrentStage != null;
+	}
+
+	/// <summary>
+	/// Team select: the chosen stage goes to the party select popup, which starts the battle.
+	/// </summary>
+	private void OnClickTeamSelect(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+		{
+			return;
+		}
+		if (m_CurrentStage == null)
+		{
+			return;
+		}
+		Game.twSound.SE_Play("UI_Button_Choose", false);
+		Battle.stTempBattleInfo.Init(m_CurrentStage, 0L, 0);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
 	}
 }

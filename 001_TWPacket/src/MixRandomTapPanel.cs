@@ -287,12 +287,12 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         // The mix is not sent here. The destroy confirmation popup lists both heroes as consumed
         // and calls OnExecuteMixRandom only through anyCallback.
         UnitDestroyPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP) as UnitDestroyPopupState;
-        state.anyCallback = delegate () { OnExecuteMixRandom(); };
-        state.MyDestroyType = UnitDestroyPopupState.DestroyType.Random;
-        state.useGoldCount = GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.quality_now_preinit);
-        state.SetUIinfo();
-        state.selectedUnits.Add(m_targetUnit);
-        state.selectedUnits.Add(m_materialUnit);
+        state.m_endAction = delegate () { OnExecuteMixRandom(); };
+        state.m_type = UnitDestroyPopupState.DestroyType.Mix;
+        state.m_value = GeneralData.GetUnitEvolutionRandomCost(m_targetUnit.quality_now_preinit);
+        state.m_ClearDestroyList();
+        state.m_destroyParamList.Add(m_targetUnit);
+        state.m_destroyParamList.Add(m_materialUnit);
 
         Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP);
         Game.twSound.SE_Play("UI_Button_Choose", false);

@@ -299,14 +299,14 @@ public partial class MixTabPanel : AbstractTabPanel
         // The mix itself runs only from the confirmation popup's finish callback. The material is
         // listed as the unit that gets consumed.
         var subGso = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP) as UnitDestroyPopupState;
-        subGso.onFinishUI = () =>
+        subGso.m_endAction = () =>
         {
             OnExecuteFixedMix();
         };
-        subGso.destroyType = UnitDestroyPopupState.DestroyType.Mix;
-        subGso.costGold = GeneralData.GetUnitEvolutionFixCost(m_targetUnit.quality_now_preinit);
-        subGso.SettingUnitData();
-        subGso.destroyTargetUnits.Add(m_materialUnit);
+        subGso.m_type = UnitDestroyPopupState.DestroyType.Mix;
+        subGso.m_value = GeneralData.GetUnitEvolutionFixCost(m_targetUnit.quality_now_preinit);
+        subGso.m_ClearDestroyList();
+        subGso.m_destroyParamList.Add(m_materialUnit);
         Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP);
 
 		Game.twSound.SE_Play( "UI_Button_Choose" , false);
@@ -511,9 +511,9 @@ public partial class MixTabPanel : AbstractTabPanel
         m_resultUnit.rsc_id = unit.rsc_id;
 
         m_resultUnit.id = unit.id;
-        m_resultUnit.skillgrade_rarity = unit.quality_now_preinit + 1;
-        m_resultUnit.hp_plus = 0;
-        m_resultUnit.attack_plus = 0;
+        m_resultUnit.quality_now_preinit = unit.quality_now_preinit + 1;
+        m_resultUnit.powerup_lv = 0;
+        m_resultUnit.powerup_lv = 0;
         m_resultUnit.skill_level = 0;
 
         m_resultUnit.state = 1;

@@ -125,14 +125,14 @@ public class OptionListPopupState : PopupState
 		
 		if(null != m_OKButton)
 		{
-			m_OKText = Util.GetChild<UIDynamicLabel>(this.m_pParent.transform, "Button/ButtonText_YES");
+			m_OKText = Util.GetChild<UIDynamicLabel>(this.contents.transform, "Button/ButtonText_YES");
 			
 			m_OKText.Text = LocalizedText.GetText(COMMON_CONFIRM);
 		}
 		
 		if(null != m_CancelButton)
 		{
-			m_CancelText = Util.GetChild<UIDynamicLabel>(this.m_pParent.transform, "Button/ButtonText_Cancel");
+			m_CancelText = Util.GetChild<UIDynamicLabel>(this.contents.transform, "Button/ButtonText_Cancel");
 			
 			m_CancelText.Text = LocalizedText.GetText(COMMON_CANCEL);
 		}

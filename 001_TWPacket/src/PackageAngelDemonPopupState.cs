@@ -19,7 +19,7 @@ public override void __n9d1e0e2d9459d06523ad13e2()
 		{
 			base.__n9d1e0e2d9459d06523ad13e2();
 			// Skip the title labels when the base setup leaves iol false.
-			if (!iol)
+			if (!isActivity_)
 				return;
 			Util.SetLocalize(contents.transform, "01Title/Text_Info1", "PackageAngelDemonPopupState_EnergySperate", new object[0]);
 			Util.SetLocalize(contents.transform, "01Title/Text_Info2", "Common_BuyOnceGoods", new object[0]);

@@ -47,7 +47,7 @@ public class PackageExpertPopupState : PackageInfoPopupState
 		public override void __n9d1e0e2d9459d06523ad13e2()
 		{
 			base.__n9d1e0e2d9459d06523ad13e2();
-			if (!iol)
+			if (!isActivity_)
 				return;
 			Util.SetLocalize(contents.transform, "01Title/Text_Info", "Common_BuyOnceGoods", new object[0]);
 			// The bubble shows LIMIT_PAGE_4, the highest page limit (50), as the required level.

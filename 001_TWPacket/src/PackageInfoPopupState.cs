@@ -22,6 +22,13 @@ public partial class PackageInfoPopupState : PopupState
         retention = 0240,
         expert = 0250,
         event_choice = 0300,
+
+        // The event shop islands: their package ids follow event_choice.
+        EventShopMileageIsland = 0301,
+        EventShopDiarymondIsland = 0302,
+        EventShopMileageCostumeIsland = 0303,
+        PackageShopHaulingDiarymondIsland = 0304,
+        PackageShopWorkingDiamondIsland = 0305,
     }
 
     private const string PRODUCT_ITEM_ROOT = "02PackageItem/PackageGoodsItemContainer_";
@@ -296,5 +303,104 @@ public partial class PackageInfoPopupState : PopupState
     static void closeBtnHandler()
     {
         GameUI.Instance.OpenHubGTPAlertPopup();
+    }
+
+    // Package the next opening shows; the openers set it before the push.
+    protected static int s_openPackageId;
+
+    /// <summary>
+    /// Opens the general package popup on the given package.
+    /// </summary>
+    static public void Open(int packageId)
+    {
+        s_openPackageId = packageId;
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PACKAGE_GENERAL);
+    }
+
+    /// <summary>
+    /// After an expert purchase in the shop: opens the package popup over the shop.
+    /// </summary>
+    static public void CreateState(int packageId)
+    {
+        Open(packageId);
+    }
+
+    /// <summary>
+    /// After a purchase: the package popup on top shows the package again with its new state.
+    /// </summary>
+    static public void RefreshState(int packageId)
+    {
+        PackageInfoPopupState ret = Game.GetSubGSO(Game.TopSubGameState) as PackageInfoPopupState;
+        if (ret == null)
+            return;
+        s_openPackageId = packageId;
+        ret._package = PackageInstance.GetPackage(packageId);
+        ret.RefreshUI();
+        ret.__nf299791cddd3d6664f667084();
+    }
+
+    /// <summary>
+    /// A thrifty package bought: the popup on top shows the bought package's next step (the
+    /// package data holds the weeks; the refresh reads them again).
+    /// </summary>
+    static public void ShowNextPackageOf(int packageId)
+    {
+        RefreshState(packageId);
+    }
+
+    /// <summary>
+    /// True once the package and its shop entries are set; the subclasses set their own texts only
+    /// then.
+    /// </summary>
+    protected bool isActivity_
+    {
+        get { return _package != null && _shopList != null; }
+    }
+
+    /// <summary>
+    /// The goods one shop entry gives: the detail rows that carry the entry's id.
+    /// </summary>
+    protected List<ShopItem> GetGoodsInfoList(Shop shop)
+    {
+        List<ShopItem> list = new List<ShopItem>();
+        ShopDetailProtocol table = ActiveSkillSys.GetProtocol<ShopDetailProtocol>();
+        if (table != null && table.Shops != null)
+        {
+            foreach (ShopItem item in table.Shops)
+            {
+                if (item.id == shop.i_id)
+                    list.Add(item);
+            }
+        }
+        return list;
+    }
+
+    /// <summary>
+    /// A container's buy button: its Data is the Shop entry to buy.
+    /// </summary>
+    private void btnInput(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            return;
+        }
+
+        Game.twSound.SE_Play("UI_Button_Choose", false);
+        SendPacket(null, (ptr.targetObj as UIButton).Data as Shop);
+    }
+
+    private void closeBtnInput(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            return;
+        }
+
+        Game.twSound.SE_Play("UI_Button_Click", false);
+        Game.PopSubGameState();
+        if (CloseCallback != null)
+        {
+            CloseCallback();
+        }
     }
 }

@@ -45,4 +45,21 @@ public partial class PackageInfoTimePopupState : PackageInfoPopupState
 
         button = null;
     }
+
+    /// <summary>
+    /// Hides the time-left text once the open package can no longer be bought.
+    /// </summary>
+    void OnTimeStateCheck()
+    {
+        PackageInstance inst = PackageInstance.Find(s_openPackageId);
+        if (inst != null && inst.buy_end_time - TWNetwork.EstimatedCurrentServerTime < 0)
+        {
+            limitTime.gameObject.SetActive(false);
+        }
+    }
+
+    void OnTimeStateCheck(IUIObject obj)
+    {
+        OnTimeStateCheck();
+    }
 }

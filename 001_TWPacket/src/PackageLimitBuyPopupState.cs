@@ -11,11 +11,11 @@ public class PackageLimitBuyPopupState : PackageInfoTimePopupState
 	{
 		base.__n4bf5122f344554c53bde2ebb();
 		// Non-shop items keep the title set by base.Init.
-		if (!this.isShopItem)
+		if (!this.isActivity_)
 		{
 			return;
 		}
-		Util.SetLocalize(this.popupTransform.transform, "01Title/Text_Info", "PackageLimitBuyPopupState_LimitBuyOnce", new object[0]);
+		Util.SetLocalize(this.contents.transform, "01Title/Text_Info", "PackageLimitBuyPopupState_LimitBuyOnce", new object[0]);
 	}
 
 	public override void __ndbc1b4c900ffe48d575b5da5()

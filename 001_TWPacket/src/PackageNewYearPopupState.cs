@@ -13,9 +13,9 @@ public class PackageNewYearPopupState : PackageInfoTimePopupState
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		base.__n4bf5122f344554c53bde2ebb();
-		if(!bRareGachaTicket)return ;
-		Util.SetLocalize(m_popupRoot.transform, "01Title/Text_Info_Bot", "Common_BuyOnceGoods", new object[0]);
-		Util.SetLocalize(m_popupRoot.transform, "01Title/Text_Info_Top", "PackageNewYearPopupState_TitleChanceText", new object[0]);
+		if(!isActivity_)return ;
+		Util.SetLocalize(contents.transform, "01Title/Text_Info_Bot", "Common_BuyOnceGoods", new object[0]);
+		Util.SetLocalize(contents.transform, "01Title/Text_Info_Top", "PackageNewYearPopupState_TitleChanceText", new object[0]);
 	}
     protected override void OnSetSimpleSummaryFrame(Transform itemNode, ShopItem item, int index)
     {

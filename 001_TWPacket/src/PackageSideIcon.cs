@@ -57,6 +57,6 @@ public sealed class PackageSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 			return;
 		}
 		Game.twSound.SE_Play("UI_Button_Choose", false, 1f, 1f);
-		PackageInfoPopupState.iop(this.package_id);
+		PackageInfoPopupState.Open(this.package_id);
 	}
 }

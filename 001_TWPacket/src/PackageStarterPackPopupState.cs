@@ -24,9 +24,9 @@ public class PackageStarterPackPopupState : PackageInfoPopupState
 			return;
 		}
 
-		Util.SetLocalize( m_goPopup.transform, "01Title/Text_Info", "Common_BuyOnceGoods", new object[] { } );
+		Util.SetLocalize( contents.transform, "01Title/Text_Info", "Common_BuyOnceGoods", new object[] { } );
 		// The level in the bubble text is the constant 20, passed as the format argument.
-		Util.SetLocalize( m_goPopup.transform, "00BG/BubbleTalk/Text", "PackageStarterPackPopupState_BuyLimitLevel", new object[] { PackageStarterPackPopupState_ITEM_ACTION_PO } );
+		Util.SetLocalize( contents.transform, "00BG/BubbleTalk/Text", "PackageStarterPackPopupState_BuyLimitLevel", new object[] { PackageStarterPackPopupState_ITEM_ACTION_PO } );
 	}
 
 	protected override void OnSetSimpleSummaryFrame(Transform goShopItem, GarsaTo.ShopItem shopItem, int iIndex )

@@ -62,4 +62,12 @@ public class PackageThriftyPopupState : PackageInfoTimePopupState
 		base.__nf299791cddd3d6664f667084();
     }
 
+	/// <summary>
+	/// Title of the weekly package: like the other one-time packages, each week's goods are sold once.
+	/// </summary>
+	void UpdateWeefek()
+	{
+		Util.SetLocalize( contents.transform, "01Title/Text_Info", "Common_BuyOnceGoods", new object[] { } );
+	}
+
 } // class PackageThriftyPopupState

@@ -382,4 +382,53 @@ public class Party : TWElement
             return (leaderSlot != null) ? leaderSlot.uuid : 0;
         }
     }
+
+    // 파티의 종류 (스토리 파티 등)
+    public PartySet.PARTY_TYPE PARTY_TYPE;
+
+    /// <summary>
+    /// Supporting units: the friend's unit when one is placed.
+    /// </summary>
+    public int m_NumSupport
+    {
+        get { return UseFriend ? 1 : 0; }
+    }
+
+    /// <summary>
+    /// The passive skills come from each unit's abilities, which are taken again from its
+    /// equipment and skills.
+    /// </summary>
+    public void UpdatePassiveSkill()
+    {
+        foreach (PartySlot party_slot in party_slot_list)
+        {
+            if (party_slot.is_exist)
+            {
+                TWUnitInstance unit = UnitManager.GetUnit(party_slot.uuid);
+                if (unit != null)
+                {
+                    unit.RefreshElementOptions();
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// The slot of the player's own unit (the user at the party's centre); an empty slot when the
+    /// party does not hold it.
+    /// </summary>
+    public PartySlot me
+    {
+        get
+        {
+            foreach (PartySlot party_slot in party_slot_list)
+            {
+                if (party_slot.uuid == PlayerInfo.userInfo_UID)
+                {
+                    return party_slot;
+                }
+            }
+            return new PartySlot();
+        }
+    }
 }

@@ -26,7 +26,7 @@ public class PartyPositionTabPanel : AbstractTabPanel
 	{
 		base.open();
 		
-		Game.GameUI.StopExploreFX();
+		GameUI.Instance.StopExploreFX();
         Game.partySet.backupInitialParty();
 
 		partyDeck.SetParty(PartySet.PartyType.Main, null);

@@ -327,6 +327,15 @@ public partial class PartySelectUIPopupState : PopupState
 		}
 	}
 
+	/// <summary>
+	/// After the unit slots grew: the list and the party are shown again with the new count.
+	/// </summary>
+	public void SetPartyList()
+	{
+		this.RefreshUnitList();
+		this.RefreshParty();
+	}
+
 	private void RefreshUnitList()
 	{
 		this.unitScrollList.Clear(false);
@@ -794,7 +803,7 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 			UserDataManager.GetCurrentUserData.SortTypeOnSummonsUnitList = num;
 			this.unitScrollList.SortUnit();
-			this.iqv();
+			this.RefreshUnitList();
 		}
 	}
 

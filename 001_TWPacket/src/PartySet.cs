@@ -40,12 +40,15 @@ public class PartySet
 		Battle01		= PartyG,
 		Battle02		= PartyH,
 		Battle03		= PartyI,
+		// 지원 파티 (친구의 전투를 돕는 유닛)
+		PartySet_Type_Assist	= PartySet10,
 	};
 
 	public enum PARTY_TYPE
 	{
 		MAIN,													//	メイン
 		FRIEND,												//	フレンド
+		MY_PARTY_STORY,										//	ストーリー
 	}
 
 	//　編成時の画面に出るユニットの位置
@@ -438,6 +441,47 @@ public class PartySet
 			Party party = partyList[i];
 			party.removeUuid(uuid);
 		}
+	}
+
+	/// <summary>
+	/// The main party takes this type; with send set, the party list is sent to the server.
+	/// </summary>
+	public void SetCurrentPartyType(PARTY_TYPE type, bool send)
+	{
+		mainParty.PARTY_TYPE = type;
+		if (send)
+		{
+			List<Party> parties = new List<Party>();
+			parties.Add(mainParty);
+			TWNetwork.RequestPacket("TWReqPartyListSetting", parties);
+		}
+	}
+
+	/// <summary>
+	/// The party of this type becomes the one the player attacks with.
+	/// </summary>
+	public void SetAttackPartySet(PartyType type)
+	{
+		mainPartyType = type;
+	}
+
+	/// <summary>
+	/// Every unit of the player comes back to its normal state.
+	/// </summary>
+	public void RecoveryAllUnit()
+	{
+		foreach (TWUnitInstance unit in Game.unitInstanceDic.Values)
+		{
+			unit.element_state = GarsaTo.Unit.UnitState.NORMAL;
+		}
+	}
+
+	// 편성 화면에서 정렬해 둔 파티 목록
+	public List<Party> tempSortedPartyList = new List<Party>();
+
+	public void ResetTempSortedPartyList()
+	{
+		tempSortedPartyList.Clear();
 	}
 
 }

@@ -177,7 +177,7 @@ public static class PatternSys
                         // The unit's skill-data percentage is added to the stored value, so UNIT
                         // and AWAKEN entries report the combined figure. A stored 12 plus 3 gives
                         // 15.
-                        retValue += a_Unit.getSkillDataStatPercentage(pattern);
+                        retValue += a_Unit.GetAdvancedSkillRate(pattern);
                     }
                 }
                 break;
@@ -189,7 +189,7 @@ public static class PatternSys
 
                     a_Pattern = pattern.__n4bf5122f344554c53bde2ebb;
                     retValue = pattern.__ndbc1b4c900ffe48d575b5da5;
-                    retValue += a_Unit.getSkillDataStatPercentage(pattern);
+                    retValue += a_Unit.GetAdvancedSkillRate(pattern);
                 }
                 break;
 
@@ -234,10 +234,10 @@ public static class PatternSys
             {
                 // Turns a percent of base max HP into HP points. A base max HP of 1000 at value 10
                 // gives 100.
-                float fHpValue = a_Unit.kitPlayerStat.baseStat.maxHp * iValue / 100f;
+                float fHpValue = a_Unit.parameter.basic.hp * iValue / 100f;
                 // Re-expresses those points as a percent of total HP, so 100 of a 2000 total gives
                 // 5. A total HP of 0 makes the float division give infinity or NaN.
-                iRetValue = fHpValue * 100f / a_Unit.kitPlayerStat.totalStat.hp;
+                iRetValue = fHpValue * 100f / a_Unit.parameter.total.hp;
 
                 continue;
             }
@@ -1411,7 +1411,7 @@ public static class PatternSys
                     {
                         int diedUnitCnt = 0;
 
-                        if (a_TargetSlot._eTeamSide == 0)
+                        if (a_TargetSlot.teamType == BattleSquad.TYPE.HERO)
                         {
                             diedUnitCnt = Battle.Instance.enemySquad.get_DiedUnitCount();
                         }

@@ -204,7 +204,7 @@ public class PlayState : GameStateObject
                         {
                             // Runs on Game's coroutine runner, so the boss raid UI opening
                             // continues independently of this method.
-                            Game.Instance.StartCoroutine(BossRaidUIPopupState.OpenBossRaidUI());
+                            Game.Instance.StartCoroutine(BossRaidUIPopupState.OpenBossRaid());
                             break;
                         }
                     case Dungeon.DUNGEON_CATEGORY.EquipmentDungeon:
@@ -236,7 +236,7 @@ public class PlayState : GameStateObject
                                 }
                                 if (result.ReceivedPacketSucceeded)
                                 {
-                                    equipment_popup.RefreshEquipmentDungeonState();
+                                    equipment_popup.Open();
                                 }
                                 else
                                 {
@@ -279,7 +279,7 @@ public class PlayState : GameStateObject
                                 }
                                 if (result.ReceivedPacketSucceeded)
                                 {
-                                    jewel_popup.RefreshJewelDungeonState();
+                                    jewel_popup.Open();
                                 }
                                 else
                                 {
@@ -837,7 +837,7 @@ public class PlayState : GameStateObject
             {
                 // Forced to IDLE before the animator is disabled, so paused characters hold the
                 // idle pose and resume from it.
-                tpoCharAnimationList[i].AniState = TPOCharAnimation.CHAR_ANI_STATE.IDLE;
+                tpoCharAnimationList[i].AniState = TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN;
                 tpoCharAnimationList[i].enabled = false;
             }
             CharTransition[] charTransitionList = VillageUnitLayer.GetComponentsInChildren<CharTransition>();
@@ -1246,6 +1246,24 @@ public class PlayState : GameStateObject
         } 
     }
 
+    /// <summary>
+    /// The black market was opened on its new list: the village's new bubble goes and the refresh
+    /// check starts over.
+    /// </summary>
+    public void RemoveBlackMarketIcon()
+    {
+        GameObject.Find("Village/MainBackground").transform.Find("07DarkStore/Bubble_New").gameObject.SetActive(false);
+        ResetBlackMarketTimer();
+    }
+
+    /// <summary>
+    /// The point market was opened on its new list: its refresh check starts over.
+    /// </summary>
+    public void RemovePointMarketIcon()
+    {
+        ResetPointMarketTimer();
+    }
+
     public void SetPointMarketTimeCheck()
     {
         PointMarketPopupState pointmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
@@ -1326,9 +1344,9 @@ public class PlayState : GameStateObject
             {
                 if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
                 {
-                    // The badge shows Max_Treasure only when it is 1 to 6. Zero, negatives and 7
+                    // The badge shows the tries left only when it is 1 to 6. Zero, negatives and 7
                     // or more all show 0.
-                    VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.WorldBoss, (Game.bossRaid.Max_Treasure > 0 && Game.bossRaid.Max_Treasure < 7) ? Game.bossRaid.Max_Treasure : 0);
+                    VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.WorldBoss, (GeneralData.GetGeneralData().worldbossInfo.tryRemaining > 0 && GeneralData.GetGeneralData().worldbossInfo.tryRemaining < 7) ? GeneralData.GetGeneralData().worldbossInfo.tryRemaining : 0);
                 }
             }, 1f);
             return;

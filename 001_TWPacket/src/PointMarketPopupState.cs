@@ -55,6 +55,15 @@ public class PointMarketPopupState : PopupState
         popup.ResetPointAsset();
     }
 
+    /// <summary>
+    /// Sets the state the next opening shows (its bubble text) without opening the popup.
+    /// </summary>
+    public static void SetMarketState(MarketState state)
+    {
+        PointMarketPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
+        popup.popupState = state;
+    }
+
     public override void OnEnterPopupState()
     {
         isEnableMask = true;

@@ -21,7 +21,7 @@ public sealed class PointMarketTimer : MonoBehaviour
     /// Only the label for the given category is kept and the other two are cleared, so their timers
     /// keep running but write nothing. A category other than the three leaves all labels null.
     /// </summary>
-    public void SetShow(bool bShow, PointMarketUIItemList.Category category, SpriteText remainTimeText)
+    public void SetShow(bool bShow, PointMarketUIItemList.Category category = PointMarketUIItemList.Category.NONE, SpriteText remainTimeText = null)
     {
         m_bShow = bShow;
 

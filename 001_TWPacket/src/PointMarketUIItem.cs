@@ -268,7 +268,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
                 break;
             case GarsaTo.TWGoodsType.Type.C_ITEM_EQUIP :
                 if( m_ItemInfo.EquipItemInstance != null ) {
-                    strSpriteName = m_ItemInfo.EquipItemInstance.equip_type.name;
+                    strSpriteName = m_ItemInfo.EquipItemInstance.rsc_info.type.ToString();
                     rsc_id = m_ItemInfo.EquipItemInstance.rsc_id;
                 }
                 else return;
@@ -393,7 +393,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
             {
                 TWUnitInstance unit_Type = ScriptableObject.CreateInstance<TWUnitInstance>();
                 unit_Type.rsc_id = rsc_id;
-                unit_Type.rsc_star = unit_Type.rsc_master.rarity;
+                unit_Type.grade = unit_Type.rsc_master.rarity;
 
                 GameObject skinPackobj = new GameObject("sprite");
                 UnitIcon skinPackIcon = skinPackobj.AddComponent<UnitIcon>();

@@ -321,7 +321,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
             }
         }
         
-        BASE_POPUP.RefreshPoint();
+        BASE_POPUP.ResetPointAsset();
     }
 
     void SelectedNotice()
@@ -508,20 +508,20 @@ public sealed class PointMarketUIItemList : MonoBehaviour
         {
             default:
                 UnSelectItemFlag();
-                BASE_POPUP.SetBaseUIVisible(true, true);
+                BASE_POPUP.SetMarketNpcAnimation(true, true);
                 break;
             case ITEM_LIST_TYPE.NOTICE:
                 _NOTICE = true;
                 UnSelectItemFlag();
-                BASE_POPUP.SetBaseUIVisible(false, true);
+                BASE_POPUP.SetMarketNpcAnimation(false, true);
                 break;
             case ITEM_LIST_TYPE.USAGE:
                 _USAGE = true;
-                BASE_POPUP.SetBaseUIVisible(false, true);
+                BASE_POPUP.SetMarketNpcAnimation(false, true);
                 break;
             case ITEM_LIST_TYPE.INFO:
                 _INFO =true;
-                BASE_POPUP.SetBaseUIVisible(false, true);
+                BASE_POPUP.SetMarketNpcAnimation(false, true);
                 break;
         }
 

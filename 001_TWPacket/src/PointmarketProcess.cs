@@ -30,7 +30,7 @@ public class PointmarketProcess : AbstractTutorialProcess
 		case 2:
 			// Ends this step, sets the market state, then runs the next step at once.
 			UpdateScripts();
-			PointMarketPopupState.SetMarketState(PointMarketPopupState.MarketState.VILLAGE_SIDE_ICON);
+			PointMarketPopupState.SetMarketState(PointMarketPopupState.MarketState.NEW);
 			CheckNowStateAndProcess();
 			break;
 		case 3:
@@ -42,7 +42,7 @@ public class PointmarketProcess : AbstractTutorialProcess
 		case 4:
 		{
 			PointMarketPopupState pointMarketPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
-			pointMarketPopupState.SetWaitingOpenCondition(true, false);
+			pointMarketPopupState.SetMarketNpcAnimation(true, false);
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.PointMarket, delegate
 			{
 				// Only after the clear completes does the step end and the next one run.

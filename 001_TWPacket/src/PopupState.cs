@@ -40,9 +40,10 @@ public class PopupState : GameStateObject
 
     // Flags the popups set when they enter (opened, contents loaded) and display options they set there.
     // Nothing reads them back.
-    protected bool _show, m_bPopUp, hasEntered, bStartState, m_initialized, isLoadedAllContents, _isInited, _isInit, m_isOpened, IsFullyLoaded, Active;
+    protected bool _show, m_bPopUp, hasEntered, bStartState, m_initialized, isLoadedAllContents, _isInited, _isInit, m_isOpened, IsFullyLoaded, active;
     protected bool stateShutterBlack, m_bWillClosed, actionPerFrame, showBelowAllPopups, IsRemainUIParts, isShadowVisible, _isGUIActiveSave, m_bAttatch,
         FixPopupState, isCustomIndexingPanel, isCreatedState;
+    protected bool isInputBlocked, checkTouchEscapeAllPopup, enActiveGUI_ON_PLAY_STATE;
 
     // Popup 배경 Mask 출력 여부
     public bool isEnableMask = false;
@@ -419,6 +420,38 @@ public class PopupState : GameStateObject
 
     public virtual void SetLocalizingStaticLabels()
     {
+    }
+
+    // Hooks the list panels call on their parent popup once a list is (re)built. A popup with
+    // nothing to do there keeps the empty base.
+    public virtual void isa()
+    {
+    }
+
+    // Called after the friend lists refill: puts the list back where the user left it.
+    public virtual void setAlignForRestorePosition()
+    {
+    }
+
+    // Called by the social tabs when no message popup is in front: arms the popup's auto close.
+    public virtual void ActiveAutoClose()
+    {
+    }
+
+    // Called after the arena ranking list is built (log trigger).
+    public virtual void AddClickTrigger()
+    {
+    }
+
+    // Called after the arena versus list is built: fills the popup's own slot info.
+    public virtual void SetSlotInfo()
+    {
+    }
+
+    // Setup shared by the display popups: their static labels.
+    protected void m_SetupCommon()
+    {
+        SetLocalizingStaticLabels();
     }
 
 }

@@ -31,6 +31,16 @@ public class PostGetAllPopupStage : PopupState
 
     public int totalScroll;
 
+    public int totalCrystal;
+
+    public int totalDiamond;
+
+    public int totalBattlePoint;
+
+    public int totalJFarmingP;
+
+    public int totalEFarmingP;
+
     private List<GameObject> icons = new List<GameObject>();
 
     public override void OnEnterPopupState()
@@ -47,6 +57,11 @@ public class PostGetAllPopupStage : PopupState
         AddItemIcon(TWGoodsType.Type.HONOR, totalHonor);
         AddItemIcon(TWGoodsType.Type.WORLD_ENERGY, totalWorldEnergy);
         AddItemIcon(TWGoodsType.Type.SCROLL, totalScroll);
+        AddItemIcon(TWGoodsType.Type.CRYSTAL, totalCrystal);
+        AddItemIcon(TWGoodsType.Type.DIA, totalDiamond);
+        AddItemIcon(TWGoodsType.Type.BATTLE_POINT, totalBattlePoint);
+        AddItemIcon(TWGoodsType.Type.J_FARMING_POINT, totalJFarmingP);
+        AddItemIcon(TWGoodsType.Type.E_FARMING_POINT, totalEFarmingP);
 
         float itemInterval = 180.0f;
         // Centres the row on x = 0. For example, with 3 icons: 90 - 180*3*0.5 = -180, so they sit
@@ -98,6 +113,11 @@ public class PostGetAllPopupStage : PopupState
         totalHonor = 0;
         totalWorldEnergy = 0;
         totalScroll = 0;
+        totalCrystal = 0;
+        totalDiamond = 0;
+        totalBattlePoint = 0;
+        totalJFarmingP = 0;
+        totalEFarmingP = 0;
 
         // The icons are destroyed and the list cleared so the next opening starts with an empty
         // row.

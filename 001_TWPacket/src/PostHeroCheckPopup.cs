@@ -70,7 +70,7 @@ public class PostHeroCheckPopup : PopupState
 
         // 타입
         SpriteText unitType = contents.transform.Find("CharacterInfo/03Text_Type").GetComponent<SpriteText>();
-        unitType.Text = UnitSys.GetUnitType(unit.rsc_master);
+        unitType.Text = UnitSys.GetClassNameWithUnit(unit.rsc_master);
 
         // 초상화
         if (unitIcon == null)

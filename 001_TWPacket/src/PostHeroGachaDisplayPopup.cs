@@ -87,7 +87,7 @@ public class PostHeroGachaDisplayPopup : PopupState
 		Transform transform = contents.transform.Find("PostHeroGachaDisplay");
 		string text = string.Empty;
 		// One star per grade. For example, a class limit grade of 5 gives "*****".
-		for (int i = 0; i < _unit.classLevel.GetClassLimit_Grade(); i++)
+		for (int i = 0; i < _unit.GetRarity().GetClassLimit_Grade(); i++)
 		{
 			text += "*";
 		}

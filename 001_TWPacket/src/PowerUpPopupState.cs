@@ -108,7 +108,7 @@ public class PowerUpPopupState : PopupState
 		}
 		else
 		{
-			UnitDestroyPopupState.ShowPopup(targetUnitInstance, UnitDestroyPopupState.DestroyType.PowerUp, GeneralData.GetUnitPowerupCost(unitInstance.grade.GetValue(), unitInstance.level), DecideYesNo);
+			UnitDestroyPopupState.ShowPopup(targetUnitInstance, UnitDestroyPopupState.DestroyType.PowerUp, GeneralData.GetUnitPowerupCost(unitInstance.grade, unitInstance.level), DecideYesNo);
 		}
 	}
 

@@ -285,7 +285,7 @@ public partial class PowerupTabPanel : AbstractTabPanel
 		
 		(parentTabPanel as HeroPowerupTabPanel).UnitList.PrevScrollPosition = (parentTabPanel as HeroPowerupTabPanel).UnitList.scrollList.ScrollPosition;
 		PowerUpPopupState popState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP) as PowerUpPopupState;
-		popState.SetUnit(m_targetUnit, m_materialUnit, m_expectedCost, OnExecutePowerup);
+		popState.ShowPopup(m_targetUnit, m_materialUnit, m_expectedCost, OnExecutePowerup);
 	}
 
 	private void OnExecutePowerup()

@@ -179,7 +179,7 @@ public sealed class PushManager : MonoBehaviour, IModuleManager
 			
 		// Sleep start is shifted by the client time zone. A negative result is wrapped once, so
 		// the sum must stay above -ONEDAY_SECONDS_TIMEZONES.
-		int UserSleepTime = UserDataManager.GetCurrentUserData.DoNotDisturbBeginTime + OptionPushSettingPopupState.GetClinetTimeZone(false);
+		int UserSleepTime = UserDataManager.GetCurrentUserData.DoNotDisturbBeginTime + OptionPushSettingPopupState.GetGMTTime(false);
 		
 		if( UserSleepTime < 0 )
 		{

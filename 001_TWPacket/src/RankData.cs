@@ -316,4 +316,37 @@ public class RankData
     {
         get { return (int)System.Math.Max(0L, refreshRemainServerTime - TWNetwork.EstimatedCurrentServerTime); }
     }
+
+    // 아레나 대전 기록 (TWReqPVPMatchLogList)
+    public List<RankerInfo> Win_loss_stack_list = new List<RankerInfo>();
+
+    // 클라이언트가 마지막으로 보여준 등급 (승급 팝업용)
+    public int clientRankIdx;
+
+    /// <summary>
+    /// Wins in the match log.
+    /// </summary>
+    public int Win_stack
+    {
+        get { return CountResult(RankerInfo.ArenaResultState.ARENA_RESULT_WIN); }
+    }
+
+    /// <summary>
+    /// Losses in the match log.
+    /// </summary>
+    public int Loss_stack
+    {
+        get { return CountResult(RankerInfo.ArenaResultState.ARENA_RESULT_LOSE); }
+    }
+
+    private int CountResult(RankerInfo.ArenaResultState state)
+    {
+        int count = 0;
+        foreach (RankerInfo info in Win_loss_stack_list)
+        {
+            if (info.arena_result_state == state)
+                count++;
+        }
+        return count;
+    }
 }

@@ -70,6 +70,26 @@ public class RankerInfo
         public ArenaDefenceResultState arena_defence_result_state;
 
         public long rankedTime;
+        // 대전 기록의 순번 (log_index)
+        public int logIndex;
+
+        /// <summary>
+        /// The ranker's profile: photo address, whether a photo is shown, and the continent the
+        /// ranker plays from.
+        /// </summary>
+        public class RankerUserInfo
+        {
+            public string image_url = string.Empty;
+            public bool havePhoto;
+            public ContinentInfo continent = new ContinentInfo();
+        }
+
+        public class ContinentInfo
+        {
+            public long gpsUID;
+        }
+
+        public RankerUserInfo userInfo = new RankerUserInfo();
         public System.Collections.Generic.List<TWUnitInstance> leaderUnitList;
 
 

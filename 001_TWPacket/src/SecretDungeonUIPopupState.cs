@@ -27,7 +27,7 @@ public sealed class SecretDungeonUIPopupState : PopupState
             return Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI) as SecretDungeonUIPopupState;
         }
     }
-    public static GameObject GetRoot() { return main.root; }
+    public static GameObject GetRoot() { return main.UiPopup; }
 	public static bool isShow { get { return Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI); } }
 
     public override void __n4bf5122f344554c53bde2ebb()
@@ -75,6 +75,7 @@ public sealed class SecretDungeonUIPopupState : PopupState
 		// initializes.
 		main.selectStage = _selectStage;
 		main.selectedInfo = selectedInfo;
+		m_bSecretDungeonAreaClicked = true;
 
         Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI);
     }
@@ -110,6 +111,22 @@ public sealed class SecretDungeonUIPopupState : PopupState
 
         main.btnCancelResult(ref ptr);
     }
+    /// <summary>
+    /// True from the click on a stage of the list until the popup is cancelled; the list marks the
+    /// clicked stage meanwhile.
+    /// </summary>
+    public static bool m_bSecretDungeonAreaClicked = false;
+
+    /// <summary>
+    /// Owner of the clicked stage, or -1 when none is chosen.
+    /// </summary>
+    public static long GetClickedFriendID()
+    {
+        if (main == null || main.selectedInfo == null) return -1;
+
+        return main.selectedInfo.userID;
+    }
+
     public static long SecretDungeonNumber()
     {
         // Returns -1 when the popup is not available or no stage info was given.
@@ -152,6 +169,7 @@ public sealed class SecretDungeonUIPopupState : PopupState
         if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
         
         main.selectedInfo = null;
+        m_bSecretDungeonAreaClicked = false;
         WorldMapUIPopupState worldmap = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
         
         UISecretStageList dungeonList = UIDungeon.StageList as UISecretStageList;

@@ -121,7 +121,7 @@ public class ShopManager
                 if (unit.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.PURPOSE_COEXIST_IMAGES && unit.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.PURPOSE_COEXIST_THREAD_GUARD)
                 {
                     // 4성 unit
-                    if ((unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.PURPOSE_PC && unit.CodeNum >= 4) || unit.CodeNum >= 5)
+                    if ((unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.PURPOSE_PC && unit.grade >= 4) || unit.grade >= 5)
                     {
                         var m_ChattingUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
                         if (m_ChattingUI != null)

@@ -47,7 +47,7 @@ public partial class SkillInfoTabPanel : AbstractTabPanel
             if (parentTabPanel != null)
 			    return (parentTabPanel as HeroManageTabPanel).SelectedUnit;
             else
-                return (parentPopup as CollectionUIPopupState).CollectedUnit;
+                return (parentPopup as CollectionUIPopupState).CurUnitInst;
 		}
 	}
 
@@ -145,7 +145,7 @@ public partial class SkillInfoTabPanel : AbstractTabPanel
 		}
 		SkillPreviewPopupState popState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
 		// Skill numbers passed to the preview start at 1, while the index starts at 0.
-		popState.SetRscID(SelectedUnit.rsc_id, selectedNormalSkillIdx + 1, SelectedUnit.level) ;
+		popState.ShowSkillPreview(SelectedUnit.rsc_id, selectedNormalSkillIdx + 1, SelectedUnit.level) ;
 	}
 
 

@@ -964,6 +964,16 @@ public class SkillPreviewPopupState : PopupState
         return res;
     }
 
+	/// <summary>
+	/// From the hero screens: the preview of the given skill of the unit at its level, without the
+	/// pilot trailer.
+	/// </summary>
+	public void ShowSkillPreview(int unitRscId, int skillType, int level)
+	{
+		_allyUnitInstance.level = level;
+		OpenSkillPreview(unitRscId, skillType, false);
+	}
+
 	/// <summary>스킬 프리뷰가 필요할 때 호출되는 함수.</summary>
 	public void OpenSkillPreview(int unitRscId, int skillType, bool showTrailer)
 	{

@@ -57,4 +57,10 @@ public partial class SkillUpgradePopupState : PopupState
         callback();
 		Game.PopSubGameState(false);
 	}
+
+	private void OnClick_BtnYes(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
+		OnClick_BtnYes();
+	}
 }

@@ -128,6 +128,43 @@ public partial class StarterRewardListItemContainer : UIListItemContainer
         }
     }
 
+	private bool isGot;	// 이 화면에서 받기에 성공했다.
+
+	/// <summary>
+	/// A pack taken here is ALREADY_GET; otherwise the user's level decides between NEXT_GET and
+	/// NEXT_LOCK.
+	/// </summary>
+	void SetState()
+	{
+		if( isGot )
+			m_state = RewardState.ALREADY_GET;
+		else if( UserStat.MyStat.Level >= targetPack.level )
+			m_state = RewardState.NEXT_GET;
+		else
+			m_state = RewardState.NEXT_LOCK;
+	}
+
+	/// <summary>
+	/// Only NEXT_GET sends the claim, keyed by the pack's id in the beginner pack table.
+	/// </summary>
+	private void OnBuy(ref POINTER_INFO info)
+	{
+		if( info.evt != POINTER_INFO.INPUT_EVENT.TAP || m_state != RewardState.NEXT_GET )
+			return;
+
+		foreach( var kv in ActiveSkillSys.GetProtocol<BeginnerPackProtocol>()._beginnerPackDict )
+		{
+			if( kv.Value != targetPack )
+				continue;
+			TWNetResult ret = TWNetwork.RequestPacket("TWReqSupportBeginnerPackAction", kv.Key);
+			ret.callback_DealWithResp = delegate(TWNetResult _packet) {
+				isGot = _packet.ReceivedPacketSucceeded;
+				OnBuyItemCallBack(_packet);
+			};
+			return;
+		}
+	}
+
     void OnBuyItemCallBack(TWNetResult result)
     {
         // Redraws whatever the result is; the network result is not read.

@@ -343,4 +343,31 @@ public class StoreHousePopupState : PopupState
 
 		return string.Empty;
 	}
+
+	/// <summary>
+	/// The NPC and its bubble stand beside the plain list; a detail popup of the list hides them.
+	/// </summary>
+	public void ShowStoreHouseItemList(bool bShow)
+	{
+		contents.transform.Find("BubblePlacement").gameObject.SetActive(bShow);
+	}
+
+	/// <summary>
+	/// After a summon the list has changed: the bubble and the link follow the new count.
+	/// </summary>
+	public void SummonAfterActions()
+	{
+		UpdateSpeechBubble();
+		SetLinkButton();
+	}
+
+	/// <summary>
+	/// After a ticket change the open tab is filled again.
+	/// </summary>
+	public void OnCheckSpriteTabIndex()
+	{
+		m_lstItemList.Refresh(m_lstItemList.CATEGORY);
+		UpdateSpeechBubble();
+		SetLinkButton();
+	}
 }

@@ -659,7 +659,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			// hidden.
 			TWUnitInstance instance = ScriptableObject.CreateInstance<TWUnitInstance>();
 			instance.rsc_id = item.itemID;
-			instance.uo_grade = 1;
+			instance.grade = 1;
 			UnitIcon unitIcon = gameObject2.AddComponent<UnitIcon>();
 			unitIcon.SetUseObjectPool(false);
 			unitIcon.SetUnit(instance);

@@ -263,11 +263,11 @@ public class SummonHeroProcess : AbstractTutorialProcess
 
 				// The first main party must have at least five slots; the two tutorial units go
 				// into slots 3 and 4.
-				party.partyUnits[3].unitId = content.id;
+				party.party_slot_list[3].uuid = content.id;
 
 				content = Game.tutorialInstanceDic[111];
 
-				party.partyUnits[4].unitId = content.id;
+				party.party_slot_list[4].uuid = content.id;
 
 				// Only the edited party is sent to the server.
 				var partyList = new List<Party>();

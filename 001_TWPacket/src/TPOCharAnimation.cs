@@ -85,6 +85,23 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		ENTERARENA_ENEMY,
 		MAGICSTONEARENA_MINE,
 		MAGICSTONEARENA_ENEMY,
+		CHAR_ANI_IDLE_ACTION1,
+		CHAR_ANI_IDLE_ACTION2,
+		STANDBY,
+		READY,
+		PICKED,
+		PLACED,
+		TAUNT,
+		WIN,
+		WIN_01,
+		JOY_01,
+		STONECONTACT_01,
+		BATTLE_STANBY,
+		DAMAGE_04,
+		IDLE2,
+		SPECIAL1,
+		STAND,
+		COUNT, // number of states; no clip.
 	}
 
 	/// <summary>
@@ -130,6 +147,22 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		"enterarena_enemy",
 		"magicstonearena_mine",
 		"magicstonearena_enemy",
+		"idle_action1",
+		"idle_action2",
+		"standby",
+		"ready",
+		"picked",
+		"placed",
+		"taunt",
+		"win",
+		"win_01",
+		"joy_01",
+		"stonecontact_01",
+		"battle_stanby",
+		"damage_04",
+		"idle2",
+		"special1",
+		"stand",
 	};
 
 	private string GetAnimationName(CHAR_ANI_STATE state)
@@ -188,7 +221,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		Game.Instance.unitCache.Release( charImageNumber );
 	}
 
-	public void SetAniState_Immediately( CHAR_ANI_STATE _aniState, float fadeTime )
+	public void SetAniState_Immediately( CHAR_ANI_STATE _aniState, float fadeTime = 0.0f )
 	{
 		if ( aniState == _aniState ) return;
 	
@@ -602,13 +635,13 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		{
 			hero_squad.status = BattleSquadSlot.STATUS_TYPE.ALIVE;
 			hero_squad.ApplyActiveSkill2(true);
-			hero_squad.effectManager.UpdateMagnification();
+			hero_squad.unitActor.UpdateMagnification();
 		}
 
 		if ( enemy_squad != null )
 		{
 			enemy_squad.status = BattleSquadSlot.STATUS_TYPE.ALIVE;
-			enemy_squad.effectManager.UpdateMagnification();
+			enemy_squad.unitActor.UpdateMagnification();
 		}
 	}
 
@@ -705,7 +738,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI ) )
 		{	   	  
 			SkillPreviewPopupState spps = (SkillPreviewPopupState)Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI );
-			returnval = spps.battleHeroSquad.GetSquadSlotWithMatchingAsUnitActor( ua );
+			returnval = spps.allySquad.GetSquadSlot( ua );
 		} 
 		else {
 
@@ -722,7 +755,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI ) )
 		{
 			SkillPreviewPopupState spps = (SkillPreviewPopupState)Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI );
-			returnval = spps.battleEnemySquad.GetSquadSlotWithMatchingAsUnitActor( ua );
+			returnval = spps.enemySquad.GetSquadSlot( ua );
 		} 
 		else {
 
@@ -923,7 +956,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 	{
 		// Selects the cast scale clip by the actor's magnification size.
 		int anim_state = 2;	// cast_up
-		if ( ua.GetMagnificationType() != UnitActor.MagnificationSize.STANDARD ) anim_state = 3;	// cast_uppls
+		if ( ua.GetMagnificationType() != UnitActor.MAGNIFICATION_TYPE.STANID ) anim_state = 3;	// cast_uppls
 
 		bool playsucceed = ua.animation.Play( UnitActorAnis.GetAniName(anim_state) );
 	}
@@ -931,7 +964,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 	public void PlayReturnScale( UnitActor ua )
 	{
 		int anim_state = 4;	// cast_end
-		if ( ua.GetMagnificationType() != UnitActor.MagnificationSize.STANDARD ) anim_state = 5;	// cast_endpls
+		if ( ua.GetMagnificationType() != UnitActor.MAGNIFICATION_TYPE.STANID ) anim_state = 5;	// cast_endpls
 		
 		bool playsucceed = ua.animation.Play( UnitActorAnis.GetAniName(anim_state) );
 	}
@@ -941,7 +974,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		UnitActor ua = (UnitActor)transform.parent.gameObject.GetComponent<UnitActor>();
 
 		int anim_state = 4;	// cast_end
-		if ( ua.GetMagnificationType() != UnitActor.MagnificationSize.STANDARD ) anim_state = 5;	// cast_endpls
+		if ( ua.GetMagnificationType() != UnitActor.MAGNIFICATION_TYPE.STANID ) anim_state = 5;	// cast_endpls
 
 		return ua.animation.IsPlaying( UnitActorAnis.GetAniName(anim_state) );
 	}

@@ -1218,7 +1218,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		foreach(TWMessenger.UserChatInfo info in userChatInfoList)
 		{
 			Friend friend = TWSocial.Instance.GetFriend(info.userId);
-			friend.userGuildName = info.userGuildName;
+			friend.userGuildName = info.guildNum.ToString();
 		}
 		
 		if(m_UserInfoCallback != null)

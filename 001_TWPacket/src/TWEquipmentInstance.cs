@@ -590,4 +590,13 @@ public partial class TWEquipmentInstance : TWElementSO
 			return GarsaTo.TWGoodsType.Type.GOLD;
 		}
 	}
+
+	/// <summary>
+	/// Starts the option list anew, so that the base option and option1/option2 read next are
+	/// the equipment's only options at its new powerup level.
+	/// </summary>
+	public void CreateEquipmentOption()
+	{
+		this.optionList.Clear();
+	}
 }

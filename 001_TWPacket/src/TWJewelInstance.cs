@@ -338,4 +338,54 @@ public partial class TWJewelInstance : TWElementSO
 			return 0;
 		}
 	}
+
+	/// <summary>
+	/// The result of the last powerup's side effect: how many levels it raised.
+	/// </summary>
+	public int mnSideEffectRes;
+
+	/// <summary>
+	/// The last powerup raised more than one level at once.
+	/// </summary>
+	public bool IsMultipleEnchant()
+	{
+		return this.mnSideEffectRes > 1;
+	}
+
+	/// <summary>
+	/// Builds the jewel's state from its game data once rsc_id, powerupLevel and the extend skill
+	/// are set: shape, color, its extend level and its option at the current powerup level.
+	/// </summary>
+	public void CreateItemStatus()
+	{
+		this.extendLevel = this.extend_skill_template_id;
+		GarsaTo.Jewel data = this.jewel_data;
+		this.option = new EquipmentOption();
+		if (data == null)
+		{
+			return;
+		}
+		this.shape = (GarsaTo.Jewel.JEWEL_SHAPE)data.jewel_category;
+		this.color = (GarsaTo.Jewel.JEWEL_COLOR)data.jewel_color;
+		this.option.function = (EquipmentOption.OPTION_FUNCTION_TYPE)data.option_function;
+		if (data._option != null && data._option.Count > 0)
+		{
+			int index = Mathf.Clamp(this.powerupLevel, 0, data._option.Count - 1);
+			this.option.value = data._option[index].SecretKey;
+		}
+	}
+
+	/// <summary>
+	/// The legend effect of the jewel's extend skill, or null.
+	/// </summary>
+	public GarsaTo.LegendEffect GetAwakenedSkillPackage()
+	{
+		GarsaTo.LegendEffectProtocol table = ActiveSkillSys.GetProtocol<GarsaTo.LegendEffectProtocol>();
+		GarsaTo.LegendEffect effect = null;
+		if (table != null && table.__n4bf5122f344554c53bde2ebb != null)
+		{
+			table.__n4bf5122f344554c53bde2ebb.TryGetValue(this.extend_skill_template_id, out effect);
+		}
+		return effect;
+	}
 }

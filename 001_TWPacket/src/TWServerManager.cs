@@ -722,7 +722,7 @@ public static partial class TWServerManager
                     ServerSelectPopupState serverSelectPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SERVER_SELECT_UI) as ServerSelectPopupState;
                     if (serverSelectPopupState != null)
                     {
-                        serverSelectPopupState.NextState = sERVER_TYPE;
+                        serverSelectPopupState.m_SelectedServer = sERVER_TYPE;
                     }
                     Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SERVER_SELECT_UI);
                 }

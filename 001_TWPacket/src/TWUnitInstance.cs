@@ -927,7 +927,7 @@ public partial class TWUnitInstance : TWElementSO
     }
     public bool IsExistInAssistParty()
     {
-        return Game.partySet.isExistInParty(PartySet.PartyType.PartySet_Type_Assist, id);
+        return Game.partySet.isContainParty(PartySet.PartyType.PartySet_Type_Assist, id);
     }
     /// <summary>
     /// The unit stands in the arena defence party.
@@ -2098,5 +2098,507 @@ public partial class TWUnitInstance : TWElementSO
     public bool IsAssignableUnit()
     {
         return !IsExistInParty() && !is_locked && !IsLeader() && !IsExploring();
+    }
+
+    //=================================================================================================================================================
+    // 능력치 (게임 데이터의 기본값, 레벨, 강화, 장비 옵션)
+    //=================================================================================================================================================
+    /// <summary>
+    /// The grades a unit can have; a grade is its star count.
+    /// </summary>
+    public enum GradeType
+    {
+        GRADE_1 = 1,
+        GRADE_2,
+        GRADE_3,
+        GRADE_4,
+        GRADE_5,
+        GRADE_6,
+    }
+
+    /// <summary>
+    /// One set of a unit's stats.
+    /// </summary>
+    public class UnitStat
+    {
+        public int hp;
+        public int attack;
+        public int defense;
+        public int speed;
+    }
+
+    /// <summary>
+    /// The unit's stats in three layers: grow (from the powerup level), basic (game data at the
+    /// current level plus grow) and total (basic with the worn equipment's options).
+    /// </summary>
+    public class UnitParameter
+    {
+        public UnitStat grow = new UnitStat();
+        public UnitStat basic = new UnitStat();
+        public UnitStat total = new UnitStat();
+    }
+
+    /// <summary>
+    /// The unit's base battle rates from its game data, and the team it fights on.
+    /// </summary>
+    public class UnitStatus
+    {
+        public float? EscapeBlock;
+        public float? Critical;
+        public float? UpSpeed;
+        public float? LowSpeed;
+        public BattleSquad.TYPE TeamType;
+    }
+
+    /// <summary>
+    /// A read-only view of one of the unit's values.
+    /// </summary>
+    public class UnitValue
+    {
+        int value;
+
+        public UnitValue(int v)
+        {
+            value = v;
+        }
+
+        public int GetValue()
+        {
+            return value;
+        }
+    }
+
+    /// <summary>
+    /// Where a unit's grade stands: its rarity in the game data, the grade it has now and the grade
+    /// it can reach by evolving.
+    /// </summary>
+    public class UnitRarity
+    {
+        public int rarity;
+        public int classType;
+        public int plusLevel;
+        public int max_grade;
+
+        /// <summary>
+        /// The evolution steps taken above the rarity.
+        /// </summary>
+        public int GetPlusLevelIndex()
+        {
+            return plusLevel;
+        }
+
+        public int GetClassLimit_Grade()
+        {
+            return max_grade;
+        }
+    }
+
+    int gradeSet;
+    public int max_grade;
+    public bool isCodex;
+    private List<GarsaTo.AwakenedSkill> appliedTeamBuffs = new List<GarsaTo.AwakenedSkill>();
+
+    /// <summary>
+    /// The star grade: the game data's rarity plus the evolution steps, unless a display set one.
+    /// </summary>
+    public int grade
+    {
+        get
+        {
+            if (gradeSet > 0)
+                return gradeSet;
+            GarsaTo.Unit data = rsc_master;
+            return ((data != null) ? data.rarity : 0) + quality_now_preinit;
+        }
+        set
+        {
+            gradeSet = value;
+        }
+    }
+
+    public UnitRarity GetRarity()
+    {
+        UnitRarity rarity = new UnitRarity();
+        GarsaTo.Unit data = rsc_master;
+        rarity.rarity = (data != null) ? data.rarity : 0;
+        rarity.classType = grade;
+        rarity.plusLevel = quality_now_preinit;
+        rarity.max_grade = rarity.rarity + unit_max_quality;
+        return rarity;
+    }
+
+    /// <summary>
+    /// A grade-1 unit is a beginner's unit, which neither awakens nor is awakened.
+    /// </summary>
+    public bool IsNoviceGradeUnit()
+    {
+        return grade <= (int)GradeType.GRADE_1;
+    }
+
+    /// <summary>
+    /// Level part of a stat: the game data's value at level 1 plus the growth of each level above.
+    /// </summary>
+    static int LevelStat(int baseValue, int growth, int lv)
+    {
+        return baseValue + growth * Mathf.Max(0, lv - 1);
+    }
+
+    public UnitParameter parameter
+    {
+        get
+        {
+            UnitParameter param = new UnitParameter();
+            GarsaTo.Unit data = rsc_master;
+            if (data == null)
+                return param;
+
+            int powerup = powerup_lv;
+            param.grow.hp = data.hp_growth * powerup;
+            param.grow.attack = data.attack_growth * powerup;
+            param.grow.defense = data.defense_growth * powerup;
+            param.grow.speed = 0;
+
+            param.basic.hp = LevelStat(data.hp, data.hp_growth, level) + param.grow.hp;
+            param.basic.attack = LevelStat(data.attack, data.attack_growth, level) + param.grow.attack;
+            param.basic.defense = LevelStat(data.defense, data.defense_growth, level) + param.grow.defense;
+            param.basic.speed = data.speed;
+
+            param.total.hp = param.basic.hp + Mathf.FloorToInt(GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP) + param.basic.hp * GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.OPTION_FUNCTION_TYPE_HP_PER) / 100f);
+            param.total.attack = param.basic.attack + Mathf.FloorToInt(GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_POWER) + param.basic.attack * GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.ATTACK_POWER_RATE) / 100f);
+            param.total.defense = param.basic.defense + Mathf.FloorToInt(GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER) + param.basic.defense * GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.DEFENSE_POWER_RATE) / 100f);
+            param.total.speed = param.basic.speed + Mathf.FloorToInt(param.basic.speed * GetOptionValue(EquipmentOption.OPTION_FUNCTION_TYPE.UP_SPEED_PER) / 100f);
+            return param;
+        }
+    }
+
+    /// <summary>
+    /// Combat power: the sum of the stats.
+    /// </summary>
+    static int StatPower(UnitStat stat)
+    {
+        return stat.hp + stat.attack + stat.defense + stat.speed;
+    }
+
+    public int getTotalCp()
+    {
+        return StatPower(parameter.total);
+    }
+
+    public int BaseCP()
+    {
+        return StatPower(parameter.basic);
+    }
+
+    public int BaseHP()
+    {
+        return parameter.basic.hp;
+    }
+
+    public int BaseATK()
+    {
+        return parameter.basic.attack;
+    }
+
+    public int BaseDEF()
+    {
+        return parameter.basic.defense;
+    }
+
+    public int BaseRACE()
+    {
+        GarsaTo.Unit data = rsc_master;
+        return (data != null) ? (int)data.type : 0;
+    }
+
+    /// <summary>
+    /// The base rates of the game data; the team is the squad the unit stands in during a battle,
+    /// otherwise the hero side for the player's own units.
+    /// </summary>
+    public UnitStatus piUnStatus
+    {
+        get
+        {
+            UnitStatus status = new UnitStatus();
+            GarsaTo.Unit data = rsc_master;
+            status.EscapeBlock = (data != null) ? data.escape_block : 0f;
+            status.Critical = (data != null) ? data.critical : 0f;
+            status.UpSpeed = (data != null) ? data.up_speed : 0f;
+            status.LowSpeed = (data != null) ? data.low_speed : 0f;
+            BattleSquadSlot slot = (Battle.Instance != null) ? Battle.GetSquadSlot(id) : null;
+            if (slot != null && slot.GetMyBattleSquad() != null)
+            {
+                status.TeamType = slot.GetMyBattleSquad().teamType;
+            }
+            else
+            {
+                status.TeamType = Game.unitInstanceDic.ContainsKey(id) ? BattleSquad.TYPE.HERO : BattleSquad.TYPE.ENEMY;
+            }
+            return status;
+        }
+    }
+
+    // UnitAbility.Base takes these through GetValue() and again from their plain mirrors (Raw).
+    public UnitValue unStand
+    {
+        get { return new UnitValue(privateQualityNowPreinit.GetDvalue()); }
+    }
+
+    public int unStandRaw
+    {
+        get { return last_quality_preinit; }
+    }
+
+    public UnitValue unWeapons
+    {
+        get { return new UnitValue(privateEquipupLv.GetDvalue()); }
+    }
+
+    public int unWeaponsRaw
+    {
+        get { return fake_equipup_lv; }
+    }
+
+    public UnitValue unUnstand
+    {
+        get { return new UnitValue(privatePowerupLv.GetDvalue()); }
+    }
+
+    public int unUnstandRaw
+    {
+        get { return fake_powerup_lv; }
+    }
+
+    public UnitValue curHP
+    {
+        get { return new UnitValue(parameter.basic.hp); }
+    }
+
+    public int curHPRaw
+    {
+        get { return parameter.basic.hp; }
+    }
+
+    /// <summary>
+    /// The breakout bonus: the server's powerup bonus rate counted once per breakout.
+    /// </summary>
+    public float GetRankBonusRate()
+    {
+        return GetPowerBonusRate() * breakout_cnt;
+    }
+
+    public int GetBattleRankBonus()
+    {
+        return Mathf.FloorToInt(parameter.basic.attack * GetRankBonusRate());
+    }
+
+    //=================================================================================================================================================
+    // 장비 슬롯
+    //=================================================================================================================================================
+    // The weapon carries the leader skill; the two accessories are the functional slots.
+    public TWEquipmentInstance LeaderSkillEquipmentSlot
+    {
+        get { return equipment; }
+    }
+
+    public TWEquipmentInstance FunctionalEquipmentSlot1
+    {
+        get { return accessoryA; }
+    }
+
+    public TWEquipmentInstance FunctionalEquipmentSlot2
+    {
+        get { return accessoryB; }
+    }
+
+    public int GetAttachmentCount()
+    {
+        int count = 0;
+        foreach (TWEquipmentInstance worn in new TWEquipmentInstance[] { equipment, accessoryA, accessoryB })
+        {
+            if (worn != null)
+                count++;
+        }
+        return count;
+    }
+
+    public bool isMountedItem()
+    {
+        return GetAttachmentCount() > 0;
+    }
+
+    //=================================================================================================================================================
+    // 각성, 초월
+    //=================================================================================================================================================
+    /// <summary>
+    /// The awakened skill an awakening of this unit opens: the first slot's skill of its game data.
+    /// </summary>
+    public GarsaTo.AwakenedSkill GetFusionIncrement()
+    {
+        GarsaTo.Unit data = rsc_master;
+        return (data != null) ? UnitSys.GetAwakenSkill(data, 0) : null;
+    }
+
+    /// <summary>
+    /// A unit can be awakened once, unless it is a beginner's unit, a transcend or skill-powerup
+    /// material, or has no skill to open.
+    /// </summary>
+    public bool IsEnableAwaken()
+    {
+        if (is_awaken || IsNoviceGradeUnit())
+            return false;
+        if (purposeType == GarsaTo.Unit.PurposeType.PURPOSE_TRANSCEND || purposeType == GarsaTo.Unit.PurposeType.PURPOSE_SKILLPOWERUP)
+            return false;
+        return GetFusionIncrement() != null;
+    }
+
+    /// <summary>
+    /// The material is another unit of the same kind, or a skill-powerup material; transcend and
+    /// fusion materials never serve.
+    /// </summary>
+    public bool CanAwaken(TWUnitInstance material)
+    {
+        if (material == null || material.id == id)
+            return false;
+        if (material.purposeType == GarsaTo.Unit.PurposeType.PURPOSE_TRANSCEND || material.purposeType == GarsaTo.Unit.PurposeType.PURPOSE_FUSION)
+            return false;
+        return IsSameUnit(material) || material.purposeType == GarsaTo.Unit.PurposeType.PURPOSE_SKILLPOWERUP;
+    }
+
+    /// <summary>
+    /// A unit can transcend (break out) until it has grown past all its limits.
+    /// </summary>
+    public bool CanOfTargetTranscending()
+    {
+        return IsMaterialTarget() && purposeType != GarsaTo.Unit.PurposeType.PURPOSE_TRANSCEND && !GetGrowthLevel();
+    }
+
+    /// <summary>
+    /// Another unit of the same kind, or a transcend material, can be used up for a breakout.
+    /// </summary>
+    public bool BeMaterialTranscendObject(TWUnitInstance material)
+    {
+        if (material == null || material.id == id)
+            return false;
+        return IsSameUnit(material) || material.purposeType == GarsaTo.Unit.PurposeType.PURPOSE_TRANSCEND;
+    }
+
+    //=================================================================================================================================================
+    // 패턴, 팀 버프
+    //=================================================================================================================================================
+    /// <summary>
+    /// The unit's patterns: its awakened skills, then the team buffs applied to it.
+    /// </summary>
+    public int _iPatternCount
+    {
+        get { return awakenedSkillList.Count + appliedTeamBuffs.Count; }
+    }
+
+    public GarsaTo.AwakenedSkill get_Pattern(int index)
+    {
+        if (index < awakenedSkillList.Count)
+            return awakenedSkillList[index];
+        return appliedTeamBuffs[index - awakenedSkillList.Count];
+    }
+
+    public void RemoveAppliedTeamBuffs()
+    {
+        appliedTeamBuffs.Clear();
+    }
+
+    public void AddAppliedTeamBuff(GarsaTo.AwakenedSkill skill)
+    {
+        if (skill != null)
+            appliedTeamBuffs.Add(skill);
+    }
+
+    /// <summary>
+    /// The team buffs that reach this unit, or null when none do.
+    /// </summary>
+    public List<GarsaTo.AwakenedSkill> GuardSetID()
+    {
+        return (appliedTeamBuffs.Count > 0) ? appliedTeamBuffs : null;
+    }
+
+    /// <summary>
+    /// Skill levels an awakening adds to the party's skills.
+    /// </summary>
+    public int getSkillLvOffset()
+    {
+        return is_awaken ? 1 : 0;
+    }
+
+    /// <summary>
+    /// The gold the unit sells for, from its game data.
+    /// </summary>
+    public int cost
+    {
+        get
+        {
+            GarsaTo.Unit data = rsc_master;
+            return (data != null) ? data.sell_price : 0;
+        }
+    }
+
+    //=================================================================================================================================================
+    // 연계 스킬, 함께 소멸하는 유닛
+    //=================================================================================================================================================
+    // Units bound to this one (awakening partners) that go with it when it is used up.
+    public TWUnitInstance awakeUnit1;
+    public TWUnitInstance awakeUnit2;
+    public TWUnitInstance awakeUnit3;
+
+    /// <summary>
+    /// The link skills are the advanced skills the unit holds.
+    /// </summary>
+    public List<GarsaTo.AwakenedSkill> linkSkill
+    {
+        get { return advancedSkillList; }
+    }
+
+    public int linkSkillNum
+    {
+        get { return advancedSkillList.Count; }
+    }
+
+    /// <summary>
+    /// Stack damage starts from the basic attack.
+    /// </summary>
+    public int baseStackDamage
+    {
+        get { return parameter.basic.attack; }
+    }
+
+    /// <summary>
+    /// Damage is corrected by the powerup and breakout bonuses.
+    /// </summary>
+    public float GetDamageCorrectionRate()
+    {
+        return 1f + GetPowerBonusRate() + GetRankBonusRate();
+    }
+
+    //=================================================================================================================================================
+    // 스토리 유닛
+    //=================================================================================================================================================
+    /// <summary>
+    /// One of the player's units, other than the player's own unit.
+    /// </summary>
+    public bool isMyUnitNotPlayer()
+    {
+        return Game.unitInstanceDic.ContainsKey(id) && id != PlayerInfo.userInfo_UID;
+    }
+
+    /// <summary>
+    /// A unit the story handed over (a tutorial reward).
+    /// </summary>
+    public bool isMyYourChild()
+    {
+        foreach (TutorialInstance tutorial in Game.tutorialInstanceDic.Values)
+        {
+            if (tutorial.ItemID == id)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 }

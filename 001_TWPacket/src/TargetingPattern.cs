@@ -174,7 +174,7 @@ public partial class TargetingPattern {
             { 3008, Qual3008 },
             { 3011, Qual3011 },
             { 4002, Qual4002 },
-            { 5000, Qual5000 }
+            { 5000, Qual1050 }
         };
 
     // 행 단위 슬롯 인덱스
@@ -547,7 +547,7 @@ public partial class TargetingPattern {
             return false;
         }
 
-        GarsaTo.ActiveSkill active_skill = attack_slot.chr_cb.GetSkill( bts.UsedActiveSkillSlotIndex );
+        GarsaTo.ActiveSkill active_skill = attack_slot.unitInstance.GetActiveSkill( bts.UsedActiveSkillSlotIndex );
 
         // 대상 스킬이 타겟이 2명 이상인가????
         if( bts.target_count_add > 0 )
@@ -1903,7 +1903,7 @@ public partial class TargetingPattern {
 
         for( int i = 0; i < 9; i++ )
         {
-            if( squad.squad[i].squad_is_normal )
+            if( squad.squadSlots[i].IsSquadSelfAlive )
             {
                 index = i;
                 break;
@@ -1922,7 +1922,7 @@ public partial class TargetingPattern {
 
         for( int i = 8; i >= 0; i-- )
         {
-            if( squad.squad[i].squad_is_normal )
+            if( squad.squadSlots[i].IsSquadSelfAlive )
             {
                 index = i;
                 break;
@@ -2033,9 +2033,9 @@ public partial class TargetingPattern {
     private static int CompareByAttack( BattleSquadSlot lhs, BattleSquadSlot rhs )
     {
         int result;
-        int rhs_attack = rhs.chr_cb.data.stat.attack;
+        int rhs_attack = rhs.unitInstance.Ability.FinalEnv.openAtk;
 
-        result = rhs_attack.CompareTo( lhs.chr_cb.data.stat.attack );
+        result = rhs_attack.CompareTo( lhs.unitInstance.Ability.FinalEnv.openAtk );
 
         if( result == 0 )
         {
@@ -2050,9 +2050,9 @@ public partial class TargetingPattern {
     private static int CompareByDefense( BattleSquadSlot lhs, BattleSquadSlot rhs )
     {
         int result;
-        int rhs_defense = rhs.chr_cb.data.stat.defense;
+        int rhs_defense = rhs.unitInstance.Ability.FinalEnv.openDef;
 
-        result = rhs_defense.CompareTo( lhs.chr_cb.data.stat.defense );
+        result = rhs_defense.CompareTo( lhs.unitInstance.Ability.FinalEnv.openDef );
 
         if( result == 0 )
         {

@@ -114,7 +114,7 @@ public class TargettingScope
             throw new UnityException();
         }
 
-        if (battleSquadType == BattleSquad.TYPE.FRIEND)
+        if (battleSquadType == BattleSquad.TYPE.HERO)
         {
             if (gScopedFriends.Contains(slotIndex) == false)
             {

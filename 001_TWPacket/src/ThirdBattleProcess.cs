@@ -36,13 +36,13 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 
 				GameUI.Instance.ConditionDelayedAction(() =>
 				{
-					DungeonGuidePopupState.SetTouchTargetButton(partyGSO._startButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
+					DungeonGuidePopupState.SetTouchTargetButton(partyGSO.YesButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				},
 				() =>
 				{
 					if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI)
 					{
-						return partyGSO._startButton.controlIsEnabled;
+						return partyGSO.YesButton.controlIsEnabled;
 					}
 					else
 					{
@@ -52,7 +52,7 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 				break;
 
 			case -1:
-				partyGSO.OnStartButtonPush(ref ptr);
+				partyGSO.OnYesClick(ref ptr);
 				// Jumps past stage selection to the battle steps.
 				CurProcessNum = 6;
 				break;
@@ -111,11 +111,11 @@ public class ThirdBattleProcess : AbstractTutorialProcess
 
 			case 4:
 				UIDungeon.StageList.SelectStageAt(2);
-				DungeonGuidePopupState.SetTouchTargetButton(partyGSO._startButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
+				DungeonGuidePopupState.SetTouchTargetButton(partyGSO.YesButton.transform, 0, 0, DungeonGuidePopupState.IndicatorType.ARROW);
 				break;
 
 			case 5:
-				partyGSO.OnStartButtonPush(ref ptr);
+				partyGSO.OnYesClick(ref ptr);
 				break;
 			#endregion
 

@@ -66,6 +66,16 @@ public partial class ThreeDaysBonusListItemContainer : UIListItemContainer
 		}
      }
 
+	/// <summary>
+	/// The three days end at ThreeDaysBonusPopupState.OPEN_TIME, so the days left give today's day
+	/// (1 to 3): a later bonus day is still ahead, today's and earlier ones can be taken.
+	/// </summary>
+	void SetState()
+	{
+		int today = 3 - (int)((ThreeDaysBonusPopupState.OPEN_TIME - TWNetwork.LocalServerTimeWithTimeZone) / (60 * 60 * 24));
+		m_state = (target_bonus.bonusDay > today) ? BonusState.NEXT_REWARD : BonusState.NEXT_GET;
+	}
+
     private void OnReceive(ref POINTER_INFO info)
     {
         if (info.evt != POINTER_INFO.INPUT_EVENT.TAP)

@@ -33,7 +33,7 @@ public class ThreeDaysRewardSideIcon:MonoBehaviour, ISideIcon
     void UpdateByTimer()
     {
         SpriteText time = transform.Find("Button/Text_Time").GetComponent<SpriteText>();
-        int remain = (int)(ThreeDaysBonusPopupState.DailyRewardTime - TWNetwork.LocalServerTimeWithTimeZone);
+        int remain = (int)(ThreeDaysBonusPopupState.OPEN_TIME - TWNetwork.LocalServerTimeWithTimeZone);
         if (remain >= 0)
         {
             // Over one day (86400 s), for example 90000, the time gets the "Common_PreLeft"

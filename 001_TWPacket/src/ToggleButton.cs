@@ -11,7 +11,7 @@ public class ToggleButton : StateButton
     {
         foreach( KeyValuePair< string, IUIObject > kv in _state_images )
         {
-            kv.Value.visible = ( kv.Key == _current_state );
+            ((SpriteRoot)kv.Value).Hide( kv.Key != _current_state );
         }
     }
 

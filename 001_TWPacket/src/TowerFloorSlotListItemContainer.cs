@@ -228,7 +228,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
             buttonUser.SetInputDelegate(OnNestedFriendButton);
 
             // 실제 친구의 프로필 이미지 주입
-            Friend friend = TWSocial.Instance.GetFriend((ulong)item.userID);
+            Friend friend = TWSocial.Instance.GetFriend(item.userID);
             PackedSprite texPicture = friendButton.transform.Find("Photo").GetComponent<PackedSprite>();
             if (texPicture != null)
             {
@@ -254,7 +254,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
     }
 
     //=======================================================
-    public Stage SetSelected(bool bSelect)
+    public Stage SetSelected(bool isSelected)
     {
         if (rootTrans == null)
             return null;
@@ -262,7 +262,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         if (objSelectFrame == null)
             return null;
 
-        objSelectFrame.SetActive(bSelect);
+        objSelectFrame.SetActive(isSelected);
         return m_data as Stage;
     }
 
@@ -275,7 +275,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         // The tap is ignored when the tower popup is not stacked.
         if (popup != null)
         {
-            popup.SelectUI(this);
+            popup.SelectTower(this);
         }
     }
 
@@ -299,7 +299,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         {
             if (item.floor == floornum)
             {
-                Friend friend = TWSocial.Instance.GetFriend((ulong)item.userID);
+                Friend friend = TWSocial.Instance.GetFriend(item.userID);
                 if (friend != null)
                     friendslist.Add(friend);
             }

@@ -115,7 +115,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 			targetUnitIcon.SetSize(145f, 145f);
 			// The gold cost depends on the target's BreakoutGrade; with no target the cost shows
 			// 0.
-			currencyText.SetCost(GarsaTo.TWGoodsType.Type.GOLD, (float)GeneralData.GetUnitBreakoutCost(m_targetUnit.unitBaseStat.BreakoutGrade), 28);
+			currencyText.SetCost(GarsaTo.TWGoodsType.Type.GOLD, (float)GeneralData.GetUnitBreakoutCost(m_targetUnit.breakout_cnt), 28);
 		}
 		else
 		{
@@ -276,7 +276,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 
 		// With too little gold, a popup opens after 0.2 s; Yes opens the gold shop and No does
 		// nothing.
-		if (UserStat.MyStat.Gold < GeneralData.GetUnitBreakoutCost(m_targetUnit.unitBaseStat.BreakoutGrade))
+		if (UserStat.MyStat.Gold < GeneralData.GetUnitBreakoutCost(m_targetUnit.breakout_cnt))
 		{
 			GameUI.Instance.DelayedAction(()=> {
 				string title = "Common_Notice";
@@ -300,7 +300,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 
 		var state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TRANSCEND_POPUP) as TranscendPopupState;
 		// The popup calls OnExecuteTranscend only when the player confirms.
-		state.InitTranscendPopup(m_targetUnit, m_materialUnit, OnExecuteTranscend);
+		state.Open(m_targetUnit, m_materialUnit, OnExecuteTranscend);
 	}
 
 	void OnExecuteTranscend()

@@ -33,8 +33,8 @@ public sealed partial class UINormalStage : UIStage
 		{
 			Action action = delegate()
 			{
-				HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.EQUIPMENT;
-				HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT;
+				HeroPubUIPopupState.defaultTabIdx = (int)HeroPubUIPopupState.TAB_PANEL_TYPE.HERO_MANAGE;
+				HeroPubUIPopupState.selectedTabNum = 3;
 				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 			};
 			GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_EquipementIsFull", "Common_No", "Common_Yes", action, null);
@@ -93,15 +93,15 @@ public sealed partial class UINormalStage : UIStage
 
 	private static void GotoPartyPopupStateUnitTab()
 	{
-		HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.UNIT;
-		HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT_STATUS;
+		HeroPubUIPopupState.defaultTabIdx = (int)HeroPubUIPopupState.TAB_PANEL_TYPE.HERO_MANAGE;
+		HeroPubUIPopupState.selectedTabNum = 1;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 
 	private static void GotoHeroPubPopupState()
 	{
-		HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.EQUIPMENT;
-		HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT;
+		HeroPubUIPopupState.defaultTabIdx = (int)HeroPubUIPopupState.TAB_PANEL_TYPE.HERO_MANAGE;
+		HeroPubUIPopupState.selectedTabNum = 3;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 }

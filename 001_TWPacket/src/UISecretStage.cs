@@ -144,8 +144,8 @@ public sealed partial class UISecretStage : UIStage
 			{
 				Action action = delegate()
 				{
-					HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.EQUIPMENT;
-					HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT;
+					HeroPubUIPopupState.defaultTabIdx = (int)HeroPubUIPopupState.TAB_PANEL_TYPE.HERO_MANAGE;
+					HeroPubUIPopupState.selectedTabNum = 3;
 					Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 				};
 				GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_EquipementIsFull", "Common_No", "Common_Yes", action, null);
@@ -181,7 +181,7 @@ public sealed partial class UISecretStage : UIStage
 			GameUI.OpenMessagePopupWithTextID("Common_SecretDungeonEnterGuideTitle", "Common_SecretDungeonEnterGuideDetail", null);
 			break;
 		case SecretStageInfo.SecretDungeonState.OPENABLE:
-			SecretDungeonUIPopupState.SetInfo(this, this.m_ssi);
+			SecretDungeonUIPopupState.Create(this, this.m_ssi);
 			UIListItemContainer component = base.GetComponent<UIListItemContainer>();
 			UISecretStageList component2 = component.GetScrollList().GetComponent<UISecretStageList>();
 			component2.SetSelectedMarkForSecretStage();
@@ -296,15 +296,15 @@ public sealed partial class UISecretStage : UIStage
 
 	private static void GotoPartyPopupStateUnitTab()
 	{
-		HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.UNIT;
-		HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT_STATUS;
+		HeroPubUIPopupState.defaultTabIdx = (int)HeroPubUIPopupState.TAB_PANEL_TYPE.HERO_MANAGE;
+		HeroPubUIPopupState.selectedTabNum = 1;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 
 	private static void GotoHeroPubPopupState()
 	{
-		HeroPubUIPopupState.m_nState = (int)HeroPubUIPopupState.STATE.EQUIPMENT;
-		HeroPubUIPopupState.m_nTab = (int)HeroPubUIPopupState.TAB.EQUIPMENT;
+		HeroPubUIPopupState.defaultTabIdx = (int)HeroPubUIPopupState.TAB_PANEL_TYPE.HERO_MANAGE;
+		HeroPubUIPopupState.selectedTabNum = 3;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI);
 	}
 }

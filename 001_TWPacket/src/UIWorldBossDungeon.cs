@@ -91,7 +91,7 @@ public sealed class UIWorldBossDungeon : UIDungeon
 		Battle.Instance.ForceQuit(false);
 
 		// 즉시 인게임으로 진행
-		GameUI.Instance.StartCoroutine(WorldBossUIDungeon.ProcessPossesed());
+		GameUI.Instance.StartCoroutine(BossRaidUIPopupState.OpenBossRaid());
 	}
 	/// <summary>
 	/// 열려도 되는 상황인지 체크
@@ -105,7 +105,7 @@ public sealed class UIWorldBossDungeon : UIDungeon
 		if ( this.IsLocked() )
 		{
 			// 잠금 테스트를 알려준다.			
-			GameUI.ToastPopupMessege("Common_LockContensByLevel".GetLocalizedStringFormat(TutorialManager.GetStartLevel(TutorialManager.TutorialType.Worldboss)));
+			GameUI.ToastPopupMessege(LocalizedText.GetText("Common_LockContensByLevel", TutorialManager.GetStartLevel(TutorialManager.TutorialType.Worldboss)));
 			return false;
 		}
 		return true;

@@ -86,6 +86,15 @@ public partial class UnitAbility
         throw new UnityException();
     }
     /// <summary>
+    /// Level part of the critical chance: CRITICAL_ORIGIN_RATE per level this unit stands above the
+    /// defender (negative below it). 15 against 10 gives 6.
+    /// </summary>
+    float GetBaseCriticalRate(TWUnitInstance dfsUnit)
+    {
+        return CRITICAL_ORIGIN_RATE * (myUnit.level - dfsUnit.level);
+    }
+
+    /// <summary>
     /// Escape chance in percent, 0 to 100. It is the sum of runAwayRate, runawayLevOutput times the
     /// attacker squad's average level, runawayRankPlusRate times rank difference and
     /// runawayPlusLuck times (6 minus rank difference), minus the defender's runawayBlockRate. As
@@ -286,6 +295,157 @@ public partial class UnitAbility
             return Util.RoundDecimal(value, 2);
         }
 
+
+        /// <summary>
+        /// A stat at the unit's level: data at level 1, fData more for each level above and, for
+        /// a player's unit, fData more for each powerup level (unstand), as TWUnitInstance.parameter
+        /// counts it. stand, weapons and hp are taken along for the overload's callers; they add
+        /// nothing here.
+        /// </summary>
+        int getPowerGameValue(int stand, int weapons, int hp, int lv, int data, float fData, float unstand, bool isEnemy)
+        {
+            return Mathf.FloorToInt(getPowerClassValue(stand, weapons, hp, lv, (float)data, fData, unstand, isEnemy));
+        }
+
+        float getPowerClassValue(int stand, int weapons, int hp, int lv, float data, float fData, float unstand, bool isEnemy)
+        {
+            float value = data + fData * Mathf.Max(0, lv - 1);
+            if (!isEnemy)
+            {
+                value += fData * unstand;
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Attack power from the game data's attack and its growth.
+        /// </summary>
+        public int pAtk
+        {
+            get
+            {
+                GarsaTo.Unit data = myUnit.rsc_master;
+                return getPowerGameValue(data.attack, data.attack_growth);
+            }
+        }
+
+        /// <summary>
+        /// pAtk taken from the Raw mirrors.
+        /// </summary>
+        public int pAtkEx
+        {
+            get
+            {
+                GarsaTo.Unit data = myUnit.rsc_master;
+                return getPowerGameValueRaw(data.attack, data.attack_growth);
+            }
+        }
+
+        public int pDef
+        {
+            get
+            {
+                GarsaTo.Unit data = myUnit.rsc_master;
+                return getPowerGameValue(data.defense, data.defense_growth);
+            }
+        }
+
+        public int pDefEx
+        {
+            get
+            {
+                GarsaTo.Unit data = myUnit.rsc_master;
+                return getPowerGameValueRaw(data.defense, data.defense_growth);
+            }
+        }
+
+        /// <summary>
+        /// The game data holds one defense; magic defense grows from it as defense does.
+        /// </summary>
+        public int pMDef
+        {
+            get
+            {
+                GarsaTo.Unit data = myUnit.rsc_master;
+                return getPowerGameValue(data.defense, data.defense_growth);
+            }
+        }
+
+        /// <summary>
+        /// Rank comes from the game data's speed, which has no growth.
+        /// </summary>
+        public int pRank
+        {
+            get
+            {
+                GarsaTo.Unit data = myUnit.rsc_master;
+                return getPowerGameValue(data.speed, 0f);
+            }
+        }
+
+        public int pRankEx
+        {
+            get
+            {
+                GarsaTo.Unit data = myUnit.rsc_master;
+                return getPowerGameValueRaw(data.speed, 0f);
+            }
+        }
+
+        /// <summary>
+        /// The rates below are 0 at this layer; patterns in MiddleEnvironment and slot data in
+        /// FinalEnvironment give them.
+        /// </summary>
+        public float runawayBlockBaseRate
+        {
+            get
+            {
+                return this.getRoundValue(0f);
+            }
+        }
+
+        public float escapeBaseRate
+        {
+            get
+            {
+                return this.getRoundValue(0f);
+            }
+        }
+
+        public float criticalResistBaseRate
+        {
+            get
+            {
+                return this.getRoundValue(0f);
+            }
+        }
+
+        public float avoidBaseRate
+        {
+            get
+            {
+                return this.getRoundValue(0f);
+            }
+        }
+
+        public float avoidStatusBaseRate
+        {
+            get
+            {
+                return this.getRoundValue(0f);
+            }
+        }
+
+        /// <summary>
+        /// Every unit starts from RUNAWAY_ORIGIN_RATE; patterns and slot data add to it.
+        /// </summary>
+        public float runawayBaseRate
+        {
+            get
+            {
+                return this.getRoundValue(RUNAWAY_ORIGIN_RATE);
+            }
+        }
 
         /// <summary>
         /// Taken from the unit's protobuf status and passed through getRoundValue.

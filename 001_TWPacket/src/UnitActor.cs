@@ -775,7 +775,7 @@ public sealed class UnitActor : TWActor
                 // m_sb is static and shared by all instances, so its Length is reset before every
                 // build.
                 m_sb.Length = 0;
-                m_sb.AppendFormat("{0}{1} {2}", "Lv.", base_unit.kzs.mbz().ToString(), base_unit.qqp.__n4bf5122f344554c53bde2ebb);
+                m_sb.AppendFormat("{0}{1} {2}", "Lv.", base_unit.level.ToString(), base_unit.rsc_master.name);
                 h.Text = m_sb.ToString();
         }
         
@@ -785,7 +785,7 @@ public sealed class UnitActor : TWActor
 
         // One symbol per count, with "+" for MONSTER and "*" otherwise. A count of 3 gives "***",
         // and 0 leaves the text empty.
-        for (int i = 0; i < base_unit.lac.mbz(); i++)
+        for (int i = 0; i < base_unit.grade; i++)
         {
             m_sb.Append((GarsaTo.Unit.PurposeType.MONSTER == this.base_unit.purposeType) ? "+" : "*");
         }

@@ -308,7 +308,7 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
         string starOne = string.Empty;
         // One character per star: '+' for attack and attack-point units, '*' for the rest. So 3
         // stars on an attack unit give "+++", and zero stars give an empty string.
-        for(int s=0; s < m_unit.starCount; ++s)
+        for(int s=0; s < m_unit.grade; ++s)
         {
             string starNext = starOne;
             string star_c = ( m_unit.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.PURPOSE_ATK || 

@@ -301,7 +301,7 @@ public class UnitManager
     {
         foreach ( TWUnitInstance val in Game.unitInstanceDic.Values )
         {
-            if ( val.CanBimFull() )
+            if ( val.IsFullPowerUp() )
             {
                 GeneralData.GetGeneralData().MasteredRscIDs.Add( val.rsc_id );
             }

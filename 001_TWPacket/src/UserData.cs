@@ -103,10 +103,10 @@ public partial class UserData
 
 			jsonObject.AddField("dnd_on", 1);
 
-			// 82800 is 23 * 3600, the DND_START_HOUR in seconds, shifted by GetUTCTime(true). The
+			// 82800 is 23 * 3600, the DND_START_HOUR in seconds, shifted by GetGMTTime(true). The
 			// sum is folded into the day once in each direction: 90000 becomes 3600, -3600 becomes
 			// 82800, and exactly 86400 is kept.
-			int time = 82800 + OptionPushSettingPopupState.GetUTCTime(true);
+			int time = 82800 + OptionPushSettingPopupState.GetGMTTime(true);
 			if (time < 0)
 				time += 86400;
 

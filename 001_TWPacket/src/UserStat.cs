@@ -898,7 +898,7 @@ public sealed partial class UserStat : MonoBehaviour
             return;
         }
         EquipmentDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI) as EquipmentDungeonPopupState;
-        SpriteText time_text = state.popupUI.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Time/Time_Text").gameObject.GetComponent<SpriteText>();
+        SpriteText time_text = state.UiPopup.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Time/Time_Text").gameObject.GetComponent<SpriteText>();
 
         if (EFarmingP < EFarmingPDefaultLimit)
         {
@@ -959,14 +959,14 @@ public sealed partial class UserStat : MonoBehaviour
         if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI))
         {
             EquipmentDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DUNGEON_LIST_UI) as EquipmentDungeonPopupState;
-            SpriteText p = state.popupUI.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Text_Energy").gameObject.GetComponent<SpriteText>();
+            SpriteText p = state.UiPopup.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Text_Energy").gameObject.GetComponent<SpriteText>();
             p.Text = string.Format("{0}/{1}", EFarmingP, EFarmingPDefaultLimit);
         }
 
         if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI))
         {
             PartySelectUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState;
-            SpriteText p = state.popupUI.transform.Find("PartySelectUI/Start_Button/Text_Count").gameObject.GetComponent<SpriteText>();
+            SpriteText p = state.UiPopup.transform.Find("PartySelectUI/Start_Button/Text_Count").gameObject.GetComponent<SpriteText>();
             p.Text = string.Format("{0}/{1}", EFarmingP, EFarmingPDefaultLimit);
         }
     }
@@ -995,7 +995,7 @@ public sealed partial class UserStat : MonoBehaviour
         }
 
         JewelDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI) as JewelDungeonPopupState;
-        SpriteText time_text = state.popupUI.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Time/Time_Text").gameObject.GetComponent<SpriteText>();
+        SpriteText time_text = state.UiPopup.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Time/Time_Text").gameObject.GetComponent<SpriteText>();
 
         if (JFarmingP < JFarmingPDefaultLimit)
         {
@@ -1055,14 +1055,14 @@ public sealed partial class UserStat : MonoBehaviour
         if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI))
         {
             JewelDungeonPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_DUNGEON_UI) as JewelDungeonPopupState;
-            SpriteText p = state.popupUI.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Text_Energy").gameObject.GetComponent<SpriteText>();
+            SpriteText p = state.UiPopup.transform.Find("SpecialDungeonUI/02Top_TapMenu/EnergyGroup/Text_Energy").gameObject.GetComponent<SpriteText>();
             p.Text = string.Format("{0}/{1}", JFarmingP, JFarmingPDefaultLimit);
         }
 
         if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI))
         {
             PartySelectUIPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI) as PartySelectUIPopupState;
-            SpriteText p = state.popupUI.transform.Find("PartySelectUI/Start_Button/Text_Count").gameObject.GetComponent<SpriteText>();
+            SpriteText p = state.UiPopup.transform.Find("PartySelectUI/Start_Button/Text_Count").gameObject.GetComponent<SpriteText>();
             p.Text = string.Format("{0}/{1}", JFarmingP, JFarmingPDefaultLimit);
         }
     }

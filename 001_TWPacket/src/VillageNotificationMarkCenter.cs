@@ -274,9 +274,9 @@ public class VillageNotificationMarkCenter {
 		// The count is kept only while it is between 1 and 6 and a cooldown remains. For example,
 		// 3 with 120 left gives 3, while 7, or 3 with no cooldown, gives 0, and SetMark then
 		// removes the icon.
-		int test = (Game.bossRaid.beginnerCountToday > 0 &&
-		            Game.bossRaid.beginnerCountToday < 7 &&
-		            Game.bossRaid.beginnerCoolTimeRemain > 0) ? Game.bossRaid.beginnerCountToday : 0;		// 도전 입장 횟수가 0이면 진짜 레이드가 하나도 없는 것이다.
+		int test = (GeneralData.GetGeneralData().worldbossInfo.tryRemaining > 0 &&
+		            GeneralData.GetGeneralData().worldbossInfo.tryRemaining < 7 &&
+		            Game.bossRaid.play_timesec > 0) ? GeneralData.GetGeneralData().worldbossInfo.tryRemaining : 0;		// 도전 입장 횟수가 0이면 진짜 레이드가 하나도 없는 것이다.
 
 		SetMark(NotificationType.WorldBoss,		test);
 		// A result of zero removes the icon. Any positive value is shown as a badge.

@@ -114,12 +114,12 @@ public class WarningPopupState : PopupState
 		if (a_obj as TWUnitInstance != null)
 		{
 			TWUnitInstance tWUnitInstance = a_obj as TWUnitInstance;
-			if (a_checkingRare && tWUnitInstance.Rare.GetPlusLevelIndex() >= 4)
+			if (a_checkingRare && tWUnitInstance.GetRarity().GetPlusLevelIndex() >= 4)
 			{
 				CheckingListWarningType(a_listWarningType, WarningType.BonusRareSale);
 				result = true;
 			}
-			if (a_checkingRare && tWUnitInstance.Grade.GetPlusLevelIndex() >= 5)
+			if (a_checkingRare && tWUnitInstance.GetRarity().GetPlusLevelIndex() >= 5)
 			{
 				CheckingListWarningType(a_listWarningType, WarningType.BonusExcellentSale);
 				result = true;
@@ -128,21 +128,21 @@ public class WarningPopupState : PopupState
 			// Standalone equipment reports the Equipment* kinds instead.
 			if (tWUnitInstance.LeaderSkillEquipmentSlot != null)
 			{
-				if (tWUnitInstance.LeaderSkillEquipmentSlot.CMP_GRADE.Value >= 5)
+				if (tWUnitInstance.LeaderSkillEquipmentSlot.GradeN >= 5)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Upgrade);
 					result = true;
 				}
-				if (tWUnitInstance.LeaderSkillEquipmentSlot.EnhancementLimit >= 6)
+				if (tWUnitInstance.LeaderSkillEquipmentSlot.powerupLevel >= 6)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Enchant);
 					result = true;
 				}
 				if (tWUnitInstance.LeaderSkillEquipmentSlot.IsHaveSocket())
 				{
-					for (int i = 0; i < tWUnitInstance.LeaderSkillEquipmentSlot.MaxGemSlotCount; i++)
+					for (int i = 0; i < tWUnitInstance.LeaderSkillEquipmentSlot.socketCount; i++)
 					{
-						TWJewelInstance tWJewelInstance = tWUnitInstance.LeaderSkillEquipmentSlot.JewelSlot(i);
+						TWJewelInstance tWJewelInstance = tWUnitInstance.LeaderSkillEquipmentSlot.GetJewelInstance(i);
 						if (tWJewelInstance == null)
 						{
 							continue;
@@ -160,21 +160,21 @@ public class WarningPopupState : PopupState
 			}
 			if (tWUnitInstance.FunctionalEquipmentSlot1 != null)
 			{
-				if (tWUnitInstance.FunctionalEquipmentSlot1.CMP_GRADE.Value >= 5)
+				if (tWUnitInstance.FunctionalEquipmentSlot1.GradeN >= 5)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Upgrade);
 					result = true;
 				}
-				if (tWUnitInstance.FunctionalEquipmentSlot1.EnhancementLimit >= 6)
+				if (tWUnitInstance.FunctionalEquipmentSlot1.powerupLevel >= 6)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Enchant);
 					result = true;
 				}
 				if (tWUnitInstance.FunctionalEquipmentSlot1.IsHaveSocket())
 				{
-					for (int j = 0; j < tWUnitInstance.FunctionalEquipmentSlot1.MaxGemSlotCount; j++)
+					for (int j = 0; j < tWUnitInstance.FunctionalEquipmentSlot1.socketCount; j++)
 					{
-						TWJewelInstance tWJewelInstance2 = tWUnitInstance.FunctionalEquipmentSlot1.JewelSlot(j);
+						TWJewelInstance tWJewelInstance2 = tWUnitInstance.FunctionalEquipmentSlot1.GetJewelInstance(j);
 						if (tWJewelInstance2 == null)
 						{
 							continue;
@@ -190,21 +190,21 @@ public class WarningPopupState : PopupState
 			}
 			if (tWUnitInstance.FunctionalEquipmentSlot2 != null)
 			{
-				if (tWUnitInstance.FunctionalEquipmentSlot2.CMP_GRADE.Value >= 5)
+				if (tWUnitInstance.FunctionalEquipmentSlot2.GradeN >= 5)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Upgrade);
 					result = true;
 				}
-				if (tWUnitInstance.FunctionalEquipmentSlot2.EnhancementLimit >= 6)
+				if (tWUnitInstance.FunctionalEquipmentSlot2.powerupLevel >= 6)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Enchant);
 					result = true;
 				}
 				if (tWUnitInstance.FunctionalEquipmentSlot2.IsHaveSocket())
 				{
-					for (int k = 0; k < tWUnitInstance.FunctionalEquipmentSlot2.MaxGemSlotCount; k++)
+					for (int k = 0; k < tWUnitInstance.FunctionalEquipmentSlot2.socketCount; k++)
 					{
-						TWJewelInstance tWJewelInstance3 = tWUnitInstance.FunctionalEquipmentSlot2.JewelSlot(k);
+						TWJewelInstance tWJewelInstance3 = tWUnitInstance.FunctionalEquipmentSlot2.GetJewelInstance(k);
 						if (tWJewelInstance3 == null)
 						{
 							continue;
@@ -222,12 +222,12 @@ public class WarningPopupState : PopupState
 		else if (a_obj as TWEquipmentInstance != null)
 		{
 			TWEquipmentInstance tWEquipmentInstance = a_obj as TWEquipmentInstance;
-			if (tWEquipmentInstance.CMP_GRADE.Value >= 5)
+			if (tWEquipmentInstance.GradeN >= 5)
 			{
 				CheckingListWarningType(a_listWarningType, WarningType.EquipmentUpgrade);
 				result = true;
 			}
-			if (tWEquipmentInstance.EnhancementLimit >= 6)
+			if (tWEquipmentInstance.powerupLevel >= 6)
 			{
 				CheckingListWarningType(a_listWarningType, WarningType.EquipmentEnchant);
 				result = true;

@@ -49,7 +49,7 @@ public class WorldBossBattleStartState : BattlePrepareState
         level.Text = "Lv" + Battle.Instance.MonsterLevel.ToString();
     }
 
-    protected override void effectUpdateWhenLoad()
+    protected override void __ne7cf46a078fed4fafd0b5e3a()
     {
         SetBossHUD();
     }

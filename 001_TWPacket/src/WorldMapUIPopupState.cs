@@ -1032,4 +1032,64 @@ public partial class WorldMapUIPopupState : PopupState
 	{
 		TWNetResult secretResult = TWNetwork.RequestPacket("TWReqSecretStageList");
 	}
+
+	/// <summary>
+	/// A dungeon on the map was selected: the map scrolls so that it stands beside the stage list.
+	/// </summary>
+	public void OpenMapEffectOfNormalDungeonCategory( UIDungeon uiDungeon )
+	{
+		SetFocusCenterScroll( uiDungeon );
+	}
+
+	/// <summary>
+	/// The equipment and jewel dungeons open their own popup; the map only scrolls to them.
+	/// </summary>
+	public void PopupPartyParts( UIDungeon uiDungeon )
+	{
+		SetFocusCenterScroll( uiDungeon );
+	}
+
+	/// <summary>
+	/// Opens the stage list of the selected dungeon: the list plays in from above.
+	/// </summary>
+	public void StartMapEffectOfNormalDungeonCategory( UIDungeon uiDungeon )
+	{
+		SetFocusCenterScroll( uiDungeon );
+		contents.transform.Find("CommonUI/00StageListPlacement/StageList").animation.Play();
+	}
+
+	/// <summary>
+	/// The secret dungeon opens its stage list the same way; its list holds the friends' stages.
+	/// </summary>
+	public void StartMapEffectOfSecretDungeonCategory( UIDungeon uiDungeon )
+	{
+		StartMapEffectOfNormalDungeonCategory( uiDungeon );
+	}
+
+	/// <summary>
+	/// Closes the stage list and leaves the dungeon selected.
+	/// </summary>
+	public void CloseMapScrollListOfNormalDungeonCategory()
+	{
+		InterruptListOpen( false );
+	}
+
+	/// <summary>
+	/// True while the stage list is still moving in or out.
+	/// </summary>
+	public bool IsTweenPlaying
+	{
+		get { return contents.transform.Find("CommonUI/00StageListPlacement/StageList").animation.isPlaying; }
+	}
+
+	/// <summary>
+	/// Back from a battle in a tutorial: the queued open announcements are dropped and the map shows
+	/// with no stage list open.
+	/// </summary>
+	public IEnumerator SkipOpenDisplayAndMoveFromBattleToField()
+	{
+		Game.dungeonSet.dungeonOpenQueue.Clear();
+		yield return null;
+		InterruptListOpen();
+	}
 }

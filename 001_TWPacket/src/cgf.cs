@@ -248,10 +248,19 @@ public class BossRaidUIPopupState : PopupState
 		}
 		else
 		{
-			// When efm is false, no popup opens. A toast shows qaj formatted through Util.GetTimeString
+			// When efm is false, no popup opens. A toast shows play_timesec formatted through Util.GetTimeString
 			// instead.
-			GameUI.ToastPopupMessege(LocalizedText.GetText("Common_NoticeWeeklyRankingDeadLine", new object[] { Util.GetTimeString((long)Game.bossRaid.qaj, false) }), 0);
+			GameUI.ToastPopupMessege(LocalizedText.GetText("Common_NoticeWeeklyRankingDeadLine", new object[] { Util.GetTimeString((long)Game.bossRaid.play_timesec, false) }), 0);
 		}
+	}
+
+	/// <summary>
+	/// Plays the given boss: it becomes the battle's raid boss and the party select popup opens.
+	/// </summary>
+	public static void Show(BossRaidItem item)
+	{
+		Battle.Instance.CurrentBossRaidItem = item;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
 	}
 
 	public IEnumerator RequestRanking()
@@ -409,17 +418,17 @@ public class BossRaidUIPopupState : PopupState
 				bossRaidBossListItemContainer.UpdateTimer();
 			}
 		}
-		// The first matching case wins. qah < 0 with qaj > 0 shows only the tallying label. qai >
-		// 0 with qaj < 0 hides all three. Any other combination shows the countdown built from
+		// The first matching case wins. qah < 0 with play_timesec > 0 shows only the tallying label. qai >
+		// 0 with play_timesec < 0 hides all three. Any other combination shows the countdown built from
 		// cqe.
-		if (Game.bossRaid.qah < 0 && Game.bossRaid.qaj > 0)
+		if (Game.bossRaid.qah < 0 && Game.bossRaid.play_timesec > 0)
 		{
 			this.accountTimeText.gameObject.SetActive(false);
 			this.accountText.gameObject.SetActive(false);
 			this.tallyingText.gameObject.SetActive(true);
 			return;
 		}
-		if (Game.bossRaid.qai > 0 && Game.bossRaid.qaj < 0)
+		if (Game.bossRaid.qai > 0 && Game.bossRaid.play_timesec < 0)
 		{
 			this.accountTimeText.gameObject.SetActive(false);
 			this.accountText.gameObject.SetActive(false);

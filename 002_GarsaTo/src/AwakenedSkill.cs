@@ -49,10 +49,6 @@ namespace GarsaTo
         [ProtoMember(14)]
         public int stacked_skill;
 
-        /// <summary>Skill this awakened slot holds; 0 is an empty slot.</summary>
-        [ProtoMember(15)]
-        public int skillId;
-
         public enum RANGE_TYPE
         {
             RANGE_TYPE_ALL,

@@ -40,6 +40,13 @@ namespace GarsaTo
         [ProtoMember(11)]
         public int unmount_price;
 
+        /// <summary>
+        /// The option the jewel grants (the client's EquipmentOption.OPTION_FUNCTION_TYPE); its
+        /// value at each powerup level is in _option.
+        /// </summary>
+        [ProtoMember(12)]
+        public int option_function;
+
         public enum JEWEL_COLOR
         {
             SPECIAL,

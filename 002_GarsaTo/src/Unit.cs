@@ -58,6 +58,78 @@ namespace GarsaTo
         [ProtoMember(17)]
         public int icon_piece_id;
 
+        /// <summary>
+        /// HP at level 1.
+        /// </summary>
+        [ProtoMember(18)]
+        public int hp;
+
+        /// <summary>
+        /// Attack at level 1.
+        /// </summary>
+        [ProtoMember(19)]
+        public int attack;
+
+        /// <summary>
+        /// Defense at level 1.
+        /// </summary>
+        [ProtoMember(20)]
+        public int defense;
+
+        /// <summary>
+        /// Speed.
+        /// </summary>
+        [ProtoMember(21)]
+        public int speed;
+
+        /// <summary>
+        /// HP gained per level and per powerup level.
+        /// </summary>
+        [ProtoMember(22)]
+        public int hp_growth;
+
+        /// <summary>
+        /// Attack gained per level and per powerup level.
+        /// </summary>
+        [ProtoMember(23)]
+        public int attack_growth;
+
+        /// <summary>
+        /// Defense gained per level and per powerup level.
+        /// </summary>
+        [ProtoMember(24)]
+        public int defense_growth;
+
+        /// <summary>
+        /// Base critical rate, in percent.
+        /// </summary>
+        [ProtoMember(25)]
+        public float critical;
+
+        /// <summary>
+        /// Base escape-block rate, in percent.
+        /// </summary>
+        [ProtoMember(26)]
+        public float escape_block;
+
+        /// <summary>
+        /// Base speed-up rate, in percent.
+        /// </summary>
+        [ProtoMember(27)]
+        public float up_speed;
+
+        /// <summary>
+        /// Base speed-down rate, in percent.
+        /// </summary>
+        [ProtoMember(28)]
+        public float low_speed;
+
+        /// <summary>
+        /// Gold the unit sells for.
+        /// </summary>
+        [ProtoMember(29)]
+        public int sell_price;
+
         public enum PurposeType
         {
             MATERIAL_SILVER_COIN,

@@ -1059,11 +1059,6 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(14, WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.stacked_skill, dest);
         }
-        if (obj.skillId != 0)
-        {
-            ProtoWriter.WriteFieldHeader(15, WireType.Variant, dest);
-            ProtoWriter.WriteInt32(obj.skillId, dest);
-        }
     }
 
     private static global::GarsaTo.AwakenedSkill ReadAwakenedSkill(global::GarsaTo.AwakenedSkill obj, ProtoReader source)
@@ -1119,9 +1114,6 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 14:
                 obj.stacked_skill = source.ReadInt32();
-                break;
-            case 15:
-                obj.skillId = source.ReadInt32();
                 break;
             default:
                 source.SkipField();

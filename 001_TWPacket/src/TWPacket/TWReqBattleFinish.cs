@@ -60,8 +60,8 @@ namespace TWPacket {
 				bossRaidItem.highScore = score;
 			JSONObject reward = response.GetField("reward");
 			
-			// cce on bzv runs before esq reads the reward into the same result.
-			Battle.Instance.battleResult.bzv.cce();
+			// ResetReward on _battleResultReward runs before ParseBattleDrop reads the reward into the same result.
+			Battle.Instance.battleResult._battleResultReward.ResetReward();
 			CommonPacket.ParseBattleDrop (reward, Battle.Instance.battleResult);
 			
 			// The state change, result dialog, daily boss count and goods update run only after
@@ -143,16 +143,16 @@ namespace TWPacket {
 			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
 			// Bonus drops are sent for every result, give-up included. Only Equipment drops with
-			// pwj false and bym above zero qualify, and the count sent is byn, not bym.
+			// pwj false and num above zero qualify, and the count sent is bonusNum, not num.
 			foreach (BattleLoot loot in Battle.Instance.loots) {
-				if (loot.byk == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
-					if (loot.pwj == false && loot.bym > 0) {
+				if (loot.type == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
+					if (loot.pwj == false && loot.num > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
-						bonus.SetField ("wave_num", loot.byo);
-						bonus.SetField ("unit_id", loot.byj);
-						bonus.SetField ("type", (int)loot.byk);
-						bonus.SetField ("rsc_id", loot.byl);
-						bonus.SetField ("bonus_num", loot.byn);
+						bonus.SetField ("wave_num", loot.waveNo);
+						bonus.SetField ("unit_id", loot.slotNum);
+						bonus.SetField ("type", (int)loot.type);
+						bonus.SetField ("rsc_id", loot.rsc_id);
+						bonus.SetField ("bonus_num", loot.bonusNum);
 						bonusArray.Add (bonus);
 					}
 				}
@@ -168,11 +168,11 @@ namespace TWPacket {
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.Instance.battleResult;
 			
-			// bzo is set from the reply first. Winner 2 together with a local give-up ends through
+			// _battleResult is set from the reply first. Winner 2 together with a local give-up ends through
 			// bby with no reward, state change or stat update. Winner 2 without a give-up takes
 			// the normal path.
-			battleResult.bzo = (int)response.GetField("winner").n;
-			if (battleResult.bzo == 2) {
+			battleResult._battleResult = (int)response.GetField("winner").n;
+			if (battleResult._battleResult == 2) {
 				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 					Battle.Instance.bby();
 					return;
@@ -182,7 +182,7 @@ namespace TWPacket {
 			JSONObject reward = response.GetField("reward");
 			CommonPacket.ParseBattleResult (reward, battleResult);
 			// The daily squad clear counts only when winner is 1 and pwr is set.
-			if (battleResult.bzo == 1) {
+			if (battleResult._battleResult == 1) {
 				if (Battle.Instance.heroSquad.pwr == true) 
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
@@ -245,14 +245,14 @@ namespace TWPacket {
 			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			
 			foreach (BattleLoot loot in Battle.Instance.loots) {
-				if (loot.byk == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
-					if (loot.pwj == false && loot.bym > 0) {
+				if (loot.type == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
+					if (loot.pwj == false && loot.num > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
-						bonus.SetField ("wave_num", loot.byo);
-						bonus.SetField ("unit_id", loot.byj);
-						bonus.SetField ("type", (int)loot.byk);
-						bonus.SetField ("rsc_id", loot.byl);
-						bonus.SetField ("bonus_num", loot.byn);
+						bonus.SetField ("wave_num", loot.waveNo);
+						bonus.SetField ("unit_id", loot.slotNum);
+						bonus.SetField ("type", (int)loot.type);
+						bonus.SetField ("rsc_id", loot.rsc_id);
+						bonus.SetField ("bonus_num", loot.bonusNum);
 						bonusArray.Add (bonus);
 
 					}
@@ -270,8 +270,8 @@ namespace TWPacket {
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.Instance.battleResult;
 			
-			battleResult.bzo = (int)response.GetField("winner").n;
-			if (battleResult.bzo == 2) {
+			battleResult._battleResult = (int)response.GetField("winner").n;
+			if (battleResult._battleResult == 2) {
 				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 					Battle.Instance.bby();
 					return;
@@ -280,7 +280,7 @@ namespace TWPacket {
 			
 			JSONObject reward = response.GetField("reward");
 			CommonPacket.ParseBattleResult (reward, battleResult);
-			if (battleResult.bzo == 1) {
+			if (battleResult._battleResult == 1) {
 				if (Battle.Instance.heroSquad.pwr == true) 
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
@@ -344,14 +344,14 @@ namespace TWPacket {
 			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
 			foreach (BattleLoot loot in Battle.Instance.loots) {
-				if (loot.byk == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
-					if (loot.pwj == false && loot.bym > 0) {
+				if (loot.type == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
+					if (loot.pwj == false && loot.num > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
-						bonus.SetField ("wave_num", loot.byo);
-						bonus.SetField ("unit_id", loot.byj);
-						bonus.SetField ("type", (int)loot.byk);
-						bonus.SetField ("rsc_id", loot.byl);
-						bonus.SetField ("bonus_num", loot.byn);
+						bonus.SetField ("wave_num", loot.waveNo);
+						bonus.SetField ("unit_id", loot.slotNum);
+						bonus.SetField ("type", (int)loot.type);
+						bonus.SetField ("rsc_id", loot.rsc_id);
+						bonus.SetField ("bonus_num", loot.bonusNum);
 						bonusArray.Add (bonus);
 
 					}
@@ -369,8 +369,8 @@ namespace TWPacket {
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.Instance.battleResult;
 			
-			battleResult.bzo = (int)response.GetField("winner").n;
-			if (battleResult.bzo == 2) {
+			battleResult._battleResult = (int)response.GetField("winner").n;
+			if (battleResult._battleResult == 2) {
 				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 					Battle.Instance.bby();
 					return;
@@ -378,10 +378,10 @@ namespace TWPacket {
 			}
 
 			JSONObject masterList = response.GetField("master");
-			// The bzt queue is refilled from the master list before the reward is applied.
+			// The _masterRewardQueue is refilled from the master list before the reward is applied.
 			ParseMasterReward (masterList);
 
-			battleResult.bzp = (int)response.GetField("star").n;
+			battleResult._win_lose = (int)response.GetField("star").n;
 
 			JSONObject reward = response.GetField("reward");
 			// user_exp is read here and added to Exp further down. Level is taken as the server
@@ -389,7 +389,7 @@ namespace TWPacket {
 			int userExp = (int)reward.GetField("user_exp").n;
 			CommonPacket.ParseBattleResult (reward, battleResult);
 
-			if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) {
+			if (battleResult._battleResult == (int)Battle.BATTLE_RESULT_STATE.WIN) {
 				if (Battle.Instance.heroSquad.pwr == true)
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
@@ -430,8 +430,8 @@ namespace TWPacket {
 					}
 				}
 				// Stars only ever rise, so a worse result keeps the stored ClearStar.
-				if (currentStage.ClearStar < battleResult.bzp)
-					currentStage.ClearStar = battleResult.bzp;
+				if (currentStage.ClearStar < battleResult._win_lose)
+					currentStage.ClearStar = battleResult._win_lose;
 			}
 			
 			Battle.Instance.SetBattleState(Battle.BATTLE_STATE.RESULT);
@@ -447,7 +447,7 @@ namespace TWPacket {
 			bool isLevelUp = (int)response.GetField("level_up").n == 1;
 			userStat.Level = (int)response.GetField("level").n;
 			userStat.Exp += userExp;
-			battleResult.bzq = isLevelUp;
+			battleResult.levelup = isLevelUp;
 
 			// bzw keeps the dungeon reward only when it has provision_type. Otherwise it is set to
 			// null so an earlier battle's value does not carry over.
@@ -474,12 +474,12 @@ namespace TWPacket {
 			userStat.SetStatByJSON (response.GetField("user_goods_state"));
 		}
 		/// <summary>
-		/// bzt is cleared first so entries from an earlier battle never remain, and a null list
+		/// _masterRewardQueue is cleared first so entries from an earlier battle never remain, and a null list
 		/// leaves it empty. Null entries, entries whose mpa is 0 and entries without unit_id are
 		/// skipped. The rest are queued in list order.
 		/// </summary>
 		private void ParseMasterReward (JSONObject masterList) {
-			Battle.Instance.battleResult.bzt.Clear ();
+			Battle.Instance.battleResult._masterRewardQueue.Clear ();
 			if (masterList != null) {
 				for(int index = 0; index < masterList.Count; ++index) {
 					JSONObject masterItem = masterList[index];
@@ -489,7 +489,7 @@ namespace TWPacket {
 							rewardInfo.UnitID = masterItem.GetField("unit_id").n;
 							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
 							rewardInfo.bzk = (int)masterItem.GetField("qty").n;
-							Battle.Instance.battleResult.bzt.Enqueue(rewardInfo);
+							Battle.Instance.battleResult._masterRewardQueue.Enqueue(rewardInfo);
 						}
 					}
 				}
@@ -526,18 +526,18 @@ namespace TWPacket {
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.Instance.battleResult;
 
-			battleResult.bzo = (int)response.GetField("winner").n;
+			battleResult._battleResult = (int)response.GetField("winner").n;
 			// Daily play counts for every reply. A win or loss is added only when winner equals
 			// WIN or LOSE, so any other value counts as play alone.
 			AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpPlay, 1);
-			if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) {
+			if (battleResult._battleResult == (int)Battle.BATTLE_RESULT_STATE.WIN) {
 				AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpWin, 1);
-			} else if (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.LOSE) {
+			} else if (battleResult._battleResult == (int)Battle.BATTLE_RESULT_STATE.LOSE) {
 				AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_PvpLose, 1);
 			}
 
-			battleResult.bzv.cbt = (int)response.GetField("add_pvp_score").n;
-			battleResult.bzv.cbu = (int)response.GetField("add_honor_point").n;
+			battleResult._battleResultReward._battlePointReward = (int)response.GetField("add_pvp_score").n;
+			battleResult._battleResultReward._honorPointReward = (int)response.GetField("add_honor_point").n;
 
 			Battle.Instance.SetBattleState(Battle.BATTLE_STATE.RESULT);
 			UserStat.MyStat.SetStatByJSON (response.GetField("user_goods_state"));
@@ -601,14 +601,14 @@ namespace TWPacket {
 			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 			
 			foreach (BattleLoot loot in Battle.Instance.loots) {
-				if (loot.byk == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
-					if (loot.pwj == false && loot.bym > 0) {
+				if (loot.type == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
+					if (loot.pwj == false && loot.num > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
-						bonus.SetField ("wave_num", loot.byo);
-						bonus.SetField ("unit_id", loot.byj);
-						bonus.SetField ("type", (int)loot.byk);
-						bonus.SetField ("rsc_id", loot.byl);
-						bonus.SetField ("bonus_num", loot.byn);
+						bonus.SetField ("wave_num", loot.waveNo);
+						bonus.SetField ("unit_id", loot.slotNum);
+						bonus.SetField ("type", (int)loot.type);
+						bonus.SetField ("rsc_id", loot.rsc_id);
+						bonus.SetField ("bonus_num", loot.bonusNum);
 						bonusArray.Add (bonus);
 						
 					}
@@ -625,8 +625,8 @@ namespace TWPacket {
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
 			BattleResult battleResult = Battle.Instance.battleResult;
 			
-			battleResult.bzo = (int)response.GetField("winner").n;
-			if (battleResult.bzo == 2) {
+			battleResult._battleResult = (int)response.GetField("winner").n;
+			if (battleResult._battleResult == 2) {
 				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 					Battle.Instance.bby();
 					return;
@@ -640,7 +640,7 @@ namespace TWPacket {
 				if(Game.dungeonSet.localInfo.id == Battle.Instance.psu)
 				{
 					Game.dungeonSet.localInfo.isAttend = true;
-					Game.dungeonSet.localInfo.isClear = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
+					Game.dungeonSet.localInfo.isClear = (battleResult._battleResult == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
 					Game.dungeonSet.localInfo.UpdateStruct();
 				}
 				
@@ -649,7 +649,7 @@ namespace TWPacket {
 					if(stageInfo.userID == Battle.Instance.psv)
 					{
 						stageInfo.isAttend = true;
-						stageInfo.isClear = (battleResult.bzo == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
+						stageInfo.isClear = (battleResult._battleResult == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
 						stageInfo.UpdateStruct();
 						break;
 					}
@@ -662,7 +662,7 @@ namespace TWPacket {
 			JSONObject reward = response.GetField("reward");
 			int userExp = (int)reward.GetField("user_exp").n;
 			CommonPacket.ParseBattleResult (reward, battleResult);
-			if (battleResult.bzo == 1) {
+			if (battleResult._battleResult == 1) {
 				if (Battle.Instance.heroSquad.pwr == true)
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
@@ -678,7 +678,7 @@ namespace TWPacket {
 			bool isLevelUp = (int)response.GetField("level_up").n == 1;
 			userStat.Level = (int)response.GetField("level").n;
 			userStat.Exp += userExp;
-			battleResult.bzq = isLevelUp;
+			battleResult.levelup = isLevelUp;
 			
 			AchievementInstance levelAchievement = AchievementManager.GetAchievementInstance(GarsaTo.Achievement.PURPOSE_TYPE.UserLevel);
 			if (levelAchievement != null) {
@@ -691,7 +691,7 @@ namespace TWPacket {
 		}
 		
 		private void ParseMasterReward (JSONObject masterList) {
-			Battle.Instance.battleResult.bzt.Clear ();
+			Battle.Instance.battleResult._masterRewardQueue.Clear ();
 			if (masterList != null) {
 				for(int index = 0; index < masterList.Count; ++index) {
 					JSONObject masterItem = masterList[index];
@@ -701,7 +701,7 @@ namespace TWPacket {
 							rewardInfo.UnitID = masterItem.GetField("unit_id").n;
 							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
 							rewardInfo.bzk = (int)masterItem.GetField("qty").n;
-							Battle.Instance.battleResult.bzt.Enqueue(rewardInfo);
+							Battle.Instance.battleResult._masterRewardQueue.Enqueue(rewardInfo);
 						}
 					}
 				}

@@ -68,7 +68,7 @@ namespace TWPacket
 						bonusloot.AddField( "wave_num", loot.waveNo );
 						bonusloot.AddField( "unit_id", loot.slotNum );
 						bonusloot.AddField( "type", (int)loot.type );
-						bonusloot.AddField( "rsc_id", loot.rscID );
+						bonusloot.AddField( "rsc_id", loot.rsc_id );
 						bonusloot.AddField( "bonus_num", loot.bonusNum );
 
 						unitlistBounce.Add( bonusloot );
@@ -93,10 +93,10 @@ namespace TWPacket
 			int prevExp = (int)reward.GetField("user_exp").i;
 			int floor = (int)_json.GetField("next_floor").i;
 			
-			result.winner = (int)_json.GetField("winner").i;
+			result._battleResult = (int)_json.GetField("winner").i;
 			// Cleared before parsing, so a loss shows no leftover loot from an earlier battle.
 			result.defaultLootList.Clear();
-			if( result.winner == 1 )
+			if( result._battleResult == 1 )
 			{
 				CommonPacket.ParseBattleResult( reward, result );
 				

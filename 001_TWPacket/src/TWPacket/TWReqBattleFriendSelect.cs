@@ -47,9 +47,9 @@ namespace TWPacket
 			
 			friend.FriendSquad.unitID = unitInst.id;
 			friend.FriendSquad.unitRSCID = unitInst.rsc_id;
-			friend.FriendSquad.unitHP = unitInst.unitHP.Get();
-			friend.FriendSquad.unitATK = unitInst.unitATK.Get();
-			friend.FriendSquad.unitSPD = unitInst.unitSPD.Get();
+			friend.FriendSquad.unitHP = unitInst.parameter.total.hp;
+			friend.FriendSquad.unitATK = unitInst.parameter.total.attack;
+			friend.FriendSquad.unitSPD = unitInst.parameter.total.speed;
 			
 			Game.partySet.mainParty.SetFriend( Game.partySet.mainParty.FriendSlotNumber, friend.id, unitInst.id );
 		}

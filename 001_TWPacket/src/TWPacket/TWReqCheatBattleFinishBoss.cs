@@ -47,13 +47,13 @@ namespace TWPacket {
 			if (bossRaidItem.highScore < score)
 				bossRaidItem.highScore = score;
 			JSONObject reward = response.GetField("reward");
-			Battle.Instance.battleResult.bzv.cce();
+			Battle.Instance.battleResult._battleResultReward.ResetReward();
 			CommonPacket.ParseBattleDrop(reward, Battle.Instance.battleResult);
 			// Results, achievement and currency refresh run after a two-second delay.
 			GameUI.Instance.DelayedAction(delegate {
 				Battle.Instance.SetBattleState(Battle.BATTLE_STATE.FINISH);
 				Battle.Instance.bbk(false);
-				Battle.Instance.battleResult.cac(response, lastWave, score);
+				Battle.Instance.battleResult.SetDestinationForBossRaid(response, lastWave, score);
 				AchievementManager.ReceiveAchievementRequest( GarsaTo.Achievement.PURPOSE_TYPE.BOSS_RAID_PLAY, 1);
 				UserStat.MyStat.SetStatByJSON( response.GetField("user_goods_state"));
 			}, 2f);

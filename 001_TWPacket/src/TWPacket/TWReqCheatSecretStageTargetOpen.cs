@@ -42,7 +42,7 @@ namespace TWPacket
 			// The popup is refreshed only when it is the top sub state.
 			if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI)
 			{
-				SecretDungeonUIPopupState.Setup(Game.dungeonSet.localInfo);
+				SecretDungeonUIPopupState.Refresh(Game.dungeonSet.localInfo);
 			}
 		}
 	}

@@ -63,15 +63,15 @@ namespace TWPacket
 				if (iGold + iCrystal + iHeart + iEnergy + iHonorPoint + iBP + iDiamond > 0)
 				{
 					PostGetAllPopupStage getAllPopupStage = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_GET_ALL_POPUP) as PostGetAllPopupStage);
-					getAllPopupStage.paramGold = iGold;
-					getAllPopupStage.paramCrystal = iCrystal;
-					getAllPopupStage.paramDiamond = iDiamond;
-					getAllPopupStage.paramHeart = iHeart;
-					getAllPopupStage.paramEnergy = iEnergy;
-					getAllPopupStage.paramBattlePoint = iBP;
-					getAllPopupStage.paramHonorPoint = iHonorPoint;
-					getAllPopupStage.paramGacha_JFarmingP = iJFarmingP;
-					getAllPopupStage.paramGacha_EFarmingP = iEFarmingP;
+					getAllPopupStage.totalGold = iGold;
+					getAllPopupStage.totalCrystal = iCrystal;
+					getAllPopupStage.totalDiamond = iDiamond;
+					getAllPopupStage.totalHeart = iHeart;
+					getAllPopupStage.totalWorldEnergy = iEnergy;
+					getAllPopupStage.totalBattlePoint = iBP;
+					getAllPopupStage.totalHonor = iHonorPoint;
+					getAllPopupStage.totalJFarmingP = iJFarmingP;
+					getAllPopupStage.totalEFarmingP = iEFarmingP;
 
 					Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POST_GET_ALL_POPUP);
 				}
@@ -150,7 +150,7 @@ namespace TWPacket
 							{
 								if (unit_ins.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.SECRET_DUNGEON_REWARD)
 								{
-									if ((((int)unit_ins.grade.Grade >= (int)TWUnitInstance.GradeType.GRADE_3 && unit_ins.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.GACHA) || (int)unit_ins.grade.Grade >= (int)TWUnitInstance.GradeType.GRADE_4))
+									if ((((int)unit_ins.grade >= (int)TWUnitInstance.GradeType.GRADE_3 && unit_ins.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.GACHA) || (int)unit_ins.grade >= (int)TWUnitInstance.GradeType.GRADE_4))
 									{
 										TWChatUI ChatUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
 										if (ChatUI != null)

@@ -22,7 +22,7 @@ namespace TWPacket
 
             JSONObject jsonPvpLogList = a.GetField("pvp_log_list");
 
-            ParsePvpLogList(jsonPvpLogList, RankData.Instance.qjl);
+            ParsePvpLogList(jsonPvpLogList, RankData.Instance.Win_loss_stack_list);
         }
 
         private void ParsePvpLogList(JSONObject jsonPvpLogList, List<RankerInfo> defenceLogList)
@@ -51,7 +51,7 @@ namespace TWPacket
 
                 RankerInfo info = new RankerInfo();
 
-                info.fft = (int)jsonTemp.GetField("log_index").n;
+                info.logIndex = (int)jsonTemp.GetField("log_index").n;
                 info.friendData.id = jsonTemp.GetField("enemy_user_id").n;
                 long lwk = jsonTemp.GetField("winner_battle").n;
 

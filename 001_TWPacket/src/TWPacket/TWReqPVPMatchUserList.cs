@@ -60,15 +60,15 @@ namespace TWPacket
             
             JSONObject jsonMatchUserList = a.GetField("match_user_list");
 
-            pvpdata.ffg = new int[10];
-            for (int i = 0; i < pvpdata.ffg.Length; ++i)
+            pvpdata.WeakTypeCounts = new int[10];
+            for (int i = 0; i < pvpdata.WeakTypeCounts.Length; ++i)
             {
-                pvpdata.ffg[i] = 0;
+                pvpdata.WeakTypeCounts[i] = 0;
             }
 
             for (int i = 0; i < jsonMatchUserList.Count; ++i)
             {
-                pvpdata.ffg[i] = (int)jsonMatchUserList[i].GetField("state").n;
+                pvpdata.WeakTypeCounts[i] = (int)jsonMatchUserList[i].GetField("state").n;
 
                 if (pvpdata.list.Count <= i)
                 {
@@ -77,7 +77,7 @@ namespace TWPacket
 
                 RankerInfo rbi = pvpdata.list[i];
 
-                switch (pvpdata.ffg[i])
+                switch (pvpdata.WeakTypeCounts[i])
                 {
                     case 0:
                         rbi.arena_result_state = RankerInfo.ArenaResultState.ARENA_RESULT_NONE;

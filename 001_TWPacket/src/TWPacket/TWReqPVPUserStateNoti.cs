@@ -20,7 +20,7 @@ namespace TWPacket
             if (jsonRankUserInfo != null)
             {
                 pvpdata.MyRankInfo.rank = (int)jsonRankUserInfo.GetField("rank").n;
-                pvpdata.ffh = pvpdata.MyRankInfo.current_grade;
+                pvpdata.ArenaGrade = pvpdata.MyRankInfo.current_grade;
                 pvpdata.MyRankInfo.current_grade = (RankerInfo.ArenaGrade)((int)jsonRankUserInfo.GetField("group").n);
                 pvpdata.MyRankInfo.battlePoint = (int)jsonRankUserInfo.GetField("score").n;
             }

@@ -52,7 +52,7 @@ namespace TWPacket
             if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_SECRET_DUNGEON_UI)
             {
                 // The record is handed to the popup only when the ready popup is on top.
-                SecretDungeonUIPopupState.StateChangeBySecretStageClear(Game.dungeonSet.localInfo);
+                SecretDungeonUIPopupState.Refresh(Game.dungeonSet.localInfo);
             }
         }
     }

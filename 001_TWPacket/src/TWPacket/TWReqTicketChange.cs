@@ -92,8 +92,8 @@ namespace TWPacket
 
             // A MAIN unit sends a notice at rank S or higher. A unit with any other purpose needs
             // SS or higher.
-            if ((unitInstance.lac.mbz() >= (int)Const.BaseStatusRank.S && unitInstance.purposeType == Unit.PurposeType.MAIN) ||
-                unitInstance.lac.mbz() >= (int)Const.BaseStatusRank.SS)
+            if ((unitInstance.grade >= (int)Const.BaseStatusRank.S && unitInstance.purposeType == Unit.PurposeType.MAIN) ||
+                unitInstance.grade >= (int)Const.BaseStatusRank.SS)
             {
                 TWChatUI gettedUnitsUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
                 if (gettedUnitsUI != null)

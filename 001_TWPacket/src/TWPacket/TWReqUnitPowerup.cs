@@ -107,32 +107,32 @@ namespace TWPacket
                 // 증가전
                 updateUnit.powerup_lv = updateUnit.powerup_lv - 1;
 
-                beforeLv = updateUnit.changeUnitState.grow.attack;
+                beforeLv = updateUnit.parameter.grow.attack;
 
                 // 증가후
                 updateUnit.powerup_lv = updateUnit.powerup_lv + 1;
 
-                growthInfo.Add("atk", updateUnit.changeUnitState.grow.attack - beforeLv);
+                growthInfo.Add("atk", updateUnit.parameter.grow.attack - beforeLv);
 
                 // 증가전
                 updateUnit.powerup_lv = updateUnit.powerup_lv - 1;
 
-                beforeLv = updateUnit.changeUnitState.grow.defense;
+                beforeLv = updateUnit.parameter.grow.defense;
 
                 // 증가후
                 updateUnit.powerup_lv = updateUnit.powerup_lv + 1;
 
-                growthInfo.Add("def", updateUnit.changeUnitState.grow.defense - beforeLv);
+                growthInfo.Add("def", updateUnit.parameter.grow.defense - beforeLv);
 
                 // 증가전
                 updateUnit.powerup_lv = updateUnit.powerup_lv - 1;
 
-                beforeLv = updateUnit.changeUnitState.grow.maxHp;
+                beforeLv = updateUnit.parameter.grow.hp;
 
                 // 증가후
                 updateUnit.powerup_lv = updateUnit.powerup_lv + 1;
 
-                growthInfo.Add("hp", updateUnit.changeUnitState.grow.maxHp - beforeLv);
+                growthInfo.Add("hp", updateUnit.parameter.grow.hp - beforeLv);
             }
 
             return growthInfo;

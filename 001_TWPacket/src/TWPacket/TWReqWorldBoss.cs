@@ -49,9 +49,9 @@ namespace TWPacket
 			if( Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI ) )
 			{
 				BossRaidUIPopupState brups = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) as BossRaidUIPopupState;
-				brups.UpdateBossListInfo();
-				brups.UpdateRankInfoNoNetwork();
-				brups.UpdateRemainTime();
+				brups.RefreshBossList();
+				brups.RefreshRankList();
+				brups.UpdateTimer();
 			}
 		}
 	}
@@ -72,8 +72,8 @@ namespace TWPacket
 			ParseRankInfoFriend (_boss_rank_info_friend);
 			
 			BossRaidUIPopupState brups = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) as BossRaidUIPopupState;
-			brups.UpdateRankInfoFriend();
-			brups.lastRankFriendCheckedTime = false;
+			brups.RefreshRankList();
+			brups.needRankRefresh = false;
 		}
 		
 		private void ParseRankInfoFriend( JSONObject _json )
