@@ -67,9 +67,23 @@ public static class ActiveSkillSys
         {
             return null;
         }
+        return GetPatternInfo(skill);
+    }
+
+    /// <summary>
+    /// The skill's pattern info, made from the skill's data: its pattern type, its
+    /// active_skill_pattern_info_Index, its pattern id and its targeting scope. Null for no skill.
+    /// </summary>
+    public static ActiveSkillPatternInfo GetPatternInfo(ActiveSkill skill)
+    {
+        if (skill == null)
+        {
+            return null;
+        }
         ActiveSkillPatternInfo info = new ActiveSkillPatternInfo();
         info.__ne52d9c508c502347344d8c07 = skill.__n4bf5122f344554c53bde2ebb;
         info.__ne77b9a9ae9e30b0dbdb6f510 = skill.active_skill_pattern_info_Index;
+        info.__n4bf5122f344554c53bde2ebb = skill.__NEW_PATTERN_ID;
         info.n_Targeting = skill.scopeId;
         return info;
     }

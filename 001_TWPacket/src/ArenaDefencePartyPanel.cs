@@ -371,7 +371,7 @@ public partial class ArenaDefencePartyPanel : AbstractTabPanel
   bool isInParty = Game.partySet.partyList[7 + (int)this.currentType].isHave(unit.id);
   bool isExploring = unit.IsExploring();
   bool isExploreLocked = unit.IsExploring();
-  bool isChemicalUnit = unit.lbn();
+  bool isChemicalUnit = unit.IsArenaDefenceUnit();
   bool isMaterialPurpose = unit.purposeType == TranscendPurpose || unit.purposeType == SkillPowerUpPurpose;
   // Heroes for which lbo holds are marked but not blinded, so they stay tappable.
   bool isBlind = isInParty || isExploreLocked || isMaterialPurpose;

@@ -435,7 +435,7 @@ public partial class ArenaUIPopupState : PopupState
 	/// <summary>
 	/// The bar and the list are always shown or hidden together.
 	/// </summary>
-	public void refreshBattleValueBar(bool enable)
+	public void refreshBattleValueBar(bool enable = true)
 	{
 		this.battleValueButtonBar.SetActive(enable);
 

@@ -171,7 +171,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
 
             SpriteText text = actionButton.transform.Find("Text").GetComponent<SpriteText>();
 
-            switch (rankerInfo.battleResult)
+            switch (rankerInfo.arena_result_state)
             {
             case RankerInfo.ArenaResultState.MyVersus :
                 actionButton.controlIsEnabled = false;
@@ -185,7 +185,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
                     actionButton.controlIsEnabled = false;
                     break;
 
-                case RankerInfo.ArenaResultState.Normal :
+                case RankerInfo.ArenaResultState.ARENA_RESULT_NONE :
                     {
                     actionButton.controlIsEnabled = isEnable;
                     }

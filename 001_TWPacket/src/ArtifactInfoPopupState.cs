@@ -147,7 +147,7 @@ public class ArtifactInfoPopupState : PopupState
     /// <summary>
     /// b is invoked when this popup is closed, so the caller can redraw its list.
     /// </summary>
-    public static void gxq(Artifact.ArtifactType a, ArtifactPopupState.Reflash b)
+    public static void Show(Artifact.ArtifactType a, ArtifactPopupState.Reflash b)
     {
         ArtifactInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARTIFACT_INFO_POPUP) as ArtifactInfoPopupState;
         state.artifactType = a;

@@ -56,6 +56,27 @@ public partial class AwakenedSkillDish
     }
 
     /// <summary>
+    /// バトル用情報を初めからにする: resetTurn clears the counters, the target and the lists (fvc),
+    /// resetUse the offense flag and the used patterns (fve).
+    /// </summary>
+    void fwl( bool resetTurn , bool resetUse )
+    {
+        if( resetTurn )
+            battleInfo.fvc();
+
+        if( resetUse )
+            battleInfo.fve();
+    }
+
+    /// <summary>
+    /// 期限切れの術師が消えた後、所有者の表示を更新する。
+    /// </summary>
+    void fwm()
+    {
+        owner.UpdateBuffStatus();
+    }
+
+    /// <summary>
     /// 攻撃衝突時に、驚く傾向バフ期待、行動傾向の印を付けた。
     /// </summary>
     public void rln()

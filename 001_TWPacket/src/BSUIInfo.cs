@@ -315,6 +315,31 @@ public sealed class BSUIInfo : UnityEngine.MonoBehaviour
 		this.AddEffectFont((GarsaTo.Pattern.ACTION_FONT_ANIM)invocation.animType, invocation.text, (GarsaTo.SkillInvocationProtocal.Timing)invocation.timing);
 	}
 
+	/// <summary>
+	/// The text of an invocation kind, as the game data's SkillInvocationProtocal holds it under the
+	/// kind's number. Nothing is shown for a kind the data lacks.
+	/// </summary>
+	public void AddEffectFont(GarsaTo.SkillInvocationProtocal.InvocationType type)
+	{
+		GarsaTo.SkillInvocationProtocal table = ActiveSkillSys.GetProtocol<GarsaTo.SkillInvocationProtocal>();
+		GarsaTo.SkillInvocation invocation = null;
+		if (table != null && table._skillInvocationDict != null)
+		{
+			table._skillInvocationDict.TryGetValue((int)type, out invocation);
+		}
+		this.AddEffectFont(invocation);
+	}
+
+	/// <summary>The animation played when the slot resists a buff ("EffectImmune" under the HUD), or null.</summary>
+	public UnityEngine.GameObject EFFECT_IMMUNE
+	{
+		get
+		{
+			UnityEngine.Transform immune = base.transform.Find("EffectImmune");
+			return (immune != null) ? immune.gameObject : null;
+		}
+	}
+
 	public void AddEffectFont(GarsaTo.Pattern.ACTION_FONT_ANIM anim_type, string text, GarsaTo.SkillInvocationProtocal.Timing timing = GarsaTo.SkillInvocationProtocal.Timing.INSTANT_FONT)
 	{
 		if (this.effectFontPool == null)
@@ -469,7 +494,7 @@ public sealed class BSUIInfo : UnityEngine.MonoBehaviour
 		float num2 = 30f - (float)this.ftPos[num] + this.GetEffectFontPos();
 		transform.localScale = UnityEngine.Vector3.one;
 		transform.localPosition = new UnityEngine.Vector3(transform.transform.localPosition.x, num2, transform.transform.localPosition.z);
-		float aniTime = BattleBundle.SetEffectFontAnimation(readyEffectFont, component, effectFontInfo);
+		float aniTime = BattleBundle.SetupOfFounder(readyEffectFont, component, effectFontInfo);
 		Util.PlayAnimation(readyEffectFont);
 		// One text starts per call, and the next follows 0.2 s later. The chain ends when the play
 		// queue is empty.

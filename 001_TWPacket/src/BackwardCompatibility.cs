@@ -14,9 +14,8 @@ public sealed class BackwardCompatibility
     private static Action ramifyConfirmAction;
     private static Action restartConfirmAction;
 
-    public int erj = 1;
-    public int erk = 3;
-    public int erl = 2;
+    public int CookingLogic = 1;
+    public LogicID CookingLogicID = new LogicID();
 
     private BackwardCompatibilityBits receivedBits = new BackwardCompatibilityBits();
     private BackwardCompatibilityBits localBits = new BackwardCompatibilityBits();
@@ -27,7 +26,7 @@ public sealed class BackwardCompatibility
 
     public void InitializeOrdinalArray()
     {
-        localBits.Major = erj;
+        localBits.Major = CookingLogic;
         localBits.esg();
     }
 
@@ -149,7 +148,7 @@ public sealed class BackwardCompatibility
         }
     }
 
-    public BackwardCompatibilityBits ScriptExchange
+    public BackwardCompatibilityBits qhm
     {
         get
         {
@@ -157,11 +156,33 @@ public sealed class BackwardCompatibility
         }
     }
 
-    public BackwardCompatibilityBits qhn
+    public BackwardCompatibilityBits ScriptExchange
     {
         get
         {
             return receivedBits;
+        }
+    }
+
+    /// <summary>
+    /// 기기에 저장된 restart 비트 (처음엔 CookingLogicID.inputValue, 서버가 올리면 그 값).
+    /// </summary>
+    public int signatureValue
+    {
+        get
+        {
+            return localBits.Minor;
+        }
+    }
+
+    /// <summary>
+    /// 기기에 저장된 normal 비트 (처음엔 CookingLogicID.logicValue, 서버가 올리면 그 값).
+    /// </summary>
+    public int logicSignatureValue
+    {
+        get
+        {
+            return localBits.Step;
         }
     }
 
@@ -182,6 +203,15 @@ public sealed class BackwardCompatibility
     private static void OnRestartConfirm()
     {
         Game.LogoutSeq(false, false);
+    }
+
+    /// <summary>
+    /// 이 빌드에 들어 있는 restart 비트와 normal 비트.
+    /// </summary>
+    public sealed class LogicID
+    {
+        public int inputValue = 3;
+        public int logicValue = 2;
     }
 
     public enum COEXIST_ORDER
@@ -215,8 +245,8 @@ public sealed class BackwardCompatibilityBits : System.IComparable
 
     public void ese()
     {
-        Minor = Game.backwardCompatibility.erk;
-        Step = Game.backwardCompatibility.erl;
+        Minor = Game.backwardCompatibility.CookingLogicID.inputValue;
+        Step = Game.backwardCompatibility.CookingLogicID.logicValue;
     }
 
     public void ese(BackwardCompatibilityBits a)

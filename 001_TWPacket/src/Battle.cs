@@ -756,4 +756,36 @@ public class Battle
             m_BattleEffectHandler = new GameObject("BattleEffectHandler").AddComponent<BattleEffectHandler>();
         }
     }
+
+    // ---------------------------------------------------------------- subsystems the battle files reach through the battle
+
+    /// <summary>The battle scene's HUD root: the skill gauges kept on its canvas and the figures of the battle.</summary>
+    public static BattleRoot battleRoot = new BattleRoot();
+
+    /// <summary>The board the units stand on: which slots cannot fall in this battle.</summary>
+    public BattleBoardSys boardSys = new BattleBoardSys();
+
+    /// <summary>The player's units under a magic bind.</summary>
+    public BattlePlayerPool playerPool = new BattlePlayerPool();
+
+    /// <summary>Bars of the boss's HP still to take (world boss: the boss shows one bar).</summary>
+    public int leftHp;
+
+    public void SetLeftHp(int bars)
+    {
+        leftHp = bars;
+    }
+
+    /// <summary>The battle state was entered: the party's voice is kept for the moment the fight starts.</summary>
+    public void ReserveBattleStateVoice()
+    {
+        m_voiceReserved = true;
+    }
+    private bool m_voiceReserved;
+
+    /// <summary>The pitch of the battle's sound effects (the battle's speed; 0 silences them while the battle is not shown).</summary>
+    public void SetPitch(float pitch)
+    {
+        Game.twSound.SetAllPitch(pitch);
+    }
 }

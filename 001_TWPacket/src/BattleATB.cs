@@ -762,7 +762,7 @@ public partial class BattleATB
 
         foreach (AwakenedActiveSkillInfo awakenedActiveSkillInfo in array)
         {
-            if (awakenedActiveSkillInfo.ptz.__n4bf5122f344554c53bde2ebb.__ne52d9c508c502347344d8c07 == 1050)
+            if (ActiveSkillSys.GetPatternInfo(awakenedActiveSkillInfo.ptz).__ne52d9c508c502347344d8c07 == 1050)
             {
                 if (awakenedActiveSkillInfo.ptx == slot)
                 {
@@ -1078,7 +1078,7 @@ public partial class BattleATB
     {
         // Calls cub on the slot, then cyj, then cyd(slot). Returns true, and writes a log entry,
         // when the buff system is PLAYING afterwards.
-        slot.m_buff.cub();
+        slot.m_buff.FlushBuff();
         bgo.AllClear();
         bgo.Init(slot);
         if (bgo.state == ContinuousBuffSys.STATE.READY)
@@ -1199,6 +1199,21 @@ public partial class BattleATB
         yield return new WaitForSeconds(0.01f);
     }
 
+    /// <summary>
+    /// The pause before the next normal action: DelayState stays PLAYING for the global delay,
+    /// shortened by the battle's speed, then reads FINISHED. ResetNormalSkillFlow ends it early by
+    /// setting READY, and a READY delay is left as it is.
+    /// </summary>
+    private IEnumerator rcx()
+    {
+        DelayState = NORMAL_SKILL_DELAY_STATE_TYPE.PLAYING;
+        yield return new WaitForSeconds(GeneralData.GetGeneralData().BATTLE_GLOBAL_DELAY_TIME / Battle.Instance.GetCurSpeedMultifly());
+        if (DelayState == NORMAL_SKILL_DELAY_STATE_TYPE.PLAYING)
+        {
+            DelayState = NORMAL_SKILL_DELAY_STATE_TYPE.FINISHED;
+        }
+    }
+
     private void ResetNormalSkillFlow()
     {
         if (DelayState == NORMAL_SKILL_DELAY_STATE_TYPE.PLAYING)
@@ -1227,7 +1242,7 @@ public partial class BattleATB
                 {
                     ptx.pyo = 0;
                     ptx.ckp();
-                    ptx.GetMyBattleSquad().cex(ptx, false);
+                    ptx.GetMyBattleSquad().SetSquadCardCurtainOn(ptx, false);
                 }
                 else
                 {
@@ -1287,7 +1302,7 @@ public partial class BattleATB
                                 {
                                     ptx.pyo = 0;
                                     ptx.ckp();
-                                    ptx.GetMyBattleSquad().cex(ptx, false);
+                                    ptx.GetMyBattleSquad().SetSquadCardCurtainOn(ptx, false);
                                 }
                                 else
                                 {
@@ -1778,7 +1793,7 @@ public partial class BattleATB
             if (!info.ptw)
             {
                 // Only a caster with a pyd is passed on to bai.
-                if (!(info.ptx.pyd == null))
+                if (!(info.ptx.skill_cast_obj == null))
                 {
                     Battle.Instance.bai(info.ptx.effctFont, skill);
                 }
@@ -1792,7 +1807,7 @@ public partial class BattleATB
         {
             if (!info.ptw)
             {
-                if (!(info.ptx.pyd == null))
+                if (!(info.ptx.skill_cast_obj == null))
                 {
                     Battle.Instance.bai(info.ptx.effctFont);
                 }
@@ -2529,7 +2544,7 @@ public partial class BattleATB
         {
             if (playerSelectedSkill.ptx.pxy)
             {
-                GarsaTo.ActiveSkillPatternInfo pattern = playerSelectedSkill.puh.__n4bf5122f344554c53bde2ebb;
+                GarsaTo.ActiveSkillPatternInfo pattern = ActiveSkillSys.GetPatternInfo(playerSelectedSkill.puh);
                 // For these pattern ids, targeting is re-run into the static targetingLog, which
                 // every instance shares. An empty target list cancels the selection.
                 if (pattern.__ne52d9c508c502347344d8c07 == 2045 ||
@@ -2553,7 +2568,7 @@ public partial class BattleATB
 
         if (enemySelectedSkill.ptx.pxy)
         {
-            GarsaTo.ActiveSkillPatternInfo pattern2 = enemySelectedSkill.puh.__n4bf5122f344554c53bde2ebb;
+            GarsaTo.ActiveSkillPatternInfo pattern2 = ActiveSkillSys.GetPatternInfo(enemySelectedSkill.puh);
             if (pattern2.__ne52d9c508c502347344d8c07 == 2045 ||
                 pattern2.__ne52d9c508c502347344d8c07 == 2145 ||
                 pattern2.__ne52d9c508c502347344d8c07 == 1191)

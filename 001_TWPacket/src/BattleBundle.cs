@@ -1141,12 +1141,12 @@ public partial class BattleBundle
 			for (var unitIndex = 0; unitIndex < squad._hTopUnits.Count; unitIndex++)
 			{
 				var info = squad._hTopUnits[unitIndex];
-				_Setup_ATKandHP_AWK_Icon(info._oEnemy);
+				_Setup_ATKandHP_AWK_Icon(info.unitInstance);
 			}
 			for (var unitIndex = 0; unitIndex < squad._hBottomUnits.Count; unitIndex++)
 			{
 				var info = squad._hBottomUnits[unitIndex];
-				_Setup_ATKandHP_AWK_Icon(info._oEnemy);
+				_Setup_ATKandHP_AWK_Icon(info.unitInstance);
 			}
 		}
 	}
@@ -1211,6 +1211,19 @@ public partial class BattleBundle
 		foreach (var mesh in objs) 
 		{
 			mesh.enabled = view;
+		}
+	}
+
+	/// <summary>
+	/// The back of the battle map ("Back" under the battle object, else the battle object): the
+	/// preset skill-move positions are measured from it.
+	/// </summary>
+	public GameObject m_Back
+	{
+		get
+		{
+			Transform back = _oBattle.transform.Find("Back");
+			return (back != null) ? back.gameObject : _oBattle;
 		}
 	}
 
@@ -1432,7 +1445,7 @@ public partial class BattleBundle
 		for (int i = 0, iLength = unit.linkSkillNum; i < iLength; ++i)
 		{
 			var skill = unit.linkSkill[i];
-			if (skill.skillId == 0)
+			if (skill.__n4bf5122f344554c53bde2ebb == 0)
 			{
 				continue;
 			}
@@ -1479,7 +1492,7 @@ public partial class BattleBundle
 		for (int i = 0, iLength = unit.linkSkillNum; i < iLength; ++i)
 		{
 			var skill = unit.linkSkill[i];
-			if (skill.skillId == 0)
+			if (skill.__n4bf5122f344554c53bde2ebb == 0)
 			{
 				continue;
 			}

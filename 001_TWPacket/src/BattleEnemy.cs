@@ -57,4 +57,16 @@ public class BattleEnemy
     {
         list.Add(info);
     }
+
+    /// <summary>The wave's units in the squad's top row (positions 1 to BattleSquad.MEMBER_SLOT_COUNT).</summary>
+    public List<BattleEnemyUnitInfo> _hTopUnits
+    {
+        get { return list.FindAll(info => info.pos <= BattleSquad.MEMBER_SLOT_COUNT); }
+    }
+
+    /// <summary>The wave's units below the top row.</summary>
+    public List<BattleEnemyUnitInfo> _hBottomUnits
+    {
+        get { return list.FindAll(info => info.pos > BattleSquad.MEMBER_SLOT_COUNT); }
+    }
 }

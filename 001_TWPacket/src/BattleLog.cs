@@ -552,7 +552,7 @@ public class BattleLog
     /// </summary>
     public void DifferentiateSkillMove( Proto.SkillEffect.MOVE_TYPE move_type, bool LargerThanDistRange )
     {
-        Vector3[] vec = TileMap.GetSelfPosition_for_SkillMove();
+        Vector3[] vec = TileMap.GetSquadPosition();
         int move_pos = 0;
         int ypos_frm_0 = 0;
         int target_index = -1;
@@ -741,6 +741,23 @@ public class BattleLog
             throw new System.Exception();
     }
 
+    /// <summary>
+    /// An awakened skill lands through this log: it becomes the log's skill, and its hit effect
+    /// plays on the targets already set when the log has an attacker.
+    /// </summary>
+    public void btf( Proto.ActiveSkill skill )
+    {
+        this.PushSkill = skill;
+        if ( AtkSquadSlot != null && ActiveSkillSys.GetSkillEffect( skill ) != null && atk_targetset.m_dicTargetSquad.Count > 0 )
+            ShowHitEffect();
+    }
+
+    /// <summary> 발동된 스킬의 이동 정보를 설정한다 (the invoked skill's move, within its range). </summary>
+    public void rek()
+    {
+        DifferentiateSkillMove( InvokerSkillEffectPattern.__MV_TYPE, false );
+    }
+
     /// <summary> 반격 외침을 표시한다. </summary>
     public void ShowCounterAttack()
     {
@@ -836,7 +853,7 @@ public class BattleLog
                 // For pattern 101113 a target squad is skipped unless its front slot appears in
                 // hit_slots. A null front slot throws below.
                 if ( target_slot != null && skill.__NEW_PATTERN_ID.SecretKey == 101113 &&
-                    targetset.hit_slots.Find( slot => slot.GetSlotId() == target_slot.GetSlotId() ) == null )
+                    targetset.hit_slots.Find( slot => slot.fightto_index == target_slot.fightto_index ) == null )
                     continue;
 
                 if ( AtkSquadSlot != null && target_slot != null )

@@ -46,8 +46,8 @@ public partial class BattleLogManager
     /// special pool's.
     /// </summary>
     private static System.Action<BattleLog> m_cbreset = (BattleLog log) => log.LogClear();
-    private static System.Action<BattleLog> m_cbDel   = (BattleLog log) => log.btj();
-    private static System.Action<BattleLog> m_cbPop   = (BattleLog log) => log.btk();
+    private static System.Action<BattleLog> m_cbDel   = (BattleLog log) => log.WarInformation();
+    private static System.Action<BattleLog> m_cbPop   = (BattleLog log) => log.ForcePowerInformation();
 
     /// <summary>
     /// Player logs use a pool of capacity 12. Every other squad type shares a pool of capacity 1.
@@ -172,6 +172,28 @@ public partial class BattleLogManager
     {
         m_que_battleLog.Enqueue(log);
     }
+
+    /// <summary>
+    /// A chain attack follows the current action: a log of the attacker on a copy of the chain's
+    /// targets is queued behind the logs already waiting (isFront puts it before them).
+    /// </summary>
+    public void AddChainAttack(BattleSquadSlot attacker, BattleTargetSet chainTargets, bool isFront)
+    {
+        BattleLog log = bxi(BattleSquad.USE_TYPE.BATTLE);
+        log.SetAttacker(attacker, chainTargets);
+        if (!isFront)
+        {
+            bxl(log);
+            return;
+        }
+        Queue<BattleLog> waiting = new Queue<BattleLog>(m_que_battleLog);
+        m_que_battleLog.Clear();
+        m_que_battleLog.Enqueue(log);
+        foreach (BattleLog queued in waiting)
+        {
+            m_que_battleLog.Enqueue(queued);
+        }
+    }
     /// <summary>
     /// Only the running log goes back to its pool. Queued logs are removed from the queue without
     /// being released here.
@@ -245,6 +267,22 @@ public partial class BattleLogManager
         }
     }
 
+    /// <summary>
+    /// 꺼낸 로그를 재생하고 풀로 돌린다: the dequeued log is shown, goes back to its pool, and the
+    /// next log is looked for after the log time (BATTLE_TURN_DELAY_TIME, shortened by the
+    /// battle's speed).
+    /// </summary>
+    private void bxs()
+    {
+        PlayBattleLog(m_runLog);
+        bxi(m_runLog);
+        m_runLog = null;
+
+        m_nowLogSet = LOG_SET_STATE.READY;
+        m_nowSetTime = 0f;
+        m_limitSetTime = GeneralData.GetGeneralData().BATTLE_TURN_DELAY_TIME / Battle.Instance.GetCurSpeedMultifly();
+    }
+
     private void Set_Ready()
     {
         //큐에서 로그 빼고. 로그가 있나 체크
@@ -279,7 +317,7 @@ public partial class BattleLogManager
         }
         if (log.squad_use_type == BattleSquad.USE_TYPE.ENEMY)
         {
-            log.squad_slot.cjo(true, false);
+            log.squad_slot.StatePanelSet(true, false);
         }
         else
         {
@@ -300,8 +338,8 @@ public partial class BattleLogManager
             {
                 if (infoCam != null)
                 {
-                    log.squad_slot.GetMyBattleSquad().cfa(infoCam, directCam);
-                    log.squad_slot.rfq().cfa(infoCam, directCam);
+                    log.squad_slot.GetMyBattleSquad().UpdateUIPosition(infoCam, directCam);
+                    log.squad_slot.GetEnemySquad().UpdateUIPosition(infoCam, directCam);
                 }
             }
         }
@@ -359,7 +397,7 @@ public partial class BattleLogManager
     /// </summary>
     IEnumerator AwakenedSkillProc(BattleLog _log)
     {
-        _log.atk_targetset.clu(_log.bsr);
+        _log.atk_targetset.CopyFrom(_log.atk_targetset_cache);
         ClearAwakenedSkillList();
 
         // plyaer
@@ -372,23 +410,23 @@ public partial class BattleLogManager
 
                     // The id checks come before the type checks, so a skill with one of these ids
                     // lands in its id list even if its type field would match 4000 or 4001.
-                    if (skill.ptz.__n4bf5122f344554c53bde2ebb.__n4bf5122f344554c53bde2ebb == 603100 ||
-                        skill.ptz.__n4bf5122f344554c53bde2ebb.__n4bf5122f344554c53bde2ebb == 603101 ||
-                        skill.ptz.__n4bf5122f344554c53bde2ebb.__n4bf5122f344554c53bde2ebb == 603102)
+                    if (ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 603100 ||
+                        ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 603101 ||
+                        ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 603102)
                     {
                         m_AwakenedActiveSkillList_danceStepCondition.Add(skill);
                     }
-                    else if (skill.ptz.__n4bf5122f344554c53bde2ebb.__n4bf5122f344554c53bde2ebb == 503600 || 
-                             skill.ptz.__n4bf5122f344554c53bde2ebb.__n4bf5122f344554c53bde2ebb == 503601)
+                    else if (ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 503600 || 
+                             ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 503601)
                     {
                         // valentine 버프의 경우 다른 버프보다 우선순위 높아야하기때문에 따로 처리.
                         m_AwakenedActiveSkillList_buff.Add(skill);
                     }
-                    else if (skill.ptz.__n4bf5122f344554c53bde2ebb.__ne52d9c508c502347344d8c07 == 4000)
+                    else if (ActiveSkillSys.GetPatternInfo(skill.ptz).__ne52d9c508c502347344d8c07 == 4000)
                     {
                         m_AwakenedActiveSkillList_guard.Add(skill);
                     }
-                    else if (skill.ptz.__n4bf5122f344554c53bde2ebb.__ne52d9c508c502347344d8c07 == 4001)
+                    else if (ActiveSkillSys.GetPatternInfo(skill.ptz).__ne52d9c508c502347344d8c07 == 4001)
                     {
                         m_AwakenedActiveSkillList_debuff.Add(skill);
                     }
@@ -406,11 +444,11 @@ public partial class BattleLogManager
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_guard[i];
                         BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
 
-                        if (tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb.__ne52d9c508c502347344d8c07 == 4000)
+                        if (ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne52d9c508c502347344d8c07 == 4000)
                         {
                             // Every entry in this list already has type 4000, so giy runs once per
                             // guard skill.
-                            TargetingPattern.giy(ref _log.atk_targetset);
+                            _log.atk_targetset.ClearTarget();
                         }
                         ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
 
@@ -482,7 +520,7 @@ public partial class BattleLogManager
                         {
                             AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_buff[order];
 
-                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb.__n4bf5122f344554c53bde2ebb;
+                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__n4bf5122f344554c53bde2ebb.SecretKey;
                             if (stateType == m_BuffSkillForValentineOrder[i])
                             {
                                 m_AwakenedActiveSkillList_buffForValentine.Add(tmpAASkilInfo);
@@ -508,10 +546,10 @@ public partial class BattleLogManager
                         // This checks __ne77b9a9ae9e30b0dbdb6f510, a different field from the one
                         // the buff list was sorted by. rlm runs only when this field holds 503600
                         // or 503601.
-                        if ((tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb.__ne77b9a9ae9e30b0dbdb6f510 == 503600 || 
-                             tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb.__ne77b9a9ae9e30b0dbdb6f510 == 503601))
+                        if ((ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510 == 503600 || 
+                             ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510 == 503601))
                         {
-                            targetSlot.cht.fwi().rlm((SkillPatternInfo.ACTIVE_SKILL_PATTERN)tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb.__ne77b9a9ae9e30b0dbdb6f510);
+                            targetSlot.cht.fwi().rlm((SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510);
                         }
                         // In this group bdf and bdj run after every skill. The other groups run
                         // them once per group.
@@ -563,7 +601,7 @@ public partial class BattleLogManager
                         {
                             AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[order];
 
-                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb.__n4bf5122f344554c53bde2ebb;
+                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__n4bf5122f344554c53bde2ebb.SecretKey;
                             if (stateType == m_DanceStepOrder[i])
                             {
                                 m_AwakenedActiveSkillList_danceStep.Add(tmpAASkilInfo);
@@ -587,7 +625,7 @@ public partial class BattleLogManager
                         // for this step.
                         if (targetSlot.status != BattleSquadSlot.STATUS_TYPE.DODGE)
                         {
-                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb.__n4bf5122f344554c53bde2ebb;
+                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__n4bf5122f344554c53bde2ebb.SecretKey;
                             // 현재는 각 스킬에 타격 애니메이션이 다르기 때문에 일단 하드코딩
                             switch (stateType)
                             {
@@ -783,13 +821,13 @@ public partial class BattleLogManager
                     BuffInstance tmpBuff = slot.m_buff.list[i];
 
                     // 패시브 검색
-                    if (!BuffSys.rgu(tmpBuff.qeo))
+                    if (!BuffSys.IsPassiveBuff(tmpBuff.m_buff))
                     {
                         continue; // 패시브가 아님
                     }
 
                     // A passive whose rgt() is false is skipped, with no damage and no decrement.
-                    if (tmpBuff.rgt() == false)
+                    if (tmpBuff.m_duration.enable_buff == false)
                     {
                         continue;
                     }
@@ -797,7 +835,7 @@ public partial class BattleLogManager
                     ContinuousBuffLogicPattern.Logic(slot, tmpBuff, ref m_DamageInfo);
 
                     //--사용한 패시브의 남은 수치를 감소 시키는 곳
-                    tmpBuff.cxe.csk();
+                    tmpBuff.m_duration.CountDown();
 
                     // The buff's BattleDamage is updated through cwk before its damage is added to
                     // the slot.
@@ -807,7 +845,7 @@ public partial class BattleLogManager
 
                     _isChet = true;
 
-                    slot.m_damage.AddDamage(false, m_DamageInfo, tmpBuff.cxj);
+                    slot.m_damage.AddDamage(false, m_DamageInfo, tmpBuff.m_caster);
                     BattleDamageInfo.ReturnToPool(m_DamageInfo);
                 }
             }

@@ -57,6 +57,19 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 
 	public int item_sub_num;
 
+	// The drop as a bonus of the battle: the wave and the unit (slot) that dropped it, how many
+	// bonus drops it counts for and how many were dropped. pwj marks a drop that no longer counts
+	// as a bonus.
+	public int waveNo;
+
+	public int slotNum;
+
+	public int bonusNum;
+
+	public int num;
+
+	public bool pwj;
+
 	public bool CanPickUp
 	{
 		// PickUpLoot runs before the flag is stored, so while it runs CanPickUp still returns the
@@ -86,6 +99,11 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		this.rsc_id = 0;
 		this.group_id = 0;
 		this._can_pickup = false;
+		this.waveNo = 0;
+		this.slotNum = 0;
+		this.bonusNum = 0;
+		this.num = 0;
+		this.pwj = false;
 	}
 
 	public void OnInit()
@@ -95,6 +113,11 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		this.rsc_id = 0;
 		this.group_id = 0;
 		this._can_pickup = false;
+		this.waveNo = 0;
+		this.slotNum = 0;
+		this.bonusNum = 0;
+		this.num = 0;
+		this.pwj = false;
 	}
 
 	/// <summary>

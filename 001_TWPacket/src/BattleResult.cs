@@ -24,6 +24,10 @@ public partial class BattleResult {
     public JSONObject _jsonForLevelLimit;
 	public float _startTime;
 	public RESULT_ANI_STATE _resultAniState;
+	public bool levelup = false;            // 유저 레벨업 (the answer's level_up)
+	public bool bzr = false;                // 비밀 스테이지가 열렸다 (secret_stage_info.open)
+	public JSONObject bzw;                  // 던전 보상 (dungeon_reward with a provision_type), else null
+	public bool isClear = false;            // 탑 층 클리어
 
 	public void RewardExpGageUpdate()
 	{
@@ -1017,7 +1021,7 @@ public partial class BattleResult {
 		TutorialManager.TutorialCheckCondition();
 		TowerRewardPopupState popup = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_TOWER_REWARD_POPUP ) as TowerRewardPopupState;
 		BattleResultReward.reward_item reward = Battle.Instance.battleResult._battleResultReward.FirstItem;
-		popup.SetDestination( reward, OnTowerRewardExit, OnTowerRewardNext );
+		popup.SetReward( reward, OnTowerRewardNext, OnTowerRewardExit );
 	}
 
 	void SetBattlePointPlay()

@@ -247,7 +247,7 @@ public sealed class BattleSkillGuide
                 continue;
 
             // Slots with no agent or with an agent that is shooting keep their arrow hidden.
-            if (squadslot.agent == null || squadslot.agent.m_CS_InShooting)
+            if (squadslot.unitActor == null || squadslot.unitActor.m_CS_InShooting)
             {
                 SetDeactiveEffect(nIndex);
             }

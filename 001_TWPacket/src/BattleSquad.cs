@@ -71,6 +71,22 @@ public class BattleSquad
     // ダメージ情報を一時保存しておく領域.
     private List<BattleDamageInfo> cachedBattleDamageInfo = new List<BattleDamageInfo>();
 
+    // 設定中はこの部隊の行動順を止める (the turn order holds while either flag of either squad is set).
+    public bool pxb = false;
+    public bool pwy = false;
+
+    // バトルで戦った部隊か (a squad of a real battle, not a helper view).
+    public bool pwr
+    {
+        get { return useType == USE_TYPE.BATTLE; }
+    }
+
+    // バトルのHUDパネル.
+    public UnityEngine.GameObject bpanel_battle
+    {
+        get { return UnityEngine.GameObject.Find("Battle"); }
+    }
+
 
     // コンストラクタ.
     // a : チームの派閥.
@@ -1625,7 +1641,7 @@ public class BattleSquad
                         // cachedLog is static, so every squad shares one targetSquad.
                         // TargetingSetup refills it before each read, and the value must be used
                         // before the next call.
-                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, ActiveSkillSys.GetPatternInfo(core_element));
                         if (cachedLog.atk_targetset.m_dicTargetSquad.Count > 0)
                         {
                             if (SkillAI._CheckAiInfoSetRange(cachedLog.atk_targetset.m_dicTargetSquad.Count, cachedLog.atk_targetset.target_count) == true)
@@ -1664,7 +1680,7 @@ public class BattleSquad
                     SkillCoolTime skill_one = member.GetSkillAlive(down);
                     if (skill_one.IsSquadAssignTimer == is_available)
                     {
-                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, ActiveSkillSys.GetPatternInfo(core_element));
 
                         int count = 0;
                         foreach (System.Collections.Generic.KeyValuePair<long, BattleTargetSquad> pair in cachedLog.atk_targetset.m_dicTargetSquad)
@@ -1716,7 +1732,7 @@ public class BattleSquad
                     SkillCoolTime skill_one = member.GetSkillAlive(down);
                     if (skill_one.IsSquadAssignTimer == is_available)
                     {
-                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, ActiveSkillSys.GetPatternInfo(core_element));
                         if (cachedLog.atk_targetset.m_dicTargetSquad.Count > 0)
                         {
                             if (SkillAI._CheckAiInfoSetRange(cachedLog.atk_targetset.m_dicTargetSquad.Count, cachedLog.atk_targetset.target_count) == true)
@@ -1755,7 +1771,7 @@ public class BattleSquad
                     SkillCoolTime skill_one = member.GetSkillAlive(down);
                     if (skill_one.IsSquadAssignTimer == is_available)
                     {
-                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, ActiveSkillSys.GetPatternInfo(core_element));
                         if (cachedLog.atk_targetset.m_dicTargetSquad.Count > 0)
                         {
                             if (SkillAI._CheckAiInfoSetRange(cachedLog.atk_targetset.m_dicTargetSquad.Count, cachedLog.atk_targetset.target_count) == true)
@@ -1799,7 +1815,7 @@ public class BattleSquad
                         // four timers gives a check of (4, 6).
                         int count = 0;
                         int mysquad_count = 0;
-                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, ActiveSkillSys.GetPatternInfo(core_element));
 
                         foreach (System.Collections.Generic.KeyValuePair<long, BattleTargetSquad> pair in cachedLog.atk_targetset.m_dicTargetSquad)
                         {
@@ -1856,7 +1872,7 @@ public class BattleSquad
                     {
                         int count = 0;
                         int mysquad_count = 0;
-                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                        TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, ActiveSkillSys.GetPatternInfo(core_element));
 
                         foreach (System.Collections.Generic.KeyValuePair<long, BattleTargetSquad> pair in cachedLog.atk_targetset.m_dicTargetSquad)
                         {
@@ -1941,7 +1957,7 @@ public class BattleSquad
                 SkillCoolTime skill_one = member.GetSkillAlive(down);
                 if (skill_one.IsSquadAssignTimer == is_available)
                 {
-                    TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, core_element.__n4bf5122f344554c53bde2ebb);
+                    TargetingPattern.AttackTargeting(member, ref cachedLog.atk_targetset, core_element, ActiveSkillSys.GetPatternInfo(core_element));
                     // Needs only one target. No range check is made, unlike the other collectors.
                     if (cachedLog.atk_targetset.m_dicTargetSquad.Count > 0)
                     {

@@ -753,4 +753,225 @@ public class BattleSquadSlot
     {
         m_buff.RefreshIcons();
     }
+
+    // ---------------------------------------------------------------- squad UI
+
+    /// <summary>The slot's panel in the squad UI; null while the squad shows none.</summary>
+    public GameObject uiInfoObject;
+
+    /// <summary>Delay gauges on the slot's panel: the turn timer and the common gauge.</summary>
+    public DelayGauge timer_behaviourControl;
+    public DelayGauge commonaGaugeBehaviourControl;
+
+    /// <summary>The squad-slot object taken from the battle's pool, with its HP and EP delay gauges.</summary>
+    public GameObject _oBSS;
+    public DelayGauge _oBSS_SQUADHP_DG;
+    public DelayGauge _oBSS_SQUADEP_DG;
+
+    /// <summary>Where the tutorial points at this slot.</summary>
+    public GameObject indicator;
+
+    /// <summary>The slot is locked for casting; the skill guide shows an arrow for each locked slot.</summary>
+    public bool isLock;
+
+    /// <summary>0 while the slot stands in its place on the field.</summary>
+    public int _eSlotState;
+
+    /// <summary>The unit's battle state as the buff dish reads it (dying, own immunities).</summary>
+    public SquadBattler squadBattler
+    {
+        get
+        {
+            if (m_squadBattler == null)
+            {
+                m_squadBattler = new SquadBattler(this);
+            }
+            return m_squadBattler;
+        }
+    }
+    private SquadBattler m_squadBattler;
+
+    /// <summary>The texts shown over the unit and the HP change they tell of.</summary>
+    public EffectInfoTexts effectInfoTexts
+    {
+        get
+        {
+            if (m_effectInfoTexts == null)
+            {
+                m_effectInfoTexts = new EffectInfoTexts(this);
+            }
+            return m_effectInfoTexts;
+        }
+    }
+    private EffectInfoTexts m_effectInfoTexts;
+
+    public DyingEffectManager dyingEffectManager
+    {
+        get
+        {
+            if (m_dyingEffectManager == null)
+            {
+                m_dyingEffectManager = new DyingEffectManager(this);
+            }
+            return m_dyingEffectManager;
+        }
+    }
+    private DyingEffectManager m_dyingEffectManager;
+
+    public UnitFrame unitFrame
+    {
+        get
+        {
+            if (m_unitFrame == null)
+            {
+                m_unitFrame = new UnitFrame(this);
+            }
+            return m_unitFrame;
+        }
+    }
+    private UnitFrame m_unitFrame;
+
+    /// <summary>The skills the slot's logs are marked with besides the unit's active skill.</summary>
+    public SlotExtraSkill exbat = new SlotExtraSkill();
+
+    /// <summary>The object the skill cast is shown on (under the slot's HUD); null while the slot has none.</summary>
+    public GameObject skill_cast_obj
+    {
+        get { return (effctFont != null) ? effctFont.skillCastObjct : null; }
+    }
+
+    /// <summary>Damage or heal numbers of the slot are still playing.</summary>
+    public bool isPlayEffect
+    {
+        get { return m_damage != null && m_damage.IsPlayingCount > 0; }
+    }
+
+    /// <summary>Marks on the slot: the debuffs it carries.</summary>
+    public int GetBattleMarkCount()
+    {
+        int count = 0;
+        foreach (BuffInstance buff in m_buff.list)
+        {
+            if (buff.m_buff != null && buff.m_buff.type == GarsaTo.Buff.BUFF_TYPE.DEBUFF)
+            {
+                count++;
+            }
+        }
+        return count;
+    }
+
+    /// <summary>A buff started on the slot: the slot's figures and status icons follow.</summary>
+    public void AddBuff(GarsaTo.Buff buff)
+    {
+        RefreshDurabilityBar();
+    }
+
+    /// <summary>A buff left the slot: the slot's figures and status icons follow.</summary>
+    public void MinusBuff(GarsaTo.Buff buff)
+    {
+        RefreshDurabilityBar();
+    }
+
+    public void updateSquadStatEffect()
+    {
+        UpdateBuffStatus();
+    }
+
+    /// <summary>A placed bomb on the slot went off: the slot's HP display follows the damage it took.</summary>
+    public void UpdateBuffPlaceInjure(GarsaTo.Buff buff)
+    {
+        displayHealthPoint = battleHealthPoint;
+        RefreshDurabilityBar();
+    }
+
+    /// <summary>The slot's panel is shown (or hidden) in the squad UI.</summary>
+    public void AppliSquadOption(bool show, bool immediately)
+    {
+        if (uiInfoObject != null)
+        {
+            uiInfoObject.SetActive(show);
+        }
+    }
+
+    /// <summary>The skill card is laid out in the slot's frame.</summary>
+    public void SetSkillFrameComplete()
+    {
+        unitParameter.IsSkillCardSetup = true;
+    }
+
+    public void SetSquadUserInterfaceInitialize()
+    {
+        unitParameter.SetSkillFrameInitialize();
+        flushSquadAcceptStop();
+        StatePanelSet(true, true);
+    }
+
+    /// <summary>The card frame shows whether the slot's SP is ready: its skill is ready to use.</summary>
+    public void ChangeCardFrameAdviceSP()
+    {
+        if (HasSkill(0))
+        {
+            SquadSkillFrameChangeColor(unitInstance != null ? unitInstance.GetActiveSkill() : null, GetSkillAlive(0).coolTimeUpDateArrowControl);
+        }
+    }
+
+    /// <summary>The slot's delayed gauges stop where they are.</summary>
+    public void flushSquadAcceptStop()
+    {
+        if (timer_behaviourControl != null)
+        {
+            timer_behaviourControl.StopDelay();
+        }
+        if (commonaGaugeBehaviourControl != null)
+        {
+            commonaGaugeBehaviourControl.StopDelay();
+        }
+    }
+
+    /// <summary>The skill frame takes the colour of its cool time: filled while it recharges, plain once ready.</summary>
+    public void SquadSkillFrameChangeColor(GarsaTo.ActiveSkill skill, float recharge)
+    {
+        unitParameter.IsSkillCardRechargeNow = recharge > 0f;
+    }
+
+    /// <summary>The slot's alert (the instructor's warning mark) is turned off.</summary>
+    public void InstructorAlertSetup()
+    {
+        StatePanelSet(m_statePanelShown, true);
+    }
+
+    /// <summary>The tutorial's extra popups on the slot are taken away.</summary>
+    public void RemoveAdditionalPopupUI()
+    {
+        if (indicator != null)
+        {
+            indicator.SetActive(false);
+        }
+    }
+
+    /// <summary>The slot loses the awakened (rune) skills it holds in this battle.</summary>
+    public void RemoveAllRuneSkill()
+    {
+        for (int i = cht.fwe.Count - 1; i >= 0; i--)
+        {
+            cht.fwi(cht.fwe[i]);
+        }
+    }
+
+    /// <summary>The slot marked as a reflex target goes back to its normal look.</summary>
+    public void TargetRefSlotVisualizeReset()
+    {
+        TargetPosReset();
+        SetShownActor(true);
+    }
+
+    /// <summary>The unit came back from dying: it acts again with its active skill ready to be read.</summary>
+    public void ApplyActiveSkill2(bool reset)
+    {
+        if (reset)
+        {
+            ResetAction();
+        }
+        SetupSkill();
+    }
 }

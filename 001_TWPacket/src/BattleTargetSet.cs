@@ -28,6 +28,23 @@ public class BattleTargetSet
     //반복 공격이 스킬인가
     public bool pzc = false;
 
+    /// <summary>A recorded skill invocation the set replays (Value1 the caster's slot index, Value2 the trigger skill's id).</summary>
+    public class SkillInvocationRecord {
+        public int Value1;
+        public int Value2;
+    }
+
+    //타겟팅 중인가 (후속 타격은 이때만 굴린다)
+    public bool targeting = false;
+    //이 세트를 건너뛴다
+    public bool pass = false;
+    //첫 타겟이 사라졌을 때의 예비 타겟
+    public BattleTargetSquad second_target = null;
+    //스킬이 맞힌 슬롯
+    public List<BattleSquadSlot> hit_slots = new List<BattleSquadSlot>();
+    //재생할 스킬 발동 기록
+    public SkillInvocationRecord sa_invocation = null;
+
     public BattleTargetSet() { }
 
     //사용안함
@@ -115,6 +132,11 @@ public class BattleTargetSet
         target_count = 0;
         target_count_add = 0;
         pzc = false;
+        targeting = false;
+        pass = false;
+        second_target = null;
+        hit_slots.Clear();
+        sa_invocation = null;
     }
 
     /// <summary>
@@ -216,7 +238,7 @@ public class BattleTargetSet
             foreach (var p in m_listPosition) {
                 if (p != null) {
                     if (p.BattleSquadSlot.IsUnitDataPossible) {
-                        if (p.BattleSquadSlot.Unit.UnitExpandData.Purpose == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
+                        if (p.BattleSquadSlot.unit_rsc.purpose_type == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
                             return true;
                         }
                     }
@@ -227,7 +249,7 @@ public class BattleTargetSet
                 if (p != null) {
                     if (p.GetAttachSquadInfo() != null) {
                         if (p.GetAttachSquadInfo().IsUnitDataPossible) {
-                            if (p.GetAttachSquadInfo().Unit.UnitExpandData.Purpose == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
+                            if (p.GetAttachSquadInfo().unit_rsc.purpose_type == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
                                 return true;
                             }
                         }
@@ -238,7 +260,7 @@ public class BattleTargetSet
             foreach (var p in m_listBuffDeadLinkSlot) {
                 if (p != null) {
                     if (p.IsUnitDataPossible) {
-                        if (p.Unit.UnitExpandData.Purpose == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
+                        if (p.unit_rsc.purpose_type == GarsaTo.Unit.PurposeType.PT_RETALIATION_TARGET_OF_SENIOR_COREMAN) {
                             return true;
                         }
                     }

@@ -20,6 +20,13 @@ public class BlackMarketItem
 	public TWEquipmentTicketInstance qaa;
 	public TWJewelTicketInstance pzz;
 
+	// 목록 응답이 채우지 않는 상품 종류: UI가 이름(displayName)과 rsc_id, 아이콘만 읽는다.
+	public TWGoodsInstance powerupItem;
+	public TWGoodsInstance raidTool;
+	public TWGoodsInstance weapon;
+	public TWGoodsInstance accessory;
+	public TWGoodsInstance rscView;
+
 	/// <summary>
 	/// Resets every field before the offer is filled.
 	/// </summary>
@@ -35,5 +42,10 @@ public class BlackMarketItem
 		pzy = null;
 		qaa = null;
 		pzz = null;
+		powerupItem = null;
+		raidTool = null;
+		weapon = null;
+		accessory = null;
+		rscView = null;
 	}
 }

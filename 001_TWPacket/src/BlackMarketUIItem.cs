@@ -138,7 +138,7 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 			case TWGoodsType.Type.ITEM_POWERUP:
 				if (m_ItemInfo.powerupItem != null)
 				{
-					name = m_ItemInfo.powerupItem.rsc_data.name;
+					name = m_ItemInfo.powerupItem.displayName;
 					rsc_id = m_ItemInfo.powerupItem.rsc_id;
 				}
 				else
@@ -147,7 +147,7 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 			case TWGoodsType.Type.RAID_TOOL:
 				if (m_ItemInfo.raidTool != null)
 				{
-					name = m_ItemInfo.raidTool.rsc_data.name;
+					name = m_ItemInfo.raidTool.displayName;
 					rsc_id = m_ItemInfo.raidTool.rsc_id;
 				}
 				else
@@ -156,7 +156,7 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 			case TWGoodsType.Type.ITEM_WEAPON:
 				if (m_ItemInfo.weapon != null)
 				{
-					name = m_ItemInfo.weapon.rsc_data.name;
+					name = m_ItemInfo.weapon.displayName;
 					rsc_id = m_ItemInfo.weapon.rsc_id;
 				}
 				else
@@ -165,7 +165,7 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 			case TWGoodsType.Type.ITEM_ACC:
 				if (m_ItemInfo.accessory != null)
 				{
-					name = m_ItemInfo.accessory.rsc_data.name;
+					name = m_ItemInfo.accessory.displayName;
 					rsc_id = m_ItemInfo.accessory.rsc_id;
 				}
 				else
@@ -174,7 +174,7 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 			case TWGoodsType.Type.RSC_VIEW:
 				if (m_ItemInfo.rscView != null)
 				{
-					name = m_ItemInfo.rscView.rsc_data.name;
+					name = m_ItemInfo.rscView.displayName;
 					rsc_id = m_ItemInfo.rscView.rsc_id;
 				}
 				else

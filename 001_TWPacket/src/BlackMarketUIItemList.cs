@@ -231,7 +231,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzv.qgz.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzv.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzv.displayName, item.displayGold, 1, 0, item.pzv.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -256,7 +256,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzx.qhb.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzx.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzx.displayName, item.displayGold, 1, 0, item.pzx.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -266,7 +266,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.MATERIAL:
 				{
-					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzy.qrk.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzy.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzy.displayName, item.displayGold, 1, 0, item.pzy.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -275,7 +275,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.ETC:
 				{
-					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.qaa.qri.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.qaa.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.qaa.displayName, item.displayGold, 1, 0, item.qaa.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -284,7 +284,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.VILLIGE:
 				{
-					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzz.qrj.__n4bf5122f344554c53bde2ebb, item.displayGold, 1, 0, item.pzz.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzz.displayName, item.displayGold, 1, 0, item.pzz.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}

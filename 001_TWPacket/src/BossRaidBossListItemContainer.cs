@@ -125,7 +125,7 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 			}
 		}
 		
-		if( targetItem.state == RAIDABLE.CANTPLAY)
+		if( targetItem.GetState() == BossRaidItem.PlayableState.CANTPLAY)
 		{
 			playBtn.gameObject.SetActive(true);
 			cantPlayBtn.gameObject.SetActive(false);

@@ -11,8 +11,10 @@ public class BossRaidItem
 	public enum PlayableState
 	{
 		cpu = 0,
-		cpv = 1,
-		cpw = 2,
+		ENDED = 1,
+		CANTPLAY = 2,
+		// 레이드 시간이 끝남
+		TIME_OVER = 3,
 	}
 
 	private int m_raidId;
@@ -73,13 +75,13 @@ public class BossRaidItem
 	/// <summary>
 	/// qai &gt; 0 wins over every day rule. When qak is 6 (DayOfWeek.Saturday) any raid is cpu.
 	/// Otherwise raid ids 1 to 5 map to Monday through Friday; for example, raid 3 on a Wednesday
-	/// gives cpu. All other ids and days give cpw.
+	/// gives cpu. All other ids and days give CANTPLAY.
 	/// </summary>
-	public PlayableState cpt()
+	public PlayableState GetState()
 	{
 		if( Game.bossRaid.qai > 0 )
 		{
-			return PlayableState.cpv;
+			return PlayableState.ENDED;
 		}
 		if( Game.bossRaid.weekDay == 6 )
 		{
@@ -134,7 +136,7 @@ public class BossRaidItem
 				}
 			}
 		}
-		return PlayableState.cpw;
+		return PlayableState.CANTPLAY;
 	}
 }
 public partial class BossRaidInfo
@@ -435,7 +437,7 @@ public partial class BossRaidInfo
 		{
 			foreach( BossRaidItem item in m_itemList )
 			{
-				if( item.cpt() == BossRaidItem.PlayableState.cpu )
+				if( item.GetState() == BossRaidItem.PlayableState.cpu )
 				{
 					return item.bossID;
 				}

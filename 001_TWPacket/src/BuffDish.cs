@@ -472,7 +472,7 @@ public partial class BuffDish
 
 	public void PlayImmuneEffect()
 	{
-		GameObject effect_immune = bss.panel.EFFECT_IMMUNE;
+		GameObject effect_immune = bss.effctFont.EFFECT_IMMUNE;
 		Util.PlayAnimation(effect_immune);
 	}
 
@@ -1637,6 +1637,52 @@ public partial class BuffDish
 		get
 		{
 			return HasPatternBuff(GarsaTo.Pattern.PATTERN.BURN);
+		}
+	}
+
+	/// <summary>
+	/// 사용한 패시브 남은 턴 감소: passives whose count the turn's uses brought to 0 leave the slot;
+	/// the icons are laid out again once when any left.
+	/// </summary>
+	public void ctm()
+	{
+		int removed = 0;
+		for (int i = list.Count - 1; i >= 0; i--)
+		{
+			BuffInstance _bi = list[i];
+			if (BuffSys.IsPassiveBuff(_bi.m_buff) && _bi.m_duration.Count <= 0)
+			{
+				RemoveBuff(_bi);
+				removed++;
+			}
+		}
+		if (removed > 0)
+		{
+			RefreshIcons();
+		}
+	}
+
+	/// <summary>The icons are turning round; they are neither laid out again nor trimmed meanwhile.</summary>
+	public bool isRevolve;
+
+	/// <summary>The icons are held where they are; they are not laid out again meanwhile.</summary>
+	public bool isIconLocked;
+
+	/// <summary>The slot's unit has fallen and is playing its dying part.</summary>
+	public bool is_dying
+	{
+		get
+		{
+			return bss != null && bss.status == BattleSquadSlot.STATUS_TYPE.DYING;
+		}
+	}
+
+	/// <summary>The squad stands under a structure (a titan): every attack of the slot is forced onto it.</summary>
+	public bool squad_under_structure
+	{
+		get
+		{
+			return HasPatternBuff(GarsaTo.Pattern.PATTERN.TITAN);
 		}
 	}
 

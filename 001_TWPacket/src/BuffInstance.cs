@@ -22,6 +22,7 @@ public partial class BuffInstance : TWElementSO
 	public float            m_value;       //!< 増幅バフの値で使用
 	public float            m_add_value;   //!< バフ毎のノアガ進化効果による値補正
 	public int              m_add_count;   //!< 追加更新回数（ルア専用）
+	public BattleDamage     cxd = new BattleDamage();  //!< 継続ダメージの記録 (counts each time the buff deals its damage)
 	public BattleSquadSlot  m_caster;      //!< parametasu特性による解除 Null以外で発動, resistance特性で使用
 
 	/// <summary>

@@ -18,6 +18,14 @@ public static class BuffSys {
 		return PatternSys.Get(buff.pattern_rsc_id);
 	}
 
+	/// <summary>
+	/// A passive: a buff of the PATTERN type, which the unit holds and which works on its own at
+	/// the end of each turn.
+	/// </summary>
+	public static bool IsPassiveBuff(Buff buff){
+		return buff != null && buff.type == Buff.BUFF_TYPE.PATTERN;
+	}
+
 	public static bool IsActiveSkillRelatedBuff(Buff buff){
 		// This checks the pattern's type, not the buff's own type, and looks the pattern up once
 		// for each comparison.

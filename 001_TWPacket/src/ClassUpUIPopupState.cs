@@ -89,6 +89,29 @@ public class ClassUpUIPopupState : PopupState
 		if (aniEvent) aniEvent.StartColorChange();
 	}
 	
+	/// <summary>
+	/// Opens the popup for a unit got from a shop: a unit sold directly (IconType.Unit) shows no
+	/// summon title, a gacha (any other icon) shows the summon title of category 2.
+	/// </summary>
+	public static	void	OpenClassUpPopupUI(TWUnitInstance unit, IconType iconType, Shop shopInfo)
+	{
+		SetPopupInfo(unit, iconType == IconType.Unit ? 0 : 2, shopInfo);
+	}
+
+	/// <summary>
+	/// Hides the titles and the rotation object at entry. SetPopupInfo, which runs after the push,
+	/// turns on the ones its category asks for.
+	/// </summary>
+	void	initialize_display_region()
+	{
+		Transform		titleT	= contents.transform.Find("ClassUpDisplay");
+		titleT.Find("01Title/Title_Evolution").gameObject.SetActive(false);
+		titleT.Find("01Title/Title_Magic").gameObject.SetActive(false);
+		titleT.Find("01Title/Title_Friendship").gameObject.SetActive(false);
+		titleT.Find("01Title/Title_ClassUp").gameObject.SetActive(false);
+		titleT.Find("05UnitRotation").gameObject.SetActive(false);
+	}
+
 	//--------------------------------------------------
 	public override void	__n4bf5122f344554c53bde2ebb()
 	{
@@ -154,21 +177,21 @@ public class ClassUpUIPopupState : PopupState
 		// a follow-up that runs only when exactly one coin result exists.
 		if (_partsCategory == 5)
 		{
-			uiState.OnPopUpDetailInfoUI(_unit, true, null, 3f);
+			uiState.InitState(_unit, true, null, 3f);
 		}
 		else if (_partsCategory == 4 || _partsCategory == 3)
 		{
-			uiState.OnPopUpDetailInfoUI(_unit, true, null, 3f);
+			uiState.InitState(_unit, true, null, 3f);
 		}
 		else
 		{
-			uiState.OnPopUpDetailInfoUI(_unit, true, null, 3f, ()=>
+			uiState.InitState(_unit, true, null, 3f, ()=>
 			{
 				if(Game.shopManager.InitItemCount == 1)
 				{
 					if(Game.shopManager.IsContainGift())
 					{
-						ContinualGachaResultPopupState.Call(Game.shopManager.m_ItemDisplayList);
+						ContinualGachaResultPopupState.SetContinualResult(Game.shopManager.m_ItemDisplayList);
 						return;
 					}
 					Game.shopManager.DequeueAndBill();

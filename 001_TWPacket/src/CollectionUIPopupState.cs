@@ -517,4 +517,13 @@ public partial class CollectionUIPopupState : PopupState
                 return subTabPanelType == SUB_TAB_PANEL_TYPE.SUB_TAB_PANEL_INFORMATION? LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_dark_info" ) : LocalizedText.GetText( "CollectionUIPopupState_Tip_collection_dark_skill" );
         }
     }
+
+    /// <summary>
+    /// The tab changed: the unit list is sorted and its icons marked for the new tab.
+    /// </summary>
+    void RefreshUnitScrollList()
+    {
+        unitScrollList.SortUnit();
+        unitScrollList.ResetIconFilterDelegate( OnFilterUnitIcon );
+    }
 }

@@ -570,4 +570,11 @@ public class DungeonGetRewardPopupState : PopupState {
 			_itemInstanceList.Add ( boosterInstance );
 		}
 	}
+
+	// The popup shows with its title text; the rewards follow once the frame has opened.
+	void ShowPopup()
+	{
+		contents.SetActive(true);
+		ShowGetReWardText();
+	}
 }

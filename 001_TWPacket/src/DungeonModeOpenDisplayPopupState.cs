@@ -58,7 +58,7 @@ public class DungeonModeOpenDisplayPopupState : PopupState
             // The tens digit of a stage code is the mode. If the current dungeon is in another
             // mode, the mode tab is switched first and the stage is selected only after the map
             // tween ends.
-            if(Battle.Instance.CurrentDungeon != null && (int)dm != (Battle.Instance.CurrentDungeon.cur_stage / 10))
+            if(Battle.Instance.CurrentDungeon != null && (int)dm != (Battle.Instance.CurrentStage.stageId / 10))
             {
                 WorldMapUIPopupState worldMap = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
                 GameUI.Instance.LockInput();

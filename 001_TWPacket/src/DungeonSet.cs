@@ -279,4 +279,18 @@ public partial class DungeonSet
             }
         }
     }
+
+    // 던전 진행 정보가 바뀐 것을 알릴 곳 (TimeChanger)
+    public event Action onTargetChanged;
+
+    /// <summary>
+    /// Tells every registered listener that the dungeon progress changed.
+    /// </summary>
+    public void BroadCastTargetChanged()
+    {
+        if (onTargetChanged != null)
+        {
+            onTargetChanged();
+        }
+    }
 }

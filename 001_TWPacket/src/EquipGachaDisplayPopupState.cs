@@ -136,6 +136,24 @@ public partial class EquipGachaDisplayPopupState : PopupState
         }
     }
 
+    /// <summary>
+    /// Sets up the result before it plays: the equipment's icon and name, and the two buttons (OK
+    /// closes, one more draws again while availableTouch allows it).
+    /// </summary>
+    private void AnimationManager()
+    {
+        Util.SetLocalizeText(contents.transform.Find("EquipGachaDisplay/07EquipName/Text").GetComponent<SpriteText>(), equipment.displayName);
+
+        ItemIcon icon = contents.transform.Find("EquipGachaDisplay/05Equip/Equip").GetComponent<ItemIcon>();
+        icon.SetItem(equipment);
+        icon.SetSize(150f, 150f);
+
+        contents.transform.Find("EquipGachaDisplay/08Button_OK/ClassUp_Button").GetComponent<UIButton>().SetInputDelegate(OnCloseButton);
+        UIButton oneMore = contents.transform.Find("EquipGachaDisplay/09Button_OneMore/ClassUp_Button").GetComponent<UIButton>();
+        oneMore.SetInputDelegate(OnConfirmButton);
+        oneMore.controlIsEnabled = availableTouch;
+    }
+
     private void OnAniEventCallBack()
     {
         OnCallBack();

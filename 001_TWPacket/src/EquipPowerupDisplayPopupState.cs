@@ -33,6 +33,9 @@ public class EquipPowerupDisplayPopupState : PopupState {
 	}
 
 	public bool m_IsLocked;
+
+	// Set by the equipment tutorial while it drives the powerup button.
+	public bool isTutorial;
 	
 	public ANIMATION_STATE m_AniState {
 		get { return m_eAniState; }
@@ -117,6 +120,9 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		this.popupAni.Play("EquipEquipPowerup_Loop");
 
 		SetActive(false);
+
+		this.contents.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button").GetComponent<UIButton>().SetInputDelegate(OnPowerupButton);
+		this.contents.transform.Find("EquipPowerupDisplay/07Right_Info/02Cancel_Button").GetComponent<UIButton>().SetInputDelegate(CloseButtonDelegate);
 	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2() {
@@ -185,6 +191,7 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		}
 		
 		yield return new WaitForSeconds(1.2f);
+		this.m_eAniState = ANIMATION_STATE.ENDING;
 	}
 
 	void CloseButtonDelegate( ref POINTER_INFO ptr ) {
@@ -199,6 +206,25 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		heroPubState.returnHandler = null;
 		
 		Game.PopSubGameState(false);
+	}
+
+	/// <summary>
+	/// Shows or hides the result labels, which the powerup animation brings in.
+	/// </summary>
+	void SetActive( bool active ) {
+		this.contents.transform.Find("EquipPowerupDisplay/Result").gameObject.SetActive( active );
+	}
+
+	/// <summary>
+	/// Asks the server to power up the shown equipment. TWReqEquipmentPowerup's answer plays the result
+	/// through Powerup. A press while locked or while a result plays does nothing.
+	/// </summary>
+	public void OnPowerupButton( ref POINTER_INFO ptr ) {
+		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
+
+		if( this.m_IsLocked || this.m_eAniState == ANIMATION_STATE.PLAYING ) return;
+
+		TWNetwork.RequestPacket("TWReqEquipmentPowerup", this.equip.id);
 	}
 
 	static void GoldButton() {

@@ -139,6 +139,18 @@ public class EquipmentDestroyPopupState : PopupState {
 		return false;
 	}
 
+	/// <summary>
+	/// A rare equipment (tier 4 and up, the tiers the gacha shows as a good draw) or one with a
+	/// locked jewel is confirmed in this popup before it is sold or changed.
+	/// </summary>
+	public static bool CheckRareEquipment( object equipObject ) {
+		TWEquipmentInstance equip = equipObject as TWEquipmentInstance;
+		if (equip == null) {
+			return false;
+		}
+		return equip.Tier >= 4 || HasLockedJewel(equip);
+	}
+
 	public static void OpenPopup( object target, DestroyType destroyType, System.Action eventForOK = null ) {
 		// 일단은 종류에 따라 달라지지 않고 이렇게 되므로 변경없이 묶어둔다.
 		EquipmentDestroyPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_DESTROY_POPUP) as EquipmentDestroyPopupState;

@@ -163,7 +163,7 @@ public class EquipmentInfoPopupState : PopupState
 		{
 			ItemIcon jewelIcon = PopupUI.Find("Popup/02Text/jewelry0" + (i+1).ToString()).GetComponent<ItemIcon>();
 			TWJewelInstance jewel = ScriptableObject.CreateInstance<TWJewelInstance>();
-			// The cast binds before the multiply. The getJewel result becomes an int and is then
+			// The cast binds before the multiply. The socket shape becomes an int and is then
 			// scaled by 100.
 			jewel.rsc_id = (int)m_EquipmentInfo.GetSocketShape(i)*100;
 			jewelIcon.SetItem(jewel);

@@ -281,7 +281,7 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
 
 
             case 12:
-                DungeonGuidePopupState.SetTouchTargetButton(equipPowerupDisplayPopupState.anchor_runeenchant_popup.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button"),
+                DungeonGuidePopupState.SetTouchTargetButton(equipPowerupDisplayPopupState.UiPopup.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button"),
                     0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                 break;
 
@@ -295,14 +295,14 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
                 GameUI.Instance.ConditionDelayedAction(() =>
                 {
                     equipPowerupDisplayPopupState.isTutorial = false;
-                    DungeonGuidePopupState.SetTouchTargetButton(equipPowerupDisplayPopupState.anchor_runeenchant_popup.transform.Find("EquipPowerupDisplay/07Right_Info/02Cancel_Button"),
+                    DungeonGuidePopupState.SetTouchTargetButton(equipPowerupDisplayPopupState.UiPopup.transform.Find("EquipPowerupDisplay/07Right_Info/02Cancel_Button"),
                         0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
                     GameUI.Instance.TutorialUnlock();
 
                 },
                 () =>
                 {
-                    return equipPowerupDisplayPopupState.popupState == EquipPowerupDisplayPopupState.ANIMATION_STATE.SHOW_NEXTLEVEL;
+                    return equipPowerupDisplayPopupState.m_AniState == EquipPowerupDisplayPopupState.ANIMATION_STATE.ENDING;
                 });
                 break;
 

@@ -215,7 +215,7 @@ public class EquipmentTreatPopupState : PopupState
 		{
 			if (EquipmentDestroyPopupState.CheckRareEquipment(m_treatModel))
 			{
-				EquipmentDestroyPopupState.CheckRareEquipment(m_treatModel, EquipmentDestroyPopupState.DestroyType.SELL, RequestTreatTransfer);
+				EquipmentDestroyPopupState.OpenPopup(m_treatModel, EquipmentDestroyPopupState.DestroyType.SELL, RequestTreatTransfer);
 			}
 			else
 			{
@@ -259,7 +259,7 @@ public class EquipmentTreatPopupState : PopupState
 			{
 				if (EquipmentDestroyPopupState.CheckRareEquipment(m_elementSOList[0]))
 				{
-					EquipmentDestroyPopupState.CheckRareEquipment(m_elementSOList[0], EquipmentDestroyPopupState.DestroyType.SELL, ()=>
+					EquipmentDestroyPopupState.OpenPopup(m_elementSOList[0], EquipmentDestroyPopupState.DestroyType.SELL, ()=>
 					{
 						equipments.Add((m_elementSOList[0] as TWEquipmentInstance).id);
 						successCallback(result);

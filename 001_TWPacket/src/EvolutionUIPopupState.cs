@@ -107,8 +107,8 @@ public class EvolutionUIPopupState : PopupState
 
         UnitdetailinfoState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
         // Must run before instBeforeInfo is cleared below.
-        state.InitData(instBeforeInfo, true, titleCachedSize);
-        state.basePopupPanel.ShowPanel();
+        state.InitState(instBeforeInfo, true, titleCachedSize);
+        state.TranscendResultPanel.ShowPanel();
         state.SetVisibleCharacter(true);
 
         // Idle loops now, taunt plays once after it, then win loops.

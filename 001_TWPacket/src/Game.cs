@@ -1653,7 +1653,7 @@ public sealed partial class Game : MonoBehaviour
 		}
 		return false;
 	}
-	public static void ClearUnitActor(UnitActor actor, bool bDestroyAsset)
+	public static void ClearUnitActor(UnitActor actor, bool bDestroyAsset = false)
 	{
 		if(actor != null)
 		{

@@ -433,7 +433,7 @@ public sealed partial class GameUI : MonoBehaviour {
 											if( ( Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.NORMAL ) ||
 												( Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.BOSS_NEST ) )
 											{
-												if(Battle.Instance.battleResult.iSteAniState == BattleResult.RESULT_ANI_STATE.RESULT_OPTION_MENU_END)
+												if(Battle.Instance.battleResult._resultAniState == BattleResult.RESULT_ANI_STATE.RESULT_TOUCH_WAIT)
 													Instance.BattleEndButton();
 											}
 										}
@@ -2114,6 +2114,14 @@ public sealed partial class GameUI : MonoBehaviour {
 	public void EquipGachaButton()
 	{
 		BuyGacha(Game.shopManager.m_ShopInstance);
+	}
+
+	/// <summary>
+	/// Called when the party position tab opens. The client makes no effect for exploring units,
+	/// so there is none to stop.
+	/// </summary>
+	public void StopExploreFX()
+	{
 	}
 
 	/// <summary>

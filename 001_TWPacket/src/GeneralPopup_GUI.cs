@@ -489,7 +489,7 @@ public partial class ExploreListPopupState : PopupState
 
         TWNetResult res = null;
         /// 스페셜 부대로 편성됨
-        if (unit.IsSpecialParty())
+        if (unit.IsExistInParty())
         {
             if (icon.IsBlinded() == false)
             {
@@ -709,7 +709,10 @@ public partial class ExploreListPopupState : PopupState
         foreach (int deckId in Game.exploreSet.ExploreDeckLists.Keys)
         {
             ExploreListItemContainer item = _exploreList.GetItem(index) as ExploreListItemContainer;
-            if (item != null && ptr.targetObj != null && ptr.targetObj.transform.IsChildOf(item.transform))
+            Transform t = ptr.targetObj != null ? ptr.targetObj.transform : null;
+            while (t != null && item != null && t != item.transform)
+                t = t.parent;
+            if (item != null && t != null)
             {
                 ClearExploreList();
                 item.SetSelected(true);

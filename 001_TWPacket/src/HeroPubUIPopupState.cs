@@ -805,8 +805,8 @@ public partial class HeroPubUIPopupState : PopupState
         // against the friend's id.
         if ( TWSocial.isMyScope ) {
             bUnitUsing    = unitIcon.GetUnit().IsExistInParty();
-            bUnitFixing   = unitIcon.GetUnit().IsFixing();
-            bRepairing    = unitIcon.GetUnit().IsRepairing();
+            bUnitFixing   = unitIcon.GetUnit().IsExploring();
+            bRepairing    = unitIcon.GetUnit().IsArenaDefenceUnit();
             bRepresentHero = UnitManager.IsLeaderUnit(unitIcon.GetUnit().id);
         }
         else {

@@ -35,7 +35,7 @@ public class HubFBUserMe : AbstractHubCallback
         // Release runs for every result code. On a non-OK code the previous uidFromFBSearch
         // value decides the branch.
         SocialPopupState SocialPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
-        SearchFriendTabPanel SearchFriendTabPanel = SocialPopupState.GetCurrentFriendTabPanel() as SearchFriendTabPanel;
+        SearchFriendTabPanel SearchFriendTabPanel = SocialPopupState.getCurrentPanel() as SearchFriendTabPanel;
 		// Nothing is done unless the search friend tab is the current tab.
 		if (SearchFriendTabPanel != null)
 		{

@@ -89,4 +89,24 @@ public class LevelUpPopupState : PopupState
 		
 		return ;
 	}
+
+	// Player level at the last check; a higher level on the next check is a level-up.
+	static int s_checkedLevel = 0;
+
+	/// <summary>
+	/// After a battle: when the player's level rose since the last check, the level-up popup opens
+	/// and onDone runs when it closes; otherwise onDone runs at once.
+	/// </summary>
+	public static void CheckLevelUpAndShowLevelUpPopupState(System.Action onDone)
+	{
+		int level = UserStat.MyStat.Level;
+		bool levelUp = s_checkedLevel != 0 && level > s_checkedLevel;
+		s_checkedLevel = level;
+		if (levelUp)
+		{
+			Go(onDone);
+			return;
+		}
+		onDone();
+	}
 }

@@ -31,7 +31,7 @@ public class MagicSocketPopupState : PopupState
 		emptyJewel.id = 0;
 		// The empty-socket preview uses the jewel info's resource id times 100. An id of 12 gives
 		// 1200.
-		emptyJewel.rsc_id = socketJewel.mObjJewelInfo.mnRscID*100;
+		emptyJewel.rsc_id = socketJewel.jewel_data.id*100;
 		
 		ItemIcon emptySocketItem = contents.transform.Find("Popup867x378/JewelIcon/empty").GetComponent<ItemIcon>();
 		emptySocketItem.SetItem(emptyJewel);

@@ -506,12 +506,32 @@ public partial class OptionInfoPopupState : PopupState
         TWNetResult result = TWNetwork.RequestPacket("TWReqPushSetting");
     }
 
+    /// <summary>
+    /// Opens the game settings as an on/off list, one toggle per GAME_SETTING (carried as its int,
+    /// which OnCSValueChange reads back), on where the setting is on.
+    /// </summary>
+    private void OnGameSetting()
+    {
+        List<object> allList = new List<object>();
+        List<object> onList = new List<object>();
+        bool allOn = true;
+        foreach (UserCommonData.GAME_SETTING setting in System.Enum.GetValues(typeof(UserCommonData.GAME_SETTING)))
+        {
+            allList.Add((int)setting);
+            if (UserDataManager.GetCommonData.GetGameSetting(setting))
+                onList.Add((int)setting);
+            else
+                allOn = false;
+        }
+        OptionListAllOnOffPopupState.OpenPopup("OptionInfoPopupState_GameSetting", allList, 1, onList.ToArray(), allOn, this.OnCSValueChange, this.OnGameSettingOk);
+    }
+
     private void OnGameSettingOk()
     {
         OptionListAllOnOffPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_ALL_ON_OFF_UI) as OptionListAllOnOffPopupState;
         // All-on overrides the individual choices. Otherwise each change recorded by
         // OnCSValueChange is applied in turn.
-        if (popup.itemAllOnOff)
+        if (popup.m_bAllOnOffValue)
         {
             UserDataManager.GetCommonData.enableAllSetting(true);
         }

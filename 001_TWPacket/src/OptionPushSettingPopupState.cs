@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using TsBundle;
 
 /// <summary>
 /// 옵션 - 푸시 설정

@@ -148,6 +148,8 @@ public partial class PackageInstance
     public int                    price;
     public long                 start_time;
     public List<SubItemInfo>    item_list;
+    // 패키지 안에서의 줄 번호 (package_index)
+    public int                    uiLineIndex;
   }
 
   /// <summary>

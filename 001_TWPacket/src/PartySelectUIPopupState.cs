@@ -300,7 +300,7 @@ public partial class PartySelectUIPopupState : PopupState
 
 	public void iqp()
 	{
-		Game.partySet.fat();
+		Game.partySet.ResetTempSortedPartyList();
 		this.YesButton.controlIsEnabled = true;
 		this.RefreshUnitList();
 		this.RefreshParty();
@@ -514,7 +514,7 @@ public partial class PartySelectUIPopupState : PopupState
 		bool isInParty = Game.partySet.partyList[(int)this.partyType].isHave(unit.id);
 		bool flag = unit.IsExploring();
 		bool flag2 = unit.IsExploring();
-		bool flag3 = unit.lbn();
+		bool flag3 = unit.IsArenaDefenceUnit();
 		bool isMaterial = unit.purposeType == PurposeType.TRANSCEND || unit.purposeType == PurposeType.SKILL_POWERUP;
 		// An icon is blinded if its unit is in the party, lbp() is true, or it is material. A unit
 		// for which lbo() is true is only marked, not blinded.
@@ -560,7 +560,7 @@ public partial class PartySelectUIPopupState : PopupState
 		}
 		if (this.partyType == PartySet.PartyType.ARENA)
 		{
-			if (!RankData.Instance.ffq())
+			if (!RankData.Instance.IsArenaOpen())
 			{
 				GameUI.ToastPopupMessegeWithTextID("Common_BlockGame", 0);
 				return;
@@ -575,7 +575,7 @@ public partial class PartySelectUIPopupState : PopupState
 			}
 			// For world boss, a raid that has timed out or ended blocks the start with its own
 			// notice, after the general bossRaid check.
-			BossRaidItem.PlayableState playableState = Battle.Instance.CurrentBossRaidItem.cpt();
+			BossRaidItem.PlayableState playableState = Battle.Instance.CurrentBossRaidItem.GetState();
 			if (playableState == BossRaidItem.PlayableState.TIME_OVER)
 			{
 				GameUI.ToastPopupMessegeWithTextID("Bossraid_NoticeBossraidEndTime", 0);
@@ -757,7 +757,7 @@ public partial class PartySelectUIPopupState : PopupState
 			}
 		}
 		// The party setting is sent even when closing without a battle.
-		Game.partySet.fat();
+		Game.partySet.ResetTempSortedPartyList();
 		this.partyDeck.SendPartySetting(null);
 		Game.PopSubGameState(false);
 	}

@@ -354,7 +354,7 @@ public class PartySet
 					}
 					TWUnitInstance uim = uh[party_slot.uuid];
 
-					UnitActor unit = uim.MakeUnitActor(TPOCharAnimation.FLIP_TYPE.FLIP);
+					UnitActor unit = uim.MakeUnitActor(TPOCharAnimation.FLIP_TYPE.HORIZONTAL);
 					TPOCharAnimation	taro = unit.gameObject.GetComponentInChildren<TPOCharAnimation>();
 					taro.AniState = TPOCharAnimation.CHAR_ANI_STATE.WALK;
 		

@@ -101,7 +101,7 @@ public class PlayState : GameStateObject
                                 // secret shortcut flag.
                                 if (!GeneralData.GetGeneralData().isSecretDungeonShortCut && category == Dungeon.DUNGEON_CATEGORY.NormalDungeon)
                                 {
-                                    int stageId = Battle.Instance.CurrentDungeon.StageId;
+                                    int stageId = Battle.Instance.CurrentStage.stageId;
                                     // Maps a stage id to a button index. Tens give the chapter at
                                     // seven buttons each, units give the 1-based stage. Example:
                                     // stageId 23 gives 7 * 2 + 3 - 1 = 16.
@@ -165,7 +165,7 @@ public class PlayState : GameStateObject
                                 if (result.ReceivedPacketSucceeded)
                                 {
                                     TowerOfTreasureUIPopupState tower_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI) as TowerOfTreasureUIPopupState;
-                                    tower_popup.RefreshTowerState();
+                                    tower_popup.ShowTowerState();
                                 }
                                 else
                                 {

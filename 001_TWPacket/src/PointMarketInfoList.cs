@@ -18,6 +18,11 @@ public class PointMarketInfoList
     /// Slot n-1 counts the items whose CategoryIndex is n.
     /// </summary>
     private int[] _itemCountPerCategory = new int[4]; 
+    /// <summary>
+    /// Items taken in through AddItem since the last Free; the list screen shows the goods only
+    /// while this agrees with GetItemCount().
+    /// </summary>
+    public int _count = 0;
     private List<PointMarketItem> _itemList = new List<PointMarketItem>();
 
 	public PointMarketInfoList()
@@ -39,6 +44,7 @@ public class PointMarketInfoList
             _itemCountPerCategory[_i] = 0;
 
         _itemList.Clear();
+        _count = 0;
     }
 
     public int GetItemCount()
@@ -69,6 +75,7 @@ public class PointMarketInfoList
                 _itemCountPerCategory[_point.CategoryIndex - 1]++;
             }
             _itemList.Add(_point);
+            _count++;
         }
     }
 

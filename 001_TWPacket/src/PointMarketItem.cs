@@ -44,6 +44,19 @@ public class PointMarketItem
     //Boost Item
     private GarsaTo.BoostItem m_boostItem;
 
+    // 목록 응답(TWReqMarketPointMarketList)이 채우지 않는 상품 종류: UI가 이름(displayName),
+    // rsc_id와 아이콘, 정보 팝업만 읽는다.
+    public TWGoodsInstance goods_skin_pack;
+    public TWGoodsInstance rsc_material;
+    public TWGoodsInstance rsc_costume;
+    public TWGoodsInstance rsc_deco;
+    public TWGoodsInstance rsc_ematerial;
+    public TWGoodsInstance TWSocSOData;
+    public TWGoodsInstance TWMaterialSOData;
+    public TWGoodsInstance TWMonstraSoulSOData;
+    public TWGoodsInstance TWGrowthStoneSOData;
+    public TWGoodsInstance TWDevelopmentOfGolemSOData;
+
     public PointMarketItem()
 	{
 	}
@@ -71,6 +84,16 @@ public class PointMarketItem
         _equipInstance = null;
         _jewelTicketInstance = null;
         _jewelInstance = null;
+        goods_skin_pack = null;
+        rsc_material = null;
+        rsc_costume = null;
+        rsc_deco = null;
+        rsc_ematerial = null;
+        TWSocSOData = null;
+        TWMaterialSOData = null;
+        TWMonstraSoulSOData = null;
+        TWGrowthStoneSOData = null;
+        TWDevelopmentOfGolemSOData = null;
     }
 
     /// <summary>

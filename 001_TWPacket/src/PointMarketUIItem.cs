@@ -224,7 +224,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
             case GarsaTo.TWGoodsType.Type.C_SKIN_PACK:
                 if (m_ItemInfo.goods_skin_pack != null)
                 {
-                    strSpriteName = m_ItemInfo.goods_skin_pack.name + " X " + m_ItemInfo.Count;
+                    strSpriteName = m_ItemInfo.goods_skin_pack.displayName + " X " + m_ItemInfo.Count;
                     rsc_id = m_ItemInfo.goods_skin_pack.rsc_id;
                 }
                 else return;
@@ -240,28 +240,28 @@ public sealed class PointMarketUIItem : MonoBehaviour
             case GarsaTo.TWGoodsType.Type.C_POWER_UP_MATERIAL:
                 if (m_ItemInfo.rsc_material != null)
                 {
-                    strSpriteName = m_ItemInfo.rsc_material.goods_type.name;
+                    strSpriteName = m_ItemInfo.rsc_material.displayName;
                     rsc_id = m_ItemInfo.rsc_material.rsc_id;
                 }
                 else return;
                 break;
             case GarsaTo.TWGoodsType.Type.C_COSTUME :
                 if( m_ItemInfo.rsc_costume != null) {
-                    strSpriteName = m_ItemInfo.rsc_costume.costume_type.name;
+                    strSpriteName = m_ItemInfo.rsc_costume.displayName;
                     rsc_id = m_ItemInfo.rsc_costume.rsc_id;
                 }
                 else return;
                 break;
             case GarsaTo.TWGoodsType.Type.C_DECO :
                 if( m_ItemInfo.rsc_deco != null ) {
-                    strSpriteName = m_ItemInfo.rsc_deco.deco_type.name;
+                    strSpriteName = m_ItemInfo.rsc_deco.displayName;
                     rsc_id = m_ItemInfo.rsc_deco.rsc_id;
                 }
                 else return;
                 break;
             case GarsaTo.TWGoodsType.Type.C_EQUIP_MATERIAL :
                 if( m_ItemInfo.rsc_ematerial != null ) {
-                    strSpriteName = m_ItemInfo.rsc_ematerial.goods_type.name;
+                    strSpriteName = m_ItemInfo.rsc_ematerial.displayName;
                     rsc_id = m_ItemInfo.rsc_ematerial.rsc_id;
                 }
                 else return;
@@ -277,7 +277,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
             case GarsaTo.TWGoodsType.Type.C_FIX_ITEM:
             case GarsaTo.TWGoodsType.Type.C_GEM : {
                 if( m_ItemInfo.JewelItemInstance != null ) {
-                    strSpriteName = TWGoodsTypeInstance.TWString_GoodsTypeAssetNameWithRCID( m_ItemInfo.Kind, m_ItemInfo.JewelItemInstance.name );
+                    strSpriteName = TWGoodsTypeInstance.GetTextItemRscName( m_ItemInfo.Kind, m_ItemInfo.JewelItemInstance.rsc_id );
                     rsc_id = m_ItemInfo.JewelItemInstance.rsc_id;
                 }
                 else return;
@@ -288,7 +288,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
             case GarsaTo.TWGoodsType.Type.C_REWARD_COIN:
             case GarsaTo.TWGoodsType.Type.C_REWARD_CUBE :
             {
-                strSpriteName = TWGoodsTypeInstance.TWString_GoodsTypeAssetNameWithRCID(m_ItemInfo.Kind, 0) + "x" + m_ItemInfo.Count.ToString();
+                strSpriteName = TWGoodsTypeInstance.GetTextItemRscName(m_ItemInfo.Kind, 0) + "x" + m_ItemInfo.Count.ToString();
                 rsc_id = 0;
                 break;
             }

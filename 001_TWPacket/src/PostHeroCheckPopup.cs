@@ -109,6 +109,6 @@ public class PostHeroCheckPopup : PopupState
         Game.PopSubGameState(immediately: false);
 
         UnitdetailinfoState unitInfo = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
-        unitInfo.InitUnitInfoState(unit);
+        unitInfo.InitState(unit, false, null);
     }
 }

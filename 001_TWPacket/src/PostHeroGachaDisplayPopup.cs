@@ -75,7 +75,7 @@ public class PostHeroGachaDisplayPopup : PopupState
 		// SPECIAL1 and STAND each wait for the earlier clips to complete.
 		Game.PopSubGameState(false);
 		UnitdetailinfoState unitdetailinfoState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO) as UnitdetailinfoState;
-		unitdetailinfoState.StateArgs(_unit, true, null, 3f, null);
+		unitdetailinfoState.InitState(_unit, true, null, 3f, null);
 		unitdetailinfoState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.IDLE2, QueueMode.PlayNow, PlayMode.StopAll).wrapMode = WrapMode.Once;
 		AnimationState special = unitdetailinfoState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.SPECIAL1, QueueMode.CompleteOthers, PlayMode.StopAll);
 		AnimationState stand = unitdetailinfoState.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.STAND, QueueMode.CompleteOthers, PlayMode.StopAll);

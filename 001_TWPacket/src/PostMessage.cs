@@ -37,6 +37,24 @@ public class PostMessage : TWElementSO
 
         FriendNotification = 190,
 
+        // 영웅 주점, 소환, 콜로세움, 레이드 보상 (본문은 타입 번호의 텍스트)
+        HeroPub = 200,
+        HeroPubAdvancedLimit = 201,
+        SummonGearReward = 202,
+        SummonHeroReward = 203,
+        Summon10 = 204,
+        Summon10Label = 205,
+        Summon10LabelReward = 206,
+        ColosseumReward = 207,
+        ColosseumArenaReward = 208,
+        ColosseumArenaRewardDetail = 209,
+        ColosseumChampionReward = 210,
+        LepsiusRaidDamageReward = 211,
+        LepsiusRaidRankingReward = 212,
+        LepsiusRaid_Retry_Damage = 213,
+        Argent_RaidTermReward = 214,
+        Guild_Relegation = 215,
+
         MessageRenderer = 1000,     // 메시지 렌더러
     }
 

@@ -472,4 +472,12 @@ public partial class PostPopupState : PopupState
 	{
 		ShopUIPopupState.OpenShop(ShopUIPopupState.TOP_MENU_TAP_STATE.GETCHA);
 	}
+
+	/// <summary>
+	/// A hero gacha result from a mail is on top: the mail list under it is hidden.
+	/// </summary>
+	private void HideUnderPubResult()
+	{
+		contents.transform.Find("PostUI").gameObject.SetActive(false);
+	}
 }

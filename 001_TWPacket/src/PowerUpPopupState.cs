@@ -99,9 +99,9 @@ public class PowerUpPopupState : PopupState
 	{
 		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)	return;
 
-		// When the cost is lacking, the unit-destroy popup is shown with the parameterless
+		// When the unit carries awaken units, the unit-destroy popup is shown with the parameterless
 		// DecideYesNo passed as its continuation, so the callback is not run here.
-		if (UnitDestroyPopupState.IsLackCost(targetUnitInstance) == false)
+		if (UnitDestroyPopupState.NeedsConfirm(targetUnitInstance) == false)
 		{
 			callback();		
 			Game.PopSubGameState(false);

@@ -349,4 +349,28 @@ public class RankData
         }
         return count;
     }
+
+    /// <summary>
+    /// Seconds until the league's refresh block time, negative once it has passed.
+    /// </summary>
+    public int restWeekDay
+    {
+        get { return refresh_block_time_pvp - (int)TWNetwork.UtcCurrentServerTime; }
+    }
+
+    /// <summary>
+    /// Seconds until the league starts, negative once it has.
+    /// </summary>
+    public int RestHour
+    {
+        get { return league_start_time_pvp - (int)TWNetwork.UtcCurrentServerTime; }
+    }
+
+    /// <summary>
+    /// Seconds until this week's ranking is settled, negative once it has been.
+    /// </summary>
+    public int RestDay
+    {
+        get { return (int)(accountFinishServerTime - TWNetwork.EstimatedCurrentServerTime); }
+    }
 }

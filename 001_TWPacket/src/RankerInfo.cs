@@ -52,6 +52,10 @@ public class RankerInfo
             ARENA_RESULT_DRAW = 3,
             ARENA_RESULT_GIVE_UP = 4,
             ARENA_RESULT_DEFENCE_CANCELED = 5,
+            // 대전 목록의 상태: 내가 도전 중, 상대가 도전 중, 상대가 이김
+            MyVersus = 6,
+            EnemyVersus = 7,
+            Enemy_Win = 8,
         }
 
         /// <summary>

@@ -150,7 +150,7 @@ void btnSaleResult(ref POINTER_INFO ptr)
 
     // Units that fail the check are sold at once. The others go through UnitDestroyPopupState, and
     // the sale happens in syncPopupClose.
-    if (UnitDestroyPopupState.CheckUnitForBeimeng(target) == false)
+    if (UnitDestroyPopupState.NeedsConfirm(target) == false)
 		{
 			SaleToServer(target.id, this.onSale);
         // target.id and onSale are read before the popup is popped. The sale finishes

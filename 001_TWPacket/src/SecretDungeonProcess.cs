@@ -99,19 +99,19 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.SECRET_DUNGEON_02);
             break;
         case 8:
-            var dungeonStartButton = SecretDungeonUIPopupState.main.popupObject.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>();
+            var dungeonStartButton = SecretDungeonUIPopupState.main.UiPopup.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>();
             DungeonGuidePopupState.SetTouchTargetButton(dungeonStartButton.transform);
             break;
         case 9:
             // The pointer carries BT_Beginner as its pressed object. The wait condition below
             // reads pointer.pressedObj, so this argument is required.
-            var pointer = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, SecretDungeonUIPopupState.main.popupObject.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>());
-            SecretDungeonUIPopupState.main.OnStartButtonDown(ref pointer);
+            var pointer = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, SecretDungeonUIPopupState.main.UiPopup.transform.Find("02Button_Level/BT_Beginner").GetComponent<UIButton>());
+            SecretDungeonUIPopupState.main.OnBeginer(ref pointer);
             GameUI.Instance.TutorialLock();
 
             GameUI.Instance.ConditionDelayedAction(() =>
             {
-                var okButton = SecretDungeonUIPopupState.main.popupObject.transform.Find("07Button_Ok").GetComponent<UIButton>();
+                var okButton = SecretDungeonUIPopupState.main.UiPopup.transform.Find("07Button_Ok").GetComponent<UIButton>();
                 DungeonGuidePopupState.SetTouchTargetButton(okButton.transform);
                 GameUI.Instance.TutorialUnlock();
             }, () => !pointer.targetObj.gameObject.transform.Find("Object").animation.isPlaying);
@@ -121,7 +121,7 @@ public class SecretDungeonProcess : AbstractTutorialProcess
             // SkipTutorial runs right away, while the OK click waits for the clear callback.
             TutorialManager.SetTutorialClear(TutorialManager.TutorialType.SecretDungeon, () =>
             {
-                SecretDungeonUIPopupState.main.OnOkButtonClick();
+                SecretDungeonUIPopupState.main.SendSecretDungeonRequest();
             });
             UpdateScripts();
             break;

@@ -143,7 +143,7 @@ public class ShopManager
                 Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_GACHA_DISPLAY_UI);
 
                 EquipGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_GACHA_DISPLAY_UI) as EquipGachaDisplayPopupState;
-                state.m_Equipment = item;
+                state.equipment = item;
 
                 if (m_goodsType == GarsaTo.TWGoodsType.Type.WEAPON_GASHA_3_RANDOM)
                 {

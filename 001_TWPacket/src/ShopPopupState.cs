@@ -61,6 +61,22 @@ public partial class ShopPopupState : PopupState
 		}
 	}
 
+	/// <summary>
+	/// Sets the item to buy and how it is paid; shows the icon of that currency, and the free text
+	/// for a free buy.
+	/// </summary>
+	public void SetShop(GarsaTo.Shop shop, SHOP_BUY_TYPE buyType)
+	{
+		this.shop = shop;
+		this.buyType = buyType;
+		string typeName = buyType.ToString();
+		friendPointIcon.gameObject.SetActive(buyType == SHOP_BUY_TYPE.FRIEND_POINT);
+		stoneIcon.gameObject.SetActive(typeName.StartsWith("CRYSTAL"));
+		moneyIcon.gameObject.SetActive(typeName.StartsWith("GOLD"));
+		diamondIcon.gameObject.SetActive(typeName.StartsWith("DIAMOND"));
+		freeText.gameObject.SetActive(typeName.EndsWith("_FREE"));
+	}
+
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		base.isCreatedState = true;

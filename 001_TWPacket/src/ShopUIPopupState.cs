@@ -249,6 +249,104 @@ public partial class ShopUIPopupState : PopupState
 		shopItemList = null;
 	}
 
+	/// <summary>
+	/// Shop._type of the friend-point unit summon and of the crystal unit summon in the loaded
+	/// shop table (-1 until the pool is built); the summon tutorial finds their rows by these.
+	/// </summary>
+	public static int friendSummonType = -1;
+
+	public static int crystalSummonType = -1;
+
+	/// <summary>
+	/// Builds one hidden row for each shop of the table under ClassUpUI/ShopItemPool, once: the pool
+	/// is static and kept between openings. Also reads the two summon types off the table.
+	/// </summary>
+	private void InitItemPool()
+	{
+		itemPoolRoot = contents.transform.Find("ClassUpUI/ShopItemPool");
+		if (itemPool.Count > 0)
+		{
+			return;
+		}
+		GarsaTo.ShopProtocol table = ActiveSkillSys.GetProtocol<GarsaTo.ShopProtocol>();
+		if (table == null || table.Shops == null)
+		{
+			return;
+		}
+		UnityEngine.Object shopItemFrame = Game.contents.Load(Strings.PreFabPath.ShopListItemContainer, typeof(GameObject));
+		foreach (GarsaTo.Shop shop in table.Shops)
+		{
+			CreateShopItem(shop, shopItemFrame, itemPoolRoot);
+			if (IsUnitSummon(shop))
+			{
+				if (shop.currencyType == GarsaTo.Shop.CurrencyType.FAVOR && friendSummonType < 0)
+				{
+					friendSummonType = shop._type;
+				}
+				else if (shop.currencyType == GarsaTo.Shop.CurrencyType.DIA && crystalSummonType < 0)
+				{
+					crystalSummonType = shop._type;
+				}
+			}
+		}
+	}
+
+	private static bool IsUnitSummon(GarsaTo.Shop shop)
+	{
+		return shop.goodsType_Type == (int)GarsaTo.TWGoodsType.Type.OFFICIAL_CHARACTER_GACHA_2 || shop.goodsType_Type == (int)GarsaTo.TWGoodsType.Type.UNIT_GASHA_3_RANDOM;
+	}
+
+	/// <summary>
+	/// The tab a shop is listed under: the summons under GETCHA, crystals bought with money under
+	/// CRYSTAL_SHOP, gold under SUNG_SHOP, everything else (packages ...) under ETC.
+	/// </summary>
+	private static TOP_MENU_TAP_STATE GetTopMenuTap(GarsaTo.Shop shop)
+	{
+		if (IsUnitSummon(shop) || shop.goodsType_Type == (int)GarsaTo.TWGoodsType.Type.WEAPON_GASHA_3_RANDOM)
+		{
+			return TOP_MENU_TAP_STATE.GETCHA;
+		}
+		if (shop.currencyType == GarsaTo.Shop.CurrencyType.INAPP_KEY)
+		{
+			return TOP_MENU_TAP_STATE.CRYSTAL_SHOP;
+		}
+		if (shop.goodsType_Type == (int)GarsaTo.TWGoodsType.Type.GOLD)
+		{
+			return TOP_MENU_TAP_STATE.SUNG_SHOP;
+		}
+		return TOP_MENU_TAP_STATE.ETC;
+	}
+
+	/// <summary>
+	/// Puts the listed rows back into the pool (kept whole, unlike ReturnItemsToPool at exit), then
+	/// lists the pooled rows of the selected tab.
+	/// </summary>
+	private void RefreshItemList()
+	{
+		for (int num = shopItemList.Count - 1; num >= 0; num--)
+		{
+			ShopListItemContainer listed = shopItemList.GetItem(num) as ShopListItemContainer;
+			shopItemList.RemoveItem(num, destroyItem: false);
+			listed.gameObject.transform.parent = itemPoolRoot;
+			listed.gameObject.SetActive(value: false);
+			itemPool.Add(listed);
+		}
+		for (int i = 0; i < itemPool.Count; i++)
+		{
+			ShopListItemContainer item = itemPool[i];
+			if (GetTopMenuTap(item.itemData as GarsaTo.Shop) != topMenuTapState)
+			{
+				continue;
+			}
+			itemPool.RemoveAt(i--);
+			item.gameObject.SetActive(value: true);
+			item.gameObject.layer = contents.layer;
+			shopItemList.AddItem(item.gameObject);
+			item.update(null);
+		}
+		shopItemList.ScrollListTo(0f);
+	}
+
 	private void CreateShopItem(GarsaTo.Shop shop, UnityEngine.Object shopItemFrame, Transform shopListPool)
 	{
 		GameObject gameObject = GameObject.Instantiate(shopItemFrame) as GameObject;

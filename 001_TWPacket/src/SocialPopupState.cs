@@ -229,6 +229,19 @@ public class SocialPopupState
         return TabPanelList[(int)type - 1];
     }
 
+    /// <summary>
+    /// After a friend list was refilled: the shared list scrolls by touch only when its rows do not
+    /// all fit.
+    /// </summary>
+    public static void SetScrollTouchOfUnvailableToBarony()
+    {
+        if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI))
+            return;
+        SocialPopupState social = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
+        if (social.scrollList != null)
+            social.scrollList.touchScroll = social.scrollList.IsListScroll();
+    }
+
     // Brings the shared list back to its top when a tab opens.
     public void ResetScrollPosition()
     {
@@ -350,7 +363,7 @@ public class SocialPopupState
             sps.scrollList.RemoveItem(c, false);
             // The row's children are destroyed, but the row itself is moved back into the pool,
             // put on the modeless layer and deactivated for reuse.
-            c.gameObject.DestroyAllChildren();
+            Util.DestroyAllChildren(c.gameObject);
             c.transform.parent = UIpool;
             c.gameObject.layer = Game.modelessLayer;
             c.gameObject.SetActive(false);

@@ -4,6 +4,20 @@ public class StarterRewardPopupState : PopupState
 {
     public static bool isStarterRewardChecked;
 
+    // Whether the popup was opened this session, and whether it opened by itself after the
+    // account was created; sign-in and logout clear both.
+    public static bool isOpened;
+    public static bool isPopByAccountCreate;
+
+    /// <summary>
+    /// A level-up may make starter rewards available: they are checked again.
+    /// </summary>
+    public static void CheckStarterReward()
+    {
+        isStarterRewardChecked = false;
+        isEmptyStarterReward();
+    }
+
     /// <summary>
     /// This always returns true after asking the village to check the starter-reward icon again.
     /// </summary>

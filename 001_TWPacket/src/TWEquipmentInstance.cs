@@ -599,4 +599,21 @@ public partial class TWEquipmentInstance : TWElementSO
 	{
 		this.optionList.Clear();
 	}
+
+	/// <summary>
+	/// An item icon of the equipment with this rsc_id, built on a new GameObject (not pooled).
+	/// </summary>
+	public static GameObject Create(int rsc_id, float size_x, float size_y, int layer, Camera cam, bool hide = false)
+	{
+		TWEquipmentInstance equipment = ScriptableObject.CreateInstance<TWEquipmentInstance>();
+		equipment.rsc_id = rsc_id;
+		GameObject gameObject = new GameObject("sprite");
+		ItemIcon icon = gameObject.AddComponent<ItemIcon>();
+		icon.SetUseObjectPool(false);
+		icon.SetItem(equipment);
+		icon.SetSize(size_x, size_y);
+		icon.SetLayer(layer);
+		icon.SetHidden(hide);
+		return gameObject;
+	}
 }

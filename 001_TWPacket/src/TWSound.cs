@@ -180,6 +180,29 @@ public class TWSound
 	{
 		Play( soundName , loop , SE_GetReady() , volume );
 	}
+
+	/// <summary>
+	/// Plays the SE on the AudioSource of the given object (a unit actor gets one when it is made).
+	/// Nothing plays when the object is null or has no AudioSource.
+	/// </summary>
+	public void SE_Play( string soundName, bool loop, GameObject host, float volume = 1f )
+	{
+		if( host == null )
+		{
+			return ;
+		}
+
+		Play( soundName , loop , host.GetComponent<AudioSource>() , volume );
+	}
+
+	/// <summary>
+	/// Plays an SE for something at the given point, on a free SE source. The SE sources play
+	/// undimmed within 2000 units, so the point does not change how it sounds.
+	/// </summary>
+	public void Play( Vector3 position, string soundName )
+	{
+		SE_Play( soundName , false );
+	}
 	/// <summary>
 	/// Play the specified soundName, loop and volume.
 	///SE_Source specified type play.

@@ -675,12 +675,12 @@ public partial class TWUnitInstance : TWElementSO
         if (type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_MONSTER_NPC ||
             type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_MONSTER)
         {
-            animation.flipType = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+            animation.flipType = TPOCharAnimation.FLIP_TYPE.HORIZONTAL;
         }
         else if (type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_HERO ||
                  type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_HERO_NPC)
         {
-            animation.flipType = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_RIGHT;
+            animation.flipType = TPOCharAnimation.FLIP_TYPE.NONE;
         }
         obj.name = "0";
         UnitActor actor = obj.AddComponent<UnitActor>();
@@ -712,7 +712,7 @@ public partial class TWUnitInstance : TWElementSO
     public UnitActor MakeUnitActorBattle()
     {
         GameObject obj = MakeHeroObject(999998, true);
-        TPOCharAnimation.FLIP_TYPE type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+        TPOCharAnimation.FLIP_TYPE type = TPOCharAnimation.FLIP_TYPE.HORIZONTAL;
         TPOCharAnimation animation = obj.GetComponentInChildren<TPOCharAnimation>();
         animation.charImageNumber = 999998;
         animation.flipType = type;
@@ -741,7 +741,7 @@ public partial class TWUnitInstance : TWElementSO
     /// </summary>
     public UnitActor MakeUnitActorBattleEnemy()
     {
-        TPOCharAnimation.FLIP_TYPE type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+        TPOCharAnimation.FLIP_TYPE type = TPOCharAnimation.FLIP_TYPE.HORIZONTAL;
         UnitActor actor = MakeUnitActor(type);
         TPOCharAnimation animation = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
         animation.SetInfo(rsc_master, Game.battleMapLayer, Game.fieldCam);
@@ -766,11 +766,11 @@ public partial class TWUnitInstance : TWElementSO
         TPOCharAnimation.FLIP_TYPE type;
         if (UnitSys.GetUnit(rsc_id).is_flip)
         {
-            type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+            type = TPOCharAnimation.FLIP_TYPE.HORIZONTAL;
         }
         else
         {
-            type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_RIGHT;
+            type = TPOCharAnimation.FLIP_TYPE.NONE;
         }
         UnitActor actor = MakeUnitActor(rsc_id, type);
         TPOCharAnimation animation = actor.gameObject.GetComponentInChildren<TPOCharAnimation>();
@@ -788,7 +788,7 @@ public partial class TWUnitInstance : TWElementSO
     /// </summary>
     public static UnitActor MakeHeroSmallActorDisplayer(int rsc_id, UnitActor.SETTING_TYPE setting_type = UnitActor.SETTING_TYPE.SETTING_TYPE_STANDARD, bool wantShadow = true)
     {
-        TPOCharAnimation.FLIP_TYPE type = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_RIGHT;
+        TPOCharAnimation.FLIP_TYPE type = TPOCharAnimation.FLIP_TYPE.NONE;
         UnitActor actor = MakeUnitActor(rsc_id, type);
 
         if (actor != null)
@@ -829,11 +829,11 @@ public partial class TWUnitInstance : TWElementSO
 
             if (setting_type == UnitActor.SETTING_TYPE.SETTING_TYPE_BATTLE_MONSTER_NPC)
             {
-                animation.flipType = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_LEFT;
+                animation.flipType = TPOCharAnimation.FLIP_TYPE.HORIZONTAL;
             }
             else
             {
-                animation.flipType = TPOCharAnimation.FLIP_TYPE.FLIP_TYPE_RIGHT;
+                animation.flipType = TPOCharAnimation.FLIP_TYPE.NONE;
             }
             animation.SetInfo(rsc, Game.battleMapLayer, Game.fieldCam);
             animation.Init();
@@ -2394,21 +2394,6 @@ public partial class TWUnitInstance : TWElementSO
     //=================================================================================================================================================
     // 장비 슬롯
     //=================================================================================================================================================
-    // The weapon carries the leader skill; the two accessories are the functional slots.
-    public TWEquipmentInstance LeaderSkillEquipmentSlot
-    {
-        get { return equipment; }
-    }
-
-    public TWEquipmentInstance FunctionalEquipmentSlot1
-    {
-        get { return accessoryA; }
-    }
-
-    public TWEquipmentInstance FunctionalEquipmentSlot2
-    {
-        get { return accessoryB; }
-    }
 
     public int GetAttachmentCount()
     {

@@ -43,7 +43,7 @@ public class TowerBattleStartState : BattlePrepareState
                         if (networkResult.ReceivedPacketSucceeded)
                         {
                             TowerOfTreasureUIPopupState towerPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI) as TowerOfTreasureUIPopupState;
-                            towerPopup.ResetBattleTicket();
+                            towerPopup.ShowTowerState();
                         }
                     }
                     break;

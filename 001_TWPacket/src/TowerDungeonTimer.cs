@@ -56,7 +56,7 @@ public sealed class TowerDungeonTimer : MonoBehaviour
 			// The as-cast yields null if the sub state is of another type.
 			TowerOfTreasureUIPopupState towerPopup = Game.GetSubGSO( Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI ) as TowerOfTreasureUIPopupState;
 
-			towerPopup.ReInitTower();
+			towerPopup.ShowTowerState();
 		}
 	}
 	

@@ -291,7 +291,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
         TowerOfTreasureUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI) as TowerOfTreasureUIPopupState;
         // Uses the same floor filter as FriendPositionCheck; ids that are not known friends are
         // dropped from the list.
-        int floornum = popup.GetStageIndex(this);
+        int floornum = popup.CalcTowerFloor(this);
 
         // 친구 리스트의 추출
         List<Friend> friendslist = new List<Friend>();

@@ -513,6 +513,63 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 		return num + 1;
 	}
 
+	/// <summary>
+	/// The tower state came from the server (on entry, after a battle, a ticket or the timer): the
+	/// floors and the player's floor are shown again.
+	/// </summary>
+	public void ShowTowerState()
+	{
+		Game.Instance.StartCoroutine(UpdateSelectedStage());
+	}
+
+	/// <summary>
+	/// Takes the preloaded floor list out of the pool (building it when none is parked) and reads
+	/// its floors.
+	/// </summary>
+	private void InitFloorList()
+	{
+		GameObject listObj = TWObjectPoolManager.GetInstance().GetObject("Prefabs/TowerDungeonScrollList");
+		if (listObj == null)
+		{
+			PreloadScrollList();
+			listObj = TWObjectPoolManager.GetInstance().GetObject("Prefabs/TowerDungeonScrollList");
+		}
+		listObj.transform.parent = mainPopup;
+		listObj.SetActive(true);
+		scrollList_ = listObj.GetComponent<UIScrollList>();
+		allStages_.AddRange(listObj.GetComponent<TowerDungeonScrollList>().m_stageList);
+	}
+
+	/// <summary>
+	/// The floor's details: its start button works up to the player's own floor.
+	/// </summary>
+	private void SelectTower(int floor)
+	{
+		UIButton startButton = mainPopup.Find("03DungeonInfoBox/04Start_Button").GetComponent<UIButton>();
+		startButton.gameObject.SetActive(true);
+		startButton.controlIsEnabled = floor <= UserStat.MyStat.MineFloor;
+	}
+
+	// The player's marker at the list edge points up or down to the player's floor.
+	private void UpdateRewardEdgeUnit()
+	{
+		AutoCameraSetFloor();
+	}
+
+	/// <summary>
+	/// Start: the chosen floor goes to the party select popup, which starts the battle.
+	/// </summary>
+	private void OnStartButton(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP || selectedStage_ == null)
+		{
+			return;
+		}
+		Game.twSound.SE_Play("UI_Button_Choose", false);
+		Battle.stTempBattleInfo.Init(selectedStage_, 0L, 0);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
+	}
+
 	private static void event_shop_Button()
 	{
 		GameUI.Instance.OpenShop_EnergyTap_Button();

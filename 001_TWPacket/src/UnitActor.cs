@@ -65,6 +65,8 @@ public sealed class UnitActor : TWActor
 	private float size_magnification = 1f;
 	private FixedSizeUI fsUI;
 	public TWUnitInstance base_unit = null;
+	/// <summary>The unit is shooting (its shots are in flight); the skill guide hides its arrow meanwhile.</summary>
+	public bool m_CS_InShooting = false;
 	private UnitActor.SETTING_TYPE type;
 	private UnitActor.MAGNIFICATION_TYPE mag_type;
 

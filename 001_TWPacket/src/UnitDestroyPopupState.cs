@@ -55,7 +55,7 @@ public class UnitDestroyPopupState : PopupState
 	/// Returns true when at least one of awakeUnit1..3 is set. o must be a non-null TWUnitInstance;
 	/// otherwise the as-cast gives null and the field access throws.
 	/// </summary>
-	public static bool IsTWUnitInstance(object o)
+	public static bool NeedsConfirm(object o)
 	{
 		TWUnitInstance tWUnitInstance = o as TWUnitInstance;
 		if (tWUnitInstance.awakeUnit1 == null && tWUnitInstance.awakeUnit2 == null)

@@ -67,6 +67,80 @@ public partial class UnitdetailinfoState : PopupState
 		set;
 	}
 
+	/// <summary>
+	/// The unit's model shown in the popup (null before InitState).
+	/// </summary>
+	public UnitActor miniRoomActor => m_PrevUnitActor;
+
+	/// <summary>
+	/// Opens the popup on unit: its name, its model under HeroInfoUI/10UnitActor and its skills.
+	/// playEffect plays the particle flash, arrowmode marks the stats that went up (null: none).
+	/// A release off the UI closes the popup once holdDuration seconds have passed; closed runs after
+	/// the popup is popped.
+	/// </summary>
+	public void InitState(TWUnitInstance unit, bool playEffect, Dictionary<string, float> arrowmode, float holdDuration = 0f, System.Action closed = null)
+	{
+		// Opens the popup first (its setup binds the icons used below) unless it is already open.
+		if (!Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO))
+		{
+			Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO);
+		}
+		m_CurrentInfoUnit = unit;
+		InfoClosed = closed;
+		SetHoldDuration(holdDuration);
+		m_IsMouseDown = true;
+		m_MouseDownonUI = false;
+		m_PetAniIdx = -1;
+
+		Util.SetLocalizeText(contents.transform.Find("HeroInfoUI/01Title/Text").GetComponent<SpriteText>(), unit.displayName);
+
+		Game.ClearUnitActor(m_PrevUnitActor);
+		m_PrevUnitActor = TWUnitInstance.MakeHeroSmallActorDisplayer(unit.rsc_id);
+		if (m_PrevUnitActor != null)
+		{
+			m_PrevUnitActor.transform.parent = contents.transform.Find("HeroInfoUI/10UnitActor");
+			m_PrevUnitActor.transform.localPosition = new Vector3(0f, 0f, -8f);
+		}
+
+		for (int i = 0; i < m_NormalSkillIcons.Length; i++)
+		{
+			m_NormalSkillIcons[i].SetSkill(unit.GetActiveSkill(i));
+			m_NormalSkillIcons[i].MarkSelect(false);
+		}
+		m_NormalCurrentSkillNumber = -1;
+		m_EvolutionCurrentSkillNumber = -1;
+		m_ActiveSkillName.Text = string.Empty;
+		SetActiveSkillInfoText(string.Empty);
+		m_ActiveSkillPreview.gameObject.SetActive(false);
+
+		m_PetRotationButton.SetActive(false);
+		SetParticleType(playEffect);
+		ActiveStatusArrow(arrowmode);
+		SetVisibleCharacter(true);
+	}
+
+	public void SetVisibleCharacter(bool visible)
+	{
+		if (m_PrevUnitActor != null)
+		{
+			m_PrevUnitActor.gameObject.SetActive(visible);
+		}
+	}
+
+	/// <summary>
+	/// Offers another summon of shop under the unit got from it; with count above one, the
+	/// remaining count of the series is shown.
+	/// </summary>
+	public void OnPopUpPacket(Shop shop, int count = 1)
+	{
+		m_GachaInfo = shop;
+		m_PetRotationButton.SetActive(shop != null);
+		if (count > 1)
+		{
+			SetContinueNeedGacha(0, count);
+		}
+	}
+
 	private void SetHoldDuration(float Duration)
 	{
 		m_HoldDurationTask = Duration;
@@ -353,7 +427,7 @@ public partial class UnitdetailinfoState : PopupState
 		return cA.animation.PlayQueued(text, queueMode, playMode);
 	}
 
-	private void FlashObject(bool bValue)
+	public void SetParticleType(bool bValue)
 	{
 		Transform val = contents.transform.Find("01EvolutionAni");
 		val.gameObject.SetActive(bValue);
@@ -524,7 +598,7 @@ public partial class UnitdetailinfoState : PopupState
 		m_NormalCurrentSkillNumber = int.Parse(obj.name) - 1;
 		skillIcon.MarkSelect(true);
 		m_ActiveSkillName.Text = (skill as ActiveSkill).__ndbc1b4c900ffe48d575b5da5;
-		SetActiveSkillInfoText((skill as ActiveSkill).__n4bf5122f344554c53bde2ebb);
+		SetActiveSkillInfoText((skill as ActiveSkill).description);
 		Transform transform = contents.transform.Find("HeroInfoUI/11SkillInfoBox/jewels");
 		// The jewel row is hidden while a normal skill is shown.
 		transform.gameObject.SetActive(false);
@@ -561,7 +635,7 @@ public partial class UnitdetailinfoState : PopupState
 		m_EvolutionCurrentSkillNumber = -1;
 		skillIcon.MarkSelect(true);
 		m_ActiveSkillName.Text = (skill as ActiveSkill).__ndbc1b4c900ffe48d575b5da5;
-		SetActiveSkillInfoText((skill as ActiveSkill).__n4bf5122f344554c53bde2ebb);
+		SetActiveSkillInfoText((skill as ActiveSkill).description);
 		// The jewel row, hidden while a normal skill is shown, comes back.
 		contents.transform.Find("HeroInfoUI/11SkillInfoBox/jewels").gameObject.SetActive(true);
 	}
@@ -598,7 +672,7 @@ public partial class UnitdetailinfoState : PopupState
 		m_EvolutionCurrentSkillNumber = int.Parse(obj.name) - 1;
 		skillIcon.MarkSelect(true);
 		m_ActiveSkillName.Text = (skill as ActiveSkill).__ndbc1b4c900ffe48d575b5da5;
-		SetActiveSkillInfoText((skill as ActiveSkill).__n4bf5122f344554c53bde2ebb);
+		SetActiveSkillInfoText((skill as ActiveSkill).description);
 		// The jewel row, hidden while a normal skill is shown, comes back.
 		contents.transform.Find("HeroInfoUI/11SkillInfoBox/jewels").gameObject.SetActive(true);
 	}

@@ -384,4 +384,35 @@ public class UnitManager
     {
         return CountTotal >= UserStat.MyStat.PaidSlotCount;
     }
+
+    /// <summary>
+    /// A unit about to join the registry takes its ability values from its equipment and skills.
+    /// </summary>
+    public static void SetContentsAbilityValue(TWUnitInstance unit)
+    {
+        unit.RefreshElementOptions();
+    }
+
+    /// <summary>
+    /// Takes the representative mark off the unit, if it bears it.
+    /// </summary>
+    public static void RemoveRepresentUnit(long unitID)
+    {
+        if (IsLeaderUnit(unitID))
+        {
+            SetEmperor(0);
+        }
+    }
+
+    /// <summary>
+    /// Records a unit the player was given in the unit log.
+    /// </summary>
+    public static void AddUnitInfo(long unitID)
+    {
+        TWUnitInstance unit = GetUnit(unitID);
+        if (unit != null)
+        {
+            AddUnitLog(unit);
+        }
+    }
 }

@@ -522,4 +522,26 @@ public partial class UnitReviewPopupState : PopupState
 		
 		TWNetResult res = TWNetwork.RequestPacket( "TWReqBoardUnitReviewList", m_pInstance.rsc_id, m_nReviewStartIndex, m_nReviewStartIndex );
 	}
+
+	//-------------------------------------
+	/// <summary>
+	/// After the player's own review was written: the list of the current tab is loaded again.
+	/// </summary>
+	public void UpdateListView()
+	{
+		OnChangeReviewTabType();
+	}
+
+	// The list changed: its items are laid out and drawn again.
+	void OnFrameUpdate()
+	{
+		m_pReviewScrollList.RepositionItems();
+		m_pReviewScrollList.UpdateCamera();
+	}
+
+	// The text field gives up its focus when the text is committed.
+	void OnCommitTextInput( IKeyFocusable control )
+	{
+		UnityEngine.Input.imeCompositionMode = UnityEngine.IMECompositionMode.Auto;
+	}
 }

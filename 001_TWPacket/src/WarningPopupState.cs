@@ -126,23 +126,23 @@ public class WarningPopupState : PopupState
 			}
 			// Gear worn by a unit reports the unit-side kinds (Upgrade, Enchant, Attached).
 			// Standalone equipment reports the Equipment* kinds instead.
-			if (tWUnitInstance.LeaderSkillEquipmentSlot != null)
+			if (tWUnitInstance.equipment != null)
 			{
-				if (tWUnitInstance.LeaderSkillEquipmentSlot.GradeN >= 5)
+				if (tWUnitInstance.equipment.GradeN >= 5)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Upgrade);
 					result = true;
 				}
-				if (tWUnitInstance.LeaderSkillEquipmentSlot.powerupLevel >= 6)
+				if (tWUnitInstance.equipment.powerupLevel >= 6)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Enchant);
 					result = true;
 				}
-				if (tWUnitInstance.LeaderSkillEquipmentSlot.IsHaveSocket())
+				if (tWUnitInstance.equipment.IsHaveSocket())
 				{
-					for (int i = 0; i < tWUnitInstance.LeaderSkillEquipmentSlot.socketCount; i++)
+					for (int i = 0; i < tWUnitInstance.equipment.socketCount; i++)
 					{
-						TWJewelInstance tWJewelInstance = tWUnitInstance.LeaderSkillEquipmentSlot.GetJewelInstance(i);
+						TWJewelInstance tWJewelInstance = tWUnitInstance.equipment.GetJewelInstance(i);
 						if (tWJewelInstance == null)
 						{
 							continue;
@@ -158,23 +158,23 @@ public class WarningPopupState : PopupState
 					}
 				}
 			}
-			if (tWUnitInstance.FunctionalEquipmentSlot1 != null)
+			if (tWUnitInstance.accessoryA != null)
 			{
-				if (tWUnitInstance.FunctionalEquipmentSlot1.GradeN >= 5)
+				if (tWUnitInstance.accessoryA.GradeN >= 5)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Upgrade);
 					result = true;
 				}
-				if (tWUnitInstance.FunctionalEquipmentSlot1.powerupLevel >= 6)
+				if (tWUnitInstance.accessoryA.powerupLevel >= 6)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Enchant);
 					result = true;
 				}
-				if (tWUnitInstance.FunctionalEquipmentSlot1.IsHaveSocket())
+				if (tWUnitInstance.accessoryA.IsHaveSocket())
 				{
-					for (int j = 0; j < tWUnitInstance.FunctionalEquipmentSlot1.socketCount; j++)
+					for (int j = 0; j < tWUnitInstance.accessoryA.socketCount; j++)
 					{
-						TWJewelInstance tWJewelInstance2 = tWUnitInstance.FunctionalEquipmentSlot1.GetJewelInstance(j);
+						TWJewelInstance tWJewelInstance2 = tWUnitInstance.accessoryA.GetJewelInstance(j);
 						if (tWJewelInstance2 == null)
 						{
 							continue;
@@ -188,23 +188,23 @@ public class WarningPopupState : PopupState
 					}
 				}
 			}
-			if (tWUnitInstance.FunctionalEquipmentSlot2 != null)
+			if (tWUnitInstance.accessoryB != null)
 			{
-				if (tWUnitInstance.FunctionalEquipmentSlot2.GradeN >= 5)
+				if (tWUnitInstance.accessoryB.GradeN >= 5)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Upgrade);
 					result = true;
 				}
-				if (tWUnitInstance.FunctionalEquipmentSlot2.powerupLevel >= 6)
+				if (tWUnitInstance.accessoryB.powerupLevel >= 6)
 				{
 					CheckingListWarningType(a_listWarningType, WarningType.Enchant);
 					result = true;
 				}
-				if (tWUnitInstance.FunctionalEquipmentSlot2.IsHaveSocket())
+				if (tWUnitInstance.accessoryB.IsHaveSocket())
 				{
-					for (int k = 0; k < tWUnitInstance.FunctionalEquipmentSlot2.socketCount; k++)
+					for (int k = 0; k < tWUnitInstance.accessoryB.socketCount; k++)
 					{
-						TWJewelInstance tWJewelInstance3 = tWUnitInstance.FunctionalEquipmentSlot2.GetJewelInstance(k);
+						TWJewelInstance tWJewelInstance3 = tWUnitInstance.accessoryB.GetJewelInstance(k);
 						if (tWJewelInstance3 == null)
 						{
 							continue;

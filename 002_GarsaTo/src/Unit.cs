@@ -130,6 +130,12 @@ namespace GarsaTo
         [ProtoMember(29)]
         public int sell_price;
 
+        /// <summary>
+        /// The unit's tribe, 1 to 5; a party takes one unit of each tribe.
+        /// </summary>
+        [ProtoMember(30)]
+        public int Tribe;
+
         public enum PurposeType
         {
             MATERIAL_SILVER_COIN,

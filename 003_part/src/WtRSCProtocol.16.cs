@@ -2392,6 +2392,71 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(17, WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.icon_piece_id, dest);
         }
+        if (obj.hp != 0)
+        {
+            ProtoWriter.WriteFieldHeader(18, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.hp, dest);
+        }
+        if (obj.attack != 0)
+        {
+            ProtoWriter.WriteFieldHeader(19, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.attack, dest);
+        }
+        if (obj.defense != 0)
+        {
+            ProtoWriter.WriteFieldHeader(20, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.defense, dest);
+        }
+        if (obj.speed != 0)
+        {
+            ProtoWriter.WriteFieldHeader(21, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.speed, dest);
+        }
+        if (obj.hp_growth != 0)
+        {
+            ProtoWriter.WriteFieldHeader(22, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.hp_growth, dest);
+        }
+        if (obj.attack_growth != 0)
+        {
+            ProtoWriter.WriteFieldHeader(23, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.attack_growth, dest);
+        }
+        if (obj.defense_growth != 0)
+        {
+            ProtoWriter.WriteFieldHeader(24, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.defense_growth, dest);
+        }
+        if (obj.critical != 0)
+        {
+            ProtoWriter.WriteFieldHeader(25, WireType.Fixed32, dest);
+            ProtoWriter.WriteSingle(obj.critical, dest);
+        }
+        if (obj.escape_block != 0)
+        {
+            ProtoWriter.WriteFieldHeader(26, WireType.Fixed32, dest);
+            ProtoWriter.WriteSingle(obj.escape_block, dest);
+        }
+        if (obj.up_speed != 0)
+        {
+            ProtoWriter.WriteFieldHeader(27, WireType.Fixed32, dest);
+            ProtoWriter.WriteSingle(obj.up_speed, dest);
+        }
+        if (obj.low_speed != 0)
+        {
+            ProtoWriter.WriteFieldHeader(28, WireType.Fixed32, dest);
+            ProtoWriter.WriteSingle(obj.low_speed, dest);
+        }
+        if (obj.sell_price != 0)
+        {
+            ProtoWriter.WriteFieldHeader(29, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.sell_price, dest);
+        }
+        if (obj.Tribe != 0)
+        {
+            ProtoWriter.WriteFieldHeader(30, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.Tribe, dest);
+        }
     }
 
     private static global::GarsaTo.Unit ReadUnit(global::GarsaTo.Unit obj, ProtoReader source)
@@ -2464,6 +2529,45 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 17:
                 obj.icon_piece_id = source.ReadInt32();
+                break;
+            case 18:
+                obj.hp = source.ReadInt32();
+                break;
+            case 19:
+                obj.attack = source.ReadInt32();
+                break;
+            case 20:
+                obj.defense = source.ReadInt32();
+                break;
+            case 21:
+                obj.speed = source.ReadInt32();
+                break;
+            case 22:
+                obj.hp_growth = source.ReadInt32();
+                break;
+            case 23:
+                obj.attack_growth = source.ReadInt32();
+                break;
+            case 24:
+                obj.defense_growth = source.ReadInt32();
+                break;
+            case 25:
+                obj.critical = source.ReadSingle();
+                break;
+            case 26:
+                obj.escape_block = source.ReadSingle();
+                break;
+            case 27:
+                obj.up_speed = source.ReadSingle();
+                break;
+            case 28:
+                obj.low_speed = source.ReadSingle();
+                break;
+            case 29:
+                obj.sell_price = source.ReadInt32();
+                break;
+            case 30:
+                obj.Tribe = source.ReadInt32();
                 break;
             default:
                 source.SkipField();

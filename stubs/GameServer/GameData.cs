@@ -50,6 +50,14 @@ namespace GameServerStandIn
 			AddEnemy(30001, "Goblin");
 			AddEnemy(30002, "Orc");
 			AddEnemy(30003, "Goblin Chief");
+			// Stats at level 1 (hp, attack, defense, speed), stars and tribe; a party takes one unit of each tribe.
+			SetStats(10001, 120, 18, 15, 10, 3, 1);
+			SetStats(10002, 90, 24, 8, 14, 3, 2);
+			SetStats(10003, 80, 28, 6, 12, 3, 3);
+			SetStats(10004, 85, 14, 10, 11, 3, 4);
+			SetStats(30001, 60, 12, 5, 9, 1, 5);
+			SetStats(30002, 90, 16, 8, 8, 1, 5);
+			SetStats(30003, 160, 22, 12, 10, 2, 5);
 
 			Dungeon first = new Dungeon();
 			first.dungeonId = FirstDungeon;
@@ -98,6 +106,21 @@ namespace GameServerStandIn
 		void AddEnemy(int id, string name)
 		{
 			Units.Add(id, NewUnit(id, name, Unit.PurposeType.MONSTER));
+		}
+
+		void SetStats(int id, int hp, int attack, int defense, int speed, int stars, int tribe)
+		{
+			Unit u = Units[id];
+			u.hp = hp;
+			u.attack = attack;
+			u.defense = defense;
+			u.speed = speed;
+			u.hp_growth = hp / 10;
+			u.attack_growth = attack / 10;
+			u.defense_growth = defense / 10;
+			u.rarity = stars;
+			u.Tribe = tribe;
+			u.sell_price = 100 * stars;
 		}
 
 		static Unit NewUnit(int id, string name, Unit.PurposeType purpose)

@@ -209,7 +209,7 @@ namespace TWPacket {
 			long _equipId = _result.GetField("equipment_id").n;
 			if(Game.equipmentInstanceDic.ContainsKey(_equipId))		    _equipData = Game.equipmentInstanceDic[_equipId];
 
-            _equipData.eiq(_jewelData);
+            _equipData.MountJewelInstance(_jewelData);
             TWUnitInstance _unitInst = UnitManager.GetUnit(_equipData);
             if(_unitInst) UnitManager.AddUnitArmedInfoForUnitLog(_unitInst);
 
@@ -269,7 +269,7 @@ namespace TWPacket {
 			// when ejc is exactly 3 or 7, and other colours queue nothing. Every callback fires
 			// after a 3 second delay.
 			GameUI.Instance.DelayedAction(_achLevel, 3f);
-			switch(_jewelInst.qhb.__n4bf5122f344554c53bde2ebb){
+			switch(_jewelInst.color){
 			case GarsaTo.Jewel.JEWEL_COLOR.JEWEL_COLOR_BLACK:
                 if(_jewelInst.powerupLevel == 3)
                 {
@@ -325,7 +325,7 @@ namespace TWPacket {
 			long _equipId = _result.GetField("equipment_id").n;
 			if(Game.equipmentInstanceDic.ContainsKey(_equipId))		    _equipData = Game.equipmentInstanceDic[_equipId];
 
-            _equipData.rjb(_jewelData);            
+            _equipData.UnMountJewelByInstance(_jewelData);            
             TWUnitInstance _unitInst = UnitManager.GetUnit(_equipData);
             if(_unitInst) UnitManager.AddUnitArmedInfoForUnitLog(_unitInst);
 

@@ -59,7 +59,7 @@ namespace TWPacket
 			{
 				// Only unit drops that were picked up and have a positive count are reported as
 				// bonus loot.
-				if( loot.type == BattleLoot.DROP_TYPE.DT_CHARACTER && loot.isGet == true )
+				if( loot.type == BattleLoot.DROP_TYPE.DT_CHARACTER && loot.CanPickUp == true )
 				{
 					if( loot.num > 0 )
 					{
@@ -95,7 +95,7 @@ namespace TWPacket
 			
 			result._battleResult = (int)_json.GetField("winner").i;
 			// Cleared before parsing, so a loss shows no leftover loot from an earlier battle.
-			result.defaultLootList.Clear();
+			result._itemList.Clear();
 			if( result._battleResult == 1 )
 			{
 				CommonPacket.ParseBattleResult( reward, result );

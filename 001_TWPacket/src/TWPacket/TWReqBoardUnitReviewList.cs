@@ -61,7 +61,7 @@ namespace TWPacket
 				}
 			}
 			_GetListViewContext(review_top, true, ref items);
-			if (uiReviewPopupUI.curTabSelect == UnitReviewPopupState.TabMenu.LATEST)
+			if (uiReviewPopupUI.m_eTabType == UnitReviewPopupState.ReviewTabType.Whole)
 			{
 				_GetListViewContext(review_recently, false, ref items);
 			}
@@ -69,7 +69,7 @@ namespace TWPacket
 			{
 				_GetListViewContext(review_recommend, false, ref items);
 			}
-			uiReviewPopupUI.UpdateListView(mineData, items);
+			uiReviewPopupUI.OnGetList(mineData, items);
 		}
 
 		void _GetListViewContext(JSONObject jsonList, bool isTop, ref List<UnitReviewListItemData> items)

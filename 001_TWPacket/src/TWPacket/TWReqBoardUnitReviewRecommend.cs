@@ -38,7 +38,7 @@ namespace TWPacket
 			if (uiReviewPopupUI == null)
 				return;
 
-			uiReviewPopupUI.UpdateListView(data);
+			uiReviewPopupUI.OnGetList(data);
 		}
 	}
 }

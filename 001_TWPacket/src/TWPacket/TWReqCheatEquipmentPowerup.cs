@@ -55,11 +55,11 @@ namespace TWPacket
 			UserStat.MyStat.SetStatByJSON(joIn.GetField("user_goods_state"));
 			EquipPowerupDisplayPopupState equipPowerupDisplayPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_POWERUP_DISPLAY_UI) as EquipPowerupDisplayPopupState;
 			GameUI gameUI = GameObject.Find("GameUI").GetComponent<GameUI>();
-			gameUI.StartCoroutine(equipPowerupDisplayPopupState.SetEquipment(notifier.equipment, previousEquipment, success == 1));
+			gameUI.StartCoroutine(equipPowerupDisplayPopupState.Powerup(notifier.equipment, previousEquipment, success == 1));
 			if (success == 1)
 			{
 				// Achievements count only at exactly level 5 or 10, and fire 5 seconds later.
-				switch (notifier.equipment.kind)
+				switch (notifier.equipment.rsc_info.type)
 				{
 				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_WEAPON:
 					if (notifier.equipment.powerupLevel == 5)

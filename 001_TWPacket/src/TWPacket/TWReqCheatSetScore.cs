@@ -33,7 +33,7 @@ namespace TWPacket
 			else
 			{
 				RankData instance = RankData.Instance;
-				instance.script.score = (int)joIn.GetField("score").n;
+				instance.MyRankInfo.battlePoint = (int)joIn.GetField("score").n;
 			}
 		}
 	}

@@ -55,7 +55,7 @@ namespace TWPacket
 
             // The popup runs as a coroutine on the GameUI component. A success value of 1 means
             // the upgrade succeeded.
-            Coroutine co = topObject.StartCoroutine(equipPowerupDisplayPopupState.OnDisplayPopup(doneInstance, afterEquip, success == 1));
+            Coroutine co = topObject.StartCoroutine(equipPowerupDisplayPopupState.Powerup(doneInstance, afterEquip, success == 1));
 
             #endregion
 

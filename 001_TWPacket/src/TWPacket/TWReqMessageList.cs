@@ -123,7 +123,7 @@ namespace TWPacket
 			if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POST_POPUP) == true)
 			{
 				PostPopupState postPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_POPUP) as PostPopupState);
-				postPopupState.AppendPostList(Game.postList);
+				postPopupState.BuildMailList(Game.postList);
 			}
 
 			// 메신저 메뉴 버튼상의 읽지 않은 메일 갯수 표시 업데이트			

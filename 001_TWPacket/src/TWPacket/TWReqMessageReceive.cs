@@ -54,7 +54,7 @@ namespace TWPacket
 			iEFarmingP = UserStat.MyStat.EFarmingP - iEFarmingP;
 
 			PostPopupState postPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_POPUP) as PostPopupState);
-			postPopupState.UpdatePostList();
+			postPopupState.BuildMailList(Game.postList);
 
 			if (iMsgUID == 0)
 			{
@@ -144,7 +144,7 @@ namespace TWPacket
 
 							Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POST_CHECK);
 							PostHeroCheckPopup popup = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_CHECK) as PostHeroCheckPopup);
-							popup.SetUnitDetail(unit_ins);
+							popup.SetGetHero(unit_ins);
 
 							if (unit_ins.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.SPECIAL_RITUAL)
 							{
@@ -205,7 +205,7 @@ namespace TWPacket
 
 				if (msg != null)
 				{
-					postPopupState.UpdatePostList(msg.id);
+					postPopupState.DeleteMessage(msg.id);
 					Game.postList.Remove(msg);
 				}
 				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Post, Game.postList.Count);

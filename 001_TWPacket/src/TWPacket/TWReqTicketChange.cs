@@ -82,7 +82,7 @@ namespace TWPacket
 
             GameUI.SetCrystalUI(UserStat.MyStat);
 
-            ClassUpUIPopupState.hcp(unitInstance, 5, null);
+            ClassUpUIPopupState.SetPopupInfo(unitInstance, 5, null);
 
             // Arena and training soldiers never send a chat notice.
             if (unitInstance.purposeType == Unit.PurposeType.ARENASOLDIER)
@@ -125,16 +125,16 @@ namespace TWPacket
             // are then set on that instance.
             Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_GACHA_DISPLAY_UI);            
             EquipGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EQUIP_GACHA_DISPLAY_UI) as EquipGachaDisplayPopupState;
-            state.hgq = equipmentInstance;
-            state.hgs = EquipGachaDisplayPopupState.EquipGachaType.TICKET;
+            state.equipment = equipmentInstance;
+            state.type = EquipGachaDisplayPopupState.EquipGachaType.HARD_MODE_COMPLETE;
 
             // Rarity above 1 sets the flag. 0 and 1 leave it false.
             if (rare > 1)
-                state.hgt = true;
+                state.availableTouch = true;
             else
-                state.hgt = false;
+                state.availableTouch = false;
 
-            state.hgu = p_ticket_rsc_id;
+            state.schemeIdx = p_ticket_rsc_id;
         }
         private void AddJewelFromTicket(JSONObject p_goods_created, int p_ticket_rsc_id)
         {
@@ -157,16 +157,16 @@ namespace TWPacket
 
             Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_GACHA_DISPLAY_UI);
             JewelGachaDisplayPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_GACHA_DISPLAY_UI) as JewelGachaDisplayPopupState;
-            state.hzw = jewelInstance;
-            state.hzy = JewelGachaDisplayPopupState.JewelGachaType.TICKET;
+            state.m_NewJewel = jewelInstance;
+            state.m_stJewelGachaType = JewelGachaDisplayPopupState.JewelGachaType.JEWEL_GACHA_EVOLVE;
 
             // Rarity above 1 sets the flag. 0 and 1 leave it false.
             if (rare > 1)
-                state.hzz = true;
+                state.isOncemore = true;
             else
-                state.hzz = false;
+                state.isOncemore = false;
 
-            state.iaa = p_ticket_rsc_id;
+            state.m_OnceMoreTicketType = p_ticket_rsc_id;
         }
     }
 }

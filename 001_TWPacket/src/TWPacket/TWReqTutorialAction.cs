@@ -87,7 +87,7 @@ namespace TWPacket
                                     // 2. item.data must be a TWUnitInstance, or the cast throws.
                                     if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_CLASS_UP_UI)
                                     {
-                                        ClassUpUIPopupState.gachaResult_SummonHeroTutorial((TWUnitInstance)item.gi, 1, null);
+                                        ClassUpUIPopupState.SetPopupInfo((TWUnitInstance)item.gi, 1, null);
                                     }
                                     break;
                                 }
@@ -97,7 +97,7 @@ namespace TWPacket
                                     tutorialInstance2.ItemID = item.id;
                                     if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_CLASS_UP_UI)
                                     {
-                                        ClassUpUIPopupState.gachaResult_SummonHeroTutorial((TWUnitInstance)item.gi, 2, null);
+                                        ClassUpUIPopupState.SetPopupInfo((TWUnitInstance)item.gi, 2, null);
                                     }
                                     break;
                                 }

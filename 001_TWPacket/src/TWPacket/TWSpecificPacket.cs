@@ -32,12 +32,12 @@ namespace TWPacket
             JSONObject jsonBattleEnemy = a.GetField("battle_enemy");
             CommonPacket.ParseWaveList(jsonBattleEnemy, ref Game.TOTEnemy);
 
-            Battle.awq.auz();
+            Battle.awq.ClearArtifact();
 
             if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI))
             {
                 TowerOfTreasureUIPopupState totUIpopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI) as TowerOfTreasureUIPopupState;
-                totUIpopup.jew();
+                totUIpopup.ShowTowerState();
             }
         }
     }

@@ -227,8 +227,8 @@ public class UIScrollList : MonoBehaviour, IUIObject
 		return items[index];
 	}
 
-	// Removes the item at index; destroy also destroys its object.
-	public void RemoveItem(int index, bool destroy)
+	// Removes the item at index; destroyItem also destroys its object.
+	public void RemoveItem(int index, bool destroyItem)
 	{
 		if (index < 0 || index >= items.Count)
 		{
@@ -241,7 +241,7 @@ public class UIScrollList : MonoBehaviour, IUIObject
 			selectedItem = null;
 		}
 		RenumberItems();
-		if (destroy && item.gameObject != null)
+		if (destroyItem && item.gameObject != null)
 		{
 			Destroy(item.gameObject);
 		}

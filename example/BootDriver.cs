@@ -1,0 +1,144 @@
+// The start's frame loop: runs the boot scene frame by frame, logs each game state and popup entered, and taps "touch to start" as a player does.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using UnityEngine;
+
+namespace Example
+{
+	/// <summary>
+	/// Does the engine's part for the client: loads the boot scene (Awake), then runs frames
+	/// (Start, Update, Invoke, coroutines) at 60 per second of real time, since the client times
+	/// its requests in frame time. Each frame it notes the game state and the popups stacked, and
+	/// on the title screen it taps the title background once "touch to start" shows.
+	/// </summary>
+	public sealed class BootDriver
+	{
+		public const float FrameTime = 1f / 60f;
+
+		// A player taps again if nothing happened for a second.
+		private const int TapInterval = 60;
+
+		private static readonly Game.SUB_GAME_STATE[] s_popups = (Game.SUB_GAME_STATE[])Enum.GetValues(typeof(Game.SUB_GAME_STATE));
+
+		private readonly HashSet<Game.SUB_GAME_STATE> m_stacked = new HashSet<Game.SUB_GAME_STATE>();
+		private readonly Stopwatch m_clock = new Stopwatch();
+		private Game.GAME_STATE m_state = Game.GAME_STATE.GAMESTATE_NONE;
+		private int m_lastTap = -TapInterval;
+
+		/// <summary>Every line logged: "state X", "popup X", "popup closed X", "tap …".</summary>
+		public readonly List<string> Log = new List<string>();
+
+		/// <summary>Where each log line goes as well (the console by default; null for none).</summary>
+		public Action<string> Output = Console.WriteLine;
+
+		/// <summary>False runs frames back to back instead of at 60 per second.</summary>
+		public bool RealTime = true;
+
+		public int Frame { get; private set; }
+
+		public Game.GAME_STATE State { get { return Game.GameState; } }
+
+		public bool IsStacked(Game.SUB_GAME_STATE popup)
+		{
+			return m_stacked.Contains(popup);
+		}
+
+		/// <summary>Loads the boot scene: its objects are created and get Awake; Start comes with the first frame.</summary>
+		public void Start()
+		{
+			BootScene.Load();
+			m_clock.Start();
+		}
+
+		/// <summary>Runs one frame; false once the game asked to quit.</summary>
+		public bool Step()
+		{
+			if (RealTime)
+			{
+				double due = (Frame + 1) * FrameTime * 1000.0;
+				double wait = due - m_clock.Elapsed.TotalMilliseconds;
+				if (wait > 0) Thread.Sleep((int)wait);
+			}
+			Engine.Step(FrameTime);
+			Frame++;
+			Watch();
+			TapToStart();
+			return !Engine.QuitRequested;
+		}
+
+		/// <summary>Runs frames until stop says so, the game quits or maxFrames have run (0: no limit).</summary>
+		public void Run(int maxFrames, Func<BootDriver, bool> stop)
+		{
+			while ((maxFrames <= 0 || Frame < maxFrames) && Step())
+			{
+				if (stop != null && stop(this)) return;
+			}
+		}
+
+		private void Watch()
+		{
+			if (Game.GameState != m_state)
+			{
+				m_state = Game.GameState;
+				Write("state " + m_state);
+			}
+			foreach (Game.SUB_GAME_STATE popup in s_popups)
+			{
+				if (popup == Game.SUB_GAME_STATE.SUBSTATE_NONE || popup == Game.SUB_GAME_STATE.SUBSTATE_MAX) continue;
+				bool stacked = Game.IsStackedSubGameState(popup);
+				if (stacked && m_stacked.Add(popup)) Write("popup " + popup);
+				else if (!stacked && m_stacked.Remove(popup)) Write("popup closed " + popup);
+			}
+		}
+
+		/// <summary>
+		/// The title screen waits for a tap on its background (TitleState wires "02TitleBackground")
+		/// while "04TouchToStart" shows, once the content check is over and no popup covers it.
+		/// </summary>
+		private void TapToStart()
+		{
+			if (Game.GameState != Game.GAME_STATE.GAMESTATE_TITLE || Game.CountSubGameStateStack > 0) return;
+			if (Frame - m_lastTap < TapInterval) return;
+			ContentsManager contents = ContentsManager.Instance;
+			if (contents == null || contents.PreAssetDownloading) return;
+			GameObject title = GameObject.Find("Title");
+			if (title == null) return;
+			Transform touchToStart = title.transform.Find("04TouchToStart");
+			Transform background = title.transform.Find("02TitleBackground");
+			if (touchToStart == null || !touchToStart.gameObject.activeInHierarchy || background == null) return;
+			UIButton button = background.GetComponent<UIButton>();
+			if (button == null) return;
+			m_lastTap = Frame;
+			if (button.Tap()) Write("tap touch to start");
+		}
+
+		private void Write(string line)
+		{
+			string text = "[frame " + Frame + "] " + line;
+			Log.Add(line);
+			if (Output != null) Output(text);
+		}
+
+		/// <summary>
+		/// One whole boot, for a caller in another load context (the tests): starts, runs until
+		/// the village or one of the named popups is reached, then a second more, and returns the
+		/// log with a last line "end STATE frames N".
+		/// </summary>
+		public static string[] RunBoot(int maxFrames, string[] stopPopups)
+		{
+			BootDriver boot = new BootDriver();
+			boot.Start();
+			int stopAt = 0;
+			boot.Run(maxFrames, b =>
+			{
+				if (stopAt == 0 && (b.State == Game.GAME_STATE.GAMESTATE_PLAY || Array.Exists(stopPopups, p => b.IsStacked((Game.SUB_GAME_STATE)Enum.Parse(typeof(Game.SUB_GAME_STATE), p)))))
+					stopAt = b.Frame + TapInterval;
+				return stopAt != 0 && b.Frame >= stopAt;
+			});
+			boot.Log.Add("end " + boot.State + " frames " + boot.Frame);
+			return boot.Log.ToArray();
+		}
+	}
+}

@@ -1,0 +1,50 @@
+// The boot scene: the objects the engine would load before the client's first frame, each with the client's own classes.
+using MATSDK;
+using UnityEngine;
+
+namespace Example
+{
+	/// <summary>
+	/// Creates the boot scene's root objects and their scripts, named as the client looks them up
+	/// (Game.GameStart keeps these roots; TWNetwork, ModuleBuilder and LoadingUI are found by type).
+	/// Scenes are not written, so every other child or component a script asks of these objects is
+	/// created blank by the engine stand-in on first use.
+	/// </summary>
+	public static class BootScene
+	{
+		public const string Name = "SceneCommon";
+
+		public static void Load()
+		{
+			Engine.LoadScene(Name, Build);
+		}
+
+		private static void Build()
+		{
+			new GameObject("Audio");
+			new GameObject("CameraGroup").AddComponent<CameraConfig>();
+
+			GameObject game = new GameObject("Game");
+			game.AddComponent<Game>();
+			game.AddComponent<ContentsManager>();
+			game.AddComponent<TWNetwork>();
+
+			new GameObject("GameUI").AddComponent<GameUI>();
+			new GameObject("ModelessPopupUIs");
+			new GameObject("UI Manager").AddComponent<UIManager>();
+
+			GameObject commonUI = new GameObject("CommonUI");
+			GameObject messenger = new GameObject("Messenger");
+			messenger.transform.parent = commonUI.transform;
+			messenger.AddComponent<TWChatClient>();
+			messenger.AddComponent<TWMessenger>();
+
+			new GameObject("MobileAppTracker").AddComponent<MATDelegate>();
+			new GameObject("ModuleBuilder").AddComponent<ModuleBuilder>();
+			new GameObject("CommonLoading").AddComponent<LoadingUI>();
+			new GameObject("GameObject");
+			new GameObject("Canvas");
+			new GameObject("EventSystem");
+		}
+	}
+}

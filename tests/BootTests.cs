@@ -1,0 +1,98 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Loader;
+using GameServerStandIn;
+using Xunit;
+
+// The engine stand-in and the client keep their state in statics: these tests run alone.
+[CollectionDefinition("Boot", DisableParallelization = true)]
+public class BootCollection
+{
+}
+
+/// <summary>
+/// The boot from launch to the village, through the example's driver and the client's own
+/// classes, against the game-server stand-in on loopback. Each boot runs in a load context of its
+/// own, so the engine's and the client's statics start fresh as in a new process.
+/// </summary>
+[Collection("Boot")]
+public class BootTests
+{
+	// 60 frames a second: two minutes at most.
+	private const int MaxFrames = 7200;
+
+	private static readonly string[] ErrorPopups = { "SUBSTATE_MESSAGE_POPUP", "SUBSTATE_NETWORK_ERROR_ALERT" };
+
+	[Fact]
+	public void BootReachesTheVillage()
+	{
+		string[] log = Boot(null);
+
+		Assert.Contains("state GAMESTATE_TITLE", log);
+		Assert.Equal("end GAMESTATE_PLAY", EndState(log));
+	}
+
+	[Fact]
+	public void LoginErrorEndsInTheErrorPopupNotTheVillage()
+	{
+		string[] log = Boot("TWReqLogin");
+
+		Assert.Contains(log, l => Array.Exists(ErrorPopups, p => l == "popup " + p));
+		Assert.DoesNotContain("state GAMESTATE_PLAY", log);
+	}
+
+	private static string EndState(string[] log)
+	{
+		string end = log[log.Length - 1];
+		return end.Substring(0, end.IndexOf(" frames", StringComparison.Ordinal));
+	}
+
+	private static string[] Boot(string failingApi)
+	{
+		GameServer server = new GameServer(0, 0);
+		if (failingApi != null) server.FailApis[failingApi] = 1001;
+		string saved = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
+		server.Start();
+		try
+		{
+			Environment.SetEnvironmentVariable("TW_SERVER_URL", server.GatewayUrl);
+			Environment.SetEnvironmentVariable("APP_PERSISTENT_DATA_PATH", saved);
+			return RunIsolated();
+		}
+		finally
+		{
+			server.Stop();
+			Environment.SetEnvironmentVariable("TW_SERVER_URL", null);
+			Environment.SetEnvironmentVariable("APP_PERSISTENT_DATA_PATH", null);
+			if (Directory.Exists(saved)) Directory.Delete(saved, true);
+		}
+	}
+
+	private static string[] RunIsolated()
+	{
+		string folder = Path.GetDirectoryName(typeof(Example.BootDriver).Assembly.Location);
+		FreshContext context = new FreshContext(folder);
+		Assembly example = context.LoadFromAssemblyPath(typeof(Example.BootDriver).Assembly.Location);
+		MethodInfo runBoot = example.GetType(typeof(Example.BootDriver).FullName).GetMethod(nameof(Example.BootDriver.RunBoot));
+		return (string[])runBoot.Invoke(null, new object[] { MaxFrames, ErrorPopups });
+	}
+
+	/// <summary>Loads the program's own assemblies anew from its folder; the framework's are shared.</summary>
+	private sealed class FreshContext : AssemblyLoadContext
+	{
+		private readonly string m_folder;
+
+		public FreshContext(string folder) : base(isCollectible: false)
+		{
+			m_folder = folder;
+		}
+
+		protected override Assembly Load(AssemblyName name)
+		{
+			if (name.Name.StartsWith("System", StringComparison.Ordinal) || name.Name.StartsWith("Microsoft", StringComparison.Ordinal)) return null;
+			string path = Path.Combine(m_folder, name.Name + ".dll");
+			return File.Exists(path) ? LoadFromAssemblyPath(path) : null;
+		}
+	}
+}
