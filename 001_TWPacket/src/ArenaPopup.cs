@@ -293,6 +293,33 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
 		}
 	}
 
+    /// <summary>
+    /// A row of the shared arena list (ArenaUIPopupState.GetItemContainer) for ranker: level, name
+    /// and battle point, the default photo until UpdateThumbnail decides, and the ranker as the
+    /// button's Data, where UpdateThumbnail reads it.
+    /// </summary>
+    private GameObject MakeRankerSlot(RankerInfo ranker)
+    {
+        GameObject gameObject = ArenaUIPopupState.GetItemContainer();
+
+        SpriteText level = gameObject.transform.Find("01UserInfo/Text_Level").GetComponent<SpriteText>();
+        UIDynamicLabel id = gameObject.transform.Find("01UserInfo/Text_ID").GetComponent<UIDynamicLabel>();
+        SpriteText battlePoint = gameObject.transform.Find("01UserInfo/Text_BattlePoint").GetComponent<SpriteText>();
+
+        level.Text = "Lv." + ranker.friendData.LEVEL.ToString();
+        id.Text = ranker.friendData.nickname;
+        Util.SetLocalizeText(battlePoint, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)ranker.battlePoint, 0, 0));
+
+        gameObject.transform.Find("01UserInfo/Photo").gameObject.SetActive(false);
+        gameObject.transform.Find("01UserInfo/DefaultPhoto").gameObject.SetActive(true);
+
+        UIButton actionButton = gameObject.transform.Find("03Button").GetComponent<UIButton>();
+        actionButton.Data = ranker;
+
+        gameObject.GetComponent<UIListItemContainer>().ScanChildren();
+        return gameObject;
+    }
+
     //===========================================================================
     static private int SortByScore(RankerInfo ranker1, RankerInfo ranker2)
     {

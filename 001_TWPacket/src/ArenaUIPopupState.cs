@@ -644,6 +644,14 @@ public partial class ArenaUIPopupState : PopupState
 	}
 
 	/// <summary>
+	/// The rank icons are numbered like the grades: Prefabs/RankIcon/1 is ARENA_GRADE_BRONZE_1.
+	/// </summary>
+	public static int GetTextureIndex(RankerInfo.ArenaGrade arenaGrade)
+	{
+		return (int)arenaGrade;
+	}
+
+	/// <summary>
 	/// Returns null for NONE. Unlike the weekday icon, size is used directly as the scale, not
 	/// divided by the sprite size.
 	/// </summary>

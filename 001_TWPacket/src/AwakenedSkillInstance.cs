@@ -31,7 +31,8 @@ public class AwakenedSkillInstance : TWElementSO
         MYSELF,
         OTHER,
         FROM_BATTLESQUAD_SELF,
-        FROM_BATTLESQUAD_OTHER
+        FROM_BATTLESQUAD_OTHER,
+        NONE // 지정된 스킬이 없음
     }
 
     public DURATION_STATE fyk;

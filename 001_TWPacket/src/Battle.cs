@@ -783,6 +783,44 @@ public class Battle
     }
     private bool m_voiceReserved;
 
+    /// <summary>What the battle plays: its background music.</summary>
+    public static class BattleView
+    {
+        public static void StopBackgroundMusic()
+        {
+            Game.twSound.StopBGM();
+        }
+
+        /// <summary>The music set for the battle plays (again) from its start.</summary>
+        public static void PlayBackgroundMusic()
+        {
+            Game.twSound.PlayCurrentBGM();
+        }
+    }
+
+    /// <summary>The stage a stage screen picked, kept until the battle starts.</summary>
+    public static TempBattleInfo stTempBattleInfo = new TempBattleInfo();
+
+    public RuneEffect runeEffect = new RuneEffect();
+
+    /// <summary>The fight is not played on (a story step takes over): no side acts any more and the end is not checked.</summary>
+    public void BattlePlaySkip()
+    {
+        m_hold = true;
+        m_checkEnd = false;
+    }
+
+    /// <summary>The info popup of the battle's world boss opens over the battle.</summary>
+    public void OpenWorldBossInfoPopup()
+    {
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BOSS_INFO_UI);
+        BossRaidInfoUIPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_INFO_UI) as BossRaidInfoUIPopupState;
+        if (popup != null && CurrentBossRaidItem != null)
+        {
+            popup.UpdateBossRaidInfoPopup(CurrentBossRaidItem);
+        }
+    }
+
     /// <summary>The pitch of the battle's sound effects (the battle's speed; 0 silences them while the battle is not shown).</summary>
     public void SetPitch(float pitch)
     {

@@ -2019,4 +2019,105 @@ public partial class BattleBundle
 	{
 		AddEffectToPool(EF_CATEGORY.M, effectId);
 	}
+
+	/// <summary>
+	/// 표시 중인 이펙트를 모두 풀에 돌려놓는다 (the skill preview starts each pass from here).
+	/// </summary>
+	public void ResetEnvironment()
+	{
+		foreach (EF_CATEGORY category in Enum.GetValues(typeof(EF_CATEGORY)))
+		{
+			ReturnVisibleEFToPool(category);
+		}
+	}
+
+	/// <summary>
+	/// Gives the slot a squad UI slot (BSUI) of its side from the pool; SnapSquadSlot puts it back.
+	/// </summary>
+	public void SetupSlotEnvironment(BattleSquadSlot battleSquadSlot, BattleSquad.TYPE type)
+	{
+		if (battleSquadSlot._oBSS == null)
+		{
+			battleSquadSlot._oBSS = PickSquadUISlot(type);
+		}
+	}
+
+	// ---------------------------------------------------------------- pilots (unit models)
+
+	/// <summary>The battle pilot image the battle hero models are built from (TWUnitInstance.MakeUnitActorBattle).</summary>
+	private const int PILOT_IMAGE_ID = 999998;
+
+	/// <summary>The most pilots made by image that are kept; InstantiateAndReuseOldest drops the oldest beyond it.</summary>
+	private const int MAX_PILOT_COUNT = BattleSquad.MAX_UNIT_COUNT * 2;
+
+	private UnityEngine.Object m_pilotPrefab;
+	// Pilots of PILOT_IMAGE_ID, one per squad position, handed out in turn by GetPilotResource.
+	private List<GameObject> m_pilotResources = new List<GameObject>();
+	private int m_nextPilotResource;
+	// Pilots made by image, oldest first.
+	private List<GameObject> m_pilots = new List<GameObject>();
+
+	public void PreloadPilotResource()
+	{
+		if (m_pilotPrefab == null)
+		{
+			m_pilotPrefab = LoadPilotPrefab(PILOT_IMAGE_ID);
+		}
+	}
+
+	/// <summary>Fills the pilot resources up to one per squad position; PreloadPilotResource runs first.</summary>
+	public void InstantiatePilots()
+	{
+		m_nextPilotResource = 0;
+		for (int i = m_pilotResources.Count; i < BattleSquad.MAX_UNIT_COUNT; ++i)
+		{
+			m_pilotResources.Add(MakePilot(m_pilotPrefab, PILOT_IMAGE_ID));
+		}
+	}
+
+	/// <summary>The next pilot resource, in turn.</summary>
+	public GameObject GetPilotResource()
+	{
+		GameObject pilot = m_pilotResources[m_nextPilotResource % m_pilotResources.Count];
+		++m_nextPilotResource;
+		return pilot;
+	}
+
+	/// <summary>A new pilot of the image, kept with the others.</summary>
+	public GameObject InstantiatePilot(int imageId)
+	{
+		GameObject pilot = MakePilot(LoadPilotPrefab(imageId), imageId);
+		m_pilots.Add(pilot);
+		return pilot;
+	}
+
+	/// <summary>Like InstantiatePilot, but once MAX_PILOT_COUNT pilots are kept the oldest is destroyed first.</summary>
+	public GameObject InstantiateAndReuseOldest(int imageId)
+	{
+		if (m_pilots.Count >= MAX_PILOT_COUNT)
+		{
+			GameObject oldest = m_pilots[0];
+			m_pilots.RemoveAt(0);
+			if (oldest != null)
+			{
+				GameObject.DestroyImmediate(oldest);
+			}
+		}
+		return InstantiatePilot(imageId);
+	}
+
+	private static UnityEngine.Object LoadPilotPrefab(int imageId)
+	{
+		return Game.contents.LoadExcepted(Util.Concat("Prefabs/HeroGroup/", imageId.ToString(), "/"), "model", typeof(GameObject));
+	}
+
+	private GameObject MakePilot(UnityEngine.Object prefab, int imageId)
+	{
+		GameObject pilot = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		pilot.name = imageId.ToString();
+		pilot.transform.parent = _ART_HERO_B_POOL.transform;
+		pilot.transform.localPosition = ART_POS;
+		pilot.AddComponent<UnitActor>();
+		return pilot;
+	}
 }

@@ -268,15 +268,13 @@ public partial class BattleLogManager
     }
 
     /// <summary>
-    /// 꺼낸 로그를 재생하고 풀로 돌린다: the dequeued log is shown, goes back to its pool, and the
-    /// next log is looked for after the log time (BATTLE_TURN_DELAY_TIME, shortened by the
-    /// battle's speed).
+    /// 꺼낸 로그를 재생한다: the dequeued log is shown (it stays the running log until the next
+    /// one is taken), and the next log is looked for after the log time (BATTLE_TURN_DELAY_TIME,
+    /// shortened by the battle's speed).
     /// </summary>
     private void bxs()
     {
         PlayBattleLog(m_runLog);
-        bxi(m_runLog);
-        m_runLog = null;
 
         m_nowLogSet = LOG_SET_STATE.READY;
         m_nowSetTime = 0f;

@@ -103,6 +103,54 @@ public class BattleSquad
         }
     }
 
+    // 처음 배치된 슬롯들. 미리보기는 슬롯을 채운 뒤 currentSquadInfo를 여기에 넣는다.
+    public BattleSquadSlot[] originSquadInfo;
+
+    /// <summary>The slots as they stand now, as a new array.</summary>
+    public BattleSquadSlot[] currentSquadInfo
+    {
+        get { return (BattleSquadSlot[])squadSlots.Clone(); }
+    }
+
+    /// <summary>
+    /// Readies the squad to be filled as a battle's squad: with bClear every slot is emptied first,
+    /// so the caller fills only the slots it needs.
+    /// </summary>
+    public void AsBattle(bool bClear)
+    {
+        if (bClear)
+        {
+            foreach (BattleSquadSlot slot in squadSlots)
+            {
+                slot.InitLocal();
+            }
+        }
+    }
+
+    public int slotCount
+    {
+        get { return squadSlots.Length; }
+    }
+
+    /// <summary>The slot at the position, or null out of range.</summary>
+    public BattleSquadSlot SearchSlot(int index)
+    {
+        return (index >= 0 && index < squadSlots.Length) ? squadSlots[index] : null;
+    }
+
+    /// <summary>The slot holding the unit, or null.</summary>
+    public BattleSquadSlot SearchByUnitId(long unitId)
+    {
+        foreach (BattleSquadSlot slot in squadSlots)
+        {
+            if (slot.IsUnitDataPossible && slot.unitInstanceId == unitId)
+            {
+                return slot;
+            }
+        }
+        return null;
+    }
+
 
     // 非表示時の表示位置
     static UnityEngine.Vector3 INSTANT_DEATH_ATTACK_HIDE_POS =

@@ -55,7 +55,15 @@ public class BattleSquadSlot
     public int battleHealthPoint;
     public int displayHealthPoint;
     public int unitHealthMaximum;
+    public int battleSkillPoint;
     public float statusAilmentTypeTimelimit;
+
+    /// <summary>The last change of battleHealthPoint (negative for damage).</summary>
+    public int hpChangedLastTime;
+
+    public BattleSlotValue hpValue;
+    public BattleSlotValue maxHpValue;
+    public BattleSlotValue spValue;
 
     // 行動ゲージ. BattleATB.pte で行動する.
     public int pyo;
@@ -91,6 +99,14 @@ public class BattleSquadSlot
         chAbi = new BattleSlotAbility(this);
         chBaSAb = new BattleSlotAbility(this);
         unitParameter = new BattleUnitParameter(this);
+        hpValue = new BattleSlotValue(() => battleHealthPoint, value =>
+        {
+            hpChangedLastTime = value - battleHealthPoint;
+            battleHealthPoint = value;
+            displayHealthPoint = value;
+        });
+        maxHpValue = new BattleSlotValue(() => unitHealthMaximum, value => unitHealthMaximum = value);
+        spValue = new BattleSlotValue(() => battleSkillPoint, value => battleSkillPoint = value);
     }
 
     // ---------------------------------------------------------------- unit
@@ -227,6 +243,8 @@ public class BattleSquadSlot
         battleHealthPoint = 0;
         displayHealthPoint = 0;
         unitHealthMaximum = 0;
+        battleSkillPoint = 0;
+        hpChangedLastTime = 0;
         statusAilmentTypeTimelimit = 0f;
         pyo = 0;
         is_linked = false;
@@ -379,6 +397,7 @@ public class BattleSquadSlot
     /// <summary>Applies an amount: a heal adds up to the maximum, damage takes down to 0.</summary>
     public void ApplyHPdamage(int damage, bool isHeal, bool isContinuous)
     {
+        int before = battleHealthPoint;
         if (isHeal)
         {
             battleHealthPoint = Mathf.Min(unitHealthMaximum, battleHealthPoint + damage);
@@ -391,6 +410,7 @@ public class BattleSquadSlot
                 status = STATUS_TYPE.DYING;
             }
         }
+        hpChangedLastTime = battleHealthPoint - before;
         displayHealthPoint = battleHealthPoint;
     }
 

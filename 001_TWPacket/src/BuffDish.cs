@@ -220,7 +220,7 @@ public partial class BuffDish
 	/// Checks immunity first, so an immune target gets the immune feedback even while invincible.
 	/// After that, invincibility refuses every buff without any feedback.
 	/// </summary>
-	public bool AddBuff(int _buffId, int _count, int _rate, BattleSquadSlot _casterBattler = null, bool _isFront = false)
+	public bool AddBuff(int _buffId, int _count, int _rate, BattleSquadSlot _casterBattler, bool _isFront = false)
 	{
 		// The squad's own immunities are checked before immunities that come from buffs on this
 		// dish.

@@ -118,6 +118,16 @@ public class DungeonGuidePopupState : PopupState {
     }
 
 
+    /// <summary>
+    /// Starts the guide with no indicator chosen and the touch boxes at their layout place; the
+    /// Set* calls choose the indicator and move the target button.
+    /// </summary>
+    void InitGuideAlign()
+    {
+        indicatorType = IndicatorType.NONE;
+        indicators[(int)IndicatorType.TOUCHBOX].localPosition = Vector3.zero;
+    }
+
     public override void OnDestroyPopup()
     {
         // Skips cleanup if OnInitialize never ran or cleanup already happened.

@@ -181,6 +181,7 @@ public class EquipPowerupDisplayPopupState : PopupState {
 		// does not repeat.
 		this.popupAni.Stop();
 		this.popupAni.wrapMode = WrapMode.Once;
+		SetActive(true);
 		
 		if( this.powerUpSuccess ) {
 			this.contents.transform.Find("EquipPowerupDisplay/Result/Text_Success").GetComponent<SpriteText>().Text = LocalizedText.GetText("Common_PowerUpSuccess");

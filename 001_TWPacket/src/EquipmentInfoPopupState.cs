@@ -179,6 +179,19 @@ public class EquipmentInfoPopupState : PopupState
 		RefreshUI();
 	}
 
+	/// <summary>
+	/// Shows only the jewel slots the equipment has (of the four), and the socket label only when it
+	/// has any.
+	/// </summary>
+	private void RefreshUI()
+	{
+		for (int i = 0; i < 4; ++i)
+		{
+			contents.transform.Find("Popup/02Text/jewelry0" + (i+1).ToString()).gameObject.SetActive(i < m_EquipmentInfo.socketCount);
+		}
+		contents.transform.Find("Popup/06Text_Soket").gameObject.SetActive(m_EquipmentInfo.socketCount > 0);
+	}
+
 	/* virtual */ public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "Popup/03Button_Buy/Text",  "Common_Buy", new object[0]);

@@ -112,11 +112,11 @@ public class EvolutionUIPopupState : PopupState
         state.SetVisibleCharacter(true);
 
         // Idle loops now, taunt plays once after it, then win loops.
-        TPOCharAnimation charAni = (TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN).PlayCharAni(state.miniRoomActor, QueueMode.PlayNow, PlayMode.StopAll);
+        AnimationState charAni = state.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN, QueueMode.PlayNow, PlayMode.StopAll);
         charAni.wrapMode = WrapMode.Loop;
-        charAni = (TPOCharAnimation.CHAR_ANI_STATE.TAUNT).PlayCharAni(state.miniRoomActor, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
+        charAni = state.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.TAUNT, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
         charAni.wrapMode = WrapMode.Once;
-        charAni = (TPOCharAnimation.CHAR_ANI_STATE.WIN).PlayCharAni(state.miniRoomActor, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
+        charAni = state.PlayAni(TPOCharAnimation.CHAR_ANI_STATE.WIN, QueueMode.CompleteOthers, PlayMode.StopSameLayer);
         charAni.wrapMode = WrapMode.Loop;
         instBeforeInfo = null;
 

@@ -62,7 +62,7 @@ public class ExploreProcess : AbstractTutorialProcess
 					()=>{ 
 					UpdateScripts();
 					
-					Battle.Instance.QuickBattleExit();
+					Battle.Instance.BattleReleaseNGOTO();
 				} );
 			break;
 			

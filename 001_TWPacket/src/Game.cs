@@ -79,6 +79,10 @@ public sealed partial class Game : MonoBehaviour
 	public static ShopManager shopManager = new ShopManager();
 	public static List<TWElementSO> newItemList = new List<TWElementSO>();
 	public static List<TWElementSO> newTicketList = new List<TWElementSO>();
+	/// <summary>
+	/// The ticket resources Ticket.Get_Data looks an rsc_id up in.
+	/// </summary>
+	public static List<Ticket> ticketRSCList = new List<Ticket>();
 	public static List<int> newFragementList = new List<int>();
 	public static bool isInReview = false;
 	public static bool isFirstLoading = true;

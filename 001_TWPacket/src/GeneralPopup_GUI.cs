@@ -536,7 +536,7 @@ public partial class ExploreListPopupState : PopupState
                     {
                         if (exploreDeck.GetExploreClassPositionId(i) == (int)unit.rsc_master.class_type)
                         {
-                            if (exploreDeck.GetExplorClassPositionLevel(i) <= unit.level.GetLevel())
+                            if (exploreDeck.GetExplorClassPositionLevel(i) <= unit.level)
                             {
                                 exploreDeck.SetExploreUnitId(i, unit.id);
                                 UpdateUnitList();

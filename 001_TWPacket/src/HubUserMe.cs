@@ -86,7 +86,7 @@ public class HubUserMe : AbstractHubCallback
                 {
                     GameUI.SetUserInfoUI(isChangedName: true);
                     OptionInfoPopupState OptionInfoPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_OPTION_INFO_UI) as OptionInfoPopupState;
-                    OptionInfoPopupState?.CreatePictureChangePopupAndOpen();
+                    OptionInfoPopupState?.UpdateHubProfile();
                 }
 
                 // Reset so a later profile reply does not repeat this dialog's follow-up.

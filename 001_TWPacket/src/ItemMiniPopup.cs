@@ -268,6 +268,65 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		Util.SetLocalize(this.transform, "Button03/Text", "Common_Sell", new object[0]);
 	}
 
+	/// <summary>
+	/// The name and the option rows: an equipment's options in order, a jewel's one option. Rows
+	/// with no option are emptied.
+	/// </summary>
+	private void SetMainInfo()
+	{
+		this.nameText.Text = m_item.displayName;
+
+		List<EquipmentOption> options = new List<EquipmentOption>();
+		if (m_item is TWEquipmentInstance)
+		{
+			options.AddRange((m_item as TWEquipmentInstance).optionList);
+		}
+		else if (m_item is TWJewelInstance)
+		{
+			options.Add((m_item as TWJewelInstance).option);
+		}
+
+		for (int i = 0; i < functionTotalTextList.Count; i++)
+		{
+			EquipmentOption option = (i < options.Count) ? options[i] : null;
+			if (option == null || option.function == EquipmentOption.OPTION_FUNCTION_TYPE.NONE)
+			{
+				functionTotalTextList[i].Item1.Text = string.Empty;
+				functionTotalTextList[i].Item2.Text = string.Empty;
+				continue;
+			}
+			functionTotalTextList[i].Item1.Text = LocalizedText.GetText(EquipmentOption.GetUiText(option.function));
+			functionTotalTextList[i].Item2.Text = EquipmentOption.IsRate(option.function) ? string.Format("+{0}%", option.value) : string.Format("+{0}", option.value);
+		}
+	}
+
+	/// <summary>
+	/// The sockets of an equipment: an empty socket icon, or the jewel in it with its name. Sockets
+	/// past the equipment's count, and all of them for a jewel, are hidden.
+	/// </summary>
+	private void SetJewelInfo()
+	{
+		TWEquipmentInstance equip = m_item as TWEquipmentInstance;
+		for (int i = 0; i < jewelFunctionList.Count; i++)
+		{
+			GameObject socket = base.transform.Find("jewelry0" + (i + 1).ToString()).gameObject;
+			if (equip == null || i >= equip.socketCount)
+			{
+				socket.SetActive(false);
+				continue;
+			}
+			socket.SetActive(true);
+			TWJewelInstance jewel = equip.GetJewelInstance(i);
+			jewelFunctionList[i].Item1.gameObject.SetActive(jewel == null);
+			jewelFunctionList[i].Item2.gameObject.SetActive(jewel != null);
+			jewelFunctionList[i].Item2.SetItem(jewel);
+			jewelFunctionList[i].Item3.Text = (jewel != null) ? jewel.displayName : string.Empty;
+			jewelStateObjList[i].Item1.SetActive(false);
+			jewelStateObjList[i].Item2.SetActive(false);
+		}
+		jewelExtendObj.Item1.SetActive(false);
+	}
+
 	public void PlaySocketSelectedEffect(int index, bool isEnable)
 	{
 		// Index is zero-based: index 2 addresses "jewelry03". The name is built with a single "0"

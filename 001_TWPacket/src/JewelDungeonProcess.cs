@@ -19,7 +19,7 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 				UpdateScripts();
 				// After ending the tutorial, skips battle play and leaves the battle.
 				Battle.Instance.BattlePlaySkip();
-				Battle.Instance.EscapeFromBattle();
+				Battle.Instance.BattleReleaseNGOTO();
 			});
 			break;
 		case 2:

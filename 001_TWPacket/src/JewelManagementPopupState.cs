@@ -535,6 +535,14 @@ public partial class JewelManagementPopupState : PopupState
 		UpdateAccordingFeedList();
 	}
 	
+	/// <summary>
+	/// Empties the feed slots: the jewels fed to the target are gone after a powerup.
+	/// </summary>
+	private void OnRemoveTargetItem()
+	{
+		feedList.Clear();
+	}
+
 	private void UpdateAccordingFeedList()
 	{
 		// Once OnExit has run this is null, so late callers change nothing.

@@ -197,6 +197,14 @@ public class OptionListAllOnOffPopupState : PopupState
 		StartListCellMoving();
 	}
 	
+	/// <summary>
+	/// Starts the list at its first cell.
+	/// </summary>
+	private void StartListCellMoving()
+	{
+		scrollList.ScrollListTo(0f);
+	}
+
 	private void UpdateList()
 	{
 		if(null == scrollList)

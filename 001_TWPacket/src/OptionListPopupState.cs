@@ -239,6 +239,18 @@ public class OptionListPopupState : PopupState
 		StartListCellMoving();
 	}
 	
+	/// <summary>
+	/// Starts the list of lines at its first line.
+	/// </summary>
+	private void StartListCellMoving()
+	{
+		UIScrollList scroll = m_Parent.GetComponent<UIScrollList>();
+		if (scroll != null)
+		{
+			scroll.ScrollListTo(0f);
+		}
+	}
+
 	private void UpdateList()
 	{
 		for(int i = 0 ; i < GridLlist.Count; ++ i)

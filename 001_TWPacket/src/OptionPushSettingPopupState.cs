@@ -170,6 +170,30 @@ public partial class OptionPushSettingPopupState : PopupState
         Util.SetLocalize(contents.transform, "Button/ButtonText_Cancel", "Common_Cancel", new object[0]);
     }
 
+    /// <summary>
+    /// One toggle row per push type, in the enum's order: its data is the type, its value the
+    /// user's current setting, its label "OptionPushSettingPopupState_" plus the type's name.
+    /// </summary>
+    private void InitToggleList()
+    {
+        foreach (PushSettingData.PUSH_TYPE type in Enum.GetValues(typeof(PushSettingData.PUSH_TYPE)))
+        {
+            UnityEngine.Object prefab = ContentsManager.Instance.Load("Prefabs/ListItems/" + TOGGLE_ITEM, typeof(GameObject));
+            GameObject row = UnityEngine.Object.Instantiate(prefab) as GameObject;
+            row.name = TOGGLE_ITEM;
+            Option_ToggleListItem item = row.GetComponent<Option_ToggleListItem>();
+            if (item == null)
+            {
+                continue;
+            }
+            item.SetUI(UserDataManager.GetCurrentUserData.IsPushSettingOnCheck(type), "OptionPushSettingPopupState_" + type.ToString());
+            item.SetInputDelegate(OnToggleItemChanged);
+            item.AddData(type);
+            _toggleList.AddItem(item);
+        }
+        _toggleList.RepositionItems();
+    }
+
     private void OnToggleItemChanged(IUIObject obj)
     {
         Game.twSound.SE_Play("UI_Button_Click", false);

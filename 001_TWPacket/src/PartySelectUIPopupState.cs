@@ -254,6 +254,18 @@ public partial class PartySelectUIPopupState : PopupState
 		this.closeButton = null;
 	}
 
+	/// <summary>
+	/// Helper list order: higher level first, and among equal levels the friend logged in last.
+	/// </summary>
+	private static int CompareHelper(Friend a, Friend b)
+	{
+		if (a.m_nLevel != b.m_nLevel)
+		{
+			return b.m_nLevel.CompareTo(a.m_nLevel);
+		}
+		return b.m_lLastLogin.CompareTo(a.m_lLastLogin);
+	}
+
 	public void iqp(string text)
 	{
 		this.partyTitleText.Text = text;
@@ -376,7 +388,7 @@ public partial class PartySelectUIPopupState : PopupState
 				Friend item = TWSocial.Instance.GetFriend(i);
 				list2.Add(item);
 			}
-			list2.Sort(new Comparison<Friend>(PartySelectUIPopupState.iqp));
+			list2.Sort(new Comparison<Friend>(PartySelectUIPopupState.CompareHelper));
 			foreach (Friend friend in list2)
 			{
 				GameObject gameObject = this.GetHelperListItem();

@@ -1735,6 +1735,14 @@ public static class PatternSys
     }
 
     /// <summary>
+    /// The pattern itself when the game data holds its record, else PATTERN_NONE.
+    /// </summary>
+    public static Pattern.PATTERN Get(Pattern.PATTERN pattern)
+    {
+        return (Get((int)pattern) != null) ? pattern : Pattern.PATTERN.PATTERN_NONE;
+    }
+
+    /// <summary>
     /// The pattern record rsc_id of the game data, or null.
     /// </summary>
     public static Pattern Get(int rsc_id)

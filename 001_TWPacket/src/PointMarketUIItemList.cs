@@ -546,13 +546,13 @@ public sealed class PointMarketUIItemList : MonoBehaviour
             switch (item.Kind)
             {
                 case GarsaTo.TWGoodsType.Type.SOC:
-                    EtcInfoPopupState.ShowElement((TWElementSO)item.TWSocSOData, 
+                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup((TWElementSO)item.TWSocSOData, 
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.Material:
-                    EtcInfoPopupState.ShowElement((TWElementSO)item.TWMaterialSOData, 
+                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup((TWElementSO)item.TWMaterialSOData, 
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));
@@ -564,7 +564,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
                         new EquipmentInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.MonstraSoul:
-                    EtcInfoPopupState.ShowElement((TWElementSO)item.TWMonstraSoulSOData,
+                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup((TWElementSO)item.TWMonstraSoulSOData,
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));
@@ -595,7 +595,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
                     break;
                 case GarsaTo.TWGoodsType.Type.Token:
                 case GarsaTo.TWGoodsType.Type.Coupon:
-                    EtcInfoPopupState.PushEtcInfoPopupState(item.Kind, item.Count,
+                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup(item.Kind, item.Count,
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));

@@ -81,6 +81,16 @@ public class ShopManager
     }
 
     /// <summary>
+    /// True when m_ItemDisplayList holds more items than the batch queued, that is something given
+    /// beyond the bought items. Only queued items are added to it here, so this is false unless
+    /// another caller adds to the list.
+    /// </summary>
+    public bool IsContainGift()
+    {
+        return m_ItemDisplayList.Count > itemCount;
+    }
+
+    /// <summary>
     /// Shows the next queued item and does nothing once the queue is empty. Each call handles
     /// exactly one item.
     /// </summary>

@@ -258,16 +258,18 @@ public partial class ShopUIPopupState : PopupState
 	public static int crystalSummonType = -1;
 
 	/// <summary>
-	/// Builds one hidden row for each shop of the table under ClassUpUI/ShopItemPool, once: the pool
-	/// is static and kept between openings. Also reads the two summon types off the table.
+	/// Builds one hidden row for each shop of the table under ClassUpUI/ShopItemPool. Rows pooled at
+	/// the last exit lost their children in ReturnItemsToPool, so they are destroyed and built anew.
+	/// Also reads the two summon types off the table.
 	/// </summary>
 	private void InitItemPool()
 	{
 		itemPoolRoot = contents.transform.Find("ClassUpUI/ShopItemPool");
-		if (itemPool.Count > 0)
+		foreach (ShopListItemContainer pooled in itemPool)
 		{
-			return;
+			UnityEngine.Object.Destroy(pooled.gameObject);
 		}
+		itemPool.Clear();
 		GarsaTo.ShopProtocol table = ActiveSkillSys.GetProtocol<GarsaTo.ShopProtocol>();
 		if (table == null || table.Shops == null)
 		{

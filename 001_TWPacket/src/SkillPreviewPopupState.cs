@@ -65,6 +65,10 @@ public class SkillPreviewPopupState : PopupState
 	private List<GameObject> _additionalEquip = new List<GameObject>();
 	private Vector3 iconOffset = new Vector3(0f, 0f, 0.5f);
 	public BattleBundle bundle = new PreviewBundle();
+	/// <summary>
+	/// Counts the unit actors made for the preview (UnitActor adds one per preview or skill-grow actor).
+	/// </summary>
+	public int loadedActorCount;
 	private int[] _idList4 = new int[] { 4 };
 	private int[] _idList345 = new int[] { 3, 4, 5 };
 	private int[] _idList147 = new int[] { 1, 4, 7 };
@@ -362,11 +366,11 @@ public class SkillPreviewPopupState : PopupState
 		soundDevBtn.SetActive(false);
 
 
-		bundle.SetupEnvironment();
+		bundle.SetBattleObject();
 		SetupAllySlot();
 		SetupEnemySlots();
 
-		BattleBundle.LoadCoreEf();
+		BattleBundle.CreateMaterials();
 
 		SetupSkillIcons();
 
@@ -634,7 +638,7 @@ public class SkillPreviewPopupState : PopupState
 	{
 		BattleSquadSlot slot = allySquad.squadSlots[4];
 		slot.unitActor.gameObject.transform.localPosition = Vector3.zero;
-		slot.durabilityBarInstance.gameObject.transform.localPosition = Vector3.zero;
+		slot._oBSS.gameObject.transform.localPosition = Vector3.zero;
 		slot.ResetPilotAnimation(true, false);
 	}
 
@@ -720,7 +724,7 @@ public class SkillPreviewPopupState : PopupState
 	public void StartPreview()
 	{
 		OnAcceptedCloseBtn();
-		bundle.SetupEnvironment();
+		bundle.SetBattleObject();
 		bundle.ResetEnvironment();
 		RefreshAllySlot();
 		RefreshEnemySlot();
@@ -825,8 +829,8 @@ public class SkillPreviewPopupState : PopupState
 			// The pass ends only after the standby UI has finished, the auto-select coroutine has
 			// run (bPlayed), and no T or M category effect instance remains.
 			if (Battle.Instance.batUI.isStandbyFinish && bPlayed
-				&& !bundle.GetEffectInstance(BattleBundle.EF_CATEGORY.T)
-				&& !bundle.GetEffectInstance(BattleBundle.EF_CATEGORY.M))
+				&& !bundle.IsExistValidEffect(BattleBundle.EF_CATEGORY.T)
+				&& !bundle.IsExistValidEffect(BattleBundle.EF_CATEGORY.M))
 			{
 				// Keep waiting while the dummy ally is dodging, or while it is active but its
 				// pilot has not yet returned to STANDBY.

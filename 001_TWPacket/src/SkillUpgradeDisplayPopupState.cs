@@ -53,6 +53,17 @@ public class SkillUpgradeDisplayPopupState : PopupState {
 		skillIcon.ReleaseObject();
 	}
 	
+	/// <summary>
+	/// Opens the effect for unit's awakened skill: its icon, then the one-shot particle and the loop.
+	/// </summary>
+	public void SetSkillStepUpInfo(TWUnitInstance unit)
+	{
+		isCompleted = false;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SKILL_UPGRADE_DISPLAY_POPUP);
+		skillIcon.SetSkill(unit.GetActiveSkill());
+		ShowFirstParticle();
+	}
+
 	void ShowFirstParticle()
 	{
 		for(int i=0; i < particle_array.Length; i++)

@@ -101,6 +101,7 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		IDLE2,
 		SPECIAL1,
 		STAND,
+		RADDY, // 한 번만 재생하는 등장 동작.
 		COUNT, // number of states; no clip.
 	}
 
@@ -163,7 +164,33 @@ public sealed class TPOCharAnimation : MonoBehaviour
 		"idle2",
 		"special1",
 		"stand",
+		"raddy",
 	};
+
+	/// <summary>
+	/// The clip state PlayQueued queued last; wrapMode reads and sets its wrap mode.
+	/// </summary>
+	private AnimationState queuedState;
+
+	/// <summary>
+	/// Queues the state's clip on this animation. NONE and COUNT have no clip and queue nothing.
+	/// </summary>
+	public TPOCharAnimation PlayQueued( CHAR_ANI_STATE state, QueueMode queueMode, PlayMode playMode )
+	{
+		queuedState = null;
+		if ( state != CHAR_ANI_STATE.NONE && state != CHAR_ANI_STATE.COUNT && animation.GetClip( GetAnimationName(state) ) != null )
+			queuedState = animation.PlayQueued( GetAnimationName(state), queueMode, playMode );
+		return this;
+	}
+
+	/// <summary>
+	/// The wrap mode of the clip queued last by PlayQueued; without one, setting does nothing.
+	/// </summary>
+	public WrapMode wrapMode
+	{
+		get { return ( queuedState != null ) ? queuedState.wrapMode : WrapMode.Default; }
+		set { if ( queuedState != null ) queuedState.wrapMode = value; }
+	}
 
 	private string GetAnimationName(CHAR_ANI_STATE state)
 	{

@@ -1346,7 +1346,7 @@ public partial class TWUnitInstance : TWElementSO
 
         GarsaTo.Pattern.PATTERN pattern = PatternSys.Get(buff.pattern_id);
 
-        GarsaTo.Pattern.PATTERN_TYPE buffType = BuffSys.GetPatternInfo(buff).pattern_type;
+        GarsaTo.Pattern.PATTERN_TYPE buffType = BuffSys.GetPattern(buff).type;
 
 
         for (int skillCount = activeSkillNum, i = 0; i < skillCount; i++)

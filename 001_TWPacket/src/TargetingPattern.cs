@@ -611,8 +611,8 @@ public partial class TargetingPattern {
         // id reaching this point must have a pattern in targeting_id_to_pattern.
         var target = targeting_id_to_pattern[ targeting ];
 
-        target( slot, ref bts );
         bts.targeting = true;
+        target( slot, ref bts );
     }
 
     private static void Defence( BattleSquadSlot slot, ref BattleTargetSet bts, ActiveSkillPatternInfo active_skill )

@@ -103,6 +103,15 @@ public class TowerNestedFriendListPopupState : PopupState
 		m_listFriend.ClearList(true);
 	}
 
+	/// <summary>
+	/// Once the list stands, it is shown from its first row.
+	/// </summary>
+	private void OnEndTween()
+	{
+		m_listFriend.ScrollListTo(0f);
+		m_listFriend.UpdateCamera();
+	}
+
 	#region Friend List
 	private void RefreshFriendList()
 	{

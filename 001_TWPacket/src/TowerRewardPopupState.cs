@@ -100,16 +100,16 @@ public class TowerRewardPopupState : PopupState
 			contents.transform.Find("Popup/OneButton").gameObject.SetActive(value: false);
 			contents.transform.Find("Popup/TwoButton").gameObject.SetActive(value: true);
 		}
-		TWGoodsType.Type type = BattleLoot.GetType(reward.type);
-		int num = reward.value;
+		TWGoodsType.Type type = BattleLoot.ConvertLootType2TwGoodsType(reward.DropType);
+		int num = reward.Value;
 		// For these goods types the count shown is 1; reward.value is still passed separately.
 		if (type == TWGoodsType.Type.CARD_POINT || type == TWGoodsType.Type.PVP_TICKET || type == TWGoodsType.Type.GUILD_RAID_TICKET || type == TWGoodsType.Type.HISTORY_TICKET || type == TWGoodsType.Type.SPECTER_STONE || type == TWGoodsType.Type.TOWER_TICKET || type == TWGoodsType.Type.TITLE)
 		{
 			num = 1;
 		}
 		Util.SetLocalize(contents.transform, "Popup/Text_Title", "TowerRewardPopupState_ClearCount", Battle.Instance.CurrentTowerFloor.ToString());
-		reward_icon = reward.GetIcon(TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, 171f);
-		Util.SetLocalize(contents.transform, "Popup/Text_Product", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, num, (int)type, reward.value));
+		reward_icon = reward.CreateIcon(TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, 171f);
+		Util.SetLocalize(contents.transform, "Popup/Text_Product", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, num, (int)type, reward.Value));
 		if ((bool)reward_icon)
 		{
 			reward_icon.transform.parent = contents.transform.Find("Popup/Icon").transform;

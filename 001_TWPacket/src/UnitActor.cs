@@ -21,6 +21,16 @@ public sealed class UnitActor : TWActor
         SKILLGROW_PARTY_MEMBER,
         RESULT_UI,                      //battle result screen
         SHAKED1,
+        SETTING_TYPE_SMALL,                 //작은 표시용 캐릭터
+        SETTING_TYPE_STANDARD,              //표시용 기본
+        SETTING_TYPE_BATTLE_HERO,           //배틀 아군
+        SETTING_TYPE_BATTLE_HERO_NPC,       //배틀 아군 NPC
+        SETTING_TYPE_BATTLE_MONSTER,        //배틀 적
+        SETTING_TYPE_BATTLE_MONSTER_NPC,    //배틀 적 NPC
+        DEFAULT,                            //진화 연출의 표시용
+        UNIT_DETAIL_INFO_UI3,               //강화 화면의 표시용
+        FRIEND,                             //동료 정보의 표시용
+        TROOP,                              //외형 탭의 표시용
     }
 
     /// <summary>
@@ -67,6 +77,8 @@ public sealed class UnitActor : TWActor
 	public TWUnitInstance base_unit = null;
 	/// <summary>The unit is shooting (its shots are in flight); the skill guide hides its arrow meanwhile.</summary>
 	public bool m_CS_InShooting = false;
+	/// <summary>The actor plays its own actions (the hero look screen turns this on).</summary>
+	public bool ActionControl = false;
 	private UnitActor.SETTING_TYPE type;
 	private UnitActor.MAGNIFICATION_TYPE mag_type;
 
@@ -133,7 +145,7 @@ public sealed class UnitActor : TWActor
 		if(this.type == SETTING_TYPE.SKILLPREVIEWER_PARTY_MEMBER || this.type == SETTING_TYPE.SKILLGROW_PARTY_MEMBER)
 		{
             SkillPreviewPopupState sps = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI) as SkillPreviewPopupState;
-			sps.izh++;
+			sps.loadedActorCount++;
 		}
 	}
 

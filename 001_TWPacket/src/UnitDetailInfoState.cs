@@ -68,11 +68,6 @@ public partial class UnitdetailinfoState : PopupState
 	}
 
 	/// <summary>
-	/// The unit's model shown in the popup (null before InitState).
-	/// </summary>
-	public UnitActor miniRoomActor => m_PrevUnitActor;
-
-	/// <summary>
 	/// Opens the popup on unit: its name, its model under HeroInfoUI/10UnitActor and its skills.
 	/// playEffect plays the particle flash, arrowmode marks the stats that went up (null: none).
 	/// A release off the UI closes the popup once holdDuration seconds have passed; closed runs after

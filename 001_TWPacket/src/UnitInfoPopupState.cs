@@ -142,6 +142,32 @@ public partial class UnitInfoPopupState : PopupState
 	}
 
 	/// <summary>
+	/// A skill icon (its SkillIcon is the button's Data) tells the skill's name and description in a
+	/// toast.
+	/// </summary>
+	private void SkillIconInputDelegate(ref POINTER_INFO ptr)
+	{
+		if (ptr.evt != POINTER_INFO.INPUT_EVENT.RELEASE)
+		{
+			return;
+		}
+		SkillIcon icon = (ptr.targetObj as UIButton).Data as SkillIcon;
+		GarsaTo.ActiveSkill skill = (icon != null) ? icon.GetSkill() as GarsaTo.ActiveSkill : null;
+		if (skill != null)
+		{
+			SkillInfoToastPopup.ShowSkillInfoToastPopup(Util.Concat(skill.__NAME, "\n", skill.description), icon.IconName, GarsaTo.TWGoodsType.Type.None, 0);
+		}
+	}
+
+	/// <summary>
+	/// An awakening icon works as a skill icon.
+	/// </summary>
+	private void AwakenIconInputDelegate(ref POINTER_INFO ptr)
+	{
+		SkillIconInputDelegate(ref ptr);
+	}
+
+	/// <summary>
 	/// Buy only invokes selectedAction and does not pop. The popup stays open unless that callback
 	/// closes it.
 	/// </summary>

@@ -191,7 +191,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 					PowerUpPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP) as PowerUpPopupState;
 					// Waits until the powerup popup is on top and its animation has stopped, so
 					// the arrow lands on a settled button.
-					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP && !subGSO.qnx.animation.isPlaying;
+					return Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP && !subGSO.UiPopup.animation.isPlaying;
 				});
 				break;
 			}
@@ -200,7 +200,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				GameUI.Instance.TutorialLock();
 				PowerUpPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP) as PowerUpPopupState;
 				POINTER_INFO ptd2 = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
-				subGSO.itz(ref ptd2);
+				subGSO.DecideYesNo(ref ptd2);
 				GameUI.Instance.ConditionDelayedAction(delegate ()
 				{
 					TutorialManager.SetTutorialClear(TutorialManager.TutorialType.UnitPowerup, delegate ()

@@ -576,6 +576,20 @@ public partial class WorldMapUIPopupState : PopupState
 	/// Hides the map, close button and common UI while another popup covers this one, and closes
 	/// any open stage list.
 	/// </summary>
+	/// <summary>
+	/// The secret dungeon on the map shows the secret dungeon of the chosen difficulty (the
+	/// category's dungeons follow DungeonDifficult's order); a category with fewer keeps its first.
+	/// </summary>
+	void SecretDungeonDifficultyChange()
+	{
+		if( m_uiScretDungeon == null || m_difficult == DungeonDifficult.CLOSE_DIFFICULT )
+			return;
+
+		List<Dungeon> dungeons = Game.dungeonSet.categoryList[3].dungeons;
+		int index = (int)m_difficult < dungeons.Count ? (int)m_difficult : 0;
+		m_uiScretDungeon.Init( dungeons[index] );
+	}
+
 	void SetDifficultOpen()
 	{
 		normalDungeonParent.Find("DungeonListPlacement").gameObject.SetActive( false );

@@ -258,7 +258,7 @@ namespace TWPacket {
             }
 
 			JewelManagementPopupState _jewelData = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_MANAGEMENT_UI) as JewelManagementPopupState;
-			_jewelData.icd((int)_result.GetField("jewel_powerup_level").n, (int)_result.GetField("jewel_powerup_skill").n);
+			_jewelData.OnPlayPowerUpEffect((int)_result.GetField("jewel_powerup_level").n, (int)_result.GetField("jewel_powerup_skill").n);
 
             long _newJewelId = _result.GetField("jewel_id_base").n;            
 			// The base jewel is looked up after the materials were removed, so jewel_id_base must

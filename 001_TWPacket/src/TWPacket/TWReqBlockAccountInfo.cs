@@ -44,7 +44,7 @@ namespace TWPacket
 
             // The popup is forced open whenever at least one block entry was loaded.
             if(PlayerInfo.BlockAccountInfoList.Count > 0)
-                BlockAccountInfoPopupState.ForceOpenPopup();
+                BlockAccountInfoPopupState.ShowLoginPopup();
         }
     }
 }

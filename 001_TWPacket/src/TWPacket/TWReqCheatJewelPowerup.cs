@@ -82,7 +82,7 @@ namespace TWPacket
 				i++;
 			}
 			JewelManagementPopupState jewelManagementPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_JEWEL_MANAGEMENT_UI) as JewelManagementPopupState;
-			jewelManagementPopupState.SetExpEffect((int)joIn.GetField("jewel_powerup_level").n, (int)joIn.GetField("jewel_powerup_skill").n);
+			jewelManagementPopupState.OnPlayPowerUpEffect((int)joIn.GetField("jewel_powerup_level").n, (int)joIn.GetField("jewel_powerup_skill").n);
 			long baseJewelId = joIn.GetField("jewel_id_base").n;
 			TWReqCheatJewelPowerup.JewelAchievementCheck achievementCheck = new TWReqCheatJewelPowerup.JewelAchievementCheck();
 			achievementCheck.jewel = Game.jewelInstanceDic[baseJewelId];

@@ -113,13 +113,13 @@ namespace TWPacket
                     requestParam = response.reqPacket.GetField("reqdata");
                     // The boss raid screen also gets the visited user id, taken from the sent
                     // request.
-                    state.hbc(requestParam.GetField("visit_user_id").n, (int)result.GetField("friend_exp").n);
+                    state.ShowUserInfo(requestParam.GetField("visit_user_id").n, (int)result.GetField("friend_exp").n);
                 }
                 else if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_NESTED_FRIENDLIST_UI))
                 {
                     TowerNestedFriendListPopupState state;
                     state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_NESTED_FRIENDLIST_UI) as TowerNestedFriendListPopupState;
-                    state.jed((int)result.GetField("friend_exp").n);
+                    state.FriendVisitSuccess((int)result.GetField("friend_exp").n);
                 }
             }
         }

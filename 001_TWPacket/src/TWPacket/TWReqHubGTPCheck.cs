@@ -51,7 +51,7 @@ namespace TWPacket
                 bool rewardCrystal;
                 rewardCrystal = result.GetField("is_rewarded").n == 1L;
 
-                AccountChangePopupState.gtp(guestInfo, useInfo, rewardCrystal);
+                AccountChangePopupState.OpenAccountChangePopupState(guestInfo, useInfo, rewardCrystal);
             }
             else
             {

@@ -36,7 +36,7 @@ namespace TWPacket
                 Game.AddUnitInstance(unitInstance);
 
 
-                FragmentSummonDisplayPopupState.huk(unitInstance.id);
+                FragmentSummonDisplayPopupState.PopState(unitInstance.id);
 
                 // The collection setting request goes out only when adding the unit left entries
                 // in newUnitSetForCollection.

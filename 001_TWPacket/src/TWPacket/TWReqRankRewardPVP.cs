@@ -22,7 +22,7 @@ namespace TWPacket
             {
                 ArenaRankRewardPopupState.gvl((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), delegate()
                 {
-                    RankRandomRewardPopupState.ius((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), jsonRankRewardBonus, 0);
+                    RankRandomRewardPopupState.ShowRankingRewardPopup((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), jsonRankRewardBonus, 0);
                 });
             }
             else

@@ -275,7 +275,7 @@ namespace TWPacket
 			// null callback is queued.
 			if( _rank_reward_bonus != null && _rank_reward_bonus.Count > 0 ) {
 				BossRaidRewardPopupState.OpenPopup( delegate () {
-					RankRandomRewardPopupState.SetQueueAll(
+					RankRandomRewardPopupState.ShowRankingRewardPopup(
 						(RankerInfo.ArenaGrade)(int)_json.GetField("rank_group").i,
 						_rank_reward_bonus, 1
 						);
