@@ -67,6 +67,11 @@ public partial class ArenaUIPopupState : PopupState
 	/// </summary>
 	public static bool IsEnableDefenceTabMode = false;
 
+	/// <summary>
+	/// Set when the party select leaves for an arena battle.
+	/// </summary>
+	public static bool gvy = false;
+
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);

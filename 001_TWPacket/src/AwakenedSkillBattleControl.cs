@@ -80,10 +80,10 @@ public class AwakenedSkillBattleControl
     /// </summary>
     static public void fuk( Dictionary< long , TWUnitInstance > units )
     {
-        // Uses ful, which has no qii check and skips the lbn entries that fuk(slot) adds.
+        // Uses SetActiveSkillFairyBuff, which has no qii check and skips the lbn entries that fuk(slot) adds.
         foreach( var item in units.Values )
         {
-            ful( item );
+            SetActiveSkillFairyBuff( item );
         }
     }
 
@@ -91,7 +91,7 @@ public class AwakenedSkillBattleControl
     /// Own skills are added before the lbo entries, so when ids repeat, the FROM_BATTLESQUAD_SELF
     /// instance is the one kept in lal.
     /// </summary>
-    static public void ful( TWUnitInstance unit )
+    static public void SetActiveSkillFairyBuff( TWUnitInstance unit )
     {
         // バトル用の術師情報をクリアする。
         fuk( unit );

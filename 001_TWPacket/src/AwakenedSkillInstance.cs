@@ -128,8 +128,8 @@ public class AwakenedSkillInstance : TWElementSO
         GarsaTo.Pattern buffPattern = PatternSys.Get( patternId );
 
         slot.effctFont.AddEffectFont(
-            buffPattern.__n4bf5122f344554c53bde2ebb ,
-            buffPattern.__n4bf5122f344554c53bde2ebb ,
+            buffPattern.animType ,
+            buffPattern.text ,
             default( SkillInvocationProtocal.Timing )
         );
     }

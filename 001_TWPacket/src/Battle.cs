@@ -826,4 +826,78 @@ public class Battle
     {
         Game.twSound.SetAllPitch(pitch);
     }
+
+    // ---------------------------------------------------------------- screens and tutorial steps
+
+    /// <summary>The battle's view state: the standby display.</summary>
+    public BattleUI batUI = new BattleUI();
+
+    /// <summary>What the battle map shows: stage one with its squads, or the default background.</summary>
+    public BattleMapObjects batMapObjects = new BattleMapObjects();
+
+    /// <summary>The battle's canvas: its message line.</summary>
+    public BattleCanvasRoot battleCanvasRoot = new BattleCanvasRoot();
+
+    /// <summary>What the battle about to start holds for its tutorial notice.</summary>
+    public BattleInfo battleInfo = new BattleInfo();
+
+    /// <summary>Gives and ends the turns of the formations a tutorial step picks.</summary>
+    public BattleTurnManager turnManager = new BattleTurnManager();
+
+    /// <summary>The stage being fought: its bonus monsters and its current wave.</summary>
+    public BattleStageInfo stageInfo = new BattleStageInfo();
+
+    /// <summary>The player's squad as the squad panel shows it.</summary>
+    public BattleSquad squadUI
+    {
+        get { return heroSquad; }
+    }
+
+    /// <summary>The player's squad whose story positions a tutorial step points at.</summary>
+    public BattleSquad storySquadUI
+    {
+        get { return heroSquad; }
+    }
+
+    /// <summary>The move bar pointers of every player slot show the slots' turns again.</summary>
+    public void AllMoveBarPointer()
+    {
+        foreach (BattleSquadSlot slot in heroSquad.squadSlots)
+        {
+            if (slot.IsUnitDataPossible)
+            {
+                ayz.bjd(slot);
+            }
+        }
+    }
+
+    /// <summary>The battle waiting on its open display starts.</summary>
+    public void StartOpenDisplayBattle()
+    {
+        BattleStart();
+    }
+
+    /// <summary>The battle point the finished battle took (UserStat.BP, set from the server's answer) shows in the info bar.</summary>
+    public void SpendBPAfterBattle()
+    {
+        GameUI.SetBPUI(UserStat.MyStat);
+    }
+
+    /// <summary>Touch on the skill icons comes back once no tutorial is playing; during one it stays locked.</summary>
+    public void CheckTouchableTutorial()
+    {
+        ayz.bjd(TutorialManager.IsTutorialPlaying);
+    }
+
+    /// <summary>The dungeon map opens (with GeneralData.isSecretDungeonShortCut set, at the secret dungeons).</summary>
+    public void Open()
+    {
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI);
+    }
+
+    /// <summary>The named background music plays, looping.</summary>
+    public static void PlayBGM(string bgmName)
+    {
+        Game.twSound.Play(bgmName, true, 1f);
+    }
 }

@@ -677,6 +677,25 @@ public partial class BattleBundle
 	}
 
 	/// <summary>
+	/// 味方ユニットが装備中のアイテムのモデルを味方プールに配置する
+	/// </summary>
+	protected void SetupAttachment(Transform pool, TWUnitInstance unit)
+	{
+		foreach (TWEquipmentInstance worn in new TWEquipmentInstance[] { unit.equipment, unit.accessoryA, unit.accessoryB })
+		{
+			if (worn == null || worn.rsc_info == null)
+			{
+				continue;
+			}
+
+			UnityEngine.Object model = Game.contents.Load("Prefabs/Equipment/" + worn.rsc_info.rsc_id, typeof(GameObject));
+			GameObject oObject = (GameObject)UnityEngine.Object.Instantiate(model);
+			oObject.transform.parent = pool;
+			oObject.transform.localPosition = INVISIBLE_ART_POS;
+		}
+	}
+
+	/// <summary>
 	/// 敵プールのUnitを全て削除する
 	/// </summary>
 	public void DestroyEnemyAllUIUnit()

@@ -1161,6 +1161,9 @@ public partial class BattleResult {
 		public int _goldKeyFragmentReward;
 		public int _itemReward;
 		public int _rubyReward;
+		public int gainCrystalMainFirstClear;
+		public int gainCrystalPerfectBonus;
+		public int gainActionPointMain;
         public int _battlePointReward;
         public int _honorPointReward;
 
@@ -1420,6 +1423,9 @@ public partial class BattleResult {
 			_goldReward = 0;
 			_speicalKeyFragmentReward = 0;
 			_goldKeyFragmentReward = 0;
+			gainCrystalMainFirstClear = 0;
+			gainCrystalPerfectBonus = 0;
+			gainActionPointMain = 0;
 			for ( int i = 0; i < MAX_REWARD_ITEM_SIZE; i++ )
 			{
 				if ( _itemList[i] == null )

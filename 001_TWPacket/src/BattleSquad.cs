@@ -505,7 +505,7 @@ public class BattleSquad
                 slot.SetupSkill();
                 slot.SetupView();
 
-                GarsaTo.AwakenedSkill awakenedSkillArray = unitData.GetAwakenedSkill();
+                GarsaTo.AwakenedSkill awakenedSkillArray = unitData.GetDesignatedRangeSkill();
                 if (awakenedSkillArray != null)
                 {
                     TeamBuffControl.SetSkill(teamBuff, slot, awakenedSkillArray);
@@ -574,7 +574,7 @@ public class BattleSquad
             slot.SetupView();
 
 
-            GarsaTo.AwakenedSkill awakenedSkillArray = ref_data.GetAwakenedSkill();
+            GarsaTo.AwakenedSkill awakenedSkillArray = ref_data.GetDesignatedRangeSkill();
             if (awakenedSkillArray != null)
             {
                 TeamBuffControl.SetSkill(teamBuff, slot, awakenedSkillArray);

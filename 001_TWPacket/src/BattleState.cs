@@ -24,10 +24,10 @@ public class BattleState : GameStateObject
 		Game.Instance.SetIntervalGameLoopTime(Game.gameIntervalDefaultValue);
 		Game.twSound.PlayCurrentBGM();
 		LoadingUI.instance.HideLoading();
-		// Evo slots come from the stage the battle holds on entry, so CurrentStage must already be
+		// The stage the battle holds on entry is marked as tried, so CurrentStage must already be
 		// set.
 		GarsaTo.Stage currentStage = Battle.Instance.CurrentStage;
-		Game.dungeonSet.ApplyDungeonEvoSlot(currentStage);
+		Game.dungeonSet.UpdateTriedList(currentStage);
 		GameUI.Instance.ChattingButtonTransformZ();
 		Battle.Instance.ReserveBattleStateVoice();
 	}

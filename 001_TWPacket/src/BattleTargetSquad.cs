@@ -51,6 +51,7 @@ public class BattleTargetSquad
         // again on reuse.
         BattleTargetSquad result = s_pool.GetNew();
         result.m_usetype = usetype;
+        s_targetingCount++;
 
         return (result);
     }
@@ -60,6 +61,19 @@ public class BattleTargetSquad
     /// </summary>
     public static void ReturnToPool() {
         s_pool.PoolAllObject();
+    }
+
+    // Records drawn for the targeting in progress; the targeting entry points clear it.
+    private static int s_targetingCount;
+    // Squads still to act in the log being played; a new log starts with none.
+    private static List<BattleTargetSquad> s_unActionList = new List<BattleTargetSquad>();
+
+    public static void ClearTargetingCount() {
+        s_targetingCount = 0;
+    }
+
+    public static void ResetUnActionList() {
+        s_unActionList.Clear();
     }
 
     public void Reset() {

@@ -125,7 +125,7 @@ public partial class BossRaidInfoUIPopupState : PopupState
         // A fresh instance is built from the id. If bdata is null, the name and skills are
         // skipped, but the boss icon and description still use rsc_id.
         this.mUnitInstance = ScriptableObject.CreateInstance<TWUnitInstance>();
-        this.mUnitInstance.rsc_id = itemContainer.id;
+        this.mUnitInstance.rsc_id = itemContainer.bossID;
         if (this.mUnitInstance.rsc_master != null)
         {
             this.mNameText.Text = this.mUnitInstance.rsc_master.name;

@@ -526,4 +526,29 @@ public partial class CollectionUIPopupState : PopupState
         unitScrollList.SortUnit();
         unitScrollList.ResetIconFilterDelegate( OnFilterUnitIcon );
     }
+
+    /// <summary>
+    /// Hides tutorial key popup number index while another popup covers the collection.
+    /// </summary>
+    public void CloseTutorialKeyPopup(int index)
+    {
+        SetTutorialKeyPopupActive(index, false);
+    }
+
+    /// <summary>
+    /// Shows tutorial key popup number index again.
+    /// </summary>
+    public void OperateTutorialKeyPopup(int index)
+    {
+        SetTutorialKeyPopupActive(index, true);
+    }
+
+    private void SetTutorialKeyPopupActive(int index, bool active)
+    {
+        Transform keyPopup = contents.transform.Find("CollectionUI/TutorialKeyPopup" + index);
+        if (keyPopup != null)
+        {
+            keyPopup.gameObject.SetActive(active);
+        }
+    }
 }

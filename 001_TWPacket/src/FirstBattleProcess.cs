@@ -145,7 +145,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 				BattleSquadSlot storyFormation1 = Battle.Instance.storySquadUI.SearchSlot(0);
 				BattleSquadSlot storyFormation2 = Battle.Instance.storySquadUI.SearchSlot(1);
 				
-				DungeonGuidePopupState.SetTouchTargetButton( storyFormation1.indicator.transform, storyFormation2.indicator.transform, 0.0f, -50.0f, 0.0f, -50.0f );
+				DungeonGuidePopupState.SetFocusingButton( storyFormation1.indicator.transform, storyFormation2.indicator.transform, 0.0f, -50.0f, 0.0f, -50.0f );
 			break;
 			
 			case 8:		// 왼쪽의 캐릭터가 기사, 오른쪽이 각각 NPC 캐릭터라고 알려줌

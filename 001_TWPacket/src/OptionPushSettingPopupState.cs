@@ -354,7 +354,7 @@ public partial class OptionPushSettingPopupState : PopupState
         bool isUsePushDontDisturb = _timerOnOffBt.StateNum == (int)TOGGLE_STATE.ON ? true : false;
         if(UserDataManager.GetCurrentUserData.IsPushDonotDisturbOn() != isUsePushDontDisturb )
         {
-            UserDataManager.GetCurrentUserData.IsPushDonotDisturbOn() = _timerOnOffBt.StateNum == (int)TOGGLE_STATE.ON ? true : false;
+            UserDataManager.GetCurrentUserData.SetPushDonotDisturbOn(_timerOnOffBt.StateNum == (int)TOGGLE_STATE.ON ? true : false);
             bAlarm = true;
         }
 

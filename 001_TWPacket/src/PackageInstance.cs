@@ -417,4 +417,74 @@ public partial class PackageInstance
     }
     return null;
   }
+
+  /// <summary>
+  /// The package items of the game data that belong to this package: those whose sub package
+  /// (__n084fed08b978af4d7d196a74) is one of its sub packages.
+  /// </summary>
+  public List<PackageItem> packageItemList
+  {
+    get
+    {
+      List<PackageItem> items = new List<PackageItem>();
+      ShopPackageDetailProtocol table = ActiveSkillSys.GetProtocol<ShopPackageDetailProtocol>();
+      if (table != null && table._PackageItemList != null)
+      {
+        foreach (PackageItem item in table._PackageItemList)
+        {
+          foreach (SubPackageInfo sub_pack in sub_package_list)
+          {
+            if (sub_pack.rsc_id == item.__n084fed08b978af4d7d196a74)
+            {
+              items.Add(item);
+              break;
+            }
+          }
+        }
+      }
+      return items;
+    }
+  }
+
+  /// <summary>
+  /// A thrifty package is bought line by line: the lines before bought_item_count are bought up.
+  /// </summary>
+  public void CalculateCost()
+  {
+    for (int i = 0; i < sub_package_list.Count; ++i)
+    {
+      SubPackageInfo sub_pack = sub_package_list[i];
+      if (sub_pack.uiLineIndex < iMaxCount)
+      {
+        sub_pack.buyable_cnt = 0;
+        sub_package_list[i] = sub_pack;
+      }
+    }
+  }
+
+  /// <summary>
+  /// One period of a share package has passed: a sub package whose goods' retention has run out
+  /// on the server clock can no longer be taken (as CommonPacket.SetPackageInfo decides it).
+  /// </summary>
+  public void DecreasePeriod()
+  {
+    long now = TWNetwork.EstimatedCurrentServerTime;
+    for (int i = 0; i < sub_package_list.Count; ++i)
+    {
+      SubPackageInfo sub_pack = sub_package_list[i];
+      if (sub_pack.item_list == null || sub_pack.item_list.Count == 0)
+        continue;
+      long end_time = 0;
+      foreach (SubItemInfo item in sub_pack.item_list)
+      {
+        if (item.end_time > end_time)
+          end_time = item.end_time;
+      }
+      if (end_time < now)
+      {
+        sub_pack.buyable_cnt = 0;
+        sub_package_list[i] = sub_pack;
+      }
+    }
+  }
 }

@@ -55,7 +55,7 @@ public class PostHeroCheckPopup : PopupState
 
         string unitStarCountString = string.Empty;
         // One "*" per initial star level; a level of 0 or less gives an empty string.
-        for (int i = 0; i < unit.rsc_master.GetInitStarLevel(); ++i)
+        for (int i = 0; i < unit.rsc_master.rarity; ++i)
         {
             unitStarCountString += "*";
         }

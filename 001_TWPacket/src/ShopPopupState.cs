@@ -141,7 +141,7 @@ public partial class ShopPopupState : PopupState
 		if (packageInstance != null)
 		{
 			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.getSubpackage(shop.shopId);
-			TWNetwork.RequestPacket("TWReqShopPackageCooltimeFreeBuy", packageInstance.rsc_id, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
+			TWNetwork.RequestPacket("TWReqShopPackageCooltimeFreeBuy", packageInstance.rsc_id, subPackageInfo.rsc_id, subPackageInfo.uiLineIndex, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 	}
 
@@ -151,7 +151,7 @@ public partial class ShopPopupState : PopupState
 		if (packageInstance != null)
 		{
 			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.getSubpackage(shop.shopId);
-			TWNetwork.RequestPacket("TWReqShopPackageCooltimePaidBuy", packageInstance.rsc_id, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
+			TWNetwork.RequestPacket("TWReqShopPackageCooltimePaidBuy", packageInstance.rsc_id, subPackageInfo.rsc_id, subPackageInfo.uiLineIndex, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 	}
 
@@ -161,7 +161,7 @@ public partial class ShopPopupState : PopupState
 		if (packageInstance != null)
 		{
 			PackageInstance.SubPackageInfo subPackageInfo = packageInstance.getSubpackage(shop.shopId);
-			TWNetwork.RequestPacket("TWReqShopPackageDiamondBuy", packageInstance.rsc_id, subPackageInfo.uiLineIndex, subPackageInfo.type, "{}").callback_DealWithResp = OnBuySuccess;
+			TWNetwork.RequestPacket("TWReqShopPackageDiamondBuy", packageInstance.rsc_id, subPackageInfo.rsc_id, subPackageInfo.uiLineIndex, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 	}
 

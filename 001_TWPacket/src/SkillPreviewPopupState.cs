@@ -450,7 +450,7 @@ public class SkillPreviewPopupState : PopupState
 		slot.SetShownActor(false);
 		slot.ReleasePilotActor();
 
-		slot.unitActor = bundle.InstantiateAndReuseOldest(allyUnitInstance.rsc.lobbyImage).GetComponent<UnitActor>();
+		slot.unitActor = bundle.InstantiateAndReuseOldest(allyUnitInstance.rsc_master.img_id).GetComponent<UnitActor>();
 		slot.status = BattleSquadSlot.STATUS_TYPE.WAIT;
 		slot.SetShownActor(true);
 		slot.RefreshDurabilityBar();
@@ -880,7 +880,7 @@ public class SkillPreviewPopupState : PopupState
 			if (slot.isDummy)
 				resource = bundle.GetPilotResource();
 			else
-				resource = bundle.InstantiateAndReuseOldest(slot.unitInstance.rsc.lobbyImage);
+				resource = bundle.InstantiateAndReuseOldest(slot.unitInstance.rsc_master.img_id);
 			slot.unitActor = resource.GetComponent<UnitActor>();
 			slot.DoOriginalPilotAnimation();
 			slot.DoStandbyAnimation();
@@ -893,7 +893,7 @@ public class SkillPreviewPopupState : PopupState
 		{
 			if (!slot.IsUnitDataPossible)
 				continue;
-			var actor = bundle.InstantiatePilot(slot.unitInstance.rsc.lobbyImage);
+			var actor = bundle.InstantiatePilot(slot.unitInstance.rsc_master.img_id);
 			slot.unitActor = actor.GetComponent<UnitActor>();
 			slot.DoOriginalPilotAnimation();
 			slot.DoStandbyAnimation();

@@ -23,7 +23,9 @@ public class Socket
 	public enum SOCKET_STATE
 	{
 		EMPTY,
-		EXIST
+		EXIST,
+		// 잠긴 소켓: 보석을 넣을 수 없고, 장비를 분해하기 전에 확인한다
+		LOCKED
 	}
 }
 
@@ -78,6 +80,8 @@ public partial class TWEquipmentInstance : TWElementSO
 		// The unit and the socketed jewel instances are shared references, not cloned; only the
 		// Option and Socket objects are new.
 		this.unitInstance = other.unitInstance;
+		this.isSynthLevel = other.isSynthLevel;
+		this._originEquipment = other._originEquipment;
 		foreach (EquipmentOption equipmentOption in other.optionList)
 		{
 			EquipmentOption equipmentOption2 = new EquipmentOption();
@@ -438,7 +442,7 @@ public partial class TWEquipmentInstance : TWElementSO
 		{
 			return result;
 		}
-		switch (this.rarity)
+		switch ((GarsaTo.Equipment.EQUIPMENT_RARITY)this.rarity.rarity_index)
 		{
 		// Rarities not listed here stay white (1, 1, 1).
 		case (GarsaTo.Equipment.EQUIPMENT_RARITY)1:
@@ -482,6 +486,14 @@ public partial class TWEquipmentInstance : TWElementSO
 	private bool mounted;
 
 	public TWUnitInstance unitInstance;
+
+	/// <summary>
+	/// Set while the equipment stands at a synth level: a powerup reply is then undone on the live
+	/// instance by copying _originEquipment back over it.
+	/// </summary>
+	public bool isSynthLevel;
+
+	public TWEquipmentInstance _originEquipment;
 
 	public List<EquipmentOption> optionList = new List<EquipmentOption>();
 
@@ -529,9 +541,10 @@ public partial class TWEquipmentInstance : TWElementSO
 	}
 
 	/// <summary>
-	/// The rarity of the game data; null while the equipment is not in the data.
+	/// The rarity of the game data with the enhance level and basic option value; null while the
+	/// equipment is not in the data.
 	/// </summary>
-	public GarsaTo.Equipment.EQUIPMENT_RARITY? rarity
+	public EquipmentRarity rarity
 	{
 		get
 		{
@@ -540,7 +553,11 @@ public partial class TWEquipmentInstance : TWElementSO
 			{
 				return null;
 			}
-			return info.rarity;
+			EquipmentRarity result = new EquipmentRarity();
+			result.rarity_index = (int)info.rarity;
+			result.enhance_level = this.powerupLevel;
+			result.effect_value = (this.BaseOption != null) ? this.BaseOption.value : 0f;
+			return result;
 		}
 	}
 

@@ -226,6 +226,14 @@ public partial class TWUnitInstance : TWElementSO
         return UnitSys.GetActiveSkill(rsc_master);
     }
 
+    /// <summary>
+    /// The skill of the unit's weapon (see UnitSys.GetWeaponSkill), or null.
+    /// </summary>
+    public GarsaTo.ActiveSkill GetWeapon()
+    {
+        return UnitSys.GetWeaponSkill(rsc_master);
+    }
+
     public GarsaTo.AwakenedSkill GetAwakenedSkill(int index)
     {
         GarsaTo.AwakenedSkill returnData = null;
@@ -1131,7 +1139,7 @@ public partial class TWUnitInstance : TWElementSO
     {
         get
         {
-            return Ability.unitPower_master.underling_cost;
+            return rsc_master.underling_cost;
         }
     }
 
@@ -2585,5 +2593,61 @@ public partial class TWUnitInstance : TWElementSO
             }
         }
         return false;
+    }
+
+    //=================================================================================================================================================
+    // 스킬 미리보기 (SkillPreviewPopupState가 미리보기 유닛마다 두는 상태)
+    //=================================================================================================================================================
+    public int curHp;
+    public int curSp;
+    public int proficiency;
+    public int chargedSlot;
+    public int currentChargedSp;
+    public bool bLastDamaged;
+    public List<BattleDamageInfo> _damageInfo;
+    public List<TWUnitInstance> _mountedUnits;
+    public List<TWEquipmentInstance> _mountInfo;
+    /// <summary>The preview plays the pilot's trailer first.</summary>
+    public bool isLeadByPilot;
+
+    //=================================================================================================================================================
+    // 합성 미리보기, 복수 정렬
+    //=================================================================================================================================================
+    public int skill_level;
+    public int state;
+    /// <summary>How far the unit is ready for vengeance; the VENGEANCE sort puts the higher first.</summary>
+    public int readyLevel;
+    /// <summary>The longest vengeance time of the unit, or null when it has none.</summary>
+    public VengeanceTime maxVengeanceTime;
+
+    //=================================================================================================================================================
+    // 탐험 상태
+    //=================================================================================================================================================
+    /// <summary>
+    /// The server's working_state holds the unit out of action (anything but NORMAL).
+    /// </summary>
+    public bool SickDay()
+    {
+        return element_state != GarsaTo.Unit.UnitState.NORMAL;
+    }
+
+    /// <summary>
+    /// The unit is no longer the player's (sold or used up as material).
+    /// </summary>
+    public bool IsDead()
+    {
+        return !Game.unitInstanceDic.ContainsKey(id);
+    }
+
+    /// <summary>
+    /// Keeps the unit's big image ("Prefabs/HeroGroup/&lt;img_id&gt;/") loaded in the unit cache.
+    /// </summary>
+    public void LoadBigPortrait()
+    {
+        GarsaTo.Unit data = rsc_master;
+        if (data != null)
+        {
+            Game.Instance.unitCache.AddIfNull(data.img_id);
+        }
     }
 }

@@ -668,7 +668,7 @@ public sealed class UnitActor : TWActor
         {
             case ANI_TYPE.CHAR_ENTER_ARENA_ANI:
                 {
-                    if (null == this.base_unit || !this.base_unit.qqp.__n4bf5122f344554c53bde2ebb)
+                    if (null == this.base_unit || !this.base_unit.rsc_master.is_flip)
                     {
                         // Only STANID and PROCESS play an actor-level entry clip. Other types
                         // still get the state change and the particle.
@@ -707,7 +707,7 @@ public sealed class UnitActor : TWActor
                 }
             case ANI_TYPE.CHAR_DISAPPEAR_ARENA_ANI:
                 {
-                    if (null == this.base_unit || !this.base_unit.qqp.__n4bf5122f344554c53bde2ebb)
+                    if (null == this.base_unit || !this.base_unit.rsc_master.is_flip)
                     {
                         particle = battle_particles.transform.Find("EF").Find("Die").gameObject;
                         Util.SetActiveForCount(particle);
@@ -730,7 +730,7 @@ public sealed class UnitActor : TWActor
                 }
             case ANI_TYPE.CHAR_DEFENCE_MAGICSTONE_ARENA_ANI:
                 {
-                    if (null == this.base_unit || !this.base_unit.qqp.__n4bf5122f344554c53bde2ebb)
+                    if (null == this.base_unit || !this.base_unit.rsc_master.is_flip)
                     {
                         ca.AniState = TPOCharAnimation.CHAR_ANI_STATE.MAGICSTONEARENA_ENEMY;
                         ca.DieOriginColorForSoul();

@@ -126,4 +126,28 @@ public static partial class UnitSys
         }
         return unit;
     }
+
+    //----------------------------------------------------------
+    // 무기 스킬 (무기에 걸린 각성 스킬이 쓰는 액티브 스킬)
+    //----------------------------------------------------------
+    /// <summary>
+    /// The active skill the unit's weapon awakened skill (equipment_type EQUIPMENT_WEAPON) uses, or
+    /// null when it has none.
+    /// </summary>
+    public static ActiveSkill GetWeaponSkill(Unit unit)
+    {
+        if (unit == null || unit.awaken_skills == null)
+        {
+            return null;
+        }
+        foreach (int awakenId in unit.awaken_skills)
+        {
+            AwakenedSkill awakenSkill = AwakenedSkillSys.GetData(awakenId);
+            if (awakenSkill != null && awakenSkill.equipment_type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_WEAPON)
+            {
+                return ActiveSkillSys.GetData(awakenSkill.effectId);
+            }
+        }
+        return null;
+    }
 }

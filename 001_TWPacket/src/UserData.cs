@@ -67,6 +67,14 @@ public partial class UserData
 	}
 
 	/// <summary>
+	/// Sets do-not-disturb on (1) or off (0), as IsPushDonotDisturbOn reads it.
+	/// </summary>
+	public void SetPushDonotDisturbOn(bool on)
+	{
+		this.PushDonotDisturb.DoNotDisturbOn = on ? 1 : 0;
+	}
+
+	/// <summary>
 	/// The do-not-disturb block is always parsed. If push_setting_data_list is absent, the method
 	/// returns before the clear and the save, so the stored per-type settings stay as they were.
 	/// </summary>

@@ -27,7 +27,7 @@ public class WorldBossBattleStartState : BattlePrepareState
 
         // All boss photos are hidden first. The child named by the unit's tid is shown, and if
         // none matches, no photo appears.
-        Transform sprBoss = (Battle.Instance.CurrentStage.m_objBattlefield.m_objPVP.transform.Find ("BattleHUD/WorldBoss/BattleUIGroup_T_L/BattleUI_L/BossPhoto"));
+        Transform sprBoss = (GameObject.Find ("Battle").transform.Find ("BattleHUD/WorldBoss/BattleUIGroup_T_L/BattleUI_L/BossPhoto"));
         PackedSprite[] Sprs = sprBoss.GetComponentsInChildren<PackedSprite>();
         foreach (PackedSprite Span in Sprs)
         {

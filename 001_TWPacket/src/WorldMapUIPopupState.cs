@@ -1106,4 +1106,14 @@ public partial class WorldMapUIPopupState : PopupState
 		yield return null;
 		InterruptListOpen();
 	}
+
+	/// <summary>
+	/// The world boss dungeon whose boss intro plays when the map next shows it.
+	/// </summary>
+	private UIWorldBossDungeon bossIntroDungeon;
+
+	public void SetBossIntroTime(UIWorldBossDungeon dungeon)
+	{
+		this.bossIntroDungeon = dungeon;
+	}
 }

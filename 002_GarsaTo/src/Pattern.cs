@@ -19,6 +19,12 @@ namespace GarsaTo
         [ProtoMember(4)]
         public int sprite_Index;
 
+        [ProtoMember(5)]
+        public ACTION_FONT_ANIM animType;
+
+        [ProtoMember(6)]
+        public string text;
+
         public enum PATTERN
         {
             NONE,

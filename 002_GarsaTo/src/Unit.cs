@@ -136,6 +136,25 @@ namespace GarsaTo
         [ProtoMember(30)]
         public int Tribe;
 
+        /// <summary>
+        /// Grade code: 2 is a legend hero, 10 a transcendence monster, 11 a skill-powerup monster;
+        /// these cannot be sold.
+        /// </summary>
+        [ProtoMember(31)]
+        public int m_grade;
+
+        /// <summary>
+        /// Attribute id the collection achievements count units by.
+        /// </summary>
+        [ProtoMember(32)]
+        public int RscAttributeId;
+
+        /// <summary>
+        /// Leadership a party spends to field this unit under its leader.
+        /// </summary>
+        [ProtoMember(33)]
+        public int underling_cost;
+
         public enum PurposeType
         {
             MATERIAL_SILVER_COIN,

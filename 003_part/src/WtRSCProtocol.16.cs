@@ -1152,6 +1152,16 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(4, WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.sprite_Index, dest);
         }
+        if (obj.animType != 0)
+        {
+            ProtoWriter.WriteFieldHeader(5, WireType.Variant, dest);
+            ProtoWriter.WriteInt32((int)obj.animType, dest);
+        }
+        if (obj.text != null)
+        {
+            ProtoWriter.WriteFieldHeader(6, WireType.String, dest);
+            ProtoWriter.WriteString(obj.text, dest);
+        }
     }
 
     private static global::GarsaTo.Pattern ReadPattern(global::GarsaTo.Pattern obj, ProtoReader source)
@@ -1177,6 +1187,12 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 4:
                 obj.sprite_Index = source.ReadInt32();
+                break;
+            case 5:
+                obj.animType = (global::GarsaTo.Pattern.ACTION_FONT_ANIM)source.ReadInt32();
+                break;
+            case 6:
+                obj.text = source.ReadString();
                 break;
             default:
                 source.SkipField();
@@ -2457,6 +2473,21 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
             ProtoWriter.WriteFieldHeader(30, WireType.Variant, dest);
             ProtoWriter.WriteInt32(obj.Tribe, dest);
         }
+        if (obj.m_grade != 0)
+        {
+            ProtoWriter.WriteFieldHeader(31, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.m_grade, dest);
+        }
+        if (obj.RscAttributeId != 0)
+        {
+            ProtoWriter.WriteFieldHeader(32, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.RscAttributeId, dest);
+        }
+        if (obj.underling_cost != 0)
+        {
+            ProtoWriter.WriteFieldHeader(33, WireType.Variant, dest);
+            ProtoWriter.WriteInt32(obj.underling_cost, dest);
+        }
     }
 
     private static global::GarsaTo.Unit ReadUnit(global::GarsaTo.Unit obj, ProtoReader source)
@@ -2568,6 +2599,15 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
                 break;
             case 30:
                 obj.Tribe = source.ReadInt32();
+                break;
+            case 31:
+                obj.m_grade = source.ReadInt32();
+                break;
+            case 32:
+                obj.RscAttributeId = source.ReadInt32();
+                break;
+            case 33:
+                obj.underling_cost = source.ReadInt32();
                 break;
             default:
                 source.SkipField();

@@ -430,10 +430,10 @@ namespace TWPacket {
                 for(int i=0; i<_length; ++i)
                 {
                     PackageInstance _item = _arr[i];
-                    int _len = _item.qhw.__n4bf5122f344554c53bde2ebb.Count;  // 4.3. 파키지 아이템 리스트 담아오기
+                    int _len = _item.packageItemList.Count;  // 4.3. 파키지 아이템 리스트 담아오기
                     for(int j=0; j<_len; ++j)
                     {
-                        PackageItem _elem = _item.qhw.__n4bf5122f344554c53bde2ebb[j];
+                        PackageItem _elem = _item.packageItemList[j];
                         PackageInstance.SubPackageInfo _packageSub = _item.getSubpackage(_elem.__n084fed08b978af4d7d196a74);
                         
                         long _serverTime = TWNetwork.EstimatedCurrentServerTime;

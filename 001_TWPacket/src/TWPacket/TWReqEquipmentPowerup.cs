@@ -37,10 +37,10 @@ namespace TWPacket
 
             CommonPacket.ParseEquipment(equipment, ref doneInstance, Game.jewelInstanceDic);
 
-            // When the copy reports a change, its derived instance overwrites the applied values.
-            if (afterEquip.isChange == true)
+            // For a synth level, the snapshot's origin equipment is copied back over the applied values.
+            if (afterEquip.isSynthLevel == true)
             {
-                doneInstance.DeepCopy(afterEquip.GetDerivedInstance);
+                doneInstance.DeepCopy(afterEquip._originEquipment);
             }
 
 

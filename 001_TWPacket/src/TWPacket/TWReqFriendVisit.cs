@@ -68,8 +68,8 @@ namespace TWPacket
             partyObject = result.GetField("party");
             CommonPacket.ParsePartyList(partyObject, true);
 
-            // The party type is set to SUB after the party has been parsed.
-            TWSocial.partySet.fal = PartySet.PartyType.SUB;
+            // The friend's assist party becomes its main party once the parties have been parsed.
+            TWSocial.partySet.mainPartyType = PartySet.PartyType.PartySet_Type_Assist;
 
             // Screens are notified only in VILLAGE_TOP. Elsewhere the data is stored but no
             // callback runs. Checks run in order: chat popup, social popup, arena, boss raid,
