@@ -88,9 +88,21 @@ namespace Example
 			{
 				if (popup == Game.SUB_GAME_STATE.SUBSTATE_NONE || popup == Game.SUB_GAME_STATE.SUBSTATE_MAX) continue;
 				bool stacked = Game.IsStackedSubGameState(popup);
-				if (stacked && m_stacked.Add(popup)) Write("popup " + popup);
+				if (stacked && m_stacked.Add(popup)) Write("popup " + popup + Texts(popup));
 				else if (!stacked && m_stacked.Remove(popup)) Write("popup closed " + popup);
 			}
+		}
+
+		/// <summary>The texts the popup shows (title, message, buttons), for the log.</summary>
+		private static string Texts(Game.SUB_GAME_STATE popup)
+		{
+			PopupState state = Game.GetSubGSO(popup) as PopupState;
+			GameObject ui = state != null ? state.UiPopup : null;
+			if (ui == null) return string.Empty;
+			List<string> texts = new List<string>();
+			foreach (SpriteText text in ui.GetComponentsInChildren<SpriteText>(true))
+				if (!string.IsNullOrEmpty(text.Text)) texts.Add(text.Text);
+			return texts.Count == 0 ? string.Empty : ": " + string.Join(" | ", texts);
 		}
 
 		/// <summary>

@@ -6,7 +6,8 @@ namespace Example
 {
 	/// <summary>
 	/// Creates the boot scene's root objects and their scripts, named as the client looks them up
-	/// (Game.GameStart keeps these roots; TWNetwork, ModuleBuilder and LoadingUI are found by type).
+	/// (Game.GameStart keeps these roots; TWNetwork, UserStat, ModuleBuilder and LoadingUI are found by
+	/// type, and are put on roots that survive the scene loads).
 	/// Scenes are not written, so every other child or component a script asks of these objects is
 	/// created blank by the engine stand-in on first use.
 	/// </summary>
@@ -16,6 +17,8 @@ namespace Example
 
 		public static void Load()
 		{
+			// The device under the engine: the game's Android activity, answered from this machine.
+			UnityPlayerActivity.Install();
 			Engine.LoadScene(Name, Build);
 		}
 
@@ -28,6 +31,7 @@ namespace Example
 			game.AddComponent<Game>();
 			game.AddComponent<ContentsManager>();
 			game.AddComponent<TWNetwork>();
+			game.AddComponent<UserStat>();
 
 			new GameObject("GameUI").AddComponent<GameUI>();
 			new GameObject("ModelessPopupUIs");

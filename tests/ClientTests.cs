@@ -112,13 +112,13 @@ public class ClientNetworkTests : IClassFixture<ClientNetworkTests.Scene>
 		m_scene.Reply = reply;
 		TWNetResult result = TWNetwork.RequestPacket(api);
 		Stopwatch clock = Stopwatch.StartNew();
-		while (!result.process_finished && clock.Elapsed < TimeSpan.FromSeconds(20))
+		while (!result.process_finished && clock.Elapsed < TimeSpan.FromSeconds(10))
 		{
 			// No time passes in these frames: only the packet moves, no timer of the game.
 			Engine.Step(0f);
 			Thread.Sleep(2);
 		}
-		Assert.True(result.process_finished, "no reply handled within 20 s");
+		Assert.True(result.process_finished, "no reply handled within 10 s");
 		return result;
 	}
 

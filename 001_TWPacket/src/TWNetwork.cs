@@ -82,9 +82,6 @@ public sealed partial class TWNetwork : MonoBehaviour
             int num = 0;
             AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject androidJavaObject = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
-            // Off Android there is no activity to ask; the engine's reachability has the same three states in the same order.
-            if (androidJavaObject == null)
-                return (NETWORK_STATE)Application.internetReachability;
             // This calls into the Android activity. The int it returns is cast directly to
             // NETWORK_STATE.
             num = androidJavaObject.Call<int>("checkNetworkState", new object[0]);

@@ -136,18 +136,47 @@ namespace UnityEngine
 		public TouchPhase phase { get; set; }
 	}
 
-	/// <summary>No Android here: every call returns the type's default.</summary>
+	/// <summary>
+	/// A Java object. No Android here: a stand-in for a Java class registers a handler under the class's
+	/// name (Register), and the object's calls go to it; an object no handler stands for answers every
+	/// call with the type's default. A static object field is the object named "class.field", null when
+	/// nothing stands in for it.
+	/// </summary>
 	public class AndroidJavaObject : IDisposable
 	{
-		public AndroidJavaObject(string className, params object[] args) { }
+		private static readonly System.Collections.Generic.Dictionary<string, Func<string, object[], object>> s_handlers = new System.Collections.Generic.Dictionary<string, Func<string, object[], object>>();
 
-		public void Call(string methodName, params object[] args) { }
+		private readonly string m_className;
 
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return default(ReturnType); }
+		public static void Register(string className, Func<string, object[], object> handler) { s_handlers[className] = handler; }
 
-		public FieldType GetStatic<FieldType>(string fieldName) { return default(FieldType); }
+		public AndroidJavaObject(string className, params object[] args) { m_className = className; }
+
+		public void Call(string methodName, params object[] args) { Invoke(methodName, args); }
+
+		public ReturnType Call<ReturnType>(string methodName, params object[] args)
+		{
+			object result = Invoke(methodName, args);
+			return result is ReturnType ? (ReturnType)result : default(ReturnType);
+		}
+
+		public FieldType GetStatic<FieldType>(string fieldName)
+		{
+			string name = m_className + "." + fieldName;
+			if (typeof(FieldType) == typeof(AndroidJavaObject) && s_handlers.ContainsKey(name))
+			{
+				return (FieldType)(object)new AndroidJavaObject(name);
+			}
+			return default(FieldType);
+		}
 
 		public void Dispose() { }
+
+		private object Invoke(string methodName, object[] args)
+		{
+			Func<string, object[], object> handler;
+			return s_handlers.TryGetValue(m_className, out handler) ? handler(methodName, args) : null;
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject
