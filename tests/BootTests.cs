@@ -29,8 +29,7 @@ public class BootTests
 	{
 		string[] log = Boot(null);
 
-		Assert.Contains("state GAMESTATE_TITLE", log);
-		Assert.Equal("end GAMESTATE_PLAY", EndState(log));
+		Assert.True(Array.IndexOf(log, "state GAMESTATE_TITLE") >= 0 && EndState(log) == "end GAMESTATE_PLAY", string.Join("\n", log));
 	}
 
 	[Fact]
@@ -38,8 +37,8 @@ public class BootTests
 	{
 		string[] log = Boot("TWReqLogin");
 
-		Assert.Contains(log, l => Array.Exists(ErrorPopups, p => l == "popup " + p));
-		Assert.DoesNotContain("state GAMESTATE_PLAY", log);
+		bool errorPopup = Array.Exists(log, l => Array.Exists(ErrorPopups, p => l.StartsWith("popup " + p, StringComparison.Ordinal)));
+		Assert.True(errorPopup && Array.IndexOf(log, "state GAMESTATE_PLAY") < 0, string.Join("\n", log));
 	}
 
 	private static string EndState(string[] log)

@@ -87,7 +87,8 @@ namespace GameServerStandIn
 
 			JsonObject o = new JsonObject();
 			o["sid"] = a.Sid;
-			o["seq"] = r.Seq;
+			// A login starts the session's packet sequence over: the client numbers its next packets from here.
+			o["seq"] = 0;
 			o["user"] = a.UserJson();
 			o["user_goods_state"] = a.GoodsJson();
 			return o;
@@ -158,7 +159,7 @@ namespace GameServerStandIn
 			if (a.PushSetting != null && a.PushSetting["push_do_not_disturb"] != null)
 				o["push_do_not_disturb"] = a.PushSetting["push_do_not_disturb"].DeepClone();
 			else
-				o["push_do_not_disturb"] = new JsonObject { ["dnd_on"] = 0 };
+				o["push_do_not_disturb"] = new JsonObject { ["dnd_on"] = 0, ["start_time"] = 0, ["interval"] = 0 };
 			if (a.PushSetting != null && a.PushSetting["push_setting_data_list"] != null)
 				o["push_setting_data_list"] = a.PushSetting["push_setting_data_list"].DeepClone();
 			else

@@ -388,6 +388,25 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>
+		/// A new script's saved string fields (public or [SerializeField]) hold "" rather than null, as the
+		/// engine's serializer gives them.
+		/// </summary>
+		internal static void InitSavedStrings(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.FieldType == typeof(string) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+						&& !f.IsDefined(typeof(NonSerializedAttribute), false) && f.GetValue(c) == null)
+					{
+						f.SetValue(c, "");
+					}
+				}
+			}
+		}
+
 		/// <summary>The field types the engine saves with a script, so a copy gets their values.</summary>
 		private static bool Saved(Type t)
 		{

@@ -168,6 +168,7 @@ namespace UnityEngine
 				if (rc.m_Type0 != null && !rc.m_Type0.IsAbstract && GetComponents(rc.m_Type0).Length == 0)
 					AddComponent(rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
+			Engine.InitSavedStrings(c);
 			c.m_gameObject = this;
 			m_components.Add(c);
 			Engine.Added(c);
