@@ -24,7 +24,15 @@ namespace Example
 
 		private static void Build()
 		{
-			new GameObject("Audio");
+			// The sound channels TWSound.Initialize looks up: the music source and the effect sources.
+			GameObject audio = new GameObject("Audio");
+			new GameObject("BGM_Source").AddComponent<AudioSource>().transform.parent = audio.transform;
+			GameObject effects = new GameObject("SE_Source");
+			effects.transform.parent = audio.transform;
+			for (int i = 0; i < 4; i++)
+			{
+				effects.AddComponent<AudioSource>();
+			}
 			new GameObject("CameraGroup").AddComponent<CameraConfig>();
 
 			GameObject game = new GameObject("Game");
@@ -35,7 +43,8 @@ namespace Example
 
 			new GameObject("GameUI").AddComponent<GameUI>();
 			new GameObject("ModelessPopupUIs");
-			new GameObject("UI Manager").AddComponent<UIManager>();
+			// The dynamic font the scene assigns to EZ GUI's manager, which the chat and dynamic labels draw with.
+			new GameObject("UI Manager").AddComponent<UIManager>().dynamicFontAsset = new Font();
 
 			GameObject commonUI = new GameObject("CommonUI");
 			GameObject messenger = new GameObject("Messenger");

@@ -35,7 +35,7 @@ public sealed class CharTransition : MonoBehaviour
     int _walkAsideRandomYMin = 50;
     int _walkAsideRandomYMax = 100;
     /// <summary>
-    /// Upper bound on candidate spots counted per pick in RandomWalkLocalPos.
+    /// Upper bound on the spots tried per pick in RandomWalkLocalPos, with or without a free direction.
     /// </summary>
     readonly int _maxWalkRandomCnt = 5;
     float _actionRanMinTime = 20f;
@@ -383,8 +383,8 @@ public sealed class CharTransition : MonoBehaviour
 				}
 
 				isNotInUnit = IsWalkByUnit(centerLocalPos);
-                count++;
             }
+            count++;
 
             // Stops on the first spot that is on ground and free of tag_WorkingActor; otherwise
             // the last on-ground spot is kept.

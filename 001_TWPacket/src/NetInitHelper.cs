@@ -96,6 +96,8 @@ public partial class NetInitHelper {
 
         mUpdate(NetInitState.READY, 3 + COMBINE_REQUESTS.Length);
         mNext(NetInitState.READY, 0);
+        // 게임 UI 문구(Texts/UI_str)는 타이틀과 같은 언어로 읽습니다.
+        LocalizedText.Load(TitleText.GetLanguage());
 
         // 리소스 버전.
         TWNetResult verResult = TWNetwork.RequestPacket("TWReqGetRscVersion");

@@ -726,6 +726,15 @@ public sealed partial class UserStat : MonoBehaviour
     #endregion
 
     #region 에너지
+    /// <summary>
+    /// The refill periods start at five minutes a point, so the login reply's UpdateStat has
+    /// a period to divide by.
+    /// </summary>
+    void Awake()
+    {
+        EnergyPlusTime = BPPlusTime = EFarmingPPlusTime = JFarmingPPlusTime = 300;
+    }
+
     public void StartTimer()
     {
         // Invoked by name, so renaming UpdateStat silently stops the timer. The first tick comes

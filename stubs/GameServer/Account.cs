@@ -107,11 +107,16 @@ namespace GameServerStandIn
 			return Units.Find(u => u.Id == id);
 		}
 
-		/// <summary>The leader shown to friends: the first unit of party 1, else the first unit.</summary>
+		/// <summary>The unit the player chose as leader (TWReqUnitBossSetting), 0 while none is chosen.</summary>
+		public long BossUnitId;
+
+		/// <summary>The leader shown to friends: the chosen unit, else the first unit of party 1, else the first unit.</summary>
 		public AccountUnit BossUnit
 		{
 			get
 			{
+				if (FindUnit(BossUnitId) != null)
+					return FindUnit(BossUnitId);
 				long[] first;
 				if (Parties.TryGetValue(1, out first) && FindUnit(first[0]) != null)
 					return FindUnit(first[0]);

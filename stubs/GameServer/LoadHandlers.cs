@@ -25,6 +25,7 @@ namespace GameServerStandIn
 			s.Handlers["TWReqUnitCollectionList"] = r => UnitCollectionList(r.Account);
 			s.Handlers["TWReqUnitCollectionSetting"] = UnitCollectionSetting;
 			s.Handlers["TWReqPartyListSetting"] = PartyListSetting;
+			s.Handlers["TWReqUnitBossSetting"] = UnitBossSetting;
 			s.Handlers["TWReqEquipmentList"] = r => Json.EmptyList("equipment_list");
 			s.Handlers["TWReqDungeonState"] = r => DungeonState(r.Data, r.Account);
 			s.Handlers["TWReqTutorialState"] = r => TutorialState(r.Account);
@@ -135,6 +136,17 @@ namespace GameServerStandIn
 					members[i] = Json.Long(list[i], 0);
 				a.Parties[id] = members;
 			}
+			return new JsonObject();
+		}
+
+		/// <summary>The leader must be one of the account's units.</summary>
+		static JsonObject UnitBossSetting(ApiRequest r)
+		{
+			Account a = r.Account;
+			long id = r.Long("boss_unit_id");
+			if (a.FindUnit(id) == null)
+				throw new ApiError(ApiError.InvalidArgument);
+			a.BossUnitId = id;
 			return new JsonObject();
 		}
 

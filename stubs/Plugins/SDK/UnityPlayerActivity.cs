@@ -47,7 +47,8 @@ public static class UnityPlayerActivity
 		case "GetCouponString":
 			return string.Empty;
 		case "GetISO639_2LanguageCode":
-			return CultureInfo.CurrentCulture.ThreeLetterISOLanguageName;
+			// A machine without a language (the invariant culture) answers English, as a device has one.
+			return CultureInfo.CurrentCulture.Name.Length > 0 ? CultureInfo.CurrentCulture.ThreeLetterISOLanguageName : "eng";
 		case "GetCountryCode":
 			return CultureInfo.CurrentCulture.Name.Length > 0 ? new RegionInfo(CultureInfo.CurrentCulture.Name).TwoLetterISORegionName : "US";
 		case "DeviceVibrate":
