@@ -16,6 +16,9 @@ namespace GameServerStandIn
 		readonly Dictionary<string, Account> byPlatform = new Dictionary<string, Account>();
 		long nextUserId = FirstUserId;
 
+		/// <summary>Called on each new player's account once it is made (a setting's or a test's starting state).</summary>
+		public Action<Account> NewAccount;
+
 		/// <summary>The friend who lends a hero in battle.</summary>
 		public readonly Account Helper;
 
@@ -52,6 +55,8 @@ namespace GameServerStandIn
 			{
 				a = Create(platformUid, did);
 				a.Friends.Add(Helper.UserId);
+				if (NewAccount != null)
+					NewAccount(a);
 			}
 			a.Did = did;
 			a.Sid = Guid.NewGuid().ToString("N");

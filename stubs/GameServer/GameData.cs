@@ -23,8 +23,10 @@ namespace GameServerStandIn
 		public static readonly int[] BootTutorials = { 1, 2, 3, 4, 701 };
 
 		/// <summary>Total exp at which level i+1 is reached (user), and per level (unit).</summary>
-		public static readonly int[] UserLevelExp = { 0, 30, 80, 150, 250, 400, 600, 850, 1150, 1500 };
-		public static readonly int[] UnitLevelExp = { 0, 20, 50, 90, 140, 200, 270, 350, 440, 540 };
+		public static readonly int[] UserLevelExp = Extend(new[] { 0, 30, 80, 150, 250, 400, 600, 850, 1150, 1500 }, MaxLevel);
+		public static readonly int[] UnitLevelExp = Extend(new[] { 0, 20, 50, 90, 140, 200, 270, 350, 440, 540 }, MaxLevel);
+		/// <summary>Levels in the user and unit level tables.</summary>
+		public const int MaxLevel = 60;
 		public const int UnitMaxLevel = 10;
 
 		public readonly Dictionary<int, Unit> Units = new Dictionary<int, Unit>();
@@ -252,6 +254,18 @@ namespace GameServerStandIn
 			}
 			dungeon = null;
 			return null;
+		}
+
+		/// <summary>The table continued to the given length, each step growing as its last two did.</summary>
+		static int[] Extend(int[] first, int length)
+		{
+			int[] table = new int[length];
+			first.CopyTo(table, 0);
+			for (int i = first.Length; i < length; i++)
+			{
+				table[i] = 2 * table[i - 1] - table[i - 2] + (table[i - 1] - table[i - 2]) - (table[i - 2] - table[i - 3]);
+			}
+			return table;
 		}
 
 		/// <summary>User level reached with this total exp (1-based).</summary>

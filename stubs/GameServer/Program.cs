@@ -1,6 +1,7 @@
 // Stands in for the game's server: the console entry. It reads the ports from the arguments or the
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
-// TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode.
+// TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
+// sets the level a new player starts at.
 using System;
 using System.Threading;
 
@@ -9,6 +10,8 @@ namespace GameServerStandIn
 	public static class Program
 	{
 		public const string FailSetting = "TW_SERVER_FAIL";
+		/// <summary>The level a new player's account starts at (default 1).</summary>
+		public const string LevelSetting = "TW_ACCOUNT_LEVEL";
 
 		public static int Main(string[] args)
 		{
@@ -35,6 +38,17 @@ namespace GameServerStandIn
 					}
 					server.FailApis[pair[0].Trim()] = code;
 				}
+			}
+			string levelText = Environment.GetEnvironmentVariable(LevelSetting);
+			if (!string.IsNullOrEmpty(levelText))
+			{
+				int level;
+				if (!int.TryParse(levelText, out level) || level < 1 || level > GameData.MaxLevel)
+				{
+					Console.Error.WriteLine(LevelSetting + ": expected a level from 1 to " + GameData.MaxLevel);
+					return 2;
+				}
+				server.Accounts.NewAccount += a => a.Exp = GameData.UserLevelExp[level - 1];
 			}
 			server.Log = Console.WriteLine;
 			server.Start();
