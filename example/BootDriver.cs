@@ -1,5 +1,6 @@
-// The start's frame loop: runs the boot scene frame by frame, logs each game state and popup entered, and taps "touch to start" as a player does.
+// The start's frame loop: runs the boot scene frame by frame, logs each game state and popup entered, taps "touch to start" as a player does, and does the player's input lines.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Threading;
@@ -11,14 +12,19 @@ namespace Example
 	/// Does the engine's part for the client: loads the boot scene (Awake), then runs frames
 	/// (Start, Update, Invoke, coroutines) at 60 per second of real time, since the client times
 	/// its requests in frame time. Each frame it notes the game state and the popups stacked, and
-	/// on the title screen it taps the title background once "touch to start" shows.
+	/// on the title screen it taps the title background once "touch to start" shows. From the first
+	/// frame in the village it does the lines given to Input, one a frame, at the start of the frame
+	/// (see InputLines.cs).
 	/// </summary>
-	public sealed class BootDriver
+	public sealed partial class BootDriver
 	{
 		public const float FrameTime = 1f / 60f;
 
 		// A player taps again if nothing happened for a second.
 		private const int TapInterval = 60;
+
+		// The popups a boot that fails before the village stops on.
+		private static readonly Game.SUB_GAME_STATE[] s_errorPopups = { Game.SUB_GAME_STATE.SUBSTATE_MESSAGE_POPUP, Game.SUB_GAME_STATE.SUBSTATE_NETWORK_ERROR_ALERT };
 
 		private static readonly Game.SUB_GAME_STATE[] s_popups = (Game.SUB_GAME_STATE[])Enum.GetValues(typeof(Game.SUB_GAME_STATE));
 
@@ -27,7 +33,7 @@ namespace Example
 		private Game.GAME_STATE m_state = Game.GAME_STATE.GAMESTATE_NONE;
 		private int m_lastTap = -TapInterval;
 
-		/// <summary>Every line logged: "state X", "popup X", "popup closed X", "tap …".</summary>
+		/// <summary>Every line logged: "state X", "popup X", "popup closed X", "tap …", "> line" and its outcome, "exception …".</summary>
 		public readonly List<string> Log = new List<string>();
 
 		/// <summary>Where each log line goes as well (the console by default; null for none).</summary>
@@ -48,6 +54,7 @@ namespace Example
 		/// <summary>Loads the boot scene: its objects are created and get Awake; Start comes with the first frame.</summary>
 		public void Start()
 		{
+			Application.logMessageReceived += OnLog;
 			BootScene.Load();
 			m_clock.Start();
 		}
@@ -61,6 +68,10 @@ namespace Example
 				double wait = due - m_clock.Elapsed.TotalMilliseconds;
 				if (wait > 0) Thread.Sleep((int)wait);
 			}
+			RunLine();
+			UnityEngine.Input.SetFrame(m_keys, m_pointer, new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
+			m_keys.Clear();
+			m_pointer = false;
 			Engine.Step(FrameTime);
 			Frame++;
 			Watch();
@@ -129,26 +140,40 @@ namespace Example
 		private void Write(string line)
 		{
 			string text = "[frame " + Frame + "] " + line;
-			Log.Add(line);
-			if (Output != null) Output(text);
+			lock (Log)
+			{
+				Log.Add(line);
+				if (Output != null) Output(text);
+			}
+		}
+
+		/// <summary>Each exception the client logs, as "exception TYPE: message | first line of its stack".</summary>
+		private void OnLog(string condition, string stackTrace, LogType type)
+		{
+			if (type != LogType.Exception) return;
+			string first = stackTrace.Split('\n')[0].Trim();
+			Write("exception " + condition + (first.Length > 0 ? " | " + first : string.Empty));
 		}
 
 		/// <summary>
-		/// One whole boot, for a caller in another load context (the tests): starts, runs until
-		/// the village or one of the named popups is reached, then a second more, and returns the
-		/// log with a last line "end STATE frames N".
+		/// One whole run, for a caller in another load context (the tests): boots and, from the first
+		/// frame in the village, does the lines as if typed; returns the log once the lines are done
+		/// plus a second (or when the boot stops on an error popup before the village, a second after
+		/// it shows; or at maxFrames), with a last line "end STATE frames N".
 		/// </summary>
-		public static string[] RunBoot(int maxFrames, string[] stopPopups)
+		public static string[] RunScript(int maxFrames, string[] lines)
 		{
 			BootDriver boot = new BootDriver();
+			foreach (string line in lines) boot.Input(line);
 			boot.Start();
 			int stopAt = 0;
 			boot.Run(maxFrames, b =>
 			{
-				if (stopAt == 0 && (b.State == Game.GAME_STATE.GAMESTATE_PLAY || Array.Exists(stopPopups, p => b.IsStacked((Game.SUB_GAME_STATE)Enum.Parse(typeof(Game.SUB_GAME_STATE), p)))))
-					stopAt = b.Frame + TapInterval;
+				bool stopped = b.m_linesStarted ? b.LinesDone : Array.Exists(s_errorPopups, b.IsStacked);
+				if (stopAt == 0 && stopped) stopAt = b.Frame + TapInterval;
 				return stopAt != 0 && b.Frame >= stopAt;
 			});
+			Application.logMessageReceived -= boot.OnLog;
 			boot.Log.Add("end " + boot.State + " frames " + boot.Frame);
 			return boot.Log.ToArray();
 		}

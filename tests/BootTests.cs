@@ -12,9 +12,10 @@ public class BootCollection
 }
 
 /// <summary>
-/// The boot from launch to the village, through the example's driver and the client's own
-/// classes, against the game-server stand-in on loopback. Each boot runs in a load context of its
-/// own, so the engine's and the client's statics start fresh as in a new process.
+/// The boot from launch to the village, and a player's input lines from there, through the
+/// example's driver and the client's own classes, against the game-server stand-in on loopback.
+/// Each run is in a load context of its own, so the engine's and the client's statics start fresh
+/// as in a new process.
 /// </summary>
 [Collection("Boot")]
 public class BootTests
@@ -41,6 +42,17 @@ public class BootTests
 		Assert.True(errorPopup && Array.IndexOf(log, "state GAMESTATE_PLAY") < 0, string.Join("\n", log));
 	}
 
+	[Fact]
+	public void BackKeyInTheVillageOpensTheQuitPopup()
+	{
+		// The village's first notice, when it shows, is closed first: with it on top the back key is the notice's.
+		string[] log = Play(new GameServer(0, 0), "tap Popup_Tutorial/Button/Button_Input", "wait 30", "key back");
+
+		int key = Array.IndexOf(log, "key back");
+		int quit = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_QUIT_UI", StringComparison.Ordinal));
+		Assert.True(key >= 0 && quit > key && !Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), string.Join("\n", log));
+	}
+
 	private static string EndState(string[] log)
 	{
 		string end = log[log.Length - 1];
@@ -51,13 +63,25 @@ public class BootTests
 	{
 		GameServer server = new GameServer(0, 0);
 		if (failingApi != null) server.FailApis[failingApi] = 1001;
+		return Play(server);
+	}
+
+	/// <summary>
+	/// One run against a server the caller made and set up: starts it, boots the client in a fresh
+	/// load context with a fresh saved-data folder, does the lines from the first frame in the
+	/// village as if typed, and stops the server. Returns the log, whose last line is
+	/// "end STATE frames N", once the lines are done plus a second (or a second after the boot
+	/// stops on an error popup).
+	/// </summary>
+	internal static string[] Play(GameServer server, params string[] lines)
+	{
 		string saved = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
 		server.Start();
 		try
 		{
 			Environment.SetEnvironmentVariable("TW_SERVER_URL", server.GatewayUrl);
 			Environment.SetEnvironmentVariable("APP_PERSISTENT_DATA_PATH", saved);
-			return RunIsolated();
+			return RunIsolated(lines);
 		}
 		finally
 		{
@@ -68,13 +92,13 @@ public class BootTests
 		}
 	}
 
-	private static string[] RunIsolated()
+	private static string[] RunIsolated(string[] lines)
 	{
 		string folder = Path.GetDirectoryName(typeof(Example.BootDriver).Assembly.Location);
 		FreshContext context = new FreshContext(folder);
 		Assembly example = context.LoadFromAssemblyPath(typeof(Example.BootDriver).Assembly.Location);
-		MethodInfo runBoot = example.GetType(typeof(Example.BootDriver).FullName).GetMethod(nameof(Example.BootDriver.RunBoot));
-		return (string[])runBoot.Invoke(null, new object[] { MaxFrames, ErrorPopups });
+		MethodInfo runScript = example.GetType(typeof(Example.BootDriver).FullName).GetMethod(nameof(Example.BootDriver.RunScript));
+		return (string[])runScript.Invoke(null, new object[] { MaxFrames, lines });
 	}
 
 	/// <summary>Loads the program's own assemblies anew from its folder; the framework's are shared.</summary>

@@ -1,10 +1,10 @@
-// Stands in for the Unity engine: Debug, Application, Screen, Input, SystemInfo, Handheld, QualitySettings and the Android bridge, for a desktop program with no device behind it.
+// Stands in for the Unity engine: Debug, Application, Screen, Input (given by the host each frame), SystemInfo, Handheld, QualitySettings and the Android bridge, for a desktop program with no device behind it.
 using System;
 using System.IO;
 
 namespace UnityEngine
 {
-	/// <summary>Writes to standard output (errors and exceptions to standard error).</summary>
+	/// <summary>Writes to standard output (errors and exceptions to standard error), and hands each message to Application.logMessageReceived.</summary>
 	public static class Debug
 	{
 		public static void Log(object message) { Write(LogType.Log, message, null); }
@@ -19,11 +19,23 @@ namespace UnityEngine
 			if (type == LogType.Log) Console.Out.WriteLine(text);
 			else if (type == LogType.Warning) Console.Out.WriteLine("Warning: " + text);
 			else Console.Error.WriteLine((type == LogType.Exception ? "" : "Error: ") + text + (stackTrace != null ? Environment.NewLine + stackTrace : ""));
+			Application.Logged(text, stackTrace ?? string.Empty, type);
 		}
 	}
 
 	public static class Application
 	{
+		public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+		/// <summary>Hears each message Debug writes: its text, its stack trace ("" when none) and its type.</summary>
+		public static event LogCallback logMessageReceived;
+
+		internal static void Logged(string condition, string stackTrace, LogType type)
+		{
+			LogCallback callback = logMessageReceived;
+			if (callback != null) callback(condition, stackTrace, type);
+		}
+
 		/// <summary>The game's data folder: $APP_DATA_PATH, else a "Data" folder beside the program.</summary>
 		public static string dataPath
 		{
@@ -111,23 +123,58 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>No touch screen, mouse or keyboard here: nothing is ever pressed.</summary>
+	/// <summary>
+	/// No touch screen, mouse or keyboard here: the host gives them. A program calls SetFrame once a frame,
+	/// before Engine.Step, with the keys and the pointer (mouse button 0, which is also the one touch)
+	/// held in that frame; the members answer for that frame against the one before: a key or the
+	/// pointer is down in the frame it is first held and up in the first frame it is no longer held
+	/// (a touch then still counts, in phase Ended). Nothing held means nothing is pressed.
+	/// </summary>
 	public static class Input
 	{
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
-		public static int touchCount { get { return 0; } }
+		private static readonly System.Collections.Generic.HashSet<KeyCode> s_held = new System.Collections.Generic.HashSet<KeyCode>();
+		private static readonly System.Collections.Generic.HashSet<KeyCode> s_heldBefore = new System.Collections.Generic.HashSet<KeyCode>();
+		private static bool s_pointer;
+		private static bool s_pointerBefore;
+		private static Vector3 s_position;
+
+		public static Vector3 mousePosition { get { return s_position; } }
+		public static int touchCount { get { return s_pointer || s_pointerBefore ? 1 : 0; } }
 		public static bool multiTouchEnabled { get; set; } = true;
 		public static IMECompositionMode imeCompositionMode { get; set; }
 
-		public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index", "Index out of bounds."); }
+		/// <summary>The host's input for the frame about to run: the keys held, whether the pointer is held, and where it is (in pixels).</summary>
+		public static void SetFrame(System.Collections.Generic.IEnumerable<KeyCode> held, bool pointerHeld, Vector3 position)
+		{
+			s_heldBefore.Clear();
+			s_heldBefore.UnionWith(s_held);
+			s_held.Clear();
+			if (held != null) s_held.UnionWith(held);
+			s_pointerBefore = s_pointer;
+			s_pointer = pointerHeld;
+			s_position = position;
+		}
 
-		public static bool GetMouseButton(int button) { return false; }
+		public static Touch GetTouch(int index)
+		{
+			if (index != 0 || touchCount == 0) throw new ArgumentOutOfRangeException("index", "Index out of bounds.");
+			Touch touch = new Touch();
+			touch.position = new Vector2(s_position.x, s_position.y);
+			touch.phase = !s_pointer ? TouchPhase.Ended : s_pointerBefore ? TouchPhase.Stationary : TouchPhase.Began;
+			return touch;
+		}
 
-		public static bool GetMouseButtonDown(int button) { return false; }
+		public static bool GetMouseButton(int button) { return button == 0 && s_pointer; }
 
-		public static bool GetMouseButtonUp(int button) { return false; }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && s_pointer && !s_pointerBefore; }
 
-		public static bool GetKeyDown(KeyCode key) { return false; }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && !s_pointer && s_pointerBefore; }
+
+		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
+
+		public static bool GetKeyDown(KeyCode key) { return s_held.Contains(key) && !s_heldBefore.Contains(key); }
+
+		public static bool GetKeyUp(KeyCode key) { return !s_held.Contains(key) && s_heldBefore.Contains(key); }
 	}
 
 	public struct Touch

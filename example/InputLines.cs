@@ -1,0 +1,286 @@
+// The start's input lines: a player's taps, typing, back key and touches, given as lines of text (typed, or piped from a file).
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Example
+{
+	/// <summary>
+	/// The lines a player gives: each runs at the start of a frame, one a frame, from the first frame
+	/// in the village, and is echoed in the log as "> line" with its outcome.
+	///   tap PATH [K]     presses (Tap()) the active EZ GUI control or list item whose object path ends
+	///                    with PATH, the top popup's first, then the rest of the scene; K: the K-th match from 0
+	///   item PATH N      presses item N of the scroll list at PATH
+	///   type PATH TEXT   puts TEXT into the text field at PATH and commits it, as the return key does
+	///   key back         the back key (Escape) held for one frame
+	///   touch            the screen touched (mouse button 0) for one frame and released the next
+	///   show             the pressable controls of the top popup, or of the village when no popup is
+	///                    open, with path and text; each list with its item count
+	///   wait N           the next line waits N frames
+	/// </summary>
+	public sealed partial class BootDriver
+	{
+		private readonly ConcurrentQueue<string> m_lines = new ConcurrentQueue<string>();
+		private readonly List<KeyCode> m_keys = new List<KeyCode>();
+		private bool m_pointer;
+		private bool m_linesStarted;
+		private int m_nextLine;
+
+		/// <summary>Queues a line (from any thread); it runs at the start of a frame, after the lines before it.</summary>
+		public void Input(string line)
+		{
+			if (line != null) m_lines.Enqueue(line);
+		}
+
+		/// <summary>True once every line queued has run and its wait or input frames are over.</summary>
+		public bool LinesDone
+		{
+			get { return m_linesStarted && m_lines.IsEmpty && Frame >= m_nextLine; }
+		}
+
+		private void RunLine()
+		{
+			if (!m_linesStarted)
+			{
+				if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) return;
+				m_linesStarted = true;
+				m_nextLine = Frame;
+			}
+			string line;
+			if (Frame < m_nextLine || !m_lines.TryDequeue(out line)) return;
+			line = line.Trim();
+			if (line.Length == 0) return;
+			Write("> " + line);
+			m_nextLine = Frame + 1;
+			string command = line.Split(' ')[0];
+			string rest = line.Substring(command.Length).Trim();
+			try
+			{
+				switch (command)
+				{
+					case "tap": TapLine(rest); break;
+					case "item": ItemLine(rest); break;
+					case "type": TypeLine(rest); break;
+					case "key": KeyLine(rest); break;
+					case "touch": TouchLine(); break;
+					case "show": ShowLine(); break;
+					case "wait": WaitLine(rest); break;
+					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, show, wait)"); break;
+				}
+			}
+			catch (Exception e)
+			{
+				// The client's own handlers ran inside the press: what they threw is the client's exception.
+				Debug.LogException(e);
+			}
+		}
+
+		private void TapLine(string rest)
+		{
+			int k;
+			string path = SplitLastNumber(rest, out k);
+			List<MonoBehaviour> found = Find(path, c => c is UIControlBase || c is UIListItemContainer);
+			if (k < 0) k = 0;
+			if (found.Count <= k)
+			{
+				Write("tap refused " + path + ": none found" + (found.Count > 0 ? " (" + found.Count + " match)" : string.Empty));
+				return;
+			}
+			Press("tap", path, found[k]);
+		}
+
+		private void ItemLine(string rest)
+		{
+			int n;
+			string path = SplitLastNumber(rest, out n);
+			List<MonoBehaviour> lists = Find(path, c => c is UIScrollList);
+			if (lists.Count == 0 || n < 0)
+			{
+				Write("item refused " + rest + ": " + (n < 0 ? "no item number" : "no list found"));
+				return;
+			}
+			UIScrollList list = (UIScrollList)lists[0];
+			if (n >= list.Count)
+			{
+				Write("item refused " + rest + ": the list has " + list.Count + " items");
+				return;
+			}
+			MonoBehaviour item = list.GetItem(n) as MonoBehaviour;
+			if (item == null)
+			{
+				Write("item refused " + rest + ": item " + n + " is no control");
+				return;
+			}
+			Press("item", path + " " + n, item);
+		}
+
+		private void TypeLine(string rest)
+		{
+			string path = rest.Split(' ')[0];
+			string text = rest.Substring(path.Length).TrimStart();
+			List<MonoBehaviour> fields = Find(path, c => c is UITextField);
+			if (fields.Count == 0)
+			{
+				Write("type refused " + path + ": no text field found");
+				return;
+			}
+			UITextField field = (UITextField)fields[0];
+			string why = Refusal(field);
+			// The field takes the focus as a finger on it gives it, gets the text, and the return key commits it.
+			if (why != null || !field.Tap())
+			{
+				Write("type refused " + path + ": " + (why ?? "refused"));
+				return;
+			}
+			int caret = text.Length;
+			field.SetInputText(text, ref caret);
+			field.Commit();
+			Write("type " + PathOf(field.transform) + " \"" + field.Text + "\"");
+		}
+
+		private void KeyLine(string rest)
+		{
+			if (rest != "back")
+			{
+				Write("unknown key: " + rest + " (key back)");
+				return;
+			}
+			m_keys.Add(KeyCode.Escape);
+			m_nextLine = Frame + 2;
+			Write("key back");
+		}
+
+		private void TouchLine()
+		{
+			m_pointer = true;
+			m_nextLine = Frame + 2;
+			Write("touch");
+		}
+
+		private void WaitLine(string rest)
+		{
+			int n;
+			if (!int.TryParse(rest, out n) || n < 0)
+			{
+				Write("unknown wait: " + rest + " (wait N)");
+				return;
+			}
+			m_nextLine = Frame + Math.Max(1, n);
+		}
+
+		private void ShowLine()
+		{
+			GameObject popup = TopPopup();
+			List<MonoBehaviour> all = popup != null ? Children(popup) : Scene();
+			Write("show " + (popup != null ? "popup " + Game.TopSubGameState + " (" + PathOf(popup.transform) + ")" : "village (no popup open)"));
+			foreach (MonoBehaviour c in all)
+			{
+				if (c is UIScrollList) Write("  list " + PathOf(c.transform) + ": " + ((UIScrollList)c).Count + " items");
+				else if (c is UIControlBase || c is UIListItemContainer)
+				{
+					string why = Refusal(c);
+					if (why == null) Write("  " + PathOf(c.transform) + TextOf(c));
+					else if (why != "hidden" || c is UIControlBase) Write("  (" + why + ") " + PathOf(c.transform) + TextOf(c));
+				}
+			}
+		}
+
+		/// <summary>Presses a control or list item, logging what was pressed or why it was refused.</summary>
+		private void Press(string what, string path, MonoBehaviour control)
+		{
+			string why = Refusal(control);
+			bool pressed = why == null && (control is UIControlBase ? ((UIControlBase)control).Tap() : ((UIListItemContainer)control).Tap());
+			if (pressed) Write(what + " " + PathOf(control.transform) + TextOf(control));
+			else Write(what + " refused " + path + ": " + (why ?? "refused"));
+		}
+
+		/// <summary>Why a control can't be pressed now, or null when it can.</summary>
+		private static string Refusal(MonoBehaviour control)
+		{
+			if (!control.gameObject.activeInHierarchy) return "inactive";
+			UIControlBase c = control as UIControlBase;
+			if (c != null)
+			{
+				if (!c.controlIsEnabled) return "disabled";
+				if (c.IsHidden()) return "hidden";
+			}
+			UIListItemContainer item = control as UIListItemContainer;
+			if (item != null && !item.controlIsEnabled) return "disabled";
+			if (UIManager.instance != null && UIManager.instance.blockInput) return "input blocked";
+			return null;
+		}
+
+		/// <summary>The active scripts that match whose object path ends with path: the top popup's first, then the rest of the scene.</summary>
+		private static List<MonoBehaviour> Find(string path, Predicate<MonoBehaviour> match)
+		{
+			List<MonoBehaviour> found = new List<MonoBehaviour>();
+			GameObject popup = TopPopup();
+			List<MonoBehaviour> all = popup != null ? Children(popup) : new List<MonoBehaviour>();
+			foreach (MonoBehaviour c in Scene())
+				if (!all.Contains(c)) all.Add(c);
+			foreach (MonoBehaviour c in all)
+			{
+				if (!match(c)) continue;
+				string p = PathOf(c.transform);
+				if (p == path || p.EndsWith("/" + path, StringComparison.Ordinal)) found.Add(c);
+			}
+			return found;
+		}
+
+		/// <summary>The top popup's object, or null when no popup is open (or the top one shows no object).</summary>
+		private static GameObject TopPopup()
+		{
+			if (Game.CountSubGameStateStack == 0) return null;
+			PopupState state = Game.GetSubGSO(Game.TopSubGameState) as PopupState;
+			GameObject ui = state != null ? state.UiPopup : null;
+			return ui != null && ui.activeInHierarchy ? ui : null;
+		}
+
+		private static List<MonoBehaviour> Children(GameObject root)
+		{
+			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			foreach (MonoBehaviour c in root.GetComponentsInChildren<MonoBehaviour>(false))
+				if (c.gameObject.activeInHierarchy) list.Add(c);
+			return list;
+		}
+
+		private static List<MonoBehaviour> Scene()
+		{
+			List<MonoBehaviour> list = new List<MonoBehaviour>();
+			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
+				list.Add((MonoBehaviour)o);
+			return list;
+		}
+
+		private static string PathOf(Transform t)
+		{
+			string path = t.name;
+			for (Transform p = t.parent; p != null; p = p.parent) path = p.name + "/" + path;
+			return path;
+		}
+
+		/// <summary>": text" for a control: its own caption, else the texts of its children.</summary>
+		private static string TextOf(MonoBehaviour control)
+		{
+			IUIListObject item = control as IUIListObject;
+			UIControlBase c = control as UIControlBase;
+			string own = c != null ? c.Text : item != null ? item.Text : null;
+			if (!string.IsNullOrEmpty(own)) return ": " + own;
+			List<string> texts = new List<string>();
+			foreach (SpriteText text in control.GetComponentsInChildren<SpriteText>(false))
+				if (!string.IsNullOrEmpty(text.Text)) texts.Add(text.Text);
+			return texts.Count == 0 ? string.Empty : ": " + string.Join(" | ", texts);
+		}
+
+		/// <summary>"PATH N" gives PATH and N; without a number at the end, the whole line and -1.</summary>
+		private static string SplitLastNumber(string rest, out int number)
+		{
+			number = -1;
+			int space = rest.LastIndexOf(' ');
+			if (space > 0 && int.TryParse(rest.Substring(space + 1), out number)) return rest.Substring(0, space).Trim();
+			number = -1;
+			return rest;
+		}
+	}
+}
