@@ -42,6 +42,18 @@ namespace Example
 		/// <summary>False runs frames back to back instead of at 60 per second.</summary>
 		public bool RealTime = true;
 
+		/// <summary>
+		/// True runs a frame at once, not at real time, while the client waits on nothing outside:
+		/// in the village, with no game request queued or in flight, and a half second (30 frames)
+		/// past the last input line, so that what a line sends (a request, a chat message) is
+		/// answered in real time. The tests' runs use it; the boot itself always runs at real time.
+		/// </summary>
+		public bool FastWhenIdle;
+
+		// Real time in milliseconds at which the next frame is due.
+		private double m_due;
+		private int m_lastLineFrame;
+
 		public int Frame { get; private set; }
 
 		public Game.GAME_STATE State { get { return Game.GameState; } }
@@ -62,12 +74,14 @@ namespace Example
 		/// <summary>Runs one frame; false once the game asked to quit.</summary>
 		public bool Step()
 		{
-			if (RealTime)
+			double now = m_clock.Elapsed.TotalMilliseconds;
+			if (RealTime && !(FastWhenIdle && Idle()))
 			{
-				double due = (Frame + 1) * FrameTime * 1000.0;
-				double wait = due - m_clock.Elapsed.TotalMilliseconds;
-				if (wait > 0) Thread.Sleep((int)wait);
+				// Frames keep to 60 a second; one that comes late (or after frames run at once) starts the count anew.
+				m_due = Math.Max(m_due + FrameTime * 1000.0, now - FrameTime * 1000.0);
+				if (m_due > now) Thread.Sleep((int)(m_due - now));
 			}
+			else m_due = now;
 			RunLine();
 			UnityEngine.Input.SetFrame(m_keys, m_pointer, new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
 			m_keys.Clear();
@@ -86,6 +100,11 @@ namespace Example
 			{
 				if (stop != null && stop(this)) return;
 			}
+		}
+
+		private bool Idle()
+		{
+			return m_linesStarted && Frame - m_lastLineFrame >= 30 && TWNetwork.PacketQueue.Count == 0;
 		}
 
 		private void Watch()
@@ -164,6 +183,7 @@ namespace Example
 		public static string[] RunScript(int maxFrames, string[] lines)
 		{
 			BootDriver boot = new BootDriver();
+			boot.FastWhenIdle = true;
 			foreach (string line in lines) boot.Input(line);
 			boot.Start();
 			int stopAt = 0;

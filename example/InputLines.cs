@@ -53,6 +53,7 @@ namespace Example
 			if (line.Length == 0) return;
 			Write("> " + line);
 			m_nextLine = Frame + 1;
+			m_lastLineFrame = Frame;
 			string command = line.Split(' ')[0];
 			string rest = line.Substring(command.Length).Trim();
 			try
