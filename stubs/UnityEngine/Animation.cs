@@ -1,4 +1,7 @@
 // Stands in for the Unity engine: the legacy Animation component, its states, clips and events. Nothing is animated here: playing completes at once.
+// Clips are art, so on a placeholder (a prefab that isn't written) a clip asked for, by name or as Animation.clip, is made blank.
+// A blank clip ends with the event OnCompleted (the call the client's AniEvent receiver takes from its clips), sent to the
+// object's scripts, and with its object back at the local position the placeholder was made with (its prefab's pose).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -7,8 +10,18 @@ namespace UnityEngine
 	public sealed class Animation : Behaviour, IEnumerable
 	{
 		private readonly List<AnimationState> m_states = new List<AnimationState>();
+		private AnimationClip m_clip;
 
-		public AnimationClip clip { get; set; }
+		/// <summary>The default clip; on a placeholder a blank one is made when there is none.</summary>
+		public AnimationClip clip
+		{
+			get
+			{
+				if (m_clip == null && gameObject != null && gameObject.m_placeholder) AddClip(AnimationClip.Blank(string.Empty), string.Empty);
+				return m_clip;
+			}
+			set { m_clip = value; }
+		}
 
 		public bool playAutomatically { get; set; } = true;
 
@@ -28,7 +41,7 @@ namespace UnityEngine
 				AnimationState s = m_states.Find(x => x.name == name);
 				if (s == null && gameObject != null && gameObject.m_placeholder)
 				{
-					AddClip(new AnimationClip { name = name }, name);
+					AddClip(AnimationClip.Blank(name), name);
 					s = m_states.Find(x => x.name == name);
 				}
 				return s;
@@ -39,7 +52,7 @@ namespace UnityEngine
 		{
 			RemoveClip(newName);
 			m_states.Add(new AnimationState(clip, newName));
-			if (this.clip == null) this.clip = clip;
+			if (m_clip == null) m_clip = clip;
 		}
 
 		private void RemoveClip(string clipName) { m_states.RemoveAll(x => x.name == clipName); }
@@ -57,6 +70,7 @@ namespace UnityEngine
 			AnimationState s = this[animation];
 			if (s == null) return false;
 			s.time = s.length;
+			if (s.clip != null && s.clip.m_blank) transform.localPosition = transform.m_madePosition;
 			// The clip has played to its end by the next frame, so its events are sent then.
 			if (s.clip != null && s.clip.m_events.Count > 0)
 			{
@@ -130,6 +144,15 @@ namespace UnityEngine
 	public sealed class AnimationClip : Object
 	{
 		internal readonly List<AnimationEvent> m_events = new List<AnimationEvent>();
+		internal bool m_blank;
+
+		/// <summary>A blank clip for a placeholder: no curves, and the event OnCompleted at its end.</summary>
+		internal static AnimationClip Blank(string name)
+		{
+			AnimationClip c = new AnimationClip { name = name, m_blank = true };
+			c.AddEvent(new AnimationEvent { functionName = "OnCompleted" });
+			return c;
+		}
 
 		public float length { get; set; }
 		public WrapMode wrapMode { get; set; }

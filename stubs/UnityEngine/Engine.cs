@@ -343,6 +343,7 @@ namespace UnityEngine
 			map[source] = copy;
 			Transform st = source.transform, ct = copy.transform;
 			ct.localPosition = st.localPosition;
+			ct.m_madePosition = st.localPosition;
 			ct.localRotation = st.localRotation;
 			ct.localScale = st.localScale;
 			map[st] = ct;

@@ -437,6 +437,8 @@ namespace UnityEngine
 		private Vector3 m_localPosition = Vector3.zero;
 		private Quaternion m_localRotation = Quaternion.identity;
 		private Vector3 m_localScale = Vector3.one;
+		/// <summary>The local position the object was made with (a copy: its original's then), where a blank clip on a placeholder ends.</summary>
+		internal Vector3 m_madePosition;
 
 		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
 
