@@ -2435,6 +2435,24 @@ public sealed partial class GameUI : MonoBehaviour {
 		VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.PointStore, -1);
 	}
 	
+	public void OpenStoreHouseButton()
+	{
+		if(TWChatUI.Instance.isActiveAndEnabled) {
+			return;
+		}
+
+		if( !TWSocial.isVisitNow )
+			return;
+
+		if( bOpeningAniLock == true )
+		{
+			return;
+		}
+
+		Game.twSound.SE_Play("UI_Button_Choose", false);
+		StoreHousePopupState.ShowPopup();
+	}
+
 	public void CloseStoreHouseButton()
 	{
 		Game.twSound.SE_Play("UI_Button_Choose", false);

@@ -897,6 +897,7 @@ public class PlayState : GameStateObject
 
         // Cleared so later entries into the village skip the camera move.
         Game.isFirstStarting = false;
+        TWSocial.IsAfterFirstStart = true;
 
         yield return new WaitForSeconds(0.5f);
 

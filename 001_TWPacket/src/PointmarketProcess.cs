@@ -3,7 +3,7 @@ public class PointmarketProcess : AbstractTutorialProcess
 	public override void Init()
 	{
 		base.curTutorialType = global::TutorialManager.TutorialType.PointMarket;
-		base.processType = global::TutorialProcessType.Forced;
+		base.processType = global::TutorialProcessType.NonForced;
 		base.maxProcess = 4;
 		// Outside the village, step 1 and its unlock announcement are skipped.
 		base.CurProcessNum = ((Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) ? 2 : 1);

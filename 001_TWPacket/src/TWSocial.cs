@@ -35,7 +35,7 @@ public class TWSocial
 	//----------------------------------------------------------
 	// 상태
 	//----------------------------------------------------------
-	public static bool isVisitNow;
+	public static bool isVisitNow = true;
 	public static bool isMyScope = true;
 	public static bool IsAfterFirstStart;
 	public static bool IsActive;

@@ -16,7 +16,7 @@ public abstract partial class UIDungeon : MonoBehaviour
 
 	private static UIStageList uiStageList = null;
 
-	private static List<UIDungeon> uiDungeonList;
+	private static List<UIDungeon> uiDungeonList = new List<UIDungeon>();
 	private static UIDungeon uiDungeonSelected;//スライドで画面外に行く時も保存しておくため、静的
 	private static UIDungeon uiPrevSelectedDungeon;//直近に選択してほかのダンジョンを選択すると消えるものは、こちらで
 	
@@ -127,7 +127,7 @@ public abstract partial class UIDungeon : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Destroys the components, not their GameObjects. An Awake must have created the list first.
+	/// Destroys the components, not their GameObjects.
 	/// </summary>
 	public static void DestroyAll()
 	{

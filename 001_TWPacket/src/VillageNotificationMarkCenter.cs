@@ -75,7 +75,7 @@ public class VillageNotificationMarkCenter {
 	void Initialize() {
 		// Outside the village nothing is set up and isInitialized stays false, so Update returns
 		// at once.
-		if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) {
+		if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY && (Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState).NextState != Game.GAME_STATE.GAMESTATE_PLAY) {
 			return;
 		}
 
@@ -202,6 +202,7 @@ public class VillageNotificationMarkCenter {
 			yield return new WaitForEndOfFrame();
         }
 
+		TakeResults();
 		this.isUpdating = false;
     }
 
@@ -224,6 +225,10 @@ public class VillageNotificationMarkCenter {
         string finished = pendingRequests.Dequeue();
 
         receivedResults.Enqueue(new NordaZa.Tuple<string, JSONObject>(a, b));
+
+		if (pendingRequests.Count == 0) {
+			TakeResults();
+		}
 
         if (pendingRequests.Count > 0) {
             string nextApi = pendingRequests.Peek();
@@ -796,6 +801,22 @@ public class VillageNotificationMarkCenter {
 		} else {
             this.OnPacketReceived(string.Empty, jSONObject.GetField("retdata"));
 		}
+	}
+
+	/// <summary>
+	/// Ends the round: its answers are taken out of receivedResults, so the next Update can start
+	/// one. A check-in received today (TWReqEventDailyCheck) waits until the village has no popup
+	/// open, then shows the daily bonus board.
+	/// </summary>
+	void TakeResults() {
+		while (receivedResults.Count > 0) {
+			NordaZa.Tuple<string, JSONObject> result = receivedResults.Dequeue();
+			if (result.Item1 == "TWReqEventDailyCheck" && TWDailyCheck.Instance.isReceipt) {
+				TWDailyCheck.Instance.requestDaily = true;
+				InterruptActionManager.Add(InterruptActionManager.ShowType.Default, 0, OnDailyCheckConfirmed, null);
+			}
+		}
+		this.isUpdating = false;
 	}
 
 	static void OnDailyCheckConfirmed(object a) {
