@@ -102,6 +102,17 @@ namespace GameServerStandIn
 			return u;
 		}
 
+		/// <summary>The inbox: mail not yet taken, oldest first.</summary>
+		public readonly List<Mail> Mails = new List<Mail>();
+		public long NextMailId;
+
+		public Mail AddMail(GarsaTo.TWGoodsType.Type type, int qty, int rscId)
+		{
+			Mail m = new Mail { Id = ++NextMailId, Type = type, Qty = qty, RscId = rscId };
+			Mails.Add(m);
+			return m;
+		}
+
 		public AccountUnit FindUnit(long id)
 		{
 			return Units.Find(u => u.Id == id);

@@ -38,7 +38,7 @@ namespace GameServerStandIn
 			return o;
 		}
 
-		/// <summary>No mail, no achievement progress, no fixed events, no event packages for a new account.</summary>
+		/// <summary>The inbox; no achievement progress, no fixed events, no event packages for a new account.</summary>
 		static JsonObject CombineUserNoti(ApiRequest r)
 		{
 			Account a = r.Account;
@@ -50,11 +50,12 @@ namespace GameServerStandIn
 			return o;
 		}
 
+		/// <summary>The account's inbox; its count is the post box badge.</summary>
 		static JsonObject MessageList(Account a)
 		{
 			JsonObject o = new JsonObject();
 			o["message_text_list"] = new JsonArray();
-			o["inbox_list"] = new JsonArray();
+			o["inbox_list"] = Json.Array(a.Mails.ConvertAll(m => m.Json()));
 			return o;
 		}
 
