@@ -6,7 +6,7 @@ public class TextListItemContainer : UIListItemContainer
 	public SpriteText txtText = null;
 	
 	/// <summary>
-	/// txtText is only resolved here, so Init must not be called before Start.
+	/// txtText is resolved here, or by Init when it runs before Start.
 	/// </summary>
 	public override void Start()
 	{
@@ -24,6 +24,8 @@ public class TextListItemContainer : UIListItemContainer
 
     public void Init(string strText, int width, float fontSize)
     {
+        if (txtText == null)
+            txtText = GetTextElement("Text");
         txtText.maxWidth = width;
         // The size is set before the cut so widths are measured at the new size.
         txtText.SetCharacterSize(fontSize);

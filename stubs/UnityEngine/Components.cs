@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: cameras, renderers, meshes, materials, textures, fonts, colliders, particles and audio. They hold the state their callers set and read; nothing is drawn or heard.
+// Stands in for the Unity engine: cameras, renderers, meshes, materials, textures, fonts, colliders, particles and audio. They hold the state their callers set and read; nothing is drawn or heard. A font has every character half its size wide; a TextMesh on a placeholder has a blank font.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -203,7 +203,13 @@ namespace UnityEngine
 
 		public void RequestCharactersInTexture(string characters, int size, FontStyle style) { }
 
-		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style) { info = new CharacterInfo(); return false; }
+		/// <summary>Every character is half the size wide (size 0: the font's own size, 16).</summary>
+		public bool GetCharacterInfo(char ch, out CharacterInfo info, int size, FontStyle style)
+		{
+			float height = size > 0 ? size : 16f;
+			info = new CharacterInfo { width = height * 0.5f, vert = new Rect(0f, 0f, height * 0.5f, -height) };
+			return true;
+		}
 	}
 
 	public struct CharacterInfo
@@ -216,8 +222,21 @@ namespace UnityEngine
 
 	public sealed class TextMesh : Component
 	{
+		private Font m_font;
+
 		public string text { get; set; } = string.Empty;
-		public Font font { get; set; }
+
+		/// <summary>The font the prefab sets; on a placeholder, a blank one.</summary>
+		public Font font
+		{
+			get
+			{
+				if (m_font == null && gameObject != null && gameObject.m_placeholder) m_font = new Font();
+				return m_font;
+			}
+			set { m_font = value; }
+		}
+
 		public int fontSize { get; set; }
 		public FontStyle fontStyle { get; set; }
 		public float characterSize { get; set; } = 1f;

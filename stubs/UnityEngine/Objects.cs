@@ -1,7 +1,11 @@
 // Stands in for the Unity engine: Object, GameObject, Component, Behaviour, MonoBehaviour, Transform and ScriptableObject.
+// On a placeholder (a prefab or scene object that isn't written) a child looked up by name, or a component asked for, is created
+// blank and enabled (a Collider as a BoxCollider), but not where the code only tests at once whether it is there; GetComponentsInChildren
+// gives one blank part of the engine's or a plug-in's kind when the placeholder holds none.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -182,9 +186,20 @@ namespace UnityEngine
 			foreach (Component c in m_components)
 				if (type.IsInstanceOfType(c) && !c.m_destroyed)
 					return c;
-			if (m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-				return AddComponent(type);
-			return null;
+			return CreateBlank(type);
+		}
+
+		/// <summary>
+		/// The part a placeholder creates blank, and enabled, when the code asks for one that it lacks: a
+		/// Collider is a BoxCollider. None when the code only tests at once whether it is there (then it
+		/// adds its own, set up as it says), nor for a question about any script at all.
+		/// </summary>
+		internal Component CreateBlank(Type type)
+		{
+			if (!m_placeholder || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+			if (type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
+			if (CallSite.IsPresenceTest()) return null;
+			return AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
 		}
 
 		public T[] GetComponents<T>()
@@ -209,10 +224,7 @@ namespace UnityEngine
 
 		public Component GetComponentInChildren(Type type)
 		{
-			Component found = FindInChildren(type);
-			if (found == null && m_placeholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract)
-				return AddComponent(type);
-			return found;
+			return FindInChildren(type) ?? CreateBlank(type);
 		}
 
 		private Component FindInChildren(Type type)
@@ -235,6 +247,13 @@ namespace UnityEngine
 		{
 			List<T> list = new List<T>();
 			CollectInChildren(typeof(T), includeInactive, c => list.Add((T)(object)c));
+			// A placeholder that holds no part of the engine's or a plug-in's kind asked for (sprites and
+			// their manager, controls, renderers, animations) has one, as for GetComponentInChildren.
+			// The game's own scripts are found only where they are.
+			Assembly kind = typeof(T).Assembly;
+			bool art = kind == typeof(Object).Assembly || kind.GetName().Name == "Plugins";
+			Component blank = list.Count == 0 && art ? CreateBlank(typeof(T)) : null;
+			if (blank != null) list.Add((T)(object)blank);
 			return list.ToArray();
 		}
 

@@ -1,4 +1,5 @@
-// Stands in for the Unity engine: Resources, TextAsset, AssetBundle and AsyncOperation. No asset of the game is written here.
+// Stands in for the Unity engine: Resources, TextAsset, AssetBundle and AsyncOperation. No asset of the game is written here: a
+// missing one loads as a blank placeholder, and a folder's path (ending in "/") loads null.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +11,8 @@ namespace UnityEngine
 	/// Loads assets by path. A text asset is read from a file under Application.dataPath/Resources when
 	/// one is there. Otherwise the asset isn't there and loads blank: a prefab (GameObject, or an
 	/// untyped load) as a placeholder object whose children and components are created blank when asked
-	/// for, any other asset as a blank object of its type (a TextAsset with empty text).
+	/// for, any other asset as a blank object of its type (a TextAsset with empty text). A folder's
+	/// path (ending in "/") names no asset and loads null.
 	/// </summary>
 	public static class Resources
 	{
@@ -37,6 +39,7 @@ namespace UnityEngine
 
 		internal static Object LoadFrom(string folder, string path, Type type)
 		{
+			if (path.EndsWith("/", StringComparison.Ordinal)) return null;
 			string key = folder + "|" + path + "|" + type.FullName;
 			if (s_loaded.TryGetValue(key, out Object cached) && cached) return cached;
 			Object asset = null;
@@ -112,6 +115,7 @@ namespace UnityEngine
 
 		public Object Load(string name, Type type)
 		{
+			if (name.EndsWith("/", StringComparison.Ordinal)) return null;
 			string key = name + "|" + (type ?? typeof(Object)).FullName;
 			if (!m_assets.TryGetValue(key, out Object asset) || !asset)
 				m_assets[key] = asset = Resources.Blank(name, type ?? typeof(Object));

@@ -2,6 +2,7 @@ using UnityEngine;
 
 // Stand-in for EZ GUI's SpriteText: a text drawn with a bitmap font. It keeps its text, colour,
 // layout settings and visibility; widths are measured as if every character were characterSize/2 wide.
+// A text made on a placeholder (a prefab that isn't written) wraps at the screen's width.
 public class SpriteText : MonoBehaviour
 {
 	public enum Alignment_Type
@@ -168,6 +169,14 @@ public class SpriteText : MonoBehaviour
 			count += wrapped;
 		}
 		return count;
+	}
+
+	protected void Awake()
+	{
+		if (gameObject.m_placeholder && maxWidth == 0f)
+		{
+			maxWidth = Screen.width;
+		}
 	}
 
 	public void Start()

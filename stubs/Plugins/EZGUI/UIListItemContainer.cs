@@ -1,7 +1,9 @@
 using UnityEngine;
 
 // Stand-in for EZ GUI's UIListItemContainer: a list item made of child controls and texts. It finds
-// its children by name, keeps its data and caption, and tells its list when it is tapped.
+// its children by name, keeps its data and caption, and tells its list when it is tapped. On a
+// placeholder (a prefab that isn't written) an element is made blank of the class the caller casts
+// it to (`as UIButton`), else as a plain sprite.
 public class UIListItemContainer : MonoBehaviour, IUIListObject
 {
 	// Size of the item in the list; with staticItemSize it is not recomputed from the children.
@@ -82,10 +84,17 @@ public class UIListItemContainer : MonoBehaviour, IUIListObject
 	}
 
 	// The sprite or control on the child of this name.
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public SpriteRoot GetElement(string elementName)
 	{
 		Transform t = FindChild(transform, elementName);
-		return t == null ? null : t.GetComponent<SpriteRoot>();
+		if (t == null)
+		{
+			return null;
+		}
+		System.Type cast = CallSite.CastTarget(typeof(UIListItemContainer).Assembly, typeof(SpriteRoot));
+		SpriteRoot element = cast == null ? null : t.GetComponent(cast) as SpriteRoot;
+		return element != null ? element : t.GetComponent<SpriteRoot>();
 	}
 
 	// The text on the child of this name.

@@ -3,7 +3,9 @@ using UnityEngine;
 
 // Stand-in for EZ GUI's UIScrollList: a list of items (IUIListObject) that scrolls. It keeps its items
 // in order, adds, removes and clears them and counts them; scrolling moves at once to its end.
-// Selecting an item (a tap on it) invokes methodToInvokeOnSelect on scriptWithMethodToInvoke.
+// Selecting an item (a tap on it) invokes methodToInvokeOnSelect on scriptWithMethodToInvoke. A list
+// made on a placeholder (a prefab that isn't written) shows the screen's size, and an item created from
+// a placeholder prefab that holds none is made blank of the class the caller casts it to.
 public class UIScrollList : MonoBehaviour, IUIObject
 {
 	public enum ORIENTATION
@@ -81,6 +83,14 @@ public class UIScrollList : MonoBehaviour, IUIObject
 	{
 		get { return m_data; }
 		set { m_data = value; }
+	}
+
+	protected void Awake()
+	{
+		if (gameObject.m_placeholder && viewableArea == Vector2.zero)
+		{
+			viewableArea = new Vector2(Screen.width, Screen.height);
+		}
 	}
 
 	public int Count
@@ -163,6 +173,7 @@ public class UIScrollList : MonoBehaviour, IUIObject
 	}
 
 	// Makes a copy of the prefab and adds it at the end of the list; returns the new item.
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 	public IUIListObject CreateItem(GameObject prefab)
 	{
 		if (prefab == null)
@@ -170,7 +181,8 @@ public class UIScrollList : MonoBehaviour, IUIObject
 			return null;
 		}
 		GameObject go = Instantiate(prefab) as GameObject;
-		IUIListObject item = FindListObject(go);
+		System.Type cast = CallSite.CastTarget(typeof(UIScrollList).Assembly, typeof(Component));
+		IUIListObject item = (cast != null && typeof(IUIListObject).IsAssignableFrom(cast) ? go.GetComponent(cast) as IUIListObject : null) ?? FindListObject(go);
 		AddItem(item);
 		return item;
 	}

@@ -2,8 +2,8 @@ using UnityEngine;
 
 // Stand-in for EZ GUI's UITextField: a field the user types into. It keeps its content. A tap (Tap())
 // gives it focus and calls the focus delegate; Commit() ends the input as the keyboard's return key
-// does: the validation delegate may change the text, then the field loses focus and the commit
-// delegate is called.
+// does: the validation delegate may change the text, the commit delegate is called, then the field
+// loses focus.
 public class UITextField : UIControlBase, IKeyFocusable
 {
 	public delegate void FocusDelegate(UITextField field);
@@ -70,11 +70,11 @@ public class UITextField : UIControlBase, IKeyFocusable
 	{
 		int insertion = Text.Length;
 		SetInputText(Text, ref insertion);
-		LostFocus();
 		if (commitDelegate != null)
 		{
 			commitDelegate(this);
 		}
+		LostFocus();
 	}
 
 	protected override void OnInputEvent(POINTER_INFO.INPUT_EVENT evt)

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // Stand-in for SpriteManager 2's SpriteRoot: the base of every sprite (and of EZ GUI's controls).
-// It keeps the values the client sets and reads; nothing is drawn.
+// It keeps the values the client sets and reads; nothing is drawn. On Awake it gets the MeshFilter and
+// MeshRenderer that a sprite draws with, when its object has none.
 public class SpriteRoot : MonoBehaviour
 {
 	public enum ANCHOR_METHOD
@@ -94,6 +95,18 @@ public class SpriteRoot : MonoBehaviour
 	public bool Clipped
 	{
 		get { return m_clipped; }
+	}
+
+	protected virtual void Awake()
+	{
+		if (GetComponent<MeshFilter>() == null)
+		{
+			gameObject.AddComponent<MeshFilter>();
+		}
+		if (GetComponent<MeshRenderer>() == null)
+		{
+			gameObject.AddComponent<MeshRenderer>();
+		}
 	}
 
 	public virtual void Start()
