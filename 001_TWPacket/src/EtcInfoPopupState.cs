@@ -189,6 +189,56 @@ public class EtcInfoPopupState : PopupState
     }
 
 
+    /// <summary>
+    /// Fills the popup with the subject of the last push (the icon and name of commonData; a
+    /// fragment, boost item or goods kind has no icon here) and shows the buttons of its type: OK
+    /// alone for NONE, Buy and Close for BUY, Summon and Close for OK. OK, Close and the backdrop
+    /// run the close action and pop; Buy and Summon run the OK/buy action, as OnDestroyPopup's
+    /// removals pair them. It is placed as EquipmentInfoPopupState places itself, and runs again
+    /// when the popup comes back to the top.
+    /// </summary>
+    public override void __n4bf5122f344554c53bde2ebb()
+    {
+        Transform popupUI = contents.transform;
+        EZScreenPlacement ezScreenPlacement = contents.GetComponent<EZScreenPlacement>();
+        if (position == PopupPosition.Center)
+        {
+            ezScreenPlacement.relativeTo.horizontal = EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_CENTER;
+            popupUI.Find("Popup").localPosition = Vector3.zero;
+        }
+        else if (position == PopupPosition.Left)
+        {
+            ezScreenPlacement.relativeTo.horizontal = EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_LEFT;
+            popupUI.Find("Popup").localPosition = new Vector3(550.0f, 0.0f, 0.0f);
+        }
+        else
+        {
+            ezScreenPlacement.relativeTo.horizontal = EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_RIGHT;
+            popupUI.Find("Popup").localPosition = new Vector3(-550.0f, 0.0f, 0.0f);
+        }
+        ezScreenPlacement.enabled = true;
+
+        ItemIcon itemIcon = popupUI.Find("Popup/01Icon/EquipFrame").GetComponent<ItemIcon>();
+        itemIcon.SetItem(commonData);
+        popupUI.Find("Popup/00Title_Name").GetComponent<SpriteText>().Text = (commonData != null) ? commonData.displayName : string.Empty;
+
+        question_btn_yes = popupUI.Find("Popup/05Button_Ok").GetComponent<UIButton>();
+        question_btn_close = popupUI.Find("Popup/BACK_CLICK").GetComponent<UIButton>();
+        question_btn_buy_ok = popupUI.Find("Popup/04Button_Cancel").GetComponent<UIButton>();
+        question_btn_cancel = popupUI.Find("Popup/03Button_Buy").GetComponent<UIButton>();
+        question_button_summon = popupUI.Find("Popup/07Button_Summon").GetComponent<UIButton>();
+        question_btn_yes.SetInputDelegate(ClickCloseAction);
+        question_btn_close.SetInputDelegate(ClickCloseAction);
+        question_btn_buy_ok.SetInputDelegate(ClickCloseAction);
+        question_btn_cancel.SetInputDelegate(ClickOkBuyAction);
+        question_button_summon.SetInputDelegate(ClickOkBuyAction);
+
+        question_btn_yes.gameObject.SetActive(btnType == Btn_Type.NONE);
+        question_btn_buy_ok.gameObject.SetActive(btnType != Btn_Type.NONE);
+        question_btn_cancel.gameObject.SetActive(btnType == Btn_Type.BUY);
+        question_button_summon.gameObject.SetActive(btnType == Btn_Type.OK);
+    }
+
     public override void __n9d1e0e2d9459d06523ad13e2()
     {
         Util.SetLocalize(contents.transform, "Popup/03Button_Buy/Text", "Common_Buy", new object[0]);

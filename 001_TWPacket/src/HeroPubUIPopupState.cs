@@ -140,6 +140,10 @@ public partial class HeroPubUIPopupState : PopupState
     
     public override void __n4bf5122f344554c53bde2ebb ()
     {
+        // Built once an opening: when the pub comes back to the top Game starts it again, and its
+        // list, panels and open tab stay as they are (OnDestroyPopup clears the list).
+        if (unitScrollList != null)
+            return;
         currentTabIdx = 0;
         sortIs_Descending = false;
         scrollTrigger = false;

@@ -269,12 +269,15 @@ public class PopupState : GameStateObject
 
     /// <summary>
     /// Only the top popup sits on the input layer; the popups shown below it are drawn but take no input.
+    /// Game sets the depth once it has started the popup, when it is pushed and when it comes back to the
+    /// top, so the top popup gets its on-top hook here, after its start.
     /// </summary>
     public void UpdateModelessDepth()
     {
         if (Game.SubGameStateOBJECT == this)
         {
             SetPopupPosition();
+            __n4d7b3ef7300acf70c892d832();
         }
         else
         {
@@ -283,8 +286,8 @@ public class PopupState : GameStateObject
     }
 
     /// <summary>
-    /// While the popup is on the stack its prefab is loaded (and its labels set) on first use, and bActive marks
-    /// it as the popup on top. Once it has left the stack its prefab is released, at once if bActive is set.
+    /// While the popup is on the stack its prefab is loaded (and its labels set) on first use. Once it has left
+    /// the stack its prefab is released, at once if bActive is set.
     /// </summary>
     public void OnPopupSetActive(bool bActive)
     {
@@ -302,11 +305,6 @@ public class PopupState : GameStateObject
         {
             LoadPopupUI();
             __n9d1e0e2d9459d06523ad13e2();
-        }
-
-        if (bActive)
-        {
-            __n4d7b3ef7300acf70c892d832();
         }
     }
 
@@ -366,7 +364,7 @@ public class PopupState : GameStateObject
     {
     }
 
-    // Sets the HUD for this popup whenever it comes to the top.
+    // Sets the HUD for this popup whenever it comes to the top, after its start.
     public virtual void __n4d7b3ef7300acf70c892d832()
     {
     }

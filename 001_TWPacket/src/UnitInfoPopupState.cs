@@ -60,6 +60,64 @@ public partial class UnitInfoPopupState : PopupState
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI);
 	}
 
+	/// <summary>
+	/// Fills the popup with the unit of the last ShowDisplay: its icon, name, active skill and
+	/// awakened skills, and wires OK and the backdrop to close it (running endAction) and, when
+	/// showBuy is set, Buy to selectedAction beside a Close button. It is placed as
+	/// EquipmentInfoPopupState places itself. It runs again when the popup comes back to the top.
+	/// </summary>
+	public override void __n4bf5122f344554c53bde2ebb()
+	{
+		Transform popupUI = this.contents.transform;
+		EZScreenPlacement placement = this.contents.GetComponent<EZScreenPlacement>();
+		if (this.m_popupPositionType == PopupState.PopupPosition.Center)
+		{
+			placement.relativeTo.horizontal = EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_CENTER;
+			popupUI.Find("Popup").localPosition = Vector3.zero;
+		}
+		else if (this.m_popupPositionType == PopupState.PopupPosition.Left)
+		{
+			placement.relativeTo.horizontal = EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_LEFT;
+			popupUI.Find("Popup").localPosition = new Vector3(550f, 0f, 0f);
+		}
+		else
+		{
+			placement.relativeTo.horizontal = EZScreenPlacement.HORIZONTAL_ALIGN.SCREEN_RIGHT;
+			popupUI.Find("Popup").localPosition = new Vector3(-550f, 0f, 0f);
+		}
+		placement.enabled = true;
+		UnitIcon unitIcon = popupUI.Find("Popup/01Icon/UnitFrame").GetComponent<UnitIcon>();
+		unitIcon.SetUnit(this.m_twUnitInstance);
+		unitIcon.SetSize(m_fIconWidth, m_fIconHeight);
+		popupUI.Find("Popup/00Title_Name").GetComponent<SpriteText>().Text = this.m_twUnitInstance.rsc_master.name;
+		for (int i = 0; i < 2; i++)
+		{
+			UIButton skillButton = popupUI.Find("Popup/02Text/04SkillIcon/" + (i + 1)).GetComponent<UIButton>();
+			SkillIcon skillIcon = skillButton.GetComponent<SkillIcon>();
+			skillIcon.SetSkill(this.m_twUnitInstance.GetActiveSkill(i));
+			skillButton.Data = skillIcon;
+			skillButton.SetInputDelegate(new EZInputDelegate(this.SkillIconInputDelegate));
+		}
+		for (int j = 0; j < 3; j++)
+		{
+			UIButton awakenButton = popupUI.Find("Popup/02Text/05AwakenIcon/" + (j + 1)).GetComponent<UIButton>();
+			SkillIcon awakenIcon = awakenButton.GetComponent<SkillIcon>();
+			awakenIcon.SetSkill(this.m_twUnitInstance.GetAwakenedSkill(j));
+			awakenButton.Data = awakenIcon;
+			awakenButton.SetInputDelegate(new EZInputDelegate(this.AwakenIconInputDelegate));
+		}
+		this.m_oOkButton = popupUI.Find("Popup/03Button_Ok").GetComponent<UIButton>();
+		this.m_oOkButton.SetInputDelegate(new EZInputDelegate(this.OkButtonInputDelegate));
+		this.m_oOkButton.gameObject.SetActive(!this.m_bShowBuy);
+		popupUI.Find("Popup/BACK_CLICK").GetComponent<UIButton>().SetInputDelegate(new EZInputDelegate(this.OkButtonInputDelegate));
+		this.m_oCancelButton = popupUI.Find("Popup/05Button_Cancel").GetComponent<UIButton>();
+		this.m_oCancelButton.SetInputDelegate(new EZInputDelegate(this.OkButtonInputDelegate));
+		this.m_oCancelButton.gameObject.SetActive(this.m_bShowBuy);
+		this.m_oBuyButton = popupUI.Find("Popup/04Button_Buy").GetComponent<UIButton>();
+		this.m_oBuyButton.SetInputDelegate(new EZInputDelegate(this.BuyButtonInputDelegate));
+		this.m_oBuyButton.gameObject.SetActive(this.m_bShowBuy);
+	}
+
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(this.contents.transform, "Popup/02Text/01Att", "Common_AttackPoint", new object[0]);
