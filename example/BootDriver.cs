@@ -54,6 +54,10 @@ namespace Example
 		private double m_due;
 		private int m_lastLineFrame;
 
+		// The last exception logged, and how many times it came again since.
+		private string m_lastException;
+		private int m_repeats;
+
 		public int Frame { get; private set; }
 
 		public Game.GAME_STATE State { get { return Game.GameState; } }
@@ -158,20 +162,52 @@ namespace Example
 
 		private void Write(string line)
 		{
-			string text = "[frame " + Frame + "] " + line;
 			lock (Log)
 			{
-				Log.Add(line);
-				if (Output != null) Output(text);
+				if (line != m_lastException) Flush();
+				if (line.StartsWith("exception ", StringComparison.Ordinal))
+				{
+					// The same exception again (one a frame, as often) is counted, and logged once something else comes.
+					if (line == m_lastException)
+					{
+						m_repeats++;
+						return;
+					}
+					m_lastException = line;
+				}
+				else m_lastException = null;
+				Add(line);
 			}
 		}
 
-		/// <summary>Each exception the client logs, as "exception TYPE: message | first line of its stack".</summary>
+		/// <summary>Logs how many times the last exception came again, if it did.</summary>
+		public void Flush()
+		{
+			lock (Log)
+			{
+				if (m_repeats == 0) return;
+				Add("exception repeated " + m_repeats + " more times: " + m_lastException.Substring("exception ".Length));
+				m_repeats = 0;
+			}
+		}
+
+		private void Add(string line)
+		{
+			Log.Add(line);
+			if (Output != null) Output("[frame " + Frame + "] " + line);
+		}
+
+		/// <summary>Each exception the client logs, as "exception TYPE: message | the first line of its stack in the client".</summary>
 		private void OnLog(string condition, string stackTrace, LogType type)
 		{
 			if (type != LogType.Exception) return;
-			string first = stackTrace.Split('\n')[0].Trim();
-			Write("exception " + condition + (first.Length > 0 ? " | " + first : string.Empty));
+			string at = string.Empty;
+			foreach (string l in stackTrace.Split('\n'))
+			{
+				at = l.Trim();
+				if (!at.StartsWith("at System.", StringComparison.Ordinal)) break;
+			}
+			Write("exception " + condition + (at.Length > 0 ? " | " + at : string.Empty));
 		}
 
 		/// <summary>
@@ -194,6 +230,7 @@ namespace Example
 				return stopAt != 0 && b.Frame >= stopAt;
 			});
 			Application.logMessageReceived -= boot.OnLog;
+			boot.Flush();
 			boot.Log.Add("end " + boot.State + " frames " + boot.Frame);
 			return boot.Log.ToArray();
 		}

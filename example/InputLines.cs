@@ -113,7 +113,7 @@ namespace Example
 				Write("item refused " + rest + ": item " + n + " is no control");
 				return;
 			}
-			Press("item", path + " " + n, item);
+			Press("item", PathOf(list.transform) + " " + n, item);
 		}
 
 		private void TypeLine(string rest)
@@ -134,10 +134,12 @@ namespace Example
 				Write("type refused " + path + ": " + (why ?? "refused"));
 				return;
 			}
+			string fieldPath = PathOf(field.transform);
 			int caret = text.Length;
 			field.SetInputText(text, ref caret);
+			string typed = field.Text;
 			field.Commit();
-			Write("type " + PathOf(field.transform) + " \"" + field.Text + "\"");
+			Write("type " + fieldPath + " \"" + typed + "\"");
 		}
 
 		private void KeyLine(string rest)
@@ -175,24 +177,45 @@ namespace Example
 			GameObject popup = TopPopup();
 			List<MonoBehaviour> all = popup != null ? Children(popup) : Scene();
 			Write("show " + (popup != null ? "popup " + Game.TopSubGameState + " (" + PathOf(popup.transform) + ")" : "village (no popup open)"));
+			// Controls that share a path (the slots of a grid) are shown once, with their count: tap PATH K takes the K-th.
+			List<string> lines = new List<string>();
+			Dictionary<string, int> counts = new Dictionary<string, int>();
 			foreach (MonoBehaviour c in all)
 			{
-				if (c is UIScrollList) Write("  list " + PathOf(c.transform) + ": " + ((UIScrollList)c).Count + " items");
-				else if (c is UIControlBase || c is UIListItemContainer)
+				string line = null;
+				if (c is UIScrollList) line = "list " + PathOf(c.transform) + ": " + ((UIScrollList)c).Count + " items";
+				else if ((c is UIControlBase || c is UIListItemContainer) && !InList(c))
 				{
+					// Hidden controls are not seen; those seen but not pressable now say why.
 					string why = Refusal(c);
-					if (why == null) Write("  " + PathOf(c.transform) + TextOf(c));
-					else if (why != "hidden" || c is UIControlBase) Write("  (" + why + ") " + PathOf(c.transform) + TextOf(c));
+					if (why == "hidden") continue;
+					line = (why != null ? "(" + why + ") " : string.Empty) + PathOf(c.transform) + TextOf(c);
 				}
+				if (line == null) continue;
+				int n;
+				if (!counts.TryGetValue(line, out n)) lines.Add(line);
+				counts[line] = n + 1;
 			}
+			foreach (string line in lines)
+				Write("  " + line + (counts[line] > 1 ? " (x" + counts[line] + ")" : string.Empty));
+		}
+
+		/// <summary>An item of a scroll list: shown through its list's count, pressed with item.</summary>
+		private static bool InList(MonoBehaviour c)
+		{
+			UIListItemContainer container = c as UIListItemContainer;
+			UIListButton button = c as UIListButton;
+			return (container != null && container.list != null) || (button != null && button.list != null);
 		}
 
 		/// <summary>Presses a control or list item, logging what was pressed or why it was refused.</summary>
 		private void Press(string what, string path, MonoBehaviour control)
 		{
 			string why = Refusal(control);
+			// Named before the press: a popup that closes may move its objects elsewhere.
+			string pressedLine = what + " " + (what == "item" ? path : PathOf(control.transform)) + TextOf(control);
 			bool pressed = why == null && (control is UIControlBase ? ((UIControlBase)control).Tap() : ((UIListItemContainer)control).Tap());
-			if (pressed) Write(what + " " + PathOf(control.transform) + TextOf(control));
+			if (pressed) Write(pressedLine);
 			else Write(what + " refused " + path + ": " + (why ?? "refused"));
 		}
 
@@ -246,11 +269,15 @@ namespace Example
 			return list;
 		}
 
+		/// <summary>The scene's active scripts, less those of the popups parked in the pool (PopupState keeps a closed popup under "PopupPool", off screen).</summary>
 		private static List<MonoBehaviour> Scene()
 		{
 			List<MonoBehaviour> list = new List<MonoBehaviour>();
 			foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)))
-				list.Add((MonoBehaviour)o);
+			{
+				MonoBehaviour c = (MonoBehaviour)o;
+				if (!PathOf(c.transform).StartsWith("PopupPool/", StringComparison.Ordinal)) list.Add(c);
+			}
 			return list;
 		}
 

@@ -54,6 +54,7 @@ namespace Example
 				if (stopAt == 0 && ended && read > 0 && b.LinesDone) stopAt = b.Frame + 60;
 				return stopped || (stopAt != 0 && b.Frame >= stopAt);
 			});
+			boot.Flush();
 			Console.WriteLine("stopped at frame " + boot.Frame + " in " + boot.State);
 			return 0;
 		}

@@ -45,8 +45,10 @@ public class BootTests
 	[Fact]
 	public void BackKeyInTheVillageOpensTheQuitPopup()
 	{
-		// The village's first notice, when it shows, is closed first: with it on top the back key is the notice's.
-		string[] log = Play(new GameServer(0, 0), "tap Popup_Tutorial/Button/Button_Input", "wait 30", "key back");
+		// A player who checked in today: the village opens with no daily bonus board on top.
+		GameServer server = new GameServer(0, 0);
+		server.Accounts.NewAccount += a => a.LastAttendanceDay = DateTime.UtcNow.Date;
+		string[] log = Play(server, "wait 30", "key back");
 
 		int key = Array.IndexOf(log, "key back");
 		int quit = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_QUIT_UI", StringComparison.Ordinal));
