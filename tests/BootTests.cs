@@ -45,8 +45,8 @@ public class BootTests
 	[Fact]
 	public void BackKeyInTheVillageOpensTheQuitPopup()
 	{
-		// The village's first notice, when it shows, is closed first: with it on top the back key is the notice's.
-		string[] log = Play(new GameServer(0, 0), "tap Popup_Tutorial/Button/Button_Input", "wait 30", "key back");
+		// The village's first notice, the daily check board, is closed first: with it on top the back key is the notice's.
+		string[] log = Play(new GameServer(0, 0), "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 30", "key back");
 
 		int key = Array.IndexOf(log, "key back");
 		int quit = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_QUIT_UI", StringComparison.Ordinal));
