@@ -207,7 +207,7 @@ namespace Example
 				at = l.Trim();
 				if (!at.StartsWith("at System.", StringComparison.Ordinal)) break;
 			}
-			Write("exception " + condition + (at.Length > 0 ? " | " + at : string.Empty));
+			Write("exception " + condition.Split('\n')[0].Trim() + (at.Length > 0 ? " | " + at : string.Empty));
 		}
 
 		/// <summary>
