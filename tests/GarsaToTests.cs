@@ -41,17 +41,18 @@ public class GarsaToTests
             {
                 new UnitProtocol { __n4bf5122f344554c53bde2ebb = new Dictionary<int, Unit> { { 11, knight } } },
                 new DungeonProtocol { Dungeons = new Dictionary<int, Dungeon> { { 2, dungeon } } },
-                new TutorialProtocol { __n4bf5122f344554c53bde2ebb = new Dictionary<int, Tutorial> { { 1, new Tutorial { bgId = 5, gold = 300, mimicId = 9 } } } },
+                new TutorialProtocol { __n4bf5122f344554c53bde2ebb = new Dictionary<int, Tutorial> { { 1, new Tutorial { bgId = 5, gold = 300, mimicId = 9, StartLevel = 20, RewardType = 3, RewardID = 12 } } } },
                 new ShopDetailProtocol { Shops = new List<ShopItem> { new ShopItem { id = 7, count = 2, __ne52d9c508c502347344d8c07 = 40 } } },
                 new InitAccountProtocol(3, 9),
                 new AchievementProtocol { __n4bf5122f344554c53bde2ebb = new Dictionary<int, Achievement> { { 8, new Achievement { PurposeType = Achievement.PURPOSE_TYPE.LEVEL, Category = Achievement.CATEGORY.LEVELUP, PurposeTarget = 5, name = "lv5" } } } },
                 new ActiveSkillProtocol { Skills = new Dictionary<int, ActiveSkill> { { 6, new ActiveSkill { skillId = 6, __NEW_PATTERN_ID = new SecProtoInt { SecretKey = 101113 }, effectValue = 30 } } } },
+                new JewelProtocol { __n4bf5122f344554c53bde2ebb = new Dictionary<int, Jewel> { { 300, new Jewel { id = 300, level = 2, jewel_category = 3, jewel_color = 4, grade = 2, sell_price = 50, unmount_price = 70, option_function = 8 } } } },
             }
         };
 
         WtRSC read = Read<WtRSC>(Write(data));
 
-        Assert.Equal(7, read.Protocols.Count);
+        Assert.Equal(8, read.Protocols.Count);
         Unit unit = Assert.IsType<UnitProtocol>(read.Protocols[0]).__n4bf5122f344554c53bde2ebb[11];
         Assert.Equal(("knight", Unit.PurposeType.MATERIAL_EXP, 1101), (unit.name, unit.purpose_type, unit.img_id));
         Assert.Equal(new[] { 3, 4 }, unit.awaken_skills);
@@ -60,7 +61,9 @@ public class GarsaToTests
         Stage s = Assert.Single(d.stages);
         Assert.Equal((201, Dungeon.DUNGEON_CATEGORY.NORMAL, 3, true), (s.stageId, s.category, s.ClearStar, s.ClearStage));
         Tutorial t = Assert.IsType<TutorialProtocol>(read.Protocols[2]).__n4bf5122f344554c53bde2ebb[1];
-        Assert.Equal((5, 300, 9), (t.bgId, t.gold, t.mimicId));
+        Assert.Equal((5, 300, 9, 20, 3, 12), (t.bgId, t.gold, t.mimicId, t.StartLevel, t.RewardType, t.RewardID));
+        Jewel j = Assert.IsType<JewelProtocol>(read.Protocols[7]).__n4bf5122f344554c53bde2ebb[300];
+        Assert.Equal((2, 3, 4, 2, 50, 70, 8), (j.level, j.jewel_category, j.jewel_color, j.grade, j.sell_price, j.unmount_price, j.option_function));
         ShopItem item = Assert.Single(Assert.IsType<ShopDetailProtocol>(read.Protocols[3]).Shops);
         Assert.Equal((7, 2, 40), (item.id, item.count, item.__ne52d9c508c502347344d8c07));
         InitAccountProtocol account = Assert.IsType<InitAccountProtocol>(read.Protocols[4]);

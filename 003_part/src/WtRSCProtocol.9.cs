@@ -4,7 +4,7 @@ public sealed partial class WtRSCProtocol : TypeModel
 {
     /// <summary>
     /// Reads a Tutorial message into value, or into a fresh instance when value is null. Fields 1
-    /// to 9 are all int32 varints. Only fields present on the wire are assigned, so an existing
+    /// to 12 are all int32 varints. Only fields present on the wire are assigned, so an existing
     /// instance keeps its current values for absent fields, and a field repeated on the wire ends
     /// with its last value.
     /// </summary>
@@ -114,6 +114,20 @@ public sealed partial class WtRSCProtocol : TypeModel
                     }
                     num2 = source.ReadInt32();
                     value.mimicId = num2;
+                    continue;
+                case 10:
+                case 11:
+                case 12:
+                    if (value == null)
+                    {
+                        GarsaTo.Tutorial tutorial = new GarsaTo.Tutorial();
+                        ProtoBuf.ProtoReader.NoteObject(tutorial, source);
+                        value = tutorial;
+                    }
+                    num2 = source.ReadInt32();
+                    if (num == 10) value.StartLevel = num2;
+                    else if (num == 11) value.RewardType = num2;
+                    else value.RewardID = num2;
                     continue;
             }
             // Field numbers not handled above still get an instance, so a message made only of

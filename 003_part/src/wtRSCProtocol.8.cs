@@ -334,7 +334,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
 
         /// <summary>
         /// Scalar fields 1 to 5 follow the zero-omission rule, and the option list follows them as
-        /// field 6. Each option is kept as its own element rather than packed together.
+        /// field 6, then scalar fields 7 to 12. Each option is kept as its own element rather than packed together.
         /// </summary>
         private static void Write(Jewel @as, ProtoWriter by)
         {
@@ -395,6 +395,42 @@ public sealed partial class WtRSCProtocol : TypeModel {
                 {
                     enumerator.Dispose();
                 }
+            }
+            int num5 = @as.jewel_category;
+            if (num5 != 0)
+            {
+                ProtoWriter.WriteFieldHeader(7, WireType.Variant, by);
+                ProtoWriter.WriteInt32(num5, by);
+            }
+            int num6 = @as.jewel_color;
+            if (num6 != 0)
+            {
+                ProtoWriter.WriteFieldHeader(8, WireType.Variant, by);
+                ProtoWriter.WriteInt32(num6, by);
+            }
+            int num7 = @as.grade;
+            if (num7 != 0)
+            {
+                ProtoWriter.WriteFieldHeader(9, WireType.Variant, by);
+                ProtoWriter.WriteInt32(num7, by);
+            }
+            int num8 = @as.sell_price;
+            if (num8 != 0)
+            {
+                ProtoWriter.WriteFieldHeader(10, WireType.Variant, by);
+                ProtoWriter.WriteInt32(num8, by);
+            }
+            int num9 = @as.unmount_price;
+            if (num9 != 0)
+            {
+                ProtoWriter.WriteFieldHeader(11, WireType.Variant, by);
+                ProtoWriter.WriteInt32(num9, by);
+            }
+            int num10 = @as.option_function;
+            if (num10 != 0)
+            {
+                ProtoWriter.WriteFieldHeader(12, WireType.Variant, by);
+                ProtoWriter.WriteInt32(num10, by);
             }
         }
 
@@ -509,6 +545,31 @@ public sealed partial class WtRSCProtocol : TypeModel {
                             if (secProtoFloats1 != null)
                             {
                                 @as._option = secProtoFloats1;
+                            }
+                            break;
+                        }
+                    case 7:
+                    case 8:
+                    case 9:
+                    case 10:
+                    case 11:
+                    case 12:
+                        {
+                            if (@as == null)
+                            {
+                                Jewel jewel8 = new Jewel();
+                                ProtoReader.NoteObject(jewel8, by);
+                                @as = jewel8;
+                            }
+                            Int32 num7 = by.ReadInt32();
+                            switch (num)
+                            {
+                                case 7: @as.jewel_category = num7; break;
+                                case 8: @as.jewel_color = num7; break;
+                                case 9: @as.grade = num7; break;
+                                case 10: @as.sell_price = num7; break;
+                                case 11: @as.unmount_price = num7; break;
+                                default: @as.option_function = num7; break;
                             }
                             break;
                         }
@@ -854,7 +915,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
         }
 
         /// <summary>
-        /// Nine int fields take numbers 1 to 9 in declaration order, and each zero value is left
+        /// Twelve int fields take numbers 1 to 12 in declaration order, and each zero value is left
         /// out. These numbers must stay the same on both ends, because the reader matches fields by
         /// number, not by position.
         /// </summary>
@@ -915,6 +976,24 @@ public sealed partial class WtRSCProtocol : TypeModel {
             {
                 ProtoWriter.WriteFieldHeader(9, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num8, by);
+            }
+            int num9 = @as.StartLevel;
+            if (num9 != 0)
+            {
+                ProtoWriter.WriteFieldHeader(10, WireType.Variant, by);
+                ProtoWriter.WriteInt32(num9, by);
+            }
+            int num10 = @as.RewardType;
+            if (num10 != 0)
+            {
+                ProtoWriter.WriteFieldHeader(11, WireType.Variant, by);
+                ProtoWriter.WriteInt32(num10, by);
+            }
+            int num11 = @as.RewardID;
+            if (num11 != 0)
+            {
+                ProtoWriter.WriteFieldHeader(12, WireType.Variant, by);
+                ProtoWriter.WriteInt32(num11, by);
             }
         }
 }
