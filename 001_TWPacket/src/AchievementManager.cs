@@ -415,7 +415,7 @@ public static class AchievementManager
                                 }
                                 foreach (TWEquipmentInstance equip_inst in Game.equipmentInstanceDic.Values)
                                 {
-                                    if (equip_inst.rsc_info.type == GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON)
+                                    if (equip_inst.rsc_info.type == GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON)
                                     {
                                         if (equip_inst.powerupLevel >= improvement_level_target)
                                         {
@@ -445,7 +445,7 @@ public static class AchievementManager
                                 }
                                 foreach (TWEquipmentInstance equip_inst in Game.equipmentInstanceDic.Values)
                                 {
-                                    if (equip_inst.rsc_info.type == GarsaTo.Equipment.EQUIPMENT_TYPE.ARMOR)
+                                    if (equip_inst.rsc_info.type == GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A)
                                     {
                                         if (equip_inst.powerupLevel >= improvement_level_target)
                                         {
@@ -475,7 +475,7 @@ public static class AchievementManager
                                 }
                                 foreach (TWEquipmentInstance equip_inst in Game.equipmentInstanceDic.Values)
                                 {
-                                    if (equip_inst.rsc_info.type == GarsaTo.Equipment.EQUIPMENT_TYPE.ACCESSORY)
+                                    if (equip_inst.rsc_info.type == GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_B)
                                     {
                                         if (equip_inst.powerupLevel >= improvement_level_target)
                                         {

@@ -179,7 +179,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 			case BattleLoot.DROP_TYPE.RUBY: return GarsaTo.TWGoodsType.Type.RUBY;
 			case BattleLoot.DROP_TYPE.CRYSTAL: return GarsaTo.TWGoodsType.Type.CRYSTAL;
 			case BattleLoot.DROP_TYPE.MATERIAL: return GarsaTo.TWGoodsType.Type.MATERIAL;
-			case BattleLoot.DROP_TYPE.FRAGMENT: return GarsaTo.TWGoodsType.Type.FRAGMENT;
+			case BattleLoot.DROP_TYPE.FRAGMENT: return GarsaTo.TWGoodsType.Type.Fragment;
 			case BattleLoot.DROP_TYPE.UNIT_TICKET: return GarsaTo.TWGoodsType.Type.UNIT_TICKET;
 			case BattleLoot.DROP_TYPE.EQUIPMENT_TICKET: return GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET;
 			case BattleLoot.DROP_TYPE.JEWEL_TICKET: return GarsaTo.TWGoodsType.Type.JEWEL_TICKET;

@@ -50,11 +50,11 @@ public class BuyRequestPopupState : PopupState
 			text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
-		case TWGoodsType.Type.FRAGMENT:
+		case TWGoodsType.Type.Fragment:
 			text = contents.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
 			// The fragment holding comes from GetFragment with the loaded amount and is shown as a
 			// plain integer, not through BuildAmountString.
-			text.Text = UserStat.MyStat.GetFragment(TWGoodsType.Type.FRAGMENT, _loaded_buying_goods_amount).ToString();
+			text.Text = UserStat.MyStat.GetFragment(TWGoodsType.Type.Fragment, _loaded_buying_goods_amount).ToString();
 			text = contents.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
@@ -126,7 +126,7 @@ public class BuyRequestPopupState : PopupState
 			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(false);
 			contents.transform.Find("Popup/Currency").gameObject.SetActive(true);
 			break;
-		case TWGoodsType.Type.FRAGMENT:
+		case TWGoodsType.Type.Fragment:
 			popup_item_enable = contents.transform.Find("Popup/Currency_Total/Icon_Fragment").gameObject;
 			popup_item_current_amount = contents.transform.Find("Popup/Currency_Own/Icon_Fragment").gameObject;
 			contents.transform.Find("Popup/Currency_Total").gameObject.SetActive(true);

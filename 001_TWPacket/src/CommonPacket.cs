@@ -816,9 +816,9 @@ public partial class CommonPacket
 			// Fragments are added to the amount already held. Example: holding 3 and receiving 5
 			// stores 8. The drop entry carries the received count (5) as its count, where other
 			// drops use 1.
-			int hasFragment = UserStat.MyStat.GetFragment(TWGoodsType.Type.UNIT_FRAGMENT, newItem_rscId);
+			int hasFragment = UserStat.MyStat.GetFragment(TWGoodsType.Type.Fragment, newItem_rscId);
 			int receiveFragmentNumber = (int)infoJson ["fragment_count"].i;
-			UserStat.MyStat.SetFragment(TWGoodsType.Type.UNIT_FRAGMENT, newItem_rscId, hasFragment + receiveFragmentNumber);
+			UserStat.MyStat.SetFragment(TWGoodsType.Type.Fragment, newItem_rscId, hasFragment + receiveFragmentNumber);
 
 			Battle.Instance.battleResult._battleResultReward.AddItem(0L, newItem_rscId, BattleLoot.DROP_TYPE.FRAGMENT, receiveFragmentNumber);
 		}

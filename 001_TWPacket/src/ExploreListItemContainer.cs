@@ -135,18 +135,18 @@ public partial class ExploreListItemContainer : UIListItemContainer
 		
 		switch(rewItem.type)
 		{
-		case TWGoodsType.Type.UnitTicket :
+		case TWGoodsType.Type.UNIT_TICKET :
 			// A new ticket instance carrying only rsc_id is enough for the info popup.
 			TWUnitTicketInstance unitTicket = ScriptableObject.CreateInstance<TWUnitTicketInstance>();
 			unitTicket.rsc_id =  rewItem.rscId;					
 			EtcInfoPopupState.PushEtcInfoPopupState(unitTicket);
 			break;
-		case TWGoodsType.Type.EquipmentTicket :
+		case TWGoodsType.Type.EQUIPMENT_TICKET :
 			TWEquipmentTicketInstance equipTicket = ScriptableObject.CreateInstance<TWEquipmentTicketInstance>();
 			equipTicket.rsc_id = rewItem.rscId;
 			EtcInfoPopupState.PushEtcInfoPopupState(equipTicket);
 			break;
-		case TWGoodsType.Type.JewelTicket :
+		case TWGoodsType.Type.JEWEL_TICKET :
 			TWJewelTicketInstance jewelTicket = ScriptableObject.CreateInstance<TWJewelTicketInstance>();
 			jewelTicket.rsc_id = rewItem.rscId;
 			EtcInfoPopupState.PushEtcInfoPopupState(jewelTicket);

@@ -91,7 +91,7 @@ public class ExploreExpPopupState : PopupState
 		case TWGoodsType.Type.KC:
 			iconObj = TWGoodsTypeInstance.CreateGoodsIcon( TWGoodsType.Type.KC, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE,0,0,0, false );
 			break;
-		case TWGoodsType.Type.UNIT_FRAGMENT:
+		case TWGoodsType.Type.Fragment:
 		{
 			TWUnitInstance inst = ScriptableObject.CreateInstance<TWUnitInstance>();
 			inst.rsc_id = id;

@@ -472,21 +472,21 @@ public partial class ItemIcon : MonoBehaviour,
 
                 switch (equipInstance.rsc_info.type)
                 {
-                    case GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON:
+                    case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON:
                         {
                             objWeapon.SetActive(true);
                             objArmor.SetActive(false);
                             objAccessory.SetActive(false);
                         }
                         break;
-                    case GarsaTo.Equipment.EQUIPMENT_TYPE.ARMOR:
+                    case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A:
                         {
                             objWeapon.SetActive(false);
                             objArmor.SetActive(true);
                             objAccessory.SetActive(false);
                         }
                         break;
-                    case GarsaTo.Equipment.EQUIPMENT_TYPE.ACCESSORY:
+                    case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_B:
                         {
                             objWeapon.SetActive(false);
                             objArmor.SetActive(false);

@@ -217,11 +217,11 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 			//장비 착용, 끄기
 			if (m_item is TWJewelInstance)
 			{
-				// The equip button is shown for a jewel only if it is not SPECIAL and the selected
+				// The equip button is shown for a jewel only if it is not RAINBOW and the selected
 				// equipment has a socket that fits it (index not -1).
-				base.transform.Find("Button01").gameObject.SetActive((m_item as TWJewelInstance).color != Jewel.JEWEL_COLOR.SPECIAL
+				base.transform.Find("Button01").gameObject.SetActive((m_item as TWJewelInstance).color != Jewel.JEWEL_COLOR.RAINBOW
 				 && (parentTab.GetSocketIndexOfSelectedEquipment(m_item as TWJewelInstance) != -1));
-				base.transform.Find("Button02").gameObject.SetActive(!((m_item as TWJewelInstance).color == Jewel.JEWEL_COLOR.SPECIAL));
+				base.transform.Find("Button02").gameObject.SetActive(!((m_item as TWJewelInstance).color == Jewel.JEWEL_COLOR.RAINBOW));
 
 				TWJewelInstance jewel = m_item as TWJewelInstance;
 				if (jewel.IsMounted)
@@ -489,7 +489,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		//해당 장비에 맞는 지정된 문양인가 확인
 		if (m_item is TWJewelInstance)
 		{
-			// This check runs before the rainbow check, so a SPECIAL jewel with no fitting socket
+			// This check runs before the rainbow check, so a RAINBOW jewel with no fitting socket
 			// shows the socket message instead of the rainbow one.
 			if (parentTab.GetSocketIndexOfSelectedEquipment(m_item as TWJewelInstance) == -1)
 			{
@@ -501,7 +501,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		//레인보우 문장은 장착할 수 없습니다.
 		if (m_item is TWJewelInstance && bEquip)
 		{
-			if (((m_item as TWJewelInstance).color == Jewel.JEWEL_COLOR.SPECIAL))
+			if (((m_item as TWJewelInstance).color == Jewel.JEWEL_COLOR.RAINBOW))
 			{
 				GameUI.ToastPopupMessegeWithTextID("Common_CannotEquipRainbowJewel");
 				return;
@@ -517,7 +517,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 
 				// For a magic socket, mounting is deferred to the confirm callback of
 				// MagicSocketPopupState. The return below stops the immediate MountItem call.
-				if (parentTab.GetSocketShapeOfSelectedEquipment(socketIndex) == Jewel.JEWEL_SHAPE.MAGIC)
+				if (parentTab.GetSocketShapeOfSelectedEquipment(socketIndex) == Jewel.JEWEL_SHAPE.FREE)
 				{
 					MagicSocketPopupState.Go(m_item as TWJewelInstance, () =>
 					{			
@@ -573,7 +573,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 		if (m_item is TWJewelInstance)
 		{
 			//레인보우 문장은 강화할 수 없습니다.
-			if((m_item as TWJewelInstance).color == Jewel.JEWEL_COLOR.SPECIAL)
+			if((m_item as TWJewelInstance).color == Jewel.JEWEL_COLOR.RAINBOW)
 			{
 				GameUI.ToastPopupMessegeWithTextID("ItemMiniPopup_CannotPowerUpRainbowJewel");
 				return;

@@ -111,15 +111,15 @@ public class RankRandomRewardPopupState : PopupState {
 			
 			switch(popup.reward_type)
 			{
-			case TWGoodsType.Type.TICKET_UNIT:
+			case TWGoodsType.Type.UNIT_TICKET:
 				TWUnitTicketInstance unitTicketInstance = (TWUnitTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(popup.reward_type, __json["ticket_list"][0]);
 				TWTicketManager.AddUnitTicketInstance(unitTicketInstance);
 			break;
-			case TWGoodsType.Type.TICKET_EQUIP:
+			case TWGoodsType.Type.EQUIPMENT_TICKET:
 				TWEquipmentTicketInstance equipmentTicketInstance = (TWEquipmentTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(popup.reward_type, __json["ticket_list"][0]);
 				TWTicketManager.AddEquipmentTicketInstance(equipmentTicketInstance);
 			break;
-			case TWGoodsType.Type.TICKET_JEWEL:
+			case TWGoodsType.Type.JEWEL_TICKET:
 				TWJewelTicketInstance jewelTicketInstance = (TWJewelTicketInstance)TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(popup.reward_type, __json["ticket_list"][0]);
 				TWTicketManager.AddJewelTicketInstance(jewelTicketInstance);
 			break;

@@ -269,9 +269,9 @@ public sealed partial class SkillIcon : MonoBehaviour
 
             String type = String.Empty;
             // Any equipment type other than weapon or armor shows the accessory sprite.
-            if (skill.equipment_type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_WEAPON)
+            if (skill.equipment_type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON)
                 type = "weapon";
-            else if (skill.equipment_type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_ARMOR)
+            else if (skill.equipment_type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A)
                 type = "armor";
             else
                 type = "accessory";

@@ -168,7 +168,7 @@ public sealed class StoreHouseUIItem : MonoBehaviour {
                 }
                 break;
             //etc
-            case GarsaTo.TWGoodsType.Type.UnitTicket: {
+            case GarsaTo.TWGoodsType.Type.UNIT_TICKET: {
                     GameObject item = new GameObject("sprite");
                     ItemIcon icon = item.AddComponent<ItemIcon>();
                     icon.SetUseObjectPool(false);
@@ -182,7 +182,7 @@ public sealed class StoreHouseUIItem : MonoBehaviour {
                 }
 
                 break;
-            case GarsaTo.TWGoodsType.Type.EquipmentTicket: {
+            case GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET: {
                     GameObject item = new GameObject("sprite");
                     ItemIcon icon = item.AddComponent<ItemIcon>();
                     icon.SetUseObjectPool(false);
@@ -195,7 +195,7 @@ public sealed class StoreHouseUIItem : MonoBehaviour {
                     retValue = item;
                 }
                 break;
-            case GarsaTo.TWGoodsType.Type.JewelTicket: {
+            case GarsaTo.TWGoodsType.Type.JEWEL_TICKET: {
                     GameObject item = new GameObject("sprite");
                     ItemIcon icon = item.AddComponent<ItemIcon>();
                     icon.SetUseObjectPool(false);

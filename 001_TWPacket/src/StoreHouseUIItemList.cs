@@ -252,31 +252,31 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			{
 				continue;
 			}
-			// The Fragment view keeps only fgm entries the player still holds. The Hero view keeps
+			// The Fragment view keeps only Fragment entries the player still holds. The Hero view keeps
 			// only max, eqp and gem tickets with a positive count, each checked through its own
 			// TWTicketManager lookup.
 			switch (category)
 			{
 			case Category.Fragment:
-				if (storeHouseItem.type != GarsaTo.TWGoodsType.Type.fgm || UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.fgm, storeHouseItem.itemID) <= 0)
+				if (storeHouseItem.type != GarsaTo.TWGoodsType.Type.Fragment || UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.Fragment, storeHouseItem.itemID) <= 0)
 				{
 					continue;
 				}
 				break;
 			case Category.Scroll:
-				if (storeHouseItem.type != GarsaTo.TWGoodsType.Type.max && storeHouseItem.type != GarsaTo.TWGoodsType.Type.eqp && storeHouseItem.type != GarsaTo.TWGoodsType.Type.gem)
+				if (storeHouseItem.type != GarsaTo.TWGoodsType.Type.UNIT_TICKET && storeHouseItem.type != GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET && storeHouseItem.type != GarsaTo.TWGoodsType.Type.JEWEL_TICKET)
 				{
 					continue;
 				}
-				if (storeHouseItem.type == GarsaTo.TWGoodsType.Type.max && TWTicketManager.GetUnitTicketCount(storeHouseItem.itemID) <= 0)
+				if (storeHouseItem.type == GarsaTo.TWGoodsType.Type.UNIT_TICKET && TWTicketManager.GetUnitTicketCount(storeHouseItem.itemID) <= 0)
 				{
 					continue;
 				}
-				if (storeHouseItem.type == GarsaTo.TWGoodsType.Type.eqp && TWTicketManager.GetEquipmentTicketCount(storeHouseItem.itemID) <= 0)
+				if (storeHouseItem.type == GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET && TWTicketManager.GetEquipmentTicketCount(storeHouseItem.itemID) <= 0)
 				{
 					continue;
 				}
-				if (storeHouseItem.type == GarsaTo.TWGoodsType.Type.gem && TWTicketManager.GetJewelTicketCount(storeHouseItem.itemID) <= 0)
+				if (storeHouseItem.type == GarsaTo.TWGoodsType.Type.JEWEL_TICKET && TWTicketManager.GetJewelTicketCount(storeHouseItem.itemID) <= 0)
 				{
 					continue;
 				}
@@ -378,7 +378,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 
 		switch (@byIndex.type)
 		{
-		case GarsaTo.TWGoodsType.Type.max: /* CHARACTER TICKET */
+		case GarsaTo.TWGoodsType.Type.UNIT_TICKET: /* CHARACTER TICKET */
 		{
 			var unitTicketInstance = TWTicketManager.GetFirstUnitTicket(@byIndex.itemID);
 			// A missing ticket instance returns without sending a request or playing the sound.
@@ -389,7 +389,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			TWNetwork.RequestPacket(string.Format("{0}", "TWReqTicketChange"), unitTicketInstance.id).callback_DealWithResp = successHandler;
 			break;
 		}
-		case GarsaTo.TWGoodsType.Type.eqp: /* ETQ. TICKET */
+		case GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET: /* ETQ. TICKET */
 		{
 			var equipmentTicketInstance = TWTicketManager.GetFirstEquipmentTicket(@byIndex.itemID);
 			if (equipmentTicketInstance == null) {
@@ -398,7 +398,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			TWNetwork.RequestPacket("TWReqTicketChange", equipmentTicketInstance.id).callback_DealWithResp = successHandler;
 			break;
 		}
-		case GarsaTo.TWGoodsType.Type.gem:  /* GEM TICKET */
+		case GarsaTo.TWGoodsType.Type.JEWEL_TICKET:  /* GEM TICKET */
 		{
 			var jewelTicketInstance = TWTicketManager.GetFirstJewelTicket(@byIndex.itemID);
 			if (jewelTicketInstance == null) {
@@ -426,7 +426,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 				return;
 			}
 
-            if (summonitem.type == GarsaTo.TWGoodsType.Type.max)
+            if (summonitem.type == GarsaTo.TWGoodsType.Type.UNIT_TICKET)
             {
                 // A full hero inventory stops the redeem. Yes opens HeroPubUIPopup instead, and
                 // nothing is sent to the server on this tap.
@@ -442,7 +442,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 					return;
                 }
             }
-            else if (summonitem.type == GarsaTo.TWGoodsType.Type.eqp || summonitem.type == GarsaTo.TWGoodsType.Type.gem)
+            else if (summonitem.type == GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET || summonitem.type == GarsaTo.TWGoodsType.Type.JEWEL_TICKET)
 			{
 				// Equipment and gem tickets both check the equipment inventory.
 				if (EquipmentSys.IsInventoryFull())
@@ -465,12 +465,12 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 	{
 		// Local copy of the deduction, applied only after the server accepted the request. With 30
 		// fragments held and a qnb of 20, the stored count becomes 10.
-		if (Game.storeHouseInfoList.Get(index).type == GarsaTo.TWGoodsType.Type.fgm)
+		if (Game.storeHouseInfoList.Get(index).type == GarsaTo.TWGoodsType.Type.Fragment)
 		{
 			var qnb = Game.storeHouseInfoList.Get(index).cost;
 			StoreHouseItem @byIndex = Game.storeHouseInfoList.Get(index);
-			int num = UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.fgm, @byIndex.itemID) - qnb;
-			UserStat.MyStat.SetFragment(GarsaTo.TWGoodsType.Type.fgm, @byIndex.itemID, num);
+			int num = UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.Fragment, @byIndex.itemID) - qnb;
+			UserStat.MyStat.SetFragment(GarsaTo.TWGoodsType.Type.Fragment, @byIndex.itemID, num);
 		}
 	}
 
@@ -497,7 +497,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			var qnb = @byIndex.cost;
 			// Blocks the request when the held fragments are below the cost: 15 held against a qnb
 			// of 20 shows the limit message and sends nothing.
-			if (UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.fgm, @byIndex.itemID) < qnb)
+			if (UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.Fragment, @byIndex.itemID) < qnb)
 			{
 				GameUI.OpenMessagePopupWithTextID("Common_Notice", "StoreHouseUIItemList_FragmentLimit");
 				return;
@@ -565,7 +565,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			StoreHouseItem @byIndex = Game.storeHouseInfoList.Get(num);
 			switch (@byIndex.type)
 			{
-			case GarsaTo.TWGoodsType.Type.fgm:
+			case GarsaTo.TWGoodsType.Type.Fragment:
 				Popup_Show(ITEM_LIST_TYPE.FRAGMENT);
 				Popup_Set_Hero(@byIndex);
 				break;
@@ -643,7 +643,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns null for goods types other than fgm, max, eqp and gem.
+	/// Returns null for goods types other than Fragment and the unit, equipment and jewel tickets.
 	/// </summary>
 	private GameObject CreateSpriteForUI(StoreHouseItem item)
 	{
@@ -652,7 +652,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 		GameObject gameObject = null;
 		switch (item.type)
 		{
-		case GarsaTo.TWGoodsType.Type.fgm:
+		case GarsaTo.TWGoodsType.Type.Fragment:
 		{
 			GameObject gameObject2 = new GameObject("sprite");
 			// Fragment icons show the hero from qnd at grade 1, with the level and power-up marks
@@ -670,7 +670,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			gameObject = gameObject2;
 			break;
 		}
-		case GarsaTo.TWGoodsType.Type.max:
+		case GarsaTo.TWGoodsType.Type.UNIT_TICKET:
 		{
 			GameObject gameObject2 = new GameObject("sprite");
 			var itemIcon = gameObject2.AddComponent<ItemIcon>();
@@ -682,7 +682,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			gameObject = gameObject2;
 			break;
 		}
-		case GarsaTo.TWGoodsType.Type.eqp:
+		case GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET:
 		{
 			GameObject gameObject2 = new GameObject("sprite");
 			var itemIcon = gameObject2.AddComponent<ItemIcon>();
@@ -694,7 +694,7 @@ public sealed partial class StoreHouseUIItemList : MonoBehaviour
 			gameObject = gameObject2;
 			break;
 		}
-		case GarsaTo.TWGoodsType.Type.gem:
+		case GarsaTo.TWGoodsType.Type.JEWEL_TICKET:
 		{
 			GameObject gameObject2 = new GameObject("sprite");
 			var itemIcon = gameObject2.AddComponent<ItemIcon>();

@@ -243,21 +243,21 @@ public class TWGoodsTypeInstance
                 wResultEso = wJewelEso;
                 break;
             
-            case TWGoodsType.Type.TICKET_UNIT:
+            case TWGoodsType.Type.UNIT_TICKET:
                 TWUnitTicketInstance wUnitticketEso = ScriptableObject.CreateInstance<TWUnitTicketInstance>();
                 wUnitticketEso.id = argJSONParam.GetField("ticket_id").n;
                 wUnitticketEso.rsc_id = (int)argJSONParam.GetField("ticket_rsc_id").n;
 
                 wResultEso = wUnitticketEso;
                 break;
-            case TWGoodsType.Type.TICKET_EQUIPMENT:
+            case TWGoodsType.Type.EQUIPMENT_TICKET:
                 TWEquipmentTicketInstance wEquipmentticketEso = ScriptableObject.CreateInstance<TWEquipmentTicketInstance>();
                 wEquipmentticketEso.id = argJSONParam.GetField("ticket_id").n;
                 wEquipmentticketEso.rsc_id = (int)argJSONParam.GetField("ticket_rsc_id").n;
 
                 wResultEso = wEquipmentticketEso;
                 break;
-            case TWGoodsType.Type.TICKET_JEWEL:
+            case TWGoodsType.Type.JEWEL_TICKET:
                 TWJewelTicketInstance wJewelticketEso = ScriptableObject.CreateInstance<TWJewelTicketInstance>();
                 wJewelticketEso.id = argJSONParam.GetField("ticket_id").n;
                 wJewelticketEso.rsc_id = (int)argJSONParam.GetField("ticket_rsc_id").n;
@@ -319,15 +319,15 @@ public class TWGoodsTypeInstance
                     {
                         wStrResult = LocalizedText.GetText("Common_GoldBosster");
                     }
-                    else if (wItemtype == TWGoodsType.Type.TICKET_EQUIPMENT)
+                    else if (wItemtype == TWGoodsType.Type.EQUIPMENT_TICKET)
                     {
                         wStrResult = LocalizedText.GetText("Common_SummonTicketEquipment");
                     }
-                    else if (wItemtype == TWGoodsType.Type.TICKET_JEWEL)
+                    else if (wItemtype == TWGoodsType.Type.JEWEL_TICKET)
                     {
                         wStrResult = LocalizedText.GetText("Common_SummonTicketJewel");
                     }
-                    else if (wItemtype == TWGoodsType.Type.TICKET_UNIT)
+                    else if (wItemtype == TWGoodsType.Type.UNIT_TICKET)
                     {
                         wStrResult = LocalizedText.GetText("Common_SummonTicketUnit");
                     }
@@ -360,15 +360,15 @@ public class TWGoodsTypeInstance
                     {
                         wStrItemName = LocalizedText.GetText("Common_GoldBosster");
                     }
-                    else if (wItemtype == TWGoodsType.Type.TICKET_EQUIPMENT)
+                    else if (wItemtype == TWGoodsType.Type.EQUIPMENT_TICKET)
                     {
                         wStrItemName = LocalizedText.GetText("Common_SummonTicketEquipment");
                     }
-                    else if (wItemtype == TWGoodsType.Type.TICKET_JEWEL)
+                    else if (wItemtype == TWGoodsType.Type.JEWEL_TICKET)
                     {
                         wStrItemName = LocalizedText.GetText("Common_SummonTicketJewel");
                     }
-                    else if (wItemtype == TWGoodsType.Type.TICKET_UNIT)
+                    else if (wItemtype == TWGoodsType.Type.UNIT_TICKET)
                     {
                         wStrItemName = LocalizedText.GetText("Common_SummonTicketUnit");
                     }
@@ -386,7 +386,7 @@ public class TWGoodsTypeInstance
                 }
                 else
                 {
-                    // For example, TICKET_UNIT with id 3 and amount 5 gives the text for
+                    // For example, UNIT_TICKET with id 3 and amount 5 gives the text for
                     // ItemSummary_UnitTicket_3 followed by " x5".
                     wStrResult = GetTextItemRscName(wItemtype, argId) + " x" + wStrNum;
                 }
@@ -690,13 +690,13 @@ public class TWGoodsTypeInstance
             case TWGoodsType.Type.RUBY:
                 wStrRsc = LocalizedText.GetText("ItemSummary_Diamond");
                 break;
-            case TWGoodsType.Type.TICKET_UNIT:
+            case TWGoodsType.Type.UNIT_TICKET:
                 wStrRsc = LocalizedText.GetText("ItemSummary_UnitTicket_" + argID);
                 break;
-            case TWGoodsType.Type.TICKET_EQUIPMENT:
+            case TWGoodsType.Type.EQUIPMENT_TICKET:
                 wStrRsc = LocalizedText.GetText("ItemSummary_EquipTicket_" + argID);
                 break;
-            case TWGoodsType.Type.TICKET_JEWEL:
+            case TWGoodsType.Type.JEWEL_TICKET:
                 wStrRsc = LocalizedText.GetText("ItemSummary_JewelTicket_" + argID);
                 break;
             case TWGoodsType.Type.EXPBOOSTER:

@@ -22,7 +22,7 @@ public class TWTicketManager
         {
             if (instance.id == cid)
             {
-                return GarsaTo.TWGoodsType.Type.TWGoodsType_UnitTicket;
+                return GarsaTo.TWGoodsType.Type.UNIT_TICKET;
             }
         }
 
@@ -30,7 +30,7 @@ public class TWTicketManager
         {
             if(instance.id == cid)
             {
-                return GarsaTo.TWGoodsType.Type.TWGoodsType_EquipmentTicket;
+                return GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET;
             }
         }
 
@@ -38,7 +38,7 @@ public class TWTicketManager
         {
             if (instance.id == cid)
             {
-                return GarsaTo.TWGoodsType.Type.TWGoodsType_JewelTicket;
+                return GarsaTo.TWGoodsType.Type.JEWEL_TICKET;
             }
         }
 
@@ -164,7 +164,7 @@ public class TWTicketManager
     /// </summary>
     public static void AddUnitTicketInstance(TWUnitTicketInstance instance)
     {
-        instance.type = GarsaTo.TWGoodsType.Type.TWGoodsType_UnitTicket;
+        instance.type = GarsaTo.TWGoodsType.Type.UNIT_TICKET;
         Game.unitTicketInstanceDic.Add(instance.id, instance);
 
         if(!Game.isFirstLoading)
@@ -176,7 +176,7 @@ public class TWTicketManager
 
     public static void AddEquipmentTicketInstance(TWEquipmentTicketInstance instance)
     {
-        instance.type = GarsaTo.TWGoodsType.Type.TWGoodsType_EquipmentTicket;
+        instance.type = GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET;
         Game.equipmentTicketInstanceDic.Add(instance.id, instance);
 
         if(!Game.isFirstLoading)
@@ -188,7 +188,7 @@ public class TWTicketManager
 
     public static void AddJewelTicketInstance(TWJewelTicketInstance instance)
     {
-        instance.type = GarsaTo.TWGoodsType.Type.TWGoodsType_JewelTicket;
+        instance.type = GarsaTo.TWGoodsType.Type.JEWEL_TICKET;
         Game.jewelTicketInstanceDic.Add(instance.id, instance);
 
         if(!Game.isFirstLoading)

@@ -143,7 +143,7 @@ public static partial class UnitSys
         foreach (int awakenId in unit.awaken_skills)
         {
             AwakenedSkill awakenSkill = AwakenedSkillSys.GetData(awakenId);
-            if (awakenSkill != null && awakenSkill.equipment_type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_WEAPON)
+            if (awakenSkill != null && awakenSkill.equipment_type == Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON)
             {
                 return ActiveSkillSys.GetData(awakenSkill.effectId);
             }

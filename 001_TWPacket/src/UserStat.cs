@@ -633,7 +633,7 @@ public sealed partial class UserStat : MonoBehaviour
 
     #region 유닛 파편
     /// <summary>
-    /// Only UNITFRAGMENT is stored. Other types and unknown ids return 0.
+    /// Only Fragment is stored. Other types and unknown ids return 0.
     /// </summary>
     public int GetFragment(GarsaTo.TWGoodsType.Type type, int rsc_id)
     {
@@ -642,7 +642,7 @@ public sealed partial class UserStat : MonoBehaviour
 
         switch (type)
         {
-            case GarsaTo.TWGoodsType.Type.UNITFRAGMENT:
+            case GarsaTo.TWGoodsType.Type.Fragment:
                 {
                     if (tUnitFragments.TryGetValue(rsc_id, out v))
                     {
@@ -660,7 +660,7 @@ public sealed partial class UserStat : MonoBehaviour
     {
         switch (type)
         {
-            case GarsaTo.TWGoodsType.Type.UNITFRAGMENT:
+            case GarsaTo.TWGoodsType.Type.Fragment:
                 {
                     tUnitFragments.Clear();
                 }
@@ -673,7 +673,7 @@ public sealed partial class UserStat : MonoBehaviour
         bool isNewFragment = false;
         switch (type)
         {
-            case GarsaTo.TWGoodsType.Type.UNITFRAGMENT:
+            case GarsaTo.TWGoodsType.Type.Fragment:
                 {
                     // Must be computed before Remove, because the entry is replaced rather than
                     // updated.
@@ -709,7 +709,7 @@ public sealed partial class UserStat : MonoBehaviour
 
         switch (type)
         {
-            case GarsaTo.TWGoodsType.Type.UNITFRAGMENT:
+            case GarsaTo.TWGoodsType.Type.Fragment:
                 {
                     if (tUnitFragments.TryGetValue(rsc_id, out v))
                     {

@@ -34,20 +34,18 @@ namespace GarsaTo
         [ProtoMember(9)]
         public int unmount_price;
 
+        /// <summary>
+        /// An equipment's slot, numbered from 1 as EquipmentTabPanel takes it (type - 1 is the slot's
+        /// icon): the weapon, then the armor (accessory A), then the accessory (accessory B, the ring).
+        /// </summary>
         public enum EQUIPMENT_TYPE
         {
-            WEAPON,
-            ARMOR,
-            ACCESSORY,
-            EQUIPMENT_TYPE_WEAPON,
+            EQUIPMENT_TYPE_WEAPON = 1,
             EQUIPMENT_TYPE_ACCESSORY_A,
             EQUIPMENT_TYPE_ACCESSORY_B,
-            EQUIPMENT_WEAPON,
-            EQUIPMENT_ARMOR,
             GUN,
             MELEE,
             EQUIP,
-            RING,
         }
 
         public enum EQUIPMENT_RARITY

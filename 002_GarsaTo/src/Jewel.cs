@@ -47,11 +47,11 @@ namespace GarsaTo
         [ProtoMember(12)]
         public int option_function;
 
+        /// <summary>A jewel's colour; 0 is none. The rainbow jewel can't be socketed.</summary>
         public enum JEWEL_COLOR
         {
-            SPECIAL,
-            RAINBOW,
             JEWEL_NONE,
+            RAINBOW,
             JEWEL_JJANG,
             JEWEL_RED,
             JEWEL_BLUE,
@@ -60,16 +60,20 @@ namespace GarsaTo
             JEWEL_COLOR_YELLOW,
         }
 
+        /// <summary>
+        /// A socket's or a jewel's shape. 0 is no shape (no socket, no equipment); 6 is the free
+        /// (magic) socket or jewel, which takes any shape, as TWEquipmentInstance and
+        /// TWJewelInstance number it.
+        /// </summary>
         public enum JEWEL_SHAPE
         {
-            FREE,
             NONE,
-            MAGIC,
             JEWEL_SHAPE_CIRCLE,
             JEWEL_SHAPE_HEART,
             JEWEL_SHAPE_MARQUISE,
             JEWEL_SHAPE_SQUARE,
             JEWEL_SHAPE_TRIANGLE,
+            FREE,
         }
     }
 }

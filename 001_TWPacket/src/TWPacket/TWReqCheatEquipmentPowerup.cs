@@ -61,7 +61,7 @@ namespace TWPacket
 				// Achievements count only at exactly level 5 or 10, and fire 5 seconds later.
 				switch (notifier.equipment.rsc_info.type)
 				{
-				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_WEAPON:
+				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON:
 					if (notifier.equipment.powerupLevel == 5)
 					{
 						GameUI.Instance.DelayedAction(delegate
@@ -77,7 +77,7 @@ namespace TWPacket
 						}, 5f);
 					}
 					break;
-				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_ARMOR:
+				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A:
 					if (notifier.equipment.powerupLevel == 5)
 					{
 						GameUI.Instance.DelayedAction(delegate
@@ -93,7 +93,7 @@ namespace TWPacket
 						}, 5f);
 					}
 					break;
-				case Equipment.EQUIPMENT_TYPE.ACCESSORY:
+				case Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_B:
 					if (notifier.equipment.powerupLevel == 5)
 					{
 						GameUI.Instance.DelayedAction(delegate

@@ -66,7 +66,7 @@ namespace TWPacket
             {
                 switch (doneInstance.rsc_info.type )
                 {
-                    case GarsaTo.Equipment.EQUIPMENT_TYPE.WEAPON:
+                    case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_WEAPON:
                         {
                             if (doneInstance.powerupLevel == 5)
                             {
@@ -79,7 +79,7 @@ namespace TWPacket
                         }
 
                        break;
-                    case GarsaTo.Equipment.EQUIPMENT_TYPE.RING:
+                    case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_B:
                         {
                             if (doneInstance.powerupLevel == 5)
                             {
@@ -92,7 +92,7 @@ namespace TWPacket
                         }
 
                         break;
-                    case GarsaTo.Equipment.EQUIPMENT_TYPE.ARMOR:
+                    case GarsaTo.Equipment.EQUIPMENT_TYPE.EQUIPMENT_TYPE_ACCESSORY_A:
                         {
                             if (doneInstance.powerupLevel == 5)
                             {
