@@ -260,10 +260,16 @@ public partial class ShopUIPopupState : PopupState
 	/// <summary>
 	/// Builds one hidden row for each shop of the table under ClassUpUI/ShopItemPool. Rows pooled at
 	/// the last exit lost their children in ReturnItemsToPool, so they are destroyed and built anew.
-	/// Also reads the two summon types off the table.
+	/// Also reads the two summon types off the table. Built once an opening: when the shop comes back
+	/// to the top Game starts it again, and its rows are still in the pool or the list (the end hook
+	/// empties shopItemList).
 	/// </summary>
 	private void InitItemPool()
 	{
+		if (shopItemList != null)
+		{
+			return;
+		}
 		itemPoolRoot = contents.transform.Find("ClassUpUI/ShopItemPool");
 		foreach (ShopListItemContainer pooled in itemPool)
 		{
