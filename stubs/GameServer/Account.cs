@@ -54,6 +54,8 @@ namespace GameServerStandIn
 		public readonly List<long> Friends = new List<long>();
 		/// <summary>Unit rsc ids recorded in the hero collection.</summary>
 		public readonly SortedSet<int> Collection = new SortedSet<int>();
+		/// <summary>Equipment, jewels, tickets, fragments and artifacts (EquipmentHandlers).</summary>
+		public readonly AccountItems Items = new AccountItems();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>

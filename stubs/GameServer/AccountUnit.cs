@@ -9,6 +9,8 @@ namespace GameServerStandIn
 		public int RscId;
 		public int Exp;
 		public bool Locked;
+		/// <summary>Equipment worn in the weapon, accessory A and accessory B slots (0 = none).</summary>
+		public readonly long[] Worn = new long[3];
 
 		public int Level { get { return GameData.UnitLevelFor(Exp); } }
 
@@ -29,6 +31,7 @@ namespace GameServerStandIn
 			o["atk_mount_state"] = 0;
 			o["def_mount_state"] = 0;
 			o["acc_mount_state"] = 0;
+			EquipmentHandlers.WriteWorn(this, o);
 			return o;
 		}
 

@@ -86,6 +86,7 @@ namespace GameServerStandIn
 			{
 				a.Tutorials[tutorial] = 1;
 			}
+			EquipmentHandlers.Start(a);
 			byId[a.UserId] = a;
 			if (platformUid != null)
 				byPlatform[platformUid] = a;

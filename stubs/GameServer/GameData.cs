@@ -235,6 +235,7 @@ namespace GameServerStandIn
 			AchievementProtocol achievements = new AchievementProtocol();
 			achievements.__n4bf5122f344554c53bde2ebb = Achievements;
 			rsc.Protocols.Add(achievements);
+			EquipmentHandlers.AddData(this, rsc);
 			return rsc;
 		}
 

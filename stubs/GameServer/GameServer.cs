@@ -53,6 +53,7 @@ namespace GameServerStandIn
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
+			EquipmentHandlers.Register(this);
 		}
 
 		public void Start()

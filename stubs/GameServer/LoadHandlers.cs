@@ -26,7 +26,6 @@ namespace GameServerStandIn
 			s.Handlers["TWReqUnitCollectionSetting"] = UnitCollectionSetting;
 			s.Handlers["TWReqPartyListSetting"] = PartyListSetting;
 			s.Handlers["TWReqUnitBossSetting"] = UnitBossSetting;
-			s.Handlers["TWReqEquipmentList"] = r => Json.EmptyList("equipment_list");
 			s.Handlers["TWReqDungeonState"] = r => DungeonState(r.Data, r.Account);
 			s.Handlers["TWReqTutorialState"] = r => TutorialState(r.Account);
 		}
@@ -51,10 +50,10 @@ namespace GameServerStandIn
 			return o;
 		}
 
-		/// <summary>Only the heroes: the account holds no equipment, jewels, fragments or tickets.</summary>
 		static JsonObject CombineObjectList(ApiRequest r)
 		{
 			JsonObject o = new JsonObject();
+			EquipmentHandlers.AddObjectLists(r.Account, o);
 			o["req_unit_list"] = UnitList(r.Account);
 			return o;
 		}
@@ -66,6 +65,7 @@ namespace GameServerStandIn
 			o["req_tutorial_state"] = TutorialState(a);
 			o["req_dungeon_state"] = DungeonState(r.Data, a);
 			o["req_booster_state"] = Json.EmptyList("booster_state");
+			o["req_artifact_state"] = EquipmentHandlers.ArtifactState(a);
 			return o;
 		}
 
