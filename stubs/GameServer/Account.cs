@@ -10,8 +10,9 @@ namespace GameServerStandIn
 	{
 		public const int MaxActionPoint = 30;
 		public const int MaxBattlePoint = 5;
-		public const int PartyCount = 10;
-		public const int PartySize = 5;
+		/// <summary>Parties 1-10 and the assist party (11) of PartySet; nine slots each (Party.MAX_SAVE_PARTY_SLOT_CNT).</summary>
+		public const int PartyCount = 11;
+		public const int PartySize = 9;
 		/// <summary>Seconds per action point recovered, up to MaxActionPoint.</summary>
 		public const int ActionPointSeconds = 300;
 

@@ -1,4 +1,5 @@
 // Stands in for the game's server: one hero an account holds, written as the client's CommonPacket.ParseUnit reads it.
+using System;
 using System.Text.Json.Nodes;
 
 namespace GameServerStandIn
@@ -9,10 +10,19 @@ namespace GameServerStandIn
 		public int RscId;
 		public int Exp;
 		public bool Locked;
+		/// <summary>Power-up level and the bonus to its next chance, breakouts taken, awakened, quality (evolutions).</summary>
+		public int PowerupLv;
+		public int PowerupBonus;
+		public int BreakoutCnt;
+		public bool Awaken;
+		public int Quality;
 		/// <summary>Equipment worn in the weapon, accessory A and accessory B slots (0 = none).</summary>
 		public readonly long[] Worn = new long[3];
 
-		public int Level { get { return GameData.UnitLevelFor(Exp); } }
+		public int Level { get { return Math.Min(GameData.UnitLevelFor(Exp), LevelMax); } }
+
+		/// <summary>Each breakout raises the maximum level.</summary>
+		public int LevelMax { get { return GameData.UnitMaxLevel + HeroHandlers.BreakoutLevels * BreakoutCnt; } }
 
 		public JsonObject ToJson()
 		{
@@ -21,13 +31,14 @@ namespace GameServerStandIn
 			o["unit_rsc_id"] = RscId;
 			o["exp"] = Exp;
 			o["level_now"] = Level;
-			o["level_max"] = GameData.UnitMaxLevel;
-			o["powerup_bonus_rate"] = 0;
-			o["powerup_lv"] = 0;
-			o["breakout_cnt"] = 0;
+			o["level_max"] = LevelMax;
+			o["powerup_bonus_rate"] = PowerupBonus;
+			o["powerup_lv"] = PowerupLv;
+			o["breakout_cnt"] = BreakoutCnt;
+			o["quality_now"] = Quality;
 			o["missing_lock"] = Locked ? 1 : 0;
 			o["working_state"] = 0;
-			o["awaken"] = 0;
+			o["awaken"] = Awaken ? 1 : 0;
 			o["atk_mount_state"] = 0;
 			o["def_mount_state"] = 0;
 			o["acc_mount_state"] = 0;
@@ -41,8 +52,8 @@ namespace GameServerStandIn
 			JsonObject o = new JsonObject();
 			o["unit_id"] = Id;
 			o["unit_rsc_id"] = RscId;
-			o["powerup_lv"] = 0;
-			o["quality_now"] = 0;
+			o["powerup_lv"] = PowerupLv;
+			o["quality_now"] = Quality;
 			o["level_now"] = Level;
 			return o;
 		}

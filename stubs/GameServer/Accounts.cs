@@ -87,6 +87,7 @@ namespace GameServerStandIn
 				a.Tutorials[tutorial] = 1;
 			}
 			EquipmentHandlers.Start(a);
+			HeroHandlers.Start(a);
 			byId[a.UserId] = a;
 			if (platformUid != null)
 				byPlatform[platformUid] = a;

@@ -27,7 +27,8 @@ namespace GameServerStandIn
 		public static readonly int[] UnitLevelExp = Extend(new[] { 0, 20, 50, 90, 140, 200, 270, 350, 440, 540 }, MaxLevel);
 		/// <summary>Levels in the user and unit level tables.</summary>
 		public const int MaxLevel = 60;
-		public const int UnitMaxLevel = 10;
+		/// <summary>A hero's maximum level before breakouts: GeneralData.unit_basic_max_lv, the level an evolution needs.</summary>
+		public const int UnitMaxLevel = 30;
 
 		public readonly Dictionary<int, Unit> Units = new Dictionary<int, Unit>();
 		public readonly Dictionary<int, ActiveSkill> Skills = new Dictionary<int, ActiveSkill>();
@@ -236,6 +237,7 @@ namespace GameServerStandIn
 			achievements.__n4bf5122f344554c53bde2ebb = Achievements;
 			rsc.Protocols.Add(achievements);
 			EquipmentHandlers.AddData(this, rsc);
+			HeroHandlers.AddData(this, rsc);
 			return rsc;
 		}
 
@@ -284,7 +286,7 @@ namespace GameServerStandIn
 		public static int UnitLevelFor(int exp)
 		{
 			int level = 1;
-			for (int i = 1; i < UnitLevelExp.Length && i < UnitMaxLevel; i++)
+			for (int i = 1; i < UnitLevelExp.Length; i++)
 			{
 				if (exp >= UnitLevelExp[i])
 					level = i + 1;

@@ -54,6 +54,7 @@ namespace GameServerStandIn
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
 			EquipmentHandlers.Register(this);
+			HeroHandlers.Register(this);
 		}
 
 		public void Start()

@@ -1,7 +1,8 @@
 // Stands in for the game's server: the console entry. It reads the ports from the arguments or the
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
-// sets the level a new player starts at.
+// sets the level a new player starts at; TW_ACCOUNT_HEROES="10001:30:10,10001:30" gives a new player more heroes
+// (rsc id, level, power-up level).
 using System;
 using System.Threading;
 
@@ -12,6 +13,8 @@ namespace GameServerStandIn
 		public const string FailSetting = "TW_SERVER_FAIL";
 		/// <summary>The level a new player's account starts at (default 1).</summary>
 		public const string LevelSetting = "TW_ACCOUNT_LEVEL";
+		/// <summary>Heroes a new player's account gets beside the starter heroes (HeroHandlers.AddHeroes).</summary>
+		public const string HeroesSetting = "TW_ACCOUNT_HEROES";
 
 		public static int Main(string[] args)
 		{
@@ -50,6 +53,9 @@ namespace GameServerStandIn
 				}
 				server.Accounts.NewAccount += a => a.Exp = GameData.UserLevelExp[level - 1];
 			}
+			string heroes = Environment.GetEnvironmentVariable(HeroesSetting);
+			if (!string.IsNullOrEmpty(heroes))
+				server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, heroes);
 			server.Log = Console.WriteLine;
 			server.Start();
 			Console.WriteLine("game server on " + server.GatewayUrl + ", chat on 127.0.0.1:" + server.ChatPort);
