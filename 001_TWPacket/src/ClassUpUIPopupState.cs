@@ -196,6 +196,15 @@ public class ClassUpUIPopupState : PopupState
 					}
 					Game.shopManager.DequeueAndBill();
 				}
+				// A series shows its heroes one by one, then all of them together.
+				else if (Game.shopManager.forceResetCondItemCheck())
+				{
+					ContinualGachaResultPopupState.SetContinualResult(Game.shopManager.m_ItemDisplayList);
+				}
+				else
+				{
+					Game.shopManager.DequeueAndBill();
+				}
 			});
 			// With one result the passed shop info is shown. With more than one, the coin product
 			// info and count are shown. With zero, no packet popup is shown.

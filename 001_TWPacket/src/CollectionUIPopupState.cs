@@ -519,10 +519,25 @@ public partial class CollectionUIPopupState : PopupState
     }
 
     /// <summary>
-    /// The tab changed: the unit list is sorted and its icons marked for the new tab.
+    /// The tab changed: the list holds every hero of the game data whose element (rsc_type) is the
+    /// tab's, as a level 1 unit, sorted, its icons marked for the new tab and taps selecting them.
     /// </summary>
     void RefreshUnitScrollList()
     {
+        List<TWUnitInstance> units = new List<TWUnitInstance>();
+        UnitProtocol table = ActiveSkillSys.GetProtocol<UnitProtocol>();
+        foreach (Unit data in table.__n4bf5122f344554c53bde2ebb.Values)
+        {
+            if (data.purpose_type != Unit.PurposeType.HERO || data.rsc_type != curTabType)
+                continue;
+            TWUnitInstance unit = ScriptableObject.CreateInstance<TWUnitInstance>();
+            unit.rsc_id = data.rsc_id;
+            unit.level = 1;
+            unit.unit_max_lv = GeneralData.GetGeneralData().unit_basic_max_lv;
+            units.Add(unit);
+        }
+        unitScrollList.SetUnitList(units);
+        unitScrollList.SetIconTapDelegate(OnTouchUnitIcon);
         unitScrollList.SortUnit();
         unitScrollList.ResetIconFilterDelegate( OnFilterUnitIcon );
     }

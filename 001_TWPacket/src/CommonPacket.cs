@@ -149,6 +149,7 @@ public partial class CommonPacket
 							else
 							{
 								party = new Party();
+								party.createEmptyPartySlotList();
 								TWSocial.partySet.partyList.Add (party);
 							}
 						}
@@ -158,6 +159,7 @@ public partial class CommonPacket
 								party = Game.partySet.partyList[i];
 							else {
 								party = new Party();
+								party.createEmptyPartySlotList();
 								Game.partySet.partyList.Add(party);
 							}
 						}

@@ -134,17 +134,22 @@ public class GeneralData
 	// 비용
 	//----------------------------------------------------------
 	/// <summary>
-	/// Gold to power a unit up: the cost per level times the grade and the level.
+	/// Gold to power a unit up: the cost per level times the grade (the rarity of the unit's game
+	/// data) and the level.
 	/// </summary>
-	public static int GetUnitPowerupCost(int grade, int level)
+	public static int GetUnitPowerupCost(int rscID, int level)
 	{
 		GeneralData data = GetGeneralData();
-		return data.unit_powerup_cost_per_level * Mathf.Max(1, grade) * Mathf.Max(1, level);
+		Unit unit = UnitSys.GetUnit(rscID);
+		return data.unit_powerup_cost_per_level * Mathf.Max(1, (unit != null) ? unit.rarity : 0) * Mathf.Max(1, level);
 	}
 
-	public static int GetUnitBreakoutCost(int grade)
+	/// <summary>
+	/// Gold of a breakout: the cost per grade times the breakouts the unit has taken.
+	/// </summary>
+	public static int GetUnitBreakoutCost(int breakoutCount)
 	{
-		return GetGeneralData().unit_breakout_cost_per_grade * Mathf.Max(1, grade);
+		return GetGeneralData().unit_breakout_cost_per_grade * Mathf.Max(1, breakoutCount);
 	}
 
 	public static int GetUnitEvolutionFixCost(int rank)

@@ -158,8 +158,8 @@ public class HeroInfoTabPanel : AbstractTabPanel
 	public override void open (){
 		base.open();
 		
-		// The leader, lock, sell and review controls are shown only when TWSocial.IsActive.
-		transform.Find("04Right_Controls").gameObject.SetActive(TWSocial.IsActive);
+		// The leader, lock, sell and review controls are shown only for the player's own heroes.
+		transform.Find("04Right_Controls").gameObject.SetActive(TWSocial.isMyScope);
 		
 		update();
 	}
@@ -240,12 +240,12 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		}
 		
 		// The state is read 0.1 s after the tap, not at tap time. If the button is On at that
-		// point the leader is removed; otherwise the button is forced On.
+		// point the unit becomes the leader; otherwise (the leader was tapped) the button is forced On.
 		GameUI.Instance.DelayedAction(() => 
 		{
 			if (representButton.StateName == ON_STATE) {
-				// 대표해제
-				UnitManager.RemoveRepresentUnit(SelectedUnit.id);
+				// 대표설정
+				UnitManager.SetEmperor(SelectedUnit.id);
 			} else {
 				representButton.SetToggleState(ON_STATE);
 			}
@@ -427,6 +427,8 @@ public class HeroInfoTabPanel : AbstractTabPanel
 		if (unit == null)
 			return;
 		unitIcon.SetUnit(unit);
+		representButton.SetToggleState(UnitManager.IsLeaderUnit(unit.id) ? ON_STATE : OFF_STATE);
+		lockButton.SetToggleState(unit.is_locked ? ON_STATE : OFF_STATE);
 		lvText.Text = unit.level.ToString();
 		lvMaxText.Text = "/" + unit.unit_max_lv.ToString();
 		int expRange = unit.lv_max_exp - unit.lv_start_exp;

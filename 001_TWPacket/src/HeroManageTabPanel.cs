@@ -109,7 +109,7 @@ public class HeroManageTabPanel : AbstractTabPanel
 		base.open ();
 
 		for (int i = 0; i < subTabButtonList.Count; i++) {
-			if (TWSocial.IsActive) {
+			if (TWSocial.isMyScope) {
 				subTabButtonList[i].gameObject.SetActive(true);
 			} else{
 				// Without TWSocial only the first two buttons, Info and Skill, are shown.
@@ -120,7 +120,7 @@ public class HeroManageTabPanel : AbstractTabPanel
 		int targetSubMenu = 0;
 		// s_DefaultSubMenu is used once and then reset to 0. Without TWSocial the Info tab is
 		// always opened.
-		if (!TWSocial.IsActive || HeroPubUIPopupState.selectedTabNum == 0) {
+		if (!TWSocial.isMyScope || HeroPubUIPopupState.selectedTabNum == 0) {
 			targetSubMenu = 1;
 		} else {
 			targetSubMenu = HeroPubUIPopupState.selectedTabNum;

@@ -570,5 +570,8 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         ToInitState();
 
         Game.twSound.SE_Play("request05", false);
+
+        // The new unit is shown (random evolution).
+        ClassUpUIPopupState.SetPopupInfo((param as NordaZa.Tuple<bool, TWUnitInstance>).Item2, 3);
     }
 }

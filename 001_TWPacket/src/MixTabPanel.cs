@@ -362,7 +362,7 @@ public partial class MixTabPanel : AbstractTabPanel
         // response arrives.
         subGso.returnHandler = OnMixResponse;
 
-        TWNetwork.RequestPacket("TWReqUnitEvolution", (int)GarsaTo.Unit.PurposeType.FIXED_MIXING, rank, materials);
+        TWNetwork.RequestPacket("TWReqUnitEvolution", (int)GarsaTo.Unit.EvoType.UNIT_EVOLUTION, rank, materials);
 
 		// NETWORK_WAIT disables every button, and SetMixUnit ignores taps until the status
 		// changes.
@@ -558,12 +558,14 @@ public partial class MixTabPanel : AbstractTabPanel
 
     /// <summary>
     /// The reply to the fixed mix: the new unit is already in the unit list, so the picks are
-    /// cleared and the panel starts over.
+    /// cleared, the panel starts over and the new unit is shown (fixed evolution).
     /// </summary>
     void OnMixResponse(object param)
     {
         ToInitState();
 
         Game.twSound.SE_Play("request05", false);
+
+        ClassUpUIPopupState.SetPopupInfo((param as NordaZa.Tuple<bool, TWUnitInstance>).Item2, 4);
     }
 }

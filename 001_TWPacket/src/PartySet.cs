@@ -6,10 +6,10 @@ using UnityEngine;
 public class PartySet
 {
 	/// <summary>
-	/// partyList indices 0 to 9 match PartyType Main through PartyI. Their rsc_id runs from 1 to
-	/// 10.
+	/// partyList indices 0 to 10 match PartyType Main through PartySet10, the assist party. Their
+	/// rsc_id runs from 1 to 11.
 	/// </summary>
-	public const int	LAYERED_PARTY_CNT = 10;
+	public const int	LAYERED_PARTY_CNT = 11;
 
 	public enum PartyType
 	{

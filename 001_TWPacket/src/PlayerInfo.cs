@@ -35,7 +35,6 @@ public class PlayerInfo
     public static long UID;
     public static long Seq;
     public static long userInfo_UID;
-    public static double BOSS_UNIT;
     public static int stageKey;
 
     public static bool IS_HAVE_USERDATA;

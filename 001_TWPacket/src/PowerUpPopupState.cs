@@ -66,7 +66,7 @@ public class PowerUpPopupState : PopupState
 
 	public void ShowPopup(TWUnitInstance _unitInstnace, TWUnitInstance _targetUnitInstance, int _cost, System.Action _callback)
 	{
-		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_UNIT_DESTROY_POPUP);
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP);
 
 		unitInstance = _unitInstnace;
 		targetUnitInstance = _targetUnitInstance;
@@ -108,7 +108,7 @@ public class PowerUpPopupState : PopupState
 		}
 		else
 		{
-			UnitDestroyPopupState.ShowPopup(targetUnitInstance, UnitDestroyPopupState.DestroyType.PowerUp, GeneralData.GetUnitPowerupCost(unitInstance.grade, unitInstance.level), DecideYesNo);
+			UnitDestroyPopupState.ShowPopup(targetUnitInstance, UnitDestroyPopupState.DestroyType.PowerUp, GeneralData.GetUnitPowerupCost(unitInstance.rsc_id, unitInstance.level), DecideYesNo);
 		}
 	}
 

@@ -492,13 +492,21 @@ public partial class PowerupTabPanel : AbstractTabPanel
 	}
 
 	/// <summary>
-	/// The reply to the power-up request: the picks are cleared and the panel starts over.
+	/// The reply to the power-up request: the picks are cleared, the panel starts over and the
+	/// result screen shows the outcome (success, the unit, its stat gains).
 	/// </summary>
 	private void OnPowerUpResponse(object param)
 	{
 		ToInitState();
 
 		Game.twSound.SE_Play("request05", false);
+
+		NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>> result = param as NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>>;
+		PowerUpUIPopupState resultState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_UI) as PowerUpUIPopupState;
+		resultState.isSuccess = result.Item1;
+		resultState.unit = result.Item2;
+		resultState.beforAndAfterStatus = result.Item3;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_UI);
 	}
 
 	/// <summary>

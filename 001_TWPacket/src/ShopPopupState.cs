@@ -183,6 +183,7 @@ public partial class ShopPopupState : PopupState
 		}
 		else
 		{
+			Game.shopManager.m_ShopInstance = shop;
 			TWNetwork.RequestPacket("TWReqShopGoodsBuy", shop.shopId, "{}").callback_DealWithResp = OnBuySuccess;
 		}
 		// Closes the buy popup for both the in-app and goods paths; OnYesButton does not pop again

@@ -49,6 +49,38 @@ public class SkillPowerupTapPanel : AbstractTabPanel
     #endregion
 
     #region Methods
+    public override void init(AbstractTabPanel parent)
+    {
+        base.init(parent);
+
+        targetUnitIcon = transform.Find("01Target/Target_Button/Target_Hero").GetComponent<UnitIcon>();
+        targetUnitIcon.SetUseObjectPool(false);
+        materialUnitIcon = transform.Find("01Target/Material_Button/Material_Hero").GetComponent<UnitIcon>();
+        materialUnitIcon.SetUseObjectPool(false);
+        currencyText = transform.Find("03Powerup/Powerup_Button/CurrencyText").GetComponent<CurrencyText>();
+        targetButtonEFObj = transform.Find("01Target/Target_Button/Light").gameObject;
+        materialButtonEFObj = transform.Find("01Target/Material_Button/Light").gameObject;
+
+        targetButton = transform.Find("01Target/Target_Button").GetComponent<UIButton>();
+        targetButton.SetInputDelegate(OnTargetButton);
+        materialButton = transform.Find("01Target/Material_Button").GetComponent<UIButton>();
+        materialButton.SetInputDelegate(OnMaterialButton);
+        powerupButton = transform.Find("03Powerup/Powerup_Button").GetComponent<UIButton>();
+        powerupButton.SetInputDelegate(OnPowerupButton);
+    }
+
+    /// <summary>
+    /// The awakening is confirmed in the skill upgrade popup, whose Yes sends it.
+    /// </summary>
+    void OnPowerupButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+            return;
+
+        Game.twSound.SE_Play("UI_Button_Choose", false);
+        SkillUpgradePopupState.Open(m_targetUnit, m_materialUnit, External_TO_SkillPowerupTapPanel_RequestSkillPowerup);
+    }
+
     public override void SetUIText()
     {
         Util.SetLocalize(transform, "00Title/01Text", "SkillPowerupTapPanel_SkillPowerUp", new object[0]);
@@ -193,6 +225,11 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         m_materialUnit = null;
         status = SkillPowerupStatus.INIT;
         update();
+
+        // UI 풀기
+        HeroPubUIPopupState heroRootPopupState = GetParentPopup() as HeroPubUIPopupState;
+        if (heroRootPopupState != null && heroRootPopupState.GetLockInput())
+            heroRootPopupState.SetPowerupUIBlock();
 
         Game.twSound.SE_Play("request05", false);
     }
@@ -438,5 +475,9 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         if (m_materialUnit != null)
             materialUnitIcon.SetUnit(m_materialUnit);
         powerupButton.controlIsEnabled = (m_targetUnit != null && m_materialUnit != null);
+
+        // The unit list is shared with the other tabs, so this tab's tap and filter delegates are set again.
+        UnitList.SetIconTapDelegate(OnSelectUnitIcon);
+        UnitList.ResetIconFilterDelegate(FilterPowerupUnitList);
     }
 }

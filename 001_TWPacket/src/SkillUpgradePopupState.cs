@@ -13,6 +13,18 @@ public partial class SkillUpgradePopupState : PopupState
     /// lasts for only one opening of the popup.
     /// </summary>
     private System.Action callback = null;
+
+    /// <summary>
+    /// Asks to upgrade unit1's skill with unit2; callback runs on Yes.
+    /// </summary>
+    public static void Open(TWUnitInstance unit1, TWUnitInstance unit2, System.Action callback)
+    {
+        SkillUpgradePopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_UPGRADE_POPUP) as SkillUpgradePopupState;
+        state.UnitInst1 = unit1;
+        state.UnitInst2 = unit2;
+        state.callback = callback;
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SKILL_UPGRADE_POPUP);
+    }
     public override void __n4bf5122f344554c53bde2ebb()
     {
         _isPopupSubState = true;

@@ -38,8 +38,13 @@ public class TWSocial
 	public static bool isVisitNow;
 	public static bool isMyScope = true;
 	public static bool IsAfterFirstStart;
-	public static bool IsActive;
-	public static bool isTesting;
+	/// <summary>
+	/// The player is trying out a party: the parties differ from those backed up when the party panel opened.
+	/// </summary>
+	public static bool isTesting
+	{
+		get { return Game.partySet.comparePartyList().Count > 0; }
+	}
 	public static bool ms_bLogin;
 	public static bool gok;
 	public static bool setShowFriendsVillageState;

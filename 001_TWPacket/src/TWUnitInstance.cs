@@ -1948,9 +1948,13 @@ public partial class TWUnitInstance : TWElementSO
         return powerup_bonus_rate / 100f;
     }
 
+    /// <summary>
+    /// Read by the power-up tab as "may be powered up": true while the power-up level is below the
+    /// master level (CanPowerup). Its callers refuse a unit with the "is full" message when false.
+    /// </summary>
     public bool IsFullPowerUp()
     {
-        return privatePowerupLv.GetDvalue() >= unit_max_powerup_lv;
+        return CanPowerup();
     }
 
     /// <summary>

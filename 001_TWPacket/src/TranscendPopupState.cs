@@ -64,7 +64,7 @@ public class TranscendPopupState : PopupState
 
 	/// <summary>
 	/// When hero2 needs a destroy confirmation, the action waits for that popup, which calls back
-	/// the parameterless OnYes; the cost comes from hero1's rarity. In both paths the action runs
+	/// the parameterless OnYes; the cost comes from hero1's break count. In both paths the action runs
 	/// before this popup is popped.
 	/// </summary>
 	private void OnYes(ref POINTER_INFO ptr)
@@ -77,7 +77,7 @@ public class TranscendPopupState : PopupState
 				Game.PopSubGameState();
 				return;
 			}
-			UnitDestroyPopupState.ShowPopup(hero2, UnitDestroyPopupState.DestroyType.Transcent, GeneralData.GetUnitBreakoutCost(hero1.rsc_master.rarity), OnYes);
+			UnitDestroyPopupState.ShowPopup(hero2, UnitDestroyPopupState.DestroyType.Transcent, GeneralData.GetUnitBreakoutCost(hero1.breakout_cnt), OnYes);
 		}
 	}
 

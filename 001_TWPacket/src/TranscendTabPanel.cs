@@ -522,12 +522,19 @@ public partial class TranscendTabPanel : AbstractTabPanel
 	}
 
 	/// <summary>
-	/// The reply to the transcend request: the picks are cleared and the panel starts over.
+	/// The reply to the transcend request: the picks are cleared, the panel starts over and the
+	/// transcend screen shows the unit with its raised level.
 	/// </summary>
 	void OnTranscendResponse(object param)
 	{
 		ToInitState();
 
 		Game.twSound.SE_Play("request05", false);
+
+		NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>> result = param as NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>>;
+		EvolutionUIPopupState resultState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EVOLITION_UI) as EvolutionUIPopupState;
+		resultState.instBeforeInfo = result.Item2;
+		resultState.titleCachedSize = result.Item3;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EVOLITION_UI);
 	}
 }

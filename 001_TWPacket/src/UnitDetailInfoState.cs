@@ -132,7 +132,7 @@ public partial class UnitdetailinfoState : PopupState
 		m_PetRotationButton.SetActive(shop != null);
 		if (count > 1)
 		{
-			SetContinueNeedGacha(0, count);
+			SetContinueNeedGacha(count - Game.shopManager.NumOfRestItem, count);
 		}
 	}
 
@@ -701,9 +701,10 @@ public partial class UnitdetailinfoState : PopupState
 		{
 			return;
 		}
-		// Only RARE and FAVOR start another summon. Any other currency type does nothing.
+		// Crystal (DIA), RARE and FAVOR shops start another summon. Any other currency type does nothing.
 		switch (m_GachaInfo.currencyType)
 		{
+		case Shop.CurrencyType.DIA:
 		case Shop.CurrencyType.RARE:
 			GameUI.Instance.RareGachaButton(m_GachaInfo);
 			break;

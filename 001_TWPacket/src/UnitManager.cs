@@ -301,7 +301,7 @@ public class UnitManager
     {
         foreach ( TWUnitInstance val in Game.unitInstanceDic.Values )
         {
-            if ( val.IsFullPowerUp() )
+            if ( val.powerup_lv >= val.unit_max_powerup_lv )
             {
                 GeneralData.GetGeneralData().MasteredRscIDs.Add( val.rsc_id );
             }

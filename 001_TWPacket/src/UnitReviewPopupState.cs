@@ -70,6 +70,26 @@ public partial class UnitReviewPopupState : PopupState
 
 		Util.SetLocalize(contents.transform, "Text_Arrange_1", "UnitReviewPopupState_Recently", new object[0]);
 		Util.SetLocalize(contents.transform, "Text_Arrange_2", "UnitReviewPopupState_Recommend", new object[0]);
+
+		// The hero, the close button, the arrangement toggle, the text input and the list, which
+		// starts on the Best tab's first page.
+		UnitIcon pIcon = contents.transform.FindChild("HeroProfile/HeroIcon").GetComponent<UnitIcon>();
+		pIcon.SetUnit( m_pInstance );
+
+		UIButton pCloseBtn = contents.transform.FindChild("00Button_Close").GetComponent<UIButton>();
+		pCloseBtn.SetInputDelegate( this.OnClose );
+
+		m_pReviewTabToggle = contents.transform.FindChild("Toggle_Arrange").GetComponent<UIStateToggleBtn>();
+		m_pReviewTabToggle.SetInputDelegate( this.OnChangeReviewTabType );
+
+		m_pTextInput = contents.transform.FindChild("Input_Review").GetComponent<UITextField>();
+		m_pTextInput.SetFocusDelegate( this.OnFocusTextInput );
+		m_pTextInput.SetCommitDelegate( this.OnCommitTextInput );
+
+		m_pReviewScrollList = contents.transform.FindChild("ReviewList").GetComponent<UIScrollList>();
+		m_pEmtyList = contents.transform.FindChild("Text_Empty").gameObject;
+
+		OnClose();
 	}
 
 	public override void __ne52d9c508c502347344d8c07()
@@ -539,9 +559,17 @@ public partial class UnitReviewPopupState : PopupState
 		m_pReviewScrollList.UpdateCamera();
 	}
 
-	// The text field gives up its focus when the text is committed.
+	// The text field gives up its focus when the text is committed; the text is written as the
+	// player's review, unless the player has one already (OnFocusTextInput refuses that).
 	void OnCommitTextInput( IKeyFocusable control )
 	{
 		UnityEngine.Input.imeCompositionMode = UnityEngine.IMECompositionMode.Auto;
+
+		string strReview = m_pTextInput.Text;
+		if(m_pMyReviewData != null || string.IsNullOrEmpty(strReview))
+			return;
+
+		m_pTextInput.Text = string.Empty;
+		TWNetwork.RequestPacket( "TWReqBoardUnitReviewWrite", m_pInstance.rsc_id, strReview );
 	}
 }

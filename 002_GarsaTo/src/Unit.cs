@@ -232,10 +232,15 @@ namespace GarsaTo
             Support,
         }
 
+        /// <summary>
+        /// The type of a TWReqUnitEvolution: the random mix of two heroes (MixRandomTapPanel sends 3)
+        /// and the fixed mix of a hero with one of its kind; ClassUpUIPopupState titles its result
+        /// by the same numbers (3 random, 4 fixed evolution).
+        /// </summary>
         public enum EvoType
         {
-            UNIT_EVOLUTION,
-            UNIT_COMBINE,
+            UNIT_COMBINE = 3,
+            UNIT_EVOLUTION = 4,
         }
 
         public enum UnitState

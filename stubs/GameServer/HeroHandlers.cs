@@ -65,7 +65,8 @@ namespace GameServerStandIn
 			s.Handlers["TWReqShopGoodsBuy"] = r => IsSummon(r.Int("currency_id", -1)) ? Summon(r) : goodsBuy(r);
 		}
 
-		/// <summary>The summon rows of the shop and each hero's awakened skill.</summary>
+		/// <summary>The summon rows of the shop, each hero's awakened skill and its element (rsc_type 1-5: fire, water,
+		/// wood, light, dark), by which the collection's tabs list the heroes.</summary>
 		public static void AddData(GameData data, WtRSC rsc)
 		{
 			ShopProtocol shops = (ShopProtocol)rsc.Protocols.Find(p => p is ShopProtocol);
@@ -84,6 +85,7 @@ namespace GameServerStandIn
 				skill.is_rate = true;
 				skills.__n4bf5122f344554c53bde2ebb.Add(AwakenSkillBase + hero.rsc_id, skill);
 				hero.awaken_skills.Add(AwakenSkillBase + hero.rsc_id);
+				hero.rsc_type = 1 + (hero.rsc_id - 1) % 5;
 			}
 			rsc.Protocols.Add(skills);
 		}

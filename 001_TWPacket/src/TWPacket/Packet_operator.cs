@@ -261,10 +261,10 @@ namespace TWPacket
                 PlayerInfo.nickname = body.GetField("nickname").str;
 				
 				// boss_unit itself must be present, and only unit_id may be missing. When it is
-				// missing, BOSS_UNIT keeps its previous value.
+				// missing, the leader (userInfo_UID) keeps its previous value.
 				if( body.GetField("boss_unit").HasField("unit_id") != false )
 				{
-					PlayerInfo.BOSS_UNIT = body.GetField("boss_unit").GetField("unit_id").n;
+					PlayerInfo.userInfo_UID = body.GetField("boss_unit").GetField("unit_id").i;
 				}
 				
 				// 로컬라이징

@@ -41,6 +41,13 @@ namespace TWPacket
             ewj(goodsList);
 
             UserStat.MyStat.SetStatByJSON(a.GetField("user_goods_state"));
+
+            // The drawn heroes and equipment are shown one by one (the summon reveal) for the shop bought from.
+            if (Game.shopManager.m_ShopInstance != null)
+            {
+                Game.shopManager.Enqueue(goodsList, Game.shopManager.m_ShopInstance);
+                Game.shopManager.DequeueAndBill();
+            }
         }
 
         // private method
