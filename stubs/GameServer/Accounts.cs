@@ -88,6 +88,7 @@ namespace GameServerStandIn
 			}
 			EquipmentHandlers.Start(a);
 			HeroHandlers.Start(a);
+			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);
 			byId[a.UserId] = a;
 			if (platformUid != null)
 				byPlatform[platformUid] = a;
