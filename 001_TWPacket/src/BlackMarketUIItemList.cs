@@ -86,7 +86,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				SelectedItemFlag( tabIndex );
 				if( tabIndex >= 0 )
 				{
-					if( Game.balckMarketInfoList.cnr( tabIndex ).goodsType == TWGoodsType.Type.SOCKET )
+					if( Game.balckMarketInfoList.cnr( tabIndex ).goodsType == TWGoodsType.Type.UNIT )
 					{
 						Popup_Show( ITEM_LIST_TYPE.cpi );
 					}
@@ -162,15 +162,15 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			} ).callback_DealWithResp = fun;
 	}
 	/// <summary>
-	/// Acts only while one of the shop or PvP sub states is on top. Gold is checked before the
+	/// Acts only while one of the detail popups is on top. Gold is checked before the
 	/// sold-out flag, so short gold always offers the gold shop.
 	/// </summary>
 	private void OnBuy()
 	{
-		if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI
-			&& Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI
-			&& Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI
-			&& Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_ARENA )
+		if( Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI
+			&& Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI
+			&& Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI
+			&& Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI )
 		{
 			return;
 		}
@@ -197,7 +197,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			// request is sent only from that popup's confirm callback.
 			switch( item.goodsType )
 			{
-				case TWGoodsType.Type.SOCKET:
+				case TWGoodsType.Type.UNIT:
 				{
 					// Socket goods need a free unit slot. When there is none, the player is
 					// offered the hero pub unit tab instead.
@@ -264,7 +264,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					break;
 				}
-				case TWGoodsType.Type.MATERIAL:
+				case TWGoodsType.Type.UNIT_TICKET:
 				{
 					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzy.displayName, item.displayGold, 1, 0, item.pzy.rsc_id, null, new System.Action( delegate()
 					{
@@ -273,7 +273,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 						) );
 					break;
 				}
-				case TWGoodsType.Type.ETC:
+				case TWGoodsType.Type.EQUIPMENT_TICKET:
 				{
 					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.qaa.displayName, item.displayGold, 1, 0, item.qaa.rsc_id, null, new System.Action( delegate()
 					{
@@ -282,7 +282,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 						) );
 					break;
 				}
-				case TWGoodsType.Type.VILLIGE:
+				case TWGoodsType.Type.JEWEL_TICKET:
 				{
 					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzz.displayName, item.displayGold, 1, 0, item.pzz.rsc_id, null, new System.Action( delegate()
 					{
@@ -474,7 +474,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		{
 			m_noticePopup.gameObject.SetActive( showNotice );
 		}
-		// MATERIAL, ETC and VILLIGE share EtcInfoPopupState, and any other type opens no detail
+		// The three ticket kinds share EtcInfoPopupState, and any other type opens no detail
 		// popup.
 		if( showItemInfo )
 		{
@@ -486,15 +486,15 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			{
 				JewelInfoPopupState.Open( m_ItemInfo.pzx, PopupState.PopupPosition.Right, new JewelInfoPopupState.CloseAction( CloseSubPopup ), new JewelInfoPopupState.CloseAction( OnBuy ) );
 			}
-			else if( m_ItemInfo.goodsType == TWGoodsType.Type.MATERIAL )
+			else if( m_ItemInfo.goodsType == TWGoodsType.Type.UNIT_TICKET )
 			{
 				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.pzy, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
-			else if( m_ItemInfo.goodsType == TWGoodsType.Type.ETC )
+			else if( m_ItemInfo.goodsType == TWGoodsType.Type.EQUIPMENT_TICKET )
 			{
 				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.qaa, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
-			else if( m_ItemInfo.goodsType == TWGoodsType.Type.VILLIGE )
+			else if( m_ItemInfo.goodsType == TWGoodsType.Type.JEWEL_TICKET )
 			{
 				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.pzz, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
@@ -524,8 +524,8 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			this.BASE_POPUP.SetSpeakType( BlackMarketPopupState.MarketState.FriendShipUp );
 		}
 		CloseSubPopup();
-		// Pops only if the detail's shop or PvP state is still on top.
-		if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI || ( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI || ( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_ARENA ) ) )
+		// Pops only if the detail popup is still on top.
+		if( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI || ( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI || ( Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI || Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI ) ) )
 		{
 			Game.PopSubGameState();
 		}

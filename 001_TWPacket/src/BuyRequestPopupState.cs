@@ -32,8 +32,8 @@ public class BuyRequestPopupState : PopupState
 
 		SpriteText	text = null;
 			
-		// FRIENDP, MONEY and INGOT use the single "Currency" row, which shows only the price.
-		// FRAGMENT, HONOR and ACHIEVEMENT_POINT use two rows: "Currency_Total" for the current
+		// FRIENDP, GOLD and INGOT use the single "Currency" row, which shows only the price.
+		// FRAGMENT, HonorPoint and ACHIEVEMENT_POINT use two rows: "Currency_Total" for the current
 		// holding and "Currency_Own" for the price. These paths must match the rows that
 		// select_button_callback switches on.
 		switch(_buying_goods)
@@ -42,7 +42,7 @@ public class BuyRequestPopupState : PopupState
 			text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
-		case TWGoodsType.Type.MONEY:
+		case TWGoodsType.Type.GOLD:
 			text = contents.transform.Find("Popup/Currency/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
@@ -58,7 +58,7 @@ public class BuyRequestPopupState : PopupState
 			text = contents.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, _requested_price, 0, '\0');
 			break;
-		case TWGoodsType.Type.HONOR:
+		case TWGoodsType.Type.HonorPoint:
 			text = contents.transform.Find("Popup/Currency_Total/Text_Buy").GetComponent<SpriteText>();
 			text.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, UserStat.MyStat.HonorPoint, 0, '\0');
 			text = contents.transform.Find("Popup/Currency_Own/Text_Buy").GetComponent<SpriteText>();
@@ -114,7 +114,7 @@ public class BuyRequestPopupState : PopupState
 			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(false);
 			contents.transform.Find("Popup/Currency").gameObject.SetActive(true);
 			break;
-		case TWGoodsType.Type.MONEY:
+		case TWGoodsType.Type.GOLD:
 			popup_item_enable = contents.transform.Find("Popup/Currency/Icon_Money").gameObject;
 			contents.transform.Find("Popup/Currency_Total").gameObject.SetActive(false);
 			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(false);
@@ -133,7 +133,7 @@ public class BuyRequestPopupState : PopupState
 			contents.transform.Find("Popup/Currency_Own").gameObject.SetActive(true);
 			contents.transform.Find("Popup/Currency").gameObject.SetActive(false);
 			break;
-		case TWGoodsType.Type.HONOR:
+		case TWGoodsType.Type.HonorPoint:
 			popup_item_enable = contents.transform.Find("Popup/Currency_Total/Icon_HonorPoint").gameObject;
 			popup_item_current_amount = contents.transform.Find("Popup/Currency_Own/Icon_HonorPoint").gameObject;
 			contents.transform.Find("Popup/Currency_Total").gameObject.SetActive(true);

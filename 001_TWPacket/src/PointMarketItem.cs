@@ -243,6 +243,15 @@ public class PointMarketItem
     }
 
     /// <summary>
+    /// The currency of the price: the point market sells for honor points, and its list names no
+    /// other.
+    /// </summary>
+    public GarsaTo.TWGoodsType.Type PurchaseType
+    {
+        get { return GarsaTo.TWGoodsType.Type.HonorPoint; }
+    }
+
+    /// <summary>
     /// The offer is bought out (the server's clear flag, or a purchase made here).
     /// </summary>
     public bool soldOut

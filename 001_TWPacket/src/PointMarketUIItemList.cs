@@ -341,7 +341,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
     /// <summary>
     /// Only taps count. The notice row toggles the notice popup. Tapping the goods row that is
     /// already selected closes its popup. Tapping another goods row selects it and opens a usage
-    /// popup for YooEnergyElement goods, otherwise the info popup.
+    /// popup for hero (C_UNIT) goods, otherwise the info popup.
     /// </summary>
     private void OnSelectPointMarket(ref POINTER_INFO ptr)
     {
@@ -384,7 +384,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
         if (index >= 0)
         {
             PointMarketItem itemInfo = Game.pointMarketInfoList.GetItemAt(index);
-            if (itemInfo.Kind == GarsaTo.TWGoodsType.Type.YooEnergyElement)
+            if (itemInfo.Kind == GarsaTo.TWGoodsType.Type.C_UNIT)
             {
                 Popup_Show(ITEM_LIST_TYPE.USAGE);
             }
@@ -416,15 +416,15 @@ public sealed class PointMarketUIItemList : MonoBehaviour
 
     /// <summary>
     /// Buy action passed to every detail popup. It runs only while the top sub game state is one of
-    /// the four point-shop states, and it skips goods that are missing or sold out. Only HonorPoint
+    /// the four detail popups, and it skips goods that are missing or sold out. Only HonorPoint
     /// prices are handled; other purchase types do nothing.
     /// </summary>
     private void OnBuy()
     {
-        if ((Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) &&
-            (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) &&
-            (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) &&
-            (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI))
+        if ((Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI) &&
+            (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI) &&
+            (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI) &&
+            (Game.TopSubGameState != Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI))
         {
             return;
         }
@@ -438,7 +438,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
 
         string message;
 
-        GarsaTo.TWGoodsType.Type type = itemInfo.Kind;
+        GarsaTo.TWGoodsType.Type type = itemInfo.PurchaseType;
         switch (type)
         {
             case GarsaTo.TWGoodsType.Type.HonorPoint:
@@ -611,7 +611,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
 
     /// <summary>
     /// On a failed reply nothing changes and the detail popup stays open. On success the goods are
-    /// marked sold out, the top sub game state is popped if it is a point-shop state, and the
+    /// marked sold out, the detail popup is popped if it is still on top, and the
     /// selection is cleared.
     /// </summary>
     private void SendBuyItemInvest(TWNetResult result)
@@ -621,10 +621,10 @@ public sealed class PointMarketUIItemList : MonoBehaviour
 
         BuyItem(m_selectedTabIndex);
 
-        if ((Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) ||
-            (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) ||
-            (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) ||
-            (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI))
+        if ((Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_UNIT_INFO_UI) ||
+            (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_EQUIPMENT_INFO_UI) ||
+            (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_JEWEL_INFO_UI) ||
+            (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI))
             Game.PopSubGameState();
 
         CloseSubPopup();

@@ -58,11 +58,11 @@ public class RefreshRequestPopupState : PopupState
 		case TWGoodsType.Type.GOLD:
 			cost_image = contents.transform.Find("Popup/Currency/Icon_Money").gameObject;
 			break;
-		case TWGoodsType.Type.CASH:
+		case TWGoodsType.Type.MAGIC_STONE:
 			cost_image = contents.transform.Find("Popup/Currency/Icon_Stone").gameObject;
 			break;
 		}
-		// type must be friend points, gold or cash. Any other type leaves cost_image null at this
+		// type must be friend points, gold or magic stones. Any other type leaves cost_image null at this
 		// line.
 		cost_image.SetActive(true);
 	}

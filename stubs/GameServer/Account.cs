@@ -36,7 +36,7 @@ namespace GameServerStandIn
 		public int EFarmingPoint = 5;
 		public int JFarmingPoint = 5;
 		public int FriendPoint;
-		public int HonorsPoint;
+		public int HonorsPoint = 1000;
 		public DateTime LastEnergyUpdate = DateTime.UtcNow;
 
 		public int UnitSlots = 50;

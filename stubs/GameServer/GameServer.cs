@@ -53,6 +53,7 @@ namespace GameServerStandIn
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
+			MarketHandlers.Register(this);
 		}
 
 		public void Start()

@@ -87,6 +87,14 @@ namespace TWPacket
                 item.ProductCount = srcData.GetField("product_count").i;
                 item.Discount = srcData.GetField("discount").i;
                 item.IsNewSect = srcData.GetField("new_sect").b;
+                // A hero on offer is named by its rsc id alone; the tile and the hero popup show it
+                // at level 1.
+                if (item.Kind == TWGoodsType.Type.C_UNIT)
+                {
+                    item.UnitInstance = ScriptableObject.CreateInstance<TWUnitInstance>();
+                    item.UnitInstance.rsc_id = item.ProductID;
+                    item.UnitInstance.level = 1;
+                }
                 Game.pointMarketInfoList.AddItem(ref item);
             }
         }
