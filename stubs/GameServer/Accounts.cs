@@ -86,6 +86,8 @@ namespace GameServerStandIn
 			{
 				a.Tutorials[tutorial] = 1;
 			}
+			EquipmentHandlers.Start(a);
+			HeroHandlers.Start(a);
 			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);
 			byId[a.UserId] = a;
 			if (platformUid != null)

@@ -53,6 +53,9 @@ namespace GameServerStandIn
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
+			EquipmentHandlers.Register(this);
+			HeroHandlers.Register(this);
+			MarketHandlers.Register(this);
 		}
 
 		public void Start()
