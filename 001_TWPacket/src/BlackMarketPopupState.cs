@@ -182,8 +182,6 @@ public class BlackMarketPopupState : PopupState
 	public void SetBlackMarketTimer(Transform paramObj)
 	{
 		this.mBlackMarketTimer = paramObj.gameObject.GetComponent<BlackMarketTimer>();
-		// The on-top hook, which runs before the start on the first push, shows the backdrop too.
-		this.SPECIAL_SKILL_INFO_WND = GameUI.uiModelessPopupUIs.transform.FindChild("BACK_BLACK");
 		paramObj.FindChild("BlackMarketListPlacement").gameObject.SetActive(false);
 		paramObj.FindChild("BubblePlacement").gameObject.SetActive(false);
 	}

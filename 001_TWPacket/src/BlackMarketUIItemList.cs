@@ -501,7 +501,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		}
 		if( showSocketInfo )
 		{
-			UnitInfoPopupState.ShowDisplay( m_ItemInfo.unit, PopupState.PopupPosition.Right, false, new UnitInfoPopupState.CloseAction( CloseSubPopup ), new UnitInfoPopupState.CloseAction( OnBuy ) );
+			UnitInfoPopupState.ShowDisplay( m_ItemInfo.unit, PopupState.PopupPosition.Right, true, new UnitInfoPopupState.CloseAction( CloseSubPopup ), new UnitInfoPopupState.CloseAction( OnBuy ) );
 		}
 	}
 	/// <summary>

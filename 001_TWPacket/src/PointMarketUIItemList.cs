@@ -535,7 +535,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
         {
             PointMarketItem item = Game.pointMarketInfoList.GetItemAt(m_selectedTabIndex);
             UnitInfoPopupState.ShowDisplay(item.UnitInstance, 
-                PopupState.PopupPosition.MONSTER_AND_HERO, false, 
+                PopupState.PopupPosition.MONSTER_AND_HERO, true, 
                 new UnitInfoPopupState.CloseAction(CloseSubPopup), 
                 new UnitInfoPopupState.CloseAction(OnBuy));
         }
