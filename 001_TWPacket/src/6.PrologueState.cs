@@ -214,8 +214,23 @@ public class PrologueState : GameStateObject
                     aniEvent.Prologue_Naration_7__OFF();
 
                     ActiveTouch(true);
+                    state = PROLOGUE_STATE.WAIT_TOUCH;
                 }, 6.0f);
             }
+        }
+
+        // A touch once the movie is over records the prologue, then the tutorial boss battle starts, or the
+        // village when that battle is already cleared.
+        if (state == PROLOGUE_STATE.WAIT_TOUCH && Input.GetMouseButtonUp(0))
+        {
+            state = PROLOGUE_STATE.CLEARED;
+            TutorialManager.SetTutorialClear(TutorialManager.TutorialType.Prologue, delegate
+            {
+                if (TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.MaxLevelBattle))
+                    SkipPrologue();
+                else
+                    StartMaxLevelBattle();
+            });
         }
     }
 
@@ -291,5 +306,7 @@ public class PrologueState : GameStateObject
         WAIT_ANI2,
         WAIT_ANI3,
         END_MOVIE,
+        WAIT_TOUCH,
+        CLEARED,
     }
 }

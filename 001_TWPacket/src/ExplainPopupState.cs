@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Explanation bubble (Popup_Explain) shown by tutorials and locked contents. The type is set before the push;
-/// a tap closes it.
+/// a tap closes it, and the tutorial step that opened it goes on to its next step.
 /// </summary>
 public class ExplainPopupState : PopupState
 {
@@ -116,6 +116,16 @@ public class ExplainPopupState : PopupState
 
 	private EXPLAIN_STATE type;
 
+	// The tutorial process (forced, else quest, else story, as the guide's step button takes it) and its step
+	// when the explanation opened.
+	private AbstractTutorialProcess process;
+	private int processStep;
+
+	private static AbstractTutorialProcess CurrentProcess
+	{
+		get { return TutorialManager.IsTutorialPlaying ? TutorialManager.CurrentTutorialProcess : (TutorialManager.CurrentQuest ?? TutorialManager.CurrentStoryProcess); }
+	}
+
 	public void SetType(EXPLAIN_STATE type)
 	{
 		this.type = type;
@@ -125,6 +135,8 @@ public class ExplainPopupState : PopupState
 	{
 		// Each type has its own text, keyed by the type's name.
 		Util.SetLocalize(contents.transform, "Explain/Text_Explain", "ExplainPopupState_" + type.ToString(), new object[0]);
+		process = CurrentProcess;
+		processStep = (process != null) ? process.CurProcessNum : 0;
 	}
 
 	public override void __ndbc1b4c900ffe48d575b5da5()
@@ -135,6 +147,13 @@ public class ExplainPopupState : PopupState
 		if (Input.GetMouseButtonUp(0))
 		{
 			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP, false);
+			// A step that waits on its explanation goes on; one that already moved on, or a screen's own
+			// explanation under no tutorial, does not.
+			if (process != null && process == CurrentProcess && process.CurProcessNum == processStep)
+			{
+				process.UpdateScripts();
+				process.CheckNowStateAndProcess();
+			}
 		}
 	}
 }

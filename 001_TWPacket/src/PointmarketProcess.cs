@@ -21,7 +21,7 @@ public class PointmarketProcess : AbstractTutorialProcess
 				{
 					TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 				}
-				else if (Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
+				else if (Battle.Instance.CurrentDungeon != null && Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
 				{
 					Battle.Instance.BattlePlaySkip();
 				}

@@ -771,18 +771,22 @@ public sealed class TutorialManager : MonoBehaviour
 
         Game.PopSubGameState();
 
+        // The guide's step is done: the process goes on to its next step.
         if (TutorialManager.IsTutorialPlaying)
         {
+            TutorialManager.CurrentTutorialProcess.UpdateScripts();
             TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(index);
         }
         else
         if (null != TutorialManager.CurrentQuest)
         {
+            TutorialManager.CurrentQuest.UpdateScripts();
             TutorialManager.CurrentQuest.CheckNowStateAndProcess(index);
         }
         else
         if (null != TutorialManager.CurrentStoryProcess)
         {
+            TutorialManager.CurrentStoryProcess.UpdateScripts();
             TutorialManager.CurrentStoryProcess.CheckNowStateAndProcess(index);
         }
     }

@@ -1,6 +1,6 @@
 // Stands in for the game's server: the accounts it keeps in memory, found by user id or by the platform
 // uid the client logs in with. A new player gets the starter heroes in party 1, the first stage open and
-// the boot tutorials done; every player has the helper as a friend for the first battle.
+// the prologue and beginner tutorials done (TutorialHandlers); every player has the helper as a friend for the first battle.
 using System;
 using System.Collections.Generic;
 
@@ -86,6 +86,7 @@ namespace GameServerStandIn
 			{
 				a.Tutorials[tutorial] = 1;
 			}
+			TutorialHandlers.NewAccount(a);
 			byId[a.UserId] = a;
 			if (platformUid != null)
 				byPlatform[platformUid] = a;

@@ -53,6 +53,7 @@ namespace GameServerStandIn
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
+			TutorialHandlers.Register(this);
 		}
 
 		public void Start()

@@ -28,7 +28,6 @@ namespace GameServerStandIn
 			s.Handlers["TWReqUnitBossSetting"] = UnitBossSetting;
 			s.Handlers["TWReqEquipmentList"] = r => Json.EmptyList("equipment_list");
 			s.Handlers["TWReqDungeonState"] = r => DungeonState(r.Data, r.Account);
-			s.Handlers["TWReqTutorialState"] = r => TutorialState(r.Account);
 		}
 
 		static JsonObject CombineUserInfo(ApiRequest r)
@@ -63,7 +62,7 @@ namespace GameServerStandIn
 		{
 			Account a = r.Account;
 			JsonObject o = new JsonObject();
-			o["req_tutorial_state"] = TutorialState(a);
+			o["req_tutorial_state"] = TutorialHandlers.TutorialState(r.Data, a);
 			o["req_dungeon_state"] = DungeonState(r.Data, a);
 			o["req_booster_state"] = Json.EmptyList("booster_state");
 			return o;
@@ -240,24 +239,6 @@ namespace GameServerStandIn
 			JsonObject o = new JsonObject();
 			o["dungeon_clear"] = clear;
 			o["dungeon_progress"] = progress;
-			return o;
-		}
-
-		public static JsonObject TutorialState(Account a)
-		{
-			JsonArray progress = new JsonArray();
-			foreach (KeyValuePair<int, int> t in a.Tutorials)
-			{
-				JsonObject o1 = new JsonObject();
-				o1["tutorial_rsc_id"] = t.Key;
-				o1["action_count"] = t.Value;
-				progress.Add(o1);
-			}
-			JsonObject o = new JsonObject();
-			o["tutorial_progress"] = progress;
-			o["tutorial_unit"] = new JsonArray();
-			o["tutorial_equipment"] = new JsonArray();
-			o["tutorial_jewel"] = new JsonArray();
 			return o;
 		}
 	}

@@ -1,7 +1,7 @@
 // Stands in for the game's server: the console entry. It reads the ports from the arguments or the
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
-// sets the level a new player starts at.
+// sets the level a new player starts at; TW_PROLOGUE=1 starts a new player before the prologue.
 using System;
 using System.Threading;
 
@@ -12,6 +12,8 @@ namespace GameServerStandIn
 		public const string FailSetting = "TW_SERVER_FAIL";
 		/// <summary>The level a new player's account starts at (default 1).</summary>
 		public const string LevelSetting = "TW_ACCOUNT_LEVEL";
+		/// <summary>Set to 1: a new player starts before the prologue, with the boot tutorials 1-4 not done.</summary>
+		public const string PrologueSetting = "TW_PROLOGUE";
 
 		public static int Main(string[] args)
 		{
@@ -49,6 +51,10 @@ namespace GameServerStandIn
 					return 2;
 				}
 				server.Accounts.NewAccount += a => a.Exp = GameData.UserLevelExp[level - 1];
+			}
+			if (Environment.GetEnvironmentVariable(PrologueSetting) == "1")
+			{
+				server.Accounts.NewAccount += TutorialHandlers.BeforePrologue;
 			}
 			server.Log = Console.WriteLine;
 			server.Start();

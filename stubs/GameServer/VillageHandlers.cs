@@ -1,5 +1,5 @@
 // Stands in for the game's server: the village's requests (badges and notices, attendance, shop packages,
-// the beginner bonus, boss raid and booster state, goods, tutorials, mail).
+// the beginner bonus, boss raid and booster state, goods, mail).
 using System;
 using System.Text.Json.Nodes;
 using GarsaTo;
@@ -23,8 +23,6 @@ namespace GameServerStandIn
 			s.Handlers["TWReqBossUserState"] = BossUserState;
 			s.Handlers["TWReqBoosterState"] = r => Json.EmptyList("booster_state");
 			s.Handlers["TWReqGoodsState"] = r => Goods(r.Account);
-			s.Handlers["TWReqTutorialAction"] = TutorialAction;
-			s.Handlers["TWReqTutorialUpdate"] = r => { Account unused = r.Account; return new JsonObject(); };
 			s.Handlers["TWReqMessageList"] = r => MessageList(r.Account);
 			s.Handlers["TWReqAchievementState"] = r => AchievementState(r.Account);
 			s.Handlers["TWReqFixedEventStateInfo"] = r => Json.EmptyList("fixed_event_state_info");
@@ -164,27 +162,6 @@ namespace GameServerStandIn
 			rank["group"] = 0;
 			o["rank_user_info"] = rank;
 			o["try_count"] = 0;
-			return o;
-		}
-
-		/// <summary>Marks the tutorial the client finished as done; a tutorial not in the game data is refused.</summary>
-		static JsonObject TutorialAction(ApiRequest r)
-		{
-			Account a = r.Account;
-			int id = r.Int("tutorial_rsc_id", 0);
-			Tutorial t;
-			if (!r.Data.Tutorials.TryGetValue(id, out t))
-				throw new ApiError(ApiError.InvalidArgument);
-			// The reward list carries units, equipment and tickets only; a gold reward shows in the goods.
-			int before;
-			a.Tutorials.TryGetValue(id, out before);
-			if (before == 0)
-				a.Gold += t.gold;
-			a.Tutorials[id] = 1;
-			JsonObject o = new JsonObject();
-			o["tutorial_now"] = id;
-			o["tutorial_reward"] = new JsonObject();
-			o["user_goods_state"] = a.GoodsJson();
 			return o;
 		}
 

@@ -48,6 +48,8 @@ namespace TWPacket
             Game.tutorialInstanceDic.Clear();
             JSONObject field = responsed_json.GetField("tutorial_progress");
             TWReqTutorialState.UpdateTutorialProgress(field);
+            // A player is new until the beginner tutorials are cleared, the sixth battle last.
+            PlayerInfo.IsNewUser = !TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.SixthBattle);
             // Must run after UpdateTutorialProgress, because it scans the freshly filled
             // dictionary.
             TWReqTutorialState.CheckAutoClearTutorial();

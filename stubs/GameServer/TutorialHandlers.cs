@@ -1,0 +1,129 @@
+// Stands in for the game's server: the tutorials. Their game-data rows (one for each tutorial the client names,
+// with the level each opens at), the account's tutorial state, the clear of a tutorial (TWReqTutorialAction)
+// and the refresh of the account's list (TWReqTutorialUpdate). A new player has the prologue, the tutorial boss
+// battle and the beginner tutorials (summon to the sixth battle) done; with TW_PROLOGUE=1 none of them.
+using System.Collections.Generic;
+using System.Text.Json.Nodes;
+using GarsaTo;
+
+namespace GameServerStandIn
+{
+	public static class TutorialHandlers
+	{
+		/// <summary>The client's TutorialManager.TutorialType ids: the prologue and the tutorial boss battle (1-4),
+		/// the dungeon events (11-72), the beginner tutorials (101-601), the level and content guides (701-2401).</summary>
+		public static readonly int[] TutorialIds =
+		{
+			1, 2, 3, 4, 11, 21, 22, 31, 32, 41, 42, 51, 52, 61, 62, 71, 72,
+			101, 111, 112, 113, 121, 201, 211, 301, 401, 402, 403, 411, 501, 502, 511, 601,
+			701, 801, 901, 1001, 1101, 1201, 1202, 1203, 1204, 1301, 1401, 1501, 1601, 1602, 1701, 1801, 1901,
+			2001, 2101, 2201, 2301, 2401,
+		};
+
+		/// <summary>The level each gated tutorial opens at (the unlock notices show it); the others open at 0, on no level.
+		/// Black market and artifact at 4 and the arena at 7 as the client's own processes say; the rest in between.</summary>
+		static readonly Dictionary<int, int> StartLevels = new Dictionary<int, int>
+		{
+			{ 1602, 3 }, { 801, 4 }, { 901, 4 }, { 1001, 5 }, { 1201, 6 }, { 1202, 6 }, { 1203, 6 }, { 1204, 6 },
+			{ 1501, 7 }, { 1301, 8 }, { 1801, 10 }, { 1701, 12 }, { 1401, 15 }, { 1901, 20 },
+		};
+
+		/// <summary>The prologue, the tutorial boss battle, and the beginner tutorials that GameUI.TutorialEndButton
+		/// clears when they are skipped (up to the sixth battle, which ends PlayerInfo.IsNewUser).</summary>
+		public static readonly int[] NewPlayerTutorials = { 1, 2, 3, 4, 111, 112, 113, 121, 201, 211, 301, 401, 402, 403, 411, 501, 502, 511, 601 };
+
+		public static void Register(GameServer s)
+		{
+			s.Handlers["TWReqTutorialState"] = r => TutorialState(r.Data, r.Account);
+			s.Handlers["TWReqTutorialAction"] = TutorialAction;
+			s.Handlers["TWReqTutorialUpdate"] = TutorialUpdate;
+		}
+
+		/// <summary>A row for each tutorial the client names; rows already made (the boot's) keep their rewards.</summary>
+		public static void AddData(GameData data)
+		{
+			foreach (int id in TutorialIds)
+			{
+				Tutorial t;
+				if (!data.Tutorials.TryGetValue(id, out t))
+				{
+					t = new Tutorial();
+					data.Tutorials.Add(id, t);
+				}
+				StartLevels.TryGetValue(id, out t.StartLevel);
+			}
+		}
+
+		/// <summary>A new player's tutorials: the prologue and the beginner tutorials are done.</summary>
+		public static void NewAccount(Account a)
+		{
+			foreach (int id in NewPlayerTutorials)
+			{
+				a.Tutorials[id] = 1;
+			}
+		}
+
+		/// <summary>A new player before the prologue (TW_PROLOGUE=1): none of them done.</summary>
+		public static void BeforePrologue(Account a)
+		{
+			foreach (int id in NewPlayerTutorials)
+			{
+				a.Tutorials.Remove(id);
+			}
+		}
+
+		/// <summary>Every tutorial of the game data with the account's action count (0 while not done).</summary>
+		public static JsonObject TutorialState(GameData data, Account a)
+		{
+			JsonArray progress = new JsonArray();
+			foreach (int id in data.Tutorials.Keys)
+			{
+				int count;
+				a.Tutorials.TryGetValue(id, out count);
+				JsonObject o1 = new JsonObject();
+				o1["tutorial_rsc_id"] = id;
+				o1["action_count"] = count;
+				progress.Add(o1);
+			}
+			JsonObject o = new JsonObject();
+			o["tutorial_progress"] = progress;
+			o["tutorial_unit"] = new JsonArray();
+			o["tutorial_equipment"] = new JsonArray();
+			o["tutorial_jewel"] = new JsonArray();
+			return o;
+		}
+
+		/// <summary>Marks the tutorial the client finished as done; a tutorial not in the game data is refused.</summary>
+		static JsonObject TutorialAction(ApiRequest r)
+		{
+			Account a = r.Account;
+			int id = r.Int("tutorial_rsc_id", 0);
+			Tutorial t;
+			if (!r.Data.Tutorials.TryGetValue(id, out t))
+				throw new ApiError(ApiError.InvalidArgument);
+			// The reward list carries units, equipment and tickets only; a gold reward shows in the goods.
+			int before;
+			a.Tutorials.TryGetValue(id, out before);
+			if (before == 0)
+				a.Gold += t.gold;
+			a.Tutorials[id] = 1;
+			JsonObject o = new JsonObject();
+			o["tutorial_now"] = id;
+			o["tutorial_reward"] = new JsonObject();
+			o["user_goods_state"] = a.GoodsJson();
+			return o;
+		}
+
+		/// <summary>Brings the account's list up to the game data: each tutorial it lacks is added, not done.</summary>
+		static JsonObject TutorialUpdate(ApiRequest r)
+		{
+			Account a = r.Account;
+			foreach (int id in r.Data.Tutorials.Keys)
+			{
+				if (!a.Tutorials.ContainsKey(id))
+					a.Tutorials[id] = 0;
+			}
+			return new JsonObject();
+		}
+	}
+}
