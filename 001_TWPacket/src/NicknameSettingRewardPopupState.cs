@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Reward shown once the first nickname is set (Popup_NicknameSettingReward). A tap closes it.
+/// Reward shown once the first nickname is set (Popup_NicknameSettingReward). A tap closes it, and the new
+/// player's summon tutorial goes on from its nickname step.
 /// </summary>
 public class NicknameSettingRewardPopupState : PopupState
 {
@@ -37,6 +38,12 @@ public class NicknameSettingRewardPopupState : PopupState
 		if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_NICKNAME_SETTING_REWARD_POPUP && Input.GetMouseButtonUp(0))
 		{
 			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_NICKNAME_SETTING_REWARD_POPUP, false);
+			AbstractTutorialProcess process = TutorialManager.CurrentTutorialProcess;
+			if (process != null && process.CurTutorialType == TutorialManager.TutorialType.SummonHero && process.CurProcessNum == 2)
+			{
+				process.UpdateScripts();
+				process.CheckNowStateAndProcess();
+			}
 		}
 	}
 }
