@@ -28,9 +28,9 @@ public class PointmarketProcess : AbstractTutorialProcess
 			});
 			break;
 		case 2:
-			// Ends this step, sets the market state, then runs the next step at once.
+			// Ends this step, opens the market on its new goods, then runs the next step at once.
 			UpdateScripts();
-			PointMarketPopupState.SetMarketState(PointMarketPopupState.MarketState.NEW);
+			PointMarketPopupState.OpenPopupMarket(PointMarketPopupState.MarketState.NEW);
 			CheckNowStateAndProcess();
 			break;
 		case 3:
