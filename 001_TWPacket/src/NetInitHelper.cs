@@ -137,6 +137,8 @@ public partial class NetInitHelper {
             }
         }
         Game.Instance.wtRSC = ProtoLoader.LoadFromFile<WtRSC>(rscPath);
+        // The login took the level from the exp before the user level table was loaded: it is taken again now.
+        UserStat.MyStat.Level = Util.GetLevelFromExperience(UserStat.MyStat.Exp);
         mUpdate(NetInitState.GET_RSC, ++step);
 
         // 리소스 적용: 버전 이름 "dungeon"은 TWReqGetRscDungeon.
