@@ -34,6 +34,10 @@ public class TutorialOpenDisplayPopupState : PopupState
 
 	private UIButton m_oKButton;
 
+	// Set while OK pops the notice: the pop that empties the stack starts the village again, whose tutorial check
+	// would show the same notice once more before its end action moves the tutorial on.
+	private bool m_closing;
+
 	/// <summary>
 	/// Carries state from setup to the animation-event callback, which runs after setup has
 	/// returned.
@@ -153,7 +157,9 @@ public class TutorialOpenDisplayPopupState : PopupState
 		}
 		// Pops first, so endAction runs with this popup already off the stack and may push another
 		// state.
+		this.m_closing = true;
 		Game.PopSubGameState(false);
+		this.m_closing = false;
 		if (this.m_endAction != null)
 		{
 			this.m_endAction();
@@ -165,6 +171,10 @@ public class TutorialOpenDisplayPopupState : PopupState
 		// Only one notice at a time. A call while one is stacked is dropped along with its
 		// endAction.
 		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TUTORIAL_OPEN_DISPLAY_UI))
+		{
+			return;
+		}
+		if ((Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TUTORIAL_OPEN_DISPLAY_UI) as TutorialOpenDisplayPopupState).m_closing)
 		{
 			return;
 		}

@@ -146,6 +146,8 @@ namespace TWPacket
                     continue;
                 }
                 TutorialManager.SetTutorialClear((TutorialManager.TutorialType)current.rsc_id, null);
+                // Cleared here too, so the village's tutorial check, which may run before the reply, starts none of them.
+                current.action_count = 1;
                 // Tutorial 1501 also rebuilds parties 7 to 9 with the leader in slot 0 and sends
                 // them. partySet.parties needs at least 10 entries for this.
                 if (current.rsc_id != 1501)
