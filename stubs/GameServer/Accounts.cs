@@ -87,6 +87,7 @@ namespace GameServerStandIn
 				a.Tutorials[tutorial] = 1;
 			}
 			TutorialHandlers.NewAccount(a);
+			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);
 			byId[a.UserId] = a;
 			if (platformUid != null)
 				byPlatform[platformUid] = a;
