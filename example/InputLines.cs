@@ -8,7 +8,7 @@ namespace Example
 {
 	/// <summary>
 	/// The lines a player gives: each runs at the start of a frame, one a frame, from the first frame
-	/// in the village, and is echoed in the log as "> line" with its outcome.
+	/// in the village (or in the prologue, for a new player), and is echoed in the log as "> line" with its outcome.
 	///   tap PATH [K]     presses (Tap()) the active EZ GUI control or list item whose object path ends
 	///                    with PATH, the top popup's first, then the rest of the scene; K: the K-th match from 0
 	///   item PATH N      presses item N of the scroll list at PATH
@@ -43,7 +43,7 @@ namespace Example
 		{
 			if (!m_linesStarted)
 			{
-				if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) return;
+				if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY && Game.GameState != Game.GAME_STATE.GAMESTATE_PROLOGUE) return;
 				m_linesStarted = true;
 				m_nextLine = Frame;
 			}
