@@ -1,0 +1,34 @@
+using System;
+using GameServerStandIn;
+using Xunit;
+
+/// <summary>The tutorials from the start: a new player's prologue, and a quest that opens at its level.</summary>
+[Collection("Boot")]
+public class TutorialTests
+{
+	private const int PointMarket = 1001;
+
+	[Fact]
+	public void PointMarketQuestRunsFromItsNoticeToItsClear()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		int level = server.Data.Tutorials[PointMarket].StartLevel;
+		server.Accounts.NewAccount += a => { player = a; a.Exp = GameData.UserLevelExp[level - 1]; };
+
+		// The notice, the daily board, the quest's side icon (it opens the market and its explanation), the explanation closed.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_Tutorial/Button/Button_Input", "wait 30", "tap Popup_DailyBonus/Button_Close", "wait 30",
+			"tap PointmarketTutorialIcon/Button", "wait 30", "touch", "wait 30");
+
+		string text = string.Join("\n", log);
+		int notice = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_TUTORIAL_OPEN_DISPLAY_UI", StringComparison.Ordinal));
+		int icon = Array.FindIndex(log, l => l.StartsWith("tap ", StringComparison.Ordinal) && l.Contains("PointmarketTutorialIcon/Button"));
+		int market = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_POINT_MARKET_UI", StringComparison.Ordinal));
+		int explained = Array.IndexOf(log, "popup closed SUBSTATE_EXPLAIN_POPUP");
+		Assert.True(notice >= 0 && icon > notice && market > icon && explained > market, text);
+		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_EXPLAIN_POPUP", StringComparison.Ordinal)), text);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
+		// The clear reached the server.
+		Assert.Equal(1, player.Tutorials[PointMarket]);
+	}
+}
