@@ -115,10 +115,6 @@ public sealed partial class WtRSCProtocol : TypeModel
                     num2 = source.ReadInt32();
                     value.mimicId = num2;
                     continue;
-                case 10:
-                    if (value == null) { value = new GarsaTo.Tutorial(); ProtoBuf.ProtoReader.NoteObject(value, source); }
-                    value.StartLevel = source.ReadInt32();
-                    continue;
             }
             // Field numbers not handled above still get an instance, so a message made only of
             // unknown fields still produces an object.

@@ -916,6 +916,5 @@ public sealed partial class WtRSCProtocol : TypeModel {
                 ProtoWriter.WriteFieldHeader(9, WireType.Variant, by);
                 ProtoWriter.WriteInt32(num8, by);
             }
-            if (@as.StartLevel != 0) { ProtoWriter.WriteFieldHeader(10, WireType.Variant, by); ProtoWriter.WriteInt32(@as.StartLevel, by); }
         }
 }
