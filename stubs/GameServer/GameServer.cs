@@ -54,6 +54,7 @@ namespace GameServerStandIn
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
 			MarketHandlers.Register(this);
+			TutorialHandlers.Register(this);
 		}
 
 		public void Start()
