@@ -81,6 +81,11 @@ public partial class CollectionUIPopupState : PopupState
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         GameUI.SetVisibleInfoUI( true, true );
 
+        // Built once an opening: when the collection comes back to the top Game starts it again,
+        // and its list, panels and tabs stay as they are (OnDestroyPopup clears the list).
+        if ( unitScrollList != null )
+            return;
+
         // Both are reset to 0 so that ClickSelectTab(fire) at the end of init isn't skipped as
         // "same tab" when the popup is reopened.
         curTabType = 0;

@@ -53,6 +53,11 @@ public class SocialPopupState
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 
+        // Built once an opening: when the friend menu comes back to the top (a confirm closed),
+        // Game starts it again, and the open tab stays, so the outcome of a request reaches it.
+        if (TabPanelList != null)
+            return;
+
         radioBtnList = new List<UIRadioBtn>();
         // Button i is stored at index i - 1, so list order follows the button suffixes.
         for(int i = 1; i <= 4; ++i)
@@ -152,6 +157,7 @@ public class SocialPopupState
         {
             p.destroy();
         }
+        TabPanelList = null;
     }
 
     /// 탭 버튼 누르면
