@@ -61,8 +61,9 @@ public class BattlePrepareState : GameStateObject
         Battle.Instance.m_BattleBundle.SetBattleObject();
         Battle.Instance.bbf();
         GameUI.GoProgressFinish("load UI bundle, icon assets");
-        // isUpdateProgressBar is cleared only in BattleStateCallBackStartFunc. BattlePrepareState
-        // never calls it itself, so a subclass must call it or this loop never ends.
+        // isUpdateProgressBar is cleared in BattleStateCallBackStartFunc. The load runs while SCENE_LOAD is the
+        // state, so each stage moves the bar itself, as PlayState's load does.
+        BattleStateCallBackStartFunc();
         while (GameUI.isUpdateProgressBar)
         {
             yield return null;
@@ -72,6 +73,7 @@ public class BattlePrepareState : GameStateObject
         GameUI.GoProgressStart();
         Battle.Instance.bbj();
         GameUI.GoProgressFinish("load map, slot init");
+        BattleStateCallBackStartFunc();
         while (GameUI.isUpdateProgressBar)
         {
             yield return null;
@@ -81,6 +83,7 @@ public class BattlePrepareState : GameStateObject
         GameUI.GoProgressStart();
         Battle.Instance.m_BattleBundle.Restart();
         GameUI.GoProgressFinish("load BSUI, EF, battle effects");
+        BattleStateCallBackStartFunc();
         while (GameUI.isUpdateProgressBar)
         {
             yield return null;
@@ -92,6 +95,7 @@ public class BattlePrepareState : GameStateObject
         // Subclass hook that runs inside the fourth stage after bbq. It is empty here.
         __ne7cf46a078fed4fafd0b5e3a();
         GameUI.GoProgressFinish("load char, init special");
+        BattleStateCallBackStartFunc();
         while (GameUI.isUpdateProgressBar)
         {
             yield return null;
