@@ -393,33 +393,21 @@ public class Battle
         switch (CurrentDungeon != null ? CurrentDungeon.category : Dungeon.DUNGEON_CATEGORY.NORMAL)
         {
             case Dungeon.DUNGEON_CATEGORY.PVP:
-            case Dungeon.DUNGEON_CATEGORY.ARENA:
-            case Dungeon.DUNGEON_CATEGORY.BATTLE_ARENA:
-            case Dungeon.DUNGEON_CATEGORY.ArenaDungeon:
                 TWNetwork.RequestPacket("TWReqBattleFinishPVP", stageId, (int)_battleResult);
                 break;
             case Dungeon.DUNGEON_CATEGORY.SECRET:
-            case Dungeon.DUNGEON_CATEGORY.SecretDungeon:
                 TWNetwork.RequestPacket("TWReqBattleFinishSecret", stageId, (int)_battleResult);
                 break;
             case Dungeon.DUNGEON_CATEGORY.TOWER:
-            case Dungeon.DUNGEON_CATEGORY.TOWER_OF_WINDS:
-            case Dungeon.DUNGEON_CATEGORY.TowerDungeon:
                 TWNetwork.RequestPacket("TWReqBattleFinishTower", stageId, (int)_battleResult, CurrentTowerFloor);
                 break;
             case Dungeon.DUNGEON_CATEGORY.WORLD_BOSS:
-            case Dungeon.DUNGEON_CATEGORY.BOSS_NEST:
-            case Dungeon.DUNGEON_CATEGORY.DC_RAID:
-            case Dungeon.DUNGEON_CATEGORY.WorldBossDungeon:
                 TWNetwork.RequestPacket("TWReqBattleFinishBoss", stageId, (int)_battleResult);
                 break;
             case Dungeon.DUNGEON_CATEGORY.EQUIP:
-            case Dungeon.DUNGEON_CATEGORY.EquipmentDungeon:
                 TWNetwork.RequestPacket("TWReqBattleFinishEquipment", stageId, (int)_battleResult, CurrentEquipFloor);
                 break;
-            case Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL:
-            case Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_JEWEL:
-            case Dungeon.DUNGEON_CATEGORY.JewelDungeon:
+            case Dungeon.DUNGEON_CATEGORY.JEWEL:
                 TWNetwork.RequestPacket("TWReqBattleFinishJewel", stageId, (int)_battleResult, CurrentJewelFloor);
                 break;
             default:
@@ -491,10 +479,10 @@ public class Battle
         switch (CurrentDungeon != null ? CurrentDungeon.category : Dungeon.DUNGEON_CATEGORY.NORMAL)
         {
             case Dungeon.DUNGEON_CATEGORY.SECRET: stored = data.AutoInBattleSecret; break;
-            case Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL: stored = data.AutoInBattleJewel; break;
-            case Dungeon.DUNGEON_CATEGORY.ARENA: stored = data.AutoInBattleArena; break;
+            case Dungeon.DUNGEON_CATEGORY.JEWEL: stored = data.AutoInBattleJewel; break;
+            case Dungeon.DUNGEON_CATEGORY.PVP: stored = data.AutoInBattleArena; break;
             case Dungeon.DUNGEON_CATEGORY.BOSS_NEST: stored = data.AutoInBattleBoss; break;
-            case Dungeon.DUNGEON_CATEGORY.TOWER_OF_WINDS: stored = data.AutoInBattleTower; break;
+            case Dungeon.DUNGEON_CATEGORY.TOWER: stored = data.AutoInBattleTower; break;
         }
         SetAutoStart((AutoStartState)stored);
         SetAttackSpeed(data.battlePlaySpeed);
