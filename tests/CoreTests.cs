@@ -21,3 +21,41 @@ public class CoreTests
 		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
 	}
 }
+
+/// <summary>
+/// The placeholder rules that the hero objects (MakeHeroObject, VerifyFormat) and the list items
+/// (GetElement casts) rest on: a placeholder answers as the code that asks it expects.
+/// </summary>
+[Collection("Engine")]
+public class PlaceholderRuleTests
+{
+	[Fact]
+	public void PlaceholderAnswersATestWithNothingAUseWithABlankAndACastWithItsClass()
+	{
+		UnityEngine.GameObject prefab = (UnityEngine.GameObject)UnityEngine.Resources.Load("Prefabs/RuleTest", typeof(UnityEngine.GameObject));
+		UnityEngine.GameObject copy = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(prefab);
+		UnityEngine.GameObject core = copy.transform.Find("core").gameObject;
+		try
+		{
+			// Only tested: not there, so MakeHeroObject adds its own, disabled CharTransition.
+			Assert.True(!core.GetComponent<CharTransition>());
+			Assert.True(core.GetComponent<CharTransition>() == null);
+			// Used: there, blank and enabled; a collider is a box.
+			CharTransition used = core.GetComponent<CharTransition>();
+			Assert.True(used.enabled);
+			Assert.IsType<UnityEngine.BoxCollider>(core.transform.collider);
+			// VerifyFormat wants one sprite manager under a hero; the game's own scripts are only where they are.
+			Assert.Single(copy.GetComponentsInChildren<SpriteManager>());
+			Assert.Empty(copy.GetComponentsInChildren<UnitActor>());
+			UIListItemContainer item = core.GetComponent<UIListItemContainer>();
+			Assert.IsType<UIRadioBtn>((UIRadioBtn)item.GetElement("BtnRadio"));
+			Assert.IsType<UIStateToggleBtn>(item.GetElement("OptionToggle_ListItem") as UIStateToggleBtn);
+			Assert.IsType<SpriteRoot>(item.GetElement("Frame"));
+			Assert.Null(UnityEngine.Resources.Load("Prefabs/HeroGroup/1/AnimationClip/Normal/", typeof(UnityEngine.AnimationClip)));
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(copy);
+		}
+	}
+}
