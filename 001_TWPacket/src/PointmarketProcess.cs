@@ -21,16 +21,16 @@ public class PointmarketProcess : AbstractTutorialProcess
 				{
 					TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 				}
-				else if (Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
+				else if (Battle.Instance.CurrentDungeon != null && Battle.Instance.CurrentDungeon.category == GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_CATEGORY_STORY)
 				{
 					Battle.Instance.BattlePlaySkip();
 				}
 			});
 			break;
 		case 2:
-			// Ends this step, sets the market state, then runs the next step at once.
+			// Ends this step, opens the market on its new goods, then runs the next step at once.
 			UpdateScripts();
-			PointMarketPopupState.SetMarketState(PointMarketPopupState.MarketState.NEW);
+			PointMarketPopupState.OpenPopupMarket(PointMarketPopupState.MarketState.NEW);
 			CheckNowStateAndProcess();
 			break;
 		case 3:

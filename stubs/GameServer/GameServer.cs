@@ -56,6 +56,7 @@ namespace GameServerStandIn
 			EquipmentHandlers.Register(this);
 			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
+			TutorialHandlers.Register(this);
 		}
 
 		public void Start()
