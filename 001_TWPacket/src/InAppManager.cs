@@ -209,6 +209,17 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
 	/// </summary>
 	private void iapInit(int target)
 	{
+		// 상품 목록: 스토어에서 파는(INAPP_KEY) 상점 번호, 패키지는 패키지 번호. BuyItem이 이 번호로 삽니다.
+		itemIDList.Clear();
+		ShopProtocol table = ActiveSkillSys.GetProtocol<ShopProtocol>();
+		if (table != null && table.Shops != null)
+		{
+			foreach (Shop shop in table.Shops)
+			{
+				if (shop.currencyType == Shop.CurrencyType.INAPP_KEY)
+					itemIDList.Add(GetPID(shop.packageKind != 0 ? shop.packageKind : shop.shopId));
+			}
+		}
 		inAppPlugin.iapInitialize(target, itemIDList.ToArray());
 	}
 
@@ -219,6 +230,8 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
 	public void startModule()
 	{
 		inappcb = new InAppCB ();
+		// This build's native side is the Android activity (NativeBridgeInterface), so its store is Google Play.
+		marketType = InAppInfo.MarketType.Google;
 		
 		inAppPlugin = gameObject.AddComponent<DRATADEXInAppPlugin> ();
 		inAppPlugin.createPlugin ();
@@ -716,9 +729,19 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
 			string[] restoreValue = (string[])stateValue;
 		}
 
+		/// <summary>
+		/// The store took the payment: its receipt (the purchase data) goes to the server, which checks it
+		/// before the goods are granted.
+		/// </summary>
 		public void PURCHASE_UPDATED(string pid, int quantity, string hubuid, string orderKey, System.Object stateValue)
 		{
-			
+			InAppResultInfo tInfo = CreateInAppResultInfo(instance.GetShopID(pid));
+			if (tInfo == null)
+				return;
+			tInfo.result = InAppResultInfo.InAppResult.BUY_SUCCESS;
+			tInfo.orderKey = orderKey;
+			tInfo.purchaseData = stateValue as string ?? string.Empty;
+			SendPurchaseLog(tInfo);
 		}
 		#region ILicenseCallback implementation
 		

@@ -114,6 +114,11 @@ public partial class ShopPopupState : PopupState
 		{
 			ShopUIPopupState shopUIPopupState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SHOP_UI) as ShopUIPopupState;
 			shopUIPopupState.RefreshShopItems();
+			// Goods with no hero or equipment to reveal end in the purchase notice.
+			if (Game.shopManager.InitItemCount == 0)
+			{
+				Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_SHOP_BUY_POPUP);
+			}
 		}
 	}
 

@@ -57,6 +57,8 @@ namespace GameServerStandIn
 		public readonly SortedSet<int> Collection = new SortedSet<int>();
 		/// <summary>Equipment, jewels, tickets, fragments and artifacts (EquipmentHandlers).</summary>
 		public readonly AccountItems Items = new AccountItems();
+		/// <summary>Packages bought and boosters running (ShopHandlers).</summary>
+		public readonly AccountShop Shop = new AccountShop();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>

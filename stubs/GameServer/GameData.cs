@@ -238,6 +238,7 @@ namespace GameServerStandIn
 			achievements.__n4bf5122f344554c53bde2ebb = Achievements;
 			rsc.Protocols.Add(achievements);
 			EquipmentHandlers.AddData(this, rsc);
+			ShopHandlers.AddData(this, rsc);
 			HeroHandlers.AddData(this, rsc);
 			return rsc;
 		}

@@ -52,6 +52,7 @@ namespace GameServerStandIn
 			BootHandlers.Register(this);
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
+			ShopHandlers.Register(this);
 			BattleHandlers.Register(this);
 			EquipmentHandlers.Register(this);
 			HeroHandlers.Register(this);

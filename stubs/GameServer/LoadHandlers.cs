@@ -63,7 +63,7 @@ namespace GameServerStandIn
 			JsonObject o = new JsonObject();
 			o["req_tutorial_state"] = TutorialHandlers.TutorialState(r.Data, a);
 			o["req_dungeon_state"] = DungeonState(r.Data, a);
-			o["req_booster_state"] = Json.EmptyList("booster_state");
+			o["req_booster_state"] = ShopHandlers.BoosterState(r.Account);
 			o["req_artifact_state"] = EquipmentHandlers.ArtifactState(a);
 			return o;
 		}
