@@ -634,6 +634,7 @@ public sealed partial class Game : MonoBehaviour
 		__reg_substate__(SUB_GAME_STATE.SUBSTATE_PACKAGE_8EXPERT_POPUP, new PackageExpertPopupState(), "Popup_PackageGoods_8Expert", false);
 		__reg_substate__(SUB_GAME_STATE.SUBSTATE_PACKAGE_9NEW_YEAR_POPUP, new PackageNewYearPopupState(), "Popup_PackageGoods_9NewYear", false);
 		__reg_substate__(SUB_GAME_STATE.SUBSTATE_PACKAGE_3ANGEL_DEMON_POPUP, new PackageAngelDemonPopupState(), "Popup_PackageGoods_3AngelDemon", false);
+		__reg_substate__(SUB_GAME_STATE.SUBSTATE_PACKAGE_GENERAL, new PackageInfoPopupState(), "Popup_PackageGoods", false);
 	}
     void OnApplicationPause(bool isPause)
     {

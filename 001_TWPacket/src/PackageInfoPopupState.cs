@@ -242,6 +242,19 @@ public partial class PackageInfoPopupState : PopupState
         }
     }
 
+    /// <summary>
+    /// Shows the package that Open named: its shop entries are the shop rows of that package kind.
+    /// </summary>
+    public override void __n4bf5122f344554c53bde2ebb()
+    {
+        _closeBt = Util.GetChild<UIButton>(contents.transform, "Button_Close");
+        _closeBt.SetInputDelegate(closeBtnInput);
+        _package = PackageInstance.GetPackage(s_openPackageId);
+        _shopList = ActiveSkillSys.GetProtocol<ShopProtocol>().Shops.FindAll(shop => shop.packageKind == s_openPackageId);
+        initPolicy();
+        RefreshUI();
+    }
+
     public override void __ne52d9c508c502347344d8c07()
     {
         _closeBt.RemoveInputDelegate(closeBtnInput);
@@ -294,6 +307,14 @@ public partial class PackageInfoPopupState : PopupState
             case GarsaTo.Package.PackageType.expert:
                 packageType = "TWReqShopPackageExpertBuy";
                 break;
+        }
+
+        // An entry with a price in the game's currency is bought in the game, one sold in the store through it.
+        if (shop.currencyType != GarsaTo.Shop.CurrencyType.INAPP_KEY)
+        {
+            PackageInstance.SubPackageInfo sub = PackageMgr.Inst().GetPackageForce(_package.resource_id).getSubpackage(shop.shopId);
+            TWNetwork.RequestPacket(packageType, _package.resource_id, shop.shopId, sub.uiLineIndex, "{}");
+            return;
         }
 
         GameUI.Instance.TutorialLock();

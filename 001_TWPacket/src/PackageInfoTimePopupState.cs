@@ -51,7 +51,7 @@ public partial class PackageInfoTimePopupState : PackageInfoPopupState
     /// </summary>
     void OnTimeStateCheck()
     {
-        PackageInstance inst = PackageInstance.Find(s_openPackageId);
+        PackageInstance inst = PackageMgr.Inst().GetPackageForce(s_openPackageId);
         if (inst != null && inst.buy_end_time - TWNetwork.EstimatedCurrentServerTime < 0)
         {
             limitTime.gameObject.SetActive(false);

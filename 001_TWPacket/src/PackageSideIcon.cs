@@ -30,7 +30,7 @@ public sealed class PackageSideIcon : UnityEngine.MonoBehaviour, ISideIcon
 		this.type = IconType.Package_Icon;
 		UIButton button = base.transform.Find("Button").GetComponent<UIButton>();
 		button.SetInputDelegate(new EZInputDelegate(this.OnButtonClicked));
-		this.package = PackageInstance.Find(this.package_id);
+		this.package = PackageMgr.Inst().GetPackageForce(this.package_id);
 		if (this.package == null)
 		{
 			return;

@@ -393,6 +393,9 @@ namespace TWPacket
 				if( jsonData[i] == null ) continue;
 				if( jsonData[i].type == JSONObject.Type.NULL ) continue;
 				int key = CommonPacket.SetPackageInfo( jsonData[i] );
+				// The package's side icon shows while it can be bought.
+				PackageInstance package = PackageMgr.Inst().GetPackageForce(key);
+				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, package.IsBuyPossible() ? key : -key);
 			}
 		}
 	}
@@ -667,6 +670,9 @@ namespace TWPacket
 				if( jsonData[i] == null ) continue;
 				if( jsonData[i].type == JSONObject.Type.NULL ) continue;
 				int key = CommonPacket.SetPackageInfo( jsonData[i] );
+				// The package's side icon shows while it can be bought.
+				PackageInstance package = PackageMgr.Inst().GetPackageForce(key);
+				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Package, package.IsBuyPossible() ? key : -key);
 			}
 		}
 	}
