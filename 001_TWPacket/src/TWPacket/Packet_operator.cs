@@ -49,6 +49,9 @@ namespace TWPacket
 			
 			// 보상 리스트
 			Parse_DailyCheck_Normal(body.GetField("attendance_bonus"));
+
+			// The day's reward is already in the goods the reply carries.
+			UserStat.MyStat.SetStatByJSON(body.GetField("user_goods_state"));
 			
 			// This must run before the StoreTime below. A second reply on the same server day
 			// finds the day already stored and does not set isReceipt.
