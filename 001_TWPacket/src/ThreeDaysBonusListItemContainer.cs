@@ -64,16 +64,16 @@ public partial class ThreeDaysBonusListItemContainer : UIListItemContainer
 				center_flare_NextReward.SetActive(false);
 				break;
 		}
+
+		transform.Find("Button/FrameButton_normal").GetComponent<UIButton>().SetInputDelegate(OnReceive);
      }
 
 	/// <summary>
-	/// The three days end at ThreeDaysBonusPopupState.OPEN_TIME, so the days left give today's day
-	/// (1 to 3): a later bonus day is still ahead, today's and earlier ones can be taken.
+	/// The day's bonus as the server answers it: a day still ahead, one that can be taken, one taken.
 	/// </summary>
 	void SetState()
 	{
-		int today = 3 - (int)((ThreeDaysBonusPopupState.OPEN_TIME - TWNetwork.LocalServerTimeWithTimeZone) / (60 * 60 * 24));
-		m_state = (target_bonus.bonusDay > today) ? BonusState.NEXT_REWARD : BonusState.NEXT_GET;
+		m_state = target_bonus.state == 2 ? BonusState.ALREADY_GET : (target_bonus.state == 1 ? BonusState.NEXT_GET : BonusState.NEXT_REWARD);
 	}
 
     private void OnReceive(ref POINTER_INFO info)

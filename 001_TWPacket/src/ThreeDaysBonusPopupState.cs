@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using GarsaTo;
 
@@ -9,6 +10,45 @@ public class ThreeDaysBonusPopupState : PopupState
 	public static int HERO_NUMBER;
 	public static int HERO_REINCARNATION;
 	public static int HERO_MAX_LEVEL;
+
+	/// <summary>The three days' bonuses, as the last bonus state reply listed them.</summary>
+	public static List<SupportBeginnerBonus> bonusList = new List<SupportBeginnerBonus>();
+
+	/// <summary>
+	/// Reads a bonus state reply: support_beginner_bonus lists one {bonus_index (the day), state} entry a
+	/// day, and finish_time ends the three days. An open popup shows the new states.
+	/// </summary>
+	public static void SetBonusState(JSONObject json)
+	{
+		OPEN_TIME = Util.ConvertDateTimeStringToUnixTime(json.GetField("finish_time").str);
+		bonusList.Clear();
+		JSONObject list = json.GetField("support_beginner_bonus");
+		for (int i = 0; i < list.Count; ++i)
+		{
+			SupportBeginnerBonus bonus = new SupportBeginnerBonus();
+			bonus.bonusDay = (int)list[i].GetField("bonus_index").i;
+			bonus.state = (int)list[i].GetField("state").i;
+			bonusList.Add(bonus);
+		}
+		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_3DAYS_BONUS_POPUP))
+		{
+			(Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_3DAYS_BONUS_POPUP) as ThreeDaysBonusPopupState).RefreshList();
+		}
+	}
+
+	/// <summary>
+	/// One list item a day's bonus.
+	/// </summary>
+	void RefreshList()
+	{
+		m_lstGoods.ClearList(true);
+		GameObject prefab = (GameObject)Game.contents.Load("Prefabs/ListItems/ThreeDaysBonusListItemContainer", typeof(GameObject));
+		foreach (SupportBeginnerBonus bonus in bonusList)
+		{
+			ThreeDaysBonusListItemContainer item = m_lstGoods.CreateItem(prefab) as ThreeDaysBonusListItemContainer;
+			item.UpdateCon(bonus);
+		}
+	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
@@ -25,6 +65,9 @@ public class ThreeDaysBonusPopupState : PopupState
 
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
+		contents.transform.Find("Popup/Close_Button").GetComponent<UIButton>().SetInputDelegate(POPUP_TouchInputControl);
+		m_lstGoods = contents.transform.Find("Popup/02Middle/ScrollList").GetComponent<UIScrollList>();
+		RefreshList();
 		// This is the time left until OPEN_TIME, in the same units as LocalServerTimeWithTimeZone.
 		// For example, 1000 − 1000 = 0, so the popup pops itself as soon as it is pushed.
 		int opTime = (int)(OPEN_TIME - TWNetwork.LocalServerTimeWithTimeZone);

@@ -35,5 +35,8 @@ namespace GarsaTo
         public int __n2b4c342f5433ebe591a1da77;
 
         public int bonusDay;
+
+        /// <summary>The player's state of this day's bonus, as the server answers it: 0 not yet, 1 can be taken, 2 taken.</summary>
+        public int state;
     }
 }

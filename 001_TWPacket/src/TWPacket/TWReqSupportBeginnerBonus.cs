@@ -20,6 +20,7 @@ namespace TWPacket
 			JSONObject _support_beginner_bonus = _json.GetField ("support_beginner_bonus");
 			
 			UpdateBonusState( _support_beginner_bonus );
+			ThreeDaysBonusPopupState.SetBonusState( _json );
 			
 			TWNetResult ret = TWNetwork.RequestPacket("TWReqMessageList");
 
@@ -48,6 +49,7 @@ namespace TWPacket
 			JSONObject _support_beginner_bonus = _json.GetField ("support_beginner_bonus");
 			
 			UpdateCallStateNotiCondition( _support_beginner_bonus );
+			ThreeDaysBonusPopupState.SetBonusState( _json );
 		}
 		
 		/// <summary>
