@@ -14,7 +14,8 @@ namespace GameServerStandIn
 	{
 		/// <summary>Sub package (its currency id) → times bought.</summary>
 		public readonly Dictionary<int, int> PackagesBought = new Dictionary<int, int>();
-		/// <summary>Booster goods type (GOLD_RAISE_15_, EXPERIENCE_RAISE_15_) → its size (percent) and finish time.</summary>
+		/// <summary>Booster goods type (GOLD_RAISE_15_, EXPERIENCE_RAISE_15_) → its size (in tenths, 15 = x1.5, as
+		/// UserStat keeps it) and finish time.</summary>
 		public readonly Dictionary<TWGoodsType.Type, KeyValuePair<int, DateTime>> Boosters = new Dictionary<TWGoodsType.Type, KeyValuePair<int, DateTime>>();
 	}
 
@@ -316,7 +317,7 @@ namespace GameServerStandIn
 			return SupportBeginnerBonus(a);
 		}
 
-		/// <summary>The account's boosters as TWReqBoosterState reads them (booster_size in percent).</summary>
+		/// <summary>The account's boosters as TWReqBoosterState reads them.</summary>
 		public static JsonObject BoosterState(Account a)
 		{
 			JsonArray list = new JsonArray();

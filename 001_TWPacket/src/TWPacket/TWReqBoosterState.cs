@@ -88,6 +88,18 @@ namespace TWPacket
                     }
                 }
             }
+
+            SetMarks();
+        }
+
+        /// <summary>
+        /// The village's booster icons show while their booster runs (the finish time still ahead).
+        /// </summary>
+        public static void SetMarks()
+        {
+            UserStat stat = UserStat.MyStat;
+            VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.GoldBooster, stat.BoosterGoldFinishTime > TWNetwork.EstimatedCurrentServerTime ? 1 : 0);
+            VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.ExpBooster, stat.BoosterExperienceFinishTime > TWNetwork.EstimatedCurrentServerTime ? 1 : 0);
         }
     }
 }
