@@ -815,6 +815,10 @@ public class VillageNotificationMarkCenter {
 				TWDailyCheck.Instance.requestDaily = true;
 				InterruptActionManager.Add(InterruptActionManager.ShowType.Default, 0, OnDailyCheckConfirmed, null);
 			}
+			// The booster state the login loaded shows its icons.
+			if (result.Item1 == "TWReqBoosterState") {
+				TWPacket.TWReqBoosterState.SetMarks();
+			}
 		}
 		this.isUpdating = false;
 	}
