@@ -1,6 +1,6 @@
-// Stand-in for the DRATADEX Mercury (notice and event board) plugin. There are no notices here: showing a
-// board opens nothing, and a badge request is never answered, as the native side does when nothing is
-// unread.
+// Stand-in for the DRATADEX Mercury (notice and event board) plugin, which MercuryManager drives for the
+// village's notice and event icons. There are no notices here: showing a board (the event icon's tap) opens
+// nothing, and a badge request is never answered, as the native side does when nothing is unread.
 using UnityEngine;
 
 public class DRATADEXMercuryPlugin : MonoBehaviour
