@@ -108,4 +108,49 @@ public class TutorialBossBattleStartState : BattlePrepareState
     {
         LoadNewMap();
     }
+
+    /// <summary>
+    /// The tutorial boss battle asks the server for no start: its stage is made here, with the npc unit of the
+    /// MaxLevelBattle tutorial's row alone in the second wave, the one LoadNewMap puts on the field.
+    /// </summary>
+    protected override void __n01ba4719c80b6fe911b091a7()
+    {
+        GarsaTo.Tutorial info = Game.tutorialInstanceDic[(long)TutorialManager.TutorialType.MaxLevelBattle].Info;
+        GarsaTo.Stage stage = new GarsaTo.Stage();
+        stage.squadNum = 2;
+        stage.BossUnit = stage.boss_icon_rsc = info.npcUnitId;
+        Battle.Instance.CurrentDungeon = null;
+        Battle.Instance.CurrentStage = stage;
+
+        BattleEnemy.manager_clearList();
+        BattleEnemyUnitInfo boss = Game.BEnemy[1].manager_getInstance();
+        boss.SetWave(Game.BEnemy[1]);
+        boss.id = -info.npcUnitId;
+        boss.size = 1;
+        boss.pos = 1;
+        boss.unitInstance = UnityEngine.ScriptableObject.CreateInstance<TWUnitInstance>();
+        boss.unitInstance.id = boss.id;
+        boss.unitInstance.rsc_id = info.npcUnitId;
+        boss.unitInstance.level = boss.unitInstance.unit_max_lv = 1;
+        boss.unitInstance.quality_now_preinit = boss.unitInstance._QUALITY_NORMAL;
+        Game.BEnemy[1].AddUnitInfo(boss);
+
+        base.__n01ba4719c80b6fe911b091a7();
+    }
+
+    /// <summary>
+    /// The end of the tutorial boss battle, won or lost, sends no finish: it clears the tutorial boss battle, and
+    /// the game init goes on from there (it clears AfterMaxLevelBattle and enters the village).
+    /// </summary>
+    public static void ClearTutorialBattle()
+    {
+        TutorialManager.SetTutorialClear(TutorialManager.TutorialType.BeforeMaxLevelBattle, delegate
+        {
+            TutorialManager.SetTutorialClear(TutorialManager.TutorialType.MaxLevelBattle, delegate
+            {
+                SceneLoadState scene = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
+                scene.TryMoveNextState(Game.GAME_STATE.GAMESTATE_GAMEINIT);
+            });
+        });
+    }
 }

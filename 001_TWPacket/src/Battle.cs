@@ -389,6 +389,11 @@ public class Battle
         }
         m_finishSent = true;
         CurState = (_battleResult == BATTLE_RESULT_STATE.WIN) ? BATTLE_STATE.BATTLE_WIN : BATTLE_STATE.BATTLE_FAIL;
+        if (!TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.MaxLevelBattle))
+        {
+            TutorialBossBattleStartState.ClearTutorialBattle();
+            return;
+        }
         int stageId = (CurrentStage != null) ? CurrentStage.stageId : 0;
         switch (CurrentDungeon != null ? CurrentDungeon.category : Dungeon.DUNGEON_CATEGORY.NORMAL)
         {

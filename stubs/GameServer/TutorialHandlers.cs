@@ -52,6 +52,8 @@ namespace GameServerStandIn
 				}
 				StartLevels.TryGetValue(id, out t.StartLevel);
 			}
+			// The tutorial boss battle's boss: the first dungeon's boss.
+			data.Tutorials[3].npcUnitId = 30003;
 		}
 
 		/// <summary>A new player's tutorials: the prologue and the beginner tutorials are done.</summary>
