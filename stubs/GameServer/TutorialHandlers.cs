@@ -109,6 +109,8 @@ namespace GameServerStandIn
 			if (before == 0)
 				a.Gold += t.gold;
 			a.Tutorials[id] = 1;
+			if (r.Server.Log != null)
+				r.Server.Log("tutorial " + id + " cleared");
 			JsonObject o = new JsonObject();
 			o["tutorial_now"] = id;
 			o["tutorial_reward"] = new JsonObject();
