@@ -52,6 +52,8 @@ namespace GameServerStandIn
 				}
 				StartLevels.TryGetValue(id, out t.StartLevel);
 			}
+			// The tutorial boss battle's boss: the first dungeon's boss.
+			data.Tutorials[3].npcUnitId = 30003;
 		}
 
 		/// <summary>A new player's tutorials: the prologue and the beginner tutorials are done.</summary>
@@ -107,6 +109,8 @@ namespace GameServerStandIn
 			if (before == 0)
 				a.Gold += t.gold;
 			a.Tutorials[id] = 1;
+			if (r.Server.Log != null)
+				r.Server.Log("tutorial " + id + " cleared");
 			JsonObject o = new JsonObject();
 			o["tutorial_now"] = id;
 			o["tutorial_reward"] = new JsonObject();
