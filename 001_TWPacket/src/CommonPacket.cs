@@ -630,10 +630,11 @@ public partial class CommonPacket
 	
 	/// <summary>
 	/// battle_reward of a battle start reply: the drops the server has decided for this battle go
-	/// into Battle.Instance.battleResult, as the per-item drops of a battle result do.
+	/// into Battle.Instance.battleResult, emptied first, as the per-item drops of a battle result do.
 	/// </summary>
 	public static void ParseBattleInfo(JSONObject ai_battleRewardData)
 	{
+		Battle.Instance.battleResult._battleResultReward.ResetReward();
 		if (ai_battleRewardData == null)
 			return;
 
