@@ -95,7 +95,8 @@ public class SceneLoadState : GameStateObject
     // 단순하게 스테이트만 바꾼다.
     public void MoveToNextState()
     {
-        if (nextState > -1)
+        // A state whose load chose the state itself (a battle's load ends in BATTLE) keeps it.
+        if (nextState > -1 && Game.GameState == Game.GAME_STATE.GAMESTATE_SCENE_LOAD)
         {
             // Only values from 0 up to, but not including, MAX_LOADABLE_STATE switch state.
             // Anything else does nothing.

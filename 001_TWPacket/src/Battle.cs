@@ -330,6 +330,13 @@ public class Battle
         }
         switch (CurState)
         {
+            // The fight starts once the battle is on screen, unless a tutorial starts it (BattleStart).
+            case BATTLE_STATE.BATTLE_QUEUE_READY:
+                if (!TutorialManager.IsTutorialPlaying)
+                {
+                    BattleStart();
+                }
+                break;
             case BATTLE_STATE.PLAYING:
             case BATTLE_STATE.TRAINING:
             case BATTLE_STATE.WORLD_BOSS:
@@ -469,6 +476,7 @@ public class Battle
     public void SetAutoStart(AutoStartState state)
     {
         autoStartState = state;
+        _autoButton.SetAutoButtonState();
     }
 
     /// <summary>Takes the auto setting the player keeps for this kind of dungeon.</summary>
@@ -735,14 +743,27 @@ public class Battle
     /// <summary>Finds the camera anchors and makes the effect handler for a new battle.</summary>
     private void SetupPresentation()
     {
+        // The battle scene's root: BattleState frees its meshes and destroys it when the battle is left.
+        spriteParent = GameObject.Find("Battle");
         m_PartyCamFactory = GameObject.Find("Battle/HeroCamp");
         m_EnemyCamFactory = GameObject.Find("Battle/EnemyCamp");
         _backButton = new BattleHudButton(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIBackBT"));
         _autoButton = new BattleHudButton(GameObject.Find("Battle/BattleHUD/Common/ConfigureButtons/BattleUIAutoBT"));
+        // The HUD's buttons call GameUI's handlers by name, as the battle's tutorials point at them.
+        SetHudButton("Common/ConfigureButtons/BattleUIBackBT", "BattlePauseButton");
+        SetHudButton("Common/ConfigureButtons/BattleUIAutoBT/OFF", "BattleAutoButton_FAUTO");
+        SetHudButton("Common/ConfigureButtons/BattleUIAutoBT/ON", "BattleAutoButton_OFF");
+        SetHudButton("Normal/ResultUI/Button/Button_OK", "BattleEndButton");
+        SetHudButton("Normal/ResultUI/Button/Button_NextStage", "BattleNextStageButton");
         if (m_BattleEffectHandler == null)
         {
             m_BattleEffectHandler = new GameObject("BattleEffectHandler").AddComponent<BattleEffectHandler>();
         }
+    }
+
+    private static void SetHudButton(string path, string method)
+    {
+        GameUI.SetMethodUIControls(GameObject.Find("Battle/BattleHUD/" + path).GetComponent<UIButton>(), method);
     }
 
     // ---------------------------------------------------------------- subsystems the battle files reach through the battle

@@ -55,8 +55,9 @@ public class GeneralData
 	public int BattleContinueCost = 30;
 	public int ArtifactMaxLevel = 30;
 	public float BATTLE_GLOBAL_DELAY_TIME = 0.5f;
-	public float BATTLE_TURN_DELAY_TIME = 0.3f;
-	public float BATTLE_TURN_DELAY_VALUE = 1f;
+	// The turn order's own defaults (BattleATB): a gauge tick each frame, speed x 300 a tick.
+	public float BATTLE_TURN_DELAY_TIME = 0.002f;
+	public float BATTLE_TURN_DELAY_VALUE = 300f;
 
 	public WorldBossInfo worldbossInfo = new WorldBossInfo();
 	public ArenaInfo arenaInfo = new ArenaInfo();

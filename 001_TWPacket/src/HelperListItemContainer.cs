@@ -109,6 +109,9 @@ public sealed class HelperListItemContainer : UIListItemContainer
 	}
 	
 	public void UpdateData(Friend helper){
+        // The list fills a row the frame it is made, before its Start has found the parts.
+        if (button == null)
+            Start();
         Data = helper;
 		SetIcon(helper);
 		idText.Text = helper.nickname;

@@ -179,6 +179,8 @@ public partial class PartySelectUIPopupState : PopupState
 		GameUI.SetVisibleInfoUI(true, true);
 		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
 		HelpPopupState.SetHelpIcon(this.contents.transform, "PartySelectUI/02Right_Party/HelpButton", HelpPopupState.MenuIndex.BattleRule_AttackGauge, null);
+		// The party of the dungeon's kind fills the deck and the lists, and the start button comes on.
+		this.iqp(dungeonCategory);
 	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
@@ -442,6 +444,8 @@ public partial class PartySelectUIPopupState : PopupState
 			gameObject = this.helperItemPool.GetChild(0).gameObject;
 			gameObject.SetActive(true);
 		}
+		// The row is a helper row (the list takes it as one).
+		gameObject.GetComponent<HelperListItemContainer>();
 		return gameObject;
 	}
 

@@ -72,6 +72,11 @@ public abstract partial class UIDungeon : MonoBehaviour
 		{
 			return uiStageList;
 		}
+		// The world map sets the stage list it opens for the selected dungeon.
+		set
+		{
+			uiStageList = value;
+		}
 	}
 
 	/// <summary>

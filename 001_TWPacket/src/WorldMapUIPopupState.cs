@@ -192,7 +192,7 @@ public partial class WorldMapUIPopupState : PopupState
 		
 		// record
 		DungeonCategory normalDungeonCategory = Game.dungeonSet.categoryList[0];
-		UIDungeon uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal01" ).gameObject.GetComponent<UIDungeon>();
+		UIDungeon uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal01" ).gameObject.GetComponent<UINormalDungeon>();
 		uiDungeon.Init( normalDungeonCategory.dungeons[tempIndex] );
 		uiDungeon.CheatBtn( normalDungeonCategory.dungeons[ tempIndex ] );		
 		if( normalDungeonCategory.dungeons[tempIndex].opened )
@@ -200,7 +200,7 @@ public partial class WorldMapUIPopupState : PopupState
 		++tempIndex;
 		
 		// mel
-		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal02" ).gameObject.GetComponent<UIDungeon>();
+		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal02" ).gameObject.GetComponent<UINormalDungeon>();
 		uiDungeon.Init( normalDungeonCategory.dungeons[tempIndex] );
 		uiDungeon.CheatBtn(  normalDungeonCategory.dungeons[tempIndex] );
 		if( normalDungeonCategory.dungeons[tempIndex].opened )
@@ -208,7 +208,7 @@ public partial class WorldMapUIPopupState : PopupState
 		
 		++tempIndex;
 		// far
-		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal03" ).gameObject.GetComponent<UIDungeon>();
+		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal03" ).gameObject.GetComponent<UINormalDungeon>();
 		uiDungeon.Init( normalDungeonCategory.dungeons[tempIndex] );
 		uiDungeon.CheatBtn( normalDungeonCategory.dungeons[tempIndex] );		
 		if( normalDungeonCategory.dungeons[tempIndex].opened )
@@ -216,7 +216,7 @@ public partial class WorldMapUIPopupState : PopupState
 		++tempIndex;
 
 		// world
-		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal04" ).gameObject.GetComponent<UIDungeon>();
+		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal04" ).gameObject.GetComponent<UINormalDungeon>();
 		uiDungeon.Init( normalDungeonCategory.dungeons[tempIndex] );
 		uiDungeon.CheatBtn( normalDungeonCategory.dungeons[tempIndex] );		
 		if( normalDungeonCategory.dungeons[tempIndex].opened )
@@ -224,7 +224,7 @@ public partial class WorldMapUIPopupState : PopupState
 		++tempIndex;
 		
 		// hour
-		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal05" ).gameObject.GetComponent<UIDungeon>();
+		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal05" ).gameObject.GetComponent<UINormalDungeon>();
 		uiDungeon.Init( normalDungeonCategory.dungeons[tempIndex] );
 		uiDungeon.CheatBtn( normalDungeonCategory.dungeons[tempIndex] );		
 		if( normalDungeonCategory.dungeons[tempIndex].opened )
@@ -232,7 +232,7 @@ public partial class WorldMapUIPopupState : PopupState
 		++tempIndex;
 		
 		// rotague
-		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal06" ).gameObject.GetComponent<UIDungeon>();
+		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal06" ).gameObject.GetComponent<UINormalDungeon>();
 		uiDungeon.Init( normalDungeonCategory.dungeons[tempIndex] );
 		uiDungeon.CheatBtn( normalDungeonCategory.dungeons[tempIndex] );		
 		if( normalDungeonCategory.dungeons[tempIndex].opened )
@@ -240,7 +240,7 @@ public partial class WorldMapUIPopupState : PopupState
 		++tempIndex;
 		
 		// grand
-		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal07" ).gameObject.GetComponent<UIDungeon>();
+		uiDungeon = tempListTransform.Find( "DungeonListPlacement/DungeonList/Normal07" ).gameObject.GetComponent<UINormalDungeon>();
 		uiDungeon.Init( normalDungeonCategory.dungeons[tempIndex] );
 		uiDungeon.CheatBtn( normalDungeonCategory.dungeons[tempIndex] );		
 		if( normalDungeonCategory.dungeons[tempIndex].opened )
@@ -311,7 +311,7 @@ public partial class WorldMapUIPopupState : PopupState
 			this.AddDungeon( Dungeon.DUNGEON_CATEGORY.ROADOF_KINGS );
 		}
 				
-		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/SkyCastle").gameObject.GetComponent<UIDungeon>();
+		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/SkyCastle").gameObject.GetComponent<UINormalDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 			
 		tempCategory = Game.dungeonSet.categoryList[9];
@@ -321,37 +321,37 @@ public partial class WorldMapUIPopupState : PopupState
 			this.AddDungeon( Dungeon.DUNGEON_CATEGORY.DESTROYED_KINGDOM );
 		}
 		
-		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Guild").gameObject.GetComponent<UIDungeon>();
+		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Guild").gameObject.GetComponent<UINormalDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// Tower of Treasure
 		tempCategory = Game.dungeonSet.categoryList[1];
-		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/TowerOfTreasure").gameObject.GetComponent<UIDungeon>();
+		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/TowerOfTreasure").gameObject.GetComponent<UITowerDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 
 		// PVP
 		tempCategory = Game.dungeonSet.categoryList[2];
-		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/PVP").gameObject.GetComponent<UIDungeon>();
+		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/PVP").gameObject.GetComponent<UIArenaDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// World Boss
 		tempCategory = Game.dungeonSet.categoryList[4];
-		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/WorldBoss").gameObject.GetComponent<UIDungeon>();
+		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/WorldBoss").gameObject.GetComponent<UIWorldBossDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// Equipment Dungeon
 		tempCategory = Game.dungeonSet.categoryList[5];
-		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Equipment").gameObject.GetComponent<UIDungeon>();
+		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Equipment").gameObject.GetComponent<UIEquipmentDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// Jewel Dungeon
 		tempCategory = Game.dungeonSet.categoryList[6];
-		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Jewel").gameObject.GetComponent<UIDungeon>();
+		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Jewel").gameObject.GetComponent<UIJewelDungeon>();
 		uiDungeon.Init( tempCategory.dungeons[0] );
 		
 		// Secret Dungeon		
 		tempCategory = Game.dungeonSet.categoryList[3];
-		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Secret").gameObject.GetComponent<UIDungeon>();
+		uiDungeon = dungeonList.Find("DungeonListPlacement/DungeonList/Secret").gameObject.GetComponent<UISecretDungeon>();
 		m_uiScretDungeon = uiDungeon as UISecretDungeon;		
 		uiDungeon.Init( tempCategory.dungeons[0] );
 	}
@@ -608,6 +608,9 @@ public partial class WorldMapUIPopupState : PopupState
 	
 	void SetDifficultClose()
 	{
+		// The popup comes on top before its start has found its parts (m_closeBtn): the start shows them.
+		if( m_closeBtn == null )
+			return;
 		contents.transform.Find("CommonUI").gameObject.SetActive( true );
 		m_closeBtn.SetActive( true );
 		normalDungeonParent.Find("DungeonListPlacement").gameObject.SetActive( true );
@@ -1069,6 +1072,8 @@ public partial class WorldMapUIPopupState : PopupState
 	public void StartMapEffectOfNormalDungeonCategory( UIDungeon uiDungeon )
 	{
 		SetFocusCenterScroll( uiDungeon );
+		UIDungeon.StageList = m_stageListScrollView.GetComponent<UIStageList>();
+		UIDungeon.StageList.Init( uiDungeon.Dungeon );
 		contents.transform.Find("CommonUI/00StageListPlacement/StageList").animation.Play();
 	}
 
