@@ -65,6 +65,8 @@ namespace GameServerStandIn
 		public int BattleStage;
 		public int BattleDropGold;
 		public long BattleFriend;
+		/// <summary>When this player's hero last helped a friend in battle (friends see it as last_help).</summary>
+		public DateTime LastHelped = DateTime.MinValue;
 
 		public int Level { get { return GameData.UserLevelFor(Exp); } }
 
@@ -186,7 +188,7 @@ namespace GameServerStandIn
 			o["facebook_uid"] = string.Empty;
 			o["nickname"] = Nickname;
 			o["last_login"] = GameServer.DateText(LastLogin);
-			o["last_help"] = GameServer.DateText(Created);
+			o["last_help"] = GameServer.DateText(LastHelped);
 			o["avatar_url"] = string.Empty;
 			o["group"] = 0;
 			AccountUnit boss = BossUnit;

@@ -1,5 +1,6 @@
 // Stands in for the game's server: a normal stage's battle (friend pick, start with the stage's waves and
-// the action-point cost, finish with stars, exp, gold and the next stage opened).
+// the action-point cost, finish with stars, exp, gold and the next stage opened, a continue for crystals)
+// and the world map's dungeons (AddData).
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -11,20 +12,108 @@ namespace GameServerStandIn
 	{
 		const int Win = 1;
 		const int MaxStar = 3;
+		/// <summary>winner of a give-up's reply: TWReqBattleFinishNormal leaves the battle on it.</summary>
+		const int GaveUp = 2;
+		/// <summary>Crystals a continue costs, as the client's GeneralData.BattleContinueCost.</summary>
+		public const int ContinueCost = 30;
+		/// <summary>An enemy no starting party beats: stage 201 holds it.</summary>
+		public const int Ogre = 30004;
+		public const int StrongStage = 201;
 
 		public static void Register(GameServer s)
 		{
 			s.Handlers["TWReqBattleFriendSelect"] = BattleFriendSelect;
 			s.Handlers["TWReqBattleStartNormal"] = BattleStartNormal;
 			s.Handlers["TWReqBattleFinishNormal"] = BattleFinishNormal;
+			s.Handlers["TWReqBattleContinue"] = BattleContinue;
 		}
 
-		/// <summary>The stage, if it is open for this account: the first of its dungeon, or one after a cleared stage.</summary>
+		/// <summary>
+		/// The world map's dungeons: normal, hard and hell acts 1-7 (actIdx 1-7, 11-17, 21-27; the dungeon id is
+		/// the act, and dungeon 1 is GameData's), three stages each (id act*100 + 1..3) whose last holds a boss,
+		/// harder with the act, each stage's row showing its last enemy (boss icon); and one dungeon of each other kind the map shows.
+		/// </summary>
+		public static void AddData(GameData data)
+		{
+			Unit ogre = new Unit { rsc_id = Ogre, tid = Ogre, name = "Ogre", purpose_type = Unit.PurposeType.MONSTER, img_id = Ogre, charImageID = Ogre, resource = Ogre, awaken_skills = new List<int>() };
+			ogre.hp = 900;
+			ogre.attack = 70;
+			ogre.defense = 30;
+			ogre.speed = 12;
+			ogre.rarity = 3;
+			ogre.Tribe = 5;
+			data.Units.Add(Ogre, ogre);
+			for (int act = 2; act <= 27; act++)
+			{
+				if (act % 10 == 0 || act % 10 > 7)
+					continue;
+				Dungeon d = new Dungeon { dungeonId = act, category = Dungeon.DUNGEON_CATEGORY.NORMAL, actIdx = act, stages = new List<Stage>() };
+				for (int index = 1; index <= 3; index++)
+				{
+					int stageId = act * 100 + index;
+					int boss = index == 3 ? 30003 : 0;
+					int[][] waves = stageId == StrongStage ? new[] { new[] { Ogre } } : new[] { new[] { 30001, 30002 }, boss != 0 ? new[] { 30002, boss } : new[] { 30002, 30002 } };
+					Stage s = new Stage { stageId = stageId, stage_idx = act / 10 * 3 + index, category = d.category, NewStage = index == 1, adventure_point = 3, BossUnit = boss, rewardType = (int)TWGoodsType.Type.GOLD, rewardAmount = 100 * act, GAMEDATA_IDX = stageId, squadNum = waves.Length };
+					d.stages.Add(s);
+					data.StageWaves.Add(stageId, waves);
+				}
+				data.Dungeons.Add(act, d);
+			}
+			// Speeds as the client's turn order counts them (about 100: a turn in some 34 frames).
+			foreach (Unit u in data.Units.Values)
+				u.speed *= 10;
+			// A stage's row shows the strongest enemy of its last wave (its boss, when it has one).
+			foreach (Dungeon d in data.Dungeons.Values)
+			{
+				foreach (Stage s in d.stages)
+				{
+					int[] last = data.StageWaves[s.stageId][data.StageWaves[s.stageId].Length - 1];
+					s.boss_icon_rsc = last[last.Length - 1];
+				}
+			}
+			Dungeon.DUNGEON_CATEGORY[] kinds = { Dungeon.DUNGEON_CATEGORY.TOWER, Dungeon.DUNGEON_CATEGORY.PVP, Dungeon.DUNGEON_CATEGORY.SECRET, Dungeon.DUNGEON_CATEGORY.WORLD_BOSS, Dungeon.DUNGEON_CATEGORY.EQUIP, Dungeon.DUNGEON_CATEGORY.JEWEL };
+			foreach (Dungeon.DUNGEON_CATEGORY kind in kinds)
+			{
+				int id = 900 + (int)kind;
+				data.Dungeons.Add(id, new Dungeon { dungeonId = id, category = kind, actIdx = id, opened = true, stages = new List<Stage>() });
+			}
+		}
+
+		/// <summary>The battle begun goes on after a loss: the continue's crystals are taken, free ones first.</summary>
+		static JsonObject BattleContinue(ApiRequest r)
+		{
+			Account a = r.Account;
+			if (a.BattleStage == 0 || r.Int("stage_id") != a.BattleStage)
+				throw new ApiError(ApiError.InvalidArgument);
+			if (a.CrystalFree + a.CrystalCash < ContinueCost)
+				throw new ApiError(ApiError.NotEnoughGoods);
+			int free = Math.Min(a.CrystalFree, ContinueCost);
+			a.CrystalFree -= free;
+			a.CrystalCash -= ContinueCost - free;
+			JsonObject o = new JsonObject();
+			o["user_goods_state"] = a.GoodsJson();
+			return o;
+		}
+
+		/// <summary>
+		/// A dungeon of the map is open once every stage of the one before it in its difficulty is cleared; hard
+		/// act 1 (11) follows normal act 7, hell act 1 (21) follows hard act 7 (17). Act 1 and the other kinds are open.
+		/// </summary>
+		public static bool IsOpen(GameData data, Account a, Dungeon d)
+		{
+			int before = d.actIdx % 10 != 1 ? d.actIdx - 1 : d.actIdx - 4;
+			Dungeon prev;
+			if (d.category != Dungeon.DUNGEON_CATEGORY.NORMAL || !data.Dungeons.TryGetValue(before, out prev))
+				return true;
+			return prev.stages.TrueForAll(s => a.StageStars.ContainsKey(s.stageId));
+		}
+
+		/// <summary>The stage, if it is open for this account: the first of its open dungeon, or one after a cleared stage.</summary>
 		static Stage OpenStage(ApiRequest r, Account a)
 		{
 			Dungeon d;
 			Stage s = r.Data.FindStage(r.Int("stage_id"), out d);
-			if (s == null)
+			if (s == null || !IsOpen(r.Data, a, d))
 				throw new ApiError(ApiError.InvalidArgument);
 			int index = d.stages.IndexOf(s);
 			if (index > 0 && !a.StageStars.ContainsKey(d.stages[index - 1].stageId))
@@ -46,6 +135,8 @@ namespace GameServerStandIn
 				AccountUnit unit = friend != null ? friend.FindUnit(r.Long("friend_unit_id")) : null;
 				if (unit == null)
 					throw new ApiError(ApiError.InvalidArgument);
+				if (DateTime.UtcNow - friend.LastHelped < HelperCooldown)
+					throw new ApiError(ApiError.InvalidArgument);
 				a.BattleFriend = friendId;
 				o["unit"] = unit.ToJson();
 			}
@@ -55,12 +146,19 @@ namespace GameServerStandIn
 			return o;
 		}
 
-		/// <summary>Takes the stage's action points and gives its waves; the gold the enemies drop is kept for the finish.</summary>
+		/// <summary>A friend's hero helps once in this time (the client's GeneralData.frd_reuse_term).</summary>
+		static readonly TimeSpan HelperCooldown = TimeSpan.FromHours(12);
+
+		/// <summary>Takes the stage's action points and gives its waves (positions 1-based); the gold the enemies
+		/// drop is kept for the finish; the friend's hero picked before is lent now.</summary>
 		static JsonObject BattleStartNormal(ApiRequest r)
 		{
 			Account a = r.Account;
 			Stage s = OpenStage(r, a);
 			a.SpendActionPoint(s.adventure_point, DateTime.UtcNow);
+			Account friend = a.BattleFriend != 0 ? r.Server.Accounts.Find(a.BattleFriend) : null;
+			if (friend != null)
+				friend.LastHelped = DateTime.UtcNow;
 
 			int[][] waves = r.Data.StageWaves[s.stageId];
 			JsonArray enemy = new JsonArray();
@@ -79,7 +177,7 @@ namespace GameServerStandIn
 					JsonObject info = new JsonObject();
 					info["unit_id"] = unit.Id;
 					info["size"] = 1;
-					info["pos"] = pos;
+					info["pos"] = pos + 1;
 					info["bonus_num"] = 0;
 					info["bonus_type"] = 0;
 					infos.Add(info);
@@ -117,8 +215,9 @@ namespace GameServerStandIn
 				throw new ApiError(ApiError.InvalidArgument);
 			a.BattleStage = 0;
 
-			int winner = r.Int("winner");
-			bool won = winner == Win && r.Int("giveup") == 0;
+			bool gaveUp = r.Int("giveup") != 0;
+			int winner = gaveUp ? GaveUp : r.Int("winner");
+			bool won = winner == Win;
 			JsonArray dead = r.ReqData["unit_list_dead"] as JsonArray;
 			int star = won ? Math.Max(1, MaxStar - (dead != null ? dead.Count : 0)) : 0;
 			int levelBefore = a.Level;

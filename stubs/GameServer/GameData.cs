@@ -82,6 +82,7 @@ namespace GameServerStandIn
 				Tutorials.Add(id, t);
 			}
 
+			BattleHandlers.AddData(this);
 			Rsc = BuildRsc();
 			using (MemoryStream stream = new MemoryStream())
 			{

@@ -214,7 +214,7 @@ namespace GameServerStandIn
 			{
 				JsonArray stages = new JsonArray();
 				bool all = true;
-				bool open = true;
+				bool open = BattleHandlers.IsOpen(data, a, d);
 				foreach (GarsaTo.Stage s in d.stages)
 				{
 					int star;
