@@ -84,6 +84,7 @@ namespace GameServerStandIn
 			}
 
 			TutorialHandlers.AddData(this);
+			BattleHandlers.AddData(this);
 			Rsc = BuildRsc();
 			using (MemoryStream stream = new MemoryStream())
 			{
