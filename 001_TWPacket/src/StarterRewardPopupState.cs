@@ -45,6 +45,27 @@ public class StarterRewardPopupState : PopupState
 
     }
 
+    /// <summary>
+    /// One list item a pack of the beginner pack table; the close button leaves.
+    /// </summary>
+    public override void __n4bf5122f344554c53bde2ebb()
+    {
+        contents.transform.Find("PartySelectUI/Close_Button").GetComponent<UIButton>().SetInputDelegate(BackBtnPress);
+        UIScrollList_starterReward = contents.transform.Find("PartySelectUI/02Middle/ScrollList").GetComponent<UIScrollList>();
+        UIScrollList_starterReward.ClearList(true);
+        GarsaTo.BeginnerPackProtocol table = ActiveSkillSys.GetProtocol<GarsaTo.BeginnerPackProtocol>();
+        if (table == null || table._beginnerPackDict == null)
+        {
+            return;
+        }
+        GameObject prefab = (GameObject)Game.contents.Load("Prefabs/ListItems/StarterRewardListItemContainer", typeof(GameObject));
+        foreach (GarsaTo.BeginnerPack pack in table._beginnerPackDict.Values)
+        {
+            StarterRewardListItemContainer item = UIScrollList_starterReward.CreateItem(prefab) as StarterRewardListItemContainer;
+            item.Init(pack);
+        }
+    }
+
     public override void __ne52d9c508c502347344d8c07()
     {
         UIButton CloseBtn = contents.transform.Find("PartySelectUI/Close_Button").GetComponent<UIButton>();
