@@ -106,6 +106,8 @@ public class ArtifactUpgradePopupState : PopupState
         if (result.ReceivedPacketSucceeded)
         {
             refreshCallback.Invoke();
+            // The level reached is then announced.
+            ArtifactLevelUpPopupState.gxt(artifactType);
         }
     }
 }

@@ -123,6 +123,36 @@ public class EquipPowerupDisplayPopupState : PopupState {
 
 		this.contents.transform.Find("EquipPowerupDisplay/07Right_Info/03PowerUp_Button").GetComponent<UIButton>().SetInputDelegate(OnPowerupButton);
 		this.contents.transform.Find("EquipPowerupDisplay/07Right_Info/02Cancel_Button").GetComponent<UIButton>().SetInputDelegate(CloseButtonDelegate);
+		Refresh();
+	}
+
+	/// <summary>
+	/// Gold of the shown equipment's next power-up.
+	/// </summary>
+	int PowerupCost {
+		get { return GeneralData.GetEquipmentPowerupCost(this.equip.GradeN, this.equip.powerupLevel); }
+	}
+
+	/// <summary>
+	/// Shows the equipment: its icon, name, options and sockets, and the gold of its next power-up.
+	/// </summary>
+	void Refresh() {
+		this.equipIcon.SetItem(null);
+		this.equipIcon.SetItem(this.equip);
+		this.equipName.Text = this.equip.displayName;
+		for( int i = 0; i < powerIdicators.Count; i++ ) {
+			EquipmentOption option = ( i < this.equip.optionList.Count ) ? this.equip.optionList[i] : null;
+			bool shown = option != null && option.function != EquipmentOption.OPTION_FUNCTION_TYPE.NONE;
+			powerIdicators[i].Item1.Text = shown ? LocalizedText.GetText(EquipmentOption.GetUiText(option.function)) : string.Empty;
+			powerIdicators[i].Item2.Text = shown ? string.Format(EquipmentOption.IsRate(option.function) ? "+{0}%" : "+{0}", option.value) : string.Empty;
+		}
+		for( int i = 0; i < jewelSocketIndicators.Count; i++ ) {
+			TWJewelInstance jewel = this.equip.GetJewelInstance(i);
+			jewelSocketIndicators[i].Item1.gameObject.SetActive( i < this.equip.socketCount && jewel == null );
+			jewelSocketIndicators[i].Item2.gameObject.SetActive( jewel != null );
+			jewelSocketIndicators[i].Item2.SetItem(jewel);
+		}
+		this.p.SetCost(GarsaTo.TWGoodsType.Type.GOLD, PowerupCost, 28, string.Empty);
 	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2() {
@@ -146,6 +176,7 @@ public class EquipPowerupDisplayPopupState : PopupState {
 
 		this.equip = equipment;
 		this.powerUpSuccess = success;
+		Refresh();
 		this.jewelSlotChanged = GarsaTo.Jewel.JEWEL_SHAPE.NONE;
 		this.addedOptionCount = 0;
 		this.powerChangedOptionCount = 0;
@@ -218,12 +249,19 @@ public class EquipPowerupDisplayPopupState : PopupState {
 
 	/// <summary>
 	/// Asks the server to power up the shown equipment. TWReqEquipmentPowerup's answer plays the result
-	/// through Powerup. A press while locked or while a result plays does nothing.
+	/// through Powerup. A press while locked or while a result plays does nothing, and one without
+	/// the gold opens the shop prompt.
 	/// </summary>
 	public void OnPowerupButton( ref POINTER_INFO ptr ) {
 		if( ptr.evt != POINTER_INFO.INPUT_EVENT.TAP ) return;
 
 		if( this.m_IsLocked || this.m_eAniState == ANIMATION_STATE.PLAYING ) return;
+
+		// Without the gold, the player is offered the shop instead.
+		if( UserStat.MyStat.Gold < PowerupCost ) {
+			GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_GuideNeedGold", "Common_No", "Common_Yes", GoldButton, null);
+			return;
+		}
 
 		TWNetwork.RequestPacket("TWReqEquipmentPowerup", this.equip.id);
 	}

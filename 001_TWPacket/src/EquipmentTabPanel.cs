@@ -149,6 +149,24 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         component2.SetInputDelegate(OnJewelEquipButton);
     }
 
+    /// <summary>
+    /// Shows the panel in its default mode with nothing selected: the mode bars are put away and the
+    /// item list is built again, as after a sale.
+    /// </summary>
+    public override void open()
+    {
+        base.open();
+        state = EquipmentTabState.DEFAULT;
+        tempSelectedEquipment = null;
+        sellList.Clear();
+        DeselectEquipedItem();
+        DeselectItemList();
+        sellModeObj.SetActive(false);
+        jewelModeObj.SetActive(false);
+        UpdateItemList();
+        update();
+    }
+
     public override void SetUIText()
     {
         Util.SetLocalize(base.transform, "02Title/01Text", "Common_ItemList", new object[0]);
@@ -533,7 +551,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         }
         // An active equipment popup is the check that an equipment is selected to receive the
         // jewel.
-        if (!equipedMiniPopup.isActiveAndEnabled)
+        if (!equipedMiniPopup.isActiveAndEnabled && tempSelectedEquipment == null)
         {
             GameUI.ToastPopupMessegeWithTextID("Common_DonotExistEquipment", 0);
             return;
@@ -752,11 +770,11 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         // returns -1.
         if (selectedEquipment != null)
         {
-            return selectedEquipment.FindSocketIndexByJewelInstance(jewel);
+            return selectedEquipment.FindSpareSocket(jewel);
         }
         if (tempSelectedEquipment != null)
         {
-            return tempSelectedEquipment.FindSocketIndexByJewelInstance(jewel);
+            return tempSelectedEquipment.FindSpareSocket(jewel);
         }
         return -1;
     }
@@ -933,13 +951,13 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 if (tempSelectedEquipment == null)
                 {
                     selectedEquipmentID = selectedEquipment.id;
-                    socketIdx = selectedEquipment.FindSocketIndexByJewelInstance(jewel);
+                    socketIdx = selectedEquipment.FindSpareSocket(jewel);
                     tWJewelInstance = selectedEquipment.GetJewelInstance(socketIdx);
                 }
                 else
                 {
                     selectedEquipmentID = tempSelectedEquipment.id;
-                    socketIdx = tempSelectedEquipment.FindSocketIndexByJewelInstance(jewel);
+                    socketIdx = tempSelectedEquipment.FindSpareSocket(jewel);
                     tWJewelInstance = tempSelectedEquipment.GetJewelInstance(socketIdx);
                 }
                 TWNetResult.SuccessCallbackMethod lbackJewelMountRequest = delegate(TWNetResult a)

@@ -32,6 +32,7 @@ public class GeneralData
 	public int equip_total_slot_expand_qty = 5;
 	public int hero_slot_expand_cost = 50;
 	public int equip_slot_expand_cost = 50;
+	public int equip_powerup_cost_per_level = 500;
 	public int hero_basic_slot = 50;
 	public int equip_basic_slot = 50;
 
@@ -140,6 +141,15 @@ public class GeneralData
 	{
 		GeneralData data = GetGeneralData();
 		return data.unit_powerup_cost_per_level * Mathf.Max(1, grade) * Mathf.Max(1, level);
+	}
+
+	/// <summary>
+	/// Gold to power an equipment up from this level: the cost per level times the grade and the
+	/// level it reaches.
+	/// </summary>
+	public static int GetEquipmentPowerupCost(int grade, int level)
+	{
+		return GetGeneralData().equip_powerup_cost_per_level * Mathf.Max(1, grade) * (level + 1);
 	}
 
 	public static int GetUnitBreakoutCost(int grade)

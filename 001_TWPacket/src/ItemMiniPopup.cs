@@ -479,7 +479,7 @@ public sealed partial class ItemMiniPopup : MonoBehaviour
 
 		if (parentTab.itemMiniPopup == this && m_item is TWJewelInstance)
 		{
-			if (!parentTab.equipedMiniPopup.isActiveAndEnabled)
+			if (!parentTab.equipedMiniPopup.isActiveAndEnabled && parentTab.tempSelectedEquipment == null)
 			{
 				GameUI.ToastPopupMessegeWithTextID("Common_DonotExistEquipment");
 				return;

@@ -532,7 +532,28 @@ public partial class JewelManagementPopupState : PopupState
 	{
 		// Reset GUI
 		OnRemoveTargetItem();
+		SetMaterialList();
 		UpdateAccordingFeedList();
+	}
+
+	/// <summary>
+	/// Lists the jewels that can be fed to the target, every unsocketed jewel but the target itself;
+	/// a tap feeds one or takes it back.
+	/// </summary>
+	private void SetMaterialList()
+	{
+		List<TWElementSO> materials = new List<TWElementSO>();
+		foreach (TWJewelInstance jewel in Game.jewelInstanceDic.Values)
+		{
+			if (jewel != curTargetJewel && !jewel.IsMounted)
+				materials.Add(jewel);
+		}
+		emptyMaterial.SetActive(materials.Count == 0);
+		foregroundItemScrollList.Clear(false);
+		ItemScrollList.SortItemList(materials, curForegroundSortType);
+		foregroundItemScrollList.SetItemList(materials);
+		foregroundItemScrollList.SetIconTapDelegate(OnClickFeedSlotIcon_Remove);
+		foregroundItemScrollList.SetIconFilterDelegate(Convert2FilterImg);
 	}
 	
 	/// <summary>

@@ -2414,9 +2414,13 @@ public partial class TWUnitInstance : TWElementSO
         return count;
     }
 
+    /// <summary>
+    /// The unit can have items mounted: the item popup offers Equip for it, whether or not it wears
+    /// anything yet.
+    /// </summary>
     public bool isMountedItem()
     {
-        return GetAttachmentCount() > 0;
+        return IsEquipableEquipment();
     }
 
     //=================================================================================================================================================

@@ -58,6 +58,7 @@ namespace TWPacket
                 item.type = (TWGoodsType.Type)entry.GetField("summon_type").i;
                 item.cost = entry.GetField("summon_cost").i;
                 item.itemID = entry.GetField("summon_rsc_id").i;
+                item.unitinfo = UnitSys.GetUnit(item.itemID);
                 Game.storeHouseInfoList.Add(ref item);
             }
         }
