@@ -672,10 +672,10 @@ namespace GameServerStandIn
 		static JsonObject SummonMarketList(Account a)
 		{
 			JsonArray list = new JsonArray();
-			list.Add(Summon(1, TWGoodsType.Type.max, 1, UnitTicket));
-			list.Add(Summon(2, TWGoodsType.Type.eqp, 1, EquipmentTicket));
-			list.Add(Summon(3, TWGoodsType.Type.gem, 1, JewelTicket));
-			list.Add(Summon(4, TWGoodsType.Type.fgm, FragmentCost, FragmentHero));
+			list.Add(Summon(1, TWGoodsType.Type.UNIT_TICKET, 1, UnitTicket));
+			list.Add(Summon(2, TWGoodsType.Type.EQUIPMENT_TICKET, 1, EquipmentTicket));
+			list.Add(Summon(3, TWGoodsType.Type.JEWEL_TICKET, 1, JewelTicket));
+			list.Add(Summon(4, TWGoodsType.Type.Fragment, FragmentCost, FragmentHero));
 			JsonObject o = new JsonObject();
 			o["unit_info_list"] = list;
 			return o;
