@@ -42,6 +42,22 @@ namespace Example
 		/// <summary>False runs frames back to back instead of at 60 per second.</summary>
 		public bool RealTime = true;
 
+		/// <summary>
+		/// True runs a frame at once, not at real time, while the client waits on nothing outside:
+		/// in the village, with no game request queued or in flight, and a half second (30 frames)
+		/// past the last input line, so that what a line sends (a request, a chat message) is
+		/// answered in real time. The tests' runs use it; the boot itself always runs at real time.
+		/// </summary>
+		public bool FastWhenIdle;
+
+		// Real time in milliseconds at which the next frame is due.
+		private double m_due;
+		private int m_lastLineFrame;
+
+		// The last exception logged, and how many times it came again since.
+		private string m_lastException;
+		private int m_repeats;
+
 		public int Frame { get; private set; }
 
 		public Game.GAME_STATE State { get { return Game.GameState; } }
@@ -62,12 +78,14 @@ namespace Example
 		/// <summary>Runs one frame; false once the game asked to quit.</summary>
 		public bool Step()
 		{
-			if (RealTime)
+			double now = m_clock.Elapsed.TotalMilliseconds;
+			if (RealTime && !(FastWhenIdle && Idle()))
 			{
-				double due = (Frame + 1) * FrameTime * 1000.0;
-				double wait = due - m_clock.Elapsed.TotalMilliseconds;
-				if (wait > 0) Thread.Sleep((int)wait);
+				// Frames keep to 60 a second; one that comes late (or after frames run at once) starts the count anew.
+				m_due = Math.Max(m_due + FrameTime * 1000.0, now - FrameTime * 1000.0);
+				if (m_due > now) Thread.Sleep((int)(m_due - now));
 			}
+			else m_due = now;
 			RunLine();
 			UnityEngine.Input.SetFrame(m_keys, m_pointer, new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
 			m_keys.Clear();
@@ -86,6 +104,11 @@ namespace Example
 			{
 				if (stop != null && stop(this)) return;
 			}
+		}
+
+		private bool Idle()
+		{
+			return m_linesStarted && Frame - m_lastLineFrame >= 30 && TWNetwork.PacketQueue.Count == 0;
 		}
 
 		private void Watch()
@@ -139,20 +162,52 @@ namespace Example
 
 		private void Write(string line)
 		{
-			string text = "[frame " + Frame + "] " + line;
 			lock (Log)
 			{
-				Log.Add(line);
-				if (Output != null) Output(text);
+				if (line != m_lastException) Flush();
+				if (line.StartsWith("exception ", StringComparison.Ordinal))
+				{
+					// The same exception again (one a frame, as often) is counted, and logged once something else comes.
+					if (line == m_lastException)
+					{
+						m_repeats++;
+						return;
+					}
+					m_lastException = line;
+				}
+				else m_lastException = null;
+				Add(line);
 			}
 		}
 
-		/// <summary>Each exception the client logs, as "exception TYPE: message | first line of its stack".</summary>
+		/// <summary>Logs how many times the last exception came again, if it did.</summary>
+		public void Flush()
+		{
+			lock (Log)
+			{
+				if (m_repeats == 0) return;
+				Add("exception repeated " + m_repeats + " more times: " + m_lastException.Substring("exception ".Length));
+				m_repeats = 0;
+			}
+		}
+
+		private void Add(string line)
+		{
+			Log.Add(line);
+			if (Output != null) Output("[frame " + Frame + "] " + line);
+		}
+
+		/// <summary>Each exception the client logs, as "exception TYPE: message | the first line of its stack in the client".</summary>
 		private void OnLog(string condition, string stackTrace, LogType type)
 		{
 			if (type != LogType.Exception) return;
-			string first = stackTrace.Split('\n')[0].Trim();
-			Write("exception " + condition + (first.Length > 0 ? " | " + first : string.Empty));
+			string at = string.Empty;
+			foreach (string l in stackTrace.Split('\n'))
+			{
+				at = l.Trim();
+				if (!at.StartsWith("at System.", StringComparison.Ordinal)) break;
+			}
+			Write("exception " + condition.Split('\n')[0].Trim() + (at.Length > 0 ? " | " + at : string.Empty));
 		}
 
 		/// <summary>
@@ -164,6 +219,7 @@ namespace Example
 		public static string[] RunScript(int maxFrames, string[] lines)
 		{
 			BootDriver boot = new BootDriver();
+			boot.FastWhenIdle = true;
 			foreach (string line in lines) boot.Input(line);
 			boot.Start();
 			int stopAt = 0;
@@ -174,6 +230,7 @@ namespace Example
 				return stopAt != 0 && b.Frame >= stopAt;
 			});
 			Application.logMessageReceived -= boot.OnLog;
+			boot.Flush();
 			boot.Log.Add("end " + boot.State + " frames " + boot.Frame);
 			return boot.Log.ToArray();
 		}
