@@ -33,6 +33,8 @@ namespace GameServerStandIn
 		public const int BasicSlots = 50;
 		public const int SlotExpandQty = 5;
 		public const int SlotExpandCost = 50;
+		/// <summary>The store house's first-visit tutorial (TutorialManager.TutorialType.SummonHouse), which its opening clears.</summary>
+		public const int StoreHouseTutorial = 2401;
 		public const int ArtifactTypes = 14;
 		public const int ArtifactMaxLevel = 10;
 
@@ -65,9 +67,11 @@ namespace GameServerStandIn
 			s.Handlers["TWReqMarketSummonMarketBuy"] = SummonMarketBuy;
 		}
 
-		/// <summary>The equipment, jewel, jewel cost and artifact tables of the game data.</summary>
+		/// <summary>The equipment, jewel, jewel cost and artifact tables of the game data, and the store house's tutorial.</summary>
 		public static void AddData(GameData data, WtRSC rsc)
 		{
+			data.Tutorials[StoreHouseTutorial] = new Tutorial();
+
 			EquipmentProtocol equipments = new EquipmentProtocol();
 			equipments.__n4bf5122f344554c53bde2ebb = new Dictionary<int, Equipment>
 			{
@@ -151,7 +155,7 @@ namespace GameServerStandIn
 			return j;
 		}
 
-		/// <summary>A new player's items: two swords, a ring and an amulet, four red jewels and a yellow one, fifteen of the Priest's fragments and 300 honor points for the artifacts.</summary>
+		/// <summary>A new player's items: two swords, a ring and an amulet, four red jewels and a yellow one, fifteen of the Priest's fragments, 300 honor points for the artifacts and the store house's tutorial to do.</summary>
 		public static void Start(Account a)
 		{
 			a.Items.NextId = a.UserId * 1000 + 500;
@@ -160,6 +164,7 @@ namespace GameServerStandIn
 			foreach (int rsc in new[] { RedJewel, RedJewel, RedJewel, RedJewel, YellowJewel })
 				AddJewel(a, rsc);
 			a.Items.Fragments[FragmentHero] = 15;
+			a.Tutorials[StoreHouseTutorial] = 0;
 			a.HonorsPoint = 300;
 		}
 
