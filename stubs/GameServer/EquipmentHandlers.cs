@@ -155,7 +155,8 @@ namespace GameServerStandIn
 			return j;
 		}
 
-		/// <summary>A new player's items: two swords, a ring and an amulet, four red jewels and a yellow one, fifteen of the Priest's fragments, 300 honor points for the artifacts and the store house's tutorial to do.</summary>
+		/// <summary>A new player's items: two swords, a ring and an amulet, four red jewels and a yellow one, one
+		/// ticket of each kind, fifteen of the Priest's fragments, 300 honor points for the artifacts and the store house's tutorial to do.</summary>
 		public static void Start(Account a)
 		{
 			a.Items.NextId = a.UserId * 1000 + 500;
@@ -163,6 +164,9 @@ namespace GameServerStandIn
 				AddEquipment(a, rsc);
 			foreach (int rsc in new[] { RedJewel, RedJewel, RedJewel, RedJewel, YellowJewel })
 				AddJewel(a, rsc);
+			AddTicket(a, (int)TWGoodsType.Type.UNIT_TICKET, UnitTicket);
+			AddTicket(a, (int)TWGoodsType.Type.EQUIPMENT_TICKET, EquipmentTicket);
+			AddTicket(a, (int)TWGoodsType.Type.JEWEL_TICKET, JewelTicket);
 			a.Items.Fragments[FragmentHero] = 15;
 			a.Tutorials[StoreHouseTutorial] = 0;
 			a.HonorsPoint = 300;
