@@ -141,8 +141,8 @@ public class EquipmentTests
 	[Fact]
 	public void TwoArtifactUpgradesGoThroughAndAThirdIsRefusedForWantOfHonor()
 	{
-		// 100 and 150 of the 300 honor points; the third level costs 200. The artifacts open at level 4.
-		Run run = new Run(a => a.Exp = GameData.UserLevelExp[9]).Play(new[] {
+		// 100 and 150 of 300 honor points; the third level costs 200. The artifacts open at level 4.
+		Run run = new Run(a => { a.Exp = GameData.UserLevelExp[9]; a.HonorsPoint = 300; }).Play(new[] {
 			"wait 120", "tap 10Artifact", "wait 30", "touch", "wait 30", "tap ARTIFACT_TYPE_ATK/FrameButton/FrameButton_normal", "wait 30",
 			"tap Button_Upgrade", "wait 30", "tap BT01_Yes", "wait 60", "touch", "wait 30",
 			"tap Button_Upgrade", "wait 30", "tap BT01_Yes", "wait 60", "touch", "wait 30", "tap Button_Upgrade", "wait 30" });

@@ -33,8 +33,6 @@ namespace GameServerStandIn
 		public const int BasicSlots = 50;
 		public const int SlotExpandQty = 5;
 		public const int SlotExpandCost = 50;
-		/// <summary>The store house's first-visit tutorial (TutorialManager.TutorialType.SummonHouse), which its opening clears.</summary>
-		public const int StoreHouseTutorial = 2401;
 		public const int ArtifactTypes = 14;
 		public const int ArtifactMaxLevel = 10;
 
@@ -67,10 +65,9 @@ namespace GameServerStandIn
 			s.Handlers["TWReqMarketSummonMarketBuy"] = SummonMarketBuy;
 		}
 
-		/// <summary>The equipment, jewel, jewel cost and artifact tables of the game data, and the store house's tutorial.</summary>
+		/// <summary>The equipment, jewel, jewel cost and artifact tables of the game data.</summary>
 		public static void AddData(GameData data, WtRSC rsc)
 		{
-			data.Tutorials[StoreHouseTutorial] = new Tutorial();
 
 			EquipmentProtocol equipments = new EquipmentProtocol();
 			equipments.__n4bf5122f344554c53bde2ebb = new Dictionary<int, Equipment>
@@ -156,7 +153,7 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>A new player's items: two swords, a ring and an amulet, four red jewels and a yellow one, one
-		/// ticket of each kind, fifteen of the Priest's fragments, 300 honor points for the artifacts and the store house's tutorial to do.</summary>
+		/// ticket of each kind, and fifteen of the Priest's fragments.</summary>
 		public static void Start(Account a)
 		{
 			a.Items.NextId = a.UserId * 1000 + 500;
@@ -168,8 +165,6 @@ namespace GameServerStandIn
 			AddTicket(a, (int)TWGoodsType.Type.EQUIPMENT_TICKET, EquipmentTicket);
 			AddTicket(a, (int)TWGoodsType.Type.JEWEL_TICKET, JewelTicket);
 			a.Items.Fragments[FragmentHero] = 15;
-			a.Tutorials[StoreHouseTutorial] = 0;
-			a.HonorsPoint = 300;
 		}
 
 		/// <summary>Gives the account a new equipment of this rsc id, its sockets empty.</summary>

@@ -55,6 +55,8 @@ namespace GameServerStandIn
 			BattleHandlers.Register(this);
 			EquipmentHandlers.Register(this);
 			HeroHandlers.Register(this);
+			MarketHandlers.Register(this);
+			TutorialHandlers.Register(this);
 		}
 
 		public void Start()

@@ -2,7 +2,7 @@
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
 // sets the level a new player starts at; TW_ACCOUNT_HEROES="10001:30:10,10001:30" gives a new player more heroes
-// (rsc id, level, power-up level).
+// (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue.
 using System;
 using System.Threading;
 
@@ -15,6 +15,8 @@ namespace GameServerStandIn
 		public const string LevelSetting = "TW_ACCOUNT_LEVEL";
 		/// <summary>Heroes a new player's account gets beside the starter heroes (HeroHandlers.AddHeroes).</summary>
 		public const string HeroesSetting = "TW_ACCOUNT_HEROES";
+		/// <summary>Set to 1: a new player starts before the prologue, with the boot tutorials 1-4 not done.</summary>
+		public const string PrologueSetting = "TW_PROLOGUE";
 
 		public static int Main(string[] args)
 		{
@@ -56,6 +58,10 @@ namespace GameServerStandIn
 			string heroes = Environment.GetEnvironmentVariable(HeroesSetting);
 			if (!string.IsNullOrEmpty(heroes))
 				server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, heroes);
+			if (Environment.GetEnvironmentVariable(PrologueSetting) == "1")
+			{
+				server.Accounts.NewAccount += TutorialHandlers.BeforePrologue;
+			}
 			server.Log = Console.WriteLine;
 			server.Start();
 			Console.WriteLine("game server on " + server.GatewayUrl + ", chat on 127.0.0.1:" + server.ChatPort);
