@@ -68,6 +68,7 @@ namespace GameServerStandIn
 		/// <summary>The equipment, jewel, jewel cost and artifact tables of the game data.</summary>
 		public static void AddData(GameData data, WtRSC rsc)
 		{
+
 			EquipmentProtocol equipments = new EquipmentProtocol();
 			equipments.__n4bf5122f344554c53bde2ebb = new Dictionary<int, Equipment>
 			{
@@ -151,7 +152,8 @@ namespace GameServerStandIn
 			return j;
 		}
 
-		/// <summary>A new player's items: two swords, a ring and an amulet, four red jewels and a yellow one, fifteen of the Priest's fragments and 300 honor points for the artifacts.</summary>
+		/// <summary>A new player's items: two swords, a ring and an amulet, four red jewels and a yellow one, one
+		/// ticket of each kind, and fifteen of the Priest's fragments.</summary>
 		public static void Start(Account a)
 		{
 			a.Items.NextId = a.UserId * 1000 + 500;
@@ -159,8 +161,10 @@ namespace GameServerStandIn
 				AddEquipment(a, rsc);
 			foreach (int rsc in new[] { RedJewel, RedJewel, RedJewel, RedJewel, YellowJewel })
 				AddJewel(a, rsc);
+			AddTicket(a, (int)TWGoodsType.Type.UNIT_TICKET, UnitTicket);
+			AddTicket(a, (int)TWGoodsType.Type.EQUIPMENT_TICKET, EquipmentTicket);
+			AddTicket(a, (int)TWGoodsType.Type.JEWEL_TICKET, JewelTicket);
 			a.Items.Fragments[FragmentHero] = 15;
-			a.HonorsPoint = 300;
 		}
 
 		/// <summary>Gives the account a new equipment of this rsc id, its sockets empty.</summary>
