@@ -408,6 +408,28 @@ namespace UnityEngine
 			}
 		}
 
+		// The placeholder a blank script is being made on (GameObject.CreateBlank), else null.
+		internal static GameObject s_blankOn;
+
+		/// <summary>
+		/// A script made blank on a placeholder holds, in each saved GameObject field (public or [SerializeField])
+		/// the prefab would fill, a blank placeholder child named after the field: the prefab's parts are missing art.
+		/// </summary>
+		internal static void InitSavedObjects(Component c, GameObject host)
+		{
+			for (Type t = c.GetType(); host != null && t != null && t.Assembly != typeof(Engine).Assembly; t = t.BaseType)
+			{
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (f.FieldType == typeof(GameObject) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+						&& !f.IsDefined(typeof(NonSerializedAttribute), false) && f.GetValue(c) == null)
+					{
+						f.SetValue(c, host.transform.Find(f.Name).gameObject);
+					}
+				}
+			}
+		}
+
 		/// <summary>The field types the engine saves with a script, so a copy gets their values.</summary>
 		private static bool Saved(Type t)
 		{

@@ -168,11 +168,14 @@ namespace UnityEngine
 		public Component AddComponent(Type componentType)
 		{
 			if (componentType == typeof(Transform)) return m_transform;
+			GameObject blankOn = Engine.s_blankOn;
+			Engine.s_blankOn = null;
 			foreach (RequireComponent rc in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 				if (rc.m_Type0 != null && !rc.m_Type0.IsAbstract && GetComponents(rc.m_Type0).Length == 0)
 					AddComponent(rc.m_Type0);
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			Engine.InitSavedStrings(c);
+			Engine.InitSavedObjects(c, blankOn);
 			c.m_gameObject = this;
 			m_components.Add(c);
 			Engine.Added(c);
@@ -199,7 +202,9 @@ namespace UnityEngine
 			if (!m_placeholder || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
 			if (type == typeof(Component) || type == typeof(Behaviour) || type == typeof(MonoBehaviour)) return null;
 			if (CallSite.IsPresenceTest()) return null;
-			return AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type);
+			Engine.s_blankOn = this;
+			try { return AddComponent(type == typeof(Collider) ? typeof(BoxCollider) : type); }
+			finally { Engine.s_blankOn = null; }
 		}
 
 		public T[] GetComponents<T>()
