@@ -307,6 +307,10 @@ public class Battle
             case BATTLE_STATE.RESULT:
             case BATTLE_STATE.BOSS_RESULT:
                 battleResult._battleResult = (int)_battleResult;
+                // The units' exp bars play from their levels now up to the reward's.
+                battleResult._battleResultReward.SetLevelInfo();
+                battleResult._battleResultReward.ResetLevelUpDone();
+                battleResult._battleResultReward.CheckLevelUpDone(heroSquad);
                 battleResult.SetBattleResultData();
                 battleResult.SetDestination();
                 break;
@@ -361,13 +365,14 @@ public class Battle
     /// <summary>A wave without living enemies brings the next, or the win; a party without living units loses.</summary>
     private void CheckEnd()
     {
-        if (heroSquad.GetAliveNum() == 0)
+        // A side is beaten when every unit it holds has fallen (HP 0).
+        if (heroSquad.GetLivingSquadSlotCount == heroSquad.get_DiedUnitCount())
         {
             _battleResult = BATTLE_RESULT_STATE.LOSE;
             _processEnd();
             return;
         }
-        if (enemySquad.GetAliveNum() > 0)
+        if (enemySquad.GetLivingSquadSlotCount > enemySquad.get_DiedUnitCount())
         {
             return;
         }

@@ -341,6 +341,49 @@ public partial class BattleLogManager
                 }
             }
         }
+        ApplyBattleLog(log);
+    }
+
+    /// <summary>
+    /// The log's action takes effect: each target it holds gets its amount (BattleTargetSquad's damage list),
+    /// and its TWBattleDamage shows and applies it. A recovery skill heals its effectValue; any other action
+    /// deals the attacker's attack less the target's defense (at least 1), raised by the attacker's critical
+    /// damage rate when UnitAbility's critical chance comes up. The attacker's action then ends.
+    /// </summary>
+    private void ApplyBattleLog(BattleLog log)
+    {
+        BattleSquadSlot attacker = log.squad_slot;
+        ActiveSkill skill = log.CurrentSkill;
+        bool isHeal = ActiveSkillSys.IsActRecoverySquad(skill);
+        foreach (BattleTargetSquad target in log.atk_targetset.m_dicTargetSquad.Values)
+        {
+            BattleSquadSlot slot = target.GetAttachSquadInfo();
+            if (slot == null || !slot.IsSquadSelfAlive)
+            {
+                continue;
+            }
+            BattleDamageInfo info = BattleDamageInfo.m_pool.GetNew();
+            if (isHeal)
+            {
+                info.SetDamage(skill.effectValue, false, false, true, true);
+            }
+            else
+            {
+                TWUnitInstance atk = attacker.unitInstance;
+                int damage = Mathf.Max(1, atk.parameter.total.attack - slot.unitInstance.parameter.total.defense);
+                bool critical = UnityEngine.Random.Range(0f, 100f) < atk.Ability.GetBattleChanceInfo(attacker, slot, 0f, false);
+                if (critical)
+                {
+                    damage += Mathf.FloorToInt(damage * atk.Ability.FinalEnv.criticalDamageRate / 100f);
+                }
+                info.SetDamage(damage, false, critical, skill != null);
+            }
+            target.m_listBattleDamageInfo.Add(info);
+            slot.m_damage.SetDamage(skill != null, target.m_listBattleDamageInfo, attacker);
+            slot.m_damage.SetEnable = true;
+            BattleDamageInfo.ReturnToPool(target.m_listBattleDamageInfo);
+        }
+        attacker.EndAction();
     }
 
 

@@ -329,6 +329,7 @@ public class BattleSquadSlot
         effctFont = camp.GetComponentInChildren<BSUIInfo>();
         unitActor = camp.GetComponentInChildren<UnitActor>();
         m_damage = camp.GetComponentInChildren<TWBattleDamage>();
+        m_damage.Slot = this;
     }
 
     public bool HasSkill(int index)

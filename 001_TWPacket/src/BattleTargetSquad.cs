@@ -101,9 +101,9 @@ public class BattleTargetSquad
     public global::BattleSquad.TYPE GetBarrelsSquadType {
         get
         {
-            // The sign of the seq picks the side: 0 and above use the enemy lists, negative values
-            // the friendly lists. A freshly reset record (seq 0) therefore counts as enemy.
-            if (m_nTargetSquadSeq >= 0) {
+            // The seq is a unit's id (fightto_index): a unit of the player's squad is on the friendly
+            // lists, any other seq (a fresh record's 0 too) on the enemy lists.
+            if (Battle.Instance.heroSquad == null || Battle.Instance.heroSquad.GetIndexSquadSlot(m_nTargetSquadSeq) < 0) {
                 //적군 
                 return (global::BattleSquad.TYPE.BARRELS);
             }

@@ -432,6 +432,11 @@ namespace TWPacket {
 				// Stars only ever rise, so a worse result keeps the stored ClearStar.
 				if (currentStage.ClearStar < battleResult._win_lose)
 					currentStage.ClearStar = battleResult._win_lose;
+				// The stage is cleared, and the next stage of its dungeon opens.
+				currentStage.ClearStage = true;
+				int next = Battle.Instance.CurrentDungeon.stages.IndexOf(currentStage) + 1;
+				if (next < Battle.Instance.CurrentDungeon.stages.Count)
+					Battle.Instance.CurrentDungeon.stages[next].Opened = true;
 			}
 			
 			Battle.Instance.SetBattleState(Battle.BATTLE_STATE.RESULT);
