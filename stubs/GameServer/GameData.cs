@@ -83,6 +83,7 @@ namespace GameServerStandIn
 			}
 
 			BattleHandlers.AddData(this);
+			TutorialHandlers.AddData(this);
 			Rsc = BuildRsc();
 			using (MemoryStream stream = new MemoryStream())
 			{

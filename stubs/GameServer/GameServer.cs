@@ -53,6 +53,8 @@ namespace GameServerStandIn
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
+			MarketHandlers.Register(this);
+			TutorialHandlers.Register(this);
 		}
 
 		public void Start()
