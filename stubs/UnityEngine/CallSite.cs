@@ -13,11 +13,13 @@ namespace UnityEngine
 	/// that asks expects: the call site (the first frame outside the engine stand-in, or outside the
 	/// plug-in stand-in's method that asks) is read at the instruction after the call. It tells
 	/// whether the answer is only tested against null (`if (!go.GetComponent&lt;T&gt;())`), and
-	/// to which class it is cast (`as UIButton`). Without debug IL offsets nothing is read.
+	/// to which class it is cast (`as UIButton`, also through a local loaded again at once).
+	/// Without debug IL offsets nothing is read.
 	/// </summary>
 	internal static class CallSite
 	{
 		private const byte Call = 0x28, CallVirt = 0x6F, LdNull = 0x14, CastClass = 0x74, IsInst = 0x75;
+		private const byte Nop = 0x00, LdLoc0 = 0x06, StLoc0 = 0x0A, LdLocS = 0x11, StLocS = 0x13;
 
 		/// <summary>True when the caller only tests the answer against null at once.</summary>
 		internal static bool IsPresenceTest()
@@ -37,7 +39,7 @@ namespace UnityEngine
 		{
 			MethodBase method;
 			byte[] il;
-			int next = NextInstruction(asker, out method, out il);
+			int next = LoadedAgain(NextInstruction(asker, out method, out il), il);
 			if (next < 0 || (il[next] != CastClass && il[next] != IsInst) || next + 5 > il.Length) return null;
 			Type target;
 			try
@@ -49,6 +51,23 @@ namespace UnityEngine
 				return null;
 			}
 			return baseType.IsAssignableFrom(target) && !target.IsAbstract ? target : null;
+		}
+
+		/// <summary>
+		/// Past an answer stored in a local and loaded again at once (`T x = Ask(); U y = x as U;`), the
+		/// instruction after the load; else `at` itself.
+		/// </summary>
+		private static int LoadedAgain(int at, byte[] il)
+		{
+			if (at < 0) return at;
+			int local, after;
+			if (il[at] >= StLoc0 && il[at] <= StLoc0 + 3) { local = il[at] - StLoc0; after = at + 1; }
+			else if (il[at] == StLocS && at + 1 < il.Length) { local = il[at + 1]; after = at + 2; }
+			else return at;
+			while (after < il.Length && il[after] == Nop) after++;
+			if (after < il.Length && il[after] == LdLoc0 + local && local < 4) return after + 1;
+			if (after + 1 < il.Length && il[after] == LdLocS && il[after + 1] == local) return after + 2;
+			return at;
 		}
 
 		/// <summary>
