@@ -113,6 +113,16 @@ namespace GameServerStandIn
 			return m;
 		}
 
+		/// <summary>Achievement rsc id → actions counted; the ids whose reward was taken; the points those rewards gave;
+		/// the UTC day the periodic rows were last counted on.</summary>
+		public readonly SortedDictionary<int, int> AchievementCounts = new SortedDictionary<int, int>();
+		public readonly SortedSet<int> AchievementsRewarded = new SortedSet<int>();
+		public int AchievementPoint;
+		public DateTime AchievementDay = DateTime.UtcNow.Date;
+
+		/// <summary>The coupons this account redeemed (each once).</summary>
+		public readonly SortedSet<string> Coupons = new SortedSet<string>();
+
 		public AccountUnit FindUnit(long id)
 		{
 			return Units.Find(u => u.Id == id);

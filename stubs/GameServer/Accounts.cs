@@ -87,6 +87,7 @@ namespace GameServerStandIn
 				a.Tutorials[tutorial] = 1;
 			}
 			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);
+			PostHandlers.AddStarterMails(a);
 			byId[a.UserId] = a;
 			if (platformUid != null)
 				byPlatform[platformUid] = a;

@@ -35,7 +35,7 @@ namespace GameServerStandIn
 		/// <summary>Waves of each stage: stage id → waves → enemy unit rsc ids.</summary>
 		public readonly Dictionary<int, int[][]> StageWaves = new Dictionary<int, int[][]>();
 		public readonly Dictionary<int, Tutorial> Tutorials = new Dictionary<int, Tutorial>();
-		/// <summary>Achievement rows by rsc id: a daily one and a level-up one.</summary>
+		/// <summary>Achievement rows by rsc id: a daily one, a level-up one and one for the hero collection.</summary>
 		public readonly Dictionary<int, Achievement> Achievements = new Dictionary<int, Achievement>();
 		/// <summary>The one shop's goods: id = the currency id the client buys with, Amount crystals for count gold.</summary>
 		public readonly List<ShopItem> ShopItems = new List<ShopItem>();
@@ -74,6 +74,7 @@ namespace GameServerStandIn
 
 			AddAchievement(1, Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, Achievement.CATEGORY.DAY, 0, 3, "Daily battles", "Clear 3 stages today", 5, TWGoodsType.Type.GOLD, 500);
 			AddAchievement(2, Achievement.PURPOSE_TYPE.LEVEL, Achievement.CATEGORY.LEVELUP, 5, 1, "Level 5", "Reach level 5", 10, TWGoodsType.Type.GOLD, 1000);
+			AddAchievement(3, Achievement.PURPOSE_TYPE.EARTH_BOOK, Achievement.CATEGORY.NORMAL, 0, 1, "Earth collector", "Record an earth hero in the collection", 10, TWGoodsType.Type.CRYSTAL, 20);
 
 			foreach (int id in BootTutorials)
 			{

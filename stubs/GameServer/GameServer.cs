@@ -53,6 +53,8 @@ namespace GameServerStandIn
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
+			PostHandlers.Register(this);
+			AchievementHandlers.Register(this);
 		}
 
 		public void Start()
@@ -134,6 +136,11 @@ namespace GameServerStandIn
 					using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
 						text = reader.ReadToEnd();
 					body = Encoding.UTF8.GetBytes(Handle(text));
+				}
+				else if (request.HttpMethod == "POST" && path == PostHandlers.CouponPath)
+				{
+					using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
+						body = Encoding.UTF8.GetBytes(PostHandlers.Coupon(this, reader.ReadToEnd()));
 				}
 				else if (request.HttpMethod == "GET" && path.StartsWith(ContentsPath) && path.EndsWith("/" + FilesInfoName))
 				{

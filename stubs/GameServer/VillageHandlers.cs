@@ -26,7 +26,6 @@ namespace GameServerStandIn
 			s.Handlers["TWReqTutorialAction"] = TutorialAction;
 			s.Handlers["TWReqTutorialUpdate"] = r => { Account unused = r.Account; return new JsonObject(); };
 			s.Handlers["TWReqMessageList"] = r => MessageList(r.Account);
-			s.Handlers["TWReqAchievementState"] = r => AchievementState(r.Account);
 			s.Handlers["TWReqFixedEventStateInfo"] = r => Json.EmptyList("fixed_event_state_info");
 			s.Handlers["TWReqShopGoodsBuy"] = ShopGoodsBuy;
 		}
@@ -38,13 +37,13 @@ namespace GameServerStandIn
 			return o;
 		}
 
-		/// <summary>The inbox; no achievement progress, no fixed events, no event packages for a new account.</summary>
+		/// <summary>The inbox and the achievement progress; no fixed events, no event packages for a new account.</summary>
 		static JsonObject CombineUserNoti(ApiRequest r)
 		{
 			Account a = r.Account;
 			JsonObject o = new JsonObject();
 			o["req_message_list"] = MessageList(a);
-			o["req_achievement_state"] = AchievementState(a);
+			o["req_achievement_state"] = AchievementHandlers.State(a, r.Data);
 			o["req_fixed_event_state_info"] = Json.EmptyList("fixed_event_state_info");
 			o["req_shop_package_event_state"] = Json.EmptyList("shop_package_event_info_state");
 			return o;
@@ -56,14 +55,6 @@ namespace GameServerStandIn
 			JsonObject o = new JsonObject();
 			o["message_text_list"] = new JsonArray();
 			o["inbox_list"] = Json.Array(a.Mails.ConvertAll(m => m.Json()));
-			return o;
-		}
-
-		static JsonObject AchievementState(Account a)
-		{
-			JsonObject o = new JsonObject();
-			o["achievement_point"] = 0;
-			o["achievement_progress"] = new JsonArray();
 			return o;
 		}
 
