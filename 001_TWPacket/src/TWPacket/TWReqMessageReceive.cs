@@ -54,7 +54,8 @@ namespace TWPacket
 			iEFarmingP = UserStat.MyStat.EFarmingP - iEFarmingP;
 
 			PostPopupState postPopupState = (Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POST_POPUP) as PostPopupState);
-			postPopupState.BuildMailList(Game.postList);
+			// The reply ends the claim that PostPopupState waits on, so the next mail can be taken.
+			postPopupState.SetPacketWait();
 
 			if (iMsgUID == 0)
 			{
@@ -138,7 +139,7 @@ namespace TWPacket
 						case Type.VOUCHER_FREE_SUMMON_TICKET_UNIT:
 							GameUI.ToastPopupMessege(LocalizedText.GetText("TWReqMessageReceive_AcquireTicket", LocalizedText.GetText("Common_SummonTicketUnit"), msg.m_itemAmount));
 							break;
-						case Type.UNIT_HERO:
+						case Type.UNIT:
 						case Type.UNIT_MONSTER:
 							TWUnitInstance unit_ins = ins.gi as TWUnitInstance;
 
@@ -207,6 +208,7 @@ namespace TWPacket
 				{
 					postPopupState.DeleteMessage(msg.id);
 					Game.postList.Remove(msg);
+					postPopupState.BuildMailList(Game.postList);
 				}
 				VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.Post, Game.postList.Count);
 			}
