@@ -2651,7 +2651,7 @@ public sealed partial class GameUI : MonoBehaviour {
 		dic.Add("lang", LanguageCode.GetLanguageCode(LanguageCode.LanguageCodeType.GLOBAL));
 		dic.Add("coupon", coupon_serial);
 		dic.Add("platform", "h");
-		dic.Add("h", PlayerInfo.current.UserNo.ToString());
+		dic.Add("h", PlayerInfo.current.uidFromServer.ToString());
 		dic.Add("k", "");
 		dic.Add("appid", NativeBridgeInterface.GetInstance().GetAppID());
 		dic.Add("did", DeviceInfo.didFromServer.ToString());
@@ -2668,7 +2668,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	
 	IEnumerator WaitForRequest(WWWForm form)
 	{
-		string URI = "https://coupon.example/ci/coupon_page/version2/submit";
+		string URI = TWServerManager.Coupon_URL;
 
 		WWW www = new WWW(URI, form);
 		

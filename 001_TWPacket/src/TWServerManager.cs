@@ -85,6 +85,25 @@ public static partial class TWServerManager
     public const string DEFAULT_SERVER_URL = "http://127.0.0.1:8080/nordaza/gateway.php";
 
     /// <summary>
+    /// 쿠폰 페이지 주소(GameUI.SendCoupon). 환경 변수 TW_COUPON_URL에서 읽고, 없으면 게임 서버(Server_URL)와 같은 호스트의 쿠폰 페이지 경로를 씁니다.
+    /// </summary>
+    public static string Coupon_URL
+    {
+        get
+        {
+            string url = Environment.GetEnvironmentVariable(COUPON_URL_SETTING);
+            if (string.IsNullOrEmpty(url))
+            {
+                return new Uri(new Uri(Server_URL), COUPON_PATH).ToString();
+            }
+            return url;
+        }
+    }
+
+    public const string COUPON_URL_SETTING = "TW_COUPON_URL";
+    public const string COUPON_PATH = "/ci/coupon_page/version2/submit";
+
+    /// <summary>
     /// CheckCountry 응답의 서버 시간대(Util.PrimaryNativeServerTime)와 지역 서버 시간대(Util.SecondaryNativeServerTime).
     /// 비어 있으면 네이티브 시간 변환을 하지 않습니다.
     /// </summary>

@@ -14,6 +14,9 @@ public static class UnityPlayerActivity
 
 	private static readonly Dictionary<string, string> s_timeZones = new Dictionary<string, string>();
 
+	/// <summary>The coupon the player typed on the native side, handed to the game once (GetCouponString), then empty.</summary>
+	public static string Coupon = string.Empty;
+
 	public static void Install()
 	{
 		AndroidJavaObject.Register("com.unity3d.player.UnityPlayer.currentActivity", Call);
@@ -45,7 +48,9 @@ public static class UnityPlayerActivity
 		case "IsExistDir":
 			return Directory.Exists((string)args[0]);
 		case "GetCouponString":
-			return string.Empty;
+			string coupon = Coupon;
+			Coupon = string.Empty;
+			return coupon;
 		case "GetISO639_2LanguageCode":
 			// A machine without a language (the invariant culture) answers English, as a device has one.
 			return CultureInfo.CurrentCulture.Name.Length > 0 ? CultureInfo.CurrentCulture.ThreeLetterISOLanguageName : "eng";
