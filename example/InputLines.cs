@@ -18,6 +18,7 @@ namespace Example
 	///   show             the pressable controls of the top popup, or of the village when no popup is
 	///                    open, with path and text; each list with its item count
 	///   wait N           the next line waits N frames
+	///   coupon TEXT      the player leaves the game, types TEXT as a coupon on the native side and comes back
 	/// </summary>
 	public sealed partial class BootDriver
 	{
@@ -67,7 +68,8 @@ namespace Example
 					case "touch": TouchLine(); break;
 					case "show": ShowLine(); break;
 					case "wait": WaitLine(rest); break;
-					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, show, wait)"); break;
+					case "coupon": CouponLine(rest); break;
+					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, show, wait, coupon)"); break;
 				}
 			}
 			catch (Exception e)
@@ -170,6 +172,16 @@ namespace Example
 				return;
 			}
 			m_nextLine = Frame + Math.Max(1, n);
+		}
+
+		// The Android activity stand-in holds the coupon typed; the game goes to the background and back
+		// (OnApplicationPause true, then false), as it does around the native coupon page.
+		private void CouponLine(string text)
+		{
+			UnityPlayerActivity.Coupon = text;
+			Engine.Pause(true);
+			Engine.Pause(false);
+			Write("coupon \"" + text + "\" typed; the game paused and resumed");
 		}
 
 		private void ShowLine()
