@@ -19,7 +19,7 @@ public class VillageTests
 		int storeHouse = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_STORE_HOUSE_UI", StringComparison.Ordinal));
 		Assert.True(closed >= 0 && storeHouse > closed, text);
 		Assert.True(Array.FindAll(log, l => l.StartsWith("popup SUBSTATE_DAILY_BONUS_UI", StringComparison.Ordinal)).Length == 1, text);
-		// The entry round's mail list counts the new player's gift on the post box badge.
-		Assert.True(Array.Exists(log, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/PostIcon/Button") && l.EndsWith("| 1", StringComparison.Ordinal)), text);
+		// The entry round's mail list counts the new player's four mails on the post box badge.
+		Assert.True(Array.Exists(log, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/PostIcon/Button") && l.EndsWith("| 4", StringComparison.Ordinal)), text);
 	}
 }
