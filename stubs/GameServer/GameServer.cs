@@ -55,6 +55,8 @@ namespace GameServerStandIn
 			BattleHandlers.Register(this);
 			PostHandlers.Register(this);
 			AchievementHandlers.Register(this);
+			MarketHandlers.Register(this);
+			TutorialHandlers.Register(this);
 		}
 
 		public void Start()
