@@ -55,6 +55,8 @@ namespace GameServerStandIn
 			BattleHandlers.Register(this);
 			PostHandlers.Register(this);
 			AchievementHandlers.Register(this);
+			EquipmentHandlers.Register(this);
+			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
 		}
