@@ -90,6 +90,7 @@ namespace GameServerStandIn
 			HeroHandlers.Start(a);
 			TutorialHandlers.NewAccount(a);
 			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);
+			PostHandlers.AddStarterMails(a);
 			byId[a.UserId] = a;
 			if (platformUid != null)
 				byPlatform[platformUid] = a;
