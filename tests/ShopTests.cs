@@ -99,12 +99,12 @@ public class ShopTests
 
 		string all = string.Join("\n", log);
 		Assert.True(Array.Exists(log, l => l.Contains("ThreeDaysBonusListItemContainer(Clone)/Button/FrameButton_normal: ThreeDaysBonusListItemContainer_Received")) && NoException(log), all);
-		// The day's gold is sent to the inbox, beside the new player's gift.
-		Assert.True(Array.Exists(log, l => l.EndsWith("PostIcon/Button: Common_Mail | 2", StringComparison.Ordinal)), all);
+		// The day's gold is sent to the inbox, after the new player's four mails.
+		Assert.True(Array.Exists(log, l => l.EndsWith("PostIcon/Button: Common_Mail | 5", StringComparison.Ordinal)), all);
 		lock (server.Accounts)
 		{
-			Assert.Equal(2, player[0].Mails.Count);
-			Assert.Equal(1000, player[0].Mails[1].Qty);
+			Assert.Equal(5, player[0].Mails.Count);
+			Assert.Equal(1000, player[0].Mails[4].Qty);
 		}
 	}
 
