@@ -91,14 +91,14 @@ public class UserDataManager
 	/// </summary>
 	public static void changeUser(string key)
 	{
-		// The DEFAULT_KEY entry must exist, or the indexer throws KeyNotFoundException. Any entry
-		// already stored under key is discarded in favour of the default slot's data.
+		// The current slot's data (the default slot's at the first sign-in) moves under key. Any
+		// entry already stored under key is discarded in favour of it.
 		if (key == null || key == string.Empty)
 			return;
 
 		//이전유저데이터를 새롭게 변경된 유저로 바꾸어준다.
-		UserData unknownUser = localUserData[DEFAULT_KEY];
-		localUserData.Remove(DEFAULT_KEY);
+		UserData unknownUser = localUserData[currentIndex];
+		localUserData.Remove(currentIndex);
 
 		if (localUserData.ContainsKey(key))
 			localUserData.Remove(key);
