@@ -94,6 +94,7 @@ namespace Example
 			Frame++;
 			Watch();
 			TapToStart();
+			if (Engine.QuitRequested) Write("quit");
 			return !Engine.QuitRequested;
 		}
 

@@ -15,6 +15,7 @@ namespace Example
 	///   type PATH TEXT   puts TEXT into the text field at PATH and commits it, as the return key does
 	///   key back         the back key (Escape) held for one frame
 	///   touch            the screen touched (mouse button 0) for one frame and released the next
+	///   pause            the app sent to the background and brought back (OnApplicationPause true, then false)
 	///   show             the pressable controls of the top popup, or of the village when no popup is
 	///                    open, with path and text; each list with its item count
 	///   wait N           the next line waits N frames
@@ -65,9 +66,10 @@ namespace Example
 					case "type": TypeLine(rest); break;
 					case "key": KeyLine(rest); break;
 					case "touch": TouchLine(); break;
+					case "pause": PauseLine(); break;
 					case "show": ShowLine(); break;
 					case "wait": WaitLine(rest); break;
-					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, show, wait)"); break;
+					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, pause, show, wait)"); break;
 				}
 			}
 			catch (Exception e)
@@ -159,6 +161,13 @@ namespace Example
 			m_pointer = true;
 			m_nextLine = Frame + 2;
 			Write("touch");
+		}
+
+		private void PauseLine()
+		{
+			Engine.Pause(true);
+			Engine.Pause(false);
+			Write("pause and resume");
 		}
 
 		private void WaitLine(string rest)
