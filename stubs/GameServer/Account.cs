@@ -60,6 +60,8 @@ namespace GameServerStandIn
 		public int BeginnerBonusTaken;
 		public DateTime LastAttendanceDay = DateTime.MinValue;
 		public JsonObject PushSetting;
+		/// <summary>The block placed on the account (AccountHandlers.Gate); MinValue while none.</summary>
+		public DateTime BlockStart = DateTime.MinValue, BlockEnd = DateTime.MinValue;
 
 		/// <summary>The stage of the battle begun and not yet finished (0 = none), and the gold it drops.</summary>
 		public int BattleStage;

@@ -64,6 +64,14 @@ namespace GameServerStandIn
 			return a;
 		}
 
+		/// <summary>The account made anew (a reset): a new player in its place, under the same platform uid.</summary>
+		public Account Renew(Account old)
+		{
+			byId.Remove(old.UserId);
+			byPlatform.Remove(old.PlatformUid);
+			return Login(old.PlatformUid, old.Did);
+		}
+
 		Account Create(string platformUid, string did)
 		{
 			Account a = new Account();
@@ -87,6 +95,7 @@ namespace GameServerStandIn
 				a.Tutorials[tutorial] = 1;
 			}
 			TutorialHandlers.NewAccount(a);
+			AccountHandlers.NewAccount(a);
 			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);
 			byId[a.UserId] = a;
 			if (platformUid != null)

@@ -11,6 +11,9 @@ namespace GameServerStandIn
 		public const int NoSession = 1001;
 		public const int InvalidArgument = 1002;
 		public const int NotEnoughGoods = 1003;
+		/// <summary>The server is under maintenance; the account is blocked (AccountHandlers.Gate).</summary>
+		public const int Maintenance = 1990;
+		public const int Blocked = 1991;
 
 		public readonly int Retcode;
 

@@ -31,6 +31,10 @@ namespace GameServerStandIn
 		/// <summary>Apis answered with the given error retcode instead of being handled (for error-path runs).</summary>
 		public readonly Dictionary<string, int> FailApis = new Dictionary<string, int>();
 		public Action<string> Log;
+		/// <summary>The apis from whose first request on the server is under maintenance, and the account asking is
+		/// blocked (TW_SERVER_MAINTENANCE, TW_ACCOUNT_BLOCK; null: never); the maintenance's end once begun.</summary>
+		public string MaintenanceFrom, BlockFrom;
+		public DateTime MaintenanceEnd = DateTime.MinValue;
 
 		public int HttpPort { get; private set; }
 		public int ChatPort { get; private set; }
@@ -55,6 +59,7 @@ namespace GameServerStandIn
 			BattleHandlers.Register(this);
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
+			AccountHandlers.Register(this);
 		}
 
 		public void Start()
@@ -203,6 +208,10 @@ namespace GameServerStandIn
 			{
 				int forced;
 				if (FailApis.TryGetValue(req.Api, out forced))
+				{
+					retcode = forced;
+				}
+				else if ((forced = AccountHandlers.Gate(req)) != Success)
 				{
 					retcode = forced;
 				}

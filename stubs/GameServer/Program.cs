@@ -1,7 +1,8 @@
 // Stands in for the game's server: the console entry. It reads the ports from the arguments or the
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
-// sets the level a new player starts at; TW_PROLOGUE=1 starts a new player before the prologue.
+// sets the level a new player starts at; TW_PROLOGUE=1 starts a new player before the prologue;
+// TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api.
 using System;
 using System.Threading;
 
@@ -14,6 +15,8 @@ namespace GameServerStandIn
 		public const string LevelSetting = "TW_ACCOUNT_LEVEL";
 		/// <summary>Set to 1: a new player starts before the prologue, with the boot tutorials 1-4 not done.</summary>
 		public const string PrologueSetting = "TW_PROLOGUE";
+		public const string MaintenanceSetting = "TW_SERVER_MAINTENANCE";
+		public const string BlockSetting = "TW_ACCOUNT_BLOCK";
 
 		public static int Main(string[] args)
 		{
@@ -56,6 +59,8 @@ namespace GameServerStandIn
 			{
 				server.Accounts.NewAccount += TutorialHandlers.BeforePrologue;
 			}
+			server.MaintenanceFrom = Environment.GetEnvironmentVariable(MaintenanceSetting);
+			server.BlockFrom = Environment.GetEnvironmentVariable(BlockSetting);
 			server.Log = Console.WriteLine;
 			server.Start();
 			Console.WriteLine("game server on " + server.GatewayUrl + ", chat on 127.0.0.1:" + server.ChatPort);
