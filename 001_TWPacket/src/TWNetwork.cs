@@ -478,12 +478,34 @@ public sealed partial class TWNetwork : MonoBehaviour
 
     /// <summary>
     /// retcode가 100이 아닌 응답의 처리. 메시지와 제목은 TWNetErrorCode에서 가져옵니다.
+    /// 점검(1990)과 계정 제재(1991)는 그 정보를 요청하고, 그 응답이 알림을 띄웁니다(확인하면 타이틀로).
+    /// TWNetErrorCode가 게임 데이터 없이 TitleText에서 메시지를 읽는 세션 종료 코드(2000, 2001, 2003, 2004)는
+    /// 확인 후 각 kick 처리로 타이틀에 돌아갑니다.
     /// 1000 미만의 코드(클라이언트 측 오류, 444 포함)는 확인 후 로그아웃하고, 그 밖의 코드는 알림만 띄웁니다.
     /// </summary>
     private static void HandlerFromServerError(string api, int retcode, JSONObject respPacket)
     {
         string title = TWNetErrorCode.kdn(retcode);
         string message = TWNetErrorCode.kdn(retcode, new object[0]);
+        switch (retcode)
+        {
+            case TWNetErrorCode.jyq:
+                RequestPacket("TWReqInspectStateInfo");
+                return;
+            case TWNetErrorCode.jyr:
+                RequestPacket("TWReqBlockAccountInfo");
+                return;
+            case TWNetErrorCode.jyu:
+                GameUI.OpenMessagePopup(title, message, OnClicked_KickServerBtn);
+                return;
+            case TWNetErrorCode.jyv:
+                GameUI.OpenMessagePopup(title, message, OnClicked_Server_Kick);
+                return;
+            case TWNetErrorCode.jyx:
+            case TWNetErrorCode.jyy:
+                GameUI.OpenMessagePopup(title, message, OnClicked_Update_Kick);
+                return;
+        }
         if (retcode < TWNetErrorCode.jss)
         {
             GameUI.OpenMessagePopup(title, message, OnClicked_KickNetworkBtn);
