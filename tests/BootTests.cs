@@ -43,14 +43,19 @@ public class BootTests
 	}
 
 	[Fact]
-	public void BackKeyInTheVillageOpensTheQuitPopup()
+	public void BackKeyInTheVillageOpensTheQuitPopupWhoseNoClosesAndYesQuits()
 	{
 		// The village's first notice, the daily check board, is closed first: with it on top the back key is the notice's.
-		string[] log = Play(new GameServer(0, 0), "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 30", "key back");
+		string[] log = Play(new GameServer(0, 0), "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 30", "key back", "wait 10",
+			"tap Popup867x378/Cancel_Button", "wait 10", "key back", "wait 10", "tap Popup867x378/Confirm_Button", "wait 60");
 
 		int key = Array.IndexOf(log, "key back");
 		int quit = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_QUIT_UI", StringComparison.Ordinal));
 		Assert.True(key >= 0 && quit > key && !Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), string.Join("\n", log));
+		// No closes the popup and the game goes on; Yes quits it, and the run ends there.
+		int no = Array.IndexOf(log, "popup closed SUBSTATE_QUIT_UI");
+		int again = Array.FindLastIndex(log, l => l.StartsWith("popup SUBSTATE_QUIT_UI", StringComparison.Ordinal));
+		Assert.True(no > quit && again > no && log[log.Length - 2] == "quit" && Array.IndexOf(log, "> wait 60") < 0, string.Join("\n", log));
 	}
 
 	private static string EndState(string[] log)
