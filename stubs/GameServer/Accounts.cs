@@ -94,6 +94,8 @@ namespace GameServerStandIn
 			{
 				a.Tutorials[tutorial] = 1;
 			}
+			EquipmentHandlers.Start(a);
+			HeroHandlers.Start(a);
 			TutorialHandlers.NewAccount(a);
 			AccountHandlers.NewAccount(a);
 			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);

@@ -57,6 +57,8 @@ namespace GameServerStandIn
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
+			EquipmentHandlers.Register(this);
+			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
 			AccountHandlers.Register(this);
