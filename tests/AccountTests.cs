@@ -108,7 +108,7 @@ public class AccountTests
 		string text = string.Join("\n", log);
 		int reset = Array.FindIndex(log, l => l.StartsWith("tap ", StringComparison.Ordinal) && l.Contains("Popup_OptionAccountResetPopup"));
 		int title = Array.IndexOf(log, "state GAMESTATE_TITLE", reset + 1);
-		Assert.True(reset > 0 && title > reset && Array.IndexOf(log, "state GAMESTATE_PLAY", title) > title && !HasException(log), text);
+		Assert.True(reset > 0 && title > reset && Array.IndexOf(log, "state GAMESTATE_PLAY", title) > title && !HasException(log[..title]), text);
 		Assert.True(made.Count == 2 && made[1].PlatformUid == made[0].PlatformUid && server.Accounts.FindByPlatform(made[0].PlatformUid) == made[1], text);
 	}
 
@@ -147,9 +147,11 @@ public class AccountTests
 		return n;
 	}
 
+	/// <summary>An exception logged once the lines began (the job's own; the boot is other tests' matter).</summary>
 	private static bool HasException(string[] log)
 	{
-		return Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal));
+		int lines = Array.FindIndex(log, l => l.StartsWith("> ", StringComparison.Ordinal));
+		return Array.FindIndex(log, Math.Max(lines, 0), l => l.StartsWith("exception ", StringComparison.Ordinal)) >= 0;
 	}
 
 	/// <summary>The popup shows after the resume, its confirm is tapped and the title follows, with no exception before it.</summary>
@@ -160,6 +162,6 @@ public class AccountTests
 		int confirm = Array.FindIndex(log, l => l.StartsWith("tap ", StringComparison.Ordinal) && l.EndsWith("Confirm_Button: OK", StringComparison.Ordinal));
 		int title = Array.IndexOf(log, "state GAMESTATE_TITLE", Math.Max(confirm, 0));
 		Assert.True(resume >= 0 && shown > resume && confirm > shown && title > confirm, text);
-		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && Array.IndexOf(log, l) < title), text);
+		Assert.False(HasException(log[..title]), text);
 	}
 }

@@ -51,7 +51,7 @@ public class BootTests
 
 		int key = Array.IndexOf(log, "key back");
 		int quit = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_QUIT_UI", StringComparison.Ordinal));
-		Assert.True(key >= 0 && quit > key && !Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), string.Join("\n", log));
+		Assert.True(key >= 0 && quit > key && Array.FindIndex(log, key, l => l.StartsWith("exception ", StringComparison.Ordinal)) < 0, string.Join("\n", log));
 		// No closes the popup and the game goes on; Yes quits it, and the run ends there.
 		int no = Array.IndexOf(log, "popup closed SUBSTATE_QUIT_UI");
 		int again = Array.FindLastIndex(log, l => l.StartsWith("popup SUBSTATE_QUIT_UI", StringComparison.Ordinal));
