@@ -57,6 +57,8 @@ namespace GameServerStandIn
 		public readonly SortedSet<int> Collection = new SortedSet<int>();
 		/// <summary>Equipment, jewels, tickets, fragments and artifacts (EquipmentHandlers).</summary>
 		public readonly AccountItems Items = new AccountItems();
+		/// <summary>Packages bought and boosters running (ShopHandlers).</summary>
+		public readonly AccountShop Shop = new AccountShop();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>
@@ -119,6 +121,16 @@ namespace GameServerStandIn
 			Mails.Add(m);
 			return m;
 		}
+
+		/// <summary>Achievement rsc id → actions counted; the ids whose reward was taken; the points those rewards gave;
+		/// the UTC day the periodic rows were last counted on.</summary>
+		public readonly SortedDictionary<int, int> AchievementCounts = new SortedDictionary<int, int>();
+		public readonly SortedSet<int> AchievementsRewarded = new SortedSet<int>();
+		public int AchievementPoint;
+		public DateTime AchievementDay = DateTime.UtcNow.Date;
+
+		/// <summary>The coupons this account redeemed (each once).</summary>
+		public readonly SortedSet<string> Coupons = new SortedSet<string>();
 
 		public AccountUnit FindUnit(long id)
 		{
