@@ -79,8 +79,11 @@ public class VillageNotificationMarkCenter {
 			return;
 		}
 
+        // A new village's objects are found again; a round in flight keeps its queues.
+        if (pendingRequests == null) {
         pendingRequests = new Queue<string>();
         receivedResults = new Queue<NordaZa.Tuple<string, JSONObject>>();
+        }
 
 		uiMainHUD_obj			= GameUI.uiVillageHUD_obj;
 		uiMainBackground_obj	= GameObject.Find("Village/MainBackground");
