@@ -427,6 +427,9 @@ public partial class WorldMapUIPopupState : PopupState
 	
 	public override void __n4bf5122f344554c53bde2ebb()
 	{		
+		// Back from a battle the village's load shows the map before its start has set the map up: it sets itself up.
+		if( m_dungeonListScrollView == null )
+			Initialize( contents.transform );
 		// This must run before SetDungeonList, whose ListInitialize indexes by m_difficult.
 		InitializeDungeonDifficult();
 		
