@@ -100,7 +100,7 @@ public class AwakenedSkillBattleControl
         int _skillTotalCount = unit.total_awakened_skill_num;
 
         // 基礎術師スキルのスキル合計数。
-        int _basicSkillTotalCount = unit.awakened_skill_num;
+        int _basicSkillTotalCount = unit.awakenedSkillList_Count;
 
         // 術師スキルを登録し続ける。
         for( int i = 0 ; i < _skillTotalCount ; i++ )
@@ -141,7 +141,7 @@ public class AwakenedSkillBattleControl
 
 
         // 基礎術師スキルのスキル合計数。
-        int _basicSkillTotalCount = tw_unit.awakened_skill_num;
+        int _basicSkillTotalCount = tw_unit.awakenedSkillList_Count;
 
         // 秘密術師スキルのスキル合計数。
         int _secretSkillTotalCount = tw_unit.advancedSkillList_Count;
