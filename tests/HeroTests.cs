@@ -68,6 +68,161 @@ public class HeroTests
 		}
 	}
 
+	[Fact]
+	public void LockedHeroIsNotSoldAndAnUnlockedOneIs()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account[] player = Made(server);
+		server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, "10002:5");
+		string[] log = BootTests.Play(server, Lines(CloseBoard, HeroPub, new[] {
+			"tap 04Right_Controls/Lock_Button", "wait 10", "tap 04Right_Controls/Sell_Button", "wait 5", "tap Confirm_Button", "wait 5",
+			"tap UnitSlot(Clone) 3", "wait 5", "tap 04Right_Controls/Sell_Button", "wait 5", "tap BT02_Sale", "wait 20" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_MESSAGE_POPUP", StringComparison.Ordinal) && l.Contains("Common_IsLockUnit_Sell")) && NoException(log), all);
+		lock (server.Accounts)
+		{
+			Account a = player[0];
+			// The locked hero (the first) stays; the one outside the party is sold for its price.
+			Assert.Equal(3, a.Units.Count);
+			Assert.True(a.Units.Single(u => u.Locked).Id == a.Units.Min(u => u.Id) && a.Units.All(u => a.Parties[1].Contains(u.Id)), all);
+			Assert.True(a.Gold >= 10000 + server.Data.Units[10002].sell_price, all);
+		}
+	}
+
+	[Fact]
+	public void PowerUpReachesTheServerAndShowsItsResult()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account[] player = Made(server);
+		server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, "10002:30:10");
+		string[] log = BootTests.Play(server, Lines(CloseBoard, HeroPub, new[] { "tap TopMenu03", "wait 5",
+			"tap UnitSlot(Clone) 0", "wait 5", "tap UnitSlot(Clone) 3", "wait 5", "tap 03Powerup/Powerup_Button", "wait 5",
+			"tap BT02_YES", "wait 20" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(Shown(log, "SUBSTATE_POWERUP_UI", "SUBSTATE_VILLAGE_UNITINFO") && NoException(log), all);
+		lock (server.Accounts)
+		{
+			Account a = player[0];
+			AccountUnit target = a.Units.Single(u => u.Id == a.Units.Min(x => x.Id));
+			Assert.Equal(3, a.Units.Count);
+			Assert.True(target.PowerupLv == 1 || target.PowerupBonus == 10, all);
+		}
+	}
+
+	[Fact]
+	public void EvolutionReachesTheServerAndShowsTheNewHero()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account[] player = Made(server);
+		server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, "10001:30,10001:1");
+		string[] log = BootTests.Play(server, Lines(CloseBoard, HeroPub, new[] { "tap TopMenu03", "wait 5", "tap 01Left_SubTab/02", "wait 5",
+			"tap UnitSlot(Clone) 3", "wait 5", "tap UnitSlot(Clone) 4", "wait 5", "tap 03Mix/Mix_Button", "wait 5",
+			"tap Popup/BT01_Yes", "wait 20" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(Shown(log, "SUBSTATE_CLASS_UP_UI", "SUBSTATE_VILLAGE_UNITINFO") && Array.Exists(log, l => l.Contains("Common_FixedEvolution")) && NoException(log), all);
+		lock (server.Accounts)
+		{
+			Account a = player[0];
+			Assert.Equal(4, a.Units.Count);
+			Assert.Equal(1, a.Units.Single(u => u.Quality > 0).Quality);
+			Assert.Equal(10001, a.Units.Single(u => u.Quality > 0).RscId);
+		}
+	}
+
+	[Fact]
+	public void TranscendReachesTheServerAndShowsItsResult()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account[] player = Made(server);
+		server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, "10001:1,10001:1");
+		string[] log = BootTests.Play(server, Lines(CloseBoard, HeroPub, new[] { "tap TopMenu03", "wait 5", "tap 01Left_SubTab/04", "wait 5",
+			"tap UnitSlot(Clone) 3", "wait 5", "tap UnitSlot(Clone) 4", "wait 5", "tap 03Transcend/Transcend_Button", "wait 5",
+			"tap Popup867x428/BT02_YES", "wait 20" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(Shown(log, "SUBSTATE_EVOLITION_UI", "SUBSTATE_VILLAGE_UNITINFO") && NoException(log), all);
+		lock (server.Accounts)
+		{
+			Account a = player[0];
+			Assert.Equal(4, a.Units.Count);
+			Assert.Equal(GameData.UnitMaxLevel + HeroHandlers.BreakoutLevels, a.Units.Single(u => u.BreakoutCnt == 1).LevelMax);
+		}
+	}
+
+	[Fact]
+	public void AwakenReachesTheServerAndShowsItsResult()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account[] player = Made(server);
+		server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, "10001:1,10001:1");
+		string[] log = BootTests.Play(server, Lines(CloseBoard, HeroPub, new[] { "tap TopMenu03", "wait 5", "tap 01Left_SubTab/05", "wait 5",
+			"tap UnitSlot(Clone) 3", "wait 5", "tap UnitSlot(Clone) 4", "wait 5", "tap 03Powerup/Powerup_Button", "wait 5",
+			"tap Popup/BT01_Yes", "wait 20" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(Shown(log, "SUBSTATE_SKILL_UPGRADE_POPUP", "SUBSTATE_SKILL_UPGRADE_DISPLAY_POPUP") && NoException(log), all);
+		lock (server.Accounts)
+		{
+			Account a = player[0];
+			Assert.Equal(4, a.Units.Count);
+			Assert.Equal(10001, a.Units.Single(u => u.Awaken).RscId);
+		}
+	}
+
+	[Fact]
+	public void UnitSlotsExpandForCrystals()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account[] player = Made(server);
+		string[] log = BootTests.Play(server, Lines(CloseBoard, new[] { "tap 02Hero Button", "wait 10",
+			"tap 01Slot_Number/Frame", "wait 5", "tap Popup867x428/BT02_UP", "wait 20", "show" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(Shown(log, "SUBSTATE_SLOT_EXPAND_POPUP") && Array.Exists(log, l => l.EndsWith("05Left/UnitScrollList(Clone): 12 items", StringComparison.Ordinal)) && NoException(log), all);
+		lock (server.Accounts)
+		{
+			Assert.Equal(HeroHandlers.BasicSlots + HeroHandlers.SlotExpandQty, player[0].UnitSlots);
+			Assert.Equal(100 - HeroHandlers.SlotExpandCost, player[0].CrystalFree + player[0].CrystalCash);
+		}
+	}
+
+	[Fact]
+	public void CollectionListsTheHeroesAndAReviewIsWrittenVotedAndDeleted()
+	{
+		GameServer server = new GameServer(0, 0);
+		string[] log = BootTests.Play(server, Lines(CloseBoard, new[] { "tap 03HeroBook Button", "wait 10", "show",
+			"tap TopMenu02", "wait 5", "show", "tap TopMenu01", "wait 5", "tap UnitSlot(Clone) 0", "wait 5", "tap 06Review_Button", "wait 10",
+			"type Input_Review Good tank.", "wait 10", "tap ReviewListItemContainer(Clone)/02Button/01Good 0", "wait 10", "show",
+			"tap 03Contents/ButtonDelete", "wait 5", "tap Confirm_Button", "wait 40", "show" }));
+
+		string all = string.Join("\n", log);
+		// The fire and the water tab each list their hero. The helper's review gets the vote; once the
+		// player's own is deleted, the list holds the helper's alone, as the best and as the newest.
+		Assert.Equal(2, log.Count(l => l.EndsWith("03Left/UnitScrollList(Clone): ***", StringComparison.Ordinal)));
+		Assert.True(Array.Exists(log, l => l.EndsWith("ReviewListItemContainer(Clone)/02Button/01Good: UnitReviewPopupState_Good | 1", StringComparison.Ordinal)), all);
+		string[] end = log.Skip(Array.LastIndexOf(log, "> show")).ToArray();
+		Assert.True(end.Any(l => l.EndsWith("Popup_Review/ReviewList: 2 items", StringComparison.Ordinal)) && !end.Any(l => l.Contains("ButtonDelete")) && NoException(log), all);
+	}
+
+	/// <summary>Opens the hero pub with its list sorted by id (a second tap on a sort button sorts): the
+	/// starter heroes come first, then those a test added.</summary>
+	private static readonly string[] HeroPub = { "tap 02Hero Button", "wait 10", "tap 02Sort/05", "wait 5", "tap 02Sort/05", "wait 5", "tap UnitSlot(Clone) 0", "wait 5" };
+
+	/// <summary>Each popup was shown, in this order.</summary>
+	private static bool Shown(string[] log, params string[] popups)
+	{
+		int at = 0;
+		foreach (string popup in popups)
+		{
+			at = Array.FindIndex(log, at, l => l.StartsWith("popup " + popup, StringComparison.Ordinal));
+			if (at < 0) return false;
+		}
+		return true;
+	}
+
 	/// <summary>Opens the summon of this shop row and confirms it.</summary>
 	private static string[] Buy(int shopId)
 	{

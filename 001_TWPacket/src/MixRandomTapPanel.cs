@@ -571,6 +571,9 @@ public partial class MixRandomTapPanel : AbstractTabPanel
 
         Game.twSound.SE_Play("request05", false);
 
+        // The used-up heroes leave the list when the hero pub comes back to the top.
+        (GetParentPopup() as HeroPubUIPopupState).dirtyMark();
+
         // The new unit is shown (random evolution).
         ClassUpUIPopupState.SetPopupInfo((param as NordaZa.Tuple<bool, TWUnitInstance>).Item2, 3);
     }

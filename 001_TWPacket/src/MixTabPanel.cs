@@ -566,6 +566,9 @@ public partial class MixTabPanel : AbstractTabPanel
 
         Game.twSound.SE_Play("request05", false);
 
+        // The used-up heroes leave the list when the hero pub comes back to the top.
+        (GetParentPopup() as HeroPubUIPopupState).dirtyMark();
+
         ClassUpUIPopupState.SetPopupInfo((param as NordaZa.Tuple<bool, TWUnitInstance>).Item2, 4);
     }
 }

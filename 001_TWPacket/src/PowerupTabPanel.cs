@@ -501,6 +501,9 @@ public partial class PowerupTabPanel : AbstractTabPanel
 
 		Game.twSound.SE_Play("request05", false);
 
+		// The used-up heroes leave the list when the hero pub comes back to the top.
+		(GetParentPopup() as HeroPubUIPopupState).dirtyMark();
+
 		NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>> result = param as NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>>;
 		PowerUpUIPopupState resultState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_UI) as PowerUpUIPopupState;
 		resultState.isSuccess = result.Item1;

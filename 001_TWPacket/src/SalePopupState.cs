@@ -106,7 +106,7 @@ public class SalePopupState : PopupState
                 SaleToServer(unitId, onSale);
             });
 		}
-		else if(unit.IsExploring())
+		else if(unit.IsExistInParty())
 		{ 
 	        Game.partySet.backupInitialParty();
 	        Game.partySet.removeTargetUuid(unit.id);

@@ -226,9 +226,10 @@ public class SkillPowerupTapPanel : AbstractTabPanel
         status = SkillPowerupStatus.INIT;
         update();
 
-        // UI 풀기
+        // UI 풀기; the material leaves the list when the hero pub comes back to the top.
         HeroPubUIPopupState heroRootPopupState = GetParentPopup() as HeroPubUIPopupState;
-        if (heroRootPopupState != null && heroRootPopupState.GetLockInput())
+        heroRootPopupState.dirtyMark();
+        if (heroRootPopupState.GetLockInput())
             heroRootPopupState.SetPowerupUIBlock();
 
         Game.twSound.SE_Play("request05", false);

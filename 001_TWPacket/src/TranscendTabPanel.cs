@@ -531,6 +531,9 @@ public partial class TranscendTabPanel : AbstractTabPanel
 
 		Game.twSound.SE_Play("request05", false);
 
+		// The used-up heroes leave the list when the hero pub comes back to the top.
+		(GetParentPopup() as HeroPubUIPopupState).dirtyMark();
+
 		NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>> result = param as NordaZa.Tuple<bool, TWUnitInstance, Dictionary<string, float>>;
 		EvolutionUIPopupState resultState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EVOLITION_UI) as EvolutionUIPopupState;
 		resultState.instBeforeInfo = result.Item2;

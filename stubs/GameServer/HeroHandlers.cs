@@ -351,7 +351,7 @@ namespace GameServerStandIn
 			return o;
 		}
 
-		/// <summary>Sells the heroes for their sell price times their level; a locked hero or the leader is refused.</summary>
+		/// <summary>Sells the heroes for their game data's sell price (TWUnitInstance.cost); a locked hero or the leader is refused.</summary>
 		static JsonObject UnitSale(ApiRequest r)
 		{
 			Account a = r.Account;
@@ -362,7 +362,7 @@ namespace GameServerStandIn
 			JsonObject o = new JsonObject();
 			foreach (AccountUnit u in units)
 			{
-				a.Gold += r.Data.Units[u.RscId].sell_price * u.Level;
+				a.Gold += r.Data.Units[u.RscId].sell_price;
 				Consume(a, u, o);
 			}
 			o["sale_unit_list"] = Json.Array(units.Select(u => (JsonNode)JsonValue.Create(u.Id)));
