@@ -152,6 +152,9 @@ public class VillageSideIconManager
 	{
 		foreach (KeyValuePair<IconType, SideIconPopup> entry in m_sideIconPopupList)
 		{
+			// Outside the village its side icons' popups are gone with its scene.
+			if (entry.Value == null)
+				continue;
 			entry.Value.HidePopup();
 		}
 	}
