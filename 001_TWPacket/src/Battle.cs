@@ -139,10 +139,14 @@ public class Battle
 
     // ---------------------------------------------------------------- unit look-up
 
-    /// <summary>The unit of a battle slot: the player's own units, else the enemy and guest units of this battle.</summary>
+    /// <summary>The unit of a battle slot: the player's own units, a friend's helping unit, else the enemy and guest units of this battle.</summary>
     public static TWUnitInstance GetUnitInstance(long unitId)
     {
         TWUnitInstance unit = UnitManager.GetUnit(unitId);
+        if (unit == null && TWSocial.IsSocialUnit(unitId))
+        {
+            unit = TWSocial.Instance.GetUnitInstanceByID(unitId);
+        }
         if (unit != null)
         {
             return unit;
@@ -315,7 +319,15 @@ public class Battle
                 battleResult.SetDestination();
                 break;
             case BATTLE_STATE.Continue:
-                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_CONTINUE_POPUP);
+                // The continue was paid: the fallen party stands up with full HP and the fight goes on.
+                foreach (BattleSquadSlot slot in heroSquad.squadSlots)
+                {
+                    if (slot.IsUnitDataPossible)
+                    {
+                        slot.StartResurrect();
+                    }
+                }
+                CurState = BATTLE_STATE.PLAYING;
                 break;
             case BATTLE_STATE.BACK:
             case BATTLE_STATE.QUIT:
@@ -369,6 +381,14 @@ public class Battle
         if (heroSquad.GetLivingSquadSlotCount == heroSquad.get_DiedUnitCount())
         {
             _battleResult = BATTLE_RESULT_STATE.LOSE;
+            // A lost battle (not an arena's, nor the tutorials' boss battle) is offered a continue first: the
+            // continue popup's answer goes on (TWReqBattleContinue) or ends it (RequestBattleExit).
+            if (TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.MaxLevelBattle) && CurrentDungeon.category != Dungeon.DUNGEON_CATEGORY.PVP)
+            {
+                CurState = BATTLE_STATE.BATTLE_FAIL;
+                Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_CONTINUE_POPUP);
+                return;
+            }
             _processEnd();
             return;
         }

@@ -355,6 +355,8 @@ public class PartySet
 					TWUnitInstance uim = uh[party_slot.uuid];
 
 					UnitActor unit = uim.MakeUnitActor(TPOCharAnimation.FLIP_TYPE.HORIZONTAL);
+					// A walker of the village: its layer, collider, walk and the UI over its head (FsUI).
+					unit.MakeSettingType(UnitActor.SETTING_TYPE.VILLAGE_PARTY_MEMBER);
 					TPOCharAnimation	taro = unit.gameObject.GetComponentInChildren<TPOCharAnimation>();
 					taro.AniState = TPOCharAnimation.CHAR_ANI_STATE.WALK;
 		

@@ -101,8 +101,8 @@ public class PlayState : GameStateObject
                                 // secret shortcut flag.
                                 if (!GeneralData.GetGeneralData().isSecretDungeonShortCut && category == Dungeon.DUNGEON_CATEGORY.NormalDungeon)
                                 {
-                                    int stageId = Battle.Instance.CurrentStage.stageId;
-                                    // Maps a stage id to a button index. Tens give the chapter at
+                                    int stageId = Battle.Instance.CurrentDungeon.actIdx;
+                                    // Maps the stage's dungeon (its act) to a button index. Tens give the chapter at
                                     // seven buttons each, units give the 1-based stage. Example:
                                     // stageId 23 gives 7 * 2 + 3 - 1 = 16.
                                     UINormalDungeon normalDungeon = UIDungeon.GetGameObject(Dungeon.DUNGEON_CATEGORY.NormalDungeon, 7 * (stageId / 10) + stageId % 10 - 1).GetComponent<UINormalDungeon>();

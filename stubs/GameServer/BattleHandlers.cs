@@ -16,9 +16,9 @@ namespace GameServerStandIn
 		const int GaveUp = 2;
 		/// <summary>Crystals a continue costs, as the client's GeneralData.BattleContinueCost.</summary>
 		public const int ContinueCost = 30;
-		/// <summary>An enemy no starting party beats: stage 201 holds it.</summary>
+		/// <summary>An enemy no starting party beats: stage 102, the one after the first, holds it.</summary>
 		public const int Ogre = 30004;
-		public const int StrongStage = 201;
+		public const int StrongStage = 102;
 
 		public static void Register(GameServer s)
 		{
@@ -52,16 +52,25 @@ namespace GameServerStandIn
 				{
 					int stageId = act * 100 + index;
 					int boss = index == 3 ? 30003 : 0;
-					int[][] waves = stageId == StrongStage ? new[] { new[] { Ogre } } : new[] { new[] { 30001, 30002 }, boss != 0 ? new[] { 30002, boss } : new[] { 30002, 30002 } };
+					int[][] waves = new[] { new[] { 30001, 30002 }, boss != 0 ? new[] { 30002, boss } : new[] { 30002, 30002 } };
 					Stage s = new Stage { stageId = stageId, stage_idx = act / 10 * 3 + index, category = d.category, NewStage = index == 1, adventure_point = 3, BossUnit = boss, rewardType = (int)TWGoodsType.Type.GOLD, rewardAmount = 100 * act, GAMEDATA_IDX = stageId, squadNum = waves.Length };
 					d.stages.Add(s);
 					data.StageWaves.Add(stageId, waves);
 				}
 				data.Dungeons.Add(act, d);
 			}
+			// The heroes' skills target as TargetingPattern's ids name them: the nearest enemy, a random
+			// enemy, an enemy column; the heal (a recovery pattern) three of the own squad for 40 HP.
+			data.Skills[20001].scopeId = 2000;
+			data.Skills[20002].scopeId = 2011;
+			data.Skills[20003].scopeId = 2002;
+			data.Skills[20004].scopeId = 1013;
+			data.Skills[20004].__n4bf5122f344554c53bde2ebb = (int)Pattern.PATTERN.XFIELD_HP_CHANGE;
+			data.Skills[20004].effectValue = 40;
 			// Speeds as the client's turn order counts them (about 100: a turn in some 34 frames).
 			foreach (Unit u in data.Units.Values)
 				u.speed *= 10;
+			data.StageWaves[StrongStage] = new[] { new[] { Ogre } };
 			// A stage's row shows the strongest enemy of its last wave (its boss, when it has one).
 			foreach (Dungeon d in data.Dungeons.Values)
 			{
@@ -90,6 +99,8 @@ namespace GameServerStandIn
 			int free = Math.Min(a.CrystalFree, ContinueCost);
 			a.CrystalFree -= free;
 			a.CrystalCash -= ContinueCost - free;
+			if (r.Server.Log != null)
+				r.Server.Log("battle " + a.BattleStage + ": continued for " + ContinueCost + " crystals, " + (a.CrystalFree + a.CrystalCash) + " left");
 			JsonObject o = new JsonObject();
 			o["user_goods_state"] = a.GoodsJson();
 			return o;
@@ -242,6 +253,8 @@ namespace GameServerStandIn
 				a.StageStars[s.stageId] = Math.Max(best, star);
 			}
 			a.BattleDropGold = 0;
+			if (r.Server.Log != null)
+				r.Server.Log("battle " + s.stageId + ": winner " + winner + ", star " + star + ", live " + (r.ReqData["unit_list_live"] ?? new JsonArray()).ToJsonString() + ", dead " + (dead ?? new JsonArray()).ToJsonString());
 
 			JsonObject o = new JsonObject();
 			o["winner"] = winner;
