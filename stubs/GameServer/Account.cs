@@ -59,6 +59,8 @@ namespace GameServerStandIn
 		public readonly AccountItems Items = new AccountItems();
 		/// <summary>Packages bought and boosters running (ShopHandlers).</summary>
 		public readonly AccountShop Shop = new AccountShop();
+		/// <summary>Secret, equipment and jewel dungeons (FarmingHandlers).</summary>
+		public readonly AccountFarming Farming = new AccountFarming();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>
@@ -191,8 +193,8 @@ namespace GameServerStandIn
 			string last = GameServer.DateText(LastEnergyUpdate);
 			o["last_energy_update_time"] = last;
 			o["last_bp_update_time"] = last;
-			o["last_efp_update_time"] = last;
-			o["last_jfp_update_time"] = last;
+			o["last_efp_update_time"] = GameServer.DateText(Farming.EfpUpdate);
+			o["last_jfp_update_time"] = GameServer.DateText(Farming.JfpUpdate);
 			return o;
 		}
 

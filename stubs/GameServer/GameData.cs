@@ -86,6 +86,7 @@ namespace GameServerStandIn
 
 			TutorialHandlers.AddData(this);
 			BattleHandlers.AddData(this);
+			FarmingHandlers.AddData(this);
 			Rsc = BuildRsc();
 			using (MemoryStream stream = new MemoryStream())
 			{

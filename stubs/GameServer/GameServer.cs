@@ -58,6 +58,7 @@ namespace GameServerStandIn
 			VillageHandlers.Register(this);
 			ShopHandlers.Register(this);
 			BattleHandlers.Register(this);
+			FarmingHandlers.Register(this);
 			PostHandlers.Register(this);
 			AchievementHandlers.Register(this);
 			EquipmentHandlers.Register(this);
