@@ -1,6 +1,6 @@
 // Stands in for the game's server: the secret dungeon (a normal win at its level opens it to the player for a day;
 // the player opens one stage in that time at a level already reached, and it and the stages the player's friends
-// opened are fought for energy, each once, for exp, gold and a hero's fragments) and the equipment and jewel
+// opened are fought for energy, each once, for exp and gold) and the equipment and jewel
 // dungeons (six floors each, won one after another, each battle taking a farming point (EF, JF) that refills in
 // time, each win giving an item); their dungeons' stages in the game data (AddData).
 using System;
@@ -23,8 +23,6 @@ namespace GameServerStandIn
 		public static readonly TimeSpan SecretOpenTime = TimeSpan.FromDays(1);
 		/// <summary>The secret dungeon's tutorial: its start level is the level the dungeon opens at.</summary>
 		public const int SecretTutorial = 1301;
-		/// <summary>Fragments of the Priest a won secret stage gives, per level.</summary>
-		public const int SecretFragments = 5;
 		/// <summary>Farming points: at most five, one back every 300 seconds (the client's UserStat limits and periods).</summary>
 		public const int MaxPoints = 5;
 		public const int PointSeconds = 300;
@@ -208,8 +206,8 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>
-		/// Ends the secret battle begun. A win pays exp, gold and the stage's fragments, and marks it won for the
-		/// player (the player's own stage raises the level they may open next); a loss or give-up pays nothing.
+		/// Ends the secret battle begun. A win pays exp and gold, and marks the stage won for the player (the
+		/// player's own stage raises the level they may open next); a loss or give-up pays nothing.
 		/// </summary>
 		static JsonObject BattleFinishSecret(ApiRequest r)
 		{
@@ -228,11 +226,6 @@ namespace GameServerStandIn
 				a.Farming.SecretCleared.Add(s.Id);
 				if (s.Owner == a.UserId)
 					a.Farming.SecretLevelWon = Math.Max(a.Farming.SecretLevelWon, s.Level);
-				int count = SecretFragments * s.Level;
-				int held;
-				a.Items.Fragments.TryGetValue(EquipmentHandlers.FragmentHero, out held);
-				a.Items.Fragments[EquipmentHandlers.FragmentHero] = held + count;
-				reward["fragment"] = new JsonArray { new JsonObject { ["fragment_rsc_id"] = EquipmentHandlers.FragmentHero, ["fragment_count"] = count } };
 			}
 			if (r.Server.Log != null)
 				r.Server.Log("secret stage " + s.Id + " of user " + s.Owner + ": winner " + winner);
