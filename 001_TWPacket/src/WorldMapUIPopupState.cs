@@ -1081,11 +1081,17 @@ public partial class WorldMapUIPopupState : PopupState
 	}
 
 	/// <summary>
-	/// The secret dungeon opens its stage list the same way; its list holds the friends' stages.
+	/// The secret dungeon opens its stage list the same way; its list (a UISecretStageList on the
+	/// same scroll list, after the normal dungeons' list) holds the player's and the friends' stages.
 	/// </summary>
 	public void StartMapEffectOfSecretDungeonCategory( UIDungeon uiDungeon )
 	{
-		StartMapEffectOfNormalDungeonCategory( uiDungeon );
+		SetFocusCenterScroll( uiDungeon );
+		m_stageListScrollView.GetComponent<UIStageList>();
+		UISecretStageList secretStageList = m_stageListScrollView.GetComponent<UISecretStageList>();
+		UIDungeon.StageList = secretStageList;
+		secretStageList.Init( uiDungeon.Dungeon );
+		contents.transform.Find("CommonUI/00StageListPlacement/StageList").animation.Play();
 	}
 
 	/// <summary>
