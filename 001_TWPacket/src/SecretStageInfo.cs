@@ -57,6 +57,8 @@ public class SecretStageInfo
 	/// </summary>
 	public void UpdateStruct()
 	{
+		// The flag is set once the stage is opened (stage_state 1), as the lists and the open reply say.
+		dungeonClearFlag = isOpen ? 1 : 0;
 		if(userID == UserStat.MyStat.Userid)
 		{
 			// A zero clear flag means the player's own stage. Any other flag puts the own entry
