@@ -83,6 +83,11 @@ public partial class BattleResult {
                     }
                 }
             }
+            else
+            {
+                // A secret stage has no stars to show.
+                _ChangeAniState(RESULT_ANI_STATE.BONUS_ITEM_GET);
+            }
 			break;
 		case RESULT_ANI_STATE.WAIT_BOSSSUCCESS_ANI_2ND:
 			if ( _nextDelayBossResult < Time.time - _startTime )
@@ -208,6 +213,7 @@ public partial class BattleResult {
 		case Dungeon.DUNGEON_CATEGORY.PVP:
 		case Dungeon.DUNGEON_CATEGORY.SECRET:
 		case Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL:
+		case Dungeon.DUNGEON_CATEGORY.EQUIP:
 		case Dungeon.DUNGEON_CATEGORY.WEEKEND:
 			break;
 		}
@@ -255,6 +261,7 @@ public partial class BattleResult {
 			SetDestinationForPVP();
 			return;
 		case Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL:
+		case Dungeon.DUNGEON_CATEGORY.EQUIP:
         case Dungeon.DUNGEON_CATEGORY.WEEKEND:
             SetDestinationForEquipJewel();
 			return;
@@ -830,10 +837,10 @@ public partial class BattleResult {
 			GameObject box4 = boxRoot.transform.Find( "Box_04" ).gameObject;
 			box4.SetActive( false );
 
-			// EQUIP_JEWEL picks the box by the rarity of the first equipment drop. The search
+			// The equipment dungeon picks the box by the rarity of the first equipment drop. The search
 			// stops at that first equipment even when it is missing from the dictionary. With no
 			// rarity match, box 1 is shown.
-			if ( Battle.Instance.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL )
+			if ( Battle.Instance.CurrentStage.category == Dungeon.DUNGEON_CATEGORY.EQUIP )
 			{
 				bool isBoxShown = false;
 				int index = 0;
