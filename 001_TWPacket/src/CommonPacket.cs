@@ -523,7 +523,9 @@ public partial class CommonPacket
 
 	/// <summary>
 	/// One explore state entry names an exploration by explore_rsc_id; its deck is made in
-	/// Game.exploreSet when the set has none yet, so its units can be read into it.
+	/// Game.exploreSet when the set has none yet, so its units can be read into it. The deck takes
+	/// the exploration's game-data row with the entry's state and finish time (unix time), and the
+	/// class and level each of its positions asks for.
 	/// </summary>
 	public static void est(JSONObject ai_exploreState)
 	{
@@ -536,6 +538,18 @@ public partial class CommonPacket
 		if (Game.exploreSet.ExploreDeckLists.ContainsKey(rscId) == false)
 		{
 			Game.exploreSet.ExploreDeckLists.Add(rscId, new ExploreDeck(rscId));
+		}
+		ExploreDeck deck = Game.exploreSet.ExploreDeckLists[rscId];
+		ExploreProtocol table = ActiveSkillSys.GetProtocol<ExploreProtocol>();
+		if (deck.explore == null)
+			deck.explore = table != null && table.__n4bf5122f344554c53bde2ebb.ContainsKey(rscId) ? table.__n4bf5122f344554c53bde2ebb[rscId] : new Explore { exploreId = rscId };
+		deck.explore.state = (Explore.State)(int)ai_exploreState["state"].i;
+		deck.explore.finishTime = (int)ai_exploreState["finish_time"].i;
+		JSONObject positions = ai_exploreState["position_list"];
+		for (int i = 0; positions != null && i < positions.Count && i < ExploreDeck.POSITION_COUNT; i++)
+		{
+			deck.classPositionIds[i] = (int)positions[i]["class_type"].i;
+			deck.classPositionLevels[i] = (int)positions[i]["level"].i;
 		}
 	}
 

@@ -10,6 +10,8 @@ public class ExploreDeck
 	public const int POSITION_COUNT = 3;
 
 	public int exploreRscId;
+	// The exploration's game-data row, with its state and finish time as the server last gave them.
+	public GarsaTo.Explore explore;
 	public long[] unitIds = new long[POSITION_COUNT];
 	public int[] classPositionIds = new int[POSITION_COUNT];
 	public int[] classPositionLevels = new int[POSITION_COUNT];

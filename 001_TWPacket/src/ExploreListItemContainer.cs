@@ -87,6 +87,7 @@ public partial class ExploreListItemContainer : UIListItemContainer
 	{
 		TWNetResult ret = TWNetwork.RequestPacket("TWReqExploreStart",targetExplore.exploreId);
 		while (!ret.process_finished) yield return null;
+		UpdateData();
 	}
 	
 	private void StartLoadingExplore()
@@ -96,8 +97,9 @@ public partial class ExploreListItemContainer : UIListItemContainer
 	
 	public IEnumerator StopExplore()
 	{
-		TWNetResult ret = TWNetwork.RequestPacket("TWReqExploreCancel",targetExplore.exploreId);
+		TWNetResult ret = TWNetwork.RequestPacket("TWReqExploreStop",targetExplore.exploreId);
 		while (!ret.process_finished) yield return null;
+		UpdateData();
 	}
 	
 	
@@ -389,7 +391,54 @@ public partial class ExploreListItemContainer : UIListItemContainer
 		if(ptr.evt != POINTER_INFO.INPUT_EVENT.PRESS) return;
 		if(targetExplore == null || targetExplore.state != Explore.State.STAGE1) return;
 		
-		StartLoadingExplore();
+		// The heroes set on the deck are saved before the start that sends them off.
+		Game.exploreSet.SaveExploreDeck(StartLoadingExplore);
+	}
+
+	/// <summary>
+	/// Collects the reward of an exploration that is back; the heroes it raised are then shown.
+	/// </summary>
+	public void OnClick_Reward(ref POINTER_INFO ptr)
+	{
+		if(ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
+		if(targetExplore == null || targetExplore.state != Explore.State.CLEARED) return;
+		
+		Explore explore = targetExplore;
+		TWNetwork.RequestPacket("TWReqExploreReward", explore.exploreId).callback_DealWithResp = delegate(TWNetResult result)
+		{
+			OnReceiveExploreReward(result);
+			if(result.ReceivedPacketSucceeded)
+				ExploreExpPopupState.PopState(explore);
+		};
+	}
+
+	/// <summary>
+	/// Shows an exploration in this row: finds the row's parts under Pivot once (each state's
+	/// block, the remaining time, the frame, start, stop and reward buttons), wires the buttons,
+	/// and keeps the list's refresh and select handlers.
+	/// </summary>
+	public void SetExplore(Explore explore, ExploreListPopupState.ExploreCallback refresh, EZInputDelegate select)
+	{
+		targetExplore = explore;
+		refreshCallback = refresh;
+		if(transNormal == null)
+		{
+			Transform pivot = transform.Find("Pivot");
+			transNormal = pivot.Find("Normal");
+			transSelectHero = pivot.Find("SelectHero");
+			transExploring = pivot.Find("Exploring");
+			transLocked = pivot.Find("Locked");
+			transRewarded = pivot.Find("Rewarded");
+			transSpreadFrame = pivot.Find("SpreadFrame");
+			txtRemainTime = transExploring.Find("Text_RemainTime").GetComponent<SpriteText>();
+			btnFrame = pivot.Find("1").GetComponent<UIButton>();
+			btnFrame.SetInputDelegate(select);
+			btnStart = transSelectHero.Find("Start_Btn").GetComponent<UIButton>();
+			btnStart.SetInputDelegate(OnClick_Start);
+			transExploring.Find("Stop_Btn").GetComponent<UIButton>().SetInputDelegate(OnClick_Stop);
+			transRewarded.Find("Reward_Btn").GetComponent<UIButton>().SetInputDelegate(OnClick_Reward);
+		}
+		UpdateData();
 	}
 	
 	/// <summary>

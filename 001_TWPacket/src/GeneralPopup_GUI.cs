@@ -29,12 +29,36 @@ public class ExploreExpPopupState : PopupState
 			// Slots are found by two-digit names: i = 0 gives "Slot_01", and i = 9 gives
 			// "Slot_10".
 			_slotObjArr[i] = _popup.Find( "07/Slot_"+String.Format("{0:00}",i+1) ).gameObject;			
+			foreach( Transform old in _slotObjArr[i].transform )
+				UnityEngine.Object.Destroy( old.gameObject );
+		}
+		// The heroes of the exploration whose reward was taken, one a slot.
+		ExploreDeck deck = Game.exploreSet.ExploreDeckLists[_exploreInfo.exploreId];
+		for( int i=0, slot=0; i<ExploreDeck.POSITION_COUNT; i++ )
+		{
+			TWUnitInstance unit = deck.GetExploreUnit(i);
+			if( unit == null )
+				continue;
+			GameObject icon = CreateReward(TWGoodsType.Type.UNIT, unit.rsc_id);
+			icon.transform.parent = _slotObjArr[slot++].transform;
+			icon.transform.localPosition = Vector3.zero;
+			icon.GetComponent<UnitIcon>().SetUnit(unit);
 		}
 	}
 
 	public override void __n9d1e0e2d9459d06523ad13e2()
 	{
 		Util.SetLocalize(contents.transform, "Popup/05/01Text", "Common_GetRewardList", new object[0]);
+	}
+
+	/// <summary>
+	/// The exploration is kept on the registered sub state before the push; its start shows it.
+	/// </summary>
+	public static void PopState(Explore explore)
+	{
+		ExploreExpPopupState subState = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_EXPLORE_EXP_POPUP) as ExploreExpPopupState;
+		subState._exploreInfo = explore;
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLORE_EXP_POPUP);
 	}
 	
 	public override void __ndbc1b4c900ffe48d575b5da5()
@@ -251,6 +275,11 @@ public partial class ExploreListPopupState : PopupState
                 GameUI.SetVisibleInfoUI(true, true);
             }
         }
+
+		// Built once an opening: when the list comes back to the top Game starts it again, and its
+		// lists stay as they are (the end hook clears them).
+		if (_unitList != null)
+			return;
 
 		_popup = contents.transform.Find("ExploreList");
 		
@@ -610,10 +639,11 @@ public partial class ExploreListPopupState : PopupState
     int _selectExploreId;
 
     /// <summary>
-    /// Fills the unit list in the chosen order, then marks and hooks its icons.
+    /// Fills the unit list with the account's heroes in the chosen order, then marks and hooks its icons.
     /// </summary>
     void SetUnitList()
     {
+        _unitList.SetUnitList(new List<TWUnitInstance>(Game.unitInstanceDic.Values));
         _unitList.SortUnit(_selectedSortType);
         UpdateUnitList();
     }
@@ -629,7 +659,7 @@ public partial class ExploreListPopupState : PopupState
         foreach (int deckId in Game.exploreSet.ExploreDeckLists.Keys)
         {
             ExploreListItemContainer item = _exploreList.CreateItem(prefab) as ExploreListItemContainer;
-            item.UpdateData(null);
+            item.SetExplore(Game.exploreSet.ExploreDeckLists[deckId].explore, ListUpdate, OnBtn_ItemState);
             if (first)
             {
                 _selectExploreId = deckId;

@@ -59,6 +59,8 @@ namespace GameServerStandIn
 		public readonly AccountItems Items = new AccountItems();
 		/// <summary>Packages bought and boosters running (ShopHandlers).</summary>
 		public readonly AccountShop Shop = new AccountShop();
+		/// <summary>Explorations (ExploreHandlers).</summary>
+		public readonly AccountExplore Explore = new AccountExplore();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>

@@ -242,6 +242,7 @@ namespace GameServerStandIn
 			EquipmentHandlers.AddData(this, rsc);
 			ShopHandlers.AddData(this, rsc);
 			HeroHandlers.AddData(this, rsc);
+			ExploreHandlers.AddData(rsc);
 			return rsc;
 		}
 

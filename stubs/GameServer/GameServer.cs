@@ -60,6 +60,7 @@ namespace GameServerStandIn
 			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
+			ExploreHandlers.Register(this);
 		}
 
 		public void Start()

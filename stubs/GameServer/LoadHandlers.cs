@@ -65,6 +65,7 @@ namespace GameServerStandIn
 			o["req_dungeon_state"] = DungeonState(r.Data, a);
 			o["req_booster_state"] = ShopHandlers.BoosterState(r.Account);
 			o["req_artifact_state"] = EquipmentHandlers.ArtifactState(a);
+			o["req_explore_state"] = ExploreHandlers.ExploreState(a);
 			return o;
 		}
 

@@ -16,8 +16,10 @@ namespace TWPacket {
         }
         public void DealByServerRet(JSONObject _result, TWNetResult _original)
         {
-            // The reward comes in as goods.
+            // The reward comes in as goods and as the heroes' exp; the exploration is idle again.
             UserStat.MyStat.SetStatByJSON(_result.GetField("user_goods_state"));
+            CommonPacket.ParseUnitList(_result.GetField("unit_list"));
+            CommonPacket.est(_result.GetField("explore_state"));
         }
     }
 	public class TWReqExploreSetting : IProtocol {
@@ -125,11 +127,11 @@ namespace TWPacket {
 		public TWReqExploreStop() { }
         public JSONObject MakePacket(JSONObject _param, params object[] _p)
         {
-            // _p[0] must be a boxed int. The reply applies nothing locally.
+            // _p[0] must be a boxed int. The reply gives the exploration's state, idle again.
             _param.SetField("explore_rsc_id", (int)_p[0]);
             return _param;
         }
-        public void DealByServerRet(JSONObject _result, TWNetResult _original){}
+        public void DealByServerRet(JSONObject _result, TWNetResult _original){ CommonPacket.est(_result.GetField("explore_state")); }
     }
 
 	public class TWReqInAppAppleRegist : IProtocol {

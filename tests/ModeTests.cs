@@ -1,0 +1,54 @@
+using System;
+using System.Linq;
+using GameServerStandIn;
+using Xunit;
+
+/// <summary>
+/// The tower of treasure, the arena, the boss raid and explore, played from the village through
+/// the input lines, for a player at each mode's level.
+/// </summary>
+[Collection("Boot")]
+public class ModeTests
+{
+	private const int Level = 20;
+
+	private static readonly string[] CloseBoard = { "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 30" };
+
+	[Fact]
+	public void ExploreStartsWithTwoHeroesStopsAndCollectsAnotherOnesReward()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		long mage = 0;
+		server.Accounts.NewAccount += a =>
+		{
+			a.Exp = GameData.UserLevelExp[Level - 1];
+			player = a;
+			// The Mage went on the second exploration and is back.
+			mage = a.Units.First(u => u.RscId == GameData.StarterHeroes[2]).Id;
+			a.Explore.Decks[2] = new long[] { mage, 0, 0 };
+			a.Explore.Finish[2] = GameServer.Now() - 1;
+		};
+		string[] log = BootTests.Play(server, CloseBoard.Concat(new[] {
+			"tap 02Dungeon", "wait 30",
+			// The first exploration is chosen: the Knight and the Archer take its defence and attack positions.
+			"tap UnitSlot(Clone) 0", "wait 5", "tap UnitSlot(Clone) 1", "wait 5", "tap Start_Btn", "wait 30",
+			"tap Stop_Btn", "wait 10", "tap Confirm_Button", "wait 30",
+			"tap Reward_Btn", "wait 30", "show", "tap 02Cancel_Button", "wait 10" }).ToArray());
+
+		string all = string.Join("\n", log);
+		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_EXPLORE_EXP_POPUP", StringComparison.Ordinal)), all);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && l.Contains("Explore")), all);
+		lock (server.Accounts)
+		{
+			long[] first = player.Explore.Decks[1];
+			Assert.Equal(2, first.Count(id => id != 0));
+			// Stopped: idle again, its action points spent.
+			Assert.False(player.Explore.Finish.ContainsKey(1), all);
+			Assert.Equal(Account.MaxActionPoint - ExploreHandlers.Rows[0].ActionPoint, player.ActionPoint);
+			// The second's reward taken: its gold, and its exp for the Mage.
+			Assert.False(player.Explore.Finish.ContainsKey(2), all);
+			Assert.Equal(ExploreHandlers.Rows[1].UnitExp, player.FindUnit(mage).Exp);
+		}
+	}
+}
