@@ -1042,6 +1042,7 @@ public partial class BattleResult {
 
 	private static void OnTowerRewardNext()
 	{
+		Battle.Instance.CurrentTowerFloor++;
 		GameUI.Instance.BattleNextStageButton();
 	}
 

@@ -216,6 +216,10 @@ public abstract partial class UIDungeon : MonoBehaviour
 			case Dungeon.DUNGEON_CATEGORY.FARMING_EQUIP:
 			case Dungeon.DUNGEON_CATEGORY.FARMING_JEWEL:
 			case Dungeon.DUNGEON_CATEGORY.SCENARIO1:
+			case Dungeon.DUNGEON_CATEGORY.TOWER:
+			case Dungeon.DUNGEON_CATEGORY.PVP:
+			case Dungeon.DUNGEON_CATEGORY.SECRET:
+			case Dungeon.DUNGEON_CATEGORY.WORLD_BOSS:
 				{
 					// The category enum value is used directly as the array index.
 					DungeonCategory category2 = Game.dungeonSet.categoryList[(int)category];
