@@ -15,6 +15,30 @@ public class ModeTests
 	private static readonly string[] CloseBoard = { "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 30" };
 
 	[Fact]
+	public void TowerClimbsTwoFloorsOneAfterTheOtherAndALockedFloorCantBeChosen()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		server.Accounts.NewAccount += a => { a.Exp = GameData.UserLevelExp[Level - 1]; player = a; };
+		string[] log = BootTests.Play(server, CloseBoard.Concat(new[] {
+			"tap 01NormalDungeonButton", "wait 40", "tap TowerOfTreasure/Dungeon", "wait 40",
+			// Rows run from the top floor (10) down: row 7 is the third floor, locked; the start stays on the first.
+			"tap Frame/Frame01 7", "wait 10", "tap 04Start_Button", "wait 30",
+			"tap UnitSlot(Clone) 0", "wait 5", "tap UnitSlot(Clone) 1", "wait 5", "tap UnitSlot(Clone) 2", "wait 5",
+			"tap Start_Button", "wait 900", "tap Button_Next", "wait 30", "tap Start_Button", "wait 900",
+			"tap TwoButton/Button", "wait 200", "show" }).ToArray());
+
+		string all = string.Join("\n", log);
+		// The first and the second floor's rewards show, one after the other.
+		string[] rewards = log.Where(l => l.StartsWith("popup SUBSTATE_TOWER_REWARD_POPUP", StringComparison.Ordinal)).ToArray();
+		Assert.True(rewards.Length == 2 && rewards[0].EndsWith("| 500") && rewards[1].EndsWith("| 200"), all);
+		Assert.True(log.Last(l => l.StartsWith("show popup", StringComparison.Ordinal)).Contains("SUBSTATE_TOWER_OF_TREASURE_UI"), all);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && l.Contains("Tower")), all);
+		lock (server.Accounts)
+			Assert.Equal(3, player.Tower.Floor);
+	}
+
+	[Fact]
 	public void ExploreStartsWithTwoHeroesStopsAndCollectsAnotherOnesReward()
 	{
 		GameServer server = new GameServer(0, 0);

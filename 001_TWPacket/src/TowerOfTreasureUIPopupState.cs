@@ -53,6 +53,12 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
+		// Built once an opening: when the tower comes back to the top Game starts it again, and it
+		// keeps the floor list it took (OnDestroyPopup returns it).
+		if (scrollList_ != null)
+		{
+			return;
+		}
 		mainPopup = contents.transform.Find("TowerDungeonSelectUI");
 		UIButton uiButton = null;
 		uiButton = mainPopup.Find("Close_Button").GetComponent<UIButton>();
@@ -520,24 +526,15 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 	public void ShowTowerState()
 	{
 		Game.Instance.StartCoroutine(UpdateSelectedStage());
+		mainPopup.Find("04Time").GetComponent<TowerDungeonTimer>().StartTimer();
 	}
 
 	/// <summary>
-	/// Takes the preloaded floor list out of the pool (building it when none is parked) and reads
-	/// its floors.
+	/// Reads the floors of the preloaded floor list that the start took out of the pool.
 	/// </summary>
 	private void InitFloorList()
 	{
-		GameObject listObj = TWObjectPoolManager.GetInstance().GetObject("Prefabs/TowerDungeonScrollList");
-		if (listObj == null)
-		{
-			PreloadScrollList();
-			listObj = TWObjectPoolManager.GetInstance().GetObject("Prefabs/TowerDungeonScrollList");
-		}
-		listObj.transform.parent = mainPopup;
-		listObj.SetActive(true);
-		scrollList_ = listObj.GetComponent<UIScrollList>();
-		allStages_.AddRange(listObj.GetComponent<TowerDungeonScrollList>().m_stageList);
+		allStages_.AddRange(scrollList_.GetComponent<TowerDungeonScrollList>().m_stageList);
 	}
 
 	/// <summary>
@@ -566,6 +563,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 			return;
 		}
 		Game.twSound.SE_Play("UI_Button_Choose", false);
+		Battle.Instance.CurrentTowerFloor = selectedFloor_;
 		Battle.stTempBattleInfo.Init(selectedStage_, 0L, 0);
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
 	}

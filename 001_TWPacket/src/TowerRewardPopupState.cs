@@ -85,9 +85,9 @@ public class TowerRewardPopupState : PopupState
 		UIButton uIButton = contents.transform.Find("Popup/OneButton/Button").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnNext);
 		uIButton = contents.transform.Find("Popup/TwoButton/Button").GetComponent<UIButton>();
-		uIButton.SetInputDelegate(OnNext);
-		uIButton = contents.transform.Find("Popup/TwoButton/Button_Next").GetComponent<UIButton>();
 		uIButton.SetInputDelegate(OnCancel);
+		uIButton = contents.transform.Find("Popup/TwoButton/Button_Next").GetComponent<UIButton>();
+		uIButton.SetInputDelegate(OnNext);
 		// During the tutorial or on floor 100, only the single confirm button is shown, without
 		// the next-game button.
 		if (TutorialManager.IsTutorialPlaying || Battle.Instance.CurrentTowerFloor == 100)

@@ -8,8 +8,16 @@ public sealed class UITowerDungeon : UIDungeon
 	/// object is fetched before the push and captured for the callback. If the request fails, the
 	/// popup is popped again.
 	/// </summary>
+	// The tower's floor list is built once and parked in the pool, where the tower popup takes it.
+	private static bool floorListPreloaded;
+
 	protected override void OpenUI()
 	{
+		if (!floorListPreloaded)
+		{
+			TowerOfTreasureUIPopupState.PreloadScrollList();
+			floorListPreloaded = true;
+		}
 		Battle.stTempBattleInfo.Clear();
 		TowerOfTreasureUIPopupState towerState = (TowerOfTreasureUIPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI);
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI);

@@ -61,6 +61,8 @@ namespace GameServerStandIn
 		public readonly AccountShop Shop = new AccountShop();
 		/// <summary>Explorations (ExploreHandlers).</summary>
 		public readonly AccountExplore Explore = new AccountExplore();
+		/// <summary>The tower of treasure's climb (TowerHandlers).</summary>
+		public readonly AccountTower Tower = new AccountTower();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>

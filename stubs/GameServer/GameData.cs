@@ -85,6 +85,7 @@ namespace GameServerStandIn
 			}
 
 			BattleHandlers.AddData(this);
+			TowerHandlers.AddData(this);
 			TutorialHandlers.AddData(this);
 			Rsc = BuildRsc();
 			using (MemoryStream stream = new MemoryStream())

@@ -61,6 +61,7 @@ namespace GameServerStandIn
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
 			ExploreHandlers.Register(this);
+			TowerHandlers.Register(this);
 		}
 
 		public void Start()
