@@ -39,6 +39,47 @@ public class ModeTests
 	}
 
 	[Fact]
+	public void ArenaListsOpponentsRanksAndLogWinsAFightAndRefusesOneWithNoBattlePointLeft()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		server.Accounts.NewAccount += a =>
+		{
+			a.Exp = GameData.UserLevelExp[Level - 1];
+			player = a;
+			// One battle point left; a rival beat the player's defence earlier.
+			a.BattlePoint = 1;
+			ArenaHandlers.Rival rival = ArenaHandlers.Rivals[0];
+			a.Arena.Log.Add(new ArenaLogEntry { EnemyId = rival.Id, EnemyName = rival.Name, EnemyLevel = rival.Level, EnemyUnits = rival.Party, Winner = 2, Time = DateTime.UtcNow });
+		};
+		string[] fight = { "wait 30", "tap UnitSlot(Clone) 0", "wait 5", "tap UnitSlot(Clone) 1", "wait 5", "tap UnitSlot(Clone) 2", "wait 5", "tap Start_Button", "wait 20", "tap Confirm_Button" };
+		string[] log = BootTests.Play(server, CloseBoard.Concat(new[] {
+			"tap 01NormalDungeonButton", "wait 40", "tap PVP/Dungeon", "wait 60",
+			// The week's ranking reward (none yet) is shown first.
+			"touch", "wait 10", "show",
+			"tap 02Top_TapMenu/02", "wait 30", "show", "tap 02Top_TapMenu/04", "wait 30", "show", "tap 02Top_TapMenu/01", "wait 30",
+			"tap 03Button 0" }).Concat(fight).Concat(new[] { "wait 1000", "touch", "wait 200", "tap 03Button 1",
+			// The arena party is kept from the first fight.
+			"wait 30", "tap Start_Button", "wait 20", "tap Confirm_Button", "wait 60" }).ToArray());
+
+		string all = string.Join("\n", log);
+		string[] lists = log.Where(l => l.Contains("list ModelessPopupUIs/Popup_Arena/ArenaUI/ArenaScrollList:")).ToArray();
+		// Three opponents, three ranked rivals, one attack in the defence log.
+		Assert.True(lists.Length == 3 && lists[0].EndsWith(": 3 items") && lists[1].EndsWith(": 3 items") && lists[2].EndsWith(": 1 items"), all);
+		Assert.Contains("Arena_RankListItemContainer", all);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && (l.Contains("Arena") || l.Contains("PVP") || l.Contains("PvP"))), all);
+		lock (server.Accounts)
+		{
+			Assert.Equal(ArenaHandlers.StartScore + ArenaHandlers.WinScore, player.Arena.Score);
+			Assert.Equal(1000 + ArenaHandlers.WinHonor, player.HonorsPoint);
+			Assert.Equal(0, player.BattlePoint);
+		}
+		// The second start is refused: the error popup, and no second battle.
+		int second = Array.FindLastIndex(log, l => l.StartsWith("tap ", StringComparison.Ordinal) && l.Contains("Confirm_Button"));
+		Assert.True(Array.FindIndex(log, second, l => l.StartsWith("popup SUBSTATE_MESSAGE_POPUP", StringComparison.Ordinal) || l.StartsWith("popup SUBSTATE_NETWORK_ERROR_ALERT", StringComparison.Ordinal)) > 0, all);
+	}
+
+	[Fact]
 	public void ExploreStartsWithTwoHeroesStopsAndCollectsAnotherOnesReward()
 	{
 		GameServer server = new GameServer(0, 0);

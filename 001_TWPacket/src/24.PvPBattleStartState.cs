@@ -191,6 +191,7 @@ public class PvPBattleStartState : BattlePrepareState
     /// </summary>
     protected override void __n01ba4719c80b6fe911b091a7()
     {
+        base.__n01ba4719c80b6fe911b091a7();
         List<BattleEnemyUnitInfo> enemies = Game.BEnemy[0].list;
 
         List<DungeonUnit> mondamUnitList = Battle.Instance._dungeonUnitList;

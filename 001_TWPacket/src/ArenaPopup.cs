@@ -128,22 +128,22 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
         RankData rangdata = RankData.Instance;        
 
         // sort
-        rangdata.WorldRankList.Sort(delegate(RankerInfo ranker1, RankerInfo ranker2)
+        rangdata.Win_loss_stack_list.Sort(delegate(RankerInfo ranker1, RankerInfo ranker2)
         {
             // Descending by trophy. This sorts the shared RankData list in place.
             return ranker2.battlePoint.CompareTo(ranker1.battlePoint);
         });
 
-        for(int i = 0; i < rangdata.WorldRankList.Count; ++i)
+        for(int i = 0; i < rangdata.Win_loss_stack_list.Count; ++i)
         {
-            GameObject item = MakeRankerSlot(rangdata.WorldRankList[i]);
+            GameObject item = MakeRankerSlot(rangdata.Win_loss_stack_list[i]);
             uninitializedListItems.Add(item);
 
             ScrollList.AddItem(item);
         }
 
         // emptyText is set only by init(PopupState), so this panel needs that overload.
-        if(rangdata.WorldRankList.Count > 0)
+        if(rangdata.Win_loss_stack_list.Count > 0)
         {
             emptyText.gameObject.SetActive(false);
         }
@@ -255,7 +255,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
                 if(result.ReceivedPacketSucceeded == true)
                 {
                     List<long> uids = new List<long>();
-                    foreach(var ranker in RankData.Instance.WorldRankList)
+                    foreach(var ranker in RankData.Instance.Win_loss_stack_list)
                     {
                         // Rankers above this pcode are marked finished with no request. The rest
                         // are requested in one batch and stay pending for UpdateThumbnail until

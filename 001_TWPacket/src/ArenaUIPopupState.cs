@@ -74,6 +74,10 @@ public partial class ArenaUIPopupState : PopupState
 
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
+		// Built once an opening: when the arena comes back to the top Game starts it again, and its
+		// panels stay as they are (the end hook clears them).
+		if (this.tabPanels != null)
+			return;
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
 		IsEnableDefenceTabMode = false;

@@ -341,6 +341,21 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
     #endregion
 
     /// <summary>
+    /// A row's battle button: its ranker becomes the opponent of the arena's stage, and the party
+    /// select opens.
+    /// </summary>
+    void OnBattleButton(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP) return;
+
+        RankerInfo ranker = (ptr.targetObj as UIButton).Data as RankerInfo;
+        Battle.Instance.EnemyUserNo = ranker.friendData.id;
+        Battle.Instance.pvpRevengerIndex = 0;
+        Battle.stTempBattleInfo.Init(Game.dungeonSet.categoryList[(int)GarsaTo.Dungeon.DUNGEON_CATEGORY.PVP].dungeons[0].stages[0], 0L, 0);
+        Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
+    }
+
+    /// <summary>
     /// Asks the server for a new list of opponents (argument 1); the rows are locked meanwhile.
     /// </summary>
     void OnRefreshButton(ref POINTER_INFO ptr)
@@ -373,6 +388,7 @@ public partial class ArenaVersusListPanel : AbstractTabPanel
 
         UIButton actionButton = gameObject.transform.Find("03Button").GetComponent<UIButton>();
         actionButton.Data = ranker;
+        actionButton.SetInputDelegate(OnBattleButton);
 
         gameObject.GetComponent<UIListItemContainer>().ScanChildren();
         return gameObject;

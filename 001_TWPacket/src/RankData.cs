@@ -278,10 +278,17 @@ public class RankData
         {
             refreshRemainTimePvp = value;
             refreshRemainServerTime = TWNetwork.EstimatedCurrentServerTime + value;
+            // The arena opens again with the next league.
+            ArenaNextTime = (int)refreshRemainServerTime;
         }
     }
     public int refresh_block_time_pvp;
-    public int league_start_time_pvp;
+    // The league's season began at its start (unix time).
+    public int league_start_time_pvp
+    {
+        get { return ArenaSeasonID; }
+        set { ArenaSeasonID = value; }
+    }
     public int account_finish_time_pvp
     {
         get { return accountFinishTimePvp; }
@@ -289,6 +296,8 @@ public class RankData
         {
             accountFinishTimePvp = value;
             accountFinishServerTime = TWNetwork.EstimatedCurrentServerTime + value;
+            // The arena's fights end when the week's ranking is settled.
+            ArenaEndTime = (int)accountFinishServerTime;
         }
     }
 

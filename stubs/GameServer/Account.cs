@@ -63,6 +63,10 @@ namespace GameServerStandIn
 		public readonly AccountExplore Explore = new AccountExplore();
 		/// <summary>The tower of treasure's climb (TowerHandlers).</summary>
 		public readonly AccountTower Tower = new AccountTower();
+		/// <summary>The arena (ArenaHandlers).</summary>
+		public readonly AccountArena Arena = new AccountArena();
+		/// <summary>The boss raid (BossHandlers).</summary>
+		public readonly AccountBoss Boss = new AccountBoss();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>

@@ -45,7 +45,7 @@ namespace GameServerStandIn
 
 		public static void Register(GameServer s)
 		{
-			s.Handlers["TWReqExploreState"] = r => ExploreState(r.Account);
+			s.Handlers["TWReqExploreState"] = r => ExploreState(r.Account, Now(r));
 			s.Handlers["TWReqExploreSetting"] = ExploreSetting;
 			s.Handlers["TWReqExploreStart"] = ExploreStart;
 			s.Handlers["TWReqExploreStop"] = ExploreStop;
@@ -59,6 +59,12 @@ namespace GameServerStandIn
 			foreach (Row row in Rows)
 				explores.__n4bf5122f344554c53bde2ebb.Add(row.Id, new Explore { exploreId = row.Id, state = Explore.State.STAGE1, requireStaminaPoint = row.ActionPoint });
 			rsc.Protocols.Add(explores);
+		}
+
+		/// <summary>The stand-in's clock as a unix time.</summary>
+		static long Now(ApiRequest r)
+		{
+			return ArenaHandlers.Unix(r.Server.UtcNow);
 		}
 
 		static Row Find(ApiRequest r)
@@ -77,24 +83,24 @@ namespace GameServerStandIn
 			return deck;
 		}
 
-		public static State StateOf(Account a, Row row)
+		public static State StateOf(Account a, Row row, long now)
 		{
 			long finish;
 			if (row.ActionPoint > Account.MaxActionPoint)
 				return State.LOCKED;
 			if (!a.Explore.Finish.TryGetValue(row.Id, out finish))
 				return State.STAGE1;
-			return GameServer.Now() < finish ? State.PROGRESS : State.CLEARED;
+			return now < finish ? State.PROGRESS : State.CLEARED;
 		}
 
 		/// <summary>An exploration as CommonPacket.est reads it: its state, its finish (unix time), its positions.</summary>
-		static JsonObject Entry(Account a, Row row)
+		static JsonObject Entry(Account a, Row row, long now)
 		{
 			long finish;
 			a.Explore.Finish.TryGetValue(row.Id, out finish);
 			JsonObject o = new JsonObject();
 			o["explore_rsc_id"] = row.Id;
-			o["state"] = (int)StateOf(a, row);
+			o["state"] = (int)StateOf(a, row, now);
 			o["finish_time"] = finish;
 			JsonArray positions = new JsonArray();
 			for (int i = 0; i < row.Classes.Length; i++)
@@ -104,13 +110,13 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>Every exploration's state and the heroes set on each (CombineUserState's req_explore_state).</summary>
-		public static JsonObject ExploreState(Account a)
+		public static JsonObject ExploreState(Account a, long now)
 		{
 			JsonArray states = new JsonArray();
 			JsonArray units = new JsonArray();
 			foreach (Row row in Rows)
 			{
-				states.Add(Entry(a, row));
+				states.Add(Entry(a, row, now));
 				long[] deck = Deck(a, row.Id);
 				for (int i = 0; i < deck.Length; i++)
 				{
@@ -148,7 +154,7 @@ namespace GameServerStandIn
 					if (deck[i] != 0 && (u == null || r.Data.Units[u.RscId].class_type != row.Classes[i] || u.Level < row.Levels[i]))
 						throw new ApiError(ApiError.InvalidArgument);
 				}
-				bool busy = StateOf(a, row) == State.PROGRESS || StateOf(a, row) == State.CLEARED;
+				bool busy = StateOf(a, row, Now(r)) == State.PROGRESS || StateOf(a, row, Now(r)) == State.CLEARED;
 				if (busy && !deck.SequenceEqual(Deck(a, row.Id)))
 					throw new ApiError(ApiError.InvalidArgument);
 				decks[row.Id] = deck;
@@ -175,14 +181,14 @@ namespace GameServerStandIn
 		{
 			Account a = r.Account;
 			Row row = Find(r);
-			if (StateOf(a, row) != State.STAGE1 || Array.TrueForAll(Deck(a, row.Id), id => id == 0))
+			if (StateOf(a, row, Now(r)) != State.STAGE1 || Array.TrueForAll(Deck(a, row.Id), id => id == 0))
 				throw new ApiError(ApiError.InvalidArgument);
 			a.SpendActionPoint(row.ActionPoint, DateTime.UtcNow);
-			a.Explore.Finish[row.Id] = GameServer.Now() + row.Seconds;
+			a.Explore.Finish[row.Id] = Now(r) + row.Seconds;
 			if (r.Server.Log != null)
 				r.Server.Log("explore " + row.Id + " started with heroes " + string.Join(", ", Array.FindAll(Deck(a, row.Id), id => id != 0).Select(id => a.FindUnit(id).RscId)));
 			JsonObject o = new JsonObject();
-			o["explore_state_start"] = Entry(a, row);
+			o["explore_state_start"] = Entry(a, row, Now(r));
 			o["user_goods_state"] = a.GoodsJson();
 			return o;
 		}
@@ -192,11 +198,11 @@ namespace GameServerStandIn
 		{
 			Account a = r.Account;
 			Row row = Find(r);
-			if (StateOf(a, row) != State.PROGRESS)
+			if (StateOf(a, row, Now(r)) != State.PROGRESS)
 				throw new ApiError(ApiError.InvalidArgument);
 			a.Explore.Finish.Remove(row.Id);
 			JsonObject o = new JsonObject();
-			o["explore_state"] = Entry(a, row);
+			o["explore_state"] = Entry(a, row, Now(r));
 			return o;
 		}
 
@@ -205,7 +211,7 @@ namespace GameServerStandIn
 		{
 			Account a = r.Account;
 			Row row = Find(r);
-			if (StateOf(a, row) != State.CLEARED)
+			if (StateOf(a, row, Now(r)) != State.CLEARED)
 				throw new ApiError(ApiError.InvalidArgument);
 			a.Explore.Finish.Remove(row.Id);
 			a.Gold += row.Gold;
@@ -219,7 +225,7 @@ namespace GameServerStandIn
 				units.Add(u.ToJson());
 			}
 			JsonObject o = new JsonObject();
-			o["explore_state"] = Entry(a, row);
+			o["explore_state"] = Entry(a, row, Now(r));
 			o["unit_list"] = units;
 			o["reward_gold"] = row.Gold;
 			o["user_goods_state"] = a.GoodsJson();

@@ -86,6 +86,7 @@ namespace GameServerStandIn
 
 			BattleHandlers.AddData(this);
 			TowerHandlers.AddData(this);
+			ArenaHandlers.AddData(this);
 			TutorialHandlers.AddData(this);
 			Rsc = BuildRsc();
 			using (MemoryStream stream = new MemoryStream())
@@ -244,6 +245,7 @@ namespace GameServerStandIn
 			ShopHandlers.AddData(this, rsc);
 			HeroHandlers.AddData(this, rsc);
 			ExploreHandlers.AddData(rsc);
+			BossHandlers.AddData(this, rsc);
 			return rsc;
 		}
 

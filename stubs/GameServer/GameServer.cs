@@ -31,6 +31,10 @@ namespace GameServerStandIn
 		/// <summary>Apis answered with the given error retcode instead of being handled (for error-path runs).</summary>
 		public readonly Dictionary<string, int> FailApis = new Dictionary<string, int>();
 		public Action<string> Log;
+		/// <summary>Whole days the stand-in's clock runs ahead of this machine's (TW_SERVER_DAY): the replies'
+		/// timestamps, and so the client's clock and weekday, and the league, raid and explore times follow it.</summary>
+		public int ClockDays;
+		public DateTime UtcNow { get { return DateTime.UtcNow.AddDays(ClockDays); } }
 
 		public int HttpPort { get; private set; }
 		public int ChatPort { get; private set; }
@@ -62,6 +66,8 @@ namespace GameServerStandIn
 			TutorialHandlers.Register(this);
 			ExploreHandlers.Register(this);
 			TowerHandlers.Register(this);
+			ArenaHandlers.Register(this);
+			BossHandlers.Register(this);
 		}
 
 		public void Start()
@@ -239,7 +245,7 @@ namespace GameServerStandIn
 			reply["api"] = req.Api;
 			reply["retcode"] = retcode;
 			reply["apiver"] = packet["apiver"] != null ? packet["apiver"].DeepClone() : null;
-			reply["timestamp"] = Now();
+			reply["timestamp"] = Now() + ClockDays * 86400L;
 			reply["retdata"] = retdata ?? new JsonObject();
 			if (Log != null)
 				Log(req.Api + " -> " + retcode);

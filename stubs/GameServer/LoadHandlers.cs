@@ -1,5 +1,5 @@
 // Stands in for the game's server: the account loads after login (the TWReqCombine* requests of the game-data
-// step and the single lists they combine: units, parties, friends, dungeon and tutorial state, league times).
+// step and the single lists they combine: units, parties, friends, dungeon and tutorial state; the league times are ArenaHandlers').
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
@@ -8,16 +8,12 @@ namespace GameServerStandIn
 {
 	public static class LoadHandlers
 	{
-		/// <summary>Leagues (arena, boss raid) run a week from Monday 00:00 UTC; settling blocks the last hour.</summary>
-		const int LeagueBlockSeconds = 3600;
-
 		public static void Register(GameServer s)
 		{
 			s.Handlers["TWReqCombineUserInfo"] = CombineUserInfo;
 			s.Handlers["TWReqCombineUserList"] = CombineUserList;
 			s.Handlers["TWReqCombineObjectList"] = CombineObjectList;
 			s.Handlers["TWReqCombineUserState"] = CombineUserState;
-			s.Handlers["TWReqAccountTimeInfo"] = r => AccountTimeInfo(r.Account);
 			s.Handlers["TWReqAdvanceInfo"] = r => AdvanceInfo(r.Account);
 			s.Handlers["TWReqPartyList"] = r => PartyList(r.Account);
 			s.Handlers["TWReqFriendList"] = r => FriendList(r);
@@ -34,7 +30,7 @@ namespace GameServerStandIn
 			Account a = r.Account;
 			JsonObject o = new JsonObject();
 			o["req_push_setting_info"] = BootHandlers.PushSettingInfo(a);
-			o["req_account_time_info"] = AccountTimeInfo(a);
+			o["req_account_time_info"] = ArenaHandlers.AccountTimeInfo(r.Server);
 			o["req_advance_info"] = AdvanceInfo(a);
 			return o;
 		}
@@ -65,26 +61,7 @@ namespace GameServerStandIn
 			o["req_dungeon_state"] = DungeonState(r.Data, a);
 			o["req_booster_state"] = ShopHandlers.BoosterState(r.Account);
 			o["req_artifact_state"] = EquipmentHandlers.ArtifactState(a);
-			o["req_explore_state"] = ExploreHandlers.ExploreState(a);
-			return o;
-		}
-
-		/// <summary>Seconds left in this week's league, seconds since it began, and seconds until it settles.</summary>
-		public static JsonObject AccountTimeInfo(Account a)
-		{
-			DateTime now = DateTime.UtcNow;
-			DateTime start = now.Date.AddDays(-(((int)now.DayOfWeek + 6) % 7));
-			int remain = (int)(start.AddDays(7) - now).TotalSeconds;
-			int since = (int)(now - start).TotalSeconds;
-			int finish = Math.Max(0, remain - LeagueBlockSeconds);
-			JsonObject o = new JsonObject();
-			foreach (string kind in new[] { "pvp", "boss" })
-			{
-				o["refresh_remain_time_" + kind] = remain;
-				o["refresh_block_time_" + kind] = LeagueBlockSeconds;
-				o["league_start_time_" + kind] = since;
-				o["account_finish_time_" + kind] = finish;
-			}
+			o["req_explore_state"] = ExploreHandlers.ExploreState(a, ArenaHandlers.Unix(r.Server.UtcNow));
 			return o;
 		}
 

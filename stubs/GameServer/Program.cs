@@ -2,7 +2,8 @@
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
 // sets the level a new player starts at; TW_ACCOUNT_HEROES="10001:30:10,10001:30" gives a new player more heroes
-// (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue.
+// (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue; TW_SERVER_DAY=Monday
+// runs the stand-in's clock ahead to the next Monday (today when it is one), the day the boss raids follow.
 using System;
 using System.Threading;
 
@@ -17,6 +18,8 @@ namespace GameServerStandIn
 		public const string HeroesSetting = "TW_ACCOUNT_HEROES";
 		/// <summary>Set to 1: a new player starts before the prologue, with the boot tutorials 1-4 not done.</summary>
 		public const string PrologueSetting = "TW_PROLOGUE";
+		/// <summary>A weekday name: the stand-in's clock runs ahead to that day (GameServer.ClockDays).</summary>
+		public const string DaySetting = "TW_SERVER_DAY";
 
 		public static int Main(string[] args)
 		{
@@ -61,6 +64,17 @@ namespace GameServerStandIn
 			if (Environment.GetEnvironmentVariable(PrologueSetting) == "1")
 			{
 				server.Accounts.NewAccount += TutorialHandlers.BeforePrologue;
+			}
+			string day = Environment.GetEnvironmentVariable(DaySetting);
+			DayOfWeek weekday;
+			if (!string.IsNullOrEmpty(day))
+			{
+				if (!Enum.TryParse(day, true, out weekday))
+				{
+					Console.Error.WriteLine(DaySetting + ": expected a weekday name");
+					return 2;
+				}
+				server.ClockDays = BossHandlers.DaysUntil(weekday);
 			}
 			server.Log = Console.WriteLine;
 			server.Start();

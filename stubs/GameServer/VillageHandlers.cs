@@ -1,5 +1,5 @@
 // Stands in for the game's server: the village's requests (badges and notices, attendance, shop packages,
-// the beginner bonus, boss raid and booster state, goods, mail).
+// the beginner bonus, booster state, goods, mail).
 using System;
 using System.Text.Json.Nodes;
 using GarsaTo;
@@ -8,12 +8,9 @@ namespace GameServerStandIn
 {
 	public static class VillageHandlers
 	{
-		const int WorldBossTries = 3;
-
 		public static void Register(GameServer s)
 		{
 			s.Handlers["TWReqCombineUserNoti"] = CombineUserNoti;
-			s.Handlers["TWReqBossUserState"] = BossUserState;
 			s.Handlers["TWReqGoodsState"] = r => Goods(r.Account);
 			s.Handlers["TWReqMessageList"] = r => MessageList(r.Account);
 			s.Handlers["TWReqFixedEventStateInfo"] = r => Json.EmptyList("fixed_event_state_info");
@@ -44,26 +41,6 @@ namespace GameServerStandIn
 			JsonObject o = new JsonObject();
 			o["message_text_list"] = new JsonArray();
 			o["inbox_list"] = Json.Array(a.Mails.ConvertAll(m => m.Json()));
-			return o;
-		}
-
-		static JsonObject BossUserState(ApiRequest r)
-		{
-			JsonObject league = LoadHandlers.AccountTimeInfo(r.Account);
-			JsonObject o = new JsonObject();
-			o["refresh_remain_time"] = league["refresh_remain_time_boss"].DeepClone();
-			o["refresh_block_time"] = league["refresh_block_time_boss"].DeepClone();
-			o["league_start_time"] = league["league_start_time_boss"].DeepClone();
-			o["account_finish_time"] = league["account_finish_time_boss"].DeepClone();
-			o["rank_reward_rsc_id"] = 0;
-			// Not ranked yet.
-			JsonObject rank = new JsonObject();
-			rank["rank"] = 0;
-			rank["rate"] = 0;
-			rank["score"] = 0;
-			rank["group"] = 0;
-			o["rank_user_info"] = rank;
-			o["try_count"] = 0;
 			return o;
 		}
 	}
