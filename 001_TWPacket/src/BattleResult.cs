@@ -1049,6 +1049,7 @@ public partial class BattleResult {
 
 	private static void OnTowerRewardNext()
 	{
+		Battle.Instance.CurrentTowerFloor++;
 		GameUI.Instance.BattleNextStageButton();
 	}
 

@@ -61,6 +61,14 @@ namespace GameServerStandIn
 		public readonly AccountShop Shop = new AccountShop();
 		/// <summary>Secret, equipment and jewel dungeons (FarmingHandlers).</summary>
 		public readonly AccountFarming Farming = new AccountFarming();
+		/// <summary>Explorations (ExploreHandlers).</summary>
+		public readonly AccountExplore Explore = new AccountExplore();
+		/// <summary>The tower of treasure's climb (TowerHandlers).</summary>
+		public readonly AccountTower Tower = new AccountTower();
+		/// <summary>The arena (ArenaHandlers).</summary>
+		public readonly AccountArena Arena = new AccountArena();
+		/// <summary>The boss raid (BossHandlers).</summary>
+		public readonly AccountBoss Boss = new AccountBoss();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>

@@ -84,9 +84,11 @@ namespace GameServerStandIn
 				Tutorials.Add(id, t);
 			}
 
-			TutorialHandlers.AddData(this);
 			BattleHandlers.AddData(this);
+			TowerHandlers.AddData(this);
+			ArenaHandlers.AddData(this);
 			FarmingHandlers.AddData(this);
+			TutorialHandlers.AddData(this);
 			Rsc = BuildRsc();
 			using (MemoryStream stream = new MemoryStream())
 			{
@@ -243,6 +245,8 @@ namespace GameServerStandIn
 			EquipmentHandlers.AddData(this, rsc);
 			ShopHandlers.AddData(this, rsc);
 			HeroHandlers.AddData(this, rsc);
+			ExploreHandlers.AddData(rsc);
+			BossHandlers.AddData(this, rsc);
 			return rsc;
 		}
 

@@ -35,6 +35,10 @@ namespace GameServerStandIn
 		/// blocked (TW_SERVER_MAINTENANCE, TW_ACCOUNT_BLOCK; null: never); the maintenance's end once begun.</summary>
 		public string MaintenanceFrom, BlockFrom;
 		public DateTime MaintenanceEnd = DateTime.MinValue;
+		/// <summary>Whole days the stand-in's clock runs ahead of this machine's (TW_SERVER_DAY): the replies'
+		/// timestamps, and so the client's clock and weekday, and the league, raid and explore times follow it.</summary>
+		public int ClockDays;
+		public DateTime UtcNow { get { return DateTime.UtcNow.AddDays(ClockDays); } }
 
 		public int HttpPort { get; private set; }
 		public int ChatPort { get; private set; }
@@ -66,6 +70,10 @@ namespace GameServerStandIn
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
 			AccountHandlers.Register(this);
+			ExploreHandlers.Register(this);
+			TowerHandlers.Register(this);
+			ArenaHandlers.Register(this);
+			BossHandlers.Register(this);
 		}
 
 		public void Start()
@@ -247,7 +255,7 @@ namespace GameServerStandIn
 			reply["api"] = req.Api;
 			reply["retcode"] = retcode;
 			reply["apiver"] = packet["apiver"] != null ? packet["apiver"].DeepClone() : null;
-			reply["timestamp"] = Now();
+			reply["timestamp"] = Now() + ClockDays * 86400L;
 			reply["retdata"] = retdata ?? new JsonObject();
 			if (Log != null)
 				Log(req.Api + " -> " + retcode);

@@ -3,7 +3,9 @@
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
 // sets the level a new player starts at; TW_ACCOUNT_HEROES="10001:30:10,10001:30" gives a new player more heroes
 // (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue;
-// TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api.
+// TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api;
+// TW_SERVER_DAY=Monday runs the stand-in's clock ahead to the next Monday (today when it is one), the day the boss
+// raids follow.
 using System;
 using System.Threading;
 
@@ -20,6 +22,8 @@ namespace GameServerStandIn
 		public const string PrologueSetting = "TW_PROLOGUE";
 		public const string MaintenanceSetting = "TW_SERVER_MAINTENANCE";
 		public const string BlockSetting = "TW_ACCOUNT_BLOCK";
+		/// <summary>A weekday name: the stand-in's clock runs ahead to that day (GameServer.ClockDays).</summary>
+		public const string DaySetting = "TW_SERVER_DAY";
 
 		public static int Main(string[] args)
 		{
@@ -67,6 +71,17 @@ namespace GameServerStandIn
 			}
 			server.MaintenanceFrom = Environment.GetEnvironmentVariable(MaintenanceSetting);
 			server.BlockFrom = Environment.GetEnvironmentVariable(BlockSetting);
+			string day = Environment.GetEnvironmentVariable(DaySetting);
+			DayOfWeek weekday;
+			if (!string.IsNullOrEmpty(day))
+			{
+				if (!Enum.TryParse(day, true, out weekday))
+				{
+					Console.Error.WriteLine(DaySetting + ": expected a weekday name");
+					return 2;
+				}
+				server.ClockDays = BossHandlers.DaysUntil(weekday);
+			}
 			server.Log = Console.WriteLine;
 			server.Start();
 			Console.WriteLine("game server on " + server.GatewayUrl + ", chat on 127.0.0.1:" + server.ChatPort);
