@@ -261,7 +261,7 @@ namespace GameServerStandIn
 			o["star"] = star;
 			o["master"] = new JsonArray();
 			o["reward"] = reward;
-			o["secret_stage_info"] = FarmingHandlers.NormalWin(r.Data, a, won);
+			o["secret_stage_info"] = FarmingHandlers.NormalWin(r, a, won);
 			o["level_up"] = a.Level > levelBefore ? 1 : 0;
 			o["level"] = a.Level;
 			o["user_goods_state"] = a.GoodsJson();

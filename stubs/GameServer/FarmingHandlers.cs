@@ -27,8 +27,6 @@ namespace GameServerStandIn
 		public const int MaxPoints = 5;
 		public const int PointSeconds = 300;
 
-		const int Win = 1;
-		const int GaveUp = 2;
 		static readonly int[] EquipmentRewards = { EquipmentHandlers.Weapon, EquipmentHandlers.Ring, EquipmentHandlers.Amulet };
 		static readonly int[] JewelRewards = { EquipmentHandlers.RedJewel, EquipmentHandlers.YellowJewel };
 
@@ -44,10 +42,6 @@ namespace GameServerStandIn
 			s.Handlers["TWReqBattleStartJewel"] = r => BattleStartFarming(r, JewelDungeon);
 			s.Handlers["TWReqBattleFinishEquipment"] = r => BattleFinishFarming(r, EquipmentDungeon);
 			s.Handlers["TWReqBattleFinishJewel"] = r => BattleFinishFarming(r, JewelDungeon);
-			// The helper friend has opened a beginner stage, which its friends may fight.
-			Account helper = s.Accounts.Helper;
-			helper.Farming.SecretOpenUntil = DateTime.UtcNow + SecretOpenTime;
-			helper.Farming.Opened = NewSecretStage(s.Data, helper, 1);
 		}
 
 		/// <summary>
@@ -90,10 +84,10 @@ namespace GameServerStandIn
 		/// The normal finish's secret_stage_info: a win at the secret dungeon's level, while it is closed, opens it
 		/// for a day (open = 1, the client then asks for the stage list again); a stage opened before is gone.
 		/// </summary>
-		public static JsonObject NormalWin(GameData data, Account a, bool won)
+		public static JsonObject NormalWin(ApiRequest r, Account a, bool won)
 		{
-			DateTime now = DateTime.UtcNow;
-			bool opens = won && now >= a.Farming.SecretOpenUntil && a.Level >= data.Tutorials[SecretTutorial].StartLevel;
+			DateTime now = r.Server.UtcNow;
+			bool opens = won && now >= a.Farming.SecretOpenUntil && a.Level >= r.Data.Tutorials[SecretTutorial].StartLevel;
 			if (opens)
 			{
 				a.Farming.SecretOpenUntil = now + SecretOpenTime;
@@ -102,9 +96,9 @@ namespace GameServerStandIn
 			return new JsonObject { ["open"] = opens ? 1 : 0 };
 		}
 
-		static bool IsOpen(Account a)
+		static bool IsOpen(ApiRequest r, Account a)
 		{
-			return DateTime.UtcNow < a.Farming.SecretOpenUntil;
+			return r.Server.UtcNow < a.Farming.SecretOpenUntil;
 		}
 
 		static SecretStage NewSecretStage(GameData data, Account owner, int level)
@@ -135,9 +129,19 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>The stage the owner opened, while it is open.</summary>
-		static SecretStage OpenStage(Account owner)
+		static SecretStage OpenStage(ApiRequest r, Account owner)
 		{
-			return owner != null && owner.Farming.Opened != null && DateTime.UtcNow < owner.Farming.Opened.Close ? owner.Farming.Opened : null;
+			return owner != null && owner.Farming.Opened != null && r.Server.UtcNow < owner.Farming.Opened.Close ? owner.Farming.Opened : null;
+		}
+
+		/// <summary>The helper friend keeps a beginner stage open for its friends: a new one once the last has closed.</summary>
+		static void HelperOpens(ApiRequest r)
+		{
+			Account helper = r.Server.Accounts.Helper;
+			if (OpenStage(r, helper) != null)
+				return;
+			helper.Farming.SecretOpenUntil = r.Server.UtcNow + SecretOpenTime;
+			helper.Farming.Opened = NewSecretStage(r.Data, helper, 1);
 		}
 
 		/// <summary>
@@ -147,16 +151,17 @@ namespace GameServerStandIn
 		static JsonObject SecretStageList(ApiRequest r)
 		{
 			Account a = r.Account;
+			HelperOpens(r);
 			JsonObject info = new JsonObject();
-			info["open"] = IsOpen(a) ? 1 : 0;
-			info["close_time"] = GameServer.DateText(IsOpen(a) ? a.Farming.SecretOpenUntil : DateTime.UtcNow);
+			info["open"] = IsOpen(r, a) ? 1 : 0;
+			info["close_time"] = GameServer.DateText(IsOpen(r, a) ? a.Farming.SecretOpenUntil : r.Server.UtcNow);
 			JsonArray own = new JsonArray();
-			if (OpenStage(a) != null)
+			if (OpenStage(r, a) != null)
 				own.Add(SecretStageJson(a.Farming.Opened, a));
 			JsonArray friends = new JsonArray();
 			foreach (long id in a.Friends)
 			{
-				SecretStage s = OpenStage(r.Server.Accounts.Find(id));
+				SecretStage s = OpenStage(r, r.Server.Accounts.Find(id));
 				if (s != null)
 					friends.Add(SecretStageJson(s, a));
 			}
@@ -173,7 +178,7 @@ namespace GameServerStandIn
 		{
 			Account a = r.Account;
 			int level = r.Int("open_level");
-			if (!IsOpen(a) || a.Farming.Opened != null || level < 1 || level > Math.Min(SecretLevels, a.Farming.SecretLevelWon + 1))
+			if (!IsOpen(r, a) || a.Farming.Opened != null || level < 1 || level > Math.Min(SecretLevels, a.Farming.SecretLevelWon + 1))
 				throw new ApiError(ApiError.InvalidArgument);
 			a.Farming.Opened = NewSecretStage(r.Data, a, level);
 			if (r.Server.Log != null)
@@ -192,12 +197,12 @@ namespace GameServerStandIn
 			Account a = r.Account;
 			long ownerId = r.Long("ss_user_id");
 			Account owner = ownerId == a.UserId || a.Friends.Contains(ownerId) ? r.Server.Accounts.Find(ownerId) : null;
-			SecretStage s = OpenStage(owner);
+			SecretStage s = OpenStage(r, owner);
 			Dungeon d;
 			Stage stage = r.Data.FindStage(r.Int("stage_id"), out d);
 			if (s == null || s.Id != r.Long("ss_stage_id") || stage == null || stage.stageId != s.StageId || a.Farming.SecretCleared.Contains(s.Id))
 				throw new ApiError(ApiError.InvalidArgument);
-			a.SpendActionPoint(stage.adventure_point, DateTime.UtcNow);
+			a.SpendActionPoint(stage.adventure_point, r.Server.UtcNow);
 			a.Farming.Battle = s;
 			a.BattleStage = stage.stageId;
 			JsonObject o = StartReply(r.Data, a, stage, s.Level);
@@ -217,11 +222,11 @@ namespace GameServerStandIn
 				throw new ApiError(ApiError.InvalidArgument);
 			a.Farming.Battle = null;
 			a.BattleStage = 0;
-			int winner = r.Int("giveup") != 0 ? GaveUp : r.Int("winner");
+			int winner = ModeBattle.Winner(r);
 			int levelBefore = a.Level;
 			a.Farming.SecretAttended.Add(s.Id);
-			JsonObject reward = Reward(a, r, winner == Win, 20 * s.Level, 20 * s.Level, 200 * s.Level);
-			if (winner == Win)
+			JsonObject reward = Reward(a, r, winner == ModeBattle.Win, 20 * s.Level, 20 * s.Level, 200 * s.Level);
+			if (winner == ModeBattle.Win)
 			{
 				a.Farming.SecretCleared.Add(s.Id);
 				if (s.Owner == a.UserId)
@@ -242,9 +247,9 @@ namespace GameServerStandIn
 		// ---------------------------------------------------------------- the equipment and jewel dungeons
 
 		/// <summary>The dungeon's farming points, refilled up to the time asked.</summary>
-		static int Points(Account a, int dungeonId)
+		static int Points(ApiRequest r, Account a, int dungeonId)
 		{
-			DateTime now = DateTime.UtcNow;
+			DateTime now = r.Server.UtcNow;
 			if (dungeonId == EquipmentDungeon)
 				a.EFarmingPoint = Refill(a.EFarmingPoint, ref a.Farming.EfpUpdate, now);
 			else
@@ -265,21 +270,21 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>Takes a point; the refill counts from now when they were full.</summary>
-		static void SpendPoint(Account a, int dungeonId)
+		static void SpendPoint(ApiRequest r, Account a, int dungeonId)
 		{
-			int points = Points(a, dungeonId);
+			int points = Points(r, a, dungeonId);
 			if (points <= 0)
 				throw new ApiError(ApiError.NotEnoughGoods);
 			if (dungeonId == EquipmentDungeon)
 			{
 				if (points >= MaxPoints)
-					a.Farming.EfpUpdate = DateTime.UtcNow;
+					a.Farming.EfpUpdate = r.Server.UtcNow;
 				a.EFarmingPoint--;
 			}
 			else
 			{
 				if (points >= MaxPoints)
-					a.Farming.JfpUpdate = DateTime.UtcNow;
+					a.Farming.JfpUpdate = r.Server.UtcNow;
 				a.JFarmingPoint--;
 			}
 		}
@@ -293,7 +298,7 @@ namespace GameServerStandIn
 		static JsonObject FarmingState(ApiRequest r, int dungeonId)
 		{
 			Account a = r.Account;
-			Points(a, dungeonId);
+			Points(r, a, dungeonId);
 			int won = FloorWon(a, dungeonId);
 			JsonObject o = new JsonObject();
 			o["stage_id"] = won > 0 ? r.Data.Dungeons[dungeonId].stages[won - 1].stageId : 0;
@@ -310,11 +315,11 @@ namespace GameServerStandIn
 			int floor = r.Int("floor");
 			if (stage == null || d.dungeonId != dungeonId || Level(r.Data, dungeonId, stage) != floor || floor > FloorWon(a, dungeonId) + 1)
 				throw new ApiError(ApiError.InvalidArgument);
-			SpendPoint(a, dungeonId);
+			SpendPoint(r, a, dungeonId);
 			a.Farming.BattleFloor = floor;
 			a.BattleStage = stage.stageId;
 			if (r.Server.Log != null)
-				r.Server.Log((dungeonId == EquipmentDungeon ? "equipment" : "jewel") + " floor " + floor + " begun, points left " + Points(a, dungeonId));
+				r.Server.Log((dungeonId == EquipmentDungeon ? "equipment" : "jewel") + " floor " + floor + " begun, points left " + Points(r, a, dungeonId));
 			return StartReply(r.Data, a, stage, floor);
 		}
 
@@ -330,9 +335,9 @@ namespace GameServerStandIn
 				throw new ApiError(ApiError.InvalidArgument);
 			a.Farming.BattleFloor = 0;
 			a.BattleStage = 0;
-			int winner = r.Int("giveup") != 0 ? GaveUp : r.Int("winner");
-			JsonObject reward = Reward(a, r, winner == Win, 10 * floor, 0, 100 * floor);
-			if (winner == Win)
+			int winner = ModeBattle.Winner(r);
+			JsonObject reward = Reward(a, r, winner == ModeBattle.Win, 10 * floor, 0, 100 * floor);
+			if (winner == ModeBattle.Win)
 			{
 				if (dungeonId == EquipmentDungeon)
 				{
@@ -359,34 +364,11 @@ namespace GameServerStandIn
 
 		// ---------------------------------------------------------------- battles
 
-		/// <summary>The start's reply: the stage's waves (enemies at the given level, positions 1-based), no drops.</summary>
+		/// <summary>The start's reply: the stage's waves (enemies at the given level), no drops.</summary>
 		static JsonObject StartReply(GameData data, Account a, Stage s, int level)
 		{
-			int[][] waves = data.StageWaves[s.stageId];
-			JsonArray enemy = new JsonArray();
-			for (int w = 0; w < waves.Length; w++)
-			{
-				JsonArray states = new JsonArray();
-				JsonArray infos = new JsonArray();
-				for (int pos = 0; pos < waves[w].Length; pos++)
-				{
-					AccountUnit unit = new AccountUnit();
-					unit.Id = s.stageId * 100 + (w + 1) * 10 + pos + 1;
-					unit.RscId = waves[w][pos];
-					unit.Exp = GameData.UnitLevelExp[level - 1];
-					states.Add(unit.ToJson());
-					infos.Add(new JsonObject { ["unit_id"] = unit.Id, ["size"] = 1, ["pos"] = pos + 1, ["bonus_num"] = 0, ["bonus_type"] = 0 });
-				}
-				JsonObject wave = new JsonObject();
-				wave["wave_id"] = s.stageId * 10 + w + 1;
-				wave["jewel_list"] = new JsonArray();
-				wave["equipment_list"] = new JsonArray();
-				wave["unit_state_list"] = states;
-				wave["unit_info_list"] = infos;
-				enemy.Add(wave);
-			}
 			JsonObject o = new JsonObject();
-			o["battle_enemy"] = enemy;
+			o["battle_enemy"] = ModeBattle.Waves(s.stageId, data.StageWaves[s.stageId], level);
 			o["battle_reward"] = new JsonObject();
 			o["user_goods_state"] = a.GoodsJson();
 			return o;
