@@ -124,6 +124,9 @@ public partial class EquipmentDungeonPopupState : PopupState {
 		// an empty list gives no rows.
 		for (var i=0 ; i<(generalData.equipmentStageDataList.Count + ROW_COUNT - 1) / ROW_COUNT ; i++ ) {
 			var c = scrollList.CreateItem( SpecialDungeonBox ) as MultiListItemContainer;
+			// A row holds ROW_COUNT stage cells, the prefab's children; a blank row's are made blank.
+			for ( int k = c.transform.childCount; k < ROW_COUNT; k++ )
+				c.transform.Find( "Stage" + ( k + 1 ) ).gameObject.AddComponent<SpecialDungeonListItemContainer>();
 			
 			c.init( scrollList , i );
 			
@@ -294,6 +297,8 @@ public partial class EquipmentDungeonPopupState : PopupState {
 
 		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Battle.stTempBattleInfo.Init(selectedStageData, 0L, 0);
+		Battle.Instance.PrevEquipFloor = Battle.Instance.CurrentEquipFloor;
+		Battle.Instance.CurrentEquipFloor = lastSelectStage;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
 	}
 }

@@ -76,6 +76,25 @@ public class GeneralData
 	public List<SpecialDungeonListData> equipmentStageDataList = new List<SpecialDungeonListData>();
 	public List<SpecialDungeonListData> jewelStageDataList = new List<SpecialDungeonListData>();
 
+	/// <summary>
+	/// Fills an equipment or jewel dungeon's list with the floors of the game data's dungeons of
+	/// that kind, in order (idx: the floor, from 1).
+	/// </summary>
+	public void FillStageDataList(List<SpecialDungeonListData> list, Dungeon.DUNGEON_CATEGORY category)
+	{
+		list.Clear();
+		foreach (Dungeon dungeon in Game.dungeonSet.categoryList[(int)category].dungeons)
+		{
+			foreach (Stage stage in dungeon.stages ?? new List<Stage>())
+			{
+				SpecialDungeonListData data = new SpecialDungeonListData();
+				data.stage = stage;
+				data.idx = list.Count + 1;
+				list.Add(data);
+			}
+		}
+	}
+
 	// 도감
 	public HashSet<int> CollectedRscIDs = new HashSet<int>();
 	public HashSet<int> NewCollectedRscIDs = new HashSet<int>();

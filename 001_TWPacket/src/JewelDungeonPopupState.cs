@@ -114,6 +114,11 @@ public partial class JewelDungeonPopupState : PopupState
 		for (int i = 0; i < (generalData.jewelStageDataList.Count + m_ListTypeLineCount - 1) / m_ListTypeLineCount; i++)
 		{
 			MultiListItemContainer multiListItemContainer = (MultiListItemContainer)m_StageScroll.CreateItem(itemPrefab);
+			// A row holds m_ListTypeLineCount stage cells, the prefab's children; a blank row's are made blank.
+			for (int k = multiListItemContainer.transform.childCount; k < m_ListTypeLineCount; k++)
+			{
+				multiListItemContainer.transform.Find("Stage" + (k + 1)).gameObject.AddComponent<SpecialDungeonListItemContainer>();
+			}
 			multiListItemContainer.init(m_StageScroll, i);
 			// A partial last row takes only the remainder (e.g. 5 % 2 = 1 stage), so GetRange
 			// stays in bounds.
@@ -289,6 +294,8 @@ public partial class JewelDungeonPopupState : PopupState
 		}
 		Game.twSound.SE_Play("UI_Button_Choose", false);
 		Battle.stTempBattleInfo.Init(m_CurrentStage, 0L, 0);
+		Battle.Instance.PrevJewelFloor = Battle.Instance.CurrentJewelFloor;
+		Battle.Instance.CurrentJewelFloor = m_nDungeonType;
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
 	}
 }

@@ -14,6 +14,7 @@ namespace TWPacket
 		
 		public void DealByServerRet(JSONObject jsonData, TWNetResult result)
 		{
+            GeneralData.GetGeneralData().FillStageDataList(GeneralData.GetGeneralData().equipmentStageDataList, GarsaTo.Dungeon.DUNGEON_CATEGORY.EQUIP);
             int stageID = (int)jsonData["stage_id"].n;
 
             // Walks the list in order. Entries before the matching stage become actionable, the

@@ -14,6 +14,7 @@ namespace TWPacket
 		
 		public void DealByServerRet(JSONObject jsonData, TWNetResult result)
 		{
+            GeneralData.GetGeneralData().FillStageDataList(GeneralData.GetGeneralData().jewelStageDataList, GarsaTo.Dungeon.DUNGEON_CATEGORY.JEWEL);
             int stageID = (int)jsonData["stage_id"].n;
 
             // Walks the list in order. Stages before the matching one are made actionable, the
