@@ -122,7 +122,7 @@ public class RequestListTabPanel : AbstractTabPanel
             this.parentPopup.ActiveAutoClose();
         }
 
-        SocialPopupState.ReleaseItemContainer();
+        SocialPopupState.ClearScrollListItem();
     }
 
     public override void hide()

@@ -179,7 +179,7 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
             this.parentPopup.ActiveAutoClose();
         }
 
-        SocialPopupState.ReleaseItemContainer();
+        SocialPopupState.ClearScrollListItem();
     }
 
     public override void hide()

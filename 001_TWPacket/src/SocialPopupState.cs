@@ -338,6 +338,7 @@ public class SocialPopupState
         if(UIpool.childCount > 0)
         {
             container = UIpool.GetChild(0).gameObject;
+            container.SetActive(true);
         }
         else
         {
@@ -361,13 +362,19 @@ public class SocialPopupState
         {
             var c = sps.scrollList.GetItem(a) as UIListItemContainer;
             sps.scrollList.RemoveItem(c, false);
-            // The row's children are destroyed, but the row itself is moved back into the pool,
+            // The row keeps its cells for reuse: it is moved back into the pool,
             // put on the modeless layer and deactivated for reuse.
-            Util.DestroyAllChildren(c.gameObject);
             c.transform.parent = UIpool;
             c.gameObject.layer = Game.modelessLayer;
             c.gameObject.SetActive(false);
         }
+    }
+
+    /// 풀에 남은(쓰이지 않는) 아이템 컨테이너를 지운다.
+    public static void ClearScrollListItem()
+    {
+        var sps = Game.GetSubGSO (Game.SUB_GAME_STATE.SUBSTATE_SOCIAL_HOME_UI) as SocialPopupState;
+        Util.DestroyAllChildren(sps.contents.transform.Find("SocialListItemPool").gameObject);
     }
 
     public static void SetEmptyText()
