@@ -52,6 +52,8 @@ namespace GameServerStandIn
 		/// <summary>Tutorial rsc id → action count (1 = done).</summary>
 		public readonly SortedDictionary<int, int> Tutorials = new SortedDictionary<int, int>();
 		public readonly List<long> Friends = new List<long>();
+		/// <summary>User ids this player asked to be friends, not yet answered.</summary>
+		public readonly List<long> FriendRequests = new List<long>();
 		/// <summary>Unit rsc ids recorded in the hero collection.</summary>
 		public readonly SortedSet<int> Collection = new SortedSet<int>();
 

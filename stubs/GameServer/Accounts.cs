@@ -64,7 +64,10 @@ namespace GameServerStandIn
 			return a;
 		}
 
-		Account Create(string platformUid, string did)
+		/// <summary>Every player the server holds.</summary>
+		public IEnumerable<Account> All { get { return byId.Values; } }
+
+		public Account Create(string platformUid, string did)
 		{
 			Account a = new Account();
 			a.UserId = nextUserId++;

@@ -54,6 +54,7 @@ namespace GameServerStandIn
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
 			TutorialHandlers.Register(this);
+			FriendHandlers.Register(this);
 		}
 
 		public void Start()
