@@ -528,9 +528,34 @@ public class FriendListItemContainer : AbstractListItemContainer
 	}
 
 	/// <summary>
+	/// The search list's fixed rows show no user but their own part: KOREA_INFO the name search
+	/// field, REKO_EVENT the invite button.
+	/// </summary>
+	public override void init(int id)
+	{
+		base.init(id);
+		if (id != (int)ContainerType.KOREA_INFO && id != (int)ContainerType.REKO_EVENT)
+			return;
+
+		m_data = null;
+		searchObj = transform.Find("Search").gameObject;
+		facebookObj = transform.Find("Facebook").gameObject;
+		searchObj.SetActive(id == (int)ContainerType.KOREA_INFO);
+		facebookObj.SetActive(id == (int)ContainerType.REKO_EVENT);
+		transform.Find("HeroIcon").gameObject.SetActive(false);
+		foreach (string button in new string[] { "Button_Delete", "Button_Visit", "Button_Send", "Button_Accept" })
+			SetButton("Button/" + button, null, false);
+
+		UITextField tf = searchObj.transform.Find("SearchField").GetComponent<UITextField>();
+		tf.SetFocusDelegate(OnFocus);
+		tf.SetCommitDelegate(OnCommit);
+		facebookObj.transform.Find("FriendButton").GetComponent<UIButton>().SetInputDelegate(OnFBInviteDialog);
+	}
+
+	/// <summary>
 	/// Shows one user in this slot, or hides the slot for null. The buttons follow the list type
-	/// init gave: friends get delete, visit and send, requests accept and delete, invitations
-	/// delete, and a search result send.
+	/// init gave: friends get delete and visit, requests accept and delete, invitations delete,
+	/// and a search result send.
 	/// </summary>
 	public override void update(IListData data = null)
 	{
@@ -559,6 +584,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 			lastTime.Text = Util.GetTimeString(TWNetwork.EstimatedCurrentServerTime - m_data.m_lLastLogin);
 		if (thumbnail != null)
 		{
+			thumbnail.gameObject.SetActive(true);
 			thumbnail.GetComponent<UIButton>().SetInputDelegate(OnUnitInfo);
 			SetIcon();
 		}
@@ -568,7 +594,7 @@ public class FriendListItemContainer : AbstractListItemContainer
 		bool isInvitation = (idx == (int)ContainerType.INVITATION);
 		SetButton("Button/Button_Delete", OnDelete, isFriend || isRequest || isInvitation);
 		SetButton("Button/Button_Visit", OnVisit, isFriend);
-		SetButton("Button/Button_Send", OnSend, isFriend || idx == (int)ContainerType.SEARCH);
+		SetButton("Button/Button_Send", OnSend, idx == (int)ContainerType.SEARCH);
 		SetButton("Button/Button_Accept", OnAccept, isRequest);
 	}
 

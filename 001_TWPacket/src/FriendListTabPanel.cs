@@ -241,14 +241,17 @@ public class FriendListTabPanel : AbstractTabPanel
 
 	public void OnVisitCallback(int exp)
 	{
-		TWSocial.isVisitFriendPracticeMode = false;
+		TWSocial.isVisitNow = false;
 		m_selectedFriend.exp = exp;
 		// The level is recomputed from the returned experience; this requires m_selectedFriend to
 		// be set.
 		m_selectedFriend.m_nLevel = Util.GetLevelFromExperience(exp);
-		GameUI.SetActiveToggleVisitFriendMenu();
-		GameUI.SetFriendUserInfoUI(m_selectedFriend);
-		Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
+		// The popup closes first: the village starts again when the last popup closes, and the
+		// popup's end (destroy) lets go of m_selectedFriend.
+		Friend friend = m_selectedFriend;
 		Game.PopSubGameState(false);
+		GameUI.SetActiveToggleVisitFriendMenu();
+		GameUI.SetFriendUserInfoUI(friend);
+		Game.partySet.unitEntry(PartySet.PARTY_TYPE.FRIEND, false);
 	}
 }

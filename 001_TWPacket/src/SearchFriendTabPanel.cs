@@ -60,6 +60,16 @@ public partial class SearchFriendTabPanel : AbstractTabPanel
         base.destroy();
     }
 
+    public override void open()
+    {
+        base.open();
+
+        (this.parentPopup as SocialPopupState).ResetScrollPosition();
+
+        // hide() emptied the list: each opening asks for the users to befriend again.
+        TWNetwork.RequestPacket("TWReqFriendRecommendListNormal").callback_DealWithResp = this.OnNetworkCallback;
+    }
+
     public override void update()
     {
         // The list is null after destroy(), so an update that comes in late is ignored.

@@ -43,7 +43,6 @@ public class TWSocial
 	public static bool ms_bLogin;
 	public static bool gok;
 	public static bool setShowFriendsVillageState;
-	public static bool isVisitFriendPracticeMode;
 	public static bool IsForceFriendsStorePosition;
 	public static long representHeroInstanceId;
 
