@@ -10,8 +10,9 @@ namespace GameServerStandIn
 	{
 		public const int MaxActionPoint = 30;
 		public const int MaxBattlePoint = 5;
-		public const int PartyCount = 10;
-		public const int PartySize = 5;
+		/// <summary>Parties 1-10 and the assist party (11) of PartySet; nine slots each (Party.MAX_SAVE_PARTY_SLOT_CNT).</summary>
+		public const int PartyCount = 11;
+		public const int PartySize = 9;
 		/// <summary>Seconds per action point recovered, up to MaxActionPoint.</summary>
 		public const int ActionPointSeconds = 300;
 
@@ -36,7 +37,7 @@ namespace GameServerStandIn
 		public int EFarmingPoint = 5;
 		public int JFarmingPoint = 5;
 		public int FriendPoint;
-		public int HonorsPoint;
+		public int HonorsPoint = 1000;
 		public DateTime LastEnergyUpdate = DateTime.UtcNow;
 
 		public int UnitSlots = 50;
@@ -56,6 +57,8 @@ namespace GameServerStandIn
 		public readonly List<long> FriendRequests = new List<long>();
 		/// <summary>Unit rsc ids recorded in the hero collection.</summary>
 		public readonly SortedSet<int> Collection = new SortedSet<int>();
+		/// <summary>Equipment, jewels, tickets, fragments and artifacts (EquipmentHandlers).</summary>
+		public readonly AccountItems Items = new AccountItems();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>

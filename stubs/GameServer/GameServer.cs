@@ -53,6 +53,9 @@ namespace GameServerStandIn
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
 			BattleHandlers.Register(this);
+			EquipmentHandlers.Register(this);
+			HeroHandlers.Register(this);
+			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
 			FriendHandlers.Register(this);
 		}
