@@ -85,7 +85,6 @@ namespace GameServerStandIn
 
 			TutorialHandlers.AddData(this);
 			BattleHandlers.AddData(this);
-			TutorialHandlers.AddData(this);
 			Rsc = BuildRsc();
 			using (MemoryStream stream = new MemoryStream())
 			{
@@ -240,6 +239,7 @@ namespace GameServerStandIn
 			achievements.__n4bf5122f344554c53bde2ebb = Achievements;
 			rsc.Protocols.Add(achievements);
 			EquipmentHandlers.AddData(this, rsc);
+			ShopHandlers.AddData(this, rsc);
 			HeroHandlers.AddData(this, rsc);
 			return rsc;
 		}
