@@ -9,6 +9,27 @@ public class TutorialTests
 	private const int PointMarket = 1001;
 
 	[Fact]
+	public void NewPlayerPlaysThePrologueToTheTutorialBossBattleAndItsClear()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		server.Accounts.NewAccount += a => { player = a; TutorialHandlers.BeforePrologue(a); };
+
+		// The movie ends and asks for a touch; the boss battle is fought to its end, and the village follows.
+		string[] log = BootTests.Play(server, "wait 400", "touch", "wait 900");
+
+		string text = string.Join("\n", log);
+		int prologue = Array.IndexOf(log, "state GAMESTATE_PROLOGUE");
+		int battle = Array.IndexOf(log, "state GAMESTATE_BATTLE");
+		int init = Array.LastIndexOf(log, "state GAMESTATE_GAMEINIT");
+		Assert.True(prologue >= 0 && battle > prologue && init > battle && log[log.Length - 1].StartsWith("end GAMESTATE_PLAY", StringComparison.Ordinal), text);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
+		// The prologue, the tutorial boss battle and what follows it are cleared on the server.
+		for (int id = 1; id <= 4; id++)
+			Assert.Equal(1, player.Tutorials[id]);
+	}
+
+	[Fact]
 	public void PointMarketQuestRunsFromItsNoticeToItsClear()
 	{
 		GameServer server = new GameServer(0, 0);
