@@ -11,7 +11,7 @@ using Xunit;
 [Collection("Boot")]
 public class FriendTests
 {
-	private static readonly string[] OpenMenu = { "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01Friend Button", "wait 60", "touch", "wait 60" };
+	private static readonly string[] OpenMenu = { "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01Friend Button", "wait 60", "touch", "wait 60" };
 
 	/// <summary>Plays the lines in the friend menu, opened from the village (its explanation closed).</summary>
 	private static string[] Play(GameServer server, params string[] lines)
@@ -178,7 +178,7 @@ public class FriendTests
 		server.Accounts.NewAccount += a => player = a;
 
 		// The first stage's party select lists the helper and Mina; Mina's row is picked.
-		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 60",
+		string[] log = BootTests.Play(server, "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 60",
 			"tap Normal01/Dungeon", "wait 60", "tap Stages/01Dungeon Normal List(Clone)/DungeonList", "wait 60", "show",
 			"tap HelperListContainer(Clone)/Frame 1", "wait 60", "tap Start_Button", "wait 60");
 
