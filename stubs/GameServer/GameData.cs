@@ -84,8 +84,8 @@ namespace GameServerStandIn
 				Tutorials.Add(id, t);
 			}
 
-			TutorialHandlers.AddData(this);
 			BattleHandlers.AddData(this);
+			TutorialHandlers.AddData(this);
 			Rsc = BuildRsc();
 			using (MemoryStream stream = new MemoryStream())
 			{
