@@ -16,10 +16,16 @@ public class HeroTests
 	private static readonly string[] CloseBoard = { "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 10" };
 
 	[Fact]
-	public void SummonShowsOneAndElevenHeroesAndRefusesOneWithoutFriendPoints()
+	public void SummonShowsOneAndElevenHeroesAndAnEquipmentAndRefusesOneWithoutFriendPoints()
 	{
 		GameServer server = new GameServer(0, 0);
 		Account[] player = Made(server);
+		int equipmentBefore = 0;
+		server.Accounts.NewAccount += a =>
+		{
+			a.CrystalFree = HeroHandlers.HeroSummonPrice + HeroHandlers.HeroSummon11Price + HeroHandlers.EquipmentSummonPrice;
+			equipmentBefore = a.Items.Equipments.Count;
+		};
 		List<string> lines = new List<string>(CloseBoard) { "tap 54Shop Button", "wait 10", "touch", "wait 10" };
 		lines.AddRange(Buy(HeroHandlers.HeroSummon));
 		lines.AddRange(new[] { "tap 00Close_Button", "wait 5" });
@@ -28,17 +34,21 @@ public class HeroTests
 			lines.AddRange(new[] { "tap 00Next_Button", "wait 5" });
 		lines.AddRange(new[] { "tap Button_OK", "wait 5" });
 		lines.AddRange(Buy(HeroHandlers.FriendSummon));
+		lines.AddRange(new[] { "tap Confirm_Button", "wait 5" });
+		lines.AddRange(Buy(HeroHandlers.EquipmentSummon));
 		string[] log = BootTests.Play(server, lines.ToArray());
 
 		string all = string.Join("\n", log);
 		int reveals = log.Count(l => l.StartsWith("popup SUBSTATE_CLASS_UP_UI", StringComparison.Ordinal));
 		int result = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_11_GACHA_POPUP", StringComparison.Ordinal));
 		int refused = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_MESSAGE_POPUP", StringComparison.Ordinal));
-		Assert.True(reveals >= 2 && result > 0 && refused > result && log[result].Split("***").Length == 12 && NoException(log), all);
+		int equipment = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_EQUIP_GACHA_DISPLAY_UI", StringComparison.Ordinal));
+		Assert.True(reveals >= 2 && result > 0 && refused > result && equipment > refused && log[result].Split("***").Length == 12 && NoException(log), all);
 		lock (server.Accounts)
 		{
 			Assert.Equal(3 + 1 + 11, player[0].Units.Count);
-			Assert.Equal(100 - HeroHandlers.HeroSummonPrice - HeroHandlers.HeroSummon11Price, player[0].CrystalFree + player[0].CrystalCash);
+			Assert.Equal(0, player[0].CrystalFree + player[0].CrystalCash);
+			Assert.Equal(equipmentBefore + 1, player[0].Items.Equipments.Count);
 		}
 	}
 

@@ -33,7 +33,7 @@ public class ShopManager
     }
 
     /// <summary>
-    /// Replaces any previous batch. Only UNIT and WEAPON goods are queued, and other goods types
+    /// Replaces any previous batch. Only UNIT and EQUIPMENT goods are queued, and other goods types
     /// are dropped. m_goodsType is the shop's own goods type, which later picks the popup icon and
     /// achievement.
     /// </summary>
@@ -47,7 +47,7 @@ public class ShopManager
         {
             if (item.type == TWGoodsType.Type.UNIT)
                 m_list.Enqueue(item);
-            else if (item.type == TWGoodsType.Type.WEAPON)
+            else if (item.type == TWGoodsType.Type.EQUIPMENT)
                 m_list.Enqueue(item);
         }
 
@@ -140,7 +140,7 @@ public class ShopManager
                 }
                 break;
 
-            case GarsaTo.TWGoodsType.Type.WEAPON:
+            case GarsaTo.TWGoodsType.Type.EQUIPMENT:
                 TWEquipmentInstance item = (TWEquipmentInstance)goodsInstance.gi as TWEquipmentInstance;
 
                 GotEquipmentMarkCenter.CheckAndMark(item);
