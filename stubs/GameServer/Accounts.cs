@@ -67,6 +67,14 @@ namespace GameServerStandIn
 		/// <summary>Every player the server holds.</summary>
 		public IEnumerable<Account> All { get { return byId.Values; } }
 
+		/// <summary>The account made anew (a reset): a new player in its place, under the same platform uid.</summary>
+		public Account Renew(Account old)
+		{
+			byId.Remove(old.UserId);
+			byPlatform.Remove(old.PlatformUid);
+			return Login(old.PlatformUid, old.Did);
+		}
+
 		public Account Create(string platformUid, string did)
 		{
 			Account a = new Account();
@@ -92,6 +100,7 @@ namespace GameServerStandIn
 			EquipmentHandlers.Start(a);
 			HeroHandlers.Start(a);
 			TutorialHandlers.NewAccount(a);
+			AccountHandlers.NewAccount(a);
 			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);
 			PostHandlers.AddStarterMails(a);
 			byId[a.UserId] = a;
