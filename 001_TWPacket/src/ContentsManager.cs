@@ -307,6 +307,8 @@ public sealed partial class ContentsManager : MonoBehaviour
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.JEWEL, "Prefabs/jewelSprites/");
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.RANGE, "Prefabs/RangeIcon/");
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.SKILL, "Prefabs/SkillIconSprites/");
+		// The skill icons ActiveSkillSys.CreateIcon makes come from the same sheet.
+		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.TPO_COMMON_ICON, "Prefabs/SkillIconSprites/");
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.SUMMON, "Prefabs/SummonScrollSprites/");
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.SHOP, "Prefabs/ShopItems/");
 		TPOIconCreater.CachePool(TPOIconCreater.TPO_TYPE.BOOSTER, "Prefabs/BoosterSprites/");

@@ -247,7 +247,7 @@ public partial class SkillInfoTabPanel : AbstractTabPanel
 			normalSkillIcon[i].MarkSelect(selectedNormalSkillIdx == i);
 		}
 
-		advanceSKillIcon.SetSkill(unit != null ? unit.GetAdvancedSkill(0) : null);
+		advanceSKillIcon.SetSkill(unit != null && unit.advancedSkillList_Count > 0 ? unit.GetAdvancedSkill(0) : null);
 		advancedSkillTitleObj.SetActive(advanceSKillIcon.GetSkill() != null);
 
 		for (int i = 0; i < 3; i++)

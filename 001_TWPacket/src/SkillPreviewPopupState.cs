@@ -664,29 +664,39 @@ public class SkillPreviewPopupState : PopupState
 
 		Transform iconRoot1 = contents.transform.Find("Popup/RadioBtn_SkillIcon1");
 		GameObject icon1 = ActiveSkillSys.CreateSkillIcon(UnitSys.GetWeaponSkill(allyUnitInstance.rsc_master), 132f, 132f, Game.modelessLayer, Game.guiCam, false);
-		icon1.transform.parent = iconRoot1;
-		icon1.transform.localPosition = iconOffset;
-		icon1.layer = Game.modelessUILayer;
-		_additionalEquip.Add(icon1);
+		// A unit without a weapon skill, or a skill whose icon is not in the sheet, gets no icon.
+		if (icon1 != null)
+		{
+			icon1.transform.parent = iconRoot1;
+			icon1.transform.localPosition = iconOffset;
+			icon1.layer = Game.modelessUILayer;
+			_additionalEquip.Add(icon1);
+		}
 
 		Transform iconRoot2 = contents.transform.Find("Popup/RadioBtn_SkillIcon2");
 		if (allyUnitInstance.GetActiveSkill(0) != null)
 		{
 			GameObject icon2 = ActiveSkillSys.CreateSkillIcon(allyUnitInstance.GetActiveSkill(0), 132f, 132f, Game.modelessLayer, Game.guiCam, false);
-			icon2.transform.parent = iconRoot2;
-			icon2.transform.localPosition = iconOffset;
-			icon2.layer = Game.modelessUILayer;
-			_additionalEquip.Add(icon2);
+			if (icon2 != null)
+			{
+				icon2.transform.parent = iconRoot2;
+				icon2.transform.localPosition = iconOffset;
+				icon2.layer = Game.modelessUILayer;
+				_additionalEquip.Add(icon2);
+			}
 		}
 
 		Transform iconRoot3 = contents.transform.Find("Popup/RadioBtn_SkillIcon3");
 		if (allyUnitInstance.GetActiveSkill(1) != null)
 		{
 			GameObject icon3 = ActiveSkillSys.CreateSkillIcon(allyUnitInstance.GetActiveSkill(1), 132f, 132f, Game.modelessLayer, Game.guiCam, false);
-			icon3.transform.parent = iconRoot3;
-			icon3.transform.localPosition = iconOffset;
-			icon3.layer = Game.modelessUILayer;
-			_additionalEquip.Add(icon3);
+			if (icon3 != null)
+			{
+				icon3.transform.parent = iconRoot3;
+				icon3.transform.localPosition = iconOffset;
+				icon3.layer = Game.modelessUILayer;
+				_additionalEquip.Add(icon3);
+			}
 		}
 	}
 

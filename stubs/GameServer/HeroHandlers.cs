@@ -40,6 +40,7 @@ namespace GameServerStandIn
 		/// <summary>TWReqUnitEvolution's types (Unit.EvoType): the random mix of two heroes and the fixed one of a hero with its like.</summary>
 		public const int Combine = 3;
 		public const int Evolution = 4;
+		public const int SkillPreviewDummy = 999999;
 		/// <summary>The awakened skill each hero opens (hero rsc id + this).</summary>
 		public const int AwakenSkillBase = 70000;
 
@@ -65,7 +66,7 @@ namespace GameServerStandIn
 			s.Handlers["TWReqShopGoodsBuy"] = r => IsSummon(r.Int("currency_id", -1)) ? Summon(r) : goodsBuy(r);
 		}
 
-		/// <summary>The summon rows of the shop, each hero's awakened skill and its element (rsc_type 1-5: fire, water,
+		/// <summary>The summon rows of the shop, the skill preview's dummy enemy, each hero's awakened skill and its element (rsc_type 1-5: fire, water,
 		/// wood, light, dark), by which the collection's tabs list the heroes.</summary>
 		public static void AddData(GameData data, WtRSC rsc)
 		{
@@ -88,6 +89,15 @@ namespace GameServerStandIn
 				hero.rsc_type = 1 + (hero.rsc_id - 1) % 5;
 			}
 			rsc.Protocols.Add(skills);
+
+			// The skill preview's dummy enemy (SkillPreviewPopupState: rsc id 999999).
+			Unit dummy = new Unit();
+			dummy.rsc_id = dummy.tid = dummy.img_id = dummy.charImageID = dummy.resource = SkillPreviewDummy;
+			dummy.name = "Dummy";
+			dummy.purpose_type = Unit.PurposeType.MONSTER;
+			dummy.hp = 99999;
+			dummy.awaken_skills = new List<int>();
+			data.Units.Add(SkillPreviewDummy, dummy);
 		}
 
 		static void AddSummon(GameData data, ShopProtocol shops, int id, Shop.CurrencyType currency, TWGoodsType.Type goods, int count, int price)
