@@ -27,6 +27,9 @@ namespace GameServerStandIn
 				o.Nickname = Others[i];
 				o.Exp = GameData.UserLevelExp[3 + i];
 				o.BossUnitId = o.Units[i % o.Units.Count].Id;
+				// The last party is the assist party, the one a visit of its village shows: the leader.
+				o.Parties[Account.PartyCount] = new long[Account.PartySize];
+				o.Parties[Account.PartyCount][0] = o.BossUnitId;
 				o.Friends.Add(accounts.Helper.UserId);
 			}
 			accounts.NewAccount += a => NewPlayer(accounts, a);
