@@ -16,7 +16,7 @@ public class MarketTests
 
 	/// <summary>Closes the daily check board, opens the market at the village building, and
 	/// dismisses the market's first explanation.</summary>
-	private static readonly string[] Open = { "wait 30", "tap Button_Close", "wait 30", "tap {0}", "wait 60", "touch", "wait 30" };
+	private static readonly string[] Open = { "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 30", "tap {0}", "wait 60", "touch", "wait 30" };
 
 	[Fact]
 	public void BlackMarketBuysTwoHeroesForGoldRefusesAThirdAndRefreshesForCrystals()
