@@ -49,6 +49,13 @@ namespace Example
 				m_linesStarted = true;
 				m_nextLine = Frame;
 			}
+			// A player waits for the game's answer: while a game request is out (and no error asks the
+			// player), no line runs and no wait counts, so a script's frames are the game's own.
+			if (TWNetwork.PacketQueue.Count > 0 && TWNetwork.FailedPacket == null && !TWNetwork.IsExistNetErrorAlertPopup)
+			{
+				m_nextLine = Math.Max(m_nextLine + 1, Frame + 1);
+				return;
+			}
 			string line;
 			if (Frame < m_nextLine || !m_lines.TryDequeue(out line)) return;
 			line = line.Trim();
