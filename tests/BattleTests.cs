@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using GameServerStandIn;
+using Xunit;
+
+/// <summary>
+/// Battles from the village through the world map and the party select, with auto play: a normal stage won and the
+/// next one opened, the stronger stage lost and continued, a pause and a give-up, a hard stage, a friend's helper.
+/// </summary>
+[Collection("Boot")]
+public class BattleTests
+{
+	// Into the first normal dungeon's stage list (the daily board closed first).
+	private static readonly string[] ToStages = { "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 30", "tap Normal01/Dungeon", "wait 30" };
+
+	private static string[] Lines(params string[] more)
+	{
+		List<string> lines = new List<string>(ToStages);
+		lines.AddRange(more);
+		return lines.ToArray();
+	}
+
+	/// <summary>A server whose new player has every tutorial behind it; the player's account and the server's lines come back.</summary>
+	private static GameServer Server(List<string> serverLog, Action<Account> setUp, Account[] player)
+	{
+		GameServer server = new GameServer(0, 0);
+		server.Log = serverLog.Add;
+		server.Accounts.NewAccount += a =>
+		{
+			foreach (int id in server.Data.Tutorials.Keys) a.Tutorials[id] = 1;
+			if (setUp != null) setUp(a);
+			player[0] = a;
+		};
+		return server;
+	}
+
+	private static bool Has(IEnumerable<string> log, string start)
+	{
+		foreach (string line in log) if (line.StartsWith(start, StringComparison.Ordinal)) return true;
+		return false;
+	}
+
+	[Fact]
+	public void NormalStageIsWonWithASkillAndTheNextStageOpens()
+	{
+		List<string> serverLog = new List<string>();
+		Account[] player = new Account[1];
+		GameServer server = Server(serverLog, null, player);
+		int gold = 0;
+		server.Accounts.NewAccount += a => gold = a.Gold;
+
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 90",
+			"tap SkillIconFrame_001/03SkillIcon/01", "wait 10", "tap BattleUIAutoBT/OFF", "wait 900", "show", "tap Button_NextStage", "wait 30", "tap Start_Button", "wait 120"));
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.True(Has(log, "tap Battle/BattleHUD/Common/BattleSkillIconUI/SkillIconFrame_001/03SkillIcon/01"), text);
+		// The enemies of both waves fell: the finish reports the win, and the result shows its reward.
+		Assert.True(Has(serverLog, "battle 101: winner 1"), text);
+		Assert.True(Array.Exists(log, l => l.Contains("BattleResult/ItemGroup/anchor/RewardItem")), text);
+		Assert.True(player[0].StageStars.ContainsKey(101) && player[0].Gold > gold, text);
+		// The next stage opened: its start is answered.
+		Assert.Equal(2, serverLog.FindAll(l => l == "TWReqBattleStartNormal -> 100").Count);
+	}
+
+	[Fact]
+	public void StrongerStageIsLostContinuedOnceForCrystalsAndThenRefused()
+	{
+		List<string> serverLog = new List<string>();
+		Account[] player = new Account[1];
+		GameServer server = Server(serverLog, a => { a.StageStars[101] = 3; a.CrystalFree = 40; }, player);
+
+		// The ogre beats the party; the continue is paid once; the second is refused (the crystals' notice, No, OK).
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 1", "wait 30", "tap Start_Button", "wait 900", "tap Confirm_Button", "wait 900",
+			"tap Confirm_Button", "wait 10", "tap Cancel_Button", "wait 10", "tap Confirm_Button", "wait 60"));
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.Equal(2, Array.FindAll(log, l => l.StartsWith("popup SUBSTATE_BATTLE_CONTINUE_POPUP", StringComparison.Ordinal)).Length);
+		Assert.True(Has(serverLog, "battle 102: continued for 30 crystals, 10 left"), text);
+		Assert.Equal(10, player[0].CrystalFree + player[0].CrystalCash);
+		// The loss reaches the server with the fallen heroes.
+		Assert.True(Has(serverLog, "battle 102: winner 0, star 0") && !Has(serverLog, "battle 102: winner 0, star 0, live [], dead []"), text);
+	}
+
+	[Fact]
+	public void FightIsPausedResumedAndGivenUp()
+	{
+		List<string> serverLog = new List<string>();
+		Account[] player = new Account[1];
+		GameServer server = Server(serverLog, null, player);
+
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 60", "tap BattleUIBackBT", "wait 30", "tap Button_Play",
+			"wait 30", "tap BattleUIBackBT", "wait 30", "tap Button_Stop", "wait 10", "tap Confirm_Button", "wait 120"));
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.Equal(2, Array.FindAll(log, l => l.StartsWith("popup SUBSTATE_BATTLE_PAUSE_POPUP", StringComparison.Ordinal)).Length);
+		// The give-up is answered with winner 2, and the player is back in the village with the stage uncleared.
+		Assert.True(Has(serverLog, "battle 101: winner 2"), text);
+		Assert.True(log[log.Length - 1].StartsWith("end GAMESTATE_PLAY", StringComparison.Ordinal) && !player[0].StageStars.ContainsKey(101), text);
+	}
+
+	[Fact]
+	public void HardStageIsFought()
+	{
+		List<string> serverLog = new List<string>();
+		Account[] player = new Account[1];
+		GameServer server = null;
+		server = Server(serverLog, a =>
+		{
+			foreach (GarsaTo.Dungeon d in server.Data.Dungeons.Values)
+				if (d.actIdx <= 7)
+					foreach (GarsaTo.Stage s in d.stages) a.StageStars[s.stageId] = 3;
+		}, player);
+
+		// With the normal acts cleared, the map opens on the hard ones: its first act's first stage.
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 30", "tap BattleUIAutoBT/OFF", "wait 1500"));
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.True(Has(log, "state GAMESTATE_BATTLE"), text);
+		Assert.True(Has(serverLog, "battle 1101: winner "), text);
+	}
+
+	[Fact]
+	public void FriendsHelperFights()
+	{
+		List<string> serverLog = new List<string>();
+		Account[] player = new Account[1];
+		GameServer server = Server(serverLog, null, player);
+
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap HelperListContainer(Clone)/Frame", "wait 10", "tap Start_Button", "wait 30",
+			"tap BattleUIAutoBT/OFF", "wait 900"));
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.True(Has(serverLog, "TWReqBattleFriendSelect -> 100") && Has(serverLog, "battle 101: winner 1"), text);
+		// The helper lent its hero now, and waits out its cooldown.
+		Assert.True(DateTime.UtcNow - server.Accounts.Helper.LastHelped < TimeSpan.FromMinutes(5), text);
+	}
+}
