@@ -15,9 +15,11 @@ namespace Example
 	///   type PATH TEXT   puts TEXT into the text field at PATH and commits it, as the return key does
 	///   key back         the back key (Escape) held for one frame
 	///   touch            the screen touched (mouse button 0) for one frame and released the next
+	///   pause            the app sent to the background and brought back (OnApplicationPause true, then false)
 	///   show             the pressable controls of the top popup, or of the village when no popup is
 	///                    open, with path and text; each list with its item count
 	///   wait N           the next line waits N frames
+	///   coupon TEXT      the player leaves the game, types TEXT as a coupon on the native side and comes back
 	/// </summary>
 	public sealed partial class BootDriver
 	{
@@ -65,9 +67,11 @@ namespace Example
 					case "type": TypeLine(rest); break;
 					case "key": KeyLine(rest); break;
 					case "touch": TouchLine(); break;
+					case "pause": PauseLine(); break;
 					case "show": ShowLine(); break;
 					case "wait": WaitLine(rest); break;
-					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, show, wait)"); break;
+					case "coupon": CouponLine(rest); break;
+					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, pause, show, wait, coupon)"); break;
 				}
 			}
 			catch (Exception e)
@@ -161,6 +165,13 @@ namespace Example
 			Write("touch");
 		}
 
+		private void PauseLine()
+		{
+			Engine.Pause(true);
+			Engine.Pause(false);
+			Write("pause and resume");
+		}
+
 		private void WaitLine(string rest)
 		{
 			int n;
@@ -170,6 +181,16 @@ namespace Example
 				return;
 			}
 			m_nextLine = Frame + Math.Max(1, n);
+		}
+
+		// The Android activity stand-in holds the coupon typed; the game goes to the background and back
+		// (OnApplicationPause true, then false), as it does around the native coupon page.
+		private void CouponLine(string text)
+		{
+			UnityPlayerActivity.Coupon = text;
+			Engine.Pause(true);
+			Engine.Pause(false);
+			Write("coupon \"" + text + "\" typed; the game paused and resumed");
 		}
 
 		private void ShowLine()

@@ -570,5 +570,11 @@ public partial class MixRandomTapPanel : AbstractTabPanel
         ToInitState();
 
         Game.twSound.SE_Play("request05", false);
+
+        // The used-up heroes leave the list when the hero pub comes back to the top.
+        (GetParentPopup() as HeroPubUIPopupState).dirtyMark();
+
+        // The new unit is shown (random evolution).
+        ClassUpUIPopupState.SetPopupInfo((param as NordaZa.Tuple<bool, TWUnitInstance>).Item2, 3);
     }
 }

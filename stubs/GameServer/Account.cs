@@ -10,8 +10,9 @@ namespace GameServerStandIn
 	{
 		public const int MaxActionPoint = 30;
 		public const int MaxBattlePoint = 5;
-		public const int PartyCount = 10;
-		public const int PartySize = 5;
+		/// <summary>Parties 1-10 and the assist party (11) of PartySet; nine slots each (Party.MAX_SAVE_PARTY_SLOT_CNT).</summary>
+		public const int PartyCount = 11;
+		public const int PartySize = 9;
 		/// <summary>Seconds per action point recovered, up to MaxActionPoint.</summary>
 		public const int ActionPointSeconds = 300;
 
@@ -54,12 +55,18 @@ namespace GameServerStandIn
 		public readonly List<long> Friends = new List<long>();
 		/// <summary>Unit rsc ids recorded in the hero collection.</summary>
 		public readonly SortedSet<int> Collection = new SortedSet<int>();
+		/// <summary>Equipment, jewels, tickets, fragments and artifacts (EquipmentHandlers).</summary>
+		public readonly AccountItems Items = new AccountItems();
+		/// <summary>Packages bought and boosters running (ShopHandlers).</summary>
+		public readonly AccountShop Shop = new AccountShop();
 
 		public int AttendanceCount;
 		/// <summary>Bit i set = beginner bonus i taken.</summary>
 		public int BeginnerBonusTaken;
 		public DateTime LastAttendanceDay = DateTime.MinValue;
 		public JsonObject PushSetting;
+		/// <summary>The block placed on the account (AccountHandlers.Gate); MinValue while none.</summary>
+		public DateTime BlockStart = DateTime.MinValue, BlockEnd = DateTime.MinValue;
 
 		/// <summary>The stage of the battle begun and not yet finished (0 = none), and the gold it drops.</summary>
 		public int BattleStage;
@@ -114,6 +121,16 @@ namespace GameServerStandIn
 			Mails.Add(m);
 			return m;
 		}
+
+		/// <summary>Achievement rsc id → actions counted; the ids whose reward was taken; the points those rewards gave;
+		/// the UTC day the periodic rows were last counted on.</summary>
+		public readonly SortedDictionary<int, int> AchievementCounts = new SortedDictionary<int, int>();
+		public readonly SortedSet<int> AchievementsRewarded = new SortedSet<int>();
+		public int AchievementPoint;
+		public DateTime AchievementDay = DateTime.UtcNow.Date;
+
+		/// <summary>The coupons this account redeemed (each once).</summary>
+		public readonly SortedSet<string> Coupons = new SortedSet<string>();
 
 		public AccountUnit FindUnit(long id)
 		{

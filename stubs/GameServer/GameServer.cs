@@ -31,6 +31,10 @@ namespace GameServerStandIn
 		/// <summary>Apis answered with the given error retcode instead of being handled (for error-path runs).</summary>
 		public readonly Dictionary<string, int> FailApis = new Dictionary<string, int>();
 		public Action<string> Log;
+		/// <summary>The apis from whose first request on the server is under maintenance, and the account asking is
+		/// blocked (TW_SERVER_MAINTENANCE, TW_ACCOUNT_BLOCK; null: never); the maintenance's end once begun.</summary>
+		public string MaintenanceFrom, BlockFrom;
+		public DateTime MaintenanceEnd = DateTime.MinValue;
 
 		public int HttpPort { get; private set; }
 		public int ChatPort { get; private set; }
@@ -52,9 +56,15 @@ namespace GameServerStandIn
 			BootHandlers.Register(this);
 			LoadHandlers.Register(this);
 			VillageHandlers.Register(this);
+			ShopHandlers.Register(this);
 			BattleHandlers.Register(this);
+			PostHandlers.Register(this);
+			AchievementHandlers.Register(this);
+			EquipmentHandlers.Register(this);
+			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
+			AccountHandlers.Register(this);
 		}
 
 		public void Start()
@@ -137,6 +147,11 @@ namespace GameServerStandIn
 						text = reader.ReadToEnd();
 					body = Encoding.UTF8.GetBytes(Handle(text));
 				}
+				else if (request.HttpMethod == "POST" && path == PostHandlers.CouponPath)
+				{
+					using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
+						body = Encoding.UTF8.GetBytes(PostHandlers.Coupon(this, reader.ReadToEnd()));
+				}
 				else if (request.HttpMethod == "GET" && path.StartsWith(ContentsPath) && path.EndsWith("/" + FilesInfoName))
 				{
 					// The content index lists no bundle, so the client's download step finds nothing to fetch.
@@ -203,6 +218,10 @@ namespace GameServerStandIn
 			{
 				int forced;
 				if (FailApis.TryGetValue(req.Api, out forced))
+				{
+					retcode = forced;
+				}
+				else if ((forced = AccountHandlers.Gate(req)) != Success)
 				{
 					retcode = forced;
 				}

@@ -1,7 +1,9 @@
 // Stands in for the game's server: the console entry. It reads the ports from the arguments or the
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
-// sets the level a new player starts at; TW_PROLOGUE=1 starts a new player before the prologue.
+// sets the level a new player starts at; TW_ACCOUNT_HEROES="10001:30:10,10001:30" gives a new player more heroes
+// (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue;
+// TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api.
 using System;
 using System.Threading;
 
@@ -12,8 +14,12 @@ namespace GameServerStandIn
 		public const string FailSetting = "TW_SERVER_FAIL";
 		/// <summary>The level a new player's account starts at (default 1).</summary>
 		public const string LevelSetting = "TW_ACCOUNT_LEVEL";
+		/// <summary>Heroes a new player's account gets beside the starter heroes (HeroHandlers.AddHeroes).</summary>
+		public const string HeroesSetting = "TW_ACCOUNT_HEROES";
 		/// <summary>Set to 1: a new player starts before the prologue, with the boot tutorials 1-4 not done.</summary>
 		public const string PrologueSetting = "TW_PROLOGUE";
+		public const string MaintenanceSetting = "TW_SERVER_MAINTENANCE";
+		public const string BlockSetting = "TW_ACCOUNT_BLOCK";
 
 		public static int Main(string[] args)
 		{
@@ -52,10 +58,15 @@ namespace GameServerStandIn
 				}
 				server.Accounts.NewAccount += a => a.Exp = GameData.UserLevelExp[level - 1];
 			}
+			string heroes = Environment.GetEnvironmentVariable(HeroesSetting);
+			if (!string.IsNullOrEmpty(heroes))
+				server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, heroes);
 			if (Environment.GetEnvironmentVariable(PrologueSetting) == "1")
 			{
 				server.Accounts.NewAccount += TutorialHandlers.BeforePrologue;
 			}
+			server.MaintenanceFrom = Environment.GetEnvironmentVariable(MaintenanceSetting);
+			server.BlockFrom = Environment.GetEnvironmentVariable(BlockSetting);
 			server.Log = Console.WriteLine;
 			server.Start();
 			Console.WriteLine("game server on " + server.GatewayUrl + ", chat on 127.0.0.1:" + server.ChatPort);

@@ -49,6 +49,9 @@ namespace TWPacket
 			
 			// 보상 리스트
 			Parse_DailyCheck_Normal(body.GetField("attendance_bonus"));
+
+			// The day's reward is already in the goods the reply carries.
+			UserStat.MyStat.SetStatByJSON(body.GetField("user_goods_state"));
 			
 			// This must run before the StoreTime below. A second reply on the same server day
 			// finds the day already stored and does not set isReceipt.
@@ -261,10 +264,10 @@ namespace TWPacket
                 PlayerInfo.nickname = body.GetField("nickname").str;
 				
 				// boss_unit itself must be present, and only unit_id may be missing. When it is
-				// missing, BOSS_UNIT keeps its previous value.
+				// missing, the leader (userInfo_UID) keeps its previous value.
 				if( body.GetField("boss_unit").HasField("unit_id") != false )
 				{
-					PlayerInfo.BOSS_UNIT = body.GetField("boss_unit").GetField("unit_id").n;
+					PlayerInfo.userInfo_UID = body.GetField("boss_unit").GetField("unit_id").i;
 				}
 				
 				// 로컬라이징
