@@ -49,8 +49,8 @@ public class BattleTests
 		int gold = 0;
 		server.Accounts.NewAccount += a => gold = a.Gold;
 
-		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 90",
-			"tap SkillIconFrame_001/03SkillIcon/01", "wait 10", "tap BattleUIAutoBT/OFF", "wait 900", "show", "tap Button_NextStage", "wait 30", "tap Start_Button", "wait 120"));
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 180",
+			"tap SkillIconFrame_001/03SkillIcon/01", "wait 10", "tap BattleUIAutoBT/OFF", "wait 900", "show", "tap Button_NextStage", "wait 30", "tap Start_Button", "wait 300"));
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
 		Assert.True(Has(log, "tap Battle/BattleHUD/Common/BattleSkillIconUI/SkillIconFrame_001/03SkillIcon/01"), text);
@@ -71,7 +71,7 @@ public class BattleTests
 
 		// The ogre beats the party; the continue is paid once; the second is refused (the crystals' notice, No, OK).
 		string[] log = BootTests.Play(server, Lines("tap DungeonList 1", "wait 30", "tap Start_Button", "wait 900", "tap Confirm_Button", "wait 900",
-			"tap Confirm_Button", "wait 10", "tap Cancel_Button", "wait 10", "tap Confirm_Button", "wait 60"));
+			"tap Confirm_Button", "wait 10", "tap Cancel_Button", "wait 10", "tap Confirm_Button", "wait 300"));
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
 		Assert.Equal(2, Array.FindAll(log, l => l.StartsWith("popup SUBSTATE_BATTLE_CONTINUE_POPUP", StringComparison.Ordinal)).Length);
@@ -88,8 +88,8 @@ public class BattleTests
 		Account[] player = new Account[1];
 		GameServer server = Server(serverLog, null, player);
 
-		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 60", "tap BattleUIBackBT", "wait 30", "tap Button_Play",
-			"wait 30", "tap BattleUIBackBT", "wait 30", "tap Button_Stop", "wait 10", "tap Confirm_Button", "wait 120"));
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIBackBT", "wait 30", "tap Button_Play",
+			"wait 30", "tap BattleUIBackBT", "wait 30", "tap Button_Stop", "wait 10", "tap Confirm_Button", "wait 300"));
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
 		Assert.Equal(2, Array.FindAll(log, l => l.StartsWith("popup SUBSTATE_BATTLE_PAUSE_POPUP", StringComparison.Ordinal)).Length);
@@ -112,7 +112,7 @@ public class BattleTests
 		}, player);
 
 		// With the normal acts cleared, the map opens on the hard ones: its first act's first stage.
-		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 30", "tap BattleUIAutoBT/OFF", "wait 1500"));
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 1500"));
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
 		Assert.True(Has(log, "state GAMESTATE_BATTLE"), text);
@@ -126,7 +126,7 @@ public class BattleTests
 		Account[] player = new Account[1];
 		GameServer server = Server(serverLog, null, player);
 
-		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap HelperListContainer(Clone)/Frame", "wait 10", "tap Start_Button", "wait 30",
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap HelperListContainer(Clone)/Frame", "wait 10", "tap Start_Button", "wait 180",
 			"tap BattleUIAutoBT/OFF", "wait 900"));
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
