@@ -16,7 +16,7 @@ namespace Example
 	///   key back         the back key (Escape) held for one frame
 	///   touch            the screen touched (mouse button 0) for one frame and released the next
 	///   show             the pressable controls of the top popup, or of the village when no popup is
-	///                    open, with path and text; each list with its item count
+	///                    open, with path and text; each list with its item count; each text label
 	///   wait N           the next line waits N frames
 	/// </summary>
 	public sealed partial class BootDriver
@@ -184,6 +184,8 @@ namespace Example
 			{
 				string line = null;
 				if (c is UIScrollList) line = "list " + PathOf(c.transform) + ": " + ((UIScrollList)c).Count + " items";
+				// A label of the client's own (UIDynamicLabel) that no control on its object shows in its text.
+				else if (c is UIDynamicLabel && !string.IsNullOrEmpty(((UIDynamicLabel)c).Text) && !all.Exists(o => o is UIControlBase && o.gameObject == c.gameObject)) line = "label " + PathOf(c.transform) + ": " + ((UIDynamicLabel)c).Text;
 				else if ((c is UIControlBase || c is UIListItemContainer) && !InList(c))
 				{
 					// Hidden controls are not seen; those seen but not pressable now say why.
@@ -288,7 +290,7 @@ namespace Example
 			return path;
 		}
 
-		/// <summary>": text" for a control: its own caption, else the texts of its children.</summary>
+		/// <summary>": text" for a control: its own caption, else the texts of its children (sprite texts, then the client's labels).</summary>
 		private static string TextOf(MonoBehaviour control)
 		{
 			IUIListObject item = control as IUIListObject;
@@ -298,6 +300,8 @@ namespace Example
 			List<string> texts = new List<string>();
 			foreach (SpriteText text in control.GetComponentsInChildren<SpriteText>(false))
 				if (!string.IsNullOrEmpty(text.Text)) texts.Add(text.Text);
+			foreach (UIDynamicLabel label in control.GetComponentsInChildren<UIDynamicLabel>(false))
+				if (!string.IsNullOrEmpty(label.Text)) texts.Add(label.Text);
 			return texts.Count == 0 ? string.Empty : ": " + string.Join(" | ", texts);
 		}
 
