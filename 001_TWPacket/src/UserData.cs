@@ -494,7 +494,7 @@ public partial class UserData
 		}
 	}
 
-	public int ChattingNumberofLines { get; set; }
+	public int ChattingNumberofLines { get; set; } = 3;
 
 	public bool IsToggleChattingLine { get; set; }
 
