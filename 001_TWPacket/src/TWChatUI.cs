@@ -961,8 +961,8 @@ public sealed partial class TWChatUI : MonoBehaviour
 		string newText = field.SetInputText( field.Text , ref insertionPoint );
 	}
 	
-	// The typed line goes out as a normal chat message, with prohibited words masked. An empty line sends
-	// nothing.
+	// The typed line goes out as a normal chat message under the player's nickname, with prohibited words
+	// masked. An empty line sends nothing.
 	private void OnMsgCommit(IKeyFocusable control)
 	{
 		TWChatClient client = GameUI.uiCommonUI.transform.Find("Messenger").GetComponent<TWChatClient>();
@@ -976,7 +976,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 		if( displayText.Length == 0 )
 			return;
 		
-		SendNormalNotify(ChatType.Messege, Game.GetFilteredStringWithChatProhibitedWord(displayText));
+		SendNormalNotify(ChatType.Messege, Game.GetFilteredStringWithChatProhibitedWord(displayText), PlayerInfo.nickname);
 		m_textField.Text = string.Empty;
 	}
 	
@@ -1487,7 +1487,8 @@ public sealed partial class TWChatUI : MonoBehaviour
 
 	/// <summary>
 	/// A chat line another user sent (the shape SendNormalNotify builds). Lines from blocked users
-	/// and lines without text are dropped; the player's own lines take MyMessageColor.
+	/// are dropped; the player's own lines take MyMessageColor. A line without text is a social
+	/// notice (SendSocialNotify's shape).
 	/// </summary>
 	public void OnRecvUserChatNotify(string jsonSource)
 	{
@@ -1509,7 +1510,33 @@ public sealed partial class TWChatUI : MonoBehaviour
 			string line = string.IsNullOrEmpty(userName) ? msg : Util.Concat(new object[] { userName, " : ", msg });
 			AddMessageEx(ColorArray(bMine ? MyMessageColor : MessageColor), line, (ChatType)chatType, bMine);
 		}
+		else
+			OnRecvSocialNotify(chatType, userName);
 
 		JSONObjectPool.Release(obj);
+	}
+
+	/// <summary>
+	/// A player asked to be friends, accepted or deleted the player: a system line in the chat and a
+	/// notice over the game (CommonMsgProcess), and the list it changed is asked for again, which the
+	/// open friend menu then shows. Other social notices show nothing.
+	/// </summary>
+	private void OnRecvSocialNotify(int chatType, string userName)
+	{
+		string key;
+		if( chatType == (int)ChatType.Invite )
+		{
+			key = "TWChatUI_FriendRequest";
+			TWSocial.GetInvitedFriend(requestListCallback ?? (requestListCallback = OnRequestListNetworkCallback));
+		}
+		else if( chatType == (int)ChatType.ACCEPT_FRIEND || chatType == (int)ChatType.DEL_FRIEND )
+		{
+			key = chatType == (int)ChatType.ACCEPT_FRIEND ? "TWChatUI_FriendAccept" : "TWChatUI_FriendDelete";
+			TWSocial.Instance.GetFriendList(friendListCallback ?? (friendListCallback = OnFriendListNetworkCallback));
+		}
+		else
+			return;
+
+		CommonMsgProcess(Util.ColorToString(SystemMessageColor) + LocalizedText.GetText(key, userName), chatType, null);
 	}
 }

@@ -2,7 +2,12 @@
 // Frame: [u16 total length][u16 protocol][payload], all numbers big-endian; chat text is Base64 of UTF-8,
 // relayed as the client sent it. Login 1001/1017 → 1018, ping 1003 → 1004, group 1005 → 1006,
 // chat 1007 → 1008 + 1010 to the group, wide chat 1013 → 1014 + 1010 to all, list chat 1015 → 1016 + 1010
-// to the named users, user info 1027 → 1028, server notice 1012 (SendNotice), error 200.
+// to the named players, user info 1027 → 1028 (players named by their game user id), error 200.
+// Its own side, as the game server's settings ask (GameServer.ChatNotice, ChatLine, ChatFriend), at each
+// player's login: the server's notice 1012 as JSON {delay, market, version, language, msg:[...]} in the
+// player's language; another user's line "name: line" to the player's group; and the player the server
+// holds under that nickname asking the player to be friends through the game server's TWReqFriendRequest,
+// then the notice that the client's SendSocialNotify sends.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +15,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Threading;
 
 namespace GameServerStandIn
@@ -22,10 +28,17 @@ namespace GameServerStandIn
 		const ushort ServerNotify = 1012, WideReq = 1013, WideRes = 1014, ListReq = 1015, ListRes = 1016;
 		const ushort LoginV2Req = 1017, LoginV2Res = 1018, InfoReq = 1027, InfoRes = 1028;
 		const int AuthFailed = 201, InvalidUserSequence = 202, InvalidPacket = 204;
+		/// <summary>TWChatUI.ChatType: a line, a friend request.</summary>
+		const int ChatLine = 0, ChatInvite = 6;
+		/// <summary>Seconds the client shows the server's notice.</summary>
+		const int NoticeSeconds = 5;
+		public const string NoticeSetting = "TW_CHAT_NOTICE", LineSetting = "TW_CHAT_LINE", FriendSetting = "TW_CHAT_FRIEND";
 
 		/// <summary>Checks a login (channel user id = the platform uid, login key from ChatServerList); null accepts any.</summary>
 		public Func<long, int, bool> CheckLogin;
 		public Action<string> Log;
+		/// <summary>The game server: its accounts and the settings of the stand-in's own side; null for none.</summary>
+		public GameServer Server;
 		public int Port { get; private set; }
 
 		TcpListener listener;
@@ -38,6 +51,8 @@ namespace GameServerStandIn
 			public NetworkStream Stream;
 			public bool LoggedIn;
 			public long ChannelUserId;
+			public long UserId;
+			public string Language;
 			public long UserSeq;
 			public int Group;
 			public int Lang;
@@ -78,12 +93,70 @@ namespace GameServerStandIn
 			}
 		}
 
-		/// <summary>Sends a server notice (1012) to every logged-in user.</summary>
-		public void SendNotice(string text)
+		/// <summary>The stand-in's own side at a player's login, as the game server's settings ask.</summary>
+		void Greet(Session s)
 		{
-			byte[] chars = Encoding.ASCII.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes(text)));
-			foreach (Session s in LoggedIn())
+			if (Server == null)
+				return;
+			if (!string.IsNullOrEmpty(Server.ChatNotice))
+			{
+				JsonObject notice = new JsonObject { ["delay"] = NoticeSeconds, ["market"] = string.Empty, ["version"] = string.Empty, ["language"] = s.Language, ["msg"] = new JsonArray(Server.ChatNotice) };
+				byte[] chars = Text(notice);
 				Send(s, ServerNotify, w => { WriteU16(w, chars.Length); w.Write(chars); });
+				if (Log != null)
+					Log("chat notice " + ServerNotify + " to " + s.UserId);
+			}
+			int colon = Server.ChatLine == null ? -1 : Server.ChatLine.IndexOf(':');
+			if (colon > 0)
+			{
+				JsonObject line = new JsonObject { ["language_code"] = s.Language, ["chat_type"] = ChatLine, ["user_name"] = Server.ChatLine.Substring(0, colon).Trim(), ["msg"] = Server.ChatLine.Substring(colon + 1).Trim() };
+				int heard = Notify(to => to.Group == s.Group, Text(line));
+				if (Log != null)
+					Log("chat line of " + line["user_name"] + " to group " + s.Group + ": " + heard + " users");
+			}
+			if (!string.IsNullOrEmpty(Server.ChatFriend))
+				AskFriend(s, Server.ChatFriend);
+		}
+
+		/// <summary>The player of that nickname asks s's player to be friends, in a session of its own, through the game server's
+		/// TWReqFriendRequest as the client's friend menu does; once the server has kept it, the notice goes to s's player.</summary>
+		void AskFriend(Session s, string nickname)
+		{
+			Account other = null;
+			lock (Server.Accounts)
+			{
+				foreach (Account a in Server.Accounts.All)
+				{
+					if (a.Nickname == nickname && a.UserId != s.UserId)
+						other = a;
+				}
+				if (other == null)
+					return;
+				Server.Accounts.Login(other.PlatformUid, other.Did);
+			}
+			JsonObject request = new JsonObject { ["api"] = "TWReqFriendRequest", ["user_id"] = other.UserId, ["sid"] = other.Sid, ["reqdata"] = new JsonObject { ["frd_userid"] = s.UserId } };
+			JsonObject reply = (JsonObject)JsonNode.Parse(Server.Handle(request.ToJsonString()));
+			if (Json.Long(reply, "retcode", 0) != GameServer.Success)
+				return;
+			JsonObject notice = new JsonObject { ["language_code"] = s.Language, ["user_name"] = other.Nickname, ["chat_type"] = ChatInvite, ["recv_list"] = new JsonArray(s.UserId) };
+			Notify(to => to.UserId == s.UserId, Text(notice));
+			if (Log != null)
+				Log("chat friend request of " + nickname + " to " + s.UserId);
+		}
+
+		/// <summary>Chat text as the client sends and reads it: Base64 of the JSON's UTF-8.</summary>
+		static byte[] Text(JsonObject o)
+		{
+			return Encoding.ASCII.GetBytes(Convert.ToBase64String(Encoding.UTF8.GetBytes(o.ToJsonString())));
+		}
+
+		/// <summary>Sends chat text (1010) to each logged-in user that to takes; the count sent.</summary>
+		int Notify(Predicate<Session> to, byte[] chars)
+		{
+			List<Session> users = LoggedIn().FindAll(to);
+			foreach (Session u in users)
+				Send(u, ChatNotify, w => { WriteU16(w, chars.Length); w.Write(chars); });
+			return users.Count;
 		}
 
 		void AcceptLoop()
@@ -166,11 +239,20 @@ namespace GameServerStandIn
 				}
 				s.LoggedIn = true;
 				s.ChannelUserId = channelUserId;
+				Account account = null;
+				if (Server != null)
+				{
+					lock (Server.Accounts)
+						account = Server.Accounts.FindByPlatform(channelUserId.ToString());
+				}
+				s.UserId = account != null ? account.UserId : channelUserId;
+				s.Language = account != null && account.Language != null ? account.Language : string.Empty;
 				s.UserSeq = Interlocked.Increment(ref nextUserSeq);
 				s.Group = group;
 				s.Lang = lang;
 				s.Guild = guild;
 				Send(s, protocol == LoginReq ? LoginRes : LoginV2Res, w => { WriteI64(w, s.UserSeq); WriteI32(w, s.Group); WriteI32(w, s.Lang); WriteI32(w, s.Guild); });
+				Greet(s);
 				return;
 			}
 			if (!s.LoggedIn)
@@ -204,39 +286,28 @@ namespace GameServerStandIn
 				{
 					byte[] chars = ReadText(r);
 					Send(s, protocol == ChatReq ? ChatRes : WideRes, w => WriteI32(w, 1));
-					foreach (Session to in LoggedIn())
-					{
-						if (protocol == WideReq || to.Group == s.Group)
-							Send(to, ChatNotify, w => { WriteU16(w, chars.Length); w.Write(chars); });
-					}
+					Notify(to => protocol == WideReq || to.Group == s.Group, chars);
 					break;
 				}
 			case ListReq:
 				{
 					HashSet<long> users = ReadUsers(r);
 					byte[] chars = ReadText(r);
-					int sent = 0;
-					foreach (Session to in LoggedIn())
-					{
-						if (!users.Contains(to.ChannelUserId))
-							continue;
-						sent++;
-						Send(to, ChatNotify, w => { WriteU16(w, chars.Length); w.Write(chars); });
-					}
+					int sent = Notify(to => users.Contains(to.UserId), chars);
 					Send(s, ListRes, w => WriteI32(w, sent));
 					break;
 				}
 			case InfoReq:
 				{
 					HashSet<long> users = ReadUsers(r);
-					List<Session> online = LoggedIn().FindAll(to => users.Contains(to.ChannelUserId));
+					List<Session> online = LoggedIn().FindAll(to => users.Contains(to.UserId));
 					Send(s, InfoRes, w =>
 					{
 						WriteI32(w, 1);
 						WriteI32(w, online.Count);
 						foreach (Session to in online)
 						{
-							WriteI64(w, to.ChannelUserId);
+							WriteI64(w, to.UserId);
 							WriteI32(w, to.Guild);
 						}
 					});

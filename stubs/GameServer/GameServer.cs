@@ -31,6 +31,9 @@ namespace GameServerStandIn
 		/// <summary>Apis answered with the given error retcode instead of being handled (for error-path runs).</summary>
 		public readonly Dictionary<string, int> FailApis = new Dictionary<string, int>();
 		public Action<string> Log;
+		/// <summary>What the chat stand-in's own side sends a player at each chat login (ChatServer): the server's notice, another
+		/// user's line ("name: line") and a friend request from the player of that nickname.</summary>
+		public string ChatNotice = Environment.GetEnvironmentVariable(ChatServer.NoticeSetting), ChatLine = Environment.GetEnvironmentVariable(ChatServer.LineSetting), ChatFriend = Environment.GetEnvironmentVariable(ChatServer.FriendSetting);
 
 		public int HttpPort { get; private set; }
 		public int ChatPort { get; private set; }
@@ -65,6 +68,7 @@ namespace GameServerStandIn
 		{
 			chat = new ChatServer(ChatPort);
 			chat.Log = Log;
+			chat.Server = this;
 			chat.CheckLogin = delegate (long channelUserId, int loginKey)
 			{
 				lock (Accounts)

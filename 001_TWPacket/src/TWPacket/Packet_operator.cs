@@ -188,7 +188,7 @@ namespace TWPacket
 			body.AddField("avatar_url", PlayerInfo.current.pictureURL);								// 아바타 임시 URL
 			body.AddField("fb_uid", PlayerInfo.current.uidFromFB);								// FB UID
 			body.AddField("country", PlayerInfo.current.country);							// 국가 코드
-			body.AddField("language", UserDataManager.GetCurrentUserData.language);							// 언어 코드
+			body.AddField("language", TitleText.GetLanguage());							// 언어 코드
 			body.AddField("device", NativeBridgeInterface.GetInstance().GetDeviceName());						// 디바이스 정보
 			body.AddField("os_ver", UnityEngine.SystemInfo.operatingSystem);	// 안드로이드 기준의 OS버전,ver 4.04,API_LEVEL_14,sdk 버전
 			body.AddField("app_ver", NativeBridgeInterface.GetInstance().GetAppVersion());					// 버전 정보
