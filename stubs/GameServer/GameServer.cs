@@ -34,6 +34,10 @@ namespace GameServerStandIn
 		/// <summary>What the chat stand-in's own side sends a player at each chat login (ChatServer): the server's notice, another
 		/// user's line ("name: line") and a friend request from the player of that nickname.</summary>
 		public string ChatNotice = Environment.GetEnvironmentVariable(ChatServer.NoticeSetting), ChatLine = Environment.GetEnvironmentVariable(ChatServer.LineSetting), ChatFriend = Environment.GetEnvironmentVariable(ChatServer.FriendSetting);
+		/// <summary>The apis from whose first request on the server is under maintenance, and the account asking is
+		/// blocked (TW_SERVER_MAINTENANCE, TW_ACCOUNT_BLOCK; null: never); the maintenance's end once begun.</summary>
+		public string MaintenanceFrom, BlockFrom;
+		public DateTime MaintenanceEnd = DateTime.MinValue;
 
 		public int HttpPort { get; private set; }
 		public int ChatPort { get; private set; }
@@ -64,6 +68,7 @@ namespace GameServerStandIn
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
 			FriendHandlers.Register(this);
+			AccountHandlers.Register(this);
 		}
 
 		public void Start()
@@ -218,6 +223,10 @@ namespace GameServerStandIn
 			{
 				int forced;
 				if (FailApis.TryGetValue(req.Api, out forced))
+				{
+					retcode = forced;
+				}
+				else if ((forced = AccountHandlers.Gate(req)) != Success)
 				{
 					retcode = forced;
 				}
