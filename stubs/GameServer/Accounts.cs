@@ -64,6 +64,9 @@ namespace GameServerStandIn
 			return a;
 		}
 
+		/// <summary>Every player the server holds.</summary>
+		public IEnumerable<Account> All { get { return byId.Values; } }
+
 		/// <summary>The account made anew (a reset): a new player in its place, under the same platform uid.</summary>
 		public Account Renew(Account old)
 		{
@@ -71,9 +74,6 @@ namespace GameServerStandIn
 			byPlatform.Remove(old.PlatformUid);
 			return Login(old.PlatformUid, old.Did);
 		}
-
-		/// <summary>Every player the server holds.</summary>
-		public IEnumerable<Account> All { get { return byId.Values; } }
 
 		public Account Create(string platformUid, string did)
 		{

@@ -67,8 +67,8 @@ namespace GameServerStandIn
 			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
-			FriendHandlers.Register(this);
 			AccountHandlers.Register(this);
+			FriendHandlers.Register(this);
 		}
 
 		public void Start()
