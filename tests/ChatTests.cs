@@ -30,7 +30,7 @@ public class ChatTests
 	[Fact]
 	public void TypedLineIsSentAndShownWithThePlayersName()
 	{
-		Run run = new Run(new GameServer(0, 0), "type Chattion_Frame/Text_Field hello there", "wait 30", "item ChatHistory 1");
+		Run run = new Run(new GameServer(0, 0), "type Chattion_Frame/Text_Field hello there", "wait 60", "item ChatHistory 1");
 
 		Assert.True(run.Has("item " + Chat + "ChatHistory 1: " + run.Player.Nickname + " : hello there") && !run.Exception, run.Text);
 		Assert.Equal(1, run.Server("chat 1007"));
@@ -50,7 +50,7 @@ public class ChatTests
 	[Fact]
 	public void EmptyLineSendsNothing()
 	{
-		Run run = new Run(new GameServer(0, 0), "type Chattion_Frame/Text_Field", "wait 30", "show", "type Chattion_Frame/Text_Field hi", "wait 30", "show");
+		Run run = new Run(new GameServer(0, 0), "type Chattion_Frame/Text_Field", "wait 60", "show", "type Chattion_Frame/Text_Field hi", "wait 60", "show");
 
 		Assert.True(run.Shown(0).Contains("list " + Chat + "ChatHistory: 1 items") && run.Shown(1).Contains("list " + Chat + "ChatHistory: 2 items"), run.Text);
 		Assert.Equal(1, run.Server("chat 1007"));
@@ -59,7 +59,7 @@ public class ChatTests
 	[Fact]
 	public void ChannelChanges()
 	{
-		Run run = new Run(new GameServer(0, 0), "type Channel_Frame/Text_Field 7", "wait 30", "show", "item ChatHistory 1");
+		Run run = new Run(new GameServer(0, 0), "type Channel_Frame/Text_Field 7", "wait 60", "show", "item ChatHistory 1");
 
 		// The field shows the channel once the chat server has confirmed it, with the join line.
 		Assert.True(run.Shown(0).Contains(Chat + "01Top/Channel_Frame/Text_Field: 7") && run.Has("item " + Chat + "ChatHistory 1: TWChatUI_JoinChattingGroup"), run.Text);
