@@ -65,6 +65,8 @@ namespace GameServerStandIn
 		public int BeginnerBonusTaken;
 		public DateTime LastAttendanceDay = DateTime.MinValue;
 		public JsonObject PushSetting;
+		/// <summary>The block placed on the account (AccountHandlers.Gate); MinValue while none.</summary>
+		public DateTime BlockStart = DateTime.MinValue, BlockEnd = DateTime.MinValue;
 
 		/// <summary>The stage of the battle begun and not yet finished (0 = none), and the gold it drops.</summary>
 		public int BattleStage;
@@ -119,6 +121,16 @@ namespace GameServerStandIn
 			Mails.Add(m);
 			return m;
 		}
+
+		/// <summary>Achievement rsc id → actions counted; the ids whose reward was taken; the points those rewards gave;
+		/// the UTC day the periodic rows were last counted on.</summary>
+		public readonly SortedDictionary<int, int> AchievementCounts = new SortedDictionary<int, int>();
+		public readonly SortedSet<int> AchievementsRewarded = new SortedSet<int>();
+		public int AchievementPoint;
+		public DateTime AchievementDay = DateTime.UtcNow.Date;
+
+		/// <summary>The coupons this account redeemed (each once).</summary>
+		public readonly SortedSet<string> Coupons = new SortedSet<string>();
 
 		public AccountUnit FindUnit(long id)
 		{
