@@ -83,19 +83,20 @@ public class HeroTests
 	{
 		GameServer server = new GameServer(0, 0);
 		Account[] player = Made(server);
-		server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, "10002:5");
+		long[] party = null;
+		server.Accounts.NewAccount += a => party = (long[])a.Parties[1].Clone();
 		string[] log = BootTests.Play(server, Lines(CloseBoard, HeroPub, new[] {
 			"tap 04Right_Controls/Lock_Button", "wait 10", "tap 04Right_Controls/Sell_Button", "wait 5", "tap Confirm_Button", "wait 5",
-			"tap UnitSlot(Clone) 3", "wait 5", "tap 04Right_Controls/Sell_Button", "wait 5", "tap BT02_Sale", "wait 20" }));
+			"tap UnitSlot(Clone) 1", "wait 5", "tap 04Right_Controls/Sell_Button", "wait 5", "tap BT02_Sale", "wait 20" }));
 
 		string all = string.Join("\n", log);
 		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_MESSAGE_POPUP", StringComparison.Ordinal) && l.Contains("Common_IsLockUnit_Sell")) && NoException(log), all);
 		lock (server.Accounts)
 		{
 			Account a = player[0];
-			// The locked hero (the first) stays; the one outside the party is sold for its price.
-			Assert.Equal(3, a.Units.Count);
-			Assert.True(a.Units.Single(u => u.Locked).Id == a.Units.Min(u => u.Id) && a.Units.All(u => a.Parties[1].Contains(u.Id)), all);
+			// The locked hero (the first) stays; the second is sold for its price and leaves the party.
+			Assert.Equal(2, a.Units.Count);
+			Assert.True(a.Units.Single(u => u.Locked).Id == party[0] && a.FindUnit(party[1]) == null && !a.Parties[1].Contains(party[1]), all);
 			Assert.True(a.Gold >= 10000 + server.Data.Units[10002].sell_price, all);
 		}
 	}
