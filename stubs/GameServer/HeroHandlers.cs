@@ -58,6 +58,7 @@ namespace GameServerStandIn
 			s.Handlers["TWReqUnitAwaken"] = UnitAwaken;
 			s.Handlers["TWReqUnitSale"] = UnitSale;
 			s.Handlers["TWReqUnitSlotExpand"] = UnitSlotExpand;
+			s.Handlers["TWReqWriteAttributeLog"] = WriteAttributeLog;
 			s.Handlers["TWReqBoardUnitReviewList"] = r => board.List(r);
 			s.Handlers["TWReqBoardUnitReviewWrite"] = r => board.Write(r);
 			s.Handlers["TWReqBoardUnitReviewRecommend"] = r => board.Recommend(r);
@@ -392,6 +393,16 @@ namespace GameServerStandIn
 			o["cur_unit_total_slot"] = a.UnitSlots;
 			o["user_goods_state"] = a.GoodsJson();
 			return o;
+		}
+
+		/// <summary>The client's log of what a hero of this kind wears (its weapon and accessories put on, 1, or taken
+		/// off, 2): kept nowhere, as no reply or list reads it back; a hero the game data lacks is refused.</summary>
+		static JsonObject WriteAttributeLog(ApiRequest r)
+		{
+			Account unused = r.Account;
+			if (!r.Data.Units.ContainsKey(r.Int("unit_rsc_id")))
+				throw new ApiError(ApiError.InvalidArgument);
+			return new JsonObject();
 		}
 
 		/// <summary>The players' reviews of the heroes, one per player and hero, with each reader's votes.</summary>
