@@ -65,6 +65,7 @@ namespace GameServerStandIn
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
 			AccountHandlers.Register(this);
+			FriendHandlers.Register(this);
 		}
 
 		public void Start()
