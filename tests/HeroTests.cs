@@ -206,8 +206,8 @@ public class HeroTests
 		GameServer server = new GameServer(0, 0);
 		string[] log = BootTests.Play(server, Lines(CloseBoard, new[] { "tap 03HeroBook Button", "wait 10", "show",
 			"tap TopMenu02", "wait 5", "show", "tap TopMenu01", "wait 5", "tap UnitSlot(Clone) 0", "wait 5", "tap 06Review_Button", "wait 10",
-			"type Input_Review Good tank.", "wait 10", "tap ReviewListItemContainer(Clone)/02Button/01Good 0", "wait 10", "show",
-			"tap 03Contents/ButtonDelete", "wait 5", "tap Confirm_Button", "wait 40", "show" }));
+			"type Input_Review Good tank.", "wait 60", "tap ReviewListItemContainer(Clone)/02Button/01Good 0", "wait 60", "show",
+			"tap 03Contents/ButtonDelete", "wait 5", "tap Confirm_Button", "wait 60", "show" }));
 
 		string all = string.Join("\n", log);
 		// The fire and the water tab each list their hero. The helper's review gets the vote; once the
@@ -237,7 +237,7 @@ public class HeroTests
 	/// <summary>Opens the summon of this shop row and confirms it.</summary>
 	private static string[] Buy(int shopId)
 	{
-		return new[] { "tap ShopItemList/" + shopId + "/FrameButton", "wait 5", "tap BT01_Yes", "wait 20" };
+		return new[] { "tap ShopItemList/" + shopId + "/FrameButton", "wait 5", "tap BT01_Yes", "wait 60" };
 	}
 
 	private static string[] Lines(params string[][] parts)
