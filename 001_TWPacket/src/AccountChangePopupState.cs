@@ -157,12 +157,12 @@ public class AccountChangePopupState : PopupState
 		}
 		Action onOk = delegate
 		{
-			// Keeping the previous data (2) sends PlayerInfo.UID, and keeping the current data (1)
-			// sends PlayerInfo.Seq. The id is the only argument of the request.
-			long uid = PlayerInfo.UID;
+			// Keeping the previous data (2) sends the candidate (member) uid, and keeping the current
+			// data (1) sends the guest uid. The id is the only argument of the request.
+			long uid = PlayerInfo.candidateUid;
 			if (this.selectedAccount == 1)
 			{
-				uid = PlayerInfo.Seq;
+				uid = PlayerInfo.guestUid;
 			}
 			TWNetResult twnetResult = TWNetwork.RequestPacket("TWReqHubGTPRegist", new object[]
 			{

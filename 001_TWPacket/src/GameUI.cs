@@ -1775,7 +1775,7 @@ public sealed partial class GameUI : MonoBehaviour {
 	{
 		Game.twSound.SE_Play("UI_Button_Choose", false);
 		
-		if( PlayerInfo.gnGtpValidation )
+		if( PlayerInfo.isGuest )
 		{
 			GameUI.Instance.OpenHubGTPAlertPopup();
 		}

@@ -3,7 +3,7 @@ using NordaZa;
 using UnityEngine;
 
 /// <summary>
-/// Checks whether the candidate uid is an authorised guest. If it is, the player becomes that
+/// Checks whether the stored guest uid is an authorised guest. If it is, the player becomes that
 /// guest; if not, a new guest is created.
 /// </summary>
 public class HubGuestAuth : AbstractHubCallback
@@ -36,8 +36,8 @@ public class HubGuestAuth : AbstractHubCallback
             JSONObject _auth = m_jsonObject.GetField("is_auth");
             if (_auth.b)
             {
-                // The candidate uid becomes the active uid only after the server confirms it.
-                PlayerInfo.current.uidFromServer = PlayerInfo.candidateUid;
+                // The guest uid becomes the active uid only after the hub confirms it.
+                PlayerInfo.current.uidFromServer = PlayerInfo.guestUid;
                 if (!Int64.TryParse(m_jsonObject.GetField("did").str, out DeviceInfo.didFromServer))
                 {
                     DeviceInfo.didFromServer = 0;
@@ -46,7 +46,7 @@ public class HubGuestAuth : AbstractHubCallback
                 // account remain.
                 DeviceInfo.uuid = "guest";
                 PlayerInfo.current.userName = string.Empty;
-                PlayerInfo.current.uidForAppleReview = Util.Concat("G", PlayerInfo.candidateUid.ToString());
+                PlayerInfo.current.uidForAppleReview = Util.Concat("G", PlayerInfo.guestUid.ToString());
                 PlayerInfo.current.pictureURL = string.Empty;
                 PlayerInfo.current.uidFromFB = string.Empty;
                 PlayerInfo.email = "dummy_email";

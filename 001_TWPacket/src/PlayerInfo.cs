@@ -32,14 +32,8 @@ public class PlayerInfo
     public static string birthday = string.Empty;
     public static string gender = string.Empty;
 
-    public static long UID;
-    public static long Seq;
     public static long userInfo_UID;
     public static int stageKey;
-
-    public static bool IS_HAVE_USERDATA;
-    public static int USER_CODE;
-    public static int SERVER_CODE;
 
     public static bool IsFirst;
     public static bool isTutorial;
@@ -57,7 +51,6 @@ public class PlayerInfo
     public static bool isPossibleAd;
     public static bool isLebiLogin;
     public static bool isFacebookAuthed;
-    public static bool gnGtpValidation;
 
     public static FacebookInfo facebookInfo = new FacebookInfo();
     public static FBRewardInfo gqv;
@@ -84,8 +77,6 @@ public class PlayerInfo
         email = string.Empty;
         birthday = string.Empty;
         gender = string.Empty;
-        UID = 0;
-        Seq = 0;
         facebookInfo = new FacebookInfo();
         gqv = null;
         BlockAccountInfoList = null;

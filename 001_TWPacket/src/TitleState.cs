@@ -258,7 +258,7 @@ public class TitleState : GameStateObject
         // The Hive login button shows only while "touch to start" is visible and user data exists.
         if (!_bHide)
         {
-            if (PlayerInfo.IS_HAVE_USERDATA)
+            if (PlayerInfo.isGuest)
                 My_SetActiveHiveLogin(true);
             else
                 My_SetActiveHiveLogin(false);
@@ -320,15 +320,15 @@ public class TitleState : GameStateObject
         // Without stored user data, do a full Auth. With a nonzero user code, bind if a server
         // code exists and the GTP_state pref is present, otherwise use guest auth. A zero user
         // code creates a new guest.
-        if (!PlayerInfo.IS_HAVE_USERDATA)
+        if (!PlayerInfo.isGuest)
         {
             HubManager.Auth();
             return;
         }
 
-        if (PlayerInfo.USER_CODE != 0)
+        if (PlayerInfo.guestUid != 0)
         {
-            if (PlayerInfo.SERVER_CODE != 0 && PlayerPrefs.HasKey("GTP_state"))
+            if (DeviceInfo.didFromServer != 0 && PlayerPrefs.HasKey("GTP_state"))
                 HubManager.GuestBind();
             else
                 HubManager.GuestAuth();
@@ -363,15 +363,15 @@ public class TitleState : GameStateObject
         m_bGACali = true;
         s_bIsGuestAccountCheck = false;
 
-        if (PlayerInfo.IS_HAVE_USERDATA == false)
+        if (PlayerInfo.isGuest == false)
         {
             HubManager.Auth();
         }
         else
         {
-            if (PlayerInfo.USER_CODE != 0)
+            if (PlayerInfo.guestUid != 0)
             {
-                if (PlayerInfo.SERVER_CODE != 0 && PlayerPrefs.HasKey("GTP_state"))
+                if (DeviceInfo.didFromServer != 0 && PlayerPrefs.HasKey("GTP_state"))
                     HubManager.GuestBind();
                 else
                 {
