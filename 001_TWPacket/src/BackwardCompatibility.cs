@@ -262,7 +262,7 @@ public sealed class BackwardCompatibilityBits : System.IComparable
         tJson.SetField(restartBitKey, Minor);
         tJson.SetField(normalBitKey, Step);
 
-        string r = TWNetwork.packetSec.DoEncrypt(tJson.ToString(), "");
+        string r = TWNetwork.packetSec.DoEncrypt(tJson.ToString(), "CACHE_KEY_PLACEHOLDER");
 
         FileUtil.WriteFile(Encoding.UTF8.GetBytes(r), Strings.GameCachePath.FullPath_BuildCodeData);
 
