@@ -65,14 +65,19 @@ public static partial class TWServerManager
     }
 
     /// <summary>
-    /// 접속할 게임 서버 주소. 환경 변수 TW_SERVER_URL에서 읽고, 없으면 이 기기(127.0.0.1)의 서버를 씁니다.
+    /// 접속할 게임 서버 주소. 고른 서버(server_type)의 환경 변수 TW_SERVER_URL_번호(예: TW_SERVER_URL_96)에서 읽고,
+    /// 없으면 TW_SERVER_URL, 그것도 없으면 이 기기(127.0.0.1)의 서버를 씁니다.
     /// FTW_Server_URL과 HTTP_Server_URL의 주소는 고르지 않습니다.
     /// </summary>
     public static string Server_URL
     {
         get
         {
-            string url = Environment.GetEnvironmentVariable(SERVER_URL_SETTING);
+            string url = Environment.GetEnvironmentVariable(SERVER_URL_SETTING + "_" + (int)TWServerManager.server_type);
+            if (string.IsNullOrEmpty(url))
+            {
+                url = Environment.GetEnvironmentVariable(SERVER_URL_SETTING);
+            }
             if (string.IsNullOrEmpty(url))
             {
                 return DEFAULT_SERVER_URL;

@@ -25,6 +25,18 @@ namespace TWPacket
                 TWServerManager.exc((int)a.GetField("country_code").n);
             }
             
+            // The servers this country may play on. With a list, the country check has chosen the
+            // country, and a player with no server of the list picks one (CheckAddServerType).
+            if (a.HasField("server_list"))
+            {
+                TWServerManager.server_list.Clear();
+                foreach (JSONObject server in a.GetField("server_list").list)
+                {
+                    TWServerManager.server_list.Add((int)server.n);
+                }
+                TWServerManager.is_finish_selected_country = true;
+            }
+
             if (a.HasField("local_timezone"))
             {
                 TWServerManager.SecondaryNativeKey = a.GetField("local_timezone").str;
