@@ -67,6 +67,8 @@ namespace GameServerStandIn
 		public JsonObject PushSetting;
 		/// <summary>The block placed on the account (AccountHandlers.Gate); MinValue while none.</summary>
 		public DateTime BlockStart = DateTime.MinValue, BlockEnd = DateTime.MinValue;
+		/// <summary>The account was kept when a guest joined the hub, and got the join gift (HubHandlers).</summary>
+		public bool HubJoined;
 
 		/// <summary>The stage of the battle begun and not yet finished (0 = none), and the gold it drops.</summary>
 		public int BattleStage;

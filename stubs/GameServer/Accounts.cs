@@ -47,6 +47,13 @@ namespace GameServerStandIn
 			return platformUid != null && byPlatform.TryGetValue(platformUid, out a) ? a : null;
 		}
 
+		/// <summary>From now on this platform uid signs in to the account (a guest's member account, HubHandlers).</summary>
+		public void Link(string platformUid, Account a)
+		{
+			byPlatform[platformUid] = a;
+			a.PlatformUid = platformUid;
+		}
+
 		/// <summary>The account of this platform uid, made on its first login; each login opens a new session.</summary>
 		public Account Login(string platformUid, string did)
 		{

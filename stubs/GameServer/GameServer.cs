@@ -35,6 +35,8 @@ namespace GameServerStandIn
 		/// blocked (TW_SERVER_MAINTENANCE, TW_ACCOUNT_BLOCK; null: never); the maintenance's end once begun.</summary>
 		public string MaintenanceFrom, BlockFrom;
 		public DateTime MaintenanceEnd = DateTime.MinValue;
+		/// <summary>The servers (TWServerManager.SERVER_TYPE numbers) the country check lists for the player to pick (TW_SERVER_LIST).</summary>
+		public readonly List<int> ServerList = new List<int>();
 
 		public int HttpPort { get; private set; }
 		public int ChatPort { get; private set; }
@@ -62,6 +64,7 @@ namespace GameServerStandIn
 			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
+			HubHandlers.Register(this);
 			AccountHandlers.Register(this);
 		}
 

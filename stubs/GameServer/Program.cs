@@ -3,7 +3,8 @@
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
 // sets the level a new player starts at; TW_ACCOUNT_HEROES="10001:30:10,10001:30" gives a new player more heroes
 // (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue;
-// TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api.
+// TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api;
+// TW_SERVER_LIST="95,96" lists those servers (TWServerManager.SERVER_TYPE numbers) in the country check's reply.
 using System;
 using System.Threading;
 
@@ -20,6 +21,7 @@ namespace GameServerStandIn
 		public const string PrologueSetting = "TW_PROLOGUE";
 		public const string MaintenanceSetting = "TW_SERVER_MAINTENANCE";
 		public const string BlockSetting = "TW_ACCOUNT_BLOCK";
+		public const string ServerListSetting = "TW_SERVER_LIST";
 
 		public static int Main(string[] args)
 		{
@@ -67,6 +69,20 @@ namespace GameServerStandIn
 			}
 			server.MaintenanceFrom = Environment.GetEnvironmentVariable(MaintenanceSetting);
 			server.BlockFrom = Environment.GetEnvironmentVariable(BlockSetting);
+			string servers = Environment.GetEnvironmentVariable(ServerListSetting);
+			if (!string.IsNullOrEmpty(servers))
+			{
+				foreach (string item in servers.Split(','))
+				{
+					int type;
+					if (!int.TryParse(item, out type))
+					{
+						Console.Error.WriteLine(ServerListSetting + ": expected server numbers, as 95,96");
+						return 2;
+					}
+					server.ServerList.Add(type);
+				}
+			}
 			server.Log = Console.WriteLine;
 			server.Start();
 			Console.WriteLine("game server on " + server.GatewayUrl + ", chat on 127.0.0.1:" + server.ChatPort);

@@ -1,11 +1,16 @@
 // Stand-in for the native plugin of the C2S sign-in hub (C2SHub.plugin). As the native side does, it
 // answers a request on a later frame by sending the JSON reply ({"type", "error_code", ...}) to the named
-// method of the named GameObject. There is no hub here: each account is a guest account made from the
-// request on this machine (uid, session key and did made here, error_code 0). Facebook cannot be reached,
-// so Facebook requests and the Facebook dialog answer TW_USER_FACEBOOK_CANCEL.
+// method of the named GameObject. There is no hub here: it answers from a small store on this machine
+// (C2SHub.json in Application.persistentDataPath, kept between runs): the guests made here and the member
+// account this device is registered to. The member who signs in here is this machine's (MemberUid): a full
+// sign-in (Auth) registers the device to it, and so does binding a guest to it (guest/acquire_uid hands out its
+// uid, guest/bind binds); a registered device signs in as the member, no longer as a guest. Uids, session keys
+// and the did are made here; error_code 0. Facebook cannot be reached, so Facebook requests and the Facebook
+// dialog answer TW_USER_FACEBOOK_CANCEL.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Encodings.Web;
@@ -55,6 +60,15 @@ namespace C2SHub2Plugin
 			get { return MachineNumber("did"); }
 		}
 
+		/// <summary>
+		/// The uid of this machine's member account, the member who signs in on the hub here: the same on
+		/// every run, made from the machine and user names.
+		/// </summary>
+		public static long MemberUid
+		{
+			get { return MachineNumber("uid"); }
+		}
+
 		private readonly Queue<(GameObject target, string method, string json)> m_replies = new Queue<(GameObject, string, string)>();
 		private long m_uid;
 		private string m_sessionKey = string.Empty;
@@ -71,11 +85,14 @@ namespace C2SHub2Plugin
 		}
 
 		/// <summary>
-		/// Signs this machine's account in: its uid is the same on every run, the session key is new.
+		/// Signs this machine's member in and registers the device to it; the session key is new.
 		/// </summary>
 		public void Auth(GameObject target, string method)
 		{
-			m_uid = MachineNumber("uid");
+			Store store = Store.Load();
+			store.Member = MemberUid;
+			store.Save();
+			m_uid = store.Member;
 			m_sessionKey = Guid.NewGuid().ToString("N");
 
 			Dictionary<string, object> reply = Reply("auth", (int)TW_HUB_RESULT_CODE.TW_OK);
@@ -85,26 +102,43 @@ namespace C2SHub2Plugin
 			Send(target, method, reply);
 		}
 
+		/// <summary>
+		/// Signs the member out: the device is no longer registered to it.
+		/// </summary>
 		public void Logout(GameObject target, string method)
 		{
+			Store store = Store.Load();
+			store.Member = 0;
+			store.Save();
 			m_uid = 0;
 			m_sessionKey = string.Empty;
 			Send(target, method, Reply("logout", (int)TW_HUB_RESULT_CODE.TW_OK));
 		}
 
 		/// <summary>
-		/// Hands out a new candidate uid for binding the guest to an account.
+		/// The member signs in to take the guest over: hands out the member's uid, the candidate for the bind.
 		/// </summary>
 		public void GuestAcquireUid(GameObject target, string method)
 		{
 			Dictionary<string, object> reply = Reply("guest/acquire_uid", (int)TW_HUB_RESULT_CODE.TW_OK);
-			reply["uid"] = NewNumber().ToString();
+			reply["uid"] = MemberUid.ToString();
 			reply["did"] = DeviceId.ToString();
 			Send(target, method, reply);
 		}
 
+		/// <summary>
+		/// Binds the guest to the member: it is a guest no more, and the device is registered to the member.
+		/// </summary>
 		public void GuestBind(string guestUid, string did, GameObject target, string method)
 		{
+			Store store = Store.Load();
+			long uid;
+			if (long.TryParse(guestUid, out uid))
+			{
+				store.Guests.Remove(uid);
+			}
+			store.Member = MemberUid;
+			store.Save();
 			Send(target, method, Reply("guest/bind", (int)TW_HUB_RESULT_CODE.TW_OK));
 		}
 
@@ -123,13 +157,13 @@ namespace C2SHub2Plugin
 			switch (type)
 			{
 				case "device/registered":
-					// No hub member has signed in on this machine.
-					reply["is_registered"] = false;
+					// Registered once a member has signed in here or taken a guest over.
+					reply["is_registered"] = Store.Load().Member != 0;
 					break;
 				case "user/me":
 					if (m_uid == 0)
 					{
-						m_uid = MachineNumber("uid");
+						m_uid = MemberUid;
 					}
 					reply["id"] = m_uid.ToString();
 					reply["name"] = string.Empty;
@@ -160,7 +194,11 @@ namespace C2SHub2Plugin
 					reply["friend_list"] = new List<Dictionary<string, object>>();
 					break;
 				case "guest/create":
-					reply["guest_uid"] = NewNumber().ToString();
+					Store created = Store.Load();
+					long newGuest = NewNumber();
+					created.Guests.Add(newGuest);
+					created.Save();
+					reply["guest_uid"] = newGuest.ToString();
 					reply["did"] = DeviceId.ToString();
 					break;
 				case "guest/auth":
@@ -169,7 +207,8 @@ namespace C2SHub2Plugin
 					{
 						long.TryParse(guest.ValueKind == JsonValueKind.String ? guest.GetString() : guest.GetRawText(), out guestUid);
 					}
-					reply["is_auth"] = guestUid > 0;
+					// A guest made here and not yet bound to the member.
+					reply["is_auth"] = Store.Load().Guests.Contains(guestUid);
 					reply["did"] = DeviceId.ToString();
 					break;
 			}
@@ -223,6 +262,31 @@ namespace C2SHub2Plugin
 		private static long NewNumber()
 		{
 			return System.Random.Shared.NextInt64(1, 1L << 53);
+		}
+
+		/// <summary>
+		/// The hub's records on this machine: the guests made here, and the member the device is registered to (0: none).
+		/// </summary>
+		private sealed class Store
+		{
+			public List<long> Guests { get; set; } = new List<long>();
+			public long Member { get; set; }
+
+			private static string Path
+			{
+				get { return System.IO.Path.Combine(Application.persistentDataPath, "C2SHub.json"); }
+			}
+
+			public static Store Load()
+			{
+				return File.Exists(Path) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(Path)) : new Store();
+			}
+
+			public void Save()
+			{
+				Directory.CreateDirectory(Application.persistentDataPath);
+				File.WriteAllText(Path, JsonSerializer.Serialize(this));
+			}
 		}
 
 		private static long MachineNumber(string purpose)
