@@ -109,6 +109,8 @@ namespace Example
 
 		private bool Idle()
 		{
+			// The title and the game data's load also wait on downloads and sign-in replies: they keep to real time.
+			if (Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE || Game.GameState == Game.GAME_STATE.GAMESTATE_GAMEINIT) return false;
 			return m_linesStarted && Frame - m_lastLineFrame >= 30 && TWNetwork.PacketQueue.Count == 0;
 		}
 
@@ -146,19 +148,25 @@ namespace Example
 		/// </summary>
 		private void TapToStart()
 		{
-			if (Game.GameState != Game.GAME_STATE.GAMESTATE_TITLE || Game.CountSubGameStateStack > 0) return;
+			if (m_onTitle || Game.GameState != Game.GAME_STATE.GAMESTATE_TITLE || Game.CountSubGameStateStack > 0) return;
 			if (Frame - m_lastTap < TapInterval) return;
-			ContentsManager contents = ContentsManager.Instance;
-			if (contents == null || contents.PreAssetDownloading) return;
-			GameObject title = GameObject.Find("Title");
-			if (title == null) return;
-			Transform touchToStart = title.transform.Find("04TouchToStart");
-			Transform background = title.transform.Find("02TitleBackground");
-			if (touchToStart == null || !touchToStart.gameObject.activeInHierarchy || background == null) return;
-			UIButton button = background.GetComponent<UIButton>();
+			UIButton button = TouchToStart();
 			if (button == null) return;
 			m_lastTap = Frame;
 			if (button.Tap()) Write("tap touch to start");
+		}
+
+		/// <summary>The title background's button while "touch to start" shows, the content check over; else null.</summary>
+		private static UIButton TouchToStart()
+		{
+			ContentsManager contents = ContentsManager.Instance;
+			if (contents == null || contents.PreAssetDownloading) return null;
+			GameObject title = GameObject.Find("Title");
+			if (title == null) return null;
+			Transform touchToStart = title.transform.Find("04TouchToStart");
+			Transform background = title.transform.Find("02TitleBackground");
+			if (touchToStart == null || !touchToStart.gameObject.activeInHierarchy || background == null) return null;
+			return background.GetComponent<UIButton>();
 		}
 
 		private void Write(string line)

@@ -19,6 +19,8 @@ namespace Example
 	///   show             the pressable controls of the top popup, or of the village when no popup is
 	///                    open, with path and text; each list with its item count
 	///   wait N           the next line waits N frames
+	/// With "title" as the first line, the lines start on the title instead, once it waits on the player ("touch to
+	/// start" shows, or a popup is open), and the driver taps nothing for the player in that run.
 	/// </summary>
 	public sealed partial class BootDriver
 	{
@@ -26,6 +28,7 @@ namespace Example
 		private readonly List<KeyCode> m_keys = new List<KeyCode>();
 		private bool m_pointer;
 		private bool m_linesStarted;
+		private bool m_onTitle;
 		private int m_nextLine;
 
 		/// <summary>Queues a line (from any thread); it runs at the start of a frame, after the lines before it.</summary>
@@ -42,9 +45,16 @@ namespace Example
 
 		private void RunLine()
 		{
+			string first;
+			if (!m_linesStarted && !m_onTitle && m_lines.TryPeek(out first) && first.Trim() == "title")
+			{
+				m_lines.TryDequeue(out first);
+				m_onTitle = true;
+			}
 			if (!m_linesStarted)
 			{
-				if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY && Game.GameState != Game.GAME_STATE.GAMESTATE_PROLOGUE) return;
+				bool onTitle = m_onTitle && Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE && (Game.CountSubGameStateStack > 0 || TouchToStart() != null);
+				if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY && Game.GameState != Game.GAME_STATE.GAMESTATE_PROLOGUE && !onTitle) return;
 				m_linesStarted = true;
 				m_nextLine = Frame;
 			}

@@ -80,13 +80,19 @@ public class BootTests
 	/// </summary>
 	internal static string[] Play(GameServer server, params string[] lines)
 	{
+		return Launches(server, lines)[0];
+	}
+
+	/// <summary>As Play, one launch of the client after the other, each with its lines, against the one server and with one saved-data folder.</summary>
+	internal static string[][] Launches(GameServer server, params string[][] launches)
+	{
 		string saved = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
 		server.Start();
 		try
 		{
 			Environment.SetEnvironmentVariable("TW_SERVER_URL", server.GatewayUrl);
 			Environment.SetEnvironmentVariable("APP_PERSISTENT_DATA_PATH", saved);
-			return RunIsolated(lines);
+			return Array.ConvertAll(launches, RunIsolated);
 		}
 		finally
 		{
