@@ -19,6 +19,7 @@ namespace Example
 	///   show             the pressable controls of the top popup, or of the village when no popup is
 	///                    open, with path and text; each list with its item count
 	///   wait N           the next line waits N frames
+	///   coupon TEXT      the player leaves the game, types TEXT as a coupon on the native side and comes back
 	/// With "title" as the first line, the lines start on the title instead, once it waits on the player ("touch to
 	/// start" shows, or a popup is open), and the driver taps nothing for the player in that run.
 	/// </summary>
@@ -79,7 +80,8 @@ namespace Example
 					case "pause": PauseLine(); break;
 					case "show": ShowLine(); break;
 					case "wait": WaitLine(rest); break;
-					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, pause, show, wait)"); break;
+					case "coupon": CouponLine(rest); break;
+					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, pause, show, wait, coupon)"); break;
 				}
 			}
 			catch (Exception e)
@@ -189,6 +191,16 @@ namespace Example
 				return;
 			}
 			m_nextLine = Frame + Math.Max(1, n);
+		}
+
+		// The Android activity stand-in holds the coupon typed; the game goes to the background and back
+		// (OnApplicationPause true, then false), as it does around the native coupon page.
+		private void CouponLine(string text)
+		{
+			UnityPlayerActivity.Coupon = text;
+			Engine.Pause(true);
+			Engine.Pause(false);
+			Write("coupon \"" + text + "\" typed; the game paused and resumed");
 		}
 
 		private void ShowLine()

@@ -106,6 +106,7 @@ namespace GameServerStandIn
 			TutorialHandlers.NewAccount(a);
 			AccountHandlers.NewAccount(a);
 			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);
+			PostHandlers.AddStarterMails(a);
 			byId[a.UserId] = a;
 			if (platformUid != null)
 				byPlatform[platformUid] = a;

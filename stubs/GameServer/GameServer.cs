@@ -60,6 +60,8 @@ namespace GameServerStandIn
 			VillageHandlers.Register(this);
 			ShopHandlers.Register(this);
 			BattleHandlers.Register(this);
+			PostHandlers.Register(this);
+			AchievementHandlers.Register(this);
 			EquipmentHandlers.Register(this);
 			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
@@ -147,6 +149,11 @@ namespace GameServerStandIn
 					using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
 						text = reader.ReadToEnd();
 					body = Encoding.UTF8.GetBytes(Handle(text));
+				}
+				else if (request.HttpMethod == "POST" && path == PostHandlers.CouponPath)
+				{
+					using (StreamReader reader = new StreamReader(request.InputStream, Encoding.UTF8))
+						body = Encoding.UTF8.GetBytes(PostHandlers.Coupon(this, reader.ReadToEnd()));
 				}
 				else if (request.HttpMethod == "GET" && path.StartsWith(ContentsPath) && path.EndsWith("/" + FilesInfoName))
 				{
