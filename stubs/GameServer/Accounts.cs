@@ -71,6 +71,9 @@ namespace GameServerStandIn
 			return a;
 		}
 
+		/// <summary>Every player the server holds.</summary>
+		public IEnumerable<Account> All { get { return byId.Values; } }
+
 		/// <summary>The account made anew (a reset): a new player in its place, under the same platform uid.</summary>
 		public Account Renew(Account old)
 		{
@@ -79,7 +82,7 @@ namespace GameServerStandIn
 			return Login(old.PlatformUid, old.Did);
 		}
 
-		Account Create(string platformUid, string did)
+		public Account Create(string platformUid, string did)
 		{
 			Account a = new Account();
 			a.UserId = nextUserId++;

@@ -68,6 +68,7 @@ namespace GameServerStandIn
 			TutorialHandlers.Register(this);
 			HubHandlers.Register(this);
 			AccountHandlers.Register(this);
+			FriendHandlers.Register(this);
 		}
 
 		public void Start()
