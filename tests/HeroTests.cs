@@ -16,10 +16,16 @@ public class HeroTests
 	private static readonly string[] CloseBoard = { "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 10" };
 
 	[Fact]
-	public void SummonShowsOneAndElevenHeroesAndRefusesOneWithoutFriendPoints()
+	public void SummonShowsOneAndElevenHeroesAndAnEquipmentAndRefusesOneWithoutFriendPoints()
 	{
 		GameServer server = new GameServer(0, 0);
 		Account[] player = Made(server);
+		int equipmentBefore = 0;
+		server.Accounts.NewAccount += a =>
+		{
+			a.CrystalFree = HeroHandlers.HeroSummonPrice + HeroHandlers.HeroSummon11Price + HeroHandlers.EquipmentSummonPrice;
+			equipmentBefore = a.Items.Equipments.Count;
+		};
 		List<string> lines = new List<string>(CloseBoard) { "tap 54Shop Button", "wait 10", "touch", "wait 10" };
 		lines.AddRange(Buy(HeroHandlers.HeroSummon));
 		lines.AddRange(new[] { "tap 00Close_Button", "wait 5" });
@@ -28,17 +34,21 @@ public class HeroTests
 			lines.AddRange(new[] { "tap 00Next_Button", "wait 5" });
 		lines.AddRange(new[] { "tap Button_OK", "wait 5" });
 		lines.AddRange(Buy(HeroHandlers.FriendSummon));
+		lines.AddRange(new[] { "tap Confirm_Button", "wait 5" });
+		lines.AddRange(Buy(HeroHandlers.EquipmentSummon));
 		string[] log = BootTests.Play(server, lines.ToArray());
 
 		string all = string.Join("\n", log);
 		int reveals = log.Count(l => l.StartsWith("popup SUBSTATE_CLASS_UP_UI", StringComparison.Ordinal));
 		int result = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_11_GACHA_POPUP", StringComparison.Ordinal));
 		int refused = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_MESSAGE_POPUP", StringComparison.Ordinal));
-		Assert.True(reveals >= 2 && result > 0 && refused > result && log[result].Split("***").Length == 12 && NoException(log), all);
+		int equipment = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_EQUIP_GACHA_DISPLAY_UI", StringComparison.Ordinal));
+		Assert.True(reveals >= 2 && result > 0 && refused > result && equipment > refused && log[result].Split("***").Length == 12 && NoException(log), all);
 		lock (server.Accounts)
 		{
 			Assert.Equal(3 + 1 + 11, player[0].Units.Count);
-			Assert.Equal(100 - HeroHandlers.HeroSummonPrice - HeroHandlers.HeroSummon11Price, player[0].CrystalFree + player[0].CrystalCash);
+			Assert.Equal(0, player[0].CrystalFree + player[0].CrystalCash);
+			Assert.Equal(equipmentBefore + 1, player[0].Items.Equipments.Count);
 		}
 	}
 
@@ -73,19 +83,20 @@ public class HeroTests
 	{
 		GameServer server = new GameServer(0, 0);
 		Account[] player = Made(server);
-		server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, "10002:5");
+		long[] party = null;
+		server.Accounts.NewAccount += a => party = (long[])a.Parties[1].Clone();
 		string[] log = BootTests.Play(server, Lines(CloseBoard, HeroPub, new[] {
 			"tap 04Right_Controls/Lock_Button", "wait 10", "tap 04Right_Controls/Sell_Button", "wait 5", "tap Confirm_Button", "wait 5",
-			"tap UnitSlot(Clone) 3", "wait 5", "tap 04Right_Controls/Sell_Button", "wait 5", "tap BT02_Sale", "wait 20" }));
+			"tap UnitSlot(Clone) 1", "wait 5", "tap 04Right_Controls/Sell_Button", "wait 5", "tap BT02_Sale", "wait 20" }));
 
 		string all = string.Join("\n", log);
 		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_MESSAGE_POPUP", StringComparison.Ordinal) && l.Contains("Common_IsLockUnit_Sell")) && NoException(log), all);
 		lock (server.Accounts)
 		{
 			Account a = player[0];
-			// The locked hero (the first) stays; the one outside the party is sold for its price.
-			Assert.Equal(3, a.Units.Count);
-			Assert.True(a.Units.Single(u => u.Locked).Id == a.Units.Min(u => u.Id) && a.Units.All(u => a.Parties[1].Contains(u.Id)), all);
+			// The locked hero (the first) stays; the second is sold for its price and leaves the party.
+			Assert.Equal(2, a.Units.Count);
+			Assert.True(a.Units.Single(u => u.Locked).Id == party[0] && a.FindUnit(party[1]) == null && !a.Parties[1].Contains(party[1]), all);
 			Assert.True(a.Gold >= 10000 + server.Data.Units[10002].sell_price, all);
 		}
 	}
@@ -195,8 +206,8 @@ public class HeroTests
 		GameServer server = new GameServer(0, 0);
 		string[] log = BootTests.Play(server, Lines(CloseBoard, new[] { "tap 03HeroBook Button", "wait 10", "show",
 			"tap TopMenu02", "wait 5", "show", "tap TopMenu01", "wait 5", "tap UnitSlot(Clone) 0", "wait 5", "tap 06Review_Button", "wait 10",
-			"type Input_Review Good tank.", "wait 10", "tap ReviewListItemContainer(Clone)/02Button/01Good 0", "wait 10", "show",
-			"tap 03Contents/ButtonDelete", "wait 5", "tap Confirm_Button", "wait 40", "show" }));
+			"type Input_Review Good tank.", "wait 60", "tap ReviewListItemContainer(Clone)/02Button/01Good 0", "wait 60", "show",
+			"tap 03Contents/ButtonDelete", "wait 5", "tap Confirm_Button", "wait 60", "show" }));
 
 		string all = string.Join("\n", log);
 		// The fire and the water tab each list their hero. The helper's review gets the vote; once the
@@ -226,7 +237,7 @@ public class HeroTests
 	/// <summary>Opens the summon of this shop row and confirms it.</summary>
 	private static string[] Buy(int shopId)
 	{
-		return new[] { "tap ShopItemList/" + shopId + "/FrameButton", "wait 5", "tap BT01_Yes", "wait 20" };
+		return new[] { "tap ShopItemList/" + shopId + "/FrameButton", "wait 5", "tap BT01_Yes", "wait 60" };
 	}
 
 	private static string[] Lines(params string[][] parts)

@@ -50,6 +50,13 @@ namespace GameServerStandIn
 			return platformUid != null && byPlatform.TryGetValue(platformUid, out a) ? a : null;
 		}
 
+		/// <summary>From now on this platform uid signs in to the account (a guest's member account, HubHandlers).</summary>
+		public void Link(string platformUid, Account a)
+		{
+			byPlatform[platformUid] = a;
+			a.PlatformUid = platformUid;
+		}
+
 		/// <summary>The account of this platform uid, made on its first login; each login opens a new session.</summary>
 		public Account Login(string platformUid, string did)
 		{
@@ -67,6 +74,9 @@ namespace GameServerStandIn
 			return a;
 		}
 
+		/// <summary>Every player the server holds.</summary>
+		public IEnumerable<Account> All { get { return byId.Values; } }
+
 		/// <summary>The account made anew (a reset): a new player in its place, under the same platform uid.</summary>
 		public Account Renew(Account old)
 		{
@@ -75,7 +85,7 @@ namespace GameServerStandIn
 			return Login(old.PlatformUid, old.Did);
 		}
 
-		Account Create(string platformUid, string did)
+		public Account Create(string platformUid, string did)
 		{
 			Account a = new Account();
 			a.UserId = nextUserId++;

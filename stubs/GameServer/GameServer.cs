@@ -31,6 +31,9 @@ namespace GameServerStandIn
 		/// <summary>Apis answered with the given error retcode instead of being handled (for error-path runs).</summary>
 		public readonly Dictionary<string, int> FailApis = new Dictionary<string, int>();
 		public Action<string> Log;
+		/// <summary>What the chat stand-in's own side sends a player at each chat login (ChatServer): the server's notice, another
+		/// user's line ("name: line") and a friend request from the player of that nickname.</summary>
+		public string ChatNotice = Environment.GetEnvironmentVariable(ChatServer.NoticeSetting), ChatLine = Environment.GetEnvironmentVariable(ChatServer.LineSetting), ChatFriend = Environment.GetEnvironmentVariable(ChatServer.FriendSetting);
 		/// <summary>The apis from whose first request on the server is under maintenance, and the account asking is
 		/// blocked (TW_SERVER_MAINTENANCE, TW_ACCOUNT_BLOCK; null: never); the maintenance's end once begun.</summary>
 		public string MaintenanceFrom, BlockFrom;
@@ -39,6 +42,8 @@ namespace GameServerStandIn
 		/// timestamps, and so the client's clock and weekday, and the league, raid and explore times follow it.</summary>
 		public int ClockDays;
 		public DateTime UtcNow { get { return DateTime.UtcNow.AddDays(ClockDays); } }
+		/// <summary>The servers (TWServerManager.SERVER_TYPE numbers) the country check lists for the player to pick (TW_SERVER_LIST).</summary>
+		public readonly List<int> ServerList = new List<int>();
 
 		public int HttpPort { get; private set; }
 		public int ChatPort { get; private set; }
@@ -69,17 +74,20 @@ namespace GameServerStandIn
 			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
+			HubHandlers.Register(this);
 			AccountHandlers.Register(this);
 			ExploreHandlers.Register(this);
 			TowerHandlers.Register(this);
 			ArenaHandlers.Register(this);
 			BossHandlers.Register(this);
+			FriendHandlers.Register(this);
 		}
 
 		public void Start()
 		{
 			chat = new ChatServer(ChatPort);
 			chat.Log = Log;
+			chat.Server = this;
 			chat.CheckLogin = delegate (long channelUserId, int loginKey)
 			{
 				lock (Accounts)

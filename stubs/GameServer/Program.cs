@@ -6,6 +6,7 @@
 // TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api;
 // TW_SERVER_DAY=Monday runs the stand-in's clock ahead to the next Monday (today when it is one), the day the boss
 // raids follow.
+// TW_SERVER_LIST="95,96" lists those servers (TWServerManager.SERVER_TYPE numbers) in the country check's reply.
 using System;
 using System.Threading;
 
@@ -24,6 +25,7 @@ namespace GameServerStandIn
 		public const string BlockSetting = "TW_ACCOUNT_BLOCK";
 		/// <summary>A weekday name: the stand-in's clock runs ahead to that day (GameServer.ClockDays).</summary>
 		public const string DaySetting = "TW_SERVER_DAY";
+		public const string ServerListSetting = "TW_SERVER_LIST";
 
 		public static int Main(string[] args)
 		{
@@ -81,6 +83,20 @@ namespace GameServerStandIn
 					return 2;
 				}
 				server.ClockDays = BossHandlers.DaysUntil(weekday);
+			}
+			string servers = Environment.GetEnvironmentVariable(ServerListSetting);
+			if (!string.IsNullOrEmpty(servers))
+			{
+				foreach (string item in servers.Split(','))
+				{
+					int type;
+					if (!int.TryParse(item, out type))
+					{
+						Console.Error.WriteLine(ServerListSetting + ": expected server numbers, as 95,96");
+						return 2;
+					}
+					server.ServerList.Add(type);
+				}
 			}
 			server.Log = Console.WriteLine;
 			server.Start();
