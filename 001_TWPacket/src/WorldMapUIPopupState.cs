@@ -532,7 +532,9 @@ public partial class WorldMapUIPopupState : PopupState
 	public override void __ne52d9c508c502347344d8c07()
 	{
 		InterruptListOpen(true);
-		UIStageList stageList = UIDungeon.StageList;
+		// The map's stage list (the one its dungeons open); a map opened on the equipment or jewel
+		// dungeon, back from its battle, has opened none.
+		UIStageList stageList = m_stageListScrollView.GetComponent<UIStageList>();
 		stageList.Clear();
 		
 		this.contents.transform.Find("CommonUI").gameObject.SetActive( false );
