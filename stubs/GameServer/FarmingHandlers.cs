@@ -46,7 +46,7 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// The secret dungeon's stages, one a level (id 9031-9033), and the six floors of the equipment (9051-9056)
-		/// and jewel (9061-9066) dungeons, harder as they go; the first floor is open.
+		/// and jewel (9061-9066) dungeons, harder as they go (enemies of level 1 to 3); the first floor is open.
 		/// </summary>
 		public static void AddData(GameData data)
 		{
@@ -57,7 +57,7 @@ namespace GameServerStandIn
 			}
 			for (int floor = 1; floor <= Floors; floor++)
 			{
-				int[] wave = floor <= 2 ? new[] { 30001 } : floor <= 4 ? new[] { 30001, 30002 } : new[] { 30002, 30003 };
+				int[] wave = floor <= 2 ? new[] { 30001 } : floor <= 4 ? new[] { 30001, 30001 } : new[] { 30002, 30001 };
 				AddStage(data, EquipmentDungeon, 9050 + floor, 50 + floor, floor, 1, new[] { wave });
 				AddStage(data, JewelDungeon, 9060 + floor, 60 + floor, floor, 1, new[] { wave });
 			}
@@ -320,7 +320,7 @@ namespace GameServerStandIn
 			a.BattleStage = stage.stageId;
 			if (r.Server.Log != null)
 				r.Server.Log((dungeonId == EquipmentDungeon ? "equipment" : "jewel") + " floor " + floor + " begun, points left " + Points(r, a, dungeonId));
-			return StartReply(r.Data, a, stage, floor);
+			return StartReply(r.Data, a, stage, (floor + 1) / 2);
 		}
 
 		/// <summary>
