@@ -254,6 +254,9 @@ public partial class BattleResult {
 		case Dungeon.DUNGEON_CATEGORY.PVP:
 			SetDestinationForPVP();
 			return;
+		case Dungeon.DUNGEON_CATEGORY.WORLD_BOSS:
+			// The raid's result dialog (BossRaidResultDlg) shows it.
+			return;
 		case Dungeon.DUNGEON_CATEGORY.EQUIP_JEWEL:
         case Dungeon.DUNGEON_CATEGORY.WEEKEND:
             SetDestinationForEquipJewel();
