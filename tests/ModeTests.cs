@@ -66,7 +66,7 @@ public class ModeTests
 		string[] lists = log.Where(l => l.Contains("list ModelessPopupUIs/Popup_Arena/ArenaUI/ArenaScrollList:")).ToArray();
 		// Three opponents, three ranked rivals, one attack in the defence log.
 		Assert.True(lists.Length == 3 && lists[0].EndsWith(": 3 items") && lists[1].EndsWith(": 3 items") && lists[2].EndsWith(": 1 items"), all);
-		Assert.Contains("Arena_RankListItemContainer", all);
+		Assert.True(all.Contains("Arena_RankListItemContainer"), all);
 		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && (l.Contains("Arena") || l.Contains("PVP") || l.Contains("PvP"))), all);
 		lock (server.Accounts)
 		{
@@ -77,6 +77,50 @@ public class ModeTests
 		// The second start is refused: the error popup, and no second battle.
 		int second = Array.FindLastIndex(log, l => l.StartsWith("tap ", StringComparison.Ordinal) && l.Contains("Confirm_Button"));
 		Assert.True(Array.FindIndex(log, second, l => l.StartsWith("popup SUBSTATE_MESSAGE_POPUP", StringComparison.Ordinal) || l.StartsWith("popup SUBSTATE_NETWORK_ERROR_ALERT", StringComparison.Ordinal)) > 0, all);
+	}
+
+	[Fact]
+	public void BossRaidOfTheDayIsFoughtRankedItsRewardTakenAndRefusedWithNoTriesLeft()
+	{
+		GameServer server = new GameServer(0, 0);
+		// The stand-in's clock runs to a Wednesday: raid 3 is the day's.
+		server.ClockDays = BossHandlers.DaysUntil(DayOfWeek.Wednesday);
+		Account player = null;
+		server.Accounts.NewAccount += a =>
+		{
+			a.Exp = GameData.UserLevelExp[Level - 1];
+			player = a;
+			// Ranked last week, and two of the day's three tries used.
+			a.Boss.Best[ArenaHandlers.WeekStart(server.UtcNow).AddDays(-7)] = new System.Collections.Generic.SortedDictionary<int, int> { { 1, 500 } };
+			a.Boss.TryDay = BossHandlers.LocalDay(server);
+			a.Boss.Tries = 2;
+		};
+		int crystals = 0;
+		server.Accounts.NewAccount += a => crystals = a.CrystalFree;
+		string[] log = BootTests.Play(server, CloseBoard.Concat(new[] {
+			// Opening the raid takes last week's ranking reward; its popup closes on a touch.
+			"tap 01NormalDungeonButton", "wait 40", "tap WorldBoss/Dungeon", "wait 150", "touch", "wait 20", "show",
+			"tap Button_On", "wait 30", "tap UnitSlot(Clone) 0", "wait 5", "tap UnitSlot(Clone) 1", "wait 5", "tap UnitSlot(Clone) 2", "wait 5",
+			"tap Start_Button", "wait 1300", "tap Button_Exit", "wait 200", "tap 02Top_TapMenu/02", "wait 30", "show",
+			"tap 02Top_TapMenu/01", "wait 10", "tap Button_On", "wait 30", "tap Start_Button", "wait 30" }).ToArray());
+
+		string all = string.Join("\n", log);
+		int closed = Array.IndexOf(log, "popup closed SUBSTATE_BOSS_RAID_REWARD_UI");
+		Assert.True(Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_BOSS_RAID_REWARD_UI", StringComparison.Ordinal)) > 0 && closed > 0 && closed < Array.IndexOf(log, "> tap Button_On"), all);
+		// The boss list leads with the day's raid, the only one to enter.
+		Assert.True(all.Contains("BossRaid_BossListItemContainer_2(Clone)/04Button/Button_Off: Common_NotEnter (x4)"), all);
+		// The ranking: the three rivals and the player.
+		Assert.True(all.Contains("list ModelessPopupUIs/Popup_BossRaid/BossUI/BossRankScrollList: 4 items"), all);
+		int refused = Array.FindLastIndex(log, l => l.StartsWith("popup SUBSTATE_MESSAGE_POPUP", StringComparison.Ordinal) && l.Contains("PartySelectUIPopupState_BossCannotPlay"));
+		Assert.True(refused > Array.FindLastIndex(log, l => l.Contains("tap 02Top_TapMenu/02")), all);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && l.Contains("Boss")), all);
+		lock (server.Accounts)
+		{
+			// The raid's score is the damage dealt, kept as the day's raid's best this week.
+			Assert.True(player.Boss.Best[ArenaHandlers.WeekStart(server.UtcNow)][3] > 0, all);
+			Assert.Equal(3, player.Boss.Tries);
+			Assert.True(player.CrystalFree > crystals, all);
+		}
 	}
 
 	[Fact]

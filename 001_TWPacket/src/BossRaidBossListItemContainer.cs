@@ -26,8 +26,7 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 	}
 	
 	/// <summary>
-	/// Every child lookup that Init and UpdateUI use happens here, so Init expects Start to have
-	/// run already.
+	/// Every child lookup that Init and UpdateUI use happens here; Init runs it when it comes first.
 	/// </summary>
 	override public void Start()
 	{
@@ -96,6 +95,10 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 	public void Init(BossRaidItem item)
 	{
 		this.targetItem = item;
+		if(txtName == null)
+		{
+			Start();
+		}
 		
 		Unit unit = UnitSys.GetUnit(item.bossID);
 		
@@ -125,7 +128,7 @@ public class BossRaidBossListItemContainer : UIListItemContainer
 			}
 		}
 		
-		if( targetItem.GetState() == BossRaidItem.PlayableState.CANTPLAY)
+		if( targetItem.GetState() == BossRaidItem.PlayableState.cpu)
 		{
 			playBtn.gameObject.SetActive(true);
 			cantPlayBtn.gameObject.SetActive(false);

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The boss raid result: the reward of the finish answer, the last wave reached and the score.
+/// The boss raid result: the reward of the finish answer, the last wave reached and the score, and
+/// its exit button, which leaves the battle.
 /// </summary>
 public class BossRaidResultDlg : MonoBehaviour
 {
@@ -20,6 +21,17 @@ public class BossRaidResultDlg : MonoBehaviour
         {
             scoreText.Text = score.ToString();
         }
+        transform.Find("Button_Exit").GetComponent<UIButton>().SetInputDelegate(OnExit);
         gameObject.SetActive(true);
+    }
+
+    private void OnExit(ref POINTER_INFO ptr)
+    {
+        if (ptr.evt != POINTER_INFO.INPUT_EVENT.TAP)
+        {
+            return;
+        }
+        Destroy(gameObject);
+        GameUI.Instance.BattleEndButton();
     }
 }

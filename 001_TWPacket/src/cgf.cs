@@ -105,6 +105,12 @@ public class BossRaidUIPopupState : PopupState
 	}
 
 	public override void __n4bf5122f344554c53bde2ebb () {
+		// Built once an opening: when the raid comes back to the top Game starts it again, and its
+		// lists and timer stay as they are (the end hook lets go of them).
+		if (this.bossUI != null)
+		{
+			return;
+		}
 		this.bossUI = this.contents.transform.Find("BossUI");
 		GameUI.SetActiveGUI_ON_PLAY_STATE(false);
 		GameUI.SetVisibleInfoUI(true, true);
@@ -127,13 +133,12 @@ public class BossRaidUIPopupState : PopupState
 		this.bossListPanel = this.bossUI.Find("03Middle_SubPanel/01BossListPanel").gameObject;
 		this.rankingPanel = this.bossUI.Find("03Middle_SubPanel/02RankingPanel").gameObject;
 		this.timer = this.bossUI.GetComponent<BossRaidTimer>();
-		this.tabButtons = this.bossUI.Find("02Top_TapMenu").GetComponentsInChildren<UIRadioBtn>();
+		this.tabButtons = new UIRadioBtn[] { this.bossUI.Find("02Top_TapMenu/01").GetComponent<UIRadioBtn>(), this.bossUI.Find("02Top_TapMenu/02").GetComponent<UIRadioBtn>() };
 		this.rankTypeButton = this.bossUI.Find("03Middle_SubPanel/02RankingPanel/Bar_Right/00Button_Rank").GetComponent<UIBtnChangePanel>();
 		this.rankTypeButton.SetInputDelegate(new EZInputDelegate(this.OnRankTypeButton));
 		this.rankTypeText = this.bossUI.Find("03Middle_SubPanel/02RankingPanel/Bar_Right/01Text").GetComponent<SpriteText>();
 		this.rankType = RankType.Top;
-		// Assumes at least two radio buttons under 02Top_TapMenu, with the boss list tab first in
-		// hierarchy order.
+		// The boss list tab (01) and the ranking tab (02), found by the names their texts are found by.
 		this.tabButtons[0].SetInputDelegate(new EZInputDelegate(this.OnBossListTab));
 		this.tabButtons[1].SetInputDelegate(new EZInputDelegate(this.OnRankingTab));
 		Game.twSound.Play("4.MASTER_WONDERTACTICS_Lobby", true, 1f);
@@ -195,6 +200,7 @@ public class BossRaidUIPopupState : PopupState
 	public override void __ne52d9c508c502347344d8c07 () {
 		this.pendingRankItems.Clear();
 		Game.Instance.StopCoroutine(this.LoadRankPhotos());
+		this.bossUI = null;
 		return;
 	}
 
@@ -255,11 +261,13 @@ public class BossRaidUIPopupState : PopupState
 	}
 
 	/// <summary>
-	/// Plays the given boss: it becomes the battle's raid boss and the party select popup opens.
+	/// Plays the given boss: it becomes the battle's raid boss, its stage of the world boss dungeon
+	/// (one a raid, in raid order) the battle's stage, and the party select popup opens.
 	/// </summary>
 	public static void Show(BossRaidItem item)
 	{
 		Battle.Instance.CurrentBossRaidItem = item;
+		Battle.stTempBattleInfo.Init(Game.dungeonSet.categoryList[(int)GarsaTo.Dungeon.DUNGEON_CATEGORY.WORLD_BOSS].dungeons[0].stages[item.bossNo - 1], 0L, 0);
 		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI);
 	}
 
@@ -508,16 +516,16 @@ public class BossRaidUIPopupState : PopupState
 	}
 
 	/// <summary>
-	/// Rebuilds the list from cqk. Every row is queued in pendingRankItems before the photo
+	/// Rebuilds the list from the top ranking. Every row is queued in pendingRankItems before the photo
 	/// coroutine starts, and null entries get no row.
 	/// </summary>
 	private void ShowTopRanking()
 	{
 		this.rankScrollList.ClearList(true);
 		this.pendingRankItems.Clear();
-		for (int i = 0; i < Game.bossRaid.friendRankList.Count; i++)
+		for (int i = 0; i < Game.bossRaid.topRankList.Count; i++)
 		{
-			BossRaidUserInfo bUserInfo = Game.bossRaid.friendRankList[i];
+			BossRaidUserInfo bUserInfo = Game.bossRaid.topRankList[i];
 			if (bUserInfo == null)
 			{
 				continue;
@@ -535,16 +543,16 @@ public class BossRaidUIPopupState : PopupState
 	}
 
 	/// <summary>
-	/// Same as ShowTopRanking but from cql. The two lists share the pending queue, which is cleared
+	/// Same as ShowTopRanking but from the friend ranking. The two lists share the pending queue, which is cleared
 	/// first.
 	/// </summary>
 	private void ShowFriendRanking()
 	{
 		this.rankScrollList.ClearList(true);
 		this.pendingRankItems.Clear();
-		for (int i = 0; i < Game.bossRaid.topRankList.Count; i++)
+		for (int i = 0; i < Game.bossRaid.friendRankList.Count; i++)
 		{
-			BossRaidUserInfo bUserInfo = Game.bossRaid.topRankList[i];
+			BossRaidUserInfo bUserInfo = Game.bossRaid.friendRankList[i];
 			if (bUserInfo == null)
 			{
 				continue;
@@ -637,9 +645,9 @@ public class BossRaidUIPopupState : PopupState
 		BossRaidUserInfo bUserInfo = null;
 		if (this.rankType == RankType.Friend)
 		{
-			for (int i = 0; i < Game.bossRaid.topRankList.Count; i++)
+			for (int i = 0; i < Game.bossRaid.friendRankList.Count; i++)
 			{
-				BossRaidUserInfo bUserInfo2 = Game.bossRaid.topRankList[i];
+				BossRaidUserInfo bUserInfo2 = Game.bossRaid.friendRankList[i];
 				if (bUserInfo2 != null && bUserInfo2.userIdx == userId)
 				{
 					bUserInfo = bUserInfo2;
@@ -649,9 +657,9 @@ public class BossRaidUIPopupState : PopupState
 		}
 		else
 		{
-			for (int i = 0; i < Game.bossRaid.friendRankList.Count; i++)
+			for (int i = 0; i < Game.bossRaid.topRankList.Count; i++)
 			{
-				BossRaidUserInfo bUserInfo3 = Game.bossRaid.friendRankList[i];
+				BossRaidUserInfo bUserInfo3 = Game.bossRaid.topRankList[i];
 				if (bUserInfo3 != null && bUserInfo3.userIdx == userId)
 				{
 					bUserInfo = bUserInfo3;

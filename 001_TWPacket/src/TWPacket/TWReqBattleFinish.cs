@@ -30,6 +30,12 @@ namespace TWPacket {
 				request.SetField ("winner", (int)result);
 			}
 
+			// The score is the damage the party dealt to the raid's enemies.
+			UserStat.MyStat.BossScore = 0;
+			foreach (BattleSquadSlot slot in Battle.Instance.enemySquad.squadSlots) {
+				if (slot != null && slot.IsUnitDataPossible)
+					UserStat.MyStat.BossScore += slot.unitHealthMaximum - slot.battleHealthPoint;
+			}
 			request.SetField ("score", UserStat.MyStat.BossScore);
 			// last_wave is psk + 2 on a win and psk + 1 otherwise. With psk = 3, a win sends 5 and
 			// a loss or give-up sends 4.
@@ -70,7 +76,7 @@ namespace TWPacket {
 			GameUI.Instance.DelayedAction( delegate() {
 				Battle.Instance.SetBattleState(Battle.BATTLE_STATE.BOSS_RESULT);
 				Battle.Instance.bbk(false);
-                var resultDlg = Resources.Load<GameObject>(BossRaidResultDlg.bundlePath).GetComponent<BossRaidResultDlg>();                
+                var resultDlg = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(BossRaidResultDlg.bundlePath)).GetComponent<BossRaidResultDlg>();                
                 resultDlg.SetReward(response, lastWaveNum, score);
 
 				AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_BossRaid, 1);
