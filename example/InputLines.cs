@@ -15,10 +15,13 @@ namespace Example
 	///   type PATH TEXT   puts TEXT into the text field at PATH and commits it, as the return key does
 	///   key back         the back key (Escape) held for one frame
 	///   touch            the screen touched (mouse button 0) for one frame and released the next
+	///   pause            the app sent to the background and brought back (OnApplicationPause true, then false)
 	///   show             the pressable controls of the top popup, or of the village when no popup is
-	///                    open, with path and text; each list with its item count
+	///                    open, with path and text; each list with its item count; each text label
 	///   wait N           the next line waits N frames
 	///   coupon TEXT      the player leaves the game, types TEXT as a coupon on the native side and comes back
+	/// With "title" as the first line, the lines start on the title instead, once it waits on the player ("touch to
+	/// start" shows, or a popup is open), and the driver taps nothing for the player in that run.
 	/// </summary>
 	public sealed partial class BootDriver
 	{
@@ -26,6 +29,7 @@ namespace Example
 		private readonly List<KeyCode> m_keys = new List<KeyCode>();
 		private bool m_pointer;
 		private bool m_linesStarted;
+		private bool m_onTitle;
 		private int m_nextLine;
 
 		/// <summary>Queues a line (from any thread); it runs at the start of a frame, after the lines before it.</summary>
@@ -42,11 +46,25 @@ namespace Example
 
 		private void RunLine()
 		{
+			string first;
+			if (!m_linesStarted && !m_onTitle && m_lines.TryPeek(out first) && first.Trim() == "title")
+			{
+				m_lines.TryDequeue(out first);
+				m_onTitle = true;
+			}
 			if (!m_linesStarted)
 			{
-				if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY && Game.GameState != Game.GAME_STATE.GAMESTATE_PROLOGUE) return;
+				bool onTitle = m_onTitle && Game.GameState == Game.GAME_STATE.GAMESTATE_TITLE && (Game.CountSubGameStateStack > 0 || TouchToStart() != null);
+				if (Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY && Game.GameState != Game.GAME_STATE.GAMESTATE_PROLOGUE && !onTitle) return;
 				m_linesStarted = true;
 				m_nextLine = Frame;
+			}
+			// A player waits for the game's answer: while a game request is out (and no error asks the
+			// player), no line runs and no wait counts, so a script's frames are the game's own.
+			if (TWNetwork.PacketQueue.Count > 0 && TWNetwork.FailedPacket == null && !TWNetwork.IsExistNetErrorAlertPopup)
+			{
+				m_nextLine = Math.Max(m_nextLine + 1, Frame + 1);
+				return;
 			}
 			string line;
 			if (Frame < m_nextLine || !m_lines.TryDequeue(out line)) return;
@@ -66,10 +84,11 @@ namespace Example
 					case "type": TypeLine(rest); break;
 					case "key": KeyLine(rest); break;
 					case "touch": TouchLine(); break;
+					case "pause": PauseLine(); break;
 					case "show": ShowLine(); break;
 					case "wait": WaitLine(rest); break;
 					case "coupon": CouponLine(rest); break;
-					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, show, wait, coupon)"); break;
+					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, pause, show, wait, coupon)"); break;
 				}
 			}
 			catch (Exception e)
@@ -163,6 +182,13 @@ namespace Example
 			Write("touch");
 		}
 
+		private void PauseLine()
+		{
+			Engine.Pause(true);
+			Engine.Pause(false);
+			Write("pause and resume");
+		}
+
 		private void WaitLine(string rest)
 		{
 			int n;
@@ -196,6 +222,8 @@ namespace Example
 			{
 				string line = null;
 				if (c is UIScrollList) line = "list " + PathOf(c.transform) + ": " + ((UIScrollList)c).Count + " items";
+				// A label of the client's own (UIDynamicLabel) that no control on its object shows in its text.
+				else if (c is UIDynamicLabel && !string.IsNullOrEmpty(((UIDynamicLabel)c).Text) && !all.Exists(o => o is UIControlBase && o.gameObject == c.gameObject)) line = "label " + PathOf(c.transform) + ": " + ((UIDynamicLabel)c).Text;
 				else if ((c is UIControlBase || c is UIListItemContainer) && !InList(c))
 				{
 					// Hidden controls are not seen; those seen but not pressable now say why.
@@ -300,7 +328,7 @@ namespace Example
 			return path;
 		}
 
-		/// <summary>": text" for a control: its own caption, else the texts of its children.</summary>
+		/// <summary>": text" for a control: its own caption, else the texts of its children (sprite texts, then the client's labels).</summary>
 		private static string TextOf(MonoBehaviour control)
 		{
 			IUIListObject item = control as IUIListObject;
@@ -310,6 +338,8 @@ namespace Example
 			List<string> texts = new List<string>();
 			foreach (SpriteText text in control.GetComponentsInChildren<SpriteText>(false))
 				if (!string.IsNullOrEmpty(text.Text)) texts.Add(text.Text);
+			foreach (UIDynamicLabel label in control.GetComponentsInChildren<UIDynamicLabel>(false))
+				if (!string.IsNullOrEmpty(label.Text)) texts.Add(label.Text);
 			return texts.Count == 0 ? string.Empty : ": " + string.Join(" | ", texts);
 		}
 

@@ -53,6 +53,8 @@ namespace GameServerStandIn
 		/// <summary>Tutorial rsc id → action count (1 = done).</summary>
 		public readonly SortedDictionary<int, int> Tutorials = new SortedDictionary<int, int>();
 		public readonly List<long> Friends = new List<long>();
+		/// <summary>User ids this player asked to be friends, not yet answered.</summary>
+		public readonly List<long> FriendRequests = new List<long>();
 		/// <summary>Unit rsc ids recorded in the hero collection.</summary>
 		public readonly SortedSet<int> Collection = new SortedSet<int>();
 		/// <summary>Equipment, jewels, tickets, fragments and artifacts (EquipmentHandlers).</summary>
@@ -73,6 +75,10 @@ namespace GameServerStandIn
 		public int BeginnerBonusTaken;
 		public DateTime LastAttendanceDay = DateTime.MinValue;
 		public JsonObject PushSetting;
+		/// <summary>The block placed on the account (AccountHandlers.Gate); MinValue while none.</summary>
+		public DateTime BlockStart = DateTime.MinValue, BlockEnd = DateTime.MinValue;
+		/// <summary>The account was kept when a guest joined the hub, and got the join gift (HubHandlers).</summary>
+		public bool HubJoined;
 
 		/// <summary>The stage of the battle begun and not yet finished (0 = none), and the gold it drops.</summary>
 		public int BattleStage;

@@ -50,6 +50,13 @@ namespace GameServerStandIn
 			return platformUid != null && byPlatform.TryGetValue(platformUid, out a) ? a : null;
 		}
 
+		/// <summary>From now on this platform uid signs in to the account (a guest's member account, HubHandlers).</summary>
+		public void Link(string platformUid, Account a)
+		{
+			byPlatform[platformUid] = a;
+			a.PlatformUid = platformUid;
+		}
+
 		/// <summary>The account of this platform uid, made on its first login; each login opens a new session.</summary>
 		public Account Login(string platformUid, string did)
 		{
@@ -67,7 +74,18 @@ namespace GameServerStandIn
 			return a;
 		}
 
-		Account Create(string platformUid, string did)
+		/// <summary>Every player the server holds.</summary>
+		public IEnumerable<Account> All { get { return byId.Values; } }
+
+		/// <summary>The account made anew (a reset): a new player in its place, under the same platform uid.</summary>
+		public Account Renew(Account old)
+		{
+			byId.Remove(old.UserId);
+			byPlatform.Remove(old.PlatformUid);
+			return Login(old.PlatformUid, old.Did);
+		}
+
+		public Account Create(string platformUid, string did)
 		{
 			Account a = new Account();
 			a.UserId = nextUserId++;
@@ -92,6 +110,7 @@ namespace GameServerStandIn
 			EquipmentHandlers.Start(a);
 			HeroHandlers.Start(a);
 			TutorialHandlers.NewAccount(a);
+			AccountHandlers.NewAccount(a);
 			a.AddMail(GarsaTo.TWGoodsType.Type.GOLD, 1000, 0);
 			PostHandlers.AddStarterMails(a);
 			byId[a.UserId] = a;

@@ -35,6 +35,15 @@ namespace GameServerStandIn
 		/// timestamps, and so the client's clock and weekday, and the league, raid and explore times follow it.</summary>
 		public int ClockDays;
 		public DateTime UtcNow { get { return DateTime.UtcNow.AddDays(ClockDays); } }
+		/// <summary>What the chat stand-in's own side sends a player at each chat login (ChatServer): the server's notice, another
+		/// user's line ("name: line") and a friend request from the player of that nickname.</summary>
+		public string ChatNotice = Environment.GetEnvironmentVariable(ChatServer.NoticeSetting), ChatLine = Environment.GetEnvironmentVariable(ChatServer.LineSetting), ChatFriend = Environment.GetEnvironmentVariable(ChatServer.FriendSetting);
+		/// <summary>The apis from whose first request on the server is under maintenance, and the account asking is
+		/// blocked (TW_SERVER_MAINTENANCE, TW_ACCOUNT_BLOCK; null: never); the maintenance's end once begun.</summary>
+		public string MaintenanceFrom, BlockFrom;
+		public DateTime MaintenanceEnd = DateTime.MinValue;
+		/// <summary>The servers (TWServerManager.SERVER_TYPE numbers) the country check lists for the player to pick (TW_SERVER_LIST).</summary>
+		public readonly List<int> ServerList = new List<int>();
 
 		public int HttpPort { get; private set; }
 		public int ChatPort { get; private set; }
@@ -68,12 +77,16 @@ namespace GameServerStandIn
 			TowerHandlers.Register(this);
 			ArenaHandlers.Register(this);
 			BossHandlers.Register(this);
+			HubHandlers.Register(this);
+			AccountHandlers.Register(this);
+			FriendHandlers.Register(this);
 		}
 
 		public void Start()
 		{
 			chat = new ChatServer(ChatPort);
 			chat.Log = Log;
+			chat.Server = this;
 			chat.CheckLogin = delegate (long channelUserId, int loginKey)
 			{
 				lock (Accounts)
@@ -221,6 +234,10 @@ namespace GameServerStandIn
 			{
 				int forced;
 				if (FailApis.TryGetValue(req.Api, out forced))
+				{
+					retcode = forced;
+				}
+				else if ((forced = AccountHandlers.Gate(req)) != Success)
 				{
 					retcode = forced;
 				}

@@ -2,8 +2,10 @@
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
 // sets the level a new player starts at; TW_ACCOUNT_HEROES="10001:30:10,10001:30" gives a new player more heroes
-// (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue; TW_SERVER_DAY=Monday
-// runs the stand-in's clock ahead to the next Monday (today when it is one), the day the boss raids follow.
+// (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue;
+// TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api;
+// TW_SERVER_LIST="95,96" lists those servers (TWServerManager.SERVER_TYPE numbers) in the country check's reply;
+// TW_SERVER_DAY=Monday runs the stand-in's clock ahead to the next Monday (today when it is one), the day the boss raids follow.
 using System;
 using System.Threading;
 
@@ -18,6 +20,9 @@ namespace GameServerStandIn
 		public const string HeroesSetting = "TW_ACCOUNT_HEROES";
 		/// <summary>Set to 1: a new player starts before the prologue, with the boot tutorials 1-4 not done.</summary>
 		public const string PrologueSetting = "TW_PROLOGUE";
+		public const string MaintenanceSetting = "TW_SERVER_MAINTENANCE";
+		public const string BlockSetting = "TW_ACCOUNT_BLOCK";
+		public const string ServerListSetting = "TW_SERVER_LIST";
 		/// <summary>A weekday name: the stand-in's clock runs ahead to that day (GameServer.ClockDays).</summary>
 		public const string DaySetting = "TW_SERVER_DAY";
 
@@ -64,6 +69,22 @@ namespace GameServerStandIn
 			if (Environment.GetEnvironmentVariable(PrologueSetting) == "1")
 			{
 				server.Accounts.NewAccount += TutorialHandlers.BeforePrologue;
+			}
+			server.MaintenanceFrom = Environment.GetEnvironmentVariable(MaintenanceSetting);
+			server.BlockFrom = Environment.GetEnvironmentVariable(BlockSetting);
+			string servers = Environment.GetEnvironmentVariable(ServerListSetting);
+			if (!string.IsNullOrEmpty(servers))
+			{
+				foreach (string item in servers.Split(','))
+				{
+					int type;
+					if (!int.TryParse(item, out type))
+					{
+						Console.Error.WriteLine(ServerListSetting + ": expected server numbers, as 95,96");
+						return 2;
+					}
+					server.ServerList.Add(type);
+				}
 			}
 			string day = Environment.GetEnvironmentVariable(DaySetting);
 			DayOfWeek weekday;
