@@ -35,9 +35,6 @@ namespace GameServerStandIn
 			Helper.Exp = GameData.UserLevelExp[4];
 		}
 
-		/// <summary>Every account, the helper's among them.</summary>
-		public IEnumerable<Account> All { get { return byId.Values; } }
-
 		public Account Find(long userId)
 		{
 			Account a;
