@@ -533,7 +533,9 @@ public partial class WorldMapUIPopupState : PopupState
 	{
 		InterruptListOpen(true);
 		UIStageList stageList = UIDungeon.StageList;
-		stageList.Clear();
+		// Back from a tower, arena or raid battle the map opened no stage list.
+		if( stageList != null )
+			stageList.Clear();
 		
 		this.contents.transform.Find("CommonUI").gameObject.SetActive( false );
 		
