@@ -532,10 +532,10 @@ public partial class WorldMapUIPopupState : PopupState
 	public override void __ne52d9c508c502347344d8c07()
 	{
 		InterruptListOpen(true);
-		// The map's stage list (the one its dungeons open); a map opened on the equipment or jewel
-		// dungeon, back from its battle, has opened none.
-		UIStageList stageList = m_stageListScrollView.GetComponent<UIStageList>();
-		stageList.Clear();
+		UIStageList stageList = UIDungeon.StageList;
+		// Back from a tower, arena or raid battle the map opened no stage list.
+		if( stageList != null )
+			stageList.Clear();
 		
 		this.contents.transform.Find("CommonUI").gameObject.SetActive( false );
 		

@@ -31,6 +31,10 @@ namespace GameServerStandIn
 		/// <summary>Apis answered with the given error retcode instead of being handled (for error-path runs).</summary>
 		public readonly Dictionary<string, int> FailApis = new Dictionary<string, int>();
 		public Action<string> Log;
+		/// <summary>Whole days the stand-in's clock runs ahead of this machine's (TW_SERVER_DAY): the replies'
+		/// timestamps, and so the client's clock and weekday, and the league, raid and explore times follow it.</summary>
+		public int ClockDays;
+		public DateTime UtcNow { get { return DateTime.UtcNow.AddDays(ClockDays); } }
 		/// <summary>What the chat stand-in's own side sends a player at each chat login (ChatServer): the server's notice, another
 		/// user's line ("name: line") and a friend request from the player of that nickname.</summary>
 		public string ChatNotice = Environment.GetEnvironmentVariable(ChatServer.NoticeSetting), ChatLine = Environment.GetEnvironmentVariable(ChatServer.LineSetting), ChatFriend = Environment.GetEnvironmentVariable(ChatServer.FriendSetting);
@@ -38,10 +42,6 @@ namespace GameServerStandIn
 		/// blocked (TW_SERVER_MAINTENANCE, TW_ACCOUNT_BLOCK; null: never); the maintenance's end once begun.</summary>
 		public string MaintenanceFrom, BlockFrom;
 		public DateTime MaintenanceEnd = DateTime.MinValue;
-		/// <summary>Whole days the stand-in's clock runs ahead of this machine's (TW_SERVER_DAY): the replies'
-		/// timestamps, and so the client's clock and weekday, and the league, raid and explore times follow it.</summary>
-		public int ClockDays;
-		public DateTime UtcNow { get { return DateTime.UtcNow.AddDays(ClockDays); } }
 		/// <summary>The servers (TWServerManager.SERVER_TYPE numbers) the country check lists for the player to pick (TW_SERVER_LIST).</summary>
 		public readonly List<int> ServerList = new List<int>();
 
@@ -74,12 +74,12 @@ namespace GameServerStandIn
 			HeroHandlers.Register(this);
 			MarketHandlers.Register(this);
 			TutorialHandlers.Register(this);
-			HubHandlers.Register(this);
-			AccountHandlers.Register(this);
 			ExploreHandlers.Register(this);
 			TowerHandlers.Register(this);
 			ArenaHandlers.Register(this);
 			BossHandlers.Register(this);
+			HubHandlers.Register(this);
+			AccountHandlers.Register(this);
 			FriendHandlers.Register(this);
 		}
 

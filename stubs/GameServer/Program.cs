@@ -4,9 +4,8 @@
 // sets the level a new player starts at; TW_ACCOUNT_HEROES="10001:30:10,10001:30" gives a new player more heroes
 // (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue;
 // TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api;
-// TW_SERVER_DAY=Monday runs the stand-in's clock ahead to the next Monday (today when it is one), the day the boss
-// raids follow.
-// TW_SERVER_LIST="95,96" lists those servers (TWServerManager.SERVER_TYPE numbers) in the country check's reply.
+// TW_SERVER_LIST="95,96" lists those servers (TWServerManager.SERVER_TYPE numbers) in the country check's reply;
+// TW_SERVER_DAY=Monday runs the stand-in's clock ahead to the next Monday (today when it is one), the day the boss raids follow.
 using System;
 using System.Threading;
 
@@ -23,9 +22,9 @@ namespace GameServerStandIn
 		public const string PrologueSetting = "TW_PROLOGUE";
 		public const string MaintenanceSetting = "TW_SERVER_MAINTENANCE";
 		public const string BlockSetting = "TW_ACCOUNT_BLOCK";
+		public const string ServerListSetting = "TW_SERVER_LIST";
 		/// <summary>A weekday name: the stand-in's clock runs ahead to that day (GameServer.ClockDays).</summary>
 		public const string DaySetting = "TW_SERVER_DAY";
-		public const string ServerListSetting = "TW_SERVER_LIST";
 
 		public static int Main(string[] args)
 		{
@@ -97,6 +96,17 @@ namespace GameServerStandIn
 					}
 					server.ServerList.Add(type);
 				}
+			}
+			string day = Environment.GetEnvironmentVariable(DaySetting);
+			DayOfWeek weekday;
+			if (!string.IsNullOrEmpty(day))
+			{
+				if (!Enum.TryParse(day, true, out weekday))
+				{
+					Console.Error.WriteLine(DaySetting + ": expected a weekday name");
+					return 2;
+				}
+				server.ClockDays = BossHandlers.DaysUntil(weekday);
 			}
 			server.Log = Console.WriteLine;
 			server.Start();
