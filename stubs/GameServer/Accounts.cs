@@ -71,6 +71,9 @@ namespace GameServerStandIn
 			return a;
 		}
 
+		/// <summary>Every player the server holds.</summary>
+		public IEnumerable<Account> All { get { return byId.Values; } }
+
 		/// <summary>The account made anew (a reset): a new player in its place, under the same platform uid.</summary>
 		public Account Renew(Account old)
 		{

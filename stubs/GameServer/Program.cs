@@ -72,17 +72,6 @@ namespace GameServerStandIn
 			}
 			server.MaintenanceFrom = Environment.GetEnvironmentVariable(MaintenanceSetting);
 			server.BlockFrom = Environment.GetEnvironmentVariable(BlockSetting);
-			string day = Environment.GetEnvironmentVariable(DaySetting);
-			DayOfWeek weekday;
-			if (!string.IsNullOrEmpty(day))
-			{
-				if (!Enum.TryParse(day, true, out weekday))
-				{
-					Console.Error.WriteLine(DaySetting + ": expected a weekday name");
-					return 2;
-				}
-				server.ClockDays = BossHandlers.DaysUntil(weekday);
-			}
 			string servers = Environment.GetEnvironmentVariable(ServerListSetting);
 			if (!string.IsNullOrEmpty(servers))
 			{
