@@ -281,6 +281,10 @@ public class VillageSideIconManager
 			case IconType.PVP_Icon:
 				tr = m_uiRightList.transform.Find("Mover/ArenaIcon");
 				break;
+			case IconType.Dungeon:
+				// The village's dungeon building, on the village background rather than in a side list.
+				tr = Util.GetChild<Transform>(GameObject.Find("Village/MainBackground"), "02Dungeon");
+				break;
 			default:
 				break;
 		}
