@@ -282,7 +282,8 @@ public class VillageSideIconManager
 				tr = m_uiRightList.transform.Find("Mover/ArenaIcon");
 				break;
 			case IconType.Dungeon:
-				// The village's dungeon building, on the village background rather than in a side list.
+			case IconType.EXPLORE:
+				// The village's dungeon building (its adventure, the explorations), on the village background rather than in a side list.
 				tr = Util.GetChild<Transform>(GameObject.Find("Village/MainBackground"), "02Dungeon");
 				break;
 			default:
