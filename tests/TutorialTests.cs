@@ -7,6 +7,7 @@ using Xunit;
 public class TutorialTests
 {
 	private const int PointMarket = 1001;
+	private const int SecretDungeon = 1301;
 
 	[Fact]
 	public void NewPlayerPlaysThePrologueToTheTutorialBossBattleAndItsClear()
@@ -51,5 +52,24 @@ public class TutorialTests
 		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
 		// The clear reached the server.
 		Assert.Equal(1, player.Tutorials[PointMarket]);
+	}
+
+	[Fact]
+	public void SecretDungeonTutorialAtItsLevelEndsAndTheBattleStarts()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		System.Collections.Generic.List<string> serverLog = new System.Collections.Generic.List<string>();
+		server.Log = serverLog.Add;
+		int level = server.Data.Tutorials[SecretDungeon].StartLevel;
+		server.Accounts.NewAccount += a => { player = a; a.Exp = GameData.UserLevelExp[level - 1]; };
+
+		// The tutorial finds the village's dungeon building; the secret dungeon is not open yet, so it is cleared and the fight starts.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 30", "tap Normal01/Dungeon",
+			"wait 30", "tap DungeonList 0", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900");
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.Equal(1, player.Tutorials[SecretDungeon]);
+		Assert.True(serverLog.Exists(l => l.StartsWith("battle 101: winner 1", StringComparison.Ordinal)), text);
 	}
 }
