@@ -2057,6 +2057,8 @@ public partial class BattleBundle
 	{
 		if (battleSquadSlot._oBSS == null)
 		{
+			// The skill preview runs no Restart, so its pools are filled here on first use.
+			SettingSquadUIPool();
 			battleSquadSlot._oBSS = PickSquadUISlot(type);
 		}
 	}

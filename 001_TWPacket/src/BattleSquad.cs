@@ -120,10 +120,8 @@ public class BattleSquad
     {
         if (bClear)
         {
-            foreach (BattleSquadSlot slot in squadSlots)
-            {
-                slot.InitLocal();
-            }
+            // Each slot is emptied and bound to its camp object (the skill preview's for HELPER use).
+            Init(true);
         }
     }
 

@@ -113,7 +113,19 @@ public class BattleSquadSlot
 
     public TWUnitInstance unitInstance
     {
-        get { return IsUnitDataPossible ? Battle.GetUnitInstance(unitInstanceId) : null; }
+        get
+        {
+            if (!IsUnitDataPossible)
+            {
+                return null;
+            }
+            // The skill preview's squads (HELPER use) hold the preview's own units, not the battle's.
+            if (isDummy)
+            {
+                return Preview.GetUnitInstance(unitInstanceId);
+            }
+            return Battle.GetUnitInstance(unitInstanceId);
+        }
     }
 
     public Unit unit_rsc
@@ -198,8 +210,18 @@ public class BattleSquadSlot
 
     // ---------------------------------------------------------------- squad
 
+    /// <summary>The skill preview, whose squads (HELPER use) stand in for the battle's.</summary>
+    private static SkillPreviewPopupState Preview
+    {
+        get { return (SkillPreviewPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_SKILL_PREVIEW_UI); }
+    }
+
     public BattleSquad GetMyBattleSquad()
     {
+        if (isDummy)
+        {
+            return (teamType == BattleSquad.TYPE.HERO) ? Preview.allySquad : Preview.enemySquad;
+        }
         if (Battle.Instance == null)
         {
             return null;
@@ -209,6 +231,10 @@ public class BattleSquadSlot
 
     public BattleSquad GetEnemySquad()
     {
+        if (isDummy)
+        {
+            return (teamType == BattleSquad.TYPE.HERO) ? Preview.enemySquad : Preview.allySquad;
+        }
         if (Battle.Instance == null)
         {
             return null;

@@ -404,6 +404,7 @@ public class SkillPreviewPopupState : PopupState
 		allySquad.AsBattle(true);
 
 		var slot = allySquad.squadSlots[4];
+		bundle.SetupSlotEnvironment(slot, BattleSquad.TYPE.HERO);
 		slot.unitInstanceId = allyUnitInstance.id;
 		slot.squadMemberType = BattleSquadSlot.MEMBER_TYPE.SQUAD;
 		slot.rsc_id = allyUnitInstance.rsc_master.resource;
@@ -496,6 +497,8 @@ public class SkillPreviewPopupState : PopupState
 	public override void __ndbc1b4c900ffe48d575b5da5()
 	{
 		UpdateSkillState();
+		// No battle runs under the preview, so its battle logs are played from here.
+		Battle.Instance.axk.bxq();
 	}
 
 	public override void __n2b4c342f5433ebe591a1da77()
@@ -736,6 +739,11 @@ public class SkillPreviewPopupState : PopupState
 		OnAcceptedCloseBtn();
 		bundle.SetBattleObject();
 		bundle.ResetEnvironment();
+		// The skill's effects play through the battle's effect handler, which no battle may have made yet.
+		if (Battle.Instance.m_BattleEffectHandler == null)
+		{
+			Battle.Instance.m_BattleEffectHandler = new GameObject("BattleEffectHandler").AddComponent<BattleEffectHandler>();
+		}
 		RefreshAllySlot();
 		RefreshEnemySlot();
 		PlayActorAnimation(1, 0f, 0f, 1f);
