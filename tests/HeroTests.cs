@@ -184,6 +184,19 @@ public class HeroTests
 	}
 
 	[Fact]
+	public void SkillPreviewPlaysTheSkillAndClosesBackToTheHeroInfo()
+	{
+		GameServer server = new GameServer(0, 0);
+		// The preview plays the skill on its enemy slots twice (a pass and its replay), then closes.
+		string[] log = BootTests.Play(server, Lines(CloseBoard, HeroPub, new[] { "tap 01Left_SubTab/02", "wait 5",
+			"tap 01Skill/SkillIcons/1", "wait 5", "tap InfoBox/SkillPreview", "wait 200", "tap Popup/Button_Close", "wait 5", "show" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(Shown(log, "SUBSTATE_SKILL_PREVIEW_UI", "closed SUBSTATE_SKILL_PREVIEW_UI") && NoException(log), all);
+		Assert.Contains(log, l => l.StartsWith("show popup SUBSTATE_HERO_PUB_UI", StringComparison.Ordinal));
+	}
+
+	[Fact]
 	public void UnitSlotsExpandForCrystals()
 	{
 		GameServer server = new GameServer(0, 0);
