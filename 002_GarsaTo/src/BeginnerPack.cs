@@ -4,22 +4,20 @@ namespace GarsaTo
     using System.Collections.Generic;
     using ProtoBuf;
 
+    /// <summary>
+    /// A pack of the beginner pack table: the level it opens at, its kind (the list's icon and title) and the
+    /// goods type the claim's popup names.
+    /// </summary>
     [ProtoContract]
     public class BeginnerPack
     {
         [ProtoMember(1)]
-        public int __n4bf5122f344554c53bde2ebb;
-
-        [ProtoMember(2)]
-        public int __ndbc1b4c900ffe48d575b5da5;
-
-        [ProtoMember(3)]
-        public int __n084fed08b978af4d7d196a74;
-
-        public int goodsType;
-
         public int level;
 
+        [ProtoMember(2)]
         public int type;
+
+        [ProtoMember(3)]
+        public int goodsType;
     }
 }
