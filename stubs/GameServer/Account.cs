@@ -178,7 +178,7 @@ namespace GameServerStandIn
 			o["cur_unit_total_slot"] = UnitSlots;
 			o["cur_equipment_total_slot"] = EquipmentSlots;
 			o["cur_frd_total_slot"] = FriendSlots;
-			o["appstore_review"] = 0;
+			o["appstore_review"] = Shop.AppStoreReview ? 1 : 0;
 			o["reset_time"] = GameServer.DateText(DateTime.UtcNow.Date.AddDays(1));
 			AccountUnit boss = BossUnit;
 			o["boss_unit"] = boss != null ? boss.ToBossJson() : new JsonObject();

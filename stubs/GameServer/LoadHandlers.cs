@@ -60,6 +60,7 @@ namespace GameServerStandIn
 			o["req_tutorial_state"] = TutorialHandlers.TutorialState(r.Data, a);
 			o["req_dungeon_state"] = DungeonState(r.Data, a);
 			o["req_booster_state"] = ShopHandlers.BoosterState(r.Account);
+			o["req_support_beginner_pack_state"] = ShopHandlers.BeginnerPackState(a);
 			o["req_artifact_state"] = EquipmentHandlers.ArtifactState(a);
 			o["req_explore_state"] = ExploreHandlers.ExploreState(a, ArenaHandlers.Unix(r.Server.UtcNow));
 			return o;

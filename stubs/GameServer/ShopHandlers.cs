@@ -1,6 +1,7 @@
 // Stands in for the game's server: the shop and the village's bonuses, answered from the account. Goods are bought
 // for crystals or friend points; the packages on sale list what is left to buy and sell for their crystal price;
-// the daily check-in, the three-day beginner bonus and the boosters. A purchase paid in the store is refused: no
+// the daily check-in, the three-day beginner bonus, the beginner packs (one reward a pack once the player's level
+// reaches it) and the boosters. A purchase paid in the store is refused: no
 // receipt is checked here, so it counts as unpaid (an inapp_info of "{}" is no store purchase).
 using System;
 using System.Collections.Generic;
@@ -17,6 +18,10 @@ namespace GameServerStandIn
 		/// <summary>Booster goods type (GOLD_RAISE_15_, EXPERIENCE_RAISE_15_) → its size (in tenths, 15 = x1.5, as
 		/// UserStat keeps it) and finish time.</summary>
 		public readonly Dictionary<TWGoodsType.Type, KeyValuePair<int, DateTime>> Boosters = new Dictionary<TWGoodsType.Type, KeyValuePair<int, DateTime>>();
+		/// <summary>The beginner packs claimed (their ids in the beginner pack table).</summary>
+		public readonly HashSet<int> BeginnerPacksTaken = new HashSet<int>();
+		/// <summary>The player said it wrote the store review.</summary>
+		public bool AppStoreReview;
 	}
 
 	public static class ShopHandlers
@@ -35,6 +40,17 @@ namespace GameServerStandIn
 		const int AttendanceSpecials = 4;
 		const int BeginnerBonusDays = 3;
 
+		/// <summary>The beginner packs (id → level, kind, goods type the claim's popup names) and their rewards.</summary>
+		static readonly int[][] BeginnerPacks =
+		{
+			new[] { 1, 1, (int)TWGoodsType.Type.JEWEL, (int)TWGoodsType.Type.TABLE_STARTAK_GET_GOLD },
+			new[] { 2, 5, (int)TWGoodsType.Type.SILVER, (int)TWGoodsType.Type.BEGINNER_METAL },
+			new[] { 3, 10, (int)TWGoodsType.Type.GOLD, (int)TWGoodsType.Type.TABLE_STARTAK_GET_MINERAL },
+			new[] { 4, 15, (int)TWGoodsType.Type.DIA, (int)TWGoodsType.Type.TABLE_STARTAK_GET_CRISTAL },
+		};
+		static readonly TWGoodsType.Type[] BeginnerPackGoods = { TWGoodsType.Type.GOLD, TWGoodsType.Type.GOLD, TWGoodsType.Type.GOLD, TWGoodsType.Type.CRYSTAL };
+		static readonly int[] BeginnerPackAmounts = { 3000, 6000, 9000, 50 };
+
 		public static void Register(GameServer s)
 		{
 			s.Handlers["TWReqShopGoodsBuy"] = GoodsBuy;
@@ -45,6 +61,9 @@ namespace GameServerStandIn
 			s.Handlers["TWReqSupportBeginnerBonusState"] = r => SupportBeginnerBonus(r.Account);
 			s.Handlers["TWReqSupportBeginnerBonusAction"] = SupportBeginnerBonusAction;
 			s.Handlers["TWReqBoosterState"] = r => BoosterState(r.Account);
+			s.Handlers["TWReqSupportBeginnerPackState"] = r => BeginnerPackState(r.Account);
+			s.Handlers["TWReqSupportBeginnerPackAction"] = BeginnerPackAction;
+			s.Handlers["TWReqWriteAppstoreReview"] = r => { r.Account.Shop.AppStoreReview = true; return new JsonObject(); };
 		}
 
 		/// <summary>The goods rows and the limited package: its table row, its item, its shop row (priced by the
@@ -76,6 +95,12 @@ namespace GameServerStandIn
 			row.i_id = LimitedPackage;
 			AddPackageGoods(data, 0, TWGoodsType.Type.GOLD, 5000);
 			AddPackageGoods(data, 1, TWGoodsType.Type.ACTION_POINT, 20);
+
+			BeginnerPackProtocol beginner = new BeginnerPackProtocol();
+			beginner._beginnerPackDict = new Dictionary<int, BeginnerPack>();
+			foreach (int[] p in BeginnerPacks)
+				beginner._beginnerPackDict[p[0]] = new BeginnerPack { level = p[1], type = p[2], goodsType = p[3] };
+			rsc.Protocols.Add(beginner);
 		}
 
 		static void AddGoods(GameData data, ShopProtocol shops, int id, Shop.CurrencyType currency, TWGoodsType.Type goods, int count, int price)
@@ -315,6 +340,40 @@ namespace GameServerStandIn
 			a.BeginnerBonusTaken |= 1 << day;
 			a.AddMail(TWGoodsType.Type.GOLD, BeginnerGold(day), 0);
 			return SupportBeginnerBonus(a);
+		}
+
+		/// <summary>Each beginner pack as TWReqSupportBeginnerPackState reads it: state 0 = the player's level is
+		/// below the pack's, 1 = can be claimed, 2 = claimed.</summary>
+		public static JsonObject BeginnerPackState(Account a)
+		{
+			JsonArray list = new JsonArray();
+			foreach (int[] p in BeginnerPacks)
+			{
+				JsonObject pack = new JsonObject();
+				pack["pack_rsc_id"] = p[0];
+				pack["state"] = a.Shop.BeginnerPacksTaken.Contains(p[0]) ? 2 : (a.Level >= p[1] ? 1 : 0);
+				list.Add(pack);
+			}
+			JsonObject o = new JsonObject();
+			o["beginner_pack_progress"] = list;
+			return o;
+		}
+
+		/// <summary>Claims a beginner pack the player's level has reached, once: its reward goes to the account.</summary>
+		static JsonObject BeginnerPackAction(ApiRequest r)
+		{
+			Account a = r.Account;
+			int id = r.Int("pack_rsc_id", -1);
+			int i = Array.FindIndex(BeginnerPacks, p => p[0] == id);
+			if (i < 0 || a.Level < BeginnerPacks[i][1] || a.Shop.BeginnerPacksTaken.Contains(id))
+				throw new ApiError(ApiError.InvalidArgument);
+			a.Shop.BeginnerPacksTaken.Add(id);
+			JsonObject take = new JsonObject();
+			Grant(a, BeginnerPackGoods[i], BeginnerPackAmounts[i], take);
+			JsonObject o = BeginnerPackState(a);
+			o["goods_take_info"] = take;
+			o["user_goods_state"] = a.GoodsJson();
+			return o;
 		}
 
 		/// <summary>The account's boosters as TWReqBoosterState reads them.</summary>
