@@ -131,12 +131,12 @@ public partial class StarterRewardListItemContainer : UIListItemContainer
 	private bool isGot;	// 이 화면에서 받기에 성공했다.
 
 	/// <summary>
-	/// A pack taken here is ALREADY_GET; otherwise the user's level decides between NEXT_GET and
-	/// NEXT_LOCK.
+	/// A pack taken here or claimed before (the server's progress) is ALREADY_GET; otherwise the
+	/// user's level decides between NEXT_GET and NEXT_LOCK.
 	/// </summary>
 	void SetState()
 	{
-		if( isGot )
+		if( isGot || TWPacket.TWReqSupportBeginnerPackState.StateOf( targetPack ) == 2 )
 			m_state = RewardState.ALREADY_GET;
 		else if( UserStat.MyStat.Level >= targetPack.level )
 			m_state = RewardState.NEXT_GET;
@@ -160,9 +160,22 @@ public partial class StarterRewardListItemContainer : UIListItemContainer
 			ret.callback_DealWithResp = delegate(TWNetResult _packet) {
 				isGot = _packet.ReceivedPacketSucceeded;
 				OnBuyItemCallBack(_packet);
+				if( isGot )
+					OpenGetPopup( _packet.respPacket.GetField("retdata") );
 			};
 			return;
 		}
+	}
+
+	/// <summary>
+	/// A claimed pack shows what it gave in the reward popup.
+	/// </summary>
+	void OpenGetPopup( JSONObject retdata )
+	{
+		StarterRewardGetPopupState popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_STARTER_PACKAGE_GET_POPUP) as StarterRewardGetPopupState;
+		popup.starterReward = targetPack;
+		CommonPacket.ParseRewardList( popup.goodsTypeInstanceList, retdata.GetField("goods_take_info") );
+		Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_STARTER_PACKAGE_GET_POPUP);
 	}
 
     void OnBuyItemCallBack(TWNetResult result)

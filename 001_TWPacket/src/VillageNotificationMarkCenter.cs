@@ -822,6 +822,10 @@ public class VillageNotificationMarkCenter {
 			if (result.Item1 == "TWReqBoosterState") {
 				TWPacket.TWReqBoosterState.SetMarks();
 			}
+			// So does the beginner pack state.
+			if (result.Item1 == "TWReqSupportBeginnerPackState") {
+				TWPacket.TWReqSupportBeginnerPackState.SetMark();
+			}
 		}
 		this.isUpdating = false;
 	}

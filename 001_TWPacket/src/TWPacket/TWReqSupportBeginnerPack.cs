@@ -15,9 +15,13 @@ namespace TWPacket
 			return _in;
 		}
 
+		/// <summary>
+		/// The reply carries the packs' progress and the goods the account then holds.
+		/// </summary>
 		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			TWReqSupportBeginnerPackState.ParseState( _json, p );
+			UserStat.MyStat.SetStatByJSON( _json["user_goods_state"] );
 		}
 	}
 
@@ -46,21 +50,57 @@ namespace TWPacket
 		}
 		
 		/// <summary>
-		/// beginner_pack_progress lists one {pack_rsc_id, state} entry a pack (state 1 = can be
-		/// claimed); the village's starter reward mark shows how many can be claimed.
+		/// Pack resource id → its state in the last beginner_pack_progress (0 = level not reached,
+		/// 1 = can be claimed, 2 = claimed).
+		/// </summary>
+		static System.Collections.Generic.Dictionary<int, int> packStates = new System.Collections.Generic.Dictionary<int, int>();
+
+		/// <summary>
+		/// beginner_pack_progress lists one {pack_rsc_id, state} entry a pack; the states are kept
+		/// and the village's starter reward mark set from them.
 		/// </summary>
 		static void UpdatePackProgress( JSONObject _support_beginner_pack )
 		{
-			int count = 0;
-			if( _support_beginner_pack != null ) {
-				for( int i = 0; i < _support_beginner_pack.Count; ++i ) {
-					JSONObject pack = _support_beginner_pack[i];
-					if( pack != null && pack.HasField("state") && pack.GetField("state").i == 1 ) {
-						count++;
-					}
+			if( _support_beginner_pack == null )
+				return;
+			packStates.Clear();
+			for( int i = 0; i < _support_beginner_pack.Count; ++i ) {
+				JSONObject pack = _support_beginner_pack[i];
+				if( pack != null && pack.HasField("pack_rsc_id") && pack.HasField("state") ) {
+					packStates[(int)pack.GetField("pack_rsc_id").i] = (int)pack.GetField("state").i;
 				}
 			}
-			VillageNotificationMarkCenter.Instance.SetMark( VillageNotificationMarkCenter.NotificationType.StarterReward, count );
+			SetMark();
+		}
+
+		/// <summary>
+		/// While a pack is left to claim, the village shows the starter reward icon, its mark the
+		/// number of packs that can be claimed now (the village round calls this once it is in the
+		/// village, where the login's state could set no mark).
+		/// </summary>
+		public static void SetMark()
+		{
+			int count = 0;
+			bool left = false;
+			foreach( int state in packStates.Values ) {
+				if( state == 1 ) count++;
+				if( state != 2 ) left = true;
+			}
+			if( left )
+				VillageNotificationMarkCenter.Instance.SetMark( VillageNotificationMarkCenter.NotificationType.StarterReward, count );
+		}
+
+		/// <summary>
+		/// The state of a pack of the beginner pack table in the last progress (0 when not listed).
+		/// </summary>
+		public static int StateOf( BeginnerPack pack )
+		{
+			foreach( var kv in ActiveSkillSys.GetProtocol<BeginnerPackProtocol>()._beginnerPackDict ) {
+				int state;
+				if( kv.Value == pack && packStates.TryGetValue( kv.Key, out state ) )
+					return state;
+			}
+			return 0;
 		}
 	}
 
