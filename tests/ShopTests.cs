@@ -7,7 +7,8 @@ using Xunit;
 /// <summary>
 /// The shop and the village's bonuses, played from the village through the input lines: goods bought
 /// for crystals and one refused, an in-app purchase that the billing stand-in leaves unpaid, the limited
-/// package bought for its crystal price, the daily check board, the three-day bonus and a booster's icon.
+/// package bought for its crystal price, the daily check board, the three-day bonus, a booster's icon and
+/// the starter reward claimed.
 /// </summary>
 [Collection("Boot")]
 public class ShopTests
@@ -118,6 +119,26 @@ public class ShopTests
 		string all = string.Join("\n", log);
 		Assert.True(Array.Exists(log, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/GoldBoosterIcon/Button: X1.5")) && NoException(log), all);
 		Assert.DoesNotContain(log, l => l.Contains("ExpBoosterIcon"));
+	}
+
+	[Fact]
+	public void StarterRewardIsClaimedAndTheStoreReviewWritten()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account[] player = Made(server);
+		string[] log = BootTests.Play(server, Lines(CloseBoard,
+			new[] { "tap StarterRewardIcon/Button", "wait 10", "tap StarterRewardListItemContainer(Clone)/Button/FrameButton_normal 0", "wait 20", "tap Button_OK", "wait 60", "tap Confirm_Button", "wait 20" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_STARTER_PACKAGE_GET_POPUP", StringComparison.Ordinal) && l.Contains("Common_StarterRewardBegnner1"))
+			&& Array.Exists(log, l => l.StartsWith("popup SUBSTATE_MESSAGE_2BUTTON_POPUP", StringComparison.Ordinal) && l.Contains("Common_AppstoreReview")) && NoException(log), all);
+		lock (server.Accounts)
+		{
+			// The level 1 pack's 3,000 gold; the level 5 pack is still locked.
+			Assert.Equal(10000 + 500 + 3000, player[0].Gold);
+			Assert.Equal(new[] { 1 }, player[0].Shop.BeginnerPacksTaken);
+			Assert.True(player[0].Shop.AppStoreReview);
+		}
 	}
 
 	/// <summary>Taps a row of the shop list and says yes to its buy popup.</summary>
