@@ -302,17 +302,17 @@ public sealed partial class WtRSCProtocol : TypeModel {
     }
     private static void Write(BeginnerPack obj, ProtoWriter writer) {
         if(obj.GetType() != typeof(BeginnerPack)) ThrowUnexpectedSubtype(typeof(BeginnerPack), obj.GetType());
-        int field1 = obj.level;
+        int field1 = obj.__n4bf5122f344554c53bde2ebb;
         if(field1 != default(int)) {
             ProtoWriter.WriteFieldHeader(1, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field1, writer);
         }
-        int field2 = obj.type;
+        int field2 = obj.__ndbc1b4c900ffe48d575b5da5;
         if(field2 != default(int)) {
             ProtoWriter.WriteFieldHeader(2, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field2, writer);
         }
-        int field3 = obj.goodsType;
+        int field3 = obj.__n084fed08b978af4d7d196a74;
         if(field3 != default(int)) {
             ProtoWriter.WriteFieldHeader(3, WireType.Variant, writer);
             ProtoWriter.WriteInt32(field3, writer);
@@ -328,7 +328,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
                 obj = created;
             }
             int value1 = reader.ReadInt32();
-            obj.level = value1;
+            obj.__n4bf5122f344554c53bde2ebb = value1;
             continue;
         case 2:
             if(obj == null) {
@@ -337,7 +337,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
                 obj = created;
             }
             int value2 = reader.ReadInt32();
-            obj.type = value2;
+            obj.__ndbc1b4c900ffe48d575b5da5 = value2;
             continue;
         case 3:
             if(obj == null) {
@@ -346,7 +346,7 @@ public sealed partial class WtRSCProtocol : TypeModel {
                 obj = created;
             }
             int value3 = reader.ReadInt32();
-            obj.goodsType = value3;
+            obj.__n084fed08b978af4d7d196a74 = value3;
             continue;
         default:
             if(obj == null) {
