@@ -72,4 +72,26 @@ public class TutorialTests
 		Assert.Equal(1, player.Tutorials[SecretDungeon]);
 		Assert.True(serverLog.Exists(l => l.StartsWith("battle 101: winner 1", StringComparison.Ordinal)), text);
 	}
+
+	[Fact]
+	public void NewPlayerSummonsByFriendPointsAndCrystalsToTheSummonTutorialsClear()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		server.Accounts.NewAccount += a => { player = a; TutorialHandlers.BeforePrologue(a); };
+
+		// After the prologue: the shop's guide, the friend summon (guide, item, Yes), its result closed, the crystal summon, the shop closed, the party explained.
+		string[] log = BootTests.Play(server, "wait 400", "touch", "wait 900", "tap Popup_DungeonGuide/TargetButton", "wait 60", "touch", "wait 30",
+			"tap Popup_DungeonGuide/TargetButton", "wait 30", "tap ShopItemList/13/FrameButton", "wait 30", "tap BT01_Yes", "wait 120", "touch", "wait 30",
+			"tap Popup_DungeonGuide/TargetButton", "wait 30", "tap Popup_DungeonGuide/TargetButton", "wait 30", "tap ShopItemList/11/FrameButton", "wait 30",
+			"tap BT01_Yes", "wait 120", "touch", "wait 30", "tap Popup_DungeonGuide/TargetButton", "wait 30", "tap Popup_DungeonGuide/TargetButton", "wait 60",
+			"touch", "wait 30");
+
+		string text = string.Join("\n", log);
+		Assert.Equal(2, Array.FindAll(log, l => l.StartsWith("popup SUBSTATE_VILLAGE_UNITINFO", StringComparison.Ordinal)).Length);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
+		// The friend summon, the crystal summon and the summon tutorial are cleared on the server.
+		foreach (int id in new[] { 111, 112, 113 })
+			Assert.True(player.Tutorials.ContainsKey(id) && player.Tutorials[id] == 1, text);
+	}
 }

@@ -65,13 +65,15 @@ namespace GameServerStandIn
 			}
 		}
 
-		/// <summary>A new player before the prologue (TW_PROLOGUE=1): none of them done.</summary>
+		/// <summary>A new player before the prologue (TW_PROLOGUE=1): none of them done, and the friend points for the
+		/// friend summon the summon tutorial (SummonHeroProcess) has the player make.</summary>
 		public static void BeforePrologue(Account a)
 		{
 			foreach (int id in NewPlayerTutorials)
 			{
 				a.Tutorials.Remove(id);
 			}
+			a.FriendPoint += HeroHandlers.FriendSummonPrice;
 		}
 
 		/// <summary>Every tutorial of the game data with the account's action count (0 while not done).</summary>
