@@ -146,10 +146,13 @@ public class ExplainPopupState : PopupState
 
 		if (Input.GetMouseButtonUp(0))
 		{
-			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP, false);
 			// A step that waits on its explanation goes on; one that already moved on, or a screen's own
 			// explanation under no tutorial, does not.
-			if (process != null && process == CurrentProcess && process.CurProcessNum == processStep)
+			bool endsStep = process != null && process == CurrentProcess && process.CurProcessNum == processStep;
+			TutorialManager.stepPopupClosing = endsStep;
+			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_EXPLAIN_POPUP, false);
+			TutorialManager.stepPopupClosing = false;
+			if (endsStep)
 			{
 				process.UpdateScripts();
 				process.CheckNowStateAndProcess();

@@ -119,6 +119,13 @@ public sealed class TutorialManager : MonoBehaviour
 
     public static NordaZa.Tuple<string, Animation> TutorialAnimation = null;
 
+    /// <summary>
+    /// Set while a guide (DungeonGuide_Step_Button) or an explanation (ExplainPopupState) that ends a step pops: a pop that
+    /// empties the stack starts the village again, whose tutorial check would run the step it ends once more (its guide or
+    /// explanation pushed again, under the next step's).
+    /// </summary>
+    public static bool stepPopupClosing;
+
     #region Forced Tutorial
 
     /// <summary>
@@ -237,6 +244,10 @@ public sealed class TutorialManager : MonoBehaviour
     /// </summary>
     public static bool TutorialCheckCondition()
     {
+        // The village started again by a step's own guide or explanation closing: that runs the tutorial's next step itself.
+        if (stepPopupClosing)
+            return true;
+
         bool isOpenTutorial = false;
 
         //프롤로그
@@ -769,7 +780,9 @@ public sealed class TutorialManager : MonoBehaviour
             return;
         }
 
+        stepPopupClosing = true;
         Game.PopSubGameState();
+        stepPopupClosing = false;
 
         // The guide's step is done: the process goes on to its next step.
         if (TutorialManager.IsTutorialPlaying)
