@@ -8,6 +8,7 @@ public class TutorialTests
 {
 	private const int PointMarket = 1001;
 	private const int SecretDungeon = 1301;
+	private const int Arena = 1501;
 
 	[Fact]
 	public void NewPlayerPlaysThePrologueToTheTutorialBossBattleAndItsClear()
@@ -93,5 +94,26 @@ public class TutorialTests
 		// The friend summon, the crystal summon and the summon tutorial are cleared on the server.
 		foreach (int id in new[] { 111, 112, 113 })
 			Assert.True(player.Tutorials.ContainsKey(id) && player.Tutorials[id] == 1, text);
+	}
+
+	[Fact]
+	public void ArenaTutorialRunsFromItsNoticeThroughItsGuidesToItsClear()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		int level = server.Data.Tutorials[Arena].StartLevel;
+		server.Accounts.NewAccount += a => { player = a; a.Exp = GameData.UserLevelExp[level - 1]; };
+
+		// The notice, the guide to the arena icon, its explanation, the guide to the arena on the map, an opponent, the party's explanation.
+		string[] log = BootTests.Play(server, "wait 30", "tap Popup_Tutorial/Button/Button_Input", "wait 30", "tap Popup_DailyBonus/Button_Close", "wait 10",
+			"tap Popup_DungeonGuide/TargetButton", "wait 30", "touch", "wait 30", "tap Popup_DungeonGuide/TargetButton", "wait 30", "touch", "wait 30",
+			"tap 03Button 0", "wait 30", "touch", "wait 30");
+
+		string text = string.Join("\n", log);
+		// Each guide closes when its step is done: none is left stacked under the next.
+		int guides = Array.FindAll(log, l => l == "popup SUBSTATE_DUNGEON_GUIDE_POPUP").Length;
+		Assert.True(guides == 2 && Array.FindAll(log, l => l == "popup closed SUBSTATE_DUNGEON_GUIDE_POPUP").Length == guides, text);
+		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_PARTY_SELECT_UI", StringComparison.Ordinal)), text);
+		Assert.Equal(1, player.Tutorials[Arena]);
 	}
 }
