@@ -106,7 +106,7 @@ public class TutorialTests
 
 		// The notice, the guide to the arena icon, its explanation, the guide to the arena on the map, an opponent, the party's explanation.
 		string[] log = BootTests.Play(server, "wait 30", "tap Popup_Tutorial/Button/Button_Input", "wait 30", "tap Popup_DailyBonus/Button_Close", "wait 10",
-			"tap Popup_DungeonGuide/TargetButton", "wait 30", "touch", "wait 30", "tap Popup_DungeonGuide/TargetButton", "wait 30", "touch", "wait 30",
+			"tap Popup_DungeonGuide/TargetButton", "wait 30", "touch", "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 30", "touch", "wait 30",
 			"tap 03Button 0", "wait 30", "touch", "wait 30");
 
 		string text = string.Join("\n", log);
