@@ -81,7 +81,7 @@ public class AchieveRewardPopupState : PopupState
 		// skipped.
 		switch (goodsType)
 		{
-		case TWGoodsType.Type.Gold:
+		case TWGoodsType.Type.GOLD:
 		case TWGoodsType.Type.Cash:
 		case TWGoodsType.Type.GreenPass:
 		case TWGoodsType.Type.Card:
