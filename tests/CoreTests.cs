@@ -59,3 +59,19 @@ public class PlaceholderRuleTests
 		}
 	}
 }
+
+/// <summary>
+/// One kind of goods, one value (TWGoodsType): a reply's goods come out under every name that the files test them by.
+/// </summary>
+[Collection("Engine")]
+public class GoodsNameTests
+{
+	[Fact]
+	public void EquipmentGoodsAreBuiltByTheNameTheRewardPopupAsksWith()
+	{
+		// DungeonGetRewardPopupState.CreateItem asks for EQUIPMENT; the factory's case was EQUIP, and the popup got null.
+		JSONObject json = new JSONObject("{\"equipment_rsc_id\":1,\"equipment_id\":7,\"equipment_powerup_level\":2,\"base\":{\"type\":1,\"capacity\":10},\"equipment_socket_count\":0}");
+		TWEquipmentInstance equipment = Assert.IsType<TWEquipmentInstance>(TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(GarsaTo.TWGoodsType.Type.EQUIPMENT, json));
+		Assert.True(equipment.id == 7 && equipment.powerupLevel == 2 && equipment.optionList.Count == 1);
+	}
+}
