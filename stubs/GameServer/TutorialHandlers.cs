@@ -28,6 +28,8 @@ namespace GameServerStandIn
 			{ 1501, 7 }, { 1301, 8 }, { 1801, 10 }, { 1701, 12 }, { 1401, 15 }, { 1901, 20 },
 		};
 
+		const int BattleForExplore = 1601;
+
 		/// <summary>The prologue, the tutorial boss battle, and the beginner tutorials that GameUI.TutorialEndButton
 		/// clears when they are skipped (up to the sixth battle, which ends PlayerInfo.IsNewUser).</summary>
 		public static readonly int[] NewPlayerTutorials = { 1, 2, 3, 4, 111, 112, 113, 121, 201, 211, 301, 401, 402, 403, 411, 501, 502, 511, 601 };
@@ -54,6 +56,9 @@ namespace GameServerStandIn
 			}
 			// The tutorial boss battle's boss: the first dungeon's boss.
 			data.Tutorials[3].npcUnitId = 30003;
+			// The hero that the battle before the explore tutorial (BattleForExplore) rewards, for the first exploration's support position.
+			data.Tutorials[BattleForExplore].RewardType = (int)TWGoodsType.Type.UNIT_INSTANCE;
+			data.Tutorials[BattleForExplore].RewardID = GameData.FriendHero;
 		}
 
 		/// <summary>A new player's tutorials: the prologue and the beginner tutorials are done.</summary>
@@ -91,7 +96,14 @@ namespace GameServerStandIn
 			}
 			JsonObject o = new JsonObject();
 			o["tutorial_progress"] = progress;
-			o["tutorial_unit"] = new JsonArray();
+			// The account's heroes of a rsc id that a tutorial rewards: the client finds that tutorial's hero by them.
+			JsonArray units = new JsonArray();
+			foreach (AccountUnit u in a.Units)
+			{
+				if (IsUnitReward(data, u.RscId))
+					units.Add(u.Id);
+			}
+			o["tutorial_unit"] = units;
 			o["tutorial_equipment"] = new JsonArray();
 			o["tutorial_jewel"] = new JsonArray();
 			return o;
@@ -105,19 +117,34 @@ namespace GameServerStandIn
 			Tutorial t;
 			if (!r.Data.Tutorials.TryGetValue(id, out t))
 				throw new ApiError(ApiError.InvalidArgument);
-			// The reward list carries units, equipment and tickets only; a gold reward shows in the goods.
+			// The reward list carries units, equipment and tickets only; a gold reward shows in the goods. A hero reward is given once.
 			int before;
 			a.Tutorials.TryGetValue(id, out before);
+			JsonObject reward = new JsonObject();
 			if (before == 0)
+			{
 				a.Gold += t.gold;
+				if (t.RewardType == (int)TWGoodsType.Type.UNIT_INSTANCE)
+					reward["unit_list"] = Json.Array(new[] { a.AddUnit(t.RewardID).ToJson() });
+			}
 			a.Tutorials[id] = 1;
 			if (r.Server.Log != null)
 				r.Server.Log("tutorial " + id + " cleared");
 			JsonObject o = new JsonObject();
 			o["tutorial_now"] = id;
-			o["tutorial_reward"] = new JsonObject();
+			o["tutorial_reward"] = reward;
 			o["user_goods_state"] = a.GoodsJson();
 			return o;
+		}
+
+		static bool IsUnitReward(GameData data, int rscId)
+		{
+			foreach (Tutorial t in data.Tutorials.Values)
+			{
+				if (t.RewardType == (int)TWGoodsType.Type.UNIT_INSTANCE && t.RewardID == rscId)
+					return true;
+			}
+			return false;
 		}
 
 		/// <summary>Brings the account's list up to the game data: each tutorial it lacks is added, not done.</summary>
