@@ -71,6 +71,8 @@ namespace TWPacket
                     CommonPacket.ParseRewardList(list, tutoReward_json);
                     foreach (TWGoodsTypeInstance item in list)
                     {
+                        // The reward entry's id is the item's rsc id (its icon); the tutorial keeps the instance's own id.
+                        if (item.gi != null) item.id = (int)item.gi.id;
                         if (item.type == TWGoodsType.Type.Unit)
                         {
                             // The tutorial id picks which fixed tutorial entry receives the
