@@ -9,6 +9,7 @@ public class TutorialTests
 	private const int PointMarket = 1001;
 	private const int SecretDungeon = 1301;
 	private const int Arena = 1501;
+	private const int Explore = 1602;
 
 	[Fact]
 	public void NewPlayerPlaysThePrologueToTheTutorialBossBattleAndItsClear()
@@ -115,5 +116,33 @@ public class TutorialTests
 		Assert.True(guides == 2 && Array.FindAll(log, l => l == "popup closed SUBSTATE_DUNGEON_GUIDE_POPUP").Length == guides, text);
 		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_PARTY_SELECT_UI", StringComparison.Ordinal)), text);
 		Assert.Equal(1, player.Tutorials[Arena]);
+	}
+
+	[Fact]
+	public void ExploreTutorialAfterTheLevelUpBattleRunsToItsClearAndABattleStartsAfter()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		System.Collections.Generic.List<string> serverLog = new System.Collections.Generic.List<string>();
+		server.Log = serverLog.Add;
+		int level = server.Data.Tutorials[Explore].StartLevel;
+		server.Accounts.NewAccount += a => { player = a; a.Exp = GameData.UserLevelExp[level - 1] - 1; };
+
+		// A win levels the player up; the notice, the guide to the adventure building, two explanations, the guides to the
+		// exploration, its explanation, the rewarded hero and the start; the list closed, a battle started.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 30",
+			"tap Normal01/Dungeon", "wait 30", "tap DungeonList 0", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900",
+			"tap Button_OK", "wait 100", "tap Popup_Tutorial/Button/Button_Input", "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60", "touch",
+			"wait 60", "touch", "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60", "touch", "wait 60", "tap Popup_DungeonGuide/TargetButton",
+			"wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60", "tap Close_Button", "wait 30",
+			"tap 01NormalDungeonButton", "wait 30", "tap Normal01/Dungeon", "wait 30", "tap DungeonList 0", "wait 30", "tap Start_Button", "wait 30");
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
+		// The tutorial's hero went exploring, the tutorial was cleared, and the next battle started.
+		int cleared = serverLog.IndexOf("tutorial " + Explore + " cleared");
+		Assert.True(cleared >= 0 && serverLog.LastIndexOf("TWReqBattleStartNormal -> 100") > cleared, text);
+		Assert.Contains("explore 1 started with heroes " + GameData.FriendHero, serverLog);
+		Assert.Equal(1, player.Tutorials[Explore]);
 	}
 }
