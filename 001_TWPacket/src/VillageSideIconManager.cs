@@ -199,6 +199,9 @@ public class VillageSideIconManager
 		}
 		
 		UIListItemContainer container = iconObj.GetComponent<UIListItemContainer>();
+		// A HUD button the tutorials point at (GetSideIconObject) sits in no side list: there is nothing to scroll.
+		if(container == null || container.GetScrollList() == null)
+			return;
 		if(immediate == true)
 		{
 			container.GetScrollList().ScrollListTo((float)container.Index / (float)(container.GetScrollList().Count - 1));
@@ -250,6 +253,8 @@ public class VillageSideIconManager
 			case IconType.ThreeDaysReward_Icon:
 				tr = m_uiLeftList.transform.Find("Mover/3DaysRewardIcon");
 				break;
+			// The story gacha the beginner battles point at: the story icon, whose popup button opens it.
+			case IconType.Gacha:
 			case IconType.Story_Icon:
 				tr = m_uiRightList.transform.Find("Mover/StoryIcon");
 				break;
@@ -285,6 +290,16 @@ public class VillageSideIconManager
 			case IconType.EXPLORE:
 				// The village's dungeon building (its adventure, the explorations), on the village background rather than in a side list.
 				tr = Util.GetChild<Transform>(GameObject.Find("Village/MainBackground"), "02Dungeon");
+				break;
+			case IconType.TOWER:
+			case IconType.JewelDungeon:
+			case IconType.EQUIPMENTDUNGEON_BUTTON:
+				// The HUD's world map button (btn_NormalTreasure): the tower, jewel and equipment tutorials open the map from it.
+				tr = GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/01NormalDungeonButton");
+				break;
+			case IconType.VillageTapUnit:
+				// The HUD's hero button: the unit power-up tutorial opens the hero pub from it.
+				tr = GameUI.uiVillageHUD_obj.transform.Find("MainHUD/MainMenuUIGroup/Group/02Hero Button");
 				break;
 			default:
 				break;
