@@ -10,6 +10,7 @@ public class TutorialTests
 	private const int SecretDungeon = 1301;
 	private const int Arena = 1501;
 	private const int Explore = 1602;
+	private const int TreasureTower = 1401;
 
 	[Fact]
 	public void NewPlayerPlaysThePrologueToTheTutorialBossBattleAndItsClear()
@@ -144,5 +145,27 @@ public class TutorialTests
 		Assert.True(cleared >= 0 && serverLog.LastIndexOf("TWReqBattleStartNormal -> 100") > cleared, text);
 		Assert.Contains("explore 1 started with heroes " + GameData.FriendHero, serverLog);
 		Assert.Equal(1, player.Tutorials[Explore]);
+	}
+
+	[Fact]
+	public void TowerTutorialAtItsLevelRunsFromTheMapButtonToItsClearAndATowerBattleStarts()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		System.Collections.Generic.List<string> serverLog = new System.Collections.Generic.List<string>();
+		server.Log = serverLog.Add;
+		int level = server.Data.Tutorials[TreasureTower].StartLevel;
+		server.Accounts.NewAccount += a => { player = a; a.Exp = GameData.UserLevelExp[level - 1]; };
+
+		// The guide to the HUD's map button, its explanation, the guide to the tower on the map, the tower's explanation; a floor fought.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60", "touch", "wait 90",
+			"tap Popup_DungeonGuide/TargetButton", "wait 60", "touch", "wait 60", "tap 04Start_Button", "wait 30", "tap UnitSlot(Clone) 0", "wait 5",
+			"tap Start_Button", "wait 30");
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_TOWER_OF_TREASURE_UI", StringComparison.Ordinal)), text);
+		int cleared = serverLog.IndexOf("tutorial " + TreasureTower + " cleared");
+		Assert.True(cleared >= 0 && serverLog.LastIndexOf("TWReqBattleStartTower -> 100") > cleared, text);
+		Assert.Equal(1, player.Tutorials[TreasureTower]);
 	}
 }
