@@ -6,7 +6,7 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
     public override void Init()
     {
         this.curTutorialType = TutorialManager.TutorialType.EquipmentDungeon;
-        this.processType = TutorialProcessType.NonForced;
+        this.processType = TutorialProcessType.Forced;
 
         this.maxProcess = 7;
         // Step 1, the unlock announcement, runs only when the tutorial starts in the village.

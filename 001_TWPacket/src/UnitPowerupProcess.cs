@@ -12,7 +12,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 	public override void Init()
 	{
 		this.curTutorialType = TutorialManager.TutorialType.UnitPowerup;
-		this.processType = TutorialProcessType.NonForced;
+		this.processType = TutorialProcessType.Forced;
 		this.maxProcess = 11;
 		if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
 		{
