@@ -180,7 +180,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				HeroPubUIPopupState heroPubUISubGameState5 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				PowerupTabPanel componentInChildren = (heroPubUISubGameState5.currentTabPanel as HeroPowerupTabPanel).CurrentSubTabPanel as PowerupTabPanel;
 				// A synthetic RELEASE event stands in for the player's button press.
-				POINTER_INFO ptd = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
+				POINTER_INFO ptd = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
 				componentInChildren.OnPowerupButton(ref ptd);
 				GameUI.Instance.ConditionDelayedAction(delegate ()
 				{
@@ -199,7 +199,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 			{
 				GameUI.Instance.TutorialLock();
 				PowerUpPopupState subGSO = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POWERUP_POPUP) as PowerUpPopupState;
-				POINTER_INFO ptd2 = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
+				POINTER_INFO ptd2 = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
 				subGSO.DecideYesNo(ref ptd2);
 				GameUI.Instance.ConditionDelayedAction(delegate ()
 				{
@@ -208,7 +208,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 						GameUI.OpenExplainPopup(ExplainPopupState.EXPLAIN_STATE.POWERUP_RESULT);
 						GameUI.Instance.TutorialUnlock();
 					});
-				}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_NONE);
+				}, () => Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_VILLAGE_UNITINFO);
 				break;
 			}
 			case 11:

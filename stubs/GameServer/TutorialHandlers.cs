@@ -29,6 +29,8 @@ namespace GameServerStandIn
 		};
 
 		const int BattleForExplore = 1601;
+		const int PowerupTarget = 1201;
+		const int PowerupMaterial = 1202;
 
 		/// <summary>The prologue, the tutorial boss battle, and the beginner tutorials that GameUI.TutorialEndButton
 		/// clears when they are skipped (up to the sixth battle, which ends PlayerInfo.IsNewUser).</summary>
@@ -59,6 +61,14 @@ namespace GameServerStandIn
 			// The hero that the battle before the explore tutorial (BattleForExplore) rewards, for the first exploration's support position.
 			data.Tutorials[BattleForExplore].RewardType = (int)TWGoodsType.Type.UNIT_INSTANCE;
 			data.Tutorials[BattleForExplore].RewardID = GameData.FriendHero;
+			// The unit power-up tutorial's heroes (UnitPowerupProcess steps 6-10): a Knight to power up, a Knight trained to be its
+			// material (HeroHandlers' rule), and the gold that the power-up of a level 1 hero costs.
+			foreach (int id in new[] { PowerupTarget, PowerupMaterial })
+			{
+				data.Tutorials[id].RewardType = (int)TWGoodsType.Type.UNIT_INSTANCE;
+				data.Tutorials[id].RewardID = GameData.StarterHeroes[0];
+			}
+			data.Tutorials[PowerupTarget + 2].gold = HeroHandlers.PowerupCostPerLevel * System.Math.Max(1, data.Units[GameData.StarterHeroes[0]].rarity);
 		}
 
 		/// <summary>A new player's tutorials: the prologue and the beginner tutorials are done.</summary>
@@ -125,7 +135,15 @@ namespace GameServerStandIn
 			{
 				a.Gold += t.gold;
 				if (t.RewardType == (int)TWGoodsType.Type.UNIT_INSTANCE)
-					reward["unit_list"] = Json.Array(new[] { a.AddUnit(t.RewardID).ToJson() });
+				{
+					AccountUnit u = a.AddUnit(t.RewardID);
+					if (id == PowerupMaterial)
+					{
+						u.Exp = GameData.UnitLevelExp[u.LevelMax - 1];
+						u.PowerupLv = HeroHandlers.PowerupMasterLevel;
+					}
+					reward["unit_list"] = Json.Array(new[] { u.ToJson() });
+				}
 			}
 			a.Tutorials[id] = 1;
 			if (r.Server.Log != null)
