@@ -11,6 +11,7 @@ public class TutorialTests
 	private const int Arena = 1501;
 	private const int Explore = 1602;
 	private const int TreasureTower = 1401;
+	private const int UnitPowerup = 1204;
 
 	[Fact]
 	public void NewPlayerPlaysThePrologueToTheTutorialBossBattleAndItsClear()
@@ -167,5 +168,29 @@ public class TutorialTests
 		int cleared = serverLog.IndexOf("tutorial " + TreasureTower + " cleared");
 		Assert.True(cleared >= 0 && serverLog.LastIndexOf("TWReqBattleStartTower -> 100") > cleared, text);
 		Assert.Equal(1, player.Tutorials[TreasureTower]);
+	}
+
+	[Fact]
+	public void UnitPowerupTutorialAtItsLevelRunsFromTheHeroButtonThroughThePowerupToItsClear()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		System.Collections.Generic.List<string> serverLog = new System.Collections.Generic.List<string>();
+		server.Log = serverLog.Add;
+		int level = server.Data.Tutorials[UnitPowerup].StartLevel;
+		server.Accounts.NewAccount += a => { player = a; a.Exp = GameData.UserLevelExp[level - 1]; };
+
+		// The guide to the hero button, two explanations, the guides to the target, the material, the power-up button and its Yes; the result explained.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60", "touch", "wait 60", "touch", "wait 60",
+			"tap Popup_DungeonGuide/TargetButton", "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60",
+			"tap Popup_DungeonGuide/TargetButton", "wait 90", "touch");
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
+		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_EXPLAIN_POPUP: ExplainPopupState_POWERUP_RESULT", StringComparison.Ordinal)), text);
+		int powerup = serverLog.IndexOf("TWReqUnitPowerup -> 100");
+		Assert.True(powerup >= 0 && serverLog.IndexOf("tutorial " + UnitPowerup + " cleared") > powerup, text);
+		Assert.True(player.Units.Exists(u => u.PowerupLv == 1), text);
+		Assert.Equal(1, player.Tutorials[UnitPowerup]);
 	}
 }
