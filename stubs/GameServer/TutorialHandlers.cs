@@ -127,11 +127,12 @@ namespace GameServerStandIn
 			Tutorial t;
 			if (!r.Data.Tutorials.TryGetValue(id, out t))
 				throw new ApiError(ApiError.InvalidArgument);
-			// The reward list carries units, equipment and tickets only; a gold reward shows in the goods. A hero reward is given once.
+			// The reward list carries units, equipment and tickets only; a gold reward shows in the goods. A hero reward is given once,
+			// and not for a tutorial the player is past the level of (the client clears those unplayed: CheckAutoClearTutorial).
 			int before;
 			a.Tutorials.TryGetValue(id, out before);
 			JsonObject reward = new JsonObject();
-			if (before == 0)
+			if (before == 0 && (t.StartLevel <= 0 || a.Level <= t.StartLevel))
 			{
 				a.Gold += t.gold;
 				if (t.RewardType == (int)TWGoodsType.Type.UNIT_INSTANCE)
