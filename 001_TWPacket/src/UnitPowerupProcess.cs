@@ -179,7 +179,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				GameUI.Instance.TutorialLock();
 				HeroPubUIPopupState heroPubUISubGameState5 = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
 				PowerupTabPanel componentInChildren = (heroPubUISubGameState5.currentTabPanel as HeroPowerupTabPanel).CurrentSubTabPanel as PowerupTabPanel;
-				// A synthetic RELEASE event stands in for the player's button press.
+				// A synthetic TAP event stands in for the player's button press.
 				POINTER_INFO ptd = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP, null);
 				componentInChildren.OnPowerupButton(ref ptd);
 				GameUI.Instance.ConditionDelayedAction(delegate ()
