@@ -9,8 +9,9 @@ namespace GameServerStandIn
 	public class GameData
 	{
 		/// <summary>Version named as "version" (and the other lists) in the GetRscVersion reply; the client downloads
-		/// {csv url}/{Version}/WtRSC.dat when it differs from the one it keeps.</summary>
-		public const int Version = 1;
+		/// {csv url}/{Version}/WtRSC.dat when it differs from the one it keeps. It is taken from the data's bytes, so that a
+		/// client keeping the data of an earlier build of this stand-in downloads it anew.</summary>
+		public static int Version { get; private set; } = 1;
 		public static readonly string[] ResourceNames = { "general", "dungeon", "jewel" };
 
 		/// <summary>Heroes the account starts with (unit rsc id → active skill id).</summary>
@@ -90,10 +91,18 @@ namespace GameServerStandIn
 			FarmingHandlers.AddData(this);
 			TutorialHandlers.AddData(this);
 			Rsc = BuildRsc();
+			Rsc.__n4bf5122f344554c53bde2ebb = 0;
+			Version = 2 + (int)(System.BitConverter.ToUInt32(System.Security.Cryptography.SHA256.HashData(Serialize(Rsc)), 0) % 1000000000);
+			Rsc.__n4bf5122f344554c53bde2ebb = Version;
+			RscBytes = Serialize(Rsc);
+		}
+
+		static byte[] Serialize(WtRSC rsc)
+		{
 			using (MemoryStream stream = new MemoryStream())
 			{
-				new WtRSCProtocol().Serialize(stream, Rsc);
-				RscBytes = stream.ToArray();
+				new WtRSCProtocol().Serialize(stream, rsc);
+				return stream.ToArray();
 			}
 		}
 
