@@ -35,7 +35,7 @@ namespace GameServerStandIn
 		/// </summary>
 		public static void AddData(GameData data)
 		{
-			Unit ogre = new Unit { rsc_id = Ogre, tid = Ogre, name = "Ogre", purpose_type = Unit.PurposeType.MONSTER, img_id = Ogre, charImageID = Ogre, resource = Ogre, awaken_skills = new List<int>() };
+			Unit ogre = GameData.NewUnit(Ogre, "Ogre", Unit.PurposeType.MONSTER);
 			ogre.hp = 900;
 			ogre.attack = 70;
 			ogre.defense = 30;

@@ -63,7 +63,7 @@ namespace GameServerStandIn
 			for (int raid = 1; raid <= Raids; raid++)
 			{
 				int boss = FirstBoss + raid - 1;
-				Unit u = new Unit { rsc_id = boss, tid = boss, name = BossNames[raid - 1], purpose_type = Unit.PurposeType.MONSTER, img_id = boss, charImageID = boss, resource = boss, awaken_skills = new List<int>() };
+				Unit u = GameData.NewUnit(boss, BossNames[raid - 1], Unit.PurposeType.MONSTER);
 				u.hp = 300;
 				u.attack = 16;
 				u.defense = 6;

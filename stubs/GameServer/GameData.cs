@@ -141,7 +141,7 @@ namespace GameServerStandIn
 			u.sell_price = 100 * stars;
 		}
 
-		static Unit NewUnit(int id, string name, Unit.PurposeType purpose)
+		internal static Unit NewUnit(int id, string name, Unit.PurposeType purpose)
 		{
 			Unit u = new Unit();
 			u.rsc_id = id;

@@ -92,30 +92,14 @@ namespace GameServerStandIn
 			rsc.Protocols.Add(skills);
 
 			// The skill preview's dummy enemy (SkillPreviewPopupState: rsc id 999999).
-			Unit dummy = new Unit();
-			dummy.rsc_id = dummy.tid = dummy.img_id = dummy.charImageID = dummy.resource = SkillPreviewDummy;
-			dummy.name = "Dummy";
-			dummy.purpose_type = Unit.PurposeType.MONSTER;
+			Unit dummy = GameData.NewUnit(SkillPreviewDummy, "Dummy", Unit.PurposeType.MONSTER);
 			dummy.hp = 99999;
-			dummy.awaken_skills = new List<int>();
 			data.Units.Add(SkillPreviewDummy, dummy);
 		}
 
 		static void AddSummon(GameData data, ShopProtocol shops, int id, Shop.CurrencyType currency, TWGoodsType.Type goods, int count, int price)
 		{
-			Shop shop = new Shop();
-			shop.shopId = id;
-			shop._type = id;
-			shop.currencyType = currency;
-			shop.goodsType_Type = (int)goods;
-			shops.Shops.Add(shop);
-			ShopItem item = new ShopItem();
-			item.id = id;
-			item.type = (int)goods;
-			item.count = count;
-			item.Amount = price;
-			item.GoodsID = id;
-			data.ShopItems.Add(item);
+			ShopHandlers.AddShop(data, shops, id, currency, goods, count, price)._type = id;
 		}
 
 		/// <summary>A new player's heroes are in the collection.</summary>

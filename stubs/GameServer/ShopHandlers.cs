@@ -105,9 +105,14 @@ namespace GameServerStandIn
 
 		static void AddGoods(GameData data, ShopProtocol shops, int id, Shop.CurrencyType currency, TWGoodsType.Type goods, int count, int price)
 		{
+			AddShop(data, shops, id, currency, goods, count, price).i_id = id;
+		}
+
+		/// <summary>A shop row (Shop.shopId = ShopItem.id) selling count of the goods for price in the currency.</summary>
+		internal static Shop AddShop(GameData data, ShopProtocol shops, int id, Shop.CurrencyType currency, TWGoodsType.Type goods, int count, int price)
+		{
 			Shop shop = new Shop();
 			shop.shopId = id;
-			shop.i_id = id;
 			shop.currencyType = currency;
 			shop.goodsType_Type = (int)goods;
 			shops.Shops.Add(shop);
@@ -118,6 +123,7 @@ namespace GameServerStandIn
 			item.Amount = price;
 			item.GoodsID = id;
 			data.ShopItems.Add(item);
+			return shop;
 		}
 
 		static void AddPackageGoods(GameData data, int frame, TWGoodsType.Type goods, int count)
