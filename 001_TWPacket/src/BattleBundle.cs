@@ -2057,9 +2057,13 @@ public partial class BattleBundle
 	{
 		if (battleSquadSlot._oBSS == null)
 		{
-			// The skill preview runs no Restart, so its pools are filled here on first use.
-			SettingSquadUIPool();
 			battleSquadSlot._oBSS = PickSquadUISlot(type);
+			// The skill preview runs no Restart, so its pools are filled here when first found empty.
+			if (battleSquadSlot._oBSS == null)
+			{
+				SettingSquadUIPool();
+				battleSquadSlot._oBSS = PickSquadUISlot(type);
+			}
 		}
 	}
 
