@@ -81,12 +81,12 @@ public class AccountTests
 	{
 		GameServer server = new GameServer(0, 0);
 		Account player = null;
-		// A new user who hasn't named himself yet: the summon chain opens with the nickname.
-		server.Accounts.NewAccount += a => { player = a; a.Nickname = string.Empty; a.Tutorials.Remove(113); a.Tutorials.Remove(601); };
+		// A new user before the prologue (TW_PROLOGUE=1) hasn't named himself yet: after the prologue, the summon chain opens with the nickname.
+		server.Accounts.NewAccount += a => { player = a; TutorialHandlers.BeforePrologue(a); };
 		List<string> apis = Apis(server);
 
-		// The explanation closed; OK on the empty field, then on a name.
-		string[] log = BootTests.Play(server, "wait 120", "touch", "wait 30", "tap Popup_NicknameUI/Popup/Confirm_Button", "wait 30",
+		// The prologue and its battle, the explanation closed; OK on the empty field, then on a name.
+		string[] log = BootTests.Play(server, "wait 400", "touch", "wait 900", "touch", "wait 30", "tap Popup_NicknameUI/Popup/Confirm_Button", "wait 30",
 			"type Input_Nickname Hero", "tap Popup_NicknameUI/Popup/Confirm_Button", "wait 60");
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", apis);
@@ -113,14 +113,18 @@ public class AccountTests
 	}
 
 	[Fact]
-	public void HelpListsItsCategoriesAndAMenusPages()
+	public void HelpListsItsCategoriesAndAMenusPagesAndClosesBackToTheScreenUnderIt()
 	{
-		string[] log = BootTests.Play(new GameServer(0, 0), Lines("tap 02Guide", "wait 20", "show", "item 02_Scroll_Category 1", "wait 20", "show"));
+		// The village's help, then the hero screen's skill help closed by the back key and by its close button.
+		string[] log = BootTests.Play(new GameServer(0, 0), Lines("tap 02Guide", "wait 20", "show", "item 02_Scroll_Category 1", "wait 20", "show",
+			"key back", "wait 10", "tap 02Hero Button", "wait 10", "tap 01Left_SubTab/02", "wait 5", "tap 01Skill/HelpButton", "wait 10", "key back", "wait 10",
+			"tap 01Skill/HelpButton", "wait 10", "tap Popup_HelpUI/00_Button_Close", "wait 10", "show"));
 
 		string text = string.Join("\n", log);
 		Assert.True(Array.Exists(log, l => l.EndsWith("Popup_HelpList/02_Scroll_Category: 12 items", StringComparison.Ordinal)), text);
 		// The hero category's menus, its first menu's page shown.
 		Assert.True(Array.Exists(log, l => l.EndsWith("ScrollList_Menu: 4 items", StringComparison.Ordinal)) && Array.Exists(log, l => l.EndsWith("ScrollList_Page/1.Hero_PowerUp/ScrollList_Contents: 0 items", StringComparison.Ordinal)), text);
+		Assert.True(Count(log, "popup closed SUBSTATE_HELP_POPUP") == 3 && !Array.Exists(log, l => l == "popup closed SUBSTATE_HERO_PUB_UI") && Array.FindLast(log, l => l.StartsWith("show ", StringComparison.Ordinal)).StartsWith("show popup SUBSTATE_HERO_PUB_UI", StringComparison.Ordinal), text);
 		Assert.False(HasException(log), text);
 	}
 

@@ -154,11 +154,14 @@ public class EquipmentTests
 	[Fact]
 	public void AUnitAnEquipmentAndAJewelTicketAreChangedIntoTheirGoods()
 	{
-		Run run = new Run(FirstVisitToday).Play(StoreHouse, new[] {
+		Run run = new Run(FirstVisitToday).Play(StoreHouse, new[] { "show",
 			"tap 02GoodsList/0", "wait 20", "tap 03Button_Buy", "wait 60", "tap 00Close_Button", "wait 30",
 			"tap 02GoodsList/1", "wait 20", "tap 03Button_Buy", "wait 60", "tap 08Button_OK/ClassUp_Button", "wait 30",
 			"tap 02GoodsList/2", "wait 20", "tap 03Button_Buy", "wait 60" });
 
+		// Each ticket's row shows the one the player holds.
+		for (int row = 0; row < 3; row++)
+			Assert.True(Array.Exists(run.Log, l => l.EndsWith("/02GoodsList/" + row + ": 1", StringComparison.Ordinal)), run.Text);
 		Assert.True(run.Count("TWReqTicketChange") == 3 && run.Popup("SUBSTATE_EQUIP_GACHA_DISPLAY_UI", "") && run.Popup("SUBSTATE_JEWEL_GACHA_DISPLAY_UI", ""), run.Text);
 		Assert.True(run.Player.Items.Tickets.Count == 0 && run.Player.Units.Exists(u => u.RscId == GameData.FriendHero), run.Text);
 		Assert.True(run.Player.Items.Equipments.Count == 5 && run.Player.Items.Jewels.Count == 6, run.Text);

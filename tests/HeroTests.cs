@@ -60,20 +60,21 @@ public class HeroTests
 		long[] before = null;
 		server.Accounts.NewAccount += a => before = (long[])a.Parties[1].Clone();
 		// The list sorted by id (a second tap on a sort button sorts), then the first two heroes taken out
-		// of the party and put back the other way round.
+		// of the party and put back the other way round; back on the Hero tab, a tap selects the third
+		// hero (not the Team tab's party tap), which is locked.
 		string[] log = BootTests.Play(server, Lines(CloseBoard, new[] { "tap 02Hero Button", "wait 10",
 			"tap 04Right_Controls/Lock_Button", "wait 10", "tap 04Right_Controls/Represent_Button", "wait 10",
 			"tap TopMenu01", "wait 5", "tap 02Sort/05", "wait 5", "tap 02Sort/05", "wait 5",
 			"tap UnitSlot(Clone) 0", "wait 5", "tap UnitSlot(Clone) 1", "wait 5", "tap UnitSlot(Clone) 1", "wait 5",
-			"tap UnitSlot(Clone) 0", "wait 5", "tap TopMenu02", "wait 10" }));
+			"tap UnitSlot(Clone) 0", "wait 5", "tap TopMenu02", "wait 10",
+			"tap UnitSlot(Clone) 2", "wait 5", "tap 04Right_Controls/Lock_Button", "wait 10" }));
 
 		string all = string.Join("\n", log);
 		Assert.True(NoException(log), all);
 		lock (server.Accounts)
 		{
 			Account a = player[0];
-			AccountUnit locked = a.Units.Single(u => u.Locked);
-			Assert.Equal(locked.Id, a.BossUnitId);
+			Assert.True(a.FindUnit(a.BossUnitId).Locked && a.FindUnit(before[2]).Locked && a.Units.Count(u => u.Locked) == 2, all);
 			Assert.Equal(new[] { before[1], before[0], before[2] }, a.Parties[1].Take(3));
 		}
 	}
@@ -87,10 +88,12 @@ public class HeroTests
 		server.Accounts.NewAccount += a => party = (long[])a.Parties[1].Clone();
 		string[] log = BootTests.Play(server, Lines(CloseBoard, HeroPub, new[] {
 			"tap 04Right_Controls/Lock_Button", "wait 10", "tap 04Right_Controls/Sell_Button", "wait 5", "tap Confirm_Button", "wait 5",
-			"tap UnitSlot(Clone) 1", "wait 5", "tap 04Right_Controls/Sell_Button", "wait 5", "tap BT02_Sale", "wait 20" }));
+			"tap UnitSlot(Clone) 1", "wait 5", "tap 04Right_Controls/Sell_Button", "wait 5", "tap BT02_Sale", "wait 20", "show" }));
 
 		string all = string.Join("\n", log);
 		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_MESSAGE_POPUP", StringComparison.Ordinal) && l.Contains("Common_IsLockUnit_Sell")) && NoException(log), all);
+		// The sold hero has left the list.
+		Assert.True(Array.Exists(log, l => l.EndsWith("05Left/UnitScrollList(Clone): 1 | *** | 1 | ***", StringComparison.Ordinal)), all);
 		lock (server.Accounts)
 		{
 			Account a = player[0];
@@ -159,7 +162,9 @@ public class HeroTests
 		{
 			Account a = player[0];
 			Assert.Equal(4, a.Units.Count);
-			Assert.Equal(GameData.UnitMaxLevel + HeroHandlers.BreakoutLevels, a.Units.Single(u => u.BreakoutCnt == 1).LevelMax);
+			// The hero stands at its new maximum level, as the client shows it.
+			AccountUnit transcended = a.Units.Single(u => u.BreakoutCnt == 1);
+			Assert.True(transcended.LevelMax == GameData.UnitMaxLevel + HeroHandlers.BreakoutLevels && transcended.Level == transcended.LevelMax, all);
 		}
 	}
 

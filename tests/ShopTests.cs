@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using GameServerStandIn;
-using GarsaTo;
 using Xunit;
 
 /// <summary>
@@ -113,12 +112,13 @@ public class ShopTests
 	public void RunningBoosterShowsItsIcon()
 	{
 		GameServer server = new GameServer(0, 0);
-		server.Accounts.NewAccount += a => a.Shop.Boosters[TWGoodsType.Type.GOLD_RAISE_15_] = new KeyValuePair<int, DateTime>(15, DateTime.UtcNow.AddHours(2));
+		// TW_ACCOUNT_BOOSTER=2: the gold and exp boosters run for two hours.
+		server.Accounts.NewAccount += a => ShopHandlers.StartBoosters(a, 2);
 		string[] log = BootTests.Play(server, Lines(CloseBoard, new[] { "show" }));
 
 		string all = string.Join("\n", log);
 		Assert.True(Array.Exists(log, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/GoldBoosterIcon/Button: X1.5")) && NoException(log), all);
-		Assert.DoesNotContain(log, l => l.Contains("ExpBoosterIcon"));
+		Assert.Contains(log, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/ExpBoosterIcon/Button: X1.5"));
 	}
 
 	[Fact]

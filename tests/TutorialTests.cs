@@ -84,8 +84,11 @@ public class TutorialTests
 		Account player = null;
 		server.Accounts.NewAccount += a => { player = a; TutorialHandlers.BeforePrologue(a); };
 
-		// After the prologue: the shop's guide, the friend summon (guide, item, Yes), its result closed, the crystal summon, the shop closed, the party explained.
-		string[] log = BootTests.Play(server, "wait 400", "touch", "wait 900", "tap Popup_DungeonGuide/TargetButton", "wait 60", "touch", "wait 30",
+		// After the prologue: the nickname (its explanation, the name, its reward closed), the three-day bonus (its explanation, closed) and the
+		// summon's explanation, the shop's guide, the friend summon (guide, item, Yes), its result closed, the crystal summon, the shop closed, the party explained.
+		string[] log = BootTests.Play(server, "wait 400", "touch", "wait 900", "touch", "wait 30", "type Input_Nickname Hero", "tap Popup_NicknameUI/Popup/Confirm_Button",
+			"wait 60", "touch", "wait 60", "touch", "wait 60", "tap Popup_3DaysBonus/Popup/Close_Button", "wait 60", "touch", "wait 60",
+			"tap Popup_DungeonGuide/TargetButton", "wait 60", "touch", "wait 30",
 			"tap Popup_DungeonGuide/TargetButton", "wait 30", "tap ShopItemList/13/FrameButton", "wait 30", "tap BT01_Yes", "wait 120", "touch", "wait 30",
 			"tap Popup_DungeonGuide/TargetButton", "wait 30", "tap Popup_DungeonGuide/TargetButton", "wait 30", "tap ShopItemList/11/FrameButton", "wait 30",
 			"tap BT01_Yes", "wait 120", "touch", "wait 30", "tap Popup_DungeonGuide/TargetButton", "wait 30", "tap Popup_DungeonGuide/TargetButton", "wait 60",

@@ -1375,10 +1375,11 @@ public partial class HelpPopupState : PopupState {
         ClosePopup();
     }
 
-    public override void __ne52d9c508c502347344d8c07()
+    // The back key closes the help, list or page, back to the screen under it, and leaves the list mode as the
+    // list's close button does.
+    public override void OnClosePopupState()
     {
-        base.__ne52d9c508c502347344d8c07();
-
+        isShowingHelpList = false;
         Game.PopSubGameState(false);
     }
 }

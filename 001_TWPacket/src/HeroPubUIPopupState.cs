@@ -863,6 +863,7 @@ public partial class HeroPubUIPopupState : PopupState
         }
         
         currentTabIdx = inputBtnNum;
+        ResetUnitIconListForTab();
         
         // The radio button is set here so the button state also follows tab changes made in code,
         // not only taps.
@@ -951,13 +952,14 @@ public partial class HeroPubUIPopupState : PopupState
     }
 
     /// <summary>
-    /// Closes the open tab panel's state and lets the list select again.
+    /// Closes the open tab panel's state and rebuilds the list at its saved scroll position (a sold
+    /// hero leaves it), so that it selects again.
     /// </summary>
     public void CloseAllState()
     {
         lockInput = false;
         mMenuBlockObj.SetActive(false);
-        dirtyMark();
+        prevScroll();
     }
 
     /// <summary>

@@ -45,7 +45,6 @@ public class PlayerInfo
     public static bool ReceiveBattleLoad;
     public static bool ms_bPartyExp;
     public static bool IsDemo;
-    public static bool IsLeadFindMe;
     public static bool IsLure;
     public static bool IsRobot;
     public static bool isPossibleAd;

@@ -247,7 +247,14 @@ public sealed class StoreHouseUIItem : MonoBehaviour {
 
         m_st_title.Text = (m_ItemInfo.unitinfo != null) ? m_ItemInfo.unitinfo.name : string.Empty;
 
-        int owned = UserStat.MyStat.GetFragment(m_ItemInfo.type, m_ItemInfo.itemID);
+        // Fragments are counted by the user's stat, tickets by the ticket manager.
+        int owned;
+        switch(m_ItemInfo.type) {
+            case GarsaTo.TWGoodsType.Type.UNIT_TICKET: owned = TWTicketManager.GetUnitTicketCount(m_ItemInfo.itemID); break;
+            case GarsaTo.TWGoodsType.Type.EQUIPMENT_TICKET: owned = TWTicketManager.GetEquipmentTicketCount(m_ItemInfo.itemID); break;
+            case GarsaTo.TWGoodsType.Type.JEWEL_TICKET: owned = TWTicketManager.GetJewelTicketCount(m_ItemInfo.itemID); break;
+            default: owned = UserStat.MyStat.GetFragment(m_ItemInfo.type, m_ItemInfo.itemID); break;
+        }
         if(m_ItemInfo.type == GarsaTo.TWGoodsType.Type.Fragment) {
             m_Icon_Asset.gameObject.SetActive(true);
             m_st_sub.Text = Util.Concat(new object[] { owned, "/", m_ItemInfo.cost });

@@ -86,7 +86,7 @@ public class ThreeDaysBonusPopupState : PopupState
 
 		// This completes whichever tutorial process is current, not a step looked up by
 		// SummonHeroByFriend.
-		if (PlayerInfo.IsLeadFindMe)
+		if (PlayerInfo.IsNewUser)
 		{
 			if(TutorialManager.IsTutorialCleared(TutorialManager.TutorialType.SummonHeroByFriend) == false)
 			{

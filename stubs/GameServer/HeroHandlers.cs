@@ -307,8 +307,8 @@ namespace GameServerStandIn
 			return o;
 		}
 
-		/// <summary>Breaks a hero's limit with one of its kind: its maximum level rises by two, for the gold per
-		/// grade times the breakouts it has taken.</summary>
+		/// <summary>Breaks a hero's limit with one of its kind: its maximum level rises by two and the hero stands at it
+		/// (the client shows it at level_max), for the gold per grade times the breakouts it has taken.</summary>
 		static JsonObject UnitBreakout(ApiRequest r)
 		{
 			Account a = r.Account;
@@ -321,6 +321,7 @@ namespace GameServerStandIn
 			JsonObject o = new JsonObject();
 			Consume(a, material, o);
 			target.BreakoutCnt++;
+			target.Exp = Math.Max(target.Exp, GameData.UnitLevelExp[target.LevelMax - 1]);
 			o["main_unit"] = target.Id;
 			o["sub_unit"] = new JsonArray(material.Id);
 			o["breakout_unit"] = target.ToJson();

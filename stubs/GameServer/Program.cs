@@ -2,7 +2,8 @@
 // environment (TW_SERVER_PORT, TW_CHAT_PORT) and runs the server on 127.0.0.1 until Enter or Ctrl+C.
 // TW_SERVER_FAIL="TWReqLogin=1001,..." makes the named apis answer with that error retcode; TW_ACCOUNT_LEVEL
 // sets the level a new player starts at; TW_ACCOUNT_HEROES="10001:30:10,10001:30" gives a new player more heroes
-// (rsc id, level, power-up level); TW_PROLOGUE=1 starts a new player before the prologue;
+// (rsc id, level, power-up level); TW_ACCOUNT_BOOSTER=12 starts a new player with the gold and exp boosters running
+// for that many hours; TW_PROLOGUE=1 starts a new player before the prologue, with no nickname yet;
 // TW_SERVER_MAINTENANCE=api / TW_ACCOUNT_BLOCK=api start the maintenance / a block at the first request of that api;
 // TW_SERVER_LIST="95,96" lists those servers (TWServerManager.SERVER_TYPE numbers) in the country check's reply;
 // TW_SERVER_DAY=Monday runs the stand-in's clock ahead to the next Monday (today when it is one), the day the boss raids follow.
@@ -18,6 +19,8 @@ namespace GameServerStandIn
 		public const string LevelSetting = "TW_ACCOUNT_LEVEL";
 		/// <summary>Heroes a new player's account gets beside the starter heroes (HeroHandlers.AddHeroes).</summary>
 		public const string HeroesSetting = "TW_ACCOUNT_HEROES";
+		/// <summary>Hours the gold and exp boosters of a new player's account run (ShopHandlers.StartBoosters).</summary>
+		public const string BoosterSetting = "TW_ACCOUNT_BOOSTER";
 		/// <summary>Set to 1: a new player starts before the prologue, with the boot tutorials 1-4 not done.</summary>
 		public const string PrologueSetting = "TW_PROLOGUE";
 		public const string MaintenanceSetting = "TW_SERVER_MAINTENANCE";
@@ -66,6 +69,17 @@ namespace GameServerStandIn
 			string heroes = Environment.GetEnvironmentVariable(HeroesSetting);
 			if (!string.IsNullOrEmpty(heroes))
 				server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, heroes);
+			string boosterText = Environment.GetEnvironmentVariable(BoosterSetting);
+			if (!string.IsNullOrEmpty(boosterText))
+			{
+				int hours;
+				if (!int.TryParse(boosterText, out hours) || hours < 1)
+				{
+					Console.Error.WriteLine(BoosterSetting + ": expected the hours the boosters run, 1 or more");
+					return 2;
+				}
+				server.Accounts.NewAccount += a => ShopHandlers.StartBoosters(a, hours);
+			}
 			if (Environment.GetEnvironmentVariable(PrologueSetting) == "1")
 			{
 				server.Accounts.NewAccount += TutorialHandlers.BeforePrologue;

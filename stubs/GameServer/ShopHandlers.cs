@@ -382,6 +382,13 @@ namespace GameServerStandIn
 			return o;
 		}
 
+		/// <summary>Starts the gold and exp boosters (x1.5) on the account for the hours given (TW_ACCOUNT_BOOSTER).</summary>
+		public static void StartBoosters(Account a, int hours)
+		{
+			foreach (TWGoodsType.Type type in new[] { TWGoodsType.Type.GOLD_RAISE_15_, TWGoodsType.Type.EXPERIENCE_RAISE_15_ })
+				a.Shop.Boosters[type] = new KeyValuePair<int, DateTime>(15, DateTime.UtcNow.AddHours(hours));
+		}
+
 		/// <summary>The account's boosters as TWReqBoosterState reads them.</summary>
 		public static JsonObject BoosterState(Account a)
 		{

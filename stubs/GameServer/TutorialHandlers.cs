@@ -80,14 +80,15 @@ namespace GameServerStandIn
 			}
 		}
 
-		/// <summary>A new player before the prologue (TW_PROLOGUE=1): none of them done, and the friend points for the
-		/// friend summon the summon tutorial (SummonHeroProcess) has the player make.</summary>
+		/// <summary>A new player before the prologue (TW_PROLOGUE=1): none of them done, no nickname yet (the summon tutorial,
+		/// SummonHeroProcess, asks for it), and the friend points for the friend summon the tutorial has the player make.</summary>
 		public static void BeforePrologue(Account a)
 		{
 			foreach (int id in NewPlayerTutorials)
 			{
 				a.Tutorials.Remove(id);
 			}
+			a.Nickname = string.Empty;
 			a.FriendPoint += HeroHandlers.FriendSummonPrice;
 		}
 
