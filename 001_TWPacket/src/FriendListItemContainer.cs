@@ -605,6 +605,8 @@ public class FriendListItemContainer : AbstractListItemContainer
 		if (show)
 		{
 			button.SetInputDelegate(del);
+			// A row shown again takes its buttons enabled: the visit disables its own, and its reply closes the menu.
+			button.controlIsEnabled = true;
 		}
 	}
 }

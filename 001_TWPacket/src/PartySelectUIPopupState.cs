@@ -46,6 +46,10 @@ public partial class PartySelectUIPopupState : PopupState
 
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
+		// Built once an opening: back on top (a popup over it closed) Game starts it again, and its list, deck and
+		// party backup stay as they are (its end lets the list go).
+		if (this.unitScrollList != null)
+			return;
 		GameUI.SetVisibleFPUI(true);
 		GameUI.SetVisibleHonorPointUI(false);
 		this.partySelectRoot = this.contents.transform.Find("PartySelectUI");

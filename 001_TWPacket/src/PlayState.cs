@@ -27,10 +27,17 @@ public class PlayState : GameStateObject
     private GameObject VillageUnitLayer = null;
     private GameObject VillageUnitInfoLayer = null;
     private GameObject VillageBackGround_sunParticle = null;
+    /// <summary>
+    /// Set by each entry's load. Game starts the village again on each pop that empties the popup stack: its
+    /// popups are built, and its own HUD and party set, at the entry's first start only, so that a friend's
+    /// village visited keeps its HUD and party.
+    /// </summary>
+    private bool m_buildOnStart = false;
 
     public override IEnumerator __nca358758f6d27e6cf4527293()
     {
         m_BGSState = GameStateObject.GS_State.STARTSTART;
+        m_buildOnStart = true;
 
         this.PlayStateLoading();
 
@@ -346,73 +353,78 @@ public class PlayState : GameStateObject
 
         Game.battle.SetPitch(0);
 
-        GameUI.SetInactiveToggleVisitFriendMenu();
         GameUI.SetVisibleFPUI(false);
 
         GameUI.SetVisibleHonorPointUI(false);
 
-        Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
+        if (m_buildOnStart)
+        {
+            m_buildOnStart = false;
+            GameUI.SetInactiveToggleVisitFriendMenu();
 
-        #region Blackmarket
-        GameObject obj_popup_BlackMarket = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_BlackMarketUI", typeof(GameObject)));
-        // Split('/')[2] takes the third path segment, here "Popup_BlackMarketUI". The Find calls
-        // below look popups up by this same name, so the two must stay in step.
-        obj_popup_BlackMarket.name = "Prefabs/ModelessPopupUIs/Popup_BlackMarketUI".Split('/')[2];
-        obj_popup_BlackMarket.transform.parent = GameUI.uiPopupPool.transform;
-        obj_popup_BlackMarket.transform.localPosition = Vector3.zero;
-        #endregion Blackmarket
+            Game.partySet.unitEntry(PartySet.PARTY_TYPE.MAIN, false);
+
+            #region Blackmarket
+            GameObject obj_popup_BlackMarket = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_BlackMarketUI", typeof(GameObject)));
+            // Split('/')[2] takes the third path segment, here "Popup_BlackMarketUI". The Find calls
+            // below look popups up by this same name, so the two must stay in step.
+            obj_popup_BlackMarket.name = "Prefabs/ModelessPopupUIs/Popup_BlackMarketUI".Split('/')[2];
+            obj_popup_BlackMarket.transform.parent = GameUI.uiPopupPool.transform;
+            obj_popup_BlackMarket.transform.localPosition = Vector3.zero;
+            #endregion Blackmarket
 
 
-        #region PointMarket
-        GameObject obj_popup_PointMarket = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_PointMarketUI", typeof(GameObject)));
-        obj_popup_PointMarket.name = "Prefabs/ModelessPopupUIs/Popup_PointMarketUI".Split('/')[2];
-        obj_popup_PointMarket.transform.parent = GameUI.uiPopupPool.transform;
-        obj_popup_PointMarket.transform.localPosition = Vector3.zero;
-        #endregion PointMarket
+            #region PointMarket
+            GameObject obj_popup_PointMarket = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_PointMarketUI", typeof(GameObject)));
+            obj_popup_PointMarket.name = "Prefabs/ModelessPopupUIs/Popup_PointMarketUI".Split('/')[2];
+            obj_popup_PointMarket.transform.parent = GameUI.uiPopupPool.transform;
+            obj_popup_PointMarket.transform.localPosition = Vector3.zero;
+            #endregion PointMarket
 
-        #region StoreHouse
-        GameObject obj_popup_StoreHouse_ui = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_StoreHouseUI", typeof(GameObject)));
-        obj_popup_StoreHouse_ui.name = "Prefabs/ModelessPopupUIs/Popup_StoreHouseUI".Split('/')[2];
-        obj_popup_StoreHouse_ui.transform.parent = GameUI.uiPopupPool.transform;
-        obj_popup_StoreHouse_ui.transform.localPosition = Vector3.zero;
-        #endregion StoreHouse
+            #region StoreHouse
+            GameObject obj_popup_StoreHouse_ui = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_StoreHouseUI", typeof(GameObject)));
+            obj_popup_StoreHouse_ui.name = "Prefabs/ModelessPopupUIs/Popup_StoreHouseUI".Split('/')[2];
+            obj_popup_StoreHouse_ui.transform.parent = GameUI.uiPopupPool.transform;
+            obj_popup_StoreHouse_ui.transform.localPosition = Vector3.zero;
+            #endregion StoreHouse
 
-        GameObject obj_popup_HeroPubUI = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_HeroPubUI", typeof(GameObject)));
-        obj_popup_HeroPubUI.name = "Prefabs/ModelessPopupUIs/Popup_HeroPubUI".Split('/')[2];
-        obj_popup_HeroPubUI.transform.parent = GameUI.uiPopupPool.transform;
-        obj_popup_HeroPubUI.transform.localPosition = Vector3.zero;
+            GameObject obj_popup_HeroPubUI = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_HeroPubUI", typeof(GameObject)));
+            obj_popup_HeroPubUI.name = "Prefabs/ModelessPopupUIs/Popup_HeroPubUI".Split('/')[2];
+            obj_popup_HeroPubUI.transform.parent = GameUI.uiPopupPool.transform;
+            obj_popup_HeroPubUI.transform.localPosition = Vector3.zero;
 
-        GameObject obj_popup_WorldMapUI = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_WorldMapUI", typeof(GameObject)));
-        obj_popup_WorldMapUI.name = "Prefabs/ModelessPopupUIs/Popup_WorldMapUI".Split('/')[2];
-        obj_popup_WorldMapUI.transform.parent = GameUI.uiPopupPool.transform;
-        obj_popup_WorldMapUI.transform.localPosition = Vector3.zero;
+            GameObject obj_popup_WorldMapUI = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_WorldMapUI", typeof(GameObject)));
+            obj_popup_WorldMapUI.name = "Prefabs/ModelessPopupUIs/Popup_WorldMapUI".Split('/')[2];
+            obj_popup_WorldMapUI.transform.parent = GameUI.uiPopupPool.transform;
+            obj_popup_WorldMapUI.transform.localPosition = Vector3.zero;
 
-        GameObject obj_popup_PartySelect = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_PartySelectUI", typeof(GameObject)));
-        obj_popup_PartySelect.name = "Prefabs/ModelessPopupUIs/Popup_PartySelectUI".Split('/')[2];
-        obj_popup_PartySelect.transform.parent = GameUI.uiPopupPool.transform;
-        obj_popup_PartySelect.transform.localPosition = Vector3.zero;
+            GameObject obj_popup_PartySelect = (GameObject)GameObject.Instantiate((GameObject)Game.contents.Load("Prefabs/ModelessPopupUIs/Popup_PartySelectUI", typeof(GameObject)));
+            obj_popup_PartySelect.name = "Prefabs/ModelessPopupUIs/Popup_PartySelectUI".Split('/')[2];
+            obj_popup_PartySelect.transform.parent = GameUI.uiPopupPool.transform;
+            obj_popup_PartySelect.transform.localPosition = Vector3.zero;
 
-        BlackMarketPopupState _blackmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI) as BlackMarketPopupState;
-        // Finds the instance by the name set when it was created. The name must match the third
-        // path segment exactly or Find returns null.
-        _blackmarket_popup.SetBlackMarketTimer(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_BlackMarketUI".Split('/')[2]));
+            BlackMarketPopupState _blackmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BLACK_MARKET_UI) as BlackMarketPopupState;
+            // Finds the instance by the name set when it was created. The name must match the third
+            // path segment exactly or Find returns null.
+            _blackmarket_popup.SetBlackMarketTimer(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_BlackMarketUI".Split('/')[2]));
 
-        PointMarketPopupState _pointmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
-        _pointmarket_popup.SetMarketTimer(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_PointMarketUI".Split('/')[2]));
+            PointMarketPopupState _pointmarket_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_POINT_MARKET_UI) as PointMarketPopupState;
+            _pointmarket_popup.SetMarketTimer(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_PointMarketUI".Split('/')[2]));
 
-        StoreHousePopupState _storehouse_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_STORE_HOUSE_UI) as StoreHousePopupState;
-        _storehouse_popup.SetDim(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_StoreHouseUI".Split('/')[2]));
+            StoreHousePopupState _storehouse_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_STORE_HOUSE_UI) as StoreHousePopupState;
+            _storehouse_popup.SetDim(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_StoreHouseUI".Split('/')[2]));
 
-        WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
-        worldmap_popup.Initialize(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_WorldMapUI".Split('/')[2]));
+            WorldMapUIPopupState worldmap_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
+            worldmap_popup.Initialize(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_WorldMapUI".Split('/')[2]));
 
-        HeroPubUIPopupState hero_pub_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
-        hero_pub_popup.doubleDirtyMark(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_HeroPubUI".Split('/')[2]));
+            HeroPubUIPopupState hero_pub_popup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI) as HeroPubUIPopupState;
+            hero_pub_popup.doubleDirtyMark(GameUI.uiPopupPool.transform.Find("Prefabs/ModelessPopupUIs/Popup_HeroPubUI".Split('/')[2]));
 
-        // Both timers are taken from their popup states, so the popup objects must be wired to
-        // those states first.
-        SetBlackMarketTimeCheck();
-        SetPointMarketTimeCheck();
+            // Both timers are taken from their popup states, so the popup objects must be wired to
+            // those states first.
+            SetBlackMarketTimeCheck();
+            SetPointMarketTimeCheck();
+        }
 
         var _pgs_icon_on_hud = Util.GetChild<Transform>(GameUI.uiVillageHUD_obj.transform, "MainHUD/RightSideIcon/PGSIcon");
         if (null != _pgs_icon_on_hud)

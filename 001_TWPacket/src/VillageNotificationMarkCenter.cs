@@ -57,6 +57,7 @@ public class VillageNotificationMarkCenter {
 	/// <summary>
 	/// This is a lazy singleton. Initialize is retried on every access until it succeeds, which
 	/// only happens in the village state, so the fields stay unset until the village is reached.
+	/// Once the village found is destroyed (left for a battle), the next village's objects are found again.
 	/// </summary>
 	public static VillageNotificationMarkCenter Instance {
 		get {
@@ -64,7 +65,7 @@ public class VillageNotificationMarkCenter {
 				instance = new VillageNotificationMarkCenter();
 			}
 
-			if (!instance.isInitialized) {
+			if (!instance.isInitialized || instance.leftIconMover == null) {
 				instance.Initialize();
 			}
 
@@ -825,6 +826,10 @@ public class VillageNotificationMarkCenter {
 			// So does the beginner pack state.
 			if (result.Item1 == "TWReqSupportBeginnerPackState") {
 				TWPacket.TWReqSupportBeginnerPackState.SetMark();
+			}
+			// The mail list it carried counts on the post box, also when it came before the village was in (back from a battle).
+			if (result.Item1 == "TWReqCombineUserNoti") {
+				SetMark(NotificationType.Post, Game.postList.Count);
 			}
 		}
 		this.isUpdating = false;
