@@ -150,18 +150,21 @@ public class FriendTests
 	}
 
 	[Fact]
-	public void VisitsTwoFriendsVillagesAndComesHomeEachTime()
+	public void AVisitKeepsItsHUDAcrossAPopupAndTheFriendIsVisitedAgainAfterComingHome()
 	{
 		GameServer server = new GameServer(0, 0);
 		List<long> visited = new List<long>();
 		Func<ApiRequest, JsonObject> visit = server.Handlers["TWReqFriendVisit"];
 		server.Handlers["TWReqFriendVisit"] = r => { visited.Add(r.Long("visit_user_id")); return visit(r); };
 
-		string[] log = Play(server, "tap SocialListItemContainer/1/Button/Button_Visit", "wait 60", "show", "tap VisitUIGroup/01Friend Button", "wait 60", "show",
-			"tap 01Friend Button", "wait 60", "tap SocialListItemContainer/2/Button/Button_Visit", "wait 60", "show", "tap VisitUIGroup/01Friend Button", "wait 60", "show");
+		// The helper's village: the visit HUD's hero button opens a popup, closed; home; the same row's Visit again.
+		string[] log = Play(server, "tap SocialListItemContainer/1/Button/Button_Visit", "wait 60", "tap VisitUIGroup/02Hero Button", "wait 60", "key back", "wait 60",
+			"show", "tap VisitUIGroup/01Friend Button", "wait 60", "show", "tap 01Friend Button", "wait 60", "tap SocialListItemContainer/1/Button/Button_Visit", "wait 60", "show",
+			"tap VisitUIGroup/01Friend Button", "wait 60", "show");
 
 		string text = string.Join("\n", log);
-		Assert.Equal(new[] { server.Accounts.Helper.UserId, Other(server, "Mina").UserId }, visited.ToArray());
+		Assert.Contains("popup closed SUBSTATE_HERO_PUB_UI", log);
+		Assert.Equal(new[] { server.Accounts.Helper.UserId, server.Accounts.Helper.UserId }, visited.ToArray());
 		for (int i = 0; i < 4; i += 2)
 		{
 			// In the friend's village the visit HUD shows, not the player's; at home the player's again.

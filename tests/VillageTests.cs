@@ -2,7 +2,7 @@ using System;
 using GameServerStandIn;
 using Xunit;
 
-/// <summary>The village from the start: its first notice, its entry round's badges and its buttons.</summary>
+/// <summary>The village from the start: its first notice, its entry round's badges and its buttons, also back from a battle.</summary>
 [Collection("Boot")]
 public class VillageTests
 {
@@ -21,5 +21,25 @@ public class VillageTests
 		Assert.True(Array.FindAll(log, l => l.StartsWith("popup SUBSTATE_DAILY_BONUS_UI", StringComparison.Ordinal)).Length == 1, text);
 		// The entry round's mail list counts the new player's four mails on the post box badge.
 		Assert.True(Array.Exists(log, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/PostIcon/Button") && l.EndsWith("| 4", StringComparison.Ordinal)), text);
+	}
+
+	[Fact]
+	public void BackFromAWonBattleTheSideIconsShowAndTheMailOpens()
+	{
+		GameServer server = new GameServer(0, 0);
+		server.Accounts.NewAccount += a => { foreach (int id in server.Data.Tutorials.Keys) a.Tutorials[id] = 1; };
+		// Stage 101 won with auto play; OK goes back to the village, where the world map opens again and is closed.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 30",
+			"tap Normal01/Dungeon", "wait 30", "tap DungeonList 0", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900",
+			"tap Button_OK", "wait 200", "tap WorldMapCloseButton", "wait 60", "show", "tap PostIcon/Button", "wait 60");
+
+		string text = string.Join("\n", log);
+		int back = Array.IndexOf(log, "> tap WorldMapCloseButton");
+		Assert.True(back > Array.IndexOf(log, "> tap Button_OK") && Array.IndexOf(log, "> tap Button_OK") > 0, text);
+		string[] shown = log[back..];
+		// The notice and event icons, and the post box with the new player's four mails, which opens.
+		Assert.True(Array.Exists(shown, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/NoticeIcon/")) && Array.Exists(shown, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/EventNoticeIcon/Button")), text);
+		Assert.True(Array.Exists(shown, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/PostIcon/Button") && l.EndsWith("| 4", StringComparison.Ordinal)), text);
+		Assert.True(Array.Exists(shown, l => l.StartsWith("popup SUBSTATE_POST_POPUP", StringComparison.Ordinal)), text);
 	}
 }
