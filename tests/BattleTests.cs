@@ -5,7 +5,8 @@ using Xunit;
 
 /// <summary>
 /// Battles from the village through the world map and the party select, with auto play: a normal stage won and the
-/// next one opened, the stronger stage lost and continued, a pause and a give-up, a hard stage, a friend's helper.
+/// next one opened, the stronger stage lost and continued, a pause and a give-up, the next act opened in the launch that
+/// wins the act before it (and the hard mode's first act after normal act 7), a friend's helper.
 /// </summary>
 [Collection("Boot")]
 public class BattleTests
@@ -99,7 +100,24 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void HardStageIsFought()
+	public void ActIsOpenedInTheLaunchThatWinsTheActBefore()
+	{
+		List<string> serverLog = new List<string>();
+		Account[] player = new Account[1];
+		GameServer server = Server(serverLog, a => { a.StageStars[101] = 3; a.StageStars[102] = 3; }, player);
+
+		// Act 1's last stage won: back on the map, act 2's notice (and the explanation it opens), then act 2's first stage.
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 2", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900",
+			"tap Button_OK", "wait 200", "touch", "wait 60", "touch", "wait 60", "tap Normal02/Dungeon", "wait 30", "tap DungeonList 0", "wait 30", "tap Start_Button", "wait 900"));
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.True(Has(serverLog, "battle 103: winner 1"), text);
+		Assert.True(Has(log, "popup SUBSTATE_DUNGEON_MODE_OPEN_DISPLAY_UI"), text);
+		Assert.True(Has(serverLog, "battle 201: winner "), text);
+	}
+
+	[Fact]
+	public void HardStageIsFoughtOnceNormalAct7IsWon()
 	{
 		List<string> serverLog = new List<string>();
 		Account[] player = new Account[1];
@@ -108,14 +126,20 @@ public class BattleTests
 		{
 			foreach (GarsaTo.Dungeon d in server.Data.Dungeons.Values)
 				if (d.actIdx <= 7)
-					foreach (GarsaTo.Stage s in d.stages) a.StageStars[s.stageId] = 3;
+					foreach (GarsaTo.Stage s in d.stages)
+						if (s.stageId != 703) a.StageStars[s.stageId] = 3;
 		}, player);
 
-		// With the normal acts cleared, the map opens on the hard ones: its first act's first stage.
-		string[] log = BootTests.Play(server, Lines("tap DungeonList 0", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 1500"));
+		// Act 7 is open, and with it the hard menu: the map opens on it, so the player turns to normal and wins act 7's last
+		// stage; back on the map the hard mode's first act is open, and its first stage is fought.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 30",
+			"tap DifficultButton/Normal", "wait 10", "tap Button_Difficult/Button/01", "wait 60", "tap Normal07/Dungeon", "wait 30", "tap DungeonList 2", "wait 30",
+			"tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900", "tap Button_OK", "wait 200",
+			"tap DifficultButton/Normal", "wait 10", "tap Button_Difficult/Button/02", "wait 60", "tap Normal01/Dungeon", "wait 30", "tap DungeonList 0", "wait 30",
+			"tap Start_Button", "wait 900");
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
-		Assert.True(Has(log, "state GAMESTATE_BATTLE"), text);
+		Assert.True(Has(serverLog, "battle 703: winner 1"), text);
 		Assert.True(Has(serverLog, "battle 1101: winner "), text);
 	}
 

@@ -257,7 +257,9 @@ public partial class DungeonSet
     }
 
     /// <summary>
-    /// A dungeon is open once one of its stages is.
+    /// A dungeon is open once one of its stages is. A normal act whose act before it is cleared (hard act 1
+    /// after normal act 7, hell act 1 after hard act 7, as the server opens them) opens its first stage, so an
+    /// act cleared in this launch opens the next one.
     /// </summary>
     public void CalculateDungeonOpenSatisfied()
     {
@@ -267,6 +269,10 @@ public partial class DungeonSet
             {
                 if (dungeon.stages == null)
                     continue;
+
+                Dungeon before = dungeon.category == Dungeon.DUNGEON_CATEGORY.NORMAL ? GetDungeonByID(dungeon.dungeonId % 10 == 1 ? dungeon.dungeonId - 4 : dungeon.dungeonId - 1) : null;
+                if (before != null && before.IsCleared && dungeon.stages.Count > 0)
+                    dungeon.stages[0].Opened = true;
 
                 foreach (Stage stage in dungeon.stages)
                 {

@@ -364,6 +364,13 @@ public partial class WorldMapUIPopupState : PopupState
 	/// </param>
 	public void Initialize(UnityEngine.Transform listUI)
 	{		
+		// Back from a battle the map is on screen before the village's start makes the pool's copy: it keeps the one shown,
+		// which goes back to the pool when it closes, and the copy goes.
+		if( contents != null && listUI != contents.transform )
+		{
+			UnityEngine.Object.Destroy( listUI.gameObject );
+			return;
+		}
 		this.m_stageListScrollView = listUI.Find("CommonUI/00StageListPlacement/StageList/Stages").gameObject.GetComponent<UIScrollList>();
 		
 		m_dungeonListScrollView = listUI.Find("ScrollList").gameObject.GetComponent<UIScrollList>();			
@@ -726,6 +733,8 @@ public partial class WorldMapUIPopupState : PopupState
 	public override void __n4d7b3ef7300acf70c892d832()
 	{
 		SetDifficultClose();
+		// On top, the map takes the focus: the dungeons opened since it was last on top are announced.
+		__nbeead77994cf573341ec17b5();
 	}
 	
 	public void OnPopupInterrupt()

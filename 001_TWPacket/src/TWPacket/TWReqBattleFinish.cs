@@ -402,10 +402,10 @@ namespace TWPacket {
 				Stage currentStage = Battle.Instance.CurrentStage;
                 if (currentStage.category == Dungeon.DUNGEON_CATEGORY.NORMAL)
 				{
-					// Dungeons are queued only on the first clear of a NORMAL stage. IDs below 7,
+					// Dungeons are queued only on the first clear of a NORMAL dungeon's last stage. IDs below 7,
 					// 11 to 16 and 21 to 26 queue ID + 1, and 17 queues 21. So clearing 6 queues
 					// 7, clearing 17 queues 21, and clearing 7 or 27 queues nothing.
-					if (currentStage.ClearStage == false)
+					if (currentStage.ClearStage == false && currentStage == Battle.Instance.CurrentDungeon.stages[Battle.Instance.CurrentDungeon.stages.Count - 1])
 					{
 						if (Battle.Instance.CurrentDungeon.dungeonId < 7
 							|| (Battle.Instance.CurrentDungeon.dungeonId >= 11 && Battle.Instance.CurrentDungeon.dungeonId < 17)
