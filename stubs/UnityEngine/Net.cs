@@ -14,7 +14,9 @@ namespace UnityEngine
 	/// </summary>
 	public sealed class WWW : IDisposable
 	{
-		private static readonly HttpClient s_client = new HttpClient();
+		// The server stand-in's HttpListener closes a kept-alive connection after 15 seconds idle: the pool lets an idle
+		// connection go well before, so that no request is sent on a connection the server is closing.
+		private static readonly HttpClient s_client = new HttpClient(new SocketsHttpHandler { PooledConnectionIdleTimeout = TimeSpan.FromSeconds(5) });
 
 		private volatile bool m_isDone;
 		private byte[] m_bytes = new byte[0];
