@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>
 /// Battles from the village through the world map and the party select, with auto play: a normal stage won and the
 /// next one opened, the stronger stage lost and continued, a pause and a give-up, the next act opened in the launch that
-/// wins the act before it (and the hard mode's first act after normal act 7), a friend's helper.
+/// wins the act before it (and the hard mode's first act with normal act 7), a friend's helper.
 /// </summary>
 [Collection("Boot")]
 public class BattleTests
@@ -117,7 +117,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void HardStageIsFoughtOnceNormalAct7IsWon()
+	public void HardModeOpensWithNormalAct7AndItsFirstStageIsFought()
 	{
 		List<string> serverLog = new List<string>();
 		Account[] player = new Account[1];
@@ -125,22 +125,23 @@ public class BattleTests
 		server = Server(serverLog, a =>
 		{
 			foreach (GarsaTo.Dungeon d in server.Data.Dungeons.Values)
-				if (d.actIdx <= 7)
+				if (d.actIdx <= 6)
 					foreach (GarsaTo.Stage s in d.stages)
-						if (s.stageId != 703) a.StageStars[s.stageId] = 3;
+						if (s.stageId != 603) a.StageStars[s.stageId] = 3;
 		}, player);
 
-		// Act 7 is open, and with it the hard menu: the map opens on it, so the player turns to normal and wins act 7's last
-		// stage; back on the map the hard mode's first act is open, and its first stage is fought.
+		// Act 6's last stage won in this launch opens act 7 (its notice, closed), and with it the hard menu and the hard
+		// mode's first act, whose first stage is fought.
 		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 30",
-			"tap DifficultButton/Normal", "wait 10", "tap Button_Difficult/Button/01", "wait 60", "tap Normal07/Dungeon", "wait 30", "tap DungeonList 2", "wait 30",
-			"tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900", "tap Button_OK", "wait 200",
+			"tap Normal06/Dungeon", "wait 30", "tap DungeonList 2", "wait 30",
+			"tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900", "tap Button_OK", "wait 200", "touch", "wait 60",
 			"tap DifficultButton/Normal", "wait 10", "tap Button_Difficult/Button/02", "wait 60", "tap Normal01/Dungeon", "wait 30", "tap DungeonList 0", "wait 30",
 			"tap Start_Button", "wait 900");
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
-		Assert.True(Has(serverLog, "battle 703: winner 1"), text);
+		Assert.True(Has(serverLog, "battle 603: winner 1"), text);
 		Assert.True(Has(serverLog, "battle 1101: winner "), text);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
 	}
 
 	[Fact]

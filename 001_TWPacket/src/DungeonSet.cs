@@ -257,9 +257,9 @@ public partial class DungeonSet
     }
 
     /// <summary>
-    /// A dungeon is open once one of its stages is. A normal act whose act before it is cleared (hard act 1
-    /// after normal act 7, hell act 1 after hard act 7, as the server opens them) opens its first stage, so an
-    /// act cleared in this launch opens the next one.
+    /// A dungeon is open once one of its stages is. A normal act whose act before it is cleared opens its first
+    /// stage, and hard act 1 opens with normal act 7, hell act 1 with hard act 7 (as the server opens them, and as
+    /// the map unlocks the hard and hell menus), so an act cleared in this launch opens the next one.
     /// </summary>
     public void CalculateDungeonOpenSatisfied()
     {
@@ -271,7 +271,7 @@ public partial class DungeonSet
                     continue;
 
                 Dungeon before = dungeon.category == Dungeon.DUNGEON_CATEGORY.NORMAL ? GetDungeonByID(dungeon.dungeonId % 10 == 1 ? dungeon.dungeonId - 4 : dungeon.dungeonId - 1) : null;
-                if (before != null && before.IsCleared && dungeon.stages.Count > 0)
+                if (before != null && (dungeon.dungeonId % 10 == 1 ? before.opened : before.IsCleared) && dungeon.stages.Count > 0)
                     dungeon.stages[0].Opened = true;
 
                 foreach (Stage stage in dungeon.stages)

@@ -108,7 +108,8 @@ namespace GameServerStandIn
 
 		/// <summary>
 		/// A dungeon of the map is open once every stage of the one before it in its difficulty is cleared; hard
-		/// act 1 (11) follows normal act 7, hell act 1 (21) follows hard act 7 (17). Act 1 and the other kinds are open.
+		/// act 1 (11) opens with normal act 7, hell act 1 (21) with hard act 7 (17), as the client's map unlocks the
+		/// hard and hell menus once act 7 and 17 are open. Act 1 and the other kinds are open.
 		/// </summary>
 		public static bool IsOpen(GameData data, Account a, Dungeon d)
 		{
@@ -116,7 +117,7 @@ namespace GameServerStandIn
 			Dungeon prev;
 			if (d.category != Dungeon.DUNGEON_CATEGORY.NORMAL || !data.Dungeons.TryGetValue(before, out prev))
 				return true;
-			return prev.stages.TrueForAll(s => a.StageStars.ContainsKey(s.stageId));
+			return d.actIdx % 10 == 1 ? IsOpen(data, a, prev) : prev.stages.TrueForAll(s => a.StageStars.ContainsKey(s.stageId));
 		}
 
 		/// <summary>The stage, if it is open for this account: the first of its open dungeon, or one after a cleared stage.</summary>
