@@ -13,6 +13,7 @@ public class ArenaProcess : AbstractTutorialProcess
     {
         curTutorialType = TutorialManager.TutorialType.Arena;
         processType = TutorialProcessType.Forced;
+        maxProcess = (int)ArenaProcessStep.ReadyEnd;
         startLevel = 7;
 
         if (Game.GAME_STATE.GAMESTATE_PLAY == Game.GameState)

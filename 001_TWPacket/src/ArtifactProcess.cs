@@ -37,7 +37,7 @@ public class ArtifactProcess : AbstractTutorialProcess
                         TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
                     }
                     else
-                    if (Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.TOWER)
+                    if (Battle.Instance.CurrentDungeon != null && Battle.Instance.CurrentDungeon.category == Dungeon.DUNGEON_CATEGORY.TOWER)
                     {
                         Battle.Instance.Lock();
                     }
