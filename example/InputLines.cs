@@ -81,6 +81,7 @@ namespace Example
 				{
 					case "tap": TapLine(rest); break;
 					case "item": ItemLine(rest); break;
+					case "drag": DragLine(rest); break;
 					case "type": TypeLine(rest); break;
 					case "key": KeyLine(rest); break;
 					case "touch": TouchLine(); break;
@@ -88,7 +89,7 @@ namespace Example
 					case "show": ShowLine(); break;
 					case "wait": WaitLine(rest); break;
 					case "coupon": CouponLine(rest); break;
-					default: Write("unknown line: " + line + " (tap, item, type, key back, touch, pause, show, wait, coupon)"); break;
+					default: Write("unknown line: " + line + " (tap, item, drag, type, key back, touch, pause, show, wait, coupon)"); break;
 				}
 			}
 			catch (Exception e)
@@ -135,6 +136,26 @@ namespace Example
 				return;
 			}
 			Press("item", PathOf(list.transform) + " " + n, item);
+		}
+
+		private void DragLine(string rest)
+		{
+			string[] paths = rest.Split(' ');
+			List<MonoBehaviour> from = paths.Length == 2 ? Find(paths[0], c => c is UIButton) : new List<MonoBehaviour>();
+			List<MonoBehaviour> to = paths.Length == 2 ? Find(paths[1], c => c is UIControlBase) : new List<MonoBehaviour>();
+			if (from.Count == 0 || to.Count == 0)
+			{
+				Write("drag refused " + rest + ": " + (paths.Length != 2 ? "two paths needed (drag FROM TO)" : "none found"));
+				return;
+			}
+			// The finger moves the control onto the other and lifts there: the other is the drop target.
+			string dragged = "drag " + PathOf(from[0].transform) + " onto " + PathOf(to[0].transform);
+			if (!((UIButton)from[0]).DragTo(to[0].gameObject))
+			{
+				Write("drag refused " + rest + ": " + (Refusal(from[0]) ?? "not draggable"));
+				return;
+			}
+			Write(dragged);
 		}
 
 		private void TypeLine(string rest)

@@ -67,18 +67,18 @@ public class BattleTests
 	{
 		List<string> serverLog = new List<string>();
 		Account[] player = new Account[1];
-		GameServer server = Server(serverLog, a => { a.StageStars[101] = 3; a.CrystalFree = 40; }, player);
+		GameServer server = Server(serverLog, a => { for (int id = 101; id < BattleHandlers.StrongStage; id++) a.StageStars[id] = 3; a.CrystalFree = 40; }, player);
 
 		// The ogre beats the party; the continue is paid once; the second is refused (the crystals' notice, No, OK).
-		string[] log = BootTests.Play(server, Lines("tap DungeonList 1", "wait 30", "tap Start_Button", "wait 900", "tap Confirm_Button", "wait 900",
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 6", "wait 30", "tap Start_Button", "wait 900", "tap Confirm_Button", "wait 900",
 			"tap Confirm_Button", "wait 10", "tap Cancel_Button", "wait 10", "tap Confirm_Button", "wait 300"));
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
 		Assert.Equal(2, Array.FindAll(log, l => l.StartsWith("popup SUBSTATE_BATTLE_CONTINUE_POPUP", StringComparison.Ordinal)).Length);
-		Assert.True(Has(serverLog, "battle 102: continued for 30 crystals, 10 left"), text);
+		Assert.True(Has(serverLog, "battle 107: continued for 30 crystals, 10 left"), text);
 		Assert.Equal(10, player[0].CrystalFree + player[0].CrystalCash);
 		// The loss reaches the server with the fallen heroes.
-		Assert.True(Has(serverLog, "battle 102: winner 0, star 0") && !Has(serverLog, "battle 102: winner 0, star 0, live [], dead []"), text);
+		Assert.True(Has(serverLog, "battle 107: winner 0, star 0") && !Has(serverLog, "battle 107: winner 0, star 0, live [], dead []"), text);
 	}
 
 	[Fact]

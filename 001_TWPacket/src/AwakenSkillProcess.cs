@@ -11,7 +11,7 @@ public class AwakenSkillProcess : AbstractTutorialProcess
 	public override void Init()
 	{
 		curTutorialType = TutorialManager.TutorialType.AwakenSkill;
-		processType = TutorialProcessType.NonForced;
+		processType = TutorialProcessType.Forced;
 		maxProcess = 16;
 
 		// BattleForJewel is marked cleared up front, so it counts as done before any awaken step

@@ -317,6 +317,11 @@ public class Battle
                 battleResult._battleResultReward.CheckLevelUpDone(heroSquad);
                 battleResult.SetBattleResultData();
                 battleResult.SetDestination();
+                // The tutorial that led the battle runs its step for the result.
+                if (TutorialManager.IsTutorialPlaying)
+                {
+                    TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
+                }
                 break;
             case BATTLE_STATE.Continue:
                 // The continue was paid: the fallen party stands up with full HP and the fight goes on.
@@ -351,6 +356,19 @@ public class Battle
                 if (!TutorialManager.IsTutorialPlaying)
                 {
                     BattleStart();
+                }
+                // A tutorial leads the battle while it stands by: with nothing open over the battle it goes on a step, and a
+                // step that moves on by itself (the tutorial's battle steps done) starts the fight.
+                else if (Game.TopSubGameState == Game.SUB_GAME_STATE.SUBSTATE_NONE)
+                {
+                    AbstractTutorialProcess tutorial = TutorialManager.CurrentTutorialProcess;
+                    tutorial.UpdateScripts();
+                    int step = tutorial.CurProcessNum;
+                    tutorial.CheckNowStateAndProcess();
+                    if (tutorial.CurProcessNum != step)
+                    {
+                        BattleStart();
+                    }
                 }
                 break;
             case BATTLE_STATE.PLAYING:

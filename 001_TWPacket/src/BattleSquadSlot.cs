@@ -815,8 +815,11 @@ public class BattleSquadSlot
     public DelayGauge _oBSS_SQUADHP_DG;
     public DelayGauge _oBSS_SQUADEP_DG;
 
-    /// <summary>Where the tutorial points at this slot.</summary>
-    public GameObject indicator;
+    /// <summary>Where the tutorial points at this slot: the indicator under its camp object (null while it has none).</summary>
+    public GameObject indicator
+    {
+        get { GameObject slotObject = GetSlotObject(); return (slotObject != null) ? slotObject.transform.Find("indicator").gameObject : null; }
+    }
 
     /// <summary>The slot is locked for casting; the skill guide shows an arrow for each locked slot.</summary>
     public bool isLock;

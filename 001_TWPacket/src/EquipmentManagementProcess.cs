@@ -10,7 +10,7 @@ public class EquipmentManagementProcess : AbstractTutorialProcess
     public override void Init()
     {
         this.curTutorialType = TutorialManager.TutorialType.EquipmentManagement;
-        this.processType = TutorialProcessType.NonForced;
+        this.processType = TutorialProcessType.Forced;
 
         this.maxProcess = 15;
 

@@ -27,7 +27,7 @@ public class FifthBattleProcess : AbstractTutorialProcess
 		PartySelectUIPopupState psuips = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI)
 			as PartySelectUIPopupState;
 
-        ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.PRESS, null );
+        ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.TAP, null );
         switch ( CurProcessNum )
 		{
 		case -2:	// 전투 패배

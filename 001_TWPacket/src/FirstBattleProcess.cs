@@ -26,7 +26,7 @@ public class FirstBattleProcess : AbstractTutorialProcess
 		PartySelectUIPopupState psuips = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_PARTY_SELECT_UI)
 			as PartySelectUIPopupState;
 		
-		ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.PRESS, null );
+		ptr = Util.GetPointerInfo( POINTER_INFO.INPUT_EVENT.TAP, null );
 		
 		switch( CurProcessNum )
 		{

@@ -56,6 +56,8 @@ public sealed class PartyDeck : MonoBehaviour
             UIButton btn = slot.Find("HeroIcon").GetComponent<UIButton>();
 
             btn.SetInputDelegate(OnPartySlot);
+            // The slot icons are the drop targets that OnDragAndDrop takes (the prefab's tag).
+            btn.tag = Strings.Tags.TagPartySlot;
 
             m_slotFrames[i] = slot;
         }
@@ -508,7 +510,7 @@ public sealed class PartyDeck : MonoBehaviour
                     }
                     else
                     {
-                        TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
+                        TutorialManager.CurrentTutorialProcess.UpdateScripts();
                     }
 
                     TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);
@@ -529,7 +531,7 @@ public sealed class PartyDeck : MonoBehaviour
                     }
                     else
                     {
-                        TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
+                        TutorialManager.CurrentTutorialProcess.UpdateScripts();
                     }
 
                     TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess(-1);

@@ -733,7 +733,10 @@ public partial class PartySelectUIPopupState : PopupState
 		}
 		BattlePrepareState battlePrepareState = Game.GetGSO(gameState) as BattlePrepareState;
 		yield return Game.Instance.StartCoroutine(battlePrepareState.__n67586e98fad27da0b9968bc0());
+		// The village shown again under the cleared popups runs no tutorial step: the battle's own start runs the next.
+		TutorialManager.stepPopupClosing = true;
 		Game.ClearSubGameState(false);
+		TutorialManager.stepPopupClosing = false;
 		SceneLoadState sceneLoadState = Game.GetGSO(Game.GAME_STATE.GAMESTATE_SCENE_LOAD) as SceneLoadState;
 		sceneLoadState.TryMoveNextState(gameState, 0.3f);
 	}

@@ -165,9 +165,9 @@ public class PartySettingProcess : AbstractTutorialProcess
 			break;
 		case 12:
 			Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_HERO_PUB_UI, true);
-			// This clears FirstBattle and chains SecondBattle from the callback. ExitionProccess
+			// This clears PartySetting and chains SecondBattle from the callback. ExitionProccess
 			// runs right after the call, not from inside the callback.
-			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.FirstBattle, delegate
+			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.PartySetting, delegate
 			{
 				TutorialManager.StartTutorial(TutorialManager.TutorialType.SecondBattle);
 				TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();

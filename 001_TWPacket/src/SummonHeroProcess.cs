@@ -257,17 +257,17 @@ public class SummonHeroProcess : AbstractTutorialProcess
 
 				var content = Game.tutorialInstanceDic[112];
 
-				UnitManager.AddUnitInfo(content.id);
+				UnitManager.AddUnitInfo(content.ItemID);
 
 				var party = Game.partySet.partyList[0];
 
 				// The first main party must have at least five slots; the two tutorial units go
 				// into slots 3 and 4.
-				party.party_slot_list[3].uuid = content.id;
+				party.party_slot_list[3].uuid = content.ItemID;
 
 				content = Game.tutorialInstanceDic[111];
 
-				party.party_slot_list[4].uuid = content.id;
+				party.party_slot_list[4].uuid = content.ItemID;
 
 				// Only the edited party is sent to the server.
 				var partyList = new List<Party>();

@@ -120,9 +120,10 @@ public sealed class TutorialManager : MonoBehaviour
     public static NordaZa.Tuple<string, Animation> TutorialAnimation = null;
 
     /// <summary>
-    /// Set while a guide (DungeonGuide_Step_Button) or an explanation (ExplainPopupState) that ends a step pops: a pop that
-    /// empties the stack starts the village again, whose tutorial check would run the step it ends once more (its guide or
-    /// explanation pushed again, under the next step's).
+    /// Set while a guide (DungeonGuide_Step_Button) or an explanation (ExplainPopupState) that ends a step pops, or while the
+    /// party popup's Start clears the popups for its battle: a pop that empties the stack starts the village again, whose
+    /// tutorial check would run the step it ends once more (its guide or explanation pushed again, under the next step's; the
+    /// Start pressed again on the closed party popup).
     /// </summary>
     public static bool stepPopupClosing;
 

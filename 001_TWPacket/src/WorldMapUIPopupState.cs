@@ -1114,13 +1114,19 @@ public partial class WorldMapUIPopupState : PopupState
 
 	/// <summary>
 	/// Back from a battle in a tutorial: the queued open announcements are dropped and the map shows
-	/// with no stage list open.
+	/// the battle's dungeon with its stage list open.
 	/// </summary>
 	public IEnumerator SkipOpenDisplayAndMoveFromBattleToField()
 	{
 		Game.dungeonSet.dungeonOpenQueue.Clear();
 		yield return null;
 		InterruptListOpen();
+		// The battle's normal dungeon is selected (its index as SetDifficultClose reselects it), and the tutorial that moved
+		// the map goes on from there.
+		int act = Battle.Instance.CurrentDungeon.actIdx;
+		UIDungeon.GetGameObject( Dungeon.DUNGEON_CATEGORY.NORMAL, CNT_DUNGEON_IN_ROW_NORMAL*(act/10)+act%10-1 ).GetComponent<UINormalDungeon>().Select();
+		TutorialManager.CurrentTutorialProcess.UpdateScripts();
+		TutorialManager.CurrentTutorialProcess.CheckNowStateAndProcess();
 	}
 
 	/// <summary>

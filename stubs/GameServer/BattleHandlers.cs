@@ -16,9 +16,9 @@ namespace GameServerStandIn
 		const int GaveUp = 2;
 		/// <summary>Crystals a continue costs, as the client's GeneralData.BattleContinueCost.</summary>
 		public const int ContinueCost = 30;
-		/// <summary>An enemy no starting party beats: stage 102, the one after the first, holds it.</summary>
+		/// <summary>An enemy no starting party beats: stage 107, the first dungeon's last (after the beginner tutorials' six), holds it.</summary>
 		public const int Ogre = 30004;
-		public const int StrongStage = 102;
+		public const int StrongStage = 107;
 
 		public static void Register(GameServer s)
 		{

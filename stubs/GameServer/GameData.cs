@@ -72,6 +72,11 @@ namespace GameServerStandIn
 			AddStage(first, 101, 1, 3, 0, new[] { new[] { 30001, 30001 }, new[] { 30001, 30002 } });
 			AddStage(first, 102, 2, 3, 0, new[] { new[] { 30001, 30002 }, new[] { 30002, 30002 } });
 			AddStage(first, 103, 3, 4, 30003, new[] { new[] { 30002, 30002 }, new[] { 30001, 30003 } });
+			// The beginner tutorials fight the first six (the first to the sixth battle); the seventh holds the ogre (BattleHandlers).
+			AddStage(first, 104, 4, 4, 0, new[] { new[] { 30001, 30002 }, new[] { 30002, 30002 } });
+			AddStage(first, 105, 5, 4, 0, new[] { new[] { 30002, 30002 }, new[] { 30001, 30002 } });
+			AddStage(first, 106, 6, 5, 0, new[] { new[] { 30001, 30002 }, new[] { 30001, 30002 } });
+			AddStage(first, 107, 7, 5, 0, new[] { new[] { 30002 } });
 			Dungeons.Add(first.dungeonId, first);
 
 			AddAchievement(1, Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, Achievement.CATEGORY.DAY, 0, 3, "Daily battles", "Clear 3 stages today", 5, TWGoodsType.Type.GOLD, 500);

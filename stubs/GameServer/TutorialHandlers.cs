@@ -31,6 +31,11 @@ namespace GameServerStandIn
 		const int BattleForExplore = 1601;
 		const int PowerupTarget = 1201;
 		const int PowerupMaterial = 1202;
+		const int SummonHeroByFriend = 111;
+		const int SummonHeroByCrystal = 112;
+		const int FirstBattle = 121;
+		const int BattleForEquipment = 401;
+		const int BattleForJewel = 501;
 
 		/// <summary>The prologue, the tutorial boss battle, and the beginner tutorials that GameUI.TutorialEndButton
 		/// clears when they are skipped (up to the sixth battle, which ends PlayerInfo.IsNewUser).</summary>
@@ -69,6 +74,20 @@ namespace GameServerStandIn
 				data.Tutorials[id].RewardID = GameData.StarterHeroes[0];
 			}
 			data.Tutorials[PowerupTarget + 2].gold = HeroHandlers.PowerupCostPerLevel * System.Math.Max(1, data.Units[GameData.StarterHeroes[0]].rarity);
+			// The beginner chain's rewards: the summon tutorial's heroes (the friend summon's healer, the crystal summon's hero that
+			// the first battle tutorial puts in the story party), the first battle's hero (PartySettingProcess puts it in the party),
+			// the sword the equipment tutorial has the first put on and power up, and the red jewel the awakened skill tutorial sockets in it.
+			int[][] heroes = { new[] { SummonHeroByFriend, GameData.FriendHero }, new[] { SummonHeroByCrystal, GameData.StarterHeroes[1] },
+				new[] { FirstBattle, GameData.StarterHeroes[2] } };
+			foreach (int[] hero in heroes)
+			{
+				data.Tutorials[hero[0]].RewardType = (int)TWGoodsType.Type.UNIT_INSTANCE;
+				data.Tutorials[hero[0]].RewardID = hero[1];
+			}
+			data.Tutorials[BattleForEquipment].RewardType = (int)TWGoodsType.Type.EQUIPMENT_INSTANCE;
+			data.Tutorials[BattleForEquipment].RewardID = EquipmentHandlers.Weapon;
+			data.Tutorials[BattleForJewel].RewardType = (int)TWGoodsType.Type.JEWEL_INSTANCE;
+			data.Tutorials[BattleForJewel].RewardID = EquipmentHandlers.RedJewel;
 		}
 
 		/// <summary>A new player's tutorials: the prologue and the beginner tutorials are done.</summary>
@@ -80,8 +99,9 @@ namespace GameServerStandIn
 			}
 		}
 
-		/// <summary>A new player before the prologue (TW_PROLOGUE=1): none of them done, and the friend points for the
-		/// friend summon the summon tutorial (SummonHeroProcess) has the player make.</summary>
+		/// <summary>A new player before the prologue (TW_PROLOGUE=1): none of them done, the friend points for the
+		/// friend summon the summon tutorial (SummonHeroProcess) has the player make, and no heroes yet: the summon
+		/// tutorial's heroes make the first party, the crystal summon's its leader (FirstBattleProcess).</summary>
 		public static void BeforePrologue(Account a)
 		{
 			foreach (int id in NewPlayerTutorials)
@@ -89,6 +109,10 @@ namespace GameServerStandIn
 				a.Tutorials.Remove(id);
 			}
 			a.FriendPoint += HeroHandlers.FriendSummonPrice;
+			a.Units.Clear();
+			a.Collection.Clear();
+			foreach (long[] party in a.Parties.Values)
+				System.Array.Clear(party, 0, party.Length);
 		}
 
 		/// <summary>Every tutorial of the game data with the account's action count (0 while not done).</summary>
@@ -145,6 +169,10 @@ namespace GameServerStandIn
 					}
 					reward["unit_list"] = Json.Array(new[] { u.ToJson() });
 				}
+				else if (t.RewardType == (int)TWGoodsType.Type.EQUIPMENT_INSTANCE)
+					reward["equipment_list"] = Json.Array(new[] { EquipmentHandlers.EquipmentJson(EquipmentHandlers.AddEquipment(a, t.RewardID)) });
+				else if (t.RewardType == (int)TWGoodsType.Type.JEWEL_INSTANCE)
+					reward["jewel_list"] = Json.Array(new[] { EquipmentHandlers.JewelJson(EquipmentHandlers.AddJewel(a, t.RewardID)) });
 			}
 			a.Tutorials[id] = 1;
 			if (r.Server.Log != null)

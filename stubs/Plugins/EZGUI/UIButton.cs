@@ -60,6 +60,36 @@ public class UIButton : UIControlBase
 		dragDropDelegate -= del;
 	}
 
+	// Drags the button onto the target as a finger does: PRESS, then DRAG through OnInput, and the drag-and-drop
+	// delegate hears its Begin, Update and Dropped (with DropTarget the target). Returns false, sending nothing,
+	// when the button can't be pressed (as Tap) or isn't draggable.
+	public bool DragTo(GameObject target)
+	{
+		if (!IsDraggable || deleted || !controlIsEnabled || IsHidden() || !gameObject.activeInHierarchy || (UIManager.instance != null && UIManager.instance.blockInput))
+		{
+			return false;
+		}
+		EZDragDropParams parms = new EZDragDropParams();
+		parms.dragObj = this;
+		parms.ptr.targetObj = this;
+		parms.ptr.evt = POINTER_INFO.INPUT_EVENT.PRESS;
+		OnInput(ref parms.ptr);
+		parms.ptr.evt = POINTER_INFO.INPUT_EVENT.DRAG;
+		parms.ptr.isMove = true;
+		OnInput(ref parms.ptr);
+		DropTarget = target;
+		DropHandled = false;
+		foreach (EZDragDropEvent evt in new[] { EZDragDropEvent.Begin, EZDragDropEvent.Update, EZDragDropEvent.Dropped })
+		{
+			parms.evt = evt;
+			if (dragDropDelegate != null)
+			{
+				dragDropDelegate(parms);
+			}
+		}
+		return true;
+	}
+
 	// Ends a running drag (none runs without a pointer).
 	public void CancelDrag()
 	{
