@@ -83,8 +83,19 @@ public class BootTests
 		return Launches(server, lines)[0];
 	}
 
+	/// <summary>As Play, for a play longer than two minutes: up to maxFrames frames.</summary>
+	internal static string[] Play(GameServer server, int maxFrames, params string[] lines)
+	{
+		return Launches(server, maxFrames, new[] { lines })[0];
+	}
+
 	/// <summary>As Play, one launch of the client after the other, each with its lines, against the one server and with one saved-data folder.</summary>
 	internal static string[][] Launches(GameServer server, params string[][] launches)
+	{
+		return Launches(server, MaxFrames, launches);
+	}
+
+	private static string[][] Launches(GameServer server, int maxFrames, string[][] launches)
 	{
 		string saved = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
 		server.Start();
@@ -92,7 +103,7 @@ public class BootTests
 		{
 			Environment.SetEnvironmentVariable("TW_SERVER_URL", server.GatewayUrl);
 			Environment.SetEnvironmentVariable("APP_PERSISTENT_DATA_PATH", saved);
-			return Array.ConvertAll(launches, RunIsolated);
+			return Array.ConvertAll(launches, lines => RunIsolated(lines, maxFrames));
 		}
 		finally
 		{
@@ -103,13 +114,13 @@ public class BootTests
 		}
 	}
 
-	private static string[] RunIsolated(string[] lines)
+	private static string[] RunIsolated(string[] lines, int maxFrames)
 	{
 		string folder = Path.GetDirectoryName(typeof(Example.BootDriver).Assembly.Location);
 		FreshContext context = new FreshContext(folder);
 		Assembly example = context.LoadFromAssemblyPath(typeof(Example.BootDriver).Assembly.Location);
 		MethodInfo runScript = example.GetType(typeof(Example.BootDriver).FullName).GetMethod(nameof(Example.BootDriver.RunScript));
-		return (string[])runScript.Invoke(null, new object[] { MaxFrames, lines });
+		return (string[])runScript.Invoke(null, new object[] { maxFrames, lines });
 	}
 
 	/// <summary>Loads the program's own assemblies anew from its folder; the framework's are shared.</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using GameServerStandIn;
 using Xunit;
 
@@ -32,6 +33,58 @@ public class TutorialTests
 		// The prologue, the tutorial boss battle and what follows it are cleared on the server.
 		for (int id = 1; id <= 4; id++)
 			Assert.Equal(1, player.Tutorials[id]);
+	}
+
+	[Fact]
+	public void NewPlayerPlaysTheBeginnerTutorialsFromThePrologueToTheSixthBattlesClear()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		System.Collections.Generic.List<string> serverLog = new System.Collections.Generic.List<string>();
+		server.Log = serverLog.Add;
+		server.Accounts.NewAccount += a => { player = a; TutorialHandlers.BeforePrologue(a); };
+		string guide = "tap Popup_DungeonGuide/TargetButton", box = "tap TouchBoxes/Button1";
+		// A stage's guides: the map (or the story icon, its popup and the map), the dungeon or stage, Start.
+		string[] toStage = { guide, "wait 60", guide, "wait 60", guide, "wait 60", guide, "wait 200" };
+
+		string[] log = BootTests.Play(server, 24000, new[] {
+			// The prologue and the summon tutorial (as NewPlayerSummonsByFriendPointsAndCrystalsToTheSummonTutorialsClear).
+			"wait 400", "touch", "wait 900", guide, "wait 60", "touch", "wait 30", guide, "wait 30", "tap ShopItemList/13/FrameButton", "wait 30",
+			"tap BT01_Yes", "wait 120", "touch", "wait 30", guide, "wait 30", guide, "wait 30", "tap ShopItemList/11/FrameButton", "wait 30", "tap BT01_Yes",
+			"wait 120", "touch", "wait 30", guide, "wait 30", guide, "wait 60", "touch", "wait 120" }
+			// The first battle: to stage 1; its explanations, the focus on the story slots, the two skill guides; the result's OK.
+			.Concat(toStage).Concat(new[] { "touch", "wait 60", "tap Popup_DungeonGuide/AnywhereButton", "wait 60", "touch", "wait 60", guide, "wait 60",
+			"touch", "wait 300", "touch", "wait 60", guide, "wait 1500", "touch", "wait 60", guide, "wait 200",
+			// The party setting: the hero button, the first battle's hero, the leader dragged to position 2, that hero to position 8, the close.
+			guide, "wait 60", "touch", "wait 60", guide, "wait 60", "touch", "wait 300", "drag 02PartySlot/4/HeroIcon 02PartySlot/2/HeroIcon", "wait 60",
+			"touch", "wait 300", "drag 02PartySlot/1/HeroIcon 02PartySlot/8/HeroIcon", "wait 60", "touch", "wait 60", guide, "wait 180",
+			// The second battle (stage 2), its result's next stage and Start: the third battle (stage 3).
+			"touch", "wait 60" }).Concat(toStage).Concat(new[] { "touch", "wait 1500", "touch", "wait 60", guide, "wait 60", guide, "wait 200",
+			"touch", "wait 1500",
+			// The equipment tutorial ends on its own; the fourth battle (stage 4) from its result; the awakened skill tutorial's explanation, the OK.
+			"touch", "wait 60" }).Concat(toStage).Concat(new[] { "touch", "wait 1500", "touch", "wait 60", "tap Button_OK", "wait 200",
+			// The awakened skill tutorial in the village: the hero, the skill, the jewel, the equipment and its socket, the close.
+			box, "wait 60", box, "wait 60", box, "wait 60", "touch", "wait 60", guide, "wait 60", "touch", "wait 60", box, "wait 60", box, "wait 60",
+			box, "wait 60", box, "wait 60", box, "wait 60", "touch", "wait 60", box, "wait 100",
+			// The fifth battle (stage 5), its result's next stage and Start: the sixth battle (stage 6), its result's OK.
+			"touch", "wait 60" }).Concat(toStage).Concat(new[] { "touch", "wait 1500", "touch", "wait 60", guide, "wait 60", guide, "wait 200",
+			"touch", "wait 60", "touch", "wait 1500", guide, "wait 200",
+			// The map back at the first dungeon: stage 1 fought again, the map closed.
+			box, "wait 60", box, "wait 200", "tap BattleUIAutoBT/OFF", "wait 1500", "tap Button_OK", "wait 200", "tap WorldMapCloseButton", "wait 60" }).ToArray());
+
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
+		// Each beginner tutorial is cleared, in the chain's order, its battles won; the player ends in the village.
+		int at = 0;
+		foreach (int id in new[] { 121, 201, 211, 301, 401, 402, 403, 411, 501, 502, 511, 601 })
+		{
+			int next = serverLog.IndexOf("tutorial " + id + " cleared");
+			Assert.True(next > at, "tutorial " + id + "\n" + text);
+			at = next;
+		}
+		for (int stage = 101; stage <= 106; stage++)
+			Assert.Contains(serverLog, l => l.StartsWith("battle " + stage + ": winner 1", StringComparison.Ordinal));
+		Assert.StartsWith("end GAMESTATE_PLAY", log[log.Length - 1]);
 	}
 
 	[Fact]
@@ -100,24 +153,31 @@ public class TutorialTests
 	}
 
 	[Fact]
-	public void ArenaTutorialRunsFromItsNoticeThroughItsGuidesToItsClear()
+	public void ArenaTutorialRunsFromItsNoticeThroughItsGuidesToItsClearAndABattleAfterFinishes()
 	{
 		GameServer server = new GameServer(0, 0);
 		Account player = null;
+		System.Collections.Generic.List<string> serverLog = new System.Collections.Generic.List<string>();
+		server.Log = serverLog.Add;
 		int level = server.Data.Tutorials[Arena].StartLevel;
 		server.Accounts.NewAccount += a => { player = a; a.Exp = GameData.UserLevelExp[level - 1]; };
 
-		// The notice, the guide to the arena icon, its explanation, the guide to the arena on the map, an opponent, the party's explanation.
+		// The notice, the guide to the arena icon, its explanation, the guide to the arena on the map, an opponent, the party's explanation;
+		// the party and the arena closed, a normal battle fought.
 		string[] log = BootTests.Play(server, "wait 30", "tap Popup_Tutorial/Button/Button_Input", "wait 30", "tap Popup_DailyBonus/Button_Close", "wait 10",
 			"tap Popup_DungeonGuide/TargetButton", "wait 30", "touch", "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 30", "touch", "wait 30",
-			"tap 03Button 0", "wait 30", "touch", "wait 30");
+			"tap 03Button 0", "wait 30", "touch", "wait 30", "tap Close_Button", "wait 30", "key back", "wait 30", "tap Normal01/Dungeon", "wait 30",
+			"tap DungeonList 0", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900");
 
-		string text = string.Join("\n", log);
+		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
 		// Each guide closes when its step is done: none is left stacked under the next.
 		int guides = Array.FindAll(log, l => l == "popup SUBSTATE_DUNGEON_GUIDE_POPUP").Length;
 		Assert.True(guides == 2 && Array.FindAll(log, l => l == "popup closed SUBSTATE_DUNGEON_GUIDE_POPUP").Length == guides, text);
 		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_PARTY_SELECT_UI", StringComparison.Ordinal)), text);
 		Assert.Equal(1, player.Tutorials[Arena]);
+		// The tutorial ended: the battle after it was fought to its finish.
+		int cleared = serverLog.IndexOf("tutorial " + Arena + " cleared");
+		Assert.True(cleared >= 0 && serverLog.FindIndex(l => l.StartsWith("battle 101: winner 1", StringComparison.Ordinal)) > cleared, text);
 	}
 
 	[Fact]
