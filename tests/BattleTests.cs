@@ -68,18 +68,18 @@ public class BattleTests
 	{
 		List<string> serverLog = new List<string>();
 		Account[] player = new Account[1];
-		GameServer server = Server(serverLog, a => { a.StageStars[101] = 3; a.CrystalFree = 40; }, player);
+		GameServer server = Server(serverLog, a => { for (int id = 101; id < BattleHandlers.StrongStage; id++) a.StageStars[id] = 3; a.CrystalFree = 40; }, player);
 
 		// The ogre beats the party; the continue is paid once; the second is refused (the crystals' notice, No, OK).
-		string[] log = BootTests.Play(server, Lines("tap DungeonList 1", "wait 30", "tap Start_Button", "wait 900", "tap Confirm_Button", "wait 900",
+		string[] log = BootTests.Play(server, Lines("tap DungeonList 6", "wait 30", "tap Start_Button", "wait 900", "tap Confirm_Button", "wait 900",
 			"tap Confirm_Button", "wait 10", "tap Cancel_Button", "wait 10", "tap Confirm_Button", "wait 300"));
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
 		Assert.Equal(2, Array.FindAll(log, l => l.StartsWith("popup SUBSTATE_BATTLE_CONTINUE_POPUP", StringComparison.Ordinal)).Length);
-		Assert.True(Has(serverLog, "battle 102: continued for 30 crystals, 10 left"), text);
+		Assert.True(Has(serverLog, "battle 107: continued for 30 crystals, 10 left"), text);
 		Assert.Equal(10, player[0].CrystalFree + player[0].CrystalCash);
 		// The loss reaches the server with the fallen heroes.
-		Assert.True(Has(serverLog, "battle 102: winner 0, star 0") && !Has(serverLog, "battle 102: winner 0, star 0, live [], dead []"), text);
+		Assert.True(Has(serverLog, "battle 107: winner 0, star 0") && !Has(serverLog, "battle 107: winner 0, star 0, live [], dead []"), text);
 	}
 
 	[Fact]
@@ -104,16 +104,23 @@ public class BattleTests
 	{
 		List<string> serverLog = new List<string>();
 		Account[] player = new Account[1];
-		GameServer server = Server(serverLog, a => { a.StageStars[101] = 3; a.StageStars[102] = 3; }, player);
+		GameServer server = null;
+		server = Server(serverLog, a =>
+		{
+			foreach (GarsaTo.Stage s in server.Data.Dungeons[1].stages) a.StageStars[s.stageId] = 3;
+			a.StageStars[201] = 3;
+			a.StageStars[202] = 3;
+		}, player);
 
-		// Act 1's last stage won: back on the map, act 2's notice (and the explanation it opens), then act 2's first stage.
-		string[] log = BootTests.Play(server, Lines("tap DungeonList 2", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900",
-			"tap Button_OK", "wait 200", "touch", "wait 60", "touch", "wait 60", "tap Normal02/Dungeon", "wait 30", "tap DungeonList 0", "wait 30", "tap Start_Button", "wait 900"));
+		// Act 2's last stage won: back on the map, act 3's notice, then act 3's first stage.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 30",
+			"tap Normal02/Dungeon", "wait 30", "tap DungeonList 2", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900",
+			"tap Button_OK", "wait 200", "touch", "wait 60", "tap Normal03/Dungeon", "wait 30", "tap DungeonList 0", "wait 30", "tap Start_Button", "wait 900");
 
 		string text = string.Join("\n", log) + "\n" + string.Join("\n", serverLog);
-		Assert.True(Has(serverLog, "battle 103: winner 1"), text);
+		Assert.True(Has(serverLog, "battle 203: winner 1"), text);
 		Assert.True(Has(log, "popup SUBSTATE_DUNGEON_MODE_OPEN_DISPLAY_UI"), text);
-		Assert.True(Has(serverLog, "battle 201: winner "), text);
+		Assert.True(Has(serverLog, "battle 301: winner "), text);
 	}
 
 	[Fact]
