@@ -65,7 +65,7 @@ public class UIButton : UIControlBase
 	// when the button can't be pressed (as Tap) or isn't draggable.
 	public bool DragTo(GameObject target)
 	{
-		if (!IsDraggable || deleted || !controlIsEnabled || IsHidden() || !gameObject.activeInHierarchy || (UIManager.instance != null && UIManager.instance.blockInput))
+		if (!IsDraggable || !CanPress())
 		{
 			return false;
 		}

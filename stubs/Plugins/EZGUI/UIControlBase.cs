@@ -71,15 +71,19 @@ public class UIControlBase : AutoSpriteBase, IUIObject
 		changeDelegate -= del;
 	}
 
+	// Whether a finger can press the control now: not when it is disabled, hidden, inactive or destroyed,
+	// or when UIManager blocks input.
+	protected bool CanPress()
+	{
+		return !deleted && controlIsEnabled && !IsHidden() && gameObject.activeInHierarchy
+			&& !(UIManager.instance != null && UIManager.instance.blockInput);
+	}
+
 	// Presses the control: PRESS, RELEASE and TAP, each through OnInput. Returns false, sending
-	// nothing, when the control is disabled, hidden, inactive or destroyed, or when UIManager blocks input.
+	// nothing, when it can't be pressed (CanPress).
 	public bool Tap()
 	{
-		if (deleted || !controlIsEnabled || IsHidden() || !gameObject.activeInHierarchy)
-		{
-			return false;
-		}
-		if (UIManager.instance != null && UIManager.instance.blockInput)
+		if (!CanPress())
 		{
 			return false;
 		}
