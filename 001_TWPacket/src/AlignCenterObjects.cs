@@ -113,6 +113,7 @@ public sealed class AlignCenterObjects : MonoBehaviour
 		if (alignMode == AlignMode.HORIZONTAL)
 		{
 	        float totalWidth = 0;
+	        int placedCount = 0;
 	        for (int i = 0; i < alignObjectList.Count; i++)
 	        {
 	            GameObject obj = alignObjectList[i];
@@ -132,6 +133,7 @@ public sealed class AlignCenterObjects : MonoBehaviour
 	            {
 	                continue;
 	            }
+	            float widthBefore = totalWidth;
 	            if (obj.GetComponent<SpriteRoot>() != null)
 	            {
 	                totalWidth += obj.GetComponent<SpriteRoot>().width * Mathf.Abs(obj.transform.localScale.x);
@@ -140,7 +142,7 @@ public sealed class AlignCenterObjects : MonoBehaviour
 	            {
 	                totalWidth += obj.GetComponent<SpriteText>().TotalWidth * Mathf.Abs(obj.transform.localScale.x);
 	            }
-	            if (i > 0)
+	            if (totalWidth != widthBefore && placedCount++ > 0)
 	            {
 	                totalWidth += objectSpacing;
 	            }
@@ -200,6 +202,7 @@ public sealed class AlignCenterObjects : MonoBehaviour
 			// Same rules as the horizontal layout, using sprite height or text BaseHeight.
 			// Positions grow with list order, so the first item gets the lowest local y.
 			float totalHeight = 0;
+			int placedCount = 0;
 			for (int i = 0; i < alignObjectList.Count; i++)
 			{
 			    GameObject obj = alignObjectList[i];
@@ -219,6 +222,7 @@ public sealed class AlignCenterObjects : MonoBehaviour
 			    {
 			        continue;
 			    }
+			    float heightBefore = totalHeight;
 			    if (obj.GetComponent<SpriteRoot>() != null)
 			    {
 			        totalHeight += obj.GetComponent<SpriteRoot>().height * Mathf.Abs(obj.transform.localScale.y);
@@ -227,7 +231,7 @@ public sealed class AlignCenterObjects : MonoBehaviour
 			    {
 			        totalHeight += obj.GetComponent<SpriteText>().BaseHeight * Mathf.Abs(obj.transform.localScale.y);
 			    }
-			    if (i > 0)
+			    if (totalHeight != heightBefore && placedCount++ > 0)
 			    {
 			        totalHeight += objectSpacing;
 			    }
