@@ -171,6 +171,7 @@ public class ArenaRankingPanel : AbstractTabPanel
             return;
         }
         this.ScrollList.ClearList(true);
+        this.uninitializedListItems.Clear();
         base.hide();
     }
 
