@@ -19,6 +19,7 @@ public class ArtifactInfoPopupState : PopupState
     private ArtifactPopupState.Reflash refreshCallback;
     private List<GameObject> upgradeObjects;
     private List<GameObject> maxLevelObjects;
+    private GameObject shownIcon;
 
     public ArtifactInfoPopupState() : base()
     {
@@ -57,6 +58,11 @@ public class ArtifactInfoPopupState : PopupState
         // The icon child is named by the numeric artifact type; for example, type 3 activates
         // "02Icon/Icon/3".
         GameObject icon = contents.transform.Find(Util.Concat(new object[] { "02Icon/Icon/", ((int)artifactType).ToString() })).gameObject;
+        if (shownIcon != null && shownIcon != icon)
+        {
+            shownIcon.SetActive(false);
+        }
+        shownIcon = icon;
         icon.SetActive(true);
         SpriteText infoText = contents.transform.Find("02Icon/Text_Info").GetComponent<SpriteText>();
         infoText.Text = Game.artifact.ava(artifactType);
