@@ -228,8 +228,8 @@ public sealed class AutoScrollText : MonoBehaviour
         {
             text_nonscroll.Text = t;
         }
-        // The still label stays hidden until Stop shows it.
-        this.text_nonscroll.gameObject.SetActive(false);
+        // The still label stays hidden unless Stop has already shown it.
+        OnOffSubText(!this.text.gameObject.activeSelf);
 
         // 레이아웃 업데이트
         scrollList.UpdateCamera();
