@@ -122,8 +122,8 @@ public class AwakenedSkillInstance : TWElementSO
     /// </summary>
     public void fyo( BattleSquadSlot slot )
     {
-        // Reads fyl directly, not qly, so fyl must already be loaded before this runs.
-        int patternId = (int )fyl.__n4bf5122f344554c53bde2ebb;
+        // Reads through qly, so fyl is loaded from rsc_id on first use.
+        int patternId = (int )qly.__n4bf5122f344554c53bde2ebb;
         
         GarsaTo.Pattern buffPattern = PatternSys.Get( patternId );
 
