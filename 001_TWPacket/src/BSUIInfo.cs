@@ -168,7 +168,7 @@ public sealed class BSUIInfo : UnityEngine.MonoBehaviour
 				spriteText.Text = string.Empty;
 			}
 		}
-		if (this.buffIconTransform != null)
+		if (this.buffIconCenterObjct != null)
 		{
 			this.buffIconTransform = this.buffIconCenterObjct.transform.parent;
 		}
@@ -208,7 +208,7 @@ public sealed class BSUIInfo : UnityEngine.MonoBehaviour
 	{
 		get
 		{
-			return this.skillCastTransform;
+			return this.buffIconTransform;
 		}
 	}
 
@@ -351,7 +351,6 @@ public sealed class BSUIInfo : UnityEngine.MonoBehaviour
 		{
 			return;
 		}
-		timing = GarsaTo.SkillInvocationProtocal.Timing.DAMAGE_FONT;
 		BSUIInfo.EffectFontInfo item = new BSUIInfo.EffectFontInfo
 		{
 			actionFontAnimType = anim_type,
