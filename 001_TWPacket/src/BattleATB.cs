@@ -2189,7 +2189,7 @@ public partial class BattleATB
         }
 
         Sprite component = transform.GetComponent<Sprite>();
-        component.Hide(true);
+        component.Hide(hide);
     }
 
     public Transform rde(int index)
@@ -2238,7 +2238,7 @@ public partial class BattleATB
         {
             if (slotIndex < 5)
             {
-                result = bhz[num];
+                result = bid[num];
             }
         }
 
