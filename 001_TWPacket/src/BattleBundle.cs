@@ -821,10 +821,10 @@ public partial class BattleBundle
 	{
 		if (_UI_HERO_BSS_REWARD_POOL != null)
 		{
-			if (_UI_HERO_BSS_POOL.transform.childCount > 0)
+			if (_UI_HERO_BSS_REWARD_POOL.transform.Find("SRUI") != null)
 			{
 				// Returns the first child named "SRUI", and detaching it lets the next call find
-				// another. Throws if the reward pool has no such child.
+				// another. Returns null if the reward pool has no such child.
 				var pickOne = _UI_HERO_BSS_REWARD_POOL.transform.Find("SRUI").gameObject;
 				pickOne.transform.parent = null;
 				return pickOne;
