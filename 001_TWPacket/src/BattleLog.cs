@@ -482,7 +482,7 @@ public class BattleLog
 
         float dist = Vector3.Distance( AtkSquadSlot.effctFont.gameObject.transform.position, dest_pos );
 
-        if ( dist < 0f )
+        if ( dist <= 0f )
             return true;
         else
             return false;
