@@ -78,6 +78,7 @@ public partial class BattleLogManager
     }
 
     private BattleLog             m_awakenedLog;
+    private IEnumerator           m_awakenedProc;
 
     private List<AwakenedActiveSkillInfo> m_AwakenedActiveSkillList_etc = new List<AwakenedActiveSkillInfo>();
     private List<AwakenedActiveSkillInfo> m_AwakenedActiveSkillList_guard = new List<AwakenedActiveSkillInfo>();
@@ -418,7 +419,11 @@ public partial class BattleLogManager
     {
         ClearAwakenedSkillList();
 
-        Game.Instance.StopCoroutine("AwakenedSkillProc");
+        if (m_awakenedProc != null)
+        {
+            Game.Instance.StopCoroutine(m_awakenedProc);
+            m_awakenedProc = null;
+        }
     }
     private void ClearAwakenedSkillList()
     {
@@ -743,7 +748,8 @@ public partial class BattleLogManager
         m_awakenedLog = Battle.Instance.axk.bxi(BattleSquad.USE_TYPE.BATTLE);
         pwf = AWAKENED_SKILL_STATE.RUNNING;
 
-        Coroutine aasp = Game.instance.StartCoroutine(AwakenedSkillProc(m_awakenedLog));
+        m_awakenedProc = AwakenedSkillProc(m_awakenedLog);
+        Coroutine aasp = Game.instance.StartCoroutine(m_awakenedProc);
     }
     public void bya()
     {
