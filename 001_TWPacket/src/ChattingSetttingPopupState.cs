@@ -96,7 +96,10 @@ public sealed class ChattingSetttingPopupState : MonoBehaviour
 			{
 				UserDataManager.GetCurrentUserData.IsToggleChattingLine = false;
 			}
-			TWChatUI.Instance.SetDisplayChatLine();
+			if (TWChatUI.Instance != null)
+			{
+				TWChatUI.Instance.SetDisplayChatLine();
+			}
 		}
 	}
 
