@@ -818,10 +818,10 @@ public sealed partial class ContentsManager : MonoBehaviour
 	private IEnumerator CDN_DeleteAllFile(string diffPath)
 	{
 		DirectoryInfo contentsInfoList = new DirectoryInfo(CONTENTS_CACHE_FILE_PATH);
-		// With no cache directory, the download is restarted and the store directory is left
-		// unchanged.
+		// With no cache directory, the store directory is switched and the download is restarted.
 		if (!contentsInfoList.Exists)
 		{
+			UserDataManager.GetCurrentUserData.CdnStoreDirectory = diffPath;
 			Game.contents.LaunchCDNDownload();
 			yield break;
 		}
