@@ -115,8 +115,8 @@ public class ContentsURL : IComparable
     ContentsURL other = obj as ContentsURL;
     if (other == null)
       return -1;
-    if (m_root.Equals(other.m_root) && m_selection.Equals(other.m_selection) && m_platform.Equals(other.m_platform)
-        && m_version.Equals(other.m_version) && m_revision.Equals(other.m_revision) && m_numFiles == other.m_numFiles)
+    if (string.Equals(m_root, other.m_root) && string.Equals(m_selection, other.m_selection) && string.Equals(m_platform, other.m_platform)
+        && string.Equals(m_version, other.m_version) && string.Equals(m_revision, other.m_revision) && m_numFiles == other.m_numFiles)
       return 0;
     return -1;
   }
