@@ -36,6 +36,11 @@ public class EquipmentDestroyPopupState : PopupState {
 
 	public void AllClear() {
 		targets.Clear();
+		for (int i=0; i<containerGoes.Count; ++i) {
+			if (containerGoes[i] != null) {
+				UnityEngine.Object.Destroy(containerGoes[i]);
+			}
+		}
 		containerGoes.Clear();
 	}
 
