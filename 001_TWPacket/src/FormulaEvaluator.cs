@@ -1,13 +1,14 @@
 using System;
 using System.Text.RegularExpressions;
+using System.Globalization;
 
 public class FormulaEvaluator
 {
 	private const string pi = "3.141592";
 
 	private readonly Regex calculationRegex = new Regex(@"([a-z]*)\(([^\(\)]+)\)(\^|!?)", RegexOptions.Compiled);
-	private readonly Regex cosRegex = new Regex(@"cos(-?\d+.?\d*)", RegexOptions.Compiled);
-	private readonly Regex sinRegex = new Regex(@"sin(-?\d+.?\d*)", RegexOptions.Compiled);
+	private readonly Regex cosRegex = new Regex(@"cos(-?\d+\.?\d*)", RegexOptions.Compiled);
+	private readonly Regex sinRegex = new Regex(@"sin(-?\d+\.?\d*)", RegexOptions.Compiled);
 	private readonly Regex powerRegex = new Regex(@"(-?\d+\.?\d*)\^(-?\d+\.?\d*)", RegexOptions.Compiled);
 	private readonly Regex multiplyRegex = new Regex(@"(-?\d+\.?\d*)\*(-?\d+\.?\d*)", RegexOptions.Compiled);
 	private readonly Regex divisionRegex = new Regex(@"(-?\d+\.?\d*)/(-?\d+\.?\d*)", RegexOptions.Compiled);
@@ -31,7 +32,7 @@ public class FormulaEvaluator
 			match = calculationRegex.Match(calculationString);
 		}
 
-		return Convert.ToDouble(reduce(calculationString));
+		return Convert.ToDouble(reduce(calculationString), CultureInfo.InvariantCulture);
 	}
 
 	private string reduce(string calculationString)
@@ -40,16 +41,16 @@ public class FormulaEvaluator
 		{
 			calculationString = reduce(this.cosRegex, calculationString, m =>
 			{
-				double value = Convert.ToDouble((Math.Cos(Convert.ToDouble(m.Groups[1].Value))));
-				return value.ToString();
+				double value = Convert.ToDouble((Math.Cos(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture))));
+				return value.ToString(CultureInfo.InvariantCulture);
 			});
 		}
 		if (calculationString.IndexOf("sin") != -1)
 		{
 			calculationString = reduce(this.sinRegex, calculationString, m =>
 			{
-				double value = Convert.ToDouble(Math.Sin(Convert.ToDouble(m.Groups[1].Value)));
-				return value.ToString();
+				double value = Convert.ToDouble(Math.Sin(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture)));
+				return value.ToString(CultureInfo.InvariantCulture);
 			});
 		}
 
@@ -58,9 +59,9 @@ public class FormulaEvaluator
 		{
 			calculationString = reduce(this.powerRegex, calculationString, m =>
 			{
-				double value = Convert.ToDouble(Math.Pow(Convert.ToDouble(m.Groups[1].Value),
-														 Convert.ToDouble(m.Groups[2].Value)));
-				return value.ToString();
+				double value = Convert.ToDouble(Math.Pow(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture),
+														 Convert.ToDouble(m.Groups[2].Value, CultureInfo.InvariantCulture)));
+				return value.ToString(CultureInfo.InvariantCulture);
 			});
 		}
 
@@ -69,9 +70,9 @@ public class FormulaEvaluator
 		{
 			calculationString = reduce(this.divisionRegex, calculationString, m =>
 			{
-				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value) /
-												Convert.ToDouble(m.Groups[2].Value));
-				return value.ToString();
+				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture) /
+												Convert.ToDouble(m.Groups[2].Value, CultureInfo.InvariantCulture));
+				return value.ToString(CultureInfo.InvariantCulture);
 			});
 		}
 
@@ -80,9 +81,9 @@ public class FormulaEvaluator
 		{
 			calculationString = reduce(this.multiplyRegex, calculationString, m =>
 			{
-				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value) *
-												Convert.ToDouble(m.Groups[2].Value));
-				return value.ToString();
+				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture) *
+												Convert.ToDouble(m.Groups[2].Value, CultureInfo.InvariantCulture));
+				return value.ToString(CultureInfo.InvariantCulture);
 			});
 		}
 		
@@ -91,9 +92,9 @@ public class FormulaEvaluator
 		{
 			calculationString = reduce(this.additionRegex, calculationString, m =>
 			{
-				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value) +
-												Convert.ToDouble(m.Groups[2].Value));
-				return value.ToString();
+				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture) +
+												Convert.ToDouble(m.Groups[2].Value, CultureInfo.InvariantCulture));
+				return value.ToString(CultureInfo.InvariantCulture);
 			});
 		}
 		
@@ -102,9 +103,9 @@ public class FormulaEvaluator
 		{
 			calculationString = reduce(this.subtractionRegex, calculationString, m =>
 			{
-				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value) -
-												Convert.ToDouble(m.Groups[2].Value));
-				return value.ToString();
+				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture) -
+												Convert.ToDouble(m.Groups[2].Value, CultureInfo.InvariantCulture));
+				return value.ToString(CultureInfo.InvariantCulture);
 			});
 		}
 
