@@ -40,6 +40,21 @@ public class AccountTests
 	}
 
 	[Fact]
+	public void MaintenanceNoticeStaysOnTopOfAPopupOpenedUnderIt()
+	{
+		GameServer server = new GameServer(0, 0);
+		server.MaintenanceFrom = "TWReqGoodsState";
+
+		// A popup pushed while the notice is open goes under it: the notice stays on top, and its confirm still leads to the title.
+		string[] log = BootTests.Play(server, Lines("pause", "wait 30", "tap 04Achievement Button", "wait 30", "show", "tap Popup_NetworkErrorAlert/Popup867x378/Confirm_Button", "wait 60"));
+
+		string text = string.Join("\n", log);
+		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_ACHIEVEMENT_POPUP", StringComparison.Ordinal)), text);
+		Assert.True(Array.Exists(log, l => l.StartsWith("show popup SUBSTATE_NETWORK_ERROR_ALERT", StringComparison.Ordinal)), text);
+		AssertBackToTheTitle(log, "popup SUBSTATE_NETWORK_ERROR_ALERT", text);
+	}
+
+	[Fact]
 	public void BlockShowsItsPopupAndItsConfirmLeadsBackToTheTitle()
 	{
 		GameServer server = new GameServer(0, 0);

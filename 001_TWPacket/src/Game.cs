@@ -1121,8 +1121,7 @@ public sealed partial class Game : MonoBehaviour
 			}
 			while(s.Count > 0)
 			{
-				sub = s.Pop() as PopupState;
-				sub_GSO_Stack.Push(sub);
+				sub_GSO_Stack.Push(s.Pop());
 			}
 			
 			s.Clear();
