@@ -436,7 +436,7 @@ public sealed class GameCenterManager : MonoBehaviour, IModuleManager {
     /// </summary>
     public static void RequestQuest(TutorialManager.TutorialType type)
     {
-        if (isGameCenterAvailable || IsAuth())
+        if (isGameCenterAvailable && IsAuth())
         {
             Dictionary<string, TutorialManager.TutorialType>.Enumerator enumer = _dicQuestIds.GetEnumerator();
 
