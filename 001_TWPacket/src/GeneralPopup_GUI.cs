@@ -952,8 +952,8 @@ public class GenericRewardPopupState : PopupState
 	{
 		if (_image)
         {
-            // Destroying _image also destroys the reward icon parented under it in CallState.
-            UnityEngine.Object.Destroy(_image);
+            // Destroying the children of _image removes the reward icon parented under it in CallState.
+            Util.DestroyAllChildren(_image);
         }
 
         _image = null;
