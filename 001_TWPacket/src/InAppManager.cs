@@ -636,6 +636,9 @@ public sealed partial class InAppManager : MonoBehaviour, IModuleManager
                 int.Parse(tstateValue.errorValue) == (int)GoogleInAppResponseCode.IABHELPER_ERROR || int.Parse(tstateValue.errorValue) == (int)GoogleInAppResponseCode.IABHELPER_BAD_RESPONSE)
             {
                 InAppManager.IsAvailable = false;
+                if (GameUI.Instance.IsTutorialLock)
+                    GameUI.Instance.TutorialUnlock();
+                InAppManager.IsReviewPackage = false;
                 return;
             }
 
