@@ -288,6 +288,7 @@ public partial class ItemIcon : MonoBehaviour,
         CommonSetItemLv();
 
         MarkPowerupLv(true);
+        MarkJewelLv(true);
         // The mark prefab needs a "PowerUpLv" child with a SpriteText. Without it Find returns
         // null and this line throws.
         SpriteText markObj = tMarkDic[MarkType.MarkType_PowerupLv].transform.Find("PowerUpLv").GetComponent<SpriteText>();
