@@ -269,7 +269,7 @@ public sealed class ItemScrollList : MonoBehaviour
         // An item not in the list gives IndexOf -1, and -1 / ColumnCount is 0, so the list scrolls
         // to the top.
         int index = m_itemList.IndexOf(item) / ColumnCount;
-        int maxRow = m_itemList.Capacity / ColumnCount;
+        int maxRow = Math.Max(1, m_itemList.Capacity / ColumnCount);
         // Row over total rows. Item 9 with Capacity 20 gives row 2 of 5, so position 0.4.
         m_scrollList.ScrollPosition = index / (float)(maxRow);
 
@@ -358,7 +358,9 @@ public sealed class ItemScrollList : MonoBehaviour
         {
             // If the items fit in the paid slots and the paid count fills whole rows, the add
             // buttons get a full new row.
-            if (itemList.Count <= UserStat.MyStat.PaidEquipmentSlotCount && (UserStat.MyStat.PaidEquipmentSlotCount % ColumnCount) == 0)
+            // So do items past the paid slots that fill every built row.
+            if ((itemList.Count <= UserStat.MyStat.PaidEquipmentSlotCount && (UserStat.MyStat.PaidEquipmentSlotCount % ColumnCount) == 0) ||
+                (itemList.Count > UserStat.MyStat.PaidEquipmentSlotCount && itemList.Count / ColumnCount >= countRow))
             {
                 GameObject newGo = CreateRowContainer("row" + countRow, width, height);
                 UIListItemContainer newContainer = newGo.GetComponent<UIListItemContainer>();
