@@ -139,6 +139,21 @@ public class EquipmentTests
 	}
 
 	[Fact]
+	public void AFailedJewelPowerUpLeavesTheShopButtonWorking()
+	{
+		// The server refuses the power-up; once its error and the jewel screen are closed, the top bar's crystal button opens the shop.
+		Run run = new Run();
+		run.Server.FailApis["TWReqJewelPowerup"] = 1001;
+		run.Play(EquipmentTab, new[] {
+			"tap row1/SlotsRow/ItemSlot(Clone) 0", "wait 30", "tap 05Popup/Button02", "wait 30",
+			"tap row0/SlotsRow/ItemSlot(Clone) 0", "tap row0/SlotsRow/ItemSlot(Clone) 1", "tap row0/SlotsRow/ItemSlot(Clone) 2", "wait 10", "tap 03PowerUp_Button", "wait 60",
+			"tap Confirm_Button", "wait 30", "key back", "wait 30", "tap GemstoneGroup/Button", "wait 30" });
+
+		Assert.True(run.Popup("SUBSTATE_MESSAGE_POPUP", "Error") && run.Popup("SUBSTATE_SHOP_UI", "Common_Shop"), run.Text);
+		Assert.True(run.Player.Items.Jewels.Count == 5 && run.Player.Gold == 10000, run.Text);
+	}
+
+	[Fact]
 	public void TwoArtifactUpgradesGoThroughAndAThirdIsRefusedForWantOfHonor()
 	{
 		// 100 and 150 of 300 honor points; the third level costs 200. The artifacts open at level 4.

@@ -404,6 +404,7 @@ public partial class JewelManagementPopupState : PopupState
 		if (ret.ReceivedPacketSucceeded == false)
 		{
 			// do roll back things
+			GameUI.TopShopButtonLock = false;
 			uiStateBtnPowerUp.controlIsEnabled = true;
 			uiBtnCancel.controlIsEnabled = true;
 		}
