@@ -64,7 +64,7 @@ public class JsonFxObject {
 	/// <returns>生成物</returns>
 	/// <param name="jsonstr">JSON文字列</param>
 	public static JsonFxObject SetDataHash(string  jsonstr) {
-		JsonFxObject ret = JsonReader.Deserialize<JsonFxObject>(jsonstr);
+		JsonFxObject ret = new JsonFxObject(jsonstr);
 		ret.type = JsonFxObject.Type.OBJECT;
 		return ret;
 	}
@@ -78,10 +78,38 @@ public class JsonFxObject {
 		}
 
 		switch (data.type) {
-		case JsonFxObject.Type.ARRAY:	return JsonWriter.Serialize(data.arrs);
-		case JsonFxObject.Type.OBJECT:	return JsonWriter.Serialize(data.objs);
+		case JsonFxObject.Type.ARRAY:	return JsonWriter.Serialize(ToPlain(data));
+		case JsonFxObject.Type.OBJECT:	return JsonWriter.Serialize(ToPlain(data));
 		}
 		return string.Empty;
+	}
+
+	private static object ToPlain(JsonFxObject node){
+		if (node != null && node.arrs != null && node.type == JsonFxObject.Type.ARRAY) {
+			return node.arrs.ConvertAll<object>(ToPlain);
+		}
+		if (node != null && node.objs != null && node.type == JsonFxObject.Type.OBJECT) {
+			Dictionary<string, object> dict = new Dictionary<string, object>();
+			foreach (KeyValuePair<string, JsonFxObject> kvp in node.objs) dict[kvp.Key] = ToPlain(kvp.Value);
+			return dict;
+		}
+		return node == null ? null : node.val;
+	}
+
+	private static JsonFxObject FromPlain(object value){
+		JsonFxObject node = new JsonFxObject();
+		if (value is IDictionary<string, object>) {
+			node.type = JsonFxObject.Type.OBJECT;
+			node.objs = new Dictionary<string, JsonFxObject>();
+			foreach (KeyValuePair<string, object> kvp in (IDictionary<string, object>)value) node.AddObjectList(kvp.Key, kvp.Value);
+		} else if (value is System.Collections.IEnumerable) {
+			node.type = JsonFxObject.Type.ARRAY;
+			node.arrs = new List<JsonFxObject>();
+			foreach (object item in (System.Collections.IEnumerable)value) node.AddObjectList(item);
+		} else {
+			return (JsonFxObject)value;
+		}
+		return node;
 	}
 	public string ToJsonString(){
 		return DataToJSON (this);
@@ -259,8 +287,8 @@ public class JsonFxObject {
 		AddObjectList (js);
 	}
 	/// <summary>
-	/// Dispatches on the boxed runtime type. Any other value must be a JsonFxObject or null,
-	/// otherwise the cast throws.
+	/// Dispatches on the boxed runtime type. A hash or an array as JsonReader gives it becomes a
+	/// node; any other value must be a JsonFxObject or null, otherwise the cast throws.
 	/// </summary>
 	public void AddObjectList(object value){
 		if		(value is int)		this.AddObjectList((int)value);
@@ -270,7 +298,7 @@ public class JsonFxObject {
 		else if (value is bool)		this.AddObjectList((bool)value);
 		else if (value is long)		this.AddObjectList((long)value);
 		else if (value is string)	this.AddObjectList((string)value);
-		else 						this.AddObjectList((JsonFxObject)value);
+		else 						this.AddObjectList(FromPlain(value));
 	}
 	
 	
@@ -327,7 +355,7 @@ public class JsonFxObject {
 		else if (value is bool)		this.AddObjectList(name, (bool)	value);
 		else if (value is long)		this.AddObjectList(name, (long)	value);
 		else if (value is string)	this.AddObjectList(name, (string)value);
-		else						this.AddObjectList(name, (JsonFxObject)value);
+		else						this.AddObjectList(name, FromPlain(value));
 	}
 	public void AddObjectList(string name, JsonFxObject val){
 		if(this.type != JsonFxObject.Type.OBJECT){
