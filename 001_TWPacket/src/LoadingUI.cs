@@ -425,9 +425,10 @@ public sealed class LoadingUI : MonoBehaviour
 
 	private void ActiveLoadTrans(LOADING_TRANFORM_TYPE type, bool active)
 	{
-		if (_dicLoadingTrans[type] != null)
+		Transform trans;
+		if (_dicLoadingTrans.TryGetValue(type, out trans) && trans != null)
 		{
-			_dicLoadingTrans[type].gameObject.SetActive(active);
+			trans.gameObject.SetActive(active);
 		}
 	}
 
@@ -474,6 +475,10 @@ public sealed class LoadingUI : MonoBehaviour
 	private void ShowLoading()
 	{
 		base.transform.position = Vector3.zero + Vector3.forward * _initPos.z;
+		if (_ezScreenPlacement == null)
+		{
+			_ezScreenPlacement = Util.GetChild<EZScreenPlacement>(base.gameObject, _ezScreenPlacementPath);
+		}
 		_ezScreenPlacement.enabled = true;
 		ActiveLoadTrans(LOADING_TRANFORM_TYPE.eLoading, true);
 		ActiveLoadTrans(LOADING_TRANFORM_TYPE.rightInfo, true);
@@ -504,6 +509,7 @@ public sealed class LoadingUI : MonoBehaviour
 		if (num < _cdnLoadingLimit)
 		{
 			ShowLoadingProgress();
+			_tipText.gameObject.SetActive(true);
 			_tipText.Text = TitleText.GetText("msg_CDN_comment");
 			return;
 		}
@@ -554,6 +560,7 @@ public sealed class LoadingUI : MonoBehaviour
 		{
 			index = 0;
 		}
+		_tipText.gameObject.SetActive(true);
 		_tipText.Text = LocalizedText.GetText(_listTip[index]);
 	}
 
