@@ -92,7 +92,7 @@ namespace MATSDK
             this.offerId = null;
             this.agencyId = null;
             this.publisherSub1 = null;
-            this.publisherSub2 = publisherSub;
+            this.publisherSub2 = null;
             this.publisherSub3 = null;
             this.publisherSub4 = null;
             this.publisherSub5 = null;
@@ -104,7 +104,7 @@ namespace MATSDK
             this.advertiserSub5 = null;
             this.pingMode = null;
             this.preinstallSiteId = null;
-            this.publisherSub = null;
+            this.publisherSub = publisherSub;
         }
     }
 }
