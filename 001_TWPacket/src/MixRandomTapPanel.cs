@@ -330,6 +330,8 @@ public partial class MixRandomTapPanel : AbstractTabPanel
                     OnExecuteMixRandom();
                 };
 
+            status = MixRandomStatus.WaitingResult;
+            update();
             return;
         }
 
@@ -365,13 +367,13 @@ public partial class MixRandomTapPanel : AbstractTabPanel
 
         // Tapping the selected target clears both picks and returns to Init. Tapping the selected
         // material clears only the material.
-        if (m_targetUnit == unit)
+        if (m_targetUnit == unit && status != MixRandomStatus.WaitingResult)
         {
             OnTargetButton(ref ptr);
             return;
         }
 
-        if (m_materialUnit == unit)
+        if (m_materialUnit == unit && status != MixRandomStatus.WaitingResult)
         {
             OnMaterialButton(ref ptr);
             return;
