@@ -381,6 +381,9 @@ public partial class MixTabPanel : AbstractTabPanel
         // A synthetic TAP is created so the button handlers' TAP-only check passes.
         var ptr = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.TAP);
 
+        if (status == MixStatus.NETWORK_WAIT)
+            return;
+
         // Tapping the current target resets both picks. Tapping the current material deselects it.
         // Because of this, the material can never be the target.
         if (m_targetUnit == unit)
