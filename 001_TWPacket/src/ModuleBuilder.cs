@@ -17,7 +17,13 @@ public sealed class ModuleBuilder : MonoBehaviour
 			// ModuleBuilder is in the scene, and callers dereference it without a check.
 			if(_instance == null)
 			{
-				_instance = FindObjectOfType(typeof(ModuleBuilder)) as ModuleBuilder;
+				Object[] found = FindObjectsOfType(typeof(ModuleBuilder));
+				foreach(Object obj in found)
+				{
+					ModuleBuilder mb = obj as ModuleBuilder;
+					if(mb != null && (_instance == null || mb.moduleList != null))
+						_instance = mb;
+				}
 				if(_instance == null)
 					return null;
 			}
@@ -60,6 +66,8 @@ public sealed class ModuleBuilder : MonoBehaviour
 	/// </summary>
 	public void OnDestroy()
 	{
+		if(moduleList == null)
+			return;
 		isInitialized = false;
 		
 		// Each manager releases its plugin before the list is dropped.
