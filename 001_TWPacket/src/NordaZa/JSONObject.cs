@@ -158,7 +158,7 @@ public class JSONObject {
 		}
 		set {
 			type = Type.STRING;
-			s = value.ToString();
+			s = EscapeJSON(value.ToString());
 		}
 	}
 	/// <summary>
