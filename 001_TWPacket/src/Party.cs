@@ -228,7 +228,7 @@ public class Party : TWElement
 
         // This must run before the fields below are overwritten, because it reads the old loc and
         // family uuids.
-        if (loc == 0) 
+        if (loc == 0 || loc != this.loc) 
         {
             clearPartySlotUuidOfLocationZero();
         }
