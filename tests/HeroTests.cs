@@ -80,6 +80,23 @@ public class HeroTests
 	}
 
 	[Fact]
+	public void PartyHeroDraggedToAnotherPositionMovesWithoutOpeningItsInfo()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account[] player = Made(server);
+		long[] before = null;
+		server.Accounts.NewAccount += a => before = (long[])a.Parties[1].Clone();
+		// The drag holds the first hero longer than a long press takes (0.8 s) before the next line.
+		string[] log = BootTests.Play(server, Lines(CloseBoard, new[] { "tap 02Hero Button", "wait 10", "tap TopMenu01", "wait 10",
+			"drag 02PartySlot/1/HeroIcon 02PartySlot/2/HeroIcon", "wait 60", "tap TopMenu02", "wait 10" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(!Shown(log, "SUBSTATE_UNIT_INFO_UI") && NoException(log), all);
+		lock (server.Accounts)
+			Assert.Equal(new[] { before[1], before[0] }, player[0].Parties[1].Take(2));
+	}
+
+	[Fact]
 	public void LockedHeroIsNotSoldAndAnUnlockedOneIs()
 	{
 		GameServer server = new GameServer(0, 0);

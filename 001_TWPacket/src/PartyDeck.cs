@@ -343,8 +343,8 @@ public sealed class PartyDeck : MonoBehaviour
         }
         else if (info.evt == POINTER_INFO.INPUT_EVENT.DRAG)
         {
-            // A drag event without movement still cancels the pending long press.
-            if (!info.isMove)
+            // A drag event with movement cancels the pending long press.
+            if (info.isMove)
             {
                 m_bPressed = false;
                 m_pressUnit = null;
