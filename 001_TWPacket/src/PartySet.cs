@@ -165,7 +165,8 @@ public class PartySet
 				return false;
 			}
 				
-			if(GameObject.Find ("UnitsLayer").transform.childCount == 0)
+			GameObject	unitLayer = GameObject.Find ("UnitsLayer");
+			if(unitLayer == null || unitLayer.transform.childCount == 0)
 			{
 				return false;
 			}
