@@ -332,7 +332,10 @@ public class PointMarketPopupState : PopupState
     public void StartRemainTimer()
     {
         // 남은 시간이라면.
-        marketTimer.StartRemainTimer();
+        if (marketTimer != null)
+        {
+            marketTimer.StartRemainTimer();
+        }
         isListReqeustCoolTime = false;
     }
 
