@@ -24,6 +24,7 @@ public class RadioBtnListItemContainer : UIListItemContainer
         if (del != null)
         {
             _radioBtn.SetInputDelegate(del);
+            _radioBtn.controlIsEnabled = true;
         }
         else
         {
