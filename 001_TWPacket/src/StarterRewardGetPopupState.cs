@@ -121,8 +121,8 @@ public class StarterRewardGetPopupState : PopupState
 		Game.PopSubGameState(false);
 
 		// The prompt is offered only while AppStoreReView is 0 and for this one goods type.
-		// starterReward must be non-null here.
-		if( UserStat.MyStat.AppStoreReView == 0  && starterReward.goodsType == (int)GarsaTo.TWGoodsType.Type.TABLE_STARTAK_GET_GOLD)
+		// It is skipped when starterReward is null.
+		if( UserStat.MyStat.AppStoreReView == 0  && starterReward != null && starterReward.goodsType == (int)GarsaTo.TWGoodsType.Type.TABLE_STARTAK_GET_GOLD)
 		{
 			GameUI.Instance.DelayedAction( AppStoreReview, 0.5f );
 		}
