@@ -102,6 +102,7 @@ public sealed class StoreHouseUIItem : MonoBehaviour {
         }
 
         m_Icon_Frame_Hide.gameObject.SetActive(true);
+        m_Text_Title.gameObject.SetActive(true);
         m_Icon_Logo.gameObject.SetActive(true);
     }
     /// <summary>
