@@ -130,10 +130,10 @@ public abstract class TWActor : MonoBehaviour
             SpriteRoot sprite = gameObject.GetComponent<SpriteRoot>();
             if (sprite != null)
             {
-                return new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.x);
+                return new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z);
             }
             BoxCollider collider = GetColliderObject().GetComponent<BoxCollider>();
-            return new Vector3(transform.localPosition.x + collider.center.x, transform.localPosition.y + collider.center.y, transform.localPosition.x);
+            return new Vector3(transform.localPosition.x + collider.center.x, transform.localPosition.y + collider.center.y, transform.localPosition.z);
         }
         set
         {
