@@ -237,9 +237,9 @@ public sealed class TWChatClient : MonoBehaviour
 
         NetworkStream stream = m_tcpClient.GetStream();
         MemoryStream buf = (MemoryStream)m_writer.BaseStream;
-        // GetBuffer returns the backing array, which may be longer than the packet. Only Length
-        // bytes are sent.
-        byte[] bufferArray = buf.GetBuffer();
+        // ToArray copies the packet, so the next packet can be built while this one is still
+        // being sent. Only Length bytes are sent.
+        byte[] bufferArray = buf.ToArray();
         int length = (int)buf.Length;
 
         try
@@ -275,6 +275,11 @@ public sealed class TWChatClient : MonoBehaviour
     {
         try
         {
+            lock (m_pcbReader)
+            {
+                m_pcbReader.BaseStream.SetLength(0);
+            }
+
             m_tcpClient = new TcpClient();
 
             // Linger on with a 0 timeout makes Close reset the connection at once and drop any
