@@ -41,7 +41,7 @@ public class TWDualKeyDictionary < A, B, V >
 			
 			string strKeyA	= strSplitString[0];
 			
-			for ( int i = 1 ; i < strSplitString.Length ; ++i )
+			for ( int i = 1 ; i < strSplitString.Length && i < strHead.Length ; ++i )
 			{
 				// 문서로 작성 된 개행문자(\n)에 대해서 처리를 할 수 없기 때문에, 해당 형태로 표현 한 것을 개행 문자로 바꾸어줌.
 				String strItem = strSplitString[i];
