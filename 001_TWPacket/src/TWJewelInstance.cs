@@ -165,7 +165,7 @@ public partial class TWJewelInstance : TWElementSO
 		foreach (KeyValuePair<long, TWJewelInstance> keyValuePair2 in Game.jewelInstanceDic)
 		{
 			bool flag5 = this.powerupLevel - 1 == keyValuePair2.Value.powerupLevel;
-			bool flag6 = keyValuePair2.Value.shape == (GarsaTo.Jewel.JEWEL_SHAPE)6;
+			bool flag6 = keyValuePair2.Value.shape == (GarsaTo.Jewel.JEWEL_SHAPE)6 && !keyValuePair2.Value.IsMounted;
 			if (flag5 && flag6)
 			{
 				list.Add(keyValuePair2.Value);
