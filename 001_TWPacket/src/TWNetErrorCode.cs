@@ -62,8 +62,8 @@ public class TWNetErrorCode
     public const int jud = 1045;
     public const int jue = 1046;
     public const int juf = 1047;
-    public const int jug = 1058;
-    public const int juh = 1059;
+    public const int jug = 1048;
+    public const int juh = 1049;
     public const int jui = 1050;
     public const int juj = 1051;
     public const int juk = 1052;
