@@ -178,7 +178,12 @@ public class TWSound
 	/// </summary>
 	public void SE_Play( string soundName, bool loop, float volume = 1f , float pitch = 1f )
 	{
-		Play( soundName , loop , SE_GetReady() , volume );
+		AudioSource source = SE_GetReady();
+		Play( soundName , loop , source , volume );
+		if( source != null )
+		{
+			source.pitch = pitch * Time.timeScale;
+		}
 	}
 
 	/// <summary>
