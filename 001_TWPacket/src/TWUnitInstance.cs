@@ -872,14 +872,14 @@ public partial class TWUnitInstance : TWElementSO
     }
 
     /// <summary>
-    /// Includes inactive children, and passes the flag unchanged to SpriteRoot.Hide.
+    /// Includes inactive children, and passes the inverse of the flag to SpriteRoot.Hide.
     /// </summary>
     public static void SetVisibilityActor(GameObject unit, bool visible)
     {
         SpriteRoot[] roots = unit.GetComponentsInChildren<SpriteRoot>(true);
         foreach (SpriteRoot root in roots)
         {
-            root.Hide(visible);
+            root.Hide(!visible);
         }
     }
 
