@@ -60,7 +60,10 @@ public class TuneAudio : EZAnimation
 			if (source != null)
 			{
 				from = source.pitch;
-				end = from + diff;
+				if (Mode == ANIM_MODE.To)
+					diff = end - from;
+				else
+					end = from + diff;
 			}
 		}
 	}
