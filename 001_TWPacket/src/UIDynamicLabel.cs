@@ -285,7 +285,7 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
 	{
 		get
 		{
-		    if (!initialize || vertices.Length <= 0)
+		    if (!initialize || vertices == null || vertices.Length <= 0)
 		    {
 		        return 0f;
 		    }
@@ -540,6 +540,11 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
         }
 
         Init();
+
+        if (font == null)
+        {
+            return;
+        }
 
         // Every glyph lookup uses defaultfont, so the characters must be in the atlas at that size
         // before any GetCharacterInfo call.
@@ -1098,6 +1103,8 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
         {
             if (!string.IsNullOrEmpty(displayTxt))
             {
+                unclippedTL = Vector3.zero;
+                unclippedBR = Vector3.zero;
                 for (int i = 0; i < displayTxt.Length; ++i)
                 {
                     int current = i * 4;
@@ -1137,7 +1144,7 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
                 Transform findObj = Util.GetChild<Transform>(this.transform, index.ToString());
                 if ( findObj != null )
                 {                  
-                    pos.x += Emoticon.emoticonWidth;
+                    pos.x += Emoticon.emoticonWidth + 5;
                     return pos;
                 }
 
