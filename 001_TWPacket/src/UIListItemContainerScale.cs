@@ -18,7 +18,7 @@ public sealed class UIListItemContainerScale : MonoBehaviour
 
 	private void Update()
 	{
-		if (this.prevPosition.Equals(base.transform.localPosition))
+		if (!this.prevPosition.Equals(base.transform.localPosition))
 		{
 			UIListItemContainer component = base.GetComponent<UIListItemContainer>();
 			this.prevPosition = new Vector3(base.transform.localPosition.x, base.transform.localPosition.y, base.transform.localPosition.z);
