@@ -170,7 +170,7 @@ public class UnitEffect : MonoBehaviour {
     }
 
     /// <summary>
-    /// Order matters only in that SetMagnification scales whatever particle systems are active at
+    /// SetMagnification scales the particle systems of every aura, whether shown or hidden at
     /// call time.
     /// </summary>
     public void SetEffect(int layer, TPOCharAnimation.FLIP_TYPE flipType, float magnification)
@@ -239,9 +239,9 @@ public class UnitEffect : MonoBehaviour {
     {
         if(auraBodyObject != null)
         {
-            // Without includeInactive, particle systems under a deactivated aura are not found and
-            // keep their size.
-            ParticleSystem[] array = auraBodyObject.transform.GetComponentsInChildren<ParticleSystem>();
+            // includeInactive is true, so particle systems under a deactivated aura are also
+            // scaled.
+            ParticleSystem[] array = auraBodyObject.transform.GetComponentsInChildren<ParticleSystem>(true);
             foreach(var t in array)
             {
                 if(t != null)
@@ -255,7 +255,7 @@ public class UnitEffect : MonoBehaviour {
         }
         if(auraWeapon1Object != null)
         {
-            ParticleSystem[] array = auraWeapon1Object.transform.GetComponentsInChildren<ParticleSystem>();
+            ParticleSystem[] array = auraWeapon1Object.transform.GetComponentsInChildren<ParticleSystem>(true);
             foreach(var t in array)
             {
                 if(t != null)
@@ -267,7 +267,7 @@ public class UnitEffect : MonoBehaviour {
         }
         if(auraWeapon2Object != null)
         {
-            ParticleSystem[] array = auraWeapon2Object.transform.GetComponentsInChildren<ParticleSystem>();
+            ParticleSystem[] array = auraWeapon2Object.transform.GetComponentsInChildren<ParticleSystem>(true);
             foreach(var t in array)
             {
                 if(t != null)
