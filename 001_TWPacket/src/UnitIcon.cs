@@ -622,7 +622,7 @@ public sealed partial class UnitIcon : MonoBehaviour, IElementIcon, IPoolingObje
     //= 공통화 ========================================================
     public bool IsUsing()
     {
-        return tMarkDic.ContainsKey(MarkType.BLIND);
+        return tMarkDic.ContainsKey(MarkType.USING);
     }
 
     public bool IsTarget()
