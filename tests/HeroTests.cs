@@ -97,6 +97,18 @@ public class HeroTests
 	}
 
 	[Fact]
+	public void HeroListPastThePaidSlotsEndsInItsAddRow()
+	{
+		GameServer server = new GameServer(0, 0);
+		// 55 heroes in 50 slots: eleven full rows, then the row of add tiles.
+		server.Accounts.NewAccount += a => HeroHandlers.AddHeroes(a, string.Join(",", Enumerable.Repeat("10001:1", HeroHandlers.BasicSlots + 2)));
+		string[] log = BootTests.Play(server, Lines(CloseBoard, new[] { "tap 02Hero Button", "wait 10", "show" }));
+
+		string all = string.Join("\n", log);
+		Assert.True(Array.Exists(log, l => l.EndsWith("05Left/UnitScrollList(Clone): 12 items", StringComparison.Ordinal)) && NoException(log), all);
+	}
+
+	[Fact]
 	public void LockedHeroIsNotSoldAndAnUnlockedOneIs()
 	{
 		GameServer server = new GameServer(0, 0);

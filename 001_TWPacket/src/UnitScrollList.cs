@@ -251,7 +251,7 @@ public sealed partial class UnitScrollList : MonoBehaviour
         // For example, index 7 with Capacity 20 and 5 columns is row 1 of 4, so the position is
         // 0.25.
         int rowIndex = m_unitList.IndexOf(unit) / ColumnCount;
-        int rowCount = (m_unitList.Capacity) / ColumnCount;
+        int rowCount = (m_unitList.Capacity - 1) / ColumnCount + 1;
         m_scrollList.ScrollPosition = (float)rowIndex / rowCount;
 
         UpdateScrollList();
@@ -351,10 +351,11 @@ public sealed partial class UnitScrollList : MonoBehaviour
 
         if (EnabledAddSlot)
         {
-            // When the paid slots fill whole rows and no unit sits beyond them, a separate row of
-            // add tiles is appended. Otherwise the rest of the last partial row is filled with add
-            // tiles.
-            if (unitList.Count <= UserStat.MyStat.PaidSlotCount && UserStat.MyStat.PaidSlotCount % ColumnCount == 0)
+            // When the paid slots fill whole rows and no unit sits beyond them, or the units beyond
+            // them fill every built row exactly, a separate row of add tiles is appended. Otherwise
+            // the rest of the last partial row is filled with add tiles.
+            if ((unitList.Count <= UserStat.MyStat.PaidSlotCount && UserStat.MyStat.PaidSlotCount % ColumnCount == 0) ||
+                (unitList.Count > UserStat.MyStat.PaidSlotCount && unitList.Count % ColumnCount == 0 && unitList.Count / ColumnCount >= rowCount))
             {
                 var container = CreateRowContainer("row" + rowCount, sx, sy);
                 var uiConatainer = container.GetComponent<UIListItemContainer>();
