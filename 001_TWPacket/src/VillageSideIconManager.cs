@@ -204,7 +204,8 @@ public class VillageSideIconManager
 			return;
 		if(immediate == true)
 		{
-			container.GetScrollList().ScrollListTo((float)container.Index / (float)(container.GetScrollList().Count - 1));
+			int itemCount = container.GetScrollList().Count;
+			container.GetScrollList().ScrollListTo(itemCount > 1 ? (float)container.Index / (float)(itemCount - 1) : 0f);
 		}
 		else
 		{
