@@ -60,7 +60,10 @@ public class FadeAudio : EZAnimation
 			if (source != null)
 			{
 				from = source.volume;
-				end = from + diff;
+				if (Mode == ANIM_MODE.To)
+					diff = end - from;
+				else
+					end = from + diff;
 			}
 		}
 	}
