@@ -204,15 +204,15 @@ public partial class AwakenedSkillDish
         // 最初の醒術師カウンタ。
         for( int i = fwe.Count - 1 ; i >= 0 ; i-- )
         {
-            // Walks backwards so removals do not shift entries not yet visited. Reads fyl rather
-            // than qly, so each entry's fyl must already be loaded.
+            // Walks backwards so removals do not shift entries not yet visited. Reads through qly,
+            // so an entry's fyl is loaded from rsc_id on first use.
             AwakenedSkillInstance skill = fwe[ i ];
 
             // 一つ目　確認。
             if( skill != null )
             {
                 // マップパターンの種類が同じなら。
-                if( skill.fyl.__n4bf5122f344554c53bde2ebb == pattern )
+                if( skill.qly.__n4bf5122f344554c53bde2ebb == pattern )
                 {
                     // 継続終了。
                     fwi( skill );
