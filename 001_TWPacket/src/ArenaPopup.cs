@@ -215,6 +215,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
     public override void hide()
     {
         ArenaUIPopupState.ClearList();
+        uninitializedListItems.Clear();
 
         base.hide();
     }
