@@ -262,8 +262,8 @@ public sealed class AutoScrollTextAntiSync : MonoBehaviour
         else
             scrollCheckPosition = 1.0f;
 
-        // The still label stays hidden until Stop shows it.
-        this.text_nonscroll.gameObject.SetActive(false);
+        // The still label stays hidden unless Stop has already shown it.
+        OnOffSubText(!this.text.gameObject.activeSelf);
 
         // 화면 수정
         scrollList.UpdateCamera();
