@@ -4,7 +4,7 @@ using System.Text.Json.Nodes;
 using GameServerStandIn;
 using Xunit;
 
-/// <summary>The account's jobs from the village: the resume's currency refresh, the maintenance and block gates,
+/// <summary>What the account does from the village: the resume's currency refresh, the maintenance and block gates,
 /// the options (push settings, account reset), the nickname and the help.</summary>
 [Collection("Boot")]
 public class AccountTests
@@ -166,7 +166,7 @@ public class AccountTests
 		return n;
 	}
 
-	/// <summary>An exception logged once the lines began (the job's own; the boot is other tests' matter).</summary>
+	/// <summary>An exception logged once the lines began (the account screens' own; the boot is other tests' matter).</summary>
 	private static bool HasException(string[] log)
 	{
 		int lines = Array.FindIndex(log, l => l.StartsWith("> ", StringComparison.Ordinal));

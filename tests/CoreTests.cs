@@ -69,7 +69,7 @@ public class GoodsNameTests
 	[Fact]
 	public void EquipmentGoodsAreBuiltByTheNameTheRewardPopupAsksWith()
 	{
-		// DungeonGetRewardPopupState.CreateItem asks for EQUIPMENT; the factory's case was EQUIP, and the popup got null.
+		// DungeonGetRewardPopupState.CreateItem asks for EQUIPMENT; the factory must build the equipment under that name.
 		JSONObject json = new JSONObject("{\"equipment_rsc_id\":1,\"equipment_id\":7,\"equipment_powerup_level\":2,\"base\":{\"type\":1,\"capacity\":10},\"equipment_socket_count\":0}");
 		TWEquipmentInstance equipment = Assert.IsType<TWEquipmentInstance>(TWGoodsTypeInstance.CreateElementSOFromTypeJSONParam(GarsaTo.TWGoodsType.Type.EQUIPMENT, json));
 		Assert.True(equipment.id == 7 && equipment.powerupLevel == 2 && equipment.optionList.Count == 1);

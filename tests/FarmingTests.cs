@@ -46,7 +46,7 @@ public class FarmingTests
 			"tap Secret/Dungeon", "wait 30", "show",
 			"tap Normal01/Dungeon", "wait 30", "tap Stages/01Dungeon Normal List(Clone)/DungeonList 0", "wait 30",
 			"tap Start_Button", "wait 90", "tap BattleUIAutoBT/OFF", "wait 900", "tap Button_OK", "wait 200",
-			// The map shown back from a battle is the world map issue's; it is opened anew.
+			// The map shown back from a battle is closed, and the map is opened anew from the village.
 			"tap WorldMapCloseButton", "wait 30", "tap 01NormalDungeonButton", "wait 60", "tap Secret/Dungeon", "wait 30", "show" })
 			// The player's stage: OK with no level chosen is refused, then the beginner level is opened and won.
 			.Concat(rows).Concat(new[] { "tap 07Button_Ok", "wait 10", "show", "tap BT_Beginner", "wait 10", "tap 07Button_Ok", "wait 60" })

@@ -21,13 +21,13 @@ public class PostTests
 		return server;
 	}
 
-	// The classes of these jobs: the post box's screens and requests, the coupon's, the achievements'.
-	private static readonly string[] JobClasses = { "Post", "TWReqMessage", "Coupon", "WaitForRequest", "Achieve", "TWReqUnitCollectionSetting" };
+	// The classes of the post box's screens and requests, the coupon's and the achievements'.
+	private static readonly string[] PostClasses = { "Post", "TWReqMessage", "Coupon", "WaitForRequest", "Achieve", "TWReqUnitCollectionSetting" };
 
-	/// <summary>No exception thrown in the jobs' own classes (others' parts are their tests' concern).</summary>
+	/// <summary>No exception thrown in these screens' own classes (other screens are their tests' concern).</summary>
 	private static void NoException(string[] log)
 	{
-		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && Array.Exists(JobClasses, c => l.Substring(l.IndexOf(" | at ", StringComparison.Ordinal) + 1).Contains(c))), string.Join("\n", log));
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && Array.Exists(PostClasses, c => l.Substring(l.IndexOf(" | at ", StringComparison.Ordinal) + 1).Contains(c))), string.Join("\n", log));
 	}
 
 	[Fact]
