@@ -8,11 +8,11 @@ using UnityEngine;
 /// that change something on the server send those requests and report back through a
 /// CallbackAction with the Friend concerned, or null when the request failed.
 ///   friends        : friendsCount / GetFriend, filled by TWReqFriendList
-///   platform users : recommendFriendCount / goy, filled from the hub's friend list
+///   platform users : recommendFriendCount / GetPlatformFriend, filled from the hub's friend list
 ///   recommendations: canFriendCount / GetCanFriend, filled by TWReqFriendRecommendList*
 ///   received       : invitedFriendCount / GetInvitedFriend, filled by TWReqFriendRequestRecvList
 ///   sent           : invitedListCnt / GetInvitedList, filled by TWReqFriendRequestSendList
-///   visitors       : qmw / gpb
+///   visitors       : visitorCount / GetVisitor
 /// The data of a visited player (units, equipment, jewels, party) is kept apart from the
 /// player's own.
 /// </summary>
@@ -57,10 +57,10 @@ public class TWSocial
 	//----------------------------------------------------------
 	// 방문한 유저의 데이터
 	//----------------------------------------------------------
-	public static int goq;
+	public static int visitBossUnitId;
 	public static Dictionary<long, TWUnitInstance> unitInstanceDic = new Dictionary<long, TWUnitInstance>();
 	public static Dictionary<long, TWEquipmentInstance> equipmentInstanceDic = new Dictionary<long, TWEquipmentInstance>();
-	public static Dictionary<long, TWJewelInstance> got = new Dictionary<long, TWJewelInstance>();
+	public static Dictionary<long, TWJewelInstance> jewelInstanceDic = new Dictionary<long, TWJewelInstance>();
 	public static PartySet partySet = new PartySet();
 
 	// 대표 유닛 id -> 친구
@@ -79,7 +79,7 @@ public class TWSocial
 	public int FriendListPageIdx;
 	public bool IsFriendDataLoading;
 	public bool isRefreshFriendList;
-	public bool goc;
+	public bool friendListChanged;
 	public bool isFacebookLoginButtonHidden;
 	public Friend SearchFriendForRequest;
 	public Action funcSetStatusText;
@@ -158,7 +158,7 @@ public class TWSocial
 	/// <summary>
 	/// Clears the friend list before TWReqFriendList refills it.
 	/// </summary>
-	public void goy()
+	public void ClearFriends()
 	{
 		m_friendList.Clear();
 		FriendIds.Clear();
@@ -168,19 +168,19 @@ public class TWSocial
 	/// After the friend list was read during the first loading: friends in order of their last
 	/// login, the most recent first.
 	/// </summary>
-	public void gpb()
+	public void SortFriends()
 	{
 		m_friendList.Sort((a, b) => b.m_lLastLogin.CompareTo(a.m_lLastLogin));
 	}
 
 	/// <summary>
-	/// After the friend list was read later on: sorted as in gpb, and the friend screens are told
+	/// After the friend list was read later on: sorted as in SortFriends, and the friend screens are told
 	/// to take the list again.
 	/// </summary>
-	public void gpc()
+	public void SortFriendsAndNotify()
 	{
-		gpb();
-		goc = true;
+		SortFriends();
+		friendListChanged = true;
 	}
 
 	/// <summary>
@@ -233,7 +233,7 @@ public class TWSocial
 		get { return m_platformFriendList.Count; }
 	}
 
-	public static Friend goy(int index)
+	public static Friend GetPlatformFriend(int index)
 	{
 		if (index < 0 || index >= m_platformFriendList.Count)
 			return null;
@@ -269,12 +269,12 @@ public class TWSocial
 	/// <summary>
 	/// Clears the recommendations before a reply refills them.
 	/// </summary>
-	public static void gph()
+	public static void ClearCanFriends()
 	{
 		m_recommendList.Clear();
 	}
 
-	public static void gpc(Friend friend)
+	public static void AddCanFriend(Friend friend)
 	{
 		if (friend != null)
 			m_recommendList.Add(friend);
@@ -288,7 +288,7 @@ public class TWSocial
 		if (friend == null)
 			return;
 		m_recommendList.Remove(friend);
-		gph(friend);
+		AddInvited(friend);
 	}
 
 	//----------------------------------------------------------
@@ -306,7 +306,7 @@ public class TWSocial
 		return m_recvRequestList[index];
 	}
 
-	public static void gpf(Friend friend)
+	public static void AddInvitedFriend(Friend friend)
 	{
 		if (friend != null)
 			m_recvRequestList.Add(friend);
@@ -350,12 +350,12 @@ public class TWSocial
 	/// <summary>
 	/// Clears the requests received since the list was last shown.
 	/// </summary>
-	public void gpf()
+	public void ClearNewInvitedFriends()
 	{
 		m_newRecvRequestList.Clear();
 	}
 
-	public void goz(Friend friend)
+	public void AddNewInvitedFriend(Friend friend)
 	{
 		if (friend != null)
 			m_newRecvRequestList.Add(friend);
@@ -381,7 +381,7 @@ public class TWSocial
 		return m_sendRequestList[index];
 	}
 
-	public static void gph(Friend friend)
+	public static void AddInvited(Friend friend)
 	{
 		if (friend != null)
 			m_sendRequestList.Add(friend);
@@ -429,12 +429,12 @@ public class TWSocial
 	//----------------------------------------------------------
 	// 방문자
 	//----------------------------------------------------------
-	public static int qmw
+	public static int visitorCount
 	{
 		get { return m_visitorList.Count; }
 	}
 
-	public static Friend gpb(int index)
+	public static Friend GetVisitor(int index)
 	{
 		if (index < 0 || index >= m_visitorList.Count)
 			return null;
@@ -549,7 +549,7 @@ public class TWSocial
 	/// <summary>
 	/// After the invite reward changed: refreshes the invite list, then runs the action.
 	/// </summary>
-	public void gox(Action onUpdated)
+	public void RefreshInviteList(Action onUpdated)
 	{
 		UpdateInviteFriendsList(false);
 		if (onUpdated != null)

@@ -81,7 +81,7 @@ namespace TWPacket
                 }
             }
 
-            TWSocial.Instance.goc = true;
+            TWSocial.Instance.friendListChanged = true;
             List<long> usersNotUnits;
             usersNotUnits = new List<long>();
 
@@ -111,14 +111,14 @@ namespace TWPacket
 
 
         /// <summary>
-        /// goy runs before the loop, so a null list leaves the old friends in place while an empty
+        /// ClearFriends runs before the loop, so a null list leaves the old friends in place while an empty
         /// array clears them.
         /// </summary>
         public static void evy(JSONObject friendList)
         {
             if (friendList == null) return;
 
-            TWSocial.Instance.goy();
+            TWSocial.Instance.ClearFriends();
 
             for (int i = 0; i < friendList.Count; i = i + 1)
             {
@@ -138,14 +138,14 @@ namespace TWPacket
                 }
             }
 
-            // gpb runs while Game.isFirstLoading is true, and gpc runs afterwards.
+            // SortFriends runs while Game.isFirstLoading is true, and SortFriendsAndNotify runs afterwards.
             if (Game.isFirstLoading == false)
             {
-                TWSocial.Instance.gpc();
+                TWSocial.Instance.SortFriendsAndNotify();
             }
             else
             {
-                TWSocial.Instance.gpb();
+                TWSocial.Instance.SortFriends();
             }
         }
     }

@@ -57,14 +57,14 @@ namespace TWPacket
 
 
         /// <summary>
-        /// TWSocial.gph runs before parsing, so an empty array clears the recommendations while a
+        /// TWSocial.ClearCanFriends runs before parsing, so an empty array clears the recommendations while a
         /// missing field (null) keeps the old ones.
         /// </summary>
         void SetRecommendFriendList(JSONObject friendRecommendList)
         {
             if (friendRecommendList == null) return;
 
-            TWSocial.gph();
+            TWSocial.ClearCanFriends();
 
             for (int i = 0; i < friendRecommendList.Count; i = i + 1)
             {
@@ -86,7 +86,7 @@ namespace TWPacket
                     // Only entries for which rmd returns non-null are added.
                     if (friend.GetBossUnit() != null)
                     {
-                        TWSocial.gpc(friend);
+                        TWSocial.AddCanFriend(friend);
                     }
                 }
             }

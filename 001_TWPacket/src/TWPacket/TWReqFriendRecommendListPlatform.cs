@@ -34,7 +34,7 @@ using System.Collections.Generic;
 namespace TWPacket
 {
     /// <summary>
-    /// Handler for platform friend recommendations (A1046). It sends the gps of every TWSocial.goy
+    /// Handler for platform friend recommendations (A1046). It sends the gps of every TWSocial.GetPlatformFriend
     /// entry and writes the reply into those same Friend objects.
     /// </summary>
     public class TWReqFriendRecommendListPlatform : IProtocol
@@ -44,12 +44,12 @@ namespace TWPacket
             JSONObject uids;
             uids = JSONObjectPool.Get();
             
-            // Each goy entry gives one frd_platform_uid_list element. With no entries an empty
+            // Each GetPlatformFriend entry gives one frd_platform_uid_list element. With no entries an empty
             // array is sent.
             for (int i = 0; i < TWSocial.recommendFriendCount; i = i + 1)
             {
                 SocialInfo info;
-                info = TWSocial.goy(i).m_kSocialInfo;
+                info = TWSocial.GetPlatformFriend(i).m_kSocialInfo;
                 uids.Add(info.m_nPlatformUid);
             }
 
@@ -73,17 +73,17 @@ namespace TWPacket
         {
             if (friendListPlatform == null) return;
 
-            // Copied into a local list before TWSocial.gph runs, and the matching below uses this
+            // Copied into a local list before TWSocial.ClearCanFriends runs, and the matching below uses this
             // copy.
             List<Friend> fbFriendList;
             fbFriendList = new List<Friend>();
 
             for (int i = 0; i < TWSocial.recommendFriendCount; i = i + 1)
             {
-                fbFriendList.Add(TWSocial.goy(i));
+                fbFriendList.Add(TWSocial.GetPlatformFriend(i));
             }
 
-            TWSocial.gph();
+            TWSocial.ClearCanFriends();
 
             for (int i = 0; i < friendListPlatform.Count; i = i + 1)
             {
@@ -95,7 +95,7 @@ namespace TWPacket
                     foreach (Friend fbFriend in fbFriendList)
                     {
                         // Matched by platform_uid. The reply is written into the existing Friend
-                        // object, so the goy entry itself changes.
+                        // object, so the GetPlatformFriend entry itself changes.
                         if (fbFriend.m_kSocialInfo.m_nPlatformUid == temp.GetField("platform_uid").n)
                         {
                             fbFriend.GetFriendData(temp);
@@ -109,7 +109,7 @@ namespace TWPacket
 
                             if (fbFriend.GetBossUnit() != null)
                             {
-                                TWSocial.gpc(fbFriend);
+                                TWSocial.AddCanFriend(fbFriend);
                             }
                         }
                     }

@@ -67,7 +67,7 @@ namespace TWPacket
 
 
         /// <summary>
-        /// TWSocial.ClearInvitedFriend and TWSocial.Instance.gpf both run before rebuilding. A null list leaves both
+        /// TWSocial.ClearInvitedFriend and TWSocial.Instance.ClearNewInvitedFriends both run before rebuilding. A null list leaves both
         /// untouched, while an empty array clears them.
         /// </summary>
         public static void ewb(JSONObject requestList)
@@ -75,7 +75,7 @@ namespace TWPacket
             if (requestList == null) return;
 
             TWSocial.ClearInvitedFriend();
-            TWSocial.Instance.gpf();
+            TWSocial.Instance.ClearNewInvitedFriends();
 
             for (int i = 0; i < requestList.Count; i = i + 1)
             {
@@ -87,14 +87,14 @@ namespace TWPacket
                     if (temp.GetField("nickname").str != string.Empty)
                     {
                         // A requester already returned by qmq.gox is skipped. Each new request is
-                        // stored twice, through TWSocial.gpf and qmq.goz.
+                        // stored twice, through TWSocial.AddInvitedFriend and TWSocial.Instance.AddNewInvitedFriend.
                         if (TWSocial.Instance.GetFriend(temp.GetField("user_id").n) == null)
                         {
                             Friend friend;
                             friend = new Friend();
                             friend.GetFriendData(temp);
-                            TWSocial.gpf(friend);
-                            TWSocial.Instance.goz(friend);
+                            TWSocial.AddInvitedFriend(friend);
+                            TWSocial.Instance.AddNewInvitedFriend(friend);
                         }
                     }
                 }

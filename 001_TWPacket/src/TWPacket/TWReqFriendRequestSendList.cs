@@ -78,7 +78,7 @@ namespace TWPacket
                             Friend friend;
                             friend = new Friend();
                             friend.GetFriendData(temp);
-                            TWSocial.gph(friend);
+                            TWSocial.AddInvited(friend);
                         }
                     }
                 }

@@ -96,14 +96,14 @@ namespace TWPacket
             Friend friend;
             friend = TWSocial.Instance.GetFriend(userId);
 
-            // Lookup order is qmq.gox, then the gpb entries, then goy, then goz. A later list is
+            // Lookup order is qmq.gox, then the GetVisitor entries, then GetPlatformFriend, then goz. A later list is
             // searched only if no earlier one matched.
             if (friend == null)
             {
-                for (int i = 0; i < TWSocial.qmw; i = i + 1)
+                for (int i = 0; i < TWSocial.visitorCount; i = i + 1)
                 {
                     Friend visitor;
-                    visitor = TWSocial.gpb(i);
+                    visitor = TWSocial.GetVisitor(i);
 
                     // There is no break, so if several entries share the id, the last one wins.
                     if (visitor.id == userId)
@@ -119,7 +119,7 @@ namespace TWPacket
                 for (int i = 0; i < TWSocial.recommendFriendCount; i = i + 1)
                 {
                     Friend hubFriend;
-                    hubFriend = TWSocial.goy(i);
+                    hubFriend = TWSocial.GetPlatformFriend(i);
 
                     if (hubFriend.id == userId)
                     {

@@ -44,21 +44,21 @@ namespace TWPacket
             // Cleared first so nothing from a previous visit survives.
             TWSocial.unitInstanceDic.Clear();
             TWSocial.equipmentInstanceDic.Clear();
-            TWSocial.got.Clear();
+            TWSocial.jewelInstanceDic.Clear();
 
             TWSocial.partySet.partyListClearAll();
             // boss_unit_id is cast to int, so values outside the int range are truncated.
-            TWSocial.goq = (int)result.GetField("boss_unit_id").n;
+            TWSocial.visitBossUnitId = (int)result.GetField("boss_unit_id").n;
             
             JSONObject jewelList;
             jewelList = result.GetField("jewel_list");
-            // Jewels are parsed into got before equipment, because the equipment parse is also
-            // given got.
-            CommonPacket.ParseJewelList(jewelList, TWSocial.got);
+            // Jewels are parsed into jewelInstanceDic before equipment, because the equipment parse is also
+            // given jewelInstanceDic.
+            CommonPacket.ParseJewelList(jewelList, TWSocial.jewelInstanceDic);
 
             JSONObject equipmentList;
             equipmentList = result.GetField("equipment_list");
-            CommonPacket.ParseEquipmentList(equipmentList, TWSocial.equipmentInstanceDic, TWSocial.got);
+            CommonPacket.ParseEquipmentList(equipmentList, TWSocial.equipmentInstanceDic, TWSocial.jewelInstanceDic);
 
             JSONObject unitList;
             unitList = result.GetField("unit_list");

@@ -27,7 +27,7 @@ namespace TWPacket
 
             // Replaces the whole PlayerInfo.gqv object, not single fields.
             PlayerInfo.gqv = info;
-            TWSocial.Instance.gox((System.Action)null);
+            TWSocial.Instance.RefreshInviteList((System.Action)null);
         }
     }
 }

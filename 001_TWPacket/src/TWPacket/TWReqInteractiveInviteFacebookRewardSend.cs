@@ -18,7 +18,7 @@ namespace TWPacket
         {
             // Marks the reward claimed locally without reading anything from the reply.
             PlayerInfo.gqv.gqg = true;
-            TWSocial.Instance.gox((System.Action)null);
+            TWSocial.Instance.RefreshInviteList((System.Action)null);
         }
     }
 }
