@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// The black-market goods on sale: familiarity is the market level, pzn the number of paid
-/// refreshes today, nextRefreshTime the server time of the next refresh, pzp the number of goods
+/// The black-market goods on sale: familiarity is the market level, paidRefreshCount the number of paid
+/// refreshes today, nextRefreshTime the server time of the next refresh, goodsCount the number of goods
 /// the server announced.
 /// </summary>
 public class BalckMarketInfoList
@@ -12,21 +12,21 @@ public class BalckMarketInfoList
 	public int reset_cost_base = 10;
 
 	public int familiarity;
-	public int pzn;
+	public int paidRefreshCount;
 	public long nextRefreshTime;
-	public int pzp;
+	public int goodsCount;
 
 	private List<BlackMarketItem> itemList = new List<BlackMarketItem>();
 
 	/// <summary>
 	/// Clears the goods before a new list is read.
 	/// </summary>
-	public void cnr()
+	public void Clear()
 	{
 		itemList.Clear();
 	}
 
-	public void cnr(ref BlackMarketItem item)
+	public void Add(ref BlackMarketItem item)
 	{
 		if (item != null)
 			itemList.Add(item);
@@ -35,7 +35,7 @@ public class BalckMarketInfoList
 	/// <summary>
 	/// The offer at this index, or null past the end.
 	/// </summary>
-	public BlackMarketItem cnr(int index)
+	public BlackMarketItem GetItem(int index)
 	{
 		if (index >= 0 && index < itemList.Count)
 			return itemList[index];
@@ -45,7 +45,7 @@ public class BalckMarketInfoList
 	/// <summary>
 	/// Number of goods held.
 	/// </summary>
-	public int rgb()
+	public int ItemCount()
 	{
 		return itemList.Count;
 	}
@@ -53,11 +53,11 @@ public class BalckMarketInfoList
 	/// <summary>
 	/// Every offer of the list is bought.
 	/// </summary>
-	public bool rgc()
+	public bool IsAllBought()
 	{
 		foreach (BlackMarketItem item in itemList)
 		{
-			if (!item.pzu)
+			if (!item.isBought)
 				return false;
 		}
 		return true;
@@ -68,7 +68,7 @@ public class BalckMarketInfoList
 	/// </summary>
 	public bool IsSawNextGoodsList
 	{
-		get { return itemList.Count > 0 && rgc() && nextRefreshTime > TWNetwork.EstimatedCurrentServerTime; }
+		get { return itemList.Count > 0 && IsAllBought() && nextRefreshTime > TWNetwork.EstimatedCurrentServerTime; }
 	}
 
 	/// <summary>
@@ -76,6 +76,6 @@ public class BalckMarketInfoList
 	/// </summary>
 	public int reset_cost_amount
 	{
-		get { return reset_cost_base * (pzn + 1); }
+		get { return reset_cost_base * (paidRefreshCount + 1); }
 	}
 }

@@ -2,23 +2,23 @@ using System;
 using GarsaTo;
 
 /// <summary>
-/// One black-market offer: pzr is the goods id, goodsType its kind, displayGold its gold price and
-/// pzu whether it is bought. Of the payloads only the one matching goodsType is set: unit (pzw),
-/// equipment (pzv), jewel (pzx), unit ticket (pzy), equipment ticket (qaa), jewel ticket (pzz).
+/// One black-market offer: goodsId is the goods id, goodsType its kind, displayGold its gold price and
+/// isBought whether it is bought. Of the payloads only the one matching goodsType is set: unit,
+/// equipment, jewel, unitTicket, equipmentTicket, jewelTicket.
 /// </summary>
 public class BlackMarketItem
 {
-	public int pzr;
+	public int goodsId;
 	public TWGoodsType.Type goodsType;
 	public int displayGold;
-	public bool pzu;
+	public bool isBought;
 
 	public TWUnitInstance unit;
-	public TWEquipmentInstance pzv;
-	public TWJewelInstance pzx;
-	public TWUnitTicketInstance pzy;
-	public TWEquipmentTicketInstance qaa;
-	public TWJewelTicketInstance pzz;
+	public TWEquipmentInstance equipment;
+	public TWJewelInstance jewel;
+	public TWUnitTicketInstance unitTicket;
+	public TWEquipmentTicketInstance equipmentTicket;
+	public TWJewelTicketInstance jewelTicket;
 
 	// 목록 응답이 채우지 않는 상품 종류: UI가 이름(displayName)과 rsc_id, 아이콘만 읽는다.
 	public TWGoodsInstance powerupItem;
@@ -30,18 +30,18 @@ public class BlackMarketItem
 	/// <summary>
 	/// Resets every field before the offer is filled.
 	/// </summary>
-	public void col()
+	public void Clear()
 	{
-		pzr = 0;
+		goodsId = 0;
 		goodsType = TWGoodsType.Type.None;
 		displayGold = 0;
-		pzu = false;
+		isBought = false;
 		unit = null;
-		pzv = null;
-		pzx = null;
-		pzy = null;
-		qaa = null;
-		pzz = null;
+		equipment = null;
+		jewel = null;
+		unitTicket = null;
+		equipmentTicket = null;
+		jewelTicket = null;
 		powerupItem = null;
 		raidTool = null;
 		weapon = null;

@@ -86,7 +86,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				SelectedItemFlag( tabIndex );
 				if( tabIndex >= 0 )
 				{
-					if( Game.balckMarketInfoList.cnr( tabIndex ).goodsType == TWGoodsType.Type.UNIT )
+					if( Game.balckMarketInfoList.GetItem( tabIndex ).goodsType == TWGoodsType.Type.UNIT )
 					{
 						Popup_Show( ITEM_LIST_TYPE.cpi );
 					}
@@ -99,7 +99,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Disables the row and sets the sold-out flag pzu locally, so that the list and later OnBuy
+	/// Disables the row and sets the sold-out flag isBought locally, so that the list and later OnBuy
 	/// checks agree without rebuilding the list.
 	/// </summary>
 	private void BuyItem( int index )
@@ -122,8 +122,8 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			if( marketItem != null )
 			{
 				marketItem.ChangeStateSoldOut();
-				BlackMarketItem itemInfo = Game.balckMarketInfoList.cnr( index );
-				itemInfo.pzu = true;
+				BlackMarketItem itemInfo = Game.balckMarketInfoList.GetItem( index );
+				itemInfo.isBought = true;
 			}
 		}
 	}
@@ -157,7 +157,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		fun = new TWNetResult.SuccessCallbackMethod(OnBuyItemResult);
 		TWNetwork.RequestPacket( "TWReqMarketBlackMarketBuy", new object[]
 			{
-				m_ItemInfo.pzr,
+				m_ItemInfo.goodsId,
 				m_selectedTabIndex
 			} ).callback_DealWithResp = fun;
 	}
@@ -174,7 +174,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		{
 			return;
 		}
-		BlackMarketItem item = Game.balckMarketInfoList.cnr( m_selectedTabIndex );
+		BlackMarketItem item = Game.balckMarketInfoList.GetItem( m_selectedTabIndex );
 		if( item == null )
 		{
 			return;
@@ -189,7 +189,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		}
 		else
 		{
-			if( item.pzu )
+			if( item.isBought )
 			{
 				return;
 			}
@@ -231,7 +231,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzv.displayName, item.displayGold, 1, 0, item.pzv.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.equipment.displayName, item.displayGold, 1, 0, item.equipment.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -256,7 +256,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 					}
 					else
 					{
-						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzx.displayName, item.displayGold, 1, 0, item.pzx.rsc_id, null, new System.Action( delegate()
+						BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.jewel.displayName, item.displayGold, 1, 0, item.jewel.rsc_id, null, new System.Action( delegate()
 						{
 							SendServerBuyItem();
 						}
@@ -266,7 +266,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.UNIT_TICKET:
 				{
-					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzy.displayName, item.displayGold, 1, 0, item.pzy.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.unitTicket.displayName, item.displayGold, 1, 0, item.unitTicket.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -275,7 +275,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.EQUIPMENT_TICKET:
 				{
-					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.qaa.displayName, item.displayGold, 1, 0, item.qaa.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.equipmentTicket.displayName, item.displayGold, 1, 0, item.equipmentTicket.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -284,7 +284,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 				}
 				case TWGoodsType.Type.JEWEL_TICKET:
 				{
-					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.pzz.displayName, item.displayGold, 1, 0, item.pzz.rsc_id, null, new System.Action( delegate()
+					BuyRequestPopupState.Show( item.goodsType, TWGoodsType.Type.GOLD, item.jewelTicket.displayName, item.displayGold, 1, 0, item.jewelTicket.rsc_id, null, new System.Action( delegate()
 					{
 						SendServerBuyItem();
 					}
@@ -321,7 +321,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// When pzp differs from rgb() this returns after only locating the notice popup, and the
+	/// When goodsCount differs from ItemCount() this returns after only locating the notice popup, and the
 	/// existing list is left as it was.
 	/// </summary>
 	public void SetItemList( Transform trans )
@@ -332,7 +332,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 			m_scroll = GetComponent< UIScrollList >();
 		}
 		m_noticePopup = trans.Find( "Popup02" );
-		if( Game.balckMarketInfoList.pzp != Game.balckMarketInfoList.rgb() )
+		if( Game.balckMarketInfoList.goodsCount != Game.balckMarketInfoList.ItemCount() )
 		{
 			return;
 		}
@@ -353,12 +353,12 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		{
 			m_tabButtonList = new List< UIRadioBtn >();
 		}
-		for( int i = 0; i < Game.balckMarketInfoList.pzp; i++ )
+		for( int i = 0; i < Game.balckMarketInfoList.goodsCount; i++ )
 		{
 			newBlackMarketItem = ( GameObject )Object.Instantiate( Game.contents.Load( "Prefabs/BlackMarket/01GoodsListItemContainer", typeof( GameObject ) ) );
 			if( newBlackMarketItem != null )
 			{
-				BlackMarketItem blackMarketItem = Game.balckMarketInfoList.cnr( i );
+				BlackMarketItem blackMarketItem = Game.balckMarketInfoList.GetItem( i );
 				if( blackMarketItem == null )
 				{
 					// Skipped entries leave no row, but row names still use the info-list index i.
@@ -384,7 +384,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		marketItem.SetItemInfo( blackMarketItemPrefab, type, ref itemInfo );
 		if( type == ITEM_LIST_TYPE.cph )
 		{
-			if( itemInfo.pzu )
+			if( itemInfo.isBought )
 			{
 				radioBtn.controlIsEnabled = false;
 				marketItem.ChangeStateSoldOut();
@@ -430,7 +430,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		{
 			return;
 		}
-		m_ItemInfo = Game.balckMarketInfoList.cnr( index );
+		m_ItemInfo = Game.balckMarketInfoList.GetItem( index );
 	}
 	/// <summary>
 	/// cpf is the closed state: it clears the selection and passes true to gyw, while every other
@@ -480,23 +480,23 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		{
 			if( m_ItemInfo.goodsType == TWGoodsType.Type.EQUIPMENT )
 			{
-				EquipmentInfoPopupState.Show( m_ItemInfo.pzv, PopupState.PopupPosition.Right, new EquipmentInfoPopupState.CloseAction( CloseSubPopup ), new EquipmentInfoPopupState.CloseAction( OnBuy ) );
+				EquipmentInfoPopupState.Show( m_ItemInfo.equipment, PopupState.PopupPosition.Right, new EquipmentInfoPopupState.CloseAction( CloseSubPopup ), new EquipmentInfoPopupState.CloseAction( OnBuy ) );
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.JEWEL )
 			{
-				JewelInfoPopupState.Open( m_ItemInfo.pzx, PopupState.PopupPosition.Right, new JewelInfoPopupState.CloseAction( CloseSubPopup ), new JewelInfoPopupState.CloseAction( OnBuy ) );
+				JewelInfoPopupState.Open( m_ItemInfo.jewel, PopupState.PopupPosition.Right, new JewelInfoPopupState.CloseAction( CloseSubPopup ), new JewelInfoPopupState.CloseAction( OnBuy ) );
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.UNIT_TICKET )
 			{
-				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.pzy, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
+				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.unitTicket, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.EQUIPMENT_TICKET )
 			{
-				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.qaa, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
+				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.equipmentTicket, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
 			else if( m_ItemInfo.goodsType == TWGoodsType.Type.JEWEL_TICKET )
 			{
-				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.pzz, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
+				EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup( m_ItemInfo.jewelTicket, PopupState.PopupPosition.Right, new EtcInfoPopupState.CloseAction( CloseSubPopup ), new EtcInfoPopupState.CloseAction( OnBuy ) );
 			}
 		}
 		if( showSocketInfo )
@@ -515,7 +515,7 @@ public sealed class BlackMarketUIItemList : MonoBehaviour
 		}
 		// Must run before CloseSubPopup, which resets m_selectedTabIndex to -1.
 		BuyItem( m_selectedTabIndex );
-		if( Game.balckMarketInfoList.rgc() )
+		if( Game.balckMarketInfoList.IsAllBought() )
 		{
 			this.BASE_POPUP.SetSpeakType( BlackMarketPopupState.MarketState.SpeakSoldOut );
 		}

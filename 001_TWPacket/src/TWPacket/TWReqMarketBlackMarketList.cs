@@ -81,14 +81,14 @@ namespace TWPacket
                 VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.DarkStore, 0);
             }
 
-            // The no-argument cnr runs before the new header values are stored, and the ref
-            // overload then receives each goods entry.
-            Game.balckMarketInfoList.cnr();
+            // Clear runs before the new header values are stored, and the ref
+            // Add then receives each goods entry.
+            Game.balckMarketInfoList.Clear();
 
             Game.balckMarketInfoList.familiarity = heroLevel;
-            Game.balckMarketInfoList.pzn = refreshCount;
+            Game.balckMarketInfoList.paidRefreshCount = refreshCount;
             Game.balckMarketInfoList.nextRefreshTime = refreshTime;
-            Game.balckMarketInfoList.pzp = goodsCount;
+            Game.balckMarketInfoList.goodsCount = goodsCount;
 
             JSONObject goodsList;
             goodsList = (JSONObject)result.GetField("goods_list");
@@ -120,14 +120,14 @@ namespace TWPacket
                         BlackMarketItem goods;
                         goods = new BlackMarketItem();
 
-                        // col runs before any field is assigned.
-                        goods.col();
+                        // Clear runs before any field is assigned.
+                        goods.Clear();
 
-                        goods.pzr = (int)temp.GetField("goods_id").n;
+                        goods.goodsId = (int)temp.GetField("goods_id").n;
                         goods.displayGold = (int)temp.GetField("goods_price").n;
                         goods.goodsType = (TWGoodsType.Type)(int)temp.GetField("goods_type").n;
                         // Only goods_bought equal to 1 counts as bought.
-                        goods.pzu = (int)temp.GetField("goods_bought").n == 1 ? true : false;
+                        goods.isBought = (int)temp.GetField("goods_bought").n == 1 ? true : false;
 
                         JSONObject detatilJo;
                         detatilJo = temp.GetField("goods_detail");
@@ -142,34 +142,34 @@ namespace TWPacket
                         {
                             TWEquipmentInstance equipmentInstance = null;
                             CommonPacket.ParseEquipment(detatilJo, ref equipmentInstance, null);
-                            goods.pzv = equipmentInstance;
+                            goods.equipment = equipmentInstance;
                         }
                         else if (goods.goodsType == TWGoodsType.Type.JEWEL)
                         {
                             TWJewelInstance jewelInstance = null;
                             CommonPacket.ParseJewel(detatilJo, ref jewelInstance);
-                            goods.pzx = jewelInstance;
+                            goods.jewel = jewelInstance;
                         }
                         else if (goods.goodsType == TWGoodsType.Type.UNIT_TICKET)
                         {
                             TWUnitTicketInstance instance = null;
                             CommonPacket.ParseUnitTicket(detatilJo, ref instance);
-                            goods.pzy = instance;
+                            goods.unitTicket = instance;
                         }
                         else if (goods.goodsType == TWGoodsType.Type.EQUIPMENT_TICKET)
                         {
                             TWEquipmentTicketInstance instance = null;
                             CommonPacket.ParseEquipmentTicket(detatilJo, ref instance);
-                            goods.qaa = instance;
+                            goods.equipmentTicket = instance;
                         }
                         else if (goods.goodsType == TWGoodsType.Type.JEWEL_TICKET)
                         {
                             TWJewelTicketInstance instance = null;
                             CommonPacket.ParseJewelTicket(detatilJo, ref instance);
-                            goods.pzz = instance;
+                            goods.jewelTicket = instance;
                         }
 
-                        Game.balckMarketInfoList.cnr(ref goods);
+                        Game.balckMarketInfoList.Add(ref goods);
                     }
                 }
             }
