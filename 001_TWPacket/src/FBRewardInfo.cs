@@ -1,10 +1,10 @@
 /// <summary>
-/// State of the Facebook invite reward: gqh rewards counted, gqg rewarded, gqi the last invited
+/// State of the Facebook invite reward: the rewards counted, whether it was rewarded, and the last invited
 /// app-scope id.
 /// </summary>
 public class FBRewardInfo
 {
-    public int gqh;
-    public bool gqg;
-    public long gqi;
+    public int rewardCount;
+    public bool isRewarded;
+    public long lastInviteAppScopeId;
 }

@@ -52,7 +52,7 @@ public class PlayerInfo
     public static bool isFacebookAuthed;
 
     public static FacebookInfo facebookInfo = new FacebookInfo();
-    public static FBRewardInfo gqv;
+    public static FBRewardInfo fbRewardInfo;
 
     public static List<BlockAccountInfo> BlockAccountInfoList;
 
@@ -77,7 +77,7 @@ public class PlayerInfo
         birthday = string.Empty;
         gender = string.Empty;
         facebookInfo = new FacebookInfo();
-        gqv = null;
+        fbRewardInfo = null;
         BlockAccountInfoList = null;
     }
 }

@@ -20,13 +20,13 @@ namespace TWPacket
             reward = result.GetField("interactive_invite_fb_reward_state");
             // interactive_invite_fb_reward_state must be present, because reward_count is read
             // from it without a null check.
-            info.gqh = (int)reward.GetField("reward_count").n;
-            info.gqg = result.GetField("is_fb_rewarded").b;
-            // gqi starts at 0L. The reward send request reads it as last_invite_fb_appscope_id.
-            info.gqi = 0L;
+            info.rewardCount = (int)reward.GetField("reward_count").n;
+            info.isRewarded = result.GetField("is_fb_rewarded").b;
+            // lastInviteAppScopeId starts at 0L. The reward send request reads it as last_invite_fb_appscope_id.
+            info.lastInviteAppScopeId = 0L;
 
-            // Replaces the whole PlayerInfo.gqv object, not single fields.
-            PlayerInfo.gqv = info;
+            // Replaces the whole PlayerInfo.fbRewardInfo object, not single fields.
+            PlayerInfo.fbRewardInfo = info;
             TWSocial.Instance.RefreshInviteList((System.Action)null);
         }
     }

@@ -8,8 +8,8 @@ namespace TWPacket
         public JSONObject MakePacket(JSONObject param, params object[] args)
         {
             param.SetField("fb_appscope_id", PlayerInfo.facebookInfo.FBId);
-            // Reads PlayerInfo.gqv, so the reward info reply must have set it first.
-            param.SetField("last_invite_fb_appscope_id", PlayerInfo.gqv.gqi);
+            // Reads PlayerInfo.fbRewardInfo, so the reward info reply must have set it first.
+            param.SetField("last_invite_fb_appscope_id", PlayerInfo.fbRewardInfo.lastInviteAppScopeId);
             return param;
         }
 
@@ -17,7 +17,7 @@ namespace TWPacket
         public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             // Marks the reward claimed locally without reading anything from the reply.
-            PlayerInfo.gqv.gqg = true;
+            PlayerInfo.fbRewardInfo.isRewarded = true;
             TWSocial.Instance.RefreshInviteList((System.Action)null);
         }
     }
