@@ -91,7 +91,7 @@ public class ExploreDeck
 	/// <summary>
 	/// The server saved this deck.
 	/// </summary>
-	public void rie()
+	public void MarkSaved()
 	{
 		isChanged = false;
 	}

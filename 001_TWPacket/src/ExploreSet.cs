@@ -13,7 +13,7 @@ public class ExploreSet
 	/// <summary>
 	/// Start of reading the explore state: every deck is emptied before the units are read again.
 	/// </summary>
-	public void dqa()
+	public void BeginRead()
 	{
 		foreach (ExploreDeck deck in ExploreDeckLists.Values)
 			deck.ClearUnits();
@@ -22,10 +22,10 @@ public class ExploreSet
 	/// <summary>
 	/// End of reading the explore state: the decks now match the server.
 	/// </summary>
-	public void dqb()
+	public void EndRead()
 	{
 		foreach (ExploreDeck deck in ExploreDeckLists.Values)
-			deck.rie();
+			deck.MarkSaved();
 		isLoaded = true;
 	}
 

@@ -35,7 +35,7 @@ namespace TWPacket {
 		{
             JSONObject _explorerSettingArr = _result.GetField("explore_setting_list");
 
-            // rie is called on every deck named in the reply; decks not listed are left as they
+            // MarkSaved is called on every deck named in the reply; decks not listed are left as they
             // are.
             for(int i=0; i < _explorerSettingArr.Count; ++i)
             {
@@ -43,7 +43,7 @@ namespace TWPacket {
 
                 int _expRscId = (int)_elem.GetField("explore_rsc_id").n;
                 ExploreDeck _deck = Game.exploreSet.ExploreDeckLists[_expRscId];
-                _deck.rie();
+                _deck.MarkSaved();
             }                
         }
     }
@@ -83,13 +83,13 @@ namespace TWPacket {
 
         static public void ParseExploreState(JSONObject _result, TWNetResult _original)
         {
-            // A missing or JSON-null reply leaves the explore set untouched, so dqa is not called.
+            // A missing or JSON-null reply leaves the explore set untouched, so BeginRead is not called.
             if(_result == null)		return;
             if(_result.type == JSONObject.Type.NULL)	return;
 
-            // All state and unit parsing sits between dqa and dqb. New per-entry parsing has to go
+            // All state and unit parsing sits between BeginRead and EndRead. New per-entry parsing has to go
             // inside this pair.
-            Game.exploreSet.dqa();
+            Game.exploreSet.BeginRead();
 
             JSONObject _exploreStateArr = _result.GetField("explore_state_list");
             for(int i=0; i < _exploreStateArr.Count; ++i)
@@ -103,7 +103,7 @@ namespace TWPacket {
                 ParseExploreUnit(_exploreUnitArr[i]);
             }
 
-            Game.exploreSet.dqb();
+            Game.exploreSet.EndRead();
         }
 
         static public void ParseExploreUnit(JSONObject _param)
