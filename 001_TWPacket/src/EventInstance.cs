@@ -61,7 +61,7 @@ public class EventInstance
 	/// Energy after the running event of this type: free events cost nothing, discount events take
 	/// targetNumber percent off. Without a running event the cost is unchanged.
 	/// </summary>
-	public static int dpb(EventType type, int cost)
+	public static int CostAfterEvent(EventType type, int cost)
 	{
 		EventInstance fixedEvent = GetFixedEventByEventType(type);
 		if (fixedEvent == null || !fixedEvent.IsInProgress())
@@ -90,6 +90,6 @@ public class EventInstance
 				}
 			}
 		}
-		return dpb(type, cost);
+		return CostAfterEvent(type, cost);
 	}
 }

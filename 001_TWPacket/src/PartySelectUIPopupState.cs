@@ -164,15 +164,15 @@ public partial class PartySelectUIPopupState : PopupState
 				int num = Battle.Instance.CurrentStage.adventure_point;
 				if (dungeonCategory == DUNGEON_CATEGORY.NORMAL)
 				{
-					num = EventInstance.dpb(EventInstance.EventType.NORMAL_ENERGY_DISCOUNT, num);
+					num = EventInstance.CostAfterEvent(EventInstance.EventType.NORMAL_ENERGY_DISCOUNT, num);
 				}
 				else if (dungeonCategory == DUNGEON_CATEGORY.EVENT)
 				{
-					num = EventInstance.dpb(EventInstance.EventType.EVENT_ENERGY_DISCOUNT, num);
+					num = EventInstance.CostAfterEvent(EventInstance.EventType.EVENT_ENERGY_DISCOUNT, num);
 				}
 				else if (dungeonCategory == DUNGEON_CATEGORY.TOWER)
 				{
-					num = EventInstance.dpb(EventInstance.EventType.TOWER_ENERGY_DISCOUNT, num);
+					num = EventInstance.CostAfterEvent(EventInstance.EventType.TOWER_ENERGY_DISCOUNT, num);
 				}
 				Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)num, 0, 0));
 			}
@@ -652,15 +652,15 @@ public partial class PartySelectUIPopupState : PopupState
 			cost = Battle.Instance.CurrentStage.adventure_point;
 			if (Battle.Instance.CurrentDungeon.category == DUNGEON_CATEGORY.NORMAL)
 			{
-				cost = EventInstance.dpb(EventInstance.EventType.NORMAL_ENERGY_DISCOUNT, cost);
+				cost = EventInstance.CostAfterEvent(EventInstance.EventType.NORMAL_ENERGY_DISCOUNT, cost);
 			}
 			else if (Battle.Instance.CurrentDungeon.category == DUNGEON_CATEGORY.EVENT)
 			{
-				cost = EventInstance.dpb(EventInstance.EventType.EVENT_ENERGY_DISCOUNT, cost);
+				cost = EventInstance.CostAfterEvent(EventInstance.EventType.EVENT_ENERGY_DISCOUNT, cost);
 			}
 			else if (Battle.Instance.CurrentDungeon.category == DUNGEON_CATEGORY.TOWER)
 			{
-				cost = EventInstance.dpb(EventInstance.EventType.TOWER_ENERGY_DISCOUNT, cost);
+				cost = EventInstance.CostAfterEvent(EventInstance.EventType.TOWER_ENERGY_DISCOUNT, cost);
 			}
 		}
 		// An arena party with fewer than 5 members needs a confirmation. Nothing is spent or
