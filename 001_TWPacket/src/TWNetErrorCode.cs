@@ -9,7 +9,7 @@ public class TWNetErrorCode
 {
     //이곳에 넷웍 에러 코드를 등록합니다.
     //클라이언트에서 서버로 요청 실패시 발생하는 에러
-    public const int jsn = 100;
+    public const int SUCCESS = 100;
     /// <summary>
     /// Codes below 1000, like these, never reach the network text table. The message overload
     /// resolves them through TitleText, using the decimal code as the key.
@@ -17,7 +17,7 @@ public class TWNetErrorCode
     public const int jso = 260;
     public const int jsp = 271;
     public const int jsq = 272;
-    public const int jsr = 444;
+    public const int CANT_READ = 444;
     /// <summary>
     /// From 1000 upward, a code's message normally comes from the table set by kdn(TextTable,
     /// string). The key is the code as a string, so 1001 looks up "1001".

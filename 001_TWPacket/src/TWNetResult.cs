@@ -20,7 +20,7 @@ public partial class TWNetResult
     public bool ReceivedPacketSucceeded = true;     //클라이언트 에러없이 패킷을 받았는지에 대한 베릴리케이션 여부.    
     public bool process_finished = false;    //응답 처리가 끝났는지 여부.
     public TWNetResult.SuccessCallbackMethod callback_DealWithResp = null;
-    public int ReceivedPacketRetcode = TWNetErrorCode.jsn;              //에러 여부를 판단 하는 코드.
+    public int ReceivedPacketRetcode = TWNetErrorCode.SUCCESS;              //에러 여부를 판단 하는 코드.
 
     public TWNetResult( string requestMessage )
     {

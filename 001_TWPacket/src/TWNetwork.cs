@@ -437,7 +437,7 @@ public sealed partial class TWNetwork : MonoBehaviour
             // 444 is not 100, so a response without an api field goes to the server error handler
             // below.
             text = "Error Can't Read";
-            num = 444;
+            num = TWNetErrorCode.CANT_READ;
         }
         else
         {
@@ -461,7 +461,7 @@ public sealed partial class TWNetwork : MonoBehaviour
             }
         }
         // 100 is the only success code. Server time is updated only on success.
-        if (num != 100)
+        if (num != TWNetErrorCode.SUCCESS)
         {
             netResult.ReceivedPacketSucceeded = false;
             HandlerFromServerError(text, num, respPacket);
