@@ -9,7 +9,7 @@ public class ArenaRankRewardPopupState : PopupState
 	private RankerInfo.ArenaGrade grade;
 	private System.Action onClose;
 
-	public static void gvl(RankerInfo.ArenaGrade grade, System.Action onClose)
+	public static void Show(RankerInfo.ArenaGrade grade, System.Action onClose)
 	{
 		ArenaRankRewardPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ARENA_RANK_REWARD_INFO_UI) as ArenaRankRewardPopupState;
 		state.grade = grade;

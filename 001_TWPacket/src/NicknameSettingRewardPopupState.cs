@@ -12,7 +12,7 @@ public class NicknameSettingRewardPopupState : PopupState
 	/// <summary>
 	/// a is the reward type, b the amount. They are stored before the push so the popup shows them when it starts.
 	/// </summary>
-	public void idw(int a, int b)
+	public void ShowReward(int a, int b)
 	{
 		rewardType = a;
 		rewardAmount = b;

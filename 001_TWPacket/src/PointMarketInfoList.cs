@@ -228,7 +228,7 @@ public class PointMarketInfoList
     /// <summary>
     /// Every offer of the list is bought out.
     /// </summary>
-    public bool rkg()
+    public bool IsAllSoldOut()
     {
         if (_itemList.Count == 0)
             return false;

@@ -134,7 +134,7 @@ public static partial class TWServerManager
     /// <summary>
     /// CheckCountry 응답의 country_code를 COUNTRY_TYPE으로 저장합니다.
     /// </summary>
-    public static void exc(int country_code)
+    public static void SetCountryType(int country_code)
     {
         TWServerManager.country_type = (TWServerManager.COUNTRY_TYPE)country_code;
     }

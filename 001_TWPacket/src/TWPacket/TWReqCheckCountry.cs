@@ -22,7 +22,7 @@ namespace TWPacket
 		{
             if(a.HasField("country_code"))
             {
-                TWServerManager.exc((int)a.GetField("country_code").n);
+                TWServerManager.SetCountryType((int)a.GetField("country_code").n);
             }
             
             // The servers this country may play on. With a list, the country check has chosen the

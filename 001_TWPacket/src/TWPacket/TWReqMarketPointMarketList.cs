@@ -54,7 +54,7 @@ namespace TWPacket
 
             VillageNotificationMarkCenter.Instance.SetMark(VillageNotificationMarkCenter.NotificationType.PointStore, (Game.pointMarketInfoList.IsNewSection() == true) ? (1) : (0));
 
-            Game.pointMarketInfoList.IsSawNextGoodsList = Game.pointMarketInfoList.rkg();
+            Game.pointMarketInfoList.IsSawNextGoodsList = Game.pointMarketInfoList.IsAllSoldOut();
         }
         /// <summary>
         /// A goods list holds one {list_index, category, goods_type, goods_sub_type, product_id,

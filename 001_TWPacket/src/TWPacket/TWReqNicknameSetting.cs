@@ -28,7 +28,7 @@ namespace TWPacket
             TutorialManager.SetTutorialClear(TutorialManager.TutorialType.Nickname, delegate()
             {
                 NicknameSettingRewardPopupState npts = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_NICKNAME_SETTING_REWARD_POPUP) as NicknameSettingRewardPopupState;
-                npts.idw(1, crystal);
+                npts.ShowReward(1, crystal);
             });
         }
     }

@@ -20,14 +20,14 @@ namespace TWPacket
 
             if (jsonRankRewardBonus != null && jsonRankRewardBonus.Count > 0)
             {
-                ArenaRankRewardPopupState.gvl((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), delegate()
+                ArenaRankRewardPopupState.Show((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), delegate()
                 {
                     RankRandomRewardPopupState.ShowRankingRewardPopup((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), jsonRankRewardBonus, 0);
                 });
             }
             else
             {
-                ArenaRankRewardPopupState.gvl((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), null);
+                ArenaRankRewardPopupState.Show((RankerInfo.ArenaGrade)((int)a.GetField("rank_group").n), null);
             }
         }
     }
