@@ -12,14 +12,11 @@ public sealed partial class WtRSCProtocol : global::ProtoBuf.Meta.TypeModel
     /// </summary>
     protected override void Serialize(int key, object value, global::ProtoBuf.ProtoWriter dest)
     {
-        // The name fieldNumber is misleading: the switch treats the key as an index into this
-        // model's type list, not as a protobuf field number inside a message.
-        int fieldNumber = key;
         // Each case casts value to the type tied to its key. If the caller passes a key that does
         // not match the runtime type, the cast throws InvalidCastException before anything is
         // written to dest. For the class types in cases 0 to 123, a null value passes the cast,
         // and the overload receives null.
-        switch(fieldNumber) {
+        switch(key) {
         case 0:
             // Cases 0 to 55 cover the top-level "Protocol" tables. Several of them have a separate
             // entry type with a similar name (for example, Dungeon is key 67 and DungeonProtocol
