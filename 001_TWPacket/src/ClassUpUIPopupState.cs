@@ -244,7 +244,7 @@ public class ClassUpUIPopupState : PopupState
 					{
 						// Pushes the next allowed prompt 86400 ahead. A prompt at server time
 						// 1,000,000 blocks further prompts until after 1,086,400.
-						UserDataManager.GetCurrentUserData.ReviewTimeStamp = TWNetwork.EstimatedCurrentServerTime + 86400;
+						UserDataManager.GetCurrentUserData.ReviewTimeStamp = TWNetwork.EstimatedCurrentServerTime + DEF.SECONDS_PER_DAY;
 						GameUI.OpenMessageTwoButtonPopupWithTextID("Common_Notice", "Common_AppstoreReview", "Common_No", "Common_Yes", appReviewOKCallback, null);
 					}
 				}

@@ -52,7 +52,7 @@ public class GeneralData
 	// 컨텐츠
 	public int world_boss_max_try_count = 3;
 	public int FriendshipPointLimit = 1000;
-	public long frd_reuse_term = 60 * 60 * 12;
+	public long frd_reuse_term = DEF.SEC_PER_HOUR * 12;
 	public int BattleContinueCost = 30;
 	public int ArtifactMaxLevel = 30;
 	public float BATTLE_GLOBAL_DELAY_TIME = 0.5f;

@@ -32,7 +32,7 @@ namespace TWPacket
                 // Re-registers the arena-end push only when more than 2 * 3600 = 7200 seconds
                 // remain; at 7200 or less the existing push is left untouched. Unregistering first
                 // keeps one ARENA_END push rather than stacking them.
-                if (data.refresh_remain_time_pvp > 2 * 3600)
+                if (data.refresh_remain_time_pvp > 2 * DEF.SEC_PER_HOUR)
                 {
                     PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.ARENA_END);
                     PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.ARENA_END, offset);
@@ -48,7 +48,7 @@ namespace TWPacket
             if (false == UserDataManager.GetCurrentUserData.IsFirst)
             {
                 // Same 7200-second rule as the arena block, applied to the boss-raid end push.
-                if (Game.bossRaid.refreshRemainTime > 2 * 3600)
+                if (Game.bossRaid.refreshRemainTime > 2 * DEF.SEC_PER_HOUR)
                 {
                     PushManager.UnRegisterLocalPush(PushManager.PUSH_TYPE.BOSSRAID_END);
                     PushManager.RegisterLocalPush(PushManager.PUSH_TYPE.BOSSRAID_END, offset);
