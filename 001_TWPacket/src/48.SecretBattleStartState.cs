@@ -43,7 +43,7 @@ public class SecretBattleStartState : BattlePrepareState
         }
 
         TWNetResult tempResult = TWNetwork.RequestPacket("TWReqBattleStartSecret",
-            new System.Object[] { Battle.Instance.CurrentStage.stageId, Battle.Instance.psv, Battle.Instance.psu });
+            new System.Object[] { Battle.Instance.CurrentStage.stageId, Battle.Instance.secretOwnerUserId, Battle.Instance.secretStageId });
 
         while (!tempResult.process_finished)
             yield return null;

@@ -36,7 +36,7 @@ public static class AwakenedSkillSys
     {
         BattleSquadSlot owner = (timing == ApplyTiming.DIED) ? damaged : attacker;
         BattleSquadSlot other = (timing == ApplyTiming.DIED) ? attacker : damaged;
-        if (owner == null || owner.unitInstance == null || Battle.Instance == null || Battle.Instance.ayz == null)
+        if (owner == null || owner.unitInstance == null || Battle.Instance == null || Battle.Instance.atb == null)
         {
             return;
         }
@@ -53,7 +53,7 @@ public static class AwakenedSkillSys
             {
                 continue;
             }
-            Battle.Instance.ayz.bjd(owner, other, effect, (int)skill.value);
+            Battle.Instance.atb.bjd(owner, other, effect, (int)skill.value);
         }
     }
 }

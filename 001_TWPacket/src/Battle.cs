@@ -61,7 +61,7 @@ public class Battle
     public static Dictionary<Artifact.ArtifactType, int> ArtifactInstanceDic = new Dictionary<Artifact.ArtifactType, int>();
 
     /// <summary>Artifacts of the enemy side; enemy units (id 0 or below) read their artifact options here instead of Game.artifact.</summary>
-    public static ArtifactInfo awq = new ArtifactInfo();
+    public static ArtifactInfo EnemyArtifact = new ArtifactInfo();
 
 
     // ---------------------------------------------------------------- what is fought
@@ -88,9 +88,9 @@ public class Battle
     public int pvpRevengerIndex;
     public int PvPTurnCount;
 
-    // Secret dungeon: its owner (psv) and stage (psu), the guild skill and refugee order sent at start.
-    public long psv;
-    public int psu;
+    // Secret dungeon: its owner (secretOwnerUserId) and stage (secretStageId), the guild skill and refugee order sent at start.
+    public long secretOwnerUserId;
+    public int secretStageId;
     public int _oldGuildSkillIndex;
     public bool _bRefugeesOrder;
     public List<DungeonUnit> _dungeonUnitList = new List<DungeonUnit>();
@@ -103,8 +103,8 @@ public class Battle
 
     public BattleSquad heroSquad;
     public BattleSquad enemySquad;
-    public BattleATB ayz = new BattleATB();
-    public BattleLogManager axk = new BattleLogManager();
+    public BattleATB atb = new BattleATB();
+    public BattleLogManager logManager = new BattleLogManager();
     public BattleBundle m_BattleBundle;
     public BattleResult battleResult = new BattleResult();
     public List<BattleLoot> loots = new List<BattleLoot>();
@@ -112,11 +112,11 @@ public class Battle
     public BattleTargetPerf perf_target = new BattleTargetPerf();
 
     // The wave being fought (0-based); the finish request reports it.
-    public int psk;
+    public int currentWave;
     // The first AI pass of the battle has run.
-    public bool psj;
+    public bool firstAIPassDone;
     // Party actors placed in this battle.
-    public int axo;
+    public int placedActorCount;
     public int m_TotalEnemyNumber;
     public int m_NumEnemyOnBattlefield;
     public int m_NumBonusMob;
@@ -124,7 +124,7 @@ public class Battle
     // While set, leaving the app does not pause the battle.
     public bool FreezStateBattlePause;
     // The pause popup was opened by the player (its frame animates).
-    public bool aze;
+    public bool pausedByPlayer;
 
     private int m_attackSpeed = 1;
     private bool m_paused;
@@ -213,28 +213,28 @@ public class Battle
     /// <summary>Forgets the last battle.</summary>
     public void ResetData()
     {
-        psk = 0;
-        psj = false;
-        axo = 0;
+        currentWave = 0;
+        firstAIPassDone = false;
+        placedActorCount = 0;
         PvPTurnCount = 0;
         m_paused = false;
         m_hold = false;
         m_checkEnd = true;
         m_finishSent = false;
-        aze = false;
+        pausedByPlayer = false;
         _battleResult = BATTLE_RESULT_STATE.LOSE;
         loots.Clear();
         UpdateBattleEnemyInfos();
     }
 
     /// <summary>Second load step: the icon materials on the sprite managers the bundle found (BattleBundle.SetBattleObject runs before).</summary>
-    public void bbf()
+    public void LoadIconMaterials()
     {
         m_BattleBundle.CreateAndApplyAtlasMaterials();
     }
 
     /// <summary>Third load step: the field and its slots.</summary>
-    public void bbj()
+    public void InitSquads()
     {
         heroSquad = new BattleSquad(BattleSquad.TYPE.HERO, BattleSquad.USE_TYPE.BATTLE);
         enemySquad = new BattleSquad(BattleSquad.TYPE.ENEMY, BattleSquad.USE_TYPE.BATTLE);
@@ -243,11 +243,11 @@ public class Battle
     }
 
     /// <summary>Last load step: the party, the first wave and the turn order; then the battle waits for the fight to start.</summary>
-    public void bbq()
+    public void SetupPartyAndFirstWave()
     {
         heroSquad.SetupHero(m_Party);
         MakeWave(0);
-        ayz.bjd(heroSquad, enemySquad);
+        atb.bjd(heroSquad, enemySquad);
         _checkAuto();
         CurState = BATTLE_STATE.BATTLE_QUEUE_READY;
     }
@@ -282,7 +282,7 @@ public class Battle
     /// <summary>Puts wave `wave` (0-based) on the enemy side.</summary>
     public void MakeWave(int wave)
     {
-        psk = wave;
+        currentWave = wave;
         enemySquad.SetupZako(Game.BEnemy[wave]);
         m_NumEnemyOnBattlefield = enemySquad.GetAliveNum();
     }
@@ -377,9 +377,9 @@ public class Battle
             case BATTLE_STATE.BATTLE_TUTORIAL_TEST:
                 if (!m_hold)
                 {
-                    ayz.bju();
+                    atb.bju();
                 }
-                axk.bxq();
+                logManager.bxq();
                 if (m_checkEnd)
                 {
                     CheckEnd();
@@ -414,10 +414,10 @@ public class Battle
         {
             return;
         }
-        if (psk + 1 < Game.BEnemy.Length && Game.BEnemy[psk + 1].list.Count > 0)
+        if (currentWave + 1 < Game.BEnemy.Length && Game.BEnemy[currentWave + 1].list.Count > 0)
         {
-            MakeWave(psk + 1);
-            ayz.bjd(heroSquad, enemySquad);
+            MakeWave(currentWave + 1);
+            atb.bjd(heroSquad, enemySquad);
             return;
         }
         _battleResult = BATTLE_RESULT_STATE.WIN;
@@ -472,19 +472,19 @@ public class Battle
     }
 
     /// <summary>A give-up was answered: the battle is left without a result screen.</summary>
-    public void bby()
+    public void LeaveAfterGiveUp()
     {
         BattleReleaseNGOTO();
     }
 
     /// <summary>The result is on screen; bHold keeps the battle frozen behind it.</summary>
-    public void bbk(bool bHold)
+    public void HoldForResult(bool bHold)
     {
         m_hold = bHold;
     }
 
     /// <summary>The player gives up from the pause popup.</summary>
-    public void bck()
+    public void GiveUp()
     {
         Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP, true);
         m_paused = false;
@@ -554,12 +554,12 @@ public class Battle
         m_paused = pause;
         if (pause)
         {
-            aze = true;
+            pausedByPlayer = true;
             Game.PushSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP);
         }
         else
         {
-            aze = false;
+            pausedByPlayer = false;
             Game.PopSubGameState(Game.SUB_GAME_STATE.SUBSTATE_BATTLE_PAUSE_POPUP, true);
         }
     }
@@ -576,30 +576,30 @@ public class Battle
     }
 
     /// <summary>The turn order waits while an awakened skill plays.</summary>
-    public void bdf()
+    public void HoldTurnOrder()
     {
         m_hold = true;
     }
 
-    public void bdj()
+    public void ReleaseTurnOrder()
     {
         m_hold = false;
     }
 
     /// <summary>The battle is being fought.</summary>
-    public bool rcg()
+    public bool IsFighting()
     {
         return CurState == BATTLE_STATE.PLAYING || CurState == BATTLE_STATE.TRAINING || CurState == BATTLE_STATE.WORLD_BOSS || CurState == BATTLE_STATE.BATTLE_TUTORIAL_TEST;
     }
 
     /// <summary>The turn order runs (nothing holds it).</summary>
-    public bool rcf()
+    public bool IsTurnOrderRunning()
     {
         return !m_hold;
     }
 
     /// <summary>The battle is paused.</summary>
-    public bool rch()
+    public bool IsPaused()
     {
         return m_paused;
     }
@@ -638,7 +638,7 @@ public class Battle
     /// <summary>Input to the skill icons stops (a tutorial step takes over).</summary>
     public void Lock()
     {
-        ayz.bjd(true);
+        atb.bjd(true);
     }
 
     /// <summary>Ends a running battle at once, without a result; gotoVillage also leaves for the village.</summary>
@@ -692,7 +692,7 @@ public class Battle
     }
 
     /// <summary>Shows the skill's name and description in the info box over the icon row, at x.</summary>
-    public void bai(ActiveSkill skill, float x)
+    public void ShowSkillInfo(ActiveSkill skill, float x)
     {
         Transform box = SkillInfoBox;
         if (box == null || skill == null)
@@ -714,7 +714,7 @@ public class Battle
         box.gameObject.SetActive(true);
     }
 
-    public void bar()
+    public void HideSkillInfo()
     {
         Transform box = SkillInfoBox;
         if (box != null)
@@ -724,18 +724,18 @@ public class Battle
     }
 
     /// <summary>The chosen skill's name shows over its caster.</summary>
-    public void bai(BSUIInfo casterUI, ActiveSkill skill)
+    public void ShowSkillCast(BSUIInfo casterUI, ActiveSkill skill)
     {
         casterUI.SkillCastHide(false, skill.__NAME);
     }
 
-    public void bai(BSUIInfo casterUI)
+    public void HideSkillCast(BSUIInfo casterUI)
     {
         casterUI.SkillCastHide(true);
     }
 
     /// <summary>The tutorial's skill was used: the tutorial battle goes on.</summary>
-    public void bcu()
+    public void OnTutorialSkillUsed()
     {
         ResumeBattle();
     }
@@ -923,7 +923,7 @@ public class Battle
         {
             if (slot.IsUnitDataPossible)
             {
-                ayz.bjd(slot);
+                atb.bjd(slot);
             }
         }
     }
@@ -943,7 +943,7 @@ public class Battle
     /// <summary>Touch on the skill icons comes back once no tutorial is playing; during one it stays locked.</summary>
     public void CheckTouchableTutorial()
     {
-        ayz.bjd(TutorialManager.IsTutorialPlaying);
+        atb.bjd(TutorialManager.IsTutorialPlaying);
     }
 
     /// <summary>The dungeon map opens (with GeneralData.isSecretDungeonShortCut set, at the secret dungeons).</summary>

@@ -796,9 +796,9 @@ public partial class BattleATB
         enemySelectedSkill.bmi.bmv();
         UpdateGlobalCoolTime();
 
-        // Everything below runs only while Battle.psr.axk.pwh is true. The cooldown updates above
+        // Everything below runs only while Battle.Instance.logManager.pwh is true. The cooldown updates above
         // run on every call.
-        if (Battle.Instance.axk.pwh)
+        if (Battle.Instance.logManager.pwh)
         {
             bjz();
 
@@ -1347,9 +1347,9 @@ public partial class BattleATB
 
     public void bjz()
     {
-        // psj marks that the first AI pass has run, and only that pass gets firstTurn true. The
+        // firstAIPassDone marks that the first AI pass has run, and only that pass gets firstTurn true. The
         // player side is chosen by AI only when pse is 1 or more.
-        if (!Battle.Instance.psj)
+        if (!Battle.Instance.firstAIPassDone)
         {
             if ((int)Battle.Instance.autoStartState >= 1)
             {
@@ -1357,7 +1357,7 @@ public partial class BattleATB
             }
 
             UpdateEnemySkillAI(true);
-            Battle.Instance.psj = true;
+            Battle.Instance.firstAIPassDone = true;
         }
         else
         {
@@ -1423,10 +1423,10 @@ public partial class BattleATB
 
     private void LogContinuousBuff(BattleSquadSlot slot)
     {
-        BattleLog battleLog = Battle.Instance.axk.bxi(BattleSquad.USE_TYPE.SELF);
+        BattleLog battleLog = Battle.Instance.logManager.bxi(BattleSquad.USE_TYPE.SELF);
         battleLog.SetAttacker(slot);
-        Battle.Instance.axk.bxl(battleLog);
-        Battle.Instance.axk.bxm();
+        Battle.Instance.logManager.bxl(battleLog);
+        Battle.Instance.logManager.bxm();
     }
 
     private bool IsPlayerSkillPending
@@ -1617,13 +1617,13 @@ public partial class BattleATB
                     }
 
                     // The tutorial test battle selects first, and checks CanUseSkill only
-                    // afterwards, before calling bcu.
+                    // afterwards, before calling OnTutorialSkillUsed.
                     if (Battle.Instance.CurState == Battle.BATTLE_STATE.BATTLE_TUTORIAL_TEST)
                     {
                         bool flag = bjs(slotIndex, skillIndex, true, true);
                         if (CanUseSkill(slotIndex, skillIndex))
                         {
-                            Battle.Instance.bcu();
+                            Battle.Instance.OnTutorialSkillUsed();
 
                             if (BattleSkillGuide.GetEnableState())
                             {
@@ -1725,13 +1725,13 @@ public partial class BattleATB
             localPosition.x -= num;
         }
 
-        Battle.Instance.bai(activeSkill, localPosition.x);
+        Battle.Instance.ShowSkillInfo(activeSkill, localPosition.x);
         skillInfoShown = true;
     }
 
     private void HideSkillInfo()
     {
-        Battle.Instance.bar();
+        Battle.Instance.HideSkillInfo();
         ResetPress();
         skillInfoShown = false;
     }
@@ -1792,10 +1792,10 @@ public partial class BattleATB
         {
             if (!info.ptw)
             {
-                // Only a caster with a pyd is passed on to bai.
+                // Only a caster with a pyd is passed on to ShowSkillCast.
                 if (!(info.ptx.skill_cast_obj == null))
                 {
-                    Battle.Instance.bai(info.ptx.effctFont, skill);
+                    Battle.Instance.ShowSkillCast(info.ptx.effctFont, skill);
                 }
             }
         }
@@ -1809,7 +1809,7 @@ public partial class BattleATB
             {
                 if (!(info.ptx.skill_cast_obj == null))
                 {
-                    Battle.Instance.bai(info.ptx.effctFont);
+                    Battle.Instance.HideSkillCast(info.ptx.effctFont);
                 }
             }
         }
@@ -2527,13 +2527,13 @@ public partial class BattleATB
             return;
         }
 
-        Battle.Instance.bai(activeSkill, -1f);
+        Battle.Instance.ShowSkillInfo(activeSkill, -1f);
         skillInfoShown = true;
     }
 
     private void HideBossSkillInfo()
     {
-        Battle.Instance.bar();
+        Battle.Instance.HideSkillInfo();
         ResetPress();
         skillInfoShown = false;
     }

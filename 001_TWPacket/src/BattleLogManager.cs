@@ -436,7 +436,7 @@ public partial class BattleLogManager
         m_AwakenedActiveSkillList_buffForValentine.Clear();
     }
     /// <summary>
-    /// Drains Battle.psr.ayz.bhe into per-group lists, then plays the groups in a fixed order:
+    /// Drains Battle.Instance.atb.bhe into per-group lists, then plays the groups in a fixed order:
     /// guard, debuff, the etc list, valentine buffs, a wait for dance targets to idle, the dance
     /// steps in m_DanceStepOrder, then a wait for every dance target to reach DODGE and IDLE. pwf
     /// becomes SETED only after all of that.
@@ -450,9 +450,9 @@ public partial class BattleLogManager
         {
             // Etc
             {
-                while (Battle.Instance.ayz.bhe.Count > 0)
+                while (Battle.Instance.atb.bhe.Count > 0)
                 {
-                    AwakenedActiveSkillInfo skill = Battle.Instance.ayz.bhe.Dequeue();
+                    AwakenedActiveSkillInfo skill = Battle.Instance.atb.bhe.Dequeue();
 
                     // The id checks come before the type checks, so a skill with one of these ids
                     // lands in its id list even if its type field would match 4000 or 4001.
@@ -500,8 +500,8 @@ public partial class BattleLogManager
 
                         _log.btf(tmpAASkilInfo.ptz);
                     }
-                    Battle.Instance.bdf();
-                    Battle.Instance.bdj();
+                    Battle.Instance.HoldTurnOrder();
+                    Battle.Instance.ReleaseTurnOrder();
 
                     // The wait scales with the group size: 3 guard skills give 0.3s.
                     yield return new WaitForSeconds(0.1f * m_AwakenedActiveSkillList_guard.Count);
@@ -520,8 +520,8 @@ public partial class BattleLogManager
                         ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
                         _log.btf(tmpAASkilInfo.ptz);
                     }
-                    Battle.Instance.bdf();
-                    Battle.Instance.bdj();
+                    Battle.Instance.HoldTurnOrder();
+                    Battle.Instance.ReleaseTurnOrder();
 
                     yield return new WaitForSeconds(0.1f * m_AwakenedActiveSkillList_debuff.Count);
                 }
@@ -541,14 +541,14 @@ public partial class BattleLogManager
 
                         _log.btf(tmpAASkilInfo.ptz);
                     }
-                    Battle.Instance.bdf();
-                    Battle.Instance.bdj();
+                    Battle.Instance.HoldTurnOrder();
+                    Battle.Instance.ReleaseTurnOrder();
 
 
                     yield return new WaitForSeconds(0.1f * m_AwakenedActiveSkillList_etc.Count);
                 }   
-                // An extra 0.1s is added when rcg is false, before the valentine group starts.
-                if (Battle.Instance.rcg() == false)
+                // An extra 0.1s is added when IsFighting is false, before the valentine group starts.
+                if (Battle.Instance.IsFighting() == false)
                 {
                     yield return new WaitForSeconds(0.1f);
                 }
@@ -597,10 +597,10 @@ public partial class BattleLogManager
                         {
                             targetSlot.cht.fwi().rlm((SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510);
                         }
-                        // In this group bdf and bdj run after every skill. The other groups run
+                        // In this group HoldTurnOrder and ReleaseTurnOrder run after every skill. The other groups run
                         // them once per group.
-                        Battle.Instance.bdf();
-                        Battle.Instance.bdj();
+                        Battle.Instance.HoldTurnOrder();
+                        Battle.Instance.ReleaseTurnOrder();
                     }
                     yield return new WaitForSeconds(0.1f);
                 }
@@ -726,7 +726,7 @@ public partial class BattleLogManager
                     yield return new WaitForSeconds(0.1f);
                 }
 
-                Battle.Instance.bdj();
+                Battle.Instance.ReleaseTurnOrder();
             }
 
             // pwf is set before the lists are cleared, so pwi turns false 0.01s before the lists
@@ -745,7 +745,7 @@ public partial class BattleLogManager
         // Set Log
         bya();
 
-        m_awakenedLog = Battle.Instance.axk.bxi(BattleSquad.USE_TYPE.BATTLE);
+        m_awakenedLog = Battle.Instance.logManager.bxi(BattleSquad.USE_TYPE.BATTLE);
         pwf = AWAKENED_SKILL_STATE.RUNNING;
 
         m_awakenedProc = AwakenedSkillProc(m_awakenedLog);
@@ -763,12 +763,12 @@ public partial class BattleLogManager
 
     public void bxv()
     {
-        Battle.Instance.bdf();
+        Battle.Instance.HoldTurnOrder();
     }
 
     public void bxw()
     {
-        Battle.Instance.bdj();
+        Battle.Instance.ReleaseTurnOrder();
     }
 
 
@@ -795,7 +795,7 @@ public partial class BattleLogManager
     public bool res()
     {
         bool res = false;
-        if (Battle.Instance.ayz.bhe.Count > 0)
+        if (Battle.Instance.atb.bhe.Count > 0)
         {
             res = true;
         }
@@ -803,19 +803,19 @@ public partial class BattleLogManager
     }
 
     /// <summary>
-    /// True only when rcg and rcf are both true and rch is false.
+    /// True only when IsFighting and IsTurnOrderRunning are both true and IsPaused is false.
     /// </summary>
     public bool reu()
     {
-        if (Battle.Instance.rcg()== false)
+        if (Battle.Instance.IsFighting()== false)
         {
             return false;
         }
-        if (Battle.Instance.rcf() == false)
+        if (Battle.Instance.IsTurnOrderRunning() == false)
         {
             return false;
         }
-        if (Battle.Instance.rch() == true)
+        if (Battle.Instance.IsPaused() == true)
         {
             return false;
         }
@@ -900,7 +900,7 @@ public partial class BattleLogManager
 
         if (_isChet)
         {
-            Battle.Instance.bdf();
+            Battle.Instance.HoldTurnOrder();
         }
     }
 

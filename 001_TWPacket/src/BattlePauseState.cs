@@ -28,9 +28,9 @@ public class BattlePauseState : PopupState
         GameObject stopObject = contents.transform.Find("Button_Stop").gameObject;
         stopButton = stopObject.GetComponent<UIButton>();
         stopButton.SetInputDelegate(new EZInputDelegate(this.OnStopButton));
-        // The frame's TimeScaleIndependentAnimation is enabled only when Battle.psr.aze is true;
+        // The frame's TimeScaleIndependentAnimation is enabled only when Battle.Instance.pausedByPlayer is true;
         // otherwise it keeps its prefab state.
-        if (Battle.Instance.aze)
+        if (Battle.Instance.pausedByPlayer)
         {
             TimeScaleIndependentAnimation frameAnimation = contents.transform.Find("Frame").gameObject.GetComponent<TimeScaleIndependentAnimation>();
             frameAnimation.enabled = true;
@@ -96,6 +96,6 @@ public class BattlePauseState : PopupState
 
     private static void ExitBattle()
     {
-        Battle.Instance.bck();
+        Battle.Instance.GiveUp();
     }
 }

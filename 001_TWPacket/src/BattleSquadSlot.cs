@@ -456,14 +456,14 @@ public class BattleSquadSlot
 
     private void PlayLog(BattleLog log)
     {
-        BattleLogManager logManager = Battle.Instance.axk;
+        BattleLogManager logManager = Battle.Instance.logManager;
         logManager.bxl(log);
         logManager.bxm();
     }
 
     private BattleLog NewLog()
     {
-        return Battle.Instance.axk.bxi(useType);
+        return Battle.Instance.logManager.bxi(useType);
     }
 
     /// <summary>The first living unit of the other side, which a normal attack strikes.</summary>

@@ -59,7 +59,7 @@ public class BattlePrepareState : GameStateObject
         // Subclasses can replace this load step. The base version calls BattleStateLoadBase.
         __n01ba4719c80b6fe911b091a7();
         Battle.Instance.m_BattleBundle.SetBattleObject();
-        Battle.Instance.bbf();
+        Battle.Instance.LoadIconMaterials();
         GameUI.GoProgressFinish("load UI bundle, icon assets");
         // isUpdateProgressBar is cleared in BattleStateCallBackStartFunc. The load runs while SCENE_LOAD is the
         // state, so each stage moves the bar itself, as PlayState's load does.
@@ -71,7 +71,7 @@ public class BattlePrepareState : GameStateObject
         yield return new WaitForEndOfFrame();
 
         GameUI.GoProgressStart();
-        Battle.Instance.bbj();
+        Battle.Instance.InitSquads();
         GameUI.GoProgressFinish("load map, slot init");
         BattleStateCallBackStartFunc();
         while (GameUI.isUpdateProgressBar)
@@ -91,8 +91,8 @@ public class BattlePrepareState : GameStateObject
         yield return new WaitForEndOfFrame();
 
         GameUI.GoProgressStart();
-        Battle.Instance.bbq();
-        // Subclass hook that runs inside the fourth stage after bbq. It is empty here.
+        Battle.Instance.SetupPartyAndFirstWave();
+        // Subclass hook that runs inside the fourth stage after SetupPartyAndFirstWave. It is empty here.
         __ne7cf46a078fed4fafd0b5e3a();
         GameUI.GoProgressFinish("load char, init special");
         BattleStateCallBackStartFunc();

@@ -498,7 +498,7 @@ public class SkillPreviewPopupState : PopupState
 	{
 		UpdateSkillState();
 		// No battle runs under the preview, so its battle logs are played from here.
-		Battle.Instance.axk.bxq();
+		Battle.Instance.logManager.bxq();
 	}
 
 	public override void __n2b4c342f5433ebe591a1da77()

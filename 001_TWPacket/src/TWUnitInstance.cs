@@ -1519,7 +1519,7 @@ public partial class TWUnitInstance : TWElementSO
         }
         else
         {
-            info = Battle.awq;
+            info = Battle.EnemyArtifact;
         }
 
         switch (rsc_master.type)
@@ -1559,7 +1559,7 @@ public partial class TWUnitInstance : TWElementSO
         }
         else
         {
-            info = Battle.awq;
+            info = Battle.EnemyArtifact;
         }
 
         value = info.GetArtifactBasicOption(GarsaTo.Artifact.ArtifactType.ARTIFACT_TYPE_SKILL) / 10000f;
@@ -1581,7 +1581,7 @@ public partial class TWUnitInstance : TWElementSO
         }
         else
         {
-            info = Battle.awq;
+            info = Battle.EnemyArtifact;
         }
 
         if (id > 0)

@@ -1402,7 +1402,7 @@ public partial class TargetingPattern {
                     chain_bts.Append( side_slot.fightto_index, side_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
                     // The side hit is queued as a separate chain attack on a copy of bts with only
                     // the side slot. The current action still targets just the main enemy.
-                    Battle.Instance.axk.AddChainAttack( slot, chain_bts, false );
+                    Battle.Instance.logManager.AddChainAttack( slot, chain_bts, false );
                     bts.target_count = 1;
                 }
             }

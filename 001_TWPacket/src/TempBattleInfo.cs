@@ -35,7 +35,7 @@ public class TempBattleInfo
         {
             battle.CurrentDungeon = dungeon;
         }
-        battle.psv = ownerUserID;
+        battle.secretOwnerUserId = ownerUserID;
     }
 
     public void Clear()

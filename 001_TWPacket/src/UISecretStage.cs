@@ -155,7 +155,7 @@ public sealed partial class UISecretStage : UIStage
 				// Passes this entry's owner id and beginnerToHard, where normal stages pass 0.
 				Battle.stTempBattleInfo.Init(this.stage, this.m_ssi.userID, this.m_ssi.openLevel);
 				// The secret stage fought: the start names it and the finish marks it.
-				Battle.Instance.psu = this.m_ssi.id;
+				Battle.Instance.secretStageId = this.m_ssi.id;
 				this.GotoSelectFriend();
 			}
 		}

@@ -139,7 +139,7 @@ public sealed class UnitActor : TWActor
         // These counters are only incremented here. Nothing in this class decrements them.
         if (this.type == SETTING_TYPE.BATTLE_PARTY_MEMBER || this.type == SETTING_TYPE.TITLE_PARTY_MEMBER)
 		{							// 결전장의  배치, 마을의 맵에서 레벨업  패널에서 
-			Battle.Instance.axo++;
+			Battle.Instance.placedActorCount++;
 		}
 
 		if(this.type == SETTING_TYPE.SKILLPREVIEWER_PARTY_MEMBER || this.type == SETTING_TYPE.SKILLGROW_PARTY_MEMBER)
@@ -691,10 +691,10 @@ public sealed class UnitActor : TWActor
                     else
                     {
                         // This branch rescales to ENEMY_ORIGIN (1.0) before choosing the entry
-                        // state. Battle.psr.psk of 0 selects the ordinary entry.
+                        // state. Battle.Instance.currentWave of 0 selects the ordinary entry.
                         SetMagnificationType(UnitActor.MAGNIFICATION_TYPE.ENEMY_ORIGIN);
 
-                        if (0 == Battle.Instance.psk)
+                        if (0 == Battle.Instance.currentWave)
                         {
                             ca.AniState = TPOCharAnimation.CHAR_ANI_STATE.ENTER_ARENA;
                         }

@@ -36,7 +36,7 @@ public class UnitPowerupProcess : AbstractTutorialProcess
 				TutorialOpenDisplayPopupState.ShowDisplay(TutorialOpenDisplayPopupState.TutorialOpenType.BuildingIntroduce, delegate ()
 				{
 					this.UpdateScripts();
-					Battle.Instance.bby();
+					Battle.Instance.LeaveAfterGiveUp();
 				});
 				break;
 			case 2:

@@ -37,21 +37,21 @@ namespace TWPacket {
 					UserStat.MyStat.BossScore += slot.unitHealthMaximum - slot.battleHealthPoint;
 			}
 			request.SetField ("score", UserStat.MyStat.BossScore);
-			// last_wave is psk + 2 on a win and psk + 1 otherwise. With psk = 3, a win sends 5 and
+			// last_wave is currentWave + 2 on a win and currentWave + 1 otherwise. With currentWave = 3, a win sends 5 and
 			// a loss or give-up sends 4.
 			if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-				request.SetField ("last_wave",Battle.Instance.psk+2);
+				request.SetField ("last_wave",Battle.Instance.currentWave+2);
 			} else {
-				request.SetField ("last_wave",Battle.Instance.psk+1);
+				request.SetField ("last_wave",Battle.Instance.currentWave+1);
 			}
 			
 			return request;
 		}
 		public void DealByServerRet (JSONObject response, TWNetResult netResult) {
-			// A local give-up ends through bby and returns before the score, rewards or stats are
+			// A local give-up ends through LeaveAfterGiveUp and returns before the score, rewards or stats are
 			// touched.
 			if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-				Battle.Instance.bby();
+				Battle.Instance.LeaveAfterGiveUp();
 				return;
 			}
 			BossRaidItem bossRaidItem = Battle.Instance.CurrentBossRaidItem;
@@ -75,7 +75,7 @@ namespace TWPacket {
 			// and score for that later call.
 			GameUI.Instance.DelayedAction( delegate() {
 				Battle.Instance.SetBattleState(Battle.BATTLE_STATE.BOSS_RESULT);
-				Battle.Instance.bbk(false);
+				Battle.Instance.HoldForResult(false);
                 var resultDlg = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(BossRaidResultDlg.bundlePath)).GetComponent<BossRaidResultDlg>();                
                 resultDlg.SetReward(response, lastWaveNum, score);
 
@@ -111,16 +111,16 @@ namespace TWPacket {
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 				request.SetField ("giveup", 1);
 				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				// cleared_wave is psk for a give-up or a loss and psk + 1 only on a win. With psk
+				// cleared_wave is currentWave for a give-up or a loss and currentWave + 1 only on a win. With currentWave
 				// = 2, a win sends 3 and anything else sends 2.
-				request.SetField ("cleared_wave", Battle.Instance.psk);
+				request.SetField ("cleared_wave", Battle.Instance.currentWave);
 			} else {
 				request.SetField ("giveup", 0);
 				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.SetField ("cleared_wave", Battle.Instance.psk+1);
+					request.SetField ("cleared_wave", Battle.Instance.currentWave+1);
 				} else {
-					request.SetField ("cleared_wave", Battle.Instance.psk);
+					request.SetField ("cleared_wave", Battle.Instance.currentWave);
 				}
 
 				// Slots are sorted only when the player did not give up, but a give-up still sends
@@ -175,12 +175,12 @@ namespace TWPacket {
 			BattleResult battleResult = Battle.Instance.battleResult;
 			
 			// _battleResult is set from the reply first. Winner 2 together with a local give-up ends through
-			// bby with no reward, state change or stat update. Winner 2 without a give-up takes
+			// LeaveAfterGiveUp with no reward, state change or stat update. Winner 2 without a give-up takes
 			// the normal path.
 			battleResult._battleResult = (int)response.GetField("winner").n;
 			if (battleResult._battleResult == 2) {
 				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-					Battle.Instance.bby();
+					Battle.Instance.LeaveAfterGiveUp();
 					return;
 				}
 			}
@@ -219,14 +219,14 @@ namespace TWPacket {
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 				request.SetField ("giveup", 1);
 				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				request.SetField ("cleared_wave", Battle.Instance.psk);
+				request.SetField ("cleared_wave", Battle.Instance.currentWave);
 			} else {
 				request.SetField ("giveup", 0);
 				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.SetField ("cleared_wave", Battle.Instance.psk+1);
+					request.SetField ("cleared_wave", Battle.Instance.currentWave+1);
 				} else {
-					request.SetField ("cleared_wave", Battle.Instance.psk);
+					request.SetField ("cleared_wave", Battle.Instance.currentWave);
 				}
 				
 				foreach(BattleSquadSlot slot in Battle.Instance.heroSquad.squadSlots) {
@@ -279,7 +279,7 @@ namespace TWPacket {
 			battleResult._battleResult = (int)response.GetField("winner").n;
 			if (battleResult._battleResult == 2) {
 				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-					Battle.Instance.bby();
+					Battle.Instance.LeaveAfterGiveUp();
 					return;
 				}
 			}
@@ -317,14 +317,14 @@ namespace TWPacket {
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 				request.SetField ("giveup", 1);
 				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				request.SetField ("cleared_wave", Battle.Instance.psk);
+				request.SetField ("cleared_wave", Battle.Instance.currentWave);
 			} else {
 				request.SetField ("giveup", 0);
 				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.SetField ("cleared_wave", Battle.Instance.psk+1);
+					request.SetField ("cleared_wave", Battle.Instance.currentWave+1);
 				} else {
-					request.SetField ("cleared_wave", Battle.Instance.psk);
+					request.SetField ("cleared_wave", Battle.Instance.currentWave);
 				}
 				
 				foreach(BattleSquadSlot slot in Battle.Instance.heroSquad.squadSlots) {
@@ -378,7 +378,7 @@ namespace TWPacket {
 			battleResult._battleResult = (int)response.GetField("winner").n;
 			if (battleResult._battleResult == 2) {
 				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-					Battle.Instance.bby();
+					Battle.Instance.LeaveAfterGiveUp();
 					return;
 				}
 			}
@@ -580,14 +580,14 @@ namespace TWPacket {
 			if (result == Battle.BATTLE_RESULT_STATE.GIVEUP) {
 				request.SetField ("giveup", 1);
 				request.SetField ("winner", (int)Battle.BATTLE_RESULT_STATE.LOSE);
-				request.SetField ("cleared_wave", Battle.Instance.psk);
+				request.SetField ("cleared_wave", Battle.Instance.currentWave);
 			} else {
 				request.SetField ("giveup", 0);
 				request.SetField ("winner", (int)result);
 				if (result == Battle.BATTLE_RESULT_STATE.WIN) {
-					request.SetField ("cleared_wave", Battle.Instance.psk + 1);
+					request.SetField ("cleared_wave", Battle.Instance.currentWave + 1);
 				} else {
-					request.SetField ("cleared_wave", Battle.Instance.psk);
+					request.SetField ("cleared_wave", Battle.Instance.currentWave);
 				}
 				
 				foreach(BattleSquadSlot slot in Battle.Instance.heroSquad.squadSlots) {
@@ -639,16 +639,16 @@ namespace TWPacket {
 			battleResult._battleResult = (int)response.GetField("winner").n;
 			if (battleResult._battleResult == 2) {
 				if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP) {
-					Battle.Instance.bby();
+					Battle.Instance.LeaveAfterGiveUp();
 					return;
 				}
 			}
 			
-			// When psv equals this user's id, only dmn is updated, and only if its dmy matches
-			// psu. Otherwise the first dmo entry whose dmx equals psv is updated and the search
+			// When secretOwnerUserId equals this user's id, only dmn is updated, and only if its dmy matches
+			// secretStageId. Otherwise the first dmo entry whose dmx equals secretOwnerUserId is updated and the search
 			// stops there.
-			if (Battle.Instance.psv == UserStat.MyStat.Userid) {
-				if(Game.dungeonSet.localInfo.id == Battle.Instance.psu)
+			if (Battle.Instance.secretOwnerUserId == UserStat.MyStat.Userid) {
+				if(Game.dungeonSet.localInfo.id == Battle.Instance.secretStageId)
 				{
 					Game.dungeonSet.localInfo.isAttend = true;
 					Game.dungeonSet.localInfo.isClear = (battleResult._battleResult == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
@@ -657,7 +657,7 @@ namespace TWPacket {
 				
 			} else {
 				foreach(SecretStageInfo stageInfo in Game.dungeonSet.friendList) {
-					if(stageInfo.userID == Battle.Instance.psv)
+					if(stageInfo.userID == Battle.Instance.secretOwnerUserId)
 					{
 						stageInfo.isAttend = true;
 						stageInfo.isClear = (battleResult._battleResult == (int)Battle.BATTLE_RESULT_STATE.WIN) ? true : false;
@@ -677,8 +677,8 @@ namespace TWPacket {
 				if (Battle.Instance.heroSquad.pwr == true)
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
-				// The daily secret dungeon clear counts only when psv equals this user's own id.
-				if (UserStat.MyStat.Userid == Battle.Instance.psv) {
+				// The daily secret dungeon clear counts only when secretOwnerUserId equals this user's own id.
+				if (UserStat.MyStat.Userid == Battle.Instance.secretOwnerUserId) {
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SecretDungeonClear, 1);
 				}
 			}

@@ -23,11 +23,11 @@ namespace TWPacket {
 				request.SetField("winner", (int) resultState);
 			}
 			request.SetField("score", UserStat.MyStat.BossScore);
-			// A win reports one wave past a loss, e.g. psk 3 sends 5 on a win and 4 otherwise.
+			// A win reports one wave past a loss, e.g. currentWave 3 sends 5 on a win and 4 otherwise.
 			if (resultState == Battle.BATTLE_RESULT_STATE.WIN)
-				request.SetField("last_wave", Battle.Instance.psk + 2);
+				request.SetField("last_wave", Battle.Instance.currentWave + 2);
 			else
-				request.SetField("last_wave", Battle.Instance.psk + 1);
+				request.SetField("last_wave", Battle.Instance.currentWave + 1);
 			return request;
 		}
 
@@ -35,7 +35,7 @@ namespace TWPacket {
 			// A give-up skips score, rewards and results entirely.
 			if (Battle.Instance._battleResult == Battle.BATTLE_RESULT_STATE.GIVEUP)
 			{
-				Battle.Instance.bby();
+				Battle.Instance.LeaveAfterGiveUp();
 				return;
 			}
 			BossRaidItem bossRaidItem = Battle.Instance.CurrentBossRaidItem;
@@ -52,7 +52,7 @@ namespace TWPacket {
 			// Results, achievement and currency refresh run after a two-second delay.
 			GameUI.Instance.DelayedAction(delegate {
 				Battle.Instance.SetBattleState(Battle.BATTLE_STATE.FINISH);
-				Battle.Instance.bbk(false);
+				Battle.Instance.HoldForResult(false);
 				Battle.Instance.battleResult.SetDestinationForBossRaid(response, lastWave, score);
 				AchievementManager.ReceiveAchievementRequest( GarsaTo.Achievement.PURPOSE_TYPE.BOSS_RAID_PLAY, 1);
 				UserStat.MyStat.SetStatByJSON( response.GetField("user_goods_state"));

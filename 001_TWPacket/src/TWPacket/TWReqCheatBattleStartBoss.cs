@@ -19,7 +19,7 @@ namespace TWPacket {
 			JSONObject battleReward = response.GetField("battle_reward");
 			CommonPacket.ParseWaveList(battleEnemy, ref Game.BEnemy);
 			CommonPacket.ParseBattleInfo(battleReward);
-			Battle.awq.ClearArtifact();
+			Battle.EnemyArtifact.ClearArtifact();
 
 			// One raid ticket is spent locally only once the enemies and rewards are loaded.
 			GeneralData.GetGeneralData().worldbossInfo.tryRemaining--;

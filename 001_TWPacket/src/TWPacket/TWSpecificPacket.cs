@@ -32,7 +32,7 @@ namespace TWPacket
             JSONObject jsonBattleEnemy = a.GetField("battle_enemy");
             CommonPacket.ParseWaveList(jsonBattleEnemy, ref Game.TOTEnemy);
 
-            Battle.awq.ClearArtifact();
+            Battle.EnemyArtifact.ClearArtifact();
 
             if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_TOWER_OF_TREASURE_UI))
             {
