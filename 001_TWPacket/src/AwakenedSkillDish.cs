@@ -302,7 +302,7 @@ public partial class AwakenedSkillDish
         {
             // Every getter in this region passes a null buff list and sums over fwe for owner.pxu;
             // an empty fwe is still passed through to PatternSys.
-            return PatternSys.rgw( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.GetResistDebuffTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
         }
     }
 
@@ -313,7 +313,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyt( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistHypnosisTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -323,7 +323,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyp( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
         }
     }
 
@@ -332,7 +332,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyq( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
         }
     }
 
@@ -341,7 +341,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyu( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistBrainwashTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -350,7 +350,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyv( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistPoisonTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -359,7 +359,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cys( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistInstantDeathTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -368,7 +368,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyx( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistBlindTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -377,7 +377,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyr( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
         }
     }
 
@@ -386,7 +386,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyw( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistCharmTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -396,7 +396,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyy( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistConfusionTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -405,7 +405,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyz( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistStenchTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -414,7 +414,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cza( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistProvokeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -423,7 +423,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czb( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistDrunkTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -432,7 +432,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czc( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetConditionUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
     
@@ -441,7 +441,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czd( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetBombGetRateUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -450,7 +450,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cze( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetTearGasGetRateUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -459,7 +459,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czf( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetCastSpeedUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -468,7 +468,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czg( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetDeathSentenceDaysDecayTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -477,7 +477,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czh( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetEscapeSuccessRateTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
     
@@ -486,7 +486,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czi( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetIrregularSpellRateTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
     
@@ -495,7 +495,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czj( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetCasterAptitudeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
     
@@ -504,7 +504,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czk( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetRotGetRateDownTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -515,7 +515,7 @@ public partial class AwakenedSkillDish
         {
             // Clamped at zero: a sum of -0.2 returns 0. Only qlg and qlh clamp; the other getters
             // can return negatives.
-            float value = PatternSys.czl( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            float value = PatternSys.GetMedicalKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
 
             if( value < 0.0f )
                 value = 0.0f;
@@ -529,7 +529,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            float value = PatternSys.czm( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            float value = PatternSys.GetMachineKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
             
             if( value < 0.0f )
                 value = 0.0f;
@@ -543,7 +543,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czn( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetMagicWorkKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -552,7 +552,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czo( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetEducationKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -561,7 +561,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czp( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetBeastDogFondnessTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -573,7 +573,7 @@ public partial class AwakenedSkillDish
         {
             // These overloads also receive owner, unlike the resistance getters that call the same
             // PatternSys methods.
-            return PatternSys.cyo( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.GetDebuffEnhanceTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
         }
     }
     
@@ -582,7 +582,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyp( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
         }
     }
     
@@ -591,7 +591,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyq( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
         }
     }
 
@@ -600,7 +600,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.cyr( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
         }
     }
 
@@ -609,7 +609,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czr( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetDeathSentenceDecayTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -618,7 +618,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czq( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetDeathSentenceDamageTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -627,7 +627,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czs( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeHypnosisTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -636,7 +636,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czt( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokePoisonTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -645,7 +645,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czu( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeStenchTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -654,7 +654,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czv( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeProvokeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -663,7 +663,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czw( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeCharmTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -672,7 +672,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czx( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeDrunkTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 
@@ -681,7 +681,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.czy( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetGaugeReduceAttackTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
         }
     }
 

@@ -2441,229 +2441,229 @@ public static class PatternSys
     }
 
     // デバフ耐性アップ。
-    public static float rgw(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistDebuffTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_DEBUFF, PATTERN.NONE);
     }
 
     // 催眠耐性アップ。
-    public static float cyt(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistHypnosisTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_HYPNOSIS, PATTERN.NONE);
     }
 
     // 妨害耐性アップ / 妨害発動体補正。
-    public static float cyp(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistObstructTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_OBSTRUCT, PATTERN.NONE);
     }
 
     // 衰弱耐性アップ / 衰弱発動体補正。
-    public static float cyq(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistWeakenTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_WEAKEN, PATTERN.NONE);
     }
 
     // 洗脳耐性アップ。
-    public static float cyu(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistBrainwashTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_BRAINWASH, PATTERN.NONE);
     }
 
     // 毒耐性アップ。
-    public static float cyv(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistPoisonTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_POISON, PATTERN.NONE);
     }
 
     // 即死耐性アップ。
-    public static float cys(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistInstantDeathTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_INSTANT_DEATH, PATTERN.NONE);
     }
 
     // 盲目耐性アップ。
-    public static float cyx(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistBlindTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_BLIND, PATTERN.NONE);
     }
 
     // 毒針耐性アップ / 毒針発動。
-    public static float cyr(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistPoisonNeedleTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_POISON_NEEDLE, PATTERN.NONE);
     }
 
     // 魅了耐性アップ。
-    public static float cyw(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistCharmTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_CHARM, PATTERN.NONE);
     }
 
     // 混乱耐性アップ。
-    public static float cyy(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistConfusionTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_CONFUSION, PATTERN.NONE);
     }
 
     // 悪臭耐性アップ。
-    public static float cyz(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistStenchTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_STENCH, PATTERN.NONE);
     }
 
     // 挑発耐性アップ。
-    public static float cza(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistProvokeTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_PROVOKE, PATTERN.NONE);
     }
 
     // 酒乱耐性アップ。
-    public static float czb(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetResistDrunkTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.RESIST_DRUNK, PATTERN.NONE);
     }
 
     // 調子要素アップ。
-    public static float czc(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetConditionUpTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.CONDITION_UP, PATTERN.NONE);
     }
 
     // 爆弾入手確率アップ。
-    public static float czd(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetBombGetRateUpTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.BOMB_GET_RATE_UP, PATTERN.NONE);
     }
 
     // 催涙入手確率アップ。
-    public static float cze(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetTearGasGetRateUpTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.TEAR_GAS_GET_RATE_UP, PATTERN.NONE);
     }
 
     // 詠唱速度アップ。
-    public static float czf(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetCastSpeedUpTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.CAST_SPEED_UP, PATTERN.NONE);
     }
 
     // 死の宣告顕現日数減衰率。
-    public static float czg(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetDeathSentenceDaysDecayTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEATH_SENTENCE_DAYS_DECAY, PATTERN.NONE);
     }
 
     // 逃走時の判定成功率。
-    public static float czh(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetEscapeSuccessRateTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ESCAPE_SUCCESS_RATE, PATTERN.NONE);
     }
 
     // イレギュラー呪文発動率。
-    public static float czi(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetIrregularSpellRateTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.IRREGULAR_SPELL_RATE, PATTERN.NONE);
     }
 
     // 術師素質。
-    public static float czj(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetCasterAptitudeTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.CASTER_APTITUDE, PATTERN.NONE);
     }
 
     // 腐敗入手確率(減)。
-    public static float czk(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetRotGetRateDownTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.ROT_GET_RATE_DOWN, PATTERN.NONE);
     }
 
     // 医学知識得意度。
-    public static float czl(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetMedicalKnowledgeTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.MEDICAL_KNOWLEDGE, PATTERN.NONE);
     }
 
     // 機械知識得意度。
-    public static float czm(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetMachineKnowledgeTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.MACHINE_KNOWLEDGE, PATTERN.NONE);
     }
 
     // 魔業知識得意度。
-    public static float czn(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetMagicWorkKnowledgeTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.MAGIC_WORK_KNOWLEDGE, PATTERN.NONE);
     }
 
     // 教育知識得意度。
-    public static float czo(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetEducationKnowledgeTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.EDUCATION_KNOWLEDGE, PATTERN.NONE);
     }
 
     // 獣令犬愛好度。
-    public static float czp(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetBeastDogFondnessTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.BEAST_DOG_FONDNESS, PATTERN.NONE);
     }
 
     // デバフ強化。
-    public static float cyo(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetDebuffEnhanceTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEBUFF_ENHANCE, PATTERN.NONE);
     }
 
     // 死の宣告顕現日数減衰率。
-    public static float czr(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetDeathSentenceDecayTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEATH_SENTENCE_DECAY, PATTERN.NONE);
     }
 
     // 死の宣告付き与ダメ。
-    public static float czq(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetDeathSentenceDamageTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.DEATH_SENTENCE_DAMAGE, PATTERN.NONE);
     }
 
     // 催眠発動体補正。
-    public static float czs(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetInvokeHypnosisTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_HYPNOSIS, PATTERN.NONE);
     }
 
     // 毒発動体補正。
-    public static float czt(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetInvokePoisonTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_POISON, PATTERN.NONE);
     }
 
     // 悪臭発動体補正。
-    public static float czu(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetInvokeStenchTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_STENCH, PATTERN.NONE);
     }
 
     // 挑発発動体補正。
-    public static float czv(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetInvokeProvokeTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_PROVOKE, PATTERN.NONE);
     }
 
     // 魅了発動体補正。
-    public static float czw(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetInvokeCharmTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_CHARM, PATTERN.NONE);
     }
 
     // 酒乱発動体補正。
-    public static float czx(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetInvokeDrunkTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.INVOKE_DRUNK, PATTERN.NONE);
     }
 
     // 必殺のゲージ減少攻撃。
-    public static float czy(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
+    public static float GetGaugeReduceAttackTotal(PatternSys.CALL_TYPE a_CallType, TWUnitInstance a_Unit, List<BuffInstance> a_BuffInfoList = null, List<AwakenedSkillInstance> a_AwakenInfoList = null, BattleSquadSlot a_TargetSlot = null)
     {
         return PatternSys.get_PatternTotal(a_CallType, a_Unit, a_BuffInfoList, a_AwakenInfoList, PATTERN.GAUGE_REDUCE_ATTACK, PATTERN.NONE);
     }
