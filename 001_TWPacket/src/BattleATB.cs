@@ -272,8 +272,8 @@ public partial class BattleATB
         float globalDelayTime = GeneralData.GetGeneralData().BATTLE_GLOBAL_DELAY_TIME;
         turnDelayTime = GeneralData.GetGeneralData().BATTLE_TURN_DELAY_TIME;
         turnDelayValue = (int)GeneralData.GetGeneralData().BATTLE_TURN_DELAY_VALUE;
-        playerSelectedSkill.bmi.bms(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
-        enemySelectedSkill.bmi.bms(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
+        playerSelectedSkill.bmi.Setup(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
+        enemySelectedSkill.bmi.Setup(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
         InitSkillIconUI();
         playerSquad = player;
         enemySquad = enemy;
@@ -377,8 +377,8 @@ public partial class BattleATB
         bjs();
         bkt();
         bjf(true);
-        playerSelectedSkill.bmi.bmu();
-        enemySelectedSkill.bmi.bmu();
+        playerSelectedSkill.bmi.SetReady();
+        enemySelectedSkill.bmi.SetReady();
         bjg(true);
         ClearSkillTurnTexts();
         bkq();
@@ -408,8 +408,8 @@ public partial class BattleATB
         }
 
         bjf(true);
-        playerSelectedSkill.bmi.bmu();
-        enemySelectedSkill.bmi.bmu();
+        playerSelectedSkill.bmi.SetReady();
+        enemySelectedSkill.bmi.SetReady();
     }
 
     /// <summary>
@@ -476,25 +476,25 @@ public partial class BattleATB
 
     private void UpdateGlobalCoolTime()
     {
-        if (playerSelectedSkill.bmi.puj == BattleGlobalSkillCoolTime.COOLTIME_STATE.PLAYING)
+        if (playerSelectedSkill.bmi.state == BattleGlobalSkillCoolTime.COOLTIME_STATE.PLAYING)
         {
             UpdateCoolTimeGauge();
         }
-        else if (playerSelectedSkill.bmi.puj == BattleGlobalSkillCoolTime.COOLTIME_STATE.FINISHED)
+        else if (playerSelectedSkill.bmi.state == BattleGlobalSkillCoolTime.COOLTIME_STATE.FINISHED)
         {
             PlaySkillAvailableEffects();
             bjf(true);
-            playerSelectedSkill.bmi.bmu();
+            playerSelectedSkill.bmi.SetReady();
         }
     }
 
     /// <summary>
-    /// Updates the global cooldown gauge on icons of pxy slots. TruncateBottom receives 1 - puk, so
-    /// a puk of 0.25 gives 0.75.
+    /// Updates the global cooldown gauge on icons of pxy slots. TruncateBottom receives 1 - progress, so
+    /// a progress of 0.25 gives 0.75.
     /// </summary>
     private void UpdateCoolTimeGauge()
     {
-        float progress = playerSelectedSkill.bmi.puk;
+        float progress = playerSelectedSkill.bmi.progress;
 
         for (int i = 0; i < 10; i++)
         {
@@ -791,9 +791,9 @@ public partial class BattleATB
 
     public void bju()
     {
-        // Both global cooldowns get bmv before UpdateGlobalCoolTime reads the player's state.
-        playerSelectedSkill.bmi.bmv();
-        enemySelectedSkill.bmi.bmv();
+        // Both global cooldowns get Tick before UpdateGlobalCoolTime reads the player's state.
+        playerSelectedSkill.bmi.Tick();
+        enemySelectedSkill.bmi.Tick();
         UpdateGlobalCoolTime();
 
         // Everything below runs only while Battle.Instance.logManager.pwh is true. The cooldown updates above
@@ -947,7 +947,7 @@ public partial class BattleATB
             ptx.ciy(pug);
             SkillCoolTime skillCoolTime = ptx.GetSkillAlive(pug);
             skillCoolTime.gdy();
-            selectedActiveSkillInfo.bmi.bmt();
+            selectedActiveSkillInfo.bmi.Begin();
             // pui is the icon index, slot × 2 + skill, so pui 7 means slot 3, second skill. For a
             // player cast this shows that icon's skill cooldown sprite, moves the start effect
             // onto the icon, parks the reserved effect and shows all global cooldown sprites.
@@ -1458,7 +1458,7 @@ public partial class BattleATB
         {
             if (!enemySelectedSkill.ptw)
             {
-                if (!enemySelectedSkill.bmi.pul)
+                if (!enemySelectedSkill.bmi.isRunning)
                 {
                     if (!enemySelectedSkill.ptx.GetSkillAlive(enemySelectedSkill.pug).qmg)
                     {
@@ -1475,11 +1475,11 @@ public partial class BattleATB
     {
         get
         {
-            // A selection is ready only when ptw, the global cooldown's pul and the skill
+            // A selection is ready only when ptw, the global cooldown's isRunning and the skill
             // cooldown's qmg are all clear.
             if (!playerSelectedSkill.ptw)
             {
-                if (!playerSelectedSkill.bmi.pul)
+                if (!playerSelectedSkill.bmi.isRunning)
                 {
                     if (!playerSelectedSkill.ptx.GetSkillAlive(playerSelectedSkill.pug).qmg)
                     {

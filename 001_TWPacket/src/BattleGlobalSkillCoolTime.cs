@@ -17,34 +17,34 @@ public class BattleGlobalSkillCoolTime
     private float m_speed = 1f;
     private float m_elapsed;
 
-    public COOLTIME_STATE puj = COOLTIME_STATE.READY;
+    public COOLTIME_STATE state = COOLTIME_STATE.READY;
 
     /// <summary>Sets the delay and the speed it runs at; the cool time is ready.</summary>
-    public void bms(float delayTime, float speed)
+    public void Setup(float delayTime, float speed)
     {
         m_delayTime = delayTime;
         m_speed = speed;
         m_elapsed = 0f;
-        puj = COOLTIME_STATE.READY;
+        state = COOLTIME_STATE.READY;
     }
 
     /// <summary>Starts the delay after a skill.</summary>
-    public void bmt()
+    public void Begin()
     {
         m_elapsed = 0f;
-        puj = (m_delayTime > 0f) ? COOLTIME_STATE.PLAYING : COOLTIME_STATE.FINISHED;
+        state = (m_delayTime > 0f) ? COOLTIME_STATE.PLAYING : COOLTIME_STATE.FINISHED;
     }
 
     /// <summary>The finish has been shown: ready again.</summary>
-    public void bmu()
+    public void SetReady()
     {
-        puj = COOLTIME_STATE.READY;
+        state = COOLTIME_STATE.READY;
     }
 
     /// <summary>Per frame.</summary>
-    public void bmv()
+    public void Tick()
     {
-        if (puj != COOLTIME_STATE.PLAYING)
+        if (state != COOLTIME_STATE.PLAYING)
         {
             return;
         }
@@ -52,19 +52,19 @@ public class BattleGlobalSkillCoolTime
         if (m_elapsed >= m_delayTime)
         {
             m_elapsed = m_delayTime;
-            puj = COOLTIME_STATE.FINISHED;
+            state = COOLTIME_STATE.FINISHED;
         }
     }
 
     /// <summary>How far the delay has run, 0 to 1.</summary>
-    public float puk
+    public float progress
     {
         get { return (m_delayTime > 0f) ? m_elapsed / m_delayTime : 1f; }
     }
 
     /// <summary>True while the delay runs, so no skill of this side may start.</summary>
-    public bool pul
+    public bool isRunning
     {
-        get { return puj == COOLTIME_STATE.PLAYING; }
+        get { return state == COOLTIME_STATE.PLAYING; }
     }
 }
