@@ -489,7 +489,7 @@ public partial class BattleATB
     }
 
     /// <summary>
-    /// Updates the global cooldown gauge on icons of pxy slots. TruncateBottom receives 1 - progress, so
+    /// Updates the global cooldown gauge on icons of ShowsSkillIcons slots. TruncateBottom receives 1 - progress, so
     /// a progress of 0.25 gives 0.75.
     /// </summary>
     private void UpdateCoolTimeGauge()
@@ -505,7 +505,7 @@ public partial class BattleATB
                 continue;
             }
 
-            if (!slot.pxy)
+            if (!slot.ShowsSkillIcons)
             {
                 continue;
             }
@@ -530,7 +530,7 @@ public partial class BattleATB
                 continue;
             }
 
-            if (!slot.pxy)
+            if (!slot.ShowsSkillIcons)
             {
                 continue;
             }
@@ -869,7 +869,7 @@ public partial class BattleATB
     {
         if (pendingActiveSkills.Count > 1)
         {
-            // Pending skills are ordered by higher caster quv first, then lower rfp, then cha.
+            // Pending skills are ordered by higher caster quv first, then lower FieldPosition, then cha.
             pendingActiveSkills.Sort(delegate(SelectedActiveSkillInfo a, SelectedActiveSkillInfo b)
             {
                 int num = a.ptx.unitInstance.parameter.total.speed;
@@ -877,8 +877,8 @@ public partial class BattleATB
                 int num3 = num2.CompareTo(num);
                 if (num3 == 0)
                 {
-                    int num4 = a.ptx.rfp();
-                    num3 = num4.CompareTo(b.ptx.rfp());
+                    int num4 = a.ptx.FieldPosition();
+                    num3 = num4.CompareTo(b.ptx.FieldPosition());
                     if (num3 == 0)
                     {
                         num3 = a.ptx.teamType.CompareTo(b.ptx.teamType);
@@ -944,7 +944,7 @@ public partial class BattleATB
         // not pxz and nothing fired. A dead caster's selection therefore never stays pending.
         if (ptx.IsSquadSelfAlive)
         {
-            ptx.ciy(pug);
+            ptx.UseActiveSkill(pug);
             SkillCoolTime skillCoolTime = ptx.GetSkillAlive(pug);
             skillCoolTime.gdy();
             selectedActiveSkillInfo.bmi.Begin();
@@ -1000,7 +1000,7 @@ public partial class BattleATB
                     return false;
                 }
 
-                ptx.cim(selectedCounterSkillInfo.pue);
+                ptx.Attack(selectedCounterSkillInfo.pue);
             }
 
             return true;
@@ -1036,7 +1036,7 @@ public partial class BattleATB
                     return false;
                 }
 
-                ptx.cim(selectedRepeatSkillInfo.puc);
+                ptx.Attack(selectedRepeatSkillInfo.puc);
                 return true;
             }
         }
@@ -1052,7 +1052,7 @@ public partial class BattleATB
             BattleSquadSlot ptx = selectedAddtionSKillInfo.ptx;
             if (ptx.IsSquadSelfAlive)
             {
-                // A pub of -1 is checked against qde, and any other index against qdc. ciz
+                // A pub of -1 is checked against qde, and any other index against qdc. UseAdditionalAction
                 // receives pub unchanged, including -1.
                 if (selectedAddtionSKillInfo.pub == -1)
                 {
@@ -1066,7 +1066,7 @@ public partial class BattleATB
                     return false;
                 }
 
-                ptx.ciz(selectedAddtionSKillInfo.pub);
+                ptx.UseAdditionalAction(selectedAddtionSKillInfo.pub);
                 return true;
             }
         }
@@ -1110,21 +1110,21 @@ public partial class BattleATB
         normalSkillInfos.Clear();
 
         // The state is checked only between ticks. ResetNormalSkillFlow ends a run early by
-        // setting SpeedState back to READY. Gauge gains already added to pyo are kept.
+        // setting SpeedState back to READY. Gauge gains already added to actionGauge are kept.
         while (SpeedState != NORMAL_SKILL_SPEED_STATE_TYPE.READY)
         {
             for (int i = 0; i < activeSlots.Count; i++)
             {
                 BattleSquadSlot battleSquadSlot = activeSlots[i];
-                // Each tick adds floor(quv × turnDelayValue × rbv()) to the slot's gauge pyo. The
-                // slot is ready once pyo reaches pte (1,000,000). With quv 100, turnDelayValue 300
+                // Each tick adds floor(quv × turnDelayValue × rbv()) to the slot's gauge actionGauge. The
+                // slot is ready once actionGauge reaches pte (1,000,000). With quv 100, turnDelayValue 300
                 // and rbv() 1.0, the step is 30,000, so the gauge fills on the 34th tick (33 ticks
                 // give only 990,000). Every active slot gains on every tick, including slots that
                 // become ready in that same tick.
                 int num = Mathf.FloorToInt(battleSquadSlot.unitInstance.parameter.total.speed*turnDelayValue*Game.battle.GetCurSpeedMultifly());
-                battleSquadSlot.pyo += num;
+                battleSquadSlot.actionGauge += num;
 
-                if (battleSquadSlot.pyo >= pte)
+                if (battleSquadSlot.actionGauge >= pte)
                 {
                     readySlots.Add(battleSquadSlot);
                 }
@@ -1145,7 +1145,7 @@ public partial class BattleATB
             {
                 BattleSquadSlot slot = readySlots[j];
                 SelectedNormalSkillInfo selectedNormalSkillInfo = normalSkillPool.GetNew();
-                selectedNormalSkillInfo.bmg(slot, slot.pyo);
+                selectedNormalSkillInfo.bmg(slot, slot.actionGauge);
                 normalSkillInfos.Add(selectedNormalSkillInfo);
             }
 
@@ -1186,7 +1186,7 @@ public partial class BattleATB
             for (int k = 0; k < normalSkillInfos.Count; k++)
             {
                 SelectedNormalSkillInfo selectedNormalSkillInfo = normalSkillInfos[k];
-                selectedNormalSkillInfo.ptx.cko();
+                selectedNormalSkillInfo.ptx.SpendTurnGauge();
                 normalSkillQueue.Enqueue(selectedNormalSkillInfo);
             }
 
@@ -1240,13 +1240,13 @@ public partial class BattleATB
             {
                 if (ptx.m_buff.IsBind)
                 {
-                    ptx.pyo = 0;
-                    ptx.ckp();
+                    ptx.actionGauge = 0;
+                    ptx.LoseTurn();
                     ptx.GetMyBattleSquad().SetSquadCardCurtainOn(ptx, false);
                 }
                 else
                 {
-                    ptx.ckj();
+                    ptx.NormalAttack();
                 }
 
                 result = true;
@@ -1294,19 +1294,19 @@ public partial class BattleATB
                                     return;
                                 }
 
-                                // The qde branch resets the gauge to 0, calls ckp and then the
-                                // squad's cex(ptx, false), instead of the ckj action.
+                                // The qde branch resets the gauge to 0, calls LoseTurn and then the
+                                // squad's cex(ptx, false), instead of the NormalAttack action.
                                 // ProcessHeldNormalSkill repeats this branch, so keep the two in
                                 // step.
                                 if (ptx.m_buff.IsBind)
                                 {
-                                    ptx.pyo = 0;
-                                    ptx.ckp();
+                                    ptx.actionGauge = 0;
+                                    ptx.LoseTurn();
                                     ptx.GetMyBattleSquad().SetSquadCardCurtainOn(ptx, false);
                                 }
                                 else
                                 {
-                                    ptx.ckj();
+                                    ptx.NormalAttack();
                                 }
 
                                 // Each action performed sends DelayState back to READY, so the
@@ -1577,7 +1577,7 @@ public partial class BattleATB
                         if (TutorialManager.CurrentTutorialProcess.CurTutorialType == TutorialManager.TutorialType.FirstBattle)
                         {
                             // In step 14 of the first-battle tutorial, the two tutorial units must
-                            // sit at rfp 1 and 4 before a skill can be picked. Otherwise input is
+                            // sit at FieldPosition 1 and 4 before a skill can be picked. Otherwise input is
                             // locked, a toast shows, and after one second a guide popup appears,
                             // the step is set to 14 again and input unlocks. The tap itself is
                             // dropped.
@@ -1585,7 +1585,7 @@ public partial class BattleATB
                             {
                                 BattleSquadSlot firstSlot = playerSquad.GetSquadSlot(UnitManager.GetMyWarShopUnit().id);
                                 BattleSquadSlot secondSlot = playerSquad.GetSquadSlot(UnitManager.GetEmperor().id);
-                                if (firstSlot.rfp() != 1)
+                                if (firstSlot.FieldPosition() != 1)
                                 {
                                     GameUI.Instance.TutorialLock();
                                     GameUI.ToastPopupMessegeWithTextID("Common_TutorialNeedSlotChange1");
@@ -1599,7 +1599,7 @@ public partial class BattleATB
                                     return;
                                 }
 
-                                if (secondSlot.rfp() != 4)
+                                if (secondSlot.FieldPosition() != 4)
                                 {
                                     GameUI.Instance.TutorialLock();
                                     GameUI.ToastPopupMessegeWithTextID("Common_TutorialNeedSlotChange2");
@@ -1836,7 +1836,7 @@ public partial class BattleATB
             return false;
         }
 
-        if (!slot.pxy)
+        if (!slot.ShowsSkillIcons)
         {
             return false;
         }
@@ -1895,7 +1895,7 @@ public partial class BattleATB
             return false;
         }
 
-        if (!slot.pxy)
+        if (!slot.ShowsSkillIcons)
         {
             return false;
         }
@@ -2542,7 +2542,7 @@ public partial class BattleATB
     {
         if (!playerSelectedSkill.ptw)
         {
-            if (playerSelectedSkill.ptx.pxy)
+            if (playerSelectedSkill.ptx.ShowsSkillIcons)
             {
                 GarsaTo.ActiveSkillPatternInfo pattern = ActiveSkillSys.GetPatternInfo(playerSelectedSkill.puh);
                 // For these pattern ids, targeting is re-run into the static targetingLog, which
@@ -2566,7 +2566,7 @@ public partial class BattleATB
             return;
         }
 
-        if (enemySelectedSkill.ptx.pxy)
+        if (enemySelectedSkill.ptx.ShowsSkillIcons)
         {
             GarsaTo.ActiveSkillPatternInfo pattern2 = ActiveSkillSys.GetPatternInfo(enemySelectedSkill.puh);
             if (pattern2.__ne52d9c508c502347344d8c07 == 2045 ||

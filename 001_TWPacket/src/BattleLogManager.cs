@@ -595,7 +595,7 @@ public partial class BattleLogManager
                         if ((ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510 == 503600 || 
                              ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510 == 503601))
                         {
-                            targetSlot.cht.fwi().rlm((SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510);
+                            targetSlot.awakenedSkillDish.fwi().rlm((SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510);
                         }
                         // In this group HoldTurnOrder and ReleaseTurnOrder run after every skill. The other groups run
                         // them once per group.
@@ -676,13 +676,13 @@ public partial class BattleLogManager
                             switch (stateType)
                             {
                                 case SkillPatternInfo.ACTIVE_SKILL_PATTERN.DANCE_STEP_0:
-                                    targetSlot.cht.fwi().fvg();
+                                    targetSlot.awakenedSkillDish.fwi().fvg();
                                     break;
                                 case SkillPatternInfo.ACTIVE_SKILL_PATTERN.DANCE_STEP_1:
-                                    targetSlot.cht.fwi().fvi();
+                                    targetSlot.awakenedSkillDish.fwi().fvi();
                                     break;
                                 case SkillPatternInfo.ACTIVE_SKILL_PATTERN.DANCE_STEP_2:
-                                    targetSlot.cht.fwi().fvk();
+                                    targetSlot.awakenedSkillDish.fwi().fvk();
                                     break;
                                 default:
                                     break;

@@ -5,7 +5,7 @@ using GarsaTo;
 
 /// <summary>
 /// One position of a BattleSquad. An occupied slot holds a unit (unitInstanceId) with its battle
-/// state: HP, status, turn gauge (pyo), the cool times of its active skills, its buffs (m_buff),
+/// state: HP, status, turn gauge (actionGauge), the cool times of its active skills, its buffs (m_buff),
 /// the damage display (m_damage), the effect fonts (effctFont) and its actor.
 /// </summary>
 public class BattleSquadSlot
@@ -66,7 +66,7 @@ public class BattleSquadSlot
     public BattleSlotValue spValue;
 
     // 行動ゲージ. BattleATB.pte で行動する.
-    public int pyo;
+    public int actionGauge;
 
     public BuffDish m_buff = new BuffDish();
     public TWBattleDamage m_damage;
@@ -147,7 +147,7 @@ public class BattleSquadSlot
     public BattleUnitParameter unitParameter;
 
     /// <summary>術師皿: the awakened skills this slot's unit uses in the battle (bound in SetupSkill).</summary>
-    public AwakenedSkillDish cht = new AwakenedSkillDish();
+    public AwakenedSkillDish awakenedSkillDish = new AwakenedSkillDish();
 
     public long fightto_index
     {
@@ -183,7 +183,7 @@ public class BattleSquadSlot
     }
 
     /// <summary>The slot shows skill icons: an occupied, living player slot.</summary>
-    public bool pxy
+    public bool ShowsSkillIcons
     {
         get { return IsSquadSelfAlive && HasSkill(0) | HasSkill(1); }
     }
@@ -250,7 +250,7 @@ public class BattleSquadSlot
     }
 
     /// <summary>Position on the field, 1-based as the formation names them.</summary>
-    public int rfp()
+    public int FieldPosition()
     {
         return GetSquadIndex() + 1;
     }
@@ -272,7 +272,7 @@ public class BattleSquadSlot
         battleSkillPoint = 0;
         hpChangedLastTime = 0;
         statusAilmentTypeTimelimit = 0f;
-        pyo = 0;
+        actionGauge = 0;
         is_linked = false;
         linked_slot = null;
         modelSummonData.Clear();
@@ -296,7 +296,7 @@ public class BattleSquadSlot
         battleHealthPoint = unitHealthMaximum;
         displayHealthPoint = unitHealthMaximum;
         status = STATUS_TYPE.WAIT;
-        pyo = 0;
+        actionGauge = 0;
         m_acting = false;
         SetupSkill();
     }
@@ -328,7 +328,7 @@ public class BattleSquadSlot
         battleHealthPoint = unitHealthMaximum;
         displayHealthPoint = unitHealthMaximum;
         status = STATUS_TYPE.WAIT;
-        pyo = 0;
+        actionGauge = 0;
     }
 
     /// <summary>One cool time per active skill of the unit.</summary>
@@ -339,7 +339,7 @@ public class BattleSquadSlot
         {
             m_coolTimes[i].Setup(unit != null ? unit.GetActiveSkill(i) : null);
         }
-        cht.fwi(this);
+        awakenedSkillDish.fwi(this);
     }
 
     /// <summary>Binds the slot to the views under its camp object (effect fonts, actor, damage numbers).</summary>
@@ -378,7 +378,7 @@ public class BattleSquadSlot
     public void ResetAction()
     {
         m_acting = false;
-        pyo = 0;
+        actionGauge = 0;
     }
 
     public void StartAction()
@@ -398,12 +398,12 @@ public class BattleSquadSlot
     }
 
     /// <summary>The normal turn starts: the gauge is spent.</summary>
-    public void cko()
+    public void SpendTurnGauge()
     {
-        pyo -= BattleATB.pte;
-        if (pyo < 0)
+        actionGauge -= BattleATB.pte;
+        if (actionGauge < 0)
         {
-            pyo = 0;
+            actionGauge = 0;
         }
         StartAction();
     }
@@ -485,7 +485,7 @@ public class BattleSquadSlot
     }
 
     /// <summary>Normal attack of this turn.</summary>
-    public void ckj()
+    public void NormalAttack()
     {
         BattleSquadSlot target = FrontEnemy();
         if (target == null)
@@ -493,18 +493,18 @@ public class BattleSquadSlot
             EndAction();
             return;
         }
-        cim(target);
+        Attack(target);
     }
 
     /// <summary>The turn is lost (the unit cannot act).</summary>
-    public void ckp()
+    public void LoseTurn()
     {
         EndAction();
         status = STATUS_TYPE.WAIT;
     }
 
     /// <summary>Uses active skill `skillIndex`.</summary>
-    public void ciy(int skillIndex)
+    public void UseActiveSkill(int skillIndex)
     {
         ActiveSkill skill = unitInstance.GetActiveSkill(skillIndex);
         if (skill == null)
@@ -519,20 +519,20 @@ public class BattleSquadSlot
     }
 
     /// <summary>An additional action: active skill `skillIndex`, or a normal attack for -1.</summary>
-    public void ciz(int skillIndex)
+    public void UseAdditionalAction(int skillIndex)
     {
         if (skillIndex == -1)
         {
-            ckj();
+            NormalAttack();
         }
         else
         {
-            ciy(skillIndex);
+            UseActiveSkill(skillIndex);
         }
     }
 
     /// <summary>Attacks one unit (a normal attack or a counter).</summary>
-    public void cim(BattleSquadSlot target)
+    public void Attack(BattleSquadSlot target)
     {
         StartAction();
         BattleLog log = NewLog();
@@ -542,7 +542,7 @@ public class BattleSquadSlot
     }
 
     /// <summary>Attacks the same targets again.</summary>
-    public void cim(BattleTargetSet targets)
+    public void Attack(BattleTargetSet targets)
     {
         StartAction();
         BattleLog log = NewLog();
@@ -753,7 +753,7 @@ public class BattleSquadSlot
     /// <summary>The skill preview's dummy uses its first skill.</summary>
     public void DoActiveSkill()
     {
-        ciy(0);
+        UseActiveSkill(0);
     }
 
     /// <summary>A fallen unit stands up again with full HP.</summary>
@@ -1002,9 +1002,9 @@ public class BattleSquadSlot
     /// <summary>The slot loses the awakened (rune) skills it holds in this battle.</summary>
     public void RemoveAllRuneSkill()
     {
-        for (int i = cht.fwe.Count - 1; i >= 0; i--)
+        for (int i = awakenedSkillDish.fwe.Count - 1; i >= 0; i--)
         {
-            cht.fwi(cht.fwe[i]);
+            awakenedSkillDish.fwi(awakenedSkillDish.fwe[i]);
         }
     }
 

@@ -33,7 +33,7 @@ public class BattleTurnManager
             slot.status = BattleSquadSlot.STATUS_TYPE.ACTIVE;
             if (bResetGauge)
             {
-                slot.pyo = 0;
+                slot.actionGauge = 0;
             }
             hasTurn = true;
         }
