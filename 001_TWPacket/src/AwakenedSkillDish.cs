@@ -34,7 +34,7 @@ public partial class AwakenedSkillDish
     /// <summary>
     /// 術師が使用できるスキルの配列。
     /// </summary>
-    public List <AwakenedSkillInstance> fwe = new List<AwakenedSkillInstance>();
+    public List <AwakenedSkillInstance> usableSkills = new List<AwakenedSkillInstance>();
 
     /// <summary>
     /// 武闘時ボランティア用術師情報。
@@ -107,7 +107,7 @@ public partial class AwakenedSkillDish
     /// </summary>
     public AwakenedSkillInstance fwi( int skillId , int correction , int percent )
     {
-        // Returns null when an effect with this id is already in fwe, so callers must handle null.
+        // Returns null when an effect with this id is already in usableSkills, so callers must handle null.
         int skill = skillId;
 
         // 同じ種類のバフをかけたくない。
@@ -128,7 +128,7 @@ public partial class AwakenedSkillDish
         new_buff.fyh = buff_point;
 
         // リストに登録。
-        fwe.Add( new_buff );
+        usableSkills.Add( new_buff );
 
         return new_buff;
     }
@@ -139,13 +139,13 @@ public partial class AwakenedSkillDish
     public bool fwi( int skillId )
     {
         // 最初の醒術師カウンタ。
-        for( int i = 0 ; i < fwe.Count ; i++ )
+        for( int i = 0 ; i < usableSkills.Count ; i++ )
         {
             // Null entries are skipped here and in rlp.
-            if( fwe[ i ] != null )
+            if( usableSkills[ i ] != null )
             {
                 // バフ確認。
-                if( fwe[ i ].rsc_id == skillId )
+                if( usableSkills[ i ].rsc_id == skillId )
                 {
                     // 同一判定。
                     return true;
@@ -161,9 +161,9 @@ public partial class AwakenedSkillDish
     /// </summary>
     public void fwi( AwakenedSkillInstance skill )
     {
-        // The instance is destroyed whether or not it was in fwe; callers must not use it
+        // The instance is destroyed whether or not it was in usableSkills; callers must not use it
         // afterwards.
-        bool bIsRemove = fwe.Remove( skill );
+        bool bIsRemove = usableSkills.Remove( skill );
         
         Object.Destroy( skill );
     }
@@ -174,11 +174,11 @@ public partial class AwakenedSkillDish
     public void rlp( int skillId )
     {
         // 最初の醒術師カウンタ。
-        for( int i = 0 ; i < fwe.Count ; i++ )
+        for( int i = 0 ; i < usableSkills.Count ; i++ )
         {
             // The break limits removal to the first match and also stops the forward loop before
             // the index shift caused by Remove.
-            AwakenedSkillInstance skill = fwe[ i ];
+            AwakenedSkillInstance skill = usableSkills[ i ];
 
             // 一つ目　確認。
             if( skill != null )
@@ -202,11 +202,11 @@ public partial class AwakenedSkillDish
     public void fwi( GarsaTo.Pattern.PATTERN pattern )
     {
         // 最初の醒術師カウンタ。
-        for( int i = fwe.Count - 1 ; i >= 0 ; i-- )
+        for( int i = usableSkills.Count - 1 ; i >= 0 ; i-- )
         {
             // Walks backwards so removals do not shift entries not yet visited. Reads through qly,
             // so an entry's fyl is loaded from rsc_id on first use.
-            AwakenedSkillInstance skill = fwe[ i ];
+            AwakenedSkillInstance skill = usableSkills[ i ];
 
             // 一つ目　確認。
             if( skill != null )
@@ -227,20 +227,20 @@ public partial class AwakenedSkillDish
     public void fwn()
     {
         // 術師の、持続時間内スキル配列。
-        for( int i = 0 ; i < fwe.Count ; i++ )
+        for( int i = 0 ; i < usableSkills.Count ; i++ )
         {
-            // Every entry is counted before any is removed; there is no null check, so fwe must
+            // Every entry is counted before any is removed; there is no null check, so usableSkills must
             // not contain nulls here.
-            AwakenedSkillInstance skill = fwe[ i ];
+            AwakenedSkillInstance skill = usableSkills[ i ];
 
             skill.fyo();
         }
 
         // Reverse order keeps indexes valid while removing. With fyj 3, an effect is removed on
         // the third fwn call.
-        for( int i = fwe.Count - 1 ; i >= 0 ; i-- )
+        for( int i = usableSkills.Count - 1 ; i >= 0 ; i-- )
         {
-            AwakenedSkillInstance skill = fwe[ i ];
+            AwakenedSkillInstance skill = usableSkills[ i ];
 
             // タイムアップしていたら、削除。
             if( skill.fyk == AwakenedSkillInstance.DURATION_STATE.TIMEOVER )
@@ -259,9 +259,9 @@ public partial class AwakenedSkillDish
     public void fwo()
     {
         // 術師の、持続時間内スキル配列。
-        for( int i = 0 ; i < fwe.Count ; i++ )
+        for( int i = 0 ; i < usableSkills.Count ; i++ )
         {
-            AwakenedSkillInstance skill = fwe[ i ];
+            AwakenedSkillInstance skill = usableSkills[ i ];
 
             // Only entries whose qly field equals 1 or 2 are counted and can expire here; other
             // entries keep their count. qly throws if an rsc_id cannot be resolved.
@@ -274,9 +274,9 @@ public partial class AwakenedSkillDish
             }
         }
 
-        for( int i = fwe.Count - 1 ; i >= 0 ; i-- )
+        for( int i = usableSkills.Count - 1 ; i >= 0 ; i-- )
         {
-            AwakenedSkillInstance skill = fwe[ i ];
+            AwakenedSkillInstance skill = usableSkills[ i ];
             
             // Repeats the same filter, so only entries counted above can be removed.
             if(
@@ -300,9 +300,9 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            // Every getter in this region passes a null buff list and sums over fwe for owner.pxu;
-            // an empty fwe is still passed through to PatternSys.
-            return PatternSys.GetResistDebuffTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            // Every getter in this region passes a null buff list and sums over usableSkills for owner.pxu;
+            // an empty usableSkills is still passed through to PatternSys.
+            return PatternSys.GetResistDebuffTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills );
         }
     }
 
@@ -313,7 +313,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistHypnosisTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistHypnosisTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -323,7 +323,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills );
         }
     }
 
@@ -332,7 +332,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills );
         }
     }
 
@@ -341,7 +341,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistBrainwashTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistBrainwashTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -350,7 +350,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistPoisonTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistPoisonTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -359,7 +359,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistInstantDeathTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistInstantDeathTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -368,7 +368,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistBlindTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistBlindTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -377,7 +377,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe );
+            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills );
         }
     }
 
@@ -386,7 +386,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistCharmTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistCharmTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -396,7 +396,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistConfusionTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistConfusionTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -405,7 +405,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistStenchTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistStenchTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -414,7 +414,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistProvokeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistProvokeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -423,7 +423,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistDrunkTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetResistDrunkTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -432,7 +432,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetConditionUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetConditionUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
     
@@ -441,7 +441,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetBombGetRateUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetBombGetRateUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -450,7 +450,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetTearGasGetRateUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetTearGasGetRateUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -459,7 +459,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetCastSpeedUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetCastSpeedUpTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -468,7 +468,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetDeathSentenceDaysDecayTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetDeathSentenceDaysDecayTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -477,7 +477,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetEscapeSuccessRateTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetEscapeSuccessRateTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
     
@@ -486,7 +486,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetIrregularSpellRateTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetIrregularSpellRateTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
     
@@ -495,7 +495,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetCasterAptitudeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetCasterAptitudeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
     
@@ -504,7 +504,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetRotGetRateDownTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetRotGetRateDownTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -515,7 +515,7 @@ public partial class AwakenedSkillDish
         {
             // Clamped at zero: a sum of -0.2 returns 0. Only qlg and qlh clamp; the other getters
             // can return negatives.
-            float value = PatternSys.GetMedicalKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            float value = PatternSys.GetMedicalKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
 
             if( value < 0.0f )
                 value = 0.0f;
@@ -529,7 +529,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            float value = PatternSys.GetMachineKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            float value = PatternSys.GetMachineKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
             
             if( value < 0.0f )
                 value = 0.0f;
@@ -543,7 +543,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetMagicWorkKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetMagicWorkKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -552,7 +552,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetEducationKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetEducationKnowledgeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -561,7 +561,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetBeastDogFondnessTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetBeastDogFondnessTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -573,7 +573,7 @@ public partial class AwakenedSkillDish
         {
             // These overloads also receive owner, unlike the resistance getters that call the same
             // PatternSys methods.
-            return PatternSys.GetDebuffEnhanceTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.GetDebuffEnhanceTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills , owner );
         }
     }
     
@@ -582,7 +582,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills , owner );
         }
     }
     
@@ -591,7 +591,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills , owner );
         }
     }
 
@@ -600,7 +600,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , fwe , owner );
+            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills , owner );
         }
     }
 
@@ -609,7 +609,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetDeathSentenceDecayTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetDeathSentenceDecayTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -618,7 +618,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetDeathSentenceDamageTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetDeathSentenceDamageTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -627,7 +627,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetInvokeHypnosisTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeHypnosisTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -636,7 +636,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetInvokePoisonTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokePoisonTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -645,7 +645,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetInvokeStenchTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeStenchTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -654,7 +654,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetInvokeProvokeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeProvokeTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -663,7 +663,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetInvokeCharmTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeCharmTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -672,7 +672,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetInvokeDrunkTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetInvokeDrunkTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -681,7 +681,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetGaugeReduceAttackTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , fwe );
+            return PatternSys.GetGaugeReduceAttackTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 

@@ -1002,9 +1002,9 @@ public class BattleSquadSlot
     /// <summary>The slot loses the awakened (rune) skills it holds in this battle.</summary>
     public void RemoveAllRuneSkill()
     {
-        for (int i = awakenedSkillDish.fwe.Count - 1; i >= 0; i--)
+        for (int i = awakenedSkillDish.usableSkills.Count - 1; i >= 0; i--)
         {
-            awakenedSkillDish.fwi(awakenedSkillDish.fwe[i]);
+            awakenedSkillDish.fwi(awakenedSkillDish.usableSkills[i]);
         }
     }
 

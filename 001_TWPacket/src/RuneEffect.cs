@@ -4,6 +4,6 @@ public class RuneEffect
     /// <summary>The slot still holds an awakened skill in this battle.</summary>
     public bool IsExistRuneSkill(BattleSquadSlot slot)
     {
-        return slot != null && slot.awakenedSkillDish.fwe.Count > 0;
+        return slot != null && slot.awakenedSkillDish.usableSkills.Count > 0;
     }
 }

@@ -51,7 +51,7 @@ public class SquadBattler
         {
             return Pattern.PATTERN.NONE;
         }
-        foreach (AwakenedSkillInstance skill in owner.awakenedSkillDish.fwe)
+        foreach (AwakenedSkillInstance skill in owner.awakenedSkillDish.usableSkills)
         {
             if (skill != null && skill.qly.__n4bf5122f344554c53bde2ebb == immune)
             {
