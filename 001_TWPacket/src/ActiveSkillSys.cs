@@ -233,27 +233,27 @@ public static class ActiveSkillSys
     }
 
     /// <summary>An awakened active skill can fire when it is a pattern skill.</summary>
-    public static bool fok(ActiveSkill skill)
+    public static bool CanFireAwakened(ActiveSkill skill)
     {
         return IsPatternSkill(skill);
     }
 
     /// <summary>The awakened skill's owner becomes the log's attacker; its targets start empty.</summary>
-    public static void fof(BattleSquadSlot attacker, ref BattleLog log)
+    public static void SetAwakenedAttacker(BattleSquadSlot attacker, ref BattleLog log)
     {
         log.SetAttacker(attacker, (ActiveSkill)null);
     }
 
     /// <summary>An awakened attack skill on one target.</summary>
-    public static void fod(ActiveSkill skill, BattleSquadSlot target, ref BattleLog log)
+    public static void TargetAwakenedAttack(ActiveSkill skill, BattleSquadSlot target, ref BattleLog log)
     {
         log.PushSkill = skill;
         TargetingPattern.Aggro(target, ref log.atk_targetset);
     }
 
-    public static void fod(ActiveSkill skill, BattleSquadSlot target, ref BattleLog log, int pattern)
+    public static void TargetAwakenedAttack(ActiveSkill skill, BattleSquadSlot target, ref BattleLog log, int pattern)
     {
-        fod(skill, target, ref log);
+        TargetAwakenedAttack(skill, target, ref log);
         log.AllPatternTargets = pattern;
     }
 

@@ -754,7 +754,7 @@ public partial class BattleATB
 
     /// <summary>
     /// Returns true when an awakened entry for this exact slot has pattern id 1050 and
-    /// ActiveSkillSys.fok accepts its skill.
+    /// ActiveSkillSys.CanFireAwakened accepts its skill.
     /// </summary>
     public bool rct(BattleSquadSlot slot)
     {
@@ -766,7 +766,7 @@ public partial class BattleATB
             {
                 if (awakenedActiveSkillInfo.ptx == slot)
                 {
-                    if (ActiveSkillSys.fok(awakenedActiveSkillInfo.ptz))
+                    if (ActiveSkillSys.CanFireAwakened(awakenedActiveSkillInfo.ptz))
                     {
                         return true;
                     }
@@ -908,7 +908,7 @@ public partial class BattleATB
 
             if (selectedActiveSkillInfo.ptx.teamType == BattleSquad.TYPE.ENEMY)
             {
-                if (skillCoolTime.gdw())
+                if (skillCoolTime.IsCharged())
                 {
                     num = i;
                     break;
@@ -929,7 +929,7 @@ public partial class BattleATB
 
         bool result = false;
         // After sorting, the chosen entry is the first enemy entry whose skill cooldown reports
-        // gdw(). When no enemy entry qualifies, the first entry is used.
+        // IsCharged(). When no enemy entry qualifies, the first entry is used.
         SortPendingActiveSkills();
         SelectedActiveSkillInfo selectedActiveSkillInfo = SelectPendingActiveSkill();
         BattleSquadSlot ptx = selectedActiveSkillInfo.ptx;
@@ -946,7 +946,7 @@ public partial class BattleATB
         {
             ptx.UseActiveSkill(pug);
             SkillCoolTime skillCoolTime = ptx.GetSkillAlive(pug);
-            skillCoolTime.gdy();
+            skillCoolTime.Use();
             selectedActiveSkillInfo.bmi.Begin();
             // pui is the icon index, slot × 2 + skill, so pui 7 means slot 3, second skill. For a
             // player cast this shows that icon's skill cooldown sprite, moves the start effect
@@ -1016,7 +1016,7 @@ public partial class BattleATB
             SelectedRepeatSkillInfo selectedRepeatSkillInfo = repeatSkillQueue.Dequeue();
             BattleSquadSlot ptx = selectedRepeatSkillInfo.ptx;
             // Entries for slots that are not pxz, or whose puc lacks pzg, are discarded with
-            // false. The blocking flag depends on puc.pzc: qdc when it is set, qde otherwise.
+            // false. The blocking flag depends on puc.isRepeatSkill: qdc when it is set, qde otherwise.
             if (ptx.IsSquadSelfAlive)
             {
                 if (!selectedRepeatSkillInfo.puc.pzg)
@@ -1024,7 +1024,7 @@ public partial class BattleATB
                     return false;
                 }
 
-                if (selectedRepeatSkillInfo.puc.pzc)
+                if (selectedRepeatSkillInfo.puc.isRepeatSkill)
                 {
                     if (ptx.m_buff.HasSilence)
                     {
@@ -1393,7 +1393,7 @@ public partial class BattleATB
             {
                 // Goes through bjs with examine false, so SkillExamination is skipped. The input
                 // lock, slot and qdc checks still apply, and the result is not used.
-                bool selected = bjs(playerSquad.GetIndexSquadSlotIsMySelf(skillAIInfo.qmc), skillAIInfo.qmd, false);
+                bool selected = bjs(playerSquad.GetIndexSquadSlotIsMySelf(skillAIInfo.caster), skillAIInfo.activeSkillIndex, false);
             }
         }
     }
@@ -1460,7 +1460,7 @@ public partial class BattleATB
             {
                 if (!enemySelectedSkill.bmi.isRunning)
                 {
-                    if (!enemySelectedSkill.ptx.GetSkillAlive(enemySelectedSkill.pug).qmg)
+                    if (!enemySelectedSkill.ptx.GetSkillAlive(enemySelectedSkill.pug).IsCharging)
                     {
                         return true;
                     }
@@ -1476,12 +1476,12 @@ public partial class BattleATB
         get
         {
             // A selection is ready only when ptw, the global cooldown's isRunning and the skill
-            // cooldown's qmg are all clear.
+            // cooldown's IsCharging are all clear.
             if (!playerSelectedSkill.ptw)
             {
                 if (!playerSelectedSkill.bmi.isRunning)
                 {
-                    if (!playerSelectedSkill.ptx.GetSkillAlive(playerSelectedSkill.pug).qmg)
+                    if (!playerSelectedSkill.ptx.GetSkillAlive(playerSelectedSkill.pug).IsCharging)
                     {
                         return true;
                     }
@@ -1911,14 +1911,14 @@ public partial class BattleATB
             return false;
         }
 
-        // When examine is true, SkillExamination runs and any refusal is shown through geu. AI
+        // When examine is true, SkillExamination runs and any refusal is shown through ShowRefusal. AI
         // selections pass false and skip both steps.
         if (examine)
         {
-            SkillExamination.REFUSE_TYPE rlu = SkillExamination.rlu(slot, skill);
-            if (rlu != SkillExamination.REFUSE_TYPE.NONE)
+            SkillExamination.REFUSE_TYPE refusal = SkillExamination.Examine(slot, skill);
+            if (refusal != SkillExamination.REFUSE_TYPE.NONE)
             {
-                SkillExamination.geu(rlu);
+                SkillExamination.ShowRefusal(refusal);
                 return false;
             }
         }
@@ -2007,8 +2007,8 @@ public partial class BattleATB
     /// </summary>
     private void SetEnemySkill(SkillAIInfo info)
     {
-        enemySelectedSkill.bmk(info.qmc, info.qmd);
-        GarsaTo.ActiveSkill activeSkill = enemySelectedSkill.ptx.unitInstance.GetActiveSkill(info.qmd);
+        enemySelectedSkill.bmk(info.caster, info.activeSkillIndex);
+        GarsaTo.ActiveSkill activeSkill = enemySelectedSkill.ptx.unitInstance.GetActiveSkill(info.activeSkillIndex);
         if (activeSkill == null)
         {
             return;

@@ -337,12 +337,12 @@ public class BattleLog
     public void SetAttacker( BattleSquadSlot skillBy, BattleTargetSet atk_targetset )
     {
         this.AtkSquadSlot = skillBy;
-        // A recorded invocation selects the trigger skill by Value2; otherwise the passive skill
+        // A recorded invocation selects the trigger skill by triggerSkillId; otherwise the passive skill
         // serves as a marker. The target set is copied in rather than built by the expand-merge
         // step.
         if ( atk_targetset.sa_invocation != null )
         {
-            PushSkill = skillBy.exbat.GetTrigger( atk_targetset.sa_invocation.Value2 );
+            PushSkill = skillBy.exbat.GetTrigger( atk_targetset.sa_invocation.triggerSkillId );
         }
         else
         {

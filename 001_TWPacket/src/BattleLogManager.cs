@@ -496,7 +496,7 @@ public partial class BattleLogManager
                             // guard skill.
                             _log.atk_targetset.ClearTarget();
                         }
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
 
                         _log.btf(tmpAASkilInfo.ptz);
                     }
@@ -516,8 +516,8 @@ public partial class BattleLogManager
                         BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
                         BattleSquadSlot attacker = tmpAASkilInfo.pty;
 
-                        ActiveSkillSys.fof(attacker, ref _log);
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                        ActiveSkillSys.SetAwakenedAttacker(attacker, ref _log);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
                         _log.btf(tmpAASkilInfo.ptz);
                     }
                     Battle.Instance.HoldTurnOrder();
@@ -534,10 +534,10 @@ public partial class BattleLogManager
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_etc[i];
                         BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
 
-                        // Two different fod overloads run here: the first without the skill field,
+                        // Two different TargetAwakenedAttack overloads run here: the first without the skill field,
                         // the second with it.
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log);
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
 
                         _log.btf(tmpAASkilInfo.ptz);
                     }
@@ -586,7 +586,7 @@ public partial class BattleLogManager
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_buffForValentine[num];
                         BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
                         ActiveSkillSys.foe(tmpAASkilInfo.ptz, targetSlot, ref _log);
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
                         _log.btf(tmpAASkilInfo.ptz);
 
                         // This checks __ne77b9a9ae9e30b0dbdb6f510, a different field from the one
@@ -688,7 +688,7 @@ public partial class BattleLogManager
                                     break;
                             }
                             ActiveSkillSys.foe(tmpAASkilInfo.ptz, targetSlot, ref _log);
-                            ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                            ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
                         }
                     }
 
@@ -926,7 +926,7 @@ public partial class BattleLogManager
                     continue;   /// 살아있지 않은 녀석은 패스
                 }
 
-                slot.m_buff.ctm();
+                slot.m_buff.RemoveSpentPassives();
             }
         }
     }

@@ -58,7 +58,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 	public int item_sub_num;
 
 	// The drop as a bonus of the battle: the wave and the unit (slot) that dropped it, how many
-	// bonus drops it counts for and how many were dropped. pwj marks a drop that no longer counts
+	// bonus drops it counts for and how many were dropped. excludedFromBonus marks a drop that no longer counts
 	// as a bonus.
 	public int waveNo;
 
@@ -68,7 +68,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 
 	public int num;
 
-	public bool pwj;
+	public bool excludedFromBonus;
 
 	public bool CanPickUp
 	{
@@ -103,7 +103,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		this.slotNum = 0;
 		this.bonusNum = 0;
 		this.num = 0;
-		this.pwj = false;
+		this.excludedFromBonus = false;
 	}
 
 	public void OnInit()
@@ -117,7 +117,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		this.slotNum = 0;
 		this.bonusNum = 0;
 		this.num = 0;
-		this.pwj = false;
+		this.excludedFromBonus = false;
 	}
 
 	/// <summary>

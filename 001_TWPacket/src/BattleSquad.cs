@@ -76,7 +76,7 @@ public class BattleSquad
     public bool pwy = false;
 
     // バトルで戦った部隊か (a squad of a real battle, not a helper view).
-    public bool pwr
+    public bool IsBattleSquad
     {
         get { return useType == USE_TYPE.BATTLE; }
     }

@@ -26,12 +26,12 @@ public class BattleTargetSet
     public int target_count = 0;
     public int target_count_add = 0;
     //반복 공격이 스킬인가
-    public bool pzc = false;
+    public bool isRepeatSkill = false;
 
-    /// <summary>A recorded skill invocation the set replays (Value1 the caster's slot index, Value2 the trigger skill's id).</summary>
+    /// <summary>A recorded skill invocation the set replays: the caster's slot index and the trigger skill's id.</summary>
     public class SkillInvocationRecord {
-        public int Value1;
-        public int Value2;
+        public int casterSlotIndex;
+        public int triggerSkillId;
     }
 
     //타겟팅 중인가 (후속 타격은 이때만 굴린다)
@@ -131,7 +131,7 @@ public class BattleTargetSet
         m_attackOrderByBonusPotion = 0;
         target_count = 0;
         target_count_add = 0;
-        pzc = false;
+        isRepeatSkill = false;
         targeting = false;
         pass = false;
         second_target = null;

@@ -1644,7 +1644,7 @@ public partial class BuffDish
 	/// 사용한 패시브 남은 턴 감소: passives whose count the turn's uses brought to 0 leave the slot;
 	/// the icons are laid out again once when any left.
 	/// </summary>
-	public void ctm()
+	public void RemoveSpentPassives()
 	{
 		int removed = 0;
 		for (int i = list.Count - 1; i >= 0; i--)

@@ -1,4 +1,4 @@
-/// <summary>A repeated attack of ptx on the same targets (puc); pzc of the targets tells skill or normal.</summary>
+/// <summary>A repeated attack of ptx on the same targets (puc); isRepeatSkill of the targets tells skill or normal.</summary>
 public class SelectedRepeatSkillInfo : SelectedSkillInfo
 {
     public BattleTargetSet puc = new BattleTargetSet();
@@ -13,6 +13,6 @@ public class SelectedRepeatSkillInfo : SelectedSkillInfo
     {
         ptx = slot;
         puc.CopyFrom(targets);
-        puc.pzc = option;
+        puc.isRepeatSkill = option;
     }
 }

@@ -80,7 +80,7 @@ public static class SkillAI
         for (int i = 0; i < s_candidates.Count; ++i)
         {
             SkillAIInfo info = s_candidates[i];
-            if (info.qmc != null && info.qmc.IsSquadSelfAlive && !info.qmc.GetSkillAlive(info.qmd).qmg)
+            if (info.caster != null && info.caster.IsSquadSelfAlive && !info.caster.GetSkillAlive(info.activeSkillIndex).IsCharging)
             {
                 return info;
             }

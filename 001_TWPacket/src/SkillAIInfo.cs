@@ -1,12 +1,12 @@
-/// <summary>A skill the AI may use: which slot (qmc) and which of its active skills (qmd).</summary>
+/// <summary>A skill the AI may use: which slot (caster) and which of its active skills (activeSkillIndex).</summary>
 public class SkillAIInfo
 {
-    public BattleSquadSlot qmc;
-    public int qmd = -1;
+    public BattleSquadSlot caster;
+    public int activeSkillIndex = -1;
 
     public void SkillAiInfoSetElements(BattleSquadSlot slot, int skillIndex)
     {
-        qmc = slot;
-        qmd = skillIndex;
+        caster = slot;
+        activeSkillIndex = skillIndex;
     }
 }

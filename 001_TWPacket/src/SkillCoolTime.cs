@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The cool time of one active skill of a slot. A skill starts charged (WAIT: waiting to be used);
-/// using it (gdy) starts the charge again. The data holds no cool time of its own, so a skill
+/// using it (Use) starts the charge again. The data holds no cool time of its own, so a skill
 /// charges over the battle's global skill delay (GeneralData.BATTLE_GLOBAL_DELAY_TIME), at the
 /// battle's speed.
 /// </summary>
@@ -42,19 +42,19 @@ public class SkillCoolTime
     }
 
     /// <summary>Charged and waiting to be used.</summary>
-    public bool gdw()
+    public bool IsCharged()
     {
         return coolTimeUpDateApplicationSquad == COOLTIME_STATE.WAIT;
     }
 
     /// <summary>Still charging.</summary>
-    public bool qmg
+    public bool IsCharging
     {
         get { return coolTimeUpDateApplicationSquad == COOLTIME_STATE.PLAYING; }
     }
 
     /// <summary>The skill is used: the charge starts again.</summary>
-    public void gdy()
+    public void Use()
     {
         if (IsSquadAssignOff)
         {

@@ -10,7 +10,7 @@ public static class SkillExamination
     }
 
     /// <summary>A skill is refused when no enemy is left standing to take it.</summary>
-    public static REFUSE_TYPE rlu(BattleSquadSlot slot, ActiveSkill skill)
+    public static REFUSE_TYPE Examine(BattleSquadSlot slot, ActiveSkill skill)
     {
         BattleSquad enemy = slot.GetEnemySquad();
         if (enemy == null || enemy.GetAliveNum() == 0)
@@ -20,7 +20,7 @@ public static class SkillExamination
         return REFUSE_TYPE.NONE;
     }
 
-    public static void geu(REFUSE_TYPE type)
+    public static void ShowRefusal(REFUSE_TYPE type)
     {
         if (type == REFUSE_TYPE.NO_TARGET)
         {

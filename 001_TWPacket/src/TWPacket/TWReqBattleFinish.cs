@@ -149,10 +149,10 @@ namespace TWPacket {
 			JSONObject bonusArray = JSONObjectPool.Get(JSONObject.Type.ARRAY);
 
 			// Bonus drops are sent for every result, give-up included. Only Equipment drops with
-			// pwj false and num above zero qualify, and the count sent is bonusNum, not num.
+			// excludedFromBonus false and num above zero qualify, and the count sent is bonusNum, not num.
 			foreach (BattleLoot loot in Battle.Instance.loots) {
 				if (loot.type == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
-					if (loot.pwj == false && loot.num > 0) {
+					if (loot.excludedFromBonus == false && loot.num > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
 						bonus.SetField ("wave_num", loot.waveNo);
 						bonus.SetField ("unit_id", loot.slotNum);
@@ -187,9 +187,9 @@ namespace TWPacket {
 			
 			JSONObject reward = response.GetField("reward");
 			CommonPacket.ParseBattleResult (reward, battleResult);
-			// The daily squad clear counts only when winner is 1 and pwr is set.
+			// The daily squad clear counts only when winner is 1 and IsBattleSquad is set.
 			if (battleResult._battleResult == 1) {
-				if (Battle.Instance.heroSquad.pwr == true) 
+				if (Battle.Instance.heroSquad.IsBattleSquad == true) 
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
 			
@@ -252,7 +252,7 @@ namespace TWPacket {
 			
 			foreach (BattleLoot loot in Battle.Instance.loots) {
 				if (loot.type == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
-					if (loot.pwj == false && loot.num > 0) {
+					if (loot.excludedFromBonus == false && loot.num > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
 						bonus.SetField ("wave_num", loot.waveNo);
 						bonus.SetField ("unit_id", loot.slotNum);
@@ -287,7 +287,7 @@ namespace TWPacket {
 			JSONObject reward = response.GetField("reward");
 			CommonPacket.ParseBattleResult (reward, battleResult);
 			if (battleResult._battleResult == 1) {
-				if (Battle.Instance.heroSquad.pwr == true) 
+				if (Battle.Instance.heroSquad.IsBattleSquad == true) 
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 			}
 			
@@ -351,7 +351,7 @@ namespace TWPacket {
 
 			foreach (BattleLoot loot in Battle.Instance.loots) {
 				if (loot.type == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
-					if (loot.pwj == false && loot.num > 0) {
+					if (loot.excludedFromBonus == false && loot.num > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
 						bonus.SetField ("wave_num", loot.waveNo);
 						bonus.SetField ("unit_id", loot.slotNum);
@@ -396,7 +396,7 @@ namespace TWPacket {
 			CommonPacket.ParseBattleResult (reward, battleResult);
 
 			if (battleResult._battleResult == (int)Battle.BATTLE_RESULT_STATE.WIN) {
-				if (Battle.Instance.heroSquad.pwr == true)
+				if (Battle.Instance.heroSquad.IsBattleSquad == true)
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
 				Stage currentStage = Battle.Instance.CurrentStage;
@@ -498,8 +498,8 @@ namespace TWPacket {
 						if (masterItem.HasField("unit_id")) {
 							MasterRewardInfo rewardInfo = new MasterRewardInfo();
 							rewardInfo.UnitID = masterItem.GetField("unit_id").n;
-							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
-							rewardInfo.bzk = (int)masterItem.GetField("qty").n;
+							rewardInfo.goodsType = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
+							rewardInfo.quantity = (int)masterItem.GetField("qty").n;
 							Battle.Instance.battleResult._masterRewardQueue.Enqueue(rewardInfo);
 						}
 					}
@@ -613,7 +613,7 @@ namespace TWPacket {
 			
 			foreach (BattleLoot loot in Battle.Instance.loots) {
 				if (loot.type == BattleLoot.DROP_TYPE.DT_EQUIPMENT) {
-					if (loot.pwj == false && loot.num > 0) {
+					if (loot.excludedFromBonus == false && loot.num > 0) {
 						JSONObject bonus = JSONObjectPool.Get ();
 						bonus.SetField ("wave_num", loot.waveNo);
 						bonus.SetField ("unit_id", loot.slotNum);
@@ -674,7 +674,7 @@ namespace TWPacket {
 			int userExp = (int)reward.GetField("user_exp").n;
 			CommonPacket.ParseBattleResult (reward, battleResult);
 			if (battleResult._battleResult == 1) {
-				if (Battle.Instance.heroSquad.pwr == true)
+				if (Battle.Instance.heroSquad.IsBattleSquad == true)
 					AchievementManager.ReceiveAchievementRequest(GarsaTo.Achievement.PURPOSE_TYPE.Daily_SquadBattleClear, 1);
 				
 				// The daily secret dungeon clear counts only when secretOwnerUserId equals this user's own id.
@@ -710,8 +710,8 @@ namespace TWPacket {
 						if (masterItem.HasField("unit_id")) {
 							MasterRewardInfo rewardInfo = new MasterRewardInfo();
 							rewardInfo.UnitID = masterItem.GetField("unit_id").n;
-							rewardInfo.bzj = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
-							rewardInfo.bzk = (int)masterItem.GetField("qty").n;
+							rewardInfo.goodsType = (TWGoodsType.Type)(int)masterItem.GetField("type").n;
+							rewardInfo.quantity = (int)masterItem.GetField("qty").n;
 							Battle.Instance.battleResult._masterRewardQueue.Enqueue(rewardInfo);
 						}
 					}
