@@ -1,23 +1,23 @@
 /// <summary>
-/// An awakened skill that fires in battle: its owner (pty) uses the active effect ptz on the
-/// slot ptx.
+/// An awakened skill that fires in battle: its owner uses the active effect awakenSkill on the
+/// slot skillSlot.
 /// </summary>
 public class AwakenedActiveSkillInfo : SelectedSkillInfo
 {
-    public BattleSquadSlot pty;
-    public GarsaTo.ActiveSkill ptz;
+    public BattleSquadSlot owner;
+    public GarsaTo.ActiveSkill awakenSkill;
 
-    public void bls()
+    public void Clear()
     {
-        ptx = null;
-        pty = null;
-        ptz = null;
+        skillSlot = null;
+        owner = null;
+        awakenSkill = null;
     }
 
-    public void bls(BattleSquadSlot slot, BattleSquadSlot target, GarsaTo.ActiveSkill skill, int value)
+    public void Select(BattleSquadSlot slot, BattleSquadSlot target, GarsaTo.ActiveSkill skill, int value)
     {
-        pty = slot;
-        ptx = target;
-        ptz = skill;
+        owner = slot;
+        skillSlot = target;
+        awakenSkill = skill;
     }
 }

@@ -229,15 +229,15 @@ public partial class BattleATB
     static BattleATB()
     {
         if (resetNormalSkillInfo == null)
-            resetNormalSkillInfo = delegate(SelectedNormalSkillInfo info) { info.bmg(); };
+            resetNormalSkillInfo = delegate(SelectedNormalSkillInfo info) { info.Clear(); };
         if (resetCounterSkillInfo == null)
-            resetCounterSkillInfo = delegate(SelectedCounterSkillInfo info) { info.bmd(); };
+            resetCounterSkillInfo = delegate(SelectedCounterSkillInfo info) { info.Clear(); };
         if (resetRepeatSkillInfo == null)
-            resetRepeatSkillInfo = delegate(SelectedRepeatSkillInfo info) { info.blz(); };
+            resetRepeatSkillInfo = delegate(SelectedRepeatSkillInfo info) { info.Clear(); };
         if (resetAdditionSkillInfo == null)
-            resetAdditionSkillInfo = delegate(SelectedAddtionSKillInfo info) { info.blv(); };
+            resetAdditionSkillInfo = delegate(SelectedAddtionSKillInfo info) { info.Clear(); };
         if (resetAwakenedSkillInfo == null)
-            resetAwakenedSkillInfo = delegate(AwakenedActiveSkillInfo info) { info.bls(); };
+            resetAwakenedSkillInfo = delegate(AwakenedActiveSkillInfo info) { info.Clear(); };
         SkillIconUIPath = "Battle/BattleHUD/Common/BattleSkillIconUI";
         SelectUIPoolName = "SelectUIPool";
         SkillReservedName = "SkillReserved";
@@ -272,8 +272,8 @@ public partial class BattleATB
         float globalDelayTime = GeneralData.GetGeneralData().BATTLE_GLOBAL_DELAY_TIME;
         turnDelayTime = GeneralData.GetGeneralData().BATTLE_TURN_DELAY_TIME;
         turnDelayValue = (int)GeneralData.GetGeneralData().BATTLE_TURN_DELAY_VALUE;
-        playerSelectedSkill.bmi.Setup(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
-        enemySelectedSkill.bmi.Setup(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
+        playerSelectedSkill.globalCoolTime.Setup(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
+        enemySelectedSkill.globalCoolTime.Setup(globalDelayTime, Battle.Instance.GetCurSpeedMultifly());
         InitSkillIconUI();
         playerSquad = player;
         enemySquad = enemy;
@@ -377,8 +377,8 @@ public partial class BattleATB
         bjs();
         bkt();
         bjf(true);
-        playerSelectedSkill.bmi.SetReady();
-        enemySelectedSkill.bmi.SetReady();
+        playerSelectedSkill.globalCoolTime.SetReady();
+        enemySelectedSkill.globalCoolTime.SetReady();
         bjg(true);
         ClearSkillTurnTexts();
         bkq();
@@ -408,8 +408,8 @@ public partial class BattleATB
         }
 
         bjf(true);
-        playerSelectedSkill.bmi.SetReady();
-        enemySelectedSkill.bmi.SetReady();
+        playerSelectedSkill.globalCoolTime.SetReady();
+        enemySelectedSkill.globalCoolTime.SetReady();
     }
 
     /// <summary>
@@ -417,20 +417,20 @@ public partial class BattleATB
     /// </summary>
     public void bjg()
     {
-        playerSelectedSkill.bmk();
-        playerSelectedSkill.bmk(reservedSkill.ptx, reservedSkill.pug);
-        bjd(playerSelectedSkill, playerSelectedSkill.puh);
-        bks(playerSquad.GetIndexSquadSlotIsMySelf(playerSelectedSkill.ptx), playerSelectedSkill.pug);
+        playerSelectedSkill.Clear();
+        playerSelectedSkill.Select(reservedSkill.skillSlot, reservedSkill.selectedSkillIndex);
+        bjd(playerSelectedSkill, playerSelectedSkill.activeSkill);
+        bks(playerSquad.GetIndexSquadSlotIsMySelf(playerSelectedSkill.skillSlot), playerSelectedSkill.selectedSkillIndex);
     }
 
     public bool rcl()
     {
-        return reservedSkill.ptw;
+        return reservedSkill.isEmpty;
     }
 
     public void bjh()
     {
-        reservedSkill.bmk();
+        reservedSkill.Clear();
     }
 
     private void ClearSkillTurnTexts()
@@ -469,22 +469,22 @@ public partial class BattleATB
     {
         bjd(playerSelectedSkill);
         bjd(enemySelectedSkill);
-        playerSelectedSkill.bmk();
-        enemySelectedSkill.bmk();
+        playerSelectedSkill.Clear();
+        enemySelectedSkill.Clear();
         pendingActiveSkills.Clear();
     }
 
     private void UpdateGlobalCoolTime()
     {
-        if (playerSelectedSkill.bmi.state == BattleGlobalSkillCoolTime.COOLTIME_STATE.PLAYING)
+        if (playerSelectedSkill.globalCoolTime.state == BattleGlobalSkillCoolTime.COOLTIME_STATE.PLAYING)
         {
             UpdateCoolTimeGauge();
         }
-        else if (playerSelectedSkill.bmi.state == BattleGlobalSkillCoolTime.COOLTIME_STATE.FINISHED)
+        else if (playerSelectedSkill.globalCoolTime.state == BattleGlobalSkillCoolTime.COOLTIME_STATE.FINISHED)
         {
             PlaySkillAvailableEffects();
             bjf(true);
-            playerSelectedSkill.bmi.SetReady();
+            playerSelectedSkill.globalCoolTime.SetReady();
         }
     }
 
@@ -494,7 +494,7 @@ public partial class BattleATB
     /// </summary>
     private void UpdateCoolTimeGauge()
     {
-        float progress = playerSelectedSkill.bmi.progress;
+        float progress = playerSelectedSkill.globalCoolTime.progress;
 
         for (int i = 0; i < 10; i++)
         {
@@ -634,7 +634,7 @@ public partial class BattleATB
         {
             SelectedCounterSkillInfo selectedCounterSkillInfo = counterSkillQueue.Dequeue();
 
-            if (selectedCounterSkillInfo.ptx.unitInstanceId != slot.unitInstanceId)
+            if (selectedCounterSkillInfo.skillSlot.unitInstanceId != slot.unitInstanceId)
             {
                 queue.Enqueue(selectedCounterSkillInfo);
             }
@@ -647,7 +647,7 @@ public partial class BattleATB
         {
             SelectedCounterSkillInfo selectedCounterSkillInfo2 = queue.Dequeue();
 
-            if (selectedCounterSkillInfo2.ptx.unitInstanceId != slot.unitInstanceId)
+            if (selectedCounterSkillInfo2.skillSlot.unitInstanceId != slot.unitInstanceId)
             {
                 counterSkillQueue.Enqueue(selectedCounterSkillInfo2);
             }
@@ -659,7 +659,7 @@ public partial class BattleATB
         {
             SelectedRepeatSkillInfo selectedRepeatSkillInfo = repeatSkillQueue.Dequeue();
 
-            if (selectedRepeatSkillInfo.ptx.unitInstanceId != slot.unitInstanceId)
+            if (selectedRepeatSkillInfo.skillSlot.unitInstanceId != slot.unitInstanceId)
             {
                 queue2.Enqueue(selectedRepeatSkillInfo);
             }
@@ -672,7 +672,7 @@ public partial class BattleATB
         {
             SelectedRepeatSkillInfo selectedRepeatSkillInfo2 = queue2.Dequeue();
 
-            if (selectedRepeatSkillInfo2.ptx.unitInstanceId != slot.unitInstanceId)
+            if (selectedRepeatSkillInfo2.skillSlot.unitInstanceId != slot.unitInstanceId)
             {
                 repeatSkillQueue.Enqueue(selectedRepeatSkillInfo2);
             }
@@ -684,7 +684,7 @@ public partial class BattleATB
         {
             SelectedAddtionSKillInfo selectedAddtionSKillInfo = additionSkillQueue.Dequeue();
 
-            if (selectedAddtionSKillInfo.ptx.unitInstanceId != slot.unitInstanceId)
+            if (selectedAddtionSKillInfo.skillSlot.unitInstanceId != slot.unitInstanceId)
             {
                 queue3.Enqueue(selectedAddtionSKillInfo);
             }
@@ -697,7 +697,7 @@ public partial class BattleATB
         {
             SelectedAddtionSKillInfo selectedAddtionSKillInfo2 = queue3.Dequeue();
 
-            if (selectedAddtionSKillInfo2.ptx.unitInstanceId != slot.unitInstanceId)
+            if (selectedAddtionSKillInfo2.skillSlot.unitInstanceId != slot.unitInstanceId)
             {
                 additionSkillQueue.Enqueue(selectedAddtionSKillInfo2);
             }
@@ -712,7 +712,7 @@ public partial class BattleATB
     public void bjp(BattleSquadSlot slot, BattleSquadSlot target)
     {
         SelectedCounterSkillInfo selectedCounterSkillInfo = counterSkillPool.GetNew();
-        selectedCounterSkillInfo.bmc(slot, target);
+        selectedCounterSkillInfo.Select(slot, target);
         counterSkillQueue.Enqueue(selectedCounterSkillInfo);
     }
 
@@ -724,7 +724,7 @@ public partial class BattleATB
     public void bjd(BattleSquadSlot slot, BattleTargetSet targets, bool option = false)
     {
         SelectedRepeatSkillInfo selectedRepeatSkillInfo = repeatSkillPool.GetNew();
-        selectedRepeatSkillInfo.blz(slot, targets, option);
+        selectedRepeatSkillInfo.Select(slot, targets, option);
         repeatSkillQueue.Enqueue(selectedRepeatSkillInfo);
     }
 
@@ -736,7 +736,7 @@ public partial class BattleATB
     public void bjd(BattleSquadSlot slot, int skillIndex)
     {
         SelectedAddtionSKillInfo selectedAddtionSKillInfo = additionSkillPool.GetNew();
-        selectedAddtionSKillInfo.blv(slot, skillIndex);
+        selectedAddtionSKillInfo.Select(slot, skillIndex);
         additionSkillQueue.Enqueue(selectedAddtionSKillInfo);
     }
 
@@ -748,7 +748,7 @@ public partial class BattleATB
     public void bjd(BattleSquadSlot slot, BattleSquadSlot target, GarsaTo.ActiveSkill skill, int value)
     {
         AwakenedActiveSkillInfo awakenedActiveSkillInfo = awakenedSkillPool.GetNew();
-        awakenedActiveSkillInfo.bls(slot, target, skill, value);
+        awakenedActiveSkillInfo.Select(slot, target, skill, value);
         bhe.Enqueue(awakenedActiveSkillInfo);
     }
 
@@ -762,11 +762,11 @@ public partial class BattleATB
 
         foreach (AwakenedActiveSkillInfo awakenedActiveSkillInfo in array)
         {
-            if (ActiveSkillSys.GetPatternInfo(awakenedActiveSkillInfo.ptz).__ne52d9c508c502347344d8c07 == 1050)
+            if (ActiveSkillSys.GetPatternInfo(awakenedActiveSkillInfo.awakenSkill).__ne52d9c508c502347344d8c07 == 1050)
             {
-                if (awakenedActiveSkillInfo.ptx == slot)
+                if (awakenedActiveSkillInfo.skillSlot == slot)
                 {
-                    if (ActiveSkillSys.CanFireAwakened(awakenedActiveSkillInfo.ptz))
+                    if (ActiveSkillSys.CanFireAwakened(awakenedActiveSkillInfo.awakenSkill))
                     {
                         return true;
                     }
@@ -792,8 +792,8 @@ public partial class BattleATB
     public void bju()
     {
         // Both global cooldowns get Tick before UpdateGlobalCoolTime reads the player's state.
-        playerSelectedSkill.bmi.Tick();
-        enemySelectedSkill.bmi.Tick();
+        playerSelectedSkill.globalCoolTime.Tick();
+        enemySelectedSkill.globalCoolTime.Tick();
         UpdateGlobalCoolTime();
 
         // Everything below runs only while Battle.Instance.logManager.pwh is true. The cooldown updates above
@@ -872,16 +872,16 @@ public partial class BattleATB
             // Pending skills are ordered by higher caster quv first, then lower FieldPosition, then cha.
             pendingActiveSkills.Sort(delegate(SelectedActiveSkillInfo a, SelectedActiveSkillInfo b)
             {
-                int num = a.ptx.unitInstance.parameter.total.speed;
-                int num2 = b.ptx.unitInstance.parameter.total.speed;
+                int num = a.skillSlot.unitInstance.parameter.total.speed;
+                int num2 = b.skillSlot.unitInstance.parameter.total.speed;
                 int num3 = num2.CompareTo(num);
                 if (num3 == 0)
                 {
-                    int num4 = a.ptx.FieldPosition();
-                    num3 = num4.CompareTo(b.ptx.FieldPosition());
+                    int num4 = a.skillSlot.FieldPosition();
+                    num3 = num4.CompareTo(b.skillSlot.FieldPosition());
                     if (num3 == 0)
                     {
-                        num3 = a.ptx.teamType.CompareTo(b.ptx.teamType);
+                        num3 = a.skillSlot.teamType.CompareTo(b.skillSlot.teamType);
                     }
 
                     return num3;
@@ -904,9 +904,9 @@ public partial class BattleATB
         for (int i = 0; i < count; i++)
         {
             SelectedActiveSkillInfo selectedActiveSkillInfo = pendingActiveSkills[i];
-            SkillCoolTime skillCoolTime = selectedActiveSkillInfo.ptx.GetSkillAlive(selectedActiveSkillInfo.pug);
+            SkillCoolTime skillCoolTime = selectedActiveSkillInfo.skillSlot.GetSkillAlive(selectedActiveSkillInfo.selectedSkillIndex);
 
-            if (selectedActiveSkillInfo.ptx.teamType == BattleSquad.TYPE.ENEMY)
+            if (selectedActiveSkillInfo.skillSlot.teamType == BattleSquad.TYPE.ENEMY)
             {
                 if (skillCoolTime.IsCharged())
                 {
@@ -932,30 +932,30 @@ public partial class BattleATB
         // IsCharged(). When no enemy entry qualifies, the first entry is used.
         SortPendingActiveSkills();
         SelectedActiveSkillInfo selectedActiveSkillInfo = SelectPendingActiveSkill();
-        BattleSquadSlot ptx = selectedActiveSkillInfo.ptx;
-        int pug = selectedActiveSkillInfo.pug;
-        int pui = selectedActiveSkillInfo.pui;
-        if (ptx == null)
+        BattleSquadSlot skillSlot = selectedActiveSkillInfo.skillSlot;
+        int skillIndex = selectedActiveSkillInfo.selectedSkillIndex;
+        int iconIndex = selectedActiveSkillInfo.iconIndex;
+        if (skillSlot == null)
         {
             throw new UnityException();
         }
 
         // The chosen entry is reset and removed from pendingActiveSkills even when its caster is
         // not pxz and nothing fired. A dead caster's selection therefore never stays pending.
-        if (ptx.IsSquadSelfAlive)
+        if (skillSlot.IsSquadSelfAlive)
         {
-            ptx.UseActiveSkill(pug);
-            SkillCoolTime skillCoolTime = ptx.GetSkillAlive(pug);
+            skillSlot.UseActiveSkill(skillIndex);
+            SkillCoolTime skillCoolTime = skillSlot.GetSkillAlive(skillIndex);
             skillCoolTime.Use();
-            selectedActiveSkillInfo.bmi.Begin();
-            // pui is the icon index, slot × 2 + skill, so pui 7 means slot 3, second skill. For a
+            selectedActiveSkillInfo.globalCoolTime.Begin();
+            // iconIndex is slot × 2 + skill, so iconIndex 7 means slot 3, second skill. For a
             // player cast this shows that icon's skill cooldown sprite, moves the start effect
             // onto the icon, parks the reserved effect and shows all global cooldown sprites.
-            if (selectedActiveSkillInfo.ptx.teamType == BattleSquad.TYPE.HERO)
+            if (selectedActiveSkillInfo.skillSlot.teamType == BattleSquad.TYPE.HERO)
             {
-                bjd(false, pui);
+                bjd(false, iconIndex);
                 bkv();
-                bku(pui/2, pui%2);
+                bku(iconIndex/2, iconIndex%2);
                 bkt();
                 bjf(false);
             }
@@ -963,9 +963,9 @@ public partial class BattleATB
             result = true;
         }
 
-        // playerSelectedSkill and enemySelectedSkill are reused for every selection. bmk resets
+        // playerSelectedSkill and enemySelectedSkill are reused for every selection. Clear resets
         // the object in place, and Remove then drops that same reference.
-        selectedActiveSkillInfo.bmk();
+        selectedActiveSkillInfo.Clear();
         bool flag = pendingActiveSkills.Remove(selectedActiveSkillInfo);
         if (result)
         {
@@ -982,25 +982,25 @@ public partial class BattleATB
     {
         if (counterSkillQueue.Count > 0)
         {
-            // The entry is dequeued before it is checked. If the target pue is no longer pxz, or
+            // The entry is dequeued before it is checked. If the target counterTarget is no longer pxz, or
             // the slot has qde, the entry is discarded and false lets the frame continue. A slot
             // that is not pxz also discards its entry, but returns true, which ends this frame's
             // processing.
             SelectedCounterSkillInfo selectedCounterSkillInfo = counterSkillQueue.Dequeue();
-            BattleSquadSlot ptx = selectedCounterSkillInfo.ptx;
-            if (ptx.IsSquadSelfAlive)
+            BattleSquadSlot skillSlot = selectedCounterSkillInfo.skillSlot;
+            if (skillSlot.IsSquadSelfAlive)
             {
-                if (!selectedCounterSkillInfo.pue.IsSquadSelfAlive)
+                if (!selectedCounterSkillInfo.counterTarget.IsSquadSelfAlive)
                 {
                     return false;
                 }
 
-                if (ptx.m_buff.IsBind)
+                if (skillSlot.m_buff.IsBind)
                 {
                     return false;
                 }
 
-                ptx.Attack(selectedCounterSkillInfo.pue);
+                skillSlot.Attack(selectedCounterSkillInfo.counterTarget);
             }
 
             return true;
@@ -1014,29 +1014,29 @@ public partial class BattleATB
         if (repeatSkillQueue.Count > 0)
         {
             SelectedRepeatSkillInfo selectedRepeatSkillInfo = repeatSkillQueue.Dequeue();
-            BattleSquadSlot ptx = selectedRepeatSkillInfo.ptx;
-            // Entries for slots that are not pxz, or whose puc lacks pzg, are discarded with
-            // false. The blocking flag depends on puc.isRepeatSkill: qdc when it is set, qde otherwise.
-            if (ptx.IsSquadSelfAlive)
+            BattleSquadSlot skillSlot = selectedRepeatSkillInfo.skillSlot;
+            // Entries for slots that are not pxz, or whose repeatTargets lacks pzg, are discarded with
+            // false. The blocking flag depends on repeatTargets.isRepeatSkill: qdc when it is set, qde otherwise.
+            if (skillSlot.IsSquadSelfAlive)
             {
-                if (!selectedRepeatSkillInfo.puc.pzg)
+                if (!selectedRepeatSkillInfo.repeatTargets.pzg)
                 {
                     return false;
                 }
 
-                if (selectedRepeatSkillInfo.puc.isRepeatSkill)
+                if (selectedRepeatSkillInfo.repeatTargets.isRepeatSkill)
                 {
-                    if (ptx.m_buff.HasSilence)
+                    if (skillSlot.m_buff.HasSilence)
                     {
                         return false;
                     }
                 }
-                else if (ptx.m_buff.IsBind)
+                else if (skillSlot.m_buff.IsBind)
                 {
                     return false;
                 }
 
-                ptx.Attack(selectedRepeatSkillInfo.puc);
+                skillSlot.Attack(selectedRepeatSkillInfo.repeatTargets);
                 return true;
             }
         }
@@ -1049,24 +1049,24 @@ public partial class BattleATB
         if (additionSkillQueue.Count > 0)
         {
             SelectedAddtionSKillInfo selectedAddtionSKillInfo = additionSkillQueue.Dequeue();
-            BattleSquadSlot ptx = selectedAddtionSKillInfo.ptx;
-            if (ptx.IsSquadSelfAlive)
+            BattleSquadSlot skillSlot = selectedAddtionSKillInfo.skillSlot;
+            if (skillSlot.IsSquadSelfAlive)
             {
-                // A pub of -1 is checked against qde, and any other index against qdc. UseAdditionalAction
-                // receives pub unchanged, including -1.
-                if (selectedAddtionSKillInfo.pub == -1)
+                // An additionSkillIndex of -1 is checked against qde, and any other index against qdc. UseAdditionalAction
+                // receives additionSkillIndex unchanged, including -1.
+                if (selectedAddtionSKillInfo.additionSkillIndex == -1)
                 {
-                    if (ptx.m_buff.IsBind)
+                    if (skillSlot.m_buff.IsBind)
                     {
                         return false;
                     }
                 }
-                else if (ptx.m_buff.HasSilence)
+                else if (skillSlot.m_buff.HasSilence)
                 {
                     return false;
                 }
 
-                ptx.UseAdditionalAction(selectedAddtionSKillInfo.pub);
+                skillSlot.UseAdditionalAction(selectedAddtionSKillInfo.additionSkillIndex);
                 return true;
             }
         }
@@ -1145,33 +1145,33 @@ public partial class BattleATB
             {
                 BattleSquadSlot slot = readySlots[j];
                 SelectedNormalSkillInfo selectedNormalSkillInfo = normalSkillPool.GetNew();
-                selectedNormalSkillInfo.bmg(slot, slot.actionGauge);
+                selectedNormalSkillInfo.Select(slot, slot.actionGauge);
                 normalSkillInfos.Add(selectedNormalSkillInfo);
             }
 
             if (normalSkillInfos.Count > 1)
             {
-                // Slots ready in the same tick are ordered by higher puf first, then higher quv,
+                // Slots ready in the same tick are ordered by higher reachedGauge first, then higher quv,
                 // then cha enum order, and then cfn position within the shared squad.
                 normalSkillInfos.Sort(delegate(SelectedNormalSkillInfo a, SelectedNormalSkillInfo b)
                 {
-                    int num2 = b.puf.CompareTo(a.puf);
+                    int num2 = b.reachedGauge.CompareTo(a.reachedGauge);
                     if (num2 == 0)
                     {
-                        int num3 = a.ptx.unitInstance.parameter.total.speed;
-                        int num4 = b.ptx.unitInstance.parameter.total.speed;
+                        int num3 = a.skillSlot.unitInstance.parameter.total.speed;
+                        int num4 = b.skillSlot.unitInstance.parameter.total.speed;
                         num2 = num4.CompareTo(num3);
                         if (num2 == 0)
                         {
-                            if (a.ptx.teamType != b.ptx.teamType)
+                            if (a.skillSlot.teamType != b.skillSlot.teamType)
                             {
-                                num2 = a.ptx.teamType.CompareTo(b.ptx.teamType);
+                                num2 = a.skillSlot.teamType.CompareTo(b.skillSlot.teamType);
                                 return num2;
                             }
 
-                            BattleSquad squad = a.ptx.GetMyBattleSquad();
-                            int index = squad.GetIndexSquadSlotIsMySelf(a.ptx);
-                            int index2 = squad.GetIndexSquadSlotIsMySelf(b.ptx);
+                            BattleSquad squad = a.skillSlot.GetMyBattleSquad();
+                            int index = squad.GetIndexSquadSlotIsMySelf(a.skillSlot);
+                            int index2 = squad.GetIndexSquadSlotIsMySelf(b.skillSlot);
                             num2 = index.CompareTo(index2);
                             return num2;
                         }
@@ -1186,7 +1186,7 @@ public partial class BattleATB
             for (int k = 0; k < normalSkillInfos.Count; k++)
             {
                 SelectedNormalSkillInfo selectedNormalSkillInfo = normalSkillInfos[k];
-                selectedNormalSkillInfo.ptx.SpendTurnGauge();
+                selectedNormalSkillInfo.skillSlot.SpendTurnGauge();
                 normalSkillQueue.Enqueue(selectedNormalSkillInfo);
             }
 
@@ -1233,20 +1233,20 @@ public partial class BattleATB
         if (heldNormalSkillQueue.Count > 0)
         {
             SelectedNormalSkillInfo selectedNormalSkillInfo = heldNormalSkillQueue.Dequeue();
-            BattleSquadSlot ptx = selectedNormalSkillInfo.ptx;
+            BattleSquadSlot skillSlot = selectedNormalSkillInfo.skillSlot;
             // An entry whose slot is no longer pxz is consumed and returns false, so the frame
             // goes on to active and normal skills.
-            if (ptx.IsSquadSelfAlive)
+            if (skillSlot.IsSquadSelfAlive)
             {
-                if (ptx.m_buff.IsBind)
+                if (skillSlot.m_buff.IsBind)
                 {
-                    ptx.actionGauge = 0;
-                    ptx.LoseTurn();
-                    ptx.GetMyBattleSquad().SetSquadCardCurtainOn(ptx, false);
+                    skillSlot.actionGauge = 0;
+                    skillSlot.LoseTurn();
+                    skillSlot.GetMyBattleSquad().SetSquadCardCurtainOn(skillSlot, false);
                 }
                 else
                 {
-                    ptx.NormalAttack();
+                    skillSlot.NormalAttack();
                 }
 
                 result = true;
@@ -1280,33 +1280,33 @@ public partial class BattleATB
                         case NORMAL_SKILL_DELAY_STATE_TYPE.FINISHED:
                         {
                             SelectedNormalSkillInfo selectedNormalSkillInfo = normalSkillQueue.Dequeue();
-                            BattleSquadSlot ptx = selectedNormalSkillInfo.ptx;
-                            if (ptx.IsSquadSelfAlive)
+                            BattleSquadSlot skillSlot = selectedNormalSkillInfo.skillSlot;
+                            if (skillSlot.IsSquadSelfAlive)
                             {
                                 // When the continuous buff system starts playing for this slot,
                                 // the action is deferred. The entry moves to heldNormalSkillQueue,
                                 // and ProcessHeldNormalSkill performs it on a later frame without
                                 // repeating the buff check. DelayState stays FINISHED on this
                                 // path.
-                                if (ApplyContinuousBuff(ptx))
+                                if (ApplyContinuousBuff(skillSlot))
                                 {
                                     heldNormalSkillQueue.Enqueue(selectedNormalSkillInfo);
                                     return;
                                 }
 
                                 // The qde branch resets the gauge to 0, calls LoseTurn and then the
-                                // squad's cex(ptx, false), instead of the NormalAttack action.
+                                // squad's cex(skillSlot, false), instead of the NormalAttack action.
                                 // ProcessHeldNormalSkill repeats this branch, so keep the two in
                                 // step.
-                                if (ptx.m_buff.IsBind)
+                                if (skillSlot.m_buff.IsBind)
                                 {
-                                    ptx.actionGauge = 0;
-                                    ptx.LoseTurn();
-                                    ptx.GetMyBattleSquad().SetSquadCardCurtainOn(ptx, false);
+                                    skillSlot.actionGauge = 0;
+                                    skillSlot.LoseTurn();
+                                    skillSlot.GetMyBattleSquad().SetSquadCardCurtainOn(skillSlot, false);
                                 }
                                 else
                                 {
-                                    ptx.NormalAttack();
+                                    skillSlot.NormalAttack();
                                 }
 
                                 // Each action performed sends DelayState back to READY, so the
@@ -1336,7 +1336,7 @@ public partial class BattleATB
     {
         if (playerSelectedSkill != null)
         {
-            if (!playerSelectedSkill.ptw)
+            if (!playerSelectedSkill.isEmpty)
             {
                 return true;
             }
@@ -1372,9 +1372,9 @@ public partial class BattleATB
 
     private void UpdateEnemySkillAI(bool firstTurn = false)
     {
-        // The enemy AI picks only while enemySelectedSkill.ptw is set, so a held selection stays
+        // The enemy AI picks only while enemySelectedSkill.isEmpty is set, so a held selection stays
         // until it is used or cancelled.
-        if (enemySelectedSkill.ptw)
+        if (enemySelectedSkill.isEmpty)
         {
             SkillAIInfo skillAIInfo = SkillAI.gdd(enemySquad, playerSquad, firstTurn);
             if (skillAIInfo != null)
@@ -1386,7 +1386,7 @@ public partial class BattleATB
 
     private void UpdatePlayerSkillAI(bool firstTurn)
     {
-        if (playerSelectedSkill.ptw)
+        if (playerSelectedSkill.isEmpty)
         {
             SkillAIInfo skillAIInfo = SkillAI.gdd(playerSquad, enemySquad, firstTurn);
             if (skillAIInfo != null)
@@ -1456,11 +1456,11 @@ public partial class BattleATB
     {
         get
         {
-            if (!enemySelectedSkill.ptw)
+            if (!enemySelectedSkill.isEmpty)
             {
-                if (!enemySelectedSkill.bmi.isRunning)
+                if (!enemySelectedSkill.globalCoolTime.isRunning)
                 {
-                    if (!enemySelectedSkill.ptx.GetSkillAlive(enemySelectedSkill.pug).IsCharging)
+                    if (!enemySelectedSkill.skillSlot.GetSkillAlive(enemySelectedSkill.selectedSkillIndex).IsCharging)
                     {
                         return true;
                     }
@@ -1475,13 +1475,13 @@ public partial class BattleATB
     {
         get
         {
-            // A selection is ready only when ptw, the global cooldown's isRunning and the skill
+            // A selection is ready only when isEmpty, the global cooldown's isRunning and the skill
             // cooldown's IsCharging are all clear.
-            if (!playerSelectedSkill.ptw)
+            if (!playerSelectedSkill.isEmpty)
             {
-                if (!playerSelectedSkill.bmi.isRunning)
+                if (!playerSelectedSkill.globalCoolTime.isRunning)
                 {
-                    if (!playerSelectedSkill.ptx.GetSkillAlive(playerSelectedSkill.pug).IsCharging)
+                    if (!playerSelectedSkill.skillSlot.GetSkillAlive(playerSelectedSkill.selectedSkillIndex).IsCharging)
                     {
                         return true;
                     }
@@ -1645,13 +1645,13 @@ public partial class BattleATB
 
                         // While a reservation exists, tapping the currently selected skill again
                         // clears the reservation if the skill is still usable.
-                        if (!reservedSkill.ptw)
+                        if (!reservedSkill.isEmpty)
                         {
                             if (CanUseSkill(slotIndex, skillIndex))
                             {
                                 if (bjr(slotIndex, skillIndex))
                                 {
-                                    reservedSkill.bmk();
+                                    reservedSkill.Clear();
                                 }
                             }
                         }
@@ -1664,11 +1664,11 @@ public partial class BattleATB
                             if (Battle.Instance.CurState == Battle.BATTLE_STATE.TRAINING ||
                                 Battle.Instance.CurState == Battle.BATTLE_STATE.WORLD_BOSS)
                             {
-                                reservedSkill.bmk();
+                                reservedSkill.Clear();
 
                                 if (enemySquad.pwy)
                                 {
-                                    reservedSkill.bmk(playerSelectedSkill.ptx, playerSelectedSkill.pug);
+                                    reservedSkill.Select(playerSelectedSkill.skillSlot, playerSelectedSkill.selectedSkillIndex);
                                 }
                             }
                         }
@@ -1790,12 +1790,12 @@ public partial class BattleATB
     {
         if (info != null)
         {
-            if (!info.ptw)
+            if (!info.isEmpty)
             {
                 // Only a caster with a pyd is passed on to ShowSkillCast.
-                if (!(info.ptx.skill_cast_obj == null))
+                if (!(info.skillSlot.skill_cast_obj == null))
                 {
-                    Battle.Instance.ShowSkillCast(info.ptx.effctFont, skill);
+                    Battle.Instance.ShowSkillCast(info.skillSlot.effctFont, skill);
                 }
             }
         }
@@ -1805,11 +1805,11 @@ public partial class BattleATB
     {
         if (info != null)
         {
-            if (!info.ptw)
+            if (!info.isEmpty)
             {
-                if (!(info.ptx.skill_cast_obj == null))
+                if (!(info.skillSlot.skill_cast_obj == null))
                 {
-                    Battle.Instance.HideSkillCast(info.ptx.effctFont);
+                    Battle.Instance.HideSkillCast(info.skillSlot.effctFont);
                 }
             }
         }
@@ -1861,11 +1861,11 @@ public partial class BattleATB
     public bool bjr(int slotIndex, int skillIndex)
     {
         BattleSquadSlot slot = playerSquad.GetBattleSquadSlotSearchIndex(slotIndex);
-        if (!playerSelectedSkill.ptw)
+        if (!playerSelectedSkill.isEmpty)
         {
-            if (playerSelectedSkill.ptx == slot)
+            if (playerSelectedSkill.skillSlot == slot)
             {
-                if (playerSelectedSkill.pug == skillIndex)
+                if (playerSelectedSkill.selectedSkillIndex == skillIndex)
                 {
                     return true;
                 }
@@ -1924,11 +1924,11 @@ public partial class BattleATB
         }
 
         // Tapping the skill that is already selected cancels it and returns false.
-        if (!playerSelectedSkill.ptw)
+        if (!playerSelectedSkill.isEmpty)
         {
-            if (playerSelectedSkill.ptx == slot)
+            if (playerSelectedSkill.skillSlot == slot)
             {
-                if (playerSelectedSkill.pug == skillIndex)
+                if (playerSelectedSkill.selectedSkillIndex == skillIndex)
                 {
                     bkn();
                     return false;
@@ -1940,13 +1940,13 @@ public partial class BattleATB
         // the new icon if it ran afterwards.
         bkn();
         bks(slotIndex, skillIndex);
-        playerSelectedSkill.bmk(slot, skillIndex);
+        playerSelectedSkill.Select(slot, skillIndex);
         bjd(playerSelectedSkill, skill);
         return true;
     }
 
     /// <summary>
-    /// Cancels the player selection. bjd reads ptx, so it must run before bmk clears the selection.
+    /// Cancels the player selection. bjd reads skillSlot, so it must run before Clear empties the selection.
     /// The reserved effect is parked at the end.
     /// </summary>
     public void bkn()
@@ -1957,7 +1957,7 @@ public partial class BattleATB
         }
 
         bjd(playerSelectedSkill);
-        playerSelectedSkill.bmk();
+        playerSelectedSkill.Clear();
         bkt();
     }
 
@@ -1972,15 +1972,15 @@ public partial class BattleATB
         }
 
         bjd(enemySelectedSkill);
-        enemySelectedSkill.bmk();
+        enemySelectedSkill.Clear();
     }
 
     public bool rcy(BattleSquadSlot slot)
     {
         bool result = false;
-        if (!playerSelectedSkill.ptw)
+        if (!playerSelectedSkill.isEmpty)
         {
-            if (playerSelectedSkill.ptx == slot)
+            if (playerSelectedSkill.skillSlot == slot)
             {
                 bkn();
                 result = true;
@@ -1992,9 +1992,9 @@ public partial class BattleATB
 
     public void bjg(BattleSquadSlot slot)
     {
-        if (!enemySelectedSkill.ptw)
+        if (!enemySelectedSkill.isEmpty)
         {
-            if (enemySelectedSkill.ptx == slot)
+            if (enemySelectedSkill.skillSlot == slot)
             {
                 bko();
             }
@@ -2007,8 +2007,8 @@ public partial class BattleATB
     /// </summary>
     private void SetEnemySkill(SkillAIInfo info)
     {
-        enemySelectedSkill.bmk(info.caster, info.activeSkillIndex);
-        GarsaTo.ActiveSkill activeSkill = enemySelectedSkill.ptx.unitInstance.GetActiveSkill(info.activeSkillIndex);
+        enemySelectedSkill.Select(info.caster, info.activeSkillIndex);
+        GarsaTo.ActiveSkill activeSkill = enemySelectedSkill.skillSlot.unitInstance.GetActiveSkill(info.activeSkillIndex);
         if (activeSkill == null)
         {
             return;
@@ -2540,18 +2540,18 @@ public partial class BattleATB
 
     public void blc()
     {
-        if (!playerSelectedSkill.ptw)
+        if (!playerSelectedSkill.isEmpty)
         {
-            if (playerSelectedSkill.ptx.ShowsSkillIcons)
+            if (playerSelectedSkill.skillSlot.ShowsSkillIcons)
             {
-                GarsaTo.ActiveSkillPatternInfo pattern = ActiveSkillSys.GetPatternInfo(playerSelectedSkill.puh);
+                GarsaTo.ActiveSkillPatternInfo pattern = ActiveSkillSys.GetPatternInfo(playerSelectedSkill.activeSkill);
                 // For these pattern ids, targeting is re-run into the static targetingLog, which
                 // every instance shares. An empty target list cancels the selection.
                 if (pattern.__ne52d9c508c502347344d8c07 == 2045 ||
                     pattern.__ne52d9c508c502347344d8c07 == 2145 ||
                     pattern.__ne52d9c508c502347344d8c07 == 1191)
                 {
-                    TargetingPattern.HitTarget(playerSelectedSkill.ptx, ref targetingLog.atk_targetset, playerSelectedSkill.puh, pattern);
+                    TargetingPattern.HitTarget(playerSelectedSkill.skillSlot, ref targetingLog.atk_targetset, playerSelectedSkill.activeSkill, pattern);
 
                     if (targetingLog.atk_targetset.m_dicTargetSquad.Count == 0)
                     {
@@ -2561,19 +2561,19 @@ public partial class BattleATB
             }
         }
 
-        if (enemySelectedSkill.ptw)
+        if (enemySelectedSkill.isEmpty)
         {
             return;
         }
 
-        if (enemySelectedSkill.ptx.ShowsSkillIcons)
+        if (enemySelectedSkill.skillSlot.ShowsSkillIcons)
         {
-            GarsaTo.ActiveSkillPatternInfo pattern2 = ActiveSkillSys.GetPatternInfo(enemySelectedSkill.puh);
+            GarsaTo.ActiveSkillPatternInfo pattern2 = ActiveSkillSys.GetPatternInfo(enemySelectedSkill.activeSkill);
             if (pattern2.__ne52d9c508c502347344d8c07 == 2045 ||
                 pattern2.__ne52d9c508c502347344d8c07 == 2145 ||
                 pattern2.__ne52d9c508c502347344d8c07 == 1191)
             {
-                TargetingPattern.HitTarget(enemySelectedSkill.ptx, ref targetingLog.atk_targetset, enemySelectedSkill.puh, pattern2);
+                TargetingPattern.HitTarget(enemySelectedSkill.skillSlot, ref targetingLog.atk_targetset, enemySelectedSkill.activeSkill, pattern2);
 
                 if (targetingLog.atk_targetset.m_dicTargetSquad.Count == 0)
                 {

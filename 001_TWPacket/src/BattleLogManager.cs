@@ -398,7 +398,7 @@ public partial class BattleLogManager
         for (int i = 0; i < m_AwakenedActiveSkillList_buff.Count; ++i) 
         {
             AwakenedActiveSkillInfo skill = m_AwakenedActiveSkillList_buff[i];
-            BattleSquadSlot slt = ((SelectedSkillInfo)skill).ptx;
+            BattleSquadSlot slt = ((SelectedSkillInfo)skill).skillSlot;
             if (slt == slot)
             {
                 flag = true;
@@ -456,23 +456,23 @@ public partial class BattleLogManager
 
                     // The id checks come before the type checks, so a skill with one of these ids
                     // lands in its id list even if its type field would match 4000 or 4001.
-                    if (ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 603100 ||
-                        ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 603101 ||
-                        ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 603102)
+                    if (ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 603100 ||
+                        ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 603101 ||
+                        ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 603102)
                     {
                         m_AwakenedActiveSkillList_danceStepCondition.Add(skill);
                     }
-                    else if (ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 503600 || 
-                             ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 503601)
+                    else if (ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 503600 || 
+                             ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 503601)
                     {
                         // valentine 버프의 경우 다른 버프보다 우선순위 높아야하기때문에 따로 처리.
                         m_AwakenedActiveSkillList_buff.Add(skill);
                     }
-                    else if (ActiveSkillSys.GetPatternInfo(skill.ptz).__ne52d9c508c502347344d8c07 == 4000)
+                    else if (ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__ne52d9c508c502347344d8c07 == 4000)
                     {
                         m_AwakenedActiveSkillList_guard.Add(skill);
                     }
-                    else if (ActiveSkillSys.GetPatternInfo(skill.ptz).__ne52d9c508c502347344d8c07 == 4001)
+                    else if (ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__ne52d9c508c502347344d8c07 == 4001)
                     {
                         m_AwakenedActiveSkillList_debuff.Add(skill);
                     }
@@ -488,17 +488,17 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_guard.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_guard[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
-                        if (ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne52d9c508c502347344d8c07 == 4000)
+                        if (ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__ne52d9c508c502347344d8c07 == 4000)
                         {
                             // Every entry in this list already has type 4000, so giy runs once per
                             // guard skill.
                             _log.atk_targetset.ClearTarget();
                         }
-                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
 
-                        _log.btf(tmpAASkilInfo.ptz);
+                        _log.btf(tmpAASkilInfo.awakenSkill);
                     }
                     Battle.Instance.HoldTurnOrder();
                     Battle.Instance.ReleaseTurnOrder();
@@ -513,12 +513,12 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_debuff.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_debuff[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
-                        BattleSquadSlot attacker = tmpAASkilInfo.pty;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        BattleSquadSlot attacker = tmpAASkilInfo.owner;
 
                         ActiveSkillSys.SetAwakenedAttacker(attacker, ref _log);
-                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
-                        _log.btf(tmpAASkilInfo.ptz);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
+                        _log.btf(tmpAASkilInfo.awakenSkill);
                     }
                     Battle.Instance.HoldTurnOrder();
                     Battle.Instance.ReleaseTurnOrder();
@@ -532,14 +532,14 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_etc.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_etc[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
                         // Two different TargetAwakenedAttack overloads run here: the first without the skill field,
                         // the second with it.
-                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log);
-                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
 
-                        _log.btf(tmpAASkilInfo.ptz);
+                        _log.btf(tmpAASkilInfo.awakenSkill);
                     }
                     Battle.Instance.HoldTurnOrder();
                     Battle.Instance.ReleaseTurnOrder();
@@ -566,7 +566,7 @@ public partial class BattleLogManager
                         {
                             AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_buff[order];
 
-                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__n4bf5122f344554c53bde2ebb.SecretKey;
+                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey;
                             if (stateType == m_BuffSkillForValentineOrder[i])
                             {
                                 m_AwakenedActiveSkillList_buffForValentine.Add(tmpAASkilInfo);
@@ -584,18 +584,18 @@ public partial class BattleLogManager
                     for (int num = 0; num < m_AwakenedActiveSkillList_buffForValentine.Count; ++num)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_buffForValentine[num];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
-                        ActiveSkillSys.foe(tmpAASkilInfo.ptz, targetSlot, ref _log);
-                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
-                        _log.btf(tmpAASkilInfo.ptz);
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        ActiveSkillSys.foe(tmpAASkilInfo.awakenSkill, targetSlot, ref _log);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
+                        _log.btf(tmpAASkilInfo.awakenSkill);
 
                         // This checks __ne77b9a9ae9e30b0dbdb6f510, a different field from the one
                         // the buff list was sorted by. rlm runs only when this field holds 503600
                         // or 503601.
-                        if ((ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510 == 503600 || 
-                             ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510 == 503601))
+                        if ((ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__ne77b9a9ae9e30b0dbdb6f510 == 503600 || 
+                             ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__ne77b9a9ae9e30b0dbdb6f510 == 503601))
                         {
-                            targetSlot.awakenedSkillDish.fwi().rlm((SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510);
+                            targetSlot.awakenedSkillDish.fwi().rlm((SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__ne77b9a9ae9e30b0dbdb6f510);
                         }
                         // In this group HoldTurnOrder and ReleaseTurnOrder run after every skill. The other groups run
                         // them once per group.
@@ -618,7 +618,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_danceStepCondition.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
                         if (targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN)
                         {
@@ -647,7 +647,7 @@ public partial class BattleLogManager
                         {
                             AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[order];
 
-                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__n4bf5122f344554c53bde2ebb.SecretKey;
+                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey;
                             if (stateType == m_DanceStepOrder[i])
                             {
                                 m_AwakenedActiveSkillList_danceStep.Add(tmpAASkilInfo);
@@ -664,14 +664,14 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_danceStep.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStep[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
 
                         // A target already in DODGE gets neither the hit animation nor the effect
                         // for this step.
                         if (targetSlot.status != BattleSquadSlot.STATUS_TYPE.DODGE)
                         {
-                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__n4bf5122f344554c53bde2ebb.SecretKey;
+                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey;
                             // 현재는 각 스킬에 타격 애니메이션이 다르기 때문에 일단 하드코딩
                             switch (stateType)
                             {
@@ -687,8 +687,8 @@ public partial class BattleLogManager
                                 default:
                                     break;
                             }
-                            ActiveSkillSys.foe(tmpAASkilInfo.ptz, targetSlot, ref _log);
-                            ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                            ActiveSkillSys.foe(tmpAASkilInfo.awakenSkill, targetSlot, ref _log);
+                            ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
                         }
                     }
 
@@ -709,7 +709,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_danceStepCondition.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
                         if (targetSlot.status == BattleSquadSlot.STATUS_TYPE.DODGE
                             && targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN)

@@ -1,36 +1,36 @@
 /// <summary>
-/// One side's chosen active skill: the slot (ptx), its skill index (pug), the icon index
-/// (pui = position × 2 + skill) and the skill (puh). ptw is true while nothing is chosen.
-/// bmi is that side's global skill delay.
+/// One side's chosen active skill: the slot (skillSlot), its skill index (selectedSkillIndex), the icon index
+/// (iconIndex = position × 2 + skill) and the skill (activeSkill). isEmpty is true while nothing is chosen.
+/// globalCoolTime is that side's global skill delay.
 /// </summary>
 public class SelectedActiveSkillInfo : SelectedSkillInfo
 {
-    public bool ptw = true;
-    public int pug = -1;
-    public int pui = -1;
-    public GarsaTo.ActiveSkill puh;
-    public BattleGlobalSkillCoolTime bmi = new BattleGlobalSkillCoolTime();
+    public bool isEmpty = true;
+    public int selectedSkillIndex = -1;
+    public int iconIndex = -1;
+    public GarsaTo.ActiveSkill activeSkill;
+    public BattleGlobalSkillCoolTime globalCoolTime = new BattleGlobalSkillCoolTime();
 
-    public void bmk()
+    public void Clear()
     {
-        ptx = null;
-        ptw = true;
-        pug = -1;
-        pui = -1;
-        puh = null;
+        skillSlot = null;
+        isEmpty = true;
+        selectedSkillIndex = -1;
+        iconIndex = -1;
+        activeSkill = null;
     }
 
-    public void bmk(BattleSquadSlot slot, int skillIndex)
+    public void Select(BattleSquadSlot slot, int skillIndex)
     {
         if (slot == null)
         {
-            bmk();
+            Clear();
             return;
         }
-        ptx = slot;
-        ptw = false;
-        pug = skillIndex;
-        pui = slot.GetMyBattleSquad().GetIndexSquadSlotIsMySelf(slot) * 2 + skillIndex;
-        puh = slot.unitInstance.GetActiveSkill(skillIndex);
+        skillSlot = slot;
+        isEmpty = false;
+        selectedSkillIndex = skillIndex;
+        iconIndex = slot.GetMyBattleSquad().GetIndexSquadSlotIsMySelf(slot) * 2 + skillIndex;
+        activeSkill = slot.unitInstance.GetActiveSkill(skillIndex);
     }
 }

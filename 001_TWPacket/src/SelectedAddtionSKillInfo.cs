@@ -1,17 +1,17 @@
-/// <summary>An additional action of ptx: its active skill pub, or -1 for a normal attack.</summary>
+/// <summary>An additional action of skillSlot: its active skill additionSkillIndex, or -1 for a normal attack.</summary>
 public class SelectedAddtionSKillInfo : SelectedSkillInfo
 {
-    public int pub = -1;
+    public int additionSkillIndex = -1;
 
-    public void blv()
+    public void Clear()
     {
-        ptx = null;
-        pub = -1;
+        skillSlot = null;
+        additionSkillIndex = -1;
     }
 
-    public void blv(BattleSquadSlot slot, int skillIndex)
+    public void Select(BattleSquadSlot slot, int skillIndex)
     {
-        ptx = slot;
-        pub = skillIndex;
+        skillSlot = slot;
+        additionSkillIndex = skillIndex;
     }
 }

@@ -1,17 +1,17 @@
-/// <summary>A counter attack of ptx on the unit that hit it (pue).</summary>
+/// <summary>A counter attack of skillSlot on the unit that hit it (counterTarget).</summary>
 public class SelectedCounterSkillInfo : SelectedSkillInfo
 {
-    public BattleSquadSlot pue;
+    public BattleSquadSlot counterTarget;
 
-    public void bmd()
+    public void Clear()
     {
-        ptx = null;
-        pue = null;
+        skillSlot = null;
+        counterTarget = null;
     }
 
-    public void bmc(BattleSquadSlot slot, BattleSquadSlot target)
+    public void Select(BattleSquadSlot slot, BattleSquadSlot target)
     {
-        ptx = slot;
-        pue = target;
+        skillSlot = slot;
+        counterTarget = target;
     }
 }

@@ -1,17 +1,17 @@
-/// <summary>A slot whose turn gauge is full: its normal attack, with the gauge it reached (puf).</summary>
+/// <summary>A slot whose turn gauge is full: its normal attack, with the gauge it reached (reachedGauge).</summary>
 public class SelectedNormalSkillInfo : SelectedSkillInfo
 {
-    public int puf;
+    public int reachedGauge;
 
-    public void bmg()
+    public void Clear()
     {
-        ptx = null;
-        puf = 0;
+        skillSlot = null;
+        reachedGauge = 0;
     }
 
-    public void bmg(BattleSquadSlot slot, int gauge)
+    public void Select(BattleSquadSlot slot, int gauge)
     {
-        ptx = slot;
-        puf = gauge;
+        skillSlot = slot;
+        reachedGauge = gauge;
     }
 }

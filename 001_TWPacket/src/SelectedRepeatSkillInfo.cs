@@ -1,18 +1,18 @@
-/// <summary>A repeated attack of ptx on the same targets (puc); isRepeatSkill of the targets tells skill or normal.</summary>
+/// <summary>A repeated attack of skillSlot on the same targets (repeatTargets); isRepeatSkill of the targets tells skill or normal.</summary>
 public class SelectedRepeatSkillInfo : SelectedSkillInfo
 {
-    public BattleTargetSet puc = new BattleTargetSet();
+    public BattleTargetSet repeatTargets = new BattleTargetSet();
 
-    public void blz()
+    public void Clear()
     {
-        ptx = null;
-        puc.Reset();
+        skillSlot = null;
+        repeatTargets.Reset();
     }
 
-    public void blz(BattleSquadSlot slot, BattleTargetSet targets, bool option)
+    public void Select(BattleSquadSlot slot, BattleTargetSet targets, bool option)
     {
-        ptx = slot;
-        puc.CopyFrom(targets);
-        puc.isRepeatSkill = option;
+        skillSlot = slot;
+        repeatTargets.CopyFrom(targets);
+        repeatTargets.isRepeatSkill = option;
     }
 }
