@@ -398,7 +398,7 @@ public partial class BattleLogManager
         for (int i = 0; i < m_AwakenedActiveSkillList_buff.Count; ++i) 
         {
             AwakenedActiveSkillInfo skill = m_AwakenedActiveSkillList_buff[i];
-            BattleSquadSlot slt = ((SelectedSkillInfo)skill).ptx;
+            BattleSquadSlot slt = ((SelectedSkillInfo)skill).skillSlot;
             if (slt == slot)
             {
                 flag = true;
@@ -436,7 +436,7 @@ public partial class BattleLogManager
         m_AwakenedActiveSkillList_buffForValentine.Clear();
     }
     /// <summary>
-    /// Drains Battle.psr.ayz.bhe into per-group lists, then plays the groups in a fixed order:
+    /// Drains Battle.Instance.atb.bhe into per-group lists, then plays the groups in a fixed order:
     /// guard, debuff, the etc list, valentine buffs, a wait for dance targets to idle, the dance
     /// steps in m_DanceStepOrder, then a wait for every dance target to reach DODGE and IDLE. pwf
     /// becomes SETED only after all of that.
@@ -450,29 +450,29 @@ public partial class BattleLogManager
         {
             // Etc
             {
-                while (Battle.Instance.ayz.bhe.Count > 0)
+                while (Battle.Instance.atb.bhe.Count > 0)
                 {
-                    AwakenedActiveSkillInfo skill = Battle.Instance.ayz.bhe.Dequeue();
+                    AwakenedActiveSkillInfo skill = Battle.Instance.atb.bhe.Dequeue();
 
                     // The id checks come before the type checks, so a skill with one of these ids
                     // lands in its id list even if its type field would match 4000 or 4001.
-                    if (ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 603100 ||
-                        ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 603101 ||
-                        ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 603102)
+                    if (ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 603100 ||
+                        ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 603101 ||
+                        ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 603102)
                     {
                         m_AwakenedActiveSkillList_danceStepCondition.Add(skill);
                     }
-                    else if (ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 503600 || 
-                             ActiveSkillSys.GetPatternInfo(skill.ptz).__n4bf5122f344554c53bde2ebb.SecretKey == 503601)
+                    else if (ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 503600 || 
+                             ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey == 503601)
                     {
                         // valentine 버프의 경우 다른 버프보다 우선순위 높아야하기때문에 따로 처리.
                         m_AwakenedActiveSkillList_buff.Add(skill);
                     }
-                    else if (ActiveSkillSys.GetPatternInfo(skill.ptz).__ne52d9c508c502347344d8c07 == 4000)
+                    else if (ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__ne52d9c508c502347344d8c07 == 4000)
                     {
                         m_AwakenedActiveSkillList_guard.Add(skill);
                     }
-                    else if (ActiveSkillSys.GetPatternInfo(skill.ptz).__ne52d9c508c502347344d8c07 == 4001)
+                    else if (ActiveSkillSys.GetPatternInfo(skill.awakenSkill).__ne52d9c508c502347344d8c07 == 4001)
                     {
                         m_AwakenedActiveSkillList_debuff.Add(skill);
                     }
@@ -488,20 +488,20 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_guard.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_guard[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
-                        if (ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne52d9c508c502347344d8c07 == 4000)
+                        if (ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__ne52d9c508c502347344d8c07 == 4000)
                         {
                             // Every entry in this list already has type 4000, so giy runs once per
                             // guard skill.
                             _log.atk_targetset.ClearTarget();
                         }
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
 
-                        _log.btf(tmpAASkilInfo.ptz);
+                        _log.btf(tmpAASkilInfo.awakenSkill);
                     }
-                    Battle.Instance.bdf();
-                    Battle.Instance.bdj();
+                    Battle.Instance.HoldTurnOrder();
+                    Battle.Instance.ReleaseTurnOrder();
 
                     // The wait scales with the group size: 3 guard skills give 0.3s.
                     yield return new WaitForSeconds(0.1f * m_AwakenedActiveSkillList_guard.Count);
@@ -513,15 +513,15 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_debuff.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_debuff[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
-                        BattleSquadSlot attacker = tmpAASkilInfo.pty;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        BattleSquadSlot attacker = tmpAASkilInfo.owner;
 
-                        ActiveSkillSys.fof(attacker, ref _log);
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
-                        _log.btf(tmpAASkilInfo.ptz);
+                        ActiveSkillSys.SetAwakenedAttacker(attacker, ref _log);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
+                        _log.btf(tmpAASkilInfo.awakenSkill);
                     }
-                    Battle.Instance.bdf();
-                    Battle.Instance.bdj();
+                    Battle.Instance.HoldTurnOrder();
+                    Battle.Instance.ReleaseTurnOrder();
 
                     yield return new WaitForSeconds(0.1f * m_AwakenedActiveSkillList_debuff.Count);
                 }
@@ -532,23 +532,23 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_etc.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_etc[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
-                        // Two different fod overloads run here: the first without the skill field,
+                        // Two different TargetAwakenedAttack overloads run here: the first without the skill field,
                         // the second with it.
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log);
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
 
-                        _log.btf(tmpAASkilInfo.ptz);
+                        _log.btf(tmpAASkilInfo.awakenSkill);
                     }
-                    Battle.Instance.bdf();
-                    Battle.Instance.bdj();
+                    Battle.Instance.HoldTurnOrder();
+                    Battle.Instance.ReleaseTurnOrder();
 
 
                     yield return new WaitForSeconds(0.1f * m_AwakenedActiveSkillList_etc.Count);
                 }   
-                // An extra 0.1s is added when rcg is false, before the valentine group starts.
-                if (Battle.Instance.rcg() == false)
+                // An extra 0.1s is added when IsFighting is false, before the valentine group starts.
+                if (Battle.Instance.IsFighting() == false)
                 {
                     yield return new WaitForSeconds(0.1f);
                 }
@@ -566,7 +566,7 @@ public partial class BattleLogManager
                         {
                             AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_buff[order];
 
-                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__n4bf5122f344554c53bde2ebb.SecretKey;
+                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey;
                             if (stateType == m_BuffSkillForValentineOrder[i])
                             {
                                 m_AwakenedActiveSkillList_buffForValentine.Add(tmpAASkilInfo);
@@ -584,23 +584,23 @@ public partial class BattleLogManager
                     for (int num = 0; num < m_AwakenedActiveSkillList_buffForValentine.Count; ++num)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_buffForValentine[num];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
-                        ActiveSkillSys.foe(tmpAASkilInfo.ptz, targetSlot, ref _log);
-                        ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
-                        _log.btf(tmpAASkilInfo.ptz);
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        ActiveSkillSys.foe(tmpAASkilInfo.awakenSkill, targetSlot, ref _log);
+                        ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
+                        _log.btf(tmpAASkilInfo.awakenSkill);
 
                         // This checks __ne77b9a9ae9e30b0dbdb6f510, a different field from the one
                         // the buff list was sorted by. rlm runs only when this field holds 503600
                         // or 503601.
-                        if ((ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510 == 503600 || 
-                             ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510 == 503601))
+                        if ((ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__ne77b9a9ae9e30b0dbdb6f510 == 503600 || 
+                             ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__ne77b9a9ae9e30b0dbdb6f510 == 503601))
                         {
-                            targetSlot.cht.fwi().rlm((SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__ne77b9a9ae9e30b0dbdb6f510);
+                            targetSlot.awakenedSkillDish.fwi().rlm((SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__ne77b9a9ae9e30b0dbdb6f510);
                         }
-                        // In this group bdf and bdj run after every skill. The other groups run
+                        // In this group HoldTurnOrder and ReleaseTurnOrder run after every skill. The other groups run
                         // them once per group.
-                        Battle.Instance.bdf();
-                        Battle.Instance.bdj();
+                        Battle.Instance.HoldTurnOrder();
+                        Battle.Instance.ReleaseTurnOrder();
                     }
                     yield return new WaitForSeconds(0.1f);
                 }
@@ -618,7 +618,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_danceStepCondition.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
                         if (targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN)
                         {
@@ -647,7 +647,7 @@ public partial class BattleLogManager
                         {
                             AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[order];
 
-                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__n4bf5122f344554c53bde2ebb.SecretKey;
+                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey;
                             if (stateType == m_DanceStepOrder[i])
                             {
                                 m_AwakenedActiveSkillList_danceStep.Add(tmpAASkilInfo);
@@ -664,31 +664,31 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_danceStep.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStep[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
 
                         // A target already in DODGE gets neither the hit animation nor the effect
                         // for this step.
                         if (targetSlot.status != BattleSquadSlot.STATUS_TYPE.DODGE)
                         {
-                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.ptz).__n4bf5122f344554c53bde2ebb.SecretKey;
+                            SkillPatternInfo.ACTIVE_SKILL_PATTERN stateType = (SkillPatternInfo.ACTIVE_SKILL_PATTERN)ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__n4bf5122f344554c53bde2ebb.SecretKey;
                             // 현재는 각 스킬에 타격 애니메이션이 다르기 때문에 일단 하드코딩
                             switch (stateType)
                             {
                                 case SkillPatternInfo.ACTIVE_SKILL_PATTERN.DANCE_STEP_0:
-                                    targetSlot.cht.fwi().fvg();
+                                    targetSlot.awakenedSkillDish.fwi().fvg();
                                     break;
                                 case SkillPatternInfo.ACTIVE_SKILL_PATTERN.DANCE_STEP_1:
-                                    targetSlot.cht.fwi().fvi();
+                                    targetSlot.awakenedSkillDish.fwi().fvi();
                                     break;
                                 case SkillPatternInfo.ACTIVE_SKILL_PATTERN.DANCE_STEP_2:
-                                    targetSlot.cht.fwi().fvk();
+                                    targetSlot.awakenedSkillDish.fwi().fvk();
                                     break;
                                 default:
                                     break;
                             }
-                            ActiveSkillSys.foe(tmpAASkilInfo.ptz, targetSlot, ref _log);
-                            ActiveSkillSys.fod(tmpAASkilInfo.ptz, targetSlot, ref _log, tmpAASkilInfo.ptz.__n4bf5122f344554c53bde2ebb);
+                            ActiveSkillSys.foe(tmpAASkilInfo.awakenSkill, targetSlot, ref _log);
+                            ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
                         }
                     }
 
@@ -709,7 +709,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_danceStepCondition.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).ptx;
+                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
 
                         if (targetSlot.status == BattleSquadSlot.STATUS_TYPE.DODGE
                             && targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN)
@@ -726,7 +726,7 @@ public partial class BattleLogManager
                     yield return new WaitForSeconds(0.1f);
                 }
 
-                Battle.Instance.bdj();
+                Battle.Instance.ReleaseTurnOrder();
             }
 
             // pwf is set before the lists are cleared, so pwi turns false 0.01s before the lists
@@ -745,7 +745,7 @@ public partial class BattleLogManager
         // Set Log
         bya();
 
-        m_awakenedLog = Battle.Instance.axk.bxi(BattleSquad.USE_TYPE.BATTLE);
+        m_awakenedLog = Battle.Instance.logManager.bxi(BattleSquad.USE_TYPE.BATTLE);
         pwf = AWAKENED_SKILL_STATE.RUNNING;
 
         m_awakenedProc = AwakenedSkillProc(m_awakenedLog);
@@ -763,12 +763,12 @@ public partial class BattleLogManager
 
     public void bxv()
     {
-        Battle.Instance.bdf();
+        Battle.Instance.HoldTurnOrder();
     }
 
     public void bxw()
     {
-        Battle.Instance.bdj();
+        Battle.Instance.ReleaseTurnOrder();
     }
 
 
@@ -795,7 +795,7 @@ public partial class BattleLogManager
     public bool res()
     {
         bool res = false;
-        if (Battle.Instance.ayz.bhe.Count > 0)
+        if (Battle.Instance.atb.bhe.Count > 0)
         {
             res = true;
         }
@@ -803,19 +803,19 @@ public partial class BattleLogManager
     }
 
     /// <summary>
-    /// True only when rcg and rcf are both true and rch is false.
+    /// True only when IsFighting and IsTurnOrderRunning are both true and IsPaused is false.
     /// </summary>
     public bool reu()
     {
-        if (Battle.Instance.rcg()== false)
+        if (Battle.Instance.IsFighting()== false)
         {
             return false;
         }
-        if (Battle.Instance.rcf() == false)
+        if (Battle.Instance.IsTurnOrderRunning() == false)
         {
             return false;
         }
-        if (Battle.Instance.rch() == true)
+        if (Battle.Instance.IsPaused() == true)
         {
             return false;
         }
@@ -900,7 +900,7 @@ public partial class BattleLogManager
 
         if (_isChet)
         {
-            Battle.Instance.bdf();
+            Battle.Instance.HoldTurnOrder();
         }
     }
 
@@ -926,7 +926,7 @@ public partial class BattleLogManager
                     continue;   /// 살아있지 않은 녀석은 패스
                 }
 
-                slot.m_buff.ctm();
+                slot.m_buff.RemoveSpentPassives();
             }
         }
     }
