@@ -609,7 +609,7 @@ public class AchievementPopupState : PopupState
 			Object.DestroyImmediate(iconTrans.gameObject);
 		}
 
-		GameObject icon1 = TWGoodsTypeInstance.CreateGoodsIcon((TWGoodsType.Type)GarsaTo.TWGoodsType.Type.GEM, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE, 0, 0, 0, false);
+		GameObject icon1 = TWGoodsTypeInstance.CreateGoodsIcon(TWGoodsType.Type.GEM, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE, 0, 0, 0, false);
 		GameObject icon2 = TWGoodsTypeInstance.CreateGoodsIcon((TWGoodsType.Type)instance.Achievement.bonus_type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE, instance.Achievement.bonus_amount, 0, 0, true);
 		icon1.name = "icon1";
 		icon2.name = "icon2";

@@ -309,7 +309,7 @@ public partial class ArenaDefenceLogPanel : AbstractTabPanel
 
         level.Text = "Lv." + ranker.friendData.LEVEL.ToString();
         id.Text = ranker.friendData.nickname;
-        Util.SetLocalizeText(battlePoint, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)ranker.battlePoint, 0, 0));
+        Util.SetLocalizeText(battlePoint, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, ranker.battlePoint, 0, 0));
 
         gameObject.transform.Find("01UserInfo/Photo").gameObject.SetActive(false);
         gameObject.transform.Find("01UserInfo/DefaultPhoto").gameObject.SetActive(true);

@@ -215,7 +215,7 @@ public class ArenaRankingPanel : AbstractTabPanel
         // For example, qmo 25 shows as "Lv.25".
         level.Text = "Lv." + ranker.friendData.LEVEL.ToString();
         id.Text = ranker.friendData.nickname;
-        Util.SetLocalizeText(battlePoint, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)ranker.battlePoint, 0, 0));
+        Util.SetLocalizeText(battlePoint, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, ranker.battlePoint, 0, 0));
         gameObject.GetComponent<UIListItemContainer>().ScanChildren();
         return gameObject;
     }

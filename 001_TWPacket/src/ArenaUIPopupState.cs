@@ -770,7 +770,7 @@ public partial class ArenaUIPopupState : PopupState
 			this.accountDetailLabel.gameObject.SetActive(false);
 
 			this.accountTimeLabel.Text = LocalizedText.GetText("ArenaUIPopupState_PreLeft",
-			                                               Util.GetTimeString((long)RankData.Instance.TotalTime));
+			                                               Util.GetTimeString(RankData.Instance.TotalTime));
 		}
 	}
 }

@@ -27,14 +27,14 @@ public class ArenaWinBonusPopupState : PopupState
         {
             contents.transform.Find("Popup867x378/BattlePoint").gameObject.SetActive(true);
             contents.transform.Find("Popup867x378/BattlePoint2").gameObject.SetActive(false);
-            Util.SetLocalize(contents.transform, "Popup867x378/BattlePoint/Text_BattlePoint", TWGoodsTypeInstance.GetTextItemAmount(0, (float)battlePoint, 0, 0));
-            Util.SetLocalize(contents.transform, "Popup867x378/BattlePoint/Text_HonorPoint", TWGoodsTypeInstance.GetTextItemAmount(0, (float)honorPoint, 0, 0));
+            Util.SetLocalize(contents.transform, "Popup867x378/BattlePoint/Text_BattlePoint", TWGoodsTypeInstance.GetTextItemAmount(0, battlePoint, 0, 0));
+            Util.SetLocalize(contents.transform, "Popup867x378/BattlePoint/Text_HonorPoint", TWGoodsTypeInstance.GetTextItemAmount(0, honorPoint, 0, 0));
         }
         else
         {
             contents.transform.Find("Popup867x378/BattlePoint").gameObject.SetActive(false);
             contents.transform.Find("Popup867x378/BattlePoint2").gameObject.SetActive(true);
-            Util.SetLocalize(contents.transform, "Popup867x378/BattlePoint2/Text_BattlePoint", TWGoodsTypeInstance.GetTextItemAmount(0, (float)battlePoint, 0, 0));
+            Util.SetLocalize(contents.transform, "Popup867x378/BattlePoint2/Text_BattlePoint", TWGoodsTypeInstance.GetTextItemAmount(0, battlePoint, 0, 0));
         }
         ParticleSystem onceParticle = contents.transform.Find("Popup867x378/particle_center_once").GetComponent<ParticleSystem>();
         // Stopping before Play restarts the one-shot burst from its start, even if a previous

@@ -128,7 +128,7 @@ public class ArtifactInfoPopupState : PopupState
             // "(MAX)" on a new line.
             maxLevelText.Text = Util.Concat(new object[] { LocalizedText.GetText("Common_Current", new object[0]), " Lv.", level.ToString(), " ", Game.artifact.auz(artifactType, level), "\n(MAX)" });
         }
-        costText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, (float)cost, 0, 0);
+        costText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, cost, 0, 0);
         // The cost is written even at max level. Its color only marks whether the current honor
         // points cover it.
         if (UserStat.MyStat.HonorPoint >= cost)

@@ -22,7 +22,7 @@ public class ArtifactPopupState : PopupState
         UIButton closeButton = contents.transform.Find("ArtifactUI/Close Button").GetComponent<UIButton>();
         closeButton.SetInputDelegate(new EZInputDelegate(this.OnCloseButton));
         honorPointText = contents.transform.Find("ArtifactUI/03TitleBox/00PointBox/HonorPoint/02Text_Number").GetComponent<SpriteText>();
-        honorPointText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, (float)UserStat.MyStat.HonorPoint, 0, 0);
+        honorPointText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, UserStat.MyStat.HonorPoint, 0, 0);
         artifactList = contents.transform.Find("ArtifactUI/ArtifactItemList").GetComponent<UIScrollList>();
         // The list is cleared before rebuilding so that showing it again does not stack a second
         // set of items.
@@ -87,7 +87,7 @@ public class ArtifactPopupState : PopupState
 
     public void gxz()
     {
-        honorPointText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, (float)UserStat.MyStat.HonorPoint, 0, 0);
+        honorPointText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, UserStat.MyStat.HonorPoint, 0, 0);
         for (Artifact.ArtifactType type = (Artifact.ArtifactType)1; (int)type <= 14; type++)
         {
             // The index is type - 1 because items were added starting at type 1; for example, type

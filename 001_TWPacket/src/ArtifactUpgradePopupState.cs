@@ -27,9 +27,9 @@ public class ArtifactUpgradePopupState : PopupState
         SpriteText totalText = contents.transform.Find("Popup/Total_Point/Text_Buy").GetComponent<SpriteText>();
         // The points held and the price are shown side by side so the player can compare them
         // before confirming.
-        totalText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, (float)UserStat.MyStat.HonorPoint, 0, 0);
+        totalText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, UserStat.MyStat.HonorPoint, 0, 0);
         SpriteText priceText = contents.transform.Find("Popup/Price_Point/Text_Buy").GetComponent<SpriteText>();
-        priceText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, (float)cost, 0, 0);
+        priceText.Text = TWGoodsTypeInstance.GetTextItemAmount(0, cost, 0, 0);
         UIButton noButton = contents.transform.Find("Popup/BT01_No").GetComponent<UIButton>();
         noButton.SetInputDelegate(new EZInputDelegate(this.OnCancelButton));
         UIButton yesButton = contents.transform.Find("Popup/BT01_Yes").GetComponent<UIButton>();

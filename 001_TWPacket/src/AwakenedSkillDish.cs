@@ -302,7 +302,7 @@ public partial class AwakenedSkillDish
         {
             // Every getter in this region passes a null buff list and sums over usableSkills for owner.pxu;
             // an empty usableSkills is still passed through to PatternSys.
-            return PatternSys.GetResistDebuffTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills );
+            return PatternSys.GetResistDebuffTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -323,7 +323,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills );
+            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -332,7 +332,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills );
+            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -377,7 +377,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills );
+            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills );
         }
     }
 
@@ -573,7 +573,7 @@ public partial class AwakenedSkillDish
         {
             // These overloads also receive owner, unlike the resistance getters that call the same
             // PatternSys methods.
-            return PatternSys.GetDebuffEnhanceTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills , owner );
+            return PatternSys.GetDebuffEnhanceTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills , owner );
         }
     }
     
@@ -582,7 +582,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills , owner );
+            return PatternSys.GetResistObstructTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills , owner );
         }
     }
     
@@ -591,7 +591,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills , owner );
+            return PatternSys.GetResistWeakenTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills , owner );
         }
     }
 
@@ -600,7 +600,7 @@ public partial class AwakenedSkillDish
     {
         get
         {
-            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , (List< BuffInstance >)null , usableSkills , owner );
+            return PatternSys.GetResistPoisonNeedleTotal( PatternSys.CALL_TYPE.AWAKEN , owner.unitInstance , null , usableSkills , owner );
         }
     }
 

@@ -398,7 +398,7 @@ public partial class BattleLogManager
         for (int i = 0; i < m_AwakenedActiveSkillList_buff.Count; ++i) 
         {
             AwakenedActiveSkillInfo skill = m_AwakenedActiveSkillList_buff[i];
-            BattleSquadSlot slt = ((SelectedSkillInfo)skill).skillSlot;
+            BattleSquadSlot slt = skill.skillSlot;
             if (slt == slot)
             {
                 flag = true;
@@ -488,7 +488,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_guard.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_guard[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        BattleSquadSlot targetSlot = tmpAASkilInfo.skillSlot;
 
                         if (ActiveSkillSys.GetPatternInfo(tmpAASkilInfo.awakenSkill).__ne52d9c508c502347344d8c07 == 4000)
                         {
@@ -513,7 +513,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_debuff.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_debuff[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        BattleSquadSlot targetSlot = tmpAASkilInfo.skillSlot;
                         BattleSquadSlot attacker = tmpAASkilInfo.owner;
 
                         ActiveSkillSys.SetAwakenedAttacker(attacker, ref _log);
@@ -532,7 +532,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_etc.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_etc[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        BattleSquadSlot targetSlot = tmpAASkilInfo.skillSlot;
 
                         // Two different TargetAwakenedAttack overloads run here: the first without the skill field,
                         // the second with it.
@@ -584,7 +584,7 @@ public partial class BattleLogManager
                     for (int num = 0; num < m_AwakenedActiveSkillList_buffForValentine.Count; ++num)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_buffForValentine[num];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        BattleSquadSlot targetSlot = tmpAASkilInfo.skillSlot;
                         ActiveSkillSys.foe(tmpAASkilInfo.awakenSkill, targetSlot, ref _log);
                         ActiveSkillSys.TargetAwakenedAttack(tmpAASkilInfo.awakenSkill, targetSlot, ref _log, tmpAASkilInfo.awakenSkill.__n4bf5122f344554c53bde2ebb);
                         _log.btf(tmpAASkilInfo.awakenSkill);
@@ -618,7 +618,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_danceStepCondition.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        BattleSquadSlot targetSlot = tmpAASkilInfo.skillSlot;
 
                         if (targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN)
                         {
@@ -664,7 +664,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_danceStep.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStep[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        BattleSquadSlot targetSlot = tmpAASkilInfo.skillSlot;
 
 
                         // A target already in DODGE gets neither the hit animation nor the effect
@@ -709,7 +709,7 @@ public partial class BattleLogManager
                     for (int i = 0; i < m_AwakenedActiveSkillList_danceStepCondition.Count; i++)
                     {
                         AwakenedActiveSkillInfo tmpAASkilInfo = m_AwakenedActiveSkillList_danceStepCondition[i];
-                        BattleSquadSlot targetSlot = ((SelectedSkillInfo)tmpAASkilInfo).skillSlot;
+                        BattleSquadSlot targetSlot = tmpAASkilInfo.skillSlot;
 
                         if (targetSlot.status == BattleSquadSlot.STATUS_TYPE.DODGE
                             && targetSlot.unitActor.GetCA().AniState == TPOCharAnimation.CHAR_ANI_STATE.IDLE_ORIGIN)

@@ -388,7 +388,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		{
 			spriteId = 105;
 		}
-		GameObject go = Util.InstantiateGameObject(Util.Concat("Prefabs/MoneyBag/", spriteId.ToString())) as GameObject;
+		GameObject go = Util.InstantiateGameObject(Util.Concat("Prefabs/MoneyBag/", spriteId.ToString()));
 		SpriteRoot sprite = go.GetComponent<SpriteRoot>();
 		// The layer is given by name. The sprite and the text child each get it, because setting a
 		// GameObject's layer does not change its children.
@@ -441,7 +441,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		{
 			spriteId = 105;
 		}
-		GameObject go = Util.InstantiateGameObject(Util.Concat("Prefabs/MoneyBag/", spriteId.ToString())) as GameObject;
+		GameObject go = Util.InstantiateGameObject(Util.Concat("Prefabs/MoneyBag/", spriteId.ToString()));
 		SpriteRoot sprite = go.GetComponent<SpriteRoot>();
 		sprite.gameObject.layer = LayerMask.NameToLayer(layer);
 		sprite.renderCamera = cam;
@@ -489,7 +489,7 @@ public class BattleLoot : MemoryManagement.IResetable, MemoryManagement.IInitabl
 		{
 			spriteId = 105;
 		}
-		GameObject go = Util.InstantiateGameObject(Util.Concat("Prefabs/MoneyBag/", spriteId.ToString())) as GameObject;
+		GameObject go = Util.InstantiateGameObject(Util.Concat("Prefabs/MoneyBag/", spriteId.ToString()));
 		SpriteRoot sprite = go.GetComponent<SpriteRoot>();
 		sprite.gameObject.layer = LayerMask.NameToLayer(layer);
 		sprite.renderCamera = cam;

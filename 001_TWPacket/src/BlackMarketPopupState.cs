@@ -81,7 +81,7 @@ public class BlackMarketPopupState : PopupState
 		this.contents.transform.FindChild("BubblePlacement").gameObject.SetActive(true);
 		UIButton component = this.contents.transform.FindChild("BlackMarketListPlacement/GoodsList/00CloseButton").gameObject.GetComponent<UIButton>();
 		GameUI.SetMethodUIControls(component, "CloseBlackMarketButton");
-		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/GemStone/GemStone_NumberText", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)GeneralData.GetGeneralData().blackMarketInfo.reset_cost_amount, 0, 0));
+		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/GemStone/GemStone_NumberText", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, GeneralData.GetGeneralData().blackMarketInfo.reset_cost_amount, 0, 0));
 		Util.SetLocalize(this.contents.transform, "BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button/Text_Reset", "Common_Refresh", new object[0]);
 		UIButton uIButton = null;
 		uIButton = this.contents.transform.FindChild("BlackMarketListPlacement/GoodsList/01Frame/02ResetFrame/Button").GetComponent<UIButton>();

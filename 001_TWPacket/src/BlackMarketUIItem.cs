@@ -188,7 +188,7 @@ public sealed class BlackMarketUIItem : MonoBehaviour
 
             m_title.Text = name;
             // Price line built from displayGold in the need-money format.
-            m_title_Sub.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)m_ItemInfo.displayGold, 0, 0);
+            m_title_Sub.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, m_ItemInfo.displayGold, 0, 0);
 
 			m_ItemSpriteObject = TWGoodsTypeInstance.CreateGoodsIcon(m_ItemInfo.goodsType, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_MEDIUM, rsc_id, 0f, 0f, false);
 			GameObject sprite_for_ui = CreateSpriteForUI(m_ItemInfo.goodsType,m_ItemSpriteObject);

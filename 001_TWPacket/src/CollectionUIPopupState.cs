@@ -135,7 +135,7 @@ public partial class CollectionUIPopupState : PopupState
         // the same object.
         if ( null == contents.transform.Find("CollectionUI/02Middle/02Right_Info").GetComponent<HeroLookTabPanel>() )
         {
-            tabPanelList.Add ( contents.transform.Find("CollectionUI/02Middle/02Right_Info").gameObject.AddComponent<HeroLookTabPanel>() as HeroLookTabPanel );
+            tabPanelList.Add ( contents.transform.Find("CollectionUI/02Middle/02Right_Info").gameObject.AddComponent<HeroLookTabPanel>() );
         }
         else
         {
@@ -144,7 +144,7 @@ public partial class CollectionUIPopupState : PopupState
         
         if ( null == contents.transform.Find("CollectionUI/02Middle/03Right_Skill").GetComponent<SkillInfoTabPanel>() )
         {
-            tabPanelList.Add ( contents.transform.Find("CollectionUI/02Middle/03Right_Skill").gameObject.AddComponent<SkillInfoTabPanel>() as SkillInfoTabPanel );
+            tabPanelList.Add ( contents.transform.Find("CollectionUI/02Middle/03Right_Skill").gameObject.AddComponent<SkillInfoTabPanel>() );
         }
         else
         {

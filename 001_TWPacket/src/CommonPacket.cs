@@ -186,7 +186,7 @@ public partial class CommonPacket
 				if (jsonPartySlot.type != JSONObject.Type.NULL) {
 					PartySlot aPartySlot = new PartySlot();
 					
-					aPartySlot.uuid = (int)jsonPartySlot.i;
+					aPartySlot.uuid = jsonPartySlot.i;
 					
 					aParty.party_slot_list [i] = aPartySlot;
 				}
@@ -206,21 +206,21 @@ public partial class CommonPacket
 
 		atxu_UnitInstance.id = ai_UnitInfo ["unit_id"].i;
 		atxu_UnitInstance.rsc_id = (int)ai_UnitInfo ["unit_rsc_id"].i;
-		atxu_UnitInstance.unit_exp = (int)ai_UnitInfo ["exp"].i;
+		atxu_UnitInstance.unit_exp = ai_UnitInfo ["exp"].i;
 		atxu_UnitInstance.level = (int)ai_UnitInfo ["level_now"].i;
-		atxu_UnitInstance.unit_max_lv = (int)ai_UnitInfo ["level_max"].i;
-		atxu_UnitInstance.powerup_bonus_rate = (int)ai_UnitInfo ["powerup_bonus_rate"].i;
-		atxu_UnitInstance.powerup_lv = (int)ai_UnitInfo ["powerup_lv"].i;
-		atxu_UnitInstance.breakout_cnt = (int)ai_UnitInfo ["breakout_cnt"].i;
+		atxu_UnitInstance.unit_max_lv = ai_UnitInfo ["level_max"].i;
+		atxu_UnitInstance.powerup_bonus_rate = ai_UnitInfo ["powerup_bonus_rate"].i;
+		atxu_UnitInstance.powerup_lv = ai_UnitInfo ["powerup_lv"].i;
+		atxu_UnitInstance.breakout_cnt = ai_UnitInfo ["breakout_cnt"].i;
 		// Only the value 1 counts as locked. Any other value unlocks.
-		atxu_UnitInstance.is_locked = (int)ai_UnitInfo ["missing_lock"].i == 1;
+		atxu_UnitInstance.is_locked = ai_UnitInfo ["missing_lock"].i == 1;
 		atxu_UnitInstance.element_state = (Unit.UnitState)ai_UnitInfo ["working_state"].i;
 		// Optional, so a reused instance keeps its previous awaken flag when the field is absent.
 		if(ai_UnitInfo.HasField("awaken"))
-			atxu_UnitInstance.is_awaken = (int)ai_UnitInfo ["awaken"].i == 1;
+			atxu_UnitInstance.is_awaken = ai_UnitInfo ["awaken"].i == 1;
 		
 		if (ai_UnitInfo.HasField ("quality_now") == true) {
-			atxu_UnitInstance.quality_now_preinit = (int)ai_UnitInfo ["quality_now"].i;
+			atxu_UnitInstance.quality_now_preinit = ai_UnitInfo ["quality_now"].i;
 			// When the unit's template has no ranks, the server's quality is overridden by the
 			// quality template id.
 			if (atxu_UnitInstance.unit_max_quality <= 0) {
@@ -266,7 +266,7 @@ public partial class CommonPacket
 			atxj_jewelInstance = ScriptableObject.CreateInstance<TWJewelInstance>();		
 		}
 		atxj_jewelInstance.rsc_id = aiJewel_rsc_id;
-		atxj_jewelInstance.powerupLevel = (int)ai_equipmentInfo ["jewel_powerup_level"].i;
+		atxj_jewelInstance.powerupLevel = ai_equipmentInfo ["jewel_powerup_level"].i;
 		atxj_jewelInstance.id = ai_equipmentInfo ["jewel_id"].i;
 		
 		// Reset to 0 when absent, so a reused instance does not keep a skill from an earlier
@@ -300,14 +300,14 @@ public partial class CommonPacket
 		atxe_equipmentInstance.rsc_id = aiEquipment_rsc_id;
 		atxe_equipmentInstance.id = ai_equipmentInfo ["equipment_id"].i;
 
-		atxe_equipmentInstance.powerupLevel = (int)ai_equipmentInfo ["equipment_powerup_level"].i;
+		atxe_equipmentInstance.powerupLevel = ai_equipmentInfo ["equipment_powerup_level"].i;
 		// Called after powerUpLevel is assigned, so it sees the new level.
 		atxe_equipmentInstance.CreateEquipmentOption();
 
 		JSONObject jsonBaseOption = ai_equipmentInfo ["base"];
 		EquipmentOption uo_baseOption = new EquipmentOption ();
-		uo_baseOption.function = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)jsonBaseOption ["type"].i;
-		uo_baseOption.value = (float)(int)jsonBaseOption ["capacity"].i;
+		uo_baseOption.function = (EquipmentOption.OPTION_FUNCTION_TYPE)jsonBaseOption ["type"].i;
+		uo_baseOption.value = jsonBaseOption ["capacity"].i;
 		atxe_equipmentInstance.optionList.Add(uo_baseOption);
 		
 		// Only option1 and option2 are read. An option that is absent, JSON null, or whose first
@@ -321,8 +321,8 @@ public partial class CommonPacket
 				{
 					if ((int)jsonNOption [0].i > 0) {
 						EquipmentOption un_option = new EquipmentOption ();
-						un_option.function = (EquipmentOption.OPTION_FUNCTION_TYPE)(int)jsonNOption ["type"].i;
-						un_option.value = (float)jsonNOption ["capacity"].i;
+						un_option.function = (EquipmentOption.OPTION_FUNCTION_TYPE)jsonNOption ["type"].i;
+						un_option.value = jsonNOption ["capacity"].i;
 						atxe_equipmentInstance.optionList.Add (un_option);
 					}
 				}
@@ -334,7 +334,7 @@ public partial class CommonPacket
 		int v_socketCount = (int)ai_equipmentInfo ["equipment_socket_count"].i;
 		for (int j = 1; j <= v_socketCount; ++j) {
 			JSONObject socketInfo = ai_equipmentInfo ["socket" + j.ToString()];
-			atxe_equipmentInstance.AddSocket((Socket.SOCKET_STATE)(int)socketInfo ["mount_state"].i, (Jewel.JEWEL_SHAPE)(int)socketInfo ["jewel_shape"].i, socketInfo ["jewel_id"].i, adict_jewelInstanceDic);
+			atxe_equipmentInstance.AddSocket((Socket.SOCKET_STATE)socketInfo ["mount_state"].i, (Jewel.JEWEL_SHAPE)socketInfo ["jewel_shape"].i, socketInfo ["jewel_id"].i, adict_jewelInstanceDic);
 		}
 	}
 	
@@ -445,12 +445,12 @@ public partial class CommonPacket
 
 		ainr_RankInfo.rank = (int)ai_RankerInfo ["rank"].i;
 		ainr_RankInfo.friendData.id = ai_RankerInfo ["user_id"].i;
-		ainr_RankInfo.current_grade = (RankerInfo.ArenaGrade)(int)ai_RankerInfo ["group"].i;
-		ainr_RankInfo.battlePoint = (int)ai_RankerInfo ["score"].i;
+		ainr_RankInfo.current_grade = (RankerInfo.ArenaGrade)ai_RankerInfo ["group"].i;
+		ainr_RankInfo.battlePoint = ai_RankerInfo ["score"].i;
 		ainr_RankInfo.friendData.nickname = ai_RankerInfo ["nickname"].str;
 		ainr_RankInfo.friendData.m_kSocialInfo.m_nPlatformUid = ai_RankerInfo["platform_uid"].i;
 		// The level is derived from the experience value, not sent directly.
-		ainr_RankInfo.friendData.m_nLevel = Util.GetLevelFromExperience((int)ai_RankerInfo["experience"].i);
+		ainr_RankInfo.friendData.m_nLevel = Util.GetLevelFromExperience(ai_RankerInfo["experience"].i);
 	}
 	
 	public static void ParseRankerUnitList(JSONObject jsonUnitList, RankerInfo ainr_RankInfo)
@@ -469,7 +469,7 @@ public partial class CommonPacket
 			TWUnitInstance unitInstance = ScriptableObject.CreateInstance<TWUnitInstance>();
 			
 			unitInstance.rsc_id = (int)jsonUnitInfo["unit_rsc_id"].i;
-			unitInstance.quality_now_preinit = (int)jsonUnitInfo["unit_quality"].i;
+			unitInstance.quality_now_preinit = jsonUnitInfo["unit_quality"].i;
 			
 			ainr_RankInfo.leaderUnitList.Add(unitInstance);
 		}
@@ -534,7 +534,7 @@ public partial class CommonPacket
 		if (ai_exploreState.HasField("explore_rsc_id") == false)
 			return;
 
-		int rscId = (int)ai_exploreState["explore_rsc_id"].i;
+		int rscId = ai_exploreState["explore_rsc_id"].i;
 		if (Game.exploreSet.ExploreDeckLists.ContainsKey(rscId) == false)
 		{
 			Game.exploreSet.ExploreDeckLists.Add(rscId, new ExploreDeck(rscId));
@@ -543,13 +543,13 @@ public partial class CommonPacket
 		ExploreProtocol table = ActiveSkillSys.GetProtocol<ExploreProtocol>();
 		if (deck.explore == null)
 			deck.explore = table != null && table.__n4bf5122f344554c53bde2ebb.ContainsKey(rscId) ? table.__n4bf5122f344554c53bde2ebb[rscId] : new Explore { exploreId = rscId };
-		deck.explore.state = (Explore.State)(int)ai_exploreState["state"].i;
-		deck.explore.finishTime = (int)ai_exploreState["finish_time"].i;
+		deck.explore.state = (Explore.State)ai_exploreState["state"].i;
+		deck.explore.finishTime = ai_exploreState["finish_time"].i;
 		JSONObject positions = ai_exploreState["position_list"];
 		for (int i = 0; positions != null && i < positions.Count && i < ExploreDeck.POSITION_COUNT; i++)
 		{
-			deck.classPositionIds[i] = (int)positions[i]["class_type"].i;
-			deck.classPositionLevels[i] = (int)positions[i]["level"].i;
+			deck.classPositionIds[i] = positions[i]["class_type"].i;
+			deck.classPositionLevels[i] = positions[i]["level"].i;
 		}
 	}
 
@@ -626,19 +626,19 @@ public partial class CommonPacket
 		// Each gain is overwritten only when its field is present. Otherwise the value already in
 		// _battleResultReward is kept.
 		if (ai_batteleResultData.HasField("unit_exp") == true) {
-			ab_BattleResult._battleResultReward._expReward = (int)ai_batteleResultData["unit_exp"].i;
+			ab_BattleResult._battleResultReward._expReward = ai_batteleResultData["unit_exp"].i;
 		}
 		
 		if (ai_batteleResultData.HasField("user_gold") == true) {
-			ab_BattleResult._battleResultReward._goldReward = (int)ai_batteleResultData["user_gold"].i;
+			ab_BattleResult._battleResultReward._goldReward = ai_batteleResultData["user_gold"].i;
 		}
 		
 		if (ai_batteleResultData.HasField("crystal_win_first") == true) {
-			ab_BattleResult._battleResultReward.gainCrystalMainFirstClear = (int)ai_batteleResultData["crystal_win_first"].i;
+			ab_BattleResult._battleResultReward.gainCrystalMainFirstClear = ai_batteleResultData["crystal_win_first"].i;
 		}
 		
 		if (ai_batteleResultData.HasField("crystal_perfect") == true) {
-			ab_BattleResult._battleResultReward.gainCrystalPerfectBonus = (int)ai_batteleResultData["crystal_perfect"].i;
+			ab_BattleResult._battleResultReward.gainCrystalPerfectBonus = ai_batteleResultData["crystal_perfect"].i;
 		}
 		
 		ParseBattleDrop(ai_batteleResultData, ab_BattleResult);			
@@ -736,7 +736,7 @@ public partial class CommonPacket
 			// lookup of an existing unit with the same id.
 			ParseUnit(jsonUnitData, ref unitInstance, Game.equipmentInstanceDic);
 			Game.AddUnitInstance(unitInstance, false);
-			Battle.Instance.battleResult._battleResultReward.AddItem(jsonUnitData["unit_id"].i, (int)jsonUnitData["unit_rsc_id"].i, BattleLoot.DROP_TYPE.DT_CHARACTER, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(jsonUnitData["unit_id"].i, jsonUnitData["unit_rsc_id"].i, BattleLoot.DROP_TYPE.DT_CHARACTER, 1);
 		}
 	}
 	
@@ -771,7 +771,7 @@ public partial class CommonPacket
 			
 			// Add throws if this equipment id is already owned.
 			Game.equipmentInstanceDic.Add(newEquipment.id, newEquipment);
-			Battle.Instance.battleResult._battleResultReward.AddItem(jsonEquipmentData["equipment_id"].i, (int)jsonEquipmentData["equipment_rsc_id"].i, BattleLoot.DROP_TYPE.DT_EQUIPMENT, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(jsonEquipmentData["equipment_id"].i, jsonEquipmentData["equipment_rsc_id"].i, BattleLoot.DROP_TYPE.DT_EQUIPMENT, 1);
 		}
 	}
 	
@@ -806,7 +806,7 @@ public partial class CommonPacket
 			// Add throws if this jewel id is already owned.
 			Game.jewelInstanceDic.Add(newItem.id, newItem);
 			
-			Battle.Instance.battleResult._battleResultReward.AddItem(jsonInfoData["jewel_id"].i, (int)jsonInfoData["jewel_rsc_id"].i, BattleLoot.DROP_TYPE.DT_JEWEL, 1);
+			Battle.Instance.battleResult._battleResultReward.AddItem(jsonInfoData["jewel_id"].i, jsonInfoData["jewel_rsc_id"].i, BattleLoot.DROP_TYPE.DT_JEWEL, 1);
 		}
 	}
 	
@@ -1015,7 +1015,7 @@ public partial class CommonPacket
 			// matches stays in atxgt_item. Example: both reward_gold and reward_crystal present
 			// gives CRYSTAL. atxgt_item must be non-null, because it is written but never created
 			// here.
-			atxgt_item.id = (int)reward_ticket.GetField ("ticket_rsc_id").i;
+			atxgt_item.id = reward_ticket.GetField ("ticket_rsc_id").i;
 			atxgt_item.reward_amount = 1;
 			if(reward_ticket.HasField("ticket_id") == true)
 				atxgt_item.id = reward_ticket.GetField ("ticket_id").i;
@@ -1043,7 +1043,7 @@ public partial class CommonPacket
 		// reward_ticket form above.
 		if (ai_rewardList.HasField ("ticket_id") == true) {
 			atxgt_item.type = (TWGoodsType.Type)(int)ai_rewardList.GetField ("ticket_type").i;
-			atxgt_item.id = (int)ai_rewardList.GetField ("ticket_rsc_id").i;
+			atxgt_item.id = ai_rewardList.GetField ("ticket_rsc_id").i;
 			atxgt_item.reward_amount = 1;
 			if (ai_rewardList.HasField ("ticket_id") == true)
 				atxgt_item.id = ai_rewardList.GetField ("ticket_id").i;
@@ -1132,37 +1132,37 @@ public partial class CommonPacket
 		{
 			atxgt_item.type = TWGoodsType.Type.GOLD;
 			atxgt_item.id = 0;
-			atxgt_item.reward_amount = (int)ai_rewardList["reward_gold"].i;
+			atxgt_item.reward_amount = ai_rewardList["reward_gold"].i;
 		}
 		if(ai_rewardList.HasField("reward_crystal"))
 		{
 			atxgt_item.type = TWGoodsType.Type.CRYSTAL;
 			atxgt_item.id = 0;
-			atxgt_item.reward_amount = (int)ai_rewardList["reward_crystal"].i;
+			atxgt_item.reward_amount = ai_rewardList["reward_crystal"].i;
 		}
 		if(ai_rewardList.HasField("reward_action_point"))
 		{
 			atxgt_item.type = TWGoodsType.Type.ACTION_POINT;
 			atxgt_item.id = 0;
-			atxgt_item.reward_amount = (int)ai_rewardList["reward_action_point"].i;
+			atxgt_item.reward_amount = ai_rewardList["reward_action_point"].i;
 		}
 		if(ai_rewardList.HasField("reward_battle_point"))
 		{
 			atxgt_item.type = TWGoodsType.Type.BATTLE_POINT;
 			atxgt_item.id = 0;
-			atxgt_item.reward_amount = (int)ai_rewardList["reward_battle_point"].i;
+			atxgt_item.reward_amount = ai_rewardList["reward_battle_point"].i;
 		}
 		if(ai_rewardList.HasField("reward_friend_point"))
 		{
 			atxgt_item.type = TWGoodsType.Type.FRIEND_POINT;
 			atxgt_item.id = 0;
-			atxgt_item.reward_amount = (int)ai_rewardList["reward_friend_point"].i;
+			atxgt_item.reward_amount = ai_rewardList["reward_friend_point"].i;
 		}
 		if(ai_rewardList.HasField("reward_honors_point"))
 		{
 			atxgt_item.type = TWGoodsType.Type.HONORS_POINT;
 			atxgt_item.id = 0;
-			atxgt_item.reward_amount = (int)ai_rewardList["reward_honors_point"].i;
+			atxgt_item.reward_amount = ai_rewardList["reward_honors_point"].i;
 		}
 	}
 	
@@ -1179,7 +1179,7 @@ public partial class CommonPacket
 				TWGoodsTypeInstance newInstance = new TWGoodsTypeInstance ();
 
 				newInstance.type = (TWGoodsType.Type)(int)ticket.GetField ("ticket_type").i;
-				newInstance.id = (int)ticket.GetField ("ticket_rsc_id").i;
+				newInstance.id = ticket.GetField ("ticket_rsc_id").i;
 				// Each ticket entry counts as one item. The id is -1 when the server sends none.
 				// Types other than the three ticket kinds are still listed but not registered with
 				// TWTicketManager.
@@ -1303,7 +1303,7 @@ public partial class CommonPacket
 				newInstance.id = 0;
 				// Each bare number becomes its own entry. Example: [100, 50] gives two GOLD
 				// entries with qty 100 and 50.
-				newInstance.reward_amount = (int)gold_list[i].i;
+				newInstance.reward_amount = gold_list[i].i;
 
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1316,7 +1316,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.CRYSTAL;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)crystal_list[i].i;
+				newInstance.reward_amount = crystal_list[i].i;
 			
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1329,7 +1329,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.ACTION_POINT;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)action_point_list[i].i;
+				newInstance.reward_amount = action_point_list[i].i;
 			
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1342,7 +1342,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.BATTLE_POINT;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)battle_point_list[i].i;
+				newInstance.reward_amount = battle_point_list[i].i;
 
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1355,7 +1355,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.FRIEND_POINT;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)friend_point_list[i].i;
+				newInstance.reward_amount = friend_point_list[i].i;
 			
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1369,7 +1369,7 @@ public partial class CommonPacket
 
 				newInstance.type = TWGoodsType.Type.DIAMOND;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)crystal_list[i].i;
+				newInstance.reward_amount = crystal_list[i].i;
 			
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1382,7 +1382,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.HONORS_POINT;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)honors_point_list[i].i;
+				newInstance.reward_amount = honors_point_list[i].i;
 				
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1395,7 +1395,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.E_FARMING_POINT;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)efarming_point_list[i].i;
+				newInstance.reward_amount = efarming_point_list[i].i;
 				
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1408,7 +1408,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.J_FARMING_POINT;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)jfarming_point_list[i].i;
+				newInstance.reward_amount = jfarming_point_list[i].i;
 				
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1419,9 +1419,9 @@ public partial class CommonPacket
 			{
 				TWGoodsTypeInstance newInstance = new TWGoodsTypeInstance ();
 				newInstance.type = (TWGoodsType.Type)(int)list[i].GetField ("fragment_type").i;
-				newInstance.id = (int)list[i].GetField ("fragment_rsc_id").i;
+				newInstance.id = list[i].GetField ("fragment_rsc_id").i;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)list[i].GetField ("fragment_count").i;
+				newInstance.reward_amount = list[i].GetField ("fragment_count").i;
 				
 				UserStat.MyStat.SetFragment(newInstance.type, newInstance.id, newInstance.reward_amount);
 				
@@ -1447,7 +1447,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.SUMMONSTONE;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)gachaPremiumList[i].i;
+				newInstance.reward_amount = gachaPremiumList[i].i;
 
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1460,7 +1460,7 @@ public partial class CommonPacket
 				
 				newInstance.type = TWGoodsType.Type.MYSTIC_EYES;
 				newInstance.id = 0;
-				newInstance.reward_amount = (int)gachaVipList[i].i;
+				newInstance.reward_amount = gachaVipList[i].i;
 				
 				ai_rewardItemList.Add (newInstance);
 			}
@@ -1471,7 +1471,7 @@ public partial class CommonPacket
 	{
 		PackageInstance package = new PackageInstance();
 
-		package.rsc_id = (int)jPackageInfo["package_id"].i;
+		package.rsc_id = jPackageInfo["package_id"].i;
 
 		// Any existing entry is removed first so that the Add at the end cannot throw on the same
 		// key. The new package fully replaces the old one.
@@ -1506,13 +1506,13 @@ public partial class CommonPacket
 			PackageInstance.SubPackageInfo subPackageInfo = new PackageInstance.SubPackageInfo();
 
 			if(jsonSubPackageInfo.HasField("currency_id") == true)
-				subPackageInfo.rsc_id = (int)jsonSubPackageInfo["currency_id"].i;
+				subPackageInfo.rsc_id = jsonSubPackageInfo["currency_id"].i;
 
 			if(jsonSubPackageInfo.HasField("count") == true)
-				subPackageInfo.buyable_cnt = (int)jsonSubPackageInfo["count"].i;
+				subPackageInfo.buyable_cnt = jsonSubPackageInfo["count"].i;
 
 			if(jsonSubPackageInfo.HasField("package_index") == true)
-				subPackageInfo.uiLineIndex = (int)jsonSubPackageInfo["package_index"].i;
+				subPackageInfo.uiLineIndex = jsonSubPackageInfo["package_index"].i;
 
 			if(jsonSubPackageInfo.HasField("update_time") == true)
 				subPackageInfo.start_time = Util.ConvertDateTimeStringToUnixTime(jsonSubPackageInfo["update_time"].str);
@@ -1539,13 +1539,13 @@ public partial class CommonPacket
 					PackageInstance.SubItemInfo subItemInfo = new PackageInstance.SubItemInfo();
 
 					if(jsonSubItemInfo.HasField("currency_id") == true)
-						subItemInfo.rsc_id = (int)jsonSubItemInfo["currency_id"].i;
+						subItemInfo.rsc_id = jsonSubItemInfo["currency_id"].i;
 
 					if(jsonSubItemInfo.HasField("currency_index") == true)
-						subItemInfo.kind = (int)jsonSubItemInfo["currency_index"].i;
+						subItemInfo.kind = jsonSubItemInfo["currency_index"].i;
 					
 					if(jsonSubItemInfo.HasField("count") == true)
-						subItemInfo.num = (int)jsonSubItemInfo["count"].i;
+						subItemInfo.num = jsonSubItemInfo["count"].i;
 				
 					if(jsonSubItemInfo.HasField("retention_time_finish") == true)
 					{

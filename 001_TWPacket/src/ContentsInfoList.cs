@@ -23,7 +23,7 @@ public class ContentsInfoList
 		{
 			JSONObject item = list[i];
 			string name = item[KEY_NAME].str;
-			infos[name] = new ContentsInfo(name, item[KEY_MD5].str, (long)item[KEY_LENGTH].n);
+			infos[name] = new ContentsInfo(name, item[KEY_MD5].str, item[KEY_LENGTH].n);
 		}
 	}
 }

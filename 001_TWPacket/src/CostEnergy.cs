@@ -39,7 +39,7 @@ public sealed class CostEnergy : MonoBehaviour {
 
 		SpriteText costText = transform.Find("CostText").GetComponent<SpriteText>();
 		// The sign is dropped, so a cost of -5 and a cost of 5 display alike.
-		costText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)Mathf.Abs(cost), 0, 0);
+		costText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, Mathf.Abs(cost), 0, 0);
 		
 		if (callback != null){
 			AniEvent ae = GetComponent<AniEvent>();

@@ -262,7 +262,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         Transform rewardTransform = t.Find("Reward");
         GameObject itemObject = null;
 
-        amountText.Text = TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_ONLY, (float)dailyItem.goodsCount, 0, 0);
+        amountText.Text = TWGoodsTypeInstance.GetTextItemAmount( TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_ONLY, dailyItem.goodsCount, 0, 0);
         itemObject = GetRewardEffect( dailyItem );
 
         if ( itemObject )
@@ -317,7 +317,7 @@ public partial class DailyCheckDisplayPopupState : PopupState
         Transform rewardTransform = t.Find("Reward");
         GameObject itemObject = null;
 
-        amountText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_ONLY, (float)dailyItem.goodsCount, 0, 0);
+        amountText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.CALC_UNIT_CHAPTER_JEWEL_ONLY, dailyItem.goodsCount, 0, 0);
         itemObject = GetRewardEffect( dailyItem );
 
         if ( itemObject )

@@ -180,7 +180,7 @@ public class DungeonGetRewardPopupState : PopupState {
 
 		GameObject rewardIcon = TWGoodsTypeInstance.CreateGoodsIcon(type, _itemUISizeType, thisId );
 
-		GameObject rewardItem = UnityEngine.Object.Instantiate(frameObj) as GameObject;
+		GameObject rewardItem = UnityEngine.Object.Instantiate(frameObj);
 
 
 

@@ -130,7 +130,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
         // Tap and filter delegates are set later in UpdateItemList.
         itemScrollList = ItemScrollList.Create((Action<ItemIcon>)null, (Action<ItemIcon>)null);
         ((Component)itemScrollList).transform.parent = base.transform.Find("03ItemList");
-        ((Component)itemScrollList).gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.Default);
+        itemScrollList.gameObject.layer = LayerMask.NameToLayer(WTLayerMaskDef.UI.Default);
         ((Component)itemScrollList).transform.localPosition = new Vector3(0f, 0f, -10f);
         itemScrollList.bItemClip = false;
         locked_txt = base.transform.Find("03ItemList").Find("Image_Frame").gameObject;
@@ -901,7 +901,7 @@ public partial class EquipmentTabPanel : AbstractTabPanel
                 };
                 // If the unit already wears equipment of this type, a sell-information popup is
                 // shown first, and the mount goes ahead only from its callback.
-                TWEquipmentInstance tWEquipmentInstance = SelectedUnit.GetWornEquipment((GarsaTo.Equipment.EQUIPMENT_TYPE)eqi.rsc_info.type);
+                TWEquipmentInstance tWEquipmentInstance = SelectedUnit.GetWornEquipment(eqi.rsc_info.type);
                 if (tWEquipmentInstance != null)
                 {
                     EquipmentDestroyPopupState.OpenPopup(tWEquipmentInstance, EquipmentDestroyPopupState.DestroyType.SELL, delegate

@@ -206,7 +206,7 @@ public partial class ExploreListItemContainer : UIListItemContainer
 			
 			int min = TimeDealer.HMSToM(remainTime);
 			int sec = TimeDealer.HMSToS(remainTime);
-			int hour = (int) TimeDealer.HMSToH(remainTime);
+			int hour = TimeDealer.HMSToH(remainTime);
 			
 			txtRemainTime.Text = 
 				LocalizedText.GetText("ExploreListItemContainer_RemainTime",

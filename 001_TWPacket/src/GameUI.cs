@@ -2539,7 +2539,7 @@ public sealed partial class GameUI : MonoBehaviour {
 					LocalizedText.GetText
 					(
 						"Common_NoticeWeeklyRankingDeadLine"
-						, new object[]{ Util.GetTimeString( (long)RankData.Instance.WeeklyRankingRemainTime, false ) }
+						, new object[]{ Util.GetTimeString( RankData.Instance.WeeklyRankingRemainTime, false ) }
 					)
 				);
 			}

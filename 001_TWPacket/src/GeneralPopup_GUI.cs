@@ -901,7 +901,7 @@ public class GenericRewardPopupState : PopupState
         receptionButton.SetInputDelegate(ButtonClickOtherPlace);
         _window.gameObject.SetActive(true);
 
-		GameObject obj = (GameObject)TWGoodsTypeInstance.CreateGoodsIcon(_type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, _id, 240, 240, false );
+		GameObject obj = TWGoodsTypeInstance.CreateGoodsIcon(_type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_XLARGE, _id, 240, 240, false );
 		obj.transform.parent = _image.transform;
 		obj.transform.localPosition = Vector3.zero;
 

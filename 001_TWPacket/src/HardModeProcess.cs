@@ -50,16 +50,16 @@ public class HardModeProcess : AbstractTutorialProcess
 			break;
 		case 4:
 			worldMapPopup = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_WORLDMAP_UI) as WorldMapUIPopupState;
-			DungeonGuidePopupState.SetTouchTargetButton(((PopupState)worldMapPopup).UiPopup.transform.Find("CommonUI/Button_Difficult/DifficultButton/Normal"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
+			DungeonGuidePopupState.SetTouchTargetButton(worldMapPopup.UiPopup.transform.Find("CommonUI/Button_Difficult/DifficultButton/Normal"), 0f, 0f, DungeonGuidePopupState.IndicatorType.ARROW);
 			break;
 		case 5:
 			worldMapPopup.OnDifficultButton(ref inputEvent);
 			GameUI.Instance.TutorialLock();
 			GameUI.Instance.ConditionDelayedAction(delegate
 			{
-				DungeonGuidePopupState.SetTouchTargetButton(((PopupState)worldMapPopup).UiPopup.transform.Find("CommonUI/Button_Difficult/Button/02"), 0, 0);
+				DungeonGuidePopupState.SetTouchTargetButton(worldMapPopup.UiPopup.transform.Find("CommonUI/Button_Difficult/Button/02"), 0, 0);
 				GameUI.Instance.TutorialUnlock();
-			}, () => !((PopupState)worldMapPopup).UiPopup.transform.Find("CommonUI/Button_Difficult/Button").animation.isPlaying);
+			}, () => !worldMapPopup.UiPopup.transform.Find("CommonUI/Button_Difficult/Button").animation.isPlaying);
 			break;
 		case 6:
 			TutorialManager.SetTutorialClear(TutorialManager.TutorialType.HardMode, delegate

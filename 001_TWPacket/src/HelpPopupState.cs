@@ -778,16 +778,16 @@ public partial class HelpPopupState : PopupState {
         helpUI.gameObject.SetActive(true);
         helpListUI.gameObject.SetActive(false);
 
-        btn_Close = (UIButton)contents.transform.Find(key_BtnClose).GetComponent<UIButton>();
-        t_Title = (SpriteText)contents.transform.Find(key_title).GetComponent<SpriteText>();
-        scl_Menu = (UIScrollList)contents.transform.Find(key_menu).GetComponent<UIScrollList>();
-        btn_Left = (UIButton)contents.transform.Find(key_BtnLeft).GetComponent<UIButton>();
-        btn_Right = (UIButton)contents.transform.Find(key_BtnRight).GetComponent<UIButton>();
-        scl_Page = (UIScrollList)contents.transform.Find(key_page).GetComponent<UIScrollList>();
-        scl_PageCnt = (UIScrollList)contents.transform.Find(key_PageCnt).GetComponent<UIScrollList>();
+        btn_Close = contents.transform.Find(key_BtnClose).GetComponent<UIButton>();
+        t_Title = contents.transform.Find(key_title).GetComponent<SpriteText>();
+        scl_Menu = contents.transform.Find(key_menu).GetComponent<UIScrollList>();
+        btn_Left = contents.transform.Find(key_BtnLeft).GetComponent<UIButton>();
+        btn_Right = contents.transform.Find(key_BtnRight).GetComponent<UIButton>();
+        scl_Page = contents.transform.Find(key_page).GetComponent<UIScrollList>();
+        scl_PageCnt = contents.transform.Find(key_PageCnt).GetComponent<UIScrollList>();
         helpListItem_Pool = contents.transform.Find(key_helpListItem_Pool);
         pageImgPool = contents.transform.Find(key_helpPageImg_Pool);
-        btn_Back = (UIButton)contents.transform.Find(key_BtnBack).GetComponent<UIButton>();
+        btn_Back = contents.transform.Find(key_BtnBack).GetComponent<UIButton>();
 
         // Parks pooled page objects far off-screen at x = 10000.
         this.pageImgPool.transform.localPosition = new Vector3(10000, 0, 0);
@@ -1304,11 +1304,11 @@ public partial class HelpPopupState : PopupState {
         helpUI.gameObject.SetActive(false);
         helpListUI.gameObject.SetActive(true);
 
-        t_ListTitle = (SpriteText)contents.transform.Find(key_ListTitle).GetComponent<SpriteText>();
+        t_ListTitle = contents.transform.Find(key_ListTitle).GetComponent<SpriteText>();
         t_ListTitle.Text = loadedTable.GetTextOrEmptyText(par_XML_List);
-        btn_CloseList = (UIButton)contents.transform.Find(key_BtnCloseList).GetComponent<UIButton>();
+        btn_CloseList = contents.transform.Find(key_BtnCloseList).GetComponent<UIButton>();
         btn_CloseList.SetInputDelegate(CloseList);
-        scl_List = (UIScrollList)contents.transform.Find(key_category).GetComponent<UIScrollList>();
+        scl_List = contents.transform.Find(key_category).GetComponent<UIScrollList>();
 
         // The list is built only once; later visits just clear the old selection.
         if (scl_List.Count > 0)

@@ -168,19 +168,19 @@ public partial class HeroPubUIPopupState : PopupState
 		// must stay aligned with TAB_PANEL_TYPE minus 1.
 		AbstractTabPanel c = contents.transform.Find("HeroPubUI/02Middle_TeamManage").GetComponent<TeamManageTabPanel>();
 		if (c == null)
-            tabPanelList.Add(contents.transform.Find("HeroPubUI/02Middle_TeamManage").gameObject.AddComponent<TeamManageTabPanel>() as TeamManageTabPanel);
+            tabPanelList.Add(contents.transform.Find("HeroPubUI/02Middle_TeamManage").gameObject.AddComponent<TeamManageTabPanel>());
 		else
 			tabPanelList.Add(contents.transform.Find("HeroPubUI/02Middle_TeamManage").GetComponent<TeamManageTabPanel>());
 		
 		c = contents.transform.Find("HeroPubUI/03Middle_HeroManage").GetComponent<HeroManageTabPanel>();
 		if (c == null)
-            tabPanelList.Add(contents.transform.Find("HeroPubUI/03Middle_HeroManage").gameObject.AddComponent<HeroManageTabPanel>() as HeroManageTabPanel);
+            tabPanelList.Add(contents.transform.Find("HeroPubUI/03Middle_HeroManage").gameObject.AddComponent<HeroManageTabPanel>());
 		else
 			tabPanelList.Add(contents.transform.Find("HeroPubUI/03Middle_HeroManage").GetComponent<HeroManageTabPanel>());
 		
 		c = contents.transform.Find("HeroPubUI/04Middle_HeroPowerup").GetComponent<HeroPowerupTabPanel>();
 		if (c == null)
-            tabPanelList.Add(contents.transform.Find("HeroPubUI/04Middle_HeroPowerup").gameObject.AddComponent<HeroPowerupTabPanel>() as HeroPowerupTabPanel);
+            tabPanelList.Add(contents.transform.Find("HeroPubUI/04Middle_HeroPowerup").gameObject.AddComponent<HeroPowerupTabPanel>());
 		else
 			tabPanelList.Add(contents.transform.Find("HeroPubUI/04Middle_HeroPowerup").GetComponent<HeroPowerupTabPanel>());
 			

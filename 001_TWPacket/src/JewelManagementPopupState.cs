@@ -416,7 +416,7 @@ public partial class JewelManagementPopupState : PopupState
 	/// </summary>
 	public void OnPlayPowerUpEffect(int lv, int sideEffectRes)
 	{
-		GameObject bgEnchantEffect = (GameObject)UnityEngine.Object.Instantiate(
+		GameObject bgEnchantEffect = UnityEngine.Object.Instantiate(
 				(GameObject)Game.contents.Load(string.Format("Prefabs/UIEffect/Popup_jewelUI_enchant_{0}", (int)curTargetJewel.color),
 				typeof(GameObject)));
 		bgEnchantEffect.transform.parent = animationMagic.transform;

@@ -449,7 +449,7 @@ public partial class OptionInfoPopupState : PopupState
             bool exist = table.Load("Texts/title_str", languageSelectType, false);
             TitleText.Load(table, languageSelectType);
             LocalizedText.Load(languageSelectType);
-            UserDataManager.GetCurrentUserData.language = (string)LocalizedText.GetLanguage();
+            UserDataManager.GetCurrentUserData.language = LocalizedText.GetLanguage();
 
             Game.LogoutSeq(true, false);
         }

@@ -34,10 +34,10 @@ public class PackageLimitBuyPopupState : PackageInfoTimePopupState
 		// Rows 0 and 1 show an item count; every later row formats Amount as a date instead.
 		if (index < 2)
 		{
-			Util.SetLocalize(ItemFrame, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)shopItem.Amount, shopItem.GoodsID, shopItem.MajorVersion));
+			Util.SetLocalize(ItemFrame, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, shopItem.Amount, shopItem.GoodsID, shopItem.MajorVersion));
 			return;
 		}
 		// Goods ID and version are passed as zero, so only Amount reaches this call.
-		Util.SetLocalize(ItemFrame, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)shopItem.Amount, 0, 0));
+		Util.SetLocalize(ItemFrame, "Text", TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, shopItem.Amount, 0, 0));
 	}
 }

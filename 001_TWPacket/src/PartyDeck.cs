@@ -828,13 +828,13 @@ public sealed class PartyDeck : MonoBehaviour
                         TWUnitInstance addUnit = null;
                         if (Game.unitInstanceDic.TryGetValue(slot.uuid, out addUnit))
                         {
-                            intTribeCount[(int)addUnit.rsc_master.Tribe - 1]++;
+                            intTribeCount[addUnit.rsc_master.Tribe - 1]++;
                         }
                         else
                         {
                             if (TWSocial.Instance.GetFriend(slot.uuid) != null)
                             {
-                                intTribeCount[(int)TWSocial.Instance.GetFriend(slot.uuid).GetBossUnit().rsc_master.Tribe - 1]++;
+                                intTribeCount[TWSocial.Instance.GetFriend(slot.uuid).GetBossUnit().rsc_master.Tribe - 1]++;
                             }
                         }
                     }
@@ -844,7 +844,7 @@ public sealed class PartyDeck : MonoBehaviour
                         // 편성중인 파티목록에 유닛과 같은 클래스가 있음, 그런상황에서 추가하려는 유닛의 클래스가 같으면 편성 안됨
                         if (intTribeCount[i] >= 1)
                         {
-                            if ((int)unit.rsc_master.Tribe - 1 == i)
+                            if (unit.rsc_master.Tribe - 1 == i)
                             {
                                 return false;
                             }
@@ -912,13 +912,13 @@ public sealed class PartyDeck : MonoBehaviour
                         TWUnitInstance addUnit = null;
                         if (Game.unitInstanceDic.TryGetValue(slot.uuid, out addUnit))
                         {
-                            intTribeCount[(int)addUnit.rsc_master.Tribe - 1]++;
+                            intTribeCount[addUnit.rsc_master.Tribe - 1]++;
                         }
                         else
                         {
                             if (TWSocial.Instance.GetFriend(slot.uuid) != null)
                             {
-                                intTribeCount[(int)TWSocial.Instance.GetFriend(slot.uuid).GetBossUnit().rsc_master.Tribe - 1]++;
+                                intTribeCount[TWSocial.Instance.GetFriend(slot.uuid).GetBossUnit().rsc_master.Tribe - 1]++;
                             }
                         }
                     }
@@ -928,7 +928,7 @@ public sealed class PartyDeck : MonoBehaviour
                         // 편성중인 파티목록에 유닛과 같은 클래스가 있음, 그런상황에서 추가하려는 유닛의 클래스가 같으면 편성 안됨
                         if (intTribeCount[i] >= 1)
                         {
-                            if ((int)unit.rsc_master.Tribe - 1 == i)
+                            if (unit.rsc_master.Tribe - 1 == i)
                             {
                                 return false;
                             }

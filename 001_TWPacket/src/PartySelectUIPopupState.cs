@@ -128,7 +128,7 @@ public partial class PartySelectUIPopupState : PopupState
 		{
 		case DUNGEON_CATEGORY.ARENA:
 			this.energyType = CostEnergy.ENERGY_TYPE.BATTLE_POINT;
-			Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)Battle.Instance.CurrentStage.adventure_point, 0, 0));
+			Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, Battle.Instance.CurrentStage.adventure_point, 0, 0));
 			component2.gameObject.SetActive(true);
 			gameObject.SetActive(true);
 			break;
@@ -174,7 +174,7 @@ public partial class PartySelectUIPopupState : PopupState
 				{
 					num = EventInstance.CostAfterEvent(EventInstance.EventType.TOWER_ENERGY_DISCOUNT, num);
 				}
-				Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)num, 0, 0));
+				Util.SetLocalizeText(component2, TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, num, 0, 0));
 			}
 			component2.gameObject.SetActive(true);
 			gameObject2.SetActive(true);

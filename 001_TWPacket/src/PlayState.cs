@@ -203,7 +203,7 @@ public class PlayState : GameStateObject
                             }
                             else
                             {
-                                GameUI.ToastPopupMessege(LocalizedText.GetText("Common_NoticeWeeklyRankingDeadLine", Util.GetTimeString((long)RankData.Instance.WeeklyRankingRemainTime, false)), 0);
+                                GameUI.ToastPopupMessege(LocalizedText.GetText("Common_NoticeWeeklyRankingDeadLine", Util.GetTimeString(RankData.Instance.WeeklyRankingRemainTime, false)), 0);
                             }
                             break;
                         }

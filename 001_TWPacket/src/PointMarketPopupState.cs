@@ -311,7 +311,7 @@ public class PointMarketPopupState : PopupState
     public void ResetPointAsset()
     {
         SpriteText pointNowCount = contents.transform.Find("PointMarketListPlacement/GoodsList/01Frame/02AssetFrame/HonorPoint/Asset_Value").gameObject.GetComponent<SpriteText>();
-        pointNowCount.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)UserStat.MyStat.HonorPoint, 0, 0);
+        pointNowCount.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, UserStat.MyStat.HonorPoint, 0, 0);
     }
 
     /// <summary>

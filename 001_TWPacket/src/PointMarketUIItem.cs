@@ -321,7 +321,7 @@ public sealed class PointMarketUIItem : MonoBehaviour
         m_st_title.Text = strSpriteName;
         // The price goes through float, which holds whole numbers exactly only up to 16,777,216. A
         // larger count can display rounded.
-        m_st_value.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)m_ItemInfo.Price, 0, 0);
+        m_st_value.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, m_ItemInfo.Price, 0, 0);
 
         if(m_Icon != null)
         {

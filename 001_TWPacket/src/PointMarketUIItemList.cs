@@ -546,13 +546,13 @@ public sealed class PointMarketUIItemList : MonoBehaviour
             switch (item.Kind)
             {
                 case GarsaTo.TWGoodsType.Type.SOC:
-                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup((TWElementSO)item.TWSocSOData, 
+                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup(item.TWSocSOData, 
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.Material:
-                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup((TWElementSO)item.TWMaterialSOData, 
+                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup(item.TWMaterialSOData, 
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));
@@ -564,7 +564,7 @@ public sealed class PointMarketUIItemList : MonoBehaviour
                         new EquipmentInfoPopupState.CloseAction(OnBuy));
                     break;
                 case GarsaTo.TWGoodsType.Type.MonstraSoul:
-                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup((TWElementSO)item.TWMonstraSoulSOData,
+                    EtcInfoPopupState.PushEtcInfoPopupState_OpenBuyPopup(item.TWMonstraSoulSOData,
                         PopupState.PopupPosition.MONSTER_AND_HERO,
                         new EtcInfoPopupState.CloseAction(CloseSubPopup), 
                         new EtcInfoPopupState.CloseAction(OnBuy));

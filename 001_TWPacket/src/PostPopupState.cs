@@ -161,7 +161,7 @@ public partial class PostPopupState : PopupState
 				}
 				else
 				{
-					qtyText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)message.m_itemAmount, 0, 0);
+					qtyText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, message.m_itemAmount, 0, 0);
 				}
 				// z of -2.5 keeps the quantity in front of the icon, which sits at -1.
 				qtyText.transform.localPosition = new Vector3(qtyText.transform.localPosition.x, qtyText.transform.localPosition.y, -2.5f);

@@ -14,7 +14,7 @@ public class PushDoNotDisturb
 			return;
 		}
 		
-		DoNotDisturbOn = (int)json.GetField("dnd_on").i;
+		DoNotDisturbOn = json.GetField("dnd_on").i;
 		start_time = (int)json.GetField("start_time").i;
 		interval = (int)json.GetField("interval").i;
 	}

@@ -105,7 +105,7 @@ public class ShopManager
         {
             
             case GarsaTo.TWGoodsType.Type.UNIT:
-                TWUnitInstance unit = (TWUnitInstance)goodsInstance.gi as TWUnitInstance;
+                TWUnitInstance unit = (TWUnitInstance)goodsInstance.gi;
 
                 m_ItemDisplayList.Add(unit);
 
@@ -141,7 +141,7 @@ public class ShopManager
                 break;
 
             case GarsaTo.TWGoodsType.Type.EQUIPMENT:
-                TWEquipmentInstance item = (TWEquipmentInstance)goodsInstance.gi as TWEquipmentInstance;
+                TWEquipmentInstance item = (TWEquipmentInstance)goodsInstance.gi;
 
                 GotEquipmentMarkCenter.CheckAndMark(item);
                 

@@ -1494,7 +1494,7 @@ public sealed partial class TWChatUI : MonoBehaviour
 	{
 		JSONObject obj = JSONObjectPool.Get(jsonSource);
 
-		if( obj.HasField("user_id") && IsBlockUser((long)obj.GetField("user_id").n) )
+		if( obj.HasField("user_id") && IsBlockUser(obj.GetField("user_id").n) )
 		{
 			JSONObjectPool.Release(obj);
 			return;

@@ -980,7 +980,7 @@ public partial class TWUnitInstance : TWElementSO
 
         if (unit_max_lv > tryPowerup)
         {
-            rate = (float)(tryLv - exp_master.level[tryPowerup - 1]) / (float)(exp_master.level[tryPowerup] - exp_master.level[tryPowerup - 1]);
+            rate = (tryLv - exp_master.level[tryPowerup - 1]) / (float)(exp_master.level[tryPowerup] - exp_master.level[tryPowerup - 1]);
         }
         else
         {

@@ -26,8 +26,8 @@ public class ThreeDaysBonusPopupState : PopupState
 		for (int i = 0; i < list.Count; ++i)
 		{
 			SupportBeginnerBonus bonus = new SupportBeginnerBonus();
-			bonus.bonusDay = (int)list[i].GetField("bonus_index").i;
-			bonus.state = (int)list[i].GetField("state").i;
+			bonus.bonusDay = list[i].GetField("bonus_index").i;
+			bonus.state = list[i].GetField("state").i;
 			bonusList.Add(bonus);
 		}
 		if (Game.IsStackedSubGameState(Game.SUB_GAME_STATE.SUBSTATE_3DAYS_BONUS_POPUP))

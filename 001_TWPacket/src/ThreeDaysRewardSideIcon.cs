@@ -40,11 +40,11 @@ public class ThreeDaysRewardSideIcon:MonoBehaviour, ISideIcon
             // prefix. 3600 shows bare.
             if(remain > (60 * 60 * 24))
             {
-                Util.SetLocalize(time, "Common_PreLeft", Util.GetTimeString((long)remain));
+                Util.SetLocalize(time, "Common_PreLeft", Util.GetTimeString(remain));
             }
             else
             {
-                Util.SetLocalizeText(time, Util.GetTimeString((long)remain));
+                Util.SetLocalizeText(time, Util.GetTimeString(remain));
             }
         }
         else

@@ -126,7 +126,7 @@ sealed public class TowerFloorSlotListItemContainer : UIListItemContainer
                 goGoodsIcon.transform.localPosition = Vector3.zero;
 
                 SpriteText effectText = rootTrans.Find("Frame/Reward/Text").GetComponent<SpriteText>();
-                effectText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, (float)stage.rewardAmount);
+                effectText.Text = TWGoodsTypeInstance.GetTextItemAmount(TWGoodsTypeInstance.AMOUNT_DISPLAY_TYPE.NUMBER, stage.rewardAmount);
             }
             else
                 rootTrans.Find("Frame/Reward").gameObject.SetActive(false);

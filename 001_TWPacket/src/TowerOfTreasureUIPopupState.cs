@@ -142,7 +142,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 			{
 				(bottomUnitNotclear_.transform.Find("Photo") as Transform).gameObject.SetActive(true);
 				(bottomUnitNotclear_.transform.Find("PhotoDefault") as Transform).gameObject.SetActive(false);
-				TextureFileManager.LoadImage(photo.transform, bottomUnitNotclear_.transform.Find("PhotoDefault") as Transform, PlayerInfo.current.pictureURL, PlayerInfo.current.UserNo.ToString(), false, null);
+				TextureFileManager.LoadImage(photo.transform, bottomUnitNotclear_.transform.Find("PhotoDefault"), PlayerInfo.current.pictureURL, PlayerInfo.current.UserNo.ToString(), false, null);
 			}
 			else
 			{
@@ -157,7 +157,7 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 			{
 				(bottomUnitClear_.transform.Find("Photo") as Transform).gameObject.SetActive(true);
 				(bottomUnitClear_.transform.Find("PhotoDefault") as Transform).gameObject.SetActive(false);
-				TextureFileManager.LoadImage(photo2.transform, bottomUnitClear_.transform.Find("PhotoDefault") as Transform, PlayerInfo.current.pictureURL, PlayerInfo.current.UserNo.ToString(), false, null);
+				TextureFileManager.LoadImage(photo2.transform, bottomUnitClear_.transform.Find("PhotoDefault"), PlayerInfo.current.pictureURL, PlayerInfo.current.UserNo.ToString(), false, null);
 			}
 			else
 			{

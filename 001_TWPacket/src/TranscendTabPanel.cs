@@ -115,7 +115,7 @@ public partial class TranscendTabPanel : AbstractTabPanel
 			targetUnitIcon.SetSize(145f, 145f);
 			// The gold cost depends on the target's BreakoutGrade; with no target the cost shows
 			// 0.
-			currencyText.SetCost(GarsaTo.TWGoodsType.Type.GOLD, (float)GeneralData.GetUnitBreakoutCost(m_targetUnit.breakout_cnt), 28);
+			currencyText.SetCost(GarsaTo.TWGoodsType.Type.GOLD, GeneralData.GetUnitBreakoutCost(m_targetUnit.breakout_cnt), 28);
 		}
 		else
 		{

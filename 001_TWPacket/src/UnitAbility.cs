@@ -304,7 +304,7 @@ public partial class UnitAbility
         /// </summary>
         int getPowerGameValue(int stand, int weapons, int hp, int lv, int data, float fData, float unstand, bool isEnemy)
         {
-            return Mathf.FloorToInt(getPowerClassValue(stand, weapons, hp, lv, (float)data, fData, unstand, isEnemy));
+            return Mathf.FloorToInt(getPowerClassValue(stand, weapons, hp, lv, data, fData, unstand, isEnemy));
         }
 
         float getPowerClassValue(int stand, int weapons, int hp, int lv, float data, float fData, float unstand, bool isEnemy)

@@ -205,7 +205,7 @@ public class VillageSideIconManager
 		if(immediate == true)
 		{
 			int itemCount = container.GetScrollList().Count;
-			container.GetScrollList().ScrollListTo(itemCount > 1 ? (float)container.Index / (float)(itemCount - 1) : 0f);
+			container.GetScrollList().ScrollListTo(itemCount > 1 ? container.Index / (float)(itemCount - 1) : 0f);
 		}
 		else
 		{

@@ -256,7 +256,7 @@ public class BossRaidUIPopupState : PopupState
 		{
 			// When efm is false, no popup opens. A toast shows play_timesec formatted through Util.GetTimeString
 			// instead.
-			GameUI.ToastPopupMessege(LocalizedText.GetText("Common_NoticeWeeklyRankingDeadLine", new object[] { Util.GetTimeString((long)Game.bossRaid.play_timesec, false) }), 0);
+			GameUI.ToastPopupMessege(LocalizedText.GetText("Common_NoticeWeeklyRankingDeadLine", new object[] { Util.GetTimeString(Game.bossRaid.play_timesec, false) }), 0);
 		}
 	}
 
@@ -446,7 +446,7 @@ public class BossRaidUIPopupState : PopupState
 		this.accountTimeText.gameObject.SetActive(true);
 		this.accountText.gameObject.SetActive(true);
 		this.tallyingText.gameObject.SetActive(false);
-		Util.SetLocalize(this.accountTimeText, "BossRaidUIPopupState_PreLeft", new object[] { Util.GetTimeString((long)Game.bossRaid.refreshRemainTime, false) });
+		Util.SetLocalize(this.accountTimeText, "BossRaidUIPopupState_PreLeft", new object[] { Util.GetTimeString(Game.bossRaid.refreshRemainTime, false) });
 		return;
 	}
 

@@ -55,13 +55,13 @@ namespace TWPacket
 			
 			// This must run before the StoreTime below. A second reply on the same server day
 			// finds the day already stored and does not set isReceipt.
-			if( UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get((int) 3 /* 이벤트 출석체크*/) != Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) )
+			if( UserDataManager.GetCurrentUserData.ShowOnTodayManager.Get(3 /* 이벤트 출석체크*/) != Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone) )
 			{
 				// 로긴 받음
 				twDailyCheck.isReceipt = true;
 			}
 			
-			UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set((int) 3 /* 이벤트 출석체크*/, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
+			UserDataManager.GetCurrentUserData.ShowOnTodayManager.Set(3 /* 이벤트 출석체크*/, Util.GetDayRemain(TWNetwork.LocalServerTimeWithTimeZone));
 		}
 		
 		// 보상 리스트

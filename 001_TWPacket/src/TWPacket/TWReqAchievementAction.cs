@@ -38,7 +38,7 @@ namespace TWPacket
                         continue;
                     }
 
-                    if ((JSONObject.Type)jsonTemp.type == JSONObject.Type.NULL)
+                    if (jsonTemp.type == JSONObject.Type.NULL)
                     {
                         // array가 null 인경우 json 변환시 정수인지로 구분
                         continue;
@@ -109,7 +109,7 @@ namespace TWPacket
                     continue;
                 }
 
-                if ((JSONObject.Type)jsonTemp.type == JSONObject.Type.NULL)
+                if (jsonTemp.type == JSONObject.Type.NULL)
                 {
                     // array가 null 인경우 json 변환시 정수인지로 구분
                     continue;

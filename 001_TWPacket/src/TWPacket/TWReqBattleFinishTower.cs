@@ -93,7 +93,7 @@ namespace TWPacket
 			int prevExp = (int)reward.GetField("user_exp").i;
 			int floor = (int)_json.GetField("next_floor").i;
 			
-			result._battleResult = (int)_json.GetField("winner").i;
+			result._battleResult = _json.GetField("winner").i;
 			// Cleared before parsing, so a loss shows no leftover loot from an earlier battle.
 			result._itemList.Clear();
 			if( result._battleResult == 1 )
@@ -105,7 +105,7 @@ namespace TWPacket
 				{
 					// The loop count is fixed from the progress read here. With progress 3 and
 					// next_floor 6 it makes two more calls, for i = 3 and 4.
-					for( int i = (int)ai.currentAmount; i < floor - 1; ++i )
+					for( int i = ai.currentAmount; i < floor - 1; ++i )
 					{
 						AchievementManager.ReceiveAchievementRequest( Achievement.PURPOSE_TYPE.TOWER_CLEAR, 1 );
 					}
@@ -125,7 +125,7 @@ namespace TWPacket
 			AchievementInstance ai1 = AchievementManager.GetAchievementInstance( Achievement.PURPOSE_TYPE.LEVEL );
 			if( ai1 != null )
 			{
-				int max = (int)ai1.currentAmount;
+				int max = ai1.currentAmount;
 				// This adds one step per level not yet counted. With progress 4 and Level 7 it
 				// makes three calls.
 				for( int i = max; i < stat.Level; ++i )

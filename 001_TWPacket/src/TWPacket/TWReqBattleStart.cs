@@ -204,7 +204,7 @@ namespace TWPacket
 		public void DealByServerRet( JSONObject _json, TWNetResult p )
 		{
 			// The scenario uses the stage id that the server returns.
-			Battle.Instance.SetStageScenario( (int)_json.GetField( "stage_id" ).i );
+			Battle.Instance.SetStageScenario( _json.GetField( "stage_id" ).i );
 			
 			JSONObject enemy = _json.GetField( "battle_enemy" );
 			JSONObject reward = _json.GetField( "battle_reward" );

@@ -19,11 +19,11 @@ namespace TWPacket
 				jsonSend.AddField ("unit_rsc_id", UnitInstance.rsc_id);
 				// Quality, powerup, level and breakout count are cast to int so they are written
 				// as plain integers.
-				jsonSend.AddField ("unit_quality", (int)UnitInstance.quality_now_preinit);
-				jsonSend.AddField ("unit_powerup", (int)UnitInstance.powerup_lv);
-				jsonSend.AddField ("unit_level", (int)UnitInstance.level);
+				jsonSend.AddField ("unit_quality", UnitInstance.quality_now_preinit);
+				jsonSend.AddField ("unit_powerup", UnitInstance.powerup_lv);
+				jsonSend.AddField ("unit_level", UnitInstance.level);
 				jsonSend.AddField ("unit_experience", UnitInstance.unit_exp);
-				jsonSend.AddField ("unit_breakout_cnt", (int)UnitInstance.breakout_cnt);
+				jsonSend.AddField ("unit_breakout_cnt", UnitInstance.breakout_cnt);
 				jsonSend.AddField ("unit_awaken", UnitInstance.is_awaken);
 			}
 			return jsonSend;

@@ -52,7 +52,7 @@ namespace TWPacket
         public static void evy(JSONObject result, TWNetResult response)
         {
             JSONObject objectValue;
-            objectValue = (JSONObject)result.GetField("friend_list");
+            objectValue = result.GetField("friend_list");
             evy(objectValue);
             // Cleared even when the reply has no friend_list, because the overload below returns
             // early on null.

@@ -51,7 +51,7 @@ namespace TWPacket
         public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             JSONObject friendRecommnedList;
-            friendRecommnedList = (JSONObject)result.GetField("friend_recommend_list_normal");
+            friendRecommnedList = result.GetField("friend_recommend_list_normal");
             SetRecommendFriendList(friendRecommnedList);
         }
 

@@ -62,7 +62,7 @@ namespace TWPacket
         public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             JSONObject friendsList;
-            friendsList = (JSONObject)result.GetField("friend_recommend_list_platform");
+            friendsList = result.GetField("friend_recommend_list_platform");
             SetPlatformRecommendFriendList(friendsList);
             // Runs even when the reply has no friend_recommend_list_platform.
             TWSocial.Instance.UpdateInviteFriendsList(true);

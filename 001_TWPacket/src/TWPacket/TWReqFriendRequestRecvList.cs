@@ -56,7 +56,7 @@ namespace TWPacket
         public static void ewb(JSONObject result, TWNetResult response)
         {
             JSONObject requestList;
-            requestList = (JSONObject) result.GetField("friend_recv_request_list");
+            requestList = result.GetField("friend_recv_request_list");
             ewb(requestList);
 
             if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)

@@ -47,7 +47,7 @@ namespace TWPacket
         public void DealByServerRet(JSONObject result, TWNetResult response)
         {
             JSONObject requestList;
-            requestList = (JSONObject)result.GetField("friend_send_request_list");
+            requestList = result.GetField("friend_send_request_list");
             SetSendRequestList(requestList);
         }
 

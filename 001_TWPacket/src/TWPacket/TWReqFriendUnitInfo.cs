@@ -147,15 +147,15 @@ namespace TWPacket
             {
                 // jewel_list, equipment_list and unit are applied in that order.
                 JSONObject jewelListObject;
-                jewelListObject = (JSONObject)result.GetField("jewel_list");
+                jewelListObject = result.GetField("jewel_list");
                 friend.FriendJewelData(jewelListObject);
 
                 JSONObject equipmentListObject;
-                equipmentListObject = (JSONObject)result.GetField("equipment_list");
+                equipmentListObject = result.GetField("equipment_list");
                 friend.FriendEquipData(equipmentListObject);
 
                 JSONObject unitObject;
-                unitObject = (JSONObject)result.GetField("unit");
+                unitObject = result.GetField("unit");
                 friend.FriendUnitData(unitObject);
             }
         }

@@ -27,7 +27,7 @@ namespace TWPacket
 
             // Replaces the whole PlayerInfo.fbRewardInfo object, not single fields.
             PlayerInfo.fbRewardInfo = info;
-            TWSocial.Instance.RefreshInviteList((System.Action)null);
+            TWSocial.Instance.RefreshInviteList(null);
         }
     }
 }

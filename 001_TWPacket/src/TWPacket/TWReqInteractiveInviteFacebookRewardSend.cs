@@ -18,7 +18,7 @@ namespace TWPacket
         {
             // Marks the reward claimed locally without reading anything from the reply.
             PlayerInfo.fbRewardInfo.isRewarded = true;
-            TWSocial.Instance.RefreshInviteList((System.Action)null);
+            TWSocial.Instance.RefreshInviteList(null);
         }
     }
 }

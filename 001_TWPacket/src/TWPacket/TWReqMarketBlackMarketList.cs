@@ -91,7 +91,7 @@ namespace TWPacket
             Game.balckMarketInfoList.goodsCount = goodsCount;
 
             JSONObject goodsList;
-            goodsList = (JSONObject)result.GetField("goods_list");
+            goodsList = result.GetField("goods_list");
 
             ewg(goodsList);
 

@@ -151,7 +151,7 @@ namespace TWPacket
 							{
 								if (unit_ins.rsc_master.purpose_type != GarsaTo.Unit.PurposeType.SECRET_DUNGEON_REWARD)
 								{
-									if ((((int)unit_ins.grade >= (int)TWUnitInstance.GradeType.GRADE_3 && unit_ins.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.GACHA) || (int)unit_ins.grade >= (int)TWUnitInstance.GradeType.GRADE_4))
+									if (((unit_ins.grade >= (int)TWUnitInstance.GradeType.GRADE_3 && unit_ins.rsc_master.purpose_type == GarsaTo.Unit.PurposeType.GACHA) || unit_ins.grade >= (int)TWUnitInstance.GradeType.GRADE_4))
 									{
 										TWChatUI ChatUI = GameUI.uiCommonUI.transform.Find("Messenger/ChattingUI").GetComponent<TWChatUI>();
 										if (ChatUI != null)

@@ -43,10 +43,10 @@ namespace TWPacket
                 Game.dungeonSet.localInfo.fragmentResourceID = (int)secretStage["fragment_rsc_id"].n;
                 Game.dungeonSet.localInfo.stageID = (int)secretStage["stage_id"].n;
                 Game.dungeonSet.localInfo.openLevel = (int)secretStage["open_level"].n;
-                Game.dungeonSet.localInfo.isOpen = secretStage["stage_state"].n == (long)1;
+                Game.dungeonSet.localInfo.isOpen = secretStage["stage_state"].n == 1;
                 Game.dungeonSet.localInfo.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
-                Game.dungeonSet.localInfo.isClear = secretStage["stage_cleared"].n == (long)1;
-                Game.dungeonSet.localInfo.isAttend = secretStage["attend_state"].n == (long)1;
+                Game.dungeonSet.localInfo.isClear = secretStage["stage_cleared"].n == 1;
+                Game.dungeonSet.localInfo.isAttend = secretStage["attend_state"].n == 1;
             }
             // UpdateStruct runs once, after all fields are set.
             Game.dungeonSet.localInfo.UpdateStruct();

@@ -24,7 +24,7 @@ namespace TWPacket
             Game.dungeonSet.localInfo.fragmentResourceID = (int)secretStage["fragment_rsc_id"].n;
             Game.dungeonSet.localInfo.stageID = (int)secretStage["stage_id"].n;
             Game.dungeonSet.localInfo.openLevel = (int)secretStage["open_level"].n;
-            Game.dungeonSet.localInfo.isOpen = secretStage["stage_state"].n == (long)1;
+            Game.dungeonSet.localInfo.isOpen = secretStage["stage_state"].n == 1;
             Game.dungeonSet.localInfo.closeTime = Util.ConvertDateTimeStringToUnixTime(secretStage["close_time"].str);
             // A freshly opened stage is always stored as not cleared, whatever the reply holds.
             Game.dungeonSet.localInfo.isClear = false;

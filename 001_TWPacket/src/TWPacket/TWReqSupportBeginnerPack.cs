@@ -67,7 +67,7 @@ namespace TWPacket
 			for( int i = 0; i < _support_beginner_pack.Count; ++i ) {
 				JSONObject pack = _support_beginner_pack[i];
 				if( pack != null && pack.HasField("pack_rsc_id") && pack.HasField("state") ) {
-					packStates[(int)pack.GetField("pack_rsc_id").i] = (int)pack.GetField("state").i;
+					packStates[pack.GetField("pack_rsc_id").i] = pack.GetField("state").i;
 				}
 			}
 			SetMark();

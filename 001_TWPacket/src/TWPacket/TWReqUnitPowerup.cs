@@ -95,7 +95,7 @@ namespace TWPacket
             TWUnitInstance updateUnit = UnitManager.GetUnit(mainUnitID);
             Dictionary<string, float> growthInfo = new Dictionary<string, float>();
 
-            updateUnit.id = (long)upUnit.GetField("unit_id").n;
+            updateUnit.id = upUnit.GetField("unit_id").n;
 
             // 레벨 증가값 계산용
             int beforeLv = updateUnit.powerup_lv;

@@ -267,8 +267,8 @@ namespace TWPacket
 			// The reward has been claimed here, so the pending flag is cleared before the popup is
 			// queued.
 			Game.bossRaid.boolRankReward = false;
-			Game.bossRaid.reward_type = (int)_json.GetField("rank_reward_type").i;
-			Game.bossRaid.reward_amount = (int)_json.GetField("rank_reward_quantity").i;
+			Game.bossRaid.reward_type = _json.GetField("rank_reward_type").i;
+			Game.bossRaid.reward_amount = _json.GetField("rank_reward_quantity").i;
 
 			JSONObject _rank_reward_bonus = _json.GetField("rank_reward_bonus");
 			// With bonus entries, the popup queues one rank reward popup for each. Otherwise a
