@@ -180,7 +180,7 @@ public class UIScrollList : MonoBehaviour, IUIObject
 		{
 			return null;
 		}
-		GameObject go = Instantiate(prefab) as GameObject;
+		GameObject go = Instantiate(prefab);
 		System.Type cast = CallSite.CastTarget(typeof(UIScrollList).Assembly, typeof(Component));
 		IUIListObject item = (cast != null && typeof(IUIListObject).IsAssignableFrom(cast) ? go.GetComponent(cast) as IUIListObject : null) ?? FindListObject(go);
 		AddItem(item);
@@ -307,7 +307,7 @@ public class UIScrollList : MonoBehaviour, IUIObject
 			m_scrollPos = 0f;
 			return;
 		}
-		m_scrollPos = Mathf.Clamp01((float)index / (float)(items.Count - 1));
+		m_scrollPos = Mathf.Clamp01(index / (float)(items.Count - 1));
 	}
 
 	public void ScrollToItem(int index)
