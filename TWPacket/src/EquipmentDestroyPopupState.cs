@@ -36,11 +36,7 @@ public class EquipmentDestroyPopupState : PopupState {
 
 	public void AllClear() {
 		targets.Clear();
-		for (int i=0; i<containerGoes.Count; ++i) {
-			if (containerGoes[i] != null) {
-				UnityEngine.Object.Destroy(containerGoes[i]);
-			}
-		}
+		containerGoes.ForEach(Util.DestroyGameObject);
 		containerGoes.Clear();
 	}
 
