@@ -166,4 +166,13 @@ public class BattleTests
 		// The helper lent its hero now, and waits out its cooldown.
 		Assert.True(DateTime.UtcNow - server.Accounts.Helper.LastHelped < TimeSpan.FromMinutes(5), text);
 	}
+
+	[Fact]
+	public void FormulaSubtractsBeforeItAddsTheTermsThatFollow()
+	{
+		// Left to right: (10 - 2) + 3, and (5 - 2) + 1.
+		FormulaEvaluator evaluator = new FormulaEvaluator();
+		Assert.Equal(11.0, evaluator.Evaluate("10 - 2 + 3"));
+		Assert.Equal(4.0, evaluator.Evaluate("5 - 2 + 1"));
+	}
 }

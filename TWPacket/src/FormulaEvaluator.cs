@@ -87,23 +87,23 @@ public class FormulaEvaluator
 			});
 		}
 		
-		//evaluate addition
-		if (calculationString.IndexOf("+") != -1)
-		{
-			calculationString = reduce(this.additionRegex, calculationString, m =>
-			{
-				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture) +
-												Convert.ToDouble(m.Groups[2].Value, CultureInfo.InvariantCulture));
-				return value.ToString(CultureInfo.InvariantCulture);
-			});
-		}
-		
 		//evaluate subtraction
 		if (calculationString.IndexOf("-") != -1)
 		{
 			calculationString = reduce(this.subtractionRegex, calculationString, m =>
 			{
 				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture) -
+												Convert.ToDouble(m.Groups[2].Value, CultureInfo.InvariantCulture));
+				return value.ToString(CultureInfo.InvariantCulture);
+			});
+		}
+		
+		//evaluate addition
+		if (calculationString.IndexOf("+") != -1)
+		{
+			calculationString = reduce(this.additionRegex, calculationString, m =>
+			{
+				double value = Convert.ToDouble(Convert.ToDouble(m.Groups[1].Value, CultureInfo.InvariantCulture) +
 												Convert.ToDouble(m.Groups[2].Value, CultureInfo.InvariantCulture));
 				return value.ToString(CultureInfo.InvariantCulture);
 			});
