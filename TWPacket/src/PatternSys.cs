@@ -237,7 +237,7 @@ public static class PatternSys
                 float fHpValue = a_Unit.parameter.basic.hp * iValue / 100f;
                 // Re-expresses those points as a percent of total HP, so 100 of a 2000 total gives
                 // 5. A total HP of 0 makes the float division give infinity or NaN.
-                iRetValue = fHpValue * 100f / a_Unit.parameter.total.hp;
+                iRetValue += fHpValue * 100f / a_Unit.parameter.total.hp;
 
                 continue;
             }
