@@ -771,6 +771,7 @@ public class SkillPreviewPopupState : PopupState
 			|| ActiveSkillSys.HasPattern(_curSkill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_STATUS_EFFECT_2))
 		{
 			DummyAlly.m_buff.AddBuff(8015001, 0, 0);
+			DummyEnemy.m_buff.CLEAR();
 			DummyEnemy.m_buff.AddBuff(7013001, 0, 0);
 		}
 		else
@@ -806,6 +807,7 @@ public class SkillPreviewPopupState : PopupState
 			|| ActiveSkillSys.HasPattern(_curSkill, SkillPatternInfo.ACTIVE_SKILL_PATTERN.PP_STATUS_EFFECT_2))
 		{
 			DummyAlly.m_buff.CLEAR();
+			DummyEnemy.m_buff.CLEAR();
 		}
 
 		_state = SKILL_PLAY_STATE.FINISH;
