@@ -151,6 +151,7 @@ public sealed class TWBattleDamage : MonoBehaviour
 			BattleDamageInfo bdi = bdi_list[i];
 			BattleDamageInfo new_bdi = BattleDamageInfo.m_pool.GetNew();
 			new_bdi.SetDamage(bdi.DAMAGE, bdi.IS_DODGE, bdi.IS_CRITICAL, bdi.IS_SKILL, bdi.IS_HEAL, bdi.IS_MAGIC, bdi.IS_CONTINUOUS, bdi.IS_PLUNDER, bdi.NOT_DIE_ONCE);
+			new_bdi.IS_PLUNDER_DIRECT = bdi.IS_PLUNDER_DIRECT;
 			damage_info_list.Add(new_bdi);
 		}
 
