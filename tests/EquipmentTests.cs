@@ -194,4 +194,35 @@ public class EquipmentTests
 		Assert.True(run.Popup("SUBSTATE_MESSAGE_POPUP", "StoreHouseUIItemList_FragmentLimit") && run.Player.Items.Fragments[EquipmentHandlers.FragmentHero] == 5, run.Text);
 		Assert.True(run.Player.Units.Exists(u => u.RscId == EquipmentHandlers.FragmentHero), run.Text);
 	}
+
+	[Fact]
+	public void AJewelAtItsMaximumLevelCanBeExtendedAndOneBelowItCannot()
+	{
+		// Each time with three other unmounted jewels of its shape and level.
+		Dictionary<long, TWJewelInstance> held = new Dictionary<long, TWJewelInstance>(Game.jewelInstanceDic);
+		try
+		{
+			bool[] can = new bool[2];
+			for (int below = 0; below < 2; below++)
+			{
+				Game.jewelInstanceDic.Clear();
+				for (long id = 1; id <= 4; id++)
+				{
+					TWJewelInstance jewel = UnityEngine.ScriptableObject.CreateInstance<TWJewelInstance>();
+					jewel.id = id;
+					jewel.shape = (GarsaTo.Jewel.JEWEL_SHAPE)1;
+					jewel.powerupLevel = GeneralData.jewel_powerup_lv_max - below;
+					Game.jewelInstanceDic[id] = jewel;
+				}
+				can[below] = Game.jewelInstanceDic[1].CanGenerateExtendLv1();
+			}
+			Assert.True(can[0]);
+			Assert.False(can[1]);
+		}
+		finally
+		{
+			Game.jewelInstanceDic.Clear();
+			foreach (KeyValuePair<long, TWJewelInstance> pair in held) Game.jewelInstanceDic.Add(pair.Key, pair.Value);
+		}
+	}
 }

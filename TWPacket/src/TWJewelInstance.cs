@@ -116,7 +116,7 @@ public partial class TWJewelInstance : TWElementSO
 	/// </summary>
 	public bool CanGenerateExtendLv1()
 	{
-		if (!this.isPowerupLvMax())
+		if (this.isPowerupLvMax())
 		{
 			return false;
 		}
