@@ -13,6 +13,7 @@ public class TutorialTests
 	private const int Explore = 1602;
 	private const int TreasureTower = 1401;
 	private const int UnitPowerup = 1204;
+	private const int EquipmentDungeon = 1801;
 
 	[Fact]
 	public void NewPlayerPlaysThePrologueToTheTutorialBossBattleAndItsClear()
@@ -256,5 +257,25 @@ public class TutorialTests
 		Assert.True(powerup >= 0 && serverLog.IndexOf("tutorial " + UnitPowerup + " cleared") > powerup, text);
 		Assert.True(player.Units.Exists(u => u.PowerupLv == 1), text);
 		Assert.Equal(1, player.Tutorials[UnitPowerup]);
+	}
+
+	[Fact]
+	public void EquipmentDungeonTutorialAfterTheLevelUpBattleGuidesFromTheVillageToItsExplanation()
+	{
+		GameServer server = new GameServer(0, 0);
+		int level = server.Data.Tutorials[EquipmentDungeon].StartLevel;
+		// The level guides before it in the village's chain are cleared; a win levels the player up to it.
+		server.Accounts.NewAccount += a => { a.Exp = GameData.UserLevelExp[level - 1] - 1; a.Tutorials[UnitPowerup] = 1; a.Tutorials[SecretDungeon] = 1; };
+
+		// Back in the village from the battle: the guide to the map button, its explanation.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 30",
+			"tap Normal01/Dungeon", "wait 30", "tap DungeonList 0", "wait 30", "tap Start_Button", "wait 180", "tap BattleUIAutoBT/OFF", "wait 900",
+			"tap Button_OK", "wait 100", "tap Popup_DungeonGuide/TargetButton", "wait 60");
+
+		string text = string.Join("\n", log);
+		int village = Array.LastIndexOf(log, "state GAMESTATE_PLAY");
+		int guide = Array.FindIndex(log, village, l => l.StartsWith("tap ModelessPopupUIs/Popup_DungeonGuide/TargetButton", StringComparison.Ordinal));
+		Assert.True(village >= 0 && guide > village && Array.IndexOf(log, "popup SUBSTATE_EXPLAIN_POPUP: ExplainPopupState_EXPLAIN_60_STATE") > guide, text);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
 	}
 }

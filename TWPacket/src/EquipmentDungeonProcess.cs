@@ -9,9 +9,9 @@ public class EquipmentDungeonProcess : AbstractTutorialProcess
         this.processType = TutorialProcessType.Forced;
 
         this.maxProcess = 7;
-        // Step 1, the unlock announcement, runs only when the tutorial starts in the village.
+        // Step 1, the unlock announcement, runs only when the tutorial starts in battle.
         // Everywhere else the flow begins at the side-icon guide.
-        if (Game.GameState == Game.GAME_STATE.GAMESTATE_PLAY)
+        if (Game.GameState == Game.GAME_STATE.GAMESTATE_BATTLE)
             this.CurProcessNum = 1;
         else
             this.CurProcessNum = 2;
