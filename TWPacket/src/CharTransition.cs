@@ -402,7 +402,7 @@ public sealed class CharTransition : MonoBehaviour
     /// Scores eight directions by probing pos mirrored into each and counting other characters
     /// whose current spot or destination lies within 100 units of the probe on both axes.
     /// Off-ground probes are never scored. Returns a random pick among the lowest scores, or zero
-    /// when no probe hits ground.
+    /// when no probe hits ground or no direction scores five or less.
     /// </summary>
     Vector2 GetDirectionCheck(Vector2 pos)
     {
@@ -500,6 +500,10 @@ public sealed class CharTransition : MonoBehaviour
                 }
             }
             dirCheckList.Clear();
+            if (lowCount.Count == 0)
+            {
+                return Vector2.zero;
+            }
             int randomindex = Random.Range(0, lowCount.Count);
             var ret = lowCount[randomindex];
             lowCount.Clear();
