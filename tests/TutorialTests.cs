@@ -14,6 +14,7 @@ public class TutorialTests
 	private const int TreasureTower = 1401;
 	private const int UnitPowerup = 1204;
 	private const int EquipmentDungeon = 1801;
+	private const int JewelDungeon = 1701;
 
 	[Fact]
 	public void NewPlayerPlaysThePrologueToTheTutorialBossBattleAndItsClear()
@@ -276,6 +277,26 @@ public class TutorialTests
 		int village = Array.LastIndexOf(log, "state GAMESTATE_PLAY");
 		int guide = Array.FindIndex(log, village, l => l.StartsWith("tap ModelessPopupUIs/Popup_DungeonGuide/TargetButton", StringComparison.Ordinal));
 		Assert.True(village >= 0 && guide > village && Array.IndexOf(log, "popup SUBSTATE_EXPLAIN_POPUP: ExplainPopupState_EXPLAIN_60_STATE") > guide, text);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
+	}
+
+	[Fact]
+	public void JewelDungeonTutorialAtItsLevelGuidesFromTheVillageToItsExplanation()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		int level = server.Data.Tutorials[JewelDungeon].StartLevel;
+		server.Accounts.NewAccount += a => { player = a; a.Exp = GameData.UserLevelExp[level - 1]; };
+
+		// The guide to the map button in the village, its explanation.
+		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60");
+
+		string text = string.Join("\n", log);
+		int village = Array.IndexOf(log, "state GAMESTATE_PLAY");
+		int guide = Array.FindIndex(log, l => l.StartsWith("tap ModelessPopupUIs/Popup_DungeonGuide/TargetButton", StringComparison.Ordinal));
+		Assert.True(village >= 0 && guide > village && Array.IndexOf(log, "popup SUBSTATE_EXPLAIN_POPUP: ExplainPopupState_DUNGEON_EXPLAIN_08") > guide, text);
+		// The village was not left and loaded again on the way.
+		Assert.Equal(village, Array.LastIndexOf(log, "state GAMESTATE_PLAY"));
 		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
 	}
 }

@@ -5,8 +5,8 @@ public class JewelDungeonProcess : AbstractTutorialProcess
 		base.curTutorialType = global::TutorialManager.TutorialType.JewelDungeon;
 		base.processType = global::TutorialProcessType.Forced;
 		base.maxProcess = 7;
-		// Outside the village, step 1 and its unlock announcement are skipped.
-		base.CurProcessNum = ((Game.GameState != Game.GAME_STATE.GAMESTATE_PLAY) ? 2 : 1);
+		// Outside battle, step 1 and its unlock announcement are skipped.
+		base.CurProcessNum = ((Game.GameState != Game.GAME_STATE.GAMESTATE_BATTLE) ? 2 : 1);
 	}
 
 	public override void CheckNowStateAndProcess(int _param = -1)
