@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using GameServerStandIn;
 using Xunit;
 
@@ -41,5 +42,21 @@ public class VillageTests
 		Assert.True(Array.Exists(shown, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/NoticeIcon/")) && Array.Exists(shown, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/EventNoticeIcon/Button")), text);
 		Assert.True(Array.Exists(shown, l => l.Contains("LeftSideIconGroup/ScrollList/Mover/PostIcon/Button") && l.EndsWith("| 4", StringComparison.Ordinal)), text);
 		Assert.True(Array.Exists(shown, l => l.StartsWith("popup SUBSTATE_POST_POPUP", StringComparison.Ordinal)), text);
+	}
+
+	[Fact]
+	public void AchievementRowsStayThroughManyTabSwitches()
+	{
+		GameServer server = new GameServer(0, 0);
+		// The daily and normal tabs each show a row; every switch rebuilds the list from the pooled
+		// containers, twenty times over: more than the thirty the pool starts with last.
+		List<string> lines = new List<string> { "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 04Achievement Button", "wait 30", "show" };
+		for (int i = 0; i < 20; i++)
+			lines.AddRange(new[] { "tap 03Button_Normal", "wait 5", "show", "tap 01Button__Day", "wait 5", "show" });
+		string[] log = BootTests.Play(server, lines.ToArray());
+
+		string text = string.Join("\n", log);
+		string[] counts = Array.FindAll(log, l => l.Contains("AchievementUI/Achievement Scroll List: ", StringComparison.Ordinal));
+		Assert.True(counts.Length == 41 && Array.TrueForAll(counts, l => l.EndsWith(": 1 items", StringComparison.Ordinal)), text);
 	}
 }

@@ -291,7 +291,6 @@ public class AchievementPopupState : PopupState
             button.RemoveInputDelegate(AchievementListener);
 
             m_achievementList.RemoveItem(ic, false);
-            Util.DestroyGameObject(ic.gameObject);
             ic.transform.parent = m_achievementContainerController.transform;
         }
     }
