@@ -94,7 +94,6 @@ public partial class UIStageList : MonoBehaviour
 				if (normalStageListItemContainer != null)
 				{
 					this.scrollList.RemoveItem(j, false);
-					Util.DestroyGameObject(normalStageListItemContainer.gameObject);
 					TWObjectPoolManager.GetInstance().ReturnPoolObject("Prefabs/Dungeon List Items/01Dungeon Normal List", normalStageListItemContainer.gameObject, false);
 				}
 			}
