@@ -18,6 +18,7 @@ public class ArenaWinBonusPopupState : PopupState
 
     public override void __n4bf5122f344554c53bde2ebb()
     {
+        canClose = false;
         isEnableMask = true;
         GameUI.SetActiveGUI_ON_PLAY_STATE(false);
         GameUI.SetVisibleInfoUI(true, true);
