@@ -164,6 +164,7 @@ public class EtcInfoPopupState : PopupState
     )
     {
         EtcInfoPopupState state = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_ETC_INFO_UI) as EtcInfoPopupState;
+        state.ResetData();
 
         state.commonData = _commonData;
         state.position = _position;
