@@ -77,6 +77,8 @@ public sealed class ImageDownloader : MonoBehaviour
         loadedTex.LoadImage(readbinary);
 
         m_defaultTrans.localScale = new Vector3(loadedTex.width, loadedTex.height, 1.0f);
+        sprite = GetComponent<PackedSprite>();
+        sprite.renderer.material.mainTexture = loadedTex;
         if (m_callback != null)
            m_callback(sprite);
     }

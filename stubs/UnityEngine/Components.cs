@@ -134,6 +134,8 @@ namespace UnityEngine
 
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
+		public Texture mainTexture { get; set; }
+
 		public void SetColor(string propertyName, Color color) { m_properties[propertyName] = color; }
 
 		public Color GetColor(string propertyName) { return m_properties.TryGetValue(propertyName, out object v) && v is Color c ? c : Color.white; }
