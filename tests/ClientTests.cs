@@ -106,6 +106,39 @@ public class ClientNetworkTests : IClassFixture<ClientNetworkTests.Scene>
 		Assert.InRange(TWNetwork.LocalServerDateTimeWithTimeZone, expected.AddSeconds(offset), expected.AddSeconds(offset + 1));
 	}
 
+	[Fact]
+	public void ARetriedRequest_TakesTheFirstQueuedSeq_AndTheQueuedOnesMoveUp()
+	{
+		// The first send fails (an HTTP error) while two more requests wait in the queue; the player answers Yes to the retry.
+		List<string> sent = new List<string>();
+		int seq = TWNetwork.server_Sequence;
+		m_scene.Reply = request =>
+		{
+			lock (sent) sent.Add("request " + request["timestamp"].i + " seq " + (request["seq"].i - seq));
+			return sent.Count == 1 ? null : Reply(request, true, 100, "{\"version\":[]}");
+		};
+		// Each request is told by the timestamp it carries: 1, 2 and 3.
+		TWNetResult[] results = new TWNetResult[3];
+		for (int i = 0; i < 3; i++)
+		{
+			TWNetwork.server_time = i + 1;
+			results[i] = TWNetwork.RequestPacket("TWReqGetRscVersion");
+		}
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!TWNetwork.IsExistNetErrorAlertPopup && clock.Elapsed < TimeSpan.FromSeconds(10))
+		{
+			Engine.Step(0f);
+			Thread.Sleep(2);
+		}
+		Assert.True(TWNetwork.IsExistNetErrorAlertPopup, string.Join("\n", sent));
+
+		((NetworkErrorAlertPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_NETWORK_ERROR_ALERT)).YesButton();
+
+		// The retried request takes seq 2, the first queued one's; the queued ones move up to 3 and 4.
+		Assert.Equal(new[] { seq + 2, seq + 3, seq + 4 }, Array.ConvertAll(results, r => r.reqPacket["seq"].i));
+		TWNetwork.ClearPacketAndQueue();
+	}
+
 	/// <summary>Sends the request and runs frames until TWNetwork has handled the reply.</summary>
 	private TWNetResult Exchange(string api, Func<JSONObject, string> reply)
 	{
@@ -173,7 +206,10 @@ public class ClientNetworkTests : IClassFixture<ClientNetworkTests.Scene>
 				using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8)) body = reader.ReadToEnd();
 				JSONObject request = new JSONObject(body);
 				LastRequest = request;
-				byte[] reply = Encoding.UTF8.GetBytes(Reply(request));
+				string answer = Reply(request);
+				// A null answer is an HTTP error, as a lost connection gives.
+				if (answer == null) context.Response.StatusCode = 500;
+				byte[] reply = Encoding.UTF8.GetBytes(answer ?? string.Empty);
 				context.Response.ContentType = "application/json";
 				context.Response.OutputStream.Write(reply, 0, reply.Length);
 				context.Response.Close();

@@ -233,7 +233,9 @@ public partial class TWNetResult
             TWNetResult result = TWNetwork.PacketQueue.Dequeue();
 
             int seq = (int)result.reqPacket.GetField( "seq" ).n;
-            result.reqPacket.SetField( "seq", seq + 1 );
+            JSONObject jsonObject = result.reqPacket;
+            jsonObject.SetField( "seq", seq + 1 );
+            result.requestJson = jsonObject.ToString();
 
             tempQueue.Enqueue( result );
         }
