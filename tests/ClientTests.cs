@@ -107,7 +107,7 @@ public class ClientNetworkTests : IClassFixture<ClientNetworkTests.Scene>
 	}
 
 	[Fact]
-	public void ARetriedRequest_TakesTheFirstQueuedSeq_AndTheQueuedOnesMoveUp()
+	public void ARetriedRequest_TakesTheFirstQueuedSeq_AndTheQueuedOnesMoveUp_EachSentOnceInThatOrder()
 	{
 		// The first send fails (an HTTP error) while two more requests wait in the queue; the player answers Yes to the retry.
 		List<string> sent = new List<string>();
@@ -136,6 +136,17 @@ public class ClientNetworkTests : IClassFixture<ClientNetworkTests.Scene>
 
 		// The retried request takes seq 2, the first queued one's; the queued ones move up to 3 and 4.
 		Assert.Equal(new[] { seq + 2, seq + 3, seq + 4 }, Array.ConvertAll(results, r => r.reqPacket["seq"].i));
+		// Then each is sent once, in that order, and each reply is handled.
+		while (Array.Exists(results, r => !r.process_finished) && clock.Elapsed < TimeSpan.FromSeconds(10))
+		{
+			Engine.Step(0f);
+			Thread.Sleep(2);
+		}
+		for (int i = 0; i < 10; i++)
+			Engine.Step(0f);
+		string text = string.Join("\n", sent);
+		Assert.Equal(new[] { "request 1 seq 1", "request 1 seq 2", "request 2 seq 3", "request 3 seq 4" }, sent);
+		Assert.True(Array.TrueForAll(results, r => r.process_finished && r.ReceivedPacketSucceeded) && TWNetwork.PacketQueue.Count == 0, text);
 		TWNetwork.ClearPacketAndQueue();
 	}
 

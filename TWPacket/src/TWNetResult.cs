@@ -202,7 +202,7 @@ public partial class TWNetResult
     public void RetryProcess()
     {
         // Must run before ReorderQueue increments the queued numbers. With 7 and 8 queued, this
-        // request takes 7, the others become 8 and 9, and this one is appended last.
+        // request takes 7, the others become 8 and 9, and this one goes first.
         requestJson = qpi;
 
         // Reset so the delay indicator and the timeout count from the resend.
@@ -228,6 +228,10 @@ public partial class TWNetResult
         // this request ends up queued.
         Queue<TWNetResult> tempQueue = new Queue<TWNetResult>();
 
+        //결과를 맨 앞에 추가 합니다. 응답이 오면 TWNetwork가 큐의 맨 앞을 꺼냅니다.
+        TWNetResult rs = this;
+        tempQueue.Enqueue( rs );
+
         while ( TWNetwork.PacketQueue.Count > 0 )
         {
             TWNetResult result = TWNetwork.PacketQueue.Dequeue();
@@ -240,10 +244,6 @@ public partial class TWNetResult
             tempQueue.Enqueue( result );
         }
 
-        //결과를 마지막에 추가 합니다.
-        TWNetResult rs = this;
-        tempQueue.Enqueue( rs );
-        
         //재정렬
         while ( tempQueue.Count > 0 )
             TWNetwork.PacketQueue.Enqueue( tempQueue.Dequeue() );
