@@ -192,4 +192,28 @@ public class FriendTests
 		Assert.Equal(Other(server, "Mina").UserId, player.BattleFriend);
 		Assert.NotEqual(0, player.BattleStage);
 	}
+
+	[Fact]
+	public void AHelperWhoIsNoLongerAFriendLeavesTheNextStartWithoutOne()
+	{
+		GameServer server = new GameServer(0, 0);
+		Account player = null;
+		server.Accounts.NewAccount += a => player = a;
+		List<long> friends = new List<long>();
+		Func<ApiRequest, JsonObject> select = server.Handlers["TWReqBattleFriendSelect"];
+		server.Handlers["TWReqBattleFriendSelect"] = r => { friends.Add(r.Long("friend_user_id")); return select(r); };
+
+		// Mina's hero helps in a battle given up; Mina is deleted from the friends; the stage is started again.
+		string[] log = BootTests.Play(server, "wait 120", "tap Popup_DailyBonus/Button_Close", "wait 10", "tap 01NormalDungeonButton", "wait 60",
+			"tap Normal01/Dungeon", "wait 60", "tap Stages/01Dungeon Normal List(Clone)/DungeonList", "wait 60", "tap HelperListContainer(Clone)/Frame 1", "wait 60",
+			"tap Start_Button", "wait 180", "tap BattleUIBackBT", "wait 30", "tap Button_Stop", "wait 10", "tap Confirm_Button", "wait 300", "key back", "wait 30",
+			"tap 01Friend Button", "wait 60", "touch", "wait 60", "tap SocialListItemContainer/2/Button/Button_Delete", "wait 60", "tap Confirm_Button", "wait 60",
+			"key back", "wait 60", "tap Normal01/Dungeon", "wait 60", "tap Stages/01Dungeon Normal List(Clone)/DungeonList", "wait 60", "tap Start_Button", "wait 180");
+
+		string text = string.Join("\n", log);
+		// The second start asks for no friend, and its battle begins.
+		Assert.Equal(new[] { Other(server, "Mina").UserId, 0L }, friends.ToArray());
+		Assert.True(!player.Friends.Contains(Other(server, "Mina").UserId) && Array.FindAll(log, l => l == "state GAMESTATE_BATTLE").Length == 2, text);
+		Assert.False(Exceptions(log), text);
+	}
 }

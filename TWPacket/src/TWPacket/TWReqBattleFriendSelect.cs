@@ -28,9 +28,9 @@ namespace TWPacket
 		{
 			UserStat.MyStat.SetStatByJSON( _json.GetField( "user_goods_state" ) );
 			
-			// There is no null check, so the friend must still be in the list when the reply
-			// arrives.
+			// A friend no longer in the list was sent as 0 (no friend), so the reply carries none.
 			Friend friend = TWSocial.Instance.GetFriend( Game.partySet.mainParty.FriendUserID );
+			if( friend == null ) return;
 			
 			JSONObject jewel = _json.GetField( "jewel_list" );
 			friend.FriendJewelData( jewel );
