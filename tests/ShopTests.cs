@@ -141,6 +141,20 @@ public class ShopTests
 		}
 	}
 
+	[Fact]
+	public void FragmentsTakenAreAddedToThoseOfTheirKindHeld()
+	{
+		if (UserStat.MyStat == null) new UnityEngine.GameObject("UserStat").AddComponent<UserStat>();
+		UserStat.MyStat.SetFragment(GarsaTo.TWGoodsType.Type.Fragment, 10001, 15);
+		List<TWGoodsTypeInstance> taken = new List<TWGoodsTypeInstance>();
+
+		// Goods taken (a purchase's, a mail's) bring five fragments of the kind held.
+		CommonPacket.ParseRewardList(taken, new JSONObject("{\"fragment_list\":[{\"fragment_type\":" + (int)GarsaTo.TWGoodsType.Type.Fragment + ",\"fragment_rsc_id\":10001,\"fragment_count\":5}]}"));
+
+		Assert.Equal(20, UserStat.MyStat.GetFragment(GarsaTo.TWGoodsType.Type.Fragment, 10001));
+		Assert.Equal((10001, 5), (taken[0].id, taken[0].reward_amount));
+	}
+
 	/// <summary>Taps a row of the shop list and says yes to its buy popup.</summary>
 	private static string[] Buy(string row)
 	{

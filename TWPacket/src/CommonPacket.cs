@@ -1419,11 +1419,11 @@ public partial class CommonPacket
 			{
 				TWGoodsTypeInstance newInstance = new TWGoodsTypeInstance ();
 				newInstance.type = (TWGoodsType.Type)(int)list[i].GetField ("fragment_type").i;
-				newInstance.id = list[i].GetField ("fragment_rsc_id").i;
 				newInstance.id = 0;
+				newInstance.id = list[i].GetField ("fragment_rsc_id").i;
 				newInstance.reward_amount = list[i].GetField ("fragment_count").i;
 				
-				UserStat.MyStat.SetFragment(newInstance.type, newInstance.id, newInstance.reward_amount);
+				UserStat.MyStat.SetFragment(newInstance.type, newInstance.id, UserStat.MyStat.GetFragment(newInstance.type, newInstance.id) + newInstance.reward_amount);
 				
 				ai_rewardItemList.Add (newInstance);
 			}
