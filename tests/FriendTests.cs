@@ -216,4 +216,17 @@ public class FriendTests
 		Assert.True(!player.Friends.Contains(Other(server, "Mina").UserId) && Array.FindAll(log, l => l == "state GAMESTATE_BATTLE").Length == 2, text);
 		Assert.False(Exceptions(log), text);
 	}
+
+	[Fact]
+	public void AFriendWrittenOutIsReadBackWithItsTimes()
+	{
+		Friend friend = new Friend();
+		friend.GetFriendData(new JSONObject("{\"user_id\":7,\"nickname\":\"Mina\",\"last_login\":\"2024-05-01 10:00:00\",\"last_help\":\"2024-05-01 09:30:00\",\"boss_unit\":{}}"));
+
+		Friend again = new Friend();
+		again.GetFriendData(friend.GetFriendJsonObject());
+
+		Assert.Equal((1714557600L, 1714555800L), (friend.m_lLastLogin, friend.m_lastHelp));
+		Assert.Equal((friend.m_lLastLogin, friend.m_lastHelp, "Mina"), (again.m_lLastLogin, again.m_lastHelp, again.nickname));
+	}
 }

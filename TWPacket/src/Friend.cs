@@ -166,8 +166,8 @@ public class Friend : IDisposable, IListData
 		retJsonObject.AddField("platform_uid", m_kSocialInfo.m_nPlatformUid);
 		retJsonObject.AddField("facebook_uid", m_kSocialInfo.m_stFacebookUid);
         retJsonObject.AddField("nickname", nickname);
-        retJsonObject.AddField("last_login", m_lLastLogin);
-        retJsonObject.AddField("last_help", m_lastHelp);
+        retJsonObject.AddField("last_login", Util.ConvertUnixTimeToDateTime(m_lLastLogin).ToString("yyyy-MM-dd HH:mm:ss"));
+        retJsonObject.AddField("last_help", Util.ConvertUnixTimeToDateTime(m_lastHelp).ToString("yyyy-MM-dd HH:mm:ss"));
         retJsonObject.AddField("level", m_nLevel);
         retJsonObject.AddField("group", (int)m_ArenaGrade);
 		// avatar_url is left out when it equals string.Empty.
