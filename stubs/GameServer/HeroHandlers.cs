@@ -510,7 +510,7 @@ namespace GameServerStandIn
 				o["writer_id"] = x.Writer.UserId;
 				o["writer_nickname"] = x.Writer.Nickname;
 				o["comment"] = x.Comment;
-				o["write_time"] = new DateTimeOffset(x.Written).ToUnixTimeSeconds();
+				o["write_time"] = GameServer.DateText(x.Written);
 				return o;
 			}
 		}

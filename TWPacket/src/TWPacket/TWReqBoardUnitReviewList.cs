@@ -96,7 +96,7 @@ namespace TWPacket
 				data.nGoodNum = (int)item.GetField("like").n;
 				data.nBadNum = (int)item.GetField("hate").n;
 				data.nFunNum = (int)item.GetField("funny").n;
-				data.dt = (int)item.GetField("write_time").n;
+				data.dt = Util.ConvertDateTimeStringToUnixTime(item.GetField("write_time").str);
 
 				items.Add(data);
 			}
