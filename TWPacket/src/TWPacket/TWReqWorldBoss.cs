@@ -71,6 +71,7 @@ namespace TWPacket
 			JSONObject _boss_rank_info_friend = _json.GetField( "boss_rank_info_friend" );
 			ParseRankInfoFriend (_boss_rank_info_friend);
 			
+			if( !Game.IsStackedSubGameState( Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI ) ) return;
 			BossRaidUIPopupState brups = Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_BOSS_RAID_UI) as BossRaidUIPopupState;
 			brups.RefreshRankList();
 			brups.needRankRefresh = false;
