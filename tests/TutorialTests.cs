@@ -284,9 +284,8 @@ public class TutorialTests
 	public void JewelDungeonTutorialAtItsLevelGuidesFromTheVillageToItsExplanation()
 	{
 		GameServer server = new GameServer(0, 0);
-		Account player = null;
 		int level = server.Data.Tutorials[JewelDungeon].StartLevel;
-		server.Accounts.NewAccount += a => { player = a; a.Exp = GameData.UserLevelExp[level - 1]; };
+		server.Accounts.NewAccount += a => a.Exp = GameData.UserLevelExp[level - 1];
 
 		// The guide to the map button in the village, its explanation.
 		string[] log = BootTests.Play(server, "wait 60", "tap Popup_DungeonGuide/TargetButton", "wait 60");
