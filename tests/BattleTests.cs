@@ -175,4 +175,39 @@ public class BattleTests
 		Assert.Equal(11.0, evaluator.Evaluate("10 - 2 + 3"));
 		Assert.Equal(4.0, evaluator.Evaluate("5 - 2 + 1"));
 	}
+
+	/// <summary>
+	/// A pattern counts as its targets only the units it takes: the caster's column holds two standing heroes and a fallen
+	/// one, the enemies two standing units, none a tanker or dying.
+	/// </summary>
+	[Theory]
+	[InlineData(2145, 0)] // the enemy tankers in the cross
+	[InlineData(2147, 0)] // the enemy tankers
+	public void SquadPatternCountsOnlyTheUnitsItTakes(int targeting, int targets)
+	{
+		Battle saved = Battle.Instance;
+		try
+		{
+			Battle battle = new Battle();
+			battle.heroSquad = new BattleSquad(BattleSquad.TYPE.HERO, BattleSquad.USE_TYPE.BATTLE);
+			battle.enemySquad = new BattleSquad(BattleSquad.TYPE.ENEMY, BattleSquad.USE_TYPE.BATTLE);
+			BattleSquadSlot[] slots = { battle.heroSquad.squadSlots[0], battle.heroSquad.squadSlots[3], battle.heroSquad.squadSlots[6], battle.enemySquad.squadSlots[1], battle.enemySquad.squadSlots[4] };
+			for (int i = 0; i < slots.Length; i++)
+			{
+				slots[i].unitInstanceId = i + 1;
+				slots[i].status = BattleSquadSlot.STATUS_TYPE.WAIT;
+				slots[i].battleHealthPoint = i == 2 ? 0 : 100;
+			}
+
+			BattleTargetSet bts = new BattleTargetSet();
+			TargetingPattern.AttackTargeting(slots[0], ref bts, null, new GarsaTo.ActiveSkillPatternInfo { n_Targeting = targeting, n_SkillAttackPattern = (int)SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_HIT_MULTI_3RD });
+
+			Assert.Equal(targets, bts.m_dicTargetSquad.Count);
+			Assert.Equal(targets, bts.target_count);
+		}
+		finally
+		{
+			Battle.Instance = saved;
+		}
+	}
 }
