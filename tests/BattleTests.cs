@@ -183,6 +183,8 @@ public class BattleTests
 	[Theory]
 	[InlineData(2145, 0)] // the enemy tankers in the cross
 	[InlineData(2147, 0)] // the enemy tankers
+	[InlineData(1156, 0)] // the dying heroes in the caster's column and row
+	[InlineData(1157, 0)] // the dying heroes
 	public void SquadPatternCountsOnlyTheUnitsItTakes(int targeting, int targets)
 	{
 		Battle saved = Battle.Instance;
