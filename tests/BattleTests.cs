@@ -185,6 +185,7 @@ public class BattleTests
 	[InlineData(2147, 0)] // the enemy tankers
 	[InlineData(1156, 0)] // the dying heroes in the caster's column and row
 	[InlineData(1157, 0)] // the dying heroes
+	[InlineData(1167, 1)] // the fallen heroes
 	public void SquadPatternCountsOnlyTheUnitsItTakes(int targeting, int targets)
 	{
 		Battle saved = Battle.Instance;

@@ -1977,9 +1977,8 @@ public partial class TargetingPattern {
                 if( target_slot.IsDead )
                 {
                     bts.Append( target_slot.fightto_index, target_slot.rsc_id, BattleTargetSquad.TARGET_TYPE.ENEMY );
+                    target_count = target_count + 1;
                 }
-
-                target_count = target_count + 1;
                 break;
         }
     }
