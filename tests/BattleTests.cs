@@ -213,4 +213,40 @@ public class BattleTests
 			Battle.Instance = saved;
 		}
 	}
+
+}
+
+/// <summary>A unit's stats as UnitAbility reads them, on game data of the test's own.</summary>
+[Collection("Engine")]
+public class UnitAbilityTests
+{
+	[Fact]
+	public void DefenseOfAUnitOutsideTheSquadsIsReadInABattleDungeon()
+	{
+		UnityEngine.GameObject made = Game.Instance ? null : new UnityEngine.GameObject("Game");
+		Game game = made ? made.AddComponent<Game>() : Game.Instance;
+		GarsaTo.WtRSC data = game.wtRSC;
+		Battle battle = Battle.Instance;
+		Game.GAME_STATE state = Game.GameState;
+		try
+		{
+			GarsaTo.Unit knight = new GarsaTo.Unit { rsc_id = 7, defense = 100, defense_growth = 10 };
+			game.wtRSC = new GarsaTo.WtRSC { Protocols = new List<GarsaTo.MetaInfo> { new GarsaTo.UnitProtocol { __n4bf5122f344554c53bde2ebb = new Dictionary<int, GarsaTo.Unit> { { 7, knight } } } } };
+			TWUnitInstance unit = new TWUnitInstance();
+			unit.rsc_id = 7;
+			int def = unit.Ability.MidEnv.def;
+
+			// In a battle dungeon's fight no squad slot holds the unit, so no flag squad adds to its defense.
+			new Battle().CurrentDungeon = new GarsaTo.Dungeon { category = GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE };
+			Game.GameState = Game.GAME_STATE.GAMESTATE_BATTLE;
+			Assert.Equal(def, unit.Ability.MidEnv.def);
+		}
+		finally
+		{
+			Game.GameState = state;
+			Battle.Instance = battle;
+			game.wtRSC = data;
+			if (made) UnityEngine.Object.DestroyImmediate(made);
+		}
+	}
 }

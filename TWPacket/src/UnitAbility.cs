@@ -692,7 +692,7 @@ public partial class UnitAbility
                     // A FLAG squad adds another 0.1, so bonus reaches 0.2 for a home-team unit in
                     // a flag squad.
                     BattleSquadSlot mySl = Battle.GetSquadSlot(myUnit.id);
-                    if(mySl.GetMyBattleSquad().teamType == BattleSquad.TYPE.FLAG)
+                    if(mySl != null && mySl.GetMyBattleSquad().teamType == BattleSquad.TYPE.FLAG)
                     {
                         bonus += 0.1f;
                     }
