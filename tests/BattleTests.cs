@@ -234,12 +234,13 @@ public class UnitAbilityTests
 			game.wtRSC = new GarsaTo.WtRSC { Protocols = new List<GarsaTo.MetaInfo> { new GarsaTo.UnitProtocol { __n4bf5122f344554c53bde2ebb = new Dictionary<int, GarsaTo.Unit> { { 7, knight } } } } };
 			TWUnitInstance unit = new TWUnitInstance();
 			unit.rsc_id = 7;
-			int def = unit.Ability.MidEnv.def;
+			int def = unit.Ability.MidEnv.def, defEx = unit.Ability.MidEnv.defEx;
 
 			// In a battle dungeon's fight no squad slot holds the unit, so no flag squad adds to its defense.
 			new Battle().CurrentDungeon = new GarsaTo.Dungeon { category = GarsaTo.Dungeon.DUNGEON_CATEGORY.DUNGEON_TYPE_BATTLE };
 			Game.GameState = Game.GAME_STATE.GAMESTATE_BATTLE;
 			Assert.Equal(def, unit.Ability.MidEnv.def);
+			Assert.Equal(defEx, unit.Ability.MidEnv.defEx);
 		}
 		finally
 		{

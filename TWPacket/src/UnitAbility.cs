@@ -719,7 +719,7 @@ public partial class UnitAbility
                         bonus = 0.1f;
                     }
                     BattleSquadSlot mySl = Battle.GetSquadSlot(myUnit.id);
-                    if (mySl.GetMyBattleSquad().teamType == BattleSquad.TYPE.FLAG)
+                    if (mySl != null && mySl.GetMyBattleSquad().teamType == BattleSquad.TYPE.FLAG)
                     {
                         bonus += 0.1f;
                     }
