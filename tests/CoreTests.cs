@@ -75,3 +75,27 @@ public class GoodsNameTests
 		Assert.True(equipment.id == 7 && equipment.powerupLevel == 2 && equipment.optionList.Count == 1);
 	}
 }
+
+/// <summary>Util's helpers, called as the screens call them.</summary>
+[Collection("Engine")]
+public class UtilTests
+{
+	[Fact]
+	public void HideAllChildrenHidesEachSpriteAndText()
+	{
+		UnityEngine.GameObject root = new UnityEngine.GameObject("HideRoot");
+		UnityEngine.GameObject child = new UnityEngine.GameObject("Child");
+		child.transform.parent = root.transform;
+		PackedSprite sprite = child.AddComponent<PackedSprite>();
+		SpriteText text = child.AddComponent<SpriteText>();
+		try
+		{
+			Util.HideAllChildren(root);
+			Assert.True(sprite.IsHidden() && text.IsHidden());
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(root);
+		}
+	}
+}

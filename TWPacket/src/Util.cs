@@ -1581,12 +1581,12 @@ public class Util
         SpriteRoot[] sprites = obj.GetComponentsInChildren<SpriteRoot>(true);
         foreach (SpriteRoot sprite in sprites)
         {
-            sprite.Hide(false);
+            sprite.Hide(true);
         }
         SpriteText[] texts = obj.GetComponentsInChildren<SpriteText>(true);
         foreach (SpriteText text in texts)
         {
-            text.Hide(false);
+            text.Hide(true);
         }
     }
 
