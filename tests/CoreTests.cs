@@ -81,6 +81,12 @@ public class GoodsNameTests
 public class UtilTests
 {
 	[Fact]
+	public void WordwrapStringLiteBreaksBetweenWords()
+	{
+		Assert.Equal("aaa\nbbb", Util.WordwrapStringLite("aaa bbb", 5f, s => s.Length));
+	}
+
+	[Fact]
 	public void HideAllChildrenHidesEachSpriteAndText()
 	{
 		UnityEngine.GameObject root = new UnityEngine.GameObject("HideRoot");

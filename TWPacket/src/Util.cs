@@ -450,7 +450,7 @@ public class Util
         // 영어나 한글 등에서 함수가 길면 사용
         // 일본어 처럼 문장이 끝나는 단어가 어딧는지 판단하기 힘든 경우사용
         string[] splitedTexts = str.Split(' ');
-        if (splitedTexts.Length  > 0)
+        if (splitedTexts.Length  <= 1)
         {            
             bUseAutoLineFeed = false;
         }
