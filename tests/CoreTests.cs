@@ -87,6 +87,13 @@ public class UtilTests
 	}
 
 	[Fact]
+	public void IsContainLocalizedLanguageFindsKanaButNotLatinLetters()
+	{
+		Assert.False(Util.IsContainLocalizedLanguage("Hero"));
+		Assert.True(Util.IsContainLocalizedLanguage("ひかり") && Util.IsContainLocalizedLanguage("カタナ"));
+	}
+
+	[Fact]
 	public void HideAllChildrenHidesEachSpriteAndText()
 	{
 		UnityEngine.GameObject root = new UnityEngine.GameObject("HideRoot");

@@ -599,7 +599,7 @@ public class Util
             return true;
         }
 
-        if (Regex.IsMatch(_Orginal, @"")) // 일본어
+        if (Regex.IsMatch(_Orginal, @"[ぁ-ゖァ-ヺ]")) // 일본어
         {
             return true;
         }
