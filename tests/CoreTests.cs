@@ -112,3 +112,19 @@ public class UtilTests
 		}
 	}
 }
+
+/// <summary>LocalizedText's tables, loaded in the boot scene as the option popup loads them.</summary>
+[Collection("Engine")]
+public class LocalizedTextTests : IClassFixture<ClientNetworkTests.Scene>
+{
+	[Fact]
+	public void LoadAfterLoadNoFontTakesItsOwnLanguagesTableBack()
+	{
+		LocalizedText.Load("ENG");
+		LocalizedText.LoadNoFont("JPN");
+		LocalizedText.Load("ENG");
+
+		object table = typeof(LocalizedText).GetField("textTable", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(LocalizedText.instance);
+		Assert.Equal("ENG", typeof(TextTable).GetField("language", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(table));
+	}
+}

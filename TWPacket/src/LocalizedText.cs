@@ -52,9 +52,10 @@ public class LocalizedText
 	private static void Load(TextTable table, string langCode)
 	{
 		langCode = langCode.ToUpper();
-		// Runs before the same-language return, so fonts are reinitialised even when the table is
-		// kept.
+		// Runs before the same-language return, so fonts are reinitialised even when the language is
+		// kept; the table is taken before it too, so one that LoadNoFont put in is replaced.
 		UIManager.instance.InitFontInfo(langCode);
+		instance.textTable = table;
 		if (instance._langCode == langCode)
 		{
 			return;
@@ -64,7 +65,6 @@ public class LocalizedText
 			langCode = LanguageCode.LangOption_Default();
 		}
 		instance._langCode = langCode;
-		instance.textTable = table;
 		GameUI.m_spriteFont = FontStore.FindFontAsset(UIManager.instance.GetDefaultFontAsset(UIManager.FONT_TYPE.DEFAULT));
 		LanguageCode.ReloadGUI("CommonUI");
 		LanguageCode.ReloadGUI("ModelessPopupUIs");
