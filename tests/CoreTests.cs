@@ -128,3 +128,25 @@ public class LocalizedTextTests : IClassFixture<ClientNetworkTests.Scene>
 		Assert.Equal("ENG", typeof(TextTable).GetField("language", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(table));
 	}
 }
+
+/// <summary>UIDynamicLabel's emoticons, laid out in the boot scene as a chat line lays them out.</summary>
+[Collection("Engine")]
+public class DynamicLabelTests : IClassFixture<ClientNetworkTests.Scene>
+{
+	[Fact]
+	public void NewEmoticonTextDropsTheOldTextsEmoticons()
+	{
+		UIDynamicLabel label = new UnityEngine.GameObject("Message").AddComponent<UIDynamicLabel>();
+		try
+		{
+			label.EmoticonText = "a" + Emoticon.Tag(1);
+			Assert.NotNull(label.transform.Find("1"));
+			label.EmoticonText = "abc" + Emoticon.Tag(1);
+			Assert.True(label.transform.Find("1") == null && label.transform.Find("3") != null);
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(label.gameObject);
+		}
+	}
+}

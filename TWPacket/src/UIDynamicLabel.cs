@@ -550,6 +550,21 @@ public sealed partial class UIDynamicLabel : MonoBehaviour
         // before any GetCharacterInfo call.
         font.RequestCharactersInTexture(text, defaultfont, fontStyle);
 
+        // A new text removes the old text's emoticons at once, so they are made anew where the new
+        // one has them; a rebuild of the same text keeps them.
+        if (originalTxt != text)
+        {
+            foreach (int key in emoticonTag.Keys)
+            {
+                Transform oldEmoticon = Util.GetChild<Transform>(this.transform, key.ToString());
+                if (oldEmoticon != null)
+                {
+                    DestroyImmediate(oldEmoticon.gameObject);
+                }
+            }
+            emoAni.Clear();
+        }
+
         originalTxt = text;
         currentTxt = text;
         ParseStringToEmoticonText(isEmoticonCheck);
