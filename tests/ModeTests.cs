@@ -124,6 +124,29 @@ public class ModeTests
 	}
 
 	[Fact]
+	public void BossRaidRewardOpenedASecondTimeWaitsItsEffectBeforeATapClosesIt()
+	{
+		GameServer server = new GameServer(0, 0);
+		server.Accounts.NewAccount += a =>
+		{
+			a.Exp = GameData.UserLevelExp[Level - 1];
+			a.Boss.Best[ArenaHandlers.WeekStart(server.UtcNow).AddDays(-7)] = new System.Collections.Generic.SortedDictionary<int, int> { { 1, 500 } };
+		};
+		// Last week's reward waits again at each opening of the raid.
+		Func<ApiRequest, System.Text.Json.Nodes.JsonObject> reward = server.Handlers["TWReqRankRewardBoss"];
+		server.Handlers["TWReqRankRewardBoss"] = r => { System.Text.Json.Nodes.JsonObject o = reward(r); r.Account.Boss.RewardWeek = default(DateTime); return o; };
+		string[] log = BootTests.Play(server, CloseBoard.Concat(new[] {
+			"tap 01NormalDungeonButton", "wait 40", "tap WorldBoss/Dungeon", "wait 150", "touch", "wait 20", "tap BossUI/Close_Button", "wait 30",
+			// Half a second into the second reward's effect a touch doesn't close it; once the effect is over one does.
+			"tap WorldBoss/Dungeon", "wait 30", "touch", "wait 150", "touch", "wait 20" }).ToArray());
+
+		string all = string.Join("\n", log);
+		Assert.Equal(2, log.Count(l => l.StartsWith("popup SUBSTATE_BOSS_RAID_REWARD_UI", StringComparison.Ordinal)));
+		int closed = Array.LastIndexOf(log, "popup closed SUBSTATE_BOSS_RAID_REWARD_UI");
+		Assert.True(closed > Array.LastIndexOf(log, "> touch"), all);
+	}
+
+	[Fact]
 	public void ExploreStartsWithTwoHeroesStopsAndCollectsAnotherOnesReward()
 	{
 		GameServer server = new GameServer(0, 0);

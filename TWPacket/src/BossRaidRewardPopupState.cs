@@ -28,6 +28,8 @@ public class BossRaidRewardPopupState : PopupState
 
 	public override void __n4bf5122f344554c53bde2ebb()
 	{
+		// The shared instance is entered again at each opening: taps wait for this opening's effect.
+		this.is_open_complete = false;
 		var t = this.contents.transform.Find("RewardFrame/Icon").gameObject;
 		var type = (GarsaTo.TWGoodsType.Type)Game.bossRaid.reward_type;
 		this.reward_unit_icon = TWGoodsTypeInstance.CreateGoodsIcon(type, TWGoodsTypeInstance.ITEM_UISIZE_TYPE.ITEM_SIZE_LARGE, 0, 0, 0, false);
