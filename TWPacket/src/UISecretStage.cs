@@ -115,7 +115,9 @@ public sealed partial class UISecretStage : UIStage
 		// This branch covers a secret stage that can be opened while dungeonSet's beginnerToHard
 		// is 0 and adventure_point is -1. It replays a release on the button, which goes through
 		// the state switch instead of entering battle.
-		if (this.stage.category == Dungeon.DUNGEON_CATEGORY.SECRET && GeneralData.GetGeneralData().IsOpenableSecretDungeon && Game.dungeonSet.localInfo.openLevel == 0 && this.stage.adventure_point == -1)
+		// Only an OPENABLE entry is replayed: the switch hands an available or fought one back to
+		// Select, which would replay it again.
+		if (this.stage.category == Dungeon.DUNGEON_CATEGORY.SECRET && GeneralData.GetGeneralData().IsOpenableSecretDungeon && Game.dungeonSet.localInfo.openLevel == 0 && this.stage.adventure_point == -1 && this.m_ssi.state == SecretStageInfo.SecretDungeonState.OPENABLE)
 		{
 			POINTER_INFO pointer_INFO = Util.GetPointerInfo(POINTER_INFO.INPUT_EVENT.RELEASE, null);
 			this.OnStageButton(ref pointer_INFO);
