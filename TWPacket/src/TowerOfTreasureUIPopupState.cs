@@ -338,13 +338,13 @@ public partial class TowerOfTreasureUIPopupState : PopupState
 	/// </summary>
 	public void SelectTower(TowerFloorSlotListItemContainer item)
 	{
-		if (UserStat.MyStat.MineStageID > 0 && (item.itemData as Stage).stageId > UserStat.MyStat.MineStageID ? true : false)
+		if (UserStat.MyStat.MineStageID > 0 && (item.itemData as Stage)?.stageId > UserStat.MyStat.MineStageID ? true : false)
 		{
 			GameUI.ToastPopupMessegeWithTextID("Common_LockStage");
 		}
 		else
 		{
-			if (selectedStage_ != null && (item.itemData as Stage).stageId == selectedStage_.stageId)
+			if (selectedStage_ != null && (item.itemData as Stage)?.stageId == selectedStage_.stageId)
 			{
 				return;
 			}
