@@ -66,16 +66,23 @@ namespace TWPacket
                 pvpdata.WeakTypeCounts[i] = 0;
             }
 
+            // The rankers follow the detail entries kept above; a skipped entry's state goes to no ranker.
+            int listIndex = 0;
             for (int i = 0; i < jsonMatchUserList.Count; ++i)
             {
                 pvpdata.WeakTypeCounts[i] = (int)jsonMatchUserList[i].GetField("state").n;
 
-                if (pvpdata.list.Count <= i)
+                if (jsonMatchUserDetailList != null && (jsonMatchUserDetailList[i] == null || !jsonMatchUserDetailList[i].IsObject))
                 {
                     continue;
                 }
 
-                RankerInfo rbi = pvpdata.list[i];
+                if (pvpdata.list.Count <= listIndex)
+                {
+                    continue;
+                }
+
+                RankerInfo rbi = pvpdata.list[listIndex++];
 
                 switch (pvpdata.WeakTypeCounts[i])
                 {
