@@ -797,7 +797,7 @@ public partial class BattleResult {
 		{
 			spriteTextWin.Text = "WIN";
 			battleResultUiLogLabelParam.transform.Find( "WIN" ).GetComponent<MeshRenderer>().enabled = true;
-			Util.SetLocalize( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack + 1 );
+			Util.SetLocalize( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack );
 		}
 		else if ( 2 == _battleResult )
 		{
