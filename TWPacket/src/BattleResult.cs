@@ -803,7 +803,7 @@ public partial class BattleResult {
 		{
 			spriteTextWin.Text = "LOSE";
 			battleResultUiLogLabelParam.transform.Find( "LOSE" ).GetComponent<MeshRenderer>().enabled = true;
-			Util.SetLocalize( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack );
+			Util.SetLocalize( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack, lossStack + 1 );
 		}
 		else
 		{
