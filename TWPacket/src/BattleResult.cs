@@ -809,7 +809,7 @@ public partial class BattleResult {
 		{
 			spriteTextWin.Text = "DRAW";
 			battleResultUiLogLabelParam.transform.Find( "DRAW" ).GetComponent<MeshRenderer>().enabled = true;
-			Util.SetLocalize( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack + 1, lossStack );
+			Util.SetLocalize( spriteTextBattleRecord, "BattleResult_BattleResultState", winStack, lossStack );
 		}
 
 		// After 2 seconds the screen waits for a tap to leave.
