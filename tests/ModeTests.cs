@@ -147,6 +147,22 @@ public class ModeTests
 	}
 
 	[Fact]
+	public void BossRaidRewardClosedByTheBackKeyBeforeItsEffectEndsLeavesTheEffectQuiet()
+	{
+		GameServer server = new GameServer(0, 0);
+		server.Accounts.NewAccount += a =>
+		{
+			a.Exp = GameData.UserLevelExp[Level - 1];
+			a.Boss.Best[ArenaHandlers.WeekStart(server.UtcNow).AddDays(-7)] = new System.Collections.Generic.SortedDictionary<int, int> { { 1, 500 } };
+		};
+		string[] log = BootTests.Play(server, CloseBoard.Concat(new[] { "tap 01NormalDungeonButton", "wait 40", "tap WorldBoss/Dungeon", "wait 20", "key back", "wait 150" }).ToArray());
+
+		string all = string.Join("\n", log);
+		Assert.True(Array.IndexOf(log, "popup closed SUBSTATE_BOSS_RAID_REWARD_UI") > Array.IndexOf(log, "key back"), all);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && l.Contains("Boss")), all);
+	}
+
+	[Fact]
 	public void ExploreStartsWithTwoHeroesStopsAndCollectsAnotherOnesReward()
 	{
 		GameServer server = new GameServer(0, 0);

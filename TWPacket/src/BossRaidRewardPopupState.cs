@@ -70,6 +70,11 @@ public class BossRaidRewardPopupState : PopupState
 		// accepted.
 		GameUI.Instance.DelayedAction(delegate
 		{
+			// Closed by the back key within that second: its prefab is released, no effect is left.
+			if (this.contents == null)
+			{
+				return;
+			}
 			var loopParticle = this.contents.transform.Find("RewardFrame/particle_center_loop").GetComponent<ParticleSystem>();
 			particle.Stop(true);
 			loopParticle.Stop(true);
