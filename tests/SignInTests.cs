@@ -103,6 +103,36 @@ public class SignInTests
 		Assert.Single(made);
 	}
 
+	[Fact]
+	public void WithTheSuggestedServerNotListedTheLastListedOneShowsAndIsPlayedOn()
+	{
+		// In English the panel suggests the global server (95), not listed here: Korea (96) and GlobalZ (100) take slots 2 and 3.
+		GameServer server = new GameServer(0, 0);
+		server.ServerList.AddRange(new[] { 96, 100 });
+		GameServer globalZ = new GameServer(0, 0);
+		List<Account> made = new List<Account>();
+		globalZ.Accounts.NewAccount += made.Add;
+		globalZ.Start();
+		Environment.SetEnvironmentVariable("TW_SERVER_URL_100", globalZ.GatewayUrl);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		string[] log;
+		try
+		{
+			log = BootTests.Play(server, "title", "show", "tap ServerOption3", "tap Button_Select", "wait 60", "tap 02TitleBackground", "wait 200");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+			Environment.SetEnvironmentVariable("TW_SERVER_URL_100", null);
+			globalZ.Stop();
+		}
+
+		string text = string.Join("\n", log);
+		Assert.True(Array.Exists(log, l => l.Contains("ServerList/ServerOption3: Server_GlobalZ |")) && End(log) == "end GAMESTATE_PLAY", text);
+		Assert.Single(made);
+	}
+
 	private static string[] Join(string[] first, params string[] more)
 	{
 		List<string> all = new List<string>(first);

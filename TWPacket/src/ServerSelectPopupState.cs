@@ -79,9 +79,9 @@ public class ServerSelectPopupState : PopupState
 
 		}
 
-		// Hides slots past the server count, assuming the current selection is one of the listed
-		// kinds. With 4 kinds, slots 5 and 6 are hidden.
-		for(int i = (TWServerManager.server_list.Count + 1); i <= DEFAULT_SERVERS_NUM; i++)
+		// Hides the slots past the last one filled above. With 4 kinds, slots 5 and 6 are hidden
+		// when the current selection is one of them, and slot 6 when it is not.
+		for(int i = index; i <= DEFAULT_SERVERS_NUM; i++)
 		{
 			UIRadioBtn pRadioBtn = Util.GetChild<UIRadioBtn>(contents.transform, "ServerList/ServerOption" + i);
 			if(pRadioBtn != null)
