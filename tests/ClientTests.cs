@@ -150,6 +150,31 @@ public class ClientNetworkTests : IClassFixture<ClientNetworkTests.Scene>
 		TWNetwork.ClearPacketAndQueue();
 	}
 
+	[Fact]
+	public void ARequestWithNoReplyAfterThirtySeconds_IsMarkedTimedOut_AndTheRetryPromptOpens()
+	{
+		// The gateway holds the reply back while thirty seconds of frames pass.
+		ManualResetEventSlim held = new ManualResetEventSlim();
+		m_scene.Reply = request => { held.Wait(); return Reply(request, true, 100, "{\"version\":[]}"); };
+		TWNetResult result = TWNetwork.RequestPacket("TWReqGetRscVersion");
+		Engine.Step(0f);
+		Engine.Step(30f);
+		Engine.Step(0f);
+		held.Set();
+		bool timedOut = result.kdw, prompted = TWNetwork.IsExistNetErrorAlertPopup;
+
+		// Yes sends it again; its reply is handled and the mark cleared.
+		((NetworkErrorAlertPopupState)Game.GetSubGSO(Game.SUB_GAME_STATE.SUBSTATE_NETWORK_ERROR_ALERT)).YesButton();
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!result.process_finished && clock.Elapsed < TimeSpan.FromSeconds(10))
+		{
+			Engine.Step(0f);
+			Thread.Sleep(2);
+		}
+		TWNetwork.ClearPacketAndQueue();
+		Assert.True(timedOut && prompted && result.process_finished && result.ReceivedPacketSucceeded && !result.kdw);
+	}
+
 	/// <summary>Sends the request and runs frames until TWNetwork has handled the reply.</summary>
 	private TWNetResult Exchange(string api, Func<JSONObject, string> reply)
 	{

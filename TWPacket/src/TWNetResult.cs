@@ -56,6 +56,7 @@ public partial class TWNetResult
                 {
                     StopSendRoutine();
                     FinishRequest();
+                    kdw = true;
                 }
             }
         }
