@@ -175,6 +175,31 @@ public class ClientNetworkTests : IClassFixture<ClientNetworkTests.Scene>
 		Assert.True(timedOut && prompted && result.process_finished && result.ReceivedPacketSucceeded && !result.kdw);
 	}
 
+	[Fact]
+	public void APhotoWhoseDownloadFails_KeepsTheStoredFile_AndShowsIt()
+	{
+		// An earlier download stored a 3x2 PNG (its header is all the engine stand-in reads); now the server answers an HTTP error.
+		byte[] stored = { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R', 0, 0, 0, 3, 0, 0, 0, 2 };
+		string folder = DeviceFilePathManager.PersistentDataPath() + "/texture/";
+		Directory.CreateDirectory(folder);
+		File.WriteAllBytes(folder + "photo-7", stored);
+		m_scene.Reply = request => null;
+		GameObject photo = new GameObject("Photo");
+		photo.AddComponent<PackedSprite>();
+		PackedSprite shown = null;
+
+		TextureFileManager.LoadImage(photo.transform, photo.transform, Environment.GetEnvironmentVariable(TWServerManager.SERVER_URL_SETTING) + "photo-7.png", "photo-7", false, sprite => shown = sprite);
+		Stopwatch clock = Stopwatch.StartNew();
+		while (shown == null && clock.Elapsed < TimeSpan.FromSeconds(3))
+		{
+			Engine.Step(0f);
+			Thread.Sleep(2);
+		}
+
+		Assert.Equal(stored, File.ReadAllBytes(folder + "photo-7"));
+		Assert.True(shown != null && shown.renderer.material.mainTexture.width == 3 && photo.transform.localScale == new Vector3(3f, 2f, 1f));
+	}
+
 	/// <summary>Sends the request and runs frames until TWNetwork has handled the reply.</summary>
 	private TWNetResult Exchange(string api, Func<JSONObject, string> reply)
 	{

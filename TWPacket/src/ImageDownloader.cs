@@ -48,12 +48,15 @@ public sealed class ImageDownloader : MonoBehaviour
             {
                 yield return www;
 
-                m_defaultTrans.localScale = new Vector3(www.texture.width, www.texture.height, 1.0f);
+                if (string.IsNullOrEmpty(www.error))
+                {
+                    m_defaultTrans.localScale = new Vector3(www.texture.width, www.texture.height, 1.0f);
 
-                byte[] bytes = www.texture.EncodeToPNG();
-                BinaryWriter writer = new BinaryWriter(File.Open(m_path, FileMode.Create));
-                writer.Write(bytes);
-                writer.Close();
+                    byte[] bytes = www.texture.EncodeToPNG();
+                    BinaryWriter writer = new BinaryWriter(File.Open(m_path, FileMode.Create));
+                    writer.Write(bytes);
+                    writer.Close();
+                }
             }
         }
 
