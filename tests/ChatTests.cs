@@ -37,6 +37,15 @@ public class ChatTests
 	}
 
 	[Fact]
+	public void TypedLineWithAnEmoticonIsShown()
+	{
+		Run run = new Run(new GameServer(0, 0), "type Chattion_Frame/Text_Field hello [emo1]", "wait 60", "item ChatHistory 1");
+
+		// The line is shown whole, its emoticon's tag made blanks for the sprite.
+		Assert.True(Array.Exists(run.Log, l => l.StartsWith("item " + Chat + "ChatHistory 1: " + run.Player.Nickname + " : hello ", StringComparison.Ordinal)) && !run.Exception, run.Text);
+	}
+
+	[Fact]
 	public void LineOfAnotherUserShows()
 	{
 		GameServer server = new GameServer(0, 0);

@@ -432,7 +432,9 @@ public sealed partial class TWChatUI : MonoBehaviour
 	{
 		string[] tmpStr = System.Text.RegularExpressions.Regex.Split(str , @"\[[^\[\]]+\]");
 		// Without any bracket tag the split gives one piece, so the result is empty and
-		// AddMessageEx takes its single-mesh branch.
+		// AddMessageEx takes its single-mesh branch. So does a line with text before the first tag,
+		// such as a user's "Mina : hi[emo1]": it is shown whole, as one without tags.
+		if( tmpStr[0] != string.Empty ) return new string[0];
 		string[] ret = new string[tmpStr.Length - 1];
 		if(tmpStr.Length > 1)
 		{
