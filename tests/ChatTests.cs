@@ -148,3 +148,39 @@ public class ChatTests
 		}
 	}
 }
+
+/// <summary>The chat's notices over the game, on the chat's own class (no screen built).</summary>
+[Collection("Engine")]
+public class ChatNoticeTests
+{
+	[Fact]
+	public void FewerChatLinesLeaveTheNewestNotices()
+	{
+		// The player's settings, read as the boot reads them (on the Android activity's stand-in).
+		if (UserDataManager.GetCurrentUserData == null)
+		{
+			UnityPlayerActivity.Install();
+			UserDataManager.Init();
+		}
+		TWChatUI chat = new UnityEngine.GameObject("ChattingUI").AddComponent<TWChatUI>();
+		List<ChatNotifyPopup> shown = new List<ChatNotifyPopup>();
+		for (int i = 0; i < 4; i++)
+			shown.Add(new UnityEngine.GameObject("NoticePopup" + i).AddComponent<ChatNotifyPopup>());
+		chat.notifies.AddRange(shown);
+		int lines = UserDataManager.GetCurrentUserData.ChattingNumberofLines;
+		try
+		{
+			// Four notices shown, the chat lines set to one: the newest stays.
+			UserDataManager.GetCurrentUserData.ChattingNumberofLines = 1;
+			chat.RefreshChatLine();
+
+			Assert.Equal(new[] { shown[3] }, chat.notifies);
+		}
+		finally
+		{
+			UserDataManager.GetCurrentUserData.ChattingNumberofLines = lines;
+			UnityEngine.Object.DestroyImmediate(chat.gameObject);
+			shown.ForEach(n => UnityEngine.Object.DestroyImmediate(n.gameObject));
+		}
+	}
+}

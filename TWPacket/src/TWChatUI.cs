@@ -206,8 +206,6 @@ public sealed partial class TWChatUI : MonoBehaviour
 			{
 				m_notifies[startLine].DestoryNotify();
 				m_notifies.RemoveAt(startLine);
-				
-				startLine++;
 			}
 		}
 		
