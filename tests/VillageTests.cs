@@ -60,3 +60,46 @@ public class VillageTests
 		Assert.True(counts.Length == 41 && Array.TrueForAll(counts, l => l.EndsWith(": 1 items", StringComparison.Ordinal)), text);
 	}
 }
+
+/// <summary>The village's walkers, on a hero object as the village builds it (a placeholder, blank parts).</summary>
+[Collection("Engine")]
+public class VillageWalkTests
+{
+	[Fact]
+	public void ForcedWalkOrderedDuringARandomWalkGivesItsWalkingSlotBack()
+	{
+		Assert.Equal(0, WalkingSlotsAfter(ct => ct.SetForcedCharWalkAction(new UnityEngine.Vector3(10f, 0f, 0f), 1f)));
+	}
+
+	[Fact]
+	public void StepAsideOrderedDuringARandomWalkGivesItsWalkingSlotBack()
+	{
+		UnityEngine.GameObject layer = new UnityEngine.GameObject("UnitsLayer");
+		try
+		{
+			Assert.Equal(0, WalkingSlotsAfter(ct => ct.SetCharWalkAsideAction()));
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(layer);
+		}
+	}
+
+	/// <summary>The walking slots taken once order is given to a hero on a random walk, which holds the one slot taken.</summary>
+	private static int WalkingSlotsAfter(Action<CharTransition> order)
+	{
+		UnityEngine.GameObject copy = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(UnityEngine.Resources.Load("Prefabs/WalkTest", typeof(UnityEngine.GameObject)));
+		UnityEngine.GameObject core = copy.transform.Find("core").gameObject;
+		try
+		{
+			CharTransition.walkingCharCnt = 1;
+			core.GetComponent<TPOCharAnimation>().AniState = TPOCharAnimation.CHAR_ANI_STATE.WALK;
+			order(core.GetComponent<CharTransition>());
+			return CharTransition.walkingCharCnt;
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(copy);
+		}
+	}
+}

@@ -604,6 +604,9 @@ public sealed class CharTransition : MonoBehaviour
 
     public void SetCharWalkAsideAction()
     {
+        // A random walk in progress gives its walking slot back, as this walk takes none.
+        if (charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.WALK && !_isForcedWalk)
+            --walkingCharCnt;
         CancelInvoke("SetCharWalkAction");
         CancelInvoke("SetCharOtherAction");
         StopAllCoroutines();
@@ -624,6 +627,9 @@ public sealed class CharTransition : MonoBehaviour
     /// </summary>
     public void SetForcedCharWalkAction(Vector3 position, float time)
     {
+        // A random walk in progress gives its walking slot back, as this walk takes none.
+        if (charAni.AniState == TPOCharAnimation.CHAR_ANI_STATE.WALK && !_isForcedWalk)
+            --walkingCharCnt;
         CancelInvoke("SetCharWalkAction");
         CancelInvoke("SetCharOtherAction");
         StopAllCoroutines();
