@@ -265,6 +265,20 @@ public class HeroTests
 		Assert.True(end.Any(l => l.EndsWith("Popup_Review/ReviewList: 2 items", StringComparison.Ordinal)) && !end.Any(l => l.Contains("ButtonDelete")) && NoException(log), all);
 	}
 
+	[Fact]
+	public void ReviewVotedAndClosedWithinASecondTakesAVoteWhenOpenedAgain()
+	{
+		GameServer server = new GameServer(0, 0);
+		List<string> serverLog = new List<string>();
+		server.Log = l => { lock (serverLog) serverLog.Add(l); };
+		string[] log = BootTests.Play(server, Lines(CloseBoard, new[] { "tap 03HeroBook Button", "wait 10", "tap UnitSlot(Clone) 0", "wait 5",
+			"tap 06Review_Button", "wait 10", "tap ReviewListItemContainer(Clone)/02Button/02Bad 0", "wait 5", "tap 00Button_Close", "wait 120",
+			"tap 06Review_Button", "wait 10", "tap ReviewListItemContainer(Clone)/02Button/01Good 0", "wait 60" }));
+
+		string all = string.Join("\n", log);
+		lock (serverLog) Assert.True(serverLog.FindAll(l => l == "TWReqBoardUnitReviewRecommend -> 100").Count == 2 && NoException(log), all);
+	}
+
 	/// <summary>Opens the hero pub with its list sorted by id (a second tap on a sort button sorts): the
 	/// starter heroes come first, then those a test added.</summary>
 	private static readonly string[] HeroPub = { "tap 02Hero Button", "wait 10", "tap 02Sort/05", "wait 5", "tap 02Sort/05", "wait 5", "tap UnitSlot(Clone) 0", "wait 5" };

@@ -25,7 +25,7 @@ public partial class UnitReviewPopupState : PopupState
 	UIScrollList m_pReviewScrollList;
 	/// <summary>
 	/// While true, recommend taps send nothing. It is cleared one second after a request, and only
-	/// if this popup is still stacked.
+	/// if this popup is still stacked; else when the popup opens again.
 	/// </summary>
 	bool m_bFocusChangeRecommend = false;
 
@@ -89,6 +89,7 @@ public partial class UnitReviewPopupState : PopupState
 		m_pReviewScrollList = contents.transform.FindChild("ReviewList").GetComponent<UIScrollList>();
 		m_pEmtyList = contents.transform.FindChild("Text_Empty").gameObject;
 
+		m_bFocusChangeRecommend = false;
 		OnClose();
 	}
 
