@@ -108,6 +108,8 @@ public class TutorialTests
 		int market = Array.FindIndex(log, l => l.StartsWith("popup SUBSTATE_POINT_MARKET_UI", StringComparison.Ordinal));
 		int explained = Array.IndexOf(log, "popup closed SUBSTATE_EXPLAIN_POPUP");
 		Assert.True(notice >= 0 && icon > notice && market > icon && explained > market, text);
+		// The notice shows the point market's own text, not the new quest's.
+		Assert.DoesNotContain("A new quest has arrived.", log[notice]);
 		Assert.True(Array.Exists(log, l => l.StartsWith("popup SUBSTATE_EXPLAIN_POPUP", StringComparison.Ordinal)), text);
 		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal)), text);
 		// The clear reached the server.

@@ -97,7 +97,11 @@ public class TutorialOpenDisplayPopupState : PopupState
 		{
 			Util.SetLocalize(this.m_oKButton.transform, "ButtonText_YES", "Common_Confirm", new object[0]);
 		}
-		Util.SetLocalize(this.contents.transform, "02Frame/01Text_UserLevel", "TutorialOpenDisplayPopupState_HasArrivedQuest", new object[0]);
+		// The types with no text of their own (the tutorials' contents) show the new quest's.
+		if (component.Text == string.Empty)
+		{
+			Util.SetLocalize(this.contents.transform, "02Frame/01Text_UserLevel", "TutorialOpenDisplayPopupState_HasArrivedQuest", new object[0]);
+		}
 		context.onceParticle = this.contents.transform.Find("particle_center_once").GetComponent<ParticleSystem>();
 		// Stop then Play restarts the burst each time the popup is shown.
 		context.onceParticle.Stop(true);
