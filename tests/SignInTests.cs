@@ -75,27 +75,9 @@ public class SignInTests
 	[Fact]
 	public void TheServerSelectListsTheServersAndThePickedOneIsPlayedOn()
 	{
-		GameServer server = new GameServer(0, 0);
-		server.ServerList.AddRange(new[] { 95, 96, 100 });
-		GameServer korea = new GameServer(0, 0);
-		List<Account> made = new List<Account>();
-		korea.Accounts.NewAccount += made.Add;
-		korea.Start();
-		Environment.SetEnvironmentVariable("TW_SERVER_URL_96", korea.GatewayUrl);
 		// In English the panel suggests the global server (95) first; Korea (96) is the second option.
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		string[] log;
-		try
-		{
-			log = BootTests.Play(server, "title", "show", "tap ServerOption2", "tap Button_Select", "wait 60", "tap 02TitleBackground", "wait 200");
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-			Environment.SetEnvironmentVariable("TW_SERVER_URL_96", null);
-			korea.Stop();
-		}
+		List<Account> made = new List<Account>();
+		string[] log = PlayServerSelect(new[] { 95, 96, 100 }, 96, 2, made);
 
 		string text = string.Join("\n", log);
 		Assert.True(Array.Exists(log, l => l.Contains("ServerList/ServerOption2: Server_Korea |")) && Array.Exists(log, l => l.Contains("ServerList/ServerOption3: Server_GlobalZ |")), text);
@@ -107,30 +89,38 @@ public class SignInTests
 	public void WithTheSuggestedServerNotListedTheLastListedOneShowsAndIsPlayedOn()
 	{
 		// In English the panel suggests the global server (95), not listed here: Korea (96) and GlobalZ (100) take slots 2 and 3.
-		GameServer server = new GameServer(0, 0);
-		server.ServerList.AddRange(new[] { 96, 100 });
-		GameServer globalZ = new GameServer(0, 0);
 		List<Account> made = new List<Account>();
-		globalZ.Accounts.NewAccount += made.Add;
-		globalZ.Start();
-		Environment.SetEnvironmentVariable("TW_SERVER_URL_100", globalZ.GatewayUrl);
-		CultureInfo culture = CultureInfo.CurrentCulture;
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-		string[] log;
-		try
-		{
-			log = BootTests.Play(server, "title", "show", "tap ServerOption3", "tap Button_Select", "wait 60", "tap 02TitleBackground", "wait 200");
-		}
-		finally
-		{
-			CultureInfo.CurrentCulture = culture;
-			Environment.SetEnvironmentVariable("TW_SERVER_URL_100", null);
-			globalZ.Stop();
-		}
+		string[] log = PlayServerSelect(new[] { 96, 100 }, 100, 3, made);
 
 		string text = string.Join("\n", log);
 		Assert.True(Array.Exists(log, l => l.Contains("ServerList/ServerOption3: Server_GlobalZ |")) && End(log) == "end GAMESTATE_PLAY", text);
 		Assert.Single(made);
+	}
+
+	/// <summary>
+	/// The title's server select in English on the listed servers: the slot ServerOption{option} is picked and played on; the picked server
+	/// stands apart, and the accounts it makes go into made.
+	/// </summary>
+	private static string[] PlayServerSelect(int[] listed, int picked, int option, List<Account> made)
+	{
+		GameServer server = new GameServer(0, 0);
+		server.ServerList.AddRange(listed);
+		GameServer pickedServer = new GameServer(0, 0);
+		pickedServer.Accounts.NewAccount += made.Add;
+		pickedServer.Start();
+		Environment.SetEnvironmentVariable("TW_SERVER_URL_" + picked, pickedServer.GatewayUrl);
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		try
+		{
+			return BootTests.Play(server, "title", "show", "tap ServerOption" + option, "tap Button_Select", "wait 60", "tap 02TitleBackground", "wait 200");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+			Environment.SetEnvironmentVariable("TW_SERVER_URL_" + picked, null);
+			pickedServer.Stop();
+		}
 	}
 
 	private static string[] Join(string[] first, params string[] more)
