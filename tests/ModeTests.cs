@@ -126,12 +126,7 @@ public class ModeTests
 	[Fact]
 	public void BossRaidRewardOpenedASecondTimeWaitsItsEffectBeforeATapClosesIt()
 	{
-		GameServer server = new GameServer(0, 0);
-		server.Accounts.NewAccount += a =>
-		{
-			a.Exp = GameData.UserLevelExp[Level - 1];
-			a.Boss.Best[ArenaHandlers.WeekStart(server.UtcNow).AddDays(-7)] = new System.Collections.Generic.SortedDictionary<int, int> { { 1, 500 } };
-		};
+		GameServer server = RankedLastWeek();
 		// Last week's reward waits again at each opening of the raid.
 		Func<ApiRequest, System.Text.Json.Nodes.JsonObject> reward = server.Handlers["TWReqRankRewardBoss"];
 		server.Handlers["TWReqRankRewardBoss"] = r => { System.Text.Json.Nodes.JsonObject o = reward(r); r.Account.Boss.RewardWeek = default(DateTime); return o; };
@@ -149,17 +144,24 @@ public class ModeTests
 	[Fact]
 	public void BossRaidRewardClosedByTheBackKeyBeforeItsEffectEndsLeavesTheEffectQuiet()
 	{
+		GameServer server = RankedLastWeek();
+		string[] log = BootTests.Play(server, CloseBoard.Concat(new[] { "tap 01NormalDungeonButton", "wait 40", "tap WorldBoss/Dungeon", "wait 20", "key back", "wait 150" }).ToArray());
+
+		string all = string.Join("\n", log);
+		Assert.True(Array.IndexOf(log, "popup closed SUBSTATE_BOSS_RAID_REWARD_UI") > Array.IndexOf(log, "key back"), all);
+		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && l.Contains("Boss")), all);
+	}
+
+	/// <summary>A server whose new player, at the raid's level, was ranked last week, so a raid reward waits.</summary>
+	private static GameServer RankedLastWeek()
+	{
 		GameServer server = new GameServer(0, 0);
 		server.Accounts.NewAccount += a =>
 		{
 			a.Exp = GameData.UserLevelExp[Level - 1];
 			a.Boss.Best[ArenaHandlers.WeekStart(server.UtcNow).AddDays(-7)] = new System.Collections.Generic.SortedDictionary<int, int> { { 1, 500 } };
 		};
-		string[] log = BootTests.Play(server, CloseBoard.Concat(new[] { "tap 01NormalDungeonButton", "wait 40", "tap WorldBoss/Dungeon", "wait 20", "key back", "wait 150" }).ToArray());
-
-		string all = string.Join("\n", log);
-		Assert.True(Array.IndexOf(log, "popup closed SUBSTATE_BOSS_RAID_REWARD_UI") > Array.IndexOf(log, "key back"), all);
-		Assert.False(Array.Exists(log, l => l.StartsWith("exception ", StringComparison.Ordinal) && l.Contains("Boss")), all);
+		return server;
 	}
 
 	[Fact]
