@@ -76,6 +76,20 @@ public class GoodsNameTests
 	}
 }
 
+/// <summary>JsonFxObject, the JsonFx-backed JSON node: a hash built from no text is an empty hash.</summary>
+public class JsonFxObjectTests
+{
+	[Fact]
+	public void SetDataHashFromAnEmptyStringCountsNoneAndClears()
+	{
+		JsonFxObject hash = JsonFxObject.SetDataHash("");
+		Assert.Equal(JsonFxObject.Type.OBJECT, hash.JsonType);
+		Assert.Equal(0, hash.Count);
+		hash.Clear();
+		Assert.Equal(0, hash.Count);
+	}
+}
+
 /// <summary>Util's helpers, called as the screens call them.</summary>
 [Collection("Engine")]
 public class UtilTests

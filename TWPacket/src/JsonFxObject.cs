@@ -66,6 +66,9 @@ public class JsonFxObject {
 	public static JsonFxObject SetDataHash(string  jsonstr) {
 		JsonFxObject ret = new JsonFxObject(jsonstr);
 		ret.type = JsonFxObject.Type.OBJECT;
+		if(ret.objs == null){ //未初期化機防止
+			ret.objs = new Dictionary<string, JsonFxObject>();
+		}
 		return ret;
 	}
 
