@@ -214,6 +214,39 @@ public class BattleTests
 		}
 	}
 
+	/// <summary>
+	/// The column of a random standing enemy (2017) is picked among the standing enemies only, also when the draw comes at
+	/// its top: seed 24917099's first float draw is exactly 1. The two standing enemies share one column.
+	/// </summary>
+	[Fact]
+	public void RandomEnemyColumnIsPickedAmongTheStandingEnemiesAtTheTopDraw()
+	{
+		Battle saved = Battle.Instance;
+		try
+		{
+			Battle battle = new Battle();
+			battle.heroSquad = new BattleSquad(BattleSquad.TYPE.HERO, BattleSquad.USE_TYPE.BATTLE);
+			battle.enemySquad = new BattleSquad(BattleSquad.TYPE.ENEMY, BattleSquad.USE_TYPE.BATTLE);
+			BattleSquadSlot[] slots = { battle.heroSquad.squadSlots[0], battle.enemySquad.squadSlots[1], battle.enemySquad.squadSlots[4] };
+			for (int i = 0; i < slots.Length; i++)
+			{
+				slots[i].unitInstanceId = i + 1;
+				slots[i].status = BattleSquadSlot.STATUS_TYPE.WAIT;
+				slots[i].battleHealthPoint = 100;
+			}
+
+			BattleTargetSet bts = new BattleTargetSet();
+			UnityEngine.Random.seed = 24917099;
+			TargetingPattern.AttackTargeting(slots[0], ref bts, null, new GarsaTo.ActiveSkillPatternInfo { n_Targeting = 2017, n_SkillAttackPattern = (int)SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_HIT_MULTI_3RD });
+
+			Assert.Equal(2, bts.target_count);
+		}
+		finally
+		{
+			Battle.Instance = saved;
+		}
+	}
+
 }
 
 /// <summary>A unit's stats as UnitAbility reads them, on game data of the test's own.</summary>

@@ -1240,7 +1240,7 @@ public partial class TargetingPattern {
         if( possibleTargetRandomList.Count > 0 )
         {
             // Picks a random normal enemy and targets its whole column, that enemy included.
-            int count = UnityEngine.Mathf.FloorToInt( UnityEngine.Random.Range( 0f, (float)possibleTargetRandomList.Count ) );
+            int count = UnityEngine.Random.Range( 0, possibleTargetRandomList.Count );
 
             BattleSquadSlot screenMoveSlot = possibleTargetRandomList[count];
 
