@@ -247,6 +247,22 @@ public class BattleTests
 		}
 	}
 
+	/// <summary>A dropped item's animation is picked among the 16 when the draw comes at its top (seed 24917099: exactly 1).</summary>
+	[Fact]
+	public void DropItemAnimationIsPickedAmongTheSixteenAtTheTopDraw()
+	{
+		UnitActor actor = new UnityEngine.GameObject("UnitActor").AddComponent<UnitActor>();
+		try
+		{
+			UnityEngine.Random.seed = 24917099;
+			Assert.InRange(actor.CreateDropItemAniNumber(), 1, 16);
+		}
+		finally
+		{
+			UnityEngine.Object.DestroyImmediate(actor.gameObject);
+		}
+	}
+
 }
 
 /// <summary>A unit's stats as UnitAbility reads them, on game data of the test's own.</summary>

@@ -194,7 +194,7 @@ public abstract class TWActor : MonoBehaviour
             }
         }
 
-        selectedNumber = Mathf.FloorToInt(UnityEngine.Random.Range(0f, (float)RandomItemAniNumberList.Count));
+        selectedNumber = UnityEngine.Random.Range(0, RandomItemAniNumberList.Count);
         selectedAniNumber = RandomItemAniNumberList[selectedNumber];
         // Emptied after each pick so the next call rebuilds the candidates. Without this, they
         // would pile up with duplicates across calls.
