@@ -27,12 +27,15 @@ public class ChatTests
 		Assert.True(!run.Shown(1).Exists(l => l.Contains("ChattingUI/")) && !run.Exception, run.Text);
 	}
 
-	[Fact]
-	public void TypedLineIsSentAndShownWithThePlayersName()
+	[Theory]
+	[InlineData("hello there")]
+	[InlineData("say \"hi\" a\\b")]
+	public void TypedLineIsSentAndShownWithThePlayersName(string line)
 	{
-		Run run = new Run(new GameServer(0, 0), "type Chattion_Frame/Text_Field hello there", "wait 60", "item ChatHistory 1");
+		// Frames keep to real time for 30 frames after each line: three wait lines give the line 1.5 s to come back from the chat server.
+		Run run = new Run(new GameServer(0, 0), "type Chattion_Frame/Text_Field " + line, "wait 30", "wait 30", "wait 30", "item ChatHistory 1");
 
-		Assert.True(run.Has("item " + Chat + "ChatHistory 1: " + run.Player.Nickname + " : hello there") && !run.Exception, run.Text);
+		Assert.True(run.Has("item " + Chat + "ChatHistory 1: " + run.Player.Nickname + " : " + line) && !run.Exception, run.Text);
 		Assert.Equal(1, run.Server("chat 1007"));
 	}
 

@@ -1938,7 +1938,8 @@ public class Util
     }
 
     /// <summary>
-    /// Escapes backslashes, quotes and line breaks so the text can stand inside a JSON string.
+    /// The text as it goes into a JSON field (null as empty). JSONObject escapes backslashes, quotes
+    /// and line breaks when it writes the packet and reads them back, so they are not escaped here too.
     /// </summary>
     public static string GetEscapeConvertString(string str)
     {
@@ -1946,7 +1947,7 @@ public class Util
         {
             return string.Empty;
         }
-        return str.Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("\n", "\\n").Replace("\r", "\\r");
+        return str;
     }
     #endregion
 
