@@ -83,7 +83,7 @@ namespace TWPacket
 		}
 		
 		/// <summary>
-		/// Pushes the auth popup sub-state. The argument is ignored.
+		/// Pushes the three-day bonus popup sub-state. The argument is ignored.
 		/// </summary>
 		static void PushAuthUIPopup( object o )
 		{
