@@ -191,19 +191,10 @@ public class BattleTests
 		Battle saved = Battle.Instance;
 		try
 		{
-			Battle battle = new Battle();
-			battle.heroSquad = new BattleSquad(BattleSquad.TYPE.HERO, BattleSquad.USE_TYPE.BATTLE);
-			battle.enemySquad = new BattleSquad(BattleSquad.TYPE.ENEMY, BattleSquad.USE_TYPE.BATTLE);
-			BattleSquadSlot[] slots = { battle.heroSquad.squadSlots[0], battle.heroSquad.squadSlots[3], battle.heroSquad.squadSlots[6], battle.enemySquad.squadSlots[1], battle.enemySquad.squadSlots[4] };
-			for (int i = 0; i < slots.Length; i++)
-			{
-				slots[i].unitInstanceId = i + 1;
-				slots[i].status = BattleSquadSlot.STATUS_TYPE.WAIT;
-				slots[i].battleHealthPoint = i == 2 ? 0 : 100;
-			}
+			BattleSquadSlot[] slots = StandingUnits(new[] { 0, 3, 6 }, new[] { 1, 4 });
+			slots[2].battleHealthPoint = 0;
 
-			BattleTargetSet bts = new BattleTargetSet();
-			TargetingPattern.AttackTargeting(slots[0], ref bts, null, new GarsaTo.ActiveSkillPatternInfo { n_Targeting = targeting, n_SkillAttackPattern = (int)SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_HIT_MULTI_3RD });
+			BattleTargetSet bts = Targets(slots[0], targeting);
 
 			Assert.Equal(targets, bts.m_dicTargetSquad.Count);
 			Assert.Equal(targets, bts.target_count);
@@ -224,27 +215,41 @@ public class BattleTests
 		Battle saved = Battle.Instance;
 		try
 		{
-			Battle battle = new Battle();
-			battle.heroSquad = new BattleSquad(BattleSquad.TYPE.HERO, BattleSquad.USE_TYPE.BATTLE);
-			battle.enemySquad = new BattleSquad(BattleSquad.TYPE.ENEMY, BattleSquad.USE_TYPE.BATTLE);
-			BattleSquadSlot[] slots = { battle.heroSquad.squadSlots[0], battle.enemySquad.squadSlots[1], battle.enemySquad.squadSlots[4] };
-			for (int i = 0; i < slots.Length; i++)
-			{
-				slots[i].unitInstanceId = i + 1;
-				slots[i].status = BattleSquadSlot.STATUS_TYPE.WAIT;
-				slots[i].battleHealthPoint = 100;
-			}
+			BattleSquadSlot[] slots = StandingUnits(new[] { 0 }, new[] { 1, 4 });
 
-			BattleTargetSet bts = new BattleTargetSet();
 			UnityEngine.Random.seed = 24917099;
-			TargetingPattern.AttackTargeting(slots[0], ref bts, null, new GarsaTo.ActiveSkillPatternInfo { n_Targeting = 2017, n_SkillAttackPattern = (int)SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_HIT_MULTI_3RD });
-
-			Assert.Equal(2, bts.target_count);
+			Assert.Equal(2, Targets(slots[0], 2017).target_count);
 		}
 		finally
 		{
 			Battle.Instance = saved;
 		}
+	}
+
+	/// <summary>A new battle (it becomes Battle.Instance) with a standing unit in each hero and enemy slot given, ids from 1; their slots, heroes first.</summary>
+	private static BattleSquadSlot[] StandingUnits(int[] heroSlots, int[] enemySlots)
+	{
+		Battle battle = new Battle();
+		battle.heroSquad = new BattleSquad(BattleSquad.TYPE.HERO, BattleSquad.USE_TYPE.BATTLE);
+		battle.enemySquad = new BattleSquad(BattleSquad.TYPE.ENEMY, BattleSquad.USE_TYPE.BATTLE);
+		List<BattleSquadSlot> slots = new List<BattleSquadSlot>();
+		foreach (int i in heroSlots) slots.Add(battle.heroSquad.squadSlots[i]);
+		foreach (int i in enemySlots) slots.Add(battle.enemySquad.squadSlots[i]);
+		for (int i = 0; i < slots.Count; i++)
+		{
+			slots[i].unitInstanceId = i + 1;
+			slots[i].status = BattleSquadSlot.STATUS_TYPE.WAIT;
+			slots[i].battleHealthPoint = 100;
+		}
+		return slots.ToArray();
+	}
+
+	/// <summary>The targets the caster's attack takes with the given targeting pattern.</summary>
+	private static BattleTargetSet Targets(BattleSquadSlot caster, int targeting)
+	{
+		BattleTargetSet bts = new BattleTargetSet();
+		TargetingPattern.AttackTargeting(caster, ref bts, null, new GarsaTo.ActiveSkillPatternInfo { n_Targeting = targeting, n_SkillAttackPattern = (int)SkillPatternInfo.ACTIVE_SKILL_PATTERN.ACTIVE_HIT_MULTI_3RD });
+		return bts;
 	}
 
 	/// <summary>A dropped item's animation is picked among the 16 when the draw comes at its top (seed 24917099: exactly 1).</summary>
